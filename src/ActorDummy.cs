@@ -1,0 +1,4111 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using ElviTix.TableUtility;
+using System;
+
+/// <summary>
+/// Base for every fighter. Most per-fighter arrays hold two slots: slot 0 is the normal form and
+/// slot 1 the transformed form. ࢴ selects the active slot, so every ࢴ-indexed access follows the
+/// current form.
+/// </summary>
+public abstract class ActorDummy : MonoBehaviour
+{
+    /// <summary>
+    /// Values double as indices into ࢊ and ari, and BeHit casts a hit animation id straight into
+    /// this enum, so the order must stay in step with both arrays.
+    /// </summary>
+    protected enum DeadStyle
+    {
+        DEAD_TYPE_NORMAL,
+        DEAD_TYPE_PHY,
+        DEAD_TYPE_FIRE,
+        DEAD_TYPE_LIGHT,
+        DEAD_TYPE_NATRUE,
+        DEAD_TYPE_DARK,
+        DEAD_TYPE_ICE
+    }
+
+    protected enum HurtAmount
+    {
+        None,
+        Little,
+        Small,
+        Middle,
+        Huge
+    };
+
+    public delegate void EquipSkillDelegate(float val);
+
+    private const string HeadBonePath = "Bip001 Head";
+
+    protected static Shader ࠆ;
+    protected static Shader ࡶ;
+    protected ActorData aqi;
+
+    [NonSerialized]
+    public Vector3 aqj = Vector3.zero;
+    [NonSerialized]
+    public float ࢣ;
+    [NonSerialized]
+    public bool ࢹ;
+    [NonSerialized]
+    public bool ࠇ;
+    [NonSerialized]
+    public bool aqk = true;
+    [NonSerialized]
+    public bool ࢅ;
+    [NonSerialized]
+    public bool ࢆ;
+    [NonSerialized]
+    public bool aql;
+    [NonSerialized]
+    public bool aqm;
+
+    /// <summary>
+    /// Slot 0 and slot 1 of each of these arrays must describe the same model; InitActorResource
+    /// fills them together per index.
+    /// </summary>
+    protected GameObject[] aqn = new GameObject[2] { null, null};
+    protected Animator[] ࡊ = new Animator[2] {null, null};
+    protected SkinnedMeshRenderer[] aqo = new SkinnedMeshRenderer[2] { null, null};
+    protected Material[] aqp = new Material[2] {null, null};
+    protected NavMeshAgent[] aqq = new NavMeshAgent[2] {null, null};
+    protected BuffPool aqs;
+    protected AIExtraEffect ࣁ;
+    protected bool ࢉ;
+    protected bool ࢤ;
+    protected bool ࢠ;
+    /// <summary>
+    /// Remaining agent distance from the previous frame. AgentStopping compares against it to spot
+    /// overshoot, and StartMove resets it to MaxValue so the first frame of a new path cannot count
+    /// as overshoot.
+    /// </summary>
+    protected float ࠏ = float.MaxValue;
+    private int rebornBuffId;
+    protected AnimationListener[] aqr = new AnimationListener[2] { null, null};
+    protected HeadInfo ࠎ;
+    protected ActorState[] ࡷ = new ActorState[2] { null, null};
+    [NonSerialized]
+    public ActorDummy ࢵ;
+    [NonSerialized]
+    public ActorDummy aqt;
+    [NonSerialized]
+    public float aqu;
+    protected float ࡧ;
+    protected bool[] ࡅ = new bool[2] {false, false};
+    protected int ࣅ = -1;
+    protected List<ElviTix.TableUtility.TableBuff> ࡑ = new List<ElviTix.TableUtility.TableBuff>();
+    protected bool ࢀ;
+    protected int aqv;
+    protected int aqw;
+    protected List<ExtraSkill> ࡺ = new List<ExtraSkill>();
+    protected float ara = 1f;
+    protected List<ActorDummy> are = new List<ActorDummy>();
+    protected bool arf = true;
+    /// <summary>
+    /// Form to hide on the next Update after a shape-shift; -1 means nothing is pending.
+    /// </summary>
+    protected int ࡎ = -1;
+    protected List<Effect> ࢰ = new List<Effect> ();
+    protected bool ࡴ;
+    protected bool aqx;
+    protected float aqy;
+    /// <summary>
+    /// Remaining hit-stop in milliseconds; counted down in CheckPauseTime.
+    /// </summary>
+    protected int ࡓ;
+    /// <summary>
+    /// Pause flag set by Pause and cleared by Resume; any value above zero freezes the animator.
+    /// </summary>
+    protected int ࡻ;
+    Dictionary<int, EquipSkillDelegate> equipSkillDelegates = new Dictionary<int, EquipSkillDelegate>();
+
+    [NonSerialized]
+    public bool aqz;
+    [NonSerialized]
+    public int ࢦ;
+
+    private List<EquipmentSkill> equipmentSkills = new List<EquipmentSkill>();
+    protected AudioSystem.Audio[] ࡵ;
+    /// <summary>
+    /// Death-break effect ids, indexed by (int)DeadStyle. Entry 0 is 0, so the normal style plays
+    /// no effect.
+    /// </summary>
+    protected int[] ࢊ = new int[] {
+        0,
+        401041,
+        401037,
+        401040,
+        401038,
+        401039,
+        401028
+    };
+
+    /// <summary>
+    /// Material paths added on a styled death, indexed like ࢊ. Entry 0 is empty, and
+    /// AddRenderMaterial skips empty paths.
+    /// </summary>
+    protected string[] ari = new string[] {
+        string.Empty,
+        "Game/DeadMat/dead_wuli",
+        "Game/DeadMat/dead_fire",
+        "Game/DeadMat/dead_guang",
+        "Game/DeadMat/dead_ziran",
+        "Game/DeadMat/dead_an",
+        "Game/DeadMat/dead_ice"
+    };
+
+    protected float arb;
+    protected float arc;
+
+    protected int ࠄ;
+    protected ActorDummy ࡇ;
+    protected float ard;
+    protected SkillSummon ࠀ;
+    protected int ࡸ;
+
+    protected int ࢴ;
+    protected float ࠒ;
+
+    protected ParticleSystem[] arg;
+
+    protected DeadStyle ࡿ;
+    protected bool arj;
+
+    private OnAnimationEnd onMoveEnd;
+
+    /// <summary>
+    /// Shader.Find is looked up once and cached in a static shared by all fighters.
+    /// </summary>
+    protected static Shader GetDefaultShader()
+    {
+        if(null == ࠆ)
+        {
+            ࠆ = Shader.Find("JOshader/Mo_Charactor_Show");
+        }
+        return ࠆ;
+    }
+
+    protected static Shader GetForegroundShader()
+    {
+        if(null == ࡶ)
+        {
+            ࡶ = Shader.Find("JOshader/Mo_Charactor_Show_Foreground");
+        }
+        return ࡶ;
+    }
+
+    public ActorData msf
+    {
+        get { return aqi; }
+        set { aqi = value; }
+    }
+
+    public GameObject[] msh
+    {
+        get { return aqn; }
+    }
+
+    public GameObject msi
+    {
+        get { return aqn[ࢴ]; }
+    }
+
+    public Vector3 msj
+    {
+        get { return aqn[ࢴ].transform.position; }
+        set { aqn[ࢴ].transform.position = value; }
+    }
+
+    public Quaternion msk
+    {
+        get { return aqn[ࢴ].transform.rotation; }
+        set { aqn[ࢴ].transform.rotation = value; }
+    }
+
+    public Animator ࡏ
+    {
+        get { return ࡊ[ࢴ]; }
+    }
+
+    public ActorState ࠈ
+    {
+        get { return ࡷ[ࢴ]; }
+    }
+
+    public bool[] ࡋ
+    {
+        get { return ࡅ; }
+        set { ࡅ = value; }
+    }
+
+    public BuffPool msl
+    {
+        get { return aqs; }
+        set { aqs = value;  }
+    }
+
+    public AIExtraEffect msm
+    {
+        get { return ࣁ; }
+    }
+
+    public bool msn
+    {
+        get { return ࢤ; }
+        set { ࢤ = value; }
+    }
+
+    public bool mso
+    {
+        get { return ࢠ; }
+        set { ࢠ = value; }
+    }
+
+    public HeadInfo ࢡ
+    {
+        get { return ࠎ; }
+    }
+
+    public float msp
+    {
+        set { ࡧ = value; }
+    }
+
+    public int msq
+    {
+        get { return aqv; }
+    }
+
+    /// <summary>
+    /// The skill currently in play, taken from the active form's skill table at index aqv.
+    /// </summary>
+    public SkillInfo ࡒ
+    {
+        get { return aqi.ࢳ[ࢴ][aqv]; }
+    }
+
+    public bool msr
+    {
+        get { return ࡴ; }
+    }
+
+    public bool mss
+    {
+        get { return aqx; }
+    }
+
+    public int ࠍ
+    {
+        get { return ࡻ;  }
+    }
+
+    public List<TableBuff> ࡲ
+    {
+        get { return ࡑ; }
+        set { ࡑ = value; }
+    }
+
+    /// <summary>
+    /// First resolved target of the current skill, or null when it has none.
+    /// </summary>
+    public ActorDummy mst
+    {
+        get {
+            if (null != ࡒ.ࡡ && ࡒ.ࡡ.Count>0)
+            {
+                return ࡒ.ࡡ[0];
+            }
+            else
+            {
+                return null; 
+            }
+        }
+    }
+
+    /// <summary>
+    /// Does nothing once the battle is finished. Skills whose effect type is 3 never pick pets as
+    /// their main target.
+    /// </summary>
+    public void DetectAttackTarget(SkillInfo a)
+    {
+        if (BattleSceneManager.GetInstance().IsBattleFinished())
+        {
+            return;
+        }
+        if (a.exj.ࢹ == 3)
+        {
+            a.ࡡ = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.exj.ࢣ, TargetType.NonePet);
+        }
+        else
+        {
+            a.ࡡ = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.exj.ࢣ, TargetType.All);
+        }
+    }
+
+    public abstract List<ActorDummy> GetEnemyList();
+    
+    public abstract List<ActorDummy> GetFriendList ();
+
+    public abstract bool IsMonster ();
+
+    /// <summary>
+    /// buffIds is a comma-separated list. Each entry must parse as an int, or int.Parse throws.
+    /// Only buffs whose target code is 13 (self) are applied here.
+    /// </summary>
+    public void InitPassivitySkillBuffs(string buffIds)
+    {
+        string[] ids = buffIds.Split(',');
+        foreach (var item in ids)
+        {
+            int buffId = int.Parse(item);
+            TableBuff buff = TableManager.GetInstance().GetData<TableBuff>(buffId);
+            if (buff.ࢀ == 13)
+            {
+                aqs.AddBuff(buff, this, null);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Target codes: 13 applies to self, -1 to the enemies matched by pyq, -2 to the friends
+    /// matched by pyq. Any other code is ignored here.
+    /// </summary>
+    public void InitPassivitySkillBuffs()
+    {
+        for(int i = 0; i< ࡑ.Count; i++)
+        {
+            if (ࡑ[i].ࢀ == 13)
+            {
+                aqs.AddBuff(ࡑ[i], this, null);
+            }
+            else if(ࡑ[i].ࢀ == -1)
+            {
+                List<ActorDummy> enemies = TargetDetector.FindTargetByID(GetEnemyList(), ࡑ[i].pyq);
+                for (int j = 0; j < enemies.Count; j++)
+                {
+                    enemies[j].msl.AddBuff(ࡑ[i], this, null);
+                }
+            }
+            else if(ࡑ[i].ࢀ == -2)
+            {
+                List<ActorDummy> friends = TargetDetector.FindTargetByID(GetFriendList(), ࡑ[i].pyq);
+                for (int j = 0; j < friends.Count; j++)
+                {
+                    friends[j].msl.AddBuff(ࡑ[i], this, null);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Extra skills added here are ticked in Update and dropped once their Update returns true.
+    /// </summary>
+    public ExtraSkill TriggerExtraSkill(int id, List<ActorDummy> targets)
+    {
+        ExtraSkill skill = new ExtraSkill(this, id, targets);
+        ࡺ.Add(skill);
+        return skill;
+    }
+
+    public void ClearExtraSkill()
+    {
+        ࡺ.Clear();
+    }
+
+    public int ࠔ
+    {
+        get { return ࠄ; }
+    }
+
+    public ActorDummy ࠅ
+    {
+        get { return ࡇ; }
+    }
+
+    public float ࡍ
+    {
+        set { ard = value; }
+    }
+
+    public int ࡽ
+    {
+        get { return ࢴ; }
+    }
+
+    public void ResetTransformState()
+    {
+        ࠒ = 0f;
+    }
+
+    /// <summary>
+    /// New effects take on the fighter's render layer and current animator speed, so they stay in
+    /// sync with hit-stop and slow motion.
+    /// </summary>
+    public void AddEffect(Effect ef)
+    {
+        if (null != ef)
+        {
+            ࢰ.Add(ef);
+            ef.setLayer(gameObject.layer);
+            ef.SetPlaybackSpeed(ࡏ.speed);
+        }
+    }
+
+    public void AddEffect(Effect[] effects)
+    {
+        if (null == effects)
+        {
+            return;
+        }
+        for (int i = 0; i < effects.Length;i++)
+        {
+            ࢰ.Add (effects[i]);
+            effects[i].setLayer(gameObject.layer);
+            effects[i].SetPlaybackSpeed(ࡏ.speed);
+        }
+    }
+
+    /// <summary>
+    /// 清理当前角色所有的特效
+    /// </summary>
+    public void RemoveAllEffect()
+    {
+        for (int i = 0; i < ࢰ.Count; i++)
+        {
+            // Stop every effect first and clear the list once, instead of removing entries while
+            // iterating.
+            EffectManager.mtp.stop(ࢰ[i]);
+        }
+        ࢰ.Clear();
+    }
+
+    public void RemoveEffect(Effect ef)
+    {
+        if (null != ef)
+        {
+            EffectManager.mtp.stop(ef);
+            ࢰ.Remove (ef);
+        }
+    }
+
+    /// <summary>
+    /// Removes only the first effect with a matching id.
+    /// </summary>
+    public void RemoveEffect(int id)
+    {
+        for(int i = 0; i< ࢰ.Count; i++)
+        {
+            if (ࢰ[i].ࢆ == id)
+            {
+                RemoveEffect(ࢰ[i]);
+                break;
+            }
+        }
+    }
+
+    public Effect GetEffect(int id)
+    {
+        for (int i = 0; i < ࢰ.Count; i++)
+        {
+            if (ࢰ[i].ࢆ == id)
+            {
+                return ࢰ[i];
+            }
+        }
+        return null;
+    }
+
+    public bool HasEffect(int id)
+    {
+        for(int i = 0; i< ࢰ.Count; i++)
+        {
+            if (ࢰ[i].ࢆ == id)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public void PauseEffects()
+    {
+        for (int i = 0; i < ࢰ.Count; i++)
+        {
+            ࢰ[i].pause();
+        }
+    }
+
+    public void ResumeEffects()
+    {
+        for (int i = 0; i < ࢰ.Count; i++)
+        {
+            ࢰ[i].resume();
+        }
+    }
+
+    public void ShowEffects(bool show)
+    {
+        for (int i = 0; i < ࢰ.Count; i++)
+        {
+            ࢰ[i].show(show);
+        }
+    }
+    /// <summary>
+    /// AOE skills spawn the effect at the centre of all targets. Other skills aim it at the target
+    /// list. An id of 0 means no effect.
+    /// </summary>
+    public virtual void OnCreateEffectImp(int id, SkillInfo skillinfo)
+    {
+        if (id == 0)
+        {
+            return;
+        }
+        if (SkillManager.IsAOESkill(skillinfo))
+        {
+            Vector3 centerPos = BattleSceneManager.GetInstance().GetCenterPos(skillinfo.ࡡ);
+            AddEffect(EffectManager.mtp.play(id, msi, centerPos,  OnEffectCallBack, skillinfo));
+        }
+        else
+        {
+            AddEffect(EffectManager.mtp.play(id, msi, skillinfo.ࡡ, OnEffectCallBack, skillinfo));
+        }
+    }
+
+    public void CreateEffect (int id)
+    {
+        if (id != 0)
+        {
+            AddEffect (EffectManager.mtp.play (id, msi, this.ࡒ.ࡡ, OnEffectCallBack, this.ࡒ));
+        }
+    }
+    
+    public void CreateEffectToMe (int id)
+    {
+        if (id != 0)
+        {
+            AddEffect (EffectManager.mtp.play (id, msi, msi , OnEffectCallBack, ࡒ));
+        }
+    }
+
+    /// <summary>
+    /// The effect is owned by the target; effects whose type is 6 are also tracked by this caster.
+    /// </summary>
+    public void CreateEffectToMe(int id, ActorDummy target)
+    {
+        if (id != 0 && target != null)
+        {
+            Effect ef = EffectManager.mtp.play (id, msi, target.msi, OnEffectCallBack, ࡒ);
+            target.AddEffect (ef);
+            if (ef.auf.pzh == 6)
+            {
+                AddEffect (ef);
+            }
+        }
+    }
+
+    public void CreateEffectOnPoint(int id, GameDefines.PrivotPoint point)
+    {
+        if (id != 0)
+        {
+            Transform gameEntity = transform.GetChild(0);
+            AddEffect(EffectManager.mtp.play(id, gameEntity.gameObject, gameEntity.gameObject, (int)point, OnEffectCallBack, null));
+        }
+    }
+
+    /// <summary>
+    /// A destroyed Unity object compares equal to null, so this guards callbacks that arrive after
+    /// the fighter is gone.
+    /// </summary>
+    public void OnQinQiongCallback (Effect.EventType eventType, Effect ef, GameObject eventGO)
+    {
+        if(null == this)
+        {
+            return;
+        }
+
+        if (eventType == Effect.EventType.Arrive)
+        {
+            // The event object is expected to be a direct child of the fighter's root, which
+            // carries the ActorDummy.
+            ActorDummy target = eventGO.transform.parent.GetComponent<ActorDummy> ();
+            if (null == target)
+            {
+                return;
+            }
+            QinQiongSkill qinQiong = ef.ࡏ as QinQiongSkill;
+            target.ChangeHp (qinQiong.ewl, DamageInfoManager.NumberLevel.Normal);
+            target.CreateEffect (qinQiong.ࠉ);
+        }
+    }
+
+    /// <summary>
+    /// Same destroyed-object guard as OnQinQiongCallback.
+    /// </summary>
+    public virtual void OnEffectCallBack(Effect.EventType eventType, Effect ef, GameObject eventGO)
+    {
+        if (null == this)
+        {
+            return;
+        }
+
+        switch (eventType)
+        {
+            case Effect.EventType.Arrive:
+                OnEffectArriveCallBack(ef, eventGO);
+                break;
+            case Effect.EventType.Stop:
+                OnEffectStopCallBack(ef);
+                break;
+        }
+    }
+
+    protected void OnEffectStopCallBack(Effect ef)
+    {
+        RemoveEffect(ef);
+    }
+
+    /// <summary>
+    /// Inactive hit objects are ignored, so a hidden fighter takes no arrival damage.
+    /// </summary>
+    protected void OnEffectArriveCallBack(Effect ef, GameObject eventGO)
+    {
+        if (null == eventGO || !eventGO.activeSelf)
+        {
+            return;
+        }
+        ActorDummy target = eventGO.transform.parent.GetComponent<ActorDummy> ();
+        if (null == target)
+        {
+            return;
+        }
+
+        SkillInfo skillInfo = ef.ࡏ as SkillInfo;
+        if (null != skillInfo)
+        {
+            ProcessFirstHitEffect(skillInfo);
+            ProcessHitEvent(target, skillInfo);
+        }
+    }
+
+    /// <summary>
+    /// Lower quality settings disable the higher-tier particle objects. Their entries are set to
+    /// null rather than removed, so every later loop over arg must check for null.
+    /// </summary>
+    public void InitStayEffect()
+    {
+        arg = gameObject.GetComponentsInChildren<ParticleSystem>(true);
+        if (GConfig.avc == 0)
+        {
+            for (int i = 0; i < arg.Length; i++)
+            {
+                if (arg[i].gameObject.CompareTag("Quality 1") || arg[i].gameObject.CompareTag("Quality 2"))
+                {
+                    arg[i].gameObject.SetActive(false);
+                    arg[i] = null;
+                }
+            }
+        }
+        else if(GConfig.avc == 1)
+        {
+            for (int i = 0; i < arg.Length; i++)
+            {
+                if (arg[i].gameObject.CompareTag("Quality 2"))
+                {
+                    arg[i].gameObject.SetActive(false);
+                    arg[i] = null;
+                }
+            }
+        }
+    }
+
+    public void InitEquipmentsSkill()
+    {
+        for (int i = 0; i < aqi.ࡠ.Length; i++)
+        {
+            if (aqi.ࡠ[i] != null)
+            {
+                AddEquipmentSkill(aqi.ࡠ[i].mqr.ࡂ);
+            }
+        }
+        if (aqi.ࢤ > 0)
+        {
+            AddSetSkill(aqi.ࢤ, aqi.ࠍ, aqi.ࢷ);
+        }
+    }
+
+    /// <summary>
+    /// val is passed through to the skill; 0 is the default when no affix value applies.
+    /// </summary>
+    public EquipmentSkill AddEquipmentSkill(int key, int val = 0)
+    {
+        EquipmentSkill skill = new EquipmentSkill(this, key, val);
+        equipmentSkills.Add(skill);
+        return skill;
+    }
+
+    /// <summary>
+    /// Undoes what the equipment skill registered: per-skill extra effects for event ࢊ, otherwise
+    /// its delegate for the event.
+    /// </summary>
+    public void RemoveEquipmentSkill(EquipmentSkill skill)
+    {
+        if(null != skill.pcx)
+        {
+            int eventId = skill.pcx.pzq;
+            if(EquipmentSkill.ࢊ == eventId)
+            {
+                for (int i = 0; i < msf.ࢳ[0].Length; i++)
+                {
+                    if (null != msf.ࢳ[0][i] && msf.ࢳ[0][i].ࡠ>0 &&  msf.ࢳ[0][i].exj.pwc == skill.pcx.ࠍ)
+                    {
+                        // Bit 1 of pzr targets normal-form skills and bit 2 targets
+                        // transformed-form skills at the same index.
+                        if ((1 & (int)skill.pcx.pzr) != 0)
+                        {
+                            msf.ࢳ[0][i].RemoveExtraEffect(skill.pcx.ࢮ);
+                        }
+                        if ((2 & (int)skill.pcx.pzr) != 0)
+                        {
+                            msf.ࢳ[1][i].RemoveExtraEffect(skill.pcx.ࢮ);
+                        }
+                    }
+                }
+            }
+            else if(equipSkillDelegates.ContainsKey(eventId))
+            {
+                equipSkillDelegates[eventId] -= skill.IncreaseData;
+
+                // A multicast delegate becomes null once its last handler is removed, so the
+                // dictionary entry is dropped.
+                if (equipSkillDelegates[eventId] == null)
+                {
+                    equipSkillDelegates.Remove(eventId);
+                }
+            }
+        }
+        equipmentSkills.Remove(skill);
+    }
+
+    /// <summary>
+    /// pjn is comma-separated. Entries that fail to parse are skipped instead of throwing.
+    /// </summary>
+    protected void AddEquipmentSkill(AffixModel affix)
+    {
+        string[] eventIDs = affix.pjn.Split(',');
+        for(int i = 0; i < eventIDs.Length; i++)
+        {
+            int evtId = 0;
+            if (int.TryParse(eventIDs[i], out evtId))
+            {
+                AddEquipmentSkill(evtId, affix.ࡋ);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Set bonuses are tiered: two pieces add the ppm list, and three or more also add the ࢿ list.
+    /// </summary>
+    protected void AddSetSkill(int setid, int setEffect, int val)
+    {
+        EquipmentSet data = TableManager.GetInstance().GetDataByKey(typeof(EquipmentSet), setid) as EquipmentSet;
+        if (setEffect >= 2 && !Strings.IsEmpty(data.ppm))
+        {
+            string[] keys = data.ppm.Split(',');
+            foreach (var key in keys)
+            {
+                int cKey = int.Parse(key);
+                AddEquipmentSkill(cKey, val);
+            }
+        }
+        if (setEffect >= 3 && !Strings.IsEmpty(data.ࢿ))
+        {
+            string[] keys = data.ࢿ.Split(',');
+            foreach (var key in keys)
+            {
+                int cKey = int.Parse(key);
+                AddEquipmentSkill(cKey, val);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Several handlers can share an event id; they are combined into one multicast delegate.
+    /// </summary>
+    public void RegisterEquipSkillDelegate(int evtId, EquipSkillDelegate eqp)
+    {
+        if (!equipSkillDelegates.ContainsKey(evtId))
+        {
+            equipSkillDelegates.Add(evtId, eqp);
+        }
+        else
+        {
+            equipSkillDelegates[evtId] += eqp;
+        }
+    }
+
+    public void NotifyEquipSkillDelegate(int eventId, float val)
+    {
+        // Equipment events are suppressed entirely during the slash state.
+        if (BattleSceneManager.GetInstance().ࡈ == BattleState.Slash)
+        {
+            return;
+        }
+        EquipSkillDelegate del = null;
+        if (equipSkillDelegates.TryGetValue(eventId, out del))
+        {
+            del(val);
+        }
+    }
+
+    /// <summary>
+    /// breakTime is in milliseconds: the animator pause takes it as is, and the camera shake
+    /// converts it to seconds (500 gives 0.5 s).
+    /// </summary>
+    public virtual void OnBreakEvent(int breakTime)
+    {
+        if (DeadStyle.DEAD_TYPE_NORMAL == ࡿ)
+        {
+            return;
+        }
+        arj = true;
+        PauseAnimator (breakTime);
+        BattleCameraDummy.GetInstance().ShakeCamera(1.2f, 0.5f, breakTime * 1e-3f);
+    }
+
+    protected void AddRenderMaterial(string matpath)
+    {
+        if (string.IsNullOrEmpty(matpath))
+        {
+            return;
+        }
+        ResManager.pcs.loadAssetT<Material>(matpath, OnAddMaterial);
+    }
+
+    /// <summary>
+    /// Renderer.materials hands back an array, so it is resized and assigned back for the new
+    /// material to take effect. Example: 2 materials become 3, with the new one last.
+    /// </summary>
+    protected void OnAddMaterial(UnityEngine.Object tempObject, System.Object param1 = null, System.Object param2 = null, System.Object param3 = null)
+    {
+        if (null == tempObject)
+        {
+            return;
+        }
+        Material finaleMat = tempObject as Material;
+        Material[] allMats = aqo[ࢴ].materials;
+        int matLen = allMats.Length;
+        Array.Resize(ref allMats, matLen + 1);
+        allMats[matLen] = finaleMat;
+        aqo[ࢴ].materials = allMats;
+    }
+    /// <summary>
+    /// Hides the model and plays the death-break effect for the current dead style.
+    /// </summary>
+    protected void CreateDeadBreakEffect()
+    {
+        ShowRenderObject(false);
+        CreateEffect(ࢊ[(int)ࡿ]);
+    }
+
+    /// <summary>
+    /// Waits a second, then once a second, while running in the Moving state with more than 5 units
+    /// to the steering target, fires Jump with a 10% chance.
+    /// </summary>
+    protected IEnumerator RandomJump()
+    {
+        yield return new WaitForSeconds(1);
+
+        while(true)
+        {
+            if (BattleSceneManager.GetInstance().ࡈ == BattleState.Moving)
+            {
+                if (ࡷ[ࢴ].IsState(ActorState.StateHash.hash_run))
+                {
+                    Vector3 delta = aqq[ࢴ].steeringTarget - msi.transform.position;
+                    float mag = delta.magnitude;
+                    if (mag > 5)
+                    {
+                        int percent = UnityEngine.Random.Range (0, 100);
+                        if (percent < 10)
+                        {
+                            ࡊ[ࢴ].SetTrigger ("Jump");
+                        }
+                    }
+                }
+            }
+
+            yield return new WaitForSeconds (1);
+        }
+    }
+
+    /// <summary>
+    /// Only acts while the Run flag is set, so the move-end callback fires at most once per move.
+    /// </summary>
+    public void StopRunning()
+    {
+        if (ࡊ[ࢴ].GetBool("Run"))
+        {
+            ࢆ = false;
+            ࡊ[ࢴ].SetBool ("Run", false);
+            aqq[ࢴ].enabled = false;
+            ࡊ[ࢴ].applyRootMotion = false;
+            if(null != onMoveEnd)
+            {
+                onMoveEnd();
+                onMoveEnd = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Waits until the triggered animation reports a length, then lerps from the old position to
+    /// the target over that length. ࢤ stays set afterwards, which stops UpdateOrientation from
+    /// turning the fighter.
+    /// </summary>
+    public IEnumerator SmoothMoveToPosition(string trigger, Transform target)
+    {
+        Vector3 oldPos = msj;
+        msk = target.rotation;
+        ࢤ = true;
+        ࡊ[ࢴ].SetTrigger (trigger);
+        float delayTime = 0f;
+        // The next animation length reads 0 until the trigger has been picked up, so poll frame by
+        // frame.
+        while (delayTime == 0f)
+        {
+            yield return null;
+            delayTime = ࠈ.GetNextAnimationLength ();
+        }
+
+        float curTime = 0f;
+        while (curTime < delayTime)
+        {
+            yield return null;
+            curTime += Time.deltaTime;
+            msj = Vector3.Lerp (oldPos, target.position , curTime / delayTime);
+        }
+        ࡊ[ࢴ].SetBool("Run", true);
+    }
+
+    /// <summary>
+    /// Breaks references so the data, head info and components do not keep this fighter alive, then
+    /// stops any skill sound.
+    /// </summary>
+    void OnDestroy ()
+    {
+        if (null != aqi)
+        {
+            aqi.agp = null;
+        }
+        if (null != ࠎ)
+        {
+            ࠎ.close ();
+            ࠎ = null;
+        }
+        if (null != ࡑ)
+        {
+            ࡑ.Clear ();
+        }
+        if (null != ࡺ)
+        {
+            ࡺ.Clear ();
+        }
+        ࣁ = null;
+        aqs = null;
+        ࡊ[0] = null;
+        ࡊ[1] = null;
+        ࡷ[0] = null;
+        ࡷ[1] = null;
+        aqn [0] = null;
+        aqn [1] = null;
+        aqr[0] = null;
+        aqr[1] = null;
+        aqo[0] = null;
+        aqo[1] = null;
+        aqp[0] = null;
+        aqp[1] = null;
+        aqq[0] = null;
+        aqq[1] = null;
+        SkillBreak();
+    }
+    
+    /// <summary>
+    /// Waits one frame before tearing down so callers in the current frame can finish with this
+    /// fighter.
+    /// </summary>
+    protected virtual IEnumerator RemoveSelf()
+    {
+        yield return null;
+        
+        if (null != aqs)
+        {
+            aqs.Clear ();
+            aqs = null;
+        }
+        BattleSceneManager.GetInstance().ࠚ.Remove(this);
+
+        Destroy (ࠎ.gameObject);
+        Destroy (gameObject);
+
+        // If an extra AI object is attached, it is shown again, and either plays Die or is paused
+        // during the behead sequence.
+        if (null != msm && null != msm.ࡨ )
+        {
+            msm.ࡨ.gameObject.SetActive (true);
+            if (msm.ࡨ.ࢹ)
+            {
+                msm.ࡨ.ࡏ.SetTrigger ("Die");
+            }
+            else if (BeheadSystem.GetInstance().ࡁ)
+            {
+                msm.ࡨ.Pause (true);
+            }
+        }
+    }
+
+    public void RemoveActor()
+    {
+        StartCoroutine(RemoveSelf());
+    }
+    /// <summary>
+    /// Pets and other fighters read their aqu value from different BattlePerform tables, both
+    /// indexed by pqw.
+    /// </summary>
+    public void InitActorData(int id, int level, int quality)
+    {
+        aqi = new ActorData(id, level, quality);
+        if (aqi.IsType(ActorType.Pet))
+        {
+            aqu = BattlePerform.tr[aqi.msa.pqw];
+        }
+        else
+        {
+            aqu = BattlePerform.ࠎ[aqi.msa.pqw];
+        }
+    }
+
+    public void InitActorData(ActorData data)
+    {
+        aqi = data;
+        if (aqi.IsType(ActorType.Pet))
+        {
+            aqu = BattlePerform.tr[aqi.msa.pqw];
+        }
+        else
+        {
+            aqu = BattlePerform.ࠎ[aqi.msa.pqw];
+        }
+        aqi.ResetSkillExtraEffect();
+    }
+
+    /// <summary>
+    /// Builds one form slot. The buff pool is created only on the first call. The nav agent starts
+    /// disabled, and updatePosition stays off so movement comes from root motion.
+    /// </summary>
+    public void InitActorResource(int Index, GameObject g)
+    {
+        if (null == aqs)
+        {
+            aqs = gameObject.AddComponent<BuffPool>();
+            aqs.ࢲ = this;
+        }
+        aqn[Index] = g;
+        aqn[Index].transform.parent = transform;
+        aqr[Index] = aqn[Index].AddComponent<AnimationListener>();
+        aqr[Index].SetActorDummy(this);
+        ࡊ[Index] = aqn[Index].GetComponent<Animator>();
+        ࡊ[Index].applyRootMotion = false;
+        aqq[Index] = aqn[Index].GetComponent<NavMeshAgent>();
+        aqo[Index] = aqn[Index].GetComponentInChildren<SkinnedMeshRenderer>();
+        ReplaceRenderMaterial (Index);
+        if (Index == 0)
+        {
+            aqn[Index].transform.localScale = aqi.msb.psl * Vector3.one;
+        }
+        else
+        {
+            aqn[Index].transform.localScale = aqi.msb.psm * Vector3.one;
+        }
+        aqq[Index].updatePosition = false;
+        aqq[Index].enabled = false;
+        ࡷ[Index] = new ActorState(ࡊ[Index], this);
+    }
+
+    /// <summary>
+    /// Polls until skinned renderers exist, since models may finish loading late. The second form
+    /// is checked only for transformable fighters, and it is hidden once found.
+    /// </summary>
+    public bool ActorResourceDone()
+    {
+        if(null == aqo[0])
+        {
+            aqo[0] = aqn[0].GetComponentInChildren<SkinnedMeshRenderer>();
+            if (null == aqo[0])
+            {
+                return false;
+            }
+            ReplaceRenderMaterial (0);
+        }
+        if (msf.ActorTransforable() && null == aqo[1])
+        {
+            aqo[1] = aqn[1].GetComponentInChildren<SkinnedMeshRenderer>();
+            if (null == aqo[1])
+            {
+                return false;
+            }
+            aqn[1].SetActive(false);
+            ReplaceRenderMaterial(1);
+        }
+        return true;
+    }
+
+    protected void ReplaceRenderMaterial(int index)
+    {
+        if (index == 0)
+        {
+            HeroToolkit.ReplaceRenderMaterial(aqn[0], aqi.msb.ࠎ);
+        }
+        else
+        {
+            HeroToolkit.ReplaceRenderMaterial(aqn[1], aqi.msb.psj);
+        }
+    }
+
+    /// <summary>
+    /// Looks up a material named after the form's material plus the loaded scene name, for example
+    /// base "hero" in scene "arena" gives "hero_arena". It only logs a warning when the material is
+    /// missing.
+    /// </summary>
+    public void ReplaceRenderMaterialFile()
+    {
+        string matName = Application.loadedLevelName;
+        if (ࢴ == 0)
+        {
+            matName = aqi.msb.ࠎ + "_" + matName;
+        }
+        else
+        {
+            matName = aqi.msb.psj + "_" + matName;
+        }
+
+        Material mat = ResManager.pcs.loadAssetSync<Material>(matName, ResManager.ResideType.None);
+        if(null != mat)
+        {
+            aqo[ࢴ].material = mat;
+        }
+        else
+        {
+            LogManager.GetInstance().LogWarning(aqn[ࢴ].name + " 没有找到材质: "+matName, LogManager.ModuleFilter.Battle, this);
+        }
+    }
+
+    public void InitHpMpInfo()
+    {
+        aqi.InitHpMpInfo ();
+        if (null != ࠎ)
+        {
+            ࠎ.initBlood (aqi.ࡌ[2], (float)aqi.ࡗ[0].aqd / aqi.ࡌ[2], IsMonster(), aqi.IsType(ActorType.Pet));
+            ࠎ.ࡤ = aqi.GetHp ();
+            ࠎ.ࠁ = aqi.ࡗ[0].ࡳ;
+            ࠎ.mui = aqi.GetMp ();
+        }
+    }
+
+    /// <summary>
+    /// num is positive to heal and negative to damage; 0 does nothing and returns false. Returns
+    /// true only when this call kills the fighter. behit nonzero picks the transformed-form damage
+    /// number style.
+    /// </summary>
+    public virtual bool ChangeHp(float num, DamageInfoManager.NumberLevel level, int behit = 0)
+    {
+        if (num == 0)
+            return false;
+
+        // During a slash phase every number is shown in crit style.
+        if (BeheadSystem.GetInstance().ࢁ > 0)
+        {
+            level = DamageInfoManager.NumberLevel.Cri;
+        }
+
+        if (level== DamageInfoManager.NumberLevel.Normal)
+        {
+            if (num > 0)
+            {
+                // Floating numbers round up: 12.1 shows as 13.
+                DamageInfoManager.muf.showDamage(
+                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.Heal,
+                    Mathf.CeilToInt(num)
+                );
+            } else if(num < 0)
+            {
+                if (behit == 0)
+                {
+                    DamageInfoManager.muf.showDamage(
+                        GHelper.getSubGameObjectByPath (msi, HeadBonePath).transform, DamageInfoManager.TypeID.Normal,
+                        Mathf.CeilToInt (-num)
+                    );
+                }
+                else
+                {
+                    DamageInfoManager.muf.showDamage(
+                        GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.TransNormal,
+                        Mathf.CeilToInt(-num)
+                    );
+                }
+            }
+        }
+        else if(level== DamageInfoManager.NumberLevel.Cri)
+        {
+            if (num > 0)
+            {
+                DamageInfoManager.muf.showDamage(
+                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.CriHeal,
+                    Mathf.CeilToInt(num)
+                );
+            } else if(num < 0)
+            {
+                if (behit == 0)
+                {
+                    DamageInfoManager.muf.showDamage(
+                        GHelper.getSubGameObjectByPath (msi, HeadBonePath).transform, DamageInfoManager.TypeID.Cri,
+                        Mathf.CeilToInt (-num)
+                    );
+                }
+                else
+                {
+                    DamageInfoManager.muf.showDamage(
+                        GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.TransCri,
+                        Mathf.CeilToInt(-num)
+                    );
+                }
+            }
+        }
+
+        if (num < 0)
+        {
+            // Reports damage as a fraction of max HP: 50 damage against 1000 max HP reports 0.05.
+            NotifyEquipSkillDelegate(EquipmentSkill.evl, -num / aqi.ࡗ[0].aqd);
+        }
+
+        // HP is clamped to the range 0 to max HP.
+        float hp = (float)aqi.GetHp() + num;
+        if (hp < 0.0f)
+        {
+            hp = 0;
+        }
+        else if (hp > aqi.ࡗ[0].aqd)
+        {
+            hp = aqi.ࡗ[0].aqd;
+        }
+        aqi.SetHp(hp);
+
+        float hpMax = aqi.ࡗ[0].aqd;
+        float rate = hp / hpMax;
+
+        // Guide prompts for one actor id. Checks run from the lowest threshold up, so only the
+        // tightest match shows: rate 0.15 shows guide 209, and rate 0.7 shows guide 201.
+        if ( aqi.ࠅ == 90008 )
+        {
+            if( rate <= 0.2f )
+            {
+                GuideSystem.ࡅ.showGuide ( 209, true, null );
+            }
+            else if(rate <= 0.25f)
+            {
+                GuideSystem.ࡅ.showGuide ( 208, true, null );
+            }
+            else if(rate <= 0.3f)
+            {
+                GuideSystem.ࡅ.showGuide ( 207, true, null );
+            }
+            else if(rate <= 0.6f)
+            {
+                GuideSystem.ࡅ.showGuide ( 203, true, null );
+            }
+            else if(rate <= 0.8)
+            {
+                GuideSystem.ࡅ.showGuide ( 201, true, null );
+            }
+        }
+
+        aqi.notify (0);
+
+        bool died = false;
+        // Death is handled only once; an actor already marked dead is not killed again.
+        if (hp <= 0.0f && !ࢹ)
+        {
+            died = OnDie();
+            if (died)
+            {
+                aqi.notify (102);
+            }
+        }
+        return died;
+    }
+
+    /// <summary>
+    /// A positive num is ignored while a buff disables MP recovery. Floating numbers truncate
+    /// toward zero (2.9 shows as 2), and MP loss shows as a negative value.
+    /// </summary>
+    public void ChangeMp(float num, DamageInfoManager.NumberLevel mpRefreshStyle = DamageInfoManager.NumberLevel.None)
+    {
+        if (num == 0)
+            return;
+        if (num > 0 && msl.GetDisableMpRecover())
+            return;
+        if (mpRefreshStyle== DamageInfoManager.NumberLevel.Normal)
+        {
+            if (num > 0)
+            {
+                DamageInfoManager.muf.showDamage(
+                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.NormalHuiLan,
+                    (int)num
+                );
+            } else
+            {
+                DamageInfoManager.muf.showDamage(
+                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.NormalShaoLan,
+                    (int)num
+                );
+            }
+        }
+        else if(mpRefreshStyle== DamageInfoManager.NumberLevel.Cri)
+        {
+            if (num > 0)
+            {
+                DamageInfoManager.muf.showDamage(
+                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiHuiLan,
+                    (int)num
+                );
+            } else
+            {
+                DamageInfoManager.muf.showDamage(
+                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiShaoLan,
+                    (int)num
+                );
+            }
+        }
+
+        // MP is clamped to the range 0 to max MP, and only the real gain (after clamping) is
+        // reported to equipment events.
+        float oldMp = aqi.GetMp ();
+        aqi.SetMp(oldMp + num);
+        if (aqi.GetMp() < 0.0f)
+        {
+            aqi.SetMp(0);
+        }
+        if (aqi.GetMp() > aqi.ࡗ[0].ࡳ)
+        {
+            aqi.SetMp(aqi.ࡗ[0].ࡳ);
+        }
+
+        if(aqi.GetMp() - oldMp > 0.0f)
+        {
+            NotifyEquipSkillDelegate(EquipmentSkill.ࠅ, aqi.GetMp() - oldMp);
+        }
+        aqi.notify (0);
+
+        // Monsters show the warning effect while their MP is above 60% of max.
+        if (null != ࠎ && IsMonster())
+        {
+            if(msf.GetMp() > msf.ࡗ[0].ࡳ*0.6f)
+            {
+                if( !ࠎ.effect_warning.activeSelf )
+                {
+                    ࠎ.effect_warning.SetActive(true);
+                }
+            }
+            else if(ࠎ.effect_warning.activeSelf)
+            {
+                ࠎ.effect_warning.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// If no path can be set, the fighter snaps to the destination and is treated as arrived
+    /// immediately.
+    /// </summary>
+    public virtual void StartMove(Vector3 targetpos, OnAnimationEnd oae)
+    {
+        aqq[ࢴ].enabled = true;
+        if (aqq[ࢴ].SetDestination(targetpos))
+        {
+            ࢀ = false;
+            aqk = false;
+            ࢆ = true;
+            ࡊ[ࢴ].SetBool("Run", true);
+            ࡊ[ࢴ].applyRootMotion = true;
+            ࠏ = float.MaxValue;
+            onMoveEnd = oae;
+        }
+        else
+        {
+            LogManager.GetInstance().LogError (this + " Can not set destination.");
+            msj = targetpos;
+            aqq[ࢴ].enabled = false;
+            BattleSceneManager.GetInstance().OnHeroReadyFight(gameObject);
+            FaceToNearestEnemy ();
+            ࡧ = 0f;
+        }
+    }
+
+    public void SetPosition(Vector3 targetpos)
+    {
+        msj = targetpos;
+        ࢆ = false;
+        aqq[ࢴ].enabled = false;
+        ࡊ[ࢴ].SetBool ("Run", false);
+        ࡊ[ࢴ].applyRootMotion = false;
+        FaceToNearestEnemy ();
+        ࡧ = 0f;
+    }
+
+    /// <summary>
+    /// At quality 0 the foreground effect is done by swapping shaders; layer 11 is the foreground.
+    /// At other quality levels the layer of every child and tracked effect is changed instead.
+    /// </summary>
+    public void SetLayer(int ly)
+    {
+        try
+        {
+            if (GConfig.avc == 0)
+            {
+                if (ly == 11) //FOREGROUND_LAYER
+                {
+                    aqo[ࢴ].material.shader = GetForegroundShader();
+                } else
+                {
+                    aqo[ࢴ].material.shader = GetDefaultShader();
+                }
+            }
+            else
+            {
+                Transform[] gos = gameObject.GetComponentsInChildren<Transform>(true);
+                for (int i = 0, to = gos.Length; i < to; i++)
+                {
+                    gos[i].gameObject.layer = ly;
+                }
+                for (int i = 0; i < ࢰ.Count; i++)
+                {
+                    ࢰ[i].setLayer(ly);
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            LogManager.GetInstance().LogException(null, e, LogManager.ModuleFilter.Battle, this);
+        }
+    }
+
+    /// <summary>
+    /// Copies the other fighter's shader, or its layer, using the same quality rule as
+    /// SetLayer(int).
+    /// </summary>
+    public void SetLayer(ActorDummy actor)
+    {
+        try
+        {
+            if (GConfig.avc == 0)
+            {
+                aqo[ࢴ].material.shader = actor.aqo[ࢴ].material.shader;
+            }
+            else
+            {
+                Transform[] gos = gameObject.GetComponentsInChildren<Transform>(true);
+                for (int i = 0, to = gos.Length; i < to; i++)
+                {
+                    gos[i].gameObject.layer = actor.gameObject.layer;
+                }
+                for (int i = 0; i < ࢰ.Count; i++)
+                {
+                    ࢰ[i].setLayer(actor.gameObject.layer);
+                }
+            }
+        }
+        catch (Exception e)
+        {
+            LogManager.GetInstance().LogException(null, e, LogManager.ModuleFilter.Battle, this);
+        }
+    }
+
+    /// <summary>
+    /// snap false freezes the animator but leaves effects playing.
+    /// </summary>
+    public void Pause(bool snap = true)
+    {
+        ࡻ = 1;
+        if (snap)
+        {
+            PauseEffects ();
+        }
+    }
+
+    public void Resume(bool gogo = true)
+    {
+        ࡻ = 0;
+        if (gogo)
+        {
+            ResumeEffects ();
+        }
+    }
+
+    /// <summary>
+    /// When the renderer is not cached yet, every skinned renderer under the model is toggled
+    /// instead.
+    /// </summary>
+    public void ShowRenderObject(bool render)
+    {
+        if(aqo[ࢴ] == null)
+        {
+            if(null == msi)
+            {
+                return;
+            }
+            SkinnedMeshRenderer[] temp = msi.GetComponentsInChildren<SkinnedMeshRenderer>();
+            for(int i = 0, to = temp.Length; i < to; i++)
+            {
+                temp[i].enabled = render;
+            }
+        }else
+        {
+            aqo[ࢴ].enabled = render;
+        }
+        for(int i = 0; i<arg.Length; i++)
+        {
+            if (arg[i] != null)
+            {
+                arg[i].renderer.enabled = render;
+            }
+        }
+        ShowEffects (render);
+    }
+
+    /// <summary>
+    /// realSyncWithHit scales the hit-stop duration for this hit only and is reset afterwards.
+    /// Processing stops at the first target whose hit turns into a shape-shift.
+    /// </summary>
+    public virtual void OnHitEventImp(SkillInfo skillinfo, float realSyncWithHit)
+    {
+        aqy = realSyncWithHit;
+        if (SkillManager.IsAOESkill(skillinfo))
+        {
+            DetectAttackTarget(skillinfo);
+        }
+        ProcessFirstHitEffect(skillinfo);
+        for (int i = 0; i < skillinfo.ࡡ.Count; i++)
+        {
+            if (ProcessHitEvent(skillinfo.ࡡ[i], skillinfo))
+            {
+                break;
+            }
+        }
+        aqy = 0;
+    }
+
+    /// <summary>
+    /// Resets the animation speed factor. Targets are picked now unless the skill picks random
+    /// targets.
+    /// </summary>
+    public virtual void OnPerpareEndImp()
+    {
+        ara = 1.0f;
+        if (!BeheadSystem.GetInstance().ࠀ)
+        {
+            Pause (true);
+        }
+        if (!SkillManager.IsRandomTarget(ࡒ))
+        {
+            DetectAttackTarget(ࡒ);
+        }
+    }
+
+    public virtual void OnHeroShowEnd()
+    {
+        if (BattleSceneManager.GetInstance().IsBeforeBattle())
+        {
+            BattleSceneManager.GetInstance().OnHeroShowEnd();
+        }
+        else if (BattleSceneManager.GetInstance().ࡈ == BattleState.Fighting)
+        {
+            BattleSceneManager.GetInstance().ResumeActors();
+        }
+    }
+
+    /// <summary>
+    /// Fills in the head bar from current data and attaches the skill-call icons for both forms.
+    /// </summary>
+    protected virtual void OnHeadInfoLoadFinish(HeadInfo obj)
+    {
+        ࠎ = obj;
+        ࠎ.initBlood (aqi.ࡌ[2], (float)aqi.ࡗ[0].aqd / aqi.ࡌ[2], IsMonster(), aqi.IsType(ActorType.Pet));
+        ࠎ.ࡤ = aqi.GetHp ();
+        ࠎ.ࠁ = aqi.ࡗ[0].ࡳ;
+        ࠎ.mui = aqi.GetMp ();
+        ࠎ.ࡏ = aqi.mrz;
+        ࠎ.init(this);
+        for (int i = 0; i < 2; i++)
+        {
+            if(null != aqi.ࢳ[i][SkillManager.bca])
+            {
+                GameObject obje = ResManager.pcs.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bca].exj.ࡥ, ResManager.ResideType.None);
+                if(null != obje)
+                {
+                    obje.transform.parent = ࠎ.effect_ending_skill [i].transform;
+                    obje.transform.localPosition = Vector3.zero;
+                    obje.transform.localScale = Vector3.one;
+                }
+            }
+            if (aqi.ActorTransforable() && null != aqi.ࢳ[i][SkillManager.bcb])
+            {   
+                GameObject obje = ResManager.pcs.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bcb].exj.ࡥ, ResManager.ResideType.None);
+                if(null != obje)
+                {
+                    obje.transform.parent = ࠎ.effect_trans_skill [i].transform;
+                    obje.transform.localPosition = Vector3.zero;
+                    obje.transform.localScale = Vector3.one;
+                }
+            }
+        }
+    }
+    
+    /// <summary>
+    /// Runs only on the first hit of a skill use; ResetHitCounter sets ࡆ, and ProcessHitEvent
+    /// clears it.
+    /// </summary>
+    protected void ProcessFirstHitEffect(SkillInfo skill)
+    {
+        if(skill.ࡆ)
+        {
+            NotifyEquipSkillDelegate(EquipmentSkill.ࠤ, 1.0f);
+            if(skill.exj.pwc ==1)
+            {
+                NotifyEquipSkillDelegate(EquipmentSkill.ࠎ, 1.0f);
+            }
+            ProcessSkillBuff(skill);
+            if(skill.ࡱ.ewt > 0)
+            {
+                // Collected first, then killed, because killing inside the first loop could change
+                // the list being iterated.
+                List<ActorDummy> allPets = new List<ActorDummy>();
+                List<ActorDummy> friends = MonsterManager.GetInstance().ban;
+                for(int i = 0, to = friends.Count; i< to; i++)
+                {
+                    if(null != friends[i] && friends[i].msf.IsType(ActorType.Pet))
+                    {
+                        allPets.Add(friends[i]);
+                    }
+                }
+                for(int i =0, to = allPets.Count; i<to; i++)
+                {
+                    allPets[i].ChangeHp(-(float)allPets[i].msf.GetHp(), DamageInfoManager.NumberLevel.None);
+                }
+                skill.ࡱ.TriggerEffect(this, 15);
+            }
+            if(skill.ࡱ.ࡎ != 0)
+            {
+                // Self-damage as a fraction of current HP: ࡎ = 0.3 at 800 HP costs 240. At 1 or
+                // more no number is shown.
+                float num = aqi.GetHp()*skill.ࡱ.ࡎ;
+                if (skill.ࡱ.ࡎ >= 1.0f)
+                {
+                    StartCoroutine (DelayChangeHp (-num, 0, DamageInfoManager.NumberLevel.None));
+                }
+                else
+                {
+                    StartCoroutine (DelayChangeHp (-num, 0, DamageInfoManager.NumberLevel.Normal));
+                }
+                skill.ࡱ.TriggerEffect(this, 1);
+            }
+            for(int i = 0; i < skill.ࡱ.ewx.Count; i++)
+            {
+                // One heal per full step of missing HP: 45% missing with step 0.2 gives 2 steps,
+                // so heal = 2 × max HP × ࠒ × heal factor.
+                float curPerc = 1.0f - (float)aqi.GetHp()/(float)aqi.ࡗ[0].aqd;
+                int temp1 = Mathf.FloorToInt(curPerc / skill.ࡱ.ewx[i].ewd);
+                float addOn = temp1 * (float)aqi.ࡗ[0].aqd * skill.ࡱ.ewx[i].ࠒ * msf.GetActorHealed();
+                BeHealed(addOn, DamageInfoManager.NumberLevel.Normal);
+            }
+            if (skill.ࡱ.exb >= 0.0f)
+            {
+                ard = skill.ࡱ.exb;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Returns true only when the skill became a shape-shift, which tells the caller to stop
+    /// processing further targets. Exceptions are logged, not rethrown.
+    /// </summary>
+    protected bool ProcessHitEvent(ActorDummy target, SkillInfo skill)
+    {
+        try
+        {
+            if (BattleSceneManager.GetInstance().ࡈ >= BattleState.FightFeverTimer)
+            {
+                return false;
+            }
+            // Dead targets are skipped unless the skill range code is 30.
+            if (null == target || (target.ࢹ && skill.exj.ࢣ != 30))
+            {
+                return false;
+            }
+            // A dead caster may still hit only with its dead skill, and only if the skill's ࡠ is
+            // nonzero.
+            if(ࢹ)
+            {
+                if(false == aqi.HasSkill(SkillManager.ࡲ))
+                {
+                    return false;
+                }
+                if(0 == skill.ࡠ)
+                {
+                    return false;
+                }
+            }
+
+            // Everything in this block runs once per target per skill use, on that target's first
+            // hit.
+            if (null != this && skill.GetHitCounter(target, this) == 0)
+            {
+                for (int i = 0; i < skill.ࡱ.ࢫ.Count; i++)
+                {
+                    if (-1 == skill.ࡱ.ࢫ[i].ࢠ ||
+                        !target.msl.HasBuff(skill.ࡱ.ࢫ[i].ࢠ, skill.ࡱ.ࢫ[i].ࢷ, skill.ࡱ.ࢫ[i].ewb))
+                    {
+                        TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.ࡱ.ࢫ[i].ewa) as TableBuff;
+                        if (buff.ࢀ == 0)
+                        {
+                            target.msl.AddBuff(skill.ࡱ.ࢫ[i].ewa, this, ࡒ);
+                            if (0 != skill.ࡱ.ࢫ[i].ࡗ)
+                            {
+                                target.CreateEffect(skill.ࡱ.ࢫ[i].ࡗ);
+                            }
+                        }
+                        else
+                        {
+                            ProcessSkillBuff(buff, ࡒ, skill.ࡱ.ࢫ[i].ࡗ);
+                        }
+                        skill.ࡱ.TriggerEffect(this, 27);
+                    }
+                }
+
+                ProcessSkillBuffToTarget (skill, target);
+                // Extra buffs apply only when caster and target are on the same side.
+                if (skill.ࡱ.ࡱ.Count != 0 && IsMonster() == target.IsMonster())
+                {
+                    for(int i = 0, to = skill.ࡱ.ࡱ.Count; i < to; i++)
+                    {
+                        ProcessSkillBuffToTarget (skill.ࡱ.ࡱ [i], skill, target);
+                    }
+                }
+
+                if (skill.ࡱ.ࡤ > 0)
+                {
+                    target.ChangeMp(-target.ࡒ.exj.ࡅ * skill.ࡱ.ࡤ, DamageInfoManager.NumberLevel.Normal);
+                    skill.ࡱ.TriggerEffect(this, 13);
+                }
+                if (skill.ࡱ.ࡣ > 0)
+                {
+                    if (target.msl.Clear(1, false) && aqz && !IsMonster())
+                    {
+                        DataManager.mop.ࡖ.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
+                    }
+
+                    skill.ࡱ.TriggerEffect(this, 10);
+                }
+                if(skill.ࡱ.ࢽ > 0)
+                {
+                    target.ChangeMp(skill.ࡱ.ࢽ, DamageInfoManager.NumberLevel.Normal);
+                    target.CreateEffect(601093);
+                    skill.ࡱ.TriggerEffect(this, 18);
+                }else if(skill.ࡱ.ࢽ < 0)
+                {
+                    target.ChangeMp(skill.ࡱ.ࢽ, DamageInfoManager.NumberLevel.Normal);
+                    target.CreateEffect(601020);
+                    skill.ࡱ.TriggerEffect(this, 18);
+                }
+                // Walks the summon upgrade chain up to ewv steps, stopping at 0 or at an entry
+                // that points to itself, then fires the summon's skill again.
+                if(skill.ࡱ.ewv > 0 && GetSummonsCount() > 0)
+                {
+                    SkillSummon summonItem = are[0].ࠀ;
+                    for (int i = 0; i < skill.ࡱ.ewv; i++)
+                    {
+                        if (0 == summonItem.pwv || summonItem.pwv == summonItem.ࡋ)
+                        {
+                            break;
+                        }
+                        summonItem = TableManager.GetInstance().GetData<SkillSummon>(summonItem.pwv);
+                    }
+                    SkillInfo summonSkill = new SkillInfo(are[0].ࡸ, 1);
+                    summonSkill.exk = summonItem;
+                    DetectAttackTarget(summonSkill);
+                    ResetHitCounter(summonSkill);
+                    ProcessSummonEffect(summonSkill, false);
+                }
+                if(skill.ࡱ.eww>0)
+                {
+                    msl.CheckMaskBuff();
+                }
+                if(null != skill.ࡱ.ewz)
+                {
+                    int cnt = target.msl.GetBuffCountByType (skill.ࡱ.ewz.ࡼ);
+                    if(cnt>0)
+                    {
+                        ChangeMp (skill.ࡱ.ewz.ewf * cnt, DamageInfoManager.NumberLevel.Normal);
+                        if (null == skill.ࡱ.ewz.ewg)
+                        {
+                            skill.ࡱ.ewz.ewg = new Dictionary<ActorDummy, float> ();
+                        }
+                        skill.ࡱ.ewz.ewg.Add (target, cnt * skill.ࡱ.ewz.ࣉ);
+                        int[] buffs = GHelper.toIntArray (skill.ࡱ.ewz.ࠂ);
+                        for (int i = 0; i < buffs.Length; i++)
+                        {
+                            target.msl.Remove (buffs [i]);
+                        }
+                    }
+                }
+                if(skill.ࡱ.exh > 0)
+                {
+                    // Heal scales with the caster's current MP, and all of that MP is spent
+                    // afterwards.
+                    float natureHeal = target.msf.ࡗ[0].aqd * (float)aqi.GetMp() * skill.ࡱ.exh;
+                    target.BeHealed (natureHeal, DamageInfoManager.NumberLevel.Normal);
+                    ChangeMp (-(float)msf.GetMp (), DamageInfoManager.NumberLevel.Normal);
+                }
+            }
+
+            switch ((SkillManager.SkillEffect)skill.exj.ࢹ)
+            {
+                case SkillManager.SkillEffect.Hurt:
+                    ProcessHurtEffect(skill, target);
+                    break;
+                case SkillManager.SkillEffect.Heal:
+                    ProcessHealEffect(skill, target);
+                    break;
+                case SkillManager.SkillEffect.Summon:
+                    ProcessSummonEffect(skill, true);
+                    break;
+                case SkillManager.SkillEffect.Transform:
+                    if (ProcessTransformEffect(skill))
+                    {
+                        return true;
+                    }
+                    break;
+            }
+
+            skill.AddHitCounter(target);
+            skill.ࡆ = false;
+        }
+        catch (Exception e)
+        {
+            LogManager.GetInstance().LogException(name + "--->" + target + " has error in skill_"+aqv+".(id = "+skill.GetSkillId()+") " + ࠈ.msu, e, LogManager.ModuleFilter.Battle, null);
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Chance roll: a value in 0–100 must be at most pys plus the skill bonus × 100. pys 30 with
+    /// bonus 0.1 gives 40%.
+    /// </summary>
+    protected void ProcessSkillBuffToTarget(int val, SkillInfo skill, ActorDummy target)
+    {
+        TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), val) as TableBuff;
+        float numPercent = UnityEngine.Random.Range(0f, 100f);
+        float bonus = 0f; 
+        if (skill != null)
+        {
+            bonus = skill.GetSkillEffectValue (aqi, SkillManager.ࠐ) * 100; 
+        }
+        if (numPercent <= buff.pys + bonus)
+        {
+            target.msl.AddBuff(buff, this, skill);
+        }
+    }
+
+    /// <summary>
+    /// Only buffs whose target code is 0 (the hit target) are rolled here; other codes go through
+    /// ProcessSkillBuff.
+    /// </summary>
+    protected void ProcessSkillBuffToTarget(SkillInfo skill, ActorDummy target)
+    {
+        for (int i = 0, to = skill.exm.Count; i < to; i++)
+        {
+            TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.exm[i]) as TableBuff;
+            if (buff.ࢀ == 0)
+            {
+                float numPercent = UnityEngine.Random.Range(0f, 100f);
+                float bonus = skill.GetSkillEffectValue (aqi, SkillManager.ࠐ) * 100;
+                if (numPercent <= buff.pys + bonus)
+                {
+                    target.msl.AddBuff(buff, this, skill);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Uses the current hit target aqt, which is set only while ProcessHurtEffect runs.
+    /// </summary>
+    public void ProcessSkillBuffToTarget(TableBuff buff)
+    {
+        if(null == aqt)
+        {
+            LogManager.GetInstance().LogError(this + " 没有攻击目标.");
+            return;
+        }
+        if(buff.ࢀ == 0)
+        {
+            float numPercent = UnityEngine.Random.Range(0f, 100f);
+            if (numPercent <= buff.pys)
+            {
+                aqt.msl.AddBuff(buff, this, null);
+            }
+        }
+    }
+
+    protected void ProcessSkillBuff(SkillInfo skill)
+    {
+        for(int i = 0, to = skill.exm.Count; i< to; i++)
+        {
+            TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.exm[i]) as TableBuff;
+            ProcessSkillBuff (buff, skill);
+        }
+    }
+
+    /// <summary>
+    /// Target code: above 0 is a target rule, -1 is enemies by id, -2 is friends by id. Each target
+    /// gets its own roll. addon is an extra effect id, and 0 means none.
+    /// </summary>
+    public void ProcessSkillBuff(TableBuff buff, SkillInfo skill, int addon = 0)
+    {
+        List<ActorDummy> targets = null;
+        if (buff.ࢀ > 0)
+        {
+            targets = TargetDetector.FindMainTarget (this, GetFriendList (), GetEnemyList (), buff.ࢀ, TargetType.All);
+        }
+        else if (buff.ࢀ == -1)
+        {
+            targets = TargetDetector.FindTargetByID(GetEnemyList(), buff.pyq);
+        }
+        else if(buff.ࢀ == -2)
+        {
+            targets = TargetDetector.FindTargetByID(GetFriendList(), buff.pyq);
+            if (targets.Count > 0)
+            {
+                if(!HasEffect(601077))
+                {
+                    SEToolkit.PlayEffectSE(601077);
+                    CreateEffect(601077);
+                }
+
+                for (int i = 0; i < targets.Count; i++)
+                {
+                    SEToolkit.PlayEffectSE(601077);
+                    targets[i].CreateEffect(601077);
+                }
+            }
+        }
+        if(null != targets)
+        {
+            for(int i = 0; i< targets.Count; i++)
+            {
+                float numPercent = UnityEngine.Random.Range(0f, 100f);
+                float bonus = 0f; 
+                if (skill != null)
+                {
+                    bonus = skill.GetSkillEffectValue (aqi, SkillManager.ࠐ) * 100; 
+                }
+                if (numPercent <= buff.pys + bonus)
+                {
+                    targets[i].msl.AddBuff(buff, this, skill);
+                    if (0 != addon)
+                    {
+                        targets[i].CreateEffect(addon);
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The main target takes 100% damage. Single-target skills in the fight also splash sh.ࡀ
+    /// percent onto extra targets.
+    /// </summary>
+    protected void ProcessHurtEffect(SkillInfo skill, ActorDummy target)
+    {
+        SkillHurt sh = skill.exk as SkillHurt;
+        ProcessHurtEffect (skill, target, sh, 100);
+
+        if (skill.ࡡ.Count == 1 && BattleSceneManager.GetInstance().IsFighting())
+        {
+            List<ActorDummy> temp = TargetDetector.FindExtraTarget (this, skill.ࡡ [0], sh);
+            for (int i = 0; i < temp.Count; i++)
+            {
+                ActorDummy dummy = temp [i];
+                if (null == dummy)
+                {
+                    continue;
+                }
+
+                ProcessHurtEffect (skill, dummy, sh, sh.ࡀ);
+            }
+        }
+    }
+
+    /// <summary>
+    /// extraSkillRate is a percentage applied to the final damage. Nothing happens outside the
+    /// window from actor init up to the fever timer.
+    /// </summary>
+    protected void ProcessHurtEffect(SkillInfo skill, ActorDummy target, SkillHurt effect, int extraSkillRate)
+    {
+        if ((int)BattleSceneManager.GetInstance().ࡈ < (int)BattleState.InitBattleActor || (int)BattleSceneManager.GetInstance().ࡈ >= (int)BattleState.FightFeverTimer)
+        {
+            return;
+        }
+        aqt = target;
+        target.ࢵ = this;
+
+        // Dodge is possible only for skills whose ࢴ is 0. Chance is target dodge minus caster
+        // accuracy, clamped; 0.25 − 0.1 gives 15%.
+        if (skill.ࡱ.ࢴ == 0)
+        {
+            float invDodge = UnityEngine.Random.Range(0f, 1f);
+            float dodge = Mathf.Clamp((float)target.msf.ࡗ[0].apu - (float)msf.ࡗ[0].apv, GameDefines.ࠁ, GameDefines.ࡣ);
+            if (invDodge < dodge)
+            {
+                float resume = target.msl.GethpRecoverOnMiss();
+                if(!resume.Equals(0))
+                {
+                    target.CreateEffect(601035);
+                    target.ChangeHp(target.msf.ࡗ[0].aqd * resume * target.msf.GetActorHealed(), DamageInfoManager.NumberLevel.Normal);
+                }
+
+                NotifyEquipSkillDelegate(EquipmentSkill.evh, 1.0f);
+                target.NotifyEquipSkillDelegate(EquipmentSkill.ࠑ, 1.0f);
+                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, DamageInfoManager.TypeID.Miss, 0);
+                return;
+            }
+
+            // 计算伤害
+            float orgDam = SkillManager.CalculateBaseHurt(skill, effect, this, target.msf);
+            // 特殊效果：每点消耗魔法调整伤害
+            if (skill.ࡱ.exe > 0)
+            {
+                // Each point of current MP adds exe of the damage: 100 MP with exe 0.01 doubles
+                // it. All MP is then spent.
+                orgDam += orgDam * aqi.GetMp() * skill.ࡱ.exe;
+                ChangeMp(-(float)msf.GetMp(), DamageInfoManager.NumberLevel.Normal);
+            }
+            // 特殊效果：施法者身上的buff影响伤害
+            for (int i = 0; i < skill.ࡱ.exf.Count; i++)
+            {
+                BuffCountEffect bce = skill.ࡱ.exf[i];
+                int cnt = msl.GetBuffCountByID(bce.ࡃ, bce.ࡸ);
+                orgDam += orgDam * cnt * bce.ࢌ;
+                // Buffs counted for bonus damage are consumed.
+                aqs.Remove(bce.ࡃ, bce.ࡸ);
+            }
+            // 特殊效果：宠物技能额外伤害
+            if (target.msf.IsType (ActorType.Pet))
+            {
+                orgDam += orgDam * skill.ࡱ.ews;
+                skill.ࡱ.TriggerEffect (this, 14);
+            }
+            // 特殊效果： 目标身上buff条件检查
+            for (int i = 0; i < skill.ࡱ.ࠈ.Count; i++)
+            {
+                if (skill.ࡱ.ࠈ[i].ࡈ == -1 || target.msl.HasBuff(skill.ࡱ.ࠈ[i].ࡈ, skill.ࡱ.ࠈ[i].evx, skill.ࡱ.ࠈ[i].evz ))
+                {
+                    orgDam *= skill.ࡱ.ࠈ[i].evy;
+                    skill.ࡱ.TriggerEffect(this, 16);
+                    if(skill.ࡱ.ࠈ[i].ࢮ != 0)
+                    {
+                        target.CreateEffect(skill.ࡱ.ࠈ[i].ࢮ);
+                    }
+                }
+            }
+            for (int i = 0; i < skill.ࡱ.ࡔ.Count; i++)
+            {
+                if (skill.ࡱ.ࡔ[i].ࡈ == -1 || msl.HasBuff(skill.ࡱ.ࡔ[i].ࡈ, skill.ࡱ.ࡔ[i].evx, skill.ࡱ.ࡔ[i].evz ))
+                {
+                    orgDam *= skill.ࡱ.ࡔ[i].evy;
+                    skill.ࡱ.TriggerEffect(this, 29);
+                    if (skill.ࡱ.ࡔ[i].ࢮ != 0)
+                    {
+                        target.CreateEffect(skill.ࡱ.ࡔ[i].ࢮ);
+                    }
+                }
+            }
+            // 特殊效果：随机减少对方魔法值
+            for (int i = 0; i < skill.ࡱ.ewu.Count; i++)
+            {
+                if (UnityEngine.Random.Range(0, 100) < skill.ࡱ.ewu[i].ࡺ)
+                {
+                    target.ChangeMp(skill.ࡱ.ewu[i].ࣄ, DamageInfoManager.NumberLevel.Normal);
+                    target.msl.AddBuff(skill.ࡱ.ewu[i].ewc, this, ࡒ);
+                    skill.ࡱ.TriggerEffect(this, 22);
+                }
+            }
+            // 伤害技能系数
+            orgDam = orgDam * extraSkillRate * 0.01f;
+
+            // Hit index for this target. It selects the per-hit percent from ࢰ, so the damage
+            // curve is spread across the skill's hits.
+            int hitCnt = skill.GetHitCounter(target, this);
+            if (hitCnt >= skill.ࢰ.Count)
+            {
+                LogManager.GetInstance().LogError(name + " skill_" + aqv + " 打击段数错误.(id = " + skill.GetSkillId() + ") 当前为:" + hitCnt + "总共为:" + skill.ࢰ.Count, LogManager.ModuleFilter.Battle, this);
+                orgDam = 0;
+            }
+            else
+            {
+                // Example: 1000 damage with a 30% slot gives 300.
+                orgDam = orgDam * skill.ࢰ[hitCnt] * 0.01f;
+            }
+
+            // 计算伤害加成
+            float attCri = (float)aqi.ࡗ[0].ࢉ + skill.ࡱ.ࢋ - (float)target.msf.ࡗ[0].apt;
+            attCri = Mathf.Clamp(attCri, GameDefines.kha, GameDefines.khb);
+
+            float invCrit = UnityEngine.Random.Range(0f, 1f);
+            DamageInfoManager.NumberLevel damStyle = DamageInfoManager.NumberLevel.Normal;
+            if (invCrit < attCri)
+            {
+                NotifyEquipSkillDelegate(EquipmentSkill.evf, 1.0f);
+                orgDam *= Mathf.Clamp((float)aqi.ࡗ[0].ࢩ, GameDefines.khc, GameDefines.khd);
+                damStyle = DamageInfoManager.NumberLevel.Cri;
+                for (int i = 0; i < skill.ࡱ.exa.Count; i++)
+                {
+                    target.msl.AddBuff(skill.ࡱ.exa[i], this, skill);
+                }
+            }
+            float dfCri = UnityEngine.Random.Range(0f, 1f);
+            // Parry chance is target parry minus caster penetration, clamped. Parry subtracts
+            // 98–100% of the target's block value, never going below 0.
+            float defend = Mathf.Clamp((float)target.msf.ࡗ[0].ࡀ - (float)msf.ࡗ[0].ࣁ, GameDefines.kgt, GameDefines.kgu);
+            if (dfCri < defend)
+            {
+                target.NotifyEquipSkillDelegate(EquipmentSkill.evg, 1.0f);
+                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, 
+                    DamageInfoManager.TypeID.Parry, 0);
+                target.CreateEffect(601040);
+                orgDam -= UnityEngine.Random.Range(0.98f, 1.0f) * (float)target.msf.ࡗ[0].ࡇ;
+                if (orgDam < 0)
+                {
+                    orgDam = 0;
+                }
+                float resume = target.msl.GethpRecoverOnParry();
+                if(!resume.Equals(0))
+                {
+                    target.CreateEffect(601035);
+                    target.ChangeHp(target.msf.ࡗ[0].aqd * resume, DamageInfoManager.NumberLevel.Normal);
+                }
+            }
+            if (skill.ࡱ.ࠋ != null)
+            {
+                orgDam *= skill.ࡱ.ࠋ.ࣇ;
+            }
+            if (skill.ࡱ.ࠎ != null)
+            {
+                if ( skill.ࡱ.ࠎ.ewj != 0)
+                {
+                    orgDam *= skill.ࡱ.ࠎ.ࢺ * skill.ࡱ.ࠎ.ewj;
+                }
+            }
+            if(null != skill.ࡱ.ewz)
+            {
+                if( null != skill.ࡱ.ewz.ewg && skill.ࡱ.ewz.ewg.ContainsKey(target))
+                {
+                    orgDam += orgDam * skill.ࡱ.ewz.ewg [target];
+                }
+            }
+            if (hitCnt == 0 && skill.ࡱ.exd > 0)
+            {
+                orgDam += skill.ࡱ.exd;
+            }
+            
+            if (null != target.msm && BeheadSystem.GetInstance().ࢁ == 1 && target.IsMonster())
+            {
+                orgDam *= target.msm.GetSlashFactor();
+            }
+
+            orgDam *= aqs.GetHurtBoost(target.msf);
+
+            // The flat first-hit bonus is a fraction of the target's max HP.
+            if (hitCnt == 0 && aqi.ࡗ[0].aqh >= 0)
+            {
+                orgDam += (float)aqi.ࡗ[0].aqh * (float)target.msf.ࡗ[0].aqd;
+            }
+
+            for (int i = 0; i < skill.ࡱ.ࠓ.Count; i++)
+            {
+                // Each threshold the target's HP ratio falls below multiplies damage again.
+                if ((float)target.msf.GetHp() / (float)target.msf.ࡗ[0].aqd < skill.ࡱ.ࠓ[i].ࠚ)
+                {
+                    orgDam *= skill.ࡱ.ࠓ[i].ࢲ;
+                }
+            }
+
+            // Damage reduction is skipped when exg is above 0. mark picks which immunity text is
+            // shown.
+            if (skill.ࡱ.exg <= 0)
+            {
+                int mark = 0;
+                float reducePercent = target.msl.GetHurtReduce(skill, out mark);
+                orgDam = (1 - reducePercent) * orgDam;
+                if (reducePercent > 0)
+                {
+                    if (aqz)
+                    {
+                        ࡒ.AddMissCounter(this, target);
+                    }
+                    switch (mark)
+                    {
+                        case 0:
+                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform,
+                                    DamageInfoManager.TypeID.MianShang, 0);
+                            break;
+                        case 1:
+                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform,
+                                    DamageInfoManager.TypeID.WuGongMianYi, 0);
+                            break;
+                        case 2:
+                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform,
+                                    DamageInfoManager.TypeID.LingGongMianYi, 0);
+                            break;
+                    }
+                }
+            }
+
+            HurtAmount damAmount = CheckHurtAmount(orgDam, target);
+            // Hit-stop scales with the sync factor from OnHitEventImp; outside that call aqy is 0,
+            // so there is no stop.
+            int shakeTime = Mathf.RoundToInt(target.OnCreateHitEffect(effect, damAmount) * aqy);
+            if (shakeTime != 0)
+            {
+                PauseAnimator (shakeTime);
+            }
+
+            // The true branch runs when the hit killed the target.
+            if (target.BeHit(this, effect.ࢺ, orgDam, shakeTime, damStyle))
+            {
+                NotifyEquipSkillDelegate(EquipmentSkill.evk, 1.0f);
+                for (int i = 0; i < skill.ࡱ.ࡽ.Count; i++)
+                {
+                    if (((int)target.msf.ࣂ & skill.ࡱ.ࡽ[i].ࢮ) != 0)
+                    {
+                        continue;
+                    }
+                    List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.ࡱ.ࡽ[i].ࡪ, TargetType.All);
+                    for (int j = 0; j < drinkTargets.Count; j++)
+                    {
+                        if (target.msf.IsType(ActorType.Pet))
+                        {
+                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡽ[i].ࠆ, DamageInfoManager.NumberLevel.Normal);
+                        }
+                        else
+                        {
+                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡽ[i].ࡇ, DamageInfoManager.NumberLevel.Normal);
+                        }
+                        drinkTargets[j].CreateEffect(601093);
+                    }
+                    skill.ࡱ.TriggerEffect(this, 19);
+                }
+            }
+            else
+            {
+                if(null != skill.ࡱ.ࠎ)
+                {
+                    if(UnityEngine.Random.Range(0.0f, 100.0f)<= skill.ࡱ.ࠎ.ࡓ)
+                    {
+                        // The stack counter grows on each successful roll; the buff applies once
+                        // the count reaches ewh, and the head marker clears on the skill's last
+                        // hit.
+                        if (++skill.ࡱ.ࠎ.ewj >= skill.ࡱ.ࠎ.ewh)
+                        {
+                            target.msl.AddBuff(skill.ࡱ.ࠎ.ewi, this, ࡒ);
+                        }
+                        target.ࢡ.addBuff (skill.ࡱ.ࠎ.ࢤ , skill.ࡱ.ࠎ.ࢤ, skill.ࡱ.ࠎ.ewj);
+                    }
+                    if( hitCnt+1 == skill.ࢰ.Count)
+                    {
+                        target.ࢡ.removeBuff (skill.ࡱ.ࠎ.ࢤ);
+                    }
+                }
+
+                if (aqs.HasBuff (BuffPool.ࡢ) && aqv != SkillManager.bca)
+                {
+                    Buff bf1 = aqs.GetFirstBuff (BuffPool.ࡢ);
+                    // Adds the buff when one hit exceeds ࢅ percent of max HP, except for the
+                    // ending skill.
+                    if (orgDam / (float)target.msf.ࡗ[0].aqd > bf1.aaw.ࢅ / 100f)
+                    {
+                        target.msl.AddBuff (bf1.aaw.ࢆ, this, ࡒ);
+                    }
+                }
+            }
+
+            target.NotifyEquipSkillDelegate(EquipmentSkill.ࡰ, 1.0f);
+            if (SkillManager.IsAOESkill(skill))
+            {
+                target.NotifyEquipSkillDelegate(EquipmentSkill.ࠀ, 1.0f);
+            }
+            if(orgDam > 0)
+            {
+                NotifyEquipSkillDelegate(EquipmentSkill.ࡒ, 1.0f);
+
+                if(hitCnt+1 == skill.ࢰ.Count && (this).GetType() == typeof(PetDummy))
+                {
+                    BeheadSystem.GetInstance().CheckLastGodSwordAttack();
+                }
+                 
+                for (int i = 0; i < skill.ࡱ.exc.Count; i++)
+                {
+                    float addOn = orgDam * skill.ࡱ.exc[i].ࢍ;
+                    List<ActorDummy> frds = GetFriendList();
+                    for (int j = 0; j < frds.Count; j++)
+                    {
+                        frds[j].ChangeHp(addOn, DamageInfoManager.NumberLevel.Normal);
+                        frds[j].CreateEffect(skill.ࡱ.exc[i].ࢾ);
+                    }
+                }
+            }
+            if (skill.ࡱ.ࠆ.Count != 0)
+            {
+                for (int i = 0; i < skill.ࡱ.ࠆ.Count; i++)
+                {
+                    TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.ࡱ.ࠆ [i]) as TableBuff;
+                    ProcessSkillBuffToTarget (buff);
+                }
+            }
+            // The hit target is valid only during this call.
+            aqt = null;
+            target.ࢵ = null;
+
+            if (skill.ࡱ.ewo > 0)
+            {
+                target.BeBreak();
+                skill.ࡱ.TriggerEffect(this, 5);
+            }
+            else if (skill.exj.pwc == 3 && hitCnt < skill.ࢰ.Count)
+            {
+                // Undoes the per-hit percent to get the full single-hit value; more than 8% of max
+                // HP knocks the target back.
+                float singleDamage = orgDam / skill.ࢰ[hitCnt] * 100;
+                float yawDamage = singleDamage/(float)target.msf.ࡗ[0].aqd ;
+                if (yawDamage > 0.08f)
+                {
+                    target.BeBreak();
+                }
+            }
+            else if ((int)damAmount > 1 )
+            {
+                target.BeBreak();
+            }
+
+            // The block below applies once per target per skill use.
+            if (hitCnt == 0)
+            {
+                aqs.CheckBuffOnFirstHit(target);
+                if (skill.ࡱ.ewm != 0f)
+                {
+                    target.ChangeMp(-skill.ࡱ.ewm, DamageInfoManager.NumberLevel.Normal);
+                    target.CreateEffect(601020);
+                    skill.ࡱ.TriggerEffect(this, 2);
+                }
+                if (skill.ࡱ.ewn != 0f)
+                {
+                    ChangeMp(skill.ࡱ.ewn, DamageInfoManager.NumberLevel.Normal);
+                    CreateEffect(601093);
+                    skill.ࡱ.TriggerEffect(this, 3);
+                }
+
+                for(int i = 0; i < skill.ࡱ.ࡩ.Count; i++)
+                {
+                    if (((int)target.msf.ࣂ & skill.ࡱ.ࡩ[i].ࢮ) != 0)
+                    {
+                        continue;
+                    }
+                    List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.ࡱ.ࡩ[i].ࡪ, TargetType.All);
+                    for (int j = 0; j < drinkTargets.Count; j++)
+                    {
+                        if (target.msf.IsType(ActorType.Pet))
+                        {
+                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡩ[i].ࠆ, DamageInfoManager.NumberLevel.Normal);
+                        }
+                        else
+                        {
+                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡩ[i].ࡇ, DamageInfoManager.NumberLevel.Normal);
+                        }
+                        drinkTargets[j].CreateEffect(601093);
+                    }
+                    skill.ࡱ.TriggerEffect(this, 7);
+                }
+                if(skill.ࡱ.ewr > 0)
+                {
+                    if (target.msl.Clear(0, false) && aqz && !IsMonster())
+                    {
+                        DataManager.mop.ࡖ.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
+                    }
+                    skill.ࡱ.TriggerEffect(this, 11);
+                }
+                for(int i = 0; i < skill.ࡱ.ࢂ.Count; i++)
+                {
+                    float temp2 = skill.ࡱ.ࢂ[i].ࡒ * target.msf.GetMp();
+                    // The MP drained is capped at what the target has.
+                    if(temp2 > target.msf.GetMp())
+                    {
+                        temp2 = target.msf.GetMp();
+                    }
+                    if (temp2 > 0)
+                    {
+                        target.ChangeMp(-temp2, DamageInfoManager.NumberLevel.Normal);
+                        target.CreateEffect(601020);
+                        ChangeMp(temp2 * skill.ࡱ.ࢂ[i].ࡏ, DamageInfoManager.NumberLevel.Normal);
+                        CreateEffect(601093);
+                    }
+                    skill.ࡱ.TriggerEffect(this, 12);
+                }
+                for (int i = 0; i < skill.ࡱ.ࣉ.Count; i++)
+                {
+                    if (-1 == skill.ࡱ.ࣉ[i].ࢠ ||
+                        target.msl.HasBuff(skill.ࡱ.ࣉ[i].ࢠ, skill.ࡱ.ࣉ[i].ࢷ, skill.ࡱ.ࣉ[i].ewb))
+                    {
+                        TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.ࡱ.ࣉ[i].ewa) as TableBuff;
+                        if (buff.ࢀ == 0)
+                        {
+                            target.msl.AddBuff(skill.ࡱ.ࣉ[i].ewa, this, ࡒ);
+                            if (0 != skill.ࡱ.ࣉ[i].ࡗ)
+                            {
+                                target.CreateEffect(skill.ࡱ.ࣉ[i].ࡗ);
+                            }
+                        }
+                        else
+                        {
+                            ProcessSkillBuff(buff, ࡒ, skill.ࡱ.ࣉ[i].ࡗ);
+                        }
+                        skill.ࡱ.TriggerEffect(this, 20);
+                    }
+                }
+
+                for (int i = 0; i < skill.ࡱ.ࢵ.Count; i++)
+                {
+                    target.msl.ResetBuffTime(skill.ࡱ.ࢵ[i]);
+                }
+
+                if (null != skill.ࡱ.ࢶ)
+                {
+                    List<ActorDummy> temp = TargetDetector.FindMainTarget (this, GetFriendList (), GetEnemyList (), 6, TargetType.All);
+                    if (temp.Count > 0)
+                    {
+                        // Stored on the effect data so OnQinQiongCallback can apply the heal when
+                        // the effect arrives.
+                        skill.ࡱ.ࢶ.ewl = orgDam * skill.ࡱ.ࢶ.ࡗ * temp[0].msf.GetActorHealed();
+                        Effect ef = EffectManager.mtp.play (skill.ࡱ.ࢶ.ewk, target.msi, temp[0].msi, OnQinQiongCallback, skill.ࡱ.ࢶ);
+                        if (null != ef)
+                        {
+                            target.AddEffect (ef);
+                        }
+                    }
+                }
+
+                switch (skill.exj.pwc)
+                {
+                    case 1:
+                    case 4:
+                        target.ChangeMp (-aqs.GetExtraMPReduce ());
+                    break;
+                }
+            }
+
+            // 吸血
+            float blood = aqi.GetActorBlood(aqs.GetHpFeedBack() + skill.ࡱ.ewp + aqi.ࡗ[0].aqe);
+            // Life steal rate combines buffs, skill and stats, then goes through GetActorBlood.
+            if (blood > 0)
+            {
+                float num = orgDam * blood;
+                ChangeHp(num, DamageInfoManager.NumberLevel.Normal);
+                CreateEffect(601035);
+            }
+
+            if(skill.ࡱ.ewp > 0)
+            {
+                skill.ࡱ.TriggerEffect(this, 6);
+            }
+            // 特殊效果
+            if (null != ࡇ && skill.ࡱ.ewq != 0)
+            {
+                ࡇ.ChangeHp(orgDam * skill.ࡱ.ewq, DamageInfoManager.NumberLevel.Normal);
+                ࡇ.CreateEffect(601035);
+                skill.ࡱ.TriggerEffect(this, 8);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Dead targets are not healed. Crit uses the caster's crit stat with no resistance.
+    /// </summary>
+    protected void ProcessHealEffect(SkillInfo skill, ActorDummy target)
+    {
+        if (target.ࢹ)
+        {
+            return;
+        }
+        // 计算恢复生命
+        float treatment = SkillManager.CalculateBaseHeal(skill, aqi, target.msf);
+        DamageInfoManager.NumberLevel critgStyle = DamageInfoManager.NumberLevel.Normal;
+        float invTreat = UnityEngine.Random.Range(0f, 1f);
+        float treat = Mathf.Clamp((float)aqi.ࡗ[0].ࢉ, GameDefines.kha, GameDefines.khb);
+        if (invTreat < treat)
+        {
+            treatment *= Mathf.Clamp((float)aqi.ࡗ[0].ࢩ, GameDefines.khc, GameDefines.khd);
+            critgStyle = DamageInfoManager.NumberLevel.Cri;
+        }
+        if (skill.ࡱ.ࢡ > 0)
+        {
+            treatment += BeheadSystem.GetInstance().GetEnemyHealAmountInPile (IsMonster()) * target.msf.GetActorHealed();
+            skill.ࡱ.TriggerEffect (this, 17);
+        }
+        if (skill.ࡱ.ࠋ != null)
+        {
+            treatment *= skill.ࡱ.ࠋ.ࣇ;
+        }
+        for (int i = 0; i < skill.ࡱ.ࠕ.Count;i++)
+        {
+            if ((float)aqi.GetHp() / (float)aqi.ࡗ[0].aqd > skill.ࡱ.ࠕ[i].ࡹ)
+            {
+                ChangeMp(skill.ࡱ.ࠕ[i].ࢺ, DamageInfoManager.NumberLevel.Normal);
+            }
+        }
+        if (aqz && target.HpLessThan(0.8f)  && !IsMonster())
+        {
+            DataManager.mop.ࡖ.addHeroEvaluate(ComboData.EvaluateType.JiuSiFuShang, this);
+        }
+
+        target.NotifyEquipSkillDelegate(EquipmentSkill.ࡤ, 1.0f);
+        target.BeHealed(treatment, critgStyle);
+        SkillHeal sh = skill.exk as SkillHeal;
+        target.CreateEffect(sh.ࡖ);
+    }
+
+    /// <summary>
+    /// Runs once per skill use. It replaces the current non-permanent summons, and an upgrade moves
+    /// to the next entry in the chain when one exists.
+    /// </summary>
+    protected void ProcessSummonEffect(SkillInfo skill, bool upgrade)
+    {
+        if (skill.ࡆ == false)
+        {
+            return;
+        }
+        SkillSummon summon = RemoveSummons(false);
+        if (null != summon && 0 != summon.pwv && upgrade != false)
+        {
+            summon = TableManager.GetInstance().GetData<SkillSummon>(summon.pwv);
+        }
+        else
+        {
+            summon = skill.exk as SkillSummon;
+        }
+
+        List<int> sumIDList = SkillManager.GetSummonIds(summon.pwr);
+
+        for (int i = 0; i < sumIDList.Count; i++)
+        {
+            int id = sumIDList[i];
+            Monster sumInfo = TableManager.GetInstance().GetDataByKey(typeof(Monster), id) as Monster;
+
+            ActorDummy sumDummy = null;
+            if (IsMonster())
+            {
+                sumDummy = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().ࣃ, sumInfo.ࠈ, sumInfo.puj, sumInfo);
+            }
+            else
+            {
+                sumDummy = HeroManager.GetInstance().CreateHeroDummy(sumInfo.ࠈ, sumInfo.puj, (int)msf.ࢭ);
+            }
+
+            if (null != sumDummy)
+            {
+                #region sum_data_init
+                if (aqz)
+                {
+                    sumDummy.Pause();
+                }
+
+                // At most three entries are copied, as percentages; 150 becomes 1.5.
+                for (int j = 0; j < sumInfo.ࡋ.Length && j < 3; j++)
+                {
+                    sumDummy.msf.ࡌ[j] = sumInfo.ࡋ[j] * 0.01f;
+                }
+
+                sumDummy.msf.ResetTalentSkill(sumInfo.ࢿ, sumInfo.ࢅ, sumInfo.ࠇ);
+                sumDummy.msf.UpdateFightAttribute(aqi);
+                sumDummy.msf.ࡗ[0].aqf = (MyFloat)((float)sumDummy.msf.ࡗ[0].aqf  + sumInfo.puk);
+                BattleSceneManager.GetInstance().CreateModelResourceImmediately(sumDummy);
+                sumDummy.SetLayer(this);
+                #endregion
+
+                #region sum_position_init
+                // Placement: 1 near the target closest to the caster, 2 the default slot, 3 fixed
+                // x/z and pinned, 4 fixed x/z. Any other value aborts.
+                switch (summon.pws)
+                {
+                    case 1:
+                        {
+                            ActorDummy master = null;
+                            float min = float.MaxValue;
+                            for (int j = 0; j < skill.ࡡ.Count; j++)
+                            {
+                                float distance = BattlePerform.CalculateDistance(skill.ࡡ[j], this);
+
+                                if (distance < min)
+                                {
+                                    min = distance;
+                                    master = skill.ࡡ[j];
+                                }
+                            }
+                            // With no targets the method returns at once, so later summons and the
+                            // AI reset are skipped.
+                            if (null == master)
+                            {
+                                return;
+                            }
+
+                            int skillRange = skill.exj.ࢣ;
+
+                            sumDummy.aqj = master.aqj;
+                            BattlePerform.FindSummonPosition(IsMonster(), sumDummy, skillRange, aqi.ࣂ, i, sumIDList.Count);
+                        }
+                        break;
+                    case 2:
+                        {
+                            Transform fightRoundTran = BattleSceneManager.GetInstance().GetFightRoundTrans();
+                            BattlePerform.SetActorZOffset(sumDummy);
+                            BattlePerform.FindActorPosition(fightRoundTran, sumDummy);
+                        }
+                        break;
+                    case 3:
+                        {
+                            Transform fightRoundTran = BattleSceneManager.GetInstance().GetFightRoundTrans();
+                            float x = float.Parse(summon.pwr[0]["x" + i].ToString());
+                            float z = float.Parse(summon.pwr[0]["z" + i].ToString());
+                            BattlePerform.SetActorPosition(fightRoundTran, sumDummy, x, z);
+                            sumDummy.aqu = float.MaxValue;
+                        }
+                        break;
+                    case 4:
+                        {
+                            Transform fightRoundTran = BattleSceneManager.GetInstance().GetFightRoundTrans();
+                            float x = float.Parse(summon.pwr[0]["x" + i].ToString());
+                            float z = float.Parse(summon.pwr[0]["z" + i].ToString());
+                            BattlePerform.SetActorPosition(fightRoundTran, sumDummy, x, z);
+                        }
+                        break;
+                    default:
+                        return;
+                }
+                #endregion
+
+                sumDummy.ࡏ.applyRootMotion = false;
+                sumDummy.UpdatePosition(BattleSceneManager.GetInstance().GetFightRoundTrans());
+
+                sumDummy.msi.transform.rotation = msi.transform.rotation;
+                sumDummy.InitHpMpInfo ();
+                BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().ࣆ);
+                BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().mng);
+
+                if (null != summon.pwu && !summon.pwu.Equals("0"))
+                {
+                    sumDummy.InitPassivitySkillBuffs (summon.pwu);
+                }
+
+                EffectManager.mtp.play (summon.pwt, sumDummy.msi, sumDummy.ࡒ.ࡡ, null, null );
+
+                sumDummy.ࠄ = summon.ࡏ;
+                sumDummy.ࡇ = this;
+                sumDummy.ࡍ= summon.ࢴ;
+                sumDummy.arf = summon.ࠇ == 1;
+                sumDummy.ࠀ = summon;
+                sumDummy.ࡸ = skill.ࣂ;
+                are.Add(sumDummy);
+                BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
+                BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
+            }
+        }
+
+        BattleSceneManager.GetInstance().mvx.ResetAISolution();
+    }
+
+    /// <summary>
+    /// Switches to the transformed form and retargets the current skill under it. ࠒ holds the
+    /// form's remaining time.
+    /// </summary>
+    protected  bool ProcessTransformEffect(SkillInfo skill)
+    {
+        if (skill.ࡆ == false)
+        {
+            return false;
+        }
+
+        SkillMorph inf = skill.exk as SkillMorph;
+        ࠒ = inf.pwq;
+
+        TransformFromTo (0, 1);
+        SetLayer(11);
+        DetectAttackTarget(ࡒ);
+        ResetHitCounter(ࡒ);
+        ResetSkillEvents ();
+        CreateEffect(601013);
+        if (!IsMonster())
+        {
+            TaskDataProvider.ࢤ.NotifyTransform (1, 69633);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Only the new model is shown here; the old one is hidden on the next Update through ࡎ, so
+    /// both exist for one frame.
+    /// </summary>
+    public virtual void TransformFromTo(int from, int to)
+    {
+        ࢴ = to;
+        aqi.ࡶ = ࢴ == 0 ? false:true;
+        ࡎ = from;
+        aqw = 0;
+
+        aqn[to].SetActive(true);
+        aqn[to].transform.position = aqn[from].transform.position;
+        aqn[to].transform.rotation = aqn[from].transform.rotation;
+        if(null != ࠎ)
+        {
+            ࠎ.resetTarget(to);
+        }
+        TransferEffect ();
+        BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
+        BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
+
+        if (BeheadSystem.GetInstance().ࢁ == 0)
+        {
+            if (from == 0)
+            {
+                BattleSceneManager.GetInstance().SetFriendsTransfer (this, true);
+            }
+            else
+            {
+                BattleSceneManager.GetInstance().SetFriendsTransfer (this, false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Moves tracked effects onto the new model while keeping their local pose.
+    /// </summary>
+    protected void TransferEffect ()
+    { 
+        for(int i = 0; i< ࢰ.Count;i++ )
+        {
+            if (ࢰ[i]!=null && null != ࢰ[i].ࡺ)
+            {
+                Vector3 effPos = ࢰ[i].ࡺ.transform.localPosition;
+                Quaternion effRot = ࢰ[i].ࡺ.transform.localRotation;
+                ࢰ[i].TransferTarget(msi);
+                ࢰ[i].ࡺ.transform.localPosition = effPos;
+                 ࢰ[i].ࡺ.transform.localRotation = effRot;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The transformed form reverts once its time runs out and the fighter is idle. A summon
+    /// lifetime above 0 counts down and removes the summon at 0.
+    /// </summary>
+    protected void CheckRestTime()
+    {
+        if(BeheadSystem.GetInstance().ࡁ)
+        {
+            return;
+        }
+        if (ࢴ == 1 && !ࢹ)
+        {
+            ࠒ -= Time.deltaTime;
+            if (ࠒ <= 0 && aqk)
+            {
+                TransformFromTo (1, 0);
+            }
+        }
+        if (ard > 0)
+        {
+            ard -= Time.deltaTime;
+            if (ard <= 0)
+            {
+                BattleSceneManager.GetInstance().RemoveSummon (this);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Hit-stop milliseconds count down by frame time. While paused, skill sound and animator speed
+    /// are held at 0.
+    /// </summary>
+    protected virtual void CheckPauseTime()
+    {
+        if (ࡓ > 0)
+        {
+            ࡓ -= Mathf.RoundToInt (Time.deltaTime * 1000);
+        }
+        if (ࡓ <= 0 && ࡻ <= 0)
+        {
+            // A styled death waits for the hit-stop to end, then plays the break effect.
+            if (arj)
+            {
+                SkillBreak();
+                CreateDeadBreakEffect ();
+                arj = false;
+            }
+            else if(!ࢹ && Time.timeScale != 0f)
+            {
+                this.ResumeSkillSE();
+            }
+            UpdateAnimatorSpeed ();
+        }
+        else
+        {
+            this.PauseSkillSE();
+            SetAnimatorSpeed (0);
+        }
+    }
+
+    public bool IsPause ()
+    {
+        return ࡓ > 0 || ࡻ >0;
+    }
+
+    protected void CheckDizzyState()
+    {
+        if (ࠇ)
+        {
+            if (!aqs.GetDizzyBuff() || 
+                !BattleSceneManager.GetInstance().IsFighting())
+            {
+                PlayAnimation ("Idle", true);
+                ࠇ = false;
+            }
+            else if (!ࡷ[ࢴ].IsState(ActorState.StateHash.hash_dizzy) && !ࢅ)
+            {
+                PlayAnimation ("Dizzy", true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The longer of the two pauses wins; a shorter request does not cut the current one short.
+    /// </summary>
+    protected void PauseAnimator(int miliSec)
+    {
+        if (miliSec > ࡓ)
+        {
+            SetAnimatorSpeed(0);
+            ࡓ = miliSec;
+        }
+    }
+
+    public void PlayAnimation(string anim, bool cleanUpEffects = false, OnAnimationEnd handle = null)
+    {
+        if (!ࢹ)
+        {
+            ResetAllTriggers ();
+            ࡊ[ࢴ].SetTrigger(anim);
+        }
+        if (cleanUpEffects)
+        {
+            ClearSkillEvents();
+        }
+        if(null != handle)
+        {
+            StartCoroutine(WaitForAnimationEnd(handle));
+        }
+    }
+
+    public void PlayAnimation(int anim, bool cleanUpEffects = false, OnAnimationEnd handle = null)
+    {
+        if (!ࢹ)
+        {
+            ResetAllTriggers ();
+            ࡊ[ࢴ].SetTrigger(ActorState.ࡸ[anim]);
+        }
+        if (cleanUpEffects)
+        {
+            ClearSkillEvents();
+        }
+        if (null != handle)
+        {
+            StartCoroutine(WaitForAnimationEnd(handle));
+        }
+    }
+
+    public void ResetAllTriggers ()
+    {
+        if (null == aqi)
+        {
+            return;
+        }
+        if (ࢴ == 0)
+        {
+            for (int i = 0; i < aqi.ࡰ.Count; i++)
+            {
+                ࡊ[0].ResetTrigger (aqi.ࡰ [i]);
+            }
+        }
+        else
+        {
+            for (int i = 0; i < aqi.apm.Count; i++)
+            {
+                ࡊ[1].ResetTrigger (aqi.apm [i]);
+            }
+        }
+    }
+    
+    /// <summary>
+    /// Polls frame by frame until the next animation length is known, then waits that long.
+    /// </summary>
+    private IEnumerator WaitForAnimationEnd(OnAnimationEnd callback)
+    {
+        float delaySeconds = 0;
+        while(delaySeconds == 0)
+        {
+            yield return null;
+            delaySeconds = ࠈ.GetNextAnimationLength();
+        }
+
+        yield return new WaitForSeconds(delaySeconds);
+
+        callback();
+    }
+
+    public delegate void OnAnimationEnd();
+    
+    public void PlayNormalSkill(int idx, List<ActorDummy> allTargets)
+    {
+        if (ࢹ)
+        {
+            return ;
+        }
+        aqk = false;
+        ࡊ[ࢴ].applyRootMotion = false;
+
+        aqv = idx;
+        SkillBreak();
+
+        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.ࣂ);
+
+        PlayAnimation (ࡒ.exj.ࢃ);
+        ࡒ.ࡡ = allTargets;
+        ResetHitCounter (ࡒ);
+        ResetSkillEvents ();
+    }
+
+    /// <summary>
+    /// Cost = −ࡅ + ࡱ.ࢠ − cost reduction. The skill fails when that exceeds current MP.
+    /// </summary>
+    public virtual void PlayMannualSkill(int skillIdx)
+    {
+        if (ࢹ || GetEnemyList ().Count == 0)
+        {
+            return ;
+        }
+        aqk = false;
+        aqs.CheckBuffOnAttack();
+
+        ࡊ[ࢴ].applyRootMotion = false;
+
+        aqv = skillIdx;
+        float cost = -ࡒ.exj.ࡅ + ࡒ.ࡱ.ࢠ - aqi.ࡗ[0].ࡧ;
+        if (cost > aqi.GetMp())
+        {
+            return ;
+        }
+        ChangeMp(-cost);
+        AudioSystem.mnf.play (158);
+        SkillBreak();
+
+        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.ࣂ);
+
+        DetectAttackTarget (ࡒ);
+
+        ResetHitCounter(ࡒ);
+
+        PlaySkillAnimation ();
+
+        FaceToNearestEnemy();
+
+        if (aqv == SkillManager.bca)
+        {
+            CreateEffect (601015);
+            EnableEndingSkill (false);
+        }
+        else
+        {
+            CreateEffect (601014);
+            EnableTransformSkill (false);
+        }
+
+        ࡒ.ResetExtraEffectValue (this);
+
+        if (IsMonster () && (ࡒ.exj.ࡥ & 257) != 0)
+        {
+            BattleSceneManager.GetInstance().FingerOutDefendSkill();
+        }
+
+        ResetPileCD ();
+
+        BeheadSystem.GetInstance().EntryPile(this);
+
+        // Animation speed for the skill; a result of 0 or below falls back to 1.
+        ara = ࡒ.exn / BeheadSystem.GetInstance ().ࢷ;
+
+        if (ara <= 0)
+        {
+            ara = 1;
+        }
+
+        aqz = true;
+        if (!IsMonster ())
+        {
+            DataManager.mop.ࡖ.addHeroEvaluate (ComboData.EvaluateType.ShiFangJiNeng, null);
+        }
+    }
+
+    public void PlayDeadSkill()
+    {
+        if (aqi.HasSkill(SkillManager.ࡲ))
+        {
+            aqk = false;
+            ࡊ[ࢴ].applyRootMotion = false;
+
+            aqv = SkillManager.ࡲ;
+
+            DetectAttackTarget(ࡒ);
+            ResetHitCounter(ࡒ);
+            ResetSkillEvents();
+
+            ࡒ.ResetExtraEffectValue(this);
+        }
+
+        SkillBreak();
+        SEToolkit.PlayEffectSE(ࢊ[(int)ࡿ]);
+        AudioSystem.mnf.play(aqi.msa.ࡋ);
+    }
+
+    public void SetNextSkill(int idx)
+    {
+        ࣅ = idx;
+        ࡧ = 0;
+        if(aqi.ࢳ[ࢴ][ࣅ] != null)
+        {
+            aqi.ࢳ[ࢴ][ࣅ].ResetExtraEffectValue(this);
+        }
+    }
+
+    /// <summary>
+    /// Cycles through the form's skill order. A queued index from SetNextSkill overrides it once. A
+    /// skill at 0 falls back to index 0.
+    /// </summary>
+    public void PlayNextSkill()
+    {
+        try
+        {
+            if (ࢹ)
+            {
+                return;
+            }
+            ࡊ[ࢴ].applyRootMotion = false;
+            ࡧ = aqi.msa.ࠋ;
+            if (aqw >= aqi.ࢣ[ࢴ].Length)
+            {
+                aqw = 0;
+            }
+            aqv = aqi.ࢣ[ࢴ][aqw];
+            if (null == ࡒ || 0 == ࡒ.ࡠ)
+            {
+                aqv = 0;
+            }
+            if (ࣅ >= 0)
+            {
+                aqv = ࣅ;
+                ࣅ = -1;
+            }
+            else
+            {
+                ࡒ.ResetExtraEffectValue(this);
+            }
+            if(aqs.GetDisablePlaySkill(ࡒ.exj.pwc))
+            {
+                return ;
+            }
+
+            aqk = false;
+            aqz = false;
+            SkillBreak();
+            ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.ࣂ);
+            if (!ࢆ)
+            {
+                UpdatePosition(BattleSceneManager.GetInstance().GetFightRoundTrans());
+            }
+            aqw++;
+            if (aqw >= aqi.ࢣ[ࢴ].Length)
+            {
+                aqw = 0;
+            }
+            if (aqv > 0 && ࡒ.exj.ࢣ == 10)
+            {
+                CreateEffect(401061);
+            }
+
+            DetectAttackTarget(ࡒ);
+            ResetHitCounter(ࡒ);
+            PlaySkillAnimation();
+
+            // A normal attack grants MP, clamped between kgv and kgw.
+            float cost = Mathf.Clamp(ࡒ.exj.ࡅ + (float)msf.ࡗ[0].ࢽ + aqs.GetExtraMPRecover (), GameDefines.kgv, GameDefines.kgw);
+            ChangeMp(cost, DamageInfoManager.NumberLevel.None);
+            aqs.CheckBuffOnAttack();
+
+            if (aqv == SkillManager.ࠒ)
+            {
+                BeheadSystem.GetInstance().mnm.showSkillTip(this, 1, ࡒ.GetSkillId());
+            }
+        }
+        catch(Exception e)
+        {
+            LogManager.GetInstance().LogException(name + " Play Next Skill Error. form: " + ࡽ + " skill index: " + aqw, e, LogManager.ModuleFilter.Battle, this);
+        }
+    }
+
+    private void PlaySkillAnimation()
+    {
+        bool added = false;
+
+        // With a chance of ࠑ percent, checked per qualifying target, plays the alternate skill
+        // animation and triggers its extra skill instead.
+        if(null != ࡒ.ࡱ.ewy)
+        {
+            for(int i = 0, to = ࡒ.ࡡ.Count;i<to;i++)
+            {
+                if (0 == ࡒ.ࡱ.ewy.ࡐ || ࡒ.ࡡ[i].msl.HasBuff(ࡒ.ࡱ.ewy.ࡐ))
+                {
+                    int per = UnityEngine.Random.Range(0, 100);
+                    if (per <= ࡒ.ࡱ.ewy.ࠑ)
+                    {
+                        added = true;
+                        break;
+                    }
+                }
+            }
+        }
+
+        if (added)
+        {   
+            PlayAnimation ("Skill " + ࡒ.ࡱ.ewy.ࡷ, true);
+            TriggerExtraSkill (ࡒ.ࡱ.ewy.ewe, ࡒ.ࡡ);
+        }
+        else
+        {
+            PlayAnimation (ࡒ.exj.ࢃ);
+            ResetSkillEvents ();
+        }
+    }
+
+    /// <summary>
+    /// The ending skill needs an idle, in-range, unpaused, non-dizzy fighter during the fight with
+    /// enough MP under the same cost formula as PlayMannualSkill.
+    /// </summary>
+    public bool CanUseSkill(int index)
+    {
+        if (false == aqz &&
+            false == ࢆ &&
+            true == ࢀ &&
+            BeheadSystem.GetInstance().ࢁ == 0 &&
+            !BeheadSystem.GetInstance().ࢳ &&
+            !BeheadSystem.GetInstance().ࠀ &&
+            !ࠇ &&
+            ࡷ[ࢴ].CanPlayEndingSkill() &&
+            BattleSceneManager.GetInstance().IsFighting() &&
+            0 < aqi.ࢳ[ࢴ][index].ࡠ &&
+            aqi.GetMp() >= -aqi.ࢳ[ࢴ][index].exj.ࡅ + aqi.ࢳ[ࢴ][index].ࡱ.ࢠ - aqi.ࡗ[0].ࡧ &&
+            !msl.GetDisableFinnalSkill(index))
+        {
+            return true;
+        }
+        return false;
+    }
+
+    protected void FaceToNearestEnemy()
+    {
+        List<ActorDummy> temp = GetEnemyList ();
+        if (null != temp)
+        {
+            ActorDummy nearest = TargetDetector.FindNearestActor (this, temp, JobType.None, TargetType.All, true);
+            
+            if (null != nearest && null != nearest.msi)
+            {
+                Vector3 targetPos = nearest.msi.transform.position;
+                targetPos.y = msi.transform.position.y;
+                msi.transform.LookAt(targetPos);
+            }
+        }
+    }
+
+    public void FaceToTarget(GameObject target, GameDefines.PrivotPoint privot = GameDefines.PrivotPoint.Root)
+    {
+        GameObject showTarget = GHelper.getSubGameObjectByPath(target, FxController.aul[(int)privot]);
+
+        Vector3 player = showTarget.transform.position;
+        player.y = msi.transform.position.y;
+        msi.transform.LookAt(player);
+    }
+
+    public void FaceToForward()
+    {
+        Vector3 target = aqj; 
+        if (!IsMonster())
+        {
+            target.x += 1.0f;
+        } else
+        {
+            target.x -= 1.0f;
+        }
+        Vector3 player = BattleSceneManager.GetInstance().GetFightRoundTrans().localToWorldMatrix.MultiplyPoint(target);
+        msi.transform.LookAt(player);
+    }
+
+    protected void BeHealed(float healHp, DamageInfoManager.NumberLevel level)
+    {
+        ChangeHp(healHp, level);
+        if (healHp == 0 && aqi.GetActorHealed() == 0)
+        {
+            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.Heal, 0);
+        }
+    }
+
+    /// <summary>
+    /// Only interrupts when the fighter's current skill type is 1 or 4 with pwd nonzero; alive, not
+    /// casting a manual skill, and active.
+    /// </summary>
+    protected void BeBreak()
+    {
+        if (ࡒ.exj.pwc != 1 && ࡒ.exj.pwc != 4)
+        {
+            return;
+        }
+        if (ࡒ.exj.pwd == 0)
+        {
+            return;
+        }
+        if (ࢹ || true == aqz || false == gameObject.activeSelf)
+        {
+            return;
+        }
+        ࢅ = true;
+        SkillBreak();
+        PlayAnimation("Hit", true);
+        if(BeheadSystem.GetInstance ().ࡁ)
+        {
+            Resume (true);
+        }
+    }
+
+    protected bool AgentDone()
+    {
+        return !aqq[ࢴ].pathPending && AgentStopping();
+    }
+
+    /// <summary>
+    /// True when within 1 unit and the distance started growing (overshoot), or when within the
+    /// stopping distance.
+    /// </summary>
+    protected bool AgentStopping()
+    {
+        if((aqq[ࢴ].remainingDistance < 1) && (aqq[ࢴ].remainingDistance > ࠏ))
+        {
+            return true;
+        }
+        ࠏ = aqq[ࢴ].remainingDistance;
+        return ࠏ <= aqq[ࢴ].stoppingDistance;
+    }
+
+    /// <summary>
+    /// Ratio of damage to max HP against the GameDefines thresholds. In the transformed form a tier
+    /// counts one or two steps heavier.
+    /// </summary>
+    protected HurtAmount CheckHurtAmount(float hurtVal, ActorDummy target)
+    {
+        float per = hurtVal / target.msf.ࡗ[0].aqd;
+        if (per <= 0)
+        {
+            return HurtAmount.None;
+        }
+        if (per <= GameDefines.ࠅ[0])
+        {
+            if(ࢴ==1)
+            {
+                return HurtAmount.Middle;
+            }
+            return HurtAmount.Little;
+        }
+        else if (per <= GameDefines.ࠅ[1])
+        {
+            if(ࢴ==1)
+            {
+                return HurtAmount.Huge;
+            }
+            return HurtAmount.Small;
+        }
+        else if (per <= GameDefines.ࠅ[2])
+        {
+            if(ࢴ==1)
+            {
+                return HurtAmount.Huge;
+            }
+            return HurtAmount.Middle;
+        }
+        else
+        {
+            return HurtAmount.Huge;
+        }
+    }
+
+    /// <summary>
+    /// Places the fighter at its local slot aqj, then drops it onto ground layer 10 (mask 1024)
+    /// within 100 units, raised 0.08 so it does not sink in.
+    /// </summary>
+    public void UpdatePosition(Transform tran)
+    {
+        if (null != tran)
+        {
+            msi.transform.position = tran.localToWorldMatrix.MultiplyPoint(aqj);
+            Ray ray = new Ray(msi.transform.position, Vector3.down);
+            RaycastHit hit;
+            LayerMask groundMask = 1024;
+            if (Physics.Raycast(ray, out hit, 100f, groundMask.value))
+            {
+                msi.transform.position = hit.point;
+                msi.transform.Translate(0, 0.08f, 0);
+            }
+        }
+    }
+
+    protected void UpdateOrientation()
+    {
+        if (ࢤ)
+        {
+            return;
+        }
+        if (ࢆ)
+        {
+            Vector3 dir = aqq[ࢴ].steeringTarget;
+            dir.y = msi.transform.position.y;
+            Vector3 distance = dir - msi.transform.position;
+            if (distance.sqrMagnitude > 1)
+            {
+                msi.transform.LookAt(dir);
+            }
+        }
+        else if (aqk)
+        {
+            FaceToNearestEnemy();
+        }
+    }
+
+    protected void UpdateAnimatorSpeed()
+    {
+        if (aqz)
+        {
+            if (ࡏ.speed != ara)
+            {
+                SetAnimatorSpeed(ara);
+            }
+        } else
+        {
+            float animatorSpeed = 1.0f;
+            if(BattleSceneManager.GetInstance().ࡈ == BattleState.Fighting)
+            {
+                animatorSpeed = aqi.GetActorSpeed();
+            }
+            else if(BattleSceneManager.GetInstance().ࡈ == BattleState.Slash)
+            {
+                animatorSpeed = BattleSceneManager.GetInstance().ࠊ;
+                if(animatorSpeed == 0)
+                {
+                    animatorSpeed = aqi.ࡗ[0].aqg;
+                }
+            }
+
+            if(ࡏ.speed != animatorSpeed)
+            {
+                SetAnimatorSpeed(animatorSpeed);
+            }
+        }
+    }
+
+    public void SetConstSpeed(bool isConstSpeed)
+    {
+        ࢉ = isConstSpeed;
+    }
+
+    /// <summary>
+    /// Does nothing while constant speed is set. Stay particles and effects follow the animator
+    /// speed.
+    /// </summary>
+    public virtual void SetAnimatorSpeed(float aniSpeed)
+    {
+        if (ࡏ.speed == aniSpeed || ࢉ)
+        {
+            return;
+        }
+        ࡏ.speed = aniSpeed;
+        for (int i = 0; i < arg.Length; i++)
+        {
+            if(arg[i]!=null)
+            {
+                arg[i].playbackSpeed = aniSpeed;
+            }
+        }
+        for (int i = 0; i < ࢰ.Count; i++)
+        {
+            ࢰ[i].SetPlaybackSpeed(aniSpeed);
+        }
+    }
+
+    public void ResetHitCounter(SkillInfo skill)
+    {
+        skill.ࡆ = true;
+        skill.exo.Clear();
+        skill.exq.Clear();
+    }
+
+    public int GetSummonsCount()
+    {
+        int cnt = 0;
+        for(int i=0; i<are.Count;i++)
+        {
+            if (null != are[i] && false == are[i].ࢹ)
+            {
+                cnt++;
+            }
+        }
+        return cnt;
+    }
+
+    /// <summary>
+    /// Walks backward because entries are removed. Returns the data of the last living summon
+    /// removed, or null.
+    /// </summary>
+    public SkillSummon RemoveSummons(bool removeEternalSum)
+    {
+        SkillSummon res = null;
+        for(int i = are.Count-1;i >= 0; i--)
+        {
+            if (null != are[i])
+            {
+                if(are[i].arf || removeEternalSum)
+                {
+                    BattleSceneManager.GetInstance().RemoveSummon(are[i]);
+                    if (!are[i].ࢹ)
+                    {
+                        res = are[i].ࠀ;
+                    }
+                    are.RemoveAt(i);
+                }
+            }
+        }
+        return res;
+    }
+
+    public float GetRemainingDistance()
+    {
+        if(!(aqq[ࢴ].enabled) || (aqq[ࢴ].pathPending))
+        {
+            return 0;
+        }
+        return aqq[ࢴ].remainingDistance;
+    }
+
+    public void ShowHeadInfo(bool val)
+    {
+        if (null != ࠎ)
+        {
+            ࠎ.show(val);
+        }
+    }
+
+    public void BackupMaterial()
+    {
+        if (null != aqo[0])
+        {
+            aqp[0] = aqo[0].material;
+        }
+        if (null != aqo[1])
+        {
+            aqp[1] = aqo[1].material;
+        }
+    }
+
+    public void RecoverMaterial()
+    {
+        if (null != aqo[0])
+        {
+            aqo[0].material = aqp[0];
+        }
+        if (null != aqo[1])
+        {
+            aqo[1].material = aqp[1];
+        }
+    }
+
+    public void SetMainColor(int index, Color col)
+    {
+        if (null != aqo[ࢴ])
+        {
+            // Makes a new material so the colour change does not alter the shared one.
+            Material mat = new Material(aqo[ࢴ].material);
+            mat.SetColor("_Color", col);
+            aqo [ࢴ].material = mat;
+        }
+    }
+
+    /// <summary>
+    /// aql is true only while this delayed change runs.
+    /// </summary>
+    protected IEnumerator DelayChangeHp(float num, float tar, DamageInfoManager.NumberLevel level)
+    {
+        yield return new WaitForSeconds(tar);
+        aql = true;
+        ChangeHp (num, level);
+        aql = false;
+    }
+
+    protected IEnumerator DelayClearBuff()
+    {
+        yield return new WaitForEndOfFrame();
+        if (null != aqs)
+        {
+            aqs.Clear ();
+        }
+    }
+
+    public bool HpLessThan (float rate)
+    {
+        return (float)msf.GetHp () <= (float)msf.ࡗ [0].aqd * rate;
+    }
+
+    /// <summary>
+    /// Buff 68 keeps the fighter in a dead state pending rebirth. ࢣ is the revival HP fraction: 30
+    /// becomes 0.3.
+    /// </summary>
+    public bool CanReborn()
+    {
+        if( aqs.HasBuff(68))
+        {
+            Buff bu = aqs.GetFirstBuff(68);
+            PlayAnimation("Die", true);
+            ࢹ = true; 
+            ࢣ = bu.aaw.ࢅ * 0.01f;
+            rebornBuffId = bu.aaw.ࢆ;
+            aqs.RebornClear();
+            aqi.notify(0);
+            return true;
+        }
+        return false;
+    } 
+
+    public void Reborn()
+    {
+        aqs.RebornClear();
+        if (ࢴ == 1)
+        {
+            TransformFromTo (1, 0);
+        }
+        else
+        {
+            aqn[0].SetActive(false);
+            StartCoroutine(RebornActive());
+        }
+        aqi.InitHpMpInfo();
+        // Keeps the fraction ࢣ of max HP: 1000 with 0.3 gives 300.
+        aqi.SimpleChangeHp(-aqi.GetHp() * (1.0f - ࢣ));
+        ࡧ = 0;
+        ࢹ = false;
+        ࢣ = 0.0f;
+        InitPassivitySkillBuffs();
+        BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().mng);
+        BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().ࣆ);
+        if (0 != rebornBuffId)
+        {
+            aqs.AddBuff (rebornBuffId, this);
+            rebornBuffId = 0;
+        }
+    }
+
+    private IEnumerator RebornActive()
+    {
+        yield return null;
+        aqn[0].SetActive(true);
+    }
+    
+    public void InitHeadInfo()
+    {
+        if (null == ࠎ)
+        {
+            HeadInfoManager.ࡢ.bindHeadInfoImmediately(OnHeadInfoLoadFinish);
+        }
+    }
+
+    public void OnBuff37()
+    {
+        List<ActorDummy> targets = GetFriendList();
+        for(int i = 0; i < targets.Count; i++)
+        {
+            Buff buff = targets[i].msl.GetFirstBuff(88);
+            if(null!= buff && buff.aba <= 0)
+            {
+                StartCoroutine(TriggerBuff88(buff, targets[i]));
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The delay pyw is in milliseconds. aba is set to the buff's ࠨ, so OnBuff37 skips this buff
+    /// until aba is back to 0 or below.
+    /// </summary>
+    private IEnumerator TriggerBuff88(Buff buff, ActorDummy target)
+    {
+        yield return new WaitForSeconds(buff.aaw.pyw * 0.001f);
+        buff.aba = buff.aaw.ࠨ;
+
+        target.aqs.AddBuff(buff.aaw.ࢅ, target, null);
+        target.ChangeMp(buff.aaw.ࢆ,DamageInfoManager.NumberLevel.Normal);
+    }
+
+    public void ResetSkillEvents()
+    {
+        aqr[ࢴ].msv = ࡒ.ࡃ;
+    }
+
+    public void ClearSkillEvents ()
+    {
+        aqr[ࢴ].msv = null;
+    }
+
+    protected virtual void Start()
+    {
+        if (null == ࠎ)
+        {
+            HeadInfoManager.ࡢ.bindHeadInfo (OnHeadInfoLoadFinish);
+        }
+
+        StartCoroutine(RandomJump());
+    }
+    
+    protected virtual void Update()
+    {
+        // Hides the form left behind by TransformFromTo one frame later.
+        if (ࡎ == (int)DeadStyle.DEAD_TYPE_NORMAL || ࡎ == 1)
+        {
+            aqn[ࡎ].SetActive(false);
+            ࡎ = -1;
+        }
+
+        CheckPauseTime();
+        if (ࡏ.speed == 0)
+        {
+            return;
+        } 
+
+        CheckRestTime();
+        if (ࢹ)
+        {
+            return;
+        }
+
+        CheckDizzyState();
+
+        //转向目标
+        UpdateOrientation();
+        //上次攻击，休息时间
+        if (!BeheadSystem.GetInstance ().ࡁ && !ࠇ)
+        {
+            ࡧ -= Time.deltaTime * ࡏ.speed;
+        }
+
+        // 装备技能 Technology
+        for (int i = 0; i < equipmentSkills.Count; i++)
+        {
+            equipmentSkills[i].Update();
+        }
+
+        // 额外技能 Superpotency
+        for(int i = ࡺ.Count-1; i >= 0; i--)
+        {
+            if(ࡺ[i].Update())
+            {
+                ࡺ.RemoveAt(i);
+            }
+        }
+
+        // The agent has arrived: before the battle the fighter plays Show, while moving it reports
+        // ready.
+        if (aqq[ࢴ].enabled && AgentDone())
+        {
+            StopRunning();
+            if(BattleSceneManager.GetInstance().IsBeforeBattle())
+            {
+                ࡊ[ࢴ].SetTrigger("Show");
+                ࡊ[ࢴ].applyRootMotion = true;
+                return;
+            }
+            else if(BattleSceneManager.GetInstance().ࡈ == BattleState.Moving)
+            {
+                BattleSceneManager.GetInstance().OnHeroReadyFight(gameObject);
+                FaceToNearestEnemy();
+                ࡧ = 0f;
+            }
+        }
+        if (BattleSceneManager.GetInstance().IsFighting() && aqk)
+        {
+            ࢀ = CheckAttackDistance ();
+            // Retries the attack every 0.2 s of cooldown while any enemy lives.
+            if (ࢀ && ࡧ <= 0)
+            {
+                ࡧ = 0.2f;
+                List<ActorDummy> enemies = GetEnemyList ();
+                for(int i = 0; i < enemies.Count; i++)
+                {
+                    if (!enemies [i].ࢹ)
+                    {
+                        PlayNextSkill ();
+                        break;
+                    }
+                }
+            }
+        }
+    }
+
+    protected virtual void LateUpdate()
+    {
+    }
+
+    /// <summary>
+    /// Buff 74 splits the hit: ࢅ/10000 goes to the linked actor and ࢆ/10000 stays. 5000/5000 halves
+    /// it.
+    /// </summary>
+    protected virtual bool BeHit(ActorDummy target, int hitAnim, float hurt, int hitTime, DamageInfoManager.NumberLevel style)
+    {
+        Buff bf1;
+        if (aqs.HasBuff(89))
+        {
+            bf1 = aqs.GetFirstBuff(89);
+            if (hurt / (float)aqi.ࡗ[0].aqd > bf1.aaw.ࠨ)
+            {
+                aqs.AddBuff(bf1.aaw.ࢅ, this);
+            }
+        }
+        Buff bf2 = msl.GetFirstBuff(74);
+        if (null != bf2 && null != bf2.aax)
+        {
+            float temp = bf2.aaw.ࢅ * 0.0001f * hurt;
+            bf2.aax.BeHit(target, hitAnim, temp, 0, DamageInfoManager.NumberLevel.Normal);
+            hurt = bf2.aaw.ࢆ * 0.0001f * hurt;
+        }
+
+        if(style==DamageInfoManager.NumberLevel.Normal)
+        {
+            AudioSystem.mnf.play(531);
+        }
+        else if (style == DamageInfoManager.NumberLevel.Cri)
+        {
+            AudioSystem.mnf.play(532);
+        }
+
+        bool died = ChangeHp(-hurt, style, target.ࡽ);
+
+        if (died && BeheadSystem.GetInstance().ࡁ)
+        {
+            AddRenderMaterial (ari [hitAnim]);
+            ࡿ = (DeadStyle)hitAnim;
+        }
+
+        if(aqi.IsType(ActorType.Enemy))
+        {
+            DropManager.ࢳ.TryDropSoul(this);
+        }
+
+        if (false == ࢹ)
+        {
+            if (hitTime != 0)
+            {
+                PauseAnimator (hitTime);
+            }
+
+            int counterID = aqs.GetStrikeBackSkill (true);
+            if (counterID != 0 && target.GetType () != typeof(PetDummy))
+            {
+                List<ActorDummy> enemies = new List<ActorDummy> ();
+                enemies.Add (target);
+                TriggerExtraSkill (counterID, enemies);
+            }
+            int buffID = aqs.GetStrikeBackBuff ();
+            if (buffID != 0 && target.GetType () != typeof(PetDummy))
+            {
+                target.msl.AddBuff (buffID, this);
+            }
+
+            if (!BeheadSystem.GetInstance ().ࡁ)
+            {
+                counterID = aqs.GetStrikeBackSkill (false);
+                if (counterID != 0 && target.GetType () != typeof(PetDummy))
+                {
+                    List<ActorDummy> enemies = new List<ActorDummy> ();
+                    enemies.Add (target);
+                    TriggerExtraSkill (counterID, enemies);
+                }
+            }
+        }
+        return died;
+    }
+
+    protected virtual int OnCreateHitEffect(SkillHurt effect, HurtAmount amount)
+    {
+        int duratime = 0;
+        switch (amount)
+        {
+            case HurtAmount.None:
+                break;
+            case HurtAmount.Little:
+                CreateEffect(effect.ࠉ[0]);
+                if (BeheadSystem.GetInstance().ࡍ)
+                {   
+                    duratime = 100;
+                    BattleCameraDummy.GetInstance().ShakeCamera(0.2f, 0.2f, 0.1f);
+                }
+                break;
+            case HurtAmount.Small:
+                duratime = 200;
+                BattleCameraDummy.GetInstance().ShakeCamera(0.5f, 0.2f, 0.2f);
+                CreateEffect(effect.ࠉ[1]);
+                break;
+            case HurtAmount.Middle:
+                duratime = 400;
+                BattleCameraDummy.GetInstance().ShakeCamera(0.8f, 0.2f, 0.4f);
+                CreateEffect(effect.ࠉ[1]);
+                break;
+            case HurtAmount.Huge:
+                duratime = 500;
+                BattleCameraDummy.GetInstance().ShakeCamera(1.2f, 0.5f, 0.5f);
+                CreateEffect(effect.ࠉ[1]);
+                break;
+        }
+        return duratime;
+    }
+
+    public virtual bool OnDie()
+    {
+        BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
+        BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
+        PlayAnimation("Die", true);
+        if (ࡻ != 0)
+        {
+            Resume(true);
+        }
+        PlayDeadSkill();
+        ࢹ = true;
+        DelayClearBuff ();
+        if (ࢴ == 1)
+        {
+            BattleSceneManager.GetInstance().SetFriendsTransfer(this, false);
+        }
+
+        List<ActorDummy> enemies = GetEnemyList();
+        ActorDummy act = null;
+        for (int i = 0; i < enemies.Count; i++)
+        {
+            act = enemies[i];
+            if (aqi.IsType(ActorType.Pet))
+            {
+                act.OnOtherDie(BuffPool.EntityType.EnemyPet);
+            }
+            else
+            {
+                act.OnOtherDie(BuffPool.EntityType.EnemyHero);
+            }
+        }
+
+        List<ActorDummy> friends = GetFriendList();
+        ActorDummy frd = null;
+        for (int i = 0; i < friends.Count; i++)
+        {
+            frd = friends[i];
+            if (aqi.IsType(ActorType.Pet))
+            {
+                frd.OnOtherDie(BuffPool.EntityType.FriendPet); 
+            }
+            else
+            {
+                frd.OnOtherDie(BuffPool.EntityType.FriendHero);
+            }
+        }
+        return true;
+    }
+
+    public virtual void OnOtherDie(BuffPool.EntityType type)
+    {
+        List<int> onDieSkills = aqs.GetBuffsOnDie(type);
+        if (null != onDieSkills)
+        {
+            for (int i = 0; i < onDieSkills.Count; i++)
+            {
+                ProcessSkillBuffToTarget(onDieSkills[i], null, this);
+            }
+        }
+
+        float percentge = aqs.GetHpRecoverOnDie(type);
+        if(!percentge.Equals(0))
+        {
+            CreateEffect(601021);
+            ChangeHp((float)aqi.ࡗ[0].aqd * percentge, DamageInfoManager.NumberLevel.Normal);
+        }
+
+        float mp = aqs.GetMpRecoverOnDie(type);
+        if(!mp.Equals(0))
+        {
+            CreateEffect(601093);
+            ChangeMp(mp);
+        }
+    }
+
+    public virtual void OnIdel()
+    {
+        aqk = true;
+    }
+
+    /// <summary>
+    /// The saved volume is restored later, and a volume of 0 marks a sound paused here.
+    /// </summary>
+    public void PauseSkillSE(bool all = false)
+    {
+        if(null == ࡵ)
+        {
+            return ;
+        }
+        if(ࡵ[0] != null)
+        {
+            AudioSource audi = ࡵ[0].ࠕ;
+            if(null != audi)
+            {
+                if (audi.isPlaying)
+                {
+                    this.arb = audi.volume;
+                    audi.Pause();
+                    audi.volume = 0;
+                }
+            }
+        }
+        if (all && ࡵ[1] != null)
+        {
+            AudioSource audi = ࡵ[1].ࠕ;
+            if(null != audi)
+            {
+                if (audi.isPlaying)
+                {
+                    this.arc = audi.volume;
+                    audi.Pause();
+                    audi.volume = 0;
+                }
+            }
+        }
+    }
+
+    public void ResumeSkillSE(bool all = false)
+    {
+        if (null == ࡵ)
+        {
+            return ;
+        }
+        if(ࡵ[0]!=null)
+        {
+            AudioSource audi = ࡵ[0].ࠕ;
+            if(null != audi)
+            {
+                if (audi.volume == 0)
+                {
+                    audi.volume = this.arb;
+                    audi.Play();
+                }
+            }
+        }
+        if (all && ࡵ[1] != null)
+        {
+            AudioSource audi = ࡵ[1].ࠕ;
+            if(null != audi)
+            {
+                if (audi.volume == 0)
+                {
+                    audi.volume = this.arc;
+                    audi.Play();
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Stops and forgets all current skill sounds.
+    /// </summary>
+    public void SkillBreak()
+    {
+        if(null != ࡵ)
+        {
+            for(int i = 0; i<ࡵ.Length;i++)
+            {
+                if(ࡵ[i]!=null)
+                {
+                    ࡵ[i].stop();
+                    ࡵ[i] = null;
+                }
+            }
+        }
+        ࡵ = null;
+    }
+
+    public virtual bool CheckAttackDistance()
+    {
+        return true;
+    }
+
+    protected virtual bool CheckEndingSkill()
+    { 
+        return false;
+    }
+
+    public virtual void EnableEndingSkill(bool enable)
+    {
+    }
+
+    protected virtual bool CheckTransformSkill()
+    {
+        return false;
+    }
+
+    public virtual void EnableTransformSkill(bool enable)
+    {
+    }
+
+    protected virtual void ResetPileCD()
+    {
+    }
+}

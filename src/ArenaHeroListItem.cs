@@ -1,0 +1,77 @@
+using UnityEngine;
+
+using ElviTix.Common;
+
+/// <summary>
+/// Grid row showing one arena hero and whether it can challenge now.
+/// </summary>
+public class ArenaHeroListItem : GridItem
+{
+    public ItemView m_ItemView;
+    public UISprite m_SprRole;
+    public UILabel m_LblLevel;
+    public UILabel m_LblName;
+    public UILabel m_LblForce;
+    public UILabel m_LblNextChallengeTime;
+
+    ActorData m_Hero;
+    //英雄是否能够挑战
+    bool m_IsCahllenging;
+
+    public ActorData Hero
+    {
+        get { return m_Hero; }
+        set
+        {
+            m_Hero = value;
+            // Assigning null leaves the previous labels and sprites on screen.
+            if (m_Hero != null)
+            {
+                if (m_SprRole)
+                {
+                    GHelper.setSprite(m_SprRole, Formatter.ReflectJobIconSpr(m_Hero.ࣂ));
+                }
+                if (m_LblLevel)
+                {
+                    m_LblLevel.ࢽ = "Lv" + m_Hero.ࢭ;
+                }
+                if (m_ItemView)
+                {
+                    m_ItemView.SetHero(m_Hero, false); 
+                }
+                if (m_LblName)
+                {
+                    m_LblName.ࢽ = m_Hero.mrz;
+                }
+                if (m_LblForce)
+                {
+                    m_LblForce.ࢽ = Mathf.CeilToInt(HeroToolkit.TheHeroForce(m_Hero)).ToString();
+                }
+            }
+        }
+    }
+
+    public bool IsChallenging
+    {
+        get { return m_IsCahllenging; }
+        set
+        {
+            // With no hero the row is always treated as able to challenge, so the countdown label
+            // is hidden and Hero is never dereferenced below.
+            m_IsCahllenging = Hero == null ? true : value;
+            if (m_LblNextChallengeTime)
+            {
+                m_LblNextChallengeTime.gameObject.SetActive(!m_IsCahllenging);
+            }
+            if (!m_IsCahllenging && m_LblNextChallengeTime)
+            {
+                // These values are set before the text lookup so the string template can fill in
+                // this hero's id and job.
+                TaskDataProvider.ࢤ.SetData("AHeroID", Hero.ࠅ);
+                TaskDataProvider.ࢤ.SetData("AJob", (int)Hero.ࣂ);
+                string strDst = Strings.LookUpDictionary(240127, new string[0]);
+                m_LblNextChallengeTime.ࢽ = Strings.DefaultComplateStr(strDst);
+            }
+        }
+    }
+}

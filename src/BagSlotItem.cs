@@ -1,0 +1,254 @@
+using UnityEngine;
+
+using ElviTix.LitJson;
+using ElviTix.Common;
+
+// 容器格子
+public class BagSlotItem : GridItem
+{
+    /// <summary>
+    /// Collected lazily on the first ItemData assignment, including inactive children.
+    /// </summary>
+    private TipView[] _tips;
+
+    #region 普通物品信息
+    // 数量
+    public UILabel m_Count;
+    // 物品图
+    public UISprite m_ItemIcon;
+    // 物品名
+    public UILabel m_Name;
+    // 物品背景
+    public UISprite m_Quality;
+    // 主角光效
+    public UISprite m_MainActorHallo;
+    // 装备标记
+    public Transform m_IconEquipMask;
+    public Transform m_ItemRoot;
+    private bool m_IsItemSlot;
+    #endregion
+
+    #region 开启锁信息
+    // 锁
+    public Transform m_IconLockSlot;
+    private bool m_IsLockSlot;
+    #endregion
+
+    #region 可开启扩展栏
+    // 扩展栏
+    public Transform m_IconExtendSlot;
+    private bool m_IsExtendSlot;
+    #endregion
+
+    private BagData.Item m_Item;
+
+    private GridItem m_LinkedItem;
+
+    private ActorData m_Actor;
+
+    public RealTimeGrid OwnerGrid
+    {
+        get
+        {
+            return m_OwnerGrid;
+        }
+
+        set
+        {
+            m_OwnerGrid = value;
+        }
+    }
+
+    private RealTimeGrid m_OwnerGrid;
+
+    public bool IsLockSlot
+    {
+        get
+        {
+            return this.m_IsLockSlot;
+        }
+        set
+        {
+            // The three state setters only act on true. Setting one to true clears the other two,
+            // and setting false changes nothing.
+            if (value)
+            {
+                this.m_IsItemSlot = false;
+                this.m_IsExtendSlot = false;
+                this.m_IsLockSlot = true;
+                if (this.m_IconLockSlot)
+                {
+                    this.m_IconLockSlot.gameObject.SetActive(true);
+                }
+                if (this.m_ItemRoot)
+                {
+                    this.m_ItemRoot.gameObject.SetActive(false);
+                }
+                if (this.m_IconExtendSlot)
+                {
+                    this.m_IconExtendSlot.gameObject.SetActive(false);
+                }
+            }
+        }
+    }
+
+    public bool IsExtendSlot
+    {
+        get
+        {
+            return this.m_IsExtendSlot;
+        }
+        set
+        {
+            if (value)
+            {
+                this.m_IsItemSlot = false;
+                this.m_IsExtendSlot = true;
+                this.m_IsLockSlot = false;
+                if (this.m_IconLockSlot)
+                {
+                    this.m_IconLockSlot.gameObject.SetActive(false);
+                }
+                if (this.m_ItemRoot)
+                {
+                    // Extend and item states show the item root only when an item is assigned.
+                    this.m_ItemRoot.gameObject.SetActive(true && this.m_Item != null);
+                }
+                if (this.m_IconExtendSlot)
+                {
+                    this.m_IconExtendSlot.gameObject.SetActive(true);
+                }
+            }
+        }
+    }
+
+    public bool IsItemSlot
+    {
+        get
+        {
+            return this.m_IsItemSlot;
+        }
+        set
+        {
+            if (value)
+            {
+                this.m_IsItemSlot = true;
+                this.m_IsExtendSlot = false;
+                this.m_IsLockSlot = false;
+                if (this.m_IconLockSlot)
+                {
+                    this.m_IconLockSlot.gameObject.SetActive(false);
+                }
+                if (this.m_ItemRoot)
+                {
+                    this.m_ItemRoot.gameObject.SetActive(true && this.m_Item != null);
+                }
+                if (this.m_IconExtendSlot)
+                {
+                    this.m_IconExtendSlot.gameObject.SetActive(false);
+                }
+            }
+        }
+    }
+
+    public ActorData OwnerActor
+    {
+        get
+        {
+            return m_Actor;
+        }
+        set
+        {
+            this.m_Actor = value;
+            if (this.m_IconEquipMask)
+            {
+                // The equip mark shows when the item has ࣂ set or an owner actor is assigned. The
+                // bool cast uses the item's conversion, so a null item counts as false.
+                this.m_IconEquipMask.gameObject.SetActive((bool)this.m_Item && this.m_Item.ࣂ != null || this.m_Actor != null);
+            }
+        }
+    }
+
+    public BagData.Item ItemData
+    {
+        get
+        {
+            return m_Item;
+        }
+        set
+        {
+            if (this._tips == null)
+            {
+                this._tips = base.transform.GetComponentsInChildren<TipView>(true);
+            }
+            this.m_Item = value;
+            // m_ItemRoot is required here, unlike in the state setters, and a lock slot keeps the
+            // item hidden.
+            this.m_ItemRoot.gameObject.SetActive((bool)this.m_Item && !this.m_IsLockSlot);
+            if (this.m_IconEquipMask)
+            {
+                this.m_IconEquipMask.gameObject.SetActive((bool)this.m_Item && this.m_Item.ࣂ != null || this.m_Actor != null);
+            }
+            // Assigning null hides the root but leaves the old icon, name and count in place.
+            if (this.m_Item)
+            {
+                if (this.m_MainActorHallo)
+                {
+                    this.m_MainActorHallo.gameObject.SetActive(this.m_Item.mqt.ࢫ == 0 && this.m_Item.mqx);
+                }
+                if (this.m_ItemIcon)
+                {
+                    GHelper.setSprite(this.m_ItemIcon, this.m_Item.mqt.ࢥ);
+                    this.m_ItemIcon.ࠅ = (!this.m_Item.mqu || this.m_Item.ࢦ) ? Color.white : Color.black;
+                }
+                if (this.m_Name)
+                {
+                    this.m_Name.ࢽ = this.m_Item.ࢵ.ToString();
+                }
+                if (this.m_Quality)
+                {
+                    GHelper.setSprite(this.m_Quality, Formatter.ReflectItemBoxSpr(this.m_Item));
+                }
+                // When ࢷ is 1 the count is hidden and no count-change callback is attached.
+                if (value.mqt.ࢷ == 1 && this.m_Count)
+                {
+                    this.m_Count.gameObject.SetActive(false);
+                }
+                else if (this.m_Count)
+                {
+                    this.m_Count.gameObject.SetActive(true);
+                    this.m_Count.ࢽ = string.Format("{0}", this.m_Item.ࢪ);
+                    // The callback replaces any earlier one on this item, so only the last slot
+                    // showing it gets updates.
+                    value.mqo = new BagData.Item.SelfNotify(this.OnItemCountChange);
+                }
+                // itemId is declared before the tips re-render so their templates resolve for this
+                // item.
+                UIParamsPool.qpt.Declare("itemId", this.m_Item.mqt.ࡋ);
+                for (int i = 0; i < this._tips.Length; i++)
+                {
+                    if (!this._tips[i])
+                    {
+                        continue;
+                    }
+                    this._tips[i].ChangeName(Strings.DefaultComplateStr(this._tips[i].m_TipName));
+                }
+            }
+        }
+    }
+
+    private void OnItemCountChange()
+    {
+        if (this.m_Item.mqt.ࢷ != 1)
+        {
+            this.m_Count.ࢽ = string.Format("{0}", this.m_Item.ࢪ);
+            // The grid is re-selected only when this item is the selected entry, which refreshes
+            // whatever depends on that selection; OwnerGrid must be set first.
+            int num = this.OwnerGrid.FindActiveDataIndex(this.m_Item);
+            if (num == this.OwnerGrid.qlf)
+            {
+                this.OwnerGrid.SelectLater(num);
+            }
+        }
+    }
+}

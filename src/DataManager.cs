@@ -1,0 +1,133 @@
+using UnityEngine;
+using System.Collections.Generic;
+using com.elvitix.mo.message;
+using ElviTix.Common;
+using ElviTix.LibC;
+
+/// <summary>
+/// Singleton holding every data module. All modules are rebuilt on logout.
+/// </summary>
+public class DataManager {
+    #region 属性
+    private bool powerStatusEnabled;
+    static DataManager instance;
+    private bool loggedIn;
+    private UIStat stat;
+
+    public SettlementData stlData = new SettlementData();
+    public FBData fbData = new FBData();
+    public BiographyData bp = new BiographyData();
+    public NotifyData notifyData = new NotifyData();
+    public MoopingUpData moopingUpData = new MoopingUpData();
+    public ChatData chatData = new ChatData();
+    public RemoteData remote = new RemoteData();
+    public AnnouncementData announcementData = new AnnouncementData();
+    public ArenaData arenaData = new ArenaData();
+    public ComboData comboData = new ComboData();
+    public GhostData ghostData = new GhostData();
+    public CoopBoxData coopBoxData = new CoopBoxData();
+
+    public Dictionary<string, RuinsData> runData = new Dictionary<string, RuinsData>();
+    public Dictionary<string, CoopBoxData> cbData = new Dictionary<string , CoopBoxData>();
+
+    public static string cachedId = string.Empty;
+    public static string cachedName = string.Empty;
+    public static string cachedToken = string.Empty;
+    #endregion
+
+    public bool IsPowerStatusEnabled {
+        get { return powerStatusEnabled; }
+        set {
+            powerStatusEnabled = value;
+            int state = TaskDataProvider.Instance.GetIntArrayData("DS", 15);
+        }
+    }
+
+    public void init() {
+        fbData.init();
+        bp.init();
+        chatData.init();
+        remote.init();
+        announcementData.init();
+        arenaData.init();
+        comboData.init();
+        ghostData.init();
+        coopBoxData.init();
+    }
+
+    public void deinit() {
+        onLogout();
+    }
+
+    public void onLogin() {
+        loggedIn = true;
+        chatData.onLogin();
+        ghostData.onLogin();
+        bp.onLogin();
+        coopBoxData.onLogin();
+    }
+
+    public void onLogout() {
+        // The guard makes a repeated logout a no-op.
+        if (!loggedIn) {
+            return;
+        }
+        loggedIn = false;
+        chatData.onLogout();
+        ghostData.onLogout();
+        bp.onLogout();
+        coopBoxData.onLogout();
+
+        clear();
+    }
+
+    private void clear() {
+        // Nulling instance makes Instance build a fresh manager, and init runs on that one.
+        // References to this object held elsewhere keep the old data.
+        instance = null;
+
+        cachedId = string.Empty;
+        cachedName = string.Empty;
+        cachedToken = string.Empty;
+
+        runData.Clear();
+        cbData.Clear();
+
+        DataManager.Instance.init();
+    }
+
+    public void update() {
+        remote.update();
+        announcementData.update();
+        chatData.update();
+    }
+
+    /// <summary>
+    /// Created lazily on first access.
+    /// </summary>
+    public static DataManager Instance {
+        get {
+            if (instance != null) {
+                return instance;
+            }
+
+            return instance = new DataManager();
+        }
+    }
+
+    public BagData bagData {
+        get {
+            return BagData.Instance;
+        }
+    }
+
+    public UIStat uiStat {
+        // Created on first use.
+        get {
+            if (stat == null) {
+                stat = new UIStat();
+            }
+            return stat;
+        }
+    }
+}

@@ -1,0 +1,265 @@
+using UnityEngine;
+
+
+
+
+
+using ElviTix.TableUtility;
+
+
+
+/// <summary>
+/// Runtime state of one playing effect: target, motion settings, callback and cached particle
+/// systems and renderers.
+/// </summary>
+public class Effect
+{
+    /// <summary>
+    /// Values are powers of two, so they can be combined as bit flags.
+    /// </summary>
+    public enum EventType
+    {
+        Arrive = 1,
+        Stop = 2,
+        Play = 4,
+    }
+    
+    public enum ActionType
+    {
+        Attach = 0,
+        Position = 1,
+        Move = 2 ,
+        MoveTo = 3 ,
+        Trace = 4 ,
+        AC = 5 ,
+        Line = 6,
+    }
+ 
+    public enum EffectType
+    {
+        Normal = 0,
+        Motion = 1,
+        Bullet = 2 ,
+    }
+
+    /// <summary>
+    /// pause and resume switch only between Run and pause; Over and Stop are left as they are.
+    /// </summary>
+    public enum StateType
+    {
+        Run = 0,
+        Over = 1 ,
+        Stop = 2 ,
+        pause = 3 ,
+    }
+
+    public delegate void OnEffectCallback(EventType _event , Effect m_effect,UnityEngine.GameObject _gameObject);
+
+    public ActionType mActionType;
+    public StateType mState = StateType.Run;
+    public int mEffectID;
+    public int mUnityCondition;
+    public int mConditionType;
+    public string mName;
+    public GameObject mTarget;
+    public GameObject mSource;
+    public float mTraceSpeed;
+    public float mHegithOffset;
+    public float mLerp;
+    public Vector3 mTargetOffSet;
+    public Vector3 mFromOffSet;
+    public int mMaxCount;
+    public int mCount;
+    public OnEffectCallback mEventCallback;
+    public float mScale = 1;
+    public GameObject mRoot;
+    public GameObject mGameObject;
+    public Vector3 mRotation = Vector3.zero;
+    public Vector3 mRotationOffset = Vector3.zero;
+
+    public Vector3 mScaling = Vector3.one;
+    public Vector3 mPositionOffset = Vector3.zero;
+    public Vector3 mTargetPosition = Vector3.zero;
+    public Vector3 mTargetScale = Vector3.one;
+    public object mUserData;
+    public int mHarmSEBindFrame;
+    public TableEffect mTableEffect = null;   
+    
+    ParticleSystem[] particleSystems = null;
+    Renderer[] renderers = null;
+    FxController mFxController = null;
+    public int mLayer=-1;
+    public int mPriority = 1;
+	public void setLayer(int layer){
+		mLayer=layer;
+	}
+    /// <summary>
+    /// Caches the child particle systems and renderers once; SetPlaybackSpeed and show act only on
+    /// these cached lists.
+    /// </summary>
+    public void init( FxController fxctrl)
+    {
+        mFxController = fxctrl;
+        particleSystems = (fxctrl as FxController).GetComponentsInChildren<ParticleSystem>();
+        renderers=(fxctrl as FxController).GetComponentsInChildren<Renderer>();
+        if (null != mEventCallback)
+        {
+            mTableEffect = TableManager.GetInstance().GetDataByKey(typeof(TableEffect), mEffectID) as TableEffect;
+            // Condition flags start as 6 (bits 2 and 4); bit 1 is added when the table's soundBind
+            // is 2, giving 7.
+            mConditionType = 6;
+            // A missing table row for mEffectID makes this read throw when a callback is set.
+            if (mTableEffect.soundBind == 2)
+            {
+                mConditionType |= 0x01;
+            }
+        }
+        return;
+    }
+
+    /// <summary>
+    /// Drops references to scene objects and the callback so a stored Effect does not keep them
+    /// alive or call back later.
+    /// </summary>
+    public void deinit()
+    {
+        mTarget = null;
+        mSource = null;
+        mRoot = null;
+        mGameObject = null;
+        mUserData = null;
+        mEventCallback = null;
+        
+        return;
+    }
+
+    /// <summary>
+    /// Copies settings only; mState, mRoot, mGameObject, the cached components and the controller
+    /// stay as they were.
+    /// </summary>
+    public void clone(Effect other)
+    {
+        mActionType = other.mActionType;
+        mEffectID = other.mEffectID;
+        mName = other.mName;
+        mTarget = other.mTarget;
+        mTraceSpeed = other.mTraceSpeed;
+        mHegithOffset = other.mHegithOffset;
+        mLerp = other.mLerp;
+        mTargetOffSet = other.mTargetOffSet;
+        mFromOffSet = other.mFromOffSet;
+        mConditionType = other.mConditionType;
+        mEventCallback = other.mEventCallback;
+        mScale = other.mScale;
+        mCount = other.mCount;
+        mMaxCount = other.mMaxCount;
+        mTargetPosition = other.mTargetPosition;
+        mTargetScale = other.mTargetScale;
+        mRotation = other.mRotation;
+        mRotationOffset = other.mRotationOffset;
+        mSource = other.mSource;
+        mScaling = other.mScaling;
+        mPositionOffset = other.mPositionOffset;
+        mUserData = other.mUserData;
+        mHarmSEBindFrame = other.mHarmSEBindFrame;
+        mTableEffect = other.mTableEffect;
+        return;
+    }
+
+    public void pause()
+    {
+        if (mState == StateType.Run)
+        {
+            mState = StateType.pause;
+        }
+    }
+
+    public void resume()
+    {
+        if (mState == StateType.pause)
+        {
+            mState = StateType.Run;
+        }
+    }
+
+    public void stop()
+    {
+        mState = StateType.Stop;
+    }
+
+    /// <summary>
+    /// Write only: true adds a ParticleSimulator if needed and links it; false disables the
+    /// existing one and unlinks it.
+    /// </summary>
+    public bool TraceEffectPosition
+    {
+        set
+        {
+            if (value)
+            {
+                ParticleSimulator who = NGUITools.AddMissingComponent<ParticleSimulator>(mGameObject);
+                who.effect = this;
+            }
+            else
+            {
+                ParticleSimulator who = mGameObject.GetComponent<ParticleSimulator>();
+                if (who == null) return;
+                who.enabled = false;
+                who.effect = null;
+            }
+        }
+    }
+
+    public void TransferTarget(GameObject target)
+    {
+        mFxController.TransferTarget(target);
+    }
+    
+    /// <summary>
+    /// Sets both the particle systems and the controller's rate so that all parts play at the same
+    /// speed.
+    /// </summary>
+    public void SetPlaybackSpeed(float playbackSpeed)
+    {
+        if (particleSystems == null) { return; }
+        for (int i = 0; i < particleSystems.Length; ++i)
+        {
+            if (null != (particleSystems[i] as ParticleSystem))
+            {
+                (particleSystems[i] as ParticleSystem).playbackSpeed = playbackSpeed;
+            }
+        }
+        // Reached only after init, since particleSystems is still null before that and the method
+        // returns.
+        mFxController.mPlayingSpeedRate = playbackSpeed;
+    }
+
+    public void setActive(bool flag)
+    {
+        if (null != mGameObject)
+        {
+            mGameObject.SetActive(flag);
+        }
+    }
+
+    /// <summary>
+    /// Hides by turning off renderers only, so particles go on simulating; call only after init.
+    /// </summary>
+    public void show(bool flag)
+    {
+        for (int i = 0; i < particleSystems.Length; ++i)
+        {
+            if (null != (particleSystems.GetValue(i) as ParticleSystem))
+            {
+                (particleSystems.GetValue(i) as ParticleSystem).renderer.enabled = flag;
+            }
+        }
+        for (int i = 0; i < renderers.Length; ++i)
+        {
+            if (null != (renderers.GetValue(i) as Renderer))
+            {
+                (renderers.GetValue(i) as Renderer).enabled = flag;
+            }
+        }
+    }  
+}

@@ -1,0 +1,86 @@
+using System;
+using Newtonsoft.Json.Linq;
+
+namespace ElviTix
+{
+namespace TableUtility
+{
+/// <summary>
+/// One activity row, where ds[0] is handled by TableBase and fields 1 to 15 are read in column
+/// order.
+/// </summary>
+public class ActivityCfg : TableBase
+{
+    private int m_ActivityType;
+    private int m_UnlockId;
+    private string m_Title;
+    private string m_BeginTime;
+    private int m_RewardDisplay;
+    private string m_RewardText;
+    private JArray m_Reward;
+    private JArray m_PreReward;
+    private JArray m_MaterialCost;
+    private int m_FunctionId;
+    private int[] m_Displays = new int[2];
+    private JArray m_Countdown;
+    private string m_ActivityInfo;
+    private int m_NoticeId;
+    private int m_EstimatedTime;
+
+    public int ActivityType{ get { return m_ActivityType; } }
+    public int UnlockId{ get { return m_UnlockId; } }
+    public string Title{ get { return m_Title; } }
+    public string BeginTime{ get { return m_BeginTime; } }
+    public int RewardDisplay{ get { return m_RewardDisplay; } }
+    public string RewardText{ get { return m_RewardText; } }
+    public JArray Reward{ get { return m_Reward; } }
+    public JArray PreReward{ get { return m_PreReward; } }
+    public JArray MaterialCost{ get { return m_MaterialCost; } }
+    public int FunctionId{ get { return m_FunctionId; } }
+    public int[] Displays{ get { return m_Displays; } }
+    public JArray Countdown{ get { return m_Countdown; } }
+    public string ActivityInfo{ get { return m_ActivityInfo; } }
+    public int NoticeId{ get { return m_NoticeId; } }
+    public int EstimatedTime{ get { return m_EstimatedTime; } }
+
+    /// <summary>
+    /// 重写TableBase的初始化函数。
+    /// </summary>
+    public override void init(string[] ds)
+    {
+        base.init(ds);
+        // A failed parse leaves zero, so an empty or bad number cell reads as 0.
+        int.TryParse(ds[1], out m_ActivityType);
+        int.TryParse(ds[2], out m_UnlockId);
+        m_Title = ds[3];
+        // Table cells hold a literal backslash-n, which is turned here into a real newline.
+        m_Title = m_Title.Replace("\\n","\n");
+        m_BeginTime = ds[4];
+        m_BeginTime = m_BeginTime.Replace("\\n","\n");
+        int.TryParse(ds[5], out m_RewardDisplay);
+        m_RewardText = ds[6];
+        m_RewardText = m_RewardText.Replace("\\n","\n");
+        // The cell must hold a JSON array. An object or other value makes this cast throw.
+        m_Reward = (JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(ds[7].ToString());
+        m_PreReward = (JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(ds[8].ToString());
+        m_MaterialCost = (JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(ds[9].ToString());
+        int.TryParse(ds[10], out m_FunctionId);
+        // Only the first two comma-separated values are used, and missing ones become 0. Example:
+        // "7" gives [7,0].
+        int displaysCount = ds[11].Split(new char[]{','}).Length;
+       for(int i = 0; i < 2; i++){
+            if(i < displaysCount){
+                int.TryParse(ds[11].Split(new char[]{','})[i], out m_Displays[i]);
+            }else{
+                m_Displays[i] = 0;
+            }
+        }
+        m_Countdown = (JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(ds[12].ToString());
+        m_ActivityInfo = ds[13];
+        m_ActivityInfo = m_ActivityInfo.Replace("\\n","\n");
+        int.TryParse(ds[14], out m_NoticeId);
+        int.TryParse(ds[15], out m_EstimatedTime);
+    }
+}
+}
+}

@@ -1,0 +1,255 @@
+using System;
+using com.elvitix.mo.message;
+using ElviTix.TableUtility;
+using UnityEngine;
+
+namespace ElviTix.Sociaty
+{
+    /// <summary>
+    /// Timing fields hold server millisecond timestamps; the DateTime properties turn them into
+    /// local time.
+    /// </summary>
+    public class WorldBoss
+    {
+        private long m_beginTime;
+
+        /// <summary>
+        /// 伤害排行表上的配置
+        /// </summary>
+        private int m_rankId;
+
+        private long m_endTime;
+        private long m_statusEndTime;
+
+        private long m_attackCd;
+
+        private int m_amount;
+
+        /// <summary>
+        /// 鼓舞次数  手机端独立增加+1；
+        /// </summary>
+        private int m_times;
+
+        /// <summary>
+        ///世界boos 战 状态
+        /// </summary>
+        private bool m_warState;
+
+        public WorldBoss()
+        {
+        }
+
+        public bool WarState
+        {
+            get { return m_warState; }
+            set { m_warState = value; }
+        }
+
+        /// <summary>
+        /// 攻打boos状态后 服务器下发数据
+        /// </summary>
+        public long begintime
+        {
+            get { return m_beginTime; }
+            set { m_beginTime = value; }
+        }
+
+        /// <summary>
+        /// 表格表数据
+        /// </summary>
+        public int rankId
+        {
+            get { return m_rankId; }
+            set { m_rankId = value; }
+        }
+
+        public long endTime
+        {
+            get { return m_endTime; }
+            set { m_endTime = value; }
+        }
+
+        /// <summary>
+        /// 结束状态时间
+        /// </summary>
+        public long statusEndTime
+        {
+            get { return m_statusEndTime; }
+            set { m_statusEndTime = value; }
+        }
+
+        public long attack_cd
+        {
+            get { return m_attackCd; }
+            set { m_attackCd = value; }
+        }
+
+        public int amount
+        {
+            get { return m_amount; }
+            set { m_amount = value; }
+        }
+
+        public int times
+        {
+            get { return m_times; }
+            set { m_times = value; }
+        }
+
+        public SocWorldBoss cfg
+        {
+            get
+            {
+                // Looked up from the table on every read, keyed by rankId.
+                var res = TableManager.GetInstance().GetData<SocWorldBoss>(m_rankId);
+                return res;
+            }
+        }
+
+        public int myHp
+        {
+            get { return (int) PlayerManager.GetInstance().maxblood; }
+        }
+
+        public int maxHp
+        {
+            // Each inspire adds a fixed fraction of base HP and the result is rounded up. For
+            // example, 1000 HP with a factor of 0.1 and 3 inspires gives 1300.
+            get { return Mathf.CeilToInt(myHp*(1 + MainToolkit.ConstFloat(95)*m_times)); } //给数字向上取整
+        }
+
+        /// <summary>
+        /// 战斗结束时间
+        /// </summary>
+        public DateTime boos_endtime
+        {
+            get
+            {
+                var res = JDateTime.MillisecondsToLocalTime(m_endTime);
+                return res;
+            }
+        }
+
+        /// <summary>
+        /// 结束状态时间
+        /// </summary>
+        public DateTime statusEnd
+        {
+            get
+            {
+                var res = JDateTime.MillisecondsToLocalTime(m_statusEndTime);
+                return res;
+            }
+        }
+
+        /// <summary>
+        /// 攻击冷却时间
+        /// </summary>
+        public DateTime lastAttackCDEnd
+        {
+            get
+            {
+                var cd = JDateTime.MillisecondsToLocalTime(m_attackCd);
+                return cd;
+            }
+        }
+    }
+
+    /// <summary>
+    /// One player's world boss damage record; the name is looked up from current gang members and
+    /// is empty if the player is not found.
+    /// </summary>
+    public class PlayerAttackInfo
+    {
+        private int m_playerId;
+
+        /// <summary>
+        /// 玩家总伤害
+        /// </summary>
+        private int m_totalDamage;
+
+        /// <summary>
+        /// 玩家净伤害
+        /// </summary>
+        private int val;
+
+        /// <summary>
+        /// 玩家最高伤害
+        /// </summary>
+        private int m_maxDamage;
+
+        private GBChgState m_state;
+
+        public PlayerAttackInfo(GBossChgInfo gbc)
+        {
+            m_playerId = gbc.playerId;
+            // The initial total from the server does not produce a talVal increase.
+            m_totalDamage = gbc.playerHor;
+            m_maxDamage = gbc.playerMax;
+            val = 0;
+            m_state = (GBChgState) gbc.playerState;
+        }
+
+        public PlayerAttackInfo(int playerId)
+        {
+            m_playerId = playerId;
+        }
+
+        public PlayerAttackInfo(int playerId, int total)
+        {
+            m_playerId = playerId;
+            m_totalDamage = total;
+        }
+
+        public string name
+        {
+            get
+            {
+                var player = SociatyManager.instance.m_gang.FindMember(m_playerId);
+                if (player != null)
+                {
+                    return player.GangName;
+                }
+                return string.Empty;
+            }
+        }
+
+        public int id
+        {
+            get { return m_playerId; }
+            set { m_playerId = value; }
+        }
+
+        /// <summary>
+        /// 玩家当前总伤害
+        /// </summary>
+        public int hor
+        {
+            get { return m_totalDamage; }
+            // Setting the total also records the increase from the previous total in talVal, e.g.
+            // 500 to 800 gives 300. The first set after the id-only constructor counts from 0.
+            set
+            {
+                val = value - m_totalDamage;
+                m_totalDamage = value;
+            }
+        }
+
+        public int max
+        {
+            get { return m_maxDamage; }
+            set { m_maxDamage = value; }
+        }
+
+        public int talVal
+        {
+            get { return val; }
+        }
+
+        public GBChgState state
+        {
+            get { return m_state; }
+            set { m_state = value; }
+        }
+    }
+}

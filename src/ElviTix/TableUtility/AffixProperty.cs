@@ -1,0 +1,93 @@
+using System;
+
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// One affix row. Name and Description come from columns 1 and 2. Min, Max, Step, Weight and
+    /// Level come from columns 3 to 7.
+    /// </summary>
+    public class AffixProperty : TableBase
+    {
+        private string _name;
+        private string _description;
+        private int _min;
+        private int _max;
+        private int _step;
+        private int _weight;
+        private int _level;
+        public AffixProperty()
+        {
+        }
+
+        public string Name
+        {
+            get
+            {
+                return this._name;
+            }
+        }
+        public string Description
+        {
+            get
+            {
+                return this._description;
+            }
+        }
+        public int Min
+        {
+            get
+            {
+                return this._min;
+            }
+        }
+        public int Max
+        {
+            get
+            {
+                return this._max;
+            }
+        }
+        public int Step
+        {
+            get
+            {
+                return this._step;
+            }
+        }
+        public int Weight
+        {
+            get
+            {
+                return this._weight;
+            }
+        }
+        public int Level
+        {
+            get
+            {
+                return this._level;
+            }
+        }
+
+        /// <summary>
+        /// Column 0 is left to base.init. A row shorter than eight cells throws
+        /// IndexOutOfRangeException.
+        /// </summary>
+        public override void init(string[] parameters)
+        {
+            base.init(parameters);
+            _name = parameters[1];
+            // This turns a literal backslash followed by n in the cell into a real line break.
+            _name = _name.Replace("\\n", "\n");
+            _description = parameters[2];
+            _description = _description.Replace("\\n", "\n");
+            // A cell that is blank or not an integer leaves the field at 0, because TryParse
+            // always writes its out value.
+            int.TryParse(parameters[3], out _min);
+            int.TryParse(parameters[4], out _max);
+            int.TryParse(parameters[5], out _step);
+            int.TryParse(parameters[6], out _weight);
+            int.TryParse(parameters[7], out _level);
+        }
+    }
+}

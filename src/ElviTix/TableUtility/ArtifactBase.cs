@@ -1,0 +1,252 @@
+using System;
+
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// Artifact skill row with 21 data columns. It mixes strings, ints, floats, two JSON arrays and
+    /// three fixed-length comma lists.
+    /// </summary>
+    public class ArtifactBase : TableBase
+    {
+        private int _skillLevelMax;
+        private int _skillLevelMin;
+        private string _skillName;
+        private int _skillAsset;
+        private string _skillEffectParam;
+        private string _skillDescription;
+        private int _randomNum;
+        private float _lifeMax;
+        private float _energyMax;
+        private float _recoverLife;
+        private float _recoverEnergy;
+        private float _recoverLifeDelay;
+        private Newtonsoft.Json.Linq.JArray _damagePercentage;
+        private int _readyBaseMult;
+        private Newtonsoft.Json.Linq.JArray _errorReadyBaseMult;
+        private int _itemId;
+        private string _itemDescription;
+        private int[] _damageParameter = new int[6];
+        private int[] _parameter = new int[2];
+        private int[] _skillParam = new int[2];
+        private int _lvB1;
+        public ArtifactBase()
+        {
+        }
+
+        public int SkillLevelMax
+        {
+            get
+            {
+                return this._skillLevelMax;
+            }
+        }
+        public int SkillLevelMin
+        {
+            get
+            {
+                return this._skillLevelMin;
+            }
+        }
+        public string SkillName
+        {
+            get
+            {
+                return this._skillName;
+            }
+        }
+        public int SkillAsset
+        {
+            get
+            {
+                return this._skillAsset;
+            }
+        }
+        public string SkillEffectParam
+        {
+            get
+            {
+                return this._skillEffectParam;
+            }
+        }
+        public string SkillDescription
+        {
+            get
+            {
+                return this._skillDescription;
+            }
+        }
+        public int RandomNum
+        {
+            get
+            {
+                return this._randomNum;
+            }
+        }
+        public float LifeMax
+        {
+            get
+            {
+                return this._lifeMax;
+            }
+        }
+        public float EnergyMax
+        {
+            get
+            {
+                return this._energyMax;
+            }
+        }
+        public float RecoverLife
+        {
+            get
+            {
+                return this._recoverLife;
+            }
+        }
+        public float RecoverEnergy
+        {
+            get
+            {
+                return this._recoverEnergy;
+            }
+        }
+        public float RecoverLifeDelay
+        {
+            get
+            {
+                return this._recoverLifeDelay;
+            }
+        }
+        public Newtonsoft.Json.Linq.JArray DamagePercentage
+        {
+            get
+            {
+                return this._damagePercentage;
+            }
+        }
+        public int ReadyBaseMult
+        {
+            get
+            {
+                return this._readyBaseMult;
+            }
+        }
+        public Newtonsoft.Json.Linq.JArray ErrorReadyBaseMult
+        {
+            get
+            {
+                return this._errorReadyBaseMult;
+            }
+        }
+        public int ItemId
+        {
+            get
+            {
+                return this._itemId;
+            }
+        }
+        public int[] DamageParameter
+        {
+            get
+            {
+                return this._damageParameter;
+            }
+        }
+        public string ItemDescription
+        {
+            get
+            {
+                return this._itemDescription;
+            }
+        }
+        public int[] Parameter
+        {
+            get
+            {
+                return this._parameter;
+            }
+        }
+        public int[] SkillParam
+        {
+            get
+            {
+                return this._skillParam;
+            }
+        }
+        public int LvB1
+        {
+            get
+            {
+                return this._lvB1;
+            }
+        }
+
+        /// <summary>
+        /// Column 0 goes to base.init. A row with fewer than 22 cells throws on index access.
+        /// </summary>
+        public override void init(string[] parameters)
+        {
+            base.init(parameters);
+            int.TryParse(parameters[1], out _skillLevelMax);
+            int.TryParse(parameters[2], out _skillLevelMin);
+            _skillName = parameters[3];
+            _skillName = _skillName.Replace("\\n", "\n");
+            int.TryParse(parameters[4], out _skillAsset);
+            _skillEffectParam = parameters[5];
+            _skillEffectParam = _skillEffectParam.Replace("\\n", "\n");
+            _skillDescription = parameters[6];
+            _skillDescription = _skillDescription.Replace("\\n", "\n");
+            int.TryParse(parameters[7], out _randomNum);
+            // These five float columns use culture-dependent parsing, and blank or bad cells
+            // become 0.
+            float.TryParse(parameters[8], out _lifeMax);
+            float.TryParse(parameters[9], out _energyMax);
+            float.TryParse(parameters[10], out _recoverLife);
+            float.TryParse(parameters[11], out _recoverEnergy);
+            float.TryParse(parameters[12], out _recoverLifeDelay);
+            // DamagePercentage and ErrorReadyBaseMult must be JSON arrays. Any other JSON value
+            // makes the cast throw.
+            this._damagePercentage = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[13].ToString());
+            int.TryParse(parameters[14], out _readyBaseMult);
+            this._errorReadyBaseMult = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[15].ToString());
+            int.TryParse(parameters[16], out _itemId);
+            // DamageParameter keeps six entries. For example, "1,2" becomes {1,2,0,0,0,0}.
+            int _damageParameterLen = parameters[17].Split(',').Length;
+            for (int _index = 0; _index < 6; _index++)
+            {
+                if (_index >= _damageParameterLen)
+                {
+                    _damageParameter[_index] = 0;
+                    continue;
+                }
+                int.TryParse(parameters[17].Split(',')[_index], out _damageParameter[_index]);
+            }
+            // Column 18, the item description, sits between the list columns 17 and 19, so the
+            // column order does not follow the property order.
+            _itemDescription = parameters[18];
+            _itemDescription = _itemDescription.Replace("\\n", "\n");
+            // Parameter and SkillParam keep only the first two entries of columns 19 and 20.
+            int _parameterLen = parameters[19].Split(',').Length;
+            for (int _index = 0; _index < 2; _index++)
+            {
+                if (_index >= _parameterLen)
+                {
+                    _parameter[_index] = 0;
+                    continue;
+                }
+                int.TryParse(parameters[19].Split(',')[_index], out _parameter[_index]);
+            }
+            int _skillParamLen = parameters[20].Split(',').Length;
+            for (int _index = 0; _index < 2; _index++)
+            {
+                if (_index >= _skillParamLen)
+                {
+                    _skillParam[_index] = 0;
+                    continue;
+                }
+                int.TryParse(parameters[20].Split(',')[_index], out _skillParam[_index]);
+            }
+            int.TryParse(parameters[21], out _lvB1);
+        }
+    }
+}

@@ -1,0 +1,113 @@
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// Artifact upgrade row. Column 1 is the target artifact id and columns 2 to 10 are the
+    /// required stat values.
+    /// </summary>
+    public class ArtifactLevelUp : TableBase
+    {
+        private int _convertArtifactId;
+        private int _requestAgion;
+        private int _requestAttack;
+        private int _requestBlood;
+        private int _requestBracing;
+        private int _requestCalm;
+        private int _requestLuck;
+        private int _requestPower;
+        private int _requestPressure;
+        private int _requestWeight;
+        public ArtifactLevelUp()
+        {
+        }
+
+        public int ConvertArtifactId
+        {
+            get
+            {
+                return this._convertArtifactId;
+            }
+        }
+        public int RequestAgion
+        {
+            get
+            {
+                return this._requestAgion;
+            }
+        }
+        public int RequestAttack
+        {
+            get
+            {
+                return this._requestAttack;
+            }
+        }
+        public int RequestBlood
+        {
+            get
+            {
+                return this._requestBlood;
+            }
+        }
+        public int RequestBracing
+        {
+            get
+            {
+                return this._requestBracing;
+            }
+        }
+        public int RequestCalm
+        {
+            get
+            {
+                return this._requestCalm;
+            }
+        }
+        public int RequestLuck
+        {
+            get
+            {
+                return this._requestLuck;
+            }
+        }
+        public int RequestPower
+        {
+            get
+            {
+                return this._requestPower;
+            }
+        }
+        public int RequestPressure
+        {
+            get
+            {
+                return this._requestPressure;
+            }
+        }
+        public int RequestWeight
+        {
+            get
+            {
+                return this._requestWeight;
+            }
+        }
+
+        /// <summary>
+        /// Every column is an integer, and a blank or non-numeric cell becomes 0. A row shorter
+        /// than eleven cells throws.
+        /// </summary>
+        public override void init(string[] parameters)
+        {
+            base.init(parameters);
+            int.TryParse(parameters[1], out _convertArtifactId);
+            int.TryParse(parameters[2], out _requestAgion);
+            int.TryParse(parameters[3], out _requestAttack);
+            int.TryParse(parameters[4], out _requestBlood);
+            int.TryParse(parameters[5], out _requestBracing);
+            int.TryParse(parameters[6], out _requestCalm);
+            int.TryParse(parameters[7], out _requestLuck);
+            int.TryParse(parameters[8], out _requestPower);
+            int.TryParse(parameters[9], out _requestPressure);
+            int.TryParse(parameters[10], out _requestWeight);
+        }
+    }
+}

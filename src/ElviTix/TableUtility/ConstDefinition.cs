@@ -1,0 +1,32 @@
+using System;
+namespace ElviTix.TableUtility {
+    public class ConstDefinition : TableBase  {
+        private float column1;
+		public float Column1 { get { return this.column1; } }
+
+        private int column2;
+		public int Column2 { get { return this.column2; } }
+
+        private string column3;
+		public string Column3 { get { return this.column3; } }
+
+
+        public ConstDefinition() { }
+
+
+		/// <summary>
+		/// Column1 is parsed as float with the current culture, so a decimal comma or point depends
+		/// on the locale.
+		/// </summary>
+		override public void init(string[] row) {
+			base.init(row);
+			// Text that does not parse gives 0, which cannot be told apart from a real 0 in the
+			// cell.
+			float.TryParse(row[1], out column1);
+			int.TryParse(row[2], out column2);
+
+			this.column3 = row[3];
+			this.column3 = this.column3.Replace("\\n", "\n");
+		}
+	}
+}

@@ -1,0 +1,46 @@
+namespace ElviTix.TableUtility {
+    public class DevilClean : TableBase  {
+        private int column1;
+		public int Column1 { get { return this.column1; } }
+
+        private int column2;
+		public int Column2 { get { return this.column2; } }
+
+        private int column3;
+		public int Column3 { get { return this.column3; } }
+
+        private int column4;
+		public int Column4 { get { return this.column4; } }
+
+        private int column5;
+		public int Column5 { get { return this.column5; } }
+
+        private int column6;
+		public int Column6 { get { return this.column6; } }
+
+        private float column7;
+		public float Column7 { get { return this.column7; } }
+
+
+
+		public DevilClean() { }
+
+
+        /// <summary>
+        /// Six integers and one float; the row needs at least 8 cells.
+        /// </summary>
+        override public void init(string[] row) {
+			base.init(row);
+			int.TryParse(row[1], out column1);
+			int.TryParse(row[2], out column2);
+			int.TryParse(row[3], out column3);
+			int.TryParse(row[4], out column4);
+			int.TryParse(row[5], out column5);
+			int.TryParse(row[6], out column6);
+			// The float parse is culture-sensitive, so "1.5" may fail under a comma-decimal locale
+			// and give 0.
+			float.TryParse(row[7], out column7);
+
+        }
+    }
+}

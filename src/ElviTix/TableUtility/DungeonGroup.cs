@@ -1,0 +1,76 @@
+using System;
+namespace ElviTix.TableUtility {
+    public class DungeonGroup : TableBase  {
+        private int column1;
+		public int Column1 { get { return this.column1; } }
+
+        private string column2;
+		public string Column2 { get { return this.column2; } }
+
+        private int[] column3 = new int[30];
+		public int[] Column3 { get { return this.column3; } }
+
+        private int column4;
+		public int Column4 { get { return this.column4; } }
+
+        private int column5;
+		public int Column5 { get { return this.column5; } }
+
+        private int[] column6 = new int[3];
+		public int[] Column6 { get { return this.column6; } }
+
+        private int[] column7 = new int[3];
+		public int[] Column7 { get { return this.column7; } }
+
+
+        public DungeonGroup() { }
+
+
+        /// <summary>
+        /// Needs at least 8 cells; the list widths are 30, 3 and 3.
+        /// </summary>
+        override public void init(string[] row) {
+			base.init(row);
+			int.TryParse(row[1], out column1);
+
+			this.column2 = row[2];
+			this.column2 = this.column2.Replace("\\n", "\n");
+
+
+			// Column3 always has 30 slots: "101,102" fills two and zeros the other 28, and entries
+			// past 30 are dropped.
+			int l1 = row[3].Split(new char[]{','}).Length;
+			for (int i=0; i<30; i++) {
+				if (i < l1) {
+					int.TryParse(row[3].Split(new char[]{','})[i], out column3[i]);
+				} else {
+					this.column3[i]=0;
+				}
+			}
+
+			int.TryParse(row[4], out column4);
+			int.TryParse(row[5], out column5);
+
+			// Three slots, padded with 0 the same way; an empty cell gives all zeros.
+			int l2 = row[6].Split(new char[]{','}).Length;
+			for (int i=0; i<3; i++) {
+				if (i < l2) {
+					int.TryParse(row[6].Split(new char[]{','})[i], out column6[i]);
+				} else {
+					this.column6[i]=0;
+				}
+			}
+
+			int l3 = row[7].Split(new char[]{','}).Length;
+			for (int i=0; i<3; i++) {
+				if (i < l3) {
+					int.TryParse(row[7].Split(new char[]{','})[i], out column7[i]);
+				} else {
+					this.column7[i]=0;
+				}
+			}
+
+
+		}
+	}
+}

@@ -1,0 +1,456 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using UnityEngine;
+
+namespace ElviTix.TableUtility {
+    /// <summary>
+    /// One row of the dungeon schedule table. Array fields keep their fixed lengths, and the
+    /// getters hand out the live arrays, so a caller's write changes the stored row.
+    /// </summary>
+    public class DungeonSchedule : TableBase {
+        int monday;
+        int monstercount;
+        int MonsterCounttimeRange0;
+        int[] waveEnemyCount = new int[3];
+        int[] groupRate = new int[3];
+        int summonMonsterInterval0;
+        int summonMonsterInterval1;
+        string keepage;
+        string prepareChat;
+        string herofailchat;
+        int teamdeadchat;
+        int[] droprate = new int[5];
+        int bossOpenTime;
+        string timelimit;
+        int bossFightTime;
+        int teamAppearTime_Min;
+        int[] bossChat = new int[3];
+        int bosscount;
+        int MonsterCounttimeRange1;
+        int[] dodgeskill = new int[3];
+        int[] basenums = new int[3];
+        int[] zhizhuzhouqi = new int[3];
+        int[] zhuzhuancishu = new int[3];
+        int teamAppearTime_Max;
+        string passchat;
+        string nameid1;
+        int nameid2;
+        int beforewait;
+        Newtonsoft.Json.Linq.JArray bossSkillMonsterID;
+        int[] isopenrethod = new int[2];
+        int string1;
+        Newtonsoft.Json.Linq.JArray bossMonsterCallTrigger;
+        int[] buffTime = new int[5];
+        int[] terrainExpel = new int[16];
+        int hurry;
+        string initialhatenum;
+        string bossmonsterID;
+        
+        public DungeonSchedule() : 
+                base() {
+        }
+        
+        public int Monday {
+            get {
+                return this.monday;
+            }
+        }
+        
+        public int MonsterCount {
+            get {
+                return this.monstercount;
+            }
+        }
+        
+        public int[] WaveEnemyCount {
+            get {
+                return this.waveEnemyCount;
+            }
+        }
+        
+        public int[] GroupRate {
+            get {
+                return this.groupRate;
+            }
+        }
+        
+        public int MonsterCountTimeRange0 {
+            get {
+                return this.MonsterCounttimeRange0;
+            }
+        }
+        
+        public int SummonMonsterInterval0 {
+            get {
+                return this.summonMonsterInterval0;
+            }
+        }
+        
+        public int SummonMonsterInterval1 {
+            get {
+                return this.summonMonsterInterval1;
+            }
+        }
+        
+        public string Keepage {
+            get {
+                return this.keepage;
+            }
+        }
+        
+        public string PrepareChat {
+            get {
+                return this.prepareChat;
+            }
+        }
+        
+        public string HeroFailChat {
+            get {
+                return this.herofailchat;
+            }
+        }
+        
+        public int TeamDeadChat {
+            get {
+                return this.teamdeadchat;
+            }
+        }
+        
+        public int[] DropRate {
+            get {
+                return this.droprate;
+            }
+        }
+        
+        public int BossCount {
+            get {
+                return this.bosscount;
+            }
+        }
+        
+        public int MonsterCountTimeRange1 {
+            get {
+                return this.MonsterCounttimeRange1;
+            }
+        }
+        
+        public int BossOpenTime {
+            get {
+                return this.bossOpenTime;
+            }
+        }
+        
+        public string TimeLimit {
+            get {
+                return this.timelimit;
+            }
+        }
+        
+        public int BossFightTime {
+            get {
+                return this.bossFightTime;
+            }
+        }
+        
+        public int TeamAppearTimeMin {
+            get {
+                return this.teamAppearTime_Min;
+            }
+        }
+        
+        public int[] BossChat {
+            get {
+                return this.bossChat;
+            }
+        }
+        
+        public int[] DodgeSkill {
+            get {
+                return this.dodgeskill;
+            }
+        }
+        
+        public int[] BaseNums {
+            get {
+                return this.basenums;
+            }
+        }
+        
+        public int[] Zhizhuzhouqi {
+            get {
+                return this.zhizhuzhouqi;
+            }
+        }
+        
+        public int[] Zhuzhuancishu {
+            get {
+                return this.zhuzhuancishu;
+            }
+        }
+        
+        public int TeamAppearTimeMax {
+            get {
+                return this.teamAppearTime_Max;
+            }
+        }
+        
+        public string PassChat {
+            get {
+                return this.passchat;
+            }
+        }
+        
+        public string NameId1 {
+            get {
+                return this.nameid1;
+            }
+        }
+        
+        public int NameId2 {
+            get {
+                return this.nameid2;
+            }
+        }
+        
+        public Newtonsoft.Json.Linq.JArray BossSkillMonsterId {
+            get {
+                return this.bossSkillMonsterID;
+            }
+        }
+        
+        public int BeforeWait {
+            get {
+                return this.beforewait;
+            }
+        }
+        
+        public int[] IsOpenRethod {
+            get {
+                return this.isopenrethod;
+            }
+        }
+        
+        public int String1 {
+            get {
+                return this.string1;
+            }
+        }
+        
+        public Newtonsoft.Json.Linq.JArray BossMonsterCallTrigger {
+            get {
+                return this.bossMonsterCallTrigger;
+            }
+        }
+        
+        public int[] BuffTime {
+            get {
+                return this.buffTime;
+            }
+        }
+        
+        public int[] TerrainExpel {
+            get {
+                return this.terrainExpel;
+            }
+        }
+        
+        public int Hurry {
+            get {
+                return this.hurry;
+            }
+        }
+        
+        public string InitialHateNum {
+            get {
+                return this.initialhatenum;
+            }
+        }
+        
+        public string BossMonsterId {
+            get {
+                return this.bossmonsterID;
+            }
+        }
+        
+        /// <summary>
+        /// Fills every field from one table row. Column 0 goes to the base class; columns 1 to 37
+        /// are read here by fixed index, so the row must have at least 38 cells or indexing throws.
+        /// </summary>
+        public override void init(string[] row) {
+            base.init(row);
+            // int.TryParse never throws on bad text; an empty or non-numeric cell leaves the field
+            // at 0.
+            int.TryParse(row[1], out this.monday);
+            int.TryParse(row[2], out this.monstercount);
+            // A comma list fills a fixed array of 3. Missing slots are set to 0 and extra items
+            // are ignored, so "4,5" gives {4,5,0}. An empty cell splits into one empty item, which
+            // parses to 0.
+            int len0 = row[3].Split(new char[] {
+                        ','}).Length;
+            int i;
+            for (i = 0; (i < 3); i = (i + 1)) {
+                if ((i < len0)) {
+                    // The cell is split again on every pass; the result matches the one counted
+                    // above because the string does not change.
+                    int.TryParse(row[3].Split(new char[] {
+                                        ','})[i], out this.waveEnemyCount[i]);
+                }
+                else {
+                    this.waveEnemyCount[i] = 0;
+                }
+            }
+            int len1 = row[4].Split(new char[] {
+                        ','}).Length;
+            for (i = 0; (i < 3); i = (i + 1)) {
+                if ((i < len1)) {
+                    int.TryParse(row[4].Split(new char[] {
+                                        ','})[i], out this.groupRate[i]);
+                }
+                else {
+                    this.groupRate[i] = 0;
+                }
+            }
+            int.TryParse(row[5], out this.MonsterCounttimeRange0);
+            int.TryParse(row[6], out this.summonMonsterInterval0);
+            int.TryParse(row[7], out this.summonMonsterInterval1);
+            this.keepage = row[8];
+            // The table stores line breaks as the two characters backslash and n; this turns them
+            // into real newlines for display.
+            this.keepage = this.keepage.Replace("\\n", "\n");
+            this.prepareChat = row[9];
+            this.prepareChat = this.prepareChat.Replace("\\n", "\n");
+            this.herofailchat = row[10];
+            this.herofailchat = this.herofailchat.Replace("\\n", "\n");
+            // TeamDeadChat is read as a number, while the other chat columns are kept as text.
+            int.TryParse(row[11], out this.teamdeadchat);
+            int len2 = row[12].Split(new char[] {
+                        ','}).Length;
+            // DropRate holds five slots, not three like the other lists.
+            for (i = 0; (i < 5); i = (i + 1)) {
+                if ((i < len2)) {
+                    int.TryParse(row[12].Split(new char[] {
+                                        ','})[i], out this.droprate[i]);
+                }
+                else {
+                    this.droprate[i] = 0;
+                }
+            }
+            int.TryParse(row[13], out this.bosscount);
+            int.TryParse(row[14], out this.MonsterCounttimeRange1);
+            int.TryParse(row[15], out this.bossOpenTime);
+            this.timelimit = row[16];
+            this.timelimit = this.timelimit.Replace("\\n", "\n");
+            int.TryParse(row[17], out this.bossFightTime);
+            int.TryParse(row[18], out this.teamAppearTime_Min);
+            int len3 = row[19].Split(new char[] {
+                        ','}).Length;
+            for (i = 0; (i < 3); i = (i + 1)) {
+                if ((i < len3)) {
+                    int.TryParse(row[19].Split(new char[] {
+                                        ','})[i], out this.bossChat[i]);
+                }
+                else {
+                    this.bossChat[i] = 0;
+                }
+            }
+            int len4 = row[20].Split(new char[] {
+                        ','}).Length;
+            for (i = 0; (i < 3); i = (i + 1)) {
+                if ((i < len4)) {
+                    int.TryParse(row[20].Split(new char[] {
+                                        ','})[i], out this.dodgeskill[i]);
+                }
+                else {
+                    this.dodgeskill[i] = 0;
+                }
+            }
+            int len5 = row[21].Split(new char[] {
+                        ','}).Length;
+            for (i = 0; (i < 3); i = (i + 1)) {
+                if ((i < len5)) {
+                    int.TryParse(row[21].Split(new char[] {
+                                        ','})[i], out this.basenums[i]);
+                }
+                else {
+                    this.basenums[i] = 0;
+                }
+            }
+            int len6 = row[22].Split(new char[] {
+                        ','}).Length;
+            for (i = 0; (i < 3); i = (i + 1)) {
+                if ((i < len6)) {
+                    int.TryParse(row[22].Split(new char[] {
+                                        ','})[i], out this.zhizhuzhouqi[i]);
+                }
+                else {
+                    this.zhizhuzhouqi[i] = 0;
+                }
+            }
+            int len7 = row[23].Split(new char[] {
+                        ','}).Length;
+            for (i = 0; (i < 3); i = (i + 1)) {
+                if ((i < len7)) {
+                    int.TryParse(row[23].Split(new char[] {
+                                        ','})[i], out this.zhuzhuancishu[i]);
+                }
+                else {
+                    this.zhuzhuancishu[i] = 0;
+                }
+            }
+            int.TryParse(row[24], out this.teamAppearTime_Max);
+            this.passchat = row[25];
+            this.passchat = this.passchat.Replace("\\n", "\n");
+            this.nameid1 = row[26];
+            this.nameid1 = this.nameid1.Replace("\\n", "\n");
+            int.TryParse(row[27], out this.nameid2);
+            // The cell must hold a JSON array. Other JSON throws InvalidCastException, and text
+            // that is not JSON makes Json.NET throw, so the whole row fails to load.
+            this.bossSkillMonsterID = ((Newtonsoft.Json.Linq.JArray)(JsonConvert.DeserializeObject(row[28].ToString())));
+            int.TryParse(row[29], out this.beforewait);
+            int len8 = row[30].Split(new char[] {
+                        ','}).Length;
+            // This list has only two slots, so a third item in the cell is dropped.
+            for (i = 0; (i < 2); i = (i + 1)) {
+                if ((i < len8)) {
+                    int.TryParse(row[30].Split(new char[] {
+                                        ','})[i], out this.isopenrethod[i]);
+                }
+                else {
+                    this.isopenrethod[i] = 0;
+                }
+            }
+            int.TryParse(row[31], out this.string1);
+            // Same JSON array rule as BossSkillMonsterId: anything but an array fails the row.
+            this.bossMonsterCallTrigger = ((Newtonsoft.Json.Linq.JArray)(JsonConvert.DeserializeObject(row[32].ToString())));
+            int len9 = row[33].Split(new char[] {
+                        ','}).Length;
+            for (i = 0; (i < 5); i = (i + 1)) {
+                if ((i < len9)) {
+                    int.TryParse(row[33].Split(new char[] {
+                                        ','})[i], out this.buffTime[i]);
+                }
+                else {
+                    this.buffTime[i] = 0;
+                }
+            }
+            int len10 = row[34].Split(new char[] {
+                        ','}).Length;
+            // Sixteen slots; items after the sixteenth are ignored.
+            for (i = 0; (i < 16); i = (i + 1)) {
+                if ((i < len10)) {
+                    int.TryParse(row[34].Split(new char[] {
+                                        ','})[i], out this.terrainExpel[i]);
+                }
+                else {
+                    this.terrainExpel[i] = 0;
+                }
+            }
+            int.TryParse(row[35], out this.hurry);
+            this.initialhatenum = row[36];
+            this.initialhatenum = this.initialhatenum.Replace("\\n", "\n");
+            this.bossmonsterID = row[37];
+            this.bossmonsterID = this.bossmonsterID.Replace("\\n", "\n");
+        }
+    }
+}

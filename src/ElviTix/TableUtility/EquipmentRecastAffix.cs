@@ -1,0 +1,134 @@
+using UnityEngine;
+
+namespace ElviTix.TableUtility {
+    /// <summary>
+    /// Fourteen float columns. The field names do not follow column order: column 1 is money1 and
+    /// column 2 is money0.
+    /// </summary>
+    public class EquipmentRecastAffix : TableBase {
+        float money1;
+        float money0;
+        float money2;
+        float money2_1;
+        float money3;
+        float money3_1;
+        float money4;
+        float money4_1;
+        float money5;
+        float money5_1;
+        float money6;
+        float money7;
+        float money8;
+        float money8_1;
+        
+        public EquipmentRecastAffix() : 
+                base() {
+        }
+        
+        public float Money1 {
+            get {
+                return this.money1;
+            }
+        }
+        
+        public float Money0 {
+            get {
+                return this.money0;
+            }
+        }
+        
+        public float Money2 {
+            get {
+                return this.money2;
+            }
+        }
+        
+        public float Money2_1 {
+            get {
+                return this.money2_1;
+            }
+        }
+        
+        public float Money3 {
+            get {
+                return this.money3;
+            }
+        }
+        
+        public float Money3_1 {
+            get {
+                return this.money3_1;
+            }
+        }
+        
+        public float Money4 {
+            get {
+                return this.money4;
+            }
+        }
+        
+        public float Money4_1 {
+            get {
+                return this.money4_1;
+            }
+        }
+        
+        public float Money5 {
+            get {
+                return this.money5;
+            }
+        }
+        
+        public float Money5_1 {
+            get {
+                return this.money5_1;
+            }
+        }
+        
+        public float Money6 {
+            get {
+                return this.money6;
+            }
+        }
+        
+        public float Money7 {
+            get {
+                return this.money7;
+            }
+        }
+        
+        public float Money8 {
+            get {
+                return this.money8;
+            }
+        }
+        
+        public float Money8_1 {
+            get {
+                return this.money8_1;
+            }
+        }
+        
+        /// <summary>
+        /// Each cell is parsed as a culture-sensitive float and becomes 0 when empty or invalid.
+        /// Column order is 1,0,2,2_1,3,3_1,4,4_1,5,5_1,6,7,8,8_1.
+        /// </summary>
+        public override void init(string[] row) {
+            base.init(row);
+            float.TryParse(row[1], out this.money1);
+            float.TryParse(row[2], out this.money0);
+            float.TryParse(row[3], out this.money2);
+            float.TryParse(row[4], out this.money2_1);
+            float.TryParse(row[5], out this.money3);
+            float.TryParse(row[6], out this.money3_1);
+            float.TryParse(row[7], out this.money4);
+            float.TryParse(row[8], out this.money4_1);
+            float.TryParse(row[9], out this.money5);
+            float.TryParse(row[10], out this.money5_1);
+            float.TryParse(row[11], out this.money6);
+            float.TryParse(row[12], out this.money7);
+            float.TryParse(row[13], out this.money8);
+            float.TryParse(row[14], out this.money8_1);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+
+namespace ElviTix.TableUtility {
+    /// <summary>
+    /// Two dialogue texts around a state id in column 2.
+    /// </summary>
+    public class Fetters : TableBase {
+        string dialog1;
+        int stateId;
+        string dialog2;
+        
+        public Fetters() : 
+                base() {
+        }
+        
+        public string Dialog1 {
+            get {
+                return this.dialog1;
+            }
+        }
+        
+        public int StateId {
+            get {
+                return this.stateId;
+            }
+        }
+        
+        public string Dialog2 {
+            get {
+                return this.dialog2;
+            }
+        }
+        
+        public override void init(string[] row) {
+            base.init(row);
+            this.dialog1 = row[1];
+            this.dialog1 = this.dialog1.Replace("\\n", "\n");
+            int.TryParse(row[2], out this.stateId);
+            this.dialog2 = row[3];
+            this.dialog2 = this.dialog2.Replace("\\n", "\n");
+        }
+    }
+}

@@ -1,0 +1,26 @@
+namespace ElviTix.TableUtility {
+	public class HeadList : TableBase {
+		public HeadList() { }
+
+		private string tipsTitle;
+		public string TIPS_TITLE => tipsTitle;
+
+		private string tipsContent;
+		public string TIPS_CONTENT => tipsContent;
+
+		private string tipsTarget;
+		public string TIPS_TARGET => tipsTarget;
+
+		public override void init( string[] a ) {
+			base.init( a );
+			tipsTitle = a[1];
+			// A literal backslash-n in the table text becomes a real line break; the same holds
+			// for each text column below.
+			tipsTitle = tipsTitle.Replace( "\\n", "\n" );
+			tipsContent = a[2];
+			tipsContent = tipsContent.Replace( "\\n", "\n" );
+			tipsTarget = a[3];
+			tipsTarget = tipsTarget.Replace( "\\n", "\n" );
+		}
+	}
+}

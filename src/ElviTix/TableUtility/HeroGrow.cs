@@ -1,0 +1,106 @@
+namespace ElviTix.TableUtility {
+	public class HeroGrow : TableBase {
+		public HeroGrow() { }
+
+		private float MAXATKINIT;
+		public float MAX_ATK_INIT => MAXATKINIT;
+
+		private float MAXDEFINIT;
+		public float MAX_DEF_INIT => MAXDEFINIT;
+
+		private float MAXMAGINIT;
+		public float MAX_MAG_INIT => MAXMAGINIT;
+
+		private float MAXRESINIT;
+		public float MAX_RES_INIT => MAXRESINIT;
+
+		private float MAXSPIRITINIT;
+		public float MAX_SPIRIT_INIT => MAXSPIRITINIT;
+
+		private int ATTRPOINT;
+		public int ATTR_POINT => ATTRPOINT;
+
+		private float ATKGROW;
+		public float ATK_GROW => ATKGROW;
+
+		private float DEFGROW;
+		public float DEF_GROW => DEFGROW;
+
+		private float MAGGROW;
+		public float MAG_GROW => MAGGROW;
+
+		private float RESGROW;
+		public float RES_GROW => RESGROW;
+
+		private float SPIRITGROW;
+		public float SPIRIT_GROW => SPIRITGROW;
+
+		private float MAXATKADD;
+		public float MAX_ATK_ADD => MAXATKADD;
+
+		private float MAXDEFADD;
+		public float MAX_DEF_ADD => MAXDEFADD;
+
+		private float MAXMAGADD;
+		public float MAX_MAG_ADD => MAXMAGADD;
+
+		private int ATTRADD;
+		public int ATTR_ADD => ATTRADD;
+
+		private int SECONDLIFEADD;
+		public int SECOND_LIFE_ADD => SECONDLIFEADD;
+
+		private int SECONDPOWERADD;
+		public int SECOND_POWER_ADD => SECONDPOWERADD;
+
+		private int SECONDLIFEADDVAL;
+		public int SECOND_LIFE_ADD_VAL => SECONDLIFEADDVAL;
+
+		private int SECONDPOWERADDVAL;
+		public int SECOND_POWER_ADD_VAL => SECONDPOWERADDVAL;
+
+		private int BATTLESECONDLIFEADD;
+		public int BATTLE_SECOND_LIFE_ADD => BATTLESECONDLIFEADD;
+
+		private float FIRSTREDUCE;
+		public float FIRST_REDUCE => FIRSTREDUCE;
+
+		private float UPGRADEREDUCE;
+		public float UPGRADE_REDUCE => UPGRADEREDUCE;
+
+		private float FIXREDUCE;
+		public float FIX_REDUCE => FIXREDUCE;
+
+		public override void init( string[] a ) {
+			base.init( a );
+			// Each growth value parses to 0 when its cell is blank or malformed, so an empty
+			// column reads as no growth rather than an error.
+			float.TryParse( a[1], out MAXATKINIT );
+			float.TryParse( a[2], out MAXDEFINIT );
+			float.TryParse( a[3], out MAXMAGINIT );
+			float.TryParse( a[4], out MAXRESINIT );
+			float.TryParse( a[5], out MAXSPIRITINIT );
+			// Integer columns reject decimal text; "1.5" here parses to 0, not 1.
+			int.TryParse( a[6], out ATTRPOINT );
+			float.TryParse( a[7], out ATKGROW );
+			float.TryParse( a[8], out DEFGROW );
+			float.TryParse( a[9], out MAGGROW );
+			float.TryParse( a[10], out RESGROW );
+			float.TryParse( a[11], out SPIRITGROW );
+			float.TryParse( a[12], out MAXATKADD );
+			float.TryParse( a[13], out MAXDEFADD );
+			float.TryParse( a[14], out MAXMAGADD );
+			int.TryParse( a[15], out ATTRADD );
+			int.TryParse( a[16], out SECONDLIFEADD );
+			int.TryParse( a[17], out SECONDPOWERADD );
+			int.TryParse( a[18], out SECONDLIFEADDVAL );
+			int.TryParse( a[19], out SECONDPOWERADDVAL );
+			int.TryParse( a[20], out BATTLESECONDLIFEADD );
+			// These three reduce factors are floats and follow the current culture's decimal
+			// separator.
+			float.TryParse( a[21], out FIRSTREDUCE );
+			float.TryParse( a[22], out UPGRADEREDUCE );
+			float.TryParse( a[23], out FIXREDUCE );
+		}
+	}
+}

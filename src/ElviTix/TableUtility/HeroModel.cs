@@ -1,0 +1,104 @@
+namespace ElviTix.TableUtility {
+	public class HeroModel : TableBase {
+		public HeroModel() { }
+
+		private string NAME;
+		public string NAME_ => NAME;
+
+		private string DESP;
+		public string DESP_ => DESP;
+
+		private int[] HAIR = new int[2];
+		public int[] HAIR_ => HAIR;
+
+		private string PIC;
+		public string PIC_ => PIC;
+
+		private string PIC2;
+		public string PIC2_ => PIC2;
+
+		private int[] CARDPIC = new int[2];
+		public int[] CARD_PIC => CARDPIC;
+
+		private float PICSIZE;
+		public float PIC_SIZE => PICSIZE;
+
+		private float MOVE1;
+		public float MOVE1_ => MOVE1;
+
+		private float MOVE2;
+		public float MOVE2_ => MOVE2;
+
+		private float ERROR1;
+		public float ERROR1_ => ERROR1;
+
+		private float ERROR2;
+		public float ERROR2_ => ERROR2;
+
+		private int FUSIONEFFECT;
+		public int FUSION_EFFECT => FUSIONEFFECT;
+
+		private int CLICKEFFECT;
+		public int CLICK_EFFECT => CLICKEFFECT;
+
+		private int[] ROLE = new int[4];
+		public int[] ROLE_ => ROLE;
+
+		private float DRUGCD;
+		public float DRUG_CD => DRUGCD;
+
+		public override void init( string[] a ) {
+			base.init( a );
+			NAME = a[1];
+			NAME = NAME.Replace( "\\n", "\n" );
+
+			DESP = a[2];
+			DESP = DESP.Replace( "\\n", "\n" );
+
+			// Missing hair entries default to 4, not 0; "2" gives {2, 4}.
+			int maxNumber = a[3].Split( new char[] { ',' } ).Length;
+			for ( int i = 0; i < 2; i++ ) {
+				if ( i < maxNumber ) {
+					// An entry that is present but unparsable becomes 0, not the default of 4.
+					int.TryParse( a[3].Split( new char[] { ',' } )[ i ], out HAIR[ i ] );
+				} else {
+					HAIR[ i ] = 4;
+				}
+			}
+
+			PIC = a[4];
+			PIC = PIC.Replace( "\\n", "\n" );
+
+			PIC2 = a[5];
+			PIC2 = PIC2.Replace( "\\n", "\n" );
+
+			// Missing card picture entries default to 6; an unparsable entry still becomes 0.
+			int maxNumber2 = a[6].Split( new char[] { ',' } ).Length;
+			for ( int i = 0; i < 2; i++ ) {
+				if ( i < maxNumber2 ) {
+					int.TryParse( a[6].Split( new char[] { ',' } )[ i ], out CARDPIC[ i ] );
+				} else {
+					CARDPIC[ i ] = 6;
+				}
+			}
+			float.TryParse( a[7], out PICSIZE );
+			float.TryParse( a[8], out MOVE1 );
+
+			float.TryParse( a[9], out MOVE2 );
+			float.TryParse( a[10], out ERROR1 );
+			float.TryParse( a[11], out ERROR2 );
+			int.TryParse( a[12], out FUSIONEFFECT );
+			int.TryParse( a[13], out CLICKEFFECT );
+			// Up to four role ids are kept, and missing entries become 0.
+			int maxNumber3 = a[14].Split( new char[] { ',' } ).Length;
+			for ( int i = 0; i < 4; i++ ) {
+				if ( i < maxNumber3 ) {
+					int.TryParse( a[14].Split( new char[] { ',' } )[ i ], out ROLE[ i ] );
+				} else {
+					ROLE[ i ] = 0;
+				}
+			}
+			float.TryParse( a[15], out DRUGCD );
+		}
+	}
+}

@@ -1,0 +1,46 @@
+namespace ElviTix.TableUtility {
+	public class HeroQuality : TableBase {
+		public HeroQuality() { }
+
+		private string NAME;
+		public string NAME_ => NAME;
+
+		private int MAIN;
+		public int MAIN_ => MAIN;
+
+		private float ATKPROPPEN;
+		public float ATK_PROP_PEN => ATKPROPPEN;
+
+		private float DEFPROPPEN;
+		public float DEF_PROP_PEN => DEFPROPPEN;
+
+		private float MAGPROPPEN;
+		public float MAG_PROP_PEN => MAGPROPPEN;
+
+		private float RESPROPPEN;
+		public float RES_PROP_PEN => RESPROPPEN;
+
+		private float SPIRITPROPPEN;
+		public float SPIRIT_PROP_PEN => SPIRITPROPPEN;
+
+		private float VALUE8;
+		public float VALUE_8 => VALUE8;
+
+		public override void init( string[] a ) {
+			base.init( a );
+			// The name keeps everything except the line-break escape, which becomes a real break.
+			NAME = a[1];
+			NAME = NAME.Replace( "\\n", "\n" );
+
+			// The quality ratios below are floats that become 0 when a cell is blank or
+			// unparsable.
+			int.TryParse( a[2], out MAIN );
+			float.TryParse( a[3], out ATKPROPPEN );
+			float.TryParse( a[4], out DEFPROPPEN );
+			float.TryParse( a[5], out MAGPROPPEN );
+			float.TryParse( a[6], out RESPROPPEN );
+			float.TryParse( a[7], out SPIRITPROPPEN );
+			float.TryParse( a[8], out VALUE8 );
+		}
+	}
+}

@@ -1,0 +1,27 @@
+namespace ElviTix.TableUtility {
+	public class HeroSoul : TableBase {
+		public HeroSoul() { }
+
+		private int LEVEL;
+		public int LEVEL_ => LEVEL;
+
+		private int EXP;
+		public int EXP_ => EXP;
+
+		private int TEAM;
+		public int TEAM_ => TEAM;
+
+		private int ID;
+		public int ID_ => ID;
+
+		public override void init( string[] a ) {
+			base.init( a );
+			// All four columns become 0 when blank or unparsable, so a missing level reads as
+			// level 0.
+			int.TryParse( a[1], out LEVEL );
+			int.TryParse( a[2], out EXP );
+			int.TryParse( a[3], out this.TEAM );
+			int.TryParse( a[4], out this.ID );
+		}
+	}
+}

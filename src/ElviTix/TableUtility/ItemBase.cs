@@ -1,0 +1,109 @@
+namespace ElviTix.TableUtility {
+	public class ItemBase : TableBase {
+		public ItemBase() { }
+
+		private int ITEMTYPE;
+		public int ITEM_TYPE => ITEMTYPE;
+
+		private string NAME;
+		public string NAME_ => NAME;
+
+		private int ICORID;
+		public int ICOR_ID => ICORID;
+
+		private int ITEMLEVEL;
+		public int ITEM_LEVEL => ITEMLEVEL;
+
+		private int[] SHOPUSE = new int[2];
+		public int[] SHOP_USE => SHOPUSE;
+
+		private int[] PACKAGEUSE = new int[2];
+		public int[] PACKAGE_USE => PACKAGEUSE;
+
+		private int PACKAGEMAX;
+		public int PACKAGE_MAX => PACKAGEMAX;
+
+		private int PROTECTTIME;
+		public int PROTECT_TIME => PROTECTTIME;
+
+		private int SHOPUSEREMAINDAY;
+		public int SHOP_USE_REMAIN_DAY => SHOPUSEREMAINDAY;
+
+		private int[] VALUE10 = new int[3];
+		public int[] VALUE_10 => VALUE10;
+
+		private int[] VALUE11 = new int[3];
+		public int[] VALUE_11 => VALUE11;
+
+		private string VALUE12;
+		public string VALUE_12 => VALUE12;
+
+		private int VALUE13;
+		public int VALUE_13 => VALUE13;
+
+		private int VALUE14;
+		public int VALUE_14 => VALUE14;
+
+		private int VALUE15;
+		public int VALUE_15 => VALUE15;
+
+		/// <summary>
+		/// The column layout here is fixed: 1 type, 2 name, 3 icon, 4 level, 5 and 6 two-entry
+		/// lists, 10 and 11 three-entry lists, 12 text.
+		/// </summary>
+		public override void init( string[] StaticList ) {
+			base.init( StaticList );
+			int.TryParse( StaticList[ 1 ], out ITEMTYPE );
+			NAME = StaticList[ 2 ];
+			NAME = NAME.Replace( "\\n", "\n" );
+			int.TryParse( StaticList[ 3 ], out ICORID );
+			int.TryParse( StaticList[ 4 ], out ITEMLEVEL );
+			// Two shop-use entries are kept; extras are ignored and missing ones become 0.
+			int maxNumber = StaticList[ 5 ].Split( new char[] { ',' } ).Length;
+			for ( int i = 0; i < 2; i++ ) {
+				if ( i < maxNumber ) {
+					int.TryParse( StaticList[ 5 ].Split( new char[] { ',' } )[ i ], out SHOPUSE[ i ] );
+				} else {
+					SHOPUSE[ i ] = 0;
+				}
+			}
+
+			int maxNumber2 = StaticList[ 6 ].Split( new char[] { ',' } ).Length;
+			for ( int i = 0; i < 2; i++ ) {
+				if ( i < maxNumber2 ) {
+					int.TryParse( StaticList[ 6 ].Split( new char[] { ',' } )[ i ], out PACKAGEUSE[ i ] );
+				} else {
+					PACKAGEUSE[ i ] = 0;
+				}
+			}
+			int.TryParse( StaticList[ 7 ], out PACKAGEMAX );
+			int.TryParse( StaticList[ 8 ], out PROTECTTIME );
+			int.TryParse( StaticList[ 9 ], out SHOPUSEREMAINDAY );
+
+			// Three entries are kept; "7" gives {7, 0, 0}.
+			int maxNumber3 = StaticList[ 10 ].Split( new char[] { ',' } ).Length;
+			for ( int i = 0; i < 3; i++ ) {
+				if ( i < maxNumber3 ) {
+					int.TryParse( StaticList[ 10 ].Split( new char[] { ',' } )[ i ], out VALUE10[ i ] );
+				} else {
+					VALUE10[ i ] = 0;
+				}
+			}
+
+			int maxNumber4 = StaticList[ 11 ].Split( new char[] { ',' } ).Length;
+			for ( int i = 0; i < 3; i++ ) {
+				if ( i < maxNumber4 ) {
+					int.TryParse( StaticList[ 11 ].Split( new char[] { ',' } )[ i ], out VALUE11[ i ] );
+				} else {
+					VALUE11[ i ] = 0;
+				}
+			}
+			VALUE12 = StaticList[ 12 ];
+			// This text column gets the same line-break expansion as the name.
+			VALUE12 = VALUE12.Replace( "\\n", "\n" );
+			int.TryParse( StaticList[ 13 ], out VALUE13 );
+			int.TryParse( StaticList[ 14 ], out VALUE14 );
+			int.TryParse( StaticList[ 15 ], out VALUE15 );
+		}
+	}
+}

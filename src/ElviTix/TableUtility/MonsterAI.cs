@@ -1,0 +1,33 @@
+using System;
+
+namespace ElviTix.TableUtility
+{
+
+	/// <summary>
+	/// AI row of three text fields: condition, action and target. Each is kept as raw text, with
+	/// backslash-n made into a line break.
+	/// </summary>
+	public class MonsterAI : TableBase
+	{
+		string condition;
+		public string Condition { get { return this.condition; } }
+
+		string action;
+		public string Action { get { return this.action; } }
+
+		string target;
+		public string Target { get { return this.target; } }
+
+		public override void init(string[] columns)
+		{
+			base.init(columns);
+			this.condition = columns[1];
+			this.condition = this.condition.Replace("\\n", "\n");
+			this.action = columns[2];
+			this.action = this.action.Replace("\\n", "\n");
+			this.target = columns[3];
+			this.target = this.target.Replace("\\n", "\n");
+		}
+
+	}
+}

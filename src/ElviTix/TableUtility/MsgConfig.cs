@@ -1,0 +1,68 @@
+using System;
+
+namespace ElviTix.TableUtility
+{
+
+	/// <summary>
+	/// Message settings row: type, texts for title, message and buttons, icon, a duration, sound,
+	/// extra text and priority.
+	/// </summary>
+	public class MsgConfig : TableBase
+	{
+		int msgType;
+		public int MsgType { get { return this.msgType; } }
+
+		string title;
+		public string Title { get { return this.title; } }
+
+		string message;
+		public string Message { get { return this.message; } }
+
+		string confirmText;
+		public string ConfirmText { get { return this.confirmText; } }
+
+		string cancelText;
+		public string CancelText { get { return this.cancelText; } }
+
+		int icon;
+		public int Icon { get { return this.icon; } }
+
+		float duration;
+		public float Duration { get { return this.duration; } }
+
+		string sound;
+		public string Sound { get { return this.sound; } }
+
+		string extra;
+		public string Extra { get { return this.extra; } }
+
+		int priority;
+		public int Priority { get { return this.priority; } }
+
+		public override void init(string[] columns)
+		{
+			base.init(columns);
+			int.TryParse(columns[1], out this.msgType);
+			this.title = columns[2];
+			this.title = this.title.Replace("\\n", "\n");
+			this.message = columns[3];
+			this.message = this.message.Replace("\\n", "\n");
+			this.confirmText = columns[4];
+			this.confirmText = this.confirmText.Replace("\\n", "\n");
+			this.cancelText = columns[5];
+			this.cancelText = this.cancelText.Replace("\\n", "\n");
+			int.TryParse(columns[6], out this.icon);
+			// Duration is the only float here. TryParse uses the current culture, so the decimal
+			// separator follows the device setting. A failed parse gives 0.
+			float.TryParse(columns[7], out this.duration);
+			this.sound = columns[8];
+			// The sound name and extra text also get backslash-n made into line breaks.
+			this.sound = this.sound.Replace("\\n", "\n");
+			this.extra = columns[9];
+			this.extra = this.extra.Replace("\\n", "\n");
+			// Priority is 0 when missing or non-numeric.
+			int.TryParse(columns[10], out this.priority);
+		}
+
+	}
+}

@@ -1,0 +1,100 @@
+using System;
+
+namespace ElviTix.TableUtility {
+	/// <summary>
+	/// Shop goods row, columns 1 to 10; every numeric cell defaults to 0 when it does not parse.
+	/// </summary>
+	public class ShopGoods : TableBase {
+		private int id;
+		private int price;
+		private int condition;
+		private int rmbPrice;
+		private int utmstPrice;
+		private string script;
+		private int count;
+		private int limited;
+		private int dynamicprice;
+		private int quest;
+
+		public ShopGoods() {
+		}
+		public int ID {
+			get {
+				return id;
+			}
+		}
+		public int Price {
+			get {
+				return price;
+			}
+		}
+		public int Condition {
+			get {
+				return condition;
+			}
+		}
+		public int RmbPrice {
+			get {
+				return rmbPrice;
+			}
+		}
+		public int UtmstPrice {
+			get {
+				return utmstPrice;
+			}
+		}
+		public string Script {
+			get {
+				return script;
+			}
+		}
+		public int Count {
+			get {
+				return count;
+			}
+		}
+		public int Limited {
+			get {
+				return limited;
+			}
+		}
+		public int Dynamicprice {
+			get {
+				return dynamicprice;
+			}
+		}
+		public int Quest {
+			get {
+				return quest;
+			}
+		}
+		public override void init(string[] param) {
+			base.init(param);
+
+			// An unparsable id yields 0, so several bad rows would share id 0.
+			int.TryParse(param[1], out this.id);
+
+			int.TryParse(param[2], out this.price);
+
+			int.TryParse(param[3], out this.condition);
+
+			int.TryParse(param[4], out this.rmbPrice);
+
+			int.TryParse(param[5], out this.utmstPrice);
+
+			this.script = param[6];
+			// Turns escaped "\n" sequences in the cell into real line breaks.
+			this.script = this.script.Replace("\\n", "\n");
+
+			int.TryParse(param[7], out this.count);
+
+			int.TryParse(param[8], out this.limited);
+
+			// Stored as a plain int; this class does not look up the matching ShopDynamicPrice
+			// row.
+			int.TryParse(param[9], out this.dynamicprice);
+
+			int.TryParse(param[10], out this.quest);
+		}
+	}
+}

@@ -1,0 +1,38 @@
+namespace ElviTix.TableUtility {
+	/// <summary>
+	/// Skill heal row with three int columns, each 0 when unparsable.
+	/// </summary>
+	public class SkillHeal : TableBase {
+		private int hp;
+		private int trg;
+		private int follow;
+
+		public SkillHeal() {
+		}
+		public int Hp {
+			get {
+				return hp;
+			}
+		}
+		public int Trg {
+			get {
+				return trg;
+			}
+		}
+		public int Follow {
+			get {
+				return follow;
+			}
+		}
+		public override void init(string[] param) {
+			base.init(param);
+
+			// A negative value is stored as it is; no range check happens here.
+			int.TryParse(param[1], out this.hp);
+
+			int.TryParse(param[2], out this.trg);
+
+			int.TryParse(param[3], out this.follow);
+		}
+	}
+}

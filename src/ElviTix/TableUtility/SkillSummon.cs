@@ -1,0 +1,86 @@
+using System;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+
+namespace ElviTix.TableUtility {
+	/// <summary>
+	/// Summon row. Column 1 is a JSON array of packs, and the rest are scalars plus text.
+	/// </summary>
+	public class SkillSummon : TableBase {
+		private JArray pack;
+		private int activeNums;
+		private float activeTime;
+		private int dieHp;
+		private int dieType;
+		private string rangeScript;
+		private int follow_target;
+		private int mtype;
+
+		public SkillSummon() {
+		}
+		public JArray Pack {
+			get {
+				return pack;
+			}
+		}
+		public int ActiveNums {
+			get {
+				return activeNums;
+			}
+		}
+		public float ActiveTime {
+			get {
+				return activeTime;
+			}
+		}
+		public int DieHp {
+			get {
+				return dieHp;
+			}
+		}
+		public int DieType {
+			get {
+				return dieType;
+			}
+		}
+		public string RangeScript {
+			get {
+				return rangeScript;
+			}
+		}
+		public int Follow_target {
+			get {
+				return follow_target;
+			}
+		}
+		public int Mtype {
+			get {
+				return mtype;
+			}
+		}
+		public override void init(string[] param) {
+			base.init(param);
+
+			// Column 1 must hold a JSON array. Invalid JSON or a non-array value throws before
+			// later columns are read.
+			this.pack = (JArray)JsonConvert.DeserializeObject(param[1].ToString());
+
+			int.TryParse(param[2], out this.activeNums);
+
+			// Parsed as a float; an empty cell gives 0.
+			float.TryParse(param[3], out this.activeTime);
+
+			int.TryParse(param[4], out this.dieHp);
+
+			int.TryParse(param[5], out this.dieType);
+
+			this.rangeScript = param[6];
+			// Restores real line breaks from escaped "\n".
+			this.rangeScript = this.rangeScript.Replace("\\n", "\n");
+
+			int.TryParse(param[7], out this.follow_target);
+
+			int.TryParse(param[8], out this.mtype);
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+
+namespace ElviTix.TableUtility {
+	/// <summary>
+	/// Guild skill row, columns 1 to 10, with a two-slot level list and description text.
+	/// </summary>
+	public class SociatySkill : TableBase {
+		private int sociatyKind;
+		private int lv;
+		private int skillType;
+		private int needMoney;
+		private int condition;
+		private int pair;
+		private int[] prest_level = new int[2];
+		private string skill_description;
+		private int buffId;
+		private int follow;
+
+		public SociatySkill() {
+		}
+		public int SociatyKind {
+			get {
+				return sociatyKind;
+			}
+		}
+		public int Lv {
+			get {
+				return lv;
+			}
+		}
+		public int SkillType {
+			get {
+				return skillType;
+			}
+		}
+		public int NeedMoney {
+			get {
+				return needMoney;
+			}
+		}
+		public int Condition {
+			get {
+				return condition;
+			}
+		}
+		public int Pair {
+			get {
+				return pair;
+			}
+		}
+		public int[] Prest_level {
+			get {
+				return prest_level;
+			}
+		}
+		public string Skill_description {
+			get {
+				return skill_description;
+			}
+		}
+		public int BuffId {
+			get {
+				return buffId;
+			}
+		}
+		public int Follow {
+			get {
+				return follow;
+			}
+		}
+		public override void init(string[] param) {
+			base.init(param);
+
+			int.TryParse(param[1], out this.sociatyKind);
+
+			int.TryParse(param[2], out this.lv);
+
+			int.TryParse(param[3], out this.skillType);
+
+			int.TryParse(param[4], out this.needMoney);
+
+			int.TryParse(param[5], out this.condition);
+
+			// Stored as a raw int; this class does not resolve or check the value.
+			int.TryParse(param[6], out this.pair);
+
+			var splited0 = param[7].Split(new char[] { ',' });
+			int filled0 = splited0.Length;
+			// Two slots padded with 0. Example: "3" gives 3 and 0; "3,4,5" keeps 3 and 4.
+			for (int i = 0; i < 2; i++) {
+				if (i < filled0) {
+					int.TryParse(param[7].Split(new char[] { ',' })[i], out this.prest_level[i]);
+				} else {
+					this.prest_level[i] = 0;
+				}
+			}
+
+			this.skill_description = param[8];
+			// Restores real line breaks from escaped "\n" in the description.
+			this.skill_description = this.skill_description.Replace("\\n", "\n");
+
+			int.TryParse(param[9], out this.buffId);
+
+			int.TryParse(param[10], out this.follow);
+		}
+	}
+}

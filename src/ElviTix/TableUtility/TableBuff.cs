@@ -1,0 +1,179 @@
+using System;
+using System.Linq;
+
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// One row of the buff table, columns 1 to 19. Fixed-length lists are padded and JSON columns
+    /// are parsed into arrays.
+    /// </summary>
+    public class TableBuff : TableBase
+    {
+        private int _ID;
+        private int _SkillID;
+        private int _Grid;
+        private int _Column;
+        private int _Line;
+        private int _BuffDirection;
+        private int _BuffLevel;
+        private int _IconID;
+        private int _UnitID;
+        private int _Duration;
+        private string _Describe;
+        private int _Overlay;
+        private int _ByOverlayState;
+        private int _Disappear;
+        private int[] _Limit = new int[3];
+        private float _NotActiveTime;
+        private int[] _ActiveFormat = new int[2];
+        private Newtonsoft.Json.Linq.JArray _TriggerProperty;
+        private float _TriggerTime;
+
+        public TableBuff()
+        {
+        }
+
+        public int ID
+        {
+            get { return _ID; }
+        }
+
+        public int SkillID
+        {
+            get { return _SkillID; }
+        }
+
+        public int Grid
+        {
+            get { return _Grid; }
+        }
+
+        public int Column
+        {
+            get { return _Column; }
+        }
+
+        public int Line
+        {
+            get { return _Line; }
+        }
+
+        public int BuffDirection
+        {
+            get { return _BuffDirection; }
+        }
+
+        public int BuffLevel
+        {
+            get { return _BuffLevel; }
+        }
+
+        public int IconID
+        {
+            get { return _IconID; }
+        }
+
+        public int UnitID
+        {
+            get { return _UnitID; }
+        }
+
+        public int Duration
+        {
+            get { return _Duration; }
+        }
+
+        public string Describe
+        {
+            get { return _Describe; }
+        }
+
+        public int Overlay
+        {
+            get { return _Overlay; }
+        }
+
+        public int ByOverlayState
+        {
+            get { return _ByOverlayState; }
+        }
+
+        public int Disappear
+        {
+            get { return _Disappear; }
+        }
+
+        public int[] Limit
+        {
+            get { return _Limit; }
+        }
+
+        public float NotActiveTime
+        {
+            get { return _NotActiveTime; }
+        }
+
+        public int[] ActiveFormat
+        {
+            get { return _ActiveFormat; }
+        }
+
+        public Newtonsoft.Json.Linq.JArray TriggerProperty
+        {
+            get { return _TriggerProperty; }
+        }
+
+        public float TriggerTime
+        {
+            get { return _TriggerTime; }
+        }
+
+        public override void init(string[] textValues)
+        {
+            base.init(textValues);
+            int.TryParse(textValues[1], out _ID);
+            int.TryParse(textValues[2], out _SkillID);
+            int.TryParse(textValues[3], out _Grid);
+            int.TryParse(textValues[4], out _Column);
+            int.TryParse(textValues[5], out _Line);
+            int.TryParse(textValues[6], out _BuffDirection);
+            int.TryParse(textValues[7], out _BuffLevel);
+            int.TryParse(textValues[8], out _IconID);
+            int.TryParse(textValues[9], out _UnitID);
+            int.TryParse(textValues[10], out _Duration);
+            _Describe = textValues[11];
+            _Describe = _Describe.Replace("\\n", "\n");
+            int.TryParse(textValues[12], out _Overlay);
+            int.TryParse(textValues[13], out _ByOverlayState);
+            // Unlike the other lists here, missing Limit entries are padded with -1, not 0.
+            // Example: "3" gives {3, -1, -1}. An entry that is present but unparsable still
+            // becomes 0.
+            int leng = textValues[14].Split(',').Count();
+            for (int i = 0; i < 3; i++)
+            {
+                if(i<leng)
+                    int.TryParse(textValues[14].Split(',')[i], out _Limit[i]);
+                else
+                    _Limit[i] = -1;
+            }
+            int.TryParse(textValues[15], out _Disappear);
+            // float.TryParse uses the current culture, so the decimal separator the table expects
+            // depends on the device locale.
+            float.TryParse(textValues[16], out _NotActiveTime);
+            // Two ActiveFormat values; missing ones become 0 and extras are ignored.
+            int leng1 = textValues[17].Split(',').Count();
+            for (int i = 0; i < 2; i++)
+            {
+                if (i < leng1)
+                    int.TryParse(textValues[17].Split(',')[i], out _ActiveFormat[i]);
+                else
+                    _ActiveFormat[i] = 0;
+            }
+            // The cast throws InvalidCastException if the cell holds JSON that is not an array,
+            // such as an object or a number. Malformed JSON throws from DeserializeObject, so one
+            // bad cell stops this row's init.
+            _TriggerProperty = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[18].ToString());
+            float.TryParse(textValues[19], out _TriggerTime);
+        }
+    }
+}

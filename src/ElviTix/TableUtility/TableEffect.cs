@@ -1,0 +1,199 @@
+using System;
+using System.Linq;
+
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// One row of the visual effect table, columns 1 to 18. Each three-value list is padded to
+    /// length three from a comma list.
+    /// </summary>
+    public class TableEffect : TableBase
+    {
+        private int _ID;
+        private string _Effect;
+        private int _SpecialScenes;
+        private int _IsFlying;
+        private int _TaxisID;
+        private float _X;
+        private float _Y;
+        private float _FlightSpeed;
+        private float _Time;
+        private int _IsLoop;
+        private float[] _CreatePos = new float[3];
+        private float[] _TargetPos = new float[3];
+        private float[] _Rotation = new float[3];
+        private int _DestroyTime;
+        private float[] _MidButtonRot = new float[3];
+        private float[] _ChestRot = new float[3];
+        private float[] _CreateScale = new float[3];
+        private int _Middle;
+
+        public TableEffect()
+        {
+        }
+
+        public int ID
+        {
+            get { return _ID; }
+        }
+
+        public string Effect
+        {
+            get { return _Effect; }
+        }
+
+        public int SpecialScenes
+        {
+            get { return _SpecialScenes; }
+        }
+
+        public int IsFlying
+        {
+            get { return _IsFlying; }
+        }
+
+        public int TaxisID
+        {
+            get { return _TaxisID; }
+        }
+
+        public float X
+        {
+            get { return _X; }
+        }
+
+        public float Y
+        {
+            get { return _Y; }
+        }
+
+        public float FlightSpeed
+        {
+            get { return _FlightSpeed; }
+        }
+
+        public float Time
+        {
+            get { return _Time; }
+        }
+
+        public int IsLoop
+        {
+            get { return _IsLoop; }
+        }
+
+        public float[] CreatePos
+        {
+            get { return _CreatePos; }
+        }
+
+        public float[] TargetPos
+        {
+            get { return _TargetPos; }
+        }
+
+        public float[] Rotation
+        {
+            get { return _Rotation; }
+        }
+
+        public int DestroyTime
+        {
+            get { return _DestroyTime; }
+        }
+
+        public float[] MidButtonRot
+        {
+            get { return _MidButtonRot; }
+        }
+
+        public float[] ChestRot
+        {
+            get { return _ChestRot; }
+        }
+
+        public float[] CreateScale
+        {
+            get { return _CreateScale; }
+        }
+
+        public int Middle
+        {
+            get { return _Middle; }
+        }
+
+        public override void init(string[] textValues)
+        {
+            base.init(textValues);
+            int.TryParse(textValues[1], out _ID);
+            _Effect = textValues[2];
+            // Escaped "\n" sequences in the effect text become real newlines.
+            _Effect = _Effect.Replace("\\n", "\n");
+            int.TryParse(textValues[3], out _SpecialScenes);
+            int.TryParse(textValues[4], out _IsFlying);
+            int.TryParse(textValues[5], out _TaxisID);
+            // Float columns parse with the current culture; an unparsable cell leaves 0.
+            float.TryParse(textValues[6], out _X);
+            float.TryParse(textValues[7], out _Y);
+            float.TryParse(textValues[8], out _FlightSpeed);
+            float.TryParse(textValues[9], out _Time);
+            int.TryParse(textValues[10], out _IsLoop);
+            // Missing coordinates default to 0. Example: "1.5,2" gives {1.5, 2, 0}.
+            int leng = textValues[11].Split(',').Count();
+            for (int i = 0; i < 3; i++)
+            {
+                if(i<leng)
+                float.TryParse(textValues[11].Split(',')[i], out _CreatePos[i]);
+                else
+                    _CreatePos[i] = 0;
+            }
+            int leng1 = textValues[12].Split(',').Count();
+            for (int i = 0; i < 3; i++)
+            {
+                if (i < leng1)
+                    float.TryParse(textValues[12].Split(',')[i], out _TargetPos[i]);
+                else
+                    _TargetPos[i] = 0;
+            }
+            // Rotation pads missing entries with 1, not 0. Example: "90" gives {90, 1, 1}. A blank
+            // cell still gives {0, 1, 1}, because the single empty piece parses to 0.
+            int leng2 = textValues[13].Split(',').Count();
+            for (int i = 0; i < 3; i++)
+            {
+                if (i < leng2)
+                    float.TryParse(textValues[13].Split(',')[i], out _Rotation[i]);
+                else
+                    _Rotation[i] = 1;
+            }
+            int.TryParse(textValues[14], out _DestroyTime);
+            int leng3 = textValues[15].Split(',').Count();
+            for (int i = 0; i < 3; i++)
+            {
+                if (i < leng3)
+                    float.TryParse(textValues[15].Split(',')[i], out _MidButtonRot[i]);
+                else
+                    _MidButtonRot[i] = 0;
+            }
+            int leng4 = textValues[16].Split(',').Count();
+            for (int i = 0; i < 3; i++)
+            {
+                if (i < leng4)
+                    float.TryParse(textValues[16].Split(',')[i], out _ChestRot[i]);
+                else
+                    _ChestRot[i] = 0;
+            }
+            // Scale pads with 1 so a short list does not collapse the effect to zero size. A blank
+            // cell still yields {0, 1, 1}.
+            int leng5 = textValues[17].Split(',').Count();
+            for (int i = 0; i < 3; i++)
+            {
+                if (i < leng5)
+                    float.TryParse(textValues[17].Split(',')[i], out _CreateScale[i]);
+                else
+                    _CreateScale[i] = 1;
+            }
+            int.TryParse(textValues[18], out _Middle);
+        }
+
+    }
+}

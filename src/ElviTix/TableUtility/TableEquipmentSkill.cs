@@ -1,0 +1,121 @@
+using System;
+using System.Linq;
+
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// One row of the equipment skill table, columns 1 to 12, including a JSON tips array.
+    /// </summary>
+    public class TableEquipmentSkill : TableBase
+    {
+        private int _ID;
+        private float _NormalRate;
+        private int _IconID;
+        private float _EffectOfCD;
+        private int _AutoEquipment;
+        private float[] _CDRange = new float[2];
+        private int _Guide;
+        private float _AwakefulBranch;
+        private string _SkillName;
+        private Newtonsoft.Json.Linq.JArray _SkillTips;
+        private string _PartOfDesc;
+        private int _UnlockItemNumber;
+
+        public TableEquipmentSkill()
+        {
+        }
+
+        public int ID
+        {
+            get { return _ID; }
+        }
+
+        public float NormalRate
+        {
+            get { return _NormalRate; }
+        }
+
+        public int IconID
+        {
+            get { return _IconID; }
+        }
+
+        public float EffectOfCD
+        {
+            get { return _EffectOfCD; }
+        }
+
+        public int AutoEquipment
+        {
+            get { return _AutoEquipment; }
+        }
+
+        public float[] CDRange
+        {
+            get { return _CDRange; }
+        }
+
+        public int Guide
+        {
+            get { return _Guide; }
+        }
+
+        public float AwakefulBranch
+        {
+            get { return _AwakefulBranch; }
+        }
+
+        public string SkillName
+        {
+            get { return _SkillName; }
+        }
+
+        public Newtonsoft.Json.Linq.JArray SkillTips
+        {
+            get { return _SkillTips; }
+        }
+
+        public string PartOfDesc
+        {
+            get { return _PartOfDesc; }
+        }
+
+        public int UnlockItemNumber
+        {
+            get { return _UnlockItemNumber; }
+        }
+
+        public override void init(string[] textValues)
+        {
+            base.init(textValues);
+            int.TryParse(textValues[1], out _ID);
+            float.TryParse(textValues[2], out _NormalRate);
+            int.TryParse(textValues[3], out _IconID);
+            float.TryParse(textValues[4], out _EffectOfCD);
+            int.TryParse(textValues[5], out _AutoEquipment);
+            // Two CD range bounds are read; missing ones become 0 and extras are ignored. Example:
+            // "1.5" gives {1.5, 0}.
+            int leng = textValues[6].Split(',').Count();
+            for (int i = 0; i < 2; i++)
+            {
+                if (i < leng)
+                    float.TryParse(textValues[6].Split(',')[i], out _CDRange[i]);
+                else
+                    _CDRange[i] = 0f;
+            }
+            int.TryParse(textValues[7], out _Guide);
+            float.TryParse(textValues[8], out _AwakefulBranch);
+            _SkillName = textValues[9];
+            // Escaped "\n" sequences become real newlines in the name and in the part description.
+            _SkillName = _SkillName.Replace("\\n", "\n");
+            // This cell must hold a JSON array; any other JSON value makes the cast throw, and
+            // invalid JSON throws during parsing.
+            _SkillTips = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[10].ToString());
+            _PartOfDesc = textValues[11];
+            _PartOfDesc = _PartOfDesc.Replace("\\n", "\n");
+            int.TryParse(textValues[12], out _UnlockItemNumber);
+        }
+ 
+
+    }
+}

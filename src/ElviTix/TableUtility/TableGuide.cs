@@ -1,0 +1,71 @@
+using System;
+
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// One row of the guide table, columns 1 to 7; unparsable numbers become 0.
+    /// </summary>
+    public class TableGuide : TableBase
+    {
+        private int _ID;
+        private int _Unlocked;
+        private int _ConditionID;
+        private float _VolumeNodd;
+        private int _StarNumber;
+        private int _AttributesType;
+        private string _AttributesDescribe;
+
+        public TableGuide()
+        {
+        }
+
+        public int ID
+        {
+            get { return _ID; }
+        }
+
+        public int Unlocked
+        {
+            get { return _Unlocked; }
+        }
+
+        public int ConditionID
+        {
+            get { return _ConditionID; }
+        }
+
+        public float VolumeNodd
+        {
+            get { return _VolumeNodd; }
+        }
+
+        public int StarNumber
+        {
+            get { return _StarNumber; }
+        }
+
+        public int AttributesType
+        {
+            get { return _AttributesType; }
+        }
+
+        public string AttributesDescribe
+        {
+            get { return _AttributesDescribe; }
+        }
+
+        public override void init(string[] textValues)
+        {
+            base.init(textValues);
+            int.TryParse(textValues[1], out _ID);
+            int.TryParse(textValues[2], out _Unlocked);
+            int.TryParse(textValues[3], out _ConditionID);
+            float.TryParse(textValues[4], out _VolumeNodd);
+            int.TryParse(textValues[5], out _StarNumber);
+            int.TryParse(textValues[6], out _AttributesType);
+            _AttributesDescribe = textValues[7];
+            // Escaped "\n" sequences in the attribute description become real newlines.
+            _AttributesDescribe = _AttributesDescribe.Replace("\\n", "\n");
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+
+namespace ElviTix.TableUtility
+{
+    /// <summary>
+    /// One row of the skill events table: a culture-dependent float speed, and text with escaped
+    /// newlines expanded.
+    /// </summary>
+    public class TableSkillEvents : TableBase
+    {
+        private float _Speed;
+        private string _Axits;
+
+        public TableSkillEvents()
+        {
+        }
+
+        public float Speed
+        {
+            get { return _Speed; }
+        }
+
+        public string Axits
+        {
+            get { return _Axits; }
+        }
+
+        public override void init(string[] textValues)
+        {
+            base.init(textValues);
+            float.TryParse(textValues[1], out _Speed);
+            _Axits = textValues[2];
+            _Axits = _Axits.Replace("\\n", "\n");
+        }
+ 
+
+    }
+}

@@ -1,0 +1,691 @@
+using UnityEngine;
+using com.elvitix.mo.message;
+using UModule.Net;
+using ElviTix;
+using System.Collections.Generic;
+using System;
+using ElviTix.TableUtility;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+
+public static class GGameLogic
+{
+	#region 游戏状态
+	public enum GameState
+	{
+		Update,
+		Login,
+		SelectServer,
+		Loading,
+		Main,
+		Battle,
+	}
+
+	static GameState state;
+	public static GameState CurrentState
+	{
+		get {
+			return state;
+		}
+		set {
+			state = value;
+		}
+	}
+	#endregion
+
+	#region 消息号
+	const int MsgLogin = 10001;
+	const int MsgGetBulletin = 10005;
+	const int MsgEnterCopy = 10101;
+	const int MsgGetCopyInfo = 10105;
+	const int MsgCopyPayoff = 10108;
+	const int MsgSweep = 10121;
+	#endregion
+
+	#region 关卡成绩
+	const int ResultNotPlayed = 1;
+	const int ResultFailed = 2;
+	const int ResultOneStar = 3;
+	const int ResultTwoStars = 4;
+	const int ResultThreeStars = 5;
+	#endregion
+
+#region 流程方法
+	#region BattleScene
+	public static void exitStartScene() {
+		BattleWindow battleWindow = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+		if( battleWindow != null ) {
+			battleWindow.qwv = false;
+		}
+
+		GuideSystem.ࡅ.syncGuideProgress();
+		DropManager.ࢳ.clear();
+		PetManager.GetInstance().ࢼ = 0;
+		PlayerManager.GetInstance().RemoveFunc(16);
+		PlayerManager.GetInstance().RemoveFunc(16384);
+		PlayerManager.GetInstance().RemoveFunc(32768);
+		MannualBattleSelector.RecoverInfos();
+		DataManager.mop.ࢮ.clear();
+		ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ = null;
+		// When the video plays, the main scene is loaded later by onVedioFinish instead of here.
+		if(!playVedio()) SceneManager.ࢴ.loadScene("Main");
+	}
+
+	private static bool playVedio() {
+		DungeonSchedule dungeon = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),19) as DungeonSchedule;
+		string dungeonVedio = dungeon.ࠆ;
+		// Video names shorter than 5 characters count as no video, and the main scene loads at
+		// once.
+		if(string.IsNullOrEmpty(dungeonVedio) || dungeonVedio.Length < 5) return false;
+
+		WindowManager.qww.showWindow("SitcomMaskWindow",true,"CT1",onFadeWindowLoadFinish);
+		GHelper.playVedio(new string[]{dungeonVedio},onVedioFinish,true,true);
+		return true;
+	}
+
+	private static void onFadeWindowLoadFinish(Window window) {
+		SitcomMaskWindow fadewindow = window as SitcomMaskWindow;
+		fadewindow.ࡧ = true;
+		fadewindow.fade(true,0.5f);
+	}
+
+	private static void onVedioFinish(UIMovie.State state) {
+		// The main scene loads only when the callback reports the playing state. Any other state
+		// leaves the scene as it is.
+		if(state != UIMovie.State.playing) return;
+		SceneManager.ࢴ.loadScene("Main");
+	}
+	#endregion
+
+	#region 返回战斗场景
+	public static void reqEnterBattle() {
+		// Offline battles never send an enter request. They build the monster list locally from
+		// the tables and load the scene directly.
+		if( CurrentEntrance == EntranceOfflineBattle ) {
+			reqOfflineBattle();
+			return;
+		}
+		reqEnterFB();
+	}
+
+	public static void reqBattleResult() {
+		// When GConfig.ava is set and mxi is zero or below, no result is sent at all.
+		if(GConfig.ava && PlayerManager.GetInstance().mxi <= 0) return;
+		if( CurrentEntrance == EntranceActivity || CurrentEntrance == EntranceLadder ) {
+			reqActivtyResult();
+		}
+		else if( CurrentEntrance == EntranceOfflineBattle ) {
+			SceneManager.ࢴ.loadScene("Main",null,true);
+		}
+		else {
+			reqFBResult();
+		}
+	}
+
+	private static void reqFBResult() {
+		GRoot.avs.speed = 1f;
+
+		BattleWindow bw = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+		bw.stopClock();
+
+		CSCopyPayoff request = (CSCopyPayoff)PacketDistributed.CreatePacket(MessageID.CSCopyPayoff);
+		FBData fbData = DataManager.mop.ࢮ;
+		SettlementData settleData = DataManager.mop.ࠨ;
+
+		request.nql = (int)fbData.mot;
+		request.nqr = BagData.mqj.ࢪ ? 1 : 0;
+		request.ࢁ = settleData.mqe;
+
+		CopyInfo thisCopyinfo = fbData.copyInfo((int)fbData.mot);
+
+		if( !DataManager.mop.ࠨ.mqc ) {
+			// A loss only changes the record of a copy that was never played, moving it from not
+			// played (1) to failed (2). Copies that already have a failure or stars keep their
+			// rating.
+			if( thisCopyinfo.ࢃ == ResultNotPlayed ) {
+				fbData.ࠂ.nri = (int)fbData.mot;
+				fbData.ࠂ.ࢃ = thisCopyinfo.ࢃ;
+				thisCopyinfo.nri = (int)fbData.mot;
+				thisCopyinfo.ࢃ = ResultFailed;
+			}
+			request.nqm = ResultFailed;
+		}
+		else {
+			// This is set when the copy had no star rating before this win, that is when its
+			// stored rating is below one star (3).
+			settleData.ࣇ = thisCopyinfo.ࢃ < ResultOneStar;
+
+			// A value of 0 gives three stars, 1 gives two stars, and anything else gives one star.
+			switch( BattleSceneManager.GetInstance().mvv ) {
+				case 0:
+					request.nqm = ResultThreeStars;
+					break;
+				case 1:
+					request.nqm = ResultTwoStars;
+					break;
+				default:
+					request.nqm = ResultOneStar;
+					break;
+			}
+
+			// The stored rating only rises. A worse replay leaves the copy record unchanged, and
+			// the previous id and rating are copied into fbData.ࠂ before the overwrite.
+			if( request.nqm > thisCopyinfo.ࢃ ) {
+				fbData.ࠂ.nri = (int)fbData.mot;
+				fbData.ࠂ.ࢃ = thisCopyinfo.ࢃ;
+				thisCopyinfo.nri = (int)fbData.mot;
+				thisCopyinfo.ࢃ = request.nqm;
+
+				DungeonSchedule ds = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),thisCopyinfo.nri) as DungeonSchedule;
+				if( ds.ࠉ != 0 ) {
+					CopyInfo nextCopyinfo = fbData.copyInfo(ds.ࠉ);
+					// The copy named by ds.ࠉ is lifted to at least this copy's new rating and
+					// never lowered. A value of 0 means there is no such copy.
+					if( nextCopyinfo.ࢃ < thisCopyinfo.ࢃ ) {
+						nextCopyinfo.ࢃ = thisCopyinfo.ࢃ;
+					}
+				}
+			}
+
+			// Ratings run 3 to 5 for one to three stars, so nqm - 2 gives the star count to mark:
+			// three stars (5) sets entries 0 to 2, one star (3) sets only entry 0.
+			for( int i = 0;i < request.nqm - 2;i++ ) {
+				settleData.ࣀ[i] = true;
+			}
+		}
+
+
+
+		List<SDataStruct> fightDatas = TaskDataProvider.ࢤ.FightDatas();
+		for( int i = 0,imax = fightDatas.Count;i < imax;i++ ) {
+			request.AddSData(fightDatas[i]);
+		}
+
+		request.ࠕ = DataManager.mop.ࡖ.ࣀ;
+
+		// Guide battles save the local kill count on a win and go out over socket channel 2 rather
+		// than the usual game server route.
+		if(CurrentEntrance == EntranceGuide){//新手指引中的战斗
+			if(DataManager.mop.ࠨ.mqc) RecordManager.pcr.pcq.SetInt(PainkillWindow.ࠕ,PainkillManager.GetInstance().ࣃ);
+			NetworkManager.pcl.SendSocketMessage(2,MsgCopyPayoff,request);
+		}else{
+			NetworkManager.pcl.SendToGameServer(MsgCopyPayoff,request);
+		}
+	}
+
+	private static void reqEnterFB() {
+		DataManager.mop.ࠨ.clear();
+		DataManager.mop.ࢮ.ࡤ.Clear();
+		List<int> fightbag = HeroManager.GetInstance().bag;
+		for( int i = 0,imax = fightbag.Count;i < imax;i++ ) {
+			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
+			DataManager.mop.ࢮ.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
+		}
+
+		CSEnterCopy request = (CSEnterCopy)PacketDistributed.CreatePacket(MessageID.CSEnterCopy);
+		FBData fbData = DataManager.mop.ࢮ;
+
+		request.nqw = (int)fbData.mot;
+		// Support heroes go into the local hero info list but are left out of the hero list sent
+		// to the server.
+		for( int i = 0;i < fightbag.Count;i++ ) {
+			if( !HeroManager.GetInstance().IsSupportHero(fightbag[i]) ) {
+				request.AddHeroList(fightbag[i]);
+			}
+		}
+		request.SetArtifactId(PetManager.GetInstance().ࢼ);
+
+		NetworkManager.pcl.SendToGameServer(MsgEnterCopy,request);
+	}
+
+	public static void reqFBInfo() {
+		FBData fbData = DataManager.mop.ࢮ;
+		List<CopyInfo> chapterInfo = fbData.chapterInfo(fbData.ࢬ);
+		if(chapterInfo != null) {
+			FightFBWindow fbw = WindowManager.qww.findWindow("FightFBWindow") as FightFBWindow;
+			if(fbw != null) {
+				fbw.onRequestFbInfo(chapterInfo);
+			}
+		} else {
+			CSGetCopyInfo request = (CSGetCopyInfo)PacketDistributed.CreatePacket(MessageID.CSGetCopyInfo);
+			request.nqz = DataManager.mop.ࢮ.ࢬ;
+			NetworkManager.pcl.SendToGameServer(MsgGetCopyInfo,request);
+		}
+	}
+
+	private static void reqActivtyResult() {
+		GRoot.avs.speed = 1f;
+
+		BattleWindow bw = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+		bw.stopClock();
+
+		CSCopyPayoff request = (CSCopyPayoff)PacketDistributed.CreatePacket(MessageID.CSCopyPayoff);
+		FBData fbData = DataManager.mop.ࢮ;
+		SettlementData settleData = DataManager.mop.ࠨ;
+
+		request.nql = (int)fbData.mot;
+		request.nqr = request.nqr = BagData.mqj.ࢪ ? 1 : 0;
+
+		if( !DataManager.mop.ࠨ.mqc ) {
+			// A lost activity or ladder battle is reported as not played (1), while a lost normal
+			// copy is reported as failed (2). The stored copy ratings are not touched here.
+			request.nqm = ResultNotPlayed;
+		}
+		else {
+			switch( BattleSceneManager.GetInstance().mvv ) {
+				case 0:
+					request.nqm = ResultThreeStars;
+					break;
+				case 1:
+					request.nqm = ResultTwoStars;
+					break;
+				default:
+					request.nqm = ResultOneStar;
+					break;
+			}
+
+			for( int i = 0;i < request.nqm - 2;i++ ) {
+				settleData.ࣀ[i] = true;
+			}
+		}
+
+		List<SDataStruct> fightDatas = TaskDataProvider.ࢤ.FightDatas();
+		for( int i = 0,imax = fightDatas.Count;i < imax;i++ ) {
+			request.AddSData(fightDatas[i]);
+		}
+
+		if( CurrentEntrance == EntranceLadder ) {
+			LadderCopyInfo ladderCopyInfo = SkyPath.qvc.GetSummeryInfo();
+			if( ladderCopyInfo == null ) ladderCopyInfo = new LadderCopyInfo();
+			// The ladder summary takes the battle length in milliseconds, so 12.5 seconds becomes
+			// 12500. If no summary exists, an empty one is created so the time can still be sent.
+			ladderCopyInfo.SetTime((int)(bw.GetBattleSecond() * 1000));
+			request.nqs = ladderCopyInfo;
+		}
+
+		request.ࠕ = DataManager.mop.ࡖ.ࣀ;
+
+		if(DataManager.mop.ࢮ.afl != 0) {
+			request.ࢺ = DataManager.mop.ࢮ.afl;
+		}
+
+		NetworkManager.pcl.SendToGameServer(MsgCopyPayoff,request);
+	}
+
+	private static void reqOfflineBattle() {
+		FBData fbData = DataManager.mop.ࢮ;
+		DungeonSchedule dungeonSchedule = TableManager.GetInstance().GetData<DungeonSchedule>((int)fbData.mot);
+		if(dungeonSchedule == null) return;
+
+		DataManager.mop.ࠨ.clear();
+		DataManager.mop.ࢮ.ࡤ.Clear();
+		List<int> fightbag = HeroManager.GetInstance().bag;
+		for(int i = 0,imax = fightbag.Count;i < imax;i++) {
+			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
+			if(hero != null) DataManager.mop.ࢮ.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
+		}
+
+		fbData.mos.Clear();
+
+		fbData.afm.Clear();
+
+		// Each monster group's ࡱ list ends at its first zero entry, and entries after that are
+		// ignored. Group ids with no table row are skipped.
+		for (int i = 0; i < dungeonSchedule.ࠓ.Length; i++) {
+			MonsterGroup monsterGroup = TableManager.GetInstance().GetData<MonsterGroup>(dungeonSchedule.ࠓ[i]);
+			if(monsterGroup == null) continue;
+			CopyMonsterGroup cmg = new CopyMonsterGroup();
+			cmg.ࢤ = monsterGroup.ࠈ;
+			for (int j = 0; j < monsterGroup.ࡱ.Length; j++) {
+				if(monsterGroup.ࡱ[j] == 0) break;
+				CopyMonsterInfo cmi = new CopyMonsterInfo();
+				cmi.nro = monsterGroup.ࡱ[j];
+				cmg.AddMonsterList(cmi);
+			}
+			fbData.mos.Add(cmg);
+		}
+		SceneManager.ࢴ.loadScene(dungeonSchedule.poi,null,true);
+	}
+	#endregion
+
+	//选择等级，先进入战役
+	public static void reqOfflineFb(int dungeonid, WindowActor.JumpType jumptype) {
+		CurrentEntrance = EntranceOfflineBattle;
+		DataManager.mop.ࢮ.mot = (MyInt)dungeonid;
+
+		switch (jumptype) {
+		case WindowActor.JumpType.none:
+		case WindowActor.JumpType.forback:
+			// A none or back jump fills the bag from the support heroes for this dungeon, dropping
+			// zero ids, and starts at once. Other jump types go through hero selection first.
+			int[] array = HeroManager.GetInstance().InitSupportHero(dungeonid);
+			HeroManager.GetInstance().bag.Clear();
+			for (int i = 0; i < array.Length; i++) {
+				if (array[i] != 0) 
+				HeroManager.GetInstance().bag.Add(array[i]);
+			}
+			reqOfflineBattle();
+			break;
+		default:
+			WindowActor.ࡩ.RedirectToWindow("ChooseHeroWindow",WindowActor.JumpType.forward);
+			break;
+		}
+
+	}
+
+	//扫荡
+	public static void reqMoopingUpResult(int times) {
+		DataManager.mop.ࡗ.clear();
+		FBData fbData = DataManager.mop.ࢮ;
+		fbData.ࡤ.Clear();
+		List<int> fightbag = HeroManager.GetInstance().bag;
+		// An empty bag is refilled from the saved selection for this player. If that is still
+		// empty, the sweep is sent with no heroes.
+		if (fightbag.Count < 1) {
+			LoadSelectedHeros();
+			fightbag = HeroManager.GetInstance().bag;
+		}
+		Dictionary<int, ActorData> unlockedHeroes = HeroManager.GetInstance().ࡪ;
+		for (int i = 0, imax = fightbag.Count; i < imax; i++) {
+			if (!HeroManager.GetInstance().IsSupportHero(fightbag[i])) {
+				// The indexer throws if a bag id is not among the unlocked heroes.
+				// LoadSelectedHeros removes locked ids from the saved list, but an existing bag is
+				// used as it stands.
+				ActorData hero = unlockedHeroes[fightbag[i]];
+				DataManager.mop.ࢮ.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ, (int)hero.ࢭ, hero.mry));
+			}
+		}
+
+		CSSweep request = (CSSweep)PacketDistributed.CreatePacket(MessageID.CSSweep);
+		request.ࢩ = (int)fbData.mot;
+		request.ࡐ = times;
+		for (int i = 0; i < fightbag.Count; i++) {
+			request.AddHeroList(fightbag[i]);
+		}
+		NetworkManager.pcl.SendToGameServer(MsgSweep,request);
+	}
+
+	private static string BattleHeroRecordKey {
+		get {
+			// The key is built from two player fields, so each account keeps its own saved battle
+			// heroes.
+			return string.Format("{0}.{1}.BattleHero", PlayerManager.GetInstance().mxf, PlayerManager.GetInstance().ࡓ);
+		}
+	}
+
+	private static void LoadSelectedHeros() {
+		string heroinfo = RecordManager.pcr.pcq.GetString(BattleHeroRecordKey, string.Empty);
+		// When nothing is saved the stored string is empty, and the result falls back to an empty
+		// list.
+		List<int> lhero = JsonConvert.DeserializeObject<List<int>>(heroinfo);
+		if (lhero == null) {
+			lhero = new List<int>();
+		}
+		// The loop walks backwards so that RemoveAt does not shift entries that have not yet been
+		// checked.
+		for (int i = lhero.Count - 1; i >= 0; i--) {
+			if (HeroManager.GetInstance().GetUnlockedActor(lhero[i]) == null) {
+				lhero.RemoveAt(i);
+			}
+		}
+		HeroManager.GetInstance().bag = lhero;
+	}
+#endregion
+
+#region 连接相关
+	#region 流程方法
+	public static void reLogin() {
+		GGameGateWay.Interrupted(false);
+		SceneManager.ࢴ.pct = false;
+		SceneManager.ࢴ.loadScene("Login");
+	}
+
+	public static void reMain() {
+		switch(state) {
+		case GameState.Update:
+		case GameState.Login:
+		case GameState.SelectServer:
+		case GameState.Loading:
+			break;
+		case GameState.Main:
+			//关闭所有对话框
+			//跳到主界面
+			if(GuideSystem.ࡅ.isGuiding()) {
+				reLogin();
+			}else if(!WindowActor.ࡩ.TryBackToWindow("MainWindow")) {
+				WindowActor.ࡩ.CloseAllWindow();
+				WindowActor.ࡩ.JumpToWindow("MainWindow",WindowActor.JumpType.forward,null);
+			}
+			break;
+		case GameState.Battle:
+			SceneManager.ࢴ.loadScene("Main");
+			break;
+		}
+	}
+
+	public static void reSend(bool reEnterBattle) {
+		NetworkManager.pcl.ReSend(reEnterBattle);
+	}
+
+	public static void resetSocketSendState() {
+		NetworkManager.pcl.ResetSocketSendState();
+	}
+
+	//错误处理
+	public static void onGameReqFaied(MessageID id,int errorCode) {
+		// Only errors that MsgCenter reports as shown send the player back to the main screen.
+		if (MsgCenter.ShowMessage(errorCode))
+			reMain();
+	}
+	#endregion
+
+#region login,reg,quiklogin
+	public static string UserName
+	{
+		get
+		{
+			return userName;
+		}
+	}
+
+	public static LoginType CurrentLoginType
+	{
+		get
+		{
+			return loginType;
+		}
+	}
+
+	//新用户注册
+	public static void reg(string username, string password) {
+		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
+		request.obh = 888;
+		request.obf = SystemInfo.deviceUniqueIdentifier;
+		request.ࢱ = GRoot.avs.mty.ࣁ;
+		request.obi = 1;
+		JObject json = new Newtonsoft.Json.Linq.JObject();
+		json["uid"] = new JValue(username);
+		json["password"] = new JValue(password);
+		GDevice.SetSystemInfoJson(json);
+		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+		loginType = LoginType.REGISTER;
+		SDKDefines.SDKUserInfo userinfo = SDKManager.ࠍ;
+		userinfo.ࡳ = username;
+		userinfo.ࢊ = username;
+		userinfo.ࠀ = "inside_regist";
+		userName = username;
+		GGameLogic.password = password;
+	}
+
+	//激活账号
+	public static void activeAccount(string activationCode) {
+		// Activation resends the credentials kept from the last reg or login call. With none kept,
+		// the player is sent back to the login window.
+		if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password)) {
+			WindowActor.ࡩ.RedirectToWindow("LoginWindow",WindowActor.JumpType.forward);
+			return;
+		}
+		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
+		request.obh = (int)SDKManager.mnb;
+		request.obf = SystemInfo.deviceUniqueIdentifier;
+		request.ࢱ = GRoot.avs.mty.ࣁ;
+		request.obi = 0;
+		JObject json = new Newtonsoft.Json.Linq.JObject();
+		json["uid"] = new JValue(userName);
+		json["password"] = new JValue(password);
+		json["activation_code"] = new JValue(activationCode);
+		GDevice.SetSystemInfoJson(json);
+		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+	}
+
+	//重连login
+	public static void login(string username, string password) {
+		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
+		request.obi = 0;
+		Newtonsoft.Json.Linq.JObject json = new Newtonsoft.Json.Linq.JObject();
+		json["uid"] = new JValue(username);
+		json["password"] = new JValue(password);
+
+		// A name of the form "source/id" picks the channel. "IOS" gives the iOS channel, and any
+		// other non-empty source gives the HJ channel. Names with no slash, or with a slash first,
+		// stay on the inside channel.
+		int chnIdx = username.IndexOf('/');
+		var channel = Channel.INSIDE;
+		if (chnIdx > 0) {
+			var channelSource = username.Substring(0, chnIdx);
+			if (channelSource == "IOS") {//IOS
+				channel = Channel.WELTEVEL_IOS;
+				request.obi = 888;
+				json["userid"] = new JValue(username.Substring(chnIdx + 1));
+			} else if (channelSource.Length > 0) {
+				channel = Channel.WELTEVEL_HJ;
+				request.obi = 888;
+				json["HJAppId"] = new JValue("");
+				json["HJUid"] = new JValue(username.Substring(chnIdx + 1));
+				json["userid"] = new JValue(username.Substring(chnIdx + 1));
+				json["HJChannel"] = new JValue(channelSource);
+			}
+		}
+		request.obh = (int)channel;
+		request.obf = SystemInfo.deviceUniqueIdentifier;
+		request.ࢱ = GRoot.avs.mty.ࣁ;
+		GDevice.SetSystemInfoJson(json);
+		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+		loginType = LoginType.LOGIN;
+		SDKDefines.SDKUserInfo userinfo = SDKManager.ࠍ;
+		userinfo.ࡳ = username;
+		userinfo.ࢊ = username;
+		userinfo.ࠀ = "inside_login";
+		userName = username;
+		GGameLogic.password = password;
+	}
+
+	//uuid登录
+	public static void quikLogin() {
+		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
+		request.obh = 888;
+		request.obf = GDevice.ࡡ;
+		request.ࢱ = GRoot.avs.mty.ࣁ;
+		request.obi = 2;
+		JObject json = new Newtonsoft.Json.Linq.JObject();
+		GDevice.SetSystemInfoJson(json);
+		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+		loginType = LoginType.QUICK_LOGIN;
+		// Quick login keeps the device id as the user name and clears the saved password, so a
+		// later activeAccount call returns to the login window.
+		userName = request.obf;
+		password = string.Empty;
+	}
+	#endregion
+
+#region notice
+	//Notice
+	public class Notice
+	{
+		public int Version;
+		string content;
+
+		/// <summary>
+		/// The file holds "version,content". If the file is missing, has no comma, or starts with a
+		/// version that does not parse, Version stays -1 and Content is empty.
+		/// </summary>
+		public Notice() {
+			Version = -1;
+			string path = Application.persistentDataPath + "/notice.txt";
+			if(!System.IO.File.Exists(path)) {
+				return;
+			}
+			string text = System.IO.File.ReadAllText(path);
+			int commaIndex = text.IndexOf(',');
+			if(commaIndex < 0) {
+				return;
+			}
+			if(!int.TryParse(text.Substring(0,commaIndex),out Version)) {
+				return;
+			}
+			content = text.Substring(commaIndex + 1);
+		}
+
+		public string Content
+		{
+			get
+			{
+				// Content is never null, so save always writes "version," followed by the text,
+				// even when there is no text.
+				return content != null ? content : string.Empty;
+			}
+			set
+			{
+				content = value;
+			}
+		}
+
+		public void save() {
+			string file_content = Version.ToString() + "," + Content;
+			System.IO.File.WriteAllText(Application.persistentDataPath + "/notice.txt",file_content);
+		}
+	}
+
+	static Notice notice;
+
+	public static Notice CurrentNotice
+	{
+		get
+		{
+			return notice;
+		}
+	}
+
+	public static void getNotice() {
+		if(notice == null) {
+			notice = new Notice();
+		}
+		CSGetBulletin request = (CSGetBulletin)PacketDistributed.CreatePacket(MessageID.CSGetBulletin);
+		// A cached version of 0 or below is sent as -1.
+		request.ࡡ = notice.Version <= 0 ? -1 : notice.Version;
+		NetworkManager.pcl.SendToGameServer(MsgGetBulletin,request);
+	}
+#endregion
+
+#endregion
+
+	#region 临时字段
+	public static bool CanPingDirectly = false;//是否可以直接互相ping
+	
+	// 进入副本的类型
+	const int EntranceActivity = 4608;
+	const int EntranceLadder = 4609;
+	const int EntranceOfflineBattle = 262144;
+	const int EntranceGuide = 327680;
+
+	public static int CurrentEntrance = 0;
+	
+	static string userName;
+	static string password;
+	static LoginType loginType;
+	#endregion
+}

@@ -1,0 +1,1764 @@
+using com.elvitix.mo.message;
+using expression.fundation;
+using expression.fundation.tools;
+using Newtonsoft.Json.Linq;
+using ElviTix.TableUtility;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TipView;
+using UModule.Net;
+using UnityEngine;
+
+public class HeroToolkit
+{
+  /// <summary>
+  /// Cache for the equip-to-attribute gain table. It is filled on first access and never rebuilt,
+  /// so later changes to constant 1000 are not seen.
+  /// </summary>
+  private static Dictionary<int, float> equipAttGains;
+
+  public static Dictionary<int, float> EquipAttGains
+  {
+    get
+    {
+      if (HeroToolkit.equipAttGains == null)
+      {
+        HeroToolkit.equipAttGains = new Dictionary<int, float>();
+        // Expected format is "key=value,key=value". Pieces without '=' are skipped. A repeated key
+        // keeps its last value, and a pair that fails to parse is logged and skipped.
+        string str = MainToolkit.ConstString(1000);
+        char[] chArray = new char[1] { ',' };
+        foreach (string s in str.Split(chArray))
+        {
+          if (!string.IsNullOrEmpty(s) && s.Contains("="))
+          {
+            char[] separator = new char[1] { '=' };
+            string[] strArray1 = s.Split(separator);
+            try
+            {
+              int key = int.Parse(strArray1[0].Trim());
+              float num = float.Parse(strArray1[1].Trim());
+              HeroToolkit.equipAttGains[key] = num;
+            }
+            catch (Exception ex)
+            {
+              LogManager.GetInstance().LogException("\"" + s + "\"" + ex.Message, ex, LogManager.ModuleFilter.Default);
+            }
+          }
+        }
+      }
+      return HeroToolkit.equipAttGains;
+    }
+  }
+
+  public static int CodeCitta(int heroid, int lv) => heroid * 1000 + lv;
+
+  /// <summary>
+  /// Packs a citta key as (cittaid * 10 + part) * 1000 + lv, so part must be 0..9 and lv 0..999.
+  /// For example, cittaid 12, part 3 and lv 45 give 123045.
+  /// </summary>
+  public static int EncodeCitta(int cittaid, int lv, int part) => (cittaid * 10 + part) * 1000 + lv;
+
+  /// <summary>
+  /// Reverses EncodeCitta. For 123045 it yields lv 45, part 3 and a table key of 123, so the
+  /// CittaBase row is keyed by cittaid * 10 + part. If part or lv is zero, ret stays null.
+  /// </summary>
+  public static void DecodeCitta(int citta, out MyInt lv, out MyInt part, out HeroAttValue[] ret)
+  {
+    lv = (MyInt) (citta % 1000);
+    int key = citta / 1000;
+    part = (MyInt) (key % 10);
+    ret = (HeroAttValue[]) null;
+    if ((int) part <= 0 || (int) lv <= 0)
+      return;
+    CittaBase data = TableManager.GetInstance().GetData<CittaBase>(key);
+    if (data == null)
+    {
+      LogManager.GetInstance().LogError("没有对应心法. id =" + (object) key, LogManager.ModuleFilter.Default);
+    }
+    else
+    {
+      ret = new HeroAttValue[data.pmn.rci];
+      // Binds "lv" on the shared expression builder before any formula is built, so every formula
+      // row of this citta sees the decoded level.
+      Strings.ࡥ.declare("lv", (object) lv, false);
+      for (int i = 0; i < data.pmn.rci; ++i)
+      {
+        try
+        {
+          JObject obj = data.pmn.GetItem(i) as JObject;
+          string value = obj.Value<string>((object) "formula");
+          ExpressionTree expressionTree = Strings.ࡥ.buildExpressionTree(value);
+          float ret1;
+          // An entry whose formula gives no number stays null in ret, so callers must expect null
+          // elements.
+          if (Numberic.getFloat(expressionTree.getValue(), out ret1))
+            ret[i] = new HeroAttValue((HeroAttType) obj.Value<int>((object) "att"), (MyFloat) ret1);
+        }
+        catch (Exception ex)
+        {
+          // Any failing row drops the whole result to null. The loop still runs, so a later row
+          // can write into a null array.
+          ret = (HeroAttValue[]) null;
+          LogManager.GetInstance().LogException("心法增加属性配置错误. id =" + (object) key, ex, LogManager.ModuleFilter.Default);
+        }
+      }
+    }
+  }
+
+  /// <summary>
+  /// Only the last two digits of each type are used. Equip 105 and target 3 give 5 * 1000 + 3 =
+  /// 5003, so types that differ by a multiple of 100 share a key.
+  /// </summary>
+  public static int CodeE2A(HeroAttType equip, HeroAttType target) => ((int) equip % 100 * 1000 + (int) target % 100);
+
+  public static float GetE2AGain(HeroAttType equip, HeroAttType target)
+  {
+    Dictionary<int, float> gains = HeroToolkit.EquipAttGains;
+    int key = HeroToolkit.CodeE2A(equip, target);
+    // A pair missing from the table means no gain, never an exception.
+    return gains.ContainsKey(key) ? gains[key] : 0.0f;
+  }
+
+  public static VipBase NearestVipBase
+  {
+    get
+    {
+      VipBase data = (VipBase) null;
+      // Walks down from the current VIP level to the nearest existing row, and gives null if none
+      // exists down to 0.
+      for (int index = PlayerManager.GetInstance().mxl; data == null && index >= 0; data = TableManager.GetInstance().GetData<VipBase>(index--))
+        ;
+      return data;
+    }
+  }
+
+  public static VipBase CurrentVipBase => TableManager.GetInstance().GetData<VipBase>(PlayerManager.GetInstance().mxl);
+
+  public static int FixHeroLv(int lv) => Mathf.Min(lv, MainToolkit.ConstInteger(26));
+
+  public static void CountHero(List<int> teamList, out int[] counts)
+  {
+    counts = new int[4];
+    foreach (int heroid in teamList)
+    {
+      if (!(TableManager.GetInstance().GetDataByKey(typeof (HeroBase), heroid) is HeroBase dataByKey))
+        continue;
+      // pqw must be 1..4 because it indexes the four job counters directly. Ids without a HeroBase
+      // row are skipped.
+      ++counts[dataByKey.pqw - 1];
+    }
+  }
+
+  public void CountHero(
+    List<int> teamlist,
+    out int tank,
+    out int near,
+    out int far,
+    out int assist)
+  {
+    tank = 0;
+    near = 0;
+    far = 0;
+    assist = 0;
+    foreach (int heroid in teamlist)
+    {
+      if (!(TableManager.GetInstance().GetDataByKey(typeof (HeroBase), heroid) is HeroBase dataByKey))
+        continue;
+      switch ((JobType) dataByKey.pqw)
+      {
+        case JobType.Tank:
+          ++tank;
+          break;
+        case JobType.NearWarrior:
+          ++near;
+          break;
+        case JobType.Assistant:
+          ++assist;
+          break;
+        case JobType.FarWarrior:
+          ++far;
+          break;
+      }
+    }
+  }
+
+  public static void UpdateRewardHero(RewardHero reward)
+  {
+    if (reward.ࢉ)
+      BagData.mqj.AddItem(reward.ogi);
+    if (reward.ࡾ > 0)
+    {
+      for (int index = 0; index < reward.ࡾ; ++index)
+        BagData.mqj.Update(reward.ࡳ[index], 0);
+    }
+    if (reward.ogg)
+      HeroManager.GetInstance().UpdateUnlockedHero(reward.ogh);
+    if (reward.ࣂ <= 0)
+      return;
+    for (int index = 0; index < reward.ࣂ; ++index)
+      HeroToolkit.SetPlayerAttribute(reward.ogj[index], false, "奖励玩家英雄头像");
+  }
+
+  public static int LvOfHeroResonate(ActorData data)
+  {
+    if (data == null)
+      return 0;
+    // The result is the lowest pth among the three equipped items, capped at 12. Any empty slot
+    // makes the result 0.
+    int num = 12;
+    for (int index = 0; index < 3; ++index)
+    {
+      if (data.ࡠ[index] != null)
+      {
+        num = Mathf.Min(num, data.ࡠ[index].mqt.pth);
+      }
+      else
+      {
+        num = 0;
+        break;
+      }
+    }
+    return num;
+  }
+
+  public static int ComposeHeroId(ActorData data)
+  {
+    int dictionaryId = data.msa.pqx;
+    return !(TableManager.GetInstance().GetDataByKey(typeof (ItemBase), dictionaryId) is ItemBase dataByKey) ? 0 : dataByKey.ptj[0];
+  }
+
+  /// <summary>
+  /// Item gives 0 when absent or without a definition.
+  /// </summary>
+  public static int ComposeEquipFragmnetID(BagData.Item item) => (bool) item && item.mqt != null ? item.mqt.ptj[0] : 0;
+
+  public static Compose ComposeEquip(BagData.Item item)
+  {
+    if (!(bool) item)
+      return (Compose) null;
+    if (item.mqt == null)
+      return (Compose) null;
+    // When mqu is set, the item's first ptj entry is an item whose own first ptj entry is the
+    // compose id, which adds one extra lookup.
+    int composeId = item.mqt.ptj[0];
+    if (item.mqu)
+    {
+      ItemBase data = TableManager.GetInstance().GetData<ItemBase>(composeId);
+      if (data == null)
+        return (Compose) null;
+      composeId = data.ptj[0];
+    }
+    return TableManager.GetInstance().GetData<Compose>(composeId);
+  }
+
+  public static int UploadPlayerAttribute(
+    ObjectList<AttStruct> atts,
+    MainToolkit.RecieveNetMsgBrodcast onRecv)
+  {
+    // Null entries are skipped. The packet is sent only when at least one attribute was added, and
+    // the count is returned.
+    if (atts.qpj <= 0)
+      return 0;
+    string lprint = string.Empty;
+    CSChangeAtt packet = PacketDistributed.CreatePacket(MessageID.CSChangeAtt) as CSChangeAtt;
+    int num = 0;
+    for (int index = 0; index < atts.qpj; ++index)
+    {
+      AttStruct attStruct = atts.Get(index);
+      if (attStruct != null)
+      {
+        lprint += $"{(object) (PlayerAttType) attStruct.ࢁ}={attStruct.ࠍ};";
+        packet.AddPlayerAttArray(attStruct);
+        ++num;
+      }
+    }
+    if (num > 0)
+      MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCChangeAttRet, onRecv);
+    return num;
+  }
+
+  public static bool IsHeroTransformUnlocked(ActorData data)
+  {
+    bool flag;
+    try
+    {
+      // A hero without this skill entry throws and is treated as locked.
+      flag = data.ࢳ[0][SkillManager.bcb].ࡠ > 0;
+    }
+    catch (Exception ex)
+    {
+      LogManager.GetInstance().LogException(ex.Message, ex, LogManager.ModuleFilter.Default);
+      flag = false;
+    }
+    return flag;
+  }
+
+  public static bool CanUnlockHeroTransform(ActorData data)
+  {
+    try
+    {
+      if (data.ࢳ[0][SkillManager.bcb].ࡠ > 0)
+        return false;
+      VersionHero dataByKey = TableManager.GetInstance().GetDataByKey(typeof (VersionHero), data.ࠅ) as VersionHero;
+      // Both the star requirement and the constant 20 limit must hold before the transform can
+      // unlock. A missing VersionHero row throws and yields false.
+      return dataByKey.ࡁ <= data.ࡸ && dataByKey.ࠚ <= MainToolkit.ConstInteger(20);
+    }
+    catch (Exception ex)
+    {
+      LogManager.GetInstance().LogException(ex.Message, ex, LogManager.ModuleFilter.Default);
+      return false;
+    }
+  }
+
+  public static bool CanlockHeroTransform(ActorData hero)
+  {
+    try
+    {
+      if (hero.ࢳ[0][SkillManager.bcb].ࡠ > 0)
+        return true;
+      return false;
+    }
+    catch (Exception ex)
+    {
+      LogManager.GetInstance().LogException(ex.Message, ex, LogManager.ModuleFilter.Default);
+      return false;
+    }
+  }
+
+  public static bool CanHeroMatchEquip(ActorData actor, BagData.Item item, GameDefines.BodyType type)
+  {
+    // A null item means "clear this slot" and is allowed for every body type except none.
+    if (actor == null)
+      return false;
+    if (item == null)
+      return type != GameDefines.BodyType.none;
+    // The item must be of kind 1, its owner field must match the actor's ࣂ, and its body type must
+    // equal the requested slot.
+    return item.mqt.ࢷ == 1 && actor.ࣂ == item.mqr.ࢃ && item.mqr.aiz == type;
+  }
+
+  /// <summary>
+  /// Equips up to three items by unique id. Index 0..2 maps to body type 1..3, and a missing or
+  /// null id unequips that slot.
+  /// </summary>
+  public static void ChangeEquipment(ActorData actor, string[] equip)
+  {
+    if (actor == null)
+      return;
+    bool flag = false;
+    HashSet<ActorData> actorDataSet = new HashSet<ActorData>();
+    for (int index = 0; index < 3; ++index)
+    {
+      BagData.Item itemByUniqueId = (BagData.Item) null;
+      if (equip != null && index < equip.Length)
+        itemByUniqueId = BagData.mqj.FindEquipmentByUniqueID(equip[index]);
+      GameDefines.BodyType type = (GameDefines.BodyType) (index + 1);
+      if (HeroToolkit.CanHeroMatchEquip(actor, itemByUniqueId, type))
+      {
+        // An item worn by another hero is taken from that hero. Each such hero is collected once
+        // so it is refreshed after the loop, not once per slot.
+        ActorData actorData = itemByUniqueId == null ? (ActorData) null : itemByUniqueId.ࣂ;
+        if (actorData != actor)
+        {
+          if (actorData != null)
+          {
+            actorData.ࡠ[index] = (BagData.Item) null;
+            if (!actorDataSet.Contains(actorData))
+              actorDataSet.Add(actorData);
+          }
+          BagData.Item itema = actor.ࡠ[index];
+          if (itema != itemByUniqueId)
+          {
+            if (itema != null)
+            {
+              itema.ModifyEquipHero((ActorData) null);
+              BagData.mqj.NotifyItemEquipChanged(itema);
+            }
+            actor.ࡠ[index] = itemByUniqueId;
+            if ((bool) itemByUniqueId)
+              itemByUniqueId.ModifyEquipHero(actor);
+            flag = true;
+          }
+        }
+      }
+    }
+    // Notifies even when nothing changed. Force is reset only when a slot actually moved.
+    actor.notify(-1);
+    if (flag)
+    {
+      actor.ResetForce();
+      HeroManager.NotifyHeroChanged(actor, HeroDataType.equip);
+    }
+    foreach (ActorData actorData in actorDataSet)
+    {
+      actorData.ResetForce();
+      actorData.notify(-1);
+      HeroManager.NotifyHeroChanged(actorData, HeroDataType.equip);
+    }
+  }
+
+  /// <summary>
+  /// Tanks are limited to 1 per team and other jobs to 4.
+  /// </summary>
+  public static int TeamHeroLimit(JobType job) => job == JobType.Tank ? 1 : 4;
+
+  public static void ChangeEquipment(ActorData actor, BagData.Item item)
+  {
+    if (actor == null || item == null)
+      return;
+    HeroToolkit.ChangeEquipment(actor, item, (GameDefines.BodyType) item.mqr.aiz);
+  }
+
+  /// <summary>
+  /// Moves one item into the slot for type, or clears the slot when item is null. A current holder
+  /// of the item is unequipped first through a recursive call with a null item.
+  /// </summary>
+  public static void ChangeEquipment(ActorData actor, BagData.Item item, GameDefines.BodyType type)
+  {
+    if (!HeroToolkit.CanHeroMatchEquip(actor, item, type))
+      return;
+    if ((bool) item)
+    {
+      ActorData actor1 = item.ࣂ;
+      if (actor1 == actor)
+        return;
+      if (actor1 != null)
+        HeroToolkit.ChangeEquipment(actor1, (BagData.Item) null, (GameDefines.BodyType) item.mqr.aiz);
+    }
+    // Slots are indexed by body type - 1, so type must be 1..3.
+    BagData.Item itema = actor.ࡠ[(int) type - 1];
+    if (itema == item)
+      return;
+    if ((bool) itema)
+    {
+      itema.ModifyEquipHero((ActorData) null);
+      BagData.mqj.NotifyItemEquipChanged(itema);
+    }
+    actor.ࡠ[(int) type - 1] = item;
+    if ((bool) item)
+      item.ModifyEquipHero(actor);
+    actor.UpdateFightAttribute();
+    actor.notify(-1);
+    HeroManager.NotifyHeroChanged(actor, HeroDataType.equip);
+  }
+
+  public static bool GetComposeCost(
+    BagData.Item[] _materials,
+    int _cost,
+    out BagData.Item[] materials,
+    out int cost)
+  {
+    // The output always has 5 slots. Slots 0..3 mirror the input materials and slot 4 holds the
+    // shortfall paid in item 510. The coin check comes first, so a coin shortfall returns false
+    // before any material is examined.
+    materials = new BagData.Item[5];
+    cost = _cost;
+    if ((int) PlayerManager.GetInstance().mxq < _cost)
+      return false;
+    for (int index = 0; index < _materials.Length; ++index)
+    {
+      BagData.Item material = _materials[index];
+      if (material != null)
+      {
+        int num = BagData.mqj.CountItem(material.mqt.ࡋ);
+        if ((int) material.ࢪ > num)
+        {
+          // Only the material at index 1 may be topped up with item 510. For example, if 10 are
+          // needed, 6 are owned and 5 of item 510 are held, slot 1 gets 6 and slot 4 gets 4. Any
+          // other short material fails the whole check.
+          if (index == 1)
+          {
+            int num1 = BagData.mqj.CountItem(510);
+            if (num1 + num < (int) material.ࢪ)
+              return false;
+            materials[index] = new BagData.Item(_materials[index].mqt.ࡋ);
+            materials[index].ࢪ = (MyInt) num;
+            materials[4] = new BagData.Item(510);
+            materials[4].ࢪ = (MyInt) ((int) material.ࢪ - num);
+          }
+          else
+            return false;
+        }
+        else
+        {
+          materials[index] = new BagData.Item(_materials[index].mqt.ࡋ);
+          materials[index].ࢪ = material.ࢪ;
+        }
+      }
+    }
+    return true;
+  }
+
+  /// <summary>
+  /// Sums the costs for one compose step into four fixed slots that match the ࡏ/pmo/ࡹ/ࡥ item
+  /// columns. A slot stays null when its total is zero. It returns false for a null compose or an
+  /// out-of-range step.
+  /// </summary>
+  public static bool CheckCompose(Compose compose, out BagData.Item[] costs, out int money)
+  {
+    costs = new BagData.Item[4];
+    money = 0;
+    bool flag1 = false;
+    bool flag2 = compose != null;
+    if (flag2)
+    {
+      int index = 0;
+      if (compose.pmq == 1)
+      {
+        // For an owned hero the step index is its current ࡸ value and only that step is charged.
+        if (HeroManager.GetInstance().ࡪ.ContainsKey(compose.ࡸ))
+        {
+          ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(compose.ࡸ);
+          index = unlockedActor.ࡸ;
+        }
+        else
+        {
+          // For a hero not yet owned the index is prs - 1 and flag1 makes the loop charge every
+          // step from 0. For example, prs 3 sums steps 0, 1 and 2.
+          if (TableManager.GetInstance().GetData<HeroBase>(compose.ࡸ) is HeroBase data)
+            index = data.prs - 1;
+          flag1 = true;
+        }
+      }
+      else if (compose.pmq == 3)
+      {
+        // Type 3 is affordable only while its hero is not unlocked or has aoz 0. Otherwise the
+        // costs are still summed, but false is returned.
+        CittaBase data = TableManager.GetInstance().GetData<CittaBase>(compose.ࡸ);
+        int heroId = data.pmh;
+        ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(heroId);
+        if (unlockedActor == null)
+          flag2 = true;
+        else if (unlockedActor.aoz == 0)
+          flag2 = true;
+        else
+          flag2 = false;
+      }
+      // An index past the end of the money column means there is no further step, so the result is
+      // false with empty costs.
+      if (index < compose.ࡾ.Length)
+      {
+        int[] numArray = new int[4];
+        for (int index1 = flag1 ? 0 : index; index1 <= index; ++index1)
+        {
+          money += compose.ࡾ[index1];
+          numArray[0] += compose.ࡌ[index1];
+          numArray[1] += compose.pmp[index1];
+          numArray[2] += compose.ࢋ[index1];
+          numArray[3] += compose.ࡧ[index1];
+        }
+        if (numArray[0] > 0)
+        {
+          costs[0] = new BagData.Item(compose.ࡏ);
+          costs[0].ࢪ = (MyInt) numArray[0];
+        }
+        else
+          costs[0] = (BagData.Item) null;
+        if (numArray[1] > 0)
+        {
+          costs[1] = new BagData.Item(compose.pmo);
+          costs[1].ࢪ = (MyInt) numArray[1];
+        }
+        else
+          costs[1] = (BagData.Item) null;
+        if (numArray[2] > 0)
+        {
+          costs[2] = new BagData.Item(compose.ࡹ);
+          costs[2].ࢪ = (MyInt) numArray[2];
+        }
+        else
+          costs[2] = (BagData.Item) null;
+        if (numArray[3] > 0)
+        {
+          costs[3] = new BagData.Item(compose.ࡥ);
+          costs[3].ࢪ = (MyInt) numArray[3];
+        }
+        else
+          costs[3] = (BagData.Item) null;
+      }
+      else
+        flag2 = false;
+    }
+    return flag2;
+  }
+
+  public static bool CheckCompose(int composeid, out BagData.Item[] costs, out int money)
+  {
+    Compose dataByKey = TableManager.GetInstance().GetDataByKey(typeof (Compose), composeid) as Compose;
+    return HeroToolkit.CheckCompose(dataByKey, out costs, out money);
+  }
+
+  /// <summary>
+  /// Null entries in materials count as satisfied, so sparse cost arrays can be passed as they are.
+  /// </summary>
+  public static bool IsItemOrCoinEnough(int money, BagData.Item[] materials) => (int) PlayerManager.GetInstance().mxq >= money && (materials == null || ((IEnumerable<BagData.Item>) materials).All<BagData.Item>((Func<BagData.Item, bool>) (m => !(bool) m || DataManager.mop.ࠏ.CountItem(m.mqt.ࡋ) >= (int) m.ࢪ)));
+
+  public static void SyncPlayerAtt(MainToolkit.RecieveNetMsgBrodcast func, params PlayerAttType[] types)
+  {
+    if (types.Length == 0)
+      return;
+    CSSyncAtt packet = PacketDistributed.CreatePacket(MessageID.CSSyncAtt) as CSSyncAtt;
+    for (int index = 0; index < types.Length; ++index)
+      packet.AddPlayerAttIDArray((int) types[index]);
+    MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCSyncAttRet, func);
+  }
+
+  public static CSSyncAtt PackageSyncAttrs(
+    PlayerAttType[] types,
+    HeroAttType[] atts,
+    int[] heroids)
+  {
+    bool flag = false;
+    CSSyncAtt packet = PacketDistributed.CreatePacket(MessageID.CSSyncAtt) as CSSyncAtt;
+    if (types != null)
+    {
+      flag |= types.Length > 0;
+      for (int index = 0; index < types.Length; ++index)
+        packet.AddPlayerAttIDArray((int) types[index]);
+    }
+    if (atts != null)
+    {
+      flag |= atts.Length > 0;
+      for (int index = 0; index < atts.Length; ++index)
+        packet.AddHeroAttIDArray((int) atts[index]);
+    }
+    if (heroids != null)
+    {
+      flag |= heroids.Length > 0;
+      for (int index = 0; index < heroids.Length; ++index)
+        packet.AddHeroIDArray(heroids[index]);
+    }
+    // Returns null when all three lists are empty, so DownloadAttribute sends nothing.
+    return !flag ? (CSSyncAtt) null : packet;
+  }
+
+  public static void DownloadAttribute(PlayerAttType[] types, HeroAttType[] atts, int[] heroids)
+  {
+    CSSyncAtt packet = HeroToolkit.PackageSyncAttrs(types, atts, heroids);
+    if (packet == null)
+      return;
+    NetworkManager.pcl.SendToGameServer(10305, (object) packet);
+  }
+
+  public static void HasHeroExpInfo(ActorData data, out float progress, out int nowExp, out int max)
+  {
+    // At the level cap the bar shows full with 0/0 experience.
+    if ((int) data.ࢭ >= MainToolkit.ConstInteger(26))
+    {
+      progress = 1f;
+      nowExp = 0;
+      max = 0;
+    }
+    else
+    {
+      // Level 0 looks up row 1.
+      LevelUp keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Max(1, (int) data.ࢭ)) as LevelUp;
+      max = (int) keyDictionary.ࢯ;
+      nowExp = Mathf.Min(data.mry, max);
+      progress = (float) nowExp / (float) max;
+    }
+  }
+
+  public static LevelUp FindLevel(int lv, bool next)
+  {
+    LevelUp data;
+    // With next set, steps down to the nearest existing row, stopping at 0. Without it, a missing
+    // row returns null.
+    for (data = TableManager.GetInstance().GetData<LevelUp>(lv); data == null && next && lv > 0; data = TableManager.GetInstance().GetData<LevelUp>(lv))
+      --lv;
+    return data;
+  }
+
+  /// <summary>
+  /// The level is clamped to the cap, and a missing row reports 0 experience needed.
+  /// </summary>
+  public static int LookUpHeroUpgradeExp(int cur) => !(TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Min(cur, MainToolkit.ConstInteger(26))) is LevelUp dataByKey) ? 0 : dataByKey.ࢯ;
+
+  /// <summary>
+  /// Attribute ids are routed by range: below 100000 they are player properties, 100000..100999 go
+  /// to member attributes, 101000..101999 go to gang attributes, and the rest are handled below.
+  /// The return value is whatever each handler reports.
+  /// </summary>
+  public static int SetPlayerAttribute(AttStruct att, bool notify, string lprint)
+  {
+    if (att.ࢁ < 100000)
+    {
+      PlayerProperty playerProperty = new PlayerProperty(att);
+      if (!string.IsNullOrEmpty(lprint))
+        SDKManager.OnSetPlayerAtt(playerProperty, notify, lprint);
+      return playerProperty.ࠀ;
+    }
+    if (att.ࢁ < 101000)
+      return ElviTix.Sociaty.SociatyManager.SetMemberAttribute(att);
+    if (att.ࢁ < 102000)
+      return ElviTix.Sociaty.SociatyManager.SetGangAttribute(att);
+    switch ((PlayerAttType) att.ࢁ)
+    {
+      case PlayerAttType.haoTianToken:
+        int oldy = OperateActivityManager.mzo.ࢅ;
+        OperateActivityManager.mzo.ࢅ = att.ࠍ;
+        // Returns the change rather than the new value, so callers see how many tokens were
+        // gained.
+        return att.ࠍ - oldy;
+    }
+    return 0;
+  }
+
+  public static float GetEquipValue1(
+    HeroAttType attType,
+    int baseValue,
+    int lv,
+    int quality,
+    int pos)
+  {
+    EquipmentGrow keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow;
+    int num = keyDictionary.pov[pos - 1];
+    float factor = keyDictionary.ࡕ[pos - 1];
+    // Example: base 10, lv 5, factor 2, pov 3 and quality 3 give 10 * 5 * 2 * 3 * (3 * 0.5 + 0.5)
+    // = 600. Quality 1 gives a multiplier of 1.
+    return (float) (baseValue * lv) * factor * (float) num * ((float) quality * 0.5f + 0.5f);
+  }
+
+  public static float GetEquipValue2(HeroAttType attType, int attack, int lv, int quality, int pos) => (float) attack * HeroToolkit.GetEDPS1(lv, pos) * ((float) quality * 0.5f + 0.5f) * (TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow).ࡇ[pos - 1];
+
+  public static float GetEquipValue3(
+    HeroAttType attType,
+    int defence,
+    int lv,
+    int quality,
+    int pos)
+  {
+    return (float) HeroToolkit.GetEquipValue2(attType, defence, lv, quality, pos) * GameDefines.ࡢ;
+  }
+
+  public static float GetEDPS1(int lv, int pos)
+  {
+    float standardAttack = HeroToolkit.GetStandardAttack(lv, pos);
+    float standardDefend = HeroToolkit.GetStandardDefend(lv, pos);
+    // Attack is reduced by the defence share def / (def + kgs * lv). For example, def 100, kgs 10
+    // and lv 10 keep half the attack.
+    return standardAttack * (float) (1.0 - (double) standardDefend / ((double) standardDefend + (double) GameDefines.kgs * (double) lv));
+  }
+
+  public static float GetStandardAttack(int lv, int quality)
+  {
+    EquipmentGrow dataByKey = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), 110003) as EquipmentGrow;
+    // ࡇ is stored in hundredths, so it is divided by 100 before being multiplied by lv and pov.
+    // Rows 110003 and 110011 supply the reference attack and defence.
+    return (float) ((double) (dataByKey.ࡇ[quality - 1] / 100f) * (double) lv * (double) dataByKey.pov[quality - 1]);
+  }
+
+  public static float GetStandardDefend(int lv, int quality)
+  {
+    EquipmentGrow dataByKey = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), 110011) as EquipmentGrow;
+    return (float) ((double) (dataByKey.ࡇ[quality - 1] / 100f) * (double) lv * (double) dataByKey.pov[quality - 1]);
+  }
+
+  public static float GetHeroEquipAttribute(
+    HeroAttType attType,
+    int baseValue,
+    int lv,
+    int pos,
+    int quality,
+    bool toFight = false)
+  {
+    float heroEquipAttribute = 0.0f;
+    switch (attType)
+    {
+      case HeroAttType.hero_none:
+        heroEquipAttribute = 0.0f;
+        break;
+      case HeroAttType.parry_value_9:
+        // Every branch scales the raw value by 0.0001.
+        heroEquipAttribute = HeroToolkit.GetEquipValue3(attType, baseValue, lv, pos, quality) * 0.0001f;
+        break;
+      case HeroAttType.hp_25:
+        heroEquipAttribute = HeroToolkit.GetEquipValue2(attType, baseValue, lv, pos, quality) * 0.0001f;
+        break;
+      default:
+        heroEquipAttribute = HeroToolkit.GetEquipValue1(attType, baseValue, lv, pos, quality) * 0.0001f;
+        break;
+    }
+    // When converting for fight use, percentage-style types go through FixEquipAttr2 and flat
+    // values through FixEquipAttr1. Unlisted types become 0.
+    if (toFight)
+    {
+      switch (attType)
+      {
+        case HeroAttType.cri_pro_1:
+        case HeroAttType.cri_hurt_2:
+        case HeroAttType.hurt_boost_7:
+        case HeroAttType.toughness_8:
+        case HeroAttType.parry_pro_10:
+        case HeroAttType.miss_pro_13:
+        case HeroAttType.quick_14:
+        case HeroAttType.healed_26:
+        case HeroAttType.blood_27:
+        case HeroAttType.mp_recover_30:
+        case HeroAttType.mp_save_31:
+        case HeroAttType.mp_32:
+        case HeroAttType.max_mp_35:
+          heroEquipAttribute = HeroToolkit.FixEquipAttr2(heroEquipAttribute);
+          break;
+        case HeroAttType.patt_3:
+        case HeroAttType.matt_4:
+        case HeroAttType.normal_skill_effect_5:
+        case HeroAttType.finish_skill_effect_6:
+        case HeroAttType.parry_value_9:
+        case HeroAttType.pdef_11:
+        case HeroAttType.mdef_12:
+        case HeroAttType.att_light_15:
+        case HeroAttType.att_fire_16:
+        case HeroAttType.att_nature_17:
+        case HeroAttType.att_dark_18:
+        case HeroAttType.att_ice_19:
+        case HeroAttType.def_light_20:
+        case HeroAttType.def_fire_21:
+        case HeroAttType.def_nature_22:
+        case HeroAttType.def_dark_23:
+        case HeroAttType.def_ice_24:
+        case HeroAttType.hp_25:
+        case HeroAttType.attack_36:
+        case HeroAttType.def_37:
+          heroEquipAttribute = HeroToolkit.FixEquipAttr1(heroEquipAttribute);
+          break;
+        default:
+          heroEquipAttribute = 0.0f;
+          break;
+      }
+    }
+    return heroEquipAttribute;
+  }
+
+  public static void UpdateHeroAttribute(HeroAtt heroatt)
+  {
+    ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(heroatt.ofd);
+    if (unlockedActor == null)
+      return;
+    // Only the last attribute passes notify, so the hero's force is reset once per batch rather
+    // than per field.
+    for (int index = 0; index < heroatt.off; ++index)
+      HeroToolkit.SetHeroAttribute(unlockedActor, heroatt.ofe[index], index == heroatt.off - 1);
+    unlockedActor.UpdateFightAttribute();
+  }
+
+  private static float FixEquipAttr1(float gain) => gain;
+
+  /// <summary>
+  /// Scales a gain by GameDefines.ࡹ divided by the player's ࡻ value.
+  /// </summary>
+  private static float FixEquipAttr2(float gain) => gain * GameDefines.ࡹ / (float) (int) PlayerManager.GetInstance().ࡻ;
+
+  public static void SetHeroAttribute(ActorData hero, AttStruct att, bool notify)
+  {
+    if (hero == null)
+      return;
+    switch ((HeroAttType) att.ࢁ)
+    {
+      case HeroAttType.hero_exp:
+        hero.mry = att.ࠍ;
+        break;
+      case HeroAttType.hero_lv:
+        hero.ࢭ = (MyInt) att.ࠍ;
+        break;
+      case HeroAttType.hero_star:
+        hero.ࡸ = att.ࠍ;
+        break;
+      case HeroAttType.hero_skillpoint:
+        hero.mse = att.ࠍ;
+        break;
+      case HeroAttType.hero_skillLevel:
+        hero.ResetTalentSkill(att.ࣈ);
+        break;
+      case HeroAttType.hero_starMap:
+        hero.ࢴ = att.ࠍ;
+        break;
+    }
+    if (!notify)
+      return;
+    hero.ResetForce();
+  }
+
+  /// <summary>
+  /// Sums the chosen field over the given rows of ࡗ. With no levels the sum is 0. Elemental attack
+  /// and defence types add the generic matt or mdef value to each element.
+  /// </summary>
+  public static float GetAttribute(ActorData hero, HeroAttType attType, params int[] levels)
+  {
+    if (hero == null)
+      return 0.0f;
+    float attribute = 0.0f;
+    switch (attType)
+    {
+      case HeroAttType.cri_pro_1:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࢉ;
+        break;
+      case HeroAttType.cri_hurt_2:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࢩ;
+        break;
+      case HeroAttType.patt_3:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࠎ;
+        break;
+      case HeroAttType.matt_4:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apw;
+        break;
+      case HeroAttType.normal_skill_effect_5:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apr;
+        break;
+      case HeroAttType.finish_skill_effect_6:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࢧ;
+        break;
+      case HeroAttType.hurt_boost_7:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aps;
+        break;
+      case HeroAttType.toughness_8:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apt;
+        break;
+      case HeroAttType.parry_value_9:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࡇ;
+        break;
+      case HeroAttType.parry_pro_10:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࡀ;
+        break;
+      case HeroAttType.pdef_11:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࡿ;
+        break;
+      case HeroAttType.mdef_12:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aqa;
+        break;
+      case HeroAttType.miss_pro_13:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apu;
+        break;
+      case HeroAttType.quick_14:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aqg;
+        break;
+      case HeroAttType.att_light_15:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apx + (float) hero.ࡗ[levels[index]].apw;
+        break;
+      case HeroAttType.att_fire_16:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࣄ + (float) hero.ࡗ[levels[index]].apw;
+        break;
+      case HeroAttType.att_nature_17:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࢁ + (float) hero.ࡗ[levels[index]].apw;
+        break;
+      case HeroAttType.att_dark_18:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apy + (float) hero.ࡗ[levels[index]].apw;
+        break;
+      case HeroAttType.att_ice_19:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apz + (float) hero.ࡗ[levels[index]].apw;
+        break;
+      case HeroAttType.def_light_20:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aqb + (float) hero.ࡗ[levels[index]].aqa;
+        break;
+      case HeroAttType.def_fire_21:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aqc + (float) hero.ࡗ[levels[index]].aqa;
+        break;
+      case HeroAttType.def_nature_22:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࠤ + (float) hero.ࡗ[levels[index]].aqa;
+        break;
+      case HeroAttType.def_dark_23:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࢊ + (float) hero.ࡗ[levels[index]].aqa;
+        break;
+      case HeroAttType.def_ice_24:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࡣ + (float) hero.ࡗ[levels[index]].aqa;
+        break;
+      case HeroAttType.hp_25:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aqd;
+        break;
+      case HeroAttType.healed_26:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࡷ;
+        break;
+      case HeroAttType.blood_27:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aqe;
+        break;
+      case HeroAttType.mp_recover_30:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࢽ;
+        break;
+      case HeroAttType.mp_save_31:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࡧ;
+        break;
+      case HeroAttType.mp_32:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].aqf;
+        break;
+      case HeroAttType.max_mp_35:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࡳ;
+        break;
+      case HeroAttType.cur_mp:
+        return (float) hero.GetMp();
+      case HeroAttType.cur_hp_percent:
+        // Current hp is expressed in ten-thousandths of the hp in row 0. For example, 500 of 1000
+        // gives 5000.
+        return (float) hero.GetHp() / (float) hero.ࡗ[0].aqd * 10000f;
+      case HeroAttType.attack_36:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += ((float) hero.ࡗ[levels[index]].ࠎ + (float) hero.ࡗ[levels[index]].apw) * 0.5f;
+        break;
+      case HeroAttType.def_37:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += ((float) hero.ࡗ[levels[index]].ࡿ + (float) hero.ࡗ[levels[index]].aqa) * 0.5f;
+        break;
+      case HeroAttType.hitrate_pro_39:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].apv;
+        break;
+      case HeroAttType.pre_pro_40:
+        for (int index = 0; index < levels.Length; ++index)
+          attribute += (float) hero.ࡗ[levels[index]].ࣁ;
+        break;
+      case HeroAttType.hero_exp:
+        return (float) hero.mry;
+      case HeroAttType.hero_lv:
+        return (float) (int) hero.ࢭ;
+      case HeroAttType.hero_star:
+        return (float) hero.ࡸ;
+      default:
+        LogManager.GetInstance().LogError(hero.mrz + " 不支持属性类型:" + (object) attType, LogManager.ModuleFilter.Default);
+        break;
+    }
+    return attribute;
+  }
+
+  /// <summary>
+  /// Sums the rounded-up force of every unlocked hero in the team, plus the pet. Ids with no
+  /// unlocked actor add nothing. For example, forces 10.2 and 5.1 add 11 + 6 = 17.
+  /// </summary>
+  public static int TheHeroTeamForce(List<int> teamList, int petid = 0, bool resetForce = true)
+  {
+    int num1 = 0;
+    for (int index = teamList.Count - 1; index >= 0; --index)
+    {
+      ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(teamList[index]);
+      if (unlockedActor != null)
+      {
+        if (resetForce)
+          unlockedActor.ResetForce();
+        num1 += Mathf.CeilToInt(unlockedActor.ࢅ);
+      }
+    }
+    PetData petById = PetManager.GetInstance().FindPet(petid);
+    if (petById != null)
+      num1 += Mathf.CeilToInt(petById.mtg.ࣆ.ࡲ);
+    return num1;
+  }
+
+  public static float DefenceOf(ActorData.FightAttribute fatt)
+  {
+    return (float) fatt.ࡿ + (float) fatt.ࠤ + (float) fatt.aqa + (float) fatt.aqb + (float) fatt.ࡣ + (float) fatt.aqc + (float) fatt.ࢊ;
+  }
+
+  public static float AttackOf(ActorData.FightAttribute fatt)
+  {
+    return (float) fatt.apy + (float) fatt.ࣄ + (float) fatt.apz + (float) fatt.apx + (float) fatt.apw + (float) fatt.ࢁ + (float) fatt.ࠎ;
+  }
+
+  public static float EquipForce(BagData.Item item) => item != null && item.mqu ? item.ࡠ : 0.0f;
+
+  public static float TheHeroForce(ActorData data) => HeroToolkit.DebugHeroForce(data);
+
+  public static float DebugHeroForce(ActorData data) => data == null ? 0.0f : data.ࢅ;
+
+  public static bool CheckHeroStarMapActive(ActorData act)
+  {
+    if (!PlayerManager.GetInstance().HasAnyFunc(16777216U))
+      return false;
+    int nextStarId = StarMapManager.GetNextStarId(act);
+    // The same check is run twice to drive two separate tips for this hero.
+    int num = StarMapManager.CheckLevelUp(act, nextStarId, true) == 0 ? 1 : 0;
+    TipManager.SetTip($"Hero.{act.ࠅ}.StarMap", num != 0);
+    int flag = StarMapManager.CheckLevelUp(act, nextStarId, true) == 0 ? 1 : 0;
+    TipManager.SetTip($"Hero.{act.ࠅ}.CanStarMap", flag != 0);
+    return flag != 0;
+  }
+
+  public static void CheckAllHerosStarMapActive()
+  {
+    if (!PlayerManager.GetInstance().HasAnyFunc(16777216U))
+      return;
+    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+      HeroToolkit.CheckHeroStarMapActive(actorData);
+  }
+
+  public static bool IsCanAllHerosStarMapUp()
+  {
+    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+    {
+      if (HeroManager.GetInstance().bag.Contains(actorData.ࠅ) && HeroToolkit.CheckHeroStarMapActive(actorData))
+        return true;
+    }
+    return false;
+  }
+
+  public static bool CheckHeroLevelUp(ActorData data)
+  {
+    if (data == null)
+      return false;
+    int num1 = MainToolkit.ConstInteger(26);
+    // Levelling up needs a level between 1 and below the cap, enough experience, and enough of
+    // item 501 for the row at the clamped level.
+    int num2 = (int) data.ࢭ < num1 ? 1 : 0;
+    if ((int) data.ࢭ <= 0)
+      num2 = 0;
+    if (num2 != 0)
+      num2 = data.mry < HeroToolkit.LookUpHeroUpgradeExp((int) data.ࢭ) ? 0 : 1;
+    if (num2 != 0)
+    {
+      LevelUp data1 = TableManager.GetInstance().GetData<LevelUp>(HeroToolkit.FixHeroLv((int) data.ࢭ));
+      num2 = data1 == null ? 0 : (BagData.mqj.CountItem(501) >= data1.ptu ? 1 : 0);
+    }
+    return num2 != 0;
+  }
+
+  public static void CheckAllHerosLevelUp()
+  {
+    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+      HeroToolkit.CheckHeroLevelUp(actorData);
+  }
+
+  public static bool CheckHeroEvolution(ActorData act)
+  {
+    if (act == null)
+      return false;
+    int composeid = HeroToolkit.ComposeHeroId(act);
+    BagData.Item[] costs;
+    int money;
+    // A compose is marked available only if its step exists and its cost is covered, including the
+    // substitute in slot 4.
+    bool flag = HeroToolkit.CheckCompose(composeid, out costs, out money);
+    if (flag)
+      flag = HeroToolkit.GetComposeCost(costs, money, out BagData.Item[] _, out money);
+    TipManager.SetTip($"Hero.{act.ࠅ}.Evolution", flag);
+    return flag;
+  }
+
+  public static bool CheckHeroCapacity(ActorData act)
+  {
+    if (act == null)
+      return false;
+    HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.ࠅ);
+    int[] intArray1 = GHelper.toIntArray(data.prt);
+    if (intArray1.Length < 1)
+      return false;
+    int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(211).ࡉ);
+    List<int> list = new List<int>();
+    list.AddRange((IEnumerable<int>) intArray1);
+    List<int> collection = new List<int>();
+    collection.AddRange((IEnumerable<int>) intArray2);
+    // True when any id in the hero's prt list also appears in constant 211.
+    return list.Intersect<int>((IEnumerable<int>) collection).ToList<int>().Count > 0;
+  }
+
+  public static bool CheckHeroOccupy(ActorData act)
+  {
+    if (act == null)
+      return false;
+    HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.ࠅ);
+    int[] intArray1 = GHelper.toIntArray(data.prt);
+    if (intArray1.Length < 1)
+      return false;
+    int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(210).ࡉ);
+    List<int> list = new List<int>();
+    list.AddRange((IEnumerable<int>) intArray1);
+    List<int> collection = new List<int>();
+    collection.AddRange((IEnumerable<int>) intArray2);
+    // Same test as CheckHeroCapacity, but against constant 210.
+    return list.Intersect<int>((IEnumerable<int>) collection).ToList<int>().Count > 0;
+  }
+
+  public static bool CheckAllHerosUpgrade()
+  {
+    bool flag = false;
+    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+    {
+      if (HeroManager.GetInstance().bag.Contains(actorData.ࠅ))
+      {
+        // Stops at the first owned hero that can evolve. Each check also updates that hero's tip.
+        flag = HeroToolkit.CheckHeroEvolution(actorData);
+        if (flag)
+          return flag;
+      }
+    }
+    return flag;
+  }
+
+  public static bool CheckHeroEvolution(
+    ActorData act,
+    out BagData.Item[] costs,
+    out BagData.Item[] cost_20,
+    out int money)
+  {
+    if (act == null)
+    {
+      costs = new BagData.Item[4];
+      cost_20 = new BagData.Item[5];
+      money = 0;
+      return false;
+    }
+    int composeid = HeroToolkit.ComposeHeroId(act);
+    bool flag = HeroToolkit.CheckCompose(composeid, out costs, out money);
+    if (flag)
+      flag = HeroToolkit.GetComposeCost(costs, money, out cost_20, out money);
+    else
+      cost_20 = new BagData.Item[5];
+    TipManager.SetTip($"Hero.{act.ࠅ}.Evolution", flag);
+    return flag;
+  }
+
+  public static bool CheckHeroTransable(ActorData act)
+  {
+    if (act == null)
+      return false;
+    bool flag = HeroToolkit.CanUnlockHeroTransform(act);
+    TipManager.SetTip($"Hero.{act.ࠅ}.Skillup.transform", flag);
+    return flag;
+  }
+
+  public static void CheckCittaCanUPOrCompose(ActorData act)
+  {
+    bool flag = false;
+    int num1 = (int) act.ࢧ;
+    int num2 = (int) act.aoz;
+    // With ࢧ 0 the hero has no citta yet, so the tip reflects whether the first citta's compose
+    // step 0 is affordable and its feature is open.
+    if (num1 == 0)
+    {
+      string cittaList = TableManager.GetInstance().GetData<HeroBase>(act.ࠅ).pru;
+      if (Strings.IsEmpty(cittaList))
+        return;
+      int[] intArray = MainToolkit.StringToIntArray(cittaList, ',', true);
+      int composeId = TableManager.GetInstance().GetData<CittaBase>(intArray[0]).pmi;
+      Compose data1 = TableManager.GetInstance().GetData<Compose>(composeId);
+      int item1 = data1.ࡏ;
+      int num3 = data1.ࡌ[0];
+      int item2 = data1.ࡹ;
+      int num4 = data1.ࢋ[0];
+      int num5 = data1.ࡥ;
+      int num6 = data1.ࡧ[0];
+      int num7 = data1.ࡾ[0];
+      int num8 = BagData.mqj.CountItem(item1);
+      int num9 = BagData.mqj.CountItem(item2);
+      int num10 = BagData.mqj.CountItem(num5);
+      int num11 = (int) PlayerManager.GetInstance().mxq;
+      bool flag1 = num8 >= num3 && num9 >= num4 && num10 >= num6 && num11 >= num7;
+      if (!PlayerManager.GetInstance().HasAnyFunc(536870912U))
+        flag1 = false;
+      TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag1);
+    }
+    else
+    {
+      int num12 = act.mrw[act.mrw.Length - 1];
+      CittaData cittaData = new CittaData(num12, num1);
+      // The id of the next citta is ࠅ * 10 + aoz + 1. It must exist before the break branch can
+      // raise the tip.
+      int citta = act.ࠅ * 10 + num2 + 1;
+      int num13 = TableManager.GetInstance().GetData<CittaBase>(citta) != null ? 1 : 0;
+      // Reaching the threshold msx selects the break costs. Below it, the upgrade costs apply
+      // instead.
+      if (num1 >= cittaData.msx && num13 != 0)
+      {
+        int[] breakItems = cittaData.ࡥ;
+        int[] breakCounts = cittaData.mtc;
+        int num14 = (int) PlayerManager.GetInstance().mxq;
+        int num15 = 1;
+        for (int index = 0; index < breakItems.Length; ++index)
+        {
+          int num16 = BagData.mqj.CountItem(breakItems[index]);
+          if (num16 < breakCounts[index])
+            num15 = 0;
+        }
+        if (num14 < cittaData.mtd)
+          num15 = 0;
+        bool flag2 = num15 != 0;
+        TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag2);
+      }
+      else if (num1 < cittaData.msx)
+      {
+        int[] upItems = cittaData.mtb;
+        int[] upCounts = cittaData.ࡖ;
+        int num17 = (int) PlayerManager.GetInstance().mxq;
+        int num18 = 1;
+        for (int index = 0; index < upItems.Length; ++index)
+        {
+          int num19 = BagData.mqj.CountItem(upItems[index]);
+          if (num19 < upCounts[index])
+            num18 = 0;
+        }
+        if (num17 < cittaData.ࠅ)
+          num18 = 0;
+        bool flag3 = num18 != 0;
+        TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag3);
+      }
+      else
+        TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag);
+    }
+  }
+
+  public static void CheckHeroSkillup(ActorData act)
+  {
+    if (act == null)
+      return;
+    // Checks all 12 skill slots, one tip per slot index.
+    for (int index = 0; index < 12; ++index)
+    {
+      bool flag = UpgradeManager.CanUpgradeSkill(act, index);
+      TipManager.SetTip($"Hero.{act.ࠅ}.Skillup.{index}", flag);
+    }
+  }
+
+  public static float EquipFactor(BagData.Item item)
+  {
+    if (item == null || !item.mqu)
+      return 0.0f;
+    float num = (float) item.mqr.aiv / (float) (int) PlayerManager.GetInstance().ࡻ;
+    // For example, aiv 50 with ࡻ 100 and pth 4 gives 0.5 * 4 * 0.2 = 0.4. A non-equipment item or
+    // null gives 0.
+    return (float) ((double) num * (double) item.mqt.pth * 0.20000000298023224);
+  }
+
+  public static void CheckFightMax(LineupType type, int force = 0)
+  {
+    // A force of 0 means "compute from the stored lineup of this type". A report is sent only when
+    // the result exceeds the recorded maximum in myb.
+    int num = force == 0 ? 0 : force;
+    if (force == 0)
+    {
+      switch (type)
+      {
+        case LineupType.LINEUP_ARENA:
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().bah, PlayerManager.GetInstance().ࢬ);
+          break;
+        case LineupType.LINEUP_COPY:
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࢸ, PlayerManager.GetInstance().ࠒ);
+          break;
+        case LineupType.LINEUP_GODSWARS_DEFEND:
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࡍ, PlayerManager.GetInstance().ࡱ);
+          break;
+      }
+    }
+    if (num <= (int) PlayerManager.GetInstance().myb)
+      return;
+    CSUpdMaxFight packet = PacketDistributed.CreatePacket(MessageID.CSUpdMaxFight) as CSUpdMaxFight;
+    packet.SetFight(num);
+    packet.SetLineup(HeroToolkit.GetLineup(type));
+    MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCUpdMaxFight, NetworkManager.ServerType.Chat);
+  }
+
+  public static void ReplaceRenderMaterial(GameObject rObj, string path)
+  {
+    // The material row is keyed by a hash of the file name plus "_" plus the current scene name,
+    // so the same model can look different per scene.
+    string str = path.Substring(path.LastIndexOf('/') + 1) + "_" + Application.loadedLevelName;
+    SkinnedMeshRenderer componentInChildren = rObj.GetComponentInChildren<SkinnedMeshRenderer>();
+    TableMaterial data = TableManager.GetInstance().GetData<TableMaterial>(Animator.StringToHash(str));
+    if (data != null)
+    {
+      ((Renderer) componentInChildren).material.SetColor("_Color", new Color(data.ࡨ[0], data.ࡨ[1], data.ࡨ[2], data.ࡨ[3]));
+      ((Renderer) componentInChildren).material.SetColor("_LightColor", new Color(data.qaj[0], data.qaj[1], data.qaj[2], data.qaj[3]));
+      ((Renderer) componentInChildren).material.SetColor("_SpecularColor", new Color(data.ࢫ[0], data.ࢫ[1], data.ࢫ[2], data.ࢫ[3]));
+      ((Renderer) componentInChildren).material.SetVector("_LightDir", new Vector4(data.ࣄ[0], data.ࣄ[1], data.ࣄ[2], data.ࣄ[3]));
+      ((Renderer) componentInChildren).material.SetFloat("_Warp", (float) data.ࡍ);
+      ((Renderer) componentInChildren).material.SetFloat("_Ambient", (float) data.qak);
+      ((Renderer) componentInChildren).material.SetFloat("_Shininess", (float) data.ࡈ);
+      ((Renderer) componentInChildren).material.SetFloat("_Cutoff", (float) data.ࡕ);
+    }
+    else
+      LogManager.GetInstance().LogError(((UnityEngine.Object) rObj).name + " 没有找到材质: " + str, LogManager.ModuleFilter.Battle, rObj);
+  }
+
+  public static float GetFigthAttValue(ActorData.FightAttribute fightAtts, HeroAttType type)
+  {
+    switch (type)
+    {
+      case HeroAttType.cri_pro_1:
+        return (float) fightAtts.ࢉ;
+      case HeroAttType.cri_hurt_2:
+        return (float) fightAtts.ࢩ;
+      case HeroAttType.patt_3:
+        return (float) fightAtts.ࠎ;
+      case HeroAttType.matt_4:
+        return (float) fightAtts.apw;
+      case HeroAttType.normal_skill_effect_5:
+        return (float) fightAtts.apr;
+      case HeroAttType.finish_skill_effect_6:
+        return (float) fightAtts.ࢧ;
+      case HeroAttType.hurt_boost_7:
+        return (float) fightAtts.aps;
+      case HeroAttType.toughness_8:
+        return (float) fightAtts.apt;
+      case HeroAttType.parry_value_9:
+        return (float) fightAtts.ࡇ;
+      case HeroAttType.parry_pro_10:
+        return (float) fightAtts.ࡀ;
+      case HeroAttType.pdef_11:
+        return (float) fightAtts.ࡿ;
+      case HeroAttType.mdef_12:
+        return (float) fightAtts.aqa;
+      case HeroAttType.miss_pro_13:
+        return (float) fightAtts.apu;
+      case HeroAttType.quick_14:
+        return (float) fightAtts.aqg;
+      case HeroAttType.att_light_15:
+        return (float) fightAtts.apx + (float) fightAtts.apw;
+      case HeroAttType.att_fire_16:
+        return (float) fightAtts.ࣄ + (float) fightAtts.apw;
+      case HeroAttType.att_nature_17:
+        return (float) fightAtts.ࢁ + (float) fightAtts.apw;
+      case HeroAttType.att_dark_18:
+        return (float) fightAtts.apy + (float) fightAtts.apw;
+      case HeroAttType.att_ice_19:
+        return (float) fightAtts.apz + (float) fightAtts.apw;
+      case HeroAttType.def_light_20:
+        return (float) fightAtts.aqb + (float) fightAtts.aqa;
+      case HeroAttType.def_fire_21:
+        return (float) fightAtts.aqc + (float) fightAtts.aqa;
+      case HeroAttType.def_nature_22:
+        return (float) fightAtts.ࠤ + (float) fightAtts.aqa;
+      case HeroAttType.def_dark_23:
+        return (float) fightAtts.ࢊ + (float) fightAtts.aqa;
+      case HeroAttType.def_ice_24:
+        return (float) fightAtts.ࡣ + (float) fightAtts.aqa;
+      case HeroAttType.hp_25:
+        return (float) fightAtts.aqd;
+      case HeroAttType.healed_26:
+        return (float) fightAtts.ࡷ;
+      case HeroAttType.blood_27:
+        return (float) fightAtts.aqe;
+      case HeroAttType.max_mp_35:
+        return (float) fightAtts.ࡳ;
+      case HeroAttType.mp_recover_30:
+        return (float) fightAtts.ࢽ;
+      case HeroAttType.mp_save_31:
+        return (float) fightAtts.ࡧ;
+      case HeroAttType.mp_32:
+        return (float) fightAtts.aqf;
+      case HeroAttType.attack_36:
+        return ((float) fightAtts.ࠎ + (float) fightAtts.apw) * 0.5f;
+      case HeroAttType.def_37:
+        return ((float) fightAtts.ࡿ + (float) fightAtts.aqa) * 0.5f;
+      default:
+        LogManager.GetInstance().LogError("不支持属性类型:" + (object) type, LogManager.ModuleFilter.Default);
+        return 0.0f;
+    }
+  }
+
+  /// <summary>
+  /// Evaluates the AffixProperty formula for this type with x bound to value. A missing row or
+  /// formula counts as 0.
+  /// </summary>
+  public static float FigureOutForce(HeroAttType type, float value)
+  {
+    AffixProperty data1 = TableManager.GetInstance().GetData<AffixProperty>((int) type);
+    if (data1 == null)
+      return 0.0f;
+    ExpressionBuilder expressionBuilder = Strings.ࡥ;
+    ExpressionTree expressionTree = expressionBuilder.buildExpressionTree(data1.ࠋ);
+    if (expressionTree == null)
+      return 0.0f;
+    expressionBuilder.declare("x", (object) value, false);
+    float ret1;
+    return Numberic.getFloat(expressionTree.getValue(), out ret1) ? ret1 : 0.0f;
+  }
+
+  public static float TheForceV2(ActorData.FightAttribute ft)
+  {
+    float force = 0.0f;
+    force += HeroToolkit.FigureOutForce(HeroAttType.cri_hurt_2, (float) ft.ࢩ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.cri_pro_1, (float) ft.ࢉ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.normal_skill_effect_5, (float) ft.apr);
+    force += HeroToolkit.FigureOutForce(HeroAttType.finish_skill_effect_6, (float) ft.ࢧ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.hurt_boost_7, (float) ft.aps);
+    force += HeroToolkit.FigureOutForce(HeroAttType.toughness_8, (float) ft.apt);
+    force += HeroToolkit.FigureOutForce(HeroAttType.parry_value_9, (float) ft.ࡇ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.parry_pro_10, (float) ft.ࡀ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.miss_pro_13, (float) ft.apu);
+    force += HeroToolkit.FigureOutForce(HeroAttType.hitrate_pro_39, (float) ft.apv);
+    force += HeroToolkit.FigureOutForce(HeroAttType.pre_pro_40, (float) ft.ࣁ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.patt_3, (float) ft.ࠎ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.matt_4, (float) ft.apw);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_light_15, (float) ft.apx);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_fire_16, (float) ft.ࣄ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_nature_17, (float) ft.ࢁ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_dark_18, (float) ft.apy);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_ice_19, (float) ft.apz);
+    force += HeroToolkit.FigureOutForce(HeroAttType.pdef_11, (float) ft.ࡿ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mdef_12, (float) ft.aqa);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_light_20, (float) ft.aqb);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_fire_21, (float) ft.aqc);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_nature_22, (float) ft.ࠤ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_dark_23, (float) ft.ࢊ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_ice_24, (float) ft.ࡣ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.hp_25, (float) ft.aqd);
+    force += HeroToolkit.FigureOutForce(HeroAttType.max_mp_35, (float) ft.ࡳ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.healed_26, (float) ft.ࡷ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.blood_27, (float) ft.aqe);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mp_recover_30, (float) ft.ࢽ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mp_save_31, (float) ft.ࡧ);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mp_32, (float) ft.aqf);
+    force += HeroToolkit.FigureOutForce(HeroAttType.quick_14, (float) ft.aqg);
+    // The hero_none row, when present, post-processes the summed force. A zero result falls back
+    // to the raw sum.
+    float total = HeroToolkit.FigureOutForce(HeroAttType.hero_none, force);
+    return total != 0.0f ? total : force;
+  }
+
+  /// <summary>
+  /// Lineup text is "id,id,...|pet". Null or empty text clears the list and sets pet 0. A
+  /// non-numeric hero id throws, while a bad pet id is ignored and leaves 0.
+  /// </summary>
+  public static void ParseLineUp(string lrint, LineupType type)
+  {
+    List<int> intList = new List<int>();
+    int newbie = 0;
+    if (!string.IsNullOrEmpty(lrint))
+    {
+      char[] chArray = new char[1] { '|' };
+      string[] strArray1 = lrint.Split(chArray);
+      if (strArray1 != null)
+      {
+        string[] strArray2 = strArray1[0].Split(new char[1]
+        {
+          ','
+        });
+        if (strArray2 != null)
+        {
+          foreach (string s in strArray2)
+          {
+            int num = Convert.ToInt32(s, 10);
+            intList.Add(num);
+          }
+        }
+        if (strArray1.Length > 1)
+        {
+          string[] strArray3 = strArray1[1].Split(new char[1]{ ',' });
+          if (strArray3.Length > 0)
+          {
+            int result = 0;
+            if (int.TryParse(strArray3[0], out result))
+              newbie = result;
+          }
+        }
+      }
+    }
+    switch (type)
+    {
+      case LineupType.LINEUP_ARENA:
+        HeroManager.GetInstance().bah.Clear();
+        HeroManager.GetInstance().bah.AddRange((IEnumerable<int>) intList);
+        PlayerManager.GetInstance().ࢬ = newbie;
+        break;
+      case LineupType.LINEUP_COPY:
+        HeroManager.GetInstance().ࢸ.Clear();
+        HeroManager.GetInstance().ࢸ.AddRange((IEnumerable<int>) intList);
+        PlayerManager.GetInstance().ࠒ = newbie;
+        break;
+      case LineupType.LINEUP_GODSWARS_DEFEND:
+        HeroManager.GetInstance().ࡍ.Clear();
+        HeroManager.GetInstance().ࡍ.AddRange((IEnumerable<int>) intList);
+        PlayerManager.GetInstance().ࡱ = newbie;
+        break;
+    }
+  }
+
+  /// <summary>
+  /// Produces the same "id,id,...|pet" form that ParseLineUp reads, with an unknown type giving an
+  /// empty string.
+  /// </summary>
+  public static string GetLineup(LineupType type)
+  {
+    string lineup = string.Empty;
+    switch (type)
+    {
+      case LineupType.LINEUP_ARENA:
+        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().bah.ToArray(), ',');
+        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().ࢬ}";
+        break;
+      case LineupType.LINEUP_COPY:
+        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().ࢸ.ToArray(), ',');
+        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().ࠒ}";
+        break;
+      case LineupType.LINEUP_GODSWARS_DEFEND:
+        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().ࡍ.ToArray(), ',');
+        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().ࡱ}";
+        break;
+    }
+    return lineup;
+  }
+
+  public static void SetLineup(
+    List<int> team,
+    int petid,
+    LineupType type,
+    params MainToolkit.RecieveNetMsgBrodcast[] otherFuncs)
+  {
+    List<int> ids = (List<int>) null;
+    int num1 = 0;
+    bool flag = false;
+    switch (type)
+    {
+      case LineupType.LINEUP_ARENA:
+        ids = HeroManager.GetInstance().bah;
+        num1 = PlayerManager.GetInstance().ࢬ;
+        // The new pet is stored before comparing, while the old one is kept in num1 for the change
+        // test.
+        PlayerManager.GetInstance().ࢬ = petid;
+        break;
+      case LineupType.LINEUP_COPY:
+        ids = HeroManager.GetInstance().ࢸ;
+        num1 = PlayerManager.GetInstance().ࠒ;
+        PlayerManager.GetInstance().ࠒ = petid;
+        break;
+      case LineupType.LINEUP_GODSWARS_DEFEND:
+        ids = HeroManager.GetInstance().ࡍ;
+        num1 = PlayerManager.GetInstance().ࡱ;
+        PlayerManager.GetInstance().ࡱ = petid;
+        break;
+    }
+    if (team.Count != ids.Count || petid != num1)
+    {
+      flag = true;
+    }
+    else
+    {
+      // Both lists are sorted in place by job, so order alone never counts as a change. The
+      // caller's team list is reordered as a side effect.
+      MainToolkit.SortHeroListByJob(ids);
+      MainToolkit.SortHeroListByJob(team);
+      for (int index = 0; index < ids.Count; ++index)
+      {
+        if (ids[index] != team[index])
+        {
+          flag = true;
+          break;
+        }
+      }
+    }
+    int num2 = HeroToolkit.TheHeroTeamForce(team, petid);
+    // An unchanged lineup sends nothing to the server and only checks whether its force beats the
+    // record.
+    if (!flag)
+    {
+      HeroToolkit.CheckFightMax(type, num2);
+    }
+    else
+    {
+      ids.Clear();
+      ids.AddRange((IEnumerable<int>) team);
+      string lint = string.Empty;
+      // The lineup string here uses the same "ids|pet" format as GetLineup.
+      string lprint = lint + MainToolkit.ArrayToString<int>(team.ToArray(), ',') + "|" + (object) petid;
+      CSSetLineup packet = PacketDistributed.CreatePacket(MessageID.CSSetLineup) as CSSetLineup;
+      packet.SetType((int) type);
+      packet.SetLineup(lprint);
+      packet.SetFight(num2);
+      UIStat.ࠀ.SetValue<int>(ChooseHeroWindow.ࢍ, num2);
+      MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCSetLineup, NetworkManager.ServerType.Chat, otherFuncs);
+    }
+  }
+
+  /// <summary>
+  /// Sorting picks, for each of the three body slots, the first candidate after sorting by
+  /// SuggestEquipCompare. When clone is false, the caller's list is sorted in place.
+  /// </summary>
+  public static BagData.Item[] GetSuggestEquipments(
+    ActorData actor,
+    List<BagData.Item> existEquipments,
+    bool clone)
+  {
+    if (actor == null || existEquipments == null)
+      return (BagData.Item[]) null;
+    List<BagData.Item> candidates;
+    if (clone)
+    {
+      EquipFilter equipFilter = new EquipFilter();
+      equipFilter.qjk = actor.ࣂ;
+      equipFilter.qjo = actor.ࠅ;
+      candidates = Filter<BagData.Item>.FilterTargets(existEquipments, (Filter<BagData.Item>) equipFilter);
+    }
+    else
+      candidates = existEquipments;
+    candidates.Sort((IComparer<BagData.Item>) new SuggestEquipCompare(actor));
+    BagData.Item[] itemArray = new BagData.Item[3];
+    for (int index = 0; index < candidates.Count; ++index)
+    {
+      BagData.Item obj = candidates[index];
+      // Body type 1..3 maps to index 0..2, so only the first, best-ranked item per slot is kept.
+      int num = (int) obj.mqr.aiz - 1;
+      if (itemArray[num] == null)
+        itemArray[num] = obj;
+    }
+    return itemArray;
+  }
+
+  public static bool CheckSuggestEquipments(
+    ActorData act,
+    List<BagData.Item> existEquipments,
+    out BagData.Item[] suggests)
+  {
+    suggests = (BagData.Item[]) null;
+    if (act == null)
+      return false;
+    string path = $"Hero.{act.ࠅ}.suggest";
+    bool clone = true;
+    // A list fetched here is already filtered, so it is not filtered a second time.
+    if (existEquipments == null)
+    {
+      EquipFilter equipFilter = new EquipFilter();
+      equipFilter.qjk = act.ࣂ;
+      equipFilter.qjo = act.ࠅ;
+      existEquipments = BagData.mqj.FindEquipments((Filter<BagData.Item>) equipFilter);
+      clone = false;
+    }
+    suggests = HeroToolkit.GetSuggestEquipments(act, existEquipments, clone);
+    if (suggests == null)
+    {
+      TipManager.RemoveTip(path);
+      return false;
+    }
+    bool flag = false;
+    for (int index = 0; index < suggests.Length; ++index)
+    {
+      // The tip is raised when any suggested slot differs from what the hero wears now, including
+      // null against an item.
+      if (suggests[index] != act.ࡠ[index])
+      {
+        flag = true;
+        break;
+      }
+    }
+    TipManager.SetTip(path, flag);
+    return flag;
+  }
+}

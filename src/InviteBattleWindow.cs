@@ -1,0 +1,81 @@
+using UnityEngine;
+using com.elvitix.mo.message;
+using UModule;
+using UModule.Net;
+
+/// <summary>
+/// Friend duel dialog: the inviter sees only Cancel, and the invitee sees Accept and Decline.
+/// </summary>
+public class InviteBattleWindow : WindowActor {
+
+    public const string WindowName = "InviteBattleWindow";
+    public override string qmi
+    {
+        get { return WindowName; }
+    }
+
+	public UILabel tipLb;
+
+	public ButtonAgent acceptBt;
+
+	public ButtonAgent declineBt;
+
+	public ButtonAgent cancelBt;
+
+	public static string FriendNameKey = "ArenaPKFriendName";
+
+	public FriendInfo friendInfo;
+
+	public bool isInviter;
+
+	// Use this for initialization
+	protected override void Start () {
+		acceptBt.ࡃ = onAccept;
+		declineBt.ࡃ = onDecline;
+		cancelBt.ࡃ = onCancel;
+		if (isInviter) {
+			acceptBt.gameObject.SetActive( false );
+			declineBt.gameObject.SetActive( false );
+			tipLb.text = GHelper.id2Str(240087);
+		} else {
+			cancelBt.gameObject.SetActive( false );
+			// The invitee prompt puts the friend's field into string 240088.
+			tipLb.text = string.Format (GHelper.id2Str(240088), friendInfo.ࡕ);
+		}
+	}
+
+	/// <summary>
+	/// Decline, accept and cancel send the same CSArenaPVP packet on the chat server and differ
+	/// only in the reply code.
+	/// </summary>
+	void onDecline(GameObject go){
+		// The SCArenaPVP entry in emt is set to true before every send, the same way in all three
+		// handlers.
+		NetworkManager.emt[(int)MessageID.SCArenaPVP] = true;
+		var net = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
+		net.ࢭ = friendInfo.nnl;
+		net.ࡀ = (int)ArenaPkReply.REJECT;
+		net.ࠂ = (int)ArenaPkSource.FRIEND;
+		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.SCArenaPVP, net);
+	}
+
+	void onAccept(GameObject go)
+	{
+		NetworkManager.emt[(int)MessageID.SCArenaPVP] = true;
+		var net = PacketDistributed.CreatePacket (MessageID.CSArenaPVP) as CSArenaPVP;
+		net.ࢭ = friendInfo.nnl;
+		net.ࡀ = (int)ArenaPkReply.ACCEPT;
+		net.ࠂ = (int)ArenaPkSource.FRIEND;
+		NetworkManager.pcl.SendSocketMessage ((int)NetworkManager.ServerType.Chat, (int)MessageID.SCArenaPVP, net);
+	}
+
+	void onCancel(GameObject go)
+	{
+		NetworkManager.emt[(int)MessageID.SCArenaPVP] = true;
+		var net = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
+		net.ࢭ = friendInfo.nnl;
+		net.ࡀ = (int)ArenaPkReply.BACKOUT;
+		net.ࠂ = (int)ArenaPkSource.FRIEND;
+		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.SCArenaPVP, net);
+	}
+}

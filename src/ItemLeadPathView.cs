@@ -1,0 +1,52 @@
+using col.Utility;
+using UnityEngine;
+
+public class ItemLeadPathView : GridItem
+{
+	
+	////////////////////////
+	// Variables
+	public UISprite iconSprite;
+	public UILabel nameLabel;
+	public UILabel descLabel;
+	public UILabel lockLabel;
+	
+	////////////////////////
+	// Functions
+	private ItemPathWindow.LeadPathExecutor mExecutor;
+
+    public ItemPathWindow.LeadPathExecutor Executor
+    {
+        get { return mExecutor; }
+        set
+        {
+            // The value is dereferenced right away, so assigning null throws.
+            mExecutor = value;
+
+            // The icon is set only when the flag allows, otherwise the sprite keeps its previous
+            // image.
+            if (mExecutor.ࡧ)
+            {
+                GHelper.setSprite(iconSprite, mExecutor.ࢶ);
+            }
+
+            nameLabel.ࢽ = mExecutor.qpc;
+            descLabel.ࢽ = mExecutor.ࢺ;
+
+            bool result;
+            {
+                var b = Executor;
+                
+                result = b.ࠇ;
+            }
+
+            // The lock notice shows only when the flag is false, and only then is its text filled.
+            lockLabel.gameObject.SetActive(!result);
+            if (!result)
+            {
+                lockLabel.ࢽ = Executor.qpe;
+            }
+        }
+    }
+
+}

@@ -1,0 +1,117 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+using com.fellowship;
+using expression.fundation;
+using Module.Log;
+using com.game.Public.Button;
+
+public class EmptyPool: com.elvitix.core.expression.ReferencePool
+{
+	public object GetValue(string key)
+	{
+		int id;
+		// A key of the form dic_<number> resolves to that dictionary text, with back-quoted parts
+		// filled in from this pool. Every other key gives 0.
+		if (key.StartsWith ("dic_") && int.TryParse (key.Substring (4), out id)) {
+			string text = Strings.LookUpDictionary(id);
+			return Strings.GetComplateString(text, '`', '`', this);
+		}
+		return 0;
+	}
+
+	public bool IsReference(string key)
+	{
+		return true;
+	}
+}
+
+public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.expression.ReferencePool
+{
+	private static UIParamsPool s_Instance = null;
+
+	private Dictionary<string, object> m_ExternalParams = null;
+
+	private UIParamsPool()
+	{
+	}
+	
+	public static UIParamsPool qpt { 
+		get {
+			if(null == s_Instance)
+			{
+				s_Instance = new UIParamsPool();
+			}
+			return s_Instance;
+		}
+	}
+
+	public void Clear()
+	{
+		// Resets the shared singleton; this also drops the external map.
+		m_Params.Clear ();
+		ࡳ = null;
+	}
+	public Dictionary<string, object> ࡳ {
+		get {
+			return m_ExternalParams;
+		}
+		set {
+			m_ExternalParams = value;
+		}
+	}
+
+	private Dictionary<string, object> m_Params = new Dictionary<string, object>();
+	public void Declare (string name, string value) {
+		if (string.IsNullOrEmpty (name))
+			return;
+		m_Params [name.ToLower ()] = value;
+	}
+	
+	/// <summary>
+	/// Unlike the string overload, a null name will throw here.
+	/// </summary>
+	public void Declare (string name, int value) {
+		m_Params [name.ToLower ()] = value;
+	}
+	
+	public void NotDeclare (string name) {
+		m_Params.Remove (name.ToLower ());
+	}
+	
+	/// <summary>
+	/// The external map is checked first, using case-sensitive keys. Local parameters come next,
+	/// stored lower-case. Anything else goes to TaskDataProvider.
+	/// </summary>
+	public object GetValue(string name)
+	{
+		object value;
+		if (ࡳ != null && ࡳ.TryGetValue (name, out value))
+			return value;
+		if (m_Params.TryGetValue (name.ToLower(), out value))
+			return value;
+		return TaskDataProvider.ࢤ.getVarValue (name);
+	}
+	
+	public bool IsReference(string name)
+	{
+		if (ࡳ != null && ࡳ.ContainsKey (name))
+			return true;
+		if (m_Params.ContainsKey (name.ToLower()))
+			return true;
+		return TaskDataProvider.ࢤ.IsReference (name);
+	}
+	
+	public bool isVarDeclared (string name) {
+		return IsReference (name);
+	}
+
+	public object getVarValue( string name){
+		object value;
+		if (IsReference (name))
+			value = GetValue (name);
+		else
+			value = null;
+		return value;
+	}
+}

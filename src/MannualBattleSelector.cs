@@ -1,0 +1,212 @@
+using com.elvitix.mo.message;
+using ElviTix.Sociaty;
+using ElviTix.TableUtility;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class MannualEquipInfo
+{
+    public int id;
+    public int level;
+    public string gem;
+    public string xilian;
+}
+
+[Serializable]
+public class MannualHeroInfo
+{
+    public int id;
+    public int level;
+    public int quality;
+    public int star_map;
+    public string skill_level;
+    public int citta_lv;
+    public int citta_grade;
+    public MannualEquipInfo[] equip_info;
+}
+
+public class MannualBattleSelector : MonoBehaviour
+{
+    public int _select_dungeon_id = 1;
+    public int _max_dungeon_id = 1;
+    public int _player_level = 1;
+    public int _monster_level = 1;
+    public string _artifact = string.Empty;
+    public int _machine_beast_level = 1;
+    public string _society_skills = string.Empty;
+
+    public int _gang_battle_rank;
+    public bool _is_active_fb;
+
+    public bool _func_auto_fight = true;
+    public bool _func_slash = true;
+
+    public List<MannualHeroInfo> _hero_list = new List<MannualHeroInfo>();
+
+    /// <summary>
+    /// The tables must be built before any setter reads them. Heroes are set up before pets, but
+    /// the order among the other steps has no shown dependency.
+    /// </summary>
+    protected virtual void Awake()
+    {
+        TableManager.GetInstance().Build();
+        SetPlayerInfo();
+        SetHeroInfo();
+        SetMonsterInfo();
+        SetPetInfo();
+        if (_is_active_fb)
+        {
+            GGameLogic.avn = 4608;
+        }
+    }
+
+    protected virtual void SetPlayerInfo()
+    {
+        if (_func_auto_fight)
+        {
+            PlayerManager.GetInstance().AddFunc(16u);
+        }
+        if (_func_slash)
+        {
+            // Slash turns on two function flags together.
+            PlayerManager.GetInstance().AddFunc(32768u);
+            PlayerManager.GetInstance().AddFunc(16384u);
+        }
+        PlayerManager.GetInstance().ࡃ = _max_dungeon_id;
+        PlayerManager.GetInstance().SetTempPlayerLevel(_player_level);
+        SociatyManager.Initialization(false);
+        AttStruct attStruct = new AttStruct();
+        attStruct.ࢁ = 100004;
+        attStruct.ࣈ = _society_skills;
+        SociatyManager.ࡼ.ࡩ.Update(attStruct);
+        SociatyManager.ࡼ.ࡩ.ResetTilte(GangTitle.PRESIDENT);
+
+        GangDetail gangDetail = new GangDetail();
+        gangDetail.ࢧ = _gang_battle_rank;
+        SociatyManager.ࡼ.HandleMyGang(0, gangDetail);
+
+        BeastInfo beastInfo = new BeastInfo();
+        beastInfo.ࢃ = _machine_beast_level;
+        SociatyManager.ࡼ.ࡆ.pgt = new SociatyMachineBeast();
+        SociatyManager.ࡼ.ࡆ.pgt.InitMachineBeast(beastInfo, true);
+    }
+
+    protected virtual void SetHeroInfo()
+    {
+        HeroManager.GetInstance().SpawnObject();
+        for (int i = 0; i < _hero_list.Count; i++)
+        {
+            MannualHeroInfo heroInfo = _hero_list[i];
+            ActorData heroData = new ActorData(heroInfo.id, heroInfo.quality, heroInfo.level);
+            heroData.msc = true;
+            heroData.mse = 0;
+            heroData.ࢴ = heroInfo.star_map;
+            // Citta level and grade are encoded and then decoded straight back, which fills the
+            // three ActorData fields in the form the game stores them.
+            HeroToolkit.DecodeCitta(HeroToolkit.EncodeCitta(heroData.ࠅ, heroInfo.citta_lv, heroInfo.citta_grade), out heroData.ࢧ, out heroData.aoz, out heroData.apa);
+            heroData.ResetTalentSkill(heroInfo.skill_level);
+
+            // At most three equipment slots are filled, and extra entries are ignored; a null
+            // equip_info array throws.
+            for (int j = 0; j < heroInfo.equip_info.Length && j < 3; j++)
+            {
+                EquipmentInfo equip = PacketDistributed.CreatePacket(MessageID.EquipmentInfo) as EquipmentInfo;
+                // Every item gets a distinct uid from a counter on this component, starting at 1.
+                equip.ࠉ = (++_equip_unuse_uid).ToString();
+                equip.ࡅ = heroInfo.equip_info[j].id;
+                equip.oex = heroInfo.equip_info[j].level;
+                equip.ofb = heroInfo.equip_info[j].gem;
+                equip.oev = heroInfo.equip_info[j].xilian;
+                heroData.ࡠ[j] = BagData.Item.NewObject(equip);
+            }
+
+            // A duplicate hero id overwrites the earlier data, but bag still gets the id added a
+            // second time.
+            if (HeroManager.GetInstance().ࡪ.ContainsKey(heroInfo.id))
+            {
+                HeroManager.GetInstance().ࡪ[heroInfo.id] = heroData;
+            }
+            else
+            {
+                HeroManager.GetInstance().ࡪ.Add(heroInfo.id, heroData);
+            }
+
+            HeroManager.GetInstance().bag.Add(heroInfo.id);
+        }
+    }
+
+    protected virtual void SetMonsterInfo()
+    {
+    }
+
+    protected virtual void SetPetInfo()
+    {
+        if (null == ArtifactManager.ࡴ)
+        {
+            return;
+        }
+
+        List<PetData> pet_list = PetManager.GetInstance().mxe;
+        if (pet_list.Count > 0)
+        {
+            PetManager.GetInstance().ࢼ = pet_list[0].ࢁ;
+        }
+        else if (!_artifact.Equals(string.Empty))
+        {
+            int[] arti = GHelper.toIntArray(_artifact);
+            // _artifact holds pairs. The first value packs odx*100+ody and the second is oea; for
+            // example, 1203,5 gives odx 12, ody 3 and oea 5. An odd trailing value is ignored.
+            for (int i = 0; (i + 1) < arti.Length; i += 2)
+            {
+                ArtifactInfo artifact = new ArtifactInfo();
+                artifact.odx = arti[i] / 100;
+                artifact.ody = arti[i] % 100;
+                artifact.oea = arti[i + 1];
+                PetManager.GetInstance().AddArtifact(artifact);
+                // The first pair's odx becomes ࢼ.
+                if (0 == i)
+                {
+                    PetManager.GetInstance().ࢼ = artifact.odx;
+                }
+            }
+        }
+    }
+
+    protected int _equip_unuse_uid;
+
+    /// <summary>
+    /// Stores hero references, not copies, so later changes to those ActorData objects also show up
+    /// in the backup.
+    /// </summary>
+    public static void BackupInfos()
+    {
+        s_savedMaxDungeonId = PlayerManager.GetInstance().ࡃ;
+        s_savedPlayerLevel = (int)PlayerManager.GetInstance().ࡻ;
+        s_savedHeroes.Clear();
+        foreach (var kv in HeroManager.GetInstance().ࡪ)
+        {
+            s_savedHeroes.Add(kv.Key, kv.Value);
+        }
+        return;
+    }
+
+    public static void RecoverInfos()
+    {
+        PlayerManager.GetInstance().ࡃ = s_savedMaxDungeonId;
+        PlayerManager.GetInstance().ࡻ = (MyInt)s_savedPlayerLevel;
+        HeroManager.GetInstance().ࡪ.Clear();
+        // bag is cleared but not refilled from the saved heroes.
+        HeroManager.GetInstance().bag.Clear();
+        foreach (var kv in s_savedHeroes)
+        {
+            HeroManager.GetInstance().ࡪ.Add(kv.Key, kv.Value);
+        }
+        return;
+    }
+
+    private static int s_savedMaxDungeonId = 0;
+    private static int s_savedPlayerLevel = 0;
+    private static Dictionary<int, ActorData> s_savedHeroes = new Dictionary<int, ActorData>();
+}

@@ -1,0 +1,494 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+using UModule.Net;
+
+using com.elvitix.mo.message;
+
+using ElviTix.Sociaty;
+
+public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
+{
+    public TabPage membersTab;
+    public TabPage applicationsTab;
+    public RealTimeGrid memberGrid;
+    public RealTimeGrid applicationGrid;
+    public ButtonAgent quitButton;
+    public ButtonAgent setButton;
+    public Transform setPanel;
+    public MobileInput levelInput;
+    public UIToggle verifyToggle;
+    public ButtonAgent saveButton;
+    public UILabel memberCountLabel;
+    public PopupMenu handleMenu;
+
+    ElviTix.Sociaty.GangMember selectedMember;
+
+    private int sortIndexOf(ElviTix.Sociaty.GangMember member)
+    {
+        if (member == null)
+        {
+            return int.MaxValue;
+        }
+
+        int index = (4 - (int)member.pfg) << 28 | member.pfl << 16 | member.pfi;
+
+        return -index;
+    }
+    private int sortIndexOf(com.elvitix.mo.message.MemberInfo info)
+    {
+        if (info == null)
+        {
+            return int.MaxValue;
+        }
+        else
+        {
+            int index = info.owx << 16 | info.owv;
+            return -index;
+        }
+    }
+	
+	void Start()
+	{
+		ElviTix.Sociaty.GangMember member = ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ;
+		this.setPanel.gameObject.SetActive(false);
+		if (applicationGrid)
+		{
+			this.applicationGrid.gameObject.SetActive(member.HasPermission(GangCMDID.accept_member));
+			this.applicationsTab.qlu = new TabPage.InterruptBoolCallback(this.Applications_Interrupt);
+		}
+		if (this.setButton)
+		{
+			this.setButton.gameObject.SetActive(member.HasPermission(GangCMDID.message_manage));
+		}
+		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadMembers), ElviTix.Sociaty.GangEvent.append_member);
+		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadApplications), ElviTix.Sociaty.GangEvent.append_applicant);
+		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_DealApplicant), ElviTix.Sociaty.GangEvent.deal_applicant);
+		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
+		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
+		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
+		this.quitButton.ࡃ = new UIEventListener.VoidDelegate(this.QuitGang_Click);
+		this.setButton.ࡃ = new UIEventListener.VoidDelegate(this.SetPop_Click);
+		this.saveButton.ࡃ = new UIEventListener.VoidDelegate(this.SaveLVSet_Click);
+		this.handleMenu.ࡕ = new PopupMenu.MenuItemEvent(this.OnInitHandleMenu);
+		this.handleMenu.qkq = new PopupMenu.MenuItemEvent(this.OnClickHandleMenu);
+		ElviTix.Sociaty.GangMember[] members = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࠤ;
+		if (members != null && members.Length > 0)
+		{
+			for (int i = 0; i < members.Length; i++)
+			{
+				this.memberGrid.AddItem("m" + members[i].ࢇ, members[i], this.sortIndexOf(members[i]), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, true, false);
+			}
+			this.memberGrid.SetDefaultCompare(true);
+			this.memberGrid.Reposition(false, false);
+		}
+		this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.pgo.ToString();
+		if (this.verifyToggle)
+		{
+			this.verifyToggle.rho = (ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࢱ == 1);
+		}
+		if (this.memberCountLabel && member.ࡀ != null)
+		{
+			this.memberCountLabel.ࢽ = string.Format("{0}/{1}", member.ࡀ.pgk, GangHall.MaxMemberCountOfLv(member.ࡀ.ࠏ));
+		}
+		if (ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member))
+		{
+			ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.GetApplicants(true);
+		}
+		System.Collections.Generic.IList<com.elvitix.mo.message.MemberInfo> applicants = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࠆ;
+		if (applicants != null && applicants.Count > 0)
+		{
+			for (int i = 0; i < applicants.Count; i++)
+			{
+				com.elvitix.mo.message.MemberInfo memberInfo = applicants[i];
+				this.applicationGrid.AddItem("m" + memberInfo.ࢆ, memberInfo, this.sortIndexOf(memberInfo), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, false);
+			}
+			this.applicationGrid.SetDefaultCompare(true);
+			this.applicationGrid.Reposition(false, false);
+		}
+		WindowActor.ࡩ.AddObserver(this);
+	}
+
+	void OnDestroy()
+	{
+		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadMembers), ElviTix.Sociaty.GangEvent.append_member);
+		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadApplications), ElviTix.Sociaty.GangEvent.append_applicant);
+		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_DealApplicant), ElviTix.Sociaty.GangEvent.deal_applicant);
+		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
+		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
+		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
+		this.handleMenu.ࡕ = null;
+		WindowActor.ࡩ.RemoveObserver(this);
+	}
+
+	void QuitGang_Click(UnityEngine.GameObject go)
+	{
+		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.quit_gang))
+		{
+			MsgCenter.ShowMessageIgnoreSame(169, new string[0]);
+			return;
+		}
+		MsgCenter.ShowMessage(142, new MsgCenter.MsgResult(this.QuitConfirm), new string[0]);
+	}
+
+	bool QuitConfirm(int result)
+	{
+		if (result == 1)
+		{
+			if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.quit_gang))
+			{
+				MsgCenter.ShowMessageIgnoreSame(169, new string[0]);
+				return true;
+			}
+			ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.QuitGang();
+		}
+		return true;
+	}
+
+	void SetPop_Click(UnityEngine.GameObject go)
+	{
+		if (!this.setPanel.gameObject.activeSelf)
+		{
+			if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.message_manage))
+			{
+				MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
+				return;
+			}
+			this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.pgo.ToString();
+			this.setPanel.gameObject.SetActive(true);
+		}
+	}
+
+	void SaveLVSet_Click(UnityEngine.GameObject go)
+	{
+		int num;
+		if (!int.TryParse(this.levelInput.ࠑ, out num))
+		{
+			return;
+		}
+		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.message_manage))
+		{
+			MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
+			return;
+		}
+		bool flag = this.verifyToggle && this.verifyToggle.rho;
+		ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.ApplySetJoinFilter(num, (!flag) ? 0 : 1);
+		this.setPanel.gameObject.SetActive(false);
+	}
+	#region Grid datas event
+	void Event_LoadMembers(ElviTix.Sociaty.GangEvent evt, object sender, params object[] args)
+	{
+		ElviTix.Sociaty.GangMember gangMember = args[0] as ElviTix.Sociaty.GangMember;
+		this.memberGrid.InsertItem("m" + gangMember.ࢇ, gangMember, this.sortIndexOf(gangMember), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+		if (this.memberCountLabel && gangMember.ࡀ != null)
+		{
+			this.memberCountLabel.ࢽ = string.Format("{0}/{1}", gangMember.ࡀ.pgk, GangHall.MaxMemberCountOfLv(gangMember.ࡀ.ࠏ));
+		}
+	}
+
+	void Event_LoadApplications(ElviTix.Sociaty.GangEvent evt, object sender, params object[] args)
+	{
+		com.elvitix.mo.message.MemberInfo memberInfo = args[0] as com.elvitix.mo.message.MemberInfo;
+		this.applicationGrid.InsertItem("m" + memberInfo.ࢆ, memberInfo, this.sortIndexOf(memberInfo), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+	}
+	void Event_DealApplicant(ElviTix.Sociaty.GangEvent evt, object sender, params object[] args)
+	{
+		com.elvitix.mo.message.MemberInfo member = args[0] as com.elvitix.mo.message.MemberInfo;
+		this.applicationGrid.RemoveItemByData(member, false);
+	}
+	void Event_QuitGang(ElviTix.Sociaty.GangEvent evt, object sender, params object[] objs)
+	{
+		ElviTix.Sociaty.GangMember member = objs[0] as ElviTix.Sociaty.GangMember;
+		if (member != null)
+		{
+			if (member.pfh)
+			{
+				WindowActor.ࡩ.CloseWindowTotally(ࢧ.qmi, false);
+				return;
+			}
+			this.memberGrid.RemoveItemByData(member, false);
+			ElviTix.Sociaty.SociatyGang gang = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ;
+			if (this.memberCountLabel && gang != null)
+			{
+				this.memberCountLabel.ࢽ = string.Format("{0}/{1}", gang.pgk, GangHall.MaxMemberCountOfLv(gang.ࠏ));
+			}
+		}
+	}
+
+	void Event_UpdateAttribute(ElviTix.Sociaty.GangEvent evt, object sender, params object[] objs)
+	{
+	}
+	void Event_MemberStatus(ElviTix.Sociaty.GangEvent evt, object sender, params object[] objs)
+	{
+		ElviTix.Sociaty.GangMember member = objs[0] as ElviTix.Sociaty.GangMember;
+		if (member != null && member.pfh)
+		{
+			if (this.applicationsTab)
+			{
+				this.applicationsTab.gameObject.SetActive(member.HasPermission(GangCMDID.accept_member));
+			}
+			if (this.setButton)
+			{
+				this.setButton.gameObject.SetActive(member.HasPermission(GangCMDID.message_manage));
+			}
+		}
+		this.memberGrid.UpdateDataView(objs[0]);
+	}
+	#endregion
+
+	bool Applications_Interrupt(UnityEngine.GameObject go, bool selected)
+	{
+		bool flag = selected && !ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member);
+		if (flag)
+		{
+			MsgCenter.ShowMessageIgnoreSame(302, new string[0]);
+			this.membersTab.ࡌ = true;
+		}
+		return flag;
+	}
+
+	void LoadMembers(ElviTix.Sociaty.GangMember[] members, bool clear)
+	{
+		if (members == null)
+		{
+			return;
+		}
+		if (clear)
+		{
+			this.memberGrid.Clear();
+		}
+		for (int i = 0; i < members.Length; i++)
+		{
+			this.memberGrid.InsertItem("m" + members[i].ࢇ, members[i], 0, new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+		}
+	}
+
+	void LoadApplications(com.elvitix.mo.message.MemberInfo[] infos, bool clear)
+	{
+		if (infos == null)
+		{
+			return;
+		}
+		if (clear)
+		{
+			this.applicationGrid.Clear();
+		}
+		for (int i = 0; i < infos.Length; i++)
+		{
+			this.applicationGrid.InsertItem("a" + infos[i].ࢆ, infos[i], 0, new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+		}
+	}
+	void OnSetMemberItem(uint id, int index, GridItem gridItem, object data, bool flag)
+	{
+		MemberViewItem memberViewItem = gridItem as MemberViewItem;
+		if (!memberViewItem)
+		{
+			return;
+		}
+		if (data is ElviTix.Sociaty.GangMember)
+		{
+			memberViewItem.SetMember((ElviTix.Sociaty.GangMember)data);
+			return;
+		}
+		if (data is com.elvitix.mo.message.MemberInfo)
+		{
+			memberViewItem.SetMember((com.elvitix.mo.message.MemberInfo)data);
+		}
+	}
+
+	void OnClearMemberItem(uint id, int index, GridItem gridItem, object data, bool flag)
+	{
+		MemberViewItem memberViewItem = gridItem as MemberViewItem;
+		if (memberViewItem)
+		{
+			memberViewItem.SetMember((ElviTix.Sociaty.GangMember)null);
+			memberViewItem.SetMember((com.elvitix.mo.message.MemberInfo)null);
+		}
+	}
+	void OnInitHandleMenu(int menuIndex, ButtonAgent item)
+	{
+		this.selectedMember = (this.handleMenu.qkr as ElviTix.Sociaty.GangMember);
+		item.gameObject.SetActive(this.selectedMember != null);
+		if (this.selectedMember == null)
+		{
+			return;
+		}
+		ElviTix.Sociaty.GangMember member = ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ;
+		bool isFriend = this.IsFriend(this.selectedMember.ࢇ);
+		switch (menuIndex)
+		{
+		case 0:
+			item.gameObject.SetActive(member.pfg == GangTitle.PRESIDENT && member != this.selectedMember && this.selectedMember.pfg == GangTitle.VP);
+			break;
+		case 1:
+			item.gameObject.SetActive(member != this.selectedMember && this.selectedMember != null);
+			break;
+		case 2:
+			item.gameObject.SetActive(this.selectedMember != null && this.selectedMember.pfg == GangTitle.VP && member.HasPermission(GangCMDID.depose_job));
+			break;
+		case 3:
+			item.gameObject.SetActive(this.selectedMember != null && this.selectedMember.pfg > member.pfg && member.HasPermission(GangCMDID.expel_member));
+			break;
+		case 4:
+			item.gameObject.SetActive(member != this.selectedMember && !isFriend);
+			break;
+		case 5:
+			item.gameObject.SetActive(this.selectedMember != null && member.HasPermission(GangCMDID.appoint_job) && this.selectedMember.pfg == GangTitle.MEMBER);
+			break;
+		default:
+			item.qip = false;
+			break;
+		}
+	}
+	void OnClickHandleMenu(int menuIndex, ButtonAgent sel_Menu)
+	{
+		sel_Menu.gameObject.SetActive(true);
+		this.selectedMember = (this.handleMenu.qkr as ElviTix.Sociaty.GangMember);
+		switch (menuIndex)
+		{
+		case 0:
+			MsgCenter.ShowMessage(162, new MsgCenter.MsgResult(this.ConfirmTransform), new string[]
+			{
+				"playerName=" + this.selectedMember.pff
+			});
+			return;
+		case 1:
+		{
+			WindowActor window = WindowActor.ࡩ;
+			WindowActor.JumpType jumpType = WindowActor.JumpType.popup;
+			WindowActor wa = null;
+			UnityEngine.GameObject go = null;
+			window.JumpToWindow("ChatWindow", jumpType, wa, go);
+			WindowActor window2 = WindowActor.ࡩ.GetWindow("ChatWindow");
+			if (window2)
+			{
+				this.ChatWith(window2);
+			}
+			return;
+		}
+		case 2:
+			MsgCenter.ShowMessage(155, new MsgCenter.MsgResult(this.ConfirmDepose), new string[]
+			{
+				"playerName=" + this.selectedMember.pff
+			});
+			return;
+		case 3:
+			MsgCenter.ShowMessage(157, new MsgCenter.MsgResult(this.ConfirmExpel), new string[]
+			{
+				"playerName=" + this.selectedMember.pff
+			});
+			return;
+		case 4:
+		{
+			com.elvitix.mo.message.CSOperateFriend operateFriend;
+			operateFriend = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as com.elvitix.mo.message.CSOperateFriend;
+			operateFriend.ࡲ = this.selectedMember.ࢇ;
+            operateFriend.nng = 0;
+            
+			NetworkManager.pcl.SendSocketMessage(2, 10901, operateFriend);
+			MsgCenter.ShowMessageIgnoreSame(234, new string[0]);
+			return;
+		}
+		case 5:
+			MsgCenter.ShowMessage(154, new MsgCenter.MsgResult(this.ConfirmAppoint), new string[]
+			{
+				"playerName=" + this.selectedMember.pff
+			});
+			break;
+		default:
+			return;
+		}
+	}
+	public bool WatchWindow(string windowName)
+	{
+		return this.selectedMember != null && windowName == "ChatWindow";
+	}
+
+	public void OnWindowEvent(WindowActor actor, WindowActor.WindowEvent windowEvent)
+	{
+		this.ChatWith(actor);
+	}
+	
+	bool ConfirmTransform(int result)
+	{
+		if (result == 1 && this.selectedMember != null)
+		{
+			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.gang_transfer, new object[]
+			{
+				"pid",
+				this.selectedMember.ࢇ,
+				"title",
+				1
+			});
+		}
+		return true;
+	}
+
+	bool ConfirmAppoint(int result)
+	{
+		if (result == 1 && this.selectedMember != null)
+		{
+			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.appoint_job, new object[]
+			{
+				"pid",
+				this.selectedMember.ࢇ,
+				"title",
+				2
+			});
+		}
+		return true;
+	}
+	bool ConfirmDepose(int result)
+	{
+		if (result == 1 && this.selectedMember != null)
+		{
+			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.depose_job, new object[]
+			{
+				"pid",
+				this.selectedMember.ࢇ,
+				"title",
+				3
+			});
+		}
+		return true;
+	}
+	bool ConfirmExpel(int result)
+	{
+		if (result == 1 && this.selectedMember != null)
+		{
+			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.expel_member, new object[]
+			{
+				"pid",
+				this.selectedMember.ࢇ
+			});
+		}
+		return true;
+	}
+
+	void ChatWith(WindowActor actor)
+	{
+		ChatWindow window = actor as ChatWindow;
+		if (window && this.selectedMember != null)
+		{
+			ChatData chatData = DataManager.mop.aet;
+            ChatData.Contacter contacter = chatData.getContacter(this.selectedMember.ࢇ, false);
+			if (contacter == null)
+			{
+				FriendInfo friendInfo = new FriendInfo();
+				friendInfo.nnl = (this.selectedMember.ࢇ);
+				friendInfo.ࠅ = (this.selectedMember.pfl);
+				friendInfo.nnq = ((!this.selectedMember.ࢮ) ? 0 : 1);
+				friendInfo.ࡕ = (this.selectedMember.pff);
+				contacter = chatData.addContacter(friendInfo);
+			}
+			window.switchChat(ChatData.ChatType.Private, contacter);
+		}
+	}
+	bool IsFriend(int playerId)
+	{
+        ChatData chatData = DataManager.mop.aet;
+        ChatData.Contacter contacter = chatData.getContacter(playerId, false);
+		return contacter != null && contacter.moj;
+	}
+}

@@ -1,0 +1,198 @@
+using UnityEngine;
+using System;
+
+using UModule.Net;
+
+using com.elvitix.mo.message;
+
+using ElviTix.Sociaty;
+
+public class MemberViewItem : GridItem
+{
+    public UILabel nameLabel;
+    public UILabel titleLabel;
+
+	public UILabel levelLabel;
+	public UILabel powerLabel;
+	public UILabel contributionLabel;
+	public UILabel onlineLabel;
+	public UISprite beastSprite;
+	public ButtonAgent agreeButton;
+	public ButtonAgent refuseButton;
+	public ButtonAgent handleButton;
+	int memberId;
+	ElviTix.Sociaty.GangMember gangMember;
+	com.elvitix.mo.message.MemberInfo applicant;
+	void Start()
+	{
+		if (this.agreeButton)
+		{
+			this.agreeButton.ࡃ = new UIEventListener.VoidDelegate(this.Agree_Click);
+		}
+		if (this.refuseButton)
+		{
+			this.refuseButton.ࡃ = new UIEventListener.VoidDelegate(this.Refuse_Click);
+		}
+		if (this.handleButton)
+		{
+			this.handleButton.ࡃ = new UIEventListener.VoidDelegate(this.Handle_Click);
+		}
+	}
+
+	public void SetMember(ElviTix.Sociaty.GangMember member)
+	{
+		this.gangMember = member;
+		if (member != null)
+		{
+			this.memberId = member.ࢇ;
+			this.applicant = null;
+			if (this.nameLabel)
+			{
+				this.nameLabel.ࢽ = member.pff;
+			}
+			if (this.titleLabel)
+			{
+				this.titleLabel.ࢽ = member.ࢦ;
+			}
+			if (this.levelLabel)
+			{
+				this.levelLabel.ࢽ = member.pfl.ToString();
+			}
+			if (this.contributionLabel)
+			{
+				this.contributionLabel.ࢽ = member.ࢄ.ToString();
+			}
+			if (this.powerLabel)
+			{
+				this.powerLabel.ࢽ = member.ࣉ.ToString();
+			}
+			if (this.onlineLabel)
+			{
+				int num = 0;
+				int num2 = 0;
+				if (!member.ࢮ)
+				{
+					JDateTime now = JDateTime.ࢼ;
+					num = (int)(now.ࢧ - member.pfp.ࢧ).TotalMinutes;
+					if (num >= 43200)
+					{
+						num2 = 1;
+						num /= 43200;
+					}
+					else if (num >= 1440)
+					{
+						num2 = 2;
+						num /= 1440;
+					}
+					else if (num >= 60)
+					{
+						num2 = 3;
+						num /= 60;
+					}
+					else
+					{
+						num2 = 4;
+					}
+				}
+				string text = Strings.LookUpDictionary(240563, new string[0]);
+				text = Strings.DefaultComplateStr(text, new object[]
+				{
+					"t_unit",
+					num2,
+					"value",
+					num
+				});
+				this.onlineLabel.ࢽ = text;
+			}
+			if (this.handleButton)
+			{
+				this.handleButton.qip = !member.pfh;
+			}
+			if (this.beastSprite)
+			{
+				if (ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ != null)
+				{
+					SociatyMachineBeast beast = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.pgt;
+					if (beast != null)
+					{
+						this.beastSprite.gameObject.SetActive(beast.ࡘ.Contains(member.ࢇ));
+						return;
+					}
+					this.beastSprite.gameObject.SetActive(false);
+				}
+			}
+		}
+		else if (this.applicant == null)
+		{
+			this.memberId = 0;
+			if (this.handleButton)
+			{
+				this.handleButton.qip = false;
+			}
+		}
+	}
+
+	public void SetMember(MemberInfo info)
+	{
+		this.applicant = info;
+		if (info != null)
+		{
+			this.memberId = info.ࢆ;
+			this.gangMember = null;
+			if (this.nameLabel)
+			{
+				this.nameLabel.ࢽ = info.ࡸ;
+			}
+			if (this.titleLabel)
+			{
+				this.titleLabel.ࢽ = ElviTix.Sociaty.SociatyManager.NameOfTitle((GangTitle)info.owy);
+			}
+			if (this.levelLabel)
+			{
+				this.levelLabel.ࢽ = info.owx.ToString();
+			}
+			if (this.powerLabel)
+			{
+				this.powerLabel.ࢽ = info.owv.ToString();
+			}
+			if (this.contributionLabel)
+			{
+				this.contributionLabel.ࢽ = "0";
+			}
+			if (this.onlineLabel)
+			{
+				this.onlineLabel.ࢽ = (((info.owz && info.oxa != 0L) ? Strings.LookUpDictionary(240672, new string[0]) : Strings.LookUpDictionary(240673, new string[0])));
+			}
+		}
+		else if (this.gangMember == null)
+		{
+			this.memberId = 0;
+		}
+	}
+
+	void Agree_Click(UnityEngine.GameObject go)
+	{
+		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member))
+		{
+			MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
+			return;
+		}
+		ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.DealApplicant(this.memberId, true);
+	}
+	void Refuse_Click(UnityEngine.GameObject go)
+	{
+		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member))
+		{
+			MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
+			return;
+		}
+		ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.DealApplicant(this.memberId, false);
+	}
+	void Handle_Click(UnityEngine.GameObject go)
+	{
+		if (this.handleButton.m_ContextMenu && this.gangMember != null)
+		{
+			this.handleButton.m_ContextMenu.OpenWith(this.handleButton, this.gangMember);
+		}
+	}
+}

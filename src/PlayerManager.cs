@@ -1,0 +1,1240 @@
+using UnityEngine;
+using System;
+using System.Text;
+using System.Collections.Generic;
+using Google.ProtocolBuffers;
+
+
+public class PlayerManager
+{
+	public HashSet<IData.OnDataChanged> DataChangedSet
+	{
+		get{ return mDataChangedSet; }
+	}
+	HashSet<IData.OnDataChanged> mDataChangedSet = new HashSet<IData.OnDataChanged>();
+
+	public const int CACHE_ID = 199;
+
+	/// <summary>
+	/// 根据当前等级升级到下一级需要的经验值
+	/// </summary>
+	/// <param name="level">当前等级</param>
+	/// <returns>升级所需经验</returns>
+	public static int UpgradeExp(int level)
+	{
+		// The level is clamped to the table's key range before lookup, so out-of-range levels
+		// reuse the boundary row. A missing row yields 0 exp.
+		int levelUpID = Mathf.Clamp(level, MainToolkit.ConstInteger(2), MainToolkit.ConstInteger(3));
+		ElviTix.TableUtility.LevelUp data = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.LevelUp), levelUpID) as ElviTix.TableUtility.LevelUp;
+		return (data != null) ? data.needExp : 0;
+	}
+
+	static PlayerManager msInstance;
+	int mPlayerVipLevel;
+	int mAiDanTimes;
+	int mAiLianTimes;
+	ElviTix.TableUtility.DungeonSchedule dungeonSchedule;
+	int mGuideProgress;
+	int mBuyWeaponNum;
+	int mHeadIconID;
+	int mPlayerCurHp;
+	int mPlayerMaxMp;
+	double mAgonyStartTime;
+	int[] rechargeCount;
+	int mSignTotalTimes;
+	bool isSignToday;
+	int mSignCompletedTimes;
+	int notifyCounter;
+	int mReturn2ConfirmTimes;
+	long mMonthCard;
+	long mWeekCard;
+	long mCuteCardEndTime;
+	int mBuyAPMaxTimes;
+	int mBuyAPCost;
+	int mBuyLadderTicketPlayTimes;
+	int mBuyLadderTicketMaxPlayTimes;
+	int mChangeNameFreeTime;
+	int mChangeNameCost;
+	int mChangeHeadIconCost;
+	int mUnlockBackpackNum;
+	long mBuyLadderTicketTime;
+	int mBuyApSnowballTimes;
+	int mOwnBackpackSpace;
+	int mMaxBackpackSpace;
+	int mCombatTime;
+	int mMagicPowerBuffId;
+	MyInt mHornNeedPiece;
+	int mMonthlyCard;
+	int mCardDrawFreeTime;
+	int mRetreatExpAdd;
+	long mRetreatTime;
+	int mRetreatGold;
+	int mBuyGemStoneNum;
+	int mBuyPieceNum;
+	int mBuyApLimitTimes;
+	int mFirstBuyRealTime;
+	int mDailyBuyRealTime;
+	int mBuyExploitNum;
+	int mBuyGearNum;
+	int mHasSpCardNum;
+	int mBuyGoldNum;
+	int mTopUpTime;
+	int mCanGetCardTime;
+	uint mFunction;
+	uint mCacheFunction;
+	string mMidasAccount;
+	int mBuyRealNum;
+	string mMidasRes;
+	com.elvitix.mo.message.RegionInfoMsg mRegionNum;
+	long mNextGetAPTime;
+	int mAchievementPoint;
+	uint mNewFunc;
+
+	MyInt	mPlayerLevel = (MyInt)1;
+	string mIdolGuild = string.Empty;
+	int mProgressID = 1;
+	string mPlayerName = "玩家";
+	string mPlayerHeadIcon = "heroheads.lingyuan";
+	MyInt mPlayerActionPower = (MyInt)0;
+	MyInt mPlayerGold = (MyInt)0;
+	MyInt mPlayerBindGold	= (MyInt)0;
+	MyInt mPlayerRealMoney = (MyInt)0;
+	MyInt mPlayerExploit = (MyInt)0;
+
+	public PlayerManager() {
+	}
+
+	public static PlayerManager GetInstance ()
+	{
+		if (msInstance == null) {
+			msInstance = new PlayerManager ();
+		}
+		return msInstance;
+	}
+
+	/// <summary>
+	/// This does nothing before the first GetInstance. The counters are reset locally first, each
+	/// through its setter, so listeners see the zeros before the server resends them.
+	/// </summary>
+	public static void OnDailyTask()
+	{
+		if (msInstance == null) {
+			return;
+		}
+		AnswerActivityWindow.Clear();
+		msInstance.BuyApSnowballTimes = 0;
+		msInstance.BuyApLimitTimes = 0;
+		msInstance.BuyPieceNum = 0;
+		msInstance.BuyGearNum = 0;
+		msInstance.BuyExploitNum = 0;
+		msInstance.BuyGoldNum = 0;
+		msInstance.BuyRealNum = 0;
+		com.elvitix.mo.message.CSSyncAtt game = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSSyncAtt) as com.elvitix.mo.message.CSSyncAtt;
+		game.AddPlayerAttIDArray(3000);
+		game.AddPlayerAttIDArray(3002);
+		game.AddPlayerAttIDArray(1003);
+		game.AddPlayerAttIDArray(4000);
+		game.AddPlayerAttIDArray(4001);
+		game.AddPlayerAttIDArray(4002);
+		game.AddPlayerAttIDArray(6000);
+		game.AddPlayerAttIDArray(6001);
+		game.AddPlayerAttIDArray(2012);
+		game.AddPlayerAttIDArray(2017);
+		game.AddPlayerAttIDArray(2018);
+		game.AddPlayerAttIDArray(2019);
+		game.AddPlayerAttIDArray(2020);
+		game.AddPlayerAttIDArray(1198);
+		game.AddPlayerAttIDArray(1197);
+		game.AddPlayerAttIDArray(2022);
+		game.AddPlayerAttIDArray(1190);
+		// The request asks the server to resend the listed attribute ids, covering the counters
+		// reset above and other daily values.
+		UModule.Net.NetworkManager.pcl.SendToGameServer (10305, game, 0);
+	}
+
+	public static void Destory ()
+	{
+		// The cache is saved before the instance is dropped. The next GetInstance starts with
+		// default values and an empty listener set.
+		if (msInstance != null) {
+			msInstance.SaveCacheFuncs();
+		}
+		msInstance = null;
+	}
+
+	public void NotifyValueChanged(int key)
+	{
+		// A listener that adds or removes handlers during this loop invalidates the enumerator,
+		// and HashSet then throws.
+		HashSet<IData.OnDataChanged>.Enumerator e = mDataChangedSet.GetEnumerator();
+		while (e.MoveNext())
+		{
+			// Listeners get only the key, and the second argument is always null.
+			e.Current(key, null);
+		}
+	}
+	#region server;
+
+	List<com.elvitix.mo.message.PlayerRegionInfo> mRegion = new List<com.elvitix.mo.message.PlayerRegionInfo>();
+
+	public List<com.elvitix.mo.message.PlayerRegionInfo> PlayerServerRegion
+	{
+		get{ return mRegion; }
+
+	}
+
+	public com.elvitix.mo.message.PlayerRegionInfo FindServerRegionByID(int id)
+	{
+		foreach(com.elvitix.mo.message.PlayerRegionInfo region in mRegion)
+		{
+			if (region.RegionID == id)
+			{
+				return region;
+			}
+		}
+		// Returns the first match, or null when no region has this id.
+		return null;
+	}
+
+	public string midasres {
+		get {
+			return mMidasRes;
+		}
+		set {
+			mMidasRes = value;
+		}
+	}	
+	public com.elvitix.mo.message.RegionInfoMsg ServerRegionNum 
+	{
+		get{ return mRegionNum; }
+		set {
+			mRegionNum = value;
+		}
+	}
+	public int RegionInstanceID
+	{
+		get{
+			// Returns 0 when no region message has been set.
+			return ServerRegionNum == null ? 0 : ServerRegionNum.InstnaceID;
+		}
+	}
+	
+	#endregion
+
+	#region player
+
+	public MyInt PlayerLevel {
+		get {
+			return mPlayerLevel;
+		}
+		set {
+			// The old level is copied out before assignment so the change check compares old with
+			// new. HeroManager is refreshed before listeners are told about key 1000.
+			int level = (int)mPlayerLevel;
+			mPlayerLevel = value;
+			// Most setters notify only while UI flag 2 is set. Values assigned without it change
+			// silently, and no later notification is queued.
+			if ((MyInt)level != mPlayerLevel && UIStat.HasAnyFlags(2ul))
+			{
+				HeroManager.GetInstance().UpdateActorsData();//玩家角色升级，生成的主角列表等级也刷新的更新
+				NotifyValueChanged(1000);
+				SDKManager.updatePlayerInfo();
+			}
+		}
+	}
+	
+	public int PlayerVipLevel
+	{
+		get
+		{
+			return mPlayerVipLevel;
+		}
+		set
+		{
+			int updatePlayerVipLevel = mPlayerVipLevel;
+			mPlayerVipLevel = value;
+			if(updatePlayerVipLevel != mPlayerVipLevel && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1196);
+			}
+		}
+	}
+	
+	public string IdolGuild
+	{
+		get 
+		{
+			return mIdolGuild;
+		}
+		set
+		{
+			string idolGuild = mIdolGuild;
+			mIdolGuild = value;
+			if(idolGuild != mIdolGuild && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1195);
+			}
+		}
+	}
+
+	public int AiDanTimes
+	{
+		get { return mAiDanTimes; }
+		set
+		{
+			int times = mAiDanTimes;
+			mAiDanTimes = value;
+			if(times != mAiDanTimes && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1197);
+			}
+		}
+	}
+
+	public int AiLianTimes
+	{
+		get { return mAiLianTimes; }
+		set
+		{
+			int times = mAiLianTimes;
+			mAiLianTimes = value;
+			if(times != mAiLianTimes && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1198);
+			}
+		}
+	}
+
+	public void SetTempPlayerLevel(int	Level )
+	{
+		// This bypasses the PlayerLevel setter, so no hero refresh, notification or SDK update
+		// happens.
+		mPlayerLevel = (MyInt)Level;
+	}
+
+	public int DungeonScheduleID
+	{
+		get {
+			return mProgressID;
+		}
+		set
+		{
+			mProgressID = value;
+			// The row is looked up on every assignment. An id with no table row leaves
+			// DungeonSchedule set by whatever GetData returns for a miss.
+			dungeonSchedule = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.DungeonSchedule>(value);
+		}
+	}
+	public ElviTix.TableUtility.DungeonSchedule DungeonSchedule
+	{
+		get{ return dungeonSchedule; }
+	}
+
+	public int GuideProgress
+	{
+		get { return mGuideProgress; }
+		set
+		{
+			mGuideProgress = value;
+			GuideSystem.GuideDataGlobal.setGuideProgress(mGuideProgress);
+		}
+	}
+
+	public int BuyWeaponNum
+	{
+		get {
+			return mBuyWeaponNum;
+		}
+		set
+		{
+			int num = mBuyWeaponNum;
+			mBuyWeaponNum = value;
+			if(num != mBuyWeaponNum)
+			{
+				NotifyValueChanged(1014);
+			}
+		}
+	}
+	
+	public string PlayerName {
+		get {
+			return mPlayerName;
+		}
+		set {
+			string playerName = mPlayerName;
+			mPlayerName = value;
+			if(playerName != mPlayerName)
+			{
+				NotifyValueChanged(1005);
+			}
+		}
+	}
+	
+	public int PlayerDefaultIcon {
+		get {
+			return mHeadIconID;
+		}
+		set {
+			mHeadIconID = value;
+			string tempPlayer = mPlayerHeadIcon;
+			// The notification depends on whether the resolved icon name changed, not the id. Two
+			// ids mapping to the same icon notify nothing.
+			mPlayerHeadIcon = MainToolkit.FoundHeadIcon( value );
+			if (tempPlayer != mPlayerHeadIcon) {
+				NotifyValueChanged (1006);
+			}
+		}
+	}
+	
+	public string PlayerHeadIcon {
+		get {
+			return mPlayerHeadIcon;
+		}
+	}
+	
+	public int PlayerMaxHp {
+		get {
+			return MainToolkit.ConstInteger(27);
+		}
+	}
+	
+	public int PlayerCurHp	{
+		get {
+			return mPlayerCurHp;
+		}
+		set {
+			int	hp = mPlayerCurHp;
+			mPlayerCurHp	= value;
+			if (hp != value && UIStat.HasAnyFlags(2ul)) {
+				NotifyValueChanged (1007);
+		}}
+	}
+	
+	public int PlayerMaxMp	{
+		get { 
+			return	mPlayerMaxMp; 
+		}
+		set {
+			int mp = mPlayerMaxMp;
+			mPlayerMaxMp	= value;
+			if (mp != value) {
+				// This shares key 1007 with PlayerCurHp but notifies regardless of the UI flag.
+				NotifyValueChanged (1007);
+			}
+		}
+	}
+	public double time
+	{
+		get{ return mAgonyStartTime;}
+		set{
+			double startTime = mAgonyStartTime;
+			mAgonyStartTime = value;
+			if (startTime != value) {
+				NotifyValueChanged(1082);
+			}
+		}
+	}
+
+	public int GetRechargeCount (int index) {
+		// The index wraps modulo 32 before the bounds check. Index 33 reads slot 1, and a negative
+		// index stays negative, fails the bounds check and returns 0.
+		index %= 32;
+		if (rechargeCount != null && index < rechargeCount.Length) {
+			return rechargeCount [index];
+		}
+		return 0;
+	}
+	
+	public void SetRechargeCount (com.elvitix.mo.message.AttStruct stru) {
+		if (stru == null) {
+			return;
+		}
+		ByteString bs	= stru.IntegerData;
+		if (bs == null || bs.Length == 0) {
+			return;
+		}
+		// Each entry takes two bytes, so the array gets length/2 + 1 slots. Example: a 7-byte
+		// payload gives 4 slots, but only 3 are filled, and the odd trailing byte is ignored.
+		MainToolkit.TryMalloc<int>(ref rechargeCount, (bs.Length >> 1) + 1, false);
+		bool hasChanged = false;
+		for (int i = 0; i < bs.Length - 1; i += 2) {
+			// Each value is big-endian, high byte first. Example: bytes 0x01, 0x2C give 300.
+			int count = ((int)bs[i] << 8) | bs[i + 1];
+			int old = rechargeCount [i >> 1];
+			rechargeCount [i >> 1] = count;
+			if (count != old) {
+				// The key suffix is the byte offset i, not the slot index. Slot 2 reports as
+				// "R44_4", so listeners must use byte offsets.
+				TaskDataProvider.Instance.OnDataChanged(string.Concat("R44_", i), old, count);
+				hasChanged = true;
+			}
+		}
+		// The aggregate "R44" event fires once, after all per-slot events, and only if at least
+		// one slot changed.
+		if (hasChanged) {
+			TaskDataProvider.Instance.OnDataChanged("R44", 0, 0);
+		}
+	}
+	
+	public MyInt PlayerAP	{
+		get {
+			return mPlayerActionPower;
+		}
+		set {
+			int ap = (int)mPlayerActionPower;
+			mPlayerActionPower	= value;
+			if ((MyInt)ap != mPlayerActionPower && UIStat.HasAnyFlags(2ul)) {
+				// The signed AP difference is stored for the UI before listeners run, so a handler
+				// for 1003 can read it.
+				UIStat.instance.mCall2ActionPower = (int)mPlayerActionPower - ap;
+				NotifyValueChanged (1003);
+			}
+		}
+	}
+	
+	public MyInt PlayerGold {
+		get {
+			return mPlayerGold;
+		}
+		set {
+			int gold = (int)mPlayerGold;
+			mPlayerGold = value;
+			if ((MyInt)gold != mPlayerGold && UIStat.HasAnyFlags(2ul)) {
+				NotifyValueChanged (1001);
+			}
+		}
+	}
+	
+	public MyInt PlayerBindGold {
+		get {
+			return mPlayerBindGold;
+		}
+		set {
+			mPlayerBindGold = value;
+		}
+	}
+	
+	public MyInt PlayerRealMoney {
+		get {
+			return mPlayerRealMoney;
+		}
+		set {
+			int money = (int)mPlayerRealMoney;
+			mPlayerRealMoney = value;
+			if ((MyInt)money != mPlayerRealMoney && UIStat.HasAnyFlags(2ul)) {
+				NotifyValueChanged (1004);
+			}
+		}
+	}
+	
+	public MyInt PlayerExploit {
+		get {
+			return mPlayerExploit;
+		}
+		set {
+			int gold = (int)mPlayerExploit;
+			mPlayerExploit = value;
+			if ((MyInt)gold != mPlayerExploit && UIStat.HasAnyFlags(2ul)) {
+				NotifyValueChanged (1002);
+			}
+		}
+	}
+
+	public int PlayerSignTimes
+	{
+		get { return mSignTotalTimes; }
+		set
+		{
+			int times = mSignTotalTimes;
+			mSignTotalTimes = value;
+			// notifySignOk runs before the change check, so it counts even when the value is
+			// unchanged.
+			notifySignOk();
+			if(times != mSignTotalTimes)
+			{
+				NotifyValueChanged(4001);
+			}
+		}
+	}
+	
+	public bool IsSignedToday
+	{
+		get { return isSignToday; }
+		set
+		{
+			bool signToday = isSignToday;
+			isSignToday = value;
+			notifySignOk();
+			if(signToday != isSignToday)
+			{
+				NotifyValueChanged(4000);
+				// The "Sign.Free" tip is shown while today's sign-in is still available.
+				TipView.TipManager.SetTip("Sign.Free", !GetInstance().IsSignedToday);
+			}
+		}
+	}
+
+	public int PlayerCompleteSignTimes
+	{
+		get { return mSignCompletedTimes; }
+		set
+		{
+			int times = mSignCompletedTimes;
+			mSignCompletedTimes = value;
+			notifySignOk();
+			if(times != mSignCompletedTimes)
+			{
+				NotifyValueChanged(4002);
+			}
+		}
+	}
+
+	private void notifySignOk()
+	{
+		// This fires CACHE_ID once every third call. It counts setter calls, not changes, so three
+		// sign setters assigned together give one notification even when no value changed. A
+		// different number of assignments shifts the phase.
+		if ((notifyCounter = notifyCounter + 1) == 3)
+		{
+			notifyCounter = 0;
+			NotifyValueChanged(CACHE_ID);
+		}
+	}
+
+	public int LastReturn2ConfirmTimes
+	{
+		get { return mReturn2ConfirmTimes; }
+		set
+		{
+			int time = mReturn2ConfirmTimes;
+			mReturn2ConfirmTimes = value;
+			if(time != mReturn2ConfirmTimes && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1010);
+			}
+		}
+	}
+
+	public long NextGetAPTime
+	{
+		get { return mNextGetAPTime; }
+		set { mNextGetAPTime = value; }
+	}
+
+	int DaysOfYueKa(long endTime)
+	{
+		JDateTime jtm = new JDateTime(endTime);
+		double days = (jtm.localTime - JDateTime.s1970.localTime).TotalDays;
+		// The result is whole days since the epoch, rounded up and never negative. Example:
+		// 19000.2 days gives 19001, and an end time before 1970 gives 0.
+		return Mathf.Max(0, Mathf.CeilToInt((float)days));
+	}
+
+	long EndTimeOfYueKaDays(int days)
+	{
+		// The date is anchored to the start of today, shifted by a configured minute offset, then
+		// moved forward by the given number of days. The result is in milliseconds.
+		System.DateTime date = MoDateUtil.TheDayBegin(MoDateUtil.Now, MainToolkit.ConstInteger(25) * 60);
+		date = date.AddDays(days);
+		JDateTime jdate = new JDateTime(date);
+		return jdate.milliseconds;
+	}
+
+	//月卡截止时间
+	public long MonthCardEndTime
+	{
+		get { return mMonthCard; }
+		set
+		{
+			long time = mMonthCard;
+			mMonthCard = value;
+			if(mMonthCard != time && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1098);
+			}
+		}
+	}
+
+	//月卡截止日期
+	public int MonthCardEndDate
+	{
+		get { return DaysOfYueKa(mMonthCard); }
+		set
+		{
+			long time = mMonthCard;
+			mMonthCard = EndTimeOfYueKaDays(value);
+			if (mMonthCard != time && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1098);
+			}
+		}
+	}
+
+	//周卡截止时间
+	public long WeekCardEndTime
+	{
+		get { return mWeekCard; }
+		set
+		{
+			long time = mWeekCard;
+			mWeekCard = value;
+			if(time != mWeekCard && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1099);
+			}
+		}
+	}
+
+	//周卡截止日期
+	public int WeekCardEndDate
+	{
+		get { return DaysOfYueKa(mWeekCard); }
+		set
+		{
+			long time = mWeekCard;
+			mWeekCard = EndTimeOfYueKaDays(value);
+			if (time != mWeekCard && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1099);
+			}
+		}
+	}
+
+	//咻咻鬼卡截止时间
+	public long CuteCardEndTime
+	{
+		get { return mCuteCardEndTime; }
+		set
+		{
+			long time = mCuteCardEndTime;
+			mCuteCardEndTime = value;
+			if(time != mCuteCardEndTime && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1083);
+			}
+		}
+	}
+
+	public int BuyAPMaxTimes
+	{
+		get { return mBuyAPMaxTimes; }
+		set
+		{
+			int old = mBuyAPMaxTimes;
+			mBuyAPMaxTimes = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2001);
+			}
+		}
+	}
+
+	public int BuyAPCost
+	{
+		get { return mBuyAPCost; }
+		set
+		{
+			int old = mBuyAPCost;
+			mBuyAPCost = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2003);
+			}
+		}
+	}
+
+	public int BuyLadderTicketPlayTimes
+	{
+		get { return mBuyLadderTicketPlayTimes; }
+		set
+		{
+			int old = mBuyLadderTicketPlayTimes;
+			mBuyLadderTicketPlayTimes = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2004);
+			}
+		}
+	}
+
+	public int BuyLadderTicketMaxPlayTimes
+	{
+		get { return mBuyLadderTicketMaxPlayTimes; }
+		set
+		{
+			int old = mBuyLadderTicketMaxPlayTimes;
+			mBuyLadderTicketMaxPlayTimes = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2005);
+			}
+		}
+	}
+
+	public int ChangeNameFreeTime
+	{
+		get { return mChangeNameFreeTime; }
+		set
+		{
+			int old = mChangeNameFreeTime;
+			mChangeNameFreeTime = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2006);
+			}
+		}
+	}
+
+	public int ChangeNameCost
+	{
+		get { return mChangeNameCost; }
+		set
+		{
+			int old = mChangeNameCost;
+			mChangeNameCost = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2007);
+			}
+		}
+	}
+
+	public int ChangeHeadIconCost
+	{
+		get { return mChangeHeadIconCost; }
+		set
+		{
+			int old = mChangeHeadIconCost;
+			mChangeHeadIconCost = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2008);
+			}
+		}
+	}
+	
+	public int PlayerBackpackSpace
+	{
+		get { return mUnlockBackpackNum; }
+		set
+		{
+			int space = mUnlockBackpackNum;
+			mUnlockBackpackNum = value;
+			if(space != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1015);
+			}
+		}
+	}
+
+	public long BuyLadderTicketTime
+	{
+		get { return mBuyLadderTicketTime; }
+		set
+		{
+			long old = mBuyLadderTicketTime;
+			mBuyLadderTicketTime = value;
+			if(old != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2011);
+			}
+		}
+	}
+
+	public int BuyApSnowballTimes
+	{
+		get { return mBuyApSnowballTimes; }
+		set
+		{
+			int time = mBuyApSnowballTimes;
+			mBuyApSnowballTimes = value;
+			if(time != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2012);
+			}
+		}
+	}
+	
+	public int BackpackCurrentlyNum
+	{
+		get { return mOwnBackpackSpace; }
+		set { mOwnBackpackSpace = value; }
+	}
+	
+	public int BackpackSpaceNum
+	{
+		get { return mMaxBackpackSpace; }
+		set { mMaxBackpackSpace = value; }
+	}
+
+	public int CombatTime
+	{
+		get { return mCombatTime; }
+		set { mCombatTime = value; }
+	}
+
+	public int MagicPowerBuffId
+	{
+		get{ return mMagicPowerBuffId;}
+		set
+		{
+			mMagicPowerBuffId = value;
+		}
+	}
+
+	public MyInt myHornNeedPiece {
+		get {
+			return mHornNeedPiece;
+		}
+		set {
+			int old = (int)mHornNeedPiece;
+			mHornNeedPiece = value;
+			if ((MyInt)old != value && UIStat.HasAnyFlags (2ul)) {
+				NotifyValueChanged (1020);
+			}
+		}
+	}
+
+	public int MyAchievementPoint {
+		get {
+			return mAchievementPoint;
+		}
+		private set {
+			mAchievementPoint = value;
+		}
+	}
+
+	public int myMonthlyCard {
+		get {
+			return mMonthlyCard;
+		}
+		set {
+			// This stores the previous card value in MyAchievementPoint. The comparison below then
+			// compares against the old value.
+			MyAchievementPoint = mMonthlyCard;
+			mMonthlyCard = value;
+			if (MyAchievementPoint != value && UIStat.HasAnyFlags (2ul)) {
+				NotifyValueChanged (1097);
+			}
+		}
+	}
+
+	public int CardDrawFreeTime
+	{
+		get { return mCardDrawFreeTime; }
+		set
+		{
+			int time = mCardDrawFreeTime;
+			mCardDrawFreeTime = value;
+			if(time != value && UIStat.HasAnyFlags(2ul))
+			{
+				// This uses key 2012, the same key as BuyApSnowballTimes, so listeners cannot tell
+				// the two apart.
+				NotifyValueChanged(2012);
+			}
+		}
+	}
+	
+	public int RetreatExpAdd
+	{
+		get { return mRetreatExpAdd; }
+		set
+		{
+			int retreat = mRetreatExpAdd;
+			mRetreatExpAdd = value;
+			if(retreat != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(6001);
+			}
+		}
+	}
+
+	public long RetreatTime
+	{
+		get { return mRetreatTime; }
+		set
+		{
+			long retreatTime = mRetreatTime;
+			mRetreatTime = value;
+			if(retreatTime != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(6000);
+			}
+		}
+	}
+
+	public int RetreatGold
+	{
+		get { return mRetreatGold; }
+		set
+		{
+			int retreat = mRetreatGold;
+			mRetreatGold = value;
+			if(retreat != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(6002);
+			}
+		}
+	}
+
+	public int BuyGemStoneNum
+	{
+		get { return mBuyGemStoneNum; }
+		set
+		{
+			int num = mBuyGemStoneNum;
+			mBuyGemStoneNum = value;
+			if(num != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2013);
+			}
+		}
+	}
+
+	public int BuyPieceNum
+	{
+		get { return mBuyPieceNum; }
+		set
+		{
+			int num = mBuyPieceNum;
+			mBuyPieceNum = value;
+			if(num != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2017);
+			}
+		}
+	}
+	
+	public int BuyApLimitTimes
+	{
+		get { return mBuyApLimitTimes; }
+		set
+		{
+			int time = mBuyApLimitTimes;
+			mBuyApLimitTimes = value;
+			if(time != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2018);
+			}
+		}
+	}
+
+	public int FirstBuyRealTime
+	{
+		get { return mFirstBuyRealTime; }
+		set
+		{
+			int time = mFirstBuyRealTime;
+			mFirstBuyRealTime = value;
+			if(time != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2016);
+			}
+		}
+	}
+
+	public int DailyBuyRealTime
+	{
+		get { return mDailyBuyRealTime; }
+		set
+		{
+			int time = mDailyBuyRealTime;
+			mDailyBuyRealTime = value;
+			if(time != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2015);
+			}
+		}
+	}
+
+	public int BuyExploitNum
+	{
+		get { return mBuyExploitNum; }
+		set
+		{
+			int num = mBuyExploitNum;
+			mBuyExploitNum = value;
+			if(num != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2019);
+			}
+		}
+	}
+
+	public int BuyGearNum
+	{
+		get { return mBuyGearNum; }
+		set
+		{
+			int num = mBuyGearNum;
+			mBuyGearNum = value;
+			if(num != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2020);
+			}
+		}
+	}
+
+	public int HasSpCardNum
+	{
+		get { return mHasSpCardNum; }
+		set
+		{
+			int num = mHasSpCardNum;
+			mHasSpCardNum = value;
+			if(num != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2021);
+			}
+		}
+	}
+
+	public int BuyGoldNum
+	{
+		get { return mBuyGoldNum; }
+		set
+		{
+			int num = mBuyGoldNum;
+			mBuyGoldNum = value;
+			if(num != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2022);
+			}
+		}
+	}
+
+	public int TopUpTime
+	{
+		get { return mTopUpTime; }
+		set
+		{
+			int time = mTopUpTime;
+			mTopUpTime = value;
+			if(time != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2002);
+			}
+		}
+	}
+
+	public int CanGetCardTime
+	{
+		get { return mCanGetCardTime; }
+		set
+		{
+			int time = mCanGetCardTime;
+			mCanGetCardTime = value;
+			if(time != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(2023);
+			}
+		}
+	}
+
+	public uint NewFunc
+	{
+		get { return mNewFunc; }
+		set { mNewFunc = value; }
+	}
+
+	public uint Function
+	{
+		get{ return mFunction; }
+	}
+
+	public string MidasAccount {
+		get {
+			return mMidasAccount;
+		}
+        set {
+            mMidasAccount = value;
+        }
+    }
+
+	public int BuyRealNum
+	{
+		get { return mBuyRealNum; }
+		set
+		{
+			int num = mBuyRealNum;
+			mBuyRealNum = value;
+			if(num != value && UIStat.HasAnyFlags(2ul))
+			{
+				NotifyValueChanged(1190);
+			}
+		}
+	}
+
+	#endregion
+
+#region Func
+	
+	public delegate void OnValueChange<T> (T oldValue, T newValue);
+	
+	public void LoadCacheFuncs()
+	{
+		string tempFunc = RecordManager.Instance.settingSaver.GetString("player.cacheFunc", "0");
+		// A missing or unparsable stored value falls back to an empty mask, which makes every
+		// granted feature count as new.
+		if(!uint.TryParse(tempFunc, out mCacheFunction))
+		{
+			mCacheFunction = 0;
+		}
+	}
+	
+	private void SaveCacheFuncs()
+	{
+		// A zero mask is never written, so a session that never received functions keeps the
+		// previously saved cache.
+		if(mFunction != 0)
+		{
+			mCacheFunction = mFunction;
+			RecordManager.Instance.settingSaver.SetString("player.cacheFunc", mCacheFunction.ToString());
+		}
+	}
+	
+	public void UpdateFunc(uint newFunc)
+	{
+		// Cached bits the server no longer grants are dropped first. Only features missing from
+		// the cache can then count as new.
+		mCacheFunction &= newFunc;
+		// The XOR marks features both gained and lost. The mask below keeps only those not already
+		// in the cache, and they are OR-ed into NewFunc so earlier flags are never cleared here.
+		uint diff = mFunction ^ newFunc;
+		// Example: mFunction=0b0011, newFunc=0b0110, cache=0b0011 gives cache 0b0010, diff 0b0101,
+		// and NewFunc gains 0b0101.
+		NewFunc |= diff & (~mCacheFunction);
+		
+		mFunction = newFunc;
+		// Every change to mFunction refreshes this tip flag. AddFunc and RemoveFunc do the same,
+		// but unlike UpdateFunc they send no 1008 notification.
+		TipView.TipManager.OnOpenVipFunc = HasAnyFunc(8u);
+		if(diff != 0)
+		{
+			NotifyValueChanged(1008);
+		}
+	}
+	
+	public void AddFunc(uint func)
+	{
+		mFunction |= func;
+		TipView.TipManager.OnOpenVipFunc = HasAnyFunc(8u);
+	}
+	
+	public void RemoveFunc(uint func)
+	{
+		mFunction &= ~func;
+		TipView.TipManager.OnOpenVipFunc = HasAnyFunc(8u);
+	}
+	
+	public bool HasAnyFunc(uint func)
+	{
+		return (mFunction & func) != 0;
+	}
+	
+	public bool HasAllFunc(uint func)
+	{
+		return (mFunction & func) == func;
+	}
+#endregion
+}

@@ -1,0 +1,156 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+namespace SDKDefines
+{
+    //InitParams
+
+    //AccountInterface
+    public struct SDKUserInfo
+    {
+        public string userId;	//登录接口必填项
+        public string appId;	//登录接口必填项
+        public string channel;
+        public string userName;	//登录接口必填项
+        public string userServer;//创建角色接口必填项
+        public int userLevel;//创建角色接口必填项
+        public string loginType;
+        public string userSign;	//登录接口必填项
+        public string userToken;	//登录接口必填项
+        public string playerId;
+        public string ext;
+
+        /// <summary>
+        /// Only fields that are set overwrite the current ones: strings when not null and the level
+        /// when above 0; an empty string still overwrites.
+        /// </summary>
+        public void OverrideInfo(SDKUserInfo info)
+        {
+            if (info.userId != null)
+            {
+                userId = info.userId;
+            }
+            if (info.userName != null)
+            {
+                userName = info.userName;
+            }
+            if (info.userServer != null)
+            {
+                userServer = info.userServer;
+            }
+            if (info.userLevel > 0)
+            {
+                userLevel = info.userLevel;
+            }
+            if (info.loginType != null)
+            {
+                loginType = info.loginType;
+            }
+            if (info.userSign != null)
+            {
+                userSign = info.userSign;
+            }
+            if (info.appId != null)
+            {
+                appId = info.appId;
+            }
+            if (info.playerId != null)
+            {
+                playerId = info.playerId;
+            }
+            if (info.channel != null)
+            {
+                channel = info.channel;
+            }
+            if (info.ext != null)
+            {
+                ext = info.ext;
+            }
+            if (info.userToken != null)
+            {
+                userToken = info.userToken;
+            }
+        }
+
+        /// <summary>
+        /// Only keys present in the JSON are updated; a key with JSON null writes null.
+        /// </summary>
+        public void Update(JObject data)
+        {
+            if (data == null)
+            {
+                return;
+            }
+
+            JToken val;
+            if (data.TryGetValue("userId", out val))
+            {
+                userId = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("userName", out val))
+            {
+                userName = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("userServer", out val))
+            {
+                userServer = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("userLevel", out val))
+            {
+                userLevel = val.ToObject<int>();
+            }
+
+            if (data.TryGetValue("userSign", out val))
+            {
+                userSign = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("loginType", out val))
+            {
+                loginType = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("appId", out val))
+            {
+                appId = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("userToken", out val))
+            {
+                userToken = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("ext", out val))
+            {
+                ext = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("channel", out val))
+            {
+                channel = val.ToObject<string>();
+            }
+
+            if (data.TryGetValue("playerId", out val))
+            {
+                playerId = val.ToObject<string>();
+            }
+        }
+
+
+        /// <summary>
+        /// Takes only userId from the login reply and ignores an empty one.
+        /// </summary>
+        public void Update(com.elvitix.mo.message.SCLoginRet msg)
+        {
+            //仅保留userId
+            if (msg != null && !string.IsNullOrEmpty(msg.userId))
+            {
+                userId = msg.userId;
+            }
+        }
+    }
+}

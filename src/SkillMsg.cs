@@ -1,0 +1,484 @@
+using ElviTix.TableUtility;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using System;
+using Newtonsoft.Json;
+
+
+/// <summary>
+/// Value type holding one skill's identity and levels, from an artifact skill (askillId &gt; 0) or
+/// a hero skill slot. Table rows and SkillInfo are cached lazily, so copies of the struct each keep
+/// their own cache.
+/// </summary>
+public struct SkillMsg {
+    private int askillId;
+    private int heroId;
+    private int heroLv;
+
+    private int skillBaseId;
+    private int skillLv;
+    private int skillSlot;
+    private int actualLv;
+
+    public bool bem;
+    private SkillInfo skillInfo;
+
+    private ArtifactSkillDispaly artifactSkill;
+    private HeroSkills heroSkill;
+
+    /// <summary>
+    /// Artifact-skill form: both skillLv and actualLv come from the artifact row, or 0 when the id
+    /// has no row.
+    /// </summary>
+    public SkillMsg(int id) {
+        this.heroId = 0;
+        this.askillId = id;
+        this.artifactSkill = TableManager.GetInstance().GetData<ArtifactSkillDispaly>(id);
+        this.heroLv = 0;
+        this.skillBaseId = 0;
+        this.skillSlot = 0;
+        this.skillInfo = null;
+        this.heroSkill = null;
+        this.skillLv = ((artifactSkill != null) ? artifactSkill.ࠀ : 0);
+        this.actualLv = ((artifactSkill != null) ? artifactSkill.ࠀ : 0);
+        this.bem = true;
+    }
+
+    /// <summary>
+    /// Hero form. Transform and ending skills use the first base id from HeroBase and slot -1.
+    /// Other types look up the row keyed heroId * 100 + slot, e.g. hero 12, slot 3 gives 1203.
+    /// </summary>
+    public SkillMsg(HeroStruct hero, SkillManager.SkillType type, int slot, int lv) {
+        this.heroId = hero.ࢨ;
+        this.askillId = 0;
+        this.artifactSkill = null;
+        this.heroLv = (int)hero.ࡢ;
+
+        this.bem = false;
+        global::ElviTix.TableUtility.HeroBase heroBase = hero.imw;
+        this.heroSkill = null;
+
+        switch (type) {
+            case SkillManager.SkillType.Transform:
+                this.skillBaseId = heroBase.pqy[0];
+                this.skillSlot = -1;
+                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.ࢳ[0][SkillManager.bcb] : null);
+                this.actualLv = ((skillInfo != null) ? skillInfo.ࡠ : 0);
+                break;
+            case SkillManager.SkillType.EndingSkill:
+                this.skillBaseId = heroBase.ࢆ[0];
+                this.skillSlot = -1;
+                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.ࢳ[0][SkillManager.bca] : null);
+                this.actualLv = ((skillInfo != null) ? skillInfo.ࡠ : 0);
+                break;
+            default:
+                this.heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + slot);
+                this.skillBaseId = ((heroSkill != null) ? heroSkill.psw : 0);
+                this.skillSlot = slot;
+                this.actualLv = ((hero.ࢢ != null) ? hero.ࢢ.GetTalentLv(slot) : 0);
+                this.skillInfo = null;
+                break;
+        }
+
+        // The shown level never drops below the level the hero already has, e.g. lv 2 with
+        // actualLv 4 shows 4.
+        this.skillLv = Mathf.Max(lv, actualLv);
+    }
+
+    /// <summary>
+    /// Unlike the hero form, skillLv is taken as given here, not raised to actualLv. A negative
+    /// talent level is clamped to 0.
+    /// </summary>
+    public SkillMsg(ActorData actor, int slot, int lv) {
+        this.heroId = actor.ࠅ;
+        this.askillId = 0;
+        this.artifactSkill = null;
+        this.heroLv = (int)actor.ࢭ;
+
+
+        this.heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + slot);
+        this.skillBaseId = ((heroSkill != null) ? heroSkill.psw : 0);
+        this.skillLv = lv;
+        this.skillSlot = slot;
+        this.actualLv = Mathf.Max(0, actor.GetTalentLv(slot));
+        this.skillInfo = null;
+        this.bem = true;
+    }
+
+    /// <summary>
+    /// Transform or ending skill read from a live actor. This form assumes actor.ࢳ[0] exists, and
+    /// any other type leaves skillInfo null and skillBaseId 0.
+    /// </summary>
+    public SkillMsg(ActorData actor, SkillManager.SkillType type) {
+        this.heroId = actor.ࠅ;
+        if (type == SkillManager.SkillType.Transform) {
+            this.skillInfo = actor.ࢳ[0][SkillManager.bcb];
+        }
+        else if (type == SkillManager.SkillType.EndingSkill) {
+            this.skillInfo = actor.ࢳ[0][SkillManager.bca];
+        }
+        else {
+            this.skillInfo = null;
+        }
+        this.askillId = 0;
+        this.artifactSkill = null;
+        this.heroLv = (int)actor.ࢭ;
+        this.heroSkill = null;
+        this.skillBaseId = ((skillInfo != null) ? skillInfo.ࣂ : 0);
+        this.skillSlot = -1;
+        this.actualLv = ((skillInfo != null) ? skillInfo.ࡠ : 0);
+        // The display level is at least 1, even when the actor has not learned the skill.
+        this.skillLv = Mathf.Max(1, actualLv);
+        this.bem = false;
+    }
+
+    public ActorData nas {
+        get {
+            return HeroManager.GetInstance().GetUnlockedActor(heroId);
+        }
+    }
+
+    public int nat {
+        get {
+            return heroId;
+        }
+    }
+
+    /// <summary>
+    /// Skill ids are base id plus level, e.g. base 5000 at level 3 gives 5003. A default struct
+    /// yields 0, which callers treat as "no skill".
+    /// </summary>
+    public int ࡰ {
+        get {
+            return skillBaseId + skillLv;
+        }
+    }
+
+    /// <summary>
+    /// A level change drops the cached SkillInfo so that nay rebuilds it for the new level.
+    /// </summary>
+    public int nau {
+        get {
+            return skillLv;
+        }
+        set {
+            if (skillLv != value) {
+                skillLv = value;
+                skillInfo = null;
+            }
+        }
+    }
+
+    public int ࡑ {
+        get {
+            return skillSlot;
+        }
+    }
+
+    public int nav {
+        get {
+            return actualLv;
+        }
+    }
+
+    /// <summary>
+    /// Artifact data wins over the skill-base table, and 0 means neither is available.
+    /// </summary>
+    public int naw {
+        get {
+            return ((nax != null) ? nax.ࣄ : ((skillBase != null) ? skillBase.ࡖ : 0));
+        }
+    }
+
+    public GameDefines.HurtType ࢩ {
+        get {
+            return (GameDefines.HurtType)((nax != null) ? nax.pkz : ((skillHurt != null) ? skillHurt.ࢺ : 0));
+        }
+    }
+
+    /// <summary>
+    /// The row is reloaded on demand, because DeserializeJson leaves artifactSkill null.
+    /// </summary>
+    public ArtifactSkillDispaly nax {
+        get {
+            if (askillId > 0 && artifactSkill == null) {
+                artifactSkill = TableManager.GetInstance().GetData<ArtifactSkillDispaly>(askillId);
+            }
+            return artifactSkill;
+        }
+    }
+
+    /// <summary>
+    /// Built from skillBaseId and the current level, not from ࡰ. The result stays cached until nau
+    /// changes.
+    /// </summary>
+    public SkillInfo nay {
+        get {
+            if (skillInfo == null && skillBaseId > 0) {
+                skillInfo = new SkillInfo(skillBaseId, nau, (nas != null) ? nas.mrw : null);
+            }
+            return skillInfo;
+        }
+    }
+
+    private SkillBase skillBase {
+        get {
+            return nay != null ? nay.exj : null;
+        }
+    }
+
+    private SkillHurt skillHurt {
+        get {
+            return (nay != null) ? nay.exk as SkillHurt : null;
+        }
+    }
+
+    /// <summary>
+    /// The row is reloaded from heroId * 100 + skillSlot when it is missing. For slot -1 that key
+    /// points at a different row, e.g. hero 12 gives 1199.
+    /// </summary>
+    public HeroSkills ࡦ {
+        get {
+            if (heroSkill == null && heroId > 0) {
+                heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + skillSlot);
+            }
+            return heroSkill;
+        }
+
+        set {
+            heroSkill = value;
+        }
+    }
+
+    /// <summary>
+    /// The value is 1 when no hero-skill row exists.
+    /// </summary>
+    public int naz {
+        get {
+            return (ࡦ != null) ? ࡦ.psz : 1;
+        }
+    }
+
+    public int ࡘ {
+        get {
+            return (ࡦ != null) ? ࡦ.psy : 0;
+        }
+    }
+
+    public bool ࢻ {
+        get {
+            return ࡦ != null && ࡦ.psx == 4;
+        }
+    }
+
+    /// <summary>
+    /// Artifact skills only need their table row. Hero skills also need a resolved SkillBase.
+    /// </summary>
+    public bool nba {
+        get {
+            return ((askillId > 0) ? (nax != null) : (nay != null && nay.exj != null));
+        }
+    }
+
+    /// <summary>
+    /// Side effect: "skill_cost" is declared into the shared UI parameter pool before template
+    /// 240100 is filled from it.
+    /// </summary>
+    public string ࡺ {
+        get {
+            if (nax != null) {
+                return Strings.LookUpDictionary(nax.ࡗ, new string[0]);
+            }
+            if (skillBase != null) {
+                UIParamsPool.qpt.Declare("skill_cost", skillBase.ࡅ);
+                string text = Strings.LookUpDictionary(240100, new string[0]);
+                return Strings.DefaultComplateStr(text, new object[0]);
+            }
+            return string.Empty;
+        }
+    }
+
+    public string ࠐ {
+        get {
+            if (nax != null) {
+                return Strings.LookUpDictionary(nax.pkx, new string[0]);
+            }
+            if (skillBase != null) {
+                return Strings.LookUpDictionary(skillBase.pwa, new string[0]);
+            }
+            return string.Empty;
+        }
+    }
+
+    public string nbb {
+        get {
+            if (nax != null) {
+                return Strings.LookUpDictionary(nax.ࠔ, new string[0]);
+            }
+            if (skillBase != null) {
+                return Strings.LookUpDictionary(skillBase.pwk, new string[0]);
+            }
+            return string.Empty;
+        }
+    }
+
+    public string ࢬ {
+        get {
+            if (nax != null) {
+                return Strings.LookUpDictionary(nax.pky, new string[0]);
+            }
+            if (skillBase != null) {
+                return Strings.LookUpDictionary(skillBase.ࢥ, new string[0]);
+            }
+            return string.Empty;
+        }
+    }
+
+    public string nbc {
+        get {
+            if (nax != null) {
+                return nax.ࢮ;
+            }
+            if (nay != null && nay.exj != null) {
+                return nay.exj.pwb;
+            }
+            return string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// For a type-4 skill with no prerequisite, this returns the first other type-4 root skill in
+    /// slots 0–11 that the actor has learned. When there is none, it returns default(SkillMsg),
+    /// where ࡰ is 0.
+    /// </summary>
+    public SkillMsg nbd {
+        get {
+            if (ࡦ == null || ࡦ.psx != 4 || ࡘ > 0 || nas == null) {
+                return default(SkillMsg);
+            }
+            for (int slot = 0; slot < 12; slot++) {
+                if (slot == skillSlot) {
+                    continue;
+                }
+                HeroSkills skills = TableManager.GetInstance().GetData<HeroSkills>(nat * 100 + slot);
+                if (skills != null && skills.psy == 0 && skills.psx == 4 && nas.GetTalentLv(slot) > 0) {
+                    return new SkillMsg(nas, slot, nas.GetTalentLv(slot));
+                }
+            }
+            return default(SkillMsg);
+        }
+    }
+
+    /// <summary>
+    /// The prerequisite skill. psy stores a hero-skill key, and % 100 recovers the slot, e.g. 1203
+    /// gives slot 3. Type 2 skills fall back to the actor's transform skill.
+    /// </summary>
+    public SkillMsg ࢵ {
+        get {
+            if (ࡦ == null) {
+                return default(SkillMsg);
+            }
+            if (ࡦ.psy > 0) {
+                return new SkillMsg(nas, ࡦ.psy % 100, (nas != null) ? nas.GetTalentLv(ࡦ.psy % 100) : 0);
+            }
+            if (ࡦ.psx == 2) {
+                return new SkillMsg(nas, SkillManager.SkillType.Transform);
+            }
+            return default(SkillMsg);
+        }
+    }
+
+    /// <summary>
+    /// Publishes every field a skill detail panel reads into the global UI parameter pool,
+    /// overwriting any earlier values. The mutex and prerequisite keys always get either a name or
+    /// 0.
+    /// </summary>
+    public void DeclareUIParam() {
+        ActorData actor = HeroManager.GetInstance().GetUnlockedActor(nat);
+        UIParamsPool.qpt.Declare("askill_id", askillId);
+        UIParamsPool.qpt.Declare("skill_id", ࡰ);
+        UIParamsPool.qpt.Declare("skill_lv", nau);
+        UIParamsPool.qpt.Declare("skill_slot", skillSlot);
+        UIParamsPool.qpt.Declare("skill_actualLv", actualLv);
+        UIParamsPool.qpt.Declare("skill_type", (ࡦ != null) ? ࡦ.psx : 0);
+        UIParamsPool.qpt.Declare("hero_lv", heroLv);
+        UIParamsPool.qpt.Declare("skill_maxLv", (ࡦ != null) ? ࡦ.psz : 0);
+        UIParamsPool.qpt.Declare("used_point", UpgradeManager.UsedSkillPoint(actor));
+        UIParamsPool.qpt.Declare("required_point", (ࡦ != null) ? ࡦ.ࢲ : 0);
+
+        SkillMsg prevSkill = ࢵ;
+        // The value is 1 only when a prerequisite exists and its learned level is below its max
+        // level.
+        UIParamsPool.qpt.Declare("prev_locked", (prevSkill.ࡰ <= 0 || prevSkill.nav >= prevSkill.naz) ? 0 : 1);
+        if (prevSkill.ࡰ > 0) {
+            UIParamsPool.qpt.Declare("prev_skill", prevSkill.ࠐ);
+        }
+        else {
+            UIParamsPool.qpt.Declare("prev_skill", 0);
+        }
+
+        SkillMsg mutexSkill = nbd;
+        if (mutexSkill.ࡰ > 0) {
+            UIParamsPool.qpt.Declare("mutex_skill", mutexSkill.ࠐ);
+        }
+        else {
+            UIParamsPool.qpt.Declare("mutex_skill", 0);
+        }
+    }
+
+    /// <summary>
+    /// Only the identity fields and levels are written. Cached table rows and SkillInfo are rebuilt
+    /// on demand after a round trip.
+    /// </summary>
+    public static string SerializeJson(params SkillMsg[] msgs) {
+        JArray array = new JArray();
+        for (int i = 0; i < msgs.Length; i++) {
+            SkillMsg msg = msgs[i];
+            JObject obj = new JObject();
+            obj.Add("heroId", msg.heroId);
+            obj.Add("skillBaseId", msg.skillBaseId);
+            obj.Add("skillLv", msg.skillLv);
+            obj.Add("skillSlot", msg.skillSlot);
+            obj.Add("heroLv", msg.heroLv);
+            obj.Add("actualLv", msg.actualLv);
+            obj.Add("askillId", msg.askillId);
+            obj.Add("enableUpgrade", msg.bem);
+            array.Add(obj);
+        }
+        return Newtonsoft.Json.JsonConvert.SerializeObject(array);
+    }
+
+    /// <summary>
+    /// Any parse or cast failure is logged and returns null instead of throwing, so callers must
+    /// check for null. Missing keys read as 0 or false.
+    /// </summary>
+    public static SkillMsg[] DeserializeJson(string json) {
+        try {
+            JArray array = (JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(json);
+            SkillMsg[] result = new SkillMsg[array.rci];
+            for (int i = 0; i < array.rci; i++) {
+                JToken token = array.GetItem(i);
+                SkillMsg msg;
+                msg.heroId = token.Value<int>("heroId");
+                msg.skillBaseId = token.Value<int>("skillBaseId");
+                msg.skillLv = token.Value<int>("skillLv");
+                msg.skillSlot = token.Value<int>("skillSlot");
+                msg.heroLv = token.Value<int>("heroLv");
+                msg.actualLv = token.Value<int>("actualLv");
+                msg.askillId = token.Value<int>("askillId");
+                msg.bem = token.Value<bool>("enableUpgrade");
+                // The caches must be cleared explicitly, because a local struct has to be fully
+                // assigned before it is used.
+                msg.skillInfo = null;
+                msg.artifactSkill = null;
+                msg.heroSkill = null;
+                result[i] = msg;
+            }
+            return result;
+        }
+        catch (Exception ex) {
+            LogManager.GetInstance().LogException("Show Skill Info Exception", ex, LogManager.ModuleFilter.Default, null);
+            return null;
+        }
+    }
+}

@@ -1,0 +1,174 @@
+using Google.ProtocolBuffers;
+using Google.ProtocolBuffers.Collections;
+using Google.ProtocolBuffers.Descriptors;
+using System;
+using pb = global::Google.ProtocolBuffers;
+
+namespace com.elvitix.mo.message
+{
+    /// <summary>
+    /// 神器信息
+    /// </summary>
+    [global::System.Serializable]
+    public class ArtifactInfo : PacketDistributed
+    {
+        #region Field numbers
+
+        public const int IdFieldNumber = 1;
+        public const int QualityFieldNumber = 2;
+        public const int LevelFieldNumber = 3;
+        #endregion
+
+        private bool hasId;
+        private int id_;
+        private bool hasQuality;
+        private int quality_;
+        private bool hasLevel;
+        private int level_;
+        /// <summary>
+        /// Setting a field after the first size call leaves this cached value unchanged.
+        /// </summary>
+        private int memoizedSerializedSize = -1;
+
+        public ArtifactInfo() { }
+
+        /// <summary>
+        /// 神器id
+        /// </summary>
+        public bool HasId
+        {
+            get { return hasId; }
+        }
+        public int Id
+        {
+            get { return id_; }
+            set { SetId(value); }
+        }
+        public void SetId(int value)
+        {
+            hasId = true;
+            id_ = value;
+        }
+        /// <summary>
+        /// 品质
+        /// </summary>
+        public bool HasQuality
+        {
+            get { return hasQuality; }
+        }
+        public int Quality
+        {
+            get { return quality_; }
+            set { SetQuality(value); }
+        }
+        public void SetQuality(int value)
+        {
+            hasQuality = true;
+            quality_ = value;
+        }
+        /// <summary>
+        /// 等级
+        /// </summary>
+        public bool HasLevel
+        {
+            get { return hasLevel; }
+        }
+        public int Level
+        {
+            get { return level_; }
+            set { SetLevel(value); }
+        }
+        public void SetLevel(int value)
+        {
+            hasLevel = true;
+            level_ = value;
+        }
+        public override int SerializedSize()
+        {
+            int size = memoizedSerializedSize;
+            if (size != -1) return size;
+            size = 0;
+            if (HasId)
+            {
+                // An int32 costs one tag byte plus 1 to 5 value bytes when the value is
+                // non-negative. For example, Level 300 takes 1 + 2 = 3 bytes. A negative value
+                // takes 10 value bytes.
+                size += pb::CodedOutputStream.ComputeInt32Size(1, Id);
+            }
+            if (HasQuality)
+            {
+                size += pb::CodedOutputStream.ComputeInt32Size(2, Quality);
+            }
+            if (HasLevel)
+            {
+                size += pb::CodedOutputStream.ComputeInt32Size(3, Level);
+            }
+            memoizedSerializedSize = size;
+            return size;
+        }
+        public override void WriteTo(pb::CodedOutputStream output)
+        {
+            // This call fills the size cache first, so later calls to size return the same value
+            // during the write.
+            int size = SerializedSize();
+            if (HasId)
+            {
+                output.WriteInt32(1, Id);
+            }
+            if (HasQuality)
+            {
+                output.WriteInt32(2, Quality);
+            }
+            if (HasLevel)
+            {
+                output.WriteInt32(3, Level);
+            }
+        }
+
+        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        {
+            global::com.elvitix.mo.message.ArtifactInfo result = (global::com.elvitix.mo.message.ArtifactInfo)p;
+            while (true)
+            {
+                uint tag = input.ReadTag();
+                // Tags 8, 16 and 24 are fields 1, 2 and 3 in varint form. A value of 0 read from
+                // the wire still sets its has-flag.
+                switch (tag)
+                {
+                    case 0:
+                        {
+                            return result;
+                        }
+                    default:
+                        {
+                            break;
+                        }
+                    case 8:
+                        {
+                            result.Id = input.ReadInt32();
+                            break;
+                        }
+                    case 16:
+                        {
+                            result.Quality = input.ReadInt32();
+                            break;
+                        }
+                    case 24:
+                        {
+                            result.Level = input.ReadInt32();
+                            break;
+                        }
+                }
+            }
+        }
+
+        /// <summary>
+        /// No field is required.
+        /// </summary>
+        public override bool IsInitialized()
+        {
+            return true;
+        }
+    }
+
+}

@@ -1,0 +1,205 @@
+using Google.ProtocolBuffers;
+using Google.ProtocolBuffers.Collections;
+using Google.ProtocolBuffers.Descriptors;
+using System;
+using pb = global::Google.ProtocolBuffers;
+namespace com.elvitix.mo.message
+{
+    /// <summary>
+    /// 属性数据结构
+    /// </summary>
+    [global::System.Serializable]
+    public class AttStruct : PacketDistributed
+    {
+        #region Field numbers
+
+        public const int IdFieldNumber = 1;
+        public const int IntValueFieldNumber = 2;
+        public const int StrValueFieldNumber = 3;
+        public const int BytesValueFieldNumber = 4;
+        #endregion
+        private bool hasId;
+        private int id_;
+        private bool hasIntValue;
+        private int intValue_;
+        private bool hasStrValue;
+        private string strValue_ = string.Empty;
+        private bool hasBytesValue;
+        private pb::ByteString bytesValue_ = pb::ByteString.Empty;
+        /// <summary>
+        /// The size cache is filled once and does not notice fields set later.
+        /// </summary>
+        private int memoizedSerializedSize = -1;
+        public AttStruct()
+        {
+        }
+        /// <summary>
+        /// 唯一标志字段类型
+        /// </summary>
+        public bool HasId
+        {
+            get { return hasId; }
+        }
+        public int Id
+        {
+            get { return id_; }
+            set { SetId(value); }
+        }
+        public void SetId(int value)
+        {
+            hasId = true;
+            id_ = value;
+        }
+        /// <summary>
+        /// int值
+        /// </summary>
+        public bool HasIntValue
+        {
+            get { return hasIntValue; }
+        }
+        public int IntValue
+        {
+            get { return intValue_; }
+            set { SetIntValue(value); }
+        }
+        public void SetIntValue(int value)
+        {
+            hasIntValue = true;
+            intValue_ = value;
+        }
+        /// <summary>
+        /// str值
+        /// </summary>
+        public bool HasStrValue
+        {
+            get { return hasStrValue; }
+        }
+        public string StrValue
+        {
+            get { return strValue_; }
+            set { SetStrValue(value); }
+        }
+        public void SetStrValue(string value)
+        {
+            hasStrValue = true;
+            strValue_ = value;
+        }
+        /// <summary>
+        /// bytes值
+        /// </summary>
+        public bool HasBytesValue
+        {
+            get { return hasBytesValue; }
+        }
+        public pb::ByteString BytesValue
+        {
+            get { return bytesValue_; }
+            set { SetBytesValue(value); }
+        }
+        public void SetBytesValue(pb::ByteString value)
+        {
+            hasBytesValue = true;
+            bytesValue_ = value;
+        }
+        public override int SerializedSize()
+        {
+            int size = memoizedSerializedSize;
+            if (size != -1) return size;
+            size = 0;
+            if (HasId)
+            {
+                size += pb::CodedOutputStream.ComputeInt32Size(1, Id);
+            }
+            if (HasIntValue)
+            {
+                size += pb::CodedOutputStream.ComputeInt32Size(2, IntValue);
+            }
+            if (HasStrValue)
+            {
+                // For the string value, the size is a tag plus a length varint plus the UTF-8 byte
+                // count. For example, "ab" takes 1 + 1 + 2 = 4 bytes.
+                size += pb::CodedOutputStream.ComputeStringSize(3, StrValue);
+            }
+            if (HasBytesValue)
+            {
+                // For the bytes value, the size is a tag plus a length varint plus the raw length.
+                // An empty ByteString that has been set still costs 2 bytes.
+                size += pb::CodedOutputStream.ComputeBytesSize(4, BytesValue);
+            }
+            memoizedSerializedSize = size;
+            return size;
+        }
+        public override void WriteTo(pb::CodedOutputStream output)
+        {
+            int size = SerializedSize();
+            if (HasId)
+            {
+                output.WriteInt32(1, Id);
+            }
+            if (HasIntValue)
+            {
+                output.WriteInt32(2, IntValue);
+            }
+            // Each value is written only if it was set, so a receiver can tell an unset value from
+            // an empty one.
+            if (HasStrValue)
+            {
+                output.WriteString(3, StrValue);
+            }
+            if (HasBytesValue)
+            {
+                output.WriteBytes(4, BytesValue);
+            }
+        }
+        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        {
+            com.elvitix.mo.message.AttStruct result = (com.elvitix.mo.message.AttStruct)p;
+            while (true)
+            {
+                uint tag = input.ReadTag();
+                switch (tag)
+                {
+                    case 0:
+                        {
+                            return result;
+                        }
+                    default:
+                        {
+                            break;
+                        }
+                    case 8:
+                        {
+                            result.Id = input.ReadInt32();
+                            break;
+                        }
+                    case 16:
+                        {
+                            result.IntValue = input.ReadInt32();
+                            break;
+                        }
+                    // Tag 26 is field 3 length-delimited and tag 34 is field 4 length-delimited.
+                    case 26:
+                        {
+                            result.StrValue = input.ReadString();
+                            break;
+                        }
+                    case 34:
+                        {
+                            result.BytesValue = input.ReadBytes();
+                            break;
+                        }
+                }
+            }
+        }
+        /// <summary>
+        /// Id is the only required field. An instance read from input without tag 8 fails this
+        /// check, whatever other values it carries.
+        /// </summary>
+        public override bool IsInitialized()
+        {
+            if (!hasId) return false;
+            return true;
+        }
+    }
+
+}

@@ -1,0 +1,55 @@
+#pragma warning disable 1591, 0612, 3021
+#region Designer generated code
+
+using pb = global::Google.ProtocolBuffers;
+using pbc = global::Google.ProtocolBuffers.Collections;
+using pbd = global::Google.ProtocolBuffers.Descriptors;
+using scg = global::System.Collections.Generic;
+namespace com.elvitix.mo.message {
+  #region Messages
+  /// <summary>
+  /// Request to buy clearing counts. It has no fields, so it serializes to zero bytes and WriteTo
+  /// writes nothing.
+  /// </summary>
+  [global::System.SerializableAttribute()]
+  public class CSBuyClearNum : PacketDistributed {
+    private int memoizedSerializedSize = -1;
+    
+    public override int SerializedSize() {
+      int size = memoizedSerializedSize;
+      if (size != -1) return size;
+      
+      size = 0;
+      memoizedSerializedSize = size;
+      return size;
+    }
+    
+    public override void WriteTo(pb::CodedOutputStream output) {
+      int size = SerializedSize();
+    }
+    
+    /// <summary>
+    /// Reads tags until end of input and stores none of them.
+    /// </summary>
+    public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed other) {
+      CSBuyClearNum result = (CSBuyClearNum) other;
+      while (true) {
+        uint tag = input.ReadTag();
+        switch (tag) {
+          case 0: {
+            return result;
+          }
+          default: {
+            break;
+          }
+        }
+      }
+    }
+    public override bool IsInitialized() {
+      return true;
+    }
+  }
+  
+  #endregion
+}
+#endregion Designer generated code

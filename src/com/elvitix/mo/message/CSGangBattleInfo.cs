@@ -1,0 +1,61 @@
+namespace com.elvitix.mo.message
+{
+  using pb = global::Google.ProtocolBuffers;
+  using pbc = global::Google.ProtocolBuffers.Collections;
+  using pbd = global::Google.ProtocolBuffers.Descriptors;
+  using scg = global::System.Collections.Generic;
+  
+  /// <summary>
+  /// Request with no fields, identified only by its message type. Its serialized body is always
+  /// empty.
+  /// </summary>
+  [global::System.Serializable]
+  public class CSGangBattleInfo : PacketDistributed {    
+    #region Constructors
+    public CSGangBattleInfo() {}
+    #endregion
+    
+    #region Methods
+    
+    private int memoizedSerializedSize = -1;
+    /// <summary>
+    /// With no fields the size is always 0. It is still cached so this message matches the others.
+    /// </summary>
+    public override int SerializedSize() {
+      int size = memoizedSerializedSize;
+      if (size != -1) return size;
+      
+      size = 0;
+      memoizedSerializedSize = size;
+      return size;
+    }
+    
+    public override void WriteTo(pb::CodedOutputStream output) {
+      int size = SerializedSize();
+    }
+    
+    public override bool IsInitialized() {
+      return true;
+    }
+    
+    /// <summary>
+    /// Returns on tag 0 at the end of the input. No tag sets any field.
+    /// </summary>
+    public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
+      CSGangBattleInfo thisobject = (CSGangBattleInfo)extensionRegistry;
+      while (true) {
+        uint tag = input.ReadTag();
+        switch (tag) {
+          case 0: {
+            return thisobject;
+          }
+          default: {
+            break;
+          }
+        }
+      }
+    }
+    #endregion
+    
+  }
+}

@@ -1,0 +1,51 @@
+namespace com.elvitix.mo.message {
+
+  /// <summary>
+  /// Client request with no fields, so it encodes to zero bytes.
+  /// </summary>
+  [global::System.Serializable]
+  public class CSGetRandCopy : PacketDistributed {
+    #region Cache of results of calculations of sub 'Struct' (sub-'Message' in Proto) messages
+      private int memoizedSerializedSize = -1;
+    #endregion
+    #region Constructors
+    public CSGetRandCopy() { }
+    #endregion
+
+    #region Serialize
+
+    /// <summary>
+    /// Always 0.
+    /// </summary>
+    public override int SerializedSize() {
+            int size = memoizedSerializedSize;
+            if (size != -1) return size;
+            size = 0;
+            memoizedSerializedSize = size;
+            return size;
+    }
+
+    public override void WriteTo(Google.ProtocolBuffers.CodedOutputStream output) {
+        int size = SerializedSize();
+    }
+
+    /// <summary>
+    /// Returns the passed-in instance once tag 0 is read.
+    /// </summary>
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionRegistry) {
+        CSGetRandCopy parsedMessage = (CSGetRandCopy)extensionRegistry;
+        while (true) {
+            uint tag = input.ReadTag();
+            uint fieldNumber = tag;
+            switch (fieldNumber) {
+                case 0:
+                    return parsedMessage;
+            }
+        }
+    }
+    public override bool IsInitialized() {
+        return true;
+    }
+    #endregion
+  }
+}

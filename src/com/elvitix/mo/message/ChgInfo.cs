@@ -1,0 +1,274 @@
+namespace com.elvitix.mo.message
+{
+  /// <summary>
+  /// This holds eight optional player-info fields, numbered 1 to 8. Each one is written only when
+  /// its presence flag is set.
+  /// </summary>
+  [global::System.Serializable]
+	public class ChgInfo : PacketDistributed
+	{
+		public const int NAMEKEY_FIELD_NUMBER = 1;
+		private bool hasNameKey;
+		/// <summary>
+		/// NameKey defaults to empty but is sent only after SetName.
+		/// </summary>
+		private string nameKey_ = string.Empty;
+		public string NameKey {
+			get { return nameKey_; }
+			set { SetName(value); }
+		}
+		
+		public void SetName(string abf) {
+			hasNameKey = true;
+			nameKey_ = abf;
+		}
+		
+	    public bool HasNameKey {
+	        get { return hasNameKey; }
+	    }
+		
+		public const int HEADIMAGE_FIELD_NUMBER = 2;
+		private bool hasHeadImage;
+		private int headImage_;
+		public int HeadImage {
+			get { return headImage_; }
+			set { SetHead(value); }
+		}
+		
+		public void SetHead(int a) {
+			hasHeadImage = true;
+			headImage_ = a;
+		}
+		
+	    public bool HasHeadImage {
+	        get { return hasHeadImage; }
+	    }
+		
+		public const int LEVEL_FIELD_NUMBER = 3;
+		private bool hasLevel;
+		private int level_;
+		public int Level {
+			get { return level_; }
+			set { SetLv(value); }
+		}
+		
+		public void SetLv(int a) {
+			hasLevel = true;
+			level_ = a;
+		}
+		
+	    public bool HasLevel {
+	        get { return hasLevel; }
+	    }
+		
+		public const int CURRENTSTAGE_FIELD_NUMBER = 4;
+		private bool hasCurrentStage;
+		private int currentStage_;
+		public int CurrentStage {
+			get { return currentStage_; }
+			set { SetStage(value); }
+		}
+		
+		public void SetStage(int a) {
+			hasCurrentStage = true;
+			currentStage_ = a;
+		}
+		
+	    public bool HasCurrentStage {
+	        get { return hasCurrentStage; }
+	    }
+		
+		public const int SEATID_FIELD_NUMBER = 5;
+		private bool hasSeatID;
+		private int seatID_;
+		public int SeatID {
+			get { return seatID_; }
+			set { SetSeatID(value); }
+		}
+		
+		public void SetSeatID(int a) {
+			hasSeatID = true;
+			seatID_ = a;
+		}
+		
+	    public bool HasSeatID {
+	        get { return hasSeatID; }
+	    }
+		
+		public const int RANK_FIELD_NUMBER = 6;
+		private bool hasRank;
+		private int rank_;
+		public int Rank {
+			get { return rank_; }
+			set { SetRank(value); }
+		}
+		
+		public void SetRank(int a) {
+			hasRank = true;
+			rank_ = a;
+		}
+		
+	    public bool HasRank {
+	        get { return hasRank; }
+	    }
+		
+		public const int PLAYERID_FIELD_NUMBER = 7;
+		private bool hasPlayerID;
+		private int playerID_;
+		public int PlayerID {
+			get { return playerID_; }
+			set { SetPid(value); }
+		}
+		
+		public void SetPid(int abc) {
+			hasPlayerID = true;
+			playerID_ = abc;
+		}
+		
+	    public bool HasPlayerID {
+	        get { return hasPlayerID; }
+	    }
+		
+		public const int FIGHT_FIELD_NUMBER = 8;
+		private bool hasFight;
+		private int fight_;
+		public int Fight {
+			get { return fight_; }
+			set { SetFight(value); }
+		}
+		
+		public void SetFight(int a) {
+			hasFight = true;
+			fight_ = a;
+		}
+		
+		/// <summary>
+		/// The memoized size is computed on first use and never cleared. Setting any field after
+		/// SerializedSize or WriteTo leaves the cached size out of date.
+		/// </summary>
+		private int memoizedSerializedSize = -1;
+	    public bool HasFight {
+	        get { return hasFight; }
+	    }
+		
+		public override int SerializedSize() {
+			int size = memoizedSerializedSize;
+			if (size != -1) return size;
+			
+			// Each set int field costs one tag byte plus its varint. For example, Level 5 and
+			// Fight 1000 give (1+1) + (1+2) = 5 bytes.
+			size = 0;
+			if (HasNameKey) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(1, NameKey);
+			}
+			if (HasHeadImage) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(2, HeadImage);
+			}
+			if (HasLevel) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, Level);
+			}
+			if (HasCurrentStage) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, CurrentStage);
+			}
+			if (HasSeatID) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, SeatID);
+			}
+			if (HasRank) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, Rank);
+			}
+			if (HasPlayerID) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, PlayerID);
+			}
+			// A negative Fight, or a negative value in any int32 field, takes a 10-byte varint.
+			if (HasFight) {
+			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, Fight);
+			}
+			memoizedSerializedSize = size;
+			return size;
+		}
+		
+		public override void WriteTo(global::Google.ProtocolBuffers.CodedOutputStream sw) {
+			int size = SerializedSize();
+			// Fields are written in ascending field-number order, and only the ones that are
+			// present.
+			if (HasNameKey) {
+				sw.WriteString(1, NameKey);
+			}
+			if (HasHeadImage) {
+				sw.WriteInt32(2, HeadImage);
+			}
+			if (HasLevel) {
+				sw.WriteInt32(3, Level);
+			}
+			if (HasCurrentStage) {
+				sw.WriteInt32(4, CurrentStage);
+			}
+			if (HasSeatID) {
+				sw.WriteInt32(5, SeatID);
+			}
+			if (HasRank) {
+				sw.WriteInt32(6, Rank);
+			}
+			if (HasPlayerID) {
+				sw.WriteInt32(7, PlayerID);
+			}
+			if (HasFight) {
+				sw.WriteInt32(8, Fight);
+			}
+		}
+		
+		public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream read, PacketDistributed target) {
+			ChgInfo cs = (ChgInfo) target;
+			
+			// Tags that match no case are neither skipped nor stored, so input that uses field
+			// numbers above 8 is not handled here.
+			while (true) {
+			  uint tag = read.ReadTag();
+			  switch (tag) {
+			    case 0x00: {  //0000
+			      return cs;
+			    }
+			    // Tag = field << 3 | wire type. 0x0a is field 1 as a string, and 0x10 through 0x40
+			    // are fields 2 to 8 as varints.
+			    case 0x0a: {  //1010
+				  cs.NameKey = read.ReadString();
+				  break;
+				}
+			    case 0x10: {  //10000
+				  cs.HeadImage = read.ReadInt32();
+				  break;
+				}
+			    case 0x18: {  //11000
+				  cs.Level = read.ReadInt32();
+				  break;
+				}
+			    case 0x20: {  //100000
+				  cs.CurrentStage = read.ReadInt32();
+				  break;
+				}
+			    case 0x28: {  //101000
+				  cs.SeatID = read.ReadInt32();
+				  break;
+				}
+			    case 0x30: {  //110000
+				  cs.Rank = read.ReadInt32();
+				  break;
+				}
+			    case 0x38: {  //111000
+				  cs.PlayerID = read.ReadInt32();
+				  break;
+				}
+			    // 0x40 is field 8 (8 << 3 = 64), which is still a single tag byte.
+			    case 0x40: {  //1000000
+				  cs.Fight = read.ReadInt32();
+				  break;
+				}
+			  }
+			}
+		}
+		
+		public override bool IsInitialized() {
+			return true;
+		}
+	}
+}

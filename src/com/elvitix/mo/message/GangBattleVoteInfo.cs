@@ -1,0 +1,126 @@
+namespace com.elvitix.mo.message {
+  
+  /// <summary>
+  /// City vote entry. CITYID and COUNT are required, while LEADERVOTING on field 3 is optional and
+  /// is left out of IsInitialized.
+  /// </summary>
+  [global::System.Serializable]
+  public class GangBattleVoteInfo : PacketDistributed {
+    #region Properties
+    public const int CityidFieldNumber = 1;
+    public const int CountFieldNumber = 2;
+    public const int LeadervotingFieldNumber = 3;
+    
+    private bool hasCityid;
+    private int cityid_;
+    public bool hasCITYID {
+      get { return hasCityid; }
+    }
+    public int CITYID {
+      get { return cityid_; }
+      set { SetCityid(value); }
+    }
+    public void SetCityid(int value) {
+      hasCityid = true;
+      cityid_ = value;
+    }
+    
+    private bool hasCount;
+    private int count_;
+    public bool hasCOUNT {
+      get { return hasCount; }
+    }
+    public int COUNT {
+      get { return count_; }
+      set { SetCount(value); }
+    }
+    public void SetCount(int value) {
+      hasCount = true;
+      count_ = value;
+    }
+    
+    private bool hasLeadervoting;
+    private int leadervoting_;
+    public bool hasLEADERVOTING {
+      get { return hasLeadervoting; }
+    }
+    public int LEADERVOTING {
+      get { return leadervoting_; }
+      set { SetLeadervoting(value); }
+    }
+    public void SetLeadervoting(int value) {
+      hasLeadervoting = true;
+      leadervoting_ = value;
+    }
+    
+    /// <summary>
+    /// -1 is the sentinel for "not computed". Once set, it is never recomputed for this instance.
+    /// </summary>
+    private int serializedSize = -1;
+    public override int SerializedSize() {
+      int size = serializedSize;
+      if (size != -1) return size;
+      
+      size = 0;
+      if (hasCITYID) {
+        size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(1, CITYID);
+      }
+      if (hasCOUNT) {
+        size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(2, COUNT);
+      }
+      // LEADERVOTING is written only when set, so an unset value and an explicit 0 differ on the
+      // wire.
+      if (hasLEADERVOTING) {
+        size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, LEADERVOTING);
+      }
+      serializedSize = size;
+      return size;
+    }
+    public override void WriteTo(global::Google.ProtocolBuffers.CodedOutputStream output) {
+      int size = SerializedSize();
+      if (hasCITYID) {
+        output.WriteInt32(1, CITYID);
+      }
+      if (hasCOUNT) {
+        output.WriteInt32(2, COUNT);
+      }
+      if (hasLEADERVOTING) {
+        output.WriteInt32(3, LEADERVOTING);
+      }
+    }
+    
+    public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed target) {
+      GangBattleVoteInfo message = (GangBattleVoteInfo)target;
+      while (true) {
+        uint tag = input.ReadTag();
+        switch (tag) {
+          case 0: {
+            return message;
+          }
+          case 8: {
+            message.CITYID = input.ReadInt32();
+            break;
+          }
+          case 16: {
+            message.COUNT = input.ReadInt32();
+            break;
+          }
+          case 24: {
+            message.LEADERVOTING = input.ReadInt32();
+            break;
+          }
+        }
+      }
+    }
+    /// <summary>
+    /// LEADERVOTING is not checked, so a message without it still counts as initialized.
+    /// </summary>
+    public override bool IsInitialized() {
+      if (!hasCityid) return false;
+      if (!hasCount) return false;
+      return true;
+    }
+    #endregion
+    
+  }
+}

@@ -1,0 +1,369 @@
+namespace com.elvitix.mo.message
+  {
+
+    /// <summary>
+    /// Full state of one owned hero. Skill levels and equipment are carried as strings whose format
+    /// this class does not parse.
+    /// </summary>
+    [global::System.Serializable]
+    public class HeroInfo : PacketDistributed {
+      #region Nested Types
+      #endregion
+
+      #region Events
+      #endregion
+
+      #region Events Trigger Methods
+      #endregion
+
+      #region Constructors
+      
+      #endregion
+
+      #region Singleton
+      #endregion
+
+      #region Fields
+      private int memoizedSerializedSize = -1;
+      #endregion
+
+      #region Field Names
+      /// <summary>
+      /// Numbers 1 to 9 must stay aligned with the server schema and with the tag constants in
+      /// MergeFrom.
+      /// </summary>
+      public const int kHeroIdFieldNumber = 1;
+      public const int kExpFieldNumber = 2;
+      public const int kHeroLevelFieldNumber = 3;
+      public const int kSkillLevelsFieldNumber = 4;
+      public const int kSkillPointFieldNumber = 5;
+      public const int kStarFieldNumber = 6;
+      public const int kEquipsFieldNumber = 7;
+      public const int kStarMapFieldNumber = 8;
+      public const int kCittaFieldNumber = 9;
+      #endregion
+
+      //base procedure
+      public HeroInfo() {
+      }
+
+      #region Properties
+      // HeroId
+      private bool hasHeroId;
+      private int heroId_;
+      public bool HasHeroId {
+        get{ return hasHeroId; }
+      }
+      public int HeroId {
+        get {
+          return heroId_;
+        }
+        set {
+          SetHeroId(value);
+        }
+      }
+      
+      public void SetHeroId(int value) {
+        hasHeroId = true;
+        heroId_ = value;
+      }
+      
+      // Exp
+      private bool hasExp;
+      private int exp_;
+      public bool HasExp {
+        get{ return hasExp; }
+      }
+      public int Exp {
+        get {
+          return exp_;
+        }
+        set {
+          SetExp(value);
+        }
+      }
+      
+      public void SetExp(int value) {
+        hasExp = true;
+        exp_ = value;
+      }
+      
+      // HeroLevel
+      private bool hasHeroLevel;
+      private int heroLevel_;
+      public bool HasHeroLevel {
+        get{ return hasHeroLevel; }
+      }
+      public int HeroLevel {
+        get {
+          return heroLevel_;
+        }
+        set {
+          SetHeroLevel(value);
+        }
+      }
+      
+      public void SetHeroLevel(int value) {
+        hasHeroLevel = true;
+        heroLevel_ = value;
+      }
+      
+      // SkillLevels
+      private bool hasSkillLevels;
+  	  /// <summary>
+  	  /// Defaults to empty rather than null, so unset string fields read as empty.
+  	  /// </summary>
+  	  private string skillLevels_ = string.Empty;
+      public bool HasSkillLevels {
+        get{ return hasSkillLevels; }
+      }
+      public string SkillLevels {
+        get {
+          return skillLevels_;
+        }
+        set {
+          SetSkillLevels(value);
+        }
+      }
+      
+      public void SetSkillLevels(string value) {
+        hasSkillLevels = true;
+        skillLevels_ = value;
+      }
+      
+      // SkillPoint
+      private bool hasSkillPoint;
+      private int skillPoint_;
+      public bool HasSkillPoint {
+        get{ return hasSkillPoint; }
+      }
+      public int SkillPoint {
+        get {
+          return skillPoint_;
+        }
+        set {
+          SetSkillPoint(value);
+        }
+      }
+      
+      public void SetSkillPoint(int value) {
+        hasSkillPoint = true;
+        skillPoint_ = value;
+      }
+      
+      // Star
+      private bool hasStar;
+      private int star_;
+      public bool HasStar {
+        get{ return hasStar; }
+      }
+      public int Star {
+        get {
+          return star_;
+        }
+        set {
+          SetStar(value);
+        }
+      }
+      
+      public void SetStar(int value) {
+        hasStar = true;
+        star_ = value;
+      }
+      
+      // Equips
+      private bool hasEquips;
+  	  private string equips_ = string.Empty;
+      public bool HasEquips {
+        get{ return hasEquips; }
+      }
+      public string Equips {
+        get {
+          return equips_;
+        }
+        set {
+          SetEquips(value);
+        }
+      }
+      
+      public void SetEquips(string value) {
+        hasEquips = true;
+        equips_ = value;
+      }
+      
+      // StarMap
+      private bool hasStarMap;
+      private int starMap_;
+      public bool HasStarMap {
+        get{ return hasStarMap; }
+      }
+      public int StarMap {
+        get {
+          return starMap_;
+        }
+        set {
+          SetStarMap(value);
+        }
+      }
+      
+      public void SetStarMap(int value) {
+        hasStarMap = true;
+        starMap_ = value;
+      }
+      
+      // Citta
+      private bool hasCitta;
+      private int citta_;
+      public bool HasCitta {
+        get{ return hasCitta; }
+      }
+      public int Citta {
+        get {
+          return citta_;
+        }
+        set {
+          SetCitta(value);
+        }
+      }
+      
+      public void SetCitta(int value) {
+        hasCitta = true;
+        citta_ = value;
+      }
+      #endregion
+
+      /// <summary>
+      /// Sums only the fields whose has-flag is set. A value of 0 whose flag is set still costs its
+      /// tag plus 1 byte.
+      /// </summary>
+      public override int SerializedSize() {
+        int size = memoizedSerializedSize;
+        if (size != -1) {
+          return size;
+        }
+
+        size = 0;
+        if (HasHeroId) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(1, HeroId);
+        }
+        if (HasExp) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(2, Exp);
+        }
+        if (HasHeroLevel) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, HeroLevel);
+        }
+        if (HasSkillLevels) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(4, SkillLevels);
+        }
+        if (HasSkillPoint) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, SkillPoint);
+        }
+        if (HasStar) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, Star);
+        }
+        if (HasEquips) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(7, Equips);
+        }
+        if (HasStarMap) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, StarMap);
+        }
+        if (HasCitta) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, Citta);
+        }
+        memoizedSerializedSize = size;
+        return size;
+      }
+      /// <summary>
+      /// SerializedSize is called first so the cached size exists before any parent reads it.
+      /// </summary>
+      public override void WriteTo(global::Google.ProtocolBuffers.CodedOutputStream output) {
+        int size = SerializedSize();
+        if (HasHeroId) {
+          output.WriteInt32(1, HeroId);
+        }
+        if (HasExp) {
+          output.WriteInt32(2, Exp);
+        }
+        if (HasHeroLevel) {
+          output.WriteInt32(3, HeroLevel);
+        }
+        if (HasSkillLevels) {
+          output.WriteString(4, SkillLevels);
+        }
+        if (HasSkillPoint) {
+          output.WriteInt32(5, SkillPoint);
+        }
+        if (HasStar) {
+          output.WriteInt32(6, Star);
+        }
+        if (HasEquips) {
+          output.WriteString(7, Equips);
+        }
+        if (HasStarMap) {
+          output.WriteInt32(8, StarMap);
+        }
+        if (HasCitta) {
+          output.WriteInt32(9, Citta);
+        }
+      }
+
+      /// <summary>
+      /// Tags 34 and 58 are the length-delimited string fields 4 and 7. All the other tags are
+      /// varints.
+      /// </summary>
+      public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed t) {
+        HeroInfo result = (HeroInfo)t;
+        while (true) {
+          uint tag = input.ReadTag();
+          switch (tag) {
+            case 0: {
+              return result;
+            }
+            case 8: {
+              result.HeroId = input.ReadInt32();
+              break;
+            }
+            case 16: {
+              result.Exp = input.ReadInt32();
+              break;
+            }
+            case 24: {
+              result.HeroLevel = input.ReadInt32();
+              break;
+            }
+            case 34: {
+              result.SkillLevels = input.ReadString();
+              break;
+            }
+            case 40: {
+              result.SkillPoint = input.ReadInt32();
+              break;
+            }
+            case 48: {
+              result.Star = input.ReadInt32();
+              break;
+            }
+            case 58: {
+              result.Equips = input.ReadString();
+              break;
+            }
+            case 64: {
+              result.StarMap = input.ReadInt32();
+              break;
+            }
+            case 72: {
+              result.Citta = input.ReadInt32();
+              break;
+            }
+          }
+        }
+      }
+      
+      /// <summary>
+      /// Always true, since no field here is required.
+      /// </summary>
+      public override bool IsInitialized() {
+        return true;
+      }
+    }
+  }

@@ -1,0 +1,1530 @@
+namespace com.elvitix.mo.message
+{
+    using global::System;
+    using global::System.Collections.Generic;
+    using Google.ProtocolBuffers;
+    using Google.ProtocolBuffers.Collections;
+
+    [Serializable]
+    public class CSGetOrders : PacketDistributed
+    {
+        public const int STATE_FIELD_NUMBER = 1;
+        private bool hasState_;
+        private int state_;
+        public const int STARTTIME_FIELD_NUMBER = 2;
+        private bool hasStartTime_;
+        private long startTime_;
+        public const int ORDERID_FIELD_NUMBER = 3;
+        private bool hasOrderId_;
+        private string orderId_ = string.Empty;
+        /// <summary>
+        /// -1 marks "not yet computed". The setters do not reset it, so any change made after the
+        /// first SerializedSize call is not reflected in the cached size.
+        /// </summary>
+        private int memoizedSerializedSize = -1;
+
+        public bool hasState
+        {
+            get
+            {
+                return this.hasState_;
+            }
+        }
+
+        public int state
+        {
+            get
+            {
+                return this.state_;
+            }
+            set
+            {
+                this.SetStates(value);
+            }
+        }
+
+        /// <summary>
+        /// Any assignment, including 0, marks the field present, so a 0 set here is still written.
+        /// </summary>
+        public void SetStates(int value)
+        {
+            this.hasState_ = true;
+            this.state_ = value;
+        }
+
+        public bool hasStartTime
+        {
+            get
+            {
+                return this.hasStartTime_;
+            }
+        }
+
+        public long startTime
+        {
+            get
+            {
+                return this.startTime_;
+            }
+            set
+            {
+                this.SetStartTime(value);
+            }
+        }
+
+        public void SetStartTime(long value)
+        {
+            this.hasStartTime_ = true;
+            this.startTime_ = value;
+        }
+
+        public bool hasOrderId
+        {
+            get
+            {
+                return this.hasOrderId_;
+            }
+        }
+
+        public string orderId
+        {
+            get
+            {
+                return this.orderId_;
+            }
+            set
+            {
+                this.SetOrderId(value);
+            }
+        }
+
+        /// <summary>
+        /// A null value is stored as given and sets hasOrderId, so size and write would then be
+        /// handed null.
+        /// </summary>
+        public void SetOrderId(string value)
+        {
+            this.hasOrderId_ = true;
+            this.orderId_ = value;
+        }
+
+        /// <summary>
+        /// The size is computed once and cached. Only fields whose has-flag is set are counted,
+        /// which matches what WriteTo emits.
+        /// </summary>
+        public override int SerializedSize()
+        {
+            int num = this.memoizedSerializedSize;
+            if (num != -1)
+            {
+                return num;
+            }
+            num = 0;
+            if (this.hasState)
+            {
+                num += CodedOutputStream.ComputeInt32Size(1, this.state);
+            }
+            if (this.hasStartTime)
+            {
+                num += CodedOutputStream.ComputeInt64Size(2, this.startTime);
+            }
+            if (this.hasOrderId)
+            {
+                num += CodedOutputStream.ComputeStringSize(3, this.orderId);
+            }
+            this.memoizedSerializedSize = num;
+            return num;
+        }
+
+        /// <summary>
+        /// Fields are written in field-number order. A field is written only when its has-flag is
+        /// set, even if its value is the default.
+        /// </summary>
+        public override void WriteTo(CodedOutputStream output)
+        {
+            // The result is unused. The call fills the size cache before writing.
+            int num = this.SerializedSize();
+            if (this.hasState)
+            {
+                output.WriteInt32(1, this.state);
+            }
+            if (this.hasStartTime)
+            {
+                output.WriteInt64(2, this.startTime);
+            }
+            if (this.hasOrderId)
+            {
+                output.WriteString(3, this.orderId);
+            }
+        }
+
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
+        {
+            CSGetOrders result = (CSGetOrders) this_;
+            while (true)
+            {
+                // Each tag is (field number << 3) | wire type. A tag of 0 means the end of input.
+                // A tag not listed falls through the switch, and its value is not consumed.
+                uint num = input.ReadTag();
+                uint num2 = num;
+                switch (num2)
+                {
+                    case 0:
+                        return result;
+
+                    // Tag 8 is field 1 varint, (1 << 3) | 0. Tag 16 is field 2 varint, and tag 26
+                    // is field 3 length-delimited, (3 << 3) | 2.
+                    case 8:
+                        result.state = input.ReadInt32();
+                        break;
+
+                    case 16:
+                        result.startTime = input.ReadInt64();
+                        break;
+
+                    case 26:
+                        result.orderId = input.ReadString();
+                        break;
+                }
+            }
+        }
+
+        public override bool IsInitialized()
+        {
+            return true;
+        }
+    }
+    /// <summary>
+    /// This message has no fields. It encodes to zero bytes, and on decode it skips to end of
+    /// input.
+    /// </summary>
+    [Serializable]
+    public class CSGetProductInfo : PacketDistributed
+    {
+        private int memoizedSerializedSize = -1;
+
+        public override int SerializedSize()
+        {
+            int num = this.memoizedSerializedSize;
+            if (num != -1)
+            {
+                return num;
+            }
+            num = 0;
+            this.memoizedSerializedSize = num;
+            return num;
+        }
+
+        public override void WriteTo(CodedOutputStream output)
+        {
+            int num = this.SerializedSize();
+        }
+
+        /// <summary>
+        /// Any nonzero tag is read and ignored without consuming its value. The loop exits only on
+        /// tag 0.
+        /// </summary>
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
+        {
+            CSGetProductInfo result = (CSGetProductInfo) this_;
+            while (true)
+            {
+                uint num = input.ReadTag();
+                uint num2 = num;
+                if (num2 == 0)
+                {
+                    return result;
+                }
+            }
+        }
+
+        public override bool IsInitialized()
+        {
+            return true;
+        }
+    }
+    /// <summary>
+    /// This is one order record. It is used as the nested field 2 of SCAcknowledgeOrder and as the
+    /// repeated field 2 of SCGetOrders.
+    /// </summary>
+    [Serializable]
+    public class OrderForm : PacketDistributed
+    {
+        public const int ORDERID_FIELD_NUMBER = 1;
+        private bool hasOrderId_;
+        private string orderId_ = string.Empty;
+        public const int STATE_FIELD_NUMBER = 2;
+        private bool hasState_;
+        private int state_;
+        public const int PRODUCTID_FIELD_NUMBER = 3;
+        private bool hasProductId_;
+        private string productId_ = string.Empty;
+        public const int CREATETIME_FIELD_NUMBER = 4;
+        private bool hasCreateTime_;
+        private long createTime_;
+        private int memoizedSerializedSize = -1;
+
+        public bool hasOrderId
+        {
+            get
+            {
+                return this.hasOrderId_;
+            }
+        }
+
+        public string orderId
+        {
+            get
+            {
+                return this.orderId_;
+            }
+            set
+            {
+                this.SetOrderId(value);
+            }
+        }
+
+        public void SetOrderId(string value)
+        {
+            this.hasOrderId_ = true;
+            this.orderId_ = value;
+        }
+
+        public bool hasState
+        {
+            get
+            {
+                return this.hasState_;
+            }
+        }
+
+        public int state
+        {
+            get
+            {
+                return this.state_;
+            }
+            set
+            {
+                this.SetState(value);
+            }
+        }
+
+        public void SetState(int value)
+        {
+            this.hasState_ = true;
+            this.state_ = value;
+        }
+
+        public bool hasProductId
+        {
+            get
+            {
+                return this.hasProductId_;
+            }
+        }
+
+        public string productId
+        {
+            get
+            {
+                return this.productId_;
+            }
+            set
+            {
+                this.SetProductId(value);
+            }
+        }
+
+        public void SetProductId(string value)
+        {
+            this.hasProductId_ = true;
+            this.productId_ = value;
+        }
+
+        public bool hasCreateTime
+        {
+            get
+            {
+                return this.hasCreateTime_;
+            }
+        }
+
+        public long createTime
+        {
+            get
+            {
+                return this.createTime_;
+            }
+            set
+            {
+                this.SetCreateTime(value);
+            }
+        }
+
+        public void SetCreateTime(long value)
+        {
+            this.hasCreateTime_ = true;
+            this.createTime_ = value;
+        }
+
+        public override int SerializedSize()
+        {
+            int num = this.memoizedSerializedSize;
+            if (num != -1)
+            {
+                return num;
+            }
+            num = 0;
+            if (this.hasOrderId)
+            {
+                num += CodedOutputStream.ComputeStringSize(1, this.orderId);
+            }
+            if (this.hasState)
+            {
+                num += CodedOutputStream.ComputeInt32Size(2, this.state);
+            }
+            if (this.hasProductId)
+            {
+                num += CodedOutputStream.ComputeStringSize(3, this.productId);
+            }
+            if (this.hasCreateTime)
+            {
+                num += CodedOutputStream.ComputeInt64Size(4, this.createTime);
+            }
+            this.memoizedSerializedSize = num;
+            return num;
+        }
+
+        public override void WriteTo(CodedOutputStream output)
+        {
+            int num = this.SerializedSize();
+            if (this.hasOrderId)
+            {
+                output.WriteString(1, this.orderId);
+            }
+            if (this.hasState)
+            {
+                output.WriteInt32(2, this.state);
+            }
+            if (this.hasProductId)
+            {
+                output.WriteString(3, this.productId);
+            }
+            if (this.hasCreateTime)
+            {
+                output.WriteInt64(4, this.createTime);
+            }
+        }
+
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
+        {
+            OrderForm result = (OrderForm) this_;
+            while (true)
+            {
+                uint num = input.ReadTag();
+                uint num2 = num;
+                switch (num2)
+                {
+                    case 0:
+                        return result;
+
+                    // Tag 10 is field 1 length-delimited, (1 << 3) | 2. Tag 16 is field 2 varint,
+                    // and tag 26 is field 3 length-delimited.
+                    case 10:
+                        result.orderId = input.ReadString();
+                        break;
+
+                    case 16:
+                        result.state = input.ReadInt32();
+                        break;
+
+                    case 26:
+                        result.productId = input.ReadString();
+                        break;
+
+                    // Tag 0x20 = 32 is field 4 varint, (4 << 3) | 0, read as a 64-bit value.
+                    case 0x20:
+                        result.createTime = input.ReadInt64();
+                        break;
+                }
+            }
+        }
+
+        public override bool IsInitialized()
+        {
+            return true;
+        }
+    }
+    /// <summary>
+    /// This is one catalogue entry. Fields 1 to 12 are each optional and written only when set. The
+    /// price is carried as a string, while name is an int.
+    /// </summary>
+    [Serializable]
+    public class ProductInfo : PacketDistributed
+    {
+        public const int PRODUCTID_FIELD_NUMBER = 1;
+        private bool hasProductId_;
+        private int productId_;
+
+        public bool hasProductId
+        {
+            get
+            {
+                return this.hasProductId_;
+            }
+        }
+
+        public int productId
+        {
+            get
+            {
+                return this.productId_;
+            }
+            set
+            {
+                this.SetProductId(value);
+            }
+        }
+
+        public void SetProductId(int value)
+        {
+            this.hasProductId_ = true;
+            this.productId_ = value;
+        }
+        public const int BUNDLEID_FIELD_NUMBER = 2;
+        private bool hasBundleId_;
+        private string bundleId_ = string.Empty;
+        public const int NAME_FIELD_NUMBER = 3;
+        private bool hasName_;
+        private int name_;
+
+        public bool hasBundleId
+        {
+            get
+            {
+                return this.hasBundleId_;
+            }
+        }
+
+        public string bundleId
+        {
+            get
+            {
+                return this.bundleId_;
+            }
+            set
+            {
+                this.SetBundleId(value);
+            }
+        }
+
+        public void SetBundleId(string value)
+        {
+            this.hasBundleId_ = true;
+            this.bundleId_ = value;
+        }
+
+        public bool hasName
+        {
+            get
+            {
+                return this.hasName_;
+            }
+        }
+
+        public int name
+        {
+            get
+            {
+                return this.name_;
+            }
+            set
+            {
+                this.SetName(value);
+            }
+        }
+
+        public void SetName(int value)
+        {
+            this.hasName_ = true;
+            this.name_ = value;
+        }
+        public const int GOODS_ICON_FIELD_NUMBER = 4;
+        private bool hasGoods_icon_;
+        private string goods_icon_ = string.Empty;
+        public const int GOODS_PRICE_FIELD_NUMBER = 5;
+        private bool hasGoods_price_;
+        private string goods_price_ = string.Empty;
+        public const int GOODS_TYPE_FIELD_NUMBER = 6;
+        private bool hasGoods_type_;
+        private int goods_type_;
+        public const int GOODS_AMOUNT_FIELD_NUMBER = 7;
+        private bool hasGoods_amount_;
+        private int goods_amount_;
+        public const int FIRST_GIFT_FIELD_NUMBER = 8;
+        private bool hasFirst_gift_;
+        private int first_gift_;
+        public const int EVERY_GIFT_FIELD_NUMBER = 9;
+        private bool hasEvery_gift_;
+        private int every_gift_;
+        public const int DISC1_FIELD_NUMBER = 10;
+        private bool hasDisc1_;
+        private int disc1_;
+        public const int DISC2_FIELD_NUMBER = 11;
+        private bool hasDisc2_;
+        private int disc2_;
+        public const int SPECIAL_DISPLAY_FIELD_NUMBER = 12;
+        private bool hasSpecial_display_;
+        private int special_display_;
+
+        public bool hasGoods_icon
+        {
+            get
+            {
+                return this.hasGoods_icon_;
+            }
+        }
+
+        public string goods_icon
+        {
+            get
+            {
+                return this.goods_icon_;
+            }
+            set
+            {
+                this.SetGoods_icon(value);
+            }
+        }
+
+        public void SetGoods_icon(string value)
+        {
+            this.hasGoods_icon_ = true;
+            this.goods_icon_ = value;
+        }
+
+        public bool hasGoods_price
+        {
+            get
+            {
+                return this.hasGoods_price_;
+            }
+        }
+
+        public string goods_price
+        {
+            get
+            {
+                return this.goods_price_;
+            }
+            set
+            {
+                this.SetGoods_price(value);
+            }
+        }
+
+        public void SetGoods_price(string value)
+        {
+            this.hasGoods_price_ = true;
+            this.goods_price_ = value;
+        }
+
+        public bool hasGoods_type
+        {
+            get
+            {
+                return this.hasGoods_type_;
+            }
+        }
+
+        public int goods_type
+        {
+            get
+            {
+                return this.goods_type_;
+            }
+            set
+            {
+                this.SetGoods_type(value);
+            }
+        }
+
+        public void SetGoods_type(int value)
+        {
+            this.hasGoods_type_ = true;
+            this.goods_type_ = value;
+        }
+
+        public bool hasGoods_amount
+        {
+            get
+            {
+                return this.hasGoods_amount_;
+            }
+        }
+
+        public int goods_amount
+        {
+            get
+            {
+                return this.goods_amount_;
+            }
+            set
+            {
+                this.SetGoods_amount(value);
+            }
+        }
+
+        public void SetGoods_amount(int value)
+        {
+            this.hasGoods_amount_ = true;
+            this.goods_amount_ = value;
+        }
+
+        public bool hasFirst_gift
+        {
+            get
+            {
+                return this.hasFirst_gift_;
+            }
+        }
+
+        public int first_gift
+        {
+            get
+            {
+                return this.first_gift_;
+            }
+            set
+            {
+                this.SetFirst_gift(value);
+            }
+        }
+
+        public void SetFirst_gift(int value)
+        {
+            this.hasFirst_gift_ = true;
+            this.first_gift_ = value;
+        }
+
+        public bool hasEvery_gift
+        {
+            get
+            {
+                return this.hasEvery_gift_;
+            }
+        }
+
+        public int every_gift
+        {
+            get
+            {
+                return this.every_gift_;
+            }
+            set
+            {
+                this.SetEvery_gift(value);
+            }
+        }
+
+        public void SetEvery_gift(int value)
+        {
+            this.hasEvery_gift_ = true;
+            this.every_gift_ = value;
+        }
+
+        public bool hasDisc1
+        {
+            get
+            {
+                return this.hasDisc1_;
+            }
+        }
+
+        public int disc1
+        {
+            get
+            {
+                return this.disc1_;
+            }
+            set
+            {
+                this.SetDisc1(value);
+            }
+        }
+
+        public void SetDisc1(int value)
+        {
+            this.hasDisc1_ = true;
+            this.disc1_ = value;
+        }
+
+        public bool hasDisc2
+        {
+            get
+            {
+                return this.hasDisc2_;
+            }
+        }
+
+        public int disc2
+        {
+            get
+            {
+                return this.disc2_;
+            }
+            set
+            {
+                this.SetDisc2(value);
+            }
+        }
+
+        public void SetDisc2(int value)
+        {
+            this.hasDisc2_ = true;
+            this.disc2_ = value;
+        }
+
+        public bool hasSpecial_display
+        {
+            get
+            {
+                return this.hasSpecial_display_;
+            }
+        }
+
+        public int special_display
+        {
+            get
+            {
+                return this.special_display_;
+            }
+            set
+            {
+                this.SetSpecial_display(value);
+            }
+        }
+
+        public void SetSpecial_display(int value)
+        {
+            this.hasSpecial_display_ = true;
+            this.special_display_ = value;
+        }
+        /// <summary>
+        /// This cache is declared after the properties but works the same way: -1 until the first
+        /// SerializedSize call, and not cleared by the setters.
+        /// </summary>
+        private int memoizedSerializedSize = -1;
+
+        public override int SerializedSize()
+        {
+            int num = this.memoizedSerializedSize;
+            if (num != -1)
+            {
+                return num;
+            }
+            num = 0;
+            if (this.hasProductId)
+            {
+                num += CodedOutputStream.ComputeInt32Size(1, this.productId);
+            }
+            if (this.hasBundleId)
+            {
+                num += CodedOutputStream.ComputeStringSize(2, this.bundleId);
+            }
+            if (this.hasName)
+            {
+                num += CodedOutputStream.ComputeInt32Size(3, this.name);
+            }
+            if (this.hasGoods_icon)
+            {
+                num += CodedOutputStream.ComputeStringSize(4, this.goods_icon);
+            }
+            if (this.hasGoods_price)
+            {
+                num += CodedOutputStream.ComputeStringSize(5, this.goods_price);
+            }
+            if (this.hasGoods_type)
+            {
+                num += CodedOutputStream.ComputeInt32Size(6, this.goods_type);
+            }
+            if (this.hasGoods_amount)
+            {
+                num += CodedOutputStream.ComputeInt32Size(7, this.goods_amount);
+            }
+            if (this.hasFirst_gift)
+            {
+                num += CodedOutputStream.ComputeInt32Size(8, this.first_gift);
+            }
+            if (this.hasEvery_gift)
+            {
+                num += CodedOutputStream.ComputeInt32Size(9, this.every_gift);
+            }
+            if (this.hasDisc1)
+            {
+                num += CodedOutputStream.ComputeInt32Size(10, this.disc1);
+            }
+            if (this.hasDisc2)
+            {
+                num += CodedOutputStream.ComputeInt32Size(11, this.disc2);
+            }
+            if (this.hasSpecial_display)
+            {
+                num += CodedOutputStream.ComputeInt32Size(12, this.special_display);
+            }
+            this.memoizedSerializedSize = num;
+            return num;
+        }
+
+        public override void WriteTo(CodedOutputStream output)
+        {
+            int num = this.SerializedSize();
+            if (this.hasProductId)
+            {
+                output.WriteInt32(1, this.productId);
+            }
+            if (this.hasBundleId)
+            {
+                output.WriteString(2, this.bundleId);
+            }
+            if (this.hasName)
+            {
+                output.WriteInt32(3, this.name);
+            }
+            if (this.hasGoods_icon)
+            {
+                output.WriteString(4, this.goods_icon);
+            }
+            if (this.hasGoods_price)
+            {
+                output.WriteString(5, this.goods_price);
+            }
+            if (this.hasGoods_type)
+            {
+                output.WriteInt32(6, this.goods_type);
+            }
+            if (this.hasGoods_amount)
+            {
+                output.WriteInt32(7, this.goods_amount);
+            }
+            if (this.hasFirst_gift)
+            {
+                output.WriteInt32(8, this.first_gift);
+            }
+            if (this.hasEvery_gift)
+            {
+                output.WriteInt32(9, this.every_gift);
+            }
+            if (this.hasDisc1)
+            {
+                output.WriteInt32(10, this.disc1);
+            }
+            if (this.hasDisc2)
+            {
+                output.WriteInt32(11, this.disc2);
+            }
+            if (this.hasSpecial_display)
+            {
+                output.WriteInt32(12, this.special_display);
+            }
+        }
+
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
+        {
+            ProductInfo result = (ProductInfo) this_;
+            while (true)
+            {
+                uint num = input.ReadTag();
+                uint num2 = num;
+                switch (num2)
+                {
+                    case 0:
+                        return result;
+
+                    case 8:
+                        result.productId = input.ReadInt32();
+                        break;
+
+                    // Tag 18 is field 2 length-delimited. The remaining varint tags are field × 8:
+                    // 0x18 = 3, 0x30 = 6, 0x38 = 7, 0x40 = 8, 0x48 = 9, 80 = 10, 0x58 = 11, 0x60 =
+                    // 12.
+                    case 18:
+                        result.bundleId = input.ReadString();
+                        break;
+
+                    case 0x18:
+                        result.name = input.ReadInt32();
+                        break;
+
+                    // Tags 0x22 and 0x2a are fields 4 and 5 length-delimited: (4 << 3) | 2 = 34
+                    // and (5 << 3) | 2 = 42.
+                    case 0x22:
+                        result.goods_icon = input.ReadString();
+                        break;
+
+                    case 0x2a:
+                        result.goods_price = input.ReadString();
+                        break;
+
+                    case 0x30:
+                        result.goods_type = input.ReadInt32();
+                        break;
+
+                    case 0x38:
+                        result.goods_amount = input.ReadInt32();
+                        break;
+
+                    case 0x40:
+                        result.first_gift = input.ReadInt32();
+                        break;
+
+                    case 0x48:
+                        result.every_gift = input.ReadInt32();
+                        break;
+
+                    case 80:
+                        result.disc1 = input.ReadInt32();
+                        break;
+
+                    case 0x58:
+                        result.disc2 = input.ReadInt32();
+                        break;
+
+                    case 0x60:
+                        result.special_display = input.ReadInt32();
+                        break;
+                }
+            }
+        }
+
+        public override bool IsInitialized()
+        {
+            return true;
+        }
+    }
+    /// <summary>
+    /// This is the reply to a purchase: a result code, the order, and the rewards granted. Fields 2
+    /// and 3 start as empty instances rather than null.
+    /// </summary>
+    [Serializable]
+    public class SCAcknowledgeOrder : PacketDistributed
+    {
+        public const int RETCODE_FIELD_NUMBER = 1;
+        private bool hasRetCode_;
+        private int retCode_;
+
+        public bool hasRetCode
+        {
+            get
+            {
+                return this.hasRetCode_;
+            }
+        }
+
+        public int retCode
+        {
+            get
+            {
+                return this.retCode_;
+            }
+            set
+            {
+                this.SetRetCode(value);
+            }
+        }
+
+        public void SetRetCode(int value)
+        {
+            this.hasRetCode_ = true;
+            this.retCode_ = value;
+        }
+        public const int ORDERFORM_FIELD_NUMBER = 2;
+        private bool hasOrderForm_;
+        /// <summary>
+        /// This starts as a non-null empty instance, so SerializedSize and WriteTo can use it
+        /// without a null check. Passing null to SetOrderForm would break that.
+        /// </summary>
+        private OrderForm orderForm_ = new OrderForm();
+        public const int ITEMS_FIELD_NUMBER = 3;
+        private bool hasItems_;
+        private RewardMsg items_ = new RewardMsg();
+        private int memoizedSerializedSize = -1;
+
+        public bool hasOrderForm
+        {
+            get
+            {
+                return this.hasOrderForm_;
+            }
+        }
+
+        public OrderForm orderForm
+        {
+            get
+            {
+                return this.orderForm_;
+            }
+            set
+            {
+                this.SetOrderForm(value);
+            }
+        }
+
+        public void SetOrderForm(OrderForm value)
+        {
+            this.hasOrderForm_ = true;
+            this.orderForm_ = value;
+        }
+
+        public bool hasItems
+        {
+            get
+            {
+                return this.hasItems_;
+            }
+        }
+
+        public RewardMsg items
+        {
+            get
+            {
+                return this.items_;
+            }
+            set
+            {
+                this.SetItems(value);
+            }
+        }
+
+        public void SetItems(RewardMsg value)
+        {
+            this.hasItems_ = true;
+            this.items_ = value;
+        }
+
+        public override int SerializedSize()
+        {
+            int num = this.memoizedSerializedSize;
+            if (num != -1)
+            {
+                return num;
+            }
+            num = 0;
+            if (this.hasRetCode)
+            {
+                num += CodedOutputStream.ComputeInt32Size(1, this.retCode);
+            }
+            // The size comes from the nested message's memoized value. If a nested message is
+            // edited after this parent has cached its size, the parent total goes stale.
+            int serializedSize = this.orderForm.SerializedSize();
+            // The nested OrderForm is always counted, even when hasOrderForm is false, because
+            // WriteTo always writes it. The size is tag + varint length + body. For example, an
+            // OrderForm whose body is 20 bytes adds 1 + 1 + 20 = 22 bytes.
+            num += CodedOutputStream.ComputeTagSize(2) + CodedOutputStream.ComputeRawVarint32Size((uint) serializedSize) + serializedSize;
+            int num3 = this.items.SerializedSize();
+            // The same tag + length + body sum is used for the RewardMsg in field 3.
+            num += CodedOutputStream.ComputeTagSize(3) + CodedOutputStream.ComputeRawVarint32Size((uint) num3) + num3;
+            this.memoizedSerializedSize = num;
+            return num;
+        }
+
+        public override void WriteTo(CodedOutputStream output)
+        {
+            int num = this.SerializedSize();
+            if (this.hasRetCode)
+            {
+                output.WriteInt32(1, this.retCode);
+            }
+            // Fields 2 and 3 are written without a has-check, so the default empty OrderForm and
+            // RewardMsg go on the wire as zero-length messages. This keeps the write matching the
+            // size counted in SerializedSize.
+            output.WriteTag(2, WireFormat.WireType.LengthDelimited);
+            // The length prefix has to come before the body, and it has to equal the byte count
+            // that orderForm.WriteTo then emits. SerializedSize is memoized, so changing
+            // orderForm's fields after its first size call would make the prefix disagree with the
+            // body.
+            output.WriteRawVarint32((uint) this.orderForm.SerializedSize());
+            this.orderForm.WriteTo(output);
+            output.WriteTag(3, WireFormat.WireType.LengthDelimited);
+            output.WriteRawVarint32((uint) this.items.SerializedSize());
+            this.items.WriteTo(output);
+        }
+
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
+        {
+            SCAcknowledgeOrder result = (SCAcknowledgeOrder) this_;
+            while (true)
+            {
+                uint num = input.ReadTag();
+                OrderForm field;
+                RewardMsg msg;
+                uint num2 = num;
+                switch (num2)
+                {
+                    case 0:
+                        return result;
+
+                    case 8:
+                        result.retCode = input.ReadInt32();
+                        break;
+
+                    // Tag 0x12 is field 2 with wire type 2 (length-delimited): (2 << 3) | 2 = 18.
+                    // A new OrderForm replaces the current one, so a repeated field 2 keeps the
+                    // last one instead of merging.
+                    case 0x12:
+                        field = new OrderForm();
+                        input.ReadMessage(field);
+                        result.orderForm = field;
+                        break;
+
+                    // Tag 0x1a is field 3, length-delimited: (3 << 3) | 2 = 26.
+                    case 0x1a:
+                        msg = new RewardMsg();
+                        input.ReadMessage(msg);
+                        result.items = msg;
+                        break;
+                }
+            }
+        }
+
+        public override bool IsInitialized()
+        {
+            if (this.hasOrderForm && !this.orderForm.IsInitialized())
+            {
+                return false;
+            }
+            // These checks run only when the field was set with SetOrderForm or SetItems or was
+            // decoded. The default empty instances are not checked.
+            if (this.hasItems && !this.items.IsInitialized())
+            {
+                return false;
+            }
+            return true;
+        }
+    }
+    /// <summary>
+    /// This is the order list reply. The orders are a repeated field 2, each one a length-prefixed
+    /// OrderForm.
+    /// </summary>
+    [Serializable]
+    public class SCGetOrders : PacketDistributed
+    {
+        public const int RETCODE_FIELD_NUMBER = 1;
+        private bool hasRetCode_;
+        private int retCode_;
+        public const int ORDERS_FIELD_NUMBER = 2;
+        private PopsicleList<OrderForm> orders_ = new PopsicleList<OrderForm>();
+        private int memoizedSerializedSize = -1;
+
+        public bool hasRetCode
+        {
+            get
+            {
+                return this.hasRetCode_;
+            }
+        }
+
+        public int retCode
+        {
+            get
+            {
+                return this.retCode_;
+            }
+            set
+            {
+                this.SetRetCode(value);
+            }
+        }
+
+        public void SetRetCode(int value)
+        {
+            this.hasRetCode_ = true;
+            this.retCode_ = value;
+        }
+
+        /// <summary>
+        /// This is a read-only view. Use AddOrders to change the list. Adding orders after the
+        /// first size call does not refresh the cached size.
+        /// </summary>
+        public IList<OrderForm> orders
+        {
+            get
+            {
+                return Lists.AsReadOnly<OrderForm>(this.orders_);
+            }
+        }
+
+        public int ordersCount
+        {
+            get
+            {
+                return this.orders_.Count;
+            }
+        }
+
+        /// <summary>
+        /// This throws for an index outside 0..ordersCount-1.
+        /// </summary>
+        public OrderForm GetOrders(int index)
+        {
+            return this.orders_[index];
+        }
+
+        public void AddOrders(OrderForm value)
+        {
+            this.orders_.Add(value);
+        }
+
+        public override int SerializedSize()
+        {
+            int serializedSize = this.memoizedSerializedSize;
+            if (serializedSize != -1)
+            {
+                return serializedSize;
+            }
+            serializedSize = 0;
+            if (this.hasRetCode)
+            {
+                serializedSize += CodedOutputStream.ComputeInt32Size(1, this.retCode);
+            }
+            using (IEnumerator<OrderForm> enumerator = this.orders.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    OrderForm current = enumerator.Current;
+                    int num = current.SerializedSize();
+                    // Each element pays its own tag and length prefix. For example, two orders of
+                    // 15 bytes each give 2 × (1 + 1 + 15) = 34 bytes.
+                    serializedSize += CodedOutputStream.ComputeTagSize(2) + CodedOutputStream.ComputeRawVarint32Size((uint) num) + num;
+                }
+            }
+            this.memoizedSerializedSize = serializedSize;
+            return serializedSize;
+        }
+
+        public override void WriteTo(CodedOutputStream output)
+        {
+            int num = this.SerializedSize();
+            if (this.hasRetCode)
+            {
+                output.WriteInt32(1, this.retCode);
+            }
+            using (IEnumerator<OrderForm> enumerator = this.orders.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    OrderForm current = enumerator.Current;
+                    output.WriteTag(2, WireFormat.WireType.LengthDelimited);
+                    output.WriteRawVarint32((uint) current.SerializedSize());
+                    current.WriteTo(output);
+                }
+            }
+        }
+
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
+        {
+            SCGetOrders result = (SCGetOrders) this_;
+            while (true)
+            {
+                uint num = input.ReadTag();
+                OrderForm field;
+                uint num2 = num;
+                switch (num2)
+                {
+                    case 0:
+                        return result;
+
+                    case 8:
+                        result.retCode = input.ReadInt32();
+                        break;
+
+                    // Each field-2 entry appends a new order, so repeated tags build up the list
+                    // in wire order.
+                    case 0x12:
+                        field = new OrderForm();
+                        input.ReadMessage(field);
+                        result.AddOrders(field);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// There is no has-check here because every stored element is checked.
+        /// </summary>
+        public override bool IsInitialized()
+        {
+            using (IEnumerator<OrderForm> enumerator = this.orders.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    if (!enumerator.Current.IsInitialized())
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+    }
+    /// <summary>
+    /// This is the catalogue reply. The products are a repeated field 2, each one a length-prefixed
+    /// ProductInfo.
+    /// </summary>
+    [Serializable]
+    public class SCGetProductInfo : PacketDistributed
+    {
+        public const int RETCODE_FIELD_NUMBER = 1;
+        private bool hasRetCode_;
+        private int retCode_;
+        public const int PRODUCT_FIELD_NUMBER = 2;
+        private PopsicleList<ProductInfo> product_ = new PopsicleList<ProductInfo>();
+        private int memoizedSerializedSize = -1;
+
+        public bool hasRetCode
+        {
+            get
+            {
+                return this.hasRetCode_;
+            }
+        }
+
+        public int retCode
+        {
+            get
+            {
+                return this.retCode_;
+            }
+            set
+            {
+                this.SetRetCode(value);
+            }
+        }
+
+        public void SetRetCode(int value)
+        {
+            this.hasRetCode_ = true;
+            this.retCode_ = value;
+        }
+
+        /// <summary>
+        /// This is a read-only view. Use AddProduct to change the list. Adding products after the
+        /// first size call leaves the cached size stale.
+        /// </summary>
+        public IList<ProductInfo> product
+        {
+            get
+            {
+                return Lists.AsReadOnly<ProductInfo>(this.product_);
+            }
+        }
+
+        public int productCount
+        {
+            get
+            {
+                return this.product_.Count;
+            }
+        }
+
+        public ProductInfo GetProduct(int index)
+        {
+            return this.product_[index];
+        }
+
+        public void AddProduct(ProductInfo value)
+        {
+            this.product_.Add(value);
+        }
+
+        public override int SerializedSize()
+        {
+            int serializedSize = this.memoizedSerializedSize;
+            if (serializedSize != -1)
+            {
+                return serializedSize;
+            }
+            serializedSize = 0;
+            if (this.hasRetCode)
+            {
+                serializedSize += CodedOutputStream.ComputeInt32Size(1, this.retCode);
+            }
+            using (IEnumerator<ProductInfo> enumerator = this.product.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    ProductInfo current = enumerator.Current;
+                    int num = current.SerializedSize();
+                    // Each product adds its tag, its length varint, and its body. A body of 200
+                    // bytes needs a 2-byte length, giving 1 + 2 + 200 = 203.
+                    serializedSize += CodedOutputStream.ComputeTagSize(2) + CodedOutputStream.ComputeRawVarint32Size((uint) num) + num;
+                }
+            }
+            this.memoizedSerializedSize = serializedSize;
+            return serializedSize;
+        }
+
+        public override void WriteTo(CodedOutputStream output)
+        {
+            int num = this.SerializedSize();
+            if (this.hasRetCode)
+            {
+                output.WriteInt32(1, this.retCode);
+            }
+            using (IEnumerator<ProductInfo> enumerator = this.product.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    ProductInfo current = enumerator.Current;
+                    output.WriteTag(2, WireFormat.WireType.LengthDelimited);
+                    output.WriteRawVarint32((uint) current.SerializedSize());
+                    current.WriteTo(output);
+                }
+            }
+        }
+
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
+        {
+            SCGetProductInfo result = (SCGetProductInfo) this_;
+            while (true)
+            {
+                uint num = input.ReadTag();
+                ProductInfo field;
+                uint num2 = num;
+                switch (num2)
+                {
+                    case 0:
+                        return result;
+
+                    case 8:
+                        result.retCode = input.ReadInt32();
+                        break;
+
+                    // Each field-2 entry appends a new product, so the list keeps the order in
+                    // which products were received.
+                    case 0x12:
+                        field = new ProductInfo();
+                        input.ReadMessage(field);
+                        result.AddProduct(field);
+                        break;
+                }
+            }
+        }
+
+        public override bool IsInitialized()
+        {
+            using (IEnumerator<ProductInfo> enumerator = this.product.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    if (!enumerator.Current.IsInitialized())
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
+        }
+    }
+}

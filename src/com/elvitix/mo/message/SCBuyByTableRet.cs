@@ -1,0 +1,186 @@
+using pb = global::Google.ProtocolBuffers;
+using pbc = global::Google.ProtocolBuffers.Collections;
+
+namespace com.elvitix.mo.message
+{
+  /// <summary>
+  /// Server reply to a table purchase: a return code, the purchase result, the goods index and a
+  /// list of SDataStruct entries.
+  /// </summary>
+  [global::System.Serializable]
+  public class SCBuyByTableRet : PacketDistributed
+  {
+    public const int RetCodeFieldNumber = 1;
+    private bool _networkHaveRetCode_ede68d38b;
+    private int _networkRetCode_;
+    public bool HasRetCode {
+      get { return _networkHaveRetCode_ede68d38b; }
+    }
+    public int RetCode {
+      get { return _networkRetCode_; }
+      set { SetRetCode(value); }
+    }
+    public void SetRetCode(int value) {
+      _networkHaveRetCode_ede68d38b = true;
+      _networkRetCode_ = value;
+    }
+
+    public const int ResultFieldNumber = 2;
+    private bool _networkHaveResult_e0c5e57fe;
+    /// <summary>
+    /// Starts as an empty BuyResult, so Result is never null, even when HasResult is false.
+    /// </summary>
+    private global::com.elvitix.mo.message.BuyResult _networkResult_ = new global::com.elvitix.mo.message.BuyResult();
+    public bool HasResult {
+      get { return _networkHaveResult_e0c5e57fe; }
+    }
+    public global::com.elvitix.mo.message.BuyResult Result {
+      get { return _networkResult_; }
+      set { SetResult(value); }
+    }
+    public void SetResult(global::com.elvitix.mo.message.BuyResult value) {
+      _networkHaveResult_e0c5e57fe = true;
+      _networkResult_ = value;
+    }
+
+    public const int ShopGoodsIndexFieldNumber = 3;
+    private bool _networkHaveShopGoodsIndex_f254988f9;
+    private int _networkShopGoodsIndex_;
+    public bool HasShopGoodsIndex {
+      get { return _networkHaveShopGoodsIndex_f254988f9; }
+    }
+    public int ShopGoodsIndex {
+      get { return _networkShopGoodsIndex_; }
+      set { SetShopGoodsIndex(value); }
+    }
+    public void SetShopGoodsIndex(int value) {
+      _networkHaveShopGoodsIndex_f254988f9 = true;
+      _networkShopGoodsIndex_ = value;
+    }
+
+    public const int SDatasFieldNumber = 4;
+    private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.SDataStruct> _networkSDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.SDataStruct>();
+    public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> SDatas {
+      get { return pbc::Lists.AsReadOnly(_networkSDatas_); }
+    }
+    public int SDatasCount {
+      get { return _networkSDatas_.Count; }
+    }
+    public com.elvitix.mo.message.SDataStruct GetSDatas(int index) {
+      return _networkSDatas_[index];
+    }
+    public void AddSDatas(com.elvitix.mo.message.SDataStruct value) {
+      _networkSDatas_.Add(value);
+    }
+
+    /// <summary>
+    /// -1 means "not yet computed". The cached size is never reset, so any field change after the
+    /// first SerializedSize call leaves a stale length.
+    /// </summary>
+    private int memoizedserializedSize = -1;
+    public override int SerializedSize() {
+      int size = memoizedserializedSize;
+      if (size != -1) return size;
+
+      size = 0;
+      if (HasRetCode) {
+        size += pb::CodedOutputStream.ComputeInt32Size(1, RetCode);
+      }
+      {
+        int msgSize = Result.SerializedSize();
+        // Size of an embedded message is its tag, a varint length prefix, then the body. For
+        // example, a 5-byte body costs 1 + 1 + 5 = 7 bytes.
+        size += pb::CodedOutputStream.ComputeTagSize(2) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+      }
+      if (HasShopGoodsIndex) {
+        size += pb::CodedOutputStream.ComputeInt32Size(3, ShopGoodsIndex);
+      }
+      foreach (com.elvitix.mo.message.SDataStruct element in SDatas) {
+        int msgSize = element.SerializedSize();
+        size += pb::CodedOutputStream.ComputeTagSize(4) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+      }
+      memoizedserializedSize = size;
+      return size;
+    }
+
+    public override void WriteTo(pb::CodedOutputStream output) {
+      // Filling the size cache here means the nested sizes written as length prefixes below come
+      // from the same computation.
+      int size = SerializedSize();
+      if (HasRetCode) {
+        output.WriteInt32(1, RetCode);
+      }
+      output.WriteTag(2, pb::WireFormat.WireType.LengthDelimited);
+      output.WriteRawVarint32((uint) Result.SerializedSize());
+      Result.WriteTo(output);
+      if (HasShopGoodsIndex) {
+        output.WriteInt32(3, ShopGoodsIndex);
+      }
+      foreach (com.elvitix.mo.message.SDataStruct element in SDatas) {
+        output.WriteTag(4, pb::WireFormat.WireType.LengthDelimited);
+        output.WriteRawVarint32((uint) element.SerializedSize());
+        element.WriteTo(output);
+      }
+    }
+
+    public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed distributedBase) {
+      com.elvitix.mo.message.SCBuyByTableRet packet = (com.elvitix.mo.message.SCBuyByTableRet) distributedBase;
+      while (true) {
+        // Tag = (field number << 3) | wire type. For example, 8 is field 1 varint, 18 is field 2
+        // length-delimited, 24 is field 3 varint, and 34 is field 4 length-delimited. A tag of 0
+        // marks the end of the input.
+        uint tag = input.ReadTag();
+        switch (tag) {
+          case 0: {
+            return packet;
+          }
+          // An unknown tag only breaks out of the switch, and its payload is not skipped. The next
+          // ReadTag then reads from inside that payload.
+          default: {
+            break;
+          }
+          case 8: {
+            packet.RetCode = input.ReadInt32();
+            break;
+          }
+          case 18: {
+            com.elvitix.mo.message.BuyResult tmp = new global::com.elvitix.mo.message.BuyResult();
+            input.ReadMessage(tmp);
+            packet.Result = tmp;
+            break;
+          }
+          case 24: {
+            packet.ShopGoodsIndex = input.ReadInt32();
+            break;
+          }
+          // Repeated entries are appended in wire order. Merging into a packet that already holds
+          // data adds to it rather than replacing it.
+          case 34: {
+            global::com.elvitix.mo.message.SDataStruct tmp = new global::com.elvitix.mo.message.SDataStruct();
+            input.ReadMessage(tmp);
+            packet.AddSDatas(tmp);
+            break;
+          }
+        }
+      }
+    }
+
+    /// <summary>
+    /// There are no required fields at this level, so only nested messages that are marked present,
+    /// plus every list entry, are checked.
+    /// </summary>
+    public override bool IsInitialized() {
+      if (HasResult) {
+        if (!Result.IsInitialized()) {
+        return false;
+        }
+      }
+      foreach (com.elvitix.mo.message.SDataStruct element in SDatas) {
+        if (!element.IsInitialized()) {
+        return false;
+        }
+      }
+      return true;
+    }
+  }
+}

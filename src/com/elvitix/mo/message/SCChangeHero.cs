@@ -1,0 +1,78 @@
+namespace com.elvitix.mo.message {
+    /// <summary>
+    /// Reply to a hero change. It carries only an optional result code as field 1.
+    /// </summary>
+    [global::System.SerializableAttribute()]
+    public class SCChangeHero : PacketDistributed {
+        public const int RetCodeFieldNumber = 1;
+        private bool hasRetCode;
+        private int retCode_;
+
+        public bool HasRetCode {
+            get { return hasRetCode; }
+        }
+
+        public int RetCode {
+            get { return retCode_; }
+            set { SetRetCode(value); }
+        }
+
+        /// <summary>
+        /// Marks RetCode present, so a code of 0 is still sent.
+        /// </summary>
+        public void SetRetCode(int value) {
+            hasRetCode = true;
+            retCode_ = value;
+        }
+
+        private int memoizedSerializedSize = -1;
+
+        /// <summary>
+        /// The cached size is computed once. A RetCode set afterwards is not counted.
+        /// </summary>
+        public override int SerializedSize() {
+            int size = memoizedSerializedSize;
+            if (size != -1) {
+                return size;
+            }
+
+            size = 0;
+            if (HasRetCode) {
+                // For example, RetCode 200 gives a 1-byte tag plus a 2-byte varint, which is 3.
+                size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(1, RetCode);
+            }
+
+            memoizedSerializedSize = size;
+            return size;
+        }
+
+        public override void WriteTo(global::Google.ProtocolBuffers.CodedOutputStream output) {
+            int size = this.SerializedSize();
+            if (HasRetCode) {
+                output.WriteInt32(1, RetCode);
+            }
+        }
+
+        public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionRegistry) {
+            SCChangeHero packet = (SCChangeHero)extensionRegistry;
+            while (true) {
+                uint tag = input.ReadTag();
+                switch (tag) {
+                    case 0: {
+                        return packet;
+                    }
+
+                    // Tag 8 is field 1 as a varint.
+                    case 8: {
+                        packet.RetCode = input.ReadInt32();
+                        break;
+                    }
+                }
+            }
+        }
+
+        public override bool IsInitialized() {
+            return true;
+        }
+    }
+}

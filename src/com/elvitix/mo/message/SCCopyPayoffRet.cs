@@ -1,0 +1,197 @@
+namespace com.elvitix.mo.message {
+[System.Serializable]
+public class SCCopyPayoffRet : PacketDistributed {
+public const int RetCodeFieldNumber = 1;
+public const int RewardFieldNumber = 2;
+public const int UnlockCopyListFieldNumber = 3;
+public const int SDatasFieldNumber = 4;
+public const int RandCopyFieldNumber = 5;
+public const int TimeFieldNumber = 6;
+private bool hasRetCode_;
+private int retCode_;
+private bool hasReward_;
+private bool hasRandCopy_;
+private bool hasTime_;
+private int time_;
+private RewardMsg reward_ = new RewardMsg();
+private Google.ProtocolBuffers.Collections.PopsicleList<int> unlockCopyList_ = new Google.ProtocolBuffers.Collections.PopsicleList<int>();
+private Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> sDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct>();
+private RandCopyInfo randCopy_ = new RandCopyInfo();
+private int memoizedSerializedSize = -1;
+public SCCopyPayoffRet () {}
+				
+				public bool hasRetCode {
+get {return hasRetCode_;}
+}
+public int RetCode {
+get { return  retCode_; }
+set { SetRetCode(value); }
+}
+public void SetRetCode(int value) {
+				    hasRetCode_ = true;
+retCode_ = value;
+				    }
+public bool hasReward {
+get {return hasReward_;}
+}
+public RewardMsg Reward {
+get { return  reward_; }
+set { SetReward(value); }
+}
+public void SetReward(RewardMsg value) {
+				    hasReward_ = true;
+reward_ = value;
+				    }
+public System.Collections.Generic.IList<int> UnlockCopyListList {
+get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(unlockCopyList_); }
+}
+public int UnlockCopyListCount {
+get { return unlockCopyList_.Count; }
+}
+public int GetUnlockCopyList (int index) {
+				      return unlockCopyList_[index];                          }
+public void AddUnlockCopyList (int value) {
+				      unlockCopyList_.Add(value);               }
+public System.Collections.Generic.IList<SDataStruct> SDatasList {
+get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sDatas_); }
+}
+public int SDatasCount {
+get { return sDatas_.Count; }
+}
+public SDataStruct GetSDatas (int index) {
+				      return sDatas_[index];                          }
+public void AddSDatas (SDataStruct value) {
+				      sDatas_.Add(value);               }
+public bool hasRandCopy {
+get {return hasRandCopy_;}
+}
+public RandCopyInfo RandCopy {
+get { return  randCopy_; }
+set { SetRandCopy(value); }
+}
+public void SetRandCopy(RandCopyInfo value) {
+				    hasRandCopy_ = true;
+randCopy_ = value;
+				    }
+public bool hasTime {
+get {return hasTime_;}
+}
+public int Time {
+get { return  time_; }
+set { SetTime(value); }
+}
+public void SetTime(int value) {
+				    hasTime_ = true;
+time_ = value;
+				    }
+				  
+				  public override int SerializedSize () {
+				      int size = memoizedSerializedSize;
+if (size != -1) return size;
+ 
+size = 0;
+if (hasRetCode) {
+size += Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(1, RetCode);
+}
+{
+int msgSize = Reward.SerializedSize();
+size += Google.ProtocolBuffers.CodedOutputStream.ComputeTagSize(2) + Google.ProtocolBuffers.CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+}
+				{
+				  int dataSize = 0;
+					foreach (int element in UnlockCopyListList) {
+						dataSize += Google.ProtocolBuffers.CodedOutputStream.ComputeInt32SizeNoTag(element);
+					}
+					size += dataSize;
+					size += 1 * unlockCopyList_.Count;
+				}
+foreach (SDataStruct element in SDatasList) {
+int msgSize = element.SerializedSize();
+size += Google.ProtocolBuffers.CodedOutputStream.ComputeTagSize(4) + Google.ProtocolBuffers.CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+}
+{
+int msgSize = RandCopy.SerializedSize();
+size += Google.ProtocolBuffers.CodedOutputStream.ComputeTagSize(5) + Google.ProtocolBuffers.CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+}
+if (hasTime) {
+size += Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, Time);
+}
+memoizedSerializedSize = size;
+return size;
+				    }
+public override void WriteTo (Google.ProtocolBuffers.CodedOutputStream output) {
+				      int size = SerializedSize();
+					if (hasRetCode) {
+						output.WriteInt32(1, RetCode);
+					}
+					output.WriteTag(2, Google.ProtocolBuffers.WireFormat.WireType.LengthDelimited);
+					output.WriteRawVarint32((uint) Reward.SerializedSize());
+					Reward.WriteTo(output);
+					if (unlockCopyList_.Count > 0) {
+						foreach (int element in UnlockCopyListList) {
+							output.WriteInt32(3, (int) element);
+						}
+					}
+					foreach (SDataStruct element in SDatasList) {
+						output.WriteTag(4, Google.ProtocolBuffers.WireFormat.WireType.LengthDelimited);
+						output.WriteRawVarint32((uint) element.SerializedSize());
+						element.WriteTo(output);
+					}
+					output.WriteTag(5, Google.ProtocolBuffers.WireFormat.WireType.LengthDelimited);
+					output.WriteRawVarint32((uint) RandCopy.SerializedSize());
+					RandCopy.WriteTo(output);
+					if (hasTime) {
+						output.WriteInt32(6, Time);
+					}
+				}
+public override PacketDistributed MergeFrom (Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionRegistry) {
+SCCopyPayoffRet thisMessage = (SCCopyPayoffRet) extensionRegistry;
+while (true) {
+uint tag = input.ReadTag();
+switch (tag) {
+case 0: return thisMessage;
+case 8: {
+thisMessage.RetCode = input.ReadInt32();
+break;
+}
+case 18: {
+RewardMsg element = new RewardMsg();
+					              input.ReadMessage(element);
+thisMessage.Reward = element;
+break;
+}
+case 24: {
+				              thisMessage.AddUnlockCopyList(input.ReadInt32());
+				              break;
+				            }
+case 34: {
+				              SDataStruct element = new SDataStruct();
+					              input.ReadMessage(element);
+					              thisMessage.AddSDatas(element);
+					              break;
+				            }
+case 42: {
+RandCopyInfo element = new RandCopyInfo();
+					              input.ReadMessage(element);
+thisMessage.RandCopy = element;
+break;
+}
+case 48: {
+thisMessage.Time = input.ReadInt32();
+break;
+}
+}
+}
+}
+public override bool IsInitialized () {
+if (hasReward) {
+if (!Reward.IsInitialized()) return false;
+} 					    foreach (SDataStruct element in SDatasList) {
+if (!element.IsInitialized()) return false;
+}
+if (hasRandCopy) {
+if (!RandCopy.IsInitialized()) return false;
+} 					    return true;
+				    }
+}
+}

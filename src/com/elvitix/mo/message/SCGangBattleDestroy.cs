@@ -1,0 +1,73 @@
+namespace com.elvitix.mo.message {
+  
+  /// <summary>
+  /// Destruction notice carrying a single required AREAID on field 1.
+  /// </summary>
+  [global::System.Serializable]
+  public class SCGangBattleDestroy : PacketDistributed {
+    #region Properties
+    public const int AreaidFieldNumber = 1;
+    
+    private bool hasAreaid;
+    private int areaid_;
+    public bool hasAREAID {
+      get { return hasAreaid; }
+    }
+    public int AREAID {
+      get { return areaid_; }
+      set { SetAreaid(value); }
+    }
+    public void SetAreaid(int value) {
+      hasAreaid = true;
+      areaid_ = value;
+    }
+    
+    /// <summary>
+    /// Cached on first use; setting AREAID afterwards does not update it.
+    /// </summary>
+    private int serializedSize = -1;
+    public override int SerializedSize() {
+      int size = serializedSize;
+      if (size != -1) return size;
+      
+      size = 0;
+      if (hasAREAID) {
+        size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(1, AREAID);
+      }
+      serializedSize = size;
+      return size;
+    }
+    public override void WriteTo(global::Google.ProtocolBuffers.CodedOutputStream output) {
+      int size = SerializedSize();
+      if (hasAREAID) {
+        output.WriteInt32(1, AREAID);
+      }
+    }
+    
+    public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed target) {
+      SCGangBattleDestroy message = (SCGangBattleDestroy)target;
+      while (true) {
+        uint tag = input.ReadTag();
+        switch (tag) {
+          case 0: {
+            return message;
+          }
+          // Tag 8 is field 1 as a varint. A repeated AREAID keeps the last value.
+          case 8: {
+            message.AREAID = input.ReadInt32();
+            break;
+          }
+        }
+      }
+    }
+    /// <summary>
+    /// False until AREAID has been set or read.
+    /// </summary>
+    public override bool IsInitialized() {
+      if (!hasAreaid) return false;
+      return true;
+    }
+    #endregion
+    
+  }
+}

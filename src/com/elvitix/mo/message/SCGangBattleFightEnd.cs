@@ -1,0 +1,205 @@
+using pb=Google.ProtocolBuffers;
+namespace com.elvitix.mo.message {
+    [System.Serializable]
+    public class SCGangBattleFightEnd : PacketDistributed {
+        public bool HasSuccess{get{return hasSuccess;}}
+        public int Success{get{return success_;}set{SetSuccess(value);}
+        }
+        public void SetSuccess(int value) {
+            hasSuccess=true;
+            success_=value;
+        }
+        public bool HasContribution{get{return hasContribution;}}
+        public int Contribution{get{return contribution_;}set{SetContribution(value);}
+        }
+        public void SetContribution(int value) {
+            hasContribution=true;
+            contribution_=value;
+        }
+        public bool HasHittotal{get{return hasHittotal;}}
+        public int Hittotal{get{return hittotal_;}set{SetHittotal(value);}
+        }
+        public void SetHittotal(int value) {
+            hasHittotal=true;
+            hittotal_=value;
+        }
+        public bool HasHp{get{return hasHp;}}
+        public long Hp{get{return hp_;}set{SetHp(value);}
+        }
+        public void SetHp(long value) {
+            hasHp=true;
+            hp_=value;
+        }
+        public bool HasContributionRank{get{return hasContributionRank;}}
+        public int ContributionRank{get{return contributionRank_;}set{SetContributionRank(value);}
+        }
+        public void SetContributionRank(int value) {
+            hasContributionRank=true;
+            contributionRank_=value;
+        }
+        public bool HasGangContri{get{return hasGangContri;}}
+        public int GangContri{get{return gangContri_;}set{SetGangContri(value);}
+        }
+        public void SetGangContri(int value) {
+            hasGangContri=true;
+            gangContri_=value;
+        }
+        public bool HasMyHp{get{return hasMyHp;}}
+        public long MyHp{get{return myHp_;}set{SetMyHp(value);}
+        }
+        public void SetMyHp(long value) {
+            hasMyHp=true;
+            myHp_=value;
+        }
+         ///<summary>战况<summary />
+        public const int SUCCESS_FIELD_NUMBER=1;
+        private bool hasSuccess;
+        private int success_;
+        ///<summary>本人贡献值<summary />
+        public const int CONTRIBUTION_FIELD_NUMBER=2;
+        private bool hasContribution;
+        private int contribution_;
+        ///<summary>本人攻击力<summary />
+        public const int HITTOTAL_FIELD_NUMBER=3;
+        private bool hasHittotal;
+        private int hittotal_;
+        public const int HP_FIELD_NUMBER=4;
+        private bool hasHp;
+        private long hp_;
+        ///<summary>本人贡献排名<summary />
+        public const int CONTRIBUTIONRANK_FIELD_NUMBER=5;
+        private bool hasContributionRank;
+        private int contributionRank_;
+        public const int GANGCONTRI_FIELD_NUMBER=6;
+        private bool hasGangContri;
+        private int gangContri_;
+        public const int MYHP_FIELD_NUMBER=7;
+        private bool hasMyHp;
+        private long myHp_;
+         /// <summary>
+         /// Cached encoded length; -1 means not yet computed. Setters do not reset it, so a field
+         /// changed after the first SerializedSize call leaves a stale size.
+         /// </summary>
+         private int memoizedSerializedSize = -1;
+        public override int SerializedSize() {
+            int size=memoizedSerializedSize;
+            if (size!=-1) {
+                return size;
+            }
+            
+            size=0;
+            // Only fields whose flag is set count toward the size, matching exactly what WriteTo
+            // emits; the two must stay in step or a length prefix will be wrong.
+            if (HasSuccess) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(1,Success);
+            }
+            if (HasContribution) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(2,Contribution);
+            }
+            if (HasHittotal) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(3,Hittotal);
+            }
+            if (HasHp) {
+                // Hp is a 64-bit field, so its varint may take up to ten bytes plus one tag byte.
+                size+=pb.CodedOutputStream.ComputeInt64Size(4,Hp);
+            }
+            if (HasContributionRank) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(5,ContributionRank);
+            }
+            if (HasGangContri) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(6,GangContri);
+            }
+            if (HasMyHp) {
+                size+=pb.CodedOutputStream.ComputeInt64Size(7,MyHp);
+            }
+            memoizedSerializedSize=size;
+            return size;
+        }
+        public override void WriteTo(pb.CodedOutputStream output) {
+            // The size is computed here only to fill the cache before writing; the value itself is
+            // not used.
+            int size=SerializedSize();
+            if (HasSuccess) {
+                output.WriteInt32(1,Success);
+            }
+            if (HasContribution) {
+                output.WriteInt32(2,Contribution);
+            }
+            if (HasHittotal) {
+                output.WriteInt32(3,Hittotal);
+            }
+            if (HasHp) {
+                output.WriteInt64(4,Hp);
+            }
+            if (HasContributionRank) {
+                output.WriteInt32(5,ContributionRank);
+            }
+            if (HasGangContri) {
+                output.WriteInt32(6,GangContri);
+            }
+            if (HasMyHp) {
+                output.WriteInt64(7,MyHp);
+            }
+        }
+        
+        public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
+            // The message to fill arrives through this parameter and is cast back to its own type;
+            // passing any other message type throws an invalid cast.
+            SCGangBattleFightEnd thisMessage=(SCGangBattleFightEnd)extensionRegistry;
+            while (true) {
+                // A tag is field number times 8 plus wire type; varint fields use type 0, so field
+                // 1 is 8, field 4 is 32 and field 7 is 56.
+                uint tag=input.ReadTag();
+                switch (tag) {
+                    // Tag 0 means the input is exhausted, which is the only way out of the loop.
+                    case 0:{
+                        return thisMessage;
+                    }
+                    case 8:{
+                        thisMessage.Success=input.ReadInt32();
+                        break;
+                    }
+                    case 16:{
+                        thisMessage.Contribution=input.ReadInt32();
+                        break;
+                    }
+                    case 24:{
+                        thisMessage.Hittotal=input.ReadInt32();
+                        break;
+                    }
+                    case 32:{
+                        thisMessage.Hp=input.ReadInt64();
+                        break;
+                    }
+                    case 40:{
+                        thisMessage.ContributionRank=input.ReadInt32();
+                        break;
+                    }
+                    case 48:{
+                        thisMessage.GangContri=input.ReadInt32();
+                        break;
+                    }
+                    case 56:{
+                        thisMessage.MyHp=input.ReadInt64();
+                        break;
+                    }
+                }
+            }
+        }
+        
+        /// <summary>
+        /// ContributionRank is the one field not required here; every other field must have been
+        /// set or read.
+        /// </summary>
+        public override bool IsInitialized() {
+          if (!hasSuccess) return false;
+          if (!hasContribution) return false;
+          if (!hasHittotal) return false;
+          if (!hasHp) return false;
+          if (!hasGangContri) return false;
+          if (!hasMyHp) return false;
+          
+          return true;
+        }
+    }
+}

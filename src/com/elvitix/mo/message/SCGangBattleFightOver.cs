@@ -1,0 +1,86 @@
+using pb=Google.ProtocolBuffers;
+namespace com.elvitix.mo.message {
+    [System.Serializable]
+    public class SCGangBattleFightOver : PacketDistributed {
+        public bool HasResult{get{return hasResult;}}
+        public int Result{get{return result_;}set{SetResult(value);}
+        }
+        public void SetResult(int value) {
+            hasResult=true;
+            result_=value;
+        }
+        public bool HasGangScore{get{return hasGangScore;}}
+        public int GangScore{get{return gangScore_;}set{SetGangScore(value);}
+        }
+        public void SetGangScore(int value) {
+            hasGangScore=true;
+            gangScore_=value;
+        }
+        public const int RESULT_FIELD_NUMBER=1;
+        private bool hasResult;
+        private int result_;
+        public const int GANGSCORE_FIELD_NUMBER=2;
+    
+        private bool hasGangScore;
+        private int gangScore_;
+         /// <summary>
+         /// Cached size, -1 until first computed; it is not cleared when a field is set afterwards.
+         /// </summary>
+         private int memoizedSerializedSize = -1;
+        
+        public override int SerializedSize() {
+            int size=memoizedSerializedSize;
+            if (size!=-1) {
+                return size;
+            }
+            
+            size=0;
+            if (HasResult) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(1,Result);
+            }
+            if (HasGangScore) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(2,GangScore);
+            }
+            memoizedSerializedSize=size;
+            return size;
+        }
+        
+        public override void WriteTo(pb.CodedOutputStream output) {
+            int size=SerializedSize();
+            if (HasResult) {
+                output.WriteInt32(1,Result);
+            }
+            if (HasGangScore) {
+                output.WriteInt32(2,GangScore);
+            }
+        }
+        
+        public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
+            SCGangBattleFightOver thisMessage=(SCGangBattleFightOver)extensionRegistry;
+            while (true) {
+                uint tag=input.ReadTag();
+                switch (tag) {
+                    case 0:{
+                        return thisMessage;
+                    }
+                    // Tag 8 is field 1 and tag 16 is field 2, both varints.
+                    case 8:{
+                        thisMessage.Result=input.ReadInt32();
+                        break;
+                    }
+                    case 16:{
+                        thisMessage.GangScore=input.ReadInt32();
+                        break;
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Only Result is required; GangScore may be absent.
+        /// </summary>
+        public override bool IsInitialized() {
+          if (!hasResult) return false;
+          return true;
+        }
+    }
+}

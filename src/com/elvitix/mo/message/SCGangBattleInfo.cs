@@ -1,0 +1,197 @@
+using pb=Google.ProtocolBuffers;
+namespace com.elvitix.mo.message {
+    [System.Serializable]
+    public class SCGangBattleInfo : PacketDistributed {
+        public bool HasFight{get{return hasFight;}}
+        public int Fight{get{return fight_;}set{SetFight(value);}
+        }
+        public void SetFight(int value) {
+            hasFight=true;
+            fight_=value;
+        }
+        public bool HasCanhit{get{return hasCanhit;}}
+        public int Canhit{get{return canhit_;}set{SetCanhit(value);}
+        }
+        public void SetCanhit(int value) {
+            hasCanhit=true;
+            canhit_=value;
+        }
+        public bool HasHitted{get{return hasHitted;}}
+        public int Hitted{get{return hitted_;}set{SetHitted(value);}
+        }
+        public void SetHitted(int value) {
+            hasHitted=true;
+            hitted_=value;
+        }
+        public bool HasContribution{get{return hasContribution;}}
+        public int Contribution{get{return contribution_;}
+        set{SetContribution(value);
+        }
+        }
+        public void SetContribution(int value) {
+            hasContribution=true;
+            contribution_=value;
+        }
+        public bool HasRank{get{return hasRank;}}
+        public int Rank{get{return rank_;}set{SetRank(value);}
+        }
+        public void SetRank(int value) {
+            hasRank=true;
+            rank_=value;
+        }
+        public bool HasGangContri{get{return hasGangContri;}}
+        public int GangContri{get{return gangContri_;}
+        set{SetGangContri(value);
+        }
+        }
+        public void SetGangContri(int value) {
+            hasGangContri=true;
+            gangContri_=value;
+        }
+        public bool HasGangScore{get{return hasGangScore;}}
+        public int GangScore{get{return gangScore_;}set{SetGangScore(value);}
+        }
+        public void SetGangScore(int value) {
+            hasGangScore=true;
+            gangScore_=value;
+        }
+        ///<summary>战况<summary />
+        public const int FIGHT_FIELD_NUMBER=1;
+        private bool hasFight;
+        private int fight_;
+        public const int CANHIT_FIELD_NUMBER=2;
+        private bool hasCanhit;
+        private int canhit_;
+        public const int HITTED_FIELD_NUMBER=3;
+        private bool hasHitted;
+        private int hitted_;
+        public const int CONTRIBUTION_FIELD_NUMBER=4;
+        private bool hasContribution;
+        private int contribution_;
+        public const int RANK_FIELD_NUMBER=5;
+        private bool hasRank;
+        private int rank_;
+        public const int GANGCONTRI_FIELD_NUMBER=6;
+        private bool hasGangContri;
+        private int gangContri_;
+        public const int GANGSCORE_FIELD_NUMBER=7;
+        private bool hasGangScore;
+        private int gangScore_;
+         /// <summary>
+         /// Cached encoded size; -1 means not yet computed, and later setter calls do not reset it.
+         /// </summary>
+         private int memoizedSerializedSize = -1;
+        /// <summary>
+        /// An int32 field costs one tag byte plus its varint: 1 costs 2 bytes, 300 costs 3, and a
+        /// negative value costs 11 because it is sign-extended to ten bytes.
+        /// </summary>
+        public override int SerializedSize() {
+            int size=memoizedSerializedSize;
+            if (size!=-1) {
+                return size;
+            }
+            
+            size=0;
+            if (HasFight) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(1,Fight);
+            }
+            if (HasCanhit) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(2,Canhit);
+            }
+            if (HasHitted) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(3,Hitted);
+            }
+            if (HasContribution) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(4,Contribution);
+            }
+            if (HasRank) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(5,Rank);
+            }
+            if (HasGangContri) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(6,GangContri);
+            }
+            if (HasGangScore) {
+                size+=pb.CodedOutputStream.ComputeInt32Size(7,GangScore);
+            }
+            memoizedSerializedSize=size;
+            return size;
+        }
+        public override void WriteTo(pb.CodedOutputStream output) {
+            int size=SerializedSize();
+            if (HasFight) {
+                output.WriteInt32(1,Fight);
+            }
+            if (HasCanhit) {
+                output.WriteInt32(2,Canhit);
+            }
+            if (HasHitted) {
+                output.WriteInt32(3,Hitted);
+            }
+            if (HasContribution) {
+                output.WriteInt32(4,Contribution);
+            }
+            if (HasRank) {
+                output.WriteInt32(5,Rank);
+            }
+            if (HasGangContri) {
+                output.WriteInt32(6,GangContri);
+            }
+            if (HasGangScore) {
+                output.WriteInt32(7,GangScore);
+            }
+        }
+        
+        public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
+            SCGangBattleInfo thisMessage=(SCGangBattleInfo)extensionRegistry;
+            while (true) {
+                uint tag=input.ReadTag();
+                switch (tag) {
+                    case 0:{
+                        return thisMessage;
+                    }
+                    case 8:{
+                        thisMessage.Fight=input.ReadInt32();
+                        break;
+                    }
+                    case 16:{
+                        thisMessage.Canhit=input.ReadInt32();
+                        break;
+                    }
+                    case 24:{
+                        thisMessage.Hitted=input.ReadInt32();
+                        break;
+                    }
+                    case 32:{
+                        thisMessage.Contribution=input.ReadInt32();
+                        break;
+                    }
+                    case 40:{
+                        thisMessage.Rank=input.ReadInt32();
+                        break;
+                    }
+                    case 48:{
+                        thisMessage.GangContri=input.ReadInt32();
+                        break;
+                    }
+                    case 56:{
+                        thisMessage.GangScore=input.ReadInt32();
+                        break;
+                    }
+                }
+            }
+        }
+    
+        /// <summary>
+        /// GangScore is the only optional field; the six others must have been set or read.
+        /// </summary>
+        public override bool IsInitialized() {
+          if (!hasFight) return false;
+          if (!hasCanhit) return false;
+          if (!hasHitted) return false;
+          if (!hasContribution) return false;
+          if (!hasRank) return false;
+          if (!hasGangContri) return false;
+          return true;
+        }
+    }
+}

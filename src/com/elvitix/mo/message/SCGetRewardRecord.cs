@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using Google.ProtocolBuffers;
+using Google.ProtocolBuffers.Collections;
+
+using PacketDistributed = com.elvitix.mo.PacketDistributed;
+using ProtoMessage = com.elvitix.mo.ProtoMessage;
+
+namespace com.elvitix.mo.message {
+  /// <summary>
+  /// Server reply carrying a return code and a list of reward records. Field 1 is an int32 and
+  /// field 2 is a repeated embedded message.
+  /// </summary>
+  [Serializable]
+  public class SCGetRewardRecord : PacketDistributed {
+    #region Fields
+    public const int retcode_ = 1;
+    public const int reward_ = 2;
+    bool hasRetcode;
+    int retcode_1;
+    PopsicleList<RewardRecordInfo> reward_2 = new PopsicleList<RewardRecordInfo>();
+    /// <summary>
+    /// Cached encoded length. -1 means not computed yet. After the first SerializedSize call it is
+    /// never reset, so adding rewards later leaves the cached length unchanged.
+    /// </summary>
+    int _serialized = -1;
+    #endregion
+    #region Constructors
+    public SCGetRewardRecord() {
+    }
+    #endregion
+    #region Properties
+    public bool HasRetCode {
+      get {
+        return hasRetcode;
+      }
+    }
+    public int RetCode {
+      get {
+        return retcode_1;
+      }
+      set {
+        SetRetCode(value);
+      }
+    }
+    public void SetRetCode(
+        int 
+        
+        value) {
+      // Setting any value, including 0, marks the field present so it is encoded. Presence depends
+      // on this flag, not on the value.
+      hasRetcode = true;
+      retcode_1 = value;
+    }
+    public IList<RewardRecordInfo> RewardList { 
+      get {
+        // Callers get a read-only view. Rewards can only be added through AddReward.
+        return Lists.AsReadOnly(reward_2);
+      }
+    }
+    public int RewardCount { 
+      get {
+        return reward_2.Count;
+      }
+    }
+    public RewardRecordInfo GetReward(int index) {
+      return reward_2[index];
+    }
+    #endregion
+    #region String methods
+    #region Native interface
+    public void AddReward(
+        RewardRecordInfo reward_3) {
+      reward_2.Add(reward_3);
+    }
+    #endregion
+    #endregion
+    #region Protocol buffer distributed methods
+    /// <summary>
+    /// Each reward costs one tag byte, a varint length prefix and its body. For example, a 10-byte
+    /// record adds 1 + 1 + 10 = 12 bytes, and a 200-byte record adds 1 + 2 + 200 = 203.
+    /// </summary>
+    public override int SerializedSize() {
+      int size = _serialized;
+      if (size != -1) return size;
+      
+      size = 0;
+      if (HasRetCode) {
+        size += CodedOutputStream.ComputeInt32Size(1, RetCode);
+      }
+      foreach (RewardRecordInfo element in RewardList) {
+        int h = element.SerializedSize();
+        size += CodedOutputStream.ComputeTagSize(2) + 
+            CodedOutputStream.ComputeRawVarint32Size((uint) h) + h;
+      }
+      {
+        _serialized = size;
+      }
+      return size;
+    }
+    public override void WriteTo(
+        CodedOutputStream output) {
+      // Called first so that the cached length exists before any nested length prefixes are
+      // written.
+      int size = SerializedSize();
+      {
+        if (HasRetCode) {
+          output.WriteInt32(1, RetCode);
+        }
+        foreach (RewardRecordInfo element in RewardList) {
+          output.WriteTag(2, WireFormat.WireType.LengthDelimited);
+          output.WriteRawVarint32((uint) element.SerializedSize());
+          element.WriteTo(output);
+        }
+      }
+    }
+    public override PacketDistributed MergeFrom(
+        CodedInputStream input,
+        PacketDistributed _result) {
+      SCGetRewardRecord _ret = (SCGetRewardRecord)_result;
+      while (true) {
+        // ReadTag returns 0 at end of input, which ends the loop. The tag is the field number
+        // shifted left by 3, ORed with the wire type.
+        uint tag = input.ReadTag();
+        switch (tag) {
+
+          case 0: {
+            return _ret;
+          }
+          // Tag 8 is field 1 as a varint: (1 << 3) | 0.
+          case 8: {
+            _ret.RetCode = input.ReadInt32();
+            break;
+          }
+          // Tag 18 is field 2 as length-delimited: (2 << 3) | 2. Each occurrence appends one more
+          // record.
+          case 18: {
+            RewardRecordInfo _2 = new RewardRecordInfo();
+            input.ReadMessage(_2);
+            _ret.AddReward(_2);
+            break;
+          }
+        }
+      }
+    }
+    /// <summary>
+    /// A missing return code does not fail this check. Only the nested records are validated.
+    /// </summary>
+    public override bool IsInitialized() {
+      foreach (RewardRecordInfo element in RewardList) {
+        if (!element.IsInitialized())
+            return false;
+      }
+      return true;
+    }
+    
+	#endregion
+  }
+}

@@ -1,0 +1,151 @@
+#pragma warning disable 1591, 0612, 3021
+using pb = global::Google.ProtocolBuffers;
+using muxChannel.gateway;
+using com.elvitix.mo.message;
+using pbc = global::Google.ProtocolBuffers.Collections;
+using pbd = global::Google.ProtocolBuffers.Descriptors;
+using scg = global::System.Collections.Generic;
+namespace com.elvitix.mo.message {
+  
+  /// <summary>
+  /// Server reply carrying a sprite's production reward; field 3 is a nested RewardMsg sent
+  /// length-delimited.
+  /// </summary>
+  [global::System.Serializable]
+  public class SCGetSpriteProduct : PacketDistributed {
+
+    public SCGetSpriteProduct() { }
+    
+    public const int RetCodeFieldNumber = 1;
+    private bool hasRetCode;
+    private int retCode_;
+    public bool HasRetCode {
+      get { return hasRetCode; }
+    }
+    public int RetCode {
+      get { return retCode_; }
+      set { SetRetCode(value); }
+    }
+    public void SetRetCode(int value) {
+      hasRetCode = true;
+      retCode_ = value;
+    }
+    
+    public const int SpriteIdFieldNumber = 2;
+    private bool hasSpriteId;
+    private int spriteId_;
+    public bool HasSpriteId {
+      get { return hasSpriteId; }
+    }
+    public int SpriteId {
+      get { return spriteId_; }
+      set { SetSpriteId(value); }
+    }
+    public void SetSpriteId(int value) {
+      hasSpriteId = true;
+      spriteId_ = value;
+    }
+    
+    public const int ProductFieldNumber = 3;
+    private bool hasProduct;
+    /// <summary>
+    /// Product starts as an empty RewardMsg, so the getter never returns null even when HasProduct
+    /// is false.
+    /// </summary>
+    private RewardMsg product_ = new RewardMsg();
+    public bool HasProduct {
+      get { return hasProduct; }
+    }
+    public RewardMsg Product {
+      get { return product_; }
+      set { SetProduct(value); }
+    }
+    public void SetProduct(RewardMsg value) {
+      hasProduct = true;
+      product_ = value;
+    }
+    
+    /// <summary>
+    /// Cached size; -1 means not yet computed. No setter clears it, so changing a field after the
+    /// first SerializedSize call leaves a stale size.
+    /// </summary>
+    private int memoizedSerializedSize = -1;
+    
+    public override int SerializedSize() {
+        int size = memoizedSerializedSize;
+        if (size != -1) {
+			return size;
+		}
+        
+        size = 0;
+        if (HasRetCode) {
+          size += pb::CodedOutputStream.ComputeInt32Size(1, RetCode);
+        }
+        if (HasSpriteId) {
+          size += pb::CodedOutputStream.ComputeInt32Size(2, SpriteId);
+        }
+        {
+          int msgSize = Product.SerializedSize();
+          size += pb::CodedOutputStream.ComputeTagSize(3) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+        }
+        memoizedSerializedSize = size;
+        return size;
+    }
+
+    public override void WriteTo(pb::CodedOutputStream output) {
+      int size = SerializedSize();
+      if (HasRetCode) {
+        output.WriteInt32(1, RetCode);
+      }
+      if (HasSpriteId) {
+        output.WriteInt32(2, SpriteId);
+      }
+      // Tag 3 with wire type 2 gives key byte 26, the value MergeFrom matches.
+      output.WriteTag(3, pb::WireFormat.WireType.LengthDelimited);
+      output.WriteRawVarint32((uint) Product.SerializedSize());
+      Product.WriteTo(output);
+    }
+    #region MessageStreaming Methods
+    public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
+      // The target to fill is passed in and cast, so it must be an SCGetSpriteProduct or the cast
+      // throws. Fields are merged into it, not reset.
+      SCGetSpriteProduct result = (SCGetSpriteProduct) extensionRegistry;
+      
+      uint tag;
+      // ReadTag returns 0 at end of input. Tags not listed are ignored and never skipped past, so
+      // an unknown field's payload would be read as further tags.
+      while ((tag = input.ReadTag()) != 0) {
+        switch(tag) {
+          case 8: {
+            result.RetCode = input.ReadInt32();
+            break;
+          }
+          case 16: {
+            result.SpriteId = input.ReadInt32();
+            break;
+          }
+          case 26: {
+            RewardMsg subBuilder = new RewardMsg();
+            input.ReadMessage(subBuilder);
+            result.Product = subBuilder;
+            break;
+          }
+        }
+      }
+      
+      return result;
+    }
+    #endregion
+
+    public override bool IsInitialized() {
+        if (HasProduct) {
+          if (!Product.IsInitialized()) return false;
+        }
+        return true;
+    }
+    
+  }
+  
+}
+
+#pragma warning restore 1591, 0612, 3021

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using Google.ProtocolBuffers;
+using Google.ProtocolBuffers.Collections;
+
+namespace com.elvitix.mo.message {
+    [Serializable()]
+    public class SCHaoTianExplore : PacketDistributed {
+        public void SetRetCode(int value) {
+            hasRetCode = true;
+            retCode_ = value;
+        }
+        public void SetFreeChance(int value) {
+            hasFreeChance = true;
+            freeChance_ = value;
+        }
+        public void SetExploreTokens(int value) {
+            hasExploreTokens = true;
+            exploreTokens_ = value;
+        }
+        public void SetExploreProcess(int value) {
+            hasExploreProcess = true;
+            exploreProcess_ = value;
+        }
+        public void SetBookPages(int value) {
+            hasBookPages = true;
+            bookPages_ = value;
+        }
+        public void SetRewards(RewardMsg value) {
+            hasRewards = true;
+            rewards_ = value;
+        }
+        public void SetResult(int value) {
+            hasResult = true;
+            result_ = value;
+        }
+        public void SetCriticalBooks(int value) {
+            hasCriticalBooks = true;
+            criticalBooks_ = value;
+        }
+        public int RetCode {
+            get { return retCode_; }
+            set { SetRetCode (value); }
+        }
+        public int FreeChance {
+            get { return freeChance_; }
+            set { SetFreeChance (value); }
+        }
+        public int ExploreTokens {
+            get { return exploreTokens_; }
+            set { SetExploreTokens (value); }
+        }
+        public int ExploreProcess {
+            get { return exploreProcess_; }
+            set { SetExploreProcess (value); }
+        }
+        public int BookPages {
+            get { return bookPages_; }
+            set { SetBookPages (value); }
+        }
+        public RewardMsg Rewards {
+            get { return rewards_; }
+            set { SetRewards (value); }
+        }
+        public int Result {
+            get { return result_; }
+            set { SetResult (value); }
+        }
+        public int CriticalBooks {
+            get { return criticalBooks_; }
+            set { SetCriticalBooks (value); }
+        }
+    #region Message field and accessors
+        public const int RETCODE_FIELD_NUMBER = 1;
+        private bool hasRetCode;
+        private int retCode_;
+        public bool HasRetCode {
+            get { return hasRetCode; }
+        }
+        
+        public const int FREECHANCE_FIELD_NUMBER = 2;
+        private bool hasFreeChance;
+        private int freeChance_;
+        public bool HasFreeChance {
+            get { return hasFreeChance; }
+        }
+        
+        public const int EXPLORETOKENS_FIELD_NUMBER = 3;
+        private bool hasExploreTokens;
+        private int exploreTokens_;
+        public bool HasExploreTokens {
+            get { return hasExploreTokens; }
+        }
+        
+        public const int EXPLOREPROCESS_FIELD_NUMBER = 4;
+        private bool hasExploreProcess;
+        private int exploreProcess_;
+        public bool HasExploreProcess {
+            get { return hasExploreProcess; }
+        }
+        
+        public const int BOOKPAGES_FIELD_NUMBER = 5;
+        private bool hasBookPages;
+        private int bookPages_;
+        public bool HasBookPages {
+            get { return hasBookPages; }
+        }
+        
+        public const int REWARDS_FIELD_NUMBER = 6;
+        private bool hasRewards;
+        /// <summary>
+        /// Non-null default because Rewards is sized and written whether or not it was set.
+        /// </summary>
+        private RewardMsg rewards_ = new RewardMsg();
+        public bool HasRewards {
+            get { return hasRewards; }
+        }
+        
+        public const int RESULT_FIELD_NUMBER = 7;
+        private bool hasResult;
+        private int result_;
+        public bool HasResult {
+            get { return hasResult; }
+        }
+        
+        public const int SDATAS_FIELD_NUMBER = 8;
+        private PopsicleList<SDataStruct> sDatas_ = new PopsicleList<SDataStruct>();
+        public IList<SDataStruct> SDatasList {
+            get { return Lists.AsReadOnly(sDatas_); }
+        }
+        public int SDatasCount {
+            get { return sDatas_.Count; }
+        }
+        public SDataStruct GetSDatas(int index) {
+            return sDatas_[index];
+        }
+        public void AddSDatas(SDataStruct value) {
+            sDatas_.Add(value);
+        }
+        
+        public const int CRITICALBOOKS_FIELD_NUMBER = 9;
+        private bool hasCriticalBooks;
+        private int criticalBooks_;
+        public bool HasCriticalBooks {
+            get { return hasCriticalBooks; }
+        }
+        
+    #endregion
+        
+    #region Standard Message Methods
+        
+        /// <summary>
+        /// A value of -1 means not computed. The first total is cached and later calls return it.
+        /// </summary>
+        private int memoizedSerializedSize = -1;
+        public override int SerializedSize() {
+            int size = memoizedSerializedSize;
+            if (size != -1) return size;
+            
+            size = 0;
+            if (HasRetCode) {
+                size += CodedOutputStream.ComputeInt32Size(1, RetCode);
+            }
+            if (HasFreeChance) {
+                size += CodedOutputStream.ComputeInt32Size(2, FreeChance);
+            }
+            if (HasExploreTokens) {
+                size += CodedOutputStream.ComputeInt32Size(3, ExploreTokens);
+            }
+            if (HasExploreProcess) {
+                size += CodedOutputStream.ComputeInt32Size(4, ExploreProcess);
+            }
+            if (HasBookPages) {
+                size += CodedOutputStream.ComputeInt32Size(5, BookPages);
+            }
+            {
+                int msgSize = Rewards.SerializedSize();
+                size += CodedOutputStream.ComputeTagSize(6) + CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+            }
+            if (HasResult) {
+                size += CodedOutputStream.ComputeInt32Size(7, Result);
+            }
+            // Each entry costs ComputeTagSize(8) + varint length + body. A 5-byte entry costs 1 +
+            // 1 + 5 = 7.
+            foreach (SDataStruct element in SDatasList) {
+                int msgSize = element.SerializedSize();
+                size += CodedOutputStream.ComputeTagSize(8) + CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
+            }
+            if (HasCriticalBooks) {
+                size += CodedOutputStream.ComputeInt32Size(9, CriticalBooks);
+            }
+            memoizedSerializedSize = size;
+            return size;
+        }
+        /// <summary>
+        /// Fields are written in ascending field number, 1 through 9, with the repeated field 8
+        /// sitting between fields 7 and 9.
+        /// </summary>
+        public override void WriteTo(CodedOutputStream output) {
+            // Populates the size cache before the length prefixes of fields 6 and 8 are written.
+            int size = SerializedSize();
+            if (HasRetCode) {
+                output.WriteInt32(1, RetCode);
+            }
+            if (HasFreeChance) {
+                output.WriteInt32(2, FreeChance);
+            }
+            if (HasExploreTokens) {
+                output.WriteInt32(3, ExploreTokens);
+            }
+            if (HasExploreProcess) {
+                output.WriteInt32(4, ExploreProcess);
+            }
+            if (HasBookPages) {
+                output.WriteInt32(5, BookPages);
+            }
+            // The reward's length prefix must equal what Rewards.WriteTo emits, or later fields
+            // would be misread.
+            output.WriteTag(6, WireFormat.WireType.LengthDelimited);
+            output.WriteRawVarint32 ((uint) Rewards.SerializedSize());
+            Rewards.WriteTo (output);
+            if (HasResult) {
+                output.WriteInt32(7, Result);
+            }
+            foreach (SDataStruct element in SDatasList) {
+                output.WriteTag(8, WireFormat.WireType.LengthDelimited);
+                output.WriteRawVarint32((uint) element.SerializedSize());
+                element.WriteTo(output);
+            }
+            if (HasCriticalBooks) {
+                output.WriteInt32(9, CriticalBooks);
+            }
+        }
+        
+        /// <summary>
+        /// Reads until tag 0. Int fields and the reward overwrite earlier values, and field 8
+        /// entries are appended.
+        /// </summary>
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed builder) {
+            SCHaoTianExplore thisBuilder = (SCHaoTianExplore) builder;
+            while (true) {
+                uint tag = input.ReadTag();
+                switch (tag) {
+                case 0: 
+                    return thisBuilder;
+                // Varint tags are field × 8: 8, 16, 24, 32 and 40 for fields 1–5, 56 for field 7
+                // and 72 for field 9.
+                case 8: {
+                    thisBuilder.RetCode = input.ReadInt32();
+                    break;
+                }
+                case 16: {
+                    thisBuilder.FreeChance = input.ReadInt32();
+                    break;
+                }
+                case 24: {
+                    thisBuilder.ExploreTokens = input.ReadInt32();
+                    break;
+                }
+                case 32: {
+                    thisBuilder.ExploreProcess = input.ReadInt32();
+                    break;
+                }
+                case 40: {
+                    thisBuilder.BookPages = input.ReadInt32();
+                    break;
+                }
+                // 50 = (6 << 3) | 2. A later field 6 replaces the whole reward rather than merging
+                // into it.
+                case 50: {
+                    RewardMsg subBuilder = new RewardMsg();
+                    input.ReadMessage(subBuilder);
+                    thisBuilder.Rewards = subBuilder;
+                    break;
+                }
+                case 56: {
+                    thisBuilder.Result = input.ReadInt32();
+                    break;
+                }
+                // 66 = (8 << 3) | 2. Each occurrence adds one SDataStruct.
+                case 66: {
+                    SDataStruct subBuilder = new SDataStruct();
+                    input.ReadMessage(subBuilder);
+                    thisBuilder.AddSDatas(subBuilder);
+                    break;
+                }
+                case 72: {
+                    thisBuilder.CriticalBooks = input.ReadInt32();
+                    break;
+                }
+                }
+            }
+        }
+        
+        /// <summary>
+        /// No scalar is required. Only a set reward and each SDatas entry must be initialized.
+        /// </summary>
+        public override bool IsInitialized() {
+            if (HasRewards) {
+                if (!Rewards.IsInitialized()) return false;
+            }
+            foreach (SDataStruct element in SDatasList) {
+                if (!element.IsInitialized()) return false;
+            }
+            return true;
+        }
+    #endregion
+        
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using Google.ProtocolBuffers;
+using Google.ProtocolBuffers.Collections;
+using Google.ProtocolBuffers.Descriptors;
+using proto = global::Google.ProtocolBuffers;
+
+namespace com.elvitix.mo.message
+{
+/// <summary>
+/// Static data reply holding one optional result code; IsInitialized always returns true.
+/// </summary>
+[Serializable]
+public class SCSetStaticData : PacketDistributed {
+    #region Fields
+
+    public const int RetCodeFieldNumber = 1;
+    #endregion
+
+    bool hasRetCode;int retCode_ = 0;
+
+    /// <summary>
+    /// -1 means the size has not been computed yet.
+    /// </summary>
+    int memoizedSerializedSize = -1;
+    
+    #region Members / Methods
+
+    public bool HasRetCode
+    {
+        get { return hasRetCode;}
+    }
+    public int RetCode
+    {
+        get { return retCode_;}
+        set { SetRetCode(value); }
+    }
+    public void SetRetCode(int value) {
+        hasRetCode = true;
+        retCode_ = value;
+    }
+
+
+    #endregion
+
+    /// <summary>
+    /// Cached on the first call. It returns 0 with no RetCode, otherwise 2 to 11 bytes.
+    /// </summary>
+    public override int SerializedSize() {
+                int size = memoizedSerializedSize;
+                if (size != -1) return size;
+
+                size = 0;
+                if (HasRetCode) {
+                    size += proto::CodedOutputStream.ComputeInt32Size(1, RetCode);
+                }
+                memoizedSerializedSize = size;
+                return size;
+        }
+
+        public override void WriteTo (proto::CodedOutputStream output) {
+            int size = SerializedSize();
+            if (HasRetCode) {
+                output.WriteInt32(1, RetCode);
+            } 
+        }
+
+
+        /// <summary>
+        /// Fills the instance passed in as extensionRegistry. Tag 8 carries field 1; tag 0 ends the
+        /// read.
+        /// </summary>
+        public override PacketDistributed MergeFrom(CodedInputStream input ,PacketDistributed extensionRegistry) {
+            SCSetStaticData other = (SCSetStaticData)extensionRegistry;
+
+            while (true) {
+                uint kindString = input.ReadTag();
+                
+                switch (kindString) {
+                    case 0:
+                        {
+                            return other;
+                        }
+                    case 8:
+                        {
+                            other.RetCode = input.ReadInt32();
+                            break;
+                        }
+                }
+            }
+        }
+
+        public override bool IsInitialized() {
+            return true;
+        }
+    }
+
+}

@@ -1,0 +1,227 @@
+using Google.ProtocolBuffers;
+using System;
+using Google.ProtocolBuffers.Collections;
+using Google.ProtocolBuffers.Descriptors;
+
+namespace com.elvitix.mo.message
+{
+    /// <summary>
+    /// One shop sale entry. Index, price and status all travel as strings.
+    /// </summary>
+    [Serializable]
+    public class SaleInfo : PacketDistributed
+    {
+        public const int IndexFieldNumber = 1;
+        public const int PriceFieldNumber = 2;
+        public const int StatusFieldNumber = 3;
+        public const int RefreshCountFieldNumber = 4;
+
+      #region Index
+      private bool hasIndex;
+      /// <summary>
+      /// The slot key is a string and is not parsed here.
+      /// </summary>
+      private string index_ = string.Empty;
+      public bool HasIndex
+      {
+          get { return hasIndex; }
+      }
+      public string Index
+      {
+          get { return index_; }
+          set { SetIndex(value); }
+      }
+      public void SetIndex(string value)
+      {
+          hasIndex = true;
+          index_ = value;
+      }
+      #endregion
+
+      #region Price
+      private bool hasPrice;
+      /// <summary>
+      /// Per the field comment, the text holds the currency type and the price joined by an
+      /// underscore. It is carried as-is and not split here.
+      /// </summary>
+      private string price_ = string.Empty;
+      public bool HasPrice
+      {
+          get { return hasPrice; }
+      }
+      /// <summary>
+      /// 售价钻石， 货币类型_价格
+      /// </summary>
+      public string Price
+      {
+          get { return price_; }
+          set { SetPrice(value); }
+      }
+      /// <summary>
+      /// 售价钻石， 货币类型_价格
+      /// </summary>
+      public void SetPrice(string value)
+      {
+          hasPrice = true;
+          price_ = value;
+      }
+      #endregion
+
+      #region Status
+      private bool hasStatus;
+      /// <summary>
+      /// Status arrives as text such as "-1", "0" or "1", not as a number. Callers must compare it
+      /// as a string or parse it themselves.
+      /// </summary>
+      private string status_ = string.Empty;
+      public bool HasStatus
+      {
+          get { return hasStatus; }
+      }
+      /// <summary>
+      /// 状态，-1 未解锁 0 可购买 1 已购买
+      /// </summary>
+      public string Status
+      {
+          get { return status_; }
+          set { SetStatus(value); }
+      }
+      /// <summary>
+      /// 状态，-1 未解锁 0 可购买 1 已购买
+      /// </summary>
+      public void SetStatus(string value)
+      {
+          hasStatus = true;
+          status_ = value;
+      }
+      #endregion
+
+      #region RefreshCount
+      private bool hasRefreshCount;
+      private int refreshCount_;
+      public bool HasRefreshCount
+      {
+          get { return hasRefreshCount; }
+      }
+      /// <summary>
+      /// 刷新次数
+      /// </summary>
+      public int RefreshCount
+      {
+          get { return refreshCount_; }
+          set { SetRefreshCount(value); }
+      }
+      /// <summary>
+      /// 刷新次数
+      /// </summary>
+      public void SetRefreshCount(int value)
+      {
+          hasRefreshCount = true;
+          refreshCount_ = value;
+      }
+      #endregion
+
+        /// <summary>
+        /// Cached on the first call. Set fields before computing the size or writing.
+        /// </summary>
+        int memoizedSerializedSize = -1;
+        public override int SerializedSize()
+        {
+            int size = memoizedSerializedSize;
+            if (size != -1)
+            {
+                return size;
+            }
+            size = 0;
+            if (HasIndex)
+            {
+                size += CodedOutputStream.ComputeStringSize(1, Index);
+            }
+
+            if (HasPrice)
+            {
+                size += CodedOutputStream.ComputeStringSize(2, Price);
+            }
+
+            if (HasStatus)
+            {
+                size += CodedOutputStream.ComputeStringSize(3, Status);
+            }
+
+            if (HasRefreshCount)
+            {
+                size += CodedOutputStream.ComputeInt32Size(4, RefreshCount);
+            }
+
+            memoizedSerializedSize = size;
+            return size;
+        }
+        public override void WriteTo(CodedOutputStream output)
+        {
+            int size = SerializedSize();
+            if (HasIndex)
+            {
+                output.WriteString(1, Index);
+            }
+
+            if (HasPrice)
+            {
+                output.WriteString(2, Price);
+            }
+
+            if (HasStatus)
+            {
+                output.WriteString(3, Status);
+            }
+
+            if (HasRefreshCount)
+            {
+                output.WriteInt32(4, RefreshCount);
+            }
+        }
+        public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed target)
+        {
+            SaleInfo result = (SaleInfo) target;
+            while (true)
+            {
+                uint tag = input.ReadTag();
+                switch (tag)
+                {
+                    case 0:
+                    {
+                        return result;
+                    }
+                    // Tags 10, 18 and 26 are string fields 1 to 3. Tag 32 is field 4 as a varint.
+                    case 10:
+                    {
+                        result.Index = input.ReadString();
+                        break;
+                    }
+                    case 18:
+                    {
+                        result.Price = input.ReadString();
+                        break;
+                    }
+                    case 26:
+                    {
+                        result.Status = input.ReadString();
+                        break;
+                    }
+                    case 32:
+                    {
+                        result.RefreshCount = input.ReadInt32();
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// All four fields are optional.
+        /// </summary>
+        public override bool IsInitialized()
+        {
+            return true;
+        }
+    }
+}
