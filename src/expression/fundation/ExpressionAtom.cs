@@ -166,6 +166,8 @@ namespace expression.fundation
     {
         protected ExpressionAtom left;
         protected ExpressionAtom right;
+        protected ExpressionAtom leftChild { get { return left; } set { left = value; } }
+        protected ExpressionAtom rightChild { get { return right; } set { right = value; } }
 
         public BinocularOperators(int atomid) : base(atomid) { }
 

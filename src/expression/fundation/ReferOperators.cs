@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using expression.fundation.tools;
 
 namespace expression.fundation
 {

@@ -33,6 +33,8 @@ namespace expression.fundation
         public static VoidType Return(object val) { VoidType vt = ReturnValue; vt.returnValue = val; return vt; }
         public static VoidType ContinueValue { get { if (vtcontinue == null) { vtcontinue = new VoidType("continue"); } return vtcontinue; } }
         public static VoidType BreakValue { get { if (vtbreak == null) { vtbreak = new VoidType("break"); } return vtbreak; } }
+        public static VoidType unknow { get { return VoidValue; } }
+        public static VoidType void_end { get { return ReturnValue; } }
         #endregion
     }
 }

@@ -1,0 +1,43 @@
+using System;
+using expression.fundation;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Tables and the expression engine (part data).</summary>
+    public class DataTests
+    {
+        static object Eval(ExpressionBuilder b, string text)
+        {
+            ExpressionTree tree = b.buildExpressionTree(text);
+            Assert.NotNull(tree);
+            return tree.getValue();
+        }
+
+        [Fact]
+        public void ExpressionIsParsedAndEvaluated()
+        {
+            ExpressionBuilder b = new ExpressionBuilder();
+            b.declare("lv", 10);
+            b.declare("rate", 1.5f);
+            Assert.Equal(17, Eval(b, "lv + 2 * 3 + -(2 - 3)"));
+            Assert.Equal(16.5f, Eval(b, "lv * rate + 1.5f"));
+            Assert.Equal("high", Eval(b, "lv >= 10 && !(lv == 11) ? \"high\" : \"low\""));
+            Assert.Equal(3, Eval(b, "lv % 7"));
+            Assert.Equal("b", Eval(b, "lv in (5: \"a\", 10: \"b\", \"c\")"));
+            Assert.Equal(12, Eval(b, "x = lv; x += 2; x"));
+        }
+
+        [Fact]
+        public void ExpressionErrorsAreReported()
+        {
+            ExpressionBuilder b = new ExpressionBuilder();
+            // An unclosed bracket or a missing operand is no tree at all.
+            Assert.Null(b.buildExpressionTree("(1 + 2"));
+            Assert.Null(b.buildExpressionTree("1 +"));
+            // Text has no minus.
+            Assert.Throws<Exception>(() => b.buildExpressionTree("\"a\" - 1").getValue());
+            Assert.Equal("a1", Eval(b, "\"a\" + 1"));
+        }
+    }
+}
