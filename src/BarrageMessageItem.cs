@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using ChatData;
+using static ChatData;
 
 /// <summary>
 /// Scrolls one chat line right to left across the screen and destroys itself once it has travelled

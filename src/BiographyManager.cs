@@ -4,7 +4,7 @@ using com.bm.targetPairing;
 using com.game.module.stage;
 using System;
 using com.game.vo;
-using BiographyData;
+using static BiographyData;
 using ElviTix;
 using com.game.module.BiographyModule;
 using ElviTix.TableUtility;

@@ -1,7 +1,7 @@
 using System;
 using ElviTix;
 using UnityEngine;
-using TimeManager;
+using static TimeManager;
 using com.elvitix.mo.message;
 
 /// <summary>

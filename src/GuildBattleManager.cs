@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using com.elvitix.mo.message;
 using UModule.Net;
-using MainToolkit;
+using static MainToolkit;
 using ElviTix.Sociaty;
 using ElviTix.TableUtility;
 

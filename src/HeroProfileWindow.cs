@@ -5,7 +5,7 @@ using ElviTix.TableUtility;
 using ElviTix.CommandManagermanager;
 using ElviTix.CommandManagermannager;
 using ElviTix.ModelAIHandle;
-using GameDefines;
+using static GameDefines;
 using expression.fundation;
 using expression.fundation.tools;
 using AudioSystem;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameDefines;
+using static GameDefines;
 
 public class LockedHeroListItem : MonoBehaviour
 {

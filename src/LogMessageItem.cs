@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using ChatData;
+using static ChatData;
 
 /// <summary>
 /// Chat line for the log view, parsed the same way as the scrolling barrage.

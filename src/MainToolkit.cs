@@ -6,7 +6,7 @@ using UnityEngine;
 using com.elvitix.mo.message;
 using UModule.Net;
 using ElviTix.TableUtility;
-using NotificationAgent;
+using static NotificationAgent;
 
 public partial class MainToolkit
 {

@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 using ElviTix.TableUtility;
-using FBData;
+using static FBData;
 using com.elvitix.mo.message;
 
 public class ResManager

@@ -1,7 +1,7 @@
 using System;
 using com.elvitix.mo.message;
 using UModule.Net;
-using MainToolkit;
+using static MainToolkit;
 
 public class SCGetOpenRewardHandler : IPacketHandler {
 

@@ -1,6 +1,6 @@
 using com.elvitix.mo.message;
 using UModule.Net;
-using MainToolkit;
+using static MainToolkit;
 
 
 public class SCMyActiveHandler : IPacketHandler {

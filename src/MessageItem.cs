@@ -1,0 +1,79 @@
+using UnityEngine;
+
+/// <summary>
+/// One chat or mail entry: init lays out the "§" elements of its message (text, equipment,
+/// expressions, links) left to right under mount, starting a new line past gxq.
+/// </summary>
+public class MessageItem : MonoBehaviour
+{
+	public Transform mount;
+	public int fontSize = 22;
+	/// <summary>Width of a line of elements.</summary>
+	public float gxq = 400;
+	protected ChatData.Message gxn;
+	protected ChatData.Mail gxo;
+	/// <summary>Height of the whole entry.</summary>
+	protected int gxp;
+	/// <summary>y where the elements start.</summary>
+	protected float ࣇ;
+	/// <summary>How far down the elements reach, counted from 0 downwards.</summary>
+	protected float mElementMaxHeight;
+	float mX;
+	float mLineTop;
+
+	public ChatData.Message data
+	{
+		get { return gxn; }
+		set { gxn = value; init(); }
+	}
+
+	public ChatData.Mail mail
+	{
+		get { return gxo; }
+		set { gxo = value; init(); }
+	}
+
+	public int height
+	{
+		get { return gxp; }
+	}
+
+	public virtual void init()
+	{
+	}
+
+	protected void addItem(ChatData.ElementType _type, string _content)
+	{
+		if (mount == null)
+			mount = transform;
+		GameObject _go = new GameObject(_type.ToString());
+		_go.transform.parent = mount;
+		_go.transform.localScale = Vector3.one;
+		UIWidget _widget;
+		if (_type == ChatData.ElementType.Expression)
+		{
+			UISprite _sprite = _go.AddComponent<UISprite>();
+			_sprite.spriteName = _content;
+			_sprite.width = fontSize;
+			_widget = _sprite;
+		}
+		else
+		{
+			UILabel _label = _go.AddComponent<UILabel>();
+			_label.fontSize = fontSize;
+			_label.text = _content;
+			_label.width = _content.Length * fontSize;
+			_widget = _label;
+		}
+		_widget.height = fontSize;
+		if (mX > 0 && mX + _widget.width > gxq)
+		{
+			mX = 0;
+			mLineTop = mElementMaxHeight;
+		}
+		_go.transform.localPosition = new Vector3(mX, ࣇ - mLineTop, 0);
+		mX += _widget.width;
+		mElementMaxHeight = Mathf.Max(mElementMaxHeight, mLineTop + _widget.height);
+		gxp = (int)(mElementMaxHeight - ࣇ);
+	}
+}
