@@ -10,6 +10,11 @@ namespace ElviTix.TableUtility {
         private string column3;
 		public string Column3 { get { return this.column3; } }
 
+		public float floatValue { get { return Column1; } }
+		public int intValue { get { return Column2; } }
+		public int value { get { return Column2; } }
+		public string stringValue { get { return Column3; } }
+
 
         public ConstDefinition() { }
 

@@ -4,6 +4,9 @@ namespace ElviTix.TableUtility {
     public class Dictionary : TableBase  {
         private string column1;
 		public string Column1 { get { return this.column1; } }
+		public string text { get { return Column1; } }
+		public string name { get { return Column1; } }
+		public string content { get { return Column1; } }
 
 
         public Dictionary() { }

@@ -15,7 +15,11 @@ namespace ElviTix.TableUtility
 		string middleName;
 		public string MiddleName { get { return this.middleName; } }
 
-		string lastName;
+		/// <summary>Given names: first for men, middle for women.</summary>
+		public string manName { get { return FirstName; } }
+		public string femanName { get { return MiddleName; } }
+
+		public string lastName;
 		public string LastName { get { return this.lastName; } }
 
 		public override void init(string[] columns)

@@ -17,5 +17,21 @@ namespace ElviTix.TableUtility {
 		public virtual void init(string[] row) {
 			int.TryParse(row[0], out this.dropID);
 		}
+
+		/// <summary>
+		/// A list cell, numbers separated by commas ("5,9,12"); an empty cell gives no numbers and
+		/// a number that does not parse gives 0.
+		/// </summary>
+		protected static int[] ToInts(string cell) {
+			if (string.IsNullOrEmpty(cell)) {
+				return new int[0];
+			}
+			string[] parts = cell.Split(',');
+			int[] values = new int[parts.Length];
+			for (int i = 0; i < parts.Length; i++) {
+				int.TryParse(parts[i], out values[i]);
+			}
+			return values;
+		}
 	}
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using MisC;
 using UnityEngine;
 using ElviTix.CommonUtils;
-using Logger = ElviTix.LogManager;
 
 namespace ElviTix.TableUtility {
 
@@ -21,6 +20,11 @@ namespace ElviTix.TableUtility {
 		private static TableManager _instance;
 
 		private bool tableMtx;
+
+		/// <summary>
+		/// Whether ResManager.init also drops the cached table texts (false keeps them).
+		/// </summary>
+		public bool mTableClearLua = false;
 
 		private Dictionary<Type, Dictionary<int, TableBase>> tablePools = new Dictionary<Type, Dictionary<int, TableBase>>();
 		private Dictionary<Type, ITableBuilder> BuilderPools = new Dictionary<Type, ITableBuilder>();
