@@ -10,7 +10,7 @@ public class SCGetRandCopyHandler : IPacketHandler
 {
     public int GetOpcode()
     {
-        return MessageID.SCGetRandCopy;
+        return (int)MessageID.SCGetRandCopy;
     }
 
     public void Handle(Packet pkt)

@@ -9,7 +9,7 @@ public class SCGetRegionBelongInfoHandlers : IPacketHandler
 {
     public int GetOpcode()
     {
-        return MessageID.SCGetRegionBelongInfo;
+        return (int)MessageID.SCGetRegionBelongInfo;
     }
     public void Handle(Packet pkt)
     {

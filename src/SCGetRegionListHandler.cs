@@ -8,7 +8,7 @@ public class SCGetRegionListHandler : IPacketHandler
 {
     public int GetOpcode()
     {
-        return MessageID.SCGetRegionList;
+        return (int)MessageID.SCGetRegionList;
     }
     public void Handle(Packet pkt)
     {

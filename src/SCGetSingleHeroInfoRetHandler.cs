@@ -9,7 +9,7 @@ public class SCGetSingleHeroInfoRetHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCGetSingleHeroInfoRet;
+		return (int)MessageID.SCGetSingleHeroInfoRet;
 	}
 	public void Handle(Packet pkt)
 	{

@@ -9,7 +9,7 @@ public class SCGetSpriteProductHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCGetSpriteProduct;
+		return (int)MessageID.SCGetSpriteProduct;
 	}
 	
 	public void Handle(Packet pkt)

@@ -9,7 +9,7 @@ public class SCGetSysInfoHandler : IPacketHandler
 
     public int GetOpcode()
     {
-        return MessageID.SCGetSysInfo;
+        return (int)MessageID.SCGetSysInfo;
     }
     public void Handle(Packet pkt)
     {

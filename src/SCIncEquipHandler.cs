@@ -11,7 +11,7 @@ public class SCIncEquipHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCIncEquip;
+		return (int)MessageID.SCIncEquip;
 	}
 	
 	public void Handle(Packet pkt)

@@ -10,7 +10,7 @@ public class SCLoginRetHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCLoginRet;
+		return (int)MessageID.SCLoginRet;
 	}
 
 	public void Handle(Packet pkt)

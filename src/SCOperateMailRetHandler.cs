@@ -8,7 +8,7 @@ public class SCOperateMailRetHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCOperateMailRet;
+		return (int)MessageID.SCOperateMailRet;
 	}
 	public void Handle(Packet pkt)
 	{

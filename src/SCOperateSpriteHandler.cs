@@ -14,7 +14,7 @@ public class SCOperateSpriteHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCOperateSprite;
+		return (int)MessageID.SCOperateSprite;
 	}
 
 	public void Handle(Packet pkt)

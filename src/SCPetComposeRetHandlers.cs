@@ -8,7 +8,7 @@ public class SCPetComposeRetHandlers : IPacketHandler
 {
     public int GetOpcode()
     {
-        return MessageID.SCPetComposeRet;
+        return (int)MessageID.SCPetComposeRet;
     }
 
     public void Handle(Packet pkt)

@@ -8,7 +8,7 @@ public class SCPetDecomposeRetHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCPetDecomposeRet;
+		return (int)MessageID.SCPetDecomposeRet;
 	}
 	public void Handle(Packet pkt)
 	{

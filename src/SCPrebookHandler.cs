@@ -10,7 +10,7 @@ public class SCPrebookHandler : IPacketHandler
 {
     public int GetOpcode()
     {
-        return MessageID.SCPrebook;
+        return (int)MessageID.SCPrebook;
     }
     public void Handle(Packet pkt)
     {

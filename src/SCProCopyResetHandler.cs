@@ -8,7 +8,7 @@ public class SCProCopyResetHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCProCopyReset;
+		return (int)MessageID.SCProCopyReset;
 	}
 	public void Handle(Packet pkt)
 	{

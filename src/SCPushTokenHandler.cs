@@ -8,7 +8,7 @@ public class SCPushTokenHandler :IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCPushToken;
+		return (int)MessageID.SCPushToken;
 	}
 	public void Handle(Packet pkt)
 	{

@@ -8,7 +8,7 @@ public class SCResetTimeHandler : IPacketHandler
 {
     public int GetOpcode()
     {
-        return MessageID.SCResetTime;
+        return (int)MessageID.SCResetTime;
     }
 
     public void Handle(Packet pkt)

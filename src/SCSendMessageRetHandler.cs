@@ -8,7 +8,7 @@ public class SCSendMessageRetHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCSendMessageRet;
+		return (int)MessageID.SCSendMessageRet;
 	}
 	public void Handle(Packet pkt)
 	{

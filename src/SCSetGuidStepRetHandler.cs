@@ -8,7 +8,7 @@ public class SCSetGuidStepRetHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCSetGuidStepRet;
+		return (int)MessageID.SCSetGuidStepRet;
 	}
 
 	public void Handle(Packet pkt)

@@ -9,7 +9,7 @@ public class SCSetLineUpRetHandlers : IPacketHandler
 {
     public int GetOpcode()
     {
-        return MessageID.SCSetLineup;
+        return (int)MessageID.SCSetLineup;
     }
 
     public void Handle(Packet pkt)

@@ -8,7 +8,7 @@ public class SCUpdMaxFightHandler : IPacketHandler
 {
 	public int GetOpcode()
 	{
-		return MessageID.SCUpdMaxFight;
+		return (int)MessageID.SCUpdMaxFight;
 	}
 	
 	public void Handle (Packet pkt)

@@ -8,7 +8,7 @@ namespace UModule.Net
     /// </summary>
     public sealed class NetworkManager
     {
-        private static NetworkManager instance;
+        private static NetworkManager singleton;
         public HttpObject httpObject;
         public OnDisconnect onDisconnectPrimary;
         public OnDisconnect onDisconnectSecondary;
@@ -29,6 +29,45 @@ namespace UModule.Net
         /// </summary>
         private System.Collections.ArrayList[] pendingPackets = new System.Collections.ArrayList[3];
         private SocketObject[] sockets = new SocketObject[3];
+        /// <summary>
+        /// Told the new state of a socket link (SocketObject.State) each time it changes; 3 means
+        /// the link's token was accepted.
+        /// </summary>
+        public OnDisconnect OnConnectCallBack;
+        /// <summary>
+        /// Told when the server asks through a token reply for a PVP match to start.
+        /// </summary>
+        public OnDisconnect onPVPMatchFromServer;
+        public bool isApplicationFocus = true;
+
+        // Callers reach the one instance, its links and its tables under these names.
+        public static NetworkManager instance { get { return Instance; } }
+        public static NetworkManager pcl { get { return Instance; } }
+        public static NetworkManager NetworkInstance { get { return Instance; } }
+        public static NetworkManager netCoreLib { get { return Instance; } }
+        public static NetworkManager m_NetClient { get { return Instance; } }
+        public static NetworkManager NetHelper { get { return Instance; } }
+        public static NetworkManager socket { get { return Instance; } }
+        public static NetworkManager inst { get { return Instance; } }
+        public static NetworkManager s_Instance { get { return Instance; } }
+        public static NetworkManager GetInstance() { return Instance; }
+        public static IDictionary<int, bool> emt { get { return specialRequests; } }
+        public static IDictionary<int, bool> resendMsgFlags { get { return specialRequests; } }
+        public static IDictionary<int, bool> netFsmSystem { get { return specialRequests; } }
+        public static IDictionary<int, bool> PauseFlags { get { return specialRequests; } }
+        public static Dictionary<int, int> ClientsSet { get { return serverTypeMap; } }
+        public static float HTTP_TIMEOUT { get { return Instance.timeout; } }
+        public float HttpTimeout { get { return timeout; } }
+        public float maxTimeout { get { return timeout; } }
+        public float rltTick { get { return timeout; } }
+        public float m_RequestInterval { get { return timeout; } }
+        public float reTry { get { return timeout; } }
+        public HttpObject Url { get { return httpObject; } }
+        public HttpObject Connection { get { return httpObject; } }
+        public HttpObject currentNetClient { get { return httpObject; } }
+        public HttpObject.SendRecord lastSendMsg { get { return httpObject != null ? httpObject.lastSendMsg : null; } }
+        public OnDisconnect eventOnDisconnect { get { return onDisconnectPrimary; } set { onDisconnectPrimary = value; } }
+        public OnDisconnect onDisconnect { get { return onDisconnectPrimary; } set { onDisconnectPrimary = value; } }
 
         private NetworkManager()
         {
@@ -187,6 +226,11 @@ namespace UModule.Net
         /// Only the matching slot is emptied; any packets kept for this type in the pending slots
         /// stay there.
         /// </summary>
+        public void DisconnectSocketServer(ServerType serverType)
+        {
+            this.DisconnectSocketServer((int)serverType);
+        }
+
         public void DisconnectSocketServer(int serverType)
         {
             if ((serverType <= this.sockets.Length) && (this.sockets[serverType - 1] != null))
@@ -441,6 +485,7 @@ namespace UModule.Net
             this.RegisterHandler(new SCOperateBiographyRetHandler());
             this.RegisterHandler(new SCBiographyBuyRetHandler());
             this.RegisterHandler(new SCGetOrdersHandler());
+            this.RegisterHandler(new SCGetOrderStateHandler());
             this.RegisterHandler(new SCAcknowledgeOrderHandler());
             this.RegisterHandler(new SCGetProductHandler());
             this.RegisterHandler(new SCGetGiftRewardHandler());
@@ -588,6 +633,11 @@ namespace UModule.Net
         /// Asks the game server for a socket token by sending request 11003 with the mapped socket
         /// type; the socket itself is opened later through ConnectToSocketServer.
         /// </summary>
+        public void TryConnectToSocketServer(ServerType serverType, bool reconnect = false)
+        {
+            this.TryConnectToSocketServer((int)serverType, reconnect);
+        }
+
         public void TryConnectToSocketServer(int serverType, bool reconnect = false)
         {
             if (serverType <= this.sockets.Length)
@@ -629,11 +679,11 @@ namespace UModule.Net
         {
             get
             {
-                if (instance == null)
+                if (singleton == null)
                 {
-                    instance = new NetworkManager();
+                    singleton = new NetworkManager();
                 }
-                return instance;
+                return singleton;
             }
         }
 
@@ -641,6 +691,7 @@ namespace UModule.Net
         {
             PVP = 1,
             Chat = 2,
+            Game = Chat,
             GuildBattle = 3
         }
 

@@ -18,6 +18,18 @@ namespace UModule.Net
 
         public ProtobufFormatter Formatter;
 
+        // The handlers read the decoded message and the header under these names.
+        public object msg { get { return Message; } }
+        public object message { get { return Message; } }
+        public object body { get { return Message; } }
+        public object Body { get { return Message; } }
+        public object data { get { return Message; } }
+        public object enx { get { return Message; } }
+        public object p { get { return Message; } }
+        public object mRoot { get { return Message; } }
+        public PacketHeader header { get { return Header; } }
+        public PacketHeader headInfo { get { return Header; } }
+
         public Packet()
         {
             Header.ErrorID = 0;
@@ -45,6 +57,48 @@ namespace UModule.Net
             {
                 Formatter.decode(this, msg, decrypt);
             }
+        }
+
+        /// <summary>
+        /// Bytes of the whole frame whose header starts at offset: header, body and the 4-byte
+        /// check; 0 while the header is not all there.
+        /// </summary>
+        public static int FrameLength(Byte[] bytes, int offset, int count)
+        {
+            if (count < PacketHeader.Size)
+            {
+                return 0;
+            }
+            return PacketHeader.Size + IPAddress.NetworkToHostOrder(BitConverter.ToInt32(bytes, offset)) + 4;
+        }
+
+        /// <summary>
+        /// Decodes each frame of a reply that holds several; a frame that does not fit is decoded
+        /// as it is, which marks it broken (ErrorID -2), and ends the list.
+        /// </summary>
+        public static System.Collections.Generic.List<Packet> Split(Byte[] bytes)
+        {
+            System.Collections.Generic.List<Packet> packets = new System.Collections.Generic.List<Packet>();
+            int offset = 0;
+            while (offset < bytes.Length)
+            {
+                int length = FrameLength(bytes, offset, bytes.Length - offset);
+                if (length <= PacketHeader.Size || length > bytes.Length - offset)
+                {
+                    length = bytes.Length - offset;
+                }
+                Byte[] frame = new Byte[length];
+                Array.Copy(bytes, offset, frame, 0, length);
+                Packet packet = new Packet();
+                packet.PacketDecode(frame);
+                packets.Add(packet);
+                if (packet.Header.ErrorID == -2)
+                {
+                    break;
+                }
+                offset += length;
+            }
+            return packets;
         }
 
         public static void WriteToFile(Byte[] Protobuf)
@@ -244,5 +298,12 @@ namespace UModule.Net
         public long Timestamp { get { return timestamp; } set { timestamp = value; } }
         public int ErrorID { get { return error_id; } set { error_id = value; } }
         public int SessionID { get { return session_id; } set { session_id = value; } }
+
+        // NetworkManager and ErrorHandler read the result code, the id and the session flag under
+        // these names.
+        public int result { get { return error_id; } }
+        public int packetId { get { return message_id; } }
+        public int m_retCode { get { return error_id; } }
+        public int m_flag { get { return session_id; } }
     }
 }
