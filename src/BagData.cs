@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.elvitix.mo.message;
 
+namespace ElviTix.Manager;
+
 public class BagData : IData
 {
     public struct EquipAttribute

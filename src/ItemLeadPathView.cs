@@ -15,6 +15,9 @@ public class ItemLeadPathView : GridItem
 	// Functions
 	private ItemPathWindow.LeadPathExecutor mExecutor;
 
+    public ItemPathWindow.LeadPathExecutor lpExec { get { return Executor; } set { Executor = value; } }
+    public ItemPathWindow.LeadPathExecutor leadPath { get { return Executor; } set { Executor = value; } }
+
     public ItemPathWindow.LeadPathExecutor Executor
     {
         get { return mExecutor; }
