@@ -1,14 +1,13 @@
 /// <summary>
-/// A hero's role in the team, read from the hero table (HeroBase job / typeid). None (also
-/// JobType_None, Strength) means no role: filters with it take every hero.
+/// A hero's job (HeroBase.typeid). None (also named JobType_None) matches every job.
 /// </summary>
 public enum JobType
 {
     None = 0,
     JobType_None = None,
-    Strength = None,
     Tank = 1,
     NearWarrior = 2,
     FarWarrior = 3,
     Assistant = 4,
+    Strength = 5,
 }
