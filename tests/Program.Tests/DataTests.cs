@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using com.elvitix.core.expression;
 using expression.fundation;
 using Xunit;
 
@@ -38,6 +40,35 @@ namespace Program.Tests
             // Text has no minus.
             Assert.Throws<Exception>(() => b.buildExpressionTree("\"a\" - 1").getValue());
             Assert.Equal("a1", Eval(b, "\"a\" + 1"));
+        }
+    
+        class Pool : ReferencePool
+        {
+            public Dictionary<string, object> values = new Dictionary<string, object>();
+            public object GetValue(string name) { object v; return values.TryGetValue(name, out v) ? v : null; }
+            public bool IsReference(string name) { return values.ContainsKey(name); }
+        }
+
+        [Fact]
+        public void ConditionFormulaReadsItsReferences()
+        {
+            // Task and unlock conditions are EpsTree formulas whose names come from a pool.
+            EpsTree tree = ExpressionManager.GetExpression("lv >= 10 && (stars + 1) * 2 > 6 ? 1 : 0");
+            Pool pool = new Pool();
+            pool.values["lv"] = 12;
+            pool.values["stars"] = 3;
+            tree.UseReference(pool);
+            Assert.Equal(1, tree.Value);
+            List<string> names = new List<string>();
+            tree.GetReferences(names);
+            Assert.Equal(new[] { "lv", "stars" }, names.ToArray());
+            pool.values["stars"] = 1;
+            Assert.Equal(0, tree.Value);
+            // A name the pool does not know counts as 0; without a pool a name is only text.
+            EpsTree vip = ExpressionManager.GetExpression("vip > 0");
+            Assert.Equal(1, vip.Value);
+            vip.UseReference(pool);
+            Assert.Equal(0, vip.Value);
         }
     }
 }
