@@ -110,6 +110,7 @@ namespace UModule.HotResManager { }
 namespace UModule.UI { }
 namespace UModule.Util { }
 namespace UModule.Utils { }
+namespace UnityEngine.UI { }
 namespace UnityExtension { }
 namespace Utility { }
 namespace Wnm { }

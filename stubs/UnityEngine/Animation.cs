@@ -1,0 +1,188 @@
+// Stands in for Unity's animation classes. Nothing is animated: Animator and Animation hold their parameters
+// and the state last played (its normalizedTime runs with the game time over a one-second stand-in length);
+// AnimationCurve evaluates its keys for real (Hermite, as Unity does).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+    [Serializable]
+    public partial struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
+        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+    }
+
+    [Serializable]
+    public partial class AnimationCurve
+    {
+        [SerializeField] Keyframe[] m_Keys;
+        public AnimationCurve(params Keyframe[] keys) { m_Keys = keys != null ? (Keyframe[])keys.Clone() : new Keyframe[0]; SortKeys(); }
+        public AnimationCurve() : this(new Keyframe[0]) { }
+        public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = value != null ? (Keyframe[])value.Clone() : new Keyframe[0]; SortKeys(); } }
+        public int length { get { return m_Keys.Length; } }
+        public Keyframe this[int index] { get { return m_Keys[index]; } }
+        public WrapMode preWrapMode { get; set; }
+        public WrapMode postWrapMode { get; set; }
+        void SortKeys() { Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
+        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
+        public int AddKey(Keyframe key)
+        {
+            foreach (Keyframe k in m_Keys) if (k.time == key.time) return -1;
+            List<Keyframe> list = new List<Keyframe>(m_Keys) { key };
+            m_Keys = list.ToArray(); SortKeys();
+            return Array.IndexOf(m_Keys, key);
+        }
+        /// <summary>Clamped at the ends; between two keys the cubic Hermite of their values and tangents.</summary>
+        public float Evaluate(float time)
+        {
+            if (m_Keys.Length == 0) return 0f;
+            if (time <= m_Keys[0].time) return m_Keys[0].value;
+            Keyframe last = m_Keys[m_Keys.Length - 1];
+            if (time >= last.time) return last.value;
+            int i = 1;
+            while (m_Keys[i].time < time) i++;
+            Keyframe a = m_Keys[i - 1], b = m_Keys[i];
+            float dt = b.time - a.time;
+            if (dt <= 0f) return b.value;
+            float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
+            if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
+            return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+        }
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
+        }
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
+        }
+    }
+
+    public partial struct AnimatorStateInfo
+    {
+        internal string m_Name;
+        internal float m_Start, m_Speed;
+        public bool IsName(string name) { return m_Name != null && (m_Name == name || m_Name.EndsWith("." + name)); }
+        public bool IsTag(string tag) { return false; }
+        public int nameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
+        public int fullPathHash { get { return nameHash; } }
+        public int shortNameHash { get { return nameHash; } }
+        public int tagHash { get { return 0; } }
+        public float length { get { return 1f; } }
+        public bool loop { get { return false; } }
+        public float normalizedTime { get { return m_Name == null ? 0f : (Time.time - m_Start) * m_Speed / length; } }
+    }
+
+    public partial class RuntimeAnimatorController : Object { }
+
+    public partial class Animator : Behaviour
+    {
+        readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
+        AnimatorStateInfo m_State;
+        public float speed = 1f;
+        public bool applyRootMotion;
+        public RuntimeAnimatorController runtimeAnimatorController;
+
+        /// <summary>A stable hash of the name (Unity's own hash is not needed by any caller's data).</summary>
+        public static int StringToHash(string name)
+        {
+            unchecked { int h = (int)2166136261; foreach (char c in name) h = (h ^ c) * 16777619; return h; }
+        }
+        T Get<T>(int id) { object v; return m_Params.TryGetValue(id, out v) && v is T ? (T)v : default(T); }
+        public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
+        public void SetTrigger(int id) { m_Params[id] = true; }
+        public void ResetTrigger(string name) { m_Params[StringToHash(name)] = false; }
+        public void ResetTrigger(int id) { m_Params[id] = false; }
+        public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value; }
+        public void SetBool(int id, bool value) { m_Params[id] = value; }
+        public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
+        public bool GetBool(int id) { return Get<bool>(id); }
+        public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
+        public void SetInteger(int id, int value) { m_Params[id] = value; }
+        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
+        public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
+        public void SetFloat(int id, float value) { m_Params[id] = value; }
+        public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            m_State = new AnimatorStateInfo { m_Name = stateName, m_Speed = speed, m_Start = Time.time - normalizedTime * 1f / (speed != 0f ? speed : 1f) };
+        }
+        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
+        public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }
+        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, normalizedTime); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_State; }
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+        public void Update(float deltaTime) { }
+        public void Rebind() { m_Params.Clear(); m_State = new AnimatorStateInfo(); }
+    }
+
+    public partial class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public WrapMode wrapMode { get; set; }
+    }
+
+    public partial class AnimationState
+    {
+        public string name { get; set; }
+        public AnimationClip clip { get; set; }
+        public float speed { get; set; } = 1f;
+        public float time { get; set; }
+        public float weight { get; set; }
+        public bool enabled { get; set; }
+        public WrapMode wrapMode { get; set; }
+        public float length { get { return clip != null ? clip.length : 0f; } }
+        public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
+    }
+
+    /// <summary>Legacy animation: plays nothing; a played clip ends after its length (blank clips at once).</summary>
+    public partial class Animation : Behaviour, IEnumerable
+    {
+        readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
+        string m_Playing;
+        float m_PlayStart;
+        public AnimationClip clip;
+        public bool playAutomatically = true;
+        public WrapMode wrapMode;
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState s;
+                if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new AnimationState { name = name, clip = new AnimationClip { name = name } };
+                return s;
+            }
+        }
+        public bool Play() { return Play(clip != null ? clip.name : ""); }
+        public bool Play(string animation)
+        {
+            m_Playing = animation; m_PlayStart = Time.time;
+            this[animation].time = 0f;
+            return true;
+        }
+        public void CrossFade(string animation) { Play(animation); }
+        public void CrossFade(string animation, float fadeLength) { Play(animation); }
+        public void Stop() { m_Playing = null; }
+        public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
+        public void Sample() { }
+        public bool IsPlaying(string name)
+        {
+            if (m_Playing != name) return false;
+            AnimationState s = this[name];
+            return s.wrapMode == WrapMode.Loop || (Time.time - m_PlayStart) * s.speed < s.length;
+        }
+        public bool isPlaying { get { return m_Playing != null && IsPlaying(m_Playing); } }
+        public void AddClip(AnimationClip clip, string newName) { this[newName].clip = clip; }
+        public AnimationClip GetClip(string name) { AnimationState s; return m_States.TryGetValue(name, out s) ? s.clip : null; }
+        public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States.Values).GetEnumerator(); }
+    }
+}

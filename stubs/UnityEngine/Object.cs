@@ -1,0 +1,77 @@
+// Stands in for UnityEngine.Object: names, instance ids, Unity's null semantics (a destroyed object compares
+// equal to null and converts to false), Instantiate as a copy, Destroy deferred to the end of the frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+
+    public partial class Object
+    {
+        static int s_NextId;
+        [NonSerialized] int m_InstanceID = System.Threading.Interlocked.Increment(ref s_NextId);
+        [NonSerialized] string m_Name = "";
+        [NonSerialized] internal bool m_Destroyed;
+        [NonSerialized] internal bool m_DestroyPending;
+
+        public string name { get { return GetName(); } set { SetName(value); } }
+        internal virtual string GetName() { return m_Name; }
+        internal virtual void SetName(string value) { m_Name = value; }
+        public HideFlags hideFlags { get; set; }
+        public int GetInstanceID() { return m_InstanceID; }
+
+        /// <summary>Copies an object that is not part of a scene tree (material, text asset, ...).</summary>
+        internal virtual Object CloneObject()
+        {
+            Object copy = (Object)MemberwiseClone();
+            copy.m_InstanceID = System.Threading.Interlocked.Increment(ref s_NextId);
+            copy.m_Destroyed = copy.m_DestroyPending = false;
+            return copy;
+        }
+
+        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, false, position, rotation); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Instantiate(original, parent, false, position, rotation); }
+        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, null, null); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t) { if (obj != null) EngineLoop.QueueDestroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { if (obj != null) EngineLoop.DestroyNow(obj); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
+        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
+        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+
+        /// <summary>Keeps the object's root GameObject (and so its tree) through level loads.</summary>
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject;
+            if (go == null && target is Component) go = ((Component)target).gameObject;
+            if (go != null) go.transform.root.gameObject.m_KeepOnLoad = true;
+        }
+
+        static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
+        public static bool operator ==(Object x, Object y)
+        {
+            bool xn = IsNull(x), yn = IsNull(y);
+            if (xn || yn) return xn && yn;
+            return ReferenceEquals(x, y);
+        }
+        public static bool operator !=(Object x, Object y) { return !(x == y); }
+        public static implicit operator bool(Object exists) { return !IsNull(exists); }
+        public override bool Equals(object other)
+        {
+            Object o = other as Object;
+            if (other != null && o == null) return false;
+            return this == o;
+        }
+        public override int GetHashCode() { return m_InstanceID; }
+        public override string ToString() { return m_Destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
+    }
+
+}

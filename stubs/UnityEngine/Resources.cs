@@ -1,0 +1,133 @@
+// Stands in for Unity's Resources and TextAsset. Assets are files under the Resources root ($GAME_RESOURCES, or
+// the first folder named Resources found walking up from the current directory, then from the program's
+// folder): PATH.prefab is a view (one line an object: "PATH: Type1, Type2", "." for the root, '#' comments);
+// PATH.txt/.bytes/.json/.xml (or the exact name) is a TextAsset; missing art is a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public partial class TextAsset : Object
+    {
+        byte[] m_Bytes;
+        public TextAsset() { m_Bytes = new byte[0]; }
+        internal TextAsset(string name, byte[] bytes) { this.name = name; m_Bytes = bytes; }
+        public byte[] bytes { get { return m_Bytes; } }
+        public string text { get { return new StreamReader(new MemoryStream(m_Bytes), Encoding.UTF8, true).ReadToEnd(); } }
+        public override string ToString() { return text; }
+    }
+
+    public partial class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static partial class Resources
+    {
+        static readonly string[] TextExtensions = { ".txt", ".bytes", ".json", ".xml", "" };
+        static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+        static readonly HashSet<string> s_Missing = new HashSet<string>();
+        static string s_Root;
+
+        internal static string Root
+        {
+            get
+            {
+                if (s_Root != null) return s_Root;
+                string env = Environment.GetEnvironmentVariable("GAME_RESOURCES");
+                if (!string.IsNullOrEmpty(env)) return s_Root = Path.GetFullPath(env);
+                foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                    for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                        if (Directory.Exists(Path.Combine(d.FullName, "Resources"))) return s_Root = Path.Combine(d.FullName, "Resources");
+                return s_Root = Path.GetFullPath("Resources");
+            }
+        }
+        internal static void ClearCache() { s_Cache.Clear(); }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            string key = systemTypeInstance.FullName + ":" + path;
+            Object asset;
+            if (s_Cache.TryGetValue(key, out asset) && asset != null) return asset;
+            asset = LoadFile(path, systemTypeInstance);
+            if (asset != null) s_Cache[key] = asset;
+            return asset;
+        }
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type), m_Done = true }; }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+        public static void UnloadAsset(Object assetToUnload)
+        {
+            foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(s_Cache))
+                if (kv.Value == (object)assetToUnload) s_Cache.Remove(kv.Key);
+        }
+        public static AsyncOperation UnloadUnusedAssets() { s_Cache.Clear(); return new AsyncOperation { m_Done = true }; }
+
+        static Object LoadFile(string path, Type type)
+        {
+            string file = Path.Combine(Root, path);
+            string name = Path.GetFileName(path);
+            bool wantsObject = type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+            if (wantsObject && File.Exists(file + ".prefab"))
+            {
+                GameObject view = LoadView(name, File.ReadAllLines(file + ".prefab"));
+                return type == typeof(Object) || type == typeof(GameObject) ? (Object)view : view.GetComponent(type);
+            }
+            if (type == typeof(Object) || type == typeof(TextAsset))
+                foreach (string ext in TextExtensions)
+                    if (File.Exists(file + ext)) return new TextAsset(name, File.ReadAllBytes(file + ext));
+            if (type == typeof(TextAsset) || typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+            if (s_Missing.Add(path)) Debug.LogWarning("Resources: no asset at " + path + "; a blank placeholder stands in");
+            if (type == typeof(Object) || type == typeof(GameObject))
+            {
+                EngineLoop.s_LoadingAsset++;
+                try { return new GameObject(name); } finally { EngineLoop.s_LoadingAsset--; }
+            }
+            Object blank = (Object)Activator.CreateInstance(type, true);
+            blank.name = name;
+            return blank;
+        }
+
+        /// <summary>Builds a view (an asset, outside the scene) from the lines of its .prefab file.</summary>
+        internal static GameObject LoadView(string name, string[] lines)
+        {
+            EngineLoop.s_LoadingAsset++;
+            try
+            {
+                GameObject root = new GameObject(name);
+                foreach (string raw in lines)
+                {
+                    string line = raw.Trim();
+                    if (line.Length == 0 || line.StartsWith("#")) continue;
+                    int colon = line.IndexOf(':');
+                    string path = (colon < 0 ? line : line.Substring(0, colon)).Trim();
+                    Transform node = root.m_Transform;
+                    if (path != ".")
+                        foreach (string part in path.Split('/'))
+                        {
+                            if (part.Length == 0 || part == ".") continue;
+                            Transform next = node.Find(part);
+                            if (next == null) { next = new GameObject(part).m_Transform; next.m_Parent = node; node.m_Children.Add(next); }
+                            node = next;
+                        }
+                    if (colon < 0) continue;
+                    foreach (string typeName in line.Substring(colon + 1).Split(','))
+                    {
+                        if (typeName.Trim().Length == 0) continue;
+                        Type t = Cloner.FindType(typeName.Trim());
+                        if (t == null) Debug.LogError("View " + name + ": no component class " + typeName.Trim());
+                        else EngineLoop.AddComponent(node.m_GameObject, t, false);
+                    }
+                }
+                Cloner.FillUnset(root, 0);
+                return root;
+            }
+            finally { EngineLoop.s_LoadingAsset--; }
+        }
+    }
+}
