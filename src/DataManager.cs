@@ -10,7 +10,7 @@ using ElviTix.LibC;
 public class DataManager {
     #region 属性
     private bool powerStatusEnabled;
-    static DataManager instance;
+    static DataManager instance_;
     private bool loggedIn;
     private UIStat stat;
 
@@ -84,7 +84,7 @@ public class DataManager {
     private void clear() {
         // Nulling instance makes Instance build a fresh manager, and init runs on that one.
         // References to this object held elsewhere keep the old data.
-        instance = null;
+        instance_ = null;
 
         cachedId = string.Empty;
         cachedName = string.Empty;
@@ -107,13 +107,27 @@ public class DataManager {
     /// </summary>
     public static DataManager Instance {
         get {
-            if (instance != null) {
-                return instance;
+            if (instance_ != null) {
+                return instance_;
             }
 
-            return instance = new DataManager();
+            return instance_ = new DataManager();
         }
     }
+    public static DataManager instance { get { return Instance; } }
+    public static DataManager mop { get { return Instance; } }
+    public static DataManager Manager { get { return Instance; } }
+    public static DataManager Inst { get { return Instance; } }
+    public static DataManager single { get { return Instance; } }
+    public static DataManager DataInstance { get { return Instance; } }
+    public static DataManager mInstance { get { return Instance; } }
+    public static DataManager manager { get { return Instance; } }
+    public static DataManager inst { get { return Instance; } }
+    public static DataManager Single { get { return Instance; } }
+    public static DataManager Singleton { get { return Instance; } }
+    public static DataManager GetInstance() { return Instance; }
+    public static DataManager getInstance() { return Instance; }
+    public static DataManager GetIntance() { return Instance; }
 
     public BagData bagData {
         get {

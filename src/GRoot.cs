@@ -57,6 +57,12 @@ public class GRoot : MonoBehaviour {
 				return	String.Format("{0}.{1}.{2}", major , minor, revision);
 			}
 		}
+
+		public string ࣁ { get { return fullVersion; } }
+		public string CurBVString { get { return fullVersion; } }
+		public string BundlePreVersionName { get { return m_ResMinorVer; } }
+		public int CurBundleVersion { get { return m_ResVer; } }
+		public int CurVersion { get { return m_ResVer; } set { m_ResVer = value; } }
 	}
 
     static public GRoot avs = null;
@@ -131,6 +137,28 @@ public class GRoot : MonoBehaviour {
     public GameObject geffect { get { return _geffect; } }
     public Camera mainCamera { get { return m_ui_camera.camera; } }
     public Version m_Version { get { return _version; } }
+
+    public static GRoot Instance { get { return avs; } }
+    public static GRoot instance { get { return avs; } }
+    public static GRoot inst { get { return avs; } }
+    public static GRoot root { get { return avs; } }
+    public static GRoot Root { get { return avs; } }
+    public static GRoot S { get { return avs; } }
+    public static GRoot Manager { get { return avs; } }
+    public static GRoot curInterface { get { return avs; } }
+    public static GRoot GetInstance() { return avs; }
+    public Camera mtx { get { return mainCamera; } }
+    public Camera ResCamera { get { return mainCamera; } }
+    public Camera nguiCamera { get { return mainCamera; } }
+    public GameObject mtw { get { return geffect; } }
+    public GameObject effectRoot { get { return geffect; } }
+    public Version mty { get { return m_Version; } }
+    public Version UpdateInterface { get { return m_Version; } }
+    public EventMsk ࢼ { get { return eventMask; } }
+    public EventMsk eventMsk { get { return eventMask; } }
+    public bool mua { get { return isEnableAllUIMask; } set { isEnableAllUIMask = value; } }
+    public bool m_EnableRecvInput { get { return isEnableAllUIMask; } set { isEnableAllUIMask = value; } }
+    public bool IsEnabled { get { return isEnableAllUIMask; } set { isEnableAllUIMask = value; } }
 
     // 用于临时禁用UI事件相应
     private TimeManager.CountDownTimer _disabletimer;

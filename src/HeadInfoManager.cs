@@ -35,6 +35,9 @@ public class HeadInfoManager {
             return mInstance=new HeadInfoManager();
         }
     }
+    public static HeadInfoManager instance { get { return Instance; } }
+    public static HeadInfoManager ࡢ { get { return Instance; } }
+    public static HeadInfoManager GetInstance() { return Instance; }
     public delegate void OnHeadInfoLoadFinish(HeadInfo hi);
     /// <summary>
     /// Recycling only deactivates; the object stays under the root until clear.

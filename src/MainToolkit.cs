@@ -26,6 +26,18 @@ public partial class MainToolkit
             return mToolkit;
         }
     }
+    public static MainToolkit Instance { get { return Toolkit; } }
+    public static MainToolkit instance { get { return Toolkit; } }
+    public static MainToolkit ࢇ { get { return Toolkit; } }
+    public static MainToolkit inst { get { return Toolkit; } }
+    public static MainToolkit S { get { return Toolkit; } }
+    public static MainToolkit Singleton { get { return Toolkit; } }
+    public static MainToolkit s_instance { get { return Toolkit; } }
+    public static MainToolkit s_Instance { get { return Toolkit; } }
+    public static MainToolkit sInstance { get { return Toolkit; } }
+    public static MainToolkit shareToolkit { get { return Toolkit; } }
+    public static MainToolkit manager { get { return Toolkit; } }
+    public static MainToolkit GetInstance() { return Toolkit; }
     // 安全销毁
     public static void Destroy()
     {

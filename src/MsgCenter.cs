@@ -49,6 +49,10 @@ public class MsgCenter
 	}
 
 	public static MsgDisplay msgPlayer { get { return s_MsgPlayer; } }
+	public static MsgDisplay Instance { get { return s_MsgPlayer; } }
+	public static MsgDisplay instance { get { return s_MsgPlayer; } }
+	public static MsgDisplay msgBox { get { return s_MsgPlayer; } }
+	public static int qpw { get { return dlgID; } }
 
 	public static MsgDialog dlg {
 		get {

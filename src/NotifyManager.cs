@@ -10,6 +10,8 @@ using System.Collections.Generic;
 public class NotifyManager : MonoBehaviour
 {
     public static NotifyManager Instance;
+    public static NotifyManager instance { get { return Instance; } }
+    public static NotifyManager ISNTANCE { get { return Instance; } }
 
     /// <summary>
     /// Per-player record key, e.g. uid 123 gives "123.PreBookRecord"; null until PlayerManager

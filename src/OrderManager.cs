@@ -728,6 +728,10 @@ public class OrderManager
             return _orderManager;
         }
     }
+    public static OrderManager Instance { get { return instance; } }
+    public static OrderManager self { get { return instance; } }
+    public static OrderManager shareManager { get { return instance; } }
+    public static OrderManager GetInstance() { return instance; }
     #endregion
     OrderManager()
     {

@@ -156,6 +156,18 @@ public class ResManager
 			return instance_ = new ResManager();
 		}
 	}
+	public static ResManager instance { get { return Instance; } }
+	public static ResManager pcs { get { return Instance; } }
+	public static ResManager INSTANCE { get { return Instance; } }
+	public static ResManager Inst { get { return Instance; } }
+	public static ResManager inst { get { return Instance; } }
+	public static ResManager mInstance { get { return Instance; } }
+	public static ResManager mPcs { get { return Instance; } }
+	public static ResManager ref_instance { get { return Instance; } }
+	public static ResManager ResideInstance { get { return Instance; } }
+	public static ResManager SingleInstance { get { return Instance; } }
+	public static ResManager Agent { get { return Instance; } }
+	public static ResManager GetInstance() { return Instance; }
 
 	/// <summary>
 	///  是否允许预加载

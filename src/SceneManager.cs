@@ -11,7 +11,7 @@ public class SceneManager{
 
 	public delegate void OnLoadProgress(float p);
 
-	private static SceneManager instance;
+	private static SceneManager instance_;
 
 	private string target = null;
 
@@ -45,12 +45,18 @@ public class SceneManager{
 
 	public static SceneManager Instance{
 		get{ 
-			if( instance == null ){
-				instance = new SceneManager();
+			if( instance_ == null ){
+				instance_ = new SceneManager();
 			}
-			return instance;
+			return instance_;
 		}
 	}
+    public static SceneManager instance { get { return Instance; } }
+    public static SceneManager sceneManager { get { return Instance; } }
+    public static SceneManager ref_instance { get { return Instance; } }
+    public static SceneManager ࢴ { get { return Instance; } }
+    public static SceneManager GetInstance() { return Instance; }
+    public static SceneManager getInstance() { return Instance; }
 
 	public OnLoadProgress LoadProgress{
 		set{ onLoadProcess = value;}

@@ -401,6 +401,12 @@ public class TimeManager
             return _inst;
         }
     }
+    public static TimeManager Instance { get { return inst; } }
+    public static TimeManager instance { get { return inst; } }
+    public static TimeManager Instance_ { get { return inst; } }
+    public static TimeManager sTimeManager { get { return inst; } }
+    public static TimeManager self { get { return inst; } }
+    public static TimeManager GetInstance() { return inst; }
 
     /// <summary>
     /// Should be called once per frame. Entries whose effect is false are removed here, not when

@@ -58,7 +58,7 @@ public class UIStat : IData
 	/// Flags are static, so they are shared by every UIStat object, not held per instance.
 	/// </summary>
 	private static ulong flags;
-	private static UIStat instance;
+	private static UIStat instance_;
 	public delegate void ValueNotify(string value);
 
 	private int current_battle_attack_index;
@@ -108,12 +108,16 @@ public class UIStat : IData
 	public static UIStat Instance
 	{
 		get { 
-			if (instance == null) {
-				instance = new UIStat();
+			if (instance_ == null) {
+				instance_ = new UIStat();
 			}
-			return instance; 
+			return instance_; 
 		}
 	}
+    public static UIStat instance { get { return Instance; } }
+    public static UIStat TheOne { get { return Instance; } }
+    public static UIStat ࠀ { get { return Instance; } }
+    public static UIStat GetInstance() { return Instance; }
 
 	public T RemoveValue<T> (string key)
 	{

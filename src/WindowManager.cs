@@ -288,6 +288,33 @@ public class WindowManager
             return Instance_;
         }
     }
+    public static WindowManager instance { get { return Instance; } }
+    public static WindowManager qww { get { return Instance; } }
+    public static WindowManager GetInstance() { return Instance; }
+    public static WindowManager mWinMgr { get { return Instance; } }
+    public static WindowManager inst { get { return Instance; } }
+    public static WindowManager Inst { get { return Instance; } }
+    public static WindowManager INSTANCE { get { return Instance; } }
+    public static WindowManager Singleton { get { return Instance; } }
+    public static WindowManager Single { get { return Instance; } }
+    public static WindowManager Manager { get { return Instance; } }
+    public static WindowManager ref_instance { get { return Instance; } }
+    public static WindowManager mWindowManager2 { get { return Instance; } }
+    public static WindowManager SingleWindowManager { get { return Instance; } }
+
+    /// <summary>
+    /// The window groups under WinRoot, the parent names that showWindow takes.
+    /// </summary>
+    public static class WindowGroupID
+    {
+        public const string CT = "CT";
+        public const string CT1 = "CT1";
+        public const string CT2 = "CT2";
+    }
+
+    // Orthographic size of the UI camera (NGUI's UIRoot scale).
+    public const float standerOrtho = 1f;
+    public const float BACK_CAMERA_SIZE = standerOrtho;
 
     public void clear()
     {
