@@ -144,6 +144,60 @@ public class BattleSceneManager : MonoBehaviour
 	public Queue<int> itemRelieveRound { get { return relive_round; } }
 	public bool isSlash { get { return _isSlash; } }
 
+	// The same members under the names other callers use.
+	public BattleState ࡈ { get { return _battle_state; } set { _battle_state = value; } }
+	public BattleState State { get { return _battle_state; } }
+	public BattleState CurBattleState { get { return _battle_state; } }
+	public BattleState battleState { get { return _battle_state; } }
+	public BattleState m_battleState { get { return _battle_state; } }
+	public BattleState mBattleState { get { return _battle_state; } }
+	public BattleState mCurBattleState { get { return _battle_state; } }
+	protected BattleState m_BattleState { get { return _battle_state; } set { _battle_state = value; } }
+	/// <summary>Count of dead heroes: 0 gives three stars, 1 two stars, more one star.</summary>
+	public int mvv { get { return _iDeadCountOfHero; } }
+	public int CurrentMissionResult { get { return _iDeadCountOfHero; } set { _iDeadCountOfHero = value; } }
+	/// <summary>Index of the wave (round) being fought, -1 before the first.</summary>
+	protected int m_RoundCompleted { get { return _current_round; } set { _current_round = value; } }
+	public int ࣃ { get { return _current_round; } }
+	public int mCurrentBatch { get { return _current_round; } }
+	public int currentBattleType { get { return _current_round; } }
+	/// <summary>Number of waves of the battle.</summary>
+	protected int m_MaxRound;
+	public int mBatch { get { return m_MaxRound; } }
+	public float ࠊ { get { return m_speedUpTime; } }
+	public List<ActorDummy> ࠚ { get { return _originalHeroData; } }
+	public List<ActorDummy> DeadList { get { return _originalHeroData; } }
+	/// <summary>Monsters that died in this battle.</summary>
+	public List<ActorDummy> mDiedMonster = new List<ActorDummy> ();
+	/// <summary>Money each dying monster drops, in order; it adds up to the copy's reward coins.</summary>
+	public Queue<int> mDropMoney = new Queue<int> ();
+	protected Queue<int> m_CoinDropPool { get { return mDropMoney; } }
+	/// <summary>Whether the copy rewards equipment, so that dying monsters drop it.</summary>
+	protected bool m_bRewardLeft;
+	public bool isPlayDropEquip { get { return m_bRewardLeft; } }
+	public bool isBattleJBD;
+	protected RefTransform m_pReferenceTransform { get { return _transform_only_attack; } set { _transform_only_attack = value; } }
+	public RefTransform m_battle_motion { get { return _transform_only_attack; } }
+	protected RefTransform m_BattleCamera { get { return _transform_only_attack; } }
+	protected GameObject m_WorldCamera { get { return _main_camera; } }
+	public BattleWindow m_battle_window { get { return _battle_window; } }
+	public BattleWindow bottom { get { return _battle_window; } }
+	public BattleWindow mWJXTipWindow { get { return _battle_window; } }
+	public BattleWindow mBattleStat { get { return _battle_window; } }
+	public BattleWindow mFightController { get { return _battle_window; } }
+	protected BattleWindow m_FightEnergy { get { return _battle_window; } }
+	/// <summary>The heroes' AI (the active side).</summary>
+	public AISystem AIHeroCtrl { get { return _ai_initiative; } }
+	public AISystem m_AIManager { get { return _ai_initiative; } }
+	public AISystem m_lucklyRewardKiller { get { return _ai_initiative; } }
+	public AISystem mAddBuffController { get { return _ai_initiative; } }
+	/// <summary>The monsters' AI (the passive side).</summary>
+	public AISystem AIMonsterCtrl { get { return _ai_passivity; } }
+	public AISystem m_BattleLogic { get { return _ai_passivity; } }
+	public AISystem bgmManager { get { return _ai_passivity; } }
+	public AISystem soundManager { get { return _ai_passivity; } }
+	public AISystem mvx { get { return _ai_passivity; } }
+
 	/// <summary>
 	/// 构建角色模型：需要定制，动态角色或静态角色
 	/// </summary>

@@ -90,6 +90,42 @@ public class Effect
     FxController mFxController = null;
     public int mLayer=-1;
     public int mPriority = 1;
+
+    // The same settings under the names EffectManager and the FxControllers use.
+    public int m_resId { get { return mEffectID; } set { mEffectID = value; } }
+    public GameObject m_source { get { return mSource; } set { mSource = value; } }
+    public GameObject m_target { get { return mTarget; } set { mTarget = value; } }
+    public Vector3 m_pos { get { return mTargetPosition; } set { mTargetPosition = value; } }
+    public OnEffectCallback m_callback { get { return mEventCallback; } set { mEventCallback = value; } }
+    public ActionType m_action { get { return mActionType; } set { mActionType = value; } }
+    public StateType m_state { get { return mState; } set { mState = value; } }
+    public float m_velocity { get { return mTraceSpeed; } set { mTraceSpeed = value; } }
+    public int m_layer { get { return mLayer; } set { mLayer = value; } }
+    /// <summary>Which events call back: Arrive 1, Stop 2, Play 4 (EventType bits).</summary>
+    public int m_flag { get { return mConditionType; } set { mConditionType = value; } }
+    public TableEffect m_config { get { return mTableEffect; } set { mTableEffect = value; } }
+    public object m_param { get { return mUserData; } set { mUserData = value; } }
+    public GameObject m_rootNode { get { return mRoot; } set { mRoot = value; } }
+    public GameObject m_rootChild { get { return mGameObject; } set { mGameObject = value; } }
+    public Vector3 m_initPos { get { return mPositionOffset; } set { mPositionOffset = value; } }
+    public Vector3 m_initRot { get { return mRotation; } set { mRotation = value; } }
+    public Vector3 m_initScale { get { return mScaling; } set { mScaling = value; } }
+    public Vector3 m_mountOffsetPos { get { return mTargetOffSet; } set { mTargetOffSet = value; } }
+    public Vector3 m_mountOffsetRot { get { return mRotationOffset; } set { mRotationOffset = value; } }
+    public Vector3 m_mountOffsetScale { get { return mTargetScale; } set { mTargetScale = value; } }
+    /// <summary>Prefab of the effect under Resources.</summary>
+    public string m_path;
+    /// <summary>Seconds the effect lasts once over; 0 or less waits for an explicit stop.</summary>
+    public float m_duration;
+    public float m_interval;
+    /// <summary>Mount on the source (index into FxController.mountPointPath).</summary>
+    public int m_mountPoint;
+    /// <summary>Mount on the target (index into FxController.mountPointPath).</summary>
+    public int m_mountRoot;
+    public int m_renderQueue;
+    public float m_speedScale = 1;
+    /// <summary>0: the finished controller is destroyed, else it is kept for reuse.</summary>
+    public int m_isShareFxController;
 	public void setLayer(int layer){
 		mLayer=layer;
 	}

@@ -23,6 +23,12 @@ public abstract class FxController : MonoBehaviour
         set { m_scaleTime = value; }
     }
 
+    public float mPlayingSpeedRate
+    {
+        get { return m_scaleTime; }
+        set { m_scaleTime = value; }
+    }
+
     void Start()
     {
         changeRenderQ();

@@ -55,6 +55,16 @@ public class HeroManager
         }
     }
 
+    // The battle's hero list and picked hero under the names the battle code uses.
+    public List<ActorDummy> _aiItemhero { get { return m_heroList; } }
+    public List<ActorDummy> m_HeroList { get { return m_heroList; } }
+    public List<ActorDummy> Heroes { get { return m_heroList; } }
+    public List<ActorDummy> HeroList { get { return m_heroList; } }
+    public List<ActorDummy> mHero { get { return m_heroList; } }
+    public List<ActorDummy> ࢂ { get { return m_heroList; } }
+    public ActorDummy mChooseHeroActor { get { return m_curHero; } set { m_curHero = value; } }
+    public ActorDummy SelectedHero { get { return m_curHero; } set { m_curHero = value; } }
+
     public void SpawnObject()
     {
         // Any root left from an earlier spawn is destroyed first so only one "_Hero - Ref" object

@@ -8,6 +8,28 @@ public class MonsterManager
 
 	public ActorDummy boss;
 
+	/// <summary>The living monsters of the wave being fought (one of monsterGroupList).</summary>
+	public System.Collections.Generic.List<ActorDummy> m_MonsterList = new System.Collections.Generic.List<ActorDummy>();
+
+	/// <summary>The monster the player picked as the heroes' target, if any.</summary>
+	public ActorDummy mChooseMonster;
+
+	// The same members under the names other callers use.
+	public ActorDummy mu_boss { get { return boss; } set { boss = value; } }
+	public ActorDummy ࣄ { get { return mChooseMonster; } set { mChooseMonster = value; } }
+	public UnityEngine.GameObject[] m_MonsterRoot { get { return monsterRoots; } }
+	public System.Collections.Generic.List<ActorDummy>[] m_MonsterGroupList { get { return monsterGroupList; } }
+	public System.Collections.Generic.List<ActorDummy> Monsters { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> MonsterList { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> ban { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> ActorListEnemyItem { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> mu_monsterTestList { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> m_lstMonster { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> mlstMonster { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> mMonsterList { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> dummies { get { return m_MonsterList; } }
+	public System.Collections.Generic.List<ActorDummy> mList { get { return m_MonsterList; } }
+
 	private static MonsterManager _instance;
 
 	private UnityEngine.GameObject monsterCommonRoot;

@@ -12,6 +12,12 @@ public class NormalBattleCtrl : BattleSceneManager
 	protected Transform[] m_RoundMoveCam = new Transform[3];
 	protected Transform[] m_RoundFightCam = new Transform[3];
 	protected Transform[] m_RoundTransform = new Transform[3];
+	/// <summary>Heroes (and pet) that have sent their show-end or ready event in this step.</summary>
+	protected int m_BattleEventIndex;
+	/// <summary>Failed checks that spoil a perfect win.</summary>
+	protected int m_PerfectFightTotalFail;
+	/// <summary>Whether battle debug information is shown.</summary>
+	public static bool m_debug_info;
 	
 	protected void StartInstanceFight()
 	{
