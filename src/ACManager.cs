@@ -44,6 +44,15 @@ public class ACManager
         }
     }
 
+    // The manager under the names other callers use.
+    public static ACManager GetInstance() { return Instance; }
+    public static ACManager getInstance() { return Instance; }
+    public static ACManager instance { get { return Instance; } }
+    static public ACManager mlh
+    {
+        get { return Instance; }
+    }
+
     public AnimationCurve ac(System.String name)
     {
         if (!this.curvesDic.ContainsKey(name))

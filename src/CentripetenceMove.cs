@@ -7,6 +7,8 @@ using UnityEngine;
 public class CentripetenceMove : Movement {
     public float beq;
     public float ber;
+    public float m_reservedSpace { get { return beq; } set { beq = value; } }
+    public float m_centrifugalSpeed { get { return ber; } set { ber = value; } }
 
     private float elapsed;
     private AnimationCurve curveX;

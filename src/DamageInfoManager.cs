@@ -57,6 +57,7 @@ public class DamageInfoManager
 
     List<DamageInfo2> items = new List<DamageInfo2>();
 
+    // The manager under the names other callers use.
     static private DamageInfoManager s_i = null;
     static public DamageInfoManager muf
     {

@@ -101,6 +101,22 @@ public class EffectManager
     }
 
 
+    // The manager under the names other callers use.
+    public static EffectManager GetInstance() { return mtp; }
+    public static EffectManager GetIntance() { return mtp; }
+    public static EffectManager Instance { get { return mtp; } }
+    public static EffectManager Instance_ { get { return mtp; } }
+    public static EffectManager Newbee { get { return mtp; } }
+    public static EffectManager Singleton { get { return mtp; } }
+    public static EffectManager _instance { get { return mtp; } }
+    public static EffectManager getInstance() { return mtp; }
+    public static EffectManager inst { get { return mtp; } }
+    public static EffectManager instance { get { return mtp; } }
+    public static EffectManager mInstance { get { return mtp; } }
+    public static EffectManager managerEffect { get { return mtp; } }
+    public static EffectManager plat { get { return mtp; } }
+    public static EffectManager sInstance { get { return mtp; } }
+
     public EffectManager()
     {
     }

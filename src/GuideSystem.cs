@@ -115,6 +115,11 @@ public class GuideSystem
     private bool detectFlag;
     private List<GameObject> maskObjects = new List<GameObject>();
     /// <summary>
+    // The system under the names other callers use.
+    public static GuideSystem GetInstance() { return ࡅ; }
+    public static GuideSystem Inst { get { return ࡅ; } }
+    public static GuideSystem Instance { get { return ࡅ; } }
+    public static GuideSystem instance { get { return ࡅ; } }
     /// 引导系统实例
     /// </summary>
     static public GuideSystem ࡅ

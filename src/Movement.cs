@@ -16,6 +16,7 @@ public class Movement : MonoBehaviour {
     public OnCallback callback;
     public Transform target;
     public float k;
+    public float m_k { get { return k; } set { k = value; } }
 
     protected Transform cachedTransform;
 }

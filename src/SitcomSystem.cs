@@ -298,6 +298,7 @@ public class SitcomSystem
 
     }
 
+    // The system under the names other callers use.
     static private SitcomSystem instance;
     public static SitcomSystem Instance
     {

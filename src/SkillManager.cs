@@ -44,6 +44,40 @@ public class SkillManager
 	public static int SKILL_EFFECT_VALUE_BUFF = 4;
 	public static int SKILL_EFFECT_VALUE_TRANS = 5;
 
+	// Slots of an actor's skill table (ActorData.m_SkillInfos[form][slot]); the hero's skill loop
+	// (HeroBase.skilllooparray) lists slots from NORMALSKILL and AUTOSKILL.
+	public const int NORMALSKILL = 0;
+	public const int AUTOSKILL = 1;
+	public const int ENDSKILL = 2;
+	public const int TRANSFORM = 3;
+	public const int DEADSKILL = 4;
+	public const int TECKILL_MAX = 5;
+
+	// The same slots and effect value kinds under the names other callers use.
+	public const int normalAttackSkillIndex = NORMALSKILL;
+	public const int kNormalSkillIndex = NORMALSKILL;
+	public const int playerNormalSkillID = NORMALSKILL;
+	public const int ࠒ = AUTOSKILL;
+	public const int EXTRASKILLINDEX = AUTOSKILL;
+	public const int kExtraSkillIndex = AUTOSKILL;
+	public const int bca = ENDSKILL;
+	public const int ULTIMATESKILLINDEX = ENDSKILL;
+	public const int ultimate = ENDSKILL;
+	public const int EndingSkillSlot = ENDSKILL;
+	public const int playerRareSkillID = ENDSKILL;
+	public const int LASTSLASH = ENDSKILL;
+	public const int bcb = TRANSFORM;
+	public const int change = TRANSFORM;
+	public const int TransformSkillSlot = TRANSFORM;
+	public const int TRANSSLASH = TRANSFORM;
+	public const int ࡲ = DEADSKILL;
+	public static int ࠐ { get { return SKILL_EFFECT_VALUE_BUFF; } }
+	public static int SkillEffect_BuffHit { get { return SKILL_EFFECT_VALUE_BUFF; } }
+	public static int FightAttributeBuff { get { return SKILL_EFFECT_VALUE_BUFF; } }
+	public static int FightAttributeAccelBuff { get { return SKILL_EFFECT_VALUE_BUFF; } }
+	public static SkillManager Instance { get { return GetInstance(); } }
+	/// <summary>Slot of the skill a slash plays: the ending skill.</summary>
+	public int SkillId { get { return ENDSKILL; } }
 	private static SkillManager _instance = null;
 	public static SkillManager GetInstance() {
         if (_instance == null) {
