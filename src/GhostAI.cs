@@ -7,7 +7,7 @@ using com.mivoto.rs2.constant;
 using UModule.GameEvent;
 using com.elvitix.mo.message;
 using UModule.Net;
-using AudioSystem;
+using static AudioSystem;
 
 
 /// <summary>

@@ -8,7 +8,7 @@ using ElviTix.ModelAIHandle;
 using static GameDefines;
 using expression.fundation;
 using expression.fundation.tools;
-using AudioSystem;
+using static AudioSystem;
 
 public class HeroProfileWindow : WindowActor
 {

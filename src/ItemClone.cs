@@ -1,4 +1,4 @@
-using AudioSystem;
+using static AudioSystem;
 using UnityEngine;
 using System;
 using System.Collections;

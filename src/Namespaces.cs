@@ -1,7 +1,6 @@
 // Namespaces that a `using` names and no type of the project fills; declared once, empty.
 namespace App { }
 namespace Apprentice { }
-namespace AudioSystem { }
 namespace Binding { }
 namespace ClientHotfix.Unity.UI { }
 namespace Core { }

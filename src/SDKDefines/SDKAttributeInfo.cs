@@ -1,0 +1,12 @@
+namespace SDKDefines
+{
+    /// <summary>
+    /// A player attribute reported to the statistics service.
+    /// </summary>
+    public struct SDKAttributeInfo
+    {
+        public SDKUserInfo User;
+        public string Value;
+        public PlayerProperty Property;
+    }
+}
