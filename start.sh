@@ -7,8 +7,8 @@ HTTP_PORT=${HTTP_PORT:-18080}
 SOCKET_PORT=${SOCKET_PORT:-18081}
 dotnet build start/start.csproj -nologo -v q -clp:NoSummary >/dev/null || exit 1
 dotnet build stubs/GameServer/GameServer.csproj -nologo -v q -clp:NoSummary >/dev/null || exit 1
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$HTTP_PORT" "$SOCKET_PORT" >/tmp/gameserver.$$.log 2>&1 &
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll "$HTTP_PORT" "$SOCKET_PORT" </dev/null >/tmp/gameserver.$$.log 2>&1 &
 SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT INT TERM
 sleep 1
-dotnet start/bin/Debug/net10.0/start.dll --host 127.0.0.1 --http "$HTTP_PORT" --socket "$SOCKET_PORT"
+dotnet start/bin/Debug/net10.0/start.dll --server "http://127.0.0.1:$HTTP_PORT/"

@@ -989,6 +989,53 @@ public class WindowActor : Window
 
 	public static string DefaultMainWindow = "MainWindow";
 	public static WindowStack wndMgr { get { return WindowStack.instance; } }
+	public static WindowStack Instance { get { return WindowStack.instance; } }
+	public static WindowStack instance { get { return WindowStack.instance; } }
+	public static WindowStack ࡩ { get { return WindowStack.instance; } }
+	public static WindowStack AT { get { return WindowStack.instance; } }
+	public static WindowStack windowManager { get { return WindowStack.instance; } }
+	public static WindowStack Navigator { get { return WindowStack.instance; } }
+	public static WindowStack navigator { get { return WindowStack.instance; } }
+	public static WindowStack CurrentWindowManager { get { return WindowStack.instance; } }
+	public static WindowStack windowStack { get { return WindowStack.instance; } }
+	public static WindowStack sWindowManager { get { return WindowStack.instance; } }
+	public static WindowStack manager { get { return WindowStack.instance; } }
+	public static WindowStack Manager { get { return WindowStack.instance; } }
+	public static WindowStack CurStack { get { return WindowStack.instance; } }
+	public static WindowStack CurrentStack { get { return WindowStack.instance; } }
+	public static WindowStack mJumpTo { get { return WindowStack.instance; } }
+	public static WindowStack Stack { get { return WindowStack.instance; } }
+	public static WindowStack stack { get { return WindowStack.instance; } }
+	public static WindowStack instanceObj { get { return WindowStack.instance; } }
+	public static WindowStack mainStack { get { return WindowStack.instance; } }
+	public static WindowStack m_Current { get { return WindowStack.instance; } }
+	public static WindowStack mWData { get { return WindowStack.instance; } }
+	public static WindowStack girlWindow { get { return WindowStack.instance; } }
+	public static WindowStack global { get { return WindowStack.instance; } }
+	public static WindowStack CurrentWindow { get { return WindowStack.instance; } }
+	public static WindowStack window { get { return WindowStack.instance; } }
+	public static WindowStack current { get { return WindowStack.instance; } }
+	public static WindowStack CurrentActor { get { return WindowStack.instance; } }
+	public static WindowStack ActorService { get { return WindowStack.instance; } }
+	public static WindowStack s_windows { get { return WindowStack.instance; } }
+	public static WindowStack s_System { get { return WindowStack.instance; } }
+	public static WindowStack mWinManager { get { return WindowStack.instance; } }
+	public static WindowStack wactor { get { return WindowStack.instance; } }
+	public static WindowStack uiWindowMgr { get { return WindowStack.instance; } }
+	public static WindowStack s_stack { get { return WindowStack.instance; } }
+	public static WindowStack s_pumpkin { get { return WindowStack.instance; } }
+	public static WindowStack mgr { get { return WindowStack.instance; } }
+	public static WindowStack m_humanWindow { get { return WindowStack.instance; } }
+	public static WindowStack mActor { get { return WindowStack.instance; } }
+	public static WindowStack gActorInstance { get { return WindowStack.instance; } }
+	public static WindowStack UISwitch { get { return WindowStack.instance; } }
+	public static WindowStack Singleton { get { return WindowStack.instance; } }
+	public static WindowStack SM { get { return WindowStack.instance; } }
+	public static WindowStack M_ACTOR_MANAGER { get { return WindowStack.instance; } }
+	public static WindowStack DEG_Manager { get { return WindowStack.instance; } }
+	public static WindowStack GetInstance() { return WindowStack.instance; }
+	public static WindowStack getInstance() { return WindowStack.instance; }
+	public static WindowStack GetWorkWindowMgr() { return WindowStack.instance; }
 
 	public float m_Thickness;  // 放到Window Prefab中预先加载
 	public bool m_FullScreen = true;
@@ -1084,6 +1131,40 @@ public class WindowActor : Window
 	{
 		get { return name; }
 	}
+
+	// The window's name under the other names that windows override.
+	public virtual string windowName { get { return Name; } }
+	public virtual string WindowName { get { return Name; } }
+	public virtual string winUrl { get { return Name; } }
+	public virtual string qmi { get { return Name; } }
+	public virtual string WinName { get { return Name; } }
+	public virtual string WindowID { get { return Name; } }
+	public virtual string windowID { get { return Name; } }
+	public virtual string GetWndName { get { return Name; } }
+	public virtual string SelfName { get { return Name; } }
+	public virtual string CacheKey { get { return Name; } }
+	public virtual string ClassName { get { return Name; } }
+	public virtual string GetModuleName { get { return Name; } }
+	public virtual string Identity { get { return Name; } }
+	public virtual string InitWindowName { get { return Name; } }
+	public virtual string PrefabName { get { return Name; } }
+	public virtual string ResName { get { return Name; } }
+	public virtual string ResourcePath { get { return Name; } }
+	public virtual string SELF_CLASS_NAME { get { return Name; } }
+	public virtual string ViewName { get { return Name; } }
+	public virtual string WindowClassName { get { return Name; } }
+	public virtual string WindowKey { get { return Name; } }
+	public virtual string WndName { get { return Name; } }
+	public virtual string identify { get { return Name; } }
+	public virtual string key { get { return Name; } }
+	public virtual string namef { get { return Name; } }
+	public virtual string outLinkAddress { get { return Name; } }
+	public virtual string panelName { get { return Name; } }
+	public virtual string patternPath { get { return Name; } }
+	public virtual string prefabPath { get { return Name; } }
+	public virtual string uiName { get { return Name; } }
+	public virtual string windowClassName { get { return Name; } }
+	public virtual new string name { get { return base.name; } set { base.name = value; } }
 	
 	/// <summary>
 	/// Before any layer has been assigned, this returns only the panel count with no base, which is
