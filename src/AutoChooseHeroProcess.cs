@@ -6,7 +6,6 @@ using UModule.Net;
 using ElviTix.TableUtility;
 using Newtonsoft.Json.Linq;
 using com.elvitix.mo.message;
-using DebugUtils = ElviTix.DebugUtils;
 
 public class AutoChooseHeroProcess  {
 	ProcessMono _process;

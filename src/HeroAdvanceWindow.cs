@@ -3,7 +3,6 @@ using ElviTix.Manager;
 using UnityEngine;
 
 using MessageID = com.elvitix.mo.message.MessageID;
-using BatchOperateType = ElviTix.Manager.BagData.BatchOperateType;
 using msg = com.elvitix.mo.message;
 using UModule.Net;
 using ElviTix.Store;

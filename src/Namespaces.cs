@@ -195,3 +195,4 @@ namespace steam.steamtranslate { }
 namespace steam.util { }
 namespace tordelix.mgs.message { }
 namespace xc.engine { }
+namespace com.garledor.thrift.s184.@struct { }

@@ -17,10 +17,12 @@ namespace ElviTix.Manager
         {
         }
 
-        public abstract Currency price
+        public Currency price
         {
-            get;
+            get { return mPrice; }
         }
+
+        public abstract Currency mPrice { get; }
 
 
         /// <summary>
@@ -60,8 +62,10 @@ namespace ElviTix.Manager
             }
         }
 
-        public abstract bool isSpecial { get; }
-        public abstract int goodId { get; }
+        public bool isSpecial { get { return mShopLimit; } }
+        public abstract bool mShopLimit { get; }
+        public int goodId { get { return GoodsID; } }
+        public abstract int GoodsID { get; }
 
         /// <summary>
         /// Returns null for no ids rather than an empty object. The id goes into the special or the
