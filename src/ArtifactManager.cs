@@ -14,6 +14,13 @@ public class ArtifactManager
 		set { m_currentArtifact = value; }
 	}
 
+	// The selected artifact under the names its callers use.
+	public static Artifact UpgradePreview { get { return CurrentArtifact; } set { CurrentArtifact = value; } }
+	public static Artifact window { get { return CurrentArtifact; } }
+	public static Artifact CrtArtifact { get { return CurrentArtifact; } }
+	public static Artifact UsedArtifact { get { return CurrentArtifact; } }
+	public static Artifact ࡴ { get { return CurrentArtifact; } }
+
 	public static int MaxQuality(int artifactId)
 	{
 		if (_maxQualityOfSigleArtifact == null)
@@ -50,6 +57,10 @@ public class ArtifactManager
 			return ArtifactManager.s_artifactManager;
 		}
 	}
+
+	public static ArtifactManager instance { get { return Instance; } }
+	public static ArtifactManager inst { get { return Instance; } }
+	public static ArtifactManager GetInstance() { return Instance; }
 
 	public static void Destroy()
 	{

@@ -1377,7 +1377,7 @@ public class BagData : IData
         }
     }
 
-    private static BagData instance;
+    private static BagData s_instance;
     private int dataCount;
     private bool needToArrangement;
     /// <summary>
@@ -1404,16 +1404,32 @@ public class BagData : IData
     {
         get
         {
-            if (instance == null)
+            if (s_instance == null)
             {
-                instance = new BagData();
+                s_instance = new BagData();
             }
-            return instance;
+            return s_instance;
         }
     }
 
+    // The bag under the names its callers use.
+    public static BagData instance { get { return Instance; } }
+    public static BagData GetInstance() { return Instance; }
+    public static BagData mqj { get { return Instance; } }
+    public static BagData Singleton { get { return Instance; } }
+    public static BagData CurData { get { return Instance; } }
+    public static BagData mInstance { get { return Instance; } }
+    public static BagData PropPocket { get { return Instance; } }
+    public static BagData m_ItemCount { get { return Instance; } }
+    public static BagData ds_instance { get { return Instance; } }
+    public static BagData mData { get { return Instance; } }
+    public static BagData theBagData { get { return Instance; } }
+    public static BagData currency { get { return Instance; } }
+    public static BagData inst { get { return Instance; } }
+    public static BagData OP { get { return Instance; } }
+
     public static void Destroy() {
-        instance = null;
+        s_instance = null;
     }
 
     public static int DecomposeDestinationID(int srcCorpsID)

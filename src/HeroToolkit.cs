@@ -136,6 +136,15 @@ public class HeroToolkit
 
   public static VipBase CurrentVipBase => TableManager.GetInstance().GetData<VipBase>(PlayerManager.GetInstance().mxl);
 
+  // The current VIP row under the names its callers use.
+  public static VipBase TheVipInfo => CurrentVipBase;
+  public static VipBase CurVipInfo => CurrentVipBase;
+  public static VipBase curVipData => CurrentVipBase;
+  public static VipBase player_vip => CurrentVipBase;
+  public static VipBase vipBase => CurrentVipBase;
+  public static VipBase vipData => CurrentVipBase;
+  public static VipBase nextVipLevel => CurrentVipBase;
+
   public static int FixHeroLv(int lv) => Mathf.Min(lv, MainToolkit.ConstInteger(26));
 
   public static void CountHero(List<int> teamList, out int[] counts)

@@ -35,6 +35,9 @@ namespace ElviTix.Manager
                 return _instance;
             }
         }
+        public static GoodsManager instance { get { return Instance; } }
+        public static GoodsManager ref_instance { get { return Instance; } }
+        public static GoodsManager Singleton { get { return Instance; } }
         #endregion
         public void LoadGoods()
         {
