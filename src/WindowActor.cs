@@ -989,55 +989,6 @@ public class WindowActor : Window
 
 	public static string DefaultMainWindow = "MainWindow";
 	public static WindowStack wndMgr { get { return WindowStack.instance; } }
-<<<<<<< HEAD
-	public static WindowStack Instance { get { return WindowStack.instance; } }
-	public static WindowStack instance { get { return WindowStack.instance; } }
-	public static WindowStack ࡩ { get { return WindowStack.instance; } }
-	public static WindowStack AT { get { return WindowStack.instance; } }
-	public static WindowStack windowManager { get { return WindowStack.instance; } }
-	public static WindowStack Navigator { get { return WindowStack.instance; } }
-	public static WindowStack navigator { get { return WindowStack.instance; } }
-	public static WindowStack CurrentWindowManager { get { return WindowStack.instance; } }
-	public static WindowStack windowStack { get { return WindowStack.instance; } }
-	public static WindowStack sWindowManager { get { return WindowStack.instance; } }
-	public static WindowStack manager { get { return WindowStack.instance; } }
-	public static WindowStack Manager { get { return WindowStack.instance; } }
-	public static WindowStack CurStack { get { return WindowStack.instance; } }
-	public static WindowStack CurrentStack { get { return WindowStack.instance; } }
-	public static WindowStack mJumpTo { get { return WindowStack.instance; } }
-	public static WindowStack Stack { get { return WindowStack.instance; } }
-	public static WindowStack stack { get { return WindowStack.instance; } }
-	public static WindowStack instanceObj { get { return WindowStack.instance; } }
-	public static WindowStack mainStack { get { return WindowStack.instance; } }
-	public static WindowStack m_Current { get { return WindowStack.instance; } }
-	public static WindowStack mWData { get { return WindowStack.instance; } }
-	public static WindowStack girlWindow { get { return WindowStack.instance; } }
-	public static WindowStack global { get { return WindowStack.instance; } }
-	public static WindowStack CurrentWindow { get { return WindowStack.instance; } }
-	public static WindowStack window { get { return WindowStack.instance; } }
-	public static WindowStack current { get { return WindowStack.instance; } }
-	public static WindowStack CurrentActor { get { return WindowStack.instance; } }
-	public static WindowStack ActorService { get { return WindowStack.instance; } }
-	public static WindowStack s_windows { get { return WindowStack.instance; } }
-	public static WindowStack s_System { get { return WindowStack.instance; } }
-	public static WindowStack mWinManager { get { return WindowStack.instance; } }
-	public static WindowStack wactor { get { return WindowStack.instance; } }
-	public static WindowStack uiWindowMgr { get { return WindowStack.instance; } }
-	public static WindowStack s_stack { get { return WindowStack.instance; } }
-	public static WindowStack s_pumpkin { get { return WindowStack.instance; } }
-	public static WindowStack mgr { get { return WindowStack.instance; } }
-	public static WindowStack m_humanWindow { get { return WindowStack.instance; } }
-	public static WindowStack mActor { get { return WindowStack.instance; } }
-	public static WindowStack gActorInstance { get { return WindowStack.instance; } }
-	public static WindowStack UISwitch { get { return WindowStack.instance; } }
-	public static WindowStack Singleton { get { return WindowStack.instance; } }
-	public static WindowStack SM { get { return WindowStack.instance; } }
-	public static WindowStack M_ACTOR_MANAGER { get { return WindowStack.instance; } }
-	public static WindowStack DEG_Manager { get { return WindowStack.instance; } }
-	public static WindowStack GetInstance() { return WindowStack.instance; }
-	public static WindowStack getInstance() { return WindowStack.instance; }
-	public static WindowStack GetWorkWindowMgr() { return WindowStack.instance; }
-=======
 	// The window stack under the names other callers use.
 	public static WindowStack AT { get { return WindowStack.instance; } }
 	public static WindowStack ActorService { get { return WindowStack.instance; } }
@@ -1087,7 +1038,6 @@ public class WindowActor : Window
 	public static WindowStack windowManager { get { return WindowStack.instance; } }
 	public static WindowStack windowStack { get { return WindowStack.instance; } }
 	public static WindowStack ࡩ { get { return WindowStack.instance; } }
->>>>>>> main
 
 	public float m_Thickness;  // 放到Window Prefab中预先加载
 	public bool m_FullScreen = true;
