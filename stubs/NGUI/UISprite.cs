@@ -1,0 +1,95 @@
+// Stands in for NGUI's UIBasicSprite, UISprite, UITexture and UIAtlas: they hold sprite name, atlas, fill and
+// texture; nothing is drawn (missing art stays a blank placeholder).
+using System.Collections.Generic;
+using UnityEngine;
+
+public abstract partial class UIBasicSprite : UIWidget
+{
+	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+	public enum Flip { Nothing, Horizontally, Vertically, Both }
+
+	[SerializeField] protected Type mType = Type.Simple;
+	[SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
+	[SerializeField] protected float mFillAmount = 1f;
+	[SerializeField] protected bool mInvert = false;
+	[SerializeField] protected Flip mFlip = Flip.Nothing;
+
+	public bool fillCenter = true;
+
+	public Type type { get { return mType; } set { mType = value; } }
+	public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; } }
+	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
+	public bool invert { get { return mInvert; } set { mInvert = value; } }
+	public Flip flip { get { return mFlip; } set { mFlip = value; } }
+}
+
+public partial class UISprite : UIBasicSprite
+{
+	[SerializeField] string mSpriteName = "";
+	UIAtlas mAtlas;
+
+	/// <summary>Visible part of the sprite (x0, y0, x1, y1 in 0..1).</summary>
+	public Vector4 totalRange = new Vector4(0f, 0f, 1f, 1f);
+	public bool grayscale;
+	public bool mHasSetDirty;
+
+	public string spriteName
+	{
+		get { return mSpriteName; }
+		set { mSpriteName = value ?? ""; MarkAsChanged(); }
+	}
+	public string ࢋ { get { return spriteName; } set { spriteName = value; } }
+
+	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
+	public UIAtlas Atlas { get { return atlas; } set { atlas = value; } }
+
+	public void setSprite(string name) { spriteName = name; }
+
+	public void MakePixelPerfect() { }
+}
+
+public partial class UITexture : UIBasicSprite
+{
+	Texture mTexture;
+	Shader mShader;
+	public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
+
+	public override Texture mainTexture { get { return mTexture; } set { mTexture = value; MarkAsChanged(); } }
+	public Shader shader { get { return mShader; } set { mShader = value; } }
+
+	public void MakePixelPerfect() { }
+}
+
+/// <summary>Stands in for NGUI's UIDrawCall; no draw calls are made, so widgets report none.</summary>
+public partial class UIDrawCall : MonoBehaviour
+{
+	public Material dynamicMaterial { get; set; }
+	public Material baseMaterial { get; set; }
+	public int renderQueue { get; set; }
+}
+
+/// <summary>Stands in for NGUI's UIAtlas: the names of the sprites it holds.</summary>
+public partial class UIAtlas : MonoBehaviour
+{
+	List<string> mSprites = new List<string>();
+	public Material spriteMaterial { get; set; }
+	public Texture texture { get { return spriteMaterial != null ? spriteMaterial.mainTexture : null; } }
+	public UIAtlas replacement { get; set; }
+
+	public List<string> spriteNames { get { return mSprites; } }
+
+	public BetterList<string> GetListOfSprites()
+	{
+		var list = new BetterList<string>();
+		foreach (string s in mSprites) list.Add(s);
+		return list;
+	}
+
+	public BetterList<string> GetListOfSprites(string match)
+	{
+		var list = new BetterList<string>();
+		foreach (string s in mSprites) if (string.IsNullOrEmpty(match) || s.ToLower().Contains(match.ToLower())) list.Add(s);
+		return list;
+	}
+}
