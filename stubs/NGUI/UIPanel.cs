@@ -45,6 +45,7 @@ public partial class UIPanel : UIRect
 	public float width { get { return finalClipRegion.z; } }
 	public float height { get { return finalClipRegion.w; } }
 
+	public Vector3 worldPosition { get { return transform.position; } }
 	public Matrix4x4 worldToLocal { get { return transform.worldToLocalMatrix; } }
 	public Matrix4x4 mat { get { return worldToLocal; } }
 

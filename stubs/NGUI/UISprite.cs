@@ -33,6 +33,19 @@ public partial class UISprite : UIBasicSprite
 	public Vector4 totalRange = new Vector4(0f, 0f, 1f, 1f);
 	public bool grayscale;
 	public bool mHasSetDirty;
+	/// <summary>Masked (round) drawing of a head icon.</summary>
+	public bool isMask;
+	/// <summary>Drawn with a non-linear (curved) fill.</summary>
+	public bool Nonlinear;
+	/// <summary>The sprite is cleared (drawn blank).</summary>
+	public bool spriteClear;
+	/// <summary>Folding of the sprite name into an atlas name is always applied.</summary>
+	public bool AllwayAceptFoldProcess;
+
+	public bool isGray { get { return grayscale; } set { grayscale = value; } }
+	public bool enableGray { get { return grayscale; } set { grayscale = value; } }
+	public bool grey { get { return grayscale; } set { grayscale = value; } }
+	public bool visible { get { return enabled && isVisible; } set { isVisible = value; } }
 
 	public string spriteName
 	{
@@ -54,6 +67,9 @@ public partial class UITexture : UIBasicSprite
 	Texture mTexture;
 	Shader mShader;
 	public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
+	UITexture mRightCopy;
+	/// <summary>The mirrored copy drawing the right half, when there is one.</summary>
+	public UITexture m_rightCopy { get { return mRightCopy; } set { mRightCopy = value; } }
 
 	public override Texture mainTexture { get { return mTexture; } set { mTexture = value; MarkAsChanged(); } }
 	public Shader shader { get { return mShader; } set { mShader = value; } }
