@@ -121,6 +121,7 @@ public partial class UICamera : MonoBehaviour
 
 	protected virtual void Update()
 	{
+		list.RemoveAll(c => c == null);
 		if (list.Count > 0 && list[0] != this) return;
 		ProcessInput();
 	}
