@@ -1,0 +1,37 @@
+using System;
+
+namespace ElviTix.TableUtility {
+	/// <summary>
+	/// One row of a table. Column 0 of every row is its key, the id that TableManager finds the
+	/// row by; each table class reads its own columns from 1 on in its override of init.
+	/// </summary>
+	public class TableBase {
+		private int dropID;
+		public int DropID { get { return this.dropID; } }
+
+		public TableBase() { }
+
+		/// <summary>
+		/// A key that does not parse gives 0.
+		/// </summary>
+		public virtual void init(string[] row) {
+			int.TryParse(row[0], out this.dropID);
+		}
+
+		/// <summary>
+		/// A list cell, numbers separated by commas ("5,9,12"); an empty cell gives no numbers and
+		/// a number that does not parse gives 0.
+		/// </summary>
+		protected static int[] ToInts(string cell) {
+			if (string.IsNullOrEmpty(cell)) {
+				return new int[0];
+			}
+			string[] parts = cell.Split(',');
+			int[] values = new int[parts.Length];
+			for (int i = 0; i < parts.Length; i++) {
+				int.TryParse(parts[i], out values[i]);
+			}
+			return values;
+		}
+	}
+}
