@@ -1,7 +1,6 @@
 // Namespaces that a `using` names and no type of the project fills; declared once, empty.
 namespace App { }
 namespace Apprentice { }
-namespace AudioSystem { }
 namespace Binding { }
 namespace ClientHotfix.Unity.UI { }
 namespace Core { }
@@ -196,3 +195,4 @@ namespace steam.steamtranslate { }
 namespace steam.util { }
 namespace tordelix.mgs.message { }
 namespace xc.engine { }
+namespace com.garledor.thrift.s184.@struct { }
