@@ -174,6 +174,7 @@ namespace UnityEngine
         public void Stop() { m_Playing = null; }
         public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
         public void Sample() { }
+        public void Rewind(string name) { this[name].time = 0f; if (m_Playing == name) m_PlayStart = Time.time; }
         public bool IsPlaying(string name)
         {
             if (m_Playing != name) return false;

@@ -134,6 +134,11 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && int.TryParse(v, out i) ? i : defaultValue;
         }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); Save(); }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
+        public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void Save()
         {
             List<string> lines = new List<string>();
@@ -152,6 +157,11 @@ namespace UnityEngine
     public static partial class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return Environment.MachineName.ToLowerInvariant(); } }
+        public static string deviceModel { get { return "PC"; } }
+        public static string operatingSystem { get { return System.Runtime.InteropServices.RuntimeInformation.OSDescription; } }
+        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
+        /// <summary>No graphics device.</summary>
+        public static int graphicsMemorySize { get { return 0; } }
     }
 
     public enum KeyCode { None = 0, Escape = 27, A = 97, F = 102, F10 = 291, F12 = 293, Mouse0 = 323 }

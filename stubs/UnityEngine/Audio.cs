@@ -110,7 +110,7 @@ namespace UnityEngine
         {
             s_Agents.RemoveAll(a => a.m_Destroyed);
             foreach (NavMeshAgent a in s_Agents.ToArray())
-                if (a.m_GameObject != null && a.Moving) a.transform.position = Vector3.MoveTowards(a.transform.position, a.m_Destination, a.speed * Time.deltaTime);
+                if ((object)a.m_GameObject != null && a.Moving) a.transform.position = Vector3.MoveTowards(a.transform.position, a.m_Destination, a.speed * Time.deltaTime);
         }
     }
 }

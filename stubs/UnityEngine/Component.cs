@@ -10,9 +10,9 @@ namespace UnityEngine
         [NonSerialized] internal GameObject m_GameObject;
 
         public GameObject gameObject { get { return m_GameObject; } }
-        public Transform transform { get { return m_GameObject != null ? m_GameObject.m_Transform : null; } }
-        internal override string GetName() { return m_GameObject != null ? m_GameObject.name : base.GetName(); }
-        internal override void SetName(string value) { if (m_GameObject != null) m_GameObject.name = value; else base.SetName(value); }
+        public Transform transform { get { return (object)m_GameObject != null ? m_GameObject.m_Transform : null; } }
+        internal override string GetName() { return (object)m_GameObject != null ? m_GameObject.name : base.GetName(); }
+        internal override void SetName(string value) { if ((object)m_GameObject != null) m_GameObject.name = value; else base.SetName(value); }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
@@ -75,6 +75,6 @@ namespace UnityEngine
                 if (mb != null) EngineLoop.EnabledChanged(mb, value);
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return m_Enabled && (object)m_GameObject != null && m_GameObject.activeInHierarchy; } }
     }
 }

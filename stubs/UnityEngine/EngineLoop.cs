@@ -53,7 +53,7 @@ namespace UnityEngine
         /// <summary>Drops every object (no messages) and clears timers, coroutines and loaded assets.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in SceneObjects(false)) MarkDestroyed(go);
+            foreach (GameObject go in s_Roots.ToArray()) MarkDestroyed(go);
             s_Roots.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear();
             s_PendingLevel = null; s_PendingLevelOp = null;
             Time.ResetTime();
@@ -146,7 +146,7 @@ namespace UnityEngine
         internal static void EnabledChanged(MonoBehaviour mb, bool enabled)
         {
             GameObject go = mb.m_GameObject;
-            if (go == null || go.m_Asset || mb.m_Destroyed || !go.activeInHierarchy) return;
+            if ((object)go == null || go.m_Asset || mb.m_Destroyed || !go.activeInHierarchy) return;
             if (!mb.m_Awoken) Awake(mb);
             Messages.Call(mb, enabled ? "OnEnable" : "OnDisable");
         }
@@ -194,7 +194,7 @@ namespace UnityEngine
             if (go != null) { DestroyGameObject(go); return; }
             if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
             Component c = obj as Component;
-            if (c != null && c.m_GameObject != null)
+            if (c != null && (object)c.m_GameObject != null)
             {
                 DestroyComponent(c, c.m_GameObject.activeInHierarchy && !c.m_GameObject.m_Asset);
                 c.m_GameObject.m_Components.Remove(c);
@@ -216,23 +216,35 @@ namespace UnityEngine
         }
         static void DestroyGameObject(GameObject go)
         {
-            bool active = go.activeInHierarchy && !go.m_Asset;
-            DestroyTree(go, active);
+            if (go.m_Destroying) return;
+            go.m_Destroying = true;
+            SendDestroy(go, go.activeInHierarchy && !go.m_Asset);
             Transform t = go.m_Transform;
-            if (t.m_Parent != null) { t.m_Parent.m_Children.Remove(t); t.m_Parent = null; }
+            if ((object)t.m_Parent != null) { t.m_Parent.m_Children.Remove(t); t.m_Parent = null; }
             else s_Roots.Remove(go);
+            MarkDestroyed(go);
         }
-        static void DestroyTree(GameObject go, bool active)
+        /// <summary>OnDisable and OnDestroy to the tree's scripts; the objects stay alive while they run.</summary>
+        static void SendDestroy(GameObject go, bool active)
         {
-            if (go.m_Destroyed) return;
-            go.m_Destroyed = true;
-            foreach (Component c in go.m_Components.ToArray()) DestroyComponent(c, active);
-            foreach (Transform t in go.m_Transform.m_Children.ToArray()) DestroyTree(t.m_GameObject, active && t.m_GameObject.m_ActiveSelf);
+            foreach (Component c in go.m_Components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb == null || !mb.m_Awoken || mb.m_Destroyed) continue;
+                StopCoroutines(mb, co => true);
+                CancelInvoke(mb, null);
+                if (active && mb.m_Enabled) Messages.Call(mb, "OnDisable");
+                Messages.Call(mb, "OnDestroy");
+                s_Behaviours.Remove(mb);
+                mb.m_Awoken = false;
+            }
+            foreach (Transform t in go.m_Transform.m_Children.ToArray()) SendDestroy(t.m_GameObject, active && t.m_GameObject.m_ActiveSelf);
         }
         static void MarkDestroyed(GameObject go)
         {
             go.m_Destroyed = true;
             foreach (Component c in go.m_Components) c.m_Destroyed = true;
+            foreach (Transform t in go.m_Transform.m_Children) MarkDestroyed(t.m_GameObject);
         }
 
         // ---- coroutines ----
@@ -241,7 +253,7 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             if (routine == null) return null;
-            if (owner.m_GameObject != null && !owner.m_GameObject.activeInHierarchy)
+            if ((object)owner.m_GameObject != null && !owner.m_GameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;

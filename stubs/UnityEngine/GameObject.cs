@@ -14,7 +14,7 @@ namespace UnityEngine
         [NonSerialized] internal bool m_ActiveSelf = true;
         /// <summary>A view or model loaded by Resources.Load: not in the scene, gets no messages.</summary>
         [NonSerialized] internal bool m_Asset;
-        [NonSerialized] internal bool m_KeepOnLoad;
+        [NonSerialized] internal bool m_KeepOnLoad, m_Destroying;
         string m_Name;
 
         public GameObject() : this("New Game Object") { }
