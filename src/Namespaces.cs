@@ -72,6 +72,10 @@ namespace Games.GlobeDefine { }
 namespace Games.Mission { }
 namespace GarmetroLib.CsUtility { }
 namespace Global { }
+namespace Google.ProtocolBuffers.DescriptorProtos { }
+namespace Google.ProtocolBuffers.Descriptors { }
+namespace Google.ProtocolBuffers.FieldAccess { }
+namespace Google.ProtocolBuffers.Serialization { }
 namespace Hello.ErrorHandling { }
 namespace LuaInterface { }
 namespace MMT { }
@@ -107,6 +111,7 @@ namespace UModule.Event { }
 namespace UModule.GUI { }
 namespace UModule.GameEvent { }
 namespace UModule.HotResManager { }
+namespace UModule.Net { }
 namespace UModule.UI { }
 namespace UModule.Util { }
 namespace UModule.Utils { }

@@ -8,7 +8,7 @@ using com.elvitix.mo.message;
 /// Base for every network message. Subclasses supply the protobuf encode and decode steps; this
 /// class adds creation by kind, a byte-array round trip and the stored kind.
 /// </summary>
-public abstract class PacketDistributed
+public abstract class PacketDistributed : IMessage<PacketDistributed>
 {
     /// <summary>
     /// Set only by CreatePacket, and only when a class matched. An instance built with new directly

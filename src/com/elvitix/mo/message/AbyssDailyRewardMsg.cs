@@ -113,8 +113,7 @@ namespace com.elvitix.mo.message
 				// Tag is (field number << 3) | wire type, so 8 is field 1 varint, 18 field 2
 				// length-delimited, 26 field 3 length-delimited; 0 marks end of input.
 				uint tag = input.ReadTag();
-				// Unrecognised tags fall through without consuming their payload, so the next
-				// ReadTag reads inside that payload.
+				// Unrecognised tags fall through; the next ReadTag skips their payload.
 				switch (tag) {
 					case 0:
 					{

@@ -19,8 +19,8 @@ namespace com.elvitix.mo.message {
             int size = SerializedSize();
         }
         /// <summary>
-        /// Reads tags until end of stream (tag 0). Tags not listed are skipped without reading
-        /// their payload.
+        /// Reads tags until end of stream (tag 0). Tags not listed are skipped, payload
+        /// and all, by the next ReadTag.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
             CSGetActivityGap other = (CSGetActivityGap)pPacket;

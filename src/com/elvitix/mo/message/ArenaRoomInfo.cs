@@ -124,7 +124,7 @@ namespace com.elvitix.mo.message
                 output.WriteString(3, RoomID);
             }
         }
-        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             global::com.elvitix.mo.message.ArenaRoomInfo result = (global::com.elvitix.mo.message.ArenaRoomInfo)p;
             while (true)

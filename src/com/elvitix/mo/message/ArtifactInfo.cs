@@ -125,7 +125,7 @@ namespace com.elvitix.mo.message
             }
         }
 
-        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             global::com.elvitix.mo.message.ArtifactInfo result = (global::com.elvitix.mo.message.ArtifactInfo)p;
             while (true)

@@ -151,7 +151,7 @@ namespace com.elvitix.mo.message
                 output.WriteBytes(4, BytesValue);
             }
         }
-        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             com.elvitix.mo.message.AttStruct result = (com.elvitix.mo.message.AttStruct)p;
             while (true)

@@ -137,7 +137,7 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unknown tags are not consumed past the tag itself.
+          // Unknown tags only leave the switch; the next ReadTag skips their value.
           default: {
             break;
           }

@@ -28,8 +28,8 @@ namespace com.elvitix.mo.message
 		
 		public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 			CSBiographySync builderResultMessage = (CSBiographySync)extensionRegistry;
-			// Any nonzero tag loops without consuming its payload; only end of input (tag 0)
-			// returns.
+			// Any nonzero tag loops, and the next ReadTag skips its payload; only end of input
+			// (tag 0) returns.
 			while (true) {
 				uint tag = input.ReadTag();
 				switch (tag) {

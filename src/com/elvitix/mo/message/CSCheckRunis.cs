@@ -28,7 +28,7 @@ namespace com.elvitix.mo.message
 		
 		public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 			CSCheckRunis builderResultMessage = (CSCheckRunis)extensionRegistry;
-			// Only tag 0 ends the loop; any other tag is ignored without skipping its data.
+			// Only tag 0 ends the loop; any other tag is ignored and the next ReadTag skips its data.
 			while (true) {
 				uint tag = input.ReadTag();
 				switch (tag) {

@@ -34,8 +34,8 @@ namespace com.elvitix.mo.message {
             CSDispatchSync res = (CSDispatchSync) _res;
             while (true) {
                 uint tag = input.ReadTag();
-                // Without a default case, any nonzero tag is ignored without consuming its
-                // payload; only tag 0 or the end of input ends the loop.
+                // Without a default case, any nonzero tag is ignored and the next ReadTag skips
+                // its payload; only tag 0 or the end of input ends the loop.
                 switch (tag) {
                     case 0:
                         {

@@ -55,8 +55,7 @@ namespace com.elvitix.mo.message
 			      return cs;
 			    }
 			    // Tag 0x08 is field 1 with wire type 0 (varint), since 1 << 3 | 0 = 8. A tag of
-			    // any other value matches no case and the loop reads on without skipping its
-			    // payload.
+			    // any other value matches no case and the next ReadTag skips its payload.
 			    case 0x08: {  //1000
 				  cs.Time = read.ReadInt64();
 				  break;

@@ -31,7 +31,7 @@ namespace com.elvitix.mo.message{
       int size = SerializedSize();
     }
     /// <summary>
-    /// Reads tags until 0; any other tag is ignored without its payload being consumed.
+    /// Reads tags until 0; any other tag is ignored and the next ReadTag skips its payload.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 		CSGetGift thisMessage = (CSGetGift) extensionRegistry;

@@ -26,8 +26,7 @@ namespace com.elvitix.mo.message {
       int size = SerializedSize();
     }
     /// <summary>
-    /// Any tag other than 0 is skipped without reading its payload. Only an empty stream is read
-    /// cleanly.
+    /// Any tag other than 0 is ignored, and the next ReadTag skips its payload.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       CSGetMail builder = (CSGetMail) extensionRegistry;

@@ -30,7 +30,7 @@ namespace com.elvitix.mo.message{
       int size = SerializedSize();
     }
     /// <summary>
-    /// Returns at tag 0; other tags are ignored without their payload being read.
+    /// Returns at tag 0; other tags are ignored and the next ReadTag skips their payload.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 		CSGetNotice thisMessage = (CSGetNotice) extensionRegistry;

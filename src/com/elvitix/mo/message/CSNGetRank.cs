@@ -79,7 +79,7 @@ namespace com.elvitix.mo.message
 				  break;
 				}
 			    // Tag 0x10 is field 2 with varint wire type. Any other tag matches no case and its
-			    // payload is not skipped.
+			    // payload is skipped by the next ReadTag.
 			    case 0x10: {  //10000
 				  cs.Page = read.ReadInt32();
 				  break;

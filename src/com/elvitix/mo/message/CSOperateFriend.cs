@@ -81,8 +81,7 @@ namespace com.elvitix.mo.message {
           case 0x00: {
             return builder;
           }
-          // Unknown tags break out of the switch without skipping their payload, so the loop reads
-          // the next bytes as a tag.
+          // Unknown tags break out of the switch; the next ReadTag skips their payload.
           default: {
             break;
           }

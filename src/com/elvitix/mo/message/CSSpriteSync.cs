@@ -36,7 +36,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0:
             return resultDistributed;
-          // Any nonzero tag is ignored without reading its payload. Only tag 0 ends the loop.
+          // Any nonzero tag is ignored; the next ReadTag skips its payload. Only tag 0 ends the loop.
           default: {
             break;
           }

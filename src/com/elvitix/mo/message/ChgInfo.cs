@@ -220,8 +220,8 @@ namespace com.elvitix.mo.message
 		public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream read, PacketDistributed target) {
 			ChgInfo cs = (ChgInfo) target;
 			
-			// Tags that match no case are neither skipped nor stored, so input that uses field
-			// numbers above 8 is not handled here.
+			// Tags that match no case are not stored, so field numbers above 8 are skipped by
+			// the next ReadTag.
 			while (true) {
 			  uint tag = read.ReadTag();
 			  switch (tag) {

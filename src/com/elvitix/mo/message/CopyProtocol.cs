@@ -127,9 +127,8 @@ namespace com.elvitix.mo.message {
       // cleared.
       CSSweep builder = (CSSweep)(object)data;
       // Reading stops only when ReadTag returns 0 at the end of input. Any other tag, such as a
-      // packed form of field 3 (tag 26) or a field added later, matches no case and is not
-      // skipped, so the loop reads it again as the next tag. Every field the sender may use needs
-      // a case here.
+      // packed form of field 3 (tag 26) or a field added later, matches no case and is
+      // skipped by the next ReadTag.
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

@@ -149,7 +149,7 @@ namespace com.elvitix.mo.message
                 output.WriteInt32(4, Complete);
             }
         }
-        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             com.elvitix.mo.message.DispatchInfo result = (com.elvitix.mo.message.DispatchInfo)p;
             while (true)

@@ -352,8 +352,7 @@ namespace com.elvitix.mo.message
 
       /// <summary>
       /// Reads tags until the stream reports 0, the end of input or of the enclosing length limit.
-      /// Unknown tags match no case and are not skipped, so the loop reads their payload as the
-      /// next tag.
+      /// Unknown tags match no case and the next ReadTag skips their payload.
       /// </summary>
       public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed t) {
         DispatchMissionInfo result = (DispatchMissionInfo)t;

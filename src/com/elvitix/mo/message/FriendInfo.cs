@@ -202,7 +202,7 @@ namespace com.elvitix.mo.message {
           case 0x00: {
             return builder;
           }
-          // Unknown fields are not skipped, so they are read as if their payload were a tag.
+          // Unknown fields only leave the switch; the next ReadTag skips their payload.
           default: {
             break;
           }

@@ -73,8 +73,7 @@ namespace com.elvitix.mo.message {
         // A tag is (field number << 3) | wire type; for varint fields 1 and 2 that gives 8 and 16.
         // A tag of 0 marks the end of input.
         uint tag = input.ReadTag();
-        // Tags that match no case are dropped without their value being consumed, so the next
-        // ReadTag begins inside that value.
+        // Tags that match no case are dropped; the next ReadTag skips their value.
         switch (tag) {
           case 0: {
             return message;

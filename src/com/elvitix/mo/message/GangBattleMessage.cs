@@ -219,8 +219,7 @@ namespace com.elvitix.mo.message {
         // Tag is (field number << 3) | wire type, so field 1 as varint is 8, field 2 as
         // length-delimited is 18, and field 3 as a nested message is 26.
         uint tag = input.ReadTag();
-        // Tags that match no case fall through the switch without their payload being read, so the
-        // next ReadTag starts inside that unread payload.
+        // Tags that match no case fall through the switch; the next ReadTag skips their payload.
         switch (tag) {
           // A tag of 0 means the end of the input, and reading stops here.
           case 0: {

@@ -180,7 +180,7 @@ namespace com.elvitix.mo.message {
 
 		/// <summary>
 		/// Fills the instance passed in as extensionRegistry, which must be a GangNewsInfo or the
-		/// cast throws. Tags that match no case are neither read nor skipped.
+		/// cast throws. Tags that match no case are skipped by the next ReadTag.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			GangNewsInfo ret = (GangNewsInfo)extensionRegistry;

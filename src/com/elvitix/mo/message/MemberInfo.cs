@@ -312,7 +312,7 @@ namespace com.elvitix.mo.message {
 
 		/// <summary>
 		/// Reads fields into the instance passed as extensionRegistry until tag 0 appears. A tag
-		/// with no case is not consumed.
+		/// with no case has its value skipped by the next ReadTag.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			MemberInfo ret = (MemberInfo)extensionRegistry;

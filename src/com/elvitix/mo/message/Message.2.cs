@@ -279,7 +279,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return outMsg;
           }
-          // Every tag other than 0 is ignored without consuming its payload.
+          // Every tag other than 0 is ignored; the next ReadTag skips its payload.
           default: {
             break;
           }

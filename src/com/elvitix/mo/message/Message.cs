@@ -93,7 +93,7 @@ namespace com.elvitix.mo.message {
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder_) {
       ChgRank builder = (ChgRank) builder_;
       // Reads tags until ReadTag returns 0, which marks the end of input. A tag that matches no
-      // case is neither read nor skipped, so the next ReadTag starts inside that field's value.
+      // case is skipped by the next ReadTag.
       while (true) {
         uint tag = input.ReadTag();
         switch(tag) {

@@ -164,7 +164,7 @@ namespace com.elvitix.mo.message
             while (true)
             {
                 // Each tag is (field number << 3) | wire type. A tag of 0 means the end of input.
-                // A tag not listed falls through the switch, and its value is not consumed.
+                // A tag not listed falls through the switch, and the next ReadTag skips its value.
                 uint num = input.ReadTag();
                 uint num2 = num;
                 switch (num2)

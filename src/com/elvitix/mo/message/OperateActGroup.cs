@@ -358,8 +358,8 @@ namespace com.elvitix.mo.message {
       OperateActGroup returnMessage = (OperateActGroup)extensionRegistry;
       while (true) {
         // A tag is (field number << 3) | wire type, so field 2 as a string is (2 << 3) | 2 = 18.
-        // Tag 0 means the end of the input. A tag not listed here is not skipped, so the next read
-        // starts at that field's payload.
+        // Tag 0 means the end of the input. A tag not listed here is skipped by
+        // the next ReadTag.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {

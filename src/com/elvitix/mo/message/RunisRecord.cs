@@ -177,7 +177,7 @@ namespace com.elvitix.mo.message {
 
 		/// <summary>
 		/// Reads into the passed instance until tag 0. Tags 8 to 32 are fields 1 to 4 as varints,
-		/// and unknown tags are not skipped.
+		/// and unknown tags are skipped by the next ReadTag.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			RunisRecord ret = (RunisRecord)extensionRegistry;

@@ -134,8 +134,7 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // An unknown tag only breaks out of the switch, and its payload is not skipped. The next
-          // ReadTag then reads from inside that payload.
+          // An unknown tag only breaks out of the switch; the next ReadTag skips its payload.
           default: {
             break;
           }

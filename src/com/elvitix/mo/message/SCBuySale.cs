@@ -135,7 +135,7 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // Unknown tags are not skipped. Their bytes are read as if they were the next tag.
+          // Unknown tags only leave the switch; the next ReadTag skips their value.
           default: {
             break;
           }

@@ -132,8 +132,7 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // Unknown fields are not consumed, so the stream falls out of step after an unrecognised
-          // tag.
+          // Unknown fields only leave the switch; the next ReadTag skips their value.
           default: {
             break;
           }

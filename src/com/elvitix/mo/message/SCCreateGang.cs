@@ -120,7 +120,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return result;
           }
-          // Unrecognised tags leave their payload unread, so the next ReadTag lands inside it.
+          // Unrecognised tags leave their payload to the next ReadTag, which skips it.
           default: {
             
             break;

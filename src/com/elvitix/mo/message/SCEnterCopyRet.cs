@@ -173,8 +173,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags are dropped without skipping their payload. The next ReadTag then reads
-          // from inside that payload.
+          // Unknown tags are dropped; the next ReadTag skips their payload.
           default: {
             break;
           }

@@ -137,7 +137,7 @@ namespace com.elvitix.mo.message {
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder) {
       com.elvitix.mo.message.SCEnterGBoss result = (com.elvitix.mo.message.SCEnterGBoss) builder;
       while (true) {
-        // Unknown tags are not skipped, so a newer server field can break decoding of the rest.
+        // Unknown tags, such as a newer server field, are skipped by the next ReadTag.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {

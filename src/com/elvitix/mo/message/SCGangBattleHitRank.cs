@@ -19,7 +19,7 @@ namespace com.elvitix.mo.message {
         
         /// <summary>
         /// With no fields, only the end-of-input tag 0 is handled; any other tag matches no case
-        /// and is not consumed.
+        /// and is skipped by the next ReadTag.
         /// </summary>
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
             SCGangBattleHitRank thisMessage=(SCGangBattleHitRank)extensionRegistry;

@@ -75,8 +75,8 @@ namespace com.elvitix.mo.message {
           case 0: {
             return ret;
           }
-          // Tag 10 is field 1 with wire type 2 (1 << 3 | 2). Tags that match no case are skipped
-          // without reading their payload.
+          // Tag 10 is field 1 with wire type 2 (1 << 3 | 2). Tags that match no case have their
+          // payload skipped by the next ReadTag.
           case 10: {
             subBuilder = new global::com.elvitix.mo.message.GangNewsInfo();
             input.ReadMessage(subBuilder);

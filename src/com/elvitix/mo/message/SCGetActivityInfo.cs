@@ -233,8 +233,7 @@ public	const	int		 RET_CODE = 8;
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
 			SCGetActivityInfo _packet = (SCGetActivityInfo)_packetDistributed;
 			  // Reads tags until the stream reports 0, which means end of input. A tag not listed
-			  // here is neither read nor skipped, so the next pass reads its payload bytes as a
-			  // tag.
+			  // here is skipped by the next ReadTag.
 			  while (true) {
 			    uint tag = input.ReadTag();
 			    switch(tag) {

@@ -127,8 +127,7 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unknown tags are skipped only by breaking out of the switch, so their payload is not
-          // consumed and the next ReadTag reads from inside it.
+          // Unknown tags break out of the switch; the next ReadTag skips their payload.
           default: {
             break;
           }

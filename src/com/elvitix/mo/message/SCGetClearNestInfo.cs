@@ -85,7 +85,7 @@ public	const	int		 BUFF = 2;
 		
 		/// <summary>
 		/// Tag 8 is field 1 and tag 16 is field 2, both varints. Reading ends at tag 0, and a tag
-		/// not listed here leaves its payload unread.
+		/// not listed here has its payload skipped by the next ReadTag.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
 			SCGetClearNestInfo _packet = (SCGetClearNestInfo)_packetDistributed;

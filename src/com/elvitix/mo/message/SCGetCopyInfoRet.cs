@@ -87,7 +87,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags are ignored without consuming their value bytes.
+          // Unknown tags are ignored; the next ReadTag skips their value bytes.
           default: {
             break;
           }

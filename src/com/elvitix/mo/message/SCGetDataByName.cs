@@ -118,7 +118,7 @@ namespace com.elvitix.mo.message
             }
         }
 
-        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             com.elvitix.mo.message.SCGetDataByName result = (com.elvitix.mo.message.SCGetDataByName)p;
             while (true)
@@ -135,8 +135,8 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
-                            // An unknown tag is not skipped, so its value bytes are read again as
-                            // the next tag.
+                            // An unknown tag only leaves the switch; the next ReadTag skips its
+                            // value.
                             break;
                         }
                     case 8:

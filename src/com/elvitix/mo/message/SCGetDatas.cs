@@ -196,7 +196,7 @@ namespace com.elvitix.mo.message
                 output.WriteBytes(5, MissionState);
             }
         }
-        public override global::com.elvitix.mo.message.PacketDistributed MergeFrom(pb::CodedInputStream input, com.elvitix.mo.message.PacketDistributed p)
+        public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             com.elvitix.mo.message.SCGetDatas result = (com.elvitix.mo.message.SCGetDatas)p;
             while (true)

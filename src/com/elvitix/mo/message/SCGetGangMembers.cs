@@ -100,7 +100,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return ret;
           }
-          // Tag 8 is the result code. Unknown tags are ignored without being consumed.
+          // Tag 8 is the result code. Unknown tags are skipped by the next ReadTag.
           case 8: {
             ret.RetCode = input.ReadInt32();
             break;

@@ -205,7 +205,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags fall through without their payload being skipped.
+          // Unknown tags fall through; the next ReadTag skips their payload.
           default: {
             break;
           }

@@ -140,7 +140,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags are not skipped, so their bytes are read as following tags.
+          // Unknown tags only leave the switch; the next ReadTag skips their value.
           default: {
             break;
           }

@@ -76,8 +76,8 @@ namespace com.elvitix.mo.message
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed distributedBase) {
       com.elvitix.mo.message.SCGetOrderState packet = (com.elvitix.mo.message.SCGetOrderState) distributedBase;
       while (true) {
-        // 8 is RetCode and 18 is OrderState. A tag of 0 ends the loop, and other tags are left
-        // unread.
+        // 8 is RetCode and 18 is OrderState. A tag of 0 ends the loop, and other tags are
+        // skipped by the next ReadTag.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {

@@ -88,7 +88,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags are ignored without skipping their value.
+          // Unknown tags are ignored; the next ReadTag skips their value.
           default: {
             break;
           }

@@ -112,8 +112,8 @@ namespace com.elvitix.mo.message {
       SCGetSpriteProduct result = (SCGetSpriteProduct) extensionRegistry;
       
       uint tag;
-      // ReadTag returns 0 at end of input. Tags not listed are ignored and never skipped past, so
-      // an unknown field's payload would be read as further tags.
+      // ReadTag returns 0 at end of input. Tags not listed are ignored, and the
+      // next ReadTag skips an unknown field's payload.
       while ((tag = input.ReadTag()) != 0) {
         switch(tag) {
           case 8: {

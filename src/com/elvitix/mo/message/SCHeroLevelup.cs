@@ -117,7 +117,7 @@ namespace com.elvitix.mo.message {
         /// <summary>
         /// Decodes into packetReceived, which must be an SCHeroLevelup or the cast throws. Repeated
         /// fields append to what is already there, and later scalar values overwrite earlier ones.
-        /// Tags that are not listed are not skipped, so their payload bytes would be read as tags.
+        /// Tags that are not listed are skipped by the next ReadTag.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCHeroLevelup ExistingPacket = (com.elvitix.mo.message.SCHeroLevelup)packetReceived;

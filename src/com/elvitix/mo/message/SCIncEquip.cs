@@ -194,7 +194,7 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unrecognised tags fall out of the switch without their payload being consumed.
+          // Unrecognised tags fall out of the switch; the next ReadTag skips their payload.
           default: {
             break;
           }

@@ -166,8 +166,8 @@ namespace com.elvitix.mo.message {
     }
     /// <summary>
     /// Fills the instance passed as extensionRegistry, which must be an SCLoginRet, or the cast
-    /// throws. Tag 0 marks end of input. Unknown tags are not read past, so their payload bytes
-    /// would be taken as tags.
+    /// throws. Tag 0 marks end of input. Unknown tags are skipped by the
+    /// next ReadTag.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCLoginRet builder = (SCLoginRet) extensionRegistry;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Google.ProtocolBuffers;
 using Google.ProtocolBuffers.Collections;
 
-using PacketDistributed = com.elvitix.mo.PacketDistributed;
-using ProtoMessage = com.elvitix.mo.ProtoMessage;
 
 namespace com.elvitix.mo.message {
   /// <summary>

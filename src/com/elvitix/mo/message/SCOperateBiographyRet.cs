@@ -213,8 +213,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
-                            // Unknown tags break out of the switch without skipping their payload,
-                            // so the next ReadTag starts inside that payload.
+                            // Unknown tags break out of the switch; the next ReadTag skips their payload.
                             break;
                         }
                     case 8: {

@@ -2,8 +2,6 @@ using System;
 using Google.ProtocolBuffers;
 using Google.ProtocolBuffers.Collections;
 
-using PacketDistributed = com.elvitix.mo.PacketDistributed;
-using ProtoMessage = com.elvitix.mo.ProtoMessage;
 
 namespace com.elvitix.mo.message {
   /// <summary>

@@ -118,7 +118,7 @@ namespace com.elvitix.mo.message {
             while (true) {
                 uint tag = input.ReadTag();
                 // Tag 8 is field 1 and 16 is field 2, both varints; 26 is field 3,
-                // length-delimited. Unknown tags are left unconsumed by the default case.
+                // length-delimited. Unknown tags are skipped by the next ReadTag.
                 switch (tag) {
                     case 0:
                         {

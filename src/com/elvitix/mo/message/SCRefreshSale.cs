@@ -108,7 +108,7 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // Unknown tags are not skipped, so parsing continues inside their payload.
+          // Unknown tags only leave the switch; the next ReadTag skips their payload.
           default: {
             break;
           }

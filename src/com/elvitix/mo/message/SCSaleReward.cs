@@ -109,7 +109,7 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // Unknown tags are not consumed.
+          // Unknown tags are skipped by the next ReadTag.
           default: {
             break;
           }

@@ -83,7 +83,7 @@ namespace com.elvitix.mo.message {
         }
         
         /// <summary>
-        /// packetReceived must be an SCSetGuidStepRet. Unknown tags are not skipped.
+        /// packetReceived must be an SCSetGuidStepRet. Unknown tags are skipped by the next ReadTag.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCSetGuidStepRet ExistingPacket = (com.elvitix.mo.message.SCSetGuidStepRet)packetReceived;

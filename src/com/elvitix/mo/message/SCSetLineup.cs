@@ -106,7 +106,7 @@ namespace com.elvitix.mo.message {
         }
         
         /// <summary>
-        /// packetReceived must be an SCSetLineup. Unknown tags are not skipped.
+        /// packetReceived must be an SCSetLineup. Unknown tags are skipped by the next ReadTag.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCSetLineup ExistingPacket = (com.elvitix.mo.message.SCSetLineup)packetReceived;

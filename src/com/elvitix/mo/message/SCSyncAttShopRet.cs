@@ -79,7 +79,7 @@ namespace com.elvitix.mo.message
       com.elvitix.mo.message.SCSyncAttShopRet packet = (com.elvitix.mo.message.SCSyncAttShopRet) distributedBase;
       while (true) {
         // 8 is RetCode and 18 appends one ShopAttResult. A tag of 0 ends parsing, and any other
-        // tag is left unread.
+        // tag is skipped by the next ReadTag.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {

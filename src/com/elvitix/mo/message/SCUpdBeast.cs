@@ -67,7 +67,7 @@ namespace com.elvitix.mo.message {
           case 0:
             return resultDistributed;
           // 10 = (field 1 << 3) | wire type 2 (length-delimited). Any other tag matches no case
-          // and is not skipped.
+          // and is skipped by the next ReadTag.
           case 10: {
             subBuilder = new BeastInfo();
             input.ReadMessage(subBuilder);

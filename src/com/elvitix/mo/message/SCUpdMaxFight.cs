@@ -55,7 +55,7 @@ namespace com.elvitix.mo.message {
         }
         
         /// <summary>
-        /// packetReceived must be an SCUpdMaxFight. Tags other than 0 and 8 are not skipped.
+        /// packetReceived must be an SCUpdMaxFight. Tags other than 0 and 8 are skipped by the next ReadTag.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCUpdMaxFight ExistingPacket = (com.elvitix.mo.message.SCUpdMaxFight)packetReceived;

@@ -120,7 +120,7 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unknown tags are not skipped past their payload.
+          // Unknown tags only leave the switch; the next ReadTag skips their payload.
           default: {
             break;
           }

@@ -86,7 +86,7 @@ namespace com.elvitix.mo.message {
     /// The packet argument must be a CSLockCopy, or the cast throws. Fields are merged into it, and
     /// later tags for the same field overwrite earlier ones.
     /// </summary>
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSLockCopy result = (CSLockCopy) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSLockCopy result = (CSLockCopy) packet;
      
       while (true) {
         // A tag is (field number << 3) | wire type. ReadTag returns 0 at the end of the input,
@@ -174,7 +174,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSRaiseBeast result = (CSRaiseBeast) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSRaiseBeast result = (CSRaiseBeast) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -290,7 +290,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSReleaseCopy result = (CSReleaseCopy) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSReleaseCopy result = (CSReleaseCopy) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -373,7 +373,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSRevive result = (CSRevive) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSRevive result = (CSRevive) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -485,7 +485,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSRunisInvite result = (CSRunisInvite) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSRunisInvite result = (CSRunisInvite) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -562,7 +562,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSRunisPayoff result = (CSRunisPayoff) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSRunisPayoff result = (CSRunisPayoff) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -655,7 +655,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSSetBossDif result = (CSSetBossDif) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSSetBossDif result = (CSSetBossDif) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -746,7 +746,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSUpdGangAtt result = (CSUpdGangAtt) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSUpdGangAtt result = (CSUpdGangAtt) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -818,7 +818,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   CSUpdRunisInfo result = (CSUpdRunisInfo) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   CSUpdRunisInfo result = (CSUpdRunisInfo) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -931,7 +931,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   GBMsgInfo result = (GBMsgInfo) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   GBMsgInfo result = (GBMsgInfo) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -1100,7 +1100,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   GBossChgExtend result = (GBossChgExtend) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   GBossChgExtend result = (GBossChgExtend) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -1251,7 +1251,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   GBossChgInfo result = (GBossChgInfo) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   GBossChgInfo result = (GBossChgInfo) packet;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -1417,7 +1417,7 @@ namespace com.elvitix.mo.message {
       }
     }
     
-    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, com.elvitix.mo.message.PacketDistributed packet) {   GBossInfo result = (GBossInfo) packet;
+    public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   GBossInfo result = (GBossInfo) packet;
      
       while (true) {
         uint tag = input.ReadTag();
