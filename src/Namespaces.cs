@@ -111,7 +111,6 @@ namespace UModule.Event { }
 namespace UModule.GUI { }
 namespace UModule.GameEvent { }
 namespace UModule.HotResManager { }
-namespace UModule.Net { }
 namespace UModule.UI { }
 namespace UModule.Util { }
 namespace UModule.Utils { }
