@@ -55,6 +55,20 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.m_KeepOnLoad = true;
         }
 
+        /// <summary>Active scene objects and their components of the type (disabled scripts left out).</summary>
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in EngineLoop.SceneObjects(true))
+            {
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (Component c in go.m_Components)
+                    if (type.IsInstanceOfType(c) && !(c is Behaviour && !((Behaviour)c).enabled)) found.Add(c);
+            }
+            return found.ToArray();
+        }
+        public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
+
         static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
         public static bool operator ==(Object x, Object y)
         {

@@ -193,7 +193,10 @@ namespace UnityEngine
         public void Release() { }
     }
     public partial class Sprite : Object { }
-    public partial class Font : Object { }
+    public partial class Font : Object
+    {
+        public string[] fontNames = new string[0];
+    }
 
     public static partial class Graphics
     {
@@ -218,7 +221,7 @@ namespace UnityEngine
     public partial class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1f;
+        public float intensity = 1f, range = 10f;
     }
 
     /// <summary>Layers by name: Unity's built-in ones, then each new name takes the next free layer.</summary>
