@@ -7,7 +7,7 @@ public partial class UIButtonColor : UIWidgetContainer
 {
 	public enum State { Normal, Hover, Pressed, Disabled }
 
-	[SerializeField] protected GameObject mTweenTarget;
+	protected GameObject mTweenTarget;
 	public Color hover = new Color(0.88f, 0.88f, 0.88f, 1f);
 	public Color pressed = new Color(0.7f, 0.7f, 0.7f, 1f);
 	public Color disabledColor = Color.grey;

@@ -6,7 +6,7 @@ public partial class UIDragObject : MonoBehaviour
 {
 	public enum DragEffect { None, Momentum, MomentumAndSpring }
 
-	[SerializeField] protected Transform mTarget;
+	protected Transform mTarget;
 	public Vector3 scale = new Vector3(1f, 1f, 0f);
 	public float scrollWheelFactor = 0f;
 	public bool restrictWithinPanel = false;
@@ -29,8 +29,8 @@ public partial class UIAnchor : MonoBehaviour
 {
 	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 
-	public Camera uiCamera = null;
-	public GameObject container = null;
+	public Camera uiCamera { get; set; }
+	public GameObject container { get; set; }
 	public Side side = Side.Center;
 	public bool runOnlyOnce = true;
 	public Vector2 relativeOffset = Vector2.zero;
@@ -45,8 +45,8 @@ public partial class UIAnchor : MonoBehaviour
 
 public partial class UIFollowTarget : MonoBehaviour
 {
-	public Transform target;
-	public Camera gameCamera;
-	public Camera uiCamera;
+	public Transform target { get; set; }
+	public Camera gameCamera { get; set; }
+	public Camera uiCamera { get; set; }
 	public bool disableIfInvisible = true;
 }

@@ -125,7 +125,7 @@ public partial class UIScrollView : MonoBehaviour
 
 public partial class UIDragScrollView : MonoBehaviour
 {
-	[SerializeField] UIScrollView mScroll;
+	UIScrollView mScroll;
 
 	/// <summary>The scroll view this object drags: set, or the one found above it.</summary>
 	public UIScrollView scrollView
