@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 
 // 游戏常量定义
-public class GameDefines : MonoBehaviour
+public partial class GameDefines : MonoBehaviour
 {
     // 常量
     public const int INVALID_GAMEOBJECT = 0;    // 无效的gameobject
