@@ -230,6 +230,18 @@ public class SampleStrFilter : Filter<string>
         set { mKeyword = value; }
     }
 
+    public string Key
+    {
+        get { return mKeyword; }
+        set { mKeyword = value; }
+    }
+
+    public string text
+    {
+        get { return mKeyword; }
+        set { mKeyword = value; }
+    }
+
     public bool isNot
     {
         get { return mNot; }

@@ -203,6 +203,22 @@ public class BeheadSystem : MonoBehaviour
     public float SkillPauseTime { get { return _skill_pause_time; } }
     public bool IsPilePaused { get { return _pile_paused; } }
 
+    // The same state under the names other callers use.
+    public bool MbInBeheadIng { get { return _enter_pile; } }
+    public bool IsBeheading { get { return _enter_pile; } }
+    public bool ࡁ { get { return _enter_pile; } }
+    public bool bInBattleing { get { return _enter_pile; } }
+    public bool m_BeginPileStep { get { return _enter_pile; } }
+    /// <summary>Seconds left to answer the pile (its countdown).</summary>
+    public float duration { get { return _skill_pause_time; } }
+    public bool iflag_is_slahing { get { return _slash_layer > 0; } }
+    public bool bIsSlashing { get { return _slash_layer > 0; } }
+    public bool isSlashOn { get { return _slash_layer > 0; } set { _slash_layer = value ? Mathf.Max(1, _slash_layer) : 0; } }
+    public BattleWindow mnm { get { return CurBattleWindow; } }
+    public BattleWindow ManagerBtn { get { return CurBattleWindow; } }
+    public BattleWindow slashTimeCountDown { get { return CurBattleWindow; } }
+    public BattleWindow m_beheadUI { get { return CurBattleWindow; } }
+
     void Start()
     {
         instance = this;

@@ -107,7 +107,7 @@ public class ButtonAgent : MonoBehaviour
 
     private TabPage.InterruptCallback onBtnClickIntrCheck;
 
-    private UIEventListener.VoidDelegate onClick;
+    public UIEventListener.VoidDelegate onClick;
 
     private UIEventListener.VoidDelegate onPoof;
 

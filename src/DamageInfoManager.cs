@@ -58,6 +58,9 @@ public class DamageInfoManager
     List<DamageInfo2> items = new List<DamageInfo2>();
 
     // The manager under the names other callers use.
+    public static DamageInfoManager GetInstance() { return muf; }
+    public static DamageInfoManager Instance { get { return muf; } }
+    public static DamageInfoManager instance { get { return muf; } }
     static private DamageInfoManager s_i = null;
     static public DamageInfoManager muf
     {

@@ -30,6 +30,13 @@ public static class GHelper
         sprite.spriteName = spriteName;
     }
 
+    // A texture widget shows the picture Texture/NAME.
+    public static void setSprite(UITexture texture, string textureName)
+    {
+        if (texture == null)
+            return;
+        texture.mainTexture = ResManager.Instance.loadAssetSync("Texture/" + textureName, ResManager.ResideType.InView) as Texture;
+    }
     public static void copySprite(UISprite from, UISprite to)
     {
         if (from == null || to == null)

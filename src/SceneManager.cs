@@ -14,6 +14,7 @@ public class SceneManager{
 	private static SceneManager instance_;
 
 	private string target = null;
+	public string nextSceneName { get { return target; } set { target = value; } }
 
 	private string current_scene;
 

@@ -299,6 +299,11 @@ public class SitcomSystem
     }
 
     // The system under the names other callers use.
+    public static SitcomSystem CCinema { get { return Instance; } }
+    public static SitcomSystem GetInstance() { return Instance; }
+    public static SitcomSystem Lunch { get { return Instance; } }
+    public static SitcomSystem S { get { return Instance; } }
+    public static SitcomSystem ࢵ { get { return Instance; } }
     static private SitcomSystem instance;
     public static SitcomSystem Instance
     {

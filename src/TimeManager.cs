@@ -13,7 +13,8 @@ public class TimeManager
     public enum TimeType
     {
         real_time,
-        scale_time
+        scale_time,
+        unscale_time = real_time
     }
 
     [System.Serializable]
@@ -70,6 +71,9 @@ public class TimeManager
                 }
             }
         }
+
+        public bool nao { get { return isPause; } set { isPause = value; } }
+        public float nap { get { return currentTime; } }
 
         /// <summary>
         /// 当前已经过了的时间

@@ -75,6 +75,44 @@ public class TweenCtrl : MonoBehaviour
 	public bool IsPlayingForward { get { return listRound.Count > 0 && listRound[0] == PlayMode.forward && listUsedCurve.Count > 0; } }
 
 	public bool IsPlayingForback { get { return listRound.Count > 0 && listRound[0] == PlayMode.forback && listUsedCurve.Count > 0; } }
+	// The round-over callback and the playing state under the names other callers use.
+	public VoidDelegate onFinished { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate onPlayFinish { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate onFinishHandle { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate onTweenOver2 { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate onFinish { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate eventTween { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate finishCB { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate OnCallback { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate overDelegate { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate onCallback { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate extendOverCall { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate eventReceiver { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate dele_OnOver { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate TweenOverCall { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate TweenOver { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate OnTweenFinished { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate ࢋ { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate onAnimationFinish { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate m_CompleteAction { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate cb { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate callback { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate NotifyArrivedDelegate { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate onTweenEvent { get { return onRoundOver; } set { onRoundOver = value; } }
+	public bool isPlaying { get { return IsPlaying; } }
+	public bool Playing { get { return IsPlaying; } }
+	public bool playing { get { return IsPlaying; } }
+	public bool running { get { return IsPlaying; } }
+	public bool IsTweening { get { return IsPlaying; } }
+	public bool isTweening { get { return IsPlaying; } }
+	public bool m_bPlaying { get { return IsPlaying; } }
+	public bool m_Playing { get { return IsPlaying; } }
+	public bool Animing { get { return IsPlaying; } }
+	public bool ࡂ { get { return IsPlaying; } }
+	public bool started { get { return IsPlaying; } }
+	public bool m_IsRotating { get { return IsPlaying; } }
+	public PlayMode mode { get { return curPlayMode; } }
+	public bool isForward { get { return IsPlayingForward; } }
 
 	bool IsTweenerEffect(Tweener curve)
 	{

@@ -20,6 +20,7 @@ public class UIPrinterLabel : UILabel
 	private bool mSpecialWord;
 
 	public SitcomMaskWindow.OnCallback CallbackAfterTyped;
+	public SitcomMaskWindow.OnCallback OnFinished { get { return CallbackAfterTyped; } set { CallbackAfterTyped = value; } }
 
 	public string content
 	{

@@ -10,6 +10,8 @@ public class WindowManager
     Dictionary<string,string> prefabPath = new Dictionary<string, string>();
     iTweenEvent shake_;
     Dictionary<string, Window> mDictWindow = new Dictionary<string, Window>();
+    /// <summary>Number of windows that are loaded (open or kept in memory).</summary>
+    public int OpenedWindowCount { get { return mDictWindow.Count; } }
 
     public static float uiScale;
 

@@ -6,6 +6,9 @@ namespace ElviTix.TableUtility {
 
         private string column2;
 		public string Column2 { get { return this.column2; } }
+		// The AI's names for the two columns: the condition id and the comma list of solution ids.
+		public int condition { get { return this.column1; } }
+		public string strategies { get { return this.column2; } }
 
 
         public ConditionStrategy() { }

@@ -26,6 +26,12 @@ namespace ElviTix.TableUtility {
 				return desc;
 			}
 		}
+		// The AI's names for the three columns (AISkillCondition): the range kind of the
+		// condition, the comma list of skill ids it watches (0: any) and the comma list of
+		// strategy ids it tries.
+		public int conditionRange { get { return conditionType; } }
+		public string skillId { get { return name; } }
+		public string battleId { get { return desc; } }
 		public override void init(string[] param) {
 			base.init(param);
 

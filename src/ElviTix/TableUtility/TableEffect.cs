@@ -122,6 +122,46 @@ namespace ElviTix.TableUtility
             get { return _Middle; }
         }
 
+        // The columns under the names EffectManager and the effect controllers read.
+        public string ResPath { get { return _Effect; } }
+        public float Velocity { get { return _FlightSpeed; } }
+        public float Duration { get { return _Time; } }
+        public float[] SourceLocalPos { get { return _CreatePos; } }
+        public float[] SourceLocalRot { get { return _Rotation; } }
+        public float[] SourceLocaScale { get { return _CreateScale; } }
+        public float[] MountLocalPos { get { return _TargetPos; } }
+        public float[] MounLocaltRot { get { return _ChestRot; } }
+
+        // Columns 19 to 29, read when the row has them: how the effect moves (Effect.ActionType),
+        // the interval between repeats, the source and target mount points
+        // (FxController.mountPointPath), the scale at the target mount, whether source and target
+        // swap (IsTargetSpawnActor > 0) or the target is the source itself (IsSourceRoot 1), the
+        // least quality level that loads the prefab, the mover of an AC effect (1 centripetal,
+        // 2 arc), when its sound plays (2: on arrival) and whether a cutscene forwards it (1).
+        private int _ActionType;
+        private float _Interval;
+        private int _MountType;
+        private int _MountPoint1;
+        private float[] _MounLocaScale = new float[3] { 1, 1, 1 };
+        private int _IsTargetSpawnActor;
+        private int _IsSourceRoot;
+        private int _Quality;
+        private int _MovementType;
+        private int _soundBind;
+        private int _FightObjectType;
+
+        public int ActionType { get { return _ActionType; } }
+        public float Interval { get { return _Interval; } }
+        public int MountType { get { return _MountType; } }
+        public int MountPoint1 { get { return _MountPoint1; } }
+        public float[] MounLocaScale { get { return _MounLocaScale; } }
+        public int IsTargetSpawnActor { get { return _IsTargetSpawnActor; } }
+        public int IsSourceRoot { get { return _IsSourceRoot; } }
+        public int Quality { get { return _Quality; } }
+        public int MovementType { get { return _MovementType; } }
+        public int soundBind { get { return _soundBind; } }
+        public int FightObjectType { get { return _FightObjectType; } }
+
         public override void init(string[] textValues)
         {
             base.init(textValues);
@@ -193,6 +233,24 @@ namespace ElviTix.TableUtility
                     _CreateScale[i] = 1;
             }
             int.TryParse(textValues[18], out _Middle);
+            if (textValues.Length > 29)
+            {
+                int.TryParse(textValues[19], out _ActionType);
+                float.TryParse(textValues[20], out _Interval);
+                int.TryParse(textValues[21], out _MountType);
+                int.TryParse(textValues[22], out _MountPoint1);
+                string[] scale = textValues[23].Split(',');
+                for (int i = 0; i < 3 && i < scale.Length; i++)
+                {
+                    float.TryParse(scale[i], out _MounLocaScale[i]);
+                }
+                int.TryParse(textValues[24], out _IsTargetSpawnActor);
+                int.TryParse(textValues[25], out _IsSourceRoot);
+                int.TryParse(textValues[26], out _Quality);
+                int.TryParse(textValues[27], out _MovementType);
+                int.TryParse(textValues[28], out _soundBind);
+                int.TryParse(textValues[29], out _FightObjectType);
+            }
         }
 
     }

@@ -25,6 +25,12 @@ namespace ElviTix.TableUtility
             get { return _Axits; }
         }
 
+        /// <summary>The skill's timed events as "type,time,param" triples (SkillEvents.ParseEvents).</summary>
+        public string Events
+        {
+            get { return _Axits; }
+        }
+
         public override void init(string[] textValues)
         {
             base.init(textValues);
