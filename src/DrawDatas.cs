@@ -1,4 +1,4 @@
-using TipView;
+using static TipView;
 using com.elvitix.mo.message;
 using ElviTix;
 using ElviTix.TableUtility;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TipView;
+using static TipView;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 红点view
 /// </summary>
-public class TipView : MonoBehaviour
+public partial class TipView : MonoBehaviour
 {
     #region 定义
     /// <summary>

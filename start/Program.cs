@@ -1,11 +1,90 @@
 // The host's part: does what Unity does at launch (the Launch scene's root objects), then runs frames.
+// Usage: start [--server http://127.0.0.1:PORT/]; typed commands (windows, show PATH, click PATH,
+// type PATH TEXT, wait N, quit) on standard input, answers on standard output.
+// As Unity does with a scene, scripts of the game are found by class name and their serialized
+// fields set by name.
+using System;
+using System.Reflection;
+using UnityEngine;
+
 namespace Start
 {
     public static class Program
     {
         public static int Main(string[] args)
         {
+            string server = null;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--server") server = args[i + 1];
+            }
+            if (Launch(server) == null)
+                return 1;
+            while (!EngineLoop.QuitRequested)
+            {
+                EngineLoop.Frame();
+                System.Threading.Thread.Sleep(2);
+            }
             return 0;
+        }
+
+        /// <summary>
+        /// Loads the Launch scene: the root object with UIRoot and GRoot, its UI camera, the window
+        /// root with the window groups, the event mask, the effect root and the FPS label. GRoot is
+        /// added while the root is inactive and its fields are set before it wakes, as a scene's
+        /// serialized fields are. server, when given, is the URL of the game server's HTTP link.
+        /// </summary>
+        public static Component Launch(string server)
+        {
+            Type groot = GameType("GRoot");
+            if (groot == null)
+            {
+                Console.Error.WriteLine("GRoot is not in the build (see src/LeftOut.props)");
+                return null;
+            }
+            if (server != null)
+                GameType("GConfig").GetField("httpServerIP").SetValue(null, server);
+
+            Application.LoadLevel("Launch");
+            EngineLoop.Frame();
+
+            GameObject root = new GameObject("UI_Root");
+            root.SetActive(false);
+            root.layer = LayerMask.NameToLayer("UI");
+            root.AddComponent<UIRoot>();
+
+            GameObject cam = Child(root, "Camera");
+            cam.AddComponent<Camera>();
+            cam.AddComponent<UICamera>();
+
+            GameObject winRoot = Child(root, "WinRoot");
+            Child(winRoot, "CT").AddComponent<iTweenEvent>();
+            Child(winRoot, "CT1");
+            Child(winRoot, "CT2");
+            Child(winRoot, "HeadRoot");
+
+            Child(root, "EventMask").AddComponent(GameType("EventMsk"));
+            Child(root, "GEffect");
+            UILabel fps = Child(Child(Child(root, "FPSPanel"), "FPS"), "Label").AddComponent<UILabel>();
+
+            Component main = root.AddComponent(groot);
+            groot.GetField("WinRoot").SetValue(main, winRoot);
+            groot.GetField("m_label_fps").SetValue(main, fps);
+            root.SetActive(true);
+            return main;
+        }
+
+        static Type GameType(string name)
+        {
+            return Type.GetType(name + ", Program");
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.parent = parent.transform;
+            go.layer = parent.layer;
+            return go;
         }
     }
 }

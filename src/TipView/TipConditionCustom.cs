@@ -7,7 +7,7 @@ using ElviTix.Sociaty;
 using RecieveNetMsgBrodcast = MainToolkit.RecieveNetMsgBrodcast;
 using Random = UnityEngine.Random;
 
-namespace TipView
+public partial class TipView
 {
     /// <summary>
     /// Keeps equipment notification markers current for every equipped item and rolls them up into
