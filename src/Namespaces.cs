@@ -71,6 +71,10 @@ namespace Games.GlobeDefine { }
 namespace Games.Mission { }
 namespace GarmetroLib.CsUtility { }
 namespace Global { }
+namespace Google.ProtocolBuffers.DescriptorProtos { }
+namespace Google.ProtocolBuffers.Descriptors { }
+namespace Google.ProtocolBuffers.FieldAccess { }
+namespace Google.ProtocolBuffers.Serialization { }
 namespace Hello.ErrorHandling { }
 namespace LuaInterface { }
 namespace MMT { }
