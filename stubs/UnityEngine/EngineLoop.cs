@@ -284,8 +284,11 @@ namespace UnityEngine
                 if (!more)
                 {
                     c.m_Stack.Pop();
-                    if (c.m_Stack.Count == 0) { Finish(c); return; }
-                    continue;
+                    if (c.m_Stack.Count > 0) continue;
+                    Finish(c);
+                    // A coroutine waiting for this one goes on at once, as Unity resumes it.
+                    foreach (Coroutine waiting in s_Coroutines.ToArray()) if (waiting.m_Wait == c && !waiting.m_Done) Step(waiting);
+                    return;
                 }
                 object y = top.Current;
                 IEnumerator nested = y as IEnumerator;
