@@ -799,6 +799,7 @@ public class ArenaProcessManager
     public int arenaGameID = -1; 
 
     private static ArenaProcessManager sProcessManager;
+    public static ArenaProcessManager mInstance { get { return instance; } }
 
     private ArenaProcessManager() { }
 

@@ -24,6 +24,8 @@ public class DataManager {
     public AnnouncementData announcementData = new AnnouncementData();
     public ArenaData arenaData = new ArenaData();
     public ComboData comboData = new ComboData();
+    public ComboData ࡖ { get { return comboData; } }
+    public ComboData mCombo { get { return comboData; } }
     public GhostData ghostData = new GhostData();
     public CoopBoxData coopBoxData = new CoopBoxData();
 

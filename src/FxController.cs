@@ -29,6 +29,11 @@ public abstract class FxController : MonoBehaviour
         set { m_scaleTime = value; }
     }
 
+    public Effect mEffect
+    {
+        get { return m_ef; }
+    }
+
     void Start()
     {
         changeRenderQ();

@@ -67,6 +67,7 @@ public class GRoot : MonoBehaviour {
 
     static public GRoot avs = null;
     public GameObject WinRoot;                  // The only root
+    public GameObject m_Root { get { return WinRoot; } }
     public bool showDebug = true;
     public bool showFps = true;
     public float speed = 1.0f;

@@ -43,6 +43,15 @@ public class SitcomSystem
         public string action;
         public string actor;
         public string param;
+        // The same fields under the names the actions read: ACT, PARAM (JSON) and ACTOR.
+        public string action_name { get { return action; } }
+        public string evb { get { return action; } }
+        public string actionType { get { return action; } }
+        public string action_value { get { return param; } }
+        public string evc { get { return param; } }
+        public string actionData { get { return param; } }
+        public string evt { get { return actor; } }
+        public string target { get { return actor; } }
         public abstract void runAction();
 
         /// <summary>
@@ -121,6 +130,10 @@ public class SitcomSystem
         }
     }
 
+    public Transform mRoot
+    {
+        get { return sitcomStageTransform; }
+    }
     //获得
     public object getParam(string key)
     {
@@ -304,7 +317,7 @@ public class SitcomSystem
     public static SitcomSystem Lunch { get { return Instance; } }
     public static SitcomSystem S { get { return Instance; } }
     public static SitcomSystem ࢵ { get { return Instance; } }
-    static private SitcomSystem instance;
+    static public SitcomSystem instance;
     public static SitcomSystem Instance
     {
         get

@@ -476,6 +476,23 @@ public class WindowActor : Window
 			}
 		}
 		
+		/// <summary>
+		/// The depth just above the highest layer of the open windows, for what must draw over them.
+		/// </summary>
+		public int WaitingDepth
+		{
+			get
+			{
+				int layer = 0;
+				for (int i = 0; i < _windows.Count; ++i)
+				{
+					WindowActor w = GetWindow(_windows[i]);
+					if (w && w.Active)
+						layer = Mathf.Max(layer, w.m_SafeLayer);
+				}
+				return layer + 1;
+			}
+		}
 		public bool IsFullScreenWindow(string name)
 		{
 			return _fullScreens.Contains(name);
