@@ -15,6 +15,10 @@ public class BuffCountEffect : IEquatable<BuffCountEffect>
 	public int id;
 	public float factor;
 	public float factor_add;
+	// The same values under the names the hit code reads: the buff id, its type and the factor.
+	public int ࡃ { get { return id; } }
+	public int ࡸ { get { return type; } }
+	public float ࢌ { get { return factor; } }
 
 
 	public BuffCountEffect(JObject jsonAttrList)
