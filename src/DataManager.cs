@@ -21,6 +21,11 @@ public class DataManager {
     public MoopingUpData moopingUpData = new MoopingUpData();
     public ChatData chatData = new ChatData();
     public RemoteData remote = new RemoteData();
+    public RemoteData aeu { get { return remote; } }
+    public RemoteData mTime { get { return remote; } }
+    public RemoteData serverTimeSpan { get { return remote; } }
+    public RemoteData timeDataProvider { get { return remote; } }
+    public RemoteData timeData { get { return remote; } }
     public AnnouncementData announcementData = new AnnouncementData();
     public ArenaData arenaData = new ArenaData();
     public ComboData comboData = new ComboData();

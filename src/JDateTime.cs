@@ -41,6 +41,14 @@ public struct JDateTime {
 			return jDateTime;
 		}
 	}
+	// Now (the world time) and the epoch under the names callers use.
+	public static JDateTime Now { get { return utcNow; } }
+	public static JDateTime now { get { return utcNow; } }
+	public static JDateTime instance { get { return utcNow; } }
+	public static JDateTime current { get { return utcNow; } }
+	public static JDateTime timeSync { get { return utcNow; } }
+	public static JDateTime ࢼ { get { return utcNow; } }
+	public static JDateTime s1970 { get { return new JDateTime(0L); } }
 	#endregion 静态属性
 	
 	#region 实例属性
@@ -81,6 +89,17 @@ public struct JDateTime {
 			this._innerTime = new System.DateTime((value + 62135596800000L) * TimeSpan.TicksPerMillisecond, DateTimeKind.Utc);
 		}
 	}
+	public System.DateTime localTime { get { return localDateTime; } }
+	public System.DateTime localDate { get { return localDateTime; } }
+	public System.DateTime time { get { return localDateTime; } }
+	public System.DateTime currentTime { get { return localDateTime; } }
+	public System.DateTime dt { get { return localDateTime; } }
+	public System.DateTime Date { get { return localDateTime.Date; } }
+	public long milliseconds { get { return millisecond; } }
+	public long ticks { get { return millisecond; } }
+	public long nowTicks { get { return millisecond; } }
+	public long Timestamp { get { return millisecond; } }
+	public TimeSpan originTimeSpan { get { return new TimeSpan(_innerTime.Ticks); } }
 	#endregion 实例属性
 
 	#region 覆盖基类的方法

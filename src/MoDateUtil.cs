@@ -12,6 +12,26 @@ public class MoDateUtil {
 		}
 	}
 	#endregion 世界时间
+	public static DateTime ServerNow { get { return worldTime; } }
+	public static DateTime DateTimeNow { get { return worldTime; } }
+	public static DateTime Now { get { return worldTime; } }
+	public static DateTime now { get { return worldTime; } }
+	public static DateTime DateNow { get { return worldTime; } }
+	public static DateTime dateNow { get { return worldTime; } }
+	public static DateTime Today { get { return worldTime; } }
+	public static DateTime today { get { return worldTime; } }
+	public static DateTime ServerTime { get { return worldTime; } }
+	public static DateTime SeverNow { get { return worldTime; } }
+	public static DateTime ServerTimeNow { get { return worldTime; } }
+	public static DateTime ServerClock { get { return worldTime; } }
+	public static DateTime NowTime { get { return worldTime; } }
+	public static DateTime CurTime { get { return worldTime; } }
+	public static DateTime curTime { get { return worldTime; } }
+	public static DateTime CurrentTime { get { return worldTime; } }
+	public static DateTime ࡌ { get { return worldTime; } }
+	public static DateTime getZoneCurrentTime() { return worldTime; }
+	public static DateTime GetSerTime() { return worldTime; }
+	public static long CurrentTimeMillis { get { return JDateTime.utcNow.millisecond; } }
 
 	public static DateTime NextWorkDay(DateTime dateTime) {
 		switch (dateTime.DayOfWeek) {

@@ -56,6 +56,13 @@ using ElviTix;
            }
        }
 
+       // The server's time under the names callers use: a DateTime (UTC), or ticks since 1970.
+       public DateTime now { get { return ServerDateTime; } }
+       public DateTime mCurDateTime { get { return ServerDateTime; } }
+       public DateTime serverTime { get { return ServerDateTime; } }
+       public long serverTimeTick { get { return RawTicks; } }
+       public long currentTimeTick { get { return RawTicks; } }
+
        //返回从1970到现在的毫秒数
        public long Millisecond
        {

@@ -35,6 +35,12 @@ public class ResManager
 	public const int EncryptRangeLen = 256;
 	private const string androidHelper = "com.elvitix.plugin.Helper";
 	public static string savePath;
+	// The folder of downloaded resources under the names callers use.
+	public static string Path { get { return savePath; } }
+	public static string resPath { get { return savePath; } }
+	public static string dataPath { get { return savePath; } }
+	public static string eox { get { return savePath; } }
+	public static string assetDirPersist { get { return savePath; } }
 	#endregion
 
 	#region Member

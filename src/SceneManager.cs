@@ -61,6 +61,10 @@ public class SceneManager{
 	public OnLoadProgress LoadProgress{
 		set{ onLoadProcess = value;}
 	}
+	public OnLoadProgress onLoadProgress{
+		get{ return onLoadProcess;}
+		set{ onLoadProcess = value;}
+	}
 
 	/// <summary>
 	/// A call made while already loading only replaces the destination, and LoadLevel picks it up

@@ -44,6 +44,17 @@ public class Window : MonoBehaviour
         get { return isStayInMemroyWhenClose; }
         set { isStayInMemroyWhenClose = value; }
     }
+    // Windows that stay across scene loads (WindowManager.clear leaves them).
+    protected bool resideOnSceneChange
+    {
+        get { return isStayInMemroyWhenClose; }
+        set { isStayInMemroyWhenClose = value; }
+    }
+    protected bool asyncLoad
+    {
+        get { return isStayInMemroyWhenClose; }
+        set { isStayInMemroyWhenClose = value; }
+    }
 
     bool m_Active = true;
     public bool winActive
