@@ -21,7 +21,9 @@ public partial class UIGrid : UIWidgetContainer
 	public OnReposition onReposition;
 	public System.Comparison<Transform> onCustomSort;
 
-	public bool repositionNow = false;
+	bool mReposition = false;
+	/// <summary>Asks for a reposition on the next update (re-enables the grid).</summary>
+	public bool repositionNow { get { return mReposition; } set { if (value) { mReposition = true; enabled = true; } else mReposition = false; } }
 	public bool ࢉ { get { return repositionNow; } set { repositionNow = value; } }
 	public OnReposition ldg { get { return onReposition; } set { onReposition = value; } }
 
@@ -97,16 +99,14 @@ public partial class UIGrid : UIWidgetContainer
 
 	protected virtual void Update()
 	{
-		if (repositionNow) { repositionNow = false; Reposition(); }
+		if (mReposition) { mReposition = false; Reposition(); }
 		enabled = false;
 	}
-
-	void OnValidate() { if (!Application.isPlaying) Reposition(); }
 
 	/// <summary>Places each child in its cell, row by row (or column by column), then calls onReposition.</summary>
 	public virtual void Reposition()
 	{
-		if (Application.isPlaying && !mStarted) { repositionNow = true; enabled = true; return; }
+		if (Application.isPlaying && !mStarted) { repositionNow = true; return; }
 		List<Transform> list = GetChildList();
 		int x = 0, y = 0, maxX = 0, maxY = 0;
 		for (int i = 0; i < list.Count; ++i)
@@ -128,7 +128,7 @@ public partial class UIGrid : UIWidgetContainer
 			Vector3 shift = new Vector3(-w * 0.5f * cx, h * 0.5f * cy, 0f);
 			foreach (Transform t in list) t.localPosition += shift;
 		}
-		repositionNow = false;
+		mReposition = false;
 		if (onReposition != null) onReposition();
 	}
 }
@@ -149,7 +149,9 @@ public partial class UITable : UIWidgetContainer
 	public OnReposition onReposition;
 	public System.Comparison<Transform> onCustomSort;
 
-	public bool repositionNow = false;
+	bool mReposition = false;
+	/// <summary>Asks for a reposition on the next late update (re-enables the table).</summary>
+	public bool repositionNow { get { return mReposition; } set { if (value) { mReposition = true; enabled = true; } else mReposition = false; } }
 	public bool ࡽ { get { return repositionNow; } set { repositionNow = value; } }
 	public bool reposition { get { return repositionNow; } set { repositionNow = value; } }
 
@@ -180,15 +182,15 @@ public partial class UITable : UIWidgetContainer
 
 	protected virtual void LateUpdate()
 	{
-		if (repositionNow) Reposition();
+		if (mReposition) Reposition();
 		enabled = false;
 	}
 
 	/// <summary>Stacks the children by their widget bounds, in columns when columns is above 0.</summary>
 	public virtual void Reposition()
 	{
-		if (Application.isPlaying && !mStarted) { repositionNow = true; enabled = true; return; }
-		repositionNow = false;
+		if (Application.isPlaying && !mStarted) { repositionNow = true; return; }
+		mReposition = false;
 		List<Transform> children = GetChildList();
 		int cols = columns > 0 ? columns : 1;
 		int rows = (children.Count + cols - 1) / cols;
