@@ -209,13 +209,12 @@ public partial class UICamera : MonoBehaviour
 		}
 	}
 
-	/// <summary>Root objects of the scene that hold the UI (roots, cameras).</summary>
+	/// <summary>Active root objects of the scene.</summary>
 	static List<Transform> Roots()
 	{
 		List<Transform> roots = new List<Transform>();
-		foreach (UIRoot r in UIRoot.list) if (r != null && !roots.Contains(r.transform.root)) roots.Add(r.transform.root);
-		foreach (UICamera c in list) if (c != null && !roots.Contains(c.transform.root)) roots.Add(c.transform.root);
-		foreach (Camera c in Camera.allCameras) if (!roots.Contains(c.transform.root)) roots.Add(c.transform.root);
+		foreach (Transform t in Object.FindObjectsOfType<Transform>())
+			if (t.parent == null && !roots.Contains(t)) roots.Add(t);
 		return roots;
 	}
 
