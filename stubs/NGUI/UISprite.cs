@@ -7,13 +7,10 @@ public abstract partial class UIBasicSprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
 	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
-
 	[SerializeField] protected Type mType = Type.Simple;
 	[SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField] protected float mFillAmount = 1f;
 	[SerializeField] protected bool mInvert = false;
-	[SerializeField] protected Flip mFlip = Flip.Nothing;
 
 	public bool fillCenter = true;
 
@@ -21,7 +18,6 @@ public abstract partial class UIBasicSprite : UIWidget
 	public FillDirection fillDirection { get { return mFillDirection; } set { mFillDirection = value; } }
 	public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01(value); } }
 	public bool invert { get { return mInvert; } set { mInvert = value; } }
-	public Flip flip { get { return mFlip; } set { mFlip = value; } }
 }
 
 public partial class UISprite : UIBasicSprite
@@ -31,6 +27,10 @@ public partial class UISprite : UIBasicSprite
 
 	/// <summary>Visible part of the sprite (x0, y0, x1, y1 in 0..1).</summary>
 	public Vector4 totalRange = new Vector4(0f, 0f, 1f, 1f);
+	/// <summary>Part of the sprite's UV drawn (x0, y0, x1, y1 in 0..1).</summary>
+	public Vector4 uvRect = new Vector4(0f, 0f, 1f, 1f);
+	/// <summary>Drawn mirrored horizontally.</summary>
+	public bool flip;
 	public bool grayscale;
 	public bool mHasSetDirty;
 	/// <summary>Masked (round) drawing of a head icon.</summary>

@@ -1,4 +1,4 @@
-// Stands in for NGUI's UITweener and its Tween* classes: each frame (Time.deltaTime) the tween moves its value
+// Stands in for NGUI's UITweener and its Tween* classes (and the TweenLooper helper): each frame (Time.deltaTime)
 // from `from` to `to`, then runs its onFinished delegates.
 using System.Collections.Generic;
 using UnityEngine;
@@ -271,4 +271,23 @@ public partial class TweenColor : UITweener
 
 	public override void SetStartToCurrentValue() { from = value; }
 	public override void SetEndToCurrentValue() { to = value; }
+}
+
+/// <summary>Keeps the tweens on its object playing over and over while it is enabled.</summary>
+public partial class TweenLooper : MonoBehaviour
+{
+	void Update()
+	{
+		foreach (UITweener tween in GetComponents<UITweener>())
+		{
+			if (tween.enabled) continue;
+			tween.ResetToBeginning();
+			tween.PlayForward();
+		}
+	}
+
+	void OnDisable()
+	{
+		foreach (UITweener tween in GetComponents<UITweener>()) tween.enabled = false;
+	}
 }
