@@ -404,6 +404,7 @@ namespace message
         {
             get { return hasRetCode; }
         }
+        public int result { get { return RetCode; } }
         public int RetCode 
         {
             get { return retCode_; }
@@ -479,6 +480,7 @@ namespace message
         
         public const int AttStructFieldNumber = 5;
         private readonly PopsicleList<AttStruct> attStruct_ = new PopsicleList<AttStruct>();
+        public IList<AttStruct> atts { get { return AttStructList; } }
         public IList<AttStruct> AttStructList 
         {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(attStruct_); }

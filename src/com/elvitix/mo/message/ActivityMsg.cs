@@ -191,6 +191,7 @@ namespace com.elvitix.mo.message {
                 return hasRetCode;
             }
         }
+        public int RetCode { get { return ࡨ; } }
         public int ࡨ {
             get {
                 return retCode;
@@ -229,6 +230,7 @@ namespace com.elvitix.mo.message {
                 return hasReward;
             }
         }
+        public RewardMsg Rewards { get { return ࢂ; } }
         public RewardMsg ࢂ {
             get {
                 return reward;

@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool HasPInfo {
       get { return _hasPInfo; }
     }
+    public com.elvitix.mo.message.PRankInfo rankInfo { get { return pInfo; } }
     public com.elvitix.mo.message.PRankInfo pInfo {
       get { return pInfo_; }
       set { SetPInfo(value); }

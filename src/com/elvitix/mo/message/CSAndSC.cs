@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
       public bool HasRet {
         get { return hasRet; }
       }
+      public int code { get { return Ret; } }
       public int Ret {
         get { return ret_; }
         set { SetRetCode(value); }
@@ -35,6 +36,7 @@ namespace com.elvitix.mo.message {
       public scg::IList<AttStruct> DrawAttArrayList {
         get { return pbc::Lists.AsReadOnly(drawAttArray_); }
       }
+      public int countNum { get { return DrawAttArrayCount; } }
       public int DrawAttArrayCount {
         get { return drawAttArray_.Count; }
       }

@@ -902,6 +902,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return _hasRetCode; }
     }
+    public int Error { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }

@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message {
       public bool HasItemID {
           get { return hasItemID; }
       }
+      public int id { get { return ItemID; } }
       public int ItemID {
           get { return itemID_; }
           set { SetItemID(value); }
@@ -31,6 +32,7 @@ namespace com.elvitix.mo.message {
       public bool HasItemNum {
           get { return hasItemNum; }
       }
+      public int count { get { return ItemNum; } }
       public int ItemNum {
           get { return itemNum_; }
           set { SetItemNum(value); }

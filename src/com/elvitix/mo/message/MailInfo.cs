@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public long sMailID { get { return Id; } }
     public long Id {
       get { return id_; }
       set { SetId(value); }
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool HasSubType {
       get { return hasSubType; }
     }
+    public int sTitle { get { return SubType; } }
     public int SubType {
       get { return subType_; }
       set { SetSubType(value); }
@@ -48,6 +50,7 @@ namespace com.elvitix.mo.message {
     public bool HasTime {
       get { return hasTime; }
     }
+    public long sSendTime { get { return Time; } }
     public long Time {
       get { return time_; }
       set { SetTime(value); }
@@ -63,6 +66,7 @@ namespace com.elvitix.mo.message {
     public bool HasReceiver {
       get { return hasReceiver; }
     }
+    public int sName { get { return Receiver; } }
     public int Receiver {
       get { return receiver_; }
       set { SetReceiver(value); }
@@ -78,6 +82,7 @@ namespace com.elvitix.mo.message {
     public bool HasContent {
       get { return hasContent; }
     }
+    public string sBody { get { return Content; } }
     public string Content {
       get { return content_; }
       set { SetContent(value); }
@@ -93,6 +98,7 @@ namespace com.elvitix.mo.message {
     public bool HasReward {
       get { return hasReward; }
     }
+    public string sReward { get { return Reward; } }
     public string Reward {
       get { return reward_; }
       set { SetReward(value); }

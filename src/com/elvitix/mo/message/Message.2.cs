@@ -609,6 +609,7 @@ namespace com.elvitix.mo.message {
     public bool HasToken {
       get { return hasToken; }
     }
+    public string token { get { return Token; } set { Token = value; } }
     public string Token {
       get { return token_; }
       set { SetToken(value); }
@@ -980,6 +981,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int Error { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -995,6 +997,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public int ID { get { return Id; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -1010,6 +1013,7 @@ namespace com.elvitix.mo.message {
     public bool HasContent {
       get { return hasContent; }
     }
+    public string body { get { return Content; } }
     public string Content {
       get { return content_; }
       set { SetContent(value); }
@@ -1094,6 +1098,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int status { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }

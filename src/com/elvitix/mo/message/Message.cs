@@ -174,6 +174,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public int heroId { get { return Id; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -1121,6 +1122,7 @@ namespace com.elvitix.mo.message {
     public bool HasRankEntry {
       get { return hasRankEntry; }
     }
+    public com.elvitix.mo.message.PRankEntry ladderInfo { get { return RankEntry; } }
     public com.elvitix.mo.message.PRankEntry RankEntry {
       get { return rankEntry_; }
       set { SetRankEntry(value); }
@@ -1133,6 +1135,7 @@ namespace com.elvitix.mo.message {
     public bool HasLineup {
       get { return hasLineup; }
     }
+    public com.elvitix.mo.message.HeroLineup lienUp { get { return Lineup; } }
     public com.elvitix.mo.message.HeroLineup Lineup {
       get { return lineup_; }
       set { SetLineup(value); }

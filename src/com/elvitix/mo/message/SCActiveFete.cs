@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int result { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message
     public bool HasRewardMsg {
       get { return hasRewardMsg; }
     }
+    public global::com.elvitix.mo.message.RewardMsg taskReward { get { return RewardMsg; } }
     public global::com.elvitix.mo.message.RewardMsg RewardMsg {
       get { return rewardMsg_; }
       set { SetRewardMsg(value); }

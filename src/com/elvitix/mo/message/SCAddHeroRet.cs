@@ -11,6 +11,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int result { get { return RetCode; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -27,10 +28,12 @@ namespace com.elvitix.mo.message {
         /// </summary>
         private RewardHero rewardHero_ = new RewardHero();
 
+        public bool hasHero { get { return HasRewardHero; } }
         public bool HasRewardHero {
             get { return hasRewardHero; }
         }
 
+        public RewardHero hero { get { return RewardHero; } }
         public RewardHero RewardHero {
             get { return rewardHero_; }
             set { SetRewardHero(value); }

@@ -14,6 +14,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int result { get { return RetCode; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -26,11 +27,13 @@ namespace com.elvitix.mo.message {
         public const int ItemFieldNumber = 2;
         private global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo> item_ =
                    new global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo>();
+        public scg::IList<ItemInfo> items { get { return ItemList; } }
         public scg::IList<ItemInfo> ItemList {
             // The list is exposed read-only. Entries are added only through AddItem.
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(item_); }
         }
 
+        public int itemCount { get { return ItemCount; } }
         public int ItemCount {
             get { return item_.Count; }
         }
@@ -50,11 +53,13 @@ namespace com.elvitix.mo.message {
         private global::Google.ProtocolBuffers.Collections.PopsicleList<EquipmentInfo> equip_ =
                    new global::Google.ProtocolBuffers.Collections.PopsicleList<EquipmentInfo>();
 
+        public scg::IList<EquipmentInfo> equips { get { return EquipList; } }
         public scg::IList<EquipmentInfo> EquipList {
             // The list is exposed read-only. Entries are added only through AddEquip.
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(equip_); }
         }
 
+        public int equipCount { get { return EquipCount; } }
         public int EquipCount {
             get { return equip_.Count; }
         }

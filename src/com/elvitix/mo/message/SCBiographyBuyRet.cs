@@ -13,6 +13,7 @@ public SCBiographyBuyRet () {}
 				public bool hasRetCode {
 get {return hasRetCode_;}
 }
+public int mErrorCode { get { return RetCode; } }
 public int RetCode {
 get { return  retCode_; }
 set { SetRetCode(value); }
@@ -21,9 +22,11 @@ public void SetRetCode(int value) {
 				    hasRetCode_ = true;
 retCode_ = value;
 				    }
+public bool isReward { get { return hasRewardMsg; } }
 public bool hasRewardMsg {
 get {return hasRewardMsg_;}
 }
+public RewardMsg Reward { get { return RewardMsg; } }
 public RewardMsg RewardMsg {
 get { return  rewardMsg_; }
 set { SetRewardMsg(value); }

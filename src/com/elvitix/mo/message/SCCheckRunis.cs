@@ -15,6 +15,7 @@ public SCCheckRunis () {}
 				public bool hasRetCode {
 get {return hasRetCode_;}
 }
+public int err_code { get { return RetCode; } }
 public int RetCode {
 get { return  retCode_; }
 set { SetRetCode(value); }

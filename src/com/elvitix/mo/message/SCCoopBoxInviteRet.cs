@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int mErrorCode { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }

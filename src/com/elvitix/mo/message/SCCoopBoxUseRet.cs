@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int mErrorCode { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -35,9 +36,11 @@ namespace com.elvitix.mo.message
       retCode_ = value;
     }
 
+    public bool isReward { get { return HasRewardMsg; } }
     public bool HasRewardMsg {
       get { return hasRewardMsg; }
     }
+    public global::com.elvitix.mo.message.RewardMsg Reward { get { return RewardMsg; } }
     public global::com.elvitix.mo.message.RewardMsg RewardMsg {
       get { return rewardMsg_; }
       set { SetRewardMsg(value); }

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message{
     public bool HasRetCode{
       get{ return hasRetCode; }
     }
+   public int ret { get { return RetCode; } }
    public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -56,6 +57,7 @@ namespace com.elvitix.mo.message{
     public bool HasReward{
       get{ return hasReward; }
     }
+   public global::com.elvitix.mo.message.RewardMsg rlist { get { return Reward; } }
    public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }

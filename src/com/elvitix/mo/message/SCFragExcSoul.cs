@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message
             get { return hasRetcode; }
         }
 
+        public int Error { get { return RetcodeCode; } }
         public int RetcodeCode
         {
             get { return retcode_; }
@@ -49,6 +50,7 @@ namespace com.elvitix.mo.message
             get { return hasChanges; }
         }
 
+        public RewardMsg data { get { return Changes_; } }
         public RewardMsg Changes_
         {
             get { return changes_; }

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message{
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int Error { get { return RetCode; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message{
 			retCode_=value;
 		}
     
+    public IList<ItemInfo> item { get { return ItemListList; } }
     public IList<ItemInfo> ItemListList {
       get { return Lists.AsReadOnly(itemList_); }
     }
@@ -53,6 +55,7 @@ namespace com.elvitix.mo.message{
       itemList_.Add(value);
     }
     
+    public IList<EquipmentInfo> equip { get { return EquipListList; } }
     public IList<EquipmentInfo> EquipListList {
       get { return Lists.AsReadOnly(equipList_); }
     }

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int Error { get { return RetCode; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -41,10 +42,12 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public IList<FriendInfo> blackListInfo { get { return BlackInfoList; } }
         public IList<FriendInfo> BlackInfoList {
             get { return Lists.AsReadOnly(blackInfo_); }
         }
 
+        public int blackListInfoCount { get { return BlackInfoCount; } }
         public int BlackInfoCount {
             get { return blackInfo_.Count; }
         }

@@ -34,6 +34,7 @@ public	const	int		 BUFF = 2;
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int result { get { return RetCode; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode (value); }

@@ -32,6 +32,7 @@ public	const	int		 REWARD_LIST = 3;
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int result { get { return RetCode; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode (value); }

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int Error { get { return RetCode; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -41,10 +42,12 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public IList<FriendInfo> listInfo { get { return FriendInfoList; } }
         public IList<FriendInfo> FriendInfoList {
             get { return Lists.AsReadOnly(friendInfo_); }
         }
 
+        public int listInfoCount { get { return FriendInfoCount; } }
         public int FriendInfoCount {
             get { return friendInfo_.Count; }
         }

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set {
@@ -38,6 +39,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
  
+    public scg::IList<global::com.elvitix.mo.message.GBossInfo> boss { get { return InfoList; } }
     public scg::IList<global::com.elvitix.mo.message.GBossInfo> InfoList {
       get {
         return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(Info_);

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set {
@@ -59,6 +60,7 @@ namespace com.elvitix.mo.message {
     public bool HasReward {
       get { return hasReward; }
     }
+    public global::com.elvitix.mo.message.RewardMsg rewards { get { return Reward; } }
     public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set {

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int Error { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -31,6 +32,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<global::com.elvitix.mo.message.MailInfo> MailsList {
       get { return pbc::Lists.AsReadOnly(mails_); }
     }
+    public int infoCount { get { return MailsCount; } }
     public int MailsCount {
       get { return mails_.Count; }
     }

@@ -31,6 +31,7 @@ public	const	int		 NEST_INDEX = 3;
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int result { get { return RetCode; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode (value); }
@@ -44,6 +45,7 @@ public	const	int		 NEST_INDEX = 3;
 		public bool HasReward {
 			get { return hasReward; }
 		}
+		public RewardMsg taskReward { get { return Reward; } }
 		public RewardMsg Reward {
 			get { return reward_; }
 			set { SetReward (value); }
@@ -57,6 +59,7 @@ public	const	int		 NEST_INDEX = 3;
 		public bool HasNestIndex {
 			get { return hasNestIndex; }
 		}
+		public int level { get { return NestIndex; } }
 		public int NestIndex {
 			get { return nestIndex_; }
 			set { SetNestIndex (value); }

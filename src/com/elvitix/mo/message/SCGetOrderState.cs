@@ -14,6 +14,7 @@ namespace com.elvitix.mo.message
     public bool HasRetCode {
       get { return _networkHaveRetCode_ede68d38b; }
     }
+    public int Error { get { return RetCode; } }
     public int RetCode {
       get { return _networkRetCode_; }
       set { SetRetCode(value); }

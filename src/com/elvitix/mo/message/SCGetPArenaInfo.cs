@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message
         public bool HasCode {
             get { return hasCode; }
         }
+        public int Error { get { return Code; } }
         public int Code {
             get { return this.code_; }
             set { SetRetCode (value); }
@@ -46,6 +47,7 @@ namespace com.elvitix.mo.message
         public bool HasPInfo {
             get { return hasPInfo; }
         }
+        public PArenaInfo info { get { return PInfo; } }
         public PArenaInfo PInfo {
             get { return pInfo_; }
             set { SetPInfo (value); }

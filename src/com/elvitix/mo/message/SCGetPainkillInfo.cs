@@ -50,6 +50,7 @@ public	const	int		 NAME = 9;
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int result { get { return RetCode; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode (value); }

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message{
 		public bool HasBelongID {
 			get { return hasBelongID; }
 		}
+		public int serverId { get { return BelongID; } }
 		public int BelongID {
 			get { return belongID_; }
 			set { SetBelongID (value); }
@@ -162,6 +163,7 @@ namespace com.elvitix.mo.message{
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int result { get { return RetCode; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode (value); }
@@ -176,6 +178,7 @@ namespace com.elvitix.mo.message{
 		public bool HasBelongInfo {
 			get { return hasBelongInfo; }
 		}
+		public RegionBelongInfo reply { get { return BelongInfo; } }
 		public RegionBelongInfo BelongInfo {
 			get { return belongInfo_; }
 			set { SetBelongInfo (value); }

@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasRetCode; }
         }
+        public int result { get { return RetCode; } }
         public int RetCode
         {
             get { return retCode_; }
@@ -38,6 +39,7 @@ namespace com.elvitix.mo.message
         {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sysInfos_); }
         }
+        public int sysInfosCount { get { return SysInfosCount; } }
         public int SysInfosCount
         {
             get { return sysInfos_.Count; }

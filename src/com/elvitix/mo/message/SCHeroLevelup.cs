@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 		
+        public int result { get { return RetCode; } }
         public int RetCode {							
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -55,10 +56,12 @@ namespace com.elvitix.mo.message {
             heroAtt_ = record;
         }
 		
+        public IList<com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
         public IList<com.elvitix.mo.message.SDataStruct> SDatasList {
             // Read-only view of the list; new entries must go through AddSDatas.
             get { return Lists.AsReadOnly(sDatas_); }
         }
+        public int taskDatasCount { get { return SDatasCount; } }
         public int SDatasCount {
             get { return sDatas_.Count; }
         }

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message{
     public bool HasRetCode{
       get{ return hasRetCode; }
     }
+   public int code { get { return RetCode; } }
    public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }

@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public string userId { get { return Id; } }
     public string Id {
       get { return id_; }
       set { SetId(value); }

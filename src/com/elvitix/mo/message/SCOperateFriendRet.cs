@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int result { get { return RetCode; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -58,6 +59,7 @@ namespace com.elvitix.mo.message {
         public bool HasActionCode {
             get { return hasActionCode; }
         }
+        public int action { get { return ActionCode; } }
         public int ActionCode {
             get { return actionCode_; }
             set { SetActionCode(value); }
@@ -83,6 +85,7 @@ namespace com.elvitix.mo.message {
         public bool HasFriendInfo {
             get { return hasFriendInfo; }
         }
+        public FriendInfo friendInfo { get { return FriendInfo; } }
         public FriendInfo FriendInfo {
             get { return friendInfo_; }
             set { SetFriendInfo(value); }

@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
             get {return hasRetCode;}
         }
 
+        public int result { get { return RetCode; } }
         public int RetCode {
             get {return retCode_;}
             set {SetRetCode(value);}
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message {
             get {return hasCopyID;}
         }
 
+        public int copyType { get { return CopyID; } }
         public int CopyID {
             get {return copyID_;}
             set {SetCopyID(value);}

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message
     {
         get { return hasRetCode;}
     }
+        public int result { get { return RetCode; } }
         public int RetCode
         {
             get { return retCode_;}

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 		
+        public int result { get { return RetCode; } }
         public int RetCode {							
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
             get { return hasStep; }
         }
 		
+        public int step { get { return Step; } }
         public int Step {							
             get { return step_; }
             set { SetStep(value); }

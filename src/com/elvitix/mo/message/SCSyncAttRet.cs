@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 		
+        public int result { get { return RetCode; } }
         public int RetCode {							
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message {
         public IList<AttStruct> PlayerAttArrayList {
             get { return Lists.AsReadOnly(playerAttArray_); }
         }
+        public int playerAttArrayCount { get { return PlayerAttArrayCount; } }
         public int PlayerAttArrayCount {
             get { return playerAttArray_.Count; }
         }
@@ -57,6 +59,7 @@ namespace com.elvitix.mo.message {
         public IList<HeroAtt> HeroAttArrayList {
             get { return Lists.AsReadOnly(heroAttArray_); }
         }
+        public int heroAttArrayCount { get { return HeroAttArrayCount; } }
         public int HeroAttArrayCount {
             get { return heroAttArray_.Count; }
         }

@@ -47,10 +47,12 @@ namespace com.elvitix.mo.message {
       actID_ = value;
     }
 
+    public bool HasRewards { get { return HasReward; } }
     public bool HasReward {
       get { return hasReward; }
     }
 
+    public RewardMsg Rewards { get { return Reward; } }
     public RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }

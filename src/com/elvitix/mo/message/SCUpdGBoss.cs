@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
     public bool HasBossInfo {
       get { return hasBossInfo; }
     }
+    public GBossInfo updated_gang_boss { get { return BossInfo; } }
     public GBossInfo BossInfo {
       get { return bossInfo_; }
       set { SetBossInfo(value); }

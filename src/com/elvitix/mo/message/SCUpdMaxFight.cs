@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 		
+        public int result { get { return RetCode; } }
         public int RetCode {							
             get { return retCode_; }
             set { SetRetCode(value); }

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasId; }
         }
+        public int infoType { get { return Id; } }
         public int Id
         {
             get { return id_; }
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasInt64Value; }
         }
+        public long timeValue { get { return Int64Value; } }
         public long Int64Value
         {
             get { return int64Value_; }
