@@ -29,14 +29,6 @@ namespace UnityEngine
         public WrapMode preWrapMode { get; set; }
         public WrapMode postWrapMode { get; set; }
         void SortKeys() { Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-        public int AddKey(Keyframe key)
-        {
-            foreach (Keyframe k in m_Keys) if (k.time == key.time) return -1;
-            List<Keyframe> list = new List<Keyframe>(m_Keys) { key };
-            m_Keys = list.ToArray(); SortKeys();
-            return Array.IndexOf(m_Keys, key);
-        }
         /// <summary>Clamped at the ends; between two keys the cubic Hermite of their values and tangents.</summary>
         public float Evaluate(float time)
         {
@@ -69,7 +61,6 @@ namespace UnityEngine
         internal string m_Name;
         internal float m_Start, m_Speed;
         public bool IsName(string name) { return m_Name != null && (m_Name == name || m_Name.EndsWith("." + name)); }
-        public bool IsTag(string tag) { return false; }
         public int nameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
         public int fullPathHash { get { return nameHash; } }
         public int shortNameHash { get { return nameHash; } }
@@ -116,13 +107,8 @@ namespace UnityEngine
         {
             m_State = new AnimatorStateInfo { m_Name = stateName, m_Speed = speed, m_Start = Time.time - normalizedTime * 1f / (speed != 0f ? speed : 1f) };
         }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
-        public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }
-        public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName, layer, normalizedTime); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_State; }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public void Update(float deltaTime) { }
-        public void Rebind() { m_Params.Clear(); m_State = new AnimatorStateInfo(); }
     }
 
     public partial class AnimationClip : Object
@@ -182,8 +168,6 @@ namespace UnityEngine
             return s.wrapMode == WrapMode.Loop || (Time.time - m_PlayStart) * s.speed < s.length;
         }
         public bool isPlaying { get { return m_Playing != null && IsPlaying(m_Playing); } }
-        public void AddClip(AnimationClip clip, string newName) { this[newName].clip = clip; }
-        public AnimationClip GetClip(string name) { AnimationState s; return m_States.TryGetValue(name, out s) ? s.clip : null; }
         public IEnumerator GetEnumerator() { return new List<AnimationState>(m_States.Values).GetEnumerator(); }
     }
 }

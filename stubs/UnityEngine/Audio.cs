@@ -22,13 +22,11 @@ namespace UnityEngine
         public void Play(ulong delay) { Play(); }
         public void Stop() { m_PlayStart = -1f; }
         public void Pause() { m_PlayStart = -1f; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public partial class ParticleSystem : Component
     {
-        public float startSize = 1f, startSpeed = 5f, startLifetime = 5f, startDelay, duration = 5f, playbackSpeed = 1f, gravityModifier, emissionRate = 10f;
+        public float startSize = 1f, startSpeed = 5f, startLifetime = 5f, startDelay, duration = 5f, playbackSpeed = 1f, gravityModifier;
         public Color startColor = Color.white;
         public bool loop = true, playOnAwake = true, enableEmission = true;
         [NonSerialized] float m_PlayStart = -1f;

@@ -14,7 +14,7 @@ namespace UnityEngine
         static readonly object Skip = new object();
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject;
@@ -30,15 +30,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
             root.name = source.name + "(Clone)";
-            if (parent != null)
-            {
-                bool was = root.activeInHierarchy;
-                Transform t = root.m_Transform;
-                EngineLoop.RemoveRoot(root);
-                t.m_Parent = parent;
-                parent.m_Children.Add(t);
-                if (worldStays) { t.position = source.m_Transform.position; t.rotation = source.m_Transform.rotation; }
-            }
             if (position.HasValue) root.m_Transform.position = position.Value;
             if (rotation.HasValue) root.m_Transform.rotation = rotation.Value;
             if (root.activeInHierarchy) EngineLoop.Activate(root);

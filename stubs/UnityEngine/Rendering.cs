@@ -118,10 +118,7 @@ namespace UnityEngine
     {
         public bool useWorldSpace = true;
         public Vector3[] positions = new Vector3[2];
-        public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public void SetWidth(float start, float end) { }
-        public void SetColors(Color start, Color end) { }
     }
     public partial class MeshFilter : Component
     {
@@ -154,7 +151,6 @@ namespace UnityEngine
         public int renderQueue { get; set; } = 2000;
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public bool HasProperty(string propertyName) { return m_Values.ContainsKey(propertyName); }
         T Get<T>(string key, T fallback) { object v; return m_Values.TryGetValue(key, out v) && v is T ? (T)v : fallback; }
         public void SetFloat(string propertyName, float value) { m_Values[propertyName] = value; }
         public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
@@ -162,7 +158,6 @@ namespace UnityEngine
         public void SetColor(string propertyName, Color value) { m_Values[propertyName] = value; }
         public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
         public void SetVector(string propertyName, Vector4 value) { m_Values[propertyName] = value; }
-        public Vector4 GetVector(string propertyName) { return Get(propertyName, Vector4.zero); }
         public void SetTexture(string propertyName, Texture value) { m_Values[propertyName] = value; }
         public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
         internal override Object CloneObject() { Material m = new Material(this); return m; }

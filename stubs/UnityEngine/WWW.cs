@@ -93,7 +93,6 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { throw new Exception("AndroidJavaClass " + className + ": no Android runtime here"); }
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
-        public T GetStatic<T>(string fieldName) { return default(T); }
         public void Dispose() { }
     }
 }
