@@ -1,0 +1,8 @@
+/// <summary>
+/// Side of a guild battle whose kill ranking is asked for.
+/// </summary>
+public enum BattleType
+{
+	myGang,
+	otherGang,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 聊天设置 panel that ChatWindow opens from its prefab; the panel's own toggles do the work.
+/// </summary>
+public class ChatSetWindow : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What the draw-card activity asks the server for.
+/// </summary>
+public enum RequestType
+{
+	initialize,
+	drawCard,
+	Reset,
+}
