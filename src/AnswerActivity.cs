@@ -2,22 +2,32 @@ using com.elvitix.mo.message;
 
 public class AnswerActivity : TOperateActivity
 {
+    // TOperateActivity's names for the members below.
+    public override int actID { get { return id; } }
+    public override int groupType { get { return weight; } }
+    public override int actOrder { get { return index; } }
+    public override string desc { get { return descript; } }
+    public override string __expression { get { return weixinDigest; } }
+    public override TaskState state { get { return TaskState; } set { TaskState = value; } }
+    public override OperateActivityGroup targetGroup { get { return parentGroup; } }
+    public override TaskReward[] taskRewards { get { return rewards; } }
+
     private OperateActivityGroup m_operateGroup;
     private TaskState m_TaskState;
 
     public AnswerActivity() { }
 
-    public override int id
+    public int id
     {
         get { return 0x4300005A; }
     }
 
-    public override int weight
+    public int weight
     {
         get { return 90; }
     }
 
-    public override int index
+    public int index
     {
         get { return 0; }
     }
@@ -27,12 +37,12 @@ public class AnswerActivity : TOperateActivity
         get { return "文才试策"; }
     }
 
-    public override string descript
+    public string descript
     {
         get { return "文才试策"; }
     }
 
-    public override string weixinDigest
+    public string weixinDigest
     {
         get
         {
@@ -43,7 +53,7 @@ public class AnswerActivity : TOperateActivity
     /// <summary>
     /// 获得当前任务状态.
     /// </summary>
-    public override TaskState TaskState
+    public TaskState TaskState
     {
         get
         {
@@ -60,7 +70,7 @@ public class AnswerActivity : TOperateActivity
     {
     }
 
-    public override OperateActivityGroup parentGroup
+    public OperateActivityGroup parentGroup
     {
         get
         {
@@ -79,7 +89,7 @@ public class AnswerActivity : TOperateActivity
         return m_operateGroup != null;
     }
 
-    public override TaskReward[] rewards
+    public TaskReward[] rewards
     {
         get { return null; }
     }

@@ -2,6 +2,16 @@ using com.elvitix.mo.message;
 
 public class DrawCardActivity : TOperateActivity
 {
+    // TOperateActivity's names for the members below.
+    public override int actID { get { return id; } }
+    public override int groupType { get { return weight; } }
+    public override int actOrder { get { return index; } }
+    public override string desc { get { return descript; } }
+    public override string __expression { get { return weixinDigest; } }
+    public override TaskState state { get { return TaskState; } set { TaskState = value; } }
+    public override OperateActivityGroup targetGroup { get { return parentGroup; } }
+    public override TaskReward[] taskRewards { get { return rewards; } }
+
     private int m_lingLongCard;
     private int m_sinceLastDrawMin;
     private int m_sinceLastDrawMax;
@@ -11,27 +21,27 @@ public class DrawCardActivity : TOperateActivity
 
     public DrawCardActivity() { }
 
-    public override string descript
+    public string descript
     {
         get { return "玲珑卡阵"; }
     }
 
-    public override string weixinDigest
+    public string weixinDigest
     {
         get { return string.Empty; }
     }
 
-    public override OperateActivityGroup parentGroup
+    public OperateActivityGroup parentGroup
     {
         get { return this.m_operateGroup; }
     }
 
-    public override int weight
+    public int weight
     {
         get { return 110; }
     }
 
-    public override int id
+    public int id
     {
         get { return 0x4400006E; }
     }
@@ -41,12 +51,12 @@ public class DrawCardActivity : TOperateActivity
         get { return "玲珑卡阵"; }
     }
 
-    public override TaskReward[] rewards
+    public TaskReward[] rewards
     {
         get { return null; }
     }
 
-    public override int index
+    public int index
     {
         get { return 0; }
     }
@@ -54,7 +64,7 @@ public class DrawCardActivity : TOperateActivity
     /// <summary>
     /// 获得当前任务状态.
     /// </summary>
-    public override TaskState TaskState
+    public TaskState TaskState
     {
         get
         {

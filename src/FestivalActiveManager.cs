@@ -15,6 +15,17 @@ using com.elvitix.mo.message;
 /// </summary>
 public class FestivalActiveManager : TOperateActivity
 {
+    // TOperateActivity's names for the members below.
+    public override int actID { get { return ActivityID; } }
+    public override int groupType { get { return ActivityKindID; } }
+    public override int actOrder { get { return Priority; } }
+    public override string name { get { return DayReportstatus; } }
+    public override string desc { get { return WeekReportstatus; } }
+    public override string __expression { get { return ActivityDetail; } }
+    public override TaskState state { get { return mTaskState; } set { mTaskState = value; } }
+    public override OperateActivityGroup targetGroup { get { return mData; } }
+    public override TaskReward[] taskRewards { get { return mAcceptRewards; } }
+
     public enum ActiveState
     {
         none,
@@ -380,36 +391,36 @@ public class FestivalActiveManager : TOperateActivity
 
     }
 
-    public override int ActivityID
+    public int ActivityID
     {
         get { return activityID; }
     }
-    public override int ActivityKindID
+    public int ActivityKindID
     {
         get { return activityKindID; }
     }
 
-    public override int Priority
+    public int Priority
     {
         get { return 0; }
     }
 
-    public override string DayReportstatus
+    public string DayReportstatus
     {
         get { return (mData != null) ? mData.dayReportstatus : string.Empty; }
     }
 
-    public override string WeekReportstatus
+    public string WeekReportstatus
     {
         get { return (mData != null) ? mData.weekReportstatus : string.Empty; }
     }
 
-    public override string ActivityDetail
+    public string ActivityDetail
     {
         get { return string.Empty; }
     }
 
-    public override TaskState mTaskState
+    public TaskState mTaskState
     {
         get { return taskState; }
         set
@@ -431,7 +442,7 @@ public class FestivalActiveManager : TOperateActivity
         }
     }
 
-    public override OperateActivityGroup mData
+    public OperateActivityGroup mData
     {
         get { return m_hActivityGroup; }
     }
@@ -458,7 +469,7 @@ public class FestivalActiveManager : TOperateActivity
         return false;
     }
 
-    public override TaskReward[] mAcceptRewards
+    public TaskReward[] mAcceptRewards
     {
         get {
             return null;

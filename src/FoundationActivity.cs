@@ -2,6 +2,16 @@ using com.elvitix.mo.message;
 
 public class FoundationActivity : TOperateActivity
 {
+    // TOperateActivity's names for the members below.
+    public override int actID { get { return id; } }
+    public override int groupType { get { return weight; } }
+    public override int actOrder { get { return index; } }
+    public override string desc { get { return descript; } }
+    public override string __expression { get { return weixinDigest; } }
+    public override TaskState state { get { return TaskState; } set { TaskState = value; } }
+    public override OperateActivityGroup targetGroup { get { return parentGroup; } }
+    public override TaskReward[] taskRewards { get { return rewards; } }
+
     private int m_nActId;
     private int m_needLev;
     private int m_funcId;
@@ -34,7 +44,7 @@ public class FoundationActivity : TOperateActivity
         get { return this.m_funcId; }
     }
 
-    public override int id
+    public int id
     {
         get { return this.m_nActId; }
     }
@@ -44,12 +54,12 @@ public class FoundationActivity : TOperateActivity
         get { return string.Empty; }
     }
 
-    public override string descript
+    public string descript
     {
         get { return string.Empty; }
     }
 
-    public override OperateActivityGroup parentGroup
+    public OperateActivityGroup parentGroup
     {
         get
         {
@@ -57,7 +67,7 @@ public class FoundationActivity : TOperateActivity
         }
     }
 
-    public override int weight
+    public int weight
     {
         get
         {
@@ -65,7 +75,7 @@ public class FoundationActivity : TOperateActivity
         }
     }
 
-    public override int index
+    public int index
     {
         get
         {
@@ -92,12 +102,12 @@ public class FoundationActivity : TOperateActivity
         return default(T);
     }
 
-    public override TaskReward[] rewards
+    public TaskReward[] rewards
     {
         get { return null; }
     }
 
-    public override string weixinDigest
+    public string weixinDigest
     {
         get
         {
@@ -108,7 +118,7 @@ public class FoundationActivity : TOperateActivity
     /// <summary>
     /// 获得当前任务状态.
     /// </summary>
-    public override TaskState TaskState
+    public TaskState TaskState
     {
         get
         {

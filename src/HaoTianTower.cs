@@ -6,6 +6,16 @@ using ElviTix.Manager;
 
 public class HaoTianTower : TOperateActivity
 {
+    // TOperateActivity's names for the members below.
+    public override int actID { get { return id; } }
+    public override int groupType { get { return weight; } }
+    public override int actOrder { get { return index; } }
+    public override string desc { get { return descript; } }
+    public override string __expression { get { return weixinDigest; } }
+    public override TaskState state { get { return TaskState; } set { TaskState = value; } }
+    public override OperateActivityGroup targetGroup { get { return parentGroup; } }
+    public override TaskReward[] taskRewards { get { return rewards; } }
+
     private TaskState m_TaskState;
     private ExpressionTree m_poolExpTree;
 
@@ -18,17 +28,17 @@ public class HaoTianTower : TOperateActivity
 
     public HaoTianTower() { }
 
-    public override int id
+    public int id
     {
         get { return 0x42000032; }
     }
 
-    public override int weight
+    public int weight
     {
         get { return 50; }
     }
 
-    public override int index
+    public int index
     {
         get { return 0; }
     }
@@ -38,12 +48,12 @@ public class HaoTianTower : TOperateActivity
         get { return "昊天塔"; }
     }
 
-    public override string descript
+    public string descript
     {
         get { return "昊天塔"; }
     }
 
-    public override string weixinDigest
+    public string weixinDigest
     {
         get
         {
@@ -54,7 +64,7 @@ public class HaoTianTower : TOperateActivity
     /// <summary>
     /// 获得当前任务状态.
     /// </summary>
-    public override TaskState TaskState
+    public TaskState TaskState
     {
         get
         {
@@ -196,7 +206,7 @@ public class HaoTianTower : TOperateActivity
         UpdateState();
     }
 
-    public override OperateActivityGroup parentGroup
+    public OperateActivityGroup parentGroup
     {
         get
         {
@@ -215,7 +225,7 @@ public class HaoTianTower : TOperateActivity
         return m_operateGroup != null;
     }
 
-    public override TaskReward[] rewards
+    public TaskReward[] rewards
     {
         get
         {

@@ -2,6 +2,15 @@ using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
 public class OperateTask : TOperateActivity {
+    // TOperateActivity's names for the members below.
+    public override int groupType { get { return TypeID; } }
+    public override int actID { get { return id; } }
+    public override int actOrder { get { return num; } }
+    public override string __expression { get { return img; } }
+    public override TaskState state { get { return State; } set { State = value; } }
+    public override TaskReward[] taskRewards { get { return Rewards; } }
+    public override OperateActivityGroup targetGroup { get { return Group; } }
+
 
     #region variable
     private com.elvitix.mo.message.OperateActivity _mo;
@@ -49,17 +58,17 @@ public class OperateTask : TOperateActivity {
 
     #region TOperateActivity
 
-    public override int TypeID {
+    public int TypeID {
         get {
             return _mo.activity_type;
         }
     }
-    public override int id {
+    public int id {
         get {
             return _mo != null ? _mo.id : 0;
         }
     }
-    public override int num {
+    public int num {
         get {
             return _mo != null ? _mo.count : 0;
         }
@@ -74,12 +83,12 @@ public class OperateTask : TOperateActivity {
             return _mo.task_descript.GetComplateStrWithBuilder ('`', '`');
         }
     }
-    public override string img {
+    public string img {
         get {
             return _mo != null ? _mo.img : string.Empty;
         }
     }
-    public override TaskState State {
+    public TaskState State {
         get {
             return _state;
         }
@@ -88,13 +97,13 @@ public class OperateTask : TOperateActivity {
         }
     }
 
-    public override TaskReward[] Rewards {
+    public TaskReward[] Rewards {
         get {
             return _rewards;
         }
     }
 
-    public override OperateActivityGroup Group {
+    public OperateActivityGroup Group {
         get {
             return _group;
         }

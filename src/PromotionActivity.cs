@@ -3,6 +3,16 @@ using ElviTix.Manager;
 
 public class PromotionActivity : TOperateActivity
 {
+    // TOperateActivity's names for the members below.
+    public override int actID { get { return id; } }
+    public override int groupType { get { return weight; } }
+    public override int actOrder { get { return index; } }
+    public override string desc { get { return descript; } }
+    public override string __expression { get { return weixinDigest; } }
+    public override TaskState state { get { return TaskState; } set { TaskState = value; } }
+    public override OperateActivityGroup targetGroup { get { return parentGroup; } }
+    public override TaskReward[] taskRewards { get { return rewards; } }
+
     private OperateActivityGroup m_operateGroup;
     private TaskState m_TaskState;
 
@@ -94,7 +104,7 @@ public class PromotionActivity : TOperateActivity
     }
     #endregion
 
-    public override int id
+    public int id
     {
         get
         {
@@ -104,7 +114,7 @@ public class PromotionActivity : TOperateActivity
         }
     }
 
-    public override int weight
+    public int weight
     {
         get
         {
@@ -112,7 +122,7 @@ public class PromotionActivity : TOperateActivity
         }
     }
 
-    public override int index
+    public int index
     {
         get
         {
@@ -125,12 +135,12 @@ public class PromotionActivity : TOperateActivity
         get { return this.m_reward != null ? this.m_reward.Name : string.Empty; }
     }
 
-    public override string descript
+    public string descript
     {
         get { return m_reward != null ? m_reward.ShortDescript : string.Empty; }
     }
 
-    public override string weixinDigest
+    public string weixinDigest
     {
         get { return string.Empty; }
     }
@@ -138,7 +148,7 @@ public class PromotionActivity : TOperateActivity
     /// <summary>
     /// 获得当前任务状态.
     /// </summary>
-    public override TaskState TaskState
+    public TaskState TaskState
     {
         get
         {
@@ -155,7 +165,7 @@ public class PromotionActivity : TOperateActivity
     {
     }
 
-    public override OperateActivityGroup parentGroup
+    public OperateActivityGroup parentGroup
     {
         get
         {
@@ -174,7 +184,7 @@ public class PromotionActivity : TOperateActivity
         return m_operateGroup != null;
     }
 
-    public override TaskReward[] rewards
+    public TaskReward[] rewards
     {
         get { return null; }
     }
