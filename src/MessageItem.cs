@@ -42,6 +42,13 @@ public class MessageItem : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// A click on a link element; the entry kinds that have links handle it.
+	/// </summary>
+	protected virtual void onUserHyperLinkClick(int type, string arg)
+	{
+	}
+
 	protected void addItem(ChatData.ElementType _type, string _content)
 	{
 		if (mount == null)
@@ -64,6 +71,8 @@ public class MessageItem : MonoBehaviour
 			_label.text = _content;
 			_label.width = _content.Length * fontSize;
 			_widget = _label;
+			if (_type != ChatData.ElementType.Text)
+				UIEventListener.Get(_go).onClick = delegate(GameObject _obj) { onUserHyperLinkClick((int)_type, _content); };
 		}
 		_widget.height = fontSize;
 		if (mX > 0 && mX + _widget.width > gxq)

@@ -1,4 +1,4 @@
-namespace ElviTix.Sociaty
+namespace com.elvitix.mo.message
 {
     /// <summary>
     /// 公会操作指令, the cmd of CSGangCMD and of its result; each is also a permission bit of a title.
