@@ -14,6 +14,7 @@ public class SceneManager{
 	private static SceneManager instance_;
 
 	private string target = null;
+	public string nextSceneName { get { return target; } set { target = value; } }
 
 	private string current_scene;
 
@@ -59,6 +60,10 @@ public class SceneManager{
     public static SceneManager getInstance() { return Instance; }
 
 	public OnLoadProgress LoadProgress{
+		set{ onLoadProcess = value;}
+	}
+	public OnLoadProgress onLoadProgress{
+		get{ return onLoadProcess;}
 		set{ onLoadProcess = value;}
 	}
 
