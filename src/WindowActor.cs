@@ -1154,6 +1154,7 @@ public class WindowActor : Window
 	// The window's name under the other names that windows override.
 	public virtual string windowName { get { return Name; } }
 	public virtual string winLable { get { return Name; } }
+	public virtual string TagName { get { return Name; } }
 	public virtual string WindowName { get { return Name; } }
 	public virtual string winUrl { get { return Name; } }
 	public virtual string qmi { get { return Name; } }
