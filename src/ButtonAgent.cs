@@ -108,6 +108,7 @@ public class ButtonAgent : MonoBehaviour
     private TabPage.InterruptCallback onBtnClickIntrCheck;
 
     public UIEventListener.VoidDelegate onClick;
+    public UIEventListener.VoidDelegate ࡃ { get { return onClick; } set { onClick = value; } }
 
     private UIEventListener.VoidDelegate onPoof;
 

@@ -52,6 +52,7 @@ public class MsgCenter
 	public static MsgDisplay Instance { get { return s_MsgPlayer; } }
 	public static MsgDisplay instance { get { return s_MsgPlayer; } }
 	public static MsgDisplay msgBox { get { return s_MsgPlayer; } }
+	public static MsgDisplay ࢦ { get { return s_MsgPlayer; } }
 	public static int qpw { get { return dlgID; } }
 
 	public static MsgDialog dlg {
@@ -407,6 +408,7 @@ public class MsgCenter
 		}
 
         public int ID { get { return m_ID; } }
+        public int ࡆ { get { return m_ID; } }
 
         public string msgTitle { get { return m_Title; } }
 

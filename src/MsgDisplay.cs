@@ -373,6 +373,7 @@ public class MsgDisplay : Window
 	}
 
 	public MsgDialog currentMsgDialog { get { return m_MsgDlg; } }
+	public MsgDialog ࢿ { get { return m_MsgDlg; } }
 
 	public Notification currentNotification { get { return m_NTF; } }
 
