@@ -90,6 +90,8 @@ public class Effect
     FxController mFxController = null;
     public int mLayer=-1;
     public int mPriority = 1;
+    /// <summary>Whether the effect is shown in the UI (set by windows that play it there).</summary>
+    public bool isUI;
 
     // The same settings under the names EffectManager and the FxControllers use.
     public int m_resId { get { return mEffectID; } set { mEffectID = value; } }

@@ -115,6 +115,17 @@ public class GuideSystem
     private bool detectFlag;
     private List<GameObject> maskObjects = new List<GameObject>();
     /// <summary>
+    /// How the guide window shows a step (set by the guide script's config step): the finger and
+    /// its animation, the mask and the flashing frame.
+    /// </summary>
+    public bool m_fingerEnable = true;
+    public string m_fingerAnim;
+    public bool m_maketEnable = true;
+    public bool m_flashEnable = true;
+    public bool showFinger { get { return m_fingerEnable; } set { m_fingerEnable = value; } }
+    public bool showFrame { get { return m_flashEnable; } set { m_flashEnable = value; } }
+    public string anim { get { return m_fingerAnim; } set { m_fingerAnim = value; } }
+    /// <summary>
     // The system under the names other callers use.
     public static GuideSystem GetInstance() { return ࡅ; }
     public static GuideSystem Inst { get { return ࡅ; } }

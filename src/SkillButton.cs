@@ -5,6 +5,7 @@ using UnityEngine;
 public class SkillButton : MonoBehaviour
 {
     static public bool m_IsGuideSkiller;
+    static public bool jrf { get { return m_IsGuideSkiller; } }
     private ActorDummy m_Hero;
     public UISprite iconSp;
     public UISprite btFrameSp;
@@ -25,6 +26,7 @@ public class SkillButton : MonoBehaviour
     private Effect m_EffTransform;
     private Effect m_EffTransformGuide;
     public static float m_WaitForSeconds = 3;
+    public static float fingerUpTime { get { return m_WaitForSeconds; } set { m_WaitForSeconds = value; } }
 
     private int count;
     private float limit;
