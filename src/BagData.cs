@@ -1528,6 +1528,42 @@ public class BagData : IData
     }
 
 
+    // The notify sets and sizes under the names their callers use.
+    public HashSet<ItemCountNotify> itemCountNotify { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> OnItemCountNotify { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> onItemCountNotify { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> m_ItemCountNotify { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> onItemCountChanged { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> OnItemCountChanged { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> ItemCountChangeEvent { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> onItemCountChg { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> ItemCountListeners { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> mNotifyList { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> onItemChanged { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> NotifyItemCounts { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> itemCountHandlers { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> itemCountChanged { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> ItemCountNotifyEvent { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> itemCountNotifyList { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> eventor { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> m_DelegateOnCount { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> m_NotifyCenter_Count { get { return onItemCountChangedHash; } }
+    public HashSet<ItemNotify> onNewItemjoin { get { return onAddItemHash; } }
+    public HashSet<ItemNotify> ࡰ { get { return onAddItemHash; } }
+    public HashSet<ItemNotify> ItemAddListeners { get { return onAddItemHash; } }
+    public HashSet<ItemNotify> OnRemove { get { return onRemoveItemHash; } }
+    public HashSet<ItemNotify> m_ItemRemove { get { return onRemoveItemHash; } }
+    public HashSet<ItemNotify> removeEventHandler { get { return onRemoveItemHash; } }
+    public HashSet<ItemNotify> ItemRemoveListeners { get { return onRemoveItemHash; } }
+    public HashSet<ItemNotify> OnItemChanged { get { return onStuffChangedHash; } }
+    public HashSet<ItemNotify> updateEventHandler { get { return onStuffChangedHash; } }
+    public HashSet<ItemNotify> equipChangeEvent { get { return onEquipChangedHash; } }
+    public Dictionary<int, List<Item>> Items { get { return itemList; } }
+    public bool ࢪ { get { return enableEnlarge; } }
+    public int minBagMaxNum { get { return INIT_SIZE; } }
+    public int capacity { get { return maxSize; } }
+    public int m_SlotOccupiedNumber { get { return SIZE; } }
+
     /// <summary>
     /// 初始显示物品数量
     /// </summary>

@@ -30,6 +30,70 @@ public class HeroManager
     public Dictionary<int, ActorData> m_Heros = new Dictionary<int, ActorData>();
     private HashSet<HeroChangeNotify> m_HeroChangeNotify = new HashSet<HeroChangeNotify>();
 
+    // The roster, the lists and the listeners under the names their callers use.
+    public Dictionary<int, ActorData> ࡪ { get { return m_Heros; } }
+    public Dictionary<int, ActorData> Actors { get { return m_Heros; } }
+    public Dictionary<int, ActorData> allHeroes { get { return m_Heros; } }
+    public Dictionary<int, ActorData> mHeroDic { get { return m_Heros; } }
+    public Dictionary<int, ActorData> m_AllHeroContent { get { return m_Heros; } }
+    public Dictionary<int, ActorData> heroBank { get { return m_Heros; } }
+    public Dictionary<int, ActorData> heroDict { get { return m_Heros; } }
+    public Dictionary<int, ActorData> heroDataMap { get { return m_Heros; } }
+    public Dictionary<int, ActorData> heroDictionary { get { return m_Heros; } }
+    public Dictionary<int, ActorData> m_DicActors { get { return m_Heros; } }
+    public Dictionary<int, ActorData> unlockedActors { get { return m_Heros; } }
+    public Dictionary<int, ActorData> AttributeList { get { return m_Heros; } }
+    public Dictionary<int, ActorData> mDicActorData { get { return m_Heros; } }
+    public Dictionary<int, ActorData> InitedData { get { return m_Heros; } }
+    public List<int> unlockedHeroIDList { get { return new List<int>(m_Heros.Keys); } }
+
+    public HashSet<HeroChangeNotify> HeroListeners { get { return m_HeroChangeNotify; } }
+    public HashSet<HeroChangeNotify> OnHeroDataChange { get { return m_HeroChangeNotify; } }
+    public HashSet<HeroChangeNotify> mHeroChangeNotifyList { get { return m_HeroChangeNotify; } }
+    public HashSet<HeroChangeNotify> HeroChange { get { return m_HeroChangeNotify; } }
+    public HashSet<HeroChangeNotify> HeroChangeCb { get { return m_HeroChangeNotify; } }
+    public HashSet<HeroChangeNotify> heroEvents { get { return m_HeroChangeNotify; } }
+    public HashSet<HeroChangeNotify> mHeroChanged { get { return m_HeroChangeNotify; } }
+
+    public List<ActorDummy> Heroes { get { return m_heroList; } }
+    public List<ActorDummy> mlstHero { get { return m_heroList; } }
+    public List<ActorDummy> ads { get { return m_heroList; } }
+    public List<ActorDummy> mList { get { return m_heroList; } }
+    public List<ActorDummy> mHeroList { get { return m_heroList; } }
+    public List<ActorDummy> mPlayerList { get { return m_heroList; } }
+    public ActorDummy ࢍ { get { return m_curHero; } set { m_curHero = value; } }
+    public Dictionary<int, ActorData> m_TowerHeroList { get { return m_supportHeros; } }
+    public Artifact heroPet { get { return m_supportArtifact; } }
+    public bool isHasPet { get { return m_supportActive; } }
+
+    /// <summary>The heroes chosen for the next fight.</summary>
+    public List<int> bag { get { return m_chooseHeroIds; } set { m_chooseHeroIds = value; } }
+    /// <summary>The saved copy (dungeon) lineup.</summary>
+    public List<int> ࢸ { get { return m_lastChooseHeroIds; } }
+    public List<int> CopyTeam { get { return m_lastChooseHeroIds; } }
+    public List<int> localLineup { get { return m_lastChooseHeroIds; } }
+    public List<int> m_FightHeroId { get { return m_lastChooseHeroIds; } }
+    public List<int> BattleHeroIDs { get { return m_lastChooseHeroIds; } }
+    public List<int> heroIDs { get { return m_lastChooseHeroIds; } }
+    /// <summary>The saved arena (defending) lineup.</summary>
+    public List<int> bah { get { return m_arenaHeroIds; } }
+    public List<int> ArenaTeam { get { return m_arenaHeroIds; } }
+    public List<int> m_ArenaSelectList { get { return m_arenaHeroIds; } }
+    public List<int> mLinupList_Arena { get { return m_arenaHeroIds; } }
+    public List<int> localLessionArena { get { return m_arenaHeroIds; } }
+    public List<int> defendLineup { get { return m_arenaHeroIds; } }
+    public List<int> mHerosList { get { return m_arenaHeroIds; } }
+    public List<int> TheBasicHeroArray { get { return m_arenaHeroIds; } }
+    /// <summary>The saved gods-war defending lineup.</summary>
+    public List<int> ࡍ { get { return m_defendHeroIds; } }
+    public List<int> lineup { get { return m_defendHeroIds; } }
+    public List<int> m_PvpSelectList = new List<int>();
+    public List<int> mainHeroLineup = new List<int>();
+    public List<int> orderHeroLineup = new List<int>();
+    public List<int> candidateHeroLineup = new List<int>();
+    public Dictionary<int, int> exHeroIDs = new Dictionary<int, int>();
+    public bool mbNoCanEquipSupportHero;
+
     public HeroManager()
     {
     }

@@ -39,6 +39,31 @@ public class PetManager
 		}
 	}
 
+	// The pets and the pet on show under the names their callers use.
+	public System.Collections.Generic.List<PetData> petList { get { return petDataList; } }
+	public System.Collections.Generic.List<PetData> mxe { get { return petDataList; } }
+	public System.Collections.Generic.List<PetData> ownedPets { get { return petDataList; } }
+	public System.Collections.Generic.List<PetData> mDicPetTrainData { get { return petDataList; } }
+	public int CarriedHeroPetID { get { return petOnShowID; } set { petOnShowID = value; } }
+	public int ࢼ { get { return petOnShowID; } set { petOnShowID = value; } }
+	public int MypetId { get { return petOnShowID; } set { petOnShowID = value; } }
+	public int currentPetId { get { return petOnShowID; } set { petOnShowID = value; } }
+	public int petBatterId { get { return petOnShowID; } set { petOnShowID = value; } }
+	public int curPetID { get { return petOnShowID; } set { petOnShowID = value; } }
+	public int stopSync { get { return petOnShowID; } set { petOnShowID = value; } }
+	public PetDummy m_PetDummy { get { return heroPetDummy; } }
+	public PetDummy m_pPvEArenaFriendPetDummy { get { return heroPetDummy; } }
+	public PetDummy Pet { get { return heroPetDummy; } }
+	public PetDummy mainHeroPet { get { return heroPetDummy; } }
+	public PetDummy playerPetDummy { get { return heroPetDummy; } }
+	public PetDummy HeroPetInfo { get { return heroPetDummy; } }
+	public PetDummy comPet { get { return heroPetDummy; } }
+	public PetDummy ࡱ { get { return heroPetDummy; } }
+	public PetDummy m_pPvEArenaEnemyPetDummy { get { return bossPetDummy; } }
+	public PetDummy mainMonsterPet { get { return bossPetDummy; } }
+	public PetDummy enemyPetDummy { get { return bossPetDummy; } }
+	public PetDummy PetEnemyInfo { get { return bossPetDummy; } }
+
 	public static PetManager GetInstance()
 	{
 		if (_instance == null)

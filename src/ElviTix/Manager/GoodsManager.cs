@@ -63,6 +63,12 @@ namespace ElviTix.Manager
             set { UIStat.Instance.SetValue("Market.ChosenStore", value); }
         }
 
+        // The chosen store under the names its callers use.
+        public int m_iShopId { get { return mChosenStore; } set { mChosenStore = value; } }
+        public int m_Curr_TabID { get { return mChosenStore; } set { mChosenStore = value; } }
+        public int selectedShopType { get { return mChosenStore; } set { mChosenStore = value; } }
+        public ushort GoodsType { get { return (ushort)mChosenStore; } set { mChosenStore = value; } }
+
         public GoodsObject mChosenGoods
         {
             // The key spelling differs from the store key and must match exactly in the getter and
