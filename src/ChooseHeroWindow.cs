@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ElviTix.TableUtility;
 using com.elvitix.mo.message;
-using TipView;
+using static TipView;
 using ElviTix;
 using ElviTix.Manager;
 using ElviTix.Sociaty;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using TipView;
+using static TipView;
 
 public class HeroListWindow : WindowActor
 {

@@ -55,7 +55,6 @@ public class HeroManager
     public HashSet<HeroChangeNotify> heroEvents { get { return m_HeroChangeNotify; } }
     public HashSet<HeroChangeNotify> mHeroChanged { get { return m_HeroChangeNotify; } }
 
-    public List<ActorDummy> Heroes { get { return m_heroList; } }
     public List<ActorDummy> mlstHero { get { return m_heroList; } }
     public List<ActorDummy> ads { get { return m_heroList; } }
     public List<ActorDummy> mList { get { return m_heroList; } }

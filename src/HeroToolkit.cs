@@ -6,7 +6,7 @@ using ElviTix.TableUtility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TipView;
+using static TipView;
 using UModule.Net;
 using UnityEngine;
 

@@ -1216,6 +1216,7 @@ public class WindowActor : Window
 	public virtual string prefabPath { get { return Name; } }
 	public virtual string uiName { get { return Name; } }
 	public virtual string windowClassName { get { return Name; } }
+	public virtual string layoutPath { get { return Name; } }
 	public virtual new string name { get { return base.name; } set { base.name = value; } }
 	
 	/// <summary>

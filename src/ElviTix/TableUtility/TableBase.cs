@@ -19,6 +19,13 @@ namespace ElviTix.TableUtility {
 		}
 
 		/// <summary>
+		/// A row given as a JSON object: its key is the "id" field (0 when missing).
+		/// </summary>
+		public virtual void init(Newtonsoft.Json.Linq.JObject json) {
+			int.TryParse((string)json["id"], out this.dropID);
+		}
+
+		/// <summary>
 		/// A list cell, numbers separated by commas ("5,9,12"); an empty cell gives no numbers and
 		/// a number that does not parse gives 0.
 		/// </summary>
