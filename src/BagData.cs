@@ -619,6 +619,81 @@ public class BagData : IData
         /// <summary>
         /// 装备数据
         /// </summary>
+        // The item's data under the names its callers use.
+        public ItemBase m_Attribute { get { return dataBase; } }
+        public ItemBase mqt { get { return dataBase; } }
+        public ItemBase mItemBase { get { return dataBase; } }
+        public ItemBase mItemData { get { return dataBase; } }
+        public ItemBase config { get { return dataBase; } }
+        public ItemBase itemdata { get { return dataBase; } }
+        public ItemBase itemBase { get { return dataBase; } }
+        public ItemBase Config { get { return dataBase; } }
+        public ItemBase mItemRow { get { return dataBase; } }
+        public ItemBase iteminfo { get { return dataBase; } }
+        public ItemBase mItem { get { return dataBase; } }
+        public ItemBase BaseData { get { return dataBase; } }
+        public ItemBase confData { get { return dataBase; } }
+        public ItemBase m_ItemData { get { return dataBase; } }
+        public ItemBase template { get { return dataBase; } }
+        public ItemBase item_base { get { return dataBase; } }
+        public ItemBase TheBase { get { return dataBase; } }
+        public ItemBase baseInfo { get { return dataBase; } }
+        public ItemBase mTableData { get { return dataBase; } }
+        public ItemBase mConfig { get { return dataBase; } }
+        public ItemBase m_Define { get { return dataBase; } }
+        public BagData.EquipAttribute m_EquipData { get { return equipAttribute; } }
+        public BagData.EquipAttribute mEquipData { get { return equipAttribute; } }
+        public BagData.EquipAttribute equipAttr { get { return equipAttribute; } }
+        public BagData.EquipAttribute lvUpAttr { get { return equipAttribute; } }
+        public BagData.EquipAttribute mEquipAtt { get { return equipAttribute; } }
+        public BagData.EquipAttribute bagEquipAttribute { get { return equipAttribute; } }
+        public BagData.EquipAttribute m_attribute { get { return equipAttribute; } }
+        public BagData.EquipAttribute mAttribute { get { return equipAttribute; } }
+        public BagData.EquipAttribute equip_attribute { get { return equipAttribute; } }
+        public BagData.EquipAttribute m_EquipAttri { get { return equipAttribute; } }
+        public BagData.EquipAttribute mEquipAttribute { get { return equipAttribute; } }
+        public BagData.EquipAttribute equiptData { get { return equipAttribute; } }
+        public MyInt number { get { return Count; } set { Count = value; } }
+        public MyInt Number { get { return Count; } set { Count = value; } }
+        public MyInt StackVal { get { return Count; } set { Count = value; } }
+        public MyInt m_Count { get { return Count; } set { Count = value; } }
+        public MyInt amount { get { return Count; } set { Count = value; } }
+        public MyInt statck { get { return Count; } set { Count = value; } }
+        public MyInt mCount { get { return Count; } set { Count = value; } }
+        public MyInt _itemCnt { get { return Count; } set { Count = value; } }
+        public MyInt m_BagCountUnit { get { return Count; } set { Count = value; } }
+        public int id { get { return itemID; } }
+        public int ID { get { return itemID; } }
+        public int bid { get { return itemID; } }
+        public int _ItemID { get { return itemID; } }
+        public int itemId { get { return itemID; } }
+        public int idNumb { get { return itemID; } }
+        public int m_TableID { get { return itemID; } }
+        public int m_DefineId { get { return itemID; } }
+        public int m_BagItemID { get { return itemID; } }
+        public EquipmentInfo m_EquipInfo { get { return EquipInfo; } }
+        public EquipmentInfo mServerData { get { return EquipInfo; } }
+        public EquipmentInfo equipInfo { get { return EquipInfo; } }
+        public ActorData mHero { get { return EquipOwner; } }
+        public ActorData mCarrier { get { return EquipOwner; } }
+        public ActorData owner { get { return EquipOwner; } }
+        public ActorData curActor { get { return EquipOwner; } }
+        public ActorData m_BelongedHero { get { return EquipOwner; } }
+        public string Name { get { return itemName; } }
+        public string name { get { return itemName; } }
+        public string m_ItemName { get { return itemName; } }
+        public string mItemName { get { return itemName; } }
+        public string m_Name { get { return itemName; } }
+        public string item_name { get { return itemName; } }
+        public bool m_IsEquip { get { return isEquip; } }
+        public bool IsEquipment { get { return isEquip; } }
+        public bool mIsEquip { get { return isEquip; } }
+        public bool m_IsGem { get { return isGemStone; } }
+        public bool isGem { get { return isGemStone; } }
+        public float m_FightPower { get { return TheForce; } }
+        public string m_description { get { return description; } }
+        public string item_description { get { return description; } }
+
         public BagData.EquipAttribute equipAttribute
         {
             get

@@ -104,6 +104,75 @@ namespace ElviTix.TableUtility {
 			int.TryParse( StaticList[ 13 ], out VALUE13 );
 			int.TryParse( StaticList[ 14 ], out VALUE14 );
 			int.TryParse( StaticList[ 15 ], out VALUE15 );
+			// Columns 16 on (quality, subtype, path list, icon sprite, description id, gem holes,
+			// parameters) are read when the row has them.
+			if ( StaticList.Length > 22 ) {
+				int.TryParse( StaticList[ 16 ], out QUALITY );
+				int.TryParse( StaticList[ 17 ], out SUBTYPE );
+				PATH = StaticList[ 18 ];
+				ICON = StaticList[ 19 ];
+				int.TryParse( StaticList[ 20 ], out DESCRIPTION );
+				GEMHOLE = ToInts( StaticList[ 21 ] );
+				PARA = ToInts( StaticList[ 22 ] );
+			}
 		}
+
+		private int QUALITY;
+		private int SUBTYPE;
+		private string PATH = string.Empty;
+		private string ICON = string.Empty;
+		private int DESCRIPTION;
+		private int[] GEMHOLE = new int[1];
+		private int[] PARA = new int[1];
+
+		// The row's columns under the names its callers use.
+		public int id => DropID;
+		public int itemId => DropID;
+		public int m_id => DropID;
+		public int _id => DropID;
+		public int _ID => DropID;
+		public int m_ItemTypeID => DropID;
+		public int ItemSign => DropID;
+		public int itemType => ITEMTYPE;
+		public int type => ITEMTYPE;
+		public int m_ItemType => ITEMTYPE;
+		public int item_type => ITEMTYPE;
+		public int mItemType => ITEMTYPE;
+		public int _mPropType => ITEMTYPE;
+		public int mItemClass => ITEMTYPE;
+		public int categoryId => ITEMTYPE;
+		public string name => NAME;
+		public string item_name => NAME;
+		public string m_ItemName => NAME;
+		public int IconId => ICORID;
+		public int IconID => ICORID;
+		public int resId => ICORID;
+		public int itemLv => ITEMLEVEL;
+		public int pilenum => PACKAGEMAX;
+		public int quality => QUALITY;
+		public int nQuality => QUALITY;
+		public int m_nQuality => QUALITY;
+		public int item_quality => QUALITY;
+		public int grade => QUALITY;
+		public int subtype => SUBTYPE;
+		public int subType => SUBTYPE;
+		public string path => PATH;
+		public string ptk => PATH;
+		public string icon => ICON;
+		public string m_Icon => ICON;
+		public string szIcon => ICON;
+		public string itemIcon => ICON;
+		public string ItemIcon => ICON;
+		public string item_icon => ICON;
+		public string m_ItemIcon => ICON;
+		public string res_icon => ICON;
+		public string spr => ICON;
+		public int description => DESCRIPTION;
+		public int descID => DESCRIPTION;
+		public int dicItem => DESCRIPTION;
+		public int ࢥ => DESCRIPTION;
+		public int[] gemHole => GEMHOLE;
+		public int[] para => PARA;
+		public int[] resolver => PARA;
 	}
 }
