@@ -1,5 +1,5 @@
-// Stands in for NGUI's UITweener and its Tween* classes (and the TweenLooper helper): each frame (Time.deltaTime)
-// from `from` to `to`, then runs its onFinished delegates.
+// Stands in for NGUI's UITweener and its Tween* classes (and the TweenLooper helper): each frame the tween
+// moves its value (with Time.deltaTime) from `from` to `to`, then runs its onFinished delegates.
 using System.Collections.Generic;
 using UnityEngine;
 
