@@ -23,6 +23,8 @@ public class UIMenuItem : MonoBehaviour
 		}
 	}
 
+	public Window.MenuItemData data { set { Item = value; } }
+
 	private void Start()
 	{
 		mName.text = mMenuItem.mName;

@@ -154,6 +154,9 @@ public class Window : MonoBehaviour
             nIndex = index;
             nName = name;
         }
+
+        public int mID { get { return nIndex; } }
+        public string mName { get { return nName; } }
     }
 
     public UISprite mMenu = null;
