@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ElviTix.TableUtility;
 
 /// <summary>
 /// Helpers used all over the client: texts by id (Dictionary table), sprites, child lookup by
@@ -14,13 +13,10 @@ public static class GHelper
     // The server's times are milliseconds since 1970-01-01 UTC.
     static readonly long EpochTicks = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).Ticks;
 
-    // Text of the Dictionary table row with this id; the id itself when there is no such row.
+    // Text of the Dictionary table row with this id (Strings.LookUpDictionary).
     public static string id2Str(int id)
     {
-        Dictionary row = TableManager.GetInstance().GetData<Dictionary>(id);
-        if (row == null)
-            return id.ToString();
-        return row.Column1;
+        return Strings.LookUpDictionary(id);
     }
 
     public static void setSprite(UISprite sprite, string spriteName)

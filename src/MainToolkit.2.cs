@@ -45,6 +45,34 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 			return s_Instance;
 		}
 	}
+	// The pool under the names callers use.
+	public static UIParamsPool Instance { get { return qpt; } }
+	public static UIParamsPool InParams { get { return qpt; } }
+	public static UIParamsPool instance { get { return qpt; } }
+	public static UIParamsPool PUBLIC { get { return qpt; } }
+	public static UIParamsPool Champion { get { return qpt; } }
+	public static UIParamsPool Default { get { return qpt; } }
+	public static UIParamsPool Pool { get { return qpt; } }
+	public static UIParamsPool singleton { get { return qpt; } }
+	public static UIParamsPool ms_currentParams { get { return qpt; } }
+	public static UIParamsPool mIns { get { return qpt; } }
+	public static UIParamsPool paramsPool { get { return qpt; } }
+	public static UIParamsPool Ins { get { return qpt; } }
+	public static UIParamsPool inst { get { return qpt; } }
+	public static UIParamsPool __DEF__ { get { return qpt; } }
+	public static UIParamsPool Inst { get { return qpt; } }
+	public static UIParamsPool staticParams { get { return qpt; } }
+	public static UIParamsPool Values { get { return qpt; } }
+	public static UIParamsPool upp { get { return qpt; } }
+	public static UIParamsPool sInstance { get { return qpt; } }
+	public static UIParamsPool params1 { get { return qpt; } }
+	public static UIParamsPool m_Instance { get { return qpt; } }
+	public static UIParamsPool local { get { return qpt; } }
+	public static UIParamsPool Current { get { return qpt; } }
+	public static UIParamsPool pool { get { return qpt; } }
+	public static UIParamsPool m_cacheParam { get { return qpt; } }
+	public static UIParamsPool Value { get { return qpt; } }
+	public static UIParamsPool GetInstance() { return qpt; }
 
 	public void Clear()
 	{
