@@ -397,6 +397,28 @@ public class ButtonAgent : MonoBehaviour
         }
     }
 	
+	// Under the names callers use: the label's text (Title), the click handler (onClick), the
+	// check run before a click (IntrCheck), the tween's play mode (TweenMode), whether it plays.
+	public string text { get { return Title; } set { Title = value; } }
+	public string btnLabelString { get { return Title; } set { Title = value; } }
+	public string content { get { return Title; } set { Title = value; } }
+	public string normalText { get { return Title; } set { Title = value; } }
+	public string m_LableText { get { return Title; } set { Title = value; } }
+	public UIEventListener.VoidDelegate reciever { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate voidDelegate { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate mClickCallback { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onPush { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onTouchClick { get { return onClick; } set { onClick = value; } }
+	public TabPage.InterruptCallback interrupt { get { return IntrCheck; } set { IntrCheck = value; } }
+	public TabPage.InterruptCallback onPreClick { get { return IntrCheck; } set { IntrCheck = value; } }
+	public TweenCtrl.PlayMode playMode { get { return TweenMode; } set { TweenMode = value; } }
+	public TweenCtrl.PlayMode m_ePlayMode { get { return TweenMode; } set { TweenMode = value; } }
+	public TweenCtrl.PlayMode mTPMode { get { return TweenMode; } set { TweenMode = value; } }
+	public bool isBussy { get { return IsPlaying; } }
+	public bool isEnable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool interactable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public string m_SpriteName { get { return Icon; } set { Icon = value; } }
+
 	public string Title
     {
 		get {

@@ -31,6 +31,14 @@ public class DataManager {
     public ComboData comboData = new ComboData();
     public GhostData ghostData = new GhostData();
     public CoopBoxData coopBoxData = new CoopBoxData();
+    public FBData ࢮ { get { return fbData; } }
+    public FBData mFbInfo { get { return fbData; } }
+    public SettlementData ࠨ { get { return stlData; } }
+    public AnnouncementData mAnnouncementData { get { return announcementData; } }
+    public AnnouncementData m_AnnouncementData { get { return announcementData; } }
+    public AnnouncementData noticeData { get { return announcementData; } }
+    public ChatData mChatData { get { return chatData; } }
+    public UIStat currentUI { get { return uiStat; } }
 
     public Dictionary<string, RuinsData> runData = new Dictionary<string, RuinsData>();
     public Dictionary<string, CoopBoxData> cbData = new Dictionary<string , CoopBoxData>();

@@ -21,7 +21,7 @@ public static class GGameLogic
 		Battle,
 	}
 
-	static GameState state;
+	public static GameState state;
 	public static GameState CurrentState
 	{
 		get {
@@ -31,6 +31,9 @@ public static class GGameLogic
 			state = value;
 		}
 	}
+	public static GameState curState { get { return state; } set { state = value; } }
+	public static GameState gameState { get { return state; } set { state = value; } }
+	public static GameState curGameState { get { return state; } set { state = value; } }
 	#endregion
 
 	#region 消息号

@@ -37,11 +37,23 @@ public static class Strings
     public static ExpressionBuilder GlobalNamespace { get { return Instance; } }
     public static ExpressionBuilder expressionBuilder { get { return Instance; } }
 
-    // Text of the Dictionary row with this id; the id itself when there is no such row.
-    public static string LookUpDictionary(int id)
+    /// <summary>
+    /// Text of the Dictionary row with this id; the id itself when there is no such row. Values
+    /// given as "name=value" are declared in UIParamsPool and the text's `...` parts filled.
+    /// </summary>
+    public static string LookUpDictionary(int id, params string[] values)
     {
         Dictionary row = TableManager.GetInstance().GetData<Dictionary>(id);
-        return row == null ? id.ToString() : row.Column1;
+        string text = row == null ? id.ToString() : row.Column1;
+        if (values == null || values.Length == 0)
+            return text;
+        foreach (string kv in values)
+        {
+            int eq = kv.IndexOf('=');
+            if (eq > 0)
+                UIParamsPool.Instance.Declare(kv.Substring(0, eq), kv.Substring(eq + 1));
+        }
+        return GetComplateString(text, '`', '`', UIParamsPool.Instance);
     }
 
     /// <summary>

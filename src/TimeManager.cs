@@ -329,6 +329,14 @@ public class TimeManager
             }
         }
 
+        // Under the names callers use: a finished (stopped) timer does not count down; the time
+        // left is never negative.
+        public bool IsFinished { get { return isPause; } set { isPause = value; } }
+        public bool pause { get { return isPause; } set { isPause = value; } }
+        public bool paused { get { return isPause; } set { isPause = value; } }
+        public float RemainTime { get { return currentTime; } }
+        public float leftTime { get { return currentTime; } }
+
         /// <summary>
         /// 当前倒计时
         /// </summary>

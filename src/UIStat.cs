@@ -28,6 +28,10 @@ public class UIStat : IData
 	/// </summary>
 	public const ulong FlagBit14 = 0x0000000000004000;
 	public const ulong FlagBit15 = 0x0000000000008000;
+	// The enter-game states (GGameGateWay); being in game survives clearFlag.
+	public const ulong ENTERINGGAME = FlagBit0;
+	public const ulong WAITINGEGAMEENTERED = FlagBit1;
+	public const ulong ISINGAME = FlagBit5;
     #endregion
 
 	private class ValueTV
