@@ -1237,4 +1237,30 @@ public class PlayerManager
 		return (mFunction & func) == func;
 	}
 #endregion
+
+	#region attributes
+	// The player's attributes as the server syncs them (PlayerProperty writes them).
+	public int mid, mplayerExp, mlastExp, mplayerCoin, mcash, mcurEnergy, mcostEnergy, mdiamond, mplayerIcon, mvipLevel, mguideStep, mcopyProgress, mfuncState, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays, menuID;
+	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
+	public double mrmbCharge;
+	public string mHotEquipSkill = string.Empty;
+	public MyInt mplayerLv { get { return PlayerLevel; } set { PlayerLevel = value; } }
+	public string mplayerName { get { return PlayerName; } set { PlayerName = value; } }
+	public bool misSignInToday;
+
+	// The player's identity, set at login (account, token) and from the attributes.
+	public string account = string.Empty;
+	public string Token = string.Empty;
+	public int serverId;
+	public string Account { get { return account; } set { account = value; } }
+	public int playerId { get { return mid; } }
+	public int Uid { get { return mid; } }
+	public int uid { get { return mid; } }
+	public string name { get { return mplayerName; } set { mplayerName = value; } }
+	public string playerName { get { return mplayerName; } set { mplayerName = value; } }
+	public string userName { get { return mplayerName; } }
+	public int guideStep { get { return mguideStep; } set { mguideStep = value; } }
+	public int vip { get { return mvipLevel; } }
+	public int Lv { get { return mplayerLv; } }
+	#endregion
 }
