@@ -1261,6 +1261,6 @@ public class PlayerManager
 	public string userName { get { return mplayerName; } }
 	public int guideStep { get { return mguideStep; } set { mguideStep = value; } }
 	public int vip { get { return mvipLevel; } }
-	public int Lv { get { return mplayerLv; } }
+	public MyInt Lv { get { return PlayerLevel; } }
 	#endregion
 }
