@@ -163,6 +163,7 @@ namespace com.elvitix.mo.message {
     public bool HasPid {
       get { return _hasPid; }
     }
+    public int personId { get { return pid; } }
     public int pid {
       get { return pid_; }
       set { SetPid(value); }

@@ -305,6 +305,7 @@ namespace com.elvitix.mo.message {
     public bool HasMid {
       get { return hasMid; }
     }
+    public string DeviceId { get { return Mid; } set { Mid = value; } }
     public string Mid {
       get { return mid_; }
       set { SetMid(value); }
@@ -365,6 +366,7 @@ namespace com.elvitix.mo.message {
     public bool HasChannelJson {
       get { return hasChannelJson; }
     }
+    public string Extra { get { return ChannelJson; } set { ChannelJson = value; } }
     public string ChannelJson {
       get { return channelJson_; }
       set { SetChannelJson(value); }
@@ -789,6 +791,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public int regionID { get { return Id; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -804,6 +807,7 @@ namespace com.elvitix.mo.message {
     public bool HasIdName {
       get { return hasIdName; }
     }
+    public string serverName { get { return IdName; } }
     public string IdName {
       get { return idName_; }
       set { SetIdName(value); }
@@ -819,6 +823,7 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return hasName; }
     }
+    public string regionName { get { return Name; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }
@@ -834,6 +839,7 @@ namespace com.elvitix.mo.message {
     public bool HasServerIP {
       get { return hasServerIP; }
     }
+    public string gateway { get { return ServerIP; } }
     public string ServerIP {
       get { return serverIP_; }
       set { SetServerIP(value); }
@@ -849,6 +855,7 @@ namespace com.elvitix.mo.message {
     public bool HasState {
       get { return hasState; }
     }
+    public int regionState { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }
@@ -867,6 +874,7 @@ namespace com.elvitix.mo.message {
     public bool HasOpenTime {
       get { return hasOpenTime; }
     }
+    public long openTime { get { return OpenTime; } }
     public long OpenTime {
       get { return openTime_; }
       set { SetOpenTime(value); }

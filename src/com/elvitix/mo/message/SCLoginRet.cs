@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int result { get { return RetCode; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
     
     public const int REGIONINFO_FIELD_NUMBER = 3;
     private pbc::PopsicleList<global::com.elvitix.mo.message.PlayerRegionInfo> regionInfo_ = new pbc::PopsicleList<global::com.elvitix.mo.message.PlayerRegionInfo>();
+    public scg::IList<global::com.elvitix.mo.message.PlayerRegionInfo> playerRanges { get { return RegionInfoList; } }
     public scg::IList<global::com.elvitix.mo.message.PlayerRegionInfo> RegionInfoList {
       get { return pbc::Lists.AsReadOnly(regionInfo_); }
     }
@@ -64,6 +66,7 @@ namespace com.elvitix.mo.message {
     public bool HasVersionInfo {
       get { return hasVersionInfo; }
     }
+    public string appVersion { get { return VersionInfo; } }
     public string VersionInfo {
       get { return versionInfo_; }
       set { SetVersion(value); }
@@ -79,6 +82,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetMsg {
       get { return hasRetMsg; }
     }
+    public string info { get { return RetMsg; } }
     public string RetMsg {
       get { return retMsg_; }
       set { SetRetMsg(value); }
