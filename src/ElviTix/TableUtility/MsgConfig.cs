@@ -12,7 +12,7 @@ namespace ElviTix.TableUtility
 		int msgType;
 		public int MsgType { get { return this.msgType; } }
 
-		string title;
+		public string title;
 		public string Title { get { return this.title; } }
 
 		string message;
@@ -38,6 +38,13 @@ namespace ElviTix.TableUtility
 
 		int priority;
 		public int Priority { get { return this.priority; } }
+
+		public int ID { get { return DropID; } }
+		public int msg_type { get { return MsgType; } }
+		public string content { get { return Message; } }
+		/// <summary>The priority of a notification, read as its button type by dialogs.</summary>
+		public int btn_type { get { return Priority; } }
+		public float time { get { return Duration; } }
 
 		public override void init(string[] columns)
 		{

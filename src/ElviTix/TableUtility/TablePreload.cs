@@ -37,6 +37,13 @@ namespace ElviTix.TableUtility
             get { return _Kind; }
         }
 
+        /// <summary>The kind of key (ResManager.PreloadKeyType).</summary>
+        public int nType { get { return Kind; } }
+        /// <summary>The scene, hero or monster key the list is for.</summary>
+        public string nKeyID { get { return FileTypes; } }
+        /// <summary>The list file: one "path reside" line an asset.</summary>
+        public string path { get { return FileName; } }
+
         public override void init(string[] textValues)
         {
             base.init(textValues);
