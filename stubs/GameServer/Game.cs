@@ -1,0 +1,137 @@
+// Stand-in for the game's server: the player's data that entering the game asks for, computed
+// from the account's state: system info, player attributes, heroes and bag items.
+namespace GameServer
+{
+    using com.elvitix.mo.message;
+
+    public partial class Server
+    {
+        /// <summary>
+        /// What a new player starts with, by PlayerAttType: coins, diamonds, energy.
+        /// </summary>
+        public static void StartPlayer(Account account)
+        {
+            account.Currencies[(int)PlayerAttType.player_coin] = 1000;
+            account.Currencies[(int)PlayerAttType.player_diamond] = 100;
+            account.Currencies[(int)PlayerAttType.player_energy] = 60;
+            account.Currencies[(int)PlayerAttType.player_bagsize] = 100;
+        }
+
+        /// <summary>
+        /// Each asked system value by id: the server time in milliseconds, the notice id for the
+        /// notice ids, 0 for the rest.
+        /// </summary>
+        [Handles(MessageID.CSGetSysInfo)]
+        private void GetSysInfo(Request request)
+        {
+            CSGetSysInfo asked = request.Message<CSGetSysInfo>();
+            SCGetSysInfo ret = Request.New<SCGetSysInfo>(MessageID.SCGetSysInfo);
+            foreach (int id in asked.InfoIDsList)
+            {
+                SysInfoMsg info = Request.New<SysInfoMsg>(MessageID.SysInfoMsg);
+                info.Id = id;
+                info.Int32Value = this.NoticeId;
+                info.Int64Value = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                info.StrValue = this.NoticeText;
+                ret.AddSysInfos(info);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The asked player attributes from the account's state (name, id, level, exp, guide step,
+        /// currencies; 0 for what the account has not set). Hero attributes are not answered yet.
+        /// </summary>
+        [Handles(MessageID.CSSyncAtt)]
+        private void SyncAtt(Request request)
+        {
+            CSSyncAtt asked = request.Message<CSSyncAtt>();
+            SCSyncAttRet ret = Request.New<SCSyncAttRet>(MessageID.SCSyncAttRet);
+            Account account = request.Account;
+            if (account == null)
+            {
+                request.Error((int)ErrorType.E_RC_PLAYER_TOKEN_INVALID);
+                return;
+            }
+            foreach (int id in asked.PlayerAttIDArrayList)
+            {
+                ret.AddPlayerAttArray(PlayerAttribute(account, id));
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        public static AttStruct Att(int id, int value)
+        {
+            AttStruct att = Request.New<AttStruct>(MessageID.AttStruct);
+            att.Id = id;
+            att.IntValue = value;
+            return att;
+        }
+
+        public static AttStruct PlayerAttribute(Account account, int id)
+        {
+            Player player = account.Player;
+            switch ((PlayerAttType)id)
+            {
+                case PlayerAttType.player_name:
+                    AttStruct name = Att(id, 0);
+                    name.StrValue = player.NickName ?? string.Empty;
+                    return name;
+                case PlayerAttType.player_id:
+                    return Att(id, player.Pid);
+                case PlayerAttType.player_lv:
+                    return Att(id, player.Level);
+                case PlayerAttType.player_exp:
+                    return Att(id, player.Exp);
+                case PlayerAttType.player_guideStep:
+                    return Att(id, player.GuideStep);
+            }
+            long value;
+            account.Currencies.TryGetValue(id, out value);
+            return Att(id, (int)value);
+        }
+
+        [Handles(MessageID.CSGetHeroInfo)]
+        private void GetHeroInfo(Request request)
+        {
+            SCGetHeroInfoRet ret = Request.New<SCGetHeroInfoRet>(MessageID.SCGetHeroInfoRet);
+            if (request.Account == null)
+            {
+                request.Error((int)ErrorType.E_RC_PLAYER_TOKEN_INVALID);
+                return;
+            }
+            foreach (Hero hero in request.Account.Heroes.Values)
+            {
+                HeroInfo info = Request.New<HeroInfo>(MessageID.HeroInfo);
+                info.HeroId = hero.Id;
+                info.HeroLevel = hero.Level;
+                info.Star = hero.Star;
+                ret.AddHeroInfo(info);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetBagItem)]
+        private void GetBagItem(Request request)
+        {
+            SCGetBagItemRet ret = Request.New<SCGetBagItemRet>(MessageID.SCGetBagItemRet);
+            if (request.Account == null)
+            {
+                request.Error((int)ErrorType.E_RC_PLAYER_TOKEN_INVALID);
+                return;
+            }
+            foreach (System.Collections.Generic.KeyValuePair<int, int> item in request.Account.Items)
+            {
+                ItemInfo info = Request.New<ItemInfo>(MessageID.ItemInfo);
+                info.ItemID = item.Key;
+                info.ItemNum = item.Value;
+                ret.AddItemList(info);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+    }
+}
