@@ -1,0 +1,191 @@
+// Stand-in for the game's server: the other requests that entering the game sends, one after the
+// other (GGameGateWay), each answered from the account's state. A new player has no activities,
+// random copies, artifacts, sales, dispatches, orders, sprites or biographies yet, so those
+// replies carry empty lists; other areas fill them as their jobs join.
+namespace GameServer
+{
+    using com.elvitix.mo.message;
+
+    public partial class Server
+    {
+        private bool SignedIn(Request request)
+        {
+            if (request.Account == null)
+            {
+                request.Error((int)ErrorType.E_RC_PLAYER_TOKEN_INVALID);
+                return false;
+            }
+            return true;
+        }
+
+        [Handles(MessageID.CSGetActivityState)]
+        private void GetActivityState(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetActivityState ret = Request.New<SCGetActivityState>(MessageID.SCGetActivityState);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetActivityGap)]
+        private void GetActivityGap(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetActivityGap ret = Request.New<SCGetActivityGap>(MessageID.SCGetActivityGap);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetRandCopy)]
+        private void GetRandCopy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetRandCopy ret = Request.New<SCGetRandCopy>(MessageID.SCGetRandCopy);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetArtifact)]
+        private void GetArtifact(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetArtifact ret = Request.New<SCGetArtifact>(MessageID.SCGetArtifact);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSSyncSale)]
+        private void SyncSale(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCSyncSale ret = Request.New<SCSyncSale>(MessageID.SCSyncSale);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSDispatchSync)]
+        private void DispatchSync(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCDispatchSync ret = Request.New<SCDispatchSync>(MessageID.SCDispatchSync);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The task data arrays (HS, DS) of the account; a new player's are all 0.
+        /// </summary>
+        [Handles(MessageID.CSGetDatas)]
+        private void GetDatas(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetDatas ret = Request.New<SCGetDatas>(MessageID.SCGetDatas);
+            foreach (int value in request.Account.HSData)
+            {
+                ret.AddHSData(value);
+            }
+            foreach (int value in request.Account.DSData)
+            {
+                ret.AddDSData(value);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetProductInfo)]
+        private void GetProductInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetProductInfo ret = Request.New<SCGetProductInfo>(MessageID.SCGetProductInfo);
+            ret.retCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Billing is not here: the account has no orders, paid or not.
+        /// </summary>
+        [Handles(MessageID.CSGetOrders)]
+        private void GetOrders(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetOrders ret = Request.New<SCGetOrders>(MessageID.SCGetOrders);
+            ret.retCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetOperateActivity)]
+        private void GetOperateActivity(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetOperateActivity ret = Request.New<SCGetOperateActivity>(MessageID.SCGetOperateActivity);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSSyncPromotionAttr)]
+        private void SyncPromotionAttr(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCSyncPromotionAttr ret = Request.New<SCSyncPromotionAttr>(MessageID.SCSyncPromotionAttr);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSSpriteSync)]
+        private void SpriteSync(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCSpriteSync ret = Request.New<SCSpriteSync>(MessageID.SCSpriteSync);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSBiographySync)]
+        private void BiographySync(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCBiographySyncRet ret = Request.New<SCBiographySyncRet>(MessageID.SCBiographySyncRet);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+    }
+}
