@@ -1,6 +1,6 @@
 // Stand-in for the game's server: a console program listening on 127.0.0.1 (see README).
 //
-// Run:   dotnet run --project stubs/GameServer -- HTTP_PORT SOCKET_PORT      (e.g. 8800 8801)
+// Run:   dotnet run --project stubs/GameServer -- HTTP_PORT SOCKET_PORT      (e.g. 18080 18081)
 //        It answers until it is stopped or reads a line "quit" on standard input.
 //
 // The client's settings: GConfig reads Resources/Config/ServerSettings.txt (key=value lines);
