@@ -1,7 +1,6 @@
 // Namespaces that a `using` names and no type of the project fills; declared once, empty.
 namespace App { }
 namespace Apprentice { }
-namespace AudioSystem { }
 namespace Binding { }
 namespace ClientHotfix.Unity.UI { }
 namespace Core { }
@@ -72,6 +71,10 @@ namespace Games.GlobeDefine { }
 namespace Games.Mission { }
 namespace GarmetroLib.CsUtility { }
 namespace Global { }
+namespace Google.ProtocolBuffers.DescriptorProtos { }
+namespace Google.ProtocolBuffers.Descriptors { }
+namespace Google.ProtocolBuffers.FieldAccess { }
+namespace Google.ProtocolBuffers.Serialization { }
 namespace Hello.ErrorHandling { }
 namespace LuaInterface { }
 namespace MMT { }
@@ -196,3 +199,4 @@ namespace steam.steamtranslate { }
 namespace steam.util { }
 namespace tordelix.mgs.message { }
 namespace xc.engine { }
+namespace com.garledor.thrift.s184.@struct { }
