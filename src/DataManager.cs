@@ -40,6 +40,12 @@ public class DataManager {
     public AnnouncementData m_AnnouncementData { get { return announcementData; } }
     public AnnouncementData noticeData { get { return announcementData; } }
     public ChatData mChatData { get { return chatData; } }
+    public ChatData m_ChatData { get { return chatData; } }
+    public ChatData aet { get { return chatData; } }
+    public ChatData mailInfo { get { return chatData; } }
+    public ChatData boxWin { get { return chatData; } }
+    public ChatData chatDataList { get { return chatData; } }
+    public ArenaData mArenaData { get { return arenaData; } }
     public UIStat currentUI { get { return uiStat; } }
 
     public Dictionary<string, RuinsData> runData = new Dictionary<string, RuinsData>();

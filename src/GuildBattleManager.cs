@@ -719,6 +719,11 @@ public class GuildBattleManager
         get { return m_GangBattleStatus; }
     }
 
+    public GangBattleStatus state
+    {
+        get { return m_GangBattleStatus; }
+    }
+
     public StatusChangeType ChangeType
     {
         get { return m_StatusChangeType; }

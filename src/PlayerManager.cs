@@ -1246,6 +1246,7 @@ public class PlayerManager
 	public string mHotEquipSkill = string.Empty;
 	public MyInt mplayerLv { get { return PlayerLevel; } set { PlayerLevel = value; } }
 	public string mplayerName { get { return PlayerName; } set { PlayerName = value; } }
+	public string mainPlayerName { get { return PlayerName; } }
 	public bool misSignInToday;
 
 	// The player's identity, set at login (account, token) and from the attributes.

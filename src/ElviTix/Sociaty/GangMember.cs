@@ -84,6 +84,11 @@ namespace ElviTix.Sociaty {
         }
 
         public GangTitle m_title { get { return title; } }
+        public GangTitle jobTitle { get { return title; } }
+        public GangTitle pfg { get { return title; } }
+        public int pid { get { return player_id; } }
+        public int ࢇ { get { return player_id; } }
+        public SociatyGang gang { get { return m_gang; } }
 
         public string title_name {
             get {

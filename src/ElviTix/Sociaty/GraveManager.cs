@@ -207,6 +207,10 @@ namespace ElviTix.Sociaty
             }
         }
 
+        public static GraveManager Instance { get { return instance; } }
+        public static GraveManager self { get { return instance; } }
+        public static GraveManager GetInstance() { return instance; }
+
         public static GraveManager instance
         {
             get

@@ -73,6 +73,56 @@ namespace ElviTix.Sociaty
             }
         }
 
+        // 单例, 我的公会 and 我自己 under the names callers use.
+        public static SociatyManager instance { get { return _Instance; } }
+        public static SociatyManager ࡼ { get { return _Instance; } }
+        public static SociatyManager TheOne { get { return _Instance; } }
+        public static SociatyManager Singleton { get { return _Instance; } }
+        public static SociatyManager single { get { return _Instance; } }
+        public static SociatyManager sInstance { get { return _Instance; } }
+        public static SociatyManager SINGLETON { get { return _Instance; } }
+        public static SociatyManager self { get { return _Instance; } }
+        public static SociatyManager singleton { get { return _Instance; } }
+        public static SociatyManager s_Instance { get { return _Instance; } }
+        public static SociatyManager GetInstance() { return _Instance; }
+        public SociatyGang mGangData { get { return myGang; } }
+        public SociatyGang MyGang { get { return myGang; } }
+        public SociatyGang Gang { get { return myGang; } }
+        public SociatyGang mSociatyData { get { return myGang; } }
+        public SociatyGang mSociaty { get { return myGang; } }
+        public SociatyGang _myGang { get { return myGang; } }
+        public SociatyGang MainData { get { return myGang; } }
+        public SociatyGang mySociaty { get { return myGang; } }
+        public SociatyGang m_MyParty { get { return myGang; } }
+        public SociatyGang cur_sociaty { get { return myGang; } }
+        public SociatyGang sociatyInfo { get { return myGang; } }
+        public SociatyGang mygang { get { return myGang; } }
+        public SociatyGang gangM { get { return myGang; } }
+        public SociatyGang mOwnSociaty { get { return myGang; } }
+        public SociatyGang m_Party { get { return myGang; } }
+        public SociatyGang mMySociety { get { return myGang; } }
+        public SociatyGang ScociatyInfo { get { return myGang; } }
+        public SociatyGang currData { get { return myGang; } }
+        public SociatyGang mInfo { get { return myGang; } }
+        public GangMember me { get { return myself; } }
+        public GangMember SelfInfo { get { return myself; } }
+        public GangMember MyMember { get { return myself; } }
+        public GangMember member { get { return myself; } }
+        public GangMember myInfo { get { return myself; } }
+        public GangMember m_Self { get { return myself; } }
+        public GangMember mMemberInfo { get { return myself; } }
+        public GangMember mMyData { get { return myself; } }
+        public SociatyGang myGangInfo { get { return myGang; } }
+        public SociatyGang TheGang { get { return myGang; } }
+        public SociatyGang my_gang { get { return myGang; } }
+        public SociatyGang m_myGang { get { return myGang; } }
+        public SociatyGang playerGang { get { return myGang; } }
+        public SociatyGang mSociatyInfo { get { return myGang; } }
+        public SociatyGang ࡩ { get { return myGang; } }
+        public GangMember myMember { get { return myself; } }
+        public GangMember TheGangMember { get { return myself; } }
+        public GangMember player_sociaty_member { get { return myself; } }
+
         /// <summary>
         /// 初始化公会管理(释放已有).
         /// </summary>

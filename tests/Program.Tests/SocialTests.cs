@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Chat and mail (part social).</summary>
+    public class SocialTests
+    {
+        static string Text(Transform element)
+        {
+            UISprite sprite = element.GetComponent<UISprite>();
+            return sprite != null ? "[" + sprite.spriteName + "]" : element.GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void TypedChatBecomesElementsThatTheChatLineLaysOut()
+        {
+            EngineLoop.Reset();
+            GameObject go = new GameObject("Input");
+            WUIInput input = go.AddComponent<WUIInput>();
+            input.input = go.AddComponent<UIInput>();
+            WUIInput.regExpression(5);
+            string sent = null;
+            input.onSubmit = s => { sent = s; return true; };
+            input.input.value = "hi #5# #77# there";
+            input.OnLSubmit();
+            // A registered expression becomes its own element; an unknown one stays text.
+            Assert.Equal("§0hi §25§0 #77# there", sent);
+            Assert.Equal(string.Empty, input.input.value);
+
+            LogMessageItem line = new GameObject("Line").AddComponent<LogMessageItem>();
+            line.data = new ChatData.Message { name = "Ann", content = sent };
+            List<string> shown = new List<string>();
+            foreach (Transform element in line.transform)
+                shown.Add(Text(element));
+            Assert.Equal(new[] { "Ann:", "hi ", "[5]", " #77# there" }, shown);
+            Assert.True(line.height > 0);
+
+            // A refused message stays in the input.
+            input.onSubmit = s => false;
+            input.input.value = "again";
+            input.OnLSubmit();
+            Assert.Equal("again", input.input.value);
+        }
+
+        [Fact]
+        public void PrivateMessagesMailAndEnergyFollowTheChatRules()
+        {
+            ChatData chat = new ChatData();
+            chat.init();
+            List<ChatData.Message.Msg> told = new List<ChatData.Message.Msg>();
+            chat.agp += (id, data) => told.Add((ChatData.Message.Msg)id);
+
+            // A private message from a stranger makes a contacter with one unread message.
+            chat.addMessage(new ChatData.Message { chatType = ChatData.ChatType.Private, roleId = 7, content = "a" });
+            ChatData.Contacter stranger = chat.getContacter(7);
+            Assert.True(stranger.isStranger);
+            Assert.Equal(1, stranger.unread);
+            Assert.Equal("a", chat.getMessage(ChatData.ChatType.Private, 7, 0).content);
+            Assert.Null(chat.getMessage(ChatData.ChatType.World, 0, 0));
+
+            // Messages from a blocked player are dropped.
+            com.elvitix.mo.message.FriendInfo info = new com.elvitix.mo.message.FriendInfo();
+            info.PlayerId = 7;
+            chat.addBlack(info);
+            chat.addMessage(new ChatData.Message { chatType = ChatData.ChatType.Private, roleId = 7, content = "b" });
+            Assert.Equal("a", chat.getMessage(ChatData.ChatType.Private, 7, 0).content);
+            Assert.Contains(ChatData.Message.Msg.eMsgNewContacter, told);
+
+            // Mail is kept newest first and paged backwards from a time.
+            for (int i = 1; i <= 7; i++)
+                chat.addMail(new ChatData.Mail { mailId = i, createTime = i * 10, msg = "m" + i });
+            Assert.Equal(70, chat.getMail(0).createTime);
+            List<ChatData.Mail> page = chat.getMails(0, -5);
+            Assert.Equal(new long[] { 70, 60, 50, 40, 30 }, page.ConvertAll(m => m.createTime));
+            Assert.Equal(new long[] { 20, 10 }, chat.getMails(30, -5).ConvertAll(m => m.createTime));
+            chat.delMail(7);
+            Assert.Equal(6, chat.getMailCount());
+            chat.clearMail();
+            Assert.Equal(0, chat.getMailCount());
+
+            // Energy stays within 0 and 100 and each change is told.
+            chat.ࠆ -= 150;
+            Assert.Equal(0f, chat.ࠆ);
+            Assert.Equal(ChatData.Message.Msg.eMsgMyCD, told[told.Count - 1]);
+        }
+    }
+}
