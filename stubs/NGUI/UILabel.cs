@@ -7,7 +7,7 @@ public partial class UILabel : UIWidget
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 	public enum Crispness { Never, OnDesktop, Always }
 
-	[SerializeField] protected string mText = "";
+	[SerializeField] string mLabelText = "";
 	[SerializeField] protected int mFontSize = 16;
 	[SerializeField] protected Effect mEffectStyle = Effect.None;
 	[SerializeField] protected Color mEffectColor = Color.black;
@@ -27,15 +27,15 @@ public partial class UILabel : UIWidget
 	/// <summary>The label's text.</summary>
 	public virtual string text
 	{
-		get { return mText; }
+		get { return mLabelText; }
 		set
 		{
 			if (value == null) value = "";
-			if (mText == value) return;
-			mText = value;
+			if (mLabelText == value) return;
+			mLabelText = value;
 			if (mOverflow == Overflow.ResizeFreely || mOverflow == Overflow.ResizeHeight)
 			{
-				Vector2 size = NGUIText.Measure(mText, mFontSize, spacingX, spacingY, mOverflow == Overflow.ResizeHeight ? width : 0);
+				Vector2 size = NGUIText.Measure(mLabelText, mFontSize, spacingX, spacingY, mOverflow == Overflow.ResizeHeight ? width : 0);
 				if (mOverflow == Overflow.ResizeFreely) width = Mathf.CeilToInt(size.x);
 				height = Mathf.Max(Mathf.CeilToInt(size.y), 1);
 			}
@@ -43,6 +43,7 @@ public partial class UILabel : UIWidget
 		}
 	}
 	public string ࢽ { get { return text; } set { text = value; } }
+	public string mText { get { return text; } set { text = value; } }
 	public string Text { get { return text; } set { text = value; } }
 	public string m_Text { get { return text; } set { text = value; } }
 	public string pureText { get { return text; } set { text = value; } }
@@ -51,7 +52,7 @@ public partial class UILabel : UIWidget
 	public string Content { get { return text; } set { text = value; } }
 
 	/// <summary>The text with [colour] markup removed, as it would be printed.</summary>
-	public string processedText { get { return supportEncoding ? NGUIText.StripSymbols(mText) : mText; } }
+	public string processedText { get { return supportEncoding ? NGUIText.StripSymbols(mLabelText) : mLabelText; } }
 
 	public int fontSize { get { return mFontSize; } set { mFontSize = Mathf.Clamp(value, 0, 256); } }
 	public int rlf { get { return fontSize; } set { fontSize = value; } }
@@ -64,7 +65,7 @@ public partial class UILabel : UIWidget
 
 	public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; } }
 
-	public Vector2 printedSize { get { return NGUIText.Measure(mText, mFontSize, spacingX, spacingY, 0); } }
+	public Vector2 printedSize { get { return NGUIText.Measure(mLabelText, mFontSize, spacingX, spacingY, 0); } }
 
 	/// <summary>Sets NGUIText's shared settings to this label's.</summary>
 	public void PrepareNGUIText()
