@@ -20,6 +20,27 @@ public class Artifact
 		}
 	}
 
+	// The artifact's state under the names its callers use.
+	public ArtifactAttr artiAttr { get { return ArtifactAttr; } }
+	public ArtifactAttr artifactAttr { get { return ArtifactAttr; } }
+	public ArtifactAttr nextArtiAttr { get { return TempArtifactAttr; } }
+	public int level { get { return artifactLevel; } }
+	public int lvl { get { return artifactLevel; } }
+	public int grade { get { return artifactQuality; } }
+	public int quality { get { return artifactQuality; } }
+	public int artiId { get { return artifactId; } }
+	public int instanceID { get { return artifactId; } }
+	public int artifactIndex { get { return artifactId; } }
+	public int artiType { get { return artifactBaseId; } }
+	public ArtifactLevelUp levelUpData { get { return levelUpTable; } }
+	public ArtifactLevelUp levelConfig { get { return levelUpTable; } }
+	public ArtifactLevelUp upgradeData { get { return upgradeTable; } }
+	public ArtifactBase config { get { return artifactBase; } }
+	public string name { get { return Name; } }
+	public string artiIcon { get { return SpriteName; } }
+	public string modelResPath { get { return ModelName; } }
+	public bool isValid { get { return IsArtifactValid; } }
+
 	public ArtifactAttr ArtifactAttr
 	{
 		get { return _artifactAttr; }
