@@ -41,6 +41,7 @@ public class DataManager {
     public AnnouncementData noticeData { get { return announcementData; } }
     public ChatData mChatData { get { return chatData; } }
     public UIStat currentUI { get { return uiStat; } }
+    public UIStat UIStat { get { return uiStat; } }
 
     public Dictionary<string, RuinsData> runData = new Dictionary<string, RuinsData>();
     public Dictionary<string, CoopBoxData> cbData = new Dictionary<string , CoopBoxData>();

@@ -34,6 +34,11 @@ public static class GGameLogic
 	public static GameState curState { get { return state; } set { state = value; } }
 	public static GameState gameState { get { return state; } set { state = value; } }
 	public static GameState curGameState { get { return state; } set { state = value; } }
+	// The main city's map level (its chapter) and the login state, kept across scenes.
+	public static int mainMapLevelId;
+	public static int avn { get { return mainMapLevelId; } set { mainMapLevelId = value; } }
+	public static int login_state;
+	public static bool isZero;
 	#endregion
 
 	#region 消息号

@@ -100,6 +100,9 @@ public class GRoot : MonoBehaviour {
     private int layer_temporary_mask;
     private int layer_backup_mask;
     public bool isEffectPlay = true;
+    public bool isFirstFrame;
+    public bool isIdle = true;
+    public bool showWaiting = true;
 
     public void setGameSpeed(float ss, float leavtime)
     {

@@ -73,6 +73,10 @@ public class GridSupport : UIWidgetContainer {
 		get {  return clickListener; }
 		set {  clickListener = value; }
 	}
+	public UIEventListener.VoidDelegate onItemClick {
+		get {  return clickListener; }
+		set {  clickListener = value; }
+	}
 	
 	UIWidget Widget
 	{

@@ -6,6 +6,10 @@ public class MobileInput : MonoBehaviour
 		get { return _passer; }
 		set { _passer = value; }
 	}
+	public IPass<string> IPass {
+		get { return _passer; }
+		set { _passer = value; }
+	}
 
 	/// <summary>
 	/// The setter never assigns directly. Every new value goes through the passer and the TextPass
