@@ -17,7 +17,7 @@ namespace ElviTix.TableUtility {
 		public Dictionary<int, TableBase> build() {
 			Dictionary<int, TableBase> pool = new Dictionary<int, TableBase>();
 			string name = typeof(T).Name;
-			TextAsset asset = ResManager.Instance.loadAssetSync(Folder + name, ResManager.ResideType.InGame) as TextAsset;
+			TextAsset asset = ResManager.Instance.loadAssetSync<TextAsset>(Folder + name, ResManager.ResideType.InGame);
 			if (asset == null) {
 				return pool;
 			}
