@@ -14,6 +14,15 @@ namespace ElviTix.TableUtility {
 		public int intValue { get { return Column2; } }
 		public int value { get { return Column2; } }
 		public string stringValue { get { return Column3; } }
+		public float ConstValue { get { return Column1; } }
+		public int valueInt { get { return Column2; } }
+		public int iValue { get { return Column2; } }
+		public int IntValue { get { return Column2; } }
+		public int ConstIntValue { get { return Column2; } }
+		public string Value { get { return Column3; } }
+		public string strValue { get { return Column3; } }
+		public string picName { get { return Column3; } }
+		public string strConfig { get { return Column3; } }
 
 
         public ConstDefinition() { }
