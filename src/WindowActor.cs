@@ -1154,6 +1154,7 @@ public class WindowActor : Window
 	// The window's name under the other names that windows override.
 	public virtual string windowName { get { return Name; } }
 	public virtual string winLable { get { return Name; } }
+	public virtual string TagName { get { return Name; } }
 	public virtual string WindowName { get { return Name; } }
 	public virtual string winUrl { get { return Name; } }
 	public virtual string qmi { get { return Name; } }
@@ -1184,6 +1185,7 @@ public class WindowActor : Window
 	public virtual string prefabPath { get { return Name; } }
 	public virtual string uiName { get { return Name; } }
 	public virtual string windowClassName { get { return Name; } }
+	public virtual string layoutPath { get { return Name; } }
 	public virtual new string name { get { return base.name; } set { base.name = value; } }
 	
 	/// <summary>
