@@ -47,6 +47,7 @@ public class DataManager {
     public ChatData chatDataList { get { return chatData; } }
     public ArenaData mArenaData { get { return arenaData; } }
     public UIStat currentUI { get { return uiStat; } }
+    public UIStat UIStat { get { return uiStat; } }
 
     public Dictionary<string, RuinsData> runData = new Dictionary<string, RuinsData>();
     public Dictionary<string, CoopBoxData> cbData = new Dictionary<string , CoopBoxData>();
