@@ -800,6 +800,7 @@ public class ArenaProcessManager
 
     private static ArenaProcessManager sProcessManager;
     public static ArenaProcessManager mInstance { get { return instance; } }
+    public static ArenaProcessManager Instance { get { return instance; } }
 
     private ArenaProcessManager() { }
 

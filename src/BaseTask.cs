@@ -285,6 +285,12 @@ public class BaseTask
 		}
 	}
 
+	public TaskState state
+	{
+		get { return State; }
+		set { State = value; }
+	}
+
 	/// <summary>
 	/// Gets the reward.
 	/// </summary>

@@ -417,6 +417,9 @@ public class ButtonAgent : MonoBehaviour
 	public TweenCtrl.PlayMode mTPMode { get { return TweenMode; } set { TweenMode = value; } }
 	public bool isBussy { get { return IsPlaying; } }
 	public bool isEnable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool isEnabled { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool IsEnabled { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool enable { get { return BtnInteractive; } set { BtnInteractive = value; } }
 	public bool interactable { get { return BtnInteractive; } set { BtnInteractive = value; } }
 	public string m_SpriteName { get { return Icon; } set { Icon = value; } }
 

@@ -59,6 +59,8 @@ public class DrawDatas
         }
     }
 
+    public static DrawDatas Instance_ { get { return Instance; } }
+
     public static DrawDatas Instance
     {
         get

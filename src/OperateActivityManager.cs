@@ -41,6 +41,8 @@ public class OperateActivityManager
 
     private OperateActivityManager () {}
 
+    public static OperateActivityManager Instance { get { return instance; } }
+
     public static OperateActivityManager instance
     {
         // Created lazily on first access; Destroy resets it, so the next access builds a new

@@ -38,6 +38,12 @@ public abstract class TOperateActivity
     /// 重新更新状态
     public abstract void UpdateState();
 
+    /// The members above under the names callers use.
+    public int id { get { return actID; } }
+    public TaskState State { get { return state; } set { state = value; } }
+    public OperateActivityGroup OwnerGroup { get { return targetGroup; } }
+    public TaskReward[] rewards { get { return taskRewards; } }
+
     public TOperateActivity() { }
 
     /// 重新加载时调用

@@ -20,6 +20,8 @@ public class TaskManager
 
     Dictionary<string, List<BaseTask>> dataTriggerTasks = new Dictionary<string, List<BaseTask>>();
 
+    public static TaskManager Instance { get { return inst; } }
+
     public static TaskManager inst
     {
         get

@@ -80,6 +80,8 @@ public class WindowActor : Window
 		{
 		}
 
+		public static WindowStack Instance { get { return instance; } }
+
 		public static WindowStack instance
 		{
 			get
