@@ -108,6 +108,8 @@ namespace UnityEngine
             m_State = new AnimatorStateInfo { m_Name = stateName, m_Speed = speed, m_Start = Time.time - normalizedTime * 1f / (speed != 0f ? speed : 1f) };
         }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_State; }
+        /// <summary>No transitions run, so there is never a next state.</summary>
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public void Update(float deltaTime) { }
     }
 
