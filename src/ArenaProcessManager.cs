@@ -948,6 +948,11 @@ public class ArenaProcessManager
         get { return GetRole(mMySeatID); }
     }
 
+    public Role mMyself
+    {
+        get { return myRole; }
+    }
+
     public Role peerRole
     {
         get { return GetRole(mMySeatID != 1 ? 1 : 2); }

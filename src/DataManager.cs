@@ -35,6 +35,7 @@ public class DataManager {
     public CoopBoxData coopBoxData = new CoopBoxData();
     public FBData ࢮ { get { return fbData; } }
     public FBData mFbInfo { get { return fbData; } }
+    public FBData fbDataSelf { get { return fbData; } }
     public SettlementData ࠨ { get { return stlData; } }
     public AnnouncementData mAnnouncementData { get { return announcementData; } }
     public AnnouncementData m_AnnouncementData { get { return announcementData; } }

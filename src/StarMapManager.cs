@@ -12,6 +12,7 @@ using System.Linq;
 public class StarMapManager
 {
 	public static StarMapWindow g_starMapWindow = null;
+	public static StarMapWindow window { get { return g_starMapWindow; } }
 
 	public static int MAX_STAR_LEVEL = 0;
 	public static int MAX_STAR_ID = 0;
@@ -24,6 +25,7 @@ public class StarMapManager
 
     public static int g_nCurBlock = 0;
 	public static ActorData g_myHero = null;
+	public static ActorData CurrentSelectedHero { get { return g_myHero; } }
     //挂件相关变量
 	public static int g_nCurSelectStarId = 0;
 	public static StarItem g_cCurItem = null;
