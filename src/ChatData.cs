@@ -328,18 +328,22 @@ public class ChatData
 
 	public void addFriend(FriendInfo _info)
 	{
-		Contacter _contacter = addContacter(_info);
-		_contacter.isFriend = true;
-		_contacter.isBlack = false;
-		_contacter.isStranger = false;
-		notify(Message.Msg.eMsgNewContacter, _contacter);
+		addListed(_info, true);
 	}
 
 	public void addBlack(FriendInfo _info)
 	{
+		addListed(_info, false);
+	}
+
+	/// <summary>
+	/// Puts a player on the friend list or the blacklist; listeners see it as a new contacter.
+	/// </summary>
+	void addListed(FriendInfo _info, bool _friend)
+	{
 		Contacter _contacter = addContacter(_info);
-		_contacter.isFriend = false;
-		_contacter.isBlack = true;
+		_contacter.isFriend = _friend;
+		_contacter.isBlack = !_friend;
 		_contacter.isStranger = false;
 		notify(Message.Msg.eMsgNewContacter, _contacter);
 	}
