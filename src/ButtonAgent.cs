@@ -422,6 +422,131 @@ public class ButtonAgent : MonoBehaviour
 	public bool enable { get { return BtnInteractive; } set { BtnInteractive = value; } }
 	public bool interactable { get { return BtnInteractive; } set { BtnInteractive = value; } }
 	public string m_SpriteName { get { return Icon; } set { Icon = value; } }
+	// More caller names: the click handler, the text, the sub-title, the icon, the box sprite,
+	// the interactive state, the pre-click check, the hold callback and the global touch switch.
+	public UIEventListener.VoidDelegate onVoid { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate OnClickHanlder { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate clickEvent { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate mOnClickHandle { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate m_onClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onClickDelegate { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate submitHandler { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onButtonClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate mouseClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate eventDelegate { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate VoidDelegate { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate BtnClickAgent { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate OnBtnClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate m_Handler { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onClickEvent { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate OnClick_ { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate mOnClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate m_ClickCallback { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onPress { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate m_ClickListener { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate ReleasedHandle { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate handler { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate btnListener { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate m_ClickEvent { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate eventHandler { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate mPressCallback { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate pressed { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate clickCallback { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate delegates { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onDelegate { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate click { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate OnClickDelegate { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate m_ClickOnClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate eventhandler { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate m_Clicked { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onOp { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate perform { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onPressCoroutineOverByEffect { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate mBtnClickHandle { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate MyClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate mClickHandeler { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onClickCb { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate ClickHandler { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate userData { get { return onClick; } set { onClick = value; } }
+	public string label { get { return Title; } set { Title = value; } }
+	public string Text { get { return Title; } set { Title = value; } }
+	public string ButtonText { get { return Title; } set { Title = value; } }
+	public string ButtonLabel { get { return Title; } set { Title = value; } }
+	public string m_label { get { return Title; } set { Title = value; } }
+	public string goname { get { return Title; } set { Title = value; } }
+	public string m_content { get { return Title; } set { Title = value; } }
+	public string mBtnString { get { return Title; } set { Title = value; } }
+	public string buttonLabel { get { return Title; } set { Title = value; } }
+	public string mLabel { get { return Title; } set { Title = value; } }
+	public string labelText { get { return Title; } set { Title = value; } }
+	public string TxtDisplayWord { get { return Title; } set { Title = value; } }
+	public string Content { get { return Title; } set { Title = value; } }
+	public string ࠕ { get { return Title; } set { Title = value; } }
+	public string extraTag { get { return Title; } set { Title = value; } }
+	public string countString { get { return Title; } set { Title = value; } }
+	public string textTag { get { return SubTitle; } set { SubTitle = value; } }
+	public string subMenu { get { return SubTitle; } set { SubTitle = value; } }
+	public string disabledTexture { get { return SubTitle; } set { SubTitle = value; } }
+	public string icon { get { return Icon; } set { Icon = value; } }
+	public string m_icon { get { return Icon; } set { Icon = value; } }
+	public string iconTex { get { return Icon; } set { Icon = value; } }
+	public string goicon { get { return Icon; } set { Icon = value; } }
+	public string att { get { return Icon; } set { Icon = value; } }
+	public string textureIcon { get { return Icon; } set { Icon = value; } }
+	public string defaultTexture { get { return Icon; } set { Icon = value; } }
+	public string qiq { get { return Icon; } set { Icon = value; } }
+	public string boxSprite { get { return BoxSprite; } set { BoxSprite = value; } }
+	public string bgIcon { get { return BoxSprite; } set { BoxSprite = value; } }
+	public string iconBox { get { return BoxSprite; } set { BoxSprite = value; } }
+	public string border { get { return BoxSprite; } set { BoxSprite = value; } }
+	public string m_Frame { get { return BoxSprite; } set { BoxSprite = value; } }
+	public bool qip { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool m_isEnable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool m_bEnable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool m_Interactive { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool Enable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool IsColliderEnabled { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool EnableBtn { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool m_IsOpen { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool mbEnabled { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool buttonEnabled { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool bEnable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool touchable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool mActible { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool m_bCanClick { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool disable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool IsDisable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool mDisable { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool bGray { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool showHint { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool enableRuntimeCheck { get { return BtnInteractive; } set { BtnInteractive = value; } }
+	public bool mbLocked { get { return !BtnInteractive; } set { BtnInteractive = !value; } }
+	public bool showButton { get { return gameObject.activeSelf; } set { gameObject.SetActive(value); } }
+	public TabPage.InterruptCallback PreClickCallback_ { get { return IntrCheck; } set { IntrCheck = value; } }
+	public TabPage.InterruptCallback ࡑ { get { return IntrCheck; } set { IntrCheck = value; } }
+	public TabPage.InterruptCallback mPreCallback { get { return IntrCheck; } set { IntrCheck = value; } }
+	public TabPage.InterruptCallback mDelegate { get { return IntrCheck; } set { IntrCheck = value; } }
+	public DurativeDo onHold { get { return DuringPress; } set { DuringPress = value; } }
+	public DurativeDo durativeDo { get { return DuringPress; } set { DuringPress = value; } }
+	public DurativeDo durativeEvent { get { return DuringPress; } set { DuringPress = value; } }
+	public TweenCtrl.PlayMode state { get { return TweenMode; } set { TweenMode = value; } }
+	public static bool enableClick { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
+	public static bool mIsClick { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
+	public static bool enable_press { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
+	public static bool eventDelegatesEnable { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
+	public static bool ࢲ { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
+	public static bool IsForbidClick { get { return !mTouchEnterAllow; } set { mTouchEnterAllow = !value; } }
+	// Values callers keep on the button: the skill it shows, and flags no code reads back.
+	public int mSkillID;
+	public bool IsGonnaPlayAudio;
+	public bool force;
+	public bool longPress;
+	public UISprite m_Box;
+	public string BoxSprite
+	{
+		get { return m_Box ? m_Box.spriteName : string.Empty; }
+		set { if (m_Box) { GHelper.setSprite(m_Box, value); } }
+	}
 
 	public string Title
     {

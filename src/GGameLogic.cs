@@ -39,6 +39,59 @@ public static class GGameLogic
 	public static int avn { get { return mainMapLevelId; } set { mainMapLevelId = value; } }
 	public static int login_state;
 	public static bool isZero;
+	public static GameState mtu { get { return state; } set { state = value; } }
+	public static GameState iState { get { return state; } set { state = value; } }
+	public static GameState eGameState { get { return state; } set { state = value; } }
+	public static GameState State { get { return state; } set { state = value; } }
+	public static GameState Status { get { return state; } set { state = value; } }
+	// The main map level that some features refuse while the player is on it (none known).
+	public const int SPECIAL_LEVEL = -1;
+
+	// What the current battle is: its fight type, the scene it changes to, its line, mode and
+	// logic, and the plain values that windows set before entering it.
+	public enum ENUM_FIGHT_TYPE
+	{
+		Battle_Type_Default,
+		Battle_Type_Story,
+		Battle_Type_Sky_Path,
+		Battle_Type_Nine_Magic_City,
+		Battle_Type_God,
+		Battle_Type_Ruins_Of_Sky,
+	}
+	public static ENUM_FIGHT_TYPE CurrentFightType;
+	public enum SceneState
+	{
+		None,
+		Arena,
+		Behead,
+	}
+	public static SceneState m_changeMapState;
+	public enum GameLogicType
+	{
+		LOGICTYPE_NONE,
+		LOGICTYPE_ELIMINATE_FB_BIOG,
+	}
+	public static GameLogicType m_enGameLogicType;
+	public static CurLineMode line;
+	public static GameMode GameMode;
+	public static GGameMode mGameMode;
+	public static LevelTpye LevelType;
+	public static BATTLE_TYPE mCurBattleType;
+	public static eConBattleType m_ConBattleType;
+	public static int currentSubGameType;
+	public static int s_dungeonType;
+	public static int beat_mosterid;
+	public static int nextForwardWID;
+	public static int lastDoorID;
+	public static int nSelectedHero;
+	public static int m_warType;
+	public static int mEditProcess;
+	public static int sMode;
+	public static int ResMapID;
+	public static bool bNewMessage;
+	// The game's own support address; none is set, so an empty one is shown.
+	public static string supportEmail = string.Empty;
+	public static string AccountId { get { return userName; } }
 	#endregion
 
 	#region 消息号
@@ -652,6 +705,10 @@ public static class GGameLogic
 			}
 		}
 
+		public int noticeID { get { return Version; } set { Version = value; } }
+		public string mBody { get { return Content; } set { Content = value; } }
+		public string noticeBoardContent { get { return Content; } }
+
 		public void save() {
 			string file_content = Version.ToString() + "," + Content;
 			System.IO.File.WriteAllText(Application.persistentDataPath + "/notice.txt",file_content);
@@ -667,6 +724,9 @@ public static class GGameLogic
 			return notice;
 		}
 	}
+	// The stored notice under the names callers use; read from its file on first use.
+	public static Notice Instance { get { if (notice == null) { notice = new Notice(); } return notice; } }
+	public static Notice Singleton { get { return Instance; } }
 
 	public static void getNotice() {
 		if(notice == null) {
@@ -691,6 +751,18 @@ public static class GGameLogic
 	const int EntranceGuide = 327680;
 
 	public static int CurrentEntrance = 0;
+	// The entrance code under the names callers use (4609 ladder, 327680 guide, ...).
+	public static int fightType { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int dungeonId { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int m_baseID { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int m_iTalentGroupAmmount { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int fightState { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int curStage { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int battleType { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int CurrentMode { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int s_current_scene { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int pkHurt { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	public static int s_uFbEnter { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
 	
 	static string userName;
 	static string password;

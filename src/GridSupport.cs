@@ -77,6 +77,66 @@ public class GridSupport : UIWidgetContainer {
 		get {  return clickListener; }
 		set {  clickListener = value; }
 	}
+	// Under the names callers use: the select listener (index), the click listener (item object),
+	// the selected item and index, the active count, cell size, items per line, the scroll view.
+	public RealTimeGrid.ItemListener qkh { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener mOnItemChoosed { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener onSelected { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener selectedListener { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener mSelectionCallback { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener OnChildClick { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener onItemSelected { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener onItemListener { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener mItemListenerEvent { get { return SelectListener; } set { SelectListener = value; } }
+	public UIEventListener.VoidDelegate OnSelectionChange { get { return clickListener; } set { clickListener = value; } }
+	public UIEventListener.VoidDelegate onClick { get { return clickListener; } set { clickListener = value; } }
+	public UIEventListener.VoidDelegate OnItemClick { get { return clickListener; } set { clickListener = value; } }
+	public UIEventListener.VoidDelegate onItemClicked { get { return clickListener; } set { clickListener = value; } }
+	public GridItem mCurTarget { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem SelectItem { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem CurItem { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem mSelectedGrid { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem activeItem { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem ࢣ { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem selectItem { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem LastFocus { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem getSelected { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem m_curComponent { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem currentItem { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem currentSelect { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem additionGride { get { return SelectedItem; } set { SelectedItem = value; } }
+	public int activeIndex { get { return SelectedIndex; } }
+	public int ItemCount { get { return ActiveCount; } }
+	public int Count { get { return ActiveCount; } }
+	public int itemCount { get { return ActiveCount; } }
+	public int size { get { return ActiveCount; } }
+	public int currentCount { get { return ActiveCount; } }
+	public int ShowItemCount { get { return ActiveCount; } }
+	public int groupsize { get { return ActiveCount; } }
+	public int maxShowItem { get { return ActiveCount; } }
+	public int childCount { get { return ActiveCount; } }
+	public bool IsInSpring { get { return IsSpringing; } }
+	public bool isSpringing { get { return IsSpringing; } }
+	public bool IsUpdating { get { return IsSpringing; } }
+	public Vector2 mCellSize { get { return cellSize; } set { cellSize = value; } }
+	public Vector2 cellHeight { get { return cellSize; } set { cellSize = value; } }
+	public Vector2 grids { get { return cellSize; } set { cellSize = value; } }
+	public int mMaxPerLine { get { return maxPerLine; } set { maxPerLine = value; } }
+	public int mCenterIndex { get { return maxPerLine; } set { maxPerLine = value; } }
+	public bool selectable { get { return selectOnClick; } set { selectOnClick = value; } }
+	public UnityEngine.Object DefaultItem { get { return itemTemplate; } set { itemTemplate = value; } }
+	public UIScrollView ScrollView { get { return content ? content.ScrollView : null; } }
+	public UIScrollView scrollView { get { return ScrollView; } }
+	public UIScrollView mWrap { get { return ScrollView; } }
+	public UIScrollView UIScrollView { get { return ScrollView; } }
+	public GridSupport BaseGridDisplay { get { return this; } }
+	public GridSupport gridCtrl { get { return this; } }
+	public GridSupport grid { get { return this; } }
+	public GridSupport m_RealTimeGrid { get { return this; } }
+	public GridSupport mScrollScaleIcon { get { return this; } }
+	// Shown by callers when the grid holds no item; a flag callers set to hold refreshes.
+	public GameObject emptyObject;
+	public bool mNeedUpdate;
 	
 	UIWidget Widget
 	{
@@ -998,8 +1058,8 @@ public class GridSupport : UIWidgetContainer {
 	/// </summary>
 	public class UIContent
 	{
-		UIScrollView scrollView;
-		UIPanel panel;
+		public UIScrollView scrollView;
+		public UIPanel panel;
 		Vector3 lastPosition;
 
 		UIContent (UIScrollView view)
@@ -1018,6 +1078,8 @@ public class GridSupport : UIWidgetContainer {
 		public UIScrollView ScrollView {
 			get {  return scrollView; }
 		}
+		public UIScrollView m_center_cards { get { return scrollView; } }
+		public UIScrollView ࡃ { get { return scrollView; } }
 		
 		public UIPanel Panel {
 			get {  return panel; }

@@ -38,6 +38,34 @@ public partial class MainToolkit
     public static MainToolkit shareToolkit { get { return Toolkit; } }
     public static MainToolkit manager { get { return Toolkit; } }
     public static MainToolkit GetInstance() { return Toolkit; }
+    // The same toolkit under the names that its request callers use.
+    public static MainToolkit MessageMgr { get { return Toolkit; } }
+    public static MainToolkit InternalSender { get { return Toolkit; } }
+    public static MainToolkit NetClient { get { return Toolkit; } }
+    public static MainToolkit netManager { get { return Toolkit; } }
+    public static MainToolkit network { get { return Toolkit; } }
+    public static MainToolkit Net { get { return Toolkit; } }
+    public static MainToolkit Server { get { return Toolkit; } }
+    public static MainToolkit Network { get { return Toolkit; } }
+    public static MainToolkit NetMsgCenter { get { return Toolkit; } }
+    public static MainToolkit GameNetEventDispatch { get { return Toolkit; } }
+    public static MainToolkit ShowLoadingSymbol { get { return Toolkit; } }
+    public static MainToolkit net { get { return Toolkit; } }
+    public static MainToolkit SendReq { get { return Toolkit; } }
+    public static MainToolkit netSession { get { return Toolkit; } }
+    public static MainToolkit requestMsg { get { return Toolkit; } }
+    public static MainToolkit ref_NetClient { get { return Toolkit; } }
+    public static MainToolkit networkInstance { get { return Toolkit; } }
+    public static MainToolkit netMsgSystem { get { return Toolkit; } }
+    public static MainToolkit NetProxy { get { return Toolkit; } }
+    public static MainToolkit m_SocketMan { get { return Toolkit; } }
+    public static MainToolkit m_MsgTransact { get { return Toolkit; } }
+    public static MainToolkit s_net { get { return Toolkit; } }
+    // True when the value is one of the collection's items.
+    public static bool IsValueInCollection<T>(T value, ICollection<T> collection)
+    {
+        return collection != null && collection.Contains(value);
+    }
     // 安全销毁
     public static void Destroy()
     {

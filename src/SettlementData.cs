@@ -5,6 +5,16 @@ public class SettlementData : IData
             public int partType = 0;
             public int sid = 0;
             public object param = null;
+            // How many of the drop were got, and the part type, id and message under callers' names.
+            public int count = 0;
+            public int type { get { return partType; } set { partType = value; } }
+            public int m_type { get { return partType; } set { partType = value; } }
+            public int itemKind { get { return partType; } set { partType = value; } }
+            public int itemId { get { return sid; } set { sid = value; } }
+            public object itemInfo { get { return param; } set { param = value; } }
+            public object info { get { return param; } set { param = value; } }
+            public object data { get { return param; } set { param = value; } }
+            public object item { get { return param; } set { param = value; } }
 
             /// <summary>
             /// The arguments are in the order part type, then sid.
@@ -99,6 +109,29 @@ public class SettlementData : IData
         private ItemInfo[,] equips = new ItemInfo[3,2];   // 技能书掉落物品
 
         private bool[] isLvUpArray = new bool[3];
+        // Drop slots filled so far, the stars won, the hero exp, the first win of the copy, and
+        // the values the reward handler records for the settlement screen.
+        private int dropCount;
+        private bool[] starArray = new bool[3];
+        public int heroExp;
+        public bool isFirstWinning;
+        public int bagItemCount;
+        public int levelUpCount;
+        public int stars;
+        public int itemNum { get { return dropCount; } set { dropCount = value; } }
+        public int iterms_num { get { return dropCount; } }
+        public ItemInfo[] itemList { get { return drops; } }
+        public ItemInfo[] iterms { get { return drops; } }
+        public bool[] threeStars { get { return starArray; } }
+        public bool[] ࣀ { get { return starArray; } }
+        public bool ࣇ { get { return isFirstWinning; } set { isFirstWinning = value; } }
+        public bool mqc { get { return finish; } set { finish = value; } }
+        public bool isSuccBol { get { return finish; } set { finish = value; } }
+        public bool bSuccess { get { return finish; } set { finish = value; } }
+        public int playerExp { get { return Exp; } set { Exp = value; } }
+        public int gold { get { return Coin; } set { Coin = value; } }
+        public int m_StrMoney { get { return Coin; } }
+        public int playerExpLv { get { return PlayerLv; } }
 
         public SettlementData()
         {
@@ -147,10 +180,13 @@ public class SettlementData : IData
 			winStreakMaxCount=0;
 			
 			finish = false;
+			dropCount = 0;
+			isFirstWinning = false;
 			
 		    for(int i=0;i<3;i++)
         	{
                 isLvUpArray[i]=false;
+                starArray[i]=false;
         	}
 
         }

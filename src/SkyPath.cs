@@ -216,6 +216,30 @@ public class SkyPath
 		public bool needRandomMonsterGroup { get { return m_dataFloor.dungeonId > 0 && tgMonsterGroup == null; } }
 		// 宝箱索引
 		public int subType { get { return m_dataFloor.jumpCategory; } }
+		// Under the names the tower windows use: the 0-based stage, the floor, the monster team
+		// and group, the treasure floor and its box, the floor's rewards, the finished state.
+		public int stage { get { return index; } }
+		public int id { get { return floor; } }
+		public int toStage { get { return floor; } }
+		public TableTower data { get { return dataTower; } }
+		public bool emptyMonsterGroup { get { return tgMonsterGroup == null; } }
+		public bool hasMonster { get { return isMonsterSetted; } }
+		public bool isFightable { get { return isMonsterSetted; } }
+		public bool canFight { get { return isMonsterSetted; } }
+		public bool isTreasureNode { get { return isTreasure; } }
+		public bool hasBox { get { return isTreasure; } }
+		public int boxIdx { get { return subType; } }
+		public HeroStruct[] heros { get { return heroTeam; } }
+		public HeroStruct hero { get { return mainHero; } }
+		public MonsterGroup monsterGroup { get { return tgMonsterGroup; } }
+		public string nameOfGroup { get { return bossName; } }
+		public TaskReward[] normalRewards { get { return reward; } }
+		public TaskReward[] stageReward { get { return reward; } }
+		public TaskReward[] pureRewards { get { return reward; } }
+		public TaskReward[] cToken { get { return rewardOnClick; } }
+		public bool passed { get { return IsFinished( false ); } }
+		// Set by the tower window once the floor's bonus goods tip has been shown.
+		public bool bonusTriggered;
 
 		// 查找怪物
 		void FindMonsters( )
@@ -702,6 +726,12 @@ public class SkyPath
 	{
 		get { return s_instance; }
 	}
+	// The instance under the names callers use.
+	public static SkyPath Instance { get { return s_instance; } }
+	public static SkyPath singleton { get { return s_instance; } }
+	public static SkyPath qvc { get { return s_instance; } }
+	public static SkyPath level { get { return s_instance; } }
+	public static SkyPath GetInstance( ) { return s_instance; }
 	// 创建
 	public static void Create( )
 	{
@@ -932,6 +962,8 @@ public class SkyPath
 	{
 		get { return m_callback; }
 	}
+	public HashSet<SkyPathEventCallback> EventOnSpkPathEvent { get { return FightEvt; } }
+	public HashSet<SkyPathEventCallback> _eventCallback { get { return FightEvt; } }
 	// 广播事件
 	void NotifyEvent( SkyEvent evt, object data )
 	{
@@ -1081,6 +1113,22 @@ public class SkyPath
 	{
 		get { return UnityEngine.Mathf.Min( m_nodes.Length - 1, (int)m_furthestFloor ); }
 	}
+	// Under the names the tower, chart and summary windows use.
+	public int onTowerStageCount { get { return nodesCount; } }
+	public MyInt currentRecord { get { return furthestFloor; } }
+	public MyInt arrived { get { return furthestFloor; } }
+	public MyInt highestArrived { get { return realFurthestFloor; } }
+	public MyInt nodeCount { get { return realFurthestFloor; } }
+	public int restageCount { get { return reachableFloor; } }
+	public int countOnTower { get { return lastCurFloor; } set { lastCurFloor = value; } }
+	public SkyNode additionalNode { get { return fightStage; } }
+	public SkyNode currentNode { get { return currentStage; } }
+	public MyInt m_iSkyPathLevel { get { return curFloor; } }
+	public MyInt stage { get { return curFloor; } }
+	public int m_iFloorActionTime { get { return curFloorTime; } }
+	public int highestTime { get { return curFloorTime; } }
+	public bool isSyncFullInfo { get { return isValid; } }
+	public int restResetSRT { get { return m_resetCountLeft; } }
 
 	SkyNode[] m_nodes;
 	bool m_bIsValid;

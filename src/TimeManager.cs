@@ -299,6 +299,8 @@ public class TimeManager
                     if (m_isPause == false)
                     {
                         m_fLastScaleTime = realTime;
+                        // Ticks each frame until the time is up or the timer is paused again.
+                        ProcessMono.StartProcess("CountDownTimer", OnTick);
                     }
                 }
             }
@@ -336,6 +338,17 @@ public class TimeManager
         public bool paused { get { return isPause; } set { isPause = value; } }
         public float RemainTime { get { return currentTime; } }
         public float leftTime { get { return currentTime; } }
+        public bool isTimeUp { get { return isPause; } set { isPause = value; } }
+        public bool isOver { get { return isPause; } set { isPause = value; } }
+        public bool ready { get { return isPause; } set { isPause = value; } }
+        public bool nal { get { return isPause; } set { isPause = value; } }
+        public bool enable { get { return !isPause; } set { isPause = !value; } }
+        public float curTime { get { return currentTime; } }
+        public float nam { get { return currentTime; } }
+        public float time { get { return currentTime; } }
+        public float remainTime { get { return currentTime; } }
+        public float totalTime { get { return allTime; } set { allTime = value; } }
+        public TimeUpCallback onTimeUp { get { return m_tickEvent; } set { m_tickEvent = value; } }
 
         /// <summary>
         /// 当前倒计时

@@ -20,6 +20,25 @@ namespace SDKDefines
         public string userToken;	//登录接口必填项
         public string playerId;
         public string ext;
+        // The role and the game state the SDK reports, and the fields under the names callers use.
+        public string RoleId;
+        public string Status;
+        public string UserId { get { return userId; } set { userId = value; } }
+        public string openId { get { return userId; } set { userId = value; } }
+        public string ࡳ { get { return userId; } set { userId = value; } }
+        public string accountName { get { return userName; } set { userName = value; } }
+        public string ࢊ { get { return userName; } set { userName = value; } }
+        public string ࠀ { get { return loginType; } set { loginType = value; } }
+        public string PlayerId { get { return playerId; } set { playerId = value; } }
+        public string Token { get { return userToken; } set { userToken = value; } }
+        public string HJToken { get { return userToken; } set { userToken = value; } }
+        public string account { get { return userToken; } set { userToken = value; } }
+        public string HJChannel { get { return channel; } set { channel = value; } }
+        public string AppId { get { return appId; } set { appId = value; } }
+        public string Ext { get { return ext; } set { ext = value; } }
+        public string ServerId { get { return userServer; } set { userServer = value; } }
+        public int Level { get { return userLevel; } set { userLevel = value; } }
+        public int serverId { get { int id; int.TryParse(userServer, out id); return id; } }
 
         /// <summary>
         /// Only fields that are set overwrite the current ones: strings when not null and the level

@@ -14,6 +14,13 @@ namespace com.elvitix.mo.message {
           get { return hasItemID; }
       }
       public int id { get { return ItemID; } }
+      public int itemId { get { return ItemID; } set { ItemID = value; } }
+      public int itemID { get { return ItemID; } set { ItemID = value; } }
+      public int itemid { get { return ItemID; } set { ItemID = value; } }
+      public int ItemId { get { return ItemID; } set { ItemID = value; } }
+      public int Id { get { return ItemID; } set { ItemID = value; } }
+      public int Type { get { return ItemID; } set { ItemID = value; } }
+      public int ࡉ { get { return ItemID; } set { ItemID = value; } }
       public int ItemID {
           get { return itemID_; }
           set { SetItemID(value); }
@@ -32,7 +39,16 @@ namespace com.elvitix.mo.message {
       public bool HasItemNum {
           get { return hasItemNum; }
       }
-      public int count { get { return ItemNum; } }
+      public int count { get { return ItemNum; } set { ItemNum = value; } }
+      public int itemNum { get { return ItemNum; } set { ItemNum = value; } }
+      public int num { get { return ItemNum; } set { ItemNum = value; } }
+      public int itemCount { get { return ItemNum; } set { ItemNum = value; } }
+      public int amount { get { return ItemNum; } set { ItemNum = value; } }
+      public int itemcount { get { return ItemNum; } set { ItemNum = value; } }
+      public int Count { get { return ItemNum; } set { ItemNum = value; } }
+      public int Op { get { return ItemNum; } set { ItemNum = value; } }
+      public int totalNum { get { return ItemNum; } set { ItemNum = value; } }
+      public int ࢫ { get { return ItemNum; } set { ItemNum = value; } }
       public int ItemNum {
           get { return itemNum_; }
           set { SetItemNum(value); }

@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a continued battle was started from.
+/// </summary>
+public enum eConBattleType
+{
+	NONE,
+	ACTIVITIES,
+}
