@@ -255,7 +255,7 @@ public class PlayerManager
 			mPlayerVipLevel = value;
 			if(updatePlayerVipLevel != mPlayerVipLevel && UIStat.HasAnyFlags(2ul))
 			{
-				NotifyValueChanged(1196);
+				NotifyValueChanged(1007);
 			}
 		}
 	}
@@ -500,7 +500,7 @@ public class PlayerManager
 			int gold = (int)mPlayerGold;
 			mPlayerGold = value;
 			if ((MyInt)gold != mPlayerGold && UIStat.HasAnyFlags(2ul)) {
-				NotifyValueChanged (1001);
+				NotifyValueChanged (1002);
 			}
 		}
 	}
@@ -1240,14 +1240,20 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mplayerExp, mlastExp, mplayerCoin, mcash, mcurEnergy, mcostEnergy, mdiamond, mplayerIcon, mvipLevel, mguideStep, mcopyProgress, mfuncState, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays, menuID;
+	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mguideStep, mcopyProgress, mfuncState, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
 	public double mrmbCharge;
 	public string mHotEquipSkill = string.Empty;
 	public MyInt mplayerLv { get { return PlayerLevel; } set { PlayerLevel = value; } }
 	public string mplayerName { get { return PlayerName; } set { PlayerName = value; } }
 	public string mainPlayerName { get { return PlayerName; } }
-	public bool misSignInToday;
+	public MyInt mplayerCoin { get { return PlayerGold; } set { PlayerGold = value; } }
+	public MyInt mcurEnergy { get { return PlayerAP; } set { PlayerAP = value; } }
+	public MyInt mdiamond { get { return PlayerRealMoney; } set { PlayerRealMoney = value; } }
+	public int mplayerIcon { get { return PlayerDefaultIcon; } set { PlayerDefaultIcon = value; } }
+	public int mvipLevel { get { return PlayerVipLevel; } set { PlayerVipLevel = value; } }
+	public bool misSignInToday { get { return IsSignedToday; } set { IsSignedToday = value; } }
+	public long playerCreateTime;
 
 	// The player's identity, set at login (account, token) and from the attributes.
 	public string account = string.Empty;
@@ -1263,5 +1269,322 @@ public class PlayerManager
 	public int guideStep { get { return mguideStep; } set { mguideStep = value; } }
 	public int vip { get { return mvipLevel; } }
 	public MyInt Lv { get { return PlayerLevel; } }
+	#endregion
+
+	#region names callers use
+	// Other parts read the values above under their own names; each forwards to the one that holds it.
+	public int menuID { get { return (int)mFunction; } }
+	public int menuId { get { return (int)mFunction; } }
+	public uint playerFunctions { get { return mFunction; } }
+	public uint m_ViewShowStyle { get { return NewFunc; } set { NewFunc = value; } }
+
+	// Level
+	public MyInt Level { get { return PlayerLevel; } set { PlayerLevel = value; } }
+	public MyInt level { get { return PlayerLevel; } set { PlayerLevel = value; } }
+	public MyInt lv { get { return PlayerLevel; } }
+	public MyInt Lev { get { return PlayerLevel; } }
+	public MyInt mLevel { get { return PlayerLevel; } }
+	public MyInt mPlayerLvl { get { return PlayerLevel; } }
+	public MyInt playerLv { get { return PlayerLevel; } }
+	public MyInt PlayerLv { get { return PlayerLevel; } }
+	public MyInt currentLvl { get { return PlayerLevel; } }
+	public MyInt curLevel { get { return PlayerLevel; } }
+	public MyInt curLV { get { return PlayerLevel; } }
+	public MyInt untLev { get { return PlayerLevel; } }
+	public MyInt m_nLevel { get { return PlayerLevel; } }
+	public MyInt nLevel { get { return PlayerLevel; } }
+	public MyInt _mPlayerLevel { get { return PlayerLevel; } }
+	public MyInt CurrSaintship { get { return PlayerLevel; } }
+	public MyInt show_resistance { get { return PlayerLevel; } }
+	public MyInt ࡻ { get { return PlayerLevel; } set { PlayerLevel = value; } }
+	public int mxk { get { return PlayerLevel; } }
+	public ulong i64Lv { get { return (ulong)(int)PlayerLevel; } }
+
+	// Experience
+	public int exp { get { return mplayerExp; } }
+	public int playerExp { get { return mplayerExp; } }
+	public ulong nExp { get { return (ulong)mplayerExp; } }
+	public int playerNextLevelExp { get { return UpgradeExp((int)PlayerLevel); } }
+
+	// Coin
+	public MyInt coin { get { return PlayerGold; } set { PlayerGold = value; } }
+	public MyInt gold { get { return PlayerGold; } set { PlayerGold = value; } }
+	public MyInt Gold { get { return PlayerGold; } }
+	public MyInt m_gold { get { return PlayerGold; } }
+	public MyInt money { get { return PlayerGold; } set { PlayerGold = value; } }
+	public MyInt Money { get { return PlayerGold; } }
+	public MyInt mnMoney { get { return PlayerGold; } }
+	public MyInt mxq { get { return PlayerGold; } }
+	public MyInt hs { get { return PlayerGold; } }
+	public MyInt playerGil { get { return PlayerGold; } }
+	public MyInt playerGolden { get { return PlayerGold; } }
+	public MyInt MyCurrency { get { return PlayerGold; } }
+	public MyInt mUserSilver { get { return PlayerGold; } }
+	public MyInt mPlayerSilver { get { return PlayerGold; } }
+	public MyInt m_nSilver { get { return PlayerGold; } set { PlayerGold = value; } }
+	public MyInt m_Coin { get { return PlayerGold; } }
+	public MyInt mCoins { get { return PlayerGold; } set { PlayerGold = value; } }
+	public MyInt m_Coins { get { return PlayerGold; } }
+	public MyInt CurCoins { get { return PlayerGold; } }
+	public MyInt nGold { get { return PlayerGold; } }
+
+	// Diamond
+	public MyInt diamond { get { return PlayerRealMoney; } set { PlayerRealMoney = value; } }
+	public MyInt Diamond { get { return PlayerRealMoney; } }
+	public MyInt diamonds { get { return PlayerRealMoney; } }
+	public MyInt m_Diamond { get { return PlayerRealMoney; } }
+	public MyInt MyDiamond { get { return PlayerRealMoney; } }
+	public MyInt CurDiamonds { get { return PlayerRealMoney; } }
+	public MyInt userdiamond { get { return PlayerRealMoney; } set { PlayerRealMoney = value; } }
+	public MyInt diaNum { get { return PlayerRealMoney; } }
+	public MyInt stone { get { return PlayerRealMoney; } set { PlayerRealMoney = value; } }
+	public MyInt mGold { get { return PlayerRealMoney; } }
+	public MyInt mxp { get { return PlayerRealMoney; } }
+	public MyInt m_Coupon { get { return PlayerRealMoney; } }
+	public MyInt ZuanShi { get { return PlayerRealMoney; } }
+	public MyInt playerDimond { get { return PlayerRealMoney; } }
+	public MyInt nMGameCoin { get { return PlayerRealMoney; } }
+
+	// Energy
+	public MyInt energy { get { return PlayerAP; } set { PlayerAP = value; } }
+	public MyInt mEnergy { get { return PlayerAP; } }
+	public MyInt PlayerEnergy { get { return PlayerAP; } set { PlayerAP = value; } }
+	public MyInt i64Energy { get { return PlayerAP; } }
+	public MyInt playerTiLi { get { return PlayerAP; } }
+	public MyInt ࢀ { get { return PlayerAP; } }
+	public int dayCostEnergy { get { return mcostEnergy; } }
+
+	// Vip
+	public int VipLevel { get { return PlayerVipLevel; } }
+	public int vipLevel { get { return PlayerVipLevel; } }
+	public int viplv { get { return PlayerVipLevel; } }
+	public int VipLev { get { return PlayerVipLevel; } }
+	public int Vip { get { return PlayerVipLevel; } }
+	public int PlayerVip { get { return PlayerVipLevel; } }
+	public int myVipLevel { get { return PlayerVipLevel; } }
+	public int mVipLevel { get { return PlayerVipLevel; } }
+	public int vip_level { get { return PlayerVipLevel; } }
+	public int vipLevelId { get { return PlayerVipLevel; } }
+	public int mCurViplv { get { return PlayerVipLevel; } }
+	public int mShownVipLv { get { return PlayerVipLevel; } }
+	public int nVipLv { get { return PlayerVipLevel; } }
+	public int mxl { get { return PlayerVipLevel; } }
+	// The highest vip level is the last row of the VipBase table.
+	public int MAX_VIPLv {
+		get {
+			int lv = 0;
+			while (ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.VipBase>(lv + 1) != null) {
+				lv++;
+			}
+			return lv;
+		}
+	}
+	public int VIP_MAX { get { return MAX_VIPLv; } }
+	public int mMaxVip { get { return MAX_VIPLv; } }
+	public int maxVipLevel { get { return MAX_VIPLv; } }
+	public int maxForCumulateDimond { get { return MAX_VIPLv; } }
+
+	// Name and head icon
+	public string mName { get { return PlayerName; } }
+	public string m_Name { get { return PlayerName; } }
+	public string player_name { get { return PlayerName; } }
+	public string nickName { get { return PlayerName; } }
+	public string NickName { get { return PlayerName; } set { PlayerName = value; } }
+	public string mNickName { get { return PlayerName; } }
+	public string StrName { get { return PlayerName; } }
+	public string ࡐ { get { return PlayerName; } }
+	public string HeadIcon { get { return PlayerHeadIcon; } }
+	public string head_icon { get { return PlayerHeadIcon; } }
+	public string StrIcon { get { return PlayerHeadIcon; } }
+	public string m_Icon { get { return PlayerHeadIcon; } }
+	public string mHeadPicture { get { return PlayerHeadIcon; } }
+	public string CurSelfIconName { get { return PlayerHeadIcon; } }
+	public string heric { get { return PlayerHeadIcon; } }
+	public string playerIcon { get { return PlayerHeadIcon; } }
+	public int headIcon { get { return PlayerDefaultIcon; } }
+	public int mSelfHead { get { return PlayerDefaultIcon; } }
+	public int hericon { get { return PlayerDefaultIcon; } set { PlayerDefaultIcon = value; } }
+	public int mHead { get { return PlayerDefaultIcon; } set { PlayerDefaultIcon = value; } }
+
+	// The listeners told of each changed value
+	public HashSet<IData.OnDataChanged> dataChangeListeners { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> dataChangedListeners { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> onDataChanged { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> OnDataChanged { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> onDataChange { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> mOnDataChanged { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> listeners { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> Listeners { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> mListener { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> DataListeners { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> dataListeners { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> DataChangedEvent { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> DataChangeEvent { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> dataChangedHandlers { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> dataChanged { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> onUpdated { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> onChanged { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> onAttChg { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> updateEvent { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> eventor { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> eventDataUpdate { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> attChangeNotifyList { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> mDataChangeNotifyList { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> mDataChangedList { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> mNotifyList { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> mFightNotify { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> m_MoneyChangedCallback { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> m_AttChangedNotify { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> playerAttDataChangedEvent { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> PlayerStatusChanged { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> diamData_ { get { return mDataChangedSet; } }
+	public HashSet<IData.OnDataChanged> Attrs { get { return mDataChangedSet; } }
+
+	// Synced attributes under the names the windows and task conditions read
+	public int playerAch { get { return mcash; } }
+	public int PlayerAch { get { return mcash; } }
+	public int PlayerAchieve { get { return mcash; } }
+	public int maxCopyId { get { return mcopyProgress; } }
+	public int ࡃ { get { return mcopyProgress; } set { mcopyProgress = value; } }
+	public int playerBagsize { get { return mbagMaxNum; } }
+	public int playerFight { get { return mfight_max; } }
+	public int mFighting { get { return mfight_max; } }
+	public int forceValue { get { return mfight_max; } }
+	public int Force { get { return mfight_max; } }
+	public int playerSwitch { get { return mfuncState; } }
+	public int FunctionSwitch { get { return mfuncState; } }
+	public int ChildProduce { get { return mSpriteProduce; } }
+	public string ChildHistorySkillId { get { return mHotEquipSkill; } }
+	public string ࡷ { get { return mHotEquipSkill; } }
+	public int BiographyStep { get { return mbiographyStep; } }
+	public int biographyStep { get { return mbiographyStep; } }
+	public int playerAction { get { return mbiographyStep; } }
+	public int power { get { return mbiographyStep; } }
+	public int CurrentBioBattleTimes { get { return mbiographyStep; } }
+	public int mLeftBiographyCount { get { return mbiographyStep; } set { mbiographyStep = value; } }
+	public int BiographyBuyNum { get { return mbiographyBuy; } }
+	public int fbStepBuyTimes { get { return mbiographyBuy; } }
+	public int AnswerTimes { get { return mkeeperAnswer; } }
+	public int CurrActiveStage { get { return mkeeperAnswer; } }
+	public int chargeDiamon { get { return mrmb; } }
+	public double chargeAmount { get { return mrmbCharge; } }
+	public double PlayerChargeAmount { get { return mrmbCharge; } }
+	public int daysMonthPrivilegeCard { get { return mdyDays; } }
+	public int PlayerYuekaDays { get { return mdyDays; } }
+	public int daysMemMonthPrivilegeCard { get { return mMdyDays; } }
+	public int PlayerMemYuekaDays { get { return mMdyDays; } }
+	public int godswarsTodaychgnum { get { return mGodChangeNum; } }
+	public int godswarsHisrank { get { return mGodHistoryrank; } }
+	public int HisHonourRank { get { return mGodHistoryrank; } }
+	public bool IsSignToday { get { return IsSignedToday; } }
+	public bool IsSignInToday { get { return IsSignedToday; } }
+	public bool isSignedInToday { get { return IsSignedToday; } }
+	public bool m_bCheckIn { get { return IsSignedToday; } }
+	public int MonthSignTimes { get { return msignInTotalTime; } }
+	public int SignInCount { get { return msignInTotalTime; } }
+	public long CreateTime { get { return playerCreateTime; } }
+	public long createTime { get { return playerCreateTime; } }
+
+	// Arena
+	public int myArenaPoint { get { return mpvpPoints; } }
+	public int mArenaPoints { get { return mpvpPoints; } }
+	public int arenaScore { get { return mpvpPoints; } }
+	public int myArenaDanClz { get { return mpvpDanId; } }
+	public int mArenaDanCurId { get { return mpvpDanId; } }
+	public int myArenaWinStreak { get { return mpvpWinStreak; } }
+	public int myArenaWinNum { get { return mpvpWinNum; } }
+	public int mArenaTimesWin { get { return mpvpWinNum; } }
+	public int myArenaFailNum { get { return mpvpFailNum; } }
+	public int mArenaTimesFail { get { return mpvpFailNum; } }
+	public int myArenaDrawNum { get { return mpvpDrawNum; } }
+	public int mArenaTimesFlee { get { return mpvpDrawNum; } }
+	public long myArenaChangeTime { get { return mpvpNextChangeTime; } }
+	public long mArenaChgFlushTime { get { return mpvpNextChangeTime; } }
+	public int myArenaChangeNum { get { return mpvpChangeNum; } }
+	public int mArenaChgTimes { get { return mpvpChangeNum; } }
+	public int myPlayoffGroup { get { return mpvpLastGroup; } }
+	public int mPlayoffGroup { get { return mpvpLastGroup; } }
+	public int myPracticeFailNum { get { return mpractiseFailNum; } }
+	public int myPracticeWinNum { get { return mpractiseWinNum; } }
+	public int myArenaPoint_dayWin { get { return mpointDayWin; } }
+	public int mArenaDailyPointVictoryTimes { get { return mpointDayWin; } }
+	public int myArenaPoint_dayFail { get { return mpointDayFail; } }
+	public int mArenaDailyPointBattleTimes { get { return mpointDayWin + mpointDayFail; } }
+	public int myPC_dayWin { get { return mpractiseDayWin; } }
+	public int myPC_dayFail { get { return mpractiseDayFail; } }
+	public int myArenaHisMaxLvl { get { return mpvpHistoryId; } }
+	public int mStrongPoints { get { return mpvpMaxPoint; } }
+	public int mArenaDailyStageNo { get { return mpvpStrongerState; } }
+	#endregion
+
+	#region identity under callers' names
+	public int mGuid { get { return mid; } }
+	public int PlayerId { get { return mid; } }
+	public int PlayerID { get { return mid; } }
+	public int playerID { get { return mid; } }
+	public int playerid { get { return mid; } }
+	public int mPlayerId { get { return mid; } }
+	public int player_ID { get { return mid; } }
+	public int playerSerId { get { return mid; } }
+	public int PlayerUID { get { return mid; } set { mid = value; } }
+	public int m_CurrentPlayerUID { get { return mid; } }
+	public int PlayerGUID { get { return mid; } }
+	public int UID { get { return mid; } }
+	public int mUid { get { return mid; } }
+	public int m_iUserID { get { return mid; } }
+	public int mUserID { get { return mid; } }
+	public int userId { get { return mid; } }
+	public int ID { get { return mid; } }
+	public int Id { get { return mid; } }
+	public int id { get { return mid; } }
+	public int mID { get { return mid; } }
+	public int m_Id { get { return mid; } }
+	public int pid { get { return mid; } }
+	public int pPid { get { return mid; } }
+	public int mStrId { get { return mid; } }
+	public int myActorID { get { return mid; } }
+	public int actorId { get { return mid; } }
+	public int own_id { get { return mid; } }
+	public int uin { get { return mid; } }
+	public int sID { get { return mid; } }
+	public int roleId { get { return mid; } }
+	public int RoleID { get { return mid; } }
+	public int m_RoleID { get { return mid; } }
+	public int SelectedRoleId { get { return mid; } }
+	public int mxj { get { return mid; } }
+	public int ࡓ { get { return mid; } }
+	public string accountId { get { return account; } }
+	public string mAccount { get { return account; } }
+	public string mAccountId { get { return account; } }
+	public string m_AccountName { get { return account; } }
+	public string m_IdentifyAccount { get { return account; } }
+	public string AccountName { get { return account; } set { account = value; } }
+	public string openId { get { return account; } }
+	public string nameId { get { return account; } }
+	public string itemdefid { get { return account; } }
+	public string mxf { get { return account; } }
+	public int ServerId { get { return serverId; } }
+	public int serverID { get { return serverId; } }
+	public int mServerID { get { return serverId; } }
+	public int mServerId { get { return serverId; } }
+	public int m_ServerID { get { return serverId; } }
+	public int mSvrId { get { return serverId; } }
+	public int zoneID { get { return serverId; } }
+	public int ZoneID { get { return serverId; } }
+	public int PlayerServer { get { return serverId; } }
+	public int server_codename { get { return serverId; } }
+	public int serverName { get { return serverId; } }
+
+	// The pet that goes with each saved lineup (HeroToolkit.ParseLineUp sets them from the server's lineup strings).
+	public int mArenaPetId, mCopyPetId, mGodsWarsPetId;
+	public int ࢬ { get { return mArenaPetId; } set { mArenaPetId = value; } }
+	public int ࠒ { get { return mCopyPetId; } set { mCopyPetId = value; } }
+	public int ࡱ { get { return mGodsWarsPetId; } set { mGodsWarsPetId = value; } }
+	public int usingPetArtifact { get { return mArenaPetId; } }
+	public int FightedPetId { get { return mArenaPetId; } }
+	public int m_BattlePetId { get { return mCopyPetId; } }
+	public int petID { get { return mCopyPetId; } }
+	public int petId { get { return mGodsWarsPetId; } }
+	public int defendPetId { get { return mGodsWarsPetId; } }
 	#endregion
 }
