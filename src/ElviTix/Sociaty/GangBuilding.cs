@@ -9,7 +9,7 @@ namespace ElviTix.Sociaty {
 
 		#region Fields
 		private int type;
-		protected int level;
+		public int level;
 		protected TableSociaty currentData;
 		/// <summary>
 		/// null if already max level
@@ -167,6 +167,27 @@ namespace ElviTix.Sociaty {
 				return remainDays*this.gangData.speedupPricePerDay;
 			}
 		}
+
+		// The building's values under the names callers use.
+		public int Level { get { return this.buildLevel; } }
+		public int lv { get { return this.buildLevel; } }
+		public int buildid { get { return this.buildType; } }
+		public int id { get { return this.buildType; } }
+		public int buildingType { get { return this.buildType; } }
+		public string name { get { return this.buildName; } }
+		public bool Upgrading { get { return this.isUpgrading; } }
+		public bool upgrading { get { return this.isUpgrading; } }
+		public float UpgradeSecond { get { return this.remainUpgradeTime; } }
+		public float upgTimeLeft { get { return this.remainUpgradeTime; } }
+		public float upgrateRemindTime { get { return this.remainUpgradeTime; } }
+		public float upgradeCDTime { get { return this.remainUpgradeTime; } }
+		public float TotalUpgradeSecond { get { return this.upgradeTimeSec; } }
+		public float upgTotalTime { get { return this.upgradeTimeSec; } }
+		public float maxUpgTime { get { return this.upgradeTimeSec; } }
+		public int costDiam { get { return this.speedupCost; } }
+		public int nextUpgradeNeedFeats { get { return this.cost; } }
+		public bool is_upgraded { get { return this.hasNextLevel; } }
+		public int cdFinish { get { return this.isCountingDown ? 0 : 1; } }
 
 		/// <summary>
 		/// 帮派数据对象

@@ -7,6 +7,11 @@ namespace ElviTix.Sociaty {
 	public class GangHall : GangBuilding {
 		public GangHall (SociatyGang owner, int level) : base(owner, 1, level) { }
 
+		public int max_members { get { return maxMemberCount; } }
+		public int max_vice { get { return MaxViceLeaderCount; } }
+		public int max_other_lv { get { return maxViceCount; } }
+		public TableSociaty configHallData { get { return postLevelData; } }
+
 		public override string buildName {
 			get { return Strings.LookUpDictionary(240340); }
 		}

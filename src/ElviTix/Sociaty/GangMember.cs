@@ -38,6 +38,10 @@ namespace ElviTix.Sociaty {
         GangSkill[] m_skills;
         bool dealing_with_skill;
         int m_donation_conversion;
+        int m_level;
+        int m_force;
+        bool m_online;
+        JDateTime m_last_logout_time;
 
         GangMember() {
         }
@@ -89,6 +93,105 @@ namespace ElviTix.Sociaty {
         public int pid { get { return player_id; } }
         public int ࢇ { get { return player_id; } }
         public SociatyGang gang { get { return m_gang; } }
+
+        // The member under the names callers use.
+        public int instance { get { return player_id; } }
+        public int roleId { get { return player_id; } }
+        public int memberId { get { return player_id; } }
+        public int memberID { get { return player_id; } }
+        public int mID { get { return player_id; } }
+        public int iPlayerID { get { return player_id; } }
+        public int playerId { get { return player_id; } }
+        public int userID { get { return player_id; } }
+        public int guid { get { return player_id; } }
+        public int id { get { return player_id; } }
+        public int mPlayerId { get { return player_id; } }
+        public int m_roleId { get { return player_id; } }
+        public string pff { get { return name; } }
+        public string playerName { get { return name; } }
+        public string memberName { get { return name; } }
+        public string sName { get { return name; } }
+        public string Name { get { return name; } }
+        public string GangName { get { return name; } }
+        public bool isSelf { get { return is_mine; } }
+        public bool isMe { get { return is_mine; } }
+        public bool IsMe { get { return is_mine; } }
+        public bool isMySelf { get { return is_mine; } }
+        public bool isMyself { get { return is_mine; } }
+        public bool m_isPlayer { get { return is_mine; } }
+        public bool pfh { get { return is_mine; } }
+        public int pfl { get { return level; } }
+        public int mLevel { get { return level; } }
+        public int memberLevel { get { return level; } }
+        public int iLevel { get { return level; } }
+        public int curLV { get { return level; } }
+        public int score { get { return level; } }
+        public int ࣉ { get { return force; } }
+        public int memberPower { get { return force; } }
+        public bool ࢮ { get { return online; } }
+        public bool isOnline { get { return online; } }
+        public bool isOnLine { get { return online; } }
+        public bool bIsOnline { get { return online; } }
+        public JDateTime pfp { get { return m_last_logout_time; } }
+        public int ࢄ { get { return total_contribution; } }
+        public int pfi { get { return total_contribution; } }
+        public string ࢦ { get { return title_name; } }
+        public SociatyGang ࡀ { get { return m_gang; } }
+        public SociatyGang myGang { get { return m_gang; } }
+        public SociatyGang sociatyInfo { get { return m_gang; } }
+        public int gid { get { return gang_id; } }
+        public int GangId { get { return gang_id; } }
+        public int gangId { get { return gang_id; } }
+        public int gangID { get { return gang_id; } }
+        public int mGangID { get { return gang_id; } }
+        public int gangid { get { return gang_id; } }
+        public int unionId { get { return gang_id; } }
+        public int mHostSocietyId { get { return gang_id; } }
+        public int pfn { get { return gang_id; } }
+        public GangTitle gangtitle { get { return title; } }
+        public int position { get { return (int)title; } }
+        public bool isPresident { get { return title == GangTitle.PRESIDENT; } }
+        public bool bIsLeader { get { return title == GangTitle.PRESIDENT; } }
+        public bool mIsGangLeader { get { return title == GangTitle.PRESIDENT; } }
+        public int gang_feats { get { return total_might; } }
+        public int remainFeats { get { return total_might; } }
+        public int playerFeats { get { return total_might; } }
+        public int gangfeat { get { return total_might; } }
+        public int personalContribution { get { return might; } }
+        public int playerContribution { get { return might; } }
+        public int contributionDay { get { return might; } }
+        public int gangsocre { get { return might; } }
+        public int todayDonateTime { get { return machine_beast_repair_count; } }
+        public int contributionToday { get { return machine_beast_repair_count; } }
+        public int todayRemainDonateAmt { get { return contribution; } }
+        public bool canGetSalary { get { return can_receive_salary; } }
+        public bool hasQuit { get { return title == GangTitle.NONE; } }
+        public bool isExist { get { return title == GangTitle.NONE; } }
+        public bool a_bequit { get { return is_kickout; } }
+        public SociatyMachineBeast raise { get { return m_gang != null ? m_gang.machinebeast : null; } }
+        public SociatyMachineBeast objGBoss { get { return m_gang != null ? m_gang.machinebeast : null; } set { if( m_gang != null ) m_gang.machinebeast = value; } }
+        public GangMember grpMemberRoteInfo { get { return this; } }
+        public int bMembership { get { return gang_id != 0 ? 1 : 0; } }
+        public GangModify modifyType { get { return title == GangTitle.NONE ? GangModify.quit : GangModify.update; } }
+
+        /// <summary>
+        /// Level, force and online state come from the member packet; for the local player they
+        /// come from PlayerManager.
+        /// </summary>
+        public int level { get { return is_mine ? (int)PlayerManager.GetInstance().PlayerLevel : m_level; } }
+        public int force { get { return is_mine ? (int)PlayerManager.GetInstance().forceValue : m_force; } }
+        public int totalStrength { get { return m_force; } set { m_force = value; } }
+        public bool online { get { return is_mine || m_online; } }
+        public int vipLevel { get { return (int)PlayerManager.GetInstance().vip_level; } }
+        public int diamond { get { return (int)PlayerManager.GetInstance().PlayerRealMoney; } }
+        public string lastLogin {
+            get {
+                if( online )
+                    return string.Empty;
+                return Strings.FormatTime( (int)( JDateTime.utcNow.utcDateTime - m_last_logout_time.utcDateTime ).TotalSeconds );
+            }
+        }
+        public string strLastLoginTime { get { return lastLogin; } }
 
         public string title_name {
             get {
@@ -229,6 +332,19 @@ namespace ElviTix.Sociaty {
                 else {
                     ResetTilte( new_title );
                 }
+            }
+
+            if( info.HasLv ) {
+                m_level = info.Lv;
+            }
+            if( info.HasForce ) {
+                m_force = info.Force;
+            }
+            if( info.HasOnlineState ) {
+                m_online = info.OnlineState != 0;
+            }
+            if( info.HasLastLogoutTime ) {
+                m_last_logout_time = new JDateTime( info.LastLogoutTime );
             }
 
             if( info.hasDonationConversion ) {

@@ -8,6 +8,27 @@ namespace ElviTix.Sociaty {
 		private TaskReward[] rewards;
 		public GangStorage (SociatyGang owner, int level) : base(owner, 3, level) { }
 
+		/// <summary>
+		/// Whether today's salary is taken, from salaryFalg.
+		/// </summary>
+		public enum DayRewardState {
+			NonGot,
+			Got,
+		}
+
+		public DayRewardState dayRewardState { get { return salaryFalg > 0 ? DayRewardState.Got : DayRewardState.NonGot; } }
+		public bool canGetSalary { get { return CanGetSalary(SociatyManager.instance.myself); } }
+		public int staticLv { get { return buildLevel; } }
+		public int wealth { get { return capacity; } }
+		public int staticContribution { get { return capacity; } }
+		public int curCapital { get { return stepLevel; } }
+		public GangStorage nextLV { get { return nextLevel; } }
+		public TaskReward[] characters { get { return salaryOptions; } }
+		public TaskReward coinsPDay { get { return salaryMoney; } }
+		public TaskReward dayReward { get { return salaryMoney; } }
+		public TaskReward featsPDay { get { return salaryContribution; } }
+		public TaskReward memberJoin { get { return salaryContribution; } }
+
 		public override string buildName {
 			get { return Strings.LookUpDictionary(240345); }
 		}

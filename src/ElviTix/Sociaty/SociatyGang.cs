@@ -278,6 +278,84 @@ namespace ElviTix.Sociaty
             }
         }
 
+        // The gang's values under the names callers use.
+        public int id { get { return InstanceID; } }
+        public int gangID { get { return InstanceID; } }
+        public int gangId { get { return InstanceID; } }
+        public int gang_id { get { return InstanceID; } }
+        public int m_uID { get { return InstanceID; } }
+        public int tsid { get { return InstanceID; } }
+        public string name { get { return Name; } }
+        public string gangName { get { return Name; } }
+        public string m_Name { get { return Name; } }
+        public string m_szName { get { return Name; } }
+        public string m_szShortName { get { return Name; } }
+        public int level { get { return hallLevel; } }
+        public int lev { get { return hallLevel; } }
+        public int ganglv { get { return hallLevel; } }
+        public int gangLevel { get { return hallLevel; } }
+        public int m_iLevel { get { return hallLevel; } }
+        public int MyLv { get { return hallLevel; } }
+        public int ࠏ { get { return hallLevel; } }
+        public SociatyGang GangInfo { get { return this; } }
+        public int rank { get { return Rank; } }
+        public int gangrank { get { return Rank; } }
+        public int gangForce { get { return force; } }
+        public string intro { get { return sourceName; } set { sourceName = value; } }
+        public string description { get { return sourceName; } }
+        public int feats { get { return wealth; } }
+        public int feat { get { return wealth; } }
+        public int GangFeats { get { return wealth; } }
+        public int gangCoin { get { return wealth; } }
+        public int gold { get { return wealth; } }
+        public int dynamicContribution { get { return wealth; } }
+        public int darkFireCount { get { return darkFire; } }
+        public int DarkFireCount { get { return darkFire; } }
+        public int autoJoin { get { return JoinType; } }
+        public int ࢱ { get { return JoinType; } }
+        public int pgo { get { return joinLevel; } }
+        public int curlvlimit { get { return joinLevel; } }
+        public int memberCount { get { return m_memberCount; } }
+        public int membercount { get { return m_memberCount; } }
+        public int MemberCount { get { return m_memberCount; } }
+        public int playerCount { get { return m_memberCount; } }
+        public int pgk { get { return m_memberCount; } }
+        public int m_iMemberCount { get { return m_memberCount; } }
+        public int memberNum { get { return m_memberCount; } }
+        public GangMember[] Members { get { return members; } }
+        public GangMember[] gangMembers { get { return members; } }
+        public GangMember[] mGangMembers { get { return members; } }
+        public GangMember[] mMembers { get { return members; } }
+        public GangMember[] mFellows { get { return members; } }
+        public GangMember[] propertys { get { return members; } }
+        public GangMember[] ࠤ { get { return members; } }
+        public List<MemberInfo> ࠆ { get { return applicants; } }
+        public GangMember Leader { get { return president; } }
+        public GangHall main_building { get { return hall; } }
+        public GangHall DarkChimney { get { return hall; } }
+        public GangDojo building_menu { get { return dojo; } }
+        public GangDojo tech_menu { get { return dojo; } }
+        public GangDojo corporation { get { return dojo; } }
+        public GangStorage gang_warehouse { get { return storage; } }
+        public GangStorage eventCenter { get { return storage; } }
+        public GangBuilding curUpgBuild { get { return upgradeBuilding; } }
+        public GangBuilding currBuild { get { return upgradeBuilding; } }
+        public GangBuilding bankData { get { return upgradeBuilding; } }
+        public float last_data_tick { get { return LastRefreshTime; } }
+        public SociatyMachineBeast MachineBeast { get { return machinebeast; } set { machinebeast = value; } }
+        public SociatyMachineBeast machine_beast { get { return machinebeast; } set { machinebeast = value; } }
+        public SociatyMachineBeast _machineBeast { get { return machinebeast; } set { machinebeast = value; } }
+        public SociatyMachineBeast m_myMachineBeast { get { return machinebeast; } set { machinebeast = value; } }
+        public SociatyMachineBeast mSociatyBeast { get { return machinebeast; } set { machinebeast = value; } }
+        public SociatyMachineBeast guild_beast { get { return machinebeast; } set { machinebeast = value; } }
+        public SociatyMachineBeast pgt { get { return machinebeast; } set { machinebeast = value; } }
+
+        // Skills belong to the local member; callers reach them through the gang.
+        public GangSkill SkillAt(int i) { return SociatyManager.instance.myself.SkillAt(i); }
+        public bool UpgradeSkill(int id) { return SociatyManager.instance.myself.UpgradeSkill(id); }
+        public bool CanUpgradeSkill(int id) { return SociatyManager.instance.myself.CanUpgradeSkill(id); }
+        public int personalContribution { get { return SociatyManager.instance.myself.might; } }
+
         public int IndexOfApplicant(int pid)
         {
             // Searches from the end, so the most recently added entry wins if an id appears twice.

@@ -118,10 +118,38 @@ namespace ElviTix.Sociaty
         public SociatyGang m_myGang { get { return myGang; } }
         public SociatyGang playerGang { get { return myGang; } }
         public SociatyGang mSociatyInfo { get { return myGang; } }
-        public SociatyGang ࡩ { get { return myGang; } }
+        public GangMember ࡩ { get { return myself; } }
         public GangMember myMember { get { return myself; } }
         public GangMember TheGangMember { get { return myself; } }
-        public GangMember player_sociaty_member { get { return myself; } }
+        public SociatyGang player_sociaty_member { get { return myGang; } }
+        public SociatyGang gang { get { return myGang; } }
+        public SociatyGang mGang { get { return myGang; } }
+        public SociatyGang m_gang { get { return myGang; } }
+        public SociatyGang m_MyJoinedSociaty { get { return myGang; } }
+        public SociatyGang ownGangInfo { get { return myGang; } }
+        public SociatyGang application { get { return myGang; } }
+        public SociatyGang SociatyInfo { get { return myGang; } }
+        public SociatyGang ࡆ { get { return myGang; } set { myGang = value; } }
+        public GangMember gangData { get { return myself; } }
+        public GangMember ownMemberInfo { get { return myself; } }
+        public GangMember grpPlayerPro { get { return myself; } }
+        public GangMember InclusiveInfo { get { return myself; } }
+        public GangMember SelfData { get { return myself; } }
+        public GangMember mGangMemberInfo { get { return myself; } }
+        public GangMember my_gang_member { get { return myself; } }
+        public GangMember player_sociaty_info { get { return myself; } }
+        public GangMember personinfo { get { return myself; } }
+        public GangMember m_playerManage { get { return myself; } }
+        public RankManager socRankMgr { get { return rankManager; } }
+        public SocNews[] m_News { get { return news; } }
+        public Donation[] donationList { get { return donationArray; } }
+        public Donation currDonation { get { return GetLastSelDonation; } }
+        public int selDonationIdx { get { return lastSelectinDonateIndex; } set { lastSelectinDonateIndex = value; } }
+        public static int CREATE_CONSUME { get { return RMBCost; } }
+        public static int CREATE_NEED { get { return LVLimit; } }
+        public static bool HasGang { get { return _Instance != null && _Instance.myGang != null; } }
+        public static bool isDebug { get { return Application.isDebugBuild; } }
+        public GangMember FindMember( int pid ) { return myGang != null ? myGang.FindMember( pid ) : null; }
 
         /// <summary>
         /// 初始化公会管理(释放已有).

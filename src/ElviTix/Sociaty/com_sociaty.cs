@@ -968,6 +968,15 @@ namespace ElviTix.Sociaty{
 
 		}
 
+		// The donation under the names callers use.
+		public int cost { get { return Gold; } }
+		public int diamonds { get { return Diamond; } }
+		public int contribution { get { return Contribution; } }
+		public int td_key { get { return TableIndex; } }
+		public string icon { get { return ResourceIcon; } }
+		public string iconId { get { return Icon; } }
+		public int initValue { get { return Exp; } }
+
 		public static int IndexOfDonation( int tableIndex ){
 			return tableIndex-75;
 		}
