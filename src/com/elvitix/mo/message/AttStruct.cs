@@ -40,6 +40,13 @@ namespace com.elvitix.mo.message
         {
             get { return hasId; }
         }
+        public int ࢁ { get { return Id; } set { Id = value; } }
+        public int type { get { return Id; } set { Id = value; } }
+        public int att { get { return Id; } set { Id = value; } }
+        public int attId { get { return Id; } set { Id = value; } }
+        public int id { get { return Id; } set { Id = value; } }
+        public int _mAttType { get { return Id; } set { Id = value; } }
+        public int sessionId { get { return Id; } set { Id = value; } }
         public int Id
         {
             get { return id_; }
@@ -57,6 +64,15 @@ namespace com.elvitix.mo.message
         {
             get { return hasIntValue; }
         }
+        public int intValue { get { return IntValue; } set { IntValue = value; } }
+        public int value { get { return IntValue; } set { IntValue = value; } }
+        public int value1 { get { return IntValue; } set { IntValue = value; } }
+        public int point { get { return IntValue; } set { IntValue = value; } }
+        public int _mValue { get { return IntValue; } set { IntValue = value; } }
+        public int ࠍ { get { return IntValue; } set { IntValue = value; } }
+        public int uniqueId { get { return IntValue; } set { IntValue = value; } }
+        public int headsValue { get { return IntValue; } set { IntValue = value; } }
+        public int number { get { return IntValue; } set { IntValue = value; } }
         public int IntValue
         {
             get { return intValue_; }
@@ -74,6 +90,10 @@ namespace com.elvitix.mo.message
         {
             get { return hasStrValue; }
         }
+        public string strValue { get { return StrValue; } set { StrValue = value; } }
+        public string str { get { return StrValue; } set { StrValue = value; } }
+        public string extra_datas { get { return StrValue; } set { StrValue = value; } }
+        public string ࣈ { get { return StrValue; } set { StrValue = value; } }
         public string StrValue
         {
             get { return strValue_; }
@@ -91,6 +111,8 @@ namespace com.elvitix.mo.message
         {
             get { return hasBytesValue; }
         }
+        public pb::ByteString bytesValue { get { return BytesValue; } set { BytesValue = value; } }
+        public pb::ByteString IntegerData { get { return BytesValue; } set { BytesValue = value; } }
         public pb::ByteString BytesValue
         {
             get { return bytesValue_; }

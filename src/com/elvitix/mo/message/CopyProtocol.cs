@@ -192,6 +192,9 @@ namespace com.elvitix.mo.message {
     public bool HasCopyID {
       get { return _hasCopyID; }
     }
+    public int copyId { get { return CopyID; } set { CopyID = value; } }
+    public int niFbId { get { return CopyID; } set { CopyID = value; } }
+    public int nri { get { return CopyID; } set { CopyID = value; } }
     public int CopyID {
       get { return copyID_; }
       set { SetCopyID(value); }
@@ -204,6 +207,8 @@ namespace com.elvitix.mo.message {
     public bool HasChgNum {
       get { return _hasChgNum; }
     }
+    public int fightNum { get { return ChgNum; } set { ChgNum = value; } }
+    public int clearCount { get { return ChgNum; } set { ChgNum = value; } }
     public int ChgNum {
       get { return chgNum_; }
       set { SetChgNum(value); }
@@ -216,6 +221,17 @@ namespace com.elvitix.mo.message {
     public bool HasState {
       get { return _hasState; }
     }
+    public int status { get { return State; } set { State = value; } }
+    public int ࢃ { get { return State; } set { State = value; } }
+    public int state { get { return State; } set { State = value; } }
+    public int star { get { return State; } set { State = value; } }
+    public int nPass { get { return State; } set { State = value; } }
+    public int currFightLevel { get { return State; } set { State = value; } }
+    public int killGateNum { get { return State; } set { State = value; } }
+    public int mState { get { return State; } set { State = value; } }
+    public int preStarNum { get { return State; } set { State = value; } }
+    public int copyStar { get { return State; } set { State = value; } }
+    public int battleState { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }
@@ -228,6 +244,8 @@ namespace com.elvitix.mo.message {
     public bool HasRefresh {
       get { return _hasRefresh; }
     }
+    public int refreshTimes { get { return Refresh; } set { Refresh = value; } }
+    public int fightResetCount { get { return Refresh; } set { Refresh = value; } }
     public int Refresh {
       get { return refresh_; }
       set { SetRefresh(value); }

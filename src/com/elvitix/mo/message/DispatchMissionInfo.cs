@@ -60,6 +60,8 @@ namespace com.elvitix.mo.message
       public bool HasId {
         get{ return hasId; }
       }
+      public int missionId { get { return Id; } set { Id = value; } }
+      public int id { get { return Id; } set { Id = value; } }
       public int Id {
         get {
           return id_;
@@ -84,6 +86,10 @@ namespace com.elvitix.mo.message
       public bool HasMid {
         get{ return hasMid; }
       }
+      public int taskTypeId { get { return Mid; } set { Mid = value; } }
+      public int type { get { return Mid; } set { Mid = value; } }
+      public int curType { get { return Mid; } set { Mid = value; } }
+      public int DispatchTaskType { get { return Mid; } set { Mid = value; } }
       public int Mid {
         get {
            return mid_;
@@ -107,6 +113,10 @@ namespace com.elvitix.mo.message
       public bool HasHeros {
         get{ return hasHeros; }
       }
+      public string roleProto { get { return Heros; } set { Heros = value; } }
+      public string actors { get { return Heros; } set { Heros = value; } }
+      public string strActors { get { return Heros; } set { Heros = value; } }
+      public string heroId { get { return Heros; } set { Heros = value; } }
       public string Heros {
         get {
           return heros_;
@@ -130,6 +140,7 @@ namespace com.elvitix.mo.message
       public bool HasHeroNum {
         get{ return hasHeroNum; }
       }
+      public int num { get { return HeroNum; } set { HeroNum = value; } }
       public int HeroNum {
         get {
            return heroNum_;
@@ -150,6 +161,9 @@ namespace com.elvitix.mo.message
       public bool HasNeedTime {
         get{ return hasNeedTime; }
       }
+      public int dispatchTime { get { return NeedTime; } set { NeedTime = value; } }
+      public int needtime { get { return NeedTime; } set { NeedTime = value; } }
+      public int needTime { get { return NeedTime; } set { NeedTime = value; } }
       public int NeedTime {
         get {
           return needTime_;
@@ -173,6 +187,8 @@ namespace com.elvitix.mo.message
       public bool HasEndTime {
         get{ return hasEndTime; }
       }
+      public long endtimer { get { return EndTime; } set { EndTime = value; } }
+      public long dispatchEndTime { get { return EndTime; } set { EndTime = value; } }
       public long EndTime {
         get {
           return endTime_;
@@ -193,6 +209,10 @@ namespace com.elvitix.mo.message
       public bool HasLevel {
         get{ return hasLevel; }
       }
+      public int taskLevel { get { return Level; } set { Level = value; } }
+      public int missionLevel { get { return Level; } set { Level = value; } }
+      public int level { get { return Level; } set { Level = value; } }
+      public int recommadvel { get { return Level; } set { Level = value; } }
       public int Level {
         get {
            return level_;
@@ -233,6 +253,7 @@ namespace com.elvitix.mo.message
       public bool HasRate {
         get{ return hasRate; }
       }
+      public int successRate { get { return Rate; } set { Rate = value; } }
       public int Rate {
         get {
           return rate_;
@@ -253,6 +274,8 @@ namespace com.elvitix.mo.message
       public bool HasStatus {
         get{ return hasStatus; }
       }
+      public int state { get { return Status; } set { Status = value; } }
+      public int status { get { return Status; } set { Status = value; } }
       public int Status {
         get {
            return status_;

@@ -38,6 +38,8 @@ namespace com.elvitix.mo.message
       #endregion
 
       //base procedure
+      /// <summary>One message is one piece of equipment.</summary>
+      public int count { get { return 1; } }
       public EquipmentInfo() {
       }
 
@@ -52,6 +54,13 @@ namespace com.elvitix.mo.message
       public bool HasId {
         get{ return hasId; }
       }
+      public string oID { get { return Id; } set { Id = value; } }
+      public string mUDID { get { return Id; } set { Id = value; } }
+      public string UID { get { return Id; } set { Id = value; } }
+      public string uniqueId { get { return Id; } set { Id = value; } }
+      public string uid { get { return Id; } set { Id = value; } }
+      public string _id_str { get { return Id; } set { Id = value; } }
+      public string ࠉ { get { return Id; } set { Id = value; } }
       public string Id {
         get {
           return id_;
@@ -72,6 +81,17 @@ namespace com.elvitix.mo.message
       public bool HasEquipID {
         get{ return hasEquipID; }
       }
+      public int templateID { get { return EquipID; } set { EquipID = value; } }
+      public int itemId { get { return EquipID; } set { EquipID = value; } }
+      public int dataID { get { return EquipID; } set { EquipID = value; } }
+      public int EquipId { get { return EquipID; } set { EquipID = value; } }
+      public int equipId { get { return EquipID; } set { EquipID = value; } }
+      public int dbID { get { return EquipID; } set { EquipID = value; } }
+      public int ࡅ { get { return EquipID; } set { EquipID = value; } }
+      public int mID { get { return EquipID; } set { EquipID = value; } }
+      public int Name { get { return EquipID; } set { EquipID = value; } }
+      public int type { get { return EquipID; } set { EquipID = value; } }
+      public int sid { get { return EquipID; } set { EquipID = value; } }
       public int EquipID {
         get {
           return equipID_;
@@ -92,6 +112,10 @@ namespace com.elvitix.mo.message
       public bool HasAffixJson {
         get{ return hasAffixJson; }
       }
+      public string itemJsonStr { get { return AffixJson; } set { AffixJson = value; } }
+      public string oev { get { return AffixJson; } set { AffixJson = value; } }
+      public string mXilian { get { return AffixJson; } set { AffixJson = value; } }
+      public string Xilian { get { return AffixJson; } set { AffixJson = value; } }
       public string AffixJson {
         get {
           return affixJson_;
@@ -112,6 +136,9 @@ namespace com.elvitix.mo.message
       public bool HasLevel {
         get{ return hasLevel; }
       }
+      public int forgelv { get { return Level; } set { Level = value; } }
+      public int oex { get { return Level; } set { Level = value; } }
+      public int mLevel { get { return Level; } set { Level = value; } }
       public int Level {
         get {
           return level_;
@@ -132,6 +159,8 @@ namespace com.elvitix.mo.message
       public bool HasHeroID {
         get{ return hasHeroID; }
       }
+      public int actorIndex { get { return HeroID; } set { HeroID = value; } }
+      public int producingPosition { get { return HeroID; } set { HeroID = value; } }
       public int HeroID {
         get {
           return heroID_;
@@ -152,6 +181,7 @@ namespace com.elvitix.mo.message
       public bool HasEnchantLV {
         get{ return hasEnchantLV; }
       }
+      public int refineLevel { get { return EnchantLV; } set { EnchantLV = value; } }
       public int EnchantLV {
         get {
           return enchantLV_;
@@ -172,6 +202,9 @@ namespace com.elvitix.mo.message
       public bool HasGem {
         get{ return hasGem; }
       }
+      public string gems { get { return Gem; } set { Gem = value; } }
+      public string ofb { get { return Gem; } set { Gem = value; } }
+      public string mGem { get { return Gem; } set { Gem = value; } }
       public string Gem {
         get {
           return gem_;

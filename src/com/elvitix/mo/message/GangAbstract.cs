@@ -313,6 +313,8 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int mContribution { get { return contribution; } set { contribution = value; } }
+        public int m_iContribution { get { return contribution; } set { contribution = value; } }
         public int contribution
         {
             get => 
@@ -329,6 +331,8 @@ namespace com.elvitix.mo.message
                 _hasContribution;
         }
 
+        public string notice { get { return Declaration; } set { Declaration = value; } }
+        public string purpose { get { return Declaration; } set { Declaration = value; } }
         public string Declaration
         {
             get => 
@@ -367,6 +371,9 @@ namespace com.elvitix.mo.message
                 _hasGangId;
         }
 
+        public int gid { get { return gangId; } set { gangId = value; } }
+        public int guildid { get { return gangId; } set { gangId = value; } }
+        public int id { get { return gangId; } set { gangId = value; } }
         public int gangId
         {
             get => 
@@ -383,6 +390,9 @@ namespace com.elvitix.mo.message
                 _hasLimit_lv;
         }
 
+        public int limitLv { get { return limit_lv; } set { limit_lv = value; } }
+        public int limitlv { get { return limit_lv; } set { limit_lv = value; } }
+        public int needLV { get { return limit_lv; } set { limit_lv = value; } }
         public int limit_lv
         {
             get => 
@@ -399,6 +409,8 @@ namespace com.elvitix.mo.message
                 _hasLv;
         }
 
+        public int level { get { return lv; } set { lv = value; } }
+        public int m_iLevel { get { return lv; } set { lv = value; } }
         public int lv
         {
             get => 
@@ -415,6 +427,10 @@ namespace com.elvitix.mo.message
                 _hasMemberCount;
         }
 
+        public int membernum { get { return memberCount; } set { memberCount = value; } }
+        public int membership { get { return memberCount; } set { memberCount = value; } }
+        public int m_iMemberCount { get { return memberCount; } set { memberCount = value; } }
+        public int m_iCurMemberCount { get { return memberCount; } set { memberCount = value; } }
         public int memberCount
         {
             get => 
@@ -431,6 +447,10 @@ namespace com.elvitix.mo.message
                 _hasName;
         }
 
+        public string name { get { return Name; } set { Name = value; } }
+        public string gangName { get { return Name; } set { Name = value; } }
+        public string m_sName { get { return Name; } set { Name = value; } }
+        public string m_sShortName { get { return Name; } set { Name = value; } }
         public string Name
         {
             get => 
@@ -447,6 +467,7 @@ namespace com.elvitix.mo.message
                 _hasPoint;
         }
 
+        public int gangHeat { get { return point; } set { point = value; } }
         public int point
         {
             get => 
@@ -463,6 +484,9 @@ namespace com.elvitix.mo.message
                 _hasPresident;
         }
 
+        public string chiefname { get { return President; } set { President = value; } }
+        public string presidentName { get { return President; } set { President = value; } }
+        public string m_sRulerName { get { return President; } set { President = value; } }
         public string President
         {
             get => 
@@ -479,6 +503,7 @@ namespace com.elvitix.mo.message
                 _hasServer;
         }
 
+        public string serverName { get { return Server; } set { Server = value; } }
         public string Server
         {
             get => 

@@ -512,9 +512,11 @@ namespace com.elvitix.mo.message {
     private int memoizedSerializedSize = -1;
     public const int FIGHTTYPESFIELD_NUMBER = 1;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangBattleFightType> fighttypes_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangBattleFightType>();
+    public scg::IList<global::com.elvitix.mo.message.GangBattleFightType> tableDatas { get { return FighttypesList; } }
     public scg::IList<global::com.elvitix.mo.message.GangBattleFightType> FighttypesList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(fighttypes_); }
     }
+    public int count { get { return FighttypesCount; } }
     public int FighttypesCount {
       get { return fighttypes_.Count; }
     }

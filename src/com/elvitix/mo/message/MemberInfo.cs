@@ -60,6 +60,9 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int id { get { return Pid; } set { Pid = value; } }
+		public int ࢆ { get { return Pid; } set { Pid = value; } }
+		public int playerID { get { return Pid; } set { Pid = value; } }
 		public int Pid {
 			get {
 				return pid_;
@@ -75,12 +78,15 @@ namespace com.elvitix.mo.message {
 			this.pid_ = value;
 		}
 
+		public bool hasPlayerName { get { return HasName; } }
 		public bool HasName {
 			get {
 				return hasName;
 			}
 		}
 
+		public string playerName { get { return Name; } set { Name = value; } }
+		public string ࡸ { get { return Name; } set { Name = value; } }
 		public string Name {
 			get {
 				return name_;
@@ -105,6 +111,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int owv { get { return Force; } set { Force = value; } }
 		public int Force {
 			get {
 				return force_;
@@ -126,6 +133,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int owx { get { return Lv; } set { Lv = value; } }
 		public int Lv {
 			get {
 				return lv_;
@@ -141,12 +149,16 @@ namespace com.elvitix.mo.message {
 			this.lv_ = value;
 		}
 
+		public bool hasGangTitle { get { return HasTitle; } }
 		public bool HasTitle {
 			get {
 				return hasTitle;
 			}
 		}
 
+		public int owy { get { return Title; } set { Title = value; } }
+		public int gang_title { get { return Title; } set { Title = value; } }
+		public int gangTitle { get { return Title; } set { Title = value; } }
 		public int Title {
 			get {
 				return title_;
@@ -183,12 +195,14 @@ namespace com.elvitix.mo.message {
 			this.onlineState_ = value;
 		}
 
+		public bool owz { get { return HasLastLogoutTime; } }
 		public bool HasLastLogoutTime {
 			get {
 				return hasLastLogoutTime;
 			}
 		}
 
+		public long oxa { get { return LastLogoutTime; } set { LastLogoutTime = value; } }
 		public long LastLogoutTime {
 			get {
 				return lastLogoutTime_;
@@ -204,12 +218,14 @@ namespace com.elvitix.mo.message {
 			this.lastLogoutTime_ = value;
 		}
 
+		public bool hasTotalGangContribution { get { return HasHisContribution; } }
 		public bool HasHisContribution {
 			get {
 				return hasHisContribution;
 			}
 		}
 
+		public int totalGangContribution { get { return HisContribution; } set { HisContribution = value; } }
 		public int HisContribution {
 			get {
 				return hisContribution_;

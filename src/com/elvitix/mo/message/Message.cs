@@ -175,6 +175,13 @@ namespace com.elvitix.mo.message {
       get { return hasId; }
     }
     public int heroId { get { return Id; } }
+    public int heroID { get { return Id; } set { Id = value; } }
+    public int heroNid { get { return Id; } set { Id = value; } }
+    public int m_Tid { get { return Id; } set { Id = value; } }
+    public int HeroBinID { get { return Id; } set { Id = value; } }
+    public int dopplegangerTempId { get { return Id; } set { Id = value; } }
+    public int model { get { return Id; } set { Id = value; } }
+    public int uid { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -187,6 +194,9 @@ namespace com.elvitix.mo.message {
     public bool HasLv {
       get { return hasLv; }
     }
+    public int level { get { return Lv; } set { Lv = value; } }
+    public int m_Level { get { return Lv; } set { Lv = value; } }
+    public int Level { get { return Lv; } set { Lv = value; } }
     public int Lv {
       get { return lv_; }
       set { SetLv(value); }
@@ -199,6 +209,10 @@ namespace com.elvitix.mo.message {
     public bool HasStar {
       get { return hasStar; }
     }
+    public int Quality { get { return Star; } set { Star = value; } }
+    public int quality { get { return Star; } set { Star = value; } }
+    public int star { get { return Star; } set { Star = value; } }
+    public int mWakeup { get { return Star; } set { Star = value; } }
     public int Star {
       get { return star_; }
       set { SetStar(value); }
@@ -211,6 +225,9 @@ namespace com.elvitix.mo.message {
     public bool HasForce {
       get { return hasForce; }
     }
+    public int attPower { get { return Force; } set { Force = value; } }
+    public int m_force { get { return Force; } set { Force = value; } }
+    public int forceDisplay { get { return Force; } set { Force = value; } }
     public int Force {
       get { return force_; }
       set { SetForce(value); }
@@ -235,6 +252,8 @@ namespace com.elvitix.mo.message {
     public bool HasEquips {
       get { return hasEquips; }
     }
+    public string equipLst { get { return Equips; } set { Equips = value; } }
+    public string equips { get { return Equips; } set { Equips = value; } }
     public string Equips {
       get { return equips_; }
       set { SetEquips(value); }
@@ -247,6 +266,8 @@ namespace com.elvitix.mo.message {
     public bool HasTalent {
       get { return hasTalent; }
     }
+    public string m_Talents { get { return Talent; } set { Talent = value; } }
+    public string talents { get { return Talent; } set { Talent = value; } }
     public string Talent {
       get { return talent_; }
       set { SetTalent(value); }
@@ -904,11 +925,17 @@ namespace com.elvitix.mo.message {
     
     private int memoizedSerializedSize = -1;
 
+    /// <summary>The operation types under the names the local arena opponent uses.</summary>
+    public enum Command { opLineupReady = OpID.op_ready, opShowHeros = OpID.op_choseHero, opChooseHero = OpID.op_choseResult, opReady = OpID.op_battleready, opChoosePetBegin = OpID.op_chsArtifact }
+    /// <summary>Number the local arena opponent gives its commands; not on the wire.</summary>
+    public int mIndex { get; set; }
     public OpCommand() { }
     
     public bool HasOpType {
       get { return hasOpType; }
     }
+    public int opID { get { return OpType; } set { OpType = value; } }
+    public int mCommand { get { return OpType; } set { OpType = value; } }
     public int OpType {
       get { return opType_; }
       // The OpType setter goes through SetId, which sets hasOpType and opType_, so field 1 is
@@ -923,6 +950,8 @@ namespace com.elvitix.mo.message {
     public bool HasFrom {
       get { return hasFrom; }
     }
+    public int fromSeat { get { return From; } set { From = value; } }
+    public int mModulePrefix { get { return From; } set { From = value; } }
     public int From {
       get { return from_; }
       set { SetFrom(value); }
@@ -932,9 +961,11 @@ namespace com.elvitix.mo.message {
       from_ = value;
     }
     
+    public IList<int> objList { get { return TargetList; } }
     public IList<int> TargetList {
       get { return pbc::Lists.AsReadOnly(target_); }
     }
+    public int objCount { get { return TargetCount; } }
     public int TargetCount {
       get { return target_.Count; }
     }
@@ -946,9 +977,13 @@ namespace com.elvitix.mo.message {
 		    target_.Add(value);
     }
 
+    public IList<global::com.elvitix.mo.message.ChsObjDetail> objDetailList { get { return ObjDetailList; } }
+    public IList<global::com.elvitix.mo.message.ChsObjDetail> mObjs { get { return ObjDetailList; } }
     public IList<global::com.elvitix.mo.message.ChsObjDetail> ObjDetailList {
       get { return pbc::Lists.AsReadOnly(objDetail_); }
     }
+    public int objDetailCount { get { return ObjDetailCount; } }
+    public int mObjLen { get { return ObjDetailCount; } }
     public int ObjDetailCount {
       get { return objDetail_.Count; }
     }
@@ -963,6 +998,8 @@ namespace com.elvitix.mo.message {
     public bool HasInFlags {
       get { return hasInFlags; }
     }
+    public int flags { get { return InFlags; } set { InFlags = value; } }
+    public int mFlags { get { return InFlags; } set { InFlags = value; } }
     public int InFlags {
       get { return inFlags_; }
       // The InFlags setter goes through SetFlags, which sets hasInFlags.
@@ -976,6 +1013,7 @@ namespace com.elvitix.mo.message {
     public bool HasDelayTime {
       get { return hasDelayTime; }
     }
+    public int delay { get { return DelayTime; } set { DelayTime = value; } }
     public int DelayTime {
       get { return delayTime_; }
       set { SetDelayTime(value); }

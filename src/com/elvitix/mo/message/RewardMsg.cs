@@ -31,11 +31,22 @@ namespace com.elvitix.mo.message
       /// views, so elements are added only through the Add methods.
       /// </summary>
       private PopsicleList<AttStruct> playerAttArray_ = new PopsicleList<AttStruct>();
+      public System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> GetTasks_updateList() { return SDatasList; }
+      public IList<AttStruct> attList { get { return PlayerAttArrayList; } }
+      public IList<AttStruct> AttList { get { return PlayerAttArrayList; } }
+      public IList<AttStruct> ogk { get { return PlayerAttArrayList; } }
       public IList<AttStruct> PlayerAttArrayList
       {
           // Read-only wrapper over the live list, so later Add calls show through it.
           get { return Lists.AsReadOnly(playerAttArray_); }
       }
+      public int attListCount { get { return PlayerAttArrayCount; } }
+      public int attType { get { return PlayerAttArrayCount; } }
+      public int playerAttArrayCount { get { return PlayerAttArrayCount; } }
+      public int lAttDataCount { get { return PlayerAttArrayCount; } }
+      public int PlayerAttCount { get { return PlayerAttArrayCount; } }
+      public int PlayerNum { get { return PlayerAttArrayCount; } }
+      public int ogl { get { return PlayerAttArrayCount; } }
       public int PlayerAttArrayCount
       {
           get { return playerAttArray_.Count; }
@@ -61,10 +72,20 @@ namespace com.elvitix.mo.message
 
       #region ItemList
       private PopsicleList<ItemInfo> itemList_ = new PopsicleList<ItemInfo>();
+      public IList<ItemInfo> itemList { get { return ItemListList; } }
+      public IList<ItemInfo> ItemsList { get { return ItemListList; } }
+      public IList<ItemInfo> ogm { get { return ItemListList; } }
       public IList<ItemInfo> ItemListList
       {
           get { return Lists.AsReadOnly(itemList_); }
       }
+      public int itemListCount { get { return ItemListCount; } }
+      public int itemsType { get { return ItemListCount; } }
+      public int itemCount { get { return ItemListCount; } }
+      public int ItemCount { get { return ItemListCount; } }
+      public int ItemsCount { get { return ItemListCount; } }
+      public int itemNum { get { return ItemListCount; } }
+      public int ࡒ { get { return ItemListCount; } }
       public int ItemListCount
       {
           get { return itemList_.Count; }
@@ -88,10 +109,17 @@ namespace com.elvitix.mo.message
 
       #region EquipList
       private PopsicleList<EquipmentInfo> equipList_ = new PopsicleList<EquipmentInfo>();
+      public IList<EquipmentInfo> equipList { get { return EquipListList; } }
+      public IList<EquipmentInfo> EquipList { get { return EquipListList; } }
       public IList<EquipmentInfo> EquipListList
       {
           get { return Lists.AsReadOnly(equipList_); }
       }
+      public int equipListCount { get { return EquipListCount; } }
+      public int equipType { get { return EquipListCount; } }
+      public int equipCount { get { return EquipListCount; } }
+      public int EquipCount { get { return EquipListCount; } }
+      public int equipNum { get { return EquipListCount; } }
       public int EquipListCount
       {
           get { return equipList_.Count; }
@@ -115,10 +143,15 @@ namespace com.elvitix.mo.message
 
       #region HeroList
       private PopsicleList<RewardHero> heroList_ = new PopsicleList<RewardHero>();
+      public IList<RewardHero> HeroList { get { return HeroListList; } }
       public IList<RewardHero> HeroListList
       {
           get { return Lists.AsReadOnly(heroList_); }
       }
+      public int heroListCount { get { return HeroListCount; } }
+      public int heroType { get { return HeroListCount; } }
+      public int heroCount { get { return HeroListCount; } }
+      public int heroNum { get { return HeroListCount; } }
       public int HeroListCount
       {
           get { return heroList_.Count; }
@@ -142,10 +175,13 @@ namespace com.elvitix.mo.message
 
       #region ArtifactInfo
       private PopsicleList<ArtifactInfo> artifactInfo_ = new PopsicleList<ArtifactInfo>();
+      public IList<ArtifactInfo> ArtifactList { get { return ArtifactInfoList; } }
       public IList<ArtifactInfo> ArtifactInfoList
       {
           get { return Lists.AsReadOnly(artifactInfo_); }
       }
+      public int artifactType { get { return ArtifactInfoCount; } }
+      public int ArtifactCount { get { return ArtifactInfoCount; } }
       public int ArtifactInfoCount
       {
           get { return artifactInfo_.Count; }
@@ -170,6 +206,8 @@ namespace com.elvitix.mo.message
       {
           get { return Lists.AsReadOnly(heroAttArray_); }
       }
+      public int HeroNum { get { return HeroAttArrayCount; } }
+      public int PlayerHeroAttCount { get { return HeroAttArrayCount; } }
       public int HeroAttArrayCount
       {
           get { return heroAttArray_.Count; }
@@ -177,6 +215,7 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 英雄四属性
       /// </summary>
+      public HeroAtt GetPlayerHeroAtt(int index) { return GetHeroAttArray(index); }
       public HeroAtt GetHeroAttArray(int index)
       {
           return heroAttArray_[index];
@@ -196,10 +235,12 @@ namespace com.elvitix.mo.message
       /// Named integer values carried with the reward, one SDataStruct per entry.
       /// </summary>
       private PopsicleList<SDataStruct> sDatas_ = new PopsicleList<SDataStruct>();
+      public IList<SDataStruct> ResSummary { get { return SDatasList; } }
       public IList<SDataStruct> SDatasList
       {
           get { return Lists.AsReadOnly(sDatas_); }
       }
+      public int tasks_update_Count { get { return SDatasCount; } }
       public int SDatasCount
       {
           get { return sDatas_.Count; }

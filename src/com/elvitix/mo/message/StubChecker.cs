@@ -907,12 +907,15 @@ namespace com.elvitix.mo.message
     /// </summary>
     public enum OpID
     {
+        op_Ready = op_ready,
         op_ready               = 0x01 , // 11101只同步阵容信息，战斗不开始，战斗开始后不使用这条协议
         op_choseHero           = 0x02 , // 玩家选择英雄
+        op_chsHero = op_choseResult,
         op_choseResult         = 0x03 , // 选择结果
         op_battleready         = 0x04 ,
         op_fight_ready         = 0x05 ,
         op_start_fight         = 0x06 ,
+        op_choseGiveup = op_chsHero_runaway,
         op_chsHero_runaway     = 0x07 , // 对方放弃选择英雄
         op_chsArtifact         = 0x08 , // 选择神器
         op_enterRoomTimeout    = 0x09 , // 竞技场玩家进入战斗超时
