@@ -45,6 +45,14 @@ public class ActivityObject
 
 		public string Target => target;
 
+		public GoActionType goAction => type;
+
+		public GoActionType goactiontype => type;
+
+		public GoActionType mvr => type;
+
+		public string windowToEnter => target;
+
 		/// <summary>
 		/// A null token means no action. Otherwise "action" must name a GoActionType, and "gap" is
 		/// a comma-separated list of hours, e.g. "2,4" gives Gaps {2,4}.
@@ -182,6 +190,77 @@ public class ActivityObject
 			callbackUpdate = value;
 		}
 	}
+
+	// The activity's values under the names callers use.
+	public ActivityUpdateCallback Callback
+	{
+		get { return callbackUpdate; }
+		set { callbackUpdate = value; }
+	}
+
+	public ActivityUpdateCallback eventListener
+	{
+		get { return callbackUpdate; }
+		set { callbackUpdate = value; }
+	}
+
+	public ActivityStatement _State => state;
+
+	public ActivityStatement mStatement => state;
+
+	public ActivityStatement ࢂ => state;
+
+	public ActivityCfg _Data => config;
+
+	public ActivityCfg cfgData => config;
+
+	public ActivityCfg mActivityData => config;
+
+	public ActivityCfg data => config;
+
+	public ActivityCfg mvc => config;
+
+	public int mActivityId => ID;
+
+	public int ࠋ => ID;
+
+	public ActivityType ࡇ => type;
+
+	public string mvb => Name;
+
+	public ActivityNode mva => node;
+
+	public FBStruct[] fbInfos => fbs;
+
+	public FBStruct[] ࠈ => fbs;
+
+	public int currentFbId
+	{
+		get { return ChallengeIndex; }
+		set { ChallengeIndex = value; }
+	}
+
+	public int ࠉ
+	{
+		get { return ChallengeIndex; }
+		set { ChallengeIndex = value; }
+	}
+
+	public FBStruct currFuben => CurrentFb;
+
+	public FBStruct mvp => CurrentFb;
+
+	public TaskReward[] ࠑ => rewards;
+
+	public GoAction actionData => goAction;
+
+	public GoAction actionDetails => goAction;
+
+	public GoAction ࣀ => goAction;
+
+	public int choices => RemainingCount;
+
+	public int mvg => RemainingCount;
 
 	public int ID => Config.ID;
 

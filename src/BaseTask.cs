@@ -291,6 +291,61 @@ public class BaseTask
 		set { State = value; }
 	}
 
+	// The task's values under the names callers use.
+	public TaskState TheState { get { return State; } }
+	public TaskState taskState { get { return State; } }
+	public TaskState uiState { get { return State; } }
+	public TaskState m_State { get { return State; } }
+	public TaskState statement { get { return State; } }
+	public TaskState ࢥ { get { return State; } }
+	public bool isComplete { get { return State >= TaskState.complish; } }
+	public MissionBase data { get { return Data; } }
+	public MissionBase Config { get { return Data; } }
+	public MissionBase config { get { return Data; } }
+	public MissionBase m_Config { get { return Data; } }
+	public MissionBase TaskMeta { get { return Data; } }
+	public MissionBase TheFileData { get { return Data; } }
+	public MissionBase row { get { return Data; } }
+	public MissionBase mRawData { get { return Data; } }
+	public MissionBase rawData { get { return Data; } }
+	public MissionBase taskInfo { get { return Data; } }
+	public MissionBase myq { get { return Data; } }
+	public string Name { get { return TName; } }
+	public string ࢻ { get { return TName; } }
+	public TaskReward[] rewards { get { return Rewards; } }
+	public TaskReward[] RewardArray { get { return Rewards; } }
+	public TaskReward[] taskReward { get { return Rewards; } }
+	public TaskReward[] ࠑ { get { return Rewards; } }
+	public TaskGroup taskGroup { get { return Group; } }
+	public TaskGroup myy { get { return Group; } }
+	public TaskGroup missionType { get { return Group; } }
+	public TaskGroup TaskModel { get { return Group; } }
+	public bool CanTaskJump { get { return HasSuggestion; } }
+	public bool HasDirection { get { return HasSuggestion; } }
+	public ItemPathWindow.LeadPathExecutor TaskJumpAction { get { return LeadPath; } }
+	public ItemPathWindow.LeadPathExecutor PathExecutor { get { return LeadPath; } }
+	public List<string> beginTaskIds { get { return Properties; } }
+	public List<string> requiredDataIds { get { return ComplishProperties; } }
+
+	/// <summary>
+	/// A task whose expressions loaded can begin; it triggers while its stat expression holds and
+	/// is completed while its complish expression holds.
+	/// </summary>
+	public bool CanBegin()
+	{
+		return !HasError;
+	}
+
+	public bool CanTrigger()
+	{
+		return m_statExpression;
+	}
+
+	public bool IsCompleted()
+	{
+		return m_complishExpression;
+	}
+
 	/// <summary>
 	/// Gets the reward.
 	/// </summary>

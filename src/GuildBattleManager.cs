@@ -619,6 +619,46 @@ public class GuildBattleManager
         }
     }
 
+    // The manager's values under the names the windows use.
+    public OnDataChange OnDataChangeHandler { get { return m_OnDataChange; } set { m_OnDataChange = value; } }
+    public OnDataChange OnDataChange_e { get { return m_OnDataChange; } set { m_OnDataChange = value; } }
+    public OnDataChange onDataChange { get { return m_OnDataChange; } set { m_OnDataChange = value; } }
+    public OnDataChange dataChange { get { return m_OnDataChange; } set { m_OnDataChange = value; } }
+    public SCGangBattleMatch matchInfo { get { return m_SCMatch; } }
+    public SCGangBattleInfo memberInfo { get { return m_gbInfo; } }
+    public SCGangBattleInfo mInfoData { get { return m_gbInfo; } }
+    public GangBattleStatus status { get { return m_GangBattleStatus; } }
+    public GangBattleStatus mStatus { get { return m_GangBattleStatus; } }
+    public GangBattleStatus gangBattleStatus { get { return m_GangBattleStatus; } }
+    public GangBattleStatus battleStatus { get { return m_GangBattleStatus; } set { m_GangBattleStatus = value; } }
+    public StatusChangeType lastSignUpSatus { get { return m_StatusChangeType; } }
+    public bool onFight { get { return m_GangBattleStatus == GangBattleStatus.fight; } }
+    public bool mIsAciveInBattle { get { return IsBattling; } }
+    public int curRound { get { return m_iCurListIdx; } }
+    public int battleIndex { get { return m_iCurListIdx; } }
+    public int maxRound { get { return m_iBroadcastGap; } }
+    public DateTime[] statusTime { get { return FightingTimes; } }
+    public DateTime[] roundTime { get { return DestoryShows; } }
+    public int fightTime { get { return m_iVoteTime; } }
+    public int waitTime { get { return m_iVoteTime; } }
+    public int destroyTime { get { return m_iDestoryGap; } }
+    public DateTime xunhuanMatchOver { get { return m_MatchingTime; } }
+    public DateTime xunhuanMatchResult { get { return m_DestoryTime; } }
+    public string poem { get { return m_sPoem; } }
+    public int winGangId { get { return m_iWinGangId; } }
+    public int cityid { get { return m_iGroupID; } }
+    public int cityID { get { return m_iGroupID; } }
+    public int attackCity { get { return m_iGroupID; } }
+    public int enemyState { get { return m_iVSGroupID; } }
+    public long attackGangHP { get { return m_LeftGangHP; } set { m_LeftGangHP = value; } }
+    public long defenceGangHP { get { return m_RightGangHP; } set { m_RightGangHP = value; } }
+    public HashSet<int> occupyCity { get { return m_VotedCitys; } }
+    public List<GangBattleVoteInfo> voteInfoList { get { return m_VoteSummary; } }
+    public Dictionary<int, List<GwCityList>> mCityList { get { return m_CityInfo; } }
+    //地图上已摧毁的州(按钮不可点)与已播放过摧毁动画的州
+    public List<int> destroyStateList = new List<int>();
+    public List<int> destroyedStateList = new List<int>();
+
     //获取消息对象值-------------------------------------------
     public SCGangBattleMatch SCMatch
     {

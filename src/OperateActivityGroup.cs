@@ -188,6 +188,28 @@ public class OperateActivityGroup
         m_showCurrentStatus = data.groupType == 20;
     }
 
+    // The group's values under the names callers use.
+    public int ChildLength { get { return childCount; } }
+    public int mCount { get { return childCount; } }
+    public int groupId { get { return groupType; } }
+    public int mId { get { return groupType; } }
+    public int m_GroupId { get { return groupType; } }
+    public int type { get { return groupType; } }
+    public int ActivityKindID { get { return groupType; } }
+    public string title { get { return name; } }
+    public string m_GroupTitle { get { return name; } }
+    public TimeRange Range { get { return timeRange; } }
+    public TimeRange time { get { return timeRange; } }
+    public OperateActivityGroup m_ActivityData { get { return this; } }
+    public bool IsInDuration { get { return isCurrInTimeRange; } }
+    public bool isIn { get { return isCurrInTimeRange; } }
+    public bool mInOpenTime { get { return isCurrInTimeRange; } }
+    public bool IsJoined { get { return openCondition; } }
+    public bool admitted { get { return openCondition; } }
+    public bool isOpen { get { return openCondition; } }
+    public bool isSwitchOpen { get { return openCondition; } }
+    public bool isSupported { get { return openCondition; } }
+
     // 活动名称
     public string name
     {

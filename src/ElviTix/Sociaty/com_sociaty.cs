@@ -288,6 +288,44 @@ namespace ElviTix.Sociaty{
 
 
 
+		// The beast's values under the names callers use.
+		public OnDataChange DataChange { get { return DataChanged; } set { DataChanged = value; } }
+		public OnDataChange DataChangeEvent { get { return DataChanged; } set { DataChanged = value; } }
+		public OnDataChange OnDataChangeComplete { get { return DataChanged; } set { DataChanged = value; } }
+		public OnDataChange dataChange { get { return DataChanged; } set { DataChanged = value; } }
+		public OnDataChange onDataChange { get { return DataChanged; } set { DataChanged = value; } }
+		public OnDataChange on_data_change { get { return DataChanged; } set { DataChanged = value; } }
+		public OnDataChange update_cb { get { return DataChanged; } set { DataChanged = value; } }
+		public WorldBoss worldBoss { get { return boss; } }
+		public WorldBoss worldBossInfo { get { return boss; } }
+		public WorldBoss mSociatyBoss { get { return boss; } }
+		public WorldBoss m_info { get { return boss; } }
+		public TableUtility.SocMachineBeast mBeastData { get { return beastTable; } set { beastTable = value; } }
+		public TableUtility.SocMachineBeast table { get { return beastTable; } }
+		public TableUtility.SocMachineBeast beast_data { get { return beastTable; } }
+		public int mBeastLv { get { return Level; } }
+		public int level { get { return Level; } }
+		public int lv { get { return Level; } }
+		public string mBossName { get { return Name; } }
+		public int mCurExperience { get { return experience; } set { experience = value; } }
+		public int mMaxExperience { get { return UpgradeExp; } }
+		public int mDarkFireMaxCount { get { return RaiseLimit; } }
+		public Dictionary<int,PlayerAttackInfo> m_PlayersAttackInfo { get { return playerAttacks; } }
+		public List<com.elvitix.mo.message.RaiseRecordInfo> m_record_log_list { get { return raiseRecords; } }
+		public List<TaskReward> chatRewardList { get { return rewards; } }
+		public List<TaskReward> cur_beast_raise_reward_list { get { return rewards; } set { rewards = value; } }
+		public bool mHasCanDonate { get { return showRaiseTip; } }
+		public bool need_raise_again { get { return showRaiseTip; } set { ShowRaiseTip = value; } }
+		public string[] donateItemIcon { get { return DropPackIconAndBox; } }
+		public int mDonateItemID { get { return dropPackId; } }
+		public int mCanDonateCount { get { return donateCoin; } }
+		public long bossEndTime { get { return bossTime; } }
+		public long servicdTime { get { return bossTime; } }
+		public long mFirstOpenTime { get { return bossTime; } }
+		public DateTime updTime { get { return BossLocalTime; } }
+		public DateTime mOpenTime { get { return BossLocalTime; } }
+		public DateTime openReadyTime { get { return DailyResetLocalTime; } }
+
 		private com.elvitix.mo.message.GBossState bossState;//战场状态
 		
 		private WorldBoss boss;
