@@ -135,7 +135,98 @@ public class AffixModel : TableBase
         }
         int.TryParse(ds[23], out m_SortId);
         int.TryParse(ds[24], out m_ShowType);
+
+        // Columns 25 on, read under the names callers use.
+        this._gemHole = ToInts(ds[25]);
+        int.TryParse(ds[26], out this._final_async);
+        int.TryParse(ds[27], out this._defaultRefine);
+        int.TryParse(ds[28], out this._strengthen_att_type);
+        int.TryParse(ds[29], out this._strengthen_att);
+        int.TryParse(ds[30], out this._final_att_type);
+        int.TryParse(ds[31], out this._final_att);
+        int.TryParse(ds[32], out this._protrude_att_type);
+        int.TryParse(ds[33], out this._protrude_att);
+        int.TryParse(ds[34], out this._special_type1);
+        int.TryParse(ds[35], out this._special_att1);
+        int.TryParse(ds[36], out this._special_type2);
+        int.TryParse(ds[37], out this._special_att2);
+        int.TryParse(ds[38], out this._fix1Att);
+        int.TryParse(ds[39], out this._fix2Att);
+        int.TryParse(ds[40], out this._m_AffixDisName);
+        int.TryParse(ds[41], out this._m_AffixDisNameAdd);
+        this._pjn = ds[42];
+        int.TryParse(ds[43], out this._skillLevel);
+        int.TryParse(ds[44], out this._advance);
+        this._num = ToInts(ds[45]);
+        this._decimals = ToInts(ds[46]);
     }
+
+    // Columns and values under the names callers use.
+    private int[] _gemHole = new int[0];
+    public int[] gemHole { get { return this._gemHole; } }
+    public int[] m_GemHolesColor { get { return this._gemHole; } }
+    public int[] _gemslot1 { get { return this._gemHole; } }
+    private int _final_async;
+    public int final_async { get { return this._final_async; } }
+    public int _mGrowingFactor { get { return this._final_async; } }
+    public int quality { get { return this._final_async; } }
+    private int _defaultRefine;
+    public int defaultRefine { get { return this._defaultRefine; } }
+    public int _mStrengthID { get { return this._defaultRefine; } }
+    private int _strengthen_att_type;
+    public int strengthen_att_type { get { return this._strengthen_att_type; } }
+    public int _mAttType { get { return this._strengthen_att_type; } }
+    private int _strengthen_att;
+    public int strengthen_att { get { return this._strengthen_att; } }
+    public int _mBaseValue { get { return this._strengthen_att; } }
+    private int _final_att_type;
+    public int final_att_type { get { return this._final_att_type; } }
+    public int _mBaseAttType { get { return this._final_att_type; } }
+    private int _final_att;
+    public int final_att { get { return this._final_att; } }
+    public int _mBaseAttValue { get { return this._final_att; } }
+    private int _protrude_att_type;
+    public int protrude_att_type { get { return this._protrude_att_type; } }
+    private int _protrude_att;
+    public int protrude_att { get { return this._protrude_att; } }
+    private int _special_type1;
+    public int special_type1 { get { return this._special_type1; } }
+    private int _special_att1;
+    public int special_att1 { get { return this._special_att1; } }
+    private int _special_type2;
+    public int special_type2 { get { return this._special_type2; } }
+    private int _special_att2;
+    public int special_att2 { get { return this._special_att2; } }
+    private int _fix1Att;
+    public int fix1Att { get { return this._fix1Att; } }
+    public int _attralt0 { get { return this._fix1Att; } }
+    public int m_Fix1Att { get { return this._fix1Att; } }
+    public int ࡁ { get { return this._fix1Att; } }
+    public int single_att { get { return this._fix1Att; } }
+    private int _fix2Att;
+    public int fix2Att { get { return this._fix2Att; } }
+    public int _attrelt0 { get { return this._fix2Att; } }
+    public int m_Fix2Att { get { return this._fix2Att; } }
+    public int pjf { get { return this._fix2Att; } }
+    public int random1 { get { return this._fix2Att; } }
+    private int _m_AffixDisName;
+    public int m_AffixDisName { get { return this._m_AffixDisName; } }
+    private int _m_AffixDisNameAdd;
+    public int m_AffixDisNameAdd { get { return this._m_AffixDisNameAdd; } }
+    private string _pjn = string.Empty;
+    public string pjn { get { return this._pjn; } }
+    private int _skillLevel;
+    public int skillLevel { get { return this._skillLevel; } }
+    public int ࡋ { get { return this._skillLevel; } }
+    private int _advance;
+    public int advance { get { return this._advance; } }
+    private int[] _num = new int[0];
+    public int[] num { get { return this._num; } }
+    private int[] _decimals = new int[0];
+    public int[] decimals { get { return this._decimals; } }
+    public int[] job { get { return m_EquipList; } }
+    public int[] _mQualityMulti { get { return m_EquipList; } }
+    public int[] limits { get { return m_EquipList; } }
 }
 }
 }

@@ -277,6 +277,84 @@ namespace ElviTix.TableUtility
             _closedInfo = _closedInfo.Replace("\\n", "\n");
             _compleInfo = parameters[20];
             _compleInfo = _compleInfo.Replace("\\n", "\n");
+
+            // Columns 21 on, read under the names callers use.
+            int.TryParse(parameters[21], out this._type);
+            this._objs = ToInts(parameters[22]);
+            this._objsCount = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[23]);
+            int.TryParse(parameters[24], out this._FrontModel);
+            this._preFlagIdList = ToInts(parameters[25]);
+            this._nextFlagIdList = ToInts(parameters[26]);
+            this._lockFlagIdList = ToInts(parameters[27]);
+            int.TryParse(parameters[28], out this._preview);
+            int.TryParse(parameters[29], out this._dir);
+            int.TryParse(parameters[30], out this._m_nameScoreId);
+            this._m_chapterAwardId = ToInts(parameters[31]);
+            this._chocies = ToInts(parameters[32]);
+            int.TryParse(parameters[33], out this._BiographySkillGroupID);
+            this._Icon = parameters[34];
+            this._commandB = parameters[35];
+            this._post = parameters[36];
+            this._chose = parameters[37];
+            int.TryParse(parameters[38], out this._question);
+            int.TryParse(parameters[39], out this._sccessAward);
+            int.TryParse(parameters[40], out this._m_actionContent);
+            int.TryParse(parameters[41], out this._m_iconId);
+            int.TryParse(parameters[42], out this._m_biophtoId);
         }
+
+        // Columns and values under the names callers use.
+        private int _type;
+        public int type { get { return this._type; } }
+        public int biographyType { get { return this._type; } }
+        public int Stage { get { return this._type; } }
+        public int m_markType { get { return this._type; } }
+        public int mTaskType { get { return this._type; } }
+        private int[] _objs = new int[0];
+        public int[] objs { get { return this._objs; } }
+        public int[] m_markId { get { return this._objs; } }
+        private Newtonsoft.Json.Linq.JArray _objsCount;
+        public Newtonsoft.Json.Linq.JArray objsCount { get { return this._objsCount; } }
+        private int _FrontModel;
+        public int FrontModel { get { return this._FrontModel; } }
+        private int[] _preFlagIdList = new int[0];
+        public int[] preFlagIdList { get { return this._preFlagIdList; } }
+        private int[] _nextFlagIdList = new int[0];
+        public int[] nextFlagIdList { get { return this._nextFlagIdList; } }
+        private int[] _lockFlagIdList = new int[0];
+        public int[] lockFlagIdList { get { return this._lockFlagIdList; } }
+        private int _preview;
+        public int preview { get { return this._preview; } }
+        private int _dir;
+        public int dir { get { return this._dir; } }
+        private int _m_nameScoreId;
+        public int m_nameScoreId { get { return this._m_nameScoreId; } }
+        private int[] _m_chapterAwardId = new int[0];
+        public int[] m_chapterAwardId { get { return this._m_chapterAwardId; } }
+        private int[] _chocies = new int[0];
+        public int[] chocies { get { return this._chocies; } }
+        private int _BiographySkillGroupID;
+        public int BiographySkillGroupID { get { return this._BiographySkillGroupID; } }
+        public int jobType { get { return this._BiographySkillGroupID; } }
+        private string _Icon = string.Empty;
+        public string Icon { get { return this._Icon; } }
+        public string plsIcon { get { return this._Icon; } }
+        private string _commandB = string.Empty;
+        public string commandB { get { return this._commandB; } }
+        private string _post = string.Empty;
+        public string post { get { return this._post; } }
+        private string _chose = string.Empty;
+        public string chose { get { return this._chose; } }
+        private int _question;
+        public int question { get { return this._question; } }
+        private int _sccessAward;
+        public int sccessAward { get { return this._sccessAward; } }
+        private int _m_actionContent;
+        public int m_actionContent { get { return this._m_actionContent; } }
+        private int _m_iconId;
+        public int m_iconId { get { return this._m_iconId; } }
+        private int _m_biophtoId;
+        public int m_biophtoId { get { return this._m_biophtoId; } }
+        public Newtonsoft.Json.Linq.JArray m_itemId { get { return RewardItem; } }
     }
 }

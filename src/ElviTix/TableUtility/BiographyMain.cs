@@ -360,6 +360,110 @@ namespace ElviTix.TableUtility
             int.TryParse(parameters[25], out _hideNum);
             int.TryParse(parameters[26], out _difNum);
             int.TryParse(parameters[27], out _firstSettle);
+
+            // Columns 28 on, read under the names callers use.
+            int.TryParse(parameters[28], out this._maxChapterNum);
+            this._skillList = ToInts(parameters[29]);
+            this._m_unlockTeammates = ToInts(parameters[30]);
+            this._m_unlockItem = ToInts(parameters[31]);
+            this._prop_ID = ToInts(parameters[32]);
+            this._equipList = ToInts(parameters[33]);
+            this._figureList = ToInts(parameters[34]);
+            this._skillRelation = ToInts(parameters[35]);
+            this._currentprogress = ToInts(parameters[36]);
+            this._skill_ID = ToInts(parameters[37]);
+            this._btColumnItems = ToInts(parameters[38]);
+            this._attributeChangeLimit = ToInts(parameters[39]);
+            this._CombatEvents = ToInts(parameters[40]);
+            this._DescLV = ToInts(parameters[41]);
+            int.TryParse(parameters[42], out this._TaskDesc);
+            this._NewTaskReward = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[43]);
+            this._TaskReward = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[44]);
+            this._iconName4 = parameters[45];
+            this._iconName = parameters[46];
+            this._lockedBridge = parameters[47];
+            this._m_bgAssetName2 = parameters[48];
+            this._m_leadAssetName = parameters[49];
+            this._m_ActionName = parameters[50];
+            this._m_leadIconAssetName = parameters[51];
+            this._m_ActionBgName = parameters[52];
+            this._Backimage = parameters[53];
+            int.TryParse(parameters[54], out this._mapGuideId);
+            int.TryParse(parameters[55], out this._maxPointId);
+            int.TryParse(parameters[56], out this._nSupport);
+            int.TryParse(parameters[57], out this._awardBoxID);
+            int.TryParse(parameters[58], out this._type);
+            int.TryParse(parameters[59], out this._m_nameLeadId);
+            int.TryParse(parameters[60], out this._BattleLine);
         }
+
+        // Columns and values under the names callers use.
+        private int _maxChapterNum;
+        public int maxChapterNum { get { return this._maxChapterNum; } }
+        private int[] _skillList = new int[0];
+        public int[] skillList { get { return this._skillList; } }
+        private int[] _m_unlockTeammates = new int[0];
+        public int[] m_unlockTeammates { get { return this._m_unlockTeammates; } }
+        private int[] _m_unlockItem = new int[0];
+        public int[] m_unlockItem { get { return this._m_unlockItem; } }
+        private int[] _prop_ID = new int[0];
+        public int[] prop_ID { get { return this._prop_ID; } }
+        private int[] _equipList = new int[0];
+        public int[] equipList { get { return this._equipList; } }
+        private int[] _figureList = new int[0];
+        public int[] figureList { get { return this._figureList; } }
+        private int[] _skillRelation = new int[0];
+        public int[] skillRelation { get { return this._skillRelation; } }
+        private int[] _currentprogress = new int[0];
+        public int[] currentprogress { get { return this._currentprogress; } }
+        private int[] _skill_ID = new int[0];
+        public int[] skill_ID { get { return this._skill_ID; } }
+        private int[] _btColumnItems = new int[0];
+        public int[] btColumnItems { get { return this._btColumnItems; } }
+        private int[] _attributeChangeLimit = new int[0];
+        public int[] attributeChangeLimit { get { return this._attributeChangeLimit; } }
+        private int[] _CombatEvents = new int[0];
+        public int[] CombatEvents { get { return this._CombatEvents; } }
+        private int[] _DescLV = new int[0];
+        public int[] DescLV { get { return this._DescLV; } }
+        private int _TaskDesc;
+        public int TaskDesc { get { return this._TaskDesc; } }
+        private Newtonsoft.Json.Linq.JArray _NewTaskReward;
+        public Newtonsoft.Json.Linq.JArray NewTaskReward { get { return this._NewTaskReward; } }
+        private Newtonsoft.Json.Linq.JArray _TaskReward;
+        public Newtonsoft.Json.Linq.JArray TaskReward { get { return this._TaskReward; } }
+        private string _iconName4 = string.Empty;
+        public string iconName4 { get { return this._iconName4; } }
+        private string _iconName = string.Empty;
+        public string iconName { get { return this._iconName; } }
+        private string _lockedBridge = string.Empty;
+        public string lockedBridge { get { return this._lockedBridge; } }
+        private string _m_bgAssetName2 = string.Empty;
+        public string m_bgAssetName2 { get { return this._m_bgAssetName2; } }
+        private string _m_leadAssetName = string.Empty;
+        public string m_leadAssetName { get { return this._m_leadAssetName; } }
+        private string _m_ActionName = string.Empty;
+        public string m_ActionName { get { return this._m_ActionName; } }
+        private string _m_leadIconAssetName = string.Empty;
+        public string m_leadIconAssetName { get { return this._m_leadIconAssetName; } }
+        private string _m_ActionBgName = string.Empty;
+        public string m_ActionBgName { get { return this._m_ActionBgName; } }
+        private string _Backimage = string.Empty;
+        public string Backimage { get { return this._Backimage; } }
+        private int _mapGuideId;
+        public int mapGuideId { get { return this._mapGuideId; } }
+        private int _maxPointId;
+        public int maxPointId { get { return this._maxPointId; } }
+        private int _nSupport;
+        public int nSupport { get { return this._nSupport; } }
+        private int _awardBoxID;
+        public int awardBoxID { get { return this._awardBoxID; } }
+        private int _type;
+        public int type { get { return this._type; } }
+        private int _m_nameLeadId;
+        public int m_nameLeadId { get { return this._m_nameLeadId; } }
+        private int _BattleLine;
+        public int BattleLine { get { return this._BattleLine; } }
+        public int ID { get { return DropID; } }
     }
 }

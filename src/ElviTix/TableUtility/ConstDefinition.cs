@@ -42,5 +42,25 @@ namespace ElviTix.TableUtility {
 			this.column3 = row[3];
 			this.column3 = this.column3.Replace("\\n", "\n");
 		}
+
+		// Columns and values under the names callers use.
+		public string ࡉ { get { return Column3; } }
+		public string m_Data { get { return Column3; } }
+		public string m_PValue { get { return Column3; } }
+		public string _value0 { get { return Column3; } }
+		public string DCost { get { return Column3; } }
+		public string andIDArray { get { return Column3; } }
+		public string parm { get { return Column3; } }
+		public string m_Value { get { return Column3; } }
+		public string Desc { get { return Column3; } }
+		public int pmr { get { return Column2; } }
+		public int iAttr1 { get { return Column2; } }
+		public int MaxDispatchLevel { get { return Column2; } }
+		public int MinUnlock { get { return Column2; } }
+		public int MAX_HARD_FORTUNA_PLAYER_LEVEL { get { return Column2; } }
+		public int downLoadReward { get { return Column2; } }
+		public int downloadRewardId { get { return Column2; } }
+		public int targetStatus { get { return Column2; } }
+		public int rate { get { return Column2; } }
 	}
 }

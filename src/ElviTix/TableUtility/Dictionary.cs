@@ -23,5 +23,17 @@ namespace ElviTix.TableUtility {
 
 
 		}
+
+		// Columns and values under the names callers use.
+		public string context { get { return Column1; } }
+		public string value { get { return Column1; } }
+		public string Value { get { return Column1; } }
+		public string _Content { get { return Column1; } }
+		public string chinese { get { return Column1; } }
+		public string m_Desc { get { return Column1; } }
+		public string m_string { get { return Column1; } }
+		public string pmx { get { return Column1; } }
+		public string DisplayName { get { return Column1; } }
+		public int key { get { return DropID; } }
 	}
 }

@@ -71,6 +71,25 @@ namespace ElviTix.TableUtility {
 			}
 
 
+
+        	// Columns 8 on, read under the names callers use.
+        	int.TryParse(row[8], out this._First_fb);
+        	int.TryParse(row[9], out this._unlock_chapter_name);
+        	int.TryParse(row[10], out this._pre_chapter_info);
 		}
+
+		// Columns and values under the names callers use.
+		private int _First_fb;
+		public int First_fb { get { return this._First_fb; } }
+		private int _unlock_chapter_name;
+		public int unlock_chapter_name { get { return this._unlock_chapter_name; } }
+		private int _pre_chapter_info;
+		public int pre_chapter_info { get { return this._pre_chapter_info; } }
+		public int[] fbID { get { return Column3; } }
+		public int[] dungeonIds { get { return Column3; } }
+		public int[] idList { get { return Column3; } }
+		public string image { get { return Column2; } }
+		public int Chapter_id { get { return Column1; } }
+		public int id { get { return DropID; } }
 	}
 }

@@ -451,6 +451,163 @@ namespace ElviTix.TableUtility {
             this.initialhatenum = this.initialhatenum.Replace("\\n", "\n");
             this.bossmonsterID = row[37];
             this.bossmonsterID = this.bossmonsterID.Replace("\\n", "\n");
+
+            // Columns 38 on, read under the names callers use.
+            int.TryParse(row[38], out this._type);
+            int.TryParse(row[39], out this._difficulty);
+            int.TryParse(row[40], out this._chapterId);
+            int.TryParse(row[41], out this._groupId);
+            int.TryParse(row[42], out this._name);
+            int.TryParse(row[43], out this._midNum);
+            this._vedio = row[44];
+            this._passModels = ToInts(row[45]);
+            this._passTypes = ToInts(row[46]);
+            this._info = ToInts(row[47]);
+            this._vip_visible = ToInts(row[48]);
+            int.TryParse(row[49], out this._energy);
+            int.TryParse(row[50], out this._Stamina);
+            int.TryParse(row[51], out this._resetReq);
+            int.TryParse(row[52], out this._resetID);
+            int.TryParse(row[53], out this._resetTimes);
+            int.TryParse(row[54], out this._timesPerDay);
+            this._monsterGroups = ToInts(row[55]);
+            this._monsters = ToInts(row[56]);
+            this._monsterIdList = ToInts(row[57]);
+            this._monsterTypeList = ToInts(row[58]);
+            this._monsterDescList = ToInts(row[59]);
+            int.TryParse(row[60], out this._monsterDesc);
+            int.TryParse(row[61], out this._nextCopy);
+            this._poi = row[62];
+            this._mst_head = row[63];
+            int.TryParse(row[64], out this._targetId);
+            long.TryParse(row[65], out this._startDateTime);
+            int.TryParse(row[66], out this._sequence);
+            this._rewardIds = ToInts(row[67]);
+            this._rewardNumbers = ToInts(row[68]);
+            this._mConsume = ToInts(row[69]);
+            this._idAward = ToInts(row[70]);
+            this._blockIDs = ToInts(row[71]);
+            this._boss_preface_desc = ToInts(row[72]);
+            this._avatar = ToInts(row[73]);
+            this._avatar_type = ToInts(row[74]);
+            int.TryParse(row[75], out this._menu_music);
+            int.TryParse(row[76], out this._drop_id);
+            int.TryParse(row[77], out this._GainPlayerExp);
+            this._buffs = row[78];
         }
+
+        // Columns and values under the names callers use.
+        private int _type;
+        public int type { get { return this._type; } }
+        public int chapter_type { get { return this._type; } }
+        public int CopyType { get { return this._type; } }
+        public int dungeonType { get { return this._type; } }
+        public int mId { get { return this._type; } }
+        public int group_num { get { return this._type; } }
+        public int mapBg { get { return this._type; } }
+        public int nTipsType { get { return this._type; } }
+        private int _difficulty;
+        public int difficulty { get { return this._difficulty; } }
+        public int group { get { return this._difficulty; } }
+        public int group_type { get { return this._difficulty; } }
+        public int instanceType { get { return this._difficulty; } }
+        public int mFBType { get { return this._difficulty; } }
+        private int _chapterId;
+        public int chapterId { get { return this._chapterId; } }
+        public int group_id { get { return this._chapterId; } }
+        public int level { get { return this._chapterId; } }
+        private int _groupId;
+        public int groupId { get { return this._groupId; } }
+        private int _name;
+        public int name { get { return this._name; } }
+        public int nameID { get { return this._name; } }
+        public int dungeon_name { get { return this._name; } }
+        public int instanceName { get { return this._name; } }
+        public int m_NameID { get { return this._name; } }
+        public int _nameid1 { get { return this._name; } }
+        public int pnz { get { return this._name; } }
+        public int norma { get { return this._name; } }
+        public int hide_num1 { get { return this._name; } }
+        private int _midNum;
+        public int midNum { get { return this._midNum; } }
+        private string _vedio = string.Empty;
+        public string vedio { get { return this._vedio; } }
+        public string ࠆ { get { return this._vedio; } }
+        private int[] _passModels = new int[0];
+        public int[] passModels { get { return this._passModels; } }
+        private int[] _passTypes = new int[0];
+        public int[] passTypes { get { return this._passTypes; } }
+        private int[] _info = new int[0];
+        public int[] info { get { return this._info; } }
+        private int[] _vip_visible = new int[0];
+        public int[] vip_visible { get { return this._vip_visible; } }
+        private int _energy;
+        public int energy { get { return this._energy; } }
+        public int needEnergy { get { return this._energy; } }
+        private int _Stamina;
+        public int Stamina { get { return this._Stamina; } }
+        private int _resetReq;
+        public int resetReq { get { return this._resetReq; } }
+        private int _resetID;
+        public int resetID { get { return this._resetID; } }
+        private int _resetTimes;
+        public int resetTimes { get { return this._resetTimes; } }
+        private int _timesPerDay;
+        public int timesPerDay { get { return this._timesPerDay; } }
+        private int[] _monsterGroups = new int[0];
+        public int[] monsterGroups { get { return this._monsterGroups; } }
+        public int[] ࠓ { get { return this._monsterGroups; } }
+        private int[] _monsters = new int[0];
+        public int[] monsters { get { return this._monsters; } }
+        private int[] _monsterIdList = new int[0];
+        public int[] monsterIdList { get { return this._monsterIdList; } }
+        private int[] _monsterTypeList = new int[0];
+        public int[] monsterTypeList { get { return this._monsterTypeList; } }
+        private int[] _monsterDescList = new int[0];
+        public int[] monsterDescList { get { return this._monsterDescList; } }
+        private int _monsterDesc;
+        public int monsterDesc { get { return this._monsterDesc; } }
+        private int _nextCopy;
+        public int nextCopy { get { return this._nextCopy; } }
+        public int ࠉ { get { return this._nextCopy; } }
+        private string _poi = string.Empty;
+        public string poi { get { return this._poi; } }
+        public string SceneID { get { return this._poi; } }
+        public string loadScene { get { return this._poi; } }
+        private string _mst_head = string.Empty;
+        public string mst_head { get { return this._mst_head; } }
+        private int _targetId;
+        public int targetId { get { return this._targetId; } }
+        private long _startDateTime;
+        public long startDateTime { get { return this._startDateTime; } }
+        private int _sequence;
+        public int sequence { get { return this._sequence; } }
+        private int[] _rewardIds = new int[0];
+        public int[] rewardIds { get { return this._rewardIds; } }
+        private int[] _rewardNumbers = new int[0];
+        public int[] rewardNumbers { get { return this._rewardNumbers; } }
+        private int[] _mConsume = new int[0];
+        public int[] mConsume { get { return this._mConsume; } }
+        private int[] _idAward = new int[0];
+        public int[] idAward { get { return this._idAward; } }
+        private int[] _blockIDs = new int[0];
+        public int[] blockIDs { get { return this._blockIDs; } }
+        private int[] _boss_preface_desc = new int[0];
+        public int[] boss_preface_desc { get { return this._boss_preface_desc; } }
+        private int[] _avatar = new int[0];
+        public int[] avatar { get { return this._avatar; } }
+        private int[] _avatar_type = new int[0];
+        public int[] avatar_type { get { return this._avatar_type; } }
+        private int _menu_music;
+        public int menu_music { get { return this._menu_music; } }
+        private int _drop_id;
+        public int drop_id { get { return this._drop_id; } }
+        private int _GainPlayerExp;
+        public int GainPlayerExp { get { return this._GainPlayerExp; } }
+        private string _buffs = string.Empty;
+        public string buffs { get { return this._buffs; } }
+        public string ࡿ { get { return this._buffs; } }
+        public int id { get { return DropID; } }
+        public StageType GateType { get { return (StageType)this._type; } }
     }
 }

@@ -15,5 +15,13 @@ namespace ElviTix.TableUtility
 			this.rewards = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(columns[1].ToString());
 		}
 
+
+		// Columns and values under the names callers use.
+		public Newtonsoft.Json.Linq.JArray _rewards { get { return Rewards; } }
+		public Newtonsoft.Json.Linq.JArray Data { get { return Rewards; } }
+		public Newtonsoft.Json.Linq.JArray mRewards { get { return Rewards; } }
+		public Newtonsoft.Json.Linq.JArray items { get { return Rewards; } }
+		public string pts { get { return this.rewards == null ? string.Empty : this.rewards.ToString(Newtonsoft.Json.Formatting.None); } }
+		public Newtonsoft.Json.Linq.JToken[] reward { get { return this.rewards == null ? new Newtonsoft.Json.Linq.JToken[0] : new System.Collections.Generic.List<Newtonsoft.Json.Linq.JToken>(this.rewards).ToArray(); } }
 	}
 }

@@ -44,7 +44,37 @@ namespace ElviTix.TableUtility
 			int.TryParse(columns[7], out this.stamina);
 			int.TryParse(columns[8], out this.gold);
 			int.TryParse(columns[9], out this.rewardId);
+
+			// Columns 10 on, read under the names callers use.
+			int.TryParse(columns[10], out this._heroExp);
+			int.TryParse(columns[11], out this._pty);
+			int.TryParse(columns[12], out this._ptu);
+			int.TryParse(columns[13], out this._copyId);
+			this._decription = columns[14];
+			int.TryParse(columns[15], out this._mTargetValue);
+			int.TryParse(columns[16], out this._funcID);
 		}
 
+
+		// Columns and values under the names callers use.
+		private int _heroExp;
+		public int heroExp { get { return this._heroExp; } }
+		public int ࢯ { get { return this._heroExp; } }
+		private int _pty;
+		public int pty { get { return this._pty; } }
+		private int _ptu;
+		public int ptu { get { return this._ptu; } }
+		private int _copyId;
+		public int copyId { get { return this._copyId; } }
+		private string _decription = string.Empty;
+		public string decription { get { return this._decription; } }
+		private int _mTargetValue;
+		public int mTargetValue { get { return this._mTargetValue; } }
+		private int _funcID;
+		public int funcID { get { return this._funcID; } }
+		public int nextExp { get { return RequiredExp; } }
+		public int needExp { get { return RequiredExp; } }
+		public int experience { get { return RequiredExp; } }
+		public int max_energy { get { return Stamina; } }
 	}
 }

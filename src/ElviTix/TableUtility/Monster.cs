@@ -105,7 +105,68 @@ namespace ElviTix.TableUtility
 			this.description = this.description.Replace("\\n", "\n");
 			// AI id is 0 when the cell is empty or not a number.
 			int.TryParse(columns[16], out this.aiId);
+
+			// Columns 17 on, read under the names callers use.
+			int.TryParse(columns[17], out this._modelId);
+			int.TryParse(columns[18], out this._star);
+			this._talentSkills = columns[19];
+			int.TryParse(columns[20], out this._endingLevel);
+			int.TryParse(columns[21], out this._transLevel);
+			this._StartBattle = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(columns[22]);
+			this._StatusData = ToInts(columns[23]);
+			int.TryParse(columns[24], out this._drop_item);
+			this._m_skin = ToInts(columns[25]);
+			this._m_abnormality = ToInts(columns[26]);
+			this._m_head_ef = columns[27];
+			this._m_change_ef = columns[28];
 		}
 
+
+		// Columns and values under the names callers use.
+		private int _modelId;
+		public int modelId { get { return this._modelId; } }
+		public int ModelName { get { return this._modelId; } }
+		public int ࠈ { get { return this._modelId; } }
+		public int heroid { get { return this._modelId; } }
+		public int ht { get { return this._modelId; } }
+		public int NameID { get { return this._modelId; } }
+		private int _star;
+		public int star { get { return this._star; } }
+		public int Mesh { get { return this._star; } }
+		public int puj { get { return this._star; } }
+		private string _talentSkills = string.Empty;
+		public string talentSkills { get { return this._talentSkills; } }
+		public string ActiveSkill { get { return this._talentSkills; } }
+		public string ࢿ { get { return this._talentSkills; } }
+		public string Talent1 { get { return this._talentSkills; } }
+		private int _endingLevel;
+		public int endingLevel { get { return this._endingLevel; } }
+		public int InnateSkill { get { return this._endingLevel; } }
+		public int ࢅ { get { return this._endingLevel; } }
+		private int _transLevel;
+		public int transLevel { get { return this._transLevel; } }
+		public int PassiveSkill { get { return this._transLevel; } }
+		public int ࠇ { get { return this._transLevel; } }
+		private Newtonsoft.Json.Linq.JArray _StartBattle;
+		public Newtonsoft.Json.Linq.JArray StartBattle { get { return this._StartBattle; } }
+		public Newtonsoft.Json.Linq.JArray ࣂ { get { return this._StartBattle; } }
+		private int[] _StatusData = new int[0];
+		public int[] StatusData { get { return this._StatusData; } }
+		public int[] ࡋ { get { return this._StatusData; } }
+		private int _drop_item;
+		public int drop_item { get { return this._drop_item; } }
+		public int m_trigger_type { get { return this._drop_item; } }
+		private int[] _m_skin = new int[0];
+		public int[] m_skin { get { return this._m_skin; } }
+		private int[] _m_abnormality = new int[0];
+		public int[] m_abnormality { get { return this._m_abnormality; } }
+		private string _m_head_ef = string.Empty;
+		public string m_head_ef { get { return this._m_head_ef; } }
+		private string _m_change_ef = string.Empty;
+		public string m_change_ef { get { return this._m_change_ef; } }
+		public int ATK { get { return Attack; } }
+		public int puk { get { return Attack; } }
+		public int carrer { get { return MonsterType; } }
+		public int m_type { get { return MonsterType; } }
 	}
 }

@@ -223,6 +223,63 @@ namespace ElviTix.TableUtility {
 
 			// Columns 23 and 24 are the last read; a shorter row throws IndexOutOfRangeException.
 			int.TryParse(param[24], out this.effectValue2);
+
+			// Columns 25 on, read under the names callers use.
+			int.TryParse(param[25], out this._mSkillClass);
+			this._mOwnerEffect = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[26]);
+			this._mHitTargets = param[27];
+			int.TryParse(param[28], out this._mReqCitta);
+			this._mEvents = ToInts(param[29]);
+			this._iconNum = param[30];
+			int.TryParse(param[31], out this._nameId);
+			int.TryParse(param[32], out this._descId);
+			int.TryParse(param[33], out this._ࢥ);
+			int.TryParse(param[34], out this._costEnergy);
+			int.TryParse(param[35], out this._ࡖ);
+			int.TryParse(param[36], out this._mSkillTypeID);
+			this._mSkillEffect = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[37]);
+			int.TryParse(param[38], out this._mTransSelf);
+			int.TryParse(param[39], out this._skillpic);
 		}
+
+		// Columns and values under the names callers use.
+		private int _mSkillClass;
+		public int mSkillClass { get { return this._mSkillClass; } }
+		private Newtonsoft.Json.Linq.JArray _mOwnerEffect;
+		public Newtonsoft.Json.Linq.JArray mOwnerEffect { get { return this._mOwnerEffect; } }
+		private string _mHitTargets = string.Empty;
+		public string mHitTargets { get { return this._mHitTargets; } }
+		private int _mReqCitta;
+		public int mReqCitta { get { return this._mReqCitta; } }
+		private int[] _mEvents = new int[0];
+		public int[] mEvents { get { return this._mEvents; } }
+		private string _iconNum = string.Empty;
+		public string iconNum { get { return this._iconNum; } }
+		public string pwb { get { return this._iconNum; } }
+		private int _nameId;
+		public int nameId { get { return this._nameId; } }
+		public int pwa { get { return this._nameId; } }
+		public int Name { get { return this._nameId; } }
+		private int _descId;
+		public int descId { get { return this._descId; } }
+		public int pwk { get { return this._descId; } }
+		private int _ࢥ;
+		public int ࢥ { get { return this._ࢥ; } }
+		private int _costEnergy;
+		public int costEnergy { get { return this._costEnergy; } }
+		public int ࡅ { get { return this._costEnergy; } }
+		private int _ࡖ;
+		public int ࡖ { get { return this._ࡖ; } }
+		private int _mSkillTypeID;
+		public int mSkillTypeID { get { return this._mSkillTypeID; } }
+		private Newtonsoft.Json.Linq.JArray _mSkillEffect;
+		public Newtonsoft.Json.Linq.JArray mSkillEffect { get { return this._mSkillEffect; } }
+		private int _mTransSelf;
+		public int mTransSelf { get { return this._mTransSelf; } }
+		private int _skillpic;
+		public int skillpic { get { return this._skillpic; } }
+		public int SkillClassify { get { return this._skillpic; } }
+		public int mSkillType { get { return SkillType; } }
+		public int sSkillLv { get { return Lv; } }
 	}
 }

@@ -107,6 +107,43 @@ namespace ElviTix.TableUtility {
 					this.bonus_format[i] = 0;
 				}
 			}
+
+			// Columns 10 on, read under the names callers use.
+			int.TryParse(param[10], out this._targetType);
+			int.TryParse(param[11], out this._pwm);
+			this._ࠉ = ToInts(param[12]);
+			int.TryParse(param[13], out this._ࢺ);
+			this._m_iHurtRatio = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[14]);
+			this._mCittaRequire = param[15];
+			float.TryParse(param[16], out this._extraHurtPercent);
+			int.TryParse(param[17], out this._type);
+			int.TryParse(param[18], out this._m_iHurtType);
+			float.TryParse(param[19], out this._m_fHurtRatio);
+			int.TryParse(param[20], out this._ࡀ);
 		}
+
+		// Columns and values under the names callers use.
+		private int _targetType;
+		public int targetType { get { return this._targetType; } }
+		private int _pwm;
+		public int pwm { get { return this._pwm; } }
+		private int[] _ࠉ = new int[0];
+		public int[] ࠉ { get { return this._ࠉ; } }
+		private int _ࢺ;
+		public int ࢺ { get { return this._ࢺ; } }
+		private Newtonsoft.Json.Linq.JArray _m_iHurtRatio;
+		public Newtonsoft.Json.Linq.JArray m_iHurtRatio { get { return this._m_iHurtRatio; } }
+		private string _mCittaRequire = string.Empty;
+		public string mCittaRequire { get { return this._mCittaRequire; } }
+		private float _extraHurtPercent;
+		public float extraHurtPercent { get { return this._extraHurtPercent; } }
+		private int _type;
+		public int type { get { return this._type; } }
+		private int _m_iHurtType;
+		public int m_iHurtType { get { return this._m_iHurtType; } }
+		private float _m_fHurtRatio;
+		public float m_fHurtRatio { get { return this._m_fHurtRatio; } }
+		private int _ࡀ;
+		public int ࡀ { get { return this._ࡀ; } }
 	}
 }

@@ -40,5 +40,21 @@ namespace ElviTix.TableUtility {
 			}
 			return values;
 		}
+
+		/// <summary>
+		/// A list cell of decimals separated by commas ("0.5,1,2"), read the way ToInts reads
+		/// numbers: an empty cell gives none and a number that does not parse gives 0.
+		/// </summary>
+		protected static float[] ToFloats(string cell) {
+			if (string.IsNullOrEmpty(cell)) {
+				return new float[0];
+			}
+			string[] parts = cell.Split(',');
+			float[] values = new float[parts.Length];
+			for (int i = 0; i < parts.Length; i++) {
+				float.TryParse(parts[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out values[i]);
+			}
+			return values;
+		}
 	}
 }

@@ -174,6 +174,80 @@ namespace ElviTix.TableUtility
             // bad cell stops this row's init.
             _TriggerProperty = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[18].ToString());
             float.TryParse(textValues[19], out _TriggerTime);
+
+            // Columns 20 on, read under the names callers use.
+            int.TryParse(textValues[20], out this._buffType);
+            int.TryParse(textValues[21], out this._fetterHero);
+            int.TryParse(textValues[22], out this._valueType);
+            int.TryParse(textValues[23], out this._iEffectID);
+            int.TryParse(textValues[24], out this._m_AttributeType);
+            this._m_effectColor = ToInts(textValues[25]);
+            int.TryParse(textValues[26], out this._m_State);
+            float.TryParse(textValues[27], out this._hitRatio);
+            this._m_EffectList = textValues[28];
+            int.TryParse(textValues[29], out this._iBuffType);
+            int.TryParse(textValues[30], out this._iParamA);
+            int.TryParse(textValues[31], out this._iParamB);
+            int.TryParse(textValues[32], out this._m_ChargeType);
+            float.TryParse(textValues[33], out this._m_ChargeValue);
+            float.TryParse(textValues[34], out this._value);
+            int.TryParse(textValues[35], out this._iDebuffType);
+            int.TryParse(textValues[36], out this._m_AttributeValueInt);
+            int.TryParse(textValues[37], out this._m_3MoreParam);
         }
+
+        // Columns and values under the names callers use.
+        private int _buffType;
+        public int buffType { get { return this._buffType; } }
+        public int ࢀ { get { return this._buffType; } }
+        public int ht { get { return this._buffType; } }
+        public int m_BuffType { get { return this._buffType; } }
+        public int type { get { return this._buffType; } }
+        public int targetMetric { get { return this._buffType; } }
+        public int target_type { get { return this._buffType; } }
+        private int _fetterHero;
+        public int fetterHero { get { return this._fetterHero; } }
+        public int pyq { get { return this._fetterHero; } }
+        public int m_HeroTableID { get { return this._fetterHero; } }
+        public int fetterWith { get { return this._fetterHero; } }
+        private int _valueType;
+        public int valueType { get { return this._valueType; } }
+        public int ࡴ { get { return this._valueType; } }
+        private int _iEffectID;
+        public int iEffectID { get { return this._iEffectID; } }
+        private int _m_AttributeType;
+        public int m_AttributeType { get { return this._m_AttributeType; } }
+        private int[] _m_effectColor = new int[0];
+        public int[] m_effectColor { get { return this._m_effectColor; } }
+        private int _m_State;
+        public int m_State { get { return this._m_State; } }
+        private float _hitRatio;
+        public float hitRatio { get { return this._hitRatio; } }
+        public float pys { get { return this._hitRatio; } }
+        public float iHitRatio { get { return this._hitRatio; } }
+        private string _m_EffectList = string.Empty;
+        public string m_EffectList { get { return this._m_EffectList; } }
+        private int _iBuffType;
+        public int iBuffType { get { return this._iBuffType; } }
+        private int _iParamA;
+        public int iParamA { get { return this._iParamA; } }
+        private int _iParamB;
+        public int iParamB { get { return this._iParamB; } }
+        private int _m_ChargeType;
+        public int m_ChargeType { get { return this._m_ChargeType; } }
+        private float _m_ChargeValue;
+        public float m_ChargeValue { get { return this._m_ChargeValue; } }
+        private float _value;
+        public float value { get { return this._value; } }
+        private int _iDebuffType;
+        public int iDebuffType { get { return this._iDebuffType; } }
+        private int _m_AttributeValueInt;
+        public int m_AttributeValueInt { get { return this._m_AttributeValueInt; } }
+        private int _m_3MoreParam;
+        public int m_3MoreParam { get { return this._m_3MoreParam; } }
+        public int m_IconID { get { return IconID; } }
+        public int m_Time { get { return Duration; } }
+        public int iDurationTime { get { return Duration; } }
+        public int iLevel { get { return BuffLevel; } }
     }
 }

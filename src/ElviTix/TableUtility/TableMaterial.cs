@@ -120,7 +120,35 @@ namespace ElviTix.TableUtility
             float.TryParse(textValues[6], out _SpecMppingLerp);
             float.TryParse(textValues[7], out _RampColorLerp);
             float.TryParse(textValues[8], out _RefractCube);
+
+            // Columns 9 on, read under the names callers use.
+            this._ࡨ = ToFloats(textValues[9]);
+            this._qaj = ToFloats(textValues[10]);
+            this._ࢫ = ToFloats(textValues[11]);
+            this._ࣄ = ToFloats(textValues[12]);
+            float.TryParse(textValues[13], out this._ࡍ);
+            float.TryParse(textValues[14], out this._qak);
+            float.TryParse(textValues[15], out this._ࡈ);
+            float.TryParse(textValues[16], out this._ࡕ);
         }
 
+
+        // Columns and values under the names callers use.
+        private float[] _ࡨ = new float[0];
+        public float[] ࡨ { get { return this._ࡨ; } }
+        private float[] _qaj = new float[0];
+        public float[] qaj { get { return this._qaj; } }
+        private float[] _ࢫ = new float[0];
+        public float[] ࢫ { get { return this._ࢫ; } }
+        private float[] _ࣄ = new float[0];
+        public float[] ࣄ { get { return this._ࣄ; } }
+        private float _ࡍ;
+        public float ࡍ { get { return this._ࡍ; } }
+        private float _qak;
+        public float qak { get { return this._qak; } }
+        private float _ࡈ;
+        public float ࡈ { get { return this._ࡈ; } }
+        private float _ࡕ;
+        public float ࡕ { get { return this._ࡕ; } }
     }
 }
