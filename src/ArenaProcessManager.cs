@@ -798,6 +798,101 @@ public class ArenaProcessManager
     
     public int arenaGameID = -1; 
 
+    //其余的流程标记，与上面的FLAG_位不重叠
+    public static class NormalFlags
+    {
+        public const uint LocalMode = 0x00000020;
+        public const uint Mix = 0x00000040;
+        public const uint RobotPack = 0x00080000;
+        public const uint RobotPvp = 0x00100000;
+    }
+
+    static public float SelectTime
+    {
+        get { return chooseHeroTimeout; }
+    }
+
+    static public float RecvTimeOut
+    {
+        get { return chooseResultTime; }
+    }
+
+    static public float CurTime
+    {
+        get { return Time.realtimeSinceStartup; }
+    }
+
+    public static ArenaProcessManager GetInstance()
+    {
+        return instance;
+    }
+    public static ArenaProcessManager singleton { get { return instance; } }
+    public static ArenaProcessManager Inst { get { return instance; } }
+    public static ArenaProcessManager ࣀ { get { return instance; } }
+
+    public Role mSelf { get { return myRole; } }
+    public Role mMyRole { get { return myRole; } }
+    public Role homeRole { get { return myRole; } }
+    public Role ࠂ { get { return myRole; } }
+    public Role mOther { get { return peerRole; } }
+    public Role mHisRole { get { return peerRole; } }
+    public Role enemy { get { return peerRole; } }
+    public Role awayRole { get { return peerRole; } }
+
+    //等待数据的起始时间、时长和原因
+    public float delayBeginTime
+    {
+        get { return mTimeBeginProcess; }
+        set { mTimeBeginProcess = value; }
+    }
+    public float delayTime
+    {
+        get { return mTimeWaitForData; }
+        set { mTimeWaitForData = value; }
+    }
+    public OpID OnOpID
+    {
+        get { return mWaitDataCause; }
+        set { mWaitDataCause = value; }
+    }
+
+    public SCBattleRecord m_BVCBattleRecord
+    {
+        get { return battleRecordMesssage; }
+        set { battleRecordMesssage = value; }
+    }
+    public SCBattleRecord mArenaRecord
+    {
+        get { return battleRecordMesssage; }
+        set { battleRecordMesssage = value; }
+    }
+    public SCBattleRecord recordObj
+    {
+        get { return battleRecordMesssage; }
+        set { battleRecordMesssage = value; }
+    }
+    public SCBattleRecord scBattleRecord
+    {
+        get { return battleRecordMesssage; }
+        set { battleRecordMesssage = value; }
+    }
+    public bool IsOtherClient { get { return beingOnBattleRecord; } }
+    public bool IsReplay { get { return beingOnBattleRecord; } }
+    public ArrayList m_acts { get { return packetResult; } }
+
+    public bool bFirstSelect = true;
+    public bool bIsTimeOutToucun;
+    public bool isVSEnd;
+    public bool bShowWindow;
+    public bool bQuitBattleField;
+    public bool isMove;
+    public bool m_isArenaScene;
+    public int BalanceCount;
+    public int heroCount;
+    public int startForce;
+    public int myTeamID;
+    public long mStrongId;
+
     private static ArenaProcessManager sProcessManager;
     public static ArenaProcessManager mInstance { get { return instance; } }
     public static ArenaProcessManager Instance { get { return instance; } }
@@ -1239,6 +1334,91 @@ public class ArenaProcessManager
     }
 
     public ArenaMatchCallBack ArenaMatchCallback
+    {
+        get { return ArenaMatchCallBackCallback; }
+        set { ArenaMatchCallBackCallback = value; }
+    }
+    public RoleCallback OnRoleEnterRoom
+    {
+        get { return roleGotCallback; }
+        set { roleGotCallback = value; }
+    }
+    public RoleCallback EnterRome
+    {
+        get { return roleGotCallback; }
+        set { roleGotCallback = value; }
+    }
+    public RoleCallback OnChooseHeroBegin
+    {
+        get { return chooseHeroCallback; }
+        set { chooseHeroCallback = value; }
+    }
+    public RoleCallback OnChooseArtifactBegin
+    {
+        get { return chooseArtifactCallback; }
+        set { chooseArtifactCallback = value; }
+    }
+    public RoleHeroCallback OnChooseHeroResult
+    {
+        get { return getHeroCallback; }
+        set { getHeroCallback = value; }
+    }
+    public RoleArtifactCallBack OnChooseArtifactResult
+    {
+        get { return getArtifactCallback; }
+        set { getArtifactCallback = value; }
+    }
+    public RoleCallback OnChooseHeroTimeOut
+    {
+        get { return chompTimeoutCallback; }
+        set { chompTimeoutCallback = value; }
+    }
+    public RoleCallback OnChooseArtifactTimeOut
+    {
+        get { return chooseArtifactTimeoutCallback; }
+        set { chooseArtifactTimeoutCallback = value; }
+    }
+    public RoleCallback OnRoleTimerTick
+    {
+        get { return stageChangedCallback; }
+        set { stageChangedCallback = value; }
+    }
+    public RoleCallback OnReadyFight
+    {
+        get { return chomp1Point5HeroCallback; }
+        set { chomp1Point5HeroCallback = value; }
+    }
+    public RoleCallback OnFightStart
+    {
+        get { return FightReadyCallBack; }
+        set { FightReadyCallBack = value; }
+    }
+    public RoleCallback FightStart
+    {
+        get { return FightReadyCallBack; }
+        set { FightReadyCallBack = value; }
+    }
+    public RoleCallback OnRoleGiveUp
+    {
+        get { return runningAwayCallback; }
+        set { runningAwayCallback = value; }
+    }
+    public RoleCallback OnCancelRoom
+    {
+        get { return EnterRoomTimeoutCallback; }
+        set { EnterRoomTimeoutCallback = value; }
+    }
+    public ArenaMatchCallBack onMatchResult
+    {
+        get { return ArenaMatchCallBackCallback; }
+        set { ArenaMatchCallBackCallback = value; }
+    }
+    public ArenaMatchCallBack AMCallback
+    {
+        get { return ArenaMatchCallBackCallback; }
+        set { ArenaMatchCallBackCallback = value; }
+    }
+    public ArenaMatchCallBack OnArenaMatch
     {
         get { return ArenaMatchCallBackCallback; }
         set { ArenaMatchCallBackCallback = value; }

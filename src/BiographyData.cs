@@ -177,14 +177,14 @@ public class BiographyData:IData {
                 DataManager.Instance.BiographyData.notify(type,data);
             }
         }
-        private int id;
+        public int id;
         private int state;
         private bool BiographyCanChallenge;
         private int diff;
         private bool huntFull;
         private bool hardIsOpen;
         private int boxState;//0,1,2
-        private int curStage;
+        public int curStage;
         private bool xuanZe;
         private List<int> biographyStageRandom;
         private List<int> biographyStagefinish;
@@ -283,6 +283,175 @@ public class BiographyData:IData {
                 // Assigning sends notification 2.
                 notify(2,this);
             }
+        }
+
+        //刷新类型：progresss赋值发1，m_ChallengeTime赋值发2
+        public enum UpdateType
+        {
+            None,
+            BiographyState,
+            Comment,
+        }
+
+        public event OnDataChanged OnBiographyChange
+        {
+            add { onDataChanged += value; }
+            remove { onDataChanged -= value; }
+        }
+
+        //地图上各点的状态，-1为无点
+        public List<int> flagStateList = new List<int>();
+        public List<int> fbStates
+        {
+            get { return flagStateList; }
+            set { flagStateList = value; }
+        }
+        public List<BiogItemInfo> biographyitemList
+        {
+            get { return progress; }
+            set { progress = value; }
+        }
+        public List<int> finishedList
+        {
+            get { return biographyStagefinish; }
+            set { biographyStagefinish = value; }
+        }
+        public List<bool> myselfSkillRecord
+        {
+            get { return m_IsOpen_SkillInfos; }
+            set { m_IsOpen_SkillInfos = value; }
+        }
+        public List<bool> m_SkillsLists
+        {
+            get { return m_IsOpen_SkillInfos; }
+        }
+        public List<bool> unLockList
+        {
+            get { return m_IsOpen_SkillInfos; }
+        }
+        public List<bool> itemList
+        {
+            get { return m_IsOpen_PropInfos; }
+            set { m_IsOpen_PropInfos = value; }
+        }
+        public List<bool> m_PropLists
+        {
+            get { return m_IsOpen_PropInfos; }
+        }
+        public List<bool> myselfFigRecord = new List<bool>();
+        public List<bool> m_TeammateLists
+        {
+            get { return myselfFigRecord; }
+        }
+        public List<int> biographyMoneyList = new List<int>();
+        public List<int> m_Recollects = new List<int>();
+        public List<bool> chapterFlags = new List<bool>();
+        public List<bool> rewardFlags = new List<bool>();
+        public List<bool> digFlags = new List<bool>();
+
+        public int ourId
+        {
+            get { return id; }
+        }
+        public int TaskID
+        {
+            get { return id; }
+        }
+        public int m_biographyId
+        {
+            get { return id; }
+        }
+        public int mnn
+        {
+            get { return id; }
+        }
+
+        //当前所在的点
+        public int curCFlagID;
+        public int mCurTaskLineId
+        {
+            get { return curCFlagID; }
+            set { curCFlagID = value; }
+        }
+        public int mTaskLid
+        {
+            get { return curCFlagID; }
+        }
+        public int m_curBiographyStateItem
+        {
+            get { return curCFlagID; }
+        }
+        public int TextID
+        {
+            get { return curCFlagID; }
+        }
+        public int mnp
+        {
+            get { return curCFlagID; }
+        }
+        public int positonId
+        {
+            get { return curCFlagID; }
+        }
+        public int sectionid
+        {
+            get { return curCFlagID; }
+        }
+        public int nGateId
+        {
+            get { return id; }
+        }
+
+        public int curLevel;
+        public int m_playerlevel
+        {
+            get { return curLevel; }
+        }
+        public int finalLevel
+        {
+            get { return curLevel; }
+        }
+        public int curActiveType;
+        public int btColumn
+        {
+            get { return curActiveType; }
+        }
+        public int defeatTime;
+        public int m_curComment;
+        public int m_satisfyval;
+        public int mOfficeId;
+        public long mEndTime;
+        public uint needCostHot;
+        public int digCount;
+        public long digTime;
+        public int score;
+
+        public bool isOpen;
+        public bool isDig;
+        public bool isBattle;
+        public bool isNormalEvent;
+        public bool HasReward;
+        public bool isAllDone;
+        public bool isReward;
+        public bool Reward
+        {
+            get { return isReward; }
+        }
+        public bool isEnd;
+        public bool IsEnd
+        {
+            get { return isEnd; }
+        }
+        public bool isReset;
+        public bool m_isResetBiography
+        {
+            get { return isReset; }
+        }
+        public bool isFirst;
+        public bool m_isNewstart
+        {
+            get { return isFirst; }
+            set { isFirst = value; }
         }
         #endregion
 

@@ -146,6 +146,180 @@ public class BiographyManager
     public int preBiogID = -1;
     public List<int> curOwnList = new List<int>();
 
+    //请求CSOperateBiography的操作类型
+    public enum OPType
+    {
+        OPTypeR_None,
+        OPTypeR_Reset,
+        OPTypeR_FirstComplete,
+        OPTypeR_Complete,
+    }
+
+    public enum OperatType
+    {
+        OP_None,
+        OP_Do,
+        OP_Back,
+    }
+
+    //传记地图的显示信息
+    public class BriogMapData
+    {
+        public int mapType;
+        public int ramdomEvent;
+        public int useSkillMonsterID;
+        public bool onGoing;
+    }
+    public BriogMapData curBriogMapData = new BriogMapData();
+
+    public static List<TaskReward> mRewards
+    {
+        get { return m_listRewardDetail; }
+        set { m_listRewardDetail = value; }
+    }
+    public static List<TaskReward> GetItem
+    {
+        get { return m_listRewardDetail; }
+    }
+
+    public BiographyData.Biography m_Biography
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography curBiography
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography mCurBiography
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography bData
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography CurBiograhy
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography m_GameBiography
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography mCurrentEntry
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography nextBattle
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography item
+    {
+        get { return curBiogData; }
+    }
+    public BiographyData.Biography Biography_ID
+    {
+        get { return curBiogData; }
+        set { curBiogData = value; }
+    }
+
+    public OperationItem OperatorHandler
+    {
+        get { return m_OItem; }
+    }
+    public OperationItem curBiogItemOpMgr
+    {
+        get { return m_OItem; }
+    }
+
+    public BiographyWindow mCurrentPanel
+    {
+        get { return curWindow; }
+    }
+    public BiographyWindow BiographyWindow
+    {
+        get { return curWindow; }
+        set { curWindow = value; }
+    }
+
+    public State eventDir
+    {
+        get { return CurrentState; }
+        set { CurrentState = value; }
+    }
+    public State curIndex
+    {
+        get { return CurrentState; }
+        set { CurrentState = value; }
+    }
+    public State IsIntoScene
+    {
+        get { return CurrentState; }
+        set { CurrentState = value; }
+    }
+    public State biobState
+    {
+        get { return CurrentState; }
+        set { CurrentState = value; }
+    }
+    public State mState
+    {
+        get { return CurrentState; }
+        set { CurrentState = value; }
+    }
+
+    public int curBiographyStateItem
+    {
+        get { return curFlagID; }
+        set { curFlagID = value; }
+    }
+    public int mCurTaskLineId
+    {
+        get { return curFlagID; }
+        set { curFlagID = value; }
+    }
+    public int CurBiographyID
+    {
+        get { return curFlagID; }
+    }
+    public int mLastTaskLineId
+    {
+        get { return preFlagID; }
+        set { preFlagID = value; }
+    }
+    public int chapterIndex
+    {
+        get { return curChapterID; }
+        set { curChapterID = value; }
+    }
+    public int mEndId
+    {
+        get { return preEndId; }
+        set { preEndId = value; }
+    }
+    public int mNextTaskLineId;
+    public int curSelectID;
+    public int itemClickedId;
+    public int currskill;
+    public int lastItemEvent;
+    public int m_CurDetailID;
+    public int maxIndex;
+    public int curMapPointIndex;
+    public int m_ResetLine;
+    public int option;
+    public int result;
+    public List<int> canClickPointSetOfCurShow = new List<int>();
+    public bool mNeedJump;
+    public bool mIsInWindow;
+    public bool MovieIsEnd;
+    public bool IsFighting;
+    public bool isSkipAnim;
+    public bool isPrintmsg;
+    public bool IsLower;
+    public bool isSkip;
+    public bool isInDreamLab;
+
     public static BiographyManager GetInstance()
     {
         if (m_instance == null)

@@ -59,6 +59,11 @@ using com.elvitix.mo.message;
             this.level = level;
             this.position = position;
         }
+
+        public int heroID
+        {
+            get { return heroId; }
+        }
     }
 
     public enum FBState
@@ -71,6 +76,128 @@ using com.elvitix.mo.message;
         Star3 = 5,       //三星
     }
     public FBData() { }
+
+    public enum BOSSMODE
+    {
+        NONE,
+        CHALLENGE,
+    }
+
+    //扫荡事件，接在UPDATE_GRAVE_Refresh之后
+    public enum FBEvent
+    {
+        mopping_up = 6,
+    }
+
+    //章节信息
+    public class ChapterData
+    {
+        public enum ChapterType
+        {
+            Normal,
+            LostChapter,
+        }
+        public int type;
+        public string vedioName;
+    }
+    public ChapterData currentChapterData = new ChapterData();
+
+    //当前副本，各处调用名不同
+    public MyInt mot
+    {
+        get { return curDungeonId; }
+        set { curDungeonId = value; }
+    }
+    public MyInt curCopyID { get { return curDungeonId; } }
+    public MyInt playerCopyId { get { return curDungeonId; } }
+    public MyInt m_CopyBattleType { get { return curDungeonId; } }
+    public MyInt currInstanceID
+    {
+        get { return curDungeonId; }
+        set { curDungeonId = value; }
+    }
+    public MyInt currentFbId
+    {
+        get { return curDungeonId; }
+        set { curDungeonId = value; }
+    }
+    public MyInt enterFbGuid
+    {
+        get { return curDungeonId; }
+        set { curDungeonId = value; }
+    }
+    public MyInt m_fb_id
+    {
+        get { return curDungeonId; }
+        set { curDungeonId = value; }
+    }
+    public CopyInfo curInfo { get { return curCopyInfo; } }
+    public int ࢬ { get { return selectChapterId; } }
+    public int CurChapter { get { return selectChapterId; } }
+    public int m_attackFBGroupID
+    {
+        get { return selectChapterId; }
+        set { selectChapterId = value; }
+    }
+    public int m_lastFb
+    {
+        get { return difficulty; }
+        set { difficulty = value; }
+    }
+    public int m_lastFbId { get { return latestFBId; } }
+
+    public List<HeroInfo> ࡤ { get { return heroListValue; } }
+    public List<HeroInfo> heroVec { get { return heroListValue; } }
+    public List<HeroInfo> heros { get { return heroListValue; } }
+    public List<CopyMonsterGroup> MonsterGroups { get { return monsterGroupsValue; } }
+    public List<CopyMonsterGroup> mos { get { return monsterGroupsValue; } }
+    public List<CopyMonsterGroup> mobGroups { get { return monsterGroupsValue; } }
+    public List<CopyMonsterGroup> m_monster_set { get { return monsterGroupsValue; } }
+    public List<ItemInfo> afm { get { return rewardItems; } }
+
+    public IData.OnDataChanged ontonChange
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
+    public IData.OnDataChanged dataChanged
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
+
+    //战前保存的副本记录
+    public CopyInfo savedInfo = new CopyInfo();
+    public CopyInfo ࠂ { get { return savedInfo; } }
+
+    public BOSSMODE BossMode;
+    public int m_attackFBID;
+    public int m_maxFbIdUpLimit;
+    public int m_maxUncommonFbIdUpLimit;
+    public int m_level;
+    public int afl;
+    public int guideInstanceID;
+    public int openedChapterId;
+    public int unfinshedChapterId;
+    public int monsterFloorId;
+    public int nextFBType;
+    public int openFBType;
+    public int curFBType;
+    public int windowState;
+    public int UnlockedRandFBID;
+    public int preArenaRank;
+    public int recoveredBiography;
+    public int enterCopyId;
+    public long openTime;
+    public long startTime;
+    public bool freeDataChange;
+    public bool newOpened;
+    public bool worldBossOpened;
+    public bool isShowArenaRank;
+    public bool isShowRankEffect;
+    public bool delayShowUnlockFB;
+    public bool bSitcomReview;
+    public bool moy;
 
     public List<HeroInfo> heroList
     {

@@ -16,7 +16,10 @@ public class RuinsData : IData
         none,
         fight,
         failure,
-        victory
+        victory,
+        unknow,
+        startUp,
+        defeat = failure,
     }
 
     /// <summary>
@@ -303,6 +306,174 @@ public class RuinsData : IData
     }
 
     public RuinsState[] mRuinsState { get { return ruinsState; } }
+
+    //各关（雾区/怪物）的状态与战斗记录
+    public RuinsState[] mFogState { get { return ruinsState; } }
+    public RuinsState[] mMonstors { get { return ruinsState; } }
+    public RuinsState[] mpy { get { return ruinsState; } }
+    public RunisRecord[] mPlayerInfos { get { return datas; } }
+    public RunisRecord[] mMonstersRecords { get { return datas; } }
+
+    public List<TaskReward> mRewards
+    {
+        get { return rewards; }
+        set { rewards = value; }
+    }
+    public List<TaskReward> mRewardList
+    {
+        get { return rewards; }
+        set { rewards = value; }
+    }
+    public List<TaskReward> mWinRewardList
+    {
+        get { return rewards; }
+        set { rewards = value; }
+    }
+
+    public String mRuinsID { get { return UID; } }
+    public String ruinsId { get { return UID; } }
+    public String uniqueTag { get { return UID; } }
+    public String runId { get { return UID; } }
+    public String mpm
+    {
+        get { return UID; }
+        set { UID = value; }
+    }
+
+    public SocityRuinsCfg mMooCfg { get { return ruinsCfg; } }
+    public SocityRuinsCfg cEntityUnionData { get { return ruinsCfg; } }
+    public int mCfgId
+    {
+        get { return DgnID; }
+        set { DgnID = value; }
+    }
+    public int mSociatyId
+    {
+        get { return gangID; }
+        set { gangID = value; }
+    }
+    public int mRuinsLeve
+    {
+        get { return diffLv; }
+        set { diffLv = value; }
+    }
+    public bool mIsView { get { return viewable; } }
+    public bool IsRuinsRewards
+    {
+        get { return isRuinsPayoff; }
+        set { isRuinsPayoff = value; }
+    }
+    public bool k_bIsRewarded { get { return isRuinsPayoff; } }
+    public DateTime mRemoteTime { get { return RefreshTime; } }
+    public DateTime m_dOpenRefTime { get { return RefreshTime; } }
+
+    //发起者（队长）
+    public long mLeaderPlayerId;
+    public long mLeaderID { get { return mLeaderPlayerId; } }
+    public long creator { get { return mLeaderPlayerId; } }
+    public long mOpenPlayer { get { return mLeaderPlayerId; } }
+    public long ownerId
+    {
+        get { return mLeaderPlayerId; }
+        set { mLeaderPlayerId = value; }
+    }
+    public bool mbLeaderOut;
+    public bool m_bErase
+    {
+        get { return mbLeaderOut; }
+        set { mbLeaderOut = value; }
+    }
+    public List<long> mMembersIdList = new List<long>();
+    public List<long> mJoinMemberInfo { get { return mMembersIdList; } }
+    public List<int> mlistinvid = new List<int>();
+
+    public IData.OnDataChanged OnDataChangedEvent
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
+    public IData.OnDataChanged ontonChange
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
+    public HandleGetReward OnGetRewardEvent
+    {
+        get { return HandleRequest; }
+        set { HandleRequest = value; }
+    }
+    public HandleGetReward handleGetReward
+    {
+        get { return HandleTimeout; }
+        set { HandleTimeout = value; }
+    }
+    public HandleGetReward aho
+    {
+        get { return HandleSMissive; }
+        set { HandleSMissive = value; }
+    }
+    public HandleRuinsError handleError
+    {
+        get { return HandleError; }
+        set { HandleError = value; }
+    }
+    public HandleRuinsError curStageState
+    {
+        get { return HandleError; }
+    }
+    public HandleGetReward OnGetRewardErrorEvent;
+    public HandleGetReward OnRefreshCallback;
+    public HandleGetReward OnExitCallback;
+    public HandleGetReward OnWinCallback;
+
+    //VIP可邀请的人数
+    public class VipPlayer
+    {
+        public int vipPlayerCount;
+        public int maxPlayerCount;
+    }
+    public VipPlayer mvipPlayer;
+    public int mvipPlayerCount;
+    public int mpvalue;
+
+    public DateTime mOpenTime;
+    public DateTime mEndDate;
+    public DateTime ࠃ
+    {
+        get { return mEndDate; }
+        set { mEndDate = value; }
+    }
+    public long mCurStageStartTime;
+    public long mCurStageDuration;
+    public int leftTime;
+    public int mMaxMemberCount;
+    public int mLastFogType;
+    public int step;
+    public int level;
+    public int copyLevel;
+    public int copyID;
+    public long curDamageHP;
+    public long instID;
+    public string PlayerUID;
+    public string mPlayerName;
+    public string mRuinsType;
+    public DungeonGroup dungeonGroupConfig;
+    public bool IsGangMemberChange;
+    public bool IsFightLogStateSync;
+    public bool isFinished;
+    public bool mpn { get { return isFinished; } }
+    public bool isBeginningGeted;
+    public bool isPass;
+    public bool isEnter;
+    public bool isClean;
+    public bool isUnlock;
+    public bool isboss;
+    public bool showLock;
+    public bool isRefresh;
+    public bool isUpdateSuc;
+    public bool mIsSettlement;
+    public bool mHasSociatyInfo;
+    public bool fullLvGangGroup;
 
     /// <summary>
     /// record.id is 1-based, with 1 to 3 mapping to the three state slots; an id outside that range
