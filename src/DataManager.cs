@@ -162,9 +162,154 @@ public class DataManager {
         // Created on first use.
         get {
             if (stat == null) {
-                stat = new UIStat();
+                stat = UIStat.Instance;
             }
             return stat;
         }
     }
+
+    #region names callers use
+    // The shared window state (UIStat): windows hand each other the chosen item, hero or action.
+    public UIStat mWindowData { get { return uiStat; } }
+    public UIStat argument { get { return uiStat; } }
+    public UIStat gmStatus { get { return uiStat; } }
+    public UIStat Params { get { return uiStat; } }
+    public UIStat Data { get { return uiStat; } }
+    public UIStat mLocalValue { get { return uiStat; } }
+    public UIStat UserData { get { return uiStat; } }
+    public UIStat info { get { return uiStat; } }
+    public UIStat m_datas { get { return uiStat; } }
+    public UIStat TableDivination { get { return uiStat; } }
+    public UIStat m_LocalData { get { return uiStat; } }
+    public UIStat EntityPlayerInfo { get { return uiStat; } }
+    public UIStat m_DataCenter_Player { get { return uiStat; } }
+    public static UIStat BagInfo { get { return Instance.uiStat; } }
+
+    public BagData m_BagData { get { return bagData; } }
+    public BagData mBagData { get { return bagData; } }
+    public BagData DataBag { get { return bagData; } }
+    public BagData bag { get { return bagData; } }
+    public BagData myBag { get { return bagData; } }
+    public BagData equipData { get { return bagData; } }
+    public BagData acData { get { return bagData; } }
+    public BagData m_itemManager { get { return bagData; } }
+    public BagData itemHepler { get { return bagData; } }
+    public BagData nestBag { get { return bagData; } }
+    public BagData mItemUseTable { get { return bagData; } }
+    public static DataManager data_bag { get { return Instance; } }
+    public static DataManager PlayerInstance { get { return Instance; } }
+    public PlayerManager m_myPlayerData { get { return PlayerManager.GetInstance(); } }
+
+    public FBData fb { get { return fbData; } }
+    public FBData FBData { get { return fbData; } }
+    public FBData fbData_ { get { return fbData; } }
+    public FBData m_FBData { get { return fbData; } }
+    public FBData m_PFbData { get { return fbData; } }
+    public FBData mFBData { get { return fbData; } }
+    public FBData m_fb_data { get { return fbData; } }
+    public FBData ruinsData { get { return fbData; } }
+    public FBData mCopy { get { return fbData; } }
+    public FBData player { get { return fbData; } }
+    public FBData chapterData { get { return fbData; } }
+    public FBData GetPlayerInfo() { return fbData; }
+    public static FBData DungeonInfo { get { return Instance.fbData; } }
+
+    public BiographyData aer { get { return bp; } }
+    public BiographyData BiographyData { get { return bp; } }
+    public BiographyData biographyData { get { return bp; } }
+    public BiographyData mBiographyData { get { return bp; } }
+    public BiographyData BioInfo { get { return bp; } }
+    public BiographyData mPlayerInfo { get { return bp; } }
+
+    public ComboData CreateData { get { return comboData; } }
+    public ComboData beheadData { get { return comboData; } }
+    public ComboData tagGame { get { return comboData; } }
+    public ComboData mUserData { get { return comboData; } }
+    public ComboData m_EvaluateData { get { return comboData; } }
+    public ComboData m_slashLimit { get { return comboData; } }
+    public ComboData SkillSystem { get { return comboData; } }
+    public ComboData FightInfo { get { return comboData; } }
+    public ComboData skillData { get { return comboData; } }
+    public ComboData PerformanceData { get { return comboData; } }
+
+    public NotifyData mNotifyData { get { return notifyData; } }
+    public NotifyData m_Notify { get { return notifyData; } }
+    public NotifyData notify { get { return notifyData; } }
+    public NotifyData notifyManager { get { return notifyData; } }
+    public NotifyData notifyTip { get { return notifyData; } }
+    public NotifyData notifyList { get { return notifyData; } }
+    public NotifyData inGuide { get { return notifyData; } }
+    public NotifyData m_doingActions { get { return notifyData; } }
+    public NotifyData eventMemManager { get { return notifyData; } }
+    public NotifyData mSelfPlayerData { get { return notifyData; } }
+    public NotifyData mEventCenter { get { return notifyData; } }
+
+    public SettlementData settleData { get { return stlData; } }
+    public SettlementData settlementData { get { return stlData; } }
+    public SettlementData stmtData { get { return stlData; } }
+    public SettlementData fightData_ { get { return stlData; } }
+    public SettlementData mFightData { get { return stlData; } }
+    public SettlementData m_BattleResultData { get { return stlData; } }
+
+    public GhostData m_GhostData { get { return ghostData; } }
+    public GhostData m_GhostDataManager { get { return ghostData; } }
+    public GhostData m_spriteManager { get { return ghostData; } }
+    public GhostData spriteVenture { get { return ghostData; } }
+    public GhostData mGhostManager { get { return ghostData; } }
+
+    public CoopBoxData coopboxData { get { return coopBoxData; } }
+    public CoopBoxData mCoopBoxData { get { return coopBoxData; } }
+    public CoopBoxData raid { get { return coopBoxData; } }
+
+    public RemoteData serverTime { get { return remote; } }
+    public RemoteData remoteData { get { return remote; } }
+    public RemoteData mEnviromentData { get { return remote; } }
+    public RemoteData m_PlayerDataManager { get { return remote; } }
+    public RemoteData mTimeData { get { return remote; } }
+
+    public MoopingUpData mMoopingUpData { get { return moopingUpData; } }
+    public ChatData myChatData { get { return chatData; } }
+    public ChatData ChatData { get { return chatData; } }
+    public ArenaData aidata { get { return arenaData; } }
+    public ArenaData mPVPInfo { get { return arenaData; } }
+    public ArenaData BattleDummy { get { return arenaData; } }
+
+    // The ruins (relic copies) the player has data for, keyed by the ruins id; curRuinsID is the one the
+    // player is in (SCGetRandCopyHandler, SCSweepHandler and GHandler set it).
+    public Dictionary<string, RuinsData> mRuinsDic { get { return runData; } }
+    public Dictionary<string, RuinsData> mRuins { get { return runData; } }
+    public Dictionary<string, RuinsData> mRuinsList { get { return runData; } }
+    public Dictionary<string, RuinsData> mRuinsData { get { return runData; } }
+    public Dictionary<string, RuinsData> RuinsDatas { get { return runData; } }
+    public Dictionary<string, RuinsData> ruinsDatas { get { return runData; } }
+    public Dictionary<string, RuinsData> mRuinsDatas { get { return runData; } }
+    public Dictionary<string, RuinsData> ruinsDict { get { return runData; } }
+    public Dictionary<string, RuinsData> ruins { get { return runData; } }
+    public Dictionary<string, RuinsData> ruinsCopyDataList { get { return runData; } }
+    public Dictionary<string, RuinsData> ruinsMapEvent { get { return runData; } }
+    public Dictionary<string, RuinsData> mActData { get { return runData; } }
+    public Dictionary<string, RuinsData> CItemUnionDatas { get { return runData; } }
+    public Dictionary<string, RuinsData> m_lCurrOrders { get { return runData; } }
+    public static string curRuinsID = string.Empty;
+    public static string CurRuinsID { get { return curRuinsID; } set { curRuinsID = value; } }
+    public static string mCurRuinsId { get { return curRuinsID; } set { curRuinsID = value; } }
+    public static string CurRuinsCopyID { get { return curRuinsID; } set { curRuinsID = value; } }
+    public static string LastRuinsID { get { return curRuinsID; } set { curRuinsID = value; } }
+    public static string mLastRuinsId { get { return curRuinsID; } set { curRuinsID = value; } }
+    public static string ruinsId { get { return curRuinsID; } set { curRuinsID = value; } }
+    public static string curActiveId { get { return curRuinsID; } set { curRuinsID = value; } }
+    public static string m_sCurRuinsEntry { get { return curRuinsID; } }
+    public static string g_RuinsID { get { return curRuinsID; } }
+    public static string zoneId_ { get { return curRuinsID; } }
+    public static string ruinsEventId { get { return curRuinsID; } }
+    public static string currIndex { get { return curRuinsID; } }
+    public static string DEFAULTINDEX { get { return curRuinsID; } }
+    public static string ACTIVITY_RUINS { get { return curRuinsID; } }
+    public static string RUINS { get { return curRuinsID; } }
+    public static string CURRENT_RUINS { get { return curRuinsID; } }
+    public bool isRuinsCopy;
+    public bool inCItemUnion;
+    public bool mHasNewSociatyRunins;
+    public bool needResetRefreshTime;
+    #endregion
 }

@@ -1240,7 +1240,7 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mguideStep, mcopyProgress, mfuncState, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mguideStep, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
 	public double mrmbCharge;
 	public string mHotEquipSkill = string.Empty;
@@ -1586,5 +1586,72 @@ public class PlayerManager
 	public int petID { get { return mCopyPetId; } }
 	public int petId { get { return mGodsWarsPetId; } }
 	public int defendPetId { get { return mGodsWarsPetId; } }
+	#endregion
+
+	#region more names callers use
+	int mFuncState, mLastFuncState;
+	public int mfuncState { get { return mFuncState; } set { mLastFuncState = mFuncState; mFuncState = value; } }
+	public int LastFunctionSwitch { get { return mLastFuncState; } }
+	public uint featureCode { get { return mFunction; } }
+	public PlayerManager Info { get { return this; } }
+	public string Name { get { return PlayerName; } }
+	public string roleLv { get { return PlayerName; } }
+	public string RoleId { get { return mid.ToString(); } }
+	public int playerHeadIcon { get { return PlayerDefaultIcon; } }
+	public string s_platform { get { return SDKManager.Platform.ToString(); } }
+	public string player { get { return s_platform; } }
+	public List<com.elvitix.mo.message.PlayerRegionInfo> playerRanges { get { return mRegion; } }
+	public int curRegionID { get { return RegionInstanceID; } }
+	public MyInt MaxLevel { get { return PlayerLevel; } }
+	public MyInt nRank { get { return PlayerLevel; } }
+	public MyInt MaxGem { get { return PlayerRealMoney; } }
+	public MyInt totalCharge { get { return PlayerRealMoney; } }
+	public MyInt MaxCoin { get { return PlayerGold; } }
+	public int charge { get { return mrmb; } }
+	public int viptotalpayrmb { get { return PlayerVipLevel; } }
+	public int viptotalpaydiamond { get { return mrmb; } }
+	public int maxUnLockedVipLevel { get { return PlayerVipLevel; } }
+	public bool HadSignInCan { get { return !IsSignedToday; } }
+	public int m_HpCur { get { return PlayerCurHp; } }
+	public int m_HP { get { return PlayerCurHp; } }
+	public int maxblood { get { return PlayerMaxHp; } }
+	public int energyMax { get { return EnergyTick.MaxEnergy; } }
+	public int myb { get { return mfight_max; } }
+	public int ArenaForceRecord { get { return mfight_max; } }
+	public int teamScore { get { return mfight_max; } }
+	public int ExtendedBagCapacity { get { return mbagMaxNum; } }
+	public int MaxBagCount { get { return mbagMaxNum; } }
+	public int serverType { get { return mpvpLastGroup; } }
+	public int photonType { get { return mpvpLastGroup; } }
+	public int userRank { get { return mpvpLastGroup; } }
+	public int photonGodWarRank { get { return mpvpLastGroup; } }
+	public int playoffChgNum { get { return mpvpChangeNum; } }
+	public int reinForceScore { get { return mpvpDanId; } }
+	public int arenaAllDayWin { get { return mpointDayWin; } }
+	public int availableReNum { get { return mGodChangeNum; } }
+	public long resetMillisTime { get { return mGodNextChangeTime; } }
+	public int ownerID { get { return mCopyPetId; } }
+
+	// Values only the client keeps: set by the handler or window named beside each, read by the others.
+	public string supportEmail = string.Empty;		// SCLoginRetHandler
+	public string textCode = string.Empty;			// SCLoginRetHandler
+	public int ArenaMainForce, PVPMainForce;		// ArenaUsualHeroWindow
+	public int mGodsWarsRank;						// GodsWarsWindow
+	public int resetNum { get { return mGodsWarsRank; } set { mGodsWarsRank = value; } }
+	public int godsWarsRank { get { return mGodsWarsRank; } }
+	public int ArenaPower { get { return mGodsWarsRank; } }
+	public int TotalStarMapPoint;
+	public bool mIsInitialize;
+	public bool mStrangerSwitch;					// SCStrangerSwitchHandler
+	public int mStrLockType;
+	public int playerTitle;
+	public MyInt XuanTie;
+
+	// Keys the player's data listeners are told (the PlayerAttType values).
+	public enum DataKind {
+		Diamond = com.elvitix.mo.message.PlayerAttType.player_diamond,
+		FightForce = com.elvitix.mo.message.PlayerAttType.player_fight_max,
+		RestGodsWarNum = com.elvitix.mo.message.PlayerAttType.player_godswars_todaychgnum,
+	}
 	#endregion
 }
