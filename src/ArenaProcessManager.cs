@@ -299,6 +299,46 @@ public class ArenaProcessManager
         }
 
         public TimeManager.CountDownTimer TimeWaitComplete { get { return this.loseConnectTimer; } }
+        public TimeManager.CountDownTimer mData { get { return this.loseConnectTimer; } }
+        public float leftTimeToChoose { get { return TimeRemain; } }
+        public bool bfirstInLine { get { return IsSelf; } }
+        public bool IsMe { get { return IsSelf; } }
+        public bool bReady { get { return ArtifactChanged; } }
+        public string mName { get { return Name; } }
+        public string roleName { get { return Name; } }
+        public string oppsiteName { get { return Name; } }
+        public int oppsiteLevel { get { return this.playerInfo.Level; } }
+        public string mHeadIconId { get { return HeadIcon; } }
+        public ChgInfo mMachineRoleInfo { get { return this.playerInfo; } }
+        public int mMyMainHero
+        {
+            get { return this.mainHeroIndex; }
+            set { this.mainHeroIndex = value; }
+        }
+        public int mHeroIndex
+        {
+            get { return this.mainHeroIndex; }
+            set { this.mainHeroIndex = value; }
+        }
+        public PetData mArtifact
+        {
+            get { return this.chosenArtifact; }
+            set { this.chosenArtifact = value; }
+        }
+        public PetData arenaPetData
+        {
+            get { return this.chosenArtifact; }
+            set { this.chosenArtifact = value; }
+        }
+        public PetData mPetData { get { return this.chosenArtifact; } }
+        public PetData mUsedArtifact
+        {
+            get { return this.chosenArtifact; }
+            set { this.chosenArtifact = value; }
+        }
+        public bool mIsRobot;
+        public bool bFightMainHero;
+        public bool bIsTimerShortage;
 
         /// <summary>
         /// Never negative, even after the timer has passed zero.
@@ -739,6 +779,12 @@ public class ArenaProcessManager
         public uint OPFLAG_LOSECONNECT { get { return this.SeatID == 1 ? FLAG_A_RUNNINGAWAY : (this.SeatID == 2 ? FLAG_B_RUNNINGAWAY : 0u); } }
         public uint OPFLAG_CHOSESHOWPHERO { get { return this.SeatID == 1 ? FLAG_A_SHOWHERO : (this.SeatID == 2 ? FLAG_B_SHOWHERO : 0u); } }
         public uint OPFLAG_CHOSEMAINHERO { get { return this.SeatID == 1 ? FLAG_A_CHOSEMAINHERO : (this.SeatID == 2 ? FLAG_B_CHOSEMAINHERO : 0u); } }
+        public uint OnCoverHeroFlag { get { return OPFLAG_CHOSECOVEREDHERO; } }
+        public uint OnChooseHeroFlag { get { return OPFLAG_CHOSESHOWPHERO; } }
+        public uint OnChooseMainHeroFlag { get { return OPFLAG_CHOSEMAINHERO; } }
+        public uint OnChooseArtifactFlag { get { return OPFLAG_ARTIFACTRESULT; } }
+        public uint qdp { get { return OPFLAG_ARTIFACTRESULT; } }
+        public uint allMySelectedHeroFlag { get { return FLAG_ALLHEROCHOSEN; } }
 
         public string DescriptRole
         {
@@ -880,6 +926,13 @@ public class ArenaProcessManager
     public bool IsReplay { get { return beingOnBattleRecord; } }
     public ArrayList m_acts { get { return packetResult; } }
 
+    public Role MyPlayProfile { get { return myRole; } }
+    public Role MyOpponentProfile { get { return peerRole; } }
+    public Role mCurProcess { get { return peerRole; } }
+    public int Value { get { return mMySeatID; } }
+    //匹配后等待服务器应答的秒数
+    public const int CONNECT_ARENA_TIMES = 30;
+    public bool IsArenaMode;
     public bool bFirstSelect = true;
     public bool bIsTimeOutToucun;
     public bool isVSEnd;

@@ -33,6 +33,32 @@ public class ArenaSummaryWindow : WindowActor
     public static ArenaType ARENA_TYPE;
     public static bool isReplay_ = false;
     public static bool showResult = true;
+    public static ArenaType s_arenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType mArenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType ArenaTypeForReplay { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType curArena { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType IsGodsWar { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType aType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType arenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType selfArenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType CurArenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType bAttType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType ࡹ { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType ArenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType mGetResultType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static ArenaType TypeToEnter { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
+    public static string callBackWindow { get { return sourceWin; } set { sourceWin = value; } }
+    public static bool s_bIsReplayWin { get { return isReplay_; } set { isReplay_ = value; } }
+    public static int mRankingChg { get { return changedValue; } set { changedValue = value; } }
+    public static int m_RankingBefore;
+    public static SCBattleRecord m_BVCBattleRecord;
+    public static bool IsShowWindow;
+    public static bool showTimeOutMessage;
+    public static bool NowWindowState;
+    public static bool bPerfectWin;
+    public static bool mbTaskCompleted;
+    public static bool mbForceHideOppNotifySetting;
+    public static int m_iSubArenaDevIndex;
 
     public TweenCtrl mTCWin;
     public TweenCtrl mTCLose;

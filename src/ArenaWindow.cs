@@ -71,6 +71,31 @@ public class ArenaWindow : WindowActor {
         /// </summary>
         public static int ACTION_TYPE = 0;
         public static string CLASS_NAME = "ArenaWindow";
+        public static string WND_NAME { get { return CLASS_NAME; } }
+        public static string strName { get { return CLASS_NAME; } }
+        public static string windowFlag { get { return CLASS_NAME; } }
+        public static string NAME { get { return CLASS_NAME; } }
+        public static string WindowId { get { return CLASS_NAME; } }
+        public static string PackageName { get { return CLASS_NAME; } }
+        public static string _WindowUiName { get { return CLASS_NAME; } }
+        public static string gnk { get { return CLASS_NAME; } }
+        public static string StaticName { get { return CLASS_NAME; } }
+        //本地记录的键
+        public const string RECORD_NEED_JUMP_BACK = "Arenawindow.RECORD_NEED_JUMP_BACK";
+        public const string RECORD_NEED_BACK_RECORD = "Arenawindow.RECORD_NEED_BACK_RECORD";
+        public const string QUIT_FLAG_KEY = "Arenawindow.QUIT_FLAG_KEY";
+        public const string LocalFightFlagKey = "Arenawindow.LocalFightFlagKey";
+        public const string LocalFightRoomKey = "Arenawindow.LocalFightRoomKey";
+        public const string AregionConfirmFirstFlag = "Arenawindow.AregionConfirmFirstFlag";
+        public const string AlimitCountDown = "Arenawindow.AlimitCountDown";
+        public const string ExchangeNumKey = "Arenawindow.ExchangeNumKey";
+        public const string _secondTabKey = "Arenawindow.secondTabKey";
+        public const string related = "Arenawindow.related";
+        //阵容排序与类型的标记
+        public const string SORT_DEFINE_MAIN = "Arenawindow.SortMain";
+        public const string LESSION_ARENA = "Arenawindow.Lession";
+        public bool isReplay_ = false;
+        public bool ࡕ { get { return matchLock; } }
 
         public override string SELF_CLASS_NAME {
                 get {

@@ -777,6 +777,15 @@ public class DispatchManager
         }
     }
 
+    public static DispatchManager dispatchManager { get { return instance; } }
+    public static DispatchInfo m_info { get { return mDispatchInfo; } }
+    public static DispatchInfo dispatch { get { return mDispatchInfo; } }
+    public static DispatchInfo dispatchData { get { return mDispatchInfo; } }
+    public List<DispatchMissionInfo> missionList { get { return mMissionInfoList; } }
+    public List<DispatchMissionInfo> m_MisInfo { get { return mMissionInfoList; } }
+    //派遣等级
+    public int Myadvel { get { return mDispatchInfo.Level; } }
+
     public static DispatchInfo DispatchInfo
     {
         get

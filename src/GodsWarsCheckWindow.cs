@@ -40,6 +40,15 @@ public class GodsWarsCheckWindow : WindowActor
     static public HeroLineup s_hero_lineup = null;
     static public ArenaType s_arenaType;
     static public int s_ArenaDevIndex = 0;
+    public static string WIN_NAME { get { return NAME; } }
+    static public ArenaType arenaType { get { return s_arenaType; } set { s_arenaType = value; } }
+    static public ArenaType ArenaType { get { return s_arenaType; } set { s_arenaType = value; } }
+    static public RankMethod GodsWarCheckType { get { return s_rankMethod; } set { s_rankMethod = value; } }
+    static public HeroLineup preData { get { return s_hero_lineup; } set { s_hero_lineup = value; } }
+    static public long battle_id = 0;
+    static public int robotId = 0;
+    static public string pid = null;
+    static public SCBattleRecord battleRecord = null;
     private CheckPlayerInfoType CheckType;
 
     public override string GetWndName

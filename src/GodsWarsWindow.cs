@@ -1118,6 +1118,31 @@ public class GodsWarsWindow : WindowActor
 
         private int tired;
 
+        //战报里没有的数值，保持默认
+        public int titleID;
+        public int vipLevel;
+        public int f_ftRankChangeTimeMS;
+        public bool isIntegral;
+
+        public int HeadIcon { get { return headId; } }
+        public int headIcon { get { return headId; } }
+        public int head { get { return headId; } }
+        public string Name { get { return enemyName; } }
+        public string name { get { return enemyName; } }
+        public string GuildName { get { return enemyGuildName; } }
+        public int FightPower { get { return enemyForce; } }
+        public int Victory { get { return winNum; } }
+        public int Score { get { return newPoints; } }
+        public int pointWar { get { return newPoints; } }
+        public int myScore { get { return newPoints; } }
+        public int enemyScore { get { return arenaPoint; } }
+        public int ScoreDiff { get { return pointsChange; } }
+        public int pointReduce { get { return pointsChange; } }
+        public int Bet { get { return pointsChange; } }
+        public int goalFlags { get { return starNum; } }
+        public int mode { get { return tired; } }
+        public bool IsForceWeek { get { return enemyIsStronger; } }
+
         /// <summary>
         /// A struct constructor must assign every field, so defaults are set first, with head 1.
         /// Missing or unparsable JSON leaves those defaults. resultMeta carries the opponent data,

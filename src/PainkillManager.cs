@@ -58,6 +58,31 @@ public class PainkillManager
     public List<string> itemList = new List<string>();
     public BagData.Item itemReward;
 
+    public HashSet<Notify> notify { get { return notifySet; } }
+    public HashSet<Notify> notifyList { get { return notifySet; } }
+    public MyInt maxFeteCount { get { return nestMaxCount; } }
+    public MyInt curFeteCount { get { return nestNowCount; } }
+    public MyInt maxClearance { get { return cleanCount; } }
+    public MyInt fightNestId { get { return finishIndex; } }
+    public MyInt currentOpenNestIndex { get { return nestProgress; } }
+    public float[] buffValues { get { return nestBuffValue; } }
+    public float[] Factors { get { return nestBuffValue; } }
+    public MyFloat ChallengeBuff { get { return nestMaxBuff; } }
+    public bool BossAlive { get { return canFete; } }
+    public bool AnyBoxExist { get { return hasCleaningReward; } }
+    //祭天消耗的道具
+    public BagData.Item feteConsume;
+    public BagData.Item FeteCost { get { return feteConsume; } }
+    //怪物对属性的加成
+    public MyFloat NpcAddition = 1.0f;
+    public List<int> bossNest = new List<int>();
+    public List<string> bossNestNames = new List<string>();
+    public bool openFeteUI;
+    public int nestCost;
+    //正在挑战的关卡
+    public int nestIndex;
+    public int ࣃ { get { return nestIndex; } }
+
     /// <summary>
     /// Constant table rows set the caps and limits; the status request goes out at construction,
     /// and onSetTips tells listeners once it answers.

@@ -41,6 +41,62 @@ public class StarMapManager
 	public static Color g_curStarColor = new Color(0.94117647f, 0.78431373f, 0.23529412f);
 
 	public static int g_nLastLevelUpId = 0;
+
+	public enum LEVEL_TYPE
+	{
+		NORMAL = 0,
+		FAST = 1,
+	}
+
+	public static StarMapWindow Instance { get { return g_starMapWindow; } }
+	public static StarMapWindow Singleton { get { return g_starMapWindow; } }
+	public static StarMapWindow CurrentWindow
+	{
+		get { return g_starMapWindow; }
+		set { g_starMapWindow = value; }
+	}
+	public static ActorData mInstance { get { return g_myHero; } }
+	public static ActorData m_choosed_hero { get { return g_myHero; } }
+	public static ActorData HeroActor
+	{
+		get { return g_myHero; }
+		set { g_myHero = value; }
+	}
+	public static StarItem CurrentStarItem { get { return g_cCurItem; } }
+	public static StarItem previous_button { get { return g_cCurItem; } }
+	public static int currentStarId
+	{
+		get { return g_nCurSelectStarId; }
+		set { g_nCurSelectStarId = value; }
+	}
+	public static int[] item_ids { get { return g_starsNeeded; } }
+	public static int[] StarMapItems { get { return g_starsNeeded; } }
+	public static int[][] hero_attr_types { get { return g_scoreStar1; } }
+	public static int[] MAX_layer { get { return g_maxBlockNumArr; } }
+	public static int MAX_LAYER_COUNT { get { return MAX_STAR_LEVEL; } }
+	public static int mMaxLevel { get { return MAX_STAR_LEVEL; } }
+	public static int mTopLevel { get { return MAX_STAR_LEVEL - 1; } }
+	//当前显示的层，从0开始
+	public static int currentLayer
+	{
+		get { return g_nCurBlock; }
+		set { g_nCurBlock = value; }
+	}
+	public static int mMapLevel
+	{
+		get { return g_nCurBlock; }
+		set { g_nCurBlock = value; }
+	}
+	public static Color high_color { get { return g_curStarColor; } }
+	//只在前几层显示属性
+	public static int MAX_SHOW_ATTR_LAYERS = 4;
+	public static int prevStarId = 0;
+	public static int bigStarID = 0;
+	public static string line_property = null;
+	public static string current_state = null;
+	public static string highest = null;
+	public static string passed = null;
+	public static string previous_gain = null;
 	public static int nLightOrGray = 0;
 
     //获取激活进度
