@@ -69,6 +69,78 @@ public class BagData : IData
         /// </summary>
         public Item[] gems;
 
+        // The fields above under the names callers use.
+        public int level { get { return refineLevel; } }
+        public int lv { get { return refineLevel; } }
+        public int nLevel { get { return refineLevel; } }
+        public int mLevel { get { return refineLevel; } }
+        public int mRequireLevel { get { return refineLevel; } }
+        public int stage { get { return forgeLevel; } }
+        public string equipID { get { return oID; } }
+        public string __KEY { get { return oID; } }
+        public string uuid { get { return oID; } }
+        public string guid { get { return oID; } }
+        public string mSlotID { get { return oID; } }
+        public string mAutoID { get { return oID; } }
+        public string m_EquipDataID { get { return oID; } }
+        public string id { get { return oID; } }
+        public string mMid { get { return oID; } }
+        public JobType job_type { get { return equipJob; } }
+        public JobType mJob { get { return equipJob; } }
+        public GameDefines.BodyType equipBody { get { return equipBodyType; } }
+        public GameDefines.BodyType mEquipType { get { return equipBodyType; } }
+        public GameDefines.BodyType part { get { return equipBodyType; } }
+        public GameDefines.BodyType aiz { get { return equipBodyType; } }
+        public JobType ࢃ { get { return equipJob; } }
+        public int aiv { get { return refineLevel; } }
+        public int ownerID { get { return actorIndex; } }
+        public string mUniqueID { get { return oID; } }
+        public int Level { get { return refineLevel; } }
+        public GameDefines.BodyType Part { get { return equipBodyType; } }
+        public GameDefines.BodyType bodyType { get { return equipBodyType; } }
+        public JobType Slot { get { return equipJob; } }
+        public JobType job { get { return equipJob; } }
+        public AffixModel Base { get { return affixModel; } }
+        public int initGem { get { return quality; } }
+        public Dictionary<int, EquipAttributeValue> mainAttrDict { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> mBaseAtt { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> attValues { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> att_values { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> attrs { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> aiw { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> mAttributes { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> mAttributeDic { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> subAtts { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> subAttrDict { get { return attributesQuench; } }
+        public Dictionary<int, EquipAttributeValue> m_valueGroup { get { return attributesQuench; } }
+        public Dictionary<int, EquipAttributeValue> mAttribute { get { return attributesQuench; } }
+        public Dictionary<int, EquipAttributeValue> mOtherAtt { get { return attributesQuench; } }
+        public Dictionary<int, EquipAttributeValue> randProps { get { return attributesQuench; } }
+        public Dictionary<int, EquipAttributeValue> ࢁ { get { return attributesQuench; } }
+        public Dictionary<int, EquipAttributeValue> porceAttrDict { get { return attributesCurrency; } }
+        public Dictionary<int, EquipAttributeValue> extraAttrDict { get { return attributesAppend; } }
+        public Item[] mGems { get { return gems; } }
+        public Item[] m_gemHoleAttr { get { return gems; } }
+        public Item[] gemArray { get { return gems; } }
+        public Item[] gemSlotList { get { return gems; } }
+        public AffixModel affix_model { get { return affixModel; } }
+        public AffixModel m_Affix { get { return affixModel; } }
+        public AffixModel m_AffModel_head { get { return affixModel; } }
+        public AffixModel Condition { get { return affixModel; } }
+        public AffixModel mEnchantSorce { get { return affixModel; } }
+        public AffixModel BaseData { get { return affixModel; } }
+        public AffixModel prop { get { return affixModel; } }
+        public EquipmentMix m_MixData { get { return equipmentMix; } }
+        public EquipmentMix equipColor { get { return equipmentMix; } }
+        /// <summary>
+        /// 附魔品质: the quality of the refined (mixed) equipment, 0 when it has none.
+        /// </summary>
+        public int quality { get { return equipmentMix != null ? equipmentMix.Quality : 0; } }
+        public int m_EnchantQuality { get { return quality; } }
+        public int Enchantquality { get { return quality; } }
+        public int ࡦ { get { return quality; } }
+        public int enchantID { get { return quality; } }
+
         /// <summary>
         /// 战斗属性
         /// </summary>
@@ -291,6 +363,22 @@ public class BagData : IData
         /// 成长的当前等级
         /// </summary>
         public MyInt growAttributeLevel;
+
+        // The fields above under the names callers use.
+        public HeroAttType _attId { get { return valueType; } set { valueType = value; } }
+        public HeroAttType att_type { get { return valueType; } set { valueType = value; } }
+        public HeroAttType attType { get { return valueType; } set { valueType = value; } }
+        public HeroAttType mAttType { get { return valueType; } set { valueType = value; } }
+        public HeroAttType mAttribute { get { return valueType; } set { valueType = value; } }
+        public HeroAttType m_Type { get { return valueType; } set { valueType = value; } }
+        public HeroAttType type { get { return valueType; } set { valueType = value; } }
+        public HeroAttType attr { get { return valueType; } set { valueType = value; } }
+        public MyFloat _value { get { return this.value; } set { this.value = value; } }
+        public MyFloat att_value { get { return this.value; } set { this.value = value; } }
+        public MyFloat mValue { get { return this.value; } set { this.value = value; } }
+        public MyFloat currentInitAttributeValue { get { return this.value; } set { this.value = value; } }
+        public MyInt m_RecastTimes { get { return growAttributeLevel; } set { growAttributeLevel = value; } }
+        public MyInt qualityStageModel { get { return growAttributeLevel; } set { growAttributeLevel = value; } }
 
         public EquipAttributeValue(HeroAttType p0, float p1, int p2)
         {
@@ -693,6 +781,121 @@ public class BagData : IData
         public float m_FightPower { get { return TheForce; } }
         public string m_description { get { return description; } }
         public string item_description { get { return description; } }
+        public BagData.EquipAttribute ItemAttribute { get { return equipAttribute; } }
+        public BagData.EquipAttribute mqr { get { return equipAttribute; } }
+        public BagData.EquipAttribute mEquip { get { return equipAttribute; } }
+        public BagData.EquipAttribute equipConfig { get { return equipAttribute; } }
+        public BagData.EquipAttribute equipment { get { return equipAttribute; } }
+        public BagData.EquipAttribute m_Data { get { return equipAttribute; } }
+        public ItemBase mValue { get { return dataBase; } }
+        public ItemBase itemInfo { get { return dataBase; } }
+        public ItemBase now { get { return dataBase; } }
+        public ItemBase GoodsInfo { get { return dataBase; } }
+        public ItemBase bagEquipTemplate { get { return dataBase; } }
+        public MyInt ࢪ { get { return Count; } set { Count = value; } }
+        public MyInt gain { get { return Count; } set { Count = value; } }
+        public MyInt nNum { get { return Count; } set { Count = value; } }
+        public ActorData ࣂ { get { return EquipOwner; } }
+        public ActorData mEquiperName { get { return EquipOwner; } }
+        public bool m_EquipmentHeroExist { get { return EquipOwner != null; } }
+        public bool bEquiped { get { return EquipOwner != null; } }
+        public bool mqu { get { return isEquip; } }
+        public float ࡠ { get { return TheForce; } }
+        public bool ࢦ { get { return isHasQuench; } }
+        public bool m_IsReal { get { return isHasQuench; } }
+        public string ࢵ { get { return itemName; } }
+        public SelfNotify mqo { get { return NotifyChanged; } set { NotifyChanged = value; } }
+        public SelfNotify m_Notify { get { return NotifyChanged; } set { NotifyChanged = value; } }
+        public SelfNotify ࠊ { get { return NotifyRemoved; } set { NotifyRemoved = value; } }
+        public GameDefines.ItemType Type { get { return type; } }
+        public bool isValid { get { return data != null; } }
+        public bool m_Exist { get { return data != null; } }
+        public int gemLevel { get { return itemGem != null ? itemGem.gemLevel : 0; } }
+        public int m_GemLevel { get { return gemLevel; } }
+        public int level { get { return gemLevel; } }
+        public int mLevel { get { return gemLevel; } }
+        public int mType { get { return gemAttType; } }
+        public int gemHoleColor { get { return gemAttType; } }
+        public int m_EquipHoleColor { get { return gemAttType; } }
+        public int quality { get { return data.quality; } }
+        public string icon { get { return data.icon; } }
+        public int mEquipTypeId { get { return (int)equipAttribute.equipBodyType; } }
+        public string mDesName { get { return description; } }
+        public string exp_des { get { return description; } }
+        public bool IsComposable { get { return isComposeItem; } }
+        public bool IsStackable { get { return data.pilenum > 1; } }
+
+        /// <summary>
+        /// 装备视图: the item itself when it is equipment, else null.
+        /// </summary>
+        public Item equip { get { return isEquip ? this : null; } }
+        public GameDefines.BodyType eEquipPart { get { return equipAttribute.equipBodyType; } }
+
+        /// <summary>
+        /// 碎片: an equipment, hero or citta fragment.
+        /// </summary>
+        public bool m_IsFragment
+        {
+            get
+            {
+                return data.itemType == (int)GameDefines.ItemType.equip_fragment || data.itemType == (int)GameDefines.ItemType.hero_fragment
+                    || data.itemType == (int)GameDefines.ItemType.citta_fragment;
+            }
+        }
+        public bool isFragment { get { return m_IsFragment; } }
+        public bool mIsFrag { get { return m_IsFragment; } }
+        public bool isPartIcon { get { return m_IsFragment; } }
+
+        /// <summary>
+        /// 专属技能: equipment whose row names a skill trigger; its name and its description.
+        /// </summary>
+        public bool m_ExclusiveSkill { get { return isEquip && data._mSkillTriggerID[0] > 0; } }
+        public string m_ExclusiveSkillName { get { return m_ExclusiveSkill ? MainToolkit.LookUpDictionary(data._mSkillTriggerID[0]) : null; } }
+        public string m_ExclusiveSkillDetail { get { return description2; } }
+        public bool mra { get { return m_ExclusiveSkill; } }
+        public string ࡏ { get { return m_ExclusiveSkillName; } }
+        public string mrc { get { return m_ExclusiveSkillDetail; } }
+        public string mEquipActiveSkillName { get { return m_ExclusiveSkillName; } }
+        public string mEquipActiveSkillDesc { get { return m_ExclusiveSkillDetail; } }
+        public string mSkillName { get { return m_ExclusiveSkillName; } }
+        public string mDetailDes { get { return m_ExclusiveSkillDetail; } }
+
+        /// <summary>
+        /// 套装: equipment whose row names suit types; the suit descriptions, one a suit type.
+        /// </summary>
+        public bool m_ChildSuit { get { return isEquip && data._mSuitType[0] > 0; } }
+        public string[] m_ChildSuitDesc
+        {
+            get
+            {
+                if (!m_ChildSuit)
+                {
+                    return new string[0];
+                }
+                string[] descs = new string[data._mSuitType.Length];
+                for (int i = 0; i < descs.Length; i++)
+                {
+                    descs[i] = MainToolkit.LookUpDictionary(data._mSuitType[i]);
+                }
+                return descs;
+            }
+        }
+        public bool mrb { get { return m_ChildSuit; } }
+        public string[] ࡌ { get { return m_ChildSuitDesc; } }
+        public string[] mEquipSuits { get { return m_ChildSuitDesc; } }
+
+        /// <summary>
+        /// 合成目标: a template of the item that the Compose row in para[0] makes, or null.
+        /// </summary>
+        public Item m_Synthesis
+        {
+            get
+            {
+                Compose tableData = TableManager.GetInstance().GetData<Compose>(data.para[0]);
+                return tableData != null ? new Item(tableData.getItem) : null;
+            }
+        }
+        public Item ࡼ { get { return m_Synthesis; } }
 
         public BagData.EquipAttribute equipAttribute
         {

@@ -72,6 +72,73 @@ namespace ElviTix.Manager
             get { return _mGemData; }
         }
 
+        // The goods' data under the names callers use.
+        public int GoodsCount { get { return mRestBoughtCount; } set { mRestBoughtCount = value; } }
+        public int amount { get { return mRestBoughtCount; } set { mRestBoughtCount = value; } }
+        public int restCount { get { return mRestBoughtCount; } }
+        public int remainCount { get { return mRestBoughtCount; } }
+        public int mLeftNum { get { return mRestBoughtCount; } }
+        public int Num { get { return mRestBoughtCount; } }
+        public int limitCount { get { return mRestBoughtCount; } }
+        public int times { get { return mBoughtCount; } set { mBoughtCount = value; } }
+        public int boughtNum { get { return mBoughtCount; } }
+        public Currency mCurrency { get { return mPrice; } }
+        public Currency originalPrice { get { return mPrice; } }
+        public Currency curPrice { get { return mDiscountPrice; } }
+        public Currency m_GoodsPrice { get { return mDiscountPrice; } }
+        public string ItemDescript { get { return mDesc; } }
+        public string summary { get { return mDesc; } }
+        public string tooltip { get { return mNextDesc; } }
+        public string m_ItemName { get { return mGoodsName; } }
+        public string frameSpr { get { return mLevelBox; } }
+        public string m_ItemIconBg { get { return mLevelBox; } }
+        public ItemBase itemBase { get { return mItemData; } }
+        public ItemBase itemInfo { get { return mItemData; } }
+        public AffixModel goodsEquip { get { return mAffixData; } }
+        public ArtifactBase goodsArtifact { get { return mArtifactData; } }
+        public ArtifactBase ItemIDs { get { return mArtifactData; } }
+        public ShopGoods goodsInfo { get { return mTable; } }
+        public ShopGoods goodsData { get { return mTable; } }
+        public ShopGoods ShopConfig { get { return mTable; } }
+        public ShopGoods shop { get { return mTable; } }
+        public ShopGoods template { get { return mTable; } }
+        public ShopGoods m_tableData { get { return mTable; } }
+        public ShopGoods mGoodsData { get { return mTable; } }
+        public ShopGoods mBase { get { return mTable; } }
+        public ShopGoods prototype { get { return mTable; } }
+        public ShopGoods wareConf { get { return mTable; } }
+        public ShopGoods shopGroup { get { return mTable; } }
+        public ShopGoods mGoodData { get { return mTable; } }
+        public ShopGoods m_GList { get { return mTable; } }
+        public ShopGoods GetGoodsConfig() { return mTable; }
+        public ShopDynamicPrice limitInfo { get { return mDynamicPriceData; } }
+        public ShopDynamicPrice runtimeLimit { get { return mDynamicPriceData; } }
+        public bool isEquip { get { return mIsEuip; } }
+        public bool isSkill { get { return mInSkill; } }
+        public bool isSkillGoods { get { return mArtifactGoods; } }
+        public bool IsArtifact { get { return mArtifactGoods; } }
+        public bool isActiveSuit { get { return mHasSuitValue; } }
+        public BagData.EquipAttributeValue[] attributes { get { return mFixedAttributes; } }
+        public string[] SuitEffects { get { return getGemData; } }
+
+        /// <summary>
+        /// 物品图标: the icon of the item that the goods sell, empty for artifacts and rewards.
+        /// </summary>
+        public string ItemIcon { get { return _mItemData != null ? _mItemData.icon : string.Empty; } }
+        public string itemIcon { get { return ItemIcon; } }
+        public string iconSpr { get { return ItemIcon; } }
+        public string m_ItemIcon { get { return ItemIcon; } }
+
+        /// <summary>
+        /// 角标: the item's row marks it.
+        /// </summary>
+        public bool hasMark { get { return _mItemData != null && _mItemData.Mark != 0; } }
+
+        /// <summary>
+        /// 开放层数: the tower layer from which the shop sells these goods, set by the shop window.
+        /// </summary>
+        public int m_openLevelIdx;
+
         public int mVipBoughtCount
         {
             get { return _mVipBoughtCount; }

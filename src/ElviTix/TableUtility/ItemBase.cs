@@ -115,6 +115,19 @@ namespace ElviTix.TableUtility {
 				GEMHOLE = ToInts( StaticList[ 21 ] );
 				PARA = ToInts( StaticList[ 22 ] );
 			}
+			// Columns 23 on (bag tab, mark, forge tools, skill trigger, suit type, recast cost
+			// group, recast intensify, prototype, special affix) are read when the row has them.
+			if ( StaticList.Length > 31 ) {
+				int.TryParse( StaticList[ 23 ], out BAGTYPE );
+				int.TryParse( StaticList[ 24 ], out MARK );
+				MAKENTOOL = ToInts( StaticList[ 25 ] );
+				SKILLTRIGGER = ToInts( StaticList[ 26 ] );
+				SUITTYPE = ToInts( StaticList[ 27 ] );
+				int.TryParse( StaticList[ 28 ], out COSTGROUP );
+				int.TryParse( StaticList[ 29 ], out RECASTINTENSIFY );
+				int.TryParse( StaticList[ 30 ], out PROTOTYPE );
+				SPECIALAFFIX = ToInts( StaticList[ 31 ] );
+			}
 		}
 
 		private int QUALITY;
@@ -124,6 +137,82 @@ namespace ElviTix.TableUtility {
 		private int DESCRIPTION;
 		private int[] GEMHOLE = new int[1];
 		private int[] PARA = new int[1];
+		private int BAGTYPE;
+		private int MARK;
+		private int[] MAKENTOOL = new int[2];
+		private int[] SKILLTRIGGER = new int[1];
+		private int[] SUITTYPE = new int[2];
+		private int COSTGROUP;
+		private int RECASTINTENSIFY;
+		private int PROTOTYPE;
+		private int[] SPECIALAFFIX = new int[1];
+		public int BagType => BAGTYPE;
+		public int Mark => MARK;
+		public int[] maken_tool => MAKENTOOL;
+		public int[] _mSkillTriggerID => SKILLTRIGGER;
+		public int[] ࡦ => SKILLTRIGGER;
+		public int[] _mSuitType => SUITTYPE;
+		public int costGroup => COSTGROUP;
+		public int recastIntensify => RECASTINTENSIFY;
+		public int protoType => PROTOTYPE;
+		public int[] specialAffix => SPECIALAFFIX;
+		public int ID => DropID;
+		public int Id => DropID;
+		public int _dataId => DropID;
+		public int mIndex => DropID;
+		public int ident => DropID;
+		public int itemID => DropID;
+		public int ࡋ => DropID;
+		public int protoID => DropID;
+		public int uuid => DropID;
+		public int mIgnoreAdjust => DropID;
+		public int ItemType => ITEMTYPE;
+		public int Type => ITEMTYPE;
+		public int _Type => ITEMTYPE;
+		public int ࢷ => ITEMTYPE;
+		public int price_type => ITEMTYPE;
+		public int Quality => QUALITY;
+		public int color => QUALITY;
+		public int pth => QUALITY;
+		public int arise => QUALITY;
+		public int ࢣ => SUBTYPE;
+		public string mIconName => ICON;
+		public string sprite => ICON;
+		public string iconAtlas => ICON;
+		public string roundIcon => ICON;
+		public string mNameID => NAME;
+		public string mNameId => NAME;
+		public string nameID => NAME;
+		public string nameId => NAME;
+		public string itemNameId => NAME;
+		public string mNameString => NAME;
+		public string sName => NAME;
+		public int mDescString => DESCRIPTION;
+		public int m_ItemDesc => DESCRIPTION;
+		public int item_desciption1 => DESCRIPTION;
+		public int mParentIDList => DESCRIPTION;
+		public string mValueString => VALUE12;
+		public int[] ComposeIds => PARA;
+		public int[] composeID => PARA;
+		public int[] ptj => PARA;
+		public int[] crossItemIds => PARA;
+		public int[] _HeroDebrisData => PARA;
+		public int[] Types => VALUE10;
+		public int[] isOpen => VALUE10;
+		public int[] pti => VALUE10;
+		public int[] m_FuncParams => VALUE10;
+		public int m_Lv => ITEMLEVEL;
+		public int iLevel => ITEMLEVEL;
+		public int allowLevel => ITEMLEVEL;
+		public string propertyShow => PATH;
+		public int[] ItemTable => VALUE10;
+		public int ItemID => DropID;
+		public int typeID => DropID;
+		public int affix_model => DropID;
+		public string Name => NAME;
+		public string Avatar => ICON;
+		public int equipRecast => COSTGROUP;
+		public int equipRank => QUALITY;
 
 		// The row's columns under the names its callers use.
 		public int id => DropID;
