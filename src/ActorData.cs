@@ -55,6 +55,11 @@ public class ActorData : IData {
             att.mp_save = new MyFloat(0);
             att.quick = new MyFloat(0);
             att.pro_hurt = new MyFloat(0);
+            att.parry_def_percent = new MyFloat(0);
+            att.toughness_up = new MyFloat(0);
+            att.mControlRate = new MyFloat(0);
+            att.extra1 = new MyFloat(0);
+            att.extra2 = new MyFloat(0);
 
             return att;
         }
@@ -97,6 +102,11 @@ public class ActorData : IData {
             att.mp_save = mp_save;
             att.quick = quick;
             att.pro_hurt = pro_hurt;
+            att.parry_def_percent = parry_def_percent;
+            att.toughness_up = toughness_up;
+            att.mControlRate = mControlRate;
+            att.extra1 = extra1;
+            att.extra2 = extra2;
 
             return att;
         }
@@ -136,6 +146,112 @@ public class ActorData : IData {
         public MyFloat mp_save                  /**/;    // 节省灵蕴
         public MyFloat quick                    /**/;    // 攻速
         public MyFloat pro_hurt                 /**/;    // 增减伤害百分比
+        public MyFloat parry_def_percent        /**/;    // 格挡减伤百分比 (110047)
+        public MyFloat toughness_up             /**/;    // 韧性加成 (110048)
+        public MyFloat mControlRate             /**/;    // 控制率
+        public MyFloat extra1                   /**/;
+        public MyFloat extra2                   /**/;
+
+        public MyFloat ࢉ { get { return cri_pro; } set { cri_pro = value; } }
+        public MyFloat ࢩ { get { return cri_hurt; } set { cri_hurt = value; } }
+        public MyFloat ࠎ { get { return patt; } set { patt = value; } }
+        public MyFloat apw { get { return matt; } set { matt = value; } }
+        public MyFloat apr { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
+        public MyFloat ࢧ { get { return finish_skill_pro; } set { finish_skill_pro = value; } }
+        public MyFloat aps { get { return penetrate; } set { penetrate = value; } }
+        public MyFloat apt { get { return anti_penetrate; } set { anti_penetrate = value; } }
+        public MyFloat ࡇ { get { return parry_number; } set { parry_number = value; } }
+        public MyFloat ࡀ { get { return parry_pro; } set { parry_pro = value; } }
+        public MyFloat ࡿ { get { return pdef; } set { pdef = value; } }
+        public MyFloat aqa { get { return mdef; } set { mdef = value; } }
+        public MyFloat apu { get { return miss_pro; } set { miss_pro = value; } }
+        public MyFloat aqg { get { return quick; } set { quick = value; } }
+        public MyFloat apx { get { return att_light; } set { att_light = value; } }
+        public MyFloat ࣄ { get { return att_fire; } set { att_fire = value; } }
+        public MyFloat ࢁ { get { return att_nature; } set { att_nature = value; } }
+        public MyFloat apy { get { return att_dark; } set { att_dark = value; } }
+        public MyFloat apz { get { return att_ice; } set { att_ice = value; } }
+        public MyFloat aqb { get { return def_light; } set { def_light = value; } }
+        public MyFloat aqc { get { return def_fire; } set { def_fire = value; } }
+        public MyFloat ࠤ { get { return def_nature; } set { def_nature = value; } }
+        public MyFloat ࢊ { get { return def_dark; } set { def_dark = value; } }
+        public MyFloat ࡣ { get { return def_ice; } set { def_ice = value; } }
+        public MyFloat aqd { get { return hp; } set { hp = value; } }
+        public MyFloat ࡷ { get { return health; } set { health = value; } }
+        public MyFloat aqe { get { return blood; } set { blood = value; } }
+        public MyFloat ࢽ { get { return mp_recover; } set { mp_recover = value; } }
+        public MyFloat ࡧ { get { return mp_save; } set { mp_save = value; } }
+        public MyFloat aqf { get { return mp; } set { mp = value; } }
+        public MyFloat ࡳ { get { return max_mp; } set { max_mp = value; } }
+        public MyFloat apv { get { return hitrate_pro; } set { hitrate_pro = value; } }
+        public MyFloat ࣁ { get { return pre_pro; } set { pre_pro = value; } }
+
+        // 装备属性面板 (BagData.Item.fightAttribute) 的名字, 按属性编号 1100xx
+        public MyFloat critHurt { get { return cri_hurt; } set { cri_hurt = value; } }
+        public MyFloat critRate { get { return cri_pro; } set { cri_pro = value; } }
+        public MyFloat attribute05 { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
+        public MyFloat attribute06 { get { return finish_skill_pro; } set { finish_skill_pro = value; } }
+        public MyFloat hurtBoost { get { return penetrate; } set { penetrate = value; } }
+        public MyFloat toughness { get { return anti_penetrate; } set { anti_penetrate = value; } }
+        public MyFloat parryValue { get { return parry_number; } set { parry_number = value; } }
+        public MyFloat parryRate { get { return parry_pro; } set { parry_pro = value; } }
+        public MyFloat missRate { get { return miss_pro; } set { miss_pro = value; } }
+        public MyFloat quickScale { get { return quick; } set { quick = value; } }
+        public MyFloat attribute47 { get { return parry_def_percent; } set { parry_def_percent = value; } }
+        public MyFloat attribute48 { get { return toughness_up; } set { toughness_up = value; } }
+        public MyFloat attackMin { get { return patt; } set { patt = value; } }
+        public MyFloat attackMax { get { return matt; } set { matt = value; } }
+        public MyFloat attribute15 { get { return att_light; } set { att_light = value; } }
+        public MyFloat attribute16 { get { return att_fire; } set { att_fire = value; } }
+        public MyFloat attribute17 { get { return att_nature; } set { att_nature = value; } }
+        public MyFloat attribute18 { get { return att_dark; } set { att_dark = value; } }
+        public MyFloat attribute19 { get { return att_ice; } set { att_ice = value; } }
+        public MyFloat defenseMin { get { return pdef; } set { pdef = value; } }
+        public MyFloat defenseMax { get { return mdef; } set { mdef = value; } }
+        public MyFloat attribute20 { get { return def_light; } set { def_light = value; } }
+        public MyFloat attribute21 { get { return def_fire; } set { def_fire = value; } }
+        public MyFloat attribute22 { get { return def_nature; } set { def_nature = value; } }
+        public MyFloat attribute23 { get { return def_dark; } set { def_dark = value; } }
+        public MyFloat attribute24 { get { return def_ice; } set { def_ice = value; } }
+        public MyFloat attribute32 { get { return mp; } set { mp = value; } }
+        public MyFloat healScale { get { return health; } set { health = value; } }
+        public MyFloat bloodSuck { get { return blood; } set { blood = value; } }
+        public MyFloat mpRecover { get { return mp_recover; } set { mp_recover = value; } }
+        public MyFloat attribute31 { get { return mp_save; } set { mp_save = value; } }
+        public MyFloat attribute35 { get { return max_mp; } set { max_mp = value; } }
+
+        // 英雄属性变化 (HeroDetailWindow.CompareAttributeChange) 的名字, 按属性编号 1100xx
+        public MyFloat seckill_hurt { get { return cri_hurt; } set { cri_hurt = value; } }
+        public MyFloat seckill_rate { get { return cri_pro; } set { cri_pro = value; } }
+        public MyFloat w_effect { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
+        public MyFloat p_effect { get { return finish_skill_pro; } set { finish_skill_pro = value; } }
+        public MyFloat hurt_boost { get { return penetrate; } set { penetrate = value; } }
+        public MyFloat parry_val { get { return parry_number; } set { parry_number = value; } }
+        public MyFloat parry_rate { get { return parry_pro; } set { parry_pro = value; } }
+        public MyFloat miss_rate { get { return miss_pro; } set { miss_pro = value; } }
+        public MyFloat attack { get { return patt; } set { patt = value; } }
+        public MyFloat aspell { get { return matt; } set { matt = value; } }
+        public MyFloat parry_def { get { return att_light; } set { att_light = value; } }
+        public MyFloat hp_up { get { return att_fire; } set { att_fire = value; } }
+        public MyFloat quik_up { get { return att_nature; } set { att_nature = value; } }
+        public MyFloat att_up { get { return att_dark; } set { att_dark = value; } }
+        public MyFloat def_up { get { return att_ice; } set { att_ice = value; } }
+        public MyFloat defence { get { return pdef; } set { pdef = value; } }
+        public MyFloat defence_magic { get { return mdef; } set { mdef = value; } }
+        public MyFloat all_addition { get { return def_nature; } set { def_nature = value; } }
+        public MyFloat suck_blood { get { return def_ice; } set { def_ice = value; } }
+        public MyFloat hit_rate { get { return max_mp; } set { max_mp = value; } }
+        public MyFloat healed_rate { get { return health; } set { health = value; } }
+        public MyFloat bleed_rate { get { return blood; } set { blood = value; } }
+        public MyFloat mp_max { get { return mp_save; } set { mp_save = value; } }
+        public MyFloat speed { get { return quick; } set { quick = value; } }
+
+        // 升阶属性比较 (UpGradeCompose) 的名字
+        public MyFloat mAttackSpeed { get { return quick; } set { quick = value; } }
+        public MyFloat mHitRate { get { return hitrate_pro; } set { hitrate_pro = value; } }
+        public MyFloat mCirt { get { return cri_pro; } set { cri_pro = value; } }
+        public MyFloat mEvadeRate { get { return miss_pro; } set { miss_pro = value; } }
+        public MyFloat mParryRate { get { return parry_pro; } set { parry_pro = value; } }
     }
 
     #endregion
@@ -163,25 +279,38 @@ public class ActorData : IData {
     int[] m_nTalentLevelList;                               //! 所有天赋等级
 
     public float[] m_gainAppendCoefficients = new float[]{1f, 1f, 1f}; // 战斗力每项系数
+    public float[] ࡌ { get { return m_gainAppendCoefficients; } }
     public List<SkillInfo> m_HeroSkillList = new List<SkillInfo>();     // 英雄被动技能
+    public List<SkillInfo> ࡤ { get { return m_HeroSkillList; } }
     SkillInfo[][] m_SkillInfos = new SkillInfo[2][];                    // 英雄技能Table数据[0-技能,1-效果]
 
     public int[][] m_SkillLoops = new int[2][];                         // 技能表每回合使用技能，轮回使用
+    public int[][] ࢣ { get { return m_SkillLoops; } }
     public List<int> m_UsedTriggers = new List<int>();                  // 使用过的英雄技能触发时间
     public List<int> m_skillTriggers = new List<int>();                 // 英雄技能触发时间
+    public List<int> ࡰ { get { return m_UsedTriggers; } }
+    public List<int> apm { get { return m_skillTriggers; } }
 
 
     public float[] m_minDefend = new float[6];                          // 最低减伤
+    public float[] m_baseHurt { get { return m_minDefend; } }
 
 
     public int mEquipSetId;
     public int mEquipSetCount;
     public int mAffixID;
     public int mEquipSetSlotStep = 2147483647;
+    public int ࢤ { get { return mEquipSetId; } }
+    public int ࠍ { get { return mEquipSetCount; } }
+    public int ࢷ { get { return mEquipSetSlotStep; } }
     public Dictionary<int, BagData.EquipAttributeValue> mEquipStaticAttrDict = new Dictionary<int, BagData.EquipAttributeValue>();
 
     public MyInt m_HeroCitta = (MyInt)(0);                  // 最大觉醒等级
     public MyInt m_HeroCittaLv = (MyInt)(0);                // 当前觉醒等级
+    public ref MyInt ࢧ { get { return ref m_HeroCitta; } }
+    public ref MyInt aoz { get { return ref m_HeroCittaLv; } }
+    public ref HeroAttValue[] apa { get { return ref mHeroPropertyValues; } }
+    public MyInt cittaLevel { get { return m_HeroCittaLv; } }
     private BagData.Item[] equipsInBody = new BagData.Item[3];
     public BagData.Item[] EquipsInBody {
         get {
@@ -192,6 +321,19 @@ public class ActorData : IData {
             return equipsInBody;
         }
     }
+    public BagData.Item[] ࡠ { get { return EquipsInBody; } }
+    public BagData.Item[] equips { get { return EquipsInBody; } }
+    public BagData.Item[] m_item { get { return EquipsInBody; } }
+    public BagData.Item[] equipments { get { return EquipsInBody; } }
+    public BagData.Item[] equipLst { get { return EquipsInBody; } }
+    public BagData.Item[] m_BodyEquip { get { return EquipsInBody; } }
+    public BagData.Item[] mHoldEquipArr { get { return EquipsInBody; } }
+    public BagData.Item[] _equip { get { return EquipsInBody; } }
+    public BagData.Item[] m_equip { get { return EquipsInBody; } }
+    public BagData.Item[] equipList { get { return EquipsInBody; } }
+    public BagData.Item[] mEquipments { get { return EquipsInBody; } }
+    public BagData.Item[] Equipment { get { return EquipsInBody; } }
+    public BagData.Item[] equipAttributes { get { return EquipsInBody; } }
 
     public int CountEquipmentSlots(bool isEmpty) {
         int count = 0;
@@ -219,9 +361,21 @@ public class ActorData : IData {
             return equips;
         }
     }
+    public BagData.Item[] ࡽ { get { return SnapEquipmentSlots; } }
+    public BagData.Item[] copyEquips { get { return SnapEquipmentSlots; } }
+    public BagData.Item[] m_EquipSlots { get { return SnapEquipmentSlots; } }
 
     // ! 战力属性值比较
     public FightAttribute[] mFightAttribute;
+    public FightAttribute[] ࡗ { get { return mFightAttribute; } }
+    public FightAttribute[] m_FightAttribute { get { return mFightAttribute; } }
+    public FightAttribute[] fightAttributes { get { return mFightAttribute; } }
+    public FightAttribute[] mStat { get { return mFightAttribute; } }
+    public FightAttribute[] mFightAttributeList { get { return mFightAttribute; } }
+    public FightAttribute[] m_propertyArray { get { return mFightAttribute; } }
+    public FightAttribute[] mProperties { get { return mFightAttribute; } }
+    public FightAttribute[] ActorProperties { get { return mFightAttribute; } }
+    public FightAttribute[] m_heroInfos { get { return mFightAttribute; } }
     //! 战力是否需要重新计算
     float m_force = 0f;
     bool mbInFixHp = false;
@@ -367,6 +521,36 @@ public class ActorData : IData {
             m_nBaseID = value;
         }
     }
+    public int ࠅ { get { return mnHeroID; } set { mnHeroID = value; } }
+    public int Id { get { return mnHeroID; } }
+    public int id { get { return mnHeroID; } }
+    public int ID { get { return mnHeroID; } }
+    public int m_Id { get { return mnHeroID; } }
+    public int m_ID { get { return mnHeroID; } }
+    public int mId { get { return mnHeroID; } }
+    public int mID { get { return mnHeroID; } }
+    public int m_nId { get { return mnHeroID; } }
+    public int m_id { get { return mnHeroID; } }
+    public int mHeroID { get { return mnHeroID; } }
+    public int heroId { get { return mnHeroID; } }
+    public int heroid { get { return mnHeroID; } }
+    public int heroID { get { return mnHeroID; } }
+    public int HeroId { get { return mnHeroID; } }
+    public int m_TableID { get { return mnHeroID; } }
+    public int TableID { get { return mnHeroID; } }
+    public int mTypeID { get { return mnHeroID; } }
+    public int m_actorID { get { return mnHeroID; } }
+    public int mActorId { get { return mnHeroID; } }
+    public int m_ActorID { get { return mnHeroID; } }
+    public int actorID { get { return mnHeroID; } }
+    public int ActorID { get { return mnHeroID; } }
+    public int m_iHeroID { get { return mnHeroID; } }
+    public int mHeroTableId { get { return mnHeroID; } }
+    public int ConfigId { get { return mnHeroID; } }
+    public int heroType { get { return mnHeroID; } }
+    public int heroIndex { get { return mnHeroID; } }
+    public int guid { get { return mnHeroID; } }
+    public int objId { get { return mnHeroID; } }
 
     public MyInt mHeroNextLv {
         get {
@@ -383,6 +567,16 @@ public class ActorData : IData {
             }
         }
     }
+    public MyInt ࢭ { get { return mHeroNextLv; } set { mHeroNextLv = value; } }
+    public int level { get { return mHeroNextLv; } }
+    public int mLevel { get { return mHeroNextLv; } }
+    public int HeroLevel { get { return mHeroNextLv; } }
+    public int lv { get { return mHeroNextLv; } }
+    public int ActorLv { get { return mHeroNextLv; } }
+    public int m_HeroLv { get { return mHeroNextLv; } }
+    public int m_grade { get { return mHeroNextLv; } }
+    public int Title { get { return mHeroNextLv; } }
+    public int Star { get { return mHeroNextLv; } }
 
     /// <summary>
     /// Returns null when the awakening level is 0, or when the hero row is missing.
@@ -399,6 +593,7 @@ public class ActorData : IData {
             return null;
         }
     }
+    public int[] mrw { get { return mTransformLvRange; } }
 
     public int mnQualityLevel {
         get {
@@ -423,6 +618,27 @@ public class ActorData : IData {
             TaskDataProvider.Instance.NotifyHeroQuality(this);
         }
     }
+    public int ࡸ { get { return mnQualityLevel; } set { mnQualityLevel = value; } }
+    public int slotStyle { get { return mnQualityLevel; } set { mnQualityLevel = value; } }
+    public int quality { get { return mnQualityLevel; } }
+    public int Level { get { return mnQualityLevel; } }
+    public int Lv { get { return mnQualityLevel; } }
+    public int mLevelType { get { return mnQualityLevel; } }
+    public int slotStars { get { return mnQualityLevel; } }
+    public int starNum { get { return mnQualityLevel; } }
+    public int grade { get { return mnQualityLevel; } }
+    public int mStar { get { return mnQualityLevel; } }
+    public int m_Quality { get { return mnQualityLevel; } }
+    public int mQuality { get { return mnQualityLevel; } }
+    public int HeroQuality { get { return mnQualityLevel; } }
+    public int star { get { return mnQualityLevel; } }
+    public int starLV { get { return mnQualityLevel; } }
+    public int starLv { get { return mnQualityLevel; } }
+    public int mLvStar { get { return mnQualityLevel; } }
+    public int m_StarLv { get { return mnQualityLevel; } }
+    public int rarity { get { return mnQualityLevel; } }
+    public int ResTableID { get { return mnQualityLevel; } }
+    public int mStarLevel { get { return mnQualityLevel; } }
 
     //! 展示品阶
     public int mShowQualityLevel {
@@ -452,6 +668,8 @@ public class ActorData : IData {
             }
         }
     }
+    public int mry { get { return mnExpNum; } set { mnExpNum = value; } }
+    public int exp { get { return mnExpNum; } }
 
     public int mnStarLevel {
         get {
@@ -462,6 +680,13 @@ public class ActorData : IData {
             m_nStarLevel = value;
         }
     }
+    public int ࢴ { get { return mnStarLevel; } set { mnStarLevel = value; } }
+    public int mStartMap { get { return mnStarLevel; } set { mnStarLevel = value; } }
+    public int StarSkill { get { return mnStarLevel; } set { mnStarLevel = value; } }
+    public int m_iStar { get { return mnStarLevel; } }
+    public int starmap { get { return mnStarLevel; } }
+    public int mStarMapLv { get { return mnStarLevel; } }
+    public int currentStarId { get { return mnStarLevel; } }
 
     public string mStrName {
         get {
@@ -472,6 +697,14 @@ public class ActorData : IData {
             m_Name = value;
         }
     }
+    public string mrz { get { return mStrName; } }
+    public string Name { get { return mStrName; } }
+    public string name { get { return mStrName; } }
+    public string nickName { get { return mStrName; } }
+    public string m_NickName { get { return mStrName; } }
+    public string mName { get { return mStrName; } }
+    public string m_HeroName { get { return mStrName; } }
+    public string GetHeroName() { return mStrName; }
 
     public JobType mjobType {
         get {
@@ -482,6 +715,20 @@ public class ActorData : IData {
             m_jobType = value;
         }
     }
+    public JobType ࣂ { get { return mjobType; } }
+    public JobType job { get { return mjobType; } }
+    public JobType Job { get { return mjobType; } }
+    public JobType m_nJobType { get { return mjobType; } }
+    public JobType m_job { get { return mjobType; } }
+    public JobType mJob { get { return mjobType; } }
+    public JobType jobId { get { return mjobType; } }
+    public JobType army { get { return mjobType; } }
+    public JobType proto { get { return mjobType; } }
+    public JobType SerialType { get { return mjobType; } }
+    public JobType mCareerType { get { return mjobType; } }
+    public JobType mOccupation { get { return mjobType; } }
+    public JobType HeroJob { get { return mjobType; } }
+    public JobType actorJob { get { return mjobType; } }
 
     public bool IsType(ActorType eType) {
         return (m_eType & eType) != 0;
@@ -506,6 +753,11 @@ public class ActorData : IData {
             return m_force;
         }
     }
+    public float ࢅ { get { return nForce; } }
+    public float force { get { return nForce; } }
+    public float Force { get { return nForce; } }
+    public float mBurserk { get { return nForce; } }
+    public bool bForceIsAdd;                                //! 战力是否增加
 
     public bool ActorTransforable() {
         return m_SkillInfos[0][SkillManager.TRANSFORM] != null && m_SkillInfos[0][SkillManager.TRANSFORM].mSkbLevel > 0;
@@ -522,6 +774,32 @@ public class ActorData : IData {
             notify(EVENT_SKILL_USED, null);
         }
     }
+
+    public bool ࡶ;                                          //! 是否变身形态
+
+    bool m_isUnlocked = false;                              //! 是否已获得
+    public bool isUnlocked { get { return m_isUnlocked; } set { m_isUnlocked = value; } }
+    public bool msc { get { return m_isUnlocked; } set { m_isUnlocked = value; } }
+    public bool Escape { get { return m_isUnlocked; } }
+
+    bool m_isDispatch = false;                              //! 是否正在派遣
+    public bool isDispatch { get { return m_isDispatch; } set { m_isDispatch = value; } }
+    public bool msd { get { return m_isDispatch; } set { m_isDispatch = value; } }
+    public bool mIsDispatch { get { return m_isDispatch; } }
+    public bool dispatchState { get { return m_isDispatch; } }
+
+    public bool isExHero;                                   //! 是否外传英雄
+    public bool IsForView;
+    public bool isPlayoff;
+    public bool mIgnoreEquipDisable;
+    public bool IsChengjiuHero;
+    public bool IsUseSkin;
+
+    public ActorData m_ActorObject { get { return this; } }
+
+    public OnDataChanged agp { get { return onDataChanged; } set { onDataChanged = value; } }
+    public OnDataChanged dataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
+    public OnDataChanged OnDataChangedEvent { get { return onDataChanged; } set { onDataChanged = value; } }
 
     #endregion
 
@@ -608,6 +886,28 @@ public class ActorData : IData {
             m_HeroData = value;
         }
     }
+    public HeroBase msa { get { return mHeroData; } }
+    public HeroBase m_Base { get { return mHeroData; } }
+    public HeroBase mHeroBase { get { return mHeroData; } }
+    public HeroBase mBase { get { return mHeroData; } }
+    public HeroBase Static { get { return mHeroData; } }
+    public HeroBase TheHeroBase { get { return mHeroData; } }
+    public HeroBase BaseData { get { return mHeroData; } }
+    public HeroBase BasicData { get { return mHeroData; } }
+    public HeroBase heroTemplate { get { return mHeroData; } }
+    public HeroBase heroData { get { return mHeroData; } }
+    public HeroBase config { get { return mHeroData; } }
+    public HeroBase curConfig { get { return mHeroData; } }
+    public HeroBase mHeroBaseInfo { get { return mHeroData; } }
+    public HeroBase m_SheetCfg { get { return mHeroData; } }
+    public HeroBase m_csActorCfg { get { return mHeroData; } }
+    public HeroBase cardResConfig { get { return mHeroData; } }
+    public HeroBase thumbnail { get { return mHeroData; } }
+    public HeroBase mActorBase { get { return mHeroData; } }
+    public HeroBase mVersionHero { get { return mHeroData; } }
+    public HeroBase escapeStatic { get { return mHeroData; } }
+    public HeroBase roleInfo { get { return mHeroData; } }
+    public HeroBase jobInfo { get { return mHeroData; } }
 
     public HeroModel mModelData {
         get {
@@ -618,6 +918,13 @@ public class ActorData : IData {
             m_ModelData = value;
         }
     }
+    public HeroModel msb { get { return mModelData; } }
+    public HeroModel modelData { get { return mModelData; } }
+    public HeroModel TheHeroMod { get { return mModelData; } }
+    public HeroModel mModel { get { return mModelData; } }
+    public HeroModel mActorModel { get { return mModelData; } }
+    public HeroModel templete { get { return mModelData; } }
+    public HeroModel GetIDInfo() { return mModelData; }
 
     public int GetTalentLv(int param) {
         // Returns -1 when there are no talents yet or the index is past the end.
@@ -646,6 +953,9 @@ public class ActorData : IData {
             m_SkillInfos = value;
         }
     }
+    public SkillInfo[][] ࢳ { get { return GetSkillInfo; } }
+    public SkillInfo[][] equipSkillLists { get { return GetSkillInfo; } }
+    public SkillInfo[][] SkillInfos { get { return GetSkillInfo; } }
 
     public bool HasSkill(int slot) {
         return m_SkillInfos[0][slot] != null && m_SkillInfos[0][slot].mSkbLevel > 0;
@@ -1794,6 +2104,7 @@ public class ActorData : IData {
         return (float)mFightAttribute[0].patt + (float)mFightAttribute[0].matt + (float)mFightAttribute[0].att_light + (float)mFightAttribute[0].att_dark + (float)mFightAttribute[0].att_ice
             + (float)mFightAttribute[0].att_nature + (float)mFightAttribute[0].att_fire;
     }
+    public float Attack { get { return SumAttackValue(); } }
 
     //! 获取被治疗效果
     public float GetActorHealed() {
@@ -1850,6 +2161,8 @@ public class ActorData : IData {
             }
         }
     }
+    public int mse { get { return mSoulScore; } set { mSoulScore = value; } }
+    public int SkillPoints { get { return mSoulScore; } }
 
     #endregion
 
@@ -1915,7 +2228,7 @@ public class ActorData : IData {
             for (int i = 0; i + 1 < atts.Length; i = i + 2) {
                 HeroAttType att_type = (HeroAttType)int.Parse(atts[i]);
                 int att_value = int.Parse(atts[i + 1]);
-                BagData.EquipAttributeValue value;
+                BagData.EquipAttributeValue value = new BagData.EquipAttributeValue();
                 value.attType = att_type;
                 value.att_value = (MyFloat)HeroToolkit.GetHeroEquipAttribute((HeroAttType)att_type, att_value, mEquipSetSlotStep, setRow.quality, setRow.limits[0], false);
                 value.qualityStageModel = (MyInt)(mEquipSetSlotStep);
@@ -1927,7 +2240,7 @@ public class ActorData : IData {
             for (int i = 0; i + 1 < atts.Length; i = i + 2) {
                 HeroAttType att_type = (HeroAttType)int.Parse(atts[i]);
                 int att_value = int.Parse(atts[i + 1]);
-                BagData.EquipAttributeValue value;
+                BagData.EquipAttributeValue value = new BagData.EquipAttributeValue();
                 value.attType = att_type;
                 value.att_value = (MyFloat)HeroToolkit.GetHeroEquipAttribute((HeroAttType)att_type, att_value, mEquipSetSlotStep, setRow.quality, setRow.limits[0], false);
                 value.qualityStageModel = (MyInt)(mEquipSetSlotStep);
