@@ -175,6 +175,17 @@ public class EnergyTick : MonoBehaviour
         }
     }
 
+    // Under the names callers use: the cap, the energy, the amount and seconds of one tick, the
+    // time to the next tick.
+    public static int MAX_ENERGY { get { return MaxEnergy; } }
+    public static int StaticMaxValue { get { return MaxEnergy; } }
+    public static int energyMax { get { return MaxEnergy; } }
+    public static int EnergyCount { get { return Energy; } }
+    public static int TickTime { get { return AddAmount; } }
+    public static float ETickTime { get { return Step; } }
+    public static float nextTickSec { get { return TimeLeft; } }
+    public static float nextTime { get { return TimeLeft; } }
+
     public static float TimeLeft
     {
         // Negative leftovers are shown as 0.

@@ -70,6 +70,13 @@ public class Fake3D : MonoBehaviour
         }
     }
 
+    // Under the names the tower window uses: the panel, the layered viewport, the widget of the
+    // first layer and its bounds in local space.
+    public UIPanel panel { get { return mSelfUIPanel; } }
+    public LayeredViewport scroll { get { return mSelfViewport; } }
+    public UIWidget layer1 { get { return mSelfUIWidget; } }
+    public Bounds layer1Bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform); } }
+
     public UIWidget mSelfUIWidget
     {
         get

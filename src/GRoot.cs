@@ -155,6 +155,20 @@ public class GRoot : MonoBehaviour {
     public Camera ResCamera { get { return mainCamera; } }
     public Camera nguiCamera { get { return mainCamera; } }
     public GameObject mtw { get { return geffect; } }
+    // Under the names callers use: the version settings, the UI camera (its object is the target
+    // of UI sounds), the window root, whether dragging is allowed, the game's pause and resume.
+    public class VersionSettings { public string Version { get { return avs.m_Version.fullVersion; } } }
+    public VersionSettings Config { get { return new VersionSettings(); } }
+    public Camera mModelCamera { get { return mainCamera; } }
+    public UICamera UICamera { get { return m_ui_camera; } }
+    public GameObject CameraTransform { get { return mainCamera.gameObject; } }
+    public GameObject focusSound { get { return mainCamera.gameObject; } }
+    public GameObject BATTLE_SOUND_VOLUMN { get { return mainCamera.gameObject; } }
+    public GameObject container { get { return WinRoot; } }
+    public GameObject getContainer { get { return WinRoot; } }
+    public bool canDrag { get { return isEnableUIEvent; } set { isEnableUIEvent = value; } }
+    public static GRoot voicePlayer { get { return avs; } }
+    public static GRoot audioSource { get { return avs; } }
     public GameObject effectRoot { get { return geffect; } }
     public Version mty { get { return m_Version; } }
     public Version UpdateInterface { get { return m_Version; } }

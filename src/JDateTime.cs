@@ -99,6 +99,13 @@ public struct JDateTime {
 	public long ticks { get { return millisecond; } }
 	public long nowTicks { get { return millisecond; } }
 	public long Timestamp { get { return millisecond; } }
+	public System.DateTime ࢧ { get { return localDateTime; } }
+	public System.DateTime ࡼ { get { return localDateTime; } }
+	public System.DateTime Value { get { return localDateTime; } }
+	public long TotalMiliSeconds { get { return millisecond; } }
+	public long msTimestamp { get { return millisecond; } }
+	// Where a plain date is wanted, the time is the local one.
+	public static implicit operator System.DateTime(JDateTime t) { return t.localDateTime; }
 	public TimeSpan originTimeSpan { get { return new TimeSpan(_innerTime.Ticks); } }
 	#endregion 实例属性
 

@@ -24,6 +24,16 @@ public class MobileInput : MonoBehaviour
 		}
 	}
 
+	// Under the names callers use: the text, the filter it passes through, the submit listeners.
+	public string inputValue { get { return value; } set { this.value = value; } }
+	public string ࠑ { get { return value; } set { this.value = value; } }
+	public string text { get { return value; } set { this.value = value; } }
+	public string msg { get { return value; } set { this.value = value; } }
+	public string mInput { get { return value; } set { this.value = value; } }
+	public IPass<string> onCalcLength { get { return _passer; } set { _passer = value; } }
+	public IPass<string> onPass { get { return _passer; } set { _passer = value; } }
+	public List<EventDelegate> onSubmitted { get { return onChanged; } }
+
 	public string displayText {
 		get { 
 			string v = _value;

@@ -67,6 +67,12 @@ public class MsgCenter
 		}
 	}
 
+	public static int IndexOfMessage { get { return dlgID; } }
+	public static int curMessageID { get { return dlgID; } }
+	// Dialogs and notifications on screen or waiting.
+	public static int MessageCount { get { return s_MsgPlayer ? s_MsgPlayer.messageCount : 0; } }
+	public static int showCount { get { return MessageCount; } }
+
 	public static int ntfID {
 		get {
 			Notification ntf = s_MsgPlayer ? s_MsgPlayer.currentNotification : null;
@@ -276,6 +282,15 @@ public class MsgCenter
 		ok,
 	}
 
+	// The button results under the names callers compare them with; each is a BtnID value.
+	public enum MsgMask { NO = BtnID.no, YES = BtnID.yes, CANCEL = BtnID.cancel, OK = BtnID.ok }
+	public enum ConfirmResult { NO = BtnID.no, YES = BtnID.yes, CANCEL = BtnID.cancel, OK = BtnID.ok }
+	public enum ResultCode { NO = BtnID.no, YES = BtnID.yes, CANCEL = BtnID.cancel, OK = BtnID.ok }
+	public enum ResultButtonType { mrbtYesNoCancel = BtnID.yes, mrbtOk = BtnID.ok }
+	public enum PROMPT_RESULT_TYPE { PROMPT_NO = BtnID.no, PROMPT_YES = BtnID.yes }
+	// Closing a dialog without choosing answers cancel; the right-hand button is yes.
+	public enum ButtonId { None = BtnID.cancel, Right = BtnID.yes }
+
 	/// <summary>
 	/// 消息处理回调，当返回false时，不再执行DoMsgResult
 	/// </summary>
@@ -409,6 +424,23 @@ public class MsgCenter
 
         public int ID { get { return m_ID; } }
         public int ࡆ { get { return m_ID; } }
+        // Under the names callers use.
+        public int id { get { return m_ID; } }
+        public int msgId { get { return m_ID; } }
+        public int m_iMark { get { return m_ID; } }
+        public int btnResult { get { return m_ID; } }
+        public string title { get { return m_Title; } }
+        public string content { get { return m_Content; } }
+        public bool isPrefab { get { return hasPrefab; } }
+        public string prefabURL { get { return m_Prefab; } }
+        public System.Type prefabType { get { return m_type; } }
+        public bool isHtml { get { return m_RichText; } }
+        public bool isImage { get { return conContent; } }
+        public bool ShowDialog { get { return m_DlgTrans; } }
+        public string WinName { get { return m_Window; } }
+        public int btn_count { get { return buttons; } }
+        // A dialog without buttons shows neither its button row nor its title.
+        public bool isEmpty { get { return buttons == 0; } }
 
         public string msgTitle { get { return m_Title; } }
 

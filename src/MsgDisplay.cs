@@ -373,6 +373,17 @@ public class MsgDisplay : Window
 	}
 
 	public MsgDialog currentMsgDialog { get { return m_MsgDlg; } }
+	public MsgDialog topDialog { get { return m_MsgDlg; } }
+	public MsgDialog MessageDlg { get { return m_MsgDlg; } }
+	public MsgDialog GetCurMsgDialog { get { return m_MsgDlg; } }
+	public MsgDialog Dialog { get { return m_MsgDlg; } }
+	public MsgDialog CurrentDialog { get { return m_MsgDlg; } }
+	public MsgDialog first { get { return m_MsgDlg; } }
+	public MsgDialog curMsgDialog { get { return m_MsgDlg; } }
+	public MsgDialog currentActor { get { return m_MsgDlg; } }
+	public UIEventListener.VoidDelegate Clicked { get { return callback; } set { callback = value; } }
+	public int panelDepth { get { return Depth; } }
+	public int messageCount { get { return (m_MsgDlg != null ? 1 : 0) + (m_NTF != null ? 1 : 0) + m_NTFList.Count; } }
 	public MsgDialog ࢿ { get { return m_MsgDlg; } }
 
 	public Notification currentNotification { get { return m_NTF; } }

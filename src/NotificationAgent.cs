@@ -36,6 +36,21 @@ public class NotificationAgent : MonoBehaviour
         bool _durable;
         private int _fireCount = 0;
 
+        // Under the names callers use: the schedule id, the texts, the fire time and its repeat, the
+        // badge number; the title and sound are kept for the platform.
+        public int fScheduleId { get { return id; } set { id = value; } }
+        public string strMsg { get { return alertBody; } set { alertBody = value; } }
+        public string strActionButton { get { return alertAction; } set { alertAction = value; } }
+        public DateTime mFireDatetime { get { return fireTime; } set { fireTime = value; } }
+        public DateTime notifyDateTime { get { return fireTime; } set { fireTime = value; } }
+        public DateTime time { get { return fireTime; } set { fireTime = value; } }
+        public TimeUnit mRepeatInterval { get { return repeatInterval; } set { repeatInterval = value; } }
+        public TimeUnit timeUnit { get { return repeatInterval; } set { repeatInterval = value; } }
+        public bool notifyRepeat { get { return durable; } set { durable = value; } }
+        public int number { get { return badgeNum; } set { badgeNum = value; } }
+        public string strTitle;
+        public bool sound;
+
         public SysNotification()
         {
             this._durable = true;

@@ -575,6 +575,24 @@ public class SDKManager : MonoBehaviour
     }
 
     public static bool IsChannelReady { get { return HasAnyFlags(SDKDefines.SDKFlag.channel_ready); } }
+    // Under the names callers use: the signed-in account, the player, the channel, whether the
+    // SDK is up and has identified the account, and its event listeners.
+    public static SDKDefines.SDKUserInfo ࠍ { get { return UserInfo; } }
+    public static SDKDefines.SDKUserInfo AccountInfo { get { return UserInfo; } }
+    public static SDKDefines.SDKUserInfo accountInfo { get { return UserInfo; } }
+    public static SDKDefines.SDKUserInfo PlayerInfo { get { return PlayerUserInfo; } }
+    public static SDKDefines.SDKUserInfo isNativeLoginPlatform { get { return PlayerUserInfo; } }
+    public static Channel mnb { get { return CurrentChannel; } }
+    public static bool Initialized { get { return IsAvailable; } }
+    public static bool HasIdentification { get { return HasAnyFlags(SDKDefines.SDKFlag.identify_ok); } }
+    public void AddEventListener(CallbackToolkit.EventCallback callback, int mask)
+    {
+        if (callbackToolkit != null) callbackToolkit.AddEventListener(callback, mask);
+    }
+    public void RemoveEventListener(CallbackToolkit.EventCallback callback, int mask)
+    {
+        if (callbackToolkit != null) callbackToolkit.RemoveEventListener(callback, mask);
+    }
 
     public static SDKDefines.SDKUserInfo UserInfo
     {

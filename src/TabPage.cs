@@ -46,6 +46,13 @@ public class TabPage : MonoBehaviour
 			return m_Selected;
 		}
 	}
+	// Under the names callers use: whether the page is shown, selecting it, the interrupt check
+	// and the change listener.
+	public bool Active { get { return selected; } }
+	public bool Selected { get { return toggleValue; } set { toggleValue = value; } }
+	public bool ࡌ { get { return toggleValue; } set { toggleValue = value; } }
+	public TabPage.InterruptBoolCallback qlu { get { return Interrupt; } set { Interrupt = value; } }
+	public UIEventListener.VoidDelegate e_OnActivated { get { return OnChange; } set { OnChange = value; } }
 	public bool tabEnable
 	{
 		get

@@ -12,4 +12,7 @@ public struct TextTag
 
 	public int m_Length;
 	public string m_TagName;
+	// Where the tag stands in the stripped text, and its text, under the names the rich text uses.
+	public int position { get { return m_Length; } }
+	public string source { get { return m_TagName; } }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public class UIStat : IData
 {
@@ -32,6 +33,11 @@ public class UIStat : IData
 	public const ulong ENTERINGGAME = FlagBit0;
 	public const ulong WAITINGEGAMEENTERED = FlagBit1;
 	public const ulong ISINGAME = FlagBit5;
+	// Set while a hero's evolution or level-up is waiting to be shown in the hero list.
+	public const ulong HasEVO = FlagBit6;
+	public const ulong HasLVUP = FlagBit7;
+	// The player exists once the game is entered.
+	public enum CreateFlag : ulong { player_ok = ISINGAME }
     #endregion
 
 	private class ValueTV
@@ -122,6 +128,32 @@ public class UIStat : IData
     public static UIStat TheOne { get { return Instance; } }
     public static UIStat ࠀ { get { return Instance; } }
     public static UIStat GetInstance() { return Instance; }
+    // The value store under the names callers use.
+    public static UIStat currentUi { get { return Instance; } }
+    public static UIStat Data { get { return Instance; } }
+    public static UIStat info { get { return Instance; } }
+    public static UIStat sEnterGameParameters { get { return Instance; } }
+    // Action power the player got last (set by PlayerManager), shown as the energy reward.
+    public int mCall2ActionPower;
+    public int energyReward { get { return mCall2ActionPower; } }
+    public int mqg { get { return mCall2ActionPower; } }
+    // Window moves that callers ask of the stat holder go to the window actor.
+    public void JumpToWindow(string winName, WindowActor.JumpType type, WindowActor wnd = null, GameObject btn = null)
+    {
+        WindowActor.Instance.JumpToWindow(winName, type, wnd, btn);
+    }
+    public bool RedirectToWindow(string winName, WindowActor.JumpType type, GameObject btn = null)
+    {
+        return WindowActor.Instance.RedirectToWindow(winName, type, btn);
+    }
+    public bool SendMessage(string targetWin, string msg, bool ignore = false)
+    {
+        return WindowActor.Instance.SendMessage(targetWin, msg, ignore);
+    }
+    public WindowActor GetWindow(string name)
+    {
+        return WindowActor.Instance.GetWindow(name);
+    }
 
 	public T RemoveValue<T> (string key)
 	{

@@ -116,6 +116,8 @@ public class Window : MonoBehaviour
 		}
 	}
 
+    public bool Visible { get { return winActive; } set { winActive = value; } }
+
     /// <summary>
     /// Same effect as setting winActive; both update m_Active and the GameObject together.
     /// </summary>

@@ -280,6 +280,11 @@ public class WindowActor : Window
 		/// the top active window. When no window remains active, the newest entry in the history is
 		/// reopened. Returns false when the name is not in the history.
 		/// </summary>
+		public bool CloseWindowTotally(string name)
+		{
+			return CloseWindowTotally(name, false);
+		}
+
 		public bool CloseWindowTotally(string name, bool c)
 		{
 			if (string.IsNullOrEmpty(name) || !_windows.Contains(name)) return false;
@@ -1146,6 +1151,13 @@ public class WindowActor : Window
 	public WindowStatement statement
 	{
 		get { return _statement; }
+	}
+	public WindowStatement CurStatement { get { return _statement; } }
+	// Whether the window is shown.
+	public bool Active { get { return winActive; } set { winActive = value; } }
+	public void JumpToWindow(string winName, JumpType type, WindowActor wnd = null, GameObject btn = null)
+	{
+		WindowStack.instance.JumpToWindow(winName, type, wnd, btn);
 	}
 	
 	public virtual string Name

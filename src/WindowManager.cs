@@ -303,6 +303,26 @@ public class WindowManager
     public static WindowManager ref_instance { get { return Instance; } }
     public static WindowManager mWindowManager2 { get { return Instance; } }
     public static WindowManager SingleWindowManager { get { return Instance; } }
+    // The window root, the top window, the game's pause and resume, and the window moves of the
+    // window actor, under the names callers use on the manager.
+    public Transform mAllPlane { get { return winRoot; } }
+    public WindowActor LastWindow { get { return WindowActor.Instance._top; } }
+    public void pause() { GRoot.Instance.pause(); }
+    public void play() { GRoot.Instance.play(); }
+    public bool pauseOrPlay() { return GRoot.Instance.pauseOrPlay(); }
+    public void JumpToWindow(string winName, WindowActor.JumpType type, WindowActor wnd = null, GameObject btn = null)
+    {
+        WindowActor.Instance.JumpToWindow(winName, type, wnd, btn);
+    }
+    public bool RedirectToWindow(string winName, WindowActor.JumpType type, GameObject btn = null)
+    {
+        return WindowActor.Instance.RedirectToWindow(winName, type, btn);
+    }
+    public bool CloseWindowTotally(string name) { return WindowActor.Instance.CloseWindowTotally(name, false); }
+    public bool RedirectBy(WindowActor.IWindowRedirect who, string tarWin) { return WindowActor.Instance.RedirectBy(who, tarWin); }
+    public void InterruptRedirection(WindowActor.IWindowRedirect who) { WindowActor.Instance.InterruptRedirection(who); }
+    public WindowActor GetWindow(string name) { return WindowActor.Instance.GetWindow(name); }
+    public bool SendMessage(string targetWin, string msg, bool ignore = false) { return WindowActor.Instance.SendMessage(targetWin, msg, ignore); }
 
     /// <summary>
     /// The window groups under WinRoot, the parent names that showWindow takes.

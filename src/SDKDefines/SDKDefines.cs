@@ -13,6 +13,15 @@ namespace SDKDefines
         public string Reason;
         public int Quality;
         public string Extra;
+        // Under the names the statistics agent uses; the role and account are the signed-in user's.
+        public string itemName { get { return ItemId; } }
+        public int num { get { return Count; } }
+        public long pastum { get { return Amount; } }
+        public int money { get { return (int)Amount; } }
+        public string tipsFrom { get { return Reason; } }
+        public string tradNo { get { return Extra; } }
+        public string roleName { get { return SDKManager.SyncedUser().RoleId; } }
+        public string openId { get { return SDKManager.SyncedUser().UserId; } }
 
         public static SDKItemInfo GetUsingItem(BagWindow.UsingItem usingItem)
         {

@@ -38,6 +38,11 @@ namespace SDKDefines
         public string Ext { get { return ext; } set { ext = value; } }
         public string ServerId { get { return userServer; } set { userServer = value; } }
         public int Level { get { return userLevel; } set { userLevel = value; } }
+        public string AccountId { get { return userId; } }
+        public string AccountChannel { get { return channel; } }
+        public string PlayerName { get { return userName; } }
+        // The platform's contact mail; the stand-in platform gives none.
+        public string platformContactMail;
         public int serverId { get { int id; int.TryParse(userServer, out id); return id; } }
 
         /// <summary>
