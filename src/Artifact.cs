@@ -40,6 +40,15 @@ public class Artifact
 	public string artiIcon { get { return SpriteName; } }
 	public string modelResPath { get { return ModelName; } }
 	public bool isValid { get { return IsArtifactValid; } }
+	public ArtifactLevelUp upgradeCost { get { return upgradeTable; } }
+	public int maxGrade { get { return artifactOrigin; } }
+	public int typeId { get { return ArtifactId; } }
+	public int holdWindow { get { return ArtifactId; } }
+	public string acquire { get { return NameDesc; } }
+	public ArtifactInfo artifactInfo { get { return NetAttr; } }
+	public bool isGot { get { return _isArtifactStateValid; } }
+	public bool isUnlocked { get { return _isArtifactStateValid; } }
+	public bool opened { get { return _isArtifactStateValid; } }
 
 	public ArtifactAttr ArtifactAttr
 	{

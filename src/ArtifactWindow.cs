@@ -10,6 +10,8 @@ public struct HeroAttValue
     public HeroAttType Type;
     public MyFloat Value;
 
+    public MyFloat value { get { return Value; } }
+
     public HeroAttValue(HeroAttType t, MyFloat v)
     {
         Type = t;
@@ -349,4 +351,22 @@ public struct ArtifactAttr
             return m_bl;
         }
     }
+
+    // The attributes under the names callers use.
+    public int ArtifactBaseId { get { return ID; } }
+    public int ArtifactId { get { return privateType; } }
+    public int ArtifactLevel { get { return (int)m_Level; } }
+    public int Origin { get { return MaxScale; } }
+    public ArtifactBase SafeArtifactBase { get { return base_ar; } }
+    public int StaticCount { get { return staticAttCount; } }
+    public int StaticAttributeSize { get { return staticAttCount; } }
+    public int staticAttrLen { get { return staticAttCount; } }
+    public int DynamicCount { get { return dynamicAttCount; } }
+    public int activeLevel { get { return Step; } }
+    public HeroAttType force_type { get { return bType; } }
+    public MyFloat force { get { return BVal; } }
+    public MyFloat forceValue { get { return BVal; } }
+    public MyInt upgradeExp { get { return top_lv; } }
+    public int attrNums { get { return Pace; } }
+    public int skillNums { get { return Scale; } }
 }

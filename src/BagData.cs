@@ -442,7 +442,7 @@ public class BagData : IData
         /// </summary>
         private object param;
 
-        private MyInt count;
+        public MyInt count;
       
         /// <summary>
         /// 物品基数据

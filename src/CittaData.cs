@@ -186,6 +186,15 @@ public class CittaData
         Strings.Evaluator.notDeclare("lv");
     }
 
+    // The citta's data under the names callers use.
+    public int cittaId { get { return ID; } }
+    public int level { get { return m_lv; } set { m_lv = value; } }
+    public int nLevel { get { return m_lv; } }
+    public int quality { get { return Quality; } }
+    public string name { get { return Name; } }
+    public string strName { get { return Name; } }
+    public HeroAttValue[] attributeList { get { return HeroAtt; } }
+
     public int ID
     {
         get { return m_id; }

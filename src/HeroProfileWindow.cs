@@ -533,6 +533,37 @@ public struct HeroStruct
 		
 	public int HeroStar;
 
+	// The hero's data under the names callers use.
+	public int ActorID { get { return HeroId; } }
+	public int actId { get { return HeroId; } }
+	public int m_ModelID { get { return HeroId; } }
+	public int ࢨ { get { return HeroId; } }
+	public ActorData ProfileID { get { return ad; } }
+	public ActorData ࢢ { get { return ad; } }
+	public ElviTix.TableUtility.HeroBase imw { get { return mHero; } }
+	public ElviTix.TableUtility.HeroBase mSetting { get { return mHero; } }
+	public MyInt ࡢ { get { return ActorLv; } }
+	public MyInt level { get { return ActorLv; } set { ActorLv = value; } }
+	public string Name { get { return HeroName; } }
+	public string name { get { return HeroName; } }
+	public string strName { get { return HeroName; } }
+	public string strDescription { get { return HeroProfile; } }
+	public string strOccupation { get { return HeroJobTexture; } }
+	public string strQuality { get { return HeroRarity; } }
+	public int StarLevel { get { return HeroStar; } }
+	public int mStarLevel { get { return HeroStar; } set { HeroStar = value; } }
+	public ElviTix.TableUtility.Fetters fetters { get { return Fetter; } }
+	public ElviTix.TableUtility.Fetters m_Fetters { get { return Fetter; } }
+	public ElviTix.TableUtility.Fetters RelationInfo { get { return Fetter; } }
+	public ElviTix.TableUtility.HeroModel card { get { return HeroModel; } }
+	public ElviTix.TableUtility.HeroModel mIcon { get { return HeroModel; } }
+	public bool isValid { get { return IsHero; } }
+	public string headSprName { get { return (HeroModel != null) ? HeroModel.PIC_ : string.Empty; } }
+	public string iconName { get { return headSprName; } }
+	public string spriteName { get { return headSprName; } }
+	public string mRoleTexIcon { get { return (HeroModel != null) ? HeroModel.PIC2_ : string.Empty; } }
+	public string strBackGround { get { return mRoleTexIcon; } }
+
 	public string fetterInfo
 	{
 		get

@@ -42,6 +42,31 @@ public class PetData : IData
         get { return m_artifact == null ? 0 : m_artifact.lvl; }
     }
 
+    // The pet's data under the names callers use.
+    public int artifactID { get { return m_artifact == null ? 0 : m_artifact.ArtifactId; } }
+    public int PetID { get { return artifactID; } }
+    public int iPetID { get { return artifactID; } }
+    public int mnPetID { get { return artifactID; } }
+    public int ࢁ { get { return artifactID; } }
+    public int id { get { return artifactID; } }
+    public int m_ID { get { return artifactID; } }
+    public int mConfigId { get { return artifactID; } }
+    public int mti { get { return artifactID; } }
+    public ArtifactBase mArtifactBase { get { return artifactBase; } }
+    public string iconId { get { return m_artifact == null ? string.Empty : m_artifact.SpriteName; } }
+    public string headIcon { get { return iconId; } }
+    public string m_Icon { get { return iconId; } }
+    public string m_icon { get { return iconId; } }
+    public string ࠄ { get { return iconId; } }
+    public string uiFashionId { get { return iconId; } }
+    public string path { get { return iconId; } }
+    public int petQuality { get { return m_artifact == null ? 0 : m_artifact.quality; } }
+    public int m_starNum { get { return petQuality; } }
+    public int mtemprity { get { return petQuality; } }
+    public int mtj { get { return petQuality; } }
+    public int mtk { get { return lvl; } }
+    public int petLevel { get { return lvl; } }
+
     public string skillAnimation
     {
         get { return m_artifact == null ? string.Empty : m_artifact.skillAnimation; }

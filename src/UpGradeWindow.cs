@@ -180,6 +180,46 @@ public class UpGradeWindow : WindowActor
 
     public static int mChaLevelType = 0;
 
+    // The window's state under the names callers use.
+    public static ActionType Action { get { return mCurUpgradeType; } set { mCurUpgradeType = value; } }
+    public static ActionType actionType { get { return mCurUpgradeType; } set { mCurUpgradeType = value; } }
+    public static ActionType gm_jtype { get { return mCurUpgradeType; } set { mCurUpgradeType = value; } }
+    public static string ParentWindowName { get { return mLastWindowName; } set { mLastWindowName = value; } }
+    public static string s_customJumpTag { get { return mLastWindowName; } set { mLastWindowName = value; } }
+    public static string m_CurrentRet { get { return mLastWindowName; } set { mLastWindowName = value; } }
+    public static int errorCode { get { return mChaLevelType; } set { mChaLevelType = value; } }
+    public static int m_checkEquipsuccess { get { return mChaLevelType; } set { mChaLevelType = value; } }
+    public int[] m_iconCount { get { return mTabCount; } }
+    public int[] m_IconCounts { get { return mTabCount; } }
+    public int[] m_constBagItem { get { return mTabLeftUnit; } }
+    public int[] m_remainderBagItem { get { return mTabLeftCost; } }
+    public int[] m_localCount { get { return mEffectCount; } }
+    public bool m_IsActiveNow { get { return gameObject.activeInHierarchy; } }
+
+    /// <summary>
+    /// Set by the equipment tips: the tip check runs over the lineup's equipment.
+    /// </summary>
+    public static bool isCheckEquipTips;
+    /// <summary>
+    /// The selection keys that other windows clear before they open this one.
+    /// </summary>
+    public static string currentAttrID = string.Empty;
+    public static string textureID = string.Empty;
+    public static string cachedSelectSite = string.Empty;
+    public static string openType = string.Empty;
+    public static string ࢺ = string.Empty;
+    public static int s_lastBtnResult;
+    [NonSerialized]
+    public bool IsMaterialComParent;
+    [NonSerialized]
+    public GameObject SelectGameObject;
+    [NonSerialized]
+    public bool isGemtype;
+    [NonSerialized]
+    public bool m_BlInit;
+    [NonSerialized]
+    public bool needRefresh;
+
     public Transform mTransHeroList;
     public GridSupport mGrid;
 

@@ -247,6 +247,75 @@ namespace ElviTix.TableUtility
                 int.TryParse(parameters[20].Split(',')[_index], out _skillParam[_index]);
             }
             int.TryParse(parameters[21], out _lvB1);
+            // Columns 22 on (name and description ids, originality, prefab, icon, model scale,
+            // the pet's distance, orientation, skill timings and animation, unlock condition) are
+            // read when the row has them.
+            if (parameters.Length > 34)
+            {
+                int.TryParse(parameters[22], out _nameId);
+                int.TryParse(parameters[23], out _descId);
+                int.TryParse(parameters[24], out _originality);
+                _prefab = parameters[25];
+                _icon = parameters[26];
+                float.TryParse(parameters[27], out _modelScale);
+                float.TryParse(parameters[28], out _distance);
+                int.TryParse(parameters[29], out _orientation);
+                float.TryParse(parameters[30], out _preSkillTime);
+                float.TryParse(parameters[31], out _skillTime);
+                float.TryParse(parameters[32], out _slashTime);
+                int.TryParse(parameters[33], out _skillAnimation);
+                _needId = parameters[34];
+            }
         }
+
+        private int _nameId;
+        private int _descId;
+        private int _originality;
+        private string _prefab = string.Empty;
+        private string _icon = string.Empty;
+        private float _modelScale;
+        private float _distance;
+        private int _orientation;
+        private float _preSkillTime;
+        private float _skillTime;
+        private float _slashTime;
+        private int _skillAnimation;
+        private string _needId = string.Empty;
+
+        // The row's columns under the names its callers use.
+        public int ID { get { return DropID; } }
+        public int Id { get { return DropID; } }
+        public int mLevel { get { return DropID; } }
+        public int Name { get { return _nameId; } }
+        public int name { get { return _nameId; } }
+        public int artifact_name { get { return _nameId; } }
+        public int mNameKey { get { return _nameId; } }
+        public int OpenDesc { get { return _descId; } }
+        public int artifact_description1 { get { return _descId; } }
+        public int mDescKey { get { return _descId; } }
+        public string mDesc { get { return ItemDescription; } }
+        public int MaxLevel { get { return LvB1; } }
+        public int NormalSkill { get { return SkillAsset; } }
+        public int artifSkillId { get { return SkillAsset; } }
+        public int[] UniqueSkill { get { return SkillParam; } }
+        public int[] skillIds { get { return SkillParam; } }
+        public int ArPower { get { return LvB1; } }
+        public Newtonsoft.Json.Linq.JArray Attribute { get { return DamagePercentage; } }
+        public Newtonsoft.Json.Linq.JArray Scale { get { return ErrorReadyBaseMult; } }
+        public string StaticAtt { get { return SkillEffectParam; } }
+        public int Originality { get { return _originality; } }
+        public string Prefab { get { return _prefab; } }
+        public string model { get { return _prefab; } }
+        public string modelPath { get { return _prefab; } }
+        public string ShowSprite { get { return _icon; } }
+        public string artifact_icon { get { return _icon; } }
+        public float modelScale { get { return _modelScale; } }
+        public float distance { get { return _distance; } }
+        public int orientation { get { return _orientation; } }
+        public float preSkillTime { get { return _preSkillTime; } }
+        public float skillTime { get { return _skillTime; } }
+        public float slashTime { get { return _slashTime; } }
+        public int skillAnimation { get { return _skillAnimation; } }
+        public string needId { get { return _needId; } }
     }
 }

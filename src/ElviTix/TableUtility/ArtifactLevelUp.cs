@@ -108,6 +108,49 @@ namespace ElviTix.TableUtility
             int.TryParse(parameters[8], out _requestPower);
             int.TryParse(parameters[9], out _requestPressure);
             int.TryParse(parameters[10], out _requestWeight);
+            // Columns 11 on (the two materials and their counts, the coin cost, the next level)
+            // are read when the row has them.
+            if (parameters.Length > 16)
+            {
+                int.TryParse(parameters[11], out _item1Id);
+                int.TryParse(parameters[12], out _item1Count);
+                int.TryParse(parameters[13], out _item2Id);
+                int.TryParse(parameters[14], out _item2Count);
+                int.TryParse(parameters[15], out _coin);
+                int.TryParse(parameters[16], out _nextLevelId);
+            }
         }
+
+        private int _item1Id;
+        private int _item1Count;
+        private int _item2Id;
+        private int _item2Count;
+        private int _coin;
+        private int _nextLevelId;
+
+        // The row's columns under the names its callers use.
+        public int item1ID { get { return _item1Id; } }
+        public int ItemID1 { get { return _item1Id; } }
+        public int num0_id { get { return _item1Id; } }
+        public int UpgradeItemID { get { return _item1Id; } }
+        public int item1Count { get { return _item1Count; } }
+        public int ItemNum1 { get { return _item1Count; } }
+        public int num0 { get { return _item1Count; } }
+        public int CoinNum2 { get { return _item1Count; } }
+        public int compstar1 { get { return _item1Count; } }
+        public int item2ID { get { return _item2Id; } }
+        public int OriItemID { get { return _item2Id; } }
+        public int num1_id { get { return _item2Id; } }
+        public int OriItemID1 { get { return _item2Id; } }
+        public int item2Count { get { return _item2Count; } }
+        public int ItemNum2 { get { return _item2Count; } }
+        public int num1 { get { return _item2Count; } }
+        public int CoinNum3 { get { return _item2Count; } }
+        public int compstar2 { get { return _item2Count; } }
+        public int goldCost { get { return _coin; } }
+        public int OriMaterial { get { return _coin; } }
+        public int UpgradeCoin { get { return _coin; } }
+        public int cost { get { return _coin; } }
+        public int nextLevelID { get { return _nextLevelId; } }
     }
 }

@@ -47,6 +47,31 @@ namespace ElviTix.TableUtility {
 		public JArray Column14 { get { return this.column14; } }
 
 
+		// The row's columns under the names its callers use: name id, skill, quality, description,
+		// auto level, the level and quality items, abilities and skills (now and before), the
+		// compose row, the hero it belongs to and the attribute formulas.
+		public int NameId { get { return this.column1; } }
+		public int mIDDes { get { return this.column1; } }
+		public int SkillId { get { return this.column2; } }
+		public int Quality { get { return this.column3; } }
+		public string Description { get { return this.column4; } }
+		public int AutoLv { get { return this.column5; } }
+		public int LevelItemId { get { return this.column6; } }
+		public int QualityItemId { get { return this.column7; } }
+		public int[] AbilityIds { get { return this.column8; } }
+		public int[] SkillIds { get { return this.column9; } }
+		public int composeId { get { return this.column10; } }
+		public int pmi { get { return this.column10; } }
+		public int unlock { get { return this.column10; } }
+		public int[] AbilityIdsOld { get { return this.column11; } }
+		public int[] SkillIdsOld { get { return this.column12; } }
+		public int pmh { get { return this.column13; } }
+		public int mHeroID { get { return this.column13; } }
+		public int m_BelongToHero { get { return this.column13; } }
+		public int composeHero { get { return this.column13; } }
+		public JArray Attributes { get { return this.column14; } }
+		public JArray pmn { get { return this.column14; } }
+
 		public CittaBase() { }
 
 

@@ -278,8 +278,8 @@ namespace ElviTix.TableUtility {
 			FIRST_USENAME = FIRST_USENAME.Replace( "\\n", "\n" );
 			// Columns 56 on (name and description ids, job, rarity, star, race, model, actor type,
 			// grow row, fetters, flags, citta and grade lists, specialty, skill loops, then the base
-			// battle attributes) are read when the row has them.
-			if ( a.Length > 93 ) {
+			// battle attributes, the head icon) are read when the row has them.
+			if ( a.Length > 94 ) {
 				int.TryParse( a[56], out NAMEID );
 				int.TryParse( a[57], out DESCID );
 				int.TryParse( a[58], out JOB );
@@ -318,6 +318,7 @@ namespace ElviTix.TableUtility {
 				int.TryParse( a[91], out DEFNATURE );
 				int.TryParse( a[92], out DEFDARK );
 				int.TryParse( a[93], out DEFICE );
+				ICON = a[94];
 			}
 		}
 
@@ -359,6 +360,7 @@ namespace ElviTix.TableUtility {
 		private int DEFNATURE;
 		private int DEFDARK;
 		private int DEFICE;
+		private string ICON = string.Empty;
 		// The row's columns under the names its callers use.
 		public int ID => DropID;
 		public int _ID => DropID;
@@ -394,6 +396,20 @@ namespace ElviTix.TableUtility {
 		public int pqv => MODEL;
 		public int ModelType => MODEL;
 		public int actortype => ACTORTYPE;
+		public int actorType => ACTORTYPE;
+		public int heroid => DropID;
+		public int quality => RARITY;
+		public int Occupation => JOB;
+		public int mGrowID => GROWID;
+		public int pqx => NAMEID;
+		public int ࡗ => FETTERS;
+		public string pru => CITTA;
+
+		public string icon => ICON;
+		public string Sprite => icon;
+		public string headIcon => icon;
+		public string miniPicture => icon;
+		public string ImageSet => icon;
 		public int GrowId => GROWID;
 		public int fx => FETTERS;
 		public int ioV => FLAGS;

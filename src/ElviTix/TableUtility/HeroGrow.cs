@@ -101,6 +101,60 @@ namespace ElviTix.TableUtility {
 			float.TryParse( a[21], out FIRSTREDUCE );
 			float.TryParse( a[22], out UPGRADEREDUCE );
 			float.TryParse( a[23], out FIXREDUCE );
+			// Columns 24 on (the base values and coefficients that a hero's level and grade scale
+			// its battle attributes by) are read when the row has them.
+			if ( a.Length > 38 ) {
+				float.TryParse( a[24], out GENERALI );
+				float.TryParse( a[25], out GENALICOE );
+				float.TryParse( a[26], out MORAL );
+				float.TryParse( a[27], out MORALCOE );
+				float.TryParse( a[28], out SPPOWERGROW );
+				float.TryParse( a[29], out SPSPEEDGROW );
+				float.TryParse( a[30], out SPSPEEDCOE );
+				float.TryParse( a[31], out ATSPEEDGROW );
+				float.TryParse( a[32], out ASPOWERGROW );
+				float.TryParse( a[33], out ASPOWERCOE );
+				float.TryParse( a[34], out PARRYCOE );
+				float.TryParse( a[35], out MATTCOE );
+				float.TryParse( a[36], out MDEFCOE );
+				float.TryParse( a[37], out WEAPONDAMAGE );
+				float.TryParse( a[38], out ARMORAMOUNTS );
+			}
 		}
+		private float GENERALI;
+		private float GENALICOE;
+		private float MORAL;
+		private float MORALCOE;
+		private float SPPOWERGROW;
+		private float SPSPEEDGROW;
+		private float SPSPEEDCOE;
+		private float ATSPEEDGROW;
+		private float ASPOWERGROW;
+		private float ASPOWERCOE;
+		private float PARRYCOE;
+		private float MATTCOE;
+		private float MDEFCOE;
+		private float WEAPONDAMAGE;
+		private float ARMORAMOUNTS;
+		// The row's columns under the names its callers use.
+		public float generali => GENERALI;
+		public float genalicoe => GENALICOE;
+		public float moral => MORAL;
+		public float moralcoe => MORALCOE;
+		public float sppowergrow => SPPOWERGROW;
+		public float spspeedgrow => SPSPEEDGROW;
+		public float spspeedcoe => SPSPEEDCOE;
+		public float atspeedgrow => ATSPEEDGROW;
+		public float aspowergrow => ASPOWERGROW;
+		public float aspowercoe => ASPOWERCOE;
+		public float parrycoe => PARRYCOE;
+		public float mattcoe => MATTCOE;
+		public float mdefcoe => MDEFCOE;
+		public float weapondamage => WEAPONDAMAGE;
+		public float armoramounts => ARMORAMOUNTS;
+		public float pattgrow => ATKGROW;
+		public float mattgrow => MAGGROW;
+		public float pdefcoe => DEFGROW;
+		public float mdefgrow => RESGROW;
 	}
 }

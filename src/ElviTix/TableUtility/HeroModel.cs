@@ -100,5 +100,32 @@ namespace ElviTix.TableUtility {
 			}
 			float.TryParse( a[15], out DRUGCD );
 		}
+		// The row's columns under the names its callers use.
+		public string card_icon => PIC;
+		public string mBigIconName => PIC2;
+		public string icon => PIC;
+		public string iconName => PIC;
+		public string sprite => PIC;
+		public string ࢀ => PIC;
+		public string AvatarRes_Icon => PIC;
+		public string name => NAME;
+		public string pwB => NAME;
+		public string ModelResName => NAME;
+		public string m_sModelResName => NAME;
+		public string model1 => NAME;
+		public string model_id => NAME;
+		public string myModel => NAME;
+		public string path => NAME;
+		public string prefab => NAME;
+		public string ModelPath => NAME;
+		public string uiAvatar => NAME;
+		public float ModelScale => PICSIZE;
+		public float modelScale => PICSIZE;
+		public float scale => PICSIZE;
+		public float zoom => PICSIZE;
+		public float uiscale => PICSIZE;
+		public float psl => PICSIZE;
+		public float psm => PICSIZE;
 	}
+
 }

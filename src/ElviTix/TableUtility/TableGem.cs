@@ -110,7 +110,45 @@ namespace ElviTix.TableUtility
                 }
             }
             int.TryParse(textValues[8], out _GemQuality);
+            // Columns 9 on (the next gem, the level needed to inlay, the percentage bonus) are read
+            // when the row has them.
+            if (textValues.Length > 11)
+            {
+                int.TryParse(textValues[9], out _NextID);
+                int.TryParse(textValues[10], out _NeedLevel);
+                int.TryParse(textValues[11], out _AttPercent);
+            }
         }
+
+        private int _NextID;
+        private int _NeedLevel;
+        private int _AttPercent;
+
+        // The row's columns under the names its callers use: one attribute and value a job,
+        // indexed by job minus 1.
+        public int[] attributeIDs { get { return _ImpactID; } }
+        public int[] AttributeKind { get { return _ImpactID; } }
+        public int[] att { get { return _ImpactID; } }
+        public int[] attTypes { get { return _ImpactID; } }
+        public int[] m_EquipAttr { get { return _ImpactID; } }
+        public int[] pnModulus { get { return _ImpactID; } }
+        public float[] attributes { get { return _ImpactValue; } }
+        public float[] AttributeGrow { get { return _ImpactValue; } }
+        public float[] gemBaseAttWithoutLv { get { return _ImpactValue; } }
+        public float[] mGrowFactor { get { return _ImpactValue; } }
+        public float[] m_EquipAttrSpeed { get { return _ImpactValue; } }
+        public int gemType { get { return _Type; } }
+        public int m_GemType { get { return _Type; } }
+        public int attType { get { return _Type; } }
+        public int color { get { return _Type; } }
+        public int gemLevel { get { return _GemQuality; } }
+        public int gemNextID { get { return _NextID; } }
+        public int higherItem { get { return _NextID; } }
+        public int m_NextGemID { get { return _NextID; } }
+        public int needLevel { get { return _NeedLevel; } }
+        public int needRoleLv { get { return _NeedLevel; } }
+        public int m_HeroLvEquip { get { return _NeedLevel; } }
+        public int gemAttPercent { get { return _AttPercent; } }
 
     }
 }
