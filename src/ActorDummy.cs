@@ -201,50 +201,96 @@ public abstract class ActorDummy : MonoBehaviour
         get { return aqi; }
         set { aqi = value; }
     }
+    public ActorData m_ActorData { get { return aqi; } }
+    public ActorData mActorInfo { get { return aqi; } }
+    public ActorData fightData { get { return aqi; } }
+    public ActorData _iCurActor { get { return aqi; } }
+    public ActorData adata { get { return aqi; } }
+    public ActorData actorData { get { return aqi; } }
+    public ActorData _Data { get { return aqi; } }
+    public ActorData mData { get { return aqi; } }
+    public ActorData roleData { get { return aqi; } }
+    public ActorData m_csActorInfo { get { return aqi; } }
+    public ActorData moHeroInfo { get { return aqi; } }
+    public ActorData Data { get { return aqi; } }
+    public ActorData m_data { get { return aqi; } }
+    public ActorData attribute { get { return aqi; } }
+    public ActorData unitData { get { return aqi; } }
+    public ActorData skillMgr { get { return aqi; } }
+    public ActorData attr { get { return aqi; } }
+    public ActorData GetActorData() { return aqi; }
 
     public GameObject[] msh
     {
         get { return aqn; }
     }
+    public GameObject[] mSoldiers { get { return aqn; } }
 
     public GameObject msi
     {
         get { return aqn[ࢴ]; }
     }
+    public GameObject dummyObject { get { return msi; } }
+    public GameObject m_actor { get { return msi; } }
+    public GameObject m_objActor { get { return msi; } }
+    public GameObject _pBody { get { return msi; } }
+    public GameObject m_TransformObj { get { return msi; } }
+    public GameObject m_MeshTransform { get { return msi; } }
+    public GameObject _iParentGameObject { get { return msi; } }
+    public GameObject Roll { get { return msi; } }
+    public Transform _savedActorRootTrans { get { return msi.transform; } }
 
     public Vector3 msj
     {
         get { return aqn[ࢴ].transform.position; }
         set { aqn[ࢴ].transform.position = value; }
     }
+    public Vector3 Position { get { return msj; } set { msj = value; } }
+    public Vector3 ActorPosition { get { return msj; } set { msj = value; } }
+    public Vector3 localpos { get { return aqj; } set { aqj = value; } }
+    public float zpos { get { return aqu; } set { aqu = value; } }
 
     public Quaternion msk
     {
         get { return aqn[ࢴ].transform.rotation; }
         set { aqn[ࢴ].transform.rotation = value; }
     }
+    public Quaternion Quaternion { get { return msk; } set { msk = value; } }
+    public Quaternion _base_rotation { get { return msk; } set { msk = value; } }
 
     public Animator ࡏ
     {
         get { return ࡊ[ࢴ]; }
     }
+    public Animator m_ActorAnimator { get { return ࡏ; } }
+    public Animator Animator { get { return ࡏ; } }
+    public Animator animatorActor { get { return ࡏ; } }
+    public Animator animCtrl { get { return ࡏ; } }
 
     public ActorState ࠈ
     {
         get { return ࡷ[ࢴ]; }
     }
+    public ActorState State { get { return ࠈ; } }
+    public ActorState curActionState { get { return ࠈ; } }
 
     public bool[] ࡋ
     {
         get { return ࡅ; }
         set { ࡅ = value; }
     }
+    public bool[] _aHasLoadedAssets { get { return ࡅ; } }
 
     public BuffPool msl
     {
         get { return aqs; }
         set { aqs = value;  }
     }
+    public BuffPool oBuffPool { get { return aqs; } }
+    public BuffPool buffMgr { get { return aqs; } }
+    public BuffPool m_buffController { get { return aqs; } }
+    public BuffPool buffs { get { return aqs; } }
+    public BuffPool AttackAbility { get { return aqs; } }
 
     public AIExtraEffect msm
     {
@@ -267,6 +313,8 @@ public abstract class ActorDummy : MonoBehaviour
     {
         get { return ࠎ; }
     }
+    public HeadInfo porkerManager { get { return ࠎ; } }
+    public HeadInfo m_StatePackage { get { return ࠎ; } }
 
     public float msp
     {
@@ -285,6 +333,8 @@ public abstract class ActorDummy : MonoBehaviour
     {
         get { return aqi.ࢳ[ࢴ][aqv]; }
     }
+    public SkillInfo m_battle_order { get { return ࡒ; } }
+    public SkillInfo AttackTargetList { get { return ࡒ; } }
 
     public bool msr
     {
@@ -323,6 +373,56 @@ public abstract class ActorDummy : MonoBehaviour
             }
         }
     }
+    public ActorDummy MainTarget { get { return mst; } }
+    public ActorDummy lastAttacker { get { return ࢵ; } }
+    public bool isRussian { get { return aqz; } }
+    public bool isDizzy { get { return ࠇ; } set { ࠇ = value; } }
+    public bool isControlled { get { return ࠇ; } }
+    public bool m_forced_break_skill { get { return ࢅ; } set { ࢅ = value; } }
+    public bool b_dead { get { return ࢹ; } }
+    public bool IsDead { get { return ࢹ; } }
+    public bool isDie { get { return ࢹ; } }
+    public bool m_IsDie { get { return ࢹ; } }
+    public bool mbIsDie { get { return ࢹ; } }
+    public bool isDead { get { return ࢹ; } }
+    public bool mb_alive { get { return !ࢹ; } }
+    public bool isHeroActor { get { return !IsMonster(); } }
+    public bool isReadyUltimate { get { return CanUseSkill(SkillManager.ULTIMATESKILLINDEX); } }
+    public bool isReadyExtra { get { return CanUseSkill(SkillManager.EXTRASKILLINDEX); } }
+    public bool IsSkillReady() { return CanUseSkill(SkillManager.ULTIMATESKILLINDEX); }
+
+    //! 死亡动画播放中
+    [NonSerialized]
+    public bool m_isDieAnimating;
+    public bool mIsDieForAnimation { get { return m_isDieAnimating; } }
+    //! 破阵杀 (BeheadSystem) 状态
+    [NonSerialized]
+    public bool IsInBehead;
+    [NonSerialized]
+    public bool m_going_head;
+    [NonSerialized]
+    public bool m_attached_break;
+    [NonSerialized]
+    public bool m_skill_break;
+    [NonSerialized]
+    public bool m_with_h_item_trigger;
+    [NonSerialized]
+    public float m_life;
+    [NonSerialized]
+    public int m_enter_re_swing;
+    [NonSerialized]
+    public bool UsingSkill;
+    //! 连击评价 (ComboData)
+    [NonSerialized]
+    public bool evaluate;
+    [NonSerialized]
+    public int evalMask;
+    [NonSerialized]
+    public int RebornCount;
+    [NonSerialized]
+    public bool IsIdle;
+    [NonSerialized]
+    public bool IsHit;
 
     /// <summary>
     /// Does nothing once the battle is finished. Skills whose effect type is 3 never pick pets as
@@ -423,6 +523,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         get { return ࡇ; }
     }
+    public ActorDummy master { get { return ࡇ; } }
 
     public float ࡍ
     {
@@ -433,6 +534,11 @@ public abstract class ActorDummy : MonoBehaviour
     {
         get { return ࢴ; }
     }
+    public int FormIndex { get { return ࢴ; } }
+    public int skillGroup { get { return ࢴ; } }
+    public int m_gear { get { return ࢴ; } }
+    public int curSkillLv { get { return ࢴ; } }
+    public int _iStance { get { return ࢴ; } }
 
     public void ResetTransformState()
     {

@@ -249,6 +249,8 @@ public class GhostData : IData
     public class Product {
         public int id;
         public int count;
+        public int mId { get { return id; } }
+        public int mCount { get { return count; } }
         public Product(int id, int count) {
             this.id = id;
             this.count = count;
@@ -264,9 +266,21 @@ public class GhostData : IData
             Idel,               //没有产出
             Producing,          //正在产出
             ProduceFinish,      //产出完成
+            Uplock,             //未解锁
         };
 
         public const int ATTR_TYPE_CAPACITY = 0;
+        //! notify 的事件号
+        public enum DataEvent {
+            ALL_CHANGED = 0,
+            UNLOCK_CHANGED = 1,
+            STATE_CHANGED = 2,
+            EXP_CHANGED = 3,
+            HAPPY_CHANGED = 4,
+            HUNGRY_CHANGED = 5,
+            PRODUCTS_CHANGED = 6,
+            LV_CHANGED = 7,
+        };
         public const int ATTR_TYPE_DIRECTION = 1;
         public const int ATTR_TYPE_UPGRADE_TIMES = 2;
         public const int ATTR_TYPE_CURRENT_UPGRADE_TIMES = 3;
@@ -300,6 +314,21 @@ public class GhostData : IData
         public int saveExitTaskCount;
         public int nextTaskId;
         public bool isNotifyMsg = true;
+        public List<Product> mProducts { get { return products; } }
+        public long agj { get { return refreshTime; } }
+
+        //! 服务器同步的数值
+        public int exp { get; set; }
+        public int mExp { get { return exp; } }
+        public int star;
+        public int produceType;
+        public int levelUpCount;
+        public int cultivate;
+        public int answer;
+        public int autoSell;
+        public bool isChanged;
+        public bool isSynced;
+        public bool m_nRedPointEnable;
 
         public Ghost(int id) {
             this.id = id;
@@ -344,8 +373,15 @@ public class GhostData : IData
             get { return unlock; }
             set { unlock = value; }
         }
+        public bool isUnlocked { get { return isUnlock; } set { isUnlock = value; } }
+        public bool mUnlocked { get { return isUnlock; } }
+        public bool m_hasOpened { get { return isUnlock; } }
 
         public int id { get; private set; }
+        public int baseId { get { return id; } }
+        public int mGhostId { get { return id; } }
+        public int typeId { get { return id; } }
+        public int mModelId { get { return id; } }
 
         public int Level {
             get { return level; }
@@ -357,6 +393,8 @@ public class GhostData : IData
 				}
             }
         }
+        public int mLevel { get { return Level; } }
+        public int lv { get { return Level; } }
 
         public int upgradeTimes_ {
             get { return upgradeTimes; }
@@ -384,6 +422,8 @@ public class GhostData : IData
 				}
             }
         }
+        public int mHappyValue { get { return HappyValue; } }
+        public int happy { get { return HappyValue; } set { HappyValue = value; } }
 
         public int happinessRateBrokenDef { get; set; }
 
@@ -412,6 +452,7 @@ public class GhostData : IData
 				}
             }
         }
+        public int mHungryValue { get { return Hungry; } }
 
         public int maxCapacity { get; set; }
 
@@ -432,6 +473,9 @@ public class GhostData : IData
             get { return skill; }
             set { skill = value; }
         }
+        public byte[] mSkill { get { return skillArray; } }
+        public byte[] mSkills { get { return skillArray; } }
+        public byte[] skills { get { return skillArray; } set { skillArray = value; } }
 
         public State state_ {
             get { return state; }
@@ -445,6 +489,8 @@ public class GhostData : IData
 				}
             }
         }
+        public State mState { get { return state_; } set { state_ = value; } }
+        public State status { get { return state_; } set { state_ = value; } }
 
         public bool isIgnoreOnProduceFinish_ {
             get { return isIgnoreOnProduceFinish; }
@@ -462,11 +508,14 @@ public class GhostData : IData
             get { return curProduceTimes; }
             set { curProduceTimes = value; }
         }
+        public int mProduceCount { get { return curProduceTimes_; } }
+        public int produceCount { get { return curProduceTimes_; } set { curProduceTimes_ = value; } }
 
         public long produceEndTime_ {
             get { return produceEndTime; }
             set { produceEndTime = value; }
         }
+        public long mWorkEndTime { get { return produceEndTime_; } }
 
         public float happiness_ {
             get { return happiness; }
@@ -475,6 +524,10 @@ public class GhostData : IData
 
         public TableSpritePet tableSpritePet_ { get { return tableSpritePet; } }
         public HeroModel heroModel_ { get { return heroModel; } }
+        public TableSpritePet mSpritePet { get { return tableSpritePet; } }
+        public TableSpritePet SpriteStaticData { get { return tableSpritePet; } }
+        public HeroModel mModel { get { return heroModel; } }
+        public OnDataChanged dataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
 
         public SpritePetSkill getSkill(int pos) {
             if (pos < 0 || pos >= skillsList.Count)

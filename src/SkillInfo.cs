@@ -8,17 +8,42 @@ using ElviTix.TableUtility;
 public class SkillInfo
 {
 	public int SkillIDBase;  //技能Id基础部分.
+	public int ࣂ { get { return SkillIDBase; } }
+	public int skillId { get { return SkillIDBase; } }
+	public int skillID { get { return SkillIDBase; } }
 	public SkillBase mSkillData;
+	public SkillBase exj { get { return mSkillData; } }
+	public SkillBase evtRow { get { return mSkillData; } }
+	public SkillBase manualConf { get { return mSkillData; } }
+	public SkillBase skillConfig { get { return mSkillData; } }
+	public SkillBase m_skill_template { get { return mSkillData; } }
+	public SkillBase m_pCSkillCfg { get { return mSkillData; } }
+	public SkillBase config { get { return mSkillData; } }
 	public TableBase mEffectData;
+	public TableBase exk { get { return mEffectData; } }
+	public TableBase skillObj { get { return mEffectData; } }
+	public TableBase m_pstSkillEffect { get { return mEffectData; } }
+	public TableBase effect { get { return mEffectData; } }
 	public System.Type mEffectType; //对应的技能效果的数据类型.
 	public SkillEvents mEvents;  //技能事件定义
+	public SkillEvents ࡃ { get { return mEvents; } }
+	public SkillEvents Events { get { return mEvents; } }
 	public float mWeight;  //选择权重
+	public float exn { get { return mWeight; } }
 
 	public int mSkillLevel = 1; //技能等级.
+	public int ࡠ { get { return mSkillLevel; } }
+	public int mSkbLevel { get { return mSkillLevel; } }
+	public int level { get { return mSkillLevel; } }
 	public List<int> mHitRanges = new List<int>();  //伤害目标判断的格子规则或技能命中率.
 	public List<int> mReqCittas = new List<int>();  //需要什么心法.
+	public List<int> ࢰ = new List<int>();  //每段打击的伤害百分比.
+	public List<int> exm = new List<int>();  //技能附带的buff.
+	public List<int> buffData { get { return exm; } }
+	public bool ࡆ = true;  //本次使用是否还未命中过 (首次命中效果).
 
 	public ExtraEffect mExtraEffect = new ExtraEffect();  //技能拥有的额外效果.
+	public ExtraEffect ࡱ { get { return mExtraEffect; } }
 
 	/// 标志当前技能是否可用.技能使用失败之后还是会进入判断,技能命中未命中,或者mp不足的时候.
 	public bool mStatus = true;
@@ -26,12 +51,18 @@ public class SkillInfo
 	//技能命中计数.表示某方对当前技能攻击的命中次数.
 	//用于解解技能或者技能属性计算的时候的计数.(目前好像没有第二方的需求...)
 	public Dictionary<ActorDummy, int> hitCounter = new Dictionary<ActorDummy, int>();
+	public Dictionary<ActorDummy, int> exo { get { return hitCounter; } }
 
 	//技能未命中计数.
 	public Dictionary<ActorDummy, int> missCounter = new Dictionary<ActorDummy, int>();
+	public Dictionary<ActorDummy, int> exq { get { return missCounter; } }
 
 	//被命中的目标列表
 	public List<ActorDummy> hitTargets = new List<ActorDummy>();
+	public List<ActorDummy> ࡡ { get { return hitTargets; } set { hitTargets = value; } }
+	public List<ActorDummy> v_target { get { return hitTargets; } set { hitTargets = value; } }
+	public List<ActorDummy> m_targets { get { return hitTargets; } }
+	public List<ActorDummy> AllTargets { get { return hitTargets; } }
 
 	//---------【技能效果用到的参数】---------
 
@@ -72,6 +103,18 @@ public class SkillInfo
 		if (mEffectType != null)
 		{
 			mEffectData = TableManager.GetInstance().GetDataByKey(mEffectType, mSkillData.mSkillTypeID);
+			SkillHurt hurtData = mEffectData as SkillHurt;
+			if (hurtData != null && hurtData.m_iHurtRatio != null)
+			{
+				for (int i = 0; i < hurtData.m_iHurtRatio.Count; i++)
+				{
+					ࢰ.Add((int)hurtData.m_iHurtRatio[i]);
+				}
+			}
+		}
+		if (mSkillData.BuffId != 0)
+		{
+			exm.Add(mSkillData.BuffId);
 		}
 
 		AddExtraEffect(mSkillData.mOwnerEffect);
