@@ -396,6 +396,9 @@ public partial class GameDefines : MonoBehaviour
 		gem               = 6,				// 宝物
 		citta_fragment    = 7,				// 心法碎片
 		coopbox           = 8,				// 并行宝箱
+		itembasic         = 9,
+		gift              = 10,
+		essence           = 11,
 	}
 	//图片关键点类型
 	public enum PrivotPoint

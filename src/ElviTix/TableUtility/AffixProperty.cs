@@ -88,6 +88,25 @@ namespace ElviTix.TableUtility
             int.TryParse(parameters[5], out _step);
             int.TryParse(parameters[6], out _weight);
             int.TryParse(parameters[7], out _level);
+
+            // Columns 8 on, read under the names callers use.
+            this._ࠋ = parameters[8];
+            int.TryParse(parameters[9], out this._m_Strength);
+            int.TryParse(parameters[10], out this._m_Agility);
+            int.TryParse(parameters[11], out this._m_Intellect);
+            int.TryParse(parameters[12], out this._m_Recovery);
         }
+
+        // Columns and values under the names callers use.
+        private string _ࠋ = string.Empty;
+        public string ࠋ { get { return this._ࠋ; } }
+        private int _m_Strength;
+        public int m_Strength { get { return this._m_Strength; } }
+        private int _m_Agility;
+        public int m_Agility { get { return this._m_Agility; } }
+        private int _m_Intellect;
+        public int m_Intellect { get { return this._m_Intellect; } }
+        private int _m_Recovery;
+        public int m_Recovery { get { return this._m_Recovery; } }
     }
 }

@@ -154,6 +154,39 @@ namespace ElviTix.TableUtility
                 int.TryParse(parameters[12].Split(',')[_index], out _bet[_index]);
             }
             int.TryParse(parameters[13], out _single);
+
+            // Columns 14 on, read under the names callers use.
+            int.TryParse(parameters[14], out this._name);
+            int.TryParse(parameters[15], out this._Box);
+            this._icon = parameters[16];
+            int.TryParse(parameters[17], out this._type);
+            int.TryParse(parameters[18], out this._Rank);
+            int.TryParse(parameters[19], out this._maxDan);
+            int.TryParse(parameters[20], out this._hisRewardId);
+            int.TryParse(parameters[21], out this._rewardDup);
+            int.TryParse(parameters[22], out this._rewardId);
         }
+
+        // Columns and values under the names callers use.
+        private int _name;
+        public int name { get { return this._name; } }
+        private int _Box;
+        public int Box { get { return this._Box; } }
+        private string _icon = string.Empty;
+        public string icon { get { return this._icon; } }
+        private int _type;
+        public int type { get { return this._type; } }
+        public int LEVEL { get { return this._type; } }
+        private int _Rank;
+        public int Rank { get { return this._Rank; } }
+        private int _maxDan;
+        public int maxDan { get { return this._maxDan; } }
+        private int _hisRewardId;
+        public int hisRewardId { get { return this._hisRewardId; } }
+        private int _rewardDup;
+        public int rewardDup { get { return this._rewardDup; } }
+        private int _rewardId;
+        public int rewardId { get { return this._rewardId; } }
+        public int id { get { return DropID; } }
     }
 }

@@ -74,6 +74,29 @@ namespace ElviTix.TableUtility
                 }
                 int.TryParse(parameters[4].Split(',')[_index], out _tileFix[_index]);
             }
+
+            // Columns 5 on, read under the names callers use.
+            int.TryParse(parameters[5], out this._contentId);
+            int.TryParse(parameters[6], out this._channel);
+            int.TryParse(parameters[7], out this._strId);
+            this._id = ToInts(parameters[8]);
+            this._weight = ToInts(parameters[9]);
         }
+
+        // Columns and values under the names callers use.
+        private int _contentId;
+        public int contentId { get { return this._contentId; } }
+        public int ExpressionShow { get { return this._contentId; } }
+        private int _channel;
+        public int channel { get { return this._channel; } }
+        private int _strId;
+        public int strId { get { return this._strId; } }
+        public int Index { get { return this._strId; } }
+        private int[] _id = new int[0];
+        public int[] id { get { return this._id; } }
+        public int[] TalkIndex { get { return this._id; } }
+        private int[] _weight = new int[0];
+        public int[] weight { get { return this._weight; } }
+        public int[] TalkRandomRate { get { return this._weight; } }
     }
 }

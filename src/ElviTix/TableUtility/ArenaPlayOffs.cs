@@ -124,6 +124,46 @@ namespace ElviTix.TableUtility
                 }
                 int.TryParse(parameters[8].Split(',')[_index], out _deductScore[_index]);
             }
+
+            // Columns 9 on, read under the names callers use.
+            this._siver = ToInts(parameters[9]);
+            this._siverCount = ToInts(parameters[10]);
+            this._gold = ToInts(parameters[11]);
+            this._goldCount = ToInts(parameters[12]);
+            this._diamond = ToInts(parameters[13]);
+            this._diamondCount = ToInts(parameters[14]);
+            this._ArenaReward_1 = ToInts(parameters[15]);
+            this._Number = ToInts(parameters[16]);
+            this._Arena_Reward_2 = ToInts(parameters[17]);
+            this._Number2 = ToInts(parameters[18]);
+            this._Arena_Reward_3 = ToInts(parameters[19]);
+            this._Number3 = ToInts(parameters[20]);
         }
+
+        // Columns and values under the names callers use.
+        private int[] _siver = new int[0];
+        public int[] siver { get { return this._siver; } }
+        private int[] _siverCount = new int[0];
+        public int[] siverCount { get { return this._siverCount; } }
+        private int[] _gold = new int[0];
+        public int[] gold { get { return this._gold; } }
+        private int[] _goldCount = new int[0];
+        public int[] goldCount { get { return this._goldCount; } }
+        private int[] _diamond = new int[0];
+        public int[] diamond { get { return this._diamond; } }
+        private int[] _diamondCount = new int[0];
+        public int[] diamondCount { get { return this._diamondCount; } }
+        private int[] _ArenaReward_1 = new int[0];
+        public int[] ArenaReward_1 { get { return this._ArenaReward_1; } }
+        private int[] _Number = new int[0];
+        public int[] Number { get { return this._Number; } }
+        private int[] _Arena_Reward_2 = new int[0];
+        public int[] Arena_Reward_2 { get { return this._Arena_Reward_2; } }
+        private int[] _Number2 = new int[0];
+        public int[] Number2 { get { return this._Number2; } }
+        private int[] _Arena_Reward_3 = new int[0];
+        public int[] Arena_Reward_3 { get { return this._Arena_Reward_3; } }
+        private int[] _Number3 = new int[0];
+        public int[] Number3 { get { return this._Number3; } }
     }
 }

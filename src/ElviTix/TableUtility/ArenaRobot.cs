@@ -33,6 +33,19 @@ namespace ElviTix.TableUtility
             // InvalidCastException, which aborts the row.
             this._skills = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[1].ToString());
             int.TryParse(parameters[2], out _mount);
+
+            // Columns 3 on, read under the names callers use.
+            this._pkg = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[3]);
+            this._data = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[4]);
+            this._pids = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[5]);
         }
+
+        // Columns and values under the names callers use.
+        private Newtonsoft.Json.Linq.JArray _pkg;
+        public Newtonsoft.Json.Linq.JArray pkg { get { return this._pkg; } }
+        private Newtonsoft.Json.Linq.JArray _data;
+        public Newtonsoft.Json.Linq.JArray data { get { return this._data; } }
+        private Newtonsoft.Json.Linq.JArray _pids;
+        public Newtonsoft.Json.Linq.JArray pids { get { return this._pids; } }
     }
 }

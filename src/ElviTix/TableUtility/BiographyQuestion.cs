@@ -86,6 +86,21 @@ namespace ElviTix.TableUtility
             // A literal \n in the question text becomes a newline.
             _word = parameters[5];
             _word = _word.Replace("\\n", "\n");
+
+            // Columns 6 on, read under the names callers use.
+            int.TryParse(parameters[6], out this._pmb);
+            this._image = parameters[7];
+            int.TryParse(parameters[8], out this._questionTextId);
         }
+
+        // Columns and values under the names callers use.
+        private int _pmb;
+        public int pmb { get { return this._pmb; } }
+        private string _image = string.Empty;
+        public string image { get { return this._image; } }
+        private int _questionTextId;
+        public int questionTextId { get { return this._questionTextId; } }
+        public int[] pmc { get { return OptionTips; } }
+        public int[] pmd { get { return ResultId; } }
     }
 }

@@ -85,6 +85,27 @@ namespace ElviTix.TableUtility
             // Item must deserialize to a JSON array, and a JSON object or other value makes the
             // cast throw.
             this._item = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[7].ToString());
+
+            // Columns 8 on, read under the names callers use.
+            int.TryParse(parameters[8], out this._grade);
+            this._icon = parameters[9];
+            int.TryParse(parameters[10], out this._descId);
+            int.TryParse(parameters[11], out this._ramdomType);
+            int.TryParse(parameters[12], out this._m_nameDetailsId);
         }
+
+        // Columns and values under the names callers use.
+        private int _grade;
+        public int grade { get { return this._grade; } }
+        private string _icon = string.Empty;
+        public string icon { get { return this._icon; } }
+        public string ramdectIcon { get { return this._icon; } }
+        private int _descId;
+        public int descId { get { return this._descId; } }
+        private int _ramdomType;
+        public int ramdomType { get { return this._ramdomType; } }
+        private int _m_nameDetailsId;
+        public int m_nameDetailsId { get { return this._m_nameDetailsId; } }
+        public Newtonsoft.Json.Linq.JArray m_itemId { get { return Item; } }
     }
 }

@@ -25,6 +25,23 @@ namespace ElviTix.TableUtility {
 			// Turns the two-character escape backslash-n into a real line break, so a table cell
 			// can hold multi-line text.
 			this.column2 = this.column2.Replace("\\n", "\n");
+
+        	// Columns 3 on, read under the names callers use.
+        	this._mark = row[3];
+        	int.TryParse(row[4], out this._nameId);
+        	this._iconNum = row[5];
         }
+
+		// Columns and values under the names callers use.
+		private string _mark = string.Empty;
+		public string mark { get { return this._mark; } }
+		public string batchJobIcon { get { return this._mark; } }
+		public string BiggraphyMark { get { return this._mark; } }
+		private int _nameId;
+		public int nameId { get { return this._nameId; } }
+		public int SkillGroupNameID { get { return this._nameId; } }
+		public int key { get { return this._nameId; } }
+		private string _iconNum = string.Empty;
+		public string iconNum { get { return this._iconNum; } }
 	}
 }

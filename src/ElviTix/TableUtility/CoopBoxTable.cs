@@ -31,6 +31,22 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[4], out column4);
 			int.TryParse(row[5], out column5);
 
+
+        	// Columns 6 on, read under the names callers use.
+        	int.TryParse(row[6], out this._NeedNum);
+        	int.TryParse(row[7], out this._mMaxCount);
+        	int.TryParse(row[8], out this._mIsDimension);
+        	int.TryParse(row[9], out this._mJsonRwardID);
         }
+
+    	// Columns and values under the names callers use.
+    	private int _NeedNum;
+    	public int NeedNum { get { return this._NeedNum; } }
+    	private int _mMaxCount;
+    	public int mMaxCount { get { return this._mMaxCount; } }
+    	private int _mIsDimension;
+    	public int mIsDimension { get { return this._mIsDimension; } }
+    	private int _mJsonRwardID;
+    	public int mJsonRwardID { get { return this._mJsonRwardID; } }
     }
 }

@@ -41,6 +41,33 @@ namespace ElviTix.TableUtility {
 			// and give 0.
 			float.TryParse(row[7], out column7);
 
+
+        	// Columns 8 on, read under the names callers use.
+        	int.TryParse(row[8], out this._boxId);
+        	int.TryParse(row[9], out this._dungeaonsID);
+        	int.TryParse(row[10], out this._boxRewardId);
+        	int.TryParse(row[11], out this._dungeaonsName);
+        	int.TryParse(row[12], out this._consumePower);
+        	int.TryParse(row[13], out this._reqPower);
+        	int.TryParse(row[14], out this._reqLevel);
         }
+
+    	// Columns and values under the names callers use.
+    	private int _boxId;
+    	public int boxId { get { return this._boxId; } }
+    	private int _dungeaonsID;
+    	public int dungeaonsID { get { return this._dungeaonsID; } }
+    	private int _boxRewardId;
+    	public int boxRewardId { get { return this._boxRewardId; } }
+    	public int RewardID { get { return this._boxRewardId; } }
+    	private int _dungeaonsName;
+    	public int dungeaonsName { get { return this._dungeaonsName; } }
+    	private int _consumePower;
+    	public int consumePower { get { return this._consumePower; } }
+    	private int _reqPower;
+    	public int reqPower { get { return this._reqPower; } }
+    	private int _reqLevel;
+    	public int reqLevel { get { return this._reqLevel; } }
+    	public int ID { get { return DropID; } }
     }
 }

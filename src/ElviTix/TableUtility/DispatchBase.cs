@@ -111,6 +111,25 @@ namespace ElviTix.TableUtility {
                 }
             }
 
+
+        	// Columns 13 on, read under the names callers use.
+        	int.TryParse(row[13], out this._EnergyLimit);
+        	int.TryParse(row[14], out this._DailySendTask);
+        	int.TryParse(row[15], out this._expeditionUpperLimit);
+        	int.TryParse(row[16], out this._maxExp);
+        	int.TryParse(row[17], out this._belly);
         }
+
+    	// Columns and values under the names callers use.
+    	private int _EnergyLimit;
+    	public int EnergyLimit { get { return this._EnergyLimit; } }
+    	private int _DailySendTask;
+    	public int DailySendTask { get { return this._DailySendTask; } }
+    	private int _expeditionUpperLimit;
+    	public int expeditionUpperLimit { get { return this._expeditionUpperLimit; } }
+    	private int _maxExp;
+    	public int maxExp { get { return this._maxExp; } }
+    	private int _belly;
+    	public int belly { get { return this._belly; } }
     }
 }

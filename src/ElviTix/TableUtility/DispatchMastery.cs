@@ -32,6 +32,16 @@ namespace ElviTix.TableUtility {
 					this.column3[i]=0;
 				}
 			}
+
+        	// Columns 4 on, read under the names callers use.
+        	this._attribute = ToInts(row[4]);
+        	int.TryParse(row[5], out this._value);
         }
+
+		// Columns and values under the names callers use.
+		private int[] _attribute = new int[0];
+		public int[] attribute { get { return this._attribute; } }
+		private int _value;
+		public int value { get { return this._value; } }
 	}
 }

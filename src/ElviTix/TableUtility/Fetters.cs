@@ -39,6 +39,23 @@ namespace ElviTix.TableUtility {
             int.TryParse(row[2], out this.stateId);
             this.dialog2 = row[3];
             this.dialog2 = this.dialog2.Replace("\\n", "\n");
+
+            // Columns 4 on, read under the names callers use.
+            this._fetterBuffs = row[4];
+            this._desc = row[5];
+            int.TryParse(row[6], out this._nameId);
         }
+
+        // Columns and values under the names callers use.
+        private string _fetterBuffs = string.Empty;
+        public string fetterBuffs { get { return this._fetterBuffs; } }
+        public string ppq { get { return this._fetterBuffs; } }
+        public string m_CompatibleTable { get { return this._fetterBuffs; } }
+        private string _desc = string.Empty;
+        public string desc { get { return this._desc; } }
+        public string m_Desc { get { return this._desc; } }
+        private int _nameId;
+        public int nameId { get { return this._nameId; } }
+        public int ppQ { get { return this._nameId; } }
     }
 }

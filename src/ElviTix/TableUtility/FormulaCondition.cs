@@ -55,6 +55,25 @@ namespace ElviTix.TableUtility {
             // DisplayType stays a string, so numbers in this cell are not parsed.
             this.displayType = row[5];
             this.displayType = this.displayType.Replace("\\n", "\n");
+
+            // Columns 6 on, read under the names callers use.
+            int.TryParse(row[6], out this._pps);
+            int.TryParse(row[7], out this._ࣉ);
+            int.TryParse(row[8], out this._ppt);
+            int.TryParse(row[9], out this._ࡏ);
+            this._ࢤ = row[10];
         }
+
+        // Columns and values under the names callers use.
+        private int _pps;
+        public int pps { get { return this._pps; } }
+        private int _ࣉ;
+        public int ࣉ { get { return this._ࣉ; } }
+        private int _ppt;
+        public int ppt { get { return this._ppt; } }
+        private int _ࡏ;
+        public int ࡏ { get { return this._ࡏ; } }
+        private string _ࢤ = string.Empty;
+        public string ࢤ { get { return this._ࢤ; } }
     }
 }

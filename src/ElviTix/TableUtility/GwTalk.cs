@@ -48,6 +48,18 @@ namespace ElviTix.TableUtility {
             // The text's literal backslash-n sequences become real newlines.
             this.text = row[4];
             this.text = this.text.Replace("\\n", "\n");
+
+            // Columns 5 on, read under the names callers use.
+            this._beTalk = row[5];
+            this._task_prit = row[6];
         }
+
+        // Columns and values under the names callers use.
+        private string _beTalk = string.Empty;
+        public string beTalk { get { return this._beTalk; } }
+        private string _task_prit = string.Empty;
+        public string task_prit { get { return this._task_prit; } }
+        public int TalkIndex { get { return Order; } }
+        public int ITable { get { return Type; } }
     }
 }

@@ -32,6 +32,13 @@ namespace ElviTix.TableUtility {
 			int.TryParse( a[4], out MAGINC );
 			int.TryParse( a[5], out RESINC );
 			int.TryParse( a[6], out SPIRITINC );
+
+			// Columns 7 on, read under the names callers use.
+			this._pRg = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(a[7]);
 		}
+
+		// Columns and values under the names callers use.
+		private Newtonsoft.Json.Linq.JArray _pRg;
+		public Newtonsoft.Json.Linq.JArray pRg { get { return this._pRg; } }
 	}
 }

@@ -27,6 +27,19 @@ namespace ElviTix.TableUtility {
 			int.TryParse( a[3], out MAINAtk );
 			int.TryParse( a[4], out MAINDef );
 			int.TryParse( a[5], out MAINRank );
+
+			// Columns 6 on, read under the names callers use.
+			this._item = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(a[6]);
+			int.TryParse(a[7], out this._pages);
+			int.TryParse(a[8], out this._process);
 		}
+
+		// Columns and values under the names callers use.
+		private Newtonsoft.Json.Linq.JArray _item;
+		public Newtonsoft.Json.Linq.JArray item { get { return this._item; } }
+		private int _pages;
+		public int pages { get { return this._pages; } }
+		private int _process;
+		public int process { get { return this._process; } }
 	}
 }

@@ -27,7 +27,20 @@ namespace ElviTix.TableUtility
 			this.action = this.action.Replace("\\n", "\n");
 			this.target = columns[3];
 			this.target = this.target.Replace("\\n", "\n");
+
+			// Columns 4 on, read under the names callers use.
+			this._afterConditions = columns[4];
+			this._beforeConditions = columns[5];
+			this._formulaConditions = columns[6];
 		}
 
+
+		// Columns and values under the names callers use.
+		private string _afterConditions = string.Empty;
+		public string afterConditions { get { return this._afterConditions; } }
+		private string _beforeConditions = string.Empty;
+		public string beforeConditions { get { return this._beforeConditions; } }
+		private string _formulaConditions = string.Empty;
+		public string formulaConditions { get { return this._formulaConditions; } }
 	}
 }

@@ -80,7 +80,27 @@ namespace ElviTix.TableUtility
 			this.background = columns[9];
 			// Background name gets backslash-n replaced like the other texts.
 			this.background = this.background.Replace("\\n", "\n");
+
+			// Columns 10 on, read under the names callers use.
+			int.TryParse(columns[10], out this._AudioID);
+			this._AudioIDs = columns[11];
+			int.TryParse(columns[12], out this._ࠈ);
+			int.TryParse(columns[13], out this._m_ai);
 		}
 
+
+		// Columns and values under the names callers use.
+		private int _AudioID;
+		public int AudioID { get { return this._AudioID; } }
+		private string _AudioIDs = string.Empty;
+		public string AudioIDs { get { return this._AudioIDs; } }
+		private int _ࠈ;
+		public int ࠈ { get { return this._ࠈ; } }
+		private int _m_ai;
+		public int m_ai { get { return this._m_ai; } }
+		public int[] ࡱ { get { return MonsterIds; } }
+		public int[] monsterIDs { get { return MonsterIds; } }
+		public int[] m_monster { get { return MonsterIds; } }
+		public int id { get { return DropID; } }
 	}
 }

@@ -69,7 +69,23 @@ namespace ElviTix.TableUtility
 			this.extra = this.extra.Replace("\\n", "\n");
 			// Priority is 0 when missing or non-numeric.
 			int.TryParse(columns[10], out this.priority);
+
+			// Columns 11 on, read under the names callers use.
+			int.TryParse(columns[11], out this._depth);
+			this._mark = columns[12];
+			this._extend_btn = columns[13];
+			this._hint = columns[14];
 		}
 
+
+		// Columns and values under the names callers use.
+		private int _depth;
+		public int depth { get { return this._depth; } }
+		private string _mark = string.Empty;
+		public string mark { get { return this._mark; } }
+		private string _extend_btn = string.Empty;
+		public string extend_btn { get { return this._extend_btn; } }
+		private string _hint = string.Empty;
+		public string hint { get { return this._hint; } }
 	}
 }

@@ -46,7 +46,23 @@ namespace ElviTix.TableUtility
 			int.TryParse(columns[5], out this.scheduleType);
 			int.TryParse(columns[6], out this.repeat);
 			int.TryParse(columns[7], out this.enabled);
+
+			// Columns 8 on, read under the names callers use.
+			this._actionButton = columns[8];
+			int.TryParse(columns[9], out this._timeUnit);
+			int.TryParse(columns[10], out this._number);
+			int.TryParse(columns[11], out this._sound);
 		}
 
+
+		// Columns and values under the names callers use.
+		private string _actionButton = string.Empty;
+		public string actionButton { get { return this._actionButton; } }
+		private int _timeUnit;
+		public int timeUnit { get { return this._timeUnit; } }
+		private int _number;
+		public int number { get { return this._number; } }
+		private int _sound;
+		public int sound { get { return this._sound; } }
 	}
 }

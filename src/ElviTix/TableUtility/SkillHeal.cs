@@ -33,6 +33,19 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[2], out this.trg);
 
 			int.TryParse(param[3], out this.follow);
+
+			// Columns 4 on, read under the names callers use.
+			float.TryParse(param[4], out this._m_fHealRatio);
+			int.TryParse(param[5], out this._m_iHealType);
+			int.TryParse(param[6], out this._ࡖ);
 		}
+
+		// Columns and values under the names callers use.
+		private float _m_fHealRatio;
+		public float m_fHealRatio { get { return this._m_fHealRatio; } }
+		private int _m_iHealType;
+		public int m_iHealType { get { return this._m_iHealType; } }
+		private int _ࡖ;
+		public int ࡖ { get { return this._ࡖ; } }
 	}
 }

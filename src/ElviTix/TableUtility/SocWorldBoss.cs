@@ -162,6 +162,34 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[14], out this.damageGetTime);
 
 			int.TryParse(param[15], out this.type);
+
+			// Columns 16 on, read under the names callers use.
+			int.TryParse(param[16], out this._HealthPoint);
+			this._ruleRewardId = ToInts(param[17]);
+			this._ruleRewardBossWinId = ToInts(param[18]);
+			int.TryParse(param[19], out this._WaveCount);
+			int.TryParse(param[20], out this._Model);
+			int.TryParse(param[21], out this._nameID);
+			int.TryParse(param[22], out this._totalHurt);
+			int.TryParse(param[23], out this._directHurt);
 		}
+
+		// Columns and values under the names callers use.
+		private int _HealthPoint;
+		public int HealthPoint { get { return this._HealthPoint; } }
+		private int[] _ruleRewardId = new int[0];
+		public int[] ruleRewardId { get { return this._ruleRewardId; } }
+		private int[] _ruleRewardBossWinId = new int[0];
+		public int[] ruleRewardBossWinId { get { return this._ruleRewardBossWinId; } }
+		private int _WaveCount;
+		public int WaveCount { get { return this._WaveCount; } }
+		private int _Model;
+		public int Model { get { return this._Model; } }
+		private int _nameID;
+		public int nameID { get { return this._nameID; } }
+		private int _totalHurt;
+		public int totalHurt { get { return this._totalHurt; } }
+		private int _directHurt;
+		public int directHurt { get { return this._directHurt; } }
 	}
 }

@@ -68,6 +68,26 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[6], out this.reward);
 
 			int.TryParse(param[7], out this.rate);
+
+			// Columns 8 on, read under the names callers use.
+			int.TryParse(param[8], out this._send_content);
+			int.TryParse(param[9], out this._daily_cost_time);
+			int.TryParse(param[10], out this._cost_time);
+			this._consume_rewards = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[11]);
+			int.TryParse(param[12], out this._contribution);
 		}
+
+		// Columns and values under the names callers use.
+		private int _send_content;
+		public int send_content { get { return this._send_content; } }
+		private int _daily_cost_time;
+		public int daily_cost_time { get { return this._daily_cost_time; } }
+		private int _cost_time;
+		public int cost_time { get { return this._cost_time; } }
+		private Newtonsoft.Json.Linq.JArray _consume_rewards;
+		public Newtonsoft.Json.Linq.JArray consume_rewards { get { return this._consume_rewards; } }
+		private int _contribution;
+		public int contribution { get { return this._contribution; } }
+		public int id { get { return DropID; } }
 	}
 }

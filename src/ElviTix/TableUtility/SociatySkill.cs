@@ -102,6 +102,41 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[9], out this.buffId);
 
 			int.TryParse(param[10], out this.follow);
+
+			// Columns 11 on, read under the names callers use.
+			int.TryParse(param[11], out this._requiredLevel);
+			this._name = ToInts(param[12]);
+			int.TryParse(param[13], out this._job_suitable);
+			int.TryParse(param[14], out this._pid);
+			this._icon_pic = param[15];
+			int.TryParse(param[16], out this._exp);
+			int.TryParse(param[17], out this._exp_required);
+			int.TryParse(param[18], out this._mineral);
+			int.TryParse(param[19], out this._min_lv_required);
+			int.TryParse(param[20], out this._cost);
 		}
+
+		// Columns and values under the names callers use.
+		private int _requiredLevel;
+		public int requiredLevel { get { return this._requiredLevel; } }
+		private int[] _name = new int[0];
+		public int[] name { get { return this._name; } }
+		private int _job_suitable;
+		public int job_suitable { get { return this._job_suitable; } }
+		private int _pid;
+		public int pid { get { return this._pid; } }
+		private string _icon_pic = string.Empty;
+		public string icon_pic { get { return this._icon_pic; } }
+		private int _exp;
+		public int exp { get { return this._exp; } }
+		private int _exp_required;
+		public int exp_required { get { return this._exp_required; } }
+		private int _mineral;
+		public int mineral { get { return this._mineral; } }
+		private int _min_lv_required;
+		public int min_lv_required { get { return this._min_lv_required; } }
+		private int _cost;
+		public int cost { get { return this._cost; } }
+		public int buff_id { get { return BuffId; } }
 	}
 }

@@ -113,6 +113,32 @@ namespace ElviTix.TableUtility {
 					this.thma[i] = 0;
 				}
 			}
+
+			// Columns 9 on, read under the names callers use.
+			this._bosspage = ToInts(param[9]);
+			int.TryParse(param[10], out this._mid);
+			int.TryParse(param[11], out this._fbid);
+			this._drop = ToInts(param[12]);
+			this._dropFilter = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[13]);
+			this._first = ToInts(param[14]);
+			this._firstFilter = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[15]);
 		}
+
+		// Columns and values under the names callers use.
+		private int[] _bosspage = new int[0];
+		public int[] bosspage { get { return this._bosspage; } }
+		private int _mid;
+		public int mid { get { return this._mid; } }
+		private int _fbid;
+		public int fbid { get { return this._fbid; } }
+		private int[] _drop = new int[0];
+		public int[] drop { get { return this._drop; } }
+		private Newtonsoft.Json.Linq.JArray _dropFilter;
+		public Newtonsoft.Json.Linq.JArray dropFilter { get { return this._dropFilter; } }
+		private int[] _first = new int[0];
+		public int[] first { get { return this._first; } }
+		private Newtonsoft.Json.Linq.JArray _firstFilter;
+		public Newtonsoft.Json.Linq.JArray firstFilter { get { return this._firstFilter; } }
+		public int id { get { return DropID; } }
 	}
 }

@@ -67,6 +67,31 @@ namespace ElviTix.TableUtility
             _Describe = textValues[7];
             // Escaped "\n" sequences in the description become real newlines.
             _Describe = _Describe.Replace("\\n", "\n");
+
+            // Columns 8 on, read under the names callers use.
+            int.TryParse(textValues[8], out this._iExGroud);
+            int.TryParse(textValues[9], out this._iExTargetGroud);
+            this._iTriggerParamIcon = textValues[10];
+            int.TryParse(textValues[11], out this._iMaskMaximum);
+            int.TryParse(textValues[12], out this._iTrigger);
+            int.TryParse(textValues[13], out this._iAmount);
+            int.TryParse(textValues[14], out this._iRefreshable);
         }
+
+        // Columns and values under the names callers use.
+        private int _iExGroud;
+        public int iExGroud { get { return this._iExGroud; } }
+        private int _iExTargetGroud;
+        public int iExTargetGroud { get { return this._iExTargetGroud; } }
+        private string _iTriggerParamIcon = string.Empty;
+        public string iTriggerParamIcon { get { return this._iTriggerParamIcon; } }
+        private int _iMaskMaximum;
+        public int iMaskMaximum { get { return this._iMaskMaximum; } }
+        private int _iTrigger;
+        public int iTrigger { get { return this._iTrigger; } }
+        private int _iAmount;
+        public int iAmount { get { return this._iAmount; } }
+        private int _iRefreshable;
+        public int iRefreshable { get { return this._iRefreshable; } }
     }
 }

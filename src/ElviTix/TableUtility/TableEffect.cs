@@ -253,5 +253,9 @@ namespace ElviTix.TableUtility
             }
         }
 
+
+        // Columns and values under the names callers use.
+        public string prefabName { get { return ResPath; } }
+        public string Resource { get { return ResPath; } }
     }
 }

@@ -66,6 +66,28 @@ namespace ElviTix.TableUtility
             _AttributesDescribe = textValues[7];
             // Escaped "\n" sequences in the attribute description become real newlines.
             _AttributesDescribe = _AttributesDescribe.Replace("\\n", "\n");
+
+            // Columns 8 on, read under the names callers use.
+            this._ࡖ = textValues[8];
+            int.TryParse(textValues[9], out this._ࡼ);
+            int.TryParse(textValues[10], out this._ࣆ);
+            int.TryParse(textValues[11], out this._qab);
+            int.TryParse(textValues[12], out this._qac);
+            int.TryParse(textValues[13], out this._qaa);
         }
+
+        // Columns and values under the names callers use.
+        private string _ࡖ = string.Empty;
+        public string ࡖ { get { return this._ࡖ; } }
+        private int _ࡼ;
+        public int ࡼ { get { return this._ࡼ; } }
+        private int _ࣆ;
+        public int ࣆ { get { return this._ࣆ; } }
+        private int _qab;
+        public int qab { get { return this._qab; } }
+        private int _qac;
+        public int qac { get { return this._qac; } }
+        private int _qaa;
+        public int qaa { get { return this._qaa; } }
     }
 }

@@ -93,7 +93,47 @@ namespace ElviTix.TableUtility
             _FilterWord = _FilterWord.Replace("\\n", "\n");
             _BackImageDescribe = textValues[11];
             _BackImageDescribe = _BackImageDescribe.Replace("\\n", "\n");
+
+            // Columns 12 on, read under the names callers use.
+            int.TryParse(textValues[12], out this._qad);
+            float.TryParse(textValues[13], out this._ࢡ);
+            int.TryParse(textValues[14], out this._qaf);
+            int.TryParse(textValues[15], out this._qag);
+            int.TryParse(textValues[16], out this._ImageIDStart);
+            this._ࡰ = textValues[17];
+            this._qah = textValues[18];
+            this._qai = textValues[19];
+            float.TryParse(textValues[20], out this._qae);
+            float.TryParse(textValues[21], out this._ࡕ);
+            float.TryParse(textValues[22], out this._ࡘ);
+            int.TryParse(textValues[23], out this._ࡤ);
         }
 
+
+        // Columns and values under the names callers use.
+        private int _qad;
+        public int qad { get { return this._qad; } }
+        private float _ࢡ;
+        public float ࢡ { get { return this._ࢡ; } }
+        private int _qaf;
+        public int qaf { get { return this._qaf; } }
+        private int _qag;
+        public int qag { get { return this._qag; } }
+        private int _ImageIDStart;
+        public int ImageIDStart { get { return this._ImageIDStart; } }
+        private string _ࡰ = string.Empty;
+        public string ࡰ { get { return this._ࡰ; } }
+        private string _qah = string.Empty;
+        public string qah { get { return this._qah; } }
+        private string _qai = string.Empty;
+        public string qai { get { return this._qai; } }
+        private float _qae;
+        public float qae { get { return this._qae; } }
+        private float _ࡕ;
+        public float ࡕ { get { return this._ࡕ; } }
+        private float _ࡘ;
+        public float ࡘ { get { return this._ࡘ; } }
+        private int _ࡤ;
+        public int ࡤ { get { return this._ࡤ; } }
     }
 }

@@ -51,8 +51,19 @@ namespace ElviTix.TableUtility
                     _Position[i] = 0;
                 }
             }
+
+            // Columns 4 on, read under the names callers use.
+            this._icon = textValues[4];
+            this._face = textValues[5];
         }
  
 
+
+        // Columns and values under the names callers use.
+        private string _icon = string.Empty;
+        public string icon { get { return this._icon; } }
+        private string _face = string.Empty;
+        public string face { get { return this._face; } }
+        public float[] offset { get { return Position; } }
     }
 }

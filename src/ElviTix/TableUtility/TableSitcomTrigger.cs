@@ -52,8 +52,40 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[3], out _IsShow);
             int.TryParse(textValues[4], out _IsClick);
             int.TryParse(textValues[5], out _IsLisaten);
+
+            // Columns 6 on, read under the names callers use.
+            int.TryParse(textValues[6], out this._executetype);
+            int.TryParse(textValues[7], out this._triggercopyinstanceid);
+            this._references = textValues[8];
+            int.TryParse(textValues[9], out this._sitcomtype);
+            int.TryParse(textValues[10], out this._battletype);
+            int.TryParse(textValues[11], out this._SitcomID);
+            int.TryParse(textValues[12], out this._area);
+            int.TryParse(textValues[13], out this._triggertime);
         }
  
 
+
+        // Columns and values under the names callers use.
+        private int _executetype;
+        public int executetype { get { return this._executetype; } }
+        public int episode { get { return this._executetype; } }
+        private int _triggercopyinstanceid;
+        public int triggercopyinstanceid { get { return this._triggercopyinstanceid; } }
+        public int fbType { get { return this._triggercopyinstanceid; } }
+        private string _references = string.Empty;
+        public string references { get { return this._references; } }
+        private int _sitcomtype;
+        public int sitcomtype { get { return this._sitcomtype; } }
+        private int _battletype;
+        public int battletype { get { return this._battletype; } }
+        private int _SitcomID;
+        public int SitcomID { get { return this._SitcomID; } }
+        private int _area;
+        public int area { get { return this._area; } }
+        private int _triggertime;
+        public int triggertime { get { return this._triggertime; } }
+        public int triggerWhen { get { return this._triggertime; } }
+        public int id { get { return Id; } }
     }
 }

@@ -74,6 +74,32 @@ namespace ElviTix.TableUtility
             _CardIntroduction = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[6].ToString());
             int.TryParse(textValues[7], out _CrystalNum);
             int.TryParse(textValues[8], out _CardItemNum);
+
+            // Columns 9 on, read under the names callers use.
+            int.TryParse(textValues[9], out this._maxViceLeaderCount);
+            int.TryParse(textValues[10], out this._maxMemberCount);
+            this._monthReward = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[11]);
+            int.TryParse(textValues[12], out this._capacity);
+            int.TryParse(textValues[13], out this._gold);
+            int.TryParse(textValues[14], out this._upgradeTime);
+            this._lgNextMaxMemberCount = textValues[15];
         }
+
+        // Columns and values under the names callers use.
+        private int _maxViceLeaderCount;
+        public int maxViceLeaderCount { get { return this._maxViceLeaderCount; } }
+        private int _maxMemberCount;
+        public int maxMemberCount { get { return this._maxMemberCount; } }
+        private Newtonsoft.Json.Linq.JArray _monthReward;
+        public Newtonsoft.Json.Linq.JArray monthReward { get { return this._monthReward; } }
+        private int _capacity;
+        public int capacity { get { return this._capacity; } }
+        private int _gold;
+        public int gold { get { return this._gold; } }
+        private int _upgradeTime;
+        public int upgradeTime { get { return this._upgradeTime; } }
+        private string _lgNextMaxMemberCount = string.Empty;
+        public string lgNextMaxMemberCount { get { return this._lgNextMaxMemberCount; } }
+        public int id { get { return DropID; } }
     }
 }

@@ -18,6 +18,16 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[1], out _version);
 			int.TryParse(row[2], out _breQu);
 			int.TryParse(row[3], out _mMaxQua);
+
+			// Columns 4 on, read under the names callers use.
+			int.TryParse(row[4], out this._ࡁ);
+			int.TryParse(row[5], out this._ࠚ);
 		}
+
+		// Columns and values under the names callers use.
+		private int _ࡁ;
+		public int ࡁ { get { return this._ࡁ; } }
+		private int _ࠚ;
+		public int ࠚ { get { return this._ࠚ; } }
 	}
 }
