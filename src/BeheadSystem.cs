@@ -218,6 +218,54 @@ public class BeheadSystem : MonoBehaviour
     public BattleWindow ManagerBtn { get { return CurBattleWindow; } }
     public BattleWindow slashTimeCountDown { get { return CurBattleWindow; } }
     public BattleWindow m_beheadUI { get { return CurBattleWindow; } }
+    public BattleWindow mNoviceGuideWindow { get { return CurBattleWindow; } }
+    public int ࢁ { get { return _slash_layer; } }
+    public bool ࢳ { get { return _started_slash_layer; } }
+    public bool ࠀ { get { return _pile_paused; } }
+    public bool ࡍ { get { return _enter_pile; } }
+    public float ࢷ { get { return m_pile_time; } }
+    public Dictionary<ActorDummy, float> mDicMonsterHurt { get { return Monster_speculate; } }
+    public Dictionary<ActorDummy, float> mDicHeroHurt { get { return Hero_speculate_; } }
+
+    // Battle-wide flags that other callers set and read; the pile itself keeps its state above.
+    [NonSerialized]
+    public int m_slash_kill_num;
+    [NonSerialized]
+    public int m_killed_monster;
+    [NonSerialized]
+    public bool m_KillMonsterAdd;
+    [NonSerialized]
+    public bool hasCutHead;
+    [NonSerialized]
+    public bool hasNormalSkillFlagOpened;
+    [NonSerialized]
+    public bool m_Active;
+    [NonSerialized]
+    public bool bPileEnabled;
+    [NonSerialized]
+    public bool bFistBattle;
+    [NonSerialized]
+    public bool bLookFight;
+    [NonSerialized]
+    public bool PauseOnHit;
+    [NonSerialized]
+    public bool IsPVE;
+    [NonSerialized]
+    public bool IsBeheadEnd;
+    [NonSerialized]
+    public bool mbPressSkill;
+    [NonSerialized]
+    public bool mbNotIdle;
+    [NonSerialized]
+    public bool bPlayerSkillCD;
+    [NonSerialized]
+    public bool bMonsterSkillCD;
+    [NonSerialized]
+    public bool m_is_into_fight_effect;
+    [NonSerialized]
+    public bool isPVPBeheadMode;
+    [NonSerialized]
+    public int mTeamID;
 
     void Start()
     {

@@ -13,26 +13,38 @@ public class Buff
     /// 所引用的属性
     /// </summary>
     public TableBuff m_Info;
+    public TableBuff tableBuff { get { return m_Info; } }
+    public TableBuff m_tableBuff { get { return m_Info; } }
+    public TableBuff aaw { get { return m_Info; } }
     /// <summary>
     /// 作用目标
     /// </summary>
     public ActorDummy m_Target;
+    public ActorDummy m_owner { get { return m_Target; } }
+    public ActorDummy m_Owner { get { return m_Target; } }
     /// <summary>
     /// 作用来源
     /// </summary>
     public ActorDummy m_Origin;
+    public ActorDummy m_sender { get { return m_Origin; } }
+    public ActorDummy caster { get { return m_Origin; } }
+    public ActorDummy aax { get { return m_Origin; } }
     /// <summary>
     /// 挂在Buff上的Buff
     /// </summary>
     public Buff m_LinkedBuff;
+    public Buff parentBuff { get { return m_LinkedBuff; } set { m_LinkedBuff = value; } }
     /// <summary>
     /// 开始时间
     /// </summary>
     public float m_StartTime;
+    public float aba { get { return m_StartTime; } set { m_StartTime = value; } }
     /// <summary>
     /// 剩余时间
     /// </summary>
     public float m_RestTime = float.MaxValue;
+    public float mainDurationSecond { get { return m_RestTime; } set { m_RestTime = value; } }
+    public float m_activeTime { get { return m_RestTime; } set { m_RestTime = value; } }
     /// <summary>
     /// 特效
     /// </summary>

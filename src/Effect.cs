@@ -57,7 +57,12 @@ public class Effect
 
     public ActionType mActionType;
     public StateType mState = StateType.Run;
+    public StateType m_EffectState { get { return mState; } }
     public int mEffectID;
+    public int ࢆ { get { return mEffectID; } }
+    public int effectID { get { return mEffectID; } }
+    public int ID { get { return mEffectID; } }
+    public int typeId { get { return mEffectID; } }
     public int mUnityCondition;
     public int mConditionType;
     public string mName;
@@ -74,6 +79,14 @@ public class Effect
     public float mScale = 1;
     public GameObject mRoot;
     public GameObject mGameObject;
+    public GameObject effectRoot { get { return mGameObject; } }
+    public GameObject mObject { get { return mGameObject; } }
+    public GameObject gameObject { get { return mGameObject; } }
+    public GameObject effectObject { get { return mGameObject; } }
+    public GameObject ࡺ { get { return mGameObject; } }
+    public GameObject _thisInstance { get { return mGameObject; } }
+    public GameObject Target { get { return mGameObject; } }
+    public GameObject m_follower { get { return mGameObject; } }
     public Vector3 mRotation = Vector3.zero;
     public Vector3 mRotationOffset = Vector3.zero;
 
@@ -82,16 +95,23 @@ public class Effect
     public Vector3 mTargetPosition = Vector3.zero;
     public Vector3 mTargetScale = Vector3.one;
     public object mUserData;
+    public object ࡏ { get { return mUserData; } }
     public int mHarmSEBindFrame;
     public TableEffect mTableEffect = null;   
+    public TableEffect auf { get { return mTableEffect; } }
+    public TableEffect m_Info { get { return mTableEffect; } }
+    /// <summary>Holders sharing this effect (buffs on one target); the last one removes it.</summary>
+    public int m_UsedCount = 1;
     
     ParticleSystem[] particleSystems = null;
     Renderer[] renderers = null;
     FxController mFxController = null;
     public int mLayer=-1;
+    public int Layer { get { return mLayer; } set { mLayer = value; } }
     public int mPriority = 1;
     /// <summary>Whether the effect is shown in the UI (set by windows that play it there).</summary>
     public bool isUI;
+    public bool IsUI { get { return isUI; } set { isUI = value; } }
 
     // The same settings under the names EffectManager and the FxControllers use.
     public int m_resId { get { return mEffectID; } set { mEffectID = value; } }
@@ -119,6 +139,8 @@ public class Effect
     public string m_path;
     /// <summary>Seconds the effect lasts once over; 0 or less waits for an explicit stop.</summary>
     public float m_duration;
+    public float atx { get { return m_duration; } }
+    public float actLifeTime { get { return m_duration; } }
     public float m_interval;
     /// <summary>Mount on the source (index into FxController.mountPointPath).</summary>
     public int m_mountPoint;

@@ -143,6 +143,8 @@ public struct SkillMsg {
             return heroId;
         }
     }
+    public int hero { get { return nat; } }
+    public int HeroId { get { return nat; } }
 
     /// <summary>
     /// Skill ids are base id plus level, e.g. base 5000 at level 3 gives 5003. A default struct
@@ -153,6 +155,8 @@ public struct SkillMsg {
             return skillBaseId + skillLv;
         }
     }
+    public int SkillId { get { return ࡰ; } }
+    public int skillID { get { return ࡰ; } }
 
     /// <summary>
     /// A level change drops the cached SkillInfo so that nay rebuilds it for the new level.
@@ -168,6 +172,8 @@ public struct SkillMsg {
             }
         }
     }
+    public int Level { get { return nau; } }
+    public int DisplayLevel { get { return nau; } }
 
     public int ࡑ {
         get {
@@ -180,6 +186,8 @@ public struct SkillMsg {
             return actualLv;
         }
     }
+    public int LevelNow { get { return nav; } }
+    public int CurLevel { get { return nav; } }
 
     /// <summary>
     /// Artifact data wins over the skill-base table, and 0 means neither is available.
@@ -189,12 +197,14 @@ public struct SkillMsg {
             return ((nax != null) ? nax.ࣄ : ((skillBase != null) ? skillBase.ࡖ : 0));
         }
     }
+    public int m_iMP { get { return naw; } }
 
     public GameDefines.HurtType ࢩ {
         get {
             return (GameDefines.HurtType)((nax != null) ? nax.pkz : ((skillHurt != null) ? skillHurt.ࢺ : 0));
         }
     }
+    public GameDefines.HurtType Family { get { return ࢩ; } }
 
     /// <summary>
     /// The row is reloaded on demand, because DeserializeJson leaves artifactSkill null.
@@ -249,6 +259,9 @@ public struct SkillMsg {
             heroSkill = value;
         }
     }
+    public HeroSkills Static { get { return ࡦ; } }
+    public int SkillType { get { return (ࡦ != null) ? ࡦ.psx : 0; } }
+    public bool can_upgrade { get { return ࡦ != null; } }
 
     /// <summary>
     /// The value is 1 when no hero-skill row exists.
@@ -258,12 +271,14 @@ public struct SkillMsg {
             return (ࡦ != null) ? ࡦ.psz : 1;
         }
     }
+    public int MaxLevel { get { return naz; } }
 
     public int ࡘ {
         get {
             return (ࡦ != null) ? ࡦ.psy : 0;
         }
     }
+    public int DependSkillType { get { return ࡘ; } }
 
     public bool ࢻ {
         get {
@@ -279,6 +294,7 @@ public struct SkillMsg {
             return ((askillId > 0) ? (nax != null) : (nay != null && nay.exj != null));
         }
     }
+    public bool skillExist { get { return nba; } }
 
     /// <summary>
     /// Side effect: "skill_cost" is declared into the shared UI parameter pool before template
@@ -297,6 +313,7 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
+    public string NextLvDesc { get { return ࡺ; } }
 
     public string ࠐ {
         get {
@@ -309,6 +326,9 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
+    public string skillname { get { return ࠐ; } }
+    public string name { get { return ࠐ; } }
+    public string SkillName { get { return ࠐ; } }
 
     public string nbb {
         get {
@@ -321,6 +341,7 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
+    public string Descript { get { return nbb; } }
 
     public string ࢬ {
         get {
@@ -333,6 +354,7 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
+    public string FlvDesc { get { return ࢬ; } }
 
     public string nbc {
         get {
@@ -345,6 +367,7 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
+    public string icon { get { return nbc; } }
 
     /// <summary>
     /// For a type-4 skill with no prerequisite, this returns the first other type-4 root skill in
@@ -387,6 +410,7 @@ public struct SkillMsg {
             return default(SkillMsg);
         }
     }
+    public SkillMsg DependSkill { get { return ࢵ; } }
 
     /// <summary>
     /// Publishes every field a skill detail panel reads into the global UI parameter pool,
