@@ -39,6 +39,14 @@ namespace com.elvitix.mo.message
         {
             get { return hasId; }
         }
+        public int artifactId { get { return Id; } set { Id = value; } }
+        public int id { get { return Id; } set { Id = value; } }
+        public int mArtifactId { get { return Id; } set { Id = value; } }
+        public int odx { get { return Id; } set { Id = value; } }
+        public int ArtifactBinID { get { return Id; } set { Id = value; } }
+        public int proto { get { return Id; } set { Id = value; } }
+        public int Type { get { return Id; } set { Id = value; } }
+        public int instanceId { get { return Id; } set { Id = value; } }
         public int Id
         {
             get { return id_; }
@@ -56,6 +64,11 @@ namespace com.elvitix.mo.message
         {
             get { return hasQuality; }
         }
+        public int quality { get { return Quality; } set { Quality = value; } }
+        public int ody { get { return Quality; } set { Quality = value; } }
+        public int ArtifactQuality { get { return Quality; } set { Quality = value; } }
+        public int mIndex { get { return Quality; } set { Quality = value; } }
+        public int grade { get { return Quality; } set { Quality = value; } }
         public int Quality
         {
             get { return quality_; }
@@ -73,6 +86,11 @@ namespace com.elvitix.mo.message
         {
             get { return hasLevel; }
         }
+        public int level { get { return Level; } set { Level = value; } }
+        public int artifactLevel { get { return Level; } set { Level = value; } }
+        public int ArtifactLevel { get { return Level; } set { Level = value; } }
+        public int mLevel { get { return Level; } set { Level = value; } }
+        public int oea { get { return Level; } set { Level = value; } }
         public int Level
         {
             get { return level_; }

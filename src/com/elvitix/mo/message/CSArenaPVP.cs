@@ -33,6 +33,8 @@ namespace com.elvitix.mo.message{
 		public bool HasReceiver {
 			get { return hasReceiver; }
 		}
+		public int ࢭ { get { return Receiver; } set { Receiver = value; } }
+		public int SrcRoleID { get { return Receiver; } set { Receiver = value; } }
 		public int Receiver {
 			get { return receiver_; }
 			set { SetReceiver(value); }
@@ -46,6 +48,9 @@ namespace com.elvitix.mo.message{
 		public bool HasPvpCode {
 			get { return hasPvpCode; }
 		}
+		public int ࡀ { get { return PvpCode; } set { PvpCode = value; } }
+		public int code { get { return PvpCode; } set { PvpCode = value; } }
+		public int reqType { get { return PvpCode; } set { PvpCode = value; } }
 		public int PvpCode {
 			get { return pvpCode_; }
 			set { SetPvpCode(value); }
@@ -59,6 +64,8 @@ namespace com.elvitix.mo.message{
 		public bool HasChannel {
 			get { return hasChannel; }
 		}
+		public int ࠂ { get { return Channel; } set { Channel = value; } }
+		public int operType { get { return Channel; } set { Channel = value; } }
 		public int Channel {
 			get { return channel_; }
 			set { SetChannel(value); }
@@ -72,6 +79,7 @@ namespace com.elvitix.mo.message{
 		public bool HasParam {
 			get { return hasParam; }
 		}
+		public int chooseKind { get { return Param; } set { Param = value; } }
 		public int Param {
 			get { return param_; }
 			set { SetParam(value); }

@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message {
     public bool HasCopyid {
       get { return hasCopyid; }
     }
+    public int nql { get { return Copyid; } set { Copyid = value; } }
     public int Copyid {
       get { return copyid_; }
       set { SetCopyID(value); }
@@ -70,6 +71,7 @@ namespace com.elvitix.mo.message {
     public bool HasResult {
       get { return hasResult; }
     }
+    public int nqm { get { return Result; } set { Result = value; } }
     public int Result {
       get { return result_; }
       set { SetResult(value); }
@@ -118,6 +120,7 @@ namespace com.elvitix.mo.message {
     public bool HasTotalframe {
       get { return hasTotalframe; }
     }
+    public int nqr { get { return Totalframe; } set { Totalframe = value; } }
     public int Totalframe {
       get { return totalframe_; }
       set { SetIsBagLocked(value); }
@@ -129,6 +132,7 @@ namespace com.elvitix.mo.message {
     public bool HasLadderinfo {
       get { return hasLadderinfo; }
     }
+    public LadderCopyInfo nqs { get { return Ladderinfo; } set { Ladderinfo = value; } }
     public LadderCopyInfo Ladderinfo {
       get { return ladderinfo_; }
       set { SetLadderInfo(value); }

@@ -32,6 +32,10 @@ namespace com.elvitix.mo.message {
     public bool HasBiogid {
       get { return hasBiogid; }
     }
+    public int TaskID { get { return Biogid; } set { Biogid = value; } }
+    public int id { get { return Biogid; } set { Biogid = value; } }
+    public int biographyId { get { return Biogid; } set { Biogid = value; } }
+    public int mapType { get { return Biogid; } set { Biogid = value; } }
     public int Biogid {
       get { return biogid_; }
       set { SetBiogId(value); }
@@ -43,6 +47,10 @@ namespace com.elvitix.mo.message {
     public bool HasOpcode {
       get { return hasOpcode; }
     }
+    public int Type { get { return Opcode; } set { Opcode = value; } }
+    public int type { get { return Opcode; } set { Opcode = value; } }
+    public int operateType { get { return Opcode; } set { Opcode = value; } }
+    public int nrc { get { return Opcode; } set { Opcode = value; } }
     public int Opcode {
       get { return opcode_; }
       set { SetOpcode(value); }
@@ -54,6 +62,11 @@ namespace com.elvitix.mo.message {
     public bool HasParam {
       get { return hasParam; }
     }
+    public int result { get { return Param; } set { Param = value; } }
+    public int answer { get { return Param; } set { Param = value; } }
+    public int operateValue { get { return Param; } set { Param = value; } }
+    public int operateId { get { return Param; } set { Param = value; } }
+    public int Value { get { return Param; } set { Param = value; } }
     public int Param {
       get { return param_; }
       set { SetParam(value); }

@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message
 		/// NameKey defaults to empty but is sent only after SetName.
 		/// </summary>
 		private string nameKey_ = string.Empty;
+		public string name { get { return NameKey; } set { NameKey = value; } }
 		public string NameKey {
 			get { return nameKey_; }
 			set { SetName(value); }
@@ -30,6 +31,7 @@ namespace com.elvitix.mo.message
 		public const int HEADIMAGE_FIELD_NUMBER = 2;
 		private bool hasHeadImage;
 		private int headImage_;
+		public int headIconFbxId { get { return HeadImage; } set { HeadImage = value; } }
 		public int HeadImage {
 			get { return headImage_; }
 			set { SetHead(value); }
@@ -47,6 +49,7 @@ namespace com.elvitix.mo.message
 		public const int LEVEL_FIELD_NUMBER = 3;
 		private bool hasLevel;
 		private int level_;
+		public int level { get { return Level; } set { Level = value; } }
 		public int Level {
 			get { return level_; }
 			set { SetLv(value); }
@@ -81,6 +84,8 @@ namespace com.elvitix.mo.message
 		public const int SEATID_FIELD_NUMBER = 5;
 		private bool hasSeatID;
 		private int seatID_;
+		public int charID { get { return SeatID; } set { SeatID = value; } }
+		public int mModulePrefix { get { return SeatID; } set { SeatID = value; } }
 		public int SeatID {
 			get { return seatID_; }
 			set { SetSeatID(value); }
@@ -98,6 +103,7 @@ namespace com.elvitix.mo.message
 		public const int RANK_FIELD_NUMBER = 6;
 		private bool hasRank;
 		private int rank_;
+		public int titleID { get { return Rank; } set { Rank = value; } }
 		public int Rank {
 			get { return rank_; }
 			set { SetRank(value); }
@@ -132,6 +138,7 @@ namespace com.elvitix.mo.message
 		public const int FIGHT_FIELD_NUMBER = 8;
 		private bool hasFight;
 		private int fight_;
+		public int score { get { return Fight; } set { Fight = value; } }
 		public int Fight {
 			get { return fight_; }
 			set { SetFight(value); }

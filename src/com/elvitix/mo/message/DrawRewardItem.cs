@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message
       public bool HasType {
         get{ return hasType; }
       }
+      public int type { get { return Type; } set { Type = value; } }
       public int Type {
         get {
           return type_;
@@ -67,9 +68,13 @@ namespace com.elvitix.mo.message
       /// is still written as a zero-length entry.
       /// </summary>
       private ItemInfo itemInfo1_ = new ItemInfo();
+      public bool hasItem { get { return HasItemInfo1; } }
+      public bool type_itemIsSet { get { return HasItemInfo1; } }
       public bool HasItemInfo1 {
         get{ return hasItemInfo1; }
       }
+      public ItemInfo Item { get { return ItemInfo1; } set { ItemInfo1 = value; } }
+      public ItemInfo type_item { get { return ItemInfo1; } set { ItemInfo1 = value; } }
       public ItemInfo ItemInfo1 {
         get {
           return itemInfo1_;
@@ -90,9 +95,13 @@ namespace com.elvitix.mo.message
       //HeroInfo
       private bool hasHeroInfo;
       private RewardHero heroInfo_ = new RewardHero();
+      public bool hasHero { get { return HasHeroInfo; } }
+      public bool heroIsSet { get { return HasHeroInfo; } }
       public bool HasHeroInfo {
         get{ return hasHeroInfo; }
       }
+      public RewardHero Hero { get { return HeroInfo; } set { HeroInfo = value; } }
+      public RewardHero hero { get { return HeroInfo; } set { HeroInfo = value; } }
       public RewardHero HeroInfo {
         get {
           return heroInfo_;
@@ -110,9 +119,13 @@ namespace com.elvitix.mo.message
       //EquipmentInfo
       private bool hasEquipmentInfo;
       private EquipmentInfo equipmentInfo_ = new EquipmentInfo();
+      public bool hasEquip { get { return HasEquipmentInfo; } }
+      public bool type_equipIsSet { get { return HasEquipmentInfo; } }
       public bool HasEquipmentInfo {
         get{ return hasEquipmentInfo; }
       }
+      public EquipmentInfo mEquip { get { return EquipmentInfo; } set { EquipmentInfo = value; } }
+      public EquipmentInfo equip { get { return EquipmentInfo; } set { EquipmentInfo = value; } }
       public EquipmentInfo EquipmentInfo {
         get {
           return equipmentInfo_;

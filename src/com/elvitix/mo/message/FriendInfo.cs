@@ -30,6 +30,9 @@ namespace com.elvitix.mo.message {
     public bool HasPlayerId {
       get { return HasPlayerId_; }
     }
+    public int nnl { get { return PlayerId; } set { PlayerId = value; } }
+    public int roleId { get { return PlayerId; } set { PlayerId = value; } }
+    public int playerID { get { return PlayerId; } set { PlayerId = value; } }
     public int PlayerId {
       get { return playerId_; }
       set { SetPlayerId(value); }
@@ -45,6 +48,7 @@ namespace com.elvitix.mo.message {
     public bool HasAvatar {
       get { return HasAvatar_; }
     }
+    public int ࠅ { get { return Avatar; } set { Avatar = value; } }
     public int Avatar {
       get { return avatar_; }
       set { SetAvatar(value); }
@@ -60,6 +64,9 @@ namespace com.elvitix.mo.message {
     public bool HasLevel {
       get { return HasLevel_; }
     }
+    public int nnn { get { return Level; } set { Level = value; } }
+    public int RoleLev { get { return Level; } set { Level = value; } }
+    public int level { get { return Level; } set { Level = value; } }
     public int Level {
       get { return level_; }
       set { SetLevel(value); }
@@ -75,6 +82,9 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return HasName_; }
     }
+    public string ࡕ { get { return Name; } set { Name = value; } }
+    public string roleName { get { return Name; } set { Name = value; } }
+    public string name { get { return Name; } set { Name = value; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }
@@ -105,6 +115,9 @@ namespace com.elvitix.mo.message {
     public bool HasPlayerState {
       get { return HasPlayerState_; }
     }
+    public int nnq { get { return PlayerState; } set { PlayerState = value; } }
+    public int online { get { return PlayerState; } set { PlayerState = value; } }
+    public int isOnline { get { return PlayerState; } set { PlayerState = value; } }
     public int PlayerState {
       get { return playerState_; }
       set { SetPlayerState(value); }

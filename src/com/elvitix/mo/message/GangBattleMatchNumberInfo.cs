@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
     public bool hasID {
       get { return hasId; }
     }
+    public int gangid { get { return ID; } set { ID = value; } }
     public int ID {
       get { return id_; }
       set { SetId(value); }
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message {
     public bool hasname {
       get { return hasName; }
     }
+    public string gangName { get { return name; } set { name = value; } }
     public string name {
       get { return name_; }
       set { SetName(value); }
@@ -50,6 +52,7 @@ namespace com.elvitix.mo.message {
     public bool hasfight {
       get { return hasFight; }
     }
+    public int totalStrength { get { return fight; } set { fight = value; } }
     public int fight {
       get { return fight_; }
       set { SetFight(value); }
@@ -78,6 +81,7 @@ namespace com.elvitix.mo.message {
     public bool hasAVATAR {
       get { return hasAvatar; }
     }
+    public int headpic_ { get { return AVATAR; } set { AVATAR = value; } }
     public int AVATAR {
       get { return avatar_; }
       set { SetAvatar(value); }

@@ -131,6 +131,10 @@ namespace com.elvitix.mo.message
                 _hasId;
         }
 
+        public int type { get { return id; } set { id = value; } }
+        public int cmd { get { return id; } set { id = value; } }
+        public int command { get { return id; } set { id = value; } }
+        public int optorType { get { return id; } set { id = value; } }
         public int id
         {
             get => 
@@ -147,6 +151,9 @@ namespace com.elvitix.mo.message
                 _hasParamJson;
         }
 
+        public string param { get { return ParamJson; } set { ParamJson = value; } }
+        public string body { get { return ParamJson; } set { ParamJson = value; } }
+        public string strValue { get { return ParamJson; } set { ParamJson = value; } }
         public string ParamJson
         {
             get => 
@@ -163,6 +170,7 @@ namespace com.elvitix.mo.message
                 _hasUid;
         }
 
+        public int uniqueID { get { return uid; } set { uid = value; } }
         public int uid
         {
             get => 

@@ -202,18 +202,21 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// This returns a read-only view of the list. Use AddAtts to change its contents.
         /// </summary>
+        public IList<AttStruct> att { get { return Atts; } }
         public IList<AttStruct> Atts
         {
             get => 
                 Google.ProtocolBuffers.Collections.Lists.AsReadOnly<AttStruct>(_atts);
         }
 
+        public int count { get { return AttsCount; } }
         public int AttsCount
         {
             get => 
                 _atts.Count;
         }
 
+        public int cmd { get { return id; } set { id = value; } }
         public int id
         {
             get => 
@@ -236,6 +239,7 @@ namespace com.elvitix.mo.message
                 _hasParamJson;
         }
 
+        public string data { get { return ParamJson; } set { ParamJson = value; } }
         public string ParamJson
         {
             get => 
@@ -252,6 +256,7 @@ namespace com.elvitix.mo.message
                 _hasResult;
         }
 
+        public int ret { get { return result; } set { result = value; } }
         public int result
         {
             get => 
@@ -268,6 +273,7 @@ namespace com.elvitix.mo.message
                 _hasUid;
         }
 
+        public int uniqueID { get { return uid; } set { uid = value; } }
         public int uid
         {
             get => 

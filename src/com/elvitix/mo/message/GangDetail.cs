@@ -452,6 +452,7 @@ namespace com.elvitix.mo.message
                 _hasAutoJoin;
         }
 
+        public int storage_lv { get { return ck_lv; } set { ck_lv = value; } }
         public int ck_lv
         {
             get => 
@@ -484,6 +485,7 @@ namespace com.elvitix.mo.message
                 _hasDarkFire;
         }
 
+        public string dec { get { return Declaration; } set { Declaration = value; } }
         public string Declaration
         {
             get => 
@@ -500,6 +502,7 @@ namespace com.elvitix.mo.message
                 _hasDeclaration;
         }
 
+        public int force { get { return fight; } set { fight = value; } }
         public int fight
         {
             get => 
@@ -516,6 +519,8 @@ namespace com.elvitix.mo.message
                 _hasFight;
         }
 
+        public int battle_rank { get { return gangBattleRank; } set { gangBattleRank = value; } }
+        public int ࢧ { get { return gangBattleRank; } set { gangBattleRank = value; } }
         public int gangBattleRank
         {
             get => 
@@ -564,6 +569,7 @@ namespace com.elvitix.mo.message
                 _hasLimit_lv;
         }
 
+        public int hall_lv { get { return lv; } set { lv = value; } }
         public int lv
         {
             get => 
@@ -596,6 +602,7 @@ namespace com.elvitix.mo.message
                 _hasMemberCount;
         }
 
+        public string name { get { return Name; } set { Name = value; } }
         public string Name
         {
             get => 
@@ -612,6 +619,7 @@ namespace com.elvitix.mo.message
                 _hasName;
         }
 
+        public string ower { get { return President; } set { President = value; } }
         public string President
         {
             get => 
@@ -644,6 +652,7 @@ namespace com.elvitix.mo.message
                 _hasRank;
         }
 
+        public long upd_time { get { return upd_build_endtime; } set { upd_build_endtime = value; } }
         public long upd_build_endtime
         {
             get => 
@@ -660,6 +669,7 @@ namespace com.elvitix.mo.message
                 _hasUpd_build_endtime;
         }
 
+        public int cur_build { get { return upd_build_id; } set { upd_build_id = value; } }
         public int upd_build_id
         {
             get => 
@@ -692,6 +702,7 @@ namespace com.elvitix.mo.message
                 _hasWealth;
         }
 
+        public int dojo_lv { get { return wg_lv; } set { wg_lv = value; } }
         public int wg_lv
         {
             get => 

@@ -305,6 +305,7 @@ namespace com.elvitix.mo.message {
     public bool HasMid {
       get { return hasMid; }
     }
+    public string obf { get { return DeviceId; } set { DeviceId = value; } }
     public string DeviceId { get { return Mid; } set { Mid = value; } }
     public string Mid {
       get { return mid_; }
@@ -321,6 +322,7 @@ namespace com.elvitix.mo.message {
     public bool HasVersion {
       get { return hasVersion; }
     }
+    public string ࢱ { get { return Version; } set { Version = value; } }
     public string Version {
       get { return version_; }
       set { SetVersion(value); }
@@ -336,6 +338,7 @@ namespace com.elvitix.mo.message {
     public bool HasChannelId {
       get { return hasChannelId; }
     }
+    public int obh { get { return ChannelId; } set { ChannelId = value; } }
     public int ChannelId {
       get { return channelId_; }
       set { SetChannelId(value); }
@@ -351,6 +354,7 @@ namespace com.elvitix.mo.message {
     public bool HasLoginType {
       get { return hasLoginType; }
     }
+    public int obi { get { return LoginType; } set { LoginType = value; } }
     public int LoginType {
       get { return loginType_; }
       set { SetLoginType(value); }
@@ -367,6 +371,7 @@ namespace com.elvitix.mo.message {
       get { return hasChannelJson; }
     }
     public string Extra { get { return ChannelJson; } set { ChannelJson = value; } }
+    public string obl { get { return ChannelJson; } set { ChannelJson = value; } }
     public string ChannelJson {
       get { return channelJson_; }
       set { SetChannelJson(value); }

@@ -656,9 +656,12 @@ namespace com.elvitix.mo.message {
 
     public ChsObjDetail() { }
     
+    public bool haveHeroDetail { get { return HasHeroDetail; } }
     public bool HasHeroDetail {
       get { return hasHeroDetail; }
     }
+    public com.elvitix.mo.message.ChsHeroInfo heroDetail { get { return HeroDetail; } set { HeroDetail = value; } }
+    public com.elvitix.mo.message.ChsHeroInfo mChsHero { get { return HeroDetail; } set { HeroDetail = value; } }
     public com.elvitix.mo.message.ChsHeroInfo HeroDetail {
       get { return heroDetail_; }
       set { SetHeroDetail(value); }
@@ -668,9 +671,12 @@ namespace com.elvitix.mo.message {
       heroDetail_ = value;
     }
     
+    public bool haveArtifactDetail { get { return HasArtifactDetail; } }
     public bool HasArtifactDetail {
       get { return hasArtifactDetail; }
     }
+    public com.elvitix.mo.message.ArtifactInfo artifactDetail { get { return ArtifactDetail; } set { ArtifactDetail = value; } }
+    public com.elvitix.mo.message.ArtifactInfo mArtifact { get { return ArtifactDetail; } set { ArtifactDetail = value; } }
     public com.elvitix.mo.message.ArtifactInfo ArtifactDetail {
       get { return artifactDetail_; }
       set { SetArtifactDetail(value); }

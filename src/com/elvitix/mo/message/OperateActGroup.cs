@@ -70,6 +70,7 @@ namespace com.elvitix.mo.message {
     public bool HasActivity_group_id {
       get { return hasActivity_group_id; }
     }
+    public int groupType { get { return Activity_group_id; } set { Activity_group_id = value; } }
     public int Activity_group_id {
       get { return activity_group_id_; }
       set { SetId(value); }
@@ -86,6 +87,7 @@ namespace com.elvitix.mo.message {
     public bool HasGroup_title {
       get { return hasGroup_title; }
     }
+    public string groupName { get { return Group_title; } set { Group_title = value; } }
     public string Group_title {
       get { return group_title_; }
       set { SetName(value); }
@@ -98,6 +100,7 @@ namespace com.elvitix.mo.message {
     public bool HasGroup_describe {
       get { return hasGroup_describe; }
     }
+    public string daGroupSummation { get { return Group_describe; } set { Group_describe = value; } }
     public string Group_describe {
       get { return group_describe_; }
       set { SetDec(value); }
@@ -134,6 +137,7 @@ namespace com.elvitix.mo.message {
     public bool HasOpen_level {
       get { return hasOpen_level; }
     }
+    public int actorLevel { get { return Open_level; } set { Open_level = value; } }
     public int Open_level {
       get { return open_level_; }
       set { SetOpenLv(value); }
@@ -146,6 +150,7 @@ namespace com.elvitix.mo.message {
     public bool HasOpen_time {
       get { return hasOpen_time; }
     }
+    public long groupStartTime { get { return Open_time; } set { Open_time = value; } }
     public long Open_time {
       get { return open_time_; }
       set { SetOpenTime(value); }
@@ -158,6 +163,7 @@ namespace com.elvitix.mo.message {
     public bool HasClose_time {
       get { return hasClose_time; }
     }
+    public long groupEndTime { get { return Close_time; } set { Close_time = value; } }
     public long Close_time {
       get { return close_time_; }
       set { SetCloseTime(value); }
@@ -170,6 +176,7 @@ namespace com.elvitix.mo.message {
     public bool HasOnline_time {
       get { return hasOnline_time; }
     }
+    public long localGroupStartTime { get { return Online_time; } set { Online_time = value; } }
     public long Online_time {
       get { return online_time_; }
       set { SetOnlineTime(value); }
@@ -182,6 +189,7 @@ namespace com.elvitix.mo.message {
     public bool HasOffline_time {
       get { return hasOffline_time; }
     }
+    public long localGroupEndTime { get { return Offline_time; } set { Offline_time = value; } }
     public long Offline_time {
       get { return offline_time_; }
       set { SetOfflineTime(value); }
@@ -206,6 +214,7 @@ namespace com.elvitix.mo.message {
     public bool HasReload_style {
       get { return hasReload_style; }
     }
+    public int cycle { get { return Reload_style; } set { Reload_style = value; } }
     public int Reload_style {
       get { return reload_style_; }
       set { SetReload_style(value); }
@@ -230,6 +239,7 @@ namespace com.elvitix.mo.message {
     public bool HasOpencondation {
       get { return hasOpencondation; }
     }
+    public string mExpression { get { return Opencondation; } set { Opencondation = value; } }
     public string Opencondation {
       get { return opencondation_; }
       set { SetOpencondation(value); }

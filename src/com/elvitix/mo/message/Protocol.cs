@@ -16,6 +16,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public int mCurSeason { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -31,6 +32,7 @@ namespace com.elvitix.mo.message {
     public bool HasDuration {
       get { return hasDuration; }
     }
+    public int mSelectTime { get { return Duration; } set { Duration = value; } }
     public int Duration {
       get { return duration_; }
       set { SetDuration(value); }
@@ -46,6 +48,7 @@ namespace com.elvitix.mo.message {
     public bool HaserrorStage {
       get { return haserrorStage; }
     }
+    public int mSettleState { get { return errorStage; } set { errorStage = value; } }
     public int errorStage {
       get { return errorStage_; }
       set { SetErrorStage(value); }
@@ -61,6 +64,7 @@ namespace com.elvitix.mo.message {
     public bool Hasstage {
       get { return hasstage; }
     }
+    public int mArenaState { get { return stage; } set { stage = value; } }
     public int stage {
       get { return stage_; }
       set { SetStage(value); }
@@ -76,6 +80,7 @@ namespace com.elvitix.mo.message {
     public bool HasstartTime {
       get { return hasstartTime; }
     }
+    public long mSettleTime { get { return startTime; } set { startTime = value; } }
     public long startTime {
       get { return startTime_; }
       set { SetStartTime(value); }
@@ -91,6 +96,7 @@ namespace com.elvitix.mo.message {
     public bool HasnextStartTime {
       get { return hasnextStartTime; }
     }
+    public long mNextOpenTime { get { return nextStartTime; } set { nextStartTime = value; } }
     public long nextStartTime {
       get { return nextStartTime_; }
       set { SetNextStartTime(value); }
@@ -106,6 +112,7 @@ namespace com.elvitix.mo.message {
     public bool HasnextEndTime {
       get { return hasnextEndTime; }
     }
+    public long mResoltTime { get { return nextEndTime; } set { nextEndTime = value; } }
     public long nextEndTime {
       get { return nextEndTime_; }
       set { SetNextEndTime(value); }
@@ -121,6 +128,7 @@ namespace com.elvitix.mo.message {
     public bool Hasnotice {
       get { return hasnotice; }
     }
+    public string mErrorMsg { get { return notice; } set { notice = value; } }
     public string notice {
       get { return notice_; }
       set { SetNotice(value); }
@@ -136,6 +144,7 @@ namespace com.elvitix.mo.message {
     public bool HaspointRaceChgTime {
       get { return haspointRaceChgTime; }
     }
+    public string mArenaLimitTime { get { return pointRaceChgTime; } set { pointRaceChgTime = value; } }
     public string pointRaceChgTime {
       get { return pointRaceChgTime_; }
       set { SetPointRaceChgTime(value); }
@@ -307,6 +316,9 @@ namespace com.elvitix.mo.message {
     public bool HasArenaType {
       get { return hasArenaType; }
     }
+    public int arenaType { get { return ArenaType; } set { ArenaType = value; } }
+    public int type { get { return ArenaType; } set { ArenaType = value; } }
+    public int eventTypeNo { get { return ArenaType; } set { ArenaType = value; } }
     public int ArenaType {
       get { return ArenaType_; }
       set { SetArenaType(value); }
@@ -322,6 +334,10 @@ namespace com.elvitix.mo.message {
     public bool HasTime {
       get { return hasTime; }
     }
+    public long time { get { return Time; } set { Time = value; } }
+    public long beginTime { get { return Time; } set { Time = value; } }
+    public long brId { get { return Time; } set { Time = value; } }
+    public long recordId { get { return Time; } set { Time = value; } }
     public long Time {
       get { return Time_; }
       set { SetTime(value); }
@@ -340,6 +356,7 @@ namespace com.elvitix.mo.message {
     /// <summary>
     /// The property is named result__ while the setter is SetResult; both use field 3 and tag 24.
     /// </summary>
+    public int result { get { return result__; } set { result__ = value; } }
     public int result__ {
       get { return result_; }
       set { SetResult(value); }
@@ -355,6 +372,7 @@ namespace com.elvitix.mo.message {
     public bool HasOppInfo {
       get { return hasOppInfo; }
     }
+    public string resultMeta { get { return OppInfo; } set { OppInfo = value; } }
     public string OppInfo {
       get { return OppInfo_; }
       set { SetOppInfo(value); }
@@ -370,6 +388,7 @@ namespace com.elvitix.mo.message {
     public bool HasMyInfo {
       get { return hasMyInfo; }
     }
+    public string battleData { get { return MyInfo; } set { MyInfo = value; } }
     public string MyInfo {
       get { return MyInfo_; }
       set { SetMyInfo(value); }
@@ -385,6 +404,9 @@ namespace com.elvitix.mo.message {
     public bool HasVcrUrl {
       get { return hasVcrUrl; }
     }
+    public string url { get { return VcrUrl; } set { VcrUrl = value; } }
+    public string replaycode { get { return VcrUrl; } set { VcrUrl = value; } }
+    public string json { get { return VcrUrl; } set { VcrUrl = value; } }
     public string VcrUrl {
       get { return VcrUrl_; }
       set { SetVcrUrl(value); }

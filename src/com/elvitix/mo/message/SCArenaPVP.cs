@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return HasRetCode_; }
     }
+    public int result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message {
     public bool HasPvpCode {
       get { return HasPvpCode_; }
     }
+    public int code { get { return PvpCode; } set { PvpCode = value; } }
     public int PvpCode {
       get { return pvpCode_; }
       set { SetPvpCode(value); }
@@ -87,6 +89,7 @@ namespace com.elvitix.mo.message {
     public bool HasFriendInfo {
       get { return HasFriendInfo_; }
     }
+    public com.elvitix.mo.message.FriendInfo InviteData { get { return FriendInfo; } set { FriendInfo = value; } }
     public com.elvitix.mo.message.FriendInfo FriendInfo {
       get { return friendInfo_; }
       set { SetFriendInfo(value); }
@@ -102,6 +105,7 @@ namespace com.elvitix.mo.message {
     public bool HasRoomInfo {
       get { return HasRoomInfo_; }
     }
+    public com.elvitix.mo.message.ArenaRoomInfo arenaSrvInfo { get { return RoomInfo; } set { RoomInfo = value; } }
     public com.elvitix.mo.message.ArenaRoomInfo RoomInfo {
       get { return roomInfo_; }
       set { SetRoomInfo(value); }
@@ -117,6 +121,7 @@ namespace com.elvitix.mo.message {
     public bool HasParam {
       get { return HasParam_; }
     }
+    public int srcUID { get { return Param; } set { Param = value; } }
     public int Param {
       get { return param_; }
       set { SetParam(value); }
@@ -132,6 +137,7 @@ namespace com.elvitix.mo.message {
     public bool HasArenaToken {
       get { return HasArenaToken_; }
     }
+    public string arenaLogicKey { get { return ArenaToken; } set { ArenaToken = value; } }
     public string ArenaToken {
       get { return arenaToken_; }
       set { SetArenaToken(value); }

@@ -23,6 +23,7 @@ public SCCopyPayoffRet () {}
 				public bool hasRetCode {
 get {return hasRetCode_;}
 }
+public int Result { get { return RetCode; } set { RetCode = value; } }
 public int RetCode {
 get { return  retCode_; }
 set { SetRetCode(value); }
@@ -34,6 +35,7 @@ retCode_ = value;
 public bool hasReward {
 get {return hasReward_;}
 }
+public RewardMsg reward { get { return Reward; } set { Reward = value; } }
 public RewardMsg Reward {
 get { return  reward_; }
 set { SetReward(value); }
@@ -45,6 +47,7 @@ reward_ = value;
 public System.Collections.Generic.IList<int> UnlockCopyListList {
 get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(unlockCopyList_); }
 }
+public int UnCopyNum { get { return UnlockCopyListCount; } }
 public int UnlockCopyListCount {
 get { return unlockCopyList_.Count; }
 }
@@ -52,6 +55,7 @@ public int GetUnlockCopyList (int index) {
 				      return unlockCopyList_[index];                          }
 public void AddUnlockCopyList (int value) {
 				      unlockCopyList_.Add(value);               }
+public System.Collections.Generic.IList<SDataStruct> ResSummary { get { return SDatasList; } }
 public System.Collections.Generic.IList<SDataStruct> SDatasList {
 get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sDatas_); }
 }

@@ -54,10 +54,12 @@ namespace com.elvitix.mo.message{
     /// Starts empty, so Reward is never null.
     /// </summary>
     private global::com.elvitix.mo.message.RewardMsg reward_ = new global::com.elvitix.mo.message.RewardMsg();
+    public bool rewardSucc { get { return HasReward; } }
     public bool HasReward{
       get{ return hasReward; }
     }
    public global::com.elvitix.mo.message.RewardMsg rlist { get { return Reward; } }
+   public global::com.elvitix.mo.message.RewardMsg rewardId { get { return Reward; } set { Reward = value; } }
    public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }
@@ -72,6 +74,7 @@ namespace com.elvitix.mo.message{
     public bool HasIndex{
       get{ return hasIndex; }
     }
+   public int alreadyDrawTimes { get { return Index; } set { Index = value; } }
    public int Index {
       get { return index_; }
       set { SetIndex(value); }

@@ -3,6 +3,9 @@ namespace com.elvitix.mo.message {
     [System.Serializable]
     public class SCGangBattleFightEnd : PacketDistributed {
         public bool HasSuccess{get{return hasSuccess;}}
+        public int retCode { get { return Success; } set { Success = value; } }
+        public int iResult { get { return Success; } set { Success = value; } }
+        public int m_ret { get { return Success; } set { Success = value; } }
         public int Success{get{return success_;}set{SetSuccess(value);}
         }
         public void SetSuccess(int value) {

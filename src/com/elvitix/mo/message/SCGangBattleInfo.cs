@@ -10,6 +10,7 @@ namespace com.elvitix.mo.message {
             fight_=value;
         }
         public bool HasCanhit{get{return hasCanhit;}}
+        public int remainMatchNum_ { get { return Canhit; } set { Canhit = value; } }
         public int Canhit{get{return canhit_;}set{SetCanhit(value);}
         }
         public void SetCanhit(int value) {
@@ -17,6 +18,7 @@ namespace com.elvitix.mo.message {
             canhit_=value;
         }
         public bool HasHitted{get{return hasHitted;}}
+        public int killNum_ { get { return Hitted; } set { Hitted = value; } }
         public int Hitted{get{return hitted_;}set{SetHitted(value);}
         }
         public void SetHitted(int value) {
@@ -24,6 +26,7 @@ namespace com.elvitix.mo.message {
             hitted_=value;
         }
         public bool HasContribution{get{return hasContribution;}}
+        public int personScore { get { return Contribution; } set { Contribution = value; } }
         public int Contribution{get{return contribution_;}
         set{SetContribution(value);
         }
@@ -33,6 +36,7 @@ namespace com.elvitix.mo.message {
             contribution_=value;
         }
         public bool HasRank{get{return hasRank;}}
+        public int rank { get { return Rank; } set { Rank = value; } }
         public int Rank{get{return rank_;}set{SetRank(value);}
         }
         public void SetRank(int value) {
@@ -40,6 +44,7 @@ namespace com.elvitix.mo.message {
             rank_=value;
         }
         public bool HasGangContri{get{return hasGangContri;}}
+        public int gangScore { get { return GangContri; } set { GangContri = value; } }
         public int GangContri{get{return gangContri_;}
         set{SetGangContri(value);
         }
@@ -49,6 +54,7 @@ namespace com.elvitix.mo.message {
             gangContri_=value;
         }
         public bool HasGangScore{get{return hasGangScore;}}
+        public int selfGangPoint { get { return GangScore; } set { GangScore = value; } }
         public int GangScore{get{return gangScore_;}set{SetGangScore(value);}
         }
         public void SetGangScore(int value) {

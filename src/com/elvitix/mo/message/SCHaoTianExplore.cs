@@ -38,10 +38,13 @@ namespace com.elvitix.mo.message {
             hasCriticalBooks = true;
             criticalBooks_ = value;
         }
+        public int ret { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode (value); }
         }
+        public int leftTimes { get { return FreeChance; } set { FreeChance = value; } }
+        public int freeCnt { get { return FreeChance; } set { FreeChance = value; } }
         public int FreeChance {
             get { return freeChance_; }
             set { SetFreeChance (value); }
@@ -58,10 +61,12 @@ namespace com.elvitix.mo.message {
             get { return bookPages_; }
             set { SetBookPages (value); }
         }
+        public RewardMsg rewardList { get { return Rewards; } set { Rewards = value; } }
         public RewardMsg Rewards {
             get { return rewards_; }
             set { SetRewards (value); }
         }
+        public int haotianRewardId { get { return Result; } set { Result = value; } }
         public int Result {
             get { return result_; }
             set { SetResult (value); }
@@ -81,6 +86,8 @@ namespace com.elvitix.mo.message {
         public const int FREECHANCE_FIELD_NUMBER = 2;
         private bool hasFreeChance;
         private int freeChance_;
+        public bool hasLeftTimes { get { return HasFreeChance; } }
+        public bool isChgFreeCnt { get { return HasFreeChance; } }
         public bool HasFreeChance {
             get { return hasFreeChance; }
         }

@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message{
     public bool HasResetCount{
       get{ return hasResetCount; }
     }
+   public int reChouNum { get { return ResetCount; } set { ResetCount = value; } }
    public int ResetCount {
       get { return resetCount_; }
       set { SetResetCount(value); }
@@ -57,6 +58,7 @@ namespace com.elvitix.mo.message{
     public bool HasReward{
       get{ return hasReward; }
     }
+   public global::com.elvitix.mo.message.RewardMsg draw_rewardId { get { return Reward; } set { Reward = value; } }
    public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }
@@ -71,6 +73,7 @@ namespace com.elvitix.mo.message{
     public bool HasIndex{
       get{ return hasIndex; }
     }
+   public int consumeLevel { get { return Index; } set { Index = value; } }
    public int Index {
       get { return index_; }
       set { SetIndex(value); }

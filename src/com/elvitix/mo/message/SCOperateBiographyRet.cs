@@ -51,6 +51,7 @@ namespace com.elvitix.mo.message {
             get {return hasRetCode;}
         }
 
+        public int mErrorCode { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get {return retCode_;}
             set {SetRetCode(value);}
@@ -65,6 +66,7 @@ namespace com.elvitix.mo.message {
             get {return hasBiogId;}
         }
 
+        public int PlayerBiographyId { get { return BiogId; } set { BiogId = value; } }
         public int BiogId {
             get {return biogId_;}
             set {SetBiogId(value);}
@@ -79,6 +81,7 @@ namespace com.elvitix.mo.message {
             get {return hasOpcode;}
         }
 
+        public int Operate { get { return Opcode; } set { Opcode = value; } }
         public int Opcode {
             get {return opcode_;}
             set {SetOpcode(value);}
@@ -89,10 +92,12 @@ namespace com.elvitix.mo.message {
             opcode_ = value;
         }
 
+        public bool isReward { get { return HasRewardMsg; } }
         public bool HasRewardMsg {
             get {return hasRewardMsg;}
         }
 
+        public RewardMsg Reward { get { return RewardMsg; } set { RewardMsg = value; } }
         public RewardMsg RewardMsg {
             get {return rewardMsg_;}
             set {SetRewardMsg(value);}
@@ -103,10 +108,12 @@ namespace com.elvitix.mo.message {
             rewardMsg_ = value;
         }
 
+        public bool hasValue { get { return HasParam; } }
         public bool HasParam {
             get {return hasParam;}
         }
 
+        public long Value { get { return Param; } set { Param = value; } }
         public long Param {
             get {return param_;}
             set {SetParam(value);}
@@ -117,11 +124,13 @@ namespace com.elvitix.mo.message {
             param_ = value;
         }
 
+        public System.Collections.Generic.IList<SDataStruct> CountCon { get { return SDatasList; } }
         public System.Collections.Generic.IList<SDataStruct> SDatasList {
             // Read-only view, so callers must add elements through AddSDatas.
             get {return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sDatas_);}
         }
 
+        public int CountNum { get { return SDatasCount; } }
         public int SDatasCount {
             get {return sDatas_.Count;}
         }

@@ -22,6 +22,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -55,6 +56,7 @@ namespace com.elvitix.mo.message {
     public bool HasOpcode {
       get { return hasOpcode; }
     }
+    public int cmd { get { return Opcode; } set { Opcode = value; } }
     public int Opcode {
       get { return opcode_; }
       set { SetOpcode(value); }
@@ -89,6 +91,7 @@ namespace com.elvitix.mo.message {
     public bool HasSpriteInfo {
       get { return hasSpriteInfo; }
     }
+    public SpriteInfo productInfo { get { return SpriteInfo; } set { SpriteInfo = value; } }
     public SpriteInfo SpriteInfo {
       get { return spriteInfo_; }
       set { SetSpriteInfo(value); }
@@ -101,9 +104,11 @@ namespace com.elvitix.mo.message {
     public const int RewardMsgFieldNumber = 6;
     private bool hasRewardMsg;
     private RewardMsg rewardMsg_ = new RewardMsg();
+    public bool isGetReward { get { return HasRewardMsg; } }
     public bool HasRewardMsg {
       get { return hasRewardMsg; }
     }
+    public RewardMsg rewards { get { return RewardMsg; } set { RewardMsg = value; } }
     public RewardMsg RewardMsg {
       get { return rewardMsg_; }
       set { SetRewardMsg(value); }

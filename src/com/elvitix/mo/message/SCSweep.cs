@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message {
             get {return hasRetCode;}
         }
 
+        public int result { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get {return retCode_;}
             set {SetRetCode(value);}
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message {
             get {return hasTimes;}
         }
 
+        public int sweepCount { get { return Times; } set { Times = value; } }
         public int Times {
             get {return times_;}
             set {SetTimes(value);}
@@ -64,6 +66,7 @@ namespace com.elvitix.mo.message {
             get {return hasReward;}
         }
 
+        public RewardMsg reward { get { return Reward; } set { Reward = value; } }
         public RewardMsg Reward {
             get {return reward_;}
             set {SetReward(value);}
@@ -78,6 +81,7 @@ namespace com.elvitix.mo.message {
             get {return hasRandCopy;}
         }
 
+        public RandCopyInfo openInfo { get { return RandCopy; } set { RandCopy = value; } }
         public RandCopyInfo RandCopy {
             get {return randCopy_;}
             set {SetRandCopy(value);}

@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message
       {
           get { return hasDataName; }
       }
+      public string varName { get { return DataName; } set { DataName = value; } }
       public string DataName
       {
           get { return dataName_; }
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message
       {
           get { return hasValue; }
       }
+      public int val { get { return Value; } set { Value = value; } }
       public int Value
       {
           get { return value_; }

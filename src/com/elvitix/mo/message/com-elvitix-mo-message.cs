@@ -488,6 +488,7 @@ namespace com.elvitix.mo.message {
     public bool HasMy_seat {
       get { return hasMy_seat; }
     }
+    public int reportSeatID { get { return My_seat; } set { My_seat = value; } }
     public int My_seat {
       get { return my_seat_; }
       set { SetMy_seat(value); }
@@ -499,6 +500,7 @@ namespace com.elvitix.mo.message {
 
     public const int my_hero_infoFieldNumber = 2;
     private pbc::PopsicleList<ChsHeroInfo> myHeroInfo_ = new pbc::PopsicleList<ChsHeroInfo>();
+    public scg::IList<ChsHeroInfo> my_hero { get { return My_hero_infoList; } }
     public scg::IList<ChsHeroInfo> My_hero_infoList {
       get { return pbc::Lists.AsReadOnly(myHeroInfo_); }
     }
@@ -514,6 +516,7 @@ namespace com.elvitix.mo.message {
 
     public const int his_hero_infoFieldNumber = 3;
     private pbc::PopsicleList<ChsHeroInfo> hisHeroInfo_ = new pbc::PopsicleList<ChsHeroInfo>();
+    public scg::IList<ChsHeroInfo> peer_hero { get { return His_hero_infoList; } }
     public scg::IList<ChsHeroInfo> His_hero_infoList {
       get { return pbc::Lists.AsReadOnly(hisHeroInfo_); }
     }
@@ -529,9 +532,20 @@ namespace com.elvitix.mo.message {
 
     public const int fight_actionFieldNumber = 4;
     private pbc::PopsicleList<SCFightActions> fightAction_ = new pbc::PopsicleList<SCFightActions>();
+    public scg::IList<SCFightActions> warActionsList { get { return Fight_actionList; } }
+    public scg::IList<SCFightActions> action_sets { get { return Fight_actionList; } }
+    public scg::IList<SCFightActions> fightActions { get { return Fight_actionList; } }
+    public scg::IList<SCFightActions> recordPackage { get { return Fight_actionList; } }
     public scg::IList<SCFightActions> Fight_actionList {
       get { return pbc::Lists.AsReadOnly(fightAction_); }
     }
+    public int winside { get { return Fight_actionCount; } }
+    public int actions_count { get { return Fight_actionCount; } }
+    public int round { get { return Fight_actionCount; } }
+    public int action_sets_count { get { return Fight_actionCount; } }
+    public int fight_actionListCount { get { return Fight_actionCount; } }
+    public int fightActionCount { get { return Fight_actionCount; } }
+    public int fightAction { get { return Fight_actionCount; } }
     public int Fight_actionCount {
       get { return fightAction_.Count; }
     }
@@ -548,6 +562,7 @@ namespace com.elvitix.mo.message {
     public bool HasMy_artifact {
       get { return hasMy_artifact; }
     }
+    public ArtifactInfo my_artifact { get { return My_artifact; } set { My_artifact = value; } }
     public ArtifactInfo My_artifact {
       get { return myArtifact_; }
       set { SetMy_artifact(value); }
@@ -563,6 +578,7 @@ namespace com.elvitix.mo.message {
     public bool HasHis_artifact {
       get { return hasHis_artifact; }
     }
+    public ArtifactInfo peer_artifact { get { return His_artifact; } set { His_artifact = value; } }
     public ArtifactInfo His_artifact {
       get { return hisArtifact_; }
       set { SetHis_artifact(value); }
