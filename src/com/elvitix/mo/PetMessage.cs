@@ -645,6 +645,7 @@ namespace message
         {
             get { return hasRetCode; }
         }
+        public int result { get { return RetCode; } set { RetCode = value; } }
         public int RetCode 
         {
             get { return retCode_; }
@@ -784,6 +785,7 @@ namespace message
         {
             get { return hasLevel; }
         }
+        public int level { get { return Level; } set { Level = value; } }
         public int Level 
         {
             get { return level_; }
@@ -803,6 +805,7 @@ namespace message
         {
             get { return hasQuality; }
         }
+        public int quality { get { return Quality; } set { Quality = value; } }
         public int Quality 
         {
             get { return quality_; }
@@ -913,6 +916,7 @@ namespace message
         {
             get { return hasHeroID; }
         }
+        public int heroid { get { return HeroID; } set { HeroID = value; } }
         public int HeroID 
         {
             get { return heroID_; }
@@ -1245,6 +1249,7 @@ namespace message
         {
             get { return hasRegionID; }
         }
+        public int regionId { get { return RegionID; } set { RegionID = value; } }
         public int RegionID 
         {
             get { return regionID_; }

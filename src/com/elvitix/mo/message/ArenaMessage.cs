@@ -789,6 +789,8 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return _hasRetCode; }
     }
+    public int result { get { return retCode; } set { retCode = value; } }
+    public int ret { get { return retCode; } set { retCode = value; } }
     public int retCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -800,6 +802,7 @@ namespace com.elvitix.mo.message {
     public bool HasOpCode {
       get { return _hasOpCode; }
     }
+    public int opcode { get { return opCode; } set { opCode = value; } }
     public int opCode {
       get { return opCode_; }
       set { SetOpCode(value); }

@@ -74,6 +74,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasRoomID; }
         }
+        public string roomID { get { return RoomID; } set { RoomID = value; } }
         public string RoomID
         {
             get { return roomID_; }

@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message
         public int proto { get { return Id; } set { Id = value; } }
         public int Type { get { return Id; } set { Id = value; } }
         public int instanceId { get { return Id; } set { Id = value; } }
+        public int ArtifactID { get { return Id; } set { Id = value; } }
         public int Id
         {
             get { return id_; }

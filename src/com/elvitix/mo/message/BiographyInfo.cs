@@ -64,6 +64,7 @@ namespace com.elvitix.mo.message
 		public bool HasBiogID {
 			get { return hasBiogID; }
 		}
+		public int biogId { get { return BiogID; } set { BiogID = value; } }
 		public int BiogID {
 			get { return biogID_; }
 			set { SetBiogID(value); }
@@ -157,6 +158,7 @@ namespace com.elvitix.mo.message
 			skillSelect_ = value;
 		}
 		
+		public System.Collections.Generic.IList<int> finishedList { get { return PassInfoList; } }
 		public System.Collections.Generic.IList<int> PassInfoList {
 			get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(passInfo_); }
 		}

@@ -8,6 +8,7 @@ namespace com.elvitix.mo.message {
             hasOrderId = true;
             orderId_ = value;
         }
+        public string orderId { get { return OrderId; } set { OrderId = value; } }
         public string OrderId {
             get { return orderId_; }
             set { SetOrderId (value); }

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return hasName; }
     }
+    public string name { get { return Name; } set { Name = value; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message{
     public bool HasCount{
       get{ return hasCount; }
     }
+   public int DrawCount { get { return Count; } set { Count = value; } }
    public int Count {
       get { return count_; }
       set { SetCount(value); }
@@ -48,9 +49,11 @@ namespace com.elvitix.mo.message{
     }
     private bool hasImmolation;
     private int immolation_ = 0;
+    public bool DrawWithImmoKey { get { return HasImmolation; } }
     public bool HasImmolation{
       get{ return hasImmolation; }
     }
+   public int ImmorCount { get { return Immolation; } set { Immolation = value; } }
    public int Immolation {
       get { return immolation_; }
       set { SetImmolation(value); }

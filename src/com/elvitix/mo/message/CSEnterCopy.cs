@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool HasCopyid {
       get { return hasCopyid; }
     }
+    public int copyId { get { return Copyid; } set { Copyid = value; } }
     public int Copyid {
       get { return copyid_; }
       set { SetCopyID(value); }

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasGraveID {
       get { return hasGraveID; }
     }
+    public int graveID { get { return GraveID; } set { GraveID = value; } }
     public int GraveID {
       get { return graveID_; }
       set { SetGraveID(value); }

@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 活动id
       /// </summary>
+      public int actId { get { return ActId; } set { ActId = value; } }
       public int ActId
       {
           get { return actId_; }

@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message {
     public bool HasServerType {
       get { return hasServerType; }
     }
+    public int serverType { get { return ServerType; } set { ServerType = value; } }
     public int ServerType {
       get { return serverType_; }
       set { SetServerType(value); }

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message
       {
           get { return hasExploreType; }
       }
+      public int exploreType { get { return ExploreType; } set { ExploreType = value; } }
       public int ExploreType
       {
           get { return exploreType_; }

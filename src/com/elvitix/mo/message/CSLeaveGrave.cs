@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
     public bool HasResult {
       get { return hasResult; }
     }
+    public int iResult { get { return Result; } set { Result = value; } }
     public int Result {
       get { return result_; }
       set { SetResult(value); }

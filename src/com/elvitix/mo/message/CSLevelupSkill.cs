@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasSkillID {
       get { return hasSkillID; }
     }
+    public int skillId { get { return SkillID; } set { SkillID = value; } }
     public int SkillID {
       get { return skillID_; }
       set { SetSkillID(value); }

@@ -19,6 +19,9 @@ namespace com.elvitix.mo.message {
     public bool HasSpriteId {
       get { return hasSpriteId; }
     }
+    public int shengIng { get { return SpriteId; } set { SpriteId = value; } }
+    public int index { get { return SpriteId; } set { SpriteId = value; } }
+    public int mGhostID { get { return SpriteId; } set { SpriteId = value; } }
     public int SpriteId {
       get { return spriteId_; }
       set { SetSpriteId(value); }
@@ -34,6 +37,9 @@ namespace com.elvitix.mo.message {
     public bool HasOpcode {
       get { return hasOpcode; }
     }
+    public int result { get { return Opcode; } set { Opcode = value; } }
+    public int operID { get { return Opcode; } set { Opcode = value; } }
+    public int mOperationID { get { return Opcode; } set { Opcode = value; } }
     public int Opcode {
       get { return opcode_; }
       set { SetOpcode(value); }

@@ -937,6 +937,7 @@ namespace com.elvitix.mo.message {
     public bool HasFloor {
       get { return _hasFloor; }
     }
+    public int floor { get { return Floor; } set { Floor = value; } }
     public int Floor {
       get { return floor_; }
       set { SetFloor(value); }
@@ -1045,6 +1046,8 @@ namespace com.elvitix.mo.message {
     public bool HasUid {
       get { return _hasUid; }
     }
+    public string inst { get { return Uid; } set { Uid = value; } }
+    public string cfgId { get { return Uid; } set { Uid = value; } }
     public string Uid {
       get { return uid_; }
       set { SetUid(value); }
@@ -1057,6 +1060,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return _hasType; }
     }
+    public int type { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -1069,6 +1073,7 @@ namespace com.elvitix.mo.message {
     public bool HasStartTime {
       get { return _hasStartTime; }
     }
+    public long openTime { get { return StartTime; } set { StartTime = value; } }
     public long StartTime {
       get { return startTime_; }
       set { SetStartTime(value); }
@@ -1081,6 +1086,8 @@ namespace com.elvitix.mo.message {
     public bool HasParam {
       get { return _hasParam; }
     }
+    public string param { get { return Param; } set { Param = value; } }
+    public string rinstance { get { return Param; } set { Param = value; } }
     public string Param {
       get { return param_; }
       set { SetParam(value); }

@@ -58,6 +58,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasLevel; }
         }
+        public int curLevel { get { return Level; } set { Level = value; } }
         public int Level
         {
             get { return level_; }
@@ -75,6 +76,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasExp; }
         }
+        public int curExp { get { return Exp; } set { Exp = value; } }
         public int Exp
         {
             get { return exp_; }
@@ -92,6 +94,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasComplete; }
         }
+        public int expeditionNum { get { return Complete; } set { Complete = value; } }
         public int Complete
         {
             get { return complete_; }

@@ -57,6 +57,8 @@ namespace com.elvitix.mo.message
     public bool HasType {
       get { return hasType; }
     }
+    public int broadcast_id { get { return Type; } set { Type = value; } }
+    public int show_type { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -69,6 +71,8 @@ namespace com.elvitix.mo.message
     public bool HasValue1 {
       get { return hasValue1; }
     }
+    public int iConfigValue { get { return Value1; } set { Value1 = value; } }
+    public int iValue { get { return Value1; } set { Value1 = value; } }
     public int Value1 {
       get { return value1_; }
       set { SetValue1(value); }

@@ -12,6 +12,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return _hasId; }
     }
+    public int uiWinGangId { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -31,6 +32,8 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return _hasName; }
     }
+    public string defenceGangName_ { get { return Name; } set { Name = value; } }
+    public string enemyName { get { return Name; } set { Name = value; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }
@@ -45,10 +48,12 @@ namespace com.elvitix.mo.message {
     /// Repeated field with no presence flag; an empty list writes nothing and is still valid.
     /// </summary>
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangBattleMatchNumberInfo> number_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangBattleMatchNumberInfo>();
+    public scg::IList<global::com.elvitix.mo.message.GangBattleMatchNumberInfo> matchNumList_ { get { return NumberList; } }
     public scg::IList<global::com.elvitix.mo.message.GangBattleMatchNumberInfo> NumberList {
       // Callers get a read-only view, so elements can only be added through AddNumber.
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(number_); }
     }
+    public int numbers { get { return NumberCount; } }
     public int NumberCount {
       get { return number_.Count; }
     }
@@ -80,6 +85,7 @@ namespace com.elvitix.mo.message {
     public bool HasNomatch {
       get { return _hasNomatch; }
     }
+    public int match_res { get { return Nomatch; } set { Nomatch = value; } }
     public int Nomatch {
       get { return nomatch_; }
       set { SetNomatch(value); }
@@ -99,6 +105,7 @@ namespace com.elvitix.mo.message {
     public bool HasMyhp {
       get { return _hasMyhp; }
     }
+    public long attackGangHP_ { get { return Myhp; } set { Myhp = value; } }
     public long Myhp {
       get { return myhp_; }
       set { SetMyhp(value); }
@@ -114,6 +121,7 @@ namespace com.elvitix.mo.message {
     public bool HasEnemyhp {
       get { return _hasEnemyhp; }
     }
+    public long defenceGangHP_ { get { return Enemyhp; } set { Enemyhp = value; } }
     public long Enemyhp {
       get { return enemyhp_; }
       set { SetEnemyhp(value); }
@@ -129,6 +137,7 @@ namespace com.elvitix.mo.message {
     public bool HasError {
       get { return _hasError; }
     }
+    public int result { get { return Error; } set { Error = value; } }
     public int Error {
       get { return error_; }
       set { SetError(value); }
@@ -920,6 +929,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return _hasType; }
     }
+    public int type { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -1103,6 +1113,7 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return _hasName; }
     }
+    public string name { get { return Name; } set { Name = value; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }

@@ -16,6 +16,8 @@ namespace com.elvitix.mo.message {
     public bool hasCITYID {
       get { return hasCityid; }
     }
+    public int cityid { get { return CITYID; } set { CITYID = value; } }
+    public int iCityId { get { return CITYID; } set { CITYID = value; } }
     public int CITYID {
       get { return cityid_; }
       set { SetCityid(value); }
@@ -30,6 +32,8 @@ namespace com.elvitix.mo.message {
     public bool hasCOUNT {
       get { return hasCount; }
     }
+    public int vote { get { return COUNT; } set { COUNT = value; } }
+    public int iCount { get { return COUNT; } set { COUNT = value; } }
     public int COUNT {
       get { return count_; }
       set { SetCount(value); }

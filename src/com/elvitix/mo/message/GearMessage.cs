@@ -456,6 +456,7 @@ namespace com.elvitix.mo.message {
     public bool HasEquipUId {
       get { return hasEquipUId; }
     }
+    public string eqpGuid { get { return EquipUId; } set { EquipUId = value; } }
     public string EquipUId {
       get { return equipUId_; }
       set { SetEquipUId(value); }
@@ -470,6 +471,9 @@ namespace com.elvitix.mo.message {
     public bool HasItemId {
       get { return hasItemId; }
     }
+    public int gemProtoID { get { return ItemId; } set { ItemId = value; } }
+    public int mGemID { get { return ItemId; } set { ItemId = value; } }
+    public int jewelID { get { return ItemId; } set { ItemId = value; } }
     public int ItemId {
       get { return itemId_; }
       set { SetItemId(value); }
@@ -484,6 +488,7 @@ namespace com.elvitix.mo.message {
     public bool HasGemHoleIdx {
       get { return hasGemHoleIdx; }
     }
+    public int gemHoleIndex { get { return GemHoleIdx; } set { GemHoleIdx = value; } }
     public int GemHoleIdx {
       get { return gemHoleIdx_; }
       set { SetGemHoleIdx(value); }
@@ -498,6 +503,8 @@ namespace com.elvitix.mo.message {
     public bool HasAction {
       get { return hasAction; }
     }
+    public int requestType { get { return Action; } set { Action = value; } }
+    public int mEnable { get { return Action; } set { Action = value; } }
     public int Action {
       get { return action_; }
       set { SetAction(value); }
@@ -860,6 +867,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int Result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -959,6 +967,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int Result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }

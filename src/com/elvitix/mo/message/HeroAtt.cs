@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message
       public bool HasHeroID {
         get{ return hasHeroID; }
       }
+      public int hero_id { get { return HeroID; } set { HeroID = value; } }
       public int HeroID {
         get {
           return heroID_;
@@ -69,6 +70,7 @@ namespace com.elvitix.mo.message
       public global::System.Collections.Generic.IList<AttStruct> AttArray {
         get { return pbc::Lists.AsReadOnly(attArray_); }
       }
+      public int attArrayCount { get { return AttArrayCount; } }
       public int AttArrayCount {
         get { return attArray_.Count; }
       }

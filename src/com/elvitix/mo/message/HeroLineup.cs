@@ -38,9 +38,16 @@ namespace com.elvitix.mo.message {
     /// through read-only views and add through AddHeros and AddEquips.
     /// </summary>
     private pbc::PopsicleList<global::com.elvitix.mo.message.HeroInfo> hero_ = new pbc::PopsicleList<global::com.elvitix.mo.message.HeroInfo>();
+    public scg::IList<global::com.elvitix.mo.message.HeroInfo> heroList { get { return HeroList; } }
+    public scg::IList<global::com.elvitix.mo.message.HeroInfo> heroLst { get { return HeroList; } }
+    public scg::IList<global::com.elvitix.mo.message.HeroInfo> mHeroes { get { return HeroList; } }
+    public scg::IList<global::com.elvitix.mo.message.HeroInfo> FightHeroInfolist { get { return HeroList; } }
     public scg::IList<global::com.elvitix.mo.message.HeroInfo> HeroList {
       get { return pbc::Lists.AsReadOnly(hero_); }
     }
+    public int heroCount { get { return HeroCount; } }
+    public int mHeroes_Size { get { return HeroCount; } }
+    public int HeroListCount { get { return HeroCount; } }
     public int HeroCount {
       get { return hero_.Count; }
     }
@@ -53,6 +60,9 @@ namespace com.elvitix.mo.message {
 
     public const int EQUIP_FIELD_NUMBER = 3;
     private pbc::PopsicleList<global::com.elvitix.mo.message.EquipmentInfo> equip_ = new pbc::PopsicleList<global::com.elvitix.mo.message.EquipmentInfo>();
+    public scg::IList<global::com.elvitix.mo.message.EquipmentInfo> equipLst { get { return EquipList; } }
+    public scg::IList<global::com.elvitix.mo.message.EquipmentInfo> mEquipment { get { return EquipList; } }
+    public scg::IList<global::com.elvitix.mo.message.EquipmentInfo> equipmentsList { get { return EquipList; } }
     public scg::IList<global::com.elvitix.mo.message.EquipmentInfo> EquipList {
       get { return pbc::Lists.AsReadOnly(equip_); }
     }
@@ -76,6 +86,8 @@ namespace com.elvitix.mo.message {
     public bool HasArtifact {
       get { return hasArtifact; }
     }
+    public global::com.elvitix.mo.message.ArtifactInfo mArtifact { get { return Artifact; } set { Artifact = value; } }
+    public global::com.elvitix.mo.message.ArtifactInfo artifact { get { return Artifact; } set { Artifact = value; } }
     public global::com.elvitix.mo.message.ArtifactInfo Artifact {
       get { return artifact_; }
       set { SetArtifactInfo(value); }

@@ -14,6 +14,10 @@ namespace com.elvitix.mo.message {
           get { return hasItemID; }
       }
       public int id { get { return ItemID; } }
+      public int rewardId { get { return ItemID; } set { ItemID = value; } }
+      public int iId { get { return ItemID; } set { ItemID = value; } }
+      public int iNum { get { return ItemID; } set { ItemID = value; } }
+      public int strNum { get { return ItemID; } set { ItemID = value; } }
       public int ItemID {
           get { return itemID_; }
           set { SetItemID(value); }

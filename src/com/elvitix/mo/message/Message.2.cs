@@ -91,6 +91,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int Error { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -527,6 +528,7 @@ namespace com.elvitix.mo.message {
     public bool HasRegionID {
       get { return hasRegionID; }
     }
+    public int regionID { get { return RegionID; } set { RegionID = value; } }
     public int RegionID {
       get { return regionID_; }
       set { SetRegionID(value); }

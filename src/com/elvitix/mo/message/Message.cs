@@ -430,6 +430,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public int m_HeroPos { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -442,6 +443,7 @@ namespace com.elvitix.mo.message {
     public bool HasPos {
       get { return hasPos; }
     }
+    public int m_PosX { get { return Pos; } set { Pos = value; } }
     public int Pos {
       get { return pos_; }
       set { SetPos(value); }
@@ -454,6 +456,7 @@ namespace com.elvitix.mo.message {
     public bool HasEnding_skill {
       get { return hasEnding_skill; }
     }
+    public int m_UltimateSkill { get { return Ending_skill; } set { Ending_skill = value; } }
     public int Ending_skill {
       get { return ending_skill_; }
       set { SetEnding_skill(value); }
@@ -466,6 +469,7 @@ namespace com.elvitix.mo.message {
     public bool HasTrans_skill {
       get { return hasTrans_skill; }
     }
+    public int m_TransformSkill { get { return Trans_skill; } set { Trans_skill = value; } }
     public int Trans_skill {
       get { return trans_skill_; }
       set { SetTrans_skill(value); }
@@ -478,6 +482,7 @@ namespace com.elvitix.mo.message {
     public bool HasForm {
       get { return hasForm; }
     }
+    public int m_Job { get { return Form; } set { Form = value; } }
     public int Form {
       get { return form_; }
       set { SetForm(value); }
@@ -490,6 +495,7 @@ namespace com.elvitix.mo.message {
     public bool HasHp {
       get { return hasHp; }
     }
+    public int m_Hp { get { return Hp; } set { Hp = value; } }
     public int Hp {
       get { return hp_; }
       set { SetHp(value); }
@@ -502,6 +508,7 @@ namespace com.elvitix.mo.message {
     public bool HasMp {
       get { return hasMp; }
     }
+    public int m_Mp { get { return Mp; } set { Mp = value; } }
     public int Mp {
       get { return mp_; }
       set { SetMp(value); }

@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return HasType_; }
     }
+    public int type { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -83,6 +84,7 @@ namespace com.elvitix.mo.message {
     public bool HasSender {
       get { return HasSender_; }
     }
+    public com.elvitix.mo.message.FriendInfo sender { get { return Sender; } set { Sender = value; } }
     public com.elvitix.mo.message.FriendInfo Sender {
       get { return sender_; }
       set { SetSender(value); }

@@ -475,6 +475,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int id { get { return productId; } set { productId = value; } }
         public int productId
         {
             get
@@ -533,6 +534,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int productNameId { get { return name; } set { name = value; } }
         public int name
         {
             get
@@ -586,6 +588,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public string icon { get { return goods_icon; } set { goods_icon = value; } }
         public string goods_icon
         {
             get
@@ -612,6 +615,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public string price { get { return goods_price; } set { goods_price = value; } }
         public string goods_price
         {
             get
@@ -1022,6 +1026,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int ret { get { return retCode; } set { retCode = value; } }
         public int retCode
         {
             get
@@ -1225,6 +1230,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int ret { get { return retCode; } set { retCode = value; } }
         public int retCode
         {
             get
@@ -1390,6 +1396,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int ret { get { return retCode; } set { retCode = value; } }
         public int retCode
         {
             get

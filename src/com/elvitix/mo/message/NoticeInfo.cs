@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<com.elvitix.mo.message.NoticeContent> Content {
       get { return pbc::Lists.AsReadOnly(content_); }
     }
+    public int contentCount { get { return ContentCount; } }
     public int ContentCount {
       get { return content_.Count; }
     }
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message {
     public bool HasDisplay {
       get { return HasDisplay_; }
     }
+    public int showType { get { return Display; } set { Display = value; } }
     public int Display {
       get { return display_; }
       set { SetDisplay(value); }
@@ -51,6 +53,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return HasType_; }
     }
+    public int noticeType { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }

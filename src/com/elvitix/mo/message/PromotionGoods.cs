@@ -60,6 +60,8 @@ namespace com.elvitix.mo.message {
     public bool HasGoods_id {
       get { return hasGoods_id; }
     }
+    public int goodsId { get { return Goods_id; } set { Goods_id = value; } }
+    public int goodsIndex { get { return Goods_id; } set { Goods_id = value; } }
     public int Goods_id {
       get { return goods_id_; }
       set { SetId(value); }
@@ -84,6 +86,7 @@ namespace com.elvitix.mo.message {
     public bool HasGoods_type {
       get { return hasGoods_type; }
     }
+    public int rewardType { get { return Goods_type; } set { Goods_type = value; } }
     public int Goods_type {
       get { return goods_type_; }
       set { SetGoodsType(value); }
@@ -96,6 +99,7 @@ namespace com.elvitix.mo.message {
     public bool HasGood_id {
       get { return hasGood_id; }
     }
+    public int id { get { return Good_id; } set { Good_id = value; } }
     public int Good_id {
       get { return good_id_; }
       set { SetGoodsId(value); }
@@ -108,6 +112,7 @@ namespace com.elvitix.mo.message {
     public bool HasPrice_type {
       get { return hasPrice_type; }
     }
+    public int buyType { get { return Price_type; } set { Price_type = value; } }
     public int Price_type {
       get { return price_type_; }
       set { SetPriceType(value); }
@@ -120,6 +125,7 @@ namespace com.elvitix.mo.message {
     public bool HasPrice_value {
       get { return hasPrice_value; }
     }
+    public int buyNum { get { return Price_value; } set { Price_value = value; } }
     public int Price_value {
       get { return price_value_; }
       set { SetPriceValue(value); }
@@ -132,6 +138,7 @@ namespace com.elvitix.mo.message {
     public bool HasGoods_inum {
       get { return hasGoods_inum; }
     }
+    public int count { get { return Goods_inum; } set { Goods_inum = value; } }
     public int Goods_inum {
       get { return goods_inum_; }
       set { SetGoodsNum(value); }
@@ -144,6 +151,7 @@ namespace com.elvitix.mo.message {
     public bool HasDiscount {
       get { return hasDiscount; }
     }
+    public int discount { get { return Discount; } set { Discount = value; } }
     public int Discount {
       get { return discount_; }
       set { SetDiscount(value); }
@@ -156,6 +164,7 @@ namespace com.elvitix.mo.message {
     public bool HasGoods_limit {
       get { return hasGoods_limit; }
     }
+    public int maxBuyCount { get { return Goods_limit; } set { Goods_limit = value; } }
     public int Goods_limit {
       get { return goods_limit_; }
       set { SetGoodsLimit(value); }
@@ -168,6 +177,7 @@ namespace com.elvitix.mo.message {
     public bool HasBought_count {
       get { return hasBought_count; }
     }
+    public int boughtCount { get { return Bought_count; } set { Bought_count = value; } }
     public int Bought_count {
       get { return bought_count_; }
       set { SetBoughtCount(value); }

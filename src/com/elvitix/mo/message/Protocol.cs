@@ -524,6 +524,7 @@ namespace com.elvitix.mo.message {
     public bool HasCmd {
       get { return hasCmd; }
     }
+    public int cmd { get { return Cmd; } set { Cmd = value; } }
     public int Cmd {
       get { return Cmd_; }
       set { SetCmd(value); }
@@ -970,6 +971,7 @@ namespace com.elvitix.mo.message {
     public bool HasRoomID {
       get { return hasRoomID; }
     }
+    public string roomID { get { return RoomID; } set { RoomID = value; } }
     public string RoomID {
       get { return RoomID_; }
       set { SetRoomID(value); }

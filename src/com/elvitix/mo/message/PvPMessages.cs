@@ -167,6 +167,7 @@ namespace com.elvitix.mo.message {
       get { return hasId; }
     }
 
+    public string userName { get { return Id; } set { Id = value; } }
     public string Id {
       get { return id_; }
       set { SetId(value); }
@@ -182,6 +183,7 @@ namespace com.elvitix.mo.message {
       get { return hasStar; }
     }
 
+    public int winCount { get { return Star; } set { Star = value; } }
     public int Star {
       get { return star_; }
       set { SetStar(value); }
@@ -197,6 +199,7 @@ namespace com.elvitix.mo.message {
       get { return hasPoint; }
     }
 
+    public int burserk { get { return Point; } set { Point = value; } }
     public int Point {
       get { return point_; }
       set { SetPoint(value); }

@@ -75,6 +75,10 @@ namespace com.elvitix.mo.message
       public IList<ItemInfo> itemList { get { return ItemListList; } }
       public IList<ItemInfo> ItemsList { get { return ItemListList; } }
       public IList<ItemInfo> ogm { get { return ItemListList; } }
+      public IList<ItemInfo> rewards { get { return ItemListList; } }
+      public IList<ItemInfo> rewardItems { get { return ItemListList; } }
+      public IList<ItemInfo> rewardNums { get { return ItemListList; } }
+      public IList<ItemInfo> rewardStrArr { get { return ItemListList; } }
       public IList<ItemInfo> ItemListList
       {
           get { return Lists.AsReadOnly(itemList_); }
@@ -86,6 +90,7 @@ namespace com.elvitix.mo.message
       public int ItemsCount { get { return ItemListCount; } }
       public int itemNum { get { return ItemListCount; } }
       public int ࡒ { get { return ItemListCount; } }
+      public int refoundReward { get { return ItemListCount; } }
       public int ItemListCount
       {
           get { return itemList_.Count; }
@@ -144,6 +149,8 @@ namespace com.elvitix.mo.message
       #region HeroList
       private PopsicleList<RewardHero> heroList_ = new PopsicleList<RewardHero>();
       public IList<RewardHero> HeroList { get { return HeroListList; } }
+      public IList<RewardHero> heroReward { get { return HeroListList; } }
+      public IList<RewardHero> rewardHeros { get { return HeroListList; } }
       public IList<RewardHero> HeroListList
       {
           get { return Lists.AsReadOnly(heroList_); }

@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 奖励时间
       /// </summary>
+      public long recordTime { get { return Time; } set { Time = value; } }
       public long Time
       {
           get { return time_; }
@@ -57,6 +58,7 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 发放奖励类型
       /// </summary>
+      public int type { get { return Type; } set { Type = value; } }
       public int Type
       {
           get { return type_; }
@@ -85,6 +87,8 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 奖励内容
       /// </summary>
+      public string dwRewardData { get { return Content; } set { Content = value; } }
+      public string recordJson { get { return Content; } set { Content = value; } }
       public string Content
       {
           get { return content_; }

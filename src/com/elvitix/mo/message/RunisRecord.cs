@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int id { get { return CopySN; } set { CopySN = value; } }
 		public int CopySN {
 			get {
 				return copySN_;
@@ -65,6 +66,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int playerId { get { return ChgID; } set { ChgID = value; } }
 		public int ChgID {
 			get {
 				return chgID_;
@@ -86,6 +88,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public long index { get { return ChgTime; } set { ChgTime = value; } }
 		public long ChgTime {
 			get {
 				return chgTime_;
@@ -107,6 +110,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int state { get { return State; } set { State = value; } }
 		public int State {
 			get {
 				return state_;

@@ -14,6 +14,7 @@ public SCBiographySyncRet () {}
 				public bool hasRetCode {
 get {return hasRetCode_;}
 }
+public int retCode { get { return RetCode; } set { RetCode = value; } }
 public int RetCode {
 get { return  retCode_; }
 set { SetRetCode(value); }

@@ -56,6 +56,7 @@ namespace com.elvitix.mo.message {
     public bool HasReward {
       get { return hasReward; }
     }
+    public RewardMsg rewardList { get { return Reward; } set { Reward = value; } }
     public RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }

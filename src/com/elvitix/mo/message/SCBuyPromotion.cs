@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
             hasReward = true;
             reward_ = value;
         }
+        public int ret { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode (value); }
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message {
             get { return boughtCount_; }
             set { SetBoughtCount (value); }
         }
+        public RewardMsg rewardList { get { return Reward; } set { Reward = value; } }
         public RewardMsg Reward {
             get { return reward_; }
             set { SetReward (value); }

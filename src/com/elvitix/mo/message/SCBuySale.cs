@@ -16,6 +16,7 @@ namespace com.elvitix.mo.message
     public bool HasRetCode {
       get { return _networkHaveRetCode_ede68d38b; }
     }
+    public int retCode { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return _networkRetCode_; }
       set { SetRetCode(value); }
@@ -32,6 +33,7 @@ namespace com.elvitix.mo.message
     /// the field is absent.
     /// </summary>
     private global::com.elvitix.mo.message.RewardMsg _networkReward_ = new global::com.elvitix.mo.message.RewardMsg();
+    public bool hasReward { get { return HasReward; } }
     public bool HasReward {
       get { return _networkHaveReward_ec2a8e808; }
     }
@@ -50,6 +52,7 @@ namespace com.elvitix.mo.message
     public bool HasSaleInfo {
       get { return _networkHaveSaleInfo_c1b83ac57; }
     }
+    public global::com.elvitix.mo.message.SaleInfo saleInfo { get { return SaleInfo; } set { SaleInfo = value; } }
     public global::com.elvitix.mo.message.SaleInfo SaleInfo {
       get { return _networkSaleInfo_; }
       set { SetSaleInfo(value); }

@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message {
             get { return this.hasRetCode; }
         }
 
+        public int Result { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }

@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message
         /// Reports whether a result code was set or read, not the code itself. Read the value
         /// through RetcodeCode.
         /// </summary>
+        public bool Error { get { return Retcode; } }
         public bool Retcode
         {
             get { return hasRetcode; }

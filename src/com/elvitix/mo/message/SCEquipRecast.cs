@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message
         private global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo> itemInfoList_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo>();
         private global::Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> sdatas_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct>();
 
+        public bool Error { get { return Retcode; } }
         public bool Retcode
         {
             get { return hasRetcode; }
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message
             this.retcode_ = value;
         }
 
+        public bool equipInfo { get { return Equipinfo; } }
         public bool Equipinfo
         {
             get { return hasEquipinfo; }

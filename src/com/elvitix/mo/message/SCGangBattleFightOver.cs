@@ -3,6 +3,8 @@ namespace com.elvitix.mo.message {
     [System.Serializable]
     public class SCGangBattleFightOver : PacketDistributed {
         public bool HasResult{get{return hasResult;}}
+        public int retCode { get { return Result; } set { Result = value; } }
+        public int iResult { get { return Result; } set { Result = value; } }
         public int Result{get{return result_;}set{SetResult(value);}
         }
         public void SetResult(int value) {

@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
  
     #endregion
     #region Properties
+    public scg::IList<global::com.elvitix.mo.message.GangNewsInfo> news { get { return NewsList; } }
     public scg::IList<global::com.elvitix.mo.message.GangNewsInfo> NewsList {
       get {
         return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(News_);

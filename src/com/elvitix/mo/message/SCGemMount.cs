@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message
         /// A default instance, so field 3 always has a body to size and write.
         /// </summary>
         private EquipmentInfo equipInfo_ = new EquipmentInfo();
+        public bool Error { get { return Retcode; } }
         public bool Retcode
         {
             get { return hasRetcode; }
@@ -73,6 +74,7 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// Presence flag only. EquipInfo_ always returns an instance.
         /// </summary>
+        public bool equipInfo { get { return EquipInfo; } }
         public bool EquipInfo
         {
             get { return hasEquipInfo; }

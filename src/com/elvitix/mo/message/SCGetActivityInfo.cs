@@ -152,6 +152,7 @@ public	const	int		 RET_CODE = 8;
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int ret { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode (value); }

@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message
         public bool HasRaceInfo {
             get { return hasRaceInfo; }
         }
+        public ArenaRaceInfo raceInfo { get { return RaceInfo; } set { RaceInfo = value; } }
         public ArenaRaceInfo RaceInfo {
             get { return raceInfo_; }
             set { SetRaceInfo (value); }

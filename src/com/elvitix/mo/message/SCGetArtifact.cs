@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
             get { return this.hasRetCode; }
         }
 
+        public int retCode { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }

@@ -43,10 +43,12 @@ namespace com.elvitix.mo.message
         }
         public const int LINEUPS_FIELD_NUMBER = 2;
         private pb::Collections.PopsicleList<ArenaPlayoffLineup> lineups_ = new pb::Collections.PopsicleList<ArenaPlayoffLineup>();
+        public scg::IList<ArenaPlayoffLineup> lineupsList { get { return LineupsList; } }
         public scg::IList<ArenaPlayoffLineup> LineupsList {
             // Read-only view; entries are appended only through AddLineups.
             get { return pbc::Lists.AsReadOnly(this.lineups_); }
         }
+        public int lineupsCount { get { return LineupsCount; } }
         public int LineupsCount {
             get { return lineups_.Count; }
         }

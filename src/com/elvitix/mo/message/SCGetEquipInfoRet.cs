@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int Error { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message {
         public bool HasEquipInfo {
             get { return hasEquipInfo; }
         }
+        public EquipmentInfo equipInfo { get { return EquipInfo; } set { EquipInfo = value; } }
         public EquipmentInfo EquipInfo {
             get { return equipInfo_; }
             set { SetEquipInfo(value); }

@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
  
+    public scg::IList<global::com.elvitix.mo.message.GangNewsInfo> news { get { return NewsList; } }
     public scg::IList<global::com.elvitix.mo.message.GangNewsInfo> NewsList {
       get {
         return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(News_);

@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
       get { return hasRetCode; }
     }
     public int err_code { get { return RetCode; } }
+    public int ret { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set {

@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message {
       get { return hasRetCode; }
     }
     
+    public int result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -51,10 +52,13 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
     
+    public bool hasFloorInfo { get { return HasCurFloor; } }
     public bool HasCurFloor {
       get { return hasCurFloor; }
     }
     
+    public int curFloor { get { return CurFloor.Floor; } }
+    public global::com.elvitix.mo.message.LadderFloorInfo floorInfo { get { return CurFloor; } set { CurFloor = value; } }
     public global::com.elvitix.mo.message.LadderFloorInfo CurFloor {
       get { return curFloor_; }
       set { SetCurFloor(value); }
@@ -65,10 +69,12 @@ namespace com.elvitix.mo.message {
       curFloor_ = value;
     }
 
+    public bool hasHeroStat { get { return HasHeroStates; } }
     public bool HasHeroStates {
       get { return hasHeroStates; }
     }
     
+    public pb::ByteString heroStat { get { return HeroStates; } set { HeroStates = value; } }
     public pb::ByteString HeroStates {
       get { return heroStates_; }
       set { SetHeroStates(value); }
@@ -79,10 +85,12 @@ namespace com.elvitix.mo.message {
       heroStates_ = value;
     }
 
+    public bool hasResetCount { get { return HasTodayReset; } }
     public bool HasTodayReset {
       get { return hasTodayReset; }
     }
     
+    public int resetCount { get { return TodayReset; } set { TodayReset = value; } }
     public int TodayReset {
       get { return todayReset_; }
       set { SetTodayReset(value); }
@@ -93,10 +101,12 @@ namespace com.elvitix.mo.message {
       todayReset_ = value;
     }
     
+    public bool hasRealFurthestFloor { get { return HasBestRecord_floor; } }
     public bool HasBestRecord_floor {
       get { return hasBestRecord_floor; }
     }
     
+    public int realFurthestFloor { get { return BestRecord_floor; } set { BestRecord_floor = value; } }
     public int BestRecord_floor {
       get { return bestRecord_floor_; }
       set { SetBestRecord_floor(value); }

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
             get { return this.hasRetCode; }
         }
 
+        public int retCode { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message {
         /// <summary>
         /// Read-only view; append with AddLineup.
         /// </summary>
+        public System.Collections.Generic.IList<HeroLineup> lineup { get { return LineupList; } }
         public System.Collections.Generic.IList<HeroLineup> LineupList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<HeroLineup>(this.lineup_); }
         }

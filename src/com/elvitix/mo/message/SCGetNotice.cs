@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int Error { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message {
         public bool HasNoticeInfo {
             get { return hasNoticeInfo; }
         }
+        public NoticeInfo noticeInfo { get { return NoticeInfo; } set { NoticeInfo = value; } }
         public NoticeInfo NoticeInfo {
             get { return noticeInfo_; }
             set { SetNoticeInfo(value); }

@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
             hasRewards = true;
             rewards_ = value;
         }
+        public int ret { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode (value); }

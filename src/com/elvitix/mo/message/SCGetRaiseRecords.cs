@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
  
+    public scg::IList<global::com.elvitix.mo.message.RaiseRecordInfo> records { get { return RecordsList; } }
     public scg::IList<global::com.elvitix.mo.message.RaiseRecordInfo> RecordsList {
       get {
         return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(Records_);

@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
 		public bool HasReward {
 			get { return hasReward; }
 		}
+		public RewardMsg reward_list { get { return Reward; } set { Reward = value; } }
 		public RewardMsg Reward {
 			get { return reward_; }
 			set { SetReward(value); }

@@ -51,6 +51,7 @@ namespace com.elvitix.mo.message {
         public bool HasHeroInfo {
             get { return hasHeroInfo; }
         }
+        public HeroInfo heroInfo { get { return HeroInfo; } set { HeroInfo = value; } }
         public HeroInfo HeroInfo {
             get { return heroInfo_; }
             set { SetHeroInfo(value); }

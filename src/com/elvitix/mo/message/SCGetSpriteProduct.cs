@@ -22,6 +22,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -37,6 +38,7 @@ namespace com.elvitix.mo.message {
     public bool HasSpriteId {
       get { return hasSpriteId; }
     }
+    public int spriteID { get { return SpriteId; } set { SpriteId = value; } }
     public int SpriteId {
       get { return spriteId_; }
       set { SetSpriteId(value); }

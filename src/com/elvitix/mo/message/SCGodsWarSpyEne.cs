@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
         return hasRetcode;
       }
     }
+    public int retCode { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get {
         return retcode_1;
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message {
         return hasLineup;
       }
     }
+    public HeroLineup lineup { get { return Lineup; } set { Lineup = value; } }
     public HeroLineup Lineup {
       get {
         return lineup_2;

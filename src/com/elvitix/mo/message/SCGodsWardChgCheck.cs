@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
         return hasRetcode;
       }
     }
+    public int retCode { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get {
         return retcode_1;

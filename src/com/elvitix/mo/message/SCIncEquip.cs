@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message{
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int result { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message{
 		public bool HasEquip {
 			get { return hasEquip; }
 		}
+		public EquipmentInfo equip { get { return Equip; } set { Equip = value; } }
 		public EquipmentInfo Equip {
 			get { return equip_; }
 			set { SetEquip(value); }

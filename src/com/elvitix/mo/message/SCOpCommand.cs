@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
         return hasOp;
       }
     }
+    public OpCommand mOp { get { return Op; } set { Op = value; } }
     public OpCommand Op {
       get {
         return op_1;

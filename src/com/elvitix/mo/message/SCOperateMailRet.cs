@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
     public bool HasAction {
       get { return hasAction; }
     }
+    public int action { get { return Action; } set { Action = value; } }
     public int Action {
       get { return action_; }
       set { SetAction(value); }
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 
+        public int retCode { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }

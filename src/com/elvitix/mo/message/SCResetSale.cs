@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
     {
         get { return hasRetCode;}
     }
+        public int retCode { get { return RetCode; } set { RetCode = value; } }
         public int RetCode
         {
             get { return retCode_;}
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message
     {
         get { return hasSaleInfo;}
     }
+        public SaleInfo saleInfo { get { return SaleInfo; } set { SaleInfo = value; } }
         public SaleInfo SaleInfo
         {
             get { return saleInfo_;}

@@ -16,6 +16,7 @@ namespace com.elvitix.mo.message
     public bool HasRetCode {
       get { return _networkHaveRetCode_ede68d38b; }
     }
+    public int retCode { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return _networkRetCode_; }
       set { SetRetCode(value); }

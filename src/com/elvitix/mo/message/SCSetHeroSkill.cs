@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 		
+        public int result { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {							
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -49,6 +50,7 @@ namespace com.elvitix.mo.message {
             get { return hasHeroAtt; }
         }
 		
+        public HeroAtt heroAtt { get { return HeroAtt; } set { HeroAtt = value; } }
         public HeroAtt HeroAtt{
             get { return heroAtt_; }
             set { SetHeroAtt(value); }
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message {
         public IList<com.elvitix.mo.message.AttStruct> PlayerAttArrayList {
             get { return Lists.AsReadOnly(playerAttArray_); }
         }
+        public int playerAttArrayCount { get { return PlayerAttArrayCount; } }
         public int PlayerAttArrayCount {
             get { return playerAttArray_.Count; }
         }

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 		
+        public int result { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {							
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message {
             get { return hasType; }
         }
 		
+        public int type { get { return Type; } set { Type = value; } }
         public int Type {							
             get { return type_; }
             set { SetType(value); }

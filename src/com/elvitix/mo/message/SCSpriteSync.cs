@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -182,6 +183,8 @@ namespace com.elvitix.mo.message {
     public bool HasSpriteId {
       get { return hasSpriteId; }
     }
+    public int id { get { return SpriteId; } set { SpriteId = value; } }
+    public int itemId { get { return SpriteId; } set { SpriteId = value; } }
     public int SpriteId {
       get { return spriteId_; }
       set { SetSpriteId(value); }
@@ -197,6 +200,8 @@ namespace com.elvitix.mo.message {
     public bool HasLevel {
       get { return hasLevel; }
     }
+    public int level { get { return Level; } set { Level = value; } }
+    public int lv { get { return Level; } set { Level = value; } }
     public int Level {
       get { return level_; }
       set { SetLevel(value); }
@@ -212,6 +217,7 @@ namespace com.elvitix.mo.message {
     public bool HasExp {
       get { return hasExp; }
     }
+    public int exp { get { return Exp; } set { Exp = value; } }
     public int Exp {
       get { return exp_; }
       set { SetExp(value); }
@@ -227,6 +233,7 @@ namespace com.elvitix.mo.message {
     public bool HasHappy {
       get { return hasHappy; }
     }
+    public int val { get { return Happy; } set { Happy = value; } }
     public int Happy {
       get { return happy_; }
       set { SetHappy(value); }
@@ -242,6 +249,7 @@ namespace com.elvitix.mo.message {
     public bool HasHunger {
       get { return hasHunger; }
     }
+    public int hungry { get { return Hunger; } set { Hunger = value; } }
     public int Hunger {
       get { return hunger_; }
       set { SetHunger(value); }
@@ -260,6 +268,7 @@ namespace com.elvitix.mo.message {
     public bool HasProduceEnd {
       get { return hasProduceEnd; }
     }
+    public long produceEndTime { get { return ProduceEnd; } set { ProduceEnd = value; } }
     public long ProduceEnd {
       get { return produceEnd_; }
       set { SetProduceEnd(value); }
@@ -278,6 +287,8 @@ namespace com.elvitix.mo.message {
     public bool HasSkill {
       get { return hasSkill; }
     }
+    public pb::ByteString skillData { get { return Skill; } set { Skill = value; } }
+    public pb::ByteString skills { get { return Skill; } set { Skill = value; } }
     public pb::ByteString Skill {
       get { return skill_; }
       set { SetSkill(value); }
@@ -293,6 +304,7 @@ namespace com.elvitix.mo.message {
     public bool HasProduct {
       get { return hasProduct; }
     }
+    public string products { get { return Product; } set { Product = value; } }
     public string Product {
       get { return product_; }
       set { SetProduct(value); }
@@ -338,6 +350,7 @@ namespace com.elvitix.mo.message {
     public bool HasProduceCount {
       get { return hasProduceCount; }
     }
+    public int produceCount { get { return ProduceCount; } set { ProduceCount = value; } }
     public int ProduceCount {
       get { return produceCount_; }
       set { SetProduceCount(value); }

@@ -10,6 +10,7 @@ namespace com.elvitix.mo.message {
             hasRetCode = true;
             retCode_ = value;
         }
+        public int ret { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode (value); }
@@ -28,9 +29,11 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public const int GOODS_FIELD_NUMBER = 3;
         private PopsicleList<PromotionGoods> goods_ = new PopsicleList<PromotionGoods>();
+        public IList<PromotionGoods> goods { get { return GoodsList; } }
         public IList<PromotionGoods> GoodsList {
             get { return Lists.AsReadOnly(goods_); }
         }
+        public int goodsCount { get { return GoodsCount; } }
         public int GoodsCount {
             get { return goods_.Count; }
         }

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
             get { return hasRetCode; }
         }
 		
+        public int result { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {							
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
             get { return hasHeroID; }
         }
 		
+        public int heroId { get { return HeroID; } set { HeroID = value; } }
         public int HeroID {						
             get { return heroID_; }
             set { SetHeroID(value); }

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
     /// Grows only through AddRecords. RecordsList is a read-only view of it.
     /// </summary>
     private PopsicleList<RaiseRecordInfo> records_ = new PopsicleList<RaiseRecordInfo>();
+    public IList<RaiseRecordInfo> records { get { return RecordsList; } }
     public IList<RaiseRecordInfo> RecordsList {
       get { return pbc::Lists.AsReadOnly(records_); }
     }

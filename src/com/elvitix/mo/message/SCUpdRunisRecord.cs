@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
     public bool HasRecord {
       get { return hasRecord; }
     }
+    public RunisRecord record { get { return Record; } set { Record = value; } }
     public RunisRecord Record {
       get { return record_; }
       set { SetRecord(value); }

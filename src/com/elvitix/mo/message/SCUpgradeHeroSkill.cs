@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message {
       get { return hasRetCode; }
     }
     private int retCode_ = 0;
+    public int result { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode (value); }
@@ -67,6 +68,7 @@ namespace com.elvitix.mo.message {
     /// read it, even when HasHeroAtt is false.
     /// </summary>
     private global::com.elvitix.mo.message.HeroAtt heroAtt_ = new global::com.elvitix.mo.message.HeroAtt { };
+    public global::com.elvitix.mo.message.HeroAtt heroAtt { get { return HeroAtt; } set { HeroAtt = value; } }
     public global::com.elvitix.mo.message.HeroAtt HeroAtt {
       get { return heroAtt_; }
       set { SetHeroAtt (value); }
@@ -88,6 +90,7 @@ namespace com.elvitix.mo.message {
     public IList<global::com.elvitix.mo.message.AttStruct> PlayerAttArrayList {
       get { return pbc::Lists.AsReadOnly(playerAttArray_); }
     }
+    public int playerAttArrayCount { get { return PlayerAttArrayCount; } }
     public int PlayerAttArrayCount {
       get { return playerAttArray_.Count; }
     }

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message{
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int result { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message{
 		public bool HasReward {
 			get { return hasReward; }
 		}
+		public RewardMsg reward { get { return Reward; } set { Reward = value; } }
 		public RewardMsg Reward {
 			get { return reward_; }
 			set { SetReward(value); }
@@ -55,6 +57,7 @@ namespace com.elvitix.mo.message{
 		public bool HasUsedItem {
 			get { return hasUsedItem; }
 		}
+		public ItemInfo usedItem { get { return UsedItem; } set { UsedItem = value; } }
 		public ItemInfo UsedItem {
 			get { return usedItem_; }
 			set { SetUsedItem(value); }

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasRetCode; }
         }
+        public int result { get { return RetCode; } set { RetCode = value; } }
         public int RetCode
         {
             get { return retCode_; }

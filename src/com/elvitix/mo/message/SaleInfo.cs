@@ -26,6 +26,8 @@ namespace com.elvitix.mo.message
       {
           get { return hasIndex; }
       }
+      public string itemIndexs { get { return Index; } set { Index = value; } }
+      public string ItemIndex { get { return Index; } set { Index = value; } }
       public string Index
       {
           get { return index_; }
@@ -52,6 +54,8 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 售价钻石， 货币类型_价格
       /// </summary>
+      public string curPrices { get { return Price; } set { Price = value; } }
+      public string CurPrice { get { return Price; } set { Price = value; } }
       public string Price
       {
           get { return price_; }
@@ -81,6 +85,8 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 状态，-1 未解锁 0 可购买 1 已购买
       /// </summary>
+      public string isBuys { get { return Status; } set { Status = value; } }
+      public string GoodIsBuy { get { return Status; } set { Status = value; } }
       public string Status
       {
           get { return status_; }

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return hasName; }
     }
+    public string name { get { return Name; } set { Name = value; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }
@@ -37,6 +38,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return hasType; }
     }
+    public int type { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -50,6 +52,7 @@ namespace com.elvitix.mo.message {
     public bool HasContribution {
       get { return hasContribution; }
     }
+    public int contribution { get { return Contribution; } set { Contribution = value; } }
     public int Contribution {
       get { return contribution_; }
       set { SetContribution(value); }

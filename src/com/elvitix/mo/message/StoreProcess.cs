@@ -110,6 +110,7 @@ namespace com.elvitix.mo.message {
     }
 
     private PopsicleList<global::com.elvitix.mo.message.ArtifactInfo> artifactInfo_ = new PopsicleList<global::com.elvitix.mo.message.ArtifactInfo> ();
+    public IList<global::com.elvitix.mo.message.ArtifactInfo> artifactInfoList { get { return ArtifactInfoList; } }
     public IList<global::com.elvitix.mo.message.ArtifactInfo> ArtifactInfoList {
       get { return pbc::Lists.AsReadOnly(artifactInfo_); }
     }

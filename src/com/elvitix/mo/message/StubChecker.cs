@@ -629,7 +629,9 @@ namespace com.elvitix.mo.message
     public enum PlayerAttType
     {
         // [STATIC]
+        none = player_none,
         player_none                              = 0 ,
+        player_level = player_lv,
         player_lv                                = 1000 ,
         player_exp                               = 1001 ,
         player_coin                              = 1002 ,

@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int ret { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -91,6 +92,7 @@ namespace com.elvitix.mo.message {
     public bool HasRewardMsg {
       get { return hasRewardMsg; }
     }
+    public global::com.elvitix.mo.message.RewardMsg rewardMsg { get { return RewardMsg; } set { RewardMsg = value; } }
     public global::com.elvitix.mo.message.RewardMsg RewardMsg {
       get { return rewardMsg_; }
       set { SetRewardMsg(value); }
@@ -280,6 +282,7 @@ namespace com.elvitix.mo.message {
     public bool HasNestIndex {
       get { return hasNestIndex; }
     }
+    public int nestIndex { get { return NestIndex; } set { NestIndex = value; } }
     public int NestIndex {
       get { return nestIndex_; }
       set { SetNestIndex(value); }
@@ -292,6 +295,7 @@ namespace com.elvitix.mo.message {
     public bool HasNestState {
       get { return hasNestState; }
     }
+    public int nestState { get { return NestState; } set { NestState = value; } }
     public int NestState {
       get { return nestState_; }
       set { SetNestState(value); }
@@ -397,6 +401,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int ret { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -522,6 +527,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int ret { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }

@@ -243,6 +243,7 @@ namespace com.elvitix.mo.message {
     public bool HasState {
       get { return hasState; }
     }
+    public int state { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }
@@ -531,6 +532,7 @@ namespace com.elvitix.mo.message {
     public bool HasRunisUID {
       get { return hasRunisUID; }
     }
+    public string runisUid { get { return RunisUID; } set { RunisUID = value; } }
     public string RunisUID {
       get { return runisUID_; }
       set { SetRunisUID(value); }
@@ -1157,6 +1159,8 @@ namespace com.elvitix.mo.message {
     public bool HasPid {
       get { return hasPid; }
     }
+    public int our { get { return Pid; } set { Pid = value; } }
+    public int playerId { get { return Pid; } set { Pid = value; } }
     public int Pid {
       get { return pid_; }
       set { SetPid(value); }
@@ -1172,6 +1176,7 @@ namespace com.elvitix.mo.message {
     public bool HasTotalHurt {
       get { return hasTotalHurt; }
     }
+    public int playerHor { get { return TotalHurt; } set { TotalHurt = value; } }
     public int TotalHurt {
       get { return totalHurt_; }
       set { SetTotalHurt(value); }
@@ -1202,6 +1207,8 @@ namespace com.elvitix.mo.message {
     public bool HasState {
       get { return hasState; }
     }
+    public int playerState { get { return State; } set { State = value; } }
+    public int oux { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }
@@ -1347,6 +1354,7 @@ namespace com.elvitix.mo.message {
     public bool HasState {
       get { return hasState; }
     }
+    public int state { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }
