@@ -818,6 +818,7 @@ namespace com.elvitix.mo.message {
     public bool HasRoomInfo {
       get { return _hasRoomInfo; }
     }
+    public com.elvitix.mo.message.ArenaRoomInfo ip { get { return roomInfo; } set { roomInfo = value; } }
     public com.elvitix.mo.message.ArenaRoomInfo roomInfo {
       get { return roomInfo_; }
       set { SetRoomInfo(value); }
@@ -829,6 +830,7 @@ namespace com.elvitix.mo.message {
     public bool HasArenaToken {
       get { return _hasArenaToken; }
     }
+    public string port { get { return arenaToken; } set { arenaToken = value; } }
     public string arenaToken {
       get { return arenaToken_; }
       set { SetArenaToken(value); }

@@ -525,6 +525,8 @@ namespace com.elvitix.mo.message {
       get { return hasCmd; }
     }
     public int cmd { get { return Cmd; } set { Cmd = value; } }
+    public int action_id { get { return Cmd; } set { Cmd = value; } }
+    public int CommandType { get { return Cmd; } set { Cmd = value; } }
     public int Cmd {
       get { return Cmd_; }
       set { SetCmd(value); }
@@ -563,6 +565,7 @@ namespace com.elvitix.mo.message {
     public bool HasSeatID {
       get { return hasSeatID; }
     }
+    public int pid { get { return SeatID; } set { SeatID = value; } }
     public int SeatID {
       get { return SeatID_; }
       set { SetSeatID(value); }
@@ -578,6 +581,7 @@ namespace com.elvitix.mo.message {
     public bool HasActorID {
       get { return hasActorID; }
     }
+    public int target_id { get { return ActorID; } set { ActorID = value; } }
     public int ActorID {
       get { return ActorID_; }
       set { SetActorID(value); }

@@ -54,6 +54,8 @@ namespace com.elvitix.mo.message
     public bool HasItemID {
       get { return hasItemID; }
     }
+    public int bonusId { get { return ItemID; } set { ItemID = value; } }
+    public int boxId { get { return ItemID; } set { ItemID = value; } }
     public int ItemID {
       get { return itemID_; }
       set { SetItemID(value); }
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message
     public bool HasHelpNum {
       get { return hasHelpNum; }
     }
+    public int mRemainBonusTime { get { return HelpNum; } set { HelpNum = value; } }
     public int HelpNum {
       get { return helpNum_; }
       set { SetHelpNum(value); }
@@ -75,6 +78,7 @@ namespace com.elvitix.mo.message
       helpNum_ = value;
     }
 
+    public scg::IList<global::com.elvitix.mo.message.CoopBoxHelprs> details { get { return InvitesList; } }
     public scg::IList<global::com.elvitix.mo.message.CoopBoxHelprs> InvitesList {
       // The view is read-only. Adding must go through AddInvites, so removing or replacing items
       // is not offered.

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
             hittotal_=value;
         }
         public bool HasHp{get{return hasHp;}}
+        public long lGangHpRight { get { return Hp; } set { Hp = value; } }
         public long Hp{get{return hp_;}set{SetHp(value);}
         }
         public void SetHp(long value) {
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message {
             gangContri_=value;
         }
         public bool HasMyHp{get{return hasMyHp;}}
+        public long lGangHpLeft { get { return MyHp; } set { MyHp = value; } }
         public long MyHp{get{return myHp_;}set{SetMyHp(value);}
         }
         public void SetMyHp(long value) {

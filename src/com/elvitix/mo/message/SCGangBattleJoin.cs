@@ -5,6 +5,7 @@ namespace com.elvitix.mo.message {
     [System.Serializable]
     public class SCGangBattleJoin : PacketDistributed {
         public bool HasStatus{get{return hasStatus;}}
+        public int iResult { get { return Status; } set { Status = value; } }
         public int Status{get{return status_;}
         set {
             SetStatus(value);
@@ -14,8 +15,10 @@ namespace com.elvitix.mo.message {
             hasStatus=true;
             status_=value;
         }
+        public IList<int> iJoinerGangId { get { return DestroyList; } }
         public IList<int> DestroyList{get{return pbc::Lists.AsReadOnly<int>(destroy_);}}
         
+        public int iJoinCount { get { return DestroyCount; } }
         public int DestroyCount{get {
             return destroy_.Count;
         }
@@ -29,6 +32,7 @@ namespace com.elvitix.mo.message {
             destroy_.Add(value);
         }
         
+        public IList<GangBattleVoteInfo> objVoteInfo { get { return VoteinfoList; } }
         public IList<GangBattleVoteInfo> VoteinfoList{get{return pbc::Lists.AsReadOnly<GangBattleVoteInfo>(voteinfo_);}}
         
         public int VoteinfoCount{get {
@@ -44,6 +48,7 @@ namespace com.elvitix.mo.message {
         }
         
         public bool HasIsvote{get{return hasIsvote;}}
+        public int iIsBuyState { get { return Isvote; } set { Isvote = value; } }
         public int Isvote{get{return isvote_;}
         set {
             SetIsvote(value);
@@ -53,8 +58,10 @@ namespace com.elvitix.mo.message {
             hasIsvote=true;
             isvote_=value;
         }
+        public IList<int> iVotedCityId { get { return HoldcityList; } }
         public IList<int> HoldcityList{get{return pbc::Lists.AsReadOnly<int>(holdcity_);}}
         
+        public int iVotedCount { get { return HoldcityCount; } }
         public int HoldcityCount{get {
             return holdcity_.Count;
         }
@@ -68,6 +75,7 @@ namespace com.elvitix.mo.message {
         }
         
         public bool HasLeadervoting{get{return hasLeadervoting;}}
+        public int iMyGangId { get { return Leadervoting; } set { Leadervoting = value; } }
         public int Leadervoting{get{return leadervoting_;}set{SetLeadervoting(value);}
         }
         public void SetLeadervoting(int value) {

@@ -68,6 +68,7 @@ public	const	int		 NAME = 9;
 		public bool HasMyFeteNum {
 			get { return hasMyFeteNum; }
 		}
+		public int painkilled { get { return MyFeteNum; } set { MyFeteNum = value; } }
 		public int MyFeteNum {
 			get { return myFeteNum_; }
 			set { SetMyFeteNum (value); }
@@ -81,6 +82,7 @@ public	const	int		 NAME = 9;
 		public bool HasBuff {
 			get { return hasBuff; }
 		}
+		public int juejing { get { return Buff; } set { Buff = value; } }
 		public int Buff {
 			get { return buff_; }
 			set { SetBuff (value); }
@@ -98,6 +100,7 @@ public	const	int		 NAME = 9;
 		public bool HasMyClearNum {
 			get { return hasMyClearNum; }
 		}
+		public int tollgateclclear { get { return MyClearNum; } set { MyClearNum = value; } }
 		public int MyClearNum {
 			get { return myClearNum_; }
 			set { SetMyClearNum (value); }
@@ -111,6 +114,7 @@ public	const	int		 NAME = 9;
 		public bool HasYetClearNestIndex {
 			get { return hasYetClearNestIndex; }
 		}
+		public int layerindex { get { return YetClearNestIndex; } set { YetClearNestIndex = value; } }
 		public int YetClearNestIndex {
 			get { return yetClearNestIndex_; }
 			set { SetYetClearNestIndex (value); }
@@ -138,10 +142,12 @@ public	const	int		 NAME = 9;
 		 * 我消灭当前层时已领取的奖励序号
 		 *
 		 */
+		public IList<int> nestRewardindex { get { return MyYetGetRewardIndexList; } }
 		public IList<int> MyYetGetRewardIndexList {
 			// Callers get a read-only view and must add entries through AddMyYetGetRewardIndex.
 			get { return Lists.AsReadOnly(myYetGetRewardIndex_); }
 		}
+		public int GetNestRewardindexLength { get { return MyYetGetRewardIndexCount; } }
 		public int MyYetGetRewardIndexCount {
 			get { return myYetGetRewardIndex_.Count; }
 		}
@@ -167,9 +173,11 @@ public	const	int		 NAME = 9;
 		}
 		
 		
+		public IList<string> items { get { return NameList; } }
 		public IList<string> NameList {
 			get { return Lists.AsReadOnly(name_); }
 		}
+		public int itemlength { get { return NameCount; } }
 		public int NameCount {
 			get { return name_.Count; }
 		}

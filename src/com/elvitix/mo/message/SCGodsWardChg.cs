@@ -59,11 +59,13 @@ namespace com.elvitix.mo.message {
       hasRetcode = true;
       retcode_1 = value;
     }
+    public IList<AttStruct> attrs { get { return AttsList; } }
     public IList<AttStruct> AttsList {
       get {
         return Lists.AsReadOnly(atts_2);
       }
     }
+    public int attrCount { get { return AttsCount; } }
     public int AttsCount {
       get {
         return atts_2.Count;
@@ -72,6 +74,7 @@ namespace com.elvitix.mo.message {
     public AttStruct GetAtts(int index) {
       return atts_2[index];
     }
+    public IList<SDataStruct> taskDatas { get { return SdatasList; } }
     public IList<SDataStruct> SdatasList {
       get {
         return Lists.AsReadOnly(sdatas_3);
@@ -90,6 +93,7 @@ namespace com.elvitix.mo.message {
         return hasBrInfo;
       }
     }
+    public BRInfo warSituation { get { return BrInfo; } set { BrInfo = value; } }
     public BRInfo BrInfo {
       get {
         return brinfo_4;
@@ -109,6 +113,7 @@ namespace com.elvitix.mo.message {
         return hasMInfo;
       }
     }
+    public RankNode myRankInfo { get { return MInfo; } set { MInfo = value; } }
     public RankNode MInfo {
       get {
         return minfo_5;
@@ -128,6 +133,7 @@ namespace com.elvitix.mo.message {
         return hasVcr;
       }
     }
+    public SCBattleRecord battleRecord { get { return Vcr; } set { Vcr = value; } }
     public SCBattleRecord Vcr {
       get {
         return vcr_6;

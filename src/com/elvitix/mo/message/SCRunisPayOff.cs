@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int err_code { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -32,6 +33,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRunisUID {
 			get { return hasRunisUID; }
 		}
+		public string type { get { return RunisUID; } set { RunisUID = value; } }
 		public string RunisUID {
 			get { return runisUID_; }
 			set { SetRunisUID(value); }
@@ -50,6 +52,7 @@ namespace com.elvitix.mo.message {
 		public bool HasReward {
 			get { return hasReward; }
 		}
+		public RewardMsg rewards { get { return Reward; } set { Reward = value; } }
 		public RewardMsg Reward {
 			get { return reward_; }
 			set { SetReward(value); }

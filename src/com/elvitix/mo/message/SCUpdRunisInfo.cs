@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -39,6 +40,7 @@ namespace com.elvitix.mo.message {
     public bool HasRunisUID {
       get { return hasRunisUID; }
     }
+    public string type { get { return RunisUID; } set { RunisUID = value; } }
     public string RunisUID {
       get { return runisUID_; }
       set { SetRunisUID(value); }
@@ -54,6 +56,7 @@ namespace com.elvitix.mo.message {
     public bool HasRunisInfo {
       get { return hasRunisInfo; }
     }
+    public RunisInfo info { get { return RunisInfo; } set { RunisInfo = value; } }
     public RunisInfo RunisInfo {
       get { return runisInfo_; }
       set { SetRunisInfo(value); }

@@ -156,6 +156,8 @@ namespace com.elvitix.mo.message {
     public bool HasGoodsId {
       get { return hasGoodsId; }
     }
+    public int goodsIndexId { get { return GoodsId; } set { GoodsId = value; } }
+    public int goodId { get { return GoodsId; } set { GoodsId = value; } }
     public int GoodsId {
       get { return goodsId_; }
       set { SetGoodsId(value); }
@@ -167,6 +169,8 @@ namespace com.elvitix.mo.message {
     public bool HasSpecialAtt {
       get { return hasSpecialAtt; }
     }
+    public int shopGoodsId { get { return SpecialAtt; } set { SpecialAtt = value; } }
+    public int specialId { get { return SpecialAtt; } set { SpecialAtt = value; } }
     public int SpecialAtt {
       get { return specialAtt_; }
       // Sets SpecialAtt and its has-flag despite the method name.
@@ -176,9 +180,11 @@ namespace com.elvitix.mo.message {
       hasSpecialAtt = true;
       specialAtt_ = value;
     }
+    public scg::IList<global::com.elvitix.mo.message.AttStruct> shopAttr { get { return AttValuesList; } }
     public scg::IList<global::com.elvitix.mo.message.AttStruct> AttValuesList {
       get { return pbc::Lists.AsReadOnly<global::com.elvitix.mo.message.AttStruct>(attValues_); }
     }
+    public int attCounter { get { return AttValuesCount; } }
     public int AttValuesCount {
       get { return attValues_.Count; }
     }

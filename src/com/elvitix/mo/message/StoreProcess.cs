@@ -54,6 +54,7 @@ namespace com.elvitix.mo.message {
     public IList<global::com.elvitix.mo.message.AttStruct> PlayerAttArrayList {
       get { return pbc::Lists.AsReadOnly(playerAttArray_); }
     }
+    public int playerAttCount { get { return PlayerAttArrayCount; } }
     public int PlayerAttArrayCount {
       get { return playerAttArray_.Count; }
     }
@@ -71,6 +72,7 @@ namespace com.elvitix.mo.message {
     public IList<global::com.elvitix.mo.message.ItemInfo> ItemInfoArrayList {
       get { return pbc::Lists.AsReadOnly(itemInfoArray_); }
     }
+    public int itemCount { get { return ItemInfoArrayCount; } }
     public int ItemInfoArrayCount {
       get { return itemInfoArray_.Count; }
     }
@@ -85,6 +87,7 @@ namespace com.elvitix.mo.message {
     public IList<global::com.elvitix.mo.message.EquipmentInfo> EquipmentInfoArrayList {
       get { return pbc::Lists.AsReadOnly(equipmentInfoArray_); }
     }
+    public int equipmentCount { get { return EquipmentInfoArrayCount; } }
     public int EquipmentInfoArrayCount {
       get { return equipmentInfoArray_.Count; }
     }
@@ -96,9 +99,11 @@ namespace com.elvitix.mo.message {
     }
 
     private PopsicleList<global::com.elvitix.mo.message.SDataStruct> statistic_ = new PopsicleList<global::com.elvitix.mo.message.SDataStruct> ();
+    public IList<global::com.elvitix.mo.message.SDataStruct> updTask { get { return StatisticList; } }
     public IList<global::com.elvitix.mo.message.SDataStruct> StatisticList {
       get { return pbc::Lists.AsReadOnly(statistic_); }
     }
+    public int updTaskCount { get { return StatisticCount; } }
     public int StatisticCount {
       get { return statistic_.Count; }
     }
@@ -114,6 +119,7 @@ namespace com.elvitix.mo.message {
     public IList<global::com.elvitix.mo.message.ArtifactInfo> ArtifactInfoList {
       get { return pbc::Lists.AsReadOnly(artifactInfo_); }
     }
+    public int artifactCount { get { return ArtifactInfoCount; } }
     public int ArtifactInfoCount {
       get { return artifactInfo_.Count; }
     }

@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
     public bool HasRoomID {
       get { return hasRoomID; }
     }
+    public string mRoomIndex { get { return RoomID; } set { RoomID = value; } }
     public string RoomID {
       get { return roomID_; }
       set { SetRoomID(value); }
@@ -57,6 +58,7 @@ namespace com.elvitix.mo.message {
     public bool HasYourSeatID {
       get { return hasYourSeatID; }
     }
+    public int mModulePrefix { get { return YourSeatID; } set { YourSeatID = value; } }
     public int YourSeatID {
       get { return yourSeatID_; }
       set { SetYourSeatID(value); }
@@ -76,6 +78,7 @@ namespace com.elvitix.mo.message {
     public bool HasCptInfo {
       get { return hasCptInfo; }
     }
+    public ChgInfo mChgInfo { get { return CptInfo; } set { CptInfo = value; } }
     public ChgInfo CptInfo {
       get { return cptInfo_; }
       set { SetCptInfo(value); }
@@ -91,6 +94,7 @@ namespace com.elvitix.mo.message {
     public bool HasCptLineup {
       get { return hasCptLineup; }
     }
+    public HeroLineup mHero { get { return CptLineup; } set { CptLineup = value; } }
     public HeroLineup CptLineup {
       get { return cptLineup_; }
       set { SetCptLineup(value); }
@@ -103,9 +107,11 @@ namespace com.elvitix.mo.message {
     public const int RobotLineupIDFieldNumber = 6;
     private bool hasRobotLineupID;
     private int robotLineupID_;
+    public bool mIsRobot { get { return HasRobotLineupID; } }
     public bool HasRobotLineupID {
       get { return hasRobotLineupID; }
     }
+    public int mRobotId { get { return RobotLineupID; } set { RobotLineupID = value; } }
     public int RobotLineupID {
       get { return robotLineupID_; }
       set { SetRobotLineupID(value); }
@@ -882,6 +888,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<BaseActions> Base_actionList {
       get { return pbc::Lists.AsReadOnly(baseAction_); }
     }
+    public int base_actionListCount { get { return Base_actionCount; } }
     public int Base_actionCount {
       get { return baseAction_.Count; }
     }
@@ -898,6 +905,8 @@ namespace com.elvitix.mo.message {
     public bool HasCounter {
       get { return hasCounter; }
     }
+    public int ticks { get { return Counter; } set { Counter = value; } }
+    public int time { get { return Counter; } set { Counter = value; } }
     public int Counter {
       get { return counter_; }
       set { SetCounter(value); }
@@ -910,9 +919,11 @@ namespace com.elvitix.mo.message {
     public const int arena_timeFieldNumber = 3;
     private bool hasArena_time;
     private int arena_time_;
+    public bool have_battleTime { get { return HasArena_time; } }
     public bool HasArena_time {
       get { return hasArena_time; }
     }
+    public int battleTime { get { return Arena_time; } set { Arena_time = value; } }
     public int Arena_time {
       get { return arena_time_; }
       set { SetArena_time(value); }

@@ -1309,6 +1309,7 @@ namespace com.elvitix.mo.message {
     public bool HasBossID {
       get { return hasBossID; }
     }
+    public int id { get { return BossID; } set { BossID = value; } }
     public int BossID {
       get { return bossID_; }
       set { SetBossID(value); }
@@ -1321,9 +1322,11 @@ namespace com.elvitix.mo.message {
     public const int DifFieldNumber = 2;
     private bool hasDif;
     private int dif_;
+    public bool hasBoss { get { return HasDif; } }
     public bool HasDif {
       get { return hasDif; }
     }
+    public int boss { get { return Dif; } set { Dif = value; } }
     public int Dif {
       get { return dif_; }
       set { SetDif(value); }
@@ -1367,9 +1370,11 @@ namespace com.elvitix.mo.message {
     public const int FirstKillerFieldNumber = 5;
     private bool hasFirstKiller;
     private int firstKiller_;
+    public bool hasFirst { get { return HasFirstKiller; } }
     public bool HasFirstKiller {
       get { return hasFirstKiller; }
     }
+    public int first { get { return FirstKiller; } set { FirstKiller = value; } }
     public int FirstKiller {
       get { return firstKiller_; }
       set { SetFirstKiller(value); }
