@@ -35,6 +35,11 @@ public class CoopBoxData : IData {
             get { return details; }
             set { details = value; }
         }
+
+        public List<CoopBoxHelprs> helpers { get { return details; } }
+        //宝箱进度与已邀请的成员
+        public int progress;
+        public List<int> mInviteIds = new List<int>();
     }
 
     public List<CoopBox> coopBoxHistory = new List<CoopBox>();

@@ -116,6 +116,8 @@ public class GodsWarsWindow : WindowActor
     public static int myForce;
     public static int rankChangeCount = 0;
     public static bool needRedirect = false;
+    public static int s_remainTimeMS = 0;
+    public static bool isReset = false;
 
 
     public const int RESET_COST = 503;

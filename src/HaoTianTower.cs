@@ -28,6 +28,14 @@ public class HaoTianTower : TOperateActivity
 
     public HaoTianTower() { }
 
+    public TaskState stateOfCurRole { get { return TaskState; } }
+    public int tallyCount { get { return leftCount; } }
+    //探索进度（百分比）、书页进度与探索次数，窗口读取
+    public int precess;
+    public int precessPage;
+    public int maxProecssPage;
+    public int ExploredTimes;
+
     public int id
     {
         get { return 0x42000032; }

@@ -19,6 +19,11 @@ public class MoopingUpData : IData
     public List<MoopingUpRewardData> rewards {
         get { return rewardData; }
     }
+    public List<MoopingUpRewardData> rewardDatas { get { return rewardData; } }
+    public List<MoopingUpRewardData> mRewardDatas { get { return rewardData; } }
+    //扫荡获得的金币与英雄经验
+    public int mMoney;
+    public int mExp;
 
     public override void init()
     {
@@ -35,6 +40,12 @@ public class MoopingUpData : IData
         public int hangFbId;
 
         public List<SettlementData.ItemInfo> rewards = new List<SettlementData.ItemInfo>();
+        public List<SettlementData.ItemInfo> stageRewards { get { return rewards; } }
+        public List<SettlementData.ItemInfo> itemInfos { get { return rewards; } }
+        public int mFloorId { get { return hangFbId; } set { hangFbId = value; } }
+        public int mFatigue;
+        public int exp;
+        public int coin;
 
         /// <summary>
         /// Items come before equipment, and within each group higher ItemBase quality comes first.

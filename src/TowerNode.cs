@@ -7,11 +7,13 @@ public class TowerNode : AutoBindMono {
 		position,
 		rotaion,
 		scale,
+		rotation = rotaion,
 	}
 	[System.Serializable]
 	public class Controller{
 		public string name;
 		bool m_enable;   public bool enable {get{return m_enable;}set{m_enable = value;}}
+		public bool ActiveIt {get{return m_enable;}set{m_enable = value;}}
 		
 		public AnimType type = AnimType.position;
 		public Vector3 target;
@@ -167,6 +169,8 @@ public class TowerNode : AutoBindMono {
 	}
 	
 	public virtual SkyPath.SkyNode skyNode { get { return null; } set {} }
+	public SkyPath.SkyNode node { get { return skyNode; } set { skyNode = value; } }
+	public Vector2 Size { get { return size; } }
 	
 	Color m_color;
 	Color color {

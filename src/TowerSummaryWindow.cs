@@ -20,6 +20,7 @@ public class TowerSummaryWindow : WindowActor
 	public TweenCtrl mCtrlFail;
 	public TweenCtrl mCtrlNewRecord;
 
+	public static int nextLayer = 0;				// 通关后到达的层
 	public static int timeShow = 0;					// (毫秒)要显示的时间 从Home游戏大厅外部传入
 	private bool m_bShowLevelFinish = false;		// 楼层显示完成
 	private static int m_iTimeCurShow = 0; 		// 当前时间

@@ -11,6 +11,7 @@ using ElviTix.Store;
 public class TowerWindow : WindowActor
 {
 	public const string WindowName = "TowerWindow";
+	public const string id = WindowName;
 	public override string WindowClassName {
 		get { return WindowName; }
 	}
