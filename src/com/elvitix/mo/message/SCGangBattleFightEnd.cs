@@ -3,6 +3,9 @@ namespace com.elvitix.mo.message {
     [System.Serializable]
     public class SCGangBattleFightEnd : PacketDistributed {
         public bool HasSuccess{get{return hasSuccess;}}
+        public int retCode { get { return Success; } set { Success = value; } }
+        public int iResult { get { return Success; } set { Success = value; } }
+        public int m_ret { get { return Success; } set { Success = value; } }
         public int Success{get{return success_;}set{SetSuccess(value);}
         }
         public void SetSuccess(int value) {
@@ -24,6 +27,7 @@ namespace com.elvitix.mo.message {
             hittotal_=value;
         }
         public bool HasHp{get{return hasHp;}}
+        public long lGangHpRight { get { return Hp; } set { Hp = value; } }
         public long Hp{get{return hp_;}set{SetHp(value);}
         }
         public void SetHp(long value) {
@@ -45,6 +49,7 @@ namespace com.elvitix.mo.message {
             gangContri_=value;
         }
         public bool HasMyHp{get{return hasMyHp;}}
+        public long lGangHpLeft { get { return MyHp; } set { MyHp = value; } }
         public long MyHp{get{return myHp_;}set{SetMyHp(value);}
         }
         public void SetMyHp(long value) {

@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int ret { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -91,6 +92,7 @@ namespace com.elvitix.mo.message {
     public bool HasRewardMsg {
       get { return hasRewardMsg; }
     }
+    public global::com.elvitix.mo.message.RewardMsg rewardMsg { get { return RewardMsg; } set { RewardMsg = value; } }
     public global::com.elvitix.mo.message.RewardMsg RewardMsg {
       get { return rewardMsg_; }
       set { SetRewardMsg(value); }
@@ -280,6 +282,7 @@ namespace com.elvitix.mo.message {
     public bool HasNestIndex {
       get { return hasNestIndex; }
     }
+    public int nestIndex { get { return NestIndex; } set { NestIndex = value; } }
     public int NestIndex {
       get { return nestIndex_; }
       set { SetNestIndex(value); }
@@ -292,6 +295,7 @@ namespace com.elvitix.mo.message {
     public bool HasNestState {
       get { return hasNestState; }
     }
+    public int nestState { get { return NestState; } set { NestState = value; } }
     public int NestState {
       get { return nestState_; }
       set { SetNestState(value); }
@@ -397,6 +401,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int ret { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -522,6 +527,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int ret { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -676,6 +682,7 @@ namespace com.elvitix.mo.message {
     public bool HasLv {
       get { return hasLv; }
     }
+    public int ࢃ { get { return Lv; } set { Lv = value; } }
     public int Lv {
       get { return lv_; }
       set { SetLv(value); }
@@ -688,6 +695,7 @@ namespace com.elvitix.mo.message {
     public bool HasExp {
       get { return hasExp; }
     }
+    public int ota { get { return Exp; } set { Exp = value; } }
     public int Exp {
       get { return exp_; }
       set { SetExp(value); }
@@ -712,6 +720,7 @@ namespace com.elvitix.mo.message {
     public bool HasDonationIndex {
       get { return hasDonationIndex; }
     }
+    public int ࢍ { get { return DonationIndex; } set { DonationIndex = value; } }
     public int DonationIndex {
       get { return donationIndex_; }
       set { SetDonationIndex(value); }
@@ -724,6 +733,7 @@ namespace com.elvitix.mo.message {
     public bool HasBossUnlock {
       get { return hasBossUnlock; }
     }
+    public long ࡓ { get { return BossUnlock; } set { BossUnlock = value; } }
     public long BossUnlock {
       get { return bossUnlock_; }
       set { SetBossUnlock(value); }
@@ -736,6 +746,7 @@ namespace com.elvitix.mo.message {
     public bool HasBossOpen {
       get { return hasBossOpen; }
     }
+    public long osz { get { return BossOpen; } set { BossOpen = value; } }
     public long BossOpen {
       get { return bossOpen_; }
       set { SetBossOpen(value); }
@@ -748,6 +759,7 @@ namespace com.elvitix.mo.message {
     public bool HasDif {
       get { return hasDif; }
     }
+    public int ࡏ { get { return Dif; } set { Dif = value; } }
     public int Dif {
       get { return dif_; }
       set { SetDif(value); }
@@ -772,6 +784,7 @@ namespace com.elvitix.mo.message {
     public bool HasBossState {
       get { return hasBossState; }
     }
+    public int ࢯ { get { return BossState; } set { BossState = value; } }
     public int BossState {
       get { return bossState_; }
       set { SetBossState(value); }
@@ -784,6 +797,7 @@ namespace com.elvitix.mo.message {
     public bool HasDefaultOpenTime {
       get { return hasDefaultOpenTime; }
     }
+    public long ࠑ { get { return DefaultOpenTime; } set { DefaultOpenTime = value; } }
     public long DefaultOpenTime {
       get { return defaultOpenTime_; }
       set { SetDefaultOpenTime(value); }
