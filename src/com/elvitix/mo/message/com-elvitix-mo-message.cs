@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int retCode { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -37,6 +38,7 @@ namespace com.elvitix.mo.message {
     public bool HasRoomID {
       get { return hasRoomID; }
     }
+    public string mRoomIndex { get { return RoomID; } set { RoomID = value; } }
     public string RoomID {
       get { return roomID_; }
       set { SetRoomID(value); }
@@ -56,6 +58,7 @@ namespace com.elvitix.mo.message {
     public bool HasYourSeatID {
       get { return hasYourSeatID; }
     }
+    public int mModulePrefix { get { return YourSeatID; } set { YourSeatID = value; } }
     public int YourSeatID {
       get { return yourSeatID_; }
       set { SetYourSeatID(value); }
@@ -75,6 +78,7 @@ namespace com.elvitix.mo.message {
     public bool HasCptInfo {
       get { return hasCptInfo; }
     }
+    public ChgInfo mChgInfo { get { return CptInfo; } set { CptInfo = value; } }
     public ChgInfo CptInfo {
       get { return cptInfo_; }
       set { SetCptInfo(value); }
@@ -90,6 +94,7 @@ namespace com.elvitix.mo.message {
     public bool HasCptLineup {
       get { return hasCptLineup; }
     }
+    public HeroLineup mHero { get { return CptLineup; } set { CptLineup = value; } }
     public HeroLineup CptLineup {
       get { return cptLineup_; }
       set { SetCptLineup(value); }
@@ -102,9 +107,11 @@ namespace com.elvitix.mo.message {
     public const int RobotLineupIDFieldNumber = 6;
     private bool hasRobotLineupID;
     private int robotLineupID_;
+    public bool mIsRobot { get { return HasRobotLineupID; } }
     public bool HasRobotLineupID {
       get { return hasRobotLineupID; }
     }
+    public int mRobotId { get { return RobotLineupID; } set { RobotLineupID = value; } }
     public int RobotLineupID {
       get { return robotLineupID_; }
       set { SetRobotLineupID(value); }
@@ -488,6 +495,7 @@ namespace com.elvitix.mo.message {
     public bool HasMy_seat {
       get { return hasMy_seat; }
     }
+    public int reportSeatID { get { return My_seat; } set { My_seat = value; } }
     public int My_seat {
       get { return my_seat_; }
       set { SetMy_seat(value); }
@@ -499,6 +507,7 @@ namespace com.elvitix.mo.message {
 
     public const int my_hero_infoFieldNumber = 2;
     private pbc::PopsicleList<ChsHeroInfo> myHeroInfo_ = new pbc::PopsicleList<ChsHeroInfo>();
+    public scg::IList<ChsHeroInfo> my_hero { get { return My_hero_infoList; } }
     public scg::IList<ChsHeroInfo> My_hero_infoList {
       get { return pbc::Lists.AsReadOnly(myHeroInfo_); }
     }
@@ -514,6 +523,7 @@ namespace com.elvitix.mo.message {
 
     public const int his_hero_infoFieldNumber = 3;
     private pbc::PopsicleList<ChsHeroInfo> hisHeroInfo_ = new pbc::PopsicleList<ChsHeroInfo>();
+    public scg::IList<ChsHeroInfo> peer_hero { get { return His_hero_infoList; } }
     public scg::IList<ChsHeroInfo> His_hero_infoList {
       get { return pbc::Lists.AsReadOnly(hisHeroInfo_); }
     }
@@ -529,9 +539,20 @@ namespace com.elvitix.mo.message {
 
     public const int fight_actionFieldNumber = 4;
     private pbc::PopsicleList<SCFightActions> fightAction_ = new pbc::PopsicleList<SCFightActions>();
+    public scg::IList<SCFightActions> warActionsList { get { return Fight_actionList; } }
+    public scg::IList<SCFightActions> action_sets { get { return Fight_actionList; } }
+    public scg::IList<SCFightActions> fightActions { get { return Fight_actionList; } }
+    public scg::IList<SCFightActions> recordPackage { get { return Fight_actionList; } }
     public scg::IList<SCFightActions> Fight_actionList {
       get { return pbc::Lists.AsReadOnly(fightAction_); }
     }
+    public int winside { get { return Fight_actionCount; } }
+    public int actions_count { get { return Fight_actionCount; } }
+    public int round { get { return Fight_actionCount; } }
+    public int action_sets_count { get { return Fight_actionCount; } }
+    public int fight_actionListCount { get { return Fight_actionCount; } }
+    public int fightActionCount { get { return Fight_actionCount; } }
+    public int fightAction { get { return Fight_actionCount; } }
     public int Fight_actionCount {
       get { return fightAction_.Count; }
     }
@@ -548,6 +569,7 @@ namespace com.elvitix.mo.message {
     public bool HasMy_artifact {
       get { return hasMy_artifact; }
     }
+    public ArtifactInfo my_artifact { get { return My_artifact; } set { My_artifact = value; } }
     public ArtifactInfo My_artifact {
       get { return myArtifact_; }
       set { SetMy_artifact(value); }
@@ -563,6 +585,7 @@ namespace com.elvitix.mo.message {
     public bool HasHis_artifact {
       get { return hasHis_artifact; }
     }
+    public ArtifactInfo peer_artifact { get { return His_artifact; } set { His_artifact = value; } }
     public ArtifactInfo His_artifact {
       get { return hisArtifact_; }
       set { SetHis_artifact(value); }
@@ -865,6 +888,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<BaseActions> Base_actionList {
       get { return pbc::Lists.AsReadOnly(baseAction_); }
     }
+    public int base_actionListCount { get { return Base_actionCount; } }
     public int Base_actionCount {
       get { return baseAction_.Count; }
     }
@@ -881,6 +905,8 @@ namespace com.elvitix.mo.message {
     public bool HasCounter {
       get { return hasCounter; }
     }
+    public int ticks { get { return Counter; } set { Counter = value; } }
+    public int time { get { return Counter; } set { Counter = value; } }
     public int Counter {
       get { return counter_; }
       set { SetCounter(value); }
@@ -893,9 +919,11 @@ namespace com.elvitix.mo.message {
     public const int arena_timeFieldNumber = 3;
     private bool hasArena_time;
     private int arena_time_;
+    public bool have_battleTime { get { return HasArena_time; } }
     public bool HasArena_time {
       get { return hasArena_time; }
     }
+    public int battleTime { get { return Arena_time; } set { Arena_time = value; } }
     public int Arena_time {
       get { return arena_time_; }
       set { SetArena_time(value); }
