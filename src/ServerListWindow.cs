@@ -156,6 +156,12 @@ public class ServerListWindow : WindowActor
 
     private int curIndex = -1;
 
+    // A click on a page of the group list selects that page.
+    void OnGroupSelected(GameObject go)
+    {
+        OnGroupSelected(m_ServerGroups.FindActiveIndex(go));
+    }
+
     void OnGroupSelected(int index)
     {
         // Ignores a repeat click on the page already shown so the table is not rebuilt.

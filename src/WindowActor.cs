@@ -1153,6 +1153,9 @@ public class WindowActor : Window
 		get { return _statement; }
 	}
 	public WindowStatement CurStatement { get { return _statement; } }
+	protected WindowStatement windowStatement { get { return _statement; } }
+	// The window stack that moves between windows.
+	protected WindowStack jumpCmd { get { return WindowStack.instance; } }
 	// Whether the window is shown.
 	public bool Active { get { return winActive; } set { winActive = value; } }
 	public void JumpToWindow(string winName, JumpType type, WindowActor wnd = null, GameObject btn = null)
