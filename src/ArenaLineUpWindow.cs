@@ -8,6 +8,7 @@ using UnityEngine;
 public class ArenaLineUpWindow : WindowActor
 {
     public const string NAME = "ArenaLineUpWindow";
+    public const string ࢥ = NAME;
     public static ArenaLineUpWindow mInstance;
 
     public UILabel m_Timer;

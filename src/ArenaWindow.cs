@@ -9,6 +9,7 @@ using ElviTix.Store;
 using ElviTix.TableUtility;
 using Newtonsoft.Json.Linq;
 using ElviTix.Manager;
+using static MsgTip;
 public class ArenaWindow : WindowActor {
         public enum ArenaBattleState
         {

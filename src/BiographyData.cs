@@ -58,6 +58,8 @@ public class BiographyData:IData {
     
     //技能红点记录
     public List<int> remainSkillIDs = new List<int>();
+    public List<int> mBiographyNewList { get { return remainSkillIDs; } }
+    public List<Biography> BiographyList { get { return mBiographies; } }
     #endregion
     
     #region variable
@@ -385,6 +387,10 @@ public class BiographyData:IData {
         {
             get { return curCFlagID; }
         }
+        public int EventID
+        {
+            get { return curCFlagID; }
+        }
         public int mnp
         {
             get { return curCFlagID; }
@@ -416,6 +422,12 @@ public class BiographyData:IData {
         {
             get { return curActiveType; }
         }
+        public int skill
+        {
+            get { return curActiveType; }
+        }
+        //已走过的路线数
+        public int EvenNum;
         public int defeatTime;
         public int m_curComment;
         public int m_satisfyval;

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class BiographyInformation : MonoBehaviour
 {
+    //在列表中的顺序
+    public int m_InitOrder;
     [System.NonSerialized]
     public int CurToggleId;
     bool isRegister = false;

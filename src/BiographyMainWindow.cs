@@ -13,6 +13,7 @@ public partial class BiographyMainWindow : WindowActor
     /// 0 为旅途列表   1 为章节详情  2 为章节选择
     /// </summary>
     public static int OrigState = 0;
+    public static int m_Type { get { return OrigState; } set { OrigState = value; } }
 
 	public Transform m_BiogList;
 	public GridSupport m_GridSupport;
@@ -21,6 +22,7 @@ public partial class BiographyMainWindow : WindowActor
     /// 章节详情
     /// </summary>
     public Transform m_BiogDetails;
+    public Transform mContent { get { return m_BiogDetails; } }
 	public Transform m_BiogDetailsBg;
 	public UILabel m_ChapterNumber;
 	public UILabel[] m_Descs;

@@ -185,6 +185,7 @@ public class BiographyManager
     public BiographyData.Biography m_Biography
     {
         get { return curBiogData; }
+        set { curBiogData = value; }
     }
     public BiographyData.Biography curBiography
     {

@@ -37,6 +37,11 @@ public class CoopBoxData : IData {
         }
 
         public List<CoopBoxHelprs> helpers { get { return details; } }
+        public new IData.OnDataChanged OnDataChanged
+        {
+            get { return onDataChanged; }
+            set { onDataChanged = value; }
+        }
         //宝箱进度与已邀请的成员
         public int progress;
         public List<int> mInviteIds = new List<int>();

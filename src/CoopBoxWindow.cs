@@ -53,6 +53,7 @@ public class CoopBoxWindow : WindowActor
     /// id.
     /// </summary>
     public int _boxId;
+    public int dataId { get { return _boxId; } set { _boxId = value; } }
 
     // Use this for initialization
 

@@ -46,6 +46,7 @@ public class DispatchWindow : WindowActor
 	private int m_oldVit;
 	private int m_TotalVit;
 	public static bool m_DispatchLevelUp = false;
+	public static bool needShowLevel { get { return m_DispatchLevelUp; } set { m_DispatchLevelUp = value; } }
 	public static int m_DispatchLevelUpNum = 0;
 	public ButtonAgent m_LevelUp;
 	public UILabel m_LabelOld;

@@ -64,6 +64,15 @@ using com.elvitix.mo.message;
         {
             get { return heroId; }
         }
+
+        public int lvl
+        {
+            get { return level; }
+        }
+
+        //结算时的经验
+        public int exp;
+        public int curExp;
     }
 
     public enum FBState
@@ -87,6 +96,7 @@ using com.elvitix.mo.message;
     public enum FBEvent
     {
         mopping_up = 6,
+        mopping_up_has_rest = 7,
     }
 
     //章节信息
@@ -97,6 +107,7 @@ using com.elvitix.mo.message;
             Normal,
             LostChapter,
         }
+        public int id;
         public int type;
         public string vedioName;
     }
@@ -109,6 +120,7 @@ using com.elvitix.mo.message;
         set { curDungeonId = value; }
     }
     public MyInt curCopyID { get { return curDungeonId; } }
+    public MyInt dungeonId { get { return curDungeonId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }
     public MyInt m_CopyBattleType { get { return curDungeonId; } }
     public MyInt currInstanceID
@@ -160,6 +172,11 @@ using com.elvitix.mo.message;
         get { return onDataChanged; }
         set { onDataChanged = value; }
     }
+    public IData.OnDataChanged FbListChanged
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
     public IData.OnDataChanged dataChanged
     {
         get { return onDataChanged; }
@@ -198,6 +215,13 @@ using com.elvitix.mo.message;
     public bool delayShowUnlockFB;
     public bool bSitcomReview;
     public bool moy;
+    public bool requireRuinsUnlockHint;
+    public bool refreshFBOpenState;
+    public int fightzoneID;
+    public int fType;
+    public int currentDungeonsId;
+    public int curSceneId;
+    public long monsterFBOpenTime;
 
     public List<HeroInfo> heroList
     {

@@ -19,6 +19,12 @@ public class FightFBWindow : WindowActor
 	//map botton
 	public ButtonAgent fripremap;
 	public ButtonAgent tonextmap;
+	public ButtonAgent _rightBt { get { return tonextmap; } }
+	//各类关卡图标的模板
+	public GameObject _normalItem;
+	public GameObject _missionItem;
+	public GameObject _hellItem;
+	public GameObject _starItem;
 	
 	//map button group
 	public ButtonAgent bt_normal;

@@ -7,6 +7,10 @@ using ElviTix.TableUtility;
 //天神战报
 public class GodsWarsChartsWindow : WindowActor
 {
+    //自己的公会、战力与排名
+    public static string myGuildName;
+    public static int myForce;
+    public static int myRank;
     public RealTimeGrid RealTimeGrid_List;
     public UILabel Label_NamePlayer;
     public UILabel Label_Rank;

@@ -24,6 +24,9 @@ public class GodsWarsSummary : WindowActor
     public ButtonAgent mBtnBack;
 
     public static int mOldPoints;
+    //开战前的排名与关注的对手
+    public static int RankBeforeWar;
+    public static string sFocusEnemyName;
     public static int mNewPoints;
 
     int mResult;

@@ -15,6 +15,11 @@ public class PainkillWindow : WindowAdapter
         }
     }
 
+    public static string ࠕ
+    {
+        get { return PainkillIsWin; }
+    }
+
     public static string PainkillRule
     {
         get

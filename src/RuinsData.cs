@@ -332,7 +332,11 @@ public class RuinsData : IData
 
     public String mRuinsID { get { return UID; } }
     public String ruinsId { get { return UID; } }
-    public String uniqueTag { get { return UID; } }
+    public String uniqueTag
+    {
+        get { return UID; }
+        set { UID = value; }
+    }
     public String runId { get { return UID; } }
     public String mpm
     {
@@ -388,6 +392,11 @@ public class RuinsData : IData
     public List<int> mlistinvid = new List<int>();
 
     public IData.OnDataChanged OnDataChangedEvent
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
+    public new IData.OnDataChanged OnDataChanged
     {
         get { return onDataChanged; }
         set { onDataChanged = value; }

@@ -51,6 +51,7 @@ public class StarMap : MonoBehaviour
     private float m_scale_offset;
 
     private List<StarItem> mListStarItem = new List<StarItem>();
+    public List<StarItem> m_listStar { get { return mListStarItem; } }
     public List<StarItem> starItems
     {
         get { return mListStarItem; }

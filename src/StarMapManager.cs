@@ -249,6 +249,11 @@ public class StarMapManager
 		g_showAttPercentIncrease = TableManager.GetInstance().GetData<Dictionary>(120167).context;
 	}
 
+	public static void SelectStar(int starid)
+	{
+		SelectStar(starid, null);
+	}
+
 	public static void SelectStar(int starid, StarItem item)
 	{
 		if (starid == g_nCurSelectStarId)

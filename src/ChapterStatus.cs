@@ -1,0 +1,10 @@
+/// <summary>
+/// A copy's status as FightFBWindow compares it: unlocked, or cleared with at least one star
+/// (the values of FBData.FBState).
+/// </summary>
+public enum ChapterStatus
+{
+    ChapterLock = FBData.FBState.Lock,
+    ChapterUnlock = FBData.FBState.Unlock,
+    ChapterClear = FBData.FBState.Star1,
+}
