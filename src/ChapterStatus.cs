@@ -4,7 +4,7 @@
 /// </summary>
 public enum ChapterStatus
 {
-    ChapterLock = FBData.FBState.Lock,
-    ChapterUnlock = FBData.FBState.Unlock,
-    ChapterClear = FBData.FBState.Star1,
+    ChapterLock = 0,
+    ChapterUnlock = 1,
+    ChapterClear = 3,
 }

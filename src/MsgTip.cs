@@ -6,9 +6,9 @@ public class MsgTip
 {
     public enum BtnMsgResult
     {
-        Normal = MsgCenter.BtnID.no,
-        Bt2 = MsgCenter.BtnID.yes,
-        Cancel = MsgCenter.BtnID.cancel,
-        Ok = MsgCenter.BtnID.ok,
+        Normal = 0,
+        Bt2 = 1,
+        Cancel = 2,
+        Ok = 3,
     }
 }
