@@ -30,6 +30,9 @@ public class DialogDisplay : AutoBindMono
 
     private List<ButtonAgent> m_BtnBuffer = new List<ButtonAgent>();
 
+    // The tween that shows and hides the dialog, on the dialog itself.
+    public TweenCtrl dlgTweener { get { return GetComponent<TweenCtrl>(); } }
+
     public void UpdateDialog(MsgCenter.MsgDialog msg, UIEventListener.VoidDelegate btn_reciever)
     {
         if (msg == null)

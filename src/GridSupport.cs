@@ -135,6 +135,18 @@ public class GridSupport : UIWidgetContainer {
 	public GridSupport m_RealTimeGrid { get { return this; } }
 	public GridSupport mScrollScaleIcon { get { return this; } }
 	// Shown by callers when the grid holds no item; a flag callers set to hold refreshes.
+	public GameObject mNoneTip { get { return emptyObject; } }
+	public GameObject mEmptyObject { get { return emptyObject; } }
+	public UIEventListener.VoidDelegate gridClickFun { get { return clickListener; } set { clickListener = value; } }
+	public UIEventListener.VoidDelegate OnClickCallback { get { return clickListener; } set { clickListener = value; } }
+	public RealTimeGrid.ItemListener onItemSelect { get { return SelectListener; } set { SelectListener = value; } }
+	public GridItem selection { get { return SelectedItem; } }
+	public GridItem mCurItem { get { return SelectedItem; } }
+	public GridItem SelectedData { get { return SelectedItem; } }
+	public int index { get { return SelectedIndex; } }
+	public int itemLength { get { return ActiveCount; } }
+	public int MaxCount { get { return ActiveCount; } }
+	public GameObject ScrollViewItemPrefab { get { return itemTemplate as GameObject; } }
 	public GameObject emptyObject;
 	public bool mNeedUpdate;
 	

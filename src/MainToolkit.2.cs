@@ -73,6 +73,9 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 	public static UIParamsPool m_cacheParam { get { return qpt; } }
 	public static UIParamsPool Value { get { return qpt; } }
 	public static UIParamsPool GetInstance() { return qpt; }
+	public static UIParamsPool s_instance { get { return qpt; } }
+	// The named values a message is being shown with (MsgLang.Params), read before the pool's own.
+	public Dictionary<string, object> context { get { return ࡳ; } set { ࡳ = value; } }
 
 	public void Clear()
 	{

@@ -32,6 +32,13 @@ public class MoDateUtil {
 	public static DateTime getZoneCurrentTime() { return worldTime; }
 	public static DateTime GetSerTime() { return worldTime; }
 	public static long CurrentTimeMillis { get { return JDateTime.utcNow.millisecond; } }
+	public static DateTime BASE_TIME { get { return worldTime; } }
+	public static DateTime baseDate { get { return worldTime; } }
+	public static DateTime JudgementTime { get { return worldTime; } }
+	public static long ServerTimeDefault { get { return CurrentTimeMillis; } }
+	public static long _mCurServTimestamp { get { return CurrentTimeMillis; } }
+	// The start of Unix time, in the local time that dates are shown in.
+	public static DateTime Epoch { get { return JDateTime.s1970.localDateTime; } }
 
 	public static DateTime NextWorkDay(DateTime dateTime) {
 		switch (dateTime.DayOfWeek) {

@@ -599,6 +599,14 @@ public class MsgCenter
         public float time { get { return m_time; } }
 
 		public string playTweenFilter { get { return m_FlyIn; } }
+		// Under the names the notification display uses.
+		public System.Type Type { get { return m_type; } }
+		public string Content { get { return m_Content; } }
+		public bool IsPrefab { get { return hasPrefab; } }
+		public string ResName { get { return m_Prefab; } }
+		public bool HasIcon { get { return hasFlyWord; } }
+		public string IconName { get { return m_FlyWord; } }
+		public bool IsLabel { get { return m_Override; } }
 
 		public string backTweenFileter { get { return m_FlyOut; } }
     }

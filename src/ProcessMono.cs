@@ -129,6 +129,12 @@ public class ProcessMono : MonoBehaviour {
 		set{ m_strCustomProcess = value; }
 	}
 	
+	public object ProcArg { get { return cacheData; } set { cacheData = value; } }
+	public object attachment { get { return cacheData; } set { cacheData = value; } }
+	// Steps that a process's own function marks: its real work begun, its work ended.
+	public bool begining;
+	public bool isEnd;
+
 	public object cacheData {
 		get{ return m_objCacheData; } 
 		set{ m_objCacheData = value; }

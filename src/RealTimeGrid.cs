@@ -3325,5 +3325,8 @@ public class RealTimeGrid : MonoBehaviour
         /// 相应视图的格子
         /// </summary>
         public GridItem item;
+        public uint uid { get { return key; } }
+        public uint itemID { get { return key; } }
+        public int listIndex { get { return cellIndex; } }
     }
 }

@@ -62,6 +62,12 @@ using ElviTix;
        public DateTime serverTime { get { return ServerDateTime; } }
        public long serverTimeTick { get { return RawTicks; } }
        public long currentTimeTick { get { return RawTicks; } }
+       public DateTime servertime_ { get { return ServerDateTime; } }
+       public long nowTime { get { return Millisecond; } }
+       public long currentMillis { get { return Millisecond; } }
+       public long mServerTime { get { return Millisecond; } }
+       public long ࢆ { get { return Millisecond; } }
+       public long getTimer() { return Millisecond; }
 
        //返回从1970到现在的毫秒数
        public long Millisecond

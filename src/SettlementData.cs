@@ -131,6 +131,12 @@ public class SettlementData : IData
         public int playerExp { get { return Exp; } set { Exp = value; } }
         public int gold { get { return Coin; } set { Coin = value; } }
         public int m_StrMoney { get { return Coin; } }
+        public bool m_IsWin { get { return finish; } set { finish = value; } }
+        // Whether the settlement screen still owes the monster-copy and ruins-copy notices, and
+        // whether a replay was asked for.
+        public bool showMonsterFbMsg;
+        public bool showRuinsFbMsg;
+        public bool isReqVedio;
         public int playerExpLv { get { return PlayerLv; } }
 
         public SettlementData()

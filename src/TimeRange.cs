@@ -179,6 +179,20 @@ public struct TimeRange
         }
     }
 
+    // Under the names callers use: the bounds of the whole range, whether it never ends, whether
+    // it repeats in periods, its description.
+    public DateTime time { get { return start; } }
+    public DateTime startTime { get { return start; } }
+    public DateTime dueTime { get { return start; } }
+    public DateTime endTime { get { return end; } }
+    public DateTime maxRange { get { return end; } }
+    public DateTime hideTime { get { return end; } }
+    public DateTime newStartTime { get { return end; } }
+    public bool anytime { get { return IsInfinite; } }
+    public bool hasLast { get { return !IsFixTime; } }
+    public bool multiMode { get { return !IsFixTime; } }
+    public string naturalDescription { get { return text; } }
+
     public DateTime start
     {
         get

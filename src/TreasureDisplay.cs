@@ -77,6 +77,11 @@ public class TreasureDisplay : AutoBindMono
         }
     }
 
+    public bool isShowing { get { return show; } }
+    // The mount of the treasure, and the tween that plays its appearance.
+    public Transform m_Root { get { return _treasure; } }
+    public TweenCtrl m_Animator { get { return _appear; } }
+
     public bool show
     {
         get

@@ -57,6 +57,16 @@ public class UIResize : MonoBehaviour
 		}
 	}
 
+	// Under the names callers use to ask for a new layout.
+	public bool isDirty { get { return _dirty; } set { Dirty = value; } }
+	public bool m_bBegin { set { Dirty = value; } }
+	public bool UpdateSizeImmediately { set { Dirty = value; } }
+	public bool needUpdate { set { Dirty = value; } }
+	public bool m_Reposition { set { Dirty = value; } }
+	public bool ForceResize { set { Dirty = value; } }
+	public bool ࢉ { set { Dirty = value; } }
+	public bool m_Relayout { set { Dirty = value; } }
+
 	public Bounds bounds
 	{
 		get
