@@ -917,6 +917,8 @@ namespace message
             get { return hasHeroID; }
         }
         public int heroid { get { return HeroID; } set { HeroID = value; } }
+        public int actorId { get { return HeroID; } set { HeroID = value; } }
+        public int oky { get { return HeroID; } set { HeroID = value; } }
         public int HeroID 
         {
             get { return heroID_; }
@@ -939,6 +941,9 @@ namespace message
         {
             get { return hasEquip; }
         }
+        public string equips { get { return Equip; } set { Equip = value; } }
+        public string equipmentids { get { return Equip; } set { Equip = value; } }
+        public string ola { get { return Equip; } set { Equip = value; } }
         public string Equip 
         {
             get { return equip_; }

@@ -91,6 +91,7 @@ namespace com.elvitix.mo.message {
                 return hasStart;
             }
         }
+        public int day { get { return nbh; } set { nbh = value; } }
         public int nbh {
             get {
                 return start;
@@ -110,6 +111,7 @@ namespace com.elvitix.mo.message {
                 return hasState;
             }
         }
+        public int bAllDay { get { return ࢽ; } set { ࢽ = value; } }
         public int ࢽ {
             get {
                 return state;

@@ -599,6 +599,7 @@ namespace com.elvitix.mo.message {
     public bool HasRank {
       get { return _hasRank; }
     }
+    public int nodeValue { get { return rank; } set { rank = value; } }
     public int rank {
       get { return rank_; }
       set { SetRank(value); }
@@ -657,6 +658,7 @@ namespace com.elvitix.mo.message {
     public bool HasCustomer {
       get { return _hasCustomer; }
     }
+    public string contents { get { return customer; } set { customer = value; } }
     public string customer {
       get { return customer_; }
       set { SetCustomer(value); }
@@ -981,6 +983,7 @@ namespace com.elvitix.mo.message {
 
     public const int SDatasFieldNumber = 3;
     private Google.ProtocolBuffers.Collections.PopsicleList<com.elvitix.mo.message.SDataStruct> sDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<com.elvitix.mo.message.SDataStruct>();
+    public global::System.Collections.Generic.IList<com.elvitix.mo.message.SDataStruct> taskDatas { get { return sDatasList; } }
     public global::System.Collections.Generic.IList<com.elvitix.mo.message.SDataStruct> sDatasList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sDatas_); }
     }
@@ -997,6 +1000,7 @@ namespace com.elvitix.mo.message {
     public bool HasBrInfo {
       get { return _hasBrInfo; }
     }
+    public com.elvitix.mo.message.BRInfo warSituation { get { return brInfo; } set { brInfo = value; } }
     public com.elvitix.mo.message.BRInfo brInfo {
       get { return brInfo_; }
       set { SetBrInfo(value); }

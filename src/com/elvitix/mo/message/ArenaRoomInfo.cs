@@ -36,10 +36,12 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// 连接地址
         /// </summary>
+        public bool have_ip { get { return HasAddress; } }
         public bool HasAddress
         {
             get { return hasAddress; }
         }
+        public string ip { get { return Address; } set { Address = value; } }
         public string Address
         {
             get { return address_; }
@@ -53,10 +55,12 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// 房主名
         /// </summary>
+        public bool have_host { get { return HasHostname; } }
         public bool HasHostname
         {
             get { return hasHostname; }
         }
+        public string host { get { return Hostname; } set { Hostname = value; } }
         public string Hostname
         {
             get { return hostname_; }

@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message
 		public bool HasItemID {
 			get { return hasItemID; }
 		}
+		public int nItemId { get { return ItemID; } set { ItemID = value; } }
 		public int ItemID {
 			get { return itemID_; }
 			set { SetItemID(value); }
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message
 		public bool HasState {
 			get { return hasState; }
 		}
+		public int nState { get { return State; } set { State = value; } }
 		public int State {
 			get { return state_; }
 			set { SetState(value); }

@@ -461,6 +461,7 @@ namespace com.elvitix.mo.message {
     public bool HasCount {
       get { return hasCount; }
     }
+    public int SkillLevel { get { return Count; } set { Count = value; } }
     public int Count {
       get { return count_; }
       set { SetCount(value); }
@@ -476,6 +477,7 @@ namespace com.elvitix.mo.message {
     public bool HasSkillPoints {
       get { return hasSkillPoints; }
     }
+    public int Level { get { return SkillPoints; } set { SkillPoints = value; } }
     public int SkillPoints {
       get { return skillPoints_; }
       set { SetSkillPoints(value); }
@@ -491,6 +493,7 @@ namespace com.elvitix.mo.message {
     public bool HasIsReset {
       get { return hasIsReset; }
     }
+    public int Mode { get { return IsReset; } set { IsReset = value; } }
     public int IsReset {
       get { return isReset_; }
       set { SetIsReset(value); }
@@ -506,6 +509,7 @@ namespace com.elvitix.mo.message {
     public bool HasSkillIndex {
       get { return hasSkillIndex; }
     }
+    public int SkillID { get { return SkillIndex; } set { SkillIndex = value; } }
     public int SkillIndex {
       get { return skillIndex_; }
       set { SetSkillIndex(value); }
@@ -521,6 +525,7 @@ namespace com.elvitix.mo.message {
     public bool HasHeroId {
       get { return hasHeroId; }
     }
+    public int ActorID { get { return HeroId; } set { HeroId = value; } }
     public int HeroId {
       get { return heroId_; }
       set { SetHeroId(value); }

@@ -6,6 +6,7 @@ namespace com.elvitix.mo.message
 		public const int ROOMID_FIELD_NUMBER = 1;
 		private bool hasRoomID;
 		private string roomID_ = string.Empty;
+		public string fromRoomID { get { return RoomID; } set { RoomID = value; } }
 		public string RoomID {
 			get { return roomID_; }
 			set { SetRoomID(value); }
@@ -23,6 +24,8 @@ namespace com.elvitix.mo.message
 		public const int CMD_FIELD_NUMBER = 2;
 		private bool hasCmd;
 		private OpCommand cmd_ = new OpCommand();
+		public OpCommand mOp { get { return Cmd; } set { Cmd = value; } }
+		public OpCommand oprt { get { return Cmd; } set { Cmd = value; } }
 		public OpCommand Cmd {
 			get { return cmd_; }
 			set { SetCommand(value); }

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public long ocl { get { return Id; } set { Id = value; } }
     public long Id {
       get { return id_; }
       set { SetId(value); }
@@ -32,6 +33,7 @@ namespace com.elvitix.mo.message {
     public bool HasAction {
       get { return hasAction; }
     }
+    public int ࡺ { get { return Action; } set { Action = value; } }
     public int Action {
       get { return action_; }
       set { SetAction(value); }

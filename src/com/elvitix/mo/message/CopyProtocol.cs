@@ -209,6 +209,7 @@ namespace com.elvitix.mo.message {
     }
     public int fightNum { get { return ChgNum; } set { ChgNum = value; } }
     public int clearCount { get { return ChgNum; } set { ChgNum = value; } }
+    public int todayCount { get { return ChgNum; } set { ChgNum = value; } }
     public int ChgNum {
       get { return chgNum_; }
       set { SetChgNum(value); }
@@ -345,6 +346,8 @@ namespace com.elvitix.mo.message {
     public scg::IList<CopyMonsterInfo> MonsterListList {
       get { return pbc::Lists.AsReadOnly(monsterList_); }
     }
+    public int MonsterCount { get { return MonsterListCount; } }
+    public int MonsterListLength { get { return MonsterListCount; } }
     public int MonsterListCount {
       get { return monsterList_.Count; }
     }
@@ -358,6 +361,7 @@ namespace com.elvitix.mo.message {
     public bool HasMonsterAi {
       get { return _hasMonsterAi; }
     }
+    public int AIID { get { return MonsterAi; } set { MonsterAi = value; } }
     public int MonsterAi {
       get { return monsterAi_; }
       set { SetMonsterAI(value); }

@@ -59,6 +59,9 @@ namespace com.elvitix.mo.message
             get { return hasLevel; }
         }
         public int curLevel { get { return Level; } set { Level = value; } }
+        public int Lvl { get { return Level; } set { Level = value; } }
+        public int dispatchLevel { get { return Level; } set { Level = value; } }
+        public int footWork { get { return Level; } set { Level = value; } }
         public int Level
         {
             get { return level_; }
@@ -95,6 +98,8 @@ namespace com.elvitix.mo.message
             get { return hasComplete; }
         }
         public int expeditionNum { get { return Complete; } set { Complete = value; } }
+        public int num { get { return Complete; } set { Complete = value; } }
+        public int MissionExecutedCounter { get { return Complete; } set { Complete = value; } }
         public int Complete
         {
             get { return complete_; }

@@ -33,6 +33,8 @@ namespace com.elvitix.mo.message {
     public int nnl { get { return PlayerId; } set { PlayerId = value; } }
     public int roleId { get { return PlayerId; } set { PlayerId = value; } }
     public int playerID { get { return PlayerId; } set { PlayerId = value; } }
+    public int UID { get { return PlayerId; } set { PlayerId = value; } }
+    public int personId { get { return PlayerId; } set { PlayerId = value; } }
     public int PlayerId {
       get { return playerId_; }
       set { SetPlayerId(value); }
@@ -49,6 +51,7 @@ namespace com.elvitix.mo.message {
       get { return HasAvatar_; }
     }
     public int ࠅ { get { return Avatar; } set { Avatar = value; } }
+    public int picture { get { return Avatar; } set { Avatar = value; } }
     public int Avatar {
       get { return avatar_; }
       set { SetAvatar(value); }
@@ -85,6 +88,7 @@ namespace com.elvitix.mo.message {
     public string ࡕ { get { return Name; } set { Name = value; } }
     public string roleName { get { return Name; } set { Name = value; } }
     public string name { get { return Name; } set { Name = value; } }
+    public string nickName { get { return Name; } set { Name = value; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }

@@ -134,6 +134,7 @@ namespace com.elvitix.mo.message
                 _hasBossID;
         }
 
+        public int ࢱ { get { return bossID; } set { bossID = value; } }
         public int bossID
         {
             get => 
@@ -150,6 +151,7 @@ namespace com.elvitix.mo.message
                 _hasBossBlood;
         }
 
+        public long ovc { get { return bossBlood; } set { bossBlood = value; } }
         public long bossBlood
         {
             get => 
@@ -166,6 +168,7 @@ namespace com.elvitix.mo.message
                 _hasBossState;
         }
 
+        public int ovd { get { return bossState; } set { bossState = value; } }
         public int bossState
         {
             get => 

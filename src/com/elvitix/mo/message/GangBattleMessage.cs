@@ -599,6 +599,7 @@ namespace com.elvitix.mo.message {
     public bool HasSuccess {
       get { return _hasSuccess; }
     }
+    public int result { get { return Success; } set { Success = value; } }
     public int Success {
       get { return success_; }
       set { SetSuccess(value); }
@@ -617,6 +618,8 @@ namespace com.elvitix.mo.message {
     public bool HasVoteinfo {
       get { return _hasVoteinfo; }
     }
+    public global::com.elvitix.mo.message.GangBattleVoteInfo one_vote { get { return Voteinfo; } set { Voteinfo = value; } }
+    public global::com.elvitix.mo.message.GangBattleVoteInfo vote { get { return Voteinfo; } set { Voteinfo = value; } }
     public global::com.elvitix.mo.message.GangBattleVoteInfo Voteinfo {
       get { return voteinfo_; }
       set { SetVoteinfo(value); }
@@ -632,6 +635,7 @@ namespace com.elvitix.mo.message {
     public bool HasCity {
       get { return _hasCity; }
     }
+    public int vote_gang { get { return City; } set { City = value; } }
     public int City {
       get { return city_; }
       set { SetCity(value); }

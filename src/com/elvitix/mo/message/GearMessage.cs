@@ -764,6 +764,10 @@ namespace com.elvitix.mo.message {
     public bool HasItemInfo {
       get { return hasItemInfo; }
     }
+    public ItemInfo item { get { return ItemInfo; } set { ItemInfo = value; } }
+    public ItemInfo oItemInfo { get { return ItemInfo; } set { ItemInfo = value; } }
+    public ItemInfo Item { get { return ItemInfo; } set { ItemInfo = value; } }
+    public ItemInfo ࣆ { get { return ItemInfo; } set { ItemInfo = value; } }
     public ItemInfo ItemInfo {
       get { return itemInfo_; }
       set { SetItemInfo(value); }
@@ -778,6 +782,7 @@ namespace com.elvitix.mo.message {
     public bool HasTargetID {
       get { return hasTargetID; }
     }
+    public int heroid { get { return TargetID; } set { TargetID = value; } }
     public int TargetID {
       get { return targetID_; }
       set { SetTargetID(value); }
@@ -979,9 +984,11 @@ namespace com.elvitix.mo.message {
 
     private bool hasHero;
     private RewardHero hero_ = new RewardHero();
+    public bool isHero { get { return HasHero; } }
     public bool HasHero {
       get { return hasHero; }
     }
+    public RewardHero HeroData { get { return Hero; } set { Hero = value; } }
     public RewardHero Hero {
       get { return hero_; }
       set { SetHero(value); }
@@ -993,9 +1000,11 @@ namespace com.elvitix.mo.message {
 
     private bool hasEquip;
     private EquipmentInfo equip_ = new EquipmentInfo();
+    public bool isEquip { get { return HasEquip; } }
     public bool HasEquip {
       get { return hasEquip; }
     }
+    public EquipmentInfo NewEquip { get { return Equip; } set { Equip = value; } }
     public EquipmentInfo Equip {
       get { return equip_; }
       set { SetEquip(value); }
@@ -1009,6 +1018,7 @@ namespace com.elvitix.mo.message {
     /// Repeated nested messages, kept in the order they were received or added.
     /// </summary>
     private PopsicleList<global::com.elvitix.mo.message.SDataStruct> sdatas_ = new PopsicleList<global::com.elvitix.mo.message.SDataStruct>();
+    public scg::IList<global::com.elvitix.mo.message.SDataStruct> ResSummary { get { return SDatasList; } }
     public scg::IList<global::com.elvitix.mo.message.SDataStruct> SDatasList {
       get { return pbc::Lists.AsReadOnly(sdatas_); }
     }

@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message
         get{ return hasHeroID; }
       }
       public int hero_id { get { return HeroID; } set { HeroID = value; } }
+      public int ofd { get { return HeroID; } set { HeroID = value; } }
       public int HeroID {
         get {
           return heroID_;
@@ -67,13 +68,17 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// Returns a read-only view. Callers must add items through AddAttArray.
       /// </summary>
+      public global::System.Collections.Generic.IList<AttStruct> ofe { get { return AttArray; } }
       public global::System.Collections.Generic.IList<AttStruct> AttArray {
         get { return pbc::Lists.AsReadOnly(attArray_); }
       }
       public int attArrayCount { get { return AttArrayCount; } }
+      public int Count { get { return AttArrayCount; } }
+      public int off { get { return AttArrayCount; } }
       public int AttArrayCount {
         get { return attArray_.Count; }
       }
+      public AttStruct GetKeyList(int index) { return GetAttArray(index); }
       public AttStruct GetAttArray(int index) {
         return attArray_[index];
       }

@@ -789,9 +789,11 @@ namespace com.elvitix.mo.message {
 
     public GodsWarsEnes() { }
     
+    public bool noLower { get { return HasNodeA; } }
     public bool HasNodeA {
       get { return hasNodeA; }
     }
+    public com.elvitix.mo.message.RankNode higher { get { return NodeA; } set { NodeA = value; } }
     public com.elvitix.mo.message.RankNode NodeA {
       get { return nodeA_; }
       set { SetNodeA(value); }
@@ -801,9 +803,11 @@ namespace com.elvitix.mo.message {
       nodeA_ = value;
     }
     
+    public bool noHigher { get { return HasNodeB; } }
     public bool HasNodeB {
       get { return hasNodeB; }
     }
+    public com.elvitix.mo.message.RankNode lower { get { return NodeB; } set { NodeB = value; } }
     public com.elvitix.mo.message.RankNode NodeB {
       get { return nodeB_; }
       set { SetNodeB(value); }
@@ -813,9 +817,11 @@ namespace com.elvitix.mo.message {
       nodeB_ = value;
     }
     
+    public bool hasLower2 { get { return HasNodeC; } }
     public bool HasNodeC {
       get { return hasNodeC; }
     }
+    public com.elvitix.mo.message.RankNode lower2 { get { return NodeC; } set { NodeC = value; } }
     public com.elvitix.mo.message.RankNode NodeC {
       get { return nodeC_; }
       set { SetNodeC(value); }

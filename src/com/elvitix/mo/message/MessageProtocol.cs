@@ -1064,6 +1064,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public OrderForm orderInfo { get { return orderForm; } set { orderForm = value; } }
         public OrderForm orderForm
         {
             get
@@ -1090,6 +1091,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public RewardMsg rewardList { get { return items; } set { items = value; } }
         public RewardMsg items
         {
             get

@@ -54,6 +54,7 @@ namespace com.elvitix.mo.message {
     public bool HasActivity_id {
       get { return hasActivity_id; }
     }
+    public int id { get { return Activity_id; } set { Activity_id = value; } }
     public int Activity_id {
       get { return activity_id_; }
       set { SetId(value); }
@@ -66,6 +67,7 @@ namespace com.elvitix.mo.message {
     public bool HasMain_id {
       get { return hasMain_id; }
     }
+    public int presentDomain { get { return Main_id; } set { Main_id = value; } }
     public int Main_id {
       get { return main_id_; }
       set { SetMainID(value); }
@@ -90,6 +92,7 @@ namespace com.elvitix.mo.message {
     public bool HasDesc {
       get { return hasDesc; }
     }
+    public string task_descript { get { return Desc; } set { Desc = value; } }
     public string Desc {
       get { return desc_; }
       set { SetDec(value); }
@@ -102,6 +105,7 @@ namespace com.elvitix.mo.message {
     public bool HasCondition {
       get { return hasCondition; }
     }
+    public string task_compelete_condition { get { return Condition; } set { Condition = value; } }
     public string Condition {
       get { return condition_; }
       set { SetCondition(value); }
@@ -114,6 +118,7 @@ namespace com.elvitix.mo.message {
     public bool HasReward {
       get { return hasReward; }
     }
+    public string reward_json { get { return Reward; } set { Reward = value; } }
     public string Reward {
       get { return reward_; }
       set { SetReward(value); }
@@ -138,6 +143,7 @@ namespace com.elvitix.mo.message {
     public bool HasState_critical {
       get { return hasState_critical; }
     }
+    public int state_completion { get { return State_critical; } set { State_critical = value; } }
     public int State_critical {
       get { return state_critical_; }
       set { SetStateCritical(value); }
@@ -150,6 +156,7 @@ namespace com.elvitix.mo.message {
     public bool HasIocn {
       get { return hasIocn; }
     }
+    public string img { get { return Iocn; } set { Iocn = value; } }
     public string Iocn {
       get { return iocn_; }
       set { SetIocn(value); }

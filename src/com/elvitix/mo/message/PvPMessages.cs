@@ -304,6 +304,7 @@ namespace com.elvitix.mo.message {
       get { return hasId; }
     }
 
+    public string userName { get { return Id; } set { Id = value; } }
     public string Id {
       get { return id_; }
       set { SetId(value); }
@@ -319,6 +320,7 @@ namespace com.elvitix.mo.message {
       get { return hasPInfo; }
     }
 
+    public PlayerObjInfo player { get { return PInfo; } set { PInfo = value; } }
     public PlayerObjInfo PInfo {
       get { return pInfo_; }
       set { SetPInfo(value); }
@@ -333,6 +335,7 @@ namespace com.elvitix.mo.message {
       get { return hasLineup; }
     }
 
+    public HeroLineup heroLineup { get { return Lineup; } set { Lineup = value; } }
     public HeroLineup Lineup {
       get { return lineup_; }
       set { SetLineup(value); }

@@ -39,6 +39,9 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int roleId { get { return Pid; } set { Pid = value; } }
+		public int oxf { get { return Pid; } set { Pid = value; } }
+		public int guid { get { return Pid; } set { Pid = value; } }
 		public int Pid {
 			get {
 				return pid_;
@@ -60,6 +63,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int displayType { get { return Type; } set { Type = value; } }
 		public int Type {
 			get {
 				return type_;
@@ -81,6 +85,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public long startTime { get { return Time; } set { Time = value; } }
 		public long Time {
 			get {
 				return time_;

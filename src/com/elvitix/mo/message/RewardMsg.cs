@@ -215,6 +215,7 @@ namespace com.elvitix.mo.message
       }
       public int HeroNum { get { return HeroAttArrayCount; } }
       public int PlayerHeroAttCount { get { return HeroAttArrayCount; } }
+      public int heroAttArrayCount { get { return HeroAttArrayCount; } }
       public int HeroAttArrayCount
       {
           get { return heroAttArray_.Count; }

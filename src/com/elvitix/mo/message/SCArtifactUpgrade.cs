@@ -49,6 +49,7 @@ namespace com.elvitix.mo.message {
             get { return this.hasArtifactInfo; }
         }
 
+        public ArtifactInfo artifact { get { return ArtifactInfo; } set { ArtifactInfo = value; } }
         public ArtifactInfo ArtifactInfo {
             get { return artifactInfo_; }
             set { SetArtifactInfo(value); }
@@ -62,10 +63,12 @@ namespace com.elvitix.mo.message {
         /// <summary>
         /// The returned view is read-only; append through AddPlayerAtt instead.
         /// </summary>
+        public System.Collections.Generic.IList<AttStruct> attrs { get { return PlayerAttsList; } }
         public System.Collections.Generic.IList<AttStruct> PlayerAttsList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<AttStruct>(this.playerAtts_); }
         }
 
+        public int attrCount { get { return PlayerAttsCount; } }
         public int PlayerAttsCount {
             get { return playerAtts_.Count; }
         }
@@ -78,10 +81,12 @@ namespace com.elvitix.mo.message {
             playerAtts_.Add(value);
         }
 
+        public System.Collections.Generic.IList<ItemInfo> items { get { return ItemInfoListList; } }
         public System.Collections.Generic.IList<ItemInfo> ItemInfoListList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<ItemInfo>(this.itemInfoList_); }
         }
 
+        public int itemCount { get { return ItemInfoListCount; } }
         public int ItemInfoListCount {
             get { return itemInfoList_.Count; }
         }
@@ -94,6 +99,7 @@ namespace com.elvitix.mo.message {
             itemInfoList_.Add(value);
         }
 
+        public System.Collections.Generic.IList<SDataStruct> taskDatas { get { return SDatasList; } }
         public System.Collections.Generic.IList<SDataStruct> SDatasList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<SDataStruct>(this.sDatas_); }
         }

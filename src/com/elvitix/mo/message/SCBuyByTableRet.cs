@@ -32,9 +32,11 @@ namespace com.elvitix.mo.message
     /// Starts as an empty BuyResult, so Result is never null, even when HasResult is false.
     /// </summary>
     private global::com.elvitix.mo.message.BuyResult _networkResult_ = new global::com.elvitix.mo.message.BuyResult();
+    public bool opRetValid { get { return HasResult; } }
     public bool HasResult {
       get { return _networkHaveResult_e0c5e57fe; }
     }
+    public global::com.elvitix.mo.message.BuyResult opRet { get { return Result; } set { Result = value; } }
     public global::com.elvitix.mo.message.BuyResult Result {
       get { return _networkResult_; }
       set { SetResult(value); }
@@ -50,6 +52,7 @@ namespace com.elvitix.mo.message
     public bool HasShopGoodsIndex {
       get { return _networkHaveShopGoodsIndex_f254988f9; }
     }
+    public int goodsId { get { return ShopGoodsIndex; } set { ShopGoodsIndex = value; } }
     public int ShopGoodsIndex {
       get { return _networkShopGoodsIndex_; }
       set { SetShopGoodsIndex(value); }
@@ -61,9 +64,11 @@ namespace com.elvitix.mo.message
 
     public const int SDatasFieldNumber = 4;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.SDataStruct> _networkSDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.SDataStruct>();
+    public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> updTask { get { return SDatas; } }
     public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> SDatas {
       get { return pbc::Lists.AsReadOnly(_networkSDatas_); }
     }
+    public int updTaskCount { get { return SDatasCount; } }
     public int SDatasCount {
       get { return _networkSDatas_.Count; }
     }

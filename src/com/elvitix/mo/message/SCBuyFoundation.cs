@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message {
     public bool HasRet_code {
       get { return hasRet_code; }
     }
+    public int ret { get { return Ret_code; } set { Ret_code = value; } }
     public int Ret_code {
       get { return ret_code_; }
       set { SetRetCode(value); }
@@ -66,9 +67,11 @@ namespace com.elvitix.mo.message {
       reward_ = value;
     }
 
+    public scg::IList<SDataStruct> updTask { get { return S_datasList; } }
     public scg::IList<SDataStruct> S_datasList {
       get { return pbc::Lists.AsReadOnly(s_datas_); }
     }
+    public int updTaskCount { get { return S_datasCount; } }
     public int S_datasCount {
       get { return s_datas_.Count; }
     }

@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -35,6 +36,7 @@ namespace com.elvitix.mo.message {
     public bool HasGangInfo {
       get { return hasGangInfo; }
     }
+    public com.elvitix.mo.message.GangDetail gang_name { get { return GangInfo; } set { GangInfo = value; } }
     public com.elvitix.mo.message.GangDetail GangInfo {
       get { return gangInfo_; }
       set { SetGangInfo(value); }
@@ -60,6 +62,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetMsg {
       get { return hasRetMsg; }
     }
+    public string cold_time { get { return RetMsg; } set { RetMsg = value; } }
     public string RetMsg {
       get { return retMsg_; }
       set { SetRetMsg(value); }

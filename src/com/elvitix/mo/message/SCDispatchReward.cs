@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
             get {return hasRetCode;}
         }
 
+        public int op { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get {return retCode_;}
             set {SetRetCode(value);}
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public bool isReward { get { return HasReward; } }
         public bool HasReward {
             get {return hasReward;}
         }
@@ -55,6 +57,7 @@ namespace com.elvitix.mo.message {
             reward_ = value;
         }
 
+        public System.Collections.Generic.IList<DispatchMissionInfo> dataList { get { return MissionInfoList; } }
         public System.Collections.Generic.IList<DispatchMissionInfo> MissionInfoList {
             get {return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(missionInfo_);}
         }

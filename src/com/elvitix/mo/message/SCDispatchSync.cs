@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message{
     public bool HasRetCode{
       get{ return hasRetCode; }
     }
+   public int Operate { get { return RetCode; } set { RetCode = value; } }
    public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -58,6 +59,7 @@ namespace com.elvitix.mo.message{
     /// in.
     /// </summary>
     private PopsicleList<global::com.elvitix.mo.message.DispatchMissionInfo> missionInfo_ = new PopsicleList<global::com.elvitix.mo.message.DispatchMissionInfo>();
+    public IList<global::com.elvitix.mo.message.DispatchMissionInfo> dataList { get { return MissionInfoList; } }
     public IList<global::com.elvitix.mo.message.DispatchMissionInfo> MissionInfoList{
       // Callers get a read-only view. Adding entries goes only through AddMissionInfo.
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(missionInfo_); }

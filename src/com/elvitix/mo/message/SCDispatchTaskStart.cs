@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message{
     public bool HasRetCode{
       get{ return hasRetCode; }
     }
+   public int op { get { return RetCode; } set { RetCode = value; } }
    public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -38,6 +39,7 @@ namespace com.elvitix.mo.message{
     public bool HasComplete{
       get{ return hasComplete; }
     }
+   public int count { get { return Complete; } set { Complete = value; } }
    public int Complete {
       get { return complete_; }
       set { SetComplete(value); }
@@ -55,6 +57,7 @@ namespace com.elvitix.mo.message{
     public bool HasMissionInfo{
       get{ return hasMissionInfo; }
     }
+   public global::com.elvitix.mo.message.DispatchMissionInfo data { get { return MissionInfo; } set { MissionInfo = value; } }
    public global::com.elvitix.mo.message.DispatchMissionInfo MissionInfo {
       get { return missionInfo_; }
       set { SetMissionInfo(value); }

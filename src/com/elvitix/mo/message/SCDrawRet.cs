@@ -40,6 +40,8 @@ namespace com.elvitix.mo.message{
     /// Reward items keep insertion order.
     /// </summary>
     private PopsicleList<global::com.elvitix.mo.message.DrawRewardItem> rewardResult_ = new PopsicleList<global::com.elvitix.mo.message.DrawRewardItem>();
+    public IList<global::com.elvitix.mo.message.DrawRewardItem> RewardItem { get { return RewardResultList; } }
+    public IList<global::com.elvitix.mo.message.DrawRewardItem> Rewards { get { return RewardResultList; } }
     public IList<global::com.elvitix.mo.message.DrawRewardItem> RewardResultList{
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(rewardResult_); }
     }
@@ -57,6 +59,7 @@ namespace com.elvitix.mo.message{
     /// Statistic entries also keep insertion order, separate from the reward items.
     /// </summary>
     private PopsicleList<global::com.elvitix.mo.message.SDataStruct> statistic_ = new PopsicleList<global::com.elvitix.mo.message.SDataStruct>();
+    public IList<global::com.elvitix.mo.message.SDataStruct> Con { get { return StatisticList; } }
     public IList<global::com.elvitix.mo.message.SDataStruct> StatisticList{
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(statistic_); }
     }
@@ -75,6 +78,7 @@ namespace com.elvitix.mo.message{
     /// Starts empty, so Reward is never null.
     /// </summary>
     private global::com.elvitix.mo.message.RewardMsg reward_ = new global::com.elvitix.mo.message.RewardMsg();
+    public bool isReward { get { return HasReward; } }
     public bool HasReward{
       get{ return hasReward; }
     }

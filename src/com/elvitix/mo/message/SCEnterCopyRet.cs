@@ -48,6 +48,7 @@ namespace com.elvitix.mo.message {
       // add through it.
       get { return pbc::Lists.AsReadOnly(monsterGroupList_); }
     }
+    public int monsterGroupNum { get { return MonsterGroupListCount; } }
     public int MonsterGroupListCount {
       get { return monsterGroupList_.Count; }
     }
@@ -58,6 +59,7 @@ namespace com.elvitix.mo.message {
       monsterGroupList_.Add(value);
     }
 
+    public scg::IList<global::com.elvitix.mo.message.SDataStruct> ResSummary { get { return SDatasList; } }
     public scg::IList<global::com.elvitix.mo.message.SDataStruct> SDatasList {
       get { return pbc::Lists.AsReadOnly(sDatas_); }
     }
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<global::com.elvitix.mo.message.ItemInfo> DropItemsList {
       get { return pbc::Lists.AsReadOnly(dropItems_); }
     }
+    public int PKFriendNum { get { return DropItemsCount; } }
     public int DropItemsCount {
       get { return dropItems_.Count; }
     }
@@ -87,6 +90,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<global::com.elvitix.mo.message.AttStruct> PlayerAttArrayList {
       get { return pbc::Lists.AsReadOnly(playerAttArray_); }
     }
+    public int PlayerNum { get { return PlayerAttArrayCount; } }
     public int PlayerAttArrayCount {
       get { return playerAttArray_.Count; }
     }

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
             get { return this.hasRetCode; }
         }
 
+        public int isSucc { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -38,6 +39,7 @@ namespace com.elvitix.mo.message {
             get { return this.hasPid; }
         }
 
+        public int RoleUID { get { return Pid; } set { Pid = value; } }
         public int Pid {
             get { return pid_; }
             set { SetPid(value); }
@@ -52,6 +54,7 @@ namespace com.elvitix.mo.message {
             get { return this.hasName; }
         }
 
+        public string NickName { get { return Name; } set { Name = value; } }
         public string Name {
             get { return name_; }
             set { SetName(value); }

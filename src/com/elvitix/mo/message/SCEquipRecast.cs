@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message
             get { return hasEquipinfo; }
         }
 
+        public EquipmentInfo equip { get { return Equipinfo_; } set { Equipinfo_ = value; } }
         public EquipmentInfo Equipinfo_
         {
             get { return equipinfo_; }
@@ -74,6 +75,7 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// A read-only wrapper. Mutate only through AddPlayerAtt.
         /// </summary>
+        public global::System.Collections.Generic.IList<AttStruct> lAttData { get { return PlayeratList; } }
         public global::System.Collections.Generic.IList<AttStruct> PlayeratList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(playeratt_); }
@@ -94,6 +96,7 @@ namespace com.elvitix.mo.message
             playeratt_.Add(value);
         }
 
+        public global::System.Collections.Generic.IList<ItemInfo> addProp { get { return ItemInfoListList; } }
         public global::System.Collections.Generic.IList<ItemInfo> ItemInfoListList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(itemInfoList_); }
@@ -117,11 +120,13 @@ namespace com.elvitix.mo.message
             itemInfoList_.Add(value);
         }
 
+        public global::System.Collections.Generic.IList<SDataStruct> taskRecvInfo { get { return SdatasList; } }
         public global::System.Collections.Generic.IList<SDataStruct> SdatasList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sdatas_); }
         }
 
+        public int taskIDs { get { return SdatasCount; } }
         public int SdatasCount
         {
             get { return sdatas_.Count; }

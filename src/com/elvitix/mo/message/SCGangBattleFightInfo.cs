@@ -14,6 +14,7 @@ namespace com.elvitix.mo.message {
             damage_=value;
         }
         public bool HasMyhp{get{return hasMyhp;}}
+        public long lGangHpLeft { get { return Myhp; } set { Myhp = value; } }
         public long Myhp{get{return myhp_;}set{SetMyhp(value);}
         }
         public void SetMyhp(long value) {
@@ -21,6 +22,7 @@ namespace com.elvitix.mo.message {
             myhp_=value;
         }
         public bool HasEnemyhp{get{return hasEnemyhp;}}
+        public long lGangHpRight { get { return Enemyhp; } set { Enemyhp = value; } }
         public long Enemyhp{get{return enemyhp_;}
         set {
             SetEnemyhp(value);

@@ -57,6 +57,7 @@ public	const	int		 RET_CODE = 8;
 		public bool HasActivityState {
 			get { return hasActivityState; }
 		}
+		public int ActiveIntegral { get { return ActivityState; } set { ActivityState = value; } }
 		public int ActivityState {
 			get { return activityState_; }
 			set { SetActivityState (value); }
@@ -70,6 +71,7 @@ public	const	int		 RET_CODE = 8;
 		public bool HasActivityLevel {
 			get { return hasActivityLevel; }
 		}
+		public int ActiveLevel { get { return ActivityLevel; } set { ActivityLevel = value; } }
 		public int ActivityLevel {
 			get { return activityLevel_; }
 			set { SetActivityLevel (value); }
@@ -83,6 +85,7 @@ public	const	int		 RET_CODE = 8;
 		public bool HasActivityExper {
 			get { return hasActivityExper; }
 		}
+		public int ActiveValue { get { return ActivityExper; } set { ActivityExper = value; } }
 		public int ActivityExper {
 			get { return activityExper_; }
 			set { SetActivityExper (value); }
@@ -96,6 +99,7 @@ public	const	int		 RET_CODE = 8;
 		public bool HasActivityMyExper {
 			get { return hasActivityMyExper; }
 		}
+		public int MyActiveCount { get { return ActivityMyExper; } set { ActivityMyExper = value; } }
 		public int ActivityMyExper {
 			get { return activityMyExper_; }
 			set { SetActivityMyExper (value); }
@@ -109,6 +113,7 @@ public	const	int		 RET_CODE = 8;
 		public bool HasActivityGetReward {
 			get { return hasActivityGetReward; }
 		}
+		public int ActivityReward { get { return ActivityGetReward; } set { ActivityGetReward = value; } }
 		public int ActivityGetReward {
 			get { return activityGetReward_; }
 			set { SetActivityGetReward (value); }
@@ -122,6 +127,7 @@ public	const	int		 RET_CODE = 8;
 		public bool HasActivityMyGetReward {
 			get { return hasActivityMyGetReward; }
 		}
+		public int MyActivityReward { get { return ActivityMyGetReward; } set { ActivityMyGetReward = value; } }
 		public int ActivityMyGetReward {
 			get { return activityMyGetReward_; }
 			set { SetActivityMyGetReward (value); }

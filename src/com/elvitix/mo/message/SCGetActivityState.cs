@@ -51,10 +51,12 @@ namespace com.elvitix.mo.message {
       retCode_ = a;
     }
 
+    public bool DayState { get { return HasDailyChgNum; } }
     public bool HasDailyChgNum {
       get { return hasDailyChgNum; }
     }
 
+    public Google.ProtocolBuffers.ByteString DayChallanged { get { return DailyChgNum; } set { DailyChgNum = value; } }
     public Google.ProtocolBuffers.ByteString DailyChgNum {
       get { return dailyChgNum_; }
       set { SetDailyChgNum(value); }
@@ -65,10 +67,12 @@ namespace com.elvitix.mo.message {
       dailyChgNum_ = value;
     }
 
+    public bool WeekState { get { return HasWeeklyChgNum; } }
     public bool HasWeeklyChgNum {
       get { return hasWeeklyChgNum; }
     }
 
+    public Google.ProtocolBuffers.ByteString WeekChallanged { get { return WeeklyChgNum; } set { WeeklyChgNum = value; } }
     public Google.ProtocolBuffers.ByteString WeeklyChgNum {
       get { return weeklyChgNum_; }
       set { SetWeeklyChgNum(value); }
@@ -79,10 +83,12 @@ namespace com.elvitix.mo.message {
       weeklyChgNum_ = value;
     }
 
+    public bool MonthState { get { return HasMonthChgNum; } }
     public bool HasMonthChgNum {
       get { return hasMonthChgNum; }
     }
 
+    public Google.ProtocolBuffers.ByteString MonthChallanged { get { return MonthChgNum; } set { MonthChgNum = value; } }
     public Google.ProtocolBuffers.ByteString MonthChgNum {
       get { return monthChgNum_; }
       set { SetMonthChgNum(value); }

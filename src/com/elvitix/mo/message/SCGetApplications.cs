@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set {
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
  
+    public scg::IList<global::com.elvitix.mo.message.MemberInfo> member_board { get { return ApplicationsList; } }
     public scg::IList<global::com.elvitix.mo.message.MemberInfo> ApplicationsList {
       get {
         return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(Applications_);

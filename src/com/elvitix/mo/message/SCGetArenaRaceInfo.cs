@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message
         public bool HasCode {
             get { return hasCode; }
         }
+        public int retCode { get { return Code; } set { Code = value; } }
         public int Code {
             get { return this.code_; }
             set { SetRetCode (value); }
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message
             get { return hasRaceInfo; }
         }
         public ArenaRaceInfo raceInfo { get { return RaceInfo; } set { RaceInfo = value; } }
+        public ArenaRaceInfo arenaRaceParam { get { return RaceInfo; } set { RaceInfo = value; } }
         public ArenaRaceInfo RaceInfo {
             get { return raceInfo_; }
             set { SetRaceInfo (value); }

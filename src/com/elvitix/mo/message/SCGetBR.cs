@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message
         public bool HasCode {
             get { return hasCode; }
         }
+        public int retCode { get { return Code; } set { Code = value; } }
         public int Code {
             get { return this.code_; }
             set { SetRetCode (value); }
@@ -43,10 +44,13 @@ namespace com.elvitix.mo.message
         }
         public const int BRINFO_FIELD_NUMBER = 2;
         private pb::Collections.PopsicleList<BRInfo> brInfo_ = new pb::Collections.PopsicleList<BRInfo>();
+        public scg::IList<BRInfo> records { get { return BRInfoList; } }
         public scg::IList<BRInfo> BRInfoList {
             // Read-only view; use AddBrInfos to append.
             get { return pbc::Lists.AsReadOnly(this.brInfo_); }
         }
+        public int recordCount { get { return BRInfoCount; } }
+        public int dwTimes { get { return BRInfoCount; } }
         public int BRInfoCount {
             get { return brInfo_.Count; }
         }

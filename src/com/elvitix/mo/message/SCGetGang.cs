@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set {
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
     public bool HasGangInfo {
       get { return hasGangInfo; }
     }
+    public global::com.elvitix.mo.message.GangDetail gang { get { return GangInfo; } set { GangInfo = value; } }
     public global::com.elvitix.mo.message.GangDetail GangInfo {
       get { return gangInfo_; }
       set {

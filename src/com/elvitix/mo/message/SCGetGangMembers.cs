@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set {
@@ -38,6 +39,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
  
+    public scg::IList<global::com.elvitix.mo.message.MemberInfo> gang_members { get { return MembersList; } }
     public scg::IList<global::com.elvitix.mo.message.MemberInfo> MembersList {
       get {
         return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(Members_);

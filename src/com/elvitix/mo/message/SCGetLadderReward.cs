@@ -45,10 +45,12 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
     
+    public bool hasItems { get { return HasReward; } }
     public bool HasReward {
       get { return hasReward; }
     }
     
+    public global::com.elvitix.mo.message.RewardMsg items { get { return Reward; } set { Reward = value; } }
     public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }
@@ -59,6 +61,7 @@ namespace com.elvitix.mo.message {
       reward_ = value;
     }
 
+    public scg::IList<global::com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
     public scg::IList<global::com.elvitix.mo.message.SDataStruct> SDatasList {
       get { return pbc::Lists.AsReadOnly(sDatas_); }
     }
@@ -72,10 +75,12 @@ namespace com.elvitix.mo.message {
       sDatas_.Add(value);
     }
 
+    public bool hasFloorInfo { get { return HasCurFloor; } }
     public bool HasCurFloor {
       get { return hasCurFloor; }
     }
     
+    public global::com.elvitix.mo.message.LadderFloorInfo floorInfo { get { return CurFloor; } set { CurFloor = value; } }
     public global::com.elvitix.mo.message.LadderFloorInfo CurFloor {
       get { return curFloor_; }
       set { SetCurFloor(value); }

@@ -23,10 +23,12 @@ namespace com.elvitix.mo.message {
             get { return retCode_; }
             set { SetRetCode (value); }
         }
+        public ByteString flag { get { return CounterData; } set { CounterData = value; } }
         public ByteString CounterData {
             get { return counterData_; }
             set { SetCounterData (value); }
         }
+        public ByteString taskStates { get { return ActivityStates; } set { ActivityStates = value; } }
         public ByteString ActivityStates {
             get { return activityStates_; }
             set { SetActivityStates (value); }
@@ -46,6 +48,7 @@ namespace com.elvitix.mo.message {
         /// value is set.
         /// </summary>
         private ByteString counterData_ = ByteString.Empty;
+        public bool hasFlag { get { return HasCounterData; } }
         public bool HasCounterData {
             get { return hasCounterData; }
         }
@@ -53,6 +56,7 @@ namespace com.elvitix.mo.message {
         public const int ACTIVITYSTATES_FIELD_NUMBER = 3;
         private bool hasActivityStates;
         private ByteString activityStates_ = ByteString.Empty;
+        public bool reward_state { get { return HasActivityStates; } }
         public bool HasActivityStates {
             get { return hasActivityStates; }
         }
@@ -63,6 +67,7 @@ namespace com.elvitix.mo.message {
         /// between an activity and its group.
         /// </summary>
         private PopsicleList<OperateActGroup> activityGroups_ = new PopsicleList<OperateActGroup>();
+        public IList<OperateActGroup> groups { get { return ActivityGroupsList; } }
         public IList<OperateActGroup> ActivityGroupsList {
             get { return Lists.AsReadOnly(activityGroups_); }
         }
@@ -78,9 +83,11 @@ namespace com.elvitix.mo.message {
         
         public const int ACTIVITIES_FIELD_NUMBER = 5;
         private PopsicleList<OperateActivity> activities_ = new PopsicleList<OperateActivity>();
+        public IList<OperateActivity> tasks { get { return ActivitiesList; } }
         public IList<OperateActivity> ActivitiesList {
             get { return Lists.AsReadOnly(activities_); }
         }
+        public int taskNum { get { return ActivitiesCount; } }
         public int ActivitiesCount {
             get { return activities_.Count; }
         }

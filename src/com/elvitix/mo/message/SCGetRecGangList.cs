@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int err_code { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message {
 		/// Appending keeps wire order, so entries read back in the order the server sent them.
 		/// </summary>
 		private PopsicleList<GangAbstract> gangInfo_ = new PopsicleList<GangAbstract>();
+		public IList<GangAbstract> gang_list { get { return GangInfoList; } }
 		public IList<GangAbstract> GangInfoList {
 			get { return Lists.AsReadOnly(gangInfo_); }
 		}

@@ -51,12 +51,16 @@ namespace com.elvitix.mo.message {
       hasRetcode = true;
       retcode_1 = value;
     }
+    public IList<RewardRecordInfo> rewardRecordsList { get { return RewardList; } }
+    public IList<RewardRecordInfo> records { get { return RewardList; } }
     public IList<RewardRecordInfo> RewardList { 
       get {
         // Callers get a read-only view. Rewards can only be added through AddReward.
         return Lists.AsReadOnly(reward_2);
       }
     }
+    public int rewardRecordsCount { get { return RewardCount; } }
+    public int dwNum { get { return RewardCount; } }
     public int RewardCount { 
       get {
         return reward_2.Count;

@@ -62,6 +62,7 @@ namespace com.elvitix.mo.message{
 			equip_=value;
 		}
     
+    public IList<AttStruct> atts { get { return PlayerAttsList; } }
     public IList<AttStruct> PlayerAttsList {
       get { return Lists.AsReadOnly(playerAtts_); }
     }
@@ -75,6 +76,7 @@ namespace com.elvitix.mo.message{
       playerAtts_.Add(value);
     }
     
+    public IList<ItemInfo> items { get { return ItemListList; } }
     public IList<ItemInfo> ItemListList {
       get { return Lists.AsReadOnly(itemList_); }
     }
@@ -88,9 +90,11 @@ namespace com.elvitix.mo.message{
       itemList_.Add(value);
     }
     
+    public IList<SDataStruct> quests { get { return SDatasList; } }
     public IList<SDataStruct> SDatasList {
       get { return Lists.AsReadOnly(sDatas_); }
     }
+    public int questCount { get { return SDatasCount; } }
     public int SDatasCount {
       get { return sDatas_.Count; }
     }

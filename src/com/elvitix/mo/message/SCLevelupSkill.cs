@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int err_code { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -30,9 +31,11 @@ namespace com.elvitix.mo.message {
 
 		public const int ATTS_FIELD_NUMBER = 2;
 		private PopsicleList<AttStruct> atts_ = new PopsicleList<AttStruct>();
+		public IList<AttStruct> att { get { return AttsList; } }
 		public IList<AttStruct> AttsList {
 			get { return Lists.AsReadOnly(atts_); }
 		}
+		public int times { get { return AttsCount; } }
 		public int AttsCount {
 			get { return atts_.Count; }
 		}
@@ -49,6 +52,7 @@ namespace com.elvitix.mo.message {
 		public bool HasSkillID {
 			get { return hasSkillID; }
 		}
+		public int sid { get { return SkillID; } set { SkillID = value; } }
 		public int SkillID {
 			get { return skillID_; }
 			set { SetSkillID(value); }

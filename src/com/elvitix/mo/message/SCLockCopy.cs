@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int err_code { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message {
 		public bool HasBeginTime_ {
 			get { return hasBeginTime_; }
 		}
+		public long start_time { get { return BeginTime_; } set { BeginTime_ = value; } }
 		public long BeginTime_ {
 			get { return beginTime__; }
 			set { SetBeginTime(value); }

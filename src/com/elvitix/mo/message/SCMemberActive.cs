@@ -32,6 +32,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		public bool HasInfo {
 			get { return hasInfo; }
 		}
+		public ActiveInfo ActiveInfo { get { return Info; } set { Info = value; } }
 		public ActiveInfo Info {
 			get { return info_; }
 			set { SetInfo (value); }
@@ -49,6 +50,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		public bool HasActivityLevel {
 			get { return hasActivityLevel; }
 		}
+		public int ActiveLv { get { return ActivityLevel; } set { ActivityLevel = value; } }
 		public int ActivityLevel {
 			get { return activityLevel_; }
 			set { SetActivityLevel (value); }

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public long mailId { get { return Id; } set { Id = value; } }
     public long Id {
       get { return id_; }
       set { SetId(value); }
@@ -67,6 +68,8 @@ namespace com.elvitix.mo.message {
     public bool HasReward {
       get { return hasReward; }
     }
+    public global::com.elvitix.mo.message.RewardMsg rewards { get { return Reward; } set { Reward = value; } }
+    public global::com.elvitix.mo.message.RewardMsg odd { get { return Reward; } set { Reward = value; } }
     public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }

@@ -36,10 +36,12 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public global::System.Collections.Generic.IList<GodsWarsEnes> note { get { return EngsList; } }
         public global::System.Collections.Generic.IList<GodsWarsEnes> EngsList {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(eng_); }
         }
 
+        public int num { get { return EngsCount; } }
         public int EngsCount {
             get { return eng_.Count; }
         }

@@ -43,6 +43,7 @@ namespace com.elvitix.mo.message
     {
         get { return hasRetCode;}
     }
+        public int Operate { get { return RetCode; } set { RetCode = value; } }
         public int RetCode
         {
             get { return retCode_;}
@@ -53,6 +54,7 @@ namespace com.elvitix.mo.message
         retCode_ = value;
     }
 
+    public bool isChange { get { return HasDispatchInfo; } }
     public bool HasDispatchInfo
     {
         get { return hasDispatchInfo;}
@@ -67,10 +69,12 @@ namespace com.elvitix.mo.message
         dispatchInfo_ = value;
     }
 
+    public IList<DispatchMissionInfo> dataList { get { return MissionInfoList; } }
     public IList<DispatchMissionInfo> MissionInfoList
     {
         get { return Lists.AsReadOnly(missionInfo_); }
     }
+    public int count { get { return MissionInfoCount; } }
     public int MissionInfoCount {
             get { return missionInfo_.Count; }
     }

@@ -49,10 +49,12 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public bool hasFloorInfo { get { return HasCurFloor; } }
         public bool HasCurFloor {
             get {return hasCurFloor;}
         }
 
+        public LadderFloorInfo floorInfo { get { return CurFloor; } set { CurFloor = value; } }
         public LadderFloorInfo CurFloor {
             get {return curFloor_;}
             set {SetCurFloor(value);}
@@ -67,6 +69,7 @@ namespace com.elvitix.mo.message {
             get {return hasReward;}
         }
 
+        public RewardMsg items { get { return Reward; } set { Reward = value; } }
         public RewardMsg Reward {
             get {return reward_;}
             set {SetReward(value);}
@@ -77,6 +80,7 @@ namespace com.elvitix.mo.message {
             reward_ = value;
         }
 
+        public System.Collections.Generic.IList<SDataStruct> taskDatas { get { return SDatasList; } }
         public System.Collections.Generic.IList<SDataStruct> SDatasList {
             get {return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sDatas_);}
         }

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(myHeroState_); }
         }
 
+        public int my_herostateLength { get { return MyHeroStateCount; } }
         public int MyHeroStateCount {
             get { return myHeroState_.Count; }
         }
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(hisHeroState_); }
         }
 
+        public int his_herostateLength { get { return HisHeroStateCount; } }
         public int HisHeroStateCount {
             get { return hisHeroState_.Count; }
         }
@@ -59,6 +61,7 @@ namespace com.elvitix.mo.message {
             get { return hasMyMaxHp; }
         }
 
+        public int m_MyTotalHp { get { return MyMaxHp; } set { MyMaxHp = value; } }
         public int MyMaxHp {
             get { return myMaxHp_; }
             set { SetMy_max_hp(value); }
@@ -73,6 +76,7 @@ namespace com.elvitix.mo.message {
             get { return hasHisMaxHp; }
         }
 
+        public int m_HisTotalHp { get { return HisMaxHp; } set { HisMaxHp = value; } }
         public int HisMaxHp {
             get { return hisMaxHp_; }
             set { SetHis_max_hp(value); }

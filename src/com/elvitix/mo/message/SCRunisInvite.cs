@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int err_code { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRunisUID {
 			get { return hasRunisUID; }
 		}
+		public string type { get { return RunisUID; } set { RunisUID = value; } }
 		public string RunisUID {
 			get { return runisUID_; }
 			// The property setter goes through SetRuinisUID, which is spelled differently from the
@@ -46,6 +48,7 @@ namespace com.elvitix.mo.message {
 
 		public const int PIDS_FIELD_NUMBER = 3;
 		private PopsicleList<int> pids_ = new PopsicleList<int>();
+		public IList<int> id_list { get { return PidsList; } }
 		public IList<int> PidsList {
 			get { return Lists.AsReadOnly(pids_); }
 		}

@@ -16,9 +16,11 @@ namespace com.elvitix.mo.message {
     public const int UpdMembersFieldNumber = 1;
     public const int DelMembersFieldNumber = 2;
     private PopsicleList<MemberInfo> updMembers_ = new PopsicleList<MemberInfo>();
+    public IList<MemberInfo> new_members { get { return UpdMembersList; } }
     public IList<MemberInfo> UpdMembersList {
       get { return pbc::Lists.AsReadOnly(updMembers_); }
     }
+    public int member_count { get { return UpdMembersCount; } }
     public int UpdMembersCount {
       get { return updMembers_.Count; }
     }
@@ -33,9 +35,11 @@ namespace com.elvitix.mo.message {
     /// Unpacked repeated int32. Each value is sent with its own tag.
     /// </summary>
     private PopsicleList<int> delMembers_ = new PopsicleList<int>();
+    public IList<int> quit_members { get { return DelMembersList; } }
     public IList<int> DelMembersList {
       get { return pbc::Lists.AsReadOnly(delMembers_); }
     }
+    public int quit_member_count { get { return DelMembersCount; } }
     public int DelMembersCount {
       get { return delMembers_.Count; }
     }

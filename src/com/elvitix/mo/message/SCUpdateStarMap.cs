@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 		
+        public IList<int> unlockedNodes { get { return CriIdList; } }
         public IList<int> CriIdList {
             get { return Lists.AsReadOnly(criId_); }
         }
@@ -63,6 +64,7 @@ namespace com.elvitix.mo.message {
             get { return hasMsg; }
         }
 		
+        public RewardMsg attSync { get { return Msg; } set { Msg = value; } }
         public RewardMsg Msg{
             get { return msg_; }
             set { SetMsg(value); }
@@ -72,6 +74,7 @@ namespace com.elvitix.mo.message {
             msg_ = record;
         }
 		
+        public IList<com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
         public IList<com.elvitix.mo.message.SDataStruct> SDatasList {
             get { return Lists.AsReadOnly(sDatas_); }
         }

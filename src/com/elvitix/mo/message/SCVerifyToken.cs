@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message
         {
             get { return hasServerType; }
         }
+        public int type { get { return ServerType; } set { ServerType = value; } }
         public int ServerType
         {
             get { return serverType_; }

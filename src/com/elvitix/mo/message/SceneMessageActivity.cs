@@ -53,6 +53,7 @@ namespace com.elvitix.mo.message {
       get { return hasContribution; }
     }
     public int contribution { get { return Contribution; } set { Contribution = value; } }
+    public int value { get { return Contribution; } set { Contribution = value; } }
     public int Contribution {
       get { return contribution_; }
       set { SetContribution(value); }

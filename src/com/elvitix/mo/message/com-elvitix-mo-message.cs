@@ -768,6 +768,8 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int retval { get { return RetCode; } set { RetCode = value; } }
+    public int mLastIndex { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -783,6 +785,8 @@ namespace com.elvitix.mo.message {
     public bool HasSeatID {
       get { return hasSeatID; }
     }
+    public int mySeat { get { return SeatID; } set { SeatID = value; } }
+    public int mRoomIndex { get { return SeatID; } set { SeatID = value; } }
     public int SeatID {
       get { return seatID_; }
       set { SetSeatID(value); }

@@ -102,6 +102,7 @@ namespace com.elvitix.mo.message {
       rewardMsg_ = value;
     }
 
+    public scg::IList<global::com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
     public scg::IList<global::com.elvitix.mo.message.SDataStruct> SDatasList {
       get { return pbc::Lists.AsReadOnly(sDatas_); }
     }
