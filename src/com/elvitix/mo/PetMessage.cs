@@ -660,10 +660,12 @@ namespace message
 
         public const int ItemListFieldNumber = 2;
         private readonly PopsicleList<ItemInfo> itemList_ = new PopsicleList<ItemInfo>();
+        public IList<ItemInfo> items { get { return ItemListList; } }
         public IList<ItemInfo> ItemListList 
         {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(itemList_); }
         }
+        public int itemsCount { get { return ItemListCount; } }
         public int ItemListCount 
         {
             get { return itemList_.Count; }
@@ -766,6 +768,7 @@ namespace message
         {
             get { return hasArtifactInfo; }
         }
+        public ArtifactInfo info { get { return ArtifactInfo; } set { ArtifactInfo = value; } }
         public ArtifactInfo ArtifactInfo 
         {
             get { return artifactInfo_; }
@@ -786,6 +789,7 @@ namespace message
             get { return hasLevel; }
         }
         public int level { get { return Level; } set { Level = value; } }
+        public int targetLevel { get { return Level; } set { Level = value; } }
         public int Level 
         {
             get { return level_; }
@@ -806,6 +810,7 @@ namespace message
             get { return hasQuality; }
         }
         public int quality { get { return Quality; } set { Quality = value; } }
+        public int targetGrade { get { return Quality; } set { Quality = value; } }
         public int Quality 
         {
             get { return quality_; }
@@ -1035,6 +1040,8 @@ namespace message
         {
             get { return hasName; }
         }
+        public string nick_name { get { return Name; } set { Name = value; } }
+        public string PlayerName { get { return Name; } set { Name = value; } }
         public string Name 
         {
             get { return name_; }
@@ -1054,6 +1061,8 @@ namespace message
         {
             get { return hasIcon; }
         }
+        public int PlayerHeadID { get { return Icon; } set { Icon = value; } }
+        public int head { get { return Icon; } set { Icon = value; } }
         public int Icon 
         {
             get { return icon_; }

@@ -179,6 +179,7 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return _hasName; }
     }
+    public string nickName { get { return name; } set { name = value; } }
     public string name {
       get { return name_; }
       set { SetName(value); }
@@ -190,6 +191,7 @@ namespace com.elvitix.mo.message {
     public bool HasStars {
       get { return _hasStars; }
     }
+    public int stateLv { get { return stars; } set { stars = value; } }
     public int stars {
       get { return stars_; }
       set { SetStars(value); }

@@ -22,6 +22,8 @@ namespace com.elvitix.mo.message {
             get { return hasItemID; }
         }
 
+        public int id { get { return ItemID; } set { ItemID = value; } }
+        public int baseId { get { return ItemID; } set { ItemID = value; } }
         public int ItemID {
             get { return itemID_; }
             set { SetItemID(value); }
@@ -36,6 +38,7 @@ namespace com.elvitix.mo.message {
             get { return hasComposeIdx; }
         }
 
+        public int index { get { return ComposeIdx; } set { ComposeIdx = value; } }
         public int ComposeIdx {
             get { return composeIdx_; }
             set { SetComposeIdx(value); }

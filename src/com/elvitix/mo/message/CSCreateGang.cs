@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message {
     public bool HasDeclaration {
       get { return hasDeclaration; }
     }
+    public string decl { get { return Declaration; } set { Declaration = value; } }
     public string Declaration {
       get { return declaration_; }
       set { SetDeclaration(value); }
@@ -57,6 +58,7 @@ namespace com.elvitix.mo.message {
     public bool HasIsAutoAccept {
       get { return hasIsAutoAccept; }
     }
+    public int pub { get { return IsAutoAccept; } set { IsAutoAccept = value; } }
     public int IsAutoAccept {
       get { return isAutoAccept_; }
       set { SetIsAutoAccept(value); }

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
             get {return hasId;}
         }
 
+        public int missionId { get { return Id; } set { Id = value; } }
         public int Id {
             get {return id_;}
             set {SetId(value);}
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
             get {return hasHeros;}
         }
 
+        public string strActors { get { return Heros; } set { Heros = value; } }
         public string Heros {
             get {return heros_;}
             set {SetHeros(value);}

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasMsg {
       get { return hasMsg; }
     }
+    public GBMsgInfo m_info { get { return Msg; } set { Msg = value; } }
     public GBMsgInfo Msg {
       get { return msg_; }
       set { SetMsg(value); }

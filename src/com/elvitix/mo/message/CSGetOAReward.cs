@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message
       /// 活动id
       /// </summary>
       public int actId { get { return ActId; } set { ActId = value; } }
+      public int id { get { return ActId; } set { ActId = value; } }
       public int ActId
       {
           get { return actId_; }

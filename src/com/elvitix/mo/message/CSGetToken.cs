@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
     public bool HasReconnect {
       get { return hasReconnect; }
     }
+    public int isReconnect { get { return Reconnect; } set { Reconnect = value; } }
     public int Reconnect {
       get { return reconnect_; }
       set { SetReconnect(value); }

@@ -21,6 +21,8 @@ namespace com.elvitix.mo.message
           get { return hasExploreType; }
       }
       public int exploreType { get { return ExploreType; } set { ExploreType = value; } }
+      public int cost { get { return ExploreType; } set { ExploreType = value; } }
+      public int isExplore { get { return ExploreType; } set { ExploreType = value; } }
       public int ExploreType
       {
           get { return exploreType_; }

@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message{
     public bool HasReset{
       get{ return hasReset; }
     }
+   public int type { get { return Reset; } set { Reset = value; } }
    public int Reset {
       get { return reset_; }
       set { SetReset(value); }

@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<int> GangIDList {
       get { return pbc::Lists.AsReadOnly(gangID_); }
     }
+    public int Count { get { return GangIDCount; } }
     public int GangIDCount {
       get { return gangID_.Count; }
     }

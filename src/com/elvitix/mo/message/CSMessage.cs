@@ -693,6 +693,7 @@ namespace com.elvitix.mo.message {
     public bool HasLockTrans {
       get { return hasLockTrans; }
     }
+    public int switchType { get { return LockTrans; } set { LockTrans = value; } }
     public int LockTrans {
       get { return lockTrans_; }
       set { SetLockTrans(value); }

@@ -25,6 +25,8 @@ namespace com.elvitix.mo.message {
     public bool HasCopyid {
       get { return hasCopyid; }
     }
+    public int copy_group_id { get { return Copyid; } set { Copyid = value; } }
+    public int id { get { return Copyid; } set { Copyid = value; } }
     public int Copyid {
       get { return copyid_; }
       set { SetCopyID(value); }

@@ -34,6 +34,8 @@ namespace com.elvitix.mo.message
     /// The property is spelled PLayerID while HasPlayerID and SetPlayerID are not. Callers must use
     /// the spelling as it stands.
     /// </summary>
+    public int uId { get { return PLayerID; } set { PLayerID = value; } }
+    public int pid { get { return PLayerID; } set { PLayerID = value; } }
     public int PLayerID {
       get { return pLayerID_; }
       set { SetPlayerID(value); }
@@ -46,6 +48,7 @@ namespace com.elvitix.mo.message
     public bool HasHelpSta {
       get { return hasHelpSta; }
     }
+    public int helpNum { get { return HelpSta; } set { HelpSta = value; } }
     public int HelpSta {
       get { return helpSta_; }
       set { SetHelpSta(value); }

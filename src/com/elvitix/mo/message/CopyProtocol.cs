@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool HasCopyID {
       get { return _hasCopyID; }
     }
+    public int ࢩ { get { return CopyID; } set { CopyID = value; } }
     public int CopyID {
       get { return copyID_; }
       set { SetCopyID(value); }
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message {
     public bool HasTimes {
       get { return _hasTimes; }
     }
+    public int ࡐ { get { return Times; } set { Times = value; } }
     public int Times {
       get { return times_; }
       set { SetTimes(value); }
@@ -469,6 +471,8 @@ namespace com.elvitix.mo.message {
     public bool HasMonsterID {
       get { return _hasMonsterID; }
     }
+    public int copy_monModelId { get { return MonsterID; } set { MonsterID = value; } }
+    public int nro { get { return MonsterID; } set { MonsterID = value; } }
     public int MonsterID {
       get { return monsterID_; }
       set { SetMonsterID(value); }

@@ -161,6 +161,8 @@ namespace com.elvitix.mo.message
       }
       public int actorIndex { get { return HeroID; } set { HeroID = value; } }
       public int producingPosition { get { return HeroID; } set { HeroID = value; } }
+      public int personId { get { return HeroID; } set { HeroID = value; } }
+      public int postion { get { return HeroID; } set { HeroID = value; } }
       public int HeroID {
         get {
           return heroID_;

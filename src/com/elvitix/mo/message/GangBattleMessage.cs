@@ -392,6 +392,7 @@ namespace com.elvitix.mo.message {
     public bool HasEnemyhp {
       get { return _hasEnemyhp; }
     }
+    public long defenceGangHP { get { return Enemyhp; } set { Enemyhp = value; } }
     public long Enemyhp {
       get { return enemyhp_; }
       set { SetEnemyhp(value); }
@@ -407,6 +408,7 @@ namespace com.elvitix.mo.message {
     public bool HasMyhp {
       get { return _hasMyhp; }
     }
+    public long attackGangHP { get { return Myhp; } set { Myhp = value; } }
     public long Myhp {
       get { return myhp_; }
       set { SetMyhp(value); }
@@ -945,9 +947,11 @@ namespace com.elvitix.mo.message {
 
     public const int INFOFIELD_NUMBER = 3;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.killInfo> info_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.killInfo>();
+    public scg::IList<global::com.elvitix.mo.message.killInfo> infos { get { return InfoList; } }
     public scg::IList<global::com.elvitix.mo.message.killInfo> InfoList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(info_); }
     }
+    public int count { get { return InfoCount; } }
     public int InfoCount {
       get { return info_.Count; }
     }
@@ -1040,9 +1044,11 @@ namespace com.elvitix.mo.message {
     private int memoizedSerializedSize = -1;
     public const int GANGHPFIELD_NUMBER = 1;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangHPObj> ganghp_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangHPObj>();
+    public scg::IList<global::com.elvitix.mo.message.GangHPObj> ChgGangs { get { return GanghpList; } }
     public scg::IList<global::com.elvitix.mo.message.GangHPObj> GanghpList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(ganghp_); }
     }
+    public int Count { get { return GanghpCount; } }
     public int GanghpCount {
       get { return ganghp_.Count; }
     }

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     public bool HasEquipIdField {
       get { return hasEquipIdField; }
     }
+    public long id { get { return EquipIdField; } set { EquipIdField = value; } }
     public long EquipIdField {
       get { return equipidfield_; }
       // Goes through SetUid so that the presence flag is raised together with the value.
@@ -132,6 +133,7 @@ namespace com.elvitix.mo.message {
     public bool HasEquipIdField {
       get { return hasEquipIdField; }
     }
+    public long equipmentKey { get { return EquipIdField; } set { EquipIdField = value; } }
     public long EquipIdField {
       get { return equipidfield_; }
       set { SetUid(value); }
@@ -260,6 +262,7 @@ namespace com.elvitix.mo.message {
     public bool HasHeroIdField {
       get { return hasHeroIdField; }
     }
+    public int hero { get { return HeroIdField; } set { HeroIdField = value; } }
     public int HeroIdField {
       get { return heroidfield_; }
       set { SetHeroId(value); }
@@ -274,6 +277,7 @@ namespace com.elvitix.mo.message {
     public bool HasFragNum {
       get { return hasFragNum; }
     }
+    public int exchangeNum { get { return FragNum; } set { FragNum = value; } }
     public int FragNum {
       get { return fragNum_; }
       set { SetFragNum(value); }
@@ -369,6 +373,8 @@ namespace com.elvitix.mo.message {
     public bool HasTarget {
       get { return hasTarget; }
     }
+    public int composeItemId { get { return Target; } set { Target = value; } }
+    public int itemId { get { return Target; } set { Target = value; } }
     public int Target {
       get { return target_; }
       set { SetTarget(value); }
@@ -647,6 +653,7 @@ namespace com.elvitix.mo.message {
     public bool HasEquipIld {
       get { return hasEquipIld; }
     }
+    public string uuid { get { return EquipIld; } set { EquipIld = value; } }
     public string EquipIld {
       get { return equipIld_; }
       // SetId raises the presence flag for field 1.
@@ -662,6 +669,7 @@ namespace com.elvitix.mo.message {
     public bool HasLvs {
       get { return hasLvs; }
     }
+    public int incId { get { return Lvs; } set { Lvs = value; } }
     public int Lvs {
       get { return lvs_; }
       set { SetLvs(value); }
@@ -676,6 +684,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return hasType; }
     }
+    public int incCount { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -887,6 +896,8 @@ namespace com.elvitix.mo.message {
     public bool HasCrushRet {
       get { return hasCrushRet; }
     }
+    public RewardMsg mReward { get { return CrushRet; } set { CrushRet = value; } }
+    public RewardMsg Reward { get { return CrushRet; } set { CrushRet = value; } }
     public RewardMsg CrushRet {
       get { return crushRet_; }
       set { SetCrushRet(value); }

@@ -48,6 +48,7 @@ namespace com.elvitix.mo.message
       }
       public int hero_id { get { return HeroID; } set { HeroID = value; } }
       public int ofd { get { return HeroID; } set { HeroID = value; } }
+      public int heroId { get { return HeroID; } set { HeroID = value; } }
       public int HeroID {
         get {
           return heroID_;
@@ -75,6 +76,7 @@ namespace com.elvitix.mo.message
       public int attArrayCount { get { return AttArrayCount; } }
       public int Count { get { return AttArrayCount; } }
       public int off { get { return AttArrayCount; } }
+      public int AttArray_Count { get { return AttArrayCount; } }
       public int AttArrayCount {
         get { return attArray_.Count; }
       }

@@ -109,9 +109,11 @@ namespace com.elvitix.mo.message {
     /// three.
     /// </summary>
     private global::com.elvitix.mo.message.RewardMsg reward_ = new global::com.elvitix.mo.message.RewardMsg();
+    public bool bRecive { get { return HasReward; } }
     public bool HasReward {
       get { return hasReward; }
     }
+    public global::com.elvitix.mo.message.RewardMsg gift { get { return Reward; } set { Reward = value; } }
     public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }
@@ -799,6 +801,7 @@ namespace com.elvitix.mo.message {
       get { return hasId; }
     }
     public int regionID { get { return Id; } }
+    public int InstnaceID { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -1132,6 +1135,7 @@ namespace com.elvitix.mo.message {
     /// <summary>
     /// Callers get a read-only view. Adding entries must go through AddRegions.
     /// </summary>
+    public scg::IList<global::com.elvitix.mo.message.RegionInfoMsg> regionInfo { get { return RegionsList; } }
     public scg::IList<global::com.elvitix.mo.message.RegionInfoMsg> RegionsList {
       get { return pbc::Lists.AsReadOnly(regions_); }
     }
@@ -1151,6 +1155,7 @@ namespace com.elvitix.mo.message {
     public bool HasDefaultRegionID {
       get { return hasDefaultRegionID; }
     }
+    public int lastLoginedRegion { get { return DefaultRegionID; } set { DefaultRegionID = value; } }
     public int DefaultRegionID {
       get { return defaultRegionID_; }
       set { SetDefaultRegionID(value); }

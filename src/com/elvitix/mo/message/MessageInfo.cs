@@ -69,6 +69,8 @@ namespace com.elvitix.mo.message {
     public bool HasContent {
       get { return HasContent_; }
     }
+    public string words { get { return Content; } set { Content = value; } }
+    public string sendName { get { return Content; } set { Content = value; } }
     public string Content {
       get { return content_; }
       set { SetContent(value); }

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int filterBits { get { return state; } set { state = value; } }
         public int state
         {
             get
@@ -60,6 +61,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public long minTimeStamp { get { return startTime; } set { startTime = value; } }
         public long startTime
         {
             get
@@ -324,6 +326,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public string bundleId { get { return productId; } set { productId = value; } }
         public string productId
         {
             get
@@ -1255,6 +1258,7 @@ namespace com.elvitix.mo.message
         /// This is a read-only view. Use AddOrders to change the list. Adding orders after the
         /// first size call does not refresh the cached size.
         /// </summary>
+        public IList<OrderForm> orderList { get { return orders; } }
         public IList<OrderForm> orders
         {
             get
@@ -1399,6 +1403,7 @@ namespace com.elvitix.mo.message
         }
 
         public int ret { get { return retCode; } set { retCode = value; } }
+        public int errCode { get { return retCode; } set { retCode = value; } }
         public int retCode
         {
             get
@@ -1421,6 +1426,7 @@ namespace com.elvitix.mo.message
         /// This is a read-only view. Use AddProduct to change the list. Adding products after the
         /// first size call leaves the cached size stale.
         /// </summary>
+        public IList<ProductInfo> products { get { return product; } }
         public IList<ProductInfo> product
         {
             get
@@ -1429,6 +1435,7 @@ namespace com.elvitix.mo.message
             }
         }
 
+        public int productsCount { get { return productCount; } }
         public int productCount
         {
             get

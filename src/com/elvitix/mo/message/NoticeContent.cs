@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return HasId_; }
     }
+    public int noticeId { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }

@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message {
     public bool HasHead {
       get { return hasHead; }
     }
+    public int headIcon { get { return Head; } set { Head = value; } }
     public int Head {
       get { return head_; }
       set { SetHead(value); }
@@ -62,6 +63,7 @@ namespace com.elvitix.mo.message {
     public bool HasMaxFight {
       get { return hasMaxFight; }
     }
+    public int burserk { get { return MaxFight; } set { MaxFight = value; } }
     public int MaxFight {
       get { return maxFight_; }
       set { SetMaxFight(value); }

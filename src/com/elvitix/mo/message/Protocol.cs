@@ -65,6 +65,7 @@ namespace com.elvitix.mo.message {
       get { return hasstage; }
     }
     public int mArenaState { get { return stage; } set { stage = value; } }
+    public int phase { get { return stage; } set { stage = value; } }
     public int stage {
       get { return stage_; }
       set { SetStage(value); }

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
     private global::com.elvitix.mo.message.HeroInfo heroInfo_ = new global::com.elvitix.mo.message.HeroInfo();
     public bool ogg { get { return HasHeroInfo; } }
     public bool hasHero { get { return HasHeroInfo; } }
+    public bool typeIsSet { get { return HasHeroInfo; } }
     public bool HasHeroInfo {
       get { return hasHeroInfo; }
     }
@@ -63,6 +64,7 @@ namespace com.elvitix.mo.message {
     public bool ࢉ { get { return HasItemInfo; } }
     public bool hasItem { get { return HasItemInfo; } }
     public bool restoreFragments { get { return HasItemInfo; } }
+    public bool itemIsSet { get { return HasItemInfo; } }
     public bool HasItemInfo {
       get { return hasItemInfo; }
     }

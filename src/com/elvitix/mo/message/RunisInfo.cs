@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public int leaderId { get { return Initiator; } set { Initiator = value; } }
 		public int Initiator {
 			get {
 				return initiator_;
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message {
 		/// <summary>
 		/// Returns a read-only view; use AddRecord to change the contents.
 		/// </summary>
+		public IList<com.elvitix.mo.message.RunisRecord> challenge { get { return RecordList; } }
 		public IList<com.elvitix.mo.message.RunisRecord> RecordList {
 			get {
 				return Lists.AsReadOnly(this.record_);
@@ -72,6 +74,7 @@ namespace com.elvitix.mo.message {
 			this.record_.Add(value);
 		}
 
+		public IList<int> memberIds { get { return PidsList; } }
 		public IList<int> PidsList {
 			get {
 				return Lists.AsReadOnly(this.pids_);

@@ -43,6 +43,7 @@ namespace com.elvitix.mo.message
       retCode_ = value;
     }
 
+    public bool isGain { get { return HasRewardMsg; } }
     public bool HasRewardMsg {
       get { return hasRewardMsg; }
     }
@@ -71,6 +72,7 @@ namespace com.elvitix.mo.message
     public bool HasBuff {
       get { return hasBuff; }
     }
+    public int cself { get { return Buff; } set { Buff = value; } }
     public int Buff {
       get { return buff_; }
       set { SetBuff(value); }

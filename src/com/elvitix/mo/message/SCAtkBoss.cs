@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public com.elvitix.mo.message.GBossChgInfo ࣄ { get { return Attacker; } set { Attacker = value; } }
 		public com.elvitix.mo.message.GBossChgInfo Attacker {
 			get {
 				return attacker_;
@@ -58,6 +59,7 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
+		public long ࢁ { get { return CurBlood; } set { CurBlood = value; } }
 		public long CurBlood {
 			get {
 				return curBlood_;

@@ -23,6 +23,7 @@ public void SetRetCode(int value) {
 				    hasRetCode_ = true;
 retCode_ = value;
 				    }
+public System.Collections.Generic.IList<AttStruct> attrs { get { return AttList; } }
 public System.Collections.Generic.IList<AttStruct> AttList {
 get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(att_); }
 }
@@ -36,6 +37,7 @@ public void AddAtt (AttStruct value) {
 public System.Collections.Generic.IList<BiographyInfo> BiogInfoListList {
 get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(biogInfoList_); }
 }
+public int biogInfoCount { get { return BiogInfoListCount; } }
 public int BiogInfoListCount {
 get { return biogInfoList_.Count; }
 }

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message
     public bool HasReward {
       get { return _networkHaveReward_ec2a8e808; }
     }
+    public global::com.elvitix.mo.message.RewardMsg rewards { get { return Reward; } set { Reward = value; } }
     public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return _networkReward_; }
       set { SetReward(value); }
@@ -64,9 +65,11 @@ namespace com.elvitix.mo.message
 
     public const int SDatasFieldNumber = 4;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.SDataStruct> _networkSDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.SDataStruct>();
+    public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatas; } }
     public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> SDatas {
       get { return pbc::Lists.AsReadOnly(_networkSDatas_); }
     }
+    public int taskDataCount { get { return SDatasCount; } }
     public int SDatasCount {
       get { return _networkSDatas_.Count; }
     }

@@ -35,10 +35,12 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public bool hasNewEquip { get { return HasEquip; } }
         public bool HasEquip {
             get { return this.hasEquip; }
         }
 
+        public string NewEquipList { get { return Equip; } set { Equip = value; } }
         public string Equip {
             get { return equip_; }
             set { SetEquip(value); }

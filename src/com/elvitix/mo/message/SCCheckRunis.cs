@@ -35,6 +35,7 @@ public void SetRandCopy(RandCopyInfo value) {
 				    hasRandCopy_ = true;
 randCopy_ = value;
 				    }
+public System.Collections.Generic.IList<SDataStruct> tasks { get { return SDatasList; } }
 public System.Collections.Generic.IList<SDataStruct> SDatasList {
 get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sDatas_); }
 }

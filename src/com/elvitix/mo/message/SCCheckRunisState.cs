@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasRunisUID {
       get { return hasRunisUID; }
     }
+    public string type { get { return RunisUID; } set { RunisUID = value; } }
     public string RunisUID {
       get { return runisUID_; }
       set { SetRunisUID(value); }
@@ -32,9 +33,11 @@ namespace com.elvitix.mo.message {
     /// <summary>
     /// Read-only view; callers must go through AddRecords to grow the list.
     /// </summary>
+    public scg::IList<com.elvitix.mo.message.RunisRecord> record { get { return Records; } }
     public scg::IList<com.elvitix.mo.message.RunisRecord> Records {
       get { return pbc::Lists.AsReadOnly(records_); }
     }
+    public int record_count { get { return RecordsCount; } }
     public int RecordsCount {
       get { return records_.Count; }
     }

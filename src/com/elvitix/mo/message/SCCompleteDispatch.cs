@@ -35,6 +35,7 @@ public class SCCompleteDispatch : PacketDistributed {
     {
         get { return hasRetCode;}
     }
+    public int Operate { get { return RetCode; } set { RetCode = value; } }
     public int RetCode
     {
         get { return retCode_;}
@@ -45,6 +46,7 @@ public class SCCompleteDispatch : PacketDistributed {
         retCode_ = value;
     }
 
+    public IList<DispatchMissionInfo> dataList { get { return MissionInfoList; } }
     public IList<DispatchMissionInfo> MissionInfoList
     {
         get { return Lists.AsReadOnly(missionInfo_); }

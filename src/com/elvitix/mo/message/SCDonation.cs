@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message {
     public bool HasDonationID {
       get { return hasDonationID; }
     }
+    public int type { get { return donationID; } set { donationID = value; } }
     public int donationID {
       get { return donationID_; }
       set { SetDonationID(value); }

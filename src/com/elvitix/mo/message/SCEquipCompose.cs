@@ -70,6 +70,7 @@ namespace com.elvitix.mo.message
             get { return hasEquipinfo; }
         }
 
+        public EquipmentInfo equipId { get { return Equipinfo_; } set { Equipinfo_ = value; } }
         public EquipmentInfo Equipinfo_
         {
             get { return equipinfo_; }
@@ -85,6 +86,7 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// Read-only view over the backing list. Add entries through AddPlayerAtts.
         /// </summary>
+        public global::System.Collections.Generic.IList<AttStruct> lAttData { get { return PlayeratsList; } }
         public global::System.Collections.Generic.IList<AttStruct> PlayeratsList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(playeratts_); }
@@ -108,6 +110,7 @@ namespace com.elvitix.mo.message
             playeratts_.Add(value);
         }
 
+        public global::System.Collections.Generic.IList<ItemInfo> lConsumeProp { get { return ItemlistList; } }
         public global::System.Collections.Generic.IList<ItemInfo> ItemlistList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(itemlist_); }
@@ -128,6 +131,7 @@ namespace com.elvitix.mo.message
             itemlist_.Add(value);
         }
 
+        public global::System.Collections.Generic.IList<SDataStruct> taskIDs { get { return SdatasList; } }
         public global::System.Collections.Generic.IList<SDataStruct> SdatasList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sdatas_); }

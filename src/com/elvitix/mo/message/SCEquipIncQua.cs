@@ -53,6 +53,7 @@ namespace com.elvitix.mo.message
             get { return hasEquip; }
         }
 
+        public EquipmentInfo Info { get { return Equip_; } set { Equip_ = value; } }
         public EquipmentInfo Equip_
         {
             get { return equip_; }
@@ -65,6 +66,7 @@ namespace com.elvitix.mo.message
             equip_ = value;
         }
 
+        public global::System.Collections.Generic.IList<SDataStruct> ResSummary { get { return SdatasList; } }
         public global::System.Collections.Generic.IList<SDataStruct> SdatasList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sdatas_); }

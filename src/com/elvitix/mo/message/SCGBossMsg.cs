@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasMsg {
       get { return hasMsg; }
     }
+    public com.elvitix.mo.message.GBMsgInfo sMsg { get { return Msg; } set { Msg = value; } }
     public com.elvitix.mo.message.GBMsgInfo Msg {
       get { return msg_; }
       set { SetMsg(value); }

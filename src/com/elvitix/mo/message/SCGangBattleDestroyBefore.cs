@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
     public bool hasPOEM {
       get { return hasPoem; }
     }
+    public string sPoem { get { return POEM; } set { POEM = value; } }
     public string POEM {
       get { return poem_; }
       set { SetPoem(value); }

@@ -14,9 +14,11 @@ namespace com.elvitix.mo.message {
     public const int ENEMY = 1;
     public const int RetcodeFieldNumber = 2;
     private global::Google.ProtocolBuffers.Collections.PopsicleList<int> enemy_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<int>();
+    public scg::IList<int> gangId { get { return enemyList; } }
     public scg::IList<int> enemyList {
       get { return pbc::Lists.AsReadOnly(enemy_); }
     }
+    public int teamNum { get { return enemyCount; } }
     public int enemyCount {
       get { return enemy_.Count; }
     }
@@ -32,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool hasRETCODE {
       get { return hasRetcode; }
     }
+    public int index { get { return RETCODE; } set { RETCODE = value; } }
     public int RETCODE {
       get { return retcode_; }
       set { SetRetCode(value); }

@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -28,6 +29,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
 
+    public scg::IList<com.elvitix.mo.message.GangCMDResult> cmd_rslt_list { get { return CmdRets; } }
     public scg::IList<com.elvitix.mo.message.GangCMDResult> CmdRets {
       get { return pbc::Lists.AsReadOnly(cmdRets_); }
     }

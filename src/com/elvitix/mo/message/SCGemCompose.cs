@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// Read-only view. Add entries through AddItemInfo.
         /// </summary>
+        public global::System.Collections.Generic.IList<ItemInfo> lItem { get { return ItemInfoList; } }
         public global::System.Collections.Generic.IList<ItemInfo> ItemInfoList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(itemInfo_); }

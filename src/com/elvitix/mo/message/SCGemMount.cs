@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message
             this.retcode_ = value;
         }
 
+        public global::System.Collections.Generic.IList<ItemInfo> reduceProp { get { return ItemInfoList; } }
         public global::System.Collections.Generic.IList<ItemInfo> ItemInfoList
         {
             get { return global::Google.ProtocolBuffers.Collections.Lists.AsReadOnly(itemInfo_); }
@@ -53,6 +54,7 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// 0 when the reply carried no items.
         /// </summary>
+        public int reduce { get { return ItemInfoCount; } }
         public int ItemInfoCount
         {
             get { return itemInfo_.Count; }

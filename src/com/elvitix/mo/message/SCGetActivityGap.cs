@@ -31,9 +31,11 @@ namespace com.elvitix.mo.message {
       retCode_ = a;
     }
 
+    public global::System.Collections.Generic.IList<int> GapsList { get { return GapSecondsList; } }
     public global::System.Collections.Generic.IList<int> GapSecondsList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(gapSeconds_); }
     }
+    public int GapsCount { get { return GapSecondsCount; } }
     public int GapSecondsCount {
       get { return gapSeconds_.Count; }
     }

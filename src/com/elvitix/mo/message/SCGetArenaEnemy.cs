@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message
         public bool HasCode {
             get { return hasCode; }
         }
+        public int retCode { get { return Code; } set { Code = value; } }
         public int Code {
             get { return this.code_; }
             set { SetRetCode (value); }
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public const int ENEMYS_FIELD_NUMBER = 2;
         private pb::Collections.PopsicleList<ArenaPlayoffEnemy> enemys_ = new pb::Collections.PopsicleList<ArenaPlayoffEnemy>();
+        public scg::IList<ArenaPlayoffEnemy> enemiesList { get { return EnemysList; } }
         public scg::IList<ArenaPlayoffEnemy> EnemysList {
             // Callers get a read-only view; entries can only be added through AddEnemys.
             get { return pbc::Lists.AsReadOnly(this.enemys_); }

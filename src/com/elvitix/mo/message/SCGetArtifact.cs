@@ -35,10 +35,12 @@ namespace com.elvitix.mo.message {
         /// Read-only view over the stored list; entries can only be appended through
         /// AddArtifactInfo.
         /// </summary>
+        public System.Collections.Generic.IList<ArtifactInfo> artifacts { get { return ArtifactInfoList; } }
         public System.Collections.Generic.IList<ArtifactInfo> ArtifactInfoList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<ArtifactInfo>(this.artifactInfo_); }
         }
 
+        public int artifactCount { get { return ArtifactInfoCount; } }
         public int ArtifactInfoCount {
             get { return artifactInfo_.Count; }
         }

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int err_code { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set {
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message {
     public bool HasBeastInfo {
       get { return hasBeastInfo; }
     }
+    public global::com.elvitix.mo.message.BeastInfo machine_beast { get { return BeastInfo; } set { BeastInfo = value; } }
     public global::com.elvitix.mo.message.BeastInfo BeastInfo {
       get { return beastInfo_; }
       set {

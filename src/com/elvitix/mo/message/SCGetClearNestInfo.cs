@@ -48,6 +48,7 @@ public	const	int		 BUFF = 2;
 		public bool HasBuff {
 			get { return hasBuff; }
 		}
+		public int cleangrade { get { return Buff; } set { Buff = value; } }
 		public int Buff {
 			get { return buff_; }
 			set { SetBuff (value); }

@@ -36,9 +36,11 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
 
+    public scg::IList<global::com.elvitix.mo.message.CopyInfo> lfbItem { get { return CopyInfoListList; } }
     public scg::IList<global::com.elvitix.mo.message.CopyInfo> CopyInfoListList {
       get { return pbc::Lists.AsReadOnly(copyInfoList_); }
     }
+    public int lfbItemCount { get { return CopyInfoListCount; } }
     public int CopyInfoListCount {
       get { return copyInfoList_.Count; }
     }

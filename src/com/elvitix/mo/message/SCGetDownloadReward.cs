@@ -34,10 +34,12 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public bool bIsReceive { get { return HasReward; } }
         public bool HasReward {
             get { return this.hasReward; }
         }
 
+        public RewardMsg receiveReward { get { return Reward; } set { Reward = value; } }
         public RewardMsg Reward {
             get { return reward_; }
             set { SetReward(value); }
@@ -48,6 +50,7 @@ namespace com.elvitix.mo.message {
             reward_ = value;
         }
 
+        public System.Collections.Generic.IList<SDataStruct> taskItem { get { return SDatasList; } }
         public System.Collections.Generic.IList<SDataStruct> SDatasList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<SDataStruct>(this.sDatas_); }
         }

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message
         public bool HasCode {
             get { return hasCode; }
         }
+        public int retCode { get { return Code; } set { Code = value; } }
         public int Code {
             get { return this.code_; }
             set { SetRetCode (value); }

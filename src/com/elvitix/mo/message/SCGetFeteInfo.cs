@@ -46,6 +46,7 @@ public	const	int		 REWARD_LIST = 3;
 		public bool HasBuff {
 			get { return hasBuff; }
 		}
+		public int cself { get { return Buff; } set { Buff = value; } }
 		public int Buff {
 			get { return buff_; }
 			set { SetBuff (value); }

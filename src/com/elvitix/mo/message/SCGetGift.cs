@@ -43,6 +43,7 @@ namespace com.elvitix.mo.message {
         public bool HasItemInfo {
             get { return hasItemInfo; }
         }
+        public ItemInfo item { get { return ItemInfo; } set { ItemInfo = value; } }
         public ItemInfo ItemInfo {
             get { return itemInfo_; }
             set { SetItemInfo(value); }

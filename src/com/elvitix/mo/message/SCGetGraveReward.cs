@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message {
     public bool HasGraveID {
       get { return hasGraveID; }
     }
+    public int uid { get { return GraveID; } set { GraveID = value; } }
     public int GraveID {
       get { return graveID_; }
       set {

@@ -34,10 +34,12 @@ namespace com.elvitix.mo.message {
         /// <summary>
         /// Read-only view; append with AddHeroInfo.
         /// </summary>
+        public System.Collections.Generic.IList<HeroInfo> infos { get { return HeroInfoList; } }
         public System.Collections.Generic.IList<HeroInfo> HeroInfoList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<HeroInfo>(this.heroInfo_); }
         }
 
+        public int Count { get { return HeroInfoCount; } }
         public int HeroInfoCount {
             get { return heroInfo_.Count; }
         }

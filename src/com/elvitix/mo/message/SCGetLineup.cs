@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
         /// Read-only view; append with AddLineup.
         /// </summary>
         public System.Collections.Generic.IList<HeroLineup> lineup { get { return LineupList; } }
+        public System.Collections.Generic.IList<HeroLineup> drops { get { return LineupList; } }
         public System.Collections.Generic.IList<HeroLineup> LineupList {
             get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly<HeroLineup>(this.lineup_); }
         }

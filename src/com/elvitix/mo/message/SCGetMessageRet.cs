@@ -41,10 +41,12 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
 
+        public IList<MessageInfo> info { get { return MsgsList; } }
         public IList<MessageInfo> MsgsList {
             get { return Lists.AsReadOnly(msgs_); }
         }
 
+        public int infoCount { get { return MsgsCount; } }
         public int MsgsCount {
             get { return msgs_.Count; }
         }

@@ -23,10 +23,12 @@ namespace com.elvitix.mo.message {
             get { return retCode_; }
             set { SetRetCode (value); }
         }
+        public int activity { get { return ActId; } set { ActId = value; } }
         public int ActId {
             get { return actId_; }
             set { SetActId (value); }
         }
+        public RewardMsg rewardList { get { return Rewards; } set { Rewards = value; } }
         public RewardMsg Rewards {
             get { return rewards_; }
             set { SetRewards (value); }
@@ -58,9 +60,11 @@ namespace com.elvitix.mo.message {
         
         public const int SDATAS_FIELD_NUMBER = 4;
         private PopsicleList<SDataStruct> sDatas_ = new PopsicleList<SDataStruct>();
+        public IList<SDataStruct> updTask { get { return SDatasList; } }
         public IList<SDataStruct> SDatasList {
             get { return Lists.AsReadOnly(sDatas_); }
         }
+        public int updTaskCount { get { return SDatasCount; } }
         public int SDatasCount {
             get { return sDatas_.Count; }
         }

@@ -71,6 +71,7 @@ namespace com.elvitix.mo.message {
         public IList<OperateActGroup> ActivityGroupsList {
             get { return Lists.AsReadOnly(activityGroups_); }
         }
+        public int size { get { return ActivityGroupsCount; } }
         public int ActivityGroupsCount {
             get { return activityGroups_.Count; }
         }

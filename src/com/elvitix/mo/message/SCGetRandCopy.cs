@@ -35,9 +35,11 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
 
+    public scg::IList<global::com.elvitix.mo.message.RandCopyInfo> noteList { get { return RandCopyList; } }
     public scg::IList<global::com.elvitix.mo.message.RandCopyInfo> RandCopyList {
       get { return pbc::Lists.AsReadOnly(randCopy_); }
     }
+    public int noteCount { get { return RandCopyCount; } }
     public int RandCopyCount {
       get { return randCopy_.Count; }
     }

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message
         public bool HasCode {
             get { return hasCode; }
         }
+        public int retCode { get { return Code; } set { Code = value; } }
         public int Code {
             get { return this.code_; }
             set { SetRetCode (value); }
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message
         public bool HasReward {
             get { return hasReward; }
         }
+        public RewardMsg rewards { get { return Reward; } set { Reward = value; } }
         public RewardMsg Reward {
             get { return reward_; }
             set { SetReward (value); }
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message
         }
         public const int SDATAS_FIELD_NUMBER = 3;
         private pb::Collections.PopsicleList<SDataStruct> sDatas_ = new pb::Collections.PopsicleList<SDataStruct>();
+        public scg::IList<SDataStruct> taskDatas { get { return SDatasList; } }
         public scg::IList<SDataStruct> SDatasList {
             // Read-only view; entries are added only through AddSDatas.
             get { return pbc::Lists.AsReadOnly(this.sDatas_); }

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
         public bool HasRetCode {
             get { return hasRetCode; }
         }
+        public int reply { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode(value); }
@@ -65,6 +66,7 @@ namespace com.elvitix.mo.message {
             get { return Lists.AsReadOnly(equipList_); }
         }
 
+        public int equipCount { get { return EquipListCount; } }
         public int EquipListCount {
             get { return equipList_.Count; }
         }

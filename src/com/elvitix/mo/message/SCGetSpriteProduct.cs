@@ -58,6 +58,7 @@ namespace com.elvitix.mo.message {
     public bool HasProduct {
       get { return hasProduct; }
     }
+    public RewardMsg rewards { get { return Product; } set { Product = value; } }
     public RewardMsg Product {
       get { return product_; }
       set { SetProduct(value); }

@@ -53,6 +53,7 @@ namespace com.elvitix.mo.message {
       }
     }
     public HeroLineup lineup { get { return Lineup; } set { Lineup = value; } }
+    public HeroLineup HeroLineup { get { return Lineup; } set { Lineup = value; } }
     public HeroLineup Lineup {
       get {
         return lineup_2;

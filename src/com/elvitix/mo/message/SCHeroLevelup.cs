@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message {
             get { return hasHeroAtt; }
         }
 		
+        public HeroAtt resultset { get { return HeroAtt; } set { HeroAtt = value; } }
         public HeroAtt HeroAtt{
             get { return heroAtt_; }
             set { SetHeroAtt(value); }

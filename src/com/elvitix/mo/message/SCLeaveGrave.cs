@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
 		public bool HasFirstKiller {
 			get { return hasFirstKiller; }
 		}
+		public int firstDead { get { return FirstKiller; } set { FirstKiller = value; } }
 		public int FirstKiller {
 			get { return firstKiller_; }
 			set { SetFirstKiller(value); }

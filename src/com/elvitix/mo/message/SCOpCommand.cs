@@ -23,12 +23,14 @@ namespace com.elvitix.mo.message {
     }
     #endregion
     #region Properties
+    public bool have_oprt { get { return HasOp; } }
     public bool HasOp {
       get {
         return hasOp;
       }
     }
     public OpCommand mOp { get { return Op; } set { Op = value; } }
+    public OpCommand oprt { get { return Op; } set { Op = value; } }
     public OpCommand Op {
       get {
         return op_1;

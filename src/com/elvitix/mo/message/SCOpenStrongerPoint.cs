@@ -49,12 +49,14 @@ namespace com.elvitix.mo.message {
       hasRetcode = true;
       retcode_1 = value;
     }
+    public IList<AttStruct> attrs { get { return AttList; } }
     public IList<AttStruct> AttList { 
       get {
         // A read-only view. Entries are added only through AddAtt.
         return Lists.AsReadOnly(att_2);
       }
     }
+    public int attrCount { get { return AttCount; } }
     public int AttCount { 
       get {
         return att_2.Count;

@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
 		public bool HasRetCode {
 			get { return hasRetCode; }
 		}
+		public int err_code { get { return RetCode; } set { RetCode = value; } }
 		public int RetCode {
 			get { return retCode_; }
 			set { SetRetCode(value); }
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message {
 		public bool HasReward {
 			get { return hasReward; }
 		}
+		public RewardMsg rewards { get { return Reward; } set { Reward = value; } }
 		public RewardMsg Reward {
 			get { return reward_; }
 			set { SetReward(value); }

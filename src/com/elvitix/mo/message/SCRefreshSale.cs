@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message
 
     public const int AttStructFieldNumber = 3;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.AttStruct> _networkAttStruct_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.AttStruct>();
+    public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.AttStruct> attrs { get { return AttStruct; } }
     public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.AttStruct> AttStruct {
       get { return pbc::Lists.AsReadOnly(_networkAttStruct_); }
     }

@@ -66,6 +66,7 @@ namespace com.elvitix.mo.message
     {
         get { return hasFlag;}
     }
+        public int rewardState { get { return Flag; } set { Flag = value; } }
         public int Flag
         {
             get { return flag_;}

@@ -20,6 +20,8 @@ namespace com.elvitix.mo.message {
             get { return hasRivalInfo; }
         }
 
+        public ChgInfo roleInfo { get { return RivalInfo; } set { RivalInfo = value; } }
+        public ChgInfo mChgInfo { get { return RivalInfo; } set { RivalInfo = value; } }
         public ChgInfo RivalInfo {
             get { return rivalInfo_; }
             set { SetRivalInfo(value); }

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message
 
     public const int AttStructFieldNumber = 2;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.AttStruct> _networkAttStruct_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.AttStruct>();
+    public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.AttStruct> attrList { get { return AttStruct; } }
     public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.AttStruct> AttStruct {
       get { return pbc::Lists.AsReadOnly(_networkAttStruct_); }
     }
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message
     public bool HasItemInfo {
       get { return _networkHaveItemInfo_bf2f4ea7c; }
     }
+    public global::com.elvitix.mo.message.ItemInfo item { get { return ItemInfo; } set { ItemInfo = value; } }
     public global::com.elvitix.mo.message.ItemInfo ItemInfo {
       get { return _networkItemInfo_; }
       set { SetItemInfo(value); }

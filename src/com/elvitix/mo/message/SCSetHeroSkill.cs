@@ -75,9 +75,11 @@ namespace com.elvitix.mo.message {
             playerAttArray_.Add(value);
         }
 		
+        public IList<com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
         public IList<com.elvitix.mo.message.SDataStruct> SDatasList {
             get { return Lists.AsReadOnly(sDatas_); }
         }
+        public int taskDatasCount { get { return SDatasCount; } }
         public int SDatasCount {
             get { return sDatas_.Count; }
         }

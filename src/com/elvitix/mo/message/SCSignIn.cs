@@ -35,10 +35,12 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
 
+    public bool hasReward { get { return HasSignReward; } }
     public bool HasSignReward {
       get { return hasSignReward; }
     }
 
+    public RewardMsg reward { get { return SignReward; } set { SignReward = value; } }
     public RewardMsg SignReward {
       get { return signReward_; }
       set { SetSignReward(value); }

@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<SpriteInfo> SpriteInfoArrayList {
       get { return pbc::Lists.AsReadOnly(spriteInfoArray); }
     }
+    public int spriteInfoCount { get { return SpriteInfoArrayCount; } }
     public int SpriteInfoArrayCount {
       get { return spriteInfoArray.Count; }
     }
@@ -61,6 +62,7 @@ namespace com.elvitix.mo.message {
     
     public const int PlayerAttArrayFieldNumber = 3;
     private pbc::PopsicleList<AttStruct> playerAttArray;
+    public scg::IList<AttStruct> playerAttList { get { return PlayerAttArrayList; } }
     public scg::IList<AttStruct> PlayerAttArrayList {
       get { return pbc::Lists.AsReadOnly(playerAttArray); }
     }

@@ -43,6 +43,7 @@ namespace com.elvitix.mo.message {
         public bool HasState {
             get { return hasState; }
         }
+        public int isOpen { get { return State; } set { State = value; } }
         public int State {
             get { return state_; }
             set { SetState(value); }

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message
     public global::System.Collections.Generic.IList<global::com.elvitix.mo.message.ShopAttResult> ShopAttArray {
       get { return pbc::Lists.AsReadOnly(_networkShopAttArray_); }
     }
+    public int shopAttrCount { get { return ShopAttArrayCount; } }
     public int ShopAttArrayCount {
       get { return _networkShopAttArray_.Count; }
     }

@@ -11,6 +11,7 @@ namespace com.elvitix.mo.message {
             retCode_ = value;
         }
         public int ret { get { return RetCode; } set { RetCode = value; } }
+        public int reason { get { return RetCode; } set { RetCode = value; } }
         public int RetCode {
             get { return retCode_; }
             set { SetRetCode (value); }

@@ -12,6 +12,7 @@ namespace com.elvitix.mo.message {
     public SCSyncQuestions() {
     }
 
+    public global::System.Collections.Generic.IList<int> nlqids { get { return QuestionsList; } }
     public global::System.Collections.Generic.IList<int> QuestionsList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(questions_); }
     }

@@ -43,6 +43,7 @@ namespace com.elvitix.mo.message {
     public bool HasSaleItems {
       get { return hasSaleItems; }
     }
+    public SaleInfo Info { get { return SaleItems; } set { SaleItems = value; } }
     public SaleInfo SaleItems {
       get { return saleItems_; }
       set { SetSaleInfo(value); }

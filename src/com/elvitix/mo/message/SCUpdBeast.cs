@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
     public bool HasBeastInfo {
       get { return hasBeastInfo; }
     }
+    public BeastInfo beast { get { return BeastInfo; } set { BeastInfo = value; } }
     public BeastInfo BeastInfo {
       get { return beastInfo_; }
       set { SetBeastInfo(value); }

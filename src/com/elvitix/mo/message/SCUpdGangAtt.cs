@@ -17,9 +17,11 @@ namespace com.elvitix.mo.message {
     /// Mutated only through AddAtts. Readers get the AsReadOnly view.
     /// </summary>
     private PopsicleList<AttStruct> atts_ = new PopsicleList<AttStruct>();
+    public IList<AttStruct> gang_att_list { get { return AttsList; } }
     public IList<AttStruct> AttsList {
       get { return pbc::Lists.AsReadOnly(atts_); }
     }
+    public int gang_att_count { get { return AttsCount; } }
     public int AttsCount {
       get { return atts_.Count; }
     }

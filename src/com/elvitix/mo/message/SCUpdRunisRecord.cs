@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasRunisUID {
       get { return hasRunisUID; }
     }
+    public string type { get { return RunisUID; } set { RunisUID = value; } }
     public string RunisUID {
       get { return runisUID_; }
       set { SetRunisUID(value); }

@@ -106,9 +106,11 @@ namespace com.elvitix.mo.message {
     }
 
     private PopsicleList<global::com.elvitix.mo.message.SDataStruct> sDatas_ = new PopsicleList<global::com.elvitix.mo.message.SDataStruct> ();
+    public IList<global::com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
     public IList<global::com.elvitix.mo.message.SDataStruct> SDatasList {
       get { return pbc::Lists.AsReadOnly(sDatas_); }
     }
+    public int taskDatasCount { get { return SDatasCount; } }
     public int SDatasCount {
       get { return sDatas_.Count; }
     }

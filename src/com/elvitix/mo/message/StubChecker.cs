@@ -624,6 +624,7 @@ namespace com.elvitix.mo.message
     /// </summary>
     public enum PlayOffGroup
     {
+        GROUP_NONE = GROUP_NO,
         GROUP_NO                                 = 0 ,
         GROUP_REWARD                             = 1, //奖励组
         GROUP_PROMOTE                            = 2, //提高胜率组
@@ -859,6 +860,7 @@ namespace com.elvitix.mo.message
     public enum RandCopyType
     {
         RCT_MZRQ = 1, //梦之蓝桥
+        ruins = RCT_SMYJ,
         RCT_SMYJ = 2, //深蓝要塞
     }
 
@@ -879,7 +881,12 @@ namespace com.elvitix.mo.message
     {
         NORMAL = 1 ,
         DIAMON = 2 ,
-        ROLL   = 4
+        ROLL   = 4 ,
+        // Names the machine beast window donates with; the first-donation kinds add the roll flag.
+        normal = NORMAL ,
+        diam = DIAMON ,
+        frist = NORMAL | ROLL ,
+        frist_diam = DIAMON | ROLL
     }
 
     /// <summary>

@@ -415,6 +415,7 @@ namespace com.elvitix.mo.message {
     public bool HasRewardId {
       get { return hasRewardId; }
     }
+    public int ActivityRewardId { get { return RewardId; } set { RewardId = value; } }
     public int RewardId {
       get { return rewardId_; }
       set { SetRewardId(value); }
@@ -427,6 +428,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<global::com.elvitix.mo.message.ItemInfo> ItemListList {
       get { return pbc::Lists.AsReadOnly(itemList_); }
     }
+    public int itemLength { get { return ItemListCount; } }
     public int ItemListCount {
       get { return itemList_.Count; }
     }
@@ -541,6 +543,7 @@ namespace com.elvitix.mo.message {
     public bool HasRewardId {
       get { return hasRewardId; }
     }
+    public int MyActivityRewardId { get { return RewardId; } set { RewardId = value; } }
     public int RewardId {
       get { return rewardId_; }
       set { SetRewardId(value); }
@@ -553,6 +556,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<global::com.elvitix.mo.message.ItemInfo> ItemListList {
       get { return pbc::Lists.AsReadOnly(itemList_); }
     }
+    public int itemListLength { get { return ItemListCount; } }
     public int ItemListCount {
       get { return itemList_.Count; }
     }

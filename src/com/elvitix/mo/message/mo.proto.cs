@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
     public bool HasRunisUID {
       get { return hasRunisUID; }
     }
+    public string uid { get { return RunisUID; } set { RunisUID = value; } }
     public string RunisUID {
       get { return runisUID_; }
       set { SetRunisUID(value); }
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool HasCopySN {
       get { return hasCopySN; }
     }
+    public int category { get { return CopySN; } set { CopySN = value; } }
     public int CopySN {
       get { return copySN_; }
       set { SetCopySN(value); }
@@ -213,6 +215,7 @@ namespace com.elvitix.mo.message {
     public bool HasRunisUID {
       get { return hasRunisUID; }
     }
+    public string id { get { return RunisUID; } set { RunisUID = value; } }
     public string RunisUID {
       get { return runisUID_; }
       set { SetRunisUID(value); }
@@ -228,6 +231,7 @@ namespace com.elvitix.mo.message {
     public bool HasCopySN {
       get { return hasCopySN; }
     }
+    public int category { get { return CopySN; } set { CopySN = value; } }
     public int CopySN {
       get { return copySN_; }
       set { SetCopySN(value); }
@@ -343,6 +347,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return hasType; }
     }
+    public int oty { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -605,6 +610,7 @@ namespace com.elvitix.mo.message {
     public bool HasGraveID {
       get { return hasGraveID; }
     }
+    public int BossId { get { return GraveID; } set { GraveID = value; } }
     public int GraveID {
       get { return graveID_; }
       set { SetGraveID(value); }
@@ -620,6 +626,7 @@ namespace com.elvitix.mo.message {
     public bool HasAddValue {
       get { return hasAddValue; }
     }
+    public int iIndex { get { return AddValue; } set { AddValue = value; } }
     public int AddValue {
       get { return addValue_; }
       set { SetAddValue(value); }
@@ -860,6 +867,7 @@ namespace com.elvitix.mo.message {
     public bool HasSender {
       get { return hasSender; }
     }
+    public int m_roleId { get { return Sender; } set { Sender = value; } }
     public int Sender {
       get { return sender_; }
       set { SetSender(value); }
@@ -875,6 +883,7 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return hasType; }
     }
+    public int m_msgType { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -890,6 +899,7 @@ namespace com.elvitix.mo.message {
     public bool HasParam {
       get { return hasParam; }
     }
+    public string m_message { get { return Param; } set { Param = value; } }
     public string Param {
       get { return param_; }
       set { SetParam(value); }
@@ -982,6 +992,7 @@ namespace com.elvitix.mo.message {
     public bool HasPid {
       get { return hasPid; }
     }
+    public int oul { get { return Pid; } set { Pid = value; } }
     public int Pid {
       get { return pid_; }
       set { SetPid(value); }
@@ -997,6 +1008,7 @@ namespace com.elvitix.mo.message {
     public bool HasReviveCount {
       get { return hasReviveCount; }
     }
+    public int oun { get { return ReviveCount; } set { ReviveCount = value; } }
     public int ReviveCount {
       get { return reviveCount_; }
       set { SetReviveCount(value); }
@@ -1012,6 +1024,7 @@ namespace com.elvitix.mo.message {
     public bool HasAddAtkCount {
       get { return hasAddAtkCount; }
     }
+    public int oup { get { return AddAtkCount; } set { AddAtkCount = value; } }
     public int AddAtkCount {
       get { return addAtkCount_; }
       set { SetAddAtkCount(value); }
@@ -1339,9 +1352,11 @@ namespace com.elvitix.mo.message {
     public const int LastDifFieldNumber = 3;
     private bool hasLastDif;
     private int lastDif_;
+    public bool hasChap { get { return HasLastDif; } }
     public bool HasLastDif {
       get { return hasLastDif; }
     }
+    public int chap { get { return LastDif; } set { LastDif = value; } }
     public int LastDif {
       get { return lastDif_; }
       set { SetLastDif(value); }
