@@ -840,6 +840,18 @@ namespace com.elvitix.mo.message {
       gangContri_ = value;
     }
 
+    private bool hasILeftWinTimes_;
+    private int iLeftWinTimes_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public int iLeftWinTimes { get { return iLeftWinTimes_; } set { hasILeftWinTimes_ = true; iLeftWinTimes_ = value; } }
+    private bool hasIRightWinTimes_;
+    private int iRightWinTimes_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int iRightWinTimes { get { return iRightWinTimes_; } set { hasIRightWinTimes_ = true; iRightWinTimes_ = value; } }
+    private bool hasITopWinTimes_;
+    private int iTopWinTimes_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int iTopWinTimes { get { return iTopWinTimes_; } set { hasITopWinTimes_ = true; iTopWinTimes_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -854,6 +866,9 @@ namespace com.elvitix.mo.message {
       if (HasGangContri) {
         size += pb::CodedOutputStream.ComputeInt32Size(3, GangContri);
       }
+      if (hasILeftWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, iLeftWinTimes_);
+      if (hasIRightWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, iRightWinTimes_);
+      if (hasITopWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, iTopWinTimes_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -869,6 +884,9 @@ namespace com.elvitix.mo.message {
       if (HasGangContri) {
         output.WriteInt32(3, GangContri);
       }
+      if (hasILeftWinTimes_) output.WriteInt32(4, iLeftWinTimes_);
+      if (hasIRightWinTimes_) output.WriteInt32(5, iRightWinTimes_);
+      if (hasITopWinTimes_) output.WriteInt32(6, iTopWinTimes_);
     }
 
     /// <summary>
@@ -895,6 +913,9 @@ namespace com.elvitix.mo.message {
             _this.GangContri = input.ReadInt32();
             break;
           }
+          case 32: { _this.hasILeftWinTimes_ = true; _this.iLeftWinTimes_ = input.ReadInt32(); break; }
+          case 40: { _this.hasIRightWinTimes_ = true; _this.iRightWinTimes_ = input.ReadInt32(); break; }
+          case 48: { _this.hasITopWinTimes_ = true; _this.iTopWinTimes_ = input.ReadInt32(); break; }
         }
       }
     }

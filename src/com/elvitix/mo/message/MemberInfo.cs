@@ -243,6 +243,25 @@ namespace com.elvitix.mo.message {
 		#endregion
 
 		#region  Methods
+		private bool hasGangId_;
+		private int gangId_;
+		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+		public int gangId { get { return gangId_; } set { hasGangId_ = true; gangId_ = value; } }
+		public bool hasGangId { get { return hasGangId_; } }
+		private bool hasRealMember_;
+		private int realMember_;
+		/// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+		public int realMember { get { return realMember_; } set { hasRealMember_ = true; realMember_ = value; } }
+		public bool hasRealMember { get { return hasRealMember_; } }
+		private bool hasDonationConversion_;
+		private int donationConversion_;
+		/// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+		public int donationConversion { get { return donationConversion_; } set { hasDonationConversion_ = true; donationConversion_ = value; } }
+		public bool hasDonationConversion { get { return hasDonationConversion_; } }
+		private bool hasDonateTime_;
+		private long donateTime_;
+		/// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
+		public long donateTime { get { return donateTime_; } set { hasDonateTime_ = true; donateTime_ = value; } }
 		/// <summary>
 		/// Adds the sizes of the present fields in field-number order and caches the total. If a
 		/// field is set after this, the cached total stays the same.
@@ -286,6 +305,10 @@ namespace com.elvitix.mo.message {
 				num += CodedOutputStream.ComputeInt32Size(8, HisContribution);
 			}
 
+			if (hasGangId_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, gangId_);
+			if (hasRealMember_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, realMember_);
+			if (hasDonationConversion_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, donationConversion_);
+			if (hasDonateTime_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt64Size(12, donateTime_);
 			memoizedSerializedSize = num;
 			return num;
 		}
@@ -324,6 +347,10 @@ namespace com.elvitix.mo.message {
 			if (HasHisContribution) {
 				output.WriteInt32(8, HisContribution);
 			}
+			if (hasGangId_) output.WriteInt32(9, gangId_);
+			if (hasRealMember_) output.WriteInt32(10, realMember_);
+			if (hasDonationConversion_) output.WriteInt32(11, donationConversion_);
+			if (hasDonateTime_) output.WriteInt64(12, donateTime_);
 		}
 
 		/// <summary>
@@ -381,6 +408,10 @@ namespace com.elvitix.mo.message {
 						ret.HisContribution = input.ReadInt32();
 						break;
 					}
+					case 72: { ret.hasGangId_ = true; ret.gangId_ = input.ReadInt32(); break; }
+					case 80: { ret.hasRealMember_ = true; ret.realMember_ = input.ReadInt32(); break; }
+					case 88: { ret.hasDonationConversion_ = true; ret.donationConversion_ = input.ReadInt32(); break; }
+					case 96: { ret.hasDonateTime_ = true; ret.donateTime_ = input.ReadInt64(); break; }
 				}
 			}
 		}

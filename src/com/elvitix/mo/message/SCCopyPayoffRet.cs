@@ -89,6 +89,10 @@ public void SetTime(int value) {
 time_ = value;
 				    }
 				  
+				  private bool hasNewTowerLayer_;
+				  private int newTowerLayer_;
+				  /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+				  public int newTowerLayer { get { return newTowerLayer_; } set { hasNewTowerLayer_ = true; newTowerLayer_ = value; } }
 				  public override int SerializedSize () {
 				      int size = memoizedSerializedSize;
 if (size != -1) return size;
@@ -120,6 +124,7 @@ size += Google.ProtocolBuffers.CodedOutputStream.ComputeTagSize(5) + Google.Prot
 if (hasTime) {
 size += Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, Time);
 }
+if (hasNewTowerLayer_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, newTowerLayer_);
 memoizedSerializedSize = size;
 return size;
 				    }
@@ -147,6 +152,7 @@ public override void WriteTo (Google.ProtocolBuffers.CodedOutputStream output) {
 					if (hasTime) {
 						output.WriteInt32(6, Time);
 					}
+				      if (hasNewTowerLayer_) output.WriteInt32(7, newTowerLayer_);
 				}
 public override PacketDistributed MergeFrom (Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionRegistry) {
 SCCopyPayoffRet thisMessage = (SCCopyPayoffRet) extensionRegistry;
@@ -184,6 +190,7 @@ case 48: {
 thisMessage.Time = input.ReadInt32();
 break;
 }
+case 56: { thisMessage.hasNewTowerLayer_ = true; thisMessage.newTowerLayer_ = input.ReadInt32(); break; }
 }
 }
 }

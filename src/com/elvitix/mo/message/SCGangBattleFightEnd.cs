@@ -86,6 +86,23 @@ namespace com.elvitix.mo.message {
          /// changed after the first SerializedSize call leaves a stale size.
          /// </summary>
          private int memoizedSerializedSize = -1;
+        private bool hasILeftGangWinTimes_;
+        private int iLeftGangWinTimes_;
+        /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+        public int iLeftGangWinTimes { get { return iLeftGangWinTimes_; } set { hasILeftGangWinTimes_ = true; iLeftGangWinTimes_ = value; } }
+        public bool hasLeftGangWinTimes { get { return hasILeftGangWinTimes_; } }
+        private bool hasIWinTimes_;
+        private int iWinTimes_;
+        /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+        public int iWinTimes { get { return iWinTimes_; } set { hasIWinTimes_ = true; iWinTimes_ = value; } }
+        private bool hasITopContribute_;
+        private int iTopContribute_;
+        /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+        public int iTopContribute { get { return iTopContribute_; } set { hasITopContribute_ = true; iTopContribute_ = value; } }
+        private bool hasIRightGangWinTimes_;
+        private int iRightGangWinTimes_;
+        /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+        public int iRightGangWinTimes { get { return iRightGangWinTimes_; } set { hasIRightGangWinTimes_ = true; iRightGangWinTimes_ = value; } }
         public override int SerializedSize() {
             int size=memoizedSerializedSize;
             if (size!=-1) {
@@ -117,6 +134,10 @@ namespace com.elvitix.mo.message {
             if (HasMyHp) {
                 size+=pb.CodedOutputStream.ComputeInt64Size(7,MyHp);
             }
+            if (hasILeftGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, iLeftGangWinTimes_);
+            if (hasIWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, iWinTimes_);
+            if (hasITopContribute_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, iTopContribute_);
+            if (hasIRightGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, iRightGangWinTimes_);
             memoizedSerializedSize=size;
             return size;
         }
@@ -145,6 +166,10 @@ namespace com.elvitix.mo.message {
             if (HasMyHp) {
                 output.WriteInt64(7,MyHp);
             }
+            if (hasILeftGangWinTimes_) output.WriteInt32(8, iLeftGangWinTimes_);
+            if (hasIWinTimes_) output.WriteInt32(9, iWinTimes_);
+            if (hasITopContribute_) output.WriteInt32(10, iTopContribute_);
+            if (hasIRightGangWinTimes_) output.WriteInt32(11, iRightGangWinTimes_);
         }
         
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
@@ -188,6 +213,10 @@ namespace com.elvitix.mo.message {
                         thisMessage.MyHp=input.ReadInt64();
                         break;
                     }
+                    case 64: { thisMessage.hasILeftGangWinTimes_ = true; thisMessage.iLeftGangWinTimes_ = input.ReadInt32(); break; }
+                    case 72: { thisMessage.hasIWinTimes_ = true; thisMessage.iWinTimes_ = input.ReadInt32(); break; }
+                    case 80: { thisMessage.hasITopContribute_ = true; thisMessage.iTopContribute_ = input.ReadInt32(); break; }
+                    case 88: { thisMessage.hasIRightGangWinTimes_ = true; thisMessage.iRightGangWinTimes_ = input.ReadInt32(); break; }
                 }
             }
         }

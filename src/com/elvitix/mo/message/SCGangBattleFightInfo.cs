@@ -87,6 +87,15 @@ namespace com.elvitix.mo.message {
         private bool hasMyGangContri;
         private int myGangContri_;
          private int memoizedSerializedSize = -1;
+        private bool hasILeftGangWinTimes_;
+        private int iLeftGangWinTimes_;
+        /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+        public int iLeftGangWinTimes { get { return iLeftGangWinTimes_; } set { hasILeftGangWinTimes_ = true; iLeftGangWinTimes_ = value; } }
+        public bool has_iLeftGangWinTimes { get { return hasILeftGangWinTimes_; } }
+        private bool hasIRightGangWinTimes_;
+        private int iRightGangWinTimes_;
+        /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+        public int iRightGangWinTimes { get { return iRightGangWinTimes_; } set { hasIRightGangWinTimes_ = true; iRightGangWinTimes_ = value; } }
         public override int SerializedSize() {
             int size=memoizedSerializedSize;
             if (size!=-1) {
@@ -114,6 +123,8 @@ namespace com.elvitix.mo.message {
             if (HasMyGangContri) {
                 size+=pb.CodedOutputStream.ComputeInt32Size(7,MyGangContri);
             }
+            if (hasILeftGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, iLeftGangWinTimes_);
+            if (hasIRightGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, iRightGangWinTimes_);
             memoizedSerializedSize=size;
             return size;
         }
@@ -141,6 +152,8 @@ namespace com.elvitix.mo.message {
             if (HasMyGangContri) {
                 output.WriteInt32(7,MyGangContri);
             }
+            if (hasILeftGangWinTimes_) output.WriteInt32(8, iLeftGangWinTimes_);
+            if (hasIRightGangWinTimes_) output.WriteInt32(9, iRightGangWinTimes_);
         }
         
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
@@ -181,6 +194,8 @@ namespace com.elvitix.mo.message {
                         thisMessage.MyGangContri=input.ReadInt32();
                         break;
                     }
+                    case 64: { thisMessage.hasILeftGangWinTimes_ = true; thisMessage.iLeftGangWinTimes_ = input.ReadInt32(); break; }
+                    case 72: { thisMessage.hasIRightGangWinTimes_ = true; thisMessage.iRightGangWinTimes_ = input.ReadInt32(); break; }
                 }
             }
         }

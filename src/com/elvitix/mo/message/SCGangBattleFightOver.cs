@@ -30,6 +30,11 @@ namespace com.elvitix.mo.message {
          /// </summary>
          private int memoizedSerializedSize = -1;
         
+        private bool hasLGangWinTimes_;
+        private int lGangWinTimes_;
+        /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
+        public int lGangWinTimes { get { return lGangWinTimes_; } set { hasLGangWinTimes_ = true; lGangWinTimes_ = value; } }
+        public bool hasHp { get { return hasLGangWinTimes_; } }
         public override int SerializedSize() {
             int size=memoizedSerializedSize;
             if (size!=-1) {
@@ -43,6 +48,7 @@ namespace com.elvitix.mo.message {
             if (HasGangScore) {
                 size+=pb.CodedOutputStream.ComputeInt32Size(2,GangScore);
             }
+            if (hasLGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, lGangWinTimes_);
             memoizedSerializedSize=size;
             return size;
         }
@@ -55,6 +61,7 @@ namespace com.elvitix.mo.message {
             if (HasGangScore) {
                 output.WriteInt32(2,GangScore);
             }
+            if (hasLGangWinTimes_) output.WriteInt32(3, lGangWinTimes_);
         }
         
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
@@ -74,6 +81,7 @@ namespace com.elvitix.mo.message {
                         thisMessage.GangScore=input.ReadInt32();
                         break;
                     }
+                    case 24: { thisMessage.hasLGangWinTimes_ = true; thisMessage.lGangWinTimes_ = input.ReadInt32(); break; }
                 }
             }
         }

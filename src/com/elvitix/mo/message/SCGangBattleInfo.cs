@@ -87,6 +87,30 @@ namespace com.elvitix.mo.message {
          /// Cached encoded size; -1 means not yet computed, and later setter calls do not reset it.
          /// </summary>
          private int memoizedSerializedSize = -1;
+        private bool hasLeftGangWinTimes_;
+        private int leftGangWinTimes_;
+        /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+        public int leftGangWinTimes { get { return leftGangWinTimes_; } set { hasLeftGangWinTimes_ = true; leftGangWinTimes_ = value; } }
+        private bool hasRightGangWinTimes_;
+        private int rightGangWinTimes_;
+        /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+        public int rightGangWinTimes { get { return rightGangWinTimes_; } set { hasRightGangWinTimes_ = true; rightGangWinTimes_ = value; } }
+        private bool hasGangWinTimes_;
+        private int gangWinTimes_;
+        /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+        public int gangWinTimes { get { return gangWinTimes_; } set { hasGangWinTimes_ = true; gangWinTimes_ = value; } }
+        private bool hasIWinTimes_;
+        private int iWinTimes_;
+        /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+        public int iWinTimes { get { return iWinTimes_; } set { hasIWinTimes_ = true; iWinTimes_ = value; } }
+        private bool hasIBattleNum_;
+        private int iBattleNum_;
+        /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
+        public int iBattleNum { get { return iBattleNum_; } set { hasIBattleNum_ = true; iBattleNum_ = value; } }
+        private bool hasITopContribute_;
+        private int iTopContribute_;
+        /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
+        public int iTopContribute { get { return iTopContribute_; } set { hasITopContribute_ = true; iTopContribute_ = value; } }
         /// <summary>
         /// An int32 field costs one tag byte plus its varint: 1 costs 2 bytes, 300 costs 3, and a
         /// negative value costs 11 because it is sign-extended to ten bytes.
@@ -119,6 +143,12 @@ namespace com.elvitix.mo.message {
             if (HasGangScore) {
                 size+=pb.CodedOutputStream.ComputeInt32Size(7,GangScore);
             }
+            if (hasLeftGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, leftGangWinTimes_);
+            if (hasRightGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, rightGangWinTimes_);
+            if (hasGangWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, gangWinTimes_);
+            if (hasIWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, iWinTimes_);
+            if (hasIBattleNum_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(12, iBattleNum_);
+            if (hasITopContribute_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(13, iTopContribute_);
             memoizedSerializedSize=size;
             return size;
         }
@@ -145,6 +175,12 @@ namespace com.elvitix.mo.message {
             if (HasGangScore) {
                 output.WriteInt32(7,GangScore);
             }
+            if (hasLeftGangWinTimes_) output.WriteInt32(8, leftGangWinTimes_);
+            if (hasRightGangWinTimes_) output.WriteInt32(9, rightGangWinTimes_);
+            if (hasGangWinTimes_) output.WriteInt32(10, gangWinTimes_);
+            if (hasIWinTimes_) output.WriteInt32(11, iWinTimes_);
+            if (hasIBattleNum_) output.WriteInt32(12, iBattleNum_);
+            if (hasITopContribute_) output.WriteInt32(13, iTopContribute_);
         }
         
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
@@ -183,6 +219,12 @@ namespace com.elvitix.mo.message {
                         thisMessage.GangScore=input.ReadInt32();
                         break;
                     }
+                    case 64: { thisMessage.hasLeftGangWinTimes_ = true; thisMessage.leftGangWinTimes_ = input.ReadInt32(); break; }
+                    case 72: { thisMessage.hasRightGangWinTimes_ = true; thisMessage.rightGangWinTimes_ = input.ReadInt32(); break; }
+                    case 80: { thisMessage.hasGangWinTimes_ = true; thisMessage.gangWinTimes_ = input.ReadInt32(); break; }
+                    case 88: { thisMessage.hasIWinTimes_ = true; thisMessage.iWinTimes_ = input.ReadInt32(); break; }
+                    case 96: { thisMessage.hasIBattleNum_ = true; thisMessage.iBattleNum_ = input.ReadInt32(); break; }
+                    case 104: { thisMessage.hasITopContribute_ = true; thisMessage.iTopContribute_ = input.ReadInt32(); break; }
                 }
             }
         }

@@ -667,8 +667,15 @@ namespace com.elvitix.mo.message {
       if (hasVersion) {
         output.WriteInt32(7, Version);
       }
+      if (hasSucceed_) output.WriteInt32(8, succeed_);
     }
     
+    private bool hasSucceed_;
+    private int succeed_;
+    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+    public bool is_finished { get { return succeed; } set { succeed = value; } }
+    public bool bResult { get { return succeed; } set { succeed = value; } }
+    public bool succeed { get { return succeed_ != 0; } set { hasSucceed_ = true; succeed_ = (value ? 1 : 0); } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -696,6 +703,7 @@ namespace com.elvitix.mo.message {
       if (hasVersion) {
         size += pb::CodedOutputStream.ComputeInt32Size(7, Version);
       }
+      if (hasSucceed_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, succeed_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -750,6 +758,7 @@ namespace com.elvitix.mo.message {
             output.Version = input.ReadInt32();
             break;
           }
+          case 64: { output.hasSucceed_ = true; output.succeed_ = input.ReadInt32(); break; }
         }
       }
     }
