@@ -447,6 +447,12 @@ public class FestivalActiveManager : TOperateActivity
         get { return m_hActivityGroup; }
     }
 
+    // The manager's values under the names callers use.
+    public HashSet<Notify> notifyList { get { return m_notifyMgr; } }
+    public HashSet<Notify> mNotifyList { get { return m_notifyMgr; } }
+    public OperateActivityGroup config { get { return m_hActivityGroup; } }
+    public List<ActiveInfo> mCacheActiveInfo { get { return m_ActiveInfoList; } }
+
     public override T GetProperty<T>(string name)
     {
         return default(T);

@@ -287,7 +287,7 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
         return mDataIndex[baseName].GetData();
     }
 
-    private static TaskDataProvider instance;
+    public static TaskDataProvider instance;
 
     public static TaskDataProvider Instance
     {
@@ -300,6 +300,24 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
             return instance;
         }
     }
+
+    // The provider under the names callers use.
+    public static TaskDataProvider GetInstance() { return Instance; }
+    public static TaskDataProvider Ins { get { return Instance; } }
+    public static TaskDataProvider inst { get { return Instance; } }
+    public static TaskDataProvider self { get { return Instance; } }
+    public static TaskDataProvider s_instance { get { return Instance; } }
+    public static TaskDataProvider m_pInstance { get { return Instance; } }
+    public static TaskDataProvider ref_instance { get { return Instance; } }
+    public static TaskDataProvider ࢤ { get { return Instance; } }
+    public static TaskDataProvider DataInstance { get { return Instance; } }
+    public static TaskDataProvider VisitorProvider { get { return Instance; } }
+    public static TaskDataProvider NumberToken { get { return Instance; } }
+    public static TaskDataProvider process { get { return Instance; } }
+    public static TaskDataProvider localParams { get { return Instance; } }
+    public static TaskDataProvider ConsumptiveManager { get { return Instance; } }
+    public Dictionary<string, TaskData> taskDatas { get { return DataIndex; } }
+    public Dictionary<string, TaskData> mVisitorMap { get { return DataIndex; } }
 
     //Notice:do not use any "special method" in constructor!!!
     public void Init()

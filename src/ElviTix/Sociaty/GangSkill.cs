@@ -73,5 +73,17 @@ namespace ElviTix.Sociaty {
         /// Despite its name, this returns the scaled buff value worked out in the constructor.
         /// </summary>
         public float casting_time { get { return value; } }
+
+        // The skill's values under the names callers use.
+        public int skillId { get { return array_index; } }
+        public int skLevel { get { return level; } }
+        public int skillState { get { return level; } }
+        public string iconResId { get { return icon; } }
+        public string info { get { return description; } }
+        public int gold { get { return mineral; } }
+        public int up_need_corporation { get { return exp_required; } }
+        public int corp_level_limit { get { return min_lv_required; } }
+        public float development { get { return casting_time; } }
+        public GangSkill next { get { return next_level; } }
     }
 }

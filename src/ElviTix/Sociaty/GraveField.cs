@@ -191,6 +191,18 @@ namespace ElviTix.Sociaty
 
         public bool loaded { get { return staticData != null; } }
 
+        // The grave's values under the names callers use.
+        public int id { get { return uid; } }
+        public int index { get { return BossIndex; } }
+        public int currLevel { get { return BossIndex; } }
+        public GraveBossState state { get { return MyState; } }
+        public GangMember fighter { get { return KillerMember; } }
+        public int firstKill { get { return FirstKiller; } }
+        public int difficultyCount { get { return total; } }
+        public bool isFirstTime { get { return IsFirst; } }
+        public TaskReward[] rewards { get { return rewardsCurDead; } }
+        public SocityMachineCemetery graveConfigInfo { get { return data; } }
+
         /// <summary>
         /// Builds exclusion sets from the filter entries. Entries with "show" true are skipped, so
         /// they exclude nothing. "att" holds comma-separated numbers or PlayerAttType names; "item"

@@ -37,6 +37,21 @@ namespace ElviTix.Sociaty
         /// </summary>
         public float ResetSeconds { get { return startSeconds; } }
 
+        // The manager's values under the names callers use.
+        public CallbackToolkit Event { get { return callback; } }
+        public CallbackToolkit EventDispatcher { get { return callback; } }
+        public CallbackToolkit eventCenter { get { return callback; } }
+        public float GRAVE_ROUND_BEGIN { get { return startSeconds; } }
+        public float graveAppearTime { get { return startSeconds; } }
+        public float m_StartSecondOfToday { get { return startSeconds; } }
+        public float resetSeconds { get { return startSeconds; } }
+        public float resetCD { get { return RemainSecondsDay; } }
+        public float graveDayCounter { get { return RemainSecondsDay; } }
+        public bool isClose { get { return inDetectRange; } }
+        public bool isWaitResetTime { get { return inDetectRange; } }
+        public GraveField grave { get { return selected; } }
+        public GraveField selfGraveField { get { return selected; } }
+
         /// <summary>
         /// 系统时间基础上 按天刷新的余量
         /// </summary>

@@ -39,6 +39,9 @@ namespace ElviTix.Sociaty
         {
         }
 
+        public long startBattleTime { get { return m_beginTime; } }
+        public SocWorldBoss worldBossTable { get { return cfg; } }
+
         public bool WarState
         {
             get { return m_warState; }
@@ -251,5 +254,24 @@ namespace ElviTix.Sociaty
             get { return m_state; }
             set { m_state = value; }
         }
+
+        // The record under the names callers use.
+        public int ࠂ { get { return id; } }
+        public int mPlayerID { get { return id; } }
+        public int m_player_id { get { return id; } }
+        public int m_roleId { get { return id; } }
+        public int playerGuid { get { return id; } }
+        public string mName { get { return name; } }
+        public string m_name { get { return name; } }
+        public int phd { get { return hor; } set { hor = value; } }
+        public int mDamagePoint { get { return hor; } }
+        public int totalinjure { get { return hor; } }
+        public int m_total_har { get { return hor; } }
+        public int value { get { return hor; } }
+        public int m_last_harm { get { return talVal; } }
+        public int ࡣ { get { return max; } set { max = value; } }
+        public GBChgState ࢉ { get { return state; } set { state = value; } }
+        public GBChgState beat_state { get { return state; } }
+        public GBChgState m_damage_state { get { return state; } }
     }
 }
