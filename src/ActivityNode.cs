@@ -100,6 +100,25 @@ public class ActivityNode
     }
 
     public int count { get { return _activity_objs.Count; } }
+
+    // The node's values under the names callers use: the used and extra counts of the state
+    // packet are the show and challenge counts.
+    public ActivityGroup Group { get { return _group; } }
+    public ActivityGroup muk { get { return _group; } }
+    public string ࠎ { get { return name; } }
+    public int Count { get { return count; } }
+    public int nodeCount { get { return count; } }
+    public TimeCycle RefreshCycle { get { return cycle; } }
+    public TimeCycle refreshType { get { return cycle; } }
+    public TimeRange[] TimeRanges { get { return show_stime; } }
+    public TimeRange[] BonusTimeRanges { get { return show_etime; } }
+    public int UsedCount { get { return max_show_count; } set { max_show_count = value; } }
+    public int challengeCount { get { return max_show_count; } set { max_show_count = value; } }
+    public int ExtraCount { get { return max_challenge_count; } set { max_challenge_count = value; } }
+    public int exitCount { get { return max_challenge_count; } set { max_challenge_count = value; } }
+    public ActivityObject _RootObject { get { return first_activity_obj; } }
+    public ActivityObject everObject { get { return default_activity_obj; } }
+    public ActivityObject mun { get { return default_activity_obj; } }
     public ActivityObject this[int index] { get { return _activity_objs[index]; } }
 
     public int FindIndex(ActivityObject a)

@@ -55,6 +55,31 @@ public class OperateActivityManager
         get{return m_cacheToolkit;}
     }
 
+    // The manager and its event toolkit under the names callers use.
+    public static OperateActivityManager GetInstance() { return instance; }
+    public static OperateActivityManager SingleInstance { get { return instance; } }
+    public static OperateActivityManager s_Instance { get { return instance; } }
+    public CallbackToolkit callbackCtor { get { return m_cacheToolkit; } }
+    public CallbackToolkit eventDispatcher { get { return m_cacheToolkit; } }
+    public CallbackToolkit schema { get { return m_cacheToolkit; } }
+    public CallbackToolkit Event { get { return m_cacheToolkit; } }
+    public CallbackToolkit groupEvent { get { return m_cacheToolkit; } }
+    public CallbackToolkit CacheEventNotify { get { return m_cacheToolkit; } }
+
+    /// <summary>
+    /// The first activity of type T in the given state, or null.
+    /// </summary>
+    public T FindActivityWithType<T>( TaskState st ) where T : TOperateActivity
+    {
+        foreach( TOperateActivity item in m_operateActivities.values )
+        {
+            T found = item as T;
+            if ( found != null && found.state == st )
+                return found;
+        }
+        return null;
+    }
+
     /// 消息递送参数
     public int groupCount
     {

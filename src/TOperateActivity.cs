@@ -43,6 +43,14 @@ public abstract class TOperateActivity
     public TaskState State { get { return state; } set { state = value; } }
     public OperateActivityGroup OwnerGroup { get { return targetGroup; } }
     public TaskReward[] rewards { get { return taskRewards; } }
+    public int ID { get { return actID; } }
+    public int proID { get { return actID; } }
+    public TaskState TaskState { get { return state; } }
+    public TaskState stateOfCurRole { get { return state; } }
+    public int groupId { get { return groupType; } }
+    public int type { get { return groupType; } }
+    public int step { get { return groupType; } }
+    public string label { get { return name; } }
 
     public TOperateActivity() { }
 

@@ -349,6 +349,7 @@ namespace ElviTix.Sociaty
         public SociatyMachineBeast mSociatyBeast { get { return machinebeast; } set { machinebeast = value; } }
         public SociatyMachineBeast guild_beast { get { return machinebeast; } set { machinebeast = value; } }
         public SociatyMachineBeast pgt { get { return machinebeast; } set { machinebeast = value; } }
+        public SociatyMachineBeast bossState { get { return machinebeast; } }
 
         // Skills belong to the local member; callers reach them through the gang.
         public GangSkill SkillAt(int i) { return SociatyManager.instance.myself.SkillAt(i); }

@@ -123,6 +123,7 @@ namespace ElviTix.Sociaty
         public GangMember TheGangMember { get { return myself; } }
         public SociatyGang player_sociaty_member { get { return myGang; } }
         public SociatyGang gang { get { return myGang; } }
+        public SociatyGang m_data { get { return myGang; } }
         public SociatyGang mGang { get { return myGang; } }
         public SociatyGang m_gang { get { return myGang; } }
         public SociatyGang m_MyJoinedSociaty { get { return myGang; } }

@@ -311,6 +311,9 @@ namespace ElviTix.Sociaty{
 		public int mMaxExperience { get { return UpgradeExp; } }
 		public int mDarkFireMaxCount { get { return RaiseLimit; } }
 		public Dictionary<int,PlayerAttackInfo> m_PlayersAttackInfo { get { return playerAttacks; } }
+		public Dictionary<int,PlayerAttackInfo> m_player_damages { get { return playerAttacks; } }
+		public List<PlayerAttackInfo> m_danger_player { get { return attackedPlayers; } }
+		public WorldBoss m_boss_info { get { return boss; } }
 		public List<com.elvitix.mo.message.RaiseRecordInfo> m_record_log_list { get { return raiseRecords; } }
 		public List<TaskReward> chatRewardList { get { return rewards; } }
 		public List<TaskReward> cur_beast_raise_reward_list { get { return rewards; } set { rewards = value; } }

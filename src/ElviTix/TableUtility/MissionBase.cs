@@ -12,7 +12,7 @@ namespace ElviTix.TableUtility
 		int missionType;
 		public int MissionType { get { return this.missionType; } }
 
-		int category;
+		public int category;
 		public int Category { get { return this.category; } }
 
 		string title;
@@ -51,8 +51,38 @@ namespace ElviTix.TableUtility
 		string extra;
 		public string Extra { get { return this.extra; } }
 
-		int group;
+		public int group;
 		public int Group { get { return this.group; } }
+
+		// The row's columns under the names callers use: the trigger expression stands in extra,
+		// the completion expression in targetValue, and the jump ids in conditions.
+		public int id { get { return DropID; } }
+		public int Id { get { return DropID; } }
+		public int taskID { get { return DropID; } }
+		public int taskId { get { return DropID; } }
+		public string name { get { return this.title; } }
+		public string Name { get { return this.title; } }
+		public string tips { get { return this.description; } }
+		public string TaskDescription { get { return this.description; } }
+		public string TaskDirection { get { return this.description; } }
+		public string ComplateTip { get { return this.description; } }
+		public string TaskIcon { get { return this.icon; } }
+		public string stat { get { return this.extra; } }
+		public string complish { get { return this.targetValue; } }
+		public string Condition { get { return this.targetValue; } }
+		public Newtonsoft.Json.Linq.JArray reward { get { return this.rewards; } }
+		public int[] goto_function { get { return this.conditions; } }
+		public int event_kind { get { return this.missionType; } }
+		public int type { get { return this.missionType; } }
+		public int taskType { get { return this.missionType; } }
+		public int taskTypeID { get { return this.missionType; } }
+		public int m_TaskType { get { return this.missionType; } }
+		public int pua { get { return this.missionType; } }
+		public int type1 { get { return this.category; } }
+		public int m_GroupID { get { return this.group; } }
+		public int sortId { get { return this.order; } }
+		public int ࢷ { get { return this.order; } }
+		public int ࡋ { get { return this.order; } }
 
 		/// <summary>
 		/// Every column from 1 to 15 is read. A row with fewer columns throws
