@@ -36,6 +36,19 @@ public class BagWindow : WindowActor
         public BagData.Item using_item;
         public int using_num;
         public int temp_using_num;
+
+        // The fields above under the names callers use.
+        public BagData.Item item { get { return using_item; } set { using_item = value; } }
+        public BagData.Item Item { get { return using_item; } set { using_item = value; } }
+        public BagData.Item mItem { get { return using_item; } set { using_item = value; } }
+        public BagData.Item ࡔ { get { return using_item; } set { using_item = value; } }
+        public BagData.Item usingitem { get { return using_item; } set { using_item = value; } }
+        public int count { get { return using_num; } set { using_num = value; } }
+        public int Count { get { return using_num; } set { using_num = value; } }
+        public int usenum { get { return using_num; } set { using_num = value; } }
+        public int index { get { return using_num; } set { using_num = value; } }
+        public int ࢭ { get { return using_num; } set { using_num = value; } }
+        public int amount { get { return temp_using_num; } set { temp_using_num = value; } }
     }
 
     /// <summary>

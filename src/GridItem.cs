@@ -83,6 +83,26 @@ public class GridItem : AutoBindMono
         }
     }
 
+    // The layout under the names the grids use: the cells the item spans, the cell it sits in,
+    // its target position and its click handler.
+    public int itemCol { get { return width; } set { width = value; } }
+    public int itemRow { get { return height; } set { height = value; } }
+    public int colspan { get { return width; } set { width = value; } }
+    public int rowspan { get { return height; } set { height = value; } }
+    public Vector2 targetPosition { get { return targetPos; } set { targetPos = value; } }
+    public Vector2 position { get { return targetPos; } set { targetPos = value; } }
+    public UIEventListener.VoidDelegate PressClick { set { onClick = value; } }
+
+    /// <summary>
+    /// The column and row of the cell that the grid laid the item out in.
+    /// </summary>
+    [System.NonSerialized]
+    public int col;
+    [System.NonSerialized]
+    public int row;
+    public int colIndex { get { return col; } set { col = value; } }
+    public int rowIndex { get { return row; } set { row = value; } }
+
     public virtual void SetPosition(Vector2 pos, bool isForced)
     {
         mTargetPos = new Vector3(pos.x, pos.y, this.transform.localPosition.z);

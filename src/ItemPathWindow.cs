@@ -51,7 +51,20 @@ public class ItemPathWindow : WindowActor
         public string customTitle;
         public string customMessage;
 
+        /// <summary>
+        /// The grade of the goods asked for, and the colour of the gem hole they are for.
+        /// </summary>
+        public int ItemGrade;
+        public int gemColor;
+
         public ItemBase inn { get { return item; } }
+        public int craftId { get { return itemId; } set { itemId = value; } }
+        public int ArtifactId { get { return itemId; } set { itemId = value; } }
+        public int craftNum { get { return requiredCount; } set { requiredCount = value; } }
+        public string Name { get { return customName; } set { customName = value; } }
+        public string Discription { get { return customMessage; } set { customMessage = value; } }
+        public int Grade { get { return ItemGrade; } set { ItemGrade = value; } }
+        public int m_GemColor { get { return gemColor; } set { gemColor = value; } }
 
         public SrcInfo(ItemBase config) : this()
         {

@@ -21,6 +21,22 @@ namespace ElviTix.TableUtility {
         float money8;
         float money8_1;
         
+        // The row's columns, in order, under the attribute names that the recast reads them by.
+        public float hp { get { return this.money1; } }
+        public float attack { get { return this.money0; } }
+        public float def { get { return this.money2; } }
+        public float hurt_reduction_rate { get { return this.money2_1; } }
+        public float dodge_value { get { return this.money3; } }
+        public float hardiness { get { return this.money3_1; } }
+        public float critical_strike { get { return this.money4; } }
+        public float highest_speed { get { return this.money4_1; } }
+        public float hp_rate { get { return this.money5; } }
+        public float hp_improvment { get { return this.money5_1; } }
+        public float miss { get { return this.money6; } }
+        public float critical_attack { get { return this.money7; } }
+        public float dodge { get { return this.money8; } }
+        public float mp_recovery { get { return this.money8_1; } }
+
         public EquipmentRecastAffix() : 
                 base() {
         }

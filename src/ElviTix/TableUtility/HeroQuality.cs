@@ -26,6 +26,19 @@ namespace ElviTix.TableUtility {
 		private float VALUE8;
 		public float VALUE_8 => VALUE8;
 
+		// The row's columns under the names its callers use: the shown quality, the box sprite and
+		// the six scales that a hero of this grade multiplies its attributes by.
+		public int quality => MAIN;
+		public int rarity => MAIN;
+		public int dwBoxIcon => MAIN;
+		public string boxSprite => NAME;
+		public float addattack => ATKPROPPEN;
+		public float adddefend => DEFPROPPEN;
+		public float addhp => MAGPROPPEN;
+		public float addhealed => RESPROPPEN;
+		public float addblood => SPIRITPROPPEN;
+		public float addpower => VALUE8;
+
 		public override void init( string[] a ) {
 			base.init( a );
 			// The name keeps everything except the line-break escape, which becomes a real break.

@@ -36,6 +36,38 @@ namespace ElviTix.TableUtility {
 
 			DESP = DESP.Replace( "\\n", "\n" );
 			int.TryParse( a[7], out ICORID );
+			// Columns 8 on (skill type, points needed, the skill and action it uses, the skills it
+			// covers, its max level, the linked skill) are read when the row has them.
+			if ( a.Length > 14 ) {
+				int.TryParse( a[8], out SKILLTYPE );
+				int.TryParse( a[9], out SKILLPOINTS );
+				int.TryParse( a[10], out AUTOSKILL );
+				int.TryParse( a[11], out ACTION );
+				COVERID = a[12];
+				int.TryParse( a[13], out LVMAX );
+				int.TryParse( a[14], out LINKSKILL );
+			}
 		}
+
+		private int SKILLTYPE;
+		private int SKILLPOINTS;
+		private int AUTOSKILL;
+		private int ACTION;
+		private string COVERID = string.Empty;
+		private int LVMAX;
+		private int LINKSKILL;
+		// The row's columns under the names its callers use.
+		public int HeroSkillType => SKILLTYPE;
+		public int psx => SKILLTYPE;
+		public int type => SKILLTYPE;
+		public int SkillPoints => SKILLPOINTS;
+		public int ࢲ => SKILLPOINTS;
+		public int autoskid => AUTOSKILL;
+		public int psw => AUTOSKILL;
+		public int action => ACTION;
+		public string coverID => COVERID;
+		public int lvmax => LVMAX;
+		public int psz => LVMAX;
+		public int psy => LINKSKILL;
 	}
 }

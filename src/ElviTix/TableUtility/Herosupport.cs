@@ -32,6 +32,25 @@ namespace ElviTix.TableUtility {
 		private int ORBID;
 		public int ORB_ID => ORBID;
 
+		// The row's columns under the names its callers use: four support heroes (ids, stars,
+		// levels), their talent levels, the equipment of each of the three slots, the artifact
+		// and its level, and the effect flags.
+		public int[] Heroid => INITPOS;
+		public int[] Stars => MAXPOS;
+		public int[] Levels => RESTPOS;
+		public Newtonsoft.Json.Linq.JArray SkillTalent => BUFF;
+		public int[] Equipid_S_1 => BUFFID;
+		public int[] Equipid_S_2 => LIFE;
+		public int[] Equipid_S_3 => TIMER;
+		public int Artifactid => SKILLID;
+		public int ArtifactLv => ICORID;
+		public int Affect => ORBID;
+		/// <summary>
+		/// The Affect bit that makes a support hero active only with its artifact; the other bits
+		/// are actor types.
+		/// </summary>
+		public const int kActiveArtifact = 1;
+
 		public override void init( string[] a ) {
 			base.init( a );
 			// Every position list keeps at most four entries and pads with 0; "1,2" gives {1, 2,

@@ -17,6 +17,39 @@ namespace ElviTix.TableUtility
         private int[] skillIDs = new int[10];
         private int back_Ground_Url;
 
+        private string m_iconId = string.Empty;
+        private int m_skillLevel;
+        private int m_skillName;
+        private int m_skillDescription;
+        private int m_skillEffectId;
+        private int m_effectValue;
+        private int[] m_reducePropIds = new int[0];
+        private int m_singleOpenSkill;
+        private int m_showPriority;
+
+        // The row's columns under the names its callers use.
+        public int id { get { return DropID; } }
+        public string IconId { get { return m_iconId; } }
+        public string pyk { get { return m_iconId; } }
+        public int SkillLevel { get { return m_skillLevel; } }
+        public int pyo { get { return m_skillLevel; } }
+        public int SkillName { get { return m_skillName; } }
+        public int SkillDescription { get { return m_skillDescription; } }
+        public int SkillEffectId { get { return m_skillEffectId; } }
+        public int skillType { get { return m_skillEffectId; } }
+        public int nType { get { return m_skillEffectId; } }
+        public int effect_type { get { return m_skillEffectId; } }
+        public int EffectValue { get { return m_effectValue; } }
+        public int addVal { get { return m_effectValue; } }
+        public int effect_value { get { return m_effectValue; } }
+        public int value { get { return m_effectValue; } }
+        public int[] ReducePropIds { get { return m_reducePropIds; } }
+        public int[] addNum { get { return m_reducePropIds; } }
+        public int[] aff_item { get { return m_reducePropIds; } }
+        public int SingleOpenSkill { get { return m_singleOpenSkill; } }
+        public int showPriority { get { return m_showPriority; } }
+        public int skillLevel { get { return m_skillLevel; } }
+
         public SpritePetSkill()
         {
         }
@@ -88,6 +121,20 @@ namespace ElviTix.TableUtility
                 }
             }
             int.TryParse(textValues[8], out back_Ground_Url);
+            // Columns 9 on (icon, level, name and description ids, effect type and value, the items
+            // it acts on, single-open flag, show priority) are read when the row has them.
+            if (textValues.Length > 17)
+            {
+                m_iconId = textValues[9];
+                int.TryParse(textValues[10], out m_skillLevel);
+                int.TryParse(textValues[11], out m_skillName);
+                int.TryParse(textValues[12], out m_skillDescription);
+                int.TryParse(textValues[13], out m_skillEffectId);
+                int.TryParse(textValues[14], out m_effectValue);
+                m_reducePropIds = ToInts(textValues[15]);
+                int.TryParse(textValues[16], out m_singleOpenSkill);
+                int.TryParse(textValues[17], out m_showPriority);
+            }
         }
  
 

@@ -114,7 +114,52 @@ namespace ElviTix.TableUtility
             _PartOfDesc = textValues[11];
             _PartOfDesc = _PartOfDesc.Replace("\\n", "\n");
             int.TryParse(textValues[12], out _UnlockItemNumber);
+            // Columns 13 on (the trigger condition and its odds, the action fired, the attribute
+            // and role class filters, the HP and MP buffs, the lock time, the condition parameter
+            // and range, the points per roll, the effect type) are read when the row has them.
+            if (textValues.Length > 24)
+            {
+                int.TryParse(textValues[13], out _ActCondition);
+                int.TryParse(textValues[14], out _ActOdds);
+                int.TryParse(textValues[15], out _ActionId);
+                int.TryParse(textValues[16], out _AttType);
+                int.TryParse(textValues[17], out _ClassFilter);
+                _HpBuff = textValues[18];
+                _MpBuff = textValues[19];
+                float.TryParse(textValues[20], out _LockTime);
+                int.TryParse(textValues[21], out _Para);
+                _ParaMiner = ToInts(textValues[22]);
+                float.TryParse(textValues[23], out _SkillCost);
+                int.TryParse(textValues[24], out _Type);
+            }
         }
+
+        private int _ActCondition;
+        private int _ActOdds;
+        private int _ActionId;
+        private int _AttType;
+        private int _ClassFilter;
+        private string _HpBuff = string.Empty;
+        private string _MpBuff = string.Empty;
+        private float _LockTime;
+        private int _Para;
+        private int[] _ParaMiner = new int[2];
+        private float _SkillCost;
+        private int _Type;
+
+        // The row's columns under the names its callers use.
+        public int act_condition { get { return _ActCondition; } }
+        public int act_odds { get { return _ActOdds; } }
+        public int action_id { get { return _ActionId; } }
+        public int att_type { get { return _AttType; } }
+        public int class_filter { get { return _ClassFilter; } }
+        public string hp_buff { get { return _HpBuff; } }
+        public string mp_buff { get { return _MpBuff; } }
+        public float lock_time { get { return _LockTime; } }
+        public int para { get { return _Para; } }
+        public int[] para_miner { get { return _ParaMiner; } }
+        public float skill_cost { get { return _SkillCost; } }
+        public int type { get { return _Type; } }
  
 
     }
