@@ -103,6 +103,7 @@ public class BagData : IData
         public AffixModel Base { get { return affixModel; } }
         public int initGem { get { return quality; } }
         public Dictionary<int, EquipAttributeValue> mainAttrDict { get { return attributeBases; } }
+        public Dictionary<int, EquipAttributeValue> atts { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> mBaseAtt { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> attValues { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> att_values { get { return attributeBases; } }
@@ -379,6 +380,10 @@ public class BagData : IData
         public MyFloat currentInitAttributeValue { get { return this.value; } set { this.value = value; } }
         public MyInt m_RecastTimes { get { return growAttributeLevel; } set { growAttributeLevel = value; } }
         public MyInt qualityStageModel { get { return growAttributeLevel; } set { growAttributeLevel = value; } }
+        public MyFloat m_value { get { return this.value; } set { this.value = value; } }
+        public MyFloat val { get { return this.value; } set { this.value = value; } }
+        public MyFloat ࠁ { get { return this.value; } set { this.value = value; } }
+        public HeroAttType ࢋ { get { return valueType; } set { valueType = value; } }
 
         public EquipAttributeValue(HeroAttType p0, float p1, int p2)
         {
@@ -792,6 +797,10 @@ public class BagData : IData
         public ItemBase now { get { return dataBase; } }
         public ItemBase GoodsInfo { get { return dataBase; } }
         public ItemBase bagEquipTemplate { get { return dataBase; } }
+        public ItemBase defData { get { return dataBase; } }
+        public ItemBase itemsettings { get { return dataBase; } }
+        public ItemBase m_Info { get { return dataBase; } }
+        public object item { get { return equipInfoData; } }
         public MyInt ࢪ { get { return Count; } set { Count = value; } }
         public MyInt gain { get { return Count; } set { Count = value; } }
         public MyInt nNum { get { return Count; } set { Count = value; } }

@@ -61,6 +61,17 @@ public class BagSlotItem : GridItem
 
     private RealTimeGrid m_OwnerGrid;
 
+    // The slot's state under the names callers use.
+    public RealTimeGrid m_Grid { get { return OwnerGrid; } set { OwnerGrid = value; } }
+    public BagData.Item itemInfo { get { return ItemData; } set { ItemData = value; } }
+    public BagData.Item m_Data { get { return ItemData; } set { ItemData = value; } }
+    public BagData.Item ࡅ { get { return ItemData; } set { ItemData = value; } }
+    public bool m_IsAddSlot { get { return IsExtendSlot; } set { IsExtendSlot = value; } }
+    public bool m_Locked { get { return IsLockSlot; } set { IsLockSlot = value; } }
+    public bool ࠤ { get { return IsLockSlot; } set { IsLockSlot = value; } }
+    public bool m_Visible { get { return IsItemSlot; } set { IsItemSlot = value; } }
+    public bool qhp { get { return IsItemSlot; } set { IsItemSlot = value; } }
+
     public bool IsLockSlot
     {
         get

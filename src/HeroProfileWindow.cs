@@ -1,3 +1,6 @@
+// WindowJumper is the name some windows give the window actor whose Instance is the window
+// stack that jumps between windows.
+global using WindowJumper = WindowActor;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

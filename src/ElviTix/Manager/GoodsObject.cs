@@ -81,6 +81,10 @@ namespace ElviTix.Manager
         public int Num { get { return mRestBoughtCount; } }
         public int limitCount { get { return mRestBoughtCount; } }
         public int times { get { return mBoughtCount; } set { mBoughtCount = value; } }
+        public int buyCount { get { return mRestBoughtCount; } }
+        public int templateID { get { return GoodsID; } }
+        public int ItemNumber { get { return mTable.Count; } }
+        public int m_iGoodsNum { get { return mTable.Count; } }
         public int boughtNum { get { return mBoughtCount; } }
         public Currency mCurrency { get { return mPrice; } }
         public Currency originalPrice { get { return mPrice; } }

@@ -103,6 +103,14 @@ namespace ElviTix.TableUtility {
 		// The row's columns under the names its callers use.
 		public string card_icon => PIC;
 		public string mBigIconName => PIC2;
+		public string headIcon => PIC2;
+		public string iconName_skin => PIC2;
+		public string model_icon => PIC2;
+		public string displayA => PIC;
+		public string displayB => PIC2;
+		public string model_name => NAME;
+		public int[] hero_Ability => ROLE;
+		public int[] globalEffect => ROLE;
 		public string icon => PIC;
 		public string iconName => PIC;
 		public string sprite => PIC;
