@@ -19,6 +19,11 @@ public class BuffCountEffect : IEquatable<BuffCountEffect>
 	public int ࡃ { get { return id; } }
 	public int ࡸ { get { return type; } }
 	public float ࢌ { get { return factor; } }
+	public int ࡼ { get { return type; } }
+	public float ewf { get { return factor; } }
+	public float ࣉ { get { return factor_add; } }
+	/// <summary>Buffs (ids, comma-separated) removed from a target once counted: the counted buff.</summary>
+	public string ࠂ { get { return id.ToString(); } }
 
 
 	public BuffCountEffect(JObject jsonAttrList)

@@ -12,6 +12,8 @@ public class HpReturn : IEquatable<HpReturn>
 {
 	public float x;
 	public float y;
+	public float ewd { get { return x; } }
+	public float ࠒ { get { return y; } }
 
 	public HpReturn(JObject jsonAttrList)
 	{

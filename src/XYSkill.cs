@@ -12,6 +12,8 @@ public class XYSkill: IEquatable<XYSkill>
 {
 	public float x;
 	public float y;
+	public float ࠚ { get { return x; } }
+	public float ࢲ { get { return y; } }
 
 	public XYSkill(JObject jsonAttrList)
 	{

@@ -15,6 +15,7 @@ public class YuWenSkill : IEquatable<YuWenSkill>
 	public string rmb;//对象单位
 	public float mp;//增加mp
 	public float hurt;//对下次伤害产生的影响
+	public float ࣇ { get { return hurt; } }
 	public Dictionary<ActorDummy, float> addHurt;
 	public YuWenSkill(JObject jsonAttrList)
 	{
