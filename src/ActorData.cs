@@ -60,6 +60,20 @@ public class ActorData : IData {
             att.mControlRate = new MyFloat(0);
             att.extra1 = new MyFloat(0);
             att.extra2 = new MyFloat(0);
+            att.m_GodAdd = new MyFloat(0);
+            att.m_HurtRatioAdd = new MyFloat(0);
+            att.m_DizzyDefenceAdd = new MyFloat(0);
+            att.m_WeightAdd = new MyFloat(0);
+            att.m_BuildinCDAdd = new MyFloat(0);
+            att.m_DizzyReduceValue = new MyFloat(0);
+            att.m_IgnoreDamageValue = new MyFloat(0);
+            att.m_CannotDizzy = new MyFloat(0);
+            att.m_DizzyAdd = new MyFloat(0);
+            att.m_WeightChangeAdd = new MyFloat(0);
+            att.m_CritRatioAdd = new MyFloat(0);
+            att.m_ChargeRatio = new MyFloat(1);
+            att.m_GodForceAdd = new MyFloat(0);
+            att.m_FollowSpeedAdd = new MyFloat(0);
 
             return att;
         }
@@ -107,6 +121,20 @@ public class ActorData : IData {
             att.mControlRate = mControlRate;
             att.extra1 = extra1;
             att.extra2 = extra2;
+            att.m_GodAdd = m_GodAdd;
+            att.m_HurtRatioAdd = m_HurtRatioAdd;
+            att.m_DizzyDefenceAdd = m_DizzyDefenceAdd;
+            att.m_WeightAdd = m_WeightAdd;
+            att.m_BuildinCDAdd = m_BuildinCDAdd;
+            att.m_DizzyReduceValue = m_DizzyReduceValue;
+            att.m_IgnoreDamageValue = m_IgnoreDamageValue;
+            att.m_CannotDizzy = m_CannotDizzy;
+            att.m_DizzyAdd = m_DizzyAdd;
+            att.m_WeightChangeAdd = m_WeightChangeAdd;
+            att.m_CritRatioAdd = m_CritRatioAdd;
+            att.m_ChargeRatio = m_ChargeRatio;
+            att.m_GodForceAdd = m_GodForceAdd;
+            att.m_FollowSpeedAdd = m_FollowSpeedAdd;
 
             return att;
         }
@@ -151,6 +179,63 @@ public class ActorData : IData {
         public MyFloat mControlRate             /**/;    // 控制率
         public MyFloat extra1                   /**/;
         public MyFloat extra2                   /**/;
+        // buff 属性 (AttributeBuff) 中没有对应英雄属性的项
+        public MyFloat m_GodAdd                 /**/;
+        public MyFloat m_HurtRatioAdd           /**/;
+        public MyFloat m_DizzyDefenceAdd        /**/;
+        public MyFloat m_WeightAdd              /**/;
+        public MyFloat m_BuildinCDAdd           /**/;
+        public MyFloat m_DizzyReduceValue       /**/;
+        public MyFloat m_IgnoreDamageValue      /**/;
+        public MyFloat m_CannotDizzy            /**/;
+        public MyFloat m_DizzyAdd               /**/;
+        public MyFloat m_WeightChangeAdd        /**/;
+        public MyFloat m_CritRatioAdd           /**/;
+        public MyFloat m_ChargeRatio            /**/;
+        public MyFloat m_GodForceAdd            /**/;
+        public MyFloat m_FollowSpeedAdd         /**/;
+
+        public MyFloat aqh { get { return pro_hurt; } set { pro_hurt = value; } }
+
+        // 伤害计算 (SkillManager.CalculateBaseHurt) 的名字: 类型1物理, 2..6 法术加火/光/自然/暗/冰
+        public MyFloat mCrtAttack { get { return patt; } set { patt = value; } }
+        public MyFloat mCrtDefence { get { return pdef; } set { pdef = value; } }
+        public MyFloat mPhysicsAttack { get { return matt; } set { matt = value; } }
+        public MyFloat mPhysicsDefence { get { return mdef; } set { mdef = value; } }
+        public MyFloat mMagicAttack { get { return att_fire; } set { att_fire = value; } }
+        public MyFloat mMagicDefence { get { return def_fire; } set { def_fire = value; } }
+        public MyFloat mMixedAttack { get { return att_light; } set { att_light = value; } }
+        public MyFloat mMixedDefence { get { return def_light; } set { def_light = value; } }
+        public MyFloat mRealAttack { get { return att_nature; } set { att_nature = value; } }
+        public MyFloat mRealDefence { get { return def_nature; } set { def_nature = value; } }
+        public MyFloat mDefaultAttack { get { return att_dark; } set { att_dark = value; } }
+        public MyFloat mDefaultDefence { get { return def_dark; } set { def_dark = value; } }
+        public MyFloat mExtraAttack { get { return att_ice; } set { att_ice = value; } }
+        public MyFloat mExtraDefence { get { return def_ice; } set { def_ice = value; } }
+        public MyFloat mIgnoreDefence { get { return penetrate; } set { penetrate = value; } }
+        public MyFloat mCurHp { get { return hp; } set { hp = value; } }
+        public MyFloat qwMaxHp { get { return hp; } set { hp = value; } }
+        public MyFloat totalHp { get { return hp; } set { hp = value; } }
+        public MyFloat maxHp { get { return hp; } set { hp = value; } }
+        public MyFloat attackSpeed { get { return quick; } set { quick = value; } }
+        public MyFloat ATK { get { return patt; } set { patt = value; } }
+        public MyFloat mTerminalAtk { get { return finish_skill_pro; } set { finish_skill_pro = value; } }
+        public MyFloat mNormalAtk { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
+
+        // buff 属性 (AttributeBuff) 的名字
+        public MyFloat m_HpMax { get { return hp; } set { hp = value; } }
+        public MyFloat m_AttackAdd { get { return patt; } set { patt = value; } }
+        public MyFloat m_DefenceAdd { get { return pdef; } set { pdef = value; } }
+        public MyFloat m_AttackSpeed { get { return quick; } set { quick = value; } }
+        public MyFloat m_CriticalAdd { get { return cri_pro; } set { cri_pro = value; } }
+        public MyFloat m_CriticalEvadeAdd { get { return anti_penetrate; } set { anti_penetrate = value; } }
+        public MyFloat m_EvadeAdd { get { return miss_pro; } set { miss_pro = value; } }
+        public MyFloat m_DamageRatioAdd { get { return pro_hurt; } set { pro_hurt = value; } }
+        public MyFloat m_CriticalValue { get { return cri_hurt; } set { cri_hurt = value; } }
+        public MyFloat m_FireDefence { get { return def_fire; } set { def_fire = value; } }
+        public MyFloat m_PenetrateDefence { get { return penetrate; } set { penetrate = value; } }
+        public MyFloat m_NormalRate { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
+        public MyFloat m_RecoverHpChange { get { return health; } set { health = value; } }
 
         public MyFloat ࢉ { get { return cri_pro; } set { cri_pro = value; } }
         public MyFloat ࢩ { get { return cri_hurt; } set { cri_hurt = value; } }
@@ -376,6 +461,10 @@ public class ActorData : IData {
     public FightAttribute[] mProperties { get { return mFightAttribute; } }
     public FightAttribute[] ActorProperties { get { return mFightAttribute; } }
     public FightAttribute[] m_heroInfos { get { return mFightAttribute; } }
+    public FightAttribute[] fightingAttribute { get { return mFightAttribute; } }
+    public FightAttribute[] m_FightAttributes { get { return mFightAttribute; } }
+    public FightAttribute[] _iLevelAttrs { get { return mFightAttribute; } }
+    public FightAttribute[] m_arrHero { get { return mFightAttribute; } }
     //! 战力是否需要重新计算
     float m_force = 0f;
     bool mbInFixHp = false;
@@ -800,6 +889,7 @@ public class ActorData : IData {
     public OnDataChanged agp { get { return onDataChanged; } set { onDataChanged = value; } }
     public OnDataChanged dataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
     public OnDataChanged OnDataChangedEvent { get { return onDataChanged; } set { onDataChanged = value; } }
+    public OnDataChanged addPropertyEvent { get { return onDataChanged; } set { onDataChanged = value; } }
 
     #endregion
 
@@ -925,6 +1015,8 @@ public class ActorData : IData {
     public HeroModel mActorModel { get { return mModelData; } }
     public HeroModel templete { get { return mModelData; } }
     public HeroModel GetIDInfo() { return mModelData; }
+    public HeroModel ModelData { get { return mModelData; } }
+    public HeroModel icurtAModel { get { return mModelData; } }
 
     public int GetTalentLv(int param) {
         // Returns -1 when there are no talents yet or the index is past the end.
@@ -956,6 +1048,11 @@ public class ActorData : IData {
     public SkillInfo[][] ࢳ { get { return GetSkillInfo; } }
     public SkillInfo[][] equipSkillLists { get { return GetSkillInfo; } }
     public SkillInfo[][] SkillInfos { get { return GetSkillInfo; } }
+    public SkillInfo[][] skillLvList { get { return GetSkillInfo; } }
+    public SkillInfo[][] m_skills { get { return GetSkillInfo; } }
+    public SkillInfo[][] skills { get { return GetSkillInfo; } }
+    public SkillInfo[][] skillMap { get { return GetSkillInfo; } }
+    public SkillInfo[][] _iSkills { get { return GetSkillInfo; } }
 
     public bool HasSkill(int slot) {
         return m_SkillInfos[0][slot] != null && m_SkillInfos[0][slot].mSkbLevel > 0;

@@ -291,6 +291,7 @@ public abstract class ActorDummy : MonoBehaviour
     public BuffPool m_buffController { get { return aqs; } }
     public BuffPool buffs { get { return aqs; } }
     public BuffPool AttackAbility { get { return aqs; } }
+    public BuffPool cBuffManagerExt { get { return aqs; } }
 
     public AIExtraEffect msm
     {
@@ -315,6 +316,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
     public HeadInfo porkerManager { get { return ࠎ; } }
     public HeadInfo m_StatePackage { get { return ࠎ; } }
+    public HeadInfo oBuffBar { get { return ࠎ; } }
 
     public float msp
     {
@@ -387,6 +389,9 @@ public abstract class ActorDummy : MonoBehaviour
     public bool isDead { get { return ࢹ; } }
     public bool mb_alive { get { return !ࢹ; } }
     public bool isHeroActor { get { return !IsMonster(); } }
+    public bool isHero { get { return !IsMonster(); } }
+    public int Kind { get { return IsMonster() ? 1 : 0; } }
+    public bool m_isPause { get { return IsPause(); } }
     public bool isReadyUltimate { get { return CanUseSkill(SkillManager.ULTIMATESKILLINDEX); } }
     public bool isReadyExtra { get { return CanUseSkill(SkillManager.EXTRASKILLINDEX); } }
     public bool IsSkillReady() { return CanUseSkill(SkillManager.ULTIMATESKILLINDEX); }

@@ -103,13 +103,11 @@ public class SkillInfo
 		if (mEffectType != null)
 		{
 			mEffectData = TableManager.GetInstance().GetDataByKey(mEffectType, mSkillData.mSkillTypeID);
-			SkillHurt hurtData = mEffectData as SkillHurt;
-			if (hurtData != null && hurtData.m_iHurtRatio != null)
+			// A damage skill hits once at full damage: ProcessHurtEffect reads ࢰ[hit] as the
+			// percent of that hit.
+			if (mEffectData is SkillHurt)
 			{
-				for (int i = 0; i < hurtData.m_iHurtRatio.Count; i++)
-				{
-					ࢰ.Add((int)hurtData.m_iHurtRatio[i]);
-				}
+				ࢰ.Add(100);
 			}
 		}
 		if (mSkillData.BuffId != 0)
