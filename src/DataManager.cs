@@ -311,5 +311,20 @@ public class DataManager {
     public bool inCItemUnion;
     public bool mHasNewSociatyRunins;
     public bool needResetRefreshTime;
+    public MoopingUpData ࡗ { get { return moopingUpData; } }
+    public FBData mRandomFBData { get { return fbData; } }
+    public FBData randCopyData { get { return fbData; } }
+    public FBData currentBattleData { get { return fbData; } }
+    public FBData battleEntireData { get { return fbData; } }
+    public FBData BattleInfo { get { return fbData; } }
+    public FBData mSecretArea { get { return fbData; } }
+    public FBData sBackupData { get { return fbData; } }
+    public SettlementData battleData { get { return stlData; } }
+    public SettlementData buffer { get { return stlData; } }
+    public BiographyData memoirData { get { return bp; } }
+    public BiographyData g_AppMainMgr { get { return bp; } }
+    public DataManager gameData { get { return this; } }
+    public ComboData levelData { get { return comboData; } }
+    public static string isReqRuinsInfo { get { return curRuinsID; } set { curRuinsID = value; } }
     #endregion
 }

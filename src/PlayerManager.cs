@@ -1654,4 +1654,19 @@ public class PlayerManager
 		RestGodsWarNum = com.elvitix.mo.message.PlayerAttType.player_godswars_todaychgnum,
 	}
 	#endregion
+
+	#region guild and client-side counters under callers' names
+	public com.elvitix.mo.message.RegionInfoMsg Region { get { return ServerRegionNum; } set { ServerRegionNum = value; } }
+	// The player's own guild values live in SociatyManager; they read 0 while it has not started.
+	public int GangID { get { return ElviTix.Sociaty.SociatyManager.instance != null ? ElviTix.Sociaty.SociatyManager.instance.personinfo.gangid : 0; } }
+	public int sociatyId { get { return GangID; } }
+	public MyInt gang_contribution { get { return ElviTix.Sociaty.SociatyManager.instance != null ? ElviTix.Sociaty.SociatyManager.instance.personinfo.gangsocre : 0; } }
+	public MyInt acc_gang_contribution { get { return ElviTix.Sociaty.SociatyManager.instance != null ? ElviTix.Sociaty.SociatyManager.instance.personinfo.gangfeat : 0; } }
+	public int myGangGold { get { return ElviTix.Sociaty.SociatyManager.instance != null && ElviTix.Sociaty.SociatyManager.instance.myGangInfo != null ? ElviTix.Sociaty.SociatyManager.instance.myGangInfo.wealth : 0; } }
+	public int mNewFatigue;							// SCSweepHandler
+	public int mPunchPower { get { return mNewFatigue; } }
+	public int StatusStars, Stamina, HeroExp, MaxStage, SettingBitMask;	// GHandler
+	public uint Heat;
+	public int CopyRefreshTimes, caBuyCopyRefreshTimes;
+	#endregion
 }
