@@ -326,5 +326,11 @@ public class DataManager {
     public DataManager gameData { get { return this; } }
     public ComboData levelData { get { return comboData; } }
     public static string isReqRuinsInfo { get { return curRuinsID; } set { curRuinsID = value; } }
+    // userData: the player's guide step and the server's clock, as the guide and ghost code read them.
+    public DataManager userData { get { return this; } }
+    public int m_currentGuide { get { return PlayerManager.GetInstance().guideStep; } }
+    public long time { get { return remote.Millisecond; } }
+    public DataManager mSceneData { get { return this; } }
+    public bool isSelectGraveBoss;
     #endregion
 }

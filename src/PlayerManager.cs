@@ -1669,4 +1669,15 @@ public class PlayerManager
 	public uint Heat;
 	public int CopyRefreshTimes, caBuyCopyRefreshTimes;
 	#endregion
+
+	#region values only the client keeps, read by the windows named beside them
+	public int levelLimit;							// GemReplaceWindow
+	public int SlotInit;							// ChooseHeroWindow
+	public int GodsWarResistPoint;					// GodsWarsSummary
+	public int masterID;							// TipModules
+	public int mxi;									// GGameLogic.reqBattleResult
+	public int month_card_times, gift_card_times, FirstPayRMBMask;	// RechargeWindow
+	public int Flags, foundationFlags;				// FoundationActivity, FoundationActView
+	public int MaskLV;								// OrderManager
+	#endregion
 }
