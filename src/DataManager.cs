@@ -332,5 +332,8 @@ public class DataManager {
     public long time { get { return remote.Millisecond; } }
     public DataManager mSceneData { get { return this; } }
     public bool isSelectGraveBoss;
+    public BagData ࠏ { get { return bagData; } }
+    public Dictionary<string, RuinsData> ࢣ { get { return runData; } }
+    public static string ࠊ { get { return curRuinsID; } set { curRuinsID = value; } }
     #endregion
 }

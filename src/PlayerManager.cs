@@ -1258,7 +1258,8 @@ public class PlayerManager
 	// The player's identity, set at login (account, token) and from the attributes.
 	public string account = string.Empty;
 	public string Token = string.Empty;
-	public int serverId;
+	// The server is the region picked in the server list.
+	public int serverId { get { return mRegionNum == null ? 0 : mRegionNum.regionID; } }
 	public string Account { get { return account; } set { account = value; } }
 	public int playerId { get { return mid; } }
 	public int Uid { get { return mid; } }
@@ -1573,7 +1574,7 @@ public class PlayerManager
 	public int ZoneID { get { return serverId; } }
 	public int PlayerServer { get { return serverId; } }
 	public int server_codename { get { return serverId; } }
-	public int serverName { get { return serverId; } }
+	public string serverName { get { return mRegionNum == null ? string.Empty : mRegionNum.serverName; } }
 
 	// The pet that goes with each saved lineup (HeroToolkit.ParseLineUp sets them from the server's lineup strings).
 	public int mArenaPetId, mCopyPetId, mGodsWarsPetId;
