@@ -335,5 +335,8 @@ public class DataManager {
     public BagData ࠏ { get { return bagData; } }
     public Dictionary<string, RuinsData> ࢣ { get { return runData; } }
     public static string ࠊ { get { return curRuinsID; } set { curRuinsID = value; } }
+    // The ruins the player is in now (null when there is no data for it yet).
+    public RuinsData mRuinsTime { get { RuinsData data; return runData.TryGetValue(curRuinsID, out data) ? data : null; } }
+    public RuinsData mRuinsType { get { return mRuinsTime; } }
     #endregion
 }
