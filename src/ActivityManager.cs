@@ -13,7 +13,7 @@ public class ActivityManager
 {
 	public delegate void OnActivityStateChanged(ActivityObject activity);
 
-	private static ActivityManager instance;
+	public static ActivityManager instance;
 
 	private int pulseIndex;
 

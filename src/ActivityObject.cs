@@ -104,7 +104,7 @@ public class ActivityObject
 
 	private TaskReward[] rewards;
 
-	private ActivityCfg config;
+	public ActivityCfg config;
 
 	private ActivityType type;
 

@@ -10,6 +10,7 @@ public class ArenaLineUpWindow : WindowActor
     public const string NAME = "ArenaLineUpWindow";
     public const string ࢥ = NAME;
     public static ArenaLineUpWindow mInstance;
+    public static ArenaLineUpWindow LinEnterWindow { get { return mInstance; } }
 
     public UILabel m_Timer;
 

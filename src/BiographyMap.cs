@@ -15,7 +15,7 @@ public class BiographyMap : MonoBehaviour
 	
 	public Transform [] points;
 	
-	private List<BiographyItem> items = new List<BiographyItem>();
+	public List<BiographyItem> items = new List<BiographyItem>();
 	
 	private void Awake()
 	{

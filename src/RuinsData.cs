@@ -434,6 +434,7 @@ public class RuinsData : IData
     public HandleGetReward OnRefreshCallback;
     public HandleGetReward OnExitCallback;
     public HandleGetReward OnWinCallback;
+    public HandleGetReward OnFailCallback;
 
     //VIP可邀请的人数
     public class VipPlayer

@@ -287,7 +287,7 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
         return mDataIndex[baseName].GetData();
     }
 
-    private static TaskDataProvider instance;
+    public static TaskDataProvider instance;
 
     public static TaskDataProvider Instance
     {

@@ -5,7 +5,7 @@ namespace ElviTix.TableUtility
 	/// </summary>
 	public class JsonRward : TableBase
 	{
-		Newtonsoft.Json.Linq.JArray rewards;
+		public Newtonsoft.Json.Linq.JArray rewards;
 		public Newtonsoft.Json.Linq.JArray Rewards { get { return this.rewards; } }
 
 		public override void init(string[] columns)

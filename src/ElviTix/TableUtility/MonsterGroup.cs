@@ -15,7 +15,7 @@ namespace ElviTix.TableUtility
 		int[] monsterIds = new int[4];
 		public int[] MonsterIds { get { return this.monsterIds; } }
 
-		int[] levels = new int[4];
+		public int[] levels = new int[4];
 		public int[] Levels { get { return this.levels; } }
 
 		int[] positions = new int[4];
