@@ -1258,7 +1258,8 @@ public class PlayerManager
 	// The player's identity, set at login (account, token) and from the attributes.
 	public string account = string.Empty;
 	public string Token = string.Empty;
-	public int serverId;
+	// The server is the region picked in the server list.
+	public int serverId { get { return mRegionNum == null ? 0 : mRegionNum.regionID; } }
 	public string Account { get { return account; } set { account = value; } }
 	public int playerId { get { return mid; } }
 	public int Uid { get { return mid; } }
@@ -1573,7 +1574,7 @@ public class PlayerManager
 	public int ZoneID { get { return serverId; } }
 	public int PlayerServer { get { return serverId; } }
 	public int server_codename { get { return serverId; } }
-	public int serverName { get { return serverId; } }
+	public string serverName { get { return mRegionNum == null ? string.Empty : mRegionNum.serverName; } }
 
 	// The pet that goes with each saved lineup (HeroToolkit.ParseLineUp sets them from the server's lineup strings).
 	public int mArenaPetId, mCopyPetId, mGodsWarsPetId;
@@ -1653,5 +1654,31 @@ public class PlayerManager
 		FightForce = com.elvitix.mo.message.PlayerAttType.player_fight_max,
 		RestGodsWarNum = com.elvitix.mo.message.PlayerAttType.player_godswars_todaychgnum,
 	}
+	#endregion
+
+	#region guild and client-side counters under callers' names
+	public com.elvitix.mo.message.RegionInfoMsg Region { get { return ServerRegionNum; } set { ServerRegionNum = value; } }
+	// The player's own guild values live in SociatyManager; they read 0 while it has not started.
+	public int GangID { get { return ElviTix.Sociaty.SociatyManager.instance != null ? ElviTix.Sociaty.SociatyManager.instance.personinfo.gangid : 0; } }
+	public int sociatyId { get { return GangID; } }
+	public MyInt gang_contribution { get { return ElviTix.Sociaty.SociatyManager.instance != null ? ElviTix.Sociaty.SociatyManager.instance.personinfo.gangsocre : 0; } }
+	public MyInt acc_gang_contribution { get { return ElviTix.Sociaty.SociatyManager.instance != null ? ElviTix.Sociaty.SociatyManager.instance.personinfo.gangfeat : 0; } }
+	public int myGangGold { get { return ElviTix.Sociaty.SociatyManager.instance != null && ElviTix.Sociaty.SociatyManager.instance.myGangInfo != null ? ElviTix.Sociaty.SociatyManager.instance.myGangInfo.wealth : 0; } }
+	public int mNewFatigue;							// SCSweepHandler
+	public int mPunchPower { get { return mNewFatigue; } }
+	public int StatusStars, Stamina, HeroExp, MaxStage, SettingBitMask;	// GHandler
+	public uint Heat;
+	public int CopyRefreshTimes, caBuyCopyRefreshTimes;
+	#endregion
+
+	#region values only the client keeps, read by the windows named beside them
+	public int levelLimit;							// GemReplaceWindow
+	public int SlotInit;							// ChooseHeroWindow
+	public int GodsWarResistPoint;					// GodsWarsSummary
+	public int masterID;							// TipModules
+	public int mxi;									// GGameLogic.reqBattleResult
+	public int month_card_times, gift_card_times, FirstPayRMBMask;	// RechargeWindow
+	public int Flags, foundationFlags;				// FoundationActivity, FoundationActView
+	public int MaskLV;								// OrderManager
 	#endregion
 }
