@@ -13,7 +13,7 @@ namespace SDKDefines
         public string productMoneyType;
         public string payName;
         public int orderStat;
-        public SDKItemInfo itemInfo;
+        public object itemInfo;
         public int coinNum;
 
         public string orderId { get { return extraInfo; } }
