@@ -48,6 +48,48 @@ namespace com.elvitix.mo.message
       }
 
       #region Properties
+      // The names callers read these fields under.
+      public int heroId { get { return HeroId; } set { HeroId = value; } }
+      public int HeroID { get { return HeroId; } set { HeroId = value; } }
+      public int actorId { get { return HeroId; } set { HeroId = value; } }
+      public int id { get { return HeroId; } set { HeroId = value; } }
+      public int HeroBinID { get { return HeroId; } set { HeroId = value; } }
+      public int mID { get { return HeroId; } set { HeroId = value; } }
+      public int Id { get { return HeroId; } set { HeroId = value; } }
+      public int version { get { return HeroId; } set { HeroId = value; } }
+      public int star { get { return Star; } set { Star = value; } }
+      public int Quality { get { return Star; } set { Star = value; } }
+      public int mQuality { get { return Star; } set { Star = value; } }
+      public int templateId { get { return Star; } set { Star = value; } }
+      public int proto { get { return Star; } set { Star = value; } }
+      public int level { get { return HeroLevel; } set { HeroLevel = value; } }
+      public int Level { get { return HeroLevel; } set { HeroLevel = value; } }
+      public int mLevel { get { return HeroLevel; } set { HeroLevel = value; } }
+      public int baseLV { get { return HeroLevel; } set { HeroLevel = value; } }
+      public int weaponProto { get { return HeroLevel; } set { HeroLevel = value; } }
+      public int exp { get { return Exp; } set { Exp = value; } }
+      public string equipStr { get { return Equips; } set { Equips = value; } }
+      public string Equipment { get { return Equips; } set { Equips = value; } }
+      public string mEquipStrs { get { return Equips; } set { Equips = value; } }
+      public string equipments { get { return Equips; } set { Equips = value; } }
+      public bool isUpdateEquip { get { return HasEquips; } }
+      public bool HasEquipment { get { return HasEquips; } }
+      public bool mIsEquip { get { return HasEquips; } }
+      public bool isReal { get { return HasEquips; } }
+      public int cittaCode { get { return Citta; } set { Citta = value; } }
+      public bool hasCittaCode { get { return HasCitta; } }
+      public int starLevel { get { return StarMap; } set { StarMap = value; } }
+      public bool hasStarLevel { get { return HasStarMap; } }
+      // Values this message does not carry; they keep their defaults.
+      public string Momentum;
+      public bool hasMprogress;
+      public int mprogress;
+      public bool hasProlev;
+      public int prolev;
+      public bool hasCpt;
+      public int cpt;
+      public int talentLevel;
+
       // HeroId
       private bool hasHeroId;
       private int heroId_;
