@@ -93,7 +93,7 @@ public class PlayerManager
 	MyInt	mPlayerLevel = (MyInt)1;
 	string mIdolGuild = string.Empty;
 	int mProgressID = 1;
-	string mPlayerName = "玩家";
+	public string mPlayerName = "玩家";
 	string mPlayerHeadIcon = "heroheads.lingyuan";
 	MyInt mPlayerActionPower = (MyInt)0;
 	MyInt mPlayerGold = (MyInt)0;
