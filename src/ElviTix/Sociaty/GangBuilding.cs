@@ -8,7 +8,7 @@ namespace ElviTix.Sociaty {
 	public abstract class GangBuilding {
 
 		#region Fields
-		private int type;
+		public int type;
 		public int level;
 		protected TableSociaty currentData;
 		/// <summary>

@@ -334,7 +334,7 @@ namespace ElviTix.Sociaty
         public GangHall main_building { get { return hall; } }
         public GangHall DarkChimney { get { return hall; } }
         public GangDojo building_menu { get { return dojo; } }
-        public GangDojo tech_menu { get { return dojo; } }
+        public GangStorage tech_menu { get { return storage; } }
         public GangDojo corporation { get { return dojo; } }
         public GangStorage gang_warehouse { get { return storage; } }
         public GangStorage eventCenter { get { return storage; } }
