@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
     public bool HasCopyID {
       get { return _hasCopyID; }
     }
+    public int ࢩ { get { return CopyID; } set { CopyID = value; } }
     public int CopyID {
       get { return copyID_; }
       set { SetCopyID(value); }
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message {
     public bool HasTimes {
       get { return _hasTimes; }
     }
+    public int ࡐ { get { return Times; } set { Times = value; } }
     public int Times {
       get { return times_; }
       set { SetTimes(value); }
@@ -209,6 +211,7 @@ namespace com.elvitix.mo.message {
     }
     public int fightNum { get { return ChgNum; } set { ChgNum = value; } }
     public int clearCount { get { return ChgNum; } set { ChgNum = value; } }
+    public int todayCount { get { return ChgNum; } set { ChgNum = value; } }
     public int ChgNum {
       get { return chgNum_; }
       set { SetChgNum(value); }
@@ -345,6 +348,8 @@ namespace com.elvitix.mo.message {
     public scg::IList<CopyMonsterInfo> MonsterListList {
       get { return pbc::Lists.AsReadOnly(monsterList_); }
     }
+    public int MonsterCount { get { return MonsterListCount; } }
+    public int MonsterListLength { get { return MonsterListCount; } }
     public int MonsterListCount {
       get { return monsterList_.Count; }
     }
@@ -358,6 +363,7 @@ namespace com.elvitix.mo.message {
     public bool HasMonsterAi {
       get { return _hasMonsterAi; }
     }
+    public int AIID { get { return MonsterAi; } set { MonsterAi = value; } }
     public int MonsterAi {
       get { return monsterAi_; }
       set { SetMonsterAI(value); }
@@ -465,6 +471,8 @@ namespace com.elvitix.mo.message {
     public bool HasMonsterID {
       get { return _hasMonsterID; }
     }
+    public int copy_monModelId { get { return MonsterID; } set { MonsterID = value; } }
+    public int nro { get { return MonsterID; } set { MonsterID = value; } }
     public int MonsterID {
       get { return monsterID_; }
       set { SetMonsterID(value); }
