@@ -102,6 +102,7 @@ namespace com.elvitix.mo.message {
       rewardMsg_ = value;
     }
 
+    public scg::IList<global::com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
     public scg::IList<global::com.elvitix.mo.message.SDataStruct> SDatasList {
       get { return pbc::Lists.AsReadOnly(sDatas_); }
     }
@@ -414,6 +415,7 @@ namespace com.elvitix.mo.message {
     public bool HasRewardId {
       get { return hasRewardId; }
     }
+    public int ActivityRewardId { get { return RewardId; } set { RewardId = value; } }
     public int RewardId {
       get { return rewardId_; }
       set { SetRewardId(value); }
@@ -426,6 +428,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<global::com.elvitix.mo.message.ItemInfo> ItemListList {
       get { return pbc::Lists.AsReadOnly(itemList_); }
     }
+    public int itemLength { get { return ItemListCount; } }
     public int ItemListCount {
       get { return itemList_.Count; }
     }
@@ -540,6 +543,7 @@ namespace com.elvitix.mo.message {
     public bool HasRewardId {
       get { return hasRewardId; }
     }
+    public int MyActivityRewardId { get { return RewardId; } set { RewardId = value; } }
     public int RewardId {
       get { return rewardId_; }
       set { SetRewardId(value); }
@@ -552,6 +556,7 @@ namespace com.elvitix.mo.message {
     public scg::IList<global::com.elvitix.mo.message.ItemInfo> ItemListList {
       get { return pbc::Lists.AsReadOnly(itemList_); }
     }
+    public int itemListLength { get { return ItemListCount; } }
     public int ItemListCount {
       get { return itemList_.Count; }
     }
