@@ -63,6 +63,21 @@ public class ActivityManager
 		}
 	}
 
+	// The manager and its chosen activity under the names callers use.
+	public static ActivityManager GetInstance() { return Instance; }
+	public static ActivityManager mInstance { get { return Instance; } }
+	public static ActivityManager ࡳ { get { return Instance; } }
+
+	public ActivityObject CurActivity { get { return ActivityChosen; } }
+
+	public ActivityObject mCurActivity { get { return ActivityChosen; } }
+
+	public ActivityObject optionsAct
+	{
+		get { return ActivityChosen; }
+		set { ActivityChosen = value; }
+	}
+
 	public ActivityObject ActivityChosen
 	{
 		get

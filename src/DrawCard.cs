@@ -116,6 +116,15 @@ public class DrawCard:MonoBehaviour {
         }
     }
 
+    // The card's reward, item and hero under the names callers use.
+    public DrawRewardItem RewardData { get { return Result; } set { Result = value; } }
+    public DrawRewardItem m_rewardItem { get { return Result; } set { Result = value; } }
+    public BagData.Item m_BagItem { get { return itemData; } }
+    public BagData.Item GetUnLockedItem { get { return itemData; } }
+    public ActorData m_HeroData { get { return actor; } }
+    public ActorData GetUnLockedHero { get { return actor; } }
+    public bool m_isSpecialHeros { get { return isSuperR; } }
+
     public DrawRewardItem Result
     {
         get

@@ -60,6 +60,16 @@ public class DrawDatas
     }
 
     public static DrawDatas Instance_ { get { return Instance; } }
+    public static DrawDatas GetInstance() { return Instance; }
+    public static DrawDatas instance { get { return Instance; } }
+
+    // The draw counters under the names the draw window uses.
+    public int m_CoinAllCount { get { return m_coin_draw_count; } }
+    public int m_CoinLeft { get { return FreeDrawCount; } }
+    public float m_CoinCD { get { return FreeCoinRemain; } }
+    public float m_DiamondCD { get { return FreeDiamondRemain; } }
+    public bool m_CoinFree { get { return IsFreeCoinReady; } }
+    public bool m_DiamondFree { get { return IsFreeDiamondReady; } }
 
     public static DrawDatas Instance
     {

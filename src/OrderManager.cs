@@ -167,6 +167,12 @@ public class OrderManager
             }
         }
 
+        // The product under the names the recharge window uses.
+        public int product_id { get { return id; } }
+        public string month_card { get { return productName; } }
+        public string content { get { return descriptionStr; } }
+        public string mincoin { get { return price.ToString(); } }
+
         /// <summary>
         /// Looks up a price by currency alone, ignoring the display flags; returns a default Price
         /// when there is no match.

@@ -48,6 +48,21 @@ public class ShopWindow : WindowActor {
 
 	static ShopWindow m_IncetOne = null;
 
+	// The shop's grid, selected goods and labels under the names the shop windows use.
+	protected GridSupport itv { get { return m_Grids; } }
+	protected ElviTix.Manager.GoodsObject focusGoods { get { return m_CurGoods; } set { m_CurGoods = value; } }
+	protected UILabel m_titleLabel { get { return m_Label; } }
+	/// <summary>The template each goods item of the grid is made from (set on the view).</summary>
+	public UnityEngine.Object prefabItem;
+	/// <summary>The store GameStore.OpenStore opened last, which the shop window shows.</summary>
+	public static int m_StoreID;
+	public static int m_iStoreID { get { return m_StoreID; } }
+	/// <summary>The goods the shop selects when it opens; -1 for none.</summary>
+	public static int m_iShowTargetGoodsId = -1;
+	/// <summary>The goods whose prices the shop last asked the server to sync.</summary>
+	public static List<ElviTix.Manager.GoodsObject> m_SyncGoodsList = new List<ElviTix.Manager.GoodsObject>();
+	public static bool mIsShowing { get { return m_IncetOne != null; } }
+
 	public AbyssGoodsItem m_CurGoodsItem
 	{
 		get { return this.m_Grids.CurItem as AbyssGoodsItem; }

@@ -45,6 +45,8 @@ public class SyncSaleManager
     public static List<int> GoodsID { get { return m_GoodsID; } }
     public static List<int> GoodsSeed { get { return m_GoodsSeed; } }
     public static List<int> GoodsState { get { return m_GoodsState; } }
+    public static List<int> shops { get { return m_GoodsID; } }
+    public static List<int> isBought { get { return m_GoodsState; } }
     public static int PowerRemain { get { return m_PowerRemain; } }
     /// <summary>
     /// 体力领取状态

@@ -35,6 +35,15 @@ public class TaskManager
         }
     }
 
+    // The manager and its pools under the names callers use.
+    public static TaskManager GetInstance() { return inst; }
+    public static TaskManager instance { get { return inst; } }
+    public static TaskManager m_Instance { get { return inst; } }
+    public static TaskManager nab { get { return inst; } }
+    public OrderedDictionary<int, BaseTask> allTask { get { return _tasksPool; } }
+    public OrderedDictionary<int, BaseTask> dTasks { get { return _tasksPool; } }
+    public List<TaskReward> AchievementGood { get { return _rewards; } }
+
     private TaskManager()
     {
         Reset();

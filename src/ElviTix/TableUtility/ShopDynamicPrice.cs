@@ -33,6 +33,10 @@ namespace ElviTix.TableUtility {
 				return priceNow;
 			}
 		}
+		// The price steps under the names callers use: targetID holds how many may be bought at
+		// each step and targetChange the price of that step.
+		public int[] _mMaxCounts { get { return targetID; } }
+		public int[] _mPrices { get { return targetChange; } }
 		public override void init(string[] param) {
 			base.init(param);
 

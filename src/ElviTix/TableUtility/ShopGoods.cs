@@ -68,6 +68,17 @@ namespace ElviTix.TableUtility {
 				return quest;
 			}
 		}
+		// The row under the names callers use: the row key is the goods id, column 1 the item
+		// it sells, limited the most that can be bought and dynamicprice its price row.
+		public int Id { get { return DropID; } }
+		public int Key { get { return DropID; } }
+		public int mIndex { get { return DropID; } }
+		public int index { get { return DropID; } }
+		public int m_ItemID { get { return id; } }
+		public int appearance { get { return id; } }
+		public int m_Price { get { return price; } }
+		public int _mPriceIndex { get { return dynamicprice; } }
+		public int _mMaxCount { get { return limited; } }
 		public override void init(string[] param) {
 			base.init(param);
 
