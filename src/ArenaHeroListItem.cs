@@ -51,6 +51,14 @@ public class ArenaHeroListItem : GridItem
         }
     }
 
+    // The item under the names callers use.
+    public ActorData Data { get { return Hero; } set { Hero = value; } }
+    public ActorData m_DataPet { get { return Hero; } set { Hero = value; } }
+    public bool CanShow { get { return IsChallenging; } set { IsChallenging = value; } }
+    public bool enableSelect { get { return IsChallenging; } set { IsChallenging = value; } }
+    public ItemView HeroHeadIcon { get { return m_ItemView; } }
+    public ItemView m_Head { get { return m_ItemView; } }
+
     public bool IsChallenging
     {
         get { return m_IsCahllenging; }

@@ -10,7 +10,14 @@ public struct HeroAttValue
     public HeroAttType Type;
     public MyFloat Value;
 
-    public MyFloat value { get { return Value; } }
+    // The fields above under the names callers use.
+    public MyFloat value { get { return Value; } set { Value = value; } }
+    public MyFloat HeroAttValue1 { get { return Value; } set { Value = value; } }
+    public MyFloat att_value { get { return Value; } set { Value = value; } }
+    public HeroAttType HeroAttID { get { return Type; } set { Type = value; } }
+    public HeroAttType att { get { return Type; } set { Type = value; } }
+    public HeroAttType heroAttType { get { return Type; } set { Type = value; } }
+    public HeroAttType id { get { return Type; } set { Type = value; } }
 
     public HeroAttValue(HeroAttType t, MyFloat v)
     {

@@ -813,6 +813,7 @@ public class BagData : IData
         public bool ࢦ { get { return isHasQuench; } }
         public bool m_IsReal { get { return isHasQuench; } }
         public string ࢵ { get { return itemName; } }
+        public string metaName { get { return itemName; } }
         public SelfNotify mqo { get { return NotifyChanged; } set { NotifyChanged = value; } }
         public SelfNotify m_Notify { get { return NotifyChanged; } set { NotifyChanged = value; } }
         public SelfNotify ࠊ { get { return NotifyRemoved; } set { NotifyRemoved = value; } }
@@ -1846,6 +1847,10 @@ public class BagData : IData
     public HashSet<ItemNotify> updateEventHandler { get { return onStuffChangedHash; } }
     public HashSet<ItemNotify> equipChangeEvent { get { return onEquipChangedHash; } }
     public Dictionary<int, List<Item>> Items { get { return itemList; } }
+    public Dictionary<int, List<Item>> m_Content { get { return itemList; } }
+    public HashSet<ItemCountNotify> added { get { return onItemCountChangedHash; } }
+    public HashSet<ItemCountNotify> mCountNotify { get { return onItemCountChangedHash; } }
+    public HashSet<ItemNotify> m_ItemAdding { get { return onAddItemHash; } }
     public bool ࢪ { get { return enableEnlarge; } }
     public int minBagMaxNum { get { return INIT_SIZE; } }
     public int capacity { get { return maxSize; } }

@@ -11,6 +11,23 @@ using ElviTix.Sociaty;
 public class ChooseHeroWindow : WindowActor
 {
 	public const string WindowName = "ChooseHeroWindow";
+	public const string ԧ = WindowName;
+	/// <summary>
+	/// UIStat keys: the lineup type being set, and the force of the lineup last sent.
+	/// </summary>
+	public const string lineupTypeKey = "ChooseHeroWindow.LineupType";
+	public const string ࢍ = "ChooseHeroWindow.LineupForce";
+	public static string MAX_TEAM_FORCE { get { return BattleMaxFightPower; } }
+	public static string LastForceTicksKey { get { return MaxFightRecord; } }
+	public static ArtifactChooseWindow.ArtifactChoseType Window_Type { get { return ChooseType; } set { ChooseType = value; } }
+	public static ArtifactChooseWindow.ArtifactChoseType chooceType { get { return ChooseType; } set { ChooseType = value; } }
+	public static ArtifactChooseWindow.ArtifactChoseType eType { get { return ChooseType; } set { ChooseType = value; } }
+	public static WindowActor.JumpType s_JumpType { get { return EnterJumpType; } set { EnterJumpType = value; } }
+	/// <summary>
+	/// Set when the ruins battle this lineup was chosen for has paid off.
+	/// </summary>
+	[System.NonSerialized]
+	public bool isFinish;
 	/// <summary>
 	/// Per account and server record key for the saved lineup of the current mode. Empty for other
 	/// modes, which makes saving fall back to OnSaveBtnClick and loading use the default fight

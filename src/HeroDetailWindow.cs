@@ -1351,6 +1351,16 @@ public class HeroDetailWindow : WindowActor
     {
         get { return m_nSlivyerNeed; }
     }
+    // The advance costs and the hero under the names callers use.
+    public BagData.Item[] mStuffGoods { get { return m_nbrItemBase; } }
+    public BagData.Item[] mCostStuffs { get { return m_nbrItemCase; } }
+    public int cost { get { return m_nSlivyerNeed; } }
+    public bool IsItemOrCoinEnough { get { return m_bCanCompose; } }
+    public ActorData hero { get { return HeroActor; } }
+    public ActorData data { get { return HeroActor; } }
+    public ActorData m_HeroInfo { get { return HeroActor; } }
+    public static int hero_detail_last { get { return ReallyUniqueID; } }
+    public static int myActorDataId { get { return ReallyUniqueID; } }
 
     /// <summary>
     /// Also caches the evolution check results that the compose properties read.

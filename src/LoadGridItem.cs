@@ -22,6 +22,15 @@ public class LoadGridItem : GridItem
 	public string pullString = "pulling datas,please wait a second.";
 
 	public delegate void RefreshMethod();//刷新方法，拉取数据最好放在这个列表中
+	// The refresh method and its countdown under the names callers use.
+	public RefreshMethod mReFreshMethod { get { return method; } set { method = value; } }
+	public RefreshMethod onLoad { get { return method; } set { method = value; } }
+	public RefreshMethod onRefresh { get { return method; } set { method = value; } }
+	public TimeManager.CountDownTimer Timer { get { return timer; } }
+	public TimeManager.CountDownTimer gameConfig { get { return timer; } }
+	public TimeManager.CountDownTimer mLoading { get { return timer; } }
+	public TimeManager.CountDownTimer timeInfo { get { return timer; } }
+
 	public RefreshMethod method
 	{
 		get

@@ -10,6 +10,17 @@ namespace ElviTix.TableUtility {
         int gold;
         int materials;
         
+        // The row's columns under the names its callers use: the material item, the coin cost,
+        // the material count.
+        public int equipStuffId { get { return Item; } }
+        public int m_SubItemId { get { return Item; } }
+        public int itemID { get { return Item; } }
+        public int Gil { get { return Gold; } }
+        public int strength { get { return Gold; } }
+        public int costCoin { get { return Gold; } }
+        public int equipStuffCount { get { return Materials; } }
+        public int itemCount { get { return Materials; } }
+
         public EquipmentLevelUp() : 
                 base() {
         }

@@ -14,6 +14,17 @@ namespace ElviTix.TableUtility {
         int money0_1;
         int money;
         
+        // The row's columns under the names the recast reads them by: the stone cost, the gold
+        // cost and its growth per recast, the coin cost, the number of attributes, the cap of
+        // each attribute's recasts and the initial value.
+        public int m_recastStone { get { return MtCost; } }
+        public int InitialValue { get { return Mt0; } }
+        public int MaxRecovery { get { return Mt3; } }
+        public int AttributeNumber { get { return Condition; } }
+        public int m_coins { get { return Money4; } }
+        public int m_goldGrow { get { return Money0_1; } }
+        public int m_Gold { get { return Money; } }
+
         public EquipmentRecastCost() : 
                 base() {
         }

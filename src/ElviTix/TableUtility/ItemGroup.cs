@@ -28,6 +28,16 @@ namespace ElviTix.TableUtility
 		/// Column 0 goes to the base; columns 1 to 5 hold the group type and four comma-separated
 		/// lists.
 		/// </summary>
+		// The row's columns under the names its callers use.
+		public int sort { get { return this.groupType; } }
+		public int[] item { get { return this.itemIds; } }
+		public int[] itemId { get { return this.itemIds; } }
+		public int[] itemIDs { get { return this.itemIds; } }
+		public int[] item_id { get { return this.itemIds; } }
+		public int[] ࢋ { get { return this.itemIds; } }
+		public int[] num { get { return this.minCounts; } }
+		public int[] weights { get { return this.rates; } }
+
 		public override void init(string[] columns)
 		{
 			base.init(columns);

@@ -15,6 +15,14 @@ namespace ElviTix.TableUtility
         private int[] _TalentProbabilityUp = new int[2];
         private int[] _TalentNumberOfUp = new int[2];
 
+        // The row's columns under the names callers use: the real level, the exp to the next
+        // level, the items it produces and their counts, the rank needed.
+        public int lvReal { get { return PetLevel; } }
+        public int maxExp { get { return Exp; } }
+        public int[] items { get { return TalentProbabilityUp; } }
+        public int[] itemsCounts { get { return TalentNumberOfUp; } }
+        public int needRank { get { return LevelUpCondition; } }
+
         public SpritePetLevelUp()
         {
         }
