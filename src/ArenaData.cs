@@ -12,6 +12,10 @@ public class ArenaData
 	public bool mIsOtherDied;
 	public float mSkillStack;
 	public float enemySlashRate;
+	/// <summary>Set when the arena fight begins.</summary>
+	public bool FightStart;
+	/// <summary>Whether the enemy side fights on its own.</summary>
+	public bool arenaEnemyAuto;
 
 	public void init()
 	{

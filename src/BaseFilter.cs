@@ -242,6 +242,12 @@ public class SampleStrFilter : Filter<string>
         set { mKeyword = value; }
     }
 
+    public string filterKey
+    {
+        get { return mKeyword; }
+        set { mKeyword = value; }
+    }
+
     public bool isNot
     {
         get { return mNot; }
@@ -319,6 +325,8 @@ public class StrFilter : Filter<string>
         get { return keyword; }
         set { keyword = value; }
     }
+    public string m_strFilter { get { return keyword; } set { keyword = value; } }
+    public string targetKey { get { return keyword; } set { keyword = value; } }
 
     private bool not;
     public bool isNot
@@ -333,6 +341,8 @@ public class StrFilter : Filter<string>
         get { return type; }
         set { type = value; }
     }
+    public FilterType m_eMethod { get { return filterType; } set { filterType = value; } }
+    public FilterType mType { get { return filterType; } set { filterType = value; } }
 
     public override bool FilterTarget(string str)
     {
@@ -408,6 +418,9 @@ public class EquipFilter : Filter<BagData.Item>
 
     private int mQualityLevel;
 
+    // The hero whose own equipment is left out; 0 leaves none out.
+    private int mExcludeHeroId;
+
     public EquipFilter() : base("EquipFilter")
     {
         mProfession = JobType.None;
@@ -464,6 +477,20 @@ public class EquipFilter : Filter<BagData.Item>
         set { mQualityLevel = value; }
     }
 
+    public int excludeHeroId
+    {
+        get { return mExcludeHeroId; }
+        set { mExcludeHeroId = value; }
+    }
+
+    public GameDefines.BodyType type { get { return bodyType; } set { bodyType = value; } }
+    public GameDefines.BodyType body_type { get { return bodyType; } set { bodyType = value; } }
+    public JobType job_type { get { return profession; } set { profession = value; } }
+    public JobType myHeroArmy { get { return profession; } set { profession = value; } }
+    public JobType qjk { get { return profession; } set { profession = value; } }
+    public int qjo { get { return excludeHeroId; } set { excludeHeroId = value; } }
+    public int equipper_on_hero { get { return excludeHeroId; } set { excludeHeroId = value; } }
+
     public override bool FilterTarget(BagData.Item item)
     {
         // The conditions are checked in order and the first one that fails decides the result.
@@ -485,6 +512,10 @@ public class EquipFilter : Filter<BagData.Item>
             check = false;
         }
         else if (mWeaponType > 0 && mWeaponType != item.equipConfig.weaponType)
+        {
+            check = false;
+        }
+        else if (mExcludeHeroId > 0 && actor != null && actor.Id == mExcludeHeroId)
         {
             check = false;
         }
@@ -719,6 +750,12 @@ public class TaskTypeFilter : Filter<BaseTask>
     }
 
     public int requiredType
+    {
+        get { return mType; }
+        set { mType = value; }
+    }
+
+    public int typeId
     {
         get { return mType; }
         set { mType = value; }

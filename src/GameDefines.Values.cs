@@ -43,6 +43,13 @@ public partial class GameDefines
     public const float BLOOD_MAX = 1f;
     public const float ATTACK_SPEED_MIN = 0.5f;
     public const float ATTACK_SPEED_MAX = 2f;
+    // Dodge, defence and mana cost clamps.
+    public const float ࠁ = 0f;
+    public const float ࡣ = 1f;
+    public const float kgt = 0f;
+    public const float kgu = 1f;
+    public const float kgv = 0f;
+    public const float kgw = 1000f;
     /// <summary>Share of the maximum hp up to which a hit counts as little, then as small.</summary>
     public static float[] ࠅ = new float[] { 0.1f, 0.3f };
     public const float RECOVER_HP_RATE = 0.1f;

@@ -17,6 +17,12 @@ public class GeneralCompare<T>: IComparer<T>
         set { mComparer = value; }
     }
 
+    public IComparer<object> ࡌ
+    {
+        get { return mComparer; }
+        set { mComparer = value; }
+    }
+
     #region IComparer<T> 成员
 
     public int Compare(T x, T y)

@@ -159,6 +159,11 @@ public class AffixModel : TableBase
         int.TryParse(ds[44], out this._advance);
         this._num = ToInts(ds[45]);
         this._decimals = ToInts(ds[46]);
+
+        // Columns 47 on, read under the names callers use.
+        int.TryParse(ds[47], out this._star);
+        int.TryParse(ds[48], out this._maxLevel);
+        this._gemActiveArray = ToInts(ds[49]);
     }
 
     // Columns and values under the names callers use.
@@ -227,6 +232,25 @@ public class AffixModel : TableBase
     public int[] job { get { return m_EquipList; } }
     public int[] _mQualityMulti { get { return m_EquipList; } }
     public int[] limits { get { return m_EquipList; } }
+
+    // Columns and values under the names callers use.
+    private int _star;
+    public int star { get { return this._star; } }
+    public int orginStar { get { return this._star; } }
+    public int Star { get { return this._star; } }
+    private int _maxLevel;
+    public int maxLevel { get { return this._maxLevel; } }
+    public int EquipMaxLv { get { return this._maxLevel; } }
+    private int[] _gemActiveArray = new int[0];
+    public int[] gemActiveArray { get { return this._gemActiveArray; } }
+    public int[] gemHoles { get { return gemHole; } }
+    public int[] m_job { get { return m_EquipList; } }
+    public int[] typeIds { get { return m_EquipList; } }
+    public int[] Types { get { return m_EquipList; } }
+    public int[] roleType { get { return m_EquipList; } }
+    public int JobReq { get { return m_EquipList[0]; } }
+    public int key { get { return fix1Att; } }
+    public int key2 { get { return fix2Att; } }
 }
 }
 }

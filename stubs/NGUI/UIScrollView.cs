@@ -32,6 +32,8 @@ public partial class UIScrollView : MonoBehaviour
 	public UIPanel panel { get { if (mPanel == null) mPanel = GetComponent<UIPanel>(); return mPanel; } }
 	public bool isDragging { get { return mPressed; } }
 	public SpringPanel springPanel { get { return GetComponent<SpringPanel>(); } }
+	/// <summary>The component whose enabled state lets the list scroll: the scroll view itself.</summary>
+	public UIScrollView SliderItem { get { return this; } }
 
 	public virtual bool canMoveHorizontally { get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); } }
 	public virtual bool canMoveVertically { get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); } }

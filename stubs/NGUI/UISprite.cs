@@ -45,6 +45,10 @@ public partial class UISprite : UIBasicSprite
 	public bool isGray { get { return grayscale; } set { grayscale = value; } }
 	public bool enableGray { get { return grayscale; } set { grayscale = value; } }
 	public bool grey { get { return grayscale; } set { grayscale = value; } }
+	public bool isBlackWhite { get { return grayscale; } set { grayscale = value; } }
+	public bool rmg { get { return grayscale; } set { grayscale = value; } }
+	/// <summary>The sprite shown in the normal state; set by image buttons.</summary>
+	public string normalSprite { get { return spriteName; } set { spriteName = value; } }
 	public bool visible { get { return enabled && isVisible; } set { isVisible = value; } }
 
 	public string spriteName
@@ -95,6 +99,9 @@ public partial class UIAtlas : MonoBehaviour
 
 	public List<string> spriteNames { get { return mSprites; } }
 
+	/// <summary>The named sprite when the atlas holds it, else null; placeholder sprites have no size.</summary>
+	public UISpriteData GetSprite(string name) { return mSprites.Contains(name) ? new UISpriteData { name = name } : null; }
+
 	public BetterList<string> GetListOfSprites()
 	{
 		var list = new BetterList<string>();
@@ -108,4 +115,12 @@ public partial class UIAtlas : MonoBehaviour
 		foreach (string s in mSprites) if (string.IsNullOrEmpty(match) || s.ToLower().Contains(match.ToLower())) list.Add(s);
 		return list;
 	}
+}
+
+/// <summary>Stands in for NGUI's UISpriteData: one sprite of an atlas and its size.</summary>
+public class UISpriteData
+{
+	public string name;
+	public int width;
+	public int height;
 }

@@ -21,7 +21,8 @@ public partial class UIWidget : UIRect
 	public bool isVisible = true;
 	UIPanel mPanel;
 	public UIPanel panel { get { if (mPanel == null) mPanel = NGUITools.FindInParents<UIPanel>(gameObject); return mPanel; } set { mPanel = value; } }
-	public Object drawCall { get { return null; } }
+	public UIDrawCall drawCall { get { return null; } }
+	public Vector3[] corners { get { return localCorners; } }
 	protected Material mMat;
 	protected Texture mTex;
 

@@ -63,7 +63,8 @@ namespace UnityEngine
         public static GUISkin skin { get; set; } = new GUISkin();
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }
     }
-    public partial class GUISkin : Object { }
+    public partial class GUISkin : Object { public GUIStyle label { get; } = new GUIStyle(); }
+    public partial class GUIStyle { public bool richText { get; set; } }
     public static partial class GUILayout
     {
         public static void Label(string text, params GUILayoutOption[] options) { }
@@ -84,6 +85,8 @@ namespace UnityEngine
         public static bool hideInput { get; set; }
         public string text { get; set; }
         public bool done { get { return true; } }
+        /// <summary>There is no on-screen keyboard to cancel.</summary>
+        public bool wasCanceled { get { return false; } }
         public bool active { get; set; }
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return new TouchScreenKeyboard { text = text }; }
     }

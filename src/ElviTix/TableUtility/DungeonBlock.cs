@@ -18,5 +18,8 @@ namespace ElviTix.TableUtility {
 			this.column1 = this.column1.Replace("\\n", "\n");
 
 		}
+
+		// Columns and values under the names callers use.
+		public string unlockCondition { get { return Column1; } }
 	}
 }

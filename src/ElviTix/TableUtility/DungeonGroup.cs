@@ -91,5 +91,8 @@ namespace ElviTix.TableUtility {
 		public string image { get { return Column2; } }
 		public int Chapter_id { get { return Column1; } }
 		public int id { get { return DropID; } }
+
+		// Columns and values under the names callers use.
+		public int[] DungeonID { get { return Column3; } }
 	}
 }

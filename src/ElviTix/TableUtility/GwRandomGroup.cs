@@ -88,6 +88,13 @@ namespace ElviTix.TableUtility {
             int.TryParse(row[7], out this.m3Desc);
             int.TryParse(row[8], out this.bossId4);
             int.TryParse(row[9], out this.bBoss);
+
+            // Columns 10 on, read under the names callers use.
+            int.TryParse(row[10], out this._score);
         }
+
+        // Columns and values under the names callers use.
+        private int _score;
+        public int score { get { return this._score; } }
     }
 }

@@ -49,6 +49,13 @@ namespace ElviTix.TableUtility {
             this.condition = this.condition.Replace("\\n", "\n");
             this.notice = row[4];
             this.notice = this.notice.Replace("\\n", "\n");
+
+            // Columns 5 on, read under the names callers use.
+            this._name = row[5];
         }
+
+        // Columns and values under the names callers use.
+        private string _name = string.Empty;
+        public string name { get { return this._name; } }
     }
 }

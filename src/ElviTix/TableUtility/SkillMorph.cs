@@ -53,6 +53,13 @@ namespace ElviTix.TableUtility {
 			// Skillsound stores its own SamplRate as an int, so values from the two tables can
 			// differ in precision.
 			float.TryParse(param[4], out this.samplRate);
+
+			// Columns 5 on, read under the names callers use.
+			float.TryParse(param[5], out this._pwq);
 		}
+
+		// Columns and values under the names callers use.
+		private float _pwq;
+		public float pwq { get { return this._pwq; } }
 	}
 }

@@ -126,6 +126,29 @@ namespace ElviTix.TableUtility {
 					this.reward[i] = 0;
 				}
 			}
+
+			// Columns 8 on, read under the names callers use.
+			this._dungeonIdList = ToInts(param[8]);
+
+			// Columns 9 on, read under the names callers use.
+			this._FogName = ToInts(param[9]);
+			this._mapDescList = ToInts(param[10]);
+			this._difficultLevelList = ToInts(param[11]);
+			this._battleInfoID = ToInts(param[12]);
 		}
+
+		// Columns and values under the names callers use.
+		private int[] _dungeonIdList = new int[0];
+		public int[] dungeonIdList { get { return this._dungeonIdList; } }
+
+		// Columns and values under the names callers use.
+		private int[] _FogName = new int[0];
+		public int[] FogName { get { return this._FogName; } }
+		private int[] _mapDescList = new int[0];
+		public int[] mapDescList { get { return this._mapDescList; } }
+		private int[] _difficultLevelList = new int[0];
+		public int[] difficultLevelList { get { return this._difficultLevelList; } }
+		private int[] _battleInfoID = new int[0];
+		public int[] battleInfoID { get { return this._battleInfoID; } }
 	}
 }

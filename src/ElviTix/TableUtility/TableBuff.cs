@@ -194,6 +194,14 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[35], out this._iDebuffType);
             int.TryParse(textValues[36], out this._m_AttributeValueInt);
             int.TryParse(textValues[37], out this._m_3MoreParam);
+
+            // Columns 38 on, read under the names callers use.
+            int.TryParse(textValues[38], out this._iBoostType);
+            int.TryParse(textValues[39], out this._iTierIndex);
+            int.TryParse(textValues[40], out this._iDispelTurn);
+            int.TryParse(textValues[41], out this._iImmune);
+            this._iSubBuffID = ToInts(textValues[42]);
+            this._paramExt = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[43]);
         }
 
         // Columns and values under the names callers use.
@@ -249,5 +257,20 @@ namespace ElviTix.TableUtility
         public int m_Time { get { return Duration; } }
         public int iDurationTime { get { return Duration; } }
         public int iLevel { get { return BuffLevel; } }
+
+        // Columns and values under the names callers use.
+        private int _iBoostType;
+        public int iBoostType { get { return this._iBoostType; } }
+        private int _iTierIndex;
+        public int iTierIndex { get { return this._iTierIndex; } }
+        private int _iDispelTurn;
+        public int iDispelTurn { get { return this._iDispelTurn; } }
+        private int _iImmune;
+        public int iImmune { get { return this._iImmune; } }
+        private int[] _iSubBuffID = new int[0];
+        public int[] iSubBuffID { get { return this._iSubBuffID; } }
+        private Newtonsoft.Json.Linq.JArray _paramExt;
+        public Newtonsoft.Json.Linq.JArray paramExt { get { return this._paramExt; } }
+        public int iEffectIcon { get { return IconID; } }
     }
 }

@@ -26,6 +26,11 @@ namespace ElviTix.TableUtility {
 		/// </summary>
 		public bool mTableClearLua = false;
 
+		/// <summary>
+		/// Set once the base package has been downloaded on a first start.
+		/// </summary>
+		public bool bFirstLogin;
+
 		private Dictionary<Type, Dictionary<int, TableBase>> tablePools = new Dictionary<Type, Dictionary<int, TableBase>>();
 		private Dictionary<Type, ITableBuilder> BuilderPools = new Dictionary<Type, ITableBuilder>();
 

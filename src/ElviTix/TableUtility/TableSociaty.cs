@@ -101,5 +101,8 @@ namespace ElviTix.TableUtility
         private string _lgNextMaxMemberCount = string.Empty;
         public string lgNextMaxMemberCount { get { return this._lgNextMaxMemberCount; } }
         public int id { get { return DropID; } }
+
+        // Columns and values under the names callers use.
+        public int max_normal_members { get { return maxMemberCount; } }
     }
 }

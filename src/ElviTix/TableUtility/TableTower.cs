@@ -30,6 +30,13 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[4], out _jumpCategory);
 			_levels = ToInts(row[5]);
 			_mGroupIds = ToInts(row[6]);
+
+			// Columns 7 on, read under the names callers use.
+			int.TryParse(row[7], out this._effID);
 		}
+
+		// Columns and values under the names callers use.
+		private int _effID;
+		public int effID { get { return this._effID; } }
 	}
 }

@@ -69,5 +69,8 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[18], out _synthesis_shop_times);
 			int.TryParse(row[19], out _wing_shop_times);
 		}
+
+		// Columns and values under the names callers use.
+		public int m_level { get { return level; } }
 	}
 }

@@ -19,6 +19,13 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[1], out _action);
 			int.TryParse(row[2], out _param);
 			_url = row[3];
+
+			// Columns 4 on, read under the names callers use.
+			int.TryParse(row[4], out this._target);
 		}
+
+		// Columns and values under the names callers use.
+		private int _target;
+		public int target { get { return this._target; } }
 	}
 }

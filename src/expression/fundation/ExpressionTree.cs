@@ -37,5 +37,8 @@ namespace expression.fundation
 				exprRoot.getVariables(indexer);
 			}
 		}
+
+        // The builder under the name callers use.
+        public ExpressionBuilder self { get { return Builder; } }
     }
 }

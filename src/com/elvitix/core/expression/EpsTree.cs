@@ -735,5 +735,9 @@ namespace com.elvitix.core.expression {
             }
         }
         #endregion
+
+        // The value and text under the names callers use.
+        public object currentValue { get { return Value; } }
+        public string Text { get { return Output; } }
     }
 }
