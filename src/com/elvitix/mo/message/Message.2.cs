@@ -91,6 +91,7 @@ namespace com.elvitix.mo.message {
     public bool HasRetCode {
       get { return hasRetCode; }
     }
+    public int Error { get { return RetCode; } set { RetCode = value; } }
     public int RetCode {
       get { return retCode_; }
       set { SetRetCode(value); }
@@ -305,6 +306,7 @@ namespace com.elvitix.mo.message {
     public bool HasMid {
       get { return hasMid; }
     }
+    public string obf { get { return DeviceId; } set { DeviceId = value; } }
     public string DeviceId { get { return Mid; } set { Mid = value; } }
     public string Mid {
       get { return mid_; }
@@ -321,6 +323,7 @@ namespace com.elvitix.mo.message {
     public bool HasVersion {
       get { return hasVersion; }
     }
+    public string ࢱ { get { return Version; } set { Version = value; } }
     public string Version {
       get { return version_; }
       set { SetVersion(value); }
@@ -336,6 +339,7 @@ namespace com.elvitix.mo.message {
     public bool HasChannelId {
       get { return hasChannelId; }
     }
+    public int obh { get { return ChannelId; } set { ChannelId = value; } }
     public int ChannelId {
       get { return channelId_; }
       set { SetChannelId(value); }
@@ -351,6 +355,7 @@ namespace com.elvitix.mo.message {
     public bool HasLoginType {
       get { return hasLoginType; }
     }
+    public int obi { get { return LoginType; } set { LoginType = value; } }
     public int LoginType {
       get { return loginType_; }
       set { SetLoginType(value); }
@@ -367,6 +372,7 @@ namespace com.elvitix.mo.message {
       get { return hasChannelJson; }
     }
     public string Extra { get { return ChannelJson; } set { ChannelJson = value; } }
+    public string obl { get { return ChannelJson; } set { ChannelJson = value; } }
     public string ChannelJson {
       get { return channelJson_; }
       set { SetChannelJson(value); }
@@ -522,6 +528,7 @@ namespace com.elvitix.mo.message {
     public bool HasRegionID {
       get { return hasRegionID; }
     }
+    public int regionID { get { return RegionID; } set { RegionID = value; } }
     public int RegionID {
       get { return regionID_; }
       set { SetRegionID(value); }
