@@ -240,6 +240,22 @@ namespace ElviTix.TableUtility {
 			this._mSkillEffect = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[37]);
 			int.TryParse(param[38], out this._mTransSelf);
 			int.TryParse(param[39], out this._skillpic);
+
+			// Columns 40 on, read under the names callers use.
+			int.TryParse(param[40], out this._pwc);
+			int.TryParse(param[41], out this._ࢣ);
+			int.TryParse(param[42], out this._action);
+			int.TryParse(param[43], out this._sel_type);
+			int.TryParse(param[44], out this._ࡥ);
+			int.TryParse(param[45], out this._ࠆ);
+			int.TryParse(param[46], out this._citta_required);
+			this._ࢃ = param[47];
+			int.TryParse(param[48], out this._targetType);
+			int.TryParse(param[49], out this._conditionStrategy);
+			float.TryParse(param[50], out this._m_focus_pitch);
+			float.TryParse(param[51], out this._m_focus_yaw);
+			float.TryParse(param[52], out this._m_focus_dist);
+			int.TryParse(param[53], out this._pwd);
 		}
 
 		// Columns and values under the names callers use.
@@ -281,5 +297,42 @@ namespace ElviTix.TableUtility {
 		public int SkillClassify { get { return this._skillpic; } }
 		public int mSkillType { get { return SkillType; } }
 		public int sSkillLv { get { return Lv; } }
+
+		// Columns and values under the names callers use.
+		private int _pwc;
+		public int pwc { get { return this._pwc; } }
+		private int _ࢣ;
+		public int ࢣ { get { return this._ࢣ; } }
+		private int _action;
+		public int action { get { return this._action; } }
+		private int _sel_type;
+		public int sel_type { get { return this._sel_type; } }
+		private int _ࡥ;
+		public int ࡥ { get { return this._ࡥ; } }
+		private int _ࠆ;
+		public int ࠆ { get { return this._ࠆ; } }
+		private int _citta_required;
+		public int citta_required { get { return this._citta_required; } }
+		public int ࢶ { get { return this._citta_required; } }
+		private string _ࢃ = string.Empty;
+		public string ࢃ { get { return this._ࢃ; } }
+		private int _targetType;
+		public int targetType { get { return this._targetType; } }
+		private int _conditionStrategy;
+		public int conditionStrategy { get { return this._conditionStrategy; } }
+		private float _m_focus_pitch;
+		public float m_focus_pitch { get { return this._m_focus_pitch; } }
+		private float _m_focus_yaw;
+		public float m_focus_yaw { get { return this._m_focus_yaw; } }
+		private float _m_focus_dist;
+		public float m_focus_dist { get { return this._m_focus_dist; } }
+		private int _pwd;
+		public int pwd { get { return this._pwd; } }
+		public int ࢹ { get { return SkillType; } }
+		public int skilltype { get { return SkillType; } }
+		public int id { get { return DropID; } }
+		public string icon_sprie_id { get { return iconNum; } }
+		public int name_image { get { return nameId; } }
+		public int description { get { return descId; } }
 	}
 }

@@ -202,6 +202,14 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[41], out this._iImmune);
             this._iSubBuffID = ToInts(textValues[42]);
             this._paramExt = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[43]);
+
+            // Columns 44 on, read under the names callers use.
+            int.TryParse(textValues[44], out this._QDamage);
+            int.TryParse(textValues[45], out this._Type);
+            float.TryParse(textValues[46], out this._ࠨ);
+            int.TryParse(textValues[47], out this._pyw);
+            int.TryParse(textValues[48], out this._Count);
+            int.TryParse(textValues[49], out this._max);
         }
 
         // Columns and values under the names callers use.
@@ -272,5 +280,22 @@ namespace ElviTix.TableUtility
         private Newtonsoft.Json.Linq.JArray _paramExt;
         public Newtonsoft.Json.Linq.JArray paramExt { get { return this._paramExt; } }
         public int iEffectIcon { get { return IconID; } }
+
+        // Columns and values under the names callers use.
+        private int _QDamage;
+        public int QDamage { get { return this._QDamage; } }
+        private int _Type;
+        public int Type { get { return this._Type; } }
+        private float _ࠨ;
+        public float ࠨ { get { return this._ࠨ; } }
+        private int _pyw;
+        public int pyw { get { return this._pyw; } }
+        private int _Count;
+        public int Count { get { return this._Count; } }
+        private int _max;
+        public int max { get { return this._max; } }
+        public int ࢅ { get { return iParamA; } }
+        public int Param { get { return iParamA; } }
+        public int ࢆ { get { return iParamB; } }
     }
 }

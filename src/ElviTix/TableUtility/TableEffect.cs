@@ -251,11 +251,19 @@ namespace ElviTix.TableUtility
                 int.TryParse(textValues[28], out _soundBind);
                 int.TryParse(textValues[29], out _FightObjectType);
             }
+
+            // Columns 30 on, read under the names callers use.
+            int.TryParse(textValues[30], out this._m_CategoryType);
         }
 
 
         // Columns and values under the names callers use.
         public string prefabName { get { return ResPath; } }
         public string Resource { get { return ResPath; } }
+
+        // Columns and values under the names callers use.
+        private int _m_CategoryType;
+        public int m_CategoryType { get { return this._m_CategoryType; } }
+        public int pzh { get { return this._m_CategoryType; } }
     }
 }

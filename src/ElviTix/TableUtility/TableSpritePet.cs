@@ -41,6 +41,26 @@ namespace ElviTix.TableUtility {
 			_materialsNum1 = ToInts(row[10]);
 			_rareFoodId = ToInts(row[11]);
 			_rareFoodNum = ToInts(row[12]);
+
+			// Columns 13 on, read under the names callers use.
+			this._sceneRes = row[13];
+			int.TryParse(row[14], out this._Name);
+			this._normalSkill = row[15];
+			this._specialSkill = row[16];
+			this._profSkill = row[17];
 		}
+
+		// Columns and values under the names callers use.
+		private string _sceneRes = string.Empty;
+		public string sceneRes { get { return this._sceneRes; } }
+		private int _Name;
+		public int Name { get { return this._Name; } }
+		public int spriteNameDictionaryId { get { return this._Name; } }
+		private string _normalSkill = string.Empty;
+		public string normalSkill { get { return this._normalSkill; } }
+		private string _specialSkill = string.Empty;
+		public string specialSkill { get { return this._specialSkill; } }
+		private string _profSkill = string.Empty;
+		public string profSkill { get { return this._profSkill; } }
 	}
 }
