@@ -311,5 +311,32 @@ public class DataManager {
     public bool inCItemUnion;
     public bool mHasNewSociatyRunins;
     public bool needResetRefreshTime;
+    public MoopingUpData ࡗ { get { return moopingUpData; } }
+    public FBData mRandomFBData { get { return fbData; } }
+    public FBData randCopyData { get { return fbData; } }
+    public FBData currentBattleData { get { return fbData; } }
+    public FBData battleEntireData { get { return fbData; } }
+    public FBData BattleInfo { get { return fbData; } }
+    public FBData mSecretArea { get { return fbData; } }
+    public FBData sBackupData { get { return fbData; } }
+    public SettlementData battleData { get { return stlData; } }
+    public SettlementData buffer { get { return stlData; } }
+    public BiographyData memoirData { get { return bp; } }
+    public BiographyData g_AppMainMgr { get { return bp; } }
+    public DataManager gameData { get { return this; } }
+    public ComboData levelData { get { return comboData; } }
+    public static string isReqRuinsInfo { get { return curRuinsID; } set { curRuinsID = value; } }
+    // userData: the player's guide step and the server's clock, as the guide and ghost code read them.
+    public DataManager userData { get { return this; } }
+    public int m_currentGuide { get { return PlayerManager.GetInstance().guideStep; } }
+    public long time { get { return remote.Millisecond; } }
+    public DataManager mSceneData { get { return this; } }
+    public bool isSelectGraveBoss;
+    public BagData ࠏ { get { return bagData; } }
+    public Dictionary<string, RuinsData> ࢣ { get { return runData; } }
+    public static string ࠊ { get { return curRuinsID; } set { curRuinsID = value; } }
+    // The ruins the player is in now (null when there is no data for it yet).
+    public RuinsData mRuinsTime { get { RuinsData data; return runData.TryGetValue(curRuinsID, out data) ? data : null; } }
+    public RuinsData mRuinsType { get { return mRuinsTime; } }
     #endregion
 }
