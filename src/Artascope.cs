@@ -22,6 +22,7 @@ public class Artascope : MonoBehaviour {
             _eventFront = value;
         }
     }
+    public SurfaceFrontCallback surfaceCallback { get { return eventFront; } set { eventFront = value; } }
 
     public ArtascopeSurface[] m_Surface;
 	
@@ -60,6 +61,7 @@ public class Artascope : MonoBehaviour {
 			}
 		}
 	}
+	public UIEventListener.VoidDelegate EventOnSurfaceClick { get { return onSurfaceClickEvent; } set { onSurfaceClickEvent = value; } }
 
 	
 	[ContextMenu("Find Surface")]
@@ -208,6 +210,8 @@ public class Artascope : MonoBehaviour {
 			return ((int)lowIndex + 1) % m_Surface.Length;
         }
     }
+    public int frontIndex { get { return currentIndex; } }
+    public int m_uiSelIdx { get { return currentIndex; } }
 
     private float GetFrontAngle()
     {
@@ -226,6 +230,10 @@ public class Artascope : MonoBehaviour {
 
     private ArtascopeRoate _roate;
     public ArtascopeRoate roate { get { return _roate; } }
+    public ArtascopeRoate m_StateController { get { return _roate; } }
+    public ArtascopeRoate m_Radian { get { return _roate; } }
+    public ArtascopeRoate currentRotate { get { return _roate; } }
+    public ArtascopeRoate controller { get { return _roate; } }
 
     public float curSpeed { get { return _roate != null ? _roate.currentSpeed : 0; } }
 
@@ -373,6 +381,16 @@ public class Artascope : MonoBehaviour {
                 return _a1;
             }
         }
+        /// <summary>Seconds the whole turn takes, and seconds gone so far.</summary>
+        public float totalTime { get { return _t3; } }
+        public float qih { get { return _t; } }
+        /// <summary>Degrees of the whole turn, and degrees turned so far.</summary>
+        public float targetTotalAngle { get { return rad3; } }
+        public float destDegrees { get { return rad3; } }
+        public float All { get { return rad3; } }
+        public float curTotalAngle { get { return _s; } }
+        public float Progress { get { return _s; } }
+        public float remainDegrees { get { return rad3 - _s; } }
 
         public override void OnRotate(Artascope artascope)
         {
@@ -538,6 +556,11 @@ public class Artascope : MonoBehaviour {
             return m_Surface.Length;
         }
     }
+    public int length { get { return count; } }
+    public int surfaceCount { get { return count; } }
+    public int SurfaceCount { get { return count; } }
+    public int qif { get { return count; } }
+    public int m_inCnt { get { return count; } }
 
     public ArtascopeSurface SurfaceAt(int index)
     {

@@ -89,6 +89,23 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 			m_enemies = value;
 		}
 	}
+	public List<ActorDummy> m_attackerTeamHeros { get { return m_friends; } }
+	public List<ActorDummy> m_defenderTeamHeros { get { return m_enemies; } }
+	public List<ActorDummy> mAList { get { return m_friends; } }
+	public List<ActorDummy> mBList { get { return m_enemies; } }
+	public List<ActorDummy> myTeamEntity { get { return m_friends; } }
+	public List<ActorDummy> enemTeamEntity { get { return m_enemies; } }
+	public List<ActorDummy> heroList { get { return m_friends; } }
+	public bool isReplay { get { return ArenaProcessManager.GetInstance().IsReplay; } }
+	public BattleWindow HeroBar { get { return _battle_window; } }
+	protected GameObject m_camera { get { return _main_camera; } }
+	protected BattleState m_battle_state { get { return _battle_state; } set { _battle_state = value; } }
+	protected static BattleSceneManager s_instance { get { return _instance; } }
+	//! GRoot 资源就绪后在 Waiting 中处理一次
+	protected bool resouce_ready;
+	public bool mbFinalPlayer;
+	public bool isResultCameraWork;
+	public float appendingTime;
 	public float FightTime
 	{
 		set

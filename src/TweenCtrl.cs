@@ -38,6 +38,9 @@ public class TweenCtrl : MonoBehaviour
 
 	PlayMode curPlayMode;	//当前正在播放的方式(正播/回播)
 	public PlayMode CurPlayMode { get { return curPlayMode; } }
+	public PlayMode Direction { get { return curPlayMode; } }
+	public int GroupCount { get { return m_Curves.Count; } }
+	public void SetInit() { Init(); }
 
 	VoidDelegate onRoundOver;
 	TweenDelegate onTweenCB;
@@ -99,6 +102,7 @@ public class TweenCtrl : MonoBehaviour
 	public VoidDelegate callback { get { return onRoundOver; } set { onRoundOver = value; } }
 	public VoidDelegate NotifyArrivedDelegate { get { return onRoundOver; } set { onRoundOver = value; } }
 	public VoidDelegate onTweenEvent { get { return onRoundOver; } set { onRoundOver = value; } }
+	public VoidDelegate delegate_onStopHandle { get { return onRoundOver; } set { onRoundOver = value; } }
 	public bool isPlaying { get { return IsPlaying; } }
 	public bool Playing { get { return IsPlaying; } }
 	public bool playing { get { return IsPlaying; } }
@@ -113,6 +117,7 @@ public class TweenCtrl : MonoBehaviour
 	public bool m_IsRotating { get { return IsPlaying; } }
 	public PlayMode mode { get { return curPlayMode; } }
 	public bool isForward { get { return IsPlayingForward; } }
+	public bool m_beginTween { get { return IsPlaying; } }
 
 	bool IsTweenerEffect(Tweener curve)
 	{
@@ -660,7 +665,7 @@ public class TweenCtrl : MonoBehaviour
 
 	#region 数据结构
 
-	public enum PlayMode { forward = 0x00, forback = 0x01 };
+	public enum PlayMode { forward = 0x00, forback = 0x01, Forward = forward, Reverse = forback, Plain = forward, Normal = forward };
 	public delegate void VoidDelegate(PlayMode playMode, bool isLast);   //一个回合结束了的回调(是否为最后一回合?)
 	public delegate void TweenDelegate(TweenCtrl tween);
 
@@ -727,6 +732,9 @@ public class TweenCtrl : MonoBehaviour
 		public int m_Integer;
 		public Material m_Material;
 		public string m_StrValue;
+		public string ࡇ { get { return m_StrValue; } set { m_StrValue = value; } }
+		public string param { get { return m_StrValue; } set { m_StrValue = value; } }
+		public string method { get { return m_StrValue; } set { m_StrValue = value; } }
 		public string m_StrValue2;
 
 		public string LogName { get { return m_StrValue2; } set { m_StrValue2 = value; } }
