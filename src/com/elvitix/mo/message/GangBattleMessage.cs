@@ -392,6 +392,7 @@ namespace com.elvitix.mo.message {
     public bool HasEnemyhp {
       get { return _hasEnemyhp; }
     }
+    public long defenceGangHP { get { return Enemyhp; } set { Enemyhp = value; } }
     public long Enemyhp {
       get { return enemyhp_; }
       set { SetEnemyhp(value); }
@@ -407,6 +408,7 @@ namespace com.elvitix.mo.message {
     public bool HasMyhp {
       get { return _hasMyhp; }
     }
+    public long attackGangHP { get { return Myhp; } set { Myhp = value; } }
     public long Myhp {
       get { return myhp_; }
       set { SetMyhp(value); }
@@ -599,6 +601,7 @@ namespace com.elvitix.mo.message {
     public bool HasSuccess {
       get { return _hasSuccess; }
     }
+    public int result { get { return Success; } set { Success = value; } }
     public int Success {
       get { return success_; }
       set { SetSuccess(value); }
@@ -617,6 +620,8 @@ namespace com.elvitix.mo.message {
     public bool HasVoteinfo {
       get { return _hasVoteinfo; }
     }
+    public global::com.elvitix.mo.message.GangBattleVoteInfo one_vote { get { return Voteinfo; } set { Voteinfo = value; } }
+    public global::com.elvitix.mo.message.GangBattleVoteInfo vote { get { return Voteinfo; } set { Voteinfo = value; } }
     public global::com.elvitix.mo.message.GangBattleVoteInfo Voteinfo {
       get { return voteinfo_; }
       set { SetVoteinfo(value); }
@@ -632,6 +637,7 @@ namespace com.elvitix.mo.message {
     public bool HasCity {
       get { return _hasCity; }
     }
+    public int vote_gang { get { return City; } set { City = value; } }
     public int City {
       get { return city_; }
       set { SetCity(value); }
@@ -834,6 +840,18 @@ namespace com.elvitix.mo.message {
       gangContri_ = value;
     }
 
+    private bool hasILeftWinTimes_;
+    private int iLeftWinTimes_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public int iLeftWinTimes { get { return iLeftWinTimes_; } set { hasILeftWinTimes_ = true; iLeftWinTimes_ = value; } }
+    private bool hasIRightWinTimes_;
+    private int iRightWinTimes_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int iRightWinTimes { get { return iRightWinTimes_; } set { hasIRightWinTimes_ = true; iRightWinTimes_ = value; } }
+    private bool hasITopWinTimes_;
+    private int iTopWinTimes_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int iTopWinTimes { get { return iTopWinTimes_; } set { hasITopWinTimes_ = true; iTopWinTimes_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -848,6 +866,9 @@ namespace com.elvitix.mo.message {
       if (HasGangContri) {
         size += pb::CodedOutputStream.ComputeInt32Size(3, GangContri);
       }
+      if (hasILeftWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, iLeftWinTimes_);
+      if (hasIRightWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, iRightWinTimes_);
+      if (hasITopWinTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, iTopWinTimes_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -863,6 +884,9 @@ namespace com.elvitix.mo.message {
       if (HasGangContri) {
         output.WriteInt32(3, GangContri);
       }
+      if (hasILeftWinTimes_) output.WriteInt32(4, iLeftWinTimes_);
+      if (hasIRightWinTimes_) output.WriteInt32(5, iRightWinTimes_);
+      if (hasITopWinTimes_) output.WriteInt32(6, iTopWinTimes_);
     }
 
     /// <summary>
@@ -889,6 +913,9 @@ namespace com.elvitix.mo.message {
             _this.GangContri = input.ReadInt32();
             break;
           }
+          case 32: { _this.hasILeftWinTimes_ = true; _this.iLeftWinTimes_ = input.ReadInt32(); break; }
+          case 40: { _this.hasIRightWinTimes_ = true; _this.iRightWinTimes_ = input.ReadInt32(); break; }
+          case 48: { _this.hasITopWinTimes_ = true; _this.iTopWinTimes_ = input.ReadInt32(); break; }
         }
       }
     }
@@ -941,9 +968,11 @@ namespace com.elvitix.mo.message {
 
     public const int INFOFIELD_NUMBER = 3;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.killInfo> info_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.killInfo>();
+    public scg::IList<global::com.elvitix.mo.message.killInfo> infos { get { return InfoList; } }
     public scg::IList<global::com.elvitix.mo.message.killInfo> InfoList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(info_); }
     }
+    public int count { get { return InfoCount; } }
     public int InfoCount {
       get { return info_.Count; }
     }
@@ -1036,9 +1065,11 @@ namespace com.elvitix.mo.message {
     private int memoizedSerializedSize = -1;
     public const int GANGHPFIELD_NUMBER = 1;
     private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangHPObj> ganghp_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.GangHPObj>();
+    public scg::IList<global::com.elvitix.mo.message.GangHPObj> ChgGangs { get { return GanghpList; } }
     public scg::IList<global::com.elvitix.mo.message.GangHPObj> GanghpList {
       get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(ganghp_); }
     }
+    public int Count { get { return GanghpCount; } }
     public int GanghpCount {
       get { return ganghp_.Count; }
     }
