@@ -33,7 +33,7 @@ public static class GGameLogic
 	}
 	public static GameState curState { get { return state; } set { state = value; } }
 	public static GameState gameState { get { return state; } set { state = value; } }
-	public static GameState curGameState { get { return state; } set { state = value; } }
+	public static int curGameState { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
 	// The main city's map level (its chapter) and the login state, kept across scenes.
 	public static int mainMapLevelId;
 	public static int avn { get { return mainMapLevelId; } set { mainMapLevelId = value; } }

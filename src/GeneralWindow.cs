@@ -34,6 +34,9 @@ public class GeneralWindow : WindowActor
     /// <summary>
     /// The adapter must know its window before base.Awake runs.
     /// </summary>
+    // The window's name, the key of its saved state.
+    protected string wndID { get { return Name; } }
+
     protected override void Awake()
     {
         if (!adapter)

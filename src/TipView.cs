@@ -620,6 +620,10 @@ public partial class TipView : MonoBehaviour
     private UIPanel parentPanel;
     private Vector3 lastPos;               //上一帧的物体位置
     protected bool bDirectName = false;  
+    // Under the names subclasses use: the tip's name, its shown state, whether it was named directly.
+    protected string m_TipsName { get { return tipName; } set { tipName = value; } }
+    protected bool m_bShow { get { return m_TipState; } set { m_TipState = value; } }
+    protected bool m_HasChangedName { get { return bDirectName; } set { bDirectName = value; } }
 
     /// <summary>
     /// 主动调整激活状态

@@ -56,6 +56,9 @@ public class Window : MonoBehaviour
         set { isStayInMemroyWhenClose = value; }
     }
 
+    // Whether the window is drawn over a transparent background.
+    protected bool drawTransparent;
+
     bool m_Active = true;
     public bool winActive
     {
