@@ -9,13 +9,13 @@ namespace ElviTix.TableUtility
 	/// </summary>
 	public class NotificationSchedule : TableBase
 	{
-		string title;
+		public string title;
 		public string Title { get { return this.title; } }
 
-		string message;
+		public string message;
 		public string Message { get { return this.message; } }
 
-		string time;
+		public string time;
 		public string Time { get { return this.time; } }
 
 		string days;

@@ -29,7 +29,7 @@ namespace ElviTix.TableUtility {
 		private JArray range2;
 		private int buffId;
 		private int follow;
-		private int type;
+		public int type;
 		private int effectValue1;
 		private int effectValue2;
 

@@ -122,6 +122,11 @@ namespace ElviTix.TableUtility {
 			this._dropFilter = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[13]);
 			this._first = ToInts(param[14]);
 			this._firstFilter = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[15]);
+
+			// Columns 16 on, read under the names callers use.
+			this._HeroOfNumberRecommended = ToInts(param[16]);
+			this._description = param[17];
+			this._iconsOfDifficulty = param[18];
 		}
 
 		// Columns and values under the names callers use.
@@ -140,5 +145,13 @@ namespace ElviTix.TableUtility {
 		private Newtonsoft.Json.Linq.JArray _firstFilter;
 		public Newtonsoft.Json.Linq.JArray firstFilter { get { return this._firstFilter; } }
 		public int id { get { return DropID; } }
+
+		// Columns and values under the names callers use.
+		private int[] _HeroOfNumberRecommended = new int[0];
+		public int[] HeroOfNumberRecommended { get { return this._HeroOfNumberRecommended; } }
+		private string _description = string.Empty;
+		public string description { get { return this._description; } }
+		private string _iconsOfDifficulty = string.Empty;
+		public string iconsOfDifficulty { get { return this._iconsOfDifficulty; } }
 	}
 }
