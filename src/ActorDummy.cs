@@ -385,7 +385,7 @@ public abstract class ActorDummy : MonoBehaviour
     public bool IsDead { get { return ࢹ; } }
     public bool isDie { get { return ࢹ; } }
     public bool m_IsDie { get { return ࢹ; } }
-    public bool mbIsDie { get { return ࢹ; } }
+    public bool mbIsDie { get { return ࢹ; } set { ࢹ = value; } }
     public bool isDead { get { return ࢹ; } }
     public bool mb_alive { get { return !ࢹ; } }
     public bool isHeroActor { get { return !IsMonster(); } }
@@ -540,6 +540,39 @@ public abstract class ActorDummy : MonoBehaviour
         get { return ࢴ; }
     }
     public int FormIndex { get { return ࢴ; } }
+    // 子类 (HeroDummy, MonsterDummy, PVPArenaDummy) 使用的名字
+    protected ActorState[] m_actorStates { get { return ࡷ; } }
+    protected ActorState[] mActorState { get { return ࡷ; } }
+    protected ActorState[] states { get { return ࡷ; } }
+    protected int m_transformIndex { get { return ࢴ; } set { ࢴ = value; } }
+    protected int mCurActionAnim { get { return ࢴ; } set { ࢴ = value; } }
+    protected int currentModel { get { return ࢴ; } set { ࢴ = value; } }
+    protected bool m_canUseEndingSkill { get { return ࢤ; } set { ࢤ = value; } }
+    protected bool enableEnding { get { return ࢤ; } set { ࢤ = value; } }
+    protected bool mbCanEndingSkill { get { return ࢤ; } set { ࢤ = value; } }
+    protected bool enableTransform { get { return ࢠ; } set { ࢠ = value; } }
+    protected bool mbCanTransform { get { return ࢠ; } set { ࢠ = value; } }
+    protected GameObject[] models { get { return aqn; } }
+    protected GameObject[] mRoot { get { return aqn; } }
+    protected Animator[] mAnimations { get { return ࡊ; } }
+    protected Animator mAnimator { get { return ࡏ; } }
+    protected ActorData mActorData { get { return aqi; } set { aqi = value; } }
+    protected ActorData _ActorData { get { return aqi; } }
+    protected ActorData ActorInfo { get { return aqi; } }
+    protected GameObject HeadEffect { get { return msi; } }
+    protected Vector3 posWorld { get { return msj; } }
+    protected AIExtraEffect effect2 { get { return ࣁ; } set { ࣁ = value; } }
+    protected bool mbDizzy { get { return ࠇ; } set { ࠇ = value; } }
+    protected HeadInfo mhpBar { get { return ࠎ; } set { ࠎ = value; } }
+    protected HeadInfo mBuffState { get { return ࠎ; } }
+    protected string[] mDeadStyleMaterial { get { return ari; } }
+    protected bool misMoving { get { return ࢆ; } set { ࢆ = value; } }
+    protected int mFadeState { get { return ࡎ; } set { ࡎ = value; } }
+    protected SkillInfo mCachedSkillData { get { return ࡒ; } }
+    protected int muSkillID { get { return aqv; } set { aqv = value; } }
+    protected AudioSystem.Audio[] mCurPlayingSkillSE { get { return ࡵ; } set { ࡵ = value; } }
+    [NonSerialized]
+    public float mSummonTime;
     public int skillGroup { get { return ࢴ; } }
     public int m_gear { get { return ࢴ; } }
     public int curSkillLv { get { return ࢴ; } }
