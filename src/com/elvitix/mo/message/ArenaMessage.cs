@@ -1074,6 +1074,14 @@ namespace com.elvitix.mo.message {
     /// leaves it unchanged.
     /// </summary>
     private int memoizedSerializedSize = -1;
+    private bool hasRankingChange_;
+    private int rankingChange_;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public int rankingChange { get { return rankingChange_; } set { hasRankingChange_ = true; rankingChange_ = value; } }
+    private bool hasRankingBefore_;
+    private int rankingBefore_;
+    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+    public int rankingBefore { get { return rankingBefore_; } set { hasRankingBefore_ = true; rankingBefore_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -1097,6 +1105,8 @@ namespace com.elvitix.mo.message {
         int arenInfoSize = arenInfo.SerializedSize();
         size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeTagSize(5) + global::Google.ProtocolBuffers.CodedOutputStream.ComputeRawVarint32Size((uint)arenInfoSize) + arenInfoSize;
           if (HasRewardStar) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, rewardStar);
+        if (hasRankingChange_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, rankingChange_);
+        if (hasRankingBefore_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, rankingBefore_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -1123,6 +1133,8 @@ namespace com.elvitix.mo.message {
       output.WriteRawVarint32((uint)arenInfo.SerializedSize());
       arenInfo.WriteTo(output);
         if (HasRewardStar) output.WriteInt32(6, rewardStar);
+      if (hasRankingChange_) output.WriteInt32(7, rankingChange_);
+      if (hasRankingBefore_) output.WriteInt32(8, rankingBefore_);
     }
 
     /// <summary>
@@ -1171,6 +1183,8 @@ namespace com.elvitix.mo.message {
             message.SetRewardStar(input.ReadInt32());
             break;
           }
+          case 56: { message.hasRankingChange_ = true; message.rankingChange_ = input.ReadInt32(); break; }
+          case 64: { message.hasRankingBefore_ = true; message.rankingBefore_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -1120,6 +1120,14 @@ namespace com.elvitix.mo.message {
     #endregion
     
     #region PacketDistributed methods
+    private bool hasEndTime_;
+    private long endTime_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public long endTime { get { return endTime_; } set { hasEndTime_ = true; endTime_ = value; } }
+    private bool hasIsBoss_;
+    private int isBoss_;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public int isBoss { get { return isBoss_; } set { hasIsBoss_ = true; isBoss_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -1143,6 +1151,8 @@ namespace com.elvitix.mo.message {
         if (HasState) {
           size += CodedOutputStream.ComputeInt32Size(5, State);
         }
+        if (hasEndTime_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt64Size(6, endTime_);
+        if (hasIsBoss_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, isBoss_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -1164,6 +1174,8 @@ namespace com.elvitix.mo.message {
       if (HasState) {
         output.WriteInt32(5, State);
       }
+      if (hasEndTime_) output.WriteInt64(6, endTime_);
+      if (hasIsBoss_) output.WriteInt32(7, isBoss_);
     }
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed data) {
       RandCopyInfo builder = (RandCopyInfo)(object)data;
@@ -1184,6 +1196,8 @@ namespace com.elvitix.mo.message {
 				break;}
           case       40: { builder.State = input.ReadInt32(); 
 				break;}
+          case 48: { builder.hasEndTime_ = true; builder.endTime_ = input.ReadInt64(); break; }
+          case 56: { builder.hasIsBoss_ = true; builder.isBoss_ = input.ReadInt32(); break; }
         } //switch end
       } //while end
     

@@ -110,6 +110,14 @@ namespace com.elvitix.mo.message
             hasComplete = true;
             complete_ = value;
         }
+        private bool hasEnergy_;
+        private int Energy_;
+        /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+        public int Energy { get { return Energy_; } set { hasEnergy_ = true; Energy_ = value; } }
+        private bool hasCurCurrency_;
+        private int curCurrency_;
+        /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+        public int curCurrency { get { return curCurrency_; } set { hasCurCurrency_ = true; curCurrency_ = value; } }
         public override int SerializedSize()
         {
             int size = memoizedSerializedSize;
@@ -133,6 +141,8 @@ namespace com.elvitix.mo.message
             {
                 size += pb::CodedOutputStream.ComputeInt32Size(4, Complete);
             }
+            if (hasEnergy_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, Energy_);
+            if (hasCurCurrency_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, curCurrency_);
             memoizedSerializedSize = size;
             return size;
         }
@@ -156,6 +166,8 @@ namespace com.elvitix.mo.message
             {
                 output.WriteInt32(4, Complete);
             }
+            if (hasEnergy_) output.WriteInt32(5, Energy_);
+            if (hasCurCurrency_) output.WriteInt32(6, curCurrency_);
         }
         public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
@@ -195,6 +207,8 @@ namespace com.elvitix.mo.message
                             result.Complete = input.ReadInt32();
                             break;
                         }
+                    case 40: { result.hasEnergy_ = true; result.Energy_ = input.ReadInt32(); break; }
+                    case 48: { result.hasCurCurrency_ = true; result.curCurrency_ = input.ReadInt32(); break; }
                 }
             }
         }

@@ -147,6 +147,18 @@ namespace com.elvitix.mo.message {
       gangId_ = value;
     }
 
+    private bool hasVip_;
+    private int vip_;
+    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+    public int vip { get { return vip_; } set { hasVip_ = true; vip_ = value; } }
+    private bool hasCamp_;
+    private int camp_;
+    /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+    public int camp { get { return camp_; } set { hasCamp_ = true; camp_ = value; } }
+    private bool hasPictureFrame_;
+    private int pictureFrame_;
+    /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+    public int pictureFrame { get { return pictureFrame_; } set { hasPictureFrame_ = true; pictureFrame_ = value; } }
     /// <summary>
     /// Each set int32 field costs one tag byte plus a varint. For example, Level = 150 takes 1 + 2
     /// = 3 bytes. A negative value always takes 10 varint bytes.
@@ -179,6 +191,9 @@ namespace com.elvitix.mo.message {
       if (HasGangId) {
         size += pb::CodedOutputStream.ComputeInt32Size(7, GangId);
       }
+      if (hasVip_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, vip_);
+      if (hasCamp_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, camp_);
+      if (hasPictureFrame_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, pictureFrame_);
       _size = size;
       return size;
     }
@@ -205,6 +220,9 @@ namespace com.elvitix.mo.message {
       if (HasGangId) {
         output.WriteInt32(7, GangId);
       }
+      if (hasVip_) output.WriteInt32(8, vip_);
+      if (hasCamp_) output.WriteInt32(9, camp_);
+      if (hasPictureFrame_) output.WriteInt32(10, pictureFrame_);
     }
 
     /// <summary>
@@ -253,6 +271,9 @@ namespace com.elvitix.mo.message {
             builder.GangId = input.ReadInt32();
             break;
           }
+          case 64: { builder.hasVip_ = true; builder.vip_ = input.ReadInt32(); break; }
+          case 72: { builder.hasCamp_ = true; builder.camp_ = input.ReadInt32(); break; }
+          case 80: { builder.hasPictureFrame_ = true; builder.pictureFrame_ = input.ReadInt32(); break; }
         }
       }
     }

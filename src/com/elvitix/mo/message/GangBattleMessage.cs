@@ -1169,6 +1169,22 @@ namespace com.elvitix.mo.message {
       killNum_ = value;
     }
 
+    private bool hasType_;
+    private int type_;
+    /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
+    public int type { get { return type_; } set { hasType_ = true; type_ = value; } }
+    private bool hasLv_;
+    private int lv_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public int lv { get { return lv_; } set { hasLv_ = true; lv_ = value; } }
+    private bool hasDescription_;
+    private string description_ = string.Empty;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public string description { get { return description_; } set { hasDescription_ = true; description_ = value; } }
+    private bool hasWealth_;
+    private int wealth_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int wealth { get { return wealth_; } set { hasWealth_ = true; wealth_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -1180,6 +1196,10 @@ namespace com.elvitix.mo.message {
       if (HasKillNum) {
         size += pb::CodedOutputStream.ComputeInt32Size(2, KillNum);
       }
+      if (hasType_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, type_);
+      if (hasLv_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, lv_);
+      if (hasDescription_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(5, description_);
+      if (hasWealth_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, wealth_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -1192,6 +1212,10 @@ namespace com.elvitix.mo.message {
       if (HasKillNum) {
         output.WriteInt32(2, KillNum);
       }
+      if (hasType_) output.WriteInt32(3, type_);
+      if (hasLv_) output.WriteInt32(4, lv_);
+      if (hasDescription_) output.WriteString(5, description_);
+      if (hasWealth_) output.WriteInt32(6, wealth_);
     }
 
     /// <summary>
@@ -1214,6 +1238,10 @@ namespace com.elvitix.mo.message {
             _this.KillNum = input.ReadInt32();
             break;
           }
+          case 24: { _this.hasType_ = true; _this.type_ = input.ReadInt32(); break; }
+          case 32: { _this.hasLv_ = true; _this.lv_ = input.ReadInt32(); break; }
+          case 42: { _this.hasDescription_ = true; _this.description_ = input.ReadString(); break; }
+          case 48: { _this.hasWealth_ = true; _this.wealth_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -15,6 +15,7 @@ namespace com.elvitix.mo.message {
     public bool hasGANGID {
       get { return hasGangid; }
     }
+    public int iGangId { get { return GANGID; } set { GANGID = value; } }
     public int GANGID {
       get { return gangid_; }
       set { SetGangID(value); }
@@ -32,6 +33,7 @@ namespace com.elvitix.mo.message {
     public bool hasGANGHP {
       get { return hasGanghp; }
     }
+    public long iHp { get { return GANGHP; } set { GANGHP = value; } }
     public long GANGHP {
       get { return ganghp_; }
       set { SetGangHP(value); }

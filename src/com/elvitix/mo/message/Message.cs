@@ -277,6 +277,22 @@ namespace com.elvitix.mo.message {
       talent_ = value;
     }
     
+    private bool hasFashionId_;
+    private int fashionId_;
+    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+    public int fashionId { get { return fashionId_; } set { hasFashionId_ = true; fashionId_ = value; } }
+    private bool hasDefenseAttrAdd_;
+    private int defenseAttrAdd_;
+    /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+    public int defenseAttrAdd { get { return defenseAttrAdd_; } set { hasDefenseAttrAdd_ = true; defenseAttrAdd_ = value; } }
+    private bool hasM_Job_;
+    private int m_Job_;
+    /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+    public int m_Job { get { return m_Job_; } set { hasM_Job_ = true; m_Job_ = value; } }
+    private bool hasName_;
+    private string name_ = string.Empty;
+    /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+    public string name { get { return name_; } set { hasName_ = true; name_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -305,6 +321,10 @@ namespace com.elvitix.mo.message {
         if (HasTalent) {
           size += pb::CodedOutputStream.ComputeStringSize(7, Talent);
         }
+        if (hasFashionId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, fashionId_);
+        if (hasDefenseAttrAdd_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, defenseAttrAdd_);
+        if (hasM_Job_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, m_Job_);
+        if (hasName_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(11, name_);
         memoizedSerializedSize = size;
         return size;  
     }
@@ -332,6 +352,10 @@ namespace com.elvitix.mo.message {
       if (HasTalent) {
         output.WriteString(7, Talent);
       }
+      if (hasFashionId_) output.WriteInt32(8, fashionId_);
+      if (hasDefenseAttrAdd_) output.WriteInt32(9, defenseAttrAdd_);
+      if (hasM_Job_) output.WriteInt32(10, m_Job_);
+      if (hasName_) output.WriteString(11, name_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder_) {
@@ -372,6 +396,10 @@ namespace com.elvitix.mo.message {
             builder.Talent = input.ReadString();
             break;
           }
+          case 64: { builder.hasFashionId_ = true; builder.fashionId_ = input.ReadInt32(); break; }
+          case 72: { builder.hasDefenseAttrAdd_ = true; builder.defenseAttrAdd_ = input.ReadInt32(); break; }
+          case 80: { builder.hasM_Job_ = true; builder.m_Job_ = input.ReadInt32(); break; }
+          case 90: { builder.hasName_ = true; builder.name_ = input.ReadString(); break; }
         }
       }
     }

@@ -824,6 +824,34 @@ namespace com.elvitix.mo.message
         /// </summary>
         private int memoizedSerializedSize = -1;
 
+        private bool hasRechargeTag_;
+        private int rechargeTag_;
+        /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
+        public int rechargeTag { get { return rechargeTag_; } set { hasRechargeTag_ = true; rechargeTag_ = value; } }
+        private bool hasBuyLimitation_;
+        private int buyLimitation_;
+        /// <summary>Field 14, which the client reads and no other field of this message holds.</summary>
+        public int buyLimitation { get { return buyLimitation_; } set { hasBuyLimitation_ = true; buyLimitation_ = value; } }
+        private bool hasOrder_;
+        private int order_;
+        /// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
+        public int order { get { return order_; } set { hasOrder_ = true; order_ = value; } }
+        private bool hasTag_;
+        private int tag_;
+        /// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
+        public int tag { get { return tag_; } set { hasTag_ = true; tag_ = value; } }
+        private bool hasNotifyIcon_;
+        private int notifyIcon_;
+        /// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
+        public int notifyIcon { get { return notifyIcon_; } set { hasNotifyIcon_ = true; notifyIcon_ = value; } }
+        private bool hasDescription_;
+        private int description_;
+        /// <summary>Field 18, which the client reads and no other field of this message holds.</summary>
+        public int description { get { return description_; } set { hasDescription_ = true; description_ = value; } }
+        private bool hasAttachment_;
+        private string attachment_ = string.Empty;
+        /// <summary>Field 19, which the client reads and no other field of this message holds.</summary>
+        public string attachment { get { return attachment_; } set { hasAttachment_ = true; attachment_ = value; } }
         public override int SerializedSize()
         {
             int num = this.memoizedSerializedSize;
@@ -881,6 +909,13 @@ namespace com.elvitix.mo.message
                 num += CodedOutputStream.ComputeInt32Size(12, this.special_display);
             }
             this.memoizedSerializedSize = num;
+            if (hasRechargeTag_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(13, rechargeTag_);
+            if (hasBuyLimitation_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(14, buyLimitation_);
+            if (hasOrder_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(15, order_);
+            if (hasTag_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(16, tag_);
+            if (hasNotifyIcon_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(17, notifyIcon_);
+            if (hasDescription_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(18, description_);
+            if (hasAttachment_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(19, attachment_);
             return num;
         }
 
@@ -935,6 +970,13 @@ namespace com.elvitix.mo.message
             {
                 output.WriteInt32(12, this.special_display);
             }
+            if (hasRechargeTag_) output.WriteInt32(13, rechargeTag_);
+            if (hasBuyLimitation_) output.WriteInt32(14, buyLimitation_);
+            if (hasOrder_) output.WriteInt32(15, order_);
+            if (hasTag_) output.WriteInt32(16, tag_);
+            if (hasNotifyIcon_) output.WriteInt32(17, notifyIcon_);
+            if (hasDescription_) output.WriteInt32(18, description_);
+            if (hasAttachment_) output.WriteString(19, attachment_);
         }
 
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
@@ -1001,6 +1043,13 @@ namespace com.elvitix.mo.message
                     case 0x60:
                         result.special_display = input.ReadInt32();
                         break;
+                    case 104: { result.hasRechargeTag_ = true; result.rechargeTag_ = input.ReadInt32(); break; }
+                    case 112: { result.hasBuyLimitation_ = true; result.buyLimitation_ = input.ReadInt32(); break; }
+                    case 120: { result.hasOrder_ = true; result.order_ = input.ReadInt32(); break; }
+                    case 128: { result.hasTag_ = true; result.tag_ = input.ReadInt32(); break; }
+                    case 136: { result.hasNotifyIcon_ = true; result.notifyIcon_ = input.ReadInt32(); break; }
+                    case 144: { result.hasDescription_ = true; result.description_ = input.ReadInt32(); break; }
+                    case 154: { result.hasAttachment_ = true; result.attachment_ = input.ReadString(); break; }
                 }
             }
         }

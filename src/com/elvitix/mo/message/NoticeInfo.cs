@@ -79,6 +79,10 @@ namespace com.elvitix.mo.message {
       priority_ = value;
     }
 
+    private bool hasVip_;
+    private int vip_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int vip { get { return vip_; } set { hasVip_ = true; vip_ = value; } }
     public override int SerializedSize() {
       int size = _size;
       if (size != -1) return size;
@@ -101,6 +105,7 @@ namespace com.elvitix.mo.message {
       }
       // The cache also freezes the child sizes. Changing a NoticeContent after this point makes
       // both the cached size and the prefix written later stale.
+      if (hasVip_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, vip_);
       _size = size;
       return size;
     }
@@ -122,6 +127,7 @@ namespace com.elvitix.mo.message {
       if (HasPriority) {
         output.WriteInt32(4, Priority);
       }
+      if (hasVip_) output.WriteInt32(5, vip_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -155,6 +161,7 @@ namespace com.elvitix.mo.message {
             builder.Priority = input.ReadInt32();
             break;
           }
+          case 40: { builder.hasVip_ = true; builder.vip_ = input.ReadInt32(); break; }
         }
       }
     }

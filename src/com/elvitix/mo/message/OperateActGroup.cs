@@ -254,6 +254,18 @@ namespace com.elvitix.mo.message {
     /// SerializedSize leaves a stale size behind.
     /// </summary>
     private int memoizedSerializedSize = -1;
+    private bool hasAbgd_;
+    private string abgd_ = string.Empty;
+    /// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
+    public string abgd { get { return abgd_; } set { hasAbgd_ = true; abgd_ = value; } }
+    private bool hasHint_;
+    private string hint_ = string.Empty;
+    /// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
+    public string hint { get { return hint_; } set { hasHint_ = true; hint_ = value; } }
+    private bool hasDaMatchsWhereId_;
+    private int daMatchsWhereId_;
+    /// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
+    public int daMatchsWhereId { get { return daMatchsWhereId_; } set { hasDaMatchsWhereId_ = true; daMatchsWhereId_ = value; } }
     /// <summary>
     /// Size is the sum over present fields of tag bytes plus value bytes. For example,
     /// Activity_group_id = 5 costs 1 tag byte and 1 varint byte, 2 bytes in all.
@@ -307,6 +319,9 @@ namespace com.elvitix.mo.message {
       if (hasOpencondation) {
         size += pb::CodedOutputStream.ComputeStringSize(14, Opencondation);
       }
+      if (hasAbgd_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(15, abgd_);
+      if (hasHint_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(16, hint_);
+      if (hasDaMatchsWhereId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(17, daMatchsWhereId_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -356,6 +371,9 @@ namespace com.elvitix.mo.message {
       if (hasOpencondation) {
         output.WriteString(14, Opencondation);
       }
+      if (hasAbgd_) output.WriteString(15, abgd_);
+      if (hasHint_) output.WriteString(16, hint_);
+      if (hasDaMatchsWhereId_) output.WriteInt32(17, daMatchsWhereId_);
     }
 
     /// <summary>
@@ -432,6 +450,9 @@ namespace com.elvitix.mo.message {
             returnMessage.Opencondation = input.ReadString();
             break;
           }
+          case 122: { returnMessage.hasAbgd_ = true; returnMessage.abgd_ = input.ReadString(); break; }
+          case 130: { returnMessage.hasHint_ = true; returnMessage.hint_ = input.ReadString(); break; }
+          case 136: { returnMessage.hasDaMatchsWhereId_ = true; returnMessage.daMatchsWhereId_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -128,6 +128,18 @@ namespace com.elvitix.mo.message {
 		#endregion
 
 		#region Methods
+		private bool hasForever_;
+		private int forever_;
+		/// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+		public int forever { get { return forever_; } set { hasForever_ = true; forever_ = value; } }
+		private bool hasWave_;
+		private int wave_;
+		/// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+		public int wave { get { return wave_; } set { hasWave_ = true; wave_ = value; } }
+		private bool hasResult_;
+		private int result_;
+		/// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+		public int result { get { return result_; } set { hasResult_ = true; result_ = value; } }
 		/// <summary>
 		/// Sums the sizes of the present fields and caches the result. The parent message depends
 		/// on this value matching the number of bytes WriteTo produces.
@@ -155,6 +167,9 @@ namespace com.elvitix.mo.message {
 				num += CodedOutputStream.ComputeInt32Size(4, State);
 			}
 
+			if (hasForever_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, forever_);
+			if (hasWave_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, wave_);
+			if (hasResult_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, result_);
 			memoizedSerializedSize = num;
 			return num;
 		}
@@ -177,6 +192,9 @@ namespace com.elvitix.mo.message {
 			if (HasState) {
 				output.WriteInt32(4, State);
 			}
+			if (hasForever_) output.WriteInt32(5, forever_);
+			if (hasWave_) output.WriteInt32(6, wave_);
+			if (hasResult_) output.WriteInt32(7, result_);
 		}
 
 		/// <summary>
@@ -211,6 +229,9 @@ namespace com.elvitix.mo.message {
 						ret.State = input.ReadInt32();
 						break;
 					}
+					case 40: { ret.hasForever_ = true; ret.forever_ = input.ReadInt32(); break; }
+					case 48: { ret.hasWave_ = true; ret.wave_ = input.ReadInt32(); break; }
+					case 56: { ret.hasResult_ = true; ret.result_ = input.ReadInt32(); break; }
 				}
 			}
 		}

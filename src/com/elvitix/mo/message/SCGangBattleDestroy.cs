@@ -26,6 +26,10 @@ namespace com.elvitix.mo.message {
     /// Cached on first use; setting AREAID afterwards does not update it.
     /// </summary>
     private int serializedSize = -1;
+    private bool hasIDestroyGangId_;
+    private int iDestroyGangId_;
+    /// <summary>Field 2, which the client reads and no other field of this message holds.</summary>
+    public int iDestroyGangId { get { return iDestroyGangId_; } set { hasIDestroyGangId_ = true; iDestroyGangId_ = value; } }
     public override int SerializedSize() {
       int size = serializedSize;
       if (size != -1) return size;
@@ -34,6 +38,7 @@ namespace com.elvitix.mo.message {
       if (hasAREAID) {
         size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(1, AREAID);
       }
+      if (hasIDestroyGangId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(2, iDestroyGangId_);
       serializedSize = size;
       return size;
     }
@@ -42,6 +47,7 @@ namespace com.elvitix.mo.message {
       if (hasAREAID) {
         output.WriteInt32(1, AREAID);
       }
+      if (hasIDestroyGangId_) output.WriteInt32(2, iDestroyGangId_);
     }
     
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed target) {
@@ -57,6 +63,7 @@ namespace com.elvitix.mo.message {
             message.AREAID = input.ReadInt32();
             break;
           }
+          case 16: { message.hasIDestroyGangId_ = true; message.iDestroyGangId_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -145,6 +145,11 @@ namespace com.elvitix.mo.message {
       best_reward_ = value;
     }
 
+    private bool hasCurFloorTime_;
+    private int curFloorTime_;
+    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+    public int curFloorTime { get { return curFloorTime_; } set { hasCurFloorTime_ = true; curFloorTime_ = value; } }
+    public bool hasCurFloorTime { get { return hasCurFloorTime_; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -174,6 +179,7 @@ namespace com.elvitix.mo.message {
       if (HasBest_reward) {
         size += pb::CodedOutputStream.ComputeInt32Size(7, Best_reward);
       }
+      if (hasCurFloorTime_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, curFloorTime_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -204,6 +210,7 @@ namespace com.elvitix.mo.message {
       if (HasBest_reward) {
         output.WriteInt32(7, Best_reward);
       }
+      if (hasCurFloorTime_) output.WriteInt32(8, curFloorTime_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -251,6 +258,7 @@ namespace com.elvitix.mo.message {
             builder.Best_reward = input.ReadInt32();
             break;
           }
+          case 64: { builder.hasCurFloorTime_ = true; builder.curFloorTime_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -160,6 +160,21 @@ namespace com.elvitix.mo.message {
         /// A value of -1 means not computed. The first total is cached and later calls return it.
         /// </summary>
         private int memoizedSerializedSize = -1;
+        private bool hasPoolOrder_;
+        private int poolOrder_;
+        /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+        public int poolOrder { get { return poolOrder_; } set { hasPoolOrder_ = true; poolOrder_ = value; } }
+        public bool isChgPool { get { return hasPoolOrder_; } }
+        private bool hasFirstCnt_;
+        private int firstCnt_;
+        /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+        public int firstCnt { get { return firstCnt_; } set { hasFirstCnt_ = true; firstCnt_ = value; } }
+        public bool isChgFirst { get { return hasFirstCnt_; } }
+        private bool hasAddition_;
+        private int addition_;
+        /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
+        public int addition { get { return addition_; } set { hasAddition_ = true; addition_ = value; } }
+        public bool isChgAdd { get { return hasAddition_; } }
         public override int SerializedSize() {
             int size = memoizedSerializedSize;
             if (size != -1) return size;
@@ -196,6 +211,9 @@ namespace com.elvitix.mo.message {
             if (HasCriticalBooks) {
                 size += CodedOutputStream.ComputeInt32Size(9, CriticalBooks);
             }
+            if (hasPoolOrder_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, poolOrder_);
+            if (hasFirstCnt_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, firstCnt_);
+            if (hasAddition_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(12, addition_);
             memoizedSerializedSize = size;
             return size;
         }
@@ -237,6 +255,9 @@ namespace com.elvitix.mo.message {
             if (HasCriticalBooks) {
                 output.WriteInt32(9, CriticalBooks);
             }
+            if (hasPoolOrder_) output.WriteInt32(10, poolOrder_);
+            if (hasFirstCnt_) output.WriteInt32(11, firstCnt_);
+            if (hasAddition_) output.WriteInt32(12, addition_);
         }
         
         /// <summary>
@@ -295,6 +316,9 @@ namespace com.elvitix.mo.message {
                     thisBuilder.CriticalBooks = input.ReadInt32();
                     break;
                 }
+                case 80: { thisBuilder.hasPoolOrder_ = true; thisBuilder.poolOrder_ = input.ReadInt32(); break; }
+                case 88: { thisBuilder.hasFirstCnt_ = true; thisBuilder.firstCnt_ = input.ReadInt32(); break; }
+                case 96: { thisBuilder.hasAddition_ = true; thisBuilder.addition_ = input.ReadInt32(); break; }
                 }
             }
         }

@@ -109,6 +109,14 @@ namespace com.elvitix.mo.message {
     
     private int memoizedSerializedSize = -1;
     
+    private bool hasSupportEmail_;
+    private string supportEmail_ = string.Empty;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public string supportEmail { get { return supportEmail_; } set { hasSupportEmail_ = true; supportEmail_ = value; } }
+    private bool hasTextCode_;
+    private string textCode_ = string.Empty;
+    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+    public string textCode { get { return textCode_; } set { hasTextCode_ = true; textCode_ = value; } }
     /// <summary>
     /// The size is cached on first call and never reset, so setting or adding a field after the
     /// first call leaves a stale size that length prefixes would then use.
@@ -139,6 +147,8 @@ namespace com.elvitix.mo.message {
       if (HasToken) {
         size += pb::CodedOutputStream.ComputeStringSize(6, Token);
       }
+      if (hasSupportEmail_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(7, supportEmail_);
+      if (hasTextCode_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(8, textCode_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -168,6 +178,8 @@ namespace com.elvitix.mo.message {
       if (HasToken) {
         output.WriteString(6, Token);
       }
+      if (hasSupportEmail_) output.WriteString(7, supportEmail_);
+      if (hasTextCode_) output.WriteString(8, textCode_);
     }
     /// <summary>
     /// Fills the instance passed as extensionRegistry, which must be an SCLoginRet, or the cast
@@ -213,6 +225,8 @@ namespace com.elvitix.mo.message {
             builder.Token = input.ReadString();
             break;
           }
+          case 58: { builder.hasSupportEmail_ = true; builder.supportEmail_ = input.ReadString(); break; }
+          case 66: { builder.hasTextCode_ = true; builder.textCode_ = input.ReadString(); break; }
         }
       }
     }

@@ -79,6 +79,14 @@ namespace com.elvitix.mo.message {
 		
 		private int memoizedSerializedSize = -1;
 		
+		private bool hasWin_;
+		private int win_;
+		/// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+		public bool win { get { return win_ != 0; } set { hasWin_ = true; win_ = (value ? 1 : 0); } }
+		private bool hasIsOver_;
+		private int isOver_;
+		/// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+		public int isOver { get { return isOver_; } set { hasIsOver_ = true; isOver_ = value; } }
 		public override int SerializedSize() {
 			int hash = memoizedSerializedSize;
 			if (hash != -1) { return hash; }
@@ -97,6 +105,8 @@ namespace com.elvitix.mo.message {
 			if (HasState) {
 				hash += CodedOutputStream.ComputeInt32Size(4, State);
 			}
+			if (hasWin_) hash += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, win_);
+			if (hasIsOver_) hash += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, isOver_);
 			memoizedSerializedSize = hash;
 			return hash;
 		}
@@ -117,6 +127,8 @@ namespace com.elvitix.mo.message {
 			if (HasState) {
 				output.WriteInt32(4, State);
 			}
+			if (hasWin_) output.WriteInt32(5, win_);
+			if (hasIsOver_) output.WriteInt32(6, isOver_);
 		}
 		
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed x) {
@@ -148,6 +160,8 @@ namespace com.elvitix.mo.message {
 						result.State = input.ReadInt32();
 						break;
 					}
+					case 40: { result.hasWin_ = true; result.win_ = input.ReadInt32(); break; }
+					case 48: { result.hasIsOver_ = true; result.isOver_ = input.ReadInt32(); break; }
 				}
 			}
 			return result;

@@ -367,6 +367,38 @@ namespace com.elvitix.mo.message {
     /// </summary>
     private int memoizedSerializedSize = -1;
     
+    private bool hasStar_;
+    private int star_;
+    /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
+    public int star { get { return star_; } set { hasStar_ = true; star_ = value; } }
+    private bool hasQuality_;
+    private int quality_;
+    /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
+    public int quality { get { return quality_; } set { hasQuality_ = true; quality_ = value; } }
+    private bool hasProduceType_;
+    private int produceType_;
+    /// <summary>Field 14, which the client reads and no other field of this message holds.</summary>
+    public int produceType { get { return produceType_; } set { hasProduceType_ = true; produceType_ = value; } }
+    private bool hasAnswer_;
+    private int answer_;
+    /// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
+    public int answer { get { return answer_; } set { hasAnswer_ = true; answer_ = value; } }
+    private bool hasCultivate_;
+    private int cultivate_;
+    /// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
+    public int cultivate { get { return cultivate_; } set { hasCultivate_ = true; cultivate_ = value; } }
+    private bool hasAutoSell_;
+    private int autoSell_;
+    /// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
+    public int autoSell { get { return autoSell_; } set { hasAutoSell_ = true; autoSell_ = value; } }
+    private bool hasIsRand_;
+    private int isRand_;
+    /// <summary>Field 18, which the client reads and no other field of this message holds.</summary>
+    public bool isRand { get { return isRand_ != 0; } set { hasIsRand_ = true; isRand_ = (value ? 1 : 0); } }
+    private bool hasRand_;
+    private string rand_ = string.Empty;
+    /// <summary>Field 19, which the client reads and no other field of this message holds.</summary>
+    public string rand { get { return rand_; } set { hasRand_ = true; rand_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) {
@@ -409,6 +441,14 @@ namespace com.elvitix.mo.message {
         if (HasProduceCount) {
           size += pb::CodedOutputStream.ComputeInt32Size(11, ProduceCount);
         }
+        if (hasStar_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(12, star_);
+        if (hasQuality_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(13, quality_);
+        if (hasProduceType_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(14, produceType_);
+        if (hasAnswer_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(15, answer_);
+        if (hasCultivate_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(16, cultivate_);
+        if (hasAutoSell_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(17, autoSell_);
+        if (hasIsRand_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(18, isRand_);
+        if (hasRand_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(19, rand_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -448,6 +488,14 @@ namespace com.elvitix.mo.message {
       if (HasProduceCount) {
         output.WriteInt32(11, ProduceCount);
       }
+      if (hasStar_) output.WriteInt32(12, star_);
+      if (hasQuality_) output.WriteInt32(13, quality_);
+      if (hasProduceType_) output.WriteInt32(14, produceType_);
+      if (hasAnswer_) output.WriteInt32(15, answer_);
+      if (hasCultivate_) output.WriteInt32(16, cultivate_);
+      if (hasAutoSell_) output.WriteInt32(17, autoSell_);
+      if (hasIsRand_) output.WriteInt32(18, isRand_);
+      if (hasRand_) output.WriteString(19, rand_);
     }
     #region MessageStreaming Methods
     /// <summary>
@@ -504,6 +552,14 @@ namespace com.elvitix.mo.message {
             result.ProduceCount = input.ReadInt32();
             break;
           }
+          case 96: { result.hasStar_ = true; result.star_ = input.ReadInt32(); break; }
+          case 104: { result.hasQuality_ = true; result.quality_ = input.ReadInt32(); break; }
+          case 112: { result.hasProduceType_ = true; result.produceType_ = input.ReadInt32(); break; }
+          case 120: { result.hasAnswer_ = true; result.answer_ = input.ReadInt32(); break; }
+          case 128: { result.hasCultivate_ = true; result.cultivate_ = input.ReadInt32(); break; }
+          case 136: { result.hasAutoSell_ = true; result.autoSell_ = input.ReadInt32(); break; }
+          case 144: { result.hasIsRand_ = true; result.isRand_ = input.ReadInt32(); break; }
+          case 154: { result.hasRand_ = true; result.rand_ = input.ReadString(); break; }
         }
       }
       

@@ -131,6 +131,14 @@ namespace com.elvitix.mo.message
         /// Cached on the first call. Set fields before computing the size or writing.
         /// </summary>
         int memoizedSerializedSize = -1;
+        private bool hasNextRefreshTime_;
+        private long nextRefreshTime_;
+        /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+        public long nextRefreshTime { get { return nextRefreshTime_; } set { hasNextRefreshTime_ = true; nextRefreshTime_ = value; } }
+        private bool hasAcitivityId_;
+        private int AcitivityId_;
+        /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+        public int AcitivityId { get { return AcitivityId_; } set { hasAcitivityId_ = true; AcitivityId_ = value; } }
         public override int SerializedSize()
         {
             int size = memoizedSerializedSize;
@@ -159,6 +167,8 @@ namespace com.elvitix.mo.message
                 size += CodedOutputStream.ComputeInt32Size(4, RefreshCount);
             }
 
+            if (hasNextRefreshTime_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt64Size(5, nextRefreshTime_);
+            if (hasAcitivityId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, AcitivityId_);
             memoizedSerializedSize = size;
             return size;
         }
@@ -184,6 +194,8 @@ namespace com.elvitix.mo.message
             {
                 output.WriteInt32(4, RefreshCount);
             }
+            if (hasNextRefreshTime_) output.WriteInt64(5, nextRefreshTime_);
+            if (hasAcitivityId_) output.WriteInt32(6, AcitivityId_);
         }
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed target)
         {
@@ -218,6 +230,8 @@ namespace com.elvitix.mo.message
                         result.RefreshCount = input.ReadInt32();
                         break;
                     }
+                    case 40: { result.hasNextRefreshTime_ = true; result.nextRefreshTime_ = input.ReadInt64(); break; }
+                    case 48: { result.hasAcitivityId_ = true; result.AcitivityId_ = input.ReadInt32(); break; }
                 }
             }
         }

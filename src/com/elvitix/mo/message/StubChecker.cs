@@ -667,7 +667,9 @@ namespace com.elvitix.mo.message
 		player_bagsize							= 1015 ,
         player_daycost_energy                    = 1016 , //每日体力消耗
         player_starmap_point                     = 1017 , //天赋点
+        player_arena_check_hero_id = player_lineup_arena,
         player_lineup_arena                      = 1018 , // 竞技场出馆阵容
+        player_copy_check_hero_id = player_lineup_copy,
         player_lineup_copy                       = 1019 , // 水晶副本出馆阵容
         player_fight_max                         = 1020 , // 战力
         player_lineup_godswars                   = 1021 , // 诸神之战出馆阵容

@@ -1174,6 +1174,7 @@ namespace com.elvitix.mo.message {
     }
     public int our { get { return Pid; } set { Pid = value; } }
     public int playerId { get { return Pid; } set { Pid = value; } }
+    public int player_id { get { return Pid; } set { Pid = value; } }
     public int Pid {
       get { return pid_; }
       set { SetPid(value); }
@@ -1232,6 +1233,10 @@ namespace com.elvitix.mo.message {
     }
     
     private int memoizedSerializedSize = -1;
+    private bool hasPlayerMax_;
+    private int playerMax_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int playerMax { get { return playerMax_; } set { hasPlayerMax_ = true; playerMax_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
@@ -1251,6 +1256,7 @@ namespace com.elvitix.mo.message {
       if (HasState) {
         size += Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, State);
       }
+      if (hasPlayerMax_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, playerMax_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -1269,6 +1275,7 @@ namespace com.elvitix.mo.message {
       if (HasState) {
         output.WriteInt32(4, State);
       }
+      if (hasPlayerMax_) output.WriteInt32(5, playerMax_);
     }
     
     public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   GBossChgInfo result = (GBossChgInfo) packet;
@@ -1299,6 +1306,7 @@ namespace com.elvitix.mo.message {
             result.State = input.ReadInt32();
             break;
           }
+          case 40: { result.hasPlayerMax_ = true; result.playerMax_ = input.ReadInt32(); break; }
         }
       }
     }
