@@ -74,7 +74,8 @@ namespace com.elvitix.mo.message {
 			this.record_.Add(value);
 		}
 
-		public IList<int> memberIds { get { return PidsList; } }
+		// The member ids as the longs the ruins data keeps.
+		public IList<long> memberIds { get { var ids = new List<long>(); foreach (int pid in PidsList) ids.Add(pid); return ids; } }
 		public IList<int> PidsList {
 			get {
 				return Lists.AsReadOnly(this.pids_);

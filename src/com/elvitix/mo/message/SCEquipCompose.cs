@@ -42,7 +42,7 @@ namespace com.elvitix.mo.message
         /// Reports whether a result code was set or read, not the code itself. Read the value
         /// through RetcodeCode.
         /// </summary>
-        public bool Error { get { return Retcode; } }
+        public int Error { get { return RetcodeCode; } }
         public bool Retcode
         {
             get { return hasRetcode; }

@@ -27,7 +27,7 @@ namespace com.elvitix.mo.message
         private EquipmentInfo equip_ = new EquipmentInfo();
         private global::Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> sdatas_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct>();
 
-        public bool Result { get { return Retcode; } }
+        public int Result { get { return RetcodeCode; } }
         public bool Retcode
         {
             get { return hasRetcode; }

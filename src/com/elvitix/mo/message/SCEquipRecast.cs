@@ -35,7 +35,7 @@ namespace com.elvitix.mo.message
         private global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo> itemInfoList_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo>();
         private global::Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> sdatas_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct>();
 
-        public bool Error { get { return Retcode; } }
+        public int Error { get { return RetcodeCode; } }
         public bool Retcode
         {
             get { return hasRetcode; }
@@ -53,7 +53,7 @@ namespace com.elvitix.mo.message
             this.retcode_ = value;
         }
 
-        public bool equipInfo { get { return Equipinfo; } }
+        public EquipmentInfo equipInfo { get { return Equipinfo_; } }
         public bool Equipinfo
         {
             get { return hasEquipinfo; }

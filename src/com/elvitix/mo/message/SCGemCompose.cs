@@ -21,7 +21,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         private global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo> itemInfo_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<ItemInfo>();
 
-        public bool Error { get { return Retcode; } }
+        public int Error { get { return RetcodeCode; } }
         public bool Retcode
         {
             get { return hasRetcode; }

@@ -27,7 +27,7 @@ namespace com.elvitix.mo.message
         /// A default instance, so field 3 always has a body to size and write.
         /// </summary>
         private EquipmentInfo equipInfo_ = new EquipmentInfo();
-        public bool Error { get { return Retcode; } }
+        public int Error { get { return RetcodeCode; } }
         public bool Retcode
         {
             get { return hasRetcode; }
@@ -76,7 +76,7 @@ namespace com.elvitix.mo.message
         /// <summary>
         /// Presence flag only. EquipInfo_ always returns an instance.
         /// </summary>
-        public bool equipInfo { get { return EquipInfo; } }
+        public EquipmentInfo equipInfo { get { return EquipInfo_; } }
         public bool EquipInfo
         {
             get { return hasEquipInfo; }

@@ -48,7 +48,8 @@ namespace com.elvitix.mo.message {
 
 		public const int PIDS_FIELD_NUMBER = 3;
 		private PopsicleList<int> pids_ = new PopsicleList<int>();
-		public IList<int> id_list { get { return PidsList; } }
+		// The invited ids as the longs the ruins data keeps.
+		public IList<long> id_list { get { var ids = new List<long>(); foreach (int pid in PidsList) ids.Add(pid); return ids; } }
 		public IList<int> PidsList {
 			get { return Lists.AsReadOnly(pids_); }
 		}

@@ -43,7 +43,7 @@ namespace com.elvitix.mo.message {
         public bool HasState {
             get { return hasState; }
         }
-        public int isOpen { get { return State; } set { State = value; } }
+        public bool isOpen { get { return State != 0; } }
         public int State {
             get { return state_; }
             set { SetState(value); }
