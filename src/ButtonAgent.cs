@@ -580,7 +580,7 @@ public class ButtonAgent : MonoBehaviour
         }
     }
 
-	public void OnClick() 
+	void OnClick() 
     {
 		// Order matters: a click is rejected while one is already running, then during the global
 		// throttle, then when a hold has already fired in hold-or-click mode.
@@ -629,7 +629,7 @@ public class ButtonAgent : MonoBehaviour
 		}
 	}
 
-	public void OnPress(bool isDown)
+	void OnPress(bool isDown)
 	{
         // Force is captured on both down and up. DuringClick reads the last value and then resets
         // it.
