@@ -194,6 +194,22 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[35], out this._iDebuffType);
             int.TryParse(textValues[36], out this._m_AttributeValueInt);
             int.TryParse(textValues[37], out this._m_3MoreParam);
+
+            // Columns 38 on, read under the names callers use.
+            int.TryParse(textValues[38], out this._iBoostType);
+            int.TryParse(textValues[39], out this._iTierIndex);
+            int.TryParse(textValues[40], out this._iDispelTurn);
+            int.TryParse(textValues[41], out this._iImmune);
+            this._iSubBuffID = ToInts(textValues[42]);
+            this._paramExt = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[43]);
+
+            // Columns 44 on, read under the names callers use.
+            int.TryParse(textValues[44], out this._QDamage);
+            int.TryParse(textValues[45], out this._Type);
+            float.TryParse(textValues[46], out this._ࠨ);
+            int.TryParse(textValues[47], out this._pyw);
+            int.TryParse(textValues[48], out this._Count);
+            int.TryParse(textValues[49], out this._max);
         }
 
         // Columns and values under the names callers use.
@@ -249,5 +265,37 @@ namespace ElviTix.TableUtility
         public int m_Time { get { return Duration; } }
         public int iDurationTime { get { return Duration; } }
         public int iLevel { get { return BuffLevel; } }
+
+        // Columns and values under the names callers use.
+        private int _iBoostType;
+        public int iBoostType { get { return this._iBoostType; } }
+        private int _iTierIndex;
+        public int iTierIndex { get { return this._iTierIndex; } }
+        private int _iDispelTurn;
+        public int iDispelTurn { get { return this._iDispelTurn; } }
+        private int _iImmune;
+        public int iImmune { get { return this._iImmune; } }
+        private int[] _iSubBuffID = new int[0];
+        public int[] iSubBuffID { get { return this._iSubBuffID; } }
+        private Newtonsoft.Json.Linq.JArray _paramExt;
+        public Newtonsoft.Json.Linq.JArray paramExt { get { return this._paramExt; } }
+        public int iEffectIcon { get { return IconID; } }
+
+        // Columns and values under the names callers use.
+        private int _QDamage;
+        public int QDamage { get { return this._QDamage; } }
+        private int _Type;
+        public int Type { get { return this._Type; } }
+        private float _ࠨ;
+        public float ࠨ { get { return this._ࠨ; } }
+        private int _pyw;
+        public int pyw { get { return this._pyw; } }
+        private int _Count;
+        public int Count { get { return this._Count; } }
+        private int _max;
+        public int max { get { return this._max; } }
+        public int ࢅ { get { return iParamA; } }
+        public int Param { get { return iParamA; } }
+        public int ࢆ { get { return iParamB; } }
     }
 }
