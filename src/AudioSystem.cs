@@ -45,6 +45,12 @@ public class AudioSystem
 
         public StateType mState { get { return m_State; } }
         public StateType state { get { return m_State; } }
+        // The sound's id and source under the names callers use.
+        public int ID { get { return id; } }
+        public int BGMID { get { return id; } }
+        public Audio Data { get { return this; } }
+        public Audio info { get { return this; } }
+        public AudioSource ࠕ { get { return source; } }
 
         public void stop()
         {

@@ -25,6 +25,13 @@ public class BinaryControl : AutoBindMono {
 		}
 	}
 
+	// Under the names callers use; a flag shows the first group when set.
+	public int mCurBinary { get { return state; } set { state = value; } }
+	public int Select { get { return state; } set { state = value; } }
+	public int index { get { return state; } set { state = value; } }
+	public int toggleStates { get { return state; } set { state = value; } }
+	public bool State { get { return state != 0; } set { state = value ? 1 : 0; } }
+
 	[ContextMenu("Preview")]
 	private void UpdateView(){
 		int mask = 1;

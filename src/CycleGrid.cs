@@ -237,6 +237,12 @@ public class CycleGrid : MonoBehaviour
 	{
 		get {return (_drift != 0);}
 	}
+	// Under the names callers use.
+	public SelectCallback onItemSwitch { get { return onSelectCallback; } set { onSelectCallback = value; } }
+	public SelectCallback SelectCallback_ { get { return onSelectCallback; } set { onSelectCallback = value; } }
+	public int WidgetCount_ { get { return baseDepth; } set { baseDepth = value; } }
+	public bool Rotating_ { get { return hasDrift; } }
+	public int m_CurItemIndex { get { return frontItem; } }
 
     #region public method
 	public void Rotaion(float fPosAngle)

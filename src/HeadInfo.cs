@@ -85,6 +85,12 @@ public class HeadInfo : MonoBehaviour {
         }
     }
     
+    // Under the names the actor uses: its blood, its magic and their caps, its name.
+    public float ࡤ { set { CurBlood = value; } }
+    public float mui { set { CurMBlood = value; } }
+    public float ࠁ { set { MaxMBlood = value; } }
+    public string ࡏ { set { PlayerName = value; } }
+
     public void init(ActorDummy actor)
     {
         mActor=actor;

@@ -141,6 +141,8 @@ public class OrderedDictionary<TKey, TValue>
         get { return new List<TValue>(mValues); }
     }
 
+    public TValue[] values { get { return Values; } }
+    public int count { get { return Count; } }
     public TValue[] Values
     {
         get { return mValues.ToArray(); }

@@ -386,6 +386,13 @@ public class LayeredViewport : MonoBehaviour
         if (Vector2.Distance(m_TargetPos, m_CurPos) <= 1f && SpringOver != null) SpringOver();
     }
 
+    // Under the names callers use: the spring-over listener, whether it is at rest, whether the
+    // layers are still moving, whether drags slide it.
+    public SpringOverDelegate onSpringOver { get { return SpringOver; } set { SpringOver = value; } }
+    public bool isSpringOver { get { return m_bIsIdle; } }
+    public bool isDragging { get { return Vector2.Distance(m_TargetPos, m_CurPos) > 1f; } }
+    public bool enableting { get { return m_bIsSlidingAuto; } set { m_bIsSlidingAuto = value; } }
+
     public bool m_bIsIdle
     {
         // A positive m_Smoth means a spring is running. It is cleared to 0 when the target is

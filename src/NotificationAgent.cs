@@ -381,6 +381,7 @@ public class NotificationAgent : MonoBehaviour
             enabled = true;
     }
 
+    public static NotificationAgent agent { get { return Instance; } }
     public static NotificationAgent Instance
     {
         get { return instance; }

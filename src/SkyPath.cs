@@ -1129,6 +1129,12 @@ public class SkyPath
 	public int highestTime { get { return curFloorTime; } }
 	public bool isSyncFullInfo { get { return isValid; } }
 	public int restResetSRT { get { return m_resetCountLeft; } }
+	public MyInt m_iCurLevel { get { return curFloor; } }
+	public MyInt qvg { get { return curFloor; } }
+	public MyInt currentFloor { get { return curFloor; } }
+	public MyInt RegisterCount { get { return curFloor; } }
+	public bool m_bDirtyInfo { get { return isRequesting; } }
+	public SkyNode serverBossNode { get { return fightStage; } }
 
 	SkyNode[] m_nodes;
 	bool m_bIsValid;

@@ -79,6 +79,13 @@ public class UIScrollPage : MonoBehaviour
 		}
 	}
 
+	// Under the names callers use.
+	public OnPageChanged OnPageChangedFunc { get { return PageChanged; } set { PageChanged = value; } }
+	public OnPageChanged m_onPageChanged { get { return PageChanged; } set { PageChanged = value; } }
+	public OnLoadFinish m_loadFinished { get { return ComponentCallback; } set { ComponentCallback = value; } }
+	public OnAnimation m_OnAnim { get { return AnimationCallback; } set { AnimationCallback = value; } }
+	public IsPageUnlock m_IsPageUnlock { get { return PageUnlocker; } set { PageUnlocker = value; } }
+
 	public OnPageChanged PageChanged
 	{
 		get

@@ -6,6 +6,7 @@ namespace SDKDefines
     public struct SDKAttributeInfo
     {
         public SDKUserInfo User;
+        public SDKUserInfo userInfo { get { return User; } }
         public string Value;
         public PlayerProperty Property;
     }

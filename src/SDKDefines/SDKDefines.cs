@@ -78,6 +78,12 @@ namespace SDKDefines
         public int Value;
         public string Label;
         public string Description;
+        // Under the names the statistics agent uses; the account is the signed-in user's.
+        public string eventCode { get { return EventId; } }
+        public int timeFlag { get { return Value; } }
+        public string label { get { return Label; } }
+        public string detailInfo { get { return Description; } }
+        public string openId { get { return SDKManager.SyncedUser().UserId; } }
 
         /// <summary>
         /// Passes the id through unchanged; all event ids go through here so they share one place
