@@ -219,6 +219,15 @@ public class ActorData : IData {
         public MyFloat maxHp { get { return hp; } set { hp = value; } }
         public MyFloat attackSpeed { get { return quick; } set { quick = value; } }
         public MyFloat ATK { get { return patt; } set { patt = value; } }
+        // 持续伤害 buff (TimeTriggerBuff) 的名字
+        public MyFloat Hp { get { return hp; } set { hp = value; } }
+        public MyFloat Pwr { get { return matt; } set { matt = value; } }
+        public MyFloat Mrv { get { return patt; } set { patt = value; } }
+        public MyFloat Wpk { get { return att_light; } set { att_light = value; } }
+        public MyFloat Spk { get { return att_fire; } set { att_fire = value; } }
+        public MyFloat Wrd { get { return att_nature; } set { att_nature = value; } }
+        public MyFloat Wak { get { return att_dark; } set { att_dark = value; } }
+        public MyFloat Sak { get { return att_ice; } set { att_ice = value; } }
         public MyFloat mTerminalAtk { get { return finish_skill_pro; } set { finish_skill_pro = value; } }
         public MyFloat mNormalAtk { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
 
@@ -465,6 +474,8 @@ public class ActorData : IData {
     public FightAttribute[] m_FightAttributes { get { return mFightAttribute; } }
     public FightAttribute[] _iLevelAttrs { get { return mFightAttribute; } }
     public FightAttribute[] m_arrHero { get { return mFightAttribute; } }
+    public FightAttribute[] actorAttrs { get { return mFightAttribute; } }
+    public FightAttribute[] ValueList { get { return mFightAttribute; } }
     //! 战力是否需要重新计算
     float m_force = 0f;
     bool mbInFixHp = false;
@@ -1017,6 +1028,7 @@ public class ActorData : IData {
     public HeroModel GetIDInfo() { return mModelData; }
     public HeroModel ModelData { get { return mModelData; } }
     public HeroModel icurtAModel { get { return mModelData; } }
+    public HeroModel baseRange { get { return mModelData; } }
 
     public int GetTalentLv(int param) {
         // Returns -1 when there are no talents yet or the index is past the end.
@@ -1376,6 +1388,7 @@ public class ActorData : IData {
         mFightAttribute[nPos].quick = (MyFloat)0;
         mFightAttribute[nPos].pro_hurt = (MyFloat)0;
     }
+    public void CleanFightAttribute() { CleanFightAttribute(0); }
 
     //! 计算属性
     // 计算英雄属性，未计算出的属性为需另外考虑的属性。

@@ -219,6 +219,8 @@ public abstract class ActorDummy : MonoBehaviour
     public ActorData skillMgr { get { return aqi; } }
     public ActorData attr { get { return aqi; } }
     public ActorData GetActorData() { return aqi; }
+    public ActorData cDataManageExt { get { return aqi; } }
+    public int m_typeProcess { get { return ࢴ; } }
 
     public GameObject[] msh
     {

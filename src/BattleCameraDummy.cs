@@ -16,6 +16,10 @@ public class BattleCameraDummy : MonoBehaviour
         get { return m_type; }
         set { m_type = value; }
     }
+    public BattleCameraType m_BattleCameraType { get { return m_type; } set { m_type = value; } }
+    public BattleCameraType CurType { get { return m_type; } }
+    public BattleCameraType m_default_camera_type { get { return m_type; } }
+    public GameObject m_ReferenceObject { get { return m_target; } }
 
     public static Rect m_viewport_rect;
 

@@ -24,6 +24,10 @@ public class BuffCountEffect : IEquatable<BuffCountEffect>
 	public float ࣉ { get { return factor_add; } }
 	/// <summary>Buffs (ids, comma-separated) removed from a target once counted: the counted buff.</summary>
 	public string ࠂ { get { return id.ToString(); } }
+	public int mBuffType { get { return type; } }
+	public int mKeyWord { get { return id; } }
+	public float mFactor { get { return factor; } }
+	public float mValue { get { return factor_add; } set { factor_add = value; } }
 
 
 	public BuffCountEffect(JObject jsonAttrList)

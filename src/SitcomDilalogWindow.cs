@@ -88,6 +88,7 @@ public class SitcomDilalogWindow : Window
             time = value;
         }
     }
+    public float duration { set { tickTime = value; } }
 
     public int tipId
     {
@@ -96,6 +97,7 @@ public class SitcomDilalogWindow : Window
             _content = GHelper.id2Str(value);
         }
     }
+    public int textId { set { tipId = value; } }
 
     public string SitcomPicName
     {
@@ -112,6 +114,7 @@ public class SitcomDilalogWindow : Window
             }
         }
     }
+    public string backgroundName { set { SitcomPicName = value; } }
 
     public int AudioId
     {
@@ -120,6 +123,7 @@ public class SitcomDilalogWindow : Window
             _audioId = value;
         }
     }
+    public int soundId { set { AudioId = value; } }
 
     public string RolePic
     {
@@ -129,6 +133,7 @@ public class SitcomDilalogWindow : Window
             GHelper.setSprite(roleSp, _rolePic);
         }
     }
+    public string iconName { set { RolePic = value; } }
 
     public string ExpressionPic
     {
@@ -147,6 +152,7 @@ public class SitcomDilalogWindow : Window
             }
         }
     }
+    public string faceName { set { ExpressionPic = value; } }
 
     public int TxtId
     {
@@ -157,6 +163,7 @@ public class SitcomDilalogWindow : Window
             nameLb.pureText = nameLb2.pureText = s;
         }
     }
+    public int nameId { set { TxtId = value; } }
 
     public int RoleMount
     {
@@ -192,6 +199,7 @@ public class SitcomDilalogWindow : Window
             }
         }
     }
+    public int sitPosition { set { RoleMount = value; } }
 
     public Vector3 ExpressionPos
     {
@@ -201,6 +209,7 @@ public class SitcomDilalogWindow : Window
             expressionSp.transform.localPosition = _expressionPos;
         }
     }
+    public Vector3 iconOffset { set { ExpressionPos = value; } }
 
     public bool IsShowMask
     {
@@ -209,6 +218,7 @@ public class SitcomDilalogWindow : Window
             isShowMask = value;
         }
     }
+    public bool showMask { set { IsShowMask = value; } }
 
     public void setChoose(int index, int param, int id)
     {

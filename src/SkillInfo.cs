@@ -63,6 +63,7 @@ public class SkillInfo
 	public List<ActorDummy> v_target { get { return hitTargets; } set { hitTargets = value; } }
 	public List<ActorDummy> m_targets { get { return hitTargets; } }
 	public List<ActorDummy> AllTargets { get { return hitTargets; } }
+	public List<ActorDummy> mTargetList { get { return hitTargets; } }
 
 	//---------【技能效果用到的参数】---------
 

@@ -71,6 +71,12 @@ public class SkillManager
 	public const int TransformSkillSlot = TRANSFORM;
 	public const int TRANSSLASH = TRANSFORM;
 	public const int ࡲ = DEADSKILL;
+	public const int MAIN_SKILL_POS_INDEX = ENDSKILL;
+	public const int SECENDARY_SKILL_POS_INDEX = AUTOSKILL;
+	public const int SpellIndex = ENDSKILL;
+	public const int SpellIndex2 = TRANSFORM;
+	/// <summary>Slot a player's manual skill button plays.</summary>
+	public static int GetHeroTag() { return ULTIMATESKILLINDEX; }
 	public static int ࠐ { get { return SKILL_EFFECT_VALUE_BUFF; } }
 	public static int SkillEffect_BuffHit { get { return SKILL_EFFECT_VALUE_BUFF; } }
 	public static int FightAttributeBuff { get { return SKILL_EFFECT_VALUE_BUFF; } }
