@@ -4,6 +4,12 @@
 public class IData
 {
     public delegate void OnDataChanged(int eventId, object arg = null);
+
+    /// <summary>
+    /// The event id the player data sends when its switch flags change (the player_functionSwitch
+    /// attribute); listeners add a TCallbackEvent to it.
+    /// </summary>
+    public const int FLAG_INDEX = (int)com.elvitix.mo.message.PlayerAttType.player_functionSwitch;
     
     public OnDataChanged onDataChanged;
     
