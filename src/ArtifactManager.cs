@@ -71,6 +71,9 @@ public class ArtifactManager
 	public CallbackToolkit toolkit {
 		get { return _toolkit; }
 	}
+	public CallbackToolkit eventor { get { return toolkit; } }
+	public CallbackToolkit arti_quality_event { get { return toolkit; } }
+	public CallbackToolkit EventActiveSkillSelect { get { return toolkit; } }
 
 	public void SyncDatas()
 	{

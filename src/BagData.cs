@@ -2366,6 +2366,14 @@ public class BagData : IData
     }
 
     /// <summary>
+    /// 使用物品, failing when the bag holds fewer than count.
+    /// </summary>
+    public int UseItem(int itemID, Item target, int count)
+    {
+        return UseItem(itemID, target, count, false);
+    }
+
+    /// <summary>
     /// 使用物品
     /// </summary>
     public int UseItem(int itemID, Item target, int count, bool force)

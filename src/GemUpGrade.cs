@@ -37,6 +37,15 @@ public class GemUpGrade : MonoBehaviour
 	public int m_CurClickConsumeItemId = 0;											// 当前点击材料的ID
 	[System.NonSerialized]
 	public BagData.Item m_SellVipGem = null;										// vip出售的宝石
+	// The gems under the names the upgrade window uses: the gem it upgrades, the gem chosen to
+	// change one of the materials, and which material it changes (1 or 2).
+	public BagData.Item mReceiveStone { get { return m_SelectGem; } set { m_SelectGem = value; } }
+	public BagData.Item mGemStoneLv { get { return m_NeedChangeGem; } set { m_NeedChangeGem = value; } }
+	public BagData.Item mUpGradeStone { get { return m_RandomGem2; } set { m_RandomGem2 = value; } }
+	[System.NonSerialized]
+	public BagData.Item mGemStone;
+	[System.NonSerialized]
+	public int mChangeIndex;
 	private UpGradeWindow m_IptUpGradeWindow = null;								// 強化界面
 	
 

@@ -238,6 +238,11 @@ public class HeroManager
         return null;
     }
 
+    public List<ActorData> FindActors()
+    {
+        return FindActors(null);
+    }
+
     public List<ActorData> FindActors(Filter<ActorData> filter)
     {
         List<ActorData> result = new List<ActorData>();

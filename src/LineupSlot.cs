@@ -33,6 +33,11 @@ public class LineupSlot : SyncAssetsMono
         InitEventListener();
     }
 
+    // The slot under the names callers use.
+    public ChooseHeroWindow mManager { get { return Parent; } set { Parent = value; } }
+    public ActorData g_sHeroData { get { return SlotData; } set { SlotData = value; } }
+    public UIToggle m_GroupFrame { get { return slotToggle; } }
+
     public ActorData SlotData
     {
         get { return data;}

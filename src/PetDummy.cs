@@ -51,7 +51,7 @@ public class PetData : IData
     public int id { get { return artifactID; } }
     public int m_ID { get { return artifactID; } }
     public int mConfigId { get { return artifactID; } }
-    public int mti { get { return artifactID; } }
+    public string mti { get { return m_artifact == null ? string.Empty : m_artifact.Name; } }
     public ArtifactBase mArtifactBase { get { return artifactBase; } }
     public string iconId { get { return m_artifact == null ? string.Empty : m_artifact.SpriteName; } }
     public string headIcon { get { return iconId; } }

@@ -24,6 +24,26 @@ public class StarItem : MonoBehaviour {
     private int state;                                                //0:点亮 1:下一阶段 2:不能点亮
     private int state_id;
 
+    /// <summary>
+    /// The values of stateID: a lit star, the next star that can be lit, a star still locked.
+    /// </summary>
+    public const int STATE_MAXLEVEL = 0;
+    public const int STATE_ACTIVATED = 1;
+    public const int STATE_UNACitvated = 2;
+    public enum StarState
+    {
+        stage_passed = STATE_MAXLEVEL,
+        stage_actived = STATE_ACTIVATED,
+        stage_locked = STATE_UNACitvated,
+    }
+
+    // The star's state under the names callers use.
+    public int currentState { get { return state; } }
+    public StarState isActive { get { return (StarState)state; } }
+    public int m_starId { get { return state_id; } }
+    public int starID { get { return state_id; } }
+    public int m_nStarType { get { return star_quality + 1; } }
+
     public int stateID
     {
         get { return state; }

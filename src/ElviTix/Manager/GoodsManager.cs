@@ -161,6 +161,11 @@ namespace ElviTix.Manager
             return result;
         }
 
+        public bool BuyGoods(int goodsId)
+        {
+            return BuyGoods(goodsId, null);
+        }
+
         public bool BuyGoods(int goodsId, MainToolkit.RecieveNetMsgBrodcast onRespond)
         {
             // The goods ID must exist in the loaded list; FindGoods returns null otherwise.

@@ -85,6 +85,37 @@ namespace ElviTix.TableUtility
             int.TryParse(parameters[5], out _reward);
             _rewardWord = parameters[6];
             _rewardWord = _rewardWord.Replace("\\n", "\n");
+
+            // Columns 7 and 8 (the name and description ids) are read when the row has them.
+            if (parameters.Length > 8)
+            {
+                int.TryParse(parameters[7], out _nameId);
+                int.TryParse(parameters[8], out _descId);
+            }
         }
+
+        private int _nameId;
+        private int _descId;
+
+        // The row's columns under the names callers use: the kind of reward (1 level, 2 teammate,
+        // 3 skill, 4 item), the two skills it is tied to, its level, the reward id, its icon, its
+        // name and description ids.
+        public int type { get { return _group; } }
+        public int m_rewardType { get { return _group; } }
+        public int[] skillAssociatedId { get { return _type; } }
+        public int[] strSkillList { get { return _type; } }
+        public int itemIndex_4 { get { return _num; } }
+        public int level_box_center { get { return _num; } }
+        public int skillLv { get { return _num; } }
+        public int itemId { get { return _reward; } }
+        public string icon { get { return _rewardWord; } }
+        public string itemIcon { get { return _rewardWord; } }
+        public string itemIndex_1 { get { return _rewardWord; } }
+        public string m_iconAseetName { get { return _rewardWord; } }
+        public string nameFrame { get { return _rewardWord; } }
+        public int Value { get { return _nameId; } }
+        public int itemWord_3 { get { return _nameId; } }
+        public int description { get { return _descId; } }
+        public int itemWord_2 { get { return _descId; } }
     }
 }

@@ -11,6 +11,11 @@ namespace ElviTix.TableUtility {
         int[] operation = new int[4];
         float[] value = new float[4];
         
+        // The row's columns under the names callers use.
+        public int[] pov { get { return Range; } }
+        public int[] ࡇ { get { return Operation; } }
+        public float[] ࡕ { get { return Value; } }
+
         public EquipmentGrow() : 
                 base() {
         }

@@ -12,6 +12,12 @@ namespace ElviTix.TableUtility {
         int[] cost = new int[3];
         int[] num = new int[3];
         
+        // The row's columns under the names callers use: the equipment it takes, its quality.
+        public int[] needEquipment { get { return Cost; } }
+        public int[] mItemID { get { return Cost; } }
+        public int[] ࢸ { get { return Cost; } }
+        public int color_id { get { return Quality; } }
+
         public EquipmentMix() : 
                 base() {
         }

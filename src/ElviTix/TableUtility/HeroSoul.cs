@@ -14,6 +14,14 @@ namespace ElviTix.TableUtility {
 		private int ID;
 		public int ID_ => ID;
 
+		// The row's columns under the names callers use: the hero, the soul fragments it takes,
+		// the fragments of its team.
+		public int itemID => ID;
+		public int soulPart => EXP;
+		public int m_ComposeNum => EXP;
+		public int mPrice => EXP;
+		public int mSoulFragment => TEAM;
+
 		public override void init( string[] a ) {
 			base.init( a );
 			// All four columns become 0 when blank or unparsable, so a missing level reads as

@@ -17,6 +17,11 @@ namespace ElviTix.TableUtility
 		string description;
 		public string Description { get { return this.description; } }
 
+		// The row's columns under the names callers use.
+		public int[] group_id { get { return this.itemIds; } }
+		public int[] num { get { return this.conditions; } }
+		public string ptr { get { return this.description; } }
+
 		public override void init(string[] columns)
 		{
 			base.init(columns);
