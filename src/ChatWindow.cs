@@ -70,6 +70,14 @@ public class ChatWindow : WindowActor
 			return gwd;
 		}
 	}
+	public const string ࡱ = gwd;
+	public static ChatData.ChatType mShowTabType
+	{
+		set
+		{
+			qgj = value;
+		}
+	}
 	public static ChatData.ChatType qgj
 	{
 		set

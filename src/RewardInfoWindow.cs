@@ -51,6 +51,21 @@ internal class RewardInfoWindow : WindowActor
 		}
 	}
 
+	// The reward to show under the names callers set it by.
+	public static TaskReward RewardInfoClicked { get { return Reward; } set { Reward = value; } }
+	public static TaskReward ShowReward { get { return Reward; } set { Reward = value; } }
+	public static TaskReward TaskReward { get { return Reward; } set { Reward = value; } }
+	public static TaskReward mReward { get { return Reward; } set { Reward = value; } }
+	public static TaskReward mTaskReward { get { return Reward; } set { Reward = value; } }
+	public static TaskReward m_pTaskRew { get { return Reward; } set { Reward = value; } }
+	public static TaskReward m_task_reward { get { return Reward; } set { Reward = value; } }
+	public static TaskReward qqp { get { return Reward; } set { Reward = value; } }
+	public static TaskReward reward { get { return Reward; } set { Reward = value; } }
+	public static TaskReward rewardInfo { get { return Reward; } set { Reward = value; } }
+	public static TaskReward rt { get { return Reward; } set { Reward = value; } }
+	public static TaskReward s_Reward { get { return Reward; } set { Reward = value; } }
+	public static CittaData RelicData { get { return Citta; } set { Citta = value; } }
+
 	public override string WindowName
 	{
 		get

@@ -43,14 +43,14 @@ public class ActivityCfg : TableBase
     public int NoticeId{ get { return m_NoticeId; } }
     public int EstimatedTime{ get { return m_EstimatedTime; } }
 
-    // The row's columns under the names callers use: the type code's hundreds are the activity
+    // The row's columns under the names callers use: the title is a dictionary id, the type code's hundreds are the activity
     // type and the rest its sub type; the countdown cell holds the go actions with their gaps,
     // the material cost cell the challenges.
     public int ID{ get { return DropID; } }
     public int ActivityId{ get { return DropID; } }
     public int TypeCode{ get { return m_ActivityType; } }
     public int SubType{ get { return m_ActivityType % 100; } }
-    public string Name{ get { return m_Title; } }
+    public int Name{ get { int id; int.TryParse(m_Title, out id); return id; } }
     public JArray Rewards{ get { return m_Reward; } }
     public JArray Actions{ get { return m_Countdown; } }
     public JArray Challenges{ get { return m_MaterialCost; } }
