@@ -18,6 +18,10 @@ public class StatementStar : MonoBehaviour {
 	/// A null md keeps the current description; fire false sets the text without playing the
 	/// animation.
 	/// </summary>
+	public void showStar(bool fire) {
+		showStar(fire, null);
+	}
+
 	public void showStar(bool fire, string md) {
 		if (md != null)
 		{
