@@ -44,6 +44,7 @@ public class ActivitySalePopWindow : MonoBehaviour {
     public UISprite Sprite_Over;
 
     public static int ActivityIndex;
+    public static int m_Selected { get { return ActivityIndex; } set { ActivityIndex = value; } }
 
     //移动的物体的初始坐标
     protected Vector3 m_OldMovePosition = Vector3.zero;

@@ -310,6 +310,12 @@ public class BaseTask
 	public MissionBase rawData { get { return Data; } }
 	public MissionBase taskInfo { get { return Data; } }
 	public MissionBase myq { get { return Data; } }
+	public MissionBase Actor { get { return Data; } }
+	public MissionBase itemdb { get { return Data; } }
+	// A task is listed once it is open; a done task stays listed.
+	public bool isVisible { get { return State != TaskState.waitting; } }
+	// A task is shown as a goal while it is open and its reward not yet taken.
+	public bool needShow { get { return State != TaskState.waitting && State != TaskState.done; } }
 	public string Name { get { return TName; } }
 	public string ࢻ { get { return TName; } }
 	public TaskReward[] rewards { get { return Rewards; } }

@@ -209,6 +209,24 @@ public class OperateActivityGroup
     public bool isOpen { get { return openCondition; } }
     public bool isSwitchOpen { get { return openCondition; } }
     public bool isSupported { get { return openCondition; } }
+    public bool isGuildOk { get { return openCondition; } }
+    public bool external { get { return isCurrInTimeRange; } }
+    public string icon { get { return ( m_data != null ) ? m_data.Group_icon : string.Empty; } }
+    public string iconName { get { return icon; } }
+    public string scName { get { return ( m_data != null ) ? m_data.Banner_resource : string.Empty; } }
+    public string mPrefabName { get { return ( m_data != null ) ? m_data.Act_prefab : string.Empty; } }
+    public string dayReportstatus { get { return name; } }
+    public string weekReportstatus { get { return desc; } }
+    // The group came from this server's list and this package can show it.
+    public bool hasServer { get { return m_data != null; } }
+    public bool isSupportedPackage { get { return m_data != null; } }
+    // A group with its own prefab is shown in the activity window.
+    public bool mStyleCustomPrefab { get { return m_data != null && m_data.HasAct_prefab; } }
+    // Display flags (bit 1: hide when done, bit 2: hide outside open time); the server sends none.
+    public int mDispCond;
+    public bool mIgnore;
+    public bool mIsOneKeyAll;
+    public bool IsOneKeyAll { get { return mIsOneKeyAll; } }
 
     // 活动名称
     public string name

@@ -30,6 +30,11 @@ public class OrderManager
 
         public double value;
 
+        // The price under the names the recharge window uses: the amount, and the currency as
+        // its 1-based number.
+        public double s4NewPrice { get { return value; } }
+        public int s4PriceType { get { return (int)currency; } }
+
         public Price(Currency cur, double val)
         {
             currency = cur;
@@ -172,6 +177,8 @@ public class OrderManager
         public string month_card { get { return productName; } }
         public string content { get { return descriptionStr; } }
         public string mincoin { get { return price.ToString(); } }
+        public int vipLevel { get { return rechargeTag; } }
+        public int state { get { return tag; } }
 
         /// <summary>
         /// Looks up a price by currency alone, ignoring the display flags; returns a default Price
@@ -418,6 +425,8 @@ public class OrderManager
         {
             get { return product != null ? product.price : default(Price); }
         }
+
+        public SDKDefines.SDKOrderForm payMoney { get { return sdkOrderForm; } }
             
         public int productId
         {
@@ -736,6 +745,20 @@ public class OrderManager
     }
     public static OrderManager Instance { get { return instance; } }
     public static OrderManager self { get { return instance; } }
+    public CallbackToolkit mMessageCenter { get { return callbackToolkit; } }
+    public long lastBuyTime { get { return lastPayTime; } }
+    public long lastRequestOrderTime { get { return lastUpdateStateTime; } }
+    public long mReqHandleUpdateOrder { get { return lastUpdateOrderTime; } }
+
+    /// <summary>Events the order handlers send on callbackToolkit, beside OrderNotify's.</summary>
+    public class OrderMessageCenter
+    {
+        public enum OrderMessage
+        {
+            MSG_UPDATE_ORDERS = OrderNotify.update_complish,
+            MSG_NEW_FINISHED_ORDER = OrderNotify.acknowledged,
+        }
+    }
     public static OrderManager shareManager { get { return instance; } }
     public static OrderManager GetInstance() { return instance; }
     #endregion

@@ -12,6 +12,14 @@ public class PromotionActivity : TOperateActivity
     public override TaskState state { get { return TaskState; } set { TaskState = value; } }
     public override OperateActivityGroup targetGroup { get { return parentGroup; } }
     public override TaskReward[] taskRewards { get { return rewards; } }
+    public TaskReward items { get { return reward; } }
+    public Currency cash { get { return currPrice; } }
+    public Currency coin { get { return oriPrice; } }
+    public int vip { get { return m_data.Vip_limit; } }
+    public int vipLv { get { return m_data.Vip_limit; } }
+    public int shopId { get { return leftCount; } }
+    public TaskState isActive { get { return TaskState; } }
+    public com.elvitix.mo.message.PromotionGoods bcts_msg { get { return m_data; } }
 
     private OperateActivityGroup m_operateGroup;
     private TaskState m_TaskState;

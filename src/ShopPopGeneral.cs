@@ -21,6 +21,7 @@ public class ShopPopGeneral : WindowActor
 
     [NonSerialized]
     public static PromotionActivity activity;  //当前活动数据
+    public static PromotionActivity SetDisCountActivity { set { activity = value; } }
 
     static TaskReward m_taskReward = null;
     static ElviTix.Manager.Currency m_currencyinfo;

@@ -28,6 +28,7 @@ public class ShopWindow : WindowActor {
 	public Transform popTF;
 	protected BuyConfirmPopup buyPanel;
 	public Transform pop1;
+	public Transform detailsPage { get { return pop1; } }
 	public UISprite m_BuyW;
 	public UISprite m_ItemIconW;
 	public UISprite m_ItemBGW;
@@ -47,6 +48,7 @@ public class ShopWindow : WindowActor {
 	static public bool s_IsUsingPockets = false;
 
 	static ShopWindow m_IncetOne = null;
+	static WindowStack m_WindowProcessor { get { return WindowStack.instance; } }
 
 	// The shop's grid, selected goods and labels under the names the shop windows use.
 	protected GridSupport itv { get { return m_Grids; } }

@@ -61,6 +61,48 @@ public class SyncSaleManager
     public static int m_NotGetState = 0;          //体力领取状态
     public static int m_ActivityFlag = 0;          //神秘商店激活状态
 
+    // The sale state under the names the sales windows use.
+    public static List<int> prices { get { return m_GoodsSeed; } }
+    public static List<int> IsSaleStateList { get { return m_GoodsState; } }
+    public static int IsGetReward { get { return m_PowerRemain; } }
+    public static int saleID { get { return shopID; } }
+    public static int salePrice { get { return curPrice; } }
+    public static int shopID;                       // 选中商品的表格ID
+    public static int curPrice;                     // 选中商品的价格
+    public static int m_curActivityId;              // 当前活动ID
+    public static DateTime m_activityUpdataDate;    // 红点次数在此时间后才更新
+    public static long nextRefreshTimeStamp;        // 下次刷新的时间戳
+    public static int nextRefreshTime;              // 今日已刷新次数
+    public static int exchangeState;                // 交易行是否打开过
+    public const string SYNCSALES_OPENFUNC = "SyncSales.OpenFunc";
+
+    static SyncSaleManager s_Instance = new SyncSaleManager();
+    Dictionary<IData.OnDataChanged, CallbackToolkit.EventCallback> m_DataListeners = new Dictionary<IData.OnDataChanged, CallbackToolkit.EventCallback>();
+
+    public static SyncSaleManager GetInstance()
+    {
+        return s_Instance;
+    }
+
+    /// <summary>Listens to m_Callback's events that share a bit with mask.</summary>
+    public void AddIDataEventListener(IData.OnDataChanged callback, int mask)
+    {
+        RemoveIDataEventListener(callback, mask);
+        CallbackToolkit.EventCallback listener = (msg, sender, args) => callback(msg, sender);
+        m_DataListeners[callback] = listener;
+        m_Callback.AddEventListener(listener, mask);
+    }
+
+    public void RemoveIDataEventListener(IData.OnDataChanged callback, int mask)
+    {
+        CallbackToolkit.EventCallback listener;
+        if (callback != null && m_DataListeners.TryGetValue(callback, out listener))
+        {
+            m_Callback.RemoveEventListener(listener, mask);
+            m_DataListeners.Remove(callback);
+        }
+    }
+
     /// <summary>
     /// 更新神秘的几个商品状态
     /// </summary>

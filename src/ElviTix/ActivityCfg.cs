@@ -56,6 +56,8 @@ public class ActivityCfg : TableBase
     public JArray Challenges{ get { return m_MaterialCost; } }
     public int[] Texts{ get { return m_Displays; } }
     public int notice{ get { return m_NoticeId; } }
+    public int actID{ get { return DropID; } }
+    public int type{ get { return m_ActivityType; } }
 
     /// <summary>
     /// 重写TableBase的初始化函数。

@@ -58,6 +58,12 @@ namespace ElviTix.TableUtility
 		// the completion expression in targetValue, and the jump ids in conditions.
 		public int id { get { return DropID; } }
 		public int Id { get { return DropID; } }
+		public int m_ID { get { return DropID; } }
+		public int m_id { get { return DropID; } }
+		public string m_ContentIstance { get { return this.title; } }
+		public string desc { get { return this.title; } }
+		public string m_IconName { get { return this.icon; } }
+		public string szItembase { get { return this.icon; } }
 		public int taskID { get { return DropID; } }
 		public int taskId { get { return DropID; } }
 		public string name { get { return this.title; } }
