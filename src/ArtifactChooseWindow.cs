@@ -63,6 +63,9 @@ public class ArtifactChooseWindow : WindowActor
     static public Dictionary<string, List<PetData>> ArtifactGroups = new Dictionary<string, List<PetData>>();
 
     static public List<PetData> FilteredArtifacts = new List<PetData>();
+    static public List<PetData> SortedList { get { return FilteredArtifacts; } }
+    static public List<PetData> petList { get { return FilteredArtifacts; } }
+    static public List<PetData> candidatePetList { get { return FilteredArtifacts; } }
 
     private int m_SelectedIndex;
     private int m_LastSelectIndex;

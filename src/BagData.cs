@@ -396,6 +396,27 @@ public class BagData : IData
     /// <summary>
     /// 装备战力值比较
     /// </summary>
+    /// <summary>
+    /// 背包分页: the bag tab an item's row (ItemBase.BagType) puts it in.
+    /// </summary>
+    public enum BagType
+    {
+        bt_none,
+        bt_equip,
+        bt_prop,
+        bt_chip,
+        bt_crystal,
+    }
+
+    /// <summary>
+    /// 装备品质: qualities above et_treasure are sorted as treasures.
+    /// </summary>
+    public enum EquipType
+    {
+        et_normal = 3,
+        et_treasure = 4,
+    }
+
     public class EquipForceCompare : IComparer<Item>
     {
         int compareValue;
@@ -814,6 +835,13 @@ public class BagData : IData
         public bool m_IsReal { get { return isHasQuench; } }
         public string ࢵ { get { return itemName; } }
         public string metaName { get { return itemName; } }
+        public string equipStringInfo { get { return readDetails; } }
+        public int index { get { return itemID; } }
+
+        /// <summary>
+        /// 宝石可升级: a gem whose row names a next gem.
+        /// </summary>
+        public bool canGemLvUp { get { return itemGem != null && itemGem.gemNextID > 0; } }
         public SelfNotify mqo { get { return NotifyChanged; } set { NotifyChanged = value; } }
         public SelfNotify m_Notify { get { return NotifyChanged; } set { NotifyChanged = value; } }
         public SelfNotify ࠊ { get { return NotifyRemoved; } set { NotifyRemoved = value; } }

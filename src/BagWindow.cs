@@ -27,6 +27,7 @@ public class BagWindow : WindowActor
 
     public const string ST_NAME = "BagWindow";
     public const string USING_ITEM_KEY = "USING_ITEM";
+    public const string USING_ITEM = USING_ITEM_KEY;
     /// <summary>
     /// Item-use request stored in UIStat under USING_ITEM_KEY. using_num is the amount sent to the
     /// server when the item is used.

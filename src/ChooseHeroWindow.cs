@@ -1336,6 +1336,14 @@ public class ChooseHeroWindow : WindowActor
         public int downDesc;
         public int upDesc;
         public bool m_Trigger;
+        /// <summary>
+        /// The colour the line between the two heroes is drawn in.
+        /// </summary>
+        public int m_ColorID;
+        public int aKey { get { return upId; } }
+        public int bKey { get { return downId; } }
+        public int aDescId { get { return downDesc; } }
+        public int bDescId { get { return upDesc; } }
         
         /// <summary>
         /// up is the hero whose buff named the partner; downDesc belongs to that direction. upDesc

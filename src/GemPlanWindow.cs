@@ -78,6 +78,7 @@ public class GemPlanWindow: WindowActor{
 	/// Static, so the equipment guid outlives this window; the close button clears it.
 	/// </summary>
 	public static string cachedEquipGuid = string.Empty;
+	public static string ecID { get { return cachedEquipGuid; } set { cachedEquipGuid = value; } }
 	
 	public override string namef {
 		get {

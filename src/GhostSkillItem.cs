@@ -20,6 +20,11 @@ public class GhostSkillItem : GridItem
 	public	bool	isExtraSkill;
 	[NonSerialized ]
 	public	int	extraSkillId;
+	// The item under the names callers use.
+	public static int selectedIndex { get { return selectedSkillIndex; } set { selectedSkillIndex = value; } }
+	public int explainID { get { return extraSkillId; } set { extraSkillId = value; } }
+	public bool isExplaining { get { return isExtraSkill; } set { isExtraSkill = value; } }
+	public GhostData.Ghost mGhost { get { return ghost; } set { ghost = value; } }
 
 	void Start()
 	{

@@ -36,6 +36,8 @@ namespace ElviTix.Manager
             }
         }
         public static GoodsManager instance { get { return Instance; } }
+        public static GoodsManager singleton { get { return Instance; } }
+        public static GoodsManager GetInstance() { return Instance; }
         public static GoodsManager ref_instance { get { return Instance; } }
         public static GoodsManager Singleton { get { return Instance; } }
         #endregion
