@@ -8,6 +8,10 @@ public class AchievementFilter : Filter<BaseTask>
         m_state = true;
     }
 
+    public AchievementFilter(bool state) : this(state, false)
+    {
+    }
+
     public AchievementFilter(bool state, bool limit)
     {
         m_state = state;

@@ -260,6 +260,12 @@ public class ActivityObject
 
 	public int choices => RemainingCount;
 
+	public int mUsedCount
+	{
+		get { return UsedCount; }
+		set { UsedCount = value; }
+	}
+
 	public int mvg => RemainingCount;
 
 	public int ID => Config.ID;

@@ -449,6 +449,14 @@ public class FestivalActiveManager : TOperateActivity
 
     // The manager's values under the names callers use.
     public HashSet<Notify> notifyList { get { return m_notifyMgr; } }
+    public static string TAG { get { return key; } }
+    public int Progress { get { return m_iClanActiveValue; } }
+    public int OwnProgress { get { return m_iMyGetActive; } }
+    public int progressIndex { get { return m_iActiveNum; } }
+    public int roundIndex { get { return m_iRewardNum; } }
+    public int myRoundIndex { get { return m_iMyRewardNum; } }
+    public int rewardIndex { get { return m_iClanActiveValueUp; } }
+    public int[] rewardStage { get { return m_iMyValueArray; } }
     public HashSet<Notify> mNotifyList { get { return m_notifyMgr; } }
     public OperateActivityGroup config { get { return m_hActivityGroup; } }
     public List<ActiveInfo> mCacheActiveInfo { get { return m_ActiveInfoList; } }

@@ -626,6 +626,11 @@ public class TaskReward
 		return icon;
 	}
 
+	public static string GetName ( TaskReward reward )
+	{
+		return GetName(reward, string.Empty);
+	}
+
 	public static string GetName ( TaskReward reward, string defaultName)
 	{
 		try{

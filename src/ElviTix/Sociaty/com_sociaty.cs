@@ -761,6 +761,10 @@ namespace ElviTix.Sociaty{
 			MainToolkit.ࢇ.Request(packet,com.elvitix.mo.message.MessageID.SCRevive,UModule.Net.NetworkManager.ServerType.Chat, callback);
 		}
 
+		public void Revive(){
+			Revive(null);
+		}
+
 		//直接攻击。
 		public void AdvanceATK( MainToolkit.RecieveNetMsgBrodcast callback){
 			// Same clamp rule as revive: out-of-range config values map to the nearest end of the
@@ -772,6 +776,10 @@ namespace ElviTix.Sociaty{
 			}
 			com.elvitix.mo.message.CSAdvanceATK packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSAdvanceATK) as com.elvitix.mo.message.CSAdvanceATK;
 			MainToolkit.ࢇ.Request(packet,com.elvitix.mo.message.MessageID.SCAdvanceATK,UModule.Net.NetworkManager.ServerType.Chat, callback);
+		}
+
+		public void AdvanceATK(){
+			AdvanceATK(null);
 		}
 
 		// Change player head icon.
@@ -856,7 +864,7 @@ namespace ElviTix.Sociaty{
 	//一则新闻的构造。
 	public struct SocNews{
 		private long id;
-		private string content;
+		public string content;
 		private string icon;
 		private JDateTime time;
 

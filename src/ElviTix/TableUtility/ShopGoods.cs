@@ -5,7 +5,7 @@ namespace ElviTix.TableUtility {
 	/// Shop goods row, columns 1 to 10; every numeric cell defaults to 0 when it does not parse.
 	/// </summary>
 	public class ShopGoods : TableBase {
-		private int id;
+		public int id;
 		private int price;
 		private int condition;
 		private int rmbPrice;
