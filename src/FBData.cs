@@ -674,6 +674,11 @@ using com.elvitix.mo.message;
       }
     }
 
+    public int maxChaperId(FBType type)
+    {
+      return maxChaperId((int)type);
+    }
+
     public int maxChaperId(int difficulty)
     {
       // Rebuilds first, which also overwrites maxChapterId and maxUnlockDungeonId for this
