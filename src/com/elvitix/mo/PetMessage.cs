@@ -1283,6 +1283,7 @@ namespace message
         {
             get { return hasPlayerName; }
         }
+        public string name { get { return PlayerName; } set { PlayerName = value; } }
         public string PlayerName 
         {
             get { return playerName_; }

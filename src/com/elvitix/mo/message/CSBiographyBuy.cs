@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message
 		public bool HasCostDiam {
 			get { return hasCostDiam; }
 		}
+		public int score { get { return CostDiam; } set { CostDiam = value; } }
 		public int CostDiam {
 			get { return costDiam_; }
 			set { SetCostDiam(value); }

@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// 基金id
       /// </summary>
+      public int mFoundationType { get { return FoundationID; } set { FoundationID = value; } }
       public int FoundationID
       {
           get { return foundationID_; }

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message
       {
           get { return hasGoodId; }
       }
+      public int pLogicId { get { return GoodId; } set { GoodId = value; } }
       public int GoodId
       {
           get { return goodId_; }

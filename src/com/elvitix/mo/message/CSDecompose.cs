@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
             get { return hasEquipID; }
         }
 
+        public string uniqid { get { return EquipID; } set { EquipID = value; } }
         public string EquipID {
             get { return equipID_; }
             set { SetEquipID(value); }

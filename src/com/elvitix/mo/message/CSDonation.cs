@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message {
     public bool HasDonationID {
       get { return hasDonationID; }
     }
+    public int type { get { return DonationID; } set { DonationID = value; } }
     public int DonationID {
       get { return donationID_; }
       set { SetDonationID(value); }

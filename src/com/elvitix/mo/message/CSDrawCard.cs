@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message{
     public bool HasDrawIndex{
       get{ return hasDrawIndex; }
     }
+   public int curTimes { get { return DrawIndex; } set { DrawIndex = value; } }
    public int DrawIndex {
       get { return drawIndex_; }
       set { SetDrawIndex(value); }

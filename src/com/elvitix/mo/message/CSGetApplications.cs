@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasBeginTime {
       get { return hasBeginTime; }
     }
+    public long apply_time { get { return BeginTime; } set { BeginTime = value; } }
     public long BeginTime {
       get { return beginTime_; }
       set { SetBeginTime(value); }

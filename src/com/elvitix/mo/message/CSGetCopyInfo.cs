@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     public bool HasCharptedid {
       get { return hasCharptedid; }
     }
+    public int nqz { get { return Charptedid; } set { Charptedid = value; } }
     public int Charptedid {
       get { return charptedid_; }
       set { SetCharptedID(value); }

@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
     public bool HasSMask {
       get { return hasSMask; }
     }
+    public int mask { get { return SMask; } set { SMask = value; } }
     public int SMask {
       get { return sMask_; }
       set { SetSMask(value); }

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
     public bool HasBeginTime {
       get { return hasBeginTime; }
     }
+    public long lastTick { get { return BeginTime; } set { BeginTime = value; } }
     public long BeginTime {
       get { return beginTime_; }
       set { SetBeginTime(value); }

@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasSpriteId {
       get { return hasSpriteId; }
     }
+    public int shengIngId { get { return SpriteId; } set { SpriteId = value; } }
     public int SpriteId {
       get { return spriteId_; }
       set { SetSpriteId(value); }

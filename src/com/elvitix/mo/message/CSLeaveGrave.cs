@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     public bool HasGraveID {
       get { return hasGraveID; }
     }
+    public int iBossId { get { return GraveID; } set { GraveID = value; } }
     public int GraveID {
       get { return graveID_; }
       set { SetGraveID(value); }

@@ -243,6 +243,7 @@ namespace com.elvitix.mo.message {
     public bool HasHeroID {
       get { return hasHeroID; }
     }
+    public int uuid { get { return HeroID; } set { HeroID = value; } }
     public int HeroID {
       get { return heroID_; }
       set { SetHeroID(value); }
@@ -1088,6 +1089,7 @@ namespace com.elvitix.mo.message {
     public bool HasStep {
       get { return hasStep; }
     }
+    public int ࢭ { get { return Step; } set { Step = value; } }
     public int Step {
       get { return step_; }
       set { SetStep(value); }

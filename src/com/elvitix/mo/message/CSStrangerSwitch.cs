@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasCode {
       get { return HasCode_; }
     }
+    public int nSetting { get { return Code; } set { Code = value; } }
     public int Code {
       get { return code_; }
       set { SetCode(value); }

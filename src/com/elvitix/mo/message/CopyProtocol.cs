@@ -958,6 +958,7 @@ namespace com.elvitix.mo.message {
     public bool HasParam {
       get { return _hasParam; }
     }
+    public int mgroupId { get { return Param; } set { Param = value; } }
     public int Param {
       get { return param_; }
       set { SetParam(value); }
@@ -1056,6 +1057,7 @@ namespace com.elvitix.mo.message {
     }
     public string inst { get { return Uid; } set { Uid = value; } }
     public string cfgId { get { return Uid; } set { Uid = value; } }
+    public string copyID { get { return Uid; } set { Uid = value; } }
     public string Uid {
       get { return uid_; }
       set { SetUid(value); }
@@ -1069,6 +1071,7 @@ namespace com.elvitix.mo.message {
       get { return _hasType; }
     }
     public int type { get { return Type; } set { Type = value; } }
+    public int hasRank { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -1096,6 +1099,7 @@ namespace com.elvitix.mo.message {
     }
     public string param { get { return Param; } set { Param = value; } }
     public string rinstance { get { return Param; } set { Param = value; } }
+    public string rank { get { return Param; } set { Param = value; } }
     public string Param {
       get { return param_; }
       set { SetParam(value); }
@@ -1108,6 +1112,7 @@ namespace com.elvitix.mo.message {
     public bool HasState {
       get { return _hasState; }
     }
+    public int UnLockCopyID { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }

@@ -48,6 +48,7 @@ namespace com.elvitix.mo.message
         get{ return hasType; }
       }
       public int type { get { return Type; } set { Type = value; } }
+      public int RwdType { get { return Type; } set { Type = value; } }
       public int Type {
         get {
           return type_;

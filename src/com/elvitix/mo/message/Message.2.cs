@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     public bool HasCode {
       get { return hasCode; }
     }
+    public string exchange_code { get { return Code; } set { Code = value; } }
     public string Code {
       get { return code_; }
       set { SetCode(value); }
@@ -203,6 +204,7 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
+    public int ࡡ { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }

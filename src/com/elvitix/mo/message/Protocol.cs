@@ -1136,6 +1136,7 @@ namespace com.elvitix.mo.message {
     public bool Hasparma1 {
       get { return hasparma1; }
     }
+    public int param1 { get { return parma1; } set { parma1 = value; } }
     public int parma1 {
       get { return parma1_; }
       set { SetParma1(value); }

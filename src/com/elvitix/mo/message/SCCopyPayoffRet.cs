@@ -69,6 +69,7 @@ public void AddSDatas (SDataStruct value) {
 public bool hasRandCopy {
 get {return hasRandCopy_;}
 }
+public RandCopyInfo jingjiInfo { get { return RandCopy; } set { RandCopy = value; } }
 public RandCopyInfo RandCopy {
 get { return  randCopy_; }
 set { SetRandCopy(value); }

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     public bool HasItemID {
       get { return hasItemID; }
     }
+    public int BoxId { get { return ItemID; } set { ItemID = value; } }
     public int ItemID {
       get { return itemID_; }
       set { SetItemID(value); }

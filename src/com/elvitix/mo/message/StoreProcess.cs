@@ -448,6 +448,7 @@ namespace com.elvitix.mo.message {
       get { return hasGoodsId; }
     }
     private int goodsId_ = 0;
+    public int m_SaleID { get { return GoodsId; } set { GoodsId = value; } }
     public int GoodsId {
       get { return goodsId_; }
       set { SetGoodsId (value); }
@@ -548,6 +549,7 @@ namespace com.elvitix.mo.message {
       get { return hasShopGoodsIndex; }
     }
     private int shopGoodsIndex_ = 0;
+    public int mTempIndex { get { return ShopGoodsIndex; } set { ShopGoodsIndex = value; } }
     public int ShopGoodsIndex {
       get { return shopGoodsIndex_; }
       set { SetShopGoodsIndex (value); }

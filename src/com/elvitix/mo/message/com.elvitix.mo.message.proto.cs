@@ -1126,6 +1126,7 @@ namespace com.elvitix.mo.message {
     public bool HasHeroID {
       get { return hasHeroID; }
     }
+    public int ࡋ { get { return HeroID; } set { HeroID = value; } }
     public int HeroID {
       get { return heroID_; }
       set { SetHeroID(value); }
