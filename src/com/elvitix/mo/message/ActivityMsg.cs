@@ -246,6 +246,10 @@ namespace com.elvitix.mo.message {
             reward = value;
         }
         private int memoizedSerializedSize = -1;
+        private bool hasRewardId_;
+        private int rewardId_;
+        /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+        public int rewardId { get { return rewardId_; } set { hasRewardId_ = true; rewardId_ = value; } }
         public override int SerializedSize() {
             int size = memoizedSerializedSize;
             if (size != -1)return size;
@@ -261,6 +265,7 @@ namespace com.elvitix.mo.message {
                 int MessageSize = ࢂ.SerializedSize();
                 size += CodedOutputStream.ComputeTagSize(3) + CodedOutputStream.ComputeRawVarint32Size((uint)MessageSize) + MessageSize;
             }
+            if (hasRewardId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, rewardId_);
             memoizedSerializedSize = size;
             return size;
         }
@@ -275,6 +280,7 @@ namespace com.elvitix.mo.message {
             output.WriteTag(3, WireFormat.WireType.LengthDelimited);
             output.WriteRawVarint32((uint)ࢂ.SerializedSize());
             ࢂ.WriteTo(output);
+            if (hasRewardId_) output.WriteInt32(4, rewardId_);
         }
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
             SCDoExercise other = (SCDoExercise)pPacket;
@@ -299,6 +305,7 @@ namespace com.elvitix.mo.message {
                         other.ࢂ = subBuilder;
                         break;
                     }
+                    case 32: { other.hasRewardId_ = true; other.rewardId_ = input.ReadInt32(); break; }
                 }
             }
         }

@@ -708,6 +708,10 @@ namespace com.elvitix.mo.message {
     /// unchanged.
     /// </summary>
     private int memoizedSerializedSize = -1;
+    private bool hasFocusEnemyName_;
+    private string focusEnemyName_ = string.Empty;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public string focusEnemyName { get { return focusEnemyName_; } set { hasFocusEnemyName_ = true; focusEnemyName_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -719,6 +723,7 @@ namespace com.elvitix.mo.message {
           if (HasWinningNum) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, winningNum);
           if (HasPname) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(5, pname);
           if (HasCustomer) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(6, customer);
+        if (hasFocusEnemyName_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(7, focusEnemyName_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -731,6 +736,7 @@ namespace com.elvitix.mo.message {
         if (HasWinningNum) output.WriteInt32(4, winningNum);
         if (HasPname) output.WriteString(5, pname);
         if (HasCustomer) output.WriteString(6, customer);
+      if (hasFocusEnemyName_) output.WriteString(7, focusEnemyName_);
     }
 
     /// <summary>
@@ -769,6 +775,7 @@ namespace com.elvitix.mo.message {
             message.SetCustomer(input.ReadString());
             break;
           }
+          case 58: { message.hasFocusEnemyName_ = true; message.focusEnemyName_ = input.ReadString(); break; }
         }
       }
     }

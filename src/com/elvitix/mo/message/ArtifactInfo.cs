@@ -102,6 +102,14 @@ namespace com.elvitix.mo.message
             hasLevel = true;
             level_ = value;
         }
+        private bool hasExp_;
+        private int exp_;
+        /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+        public int exp { get { return exp_; } set { hasExp_ = true; exp_ = value; } }
+        private bool hasStar_;
+        private int star_;
+        /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+        public int star { get { return star_; } set { hasStar_ = true; star_ = value; } }
         public override int SerializedSize()
         {
             int size = memoizedSerializedSize;
@@ -122,6 +130,8 @@ namespace com.elvitix.mo.message
             {
                 size += pb::CodedOutputStream.ComputeInt32Size(3, Level);
             }
+            if (hasExp_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, exp_);
+            if (hasStar_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, star_);
             memoizedSerializedSize = size;
             return size;
         }
@@ -142,6 +152,8 @@ namespace com.elvitix.mo.message
             {
                 output.WriteInt32(3, Level);
             }
+            if (hasExp_) output.WriteInt32(4, exp_);
+            if (hasStar_) output.WriteInt32(5, star_);
         }
 
         public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
@@ -177,6 +189,8 @@ namespace com.elvitix.mo.message
                             result.Level = input.ReadInt32();
                             break;
                         }
+                    case 32: { result.hasExp_ = true; result.exp_ = input.ReadInt32(); break; }
+                    case 40: { result.hasStar_ = true; result.star_ = input.ReadInt32(); break; }
                 }
             }
         }

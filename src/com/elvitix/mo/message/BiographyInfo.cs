@@ -234,6 +234,54 @@ namespace com.elvitix.mo.message
 			tItle_ = value;
 		}
 		
+		private bool hasIsOpen_;
+		private int isOpen_;
+		/// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
+		public int isOpen { get { return isOpen_; } set { hasIsOpen_ = true; isOpen_ = value; } }
+		private bool hasProgress_;
+		private int progress_;
+		/// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
+		public int progress { get { return progress_; } set { hasProgress_ = true; progress_ = value; } }
+		private bool hasCurStage_;
+		private int curStage_;
+		/// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
+		public int curStage { get { return curStage_; } set { hasCurStage_ = true; curStage_ = value; } }
+		private bool hasIsDig_;
+		private int isDig_;
+		/// <summary>Field 18, which the client reads and no other field of this message holds.</summary>
+		public int isDig { get { return isDig_; } set { hasIsDig_ = true; isDig_ = value; } }
+		private bool hasIsReward_;
+		private int isReward_;
+		/// <summary>Field 19, which the client reads and no other field of this message holds.</summary>
+		public int isReward { get { return isReward_; } set { hasIsReward_ = true; isReward_ = value; } }
+		private bool hasFbStates_;
+		private global::Google.ProtocolBuffers.ByteString fbStates_ = global::Google.ProtocolBuffers.ByteString.Empty;
+		/// <summary>Field 20, which the client reads and no other field of this message holds.</summary>
+		public global::Google.ProtocolBuffers.ByteString fbStates { get { return fbStates_; } set { hasFbStates_ = true; fbStates_ = value; } }
+		private bool hasChapterFlags_;
+		private global::Google.ProtocolBuffers.ByteString chapterFlags_ = global::Google.ProtocolBuffers.ByteString.Empty;
+		/// <summary>Field 21, which the client reads and no other field of this message holds.</summary>
+		public global::Google.ProtocolBuffers.ByteString chapterFlags { get { return chapterFlags_; } set { hasChapterFlags_ = true; chapterFlags_ = value; } }
+		private bool hasRewardFlags_;
+		private global::Google.ProtocolBuffers.ByteString rewardFlags_ = global::Google.ProtocolBuffers.ByteString.Empty;
+		/// <summary>Field 22, which the client reads and no other field of this message holds.</summary>
+		public global::Google.ProtocolBuffers.ByteString rewardFlags { get { return rewardFlags_; } set { hasRewardFlags_ = true; rewardFlags_ = value; } }
+		private bool hasDigFlags_;
+		private global::Google.ProtocolBuffers.ByteString digFlags_ = global::Google.ProtocolBuffers.ByteString.Empty;
+		/// <summary>Field 23, which the client reads and no other field of this message holds.</summary>
+		public global::Google.ProtocolBuffers.ByteString digFlags { get { return digFlags_; } set { hasDigFlags_ = true; digFlags_ = value; } }
+		private bool hasDigCount_;
+		private int digCount_;
+		/// <summary>Field 24, which the client reads and no other field of this message holds.</summary>
+		public int digCount { get { return digCount_; } set { hasDigCount_ = true; digCount_ = value; } }
+		private bool hasDigTime_;
+		private long digTime_;
+		/// <summary>Field 25, which the client reads and no other field of this message holds.</summary>
+		public long digTime { get { return digTime_; } set { hasDigTime_ = true; digTime_ = value; } }
+		private bool hasScore_;
+		private int score_;
+		/// <summary>Field 26, which the client reads and no other field of this message holds.</summary>
+		public int score { get { return score_; } set { hasScore_ = true; score_ = value; } }
 		public override int SerializedSize() {
 			int size = memoizedSerializedSize;
 			if (size != -1) return size;
@@ -291,6 +339,18 @@ namespace com.elvitix.mo.message
 				size += pb::CodedOutputStream.ComputeInt64Size(14, TItle);
 			}
 			
+			if (hasIsOpen_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(15, isOpen_);
+			if (hasProgress_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(16, progress_);
+			if (hasCurStage_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(17, curStage_);
+			if (hasIsDig_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(18, isDig_);
+			if (hasIsReward_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(19, isReward_);
+			if (hasFbStates_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeBytesSize(20, fbStates_);
+			if (hasChapterFlags_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeBytesSize(21, chapterFlags_);
+			if (hasRewardFlags_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeBytesSize(22, rewardFlags_);
+			if (hasDigFlags_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeBytesSize(23, digFlags_);
+			if (hasDigCount_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(24, digCount_);
+			if (hasDigTime_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt64Size(25, digTime_);
+			if (hasScore_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(26, score_);
 			memoizedSerializedSize = size;
 			return size;
 		}
@@ -343,6 +403,18 @@ namespace com.elvitix.mo.message
 			if (HasTItle) {
 				output.WriteInt64(14, TItle);
 			}
+			if (hasIsOpen_) output.WriteInt32(15, isOpen_);
+			if (hasProgress_) output.WriteInt32(16, progress_);
+			if (hasCurStage_) output.WriteInt32(17, curStage_);
+			if (hasIsDig_) output.WriteInt32(18, isDig_);
+			if (hasIsReward_) output.WriteInt32(19, isReward_);
+			if (hasFbStates_) output.WriteBytes(20, fbStates_);
+			if (hasChapterFlags_) output.WriteBytes(21, chapterFlags_);
+			if (hasRewardFlags_) output.WriteBytes(22, rewardFlags_);
+			if (hasDigFlags_) output.WriteBytes(23, digFlags_);
+			if (hasDigCount_) output.WriteInt32(24, digCount_);
+			if (hasDigTime_) output.WriteInt64(25, digTime_);
+			if (hasScore_) output.WriteInt32(26, score_);
 		}
 		
 		public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -428,6 +500,18 @@ namespace com.elvitix.mo.message
 						builderResultMessage.TItle = input.ReadInt64();
 						break;
 					}
+					case 120: { builderResultMessage.hasIsOpen_ = true; builderResultMessage.isOpen_ = input.ReadInt32(); break; }
+					case 128: { builderResultMessage.hasProgress_ = true; builderResultMessage.progress_ = input.ReadInt32(); break; }
+					case 136: { builderResultMessage.hasCurStage_ = true; builderResultMessage.curStage_ = input.ReadInt32(); break; }
+					case 144: { builderResultMessage.hasIsDig_ = true; builderResultMessage.isDig_ = input.ReadInt32(); break; }
+					case 152: { builderResultMessage.hasIsReward_ = true; builderResultMessage.isReward_ = input.ReadInt32(); break; }
+					case 162: { builderResultMessage.hasFbStates_ = true; builderResultMessage.fbStates_ = input.ReadBytes(); break; }
+					case 170: { builderResultMessage.hasChapterFlags_ = true; builderResultMessage.chapterFlags_ = input.ReadBytes(); break; }
+					case 178: { builderResultMessage.hasRewardFlags_ = true; builderResultMessage.rewardFlags_ = input.ReadBytes(); break; }
+					case 186: { builderResultMessage.hasDigFlags_ = true; builderResultMessage.digFlags_ = input.ReadBytes(); break; }
+					case 192: { builderResultMessage.hasDigCount_ = true; builderResultMessage.digCount_ = input.ReadInt32(); break; }
+					case 200: { builderResultMessage.hasDigTime_ = true; builderResultMessage.digTime_ = input.ReadInt64(); break; }
+					case 208: { builderResultMessage.hasScore_ = true; builderResultMessage.score_ = input.ReadInt32(); break; }
 				}
 			}
 		}

@@ -144,6 +144,7 @@ namespace com.elvitix.mo.message {
     public bool HasSpacetime {
       get { return hasSpacetime; }
     }
+    public int ࢺ { get { return Spacetime; } set { Spacetime = value; } }
     public int Spacetime {
       get { return spacetime_; }
       set { SetSitcomParam(value); }

@@ -158,6 +158,10 @@ namespace com.elvitix.mo.message
 	        get { return hasFight; }
 	    }
 		
+		private bool hasVipLevel_;
+		private int vipLevel_;
+		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+		public int vipLevel { get { return vipLevel_; } set { hasVipLevel_ = true; vipLevel_ = value; } }
 		public override int SerializedSize() {
 			int size = memoizedSerializedSize;
 			if (size != -1) return size;
@@ -190,6 +194,7 @@ namespace com.elvitix.mo.message
 			if (HasFight) {
 			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, Fight);
 			}
+			if (hasVipLevel_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, vipLevel_);
 			memoizedSerializedSize = size;
 			return size;
 		}
@@ -222,6 +227,7 @@ namespace com.elvitix.mo.message
 			if (HasFight) {
 				sw.WriteInt32(8, Fight);
 			}
+			if (hasVipLevel_) sw.WriteInt32(9, vipLevel_);
 		}
 		
 		public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream read, PacketDistributed target) {
@@ -270,6 +276,7 @@ namespace com.elvitix.mo.message
 				  cs.Fight = read.ReadInt32();
 				  break;
 				}
+			    case 72: { cs.hasVipLevel_ = true; cs.vipLevel_ = read.ReadInt32(); break; }
 			  }
 			}
 		}

@@ -521,6 +521,14 @@ namespace com.elvitix.mo.message {
     #endregion
     
     #region PacketDistributed methods
+    private bool hasMonsterRelativeStatus_;
+    private int MonsterRelativeStatus_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int MonsterRelativeStatus { get { return MonsterRelativeStatus_; } set { hasMonsterRelativeStatus_ = true; MonsterRelativeStatus_ = value; } }
+    private bool hasMonsterActionType_;
+    private int MonsterActionType_;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public int MonsterActionType { get { return MonsterActionType_; } set { hasMonsterActionType_ = true; MonsterActionType_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -539,6 +547,8 @@ namespace com.elvitix.mo.message {
           int subsize = element.SerializedSize();
           size += CodedOutputStream.ComputeTagSize(5) + CodedOutputStream.ComputeRawVarint32Size((uint)subsize) + subsize;
         }
+        if (hasMonsterRelativeStatus_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, MonsterRelativeStatus_);
+        if (hasMonsterActionType_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, MonsterActionType_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -559,6 +569,8 @@ namespace com.elvitix.mo.message {
         output.WriteRawVarint32((uint)element.SerializedSize());
         element.WriteTo(output);
       }
+      if (hasMonsterRelativeStatus_) output.WriteInt32(6, MonsterRelativeStatus_);
+      if (hasMonsterActionType_) output.WriteInt32(7, MonsterActionType_);
     }
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed data) {
       CopyMonsterInfo builder = (CopyMonsterInfo)(object)data;
@@ -578,6 +590,8 @@ namespace com.elvitix.mo.message {
           case       42: { ItemInfo subBuilder = new ItemInfo(); 
 				input.ReadMessage(subBuilder); builder.AddActivityItemList(subBuilder); 
 				break;}
+          case 48: { builder.hasMonsterRelativeStatus_ = true; builder.MonsterRelativeStatus_ = input.ReadInt32(); break; }
+          case 56: { builder.hasMonsterActionType_ = true; builder.MonsterActionType_ = input.ReadInt32(); break; }
         } //switch end
       } //while end
     

@@ -291,6 +291,14 @@ namespace com.elvitix.mo.message
       }        
       #endregion
 
+      private bool hasTimesLimit_;
+      private int TimesLimit_;
+      /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+      public int TimesLimit { get { return TimesLimit_; } set { hasTimesLimit_ = true; TimesLimit_ = value; } }
+      private bool hasQuality_;
+      private int Quality_;
+      /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
+      public int Quality { get { return Quality_; } set { hasQuality_ = true; Quality_ = value; } }
       /// <summary>
       /// Returns the byte count of the fields that are present, without any outer length prefix.
       /// The first result is cached.
@@ -332,6 +340,8 @@ namespace com.elvitix.mo.message
         if (HasStatus) {
           size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, Status);
         }
+        if (hasTimesLimit_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, TimesLimit_);
+        if (hasQuality_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(12, Quality_);
         memoizedSerializedSize = size;
         return size;
       }
@@ -371,6 +381,8 @@ namespace com.elvitix.mo.message
         if (HasStatus) {
           output.WriteInt32(10, Status);
         }
+        if (hasTimesLimit_) output.WriteInt32(11, TimesLimit_);
+        if (hasQuality_) output.WriteInt32(12, Quality_);
       }
 
       /// <summary>
@@ -429,6 +441,8 @@ namespace com.elvitix.mo.message
               result.Status = input.ReadInt32();
               break;
             }
+            case 88: { result.hasTimesLimit_ = true; result.TimesLimit_ = input.ReadInt32(); break; }
+            case 96: { result.hasQuality_ = true; result.Quality_ = input.ReadInt32(); break; }
           }
         }
       }

@@ -61,6 +61,7 @@ namespace com.elvitix.mo.message
       public string uid { get { return Id; } set { Id = value; } }
       public string _id_str { get { return Id; } set { Id = value; } }
       public string ࠉ { get { return Id; } set { Id = value; } }
+      public string idForClient { get { return Id; } set { Id = value; } }
       public string Id {
         get {
           return id_;

@@ -59,6 +59,14 @@ namespace com.elvitix.mo.message
         public override bool IsInitialized() => 
             true;
 
+        private bool hasWinCount_;
+        private int winCount_;
+        /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
+        public int winCount { get { return winCount_; } set { hasWinCount_ = true; winCount_ = value; } }
+        private bool hasM_iPartyAverageLevel_;
+        private int m_iPartyAverageLevel_;
+        /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
+        public int m_iPartyAverageLevel { get { return m_iPartyAverageLevel_; } set { hasM_iPartyAverageLevel_ = true; m_iPartyAverageLevel_ = value; } }
         public override int SerializedSize()
         {
             // After the first call, this value is reused even if fields change later, so build the
@@ -115,6 +123,8 @@ namespace com.elvitix.mo.message
             {
                 num += CodedOutputStream.ComputeInt32Size(11, contribution);
             }
+            if (hasWinCount_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(12, winCount_);
+            if (hasM_iPartyAverageLevel_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(13, m_iPartyAverageLevel_);
             _memoizedSerializedSize = num;
             return num;
         }
@@ -257,6 +267,8 @@ namespace com.elvitix.mo.message
                     case 0x58:
                         abstract2.contribution = input.ReadInt32();
                         break;
+                    case 96: { abstract2.hasWinCount_ = true; abstract2.winCount_ = input.ReadInt32(); break; }
+                    case 104: { abstract2.hasM_iPartyAverageLevel_ = true; abstract2.m_iPartyAverageLevel_ = input.ReadInt32(); break; }
                 }
             }
         }
@@ -311,6 +323,8 @@ namespace com.elvitix.mo.message
             {
                 output.WriteInt32(11, contribution);
             }
+            if (hasWinCount_) output.WriteInt32(12, winCount_);
+            if (hasM_iPartyAverageLevel_) output.WriteInt32(13, m_iPartyAverageLevel_);
         }
 
         public int mContribution { get { return contribution; } set { contribution = value; } }

@@ -463,6 +463,7 @@ namespace com.elvitix.mo.message {
       get { return hasEquipUId; }
     }
     public string eqpGuid { get { return EquipUId; } set { EquipUId = value; } }
+    public string mEqipID { get { return EquipUId; } set { EquipUId = value; } }
     public string EquipUId {
       get { return equipUId_; }
       set { SetEquipUId(value); }
@@ -521,6 +522,10 @@ namespace com.elvitix.mo.message {
     }
 
 
+    private bool hasEquipProtoID_;
+    private int equipProtoID_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int equipProtoID { get { return equipProtoID_; } set { hasEquipProtoID_ = true; equipProtoID_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -540,6 +545,7 @@ namespace com.elvitix.mo.message {
       if (HasAction) {
         size += pb::CodedOutputStream.ComputeInt32Size(4, Action);
       }
+      if (hasEquipProtoID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, equipProtoID_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -557,6 +563,7 @@ namespace com.elvitix.mo.message {
       if (HasAction) {
         output.WriteInt32(4, Action);
       }
+      if (hasEquipProtoID_) output.WriteInt32(5, equipProtoID_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -584,6 +591,7 @@ namespace com.elvitix.mo.message {
             packet.Action = input.ReadInt32();
             break;
           }
+          case 40: { packet.hasEquipProtoID_ = true; packet.equipProtoID_ = input.ReadInt32(); break; }
         }
       }
     }

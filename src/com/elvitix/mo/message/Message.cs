@@ -558,6 +558,10 @@ namespace com.elvitix.mo.message {
       max_hp_ = value;
     }
     
+    private bool hasM_SlashDamage_;
+    private int m_SlashDamage_;
+    /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+    public int m_SlashDamage { get { return m_SlashDamage_; } set { hasM_SlashDamage_ = true; m_SlashDamage_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -589,6 +593,7 @@ namespace com.elvitix.mo.message {
         if (HasMax_hp) {
           size += pb::CodedOutputStream.ComputeInt32Size(8, Max_hp);
         }
+        if (hasM_SlashDamage_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, m_SlashDamage_);
         memoizedSerializedSize = size;
         return size;  
     }
@@ -619,6 +624,7 @@ namespace com.elvitix.mo.message {
       if (HasMax_hp) {
         output.WriteInt32(8, Max_hp);
       }
+      if (hasM_SlashDamage_) output.WriteInt32(9, m_SlashDamage_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder_) {
@@ -661,6 +667,7 @@ namespace com.elvitix.mo.message {
             builder.Max_hp = input.ReadInt32();
             break;
           }
+          case 72: { builder.hasM_SlashDamage_ = true; builder.m_SlashDamage_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -97,6 +97,10 @@ namespace com.elvitix.mo.message {
       sender_ = value;
     }
 
+    private bool hasSendPlayer_;
+    private int sendPlayer_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public bool sendPlayer { get { return sendPlayer_ != 0; } set { hasSendPlayer_ = true; sendPlayer_ = (value ? 1 : 0); } }
     public override int SerializedSize() {
       int size = _size;
       if (size != -1) return size;
@@ -120,6 +124,7 @@ namespace com.elvitix.mo.message {
       // Sub-message cost is the tag, plus a varint of the inner size, plus the inner bytes. For
       // example, an inner size of 20 gives 1 + 1 + 20 = 22.
       size += pb::CodedOutputStream.ComputeTagSize(5) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) senderSize) + senderSize;
+      if (hasSendPlayer_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, sendPlayer_);
       _size = size;
       return size;
     }
@@ -142,6 +147,7 @@ namespace com.elvitix.mo.message {
       output.WriteTag(5, pb::WireFormat.WireType.LengthDelimited);
       output.WriteRawVarint32((uint)Sender.SerializedSize());
       Sender.WriteTo(output);
+      if (hasSendPlayer_) output.WriteInt32(6, sendPlayer_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -179,6 +185,7 @@ namespace com.elvitix.mo.message {
             builder.Sender = subBuilder;
             break;
           }
+          case 48: { builder.hasSendPlayer_ = true; builder.sendPlayer_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -371,6 +371,10 @@ namespace com.elvitix.mo.message
             this.createTime_ = value;
         }
 
+        private bool hasThirdOrderId_;
+        private string thirdOrderId_ = string.Empty;
+        /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+        public string thirdOrderId { get { return thirdOrderId_; } set { hasThirdOrderId_ = true; thirdOrderId_ = value; } }
         public override int SerializedSize()
         {
             int num = this.memoizedSerializedSize;
@@ -396,6 +400,7 @@ namespace com.elvitix.mo.message
                 num += CodedOutputStream.ComputeInt64Size(4, this.createTime);
             }
             this.memoizedSerializedSize = num;
+            if (hasThirdOrderId_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(5, thirdOrderId_);
             return num;
         }
 
@@ -418,6 +423,7 @@ namespace com.elvitix.mo.message
             {
                 output.WriteInt64(4, this.createTime);
             }
+            if (hasThirdOrderId_) output.WriteString(5, thirdOrderId_);
         }
 
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
@@ -450,6 +456,7 @@ namespace com.elvitix.mo.message
                     case 0x20:
                         result.createTime = input.ReadInt64();
                         break;
+                    case 42: { result.hasThirdOrderId_ = true; result.thirdOrderId_ = input.ReadString(); break; }
                 }
             }
         }

@@ -171,6 +171,14 @@ namespace com.elvitix.mo.message {
     /// size or write call.
     /// </summary>
     private int memoizedSerializedSize = -1;
+    private bool hasActivity_type_;
+    private int activity_type_;
+    /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+    public int activity_type { get { return activity_type_; } set { hasActivity_type_ = true; activity_type_ = value; } }
+    private bool hasCount_;
+    private int count_;
+    /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+    public int count { get { return count_; } set { hasCount_ = true; count_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -203,6 +211,8 @@ namespace com.elvitix.mo.message {
       if (hasIocn) {
         size += pb::CodedOutputStream.ComputeStringSize(9, Iocn);
       }
+      if (hasActivity_type_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, activity_type_);
+      if (hasCount_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, count_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -235,6 +245,8 @@ namespace com.elvitix.mo.message {
       if (hasIocn) {
         output.WriteString(9, Iocn);
       }
+      if (hasActivity_type_) output.WriteInt32(10, activity_type_);
+      if (hasCount_) output.WriteInt32(11, count_);
     }
 
     /// <summary>
@@ -290,6 +302,8 @@ namespace com.elvitix.mo.message {
             returnMessage.Iocn = input.ReadString();
             break;
           }
+          case 80: { returnMessage.hasActivity_type_ = true; returnMessage.activity_type_ = input.ReadInt32(); break; }
+          case 88: { returnMessage.hasCount_ = true; returnMessage.count_ = input.ReadInt32(); break; }
         }
       }
     }

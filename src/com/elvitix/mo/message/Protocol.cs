@@ -156,6 +156,14 @@ namespace com.elvitix.mo.message {
     }
 
     private int memoizedSerializedSize = -1;
+    private bool hasBatch_;
+    private int batch_;
+    /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
+    public int batch { get { return batch_; } set { hasBatch_ = true; batch_ = value; } }
+    private bool hasRoundID_;
+    private int roundID_;
+    /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
+    public int roundID { get { return roundID_; } set { hasRoundID_ = true; roundID_ = value; } }
     /// <summary>
     /// Adds up the encoded size of each field that has been set; unset fields add nothing, so a
     /// fresh instance has size 0. Id = 300 costs 1 tag byte + 2 varint bytes = 3. A negative int32
@@ -199,6 +207,8 @@ namespace com.elvitix.mo.message {
       if (HaspointRaceChgTime) {
         size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(9, pointRaceChgTime);
       }
+      if (hasBatch_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, batch_);
+      if (hasRoundID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, roundID_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -236,6 +246,8 @@ namespace com.elvitix.mo.message {
       if (HaspointRaceChgTime) {
         output.WriteString(9, pointRaceChgTime);
       }
+      if (hasBatch_) output.WriteInt32(10, batch_);
+      if (hasRoundID_) output.WriteInt32(11, roundID_);
     }
 
     /// <summary>
@@ -292,6 +304,8 @@ namespace com.elvitix.mo.message {
             thisPackage.SetPointRaceChgTime(input.ReadString());
             break;
           }
+          case 80: { thisPackage.hasBatch_ = true; thisPackage.batch_ = input.ReadInt32(); break; }
+          case 88: { thisPackage.hasRoundID_ = true; thisPackage.roundID_ = input.ReadInt32(); break; }
         }
       }
     }
@@ -593,6 +607,22 @@ namespace com.elvitix.mo.message {
     }
 
     private int memoizedSerializedSize = -1;
+    private bool hasTargets_;
+    private int Targets_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int Targets { get { return Targets_; } set { hasTargets_ = true; Targets_ = value; } }
+    private bool hasAtkType_;
+    private int atkType_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int atkType { get { return atkType_; } set { hasAtkType_ = true; atkType_ = value; } }
+    private bool hasTarget_owner_;
+    private int target_owner_;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public bool target_owner { get { return target_owner_ != 0; } set { hasTarget_owner_ = true; target_owner_ = (value ? 1 : 0); } }
+    private bool hasTarget_isPlayer_;
+    private int target_isPlayer_;
+    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
+    public bool target_isPlayer { get { return target_isPlayer_ != 0; } set { hasTarget_isPlayer_ = true; target_isPlayer_ = (value ? 1 : 0); } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -618,6 +648,10 @@ namespace com.elvitix.mo.message {
       if (HasActorID) {
         size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, ActorID);
       }
+      if (hasTargets_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, Targets_);
+      if (hasAtkType_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, atkType_);
+      if (hasTarget_owner_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, target_owner_);
+      if (hasTarget_isPlayer_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, target_isPlayer_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -640,6 +674,10 @@ namespace com.elvitix.mo.message {
       if (HasActorID) {
         output.WriteInt32(4, ActorID);
       }
+      if (hasTargets_) output.WriteInt32(5, Targets_);
+      if (hasAtkType_) output.WriteInt32(6, atkType_);
+      if (hasTarget_owner_) output.WriteInt32(7, target_owner_);
+      if (hasTarget_isPlayer_) output.WriteInt32(8, target_isPlayer_);
     }
 
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionResolver) {
@@ -669,6 +707,10 @@ namespace com.elvitix.mo.message {
             thisPackage.SetActorID(input.ReadInt32());
             break;
           }
+          case 40: { thisPackage.hasTargets_ = true; thisPackage.Targets_ = input.ReadInt32(); break; }
+          case 48: { thisPackage.hasAtkType_ = true; thisPackage.atkType_ = input.ReadInt32(); break; }
+          case 56: { thisPackage.hasTarget_owner_ = true; thisPackage.target_owner_ = input.ReadInt32(); break; }
+          case 64: { thisPackage.hasTarget_isPlayer_ = true; thisPackage.target_isPlayer_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -103,6 +103,10 @@ namespace com.elvitix.mo.message {
 		#endregion
 
 		#region Methods
+		private bool hasName_;
+		private string name_ = string.Empty;
+		/// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+		public string name { get { return name_; } set { hasName_ = true; name_ = value; } }
 		/// <summary>
 		/// Returns the cached size if present, otherwise computes it only from the fields whose
 		/// has-flag is set.
@@ -126,6 +130,7 @@ namespace com.elvitix.mo.message {
 				num += CodedOutputStream.ComputeInt64Size(3, Time);
 			}
 
+			if (hasName_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(4, name_);
 			memoizedSerializedSize = num;
 			return num;
 		}
@@ -144,6 +149,7 @@ namespace com.elvitix.mo.message {
 			if (HasTime) {
 				output.WriteInt64(3, Time);
 			}
+			if (hasName_) output.WriteString(4, name_);
 		}
 
 		/// <summary>
@@ -173,6 +179,7 @@ namespace com.elvitix.mo.message {
 						ret.Time = input.ReadInt64();
 						break;
 					}
+					case 34: { ret.hasName_ = true; ret.name_ = input.ReadString(); break; }
 				}
 			}
 		}

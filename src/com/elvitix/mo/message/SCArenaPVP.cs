@@ -148,6 +148,10 @@ namespace com.elvitix.mo.message {
       arenaToken_ = value;
     }
 
+    private bool hasIsSrcSucc_;
+    private int IsSrcSucc_;
+    /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+    public bool IsSrcSucc { get { return IsSrcSucc_ != 0; } set { hasIsSrcSucc_ = true; IsSrcSucc_ = (value ? 1 : 0); } }
     public override int SerializedSize() {
       int size = _size;
       if (size != -1) return size;
@@ -179,6 +183,7 @@ namespace com.elvitix.mo.message {
       if (HasArenaToken) {
         size += pb::CodedOutputStream.ComputeStringSize(8, ArenaToken);
       }
+      if (hasIsSrcSucc_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, IsSrcSucc_);
       _size = size;
       return size;
     }
@@ -212,6 +217,7 @@ namespace com.elvitix.mo.message {
       if (HasArenaToken) {
         output.WriteString(8, ArenaToken);
       }
+      if (hasIsSrcSucc_) output.WriteInt32(9, IsSrcSucc_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -264,6 +270,7 @@ namespace com.elvitix.mo.message {
             builder.ArenaToken = input.ReadString();
             break;
           }
+          case 72: { builder.hasIsSrcSucc_ = true; builder.IsSrcSucc_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -94,6 +94,10 @@ namespace com.elvitix.mo.message
       invites_.Add(value);
     }
 
+    private bool hasBoxUid_;
+    private int boxUid_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int boxUid { get { return boxUid_; } set { hasBoxUid_ = true; boxUid_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
@@ -116,6 +120,7 @@ namespace com.elvitix.mo.message
         int messageSize = element.SerializedSize();
         size += pb::CodedOutputStream.ComputeTagSize(4) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) messageSize) + messageSize;
       }
+      if (hasBoxUid_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, boxUid_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -137,6 +142,7 @@ namespace com.elvitix.mo.message
         output.WriteRawVarint32((uint) element.SerializedSize());
         element.WriteTo(output);
       }
+      if (hasBoxUid_) output.WriteInt32(5, boxUid_);
     }
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCCoopBoxSyncRet message = (SCCoopBoxSyncRet) extensionRegistry;
@@ -169,6 +175,7 @@ namespace com.elvitix.mo.message
             message.AddInvites(subBuilder);
             break;
           }
+          case 40: { message.hasBoxUid_ = true; message.boxUid_ = input.ReadInt32(); break; }
         }
       }
     }

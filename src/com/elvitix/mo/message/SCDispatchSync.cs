@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message{
     public bool HasDispatchInfo{
       get{ return hasDispatchInfo; }
     }
+   public global::com.elvitix.mo.message.DispatchInfo timeout { get { return DispatchInfo; } set { DispatchInfo = value; } }
    public global::com.elvitix.mo.message.DispatchInfo DispatchInfo {
       get { return dispatchInfo_; }
       set { SetDispatchInfo(value); }

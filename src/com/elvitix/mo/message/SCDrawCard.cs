@@ -88,6 +88,14 @@ namespace com.elvitix.mo.message{
     
     #region Lite runtime methods
     private int memoizedSerializedSize = -1;
+    private bool hasReduceItemSucc_;
+    private int reduceItemSucc_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public bool reduceItemSucc { get { return reduceItemSucc_ != 0; } set { hasReduceItemSucc_ = true; reduceItemSucc_ = (value ? 1 : 0); } }
+    private bool hasRaiseLevel_;
+    private int raiseLevel_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int raiseLevel { get { return raiseLevel_; } set { hasRaiseLevel_ = true; raiseLevel_ = value; } }
     /// <summary>
     /// Cached after the first call. -1 means not yet computed.
     /// </summary>
@@ -107,6 +115,8 @@ namespace com.elvitix.mo.message{
         if (HasIndex) {
           size += CodedOutputStream.ComputeInt32Size(4, Index);
         }
+        if (hasReduceItemSucc_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, reduceItemSucc_);
+        if (hasRaiseLevel_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, raiseLevel_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -127,6 +137,8 @@ namespace com.elvitix.mo.message{
       if (HasIndex) {
         output.WriteInt32(4, Index);
       }
+      if (hasReduceItemSucc_) output.WriteInt32(5, reduceItemSucc_);
+      if (hasRaiseLevel_) output.WriteInt32(6, raiseLevel_);
     }
     
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed builderResult){
@@ -160,6 +172,8 @@ namespace com.elvitix.mo.message{
               output.Index = input.ReadInt32();
               break;
             }
+          case 40: { output.hasReduceItemSucc_ = true; output.reduceItemSucc_ = input.ReadInt32(); break; }
+          case 48: { output.hasRaiseLevel_ = true; output.raiseLevel_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -95,6 +95,10 @@ namespace com.elvitix.mo.message{
     
     #region Lite runtime methods
     private int memoizedSerializedSize = -1;
+    private bool hasDrawEnd_;
+    private int DrawEnd_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int DrawEnd { get { return DrawEnd_; } set { hasDrawEnd_ = true; DrawEnd_ = value; } }
     /// <summary>
     /// The result is cached. The repeated fields are summed element by element.
     /// </summary>
@@ -116,6 +120,7 @@ namespace com.elvitix.mo.message{
         }
         // Counted unconditionally, adding at least 2 bytes.
         size += CodedOutputStream.ComputeTagSize(4) + CodedOutputStream.ComputeRawVarint32Size((uint) Reward.SerializedSize()) + Reward.SerializedSize();
+        if (hasDrawEnd_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, DrawEnd_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -142,6 +147,7 @@ namespace com.elvitix.mo.message{
       output.WriteTag(4, WireFormat.WireType.LengthDelimited);
       output.WriteRawVarint32((uint) Reward.SerializedSize());
       Reward.WriteTo(output);
+      if (hasDrawEnd_) output.WriteInt32(5, DrawEnd_);
     }
     
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed builderResult){
@@ -179,6 +185,7 @@ namespace com.elvitix.mo.message{
               output.Reward = subMessage;
               break;
             }
+          case 40: { output.hasDrawEnd_ = true; output.DrawEnd_ = input.ReadInt32(); break; }
         }
       }
     }

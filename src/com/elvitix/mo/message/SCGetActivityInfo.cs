@@ -169,6 +169,10 @@ public	const	int		 RET_CODE = 8;
 		}
 		
 		
+		private bool hasActivityTaskNum_;
+		private string ActivityTaskNum_ = string.Empty;
+		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+		public string ActivityTaskNum { get { return ActivityTaskNum_; } set { hasActivityTaskNum_ = true; ActivityTaskNum_ = value; } }
 		/// <summary>
 		/// Only fields whose has-flag is set count toward the size, so a field set to 0 is still
 		/// written while an unset one is skipped.
@@ -202,6 +206,7 @@ public	const	int		 RET_CODE = 8;
 				if (HasRetCode) {
 					size += CodedOutputStream.ComputeInt32Size(8, RetCode);
 				}
+				if (hasActivityTaskNum_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(9, ActivityTaskNum_);
 				memoizedSerializedSize = size;
 				return size;
 		}
@@ -235,6 +240,7 @@ public	const	int		 RET_CODE = 8;
 			if (HasRetCode) {
 				output.WriteInt32(8, RetCode);
 			}
+			if (hasActivityTaskNum_) output.WriteString(9, ActivityTaskNum_);
 		}
 		
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
@@ -280,6 +286,7 @@ public	const	int		 RET_CODE = 8;
 			            _packet.RetCode = input.ReadInt32();
 			            break;
 			        }
+			    	case 74: { _packet.hasActivityTaskNum_ = true; _packet.ActivityTaskNum_ = input.ReadString(); break; }
 				   }
 			 }
 		}

@@ -79,6 +79,10 @@ namespace com.elvitix.mo.message {
     #endregion
     #endregion
     #region Protocol buffer distributed methods
+    private bool hasCanGetWeeklyReward_;
+    private int canGetWeeklyReward_;
+    /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
+    public int canGetWeeklyReward { get { return canGetWeeklyReward_; } set { hasCanGetWeeklyReward_ = true; canGetWeeklyReward_ = value; } }
     /// <summary>
     /// Each reward costs one tag byte, a varint length prefix and its body. For example, a 10-byte
     /// record adds 1 + 1 + 10 = 12 bytes, and a 200-byte record adds 1 + 2 + 200 = 203.
@@ -97,6 +101,7 @@ namespace com.elvitix.mo.message {
             CodedOutputStream.ComputeRawVarint32Size((uint) h) + h;
       }
       {
+        if (hasCanGetWeeklyReward_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, canGetWeeklyReward_);
         _serialized = size;
       }
       return size;
@@ -116,6 +121,7 @@ namespace com.elvitix.mo.message {
           element.WriteTo(output);
         }
       }
+      if (hasCanGetWeeklyReward_) output.WriteInt32(3, canGetWeeklyReward_);
     }
     public override PacketDistributed MergeFrom(
         CodedInputStream input,
@@ -143,6 +149,7 @@ namespace com.elvitix.mo.message {
             _ret.AddReward(_2);
             break;
           }
+          case 24: { _ret.hasCanGetWeeklyReward_ = true; _ret.canGetWeeklyReward_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -74,6 +74,10 @@ namespace com.elvitix.mo.message {
     /// </summary>
     private int memoizedSerializedSize = -1;
     
+    private bool hasIsProduceMoney_;
+    private int isProduceMoney_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public bool isProduceMoney { get { return isProduceMoney_ != 0; } set { hasIsProduceMoney_ = true; isProduceMoney_ = (value ? 1 : 0); } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) {
@@ -91,6 +95,7 @@ namespace com.elvitix.mo.message {
           int msgSize = Product.SerializedSize();
           size += pb::CodedOutputStream.ComputeTagSize(3) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
         }
+        if (hasIsProduceMoney_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, isProduceMoney_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -107,6 +112,7 @@ namespace com.elvitix.mo.message {
       output.WriteTag(3, pb::WireFormat.WireType.LengthDelimited);
       output.WriteRawVarint32((uint) Product.SerializedSize());
       Product.WriteTo(output);
+      if (hasIsProduceMoney_) output.WriteInt32(4, isProduceMoney_);
     }
     #region MessageStreaming Methods
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -133,6 +139,7 @@ namespace com.elvitix.mo.message {
             result.Product = subBuilder;
             break;
           }
+          case 32: { result.hasIsProduceMoney_ = true; result.isProduceMoney_ = input.ReadInt32(); break; }
         }
       }
       

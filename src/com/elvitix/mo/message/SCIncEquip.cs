@@ -123,6 +123,10 @@ namespace com.elvitix.mo.message{
     /// </summary>
     private int memoizedSerializedSize = -1;
 
+    private bool hasNotUpHero_;
+    private int notUpHero_;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public int notUpHero { get { return notUpHero_; } set { hasNotUpHero_ = true; notUpHero_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -155,6 +159,7 @@ namespace com.elvitix.mo.message{
         if (HasIncResult) {
           size += pb::CodedOutputStream.ComputeInt32Size(6, IncResult);
         }
+        if (hasNotUpHero_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, notUpHero_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -187,6 +192,7 @@ namespace com.elvitix.mo.message{
       if (HasIncResult) {
         output.WriteInt32(6, IncResult);
       }
+      if (hasNotUpHero_) output.WriteInt32(7, notUpHero_);
     }
     /// <summary>
     /// Fills the passed instance, which must be an SCIncEquip or the cast throws. Repeated fields
@@ -238,6 +244,7 @@ namespace com.elvitix.mo.message{
             thisMessage.IncResult = input.ReadInt32();
             break;
           }
+          case 56: { thisMessage.hasNotUpHero_ = true; thisMessage.notUpHero_ = input.ReadInt32(); break; }
         }
       }
     }

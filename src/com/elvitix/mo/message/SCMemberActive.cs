@@ -78,6 +78,10 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		}
 		
 		
+		private bool hasIsSendSelf_;
+		private int isSendSelf_;
+		/// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+		public bool isSendSelf { get { return isSendSelf_ != 0; } set { hasIsSendSelf_ = true; isSendSelf_ = (value ? 1 : 0); } }
 		public override int SerializedSize() {
 				  int size = memoizedSerializedSize;
 				  if (size != -1) return size;
@@ -95,6 +99,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 				if (HasActivityExper) {
 					size += CodedOutputStream.ComputeInt32Size(3, ActivityExper);
 				}
+				if (hasIsSendSelf_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, isSendSelf_);
 				memoizedSerializedSize = size;
 				return size;
 		}
@@ -113,6 +118,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 			if (HasActivityExper) {
 				output.WriteInt32(3, ActivityExper);
 			}
+			if (hasIsSendSelf_) output.WriteInt32(4, isSendSelf_);
 		}
 		
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
@@ -139,6 +145,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 			            _packet.ActivityExper = input.ReadInt32();
 			            break;
 			        }
+			    	case 32: { _packet.hasIsSendSelf_ = true; _packet.isSendSelf_ = input.ReadInt32(); break; }
 				   }
 			 }
 		}

@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message
     {
         get { return hasDispatchInfo;}
     }
+        public DispatchInfo timeout { get { return DispatchInfo; } set { DispatchInfo = value; } }
         public DispatchInfo DispatchInfo
         {
             get { return dispatchInfo_;}

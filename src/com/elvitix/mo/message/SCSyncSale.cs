@@ -65,6 +65,10 @@ namespace com.elvitix.mo.message {
       flag_ = value;
     }
     
+    private bool hasSyncSaleRewardCount_;
+    private int SyncSaleRewardCount_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public int SyncSaleRewardCount { get { return SyncSaleRewardCount_; } set { hasSyncSaleRewardCount_ = true; SyncSaleRewardCount_ = value; } }
     /// <summary>
     /// The result is cached after the first call. A size computed before a later setter call stays
     /// in use.
@@ -85,6 +89,7 @@ namespace com.elvitix.mo.message {
       if (HasFlag) {
         size += pb::CodedOutputStream.ComputeInt32Size(3, Flag);
       }
+      if (hasSyncSaleRewardCount_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, SyncSaleRewardCount_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -105,6 +110,7 @@ namespace com.elvitix.mo.message {
       if (HasFlag) {
         output.WriteInt32(3, Flag);
       }
+      if (hasSyncSaleRewardCount_) output.WriteInt32(4, SyncSaleRewardCount_);
     }
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed other) {
@@ -136,6 +142,7 @@ namespace com.elvitix.mo.message {
             result.Flag = input.ReadInt32();
             break;
           }
+          case 32: { result.hasSyncSaleRewardCount_ = true; result.SyncSaleRewardCount_ = input.ReadInt32(); break; }
         }
       }
     }

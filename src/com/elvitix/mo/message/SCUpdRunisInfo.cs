@@ -70,6 +70,10 @@ namespace com.elvitix.mo.message {
     /// Memoized after the first call. Later setters do not change the cached size.
     /// </summary>
     private int memoizedSerializedSize = -1;
+    private bool hasNotShow_;
+    private int notShow_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public bool notShow { get { return notShow_ != 0; } set { hasNotShow_ = true; notShow_ = (value ? 1 : 0); } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
@@ -91,6 +95,7 @@ namespace com.elvitix.mo.message {
       size += pb::CodedOutputStream.ComputeTagSize(3) +
           pb::CodedOutputStream.ComputeRawVarint32Size((uint) sizeRunisInfo) +
           sizeRunisInfo;
+      if (hasNotShow_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, notShow_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -106,6 +111,7 @@ namespace com.elvitix.mo.message {
       output.WriteTag(3, pb::WireFormat.WireType.LengthDelimited);
       output.WriteRawVarint32((uint) RunisInfo.SerializedSize());
       RunisInfo.WriteTo(output);
+      if (hasNotShow_) output.WriteInt32(4, notShow_);
     }
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -132,6 +138,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.RunisInfo = subBuilder;
             break;
           }
+          case 32: { resultDistributed.hasNotShow_ = true; resultDistributed.notShow_ = input.ReadInt32(); break; }
         }
       }
     }

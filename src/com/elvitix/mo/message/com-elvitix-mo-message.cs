@@ -840,8 +840,14 @@ namespace com.elvitix.mo.message {
       if (hasStrongerRank) {
         output.WriteInt32(3, StrongerRank);
       }
+      if (hasArenaID_) output.WriteInt32(4, arenaID_);
     }
     
+    private bool hasArenaID_;
+    private int arenaID_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public int arenaID { get { return arenaID_; } set { hasArenaID_ = true; arenaID_ = value; } }
+    public bool have_arenaID { get { return hasArenaID_; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -858,6 +864,7 @@ namespace com.elvitix.mo.message {
       if (hasStrongerRank) {
         size += pb::CodedOutputStream.ComputeInt32Size(3, StrongerRank);
       }
+      if (hasArenaID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, arenaID_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -883,6 +890,7 @@ namespace com.elvitix.mo.message {
             output.StrongerRank = input.ReadInt32();
             break;
           }
+          case 32: { output.hasArenaID_ = true; output.arenaID_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -346,6 +346,10 @@ namespace com.elvitix.mo.message {
       name_ = value;
     }
     
+    private bool hasItems_;
+    private string items_ = string.Empty;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public string items { get { return items_; } set { hasItems_ = true; items_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -362,6 +366,7 @@ namespace com.elvitix.mo.message {
         // count.
         size += pb::CodedOutputStream.ComputeStringSize(3, Name);
       }
+      if (hasItems_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(4, items_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -377,6 +382,7 @@ namespace com.elvitix.mo.message {
       if (HasName) {
         output.WriteString(3, Name);
       }
+      if (hasItems_) output.WriteString(4, items_);
     }
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -400,6 +406,7 @@ namespace com.elvitix.mo.message {
             result.Name = input.ReadString();
             break;
           }
+          case 34: { result.hasItems_ = true; result.items_ = input.ReadString(); break; }
         }
       }
     }
@@ -852,6 +859,14 @@ namespace com.elvitix.mo.message {
       signUp_ = value;
     }
     
+    private bool hasOtc_;
+    private string otc_ = string.Empty;
+    /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
+    public string otc { get { return otc_; } set { hasOtc_ = true; otc_ = value; } }
+    private bool hasࣅ_;
+    private string ࣅ_ = string.Empty;
+    /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
+    public string ࣅ { get { return ࣅ_; } set { hasࣅ_ = true; ࣅ_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -892,6 +907,8 @@ namespace com.elvitix.mo.message {
       if (HasSignUp) {
         size += pb::CodedOutputStream.ComputeStringSize(11, SignUp);
       }
+      if (hasOtc_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(12, otc_);
+      if (hasࣅ_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(13, ࣅ_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -931,6 +948,8 @@ namespace com.elvitix.mo.message {
       if (HasSignUp) {
         output.WriteString(11, SignUp);
       }
+      if (hasOtc_) output.WriteString(12, otc_);
+      if (hasࣅ_) output.WriteString(13, ࣅ_);
     }
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -987,6 +1006,8 @@ namespace com.elvitix.mo.message {
             result.SignUp = input.ReadString();
             break;
           }
+          case 98: { result.hasOtc_ = true; result.otc_ = input.ReadString(); break; }
+          case 106: { result.hasࣅ_ = true; result.ࣅ_ = input.ReadString(); break; }
         }
       }
     }

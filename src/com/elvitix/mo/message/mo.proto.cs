@@ -1058,6 +1058,7 @@ namespace com.elvitix.mo.message {
     public bool HasCanAddAtkTime {
       get { return hasCanAddAtkTime; }
     }
+    public long ࡹ { get { return CanAddAtkTime; } set { CanAddAtkTime = value; } }
     public long CanAddAtkTime {
       get { return canAddAtkTime_; }
       set { SetCanAddAtkTime(value); }
