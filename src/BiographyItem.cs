@@ -25,6 +25,9 @@ public class BiographyItem : MonoBehaviour
     /// curIndex is not None, so every step chain must finish by setting None, as EventRespondLatter
     /// does, or the map stays blocked.
     /// </summary>
+    public BiographyManager.State state { get { return index; } set { index = value; } }
+    public BiographyManager.State m_state { get { return index; } set { index = value; } }
+
     public BiographyManager.State index
     {
         get { return m_index; }

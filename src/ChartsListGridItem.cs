@@ -7,6 +7,9 @@ public class ChartsListGridItem : GridItem
     public UILabel ordName;
 
     private TableCharts m_chartsData;
+    public TableCharts m_stCharts { get { return ChartsData; } }
+    public UILabel playerNameLabel { get { return ordName; } }
+
     public TableCharts ChartsData
     {
         get { return m_chartsData; }

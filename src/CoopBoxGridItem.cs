@@ -11,6 +11,8 @@ public class CoopBoxGridItem : GridItem {
 	public UISprite sprite ;
 	public UISprite bg ;
 
+	public GangMember mGangMember { get { return memberInfo; } }
+
 	public GangMember memberInfo
 	{
 		get {return member;}

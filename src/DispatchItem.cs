@@ -6,6 +6,8 @@ using com.elvitix.mo.message;
 using ElviTix.TableUtility;
 
 public class DispatchItem : GridItem {
+	public DispatchMissionInfo DispatchMissionInfo { get { return disMisInfo; } set { disMisInfo = value; } }
+
 	public DispatchMissionInfo disMisInfo {
 		get {return dis_misInfo;}
 		set { this.dis_misInfo = value; }

@@ -35,6 +35,10 @@ public class EquipLvUp : MonoBehaviour
     public int coinCost;
     [System.NonSerialized]
     public int lvUpTimes;
+    // The cost of the levels bought under the names the upgrade window uses.
+    public BagData.Item[] mStuff { get { return lvUpUseStuff; } }
+    public int mCost { get { return coinCost; } }
+    public int mMaxLvUpCount { get { return lvUpTimes; } }
 
     UpGradeWindow window;
     BagData.Item curEquip;

@@ -161,6 +161,8 @@ public class HeroListItem : AutoBindMono
         return 0;
     }
 
+    public ActorData cActor { get { return m_Actor; } set { m_Actor = value; } }
+
     public ActorData m_Actor
     {
         get

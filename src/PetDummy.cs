@@ -102,6 +102,8 @@ public class PetDummy : ActorDummy
     private bool m_isInSlashing;
     private Vector3 m_inSlashingScale = Vector3.one;
 
+    public PetData petData { get { return attr; } set { attr = value; } }
+
     public new PetData attr
     {
         get

@@ -59,6 +59,9 @@ public class PetManager
 	public PetDummy HeroPetInfo { get { return heroPetDummy; } }
 	public PetDummy comPet { get { return heroPetDummy; } }
 	public PetDummy ࡱ { get { return heroPetDummy; } }
+	public PetDummy hero { get { return heroPetDummy; } }
+	public PetDummy ItemPetPlayer { get { return heroPetDummy; } }
+	public PetDummy ItemPetEnemy { get { return bossPetDummy; } }
 	public PetDummy m_pPvEArenaEnemyPetDummy { get { return bossPetDummy; } }
 	public PetDummy mainMonsterPet { get { return bossPetDummy; } }
 	public PetDummy enemyPetDummy { get { return bossPetDummy; } }

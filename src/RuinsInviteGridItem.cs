@@ -5,6 +5,8 @@ using ElviTix.Sociaty;
 public class RuinsInviteGridItem : GridItem 
 {
 	private GangMember _member;
+    public GangMember mGangMember { get { return member; } }
+
     public GangMember member
 	{
 		get{return _member;}

@@ -85,6 +85,10 @@ public class UpgradeCompose : MonoBehaviour
         }
     }
 
+    // The materials (with their empty slots) and the coin cost under the names callers use.
+    public BagData.Item[] mStuff { get { return m_Stuffs; } }
+    public int mCoin { get { return m_UseGold; } }
+
     public BagData.Item[] upItems
     {
         get { return m_UpStuffs; }
