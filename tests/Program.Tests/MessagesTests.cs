@@ -114,4 +114,24 @@ public class MessagesTests
 
         Assert.Throws<InvalidProtocolBufferException>(() => packet.ParseFrom(bytes.Take(bytes.Length - 3).ToArray()));
     }
+
+    [Fact]
+    public void FieldsAddedForTheHandlersGoToBytesAndBack()
+    {
+        var member = new MemberInfo();
+        member.Pid = 7;
+        member.gangId = 301;
+        member.donateTime = 1700000000123L;
+        var info = new SCGangBattleInfo();
+        info.Fight = 5;
+        info.Canhit = info.Hitted = info.Contribution = info.Rank = info.GangContri = 1;
+        info.leftGangWinTimes = 3;
+        info.iBattleNum = 2;
+
+        var gotMember = (MemberInfo)PacketDistributed.CreatePacket(MessageID.MemberInfo).ParseFrom(member.ToByteArray());
+        var gotInfo = (SCGangBattleInfo)PacketDistributed.CreatePacket(MessageID.SCGangBattleInfo).ParseFrom(info.ToByteArray());
+
+        Assert.Equal(new object[] { 7, true, 301, 1700000000123L, false }, new object[] { gotMember.Pid, gotMember.hasGangId, gotMember.gangId, gotMember.donateTime, gotMember.hasRealMember });
+        Assert.Equal(new[] { 5, 3, 2, 0 }, new[] { gotInfo.Fight, gotInfo.leftGangWinTimes, gotInfo.iBattleNum, gotInfo.rightGangWinTimes });
+    }
 }

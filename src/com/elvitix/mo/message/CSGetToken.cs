@@ -52,6 +52,10 @@ namespace com.elvitix.mo.message {
     /// </summary>
     private int memoizedSerializedSize = -1;
     
+    private bool hasReason_;
+    private int reason_;
+    /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
+    public int reason { get { return reason_; } set { hasReason_ = true; reason_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) {
@@ -67,6 +71,7 @@ namespace com.elvitix.mo.message {
         if (HasReconnect) {
           size += pb::CodedOutputStream.ComputeInt32Size(2, Reconnect);
         }
+        if (hasReason_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, reason_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -79,6 +84,7 @@ namespace com.elvitix.mo.message {
       if (HasReconnect) {
         output.WriteInt32(2, Reconnect);
       }
+      if (hasReason_) output.WriteInt32(3, reason_);
     }
     #region MessageStreaming Methods
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -97,6 +103,7 @@ namespace com.elvitix.mo.message {
             result.Reconnect = input.ReadInt32();
             break;
           }
+          case 24: { result.hasReason_ = true; result.reason_ = input.ReadInt32(); break; }
         }
       }
       

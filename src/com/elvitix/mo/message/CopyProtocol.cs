@@ -261,6 +261,10 @@ namespace com.elvitix.mo.message {
     #endregion
     
     #region PacketDistributed methods
+    private bool hasM_CopyDifficulty_;
+    private int m_CopyDifficulty_;
+    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+    public int m_CopyDifficulty { get { return m_CopyDifficulty_; } set { hasM_CopyDifficulty_ = true; m_CopyDifficulty_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -278,6 +282,7 @@ namespace com.elvitix.mo.message {
         if (HasRefresh) {
           size += CodedOutputStream.ComputeInt32Size(4, Refresh);
         }
+        if (hasM_CopyDifficulty_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, m_CopyDifficulty_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -296,6 +301,7 @@ namespace com.elvitix.mo.message {
       if (HasRefresh) {
         output.WriteInt32(4, Refresh);
       }
+      if (hasM_CopyDifficulty_) output.WriteInt32(5, m_CopyDifficulty_);
     }
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed data) {
       CopyInfo builder = (CopyInfo)(object)data;
@@ -312,6 +318,7 @@ namespace com.elvitix.mo.message {
 				break;}
           case       32: { builder.Refresh = input.ReadInt32(); 
 				break;}
+          case 40: { builder.hasM_CopyDifficulty_ = true; builder.m_CopyDifficulty_ = input.ReadInt32(); break; }
         } //switch end
       } //while end
     

@@ -143,6 +143,10 @@ namespace com.elvitix.mo.message
             
       #endregion
 
+      private bool hasIsWhole_;
+      private int IsWhole_;
+      /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
+      public bool IsWhole { get { return IsWhole_ != 0; } set { hasIsWhole_ = true; IsWhole_ = (value ? 1 : 0); } }
       /// <summary>
       /// Nested messages add tag + varint length + body. For example, a 5-byte body under field 2
       /// adds 1 + 1 + 5 = 7 bytes.
@@ -171,6 +175,7 @@ namespace com.elvitix.mo.message
           int msgSize = EquipmentInfo.SerializedSize();
           size += pb::CodedOutputStream.ComputeTagSize(4) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
         }
+        if (hasIsWhole_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, IsWhole_);
         memoizedSerializedSize = size;
         return size;
       }
@@ -198,6 +203,7 @@ namespace com.elvitix.mo.message
           output.WriteRawVarint32((uint) EquipmentInfo.SerializedSize());
           EquipmentInfo.WriteTo(output); 
         }
+        if (hasIsWhole_) output.WriteInt32(5, IsWhole_);
       }
 
       /// <summary>
@@ -237,6 +243,7 @@ namespace com.elvitix.mo.message
               result.EquipmentInfo = mm;
               break;
             }
+            case 40: { result.hasIsWhole_ = true; result.IsWhole_ = input.ReadInt32(); break; }
           }
         }
       }

@@ -61,6 +61,10 @@ namespace com.elvitix.mo.message {
     /// -1 is the sentinel for "not computed". Once set, it is never recomputed for this instance.
     /// </summary>
     private int serializedSize = -1;
+    private bool hasIOurGangId_;
+    private int iOurGangId_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public int iOurGangId { get { return iOurGangId_; } set { hasIOurGangId_ = true; iOurGangId_ = value; } }
     public override int SerializedSize() {
       int size = serializedSize;
       if (size != -1) return size;
@@ -77,6 +81,7 @@ namespace com.elvitix.mo.message {
       if (hasLEADERVOTING) {
         size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, LEADERVOTING);
       }
+      if (hasIOurGangId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, iOurGangId_);
       serializedSize = size;
       return size;
     }
@@ -91,6 +96,7 @@ namespace com.elvitix.mo.message {
       if (hasLEADERVOTING) {
         output.WriteInt32(3, LEADERVOTING);
       }
+      if (hasIOurGangId_) output.WriteInt32(4, iOurGangId_);
     }
     
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed target) {
@@ -113,6 +119,7 @@ namespace com.elvitix.mo.message {
             message.LEADERVOTING = input.ReadInt32();
             break;
           }
+          case 32: { message.hasIOurGangId_ = true; message.iOurGangId_ = input.ReadInt32(); break; }
         }
       }
     }

@@ -51,6 +51,10 @@ namespace com.elvitix.mo.message {
     }
 
 
+    private bool hasTupo_;
+    private int tupo_;
+    /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
+    public int tupo { get { return tupo_; } set { hasTupo_ = true; tupo_ = value; } }
     /// <summary>
     /// Each present field costs one tag byte plus its varint. For example, EquipIdField = 300 with
     /// field 2 unset gives 1 + 2 = 3 bytes.
@@ -68,6 +72,7 @@ namespace com.elvitix.mo.message {
         // A negative int32 is sign-extended on the wire, so it also takes 10 bytes.
         size += pb::CodedOutputStream.ComputeInt32Size(2, ProtectField);
       }
+      if (hasTupo_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, tupo_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -81,6 +86,7 @@ namespace com.elvitix.mo.message {
       if (HasProtectField) {
         output.WriteInt32(2, ProtectField);
       }
+      if (hasTupo_) output.WriteInt32(3, tupo_);
     }
 
     /// <summary>
@@ -107,6 +113,7 @@ namespace com.elvitix.mo.message {
             packet.ProtectField = input.ReadInt32();
             break;
           }
+          case 24: { packet.hasTupo_ = true; packet.tupo_ = input.ReadInt32(); break; }
         }
       }
     }
@@ -176,6 +183,10 @@ namespace com.elvitix.mo.message {
     }
 
     
+    private bool hasRecastType_;
+    private int recastType_;
+    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+    public int recastType { get { return recastType_; } set { hasRecastType_ = true; recastType_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -196,6 +207,7 @@ namespace com.elvitix.mo.message {
         // The one-byte tag size holds because field number 3 is below 16.
         size += 1 * lockSlotField_.Count;
       }
+      if (hasRecastType_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, recastType_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -213,6 +225,7 @@ namespace com.elvitix.mo.message {
           output.WriteInt32(3, element);
         }
       }
+      if (hasRecastType_) output.WriteInt32(4, recastType_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -237,6 +250,7 @@ namespace com.elvitix.mo.message {
             packet.AddLockSlot(input.ReadInt32());
             break;
           }
+          case 32: { packet.hasRecastType_ = true; packet.recastType_ = input.ReadInt32(); break; }
         }
       }
     }
@@ -526,6 +540,10 @@ namespace com.elvitix.mo.message {
     private int equipProtoID_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
     public int equipProtoID { get { return equipProtoID_; } set { hasEquipProtoID_ = true; equipProtoID_ = value; } }
+    private bool hasEquipGuid_;
+    private int equipGuid_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int equipGuid { get { return equipGuid_; } set { hasEquipGuid_ = true; equipGuid_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -546,6 +564,7 @@ namespace com.elvitix.mo.message {
         size += pb::CodedOutputStream.ComputeInt32Size(4, Action);
       }
       if (hasEquipProtoID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, equipProtoID_);
+      if (hasEquipGuid_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, equipGuid_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -564,6 +583,7 @@ namespace com.elvitix.mo.message {
         output.WriteInt32(4, Action);
       }
       if (hasEquipProtoID_) output.WriteInt32(5, equipProtoID_);
+      if (hasEquipGuid_) output.WriteInt32(6, equipGuid_);
     }
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -592,6 +612,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 40: { packet.hasEquipProtoID_ = true; packet.equipProtoID_ = input.ReadInt32(); break; }
+          case 48: { packet.hasEquipGuid_ = true; packet.equipGuid_ = input.ReadInt32(); break; }
         }
       }
     }

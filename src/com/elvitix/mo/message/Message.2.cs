@@ -558,6 +558,10 @@ namespace com.elvitix.mo.message {
     }
     
     private int memoizedSerializedSize = -1;
+    private bool hasOpenID_;
+    private string openID_ = string.Empty;
+    /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
+    public string openID { get { return openID_; } set { hasOpenID_ = true; openID_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -569,6 +573,7 @@ namespace com.elvitix.mo.message {
       if (HasToken) {
         size += pb::CodedOutputStream.ComputeStringSize(2, Token);
       }
+      if (hasOpenID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(3, openID_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -581,6 +586,7 @@ namespace com.elvitix.mo.message {
       if (HasToken) {
         output.WriteString(2, Token);
       }
+      if (hasOpenID_) output.WriteString(3, openID_);
     }
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed newMsg) {
@@ -600,6 +606,7 @@ namespace com.elvitix.mo.message {
             outMsg.Token = input.ReadString();
             break;
           }
+          case 26: { outMsg.hasOpenID_ = true; outMsg.openID_ = input.ReadString(); break; }
         }
       }
     }

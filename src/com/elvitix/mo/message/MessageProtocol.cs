@@ -110,6 +110,10 @@ namespace com.elvitix.mo.message
             this.orderId_ = value;
         }
 
+        private bool hasType_;
+        private int type_;
+        /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
+        public int type { get { return type_; } set { hasType_ = true; type_ = value; } }
         /// <summary>
         /// The size is computed once and cached. Only fields whose has-flag is set are counted,
         /// which matches what WriteTo emits.
@@ -135,6 +139,7 @@ namespace com.elvitix.mo.message
                 num += CodedOutputStream.ComputeStringSize(3, this.orderId);
             }
             this.memoizedSerializedSize = num;
+            if (hasType_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, type_);
             return num;
         }
 
@@ -158,6 +163,7 @@ namespace com.elvitix.mo.message
             {
                 output.WriteString(3, this.orderId);
             }
+            if (hasType_) output.WriteInt32(4, type_);
         }
 
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
@@ -187,6 +193,7 @@ namespace com.elvitix.mo.message
                     case 26:
                         result.orderId = input.ReadString();
                         break;
+                    case 32: { result.hasType_ = true; result.type_ = input.ReadInt32(); break; }
                 }
             }
         }
