@@ -59,6 +59,12 @@ public class BiographyData:IData {
     //技能红点记录
     public List<int> remainSkillIDs = new List<int>();
     public List<int> mBiographyNewList { get { return remainSkillIDs; } }
+    public List<int> skillUpInfo { get { return remainSkillIDs; } }
+    public OnDataChanged changeUpdate
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
     public List<Biography> BiographyList { get { return mBiographies; } }
     #endregion
     

@@ -121,6 +121,10 @@ using com.elvitix.mo.message;
     }
     public MyInt curCopyID { get { return curDungeonId; } }
     public MyInt dungeonId { get { return curDungeonId; } }
+    public MyInt mDungeonID { get { return curDungeonId; } }
+    public MyInt atimeOrderCenter { get { return curDungeonId; } }
+    public DungeonSchedule mDungeonFB { get { return curDungeon; } }
+    public int mEntryID { get { return selectChapterId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }
     public MyInt m_CopyBattleType { get { return curDungeonId; } }
     public MyInt currInstanceID
@@ -222,6 +226,23 @@ using com.elvitix.mo.message;
     public int currentDungeonsId;
     public int curSceneId;
     public long monsterFBOpenTime;
+    //战斗中掉落与剧情
+    public int itemIndex;
+    public List<ItemInfo> specialItems = new List<ItemInfo>();
+    public bool zfIsOnlyWatchSitcom;
+    public bool needPlayHalftimeSit;
+    public int curAreaID;
+    public int selectLevel;
+    //随机副本的开启与奖励
+    public int copyType;
+    public long endTime;
+    public long ruinsEndTime;
+    public bool mNewOpen;
+    public bool mHasReward;
+    public int mReward;
+    public long mOpenTime;
+    public long mSociatyReward;
+    public bool mNewSociatyOpen;
 
     public List<HeroInfo> heroList
     {

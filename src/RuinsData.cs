@@ -356,6 +356,11 @@ public class RuinsData : IData
         get { return gangID; }
         set { gangID = value; }
     }
+    public MyInt mType
+    {
+        get { return diffLv; }
+        set { diffLv = value; }
+    }
     public int mRuinsLeve
     {
         get { return diffLv; }
