@@ -86,6 +86,9 @@ public class DispatchTaskWindow : WindowActor
 
     public static List<ActorData> MissionHeroInfos = new List<ActorData>();    //任务英雄信息
     public static ActorData[] dragWindowHeros = null;                          //准备派遣英雄信息
+    public static List<ActorData> SelectHeroDict { get { return MissionHeroInfos; } }
+    public static ActorData[] ChildArray { get { return dragWindowHeros; } }
+    public static List<TaskReward> rewardInfo { get { return mAward; } set { mAward = value; } }
 
     public UnityEngine.Object mHeroUnit;                                       // HeroUnit 远程加载OK.
 
