@@ -134,4 +134,77 @@ namespace GameServer
             request.Reply(ret);
         }
     }
+
+    /// <summary>
+    /// A reward being given: each part is applied to the account's state and written in the
+    /// RewardMsg that the client's TaskManager.PutReward reads (items as counts added, negative
+    /// for taken; player attributes as their new values).
+    /// </summary>
+    public class Reward
+    {
+        public RewardMsg Message = Request.New<RewardMsg>(MessageID.RewardMsg);
+        private Account account;
+
+        public Reward(Account account)
+        {
+            this.account = account;
+        }
+
+        public static ItemInfo Info(int itemId, int count)
+        {
+            ItemInfo info = Request.New<ItemInfo>(MessageID.ItemInfo);
+            info.ItemID = itemId;
+            info.ItemNum = count;
+            return info;
+        }
+
+        public void Item(int itemId, int count)
+        {
+            if (itemId <= 0 || count == 0 || !this.account.Give(itemId, count))
+            {
+                return;
+            }
+            this.Message.AddItemList(Info(itemId, count));
+        }
+
+        public void Currency(PlayerAttType type, long amount)
+        {
+            if (amount == 0)
+            {
+                return;
+            }
+            this.account.Currencies[(int)type] = this.account.Currency((int)type) + amount;
+            this.Att(type);
+        }
+
+        /// <summary>
+        /// Writes the attribute's value as the account holds it now.
+        /// </summary>
+        public void Att(PlayerAttType type)
+        {
+            this.Message.AddPlayerAttArray(Server.PlayerAttribute(this.account, (int)type));
+        }
+
+        /// <summary>
+        /// Player experience; each LevelUp row (by level) whose required experience is reached
+        /// raises the level.
+        /// </summary>
+        public void Exp(int amount)
+        {
+            if (amount <= 0)
+            {
+                return;
+            }
+            Player player = this.account.Player;
+            player.Exp += amount;
+            ElviTix.TableUtility.LevelUp row;
+            while ((row = Tables.Get<ElviTix.TableUtility.LevelUp>(player.Level)) != null && row.RequiredExp > 0 && player.Exp >= row.RequiredExp)
+            {
+                player.Exp -= row.RequiredExp;
+                player.Level++;
+            }
+            this.Att(PlayerAttType.player_exp);
+            this.Att(PlayerAttType.player_lv);
+        }
+    }
 }

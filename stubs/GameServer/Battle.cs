@@ -1,0 +1,188 @@
+// Stand-in for the game's server: battles in copies. Entering a copy (CSEnterCopy) hands out its
+// monster groups from the client's DungeonSchedule and MonsterGroup tables and takes its energy;
+// the result (CSCopyPayoff) keeps the copy's best rating, gives the rewards of a win and opens the
+// next copy; CSGetCopyInfo tells a chapter's copies as the account holds them.
+namespace GameServer
+{
+    using System.Collections.Generic;
+    using com.elvitix.mo.message;
+    using ElviTix.TableUtility;
+
+    public partial class Server
+    {
+        /// <summary>
+        /// Result codes from the client's message table: a refused request (no such copy, nothing
+        /// to take, already taken), too few items, too little energy (the sweep opens the store).
+        /// </summary>
+        public const int Refused = 5002;
+        public const int NotEnoughItems = 5057;
+        public const int NotEnoughEnergy = 5063;
+        /// <summary>
+        /// The copy ratings of GGameLogic: not played, failed, one to three stars.
+        /// </summary>
+        private const int NotPlayed = 1;
+        private const int Failed = 2;
+        private const int OneStar = 3;
+
+        /// <summary>
+        /// A copy is open once the account has a record of it, or when no copy names it as next
+        /// (the first copy of a chain).
+        /// </summary>
+        private static bool Opened(Account account, int copyId)
+        {
+            if (account.Copies.ContainsKey(copyId))
+            {
+                return true;
+            }
+            foreach (TableBase row in Tables.All<DungeonSchedule>().Values)
+            {
+                if (((DungeonSchedule)row).nextCopy == copyId)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        [Handles(MessageID.CSEnterCopy)]
+        private void EnterCopy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSEnterCopy asked = request.Message<CSEnterCopy>();
+            SCEnterCopyRet ret = Request.New<SCEnterCopyRet>(MessageID.SCEnterCopyRet);
+            Account account = request.Account;
+            DungeonSchedule copy = Tables.Get<DungeonSchedule>(asked.Copyid);
+            if (copy == null || !Opened(account, asked.Copyid) || (copy.timesPerDay > 0 && account.Copy(asked.Copyid).TimesToday >= copy.timesPerDay))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            foreach (int heroId in asked.HerolistList)
+            {
+                if (!account.Heroes.ContainsKey(heroId))
+                {
+                    ret.RetCode = Refused;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            if (!account.Pay((int)PlayerAttType.player_energy, copy.energy))
+            {
+                ret.RetCode = NotEnoughEnergy;
+                request.Reply(ret);
+                return;
+            }
+            account.Copy(asked.Copyid);
+            foreach (int groupId in copy.monsterGroups)
+            {
+                MonsterGroup group = Tables.Get<MonsterGroup>(groupId);
+                if (group == null)
+                {
+                    continue;
+                }
+                CopyMonsterGroup monsters = Request.New<CopyMonsterGroup>(MessageID.CopyMonsterGroup);
+                monsters.SetMonsterAI(group.ࠈ);
+                foreach (int monsterId in group.MonsterIds)
+                {
+                    if (monsterId == 0)
+                    {
+                        break;
+                    }
+                    CopyMonsterInfo monster = Request.New<CopyMonsterInfo>(MessageID.CopyMonsterInfo);
+                    monster.MonsterID = monsterId;
+                    monsters.AddMonsterList(monster);
+                }
+                ret.AddMonsterGroupList(monsters);
+            }
+            ret.AddPlayerAttArray(PlayerAttribute(account, (int)PlayerAttType.player_energy));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSCopyPayoff)]
+        private void CopyPayoff(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCopyPayoff asked = request.Message<CSCopyPayoff>();
+            SCCopyPayoffRet ret = Request.New<SCCopyPayoffRet>(MessageID.SCCopyPayoffRet);
+            Account account = request.Account;
+            DungeonSchedule table = Tables.Get<DungeonSchedule>(asked.Copyid);
+            if (table == null || !account.Copies.ContainsKey(asked.Copyid))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Copy copy = account.Copy(asked.Copyid);
+            Reward reward = new Reward(account);
+            if (asked.Result >= OneStar)
+            {
+                copy.TimesToday++;
+                copy.Star = System.Math.Max(copy.Star, System.Math.Min(asked.Result, OneStar + 2));
+                reward.Exp(table.GainPlayerExp);
+                long gold = 0;
+                foreach (int groupId in table.monsterGroups)
+                {
+                    MonsterGroup group = Tables.Get<MonsterGroup>(groupId);
+                    gold += group == null ? 0 : group.Gold;
+                }
+                reward.Currency(PlayerAttType.player_coin, gold);
+                for (int i = 0; i < table.rewardIds.Length && i < table.rewardNumbers.Length; i++)
+                {
+                    reward.Item(table.rewardIds[i], table.rewardNumbers[i]);
+                }
+                if (table.nextCopy != 0 && !account.Copies.ContainsKey(table.nextCopy))
+                {
+                    account.Copy(table.nextCopy);
+                    ret.AddUnlockCopyList(table.nextCopy);
+                }
+            }
+            else if (copy.Star == NotPlayed)
+            {
+                copy.Star = Failed;
+            }
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetCopyInfo)]
+        private void GetCopyInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetCopyInfo asked = request.Message<CSGetCopyInfo>();
+            SCGetCopyInfoRet ret = Request.New<SCGetCopyInfoRet>(MessageID.SCGetCopyInfoRet);
+            foreach (TableBase row in Tables.All<DungeonSchedule>().Values)
+            {
+                if (((DungeonSchedule)row).chapterId != asked.Charptedid || !Opened(request.Account, row.DropID))
+                {
+                    continue;
+                }
+                ret.AddCopyInfoList(CopyState(request.Account, row.DropID));
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        private static CopyInfo CopyState(Account account, int copyId)
+        {
+            Copy copy;
+            account.Copies.TryGetValue(copyId, out copy);
+            CopyInfo info = Request.New<CopyInfo>(MessageID.CopyInfo);
+            info.CopyID = copyId;
+            info.State = copy == null ? NotPlayed : copy.Star;
+            info.ChgNum = copy == null ? 0 : copy.TimesToday;
+            return info;
+        }
+    }
+}

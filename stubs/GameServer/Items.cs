@@ -1,0 +1,507 @@
+// Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
+// LevelUp table), hero advance (CSCompose by the Compose table), using an item (its ItemBase
+// function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
+// (the ArtifactLevelUp table), and saving and reading lineups.
+namespace GameServer
+{
+    using System.Collections.Generic;
+    using com.elvitix.mo.message;
+    using ElviTix.TableUtility;
+
+    public partial class Server
+    {
+        /// <summary>
+        /// Hero level up pays item 501 (the client's soul jade); its cap is ConstDefinition 26.
+        /// </summary>
+        private const int SoulJade = 501;
+
+        private static HeroAtt HeroAtts(Hero hero)
+        {
+            HeroAtt atts = Request.New<HeroAtt>(MessageID.HeroAtt);
+            atts.HeroID = hero.Id;
+            atts.AddAttArray(Att((int)HeroAttType.hero_lv, hero.Level));
+            atts.AddAttArray(Att((int)HeroAttType.hero_exp, hero.Exp));
+            atts.AddAttArray(Att((int)HeroAttType.hero_star, hero.Star));
+            return atts;
+        }
+
+        public static HeroInfo HeroMessage(Hero hero)
+        {
+            HeroInfo info = Request.New<HeroInfo>(MessageID.HeroInfo);
+            info.HeroId = hero.Id;
+            info.HeroLevel = hero.Level;
+            info.Exp = hero.Exp;
+            info.Star = hero.Star;
+            return info;
+        }
+
+        public static EquipmentInfo EquipMessage(Equip equip)
+        {
+            EquipmentInfo info = Request.New<EquipmentInfo>(MessageID.EquipmentInfo);
+            info.Id = equip.Uid;
+            info.EquipID = equip.EquipId;
+            info.Level = equip.Level;
+            info.EnchantLV = equip.Enchant;
+            info.HeroID = equip.HeroId;
+            info.Gem = string.Join(",", equip.Gems);
+            return info;
+        }
+
+        [Handles(MessageID.CSHeroLevelup)]
+        private void HeroLevelup(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSHeroLevelup asked = request.Message<CSHeroLevelup>();
+            SCHeroLevelup ret = Request.New<SCHeroLevelup>(MessageID.SCHeroLevelup);
+            Hero hero;
+            int cap = Tables.Const(26);
+            if (!request.Account.Heroes.TryGetValue(asked.HeroID, out hero) || (cap > 0 && hero.Level >= cap))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            LevelUp row = Tables.Get<LevelUp>(hero.Level);
+            if (!request.Account.Give(SoulJade, row == null ? 0 : -row.ptu))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            hero.Level++;
+            ret.SetHeroAtt(HeroAtts(hero));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Hero advance and unlock: the Compose row whose first material is the asked item (or
+        /// whose id it is). An owned hero pays the step of its star and rises one star; a hero not
+        /// owned pays every step up to its HeroBase start star and joins with that star.
+        /// </summary>
+        [Handles(MessageID.CSCompose)]
+        private void Compose(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCompose asked = request.Message<CSCompose>();
+            SCComposeRet ret = Request.New<SCComposeRet>(MessageID.SCComposeRet);
+            Account account = request.Account;
+            Compose compose = Tables.Get<Compose>(asked.ItemID);
+            foreach (TableBase row in Tables.All<Compose>().Values)
+            {
+                if (compose == null && ((Compose)row).ࡏ == asked.ItemID && ((Compose)row).pmq == 1)
+                {
+                    compose = (Compose)row;
+                }
+            }
+            if (compose == null || compose.pmq != 1)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Hero hero;
+            account.Heroes.TryGetValue(compose.ࡸ, out hero);
+            HeroBase heroBase = Tables.Get<HeroBase>(compose.ࡸ);
+            int last = hero != null ? hero.Star : (heroBase == null ? 0 : heroBase.prs - 1);
+            int first = hero != null ? last : 0;
+            if (last < 0 || last >= compose.ࡾ.Length)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            int[] items = { compose.ࡏ, compose.pmo, compose.ࡹ, compose.ࡥ };
+            int[][] counts = { compose.ࡌ, compose.pmp, compose.ࢋ, compose.ࡧ };
+            int[] need = new int[4];
+            long coin = 0;
+            for (int step = first; step <= last; step++)
+            {
+                coin += compose.ࡾ[step];
+                for (int i = 0; i < 4; i++)
+                {
+                    need[i] += step < counts[i].Length ? counts[i][step] : 0;
+                }
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                if (need[i] > 0 && account.Count(items[i]) < need[i])
+                {
+                    ret.RetCode = NotEnoughItems;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            if (!account.Pay((int)PlayerAttType.player_coin, coin))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                account.Give(items[i], -need[i]);
+            }
+            if (hero == null)
+            {
+                hero = new Hero();
+                hero.Id = compose.ࡸ;
+                hero.Star = last;
+                account.Heroes[hero.Id] = hero;
+            }
+            hero.Star++;
+            RewardHero reward = Request.New<RewardHero>(MessageID.RewardHero);
+            reward.HeroID = hero.Id;
+            reward.HeroInfo = HeroMessage(hero);
+            reward.AddPlayerAttArray(PlayerAttribute(account, (int)PlayerAttType.player_coin));
+            ret.Hero = reward;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Uses items by their ItemBase function (value 10: function, amount a use): coins,
+        /// diamonds or energy for the player, experience for the target hero. Packages are not
+        /// opened here: the tables name no content for them.
+        /// </summary>
+        [Handles(MessageID.CSUseItem)]
+        private void UseItem(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSUseItem asked = request.Message<CSUseItem>();
+            SCUseItemRet ret = Request.New<SCUseItemRet>(MessageID.SCUseItemRet);
+            Account account = request.Account;
+            int itemId = asked.Item.ItemID;
+            int count = asked.Item.ItemNum;
+            ItemBase item = Tables.Get<ItemBase>(itemId);
+            int function = item == null ? 0 : item.m_FuncParams[0];
+            long amount = item == null ? 0 : (long)item.m_FuncParams[1] * count;
+            Hero hero;
+            account.Heroes.TryGetValue(asked.TargetID, out hero);
+            bool usable = function == (int)GameDefines.ItemFunction.raise_coin || function == (int)GameDefines.ItemFunction.raise_diamond
+                || function == (int)GameDefines.ItemFunction.raise_energy || (function == (int)GameDefines.ItemFunction.raise_hero_exp && hero != null);
+            if (count <= 0 || !usable)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Give(itemId, -count))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            switch ((GameDefines.ItemFunction)function)
+            {
+                case GameDefines.ItemFunction.raise_coin:
+                    reward.Currency(PlayerAttType.player_coin, amount);
+                    break;
+                case GameDefines.ItemFunction.raise_diamond:
+                    reward.Currency(PlayerAttType.player_diamond, amount);
+                    break;
+                case GameDefines.ItemFunction.raise_energy:
+                    reward.Currency(PlayerAttType.player_energy, amount);
+                    break;
+                default:
+                    hero.Exp += (int)amount;
+                    reward.Message.AddHeroAttArray(HeroAtts(hero));
+                    break;
+            }
+            ret.UsedItem = Reward.Info(itemId, count);
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Breaks up a piece of equipment that no hero wears: it leaves the bag and half the coins
+        /// spent enhancing it come back, with its level in coins for the piece itself.
+        /// </summary>
+        [Handles(MessageID.CSDecompose)]
+        private void Decompose(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSDecompose asked = request.Message<CSDecompose>();
+            SCDecomposeRet ret = Request.New<SCDecomposeRet>(MessageID.SCDecomposeRet);
+            Account account = request.Account;
+            Equip equip;
+            if (asked.EquipID == null || !account.Equips.TryGetValue(asked.EquipID, out equip) || equip.HeroId != 0)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            account.Equips.Remove(equip.Uid);
+            Reward reward = new Reward(account);
+            reward.Currency(PlayerAttType.player_coin, EnhanceCost(equip.Level) / 2 + equip.Level);
+            ret.CrushRet = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Coins spent raising a piece from level 1 to that level: 100 times the level left, a
+        /// level at a time (the tables name no price).
+        /// </summary>
+        private static long EnhanceCost(int level)
+        {
+            long cost = 0;
+            for (int l = 1; l < level; l++)
+            {
+                cost += 100L * l;
+            }
+            return cost;
+        }
+
+        /// <summary>
+        /// Raises a piece of equipment by the asked levels, up to the player's level, paid in
+        /// coins.
+        /// </summary>
+        [Handles(MessageID.CSIncEquip)]
+        private void IncEquip(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSIncEquip asked = request.Message<CSIncEquip>();
+            SCIncEquip ret = Request.New<SCIncEquip>(MessageID.SCIncEquip);
+            Account account = request.Account;
+            Equip equip;
+            int levels = System.Math.Max(1, asked.Lvs);
+            if (asked.EquipIld == null || !account.Equips.TryGetValue(asked.EquipIld, out equip) || equip.Level + levels > account.Player.Level)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Pay((int)PlayerAttType.player_coin, EnhanceCost(equip.Level + levels) - EnhanceCost(equip.Level)))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            equip.Level += levels;
+            ret.AddPlayerAtts(PlayerAttribute(account, (int)PlayerAttType.player_coin));
+            ret.Equip = EquipMessage(equip);
+            ret.IncResult = levels;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Puts a gem from the bag in a hole of the equipment (a gem already there goes back to
+        /// the bag), or with action 1 takes the hole's gem out.
+        /// </summary>
+        [Handles(MessageID.CSGemMount)]
+        private void GemMount(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGemMount asked = request.Message<CSGemMount>();
+            SCGemMount ret = Request.New<SCGemMount>(MessageID.SCGemMount);
+            Account account = request.Account;
+            Equip equip;
+            int hole = asked.GemHoleIdx;
+            bool takeOut = asked.Action == 1;
+            if (asked.EquipUId == null || !account.Equips.TryGetValue(asked.EquipUId, out equip) || hole < 0 || hole >= 3
+                || (takeOut && equip.Gems[hole] == 0))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (!takeOut && !account.Give(asked.ItemId, -1))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            if (!takeOut)
+            {
+                ret.AddItemInfo(Reward.Info(asked.ItemId, -1));
+            }
+            if (equip.Gems[hole] != 0)
+            {
+                account.Give(equip.Gems[hole], 1);
+                ret.AddItemInfo(Reward.Info(equip.Gems[hole], 1));
+            }
+            equip.Gems[hole] = takeOut ? 0 : asked.ItemId;
+            ret.SetEquipInfo(EquipMessage(equip));
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Raises an artifact one level, paying what its ArtifactLevelUp row (by the artifact's
+        /// id and level, id * 100 + level) asks: two items and coins.
+        /// </summary>
+        [Handles(MessageID.CSArtifactUpgrade)]
+        private void ArtifactUpgrade(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSArtifactUpgrade asked = request.Message<CSArtifactUpgrade>();
+            SCArtifactUpgrade ret = Request.New<SCArtifactUpgrade>(MessageID.SCArtifactUpgrade);
+            Account account = request.Account;
+            Artifact artifact;
+            if (!account.Artifacts.TryGetValue(asked.info.ArtifactID, out artifact))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            ArtifactLevelUp row = Tables.Get<ArtifactLevelUp>(artifact.Id * 100 + artifact.Level);
+            int[] items = row == null ? new int[0] : new int[] { row.item1ID, row.item2ID };
+            int[] counts = row == null ? new int[0] : new int[] { row.item1Count, row.item2Count };
+            for (int i = 0; i < items.Length; i++)
+            {
+                if (counts[i] > 0 && account.Count(items[i]) < counts[i])
+                {
+                    ret.RetCode = NotEnoughItems;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            if (!account.Pay((int)PlayerAttType.player_coin, row == null ? 0 : row.goldCost))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            for (int i = 0; i < items.Length; i++)
+            {
+                if (counts[i] > 0)
+                {
+                    account.Give(items[i], -counts[i]);
+                    ret.AddItemInfoList(Reward.Info(items[i], -counts[i]));
+                }
+            }
+            artifact.Level++;
+            ret.ArtifactInfo = ArtifactMessage(artifact);
+            ret.AddPlayerAtt(PlayerAttribute(account, (int)PlayerAttType.player_coin));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        public static ArtifactInfo ArtifactMessage(Artifact artifact)
+        {
+            ArtifactInfo info = Request.New<ArtifactInfo>(MessageID.ArtifactInfo);
+            info.ArtifactID = artifact.Id;
+            info.ArtifactLevel = artifact.Level;
+            info.ArtifactQuality = artifact.Quality;
+            return info;
+        }
+
+        /// <summary>
+        /// Keeps the lineup the client sends ("heroId,heroId,...|petId") under its type; only
+        /// heroes the account has may stand in it.
+        /// </summary>
+        [Handles(MessageID.CSSetLineup)]
+        private void SetLineup(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSSetLineup asked = request.Message<CSSetLineup>();
+            SCSetLineup ret = Request.New<SCSetLineup>(MessageID.SCSetLineup);
+            foreach (int heroId in LineupHeroes(asked.Lineup))
+            {
+                if (!request.Account.Heroes.ContainsKey(heroId))
+                {
+                    ret.RetCode = Refused;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            request.Account.Lineups[asked.Type] = asked.Lineup ?? string.Empty;
+            ret.Type = asked.Type;
+            ret.Lineup = asked.Lineup ?? string.Empty;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        private static List<int> LineupHeroes(string lineup)
+        {
+            List<int> heroes = new List<int>();
+            foreach (string part in (lineup ?? string.Empty).Split('|')[0].Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                int heroId;
+                if (int.TryParse(part.Trim(), out heroId) && heroId > 0)
+                {
+                    heroes.Add(heroId);
+                }
+            }
+            return heroes;
+        }
+
+        /// <summary>
+        /// The asked player's lineup of that type (the asker's own when no player is named): its
+        /// heroes with their state and the equipment they wear.
+        /// </summary>
+        [Handles(MessageID.CSGetLineup)]
+        private void GetLineup(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetLineup asked = request.Message<CSGetLineup>();
+            SCGetLineup ret = Request.New<SCGetLineup>(MessageID.SCGetLineup);
+            Account account = asked.Pid == 0 ? request.Account : this.Accounts.ByPid(asked.Pid);
+            if (account == null)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            ret.AddLineup(Lineup(account, asked.Type));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        public static HeroLineup Lineup(Account account, int type)
+        {
+            HeroLineup lineup = Request.New<HeroLineup>(MessageID.HeroLineup);
+            lineup.SetType(type);
+            string saved;
+            account.Lineups.TryGetValue(type, out saved);
+            foreach (int heroId in LineupHeroes(saved))
+            {
+                Hero hero;
+                if (!account.Heroes.TryGetValue(heroId, out hero))
+                {
+                    continue;
+                }
+                lineup.AddHeros(HeroMessage(hero));
+                foreach (Equip equip in account.Equips.Values)
+                {
+                    if (equip.HeroId == heroId)
+                    {
+                        lineup.AddEquips(EquipMessage(equip));
+                    }
+                }
+            }
+            return lineup;
+        }
+    }
+}
