@@ -110,6 +110,7 @@ public class App3DTouch : MonoBehaviour
             }
         }
 
+        public float Level { get { return normalized; } }
         public float maxNormalized
         {
             get
@@ -184,6 +185,10 @@ public class App3DTouch : MonoBehaviour
     }
 
     private ForceData _ForceData = new ForceData();
+
+    // Under the names buttons use: the screen's force now, and the share of it that makes a 3D click.
+    public static ForceInfo SceenForceInfo { get { return touchForce; } }
+    public static float Sensitivity { get { return forcePercentFor3DClick; } }
 
     public static ForceInfo touchForce
     {

@@ -12,6 +12,8 @@ public class CenterChildren : MonoBehaviour
     public bool sync;
 
     public bool reposition { get { return sync; } set { sync = value; } }
+    public bool m_Horizontal { get { return !vertical; } set { vertical = !value; } }
+    public bool allowAligned { get { return sync; } set { sync = value; } }
     public bool Reposition { get { return sync; } set { sync = value; } }
     public bool IsRepos { get { return sync; } set { sync = value; } }
     public bool Dirty { get { return sync; } set { sync = value; } }

@@ -134,6 +134,10 @@ public class CounterMono : MonoBehaviour
         get { return m_value; }
     }
 
+    public double curCount { get { return NumberValue; } set { NumberValue = value; } }
+    public double value { get { return NumberValue; } set { NumberValue = value; } }
+    public bool isComplete { get { return !IsValueChanging; } }
+
     public bool IsValueChanging
     {
         get

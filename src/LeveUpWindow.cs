@@ -12,6 +12,10 @@ public class LeveUpWindow : Window
     public static bool showSprite = false;
     public static GhostData.Ghost sprite = null;
     public static int levelState = 0;
+    // The sprite's level-up under the names its window uses.
+    public static bool showIt { get { return showSprite; } set { showSprite = value; } }
+    public static GhostData.Ghost spBase { get { return sprite; } set { sprite = value; } }
+    public static int curGhostLv { get { return levelState; } set { levelState = value; } }
     public UITable grid;
     public NGUIRichText rich1;
     public NGUIRichText rich2;

@@ -732,6 +732,7 @@ public class MainWindow : WindowActor
 
     //////////////////////////////////////////////////////////////////////////
     private SOD m_OnSpringOver = null;
+    public SOD OnSpringOver { get { return onSpringOver; } set { onSpringOver = value; } }
     public SOD onSpringOver 
     { 
         get 

@@ -410,6 +410,7 @@ public class MsgDisplay : Window
 	public class TweenFilter : Filter<string>
     {
 		public string filterString;
+		public string isi { get { return filterString; } set { filterString = value; } }
 
         public override bool FilterTarget(string arg)
         {

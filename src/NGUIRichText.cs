@@ -389,6 +389,8 @@ public class NGUIRichText : MonoBehaviour
         }
     }
 
+    public int contentCount { get { return scopeCount; } }
+
     public int scopeCount
     {
         get

@@ -9,6 +9,12 @@ using System.Collections.Generic;
 /// </summary>
 public class NotifyManager : MonoBehaviour
 {
+	// Keys of what the notifications keep in the player's settings.
+	public static class defKey
+	{
+		public const string preBookRegionID = "preBookRegionID";
+	}
+
     public static NotifyManager Instance;
     public static NotifyManager instance { get { return Instance; } }
     public static NotifyManager ISNTANCE { get { return Instance; } }

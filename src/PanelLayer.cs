@@ -61,6 +61,8 @@ public class PanelLayer
         get { return _maxDepth - _minDepth; }
     }
 
+    public int Layers { get { return Range; } }
+
     public int Count
     {
         get{ return _panels.Count; }

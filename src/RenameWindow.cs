@@ -26,6 +26,7 @@ public class RenameWindow : WindowActor
     /// </summary>
     private static RenameType renameType;
     public static RenameType renameTypeStatic { get { return renameType; } set { renameType = value; } }
+    public static RenameType type { get { return renameType; } set { renameType = value; } }
 
     public override string name { get { return NAME; } }
 

@@ -48,6 +48,8 @@ public class ReplaceDiam : WindowActor
     /// 进入界面时指定替换或移除操作的孔位索引
     /// </summary>
     public static int NeedHoleIndex = -1;
+    public static BagData.Item selectGem { get { return openCellData; } set { openCellData = value; } }
+    public static int replaceIndex { get { return NeedHoleIndex; } set { NeedHoleIndex = value; } }
 
     protected override void Start()
     {

@@ -164,6 +164,7 @@ public class ResManager
 	}
 	public static ResManager instance { get { return Instance; } }
 	public static ResManager pcs { get { return Instance; } }
+	public static ResManager sResTypePreset { get { return Instance; } }
 	public static ResManager INSTANCE { get { return Instance; } }
 	public static ResManager Inst { get { return Instance; } }
 	public static ResManager inst { get { return Instance; } }

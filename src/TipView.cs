@@ -566,6 +566,9 @@ public partial class TipView : MonoBehaviour
         {
             get { return Instance.root; }
         }
+        public static Tip tipRoot { get { return RootTip; } }
+        // Whether the VIP functions are open (PlayerManager keeps it in step).
+        public static bool OnOpenVipFunc;
     }
 
     public abstract class TipCondition

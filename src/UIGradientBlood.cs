@@ -50,6 +50,7 @@ public class UIGradientBlood : MonoBehaviour
 
 
 
+	public float value { get { return qzb; } set { qzb = value; } }
 	//修改当前血量
 	public float qzb {
 		get {

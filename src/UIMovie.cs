@@ -9,7 +9,11 @@ public class UIMovie : MonoBehaviour
 {
 	public enum State
 	{
-		End
+		End,
+		// The finish under the names the movie's listeners wait for.
+		PlayFinished = End,
+		Play = End,
+		playing = End,
 	}
 
 	public delegate void OnPlayStateChange(State pState);

@@ -21,6 +21,7 @@ public class WindowAdapter : AutoBindMono
 
     #region
     private WindowActor windowActor;
+    public WindowActor window { get { return m_WindowActorRef; } set { m_WindowActorRef = value; } }
     public WindowActor m_WindowActorRef
     {
         get
