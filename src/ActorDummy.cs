@@ -23,7 +23,8 @@ public abstract class ActorDummy : MonoBehaviour
         DEAD_TYPE_LIGHT,
         DEAD_TYPE_NATRUE,
         DEAD_TYPE_DARK,
-        DEAD_TYPE_ICE
+        DEAD_TYPE_ICE,
+        None = -1
     }
 
     protected enum HurtAmount
@@ -249,7 +250,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
     public Vector3 Position { get { return msj; } set { msj = value; } }
     public Vector3 ActorPosition { get { return msj; } set { msj = value; } }
-    public Vector3 localpos { get { return aqj; } set { aqj = value; } }
+    public ref Vector3 localpos { get { return ref aqj; } }
     public float zpos { get { return aqu; } set { aqu = value; } }
 
     public Quaternion msk
@@ -569,6 +570,12 @@ public abstract class ActorDummy : MonoBehaviour
     protected HeadInfo mBuffState { get { return ࠎ; } }
     protected string[] mDeadStyleMaterial { get { return ari; } }
     protected bool misMoving { get { return ࢆ; } set { ࢆ = value; } }
+    protected bool mbHitAnimationPlaying { get { return ࢅ; } set { ࢅ = value; } }
+    protected bool mbShowBreak { get { return arj; } set { arj = value; } }
+    protected List<ExtraSkill> mWaitForBatchList { get { return ࡺ; } }
+    protected DeadStyle mDeadStyle { get { return ࡿ; } set { ࡿ = value; } }
+    protected bool misSkillMoving { get { return aqx; } set { aqx = value; } }
+    protected Vector3 misModelPosition { get { return msj; } set { msj = value; } }
     protected int mFadeState { get { return ࡎ; } set { ࡎ = value; } }
     protected SkillInfo mCachedSkillData { get { return ࡒ; } }
     protected int muSkillID { get { return aqv; } set { aqv = value; } }
@@ -1596,6 +1603,11 @@ public abstract class ActorDummy : MonoBehaviour
             FaceToNearestEnemy ();
             ࡧ = 0f;
         }
+    }
+
+    public void StartMove(Vector3 targetpos)
+    {
+        StartMove(targetpos, null);
     }
 
     public void SetPosition(Vector3 targetpos)

@@ -124,6 +124,10 @@ public class BuffPool : MonoBehaviour
 		return null;
 
 	}
+	public Buff AddBuff(int i_BuffID, ActorDummy caster)
+	{
+		return AddBuff(i_BuffID, caster, null);
+	}
 
     /// <summary>
     /// 添加Buff

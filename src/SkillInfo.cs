@@ -20,7 +20,7 @@ public class SkillInfo
 	public SkillBase m_pCSkillCfg { get { return mSkillData; } }
 	public SkillBase config { get { return mSkillData; } }
 	public TableBase mEffectData;
-	public TableBase exk { get { return mEffectData; } }
+	public TableBase exk { get { return mEffectData; } set { mEffectData = value; } }
 	public TableBase skillObj { get { return mEffectData; } }
 	public TableBase m_pstSkillEffect { get { return mEffectData; } }
 	public TableBase effect { get { return mEffectData; } }
@@ -142,6 +142,9 @@ public class SkillInfo
 				mReqCittas.Add(int.Parse(rawcittas[i]));
 			}
 		}
+	}
+	public SkillInfo(int idbase, int nextLevel) : this(idbase, nextLevel, null)
+	{
 	}
 
 	/// <summary>
