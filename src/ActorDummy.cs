@@ -23,7 +23,8 @@ public abstract class ActorDummy : MonoBehaviour
         DEAD_TYPE_LIGHT,
         DEAD_TYPE_NATRUE,
         DEAD_TYPE_DARK,
-        DEAD_TYPE_ICE
+        DEAD_TYPE_ICE,
+        None = -1
     }
 
     protected enum HurtAmount
@@ -219,6 +220,8 @@ public abstract class ActorDummy : MonoBehaviour
     public ActorData skillMgr { get { return aqi; } }
     public ActorData attr { get { return aqi; } }
     public ActorData GetActorData() { return aqi; }
+    public ActorData cDataManageExt { get { return aqi; } }
+    public int m_typeProcess { get { return ࢴ; } }
 
     public GameObject[] msh
     {
@@ -247,7 +250,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
     public Vector3 Position { get { return msj; } set { msj = value; } }
     public Vector3 ActorPosition { get { return msj; } set { msj = value; } }
-    public Vector3 localpos { get { return aqj; } set { aqj = value; } }
+    public ref Vector3 localpos { get { return ref aqj; } }
     public float zpos { get { return aqu; } set { aqu = value; } }
 
     public Quaternion msk
@@ -567,6 +570,12 @@ public abstract class ActorDummy : MonoBehaviour
     protected HeadInfo mBuffState { get { return ࠎ; } }
     protected string[] mDeadStyleMaterial { get { return ari; } }
     protected bool misMoving { get { return ࢆ; } set { ࢆ = value; } }
+    protected bool mbHitAnimationPlaying { get { return ࢅ; } set { ࢅ = value; } }
+    protected bool mbShowBreak { get { return arj; } set { arj = value; } }
+    protected List<ExtraSkill> mWaitForBatchList { get { return ࡺ; } }
+    protected DeadStyle mDeadStyle { get { return ࡿ; } set { ࡿ = value; } }
+    protected bool misSkillMoving { get { return aqx; } set { aqx = value; } }
+    protected Vector3 misModelPosition { get { return msj; } set { msj = value; } }
     protected int mFadeState { get { return ࡎ; } set { ࡎ = value; } }
     protected SkillInfo mCachedSkillData { get { return ࡒ; } }
     protected int muSkillID { get { return aqv; } set { aqv = value; } }
@@ -1594,6 +1603,11 @@ public abstract class ActorDummy : MonoBehaviour
             FaceToNearestEnemy ();
             ࡧ = 0f;
         }
+    }
+
+    public void StartMove(Vector3 targetpos)
+    {
+        StartMove(targetpos, null);
     }
 
     public void SetPosition(Vector3 targetpos)

@@ -20,7 +20,7 @@ public class SkillInfo
 	public SkillBase m_pCSkillCfg { get { return mSkillData; } }
 	public SkillBase config { get { return mSkillData; } }
 	public TableBase mEffectData;
-	public TableBase exk { get { return mEffectData; } }
+	public TableBase exk { get { return mEffectData; } set { mEffectData = value; } }
 	public TableBase skillObj { get { return mEffectData; } }
 	public TableBase m_pstSkillEffect { get { return mEffectData; } }
 	public TableBase effect { get { return mEffectData; } }
@@ -63,6 +63,7 @@ public class SkillInfo
 	public List<ActorDummy> v_target { get { return hitTargets; } set { hitTargets = value; } }
 	public List<ActorDummy> m_targets { get { return hitTargets; } }
 	public List<ActorDummy> AllTargets { get { return hitTargets; } }
+	public List<ActorDummy> mTargetList { get { return hitTargets; } }
 
 	//---------【技能效果用到的参数】---------
 
@@ -141,6 +142,9 @@ public class SkillInfo
 				mReqCittas.Add(int.Parse(rawcittas[i]));
 			}
 		}
+	}
+	public SkillInfo(int idbase, int nextLevel) : this(idbase, nextLevel, null)
+	{
 	}
 
 	/// <summary>

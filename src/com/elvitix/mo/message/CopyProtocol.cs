@@ -521,6 +521,14 @@ namespace com.elvitix.mo.message {
     #endregion
     
     #region PacketDistributed methods
+    private bool hasMonsterRelativeStatus_;
+    private int MonsterRelativeStatus_;
+    /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
+    public int MonsterRelativeStatus { get { return MonsterRelativeStatus_; } set { hasMonsterRelativeStatus_ = true; MonsterRelativeStatus_ = value; } }
+    private bool hasMonsterActionType_;
+    private int MonsterActionType_;
+    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
+    public int MonsterActionType { get { return MonsterActionType_; } set { hasMonsterActionType_ = true; MonsterActionType_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -539,6 +547,8 @@ namespace com.elvitix.mo.message {
           int subsize = element.SerializedSize();
           size += CodedOutputStream.ComputeTagSize(5) + CodedOutputStream.ComputeRawVarint32Size((uint)subsize) + subsize;
         }
+        if (hasMonsterRelativeStatus_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, MonsterRelativeStatus_);
+        if (hasMonsterActionType_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, MonsterActionType_);
         memoizedSerializedSize = size;
         return size;
     }
@@ -559,6 +569,8 @@ namespace com.elvitix.mo.message {
         output.WriteRawVarint32((uint)element.SerializedSize());
         element.WriteTo(output);
       }
+      if (hasMonsterRelativeStatus_) output.WriteInt32(6, MonsterRelativeStatus_);
+      if (hasMonsterActionType_) output.WriteInt32(7, MonsterActionType_);
     }
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed data) {
       CopyMonsterInfo builder = (CopyMonsterInfo)(object)data;
@@ -578,6 +590,8 @@ namespace com.elvitix.mo.message {
           case       42: { ItemInfo subBuilder = new ItemInfo(); 
 				input.ReadMessage(subBuilder); builder.AddActivityItemList(subBuilder); 
 				break;}
+          case 48: { builder.hasMonsterRelativeStatus_ = true; builder.MonsterRelativeStatus_ = input.ReadInt32(); break; }
+          case 56: { builder.hasMonsterActionType_ = true; builder.MonsterActionType_ = input.ReadInt32(); break; }
         } //switch end
       } //while end
     
@@ -958,6 +972,7 @@ namespace com.elvitix.mo.message {
     public bool HasParam {
       get { return _hasParam; }
     }
+    public int mgroupId { get { return Param; } set { Param = value; } }
     public int Param {
       get { return param_; }
       set { SetParam(value); }
@@ -1056,6 +1071,7 @@ namespace com.elvitix.mo.message {
     }
     public string inst { get { return Uid; } set { Uid = value; } }
     public string cfgId { get { return Uid; } set { Uid = value; } }
+    public string copyID { get { return Uid; } set { Uid = value; } }
     public string Uid {
       get { return uid_; }
       set { SetUid(value); }
@@ -1069,6 +1085,7 @@ namespace com.elvitix.mo.message {
       get { return _hasType; }
     }
     public int type { get { return Type; } set { Type = value; } }
+    public int hasRank { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -1096,6 +1113,7 @@ namespace com.elvitix.mo.message {
     }
     public string param { get { return Param; } set { Param = value; } }
     public string rinstance { get { return Param; } set { Param = value; } }
+    public string rank { get { return Param; } set { Param = value; } }
     public string Param {
       get { return param_; }
       set { SetParam(value); }
@@ -1108,6 +1126,7 @@ namespace com.elvitix.mo.message {
     public bool HasState {
       get { return _hasState; }
     }
+    public int UnLockCopyID { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }
