@@ -8,6 +8,7 @@ public class DonationItem : GridItem {
 	public UILabel costAmount;
 	public UILabel valueAmount;
 	private Donation m_donation;
+	public Donation donationMsg { get { return m_donation; } }
 
 	public void SetDonation( Donation donation )
 	{

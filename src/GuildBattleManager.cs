@@ -655,6 +655,9 @@ public class GuildBattleManager
     public HashSet<int> occupyCity { get { return m_VotedCitys; } }
     public List<GangBattleVoteInfo> voteInfoList { get { return m_VoteSummary; } }
     public Dictionary<int, List<GwCityList>> mCityList { get { return m_CityInfo; } }
+    public GangBattleFightType fightTip { get { return m_Fight; } }
+    public GangBattleFightType destroyTip { get { return m_destoryMaster; } }
+    public GangBattleFightType voteFirstTip { get { return m_join; } }
     //地图上已摧毁的州(按钮不可点)与已播放过摧毁动画的州
     public List<int> destroyStateList = new List<int>();
     public List<int> destroyedStateList = new List<int>();

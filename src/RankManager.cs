@@ -41,6 +41,25 @@ public class RankManager
 		public string gangName = string.Empty;
 		public int sociatyID;
 		public string prestige = string.Empty;
+		// Values only some lists carry; the server puts them in the node's customer json.
+		public int ranking;
+		public int floor;
+		public int time;
+		public int Victory;
+		public int Defeat;
+		public int HeadBox;
+		public int gangRank;
+		public string jobImgName = string.Empty;
+		public string classLevelName = string.Empty;
+		public int winCount;
+		public int winnedTime;
+		public int joinGuildNum;
+		public string guildMasterName = string.Empty;
+		public string gangPosition = string.Empty;
+		public int iPersonCon;
+		public int iGangCon;
+		public int mHP;
+		public string mHPDesc = string.Empty;
 		[JsonIgnore]
 		public PlayOffGroup playOffGroup;
 		[JsonIgnore]
@@ -94,6 +113,7 @@ public class RankManager
 		public string ࡩ { get { return prestige; } }
 		public int grade { get { return m_Dan; } }
 		public int starLevel { get { return stars; } }
+		public ElviTix.TableUtility.ArenaCfg difficulty { get { return ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.ArenaCfg>(m_Dan); } }
 
 		/// <summary>
 		/// 1 when the last arena battle was won, -1 when lost, 0 when there is none.

@@ -26,6 +26,22 @@ public class SocialBossBattleCtrl : BattleSceneManager
 	public static int[] ReliveCostList;
 	public static int[] BoostCostList;
 
+	// The cost lists, the boss and the positions under the names the players and the beast use:
+	// players start at the random positions and walk to the fight positions.
+	public static int[] ࡣ { get { return ReliveCostList; } }
+	public static int[] tz { get { return BoostCostList; } }
+	public static SocialBossDummy sBossDummy
+	{
+		get
+		{
+			SocialBossBattleCtrl ctrl = GetSocialBattleInstance();
+			return ctrl != null ? ctrl.m_boss : null;
+		}
+	}
+	public SocialBossDummy mPlayerDummy { get { return m_boss; } }
+	public Transform[] mStartPositions { get { return RandomPositions; } }
+	public Transform[] mEndPositions { get { return FightPositions; } }
+
 	public Transform Boss;
 	public Transform MapPosition;
 

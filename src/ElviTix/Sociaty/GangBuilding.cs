@@ -19,7 +19,7 @@ namespace ElviTix.Sociaty {
 		protected TimeManager.CountDownTimer countDownTimer;
 
 		private SociatyGang owner;
-		private bool isUpgrading;
+		public bool isUpgrading;
 		#endregion Fields
 
 		#region Properties

@@ -272,6 +272,6 @@ namespace ElviTix.Sociaty
         public int ࡣ { get { return max; } set { max = value; } }
         public GBChgState ࢉ { get { return state; } set { state = value; } }
         public GBChgState beat_state { get { return state; } }
-        public GBChgState m_damage_state { get { return state; } }
+        public GBChgState m_damage_state { get { return state; } set { state = value; } }
     }
 }

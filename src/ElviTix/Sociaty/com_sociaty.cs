@@ -296,7 +296,7 @@ namespace ElviTix.Sociaty{
 		public OnDataChange onDataChange { get { return DataChanged; } set { DataChanged = value; } }
 		public OnDataChange on_data_change { get { return DataChanged; } set { DataChanged = value; } }
 		public OnDataChange update_cb { get { return DataChanged; } set { DataChanged = value; } }
-		public WorldBoss worldBoss { get { return boss; } }
+		public WorldBoss worldBoss { get { return boss; } set { boss = value; } }
 		public WorldBoss worldBossInfo { get { return boss; } }
 		public WorldBoss mSociatyBoss { get { return boss; } }
 		public WorldBoss m_info { get { return boss; } }
@@ -1025,6 +1025,10 @@ namespace ElviTix.Sociaty{
 		public string icon { get { return ResourceIcon; } }
 		public string iconId { get { return Icon; } }
 		public int initValue { get { return Exp; } }
+		public int infoID { get { return Index; } }
+		public int playerAddCont { get { return Contribution; } }
+		public int playerAddFeats { get { return Feats; } }
+		public int addedCap { get { return Gold; } }
 
 		public static int IndexOfDonation( int tableIndex ){
 			return tableIndex-75;
