@@ -170,6 +170,7 @@ using com.elvitix.mo.message;
     public List<CopyMonsterGroup> mobGroups { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> m_monster_set { get { return monsterGroupsValue; } }
     public List<ItemInfo> afm { get { return rewardItems; } }
+    public List<ItemInfo> HeroStmts { get { return rewardItems; } }
 
     public IData.OnDataChanged ontonChange
     {
@@ -190,6 +191,7 @@ using com.elvitix.mo.message;
     //战前保存的副本记录
     public CopyInfo savedInfo = new CopyInfo();
     public CopyInfo ࠂ { get { return savedInfo; } }
+    public CopyInfo niFbInfo { get { return savedInfo; } }
 
     public BOSSMODE BossMode;
     public int m_attackFBID;
