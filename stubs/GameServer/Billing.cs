@@ -1,11 +1,38 @@
-// Stand-in for the game's server: billing. There is no store here, so no order is ever paid:
-// an order's state is always inactive (not paid) and acknowledging it delivers nothing.
+// Stand-in for the game's server: billing. It lists the products the recharge window offers,
+// but there is no store here, so no order is ever paid: an order's state is always inactive (not
+// paid) and acknowledging it delivers nothing.
 namespace GameServer
 {
     using com.elvitix.mo.message;
 
     public partial class Server
     {
+        /// <summary>
+        /// The recharge products: id, price text and the diamonds they would give.
+        /// </summary>
+        public static readonly int[][] Products = { new int[] { 1, 6, 60 }, new int[] { 2, 30, 300 } };
+
+        [Handles(MessageID.CSGetProductInfo)]
+        private void GetProductInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetProductInfo ret = Request.New<SCGetProductInfo>(MessageID.SCGetProductInfo);
+            foreach (int[] product in Products)
+            {
+                ProductInfo info = Request.New<ProductInfo>(MessageID.ProductInfo);
+                info.SetProductId(product[0]);
+                info.SetGoods_price(product[1].ToString());
+                info.SetGoods_type((int)PlayerAttType.player_diamond);
+                info.SetGoods_amount(product[2]);
+                ret.AddProduct(info);
+            }
+            ret.retCode = 0;
+            request.Reply(ret);
+        }
+
         [Handles(MessageID.CSGetOrderState)]
         private void GetOrderState(Request request)
         {

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the other requests that entering the game sends, one after the
-// other (GGameGateWay), each answered from the account's state. A new player has no activities,
-// random copies, artifacts, sales, dispatches, orders, sprites or biographies yet, so those
+// other (GGameGateWay), each answered from the account's state. A new player has no activity states,
+// random copies, sales, dispatches, orders, sprites or biographies yet, so those
 // replies carry empty lists; other areas fill them as their jobs join.
 namespace GameServer
 {
@@ -62,6 +62,10 @@ namespace GameServer
                 return;
             }
             SCGetArtifact ret = Request.New<SCGetArtifact>(MessageID.SCGetArtifact);
+            foreach (Artifact artifact in request.Account.Artifacts.Values)
+            {
+                ret.AddArtifactInfo(ArtifactMessage(artifact));
+            }
             ret.RetCode = 0;
             request.Reply(ret);
         }
@@ -113,18 +117,6 @@ namespace GameServer
             request.Reply(ret);
         }
 
-        [Handles(MessageID.CSGetProductInfo)]
-        private void GetProductInfo(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            SCGetProductInfo ret = Request.New<SCGetProductInfo>(MessageID.SCGetProductInfo);
-            ret.retCode = 0;
-            request.Reply(ret);
-        }
-
         /// <summary>
         /// Billing is not here: the account has no orders, paid or not.
         /// </summary>
@@ -137,18 +129,6 @@ namespace GameServer
             }
             SCGetOrders ret = Request.New<SCGetOrders>(MessageID.SCGetOrders);
             ret.retCode = 0;
-            request.Reply(ret);
-        }
-
-        [Handles(MessageID.CSGetOperateActivity)]
-        private void GetOperateActivity(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            SCGetOperateActivity ret = Request.New<SCGetOperateActivity>(MessageID.SCGetOperateActivity);
-            ret.RetCode = 0;
             request.Reply(ret);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the player's data that entering the game asks for, computed
-// from the account's state: system info, player attributes, heroes and bag items.
+// from the account's state: system info, player attributes, heroes, bag items and equipment.
 namespace GameServer
 {
     using com.elvitix.mo.message;
@@ -104,11 +104,7 @@ namespace GameServer
             }
             foreach (Hero hero in request.Account.Heroes.Values)
             {
-                HeroInfo info = Request.New<HeroInfo>(MessageID.HeroInfo);
-                info.HeroId = hero.Id;
-                info.HeroLevel = hero.Level;
-                info.Star = hero.Star;
-                ret.AddHeroInfo(info);
+                ret.AddHeroInfo(HeroMessage(hero));
             }
             ret.RetCode = 0;
             request.Reply(ret);
@@ -129,6 +125,10 @@ namespace GameServer
                 info.ItemID = item.Key;
                 info.ItemNum = item.Value;
                 ret.AddItemList(info);
+            }
+            foreach (Equip equip in request.Account.Equips.Values)
+            {
+                ret.AddEquipList(EquipMessage(equip));
             }
             ret.RetCode = 0;
             request.Reply(ret);

@@ -1,0 +1,344 @@
+// Stand-in for the game's server: draws, the shop, task rewards, sign-in and the operating
+// activities. Prices and rewards come from the client's tables (ConstDefinition, ShopGoods,
+// MissionBase, SignIn) and what is paid or taken is kept in the account's state. Recharge goes
+// through the billing stand-in (Billing.cs), which never pays.
+namespace GameServer
+{
+    using System.Collections.Generic;
+    using com.elvitix.mo.message;
+    using ElviTix.TableUtility;
+    using Newtonsoft.Json.Linq;
+
+    public partial class Server
+    {
+        public System.Random Random = new System.Random();
+
+        /// <summary>
+        /// The operating activities this server runs, by id: each with its group and its reward
+        /// in the client's reward JSON. One welcome gift is run from the start.
+        /// </summary>
+        public Dictionary<int, string> OperateActivities = new Dictionary<int, string>
+        {
+            { 1, "[{\"type\":\"player_coin\",\"count\":100}]" },
+        };
+
+        /// <summary>
+        /// Gives rewards written in the client's reward JSON ([{"type":"item","id":..,"count":..},
+        /// {"type":"player_coin","count":..}], as TaskReward.NewReward reads it).
+        /// </summary>
+        private static void Give(Reward reward, JArray rewards)
+        {
+            foreach (JToken token in rewards ?? new JArray())
+            {
+                string type = (string)token["type"];
+                int count = token["count"] == null ? 0 : (int)token["count"];
+                int id = token["id"] == null ? 0 : (int)token["id"];
+                PlayerAttType att;
+                if (type == "item")
+                {
+                    reward.Item(id, count);
+                }
+                else if (type != null && System.Enum.TryParse(type, out att))
+                {
+                    reward.Currency(att, count);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Draws paid from the player's coins or diamonds at the prices the client shows
+        /// (ConstDefinition 10 and 13 for one and ten by coins, 11 and 14 by diamonds); a free
+        /// draw of each kind once a day. Each draw gives a hero the account lacks or an item
+        /// (not equipment), at random from the HeroBase and ItemBase tables.
+        /// </summary>
+        [Handles(MessageID.CSDraw)]
+        private void Draw(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSDraw asked = request.Message<CSDraw>();
+            SCDrawRet ret = Request.New<SCDrawRet>(MessageID.SCDrawRet);
+            Account account = request.Account;
+            int count = asked.Count == 10 ? 10 : 1;
+            PlayerAttType currency = PlayerAttType.player_coin;
+            int price = 0;
+            switch ((DrawType)asked.DrawType)
+            {
+                case DrawType.coin:
+                    price = Tables.Const(count == 1 ? 10 : 13);
+                    break;
+                case DrawType.diamond:
+                    currency = PlayerAttType.player_diamond;
+                    price = Tables.Const(count == 1 ? 11 : 14);
+                    break;
+                case DrawType.free_coin:
+                case DrawType.free_diamond:
+                    count = 1;
+                    int today = System.DateTime.UtcNow.DayOfYear;
+                    int key = -asked.DrawType;
+                    if (account.Currency(key) == today)
+                    {
+                        ret.RetCode = Refused;
+                        request.Reply(ret);
+                        return;
+                    }
+                    account.Currencies[key] = today;
+                    break;
+                default:
+                    ret.RetCode = Refused;
+                    request.Reply(ret);
+                    return;
+            }
+            if (!account.Pay((int)currency, price))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Att(currency);
+            for (int i = 0; i < count; i++)
+            {
+                List<int> heroes = new List<int>();
+                foreach (int heroId in Tables.All<HeroBase>().Keys)
+                {
+                    if (heroId > 0 && !account.Heroes.ContainsKey(heroId))
+                    {
+                        heroes.Add(heroId);
+                    }
+                }
+                List<int> items = new List<int>();
+                foreach (TableBase row in Tables.All<ItemBase>().Values)
+                {
+                    if (row.DropID > 0 && ((ItemBase)row).ITEM_TYPE != 1)
+                    {
+                        items.Add(row.DropID);
+                    }
+                }
+                int pick = this.Random.Next(heroes.Count + items.Count + 1) - 1;
+                DrawRewardItem drawn = Request.New<DrawRewardItem>(MessageID.DrawRewardItem);
+                if (pick >= 0 && pick < heroes.Count)
+                {
+                    Hero hero = new Hero();
+                    hero.Id = heroes[pick];
+                    account.Heroes[hero.Id] = hero;
+                    RewardHero given = Request.New<RewardHero>(MessageID.RewardHero);
+                    given.HeroID = hero.Id;
+                    given.HeroInfo = HeroMessage(hero);
+                    drawn.Type = (int)DrawRewardType.hero;
+                    drawn.HeroInfo = given;
+                }
+                else if (items.Count > 0)
+                {
+                    int itemId = items[System.Math.Max(0, pick - heroes.Count) % items.Count];
+                    account.Give(itemId, 1);
+                    drawn.Type = (int)DrawRewardType.item;
+                    drawn.ItemInfo1 = Reward.Info(itemId, 1);
+                }
+                else
+                {
+                    continue;
+                }
+                ret.AddRewardResult(drawn);
+            }
+            ret.Reward = reward.Message;
+            ret.DrawEnd = 1;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Buys a ShopGoods row: its count of its item, at its price in the currency its condition
+        /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins).
+        /// </summary>
+        [Handles(MessageID.CSBuyByTable)]
+        private void BuyByTable(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSBuyByTable asked = request.Message<CSBuyByTable>();
+            SCBuyByTableRet ret = Request.New<SCBuyByTableRet>(MessageID.SCBuyByTableRet);
+            Account account = request.Account;
+            ret.ShopGoodsIndex = asked.ShopGoodsIndex;
+            ShopGoods goods = Tables.Get<ShopGoods>(asked.ShopGoodsIndex);
+            if (goods == null || goods.id <= 0)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            PlayerAttType currency = goods.Condition == 2 ? PlayerAttType.player_diamond : goods.Condition == 3 ? PlayerAttType.player_gang_feats : PlayerAttType.player_coin;
+            if (!account.Pay((int)currency, goods.Price))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            int count = System.Math.Max(1, goods.Count);
+            account.Give(goods.id, count);
+            BuyResult bought = Request.New<BuyResult>(MessageID.BuyResult);
+            bought.AddPlayerAtt(PlayerAttribute(account, (int)currency));
+            bought.AddItemInfo(Reward.Info(goods.id, count));
+            ret.Result = bought;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Gives each asked task's MissionBase rewards once; a task taken before (or unknown)
+        /// goes in the fail list, and when none succeeds the request is refused.
+        /// </summary>
+        [Handles(MessageID.CSGetTaskReward)]
+        private void GetTaskReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetTaskReward asked = request.Message<CSGetTaskReward>();
+            SCGetTaskReward ret = Request.New<SCGetTaskReward>(MessageID.SCGetTaskReward);
+            Account account = request.Account;
+            Reward reward = new Reward(account);
+            int taken = 0;
+            foreach (int taskId in asked.TaskIdsList)
+            {
+                MissionBase task = Tables.Get<MissionBase>(taskId);
+                if (task == null || !account.TasksClaimed.Add(taskId))
+                {
+                    ret.AddFailList(taskId);
+                    continue;
+                }
+                Give(reward, task.Rewards);
+                ret.AddSuccList(taskId);
+                taken++;
+            }
+            ret.SetReward(reward.Message);
+            ret.SetRetCode(taken > 0 ? 0 : Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Signs in for today (once a day), or with a count signs in that many missed days of the
+        /// month; each signed day gives its SignIn row's reward (the row of the month's sign-in
+        /// count). The counts are the player attributes the client asks for next (4000 to 4002).
+        /// </summary>
+        [Handles(MessageID.CSSignIn)]
+        private void SignIn(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSSignIn asked = request.Message<CSSignIn>();
+            SCSignIn ret = Request.New<SCSignIn>(MessageID.SCSignIn);
+            Account account = request.Account;
+            System.DateTime today = System.DateTime.UtcNow.Date;
+            if (account.LastSignIn.Year != today.Year || account.LastSignIn.Month != today.Month)
+            {
+                account.Currencies[(int)PlayerAttType.player_monthSignTimes] = 0;
+                account.Currencies[(int)PlayerAttType.player_monthFillSignTimes] = 0;
+            }
+            account.Currencies[(int)PlayerAttType.player_isSignInToday] = account.LastSignIn == today ? 1 : 0;
+            long signed = account.Currency((int)PlayerAttType.player_monthSignTimes);
+            int days = asked.bAllDay;
+            bool fill = days > 0;
+            if (!fill)
+            {
+                days = 1;
+            }
+            if (fill ? signed + days > today.Day : account.LastSignIn == today)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            for (int i = 1; i <= days; i++)
+            {
+                ElviTix.TableUtility.SignIn row = Tables.Get<ElviTix.TableUtility.SignIn>((int)signed + i);
+                if (row != null)
+                {
+                    Give(reward, row.Reward);
+                }
+            }
+            account.Currencies[(int)PlayerAttType.player_monthSignTimes] = signed + days;
+            if (fill)
+            {
+                account.Currencies[(int)PlayerAttType.player_monthFillSignTimes] = account.Currency((int)PlayerAttType.player_monthFillSignTimes) + days;
+            }
+            else
+            {
+                account.LastSignIn = today;
+                account.Currencies[(int)PlayerAttType.player_isSignInToday] = 1;
+            }
+            ret.SignReward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The operating activities this server runs, one group, each activity with its reward.
+        /// </summary>
+        [Handles(MessageID.CSGetOperateActivity)]
+        private void GetOperateActivity(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetOperateActivity ret = Request.New<SCGetOperateActivity>(MessageID.SCGetOperateActivity);
+            if (this.OperateActivities.Count > 0)
+            {
+                OperateActGroup group = Request.New<OperateActGroup>(MessageID.OperateActGroup);
+                group.SetId(1);
+                group.SetOpenLv(1);
+                group.SetOpenTime(0);
+                group.SetCloseTime(long.MaxValue);
+                ret.AddActivityGroups(group);
+            }
+            foreach (KeyValuePair<int, string> activity in this.OperateActivities)
+            {
+                OperateActivity entry = Request.New<OperateActivity>(MessageID.OperateActivity);
+                entry.SetId(activity.Key);
+                entry.SetMainID(1);
+                entry.SetReward(activity.Value);
+                ret.AddActivities(entry);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Gives an operating activity's reward once; again, or for an activity not run, it is
+        /// refused.
+        /// </summary>
+        [Handles(MessageID.CSGetOAReward)]
+        private void GetOAReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetOAReward asked = request.Message<CSGetOAReward>();
+            SCGetOAReward ret = Request.New<SCGetOAReward>(MessageID.SCGetOAReward);
+            Account account = request.Account;
+            string rewards;
+            ret.SetActId(asked.id);
+            if (!this.OperateActivities.TryGetValue(asked.id, out rewards) || !account.ActivitiesClaimed.Add(asked.id))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            Give(reward, JArray.Parse(rewards));
+            ret.SetRewards(reward.Message);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+    }
+}
