@@ -1156,6 +1156,8 @@ public class WindowActor : Window
 	protected WindowStatement windowStatement { get { return _statement; } }
 	// The window stack that moves between windows.
 	protected WindowStack jumpCmd { get { return WindowStack.instance; } }
+	protected WindowStack WindowJumpMgr { get { return WindowStack.instance; } }
+	protected WindowStack jumpManager { get { return WindowStack.instance; } }
 	// Whether the window is shown.
 	public bool Active { get { return winActive; } set { winActive = value; } }
 	public void JumpToWindow(string winName, JumpType type, WindowActor wnd = null, GameObject btn = null)
