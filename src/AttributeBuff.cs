@@ -18,6 +18,9 @@ public class AttributeBuff : Buff
     /// 属性效果
     /// </summary>
     public float m_AttributeValue;
+    public float fAttributeValue { get { return m_AttributeValue; } }
+    /// <summary>The buff lowers the attribute.</summary>
+    public bool isDebuff { get { return m_AttributeValue < 0f; } }
 	/// <summary>
 	/// 构造函数
 	/// </summary>

@@ -22,6 +22,7 @@ public class ChengYaoJinSkill: IEquatable<ChengYaoJinSkill>
 	public int ewh { get { return level; } }
 	public int ewi { get { return buff; } }
 	public int ewj;//已叠加的层数
+	public int mEffectTimes { get { return ewj; } set { ewj = value; } }
 
 	public ChengYaoJinSkill(JObject jsonAttrList)
 	{

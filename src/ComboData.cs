@@ -18,6 +18,19 @@ public class ComboData : IData {
     public const int EVALUATE = 102;
 
     public const int COMBO_UPDATED = 105;
+    //! notify 的事件号, Combo 面板按它们刷新
+    public enum NotifyEnum {
+        Accelerated = 0,
+        ShowEvaluate = INTERRUPT,
+        ClearValue = SLASH_UPDATED,
+        IsBall = EVALUATE,
+    }
+
+    public bool m_slash_btn_show;           //! 斩杀按钮已显示
+    public float mLastKillerTime;           //! 上次击杀的战斗秒数
+    public int mKillerNum;                  //! 连续击杀数
+    public bool bFakeAim;
+    public OnDataChanged DataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
 
     int[] combos;
     int[] awardForAttack;
@@ -64,6 +77,8 @@ public class ComboData : IData {
     public class EvaluateItem {
         public EvaluateType evaluateType;
         public int score;
+        public int count { get { return score; } }
+        public EvaluateType type { get { return evaluateType; } }
     }
 
     /// <summary>
@@ -184,6 +199,7 @@ public class ComboData : IData {
             return 1.0f * (int)lastTwo / (int)slTop;
         }
     }
+    public float ballValue { get { return SlashGrade; } }
 
     public void addHeroEvaluate(EvaluateType evalType, ActorDummy dummy = null) {
         // Ratings count only while a hero exists.
@@ -290,6 +306,7 @@ public class ComboData : IData {
             notify(EVALUATE);
         }
     }
+    public bool isBall { get { return Evaluate; } }
 
     /// <summary>
     /// Needs function flag 16384, a moving hero and a full meter.

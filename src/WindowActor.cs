@@ -32,6 +32,8 @@ public class WindowActor : Window
 		forward,	// open a new window and pause all old ones
 		exchange,	// close last window and open a new window
 		forback,	// close all upper windows to target window
+		ResetTrace = forback,	// back to the window already in the trace
+		CreateTrace = forward,	// open it anew on the trace
 	}
 	
 	public enum RecordType : int
@@ -81,6 +83,8 @@ public class WindowActor : Window
 		}
 
 		public static WindowStack Instance { get { return instance; } }
+		public static WindowStack Singleton { get { return instance; } }
+		public static WindowStack girlWindow { get { return instance; } }
 
 		public static WindowStack instance
 		{
@@ -209,6 +213,8 @@ public class WindowActor : Window
 				}
 			}
 		}
+		public WindowActor ࡁ { get { return _focus; } }
+		public WindowActor focusWindow { get { return _focus; } }
 		
 		#region window history
 		/// <summary>
