@@ -31,6 +31,14 @@ public class FriendItem : MonoBehaviour {
 			return contacter;
 		}
 	}
+	public ChatData.Contacter ࡍ{
+		set{
+			Contacter = value;
+		}
+		get{
+			return contacter;
+		}
+	}
 
 	// Use this for initialization
 	void Start () {

@@ -162,6 +162,9 @@ public class GuildBattleMap : WindowActor
     private bool isFirst = false;                                                		// 是否第一次播放谈话
     List<GwTalk> gwTalks;
     public static string fileName = "GuildBattleMap";
+    public static string NAME { get { return fileName; } }
+    public static string WindowPath { get { return fileName; } }
+    public static string m_name { get { return fileName; } }
     public override string PrefabName
     {
         get

@@ -61,6 +61,8 @@ public class GuildBattleWindow : WindowActor
         }
     }
     public static string WindowPath = "GuildBattleWindow";
+    public static string NAME { get { return WindowPath; } }
+    public static string fileName { get { return WindowPath; } }
 
     public override string ResourcePath
     {

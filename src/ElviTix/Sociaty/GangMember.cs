@@ -139,6 +139,7 @@ namespace ElviTix.Sociaty {
         public SociatyGang ࡀ { get { return m_gang; } }
         public SociatyGang myGang { get { return m_gang; } }
         public SociatyGang sociatyInfo { get { return m_gang; } }
+        public string gangName { get { return m_gang != null ? m_gang.Name : string.Empty; } }
         public int gid { get { return gang_id; } }
         public int GangId { get { return gang_id; } }
         public int gangId { get { return gang_id; } }

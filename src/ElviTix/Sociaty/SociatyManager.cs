@@ -1021,6 +1021,7 @@ namespace ElviTix.Sociaty
                 return _Instance != null ? _Instance._LastAppliedGid : -1;
             }
         }
+        public static int selected_jonning_gang_id { get { return LastAppliedGid; } }
 
         /// <summary>
         /// 申请加入某个公会.
@@ -1625,6 +1626,21 @@ namespace ElviTix.Sociaty
             } 
         }
       
+        /// <summary>
+        /// Puts one news item at the front of the list; an item already held (same id) is not
+        /// added again.
+        /// </summary>
+        bool InsertNews( GangNewsInfo info, out SocNews node )
+        {
+            node = new SocNews( info );
+            if ( _NewsList == null )
+                _NewsList = new List<SocNews>();
+            if ( _NewsList.Contains( node ) )
+                return false;
+            _NewsList.Insert( 0, node );
+            return true;
+        }
+
         public void HandleNews( IList<GangNewsInfo> news, bool utmost )
         {
             if ( news == null || news.Count == 0 )
