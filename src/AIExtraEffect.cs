@@ -23,6 +23,7 @@ public class AIExtraEffect : MonoBehaviour
     //召唤的怪物。
     [NonSerialized]
     public ActorDummy summonMonster;
+    public ActorDummy ࡨ { get { return summonMonster; } }
 
     //怪物的血量系数。
     private float slashFactor = 1;

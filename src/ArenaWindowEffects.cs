@@ -27,6 +27,8 @@ public class ArenaWindowEffects : AutoBindMono
     /// </summary>
     private static ArenaWindowEffects s_Inst;
     public static ArenaWindowEffects Inst { get { return s_Inst; } }
+    public static ArenaWindowEffects mInstance { get { return s_Inst; } }
+    public static ArenaWindowEffects instance { get { return s_Inst; } }
 
     private Effect m_DanEffect;
     private ArenaWindow m_Window;

@@ -39,6 +39,9 @@ public class BattleBuffManager
             return m_battleMonsterBuffs;
         }
     }
+    public List<BattleBuff> BATTLE_START { get { return m_battleBuffs; } }
+    public List<BattleBuff> m_PassiveSkillBuffManager { get { return m_battleBuffs; } }
+    public List<BattleBuff> ROUND_START { get { return m_battleMonsterBuffs; } }
 
     public void InitHeroBuff()
     {

@@ -74,6 +74,9 @@ public class BattleSceneManager : MonoBehaviour
 	protected int _current_slash_hero_index;
 
 	public static bool m_autoFight = false;
+	public static bool m_bAutoFight { get { return m_autoFight; } set { m_autoFight = value; } }
+	public static bool AutoSlash { get { return m_autoFight; } }
+	public static BattleSceneManager Instance { get { return _instance; } }
 
 	protected bool m_heroTransfer;
 	protected bool m_enemyTransfer;

@@ -18,6 +18,7 @@ using UnityEngine;
 
 public class BattleWindow : Window
 {
+	public const string StaticName = "BattleWindow";
 	public GameObject skillItemPrefab;
 
 	public Transform skillItemMount;

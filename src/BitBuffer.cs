@@ -50,6 +50,11 @@ public class BitBuffer
             return m_bytes.Length * 8 / m_bitSize;
 		}
 	}
+    public int lengthInBit { get { return Length; } }
+    public int numOfBits { get { return Length; } }
+    public int size { get { return Length; } }
+    public int length { get { return Length; } }
+    public int capacity { get { return Length; } }
 
     /// <summary>
     /// Bits are numbered from the most significant bit of each byte. Past the end it returns

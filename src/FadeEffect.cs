@@ -11,6 +11,10 @@ public class FadeEffect : MonoBehaviour
     /// 值
     /// </summary>
     public float value = 0;
+    public float alpha { get { return value; } set { this.value = value; } }
+    public float quz { get { return value; } set { this.value = value; } }
+    public float percentFactor { get { return value; } set { this.value = value; } }
+    public float Factor { get { return value; } set { this.value = value; } }
     private float m_OldValue = 0;
 
     /// <summary>

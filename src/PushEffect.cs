@@ -60,6 +60,8 @@ public class PushEffect : MonoBehaviour
             m_onTouchCallback = value;
         }
     }
+    public TouchCallback m_This { get { return onTouchCallback; } set { onTouchCallback = value; } }
+    public TouchCallback TouchCallback_ { get { return onTouchCallback; } set { onTouchCallback = value; } }
 
     public bool hasBullet
     {
@@ -68,6 +70,9 @@ public class PushEffect : MonoBehaviour
             return bulletList.Count == 0;
         }
     }
+    public bool isEmpty { get { return !hasBullet; } }
+    public bool qkz { get { return !hasBullet; } }
+    public bool isComplate { get { return !hasBullet; } }
 
     // Update is called once per frame
     void Update()
