@@ -171,6 +171,10 @@ public class DataManager {
     #region names callers use
     // The shared window state (UIStat): windows hand each other the chosen item, hero or action.
     public UIStat mWindowData { get { return uiStat; } }
+    public UIStat dataset { get { return uiStat; } }
+    // The lineup and monsters of the copy being fought; the battle scene preloads their models.
+    public FBData mUnit { get { return fbData; } }
+    public AnnouncementData mActivityVO { get { return announcementData; } }
     public UIStat argument { get { return uiStat; } }
     public UIStat gmStatus { get { return uiStat; } }
     public UIStat Params { get { return uiStat; } }

@@ -169,6 +169,8 @@ using com.elvitix.mo.message;
     public List<CopyMonsterGroup> mos { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> mobGroups { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> m_monster_set { get { return monsterGroupsValue; } }
+    public List<HeroInfo> heroes { get { return heroListValue; } }
+    public List<CopyMonsterGroup> monsters { get { return monsterGroupsValue; } }
     public List<ItemInfo> afm { get { return rewardItems; } }
 
     public IData.OnDataChanged ontonChange
