@@ -1076,8 +1076,9 @@ namespace com.elvitix.mo.message {
     public bool HasUid {
       get { return _hasUid; }
     }
-    public string inst { get { return Uid; } set { Uid = value; } }
-    public string cfgId { get { return Uid; } set { Uid = value; } }
+    // The instance id as the number the ruins data keys by.
+    public long inst { get { long id; long.TryParse(Uid, out id); return id; } }
+    public int cfgId { get { int id; int.TryParse(Uid, out id); return id; } }
     public string copyID { get { return Uid; } set { Uid = value; } }
     public string Uid {
       get { return uid_; }

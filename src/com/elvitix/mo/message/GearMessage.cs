@@ -537,9 +537,9 @@ namespace com.elvitix.mo.message {
 
 
     private bool hasEquipProtoID_;
-    private int equipProtoID_;
+    private string equipProtoID_ = string.Empty;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int equipProtoID { get { return equipProtoID_; } set { hasEquipProtoID_ = true; equipProtoID_ = value; } }
+    public string equipProtoID { get { return equipProtoID_; } set { hasEquipProtoID_ = true; equipProtoID_ = value; } }
     private bool hasEquipGuid_;
     private int equipGuid_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
@@ -563,7 +563,7 @@ namespace com.elvitix.mo.message {
       if (HasAction) {
         size += pb::CodedOutputStream.ComputeInt32Size(4, Action);
       }
-      if (hasEquipProtoID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, equipProtoID_);
+      if (hasEquipProtoID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(5, equipProtoID_);
       if (hasEquipGuid_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, equipGuid_);
       memoizedSerializedSize = size;
       return size;
@@ -582,7 +582,7 @@ namespace com.elvitix.mo.message {
       if (HasAction) {
         output.WriteInt32(4, Action);
       }
-      if (hasEquipProtoID_) output.WriteInt32(5, equipProtoID_);
+      if (hasEquipProtoID_) output.WriteString(5, equipProtoID_);
       if (hasEquipGuid_) output.WriteInt32(6, equipGuid_);
     }
 
@@ -611,7 +611,7 @@ namespace com.elvitix.mo.message {
             packet.Action = input.ReadInt32();
             break;
           }
-          case 40: { packet.hasEquipProtoID_ = true; packet.equipProtoID_ = input.ReadInt32(); break; }
+          case 42: { packet.hasEquipProtoID_ = true; packet.equipProtoID_ = input.ReadString(); break; }
           case 48: { packet.hasEquipGuid_ = true; packet.equipGuid_ = input.ReadInt32(); break; }
         }
       }

@@ -13,7 +13,7 @@ namespace com.elvitix.mo.message {
       public bool HasItemID {
           get { return hasItemID; }
       }
-      public int id { get { return ItemID; } }
+      public int id { get { return ItemID; } set { ItemID = value; } }
       public int rewardId { get { return ItemID; } set { ItemID = value; } }
       public int iId { get { return ItemID; } set { ItemID = value; } }
       public int iNum { get { return ItemID; } set { ItemID = value; } }

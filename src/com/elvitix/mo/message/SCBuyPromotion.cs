@@ -71,7 +71,7 @@ namespace com.elvitix.mo.message {
         }
         
         public const int REWARD_FIELD_NUMBER = 4;
-        private bool hasReward;
+        public bool hasReward;
         /// <summary>
         /// Starts as an empty RewardMsg rather than null, so SerializedSize and WriteTo can read
         /// Reward before any reward is set or received.

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
 
+    public com.elvitix.mo.message.RewardMsg amount { get { return Reward; } }
     public bool HasReward {
       get { return hasReward; }
     }
@@ -56,10 +57,6 @@ namespace com.elvitix.mo.message {
 
     #endregion
     #region Methods
-    private bool hasAmount_;
-    private int amount_;
-    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public int amount { get { return amount_; } set { hasAmount_ = true; amount_ = value; } }
     /// <summary>
     /// The reward is always included in the size, whether or not it was set.
     /// </summary>
@@ -79,7 +76,6 @@ namespace com.elvitix.mo.message {
       if (HasDonationID) {
         serialized_size += pb::CodedOutputStream.ComputeInt32Size(3, donationID);
       }
-      if (hasAmount_) serialized_size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, amount_);
       memoizedSerializedSize = serialized_size;
       return serialized_size;
     }
@@ -95,7 +91,6 @@ namespace com.elvitix.mo.message {
       if (HasDonationID) {
         output.WriteInt32(3, donationID);
       }
-      if (hasAmount_) output.WriteInt32(4, amount_);
     }
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder) {
       com.elvitix.mo.message.SCDonation result = (com.elvitix.mo.message.SCDonation) builder;
@@ -124,7 +119,6 @@ namespace com.elvitix.mo.message {
             result.donationID = input.ReadInt32();
             break;
           }
-          case 32: { result.hasAmount_ = true; result.amount_ = input.ReadInt32(); break; }
         }
       }
     }

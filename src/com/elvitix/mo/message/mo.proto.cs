@@ -1379,7 +1379,7 @@ namespace com.elvitix.mo.message {
     }
     
     public const int StateFieldNumber = 4;
-    private bool hasState;
+    public bool hasState;
     private int state_;
     public bool HasState {
       get { return hasState; }
