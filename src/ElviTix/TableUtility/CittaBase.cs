@@ -72,6 +72,19 @@ namespace ElviTix.TableUtility {
 		public JArray Attributes { get { return this.column14; } }
 		public JArray pmn { get { return this.column14; } }
 
+		private int[] itemIds = new int[0];
+		private int[] itemNums = new int[0];
+		private int levelCoin;
+		private int gradeCoin;
+		private int needExp;
+		public int[] itemid { get { return this.itemIds; } }
+		public int[] book { get { return this.itemIds; } }
+		public int[] itemnum { get { return this.itemNums; } }
+		public int[] book_num { get { return this.itemNums; } }
+		public int coin { get { return this.levelCoin; } }
+		public int grade_coin { get { return this.gradeCoin; } }
+		public int exp { get { return this.needExp; } }
+
 		public CittaBase() { }
 
 
@@ -151,6 +164,17 @@ namespace ElviTix.TableUtility {
 			// The cell must hold a JSON array; a JSON object makes the cast throw
 			// InvalidCastException, and the text "null" leaves Column14 null.
 			this.column14 = (JArray)JsonConvert.DeserializeObject(row[14].ToString());
+
+			// Columns 15 on (the items a level or grade up takes and their counts, the coin cost
+			// of a level up and of a grade up, the hero level this row needs) are read when the row
+			// has them.
+			if (row.Length > 19) {
+				this.itemIds = ToInts(row[15]);
+				this.itemNums = ToInts(row[16]);
+				int.TryParse(row[17], out this.levelCoin);
+				int.TryParse(row[18], out this.gradeCoin);
+				int.TryParse(row[19], out this.needExp);
+			}
 
 		}
 	}

@@ -8,6 +8,14 @@ namespace ElviTix.TableUtility {
 		private float[] LIFE = new float[6];
 		public float[] LIFE_ => LIFE;
 
+		// The row's columns under the names callers use: attribute types and their values.
+		public int[] staAttr => TYPE;
+		public int[] equipDelta => TYPE;
+		public int[] unlock_desc => TYPE;
+		public float[] staAttrValue => LIFE;
+		public float[] deltaValues => LIFE;
+		public float[] unlock_value => LIFE;
+
 		public override void init( string[] a ) {
 			base.init( a );
 			// Six slots are filled; "1,2" gives {1, 2, 0, 0, 0, 0}.

@@ -206,6 +206,15 @@ namespace ElviTix.TableUtility {
 		public int allowLevel => ITEMLEVEL;
 		public string propertyShow => PATH;
 		public int[] ItemTable => VALUE10;
+		public int[] mFunctions => VALUE10;
+		public int[] pro6 => GEMHOLE;
+		public int[] HeroExpAdd => VALUE10;
+		public int mId => DropID;
+		public int mItemID => DropID;
+		public int mSubID => SUBTYPE;
+		public int[] mStateID => PARA;
+		public int[] itemSubType => PARA;
+		public int[] mLearnSkillId => SKILLTRIGGER;
 		public int ItemID => DropID;
 		public int typeID => DropID;
 		public int affix_model => DropID;

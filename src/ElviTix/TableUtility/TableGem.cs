@@ -133,6 +133,7 @@ namespace ElviTix.TableUtility
         public int[] m_EquipAttr { get { return _ImpactID; } }
         public int[] pnModulus { get { return _ImpactID; } }
         public float[] attributes { get { return _ImpactValue; } }
+        public float[] initValues { get { return _ImpactValue; } }
         public float[] AttributeGrow { get { return _ImpactValue; } }
         public float[] gemBaseAttWithoutLv { get { return _ImpactValue; } }
         public float[] mGrowFactor { get { return _ImpactValue; } }
