@@ -172,6 +172,7 @@ using com.elvitix.mo.message;
     public List<HeroInfo> heroes { get { return heroListValue; } }
     public List<CopyMonsterGroup> monsters { get { return monsterGroupsValue; } }
     public List<ItemInfo> afm { get { return rewardItems; } }
+    public List<ItemInfo> HeroStmts { get { return rewardItems; } }
 
     public IData.OnDataChanged ontonChange
     {
@@ -192,6 +193,7 @@ using com.elvitix.mo.message;
     //战前保存的副本记录
     public CopyInfo savedInfo = new CopyInfo();
     public CopyInfo ࠂ { get { return savedInfo; } }
+    public CopyInfo niFbInfo { get { return savedInfo; } }
 
     public BOSSMODE BossMode;
     public int m_attackFBID;
