@@ -650,6 +650,7 @@ namespace com.elvitix.mo.message
         player_name                              = 1005 ,
         player_icon                              = 1006 ,
         player_vip                               = 1007 ,
+        player_feature = player_menu,
         player_menu                              = 1008 ,
         player_copyProgress                      = 1009 ,
         player_ach                               = 1010 ,
@@ -668,10 +669,13 @@ namespace com.elvitix.mo.message
         player_daycost_energy                    = 1016 , //每日体力消耗
         player_starmap_point                     = 1017 , //天赋点
         player_arena_check_hero_id = player_lineup_arena,
+        playeer_orderHeroLineup = player_lineup_arena,
         player_lineup_arena                      = 1018 , // 竞技场出馆阵容
         player_copy_check_hero_id = player_lineup_copy,
+        player_heroLineup = player_lineup_copy,
         player_lineup_copy                       = 1019 , // 水晶副本出馆阵容
         player_fight_max                         = 1020 , // 战力
+        playeer_candidateHeroLineup = player_lineup_godswars,
         player_lineup_godswars                   = 1021 , // 诸神之战出馆阵容
         player_create_time                       = 1022 ,
 
