@@ -97,6 +97,7 @@ namespace com.elvitix.mo.message
     public bool HasValue3 {
       get { return hasValue3; }
     }
+    public string desc { get { return Value3; } set { Value3 = value; } }
     public string Value3 {
       get { return value3_; }
       set { SetValue3(value); }
