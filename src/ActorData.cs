@@ -677,6 +677,7 @@ public class ActorData : IData {
     public int m_grade { get { return mHeroNextLv; } }
     public int Title { get { return mHeroNextLv; } }
     public int Star { get { return mHeroNextLv; } }
+    public MyInt player_level { get { return mHeroNextLv; } set { mHeroNextLv = value; } }
 
     /// <summary>
     /// Returns null when the awakening level is 0, or when the hero row is missing.
@@ -770,6 +771,7 @@ public class ActorData : IData {
     }
     public int mry { get { return mnExpNum; } set { mnExpNum = value; } }
     public int exp { get { return mnExpNum; } }
+    public int mCurExp { get { return mnExpNum; } set { mnExpNum = value; } }
 
     public int mnStarLevel {
         get {

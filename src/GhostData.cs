@@ -525,6 +525,7 @@ public class GhostData : IData
         public TableSpritePet tableSpritePet_ { get { return tableSpritePet; } }
         public HeroModel heroModel_ { get { return heroModel; } }
         public TableSpritePet mSpritePet { get { return tableSpritePet; } }
+        public TableSpritePet mResetCost { get { return tableSpritePet; } }
         public TableSpritePet SpriteStaticData { get { return tableSpritePet; } }
         public HeroModel mModel { get { return heroModel; } }
         public OnDataChanged dataChanged { get { return onDataChanged; } set { onDataChanged = value; } }

@@ -62,7 +62,7 @@ public class SitcomGuide : SitcomSystem.Action
 	    }
         if (null != parseObj.Property("showmask"))
         {
-            GuideSystem.Instance.showMask = parseObj["showmask"].ToObject<bool>();
+            GuideSystem.Instance.m_maketEnable = parseObj["showmask"].ToObject<bool>();
         }
         if (null != parseObj.Property("showframe"))
         {

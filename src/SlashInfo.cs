@@ -6,6 +6,7 @@ public class SlashInfo
 {
 	public SkillInfo skill;
 	public Dictionary<ActorDummy, float> damageInfo = new Dictionary<ActorDummy, float>();
+	public Dictionary<ActorDummy, float> speculateInfo { get { return damageInfo; } }
 	/// <summary>
 	/// Builds a per-target damage preview. It stays empty when the slot's skill is null, has level
 	/// 0, or its config targetType is not 1.

@@ -1023,6 +1023,7 @@ public class WindowActor : Window
 	public static WindowStack AT { get { return WindowStack.instance; } }
 	public static WindowStack ActorService { get { return WindowStack.instance; } }
 	public static WindowStack CurStack { get { return WindowStack.instance; } }
+	protected WindowStack m_WindowProcessor { get { return WindowStack.instance; } }
 	public static WindowStack CurrentActor { get { return WindowStack.instance; } }
 	public static WindowStack CurrentStack { get { return WindowStack.instance; } }
 	public static WindowStack CurrentWindow { get { return WindowStack.instance; } }
