@@ -37,6 +37,11 @@ public class BuyConfirmPopup : Popup
 	protected ElviTix.Manager.GoodsObject goods;
 
 	private ShopWindow shopWindow;
+	// Under the names the shop window uses: its own window, the item's text, price and close button.
+	public ShopWindow myWin { get { return shopWindow; } set { shopWindow = value; } }
+	public UILabel itemDesc { get { return summaryLabel; } }
+	public UILabel m_descitemprice { get { return itemPriceLabel; } }
+	public ButtonAgent m_BtnBuyCloseWindow { get { return btnClose; } }
 
 	public UnityEngine.Vector3 equipSummaryPos = new UnityEngine.Vector3(-36f, 157f, 0f);
 	public UnityEngine.Vector3 itemSummaryPos = new UnityEngine.Vector3(-36f, 139f, 0f);

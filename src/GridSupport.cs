@@ -141,6 +141,8 @@ public class GridSupport : UIWidgetContainer {
 	public UIEventListener.VoidDelegate OnClickCallback { get { return clickListener; } set { clickListener = value; } }
 	public RealTimeGrid.ItemListener onItemSelect { get { return SelectListener; } set { SelectListener = value; } }
 	public GridItem selection { get { return SelectedItem; } }
+	public GridItem m_SelectedItem { get { return SelectedItem; } }
+	public RealTimeGrid.ItemListener ItemCallback { get { return SelectListener; } set { SelectListener = value; } }
 	public GridItem mCurItem { get { return SelectedItem; } }
 	public GridItem SelectedData { get { return SelectedItem; } }
 	public int index { get { return SelectedIndex; } }

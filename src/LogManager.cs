@@ -81,6 +81,10 @@ public class LogManager : MonoBehaviour
     {
         get { return is_debug_version_; }
     }
+    // Whether the debug log is written, under the names callers use.
+    public bool GamePrint { get { return IsDebugVersion; } }
+    public bool mEnable { get { return IsDebugVersion; } }
+    public bool isActiveLogger { get { return IsDebugVersion; } }
 
     [SerializeField]
     public ModuleFilter log_module_filter;    //日志输出模块过滤器

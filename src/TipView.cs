@@ -35,6 +35,8 @@ public partial class TipView : MonoBehaviour
         {
             get { return end; }
         }
+        // The node's own name (the last part of its path).
+        public string self { get { return name; } }
 
         public Tip Parent
         {

@@ -154,6 +154,7 @@ public class IntArrayData : TaskDataProvider.TaskData
         mData = new int[size];
     }
 
+    public int length { get { return Length; } }
     public int Length
     {
         get
@@ -847,6 +848,7 @@ public class PlayerHeadLockVisitor : TaskDataProvider.TaskData
 {
     private BitBuffer mPhlmp;
 
+    public BitBuffer m_nVisitFlags { get { return playerHeadLockMapBuffer; } }
     public BitBuffer playerHeadLockMapBuffer
     {
         get

@@ -21,6 +21,7 @@ public class UIPrinterLabel : UILabel
 
 	public SitcomMaskWindow.OnCallback CallbackAfterTyped;
 	public SitcomMaskWindow.OnCallback OnFinished { get { return CallbackAfterTyped; } set { CallbackAfterTyped = value; } }
+	public SitcomMaskWindow.OnCallback onPrinterCallback { get { return CallbackAfterTyped; } set { CallbackAfterTyped = value; } }
 
 	public string content
 	{

@@ -39,6 +39,15 @@ public class UpdateRenderQAsParentPanel : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Looks for the parent panel again (after the model moved) and applies its queue next frame.
+    /// </summary>
+    public void FindPanelNow()
+    {
+        m_Panel = NGUITools.FindInParents<UIPanel>(gameObject);
+        m_UpdateNow = true;
+    }
+
     void Start()
     {
         FindMaterials();

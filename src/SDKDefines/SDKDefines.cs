@@ -148,6 +148,9 @@ namespace SDKDefines
         public string TaskId;
         public string TaskName;
         public int State;
+        public string taskName { get { return TaskName; } }
+        public int state { get { return State; } }
+        public string openId { get { return SDKManager.SyncedUser().UserId; } }
 
         public static SDKTaskInfo GeneralTask(BaseTask task)
         {

@@ -39,6 +39,7 @@ namespace SDKDefines
         public string ServerId { get { return userServer; } set { userServer = value; } }
         public int Level { get { return userLevel; } set { userLevel = value; } }
         public string AccountId { get { return userId; } }
+        public string LoginType { get { return loginType; } set { loginType = value; } }
         public string AccountChannel { get { return channel; } }
         public string PlayerName { get { return userName; } }
         // The platform's contact mail; the stand-in platform gives none.
