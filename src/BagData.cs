@@ -94,6 +94,7 @@ public class BagData : IData
         public JobType ࢃ { get { return equipJob; } }
         public int aiv { get { return refineLevel; } }
         public int ownerID { get { return actorIndex; } }
+        public int index { get { return (int)equipJob; } }
         public string mUniqueID { get { return oID; } }
         public int Level { get { return refineLevel; } }
         public GameDefines.BodyType Part { get { return equipBodyType; } }

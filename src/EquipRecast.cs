@@ -51,6 +51,14 @@ public class EquipRecast : MonoBehaviour
     public int m_MaxValue;
     [NonSerialized]
     public float[] m_AddProgress;
+    // The recast state under the names the upgrade window and the recast reply use.
+    public int[] mCheckMarkCount { get { return m_AttributeValue; } }
+    public int[] mOldAddAttribute { get { return m_AttributeValue; } }
+    public int[] mAddAttribute { get { return m_AddValue; } set { m_AddValue = value; } }
+    public int totalCheckMarkCount { get { return m_MaxValue; } }
+    public float[] totalCheckMarkEffects { get { return m_AddProgress; } set { m_AddProgress = value; } }
+    public float[] finalEffect { get { return m_pg; } }
+    public int mRecastMoney { get { return coinsCount; } }
     [NonSerialized]
     public int m_CurRecastTimes;
 

@@ -215,6 +215,11 @@ public class HeroDetailWindow : WindowActor
     /// Does nothing for a null or locked hero. If this window is already current, it switches hero
     /// in place. Otherwise it pushes the id and opens the window.
     /// </summary>
+    public static void ShowHeroDetail(ActorData actor)
+    {
+        ShowHeroDetail(actor, JumpType.forward);
+    }
+
     public static void ShowHeroDetail(ActorData actor, JumpType type)
     {
         if (actor == null || !HeroManager.GetInstance().HasUnlockHero(actor))

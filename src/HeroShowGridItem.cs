@@ -196,6 +196,8 @@ public class HeroShowGridItem : GridItem
             return;
         }
     }
+    public ActorData item { get { return ActorData; } set { ActorData = value; } }
+
     public ActorData ActorData
     {
         get { return mActorData; }

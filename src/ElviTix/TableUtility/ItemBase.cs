@@ -187,7 +187,7 @@ namespace ElviTix.TableUtility {
 		public string itemNameId => NAME;
 		public string mNameString => NAME;
 		public string sName => NAME;
-		public int mDescString => DESCRIPTION;
+		public string mDescString => VALUE12;
 		public int m_ItemDesc => DESCRIPTION;
 		public int item_desciption1 => DESCRIPTION;
 		public int mParentIDList => DESCRIPTION;
