@@ -154,6 +154,7 @@ namespace GameServer
                 account.Player.NickName = enter.PlayerName;
                 account.Player.RegionId = enter.RegionID;
                 StartPlayer(account);
+                this.SendMail(account, "Welcome", new System.Collections.Generic.Dictionary<int, int> { { SoulJade, 10 } });
             }
             if (account.Player.Pid == 0)
             {

@@ -1,0 +1,543 @@
+// Stand-in for the game's server: guilds, chat, mail and friends. The other players are the
+// server's own accounts (Accounts.Others): the first of them leads a guild that takes whoever
+// asks to join.
+namespace GameServer
+{
+    using System.Collections.Generic;
+    using com.elvitix.mo.message;
+    using ElviTix.Sociaty;
+    using ElviTix.TableUtility;
+
+    public partial class Server
+    {
+        /// <summary>
+        /// The client's socket link that chat comes on (NetworkManager.ServerType.Chat).
+        /// </summary>
+        private const int ChatLink = 2;
+
+        /// <summary>
+        /// The server's own players, and the guild the first of them leads.
+        /// </summary>
+        private List<Account> Others()
+        {
+            List<Account> others = this.Accounts.Others();
+            if (others[0].GangId == 0)
+            {
+                this.NewGang(others[0], "Guild of " + others[0].Player.NickName);
+            }
+            return others;
+        }
+
+        private Gang NewGang(Account leader, string name)
+        {
+            Gang gang = new Gang();
+            gang.Id = this.Accounts.Gangs.Count + 1;
+            gang.Name = name;
+            gang.Members.Add(leader.Player.Pid);
+            this.Accounts.Gangs[gang.Id] = gang;
+            leader.GangId = gang.Id;
+            leader.Currencies[(int)PlayerAttType.player_gang_id] = gang.Id;
+            leader.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.PRESIDENT;
+            return gang;
+        }
+
+        private Gang GangOf(Account account)
+        {
+            Gang gang;
+            return this.Accounts.Gangs.TryGetValue(account.GangId, out gang) ? gang : null;
+        }
+
+        private GangDetail GangMessage(Gang gang)
+        {
+            GangDetail detail = Request.New<GangDetail>(MessageID.GangDetail);
+            detail.SetId(gang.Id);
+            detail.SetName(gang.Name);
+            detail.SetLv(gang.Level);
+            detail.SetWealth((int)gang.Wealth);
+            detail.SetMemberCount(gang.Members.Count);
+            detail.SetAutoJoin(1);
+            Account leader = this.Accounts.ByPid(gang.Members[0]);
+            detail.SetPresident(leader == null ? string.Empty : leader.Player.NickName);
+            return detail;
+        }
+
+        private bool Online(Account account)
+        {
+            lock (this.connections)
+            {
+                foreach (Connection connection in this.connections)
+                {
+                    if (connection.Account == account)
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        private FriendInfo FriendMessage(Account account)
+        {
+            FriendInfo info = Request.New<FriendInfo>(MessageID.FriendInfo);
+            info.PlayerId = account.Player.Pid;
+            info.Name = account.Player.NickName ?? string.Empty;
+            info.Level = account.Player.Level;
+            info.GangId = account.GangId;
+            info.PlayerState = this.Online(account) ? 1 : 0;
+            return info;
+        }
+
+        /// <summary>
+        /// Makes a guild led by the player, when the player has none and the name is free.
+        /// </summary>
+        [Handles(MessageID.CSCreateGang)]
+        private void CreateGang(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCreateGang asked = request.Message<CSCreateGang>();
+            SCCreateGang ret = Request.New<SCCreateGang>(MessageID.SCCreateGang);
+            Account account = request.Account;
+            this.Others();
+            bool taken = false;
+            foreach (Gang other in this.Accounts.Gangs.Values)
+            {
+                taken |= other.Name == asked.Name;
+            }
+            if (account.GangId != 0 || string.IsNullOrEmpty(asked.Name) || taken)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Gang gang = this.NewGang(account, asked.Name);
+            ret.GangInfo = this.GangMessage(gang);
+            ret.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_id));
+            ret.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_title));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The guilds a player may join: all that the player is not in.
+        /// </summary>
+        [Handles(MessageID.CSGetRecGangList)]
+        private void GetRecGangList(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetRecGangList ret = Request.New<SCGetRecGangList>(MessageID.SCGetRecGangList);
+            this.Others();
+            foreach (Gang gang in this.Accounts.Gangs.Values)
+            {
+                if (gang.Id == request.Account.GangId)
+                {
+                    continue;
+                }
+                GangAbstract entry = Request.New<GangAbstract>(MessageID.GangAbstract);
+                entry.SetId(gang.Id);
+                entry.SetName(gang.Name);
+                entry.SetLv(gang.Level);
+                entry.SetMemberCount(gang.Members.Count);
+                Account leader = this.Accounts.ByPid(gang.Members[0]);
+                entry.SetPresident(leader == null ? string.Empty : leader.Player.NickName);
+                ret.AddGangInfo(entry);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Joins the first asked guild (by id or name) that exists; every guild here takes the
+        /// player at once.
+        /// </summary>
+        [Handles(MessageID.CSJoinGang)]
+        private void JoinGang(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSJoinGang asked = request.Message<CSJoinGang>();
+            SCJoinGang ret = Request.New<SCJoinGang>(MessageID.SCJoinGang);
+            Account account = request.Account;
+            this.Others();
+            Gang gang = null;
+            foreach (Gang other in this.Accounts.Gangs.Values)
+            {
+                if (gang == null && (asked.GangIDList.Contains(other.Id) || asked.GangNameList.Contains(other.Name)))
+                {
+                    gang = other;
+                }
+            }
+            if (account.GangId != 0 || gang == null)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            gang.Members.Add(account.Player.Pid);
+            account.GangId = gang.Id;
+            account.Currencies[(int)PlayerAttType.player_gang_id] = gang.Id;
+            account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.MEMBER;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetGang)]
+        private void GetGang(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetGang ret = Request.New<SCGetGang>(MessageID.SCGetGang);
+            Gang gang = this.GangOf(request.Account);
+            if (gang == null)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            ret.GangInfo = this.GangMessage(gang);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The members of the player's guild with their title, level, contribution and whether
+        /// they are online.
+        /// </summary>
+        [Handles(MessageID.CSGetGangMembers)]
+        private void GetGangMembers(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetGangMembers ret = Request.New<SCGetGangMembers>(MessageID.SCGetGangMembers);
+            Gang gang = this.GangOf(request.Account);
+            if (gang == null)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            foreach (int pid in gang.Members)
+            {
+                Account member = this.Accounts.ByPid(pid);
+                if (member == null)
+                {
+                    continue;
+                }
+                MemberInfo info = Request.New<MemberInfo>(MessageID.MemberInfo);
+                info.Pid = pid;
+                info.Name = member.Player.NickName ?? string.Empty;
+                info.Lv = member.Player.Level;
+                info.Title = (int)member.Currency((int)PlayerAttType.player_gang_title);
+                info.HisContribution = (int)member.Currency((int)PlayerAttType.player_gang_contribution);
+                info.OnlineState = this.Online(member) ? 1 : 0;
+                ret.AddMembers(info);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A donation of the kind the client names (its ConstDefinition row: "gold,diamond,
+        /// contribution,feats,best"): the player pays the gold and diamonds and gains the
+        /// contribution and feats; the guild's wealth grows by the contribution.
+        /// </summary>
+        [Handles(MessageID.CSDonation)]
+        private void Donation(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSDonation asked = request.Message<CSDonation>();
+            SCDonation ret = Request.New<SCDonation>(MessageID.SCDonation);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            ConstDefinition row = Tables.Get<ConstDefinition>(asked.DonationID);
+            int[] values = new int[5];
+            string[] cells = row == null || row.Column3 == null ? new string[0] : row.Column3.Split(',');
+            for (int i = 0; i < cells.Length && i < 5; i++)
+            {
+                int.TryParse(cells[i], out values[i]);
+            }
+            ret.SetDonationID(asked.DonationID);
+            if (gang == null || cells.Length != 5)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            if (account.Currency((int)PlayerAttType.player_coin) < values[0] || !account.Pay((int)PlayerAttType.player_diamond, values[1]))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Currency(PlayerAttType.player_coin, -values[0]);
+            reward.Att(PlayerAttType.player_diamond);
+            reward.Currency(PlayerAttType.player_gang_contribution, values[2]);
+            reward.Currency(PlayerAttType.player_gang_feats, values[3]);
+            gang.Wealth += values[2];
+            account.Donated++;
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A chat line in its channel (ChatData.ChatType: world, guild, private): kept, and sent
+        /// at once to each other player of the channel who is online. The sender shows it itself.
+        /// </summary>
+        [Handles(MessageID.CSSendMessage)]
+        private void SendMessage(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSSendMessage asked = request.Message<CSSendMessage>();
+            SCSendMessageRet ret = Request.New<SCSendMessageRet>(MessageID.SCSendMessageRet);
+            Account account = request.Account;
+            ChatLine line = new ChatLine();
+            line.Channel = asked.Type;
+            line.FromPid = account.Player.Pid;
+            line.From = account.Player.NickName;
+            line.ToPid = asked.Receiver;
+            line.Text = asked.Content;
+            line.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            if (string.IsNullOrEmpty(line.Text) || (line.Channel == (int)ChatData.ChatType.Socity && account.GangId == 0)
+                || (line.Channel == (int)ChatData.ChatType.Private && this.Accounts.ByPid(line.ToPid) == null))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            this.Accounts.Chat.Add(line);
+            ret.RetCode = 0;
+            request.Reply(ret);
+            SCGetMessageRet push = Request.New<SCGetMessageRet>(MessageID.SCGetMessageRet);
+            push.AddMsgs(this.ChatMessage(line));
+            push.RetCode = 0;
+            foreach (Account other in this.Accounts.All())
+            {
+                if (other != account && this.Hears(other, line))
+                {
+                    this.Push(other, ChatLink, push);
+                }
+            }
+        }
+
+        private bool Hears(Account account, ChatLine line)
+        {
+            switch ((ChatData.ChatType)line.Channel)
+            {
+                case ChatData.ChatType.Socity:
+                    Account sender = this.Accounts.ByPid(line.FromPid);
+                    return sender != null && account.GangId == sender.GangId;
+                case ChatData.ChatType.Private:
+                    return account.Player.Pid == line.ToPid || account.Player.Pid == line.FromPid;
+                default:
+                    return true;
+            }
+        }
+
+        private MessageInfo ChatMessage(ChatLine line)
+        {
+            MessageInfo info = Request.New<MessageInfo>(MessageID.MessageInfo);
+            info.Type = line.Channel;
+            info.Time = line.Time;
+            info.Content = line.Text;
+            Account sender = this.Accounts.ByPid(line.FromPid);
+            if (sender != null)
+            {
+                info.Sender = this.FriendMessage(sender);
+            }
+            return info;
+        }
+
+        /// <summary>
+        /// The chat lines of a channel after the given time that the player hears.
+        /// </summary>
+        [Handles(MessageID.CSGetMessage)]
+        private void GetMessage(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetMessage asked = request.Message<CSGetMessage>();
+            SCGetMessageRet ret = Request.New<SCGetMessageRet>(MessageID.SCGetMessageRet);
+            foreach (ChatLine line in this.Accounts.Chat)
+            {
+                if (line.Channel == asked.Type && line.Time > asked.Time && this.Hears(request.Account, line))
+                {
+                    ret.AddMsgs(this.ChatMessage(line));
+                }
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The player's mails, each with its attachment in the client's reward JSON.
+        /// </summary>
+        [Handles(MessageID.CSGetMail)]
+        private void GetMail(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetMailRet ret = Request.New<SCGetMailRet>(MessageID.SCGetMailRet);
+            foreach (Mail mail in request.Account.Mails)
+            {
+                MailInfo info = Request.New<MailInfo>(MessageID.MailInfo);
+                info.Id = mail.Id;
+                info.Time = mail.Time;
+                info.Receiver = request.Account.Player.Pid;
+                info.Content = mail.Content ?? string.Empty;
+                Newtonsoft.Json.Linq.JArray attachment = new Newtonsoft.Json.Linq.JArray();
+                foreach (KeyValuePair<int, int> item in mail.Attachment)
+                {
+                    attachment.Add(new Newtonsoft.Json.Linq.JObject { { "type", "item" }, { "id", item.Key }, { "count", item.Value } });
+                }
+                info.Reward = attachment.ToString(Newtonsoft.Json.Formatting.None);
+                mail.Read = true;
+                ret.AddMails(info);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// MailOperate: 1 takes a mail's attachment (the mail then goes), 2 deletes a mail (id 0:
+        /// all mails).
+        /// </summary>
+        [Handles(MessageID.CSOperateMail)]
+        private void OperateMail(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSOperateMail asked = request.Message<CSOperateMail>();
+            SCOperateMailRet ret = Request.New<SCOperateMailRet>(MessageID.SCOperateMailRet);
+            Account account = request.Account;
+            ret.Id = asked.Id;
+            ret.Action = asked.Action;
+            Mail mail = account.Mails.Find(m => m.Id == asked.Id);
+            if (asked.Action == (int)MailOperate.MAIL_DELETE_MAIL && asked.Id == 0)
+            {
+                account.Mails.Clear();
+            }
+            else if (mail == null || (asked.Action != (int)MailOperate.MAIL_DELETE_MAIL && asked.Action != (int)MailOperate.MAIL_RECEIVE_REWARD))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            else
+            {
+                Reward reward = new Reward(account);
+                if (asked.Action == (int)MailOperate.MAIL_RECEIVE_REWARD)
+                {
+                    foreach (KeyValuePair<int, int> item in mail.Attachment)
+                    {
+                        reward.Item(item.Key, item.Value);
+                    }
+                    mail.Taken = true;
+                }
+                account.Mails.Remove(mail);
+                ret.Reward = reward.Message;
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Sends a mail from the server, with items attached.
+        /// </summary>
+        public Mail SendMail(Account account, string content, Dictionary<int, int> attachment)
+        {
+            Mail mail = new Mail();
+            mail.Id = ++this.Accounts.LastMailId;
+            mail.Content = content;
+            mail.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            mail.Attachment = attachment ?? new Dictionary<int, int>();
+            account.Mails.Add(mail);
+            return mail;
+        }
+
+        /// <summary>
+        /// friendActionCode: add or delete a friend, black-list or un-black-list a player, each by
+        /// player id.
+        /// </summary>
+        [Handles(MessageID.CSOperateFriend)]
+        private void OperateFriend(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSOperateFriend asked = request.Message<CSOperateFriend>();
+            SCOperateFriendRet ret = Request.New<SCOperateFriendRet>(MessageID.SCOperateFriendRet);
+            Account account = request.Account;
+            this.Others();
+            Account other = this.Accounts.ByPid(asked.PlayerId);
+            ret.ActionCode = asked.ActionCode;
+            bool done;
+            switch ((friendActionCode)asked.ActionCode)
+            {
+                case friendActionCode.add:
+                    done = other != null && other != account && account.Friends.Add(other.Player.Pid);
+                    break;
+                case friendActionCode.delete:
+                    done = other != null && account.Friends.Remove(other.Player.Pid);
+                    break;
+                default:
+                    done = false;
+                    break;
+            }
+            if (!done)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            ret.FriendInfo = this.FriendMessage(other);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSGetFriends)]
+        private void GetFriends(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetFriendsRet ret = Request.New<SCGetFriendsRet>(MessageID.SCGetFriendsRet);
+            foreach (int pid in request.Account.Friends)
+            {
+                Account friend = this.Accounts.ByPid(pid);
+                if (friend != null)
+                {
+                    ret.AddFriendInfo(this.FriendMessage(friend));
+                }
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+    }
+}
