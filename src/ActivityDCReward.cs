@@ -24,6 +24,9 @@ public class ActivityDCReward : MonoBehaviour {
 	public bool _IsShow{
 		get{ return _isShow;}
 	}
+	public int item{ get{ return m_id;} }
+	public int count{ get{ return m_num;} }
+	public bool isRecieved{ get{ return _isShow;} }
 
 	public void Init(int id, int num = 0)
 	{

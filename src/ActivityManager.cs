@@ -72,6 +72,18 @@ public class ActivityManager
 
 	public ActivityObject mCurActivity { get { return ActivityChosen; } }
 
+	public ActivityObject CurrentActivity
+	{
+		get { return ActivityChosen; }
+		set { ActivityChosen = value; }
+	}
+
+	public ActivityObject ࢯ
+	{
+		get { return ActivityChosen; }
+		set { ActivityChosen = value; }
+	}
+
 	public ActivityObject optionsAct
 	{
 		get { return ActivityChosen; }

@@ -105,6 +105,7 @@ public class ActivityNode
     // packet are the show and challenge counts.
     public ActivityGroup Group { get { return _group; } }
     public ActivityGroup muk { get { return _group; } }
+    public int activityID { get { return _group.ID; } }
     public string ࠎ { get { return name; } }
     public int Count { get { return count; } }
     public int nodeCount { get { return count; } }

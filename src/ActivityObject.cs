@@ -53,6 +53,8 @@ public class ActivityObject
 
 		public string windowToEnter => target;
 
+		public string ࠒ => target;
+
 		/// <summary>
 		/// A null token means no action. Otherwise "action" must name a GoActionType, and "gap" is
 		/// a comma-separated list of hours, e.g. "2,4" gives Gaps {2,4}.
@@ -224,11 +226,21 @@ public class ActivityObject
 
 	public int ࠋ => ID;
 
+	public int activityID => ID;
+
 	public ActivityType ࡇ => type;
 
 	public string mvb => Name;
 
 	public ActivityNode mva => node;
+
+	public ActivityNode _Body => node;
+
+	public bool mvi => IsFuncLocked;
+
+	public bool ࡃ => IsFb;
+
+	public bool mvn => HasChance;
 
 	public FBStruct[] fbInfos => fbs;
 

@@ -135,6 +135,8 @@ public class ActivityShortInfo : GridItem
         }
     }
 
+    public OperateActivityGroup m_group { get { return group; } set { group = value; } }
+
     public void Select()
     {
         UIToggle uiToggle = self;

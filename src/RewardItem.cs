@@ -63,6 +63,14 @@ public class RewardItem : MonoBehaviour
 		}
 	}
 
+	// The reward and click flag under the names the reward windows use.
+	public TaskReward TaskReward { get { return reward; } set { reward = value; } }
+	public TaskReward rewardData { get { return reward; } set { reward = value; } }
+	public TaskReward TheData { get { return reward; } set { reward = value; } }
+	public TaskReward ࡵ { get { return reward; } set { reward = value; } }
+	public bool m_CanClick { get { return IsClick; } set { IsClick = value; } }
+	public bool ࡡ { get { return IsClick; } set { IsClick = value; } }
+
 	private void OnClick()
 	{
 		// Must be set before the jump, because the window reads it in Start.

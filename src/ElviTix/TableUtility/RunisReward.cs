@@ -29,6 +29,8 @@ namespace ElviTix.TableUtility
 
 		int exp;
 		public int Exp { get { return this.exp; } }
+		public int ruins_gold { get { return this.gold; } }
+		public int ruins_reward_id { get { return this.itemId; } }
 
 		public override void init(string[] columns)
 		{

@@ -79,6 +79,9 @@ namespace ElviTix.TableUtility {
 		public int m_Price { get { return price; } }
 		public int _mPriceIndex { get { return dynamicprice; } }
 		public int _mMaxCount { get { return limited; } }
+		public int mGoodPrice { get { return price; } }
+		public int sortId { get { return DropID; } }
+		public int vipLevel { get { return condition; } }
 		public override void init(string[] param) {
 			base.init(param);
 
