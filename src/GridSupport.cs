@@ -544,6 +544,12 @@ public class GridSupport : UIWidgetContainer {
 	public void Reposition (bool immediate, bool resetFirst) {
 		Reposition(false, comparer, immediate, resetFirst);
 	}
+	public void Reposition (bool immediate) {
+		Reposition(immediate, false);
+	}
+	public void Reposition () {
+		Reposition(false, false);
+	}
 
 	/// <summary>
 	/// Both lists are walked backward, so after refiltering the order is reversed: former active

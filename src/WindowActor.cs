@@ -928,6 +928,11 @@ public class WindowActor : Window
 			}
 		}
 
+		public void JumpToWindow(string winName)
+		{
+			JumpToWindow(winName, JumpType.forward);
+		}
+
 		public void JumpToWindow(string winName, JumpType type, WindowActor wnd = null, GameObject btn = null)
 		{
 			bool hasPos = btn;
