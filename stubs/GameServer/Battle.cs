@@ -125,18 +125,12 @@ namespace GameServer
             if (asked.Result >= OneStar)
             {
                 copy.TimesToday++;
-                copy.Star = System.Math.Max(copy.Star, System.Math.Min(asked.Result, OneStar + 2));
-                reward.Exp(table.GainPlayerExp);
-                long gold = 0;
-                foreach (int groupId in table.monsterGroups)
+                copy.Star = System.Math.Max(copy.Star, System.Math.Min(asked.Result, ThreeStars));
+                this.WinReward(reward, table);
+                int floor = ClimbTower(account, asked.Copyid);
+                if (floor != 0)
                 {
-                    MonsterGroup group = Tables.Get<MonsterGroup>(groupId);
-                    gold += group == null ? 0 : group.Gold;
-                }
-                reward.Currency(PlayerAttType.player_coin, gold);
-                for (int i = 0; i < table.rewardIds.Length && i < table.rewardNumbers.Length; i++)
-                {
-                    reward.Item(table.rewardIds[i], table.rewardNumbers[i]);
+                    ret.newTowerLayer = floor;
                 }
                 if (table.nextCopy != 0 && !account.Copies.ContainsKey(table.nextCopy))
                 {

@@ -1,0 +1,244 @@
+// Stand-in for the game's server: the game modes. Sweeping a copy won with three stars, the tower
+// (its floors are TableTower rows: a floor with a copy is cleared by winning that copy, a treasure
+// floor by taking its reward) and the rank lists.
+namespace GameServer
+{
+    using System.Collections.Generic;
+    using com.elvitix.mo.message;
+    using ElviTix.TableUtility;
+
+    public partial class Server
+    {
+        /// <summary>
+        /// Sweeping takes one ticket (item 512) and the copy's energy a run, as the sweep window
+        /// checks, within the copy's runs a day; each run gives what a win of the copy gives.
+        /// </summary>
+        private const int SweepTicket = 512;
+        private const int ThreeStars = OneStar + 2;
+
+        [Handles(MessageID.CSSweep)]
+        private void Sweep(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSSweep asked = request.Message<CSSweep>();
+            SCSweep ret = Request.New<SCSweep>(MessageID.SCSweep);
+            Account account = request.Account;
+            DungeonSchedule table = Tables.Get<DungeonSchedule>(asked.CopyID);
+            Copy copy;
+            int times = asked.Times;
+            if (table == null || times <= 0 || !account.Copies.TryGetValue(asked.CopyID, out copy) || copy.Star < ThreeStars
+                || (table.timesPerDay > 0 && copy.TimesToday + times > table.timesPerDay))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            if (account.Currency((int)PlayerAttType.player_energy) < (long)table.energy * times)
+            {
+                ret.RetCode = NotEnoughEnergy;
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Give(SweepTicket, -times))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Currency(PlayerAttType.player_energy, -(long)table.energy * times);
+            for (int i = 0; i < times; i++)
+            {
+                this.WinReward(reward, table);
+            }
+            copy.TimesToday += times;
+            ret.Times = times;
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// What a win of the copy gives: its player experience, its monsters' gold, its items.
+        /// </summary>
+        private void WinReward(Reward reward, DungeonSchedule table)
+        {
+            reward.Exp(table.GainPlayerExp);
+            long gold = 0;
+            foreach (int groupId in table.monsterGroups)
+            {
+                MonsterGroup group = Tables.Get<MonsterGroup>(groupId);
+                gold += group == null ? 0 : group.Gold;
+            }
+            reward.Currency(PlayerAttType.player_coin, gold);
+            for (int i = 0; i < table.rewardIds.Length && i < table.rewardNumbers.Length; i++)
+            {
+                reward.Item(table.rewardIds[i], table.rewardNumbers[i]);
+            }
+        }
+
+        private static LadderFloorInfo Floor(Account account)
+        {
+            LadderFloorInfo floor = Request.New<LadderFloorInfo>(MessageID.LadderFloorInfo);
+            floor.Floor = account.TowerFloor;
+            return floor;
+        }
+
+        /// <summary>
+        /// A won copy that is the account's current tower floor clears it: the next floor opens.
+        /// Returns the new floor, or 0 when the copy is no tower floor.
+        /// </summary>
+        private static int ClimbTower(Account account, int copyId)
+        {
+            TableTower floor = Tables.Get<TableTower>(account.TowerFloor);
+            if (floor == null || floor.dungeonId == 0 || floor.dungeonId != copyId)
+            {
+                return 0;
+            }
+            account.TowerFloor++;
+            account.TowerBest = System.Math.Max(account.TowerBest, account.TowerFloor - 1);
+            return account.TowerFloor;
+        }
+
+        [Handles(MessageID.CSGetLadderInfo)]
+        private void GetLadderInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetLadderInfo ret = Request.New<SCGetLadderInfo>(MessageID.SCGetLadderInfo);
+            Account account = request.Account;
+            ret.CurFloor = Floor(account);
+            ret.TodayReset = account.TowerResets;
+            ret.BestRecord_floor = account.TowerBest;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Takes the reward of the current floor when it is a treasure floor (no copy): its fixed
+        /// JsonRward rewards; the next floor opens.
+        /// </summary>
+        [Handles(MessageID.CSGetLadderReward)]
+        private void GetLadderReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetLadderReward asked = request.Message<CSGetLadderReward>();
+            SCGetLadderReward ret = Request.New<SCGetLadderReward>(MessageID.SCGetLadderReward);
+            Account account = request.Account;
+            TableTower floor = Tables.Get<TableTower>(account.TowerFloor);
+            if (floor == null || floor.dungeonId != 0 || asked.Floor != account.TowerFloor)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            JsonRward rewards = Tables.Get<JsonRward>(floor.fixedId);
+            Give(reward, rewards == null ? null : rewards.Rewards);
+            account.TowerFloor++;
+            account.TowerBest = System.Math.Max(account.TowerBest, account.TowerFloor - 1);
+            ret.Reward = reward.Message;
+            ret.CurFloor = Floor(account);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Starts the tower again from the first floor.
+        /// </summary>
+        [Handles(MessageID.CSResetLadder)]
+        private void ResetLadder(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCResetLadder ret = Request.New<SCResetLadder>(MessageID.SCResetLadder);
+            Account account = request.Account;
+            account.TowerResets++;
+            account.TowerFloor = 1;
+            ret.CurFloor = Floor(account);
+            ret.Reward = new Reward(account).Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A page of 20 of a rank list: players by level (the arena lists by arena rank, the
+        /// tower list by best floor), guilds by wealth; the asker's own place as Myself.
+        /// </summary>
+        [Handles(MessageID.CSNGetRank)]
+        private void NGetRank(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSNGetRank asked = request.Message<CSNGetRank>();
+            SCNGetRank ret = Request.New<SCNGetRank>(MessageID.SCNGetRank);
+            this.Others();
+            List<RankNode> nodes = new List<RankNode>();
+            RankNode myself = null;
+            if (asked.RankType == (int)RankMethod.rank_gang)
+            {
+                List<Gang> gangs = new List<Gang>(this.Accounts.Gangs.Values);
+                gangs.Sort((a, b) => b.Wealth.CompareTo(a.Wealth));
+                foreach (Gang gang in gangs)
+                {
+                    RankNode node = Request.New<RankNode>(MessageID.RankNode);
+                    node.SetRank(nodes.Count + 1);
+                    node.SetPid(gang.Id);
+                    node.SetPname(gang.Name);
+                    node.SetWinningNum((int)gang.Wealth);
+                    nodes.Add(node);
+                }
+            }
+            else
+            {
+                List<Account> players = this.Accounts.All().FindAll(a => a.Player.Pid != 0);
+                System.Func<Account, long> score = a => a.Player.Level;
+                if (asked.RankType == (int)RankMethod.rank_ladder || asked.RankType == (int)RankMethod.rank_ladder_mypage)
+                {
+                    score = a => a.TowerBest;
+                }
+                players.Sort((a, b) => score(b).CompareTo(score(a)));
+                foreach (Account player in players)
+                {
+                    RankNode node = Request.New<RankNode>(MessageID.RankNode);
+                    node.SetRank(nodes.Count + 1);
+                    node.SetPid(player.Player.Pid);
+                    node.SetPname(player.Player.NickName ?? string.Empty);
+                    node.SetWinningNum((int)score(player));
+                    nodes.Add(node);
+                    if (player == request.Account)
+                    {
+                        myself = node;
+                    }
+                }
+            }
+            int page = System.Math.Max(0, asked.Page);
+            for (int i = page * 20; i < nodes.Count && i < (page + 1) * 20; i++)
+            {
+                ret.AddNodes(nodes[i]);
+            }
+            if (myself != null)
+            {
+                ret.SetMyself(myself);
+            }
+            ret.SetRankType(asked.RankType);
+            ret.SetPage(page);
+            ret.SetMaxPage((nodes.Count + 19) / 20);
+            ret.SetRankTotal(nodes.Count);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+    }
+}
