@@ -21,6 +21,11 @@ public class ArenaLineupSlot : SyncAssetsMono {
 		InitEventListener();
 	}
 	
+	// The slot under the names the lineup window uses.
+	public ActorData m_Actor { get { return actorData; } set { actorData = value; } }
+	public ArenaUsualHeroWindow m_Parent { get { return ArenaLineupWindow; } set { ArenaLineupWindow = value; } }
+	public UIToggle m_Toggle { get { return mToggle; } }
+
 	public ActorData actorData{
 		get{
 			return mData;

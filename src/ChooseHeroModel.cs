@@ -120,6 +120,13 @@ public class ChooseHeroModel : MonoBehaviour
 	
 	public int pos { get { return m_Pos; } }
 	public int heroId { get { return m_Hero != null ? m_Hero.id : 0; } }
+	public int m_nHeroTID { get { return heroId; } }
+	public bool m_bActing { get { return m_UnSelecting; } }
+	/// <summary>
+	/// Set when the model is to be removed from the lineup.
+	/// </summary>
+	[System.NonSerialized]
+	public bool m_bErase;
 	public  ActorData hero { get { return m_Hero; } }
 	
 	void OnDestroy()
