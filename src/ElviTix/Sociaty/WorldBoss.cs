@@ -40,6 +40,17 @@ namespace ElviTix.Sociaty
         }
 
         public long startBattleTime { get { return m_beginTime; } }
+        // The boss row, its life and the boosts under the names the beast's handlers and the
+        // boss battle use: the row key is the boss id and its level.
+        public int ࡢ { get { return m_rankId; } set { m_rankId = value; } }
+        public int m_boss_id { get { return m_rankId; } }
+        public int level { get { return m_rankId; } }
+        public SocWorldBoss pgz { get { return cfg; } }
+        public int ࡳ { get { return m_amount; } set { m_amount = value; } }
+        public int left_life { get { return m_amount; } }
+        public int pgy { get { return m_times; } set { m_times = value; } }
+        public int boost_times { get { return m_times; } }
+        public DateTime last_boost_time { get { return lastAttackCDEnd; } }
         public SocWorldBoss worldBossTable { get { return cfg; } }
 
         public bool WarState
