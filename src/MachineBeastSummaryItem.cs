@@ -7,6 +7,7 @@ public class MachineBeastSummaryItem : GridItem
     public UILabel mName;
     public UILabel mHurtValue;
     public int mRankIndex;
+    public int mHurt;
     /// <summary>
     /// The first three colours mark ranks 1 to 3; the fourth marks the local player.
     /// </summary>
@@ -20,6 +21,7 @@ public class MachineBeastSummaryItem : GridItem
 	public void InitRankInfo(PlayerAttackInfo info, int rank, bool rankShow)
 	{
         mRankIndex = rank;
+        mHurt = info.value;
 
         // The local player's colour takes priority over the rank colour.
         if (info.playerGuid == PlayerManager.GetInstance().mGuid)

@@ -874,6 +874,12 @@ namespace ElviTix.Sociaty{
 			}
 		}
 
+		public string iconSymbol{
+			get{
+				return icon;
+			}
+		}
+
 		public string Content{
 			get{
 				return content;
