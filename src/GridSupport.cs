@@ -871,6 +871,11 @@ public class GridSupport : UIWidgetContainer {
 		if(content)springPanel = SpringPanel.Begin (content.Panel.gameObject, position, strength);
 	}
 
+	public void SpringItemToTop(int index)
+	{
+		SpringItemToTop(index, 15f);
+	}
+
 	public void SpringItemToTop(int index, float strength)
 	{
 		GridItem gridItem = GetActiveItem (index);

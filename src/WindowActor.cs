@@ -317,6 +317,11 @@ public class WindowActor : Window
 		/// <summary>
 		/// Each call removes at least the last name, so the loop always finishes.
 		/// </summary>
+		public void CloseAllWindow()
+		{
+			CloseAllWindow(false);
+		}
+
 		public void CloseAllWindow(bool forceClose)
 		{
 			while (_windows.Count > 0)
@@ -877,6 +882,12 @@ public class WindowActor : Window
 			return true;
 		}
 
+		// Drops whatever redirection is pending.
+		public void InterruptRedirection()
+		{
+			InterruptRedirection(null);
+		}
+
 		public void InterruptRedirection(IWindowRedirect who)
 		{
 			if (null == _redirection) return;
@@ -899,6 +910,11 @@ public class WindowActor : Window
 		/// Only one redirect can be pending. The button's position is kept so the redirected jump
 		/// can still tween from it. forback never redirects.
 		/// </summary>
+		public bool RedirectToWindow(string winName)
+		{
+			return RedirectToWindow(winName, JumpType.forward);
+		}
+
 		public bool RedirectToWindow(string winName, JumpType type, GameObject btn = null)
 		{
 			if (null != _redirection) return false;

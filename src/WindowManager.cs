@@ -380,6 +380,10 @@ public class WindowManager
     }
     
     public delegate void OnWindowLoadFinish(Window win);
+    public void showWindow(string name)
+    {
+        showWindow(name, true);
+    }
     public void showWindow(string name, bool bShow, string parent= "CT", OnWindowLoadFinish func = null, object param = null, bool isLoaclRes = false)
     {
         // An entry whose Window was destroyed compares equal to null, so it falls through and the
