@@ -340,5 +340,24 @@ namespace GameServer
             ret.SetRetCode(0);
             request.Reply(ret);
         }
+
+        /// <summary>
+        /// The HaoTian tower's state that entering the game asks for (explore type 0): the
+        /// player's explore tokens. The tower is no activity this server runs, so exploring is
+        /// refused.
+        /// </summary>
+        [Handles(MessageID.CSHaoTianExplore)]
+        private void HaoTianExplore(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSHaoTianExplore asked = request.Message<CSHaoTianExplore>();
+            SCHaoTianExplore ret = Request.New<SCHaoTianExplore>(MessageID.SCHaoTianExplore);
+            ret.SetExploreTokens((int)request.Account.Currency((int)PlayerAttType.haoTianToken));
+            ret.SetRetCode(asked.exploreType == 0 ? 0 : Refused);
+            request.Reply(ret);
+        }
     }
 }

@@ -412,8 +412,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Keeps the lineup the client sends ("heroId,heroId,...|petId") under its type; only
-        /// heroes the account has may stand in it.
+        /// Keeps the lineup the client sends ("heroId,heroId,...|petId") under its type, and its
+        /// force when it is the best so far; only heroes the account has may stand in it.
         /// </summary>
         [Handles(MessageID.CSSetLineup)]
         private void SetLineup(Request request)
@@ -434,6 +434,7 @@ namespace GameServer
                 }
             }
             request.Account.Lineups[asked.Type] = asked.Lineup ?? string.Empty;
+            request.Account.Currencies[(int)PlayerAttType.player_fight_max] = System.Math.Max(request.Account.Currency((int)PlayerAttType.player_fight_max), asked.Fight);
             ret.Type = asked.Type;
             ret.Lineup = asked.Lineup ?? string.Empty;
             ret.RetCode = 0;

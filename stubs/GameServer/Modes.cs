@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the game modes. Sweeping a copy won with three stars, the tower
 // (its floors are TableTower rows: a floor with a copy is cleared by winning that copy, a treasure
-// floor by taking its reward) and the rank lists.
+// floor by taking its reward), the rank lists, and the gods wars ranking: a challenge is won by
+// the stronger lineup, and a win over a higher ranked player takes that player's place.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -172,8 +173,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A page of 20 of a rank list: players by level (the arena lists by arena rank, the
-        /// tower list by best floor), guilds by wealth; the asker's own place as Myself.
+        /// A page of 20 of a rank list: players by level (the tower list by best floor, the gods
+        /// wars list in its ranking), guilds by wealth; the asker's own place as Myself.
         /// </summary>
         [Handles(MessageID.CSNGetRank)]
         private void NGetRank(Request request)
@@ -210,6 +211,11 @@ namespace GameServer
                     score = a => a.TowerBest;
                 }
                 players.Sort((a, b) => score(b).CompareTo(score(a)));
+                if (asked.RankType == (int)RankMethod.rank_godswar)
+                {
+                    players = new List<Account>(this.GodsWarsRanking());
+                    score = Force;
+                }
                 foreach (Account player in players)
                 {
                     RankNode node = Request.New<RankNode>(MessageID.RankNode);
@@ -237,6 +243,115 @@ namespace GameServer
             ret.SetPage(page);
             ret.SetMaxPage((nodes.Count + 19) / 20);
             ret.SetRankTotal(nodes.Count);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The gods wars ranking, best first: every player with a name, the server's own players
+        /// first, each newcomer at the end.
+        /// </summary>
+        private List<Account> GodsWarsRanking()
+        {
+            List<Account> players = this.Others();
+            players.AddRange(this.Accounts.All());
+            foreach (Account account in players)
+            {
+                if (account.Player.Pid != 0 && !this.Accounts.Arena.Contains(account))
+                {
+                    this.Accounts.Arena.Add(account);
+                }
+            }
+            return this.Accounts.Arena;
+        }
+
+        private RankNode GodsWarsNode(Account account)
+        {
+            RankNode node = Request.New<RankNode>(MessageID.RankNode);
+            node.SetRank(this.GodsWarsRanking().IndexOf(account) + 1);
+            node.SetPid(account.Player.Pid);
+            node.SetPname(account.Player.NickName ?? string.Empty);
+            node.SetWinningNum((int)Force(account));
+            return node;
+        }
+
+        /// <summary>
+        /// A player's lineup force: what the client last sent with a saved lineup (CSSetLineup),
+        /// for the server's own players 100 a level.
+        /// </summary>
+        private static long Force(Account account)
+        {
+            long force = account.Currency((int)PlayerAttType.player_fight_max);
+            return force > 0 ? force : 100L * account.Player.Level;
+        }
+
+        [Handles(MessageID.CSGetMRankInfo)]
+        private void GetMRankInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetMRankInfo ret = Request.New<SCGetMRankInfo>(MessageID.SCGetMRankInfo);
+            ret.SetMInfo(this.GodsWarsNode(request.Account));
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A challenge may be made on a player ranked above the challenger.
+        /// </summary>
+        [Handles(MessageID.CSGodsWardChgCheck)]
+        private void GodsWardChgCheck(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGodsWardChgCheck asked = request.Message<CSGodsWardChgCheck>();
+            SCGodsWardChgCheck ret = Request.New<SCGodsWardChgCheck>(MessageID.SCGodsWardChgCheck);
+            List<Account> ranking = this.GodsWarsRanking();
+            Account enemy = this.Accounts.ByPid(asked.Enemy);
+            ret.SetRetCode(enemy != null && ranking.IndexOf(enemy) < ranking.IndexOf(request.Account) ? 0 : Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The challenge itself: the challenger's lineup force (sent with it) against the
+        /// enemy's; a win (result 1) over a higher ranked enemy swaps their places.
+        /// </summary>
+        [Handles(MessageID.CSGodsWardChg)]
+        private void GodsWardChg(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGodsWardChg asked = request.Message<CSGodsWardChg>();
+            SCGodsWardChg ret = Request.New<SCGodsWardChg>(MessageID.SCGodsWardChg);
+            Account account = request.Account;
+            List<Account> ranking = this.GodsWarsRanking();
+            Account enemy = this.Accounts.ByPid(asked.Enemy);
+            if (enemy == null || enemy == account)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            bool won = asked.MyForece >= Force(enemy);
+            int mine = ranking.IndexOf(account);
+            int theirs = ranking.IndexOf(enemy);
+            if (won && theirs < mine)
+            {
+                ranking[theirs] = account;
+                ranking[mine] = enemy;
+            }
+            BRInfo battle = Request.New<BRInfo>(MessageID.BRInfo);
+            battle.SetResult(won ? 1 : 0);
+            battle.SetTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            battle.SetOppInfo(enemy.Player.NickName ?? string.Empty);
+            ret.SetBrInfo(battle);
+            ret.SetMInfo(this.GodsWarsNode(account));
             ret.SetRetCode(0);
             request.Reply(ret);
         }
