@@ -49,6 +49,8 @@ namespace com.elvitix.mo.message
       #endregion
 
       //base procedure
+      /// <summary>The mission status as the dispatch window compares it.</summary>
+      public DispatchMissionState State { get { return (DispatchMissionState)Status; } }
       public DispatchMissionInfo() {
       }
 

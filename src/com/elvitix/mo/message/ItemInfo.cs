@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
       public int Id { get { return ItemID; } set { ItemID = value; } }
       public int Type { get { return ItemID; } set { ItemID = value; } }
       public int ࡉ { get { return ItemID; } set { ItemID = value; } }
+      public int type { get { return ItemID; } set { ItemID = value; } }
       public int ItemID {
           get { return itemID_; }
           set { SetItemID(value); }
@@ -53,6 +54,7 @@ namespace com.elvitix.mo.message {
       public int Op { get { return ItemNum; } set { ItemNum = value; } }
       public int totalNum { get { return ItemNum; } set { ItemNum = value; } }
       public int ࢫ { get { return ItemNum; } set { ItemNum = value; } }
+      public int number { get { return ItemNum; } set { ItemNum = value; } }
       public int ItemNum {
           get { return itemNum_; }
           set { SetItemNum(value); }

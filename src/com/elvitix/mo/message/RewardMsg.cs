@@ -79,6 +79,7 @@ namespace com.elvitix.mo.message
       public IList<ItemInfo> rewardItems { get { return ItemListList; } }
       public IList<ItemInfo> rewardNums { get { return ItemListList; } }
       public IList<ItemInfo> rewardStrArr { get { return ItemListList; } }
+      public IList<ItemInfo> items { get { return ItemListList; } }
       public IList<ItemInfo> ItemListList
       {
           get { return Lists.AsReadOnly(itemList_); }

@@ -48,6 +48,7 @@ namespace com.elvitix.mo.message
       get { return hasRewardMsg; }
     }
     public global::com.elvitix.mo.message.RewardMsg taskReward { get { return RewardMsg; } }
+    public global::com.elvitix.mo.message.RewardMsg itemGain { get { return RewardMsg; } set { RewardMsg = value; } }
     public global::com.elvitix.mo.message.RewardMsg RewardMsg {
       get { return rewardMsg_; }
       set { SetRewardMsg(value); }

@@ -59,6 +59,7 @@ public	const	int		 REWARD_LIST = 3;
 		public bool HasConsumeMsg {
 			get { return hasConsumeMsg; }
 		}
+		public RewardMsg itemGain { get { return ConsumeMsg; } set { ConsumeMsg = value; } }
 		public RewardMsg ConsumeMsg {
 			get { return consumeMsg_; }
 			set { SetConsumeMsg (value); }
