@@ -49,6 +49,7 @@ public class Artifact
 	public bool isGot { get { return _isArtifactStateValid; } }
 	public bool isUnlocked { get { return _isArtifactStateValid; } }
 	public bool opened { get { return _isArtifactStateValid; } }
+	public string skillName { get { return artifactSkill.name; } }
 
 	public ArtifactAttr ArtifactAttr
 	{

@@ -195,6 +195,23 @@ public class CittaData
     public string strName { get { return Name; } }
     public HeroAttValue[] attributeList { get { return HeroAtt; } }
 
+    /// <summary>
+    /// This citta's table row: the costs of its next level (items, counts, coin) and of its
+    /// break to the next grade, and the hero level it needs.
+    /// </summary>
+    public CittaBase Row { get { return TableManager.GetInstance().GetData<CittaBase>(m_id); } }
+    public int[] itemIds { get { return Row.itemid; } }
+    public int[] mtb { get { return Row.itemid; } }
+    public int[] itemNum { get { return Row.itemnum; } }
+    public int[] ࡖ { get { return Row.itemnum; } }
+    public int coin { get { return Row.coin; } }
+    public int ࠅ { get { return Row.coin; } }
+    public int nextLevelCitta { get { return Row.exp; } }
+    public int msx { get { return Row.exp; } }
+    public int[] ࡥ { get { return Row.book; } }
+    public int[] mtc { get { return Row.book_num; } }
+    public int mtd { get { return Row.grade_coin; } }
+
     public int ID
     {
         get { return m_id; }

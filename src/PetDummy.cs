@@ -50,6 +50,8 @@ public class PetData : IData
     public int ࢁ { get { return artifactID; } }
     public int id { get { return artifactID; } }
     public int m_ID { get { return artifactID; } }
+    public int mID { get { return artifactID; } }
+    public string mIcon { get { return iconId; } }
     public int mConfigId { get { return artifactID; } }
     public string mti { get { return m_artifact == null ? string.Empty : m_artifact.Name; } }
     public ArtifactBase mArtifactBase { get { return artifactBase; } }

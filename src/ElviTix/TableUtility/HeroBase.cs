@@ -407,6 +407,7 @@ namespace ElviTix.TableUtility {
 
 		public string icon => ICON;
 		public string Sprite => icon;
+		public string AvatarResId => icon;
 		public string headIcon => icon;
 		public string miniPicture => icon;
 		public string ImageSet => icon;

@@ -109,6 +109,10 @@ namespace ElviTix.TableUtility {
 		public string displayA => PIC;
 		public string displayB => PIC2;
 		public string model_name => NAME;
+		public string _iModel => NAME;
+		public string _iAssetHudiex => NAME;
+		public string sResPath => NAME;
+		public string prefabBoss => NAME;
 		public int[] hero_Ability => ROLE;
 		public int[] globalEffect => ROLE;
 		public string icon => PIC;
