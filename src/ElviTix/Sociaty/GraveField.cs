@@ -202,6 +202,9 @@ namespace ElviTix.Sociaty
         public bool isFirstTime { get { return IsFirst; } }
         public TaskReward[] rewards { get { return rewardsCurDead; } }
         public SocityMachineCemetery graveConfigInfo { get { return data; } }
+        public HeroStruct bossData { get { return boss; } }
+        public HeroStruct bossInfo { get { return boss; } }
+        public FBStruct processGrave { get { return gravFB; } }
 
         /// <summary>
         /// Builds exclusion sets from the filter entries. Entries with "show" true are skipped, so

@@ -102,6 +102,13 @@ namespace ElviTix.TableUtility {
 				return capacityLimit;
 			}
 		}
+		// The row under the names the machine beast reads: the row key is the beast's level, the
+		// pools and their probabilities are the drop packs and their weights.
+		public int ࡋ { get { return DropID; } }
+		public int[] ࢫ { get { return capcityPools; } }
+		public int[] pxe { get { return capcityProbably; } }
+		public int pxc { get { return socLvUpCost; } }
+		public int ࡀ { get { return capacityLimit; } }
 		public int SocLvUpCost {
 			get {
 				return socLvUpCost;
