@@ -299,6 +299,10 @@ public class GuideSystem
         }
         return true;
     }
+    public bool showGuide(int guideId)
+    {
+        return showGuide(guideId, true);
+    }
 
     // 延迟展示新手引导
     IEnumerator showGuide(TableGuide data, bool pauseGame, GameObject targetObject)

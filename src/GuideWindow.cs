@@ -43,6 +43,7 @@ public class GuideWindow : Window
     {
         set { initFadeValue = value; }
     }
+    public float fadeFrom { set { initFadeValue = value; } }
 
     protected override void OnEnable()
     {

@@ -33,6 +33,7 @@ public class SitcomMaskWindow : Window {
 			isFromPool = value;
 		}
 	}
+	public bool ࡧ { get { return isFromPool; } set { isFromPool = value; } }
 
 	protected override void Awake ()
 	{

@@ -13,6 +13,7 @@ public class SitcomQuestionWindow : Window
 
     public delegate void OnChooseAction(int selectedIndex);
     public OnChooseAction OnChoose;
+    public OnChooseAction onChooseAction { get { return OnChoose; } set { OnChoose = value; } }
 
     private string m_Talker;
     private string m_PhotoName;
@@ -24,6 +25,7 @@ public class SitcomQuestionWindow : Window
             m_Talker = GHelper.id2Str(value);
         }
     }
+    public int textId { set { msgID = value; } }
 
     public string photo
     {
@@ -32,6 +34,7 @@ public class SitcomQuestionWindow : Window
             m_PhotoName = value;
         }
     }
+    public string textureName { set { photo = value; } }
 
     public void setChoose(int index, int chooseIndex, int talkTableID)
     {

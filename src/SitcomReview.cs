@@ -57,6 +57,7 @@ public class SitcomReview : MonoBehaviour {
             return triggers.Count;
         }
     }
+    public int m_iIndex { get { return listSite; } }
     
     /// <summary>
     /// Clearing first means the next completion finds no triggers left and returns to "Main".
