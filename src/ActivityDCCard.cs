@@ -50,6 +50,8 @@ public class ActivityDCCard : MonoBehaviour
     {
         get { return m_bInEmit; }
     }
+    public bool IsOpen { get { return Open; } }
+    public bool IsWinMove { get { return InEmit; } }
     public int CardId
     {
         get { return m_iCardId; }

@@ -100,6 +100,9 @@ public class DispatchTaskWindow : WindowActor
     public ButtonAgent[] dispatchButton = null;                                //派遣英雄
     public Transform[] iconTran = null;                                        //派遣照片父节点
     public GridSupport dispatchHeroContainer = null;                           //派遣界面英雄容器
+    public ButtonAgent[] Pitems { get { return dispatchButton; } }
+    public Transform[] childArray { get { return iconTran; } }
+    public static DispatchMissionInfo mMission { get { return dispatchMissionInfo; } }
 
     [System.NonSerialized]
     private ConstDefinition jingLingTable = null;                              //精灵表格

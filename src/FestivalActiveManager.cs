@@ -457,6 +457,12 @@ public class FestivalActiveManager : TOperateActivity
     public int myRoundIndex { get { return m_iMyRewardNum; } }
     public int rewardIndex { get { return m_iClanActiveValueUp; } }
     public int[] rewardStage { get { return m_iMyValueArray; } }
+    // The server's per-action cooldowns (ActivityTaskNum) and today's count of each action.
+    public List<float> remainTimes { get { return m_fGangValue; } }
+    // The festival window reads the guild's activity level as the manager's State.
+    public new int State { get { return clanActiveLevel; } }
+    public int[] times { get { return m_iMyGetActivity; } }
+    public OperateActivityGroup OpenTime { get { return m_hActivityGroup; } }
     public HashSet<Notify> mNotifyList { get { return m_notifyMgr; } }
     public OperateActivityGroup config { get { return m_hActivityGroup; } }
     public List<ActiveInfo> mCacheActiveInfo { get { return m_ActiveInfoList; } }

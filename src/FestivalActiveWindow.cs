@@ -67,6 +67,9 @@ public class FestivalActiveWindow : WindowActor
             return key;
         }
     }
+    // The red point's record key under the names the manager and the entry use.
+    public static string QueFlag { get { return ShowRedPoint; } }
+    public static new string key { get { return ShowRedPoint; } }
     int myLv = 1;
     int myContribution;
     int soniatyLv;

@@ -39,6 +39,8 @@ public class FoundationActivity : TOperateActivity
         get { return this.m_rewId; }
     }
 
+    public int levelLv { get { return needLev; } }
+
     public int funcId
     {
         get { return this.m_funcId; }

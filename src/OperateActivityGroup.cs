@@ -204,6 +204,7 @@ public class OperateActivityGroup
     public bool IsInDuration { get { return isCurrInTimeRange; } }
     public bool isIn { get { return isCurrInTimeRange; } }
     public bool mInOpenTime { get { return isCurrInTimeRange; } }
+    public bool mIsOpen { get { return isCurrInTimeRange; } }
     public bool IsJoined { get { return openCondition; } }
     public bool admitted { get { return openCondition; } }
     public bool isOpen { get { return openCondition; } }

@@ -201,7 +201,7 @@ public class OperateActivityManager
             }
         }
 
-        List<FoundationActivity> fTasks = FoundationActivity.InitFoundationActs ();
+        IList<FoundationActivity> fTasks = FoundationActivity.InitFoundationActs ();
         for( int i=0; i<fTasks.Count; ++i )
         {
             AddActivity( fTasks[i] );

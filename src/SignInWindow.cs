@@ -380,6 +380,9 @@ public class SignInWindow : WindowActor
     static public UIPanel panel;
 
     public static bool IsOpen = false;
+    // Set once the window has opened this login; the main window opens it on its own only before.
+    public static bool isSignIn { get { return IsOpen; } set { IsOpen = value; } }
+    public static bool isRefresh { get { return IsOpen; } }
 
     DateTime date;
 

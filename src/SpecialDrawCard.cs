@@ -62,6 +62,16 @@ public class SpecialDrawCard : SyncAssetsMono
 		get { return m_CurrProcess; }
 	}
 
+	// The show state under the names the draw windows wait on; hideAnim is the quit tween.
+	public enum State
+	{
+		hideAnim = ShowProcess.quit,
+	}
+
+	public State m_ShowState { get { return (State)m_CurrProcess; } }
+
+	public ShowProcess mCardState { get { return m_CurrProcess; } }
+
 	private AudioSystem.Audio m_HeroSelectSound;
 	private bool m_ShowCompleted = false;
 	

@@ -62,6 +62,26 @@ namespace ElviTix.TableUtility {
 		public string Column20 { get { return this.column20; } }
 
 
+		// The columns under the names DispatchManager reads: the colour texts, the experience
+		// factors (base, by dispatch time, by time length, whether the task gives experience) and two
+		// currency rewards, each an item id, factors by task level and by dispatch time, a flat
+		// amount by dispatch time and a scale.
+		public int[] color { get { return this.column2; } }
+		public float aExp { get { return this.column6; } }
+		public float[] timeTypeRatio { get { return this.column7; } }
+		public float[] tExp { get { return this.column8; } }
+		public int hasExp { get { return this.column9; } }
+		public int Currency1 { get { return this.column10; } }
+		public float[] CurrencyA1 { get { return this.column11; } }
+		public float[] CurrencyT1 { get { return this.column12; } }
+		public float[] CurrencyTU1 { get { return this.column13; } }
+		public float CurrencyC1 { get { return this.column14; } }
+		public int Currency2 { get { return this.column15; } }
+		public float[] CurrencyA2 { get { return this.column16; } }
+		public float[] CurrencyT2 { get { return this.column17; } }
+		public float[] CurrencyTU2 { get { return this.column18; } }
+		public float CurrencyC2 { get { return this.column19; } }
+
 		public DispatchTaskType() { }
 
 

@@ -14,6 +14,8 @@ namespace ElviTix.TableUtility {
 				return goodsID;
 			}
 		}
+		public int[] id { get { return goodsID; } }
+		public int[] ids { get { return goodsID; } }
 		public override void init(string[] param) {
 			base.init(param);
 

@@ -21,6 +21,18 @@ namespace ElviTix.TableUtility {
 				return id;
 			}
 		}
+		// The day's reward is the first entry of the array; its optional "vip" value is the VIP
+		// level that doubles it (0: none).
+		public JToken prize {
+			get {
+				return (reward != null && reward.Count > 0) ? reward[0] : null;
+			}
+		}
+		public int reqVip {
+			get {
+				return prize != null ? prize.Value<int>("vip") : 0;
+			}
+		}
 		public override void init(string[] param) {
 			base.init(param);
 
