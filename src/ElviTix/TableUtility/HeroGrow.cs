@@ -120,6 +120,22 @@ namespace ElviTix.TableUtility {
 				float.TryParse( a[37], out WEAPONDAMAGE );
 				float.TryParse( a[38], out ARMORAMOUNTS );
 			}
+			// Columns 39 on (the attribute range and coefficients and the per-star upgrades of the
+			// secondary stats that a hero's upgrade preview shows) are read when the row has them.
+			if ( a.Length > 50 ) {
+				float.TryParse( a[39], out MINATTR );
+				float.TryParse( a[40], out MAXATTR );
+				float.TryParse( a[41], out MINCOE );
+				float.TryParse( a[42], out MAXCOE );
+				float.TryParse( a[43], out ASUPGRADE );
+				float.TryParse( a[44], out HITUPGRADE );
+				float.TryParse( a[45], out CRTUPGRADE );
+				float.TryParse( a[46], out SPOTUPGRADE );
+				float.TryParse( a[47], out EVADEUPGRADE );
+				float.TryParse( a[48], out LUCKUPGRADE );
+				float.TryParse( a[49], out KONGZHIUPGRADE );
+				float.TryParse( a[50], out REACTIONUPGRADE );
+			}
 		}
 		private float GENERALI;
 		private float GENALICOE;
@@ -152,6 +168,30 @@ namespace ElviTix.TableUtility {
 		public float mdefcoe => MDEFCOE;
 		public float weapondamage => WEAPONDAMAGE;
 		public float armoramounts => ARMORAMOUNTS;
+		private float MINATTR;
+		private float MAXATTR;
+		private float MINCOE;
+		private float MAXCOE;
+		private float ASUPGRADE;
+		private float HITUPGRADE;
+		private float CRTUPGRADE;
+		private float SPOTUPGRADE;
+		private float EVADEUPGRADE;
+		private float LUCKUPGRADE;
+		private float KONGZHIUPGRADE;
+		private float REACTIONUPGRADE;
+		public float mMinAttr => MINATTR;
+		public float mMaxAttr => MAXATTR;
+		public float mMinCoe => MINCOE;
+		public float mMaxCoe => MAXCOE;
+		public float mASUpgrade => ASUPGRADE;
+		public float mHitUpgrade => HITUPGRADE;
+		public float mCRTUpgrade => CRTUPGRADE;
+		public float mSpotUpgrade => SPOTUPGRADE;
+		public float mEvadeUpgrade => EVADEUPGRADE;
+		public float mLuckUpgrade => LUCKUPGRADE;
+		public float mKongzhiUpgrade => KONGZHIUPGRADE;
+		public float mReactionUpgrade => REACTIONUPGRADE;
 		public float pattgrow => ATKGROW;
 		public float mattgrow => MAGGROW;
 		public float pdefcoe => DEFGROW;

@@ -38,6 +38,16 @@ namespace ElviTix.TableUtility {
 		public float addhealed => RESPROPPEN;
 		public float addblood => SPIRITPROPPEN;
 		public float addpower => VALUE8;
+		private float ASUPGRADE;
+		private float HITUPGRADE;
+		private float CRTUPGRADE;
+		private float EVADEUPGRADE;
+		private float REACTIONUPGRADE;
+		public float mASUpgrade => ASUPGRADE;
+		public float mHitUpgrade => HITUPGRADE;
+		public float mCRTUpgrade => CRTUPGRADE;
+		public float mEvadeUpgrade => EVADEUPGRADE;
+		public float mReactionUpgrade => REACTIONUPGRADE;
 
 		public override void init( string[] a ) {
 			base.init( a );
@@ -54,6 +64,15 @@ namespace ElviTix.TableUtility {
 			float.TryParse( a[6], out RESPROPPEN );
 			float.TryParse( a[7], out SPIRITPROPPEN );
 			float.TryParse( a[8], out VALUE8 );
+			// Columns 9 on (the per-grade upgrades of the secondary stats) are read when the row has
+			// them.
+			if ( a.Length > 13 ) {
+				float.TryParse( a[9], out ASUPGRADE );
+				float.TryParse( a[10], out HITUPGRADE );
+				float.TryParse( a[11], out CRTUPGRADE );
+				float.TryParse( a[12], out EVADEUPGRADE );
+				float.TryParse( a[13], out REACTIONUPGRADE );
+			}
 		}
 	}
 }
