@@ -47,6 +47,9 @@ public class ChatWindow : WindowActor
 	private int mTargetPlayerId;
 	[System.NonSerialized]
 	public ChatData.Contacter gwi;
+	public ChatData.Contacter CurCharViewData { get { return gwi; } }
+	/// <summary>How many chat requests in a row were declined (GHandler counts them).</summary>
+	public static int DeclinetCount;
 	private ChatData.Message mTargetMessage;
 	public Object addFriendPrefab;
 	public Object chatSetPrefab;

@@ -17,6 +17,9 @@ public class MachineBeastShow : WindowActor
 	public static int showMode = 0;
 	public static int curLv = 0;
     public static int curProg = 0;
+	public static int m_type { get { return showMode; } set { showMode = value; } }
+	public static int m_last_index { get { return curLv; } set { curLv = value; } }
+	public static int m_last_body { get { return curProg; } set { curProg = value; } }
 
 	public override string outLinkAddress
 	{

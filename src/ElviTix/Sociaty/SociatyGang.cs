@@ -331,6 +331,7 @@ namespace ElviTix.Sociaty
         public GangMember[] ࠤ { get { return members; } }
         public List<MemberInfo> ࠆ { get { return applicants; } }
         public GangMember Leader { get { return president; } }
+        public GangMember supreme { get { return president; } }
         public GangHall main_building { get { return hall; } }
         public GangHall DarkChimney { get { return hall; } }
         public GangDojo building_menu { get { return dojo; } }
@@ -350,6 +351,8 @@ namespace ElviTix.Sociaty
         public SociatyMachineBeast guild_beast { get { return machinebeast; } set { machinebeast = value; } }
         public SociatyMachineBeast pgt { get { return machinebeast; } set { machinebeast = value; } }
         public SociatyMachineBeast bossState { get { return machinebeast; } }
+        public SociatyMachineBeast dataCenter { get { return machinebeast; } }
+        public SociatyMachineBeast mBattleInfo { get { return machinebeast; } }
 
         // Skills belong to the local member; callers reach them through the gang.
         public GangSkill SkillAt(int i) { return SociatyManager.instance.myself.SkillAt(i); }

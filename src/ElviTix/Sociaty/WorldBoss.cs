@@ -46,8 +46,9 @@ namespace ElviTix.Sociaty
         public int m_boss_id { get { return m_rankId; } }
         public int level { get { return m_rankId; } }
         public SocWorldBoss pgz { get { return cfg; } }
-        public int ࡳ { get { return m_amount; } set { m_amount = value; } }
-        public int left_life { get { return m_amount; } }
+        /// <summary>The boss's life left, as the boss info and each attack reply send it.</summary>
+        public long left_life;
+        public long ࡳ { get { return left_life; } set { left_life = value; } }
         public int pgy { get { return m_times; } set { m_times = value; } }
         public int boost_times { get { return m_times; } }
         public DateTime last_boost_time { get { return lastAttackCDEnd; } }

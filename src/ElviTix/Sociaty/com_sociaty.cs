@@ -315,6 +315,19 @@ namespace ElviTix.Sociaty{
 		public List<PlayerAttackInfo> m_danger_player { get { return attackedPlayers; } }
 		public WorldBoss m_boss_info { get { return boss; } }
 		public List<com.elvitix.mo.message.RaiseRecordInfo> m_record_log_list { get { return raiseRecords; } }
+		/// <summary>
+		/// The ids of the players who raised the beast, from the raise records.
+		/// </summary>
+		public List<int> mRewardRecord{
+			get{
+				List<int> ids = new List<int>();
+				foreach( var record in raiseRecords ){
+					ids.Add( record.oxf );
+				}
+				return ids;
+			}
+		}
+		public List<int> ࡘ { get { return mRewardRecord; } }
 		public List<TaskReward> chatRewardList { get { return rewards; } }
 		public List<TaskReward> cur_beast_raise_reward_list { get { return rewards; } set { rewards = value; } }
 		public bool mHasCanDonate { get { return showRaiseTip; } }
