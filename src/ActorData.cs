@@ -789,6 +789,7 @@ public class ActorData : IData {
     public int starmap { get { return mnStarLevel; } }
     public int mStarMapLv { get { return mnStarLevel; } }
     public int currentStarId { get { return mnStarLevel; } }
+    public int starid { get { return mnStarLevel; } }
 
     public string mStrName {
         get {
@@ -859,6 +860,7 @@ public class ActorData : IData {
     public float force { get { return nForce; } }
     public float Force { get { return nForce; } }
     public float mBurserk { get { return nForce; } }
+    public float mForce { get { return nForce; } }
     public bool bForceIsAdd;                                //! 战力是否增加
 
     public bool ActorTransforable() {
@@ -878,6 +880,8 @@ public class ActorData : IData {
     }
 
     public bool ࡶ;                                          //! 是否变身形态
+    public bool isAvatar { get { return ࡶ; } set { ࡶ = value; } }
+    public int ActorIndex;                                  //! 竞技场中的角色位置
 
     bool m_isUnlocked = false;                              //! 是否已获得
     public bool isUnlocked { get { return m_isUnlocked; } set { m_isUnlocked = value; } }

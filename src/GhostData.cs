@@ -14,6 +14,7 @@ public class GhostData : IData
 {
     public CallbackToolkit callbacks;
     public DateTime lastSyncTime;
+    public OnDataChanged dataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
     private List<Ghost> ghostDataList = new List<Ghost>();
     private HashSet<IData.OnDataChanged> listenerSet = new HashSet<IData.OnDataChanged>();
 
@@ -441,6 +442,7 @@ public class GhostData : IData
 				}
             }
         }
+        public int mMaxHappyValue { get { return upLimtTimeDef; } }
 
         public int Hungry {
             get { return hungry; }
@@ -468,6 +470,7 @@ public class GhostData : IData
 				}
             }
         }
+        public int mMaxHungryValue { get { return lvUpQuicFrontDef; } }
 
         public byte[] skillArray {
             get { return skill; }

@@ -36,6 +36,10 @@ public class MonsterDummy : ActorDummy
             m_info = value;
         }
     }
+    public Monster tableData { get { return m_info; } set { m_info = value; } }
+    public Monster mtf { get { return m_info; } }
+    public Monster mConfig { get { return m_info; } }
+    public Monster _iMonsterID { get { return m_info; } }
 
     public bool isSpecialDrop
     {
