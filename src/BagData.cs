@@ -843,6 +843,11 @@ public class BagData : IData
         /// 宝石可升级: a gem whose row names a next gem.
         /// </summary>
         public bool canGemLvUp { get { return itemGem != null && itemGem.gemNextID > 0; } }
+
+        /// <summary>
+        /// 宝石可镶嵌: a gem whose required level the player has reached.
+        /// </summary>
+        public bool equipable { get { return itemGem != null && itemGem.needLevel <= (int)PlayerManager.GetInstance().Level; } }
         public SelfNotify mqo { get { return NotifyChanged; } set { NotifyChanged = value; } }
         public SelfNotify m_Notify { get { return NotifyChanged; } set { NotifyChanged = value; } }
         public SelfNotify ࠊ { get { return NotifyRemoved; } set { NotifyRemoved = value; } }

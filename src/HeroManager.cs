@@ -32,6 +32,7 @@ public class HeroManager
 
     // The roster, the lists and the listeners under the names their callers use.
     public Dictionary<int, ActorData> ࡪ { get { return m_Heros; } }
+    public Dictionary<int, ActorData> actors { get { return m_Heros; } }
     public Dictionary<int, ActorData> Actors { get { return m_Heros; } }
     public Dictionary<int, ActorData> allHeroes { get { return m_Heros; } }
     public Dictionary<int, ActorData> mHeroDic { get { return m_Heros; } }

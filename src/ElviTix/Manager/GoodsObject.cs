@@ -97,6 +97,8 @@ namespace ElviTix.Manager
         public string frameSpr { get { return mLevelBox; } }
         public string m_ItemIconBg { get { return mLevelBox; } }
         public ItemBase itemBase { get { return mItemData; } }
+        public JsonRward mRewards { get { return mRwardData; } }
+        public int[] m_ResultID { get { return _mItemData != null ? _mItemData.para : new int[1]; } }
         public ItemBase itemInfo { get { return mItemData; } }
         public AffixModel goodsEquip { get { return mAffixData; } }
         public ArtifactBase goodsArtifact { get { return mArtifactData; } }

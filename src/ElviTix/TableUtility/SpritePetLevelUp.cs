@@ -87,7 +87,19 @@ namespace ElviTix.TableUtility
                 }
             }
             int.TryParse(textValues[5], out _LevelUpCondition);
+            // Columns 6 and 7 (the energy a work round costs, the ghost food a level up costs) are
+            // read when the row has them.
+            if (textValues.Length > 7)
+            {
+                int.TryParse(textValues[6], out _EnergyCost);
+                int.TryParse(textValues[7], out _GhostFoodCost);
+            }
         }
+
+        private int _EnergyCost;
+        private int _GhostFoodCost;
+        public int energyCost { get { return _EnergyCost; } }
+        public int itemGhostFoodCost { get { return _GhostFoodCost; } }
  
 
     }
