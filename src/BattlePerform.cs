@@ -46,6 +46,8 @@ public class BattlePerform : MonoBehaviour
     private static float[] CallPos = new float[] { 0f, 0.5f, -1f };
     public static float[] ActorZPosition = new float[]{3, 3.5f, 5.5f, 7.5f, 7.5f};
     public static float[] PetZPosition = new float[] { 3, 2.5f, 5.5f, 8.5f, 8.5f };
+    public static float[] tr { get { return PetZPosition; } }
+    public static float[] ࠎ { get { return ActorZPosition; } }
     private static int[] foro0 = new int[] { 0, -1, 1, 0 };
     private static float fspa = 1.75f;
     private static float offs = 2;

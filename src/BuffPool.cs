@@ -32,6 +32,7 @@ public class BuffPool : MonoBehaviour
 		get { return m_Owner; }
 		set { m_Owner = value; }
 	}
+	public ActorDummy ࢲ { get { return m_Owner; } set { m_Owner = value; } }
 	#endregion
 
 

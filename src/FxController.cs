@@ -11,6 +11,7 @@ public abstract class FxController : MonoBehaviour
     /// target. A higher index throws.
     /// </summary>
     public static string[] mountPointPath = { "/", "Bip001 Pelvis", "Bip001 Spine1", "Bip001 Head", "Bip001 L Hand", "Bip001 R Hand" };
+    public static string[] aul { get { return mountPointPath; } }
 
     protected Effect m_ef;
     protected bool m_paused = false;
@@ -33,6 +34,7 @@ public abstract class FxController : MonoBehaviour
     {
         get { return m_ef; }
     }
+    public Effect PrefabEffect { get { return m_ef; } }
 
     void Start()
     {
