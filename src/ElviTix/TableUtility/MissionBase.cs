@@ -68,9 +68,9 @@ namespace ElviTix.TableUtility
 		public int taskId { get { return DropID; } }
 		public string name { get { return this.title; } }
 		public string Name { get { return this.title; } }
-		public string tips { get { return this.description; } }
+		public int tips { get { int id; int.TryParse(this.description, out id); return id; } }
 		public string TaskDescription { get { return this.description; } }
-		public string TaskDirection { get { return this.description; } }
+		public int TaskDirection { get { return tips; } }
 		public string ComplateTip { get { return this.description; } }
 		public string TaskIcon { get { return this.icon; } }
 		public string stat { get { return this.extra; } }
