@@ -297,6 +297,7 @@ public class ArenaProcessManager
             get { return this.chosenArtifact; }
             set { this.chosenArtifact = value; }
         }
+        public PetData pet { get { return this.chosenArtifact; } }
 
         public TimeManager.CountDownTimer TimeWaitComplete { get { return this.loseConnectTimer; } }
         public TimeManager.CountDownTimer mData { get { return this.loseConnectTimer; } }
@@ -930,6 +931,11 @@ public class ArenaProcessManager
     public Role MyOpponentProfile { get { return peerRole; } }
     public Role mCurProcess { get { return peerRole; } }
     public int Value { get { return mMySeatID; } }
+    // The own seat, as the action commands' first parameter names a side.
+    public int Mode { get { return mMySeatID; } }
+    // The own side (currFloor) and the opponent's (targetFloor) in the arena floor.
+    public Role currFloor { get { return myRole; } }
+    public Role targetFloor { get { return peerRole; } }
     //匹配后等待服务器应答的秒数
     public const int CONNECT_ARENA_TIMES = 30;
     public bool IsArenaMode;

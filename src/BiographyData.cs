@@ -66,6 +66,10 @@ public class BiographyData:IData {
         set { onDataChanged = value; }
     }
     public List<Biography> BiographyList { get { return mBiographies; } }
+    // One entry a biography, beside the skill markers (remainSkillIDs) of the same index.
+    public List<Biography> g_iBioBtn { get { return mBiographies; } }
+    public List<Biography> skillCfg { get { return mBiographies; } }
+    public List<int> g_iBioCondition { get { return remainSkillIDs; } }
     #endregion
     
     #region variable

@@ -141,6 +141,7 @@ public class ChartsMainWindow : WindowActor
   public static Dictionary<int, MoPacket.HeroLineup> dicLineupData = new Dictionary<int, MoPacket.HeroLineup>();
   public static Dictionary<int, float> dicLineupDataTime = new Dictionary<int, float>();
   public static Dictionary<int, int> dicMyMethod = new Dictionary<int, int>();
+  public static Dictionary<int, int> m_lastPlayOffType { get { return dicMyMethod; } }
 
   /// <summary>
   /// The category order matters here. InitChartsList must fill chartsList before the loop looks for

@@ -322,6 +322,7 @@ public class DataManager {
     public FBData battleEntireData { get { return fbData; } }
     public FBData BattleInfo { get { return fbData; } }
     public FBData mSecretArea { get { return fbData; } }
+    public FBData MapData { get { return fbData; } }
     public FBData sBackupData { get { return fbData; } }
     public SettlementData battleData { get { return stlData; } }
     public SettlementData buffer { get { return stlData; } }

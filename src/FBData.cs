@@ -148,6 +148,7 @@ using com.elvitix.mo.message;
         set { curDungeonId = value; }
     }
     public CopyInfo curInfo { get { return curCopyInfo; } }
+    public CopyInfo currentBattleScene { get { return curCopyInfo; } }
     public int ࢬ { get { return selectChapterId; } }
     public int CurChapter { get { return selectChapterId; } }
     public int m_attackFBGroupID
@@ -189,6 +190,13 @@ using com.elvitix.mo.message;
         get { return onDataChanged; }
         set { onDataChanged = value; }
     }
+    public IData.OnDataChanged OnDataChange
+    {
+        get { return onDataChanged; }
+        set { onDataChanged = value; }
+    }
+    // A copy's story scenes replayed (bSitcomReview): the story window then offers skip and stop.
+    public bool IsOpenCloseup { get { return bSitcomReview; } }
 
     //战前保存的副本记录
     public CopyInfo savedInfo = new CopyInfo();
@@ -542,7 +550,7 @@ using com.elvitix.mo.message;
             // targetId; an id missing from the table fails there.
             curDungeonValue = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule), curDungeonIdValue) as DungeonSchedule;
 
-            switch (GGameLogic.gameState)
+            switch ((int)GGameLogic.gameState)
             {
                 case 196609:
                     if (DataManager.Instance.ruinsMapEvent.ContainsKey(DataManager.ruinsEventId))

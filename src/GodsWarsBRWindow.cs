@@ -17,6 +17,7 @@ public class GodsWarsBRWindow : WindowActor
 	//保存战况变动时初始数据
 	public static List<long> cachedBrID;
 	public static List<long> readRecordIds { get { return cachedBrID; } set { cachedBrID = value; } }
+	public static List<long> m_GodsWarsBRWindow { get { return cachedBrID; } set { cachedBrID = value; } }
 	
 	public GridSupport record_GridSupport;
 		

@@ -45,6 +45,8 @@ public class GodsWarsCheckWindow : WindowActor
     static public ArenaType ArenaType { get { return s_arenaType; } set { s_arenaType = value; } }
     static public RankMethod GodsWarCheckType { get { return s_rankMethod; } set { s_rankMethod = value; } }
     static public HeroLineup preData { get { return s_hero_lineup; } set { s_hero_lineup = value; } }
+    static public RankManager.Ranker RankInfo { get { return s_ranker; } set { s_ranker = value; } }
+    static public RankManager.Ranker CheckInfo { get { return s_ranker; } set { s_ranker = value; } }
     static public long battle_id = 0;
     static public int robotId = 0;
     static public string pid = null;

@@ -64,6 +64,8 @@ public class StarMapManager
 	}
 	public static StarItem CurrentStarItem { get { return g_cCurItem; } }
 	public static StarItem previous_button { get { return g_cCurItem; } }
+	// The selected star: with none, StarItem hides the light buttons.
+	public static StarItem percent_win { get { return g_cCurItem; } }
 	public static int currentStarId
 	{
 		get { return g_nCurSelectStarId; }

@@ -25,6 +25,7 @@ public class StarMapWindow : WindowActor
     private StarMap star_map;
     public StarMap m_starMap { get { return star_map; } }
     public StarMap starmap { get { return star_map; } set { star_map = value; } }
+    public StarMap mEffectCtrl { get { return star_map; } }
     //正在升星的英雄与其等级
     public int mCurStarMapHeroId;
     public int mCurLevel;

@@ -17,6 +17,7 @@ namespace UnityEngine
         static string s_DataPath;
 
         public static string loadedLevelName { get { return s_LoadedLevelName; } }
+        public static bool isDebugBuild { get { return Debug.isDebugBuild; } }
         public static int loadedLevel { get { return s_Levels.IndexOf(s_LoadedLevelName); } }
         internal static void SetLoadedLevel(string name) { if (!s_Levels.Contains(name)) s_Levels.Add(name); s_LoadedLevelName = name; }
         /// <summary>The level loads at the end of the frame: objects not kept by DontDestroyOnLoad are dropped,
