@@ -19,20 +19,4 @@ public static class StringExtensions
         }
         return sb.ToString();
     }
-
-    /// <summary>
-    /// The Dictionary text of this id (Strings.LookUpDictionary), as callers ask it of a table's id.
-    /// </summary>
-    public static string LookUpDictionary(this int id)
-    {
-        return Strings.LookUpDictionary(id);
-    }
-
-    /// <summary>
-    /// Strings.GetComplateStrWithBuilder called on the text.
-    /// </summary>
-    public static string GetComplateStrWithBuilder(this string text, char open, char close)
-    {
-        return Strings.GetComplateStrWithBuilder(text, open, close);
-    }
 }
