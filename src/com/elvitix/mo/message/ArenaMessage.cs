@@ -1089,6 +1089,10 @@ namespace com.elvitix.mo.message {
     private int rankingBefore_;
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
     public int rankingBefore { get { return rankingBefore_; } set { hasRankingBefore_ = true; rankingBefore_ = value; } }
+    private bool hasBattleRecord_;
+    private SCBattleRecord battleRecord_;
+    /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
+    public SCBattleRecord battleRecord { get { return battleRecord_; } set { hasBattleRecord_ = true; battleRecord_ = value; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -1114,6 +1118,7 @@ namespace com.elvitix.mo.message {
           if (HasRewardStar) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, rewardStar);
         if (hasRankingChange_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, rankingChange_);
         if (hasRankingBefore_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, rankingBefore_);
+        if (hasBattleRecord_) { int h = battleRecord_.SerializedSize(); size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeTagSize(9) + global::Google.ProtocolBuffers.CodedOutputStream.ComputeRawVarint32Size((uint) h) + h; }
         memoizedSerializedSize = size;
         return size;
     }
@@ -1142,6 +1147,7 @@ namespace com.elvitix.mo.message {
         if (HasRewardStar) output.WriteInt32(6, rewardStar);
       if (hasRankingChange_) output.WriteInt32(7, rankingChange_);
       if (hasRankingBefore_) output.WriteInt32(8, rankingBefore_);
+      if (hasBattleRecord_) { output.WriteTag(9, global::Google.ProtocolBuffers.WireFormat.WireType.LengthDelimited); output.WriteRawVarint32((uint) battleRecord_.SerializedSize()); battleRecord_.WriteTo(output); }
     }
 
     /// <summary>
@@ -1192,6 +1198,7 @@ namespace com.elvitix.mo.message {
           }
           case 56: { message.hasRankingChange_ = true; message.rankingChange_ = input.ReadInt32(); break; }
           case 64: { message.hasRankingBefore_ = true; message.rankingBefore_ = input.ReadInt32(); break; }
+          case 74: { SCBattleRecord m = new SCBattleRecord(); input.ReadMessage(m); message.hasBattleRecord_ = true; message.battleRecord_ = m; break; }
         }
       }
     }
