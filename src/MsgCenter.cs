@@ -170,6 +170,12 @@ public class MsgCenter
 		}
 	}
 
+	// A dialog closed without a choice answers cancel.
+	public static void SubmitCurrent()
+	{
+		SubmitCurrent((int)BtnID.cancel);
+	}
+
 	/// <summary>
 	/// 提交消息框的回答。提示效果参看SubmitDailog(int ID, int btn)
 	/// </summary>

@@ -511,6 +511,24 @@ public class WindowActor : Window
 				return layer + 1;
 			}
 		}
+		/// <summary>
+		/// The z just in front of the open windows (0 when none is open), for what must draw over them.
+		/// </summary>
+		public float Within_Depth
+		{
+			get
+			{
+				float z = 0f;
+				for (int i = 0; i < _windows.Count; ++i)
+				{
+					WindowActor w = GetWindow(_windows[i]);
+					if (w && w.Active)
+						z = Mathf.Min(z, w.m_StartZ);
+				}
+				return z;
+			}
+		}
+
 		public bool IsFullScreenWindow(string name)
 		{
 			return _fullScreens.Contains(name);
