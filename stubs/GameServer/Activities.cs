@@ -76,15 +76,14 @@ namespace GameServer
                 case DrawType.free_coin:
                 case DrawType.free_diamond:
                     count = 1;
-                    int today = System.DateTime.UtcNow.DayOfYear;
-                    int key = -asked.DrawType;
-                    if (account.Currency(key) == today)
+                    System.DateTime last;
+                    if (account.FreeDraws.TryGetValue(asked.DrawType, out last) && last == System.DateTime.UtcNow.Date)
                     {
                         ret.RetCode = Refused;
                         request.Reply(ret);
                         return;
                     }
-                    account.Currencies[key] = today;
+                    account.FreeDraws[asked.DrawType] = System.DateTime.UtcNow.Date;
                     break;
                 default:
                     ret.RetCode = Refused;
@@ -97,6 +96,9 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            int made;
+            account.Draws.TryGetValue(asked.DrawType, out made);
+            account.Draws[asked.DrawType] = made + count;
             Reward reward = new Reward(account);
             reward.Att(currency);
             for (int i = 0; i < count; i++)
@@ -151,7 +153,8 @@ namespace GameServer
 
         /// <summary>
         /// Buys a ShopGoods row: its count of its item, at its price in the currency its condition
-        /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins).
+        /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins), as many times as
+        /// its limit allows (no limit when 0).
         /// </summary>
         [Handles(MessageID.CSBuyByTable)]
         private void BuyByTable(Request request)
@@ -171,6 +174,14 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            int bought;
+            account.Bought.TryGetValue(goods.DropID, out bought);
+            if (goods.Limited > 0 && bought >= goods.Limited)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
             PlayerAttType currency = goods.Condition == 2 ? PlayerAttType.player_diamond : goods.Condition == 3 ? PlayerAttType.player_gang_feats : PlayerAttType.player_coin;
             if (!account.Pay((int)currency, goods.Price))
             {
@@ -180,10 +191,11 @@ namespace GameServer
             }
             int count = System.Math.Max(1, goods.Count);
             account.Give(goods.id, count);
-            BuyResult bought = Request.New<BuyResult>(MessageID.BuyResult);
-            bought.AddPlayerAtt(PlayerAttribute(account, (int)currency));
-            bought.AddItemInfo(Reward.Info(goods.id, count));
-            ret.Result = bought;
+            account.Bought[goods.DropID] = bought + 1;
+            BuyResult result = Request.New<BuyResult>(MessageID.BuyResult);
+            result.AddPlayerAtt(PlayerAttribute(account, (int)currency));
+            result.AddItemInfo(Reward.Info(goods.id, count));
+            ret.Result = result;
             ret.RetCode = 0;
             request.Reply(ret);
         }
@@ -357,6 +369,82 @@ namespace GameServer
             SCHaoTianExplore ret = Request.New<SCHaoTianExplore>(MessageID.SCHaoTianExplore);
             ret.SetExploreTokens((int)request.Account.Currency((int)PlayerAttType.haoTianToken));
             ret.SetRetCode(asked.exploreType == 0 ? 0 : Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The asked shop attributes of each goods (ShopAttType): full price (discount 10000 in
+        /// ten-thousandths), times bought and times left under its ShopGoods limit.
+        /// </summary>
+        [Handles(MessageID.CSSyncShopAtt)]
+        private void SyncShopAtt(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSSyncShopAtt asked = request.Message<CSSyncShopAtt>();
+            SCSyncAttShopRet ret = Request.New<SCSyncAttShopRet>(MessageID.SCSyncAttShopRet);
+            foreach (ShopAttObj goods in asked.ShopAttIDArrayList)
+            {
+                ShopAttResult result = Request.New<ShopAttResult>(MessageID.ShopAttResult);
+                result.SetGoodsId(goods.GoodsId);
+                result.SetSpecialGoodsId(goods.SpecialAttId);
+                int bought;
+                request.Account.Bought.TryGetValue(goods.GoodsId, out bought);
+                ShopGoods row = Tables.Get<ShopGoods>(goods.GoodsId);
+                int limit = row == null ? 0 : row.Limited;
+                foreach (int att in goods.GoodsAttIdList)
+                {
+                    int value = att == (int)ShopAttType.discount ? 10000 : att == (int)ShopAttType.bought_count ? bought
+                        : att == (int)ShopAttType.rest_bought_count ? System.Math.Max(0, limit - bought) : 0;
+                    result.AddAttValues(Att(att, value));
+                }
+                ret.AddShopAttArray(result);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The asked draw attributes (DrawAttType): draws made by coins and by diamonds, seconds
+        /// until the next free draw of each kind (one a day), free coin draws left today.
+        /// </summary>
+        [Handles(MessageID.CSSyncDrawAtt)]
+        private void SyncDrawAtt(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSSyncDrawAtt asked = request.Message<CSSyncDrawAtt>();
+            SCSyncAttDrawRet ret = Request.New<SCSyncAttDrawRet>(MessageID.SCSyncAttDrawRet);
+            Account account = request.Account;
+            System.DateTime now = System.DateTime.UtcNow;
+            foreach (int att in asked.DrawAttIDArrayList)
+            {
+                int value = 0;
+                int made;
+                System.DateTime last;
+                switch ((DrawAttType)att)
+                {
+                    case DrawAttType.coin_count:
+                    case DrawAttType.diamond_count:
+                        account.Draws.TryGetValue(att, out made);
+                        value = made;
+                        break;
+                    case DrawAttType.last_coin_delta_time:
+                    case DrawAttType.last_diamond_delta_time:
+                        int free = att == (int)DrawAttType.last_coin_delta_time ? (int)DrawType.free_coin : (int)DrawType.free_diamond;
+                        value = account.FreeDraws.TryGetValue(free, out last) && last == now.Date ? (int)(now.Date.AddDays(1) - now).TotalSeconds : 0;
+                        break;
+                    case DrawAttType.coin_free_count:
+                        value = account.FreeDraws.TryGetValue((int)DrawType.free_coin, out last) && last == now.Date ? 0 : 1;
+                        break;
+                }
+                ret.AddDrawAttArray(Att(att, value));
+            }
+            ret.SetRetCode(0);
             request.Reply(ret);
         }
     }
