@@ -317,6 +317,11 @@ public class WindowActor : Window
 		/// <summary>
 		/// Each call removes at least the last name, so the loop always finishes.
 		/// </summary>
+		public void CloseAllWindow()
+		{
+			CloseAllWindow(false);
+		}
+
 		public void CloseAllWindow(bool forceClose)
 		{
 			while (_windows.Count > 0)
@@ -506,6 +511,24 @@ public class WindowActor : Window
 				return layer + 1;
 			}
 		}
+		/// <summary>
+		/// The z just in front of the open windows (0 when none is open), for what must draw over them.
+		/// </summary>
+		public float Within_Depth
+		{
+			get
+			{
+				float z = 0f;
+				for (int i = 0; i < _windows.Count; ++i)
+				{
+					WindowActor w = GetWindow(_windows[i]);
+					if (w && w.Active)
+						z = Mathf.Min(z, w.m_StartZ);
+				}
+				return z;
+			}
+		}
+
 		public bool IsFullScreenWindow(string name)
 		{
 			return _fullScreens.Contains(name);
@@ -877,6 +900,12 @@ public class WindowActor : Window
 			return true;
 		}
 
+		// Drops whatever redirection is pending.
+		public void InterruptRedirection()
+		{
+			InterruptRedirection(null);
+		}
+
 		public void InterruptRedirection(IWindowRedirect who)
 		{
 			if (null == _redirection) return;
@@ -899,6 +928,11 @@ public class WindowActor : Window
 		/// Only one redirect can be pending. The button's position is kept so the redirected jump
 		/// can still tween from it. forback never redirects.
 		/// </summary>
+		public bool RedirectToWindow(string winName)
+		{
+			return RedirectToWindow(winName, JumpType.forward);
+		}
+
 		public bool RedirectToWindow(string winName, JumpType type, GameObject btn = null)
 		{
 			if (null != _redirection) return false;
