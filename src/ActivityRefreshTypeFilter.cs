@@ -11,6 +11,8 @@ public class ActivityRefreshTypeFilter : Filter<ActivityNode>
         notMatch = match;
     }
 
+    public TimeCycle refreshType { get { return match2Type; } set { match2Type = value; } }
+
     public TimeCycle match2Type
     {
         get

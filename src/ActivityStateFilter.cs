@@ -30,6 +30,8 @@ public class ActivityStateFilter : ActStatFilter
         }
     }
 
+    public int mask { get { return FeatureMask; } set { FeatureMask = value; } }
+
     public int FeatureMask
     {
         get

@@ -41,6 +41,8 @@ public class FirstRechargeWindow : WindowActor
             return string.Format( "{0}.{1}.FirstRecharge.check", PlayerManager.GetInstance().nameId, PlayerManager.GetInstance().id );
         }
     }
+    public static string _WindowUidIsShow { get { return REDISH_KEY; } }
+
   protected override void Start()
   {
     base.Start();

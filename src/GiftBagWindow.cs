@@ -18,6 +18,7 @@ public class GiftBagWindow : WindowActor
     public ButtonAgent btnOk;
     public MobileInput giftInput;
     public List<TaskReward> rewards = new List<TaskReward>();
+    public List<TaskReward> mRewards { get { return rewards; } set { rewards = value; } }
 
 
     //领奖
@@ -78,7 +79,7 @@ public class GiftBagWindow : WindowActor
             btnReward.touchable = true;
             btnReward.onClick = Award_Click;
 
-            // rewards is shown as it stands; this class never fills it from the server reply.
+            // rewards holds what SCGetGiftRewardHandler put there from the server reply.
             teaReward.SetRewards (rewards.ToArray (), false);
             teaReward.StartShow (OpenRewardBox, BoxStateChanged, m_effectRoot, false, null);
             teaReward.OpenBox ();

@@ -54,6 +54,8 @@ internal class RewardInfoWindow : WindowActor
 	// The reward to show under the names callers set it by.
 	public static TaskReward RewardInfoClicked { get { return Reward; } set { Reward = value; } }
 	public static TaskReward ShowReward { get { return Reward; } set { Reward = value; } }
+	public static TaskReward item { get { return Reward; } set { Reward = value; } }
+	public static CittaData m_Citta { get { return Citta; } set { Citta = value; } }
 	public static TaskReward TaskReward { get { return Reward; } set { Reward = value; } }
 	public static TaskReward mReward { get { return Reward; } set { Reward = value; } }
 	public static TaskReward mTaskReward { get { return Reward; } set { Reward = value; } }

@@ -27,6 +27,7 @@ public class ShopWindow : WindowActor {
 	public UnityEngine.Object mainParent;
 	public Transform popTF;
 	protected BuyConfirmPopup buyPanel;
+	protected BuyConfirmPopup m_refWnd { get { return buyPanel; } }
 	public Transform pop1;
 	public Transform detailsPage { get { return pop1; } }
 	public UISprite m_BuyW;
@@ -54,6 +55,10 @@ public class ShopWindow : WindowActor {
 	protected GridSupport itv { get { return m_Grids; } }
 	protected ElviTix.Manager.GoodsObject focusGoods { get { return m_CurGoods; } set { m_CurGoods = value; } }
 	protected UILabel m_titleLabel { get { return m_Label; } }
+	protected ElviTix.Manager.GoodsObject m_goods { get { return m_CurGoods; } set { m_CurGoods = value; } }
+	protected BuyConfirmPopup goodWindow { get { return buyPanel; } }
+	protected UnityEngine.Object goodItem { get { return prefabItem; } }
+	protected static int StoreShowID { get { return m_iShowTargetGoodsId; } set { m_iShowTargetGoodsId = value; } }
 	/// <summary>The template each goods item of the grid is made from (set on the view).</summary>
 	public UnityEngine.Object prefabItem;
 	/// <summary>The store GameStore.OpenStore opened last, which the shop window shows.</summary>

@@ -21,6 +21,8 @@ public class TaskDetailInfo : MonoBehaviour
         set { m_BaseTask = value; UpdateTaskInfo(); }
     }
 
+    public BaseTask Data { get { return TheTask; } set { TheTask = value; } }
+
     public void UpdateTaskInfo()
     {
         if (m_BaseTask == null)

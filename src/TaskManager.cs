@@ -57,6 +57,8 @@ public class TaskManager
         }
     }
 
+    public Dictionary<TaskState, List<BaseTask>> TaskStateGroup { get { return tasksQueue; } }
+
     public Dictionary<TaskState, List<BaseTask>> tasksQueue
     {
         get

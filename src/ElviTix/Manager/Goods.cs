@@ -141,6 +141,23 @@ namespace ElviTix.Manager
             }
         }
 
+        // The amount, type and icon under the names the shop and activity windows use.
+        public enum Type
+        {
+            DIAMOND = CurrencyType.diamond,
+        }
+        public int price { get { return count; } }
+        public int costNum { get { return count; } }
+        public int golden { get { return count; } }
+        public float num { get { return value; } }
+        public float m_Price { get { return value; } }
+        public float mValue { get { return value; } }
+        public float mTrialPrice { get { return value; } }
+        public int currence_type { get { return type; } }
+        public string m_CurrencyIcon { get { return icon; } }
+        public string iconResName { get { return icon; } }
+        public string frameSpr { get { return icon; } }
+
 
         /// <summary>
         /// Unlisted types return defaultIcon; the icon property passes an empty string.
