@@ -447,5 +447,51 @@ namespace GameServer
             ret.SetRetCode(0);
             request.Reply(ret);
         }
+
+        /// <summary>
+        /// Takes an activity's ActivityCfg reward, once for each take time the client names,
+        /// paying the items of its material cost.
+        /// </summary>
+        [Handles(MessageID.CSTakeActivity)]
+        private void TakeActivity(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSTakeActivity asked = request.Message<CSTakeActivity>();
+            SCTakeActivity ret = Request.New<SCTakeActivity>(MessageID.SCTakeActivity);
+            Account account = request.Account;
+            ActivityCfg activity = Tables.Get<ActivityCfg>(asked.nbk);
+            ret.ActID = asked.nbk;
+            if (activity == null || account.ActivitiesTaken.Contains(asked.nbk * 1000000L + asked.nbl))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            foreach (JToken cost in activity.MaterialCost ?? new JArray())
+            {
+                if ((string)cost["type"] == "item" && account.Count((int)cost["id"]) < (int)cost["count"])
+                {
+                    ret.RetCode = NotEnoughItems;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            foreach (JToken cost in activity.MaterialCost ?? new JArray())
+            {
+                if ((string)cost["type"] == "item")
+                {
+                    reward.Item((int)cost["id"], -(int)cost["count"]);
+                }
+            }
+            Give(reward, activity.Reward);
+            account.ActivitiesTaken.Add(asked.nbk * 1000000L + asked.nbl);
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: battles in copies. Entering a copy (CSEnterCopy) hands out its
 // monster groups from the client's DungeonSchedule and MonsterGroup tables and takes its energy;
-// the result (CSCopyPayoff) keeps the copy's best rating, gives the rewards of a win and opens the
-// next copy; CSGetCopyInfo tells a chapter's copies as the account holds them.
+// the result (CSCopyPayoff) of the battle entered keeps the copy's best rating, gives the rewards
+// of a win and opens the next copy; CSGetCopyInfo tells a chapter's copies as the account holds them.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -77,6 +77,7 @@ namespace GameServer
                 return;
             }
             account.Copy(asked.Copyid);
+            account.InBattle = asked.Copyid;
             foreach (int groupId in copy.monsterGroups)
             {
                 MonsterGroup group = Tables.Get<MonsterGroup>(groupId);
@@ -114,12 +115,13 @@ namespace GameServer
             SCCopyPayoffRet ret = Request.New<SCCopyPayoffRet>(MessageID.SCCopyPayoffRet);
             Account account = request.Account;
             DungeonSchedule table = Tables.Get<DungeonSchedule>(asked.Copyid);
-            if (table == null || !account.Copies.ContainsKey(asked.Copyid))
+            if (table == null || account.InBattle != asked.Copyid)
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
                 return;
             }
+            account.InBattle = 0;
             Copy copy = account.Copy(asked.Copyid);
             Reward reward = new Reward(account);
             if (asked.Result >= OneStar)
