@@ -1,7 +1,7 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
 // LevelUp table), hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
-// (the ArtifactLevelUp table), and saving and reading lineups.
+// (the ArtifactLevelUp table), dressing heroes, and saving and reading lineups.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -503,6 +503,59 @@ namespace GameServer
                 }
             }
             return lineup;
+        }
+
+        /// <summary>
+        /// Dresses a hero in the equipment named ("uid,uid,uid" by body slot, empty or 0 for none):
+        /// what the hero wore before comes off, and a piece worn by another hero moves over.
+        /// </summary>
+        [Handles(MessageID.CSChangeEquip)]
+        private void ChangeEquip(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSChangeEquip asked = request.Message<CSChangeEquip>();
+            SCChangeEquipRet ret = Request.New<SCChangeEquipRet>(MessageID.SCChangeEquipRet);
+            Account account = request.Account;
+            ret.HeroID = asked.heroid;
+            List<Equip> worn = new List<Equip>();
+            foreach (string uid in (asked.equipmentids ?? string.Empty).Split(','))
+            {
+                Equip equip;
+                if (uid.Length == 0 || uid == "0")
+                {
+                    continue;
+                }
+                if (!account.Equips.TryGetValue(uid, out equip))
+                {
+                    ret.RetCode = Refused;
+                    request.Reply(ret);
+                    return;
+                }
+                worn.Add(equip);
+            }
+            if (!account.Heroes.ContainsKey(asked.heroid))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            foreach (Equip equip in account.Equips.Values)
+            {
+                if (equip.HeroId == asked.heroid)
+                {
+                    equip.HeroId = 0;
+                }
+            }
+            foreach (Equip equip in worn)
+            {
+                equip.HeroId = asked.heroid;
+            }
+            ret.Equip = asked.equipmentids ?? string.Empty;
+            ret.RetCode = 0;
+            request.Reply(ret);
         }
     }
 }

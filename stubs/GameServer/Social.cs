@@ -289,7 +289,6 @@ namespace GameServer
             reward.Currency(PlayerAttType.player_gang_contribution, values[2]);
             reward.Currency(PlayerAttType.player_gang_feats, values[3]);
             gang.Wealth += values[2];
-            account.Donated++;
             ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);
@@ -413,7 +412,6 @@ namespace GameServer
                     attachment.Add(new Newtonsoft.Json.Linq.JObject { { "type", "item" }, { "id", item.Key }, { "count", item.Value } });
                 }
                 info.Reward = attachment.ToString(Newtonsoft.Json.Formatting.None);
-                mail.Read = true;
                 ret.AddMails(info);
             }
             ret.RetCode = 0;
@@ -456,7 +454,6 @@ namespace GameServer
                     {
                         reward.Item(item.Key, item.Value);
                     }
-                    mail.Taken = true;
                 }
                 account.Mails.Remove(mail);
                 ret.Reward = reward.Message;
