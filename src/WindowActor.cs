@@ -1204,6 +1204,7 @@ public class WindowActor : Window
 	protected WindowStack jumpCmd { get { return WindowStack.instance; } }
 	protected WindowStack WindowJumpMgr { get { return WindowStack.instance; } }
 	protected WindowStack jumpManager { get { return WindowStack.instance; } }
+	protected WindowStack ActionWindowFollow { get { return WindowStack.instance; } }
 	// Whether the window is shown.
 	public bool Active { get { return winActive; } set { winActive = value; } }
 	public void JumpToWindow(string winName, JumpType type, WindowActor wnd = null, GameObject btn = null)
