@@ -48,6 +48,7 @@ public class AnimationListener : MonoBehaviour
             }
         }
     }
+    public SkillEvents msv { get { return EventSource; } set { EventSource = value; } }
 
     ~AnimationListener()
     {

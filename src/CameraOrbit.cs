@@ -13,6 +13,7 @@ public class CameraOrbit : MonoBehaviour
         get { return m_Distance; }
         set { m_Distance = value; }
     }
+    public float m_camera_halt_distance { get { return m_Distance; } set { m_Distance = value; } }
 
     Vector3 m_Target = Vector3.zero;
 
@@ -21,6 +22,7 @@ public class CameraOrbit : MonoBehaviour
         get { return m_Target; }
         set { m_Target = value; }
     }
+    public Vector3 m_camera_look_target { get { return m_Target; } set { m_Target = value; } }
 
     public float m_xSpeed = 250.0f;
     public float m_ySpeed = 120.0f;

@@ -32,6 +32,7 @@ public class ModelAI : MonoBehaviour
             return m_Animator;
         }
     }
+    public UnityEngine.Animator mAnimator { get { return animator; } }
 
     private UIBox m_Box;
     private static string[] stateNames = new string[]{ "Idle", "Show", "Skill 0", "Skill 1", "Skill 2", "Skill 3", "Skill 4" };
@@ -46,6 +47,9 @@ public class ModelAI : MonoBehaviour
             return m_Box;
         }
     }
+    public UIBox modelBox { get { return box; } }
+    public UIBox uiBox { get { return box; } }
+    public UIBox UIBox { get { return box; } }
 
     private float m_DeltaTime;
     public AnimatorStateInfo info
@@ -55,6 +59,7 @@ public class ModelAI : MonoBehaviour
             return this.animator.GetCurrentAnimatorStateInfo(0);
         }
     }
+    public AnimatorStateInfo mCurState { get { return info; } }
 
     
     void Start()
