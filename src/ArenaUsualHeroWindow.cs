@@ -50,6 +50,14 @@ public class ArenaUsualHeroWindow : WindowActor
     /// 阵容类型定义.
     /// </summary>
     public static string SortTypeDef;
+    public static string m_curType { get { return SortTypeDef; } set { SortTypeDef = value; } }
+    /// <summary>
+    /// The window that opened this one, to go back to.
+    /// </summary>
+    public static string input_back_window_class_name = string.Empty;
+    public static string fromWindow { get { return input_back_window_class_name; } set { input_back_window_class_name = value; } }
+    public Dictionary<int, ArenaChooseHeroModel> heroModels { get { return m_DicModel; } }
+    public int mainForceHeroId { get { return m_LastMainForceID; } set { m_LastMainForceID = value; } }
     int[] m_StatCount = new int[4];//职业类型统计
     /// <summary>
     /// 战力最大值.
