@@ -323,6 +323,8 @@ public class DataManager {
     public FBData BattleInfo { get { return fbData; } }
     public FBData mSecretArea { get { return fbData; } }
     public FBData MapData { get { return fbData; } }
+    // result: whether the last fight was won, as its settlement holds it.
+    public bool result { get { return stlData.isSuccBol; } }
     public FBData sBackupData { get { return fbData; } }
     public SettlementData battleData { get { return stlData; } }
     public SettlementData buffer { get { return stlData; } }

@@ -124,6 +124,7 @@ using com.elvitix.mo.message;
     public MyInt mDungeonID { get { return curDungeonId; } }
     public MyInt atimeOrderCenter { get { return curDungeonId; } }
     public DungeonSchedule mDungeonFB { get { return curDungeon; } }
+    public DungeonSchedule m_copy { get { return curDungeon; } }
     public int mEntryID { get { return selectChapterId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }
     public MyInt m_CopyBattleType { get { return curDungeonId; } }

@@ -68,6 +68,8 @@ namespace ElviTix.TableUtility {
                 return this.waveEnemyCount;
             }
         }
+        // The waves as the story battle counts them: up to the first zero count.
+        public int[] Wave { get { return this.waveEnemyCount; } }
         
         public int[] GroupRate {
             get {

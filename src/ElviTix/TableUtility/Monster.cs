@@ -168,5 +168,7 @@ namespace ElviTix.TableUtility
 		public int puk { get { return Attack; } }
 		public int carrer { get { return MonsterType; } }
 		public int m_type { get { return MonsterType; } }
+		public int type { get { return MonsterType; } }
+		public int ࡒ { get { return MonsterType; } }
 	}
 }

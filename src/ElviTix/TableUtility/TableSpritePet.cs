@@ -62,5 +62,9 @@ namespace ElviTix.TableUtility {
 		public string specialSkill { get { return this._specialSkill; } }
 		private string _profSkill = string.Empty;
 		public string profSkill { get { return this._profSkill; } }
+		// The three skill id lists as the skill reset reads them.
+		public string NormalSkillGroup { get { return this._normalSkill; } }
+		public string RareSkillGroup1 { get { return this._specialSkill; } }
+		public string RareSkillGroup2 { get { return this._profSkill; } }
 	}
 }
