@@ -127,6 +127,9 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
         }
     }
 
+    public ExpressionBuilder parser { get { return Context; } }
+    public ExpressionBuilder ta_field_factory { get { return Context; } }
+
     public static bool IsFbType(int type, int mask)
     {
         return (type & mask) == mask;
