@@ -237,20 +237,50 @@ namespace GameServer
             }
             CSDecompose asked = request.Message<CSDecompose>();
             SCDecomposeRet ret = Request.New<SCDecomposeRet>(MessageID.SCDecomposeRet);
-            Account account = request.Account;
-            Equip equip;
-            if (asked.EquipID == null || !account.Equips.TryGetValue(asked.EquipID, out equip) || equip.HeroId != 0)
+            Reward reward = new Reward(request.Account);
+            ret.RetCode = BreakUp(request.Account, new string[] { asked.EquipID }, reward);
+            ret.CrushRet = reward.Message;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The bag's one-key break-up: all the named pieces, or none when one cannot go.
+        /// </summary>
+        [Handles(MessageID.CSBatchDecompose)]
+        private void BatchDecompose(Request request)
+        {
+            if (!this.SignedIn(request))
             {
-                ret.RetCode = Refused;
-                request.Reply(ret);
                 return;
             }
-            account.Equips.Remove(equip.Uid);
-            Reward reward = new Reward(account);
-            reward.Currency(PlayerAttType.player_coin, EnhanceCost(equip.Level) / 2 + equip.Level);
+            CSBatchDecompose asked = request.Message<CSBatchDecompose>();
+            SCBatchDecomposeRet ret = Request.New<SCBatchDecomposeRet>(MessageID.SCBatchDecomposeRet);
+            Reward reward = new Reward(request.Account);
+            ret.RetCode = BreakUp(request.Account, asked.EquipIDList, reward);
             ret.CrushRet = reward.Message;
-            ret.RetCode = 0;
             request.Reply(ret);
+        }
+
+        private static int BreakUp(Account account, IList<string> uids, Reward reward)
+        {
+            List<Equip> pieces = new List<Equip>();
+            foreach (string uid in uids)
+            {
+                Equip equip;
+                if (uid == null || !account.Equips.TryGetValue(uid, out equip) || equip.HeroId != 0 || pieces.Contains(equip))
+                {
+                    return Refused;
+                }
+                pieces.Add(equip);
+            }
+            long coins = 0;
+            foreach (Equip equip in pieces)
+            {
+                account.Equips.Remove(equip.Uid);
+                coins += EnhanceCost(equip.Level) / 2 + equip.Level;
+            }
+            reward.Currency(PlayerAttType.player_coin, coins);
+            return pieces.Count > 0 ? 0 : Refused;
         }
 
         /// <summary>
