@@ -516,6 +516,10 @@ public abstract class ActorDummy : MonoBehaviour
         ࡺ.Add(skill);
         return skill;
     }
+    public ExtraSkill TriggerExtraSkill(int id)
+    {
+        return TriggerExtraSkill(id, null);
+    }
 
     public void ClearExtraSkill()
     {

@@ -135,7 +135,7 @@ public class GhostAI : MonoBehaviour
         }
     }
 
-    GhostData.Ghost mGhost;
+    public GhostData.Ghost mGhost;
     public GhostData.Ghost ghost
     {
         set

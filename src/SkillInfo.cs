@@ -193,6 +193,10 @@ public class SkillInfo
 			this.mWeight = this.mEvents.ParseEvents(mSkillData.mEvents[evid]);
 		}
 	}
+	public void ParseEvents()
+	{
+		ParseEvents(0);
+	}
 
 	/**
 	 * 重置技能额外效果.
