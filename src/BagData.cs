@@ -820,6 +820,7 @@ public class BagData : IData
         public ItemBase GoodsInfo { get { return dataBase; } }
         public ItemBase bagEquipTemplate { get { return dataBase; } }
         public ItemBase defData { get { return dataBase; } }
+        public ItemBase tableItem { get { return dataBase; } }
         public ItemBase itemsettings { get { return dataBase; } }
         public ItemBase m_Info { get { return dataBase; } }
         public object item { get { return equipInfoData; } }
@@ -856,6 +857,7 @@ public class BagData : IData
         public bool m_Exist { get { return data != null; } }
         public int gemLevel { get { return itemGem != null ? itemGem.gemLevel : 0; } }
         public int m_GemLevel { get { return gemLevel; } }
+        public int m_CurrHoleLvIndex { get { return gemLevel; } }
         public int level { get { return gemLevel; } }
         public int mLevel { get { return gemLevel; } }
         public int mType { get { return gemAttType; } }
