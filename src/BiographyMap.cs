@@ -15,7 +15,9 @@ public class BiographyMap : MonoBehaviour
 	
 	public Transform [] points;
 	
-	public List<BiographyItem> items = new List<BiographyItem>();
+	private List<BiographyItem> mItems = new List<BiographyItem>();
+	// The story points as the biography window walks them (index 0 is up_layer itself).
+	public Transform[] items { get { return points; } }
 	
 	private void Awake()
 	{
@@ -32,7 +34,7 @@ public class BiographyMap : MonoBehaviour
 				GameObject obj = Instantiate(prefab) as GameObject;
 				obj.transform.parent = points[i];
 				obj.transform.localPosition = Vector3.zero;
-				items.Add(obj.GetComponent<BiographyItem>());
+				mItems.Add(obj.GetComponent<BiographyItem>());
 			}
 		}
 		// Requires BiographyManager's current panel to exist before this map wakes; Refresh and
@@ -87,7 +89,7 @@ public class BiographyMap : MonoBehaviour
 	
 	public void Refresh()
 	{
-		for (int i = 0; i < items.Count; i++)
+		for (int i = 0; i < mItems.Count; i++)
 		{
 			// The i + 1 offset assumes items were created in the same order as points, skipping
 			// only index 0, so the protagonist, model and shadow must come after all point
@@ -95,7 +97,7 @@ public class BiographyMap : MonoBehaviour
 			BiographyItem item = points[i + 1].GetComponentInChildren<BiographyItem>();
 			if (item != null && item.itemId != 0)
 			{
-				items[i].RefreshItem();
+				mItems[i].RefreshItem();
 			}
 		}
 	}

@@ -323,6 +323,7 @@ public class DataManager {
     public FBData BattleInfo { get { return fbData; } }
     public FBData mSecretArea { get { return fbData; } }
     public FBData MapData { get { return fbData; } }
+    public FBData userInfo { get { return fbData; } }
     // result: whether the last fight was won, as its settlement holds it.
     public bool result { get { return stlData.isSuccBol; } }
     public FBData sBackupData { get { return fbData; } }

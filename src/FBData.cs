@@ -119,6 +119,12 @@ using com.elvitix.mo.message;
         get { return curDungeonId; }
         set { curDungeonId = value; }
     }
+    // fightFB: the copy the next fight is in (the tower sets its floor's before the line-up).
+    public MyInt fightFB
+    {
+        get { return curDungeonId; }
+        set { curDungeonId = value; }
+    }
     public MyInt curCopyID { get { return curDungeonId; } }
     public MyInt dungeonId { get { return curDungeonId; } }
     public MyInt mDungeonID { get { return curDungeonId; } }

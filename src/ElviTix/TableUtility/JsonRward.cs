@@ -21,6 +21,7 @@ namespace ElviTix.TableUtility
 		public Newtonsoft.Json.Linq.JArray Data { get { return Rewards; } }
 		public Newtonsoft.Json.Linq.JArray mRewards { get { return Rewards; } }
 		public Newtonsoft.Json.Linq.JArray items { get { return Rewards; } }
+		public Newtonsoft.Json.Linq.JArray mList { get { return Rewards; } }
 		public string pts { get { return this.rewards == null ? string.Empty : this.rewards.ToString(Newtonsoft.Json.Formatting.None); } }
 		public Newtonsoft.Json.Linq.JToken[] reward { get { return this.rewards == null ? new Newtonsoft.Json.Linq.JToken[0] : new System.Collections.Generic.List<Newtonsoft.Json.Linq.JToken>(this.rewards).ToArray(); } }
 	}
