@@ -240,6 +240,9 @@ public class ActivityObject
 
 	public bool ࡃ => IsFb;
 
+	// A dungeon activity costs energy and items to enter.
+	public bool useCost => IsFb;
+
 	public bool mvn => HasChance;
 
 	public FBStruct[] fbInfos => fbs;

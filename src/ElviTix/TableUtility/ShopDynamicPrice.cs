@@ -37,6 +37,8 @@ namespace ElviTix.TableUtility {
 		// each step and targetChange the price of that step.
 		public int[] _mMaxCounts { get { return targetID; } }
 		public int[] _mPrices { get { return targetChange; } }
+		public int[] m_yuanbaolist { get { return targetChange; } }
+		public int[] m_actionlist { get { return targetID; } }
 		public override void init(string[] param) {
 			base.init(param);
 
