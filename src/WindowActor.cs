@@ -25,6 +25,13 @@ public class WindowActor : Window
 		onDestroy,
 	}
 	
+	/// <summary>Names of windows that callers jump to.</summary>
+	public static class WINDOW_NAME
+	{
+		public const string ChatWindow = "ChatWindow";
+		public const string RewardInfoWindow = "RewardInfoWindow";
+	}
+
 	public enum JumpType : int
 	{
 		none,
