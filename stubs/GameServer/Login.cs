@@ -129,7 +129,8 @@ namespace GameServer
 
         /// <summary>
         /// Enters the region with the login token; with a name, it makes the player's name first
-        /// (a taken name, or no name for a player without one, is refused).
+        /// (a taken name, or no name for a player without one, is refused) and the new player
+        /// finds a welcome mail with ten of item 501 attached.
         /// </summary>
         [Handles(MessageID.CSEnterGame)]
         private void EnterGame(Request request)
