@@ -155,7 +155,6 @@ using com.elvitix.mo.message;
         set { curDungeonId = value; }
     }
     public CopyInfo curInfo { get { return curCopyInfo; } }
-    public CopyInfo currentBattleScene { get { return curCopyInfo; } }
     public int ࢬ { get { return selectChapterId; } }
     public int CurChapter { get { return selectChapterId; } }
     public int m_attackFBGroupID
@@ -209,6 +208,7 @@ using com.elvitix.mo.message;
     public CopyInfo savedInfo = new CopyInfo();
     public CopyInfo ࠂ { get { return savedInfo; } }
     public CopyInfo niFbInfo { get { return savedInfo; } }
+    public CopyInfo currentBattleScene { get { return savedInfo; } }
 
     public BOSSMODE BossMode;
     public int m_attackFBID;

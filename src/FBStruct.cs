@@ -68,7 +68,6 @@ public struct FBStruct
     public int recommendLv {get { return _recLv; } }
     public HeroModel model {get { return _hero; } }
     public HeroModel profile { get { return _hero; } }
-    public int mus { get { return mapId; } }
 
     public string options
     {
