@@ -194,6 +194,9 @@ public class ActorData : IData {
         public MyFloat m_ChargeRatio            /**/;
         public MyFloat m_GodForceAdd            /**/;
         public MyFloat m_FollowSpeedAdd         /**/;
+        // A pet (PetDummy) sums its heroes' weapon and magic ranges into these.
+        public MyFloat weaponMin, weaponMax, magicMin, magicMax;
+        public MyFloat maxMp { get { return max_mp; } set { max_mp = value; } }
 
         public MyFloat aqh { get { return pro_hurt; } set { pro_hurt = value; } }
 
@@ -1014,6 +1017,9 @@ public class ActorData : IData {
     public HeroBase mVersionHero { get { return mHeroData; } }
     public HeroBase escapeStatic { get { return mHeroData; } }
     public HeroBase roleInfo { get { return mHeroData; } }
+    public HeroBase m_heroBase { get { return mHeroData; } }
+    public int GetRace { get { return mHeroData.mRaceID; } }
+    public int GetRarity { get { return mHeroData.rarity; } }
     public HeroBase jobInfo { get { return mHeroData; } }
 
     public HeroModel mModelData {

@@ -206,7 +206,7 @@ public abstract class ActorDummy : MonoBehaviour
     public ActorData mActorInfo { get { return aqi; } }
     public ActorData fightData { get { return aqi; } }
     public ActorData _iCurActor { get { return aqi; } }
-    public ActorData adata { get { return aqi; } }
+    public ActorData adata { get { return aqi; } set { aqi = value; } }
     public ActorData actorData { get { return aqi; } }
     public ActorData _Data { get { return aqi; } }
     public ActorData mData { get { return aqi; } }
@@ -579,11 +579,35 @@ public abstract class ActorDummy : MonoBehaviour
     protected List<ExtraSkill> mWaitForBatchList { get { return ࡺ; } }
     protected DeadStyle mDeadStyle { get { return ࡿ; } set { ࡿ = value; } }
     protected bool misSkillMoving { get { return aqx; } set { aqx = value; } }
-    protected Vector3 misModelPosition { get { return msj; } set { msj = value; } }
+    protected Vector3 misModelPosition { get { return aqj; } set { aqj = value; } }
     protected int mFadeState { get { return ࡎ; } set { ࡎ = value; } }
     protected SkillInfo mCachedSkillData { get { return ࡒ; } }
     protected int muSkillID { get { return aqv; } set { aqv = value; } }
     protected AudioSystem.Audio[] mCurPlayingSkillSE { get { return ࡵ; } set { ࡵ = value; } }
+    // PetDummy and SocialPlayerDummy use these names.
+    protected Animator[] animators { get { return ࡊ; } }
+    protected NavMeshAgent[] agents { get { return aqq; } }
+    protected NavMeshAgent[] mNavAgent { get { return aqq; } }
+    protected SkinnedMeshRenderer[] renderers { get { return aqo; } }
+    protected ParticleSystem[] skillEffects { get { return arg; } set { arg = value; } }
+    protected BuffPool buffPool { get { return aqs; } set { aqs = value; } }
+    protected List<ExtraSkill> effects { get { return ࡺ; } }
+    protected List<Effect> skillExtraEffectList { get { return ࢰ; } }
+    protected int m_pauseTime { get { return ࡓ; } set { ࡓ = value; } }
+    protected int m_freezeTime { get { return ࡻ; } set { ࡻ = value; } }
+    protected Vector3 targetPos { get { return aqj; } set { aqj = value; } }
+    protected Animator currentAnimator { get { return ࡏ; } }
+    protected bool isSpeedLocked { get { return ࢉ; } set { ࢉ = value; } }
+    protected bool enableBackMove { get { return aqx; } set { aqx = value; } }
+    protected HeadInfo mHeadInfo { get { return ࠎ; } set { ࠎ = value; } }
+    protected string[] mRenderMaterial { get { return ari; } }
+    protected DeadStyle mDeathType { get { return ࡿ; } set { ࡿ = value; } }
+    protected bool mIsDead { get { return ࢹ; } set { ࢹ = value; } }
+    protected int mCurSkillIndex { get { return aqv; } set { aqv = value; } }
+    protected int mCurActionIndex { get { return aqw; } set { aqw = value; } }
+    protected AudioSystem.Audio[] mNextSkillSEID { get { return ࡵ; } set { ࡵ = value; } }
+    protected SkillInfo mSkillSetInfo { get { return ࡒ; } }
+    protected ActorState[] mAnimControl { get { return ࡷ; } }
     [NonSerialized]
     public float mSummonTime;
     public int skillGroup { get { return ࢴ; } }

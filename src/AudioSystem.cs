@@ -77,7 +77,7 @@ public class AudioSystem
 
     static AudioSystem instance_;
     GameObject root;
-    List<Audio> playing = new List<Audio>();
+    public List<Audio> playing = new List<Audio>();
     Audio music;
     int lastMusicId;
 

@@ -252,6 +252,7 @@ public class GhostData : IData
         public int count;
         public int mId { get { return id; } }
         public int mCount { get { return count; } }
+        public int mdbid { get { return id; } }
         public Product(int id, int count) {
             this.id = id;
             this.count = count;
@@ -292,19 +293,19 @@ public class GhostData : IData
 
         public List<Product> products = new List<Product>();
         private bool unlock;
-        private int level;//等级;
+        public int level;//等级;
         private int upgradeTimes;//升级次数
-        private int quality;//品质;
+        public int quality;//品质;
         private int happyValue;
         private int upLimtTime;
-        private int hungry;//饱食度
+        public int hungry;//饱食度
         private int lvUpQuicFront;
         private byte[] skill;//开启技能
-        private State state;//状态
+        public State state;//状态
         private bool isIgnoreOnProduceFinish;
         private int currentUpgradeTimes;
         private int curProduceTimes;
-        private long produceEndTime;
+        public long produceEndTime;
         private float happiness;
 
         private TableSpritePet tableSpritePet;
@@ -377,6 +378,17 @@ public class GhostData : IData
         public bool isUnlocked { get { return isUnlock; } set { isUnlock = value; } }
         public bool mUnlocked { get { return isUnlock; } }
         public bool m_hasOpened { get { return isUnlock; } }
+        // GhostAI and GhostWindow read the companion under these names: summoned, satiety and
+        // happiness bars; rage, hp and the current work time are kept here.
+        public bool isNew { get { return isUnlock; } }
+        public int starvingPoint { get { return Hungry; } }
+        public int starvingMax { get { return mMaxHungryValue; } }
+        public int lazyPoint { get { return HappyValue; } }
+        public int lazyMax { get { return mMaxHappyValue; } }
+        public bool isRageState;
+        public int hp;
+        public int maxHP;
+        public float mProduceTime;
 
         public int id { get; private set; }
         public int baseId { get { return id; } }

@@ -11,6 +11,8 @@ public class SkillInfo
 	public int ࣂ { get { return SkillIDBase; } }
 	public int skillId { get { return SkillIDBase; } }
 	public int skillID { get { return SkillIDBase; } }
+	public int SkillConfig { get { return SkillIDBase; } }
+	public int se { get { return SkillIDBase; } }
 	public SkillBase mSkillData;
 	public SkillBase exj { get { return mSkillData; } }
 	public SkillBase evtRow { get { return mSkillData; } }
@@ -19,6 +21,8 @@ public class SkillInfo
 	public SkillBase m_skill_template { get { return mSkillData; } }
 	public SkillBase m_pCSkillCfg { get { return mSkillData; } }
 	public SkillBase config { get { return mSkillData; } }
+	public SkillBase SpellInfo { get { return mSkillData; } }
+	public SkillBase index { get { return mSkillData; } }
 	public TableBase mEffectData;
 	public TableBase exk { get { return mEffectData; } set { mEffectData = value; } }
 	public TableBase skillObj { get { return mEffectData; } }
@@ -64,6 +68,7 @@ public class SkillInfo
 	public List<ActorDummy> m_targets { get { return hitTargets; } }
 	public List<ActorDummy> AllTargets { get { return hitTargets; } }
 	public List<ActorDummy> mTargetList { get { return hitTargets; } }
+	public List<ActorDummy> enemyList { get { return hitTargets; } }
 
 	//---------【技能效果用到的参数】---------
 

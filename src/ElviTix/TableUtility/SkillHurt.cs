@@ -14,7 +14,7 @@ namespace ElviTix.TableUtility {
 		private int effNum;
 		private int exposeAdd;
 		private float forceBonus;
-		private JArray range;
+		public JArray range;
 		private string rangeScript;
 		private int[] bonus_format = new int[2];
 

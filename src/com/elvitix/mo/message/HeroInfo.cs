@@ -111,7 +111,7 @@ namespace com.elvitix.mo.message
       }
       
       // Exp
-      private bool hasExp;
+      public bool hasExp;
       private int exp_;
       public bool HasExp {
         get{ return hasExp; }
