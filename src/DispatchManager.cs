@@ -16,7 +16,7 @@ public class DispatchManager
     /// Created lazily by GetInstance and cleared by Destory; the Instance property returns this
     /// field as is, so it is null before the first GetInstance call and after Destory.
     /// </summary>
-    private static DispatchManager instance;
+    public static DispatchManager instance;
     /// <summary>
     /// 任务列表
     /// </summary>
@@ -785,6 +785,7 @@ public class DispatchManager
     public List<DispatchMissionInfo> m_MisInfo { get { return mMissionInfoList; } }
     //派遣等级
     public int Myadvel { get { return mDispatchInfo.Level; } }
+    public int dispatchLevel { get { return mDispatchInfo.Level; } }
 
     public static DispatchInfo DispatchInfo
     {

@@ -96,7 +96,7 @@ public class PlayerManager
 	public string mPlayerName = "玩家";
 	string mPlayerHeadIcon = "heroheads.lingyuan";
 	MyInt mPlayerActionPower = (MyInt)0;
-	MyInt mPlayerGold = (MyInt)0;
+	public MyInt mPlayerGold = (MyInt)0;
 	MyInt mPlayerBindGold	= (MyInt)0;
 	MyInt mPlayerRealMoney = (MyInt)0;
 	MyInt mPlayerExploit = (MyInt)0;

@@ -6,7 +6,7 @@ namespace ElviTix.TableUtility {
     /// Name text plus two integers.
     /// </summary>
     public class GwCityList : TableBase {
-        string name;
+        public string name;
         int pot;
         int hide;
         

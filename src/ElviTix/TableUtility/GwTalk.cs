@@ -9,7 +9,7 @@ namespace ElviTix.TableUtility {
     public class GwTalk : TableBase {
         int group;
         int order;
-        int type;
+        public int type;
         string text;
         
         public GwTalk() : 

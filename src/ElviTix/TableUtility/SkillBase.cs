@@ -21,7 +21,7 @@ namespace ElviTix.TableUtility {
 		private int unlockVip;
 		private JArray param;
 		private int skillCasting;
-		private float range;
+		public float range;
 		private float width;
 		private float cdInOne;
 		private int cdID;
