@@ -1888,6 +1888,11 @@ public class ArenaProcessManager
     /// Loads the arena battle scene. The gods-wars type uses a different scene from the regular
     /// arena.
     /// </summary>
+    public void StartFight()
+    {
+        StartFight(false);
+    }
+
     public void StartFight(bool isRecord)
     {
         beingOnBattleRecord = isRecord;

@@ -431,6 +431,7 @@ public class BiographyData:IData {
         public int btColumn
         {
             get { return curActiveType; }
+            set { curActiveType = value; }
         }
         public int skill
         {
