@@ -130,6 +130,8 @@ public class GuildBattleManager
     Dictionary<int, List<GwCityList>> m_CityInfo = new Dictionary<int, List<GwCityList>>();
     //开启大战的定时器
     private ProcessMono m_UpdProcess;
+    // The requests go out through the toolkit's network layer.
+    static MainToolkit NetManager { get { return MainToolkit.ࢇ; } }
     //构造
     public GuildBattleManager() { }
 
@@ -398,7 +400,7 @@ public class GuildBattleManager
         {
             var t = msg.ChgGangs[i];
             //获取本帮派数据
-            if (SociatyManager.MyGang != null && t.iGangId == SociatyManager.MyGang.H.iGangId)
+            if (SociatyManager.Instance.MyGang != null && t.iGangId == SociatyManager.Instance.MyGang.H.iGangId)
             {
                 m_RightGangHP = t.iHp;
             }
@@ -658,6 +660,16 @@ public class GuildBattleManager
     public GangBattleFightType fightTip { get { return m_Fight; } }
     public GangBattleFightType destroyTip { get { return m_destoryMaster; } }
     public GangBattleFightType voteFirstTip { get { return m_join; } }
+    // The phase texts whose config values give each phase's length: broadcast, match, vote.
+    public GangBattleFightType broadcastTip { get { return m_rank; } }
+    public GangBattleFightType matchTip { get { return m_start; } }
+    public GangBattleFightType voteTip { get { return m_giveup; } }
+    public long mReadyBeginMs { get { return ToMilliseconds(m_StartTime); } }
+    public long mEndMs { get { return ToMilliseconds(m_EndTime); } }
+    static long ToMilliseconds(DateTime time)
+    {
+        return (long)(time.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
+    }
     //地图上已摧毁的州(按钮不可点)与已播放过摧毁动画的州
     public List<int> destroyStateList = new List<int>();
     public List<int> destroyedStateList = new List<int>();
@@ -925,7 +937,7 @@ public class GuildBattleManager
             // listener is attached.
             if (t == StatusChangeType.finished)
             {
-                SociatyManager.MyGang.SendUpdate(PlayerAttType.gang_battle_rank);
+                SociatyManager.Instance.MyGang.SendUpdate(PlayerAttType.gang_battle_rank);
             }
         }
     }

@@ -48,7 +48,7 @@ public class GuildBattleWindow : WindowActor
         {
             // The fight window closes at the slot's end time plus the wait period; the window
             // opens only while that moment is still ahead.
-            DateTime fightStartTime = GuildBattleManager.GetInstance().battleTime[GuildBattleManager.GetInstance().battleIndex * 2 + 1].AddMinutes(GuildBattleManager.GetInstance().waitTime);
+            DateTime fightStartTime = GuildBattleManager.GetInstance().statusTime[GuildBattleManager.GetInstance().battleIndex * 2 + 1].AddMinutes(GuildBattleManager.GetInstance().waitTime);
             if (fightStartTime > MoDateUtil.getZoneCurrentTime())
             {
                 WindowManager.GetInstance().RedirectBy(this, GuildBattleWindow.WindowPath);
@@ -370,9 +370,9 @@ public class GuildBattleWindow : WindowActor
     void onStartFight(int result, object retobj)
     {
         SCGangBattleStartFight info = retobj as SCGangBattleStartFight;
-        // battleTime holds two entries per battle; the odd one (index*2+1) is the start, and the
+        // statusTime holds two entries per battle; the odd one (index*2+1) is the start, and the
         // end is that plus waitTime minutes, matching the redirector's check.
-        gameEndTime = GuildBattleManager.GetInstance().battleTime[GuildBattleManager.GetInstance().battleIndex * 2 + 1].AddMinutes(GuildBattleManager.GetInstance().waitTime);
+        gameEndTime = GuildBattleManager.GetInstance().statusTime[GuildBattleManager.GetInstance().battleIndex * 2 + 1].AddMinutes(GuildBattleManager.GetInstance().waitTime);
         GuildBattleManager.GetInstance().attackGangHP = info.attackGangHP;
         GuildBattleManager.GetInstance().defenceGangHP = info.defenceGangHP;
         GuildBattleManager.GetInstance().battleStatus = info.status;

@@ -53,6 +53,25 @@ namespace ElviTix.Sociaty
         public int boost_times { get { return m_times; } }
         public DateTime last_boost_time { get { return lastAttackCDEnd; } }
         public SocWorldBoss worldBossTable { get { return cfg; } }
+        public int teamLevel { get { return m_rankId; } }
+        public long ࢯ { get { return m_endTime; } set { m_endTime = value; } }
+        /// <summary>Milliseconds of the player's last death, when a paid revive starts to count.</summary>
+        private long m_lastDiedTime;
+        public long pgv { get { return m_lastDiedTime; } set { m_lastDiedTime = value; } }
+        public DateTime phb { get { return JDateTime.MillisecondsToLocalTime(m_lastDiedTime); } }
+        public DateTime last_revive_time { get { return phb; } }
+        /// <summary>How often the player revived: the index into the revive prices.</summary>
+        private int m_reviveCount;
+        public int pgx { get { return m_reviveCount; } set { m_reviveCount = value; } }
+        public int next_comsume_index { get { return m_reviveCount; } }
+        public int pgw { get { return m_amount; } set { m_amount = value; } }
+        /// <summary>True until the battle window has shown this boss once.</summary>
+        public bool m_InitFlag = true;
+        public Monster monsterInfo { get { return cfg == null ? null : TableManager.GetInstance().GetData<Monster>(cfg.Bossid); } }
+        public int power { get { return PlayerManager.GetInstance().mfight_max; } }
+        // The guild beast's buffs: their description ids and the levels they unlock at.
+        public int[] mBuffIntroduce { get { return SociatyManager.ࡼ.ࡆ.pgt.BeastTable.pxb; } }
+        public int[] mBuffUnlockLevel { get { return SociatyManager.ࡼ.ࡆ.pgt.BeastTable.pxa; } }
 
         public bool WarState
         {

@@ -304,6 +304,13 @@ namespace ElviTix.Sociaty{
 		public TableUtility.SocMachineBeast table { get { return beastTable; } }
 		public TableUtility.SocMachineBeast beast_data { get { return beastTable; } }
 		public int mBeastLv { get { return Level; } }
+		public int mBodyIndex { get { return beastTable.mBodyIndex; } }
+		public int mColorIndex { get { return beastTable.mColorIndex; } }
+		public int inviteLv { get { return currentLayer; } }
+		/// <summary>
+		/// The ids of the players signed up for the guild boss.
+		/// </summary>
+		public List<int> gboss_ids = new List<int>();
 		public int level { get { return Level; } }
 		public int lv { get { return Level; } }
 		public string mBossName { get { return Name; } }
@@ -545,6 +552,11 @@ namespace ElviTix.Sociaty{
 			
 			progressRewards.Clear();
 			
+			gboss_ids.Clear();
+			if( !string.IsNullOrEmpty(info.SignUp)) {
+				gboss_ids.AddRange(MainToolkit.StringToIntArray(info.SignUp, ',', true));
+			}
+
 			if( !string.IsNullOrEmpty(info.ࣅ)) {
 				progressRewards.AddRange(MainToolkit.StringToIntArray(info.ࣅ, ',', true));
 			}

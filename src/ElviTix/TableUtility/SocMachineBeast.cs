@@ -2,7 +2,7 @@ using System;
 
 namespace ElviTix.TableUtility {
 	/// <summary>
-	/// Guild beast machine row. It reads columns 1 to 18 in table order, which is not the order the
+	/// Guild beast machine row. It reads columns 1 to 30 in table order, which is not the order the
 	/// properties are declared in.
 	/// </summary>
 	public class SocMachineBeast : TableBase {
@@ -24,6 +24,18 @@ namespace ElviTix.TableUtility {
 		private int socLvUpCost;
 		private int candyFullTime;
 		private int baseScoreAddition;
+		private int nameId;
+		private string iconName;
+		private string buffIds;
+		private int layerCount;
+		private int rewardLevel;
+		private int featsRewardId;
+		private int contributionRewardId;
+		private int[] buffLevels = new int[4];
+		private int[] buffValues = new int[4];
+		private int bodyIndex;
+		private int colorIndex;
+		private int diamondCount;
 
 		public SocMachineBeast() {
 		}
@@ -109,6 +121,21 @@ namespace ElviTix.TableUtility {
 		public int[] pxe { get { return capcityProbably; } }
 		public int pxc { get { return socLvUpCost; } }
 		public int ࡀ { get { return capacityLimit; } }
+		// Columns 19 on: the beast's name, icon, buffs, boss layers, rewards, look and diamond price.
+		public int pwx { get { return nameId; } }
+		public string pwy { get { return iconName; } }
+		public string mAnimalIcon { get { return iconName; } }
+		public string pwz { get { return buffIds; } }
+		public int ࢧ { get { return layerCount; } }
+		public int ࢀ { get { return rewardLevel; } }
+		public int ࢋ { get { return featsRewardId; } }
+		public int ࣆ { get { return contributionRewardId; } }
+		public int[] pxa { get { return buffLevels; } }
+		public int[] mBuffLv { get { return buffLevels; } }
+		public int[] pxb { get { return buffValues; } }
+		public int mBodyIndex { get { return bodyIndex; } }
+		public int mColorIndex { get { return colorIndex; } }
+		public int mDiamConut { get { return diamondCount; } }
 		public int SocLvUpCost {
 			get {
 				return socLvUpCost;
@@ -211,6 +238,30 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[17], out this.candyFullTime);
 
 			int.TryParse(param[18], out this.baseScoreAddition);
+
+			int.TryParse(param[19], out this.nameId);
+			this.iconName = param[20];
+			this.buffIds = param[21];
+			int.TryParse(param[22], out this.layerCount);
+			int.TryParse(param[23], out this.rewardLevel);
+			int.TryParse(param[24], out this.featsRewardId);
+			int.TryParse(param[25], out this.contributionRewardId);
+			// Buff levels and values are padded to the 4 buff slots like the pools above.
+			string[] levels = param[26].Split(new char[] { ',' });
+			string[] values = param[27].Split(new char[] { ',' });
+			for (int i = 0; i < 4; i++) {
+				this.buffLevels[i] = 0;
+				this.buffValues[i] = 0;
+				if (i < levels.Length) {
+					int.TryParse(levels[i], out this.buffLevels[i]);
+				}
+				if (i < values.Length) {
+					int.TryParse(values[i], out this.buffValues[i]);
+				}
+			}
+			int.TryParse(param[28], out this.bodyIndex);
+			int.TryParse(param[29], out this.colorIndex);
+			int.TryParse(param[30], out this.diamondCount);
 		}
 	}
 }
