@@ -119,11 +119,18 @@ using com.elvitix.mo.message;
         get { return curDungeonId; }
         set { curDungeonId = value; }
     }
+    // fightFB: the copy the next fight is in (the tower sets its floor's before the line-up).
+    public MyInt fightFB
+    {
+        get { return curDungeonId; }
+        set { curDungeonId = value; }
+    }
     public MyInt curCopyID { get { return curDungeonId; } }
     public MyInt dungeonId { get { return curDungeonId; } }
     public MyInt mDungeonID { get { return curDungeonId; } }
     public MyInt atimeOrderCenter { get { return curDungeonId; } }
     public DungeonSchedule mDungeonFB { get { return curDungeon; } }
+    public DungeonSchedule m_copy { get { return curDungeon; } }
     public int mEntryID { get { return selectChapterId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }
     public MyInt m_CopyBattleType { get { return curDungeonId; } }
