@@ -360,11 +360,11 @@ public class ActorData : IData {
     int m_expNum = 0;                                       //! 当前经验
     int m_nStarLevel = 0;                                   //! 星命等级
 
-    JobType m_jobType = JobType.Strength;                   //! 职业类型
+    public JobType m_jobType = JobType.Strength;                   //! 职业类型
     ActorType m_eType = ActorType.None;                     //! 角色类型
 
     int m_qualityID = 1;                                    //! 品阶
-    string m_Name = string.Empty;                           //! 名称
+    public string m_Name = string.Empty;                           //! 名称
 
     //----------- table data ------------
     HeroBase m_HeroData;                                    //! 表数据

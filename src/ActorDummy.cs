@@ -176,6 +176,23 @@ public abstract class ActorDummy : MonoBehaviour
 
     private OnAnimationEnd onMoveEnd;
 
+    // The names PetDummy and HeroDummy use for the fields above.
+    protected Animator[] animators { get { return ࡊ; } }
+    protected NavMeshAgent[] agents { get { return aqq; } }
+    protected SkinnedMeshRenderer[] renderers { get { return aqo; } }
+    protected ParticleSystem[] skillEffects { get { return arg; } set { arg = value; } }
+    protected BuffPool buffPool { get { return aqs; } set { aqs = value; } }
+    protected List<ExtraSkill> effects { get { return ࡺ; } }
+    protected List<Effect> skillExtraEffectList { get { return ࢰ; } }
+    protected int m_pauseTime { get { return ࡓ; } set { ࡓ = value; } }
+    protected int m_freezeTime { get { return ࡻ; } set { ࡻ = value; } }
+    protected Vector3 targetPos { get { return aqj; } set { aqj = value; } }
+    protected Animator currentAnimator { get { return ࡏ; } }
+    protected bool isSpeedLocked { get { return ࢉ; } set { ࢉ = value; } }
+    protected int hitGroundList { get { return aqv; } }
+    protected bool enableBackMove { get { return ࡴ; } set { ࡴ = value; } }
+    protected bool m_send_end_skill { get { return ࢠ; } set { ࢠ = value; } }
+
     /// <summary>
     /// Shader.Find is looked up once and cached in a static shared by all fighters.
     /// </summary>
@@ -206,7 +223,7 @@ public abstract class ActorDummy : MonoBehaviour
     public ActorData mActorInfo { get { return aqi; } }
     public ActorData fightData { get { return aqi; } }
     public ActorData _iCurActor { get { return aqi; } }
-    public ActorData adata { get { return aqi; } }
+    public ActorData adata { get { return aqi; } set { aqi = value; } }
     public ActorData actorData { get { return aqi; } }
     public ActorData _Data { get { return aqi; } }
     public ActorData mData { get { return aqi; } }

@@ -54,7 +54,7 @@ public class ArenaAllChartsItem : GridItem
 
         // Player_LV must be declared before completing the level string that reads it.
         UIParamsPool.Ins.Declare("Player_LV", ranker.level);
-        levelLabel.text = ElviTix.Strings.DefaultComplateStr(ElviTix.Strings.LookUpDictionary(240133));
+        levelLabel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
 
         nameLabel.text = ranker.name;
 
@@ -66,7 +66,7 @@ public class ArenaAllChartsItem : GridItem
 		
 		// When there is no guild master name, a dictionary placeholder is shown.
 		if(string.IsNullOrEmpty(ranker.guildMasterName))
-			guildLeaderLabel.text = ElviTix.Strings.LookUpDictionary(240632);
+			guildLeaderLabel.text = Strings.LookUpDictionary(240632);
 		else
 			guildLeaderLabel.text = ranker.guildMasterName;
 	}

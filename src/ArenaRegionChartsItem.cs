@@ -61,22 +61,22 @@ public class ArenaRegionChartsItem : GridItem
             // reused row.
             switch (RankManager.Instance.GetPlayOffGroup(ordIndex, ChartsMainWindow.m_lastPlayOffType[458752]))
             {
-                case PlayOffGroup.GROUP_REWARD: topNameLabel.text = "[875d20]" + ElviTix.Common.MainToolkit.LookUpDictionary(240730);
+                case PlayOffGroup.GROUP_REWARD: topNameLabel.text = "[875d20]" + MainToolkit.LookUpDictionary(240730);
                     break;
-                case PlayOffGroup.GROUP_PROMOTE: topNameLabel.text = "[414b64]" + ElviTix.Common.MainToolkit.LookUpDictionary(240731);
+                case PlayOffGroup.GROUP_PROMOTE: topNameLabel.text = "[414b64]" + MainToolkit.LookUpDictionary(240731);
                     break;
-                case PlayOffGroup.GROUP_INSURANCE: topNameLabel.text = "[7e3362]" + ElviTix.Common.MainToolkit.LookUpDictionary(240732);
+                case PlayOffGroup.GROUP_INSURANCE: topNameLabel.text = "[7e3362]" + MainToolkit.LookUpDictionary(240732);
                     break;
             }
         }
 
         switch (ranker.playOffGroup)
         {
-            case PlayOffGroup.GROUP_REWARD: topNameLabel.text = "[875d20]" + ElviTix.Common.MainToolkit.LookUpDictionary(240730);
+            case PlayOffGroup.GROUP_REWARD: topNameLabel.text = "[875d20]" + MainToolkit.LookUpDictionary(240730);
                 break;
-            case PlayOffGroup.GROUP_PROMOTE: topNameLabel.text = "[414b64]" + ElviTix.Common.MainToolkit.LookUpDictionary(240731);
+            case PlayOffGroup.GROUP_PROMOTE: topNameLabel.text = "[414b64]" + MainToolkit.LookUpDictionary(240731);
                 break;
-            case PlayOffGroup.GROUP_INSURANCE: topNameLabel.text = "[7e3362]" + ElviTix.Common.MainToolkit.LookUpDictionary(240732);
+            case PlayOffGroup.GROUP_INSURANCE: topNameLabel.text = "[7e3362]" + MainToolkit.LookUpDictionary(240732);
                 break;
         }
 	}

@@ -48,7 +48,7 @@ public class ArenaSmallChartsItem : GridItem
         // This declaration has to come before DefaultComplateStr, which reads Player_LV from the
         // shared pool.
         UIParamsPool.Ins.Declare("Player_LV", ranker.level);
-        levelLabel.text = ElviTix.Strings.DefaultComplateStr(ElviTix.Strings.LookUpDictionary(240133));
+        levelLabel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
 
 		nameLabel.text = ranker.name;
 		powerLabel.text = ranker.fightPower.ToString();

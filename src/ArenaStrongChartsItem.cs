@@ -46,7 +46,7 @@ public class ArenaStrongChartsItem : GridItem
 
         // Player_LV is set in the shared pool just before the level template is completed.
         UIParamsPool.Ins.Declare("Player_LV", ranker.level);
-        levelLabel.text = ElviTix.Strings.DefaultComplateStr(ElviTix.Strings.LookUpDictionary(240133));
+        levelLabel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
 		nameLabel.text = ranker.name; 
 		powerLabel.text = ranker.fightPower.ToString(); 
 		guildLabel.text = ranker.guild;

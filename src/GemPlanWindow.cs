@@ -241,7 +241,7 @@ public class GemPlanWindow: WindowActor{
 			
 			gemName.text = gemNameString.ToString();
 			
-			if ((int)ElviTix.CommonData.PlayerManager.GetInstance().Level >= gem.needLevel) {
+			if ((int)PlayerManager.GetInstance().Level >= gem.needLevel) {
 				gemLevel.text = string.Format("[1fadd2]{0}",gem.needLevel.ToString());	
 			}else{
 				gemLevel.text = string.Format("[FF0000]{0}",gem.needLevel.ToString());
@@ -487,7 +487,7 @@ public class GemPlanWindow: WindowActor{
 
 			holeColor = gem.color;
 
-			if((int)ElviTix.CommonData.PlayerManager.GetInstance().Level < gem.needLevel){
+			if((int)PlayerManager.GetInstance().Level < gem.needLevel){
 				MsgCenter.ShowMessageIgnoreSame((int)com.elvitix.mo.message.SubMsgType.SMT_LowLevel, new string[0]);
 				return;
 			}

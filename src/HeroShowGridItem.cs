@@ -511,14 +511,14 @@ public class HeroShowGridItem : GridItem
                         LuanchShowEquipPot[i].transform.gameObject.SetActive(equip.ItemAttribute.level == equip.ItemAttribute.prop.maxLevel &&
                             equip.ItemAttribute.level < (int)(MainToolkit.ConstInteger(3)));
                         LuanchLV[i].transform.gameObject.SetActive(!LuanchShowEquipPot[i].transform.gameObject.activeSelf);
-                        LuanchLV[i].text = ElviTix.Strings.LookUpDictionary(240128) + equip.ItemAttribute.level;
+                        LuanchLV[i].text = Strings.LookUpDictionary(240128) + equip.ItemAttribute.level;
                         LuanchLV[i].color = new UnityEngine.Color(0.0f, 1.0f, 0.0f);
                     }
                     else
                     {
                         LuanchShowEquipPot[i].transform.gameObject.SetActive(equip.ItemAttribute.level == equip.ItemAttribute.prop.maxLevel);
                         LuanchLV[i].gameObject.SetActive(!LuanchShowEquipPot[i].transform.gameObject.activeSelf);
-                        LuanchLV[i].text = ElviTix.Strings.LookUpDictionary(240128) + equip.ItemAttribute.level;
+                        LuanchLV[i].text = Strings.LookUpDictionary(240128) + equip.ItemAttribute.level;
                         LuanchLV[i].color = new UnityEngine.Color(1.0f, 1.0f, 1.0f);
                     }
                     // With the upgrade marker active the check is for upgrading, otherwise for

@@ -101,6 +101,8 @@ public class UpGradeWindow : WindowActor
     private List<Effect> uplvEffects = new List<Effect>();
 
     private static UpGradeWindow s_upgradeWin = null;
+    // The window stack that this window jumps through.
+    static WindowStack mActiveJumpWin { get { return WindowStack.instance; } }
     public int IconCount = 5;
     public int EquipLvUpCount = 10;
     private bool mIsEquipUpGradeCompose;
