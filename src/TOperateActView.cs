@@ -11,6 +11,8 @@ public class TOperateActView : MonoBehaviour
         set { m_actWnd = value; }
     }
 
+    public ActivityWindow m_uiScrollView { get { return parentWnd; } set { parentWnd = value; } }
+
     public virtual void SetActivity(OperateActivityGroup group)
     {
         this.m_needPullToBegin = true;

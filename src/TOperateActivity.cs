@@ -51,6 +51,9 @@ public abstract class TOperateActivity
     public int type { get { return groupType; } }
     public int step { get { return groupType; } }
     public string label { get { return name; } }
+    // Values the server sends in the activity's own properties.
+    public string icon { get { return GetProperty<string>("icon"); } }
+    public int completeValue { get { return GetProperty<int>("completeValue"); } }
 
     public TOperateActivity() { }
 

@@ -58,6 +58,7 @@ public class ActivityCfg : TableBase
     public int notice{ get { return m_NoticeId; } }
     public int actID{ get { return DropID; } }
     public int type{ get { return m_ActivityType; } }
+    public int ࡋ{ get { return m_ActivityType; } }
 
     /// <summary>
     /// 重写TableBase的初始化函数。

@@ -40,6 +40,7 @@ public class ActivityGroup : TableBase
     // The row under the names callers use: the title is a dictionary id, the reward count cell lists the group's activity ids
     // (0 for none), the offsets its normal and bonus-time challenge limits.
     public int ID{ get { return DropID; } }
+    public int ࡋ{ get { return DropID; } }
     public int name_id{ get { int id; int.TryParse(m_Title, out id); return id; } }
     public int[] activitiet_array{ get { return m_RewardCount; } }
     public int[] LimitCounts{ get { return m_Offsets; } }

@@ -17,6 +17,12 @@ namespace ElviTix.TableUtility {
             }
         }
         
+        public int jsonRewardId {
+            get {
+                return this.rewards;
+            }
+        }
+        
         public override void init(string[] row) {
             base.init(row);
             int.TryParse(row[1], out this.rewards);
