@@ -112,7 +112,7 @@ public class ActivityObject
 
 	private GoAction goAction;
 
-	private ActivityStatement state = ActivityStatement.waitting;
+	public ActivityStatement state = ActivityStatement.waitting;
 
 	private int challengeIndex;
 

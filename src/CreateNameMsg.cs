@@ -152,7 +152,7 @@ public class CreateNameMsg : WindowActor
         CSEnterGame msg = PacketDistributed.CreatePacket(MessageID.CSEnterGame) as CSEnterGame;
         msg.name = nameInput.value;
         msg.regionId = _region;
-        msg.SetToken(PlayerManager.GetInstance().playerId);
+        msg.SetToken(PlayerManager.GetInstance().Token);
         UIStat.Instance.SetValue("newplayer", nameInput.value);
         MainToolkit.networkInstance.Request(msg, MessageID.SCEnterGameRet, OnConfirmName);
     }

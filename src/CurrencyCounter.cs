@@ -64,11 +64,11 @@ public class CurrencyCounter : MonoBehaviour
             m_CurrencySprite = m_CurrencyView.m_SpriteName;
         }
 
-        if (SociatyManager.m_Self != null)
+        if (SociatyManager.self != null)
         {
             // The guild manager may not exist yet, so guild attribute updates are only heard when
             // it does.
-            SociatyManager.m_Self.AddEventListener(OnSociatyEvent, GangEvent.update_att);
+            SociatyManager.self.AddEventListener(OnSociatyEvent, GangEvent.update_att);
         }
         
         // Any player attribute or bag count change re-enables the component, so balances redraw on
@@ -84,9 +84,9 @@ public class CurrencyCounter : MonoBehaviour
         PlayerManager.GetInstance().m_AttChangedNotify.Remove(OnPlayerAttChanged);
         BagData.mInstance.m_ItemCountNotify.Remove(OnBagItemChanged);
 
-        if (SociatyManager.m_Self != null)
+        if (SociatyManager.self != null)
         {
-            SociatyManager.m_Self.RemoveEventListener(OnSociatyEvent, GangEvent.update_att);
+            SociatyManager.self.RemoveEventListener(OnSociatyEvent, GangEvent.update_att);
         }
 
         m_CurrencyViews = null;
@@ -137,7 +137,7 @@ public class CurrencyCounter : MonoBehaviour
 
                 if (m_ClickForPath)
                 {
-                    m_CurrencyViews[i].OnClick = OnCurrencyViewClick;
+                    m_CurrencyViews[i].onClick = OnCurrencyViewClick;
                 }
             }
             else if (m_CurrencyViews[i])

@@ -16,7 +16,7 @@ public class DispatchManager
     /// Created lazily by GetInstance and cleared by Destory; the Instance property returns this
     /// field as is, so it is null before the first GetInstance call and after Destory.
     /// </summary>
-    private static DispatchManager instance;
+    public static DispatchManager instance;
     /// <summary>
     /// 任务列表
     /// </summary>

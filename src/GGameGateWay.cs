@@ -302,7 +302,7 @@ public class GGameGateWay
                     SDKManager.OnPlayerLogin(SDKManager.isNativeLoginPlatform);
 
                     SDKManager._sendPlayerInfo(!isCreateRole ? (int)CreateRoleNotifyType.EnterGame : (int)CreateRoleNotifyType.CreateRole
-                        , PlayerManager.GetInstance().name, PlayerManager.GetInstance().Lv.value, PlayerManager.GetInstance().playerId.ToString(), PlayerManager.GetInstance().uid,
+                        , PlayerManager.GetInstance().name, PlayerManager.GetInstance().Lv.Value, PlayerManager.GetInstance().playerId.ToString(), PlayerManager.GetInstance().uid,
                         PlayerManager.GetInstance().vip, PlayerManager.GetInstance().createTime);
                     
                     pktDistr = PacketDistributed.CreatePacket(MessageID.CSGetHeroInfo);

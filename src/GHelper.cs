@@ -19,6 +19,11 @@ public static class GHelper
         return Strings.LookUpDictionary(id);
     }
 
+    public static string id2Str(string id)
+    {
+        return Strings.LookUpDictionary(id);
+    }
+
     public static void setSprite(UISprite sprite, string spriteName)
     {
         if (sprite == null)

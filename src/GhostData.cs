@@ -292,19 +292,19 @@ public class GhostData : IData
 
         public List<Product> products = new List<Product>();
         private bool unlock;
-        private int level;//等级;
+        public int level;//等级;
         private int upgradeTimes;//升级次数
-        private int quality;//品质;
+        public int quality;//品质;
         private int happyValue;
         private int upLimtTime;
-        private int hungry;//饱食度
+        public int hungry;//饱食度
         private int lvUpQuicFront;
         private byte[] skill;//开启技能
-        private State state;//状态
+        public State state;//状态
         private bool isIgnoreOnProduceFinish;
         private int currentUpgradeTimes;
         private int curProduceTimes;
-        private long produceEndTime;
+        public long produceEndTime;
         private float happiness;
 
         private TableSpritePet tableSpritePet;

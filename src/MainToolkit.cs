@@ -153,6 +153,9 @@ public partial class MainToolkit
         }
     }
 
+    // The overload for handlers that hand the reply's result as uint.
+    public bool OnRecievedNetMsg(MessageID messageID, uint nErrorCode, object param) { return OnRecievedNetMsg(messageID, (int)nErrorCode, param); }
+
     // go notify waited process
     public bool OnRecievedNetMsg(MessageID messageID, int nErrorCode, object param)
     {
@@ -1719,6 +1722,12 @@ public partial class MainToolkit
     #endregion
 
     #region Dictionary
+    // A dictionary id that a table holds as text (a name column).
+    public static string LookUpDictionary(string dictID)
+    {
+        int id;
+        return int.TryParse(dictID, out id) ? LookUpDictionary(id) : dictID;
+    }
     public static string LookUpDictionary(int dictID)
     {
         Dictionary dt = TableManager.GetInstance().GetData<Dictionary>(dictID);

@@ -31,6 +31,7 @@ public struct PlayerProperty
             return mAttType;
         }
     }
+    public com.elvitix.mo.message.PlayerAttType att { get { return type; } }
     public int oldValue
     {
         get

@@ -387,6 +387,7 @@ public class RealTimeGrid : MonoBehaviour
     public GridItem CurSelectedSlot { get { return selectItem; } }
     public object SelectedItem { get { return selectData; } }
     public object SelectedItemData { get { return selectData; } }
+    public object data { get { return selectData; } }
     public object ࢀ { get { return selectData; } }
     public int ActiveDataCount { get { return activeCount; } }
     public int count { get { return activeCount; } }
@@ -3326,6 +3327,7 @@ public class RealTimeGrid : MonoBehaviour
         /// </summary>
         public GridItem item;
         public uint uid { get { return key; } }
+        public uint sign { get { return key; } }
         public uint itemID { get { return key; } }
         public int listIndex { get { return cellIndex; } }
     }

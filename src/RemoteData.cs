@@ -59,13 +59,13 @@ using ElviTix;
        // The server's time under the names callers use: a DateTime (UTC), or ticks since 1970.
        public DateTime now { get { return ServerDateTime; } }
        public DateTime mCurDateTime { get { return ServerDateTime; } }
-       public DateTime serverTime { get { return ServerDateTime; } }
        public long serverTimeTick { get { return RawTicks; } }
        public long currentTimeTick { get { return RawTicks; } }
        public DateTime servertime_ { get { return ServerDateTime; } }
        public long nowTime { get { return Millisecond; } }
        public long currentMillis { get { return Millisecond; } }
        public long mServerTime { get { return Millisecond; } }
+       public long serverTime { get { return Millisecond; } }
        public long ࢆ { get { return Millisecond; } }
        public long getTimer() { return Millisecond; }
 

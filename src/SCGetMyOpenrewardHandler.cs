@@ -24,7 +24,7 @@ public class SCGetMyOpenrewardHandler : IPacketHandler {
       if (comeInfo.Op > 0)
       {
         var newItem = DataManager.instance.bag.AddItem(comeInfo);
-        TaskManager.ShowHasItemMessage(newItem.defData.name, msg.GetItemList(i).Op);
+        TaskManager.ShowHasItemMessage(newItem.defData.id, msg.GetItemList(i).Op);
       }
       else
       {

@@ -23,7 +23,7 @@ public class SCGetOpenRewardHandler : IPacketHandler {
       if (comeInfo.Op > 0)
       {
         var newItem = DataManager.instance.bag.AddItem(comeInfo);
-        TaskManager.ShowHasItemMessage(newItem.defData.name, msg.GetItemList(i).Op);
+        TaskManager.ShowHasItemMessage(newItem.defData.id, msg.GetItemList(i).Op);
       }
       else
       {

@@ -478,6 +478,11 @@ public class SDKManager : MonoBehaviour
         // signature must match these types, or the call fails and is only logged.
         _androidMethod("_updatePlayer", type, playerId.ToString(), playerName, serverId.ToString(), roleId, level, createTime);
     }
+    // The form the enter-game step calls: name, level, role id, player id, vip and create time.
+    public static void _sendPlayerInfo(int type, string playerName, int level, string roleId, int playerId, int vip, long createTime)
+    {
+        _sendPlayerInfo(type, playerId, playerName, PlayerManager.GetInstance().ServerId.ToString(), roleId, level, createTime);
+    }
     public static void _removePlayer()
     {
         _androidMethod("_removePlayer");

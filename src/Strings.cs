@@ -59,6 +59,51 @@ public static class Strings
     }
 
     /// <summary>
+    /// Text of a dictionary id that a table holds as text (a name column); text that is not an id
+    /// is the text itself.
+    /// </summary>
+    public static string LookUpDictionary(string id, params string[] values)
+    {
+        int n;
+        return int.TryParse(id, out n) ? LookUpDictionary(n, values) : id;
+    }
+
+    /// <summary>
+    /// Texts of the dictionary ids, in their order.
+    /// </summary>
+    public static string[] LookUpGroupDictionary(int[] ids)
+    {
+        string[] texts = new string[ids.Length];
+        for (int i = 0; i < ids.Length; i++)
+            texts[i] = LookUpDictionary(ids[i]);
+        return texts;
+    }
+
+    /// <summary>
+    /// The value of a whole text read as one expression (such as title?"a":"b"), after the
+    /// values given as "name=value" are declared in UIParamsPool; the text itself when it is none.
+    /// </summary>
+    public static string DecodeString(string text, params string[] values)
+    {
+        foreach (string kv in values)
+        {
+            int eq = kv.IndexOf('=');
+            if (eq > 0)
+                UIParamsPool.Instance.Declare(kv.Substring(0, eq), kv.Substring(eq + 1));
+        }
+        return Evaluate(text, UIParamsPool.Instance, null);
+    }
+
+    /// <summary>
+    /// The arguments of a text that the server sends as one string, separated by commas; none
+    /// for an empty string.
+    /// </summary>
+    public static string[] DeserializeStr(string text)
+    {
+        return string.IsNullOrEmpty(text) ? new string[0] : text.Split(',');
+    }
+
+    /// <summary>
     /// The text with its `...` parts filled: the pairs given (name, value, ...) are declared in
     /// UIParamsPool first.
     /// </summary>

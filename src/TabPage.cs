@@ -106,7 +106,7 @@ public class TabPage : MonoBehaviour
 		{
 			// The content is only switched after a tween round completes, so it stays visible
 			// while the hide tween plays.
-			m_Tween.OnRoundOver = new TweenCtrl.VoidDelegate(OnTweenRoundOver);
+			m_Tween.onRoundOver = new TweenCtrl.VoidDelegate(OnTweenRoundOver);
 		}
 		ResetStat();
 		if (m_TabToggle)

@@ -38,7 +38,7 @@ public class TextSwitch : MonoBehaviour
 		}
 		if (this.m_Tween)
 		{
-			this.m_Tween.OnRoundOver = new TweenCtrl.VoidDelegate(this.OnTweenRoundOver);
+			this.m_Tween.onRoundOver = new TweenCtrl.VoidDelegate(this.OnTweenRoundOver);
 		}
 		return this.m_Tween;
 	}

@@ -213,6 +213,9 @@ public class TimeManager
         //默认1s
         public float allTime = 1.0f;
 
+        // Set by the arena once the server has sent its timeout message for this countdown.
+        public bool bServerHasSentTimeoutMsg;
+
         /// <summary>
         /// 时间类型
         /// </summary>

@@ -113,7 +113,7 @@ public class NewTaskTip : TipCondition
         Tip tip = TipManager.tipRoot;
         // Only mission type 1 is persisted. New markers of other types last only for the session.
         Tip mine = tip.FindChildren("Mission.1.New");
-        List<Tip> children = mine != null ? mine.children : null;
+        List<Tip> children = mine != null ? mine.NextLvTips : null;
 
         string result = string.Empty;
         if (children != null)
@@ -441,7 +441,7 @@ public class SociatyTips : TipCondition
                 for (int index2 = 1; index2 <= 3; index2++)
                 {
                     GraveField grave = GraveManager.GetInstance().GetGrave(index2);
-                    TipManager.SetTip("Sociaty.Activity.FB." + index2, grave != null && grave.bossState == GraveBossState.CAN_CHG);
+                    TipManager.SetTip("Sociaty.Activity.FB." + index2, grave != null && grave.MyState == GraveBossState.CAN_CHG);
                 }
             }
             // The Ruins tip is updated only when goods 22 is present. Otherwise the earlier value
@@ -583,7 +583,7 @@ public class SociatyTips : TipCondition
                 for (int i = 1; i <= 3; i++)
                 {
                     GraveField grave = GraveManager.GetInstance().GetGrave(i);
-                    TipManager.SetTip("Sociaty.Activity.FB." + i, SociatyManager.GetInstance().InclusiveInfo.gangID != 0 && grave != null && grave.bossState == GraveBossState.CAN_CHG);
+                    TipManager.SetTip("Sociaty.Activity.FB." + i, SociatyManager.GetInstance().InclusiveInfo.gangID != 0 && grave != null && grave.MyState == GraveBossState.CAN_CHG);
                 }
             }
         }

@@ -592,6 +592,10 @@ public partial class TipView : MonoBehaviour
         public virtual bool CheckCondition() { return false; }
         public virtual bool CheckCondition(int id) { return false; }
         public virtual bool CheckCondition(int taskid, int eventid) { return false; }
+        // The event a condition is touched with (the type argument of TouchThis): a click on the
+        // item clears its new mark (HeroTips.TipType.newHero).
+        public static class State { public const int WhenClicked = 6; }
+
         public virtual void TouchThis() { }
         public virtual void TouchThis(int id) { }
         public virtual void TouchThis(int id1, int id2) { }

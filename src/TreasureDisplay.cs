@@ -81,6 +81,9 @@ public class TreasureDisplay : AutoBindMono
     // The mount of the treasure, and the tween that plays its appearance.
     public Transform m_Root { get { return _treasure; } }
     public TweenCtrl m_Animator { get { return _appear; } }
+    public Effect m_BoxEffect { get { return _giveAwayCake; } }
+    // The chest's mount is what a click opens the box on (Treasure_Click).
+    public Transform m_BtnOpen { get { return _mount; } }
 
     public bool show
     {

@@ -42,7 +42,7 @@ public class TweenCtrl : MonoBehaviour
 	public int GroupCount { get { return m_Curves.Count; } }
 	public void SetInit() { Init(); }
 
-	VoidDelegate onRoundOver;
+	public VoidDelegate onRoundOver;
 	TweenDelegate onTweenCB;
 
 	public VoidDelegate RoundOverDelegate { get { return onRoundOver; } set { onRoundOver = value; } }

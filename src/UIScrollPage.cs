@@ -392,7 +392,7 @@ public class UIScrollPage : MonoBehaviour
 		{
 			mOnAnimation(true);
 		}
-		ACManager.mInstance.Play("scrollpage", "stack_pos_x", 0.5f, itemMount.gameObject, fromValue, toValue, ACTween.TweenType.position, true, ACTween.PlayMode.Once, TimeManager.TimeType.scale_time, onTweenFinish);
+		ACManager.Instance.Play("scrollpage", "stack_pos_x", 0.5f, itemMount.gameObject, fromValue, toValue, ACTween.TweenType.position, true, ACTween.PlayMode.Once, TimeManager.TimeType.scale_time, onTweenFinish);
 	}
 
 	private void onflipSliderFinish()
@@ -422,7 +422,7 @@ public class UIScrollPage : MonoBehaviour
 		{
 			mOnAnimation(true);
 		}
-		ACManager.mInstance.Play("scrollpage", "stack_pos_x", 0.5f, itemMount.gameObject, fromValue, toValue, ACTween.TweenType.position, true, ACTween.PlayMode.Once, TimeManager.TimeType.scale_time, onTweenFinish);
+		ACManager.Instance.Play("scrollpage", "stack_pos_x", 0.5f, itemMount.gameObject, fromValue, toValue, ACTween.TweenType.position, true, ACTween.PlayMode.Once, TimeManager.TimeType.scale_time, onTweenFinish);
 	}
 
 	private void onTweenFinish(bool isForward)

@@ -9,5 +9,6 @@ namespace SDKDefines
         public SDKUserInfo userInfo { get { return User; } }
         public string Value;
         public PlayerProperty Property;
+        public PlayerProperty attribute { get { return Property; } }
     }
 }

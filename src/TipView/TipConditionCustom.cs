@@ -354,7 +354,7 @@ public partial class TipView
                 // trigger a rescan.
                 if( ruinsOpenStat ^ PlayerManager.GetInstance().HasAnyFunc( (uint)FeatureEntry.FCOMM_FEATURE_SOCIATY_RUINS ) )
                 {
-                    TipManager.SetTip("Sociaty.Activity.Ruins", SociatyManager.currData != null &&  0 != SociatyManager.currData.info.relics);
+                    TipManager.SetTip("Sociaty.Activity.Ruins", SociatyManager.Instance.currData != null &&  0 != SociatyManager.Instance.currData.info.relics);
                 }
 
                 if( changed )

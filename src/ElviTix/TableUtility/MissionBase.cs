@@ -27,7 +27,7 @@ namespace ElviTix.TableUtility
 		string targetValue;
 		public string TargetValue { get { return this.targetValue; } }
 
-		string icon;
+		public string icon;
 		public string Icon { get { return this.icon; } }
 
 		int order;

@@ -9,7 +9,7 @@ namespace ElviTix.TableUtility
 	/// </summary>
 	public class MonsterGroup : TableBase
 	{
-		string name;
+		public string name;
 		public string Name { get { return this.name; } }
 
 		int[] monsterIds = new int[4];

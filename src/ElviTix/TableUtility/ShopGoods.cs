@@ -6,7 +6,7 @@ namespace ElviTix.TableUtility {
 	/// </summary>
 	public class ShopGoods : TableBase {
 		public int id;
-		private int price;
+		public int price;
 		private int condition;
 		private int rmbPrice;
 		private int utmstPrice;

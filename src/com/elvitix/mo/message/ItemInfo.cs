@@ -19,6 +19,9 @@ namespace com.elvitix.mo.message {
       public int iNum { get { return ItemID; } set { ItemID = value; } }
       public int strNum { get { return ItemID; } set { ItemID = value; } }
       public int itemId { get { return ItemID; } set { ItemID = value; } }
+      public int sid { get { return ItemID; } set { ItemID = value; } }
+      // Client-side only, not on the wire.
+      public int state;
       public int itemID { get { return ItemID; } set { ItemID = value; } }
       public int itemid { get { return ItemID; } set { ItemID = value; } }
       public int ItemId { get { return ItemID; } set { ItemID = value; } }

@@ -7,7 +7,7 @@ namespace com.elvitix.mo.message {
         public const int RetCodeFieldNumber = 1;
         private bool hasRetCode;
         private int retCode_;
-        private bool hasReward;
+        public bool hasReward;
         private RewardMsg reward_ = new RewardMsg();
         public const int RewardFieldNumber = 2;
         /// <summary>

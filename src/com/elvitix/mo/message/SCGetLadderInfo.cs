@@ -20,7 +20,7 @@ namespace com.elvitix.mo.message {
     public const int BEST_REWARD_FIELD_NUMBER = 7;
     private bool hasRetCode;
     private int retCode_ = 0;
-    private bool hasCurFloor;
+    public bool hasCurFloor;
     /// <summary>
     /// Starts as an empty instance, so CurFloor is never null unless set to null.
     /// </summary>

@@ -44,7 +44,7 @@ namespace com.elvitix.mo.message
             code_ = value;
         }
         public const int REWARD_FIELD_NUMBER = 2;
-        private bool hasReward;
+        public bool hasReward;
         /// <summary>
         /// Starts as an empty instance, so Reward is never null.
         /// </summary>

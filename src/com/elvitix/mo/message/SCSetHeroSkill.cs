@@ -19,7 +19,7 @@ namespace com.elvitix.mo.message {
         private bool hasRetCode;					
         private int retCode_;					
 		
-        private bool hasHeroAtt;				
+        public bool hasHeroAtt;				
         private HeroAtt heroAtt_ = new HeroAtt();	
 		
         private PopsicleList<com.elvitix.mo.message.AttStruct> playerAttArray_ = new PopsicleList<com.elvitix.mo.message.AttStruct>();

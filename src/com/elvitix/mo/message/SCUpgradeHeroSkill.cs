@@ -59,7 +59,7 @@ namespace com.elvitix.mo.message {
       retCode_ = value;
     }
 
-    private bool hasHeroAtt;
+    public bool hasHeroAtt;
     public bool HasHeroAtt {
       get { return hasHeroAtt; }
     }

@@ -15,13 +15,13 @@ namespace com.elvitix.mo.message{
     private bool hasRetCode;
     private int retCode_ = 0;
     public const int REWARD_FIELD_NUMBER = 2;
-    private bool hasReward;
+    public bool hasReward;
     /// <summary>
     /// Both nested messages start as empty instances, so they are written even when never set.
     /// </summary>
     private RewardMsg reward_ = new RewardMsg();
     public const int USED_ITEM_FIELD_NUMBER = 3;
-    private bool hasUsedItem;
+    public bool hasUsedItem;
     private ItemInfo usedItem_ = new ItemInfo();
     public SCUseItemRet() {
     }
