@@ -785,6 +785,7 @@ public class DispatchManager
     public List<DispatchMissionInfo> m_MisInfo { get { return mMissionInfoList; } }
     //派遣等级
     public int Myadvel { get { return mDispatchInfo.Level; } }
+    public int dispatchLevel { get { return mDispatchInfo.Level; } }
 
     public static DispatchInfo DispatchInfo
     {
