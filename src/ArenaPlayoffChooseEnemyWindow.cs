@@ -17,6 +17,8 @@ using Core.Utils;
 /// </summary>
 public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 	public const string NAME = "ArenaPlayoffChooseEnemyWindow";
+	// The window stack that this window jumps through.
+	static WindowStack m_WindowManager { get { return WindowStack.instance; } }
 
 	#region UI define
 

@@ -12,6 +12,7 @@ public class ChooseHeroWindow : WindowActor
 {
 	public const string WindowName = "ChooseHeroWindow";
 	public const string ԧ = WindowName;
+	WindowStatement WindowStatement { get { return statement; } }
 	/// <summary>
 	/// UIStat keys: the lineup type being set, and the force of the lineup last sent.
 	/// </summary>

@@ -14,6 +14,8 @@ using ElviTix.Store;
 public class HeroAdvanceWindow : WindowActor
 {
     public const string WindowClassName = "HeroAdvanceWindow";
+    // The window stack that this window jumps through.
+    static WindowStack s_Instance { get { return WindowStack.instance; } }
 
     public ButtonAgent CloseBtn;
     public UISprite CardSprite1;

@@ -32,6 +32,7 @@ public class HeroDetailWindow : WindowActor
     public const string NEW_EQUIP_BODY = "EQUIP_BODY";
     public const string cittaString = "ComposeCittaHero";
     public const string NameString = "HeroDetailWindow";
+    WindowStatement WindowStatement { get { return statement; } }
 
     //三个标签页
     public TabPage m_SkillToggle;

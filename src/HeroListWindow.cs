@@ -8,6 +8,7 @@ using static TipView;
 public class HeroListWindow : WindowActor
 {
     public const string WindowID = "HeroListWindow";
+    WindowStatement m_status { get { return statement; } }
     public const string CHOSEN_HERO = "CHOSEN_HERO";
 
     public Vector2 m_JobRarityTime = new Vector2(2f, 2.5f);

@@ -88,6 +88,9 @@ public class ItemInfoWindow : Window
         set { m_ItemInfo = value; }
     }
 
+    // The data the window was opened with.
+    object m_params { get { return mData; } }
+
     /// <summary>
     /// itemInfo set directly wins; otherwise m_params is used, and a null result throws below.
     /// </summary>
