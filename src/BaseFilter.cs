@@ -15,6 +15,21 @@ public class Filter<T> : IFilter<T>
 
 	public Filter(string name) { filterName = name;}
 
+	private bool enabled = true;
+
+	/// <summary>A grid applies only its enabled filters.</summary>
+	public bool isEnabled
+	{
+		get { return enabled; }
+		set { enabled = value; }
+	}
+
+	public bool IsEnabled
+	{
+		get { return enabled; }
+		set { enabled = value; }
+	}
+
 	public bool inverseResult
 	{
 		get{ return inverse;}

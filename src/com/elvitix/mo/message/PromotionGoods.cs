@@ -62,6 +62,7 @@ namespace com.elvitix.mo.message {
     }
     public int goodsId { get { return Goods_id; } set { Goods_id = value; } }
     public int goodsIndex { get { return Goods_id; } set { Goods_id = value; } }
+    public int logicID { get { return Goods_id; } set { Goods_id = value; } }
     public int Goods_id {
       get { return goods_id_; }
       set { SetId(value); }
