@@ -786,6 +786,7 @@ public class DispatchManager
     //派遣等级
     public int Myadvel { get { return mDispatchInfo.Level; } }
     public int dispatchLevel { get { return mDispatchInfo.Level; } }
+    public int dispatchExp { get { return mDispatchInfo.Exp; } }
 
     public static DispatchInfo DispatchInfo
     {
