@@ -106,6 +106,10 @@ public class ActivityNode
     public ActivityGroup Group { get { return _group; } }
     public ActivityGroup muk { get { return _group; } }
     public int activityID { get { return _group.ID; } }
+    public ActivityGroup _Data { get { return _group; } }
+    public ActivityGroup Info { get { return _group; } }
+    // The activity the board last published from this node.
+    public ActivityObject _Panel;
     public string ࠎ { get { return name; } }
     public int Count { get { return count; } }
     public int nodeCount { get { return count; } }

@@ -243,6 +243,11 @@ public class ActivityObject
 	// A dungeon activity costs energy and items to enter.
 	public bool useCost => IsFb;
 
+	// The chosen challenge, and which take of the activity a reward request is for.
+	public int difficulty => CurrentIndex;
+
+	public int ࢮ => ProgressIndex;
+
 	public bool mvn => HasChance;
 
 	public FBStruct[] fbInfos => fbs;
