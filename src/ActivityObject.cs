@@ -112,7 +112,7 @@ public class ActivityObject
 
 	private GoAction goAction;
 
-	private ActivityStatement state = ActivityStatement.waitting;
+	public ActivityStatement state = ActivityStatement.waitting;
 
 	private int challengeIndex;
 
@@ -242,6 +242,11 @@ public class ActivityObject
 
 	// A dungeon activity costs energy and items to enter.
 	public bool useCost => IsFb;
+
+	// The chosen challenge, and which take of the activity a reward request is for.
+	public int difficulty => CurrentIndex;
+
+	public int ࢮ => ProgressIndex;
 
 	public bool mvn => HasChance;
 
