@@ -3,6 +3,7 @@ using ElviTix.TableUtility;
 using com.game.data;
 using com.game.manager;
 using com.game.Public.Message;
+using com.elvitix.mo.message;
 
 /// <summary>
 /// Item icon that opens the item details window when tapped; an itemId of 0 leaves it blank and
