@@ -8,6 +8,8 @@ using ElviTix.TableUtility;
 /// current one.
 /// </summary>
 public class ActivityBoard : MonoBehaviour {
+    // The window stack that the board jumps through.
+    WindowActor.WindowStack _Actor { get { return WindowActor.WindowStack.instance; } }
 
     public UISprite[] m_ActPublish;             // 标签图片
     public ButtonAgent m_BtnPublish;            // 标签按钮

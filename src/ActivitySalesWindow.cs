@@ -11,6 +11,9 @@ using com.elvitix.mo.message;
 public class ActivitySalesWindow : WindowActor
 {
     public const string ClassName = "ActivitySalesWindow";
+    // The window stack and this window's state under the names the handlers use.
+    WindowStack _Actor { get { return WindowStack.instance; } }
+    WindowStatement windowSt { get { return statement; } }
     /// <summary>
     /// NonSerialized has no effect on a const; consts are never serialized by Unity anyway.
     /// </summary>

@@ -10,6 +10,8 @@ public class ActivityWindow : WindowActor
 {
     public const string sCacheKey = "ActivityWindow";
     public override string CacheKey { get { return sCacheKey; } }
+    // This window's panel depth, above which its cards are placed.
+    int _baseDepth { get { return _topLayer; } }
     public RealTimeGrid m_rectGrid;
     public Transform m_detailsTrans;
     public ButtonAgent m_closeThisAgent;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.elvitix.mo.message;
 using com.game.Public.Message;
 using com.game.CStruct;
 using ElviTix.TableUtility;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using com.elvitix.core.expression;
 using com.game.Public.Message;
 using com.game.CStruct;
 using com.game.data;

@@ -15,6 +15,8 @@ public class OperateYaoQian : TOperateActView
 
 	private OperateActivityGroup m_GroupInfo;
 	private List<TOperateActivity> m_ActList2;
+	// The activity window whose detail view scrolls back to the beginning.
+	ActivityWindow m_ScrollView { get { return parentWnd; } }
 
 	// Use this for initialization
 	void Start ()

@@ -48,6 +48,8 @@ public class PropShopWindow : ShopWindow
     private bool m_bValid = false;
 
     public static int iBuySpecialType;
+    // The id of the special goods (1 coin, 2 energy) last offered for purchase.
+    static int m_iSpecialGoodsId { get { return iBuySpecialType; } }
 
     public override string WindowName
     {

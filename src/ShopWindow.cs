@@ -15,6 +15,8 @@ public class ShopWindow : WindowActor {
 	public const int PAGE_RESOURCE = 502;
 
 	public GridSupport m_Grids;
+	// This window's panel depth, above which the buy popup is placed.
+	protected int panelDepth { get { return _topLayer; } }
 
 	public ButtonAgent m_BtnClose;
 	public ButtonAgent m_BtnBag;
@@ -22,6 +24,7 @@ public class ShopWindow : WindowActor {
 	protected ButtonAgent m_BtnBuyClose;
 	protected UILabel m_Label;
 	protected UILabel m_DescLabel;
+	protected UILabel descLabel { get { return m_DescLabel; } }
 
 	public UnityEngine.Object buyPanelParent;
 	public UnityEngine.Object mainParent;
