@@ -3,5 +3,5 @@
 /// </summary>
 public enum UIFlag : ulong
 {
-    Loading = UIStat.WAITINGEGAMEENTERED,
+    Loading = 0x2, // UIStat.WAITINGEGAMEENTERED
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public static class UIState
 {
-    public const ulong UI_MASK_RELOGIN = UIStat.ISINGAME;
+    public const ulong UI_MASK_RELOGIN = 0x20; // UIStat.ISINGAME
 }
