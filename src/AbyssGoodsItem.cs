@@ -37,6 +37,10 @@ public class AbyssGoodsItem : GoodsGridItem {
     public Transform m_UnlockArti;
 
     public UILabel m_ArtiLockMessage;
+    public UISprite checkmark;
+    public UISprite soldOutImg;
+    public UISprite disableImg;
+    public ButtonAgent m_btnConfirm;
 
     public override void SetGoods(GoodsObject Act) {
         base.SetGoods(Act);

@@ -14,6 +14,7 @@ public class ArenaAllChartsItem : GridItem
     public UILabel titleLabel;
 
     public RankManager.Ranker m_ranker;
+    public RankManager.Ranker Region { get { return m_ranker; } }
 
     private void Start()
     {

@@ -47,6 +47,7 @@ public class ArenaCheckHeroWindow : WindowActor
 	private List<ActorData> heroes = new List<ActorData>();
 	private Dictionary<int, string> heroEquipments = new Dictionary<int, string>();
 	public static string WindowId = "ArenaCheckHeroWindow";
+	public static string gsWindow { get { return WindowId; } }
 	public override string WindowName { get { return WindowId; } }
 
 	protected override void Start()

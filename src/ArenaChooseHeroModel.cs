@@ -49,6 +49,9 @@ public class ArenaChooseHeroModel : SyncAssetsMono {
 	// 实例化们
 	private ArenaLineupSlot lineupSlot;
 	public ArenaLineupSlot LineupSlot { get { return lineupSlot; } set { lineupSlot = value; } }
+	public int m_AID { get { return hero != null ? hero.heroid : 0; } }
+	public bool m_MarkToDestroy { get { return isUnplaced; } }
+	public bool m_PreviewMode;
 
 	public void UpdateEquipment() {
 		if (hero == null) {

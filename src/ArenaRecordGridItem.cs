@@ -13,6 +13,7 @@ public class ArenaRecordGridItem : GridItem
     public UISprite arenaScoreIcon;
     public UISprite levelBox;
     public UISprite chgTypeIcon;
+    public UISprite mTxtHonor { get { return arenaScoreIcon; } }
     public UILabel recordTimeTxt;
     public UILabel chgTypeTxt;
     public ButtonAgent btnReplay;

@@ -14,6 +14,7 @@ public class ArenaRegionChartsItem : GridItem
     public UILabel topNameLabel;
 
 	public RankManager.Ranker m_ranker;
+	public RankManager.Ranker ranker { get { return m_ranker; } }
 
     private void Start()
     {

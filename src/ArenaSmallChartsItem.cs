@@ -13,6 +13,7 @@ public class ArenaSmallChartsItem : GridItem
 	public UILabel guildNumLabel;
 	
 	public RankManager.Ranker m_ranker;
+	public RankManager.Ranker Server { get { return m_ranker; } }
 	
     private void Start()
     {

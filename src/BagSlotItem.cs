@@ -71,6 +71,12 @@ public class BagSlotItem : GridItem
     public bool ࠤ { get { return IsLockSlot; } set { IsLockSlot = value; } }
     public bool m_Visible { get { return IsItemSlot; } set { IsItemSlot = value; } }
     public bool qhp { get { return IsItemSlot; } set { IsItemSlot = value; } }
+    public RealTimeGrid grid { get { return OwnerGrid; } set { OwnerGrid = value; } }
+    public UISprite hkv { get { return m_ItemIcon; } }
+    public UISprite checkBox;
+    public UISprite frame;
+    public bool selected;
+    public bool colored;
 
     public bool IsLockSlot
     {

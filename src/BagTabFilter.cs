@@ -4,6 +4,9 @@ public class BagTabFilter : Filter<BagData.Item>
 {
     private int m_index;
     private Filter<BagData.Item> other_Filter_fix;
+    public bool m_show_ok;
+    public int m_equiplv_index { get { return Index; } set { Index = value; } }
+    public Filter<BagData.Item> filter_on_equip { get { return other_Filter; } set { other_Filter = value; } }
 
     public BagTabFilter(int index)
     {

@@ -50,6 +50,10 @@ public class BagWindow : WindowActor
         public int index { get { return using_num; } set { using_num = value; } }
         public int ࢭ { get { return using_num; } set { using_num = value; } }
         public int amount { get { return temp_using_num; } set { temp_using_num = value; } }
+        public BagData.Item GoodsInfo { get { return using_item; } set { using_item = value; } }
+        // Hero the item is used on (sent as the request's heroid).
+        public int usingid;
+        public int Remain;
     }
 
     /// <summary>
@@ -166,6 +170,9 @@ public class BagWindow : WindowActor
     BagData.Item m_SelectedGem;
     int m_DecomposeFocus;
     private BagTabFilter m_TabToggleFilter;
+    // Set by BatchDecompose while a batch of several items runs; cleared before the grid is repositioned.
+    [NonSerialized]
+    public bool m_Pause;
 
     int m_LastFocusHandle;
     BagData.Item m_LastFocusItem;

@@ -6,6 +6,7 @@ public class BiogItem : GridItem
 {
 	[System.NonSerialized]
 	public int data_id;
+	public int m_BiogID { get { return data_id; } set { data_id = value; } }
 	public ButtonAgent BG;
 	public Transform btn_sub;
 	public UILabel m_lb_level;

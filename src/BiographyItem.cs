@@ -17,6 +17,8 @@ public class BiographyItem : MonoBehaviour
     //索引
     [System.NonSerialized]
     public int pointId;
+    public int idOnTable { get { return pointId; } }
+    public int itemId { get { return pointId; } }
 
     //进程状态
     BiographyManager.State m_index;

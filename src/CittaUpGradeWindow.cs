@@ -9,6 +9,7 @@ public class CittaUpGradeWindow : WindowActor
     public const string m_WinName = "CittaUpGradeWindow";
     [System.NonSerialized]
     public static ActorData m_TargetActor = null;
+    public static ActorData CurHeroInfo { get { return m_TargetActor; } set { m_TargetActor = value; } }
 
 	public UILabel					LvTxtLabel;
 	public GameObject 				upEffectRoot;
@@ -98,6 +99,7 @@ public class CittaUpGradeWindow : WindowActor
 
     public delegate void CittaChangedNotify();
     public static HashSet<CittaChangedNotify> OnCorrectStrChanged = new HashSet<CittaChangedNotify>();
+    public static HashSet<CittaChangedNotify> OnCittaCahange { get { return OnCorrectStrChanged; } }
 
     public override string name
     {

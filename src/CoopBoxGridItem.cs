@@ -10,6 +10,7 @@ public class CoopBoxGridItem : GridItem {
 	public UILabel helpText ;
 	public UISprite sprite ;
 	public UISprite bg ;
+	public UISprite Left;
 
 	public GangMember mGangMember { get { return memberInfo; } }
 

@@ -16,6 +16,7 @@ public class DispatchItem : GridItem {
 
 	[NonSerialized]
 	public int idx;
+	public int MissionStar;
 	[NonSerialized]
 	public const int DispatchSlotID = 170;//派遣位ID
 	[NonSerialized]
@@ -56,6 +57,9 @@ public class DispatchItem : GridItem {
 	public Transform container;
 	public List<TaskReward> taskRewordList = new List<TaskReward>();
 	public TweenCtrl[] tweens;
+	public TweenCtrl[] m_twTween { get { return tweens; } }
+	public UISprite m_SendingItem;
+	public UISprite m_UnsendItem;
 	Effect effect;
 	private string btn_blue = "general.Btn_Blue";
 	private string btn_red = "general.Btn_Red";

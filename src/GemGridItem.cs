@@ -24,6 +24,7 @@ public class GemGridItem : GridItem
     [NonSerialized]
     public int m_SelectItem;
     public int m_SelectItemType;
+    public int itemCurLv;
     [NonSerialized]
     public List<BagData.Item> m_Items;
     private int selectedIndex = -1;

@@ -40,6 +40,7 @@ public class GemInlay : MonoBehaviour
     private int suitItemDetail = 240026;
     private int currentHole = -1;
     public bool openGemBack = false;
+    public bool mIsProceTip;
     void Start()
     {
         if (mBtnEquipSkill)

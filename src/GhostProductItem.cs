@@ -15,6 +15,7 @@ public class GhostProductItem : GridItem
     public UILabel mNumLabel;
     public GhostData.Product mData;
     public GhostData.Ghost mGhost;
+    public GhostData.Product mItem { get { return mData; } set { mData = value; } }
     void Start()
     {
     }

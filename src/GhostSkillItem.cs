@@ -25,6 +25,9 @@ public class GhostSkillItem : GridItem
 	public int explainID { get { return extraSkillId; } set { extraSkillId = value; } }
 	public bool isExplaining { get { return isExtraSkill; } set { isExtraSkill = value; } }
 	public GhostData.Ghost mGhost { get { return ghost; } set { ghost = value; } }
+	public int mIdxInGhost;
+	public int qkc { get { return mIdxInGhost; } }
+	public static int idxInGhost { get { return selectedSkillIndex; } }
 
 	void Start()
 	{

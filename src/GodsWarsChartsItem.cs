@@ -14,6 +14,7 @@ public class GodsWarsChartsItem : GridItem
     public UILabel Labe_Score;
     public UILabel Label_HeadIconRank;
     public RankManager.Ranker Ranker;
+    public RankManager.Ranker godsItemInfo { get { return Ranker; } }
     private void Start()
     {
     }

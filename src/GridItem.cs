@@ -102,6 +102,8 @@ public class GridItem : AutoBindMono
     public int row;
     public int colIndex { get { return col; } set { col = value; } }
     public int rowIndex { get { return row; } set { row = value; } }
+    // Sort key that a window sets on its items for its comparer (SocBattleWindow: total hurt).
+    public int Key;
 
     public virtual void SetPosition(Vector2 pos, bool isForced)
     {

@@ -8,6 +8,7 @@ public class HeroItem : MonoBehaviour
     public UILabel mName;
     public UILabel lv;
     private ChsHeroInfo mInfo;
+    public ChsHeroInfo hero { set { mInfo = value; } }
 
 	public ChsHeroInfo set
     {

@@ -46,6 +46,8 @@ public class HeroListItem : AutoBindMono
     private float m_currentLvBarPercent;
     private float m_lvupExp;
     private bool m_changing = false;
+    // A listed hero (not a locked slot) takes experience items in item mode.
+    public bool supportExp { get { return m_actor != null; } }
 
     public Transform m_ungetRoot;
     public Transform m_ungetHideRoot;

@@ -197,6 +197,11 @@ public class HeroShowGridItem : GridItem
         }
     }
     public ActorData item { get { return ActorData; } set { ActorData = value; } }
+    public ActorData mHeroView { get { return ActorData; } }
+    public int iPreEquipPos { get { return SelectIndex; } }
+    public ButtonAgent[] mEquipItemEvent { get { return EquipBtns; } }
+    public UILabel mZhanliLabel;
+    public Transform mIndTooltipPoint;
 
     public ActorData ActorData
     {

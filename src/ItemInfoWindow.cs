@@ -35,6 +35,8 @@ public class ItemInfoWindow : Window
 
     private TweenCtrl m_tween;
     SettlementData.ItemInfo m_ItemInfo;
+    public SettlementData.ItemInfo ii { get { return m_ItemInfo; } set { m_ItemInfo = value; } }
+    public SettlementData.ItemInfo m_itemInfo { get { return m_ItemInfo; } set { m_ItemInfo = value; } }
 
     [SerializeField]
     public UILabel[] attLabel = new UILabel[4];

@@ -20,6 +20,7 @@ public class MoopingUpWindowItem : GridItem {
   public UITable table;
 
   private DungeonSchedule m_Schedule;
+  public DungeonSchedule data { get { return m_Schedule; } set { m_Schedule = value; } }
   public DungeonSchedule CurrentSchedule {
     get {
       return m_Schedule;

@@ -17,6 +17,7 @@ public class RuinsInviteGridItem : GridItem
     public UILabel label_Level;
     public UISprite iconPortrait; 
     public UISprite Kuang;
+    public UISprite Left;
 
 	
 	/// <summary>

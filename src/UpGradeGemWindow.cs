@@ -83,6 +83,7 @@ public class UpGradeGemWindow : WindowActor
     private effectMethod efc = effectMethod.none;
 
     private int curRealtimeGridIndex = -1;
+    public int CurrentGridIndex { get { return curRealtimeGridIndex; } set { curRealtimeGridIndex = value; } }
     public override string WndName
     {
         get { return wndName; }

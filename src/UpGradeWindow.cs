@@ -219,6 +219,16 @@ public class UpGradeWindow : WindowActor
     public bool m_BlInit;
     [NonSerialized]
     public bool needRefresh;
+    // Set by the handlers of a successful recast or gem compose (m_BlInit).
+    public bool hadUpgraded { get { return m_BlInit; } }
+    [NonSerialized]
+    public bool Initiating;
+    [NonSerialized]
+    public bool locked;
+    [NonSerialized]
+    public bool m_IsFromMall;
+    [NonSerialized]
+    public bool m_PlayJzxm;
 
     public Transform mTransHeroList;
     public GridSupport mGrid;

@@ -454,5 +454,14 @@ namespace ElviTix.TableUtility {
 		public int[] ࢆ => SKILLLIST;
 		public int[] finishskillid => BATTLESKILLLIST;
 		public int[] skulltalent => BLOODLINELIST;
+		public int famiState => RARITY;
+		public string jobIcon => Formatter.ReflectJobIconSpr( (JobType)JOB );
+		public string mBigIconName => icon;
+		public int index => DropID;
+		public float mBaseAS => SPEED;
+		public int mBaseHit => HITRATEPRO;
+		public int mBaseCRT => CRIPRO;
+		public int mBaseEvade => PREPRO;
+		public int mBaseParry => PARRYPRO;
 	}
 }
