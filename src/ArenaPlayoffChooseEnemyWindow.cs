@@ -43,6 +43,8 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 	#region data define
 
 	public static PlayerObjInfo enemyInfo;
+	public static PlayerObjInfo currEnemy { get { return enemyInfo; } }
+	public static int HaveFightedNum { get { return enemyCount; } }
 
 	public UISprite[] mSprEneIcons;
 	public UISprite[] mSprStars0;
@@ -129,6 +131,9 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 			return string.Format("{0}.{1}.LastEnemyInfo", PlayerManager.GetInstance().zoneID, PlayerManager.GetInstance().openId);
 		}
 	}
+
+	public static string CurrEnemyKey { get { return recordEnemyInfo; } }
+	public static string ArenaPlayoffConnectID { get { return recordFirstEntry; } }
 
 	public static string recordFirstEntry{
 		get{

@@ -43,6 +43,11 @@ public class ArenaPlayoffChooseWindow : WindowActor
 	private ArenaType _arenaType;                   // 竞技场类型
 	private int _otherTeamForce = 0;    // 其它玩家的总战斗力
 	public static HeroLineup otherPlayerInfo;       // 其他玩家的阵容
+	public static HeroLineup myLineup { get { return otherPlayerInfo; } set { otherPlayerInfo = value; } }
+	public static HeroLineup theEnemyPreFightInfo { get { return otherPlayerInfo; } set { otherPlayerInfo = value; } }
+	// Room parameter of the playoff enter request (none set: the request's default).
+	public static string arenaAreaId;
+	public bool playoffRunning;
 
 	private float _enterTime = 0f;	// 上阵后的时间
 	private int _waitTime = 0;				// 上阵后的等待时间
@@ -60,6 +65,7 @@ public class ArenaPlayoffChooseWindow : WindowActor
 	private List<int> _choosedHero = new List<int>();	// 当前选择的英雄id
 	private int[] _jobUseNum = new int[5];
   public static LineupType lineupType = LineupType.LINEUP_ARENA;  // 数据来源
+  public static LineupType margetPos { get { return lineupType; } set { lineupType = value; } }
 
   public override string WindowName {
     get {

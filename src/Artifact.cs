@@ -50,6 +50,10 @@ public class Artifact
 	public bool isUnlocked { get { return _isArtifactStateValid; } }
 	public bool opened { get { return _isArtifactStateValid; } }
 	public string skillName { get { return artifactSkill.name; } }
+	public ArtifactLevelUp CostItems { get { return levelUpTable; } }
+	public ArtifactLevelUp CostMoney { get { return levelUpTable; } }
+	public SkillMsg skillDescript { get { return artifactSkill; } }
+	public SkillMsg auraDescript { get { return artifactSuperSkill; } }
 
 	public ArtifactAttr ArtifactAttr
 	{

@@ -364,6 +364,7 @@ public struct ArtifactAttr
     public int ArtifactId { get { return privateType; } }
     public int ArtifactLevel { get { return (int)m_Level; } }
     public int Origin { get { return MaxScale; } }
+    public int Originality { get { return m_Base != null ? m_Base.Originality : 0; } }
     public ArtifactBase SafeArtifactBase { get { return base_ar; } }
     public int StaticCount { get { return staticAttCount; } }
     public int StaticAttributeSize { get { return staticAttCount; } }

@@ -382,6 +382,7 @@ public class BagData : IData
         public MyInt m_RecastTimes { get { return growAttributeLevel; } set { growAttributeLevel = value; } }
         public MyInt qualityStageModel { get { return growAttributeLevel; } set { growAttributeLevel = value; } }
         public MyFloat m_value { get { return this.value; } set { this.value = value; } }
+        public MyFloat UpLvAttValue { get { return this.value; } }
         public MyFloat val { get { return this.value; } set { this.value = value; } }
         public MyFloat ࠁ { get { return this.value; } set { this.value = value; } }
         public HeroAttType ࢋ { get { return valueType; } set { valueType = value; } }
@@ -823,6 +824,15 @@ public class BagData : IData
         public ItemBase tableItem { get { return dataBase; } }
         public ItemBase itemsettings { get { return dataBase; } }
         public ItemBase m_Info { get { return dataBase; } }
+        public ItemBase ItemInfo { get { return dataBase; } }
+        public ItemBase MainPropInfo { get { return dataBase; } }
+        // The hero wearing the item, whose force is recomputed when the item changes.
+        public ActorData cachedItem { get { return EquipOwner; } }
+        public bool CanCraft { get { return isComposeItem; } }
+        public bool m_upgradeEnabled { get { return isEquip; } }
+        // View links a window sets while the item is shown in a cell and drops when the cell is released.
+        public GameObject gameObject;
+        public BagSlotItem m_SlotRef;
         public object item { get { return equipInfoData; } }
         public MyInt ࢪ { get { return Count; } set { Count = value; } }
         public MyInt gain { get { return Count; } set { Count = value; } }
@@ -1884,6 +1894,8 @@ public class BagData : IData
     public HashSet<ItemNotify> equipChangeEvent { get { return onEquipChangedHash; } }
     public Dictionary<int, List<Item>> Items { get { return itemList; } }
     public Dictionary<int, List<Item>> m_Content { get { return itemList; } }
+    public Dictionary<int, List<Item>> ContainerList { get { return itemList; } }
+    public Dictionary<int, List<Item>> mItemListDic { get { return itemList; } }
     public HashSet<ItemCountNotify> added { get { return onItemCountChangedHash; } }
     public HashSet<ItemCountNotify> mCountNotify { get { return onItemCountChangedHash; } }
     public HashSet<ItemNotify> m_ItemAdding { get { return onAddItemHash; } }

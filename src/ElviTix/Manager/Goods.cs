@@ -23,6 +23,7 @@ namespace ElviTix.Manager
         }
 
         public abstract Currency mPrice { get; }
+        public Currency m_RealPrice { get { return mPrice; } }
 
 
         /// <summary>
@@ -149,6 +150,7 @@ namespace ElviTix.Manager
         public int price { get { return count; } }
         public int costNum { get { return count; } }
         public int golden { get { return count; } }
+        public int m_NeedDiam { get { return count; } }
         public float num { get { return value; } }
         public float m_Price { get { return value; } }
         public float mValue { get { return value; } }

@@ -67,6 +67,7 @@ namespace ElviTix.Manager
 
         // The chosen store under the names its callers use.
         public int m_iShopId { get { return mChosenStore; } set { mChosenStore = value; } }
+        public int myDataType { get { return mChosenStore; } }
         public int m_Curr_TabID { get { return mChosenStore; } set { mChosenStore = value; } }
         public int selectedShopType { get { return mChosenStore; } set { mChosenStore = value; } }
         public ushort GoodsType { get { return (ushort)mChosenStore; } set { mChosenStore = value; } }

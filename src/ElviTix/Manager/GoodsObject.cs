@@ -144,6 +144,15 @@ namespace ElviTix.Manager
         /// 开放层数: the tower layer from which the shop sells these goods, set by the shop window.
         /// </summary>
         public int m_openLevelIdx;
+        public int m_TowerLayer { get { return m_openLevelIdx; } }
+        public int CanBuy { get { return mRestBoughtCount; } }
+        public bool IsZero { get { return ItemNumber == 0; } }
+        public string ItemBuyBG { get { return mLevelBox; } }
+        public string ItemPriceName { get { return mGoodsName; } }
+        public int mChargePrice { get { return mDiscountPrice.count; } }
+        public ShopGoods mCondition { get { return mTable; } }
+        public int m_shopGroupId { get { return mTable.id; } }
+        public bool uniqueness { get { return mArtifactGoods; } }
 
         public int mVipBoughtCount
         {

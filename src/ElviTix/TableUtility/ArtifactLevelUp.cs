@@ -152,5 +152,10 @@ namespace ElviTix.TableUtility
         public int UpgradeCoin { get { return _coin; } }
         public int cost { get { return _coin; } }
         public int nextLevelID { get { return _nextLevelId; } }
+        public int CompleteItemID { get { return _item1Id; } }
+        public int CompleteItemCount { get { return _item1Count; } }
+        public int DurableItemID { get { return _item2Id; } }
+        public int DurableItemCount { get { return _item2Count; } }
+        public int Money { get { return _coin; } }
     }
 }

@@ -247,6 +247,7 @@ namespace ElviTix.TableUtility {
 		public int resId => ICORID;
 		public int itemLv => ITEMLEVEL;
 		public int pilenum => PACKAGEMAX;
+		public int PileLimit => PACKAGEMAX;
 		public int quality => QUALITY;
 		public int nQuality => QUALITY;
 		public int m_nQuality => QUALITY;

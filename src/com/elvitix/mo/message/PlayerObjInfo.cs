@@ -9,6 +9,7 @@ namespace com.elvitix.mo.message {
     public const int PID_FIELD_NUMBER = 1;
     private bool hasPid;
     private int pid_ = 0;
+    public int ID { get { return Pid; } set { Pid = value; } }
     public bool HasPid {
       get { return hasPid; }
     }
@@ -32,6 +33,7 @@ namespace com.elvitix.mo.message {
       get { return hasName; }
     }
     public string name { get { return Name; } set { Name = value; } }
+    public string ZoneName { get { return Name; } set { Name = value; } }
     public string Name {
       get { return name_; }
       set { SetName(value); }
@@ -64,6 +66,7 @@ namespace com.elvitix.mo.message {
       get { return hasMaxFight; }
     }
     public int burserk { get { return MaxFight; } set { MaxFight = value; } }
+    public int Force { get { return MaxFight; } set { MaxFight = value; } }
     public int MaxFight {
       get { return maxFight_; }
       set { SetMaxFight(value); }
