@@ -455,7 +455,6 @@ namespace ElviTix.TableUtility {
 		public int[] finishskillid => BATTLESKILLLIST;
 		public int[] skulltalent => BLOODLINELIST;
 		public int famiState => RARITY;
-		public string jobIcon => Formatter.ReflectJobIconSpr( (JobType)JOB );
 		public string mBigIconName => icon;
 		public int index => DropID;
 		public float mBaseAS => SPEED;
