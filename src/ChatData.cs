@@ -60,6 +60,9 @@ public class ChatData
 		public int pictureFrame;
 		public bool isMe;
 		public long time = DateTime.Now.Ticks;
+		// An arena notice's vip text and the object it names.
+		public string vipId;
+		public int objId;
 
 		public ChatType type { get { return chatType; } set { chatType = value; } }
 		public ChatType adn { get { return chatType; } set { chatType = value; } }
@@ -97,6 +100,7 @@ public class ChatData
 
 		public int ady { get { return id; } }
 		public string adz { get { return name; } }
+		public string nickName { get { return name; } }
 		public int ࡕ { get { return picture; } }
 		public int ࡩ { get { return level; } }
 		public int ࢄ { get { return fightValue; } }

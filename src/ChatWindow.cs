@@ -16,6 +16,7 @@ public class ChatWindow : WindowActor
 {
 	public const string gwd = "ChatWindow";
 	public static int ࠐ;
+	public static int MPIdx { get { return ࠐ; } set { ࠐ = value; } }
 	public ContactsView contactsView;
 	public UIToggle[] switchTab;
 	public UILabel[] switchTabLb;

@@ -112,6 +112,8 @@ public class RankManager
 		public string ࡠ { get { return gangName; } }
 		public string ࡩ { get { return prestige; } }
 		public int grade { get { return m_Dan; } }
+		public int rank { get { return ranking; } }
+		public int Index { get { return ranking; } }
 		public int starLevel { get { return stars; } }
 		public ElviTix.TableUtility.ArenaCfg difficulty { get { return ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.ArenaCfg>(m_Dan); } }
 

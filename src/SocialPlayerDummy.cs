@@ -37,6 +37,8 @@ public class SocialPlayerDummy: ActorDummy
             mInfo = value;
         }
     }
+    public PlayerAttackInfo m_info_data { get { return dummyInfo; } set { dummyInfo = value; } }
+    public int index { get { return realIndex; } set { realIndex = value; } }
     public int state
     {
         get

@@ -228,6 +228,8 @@ namespace ElviTix.Sociaty {
                 return myg != null ? myg.gang_id : m_gang_id;
             }
         }
+        // Zero while the player is in no guild.
+        public int OpenDate { get { return gang_id; } }
         public int last_gang_id {
             get {
                 return m_last_gang_id;
