@@ -520,6 +520,9 @@ public class TaskReward
 		}
 	}
 
+	// This reward's icon and box sprite names.
+	public string[] GetIconAndBox() { return GetIconAndBox(this); }
+
 	public static string[] GetIconAndBox(TaskReward reward)
 	{
 		string[] ret = new string[2];

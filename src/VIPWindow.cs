@@ -6,6 +6,7 @@ using ElviTix.TableUtility;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using PlayerTips = TipView.PlayerTips;
 
 /// <summary>
 /// Shows one membership level at a time with its gift packs; the viewed level may differ from the
