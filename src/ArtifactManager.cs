@@ -158,6 +158,9 @@ public class ArtifactManager
 		return null;
 	}
 
+	// The artifacts whose static attributes apply to the player's heroes.
+	public List<Artifact> usingArtifacts { get { return cachedLockedArtifacts; } }
+
 	public List<Artifact> cachedLockedArtifacts
 	{
 		get {

@@ -825,6 +825,7 @@ public class BagData : IData
         public ItemBase itemsettings { get { return dataBase; } }
         public ItemBase m_Info { get { return dataBase; } }
         public ItemBase ItemInfo { get { return dataBase; } }
+        public int[] ItemTable { get { return dataBase.ItemTable; } }
         public ItemBase MainPropInfo { get { return dataBase; } }
         // The hero wearing the item, whose force is recomputed when the item changes.
         public ActorData cachedItem { get { return EquipOwner; } }

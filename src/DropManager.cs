@@ -124,6 +124,14 @@ public class DropManager
     }
 
     /// <summary>
+    /// One soul dropped at a position (AI drop rules and elite deaths).
+    /// </summary>
+    public void showDropSoul_Normal(Vector3 pos)
+    {
+        create(DropType.Soul, 0, 1, pos);
+    }
+
+    /// <summary>
     /// Rolls a soul drop for a hit monster; a hit without one raises the chance of the next.
     /// </summary>
     public void TryDropSoul(ActorDummy monster)
@@ -205,6 +213,19 @@ public class DropManager
         {
             m_drops[i].gameObject.layer = layer;
         }
+    }
+
+    /// <summary>
+    /// A cutscene hides the drops while it plays and shows them again when it ends.
+    /// </summary>
+    public void pause()
+    {
+        SetDropsActive(false);
+    }
+
+    public void resume()
+    {
+        SetDropsActive(true);
     }
 
     public void SetDropsActive(bool active)

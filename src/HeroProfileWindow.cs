@@ -538,6 +538,11 @@ public struct HeroStruct
 
 	// The hero's data under the names callers use.
 	public int ActorID { get { return HeroId; } }
+	public ActorData heroInfo { get { return ad; } }
+	public string i18nName { get { return HeroName; } }
+	// Set by the item view (the hero's instance id) and by the grave field (the boss page shown).
+	public MyInt mUniqueId;
+	public int pageID;
 	public int actId { get { return HeroId; } }
 	public int m_ModelID { get { return HeroId; } }
 	public int ࢨ { get { return HeroId; } }

@@ -560,6 +560,8 @@ public class UIBlood : MonoBehaviour
         }
     }
 
+	public float CurHp { get { return goalBlood; } set { goalBlood = value; } }
+
 	public float goalBlood
 	{
 		get{return dest_blood;}

@@ -65,6 +65,10 @@ public class ItemPathWindow : WindowActor
         public string Discription { get { return customMessage; } set { customMessage = value; } }
         public int Grade { get { return ItemGrade; } set { ItemGrade = value; } }
         public int m_GemColor { get { return gemColor; } set { gemColor = value; } }
+        public int ino { get { return requiredCount; } set { requiredCount = value; } }
+        // Set by the gem windows: a bound item asked for, and the gem level carried in the box instance field.
+        public bool isBinded;
+        public int iBoxInstID;
 
         public SrcInfo(ItemBase config) : this()
         {
@@ -118,6 +122,8 @@ public class ItemPathWindow : WindowActor
         public bool ࠇ { get { return CanLead; } }
         public int CannotLeadID { get { return m_LimitMsgId; } }
         public int m_nRejectMsgId { get { return m_LimitMsgId; } }
+        public bool opened { get { return CanLead; } }
+        public string lockDescript { get { return MainToolkit.LookUpDictionary(m_LimitMsgId); } }
 
         public PathAction mActionType { get { return valid ? (PathAction)path.Step : PathAction.none; } }
         public PathAction qpd { get { return mActionType; } }

@@ -43,6 +43,7 @@ public class PetData : IData
     }
 
     // The pet's data under the names callers use.
+    public Artifact Artifact { get { return m_artifact; } }
     public int artifactID { get { return m_artifact == null ? 0 : m_artifact.ArtifactId; } }
     public int PetID { get { return artifactID; } }
     public int iPetID { get { return artifactID; } }

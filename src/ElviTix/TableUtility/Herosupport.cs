@@ -36,6 +36,7 @@ namespace ElviTix.TableUtility {
 		// levels), their talent levels, the equipment of each of the three slots, the artifact
 		// and its level, and the effect flags.
 		public int[] Heroid => INITPOS;
+		public int[] monsterIdList => INITPOS;
 		public int[] Stars => MAXPOS;
 		public int[] Levels => RESTPOS;
 		public Newtonsoft.Json.Linq.JArray SkillTalent => BUFF;

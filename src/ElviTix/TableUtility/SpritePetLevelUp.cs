@@ -19,6 +19,7 @@ namespace ElviTix.TableUtility
         // level, the items it produces and their counts, the rank needed.
         public int lvReal { get { return PetLevel; } }
         public int maxExp { get { return Exp; } }
+        public int needExp { get { return Exp; } }
         public int[] items { get { return TalentProbabilityUp; } }
         public int[] itemsCounts { get { return TalentNumberOfUp; } }
         public int needRank { get { return LevelUpCondition; } }
