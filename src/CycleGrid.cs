@@ -227,7 +227,7 @@ public class CycleGrid : MonoBehaviour
 			
 			if (this.isUseDepth)
 			{
-				List<Component> arrayComp = dictWidgets.Keys;
+				List<Component> arrayComp = dictWidgets.ListOfKeys;
 				UpdateWidgetDepth(arrayComp);
 			}
 		}
@@ -366,7 +366,7 @@ public class CycleGrid : MonoBehaviour
         // front item unless another item is closer than that.
         float minAngle = Mathf.Abs(Mathf.DeltaAngle(_angle, -90f));
 		
-		List<Component> arrayComp = dictWidgets.Keys;
+		List<Component> arrayComp = dictWidgets.ListOfKeys;
 		for (int i = 0; i < arrayComp.Count; ++i)
 		{
 			Component comp = arrayComp[i];

@@ -126,6 +126,8 @@ public class OrderedDictionary<TKey, TValue>
         get { return new List<TKey>(mKeys); }
     }
 
+    public int ࠒ { get { return Count; } }
+
     public TKey[] Keys
     {
         get { return mKeys.ToArray(); }

@@ -101,7 +101,7 @@ public class LeveUpWindow : Window
             LevelUp data = TableManager.GetInstance().GetData<LevelUp>(i);
             if (data.copyId > 0)
             {
-                CopyInfo copyInfo = DataManager.Instance.mCopy.copyInfo(data.copyId);
+                com.elvitix.mo.message.CopyInfo copyInfo = DataManager.Instance.mCopy.copyInfo(data.copyId);
                 if (copyInfo.copyActivated == 1)
                 {
                     return data.copyId;

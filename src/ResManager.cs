@@ -264,7 +264,7 @@ public class ResManager
 			var heros = DataManager.Instance.mUnit.heroes;
 			for (int i = 0, c = heros.Count; i < c; i++)
 			{
-				HeroInfo hero = heros[i];
+				FBData.HeroInfo hero = heros[i];
 				preloadHero(hero.heroId.ToString(), items);
 			}
 

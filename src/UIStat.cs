@@ -8,6 +8,8 @@ public class UIStat : IData
 	public static UIStat Current {
         get { return DataManager.Instance.UIStat; }
     }
+	// The server's clock in milliseconds, for the views that read it here.
+	public long currentTime { get { return DataManager.Instance.time; } }
 
 	#region stat
 

@@ -37,6 +37,8 @@ public class Window : MonoBehaviour
         get { return mData; }
         set { mData = value; }
     }
+    // The data the window was shown with (WindowManager.showWindow's last argument).
+    protected object LocalObject { get { return mData; } }
 
     bool isStayInMemroyWhenClose = false;
     public bool winIsStayInMemroyWhenClose

@@ -1,0 +1,11 @@
+namespace SDKDefines
+{
+    /// <summary>
+    /// The platform SDK step that an error event tells of (sent with CallbackType.error).
+    /// </summary>
+    public enum SDKEvent
+    {
+        initPlatform,
+        login,
+    }
+}
