@@ -153,6 +153,8 @@ namespace ElviTix.Manager
         public ShopGoods mCondition { get { return mTable; } }
         public int m_shopGroupId { get { return mTable.id; } }
         public bool uniqueness { get { return mArtifactGoods; } }
+        // Hero fragments: their para[0] is the Compose row of the hero they make.
+        public bool IsCompose { get { return _mItemData != null && _mItemData.itemType == (int)GameDefines.ItemType.hero_fragment; } }
 
         public int mVipBoughtCount
         {
