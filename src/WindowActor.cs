@@ -1200,6 +1200,9 @@ public class WindowActor : Window
 	{
 		get { return _layerZ; }
 	}
+	// The highest depth of the window's panels; a panel at one above draws over the window.
+	public int mPanelDepth { get { return m_SafeLayer; } }
+	public int Depth_ { get { return mPanelDepth; } }
 	
 	public WindowStatement statement
 	{

@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
       public int strNum { get { return ItemID; } set { ItemID = value; } }
       public int itemId { get { return ItemID; } set { ItemID = value; } }
       public int sid { get { return ItemID; } set { ItemID = value; } }
+      public int dwItemID { get { return ItemID; } set { ItemID = value; } }
       // Client-side only, not on the wire.
       public int state;
       public int itemID { get { return ItemID; } set { ItemID = value; } }
@@ -49,6 +50,7 @@ namespace com.elvitix.mo.message {
       }
       public int count { get { return ItemNum; } set { ItemNum = value; } }
       public int itemNum { get { return ItemNum; } set { ItemNum = value; } }
+      public int llItemNum { get { return ItemNum; } set { ItemNum = value; } }
       public int num { get { return ItemNum; } set { ItemNum = value; } }
       public int itemCount { get { return ItemNum; } set { ItemNum = value; } }
       public int amount { get { return ItemNum; } set { ItemNum = value; } }
