@@ -59,6 +59,21 @@ public class ActivityCfg : TableBase
     public int actID{ get { return DropID; } }
     public int type{ get { return m_ActivityType; } }
     public int ࡋ{ get { return m_ActivityType; } }
+    // Columns 16 on, read when the row has them: the step of the activity (with the type it keys
+    // the "open" tip), the banner sprite, the icon sprite, the state filter level the board
+    // moves to after it, and the store it opens.
+    private int m_Step;
+    private string m_Sprite = "";
+    private string m_Icon = "";
+    private int m_AdvancedLevel;
+    private int m_StoreType;
+    public int step{ get { return m_Step; } }
+    public int pil{ get { return m_Step; } }
+    public string sprite{ get { return m_Sprite; } }
+    public string pik{ get { return m_Sprite; } }
+    public string ࡑ{ get { return m_Icon; } }
+    public int advancedLevel{ get { return m_AdvancedLevel; } }
+    public int storeType{ get { return m_StoreType; } }
 
     /// <summary>
     /// 重写TableBase的初始化函数。
@@ -97,6 +112,14 @@ public class ActivityCfg : TableBase
         m_ActivityInfo = m_ActivityInfo.Replace("\\n","\n");
         int.TryParse(ds[14], out m_NoticeId);
         int.TryParse(ds[15], out m_EstimatedTime);
+        if (ds.Length > 20)
+        {
+            int.TryParse(ds[16], out m_Step);
+            m_Sprite = ds[17];
+            m_Icon = ds[18];
+            int.TryParse(ds[19], out m_AdvancedLevel);
+            int.TryParse(ds[20], out m_StoreType);
+        }
     }
 }
 }

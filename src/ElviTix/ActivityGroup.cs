@@ -44,6 +44,26 @@ public class ActivityGroup : TableBase
     public int name_id{ get { int id; int.TryParse(m_Title, out id); return id; } }
     public int[] activitiet_array{ get { return m_RewardCount; } }
     public int[] LimitCounts{ get { return m_Offsets; } }
+    // Columns 12 on, read when the row has them: the show start and end times (JSON lists of time
+    // ranges), the player level and the function the group needs, its feature bit mask, its
+    // sort order and its icon.
+    private JArray m_ShowStartTimes = new JArray();
+    private JArray m_ShowEndTimes = new JArray();
+    private int m_RequiredLevel;
+    private int m_RequiredFunc;
+    private int m_FeatureMask;
+    private int m_Sort;
+    private string m_Icon = "";
+    public JArray show_stime{ get { return m_ShowStartTimes; } }
+    public JArray show_etime{ get { return m_ShowEndTimes; } }
+    public int RequiredLevel{ get { return m_RequiredLevel; } }
+    public int ࡀ{ get { return m_RequiredLevel; } }
+    public int RequiredFunc{ get { return m_RequiredFunc; } }
+    public int ࡣ{ get { return m_RequiredFunc; } }
+    public int FeatureMask{ get { return m_FeatureMask; } }
+    public int levels{ get { return m_FeatureMask; } }
+    public int sort{ get { return m_Sort; } }
+    public string pir{ get { return m_Icon; } }
 
     public override void init(string[] ds)
     {
@@ -77,6 +97,16 @@ public class ActivityGroup : TableBase
         }
         // The column order here must match the table export, because every field is read by index.
         int.TryParse(ds[11], out m_TaskType);
+        if (ds.Length > 18)
+        {
+            if (ds[12].Length > 0) m_ShowStartTimes = JArray.Parse(ds[12]);
+            if (ds[13].Length > 0) m_ShowEndTimes = JArray.Parse(ds[13]);
+            int.TryParse(ds[14], out m_RequiredLevel);
+            int.TryParse(ds[15], out m_RequiredFunc);
+            int.TryParse(ds[16], out m_FeatureMask);
+            int.TryParse(ds[17], out m_Sort);
+            m_Icon = ds[18];
+        }
     }
 }
 }

@@ -12,6 +12,23 @@ public class ActivityQuestion : TableBase
 
     public int Right{ get { return m_Right; } }
     public int[] Wrongs{ get { return m_Wrongs; } }
+    // The question under the names the answer window uses: its id, the answers with the right one
+    // first (the wrong ones that are set follow), and the question text id (column 3, read when
+    // the row has it).
+    private int m_Content;
+    public int ID{ get { return DropID; } }
+    public int Content{ get { return m_Content; } }
+    public int[] Ans
+    {
+        get
+        {
+            System.Collections.Generic.List<int> ans = new System.Collections.Generic.List<int>();
+            ans.Add(m_Right);
+            foreach (int w in m_Wrongs)
+                if (w != 0) ans.Add(w);
+            return ans.ToArray();
+        }
+    }
 
     /// <summary>
     /// 重写TableBase的初始化函数。
@@ -29,6 +46,8 @@ public class ActivityQuestion : TableBase
                 m_Wrongs[i] = 0;
             }
         }
+        if (ds.Length > 3)
+            int.TryParse(ds[3], out m_Content);
     }
 }
 }

@@ -22,6 +22,16 @@ public class ActivitySales : TableBase
     public int GlobalRate{ get { return m_GlobalRate; } }
     public float[] BaseRate{ get { return m_BaseRate; } }
     public int MaxSelected{ get { return m_MaxSelected; } }
+    // Columns 8 on, read when the row has them: the item on sale, how many it sells and the
+    // original price the window shows struck through.
+    private int m_SaleItemId;
+    private int m_SaleCount;
+    private int m_OrigPrice;
+    public int itemID{ get { return m_SaleItemId; } }
+    public int m_ItemID{ get { return m_SaleItemId; } }
+    public int onsaleCount{ get { return m_SaleCount; } }
+    public int m_SellNum{ get { return m_SaleCount; } }
+    public int origPrice{ get { return m_OrigPrice; } }
 
     /// <summary>
     /// 重写TableBase的初始化函数。
@@ -45,6 +55,12 @@ public class ActivitySales : TableBase
         }
         // Column 7 follows the rate list, so an added column would shift every later index.
         int.TryParse(ds[7], out m_MaxSelected);
+        if (ds.Length > 10)
+        {
+            int.TryParse(ds[8], out m_SaleItemId);
+            int.TryParse(ds[9], out m_SaleCount);
+            int.TryParse(ds[10], out m_OrigPrice);
+        }
     }
 }
 }

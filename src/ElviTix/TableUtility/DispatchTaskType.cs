@@ -82,6 +82,23 @@ namespace ElviTix.TableUtility {
 		public float[] CurrencyTU2 { get { return this.column18; } }
 		public float CurrencyC2 { get { return this.column19; } }
 
+		// Columns 21 on, read when the row has them: the task's star, its time length (1 on, the
+		// index into tExp is one less), the experience scale, the hero skills and the needed parts
+		// (comma lists), the type name text id, the name colour, the icon, the demanded
+		// attributes (comma list), the description text id and the title form (2 shows the two
+		// titles).
+		public int Star;
+		public int tlength;
+		public float CExp;
+		public string missionskill = "";
+		public int tasktypename;
+		public int tasknameColor;
+		public string icon = "";
+		public string taskNeedPart = "";
+		public string demand = "";
+		public int des1;
+		public int showTable;
+
 		public DispatchTaskType() { }
 
 
@@ -197,6 +214,20 @@ namespace ElviTix.TableUtility {
 			this.column20 = row[20];
 			// Turns backslash-n escapes into real line breaks, as in column 3.
 			this.column20 = this.column20.Replace("\\n", "\n");
+
+			if (row.Length > 31) {
+				int.TryParse(row[21], out this.Star);
+				int.TryParse(row[22], out this.tlength);
+				float.TryParse(row[23], out this.CExp);
+				this.missionskill = row[24];
+				int.TryParse(row[25], out this.tasktypename);
+				int.TryParse(row[26], out this.tasknameColor);
+				this.icon = row[27];
+				this.taskNeedPart = row[28];
+				this.demand = row[29];
+				int.TryParse(row[30], out this.des1);
+				int.TryParse(row[31], out this.showTable);
+			}
 
         }
     }

@@ -89,6 +89,18 @@ namespace ElviTix.TableUtility
 		public int sortId { get { return this.order; } }
 		public int ࢷ { get { return this.order; } }
 		public int ࡋ { get { return this.order; } }
+		public string descript { get { return this.description; } }
+		public string ࡶ { get { return this.icon; } }
+		// Columns 16 on, read when the row has them: the difficulty (its ten-thousands pick the
+		// frame), the kind of mark the dungeon shows (1 main mission, 2 chapter) and the guide
+		// trigger that runs while the task is in progress.
+		int difficultyValue;
+		int resByType;
+		string guideTrigger = "";
+		public int difficulty { get { return this.difficultyValue; } }
+		public int nDifficulty { get { return this.difficultyValue; } }
+		public int nResByType { get { return this.resByType; } }
+		public string sztargetri { get { return this.guideTrigger; } }
 
 		/// <summary>
 		/// Every column from 1 to 15 is read. A row with fewer columns throws
@@ -131,6 +143,12 @@ namespace ElviTix.TableUtility
 			this.extra = this.extra.Replace("\\n", "\n");
 			// Group falls back to 0 when the cell is not an integer.
 			int.TryParse(columns[15], out this.group);
+			if (columns.Length > 18)
+			{
+				int.TryParse(columns[16], out this.difficultyValue);
+				int.TryParse(columns[17], out this.resByType);
+				this.guideTrigger = columns[18];
+			}
 		}
 
 	}

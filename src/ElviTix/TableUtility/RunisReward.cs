@@ -31,6 +31,16 @@ namespace ElviTix.TableUtility
 		public int Exp { get { return this.exp; } }
 		public int ruins_gold { get { return this.gold; } }
 		public int ruins_reward_id { get { return this.itemId; } }
+		// Columns 9 on, read when the row has them: the guild contribution, the guild feats and
+		// the guild wealth the rank gives.
+		int contribution;
+		int feats;
+		int capital;
+		public int ruins_contribution { get { return this.contribution; } }
+		public int ࡍ { get { return this.contribution; } }
+		public int ruins_fat { get { return this.feats; } }
+		public int ࣁ { get { return this.feats; } }
+		public int ruins_capital { get { return this.capital; } }
 
 		public override void init(string[] columns)
 		{
@@ -45,6 +55,12 @@ namespace ElviTix.TableUtility
 			int.TryParse(columns[6], out this.itemId);
 			int.TryParse(columns[7], out this.itemCount);
 			int.TryParse(columns[8], out this.exp);
+			if (columns.Length > 11)
+			{
+				int.TryParse(columns[9], out this.contribution);
+				int.TryParse(columns[10], out this.feats);
+				int.TryParse(columns[11], out this.capital);
+			}
 		}
 
 	}

@@ -82,6 +82,22 @@ namespace ElviTix.TableUtility {
 		public int mGoodPrice { get { return price; } }
 		public int sortId { get { return DropID; } }
 		public int vipLevel { get { return condition; } }
+		// Columns 11 on, read when the row has them: the currency the price is paid in, the shop
+		// (type) the goods belong to, the goods' tab index in it and the goods type (14 artifact).
+		private int currencyTypeValue;
+		private int shopTypeValue;
+		private int shopIndexValue;
+		private int goodsTypeValue;
+		public int m_CurrencyType { get { return currencyTypeValue; } }
+		public int priceCurrency { get { return currencyTypeValue; } }
+		public int consumeId { get { return currencyTypeValue; } }
+		public int shopType { get { return shopTypeValue; } }
+		public int _mShopType { get { return shopTypeValue; } }
+		public int shopId { get { return shopTypeValue; } }
+		public int shopIndex { get { return shopIndexValue; } }
+		public int _mType { get { return goodsTypeValue; } }
+		public int genre { get { return goodsTypeValue; } }
+		public int discountPrice { get { return price; } }
 		public override void init(string[] param) {
 			base.init(param);
 
@@ -109,6 +125,13 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[9], out this.dynamicprice);
 
 			int.TryParse(param[10], out this.quest);
+
+			if (param.Length > 14) {
+				int.TryParse(param[11], out this.currencyTypeValue);
+				int.TryParse(param[12], out this.shopTypeValue);
+				int.TryParse(param[13], out this.shopIndexValue);
+				int.TryParse(param[14], out this.goodsTypeValue);
+			}
 		}
 	}
 }

@@ -14,6 +14,16 @@ namespace ElviTix.TableUtility {
 		private string script;
 		private int type;
 
+		// Columns 7 on, read when the row has them: the activity points a level takes, the progress
+		// target of the stage and the reward background sprite.
+		private int activeIntergrationValue;
+		private int progress;
+		private string backgroundSprite = "";
+		public int id { get { return DropID; } }
+		public int activeIntergration { get { return activeIntergrationValue; } }
+		public int Progress { get { return progress; } }
+		public string background { get { return backgroundSprite; } }
+
 		public SociatyActivity() {
 		}
 		public int KindID {
@@ -64,6 +74,11 @@ namespace ElviTix.TableUtility {
 			this.script = this.script.Replace("\\n", "\n");
 
 			int.TryParse(param[6], out this.type);
+			if (param.Length > 9) {
+				int.TryParse(param[7], out this.activeIntergrationValue);
+				int.TryParse(param[8], out this.progress);
+				this.backgroundSprite = param[9];
+			}
 		}
 	}
 }
