@@ -74,6 +74,7 @@ public class ActorData : IData {
             att.m_ChargeRatio = new MyFloat(1);
             att.m_GodForceAdd = new MyFloat(0);
             att.m_FollowSpeedAdd = new MyFloat(0);
+            att.weaponMin = att.weaponMax = att.magicMin = att.magicMax = new MyFloat(0);
 
             return att;
         }
@@ -135,6 +136,10 @@ public class ActorData : IData {
             att.m_ChargeRatio = m_ChargeRatio;
             att.m_GodForceAdd = m_GodForceAdd;
             att.m_FollowSpeedAdd = m_FollowSpeedAdd;
+            att.weaponMin = weaponMin;
+            att.weaponMax = weaponMax;
+            att.magicMin = magicMin;
+            att.magicMax = magicMax;
 
             return att;
         }

@@ -602,20 +602,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected int muSkillID { get { return aqv; } set { aqv = value; } }
     protected AudioSystem.Audio[] mCurPlayingSkillSE { get { return ࡵ; } set { ࡵ = value; } }
     // PetDummy and SocialPlayerDummy use these names.
-    protected Animator[] animators { get { return ࡊ; } }
-    protected NavMeshAgent[] agents { get { return aqq; } }
     protected NavMeshAgent[] mNavAgent { get { return aqq; } }
-    protected SkinnedMeshRenderer[] renderers { get { return aqo; } }
-    protected ParticleSystem[] skillEffects { get { return arg; } set { arg = value; } }
-    protected BuffPool buffPool { get { return aqs; } set { aqs = value; } }
-    protected List<ExtraSkill> effects { get { return ࡺ; } }
-    protected List<Effect> skillExtraEffectList { get { return ࢰ; } }
-    protected int m_pauseTime { get { return ࡓ; } set { ࡓ = value; } }
-    protected int m_freezeTime { get { return ࡻ; } set { ࡻ = value; } }
-    protected Vector3 targetPos { get { return aqj; } set { aqj = value; } }
-    protected Animator currentAnimator { get { return ࡏ; } }
-    protected bool isSpeedLocked { get { return ࢉ; } set { ࢉ = value; } }
-    protected bool enableBackMove { get { return aqx; } set { aqx = value; } }
     protected HeadInfo mHeadInfo { get { return ࠎ; } set { ࠎ = value; } }
     protected string[] mRenderMaterial { get { return ari; } }
     protected DeadStyle mDeathType { get { return ࡿ; } set { ࡿ = value; } }

@@ -1,3 +1,4 @@
+global using TimeUtils = MoDateUtil;
 using System;
 using System.Collections;
 using System.Collections.Generic;
