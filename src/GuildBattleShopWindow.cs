@@ -26,6 +26,7 @@ public class GuildBattleShopWindow : WindowActor
 
     #region 读取字段值
 
+    public static string WinTypeName { get { return mshowEffect; } }
     public static string mshowEffect
     {
         get

@@ -10,6 +10,7 @@ public class MachineBeastRecordItem : GridItem
     public UILabel mTxtPlayerName;
 
     public RaiseRecordInfo recordInfo;
+    public RaiseRecordInfo m_record_info { get { return recordInfo; } }
 
     public MachineBeastRecordItem()
 	{

@@ -359,6 +359,7 @@ namespace ElviTix.Sociaty
         public bool UpgradeSkill(int id) { return SociatyManager.instance.myself.UpgradeSkill(id); }
         public bool CanUpgradeSkill(int id) { return SociatyManager.instance.myself.CanUpgradeSkill(id); }
         public int personalContribution { get { return SociatyManager.instance.myself.might; } }
+        public void SendUpdate(params PlayerAttType[] args) { SociatyManager.instance.SendUpdate(args); }
 
         public int IndexOfApplicant(int pid)
         {

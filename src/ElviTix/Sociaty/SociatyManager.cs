@@ -131,6 +131,7 @@ namespace ElviTix.Sociaty
         public SociatyGang application { get { return myGang; } }
         public SociatyGang SociatyInfo { get { return myGang; } }
         public SociatyGang ࡆ { get { return myGang; } set { myGang = value; } }
+        public WorldBoss m_myMachineBeastAction { get { return myGang.machinebeast.Boss; } }
         public GangMember gangData { get { return myself; } }
         public GangMember ownMemberInfo { get { return myself; } }
         public GangMember grpPlayerPro { get { return myself; } }

@@ -11,7 +11,7 @@ namespace ElviTix.Sociaty
     /// </summary>
     public class WorldBoss
     {
-        private long m_beginTime;
+        public long m_beginTime;
 
         /// <summary>
         /// 伤害排行表上的配置
