@@ -10,6 +10,10 @@ namespace ElviTix.TableUtility {
         string name;
         int id;
         string icon;
+        // Column 4, read when the row has it: the comma list of buff ids the exchange puts on
+        // the guild boss in battle.
+        string freezeBuffs = "";
+        public string freezespeed { get { return this.freezeBuffs; } }
         
         public GwShop() : 
                 base() {
@@ -41,6 +45,8 @@ namespace ElviTix.TableUtility {
             // The icon text also has \n expanded, even though it is a resource name.
             this.icon = row[3];
             this.icon = this.icon.Replace("\\n", "\n");
+            if (row.Length > 4)
+                this.freezeBuffs = row[4];
         }
     }
 }

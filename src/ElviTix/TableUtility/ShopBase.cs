@@ -32,6 +32,9 @@ namespace ElviTix.TableUtility {
 				return channelLV;
 			}
 		}
+		// The shop's name text under the names callers use.
+		public string name { get { return channelName; } }
+		public string shop { get { return channelName; } }
 		public override void init(string[] param) {
 			base.init(param);
 

@@ -39,6 +39,12 @@ namespace ElviTix.TableUtility {
 		public int[] _mPrices { get { return targetChange; } }
 		public int[] m_yuanbaolist { get { return targetChange; } }
 		public int[] m_actionlist { get { return targetID; } }
+		// Columns 5 on, read when the row has them: the most times the goods can be bought (0 for
+		// no cap) and the currency the prices are paid in.
+		private int maxCount;
+		private int currencyType;
+		public int _mMaxCount { get { return maxCount; } }
+		public int _mCurrencyType { get { return currencyType; } }
 		public override void init(string[] param) {
 			base.init(param);
 
@@ -72,6 +78,10 @@ namespace ElviTix.TableUtility {
 			}
 
 			int.TryParse(param[4], out this.priceNow);
+			if (param.Length > 6) {
+				int.TryParse(param[5], out this.maxCount);
+				int.TryParse(param[6], out this.currencyType);
+			}
 		}
 	}
 }
