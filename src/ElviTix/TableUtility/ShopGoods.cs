@@ -82,6 +82,7 @@ namespace ElviTix.TableUtility {
 		public int mGoodPrice { get { return price; } }
 		public int sortId { get { return DropID; } }
 		public int vipLevel { get { return condition; } }
+		public int mVIPLv { get { return condition; } }
 		// Columns 11 on, read when the row has them: the currency the price is paid in, the shop
 		// (type) the goods belong to, the goods' tab index in it and the goods type (14 artifact).
 		private int currencyTypeValue;
