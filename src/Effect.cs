@@ -40,6 +40,11 @@ public class Effect
         Normal = 0,
         Motion = 1,
         Bullet = 2 ,
+        // UI effects that BiographyWindow plays by these names; the number is the effect id.
+        UIEffect_1292 = 1292,
+        UIEffect_1324 = 1324,
+        UIEffect_1326 = 1326,
+        UIEffect_1346 = 1346,
     }
 
     /// <summary>

@@ -202,6 +202,12 @@ public class EffectManager
         return ef;
     }
 
+    // A UI effect named by its Effect.EffectType id.
+    public Effect play(Effect.EffectType res_id, GameObject source, GameObject target, Effect.OnEffectCallback callback = null, object param = null, int layer = 0)
+    {
+        return play((int)res_id, source, target, callback, param, layer);
+    }
+
     // create AC effect
     public Effect play(int res_id, GameObject source, GameObject target, int targetMountPoint, Effect.OnEffectCallback callback = null, object param = null, int layer = 0)
     {

@@ -22,6 +22,7 @@ public class SkillManager
 		Normal = 1, //普通技能
 		Transform = 2,//变身技能
 		EndingSkill = 3,//统御技能
+		Final = EndingSkill,
 		AutoSkill = 4,//自动技能
 		PassivitySkill = 5,//被动技能
         DeadSkill = 6,//死亡技能
