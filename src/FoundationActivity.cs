@@ -45,6 +45,8 @@ public class FoundationActivity : TOperateActivity
     {
         get { return this.m_funcId; }
     }
+    // The fund's type (6 normal, 7 senior) is its func id, which the buy request sends.
+    public int mFoundationType { get { return funcId; } }
 
     public int id
     {
