@@ -310,6 +310,7 @@ namespace ElviTix.Sociaty
         public int gold { get { return wealth; } }
         public int dynamicContribution { get { return wealth; } }
         public int darkFireCount { get { return darkFire; } }
+        public int croe_1 { get { return darkFire; } }
         public int DarkFireCount { get { return darkFire; } }
         public int autoJoin { get { return JoinType; } }
         public int ࢱ { get { return JoinType; } }

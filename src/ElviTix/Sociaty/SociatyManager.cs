@@ -104,6 +104,7 @@ namespace ElviTix.Sociaty
         public SociatyGang ScociatyInfo { get { return myGang; } }
         public SociatyGang currData { get { return myGang; } }
         public SociatyGang mInfo { get { return myGang; } }
+        public SociatyGang MemberInfo { get { return myGang; } }
         public GangMember me { get { return myself; } }
         public GangMember SelfInfo { get { return myself; } }
         public GangMember MyMember { get { return myself; } }
