@@ -179,6 +179,12 @@ public class ACManager
         return false;
     }
 
+    // Callers that give no type tween the scale.
+    public byte PlayForward(System.String name, float time, GameObject target, Vector3 fromPos, Vector3 toPos)
+    {
+        return PlayForward(name, time, target, fromPos, toPos, (byte)ACTween.TweenType.scale);
+    }
+
     public byte PlayForward(System.String name, float time, GameObject target,Vector3 fromPos, Vector3 toPos, 
     byte tweenType, ACTween.TweenNotify tNotify = null)
     {

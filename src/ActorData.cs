@@ -869,6 +869,7 @@ public class ActorData : IData {
     public float Force { get { return nForce; } }
     public float mBurserk { get { return nForce; } }
     public float mForce { get { return nForce; } }
+    public float fight { get { return nForce; } }
     public bool bForceIsAdd;                                //! 战力是否增加
 
     public bool ActorTransforable() {

@@ -295,6 +295,7 @@ public struct SkillMsg {
         }
     }
     public bool skillExist { get { return nba; } }
+    public bool valid { get { return nba; } }
 
     /// <summary>
     /// Side effect: "skill_cost" is declared into the shared UI parameter pool before template

@@ -665,7 +665,7 @@ public class TweenCtrl : MonoBehaviour
 
 	#region 数据结构
 
-	public enum PlayMode { forward = 0x00, forback = 0x01, Forward = forward, Reverse = forback, Plain = forward, Normal = forward };
+	public enum PlayMode { forward = 0x00, forback = 0x01, Forward = forward, Reverse = forback, Plain = forward, Normal = forward, once = forward };
 	public delegate void VoidDelegate(PlayMode playMode, bool isLast);   //一个回合结束了的回调(是否为最后一回合?)
 	public delegate void TweenDelegate(TweenCtrl tween);
 

@@ -222,6 +222,7 @@ public class WindowActor : Window
 		}
 		public WindowActor ࡁ { get { return _focus; } }
 		public WindowActor focusWindow { get { return _focus; } }
+		public WindowActor mCurSelectWin { get { return _focus; } }
 		
 		#region window history
 		/// <summary>
