@@ -146,6 +146,11 @@ public class ArtifactManager
 		return (_openedFlags & (1 << artId)) != 0;
 	}
 
+	public Artifact GetArtifact(int artId)
+	{
+		return GetArtifact(artId, false);
+	}
+
 	public Artifact GetArtifact(int artId, bool isBaseId)
 	{
 		if (isBaseId)

@@ -644,6 +644,10 @@ public class HeroToolkit
     return !flag ? (CSSyncAtt) null : packet;
   }
 
+  public static CSSyncAtt PackageSyncAttrs(PlayerAttType[] types) => HeroToolkit.PackageSyncAttrs(types, (HeroAttType[]) null, (int[]) null);
+
+  public static void DownloadAttribute(PlayerAttType[] types) => HeroToolkit.DownloadAttribute(types, (HeroAttType[]) null, (int[]) null);
+
   public static void DownloadAttribute(PlayerAttType[] types, HeroAttType[] atts, int[] heroids)
   {
     CSSyncAtt packet = HeroToolkit.PackageSyncAttrs(types, atts, heroids);
@@ -691,6 +695,8 @@ public class HeroToolkit
   /// to member attributes, 101000..101999 go to gang attributes, and the rest are handled below.
   /// The return value is whatever each handler reports.
   /// </summary>
+  public static int SetPlayerAttribute(AttStruct att, bool notify) => HeroToolkit.SetPlayerAttribute(att, notify, (string) null);
+
   public static int SetPlayerAttribute(AttStruct att, bool notify, string lprint)
   {
     if (att.ࢁ < 100000)

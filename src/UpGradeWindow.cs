@@ -2196,6 +2196,13 @@ public class UpGradeWindow : WindowActor
         return true;
     }
 
+    // Opens the window on the page of this action with no hero or item given (callers clear the
+    // stored item first), so the per-action checks that need one are skipped.
+    public static int ShowUpgradeWindow(ActionType action)
+    {
+        return ShowUpgradeWindow(action, 0, null, true);
+    }
+
     public static int ShowUpgradeWindow(ActionType action, int objectID, BagData.Item equip, bool isFromChat=false)
     {
         mCurUpgradeType = action;

@@ -345,6 +345,10 @@ namespace ElviTix.Manager
             this.m_bNoEqual = bNoEqual;
         }
 
+        public GoodsShopFitler(int goodsShopId) : this(goodsShopId, false)
+        {
+        }
+
         public int goodsShopId
         {
             get { return this.m_goodsShopId; }
