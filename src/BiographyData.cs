@@ -166,6 +166,7 @@ public class BiographyData:IData {
         // Returns null when no biography has this id.
         return mBiographies.Find(a => { return a.bId == id; });
     }
+    public Biography getById(long id) { return getById((int)id); }
 
     public class Biography : IData
     {

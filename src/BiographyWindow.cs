@@ -448,6 +448,9 @@ public class BiographyWindow : WindowActor
 
     }
 
+    // Called without a flag from the event buttons: an automatic check, not a tap on buy.
+    public void CheckBuyStep() { CheckBuyStep(false); }
+
     public void CheckBuyStep(bool flag)
     {
         TableUtility.VipBase vipInfo = TableUtility.TableManager.GetInstance().GetData<TableUtility.VipBase>(PlayerManager.GetInstance().vipLevelId);

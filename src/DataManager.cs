@@ -215,6 +215,7 @@ public class DataManager {
     public FBData mCopy { get { return fbData; } }
     public FBData player { get { return fbData; } }
     public FBData chapterData { get { return fbData; } }
+    public FBData mFightData { get { return fbData; } }
     public FBData GetPlayerInfo() { return fbData; }
     public static FBData DungeonInfo { get { return Instance.fbData; } }
 
@@ -252,7 +253,6 @@ public class DataManager {
     public SettlementData settlementData { get { return stlData; } }
     public SettlementData stmtData { get { return stlData; } }
     public SettlementData fightData_ { get { return stlData; } }
-    public SettlementData mFightData { get { return stlData; } }
     public SettlementData m_BattleResultData { get { return stlData; } }
 
     public GhostData m_GhostData { get { return ghostData; } }

@@ -218,6 +218,9 @@ using com.elvitix.mo.message;
     public int afl;
     public int guideInstanceID;
     public int openedChapterId;
+    // Whether the sweep result still owes the monster-copy and ruins-copy notices.
+    public bool showMonsterFbMsg;
+    public bool showRuinsFbMsg;
     public int unfinshedChapterId;
     public int monsterFloorId;
     public int nextFBType;

@@ -451,6 +451,8 @@ public class FightFBWindow : WindowActor
 		m_map = map.AddMissingComponent<FBMap>();
 	}
 	
+	public void showFBInfo(int fbId) { showFBInfo(fbId, null); }
+
 	public void showFBInfo(int fbId, Transform from)
 	{
 		DungeonSchedule fbItem = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),fbId) as DungeonSchedule;

@@ -124,6 +124,10 @@ namespace UnityEngine
     {
         public Mesh mesh, sharedMesh;
     }
+    public partial class TextMesh : Component
+    {
+        public string text;
+    }
     public partial class Mesh : Object { }
 
     public partial class Shader : Object

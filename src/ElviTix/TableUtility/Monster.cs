@@ -48,7 +48,7 @@ namespace ElviTix.TableUtility
 		int[] weaknesses = new int[3];
 		public int[] Weaknesses { get { return this.weaknesses; } }
 
-		string name;
+		public string name;
 		public string Name { get { return this.name; } }
 
 		string description;
