@@ -9,6 +9,11 @@ public partial class BiographyMainWindow : WindowActor
 {
     public const string WindowName = "BiographyMainWindow";
 
+    void jumpToWindow(string winName, JumpType type, WindowActor wnd)
+    {
+        WindowManager.Instance.JumpToWindow(winName, type, wnd);
+    }
+
     /// <summary>
     /// 0 为旅途列表   1 为章节详情  2 为章节选择
     /// </summary>

@@ -9,6 +9,8 @@ using com.elvitix.mo.message;
 public class MoopingUpResultWindow : WindowActor
 {
     public const string windowName = "MoopingUpResultWindow";
+    // The window manager that the close and result handlers step back through.
+    static WindowManager activeSystem { get { return WindowManager.Instance; } }
 
     /// <summary>
     /// 数量奖励

@@ -11,6 +11,8 @@ using ElviTix.Store;
 public class TowerWindow : WindowActor
 {
 	public const string WindowName = "TowerWindow";
+	// The window manager that help clicks and the redirection go through.
+	static WindowManager mInstance { get { return WindowManager.Instance; } }
 	public const string id = WindowName;
 	public override string WindowClassName {
 		get { return WindowName; }
