@@ -132,6 +132,7 @@ public class BagData : IData
         public AffixModel mEnchantSorce { get { return affixModel; } }
         public AffixModel BaseData { get { return affixModel; } }
         public AffixModel prop { get { return affixModel; } }
+        public AffixModel ࡂ { get { return affixModel; } }
         public EquipmentMix m_MixData { get { return equipmentMix; } }
         public EquipmentMix equipColor { get { return equipmentMix; } }
         /// <summary>

@@ -464,6 +464,8 @@ public struct HeroStruct
 		// struct, the cache only lands in the copy the getter is called on.
 		get { if(mHeroModel == null && mHero != null) mHeroModel =  TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.HeroModel),mHero.pqv) as ElviTix.TableUtility.HeroModel; return mHeroModel; }
 	}
+	public ElviTix.TableUtility.HeroModel model { get { return HeroModel; } }
+	public ElviTix.TableUtility.HeroModel modelData { get { return HeroModel; } }
 	
 	public ElviTix.TableUtility.Fetters Fetter
 	{

@@ -109,6 +109,7 @@ namespace ElviTix.TableUtility {
 		public string displayA => PIC;
 		public string displayB => PIC2;
 		public string model_name => NAME;
+		public string modelName => NAME;
 		public string _iModel => NAME;
 		public string _iAssetHudiex => NAME;
 		public string sResPath => NAME;
