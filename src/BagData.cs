@@ -780,7 +780,7 @@ public class BagData : IData
         public MyInt m_BagCountUnit { get { return Count; } set { Count = value; } }
         public int id { get { return itemID; } }
         public int ID { get { return itemID; } }
-        public int bid { get { return itemID; } }
+        public ItemBase bid { get { return data; } }
         public int _ItemID { get { return itemID; } }
         public int itemId { get { return itemID; } }
         public int idNumb { get { return itemID; } }

@@ -243,7 +243,7 @@ namespace ElviTix.TableUtility {
 		public string item_name => NAME;
 		public string m_ItemName => NAME;
 		public int IconId => ICORID;
-		public int IconID => ICORID;
+		public string IconID => ICON;
 		public int resId => ICORID;
 		public int itemLv => ITEMLEVEL;
 		public int pilenum => PACKAGEMAX;
@@ -269,7 +269,7 @@ namespace ElviTix.TableUtility {
 		public int description => DESCRIPTION;
 		public int descID => DESCRIPTION;
 		public int dicItem => DESCRIPTION;
-		public int ࢥ => DESCRIPTION;
+		public string ࢥ => ICON;
 		public int[] gemHole => GEMHOLE;
 		public int[] para => PARA;
 		public int[] resolver => PARA;
