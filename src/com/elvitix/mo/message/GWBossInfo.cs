@@ -134,7 +134,7 @@ namespace com.elvitix.mo.message
                 _hasBossID;
         }
 
-        public int ࢱ { get { return bossID; } set { bossID = value; } }
+        public int ovc { get { return bossID; } set { bossID = value; } }
         public int bossID
         {
             get => 
@@ -151,7 +151,7 @@ namespace com.elvitix.mo.message
                 _hasBossBlood;
         }
 
-        public long ovc { get { return bossBlood; } set { bossBlood = value; } }
+        public long ࢱ { get { return bossBlood; } set { bossBlood = value; } }
         public long bossBlood
         {
             get => 

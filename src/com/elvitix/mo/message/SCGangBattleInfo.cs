@@ -73,7 +73,7 @@ namespace com.elvitix.mo.message {
         private int hitted_;
         public const int CONTRIBUTION_FIELD_NUMBER=4;
         private bool hasContribution;
-        private int contribution_;
+        public int contribution_;
         public const int RANK_FIELD_NUMBER=5;
         private bool hasRank;
         private int rank_;
