@@ -15,6 +15,8 @@ using ElviTix.CommonUtility.Tween;
 public class ArenaPlayoffWindow : WindowActor
 {
     public const string TAGNAME = "ArenaPlayoffWindow";
+    // The window manager the fight button jumps through.
+    static WindowManager WindowManager { get { return WindowManager.Instance; } }
 
     public UISprite levelZone;
     public UISprite[] rewardIcons;
