@@ -226,6 +226,7 @@ namespace ElviTix.TableUtility {
 		// The row's columns under the names its callers use.
 		public int id => DropID;
 		public int itemId => DropID;
+		public int dataID => DropID;
 		public int m_id => DropID;
 		public int _id => DropID;
 		public int _ID => DropID;
