@@ -9,6 +9,7 @@ public class BiographySkills : GridItem {
 	private BiographyWindow mWindow;
 	private BiographyItems mItemsConfig;
 	public int primaryID;
+	public int eventId { get { return primaryID; } set { primaryID = value; } }
 
 	void Start()
 	{

@@ -33,6 +33,7 @@ public class BuffPool : MonoBehaviour
 		set { m_Owner = value; }
 	}
 	public ActorDummy ࢲ { get { return m_Owner; } set { m_Owner = value; } }
+	public ActorDummy Owner { get { return m_Owner; } set { m_Owner = value; } }
 	#endregion
 
 

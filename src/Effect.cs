@@ -80,6 +80,7 @@ public class Effect
     public Vector3 mFromOffSet;
     public int mMaxCount;
     public int mCount;
+    public int mAerial = 1;   // how many times this effect was requested; it is removed when the last request is released
     public OnEffectCallback mEventCallback;
     public float mScale = 1;
     public GameObject mRoot;
