@@ -145,6 +145,11 @@ public class Formatter
     /// <summary>
     /// 格式化分数型数字，语义为 cur/max
     /// </summary>
+    public static string FormatFractionNum(int cur, int max)
+    {
+        return FormatFractionNum(cur, max, null, null, null);
+    }
+
     public static string FormatFractionNum(int cur, int max, string ltColor, string lteColor, string gtColor)
     {
         // The colour is chosen by comparing cur with max. The "[-]" closing tag is only appended
@@ -500,6 +505,11 @@ public class Formatter
         // Formats first, then cuts the text to at most count characters. Shorter text is returned
         // whole.
         return res_s.Substring(0, Mathf.Min(res_s.Length, count));
+    }
+
+    public static string ReflectLevelBoxSpr(int lv)
+    {
+        return ReflectLevelBoxSpr(lv, false);
     }
 
     public static string ReflectLevelBoxSpr(int lv, bool tableqly)

@@ -541,6 +541,12 @@ public class GridSupport : UIWidgetContainer {
 		SetItemRowCol (immediate, resetFirst);
 	}
 	
+	public void Reposition (bool refilter, System.Collections.Generic.IComparer<GridItem> sortComparer, bool immediate) {
+		Reposition(refilter, sortComparer, immediate, false);
+	}
+	public void Reposition (bool refilter, System.Collections.Generic.IComparer<GridItem> sortComparer) {
+		Reposition(refilter, sortComparer, false, false);
+	}
 	public void Reposition (bool immediate, bool resetFirst) {
 		Reposition(false, comparer, immediate, resetFirst);
 	}
@@ -985,6 +991,11 @@ public class GridSupport : UIWidgetContainer {
 		}
 	}
 
+	public void SpringItemToVisible(int index)
+	{
+		SpringItemToVisible(index, 10f);
+	}
+
 	public void SpringItemToVisible(int index, float strength)
 	{
 		GridItem gridItem = GetActiveItem(index);
@@ -1014,6 +1025,11 @@ public class GridSupport : UIWidgetContainer {
 			offset+= content.Panel.transform.localPosition;
 			springPanel = SpringPanel.Begin (content.Panel.gameObject , offset ,strength);
 		}
+	}
+
+	public void TryFillGridVertical(bool preferTop)
+	{
+		TryFillGridVertical(preferTop, 10f);
 	}
 
 	public void TryFillGridVertical(bool preferTop, float strength)

@@ -294,6 +294,12 @@ public class LayeredViewport : MonoBehaviour
         UpdateSize();
     }
     
+    // Without a rate the item springs at 1000, the rate TowerWindow gives SpringPositionToScreen.
+    public void SpringItemToScreen(GameObject go, Vector2 screenPos)
+    {
+        SpringItemToScreen(go, screenPos, 1000f);
+    }
+
     /// <summary>
 	/// 将一个物体移动至屏幕位置
 	/// </summary>

@@ -28,7 +28,7 @@ public class EmptyPool: com.elvitix.core.expression.ReferencePool
 
 public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.expression.ReferencePool
 {
-	private static UIParamsPool s_Instance = null;
+	public static UIParamsPool s_Instance = null;
 
 	private Dictionary<string, object> m_ExternalParams = null;
 

@@ -1132,6 +1132,11 @@ public partial class MainToolkit
         return deltaPos;
     }
 
+    public static Bounds GetWidgetBounds(UIWidget widget)
+    {
+        return GetWidgetBounds(widget, null);
+    }
+
     public static Bounds GetWidgetBounds(UIWidget widget, Transform localTran)
     {
         if (!widget)

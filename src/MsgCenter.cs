@@ -209,6 +209,12 @@ public class MsgCenter
 		}
 	}
 
+	// Closing a dialog by its ID without a choice answers cancel, as SubmitCurrent() does.
+	public static void Submit(int ID)
+	{
+		Submit(ID, (int)BtnID.cancel);
+	}
+
 	public static bool Triggering { get { return m_Triggers.Count > 0; } }
 
 	/// <summary>

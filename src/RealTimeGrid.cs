@@ -1659,6 +1659,16 @@ public class RealTimeGrid : MonoBehaviour
         return d.info;
     }
 
+    public uint AddItem(string tname, object data, int sort, DataSetter dataSet)
+    {
+        return AddItem(tname, data, sort, dataSet, null, 0);
+    }
+
+    public uint AddItem(string tname, object data, int sort, DataSetter dataSet, DataSetter pixedHand)
+    {
+        return AddItem(tname, data, sort, dataSet, pixedHand, 0);
+    }
+
     /// <summary>
     /// 添加新格子
     /// </summary>
@@ -2231,6 +2241,11 @@ public class RealTimeGrid : MonoBehaviour
         return true;
     }
 
+    public bool Reposition(bool fromStart)
+    {
+        return Reposition(fromStart, false);
+    }
+
     /// <summary>
     /// 带动画的重排
     /// </summary>
@@ -2543,6 +2558,11 @@ public class RealTimeGrid : MonoBehaviour
         }
     }
 
+    public void SpringItemToTop(int index)
+    {
+        SpringItemToTop(index, 10f);
+    }
+
     /// <summary>
     /// 延后将第几个格子至于顶部，并允许修改过渡的速度
     /// </summary>
@@ -2628,6 +2648,11 @@ public class RealTimeGrid : MonoBehaviour
         }
     }
 
+    public void TryFillGridVertical(bool top)
+    {
+        TryFillGridVertical(top, 10f);
+    }
+
     /// <summary>
     /// 延时调整到，视野上沿或下沿
     /// </summary>
@@ -2678,6 +2703,11 @@ public class RealTimeGrid : MonoBehaviour
             constraintD += m_Container.panel.transform.localPosition;
             m_SpringPanel = SpringPanel.Begin(m_Container.panel.gameObject, constraintD, speed);
         }
+    }
+
+    public void SpringItemToVisible(int index)
+    {
+        SpringItemToVisible(index, 10f);
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public class SDKManager : MonoBehaviour
     //===================================================
     //             GENERAL MEMBER
     //===================================================
-    private static SDKManager instance;
+    public static SDKManager instance;
     public static SDKManager Instance { get { return instance; } }
     private RuntimePlatform platform;
 

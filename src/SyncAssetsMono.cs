@@ -19,6 +19,11 @@ public class SyncAssetsMono : MonoBehaviour
         m_Assets[resPath] = obj;
     }
 
+    public Object GetAsset(string assetName)
+    {
+        return GetAsset(assetName, false);
+    }
+
     /// <param name="retainInChunkMap">如果为true,取到资源后不再保留在本地缓存中</param>
     public Object GetAsset(string assetName, bool retainInChunkMap)
     {

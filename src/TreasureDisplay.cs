@@ -113,6 +113,11 @@ public class TreasureDisplay : AutoBindMono
     /// Must run before any StartShow: it hooks the mount click and leaves the overlay and the
     /// reward template hidden.
     /// </summary>
+    public void Init()
+    {
+        Init(null);
+    }
+
     public void Init(TowerWindow mParents)
     {
         _parentswindow = mParents;
