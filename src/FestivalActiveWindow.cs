@@ -135,8 +135,8 @@ public class FestivalActiveWindow : WindowActor
         BagData.Instance.mNotifyList.Add(OnItemChanged);
         PlayerManager.GetInstance().mNotifyList.Add(onPlayerValueChanged);
 
-        if (SociatyManager.mSociatyData != null)
-            SociatyManager.mSociatyData.AddEventListener(SociatyMemberQuitEvent, GangEvent.quit_member);
+        if (SociatyManager.Instance?.mSociatyData != null)
+            SociatyManager.Instance.mSociatyData.AddEventListener(SociatyMemberQuitEvent, GangEvent.quit_member);
 
         // The rule panel opens automatically only the first time for this account and character;
         // the key is stored before the click so it does not show again.
@@ -200,8 +200,8 @@ public class FestivalActiveWindow : WindowActor
         BagData.Instance.mNotifyList.Remove(OnItemChanged);
         PlayerManager.GetInstance().mNotifyList.Remove(onPlayerValueChanged);
 
-        if (SociatyManager.mSociatyData != null)
-            SociatyManager.mSociatyData.RemoveEventListener(SociatyMemberQuitEvent, GangEvent.quit_member);
+        if (SociatyManager.Instance?.mSociatyData != null)
+            SociatyManager.Instance.mSociatyData.RemoveEventListener(SociatyMemberQuitEvent, GangEvent.quit_member);
     }
 
     IEnumerator SubCoollingTime(int index)
