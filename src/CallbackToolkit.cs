@@ -36,6 +36,7 @@ public class CallbackToolkit
 	}
 
 	List<KeyValuePair<EventCallback, int>> mListeners = new List<KeyValuePair<EventCallback, int>>();
+	Dictionary<IData.OnDataChanged, EventCallback> mDataListeners = new Dictionary<IData.OnDataChanged, EventCallback>();
 
 	public static implicit operator bool(CallbackToolkit toolkit)
 	{
@@ -63,6 +64,25 @@ public class CallbackToolkit
 	public void RemoveEventListener(EventCallback callback, EventType mask)
 	{
 		RemoveEventListener(callback, (int)mask);
+	}
+
+	/// <summary>Lets a data listener hear the events that share a bit with mask.</summary>
+	public void AddIDataEventListener(IData.OnDataChanged callback, int mask)
+	{
+		RemoveIDataEventListener(callback, mask);
+		EventCallback listener = (msg, sender, args) => callback(msg, sender);
+		mDataListeners[callback] = listener;
+		AddEventListener(listener, mask);
+	}
+
+	public void RemoveIDataEventListener(IData.OnDataChanged callback, int mask)
+	{
+		EventCallback listener;
+		if (callback != null && mDataListeners.TryGetValue(callback, out listener))
+		{
+			RemoveEventListener(listener, mask);
+			mDataListeners.Remove(callback);
+		}
 	}
 
 	public void Clear()

@@ -31,27 +31,7 @@ public class DispatchManager
     public CallbackToolkit mCallback;
 
     // Tips listen to mCallback's events 512 and 1024 through data listeners.
-    public DispatchManager dispatchDataEvent { get { return this; } }
-    Dictionary<IData.OnDataChanged, CallbackToolkit.EventCallback> mDataListeners = new Dictionary<IData.OnDataChanged, CallbackToolkit.EventCallback>();
-
-    /// <summary>Listens to mCallback's events that share a bit with mask.</summary>
-    public void AddIDataEventListener(IData.OnDataChanged callback, int mask)
-    {
-        RemoveIDataEventListener(callback, mask);
-        CallbackToolkit.EventCallback listener = (msg, sender, args) => callback(msg, sender);
-        mDataListeners[callback] = listener;
-        mCallback.AddEventListener(listener, mask);
-    }
-
-    public void RemoveIDataEventListener(IData.OnDataChanged callback, int mask)
-    {
-        CallbackToolkit.EventCallback listener;
-        if (callback != null && mDataListeners.TryGetValue(callback, out listener))
-        {
-            mCallback.RemoveEventListener(listener, mask);
-            mDataListeners.Remove(callback);
-        }
-    }
+    public CallbackToolkit dispatchDataEvent { get { return mCallback; } }
 
 
     /// <summary>

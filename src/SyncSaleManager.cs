@@ -77,7 +77,6 @@ public class SyncSaleManager
     public const string SYNCSALES_OPENFUNC = "SyncSales.OpenFunc";
 
     static SyncSaleManager s_Instance = new SyncSaleManager();
-    Dictionary<IData.OnDataChanged, CallbackToolkit.EventCallback> m_DataListeners = new Dictionary<IData.OnDataChanged, CallbackToolkit.EventCallback>();
 
     public static SyncSaleManager GetInstance()
     {
@@ -87,20 +86,12 @@ public class SyncSaleManager
     /// <summary>Listens to m_Callback's events that share a bit with mask.</summary>
     public void AddIDataEventListener(IData.OnDataChanged callback, int mask)
     {
-        RemoveIDataEventListener(callback, mask);
-        CallbackToolkit.EventCallback listener = (msg, sender, args) => callback(msg, sender);
-        m_DataListeners[callback] = listener;
-        m_Callback.AddEventListener(listener, mask);
+        m_Callback.AddIDataEventListener(callback, mask);
     }
 
     public void RemoveIDataEventListener(IData.OnDataChanged callback, int mask)
     {
-        CallbackToolkit.EventCallback listener;
-        if (callback != null && m_DataListeners.TryGetValue(callback, out listener))
-        {
-            m_Callback.RemoveEventListener(listener, mask);
-            m_DataListeners.Remove(callback);
-        }
+        m_Callback.RemoveIDataEventListener(callback, mask);
     }
 
     /// <summary>
