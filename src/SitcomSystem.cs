@@ -317,18 +317,19 @@ public class SitcomSystem
     public static SitcomSystem Lunch { get { return Instance; } }
     public static SitcomSystem S { get { return Instance; } }
     public static SitcomSystem ࢵ { get { return Instance; } }
-    static public SitcomSystem instance;
+    static private SitcomSystem s_instance;
+    public static SitcomSystem instance { get { return Instance; } }
     public static SitcomSystem Instance
     {
         get
         {
-            if (instance != null)
+            if (s_instance != null)
             {
-                return instance;
+                return s_instance;
             }
 
             // Created lazily on first access, with no locking.
-            return instance = new SitcomSystem();
+            return s_instance = new SitcomSystem();
         }
     }
 

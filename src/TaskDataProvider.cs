@@ -290,17 +290,19 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
         return mDataIndex[baseName].GetData();
     }
 
-    public static TaskDataProvider instance;
+    static private TaskDataProvider s_provider;
+
+    public static TaskDataProvider instance { get { return Instance; } }
 
     public static TaskDataProvider Instance
     {
         get
         {
-            if (instance == null)
+            if (s_provider == null)
             {
-                instance = new TaskDataProvider();
+                s_provider = new TaskDataProvider();
             }
-            return instance;
+            return s_provider;
         }
     }
 

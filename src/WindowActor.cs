@@ -1225,44 +1225,44 @@ public class WindowActor : Window
 	
 	public virtual string Name
 	{
-		get { return name; }
+		get { return windowName; }
 	}
 
-	// The window's name under the other names that windows override.
-	public virtual string windowName { get { return Name; } }
-	public virtual string winLable { get { return Name; } }
-	public virtual string TagName { get { return Name; } }
-	public virtual string WindowName { get { return Name; } }
-	public virtual string winUrl { get { return Name; } }
-	public virtual string qmi { get { return Name; } }
-	public virtual string WinName { get { return Name; } }
-	public virtual string WindowID { get { return Name; } }
-	public virtual string windowID { get { return Name; } }
-	public virtual string GetWndName { get { return Name; } }
-	public virtual string SelfName { get { return Name; } }
-	public virtual string CacheKey { get { return Name; } }
-	public virtual string ClassName { get { return Name; } }
-	public virtual string GetModuleName { get { return Name; } }
-	public virtual string Identity { get { return Name; } }
-	public virtual string InitWindowName { get { return Name; } }
-	public virtual string PrefabName { get { return Name; } }
-	public virtual string ResName { get { return Name; } }
-	public virtual string ResourcePath { get { return Name; } }
-	public virtual string SELF_CLASS_NAME { get { return Name; } }
-	public virtual string ViewName { get { return Name; } }
-	public virtual string WindowClassName { get { return Name; } }
-	public virtual string WindowKey { get { return Name; } }
-	public virtual string WndName { get { return Name; } }
-	public virtual string identify { get { return Name; } }
-	public virtual string key { get { return Name; } }
-	public virtual string namef { get { return Name; } }
-	public virtual string outLinkAddress { get { return Name; } }
-	public virtual string panelName { get { return Name; } }
-	public virtual string patternPath { get { return Name; } }
-	public virtual string prefabPath { get { return Name; } }
-	public virtual string uiName { get { return Name; } }
-	public virtual string windowClassName { get { return Name; } }
-	public virtual string layoutPath { get { return Name; } }
+	// The window's name under the other names that windows override: each asks the next, so Name returns whichever one a window overrides.
+	public virtual string windowName { get { return winLable; } }
+	public virtual string winLable { get { return TagName; } }
+	public virtual string TagName { get { return WindowName; } }
+	public virtual string WindowName { get { return winUrl; } }
+	public virtual string winUrl { get { return qmi; } }
+	public virtual string qmi { get { return WinName; } }
+	public virtual string WinName { get { return WindowID; } }
+	public virtual string WindowID { get { return windowID; } }
+	public virtual string windowID { get { return GetWndName; } }
+	public virtual string GetWndName { get { return SelfName; } }
+	public virtual string SelfName { get { return CacheKey; } }
+	public virtual string CacheKey { get { return ClassName; } }
+	public virtual string ClassName { get { return GetModuleName; } }
+	public virtual string GetModuleName { get { return Identity; } }
+	public virtual string Identity { get { return InitWindowName; } }
+	public virtual string InitWindowName { get { return PrefabName; } }
+	public virtual string PrefabName { get { return ResName; } }
+	public virtual string ResName { get { return ResourcePath; } }
+	public virtual string ResourcePath { get { return SELF_CLASS_NAME; } }
+	public virtual string SELF_CLASS_NAME { get { return ViewName; } }
+	public virtual string ViewName { get { return WindowClassName; } }
+	public virtual string WindowClassName { get { return WindowKey; } }
+	public virtual string WindowKey { get { return WndName; } }
+	public virtual string WndName { get { return identify; } }
+	public virtual string identify { get { return key; } }
+	public virtual string key { get { return namef; } }
+	public virtual string namef { get { return outLinkAddress; } }
+	public virtual string outLinkAddress { get { return panelName; } }
+	public virtual string panelName { get { return patternPath; } }
+	public virtual string patternPath { get { return prefabPath; } }
+	public virtual string prefabPath { get { return uiName; } }
+	public virtual string uiName { get { return windowClassName; } }
+	public virtual string windowClassName { get { return layoutPath; } }
+	public virtual string layoutPath { get { return name; } }
 	public virtual new string name { get { return base.name; } set { base.name = value; } }
 	
 	/// <summary>

@@ -29,7 +29,7 @@ namespace Start
         }
 
         /// <summary>
-        /// Loads the Launch scene: the root object with UIRoot and GRoot, its UI camera, the window
+        /// Loads the Launch scene: the root object with UIRoot, LogManager and GRoot, its UI camera, the window
         /// root with the window groups, the event mask, the effect root and the FPS label. GRoot is
         /// added while the root is inactive and its fields are set before it wakes, as a scene's
         /// serialized fields are. server, when given, is the URL of the game server's HTTP link.
@@ -52,6 +52,7 @@ namespace Start
             root.SetActive(false);
             root.layer = LayerMask.NameToLayer("UI");
             root.AddComponent<UIRoot>();
+            root.AddComponent(GameType("LogManager"));
 
             GameObject cam = Child(root, "Camera");
             cam.AddComponent<Camera>();
@@ -62,6 +63,7 @@ namespace Start
             Child(winRoot, "CT1");
             Child(winRoot, "CT2");
             Child(winRoot, "HeadRoot");
+            Child(winRoot, "UIHeadRoot");
 
             Child(root, "EventMask").AddComponent(GameType("EventMsk"));
             Child(root, "GEffect");

@@ -92,6 +92,26 @@ namespace UnityEngine
             return blank;
         }
 
+        static void SetField(string view, GameObject root, Transform node, string assignment)
+        {
+            string field = assignment.Substring(0, assignment.IndexOf('=')).Trim(), value = assignment.Substring(assignment.IndexOf('=') + 1).Trim();
+            foreach (Component c in node.m_GameObject.m_Components)
+                foreach (System.Reflection.FieldInfo f in Cloner.SerializedFields(c.GetType()))
+                {
+                    if (f.Name != field) continue;
+                    Type ft = f.FieldType;
+                    if (typeof(Object).IsAssignableFrom(ft))
+                    {
+                        Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
+                        if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
+                        f.SetValue(c, typeof(Component).IsAssignableFrom(ft) ? (object)target.m_GameObject.GetComponent(ft) : target.m_GameObject);
+                    }
+                    else f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture));
+                    return;
+                }
+            Debug.LogError("View " + view + ": no field " + field + " at " + node.name);
+        }
+
         /// <summary>Builds a view (an asset, outside the scene) from the lines of its .prefab file.</summary>
         internal static GameObject LoadView(string name, string[] lines)
         {
@@ -99,6 +119,7 @@ namespace UnityEngine
             try
             {
                 GameObject root = new GameObject(name);
+                List<KeyValuePair<Transform, string>> sets = new List<KeyValuePair<Transform, string>>();
                 foreach (string raw in lines)
                 {
                     string line = raw.Trim();
@@ -115,6 +136,7 @@ namespace UnityEngine
                             node = next;
                         }
                     if (colon < 0) continue;
+                    if (line.IndexOf('=', colon) > 0) { sets.Add(new KeyValuePair<Transform, string>(node, line.Substring(colon + 1))); continue; }
                     foreach (string typeName in line.Substring(colon + 1).Split(','))
                     {
                         if (typeName.Trim().Length == 0) continue;
@@ -123,6 +145,7 @@ namespace UnityEngine
                         else EngineLoop.AddComponent(node.m_GameObject, t, false);
                     }
                 }
+                foreach (KeyValuePair<Transform, string> set in sets) SetField(name, root, set.Key, set.Value);
                 Cloner.FillUnset(root, 0);
                 return root;
             }
