@@ -356,40 +356,40 @@ public class ArenaWindow : WindowActor {
                 }
                 
                 if (m_BtnArenaShop) {
-                        m_BtnArenaShop.OnPress = this.BtnArenaShop_Click;
+                        m_BtnArenaShop.onClick = this.BtnArenaShop_Click;
                 }
                 
                 if (m_BtnChangeUsa) {
-                        m_BtnChangeUsa.OnPress = this.BtnChangeUsa_Click;
+                        m_BtnChangeUsa.onClick = this.BtnChangeUsa_Click;
                 }
 
                 if (m_BtnRaceFight) {
-                        m_BtnRaceFight.OnPress = this.BtnFight_Click;
+                        m_BtnRaceFight.onClick = this.BtnFight_Click;
                 }
                 
                 if (m_BtnCancel) {
-                        m_BtnCancel.OnPress = this.BtnCancel_Click;
+                        m_BtnCancel.onClick = this.BtnCancel_Click;
                 }
                 
                 if(m_BtnPageRewardGet) {
-                        m_BtnPageRewardGet.OnPress = this.BtnPageRewardGet_Click;
+                        m_BtnPageRewardGet.onClick = this.BtnPageRewardGet_Click;
                 }
                 
                 if (m_BtnArenaReset) {
-                        m_BtnArenaReset.OnPress = this.BtnArenaReset_Click;
+                        m_BtnArenaReset.onClick = this.BtnArenaReset_Click;
                 }
 
                 if (m_BtnNormalFight) {
-                        m_BtnNormalFight.OnPress = this.BtnNormalFight_Click;
+                        m_BtnNormalFight.onClick = this.BtnNormalFight_Click;
                 }
                 
                 if (m_BtnRankList) {
-                        m_BtnRankList.OnPress = this.BtnRankList_Click;
+                        m_BtnRankList.onClick = this.BtnRankList_Click;
                 }
                 
                 if (m_BtnPlayoff)
                 {
-                        m_BtnPlayoff.OnPress = this.BtnPlayoff_Click;
+                        m_BtnPlayoff.onClick = this.BtnPlayoff_Click;
                 }
 
                 if (m_BtnTeach)
@@ -400,7 +400,7 @@ public class ArenaWindow : WindowActor {
                 }
                 if(mBtnStrong)
                 {
-                        mBtnStrong.OnPress = BtnStrong_Click;
+                        mBtnStrong.onClick = BtnStrong_Click;
                 }
 
         }

@@ -392,7 +392,7 @@ public partial class BiographyMainWindow : WindowActor
                 com.elvitix.mo.message.CSOperateBiography p = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSOperateBiography) as com.elvitix.mo.message.CSOperateBiography;
                 p.TaskID = BiographyManager.GetInstance().m_Biography.TaskID;
                 p.Type = (int)BiographyManager.OPType.OPTypeR_FirstComplete;
-                NetWorkManager.Instance.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, onRewardEnd);
+                MainToolkit.Net.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, onRewardEnd);
             }
             else
             {
@@ -555,7 +555,7 @@ public partial class BiographyMainWindow : WindowActor
                 com.elvitix.mo.message.CSOperateBiography p = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSOperateBiography) as com.elvitix.mo.message.CSOperateBiography;
                 p.TaskID = BiographyManager.GetInstance().m_Biography.TaskID;
                 p.Type = (int)BiographyManager.OPType.OPTypeR_Complete;
-                NetWorkManager.Instance.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, onRewardEnd );
+                MainToolkit.Net.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, onRewardEnd );
             }
             else
             {
@@ -662,7 +662,7 @@ public partial class BiographyMainWindow : WindowActor
             p.TaskID = BiographyManager.GetInstance().m_Biography.TaskID;
             p.Type = (int)BiographyManager.OPType.OPTypeR_Reset;
             p.Value = BiographyManager.GetInstance().m_ResetLine;
-            NetWorkManager.Instance.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, OnResetOver);
+            MainToolkit.Net.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, OnResetOver);
         }
     }
 
@@ -694,7 +694,7 @@ public partial class BiographyMainWindow : WindowActor
 			com.elvitix.mo.message.CSOperateBiography p = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSOperateBiography) as com.elvitix.mo.message.CSOperateBiography;
 			p.TaskID = BiographyManager.GetInstance().m_Biography.TaskID;
 			p.Type = (int)BiographyManager.OPType.OPTypeR_FirstComplete;
-			NetWorkManager.Instance.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, onPlayedThroughEnd);
+			MainToolkit.Net.Request(p, com.elvitix.mo.message.MessageID.SCOperateBiographyRet, onPlayedThroughEnd);
 		}
 		else
 		{

@@ -346,5 +346,69 @@ public class DataManager {
     // The ruins the player is in now (null when there is no data for it yet).
     public RuinsData mRuinsTime { get { RuinsData data; return runData.TryGetValue(curRuinsID, out data) ? data : null; } }
     public RuinsData mRuinsType { get { return mRuinsTime; } }
+
+    // The player's counters and saved window state, as the dispatch window reads them.
+    public static DataManager MyPlayerInfo { get { return Instance; } }
+    public DataManager DispatchCounter { get { return this; } }
+    public UIStat Config { get { return uiStat; } }
+    // Rewards of finished dispatch missions the player may still claim today: the level's daily limit
+    // less the missions completed today.
+    public int TodayLeftTimes {
+        get {
+            com.elvitix.mo.message.DispatchInfo info = DispatchManager.DispatchInfo;
+            if (info == null) {
+                return 0;
+            }
+            ElviTix.TableUtility.DispatchBase row = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.DispatchBase>(info.curLevel);
+            return row == null ? 0 : row.expeditionUpperLimit - info.expeditionNum;
+        }
+    }
+    // The day the player logged in on, by the server's clock (the sign-in calendar shows its month).
+    public DataManager PlayerData2 { get { return this; } }
+    public System.DateTime LoginTime { get { return remote.Local; } }
+    // The server's open time (ms since 1970) as the activities read it.
+    public DataManager m_soData { get { return this; } }
+    public long installTime { get { return remote.OpenTime; } }
+    // The first Sunday on or after the server opened (ms since 1970); the arena's double rewards count from it.
+    public DataManager mActivityData { get { return this; } }
+    public long mNextSundayTime {
+        get {
+            System.DateTime open = JDateTime.MillisecondsToLocalTime(remote.OpenTime).Date;
+            open = open.AddDays((7 - (int)open.DayOfWeek) % 7);
+            return (long)(open.ToUniversalTime() - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc)).TotalMilliseconds;
+        }
+    }
+    // The ruins run of the guild's sky island (its key among the ruins), which members are invited to.
+    public const string TIANKONGDAO = "tiankongdao";
+    // Rows of the dungeon schedule table that the code reads by name.
+    public enum DungeonTable {
+        RuinsFrame = 1,
+    }
+
+    // Values that only their one caller sets or reads; nothing else holds them.
+    public class SkyLine { public int lineid; }
+    public class SkyData { public SkyLine mCurLineData = new SkyLine(); }
+    public class GameStartData { public int mAutoAdView; }
+    public class SysOption { public bool mBiographytest; }
+    public class GuideRecord { public int rewardid; }
+    public class SystemParameters { public MyInt FightGuideTransform = (MyInt)0; }
+    public class GlobalValues { public int newbieSupportId; }
+    public class BattleCell { public uint enemy_team; }
+    public class SpriteSync { public long lastRefreshTimeBase; }
+    public class PlayerCounters { public int currentCrystal; }
+    // The line (sky or cross-server) the player fights on; past the first line another blood bar shows.
+    public SkyData mSkyData = new SkyData();
+    // The quality the monsters of a copy are made with.
+    public GameStartData gameStartData = new GameStartData();
+    public SysOption SysOptionData = new SysOption();
+    // The reward of the guide step that the sitcom (story) helper was told last.
+    public GuideRecord GuideInfo = new GuideRecord();
+    public SystemParameters SystemPara = new SystemParameters();
+    public GlobalValues mGlobalValue = new GlobalValues();
+    // The enemy team of the next fight (the grave boss's icon number).
+    public BattleCell reviseBattleCell = new BattleCell();
+    // When the sprites were last synced with the server.
+    public SpriteSync mPSPVO = new SpriteSync();
+    public PlayerCounters mPlayer = new PlayerCounters();
     #endregion
 }

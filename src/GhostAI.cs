@@ -353,7 +353,7 @@ public class GhostAI : MonoBehaviour
             SetGhostState(GhostStateType.ghost_shengqi);
             // Constant 184 holds three hour boundaries in ascending order; the hour picks one of
             // three lines, e.g. with 6,12,18 hour 14 uses the third line.
-            int[] divisions = TableManager.GetInstance().GetData<ConstDefinition>(184).value.toIntArray();
+            int[] divisions = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(184).Value);
             int[] talkText = { 120819, 120817, 120818 };
             if (time.Hour >= 0 && time.Hour < divisions[0] || time.Hour >= divisions[2])
             {

@@ -102,7 +102,7 @@ public class GhostProductItem : GridItem
         // Constant 233 holds three multipliers for the hunger bands: below 40, 40 to 79, and 80 or
         // more.
         ConstDefinition constData = TableManager.GetInstance().GetData<ConstDefinition>(233);
-        float[] values = constData.value.toFloatArray();
+        float[] values = GHelper.toFloatArray(constData.Value);
         float val = values[0];
         if(starvingPoint >= 80)
         {

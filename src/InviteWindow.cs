@@ -38,7 +38,7 @@ public class InviteWindow : WindowActor
     {
 
         // Read before base.Start and the subscriptions below, all of which use it.
-        _tiankongdaoData = DataManager.single.ruinsData[DataManager.TIANKONGDAO];
+        _tiankongdaoData = DataManager.single.mRuinsDic[DataManager.TIANKONGDAO];
        base.Start();
         InitUIEvents();
 

@@ -1681,4 +1681,12 @@ public class PlayerManager
 	public int Flags, foundationFlags;				// FoundationActivity, FoundationActView
 	public int MaskLV;								// OrderManager
 	#endregion
+
+	// Function bits under the names callers use: the gem (diamond) function is the equipment mosaic.
+	public static class FUNC_TYPE {
+		public const uint DIAMOND = PLAYER_FUNC_TYPE.PFY_EQUIP_MOSAIC;
+	}
+	// The player's own entry in the charts when unranked: the name shown is the player's.
+	public PlayerManager PrestigeInfo { get { return this; } }
+	public string m_strName { get { return PlayerName; } }
 }

@@ -13,7 +13,7 @@ public class RaidersWindow : Window {
 	public ButtonAgent btnClose;
 
 	protected override void Start() {
-		this.btnClose.OnClick = this.onClose;
+		this.btnClose.onClick = this.onClose;
 		
 		int dungeonId = (int)DataManager.DungeonInfo.dungeonId;
 		DungeonSchedule data = (DungeonSchedule)TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule), dungeonId);

@@ -370,7 +370,7 @@ public class ResManager
 			FileInfo[] files = dir.GetFiles("*.data");
 			for (int i = 0; i < files.Length; i++)
 			{
-				keys.Add(string.Format("Common/{0}", Path.GetFileNameWithoutExtension(files[i].Name)));
+				keys.Add(string.Format("Common/{0}", System.IO.Path.GetFileNameWithoutExtension(files[i].Name)));
 			}
 		}
 

@@ -132,16 +132,16 @@ public class StarMapWindow : WindowActor
         base.Start();
         sprite_hero_head.Nonlinear = true;
         label_hero_name.text = StarMapManager.CurrentSelectedHero == null ? string.Empty : StarMapManager.CurrentSelectedHero.name;
-        show_attr_win.OnClick = ShowAttrWin_Click;
-        Button_FastLight.OnClick = LevelUp_Click;
-        Button_Light.OnClick = LevelUp_Click;
-        leftBt.OnClick = onLeftClick;
-        rightBt.OnClick = onRightClick;
+        show_attr_win.onClick = ShowAttrWin_Click;
+        Button_FastLight.onClick = LevelUp_Click;
+        Button_Light.onClick = LevelUp_Click;
+        leftBt.onClick = onLeftClick;
+        rightBt.onClick = onRightClick;
         for (int i = 0; i < show_material.Length; i++)
         {
-            show_material[i].OnClick = OnRequireCost;
+            show_material[i].onClick = OnRequireCost;
         }
-        button_money.OnClick = button_cost_money.OnClick = OnRequireMoney;
+        button_money.onClick = button_cost_money.onClick = OnRequireMoney;
 
         StarMapManager.CurrentWindow = this;
         StarMapManager.currentStarId = 0;

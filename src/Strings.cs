@@ -43,7 +43,7 @@ public static class Strings
     /// Text of the Dictionary row with this id; the id itself when there is no such row. Values
     /// given as "name=value" are declared in UIParamsPool and the text's `...` parts filled.
     /// </summary>
-    public static string LookUpDictionary(int id, params string[] values)
+    public static string LookUpDictionary(this int id, params string[] values)
     {
         Dictionary row = TableManager.GetInstance().GetData<Dictionary>(id);
         string text = row == null ? id.ToString() : row.Column1;
@@ -126,7 +126,7 @@ public static class Strings
     /// <summary>
     /// As GetComplateString, with the names declared in the shared builder (Instance).
     /// </summary>
-    public static string GetComplateStrWithBuilder(string text, char open = '`', char close = '`')
+    public static string GetComplateStrWithBuilder(this string text, char open = '`', char close = '`')
     {
         return Complete(text, open, close, null, Instance);
     }

@@ -375,8 +375,8 @@ public class TowerWindow : WindowActor
 		SkyPath.instance.countOnTower = (int)SkyPath.instance.nodeCount;
 		// currentStage is clamped to 0..restageCount so m_Players[rectifyStage] and NodePositionAt
 		// stay inside the stages shown below.
-		int rectifyStage = Mathf.Clamp(SkyPath.instance.currentStage, 0, SkyPath.instance.restageCount);
-		SkyPath.instance.currentStage = rectifyStage;
+		int rectifyStage = Mathf.Clamp(SkyPath.instance.lastCurFloor, 0, SkyPath.instance.restageCount);
+		SkyPath.instance.lastCurFloor = rectifyStage;
 		
 		if (m_MoneyNum) {
 			m_MoneyNum.txtContent = GoodsManager.instance.GetCurrency(5).ToString();
@@ -416,7 +416,7 @@ public class TowerWindow : WindowActor
 			self.name = "Self Player";
 			self.gameObject.SetActive(m_Players[rectifyStage].isMonster);
 			
-			m_TowerWorld.SetTransLocalPosition(self.transform, NodePositionAt(SkyPath.instance.currentStage));
+			m_TowerWorld.SetTransLocalPosition(self.transform, NodePositionAt(SkyPath.instance.lastCurFloor));
 			self.SetAsSelfPlayer();
 			m_SelfDriver = new SelfInTowerWorld(this, self);
 		}
@@ -429,7 +429,7 @@ public class TowerWindow : WindowActor
 	
 	IEnumerator ShowTowerWorld ()
 	{
-		m_TowerWorld.scroll.SpringPositionToScreen(BottomOffset(SkyPath.instance.currentStage), 0, new Vector2(0.5f, 0f), 0f);
+		m_TowerWorld.scroll.SpringPositionToScreen(BottomOffset(SkyPath.instance.lastCurFloor), 0, new Vector2(0.5f, 0f), 0f);
 		
 		yield return null;
 		
@@ -446,7 +446,7 @@ public class TowerWindow : WindowActor
 		m_EnterSlideScrollUpdate = true;
 		
 		// start
-		m_SelfDriver.ReadyStage(SkyPath.instance.currentStage);
+		m_SelfDriver.ReadyStage(SkyPath.instance.lastCurFloor);
 	}
 	
 	private bool m_EnterSlideScrollUpdate;
@@ -852,7 +852,7 @@ public class TowerWindow : WindowActor
 			UpdateResetTimes();
 			
 			// hide vs
-			if ((MyInt)SkyPath.instance.currentStage != SkyPath.instance.currentRecord) {
+			if ((MyInt)SkyPath.instance.lastCurFloor != SkyPath.instance.currentRecord) {
 				// The VS effect stays only when the player stands exactly on the record stage.
 				DontShowVS();
 			}
@@ -903,7 +903,7 @@ public class TowerWindow : WindowActor
 		
 		// reset current stage
 		if (!skipResetEffect)
-			SkyPath.instance.currentStage = 0;
+			SkyPath.instance.lastCurFloor = 0;
 		
 		// revoke node
 		int recordLine = (!skipResetEffect) ? 0 : (int)SkyPath.instance.currentRecord;
@@ -1004,7 +1004,7 @@ public class TowerWindow : WindowActor
 		if (stage == SkyPath.instance.restageCount || (node != null && node.isTreasureNode)) {
 			// When the arriving stage is not the current one, node is dereferenced here. At
 			// restageCount node can be null.
-			if (stage == SkyPath.instance.currentStage || node.passed) {
+			if (stage == SkyPath.instance.lastCurFloor || node.passed) {
 				SetMonsterGroup(stage);
 			} else {
 				ChangeMonsterGroup(stage, false);
@@ -1461,7 +1461,7 @@ public class TowerWindow : WindowActor
 			m_ShowIcon = show;
 			// The node refreshes only when the flag actually changes and the stage is not passed.
 			if (m_Driver && m_ShowIcon ^ current && !m_Node.passed) {
-				m_Driver.SetNode(m_Node, stage < SkyPath.instance.currentStage || m_ShowIcon, !isMonster);
+				m_Driver.SetNode(m_Node, stage < SkyPath.instance.lastCurFloor || m_ShowIcon, !isMonster);
 				if (m_Node.emptyMonsterGroup) {
 					m_Driver.SetTargetPosition(m_Host.NodePositionAt(stage), 0.3f, 0.2f);
 				}
@@ -1477,7 +1477,7 @@ public class TowerWindow : WindowActor
 					if (m_Node.passed) {
 						m_Driver.SetNode(m_Node, true, !isMonster);
 					} else {
-						m_Driver.SetNode(m_Node, stage < SkyPath.instance.currentStage || m_ShowIcon, !isMonster);
+						m_Driver.SetNode(m_Node, stage < SkyPath.instance.lastCurFloor || m_ShowIcon, !isMonster);
 					}
 					
 					m_Driver.gameObject.SetActive(true);
@@ -1720,7 +1720,7 @@ public class TowerWindow : WindowActor
 			m_Host.OnReachStage(m_SelectedStage);
 			
 			// currentStage is written only after the host has handled the arrival.
-			SkyPath.instance.currentStage = m_SelectedStage;
+			SkyPath.instance.lastCurFloor = m_SelectedStage;
 		}
 		
 		public void OnMonsterChanged (int stage)
