@@ -668,11 +668,11 @@ public class ArenaWindow : WindowActor {
         }
         
         void onPlayerFightChanged(int id,object value) {
-                if (id == (int)zentevex.DataID.player_fight) {
+                if (id == (int)PlayerAttType.player_fight_max) {
                         m_TxtMyForce.text = PlayerManager.GetInstance().mFighting.ToString();
-                }else if(id == (int)zentevex.DataID.player_arenaDan) {
+                }else if(id == (int)PlayerAttType.player_arena_dan) {
                         mCurVipBase = GetVipBase;
-                }else if(id == (int)zentevex.DataID.player_arenaDaily_stage) {      //专精状态
+                }else if(id == (int)PlayerAttType.player_arena_stronger_state) {      //专精状态
                         // Shows the specialist points notice only when the state was and still is
                         // trigger_init, i.e. after a specialist battle, not on a toggle.
                         if(mStongerState == ArenaStrongerState.trigger_init && PlayerManager.GetInstance().mArenaDailyStageNo == (int)ArenaStrongerState.trigger_init)
@@ -680,7 +680,7 @@ public class ArenaWindow : WindowActor {
                                 MsgCenter.ShowMessage(337,"strongPoint=" + PlayerManager.GetInstance().mStrongPoints);
                         }
                         mStongerState = (ArenaStrongerState)PlayerManager.GetInstance().mArenaDailyStageNo;
-                }else if(id == (int)zentevex.DataID.player_Win && PlayerManager.GetInstance().mIsInitialize == false){
+                }else if(id == (int)PlayerAttType.player_arena_winningNum && PlayerManager.GetInstance().mIsInitialize == false){
                         GetRewardRecordInfo();
                 }
         }
@@ -847,7 +847,7 @@ public class ArenaWindow : WindowActor {
                 SendArenaOpCommand(1);
         }
         void BtnArenaShop_Click(GameObject button) {
-                GameStore.OpenStore( (int)StoreTabType.ScoreExchange, JumpType.forward, 0);
+                GameStore.OpenStore( (int)StoreType.arena1_store, JumpType.forward, 0);
         }
 
         void BtnFight_Click(GameObject obj) {

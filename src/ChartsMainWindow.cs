@@ -255,7 +255,7 @@ public class ChartsMainWindow : WindowActor
   void InitChartsList()
   {
     List<ChartsListGridItem> weekChartsList = new List<ChartsListGridItem>();
-    chartsList.itemTemplate.gameObject.SetActive(false);
+    chartsList.ScrollViewItemPrefab.SetActive(false);
     foreach (TableBase tableBase in TableManager.GetInstance().GetDataPool(typeof(TableCharts)).Values)
     {
       TableCharts temp = tableBase as TableCharts;
@@ -399,7 +399,7 @@ public class ChartsMainWindow : WindowActor
   /// cached copy is used if it was fetched within spyWindowCacheTime seconds (300); otherwise it is
   /// requested from the server.
   /// </summary>
-  void OnItemSelect(GameObject go)
+  void OnItemSelect(int current)
   {
     if (showGrid.GetItemInfo(showGrid.mouseEnter).sign == nextSign)
     {

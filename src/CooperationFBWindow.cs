@@ -51,8 +51,8 @@ public class CooperationFBWindow : WindowActor {
 		
 		// Fight buttons refresh ten minutes (600 s) before the daily reset and again at it;
 		// seconds are turned into hours of the day.
-		TimeManager.Instance.RegistAffairs("cp.graveReset.start", UpdateBtnState, TimeCycle.day, (GraveManager.Instance.resetSeconds-600) /3600.0f);
-		TimeManager.Instance.RegistAffairs("cp.graveReset.end", UpdateBtnState, TimeCycle.day, GraveManager.Instance.resetSeconds /3600.0f);
+		TimeManager.Instance.RegistAffairs("cp.graveReset.start", UpdateBtnState, TimeCycle.day, (GraveManager.Instance.resetSeconds-600) /3600.0f, true);
+		TimeManager.Instance.RegistAffairs("cp.graveReset.end", UpdateBtnState, TimeCycle.day, GraveManager.Instance.resetSeconds /3600.0f, true);
 	} // end Start
 
 	private bool Difficulty_PreClick( GameObject go ){

@@ -71,7 +71,7 @@ public class DispatchManager
 
         // Polls for finished missions through TimeManager in real time; the two numbers are passed
         // as TimeManager expects them and are not interpreted here.
-        TimeManager.Instance.RegistAffairs("CheckIsHaveDone", CheckIsHaveDone, TimeManager.TimeType.real_time, 10.0f, 600.0f);
+        TimeManager.Instance.RegistAffairs("CheckIsHaveDone", CheckIsHaveDone, TimeManager.TimeType.real_time, 10.0f, 600.0f, -1, true);
     }
 
     private void SaveLocalData()

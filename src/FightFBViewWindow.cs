@@ -377,7 +377,7 @@ public class FightFBViewWindow : WindowActor {
 	 {
 		if (id == 512) {
 			this.useNum.text = "：" + DataManager.Instance.bagData.CountItem(512);
-		} else if (this.executor != null) {
+		} else if (this.executor.valid) {
 			var src = this.executor.src;
 			if (src.craftId == id) {
 				ItemInfo itemInfo = new ItemInfo();
@@ -432,7 +432,7 @@ public class FightFBViewWindow : WindowActor {
 		}
 
 		if (this._schedule.energy > (int)PlayerManager.GetInstance().energy) {
-			GameStore.OpenStore(EConsumeType.energy);
+			GameStore.OpenStore((int)StoreType.energy_store, WindowActor.JumpType.forward);
 			return;
 		}
 		WindowActor.mJumpTo.JumpToWindow("ChooseHeroWindow", WindowActor.JumpType.forward, this, null);
@@ -500,7 +500,7 @@ public class FightFBViewWindow : WindowActor {
 		int count = gameObject == this.mooptip.gameObject ? sweepNum : 1;
 		// Energy is checked for the whole batch; for example, 10 sweeps at 6 energy need 60.
 		if ((int)PlayerManager.GetInstance().energy < this._schedule.energy * count) {
-			GameStore.OpenStore(EConsumeType.energy);
+			GameStore.OpenStore((int)StoreType.energy_store, WindowActor.JumpType.forward);
 			return;
 		}
 		// Item 512 is the sweep ticket, and each sweep uses one.
@@ -591,7 +591,7 @@ public class FightFBViewWindow : WindowActor {
 	private bool OnMsgResult(int btn)
 	{
 		if (btn == 1 || btn == 3) {
-			GameStore.OpenStore(EConsumeType.consume, WindowActor.JumpType.forward, 512);
+			GameStore.OpenStore((int)StoreType.item_stre, WindowActor.JumpType.forward, 512);
 			return false;
 		}
 		return true;

@@ -117,7 +117,7 @@ public class GodsWarsSummary : WindowActor
 
     void BtnReplay_Click(GameObject sender)
     {
-        MsgCenter.ShowMessage((uint)MsgDefine.TextStringID.WARNING_REPLAY_INVOLVE_COST, OnReplayConfirm);
+        MsgCenter.ShowMessage((int)MsgDefine.TextStringID.WARNING_REPLAY_INVOLVE_COST, OnReplayConfirm);
     }
 
     void BtnEnemy_Click(GameObject sender)
@@ -162,7 +162,7 @@ public class GodsWarsSummary : WindowActor
                 // 时间较短的，放弃播放
                 if (kERC.bResult == false || kERC.round < GameDefines.NB_ARENA_ROUND)
                 {
-                    MsgCenter.ShowMessageIgnoreSame((uint)MsgDefine.TextStringID.WARNING_REPLAY_INVOLVE_COST_END);
+                    MsgCenter.ShowMessageIgnoreSame((int)MsgDefine.TextStringID.WARNING_REPLAY_INVOLVE_COST_END);
                     // Always returns true, whether or not the replay started.
                     return true;
                 }
@@ -179,14 +179,14 @@ public class GodsWarsSummary : WindowActor
             {
                 if (string.IsNullOrEmpty(kInfo.replaycode))
                 {
-                    MsgCenter.ShowMessageIgnoreSame((uint)MsgDefine.TextStringID.WARNING_VIDEO_CAN_NOT_PLAY);
+                    MsgCenter.ShowMessageIgnoreSame((int)MsgDefine.TextStringID.WARNING_VIDEO_CAN_NOT_PLAY);
                     return true;
                 }
 
                 kERC = RankManager.GetBattleRecordFromRemote(kInfo.replaycode);
                 if (kERC == null)
                 {
-                    MsgCenter.ShowMessageIgnoreSame((uint)MsgDefine.TextStringID.WARNING_VIDEO_CAN_NOT_PLAY);
+                    MsgCenter.ShowMessageIgnoreSame((int)MsgDefine.TextStringID.WARNING_VIDEO_CAN_NOT_PLAY);
                     return true;
                 }
 
@@ -197,7 +197,7 @@ public class GodsWarsSummary : WindowActor
                     // later attempt can use the local branch instead of fetching it again.
                     RankManager.Instance.CurrentRanker.SetRecentBattleRecord(mIdx_recentWar, kERC, Ranker.BattleRecordType.godsWars);
 
-                    MsgCenter.ShowMessageIgnoreSame((uint)MsgDefine.TextStringID.WARNING_REPLAY_INVOLVE_COST_END);
+                    MsgCenter.ShowMessageIgnoreSame((int)MsgDefine.TextStringID.WARNING_REPLAY_INVOLVE_COST_END);
                     return true;
                 }
 

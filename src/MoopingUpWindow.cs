@@ -354,7 +354,7 @@ public class MoopingUpWindow : WindowActor
 	{
         DungeonSchedule copy = mGrid.SelectedItem as DungeonSchedule;
         FBData data = DataManager.GetInstance().fb;
-        if (data.copyInfo(copy.groupId).status != (int)FBStatus.PASS)
+        if (data.copyInfo(copy.groupId).status != (int)FBData.FBState.Star3)
         {
             mFightBt.gameObject.SetActive(true);
             mMoppingUpBt.gameObject.SetActive(false);
