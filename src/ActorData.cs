@@ -2294,6 +2294,52 @@ public class ActorData : IData {
 
     #endregion
 
+    #region Caller Names
+    // Names callers use for members above.
+    public ActorData heroInfo { get { return this; } }
+    public int roleClass { get { return (int)mjobType; } }
+    public int class_equip_affinity { get { return 1 << (int)mjobType; } }
+    public SkillInfo[][] m_arrUnit { get { return GetSkillInfo; } }        // [0] normal form, [1] transformed form
+    public SkillInfo[][] hitActorData { get { return GetSkillInfo; } }
+    public FightAttribute[] mActorExAttrDict { get { return mFightAttribute; } }
+    public int _stc { get { return GetRarity; } }
+    public string heroIconStr { get { return mHeroData.icon; } }
+    public ActorData HeadIconData { get { return this; } }
+    public ActorData mOccu { get { return this; } }
+    public string key { get { return mHeroData.icon; } }
+    public string m_IconAtlas { get { return mHeroData.icon; } }
+    public string szName { get { return mStrName; } }
+    public int SceneId { get { return mnHeroID; } }
+    public int nUID { get { return mnHeroID; } }
+    public int eyeType { get { return mnHeroID; } }
+    public int camp { get { return GetRace; } }
+    public string heroModel { get { return Mathf.CeilToInt((float)mFightAttribute[0].hp).ToString(); } }
+    public int[] kung_id { get { return m_TabCittaData; } }
+
+    // Values that only callers name; nothing else holds them.
+    public class SlashGauge {
+        public int[] limits = new int[2];                   //! [0] normal battles, [1] battle type 131073
+        public int[] values = new int[2];
+    }
+    public SlashGauge slashInfo = new SlashGauge();
+    public class AttributeValue {
+        public MyFloat CurrentValue;
+    }
+    public AttributeValue[] Attributes = { new AttributeValue() };      //! [0] slash damage (PVP arena state)
+    public int[] m_TabCittaData;                                       //! citta ids the hero owns
+    public float[] m_StatusParameter = new float[3];
+    public bool IsGetOff;
+    public int mBlood;
+    public int mLifeValue;
+    public ActorData mysave { get { return this; } }
+    public int mCurrentStarpartID = 1;
+    public ActorData soul { get { return this; } }
+    public int bigQuantity = 1;                                        //! deepest x row the actor may stand in (1..3)
+    public int consZ;
+    public ActorData _iBaseAttr { get { return this; } }
+    public bool hpMpModified;
+    #endregion
+
     #region EquipSet
     /// <summary>
     /// A set counts only when at least two worn pieces share a non-zero set_id. The affix comes

@@ -448,6 +448,27 @@ public abstract class ActorDummy : MonoBehaviour
     public bool IsIdle;
     [NonSerialized]
     public bool IsHit;
+    // Values only callers name; nothing else holds them.
+    public bool[] m_Flow = new bool[2];                     //! indexed by BattleFlow
+    public List<SkillInfo> m_SkillCommandPool = new List<SkillInfo>();
+    public List<SkillInfo> s_Battle_actionQueue { get { return m_SkillCommandPool; } }
+    public int m_ActionType;
+    public int m_ActiveType;                                //! 1: main
+    public int ActionId;
+    public bool notFire;
+    public bool notAi;
+    public bool isCanBuildNormal;
+    public bool isCanBuildRare;
+    public bool finish_show;
+    public bool _iHpMpModified;
+    public int mCallbackEffectID;                           //! effect played when a summon is removed
+    public class EndDirection { public Vector3 value; }
+    public EndDirection _iEndDirection = new EndDirection();
+    public class BrainTreeTable { public int iLockedState; public int iEnableHardControl; }
+    public class BrainTree { public BrainTreeTable tableObj = new BrainTreeTable(); }
+    public BrainTree brainTreeObj = new BrainTree();
+    public int dummyJob { get { return ࢴ; } }
+    public bool _canMove { get { return !ࠇ; } }
 
     /// <summary>
     /// Does nothing once the battle is finished. Skills whose effect type is 3 never pick pets as
@@ -584,7 +605,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected ActorData _ActorData { get { return aqi; } }
     protected ActorData ActorInfo { get { return aqi; } }
     protected GameObject HeadEffect { get { return msi; } }
-    protected Vector3 posWorld { get { return msj; } }
+    public Vector3 posWorld { get { return msj; } }
     protected AIExtraEffect effect2 { get { return ࣁ; } set { ࣁ = value; } }
     protected bool mbDizzy { get { return ࠇ; } set { ࠇ = value; } }
     protected HeadInfo mhpBar { get { return ࠎ; } set { ࠎ = value; } }

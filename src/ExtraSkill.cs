@@ -18,6 +18,7 @@ public class ExtraSkill
 	private ActorDummy m_pOwner;
 	private List<SkillEvent> events;
 	public SkillInfo extraSkillInfo;
+	public SkillInfo hitActorData { get { return extraSkillInfo; } }
 
 	public ExtraSkill(ActorDummy pOwner, int skillID, List<ActorDummy> targets)
 	{

@@ -40,6 +40,7 @@ public class MonsterDummy : ActorDummy
     public Monster mtf { get { return m_info; } }
     public Monster mConfig { get { return m_info; } }
     public Monster _iMonsterID { get { return m_info; } }
+    public bool m_KeyCharacter;                             //! the copy's main monster
 
     public bool isSpecialDrop
     {

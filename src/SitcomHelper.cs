@@ -279,7 +279,7 @@ public class SitcomHelper : SitcomSystem.Action
         // 清空临时数据
         HeroManager.GetInstance().bag.Clear();
         //上阵英雄id
-		string strFightHeroIDs = TableManager.GetInstance().GetData<ConstDefinition>((int)ConstDefineType.Xinshouzhankuangshangzhenyingxiong).value;
+		string strFightHeroIDs = TableManager.GetInstance().GetData<ConstDefinition>((int)ConstDefineType.Xinshouzhankuangshangzhenyingxiong).Value;
         
         int[] HeroIDs = GHelper.toIntArray(strFightHeroIDs); 
 		HeroManager.GetInstance().bag.AddRange(HeroIDs);

@@ -23,6 +23,7 @@ public class SkillInfo
 	public SkillBase config { get { return mSkillData; } }
 	public SkillBase SpellInfo { get { return mSkillData; } }
 	public SkillBase index { get { return mSkillData; } }
+	public SkillBase heroInfo { get { return mSkillData; } }
 	public TableBase mEffectData;
 	public TableBase exk { get { return mEffectData; } set { mEffectData = value; } }
 	public TableBase skillObj { get { return mEffectData; } }
@@ -39,6 +40,7 @@ public class SkillInfo
 	public int ࡠ { get { return mSkillLevel; } }
 	public int mSkbLevel { get { return mSkillLevel; } }
 	public int level { get { return mSkillLevel; } }
+	public int sHp { get { return mSkillLevel; } }
 	public List<int> mHitRanges = new List<int>();  //伤害目标判断的格子规则或技能命中率.
 	public List<int> mReqCittas = new List<int>();  //需要什么心法.
 	public List<int> ࢰ = new List<int>();  //每段打击的伤害百分比.
@@ -69,6 +71,7 @@ public class SkillInfo
 	public List<ActorDummy> AllTargets { get { return hitTargets; } }
 	public List<ActorDummy> mTargetList { get { return hitTargets; } }
 	public List<ActorDummy> enemyList { get { return hitTargets; } }
+	public List<ActorDummy> actors { get { return hitTargets; } }
 
 	//---------【技能效果用到的参数】---------
 

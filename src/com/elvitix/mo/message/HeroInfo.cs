@@ -88,7 +88,7 @@ namespace com.elvitix.mo.message
       public int prolev;
       public bool hasCpt;
       public int cpt;
-      public int talentLevel;
+      public string talentLevel { get { return SkillLevels; } }
 
       // HeroId
       private bool hasHeroId;

@@ -1,0 +1,5 @@
+public enum BattleFlow
+{
+	BeforeFight = 0,
+	AfterBrithTurn = 1,
+}
