@@ -15,12 +15,12 @@ public class ActivityNode
         _activity_objs = new List<ActivityObject>();
         _group = id;
 
-        _show_stime_range = new TimeRange[_group.show_stime.Length];
+        _show_stime_range = new TimeRange[_group.show_stime.Count];
         for (int i = 0;i < _show_stime_range.Length;i++)
         {
             _show_stime_range[i] = new TimeRange(_group.show_stime[i]);
         }
-        _show_etime_range = new TimeRange[_group.show_etime.Length];
+        _show_etime_range = new TimeRange[_group.show_etime.Count];
         for (int i = 0; i < _show_etime_range.Length; i++)
         {
             _show_etime_range[i] = new TimeRange(_group.show_etime[i]);

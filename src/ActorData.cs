@@ -797,7 +797,7 @@ public class ActorData : IData {
     public int starmap { get { return mnStarLevel; } }
     public int mStarMapLv { get { return mnStarLevel; } }
     public int currentStarId { get { return mnStarLevel; } }
-    public int starid { get { return mnStarLevel; } }
+    public int starid { get { return mnStarLevel; } set { mnStarLevel = value; } }
 
     public string mStrName {
         get {

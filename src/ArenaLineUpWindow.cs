@@ -131,8 +131,8 @@ public class ArenaLineUpWindow : WindowActor
         m_MyHerosGrid.OnItemClick = new UIEventListener.VoidDelegate(OnHeroItemClick);
         // Clicks stay off until the grid is filled and both roles are shown, so OnHeroItemClick
         // never runs on a half-built list.
-        m_MyHerosGrid.ClickListener.target.enabled = false;
-        List<ActorData> list = HeroManager.GetInstance().FindActors(null as Predicate<ActorData>);
+        ((MonoBehaviour)m_MyHerosGrid.ClickListener.Target).enabled = false;
+        List<ActorData> list = HeroManager.GetInstance().FindActors(null as Filter<ActorData>);
         m_MyHerosGrid.DisableAllGridItem();
         // The hero list is built only after the manager reports a nonzero heroCount. startForce,
         // read below, is also taken from the manager.
@@ -176,7 +176,7 @@ public class ArenaLineUpWindow : WindowActor
         {
             OnRoleEnterRoom(role);
         }
-        m_MyHerosGrid.ClickListener.target.enabled = true;
+        ((MonoBehaviour)m_MyHerosGrid.ClickListener.Target).enabled = true;
 
         // ok button
         m_BtnOk.OnClickHandler = new UIEventListener.VoidDelegate(BtnOk_Click);
@@ -227,7 +227,7 @@ public class ArenaLineUpWindow : WindowActor
         mInstance = null;
         // Undoes the arena strength bonus set in StartProcess for every actor that still has it,
         // so the values seen outside the arena are recomputed.
-        List<ActorData> find = HeroManager.GetInstance().FindActors(null as Predicate<ActorData>);
+        List<ActorData> find = HeroManager.GetInstance().FindActors(null as Filter<ActorData>);
         ActorData current;
         List<ActorData>.Enumerator ieActorData = find.GetEnumerator();
         while ((ieActorData.MoveNext()))

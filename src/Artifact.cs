@@ -31,7 +31,7 @@ public class Artifact
 	public int artiId { get { return artifactId; } }
 	public int instanceID { get { return artifactId; } }
 	public int artifactIndex { get { return artifactId; } }
-	public int artiType { get { return artifactBaseId; } }
+	public ArtifactBase artiType { get { return artifactBase; } }
 	public ArtifactLevelUp levelUpData { get { return levelUpTable; } }
 	public ArtifactLevelUp levelConfig { get { return levelUpTable; } }
 	public ArtifactLevelUp upgradeData { get { return upgradeTable; } }

@@ -872,7 +872,7 @@ public class BattleSceneManager : MonoBehaviour
 		} else if (GGameLogic.fightType == 4609) {
 			SkyPath.SkyNode node = SkyPath.GetInstance ().serverBossNode;
 			if (null != node) {
-				score_audio = AudioSystem.managerAudio.play((int)node.index.battleBGM, null, AudioSystem.SwitchType.Fade, null);
+				score_audio = AudioSystem.managerAudio.play((int)node.dataFB.menu_music, null, AudioSystem.SwitchType.Fade, null);
 			}
 		} else if (GGameLogic.fightType == 196612 && SociatyManager.ScociatyInfo != null) {
 			score_audio = AudioSystem.managerAudio.play((int)SociatyManager.ScociatyInfo.sociatyBossApplyData.apply_data.boss_info.index.battleBGM, null, AudioSystem.SwitchType.Fade, null);

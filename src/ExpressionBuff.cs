@@ -89,14 +89,14 @@ public class ExpressionBuff : Buff
                 // the base of attribute −iParamA; for example, 0.1 on a base of 200 adds 20.
                 if (tableBuff.iParamA > 0)
                 {
-                    m_Owner.moHeroInfo.AddAttribute((HeroAttType)tableBuff.iParamA, value - lastValue);
+                    m_Owner.moHeroInfo.AddAttribute((HeroAttType)tableBuff.iParamA, value - lastValue, 0);
                     lastValue = value;
                 }
                 else
                 {
                     HeroAttType attr = (HeroAttType)(-tableBuff.iParamA);
                     float baseValue = HeroToolkit.GetAttribute(m_Owner.moHeroInfo, attr, 1);
-                    m_Owner.moHeroInfo.AddAttribute(attr, (value - lastValue) * baseValue);
+                    m_Owner.moHeroInfo.AddAttribute(attr, (value - lastValue) * baseValue, 0);
                     lastValue = value;
                 }
 

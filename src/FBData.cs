@@ -130,6 +130,9 @@ using com.elvitix.mo.message;
     public MyInt mDungeonID { get { return curDungeonId; } }
     public MyInt atimeOrderCenter { get { return curDungeonId; } }
     public DungeonSchedule mDungeonFB { get { return curDungeon; } }
+    // The copy being fought or swept (its row: id, energy per fight), as the sweep and story code read it.
+    public DungeonSchedule mScheduleData { get { return curDungeon; } }
+    public DungeonSchedule currentScene { get { return curDungeon; } }
     public DungeonSchedule m_copy { get { return curDungeon; } }
     public int mEntryID { get { return selectChapterId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }

@@ -53,6 +53,9 @@ public struct FBStruct
     public int limitLV { get { return _limitLv; } }
     public int recLV { get { return _recLv; } }
     public int mapId { get { return _cfg != null ? _cfg.id : 0; } }
+    // The copy an activity jumps into (0 when none), and the target its fight is against.
+    public int mus { get { return mapId; } }
+    public int fieldId { get { return _cfg != null ? _cfg.targetId : 0; } }
     //体力消耗
     public int cost_hp { get { return _cfg != null ? _cfg.energy : 0; } }
     public int muy { get { return cost_hp; } }

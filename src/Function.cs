@@ -1,7 +1,8 @@
 /// <summary>
-/// Opened-function bits (PlayerManager.HasAnyFunc) that the battle window checks.
+/// Opened-function bits (PlayerManager.HasAnyFunc) that the battle and copy windows check.
 /// </summary>
 public enum Function : uint
 {
 	FUNC_AUTO_MIDGROUP = 32u,   // 自动战斗
+	HangUpModel_ProfessionMap = 524288u,   // the copy window's normal/profession map buttons
 }

@@ -1186,7 +1186,7 @@ public class GodsWarsWindow : WindowActor
                 enemyIsStronger = jobj.Value<bool>("isStronger");
             }
             //解析挑战结果数据
-            JObject jobjResult = JsonConvert.DeserializeObject(brInfo.result) as JObject;
+            JObject jobjResult = JsonConvert.DeserializeObject(brInfo.MyInfo) as JObject;
             if(null != jobjResult)
             {
                 myRankChange = jobjResult.Value<int>("rank_chg");

@@ -145,7 +145,7 @@ public class HaoTianWindow : WindowActor
 			m_CostOfExplore.text = cost.count.ToString();
 			m_CostIcon.gameObject.SetActive(true);
 			m_FreeMark.gameObject.SetActive(false);
-			GHelper.setSprite(m_CostIcon, TaskReward.GetIcon(cost,m_CostIcon.atlas));
+			GHelper.setSprite(m_CostIcon, TaskReward.GetIcon(cost,m_CostIcon.spriteName));
 		}
 
 

@@ -44,7 +44,7 @@ public class HeroTips : TipView.TipCondition
 		// Listening starts with every owned hero queued.
 		m_liCheckIDs.Clear();
 		// 用HashSet保证更新列表和装备icon唯一
-		HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().Heroes.Keys);
+		HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().allHeroes.Keys);
 		foreach(int id in curHeros) {
 			m_liCheckIDs.AddLast(id);
 		}
@@ -110,7 +110,7 @@ public class HeroTips : TipView.TipCondition
 		case HeroDataType.equip:
 			m_liCheckIDs.Clear();
 			// 用HashSet保证更新列表和装备icon唯一
-			HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().Heroes.Keys);
+			HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().allHeroes.Keys);
 			foreach(int id in curHeros) {
 				if (id == hero.Id) {
 					m_liCheckIDs.AddFirst (id);
@@ -146,7 +146,7 @@ public class HeroTips : TipView.TipCondition
 
 		m_liCheckIDs.Clear();
 		// 用HashSet保证更新列表和装备icon唯一
-		HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().Heroes.Keys);
+		HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().allHeroes.Keys);
 		foreach(int id in curHeros) {
 			m_liCheckIDs.AddLast(id);
 		}
@@ -164,7 +164,7 @@ public class HeroTips : TipView.TipCondition
 	{
 		m_liCheckIDs.Clear();
 		// 用HashSet保证更新列表和装备icon唯一
-		HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().Heroes.Keys);
+		HashSet<int> curHeros = new HashSet<int> (HeroManager.GetInstance().allHeroes.Keys);
 		foreach(int id in curHeros) {
 			m_liCheckIDs.AddLast(id);
 		}

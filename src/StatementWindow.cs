@@ -282,7 +282,7 @@ public class StatementWindow :Window
             // then leaves the battle. null is passed so the ruins redirect in onExitBattle is
             // skipped.
             DataManager.GetInstance().fbData_.fightzoneID = DataManager.GetInstance().fbData_.maxChaperId(1);
-            NotifyData.RequestWindow winData = DataManager.GetInstance().notifyData;
+            NotifyData winData = DataManager.GetInstance().notifyData;
             winData.addNotify(NotifyData.NotifyType.ShowWindow, "FightFBWindow", false);
             onExitBattle(null);
         }
@@ -414,7 +414,7 @@ public class StatementWindow :Window
         // callbacks pass null and queue their own window.
         if (null != go && GGameLogic.curStage == 196609)
         {
-            NotifyData.RequestWindow winData = DataManager.GetInstance().notifyData;
+            NotifyData winData = DataManager.GetInstance().notifyData;
             winData.addNotify(NotifyData.NotifyType.ShowWindow, "RuinsActivity", false);
         }
         
@@ -489,7 +489,7 @@ public class StatementWindow :Window
                     com.elvitix.mo.message.PlayerAttType.player_gang_contribution,
                     com.elvitix.mo.message.PlayerAttType.player_gang_feats});
             }
-            NotifyData.RequestWindow winData = DataManager.GetInstance().notifyData;
+            NotifyData winData = DataManager.GetInstance().notifyData;
             winData.addNotify(NotifyData.NotifyType.ShowWindow, "RuinsActivity", false);
             onExitBattle(null);
         }

@@ -64,7 +64,7 @@ public class TowerChartsWindow : WindowActor
 			pool.AddLast(ranker);			
 		}
 		if (page.current == 0) {
-			rank_px.Reposition();
+			rank_px.Reposition(true);
 		}
 		
 		// page.last is the highest page available, so pages keep being requested one second apart

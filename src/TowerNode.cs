@@ -51,8 +51,8 @@ public class TowerNode : AutoBindMono {
 					// Each lerp point is a per-axis value between start and end; z is left at
 					// zero.
 					Vector3 result = new Vector3(
-						MainToolkit.JugeValue(value_a:va[0].x,value_b:va[last].x,val:lerpPoints[i].x),
-						MainToolkit.JugeValue(value_a:va[0].y,value_b:va[last].y,val:lerpPoints[i].y)
+						MainToolkit.JugeValue(va[0].x,va[last].x,lerpPoints[i].x),
+						MainToolkit.JugeValue(va[0].y,va[last].y,lerpPoints[i].y)
 					);
 					va[i+1] = result;
 				}

@@ -113,7 +113,7 @@ public class TowerSummaryWindow : WindowActor
 		// Example: 450 s gives a step of 3 and a tick of 3/450*3 = 0.02 s.
 		m_iTimeCurOffset += showTime / 200;
         start_time = System.DateTime.Now;
-	    clock = AudioSystem.mgr.play(214, null, delay:AudioSystem.SwitchType.Fade);
+	    clock = AudioSystem.mgr.play(214, null, type:AudioSystem.SwitchType.Fade);
 		InvokeRepeating("ShowTowerTime",0,m_max_time / showTime * m_iTimeCurOffset);
 
 		while (!m_bShowLevelFinish)

@@ -295,6 +295,10 @@ namespace ElviTix.TableUtility
         public int mDescKey { get { return _descId; } }
         public string mDesc { get { return ItemDescription; } }
         public int MaxLevel { get { return LvB1; } }
+        public int maxLevel { get { return MaxLevel; } }
+        public int skill { get { return NormalSkill; } }
+        public int[] aura { get { return UniqueSkill; } }
+        public string modelPrefabPath { get { return Prefab; } }
         public int NormalSkill { get { return SkillAsset; } }
         public int artifSkillId { get { return SkillAsset; } }
         public int[] UniqueSkill { get { return SkillParam; } }

@@ -149,6 +149,9 @@ namespace ElviTix.TableUtility {
             }
         }
         
+        // The copy's time limit in seconds, as the battle window counts it down (0 when the cell is empty).
+        public float limitConst { get { float seconds; float.TryParse(TimeLimit, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds); return seconds; } }
+
         public int BossFightTime {
             get {
                 return this.bossFightTime;
@@ -610,6 +613,20 @@ namespace ElviTix.TableUtility {
         public string buffs { get { return this._buffs; } }
         public string ࡿ { get { return this._buffs; } }
         public int id { get { return DropID; } }
+        public int instanceId { get { return id; } }
+        public int mFloorId { get { return id; } }
+        // The fatigue a sweep of this copy adds: its energy cost.
+        public int mStable { get { return energy; } }
+        // The coin a sweep of this copy gives: the coin item among its fixed rewards.
+        public int mMoney {
+            get {
+                int coin = ElviTix.Manager.Currency.Currency2ItemId((int)ElviTix.Manager.CurrencyType.coin);
+                for (int i = 0; i < rewardIds.Length && i < rewardNumbers.Length; i++)
+                    if (rewardIds[i] == coin)
+                        return rewardNumbers[i];
+                return 0;
+            }
+        }
         public StageType GateType { get { return (StageType)this._type; } }
     }
 }

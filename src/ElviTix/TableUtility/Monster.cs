@@ -125,6 +125,8 @@ namespace ElviTix.TableUtility
 		// Columns and values under the names callers use.
 		private int _modelId;
 		public int modelId { get { return this._modelId; } }
+		// The monster's head picture: its model's head icon.
+		public string photo { get { HeroModel model = TableManager.GetInstance().GetData<HeroModel>(modelId); return model != null ? model.headIcon : string.Empty; } }
 		public int ModelName { get { return this._modelId; } }
 		public int ࠈ { get { return this._modelId; } }
 		public int heroid { get { return this._modelId; } }

@@ -187,6 +187,8 @@ namespace ElviTix.TableUtility {
 		public int Model { get { return this._Model; } }
 		private int _nameID;
 		public int nameID { get { return this._nameID; } }
+		// The scene the boss fight loads.
+		public string pxm { get { return BossScene; } }
 		private int _totalHurt;
 		public int totalHurt { get { return this._totalHurt; } }
 		private int _directHurt;

@@ -738,6 +738,8 @@ namespace com.elvitix.core.expression {
 
         // The value and text under the names callers use.
         public object currentValue { get { return Value; } }
+        // The value read as a number (a task demand's count, e.g. the stars asked for).
+        public double nValue { get { return System.Convert.ToDouble(Value, System.Globalization.CultureInfo.InvariantCulture); } }
         public string Text { get { return Output; } }
     }
 }

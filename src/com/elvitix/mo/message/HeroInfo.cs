@@ -88,6 +88,10 @@ namespace com.elvitix.mo.message
       public int prolev;
       public bool hasCpt;
       public int cpt;
+      public int fashionId;
+      public int blood;
+      public int lifeValue;
+      public int stareLv { get { return Star; } set { Star = value; } }
       public string talentLevel { get { return SkillLevels; } }
 
       // HeroId
