@@ -44,6 +44,9 @@ public class AudioSystem
         public StateType m_State = StateType.Idle;
 
         public StateType mState { get { return m_State; } }
+        // The sound itself and its id, under the names the hero window checks a playing sound by.
+        public Audio au { get { return this; } }
+        public int rootObj { get { return id; } }
         public StateType state { get { return m_State; } }
         // The sound's id and source under the names callers use.
         public int ID { get { return id; } }

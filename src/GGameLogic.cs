@@ -147,7 +147,7 @@ public static class GGameLogic
 	private static void onFadeWindowLoadFinish(Window window) {
 		SitcomMaskWindow fadewindow = window as SitcomMaskWindow;
 		fadewindow.ࡧ = true;
-		fadewindow.fade(true,0.5f);
+		fadewindow.fade(true,0.5f,null);
 	}
 
 	private static void onVedioFinish(UIMovie.State state) {

@@ -63,6 +63,10 @@ public class GRoot : MonoBehaviour {
 		public string BundlePreVersionName { get { return m_ResMinorVer; } }
 		public int CurBundleVersion { get { return m_ResVer; } }
 		public int CurVersion { get { return m_ResVer; } set { m_ResVer = value; } }
+		// The update window reads the version it downloads for under these names.
+		public string exePath { get { return m_ResMinorVer; } }
+		public string exeVer { get { return m_ResMinorVer; } }
+		public int resVer { get { return m_ResVer; } }
 	}
 
     static public GRoot avs = null;
@@ -141,6 +145,7 @@ public class GRoot : MonoBehaviour {
     public GameObject geffect { get { return _geffect; } }
     public Camera mainCamera { get { return m_ui_camera.camera; } }
     public Version m_Version { get { return _version; } }
+    public Version selectedServer { get { return _version; } }
 
     public static GRoot Instance { get { return avs; } }
     public static GRoot instance { get { return avs; } }

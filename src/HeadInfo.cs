@@ -90,6 +90,11 @@ public class HeadInfo : MonoBehaviour {
     public float mui { set { CurMBlood = value; } }
     public float ࠁ { set { MaxMBlood = value; } }
     public string ࡏ { set { PlayerName = value; } }
+    public float mHp { set { CurBlood = value; } }
+    public float mMp { set { CurMBlood = value; } }
+    public string mActorName { set { PlayerName = value; } }
+    // The bar's cap is given to initBlood; this keeps the actor's max hp as it was handed on.
+    public float mMaxHp;
 
     public void init(ActorDummy actor)
     {

@@ -17,6 +17,7 @@ public class ObjectList<T> : System.Collections.IEnumerable
     {
         get { return values.Count; }
     }
+    public int qpj { get { return count; } }
 
     public void Add(params T[] states)
     {

@@ -1926,4 +1926,5 @@ public abstract class PacketDistributed : IMessage<PacketDistributed>
     {
         return cmdid;
     }
+    public MessageID getMid() { return getMessageID(); }
 }

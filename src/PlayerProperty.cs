@@ -57,6 +57,7 @@ public struct PlayerProperty
             return mattNewValue - mOldValue;
         }
     }
+    public int ࠀ { get { return chgValue; } }
     public bool isUpChg
     {
         get

@@ -218,6 +218,10 @@ public class RealTimeGrid : MonoBehaviour
     /// </summary>
     private Filter<object> m_ContentFilter;
 
+    // How the grid's rows are bound to its content filter, as set by the window that owns it.
+    public enum AutoBinding { None, BelongToFilter }
+    public AutoBinding ࡢ { get; set; }
+
     /// <summary>
     /// 重排数据
     /// </summary>
@@ -3358,6 +3362,7 @@ public class RealTimeGrid : MonoBehaviour
         public GridItem item;
         public uint uid { get { return key; } }
         public uint sign { get { return key; } }
+        public bool wrap { get { return showing; } }
         public uint itemID { get { return key; } }
         public int listIndex { get { return cellIndex; } }
     }

@@ -468,7 +468,7 @@ public class RuinsData : IData
     public int copyLevel;
     public int copyID;
     public long curDamageHP;
-    public long instID;
+    public string instID;
     public string PlayerUID;
     public string mPlayerName;
     public string mRuinsType;

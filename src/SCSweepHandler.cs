@@ -44,18 +44,18 @@ public class SCSweepHandler : IPacketHandler
 				 }
 				else if (message.openInfo.type == 2) {
 					// 公会副本
-					if(DataManager.Instance.mRuinsDatas.ContainsKey(message.openInfo.cfgId))
+					if(DataManager.Instance.mRuinsDatas.ContainsKey(message.openInfo.copyID))
 					{
-						// Any existing entry for this cfgId is dropped so that a fresh RuinsData
+						// Any existing entry for this uid is dropped so that a fresh RuinsData
 						// takes its place.
-						DataManager.Instance.mRuinsDatas.Remove(message.openInfo.cfgId);
+						DataManager.Instance.mRuinsDatas.Remove(message.openInfo.copyID);
 					}
 					DataManager.Instance.mHasNewSociatyRunins = true;
-					DataManager.mLastRuinsId = message.openInfo.cfgId;
-					DataManager.mCurRuinsId = message.openInfo.cfgId;
+					DataManager.mLastRuinsId = message.openInfo.copyID;
+					DataManager.mCurRuinsId = message.openInfo.copyID;
 
 					RuinsData data = new RuinsData();
-					DataManager.Instance.mRuinsDatas [message.openInfo.cfgId] = data;
+					DataManager.Instance.mRuinsDatas [message.openInfo.copyID] = data;
 					data.mCfgId = message.openInfo.cfgId;
 					int sociatyId;
 					// The sociaty details are filled in only when the param parses as an integer;

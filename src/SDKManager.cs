@@ -588,6 +588,8 @@ public class SDKManager : MonoBehaviour
     public static SDKDefines.SDKUserInfo PlayerInfo { get { return PlayerUserInfo; } }
     public static SDKDefines.SDKUserInfo isNativeLoginPlatform { get { return PlayerUserInfo; } }
     public static Channel mnb { get { return CurrentChannel; } }
+    // An order's default pay way is the channel the game connects through.
+    public string curPlatform { get { return channel.ToString(); } }
     public static bool Initialized { get { return IsAvailable; } }
     public static bool HasIdentification { get { return HasAnyFlags(SDKDefines.SDKFlag.identify_ok); } }
     public void AddEventListener(CallbackToolkit.EventCallback callback, int mask)

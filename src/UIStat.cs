@@ -10,6 +10,9 @@ public class UIStat : IData
     }
 	// The server's clock in milliseconds, for the views that read it here.
 	public long currentTime { get { return DataManager.Instance.time; } }
+	// The window stack's record of open windows and their history.
+	public static System.Collections.Generic.Dictionary<string, WindowActor> OpenedWindows { get { return WindowActor.WindowStack.instance.OpenedWindows; } }
+	public static System.Collections.Generic.List<string> WindowHistory { get { return WindowActor.WindowStack.instance.History; } }
 
 	#region stat
 

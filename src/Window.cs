@@ -57,6 +57,9 @@ public class Window : MonoBehaviour
         get { return isStayInMemroyWhenClose; }
         set { isStayInMemroyWhenClose = value; }
     }
+    protected bool LazyLoad { get { return asyncLoad; } set { asyncLoad = value; } }
+    // Whether closing only hides the window (kept in memory) rather than destroying it.
+    public bool CloseShowHide { get { return winIsStayInMemroyWhenClose; } set { winIsStayInMemroyWhenClose = value; } }
 
     // Whether the window is drawn over a transparent background.
     protected bool drawTransparent;

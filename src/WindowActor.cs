@@ -109,6 +109,9 @@ public class WindowActor : Window
 				return new List<string>(_windows);
 			}
 		}
+		// The history itself and the windows known by name, for a return to the login scene to clear.
+		public List<string> History { get { return _windows; } }
+		public Dictionary<string, WindowActor> OpenedWindows { get { return _allWins; } }
 
 		#region NotifyObservers
 		public void AddObserver(IWindowObserver obs)

@@ -10,5 +10,9 @@ namespace Activity.DrawCard
         public static bool isDrawCardBox;
 
         public static bool isResetCardBox;
+
+        // The same flags under the names the draw-card window reads them.
+        public static bool isSurePopUp { get { return isDrawCardBox; } set { isDrawCardBox = value; } }
+        public static bool isResetSurePopUp { get { return isResetCardBox; } set { isResetCardBox = value; } }
     }
 }

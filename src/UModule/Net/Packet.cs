@@ -29,6 +29,9 @@ namespace UModule.Net
         public object mRoot { get { return Message; } }
         public PacketHeader header { get { return Header; } }
         public PacketHeader headInfo { get { return Header; } }
+        public PacketDistributed m_message { get { return Message as PacketDistributed; } }
+        public byte[] mBuffer { get { return MessageBytes; } }
+        public byte[] Auther { get { return Data; } }
 
         public Packet()
         {

@@ -197,6 +197,7 @@ namespace com.elvitix.mo.message {
     public int copyId { get { return CopyID; } set { CopyID = value; } }
     public int niFbId { get { return CopyID; } set { CopyID = value; } }
     public int nri { get { return CopyID; } set { CopyID = value; } }
+    public int ullCopyId { get { return CopyID; } set { CopyID = value; } }
     public int CopyID {
       get { return copyID_; }
       set { SetCopyID(value); }
@@ -235,6 +236,9 @@ namespace com.elvitix.mo.message {
     public int preStarNum { get { return State; } set { State = value; } }
     public int copyStar { get { return State; } set { State = value; } }
     public int battleState { get { return State; } set { State = value; } }
+    public int copyActivated { get { return State; } set { State = value; } }
+    // The item a win uses up and its count ([0] item, [1] count); not sent on the wire.
+    public int[] LockItemList = new int[2];
     public int State {
       get { return state_; }
       set { SetState(value); }
@@ -1076,10 +1080,14 @@ namespace com.elvitix.mo.message {
     public bool HasUid {
       get { return _hasUid; }
     }
-    // The instance id as the number the ruins data keys by.
-    public long inst { get { long id; long.TryParse(Uid, out id); return id; } }
+    // The instance id, which the ruins data keys by.
+    public string inst { get { return Uid; } }
     public int cfgId { get { int id; int.TryParse(Uid, out id); return id; } }
     public string copyID { get { return Uid; } set { Uid = value; } }
+    public string cEntityUnionID { get { return Uid; } set { Uid = value; } }
+    public long beginTime { get { return StartTime; } set { StartTime = value; } }
+    // The time left of a running attempt, sent as its string param.
+    public string time { get { return Param; } set { Param = value; } }
     public string Uid {
       get { return uid_; }
       set { SetUid(value); }
@@ -1135,6 +1143,7 @@ namespace com.elvitix.mo.message {
       get { return _hasState; }
     }
     public int UnLockCopyID { get { return State; } set { State = value; } }
+    public int state { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }

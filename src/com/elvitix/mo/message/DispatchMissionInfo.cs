@@ -143,6 +143,7 @@ namespace com.elvitix.mo.message
         get{ return hasHeroNum; }
       }
       public int num { get { return HeroNum; } set { HeroNum = value; } }
+      public int maxHeroNum { get { return HeroNum; } set { HeroNum = value; } }
       public int HeroNum {
         get {
            return heroNum_;

@@ -409,6 +409,8 @@ namespace com.elvitix.mo.message {
       get { return _hasMyhp; }
     }
     public long attackGangHP { get { return Myhp; } set { Myhp = value; } }
+    // Not on the wire: the reply to a start-fight request puts the battle in its fight status.
+    public GangBattleStatus status = GangBattleStatus.fight;
     public long Myhp {
       get { return myhp_; }
       set { SetMyhp(value); }

@@ -86,6 +86,7 @@ namespace com.elvitix.mo.message {
 		}
 
 		public long startTime { get { return Time; } set { Time = value; } }
+		public long time { get { return Time; } set { Time = value; } }
 		public long Time {
 			get {
 				return time_;

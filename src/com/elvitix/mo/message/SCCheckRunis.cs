@@ -27,6 +27,7 @@ retCode_ = value;
 public bool hasRandCopy {
 get {return hasRandCopy_;}
 }
+public RandCopyInfo cItemUnion { get { return RandCopy; } }
 public RandCopyInfo RandCopy {
 get { return  randCopy_; }
 set { SetRandCopy(value); }

@@ -652,6 +652,8 @@ namespace com.elvitix.mo.message
         player_vip                               = 1007 ,
         player_feature = player_menu,
         player_menu                              = 1008 ,
+        player_copyPoint = player_copyProgress,
+        player_battle_on_fb_id = player_copyProgress,
         player_copyProgress                      = 1009 ,
         player_ach                               = 1010 ,
         /// <summary>
@@ -661,6 +663,7 @@ namespace com.elvitix.mo.message
         player_heads                             = 1011 , // 头像，头像框信息,[1-3] 头像，[4-6]头像框
         player_guideStep                         = 1012 ,
         player_exp_dynamic                       = 1013 ,
+        player_roal = player_id,
         player_id                                = 1014 ,
 		/// <summary>
 		/// This line is indented with tabs, unlike its neighbours. The value is unaffected.

@@ -1195,6 +1195,7 @@ namespace com.elvitix.mo.message {
       get { return hasTotalHurt; }
     }
     public int playerHor { get { return TotalHurt; } set { TotalHurt = value; } }
+    public int ouu { get { return TotalHurt; } set { TotalHurt = value; } }
     public int TotalHurt {
       get { return totalHurt_; }
       set { SetTotalHurt(value); }
@@ -1241,6 +1242,7 @@ namespace com.elvitix.mo.message {
     private int playerMax_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
     public int playerMax { get { return playerMax_; } set { hasPlayerMax_ = true; playerMax_ = value; } }
+    public int ouv { get { return playerMax; } set { playerMax = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
