@@ -757,6 +757,8 @@ public class TaskTypeFilter : Filter<BaseTask>
 
     private bool mNot;
 
+    public TaskTypeFilter() { }
+
     public TaskTypeFilter(string name) : base(name) { }
 
     public TaskTypeFilter(string name, int type) : base(name)

@@ -570,8 +570,8 @@ public class Formatter
                     }
             }
         }
-        // Reads resId[0], so for type 1 items the array must have at least one element.
-        if (itembase.type == 1 && itembase.resId[0]>0)
+        // An equipment (type 1) that belongs to a suit gets the suit highlight.
+        if (itembase.type == 1 && itembase._mSuitType[0]>0)
         {
             return "suithightlight";
         }

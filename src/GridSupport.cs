@@ -669,7 +669,7 @@ public class GridSupport : UIWidgetContainer {
 				// and plays. Otherwise the selector snaps to the item's position.
 				if (selector.transform.position != item.transform.position) {
 					if (selectorTween != null) {
-						TweenCtrl.Tweener it = selectorTween.GetCurve(TweenCtrl.TweenType.position);
+						TweenCtrl.Tweener it = selectorTween.GetCurve(TweenCtrl.TweenType.position, null);
 						if (it == null) {
 							selector.transform.position = item.transform.position;
 						}

@@ -284,6 +284,17 @@ public class MsgCenter
 		none = 0,		// 无
 		dialog,
 		notification,
+		// Message ids of the copy-unlock prompts shown after a settlement.
+		MST_MONSTERFB,
+		MST_MONSTERFB_OPEN,
+		MST_RUINSFB,
+		MST_RuinsFBFight_Open,
+	}
+
+	// Message ids of the common prompts.
+	public enum MessageCommon
+	{
+		RECIVED_CHARGE,
 	}
 
 	public enum BtnID

@@ -131,6 +131,10 @@ public class SettlementData : IData
         public int playerExp { get { return Exp; } set { Exp = value; } }
         public int gold { get { return Coin; } set { Coin = value; } }
         public int m_StrMoney { get { return Coin; } }
+        public int m_StrEquip { get { return dropCount; } }
+        public bool forcedResult { get { return finish; } }
+        // The run's total that the payoff request reports beside the star result.
+        public int mqe;
         public bool m_IsWin { get { return finish; } set { finish = value; } }
         // Whether the settlement screen still owes the monster-copy and ruins-copy notices, and
         // whether a replay was asked for.

@@ -56,6 +56,7 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
         {
             get { return varname; }
         }
+        protected string m_id { get { return varname; } }
 
         public virtual bool SetData(System.Object value)
         {

@@ -209,7 +209,7 @@ public class TreasureDisplay : AutoBindMono
         _treasureAnim = _treasureInstance.GetComponent<Animator>();
 
         _appear.PlayForward();
-        TweenCtrl.Tweener tweener = _appear.GetCurve(TweenCtrl.TweenType.position);
+        TweenCtrl.Tweener tweener = _appear.GetCurve(TweenCtrl.TweenType.position, null);
 
         // The appear tween starts at the show point, converted into the tween target's parent
         // space so the chest grows out of where it was shown.
@@ -301,7 +301,7 @@ public class TreasureDisplay : AutoBindMono
 
         if (_zhijian2)
         {
-            _zhijian2.ResetTargetStat();
+            _zhijian2.ResetTargetStat(null, TweenCtrl.PlayMode.forward);
         }
 
         gameObject.SetActive(false);

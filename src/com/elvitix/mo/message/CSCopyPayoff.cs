@@ -98,6 +98,7 @@ namespace com.elvitix.mo.message {
     public bool HasSdamageinfo {
       get { return hasSdamageinfo; }
     }
+    public int ࢁ { get { return Sdamageinfo; } set { SetLyljlv(value); } }
     public int Sdamageinfo {
       get { return sdamageinfo_; }
       set { SetLyljlv(value); }
@@ -109,6 +110,7 @@ namespace com.elvitix.mo.message {
     public bool HasSdamagerxceivedinfo {
       get { return hasSdamagerxceivedinfo; }
     }
+    public int ࠕ { get { return Sdamagerxceivedinfo; } set { SetActivityLV(value); } }
     public int Sdamagerxceivedinfo {
       get { return sdamagerxceivedinfo_; }
       set { SetActivityLV(value); }

@@ -375,6 +375,7 @@ namespace com.elvitix.mo.message {
       get { return _hasMonsterAi; }
     }
     public int AIID { get { return MonsterAi; } set { MonsterAi = value; } }
+    public int ࢤ { get { return MonsterAi; } set { MonsterAi = value; } }
     public int MonsterAi {
       get { return monsterAi_; }
       set { SetMonsterAI(value); }
