@@ -19,6 +19,7 @@ public static class GGameLogic
 		Loading,
 		Main,
 		Battle,
+		LadderGameOngoing,
 	}
 
 	public static GameState state;

@@ -375,7 +375,7 @@ public class SCEquipIncQuaHandler : IPacketHandler
             HeroDetailWindow heroDetail = WindowManager.Instance.findWindow("HeroDetailWindow") as HeroDetailWindow;
             // The hero detail is refreshed only when it shows the hero whose UID came in the
             // reply. Otherwise the cached item's force is reset.
-            if ((heroDetail != null)&&(heroDetail.m_HeroInfo.nUID == msg.Info.UID))
+            if ((heroDetail != null)&&(heroDetail.m_HeroInfo.nUID == msg.Info.HeroID))
             {
                 heroDetail.UpdateHeroInfo();
             }

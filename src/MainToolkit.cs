@@ -1594,7 +1594,7 @@ public partial class MainToolkit
         {
             if (equipList[i])
             {
-                pftEquipStr[i] = equipList[i].mItemData.iLevel;
+                pftEquipStr[i] = equipList[i].mItemData.iLevel.ToString();
             }
             else
             {

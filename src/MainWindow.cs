@@ -545,7 +545,7 @@ public class MainWindow : WindowActor
     {
         jumpCmd.JumpToWindow( "ChatWindow", JumpType.popup, null, go );
         ChatWindow window = WindowManager.Instance.findWindow( "ChatWindow" ) as ChatWindow;
-        window.switchChat( ChatData.ChatType.Mail );
+        window.switchChat( ChatData.ChatType.Mail, null );
     }
 
     private void UI_MainPanel_Arena_Click( GameObject obj )

@@ -82,8 +82,8 @@ public class NGUIRichText : MonoBehaviour
 
         NGUIText.encoding = false;
         NGUIText.fontSize = scope.fontSize;
-        NGUIText.spacingX = scope.spacingX;
-        NGUIText.spacingY = scope.spacingY;
+        NGUIText.spacingX = (int)scope.spacingX;
+        NGUIText.spacingY = (int)scope.spacingY;
         string text = !string.IsNullOrEmpty(scope.font) ? scope.font : null;
         bool flag = false;
         if (_usedFontNames != text && m_Fonts.Length > 0)

@@ -466,10 +466,10 @@ public class RuinsData : IData
     public int step;
     public int level;
     public int copyLevel;
-    public int copyID;
+    public string copyID;
     public long curDamageHP;
     public string instID;
-    public string PlayerUID;
+    public int PlayerUID;
     public string mPlayerName;
     public string mRuinsType;
     public DungeonGroup dungeonGroupConfig;

@@ -70,7 +70,7 @@ public class SCBuySpecialRetHandler : IPacketHandler
                 goodsList.Add(goods);
 
                 // Asks for a resync of only this item's attributes, scoped to the hero shop type.
-                GoodsManager.Instance.SyncNormalShopAttribute(goodsList, new int[] { (int)GoodsProperty.TYPE.HERO_SHOP });
+                GoodsManager.Instance.SyncNormalShopAttribute(goodsList, new int[] { (int)GoodsProperty.TYPE.HERO_SHOP }, null);
             }
         }
         else

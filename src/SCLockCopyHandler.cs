@@ -46,7 +46,7 @@ public class SCLockCopyHandler : IPacketHandler
                     data_.mCurStageStartTime = packet.start_time;
 
                     // Spawn starts the next wave once the server clock time has been applied.
-                    BattleSceneManager.GetInstance().battleState = BattleState.Spawn;
+                    BattleSceneManager.GetInstance()._battle_state_prop = BattleState.Spawn;
                     LogManager.GetInstance().LogMessage("昆仑界本次战斗开始的时间【2】:" + JDateTime.MillisecondsToLocalTime(data_.mCurStageStartTime) + ";战斗超时时间:" + data_.mCurStageDuration + ";客户端当前的时间" + MoDateUtil.JudgementTime);
                 }
             }

@@ -44,7 +44,7 @@ public class SCUpdateStarMapHandler : IPacketHandler
                 StarMapManager.Singleton.mEffectCtrl.PlayLevelUpProcess(curLevel, list, message.attSync);
                 StarMapManager.Instance.mCurLevel = curLevel;
                 TaskDataProvider.Instance.UpdateDatas(message.taskDatas);
-                TaskDataProvider.Instance.NotifyStarMapUpgrade(StarMapManager.Instance);
+                TaskDataProvider.Instance.NotifyStarMapUpgrade(StarMapManager.mInstance);
             }
             else
             {

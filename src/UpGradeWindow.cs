@@ -184,6 +184,7 @@ public class UpGradeWindow : WindowActor
 
     // The window's state under the names callers use.
     public static ActionType Action { get { return mCurUpgradeType; } set { mCurUpgradeType = value; } }
+    public static new ActionType m_Current { get { return mCurUpgradeType; } set { mCurUpgradeType = value; } }
     public static ActionType actionType { get { return mCurUpgradeType; } set { mCurUpgradeType = value; } }
     public static ActionType gm_jtype { get { return mCurUpgradeType; } set { mCurUpgradeType = value; } }
     public static string ParentWindowName { get { return mLastWindowName; } set { mLastWindowName = value; } }

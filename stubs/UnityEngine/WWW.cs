@@ -78,7 +78,9 @@ namespace UnityEngine
     public static partial class Handheld
     {
         public static bool PlayFullScreenMovie(string path) { return false; }
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return false; }
     }
+    public enum FullScreenMovieControlMode { Full = 0, Minimal = 1, CancelOnInput = 2, Hidden = 3 }
     public enum TouchScreenKeyboardType { Default = 0 }
     public partial class TouchScreenKeyboard
     {
@@ -89,6 +91,7 @@ namespace UnityEngine
         public bool wasCanceled { get { return false; } }
         public bool active { get; set; }
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return new TouchScreenKeyboard { text = text }; }
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder) { return Open(text, keyboardType); }
     }
     /// <summary>No Android runtime: a Java class never loads.</summary>
     public partial class AndroidJavaClass : IDisposable

@@ -17,6 +17,9 @@ namespace com.elvitix.mo.message
 		public void AddTypes(int a) {
 		  types_.Add(a);
 		}
+		public void AddTypes(uint a) {
+		  AddTypes((int)a);
+		}
 		
 		 public int TypesCount {
 	      get { return types_.Count; }
