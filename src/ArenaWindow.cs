@@ -356,40 +356,40 @@ public class ArenaWindow : WindowActor {
                 }
                 
                 if (m_BtnArenaShop) {
-                        m_BtnArenaShop.OnPress = this.BtnArenaShop_Click;
+                        m_BtnArenaShop.onClick = this.BtnArenaShop_Click;
                 }
                 
                 if (m_BtnChangeUsa) {
-                        m_BtnChangeUsa.OnPress = this.BtnChangeUsa_Click;
+                        m_BtnChangeUsa.onClick = this.BtnChangeUsa_Click;
                 }
 
                 if (m_BtnRaceFight) {
-                        m_BtnRaceFight.OnPress = this.BtnFight_Click;
+                        m_BtnRaceFight.onClick = this.BtnFight_Click;
                 }
                 
                 if (m_BtnCancel) {
-                        m_BtnCancel.OnPress = this.BtnCancel_Click;
+                        m_BtnCancel.onClick = this.BtnCancel_Click;
                 }
                 
                 if(m_BtnPageRewardGet) {
-                        m_BtnPageRewardGet.OnPress = this.BtnPageRewardGet_Click;
+                        m_BtnPageRewardGet.onClick = this.BtnPageRewardGet_Click;
                 }
                 
                 if (m_BtnArenaReset) {
-                        m_BtnArenaReset.OnPress = this.BtnArenaReset_Click;
+                        m_BtnArenaReset.onClick = this.BtnArenaReset_Click;
                 }
 
                 if (m_BtnNormalFight) {
-                        m_BtnNormalFight.OnPress = this.BtnNormalFight_Click;
+                        m_BtnNormalFight.onClick = this.BtnNormalFight_Click;
                 }
                 
                 if (m_BtnRankList) {
-                        m_BtnRankList.OnPress = this.BtnRankList_Click;
+                        m_BtnRankList.onClick = this.BtnRankList_Click;
                 }
                 
                 if (m_BtnPlayoff)
                 {
-                        m_BtnPlayoff.OnPress = this.BtnPlayoff_Click;
+                        m_BtnPlayoff.onClick = this.BtnPlayoff_Click;
                 }
 
                 if (m_BtnTeach)
@@ -400,7 +400,7 @@ public class ArenaWindow : WindowActor {
                 }
                 if(mBtnStrong)
                 {
-                        mBtnStrong.OnPress = BtnStrong_Click;
+                        mBtnStrong.onClick = BtnStrong_Click;
                 }
 
         }
@@ -668,11 +668,11 @@ public class ArenaWindow : WindowActor {
         }
         
         void onPlayerFightChanged(int id,object value) {
-                if (id == (int)zentevex.DataID.player_fight) {
+                if (id == (int)PlayerAttType.player_fight_max) {
                         m_TxtMyForce.text = PlayerManager.GetInstance().mFighting.ToString();
-                }else if(id == (int)zentevex.DataID.player_arenaDan) {
+                }else if(id == (int)PlayerAttType.player_arena_dan) {
                         mCurVipBase = GetVipBase;
-                }else if(id == (int)zentevex.DataID.player_arenaDaily_stage) {      //专精状态
+                }else if(id == (int)PlayerAttType.player_arena_stronger_state) {      //专精状态
                         // Shows the specialist points notice only when the state was and still is
                         // trigger_init, i.e. after a specialist battle, not on a toggle.
                         if(mStongerState == ArenaStrongerState.trigger_init && PlayerManager.GetInstance().mArenaDailyStageNo == (int)ArenaStrongerState.trigger_init)
@@ -680,7 +680,7 @@ public class ArenaWindow : WindowActor {
                                 MsgCenter.ShowMessage(337,"strongPoint=" + PlayerManager.GetInstance().mStrongPoints);
                         }
                         mStongerState = (ArenaStrongerState)PlayerManager.GetInstance().mArenaDailyStageNo;
-                }else if(id == (int)zentevex.DataID.player_Win && PlayerManager.GetInstance().mIsInitialize == false){
+                }else if(id == (int)PlayerAttType.player_arena_winningNum && PlayerManager.GetInstance().mIsInitialize == false){
                         GetRewardRecordInfo();
                 }
         }
@@ -847,7 +847,7 @@ public class ArenaWindow : WindowActor {
                 SendArenaOpCommand(1);
         }
         void BtnArenaShop_Click(GameObject button) {
-                GameStore.OpenStore( (int)StoreTabType.ScoreExchange, JumpType.forward, 0);
+                GameStore.OpenStore( (int)StoreType.arena1_store, JumpType.forward, 0);
         }
 
         void BtnFight_Click(GameObject obj) {
