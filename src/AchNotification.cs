@@ -71,7 +71,7 @@ public class AchNotification : SyncAssetsMono
     }
 
     void Submit() {
-        MsgCenter.Submit(MessageID.CSReceiveTask, m_TaskID);
+        TaskManager.Instance.GetTaskReward(null, TaskManager.Instance.FindTaskByID(m_TaskID));
 
         List<TaskReward> tx = TaskManager.Instance.AchievementGood;
         // Iterates backwards so RemoveAt keeps the remaining indices valid, and it empties the

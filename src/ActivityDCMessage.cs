@@ -18,8 +18,8 @@ public class ActivityDCMessage : MonoBehaviour {
 	DrawCardType m_type;
 
 	void Start(){
-		sureButton.OnClick = OnSureButtonClick;
-		closeButton.OnClick = OnCloseButtonClick;
+		sureButton.onClick = OnSureButtonClick;
+		closeButton.onClick = OnCloseButtonClick;
 	}
 
 	/// <summary>

@@ -70,6 +70,23 @@ public class ActivityManager
 
 	public ActivityObject CurActivity { get { return ActivityChosen; } }
 
+	public ActivityObject data { get { return ActivityChosen; } }
+
+	// The tower's activity, and the chosen activity by its id.
+	public int towerId { get { return 9; } }
+
+	public int currentAID
+	{
+		get { return ActivityChosen != null ? ActivityChosen.ID : 0; }
+		set { ActivityChosen = FindActivity(value); }
+	}
+
+	// The highest activity id the main window has shown; cleared when it becomes active again.
+	public int? m_nMaxActivityId;
+
+	// The counters of the PVE69 boss fight, while one is running.
+	public PVE69Data PVE69Data;
+
 	public ActivityObject mCurActivity { get { return ActivityChosen; } }
 
 	public ActivityObject CurrentActivity

@@ -230,6 +230,11 @@ public class ActivityObject
 
 	public ActivityType ࡇ => type;
 
+	public int templateId => ID;
+
+	// An fb activity lets the player choose among its challenges before the fight.
+	public bool mvo => IsFb;
+
 	public string mvb => Name;
 
 	public ActivityNode mva => node;

@@ -452,11 +452,11 @@ public class ActivityOptionsMsg : WindowActor
                 model.SetActive(true);
                 break;
             }
-            Object asset = GetAsset(modelNames[selectIndex]);
+            Object asset = GetAsset(modelNames[selectIndex], true);
             if (!asset)
             {
                 yield return null;
-                asset = GetAsset(modelNames[selectIndex]);
+                asset = GetAsset(modelNames[selectIndex], true);
             }
             if (!asset)
             {

@@ -211,7 +211,7 @@ public class ActivityWindow : WindowActor
 
         shortInfo.m_group = data as OperateActivityGroup;
 
-        if (index == m_rectGrid.selectItem)
+        if (index == m_rectGrid.curSelectedIndex)
             OnActGroupSelected(index);
     }
 
@@ -378,7 +378,7 @@ public class ActivityWindow : WindowActor
             else
             {
                 m_rectGrid.RemoveActiveItem(i, false);
-                if ( m_rectGrid.selectItem == i )
+                if ( m_rectGrid.curSelectedIndex == i )
                     m_rectGrid.SelectLater(0);
             }
         }

@@ -425,7 +425,7 @@ public class AnswerActivityWindow : WindowActor
         if( task != null )
         {
             task.UpdateState();
-            TipView.TipManager.SetTip(string.Format("OActivity.Complish.{0}.{1}", task.Type, task.ID), task.State == TaskState.doing);
+            TipView.TipManager.SetTip(string.Format("OActivity.Complish.{0}.{1}", task.type, task.ID), task.State == TaskState.doing);
         }
     }
 

@@ -332,6 +332,39 @@ public class BaseTask
 	public ItemPathWindow.LeadPathExecutor PathExecutor { get { return LeadPath; } }
 	public List<string> beginTaskIds { get { return Properties; } }
 	public List<string> requiredDataIds { get { return ComplishProperties; } }
+	// The conditions that open the task and that complete it while it is being done.
+	public EpsTree open { get { return Stat; } }
+	public EpsTree doing { get { return Check; } }
+	// A task is limited in time when its open condition reads the clock.
+	public bool LimitInTime { get { return m_properties != null && m_properties.Exists(p => p == "now" || p.StartsWith("now_")); } }
+	// The task's group, as the node over its tasks.
+	public GroupNode Parent { get { return new GroupNode(Group); } }
+
+	/// <summary>
+	/// The tasks of one group: how many of them have a reward that can be claimed.
+	/// </summary>
+	public class GroupNode
+	{
+		private TaskGroup m_group;
+
+		public GroupNode(TaskGroup group)
+		{
+			m_group = group;
+		}
+
+		public int mClaimableNodeNumber
+		{
+			get
+			{
+				List<BaseTask> claimable;
+				if (!TaskManager.Instance.tasksQueue.TryGetValue(TaskState.complish, out claimable))
+				{
+					return 0;
+				}
+				return claimable.FindAll(t => t.Group == m_group).Count;
+			}
+		}
+	}
 
 	/// <summary>
 	/// A task whose expressions loaded can begin; it triggers while its stat expression holds and

@@ -42,6 +42,7 @@ public class CurrencyCounter : MonoBehaviour
     FlowChildrenTrans m_FlowCT;
     CurrencyType[] m_Currencys;
     ButtonAgent[] m_CurrencyViews;
+    public ButtonAgent[] currencyItems { get { return m_CurrencyViews; } }
     bool m_DataChanged = false;
     string m_CurrencySprite = string.Empty;
     //------------

@@ -855,7 +855,7 @@ public class DrawWindow2 : WindowActor
                 BagData.Item item = card.m_BagItem;
                 string text;
                 
-                BagData.EquipAttribute attribute = item.m_Attribute;
+                BagData.EquipAttribute attribute = item.m_EquipData;
                 AffixModel head = attribute.m_AffModel_head;
                 text = string.Empty;
                 text += string.Format("{0}:{1}\n", Strings.LookUpDictionary(head.m_AffixDisName), Formatter.FormatAttValueWithColor(item.m_Attribute.m_AffixValues[head.m_AffixDisName].m_value, item.m_Attribute.m_AffixValues[head.m_AffixDisName].m_enhLv, 1f));

@@ -235,7 +235,7 @@ public class FestivalActiveWindow : WindowActor
         }
 
         ConstDefinition consumeTable = (TableManager.GetInstance().GetDataByKey(typeof(ConstDefinition), 382) as ConstDefinition);
-        int[] consumeIds = GHelper.toIntArray(consumeTable.value);
+        int[] consumeIds = GHelper.toIntArray(consumeTable.stringValue);
         for (int i = 0; i < consumeIds.Length; i++)
         {
             JsonRward type = TableManager.GetInstance().GetData<JsonRward>(consumeIds[i]);

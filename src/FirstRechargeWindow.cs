@@ -194,7 +194,7 @@ public class FirstRechargeWindow : WindowActor
     
     PanelLayer pl = new PanelLayer( drawCard.transform );
     // One level above this window's panel, so the card draws on top of it.
-    pl.SetPanelDepth( this._panelRecord.level + 1 );
+    pl.SetPanelDepth( this.mPanelDepth + 1 );
 
     m_CardDisplay.Display( actor );
     // Waits until the card object is destroyed, which marks the end of the display, before moving

@@ -40,6 +40,8 @@ public class FoundationActivity : TOperateActivity
     }
 
     public int levelLv { get { return needLev; } }
+    // The VIP level the fund asks for; the fund's entry carries none, so none is asked.
+    public int vipLv;
 
     public int funcId
     {

@@ -65,10 +65,10 @@ public class NationalDayTaskItem : GridItem {
                 m_RewardBlocks[k].m_ClickListener = Reward_Click;
 
                 string[] protoIcon= TaskReward.GetIconAndBox(rewards[k]);
-                m_RewardBlocks[k].m_Icon = protoIcon[0];
+                m_RewardBlocks[k].Icon = protoIcon[0];
                 m_RewardBlocks[k].m_Frame = protoIcon[1];
                 // A count of zero or less shows no "x" label.
-                m_RewardBlocks[k].m_Label = (rewards[k].count <= 0) ? string.Empty : ("x" + rewards[k].count);
+                m_RewardBlocks[k].Title = (rewards[k].count <= 0) ? string.Empty : ("x" + rewards[k].count);
 
                 var fragBtn = ComponentToolkit.FindChildByName(m_RewardBlocks[k].gameObject, "frag");
                 if (fragBtn)
@@ -89,7 +89,7 @@ public class NationalDayTaskItem : GridItem {
 	public void UpdateState()
 	{
 		string fmt = Strings.LookUpDictionary(240042);
-		m_JumpBtn.m_Label = Strings.DefaultComplateStr(fmt,new object[] { "AcState",(m_Data!=null)?(int)(m_Data.state):0});
+		m_JumpBtn.Title = Strings.DefaultComplateStr(fmt,new object[] { "AcState",(m_Data!=null)?(int)(m_Data.state):0});
 		// The button is disabled while the task is claimable. Clicks reach ActDo_Click only
 		// through m_ClickListener.
 		m_JumpBtn.IsDisable=m_Data!=null && m_Data.state == TaskState.complish;

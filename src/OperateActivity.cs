@@ -82,7 +82,7 @@ public class ActivityObjVisitor : TaskDataProvider.TaskData
         {
             case DT.id: return act.config.actID;
             case DT.diff: return act.difficulty;
-            case DT.FBSize: return act.config.param.maxTimes;
+            case DT.FBSize: return act.MaxCount;
             default: return 0;
         }
     }

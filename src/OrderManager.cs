@@ -346,7 +346,7 @@ public class OrderManager
             tag = msg.tag;
             notifyIcon = msg.notifyIcon;
             description = msg.description;
-            attachment = msg.attachment;
+            int.TryParse(msg.attachment, out _attachment);
         }
 
         /// <summary>
@@ -777,7 +777,7 @@ public class OrderManager
     {
         if (msg.errCode == 0)
         {
-            string targetChannel = SDKManager.channel;
+            string targetChannel = SDKManager.CurrentChannel.ToString();
             int filter = 1 << (int)GRoot.avs.m_UseCurrency;
             for (int i = 0; i < msg.productsCount; i++)
             {

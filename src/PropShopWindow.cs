@@ -125,7 +125,7 @@ public class PropShopWindow : ShopWindow
         {
             m_CurrencyCounter.SetShopId(GoodsManager.Instance.m_iShopId);
         }
-        itv.OnItemSelected = OnGoodsSelected;
+        itv.SelectListener = OnGoodsSelected;
 
         if (null != curTargetItem)
         {

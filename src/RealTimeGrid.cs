@@ -2267,7 +2267,7 @@ public class RealTimeGrid : MonoBehaviour
     /// <summary>
     /// 重新排列格子
     /// </summary>
-    private void Reposition()
+    public void Reposition()
     {
         // Reposition resets the scroll, moves every shown cell into the cache, optionally
         // re-filters, pads with filler to maxCount, sorts, and restarts the incremental pass.

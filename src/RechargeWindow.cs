@@ -71,12 +71,12 @@ public class ProductItem : GridItem
             if (PlayerManager.GetInstance().month_card_times > 0)//月卡角标
             {
                 string resultStr = product.month_card + "\n" + product.content;
-                desc.text = ElviTix.Localization.Strings.DefaultComplateStr(resultStr);
+                desc.text = Strings.DefaultComplateStr(resultStr);
             }
             else
             {
                 string str = product.content;
-                desc.text = ElviTix.Localization.Strings.DefaultComplateStr(str);
+                desc.text = Strings.DefaultComplateStr(str);
             }
         }
         else if (product.vipLevel == 3)//额外
@@ -84,23 +84,23 @@ public class ProductItem : GridItem
             if (PlayerManager.GetInstance().gift_card_times > 0)//周礼包角标
             {
                 string resultStr = product.content + "\n" + product.month_card;
-                desc.text = ElviTix.Localization.Strings.DefaultComplateStr(resultStr);
+                desc.text = Strings.DefaultComplateStr(resultStr);
             }
             else
             {
                 string str = product.content;
-                desc.text = ElviTix.Localization.Strings.DefaultComplateStr(str);
+                desc.text = Strings.DefaultComplateStr(str);
             }
         }
         else if ((PlayerManager.GetInstance().FirstPayRMBMask & (1 << product.product_id - 1)) > 0)//首冲已领取
         {
             string str = product.content;
-            desc.text = ElviTix.Localization.Strings.DefaultComplateStr(str);
+            desc.text = Strings.DefaultComplateStr(str);
         }
         else
         {
             string resultStr = product.month_card + "\n" + product.content;
-            desc.text = ElviTix.Localization.Strings.DefaultComplateStr(resultStr);
+            desc.text = Strings.DefaultComplateStr(resultStr);
         }
     }
 }
@@ -260,7 +260,7 @@ public class RechargeWindow : WindowActor
             vipLevelInfo.text = string.Format("{0}/{1}", showvipvalue, vipBaseInfoNext.Max_iap - vipBaseInfoNow.Max_iap);
             vipBar.sliderValue = Mathf.Clamp01((float)showvipvalue / (vipBaseInfoNext.Max_iap - vipBaseInfoNow.Max_iap));
 
-            vipNextDesc.text = ElviTix.Localization.Strings.DefaultComplateStr(ElviTix.Localization.Strings.LookUpDictionary(240565), "needNum", vipBaseInfoNext.Max_iap - m_nProviaDiamond);
+            vipNextDesc.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240565), "needNum", vipBaseInfoNext.Max_iap - m_nProviaDiamond);
         }
 
         var foreground = ComponentToolkit.FindChildByName(vipBar.gameObject, "Foreground");

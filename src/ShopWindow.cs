@@ -33,6 +33,9 @@ public class ShopWindow : WindowActor {
 	protected BuyConfirmPopup m_refWnd { get { return buyPanel; } }
 	public Transform pop1;
 	public Transform detailsPage { get { return pop1; } }
+	// The tip popup closed with the buy popup, and the bar of the shop's currencies.
+	public Transform tipPopup;
+	public CurrencyCounter currencyBar;
 	public UISprite m_BuyW;
 	public UISprite m_ItemIconW;
 	public UISprite m_ItemBGW;

@@ -184,7 +184,7 @@ public class SignInItem : MonoBehaviour
             if (day <= cursignInDay)
             {
                 ElviTix.TableUtility.ConstDefinition fillIn = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.ConstDefinition), 29) as ElviTix.TableUtility.ConstDefinition;
-                int[] priceArr = GHelper.toIntArray(fillIn.value);
+                int[] priceArr = GHelper.toIntArray(fillIn.stringValue);
                 int vipLv = PlayerManager.GetInstance().VipLevel;
                 // The price row from constant 29 is indexed by VIP level, so the row needs at
                 // least VipLevel + 1 entries.
@@ -212,7 +212,7 @@ public class SignInItem : MonoBehaviour
         {
             //请求补签
             ElviTix.TableUtility.ConstDefinition fillIn = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.ConstDefinition), 29) as ElviTix.TableUtility.ConstDefinition;
-            int[] priceArr = GHelper.toIntArray(fillIn.value);
+            int[] priceArr = GHelper.toIntArray(fillIn.stringValue);
             int vipLv = PlayerManager.GetInstance().VipLevel;
 
             //消耗总价
@@ -522,7 +522,7 @@ public class SignInWindow : WindowActor
         }
         //消耗钻石
         ElviTix.TableUtility.ConstDefinition fillIn = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.ConstDefinition), 29) as ElviTix.TableUtility.ConstDefinition;
-        int[] priceArr = GHelper.toIntArray(fillIn.value);
+        int[] priceArr = GHelper.toIntArray(fillIn.stringValue);
         int vipLv = PlayerManager.GetInstance().VipLevel;
 
         int sum = 0;
@@ -551,7 +551,7 @@ public class SignInWindow : WindowActor
             // count changed while the prompt was open.
             int replenishDays = date.Day - PlayerManager.GetInstance().SignInCount;
             int vipLv = PlayerManager.GetInstance().VipLevel;
-            int[] priceArr = GHelper.toIntArray(fillIn.value);
+            int[] priceArr = GHelper.toIntArray(fillIn.stringValue);
 
             for (int i = 0; i < replenishDays; ++i)
             {

@@ -208,9 +208,9 @@ public class SpecialDrawCard : SyncAssetsMono
 
 		// Fragment help text is only filled when the draw carries fragment data;
 		// Display(ActorData) leaves m_SetData unset.
-		if (m_SetData != null && m_SetData.hero != null && m_SetData.hero.hero != null)
+		if (m_SetData != null && m_SetData.hero != null && m_SetData.hero.item != null)
 			{
-				ItemInfo heroFragment = m_SetData.hero.hero;
+				ItemInfo heroFragment = m_SetData.hero.item;
 				var strHeroFragmentHelp = Strings.LookUpDictionary(240527);
 				strHeroFragmentHelp = Strings.DefaultComplateStr(strHeroFragmentHelp, "fragNum", heroFragment.itemNum);
 				m_TxtHeroFragmentHelp.text = strHeroFragmentHelp;

@@ -55,6 +55,14 @@ public abstract class TOperateActivity
     public string icon { get { return GetProperty<string>("icon"); } }
     public int completeValue { get { return GetProperty<int>("completeValue"); } }
 
+    /// The fixed ids callers look up: Haotian is the tower's group type, FirstRechage the
+    /// first top-up activity's id (the kind byte over its group, as the other fixed ids are).
+    public enum Type
+    {
+        FirstRechage = 0x41000001,
+        Haotian = 50,
+    }
+
     public TOperateActivity() { }
 
     /// 重新加载时调用

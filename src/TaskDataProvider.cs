@@ -927,7 +927,7 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
                     ActivityObject activity = ActivityManager.Instance.CurActivity;
                     if (activity != null)
                     {
-                        if (activity.Type.mInstanceType == instanceType)
+                        if (activity.CurrentFb.mapId == instanceType)
                         {
                             activity.TakeActionOk();
                         }

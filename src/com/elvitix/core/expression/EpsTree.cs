@@ -739,5 +739,7 @@ namespace com.elvitix.core.expression {
         // The value and text under the names callers use.
         public object currentValue { get { return Value; } }
         public string Text { get { return Output; } }
+        public object nValue { get { return Value; } }
+        public string condID { get { return Output; } }
     }
 }

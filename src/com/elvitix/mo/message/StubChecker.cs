@@ -1045,7 +1045,11 @@ namespace com.elvitix.mo.message
         RW_GODSWARS_DAY = 0x3 ,
         RW_GODSWARS_HIS = 0x4 ,
         RW_ARENA_PLAYOFF = 0x5 ,
-        RW_STRONG_DAY   = 0x6
+        RW_STRONG_DAY   = 0x6,
+        RW_ARENA_DAN    = 0x7,
+        // The attribute ids of the gold and diamond lines of a reward.
+        Gold            = (int)PlayerAttType.player_coin,
+        Diamond         = (int)PlayerAttType.player_diamond,
     }
 
     public enum ShopAttType
