@@ -7,7 +7,7 @@ namespace ElviTix.TableUtility
 	/// Mission row spanning columns 1 to 15. It mixes integers, texts with backslash-n turned into
 	/// line breaks, a JSON reward array and a three-slot condition list.
 	/// </summary>
-	public class MissionBase : TableBase
+	public partial class MissionBase : TableBase
 	{
 		int missionType;
 		public int MissionType { get { return this.missionType; } }
@@ -101,21 +101,6 @@ namespace ElviTix.TableUtility
 		public int nDifficulty { get { return this.difficultyValue; } }
 		public int nResByType { get { return this.resByType; } }
 		public string sztargetri { get { return this.guideTrigger; } }
-		// The two sides of the complete condition (what is counted and what is asked for), read
-		// through the task data.
-		public com.elvitix.core.expression.EpsTree[] stTaskClmDemand
-		{
-			get
-			{
-				com.elvitix.core.expression.EpsTree eps = com.elvitix.core.expression.EpsTree.EpsHelper.GetExpression(complish);
-				if (eps == null)
-				{
-					return new com.elvitix.core.expression.EpsTree[0];
-				}
-				eps.UseReference(TaskDataProvider.Instance);
-				return eps.Children;
-			}
-		}
 
 		/// <summary>
 		/// Every column from 1 to 15 is read. A row with fewer columns throws
