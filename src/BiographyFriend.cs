@@ -6,6 +6,7 @@ public class BiographyFriend : GridItem
 {
 	//ID
 	public int BiographyFriendId;
+	public int mPartner { get { return BiographyFriendId; } set { BiographyFriendId = value; } }
 
 	public UISprite m_SpriteIcon;
 

@@ -94,6 +94,10 @@ public class ChatData
 		public bool isBlack;
 		public bool isStranger;
 		public int unread;
+		/// <summary>
+		/// Nonzero for a contact invited to watch the player's battle; 2 once the invite is sent.
+		/// </summary>
+		public int IsLookOnSelf;
 		public List<Message> messages = new List<Message>();
 		/// <summary>Gets 0 when state or unread change, 1 when the picture changes.</summary>
 		public event DataChange agp;

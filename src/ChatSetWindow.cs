@@ -5,4 +5,14 @@ using UnityEngine;
 /// </summary>
 public class ChatSetWindow : MonoBehaviour
 {
+	public UIToggle strangerToggle;
+
+	/// <summary>
+	/// Shows the stranger switch the server last sent.
+	/// </summary>
+	public void InitStateInfo()
+	{
+		if (strangerToggle)
+			strangerToggle.value = PlayerManager.GetInstance().mStrangerSwitch;
+	}
 }

@@ -61,6 +61,7 @@ public class ChatWindow : WindowActor
 	private GameObject mChatSetObj;
 	private UIPanel mChatSetPanel;
 	public ChatSetWindow gwm;
+	public ChatSetWindow mPanelNewChat { get { return gwm; } }
 	private int mDepth;
 	/// <summary>
 	/// Channel requested before the window starts; Max means none, and Start consumes it and resets

@@ -87,7 +87,7 @@ public class SCArenaPVPHandler : IPacketHandler
                         {
                             ChatData.Contacter contacter = DataManager.Instance.myChatData.getContacter(msg.InviteData.UID, false);
                             //对方拒绝 并且对方不是你邀请观看的玩家之一
-                            if ((null == contacter || !contacter.IsLookOnSelf))
+                            if ((null == contacter || contacter.IsLookOnSelf == 0))
                             {
                                 ChatWindow.DeclinetCount++;
                             }

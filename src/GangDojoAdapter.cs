@@ -33,7 +33,7 @@ public class GangDojoAdapter : WindowAdapter {
   /// removes those same listeners.
   /// </summary>
   void Start () {
-    GangMember frontUser = SociatyManager.SINGLETON.myGang;
+    GangMember frontUser = SociatyManager.SINGLETON.myself;
     SociatyGang gang = frontUser.sociatyInfo;
 
     if(levelIcon) {
@@ -225,7 +225,7 @@ public class GangDojoAdapter : WindowAdapter {
       return;
 
 
-    GangMember myMem = SociatyManager.SINGLETON.myGang;
+    GangMember myMem = SociatyManager.SINGLETON.myself;
     SociatyGang gang =  myMem.sociatyInfo;
     // The costs come from the next level's data, not the current level's.
     GangSkill skill = myMem.SkillAt(gridSupport.activeIndex).next;
@@ -299,7 +299,7 @@ public class GangDojoAdapter : WindowAdapter {
   private void ChangeCurrentValue (TweenCtrl.Tweener t) {
     if (gridSupport.activeIndex< 0) return;
 
-    GangMember myMem = SociatyManager.SINGLETON.myGang;
+    GangMember myMem = SociatyManager.SINGLETON.myself;
 
      GangSkill gangSkill =   myMem.SkillAt (gridSupport.activeIndex);
     GangSkill next = gangSkill.next;

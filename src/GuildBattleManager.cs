@@ -461,6 +461,7 @@ public class GuildBattleManager
         if (iResult == 0)
         {
             SCGangBattleTable msg = data as SCGangBattleTable;
+            fightKeyInfo.Clear();
             // Entries are sorted by broadcast_id first, then by show_type. An entry matching an
             // earlier test never reaches the later ones.
             for (int i = 0; i < msg.count; i++)
@@ -537,6 +538,36 @@ public class GuildBattleManager
                 else if (msg.tableDatas[i].show_type == 24)
                 {
                     m_hp = (msg.tableDatas[i]);
+                }
+                else if (msg.tableDatas[i].show_type == 14)
+                {
+                    fightKeyInfo.Add(msg.tableDatas[i]);
+                }
+                else if (msg.tableDatas[i].show_type == 18)
+                {
+                    odinKeyNum_ = msg.tableDatas[i].iConfigValue;
+                }
+                else if (msg.tableDatas[i].show_type == 19)
+                {
+                    rewardExp = msg.tableDatas[i].iConfigValue;
+                }
+                else if (msg.tableDatas[i].show_type == 20)
+                {
+                    rateToExpAndContrib = Math.Max(1, msg.tableDatas[i].iConfigValue);
+                }
+                else if (msg.tableDatas[i].show_type == 21)
+                {
+                    cfg.levelLimit = msg.tableDatas[i].Value1;
+                    cfg.memberLevel = msg.tableDatas[i].Value2;
+                }
+                else if (msg.tableDatas[i].show_type == 23)
+                {
+                    cfg.lineupRule_ = msg.tableDatas[i].desc;
+                }
+                else if (msg.tableDatas[i].show_type == 25)
+                {
+                    // Ten thousandths: 10000 leaves the force as it is.
+                    attackGangSkillAdd = msg.tableDatas[i].iConfigValue / 10000f;
                 }
 
             }
@@ -620,6 +651,28 @@ public class GuildBattleManager
             }
         }
     }
+
+    /// <summary>
+    /// Join limits and the lineup rule ("thresholds;multipliers") of the guild battle, from the
+    /// battle table.
+    /// </summary>
+    public class BattleConfig
+    {
+        public int levelLimit;
+        public int memberLevel;
+        public string lineupRule_ = string.Empty;
+    }
+    public BattleConfig cfg = new BattleConfig();
+    public BattleConfig armyInfo { get { return cfg; } }
+    // Boosts bought in a fight: price in num, strength added in value, action type in type.
+    public List<GangBattleFightType> fightKeyInfo = new List<GangBattleFightType>();
+    // Boosts a member may buy in one battle.
+    public int odinKeyNum_;
+    // Multiplier on the player's force from the gang's attack skill; 1 when the table has none.
+    public float attackGangSkillAdd = 1f;
+    public int rewardExp;
+    // Strength points per point of exp and contribution rewarded.
+    public int rateToExpAndContrib = 1;
 
     // The manager's values under the names the windows use.
     public OnDataChange OnDataChangeHandler { get { return m_OnDataChange; } set { m_OnDataChange = value; } }

@@ -174,6 +174,16 @@ public class GuildBattleMap : WindowActor
     }
 
     /// <summary>
+    /// Key under which the enemy state of the current vote is saved, per server and player.
+    /// </summary>
+    public static string mapIDName
+    {
+        get
+        {
+            return string.Format("{0}.{1}.MapID", PlayerManager.GetInstance().mSvrId, PlayerManager.GetInstance().PlayerId);
+        }
+    }
+    /// <summary>
     /// The key combines server id and player id, so pending score effects never carry over between
     /// characters or servers.
     /// </summary>

@@ -59,6 +59,8 @@ public class RankManager
 		public int iPersonCon;
 		public int iGangCon;
 		public int mHP;
+		// The battle to replay for this ranker; 0 when there is none.
+		public int record;
 		public string mHPDesc = string.Empty;
 		[JsonIgnore]
 		public PlayOffGroup playOffGroup;
@@ -112,6 +114,27 @@ public class RankManager
 		public string ࡠ { get { return gangName; } }
 		public string ࡩ { get { return prestige; } }
 		public int grade { get { return m_Dan; } }
+		public PlayOffGroup arenaSegmentInfo { get { return playOffGroup; } }
+		/// <summary>
+		/// The ranker's gang, from the gang values of the ranker.
+		/// </summary>
+		[JsonIgnore]
+		public GangAbstract gangInfo
+		{
+			get
+			{
+				GangAbstract _gang = new GangAbstract();
+				_gang.gangId = sociatyID;
+				_gang.Name = gangName;
+				_gang.President = guildMasterName;
+				_gang.lv = level;
+				_gang.memberCount = joinGuildNum;
+				_gang.contribution = iGangCon;
+				return _gang;
+			}
+		}
+		[JsonIgnore]
+		public GangAbstract owner { get { return gangInfo; } }
 		public int rank { get { return ranking; } }
 		public int Index { get { return ranking; } }
 		public int starLevel { get { return stars; } }
@@ -310,6 +333,7 @@ public class RankManager
 		public RankMethod mRankMethod { get { return method; } }
 		public int PageIndex { get { return pageIndex; } }
 		public int current { get { return pageIndex; } }
+		public int mAttachUInt { get { return pageIndex; } }
 		public int iTotalPage { get { return totalPages; } }
 		public int MaxIndex { get { return totalPages - 1; } }
 		public int last { get { return totalPages - 1; } }

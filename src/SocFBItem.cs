@@ -28,6 +28,7 @@ public class SocFBItem : AutoBindMono
     public ButtonAgent mHpTitleBtn;
     public ButtonAgent mFightBtn;
     public ButtonAgent mReduceBtn;
+    public UILabel m_CDMsg;
     
     public TimeManager.CountDownTimer mGraveRstTimer;
     GraveField mInfo;
@@ -54,6 +55,7 @@ public class SocFBItem : AutoBindMono
         get { return mGraveInforChanged; }
         set { mGraveInforChanged = value; }
     }
+    public bool m_toUpdate { get { return GraveInfoChanged; } set { GraveInfoChanged = value; } }
     #endregion
     
     public void SetGrave(GraveField grave, TreasureDisplay td)

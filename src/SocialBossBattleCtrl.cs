@@ -25,6 +25,7 @@ public class SocialBossBattleCtrl : BattleSceneManager
 	public static float PlayerRefreshInterval = 0;
 	public static int[] ReliveCostList;
 	public static int[] BoostCostList;
+	BattleState m_state { get { return _battle_state; } set { _battle_state = value; } }
 
 	// The cost lists, the boss and the positions under the names the players and the beast use:
 	// players start at the random positions and walk to the fight positions.
@@ -417,7 +418,7 @@ public class SocialBossBattleCtrl : BattleSceneManager
 	{
 		// The slot is always freed and returned to the free list, even when the dummy was already
 		// dead or missing, so slots are never lost.
-		if (null != m_fight_player_list[index] && m_fight_player_list[index].m_state != ActorDummy.ActorState.DIE)
+		if (null != m_fight_player_list[index] && !m_fight_player_list[index].isDie)
 		{
 			m_fight_player_list[index].OnDie();
 			m_fight_player_list[index] = null;

@@ -6,6 +6,8 @@ public class SocialBossDummy : ActorDummy
 
     public UnityEngine.Transform SpawnPosition;     //出生位置
     public UnityEngine.Transform BornPoint;         //出生点
+    public UnityEngine.Transform boss_camera_idle;
+    public UnityEngine.Transform boss_camera_battle;
 
     protected GameDefines.PrivotPoint mPrivotPoint = GameDefines.PrivotPoint.Head;
     public GameDefines.PrivotPoint PrivotPoint
@@ -19,6 +21,10 @@ public class SocialBossDummy : ActorDummy
             return mPrivotPoint;
         }
     }
+
+    // Effects on the boss mount at its pivot point.
+    public int camp { get { return (int)mPrivotPoint; } }
+    public bool is_die { get { return isDie; } }
 
     public void ResetTransform()
     {

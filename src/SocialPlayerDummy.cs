@@ -11,6 +11,30 @@ using com.elvitix.mo.message;
 /// </summary>
 public class SocialPlayerDummy: ActorDummy
 {
+    enum STATE
+    {
+        READY,
+        MOVE,
+        FIGHTING,
+    }
+
+    // The avatar never transforms, so it moves and animates in the active form slot.
+    int MOVE_INDEX { get { return ࢴ; } }
+    ActorData mActorProperty { get { return mActorData; } }
+    bool mCanChange { get { return aqk; } set { aqk = value; } }
+    bool mNextCanPlay { get { return aqz; } set { aqz = value; } }
+    int from { get { return ࡽ; } }
+    /// <summary>
+    /// The boss this avatar attacks; set by PlaySkill.
+    /// </summary>
+    ActorDummy mTargetActor;
+    /// <summary>
+    /// Set while the avatar may not start a skill; nothing locks it in the boss battle.
+    /// </summary>
+    bool mIsSkillLock;
+    public HeadInfo m_hud_dummy { get { return mHeadInfo; } }
+    public ActorData m_fight_actor { get { return mActorData; } }
+
     private PlayerAttackInfo mInfo;
     private int mState = (int)STATE.READY;
     private PlayerAttackInfo mDamageInfo;

@@ -169,6 +169,7 @@ namespace ElviTix.Sociaty {
 		}
 
 		// The building's values under the names callers use.
+		public GangBuilding data { get { return this; } }
 		public int Level { get { return this.buildLevel; } }
 		public int lv { get { return this.buildLevel; } }
 		public int buildid { get { return this.buildType; } }

@@ -12,6 +12,11 @@ namespace ElviTix.Sociaty {
 		private int[] skillCriticalLVs;
 		public GangDojo (SociatyGang owner, int level) : base(owner, 2, level) { }
 
+		/// <summary>
+		/// Group mask for a BinaryControl level icon: one group a level, level 1 is group 0.
+		/// </summary>
+		public int levelIndex { get { return level > 0 ? 1 << (level - 1) : 0; } }
+
 		public override string buildName {
 			get { return Strings.LookUpDictionary(240341); }
 		}

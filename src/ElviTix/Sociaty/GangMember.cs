@@ -172,6 +172,14 @@ namespace ElviTix.Sociaty {
         public SociatyMachineBeast raise { get { return m_gang != null ? m_gang.machinebeast : null; } }
         public SociatyMachineBeast objGBoss { get { return m_gang != null ? m_gang.machinebeast : null; } set { if( m_gang != null ) m_gang.machinebeast = value; } }
         public GangMember grpMemberRoteInfo { get { return this; } }
+        public SociatyMachineBeast god_beats { get { return raise; } }
+        // Account 0 means the member has left the gang.
+        public int account { get { return gang_id; } }
+        /// <summary>
+        /// Set for a member already paired with the player in a coop box; invite lists leave such
+        /// members out. No message fills it yet.
+        /// </summary>
+        public bool isCoopPartner;
         public int bMembership { get { return gang_id != 0 ? 1 : 0; } }
         public GangModify modifyType { get { return title == GangTitle.NONE ? GangModify.quit : GangModify.update; } }
 

@@ -85,5 +85,8 @@ namespace ElviTix.Sociaty {
         public int corp_level_limit { get { return min_lv_required; } }
         public float development { get { return casting_time; } }
         public GangSkill next { get { return next_level; } }
+        // The two buffs of a learned skill's row; none while the skill is not learned.
+        public int m_buff2 { get { return table != null && level != 0 ? table.buff_id : 0; } }
+        public int m_buff5 { get { return table != null && level != 0 ? table.Follow : 0; } }
     }
 }

@@ -22,6 +22,9 @@ namespace ElviTix.Sociaty {
 		public int wealth { get { return capacity; } }
 		public int staticContribution { get { return capacity; } }
 		public int curCapital { get { return stepLevel; } }
+		// The hall shows the stored wealth against the storage capacity.
+		public int exp { get { return gangData != null ? gangData.wealth : 0; } }
+		public int capi { get { return capacity; } }
 		public GangStorage nextLV { get { return nextLevel; } }
 		public TaskReward[] characters { get { return salaryOptions; } }
 		public TaskReward coinsPDay { get { return salaryMoney; } }

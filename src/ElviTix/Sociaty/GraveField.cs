@@ -198,6 +198,41 @@ namespace ElviTix.Sociaty
         public GraveBossState state { get { return MyState; } }
         public GangMember fighter { get { return KillerMember; } }
         public int firstKill { get { return FirstKiller; } }
+        public int graveScene { get { return uid; } }
+        public HeroStruct bossHero { get { return boss; } }
+        // Nonzero while the boss is weakened; the battle then cuts the boss hero's attack and hp.
+        public int hp { get { return (int)BossState; } }
+        // A weak boss plays its weak idle and shows the weak mark.
+        public bool isInSociaty { get { return boss_weak; } }
+        // The chest of a first kill is the gold one.
+        public bool isGold { get { return IsFirst; } }
+        public bool isHeroRecEnoughNum
+        {
+            get
+            {
+                if (staticData == null)
+                    return false;
+                int[] heroes = staticData.HeroOfNumberRecommended;
+                for (int i = 0; i < heroes.Length; i++)
+                {
+                    if (heroes[i] > 0)
+                        return true;
+                }
+                return false;
+            }
+        }
+        /// <summary>
+        /// Lowest difficulty the gang may lower this grave to; no message carries another value.
+        /// </summary>
+        public int escapeLevel;
+        /// <summary>
+        /// Set when the current difficulty is the one that fits the gang best; no message fills it yet.
+        /// </summary>
+        public bool isFittestDifficulty;
+        /// <summary>
+        /// Sound played when the fight starts; no table column names one.
+        /// </summary>
+        public int battleSoundID;
         public int difficultyCount { get { return total; } }
         public bool isFirstTime { get { return IsFirst; } }
         public TaskReward[] rewards { get { return rewardsCurDead; } }

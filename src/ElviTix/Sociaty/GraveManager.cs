@@ -51,6 +51,17 @@ namespace ElviTix.Sociaty
         public bool isWaitResetTime { get { return inDetectRange; } }
         public GraveField grave { get { return selected; } }
         public GraveField selfGraveField { get { return selected; } }
+        public GraveField _data { get { return selected; } }
+        /// <summary>
+        /// The schedule row of an activity, keyed by the activity type.
+        /// </summary>
+        public DungeonSchedule getActivityByType(ActivityType type)
+        {
+            return TableManager.GetInstance().GetData<DungeonSchedule>((int)type);
+        }
+        public GraveField CurBossInfo { get { return selected; } }
+        // The fight button stays off once the grave has been entered.
+        public bool _firstEnter { get { return isFghting; } }
 
         /// <summary>
         /// 系统时间基础上 按天刷新的余量

@@ -355,6 +355,52 @@ namespace ElviTix.Sociaty
         public SociatyMachineBeast dataCenter { get { return machinebeast; } }
         public SociatyMachineBeast mBattleInfo { get { return machinebeast; } }
 
+        public GangStorage store { get { return storage; } }
+        public GangDojo building_1 { get { return dojo; } }
+        public GangStorage building_2 { get { return storage; } }
+        public string prestige { get { return presidentName; } }
+        public int gangMasreLv { get { return hallLevel; } }
+        public int mGangType { get { return hallLevel; } }
+        public SociatyGang H { get { return this; } }
+        public int iGangId { get { return InstanceID; } }
+        // Only built from a GangDetail, so a gang object always holds its base info.
+        public int _hasGangBaseInfo { get { return 1; } }
+        // The local player's title in this gang.
+        public GangTitle title { get { return SociatyManager.instance.myself != null ? SociatyManager.instance.myself.jobTitle : GangTitle.NONE; } }
+        public int m_iPartyAverageLevel
+        {
+            get
+            {
+                GangMember[] all = members;
+                if (all.Length == 0)
+                {
+                    return 0;
+                }
+                int sum = 0;
+                for (int i = 0; i < all.Length; i++)
+                {
+                    sum += all[i].level;
+                }
+                return sum / all.Length;
+            }
+        }
+        /// <summary>
+        /// Diamonds charged per started day of a building upgrade that is sped up; no table or
+        /// message carries it.
+        /// </summary>
+        public int speedupPricePerDay { get; set; }
+        /// <summary>
+        /// Set while the gang is at war; building upgrades are refused then. No message fills it yet.
+        /// </summary>
+        public object war_state;
+        public SociatyGang info { get { return this; } }
+        /// <summary>
+        /// Open ruins relics of the gang, read by the tip conditions; no message fills it yet.
+        /// </summary>
+        public int relics;
+        public void AddEventListener(SEventDelegate del, GangEvent ev = GangEvent.none) { SociatyManager.instance.AddEventListener(del, ev); }
+        public void RemoveEventListener(SEventDelegate del, GangEvent ev = GangEvent.none) { SociatyManager.instance.RemoveEventListener(del, ev); }
+
         // Skills belong to the local member; callers reach them through the gang.
         public GangSkill SkillAt(int i) { return SociatyManager.instance.myself.SkillAt(i); }
         public bool UpgradeSkill(int id) { return SociatyManager.instance.myself.UpgradeSkill(id); }

@@ -112,6 +112,23 @@ namespace ElviTix.Sociaty
         public GangMember myInfo { get { return myself; } }
         public GangMember m_Self { get { return myself; } }
         public GangMember mMemberInfo { get { return myself; } }
+        public GangMember mGangRecord { get { return myself; } }
+        /// <summary>
+        /// Buffs of the gang boss applied to the player's heroes, and the guild battle shop entry
+        /// whose buffs also apply. No message fills it yet; while it is null nothing is added.
+        /// </summary>
+        public class BossBuffsData
+        {
+            public List<ElviTix.TableUtility.TableBuff> mlBufflist = new List<ElviTix.TableUtility.TableBuff>();
+        }
+        public class BossSkillData
+        {
+            public BossBuffsData m_BossBuffsData;
+            public int custom;
+        }
+        public BossSkillData mBossSkillData;
+        public eLoadSociatyInfoStatus mLoadStatus { get { return _MyGang != null ? eLoadSociatyInfoStatus.Loaded : eLoadSociatyInfoStatus.None; } }
+        public static bool netServiceOk { get { return _Instance != null && _Instance.IsNetworkOK(); } }
         public GangMember mMyData { get { return myself; } }
         public SociatyGang myGangInfo { get { return myGang; } }
         public SociatyGang TheGang { get { return myGang; } }

@@ -214,12 +214,18 @@ namespace ElviTix.Sociaty
 
         private GBChgState m_state;
 
+        /// <summary>
+        /// 玩家出战英雄
+        /// </summary>
+        private int m_heroId;
+
         public PlayerAttackInfo(GBossChgInfo gbc)
         {
             m_playerId = gbc.playerId;
             // The initial total from the server does not produce a talVal increase.
             m_totalDamage = gbc.playerHor;
             m_maxDamage = gbc.playerMax;
+            m_heroId = gbc.HeroID;
             val = 0;
             m_state = (GBChgState) gbc.playerState;
         }
@@ -304,5 +310,6 @@ namespace ElviTix.Sociaty
         public GBChgState ࢉ { get { return state; } set { state = value; } }
         public GBChgState beat_state { get { return state; } }
         public GBChgState m_damage_state { get { return state; } set { state = value; } }
+        public int m_hero_id { get { return m_heroId; } set { m_heroId = value; } }
     }
 }

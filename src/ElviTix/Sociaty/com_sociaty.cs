@@ -307,6 +307,8 @@ namespace ElviTix.Sociaty{
 		public int mBodyIndex { get { return beastTable.mBodyIndex; } }
 		public int mColorIndex { get { return beastTable.mColorIndex; } }
 		public int inviteLv { get { return currentLayer; } }
+		public int size { get { return mBodyIndex; } }
+		public int god_type { get { return mColorIndex; } }
 		/// <summary>
 		/// The ids of the players signed up for the guild boss.
 		/// </summary>
@@ -1060,6 +1062,8 @@ namespace ElviTix.Sociaty{
 		public int playerAddCont { get { return Contribution; } }
 		public int playerAddFeats { get { return Feats; } }
 		public int addedCap { get { return Gold; } }
+		// The fifth value of the donation constant picks the effect on the donate button icon.
+		public int icon_anim { get { return Best; } }
 
 		public static int IndexOfDonation( int tableIndex ){
 			return tableIndex-75;

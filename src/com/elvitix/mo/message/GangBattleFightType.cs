@@ -45,6 +45,10 @@ namespace com.elvitix.mo.message
     public bool HasId {
       get { return hasId; }
     }
+    // A boost entry: its id is the action type sent, Value2 its price and Value3 the strength it adds.
+    public int type { get { return Id; } }
+    public int num { get { return Value2; } }
+    public string value { get { return Value3; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }

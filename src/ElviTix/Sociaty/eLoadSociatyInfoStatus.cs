@@ -1,0 +1,11 @@
+namespace ElviTix.Sociaty
+{
+    /// <summary>
+    /// Whether the player's gang has come from the server yet.
+    /// </summary>
+    public enum eLoadSociatyInfoStatus
+    {
+        None,
+        Loaded,
+    }
+}
