@@ -74,6 +74,15 @@ public class PlayerInSkyPath : TowerNode {
     }
 
 
+    // The window this node stands in, its clickable area, its place in the tower world, and its
+    // idle (sine) animation, under the names the tower window uses.
+    TowerWindow Tower { get { return towerWindow; } }
+    public Bounds clickablePanel { get { return bounds; } }
+    public Vector3 localPos2D { get { return Location; } set { Location = value; } }
+    public PlayerInSkyPath controller { get { return this; } }
+    public void StartSinAnimation() { EnableController(null); }
+    public void StopSinAnimation() { DisableController(null); }
+
     public Vector3 Location {
         get
         {

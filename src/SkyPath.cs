@@ -238,6 +238,26 @@ public class SkyPath
 		public TaskReward[] pureRewards { get { return reward; } }
 		public TaskReward[] cToken { get { return rewardOnClick; } }
 		public bool passed { get { return IsFinished( false ); } }
+		// The tower views read a floor under these names: a fight floor against its boss (the main
+		// monster), a treasure floor by its box, the extra (click) rewards of a passed floor, the
+		// coins its monster group gives, and the floor index the first reward is counted by.
+		public bool boss { get { return isMonsterSetted; } }
+		public bool fighting { get { return isFightable; } }
+		public bool canPlay { get { return isFightable; } }
+		public bool isHero { get { return isMonsterSetted; } }
+		public bool isExchange { get { return isMonsterSetted; } }
+		public ElviTix.TableUtility.Monster m_boss { get { return mainHero.mMonster; } }
+		public HeroStruct exceptHero { get { return mainHero; } }
+		public int exceptStarLevel { get { return mainHero.StarLevel; } }
+		public int actorID { get { return mainHero.StarLevel; } }
+		public int rewardStarNum { get { return boxIdx; } }
+		public TaskReward[] hateMonsterRewards { get { return rewardOnClick; } }
+		public int amountAsCoin { get { return tgMonsterGroup != null ? tgMonsterGroup.Gold : 0; } }
+		public bool isPreviousWinner { get { return passed; } }
+		public bool canGotoWinner { get { return isCurrentFloor; } }
+		public int inited { get { return index; } }
+		public TableTower m_Data { get { return dataTower; } }
+		public TableTower ࡥ { get { return dataTower; } }
 		// Set by the tower window once the floor's bonus goods tip has been shown.
 		public bool bonusTriggered;
 
@@ -1135,6 +1155,10 @@ public class SkyPath
 	public MyInt RegisterCount { get { return curFloor; } }
 	public bool m_bDirtyInfo { get { return isRequesting; } }
 	public SkyNode serverBossNode { get { return fightStage; } }
+	public SkyNode m_CurrentNode { get { return fightStage; } }
+	public SkyNode ࣆ { get { return fightStage; } }
+	// Floors below this index have had their first reward.
+	public int highestRewarded { get { return (int)furthestFloor; } }
 
 	SkyNode[] m_nodes;
 	bool m_bIsValid;
