@@ -105,7 +105,7 @@ public class ChatData
 		public int ady { get { return id; } }
 		public string adz { get { return name; } }
 		public string nickName { get { return name; } }
-		public int ࡕ { get { return picture; } }
+		public string ࡕ { get { return picture.ToString(); } }
 		public int ࡩ { get { return level; } }
 		public int ࢄ { get { return fightValue; } }
 		public int ࡷ { get { return state; } }

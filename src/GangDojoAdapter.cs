@@ -149,7 +149,7 @@ public class GangDojoAdapter : WindowAdapter {
     if(!node)
       return;
 
-    UILabel[] los = ComponentToolkit.FindChildrenCaseName<UILabel>(node, "txtName","txtLevel");
+    UILabel[] los = ComponentToolkit.FindChildrenCaseName<UILabel>(node, new string[] { "txtName","txtLevel" });
 
     if(los[0]) {
       los[0].text = skill.name;
@@ -162,7 +162,7 @@ public class GangDojoAdapter : WindowAdapter {
     }
 
     if(initIcon) {
-      UISprite[] ss = ComponentToolkit.FindChildrenCaseName<UISprite>(node, "sprIcon","IconBox");
+      UISprite[] ss = ComponentToolkit.FindChildrenCaseName<UISprite>(node, new string[] { "sprIcon","IconBox" });
       if(ss[0])
         GHelper.setSprite(ss[0], skill.iconResId);
 

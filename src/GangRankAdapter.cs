@@ -56,7 +56,7 @@ public class GangRankAdapter : WindowAdapter
 				                        InitGangItemData, ClearGangItemData, 0);
 			}
 		}
-		getGrid.Reposition();
+		getGrid.Reposition(false);
 		// pageIndex counts from 0, so the last page is totalPages - 1.
 		if (pg.pageIndex >= pg.totalPages - 1)
 			hasMore = false;

@@ -34,6 +34,7 @@ using UnityEngine;
 /// </remarks>
 public class GuildBattleMap : WindowActor
 {
+	static WindowStack s_Mgr { get { return WindowStack.instance; } }
 	public class GuildBattleMapRedirector : IWindowRedirect
 	{
 		// 跳转到军团领域窗体
@@ -953,7 +954,7 @@ public class GuildBattleMap : WindowActor
         // vote updates the city count and adds up the state's total.
         if (response.result == 0)
         {
-            if (SociatyManager.Instance.MyGang.title == msg.GangTitle.PRESIDENT)
+            if (SociatyManager.Instance.MyGang.title == GangTitle.PRESIDENT)
             {
                 for (int i = 0; i < mStateID.Length; i++)
                 {

@@ -15,6 +15,7 @@ public class GuildBattleShopWindow : WindowActor
 {
     #region 常量字段
     public const string m_name = "GuildBattleShopWindow";
+    static WindowStack windowMagr { get { return WindowStack.instance; } }
     public List<ButtonAgent> cityShopBtn;
     public List<UILabel> citySocityName;
 
@@ -234,9 +235,9 @@ public class GuildBattleShopWindow : WindowActor
     {
         for(int i = 0; i< cityShopBtn.Count; i++)
         {
-            cityShopBtn[i].OnClick = onCityShop_Click;
+            cityShopBtn[i].onClick = onCityShop_Click;
         }
-        rankBtn.OnClick = onRankBtn_Click;
+        rankBtn.onClick = onRankBtn_Click;
     }
 
     #region 按钮事件

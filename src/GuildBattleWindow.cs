@@ -814,7 +814,7 @@ public class GuildBattleWindow : WindowActor
                 offsetAddArmy.Add(myArmyModel);
                 myArmyModel.SetActive(i < columnsNew);
             }
-            GameObject tempNameObj = ComponentToolkit.Instantiate<Transform>(offsetAddArmy[0].transform, "myArmy", mPrefabName);
+            GameObject tempNameObj = ComponentToolkit.Instantiate(offsetAddArmy[0].transform, "myArmy", mPrefabName);
             tempNameObj.gameObject.SetActive(true);
             mTxtMyGangArmyForce = tempNameObj.GetComponent<UILabel>();
             mTxtMyGangArmyForce.text = myArmyInfo[layerIndex].gangName;
@@ -855,7 +855,7 @@ public class GuildBattleWindow : WindowActor
                 offsetAddArmy.Add(myArmyModel);
                 myArmyModel.SetActive(i < columnsNew);
             }
-            GameObject tempNameObj = ComponentToolkit.Instantiate<Transform>(offsetAddArmy[0].transform, "myArmy", mPrefabName);
+            GameObject tempNameObj = ComponentToolkit.Instantiate(offsetAddArmy[0].transform, "myArmy", mPrefabName);
             tempNameObj.gameObject.SetActive(true);
             mTxtHisGangArmyForce = tempNameObj.GetComponent<UILabel>();
             mTxtHisGangArmyForce.text = hisArmyInfo[layerIndex].gangName;

@@ -311,7 +311,7 @@ public class JoinGangAdapter : WindowAdapter
 	void Event_CreateGang(GangEvent evtType, object sender, params object[] args)
 	{
 		MsgCenter.ShowMessageIgnoreSame(253);
-		windowActor.JumpToWindow("Sociaty", WindowActor.JumpType.exchange);
+		window.JumpToWindow("Sociaty", WindowActor.JumpType.exchange);
 	}
 	///<summary>
 	///加载成员信息事件
@@ -321,7 +321,7 @@ public class JoinGangAdapter : WindowAdapter
 	/// <param name="args">Arguments.</param>
 	void Event_LoadMyGang(GangEvent evtType, object sender, params object[] args)
 	{
-		windowActor.JumpToWindow("Sociaty", WindowActor.JumpType.exchange);
+		window.JumpToWindow("Sociaty", WindowActor.JumpType.exchange);
 	}
 
 	void Event_AppendGang(GangEvent evtType, object sender, params object[] args)
@@ -339,7 +339,7 @@ public class JoinGangAdapter : WindowAdapter
 		// later appends.
 		if (m_GridGangs.curSelectIndex < 0)
 		{
-			m_GridGangs.SelectLater();
+			m_GridGangs.SelectLater(0);
 		}
 	}
 	

@@ -459,7 +459,7 @@ public class MailMessageItem : MessageItem {
             go.transform.parent = rewardRoot.transform;
             go.transform.localPosition = localPos;
             go.transform.localScale = Vector3.one;
-            go.GetComponent<MailRewardItem>().reward = rw;
+            go.GetComponent<RewardItem>().reward = rw;
             go.SetActive(true);
             // Rewards are laid out left to right, rewardSpacing apart.
             localPos.x += rewardSpacing;

@@ -6,6 +6,7 @@ using ElviTix.Sociaty;
 /// opens hero selection for the fight.
 /// </summary>
 public class SocFBView : WindowActor {
+	static WindowStack WindowLayer { get { return WindowStack.instance; } }
 
 	[SerializeField]
 	private string m_Identify = "SocFBview";

@@ -6,6 +6,7 @@ using ElviTix.Sociaty;
 /// player pick the next difficulty.
 /// </summary>
 public class SocGraveSummary : WindowActor {
+	static WindowStack WindowLayer { get { return WindowStack.instance; } }
 
 	[SerializeField]
 	private string m_Identify = "SocFBSummary";

@@ -14,6 +14,14 @@ public class SocShop : ShopWindow
 
     public UILabel lblFeats;
     public UILabel lblTitle;
+    public UILabel tabBar;
+
+    // The shop window's parts under the names this window uses.
+    GridSupport grid { get { return m_Grids; } }
+    UnityEngine.Object itemTempl { get { return prefabItem; } }
+    static int selectedIndex { get { return sIndex; } set { sIndex = value; } }
+    GoodsObject m_Goods { get { return m_CurGoods; } set { m_CurGoods = value; } }
+    BuyConfirmPopup store { get { return buyPanel; } }
 
     public override string Identity { get { return NAME; } }
 

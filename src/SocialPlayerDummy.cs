@@ -33,6 +33,9 @@ public class SocialPlayerDummy: ActorDummy
     /// </summary>
     bool mIsSkillLock;
     public HeadInfo m_hud_dummy { get { return mHeadInfo; } }
+    // The root and animators of the avatar's forms, indexed by MOVE_INDEX.
+    new GameObject mRoot { get { return msi; } }
+    new Animator[] mAnimator { get { return mAnimations; } }
     public ActorData m_fight_actor { get { return mActorData; } }
 
     private PlayerAttackInfo mInfo;
