@@ -14,6 +14,7 @@ public class AIFormulaCondition
     /// </summary>
     public FormulaCondition data;
     public List<AIStrategy> AIStrageyList = new List<AIStrategy>();
+    public List<AIStrategy> conditionStrateges { get { return AIStrageyList; } }
 
     public AIFormulaCondition(FormulaCondition condition)
     {

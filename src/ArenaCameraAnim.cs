@@ -15,6 +15,7 @@ public class ArenaCameraAnim : MonoBehaviour
     public Vector3 origLookAt;
 
     private GameObject Camera;
+    public GameObject m_Camera { set { cameraObj = value; } }
     public GameObject cameraObj
     {
         set

@@ -43,6 +43,9 @@ public class Artascope : MonoBehaviour {
 
     public CullType m_CullType;             // 剔除方式
     public bool m_Magnet;                   // 是否吸附到最近的表面
+    public float m_RunningAlpha = 1f;       // 转动中的速度系数(滚动特效随进度降低)
+    public float speedFactor { get { return m_RunningAlpha; } set { m_RunningAlpha = value; } }
+    public float Speed { get { return m_RunningAlpha; } set { m_RunningAlpha = value; } }
 
     private float m_UVPerSurface;           // 每个表面对应的角度
     private UIEventListener.VoidDelegate m_SurfaceClickDelegate;

@@ -30,6 +30,9 @@ public class BattleCameraDummy : MonoBehaviour
     public float m_backgroud_fadeout = 1f;
 
     public GameObject _actor_camera;
+    public GameObject m_slashTarget { get { return _actor_camera; } }
+    public CameraOrbit _focus_camera { get { return m_camera_orbit; } }
+    public bool isSlashPause;                   //! the camera is parked away while a pet slashes
 
     public AnimationCurve m_focus_curve = new AnimationCurve();
     public float m_focus_time = 0.3f;

@@ -5,4 +5,5 @@ public enum BattleType
 {
 	myGang,
 	otherGang,
+	ARENA = 1,	// arena battle records (CSGetBR): ArenaType.PK
 }

@@ -107,6 +107,8 @@ public class BattleWindow : Window
 	bool m_bBattleClock;
 	bool bStackShowing;
 	public bool bQuitConfirm;
+	public bool qwv { get { return m_bBattleClock; } set { m_bBattleClock = value; } }
+	public bool b_end_continue;             //! the ruins payoff came in
 	bool ConditionBackground;
 	/// <summary>
 	/// Index into speedFactors; stepping wraps at the VIP table's speedMaxIdx, so that value must

@@ -62,6 +62,12 @@ public class BeheadSystem : MonoBehaviour
         }
     }
 
+    public BattleWindow Hydra { get { return CurBattleWindow; } }
+
+    // 双杀: set when both sides are wiped out (God and Nine Magic City battles).
+    public class BattleRecord { public bool m_IsDefeated; }
+    public BattleRecord m_BattleRecord = new BattleRecord();
+
     void OnDestroy()
     {
         _battle_window = null;

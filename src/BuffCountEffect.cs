@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using ElviTix.TableUtility;
 using insecure;
@@ -28,6 +29,8 @@ public class BuffCountEffect : IEquatable<BuffCountEffect>
 	public int mKeyWord { get { return id; } }
 	public float mFactor { get { return factor; } }
 	public float mValue { get { return factor_add; } set { factor_add = value; } }
+	/// <summary>Per-target damage bonus: the counted buffs times factor_add, filled on a hit and read on the next hits.</summary>
+	public Dictionary<ActorDummy, float> ewg;
 
 
 	public BuffCountEffect(JObject jsonAttrList)

@@ -94,6 +94,15 @@ public class ComboData : IData {
 
     public ComboData() { }
 
+    public int ࣀ { get { return comboAwardTotal; } }
+
+    /// <summary>
+    /// The auto-played heroes cast skills only once auto fight is open; the other side always may.
+    /// </summary>
+    public bool CanSkill(bool heroSide) {
+        return !heroSide || PlayerManager.GetInstance().HasAnyFunc((uint)Function.FUNC_AUTO_MIDGROUP);
+    }
+
     /// <summary>
     /// Reads table keys 23, 21 and 45 for attack gold per grade, grade thresholds and score per
     /// EvaluateType. It must run before any combo or rating call.

@@ -45,6 +45,7 @@ public class Effect
         UIEffect_1324 = 1324,
         UIEffect_1326 = 1326,
         UIEffect_1346 = 1346,
+        UIEffect_destination = 1325,
     }
 
     /// <summary>
@@ -156,6 +157,13 @@ public class Effect
     public float m_speedScale = 1;
     /// <summary>0: the finished controller is destroyed, else it is kept for reuse.</summary>
     public int m_isShareFxController;
+    public bool canShare { get { return m_isShareFxController != 0; } set { m_isShareFxController = value ? 1 : 0; } }
+    public int bindObj { get { return mLayer; } set { mLayer = value; } }
+    public GameObject m_Effect { get { return mGameObject; } }
+    public int Handle { get { return (int)mState; } }      // non-zero once over, stopped or paused
+    public bool paused { get { return mState == StateType.pause; } set { if (value) pause(); else resume(); } }
+    public bool KeepAlive;
+    public bool isLinear0;
 	public void setLayer(int layer){
 		mLayer=layer;
 	}

@@ -115,6 +115,7 @@ public class GhostAI : MonoBehaviour
     }
 
     ButtonAgent m__ButtonAgent = null;
+    public UIBox actorRange { get { return _UIBox; } }
     public ButtonAgent _ButtonAgent
     {
         get

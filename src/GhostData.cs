@@ -13,6 +13,7 @@ using com.elvitix.mo.message;
 public class GhostData : IData
 {
     public CallbackToolkit callbacks;
+    public CallbackToolkit dataEventManager { get { return callbacks; } }
     public DateTime lastSyncTime;
     public OnDataChanged dataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
     private List<Ghost> ghostDataList = new List<Ghost>();
@@ -231,6 +232,7 @@ public class GhostData : IData
     public HashSet<IData.OnDataChanged> listeners {
         get { return listenerSet; }
     }
+    public HashSet<IData.OnDataChanged> mOnGhostChanged { get { return listenerSet; } }
 
     /// <summary>
     /// The base call fires onDataChanged first, then every listener in the set is called.
@@ -322,6 +324,7 @@ public class GhostData : IData
         //! 服务器同步的数值
         public int exp { get; set; }
         public int mExp { get { return exp; } }
+        public int mFoodExp;                //! exp one food gives (shown on the exp sprite)
         public int star;
         public int produceType;
         public int levelUpCount;

@@ -83,6 +83,8 @@ public class GhostWindow : WindowActor
     public int mFeedCD = 0;
     public static long m_FeedCDTime = 0;
     public static int interval = 0;
+    public static int feed_ghost_id { get { return interval; } set { interval = value; } }
+    public static long lastfeed_time { get { return m_FeedCDTime; } set { m_FeedCDTime = value; } }
 
     protected AudioSystem.Audio m_pAddExpAudio = null; 
 

@@ -129,6 +129,7 @@ public class GuideSystem
     // The system under the names other callers use.
     public static GuideSystem GetInstance() { return ࡅ; }
     public static GuideSystem Inst { get { return ࡅ; } }
+    public static GuideSystem GuideDataGlobal { get { return ࡅ; } }
     public static GuideSystem Instance { get { return ࡅ; } }
     public static GuideSystem instance { get { return ࡅ; } }
     /// 引导系统实例

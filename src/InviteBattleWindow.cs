@@ -23,10 +23,13 @@ public class InviteBattleWindow : WindowActor {
 	public ButtonAgent cancelBt;
 
 	public static string FriendNameKey = "ArenaPKFriendName";
+	public static string CallKey { get { return FriendNameKey; } }
 
 	public FriendInfo friendInfo;
+	public FriendInfo info { get { return friendInfo; } set { friendInfo = value; } }
 
 	public bool isInviter;
+	public bool IsSrcClient { get { return isInviter; } set { isInviter = value; } }
 
 	// Use this for initialization
 	protected override void Start () {

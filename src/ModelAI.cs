@@ -96,6 +96,7 @@ public class ModelAI : MonoBehaviour
 
     private bool m_bLock;
     public bool IsMoving { get { return m_bLock; } }
+    public bool CanTransformable { get { return m_bLock; } }   // only from the idle state
     void Update()
     {
         // The state check is case-sensitive against "idle", while the triggers use "Idle".

@@ -61,6 +61,8 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 
 	public static int s_iDetectedPingTimeMS = -1;
 	public static DateTime s_PingStartTime = DateTime.MaxValue;
+	public BattleWindow PVPAI { get { return BeheadSystem.GetInstance().CurBattleWindow; } }
+
 	public static PVPArenaBattleCtrl GetPVPInstance()
 		{
 		return s_instance as PVPArenaBattleCtrl;

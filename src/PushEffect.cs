@@ -21,6 +21,8 @@ public class PushEffect : MonoBehaviour
         public Vector3 beginScale = Vector3.one;
         public bool removeAfterTouchTarget;
         public Vector3 endScale;
+        public Vector3 desScale { get { return endScale; } set { endScale = value; } }
+        public Vector3 _localScalePara { get { return endScale; } set { endScale = value; } }
         public TouchCallback onTouchTargetCallback;
         public TouchCallback onTouchCallback;
         /// <summary>
@@ -70,9 +72,10 @@ public class PushEffect : MonoBehaviour
             return bulletList.Count == 0;
         }
     }
-    public bool isEmpty { get { return !hasBullet; } }
-    public bool qkz { get { return !hasBullet; } }
-    public bool isComplate { get { return !hasBullet; } }
+    public bool isEmpty { get { return bulletList.Count == 0; } }
+    public bool m_IsForwarding { get { return bulletList.Count > 0; } }
+    public bool qkz { get { return isEmpty; } }
+    public bool isComplate { get { return isEmpty; } }
 
     // Update is called once per frame
     void Update()

@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public class RandomMove : Movement {
     public int ࠂ;
+    public int m_speedType;                 //! 1 for the first orbs of a burst, 0 for the rest
 
     private Vector3 startPosition = Vector3.zero;
     private Vector3 targetOffset;

@@ -25,6 +25,7 @@ public class SkillButton : MonoBehaviour
     private Effect m_EffLowBlood;
     private Effect m_EffTransform;
     private Effect m_EffTransformGuide;
+    public static bool swiping;             //! a skill button is being dragged; clicks wait until it ends
     public static float m_WaitForSeconds = 3;
     public static float fingerUpTime { get { return m_WaitForSeconds; } set { m_WaitForSeconds = value; } }
 
@@ -33,6 +34,7 @@ public class SkillButton : MonoBehaviour
     public GameObject skillTipPrefab; 
     public Transform skillTipMount;
 
+    public ActorDummy m_actor { set { m_Hero = value; } }
     public ActorDummy actor
     {
         set
@@ -375,6 +377,7 @@ public class SkillButton : MonoBehaviour
 
     void OnDrag(Vector2 delta)
     {
+        swiping = true;
         if (BattleSceneManager.GetInstance().GetFriendsTransfer(m_Hero))
             return;
 
@@ -399,6 +402,7 @@ public class SkillButton : MonoBehaviour
 
     void OnDragEnd()
     {
+        swiping = false;
         Vector3 v3 = iconSp.transform.localPosition;
         Vector3 v3d = new Vector3(v3.x, 0, v3.z);
         // Tweens the icon back to y 0 over 0.3 s after a drag, keeping x and z.

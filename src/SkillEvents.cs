@@ -6,6 +6,7 @@ using ElviTix.TableUtility;
 public class SkillEvents
 {
 	public List<SkillEvent> events = new List<SkillEvent>();
+	public List<SkillEvent> Events { get { return events; } }
 
 	public SkillEvents()
 	{

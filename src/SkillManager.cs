@@ -76,6 +76,14 @@ public class SkillManager
 	public const int SECENDARY_SKILL_POS_INDEX = AUTOSKILL;
 	public const int SpellIndex = ENDSKILL;
 	public const int SpellIndex2 = TRANSFORM;
+	// Slots the arena sends as skill ids, the revive skill's slot, and the offset from a slot to the
+	// buff that disables it (81 ending, 82 transform; 83 disables both).
+	public const int MANUAL_SKILL_1_REAL_ID = ENDSKILL;
+	public const int ENDING_ATTACK_ID = ENDSKILL;
+	public const int ENDING_DEFENSE_ID = TRANSFORM;
+	public const int ENDING_REMOTE = AUTOSKILL;
+	public const int SkillID_FuHuo = DEADSKILL;
+	public const int CounterSkillIncrease = 79;
 	/// <summary>Slot a player's manual skill button plays.</summary>
 	public static int GetHeroTag() { return ULTIMATESKILLINDEX; }
 	public static int ࠐ { get { return SKILL_EFFECT_VALUE_BUFF; } }

@@ -21,6 +21,7 @@ public class SkillTreeV2 : AutoBindMono
     private UISprite[] lineSprites;
     private SkillMsg[] skillMsgs;
     private int upgradingSkillIndex = -1;
+    public bool isShowTip { get { return upgradingSkillIndex >= 0; } }   // an upgrade from a tip is pending
     private Effect upgradeEffect;
     private bool isResetting;
     /// <summary>

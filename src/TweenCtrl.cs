@@ -31,6 +31,7 @@ public class TweenCtrl : MonoBehaviour
 	public float m_SaftyTime = 0;		//安全时间(高时间因为没除过来间隔，起到跳帧能力)
 
 	public object userData;
+	public bool autoRemove;	//播放结束后删除自己
 
 	bool inited = false;	//初始化完成否
 
@@ -535,7 +536,11 @@ public class TweenCtrl : MonoBehaviour
 				onTweenCB(this);
 
 			if (listRound.Count == 0)
+			{
 				enabled = false;
+				if (autoRemove)
+					Destroy(gameObject);
+			}
 			else
 				StartRound(false);
 		}

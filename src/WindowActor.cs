@@ -537,6 +537,17 @@ public class WindowActor : Window
 			}
 		}
 
+		public float UI_Window_Z { get { return Within_Depth; } }
+		/// <summary>The window just below the newest one in the history, if it is loaded.</summary>
+		public WindowActor mPrevSelectWin
+		{
+			get
+			{
+				string name = LatestWinName(1);
+				return name == null ? null : GetWindow(name);
+			}
+		}
+
 		public bool IsFullScreenWindow(string name)
 		{
 			return _fullScreens.Contains(name);
