@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using ElviTix.TableUtility;
 using insecure;
@@ -10,7 +9,7 @@ using Newtonsoft.Json.Linq;
 /// All three keys are required. factor_add starts at 1, is never read from JSON, and is left out of
 /// Equals.
 /// </summary>
-public class BuffCountEffect : IEquatable<BuffCountEffect>
+public partial class BuffCountEffect : IEquatable<BuffCountEffect>
 {
 	public int type;
 	public int id;
@@ -29,8 +28,6 @@ public class BuffCountEffect : IEquatable<BuffCountEffect>
 	public int mKeyWord { get { return id; } }
 	public float mFactor { get { return factor; } }
 	public float mValue { get { return factor_add; } set { factor_add = value; } }
-	/// <summary>Per-target damage bonus: the counted buffs times factor_add, filled on a hit and read on the next hits.</summary>
-	public Dictionary<ActorDummy, float> ewg;
 
 
 	public BuffCountEffect(JObject jsonAttrList)
