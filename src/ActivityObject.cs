@@ -235,6 +235,9 @@ public class ActivityObject
 	// An fb activity lets the player choose among its challenges before the fight.
 	public bool mvo => IsFb;
 
+	// The triple-reward state of the activity's fight: 0 while the triple option is still open.
+	public int threeStarState;
+
 	public string mvb => Name;
 
 	public ActivityNode mva => node;
