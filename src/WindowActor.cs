@@ -109,6 +109,9 @@ public class WindowActor : Window
 				return new List<string>(_windows);
 			}
 		}
+		// The history itself and the windows known by name, for a return to the login scene to clear.
+		public List<string> History { get { return _windows; } }
+		public Dictionary<string, WindowActor> OpenedWindows { get { return _allWins; } }
 
 		#region NotifyObservers
 		public void AddObserver(IWindowObserver obs)
@@ -534,6 +537,17 @@ public class WindowActor : Window
 						z = Mathf.Min(z, w.m_StartZ);
 				}
 				return z;
+			}
+		}
+
+		public float UI_Window_Z { get { return Within_Depth; } }
+		/// <summary>The window just below the newest one in the history, if it is loaded.</summary>
+		public WindowActor mPrevSelectWin
+		{
+			get
+			{
+				string name = LatestWinName(1);
+				return name == null ? null : GetWindow(name);
 			}
 		}
 

@@ -7,7 +7,7 @@ namespace ElviTix.TableUtility
 	/// Mission row spanning columns 1 to 15. It mixes integers, texts with backslash-n turned into
 	/// line breaks, a JSON reward array and a three-slot condition list.
 	/// </summary>
-	public class MissionBase : TableBase
+	public partial class MissionBase : TableBase
 	{
 		int missionType;
 		public int MissionType { get { return this.missionType; } }
