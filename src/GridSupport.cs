@@ -88,12 +88,14 @@ public class GridSupport : UIWidgetContainer {
 	public RealTimeGrid.ItemListener onItemSelected { get { return SelectListener; } set { SelectListener = value; } }
 	public RealTimeGrid.ItemListener onItemListener { get { return SelectListener; } set { SelectListener = value; } }
 	public RealTimeGrid.ItemListener mItemListenerEvent { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener onItemActiveItem { get { return SelectListener; } set { SelectListener = value; } }
 	public UIEventListener.VoidDelegate OnSelectionChange { get { return clickListener; } set { clickListener = value; } }
 	public UIEventListener.VoidDelegate onClick { get { return clickListener; } set { clickListener = value; } }
 	public UIEventListener.VoidDelegate OnItemClick { get { return clickListener; } set { clickListener = value; } }
 	public UIEventListener.VoidDelegate onItemClicked { get { return clickListener; } set { clickListener = value; } }
 	public GridItem mCurTarget { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem SelectItem { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem CurSelection { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem CurItem { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem mSelectedGrid { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem activeItem { get { return SelectedItem; } set { SelectedItem = value; } }

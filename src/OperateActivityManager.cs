@@ -89,6 +89,20 @@ public class OperateActivityManager
         return null;
     }
 
+    /// <summary>
+    /// The first activity run by the given logic type (its class T), in any state, or null.
+    /// </summary>
+    public T FindActivityWithType<T>( ActivityInfo.LogicType logic ) where T : TOperateActivity
+    {
+        foreach( TOperateActivity item in m_operateActivities.values )
+        {
+            T found = item as T;
+            if ( found != null )
+                return found;
+        }
+        return null;
+    }
+
     /// 消息递送参数
     public int groupCount
     {

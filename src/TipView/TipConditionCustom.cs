@@ -87,7 +87,7 @@ public partial class TipView
         /// </summary>
         void OnUpdItem( BagData.Item item )
         {
-            if ( item != null && item.isEquip && item.equipAttr != null )
+            if ( item != null && item.isEquip && item.isEquip )
             {
                 Recheck();
             }
@@ -419,18 +419,18 @@ public partial class TipView
             {
                 // The "has" values are things that can be done now. The "Can" values come from the
                 // looser checks and drive the "CanEquip..." markers.
-                bool hasLvUp = item.equipAttr != null && ( UpGradeWindow.CheckEquipCanLvUp( item ) || UpGradeWindow.CheckEquipCanUpgrade( item ) );
-                bool hasGemInlayRecast = item.equipAttr != null && EquipRecast.CheckAnyEquipRecast( item , true );
+                bool hasLvUp = item.isEquip && ( UpGradeWindow.CheckEquipCanLvUp( item ) || UpGradeWindow.CheckEquipCanUpgrade( item ) );
+                bool hasGemInlayRecast = item.isEquip && EquipRecast.CheckAnyEquipRecast( item , true );
 
-                bool hasGemInlay = item.equipAttr != null && UpGradeWindow.CheckEquipCanGemInlay( item );
+                bool hasGemInlay = item.isEquip && UpGradeWindow.CheckEquipCanGemInlay( item );
 
                 // There is one entry per gem slot. A non-zero entry means a better gem is
                 // available for that slot.
                 int[] hasGemReplace = UpGradeWindow.CheckEquipGemCanReplace( item );
-                bool hasLvUpCan = item.equipAttr != null && ( UpGradeWindow.CheckEquipLvUp( item ) || UpGradeWindow.CheckEquipUpgrade( item ) );
-                bool hasGemInlayRecastCan = item.equipAttr != null && EquipRecast.CheckAnyEquipRecast( item , false );
+                bool hasLvUpCan = item.isEquip && ( UpGradeWindow.CheckEquipLvUp( item ) || UpGradeWindow.CheckEquipUpgrade( item ) );
+                bool hasGemInlayRecastCan = item.isEquip && EquipRecast.CheckAnyEquipRecast( item , false );
 
-                bool hasGemInlayCan = item.equipAttr != null && UpGradeWindow.CheckEquipGemInlay( item );
+                bool hasGemInlayCan = item.isEquip && UpGradeWindow.CheckEquipGemInlay( item );
 
                 TipManager.SetTip( string.Format( "DemonPot.CanEquipLvUp.{0}" , item.equipAttr.equipID ) ,
                                    hasLvUpCan );
@@ -452,7 +452,7 @@ public partial class TipView
                 {
                     for( int iLoop = 0 ; iLoop < gemQualityMountPoint.Count ; iLoop++ )
                     {
-                        bool hasGemLvUp = item.equipAttr != null && UpGradeWindow.CheckEquipCanUpgrade( item , iLoop );
+                        bool hasGemLvUp = item.isEquip && UpGradeWindow.CheckEquipCanUpgrade( item , iLoop );
                         TipManager.SetTip( string.Format( "DemonPot.EquipLvUp.{0}.{1}" , item.equipAttr.equipID , item.itemInfo.pro6[iLoop] ) ,
                                            hasGemLvUp );
                     }
@@ -473,7 +473,7 @@ public partial class TipView
                 // Only items owned by a hero in one of the three lineups count toward the
                 // roll-ups.
                 bool hasLineup = false;
-                if( item.equipAttr != null )
+                if( item.isEquip )
                 {
                     hasLineup = HeroManager.GetInstance().candidateHeroLineup.Contains( item.equipAttr.ownerID )
                    || HeroManager.GetInstance().mainHeroLineup.Contains( item.equipAttr.ownerID )

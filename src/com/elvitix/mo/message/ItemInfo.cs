@@ -18,6 +18,8 @@ namespace com.elvitix.mo.message {
       public int iId { get { return ItemID; } set { ItemID = value; } }
       public int iNum { get { return ItemID; } set { ItemID = value; } }
       public int strNum { get { return ItemID; } set { ItemID = value; } }
+      // The item id as the text the draw-card window parses.
+      public string normal { get { return ItemID.ToString(); } }
       public int itemId { get { return ItemID; } set { ItemID = value; } }
       public int sid { get { return ItemID; } set { ItemID = value; } }
       public int dwItemID { get { return ItemID; } set { ItemID = value; } }

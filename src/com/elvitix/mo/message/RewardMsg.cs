@@ -79,6 +79,7 @@ namespace com.elvitix.mo.message
       public IList<ItemInfo> rewardItems { get { return ItemListList; } }
       public IList<ItemInfo> rewardNums { get { return ItemListList; } }
       public IList<ItemInfo> rewardStrArr { get { return ItemListList; } }
+      public IList<ItemInfo> rewards_1 { get { return ItemListList; } }
       public IList<ItemInfo> items { get { return ItemListList; } }
       public IList<ItemInfo> ItemListList
       {
@@ -92,6 +93,7 @@ namespace com.elvitix.mo.message
       public int itemNum { get { return ItemListCount; } }
       public int ࡒ { get { return ItemListCount; } }
       public int refoundReward { get { return ItemListCount; } }
+      public int normalReward { get { return ItemListCount; } }
       public int ItemListCount
       {
           get { return itemList_.Count; }
