@@ -10,6 +10,8 @@ using ElviTix.Sociaty;
 
 public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 {
+	// The window this panel belongs to.
+	WindowActor ࢧ { get { return window; } }
     public TabPage membersTab;
     public TabPage applicationsTab;
     public RealTimeGrid memberGrid;
@@ -355,7 +357,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			return;
 		case 1:
 		{
-			WindowActor window = WindowActor.ࡩ;
+			WindowActor.WindowStack window = WindowActor.ࡩ;
 			WindowActor.JumpType jumpType = WindowActor.JumpType.popup;
 			WindowActor wa = null;
 			UnityEngine.GameObject go = null;

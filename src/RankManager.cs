@@ -88,7 +88,6 @@ public class RankManager
 		public string headName { get { return icon; } }
 		public string playerIcon { get { return icon; } }
 		public string mIcon { get { return icon; } }
-		public string gang { get { return gangName; } }
 		public string guild { get { return gangName; } }
 		public string GuildName { get { return gangName; } }
 		public string sociatyName { get { return gangName; } }
@@ -135,6 +134,8 @@ public class RankManager
 		}
 		[JsonIgnore]
 		public GangAbstract owner { get { return gangInfo; } }
+		[JsonIgnore]
+		public GangAbstract gang { get { return gangInfo; } }
 		public int rank { get { return ranking; } }
 		public int Index { get { return ranking; } }
 		public int starLevel { get { return stars; } }

@@ -666,7 +666,7 @@ public class SocBattleWindow : WindowActor
         }
         TweenCtrl tween = obj.GetComponent<TweenCtrl>();
         tween.userData = obj;
-        tween.onFinished = onTweenFinish;
+        tween.TweenCallback = onTweenFinish;
         tween.PlayForward();
     }
 

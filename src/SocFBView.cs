@@ -45,11 +45,11 @@ public class SocFBView : WindowActor {
 		// again at it, e.g. a start second of 18000 gives hours 4.83 and 5.
 		TimeManager.self.RegistAffairs(
 			"socview.graveReset.start",
-			UpdateBtnState,TimeCycle.day,(GraveManager.self.m_StartSecondOfToday-600f)/3600f
+			UpdateBtnState,TimeCycle.day,(GraveManager.self.m_StartSecondOfToday-600f)/3600f,true
 		);
 		TimeManager.self.RegistAffairs(
 			"socview.graveReset.end",
-			UpdateBtnState,TimeCycle.day,GraveManager.self.m_StartSecondOfToday/3600f
+			UpdateBtnState,TimeCycle.day,GraveManager.self.m_StartSecondOfToday/3600f,true
 		);
 
 		UpdateBtnState();

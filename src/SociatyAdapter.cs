@@ -103,7 +103,7 @@ public class SociatyAdapter : WindowAdapter {
             // The day start is offset by a config value in minutes, turned into seconds. For
             // example, 5 gives 300 seconds.
             int time_stamp = MainToolkit.ConstInteger( 25 ) * 60;
-            now.dt = MoDateUtil.TheDayBegin( JDateTime.now.dt, time_stamp );
+            now = new JDateTime( MoDateUtil.TheDayBegin( JDateTime.now.dt, time_stamp ) );
             RecordManager.instance.user_profile.SetString( "sociaty.last.in", now.msTimestamp.ToString() );
 
             // Member data is fetched again only when the cached gang data is more than 60 seconds

@@ -490,7 +490,7 @@ namespace ElviTix.Sociaty
                 m_applicants = new List<MemberInfo>();
             }
             //重置申请时间戳
-            m_applyTime = JDateTime.instance.currentTime;
+            m_applyTime = JDateTime.instance.msTimestamp;
             // An application already held is moved to the end, so the list stays ordered by the
             // latest arrival.
             for (int i = 0; i < applications.Count; i++)
