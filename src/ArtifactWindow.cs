@@ -374,6 +374,9 @@ public struct ArtifactAttr
     public HeroAttType force_type { get { return bType; } }
     public MyFloat force { get { return BVal; } }
     public MyFloat forceValue { get { return BVal; } }
+    public MyFloat artifact_power { get { return BVal; } }
+    public MyFloat mBurserk { get { return BVal; } }
+    public MyFloat ࡲ { get { return BVal; } }
     public MyInt upgradeExp { get { return top_lv; } }
     public int attrNums { get { return Pace; } }
     public int skillNums { get { return Scale; } }

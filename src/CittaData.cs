@@ -211,6 +211,10 @@ public class CittaData
     public int[] ࡥ { get { return Row.book; } }
     public int[] mtc { get { return Row.book_num; } }
     public int mtd { get { return Row.grade_coin; } }
+    // The citta's icon is its level item's icon; its description key is the row's mIDDes.
+    public string icon { get { ItemBase item = TableManager.GetInstance().GetData<ItemBase>(m_level_item_id); return item != null ? item.mIconName : string.Empty; } }
+    public string strCittaIcon { get { return icon; } }
+    public int descriptionKey { get { return Row.mIDDes; } }
 
     public int ID
     {

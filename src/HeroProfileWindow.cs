@@ -573,6 +573,10 @@ public struct HeroStruct
 	public string spriteName { get { return headSprName; } }
 	public string mRoleTexIcon { get { return (HeroModel != null) ? HeroModel.PIC2_ : string.Empty; } }
 	public string strBackGround { get { return mRoleTexIcon; } }
+	// A monster team's main hero is its boss (monster type 3).
+	public bool isMainHero { get { return (mMonster != null) && (mMonster.carrer == 3); } }
+	// The enemy a fight against this boss is sent with: the monster's id, else the hero's.
+	public int iconNum { get { return (mMonster != null) ? mMonster.DropID : HeroId; } }
 
 	public string fetterInfo
 	{

@@ -69,6 +69,10 @@ public class PetData : IData
     public int mtj { get { return petQuality; } }
     public int mtk { get { return lvl; } }
     public int petLevel { get { return lvl; } }
+    public Artifact mArtifactInstance { get { return m_artifact; } }
+    public Artifact petActor { get { return m_artifact; } }
+    public Artifact template { get { return m_artifact; } }
+    public Artifact mtg { get { return m_artifact; } }
 
     public string skillAnimation
     {
@@ -106,6 +110,7 @@ public class PetDummy : ActorDummy
     private Vector3 m_inSlashingScale = Vector3.one;
 
     public PetData petData { get { return attr; } set { attr = value; } }
+    public PetData globalStateData { get { return attr; } }
 
     public new PetData attr
     {

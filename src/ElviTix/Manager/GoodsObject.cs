@@ -282,7 +282,7 @@ namespace ElviTix.Manager
                 // Goods 22 also drives the guild ruins tip: it shows only when the function flag
                 // is held, purchases remain, and the player's guild has a mine level above zero.
                 if (GoodsID == 22)
-                    TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.mMyData != null && SociatyManager.mMyData.mBase.mMineLevel != 0));
+                    TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.Instance?.mMyData != null && SociatyManager.Instance?.mMyData.mBase.mMineLevel != 0));
             }
         }
 
@@ -450,7 +450,7 @@ namespace ElviTix.Manager
                             _mPrice = new Currency(_mDynamicPrice._mPrices[index], _mDynamicPrice._mCurrencyType);
                             _mRestBoughtCount = mMaxBoughtCount - mBoughtCount;
                             if (GoodsID == 22)
-                                TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.mMyData != null && SociatyManager.mMyData.mBase.mMineLevel != 0));
+                                TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.Instance?.mMyData != null && SociatyManager.Instance?.mMyData.mBase.mMineLevel != 0));
                         }
                         break;
                     }

@@ -266,6 +266,13 @@ namespace ElviTix.TableUtility
                 int.TryParse(parameters[33], out _skillAnimation);
                 _needId = parameters[34];
             }
+            // Columns 35 and 36 (whether a star break unlocks the artifact as a pet, the lead
+            // path to get it) are read when the row has them.
+            if (parameters.Length > 36)
+            {
+                int.TryParse(parameters[35], out _unlockByStarBreak);
+                int.TryParse(parameters[36], out _unlockLeadPath);
+            }
         }
 
         private int _nameId;
@@ -281,6 +288,10 @@ namespace ElviTix.TableUtility
         private float _slashTime;
         private int _skillAnimation;
         private string _needId = string.Empty;
+        private int _unlockByStarBreak;
+        private int _unlockLeadPath;
+        public int unlockByStarBreak { get { return _unlockByStarBreak; } }
+        public int unlockLeadPath { get { return _unlockLeadPath; } }
 
         // The row's columns under the names its callers use.
         public int ID { get { return DropID; } }

@@ -103,6 +103,27 @@ namespace ElviTix.TableUtility
             // A literal \n in the description becomes a real newline.
             _skillDescription = parameters[8];
             _skillDescription = _skillDescription.Replace("\\n", "\n");
+            // Columns 9 to 12 (the dictionary ids of the name, the description, the flavour text
+            // and the next level's description) are read when the row has them.
+            if (parameters.Length > 12)
+            {
+                int.TryParse(parameters[9], out _nameKey);
+                int.TryParse(parameters[10], out _descKey);
+                int.TryParse(parameters[11], out _flavorKey);
+                int.TryParse(parameters[12], out _nextDescKey);
+            }
         }
+
+        private int _nameKey;
+        private int _descKey;
+        private int _flavorKey;
+        private int _nextDescKey;
+        public int pkx { get { return _nameKey; } }
+        public int ࠔ { get { return _descKey; } }
+        public int pky { get { return _flavorKey; } }
+        public int ࡗ { get { return _nextDescKey; } }
+        // The skill's family (GameDefines.HurtType) is its colour column.
+        public int pkz { get { return SkillColor; } }
+        public string skillIcon { get { return ࢮ; } }
     }
 }

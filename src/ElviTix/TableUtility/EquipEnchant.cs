@@ -32,6 +32,11 @@ namespace ElviTix.TableUtility {
             }
         }
         
+        // The enchant's cost under the names callers use: the item, how many, the coin.
+        public int itemID { get { return this.attribute; } }
+        public int itemCount { get { return this.property; } }
+        public int coin { get { return this.value; } }
+
         public override void init(string[] row) {
             base.init(row);
             int.TryParse(row[1], out this.attribute);

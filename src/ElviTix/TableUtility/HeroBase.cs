@@ -1,5 +1,5 @@
 namespace ElviTix.TableUtility {
-	public class HeroBase : TableBase {
+	public partial class HeroBase : TableBase {
 		public HeroBase() { }
 
 		private int MAINATK;
@@ -320,6 +320,21 @@ namespace ElviTix.TableUtility {
 				int.TryParse( a[93], out DEFICE );
 				ICON = a[94];
 			}
+			// Columns 95 on (hide type, compose item, control rate, the three type flags) are read
+			// when the row has them.
+			if ( a.Length > 99 ) {
+				int.TryParse( a[95], out HIDETYPE );
+				int.TryParse( a[96], out COMPOSEID );
+				int.TryParse( a[97], out CONTROLRATE );
+				int HEROTYPESMAXNUMBER = a[98].Split( new char[] { ',' } ).Length;
+				for ( int i = 0; i < 3; i++ ) {
+					if ( i < HEROTYPESMAXNUMBER ) {
+						int.TryParse( a[98].Split( new char[] { ',' } )[ i ], out HEROTYPES[ i ] );
+					} else {
+						HEROTYPES[ i ] = 0;
+					}
+				}
+			}
 		}
 
 		private int NAMEID;
@@ -361,6 +376,10 @@ namespace ElviTix.TableUtility {
 		private int DEFDARK;
 		private int DEFICE;
 		private string ICON = string.Empty;
+		private int HIDETYPE;
+		private int COMPOSEID;
+		private int CONTROLRATE;
+		private int[] HEROTYPES = new int[3];
 		// The row's columns under the names its callers use.
 		public int ID => DropID;
 		public int _ID => DropID;
@@ -462,5 +481,20 @@ namespace ElviTix.TableUtility {
 		public int mBaseCRT => CRIPRO;
 		public int mBaseEvade => PREPRO;
 		public int mBaseParry => PARRYPRO;
+		// GameDefines.HideType: how a locked hero's name and head are hidden.
+		public int type => HIDETYPE;
+		public int arg => HIDETYPE;
+		public int ࢸ => HIDETYPE;
+		// The item (the hero's fragment) that composes the hero.
+		public int composeID => COMPOSEID;
+		public int mBaseCR => CONTROLRATE;
+		// [2] is 1 for a physical hero, else a magic one.
+		public int[] heroTypes => HEROTYPES;
+		// Indexed by com.elvitix.mo.message.HeroEffect.
+		public int[] Effects => new int[] { JOB };
+		public int mName => DropID;
+		public int mBirthDay => RARITY;
+		public int m_WholeAcquireDescriptionRef => DESCID;
+		public float ࠋ => SPEED;
 	}
 }

@@ -1,5 +1,5 @@
 namespace ElviTix.TableUtility {
-	public class HeroModel : TableBase {
+	public partial class HeroModel : TableBase {
 		public HeroModel() { }
 
 		private string NAME;
@@ -99,7 +99,30 @@ namespace ElviTix.TableUtility {
 				}
 			}
 			float.TryParse( a[15], out DRUGCD );
+			// Columns 16 on (the two forms' materials, the two range scales, the radius, the y
+			// rotation) are read when the row has them.
+			if ( a.Length > 19 ) {
+				string[] materials = a[16].Split( new char[] { ',' } );
+				for ( int i = 0; i < 2; i++ ) {
+					MATERIAL[ i ] = i < materials.Length ? materials[ i ] : string.Empty;
+				}
+				string[] range = a[17].Split( new char[] { ',' } );
+				for ( int i = 0; i < 2; i++ ) {
+					if ( i < range.Length ) {
+						float.TryParse( range[ i ], out RANGE[ i ] );
+					} else {
+						RANGE[ i ] = 0;
+					}
+				}
+				float.TryParse( a[18], out RADIUS );
+				float.TryParse( a[19], out ROTATEY );
+			}
 		}
+
+		private string[] MATERIAL = new string[] { string.Empty, string.Empty };
+		private float[] RANGE = new float[2];
+		private float RADIUS;
+		private float ROTATEY;
 		// The row's columns under the names its callers use.
 		public string card_icon => PIC;
 		public string mBigIconName => PIC2;
@@ -139,6 +162,13 @@ namespace ElviTix.TableUtility {
 		public float uiscale => PICSIZE;
 		public float psl => PICSIZE;
 		public float psm => PICSIZE;
+		// The material of form 0 and of form 1.
+		public string ࠎ => MATERIAL[0];
+		public string psj => MATERIAL[1];
+		public float[] psi => RANGE;
+		public float[] HeroRadius => new float[] { RADIUS };
+		public float[] MonsterRadius => new float[] { RADIUS };
+		public float rotatey => ROTATEY;
 	}
 
 }

@@ -95,12 +95,19 @@ namespace ElviTix.TableUtility
                 int.TryParse(textValues[6], out _EnergyCost);
                 int.TryParse(textValues[7], out _GhostFoodCost);
             }
+            // Column 8 (the exp a work round gains) is read when the row has it.
+            if (textValues.Length > 8)
+            {
+                int.TryParse(textValues[8], out _GainExp);
+            }
         }
 
         private int _EnergyCost;
         private int _GhostFoodCost;
         public int energyCost { get { return _EnergyCost; } }
         public int itemGhostFoodCost { get { return _GhostFoodCost; } }
+        private int _GainExp;
+        public int gainExp { get { return _GainExp; } }
  
 
     }
