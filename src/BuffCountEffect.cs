@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 /// All three keys are required. factor_add starts at 1, is never read from JSON, and is left out of
 /// Equals.
 /// </summary>
-public class BuffCountEffect : IEquatable<BuffCountEffect>
+public partial class BuffCountEffect : IEquatable<BuffCountEffect>
 {
 	public int type;
 	public int id;
