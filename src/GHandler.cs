@@ -87,7 +87,7 @@ public class SCArenaPVPHandler : IPacketHandler
                         {
                             ChatData.Contacter contacter = DataManager.Instance.myChatData.getContacter(msg.InviteData.UID, false);
                             //对方拒绝 并且对方不是你邀请观看的玩家之一
-                            if ((null == contacter || !contacter.IsLookOnSelf))
+                            if ((null == contacter || contacter.IsLookOnSelf == 0))
                             {
                                 ChatWindow.DeclinetCount++;
                             }
@@ -375,7 +375,7 @@ public class SCEquipIncQuaHandler : IPacketHandler
             HeroDetailWindow heroDetail = WindowManager.Instance.findWindow("HeroDetailWindow") as HeroDetailWindow;
             // The hero detail is refreshed only when it shows the hero whose UID came in the
             // reply. Otherwise the cached item's force is reset.
-            if ((heroDetail != null)&&(heroDetail.m_HeroInfo.nUID == msg.Info.UID))
+            if ((heroDetail != null)&&(heroDetail.m_HeroInfo.nUID == msg.Info.HeroID))
             {
                 heroDetail.UpdateHeroInfo();
             }

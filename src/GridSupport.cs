@@ -88,12 +88,14 @@ public class GridSupport : UIWidgetContainer {
 	public RealTimeGrid.ItemListener onItemSelected { get { return SelectListener; } set { SelectListener = value; } }
 	public RealTimeGrid.ItemListener onItemListener { get { return SelectListener; } set { SelectListener = value; } }
 	public RealTimeGrid.ItemListener mItemListenerEvent { get { return SelectListener; } set { SelectListener = value; } }
+	public RealTimeGrid.ItemListener onItemActiveItem { get { return SelectListener; } set { SelectListener = value; } }
 	public UIEventListener.VoidDelegate OnSelectionChange { get { return clickListener; } set { clickListener = value; } }
 	public UIEventListener.VoidDelegate onClick { get { return clickListener; } set { clickListener = value; } }
 	public UIEventListener.VoidDelegate OnItemClick { get { return clickListener; } set { clickListener = value; } }
 	public UIEventListener.VoidDelegate onItemClicked { get { return clickListener; } set { clickListener = value; } }
 	public GridItem mCurTarget { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem SelectItem { get { return SelectedItem; } set { SelectedItem = value; } }
+	public GridItem CurSelection { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem CurItem { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem mSelectedGrid { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem activeItem { get { return SelectedItem; } set { SelectedItem = value; } }
@@ -669,7 +671,7 @@ public class GridSupport : UIWidgetContainer {
 				// and plays. Otherwise the selector snaps to the item's position.
 				if (selector.transform.position != item.transform.position) {
 					if (selectorTween != null) {
-						TweenCtrl.Tweener it = selectorTween.GetCurve(TweenCtrl.TweenType.position);
+						TweenCtrl.Tweener it = selectorTween.GetCurve(TweenCtrl.TweenType.position, null);
 						if (it == null) {
 							selector.transform.position = item.transform.position;
 						}
