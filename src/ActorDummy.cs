@@ -598,7 +598,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected bool enableTransform { get { return ࢠ; } set { ࢠ = value; } }
     protected bool mbCanTransform { get { return ࢠ; } set { ࢠ = value; } }
     protected GameObject[] models { get { return aqn; } }
-    protected GameObject mRoot { get { return msi; } }
+    protected GameObject[] mRoot { get { return aqn; } }
     protected Animator[] mAnimations { get { return ࡊ; } }
     protected Animator mAnimator { get { return ࡏ; } }
     protected ActorData mActorData { get { return aqi; } set { aqi = value; } }

@@ -741,7 +741,6 @@ namespace com.elvitix.core.expression {
         // The value read as a number (a task demand's count, e.g. the stars asked for).
         public double nValue { get { return System.Convert.ToDouble(Value, System.Globalization.CultureInfo.InvariantCulture); } }
         public string Text { get { return Output; } }
-        public object nValue { get { return Value; } }
         public string condID { get { return Output; } }
     }
 }
