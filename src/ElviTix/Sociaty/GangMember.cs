@@ -172,6 +172,11 @@ namespace ElviTix.Sociaty {
         public SociatyMachineBeast raise { get { return m_gang != null ? m_gang.machinebeast : null; } }
         public SociatyMachineBeast objGBoss { get { return m_gang != null ? m_gang.machinebeast : null; } set { if( m_gang != null ) m_gang.machinebeast = value; } }
         public GangMember grpMemberRoteInfo { get { return this; } }
+        public GangMember mBase { get { return this; } }
+        // The feats a member can spend in the guild shop.
+        public int mContribute { get { return total_might; } }
+        // The level of the member's gang; 0 without a gang.
+        public int mMineLevel { get { return m_gang != null ? m_gang.hallLevel : 0; } }
         public SociatyMachineBeast god_beats { get { return raise; } }
         // Account 0 means the member has left the gang.
         public int account { get { return gang_id; } }
