@@ -72,7 +72,7 @@ public class MachineBeastBossItem : MonoBehaviour
 		{
 			// mRewards is never cleared, so a second call appends and slot n would show the first
 			// call's reward.
-			mRewards.Add(TaskReward.NewReward(rewardData.mRewards[n], true));
+			mRewards.Add(TaskReward.NewReward(rewardData.mRewards[n]));
 		}
 
 		// The reward table must have no more entries than mSprIcons, mSprBoxs, mTxtNums and
