@@ -2,7 +2,7 @@
 /// 竞技场战斗数据 that the arena battle view shows: both sides' blood, the slash skill stacks and
 /// whether the other side died. Listeners of onDataChanged get the view's event flag.
 /// </summary>
-public class ArenaData
+public partial class ArenaData
 {
 	public delegate void DataChanged(int flag, object data = null);
 
@@ -30,56 +30,5 @@ public class ArenaData
 		mIsOtherDied = false;
 		mSkillStack = 0;
 		enemySlashRate = 0;
-	}
-
-	/// <summary>
-	/// Both sides' blood back to full when the fighters are placed; the view redraws both bars.
-	/// </summary>
-	public void PVPInitActorHp()
-	{
-		mSelfBlood = 1;
-		mOtherBlood = 1;
-		mIsOtherDied = false;
-		if (onDataChanged != null)
-			onDataChanged(2);
-	}
-
-	/// <summary>The player's side's blood: its heroes' health over their full health.</summary>
-	public void changeMyHp()
-	{
-		PVPArenaBattleCtrl ctrl = PVPArenaBattleCtrl.GetPVPInstance();
-		if (ctrl == null)
-			return;
-		mSelfBlood = BloodOf(ctrl.MyHeros);
-		if (onDataChanged != null)
-			onDataChanged(3);
-	}
-
-	/// <summary>The other side's blood; at 0 the other side counts as died.</summary>
-	public void changeHisHp()
-	{
-		PVPArenaBattleCtrl ctrl = PVPArenaBattleCtrl.GetPVPInstance();
-		if (ctrl == null)
-			return;
-		mOtherBlood = BloodOf(ctrl.EnemyHeros);
-		mIsOtherDied = mOtherBlood <= 0;
-		if (onDataChanged != null)
-		{
-			onDataChanged(4);
-			onDataChanged(5);
-		}
-	}
-
-	static float BloodOf(System.Collections.Generic.List<ActorDummy> team)
-	{
-		float hp = 0, full = 0;
-		foreach (ActorDummy dummy in team)
-		{
-			if (dummy == null || dummy.attribute == null)
-				continue;
-			hp += (float)dummy.attribute.GetHp();
-			full += (float)dummy.attribute.mFightAttribute[0].hp;
-		}
-		return full > 0 ? hp / full : 0;
 	}
 }
