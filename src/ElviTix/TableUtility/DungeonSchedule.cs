@@ -620,7 +620,7 @@ namespace ElviTix.TableUtility {
         // The coin a sweep of this copy gives: the coin item among its fixed rewards.
         public int mMoney {
             get {
-                int coin = ElviTix.Manager.Currency.Currency2ItemId((int)ElviTix.Manager.CurrencyType.coin);
+                int coin = 1002;    // the coin item (Currency.Currency2ItemId of CurrencyType.coin)
                 for (int i = 0; i < rewardIds.Length && i < rewardNumbers.Length; i++)
                     if (rewardIds[i] == coin)
                         return rewardNumbers[i];

@@ -7,7 +7,7 @@ namespace ElviTix.TableUtility
 	/// Monster row spanning columns 1 to 16. It holds base stats, a prefab name, type, element and
 	/// grade, three skills, JSON drops, three resists, three weaknesses, texts and an AI id.
 	/// </summary>
-	public class Monster : TableBase
+	public partial class Monster : TableBase
 	{
 		int level;
 		public int Level { get { return this.level; } }
@@ -125,8 +125,6 @@ namespace ElviTix.TableUtility
 		// Columns and values under the names callers use.
 		private int _modelId;
 		public int modelId { get { return this._modelId; } }
-		// The monster's head picture: its model's head icon.
-		public string photo { get { HeroModel model = TableManager.GetInstance().GetData<HeroModel>(modelId); return model != null ? model.headIcon : string.Empty; } }
 		public int ModelName { get { return this._modelId; } }
 		public int ࠈ { get { return this._modelId; } }
 		public int heroid { get { return this._modelId; } }
