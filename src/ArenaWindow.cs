@@ -197,6 +197,8 @@ public class ArenaWindow : WindowActor {
         private DateTime mArenaFlushTime;
         
         public static ArenaRaceInfo mRaceInfo;
+        // The race (season) the playoff lineups are saved under.
+        public static ArenaRaceInfo excessMode { get { return mRaceInfo; } }
         /// <summary>
         /// realtimeSinceStartup at which the last match or cancel request, or arena connect, began.
         /// </summary>

@@ -769,10 +769,10 @@ public class ChartsMainWindow : WindowActor
             rankIconGods.gameObject.SetActive(true);
             GHelper.setSprite(rankIconGods, "GodList." + rankNum);
           }
-          if (myRank.removeRank != 0)
+          if (myRank.dropRank != 0)
           {
             dropOrder.gameObject.SetActive(true);
-            dropOrder.text = myRank.removeRank.ToString();
+            dropOrder.text = myRank.dropRank.ToString();
           }
           else
             dropOrder.gameObject.SetActive(false);
@@ -808,10 +808,10 @@ public class ChartsMainWindow : WindowActor
             UIParamsPool.Instance.Declare("Player_LV", level);
             playerLvTower.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
           }
-          if (myRank.removeRank != 0)
+          if (myRank.dropRank != 0)
           {
             dropOrderTower.gameObject.SetActive(true);
-            dropOrderTower.text = myRank.removeRank.ToString();
+            dropOrderTower.text = myRank.dropRank.ToString();
           }
           else
           {
@@ -893,10 +893,10 @@ public class ChartsMainWindow : WindowActor
             rankIconFight.gameObject.SetActive(true);
             GHelper.setSprite(rankIconFight, "GodList." + rankNum);
           }
-          if (myRank.removeRank != 0)
+          if (myRank.dropRank != 0)
           {
             dropOrderFight.gameObject.SetActive(true);
-            dropOrderFight.text = myRank.removeRank.ToString();
+            dropOrderFight.text = myRank.dropRank.ToString();
           }
           else
             dropOrderFight.gameObject.SetActive(false);
@@ -982,10 +982,10 @@ public class ChartsMainWindow : WindowActor
             rankIconFightRegion.gameObject.SetActive(true);
             GHelper.setSprite(rankIconFightRegion, "GodList." + rankNum);
           }
-          if (myRank.removeRank != 0)
+          if (myRank.dropRank != 0)
           {
             dropOrderRegion.gameObject.SetActive(true);
-            dropOrderRegion.text = myRank.removeRank.ToString();
+            dropOrderRegion.text = myRank.dropRank.ToString();
           }
           else
             dropOrderRegion.gameObject.SetActive(false);

@@ -131,6 +131,9 @@ public class GodsWarsWindow : WindowActor
     private List<int> isRobotList = new List<int>();
 
     public static RankNode equalRivalRank;
+    // The rival being fought (its customer json holds the lineup or robot id), and the player's own rank node.
+    public static RankNode currScore { get { return equalRivalRank; } }
+    public static RankNode RankMeInfo;
     private int curEnemyIndex = -1;
     private List<RankNode> equalRivalRanks = new List<RankNode>();
 
@@ -951,6 +954,7 @@ public class GodsWarsWindow : WindowActor
     public static void InitMyRankInfo(RankNode rankNode)
     {
         globalMyRank = rankNode.nodeValue;
+        RankMeInfo = rankNode;
         RankManager.Instance.MyRanker.SetRank(RankMethod.rank_godswar, rankNode.nodeValue);
         JObject JNode = JsonConvert.DeserializeObject(rankNode.contents) as JObject;
         GodsWarsChartsWindow.myGuildName = JNode.Value<string>("gang_name");
@@ -990,6 +994,7 @@ public class GodsWarsWindow : WindowActor
 
             JObject JNode = JsonConvert.DeserializeObject(sc.rankNode.contents) as JObject;
             GodsWarsChartsWindow.myRank = sc.rankNode.nodeValue;
+            RankMeInfo = sc.rankNode;
             RankManager.Instance.MyRanker.SetRank(RankMethod.rank_godswar, sc.rankNode.nodeValue);
             GodsWarsChartsWindow.myGuildName = JNode.Value<string>("gang_name");
             GodsWarsChartsWindow.myForce = JNode.Value<int>("fight"); 

@@ -62,6 +62,9 @@ public class RankManager
 		// The battle to replay for this ranker; 0 when there is none.
 		public int record;
 		public string mHPDesc = string.Empty;
+		// The places the rank fell since the last list (the chart shows it when not 0).
+		[JsonProperty("removeRank")]
+		public int dropRank;
 		[JsonIgnore]
 		public PlayOffGroup playOffGroup;
 		[JsonIgnore]

@@ -119,12 +119,17 @@ namespace ElviTix.TableUtility
 			this._m_abnormality = ToInts(columns[26]);
 			this._m_head_ef = columns[27];
 			this._m_change_ef = columns[28];
+			// Column 29: the dictionary id of the warning shown when this boss is fought (0 for none).
+			if (columns.Length > 29)
+				int.TryParse(columns[29], out this._warnTextId);
 		}
 
 
 		// Columns and values under the names callers use.
 		private int _modelId;
 		public int modelId { get { return this._modelId; } }
+		private int _warnTextId;
+		public int warnTextId { get { return this._warnTextId; } }
 		public int ModelName { get { return this._modelId; } }
 		public int ࠈ { get { return this._modelId; } }
 		public int heroid { get { return this._modelId; } }

@@ -70,6 +70,8 @@ namespace ElviTix.TableUtility {
 				return skillPoint;
 			}
 		}
+		// The skill's type bits as the skill button tests them.
+		public int SpellType { get { return SkillType; } }
 		public int SkillType {
 			get {
 				return skillType;

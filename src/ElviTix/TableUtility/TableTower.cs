@@ -33,10 +33,16 @@ namespace ElviTix.TableUtility {
 
 			// Columns 7 on, read under the names callers use.
 			int.TryParse(row[7], out this._effID);
+			// Column 8: how much the floor's monsters' attack and defence are multiplied (1 when empty).
+			if (row.Length <= 8 || !float.TryParse(row[8], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out this._multiplier))
+				this._multiplier = 1f;
 		}
 
 		// Columns and values under the names callers use.
 		private int _effID;
 		public int effID { get { return this._effID; } }
+		private float _multiplier = 1f;
+		public float m_Multiplier { get { return this._multiplier; } }
+		public float ࢎ { get { return m_Multiplier; } }
 	}
 }

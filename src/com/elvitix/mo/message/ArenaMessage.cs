@@ -661,6 +661,11 @@ namespace com.elvitix.mo.message {
       get { return _hasCustomer; }
     }
     public string contents { get { return customer; } set { customer = value; } }
+    public string gtr { get { return customer; } set { customer = value; } }
+    public string MessageEx { get { return customer; } set { customer = value; } }
+    public int id { get { return pid; } set { pid = value; } }
+    public int ForceWeekRank { get { return rank; } set { rank = value; } }
+    public int ForceWeekLastRank { get { return winningNum; } set { winningNum = value; } }
     public string customer {
       get { return customer_; }
       set { SetCustomer(value); }

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message {
       get { return hasId; }
     }
     public int mCurSeason { get { return Id; } set { Id = value; } }
+    public int excessCount { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
