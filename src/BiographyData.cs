@@ -201,7 +201,7 @@ public class BiographyData:IData {
         private bool xuanZe;
         private List<int> biographyStageRandom;
         private List<int> biographyStagefinish;
-        private List<BiogItemInfo> progress;
+        public List<BiogItemInfo> progress;
         private List<bool> m_CurProgressInfos_IsOpen;
         private List<bool> m_IsOpen_SkillInfos;
         private List<bool> m_IsOpen_PropInfos;

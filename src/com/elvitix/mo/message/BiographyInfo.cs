@@ -238,10 +238,9 @@ namespace com.elvitix.mo.message
 		private int isOpen_;
 		/// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
 		public int isOpen { get { return isOpen_; } set { hasIsOpen_ = true; isOpen_ = value; } }
-		private bool hasProgress_;
-		private int progress_;
-		/// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
-		public int progress { get { return progress_; } set { hasProgress_ = true; progress_ = value; } }
+		private global::System.Collections.Generic.List<BiogItemInfo> progress_ = new global::System.Collections.Generic.List<BiogItemInfo>();
+		/// <summary>Field 16, repeated: the states of the biography's items, as the client's biography keeps them.</summary>
+		public global::System.Collections.Generic.List<BiogItemInfo> progress { get { return progress_; } }
 		private bool hasCurStage_;
 		private int curStage_;
 		/// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
@@ -340,7 +339,10 @@ namespace com.elvitix.mo.message
 			}
 			
 			if (hasIsOpen_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(15, isOpen_);
-			if (hasProgress_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(16, progress_);
+			foreach (BiogItemInfo element in progress_) {
+				int elementSize = element.SerializedSize();
+				size += pb::CodedOutputStream.ComputeTagSize(16) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) elementSize) + elementSize;
+			}
 			if (hasCurStage_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(17, curStage_);
 			if (hasIsDig_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(18, isDig_);
 			if (hasIsReward_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(19, isReward_);
@@ -404,7 +406,11 @@ namespace com.elvitix.mo.message
 				output.WriteInt64(14, TItle);
 			}
 			if (hasIsOpen_) output.WriteInt32(15, isOpen_);
-			if (hasProgress_) output.WriteInt32(16, progress_);
+			foreach (BiogItemInfo element in progress_) {
+				output.WriteTag(16, pb::WireFormat.WireType.LengthDelimited);
+				output.WriteRawVarint32((uint) element.SerializedSize());
+				element.WriteTo(output);
+			}
 			if (hasCurStage_) output.WriteInt32(17, curStage_);
 			if (hasIsDig_) output.WriteInt32(18, isDig_);
 			if (hasIsReward_) output.WriteInt32(19, isReward_);
@@ -501,7 +507,7 @@ namespace com.elvitix.mo.message
 						break;
 					}
 					case 120: { builderResultMessage.hasIsOpen_ = true; builderResultMessage.isOpen_ = input.ReadInt32(); break; }
-					case 128: { builderResultMessage.hasProgress_ = true; builderResultMessage.progress_ = input.ReadInt32(); break; }
+					case 130: { BiogItemInfo temp = new BiogItemInfo(); input.ReadMessage(temp); builderResultMessage.progress_.Add(temp); break; }
 					case 136: { builderResultMessage.hasCurStage_ = true; builderResultMessage.curStage_ = input.ReadInt32(); break; }
 					case 144: { builderResultMessage.hasIsDig_ = true; builderResultMessage.isDig_ = input.ReadInt32(); break; }
 					case 152: { builderResultMessage.hasIsReward_ = true; builderResultMessage.isReward_ = input.ReadInt32(); break; }
