@@ -135,6 +135,22 @@ public class BagData : IData
         public AffixModel ࡂ { get { return affixModel; } }
         public EquipmentMix m_MixData { get { return equipmentMix; } }
         public EquipmentMix equipColor { get { return equipmentMix; } }
+        public AffixModel mAttributeBase { get { return affixModel; } }
+        // The rate the compose preview scales the target's values by; nothing sets it yet.
+        public float mRate;
+        // The weapon type is the equipment item's sub type.
+        public int weaponType { get { ItemBase row = affixModel != null ? TableManager.GetInstance().GetData<ItemBase>(affixModel.DropID) : null; return row != null ? row.subType : 0; } }
+        // The state after one more level, or this one when no level-up row follows.
+        public EquipAttribute lvlUpData
+        {
+            get
+            {
+                EquipAttribute next = this;
+                if (TableManager.GetInstance().GetData<EquipmentLevelUp>(refineLevel + 1) != null)
+                    next.refineLevel = refineLevel + 1;
+                return next;
+            }
+        }
         /// <summary>
         /// 附魔品质: the quality of the refined (mixed) equipment, 0 when it has none.
         /// </summary>
@@ -876,7 +892,41 @@ public class BagData : IData
         public int gemHoleColor { get { return gemAttType; } }
         public int m_EquipHoleColor { get { return gemAttType; } }
         public int quality { get { return data.quality; } }
-        public string icon { get { return data.icon; } }
+        // Set by a view that drops the icon it showed; null gives the row's icon again.
+        string iconOverride;
+        public string icon { get { return iconOverride ?? data.icon; } set { iconOverride = value; } }
+        // Set when the item joins the bag (NotifyAddItem).
+        public bool isNew;
+        // The bag holds this very entry (not a count-0 template).
+        public bool isOld { get { List<Item> held = BagData.instance.GetItems(itemID); return held != null && held.Contains(this); } }
+        // Locked by the player against selling and decomposing.
+        public bool locked;
+        public int evolveLv { get { return equipAttribute.forgeLevel; } }
+        public bool IsMainProp { get { return data != null && data.BagType == (int)BagType.bt_prop; } }
+        public bool IsBuilding { get { return data != null && data.BagType == (int)BagType.bt_chip; } }
+        // An item with a sell price can be sold.
+        public bool CanDelete { get { return data != null && data.SHOP_USE[1] > 0; } }
+        public int Order { get { return itemID; } }
+        public int m_No { get { return gemLevel; } }
+        public bool mqx { get { return EquipOwner != null; } }
+        public string mSuit_Key { get { EquipmentMix mix = equipAttribute.equipmentMix; return (mix != null && mix.set_id != 0) ? mix.set_id.ToString() : null; } }
+        // The gem attribute is unlocked when every gem hole of the equipment holds a gem.
+        public bool mIsGemAttributeUnlock
+        {
+            get
+            {
+                EquipAttribute a = equipAttribute;
+                if (a.affixModel == null || a.gems == null)
+                    return false;
+                int[] holes = a.affixModel.gemHole;
+                for (int i = 0; i < holes.Length && i < a.gems.Length; i++)
+                {
+                    if (holes[i] != 0 && a.gems[i] == null)
+                        return false;
+                }
+                return true;
+            }
+        }
         public int mEquipTypeId { get { return (int)equipAttribute.equipBodyType; } }
         public string mDesName { get { return description; } }
         public string exp_des { get { return description; } }
@@ -1997,6 +2047,7 @@ public class BagData : IData
         for (int i = list.Count - 1; i >= 0; i--)
         {
             Item item = list[i];
+            item.isNew = true;
             foreach (var action in onAddItemHash)
             {
                 action(item);

@@ -627,7 +627,7 @@ public class EquipRecast : MonoBehaviour
             return false;
         }
         // Only items above rank 1, with tag 1 and with attributes can be re-rolled.
-        if(item.now.equipRank <= 1 || item.now.tag != 1 || item.attribute == null)
+        if(item.now.equipRank <= 1 || item.now.tag != 1 || item.mEquipAttribute.affixModel == null)
         {
             return false;
         }

@@ -168,7 +168,7 @@ private void OnBagSlotClick(GameObject go) {
 	public void OnBagSlotSelected(int index) {
 	if(index >= 0) {
 		try{
-			selectItem = (BagData.Item)item_grid.selectItem;
+			selectItem = (BagData.Item)item_grid.selectData;
 		}catch(Exception e){
 			LogManager.GetInstance().LogException(null, e, LogManager.ModuleFilter.Default, null);
 			return;

@@ -1367,6 +1367,8 @@ public class HeroDetailWindow : WindowActor
     public ActorData m_HeroInfo { get { return HeroActor; } }
     public static int hero_detail_last { get { return ReallyUniqueID; } }
     public static int myActorDataId { get { return ReallyUniqueID; } }
+    // The hero this screen shows (the top of the hero-id stack).
+    public static ActorData s_CurrentHeroInfo { get { return HeroManager.GetInstance().GetUnlockedActor(ReallyUniqueID); } }
 
     /// <summary>
     /// Also caches the evolution check results that the compose properties read.

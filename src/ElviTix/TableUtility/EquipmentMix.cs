@@ -17,6 +17,8 @@ namespace ElviTix.TableUtility {
         public int[] mItemID { get { return Cost; } }
         public int[] ࢸ { get { return Cost; } }
         public int color_id { get { return Quality; } }
+        int setId;
+        public int set_id { get { return setId; } }
 
         public EquipmentMix() : 
                 base() {
@@ -77,6 +79,10 @@ namespace ElviTix.TableUtility {
             }
             int.TryParse(row[3], out this.quality);
             int.TryParse(row[4], out this.lv);
+            // Column 5 (the suit the equipment belongs to) is read when the row has it.
+            if (row.Length > 5) {
+                int.TryParse(row[5], out this.setId);
+            }
         }
     }
 }

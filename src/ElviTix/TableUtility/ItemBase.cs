@@ -274,5 +274,13 @@ namespace ElviTix.TableUtility {
 		public int[] gemHole => GEMHOLE;
 		public int[] para => PARA;
 		public int[] resolver => PARA;
+		public int[] composeEquip => PARA;
+		// The item a ghost product gives.
+		public int limitValue => PARA[0];
+		// The name column holds the name's dictionary id.
+		public int ࢿ { get { int key; int.TryParse( NAME, out key ); return key; } }
+		// 1 when the equipment can be recast.
+		public int tag => RECASTINTENSIFY;
+		public int ࢫ => MARK;
 	}
 }
