@@ -238,6 +238,19 @@ public class ActivityObject
 	// The triple-reward state of the activity's fight: 0 while the triple option is still open.
 	public int threeStarState;
 
+	// The activity's extra info: the row's info cell, when it holds a JSON object.
+	public ExtraInfo extObj => new ExtraInfo(Config.ActivityInfo);
+
+	public class ExtraInfo
+	{
+		public JObject o;
+
+		public ExtraInfo(string json)
+		{
+			o = (json != null && json.TrimStart().StartsWith("{")) ? JObject.Parse(json) : new JObject();
+		}
+	}
+
 	public string mvb => Name;
 
 	public ActivityNode mva => node;

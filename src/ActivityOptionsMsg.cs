@@ -540,7 +540,7 @@ public class ActivityOptionsMsg : WindowActor
         List<int> heroBag = HeroManager.GetInstance().bag;
         if (heroBag.Count < 1)
         {
-            heroBag.AddRange(HeroManager.GetInstance().heroList);
+            heroBag.AddRange(HeroManager.GetInstance().heroIDs);
             MainToolkit.SortHeroListByJob(HeroManager.GetInstance().bag);
             PetManager.GetInstance().curPetID = PlayerManager.GetInstance().petID;
         }

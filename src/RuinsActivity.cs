@@ -55,6 +55,7 @@ public class RuinsActivity : WindowActor
             return m_ruinTable;
         }
     }
+    public DungeonSchedule curStage { get { return CurDungeonSchedule; } }
 
     public static string FirstEnterKey
     {
@@ -95,7 +96,7 @@ public class RuinsActivity : WindowActor
         int leftTime = 0;
         if (mRuinsData.mOpenPlayer == PlayerManager.GetInstance().mUid)
         {
-            leftTime = GameDefines.ruinsPeriod - (int)(DataManager.Instance.mTimeData.mServerTime - DataManager.Instance.mRuinsTime.mOpenTime) / 1000;
+            leftTime = GameDefines.ruinsPeriod - (int)(DataManager.Instance.mTimeData.mServerTime - new JDateTime(DataManager.Instance.mRuinsTime.mOpenTime.ToUniversalTime()).millisecond) / 1000;
         }
         else
         {
@@ -658,7 +659,7 @@ public class RuinsActivity : WindowActor
             DataManager.Instance.mActData.Remove(DataManager.CURRENT_RUINS);
             MsgCenter.ShowMessage(160, onQuitConfirm);
         }
-        else if (SociatyManager.Instance.mGangData != null && SociatyManager.Instance.mGangData.FindMember(mRuinsData.mOpenPlayer) == null)
+        else if (SociatyManager.Instance.mGangData != null && SociatyManager.Instance.mGangData.FindMember((int)mRuinsData.mOpenPlayer) == null)
         {
             mTxtInitiator.gameObject.SetActive(false);
             mRuinsData.IsGangMemberChange = true;
@@ -670,7 +671,7 @@ public class RuinsActivity : WindowActor
             SociatyManager.Instance.AddEventListener(SociatyMemberQuitEvent, GangEvent.quit_member);
             if(!bIsInitiator)
             {
-                GangMember dt = SociatyManager.Instance.mGangData.FindMember(mRuinsData.mOpenPlayer);
+                GangMember dt = SociatyManager.Instance.mGangData.FindMember((int)mRuinsData.mOpenPlayer);
                 if (dt != null)
                 {
                     mTxtInitiator.text = string.Format(Strings.LookUpDictionary(240361), dt.playerName);
