@@ -43,6 +43,8 @@ public class RankManager
 		public string prestige = string.Empty;
 		// Values only some lists carry; the server puts them in the node's customer json.
 		public int ranking;
+		// How many places the player dropped since the last list.
+		public int removeRank;
 		public int floor;
 		public int time;
 		public int Victory;
@@ -167,7 +169,7 @@ public class RankManager
 			mRanks[method] = rank;
 		}
 
-		public void removeRank(RankMethod method)
+		public void RemoveRank(RankMethod method)
 		{
 			mRanks.Remove(method);
 		}
