@@ -354,6 +354,8 @@ public class ActorData : IData {
         public MyFloat mCirt { get { return cri_pro; } set { cri_pro = value; } }
         public MyFloat mEvadeRate { get { return miss_pro; } set { miss_pro = value; } }
         public MyFloat mParryRate { get { return parry_pro; } set { parry_pro = value; } }
+        public MyFloat mDefense { get { return pdef; } set { pdef = value; } }
+        public MyFloat mMaxHP { get { return hp; } set { hp = value; } }
     }
 
     #endregion
@@ -484,6 +486,7 @@ public class ActorData : IData {
     public FightAttribute[] m_arrHero { get { return mFightAttribute; } }
     public FightAttribute[] actorAttrs { get { return mFightAttribute; } }
     public FightAttribute[] ValueList { get { return mFightAttribute; } }
+    public FightAttribute[] mActorBaseData { get { return mFightAttribute; } }
     //! 战力是否需要重新计算
     float m_force = 0f;
     bool mbInFixHp = false;

@@ -610,6 +610,8 @@ public abstract class ActorDummy : MonoBehaviour
     protected bool mbDizzy { get { return ࠇ; } set { ࠇ = value; } }
     protected HeadInfo mhpBar { get { return ࠎ; } set { ࠎ = value; } }
     protected HeadInfo mBuffState { get { return ࠎ; } }
+    protected HeadInfo mShadowProject { get { return ࠎ; } }
+    protected List<ElviTix.TableUtility.TableBuff> mBuffList { get { return ࡑ; } set { ࡑ = value; } }
     protected string[] mDeadStyleMaterial { get { return ari; } }
     protected bool misMoving { get { return ࢆ; } set { ࢆ = value; } }
     protected bool mbHitAnimationPlaying { get { return ࢅ; } set { ࢅ = value; } }

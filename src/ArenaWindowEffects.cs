@@ -139,7 +139,7 @@ public class ArenaWindowEffects : AutoBindMono
     void ChangeBigHonor(object context, float value)
     {
         var ranker = RankManager.instance.arenaRanker;
-        ElviTix.TableUtility.ArenaCfg dan = ranker.m_Dan;
+        ElviTix.TableUtility.ArenaCfg dan = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.ArenaCfg>(ranker.m_Dan);
 
         GHelper.setSprite(m_SprHonorIcon, Formatter.ReflectArenaDanIconSpr(dan));
         AudioSystem.instance.play(134, null, AudioSystem.SwitchType.Fade);
@@ -156,7 +156,7 @@ public class ArenaWindowEffects : AutoBindMono
     void ChangeHeadBox(object context, float value)
     {
         var ranker = RankManager.instance.arenaRanker;
-        ElviTix.TableUtility.ArenaCfg dan = ranker.m_Dan;
+        ElviTix.TableUtility.ArenaCfg dan = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.ArenaCfg>(ranker.m_Dan);
 
         // A missing dan falls back to head-box level 1.
         AttachHeadBoxEffect(dan != null ? dan.Box : 1);
@@ -363,7 +363,7 @@ public class ArenaWindowEffects : AutoBindMono
 
         if (headBox)
         {
-            int level = Level(RankManager.instance.arenaRanker.m_Dan);
+            int level = Level(ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.ArenaCfg>(RankManager.instance.arenaRanker.m_Dan));
             headBox = false;
 
             AttachHeadBoxEffect(level);

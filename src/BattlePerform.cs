@@ -340,6 +340,14 @@ public class BattlePerform : MonoBehaviour
     }
 
     /// <summary>
+    /// The enemy side's line-up (monsters), placed as FindPosition with flag false places it.
+    /// </summary>
+    public static List<Vector3> FindPosition(Transform root, List<ActorDummy> team1)
+    {
+        return FindPosition(root, team1, false);
+    }
+
+    /// <summary>
     /// 设置人物布阵
     /// </summary>
     /// <param name="team1"></param>

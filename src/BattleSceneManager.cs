@@ -874,8 +874,8 @@ public class BattleSceneManager : MonoBehaviour
 			if (null != node) {
 				score_audio = AudioSystem.managerAudio.play((int)node.index.battleBGM, null, AudioSystem.SwitchType.Fade, null);
 			}
-		} else if (GGameLogic.fightType == 196612 && SociatyManager.ScociatyInfo != null) {
-			score_audio = AudioSystem.managerAudio.play((int)SociatyManager.ScociatyInfo.sociatyBossApplyData.apply_data.boss_info.index.battleBGM, null, AudioSystem.SwitchType.Fade, null);
+		} else if (GGameLogic.fightType == 196612 && SociatyManager.Instance.ScociatyInfo != null) {
+			score_audio = AudioSystem.managerAudio.play((int)SociatyManager.Instance.ScociatyInfo.sociatyBossApplyData.apply_data.boss_info.index.battleBGM, null, AudioSystem.SwitchType.Fade, null);
 		} else {//副本
 			DungeonSchedule idungeonSchedule = TableManager.GetInstance ().GetData<DungeonSchedule> ((int)DataManager.GetInstance ().battleEntireData.atimeOrderCenter);
 			if (null != idungeonSchedule) {

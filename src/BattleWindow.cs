@@ -289,7 +289,7 @@ public class BattleWindow : Window
 				DataManager.GetInstance().mRuinsList.Remove(DataManager.curRuinsID);
 				MsgCenter.ShowMessage(160, onQuitConfirm);
 			}
-			else if (ElviTix.Sociaty.SociatyManager.GetInstance().FindMember(curRuins.mLeaderID) == null)
+			else if (ElviTix.Sociaty.SociatyManager.GetInstance().FindMember((int)curRuins.mLeaderID) == null)
 			{
 				WindowManager.Instance.pause();
 				curRuins.mbLeaderOut = true;

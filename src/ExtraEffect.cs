@@ -117,6 +117,7 @@ public class ExtraEffect
 	public ReplaceSkillInfo replaceSkillInfo;
 	public ReplaceSkillInfo mReplaceSkill { get { return replaceSkillInfo; } set { replaceSkillInfo = value; } }
 	public ReplaceSkillInfo ewy { get { return replaceSkillInfo; } }
+	public ReplaceSkillInfo skillState { get { return replaceSkillInfo; } }
 	//领导光环
 	public YuWenSkill yuWenSkill;
 	public YuWenSkill mYuWenSkill { get { return yuWenSkill; } set { yuWenSkill = value; } }

@@ -94,6 +94,16 @@ public static class GHelper
         return values;
     }
 
+    // Groups written as "1,10;11,20" (';' or '|' between groups): the ints of group number
+    // index, counted from 1; null when there is no such group.
+    public static int[] toIntArray(string s, int index)
+    {
+        string[] groups = string.IsNullOrEmpty(s) ? new string[0] : s.Split(new char[] { ';', '|' }, StringSplitOptions.RemoveEmptyEntries);
+        if (index < 1 || index > groups.Length)
+            return null;
+        return toIntArray(groups[index - 1]);
+    }
+
     public static float[] toFloatArray(string s)
     {
         string[] items = splitList(s);

@@ -171,7 +171,7 @@ public class GhostSkills : MonoBehaviour
                 // Index 0 of m_Materials is always common food, and any other index is rare food.
                 // Materials_Click assumes the same order.
                 item = TableManager.GetInstance().GetData<ItemBase>(pet.MaterialsID1[mSkillPosition]);
-                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId);
+                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId.ToString());
                 GHelper.setSprite(m_Materials[i].m_SubIcon, Formatter.ReflectItemBaseBoxSpr(item));
                 //获得构造消耗物品数量
                 if (mGhost.mSkill[mSkillPosition] != 0)
@@ -187,7 +187,7 @@ public class GhostSkills : MonoBehaviour
             else
             {
                 item = TableManager.GetInstance().GetData<ItemBase>(pet.RareFoodId[mSkillPosition]);
-                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId);
+                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId.ToString());
                 GHelper.setSprite(m_Materials[i].m_SubIcon, Formatter.ReflectItemBaseBoxSpr(item));
                 if (mGhost.mSkill[mSkillPosition] != 0)
                 {

@@ -28,6 +28,7 @@ public class GuideWarTownWindow : WindowActor
     /// window opens.
     /// </summary>
     private static int Rank;
+    static WindowStack s_Instance { get { return WindowStack.instance; } }
     private msg.GangAbstract GangAbstract;
     private float reTry = NetworkManager.inst.reTry;
 
@@ -88,7 +89,7 @@ public class GuideWarTownWindow : WindowActor
         {
             WarTownLeader.text = myRanker.name;
             GangAbstract = myRanker.gang;
-            WarTownLv.text = GangAbstract.level;
+            WarTownLv.text = GangAbstract.level.ToString();
             WarTownNotice.text = GangAbstract.notice;
             HasWinNum.text = GangAbstract.winCount.ToString();
             // Ranks 1 to 7 show the point rank label with the selected rank; any other rank shows

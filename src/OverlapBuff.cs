@@ -60,7 +60,7 @@ public class OverlapBuff : Buff
             childBuffIds = new int[maxLevel][];
             for (int i = 0; i < maxLevel; i++)
             {
-                JObject jo = m_tableBuff[i] as JObject;
+                JObject jo = m_tableBuff.paramExt[i] as JObject;
                 string _tmpStr = jo["id"].ToString();
                 string[] _childBuffs = _tmpStr.Split(',');
                 // Split always returns at least one element, so this skip never fires; an empty

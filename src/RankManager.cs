@@ -88,7 +88,7 @@ public class RankManager
 		public string headName { get { return icon; } }
 		public string playerIcon { get { return icon; } }
 		public string mIcon { get { return icon; } }
-		public string gang { get { return gangName; } }
+		public GangAbstract gang { get { return gangInfo; } }
 		public string guild { get { return gangName; } }
 		public string GuildName { get { return gangName; } }
 		public string sociatyName { get { return gangName; } }

@@ -18,6 +18,7 @@ public class ReplaceSkillInfo : IEquatable<ReplaceSkillInfo>
 	public int ࠑ { get { return odds; } }
 	public int ࡷ { get { return anim; } }
 	public int ewe { get { return skill; } }
+	public int hurtStateID { get { return skill; } }
 
 	public ReplaceSkillInfo(JObject jsonAttrList)
 	{

@@ -65,7 +65,7 @@ public class SitcomEffect : SitcomSystem.Action
 		
 		effect.mGameObject.tag		= "Sitcom";
 
-		Quaternion rotation			= (Quaternion)effect.mRotation;
+		Quaternion rotation			= Quaternion.Euler(effect.mRotation);
 		// An identity rotation leaves the effect's own local rotation unchanged.
 		if (rotation != Quaternion.identity) {
 			effect.mGameObject.transform.localRotation 	= rotation;

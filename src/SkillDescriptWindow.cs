@@ -45,7 +45,7 @@ public class SkillDescriptWindow : WindowActor {
         }
         SkillMsg curSkill = msgs[0];
         ActorData hero = HeroManager.GetInstance().GetUnlockedActor(curSkill.hero);
-        bool canLvUpSkill = curSkill.can_upgrade && UpgradeManager.CanUpgradeSkill(curSkill);
+        bool canLvUpSkill = curSkill.can_upgrade && UpgradeManager.CanUpgradeSkill(curSkill, 1);
         if ((bool)m_lvUpBtn) {
             m_lvUpBtn.gameObject.SetActive(curSkill.Level > 0 && canLvUpSkill);
             if (m_lvUpBtn.gameObject.activeSelf) {
@@ -150,7 +150,7 @@ public class SkillDescriptWindow : WindowActor {
         SkillMsg msg = skillObjects[0];
         // skillObjects[0] is read before the null and length checks, so those checks cannot
         // prevent an index error.
-        if (skillObjects != null && skillObjects.Length > 0 && UpgradeManager.CanUpgradeSkill(msg)) {
+        if (skillObjects != null && skillObjects.Length > 0 && UpgradeManager.CanUpgradeSkill(msg, 1)) {
             m_bUpgradeAll = false;
             UpgradeManager.UpdateSkill(HeroManager.GetInstance().GetUnlockedActor(msg.hero), msg.SkillId, 1, OnUpgradeRet);
         }

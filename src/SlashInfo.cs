@@ -20,7 +20,7 @@ public class SlashInfo
 		SkillHurt skillHurt = skill.effect as SkillHurt;
 		List<ActorDummy> min = new List<ActorDummy>();
 		List<ActorDummy> unit_enemyList = unit.GetEnemyList();
-		List<ActorDummy> defenders = TargetDetector.FindMainTarget(unit, min, unit_enemyList, skill.config.range, TargetType.All);
+		List<ActorDummy> defenders = TargetDetector.FindMainTarget(unit, min, unit_enemyList, (int)skill.config.range, TargetType.All);
 		if (defenders != null)
 		{
 			for (int i = 0; i < defenders.Count; i++)

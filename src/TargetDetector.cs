@@ -794,7 +794,7 @@ public class TargetDetector{
                     // Here both range values are half-extents around the main target, unlike case
                     // 3 where range[1] is the full width. Example with range {3, 2}: |dx| ≤ 3 and
                     // |dz| ≤ 2.
-                    if ((Mathf.Abs(pos.x - mainPos.x) <= skillContent.range[0]) && (Mathf.Abs(pos.z - mainPos.z) <= skillContent.range[1]))
+                    if ((Mathf.Abs(pos.x - mainPos.x) <= (float)skillContent.range[0]) && (Mathf.Abs(pos.z - mainPos.z) <= (float)skillContent.range[1]))
                     {
                         extraTargets.Add(list[i]);
                     }
@@ -815,7 +815,7 @@ public class TargetDetector{
                         // target for range[0] and is range[1] wide, centred on the target's z.
                         // Example with range {4, 2}: x from target.x to target.x + 4 and z within
                         // ±1 of target.z.
-                        if ((pos.x - targetPos.x >= 0f) && (pos.x - targetPos.x <= skillContent.range[0]) && (Mathf.Abs(pos.z - targetPos.z) <= skillContent.range[1] * 0.5f))
+                        if ((pos.x - targetPos.x >= 0f) && (pos.x - targetPos.x <= (float)skillContent.range[0]) && (Mathf.Abs(pos.z - targetPos.z) <= (float)skillContent.range[1] * 0.5f))
                         {
                             extraTargets.Add(list[i]);
                         }
@@ -824,7 +824,7 @@ public class TargetDetector{
                     {
                         // Mirror of the branch above: the box runs in -x from the main target. The
                         // side is decided only by comparing x, so equal x values take this branch.
-                        if ((targetPos.x - pos.x >= 0f) && (targetPos.x - pos.x <= skillContent.range[0]) && (Mathf.Abs(pos.z - targetPos.z) <= skillContent.range[1] * 0.5f))
+                        if ((targetPos.x - pos.x >= 0f) && (targetPos.x - pos.x <= (float)skillContent.range[0]) && (Mathf.Abs(pos.z - targetPos.z) <= (float)skillContent.range[1] * 0.5f))
                         {
                             extraTargets.Add(list[i]);
                         }

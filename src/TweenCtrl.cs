@@ -32,6 +32,9 @@ public class TweenCtrl : MonoBehaviour
 
 	public object userData;
 	public bool autoRemove;	//播放结束后删除自己
+	public float bouncePower;	//回弹力度, 0: 不回弹
+	public TweenMirror.STATE m_State = TweenMirror.STATE.Normal;
+	public bool m_AlterActive;
 
 	bool inited = false;	//初始化完成否
 
