@@ -43,6 +43,8 @@ public class RankManager
 		public string prestige = string.Empty;
 		// Values only some lists carry; the server puts them in the node's customer json.
 		public int ranking;
+		// How many places the player dropped since the last list.
+		public int removeRank;
 		public int floor;
 		public int time;
 		public int Victory;
@@ -88,7 +90,6 @@ public class RankManager
 		public string headName { get { return icon; } }
 		public string playerIcon { get { return icon; } }
 		public string mIcon { get { return icon; } }
-		public string gang { get { return gangName; } }
 		public string guild { get { return gangName; } }
 		public string GuildName { get { return gangName; } }
 		public string sociatyName { get { return gangName; } }
@@ -135,6 +136,8 @@ public class RankManager
 		}
 		[JsonIgnore]
 		public GangAbstract owner { get { return gangInfo; } }
+		[JsonIgnore]
+		public GangAbstract gang { get { return gangInfo; } }
 		public int rank { get { return ranking; } }
 		public int Index { get { return ranking; } }
 		public int starLevel { get { return stars; } }
@@ -166,7 +169,7 @@ public class RankManager
 			mRanks[method] = rank;
 		}
 
-		public void removeRank(RankMethod method)
+		public void RemoveRank(RankMethod method)
 		{
 			mRanks.Remove(method);
 		}

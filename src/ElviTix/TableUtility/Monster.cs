@@ -7,7 +7,7 @@ namespace ElviTix.TableUtility
 	/// Monster row spanning columns 1 to 16. It holds base stats, a prefab name, type, element and
 	/// grade, three skills, JSON drops, three resists, three weaknesses, texts and an AI id.
 	/// </summary>
-	public class Monster : TableBase
+	public partial class Monster : TableBase
 	{
 		int level;
 		public int Level { get { return this.level; } }
