@@ -218,6 +218,8 @@ public class ArenaProcessManager
         }
 
         public ChgInfo PlayerInfo { get { return this.playerInfo; } }
+        // The fight the role stands at now: its info's recorded fight power.
+        public ChgInfo nowFight { get { return this.playerInfo; } }
 
         public string Name { get { return this.playerInfo.name; } }
 

@@ -85,7 +85,7 @@ public class CooperationFBWindow : WindowActor {
 					m_grids[i].ResumeAnim();
 			}	
 		}
-		if ( btnDifficulty && btnDifficulty.m_Tween && btnDifficulty.m_Tween.bouncePower > 0 && btnDifficulty.m_Tween.m_State == TweenMirror.STATE.Distort ){
+		if ( btnDifficulty && btnDifficulty.m_Tween && btnDifficulty.m_Tween.GroupCount > 0 && btnDifficulty.m_Tween.CurPlayMode == TweenCtrl.PlayMode.forward ){
 			btnDifficulty.DoBtnClick();
 		}
 
@@ -108,8 +108,8 @@ public class CooperationFBWindow : WindowActor {
 
 	private void OnClick()
 	{
-		if( btnDifficulty && btnDifficulty.m_Tween && btnDifficulty.m_Tween.bouncePower > 0 && btnDifficulty.m_Tween.m_State == TweenMirror.STATE.Distort 
-			&& !btnDifficulty.m_Tween.m_AlterActive )
+		if( btnDifficulty && btnDifficulty.m_Tween && btnDifficulty.m_Tween.GroupCount > 0 && btnDifficulty.m_Tween.CurPlayMode == TweenCtrl.PlayMode.forward 
+			&& !btnDifficulty.m_Tween.IsPlaying )
 		{
 			btnDifficulty.DoBtnClick();
 		}

@@ -574,7 +574,7 @@ public class PainkillWindow : WindowAdapter
         {
             // If the offering panel is open (button in Normal state), it is closed first, and the
             // flag remembers to reopen it when the nest panel closes.
-            if((int)openFeteBtn.state == (int)IconButton.ButtonState.Normal)
+            if((int)openFeteBtn.state == (int)TweenCtrl.PlayMode.Normal)
             {
                 openFromFeteUI = true;
                 openFeteBtn.DoBtnClick();

@@ -218,6 +218,9 @@ public class AffixModel : TableBase
     public int m_AffixDisName { get { return this._m_AffixDisName; } }
     private int _m_AffixDisNameAdd;
     public int m_AffixDisNameAdd { get { return this._m_AffixDisNameAdd; } }
+    // The dictionary ids of the affix's two attribute names, as the compose window shows them.
+    public int mAttributeID { get { return m_AffixDisName; } }
+    public int mDefineAttr { get { return m_AffixDisNameAdd; } }
     private string _pjn = string.Empty;
     public string pjn { get { return this._pjn; } }
     private int _skillLevel;

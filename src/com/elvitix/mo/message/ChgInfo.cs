@@ -139,6 +139,7 @@ namespace com.elvitix.mo.message
 		private bool hasFight;
 		private int fight_;
 		public int score { get { return Fight; } set { Fight = value; } }
+		public int power { get { return Fight; } set { Fight = value; } }
 		public int Fight {
 			get { return fight_; }
 			set { SetFight(value); }
