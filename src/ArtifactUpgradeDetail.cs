@@ -175,7 +175,7 @@ public class ArtifactUpgradeDetail : WindowActor {
     void OnPlayerDataChanged(int key, object val) {                 // 当玩家信息更改的时候；
         // Other player data changes do not affect the costs shown, so only gold triggers a
         // refresh.
-        if(key == (int)PlayerDataType.gold)
+        if(key == (int)com.elvitix.mo.message.PlayerAttType.player_coin)
             UpdateCost();
     }
 

@@ -417,7 +417,7 @@ public class ChooseHeroWindow : WindowActor
                 DataManager.Instance.mRuins.Remove(DataManager.m_sCurRuinsEntry);
                 MsgCenter.ShowMessage(160, onQuitConfirm);
             }
-            else if (SociatyManager.Instance._myGang.FindMember(data.creator) == null)
+            else if (SociatyManager.Instance._myGang.FindMember((int)data.creator) == null)
             {
                 m_bNetworkDone = true;
                 data.m_bErase = true;

@@ -482,10 +482,10 @@ public class EquipLvUp : MonoBehaviour
             {
                 newFirst = true;
                 m_TxtAttName0.text = Strings.LookUpDictionary(curEquip.lvUpAttr.BaseData.key);
-                m_TxtOldAttNum0.text = Formatter.FormatAttValueWithColor(item.value, item.UpLvAttValue);
+                m_TxtOldAttNum0.text = Formatter.FormatAttValueWithColor(item.valueType, item.UpLvAttValue);
                 // The new value is scaled linearly by level ratio; for example 120 at level 4
                 // previews as 150 at level 5. oldLv must not be zero.
-                m_TxtNewAttNum0.text = Formatter.FormatAttValueWithColor(item.value, (float)item.UpLvAttValue * newLv / oldLv);
+                m_TxtNewAttNum0.text = Formatter.FormatAttValueWithColor(item.valueType, (float)item.UpLvAttValue * newLv / oldLv);
                 m_TxtNewAttNum0.gameObject.SetActive(true);
                 mSprArrow0.gameObject.SetActive(true);
             }
@@ -493,8 +493,8 @@ public class EquipLvUp : MonoBehaviour
             {
                 newSecond = true;
                 m_TxtAttName1.text = Strings.LookUpDictionary(curEquip.lvUpAttr.BaseData.key2);
-                m_TxtOldAttNum1.text = Formatter.FormatAttValueWithColor(item.value, item.UpLvAttValue);
-                m_TxtNewAttNum1.text = Formatter.FormatAttValueWithColor(item.value, (float)item.UpLvAttValue * newLv / oldLv);
+                m_TxtOldAttNum1.text = Formatter.FormatAttValueWithColor(item.valueType, item.UpLvAttValue);
+                m_TxtNewAttNum1.text = Formatter.FormatAttValueWithColor(item.valueType, (float)item.UpLvAttValue * newLv / oldLv);
                 m_TxtNewAttNum1.gameObject.SetActive(true);
                 mSprArrow1.gameObject.SetActive(true);
             }
@@ -670,14 +670,14 @@ public class EquipLvUp : MonoBehaviour
             if (!newFirst)
             {
                 newFirst = true;
-                m_TxtOldAttNum0.text = Formatter.FormatAttValueWithColor(item.value, item.UpLvAttValue);
+                m_TxtOldAttNum0.text = Formatter.FormatAttValueWithColor(item.valueType, item.UpLvAttValue);
                 mSprArrow0.gameObject.SetActive(false);
                 m_TxtNewAttNum0.gameObject.SetActive(false);
             }
             else if (!newSecond)
             {
                 newSecond = true;
-                m_TxtOldAttNum1.text = Formatter.FormatAttValueWithColor(item.value, item.UpLvAttValue);
+                m_TxtOldAttNum1.text = Formatter.FormatAttValueWithColor(item.valueType, item.UpLvAttValue);
                 mSprArrow1.gameObject.SetActive(false);
                 m_TxtNewAttNum1.gameObject.SetActive(false);
             }

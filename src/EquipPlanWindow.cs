@@ -883,7 +883,7 @@ public class EquipPlanWindow:WindowActor
 	{
 		public StepFilter(string name):base(name)
 		{
-			qja=true;
+			isEnabled=true;
 		}
 		
 		int page;

@@ -76,8 +76,8 @@ public class EquipRecast : MonoBehaviour
     public void Init()
     {
         m_EquipRecastWindow = WindowManager.GetInstance().findWindow("UpGradeWindow") as UpGradeWindow;
-        this.m_RecastBtn.OnClick = RecastBtn_Click;
-        this.m_RecastTenTimesBtn.OnClick = RecastBtn_Click;
+        this.m_RecastBtn.onClick = RecastBtn_Click;
+        this.m_RecastTenTimesBtn.onClick = RecastBtn_Click;
         BagData.GetInstance().onItemCountChanged.Add(onItemCountChanged);
         PlayerManager.GetInstance().onDataChange.Add(onPlayerDataChange);
         InitEquipRecastInfo();

@@ -94,7 +94,7 @@ public class FragExchangeWindow : WindowActor {
 
 			// Only a compose rule of hero type yields a soul; any other chip type leaves soul
 			// null.
-			if (newCompose != null && newCompose.chipType == (int)com.elvitix.mo.message.CompositeType.ct_hero) {
+			if (newCompose != null && newCompose.chipType == (int)GameDefines.CompositeType.hero) {
 				soul = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.HeroSoul>(newCompose.targetItemID);
 			}
 		}

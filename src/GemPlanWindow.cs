@@ -220,7 +220,7 @@ public class GemPlanWindow: WindowActor{
 			return;
 		}
 		
-		if (item.itemInfo.itemType != (int)com.elvitix.mo.message.ItemType.IT_Gem) {
+		if (item.itemInfo.itemType != (int)GameDefines.ItemType.gem) {
 			return;
 		}
 		

@@ -227,7 +227,7 @@ public class HeroDetailWindow : WindowActor
         {
             return;
         }
-        WindowActor currentWin = WindowActor.CurrentWindow;
+        WindowActor currentWin = WindowActor.CurrentWindow.mCurSelectWin;
         if (currentWin && currentWin.WindowID == NameString)
         {
             HeroDetailWindow window = currentWin as HeroDetailWindow;
@@ -891,7 +891,7 @@ public class HeroDetailWindow : WindowActor
             m_DesForce = (MyFloat)Mathf.Ceil(HeroToolkit.TheHeroForce(HeroActor));
             var ff = new SampleStrFilter(Mathf.Abs((float)value).ToString("0"), false);
             var ff1 = new SampleStrFilter("last", false);
-            ones = new OrComplexFilter<string>(ff, ff1);
+            ones = new OrComplexFilter<string>(new Filter<string>[] { ff, ff1 });
             UpdateForceEffect();
         }
         else
@@ -1600,7 +1600,7 @@ public class HeroDetailWindow : WindowActor
         {
             HeroDetailWindow thisWindow = WindowManager.GetInstance().findWindow(HeroDetailWindow.NameString) as HeroDetailWindow;
             GRoot.Instance.IsEnabled = false;
-            ButtonAgent.IsEnabled = false;
+            ButtonAgent.enableClick = false;
             Effect buff = EffectManager.Instance.play( 1215, m_GoStarMap.gameObject, m_GoStarMap.gameObject);
             AudioSystem.Instance.play(196, GRoot.Instance.focusSound, AudioSystem.SwitchType.Fade, null);
             float time = 0;
@@ -1618,7 +1618,7 @@ public class HeroDetailWindow : WindowActor
             buff.stop();
             buff = null;
 
-            ButtonAgent.IsEnabled = true;
+            ButtonAgent.enableClick = true;
             GRoot.Instance.IsEnabled = true;
         }
     }

@@ -259,7 +259,7 @@ public class HeroListWindow : WindowActor
         if (!m_LoadCompleted && !WindowActor.global.IsTargetWindow(WindowID) && UIStat.Instance.HasValue<Vector3>("HeroListWindow.lastPosition"))
         {
             Vector3 _lastPosition = UIStat.Instance.RemoveValue<Vector3>("HeroListWindow.lastPosition");
-            MainToolkit.ResetPanelClipPosition(m_Grid.m_RealTimeGrid.scrollView, _lastPosition);
+            MainToolkit.ResetPanelClipPosition(m_Grid.m_RealTimeGrid.scrollView.panel, _lastPosition);
         }
         else
         {
@@ -282,7 +282,7 @@ public class HeroListWindow : WindowActor
         }
         else
         {
-            ActorJobFilter filter = new ActorJobFilter((JobType)m_iChosenJob);
+            ActorJobFilter filter = new ActorJobFilter((JobType)m_iChosenJob, false);
             var results = Filter<ActorData>.FilterTargets(m_AllHeroData, filter);
             ReloadHeros(results, instance, heroDataTypeAsInt);
         }

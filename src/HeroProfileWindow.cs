@@ -546,6 +546,7 @@ public struct HeroStruct
 	public MyInt mUniqueId;
 	public int pageID;
 	public int actId { get { return HeroId; } }
+	public int heroId { get { return HeroId; } }
 	public int m_ModelID { get { return HeroId; } }
 	public int ࢨ { get { return HeroId; } }
 	public ActorData ProfileID { get { return ad; } }

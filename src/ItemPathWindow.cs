@@ -90,6 +90,13 @@ public class ItemPathWindow : WindowActor
             haveCount = have;
             EquipPart = equipPart;
         }
+
+        // The ingredient of a named item: have and need counts and the item's name for the title.
+        public SrcInfo(BagData.Item bagItem, int have, int need, string name) : this(bagItem, need)
+        {
+            haveCount = have;
+            customName = name;
+        }
     }
 
     /// <summary>One lead path (a LeadPath row) for an item, and whether it can be followed now.</summary>

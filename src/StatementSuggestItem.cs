@@ -83,7 +83,7 @@ public class StatementSuggestItem : MonoBehaviour {
 		default:
 			// The target window is queued as a notify and opened after the Main scene has loaded.
 			WindowActor.GetInstance().ForceClearRecentWindows();
-			DataManager.notifyData.addNotify(NotifyData.NotifyType.ShowWindow, goWindowName);
+			DataManager.Instance.notifyData.addNotify(NotifyData.NotifyType.ShowWindow, goWindowName);
 			WindowManager.GetInstance().closeWindow("StatementWindow");
 			SceneManager.GetInstance().loadScene("Main", null, true);
 			break;

@@ -228,7 +228,7 @@ public class UpgradeCompose : MonoBehaviour
             {
                 m_Window.m_TxtDescription.text = Strings.LookUpDictionary(120046);
                 HeroBase tHeroBase = TableManager.GetInstance().GetData<HeroBase>(tCompose.mTarget);
-                m_Compose = new ActorData(tHeroBase.mName, tHeroBase.mBirthDay);
+                m_Compose = new ActorData(tHeroBase.mName, tHeroBase.mBirthDay, 1);
                 m_TxtHeroUpGrade.text = m_Window.GetDescriptionString(tHeroBase.mRaceID);
             }
             else if (tCompose.mType == 3)

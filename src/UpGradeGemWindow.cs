@@ -257,7 +257,7 @@ public class UpGradeGemWindow : WindowActor
                 m_Replace = true;
             }
         }    
-        mleftGrid.TryFillGridVertical();
+        mleftGrid.TryFillGridVertical(true);
     }
 
    
@@ -586,7 +586,7 @@ public class UpGradeGemWindow : WindowActor
                     // The grid is refilled only once it holds at least 7 rows.
                     if (itemsIndex >= 7)
                     {
-                        mleftGrid.TryFillGridVertical();
+                        mleftGrid.TryFillGridVertical(true);
                     }
                      addLast = true;
                     compoundTimes = UG.gemDict[maxTypeNumber];
@@ -639,7 +639,7 @@ public class UpGradeGemWindow : WindowActor
             int index = mleftGrid.FindActiveIndex(leftgridId) - 1;
             mleftGrid.SpringItemToVisible(index);
             leftTitleId = mleftGrid.GetItemInfo(index).uid;
-            mleftGrid.TryFillGridVertical();
+            mleftGrid.TryFillGridVertical(true);
         }
         // 属性发生变化后将父物体设置到玩家的最后一条宝石item
         if (m_Replace && mleftGrid.isInited)

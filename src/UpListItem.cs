@@ -122,7 +122,7 @@ public class UpListItem : GridItem {
 			break;
 		}
 		WindowActor.GetInstance().ForceClearRecentWindows();
-		DataManager.notifyData.addNotify(NotifyData.NotifyType.ShowWindow, goWindowName);
+		DataManager.Instance.notifyData.addNotify(NotifyData.NotifyType.ShowWindow, goWindowName);
 		// Expects StatementWindow to be open; if findWindow returns null, the cast gives null and
 		// the next call throws.
 		StatementWindow window = WindowManager.GetInstance().findWindow("StatementWindow") as StatementWindow;
