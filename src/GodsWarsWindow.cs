@@ -131,6 +131,8 @@ public class GodsWarsWindow : WindowActor
     private List<int> isRobotList = new List<int>();
 
     public static RankNode equalRivalRank;
+    // The rival the player chose to fight.
+    public static RankNode currScore { get { return equalRivalRank; } }
     private int curEnemyIndex = -1;
     private List<RankNode> equalRivalRanks = new List<RankNode>();
 

@@ -40,6 +40,9 @@ public class Window : MonoBehaviour
     // The data the window was shown with (WindowManager.showWindow's last argument).
     protected object LocalObject { get { return mData; } }
 
+    // Marks a window that is not to be scaled; the window sets it itself in Awake.
+    protected bool isNotScale;
+
     bool isStayInMemroyWhenClose = false;
     public bool winIsStayInMemroyWhenClose
     {

@@ -661,6 +661,8 @@ namespace com.elvitix.mo.message {
       get { return _hasCustomer; }
     }
     public string contents { get { return customer; } set { customer = value; } }
+    public string gtr { get { return customer; } set { customer = value; } }
+    public int id { get { return pid; } set { pid = value; } }
     public string customer {
       get { return customer_; }
       set { SetCustomer(value); }
