@@ -51,6 +51,7 @@ public class ArenaSummaryWindow : WindowActor
     public static bool s_bIsReplayWin { get { return isReplay_; } set { isReplay_ = value; } }
     public static int mRankingChg { get { return changedValue; } set { changedValue = value; } }
     public static int m_RankingBefore;
+    public static int mVipInfo;
     public static SCBattleRecord m_BVCBattleRecord;
     public static bool IsShowWindow;
     public static bool showTimeOutMessage;

@@ -133,6 +133,44 @@ using com.elvitix.mo.message;
     // The copy being fought or swept (its row: id, energy per fight), as the sweep and story code read it.
     public DungeonSchedule mScheduleData { get { return curDungeon; } }
     public DungeonSchedule currentScene { get { return curDungeon; } }
+
+    // The copy's configuration as the normal battle controller reads it, from the copy's row: one
+    // round a monster group (the scene holds "Round 1".."Round 3"), the items it drops (the coin
+    // among them), whether a reward is left on the field, and its boss monster.
+    public class CopyConfiguration
+    {
+        public int[] MonsterGroupIds = new int[0];
+        public int[] RoundRequireFightTimes = new int[0];
+        public int RewardCoin;
+        public List<ElviTix.Packet.ProtoGameData.stCopyItems> Items = new List<ElviTix.Packet.ProtoGameData.stCopyItems>();
+        public int[] RewardTypes = new int[1];
+        public int BossID;
+    }
+    public CopyConfiguration CopyConfig
+    {
+        get
+        {
+            CopyConfiguration config = new CopyConfiguration();
+            DungeonSchedule row = curDungeon;
+            if (row == null)
+                return config;
+            config.MonsterGroupIds = row.monsterGroups;
+            config.RoundRequireFightTimes = new int[Mathf.Min(row.monsterGroups.Length, 3)];
+            for (int i = 0; i < config.RoundRequireFightTimes.Length; i++)
+                config.RoundRequireFightTimes[i] = i + 1;
+            for (int i = 0; i < row.rewardIds.Length && i < row.rewardNumbers.Length; i++)
+            {
+                ElviTix.Packet.ProtoGameData.stCopyItems item = new ElviTix.Packet.ProtoGameData.stCopyItems();
+                item.ItemType = row.rewardIds[i];
+                item.DropCount = row.rewardNumbers[i];
+                config.Items.Add(item);
+            }
+            if (row.rewardIds.Length > 0)
+                config.RewardTypes = row.rewardIds;
+            int.TryParse(row.BossMonsterId, out config.BossID);
+            return config;
+        }
+    }
     public DungeonSchedule m_copy { get { return curDungeon; } }
     public int mEntryID { get { return selectChapterId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }

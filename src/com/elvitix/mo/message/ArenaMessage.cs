@@ -1098,6 +1098,8 @@ namespace com.elvitix.mo.message {
     private SCBattleRecord battleRecord_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
     public SCBattleRecord battleRecord { get { return battleRecord_; } set { hasBattleRecord_ = true; battleRecord_ = value; } }
+    /// <summary>The player's vip level after the payoff; this message does not carry it, so it keeps its default.</summary>
+    public int vipInfo;
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
