@@ -45,6 +45,9 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 	#region data define
 
 	public static PlayerObjInfo enemyInfo;
+	// The open window, and the power of the chosen enemy's lineup.
+	public static ArenaPlayoffChooseEnemyWindow Inst { get { return WindowManager.Instance.findWindow(NAME) as ArenaPlayoffChooseEnemyWindow; } }
+	public int enemyPower { get { return ArenaPlayoffChooseWindow.otherPlayerInfo != null ? CalcLineupFight(ArenaPlayoffChooseWindow.otherPlayerInfo) : 0; } }
 	public static PlayerObjInfo currEnemy { get { return enemyInfo; } }
 	public static int HaveFightedNum { get { return enemyCount; } }
 

@@ -43,6 +43,9 @@ public class ArenaPlayoffChooseWindow : WindowActor
 	private ArenaType _arenaType;                   // 竞技场类型
 	private int _otherTeamForce = 0;    // 其它玩家的总战斗力
 	public static HeroLineup otherPlayerInfo;       // 其他玩家的阵容
+	// Set when the playoff's open time must be shown anew (after a failed start).
+	public class OpenTimeState { public bool m_bNeedUpdateTime; }
+	public OpenTimeState m_newstOpenTimeChanged = new OpenTimeState();
 	public static HeroLineup myLineup { get { return otherPlayerInfo; } set { otherPlayerInfo = value; } }
 	public static HeroLineup theEnemyPreFightInfo { get { return otherPlayerInfo; } set { otherPlayerInfo = value; } }
 	// Room parameter of the playoff enter request (none set: the request's default).

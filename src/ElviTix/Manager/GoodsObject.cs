@@ -153,6 +153,12 @@ namespace ElviTix.Manager
         public ShopGoods mCondition { get { return mTable; } }
         public int m_shopGroupId { get { return mTable.id; } }
         public bool uniqueness { get { return mArtifactGoods; } }
+        // A hero fragment can be exchanged for its hero.
+        public bool isExchangeable { get { return IsCompose; } }
+        public bool IsAdvance { get { return hasMark; } }
+        // The goods' own price under the names of the refresh tool's cost.
+        public GoodsObject BIBase { get { return this; } }
+        public int cost_diamond { get { return mChargePrice; } }
         // Hero fragments: their para[0] is the Compose row of the hero they make.
         public bool IsCompose { get { return _mItemData != null && _mItemData.itemType == (int)GameDefines.ItemType.hero_fragment; } }
 

@@ -116,7 +116,7 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[12], out _UnlockItemNumber);
             // Columns 13 on (the trigger condition and its odds, the action fired, the attribute
             // and role class filters, the HP and MP buffs, the lock time, the condition parameter
-            // and range, the points per roll, the effect type) are read when the row has them.
+            // and range, the points per roll, the effect list) are read when the row has them.
             if (textValues.Length > 24)
             {
                 int.TryParse(textValues[13], out _ActCondition);
@@ -130,7 +130,8 @@ namespace ElviTix.TableUtility
                 int.TryParse(textValues[21], out _Para);
                 _ParaMiner = ToInts(textValues[22]);
                 float.TryParse(textValues[23], out _SkillCost);
-                int.TryParse(textValues[24], out _Type);
+                // The effects, a JSON list of {id, value} that a skill adds and removes.
+                _Type = string.IsNullOrEmpty(textValues[24]) ? new Newtonsoft.Json.Linq.JArray() : Newtonsoft.Json.Linq.JArray.Parse(textValues[24]);
             }
         }
 
@@ -145,7 +146,7 @@ namespace ElviTix.TableUtility
         private int _Para;
         private int[] _ParaMiner = new int[2];
         private float _SkillCost;
-        private int _Type;
+        private Newtonsoft.Json.Linq.JArray _Type = new Newtonsoft.Json.Linq.JArray();
 
         // The row's columns under the names its callers use.
         public int act_condition { get { return _ActCondition; } }
@@ -159,7 +160,11 @@ namespace ElviTix.TableUtility
         public int para { get { return _Para; } }
         public int[] para_miner { get { return _ParaMiner; } }
         public float skill_cost { get { return _SkillCost; } }
-        public int type { get { return _Type; } }
+        public Newtonsoft.Json.Linq.JArray type { get { return _Type; } }
+        public int pzq { get { return _ActCondition; } }
+        public int pzr { get { return _Para; } }
+        public int ࠍ { get { return _ClassFilter; } }
+        public Newtonsoft.Json.Linq.JArray ࢮ { get { return _Type; } }
  
 
     }
