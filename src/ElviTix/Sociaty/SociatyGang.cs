@@ -354,6 +354,7 @@ namespace ElviTix.Sociaty
         public SociatyMachineBeast bossState { get { return machinebeast; } }
         public SociatyMachineBeast dataCenter { get { return machinebeast; } }
         public SociatyMachineBeast mBattleInfo { get { return machinebeast; } }
+        public SociatyMachineBeast sociatyBossApplyData { get { return machinebeast; } }
 
         public GangStorage store { get { return storage; } }
         public GangDojo building_1 { get { return dojo; } }

@@ -53,6 +53,7 @@ namespace ElviTix.Sociaty
         public int boost_times { get { return m_times; } }
         public DateTime last_boost_time { get { return lastAttackCDEnd; } }
         public SocWorldBoss worldBossTable { get { return cfg; } }
+        public SocWorldBoss index { get { return cfg; } }
         public int teamLevel { get { return m_rankId; } }
         public long ࢯ { get { return m_endTime; } set { m_endTime = value; } }
         /// <summary>Milliseconds of the player's last death, when a paid revive starts to count.</summary>

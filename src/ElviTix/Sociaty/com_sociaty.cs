@@ -323,6 +323,9 @@ namespace ElviTix.Sociaty{
 		public Dictionary<int,PlayerAttackInfo> m_player_damages { get { return playerAttacks; } }
 		public List<PlayerAttackInfo> m_danger_player { get { return attackedPlayers; } }
 		public WorldBoss m_boss_info { get { return boss; } }
+		// The boss the gang applied to fight, and its state.
+		public SociatyMachineBeast apply_data { get { return this; } }
+		public WorldBoss boss_info { get { return boss; } }
 		public List<com.elvitix.mo.message.RaiseRecordInfo> m_record_log_list { get { return raiseRecords; } }
 		/// <summary>
 		/// The ids of the players who raised the beast, from the raise records.
