@@ -452,11 +452,11 @@ public class ActivityOptionsMsg : WindowActor
                 model.SetActive(true);
                 break;
             }
-            Object asset = GetAsset(modelNames[selectIndex]);
+            Object asset = GetAsset(modelNames[selectIndex], true);
             if (!asset)
             {
                 yield return null;
-                asset = GetAsset(modelNames[selectIndex]);
+                asset = GetAsset(modelNames[selectIndex], true);
             }
             if (!asset)
             {
@@ -540,7 +540,7 @@ public class ActivityOptionsMsg : WindowActor
         List<int> heroBag = HeroManager.GetInstance().bag;
         if (heroBag.Count < 1)
         {
-            heroBag.AddRange(HeroManager.GetInstance().heroList);
+            heroBag.AddRange(HeroManager.GetInstance().heroIDs);
             MainToolkit.SortHeroListByJob(HeroManager.GetInstance().bag);
             PetManager.GetInstance().curPetID = PlayerManager.GetInstance().petID;
         }

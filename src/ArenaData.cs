@@ -2,7 +2,7 @@
 /// 竞技场战斗数据 that the arena battle view shows: both sides' blood, the slash skill stacks and
 /// whether the other side died. Listeners of onDataChanged get the view's event flag.
 /// </summary>
-public class ArenaData
+public partial class ArenaData
 {
 	public delegate void DataChanged(int flag, object data = null);
 

@@ -107,6 +107,8 @@ public class BattleWindow : Window
 	bool m_bBattleClock;
 	bool bStackShowing;
 	public bool bQuitConfirm;
+	public bool qwv { get { return m_bBattleClock; } set { m_bBattleClock = value; } }
+	public bool b_end_continue;             //! the ruins payoff came in
 	bool ConditionBackground;
 	/// <summary>
 	/// Index into speedFactors; stepping wraps at the VIP table's speedMaxIdx, so that value must
@@ -287,7 +289,7 @@ public class BattleWindow : Window
 				DataManager.GetInstance().mRuinsList.Remove(DataManager.curRuinsID);
 				MsgCenter.ShowMessage(160, onQuitConfirm);
 			}
-			else if (ElviTix.Sociaty.SociatyManager.GetInstance().FindMember(curRuins.mLeaderID) == null)
+			else if (ElviTix.Sociaty.SociatyManager.GetInstance().FindMember((int)curRuins.mLeaderID) == null)
 			{
 				WindowManager.Instance.pause();
 				curRuins.mbLeaderOut = true;

@@ -94,6 +94,10 @@ public class ChatData
 		public bool isBlack;
 		public bool isStranger;
 		public int unread;
+		/// <summary>
+		/// Nonzero for a contact invited to watch the player's battle; 2 once the invite is sent.
+		/// </summary>
+		public int IsLookOnSelf;
 		public List<Message> messages = new List<Message>();
 		/// <summary>Gets 0 when state or unread change, 1 when the picture changes.</summary>
 		public event DataChange agp;
@@ -101,7 +105,7 @@ public class ChatData
 		public int ady { get { return id; } }
 		public string adz { get { return name; } }
 		public string nickName { get { return name; } }
-		public int ࡕ { get { return picture; } }
+		public string ࡕ { get { return picture.ToString(); } }
 		public int ࡩ { get { return level; } }
 		public int ࢄ { get { return fightValue; } }
 		public int ࡷ { get { return state; } }

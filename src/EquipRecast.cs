@@ -76,8 +76,8 @@ public class EquipRecast : MonoBehaviour
     public void Init()
     {
         m_EquipRecastWindow = WindowManager.GetInstance().findWindow("UpGradeWindow") as UpGradeWindow;
-        this.m_RecastBtn.OnClick = RecastBtn_Click;
-        this.m_RecastTenTimesBtn.OnClick = RecastBtn_Click;
+        this.m_RecastBtn.onClick = RecastBtn_Click;
+        this.m_RecastTenTimesBtn.onClick = RecastBtn_Click;
         BagData.GetInstance().onItemCountChanged.Add(onItemCountChanged);
         PlayerManager.GetInstance().onDataChange.Add(onPlayerDataChange);
         InitEquipRecastInfo();
@@ -627,7 +627,7 @@ public class EquipRecast : MonoBehaviour
             return false;
         }
         // Only items above rank 1, with tag 1 and with attributes can be re-rolled.
-        if(item.now.equipRank <= 1 || item.now.tag != 1 || item.attribute == null)
+        if(item.now.equipRank <= 1 || item.now.tag != 1 || item.mEquipAttribute.affixModel == null)
         {
             return false;
         }

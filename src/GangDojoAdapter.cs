@@ -33,7 +33,7 @@ public class GangDojoAdapter : WindowAdapter {
   /// removes those same listeners.
   /// </summary>
   void Start () {
-    GangMember frontUser = SociatyManager.SINGLETON.myGang;
+    GangMember frontUser = SociatyManager.SINGLETON.myself;
     SociatyGang gang = frontUser.sociatyInfo;
 
     if(levelIcon) {
@@ -149,7 +149,7 @@ public class GangDojoAdapter : WindowAdapter {
     if(!node)
       return;
 
-    UILabel[] los = ComponentToolkit.FindChildrenCaseName<UILabel>(node, "txtName","txtLevel");
+    UILabel[] los = ComponentToolkit.FindChildrenCaseName<UILabel>(node, new string[] { "txtName","txtLevel" });
 
     if(los[0]) {
       los[0].text = skill.name;
@@ -162,7 +162,7 @@ public class GangDojoAdapter : WindowAdapter {
     }
 
     if(initIcon) {
-      UISprite[] ss = ComponentToolkit.FindChildrenCaseName<UISprite>(node, "sprIcon","IconBox");
+      UISprite[] ss = ComponentToolkit.FindChildrenCaseName<UISprite>(node, new string[] { "sprIcon","IconBox" });
       if(ss[0])
         GHelper.setSprite(ss[0], skill.iconResId);
 
@@ -225,7 +225,7 @@ public class GangDojoAdapter : WindowAdapter {
       return;
 
 
-    GangMember myMem = SociatyManager.SINGLETON.myGang;
+    GangMember myMem = SociatyManager.SINGLETON.myself;
     SociatyGang gang =  myMem.sociatyInfo;
     // The costs come from the next level's data, not the current level's.
     GangSkill skill = myMem.SkillAt(gridSupport.activeIndex).next;
@@ -299,7 +299,7 @@ public class GangDojoAdapter : WindowAdapter {
   private void ChangeCurrentValue (TweenCtrl.Tweener t) {
     if (gridSupport.activeIndex< 0) return;
 
-    GangMember myMem = SociatyManager.SINGLETON.myGang;
+    GangMember myMem = SociatyManager.SINGLETON.myself;
 
      GangSkill gangSkill =   myMem.SkillAt (gridSupport.activeIndex);
     GangSkill next = gangSkill.next;

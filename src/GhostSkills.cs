@@ -41,6 +41,10 @@ public class GhostSkills : MonoBehaviour
     public int mSkillId;
     [NonSerialized]
     public bool mIsOpenFromStore = false;
+    public GhostData.Ghost hcu { get { return mGhost; } set { mGhost = value; } }
+    public int hcv { get { return mSkillPosition; } set { mSkillPosition = value; } }
+    public int ࡢ { get { return mSkillId; } set { mSkillId = value; } }
+    public bool ࢺ { get { return mIsOpenFromStore; } set { mIsOpenFromStore = value; } }
     /// <summary>
     /// mScrollStart is the progress fraction at which the roll effect starts. mScrollEnd is the
     /// lowest speed the spinning reels slow down to.
@@ -167,7 +171,7 @@ public class GhostSkills : MonoBehaviour
                 // Index 0 of m_Materials is always common food, and any other index is rare food.
                 // Materials_Click assumes the same order.
                 item = TableManager.GetInstance().GetData<ItemBase>(pet.MaterialsID1[mSkillPosition]);
-                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId);
+                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId.ToString());
                 GHelper.setSprite(m_Materials[i].m_SubIcon, Formatter.ReflectItemBaseBoxSpr(item));
                 //获得构造消耗物品数量
                 if (mGhost.mSkill[mSkillPosition] != 0)
@@ -183,7 +187,7 @@ public class GhostSkills : MonoBehaviour
             else
             {
                 item = TableManager.GetInstance().GetData<ItemBase>(pet.RareFoodId[mSkillPosition]);
-                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId);
+                GHelper.setSprite(m_Materials[i].m_Icon, item.IconId.ToString());
                 GHelper.setSprite(m_Materials[i].m_SubIcon, Formatter.ReflectItemBaseBoxSpr(item));
                 if (mGhost.mSkill[mSkillPosition] != 0)
                 {

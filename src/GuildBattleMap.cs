@@ -34,6 +34,7 @@ using UnityEngine;
 /// </remarks>
 public class GuildBattleMap : WindowActor
 {
+	static WindowStack s_Mgr { get { return WindowStack.instance; } }
 	public class GuildBattleMapRedirector : IWindowRedirect
 	{
 		// 跳转到军团领域窗体
@@ -173,6 +174,16 @@ public class GuildBattleMap : WindowActor
         }
     }
 
+    /// <summary>
+    /// Key under which the enemy state of the current vote is saved, per server and player.
+    /// </summary>
+    public static string mapIDName
+    {
+        get
+        {
+            return string.Format("{0}.{1}.MapID", PlayerManager.GetInstance().mSvrId, PlayerManager.GetInstance().PlayerId);
+        }
+    }
     /// <summary>
     /// The key combines server id and player id, so pending score effects never carry over between
     /// characters or servers.
@@ -943,7 +954,7 @@ public class GuildBattleMap : WindowActor
         // vote updates the city count and adds up the state's total.
         if (response.result == 0)
         {
-            if (SociatyManager.Instance.MyGang.title == msg.GangTitle.PRESIDENT)
+            if (SociatyManager.Instance.MyGang.title == GangTitle.PRESIDENT)
             {
                 for (int i = 0; i < mStateID.Length; i++)
                 {

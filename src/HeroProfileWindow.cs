@@ -546,6 +546,7 @@ public struct HeroStruct
 	public MyInt mUniqueId;
 	public int pageID;
 	public int actId { get { return HeroId; } }
+	public int heroId { get { return HeroId; } }
 	public int m_ModelID { get { return HeroId; } }
 	public int ࢨ { get { return HeroId; } }
 	public ActorData ProfileID { get { return ad; } }
@@ -573,6 +574,10 @@ public struct HeroStruct
 	public string spriteName { get { return headSprName; } }
 	public string mRoleTexIcon { get { return (HeroModel != null) ? HeroModel.PIC2_ : string.Empty; } }
 	public string strBackGround { get { return mRoleTexIcon; } }
+	// A monster team's main hero is its boss (monster type 3).
+	public bool isMainHero { get { return (mMonster != null) && (mMonster.carrer == 3); } }
+	// The enemy a fight against this boss is sent with: the monster's id, else the hero's.
+	public int iconNum { get { return (mMonster != null) ? mMonster.DropID : HeroId; } }
 
 	public string fetterInfo
 	{

@@ -38,7 +38,7 @@ public class InviteWindow : WindowActor
     {
 
         // Read before base.Start and the subscriptions below, all of which use it.
-        _tiankongdaoData = DataManager.single.ruinsData[DataManager.TIANKONGDAO];
+        _tiankongdaoData = DataManager.single.mRuinsDic[DataManager.TIANKONGDAO];
        base.Start();
         InitUIEvents();
 
@@ -393,7 +393,7 @@ public class InviteWindow : WindowActor
                 {
                     return (uIRechargeInviteGridItem.mGangMember.mLevel <= rhs2.mGangMember.mLevel) ? 1 : -1;
                 }
-                return (!(uIRechargeInviteGridItem.mGangMember.strLastLoginTime <= rhs2.mGangMember.strLastLoginTime)) ? -1 : 1;
+                return (!(uIRechargeInviteGridItem.mGangMember.pfp.utcDateTime <= rhs2.mGangMember.pfp.utcDateTime)) ? -1 : 1;
             }
             else
             {

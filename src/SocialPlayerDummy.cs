@@ -11,6 +11,33 @@ using com.elvitix.mo.message;
 /// </summary>
 public class SocialPlayerDummy: ActorDummy
 {
+    enum STATE
+    {
+        READY,
+        MOVE,
+        FIGHTING,
+    }
+
+    // The avatar never transforms, so it moves and animates in the active form slot.
+    int MOVE_INDEX { get { return ࢴ; } }
+    ActorData mActorProperty { get { return mActorData; } }
+    bool mCanChange { get { return aqk; } set { aqk = value; } }
+    bool mNextCanPlay { get { return aqz; } set { aqz = value; } }
+    int from { get { return ࡽ; } }
+    /// <summary>
+    /// The boss this avatar attacks; set by PlaySkill.
+    /// </summary>
+    ActorDummy mTargetActor;
+    /// <summary>
+    /// Set while the avatar may not start a skill; nothing locks it in the boss battle.
+    /// </summary>
+    bool mIsSkillLock;
+    public HeadInfo m_hud_dummy { get { return mHeadInfo; } }
+    // The root and animators of the avatar's forms, indexed by MOVE_INDEX.
+    new GameObject mRoot { get { return msi; } }
+    new Animator[] mAnimator { get { return mAnimations; } }
+    public ActorData m_fight_actor { get { return mActorData; } }
+
     private PlayerAttackInfo mInfo;
     private int mState = (int)STATE.READY;
     private PlayerAttackInfo mDamageInfo;
@@ -222,7 +249,7 @@ public class SocialPlayerDummy: ActorDummy
         }
         mHeadInfo = headInfo;
         // Divides by property 2, so a zero value there gives an infinite or NaN ratio.
-        mHeadInfo.initBlood(mActorProperty.mProperties[2], (float)mActorProperty.mActorBaseData[0].mDefense / mActorProperty.mProperties[2], IsMonster(), mActorProperty.IsType(ActorType.Pet));
+        mHeadInfo.initBlood(mActorProperty.ࡌ[2], (float)mActorProperty.mActorBaseData[0].mDefense / mActorProperty.ࡌ[2], IsMonster(), mActorProperty.IsType(ActorType.Pet));
         mHeadInfo.mHp = (float)mActorProperty.GetHp();
         mHeadInfo.mMaxHp = (float)mActorProperty.mActorBaseData[0].mMaxHP;
         mHeadInfo.mMp = (float)mActorProperty.GetMp();

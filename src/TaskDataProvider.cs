@@ -56,6 +56,7 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
         {
             get { return varname; }
         }
+        protected string m_id { get { return varname; } }
 
         public virtual bool SetData(System.Object value)
         {
@@ -929,7 +930,7 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
                     ActivityObject activity = ActivityManager.Instance.CurActivity;
                     if (activity != null)
                     {
-                        if (activity.Type.mInstanceType == instanceType)
+                        if (activity.CurrentFb.mapId == instanceType)
                         {
                             activity.TakeActionOk();
                         }

@@ -31,6 +31,10 @@ public class TweenCtrl : MonoBehaviour
 	public float m_SaftyTime = 0;		//安全时间(高时间因为没除过来间隔，起到跳帧能力)
 
 	public object userData;
+	public bool autoRemove;	//播放结束后删除自己
+	public float bouncePower;	//回弹力度, 0: 不回弹
+	public TweenMirror.STATE m_State = TweenMirror.STATE.Normal;
+	public bool m_AlterActive;
 
 	bool inited = false;	//初始化完成否
 
@@ -535,7 +539,11 @@ public class TweenCtrl : MonoBehaviour
 				onTweenCB(this);
 
 			if (listRound.Count == 0)
+			{
 				enabled = false;
+				if (autoRemove)
+					Destroy(gameObject);
+			}
 			else
 				StartRound(false);
 		}

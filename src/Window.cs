@@ -40,6 +40,9 @@ public class Window : MonoBehaviour
     // The data the window was shown with (WindowManager.showWindow's last argument).
     protected object LocalObject { get { return mData; } }
 
+    // Marks a window that is not to be scaled; the window sets it itself in Awake.
+    protected bool isNotScale;
+
     bool isStayInMemroyWhenClose = false;
     public bool winIsStayInMemroyWhenClose
     {
@@ -57,6 +60,9 @@ public class Window : MonoBehaviour
         get { return isStayInMemroyWhenClose; }
         set { isStayInMemroyWhenClose = value; }
     }
+    protected bool LazyLoad { get { return asyncLoad; } set { asyncLoad = value; } }
+    // Whether closing only hides the window (kept in memory) rather than destroying it.
+    public bool CloseShowHide { get { return winIsStayInMemroyWhenClose; } set { winIsStayInMemroyWhenClose = value; } }
 
     // Whether the window is drawn over a transparent background.
     protected bool drawTransparent;

@@ -153,6 +153,12 @@ namespace ElviTix.Manager
         public ShopGoods mCondition { get { return mTable; } }
         public int m_shopGroupId { get { return mTable.id; } }
         public bool uniqueness { get { return mArtifactGoods; } }
+        // A hero fragment can be exchanged for its hero.
+        public bool isExchangeable { get { return IsCompose; } }
+        public bool IsAdvance { get { return hasMark; } }
+        // The goods' own price under the names of the refresh tool's cost.
+        public GoodsObject BIBase { get { return this; } }
+        public int cost_diamond { get { return mChargePrice; } }
         // Hero fragments: their para[0] is the Compose row of the hero they make.
         public bool IsCompose { get { return _mItemData != null && _mItemData.itemType == (int)GameDefines.ItemType.hero_fragment; } }
 
@@ -282,7 +288,7 @@ namespace ElviTix.Manager
                 // Goods 22 also drives the guild ruins tip: it shows only when the function flag
                 // is held, purchases remain, and the player's guild has a mine level above zero.
                 if (GoodsID == 22)
-                    TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.mMyData != null && SociatyManager.mMyData.mBase.mMineLevel != 0));
+                    TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.Instance?.mMyData != null && SociatyManager.Instance?.mMyData.mBase.mMineLevel != 0));
             }
         }
 
@@ -450,7 +456,7 @@ namespace ElviTix.Manager
                             _mPrice = new Currency(_mDynamicPrice._mPrices[index], _mDynamicPrice._mCurrencyType);
                             _mRestBoughtCount = mMaxBoughtCount - mBoughtCount;
                             if (GoodsID == 22)
-                                TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.mMyData != null && SociatyManager.mMyData.mBase.mMineLevel != 0));
+                                TipView.TipManager.SetTip("Sociaty.Activity.Ruins", (PlayerManager.GetInstance().HasAnyFunc(134217728u) && _mRestBoughtCount > 0 && SociatyManager.Instance?.mMyData != null && SociatyManager.Instance?.mMyData.mBase.mMineLevel != 0));
                         }
                         break;
                     }

@@ -53,6 +53,7 @@ namespace ElviTix.Sociaty
         public int boost_times { get { return m_times; } }
         public DateTime last_boost_time { get { return lastAttackCDEnd; } }
         public SocWorldBoss worldBossTable { get { return cfg; } }
+        public SocWorldBoss index { get { return cfg; } }
         public int teamLevel { get { return m_rankId; } }
         public long ࢯ { get { return m_endTime; } set { m_endTime = value; } }
         /// <summary>Milliseconds of the player's last death, when a paid revive starts to count.</summary>
@@ -214,12 +215,18 @@ namespace ElviTix.Sociaty
 
         private GBChgState m_state;
 
+        /// <summary>
+        /// 玩家出战英雄
+        /// </summary>
+        private int m_heroId;
+
         public PlayerAttackInfo(GBossChgInfo gbc)
         {
             m_playerId = gbc.playerId;
             // The initial total from the server does not produce a talVal increase.
             m_totalDamage = gbc.playerHor;
             m_maxDamage = gbc.playerMax;
+            m_heroId = gbc.HeroID;
             val = 0;
             m_state = (GBChgState) gbc.playerState;
         }
@@ -304,5 +311,6 @@ namespace ElviTix.Sociaty
         public GBChgState ࢉ { get { return state; } set { state = value; } }
         public GBChgState beat_state { get { return state; } }
         public GBChgState m_damage_state { get { return state; } set { state = value; } }
+        public int m_hero_id { get { return m_heroId; } set { m_heroId = value; } }
     }
 }

@@ -307,6 +307,8 @@ namespace ElviTix.Sociaty{
 		public int mBodyIndex { get { return beastTable.mBodyIndex; } }
 		public int mColorIndex { get { return beastTable.mColorIndex; } }
 		public int inviteLv { get { return currentLayer; } }
+		public int size { get { return mBodyIndex; } }
+		public int god_type { get { return mColorIndex; } }
 		/// <summary>
 		/// The ids of the players signed up for the guild boss.
 		/// </summary>
@@ -321,6 +323,9 @@ namespace ElviTix.Sociaty{
 		public Dictionary<int,PlayerAttackInfo> m_player_damages { get { return playerAttacks; } }
 		public List<PlayerAttackInfo> m_danger_player { get { return attackedPlayers; } }
 		public WorldBoss m_boss_info { get { return boss; } }
+		// The boss the gang applied to fight, and its state.
+		public SociatyMachineBeast apply_data { get { return this; } }
+		public WorldBoss boss_info { get { return boss; } }
 		public List<com.elvitix.mo.message.RaiseRecordInfo> m_record_log_list { get { return raiseRecords; } }
 		/// <summary>
 		/// The ids of the players who raised the beast, from the raise records.
@@ -1060,6 +1065,8 @@ namespace ElviTix.Sociaty{
 		public int playerAddCont { get { return Contribution; } }
 		public int playerAddFeats { get { return Feats; } }
 		public int addedCap { get { return Gold; } }
+		// The fifth value of the donation constant picks the effect on the donate button icon.
+		public int icon_anim { get { return Best; } }
 
 		public static int IndexOfDonation( int tableIndex ){
 			return tableIndex-75;

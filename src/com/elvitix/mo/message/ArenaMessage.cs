@@ -661,6 +661,11 @@ namespace com.elvitix.mo.message {
       get { return _hasCustomer; }
     }
     public string contents { get { return customer; } set { customer = value; } }
+    public string gtr { get { return customer; } set { customer = value; } }
+    public string MessageEx { get { return customer; } set { customer = value; } }
+    public int id { get { return pid; } set { pid = value; } }
+    public int ForceWeekRank { get { return rank; } set { rank = value; } }
+    public int ForceWeekLastRank { get { return winningNum; } set { winningNum = value; } }
     public string customer {
       get { return customer_; }
       set { SetCustomer(value); }
@@ -1093,6 +1098,8 @@ namespace com.elvitix.mo.message {
     private SCBattleRecord battleRecord_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
     public SCBattleRecord battleRecord { get { return battleRecord_; } set { hasBattleRecord_ = true; battleRecord_ = value; } }
+    /// <summary>The player's vip level after the payoff; this message does not carry it, so it keeps its default.</summary>
+    public int vipInfo;
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
