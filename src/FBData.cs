@@ -176,8 +176,6 @@ using com.elvitix.mo.message;
     public List<HeroInfo> heroVec { get { return heroListValue; } }
     public List<HeroInfo> heros { get { return heroListValue; } }
     public List<CopyMonsterGroup> MonsterGroups { get { return monsterGroupsValue; } }
-    // The configuration of the copy being fought.
-    public ElviTix.Packet.ProtoGameData.stCopyConfig CopyConfig = new ElviTix.Packet.ProtoGameData.stCopyConfig();
     public List<CopyMonsterGroup> mos { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> mobGroups { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> m_monster_set { get { return monsterGroupsValue; } }
