@@ -229,7 +229,7 @@ public static class GHelper
         }
     }
 
-    // Plays videos in VedioWindow, one after another.
+    // Plays videos in VedioWindow, one after another; the window starts them itself when autoPlay is set.
     public static void playVedio(string[] names, UIMovie.OnPlayStateChange onStateChange, bool autoPlay = false, bool storyMode = false)
     {
         WindowManager.Instance.showWindow("VedioWindow", true, "CT2", delegate (Window win)
@@ -240,7 +240,6 @@ public static class GHelper
             vedio.storyMode = storyMode;
             for (int i = 0; i < names.Length; i++)
                 vedio.addVedio(names[i]);
-            vedio.play();
         });
     }
 }
