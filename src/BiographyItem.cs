@@ -983,7 +983,7 @@ public class BiographyItem : MonoBehaviour
         }
         else
         {
-            m_Window.ShowBattleFront(m_BiographyDetails, m_BiographyDetails.objsCount);
+            m_Window.ShowBattleFront(m_BiographyDetails, (int)m_BiographyDetails.objsCount[0]);
         }
 
     }

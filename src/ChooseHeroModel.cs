@@ -194,7 +194,7 @@ public class ChooseHeroModel : MonoBehaviour
 				mTweenCtrl = GetComponent<TweenCtrl>();
 
 			TweenCtrl tctrl = mTweenCtrl;
-			TweenCtrl.Tweener curve = tctrl ? tctrl.GetCurve(TweenCtrl.TweenType.position) : null;
+			TweenCtrl.Tweener curve = tctrl ? tctrl.GetCurve(TweenCtrl.TweenType.position, null) : null;
 			if (curve != null && selWnd)
 			{
 				tctrl.TweenOver = OnTweenOver;

@@ -45,7 +45,7 @@ public class ComboItem : MonoBehaviour
         t_rMove.target = target;
         // The first count orbs get speed type 1 and the remaining three get speed type 0; count is
         // consumed as they spawn.
-        t_rMove.m_speedType = (eItem.count-- <= 0 ? 0 : 1);
+        t_rMove.m_speedType = (eItem.score-- <= 0 ? 0 : 1);
     }
 
     void Update()
