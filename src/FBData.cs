@@ -137,20 +137,11 @@ using com.elvitix.mo.message;
     // The copy's configuration as the normal battle controller reads it, from the copy's row: one
     // round a monster group (the scene holds "Round 1".."Round 3"), the items it drops (the coin
     // among them), whether a reward is left on the field, and its boss monster.
-    public class CopyConfiguration
-    {
-        public int[] MonsterGroupIds = new int[0];
-        public int[] RoundRequireFightTimes = new int[0];
-        public int RewardCoin;
-        public List<ElviTix.Packet.ProtoGameData.stCopyItems> Items = new List<ElviTix.Packet.ProtoGameData.stCopyItems>();
-        public int[] RewardTypes = new int[1];
-        public int BossID;
-    }
-    public CopyConfiguration CopyConfig
+    public ElviTix.Packet.ProtoGameData.stCopyConfig CopyConfig
     {
         get
         {
-            CopyConfiguration config = new CopyConfiguration();
+            ElviTix.Packet.ProtoGameData.stCopyConfig config = new ElviTix.Packet.ProtoGameData.stCopyConfig();
             DungeonSchedule row = curDungeon;
             if (row == null)
                 return config;
@@ -165,8 +156,7 @@ using com.elvitix.mo.message;
                 item.DropCount = row.rewardNumbers[i];
                 config.Items.Add(item);
             }
-            if (row.rewardIds.Length > 0)
-                config.RewardTypes = row.rewardIds;
+            config.RewardTypes = row.rewardIds.Length > 0 ? row.rewardIds : new int[1];
             int.TryParse(row.BossMonsterId, out config.BossID);
             return config;
         }
@@ -214,8 +204,6 @@ using com.elvitix.mo.message;
     public List<HeroInfo> heroVec { get { return heroListValue; } }
     public List<HeroInfo> heros { get { return heroListValue; } }
     public List<CopyMonsterGroup> MonsterGroups { get { return monsterGroupsValue; } }
-    // The configuration of the copy being fought.
-    public ElviTix.Packet.ProtoGameData.stCopyConfig CopyConfig = new ElviTix.Packet.ProtoGameData.stCopyConfig();
     public List<CopyMonsterGroup> mos { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> mobGroups { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> m_monster_set { get { return monsterGroupsValue; } }

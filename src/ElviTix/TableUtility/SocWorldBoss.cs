@@ -172,6 +172,9 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[21], out this._nameID);
 			int.TryParse(param[22], out this._totalHurt);
 			int.TryParse(param[23], out this._directHurt);
+			// Column 24: the music the boss fight plays (0 when the cell is missing).
+			if (param.Length > 24)
+				int.TryParse(param[24], out this._battleBGM);
 		}
 
 		// Columns and values under the names callers use.
@@ -189,6 +192,8 @@ namespace ElviTix.TableUtility {
 		public int nameID { get { return this._nameID; } }
 		// The scene the boss fight loads.
 		public string pxm { get { return BossScene; } }
+		private int _battleBGM;
+		public int battleBGM { get { return this._battleBGM; } }
 		private int _totalHurt;
 		public int totalHurt { get { return this._totalHurt; } }
 		private int _directHurt;
