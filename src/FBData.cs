@@ -133,6 +133,34 @@ using com.elvitix.mo.message;
     // The copy being fought or swept (its row: id, energy per fight), as the sweep and story code read it.
     public DungeonSchedule mScheduleData { get { return curDungeon; } }
     public DungeonSchedule currentScene { get { return curDungeon; } }
+
+    // The copy's configuration as the normal battle controller reads it, from the copy's row: one
+    // round a monster group (the scene holds "Round 1".."Round 3"), the items it drops (the coin
+    // among them), whether a reward is left on the field, and its boss monster.
+    public ElviTix.Packet.ProtoGameData.stCopyConfig CopyConfig
+    {
+        get
+        {
+            ElviTix.Packet.ProtoGameData.stCopyConfig config = new ElviTix.Packet.ProtoGameData.stCopyConfig();
+            DungeonSchedule row = curDungeon;
+            if (row == null)
+                return config;
+            config.MonsterGroupIds = row.monsterGroups;
+            config.RoundRequireFightTimes = new int[Mathf.Min(row.monsterGroups.Length, 3)];
+            for (int i = 0; i < config.RoundRequireFightTimes.Length; i++)
+                config.RoundRequireFightTimes[i] = i + 1;
+            for (int i = 0; i < row.rewardIds.Length && i < row.rewardNumbers.Length; i++)
+            {
+                ElviTix.Packet.ProtoGameData.stCopyItems item = new ElviTix.Packet.ProtoGameData.stCopyItems();
+                item.ItemType = row.rewardIds[i];
+                item.DropCount = row.rewardNumbers[i];
+                config.Items.Add(item);
+            }
+            config.RewardTypes = row.rewardIds.Length > 0 ? row.rewardIds : new int[1];
+            int.TryParse(row.BossMonsterId, out config.BossID);
+            return config;
+        }
+    }
     public DungeonSchedule m_copy { get { return curDungeon; } }
     public int mEntryID { get { return selectChapterId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }
@@ -176,8 +204,6 @@ using com.elvitix.mo.message;
     public List<HeroInfo> heroVec { get { return heroListValue; } }
     public List<HeroInfo> heros { get { return heroListValue; } }
     public List<CopyMonsterGroup> MonsterGroups { get { return monsterGroupsValue; } }
-    // The configuration of the copy being fought.
-    public ElviTix.Packet.ProtoGameData.stCopyConfig CopyConfig = new ElviTix.Packet.ProtoGameData.stCopyConfig();
     public List<CopyMonsterGroup> mos { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> mobGroups { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> m_monster_set { get { return monsterGroupsValue; } }
