@@ -159,10 +159,10 @@ namespace ElviTix.Manager
         // The goods' own price under the names of the refresh tool's cost.
         public GoodsObject BIBase { get { return this; } }
         public int cost_diamond { get { return mChargePrice; } }
-        // The goods' shop rows: its dynamic price row (the grade and count the shop syncs) and,
-        // for equipment, its affix row (part and grade).
+        // The goods' shop rows: its dynamic price row (the grade and count the shop syncs) and its
+        // item row (part and grade).
         public ShopDynamicPrice m_shopAttTable { get { return mDynamicPriceData; } }
-        public AffixModel m_itemStoreTable { get { return mAffixData; } }
+        public ItemBase m_itemStoreTable { get { return mItemData; } }
         // Values the shop tile reads that nothing sets yet: the camp mark, the activity's icons,
         // whether the gem price is locked.
         public bool isPlantGoods;

@@ -1,5 +1,5 @@
 namespace ElviTix.TableUtility {
-	public class ItemBase : TableBase {
+	public partial class ItemBase : TableBase {
 		public ItemBase() { }
 
 		private int ITEMTYPE;
