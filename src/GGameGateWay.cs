@@ -325,7 +325,7 @@ public class GGameGateWay
                         , DrawAttType.coin_free_count);
                     sSilentlyEnterGame = true;
                     MainToolkit.GetInstance().Request(pktDistr,
-                        enterGameMsgId = MessageID.SCSyncAttr,
+                        enterGameMsgId = MessageID.SCSyncAttDrawRet,
                         recieveEnterGamePacket);
                     break;
                 case 10:

@@ -48,8 +48,9 @@ public class PropShopWindow : ShopWindow
     private bool m_bValid = false;
 
     public static int iBuySpecialType;
-    // The id of the special goods (1 coin, 2 energy) last offered for purchase.
-    static int m_iSpecialGoodsId { get { return iBuySpecialType; } }
+    // The special goods synced with the fixed ones: 501, the one goods GoodsObject caps by premium
+    // level that the fixed list below leaves out.
+    const int m_iSpecialGoodsId = 501;
 
     public override string WindowName
     {

@@ -293,7 +293,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The operating activities this server runs, one group, each activity with its reward.
+        /// The operating activities this server runs, one group with no time bounds (0), each
+        /// activity with its reward.
         /// </summary>
         [Handles(MessageID.CSGetOperateActivity)]
         private void GetOperateActivity(Request request)
@@ -309,7 +310,7 @@ namespace GameServer
                 group.SetId(1);
                 group.SetOpenLv(1);
                 group.SetOpenTime(0);
-                group.SetCloseTime(long.MaxValue);
+                group.SetCloseTime(0);
                 ret.AddActivityGroups(group);
             }
             foreach (KeyValuePair<int, string> activity in this.OperateActivities)
