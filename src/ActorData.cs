@@ -225,6 +225,7 @@ public class ActorData : IData {
         public MyFloat qwMaxHp { get { return hp; } set { hp = value; } }
         public MyFloat totalHp { get { return hp; } set { hp = value; } }
         public MyFloat maxHp { get { return hp; } set { hp = value; } }
+        public MyFloat maxHP { get { return hp; } set { hp = value; } }
         public MyFloat attackSpeed { get { return quick; } set { quick = value; } }
         public MyFloat ATK { get { return patt; } set { patt = value; } }
         // 持续伤害 buff (TimeTriggerBuff) 的名字
@@ -487,6 +488,9 @@ public class ActorData : IData {
     public FightAttribute[] actorAttrs { get { return mFightAttribute; } }
     public FightAttribute[] ValueList { get { return mFightAttribute; } }
     public FightAttribute[] mActorBaseData { get { return mFightAttribute; } }
+    // Slot 0, the total, under the names callers use for one set of attributes.
+    public FightAttribute attribute { get { return mFightAttribute[0]; } }
+    public FightAttribute attrs { get { return mFightAttribute[0]; } }
     //! 战力是否需要重新计算
     float m_force = 0f;
     bool mbInFixHp = false;

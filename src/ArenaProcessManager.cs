@@ -139,7 +139,7 @@ public class ArenaProcessManager
     /// </summary>
     public class Role
     {
-        private ChgInfo playerInfo;
+        public ChgInfo playerInfo;
         private List<ChsHeroInfo> chosenHeroes;
         private int mainHeroIndex = 0;
         private TimeManager.CountDownTimer loseConnectTimer;
@@ -220,6 +220,19 @@ public class ArenaProcessManager
         public ChgInfo PlayerInfo { get { return this.playerInfo; } }
         // The fight the role stands at now: its info's recorded fight power.
         public ChgInfo nowFight { get { return this.playerInfo; } }
+        // The summary's view of this role: its info, and the text shown under its name there.
+        public ChgInfo opponentInfo { get { return this.playerInfo; } }
+        public string scoreDescription;
+        // The role's main hero as a fighter, built from its chosen info; slot 0 of its attributes
+        // is the total.
+        public ActorData currentHeroPower
+        {
+            get
+            {
+                ChsHeroInfo hero = GetChosenHero(this.mainHeroIndex);
+                return null == hero ? null : new ActorData(hero.heroID, hero.quality, hero.level);
+            }
+        }
 
         public string Name { get { return this.playerInfo.name; } }
 
@@ -887,6 +900,8 @@ public class ArenaProcessManager
     public Role mHisRole { get { return peerRole; } }
     public Role enemy { get { return peerRole; } }
     public Role awayRole { get { return peerRole; } }
+    // The arena summary shows the opponent of the match.
+    public Role processInfo { get { return peerRole; } }
 
     //等待数据的起始时间、时长和原因
     public float delayBeginTime

@@ -858,8 +858,8 @@ public class DrawWindow2 : WindowActor
                 BagData.EquipAttribute attribute = item.m_EquipData;
                 AffixModel head = attribute.m_AffModel_head;
                 text = string.Empty;
-                text += string.Format("{0}:{1}\n", Strings.LookUpDictionary(head.m_AffixDisName), Formatter.FormatAttValueWithColor(item.m_Attribute.m_AffixValues[head.m_AffixDisName].m_value, item.m_Attribute.m_AffixValues[head.m_AffixDisName].m_enhLv, 1f));
-                text += string.Format("{0}:{1}\n", Strings.LookUpDictionary(head.m_AffixDisNameAdd), Formatter.FormatAttValueWithColor(item.m_Attribute.m_AffixValues[head.m_AffixDisNameAdd].m_value, item.m_Attribute.m_AffixValues[head.m_AffixDisNameAdd].m_enhLv, 1f));
+                text += string.Format("{0}:{1}\n", Strings.LookUpDictionary(head.m_AffixDisName), Formatter.FormatAttValueWithColor(attribute.attributeBases[head.m_AffixDisName].valueType, attribute.attributeBases[head.m_AffixDisName].value, 1f));
+                text += string.Format("{0}:{1}\n", Strings.LookUpDictionary(head.m_AffixDisNameAdd), Formatter.FormatAttValueWithColor(attribute.attributeBases[head.m_AffixDisNameAdd].valueType, attribute.attributeBases[head.m_AffixDisNameAdd].value, 1f));
                 text += Strings.WrapString(item.m_description, 60, "...");
                 m_TxtInfo.text = text;
                 break;

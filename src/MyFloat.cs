@@ -23,6 +23,8 @@ public struct MyFloat {
         return value.GetHashCode() * 397 ^ (int)mask;
     }
 
+    public float floatValue { get { return Value; } }
+
     public float Value {
         get {
             if (value == 0 && mask == 0)

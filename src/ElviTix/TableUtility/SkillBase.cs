@@ -263,6 +263,7 @@ namespace ElviTix.TableUtility {
 		// Columns and values under the names callers use.
 		private int _mSkillClass;
 		public int mSkillClass { get { return this._mSkillClass; } }
+		public int roleClass { get { return this._mSkillClass; } }
 		private Newtonsoft.Json.Linq.JArray _mOwnerEffect;
 		public Newtonsoft.Json.Linq.JArray mOwnerEffect { get { return this._mOwnerEffect; } }
 		private string _mHitTargets = string.Empty;

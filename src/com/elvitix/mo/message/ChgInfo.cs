@@ -104,6 +104,7 @@ namespace com.elvitix.mo.message
 		private bool hasRank;
 		private int rank_;
 		public int titleID { get { return Rank; } set { Rank = value; } }
+		public int rank { get { return Rank; } set { Rank = value; } }
 		public int Rank {
 			get { return rank_; }
 			set { SetRank(value); }
@@ -163,6 +164,8 @@ namespace com.elvitix.mo.message
 		private int vipLevel_;
 		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
 		public int vipLevel { get { return vipLevel_; } set { hasVipLevel_ = true; vipLevel_ = value; } }
+		/// <summary>The player's hero as a fighter, for the arena summary; no field of this message holds it.</summary>
+		public ActorData actorData;
 		public override int SerializedSize() {
 			int size = memoizedSerializedSize;
 			if (size != -1) return size;
