@@ -5,7 +5,7 @@ namespace com.elvitix.mo.message
   /// its presence flag is set.
   /// </summary>
   [global::System.Serializable]
-	public class ChgInfo : PacketDistributed
+	public partial class ChgInfo : PacketDistributed
 	{
 		public const int NAMEKEY_FIELD_NUMBER = 1;
 		private bool hasNameKey;
@@ -164,8 +164,6 @@ namespace com.elvitix.mo.message
 		private int vipLevel_;
 		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
 		public int vipLevel { get { return vipLevel_; } set { hasVipLevel_ = true; vipLevel_ = value; } }
-		/// <summary>The player's hero as a fighter, for the arena summary; no field of this message holds it.</summary>
-		public ActorData actorData;
 		public override int SerializedSize() {
 			int size = memoizedSerializedSize;
 			if (size != -1) return size;
