@@ -5,7 +5,7 @@ namespace com.elvitix.mo.message
   /// its presence flag is set.
   /// </summary>
   [global::System.Serializable]
-	public class ChgInfo : PacketDistributed
+	public partial class ChgInfo : PacketDistributed
 	{
 		public const int NAMEKEY_FIELD_NUMBER = 1;
 		private bool hasNameKey;
@@ -104,6 +104,7 @@ namespace com.elvitix.mo.message
 		private bool hasRank;
 		private int rank_;
 		public int titleID { get { return Rank; } set { Rank = value; } }
+		public int rank { get { return Rank; } set { Rank = value; } }
 		public int Rank {
 			get { return rank_; }
 			set { SetRank(value); }
