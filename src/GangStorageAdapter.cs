@@ -217,7 +217,7 @@ public class GangStorageAdapter : WindowAdapter
         GangMember member = objs[0] as GangMember;
         if (member != null && member.isSelf)
         {
-            WindowActor.WindowManager.CloseWindowTotally(WindowID.WID_GANG, false);
+            WindowActor.wndMgr.CloseWindowTotally(WindowID.WID_GANG, false);
         }
     }
 

@@ -291,7 +291,7 @@ public class SocBattleWindow : WindowActor
 
     IEnumerator WaitForBossDie()
     {
-        while (!SocialBossBattleCtrl.GetSocialBattleInstance().m_battleState.m_isKillTheBoss)
+        while (!SocialBossBattleCtrl.GetSocialBattleInstance().mPlayerDummy.is_die)
         {
             yield return null;
         }
