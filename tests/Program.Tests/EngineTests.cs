@@ -11,7 +11,6 @@ namespace Program.Tests
         [Fact]
         public void BarrageLineScrollsAcrossTheScreenAndDestroysItself()
         {
-            EngineLoop.Reset();
             GameObject go = new GameObject("Barrage");
             BarrageMessageItem item = go.AddComponent<BarrageMessageItem>();
             item.speed = 100f;

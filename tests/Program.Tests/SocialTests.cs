@@ -16,7 +16,6 @@ namespace Program.Tests
         [Fact]
         public void TypedChatBecomesElementsThatTheChatLineLaysOut()
         {
-            EngineLoop.Reset();
             GameObject go = new GameObject("Input");
             WUIInput input = go.AddComponent<WUIInput>();
             input.input = go.AddComponent<UIInput>();

@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The client as a player starts it: the Launch scene (start/) against the server stand-in run
+    /// in-process, quick login with a new account, the server list, a new player's name, and the
+    /// main city. It starts once for the test run; job tests go on from the main city with the
+    /// typed commands that start/ reads (click, type, show, windows).
+    /// </summary>
+    public static class MainCity
+    {
+        public const string CT = "UI_Root/WinRoot/CT/";
+        static bool s_Entered;
+
+        public static void Enter()
+        {
+            if (s_Entered) return;
+            Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "gamedata-" + Guid.NewGuid().ToString("N")));
+            GameServer.Server server = GameServer.Server.Start(0, 0);
+            Assert.NotNull(Start.Program.Launch(server.Url));
+            Click("WelcomeWindow/clickToEnterGameButton");
+            Click("LoginWindow/quickLoginBtn");
+            Click("NoticeBoardWindow/closeButton");
+            Click("ServerSelectWindow/m_BtnLogin");
+            Click("CreateNameWindow/okBtn");
+            Assert.True(WaitFor("MainWindow", 3000), "the main city did not open; windows: " + Do("windows"));
+            s_Entered = true;
+        }
+
+        /// <summary>A typed command, as start/ takes it from standard input.</summary>
+        public static string Do(string command)
+        {
+            return UICamera.Execute(command);
+        }
+
+        /// <summary>Waits until the window (a child of CT) is open and has settled (its open and
+        /// its first requests take some frames), then clicks PATH under CT.</summary>
+        public static void Click(string path)
+        {
+            string window = path.Split('/')[0];
+            Assert.True(WaitFor(window, 1500), window + " did not open; windows: " + Do("windows"));
+            Run(() => false, 100);
+            Assert.Equal("clicked " + CT + path, Do("click " + CT + path));
+        }
+
+        /// <summary>Runs frames until the window (a child of CT) is open and active.</summary>
+        public static bool WaitFor(string window, int frames)
+        {
+            return Run(() => IsOpen(window), frames);
+        }
+
+        /// <summary>Runs frames, 2 ms apart as start/ does so that the server's replies arrive,
+        /// until done() is true; false if the frames ran out.</summary>
+        public static bool Run(Func<bool> done, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                if (done()) return true;
+                EngineLoop.Frame();
+                System.Threading.Thread.Sleep(2);
+            }
+            return done();
+        }
+
+        public static bool IsOpen(string window)
+        {
+            GameObject go = UICamera.FindPath(CT + window);
+            return go != null && go.activeInHierarchy;
+        }
+    }
+}
