@@ -166,7 +166,8 @@ public class ChatData
 	Dictionary<ChatType, List<Message>> mMessages = new Dictionary<ChatType, List<Message>>();
 	List<Mail> mMails = new List<Mail>();
 	float mEnergy = MaxEnergy;
-	/// <summary>创建时间 of the mail shown last; the mail list pages from it.</summary>
+	/// <summary>创建时间 of the mail shown last; the mail list pages back from it (long.MaxValue: from the
+	/// newest mail).</summary>
 	public long mof;
 	public event DataChange agp;
 
@@ -215,7 +216,7 @@ public class ChatData
 		mMessages.Clear();
 		mMails.Clear();
 		mEnergy = MaxEnergy;
-		mof = 0;
+		mof = long.MaxValue;
 	}
 
 	/// <summary>

@@ -209,6 +209,10 @@ namespace GameServer
             ret.RetCode = 0;
             ret.ServerType = verify.ConnectType;
             request.Reply(ret);
+            if (verify.ConnectType == ChatLink)
+            {
+                this.OpenChatLink(request);
+            }
         }
 
         /// <summary>

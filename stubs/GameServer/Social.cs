@@ -295,8 +295,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A chat line in its channel (ChatData.ChatType: world, guild, private): kept, and sent
-        /// at once to each other player of the channel who is online. The sender shows it itself.
+        /// A chat line in its channel (ChatData.ChatType: world, guild, private). The sender shows
+        /// it itself.
         /// </summary>
         [Handles(MessageID.CSSendMessage)]
         private void SendMessage(Request request)
@@ -307,24 +307,30 @@ namespace GameServer
             }
             CSSendMessage asked = request.Message<CSSendMessage>();
             SCSendMessageRet ret = Request.New<SCSendMessageRet>(MessageID.SCSendMessageRet);
-            Account account = request.Account;
+            ret.RetCode = this.Say(request.Account, asked.Type, asked.Receiver, asked.Content) ? 0 : Refused;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A chat line from the account (a client's or one of the server's own players) in its
+        /// channel: kept, and sent at once to each other player of the channel who is online; false
+        /// when the channel refuses it.
+        /// </summary>
+        public bool Say(Account account, int channel, int toPid, string text)
+        {
             ChatLine line = new ChatLine();
-            line.Channel = asked.Type;
+            line.Channel = channel;
             line.FromPid = account.Player.Pid;
             line.From = account.Player.NickName;
-            line.ToPid = asked.Receiver;
-            line.Text = asked.Content;
+            line.ToPid = toPid;
+            line.Text = text;
             line.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             if (string.IsNullOrEmpty(line.Text) || (line.Channel == (int)ChatData.ChatType.Socity && account.GangId == 0)
                 || (line.Channel == (int)ChatData.ChatType.Private && this.Accounts.ByPid(line.ToPid) == null))
             {
-                ret.RetCode = Refused;
-                request.Reply(ret);
-                return;
+                return false;
             }
             this.Accounts.Chat.Add(line);
-            ret.RetCode = 0;
-            request.Reply(ret);
             SCGetMessageRet push = Request.New<SCGetMessageRet>(MessageID.SCGetMessageRet);
             push.AddMsgs(this.ChatMessage(line));
             push.RetCode = 0;
@@ -335,6 +341,7 @@ namespace GameServer
                     this.Push(other, ChatLink, push);
                 }
             }
+            return true;
         }
 
         private bool Hears(Account account, ChatLine line)
@@ -361,6 +368,7 @@ namespace GameServer
             if (sender != null)
             {
                 info.Sender = this.FriendMessage(sender);
+                info.sendPlayer = true;
             }
             return info;
         }
@@ -398,13 +406,18 @@ namespace GameServer
             {
                 return;
             }
+            request.Reply(this.MailsMessage(request.Account));
+        }
+
+        private SCGetMailRet MailsMessage(Account account)
+        {
             SCGetMailRet ret = Request.New<SCGetMailRet>(MessageID.SCGetMailRet);
-            foreach (Mail mail in request.Account.Mails)
+            foreach (Mail mail in account.Mails)
             {
                 MailInfo info = Request.New<MailInfo>(MessageID.MailInfo);
                 info.Id = mail.Id;
                 info.Time = mail.Time;
-                info.Receiver = request.Account.Player.Pid;
+                info.Receiver = account.Player.Pid;
                 info.Content = mail.Content ?? string.Empty;
                 Newtonsoft.Json.Linq.JArray attachment = new Newtonsoft.Json.Linq.JArray();
                 foreach (KeyValuePair<int, int> item in mail.Attachment)
@@ -415,7 +428,7 @@ namespace GameServer
                 ret.AddMails(info);
             }
             ret.RetCode = 0;
-            request.Reply(ret);
+            return ret;
         }
 
         /// <summary>
@@ -524,8 +537,13 @@ namespace GameServer
             {
                 return;
             }
+            request.Reply(this.FriendsMessage(request.Account));
+        }
+
+        private SCGetFriendsRet FriendsMessage(Account account)
+        {
             SCGetFriendsRet ret = Request.New<SCGetFriendsRet>(MessageID.SCGetFriendsRet);
-            foreach (int pid in request.Account.Friends)
+            foreach (int pid in account.Friends)
             {
                 Account friend = this.Accounts.ByPid(pid);
                 if (friend != null)
@@ -534,7 +552,16 @@ namespace GameServer
                 }
             }
             ret.RetCode = 0;
-            request.Reply(ret);
+            return ret;
+        }
+
+        /// <summary>
+        /// What the chat link brings at once when it is opened: the player's mails and friends.
+        /// </summary>
+        private void OpenChatLink(Request request)
+        {
+            request.Reply(this.MailsMessage(request.Account));
+            request.Reply(this.FriendsMessage(request.Account));
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stands in for Unity's Resources and TextAsset. Assets are files under the Resources root ($GAME_RESOURCES, or
 // the first folder named Resources found walking up from the current directory, then from the program's
-// folder): PATH.prefab is a view (one line an object: "PATH: Type1, Type2", "." for the root, '#' comments);
+// folder): PATH.prefab is a view (one line an object: "PATH: Type1, Type2", "." for the root, '#' comments;
+// "PATH: field = VALUE" sets a field to an object of the view, a view asset of its own, a list of them or a literal);
 // PATH.txt/.bytes/.json/.xml (or the exact name) is a TextAsset; missing art is a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -92,6 +93,15 @@ namespace UnityEngine
             return blank;
         }
 
+        /// <summary>An object of the view by its path, else a view asset of its own (a prefab that
+        /// another prefab refers to, such as an item template) by its path under Resources.</summary>
+        static Transform FindObject(GameObject root, string value)
+        {
+            Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
+            if (target == null && File.Exists(Path.Combine(Root, value) + ".prefab")) target = ((GameObject)Load(value, typeof(GameObject))).m_Transform;
+            return target;
+        }
+
         static void SetField(string view, GameObject root, Transform node, string assignment)
         {
             string field = assignment.Substring(0, assignment.IndexOf('=')).Trim(), value = assignment.Substring(assignment.IndexOf('=') + 1).Trim();
@@ -100,9 +110,21 @@ namespace UnityEngine
                 {
                     if (f.Name != field) continue;
                     Type ft = f.FieldType;
-                    if (typeof(Object).IsAssignableFrom(ft))
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
-                        Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
+                        string[] paths = value.Split(',');
+                        Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
+                        for (int i = 0; i < paths.Length; i++)
+                        {
+                            Transform item = FindObject(root, paths[i].Trim());
+                            if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i].Trim()); return; }
+                            items.SetValue(ft.GetElementType() == typeof(GameObject) ? (object)item.m_GameObject : item.m_GameObject.GetComponent(ft.GetElementType()), i);
+                        }
+                        f.SetValue(c, items);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(ft))
+                    {
+                        Transform target = FindObject(root, value);
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
                         f.SetValue(c, typeof(Component).IsAssignableFrom(ft) ? (object)target.m_GameObject.GetComponent(ft) : target.m_GameObject);
                     }

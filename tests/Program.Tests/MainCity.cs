@@ -15,12 +15,14 @@ namespace Program.Tests
     {
         public const string CT = "UI_Root/WinRoot/CT/";
         static bool s_Entered;
+        /// <summary>The server stand-in the game runs against (its own players speak in chat).</summary>
+        public static GameServer.Server Server;
 
         public static void Enter()
         {
             if (s_Entered) return;
             Environment.SetEnvironmentVariable("GAME_DATA", Path.Combine(Path.GetTempPath(), "gamedata-" + Guid.NewGuid().ToString("N")));
-            GameServer.Server server = GameServer.Server.Start(0, 0);
+            GameServer.Server server = Server = GameServer.Server.Start(0, 0);
             Assert.NotNull(Start.Program.Launch(server.Url));
             Click("WelcomeWindow/clickToEnterGameButton");
             Click("LoginWindow/quickLoginBtn");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,53 @@ namespace Program.Tests
     /// <summary>Chat and mail (part social).</summary>
     public class SocialTests
     {
+        const string Chat = "ChatWindow/";
+
+        static void OpenChat()
+        {
+            MainCity.Enter();
+            MainCity.Click("ChatMiniWindow");
+            Assert.True(MainCity.WaitFor("ChatWindow", 500));
+            MainCity.Run(() => false, 100);
+        }
+
+        static void CloseChat()
+        {
+            MainCity.Click(Chat + "m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void AChatLineIsSentAndAnotherPlayersLineIsReceivedInTheWorldChannel()
+        {
+            OpenChat();
+            MainCity.Do("type " + MainCity.CT + Chat + "mInput/input hello all");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("text=\"hello all\""), 200));
+
+            GameServer.Account other = MainCity.Server.Accounts.Others()[1];
+            lock (MainCity.Server.Accounts)
+                Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.World, 0, ChatData.makeSimpleMessage("hi from afar")));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("text=\"hi from afar\""), 300));
+            Assert.Contains("text=\"" + other.Player.NickName + ":\"", MainCity.Do("show " + MainCity.CT + Chat + "mChat"));
+            CloseChat();
+        }
+
+        [Fact]
+        public void TheWelcomeMailIsReadAndItsAttachmentTaken()
+        {
+            OpenChat();
+            MainCity.Click(Chat + "tabs/mail");
+            Transform mails = UICamera.FindPath(MainCity.CT + Chat + "mMail").transform;
+            Assert.True(MainCity.Run(() => mails.childCount == 1, 200));
+            Transform mail = mails.GetChild(0);
+            Assert.Contains("text=\"Welcome\"", MainCity.Do("show " + MainCity.CT + Chat + "mMail"));
+            MainCity.Click(Chat + "mMail/" + mail.name + "/receiveBt");
+            // The mail goes, and its 10 soul jades are in the bag.
+            Assert.True(MainCity.Run(() => mails.childCount == 0, 300));
+            Assert.Equal(10, ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count));
+            CloseChat();
+        }
+
         static string Text(Transform element)
         {
             UISprite sprite = element.GetComponent<UISprite>();

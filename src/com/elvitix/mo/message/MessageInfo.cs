@@ -70,7 +70,7 @@ namespace com.elvitix.mo.message {
       get { return HasContent_; }
     }
     public string words { get { return Content; } set { Content = value; } }
-    public string sendName { get { return Content; } set { Content = value; } }
+    public string sendName { get { return Sender.Name; } set { Sender.Name = value; } }
     public string Content {
       get { return content_; }
       set { SetContent(value); }
