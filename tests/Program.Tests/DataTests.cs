@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using com.elvitix.core.expression;
+using ElviTix.TableUtility;
 using expression.fundation;
 using Xunit;
 
@@ -69,6 +70,42 @@ namespace Program.Tests
             Assert.Equal(1, vip.Value);
             vip.UseReference(pool);
             Assert.Equal(0, vip.Value);
+        }
+
+        [Fact]
+        public void TableRowsAreFoundByTheirIdThroughTableManager()
+        {
+            // Resources/Table/ConstDefinition.txt read by its builder: the first cell is the key.
+            TableManager tables = TableManager.GetInstance();
+            ConstDefinition max = tables.GetData<ConstDefinition>(135);
+            Assert.Equal(100, max.intValue);
+            Assert.Equal(100f, max.floatValue);
+            ConstDefinition partners = (ConstDefinition)tables.GetDataByKey(typeof(ConstDefinition), 173);
+            Assert.Equal("10,20,30,40", partners.stringValue);
+            Assert.Equal("OK", tables.GetData<Dictionary>(1).text);
+            // The '#' line naming the columns is no row (its "#id" would be key 0).
+            Assert.Null(tables.GetData<ConstDefinition>(0));
+            // A missing id is null, both ways; the pool is built once and then kept.
+            Assert.Null(tables.GetData<ConstDefinition>(987654));
+            Assert.Null(tables.GetDataByKey(typeof(ConstDefinition), 987654));
+            Assert.Same(tables.GetDataPool(typeof(ConstDefinition)), tables.GetDataPool(typeof(ConstDefinition)));
+            // A type with no builder has no pool.
+            Assert.Null(tables.GetDataPool(typeof(string)));
+            Assert.Equal(0, tables.GetPoolSize(typeof(string)));
+        }
+
+        [Fact]
+        public void StartSetsGameDefinesFromTheConstRows()
+        {
+            // The start builds the tables and BuildFinished copies the const rows into GameDefines.
+            MainCity.Enter();
+            Assert.Equal(100, GameDefines.roleMaxLevel);
+            Assert.Equal(5 * 60, GameDefines.endlessTowerResetTime);
+            Assert.Equal(new[] { 10f, 20f, 30f, 40f }, GameDefines.battlePartnerLevel);
+            Assert.Contains(GameDefines.refinedNumber, r => r.Length == 3 && r[0] == 4f && r[2] == 6f);
+            // Row 399 read both ways: its int column and its list.
+            Assert.Equal(4, GameDefines.vipSpecialFunctionDatabaseIndex);
+            Assert.Equal(new[] { 1f, 5f, 10f }, GameDefines.vipSpecialFunctionDatabase);
         }
     }
 }
