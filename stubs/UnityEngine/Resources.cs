@@ -112,13 +112,14 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
+                        // an array of the view's objects: their paths, comma-separated
                         string[] paths = value.Split(',');
                         Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
                         for (int i = 0; i < paths.Length; i++)
                         {
                             Transform item = FindObject(root, paths[i].Trim());
-                            if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i].Trim()); return; }
-                            items.SetValue(ft.GetElementType() == typeof(GameObject) ? (object)item.m_GameObject : item.m_GameObject.GetComponent(ft.GetElementType()), i);
+                            if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i]); return; }
+                            items.SetValue(typeof(Component).IsAssignableFrom(ft.GetElementType()) ? (object)item.m_GameObject.GetComponent(ft.GetElementType()) : item.m_GameObject, i);
                         }
                         f.SetValue(c, items);
                     }
