@@ -75,7 +75,9 @@ namespace Program.Tests
         [Fact]
         public void TableRowsAreFoundByTheirIdThroughTableManager()
         {
-            // Resources/Table/ConstDefinition.txt read by its builder: the first cell is the key.
+            // Resources/Table/ConstDefinition.txt read by its builder in the started game (its log
+            // takes the missing ids): the first cell is the key.
+            MainCity.Enter();
             TableManager tables = TableManager.GetInstance();
             ConstDefinition max = tables.GetData<ConstDefinition>(135);
             Assert.Equal(100, max.intValue);
