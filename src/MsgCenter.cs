@@ -355,7 +355,7 @@ public class MsgCenter
             m_ID = config.ID;
             m_ShowTween = config.mark;
             m_HideTween = config.extend_btn;
-            Init(config.title, config.content, config.Icon.ToString(), config.hint, config.btn_type, msg);
+            Init(config.title, config.content, config.icon, config.hint, config.btn_type, msg);
         }
 
         public object GetValue(string reference)
@@ -562,7 +562,7 @@ public class MsgCenter
             m_FlyIn = config.mark;
             m_FlyOut = config.extend_btn;
             // For notifications the config's btn_type field is reused as priority.
-            Init(config.Icon.ToString(), config.hint, config.btn_type, config.time, msg);
+            Init(config.icon, config.hint, config.btn_type, config.time, msg);
         }
 
         public Notification(string content, string flyWord, int pri, float time, params string[] msg)

@@ -414,6 +414,13 @@ public partial class UICamera : MonoBehaviour
 			popup.Close();
 			return "chose " + path + " = \"" + text + "\"";
 		}
+		// The game's own inputs open the device keyboard when tapped; the text goes there.
+		if (TouchScreenKeyboard.current == null) Click(path);
+		if (TouchScreenKeyboard.current != null)
+		{
+			TouchScreenKeyboard.current.Finish(text);
+			return "typed " + path + " = \"" + text + "\"";
+		}
 		return "no input at " + path;
 	}
 }

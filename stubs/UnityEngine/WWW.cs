@@ -85,12 +85,17 @@ namespace UnityEngine
     public partial class TouchScreenKeyboard
     {
         public static bool hideInput { get; set; }
+        /// <summary>The keyboard last opened and not yet done: the screen stand-in's `type` command types into it.</summary>
+        public static TouchScreenKeyboard current;
         public string text { get; set; }
-        public bool done { get { return true; } }
+        bool m_Done;
+        public bool done { get { return m_Done; } }
         /// <summary>There is no on-screen keyboard to cancel.</summary>
         public bool wasCanceled { get { return false; } }
         public bool active { get; set; }
-        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return new TouchScreenKeyboard { text = text }; }
+        /// <summary>The player typed text and pressed done.</summary>
+        public void Finish(string typed) { text = typed; m_Done = true; if (current == this) current = null; }
+        public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return current = new TouchScreenKeyboard { text = text, active = true }; }
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure, bool alert, string textPlaceholder) { return Open(text, keyboardType); }
     }
     /// <summary>No Android runtime: a Java class never loads.</summary>

@@ -14,6 +14,7 @@ namespace Program.Tests
     public static class MainCity
     {
         public const string CT = "UI_Root/WinRoot/CT/";
+        public const string PlayerName = "Tester";
         static bool s_Entered;
 
         public static void Enter()
@@ -26,6 +27,11 @@ namespace Program.Tests
             Click("LoginWindow/quickLoginBtn");
             Click("NoticeBoardWindow/closeButton");
             Click("ServerSelectWindow/m_BtnLogin");
+            // An empty name is refused with the note the code shows for it; a typed one is taken.
+            Type("CreateNameWindow/nameInput/m_Label", "");
+            Click("CreateNameWindow/okBtn");
+            Assert.True(Run(() => Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"Enter a name\""), 30));
+            Type("CreateNameWindow/nameInput/m_Label", PlayerName);
             Click("CreateNameWindow/okBtn");
             Assert.True(WaitFor("MainWindow", 3000), "the main city did not open; windows: " + Do("windows"));
             s_Entered = true;
@@ -41,10 +47,23 @@ namespace Program.Tests
         /// its first requests take some frames), then clicks PATH under CT.</summary>
         public static void Click(string path)
         {
+            Ready(path);
+            Assert.Equal("clicked " + CT + path, Do("click " + CT + path));
+        }
+
+        static void Ready(string path)
+        {
             string window = path.Split('/')[0];
             Assert.True(WaitFor(window, 1500), window + " did not open; windows: " + Do("windows"));
             Run(() => false, 100);
-            Assert.Equal("clicked " + CT + path, Do("click " + CT + path));
+        }
+
+        /// <summary>Types TEXT into the input at PATH under CT (the device keyboard for the game's own inputs).</summary>
+        public static void Type(string path, string text)
+        {
+            Ready(path);
+            Assert.StartsWith("typed " + CT + path, Do("type " + CT + path + " " + text));
+            Run(() => false, 5);
         }
 
         /// <summary>Runs frames until the window (a child of CT) is open and active.</summary>

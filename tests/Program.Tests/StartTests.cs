@@ -11,6 +11,11 @@ namespace Program.Tests
             MainCity.Enter();
             Assert.True(MainCity.IsOpen("MainWindow"));
             Assert.Contains(MainCity.CT + "MainWindow", MainCity.Do("windows"));
+            // The main city shows the name and level the server stand-in sent.
+            string main = null;
+            MainCity.Run(() => (main = MainCity.Do("show " + MainCity.CT + "MainWindow")).Contains("name text=\"" + MainCity.PlayerName + "\""), 300);
+            Assert.Contains("name text=\"" + MainCity.PlayerName + "\"", main);
+            Assert.Contains("lvLabel text=\"1\"", main);
         }
     }
 }

@@ -24,8 +24,10 @@ namespace ElviTix.TableUtility
 		string cancelText;
 		public string CancelText { get { return this.cancelText; } }
 
-		int icon;
-		public int Icon { get { return this.icon; } }
+		// The icon cell is text: a dialog's icon text, a notification's own text or "prefab:" view.
+		string iconText;
+		public string icon { get { return this.iconText; } }
+		public int Icon { get { int value; int.TryParse(this.iconText, out value); return value; } }
 
 		float duration;
 		public float Duration { get { return this.duration; } }
@@ -58,7 +60,7 @@ namespace ElviTix.TableUtility
 			this.confirmText = this.confirmText.Replace("\\n", "\n");
 			this.cancelText = columns[5];
 			this.cancelText = this.cancelText.Replace("\\n", "\n");
-			int.TryParse(columns[6], out this.icon);
+			this.iconText = columns[6];
 			// Duration is the only float here. TryParse uses the current culture, so the decimal
 			// separator follows the device setting. A failed parse gives 0.
 			float.TryParse(columns[7], out this.duration);
