@@ -7,23 +7,23 @@ namespace Program.Tests
     public class NGUITests
     {
         [Fact]
-        public void ClickOnTheMainCityDrawerClosesAndOpensIt()
+        public void ClickOnTheMainCityDrawerSwitchFoldsAndUnfoldsTheDrawer()
         {
             MainCity.Enter();
-            string bag = MainCity.CT + "MainWindow/m_Btn2";
-            // The main window starts with its drawer open (its Start clicks the switch once).
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + bag).StartsWith("m_Btn2\n"), 100), MainCity.Do("show " + bag));
+            // The main window opens its drawer in its Start (it clicks the switch once); a test before
+            // may have folded it.
+            bool open = MainCity.IsOpen("MainWindow/m_Btn2");
 
-            // The click runs the switch's tween, then its handler hides the drawer's buttons.
+            // The click runs the switch's tween, then its handlers show or hide the drawer's buttons.
             MainCity.Click("MainWindow/m_DrawerSwitch");
-            Assert.True(MainCity.Run(() => !MainCity.IsOpen("MainWindow/m_Btn2"), 100));
-            Assert.StartsWith("m_Btn2 (inactive)", MainCity.Do("show " + bag));
-            Assert.False(MainCity.IsOpen("MainWindow/m_Btn3"));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("MainWindow/m_Btn2") != open, 100), MainCity.Do("show " + MainCity.CT + "MainWindow/m_Btn2"));
+            Assert.Equal(!open, MainCity.IsOpen("MainWindow/m_Btn3"));
+            Assert.StartsWith(open ? "m_Btn2 (inactive)" : "m_Btn2\n", MainCity.Do("show " + MainCity.CT + "MainWindow/m_Btn2"));
 
-            // A second click opens it again, as the main city was.
+            // A second click puts it back as it was.
             MainCity.Click("MainWindow/m_DrawerSwitch");
-            Assert.True(MainCity.Run(() => MainCity.IsOpen("MainWindow/m_Btn2"), 100));
-            Assert.True(MainCity.IsOpen("MainWindow/m_Btn3"));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("MainWindow/m_Btn2") == open, 100));
+            Assert.Equal(open, MainCity.IsOpen("MainWindow/m_Btn3"));
         }
     }
 }
