@@ -7,7 +7,8 @@ namespace Program.Tests
 {
     /// <summary>
     /// The client as a player starts it: the Launch scene (start/) against the server stand-in run
-    /// in-process, quick login with a new account, the server list, a new player's name, and the
+    /// in-process, an unknown account refused, quick login with a new account, the server list, a
+    /// new player's name (an empty one refused first), and the
     /// main city. It starts once for the test run; job tests go on from the main city with the
     /// typed commands that start/ reads (click, type, show, windows).
     /// </summary>
@@ -24,6 +25,12 @@ namespace Program.Tests
             GameServer.Server server = GameServer.Server.Start(0, 0);
             Assert.NotNull(Start.Program.Launch(server.Url));
             Click("WelcomeWindow/clickToEnterGameButton");
+            // An account and password the server does not know are answered by the login error view.
+            Type("LoginWindow/channelInput", "nobody");
+            Type("LoginWindow/userNameInput", "wrong");
+            Click("LoginWindow/otherLoginBtn");
+            Assert.True(Run(() => IsOpen("LoginWindow/errorView"), 300), "no login error view");
+            Click("LoginWindow/errorNoBtn");
             Click("LoginWindow/quickLoginBtn");
             Click("NoticeBoardWindow/closeButton");
             Click("ServerSelectWindow/m_BtnLogin");
