@@ -170,6 +170,27 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>
+        /// Each copy's state at its id, as the client's FBData reads it: 0 locked, else the rating
+        /// (1 open and not played, 2 failed, 3 to 5 for one to three stars).
+        /// </summary>
+        public static byte[] CopyStates(Account account)
+        {
+            int last = 0;
+            foreach (int id in Tables.All<DungeonSchedule>().Keys)
+            {
+                last = System.Math.Max(last, id);
+            }
+            byte[] states = new byte[last + 1];
+            foreach (int id in Tables.All<DungeonSchedule>().Keys)
+            {
+                Copy copy;
+                account.Copies.TryGetValue(id, out copy);
+                states[id] = (byte)(copy != null ? copy.Star : Opened(account, id) ? NotPlayed : 0);
+            }
+            return states;
+        }
+
         private static CopyInfo CopyState(Account account, int copyId)
         {
             Copy copy;

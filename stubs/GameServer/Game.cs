@@ -41,7 +41,7 @@ namespace GameServer
 
         /// <summary>
         /// The asked player attributes from the account's state (name, id, level, exp, guide step,
-        /// currencies; 0 for what the account has not set). Hero attributes are not answered yet.
+        /// the copies' states, currencies; 0 for what the account has not set). Hero attributes are not answered yet.
         /// </summary>
         [Handles(MessageID.CSSyncAtt)]
         private void SyncAtt(Request request)
@@ -87,6 +87,10 @@ namespace GameServer
                     return Att(id, player.Exp);
                 case PlayerAttType.player_guideStep:
                     return Att(id, player.GuideStep);
+                case PlayerAttType.player_copyState:
+                    AttStruct copies = Att(id, 0);
+                    copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));
+                    return copies;
             }
             long value;
             account.Currencies.TryGetValue(id, out value);

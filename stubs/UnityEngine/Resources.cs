@@ -1,6 +1,7 @@
 // Stands in for Unity's Resources and TextAsset. Assets are files under the Resources root ($GAME_RESOURCES, or
 // the first folder named Resources found walking up from the current directory, then from the program's
 // folder): PATH.prefab is a view (one line an object: "PATH: Type1, Type2", "." for the root, '#' comments);
+// "PATH: activeSelf = False" leaves an object inactive; an array field is set to paths separated by commas; a field set to the path of another view refers to that view, as to a prefab asset;
 // PATH.txt/.bytes/.json/.xml (or the exact name) is a TextAsset; missing art is a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -95,14 +96,28 @@ namespace UnityEngine
         static void SetField(string view, GameObject root, Transform node, string assignment)
         {
             string field = assignment.Substring(0, assignment.IndexOf('=')).Trim(), value = assignment.Substring(assignment.IndexOf('=') + 1).Trim();
+            if (field == "activeSelf") { node.m_GameObject.m_ActiveSelf = bool.Parse(value); return; }
             foreach (Component c in node.m_GameObject.m_Components)
                 foreach (System.Reflection.FieldInfo f in Cloner.SerializedFields(c.GetType()))
                 {
                     if (f.Name != field) continue;
                     Type ft = f.FieldType;
-                    if (typeof(Object).IsAssignableFrom(ft))
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                    {
+                        string[] paths = value.Split(',');
+                        Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
+                        for (int i = 0; i < paths.Length; i++)
+                        {
+                            Transform item = root.m_Transform.Find(paths[i].Trim());
+                            if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i].Trim()); return; }
+                            items.SetValue(ft.GetElementType() == typeof(GameObject) ? (object)item.m_GameObject : item.m_GameObject.GetComponent(ft.GetElementType()), i);
+                        }
+                        f.SetValue(c, items);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
+                        if (target == null && File.Exists(Path.Combine(Root, value + ".prefab"))) target = Load<GameObject>(value).m_Transform;
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
                         f.SetValue(c, typeof(Component).IsAssignableFrom(ft) ? (object)target.m_GameObject.GetComponent(ft) : target.m_GameObject);
                     }
