@@ -1,7 +1,7 @@
 // Stands in for Unity's Resources and TextAsset. Assets are files under the Resources root ($GAME_RESOURCES, or
 // the first folder named Resources found walking up from the current directory, then from the program's
 // folder): PATH.prefab is a view (one line an object: "PATH: Type1, Type2", "." for the root, '#' comments);
-// "PATH: activeSelf = False" leaves an object inactive; an array field is set to paths separated by commas; a field set to the path of another view refers to that view, as to a prefab asset;
+// "PATH: activeSelf = False" leaves an object inactive; a field set to the path of another view refers to that view, as to a prefab asset;
 // PATH.txt/.bytes/.json/.xml (or the exact name) is a TextAsset; missing art is a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -104,13 +104,14 @@ namespace UnityEngine
                     Type ft = f.FieldType;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
+                        // an array of the view's objects: their paths, comma-separated
                         string[] paths = value.Split(',');
                         Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
                         for (int i = 0; i < paths.Length; i++)
                         {
                             Transform item = root.m_Transform.Find(paths[i].Trim());
-                            if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i].Trim()); return; }
-                            items.SetValue(ft.GetElementType() == typeof(GameObject) ? (object)item.m_GameObject : item.m_GameObject.GetComponent(ft.GetElementType()), i);
+                            if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i]); return; }
+                            items.SetValue(typeof(Component).IsAssignableFrom(ft.GetElementType()) ? (object)item.m_GameObject.GetComponent(ft.GetElementType()) : item.m_GameObject, i);
                         }
                         f.SetValue(c, items);
                     }
