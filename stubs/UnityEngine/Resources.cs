@@ -100,24 +100,31 @@ namespace UnityEngine
                 {
                     if (f.Name != field) continue;
                     Type ft = f.FieldType;
-                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                    Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                    if (et != null && typeof(Object).IsAssignableFrom(et))
                     {
-                        // an array of the view's objects: their paths, comma-separated
+                        // an array or list of the view's objects: their paths, comma-separated
                         string[] paths = value.Split(',');
-                        Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
+                        Array items = Array.CreateInstance(et, paths.Length);
                         for (int i = 0; i < paths.Length; i++)
                         {
                             Transform item = root.m_Transform.Find(paths[i].Trim());
                             if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i]); return; }
-                            items.SetValue(typeof(Component).IsAssignableFrom(ft.GetElementType()) ? (object)item.m_GameObject.GetComponent(ft.GetElementType()) : item.m_GameObject, i);
+                            items.SetValue(typeof(Component).IsAssignableFrom(et) ? (object)item.m_GameObject.GetComponent(et) : item.m_GameObject, i);
                         }
-                        f.SetValue(c, items);
+                        f.SetValue(c, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                     }
                     else if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
                         f.SetValue(c, typeof(Component).IsAssignableFrom(ft) ? (object)target.m_GameObject.GetComponent(ft) : target.m_GameObject);
+                    }
+                    else if (ft == typeof(Vector2) || ft == typeof(Vector4))
+                    {
+                        // a vector: its numbers, comma-separated
+                        float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                        f.SetValue(c, ft == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : new Vector4(n[0], n[1], n[2], n[3]));
                     }
                     else f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture));
                     return;

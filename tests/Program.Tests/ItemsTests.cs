@@ -19,6 +19,21 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void UsingCoinPouchesFromTheBagRaisesTheCoins()
+        {
+            MainCity.Enter();
+            int before = (int)PlayerManager.GetInstance().nGold;
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/item[5001]");
+            MainCity.Click("BagWindow/useItem");
+            // all three pouches (ItemBase 5001: coins, 100 a pouch, at most 10 a use) are used up
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid/item[5001]").StartsWith("no object"), 300));
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            Assert.Equal(before + 300, (int)PlayerManager.GetInstance().nGold);
+        }
+
+        [Fact]
         public void HeroDetailShowsTheHerosLevelAndName()
         {
             MainCity.Enter();
