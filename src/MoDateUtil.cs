@@ -36,7 +36,7 @@ public class MoDateUtil {
 	public static DateTime baseDate { get { return worldTime; } }
 	public static DateTime JudgementTime { get { return worldTime; } }
 	public static long ServerTimeDefault { get { return CurrentTimeMillis; } }
-	public static long _mCurServTimestamp { get { return CurrentTimeMillis; } }
+	public static DateTime _mCurServTimestamp { get { return worldTime; } }
 	// The start of Unix time, in the local time that dates are shown in.
 	public static DateTime Epoch { get { return JDateTime.s1970.localDateTime; } }
 

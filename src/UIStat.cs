@@ -34,10 +34,11 @@ public class UIStat : IData
 	/// </summary>
 	public const ulong FlagBit14 = 0x0000000000004000;
 	public const ulong FlagBit15 = 0x0000000000008000;
-	// The enter-game states (GGameGateWay); being in game survives clearFlag.
+	// The enter-game states (GGameGateWay). Being in game is flag 2, the flag that the data
+	// handlers, tips and ticks test (HasAnyFlags(2ul)) to tell the game from its loading.
 	public const ulong ENTERINGGAME = FlagBit0;
-	public const ulong WAITINGEGAMEENTERED = FlagBit1;
-	public const ulong ISINGAME = FlagBit5;
+	public const ulong WAITINGEGAMEENTERED = FlagBit2;
+	public const ulong ISINGAME = FlagBit1;
 	// Set while a hero's evolution or level-up is waiting to be shown in the hero list.
 	public const ulong HasEVO = FlagBit6;
 	public const ulong HasLVUP = FlagBit7;

@@ -1,7 +1,7 @@
 /// <summary>
-/// UIStat flag masks: the relogin mask is the in-game flag, which survives a relogin's reset.
+/// UIStat flag masks: the relogin mask is the in-game flag.
 /// </summary>
 public static class UIState
 {
-    public const ulong UI_MASK_RELOGIN = 0x20; // UIStat.ISINGAME
+    public const ulong UI_MASK_RELOGIN = UIStat.ISINGAME;
 }

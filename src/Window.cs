@@ -64,8 +64,13 @@ public class Window : MonoBehaviour
     // Whether closing only hides the window (kept in memory) rather than destroying it.
     public bool CloseShowHide { get { return winIsStayInMemroyWhenClose; } set { winIsStayInMemroyWhenClose = value; } }
 
-    // Whether the window is drawn over a transparent background.
-    protected bool drawTransparent;
+    // A layer drawn over every scene (MsgDisplay, shown once at launch): it stays across scene
+    // loads, as WindowManager.clear would otherwise destroy it with the scene's windows.
+    protected bool drawTransparent
+    {
+        get { return isStayInMemroyWhenClose; }
+        set { isStayInMemroyWhenClose = value; }
+    }
 
     bool m_Active = true;
     public bool winActive

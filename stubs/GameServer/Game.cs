@@ -93,6 +93,33 @@ namespace GameServer
             return Att(id, (int)value);
         }
 
+        /// <summary>
+        /// The player's new name and head icon (UserAlterWindow); an empty name, or one another
+        /// player holds, is refused and nothing changes.
+        /// </summary>
+        [Handles(MessageID.CSChangePlayerInfo)]
+        private void ChangePlayerInfo(Request request)
+        {
+            CSChangePlayerInfo asked = request.Message<CSChangePlayerInfo>();
+            SCChangePlayerInfoRet ret = Request.New<SCChangePlayerInfoRet>(MessageID.SCChangePlayerInfoRet);
+            Account account = request.Account;
+            if (account == null)
+            {
+                request.Error((int)ErrorType.E_RC_PLAYER_TOKEN_INVALID);
+                return;
+            }
+            if (string.IsNullOrEmpty(asked.PlayerName) || (asked.PlayerName != account.Player.NickName && this.Accounts.NameTaken(asked.PlayerName)))
+            {
+                ret.RetCode = NameTaken;
+                request.Reply(ret);
+                return;
+            }
+            account.Player.NickName = asked.PlayerName;
+            account.Currencies[(int)PlayerAttType.player_icon] = asked.PlayerHeadID;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
         [Handles(MessageID.CSGetHeroInfo)]
         private void GetHeroInfo(Request request)
         {
