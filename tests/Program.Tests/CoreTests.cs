@@ -7,6 +7,62 @@ namespace Program.Tests
     /// </summary>
     public class CoreTests
     {
+        const string Alter = "UserAlterWindow/";
+
+        static void OpenPlayerWindow()
+        {
+            MainCity.Click("MainWindow/m_Btn7");
+            Assert.True(MainCity.WaitFor("UserAlterWindow", 300));
+            MainCity.Run(() => false, 20);
+        }
+
+        static void SubmitPlayerWindow(string name)
+        {
+            OpenPlayerWindow();
+            MainCity.Do("type " + MainCity.CT + Alter + "m_InputName " + name);
+            MainCity.Click(Alter + "m_Submmit");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), "submit did not go back; windows: " + MainCity.Do("windows"));
+        }
+
+        // The player's window (the head button of the main city) shows the player's id and level;
+        // a new name goes to the server, and on its answer the main city shows it. The old name
+        // is given back the same way.
+        [Fact]
+        public void PlayerWindow_ShowsThePlayer_ChangesTheName()
+        {
+            MainCity.Enter();
+            string name = PlayerManager.GetInstance().name;
+            OpenPlayerWindow();
+            Assert.Contains("ID:" + PlayerManager.GetInstance().ID, MainCity.Do("show " + MainCity.CT + Alter + "PlayerIdLabel"));
+            Assert.Contains("Lv:1", MainCity.Do("show " + MainCity.CT + Alter + "PlayerLevelLabel"));
+            MainCity.Click(Alter + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+
+            SubmitPlayerWindow("Renamed");
+            Assert.Contains("\"Renamed\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/name"));
+            SubmitPlayerWindow(name);
+            Assert.Equal(name, PlayerManager.GetInstance().name);
+        }
+
+        // Settings: the sound switch of the player's window is kept (GConfig, PlayerPrefs) when it is
+        // submitted, and switched back the same way.
+        [Fact]
+        public void PlayerWindow_SoundSwitch_IsSavedOnSubmit()
+        {
+            MainCity.Enter();
+            bool sound = GConfig.sMusicEffect;
+            for (int i = 1; i <= 2; i++)
+            {
+                OpenPlayerWindow();
+                MainCity.Click(Alter + "m_ButtonSound");
+                MainCity.Click(Alter + "m_Submmit");
+                Assert.True(MainCity.WaitFor("MainWindow", 600));
+                bool now = i == 1 ? !sound : sound;
+                Assert.Equal(now, GConfig.sMusicEffect);
+                Assert.Equal(now ? 1 : 0, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", -1));
+            }
+        }
+
         // The main city opens the window that a notice left pending (WindowManager.onLevelWasLoaded
         // pops ShowWindow notices): first in, first out per type, a checked notice is not queued
         // twice, and clearing one type (a running guide drops them) keeps the others.
