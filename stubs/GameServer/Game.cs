@@ -41,7 +41,7 @@ namespace GameServer
 
         /// <summary>
         /// The asked player attributes from the account's state (name, id, level, exp, guide step,
-        /// currencies; 0 for what the account has not set). Hero attributes are not answered yet.
+        /// the copies' states, currencies; 0 for what the account has not set). Hero attributes are not answered yet.
         /// </summary>
         [Handles(MessageID.CSSyncAtt)]
         private void SyncAtt(Request request)
@@ -87,10 +87,41 @@ namespace GameServer
                     return Att(id, player.Exp);
                 case PlayerAttType.player_guideStep:
                     return Att(id, player.GuideStep);
+                case PlayerAttType.player_copyState:
+                    AttStruct copies = Att(id, 0);
+                    copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));
+                    return copies;
             }
             long value;
             account.Currencies.TryGetValue(id, out value);
             return Att(id, (int)value);
+        }
+
+        /// <summary>
+        /// The player's new name and head icon (UserAlterWindow); an empty name, or one another
+        /// player holds, is refused and nothing changes.
+        /// </summary>
+        [Handles(MessageID.CSChangePlayerInfo)]
+        private void ChangePlayerInfo(Request request)
+        {
+            CSChangePlayerInfo asked = request.Message<CSChangePlayerInfo>();
+            SCChangePlayerInfoRet ret = Request.New<SCChangePlayerInfoRet>(MessageID.SCChangePlayerInfoRet);
+            Account account = request.Account;
+            if (account == null)
+            {
+                request.Error((int)ErrorType.E_RC_PLAYER_TOKEN_INVALID);
+                return;
+            }
+            if (string.IsNullOrEmpty(asked.PlayerName) || (asked.PlayerName != account.Player.NickName && this.Accounts.NameTaken(asked.PlayerName)))
+            {
+                ret.RetCode = NameTaken;
+                request.Reply(ret);
+                return;
+            }
+            account.Player.NickName = asked.PlayerName;
+            account.Currencies[(int)PlayerAttType.player_icon] = asked.PlayerHeadID;
+            ret.RetCode = 0;
+            request.Reply(ret);
         }
 
         [Handles(MessageID.CSGetHeroInfo)]
