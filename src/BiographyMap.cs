@@ -76,7 +76,7 @@ public class BiographyMap : MonoBehaviour
 	{
 		// Below the cap the countdown to the next point is shown as mm:ss, e.g. 125.7 seconds left
 		// shows "02:05"; at or above the cap a fixed dictionary text is shown.
-		if (PlayerManager.GetInstance().energy < MainToolkit.ConstInteger(299))
+		if (PlayerManager.GetInstance().mLeftBiographyCount < MainToolkit.ConstInteger(299))
 		{
 			float time = BiographyPointTick.RemainTime;
 			BiographyManager.GetInstance().mCurrentPanel.m_reply_time.text = string.Format("{0:00}:{1:00}{2}", (int)time / 60, (int)time % 60, MainToolkit.LookUpDictionary(120918));
@@ -106,8 +106,8 @@ public class BiographyMap : MonoBehaviour
 	{
 		if (PlayerManager.GetInstance() != null)
 		{
-			int point = PlayerManager.GetInstance().energy;
-			// A negative energy is shown as 0 so the label never reads below zero.
+			int point = PlayerManager.GetInstance().mLeftBiographyCount;
+			// A negative point count is shown as 0 so the label never reads below zero.
 			BiographyManager.GetInstance().mCurrentPanel.m_step_num.text = string.Format("{0}/{1}", point >= 0 ? point : 0, MainToolkit.ConstInteger(299));
 		}
 	}

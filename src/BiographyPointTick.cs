@@ -86,7 +86,7 @@ public class BiographyPointTick : MonoBehaviour
 			}
 		}
 
-		mTimer.nal = PlayerManager.GetInstance().energy >= mMaxPoint;
+		mTimer.nal = PlayerManager.GetInstance().mLeftBiographyCount >= mMaxPoint;
 		if (mTimer.nal)
 		{
             // While full, the timer is held at a full interval so the first point after spending
@@ -99,7 +99,7 @@ public class BiographyPointTick : MonoBehaviour
 			mRemainTime = mTimer.nam;
 			if (mRemainTime <= 0)
 			{
-				PlayerManager.GetInstance().energy = Mathf.Min(mMaxPoint, PlayerManager.GetInstance().energy + mRecoverAmount);
+				PlayerManager.GetInstance().mLeftBiographyCount = Mathf.Min(mMaxPoint, PlayerManager.GetInstance().mLeftBiographyCount + mRecoverAmount);
                 if (null != BiographyManager.GetInstance().mCurrentPanel)
                 {
                     BiographyManager.GetInstance().mCurrentPanel.mny.Refresh();
@@ -125,7 +125,7 @@ public class BiographyPointTick : MonoBehaviour
 
 	public static void ResetPoint(int point, float time)
 	{
-		PlayerManager.GetInstance().energy = point;
+		PlayerManager.GetInstance().mLeftBiographyCount = point;
 		if (!instance)
 		{
 			return;
@@ -138,7 +138,7 @@ public class BiographyPointTick : MonoBehaviour
 
 	public static void ResetPoint(int point)
 	{
-		PlayerManager.GetInstance().energy = point;
+		PlayerManager.GetInstance().mLeftBiographyCount = point;
 		if (!instance)
 		{
 			return;
