@@ -44,6 +44,18 @@ namespace Program.Tests
             Assert.Equal(name, PlayerManager.GetInstance().name);
         }
 
+        // Message boxes: a name the server refuses (an empty one) is answered by the note the
+        // player's window shows for it, over the main city; the name stays.
+        [Fact]
+        public void PlayerWindow_RefusedName_ShowsTheNote()
+        {
+            MainCity.Enter();
+            string name = PlayerManager.GetInstance().name;
+            SubmitPlayerWindow("");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"The name could not be changed\""), 60));
+            Assert.Equal(name, PlayerManager.GetInstance().name);
+        }
+
         // Settings: the sound switch of the player's window is kept (GConfig, PlayerPrefs) when it is
         // submitted, and switched back the same way.
         [Fact]
@@ -61,6 +73,20 @@ namespace Program.Tests
                 Assert.Equal(now, GConfig.sMusicEffect);
                 Assert.Equal(now ? 1 : 0, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", -1));
             }
+        }
+
+        // Timers: the main city's energy countdown (EnergyTick on a TimeManager countdown, started
+        // at launch) adds the tick's energy when its time is up, and the main city shows it.
+        [Fact]
+        public void EnergyTimer_AddsEnergyWhenItsTimeIsUp()
+        {
+            MainCity.Enter();
+            int energy = EnergyTick.Energy;
+            Assert.Equal(360f, EnergyTick.Step);
+            EnergyTick.ResetEnergy(energy, EnergyTick.Step - 0.5f);
+            Assert.True(MainCity.Run(() => EnergyTick.Energy == energy + 1, 300), "energy " + EnergyTick.Energy);
+            MainCity.Run(() => false, 40);
+            Assert.Contains("\"" + (energy + 1) + "\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/energyLabel"));
         }
 
         // The main city opens the window that a notice left pending (WindowManager.onLevelWasLoaded
