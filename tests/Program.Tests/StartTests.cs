@@ -11,13 +11,15 @@ namespace Program.Tests
             MainCity.Enter();
             Assert.True(MainCity.IsOpen("MainWindow"));
             Assert.Contains(MainCity.CT + "MainWindow", MainCity.Do("windows"));
-            // The main city shows the name, level, coins and energy the server stand-in sent.
+            // The main city shows the name and level the server stand-in sent, and the player's coins
+            // and energy (which other tests may have spent by now).
             string main = null;
             MainCity.Run(() => (main = MainCity.Do("show " + MainCity.CT + "MainWindow")).Contains("name text=\"" + MainCity.PlayerName + "\""), 300);
             Assert.Contains("name text=\"" + MainCity.PlayerName + "\"", main);
             Assert.Contains("lvLabel text=\"1\"", main);
-            Assert.Contains("coinLabel text=\"1000\"", main);
-            Assert.Contains("energyLabel text=\"60\"", main);
+            main = MainCity.Do("show " + MainCity.CT + "MainWindow");
+            Assert.Contains("coinLabel text=\"" + (int)PlayerManager.GetInstance().coin + "\"", main);
+            Assert.Contains("energyLabel text=\"" + (int)PlayerManager.GetInstance().energy + "\"", main);
         }
     }
 }
