@@ -34,6 +34,29 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AnExpPotionFromTheBagFillsTheHerosExperienceAndOffersALevelUp()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/item[5002]");
+            MainCity.Click("BagWindow/useItem");
+            // the hero list opens to take the potion (ItemBase 5002: hero experience, 100 a potion)
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            MainCity.Run(() => false, 100);
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            Assert.True(MainCity.WaitFor("HeroDetailWindow", 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroExpLabel").Contains("\"100/100\""), 100),
+                MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroExpLabel"));
+            Assert.True(MainCity.IsOpen("HeroDetailWindow/m_LevelUp"));
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void HeroDetailShowsTheHerosLevelAndName()
         {
             MainCity.Enter();
