@@ -247,6 +247,9 @@ public class ChatData
 			_list = _contacter.messages;
 			if (!_msg.isMe)
 			{
+				// A stranger is known by the sender's name and level of what they write.
+				_contacter.name = _msg.name;
+				_contacter.level = _msg.level;
 				_contacter.unread++;
 				_contacter.notify(0);
 			}

@@ -62,6 +62,27 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AStrangerWhoWhispersIsAddedAsAFriendFromTheContactMenu()
+        {
+            OpenChat();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Account other = MainCity.Server.Accounts.Others()[2];
+            lock (MainCity.Server.Accounts)
+                Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.Private, me.Player.Pid, ChatData.makeSimpleMessage("psst")));
+            Transform strangers = UICamera.FindPath(MainCity.CT + Chat + "contactsView/mainTable/strangerGrid").transform;
+            Assert.True(MainCity.Run(() => strangers.childCount == 1, 300));
+            MainCity.Click(Chat + "contactsView/mainTable/strangerGrid/" + strangers.GetChild(0).name + "/iconSp");
+            // A stranger's menu: add as friend, then whisper.
+            MainCity.Click(Chat + "mMenu/MenuItem(Clone)");
+            Transform friends = UICamera.FindPath(MainCity.CT + Chat + "contactsView/mainTable/friendGrid").transform;
+            Assert.True(MainCity.Run(() => friends.childCount == 1, 300));
+            Assert.Equal(0, strangers.childCount);
+            Assert.Contains("nameLb text=\"" + other.Player.NickName + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/friendGrid"));
+            Assert.Contains(other.Player.Pid, me.Friends);
+            CloseChat();
+        }
+
+        [Fact]
         public void TypedChatBecomesElementsThatTheChatLineLaysOut()
         {
             GameObject go = new GameObject("Input");
