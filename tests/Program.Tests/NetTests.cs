@@ -26,6 +26,26 @@ namespace Program.Tests
             return request;
         }
 
+        // Login opens the logic link (socket, server type 2) with a token from the HTTP link. When
+        // its token is no longer the account's (a later token went to the guild battle link), the server
+        // refuses it (TCP token invalid, flag LOGIC) and ErrorHandler asks for a new token and
+        // links again.
+        [Fact]
+        public void LogicLinkIsVerifiedAtLogin_AndRelinksWhenItsTokenIsRefused()
+        {
+            MainCity.Enter();
+            NetworkManager net = NetworkManager.Instance;
+            Assert.True(MainCity.Run(() => net.GetSocketServer(2).state == SocketObject.State.Verified, 300));
+
+            net.TryConnectToSocketServer(NetworkManager.ServerType.GuildBattle);
+            Assert.True(MainCity.Run(() => net.GetSocketServer(3) != null && net.GetSocketServer(3).isNetOk(), 300));
+            SocketObject stale = net.GetSocketServer(2);
+            stale.ResetConnect();
+            Assert.True(MainCity.Run(() => net.GetSocketServer(2) != null && net.GetSocketServer(2) != stale && net.GetSocketServer(2).isNetOk(), 600));
+            Assert.Equal(SocketObject.State.Closed, stale.state);
+            net.DisconnectSocketServer(3);
+        }
+
         [Fact]
         public void FramesOfOneReplyAreDecodedInOrder()
         {
