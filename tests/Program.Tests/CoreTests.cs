@@ -87,6 +87,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => EnergyTick.Energy == energy + 1, 300), "energy " + EnergyTick.Energy);
             MainCity.Run(() => false, 40);
             Assert.Contains("\"" + (energy + 1) + "\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/energyLabel"));
+            EnergyTick.ResetEnergy(energy);
         }
 
         // The main city opens the window that a notice left pending (WindowManager.onLevelWasLoaded
