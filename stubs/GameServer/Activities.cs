@@ -48,8 +48,9 @@ namespace GameServer
         /// <summary>
         /// Draws paid from the player's coins or diamonds at the prices the client shows
         /// (ConstDefinition 10 and 13 for one and ten by coins, 11 and 14 by diamonds); a free
-        /// draw of each kind once a day. Each draw gives a hero the account lacks or an item
-        /// (not equipment), at random from the HeroBase and ItemBase tables.
+        /// draw of each kind once its cooldown (ConstDefinition 17 and 18, in ms) has passed.
+        /// Each draw gives a hero the account lacks or an item
+        /// (not equipment), at random from the pools the draw window shows (ConstDefinition 999 and 1000).
         /// </summary>
         [Handles(MessageID.CSDraw)]
         private void Draw(Request request)
@@ -77,13 +78,13 @@ namespace GameServer
                 case DrawType.free_diamond:
                     count = 1;
                     System.DateTime last;
-                    if (account.FreeDraws.TryGetValue(asked.DrawType, out last) && last == System.DateTime.UtcNow.Date)
+                    if (account.FreeDraws.TryGetValue(asked.DrawType, out last) && (System.DateTime.UtcNow - last).TotalMilliseconds < Tables.Const(asked.DrawType == (int)DrawType.free_coin ? 17 : 18))
                     {
                         ret.RetCode = Refused;
                         request.Reply(ret);
                         return;
                     }
-                    account.FreeDraws[asked.DrawType] = System.DateTime.UtcNow.Date;
+                    account.FreeDraws[asked.DrawType] = System.DateTime.UtcNow;
                     break;
                 default:
                     ret.RetCode = Refused;
@@ -104,19 +105,20 @@ namespace GameServer
             for (int i = 0; i < count; i++)
             {
                 List<int> heroes = new List<int>();
-                foreach (int heroId in Tables.All<HeroBase>().Keys)
+                foreach (int heroId in Pool(999))
                 {
-                    if (heroId > 0 && !account.Heroes.ContainsKey(heroId))
+                    if (Tables.Get<HeroBase>(heroId) != null && !account.Heroes.ContainsKey(heroId))
                     {
                         heroes.Add(heroId);
                     }
                 }
                 List<int> items = new List<int>();
-                foreach (TableBase row in Tables.All<ItemBase>().Values)
+                foreach (int itemId in Pool(1000))
                 {
-                    if (row.DropID > 0 && ((ItemBase)row).ITEM_TYPE != 1)
+                    ItemBase row = Tables.Get<ItemBase>(itemId);
+                    if (row != null && row.ITEM_TYPE != 1)
                     {
-                        items.Add(row.DropID);
+                        items.Add(itemId);
                     }
                 }
                 int pick = this.Random.Next(heroes.Count + items.Count + 1) - 1;
@@ -149,6 +151,25 @@ namespace GameServer
             ret.DrawEnd = 1;
             ret.RetCode = 0;
             request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The ids of a draw pool as the draw window shows it: the text column of its
+        /// ConstDefinition row (999 heroes, 1000 items), separated by commas.
+        /// </summary>
+        private static List<int> Pool(int constId)
+        {
+            List<int> ids = new List<int>();
+            ConstDefinition row = Tables.Get<ConstDefinition>(constId);
+            foreach (string id in (row == null ? "" : row.Column3).Split(','))
+            {
+                int value;
+                if (int.TryParse(id, out value))
+                {
+                    ids.Add(value);
+                }
+            }
+            return ids;
         }
 
         /// <summary>
@@ -409,7 +430,7 @@ namespace GameServer
 
         /// <summary>
         /// The asked draw attributes (DrawAttType): draws made by coins and by diamonds, seconds
-        /// until the next free draw of each kind (one a day), free coin draws left today.
+        /// since the last free draw of each kind, free coin draws left today (one a day).
         /// </summary>
         [Handles(MessageID.CSSyncDrawAtt)]
         private void SyncDrawAtt(Request request)
@@ -437,10 +458,10 @@ namespace GameServer
                     case DrawAttType.last_coin_delta_time:
                     case DrawAttType.last_diamond_delta_time:
                         int free = att == (int)DrawAttType.last_coin_delta_time ? (int)DrawType.free_coin : (int)DrawType.free_diamond;
-                        value = account.FreeDraws.TryGetValue(free, out last) && last == now.Date ? (int)(now.Date.AddDays(1) - now).TotalSeconds : 0;
+                        value = account.FreeDraws.TryGetValue(free, out last) ? (int)System.Math.Min(int.MaxValue, (now - last).TotalMilliseconds) : int.MaxValue;
                         break;
                     case DrawAttType.coin_free_count:
-                        value = account.FreeDraws.TryGetValue((int)DrawType.free_coin, out last) && last == now.Date ? 0 : 1;
+                        value = account.FreeDraws.TryGetValue((int)DrawType.free_coin, out last) && last.Date == now.Date ? 0 : 1;
                         break;
                 }
                 ret.AddDrawAttArray(Att(att, value));

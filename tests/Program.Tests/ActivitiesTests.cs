@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Draw cards, shops, recharge, activities, tasks and rewards (part activities).</summary>
+    public class ActivitiesTests
+    {
+        const string Draw = MainCity.CT + "DrawWindow/";
+
+        static int Diamonds { get { return PlayerManager.GetInstance().m_Diamond; } }
+        static int Coins { get { return PlayerManager.GetInstance().m_Coin; } }
+
+        /// <summary>Draws with one button and waits until the cards are shown, then puts them away.</summary>
+        static void DrawWith(string button)
+        {
+            MainCity.Click("DrawWindow/" + button);
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 1500), "no cards shown: " + MainCity.Do("show " + Draw + "m_Cards"));
+        }
+
+        static void PutCardsAway()
+        {
+            MainCity.Click("DrawWindow/m_BtnGoOn");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 300));
+        }
+
+        static int CardsShown()
+        {
+            int shown = 0;
+            foreach (Transform card in UICamera.FindPath(Draw + "m_Cards").transform)
+                if (card.gameObject.activeSelf && card.GetComponent<DrawCard>().m_rewardItem != null) shown++;
+            return shown;
+        }
+
+        [Fact]
+        public void DrawsOneAndTenFromTheCityPaidFromTheCurrency()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/Buildings/Draw");
+            // The first draw by diamonds of the day is free; the next one costs ConstDefinition 11.
+            DrawWith("m_BtnOneDiam");
+            PutCardsAway();
+            int diamonds = Diamonds;
+            DrawWith("m_BtnOneDiam");
+            Assert.Equal(diamonds - 10, Diamonds);
+            Assert.Equal(1, CardsShown());
+            PutCardsAway();
+            // Ten by coins costs ConstDefinition 13 and shows ten cards.
+            int coins = Coins;
+            DrawWith("m_BtnTenCoin");
+            Assert.Equal(coins - 900, Coins);
+            Assert.Equal(10, CardsShown());
+            Assert.Equal(coins - 900 + "", UICamera.FindPath(Draw + "m_TxtCurrentCoin").GetComponent<UILabel>().text);
+            PutCardsAway();
+            MainCity.Click("DrawWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+    }
+}
