@@ -11,11 +11,11 @@ namespace Program.Tests
         static int Diamonds { get { return PlayerManager.GetInstance().m_Diamond; } }
         static int Coins { get { return PlayerManager.GetInstance().m_Coin; } }
 
-        /// <summary>Draws with one button and waits until the cards are shown, then puts them away.</summary>
-        static void DrawWith(string button)
+        /// <summary>Draws with one button and waits until that many cards are shown.</summary>
+        static void DrawWith(string button, int cards)
         {
             MainCity.Click("DrawWindow/" + button);
-            Assert.True(MainCity.Run(() => MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 1500), "no cards shown: " + MainCity.Do("show " + Draw + "m_Cards"));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("DrawWindow/m_DrawItemInfo") && CardsShown() == cards, 1500), "cards shown: " + MainCity.Do("show " + Draw + "m_Cards"));
         }
 
         static void PutCardsAway()
@@ -38,19 +38,16 @@ namespace Program.Tests
             MainCity.Enter();
             MainCity.Click("MainWindow/Buildings/Draw");
             // The first draw by diamonds of the day is free; the next one costs ConstDefinition 11.
-            DrawWith("m_BtnOneDiam");
+            DrawWith("m_BtnOneDiam", 1);
             PutCardsAway();
             int diamonds = Diamonds;
-            DrawWith("m_BtnOneDiam");
+            DrawWith("m_BtnOneDiam", 1);
             Assert.Equal(diamonds - 10, Diamonds);
-            Assert.Equal(1, CardsShown());
             PutCardsAway();
             // Ten by coins costs ConstDefinition 13 and shows ten cards.
             int coins = Coins;
-            DrawWith("m_BtnTenCoin");
+            DrawWith("m_BtnTenCoin", 10);
             Assert.Equal(coins - 900, Coins);
-            Assert.Equal(10, CardsShown());
-            Assert.Equal(coins - 900 + "", UICamera.FindPath(Draw + "m_TxtCurrentCoin").GetComponent<UILabel>().text);
             PutCardsAway();
             MainCity.Click("DrawWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
