@@ -1,6 +1,7 @@
 // Stands in for Unity's Resources and TextAsset. Assets are files under the Resources root ($GAME_RESOURCES, or
 // the first folder named Resources found walking up from the current directory, then from the program's
 // folder): PATH.prefab is a view (one line an object: "PATH: Type1, Type2", "." for the root, '#' comments);
+// "PATH: activeSelf = False" leaves an object inactive; a field set to the path of another view refers to that view, as to a prefab asset;
 // PATH.txt/.bytes/.json/.xml (or the exact name) is a TextAsset; missing art is a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -95,6 +96,7 @@ namespace UnityEngine
         static void SetField(string view, GameObject root, Transform node, string assignment)
         {
             string field = assignment.Substring(0, assignment.IndexOf('=')).Trim(), value = assignment.Substring(assignment.IndexOf('=') + 1).Trim();
+            if (field == "activeSelf") { node.m_GameObject.m_ActiveSelf = bool.Parse(value); return; }
             foreach (Component c in node.m_GameObject.m_Components)
                 foreach (System.Reflection.FieldInfo f in Cloner.SerializedFields(c.GetType()))
                 {
@@ -116,6 +118,7 @@ namespace UnityEngine
                     else if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
+                        if (target == null && File.Exists(Path.Combine(Root, value + ".prefab"))) target = Load<GameObject>(value).m_Transform;
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
                         f.SetValue(c, typeof(Component).IsAssignableFrom(ft) ? (object)target.m_GameObject.GetComponent(ft) : target.m_GameObject);
                     }

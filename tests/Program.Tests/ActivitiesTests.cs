@@ -36,7 +36,7 @@ namespace Program.Tests
         public void DrawsOneAndTenFromTheCityPaidFromTheCurrency()
         {
             MainCity.Enter();
-            MainCity.Click("MainWindow/Buildings/Draw");
+            MainCity.Click("MainWindow/m_Town/Draw");
             // The first draw by diamonds of the day is free; the next one costs ConstDefinition 11.
             DrawWith("m_BtnOneDiam", 1);
             PutCardsAway();
