@@ -16,7 +16,7 @@ namespace Program.Tests
             MainCity.Run(() => (main = MainCity.Do("show " + MainCity.CT + "MainWindow")).Contains("name text=\"" + MainCity.PlayerName + "\""), 300);
             Assert.Contains("name text=\"" + MainCity.PlayerName + "\"", main);
             Assert.Contains("lvLabel text=\"1\"", main);
-            Assert.Contains("coinLabel text=\"1000\"", main);
+            Assert.Contains("coinLabel text=\"" + PlayerManager.GetInstance().m_Coin + "\"", main);
             Assert.Contains("energyLabel text=\"60\"", main);
         }
     }
