@@ -225,7 +225,7 @@ public class SkyPath
 		public bool emptyMonsterGroup { get { return tgMonsterGroup == null; } }
 		public bool hasMonster { get { return isMonsterSetted; } }
 		public bool isFightable { get { return isMonsterSetted; } }
-		public bool canFight { get { return isMonsterSetted; } }
+		public bool canFight { get { return !IsFinished( false ); } }
 		public bool isTreasureNode { get { return isTreasure; } }
 		public bool hasBox { get { return isTreasure; } }
 		public int boxIdx { get { return subType; } }

@@ -115,6 +115,20 @@ namespace UnityEngine
                         }
                         f.SetValue(c, items);
                     }
+                    else if (ft.IsArray && ft.GetElementType().IsDefined(typeof(SerializableAttribute), false))
+                    {
+                        // an array of serializable entries, one an object of the view: each entry's first Transform field is that object
+                        string[] paths = value.Split(',');
+                        Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
+                        System.Reflection.FieldInfo slot = Array.Find(ft.GetElementType().GetFields(), e => e.FieldType == typeof(Transform));
+                        for (int i = 0; i < paths.Length; i++)
+                        {
+                            object item = Activator.CreateInstance(ft.GetElementType());
+                            slot.SetValue(item, root.m_Transform.Find(paths[i].Trim()));
+                            items.SetValue(item, i);
+                        }
+                        f.SetValue(c, items);
+                    }
                     else if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);

@@ -24,5 +24,32 @@ namespace Program.Tests
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
+
+        [Fact]
+        public void TowerTreasureFloorTakenIsClearedAndTheNextFloorOpens()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Tower");
+            // the player stands on the first floor, a treasure floor, and its box shows
+            Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
+            MainCity.Run(() => false, 300);
+            Assert.True(MainCity.IsOpen("TowerWindow/m_TreasureDisplay"));
+            // the first click takes the floor's reward from the server, the second closes the box
+            MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
+            MainCity.Run(() => false, 300);
+            MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("TowerWindow/m_TreasureDisplay"), 600));
+            MainCity.Click("TowerWindow/DefaultCloseButton");
+            // back in the tower, the player stands on the second floor
+            MainCity.Click("MainWindow/m_Town/Tower");
+            Assert.True(MainCity.Run(() => Title().Contains("Floor 二"), 1500), Title());
+            MainCity.Click("TowerWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
+
+        static string Title()
+        {
+            return MainCity.Do("show " + MainCity.CT + "TowerWindow/m_TxtTitle");
+        }
     }
 }
