@@ -132,7 +132,7 @@ namespace UnityEngine
 
         /// <summary>Fills each unset serialized GameObject or Component field of the game's scripts in a loaded
         /// view with a child named after the field (an existing child of that name, or a blank one carrying a
-        /// component of the field's type); unset arrays and lists become empty, strings "".</summary>
+        /// component of the field's type); unset arrays and lists become empty, strings "", [Serializable] classes new.</summary>
         internal static void FillUnset(GameObject go, int depth)
         {
             foreach (Component c in go.m_Components.ToArray()) FillComponent(c, depth);
@@ -160,6 +160,7 @@ namespace UnityEngine
                 else if (v == null && ft == typeof(string)) f.SetValue(c, "");
                 else if (v == null && ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                else if (v == null && ft.IsClass && (ft.Attributes & TypeAttributes.Serializable) != 0 && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
             }
         }
     }

@@ -25,6 +25,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheGuildBuildingOpensTheJoinWindowWithTheServersGuilds()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Guild");
+            // Without a guild the synced guild id is 0, so the join window opens.
+            Assert.True(MainCity.WaitFor("SociatyJoin", 500));
+            // The server's own players' guild: led by the first of them.
+            string name;
+            lock (MainCity.Server.Accounts)
+                name = "Guild of " + MainCity.Server.Accounts.Others()[0].Player.NickName;
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyJoin/Scroll/m_GridGangs").Contains("_GangName text=\"" + name + "\""), 300));
+            MainCity.Click("SociatyJoin/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
         public void AChatLineIsSentAndAnotherPlayersLineIsReceivedInTheWorldChannel()
         {
             OpenChat();
