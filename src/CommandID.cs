@@ -1,8 +1,8 @@
 /// <summary>
 /// Ids of the dialogs that code closes by answering them (MsgCenter.Submit): CLOSE_WINDOW is the
-/// dialog the batch decompose runs in. Numbered from 1.
+/// dialog the batch decompose runs in, the bag's break-up message (MsgConfig 28).
 /// </summary>
 public static class CommandID
 {
-	public const int CLOSE_WINDOW = 1;
+	public const int CLOSE_WINDOW = 28;
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 namespace Program.Tests
@@ -54,6 +55,28 @@ namespace Program.Tests
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
+        public void BreakingUpTheSwordInTheBagSellsItForCoins()
+        {
+            MainCity.Enter();
+            int before = (int)PlayerManager.GetInstance().nGold;
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6001]");
+            MainCity.Click("BagWindow/decompose");
+            // the break-up dialog (MsgConfig 28) with its own yes button
+            string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/m_BtnYes";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null && UICamera.FindPath(yes).activeInHierarchy, 200));
+            MainCity.Run(() => false, 50);
+            Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid/equipment[6001]").StartsWith("no object"), 3000));
+            // a piece never enhanced brings its level in coins
+            Assert.Equal(before + 1, (int)PlayerManager.GetInstance().nGold);
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            // the dialog is gone when its run ends
+            Assert.True(MainCity.Run(() => UICamera.FindPath(yes) == null || !UICamera.FindPath(yes).activeInHierarchy, 300));
         }
 
         [Fact]
