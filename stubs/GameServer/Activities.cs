@@ -173,8 +173,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Buys a ShopGoods row: its count of its item, at its price in the currency its condition
-        /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins), as many times as
+        /// Buys a ShopGoods row: its count of its item, at its price in the currency its currency
+        /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins) as the shop prices it, as many times as
         /// its limit allows (no limit when 0).
         /// </summary>
         [Handles(MessageID.CSBuyByTable)]
@@ -203,7 +203,7 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            PlayerAttType currency = goods.Condition == 2 ? PlayerAttType.player_diamond : goods.Condition == 3 ? PlayerAttType.player_gang_feats : PlayerAttType.player_coin;
+            PlayerAttType currency = goods.m_CurrencyType == 2 ? PlayerAttType.player_diamond : goods.m_CurrencyType == 3 ? PlayerAttType.player_gang_feats : PlayerAttType.player_coin;
             if (!account.Pay((int)currency, goods.Price))
             {
                 ret.RetCode = NotEnoughItems;

@@ -52,5 +52,21 @@ namespace Program.Tests
             MainCity.Click("DrawWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
+
+        [Fact]
+        public void BuysShopGoodsInTheCurrencyTheShopShows()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_DrawerSwitch");
+            MainCity.Click("MainWindow/m_Btn8");
+            int diamonds = Diamonds;
+            // ShopGoods 1: one of item 1 for 10 diamonds.
+            MainCity.Click("PropShopWindow/m_Grids/1");
+            MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+            Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
+            MainCity.Click("PropShopWindow/m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            MainCity.Click("MainWindow/m_DrawerSwitch");
+        }
     }
 }
