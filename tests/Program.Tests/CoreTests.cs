@@ -44,6 +44,26 @@ namespace Program.Tests
             Assert.Equal(name, PlayerManager.GetInstance().name);
         }
 
+        // Logout from the player's window leaves the game for the login scene (the player's data
+        // and the window history are dropped); a quick login comes back to the same player.
+        [Fact]
+        public void PlayerWindow_Logout_LeavesForLogin_QuickLoginComesBack()
+        {
+            MainCity.Enter();
+            string name = PlayerManager.GetInstance().name;
+            OpenPlayerWindow();
+            MainCity.Click(Alter + "BtnLogout");
+            Assert.True(MainCity.WaitFor("WelcomeWindow", 600));
+            Assert.False(UIStat.HasAnyFlags(UIStat.ISINGAME));
+            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
+            MainCity.Click("LoginWindow/quickLoginBtn");
+            MainCity.Click("NoticeBoardWindow/closeButton");
+            MainCity.Click("ServerSelectWindow/m_BtnLogin");
+            Assert.True(MainCity.WaitFor("MainWindow", 3000), "windows: " + MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/name").Contains("\"" + name + "\""), 300));
+            Assert.True(UIStat.HasAnyFlags(UIStat.ISINGAME));
+        }
+
         // Message boxes: a name the server refuses (an empty one) is answered by the note the
         // player's window shows for it, over the main city; the name stays.
         [Fact]
