@@ -68,5 +68,20 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             MainCity.Click("MainWindow/m_DrawerSwitch");
         }
+
+        [Fact]
+        public void ARechargeFromTheCityIsLeftUnpaid()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_PlayerView/moreDiamondBtn");
+            int diamonds = Diamonds;
+            // The products come from the server; buying one goes to the billing stand-in, which never pays.
+            MainCity.Click("RechargeWindow/grid/1");
+            MainCity.Run(() => false, 200);
+            Assert.Equal(diamonds, Diamonds);
+            Assert.True(MainCity.IsOpen("RechargeWindow"));
+            MainCity.Click("RechargeWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
     }
 }
