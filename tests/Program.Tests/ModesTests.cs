@@ -47,6 +47,27 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
 
+        [Fact]
+        public void CopyStatesFromTheServerOpenAChapterOnlyAtItsDifficulty()
+        {
+            MainCity.Enter();
+            FBData fb = new FBData();
+            // the player's copy states, one byte a copy id: copy 1 won with three stars, copy 2 open
+            byte[] states = new byte[12];
+            states[1] = (byte)FBData.FBState.Star3;
+            states[2] = (byte)FBData.FBState.Unlock;
+            fb.setFbState(states);
+            Assert.Equal((int)FBData.FBState.Star3, fb.copyInfo(1).state);
+            Assert.Equal((int)FBData.FBState.Lock, fb.copyInfo(11).state);
+            // copies past the states sent stay locked
+            Assert.Equal((int)FBData.FBState.Lock, fb.copyInfo(20).state);
+            Assert.True(fb.isChapterUnlock(1));
+            Assert.False(fb.isChapterUnlock(2));
+            // chapter 1's copies are normal ones: at the elite difficulty it is closed
+            fb.difficulty = 2;
+            Assert.False(fb.isChapterUnlock(1));
+        }
+
         static string Title()
         {
             return MainCity.Do("show " + MainCity.CT + "TowerWindow/m_TxtTitle");
