@@ -1,6 +1,7 @@
 // Stands in for Unity's serialization where the project relies on it: Instantiate copies a GameObject tree and
 // its components' serialized fields (public or [SerializeField]; references into the copied tree are pointed at
-// the copies), and views loaded from Resources get their unset serialized fields filled.
+// the copies), and views loaded from Resources get their unset serialized fields filled (a serializable class's
+// field with an instance, as Unity's serializer gives it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -159,6 +160,7 @@ namespace UnityEngine
                 }
                 else if (v == null && ft == typeof(string)) f.SetValue(c, "");
                 else if (v == null && ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (v == null && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
                 else if (v == null && ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
             }
         }
