@@ -2334,7 +2334,7 @@ public class ActorData : IData {
     }
     public AttributeValue[] Attributes = { new AttributeValue() };      //! [0] slash damage (PVP arena state)
     public int[] m_TabCittaData;                                       //! citta ids the hero owns
-    public float[] m_StatusParameter = new float[3];
+    public float[] m_StatusParameter { get { return m_gainAppendCoefficients; } }
     public bool IsGetOff;
     public int mBlood;
     public int mLifeValue;

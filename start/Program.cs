@@ -45,6 +45,7 @@ namespace Start
             if (server != null)
                 GameType("GConfig").GetField("httpServerIP").SetValue(null, server);
 
+            EngineLoop.LevelBuilder = BuildLevel;
             Application.LoadLevel("Launch");
             EngineLoop.Frame();
 
@@ -75,6 +76,32 @@ namespace Start
             groot.GetField("m_label_fps").SetValue(main, fps);
             root.SetActive(true);
             return main;
+        }
+
+        /// <summary>
+        /// The root objects of a level that code finds by name. Battle: the scene's battle
+        /// controller and its slash system, its camera and light, and the round's stand (camera points, spawn and show
+        /// points) that NormalBattleCtrl.InitStage finds as "Round 1".
+        /// </summary>
+        static void BuildLevel(string level)
+        {
+            if (level != "Battle")
+                return;
+            GameObject cam = new GameObject("Main Camera");
+            cam.tag = "MainCamera";
+            cam.AddComponent<Camera>();
+            new GameObject("Directional light").AddComponent<Light>();
+            GameObject round = new GameObject("Round 1");
+            Child(round, "Camera Show");
+            Child(round, "Camera Fight");
+            Child(round, "SpawnPoint");
+            Child(Child(round, "ShowPoint"), "Camera");
+            GameObject scene = new GameObject("BattleScene");
+            scene.SetActive(false);
+            Component ctrl = scene.AddComponent(GameType("NormalBattleCtrl"));
+            scene.AddComponent(GameType("BeheadSystem"));
+            GameType("BattleSceneManager").GetField("m_scene_root").SetValue(ctrl, scene);
+            scene.SetActive(true);
         }
 
         static Type GameType(string name)

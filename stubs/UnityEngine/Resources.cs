@@ -100,7 +100,20 @@ namespace UnityEngine
                 {
                     if (f.Name != field) continue;
                     Type ft = f.FieldType;
-                    if (typeof(Object).IsAssignableFrom(ft))
+                    if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
+                    {
+                        // A list of the view's objects by path, comma-separated: an array field.
+                        string[] paths = value.Split(',');
+                        Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
+                        for (int i = 0; i < paths.Length; i++)
+                        {
+                            Transform item = root.m_Transform.Find(paths[i].Trim());
+                            if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i].Trim()); return; }
+                            items.SetValue(typeof(Component).IsAssignableFrom(ft.GetElementType()) ? (object)item.m_GameObject.GetComponent(ft.GetElementType()) : item.m_GameObject, i);
+                        }
+                        f.SetValue(c, items);
+                    }
+                    else if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }

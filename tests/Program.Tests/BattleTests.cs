@@ -36,5 +36,16 @@ namespace Program.Tests
             // A missing required key is an error, not a zero modifier.
             Assert.ThrowsAny<System.Exception>(() => new EnemyHurtBoost(JObject.Parse("{\"buff\":12}")));
         }
+    
+        [Fact]
+        public void CampaignBattleRunsToItsEndAndSendsTheStars()
+        {
+            MainCity.Enter();
+            // The copy's fight button (FightFBViewWindow.onFight) names the copy, then enters.
+            DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
+            GGameLogic.reqEnterBattle();
+            Assert.True(MainCity.WaitFor("BattleWindow", 400), "no battle; windows: " + MainCity.Do("windows"));
+            Assert.True(MainCity.WaitFor("StatementWindow", 20000), "no result; windows: " + MainCity.Do("windows"));
+        }
     }
 }
