@@ -7,13 +7,15 @@ namespace Program.Tests
 {
     /// <summary>
     /// The client as a player starts it: the Launch scene (start/) against the server stand-in run
-    /// in-process, quick login with a new account, the server list, a new player's name, and the
+    /// in-process, an unknown account refused, quick login with a new account, the server list, a
+    /// new player's name (an empty one refused first), and the
     /// main city. It starts once for the test run; job tests go on from the main city with the
     /// typed commands that start/ reads (click, type, show, windows).
     /// </summary>
     public static class MainCity
     {
         public const string CT = "UI_Root/WinRoot/CT/";
+        public const string PlayerName = "Tester";
         static bool s_Entered;
 
         public static void Enter()
@@ -23,9 +25,20 @@ namespace Program.Tests
             GameServer.Server server = GameServer.Server.Start(0, 0);
             Assert.NotNull(Start.Program.Launch(server.Url));
             Click("WelcomeWindow/clickToEnterGameButton");
+            // An account and password the server does not know are answered by the login error view.
+            Type("LoginWindow/channelInput", "nobody");
+            Type("LoginWindow/userNameInput", "wrong");
+            Click("LoginWindow/otherLoginBtn");
+            Assert.True(Run(() => IsOpen("LoginWindow/errorView"), 300), "no login error view");
+            Click("LoginWindow/errorNoBtn");
             Click("LoginWindow/quickLoginBtn");
             Click("NoticeBoardWindow/closeButton");
             Click("ServerSelectWindow/m_BtnLogin");
+            // An empty name is refused with the note the code shows for it; a typed one is taken.
+            Type("CreateNameWindow/nameInput/m_Label", "");
+            Click("CreateNameWindow/okBtn");
+            Assert.True(Run(() => Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"Enter a name\""), 30));
+            Type("CreateNameWindow/nameInput/m_Label", PlayerName);
             Click("CreateNameWindow/okBtn");
             Assert.True(WaitFor("MainWindow", 3000), "the main city did not open; windows: " + Do("windows"));
             s_Entered = true;
@@ -41,10 +54,23 @@ namespace Program.Tests
         /// its first requests take some frames), then clicks PATH under CT.</summary>
         public static void Click(string path)
         {
+            Ready(path);
+            Assert.Equal("clicked " + CT + path, Do("click " + CT + path));
+        }
+
+        static void Ready(string path)
+        {
             string window = path.Split('/')[0];
             Assert.True(WaitFor(window, 1500), window + " did not open; windows: " + Do("windows"));
             Run(() => false, 100);
-            Assert.Equal("clicked " + CT + path, Do("click " + CT + path));
+        }
+
+        /// <summary>Types TEXT into the input at PATH under CT (the device keyboard for the game's own inputs).</summary>
+        public static void Type(string path, string text)
+        {
+            Ready(path);
+            Assert.StartsWith("typed " + CT + path, Do("type " + CT + path + " " + text));
+            Run(() => false, 5);
         }
 
         /// <summary>Runs frames until the window (a child of CT) is open and active.</summary>
