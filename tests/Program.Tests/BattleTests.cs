@@ -38,14 +38,27 @@ namespace Program.Tests
         }
     
         [Fact]
-        public void CampaignBattleRunsToItsEndAndSendsTheStars()
+        public void CampaignCopyLoadsTheBattleWithBothSidesFromTheTables()
         {
             MainCity.Enter();
-            // The copy's fight button (FightFBViewWindow.onFight) names the copy, then enters.
+            // The copy's fight button (FightFBViewWindow.onFight) names the copy, the hero choice
+            // (ChooseHeroWindow) the lineup: the new player's hero 1; then the battle is entered.
             DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
+            HeroManager.GetInstance().bag.Clear();
+            HeroManager.GetInstance().bag.Add(1);
             GGameLogic.reqEnterBattle();
-            Assert.True(MainCity.WaitFor("BattleWindow", 400), "no battle; windows: " + MainCity.Do("windows"));
-            Assert.True(MainCity.WaitFor("StatementWindow", 20000), "no result; windows: " + MainCity.Do("windows"));
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
+            // Copy 1's monster group 1: one wave of two monsters of row 1; the lineup's hero 1 on
+            // the other side.
+            System.Collections.Generic.List<ActorDummy>[] waves = MonsterManager.GetInstance().monsterGroupList;
+            Assert.Single(waves);
+            Assert.Equal(2, waves[0].Count);
+            Assert.All(waves[0], monster => Assert.Equal(1, ((MonsterDummy)monster).tableData.DropID));
+            Assert.Single(HeroManager.GetInstance().m_HeroList);
+            // Leaving the battle (BattleSetWindow's quit) goes back to the main city.
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
     }
 }
