@@ -52,5 +52,36 @@ namespace Program.Tests
             MainCity.Click("DrawWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
+
+        [Fact]
+        public void BuysShopGoodsInTheCurrencyTheShopShows()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_DrawerSwitch");
+            MainCity.Click("MainWindow/m_Btn8");
+            int diamonds = Diamonds;
+            // ShopGoods 1: one of item 1 for 10 diamonds.
+            MainCity.Click("PropShopWindow/m_Grids/1");
+            MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+            Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
+            MainCity.Click("PropShopWindow/m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            MainCity.Click("MainWindow/m_DrawerSwitch");
+        }
+
+        [Fact]
+        public void ARechargeFromTheCityIsLeftUnpaid()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_PlayerView/moreDiamondBtn");
+            int diamonds = Diamonds;
+            // The products come from the server; buying one goes to the billing stand-in, which never pays.
+            MainCity.Click("RechargeWindow/grid/1");
+            MainCity.Run(() => false, 200);
+            Assert.Equal(diamonds, Diamonds);
+            Assert.True(MainCity.IsOpen("RechargeWindow"));
+            MainCity.Click("RechargeWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
     }
 }
