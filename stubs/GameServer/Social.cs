@@ -186,6 +186,16 @@ namespace GameServer
             account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.MEMBER;
             ret.RetCode = 0;
             request.Reply(ret);
+            // The guild takes the application at once: the member update tells the player so.
+            SCUpdGangMembers update = Request.New<SCUpdGangMembers>(MessageID.SCUpdGangMembers);
+            MemberInfo info = Request.New<MemberInfo>(MessageID.MemberInfo);
+            info.Pid = account.Player.Pid;
+            info.Name = account.Player.NickName ?? string.Empty;
+            info.Lv = account.Player.Level;
+            info.Title = (int)GangTitle.MEMBER;
+            info.OnlineState = 1;
+            update.AddUpdMembers(info);
+            request.Reply(update);
         }
 
         [Handles(MessageID.CSGetGang)]

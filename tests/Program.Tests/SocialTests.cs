@@ -25,7 +25,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheGuildBuildingOpensTheJoinWindowWithTheServersGuilds()
+        public void TheGuildBuildingListsTheServersGuildsAndQuickJoinOpensTheGuildWindow()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Guild");
@@ -36,7 +36,13 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts)
                 name = "Guild of " + MainCity.Server.Accounts.Others()[0].Player.NickName;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyJoin/Scroll/m_GridGangs").Contains("_GangName text=\"" + name + "\""), 300));
-            MainCity.Click("SociatyJoin/DefaultCloseButton");
+            // Quick join applies to every listed guild; the guild takes the player at once and
+            // the guild window replaces the join window.
+            MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelID text=\"" + name + "\""), 300));
+            Assert.False(MainCity.IsOpen("SociatyJoin"));
+            MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
