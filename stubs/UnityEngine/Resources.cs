@@ -93,6 +93,12 @@ namespace UnityEngine
             return blank;
         }
 
+        /// <summary>What a field of that type holds for an object of the view: the object, or its component.</summary>
+        static object ObjectAs(Type type, GameObject go)
+        {
+            return typeof(Component).IsAssignableFrom(type) ? (object)go.GetComponent(type) : go;
+        }
+
         static void SetField(string view, GameObject root, Transform node, string assignment)
         {
             string field = assignment.Substring(0, assignment.IndexOf('=')).Trim(), value = assignment.Substring(assignment.IndexOf('=') + 1).Trim();
@@ -112,7 +118,7 @@ namespace UnityEngine
                         {
                             Transform item = root.m_Transform.Find(paths[i].Trim());
                             if (item == null) { Debug.LogError("View " + view + ": no object " + paths[i]); return; }
-                            items.SetValue(typeof(Component).IsAssignableFrom(et) ? (object)item.m_GameObject.GetComponent(et) : item.m_GameObject, i);
+                            items.SetValue(ObjectAs(et, item.m_GameObject), i);
                         }
                         f.SetValue(c, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                     }
@@ -135,7 +141,7 @@ namespace UnityEngine
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
                         if (target == null && File.Exists(Path.Combine(Root, value + ".prefab"))) target = Load<GameObject>(value).m_Transform;
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
-                        f.SetValue(c, typeof(Component).IsAssignableFrom(ft) ? (object)target.m_GameObject.GetComponent(ft) : target.m_GameObject);
+                        f.SetValue(c, ObjectAs(ft, target.m_GameObject));
                     }
                     else if (ft == typeof(Vector2) || ft == typeof(Vector4))
                     {
