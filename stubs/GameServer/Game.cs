@@ -41,7 +41,7 @@ namespace GameServer
 
         /// <summary>
         /// The asked player attributes from the account's state (name, id, level, exp, guide step,
-        /// the copies' states, currencies; 0 for what the account has not set). Hero attributes are not answered yet.
+        /// the copies' states, saved lineups, currencies; 0 for what the account has not set). Hero attributes are not answered yet.
         /// </summary>
         [Handles(MessageID.CSSyncAtt)]
         private void SyncAtt(Request request)
@@ -91,6 +91,12 @@ namespace GameServer
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));
                     return copies;
+                case PlayerAttType.player_lineup_arena:
+                    return LineupAtt(account, id, LineupType.LINEUP_ARENA);
+                case PlayerAttType.player_lineup_copy:
+                    return LineupAtt(account, id, LineupType.LINEUP_COPY);
+                case PlayerAttType.player_lineup_godswars:
+                    return LineupAtt(account, id, LineupType.LINEUP_GODSWARS_DEFEND);
             }
             long value;
             account.Currencies.TryGetValue(id, out value);
