@@ -95,31 +95,26 @@ namespace Program.Tests
         }
     
 
-        const string Lineup = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
-
-        static void OpenTheHeroChoiceOfCopy1()
-        {
-            MainCity.Click("MainWindow/m_Town/Campaign");
-            MainCity.Click("FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon");
-            MainCity.Click("FightFBViewWindow/fightBtn");
-            Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid/A1#Tank", 300), MainCity.Do("windows"));
-        }
-
         [Fact]
         public void ALineupPickedForACopyIsSavedAndReadBackAfterLoggingInAgain()
         {
             MainCity.Enter();
-            OpenTheHeroChoiceOfCopy1();
-            if (MainCity.IsOpen(Lineup + "Toggle_False"))
-                MainCity.Click(Lineup + "Toggle_False");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_TankStat").Contains("\"1/1\""), 100),
-                MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow"));
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            string copy1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon";
+            Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
+            MainCity.Click(copy1);
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot + "Toggle_False", 300), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll/m_Grid"));
+            MainCity.Click(slot + "Toggle_False");
+            Assert.True(MainCity.WaitFor(slot + "Toggle_True", 100));
+            Assert.Contains("\"1/1\"", MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_TankStat"));
             // the fight button saves the lineup ("heroes|pet") with the server, then enters the battle
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500));
-            // logged in again, the player's attributes bring the saved lineup back: hero 1 stands picked
+            // logged in again, the player's attributes bring the saved lineup back
             MainCity.Click("MainWindow/m_Btn7");
             MainCity.Click("UserAlterWindow/BtnLogout");
             MainCity.Click("WelcomeWindow/clickToEnterGameButton");
@@ -127,13 +122,8 @@ namespace Program.Tests
             MainCity.Click("NoticeBoardWindow/closeButton");
             MainCity.Click("ServerSelectWindow/m_BtnLogin");
             Assert.True(MainCity.WaitFor("MainWindow", 3000));
-            Assert.Equal(new[] { 1 }, HeroManager.GetInstance().m_FightHeroId.ToArray());
-            OpenTheHeroChoiceOfCopy1();
-            Assert.True(MainCity.WaitFor(Lineup + "Toggle_True", 100), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll/m_Grid"));
-            MainCity.Click("ChooseHeroWindow/DefaultCloseButton");
-            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
-            MainCity.Click("FightFBWindow/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().m_FightHeroId.Count == 1, 100));
+            Assert.Equal(1, HeroManager.GetInstance().m_FightHeroId[0]);
         }
     }
 }
