@@ -902,7 +902,8 @@ public class BagData : IData
         // Locked by the player against selling and decomposing.
         public bool locked;
         public int evolveLv { get { return equipAttribute.forgeLevel; } }
-        public bool IsMainProp { get { return data != null && data.BagType == (int)BagType.bt_prop; } }
+        // The main bag's own items, equipment and props (not chips or crystals): the equipment tab lists them.
+        public bool IsMainProp { get { return data != null && (data.BagType == (int)BagType.bt_equip || data.BagType == (int)BagType.bt_prop); } }
         public bool IsBuilding { get { return data != null && data.BagType == (int)BagType.bt_chip; } }
         // An item with a sell price can be sold.
         public bool CanDelete { get { return data != null && data.SHOP_USE[1] > 0; } }

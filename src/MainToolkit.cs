@@ -1594,7 +1594,7 @@ public partial class MainToolkit
         {
             if (equipList[i])
             {
-                pftEquipStr[i] = equipList[i].mItemData.iLevel.ToString();
+                pftEquipStr[i] = equipList[i].mEquipData.oID;
             }
             else
             {

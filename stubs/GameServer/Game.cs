@@ -135,7 +135,9 @@ namespace GameServer
             }
             foreach (Hero hero in request.Account.Heroes.Values)
             {
-                ret.AddHeroInfo(HeroMessage(hero));
+                HeroInfo info = HeroMessage(hero);
+                info.Equips = WornEquips(request.Account, hero.Id);
+                ret.AddHeroInfo(info);
             }
             ret.RetCode = 0;
             request.Reply(ret);

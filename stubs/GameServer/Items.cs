@@ -49,6 +49,25 @@ namespace GameServer
             return info;
         }
 
+        /// <summary>
+        /// What the hero wears, "uid,uid,uid" by body slot (the AffixModel row's body type), "0"
+        /// for an empty slot.
+        /// </summary>
+        public static string WornEquips(Account account, int heroId)
+        {
+            string[] slots = { "0", "0", "0" };
+            foreach (Equip equip in account.Equips.Values)
+            {
+                AffixModel affix = Tables.Get<AffixModel>(equip.EquipId);
+                int body = affix == null || affix.job.Length < 2 ? 0 : affix.job[1];
+                if (equip.HeroId == heroId && body >= 1 && body <= 3)
+                {
+                    slots[body - 1] = equip.Uid;
+                }
+            }
+            return string.Join(",", slots);
+        }
+
         [Handles(MessageID.CSHeroLevelup)]
         private void HeroLevelup(Request request)
         {

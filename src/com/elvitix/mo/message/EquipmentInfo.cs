@@ -137,7 +137,7 @@ namespace com.elvitix.mo.message
       public bool HasLevel {
         get{ return hasLevel; }
       }
-      public int forgelv { get { return Level; } set { Level = value; } }
+      public int refineLevel { get { return Level; } set { Level = value; } }
       public int oex { get { return Level; } set { Level = value; } }
       public int mLevel { get { return Level; } set { Level = value; } }
       public int Level {
@@ -184,7 +184,7 @@ namespace com.elvitix.mo.message
       public bool HasEnchantLV {
         get{ return hasEnchantLV; }
       }
-      public int refineLevel { get { return EnchantLV; } set { EnchantLV = value; } }
+      public int forgelv { get { return EnchantLV; } set { EnchantLV = value; } }
       public int EnchantLV {
         get {
           return enchantLV_;

@@ -80,8 +80,9 @@ namespace com.elvitix.mo.message
       public bool hasCittaCode { get { return HasCitta; } }
       public int starLevel { get { return StarMap; } set { StarMap = value; } }
       public bool hasStarLevel { get { return HasStarMap; } }
+      // The worn equipment, kept by the hero list until the bag has come.
+      public string Momentum { get { return Equips; } set { Equips = value; } }
       // Values this message does not carry; they keep their defaults.
-      public string Momentum;
       public bool hasMprogress;
       public int mprogress;
       public bool hasProlev;
