@@ -149,6 +149,7 @@ namespace ElviTix.Sociaty {
         public int unionId { get { return gang_id; } }
         public int mHostSocietyId { get { return gang_id; } }
         public int pfn { get { return gang_id; } }
+        public int m_uID { get { return gang_id; } }
         public GangTitle gangtitle { get { return title; } }
         public int position { get { return (int)title; } }
         public bool isPresident { get { return title == GangTitle.PRESIDENT; } }

@@ -283,7 +283,6 @@ namespace ElviTix.Sociaty
         public int gangID { get { return InstanceID; } }
         public int gangId { get { return InstanceID; } }
         public int gang_id { get { return InstanceID; } }
-        public int m_uID { get { return InstanceID; } }
         public int tsid { get { return InstanceID; } }
         public string name { get { return Name; } }
         public string gangName { get { return Name; } }

@@ -93,7 +93,7 @@ namespace ElviTix.Sociaty
         public SociatyGang _myGang { get { return myGang; } }
         public SociatyGang MainData { get { return myGang; } }
         public SociatyGang mySociaty { get { return myGang; } }
-        public SociatyGang m_MyParty { get { return myGang; } }
+        public GangMember m_MyParty { get { return myself; } }
         public SociatyGang cur_sociaty { get { return myGang; } }
         public SociatyGang sociatyInfo { get { return myGang; } }
         public SociatyGang mygang { get { return myGang; } }

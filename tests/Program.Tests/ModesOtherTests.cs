@@ -1,0 +1,24 @@
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The other game modes from the main city: ranks, biography, star map, gods wars,
+    /// ruins, dispatch, coop, painkill, cubology (issue: modes).</summary>
+    public class ModesOtherTests
+    {
+        [Fact]
+        public void TheTowersChartsButtonShowsTheServersTowerRankWithThePlayer()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Tower");
+            MainCity.Click("TowerWindow/m_BtnCharts");
+            // the tower list's first page, asked for when the list opens, is shown a place a row
+            string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + grid).Contains("text=\"" + MainCity.PlayerName + "\""), 600), MainCity.Do("show " + grid));
+            Assert.True(MainCity.IsOpen("ChartsMainWindow/Scroll/showGrid/r1"));
+            MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+            MainCity.Click("TowerWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
+    }
+}
