@@ -29,7 +29,7 @@ namespace Start
         }
 
         /// <summary>
-        /// Loads the Launch scene: the root object with UIRoot, LogManager, NotifyManager, EnergyTick and GRoot, its UI camera, the window
+        /// Loads the Launch scene: the root object with UIRoot, LogManager, NotifyManager, EnergyTick, BiographyPointTick and GRoot, its UI camera, the window
         /// root with the window groups, the event mask, the effect root and the FPS label. GRoot is
         /// added while the root is inactive and its fields are set before it wakes, as a scene's
         /// serialized fields are. server, when given, is the URL of the game server's HTTP link.
@@ -56,6 +56,7 @@ namespace Start
             root.AddComponent(GameType("LogManager"));
             root.AddComponent(GameType("NotifyManager"));
             root.AddComponent(GameType("EnergyTick"));
+            root.AddComponent(GameType("BiographyPointTick"));
 
             GameObject cam = Child(root, "Camera");
             cam.AddComponent<Camera>();

@@ -87,6 +87,17 @@ namespace GameServer
                     return Att(id, player.Exp);
                 case PlayerAttType.player_guideStep:
                     return Att(id, player.GuideStep);
+                case PlayerAttType.player_lineup_copy:
+                case PlayerAttType.player_lineup_arena:
+                case PlayerAttType.player_lineup_godswars:
+                    // the saved lineup of the matching LineupType
+                    AttStruct lineup = Att(id, 0);
+                    string saved;
+                    LineupType type = id == (int)PlayerAttType.player_lineup_copy ? LineupType.LINEUP_COPY
+                        : id == (int)PlayerAttType.player_lineup_arena ? LineupType.LINEUP_ARENA : LineupType.LINEUP_GODSWARS_DEFEND;
+                    account.Lineups.TryGetValue((int)type, out saved);
+                    lineup.StrValue = saved ?? string.Empty;
+                    return lineup;
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

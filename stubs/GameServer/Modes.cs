@@ -272,7 +272,53 @@ namespace GameServer
             node.SetPid(account.Player.Pid);
             node.SetPname(account.Player.NickName ?? string.Empty);
             node.SetWinningNum((int)Force(account));
+            // what the windows show of the player: name, head, level, force, guild; no robot
+            Newtonsoft.Json.Linq.JObject shown = new Newtonsoft.Json.Linq.JObject();
+            shown["name"] = account.Player.NickName ?? string.Empty;
+            shown["head"] = account.Currency((int)PlayerAttType.player_icon);
+            shown["robot"] = 0;
+            shown["level"] = account.Player.Level;
+            shown["fight"] = Force(account);
+            Gang gang = this.GangOf(account);
+            shown["gang_name"] = gang == null ? string.Empty : gang.Name;
+            node.customer = shown.ToString(Newtonsoft.Json.Formatting.None);
             return node;
+        }
+
+        /// <summary>
+        /// The rivals a player may challenge: the three ranked just above, the nearest first.
+        /// </summary>
+        [Handles(MessageID.CSRefreshGodsWarsEneInfo)]
+        private void RefreshGodsWarsEneInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCRefreshGodsWarsEneInfo ret = Request.New<SCRefreshGodsWarsEneInfo>(MessageID.SCRefreshGodsWarsEneInfo);
+            List<Account> ranking = this.GodsWarsRanking();
+            int mine = ranking.IndexOf(request.Account);
+            GodsWarsEnes enemies = Request.New<GodsWarsEnes>(MessageID.GodsWarsEnes);
+            for (int i = 1; i <= 3 && mine - i >= 0; i++)
+            {
+                Account enemy = ranking[mine - i];
+                RankNode node = this.GodsWarsNode(enemy);
+                if (i == 1)
+                {
+                    enemies.SetNodeA(node);
+                }
+                else if (i == 2)
+                {
+                    enemies.SetNodeB(node);
+                }
+                else
+                {
+                    enemies.SetNodeC(node);
+                }
+            }
+            ret.AddEngs(enemies);
+            ret.SetRetCode(0);
+            request.Reply(ret);
         }
 
         /// <summary>
