@@ -29,7 +29,8 @@ namespace Program.Tests
             // the window opens once the player's rank and the rivals ranked just above are answered
             Assert.True(MainCity.WaitFor("GodsWarsWindow", 600), MainCity.Do("windows"));
             // a new player is ranked last: the server's three players are its rivals, the nearest first
-            Assert.Contains("text=\"Player3\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/name"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/name").Contains("text=\"Player3\""), 300),
+                MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
             Assert.Contains("text=\"Player1\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/2/name"));
             Assert.Equal(GodsWarsWindow.globalMyRank - 1, GodsWarsWindow.enemies[0].higher.rank);
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
