@@ -6,6 +6,7 @@ namespace Program.Tests
     public class ModesTests
     {
         const string Chapter1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/";
+        const string Slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
 
         [Fact]
         public void CampaignMapShowsTheFirstCopyOpenTheNextLockedAndOpensTheCopysInfo()
@@ -23,6 +24,26 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
+
+        [Fact]
+        public void CampaignCopyIsEnteredFromTheMapWithTheHeroChosenInTheLineup()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + "FightFBWindow"));
+            MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            // the lineup: a slot a hero, none chosen yet; fighting with none is refused
+            Assert.True(MainCity.WaitFor(Slot + "Toggle_False", 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
+            MainCity.Click(Slot + "Toggle_False");
+            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
+            Assert.Equal(new[] { 1 }, HeroManager.GetInstance().bag.ToArray());
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            Assert.Equal(1, (int)DataManager.Instance.fbDataSelf.currInstanceID);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
         }
 
         [Fact]
