@@ -1,0 +1,40 @@
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The other game modes from the main city: ranks, biography, star map, gods wars,
+    /// ruins, dispatch, coop, painkill, cubology (issue: modes).</summary>
+    public class ModesOtherTests
+    {
+        [Fact]
+        public void TheTowersChartsButtonShowsTheServersTowerRankWithThePlayer()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Tower");
+            MainCity.Click("TowerWindow/m_BtnCharts");
+            // the tower list's first page, asked for when the list opens, is shown a place a row
+            string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + grid).Contains("text=\"" + MainCity.PlayerName + "\""), 600), MainCity.Do("show " + grid));
+            Assert.True(MainCity.IsOpen("ChartsMainWindow/Scroll/showGrid/r1"));
+            MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+            MainCity.Click("TowerWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
+
+        [Fact]
+        public void TheGodsWarsBuildingShowsThePlayersThreeRivalsFromTheServersRanking()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/GodsWars");
+            // the window opens once the player's rank and the rivals ranked just above are answered
+            Assert.True(MainCity.WaitFor("GodsWarsWindow", 600), MainCity.Do("windows"));
+            // a new player is ranked last: the server's three players are its rivals, the nearest first
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/name").Contains("text=\"Player3\""), 300),
+                MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
+            Assert.Contains("text=\"Player1\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/2/name"));
+            Assert.Equal(GodsWarsWindow.globalMyRank - 1, GodsWarsWindow.enemies[0].higher.rank);
+            MainCity.Click("GodsWarsWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
+    }
+}
