@@ -102,12 +102,6 @@ namespace GameServer
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));
                     return copies;
-                case PlayerAttType.player_lineup_arena:
-                    return LineupAtt(account, id, LineupType.LINEUP_ARENA);
-                case PlayerAttType.player_lineup_copy:
-                    return LineupAtt(account, id, LineupType.LINEUP_COPY);
-                case PlayerAttType.player_lineup_godswars:
-                    return LineupAtt(account, id, LineupType.LINEUP_GODSWARS_DEFEND);
             }
             long value;
             account.Currencies.TryGetValue(id, out value);

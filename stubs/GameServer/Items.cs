@@ -492,18 +492,6 @@ namespace GameServer
             request.Reply(ret);
         }
 
-        /// <summary>
-        /// A saved lineup as the player attribute of its type: the string the client sent.
-        /// </summary>
-        public static AttStruct LineupAtt(Account account, int id, LineupType type)
-        {
-            AttStruct att = Att(id, 0);
-            string saved;
-            account.Lineups.TryGetValue((int)type, out saved);
-            att.StrValue = saved ?? string.Empty;
-            return att;
-        }
-
         private static List<int> LineupHeroes(string lineup)
         {
             List<int> heroes = new List<int>();
