@@ -31,7 +31,12 @@ namespace GameServer
         private Gang NewGang(Account leader, string name)
         {
             Gang gang = new Gang();
-            gang.Id = this.Accounts.Gangs.Count + 1;
+            // A guild that is gone leaves its id unused.
+            gang.Id = 1;
+            foreach (int id in this.Accounts.Gangs.Keys)
+            {
+                gang.Id = System.Math.Max(gang.Id, id + 1);
+            }
             gang.Name = name;
             gang.Members.Add(leader.Player.Pid);
             this.Accounts.Gangs[gang.Id] = gang;
@@ -109,6 +114,14 @@ namespace GameServer
             if (account.GangId != 0 || string.IsNullOrEmpty(asked.Name) || taken)
             {
                 ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            // The client's own price of a guild (ConstDefinition 67, SociatyManager.RMBCost).
+            ConstDefinition cost = Tables.Get<ConstDefinition>(67);
+            if (!account.Pay((int)PlayerAttType.player_diamond, cost == null ? 0 : cost.intValue))
+            {
+                ret.RetCode = NotEnoughItems;
                 request.Reply(ret);
                 return;
             }
@@ -196,6 +209,52 @@ namespace GameServer
             info.OnlineState = 1;
             update.AddUpdMembers(info);
             request.Reply(update);
+        }
+
+        /// <summary>
+        /// Guild commands (GangCMDID in each command's id), each answered by its result under the
+        /// same unique id: quit_gang takes the player out of the guild (a guild whose last member
+        /// goes is gone, and the next member leads one whose president goes).
+        /// </summary>
+        [Handles(MessageID.CSGangCMD)]
+        private void GangCMD(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGangCMD asked = request.Message<CSGangCMD>();
+            SCGangCMD ret = Request.New<SCGangCMD>(MessageID.SCGangCMD);
+            Account account = request.Account;
+            foreach (GangCMD cmd in asked.CmdsList)
+            {
+                GangCMDResult result = Request.New<GangCMDResult>(MessageID.GangCMDResult);
+                result.id = cmd.id;
+                result.uid = cmd.uid;
+                result.result = Refused;
+                Gang gang = this.GangOf(account);
+                if (cmd.id == (int)GangCMDID.quit_gang && gang != null)
+                {
+                    gang.Members.Remove(account.Player.Pid);
+                    if (gang.Members.Count == 0)
+                    {
+                        this.Accounts.Gangs.Remove(gang.Id);
+                    }
+                    else if (account.Currency((int)PlayerAttType.player_gang_title) == (int)GangTitle.PRESIDENT)
+                    {
+                        this.Accounts.ByPid(gang.Members[0]).Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.PRESIDENT;
+                    }
+                    account.GangId = 0;
+                    account.Currencies[(int)PlayerAttType.player_gang_id] = 0;
+                    account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.NONE;
+                    result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_id));
+                    result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_title));
+                    result.result = 0;
+                }
+                ret.AddCmdRets(result);
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
         }
 
         [Handles(MessageID.CSGetGang)]

@@ -24,13 +24,89 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
-        [Fact]
-        public void TheGuildBuildingListsTheServersGuildsAndQuickJoinOpensTheGuildWindow()
+        /// <summary>The guild building: the guild window when the player is in a guild, else the join window.</summary>
+        static void OpenGuildBuilding()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+        }
+
+        /// <summary>The join window, the player in no guild: a guild that another test joined or made
+        /// (they share one game) is left through the members window's quit button and its dialog.</summary>
+        static void OpenGuildBuildingOutOfAnyGuild()
+        {
+            OpenGuildBuilding();
+            if (MainCity.IsOpen("Sociaty"))
+            {
+                MainCity.Click("Sociaty/Buildings/Members");
+                MainCity.Click("SociatyMember/quitButton");
+                // MsgConfig 142: no and yes.
+                Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+                Assert.True(MainCity.WaitFor("MainWindow", 500));
+                Assert.False(MainCity.IsOpen("Sociaty"));
+                MainCity.Click("MainWindow/m_Town/Guild");
+            }
             // Without a guild the synced guild id is 0, so the join window opens.
             Assert.True(MainCity.WaitFor("SociatyJoin", 500));
+        }
+
+        const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
+
+        static void CloseGuildWindow(string window)
+        {
+            MainCity.Click(window + "/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void AGuildIsCreatedFromTheJoinWindowAndItsMembersWindowListsItsPresident()
+        {
+            OpenGuildBuildingOutOfAnyGuild();
+            int diamonds = (int)PlayerManager.GetInstance().m_Diamond;
+            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Testers");
+            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
+            MainCity.Click("SociatyJoin/m_BtnCreateGang");
+            // The server takes its price (ConstDefinition 67: 20 diamonds) and the guild window opens on it.
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelID text=\"Testers\""), 300));
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().m_Diamond == diamonds - 20, 300));
+            // The members building opens the member list: the player alone, as its president.
+            MainCity.Click("Sociaty/Buildings/Members");
+            string members = MainCity.CT + "SociatyMember/Scroll/memberGrid";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + members).Contains("nameLabel text=\"" + MainCity.PlayerName + "\""), 300));
+            Assert.Contains("titleLabel text=\"President\"", MainCity.Do("show " + members));
+            CloseGuildWindow("SociatyMember");
+        }
+
+        [Fact]
+        public void ADonationInTheGuildHallTakesItsCoinsAndCountsItsFeats()
+        {
+            OpenGuildBuilding();
+            if (MainCity.IsOpen("SociatyJoin"))
+            {
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+            }
+            MainCity.Click("Sociaty/Buildings/Hall");
+            Assert.True(MainCity.WaitFor("SociatyHall", 500));
+            int coins = (int)PlayerManager.GetInstance().m_Coin;
+            int feats = ElviTix.Sociaty.SociatyManager.instance.member.playerFeats;
+            // The first donation (ConstDefinition 75): 100 coins for 10 feats.
+            MainCity.Click("SociatyHall/getDonateBtn2");
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.member.playerFeats == feats + 10, 300));
+            Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().m_Coin);
+            CloseGuildWindow("SociatyHall");
+        }
+
+        [Fact]
+        public void TheGuildBuildingListsTheServersGuildsAndQuickJoinOpensTheGuildWindow()
+        {
+            OpenGuildBuildingOutOfAnyGuild();
             // The server's own players' guild: led by the first of them.
             string name;
             lock (MainCity.Server.Accounts)
