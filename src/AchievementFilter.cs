@@ -51,8 +51,8 @@ public class AchievementFilter : Filter<BaseTask>
         else
         {
             // Operator precedence makes this (isComplete != MNetState) && (task is time-limited or
-            // time limits are not required); so true keeps completed tasks and false keeps
-            // unfinished ones.
+            // time limits are not required); isComplete is the task's achievement mark, so true
+            // keeps achievements and false keeps the other tasks.
             return !v.isComplete ^ MNetState && (v.LimitInTime || !IsLimitInTime);
         }
     }

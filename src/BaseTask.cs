@@ -298,7 +298,8 @@ public class BaseTask
 	public TaskState m_State { get { return State; } }
 	public TaskState statement { get { return State; } }
 	public TaskState ࢥ { get { return State; } }
-	public bool isComplete { get { return State >= TaskState.complish; } }
+	// The task filters' achievement mark (AchievementFilter keeps achievements or the other tasks).
+	public bool isComplete { get { return IsAchievement; } }
 	public MissionBase data { get { return Data; } }
 	public MissionBase Config { get { return Data; } }
 	public MissionBase config { get { return Data; } }

@@ -475,6 +475,7 @@ public class GRoot : MonoBehaviour {
         EventManager.instance.update();
         CheckUIEventEnable();
         ActivityManager.OnPulse();
+        TaskManager.inst.OnPulse();
     }
 
     void UpdateFps()

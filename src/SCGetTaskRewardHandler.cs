@@ -2,7 +2,8 @@ using com.elvitix.mo.message;
 using UModule.Net;
 
 /// <summary>
-/// Task reward reply: the task data takes the changed values; the callers read the done and failed tasks.
+/// Task reward reply: the task data takes the changed values and the reward is put in the player's
+/// hands; the callers read the done and failed tasks.
 /// </summary>
 public class SCGetTaskRewardHandler : IPacketHandler
 {
@@ -21,6 +22,7 @@ public class SCGetTaskRewardHandler : IPacketHandler
         else
         {
             TaskDataProvider.Instance.UpdateDatas(msg.SDatasList);
+            TaskManager.PutReward(msg.Reward, false, null, "任务奖励");
         }
         MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGetTaskReward, msg.RetCode, msg);
     }

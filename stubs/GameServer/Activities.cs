@@ -222,8 +222,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Gives each asked task's MissionBase rewards once; a task taken before (or unknown)
-        /// goes in the fail list, and when none succeeds the request is refused.
+        /// Gives each asked task's MissionBase rewards once and marks it done ("succ_ID" 1 in the
+        /// task data); a task taken before (or unknown) goes in the fail list, and when none
+        /// succeeds the request is refused.
         /// </summary>
         [Handles(MessageID.CSGetTaskReward)]
         private void GetTaskReward(Request request)
@@ -247,6 +248,10 @@ namespace GameServer
                 }
                 Give(reward, task.Rewards);
                 ret.AddSuccList(taskId);
+                SDataStruct done = Request.New<SDataStruct>(MessageID.SDataStruct);
+                done.SetDataName("succ_" + taskId);
+                done.SetValue(1);
+                ret.AddSDatas(done);
                 taken++;
             }
             ret.SetReward(reward.Message);

@@ -70,6 +70,32 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ADailyTaskRewardIsClaimedOnceThenRefused()
+        {
+            MainCity.Enter();
+            // MissionBase 1 (daily, done at level 1) gives 50 coins; the mission button is in the open drawer.
+            MainCity.Click("MainWindow/m_Btn");
+            BaseTask task = TaskManager.Instance.FindTaskByID(1);
+            Assert.True(MainCity.Run(() => task.State == TaskState.complish, 300), "task " + task.State);
+            int coins = Coins;
+            MainCity.Click("MissionWindow/Scroll/m_MissionGrid/1_9998_1_A/m_BtnReward");
+            Assert.True(MainCity.Run(() => task.State == TaskState.done, 300), "task " + task.State);
+            Assert.Equal(coins + 50, Coins);
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("MissionWindow/Scroll/m_MissionGrid/1_9998_1_A"), 100));
+            // Taken: the game sends no second claim, and the server refuses one asked again.
+            Assert.Equal(0, TaskManager.Instance.GetTaskReward(null, task));
+            com.elvitix.mo.message.CSGetTaskReward again = (com.elvitix.mo.message.CSGetTaskReward)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetTaskReward);
+            again.AddTaskIds(1);
+            int code = -1;
+            MainToolkit.netMsgSystem.Request(again, com.elvitix.mo.message.MessageID.SCGetTaskReward, (c, msg) => code = c);
+            Assert.True(MainCity.Run(() => code != -1, 300));
+            Assert.NotEqual(0, code);
+            Assert.Equal(coins + 50, Coins);
+            MainCity.Click("MissionWindow/m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void ARechargeFromTheCityIsLeftUnpaid()
         {
             MainCity.Enter();

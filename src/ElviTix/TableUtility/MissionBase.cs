@@ -88,7 +88,7 @@ namespace ElviTix.TableUtility
 		public int m_GroupID { get { return this.group; } }
 		public int sortId { get { return this.order; } }
 		public int ࢷ { get { return this.order; } }
-		public int ࡋ { get { return this.order; } }
+		public int ࡋ { get { return DropID; } }
 		public string descript { get { return this.description; } }
 		public string ࡶ { get { return this.icon; } }
 		// Columns 16 on, read when the row has them: the difficulty (its ten-thousands pick the
