@@ -105,8 +105,10 @@ namespace Program.Tests
             MainCity.Click(copy1);
             MainCity.Click("FightFBViewWindow/fightBtn");
             string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
-            Assert.True(MainCity.WaitFor(slot + "Toggle_False", 300), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll/m_Grid"));
-            MainCity.Click(slot + "Toggle_False");
+            // hero 1 is picked (unless a lineup saved before holds it already)
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll/m_Grid"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
             Assert.True(MainCity.WaitFor(slot + "Toggle_True", 100));
             Assert.Contains("\"1/1\"", MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_TankStat"));
             // the fight button saves the lineup ("heroes|pet") with the server, then enters the battle

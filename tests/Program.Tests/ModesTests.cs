@@ -34,9 +34,10 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + "FightFBWindow"));
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
             MainCity.Click("FightFBViewWindow/fightBtn");
-            // the lineup: a slot a hero, none chosen yet; fighting with none is refused
-            Assert.True(MainCity.WaitFor(Slot + "Toggle_False", 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
-            MainCity.Click(Slot + "Toggle_False");
+            // the lineup: a slot a hero, chosen unless a saved lineup holds it already (ItemsTests saves one)
+            Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(Slot + "Toggle_False")) MainCity.Click(Slot + "Toggle_False");
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
             Assert.Equal(new[] { 1 }, HeroManager.GetInstance().bag.ToArray());
             MainCity.Click("ChooseHeroWindow/m_FightButton");
