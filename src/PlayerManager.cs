@@ -1260,6 +1260,7 @@ public class PlayerManager
 	public string Token = string.Empty;
 	// The server is the region picked in the server list.
 	public int serverId { get { return mRegionNum == null ? 0 : mRegionNum.regionID; } }
+	public int mxi { get { return serverId; } }
 	public string Account { get { return account; } set { account = value; } }
 	public int playerId { get { return mid; } }
 	public int Uid { get { return mid; } }
@@ -1676,7 +1677,6 @@ public class PlayerManager
 	public int SlotInit;							// ChooseHeroWindow
 	public int GodsWarResistPoint;					// GodsWarsSummary
 	public int masterID;							// TipModules
-	public int mxi;									// GGameLogic.reqBattleResult
 	public int month_card_times, gift_card_times, FirstPayRMBMask;	// RechargeWindow
 	public int Flags, foundationFlags;				// FoundationActivity, FoundationActView
 	public int MaskLV;								// OrderManager

@@ -9,41 +9,39 @@ namespace Program.Tests
         const string Slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
 
         [Fact]
-        public void CampaignMapShowsTheFirstCopyOpenTheNextLockedAndOpensTheCopysInfo()
+        public void CampaignCopyWonWithThreeStarsShowsItsStarsAndOpensTheNextCopy()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Campaign");
             Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
             Assert.True(MainCity.IsOpen(Chapter1 + "2/FBItem(Clone)/bossPass/bossLockIcon"));
             Assert.False(MainCity.IsOpen(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon"));
-
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
-            Assert.True(MainCity.WaitFor("FightFBViewWindow", 600));
             // not played yet: no star won
+            Assert.True(MainCity.WaitFor("FightFBViewWindow", 600));
             Assert.False(MainCity.IsOpen("FightFBViewWindow/stars/0"));
-            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
-            MainCity.Click("FightFBWindow/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("MainWindow", 600));
-        }
-
-        [Fact]
-        public void CampaignCopyIsEnteredFromTheMapWithTheHeroChosenInTheLineup()
-        {
-            MainCity.Enter();
-            MainCity.Click("MainWindow/m_Town/Campaign");
-            Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + "FightFBWindow"));
-            MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
             MainCity.Click("FightFBViewWindow/fightBtn");
-            // the lineup: a slot a hero, none chosen yet; fighting with none is refused
+            // the lineup: a slot a hero, none chosen yet
             Assert.True(MainCity.WaitFor(Slot + "Toggle_False", 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
             MainCity.Click(Slot + "Toggle_False");
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
-            Assert.Equal(new[] { 1 }, HeroManager.GetInstance().bag.ToArray());
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
-            Assert.Equal(1, (int)DataManager.Instance.fbDataSelf.currInstanceID);
+            // the battle's end as BattleSceneManager.BattleOver reports a win with no hero lost
+            DataManager.Instance.stmtData.isSuccBol = true;
+            GGameLogic.reqBattleResult();
+            Assert.True(MainCity.WaitFor("StatementWindow", 1500), MainCity.Do("windows"));
+            Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(1).state);
+            Assert.Equal((int)FBData.FBState.Unlock, DataManager.Instance.fbData.copyInfo(2).state);
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            // the map: copy 1 with its three stars, copy 2 open
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
+            // the stars won light one after another
+            Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/stars/2", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
 
         [Fact]
