@@ -90,6 +90,11 @@ namespace GameServer
                 return;
             }
             SCDispatchSync ret = Request.New<SCDispatchSync>(MessageID.SCDispatchSync);
+            ret.SetDispatchInfo(this.DispatchInfo(request.Account));
+            foreach (ElviTix.TableUtility.TableBase row in Tables.All<ElviTix.TableUtility.DispatchTaskType>().Values)
+            {
+                ret.AddMissionInfo(Mission(request.Account, row.DropID));
+            }
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -18,6 +18,26 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The functions open to the player, a bit each (FunctionOpen rows): a function opens at
+        /// its level once its copy, if it names one, is won.
+        /// </summary>
+        private static int Functions(Account account)
+        {
+            int functions = 0;
+            foreach (ElviTix.TableUtility.TableBase row in Tables.All<ElviTix.TableUtility.FunctionOpen>().Values)
+            {
+                ElviTix.TableUtility.FunctionOpen open = (ElviTix.TableUtility.FunctionOpen)row;
+                Copy copy;
+                if (account.Player.Level >= open.Level
+                    && (open.dungeonID == 0 || (account.Copies.TryGetValue(open.dungeonID, out copy) && copy.Star >= OneStar)))
+                {
+                    functions |= open.funcMask;
+                }
+            }
+            return functions;
+        }
+
+        /// <summary>
         /// Each asked system value by id: the server time in milliseconds, the notice id for the
         /// notice ids, 0 for the rest.
         /// </summary>
@@ -98,6 +118,8 @@ namespace GameServer
                     account.Lineups.TryGetValue((int)type, out saved);
                     lineup.StrValue = saved ?? string.Empty;
                     return lineup;
+                case PlayerAttType.player_menu:
+                    return Att(id, Functions(account));
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

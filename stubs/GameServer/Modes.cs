@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the game modes. Sweeping a copy won with three stars, the tower
 // (its floors are TableTower rows: a floor with a copy is cleared by winning that copy, a treasure
-// floor by taking its reward), the rank lists, and the gods wars ranking: a challenge is won by
-// the stronger lineup, and a win over a higher ranked player takes that player's place.
+// floor by taking its reward), the rank lists, the gods wars ranking (a challenge is won by
+// the stronger lineup, and a win over a higher ranked player takes that player's place) and the
+// dispatch missions (one a DispatchTaskType row; heroes sent are away for the mission's time).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -398,6 +399,89 @@ namespace GameServer
             battle.SetOppInfo(enemy.Player.NickName ?? string.Empty);
             ret.SetBrInfo(battle);
             ret.SetMInfo(this.GodsWarsNode(account));
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>Dispatch missions ready to take (DispatchItem's states) and under way.</summary>
+        private const int MissionUnderWay = 1;
+        private const int MissionReady = 2;
+
+        /// <summary>
+        /// The player's dispatch level (1) and the missions sent today.
+        /// </summary>
+        private DispatchInfo DispatchInfo(Account account)
+        {
+            DispatchInfo info = Request.New<DispatchInfo>(MessageID.DispatchInfo);
+            info.SetPlayerId(account.Player.Pid);
+            info.SetLevel(1);
+            info.SetExp(0);
+            info.SetComplete(account.Dispatched.Count);
+            return info;
+        }
+
+        /// <summary>
+        /// The mission of that DispatchTaskType row: level 1, one hero, the first of the mission
+        /// times (ConstDefinition 182); ready, or under way with its heroes and end time.
+        /// </summary>
+        private static DispatchMissionInfo Mission(Account account, int id)
+        {
+            DispatchMissionInfo mission = Request.New<DispatchMissionInfo>(MessageID.DispatchMissionInfo);
+            mission.SetId(id);
+            mission.SetMid(id);
+            mission.SetLevel(1);
+            mission.SetHeroNum(1);
+            mission.SetNeedTime(0);
+            KeyValuePair<string, long> sent;
+            if (account.Dispatched.TryGetValue(id, out sent))
+            {
+                mission.SetHeros(sent.Key);
+                mission.SetEndTime(sent.Value);
+                mission.SetStatus(MissionUnderWay);
+            }
+            else
+            {
+                mission.SetHeros(string.Empty);
+                mission.SetStatus(MissionReady);
+            }
+            return mission;
+        }
+
+        /// <summary>
+        /// Sends the player's heroes on a ready mission: each must be the player's and not away on
+        /// another; they are back after the mission's time (ConstDefinition 182, minutes).
+        /// </summary>
+        [Handles(MessageID.CSDispatchTaskStart)]
+        private void DispatchTaskStart(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSDispatchTaskStart asked = request.Message<CSDispatchTaskStart>();
+            SCDispatchTaskStart ret = Request.New<SCDispatchTaskStart>(MessageID.SCDispatchTaskStart);
+            Account account = request.Account;
+            List<int> heroes = LineupHeroes(asked.Heros);
+            bool free = heroes.Count > 0 && Tables.Get<ElviTix.TableUtility.DispatchTaskType>(asked.Id) != null && !account.Dispatched.ContainsKey(asked.Id);
+            foreach (int heroId in heroes)
+            {
+                free &= account.Heroes.ContainsKey(heroId);
+                foreach (KeyValuePair<string, long> sent in account.Dispatched.Values)
+                {
+                    free &= !LineupHeroes(sent.Key).Contains(heroId);
+                }
+            }
+            if (!free)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            ElviTix.TableUtility.ConstDefinition times = Tables.Get<ElviTix.TableUtility.ConstDefinition>(182);
+            int minutes = times == null ? 0 : GHelper.toIntArray(times.parm)[0];
+            account.Dispatched[asked.Id] = new KeyValuePair<string, long>(asked.Heros, System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + minutes * 60000L);
+            ret.SetMissionInfo(Mission(account, asked.Id));
+            ret.SetComplete(account.Dispatched.Count);
             ret.SetRetCode(0);
             request.Reply(ret);
         }

@@ -36,5 +36,28 @@ namespace Program.Tests
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
+
+        [Fact]
+        public void AHeroSentOnADispatchMissionFromTheSpiritsHouseIsAwayForTheMissionsTime()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Spirits");
+            MainCity.Click("SpriteMainWindow/dispatch");
+            // the server's mission (DispatchTaskType 1), synced when the game was entered, is ready
+            string mission = "UI_Dispatch/m_Grid/32257/";
+            Assert.True(MainCity.WaitFor(mission + "dispatchButton", 600), MainCity.Do("show " + MainCity.CT + "UI_Dispatch"));
+            Assert.Equal(2, DispatchManager.GetInstance().missionList[0].state);
+            MainCity.Click(mission + "dispatchButton");
+            MainCity.Click("UI_DispatchTask/autoSelectBtn");
+            MainCity.Click("UI_DispatchTask/mDismissButton");
+            // the server takes the hero and the mission counts down its hour
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]00:5"), 600),
+                MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime"));
+            Assert.Equal(1, DispatchManager.GetInstance().missionList[0].state);
+            Assert.Equal("1", DispatchManager.GetInstance().missionList[0].strActors);
+            MainCity.Click("UI_Dispatch/DefaultCloseButton");
+            MainCity.Click("SpriteMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
     }
 }
