@@ -388,7 +388,6 @@ public class DataManager {
     // Values that only their one caller sets or reads; nothing else holds them.
     public class SkyLine { public int lineid; }
     public class SkyData { public SkyLine mCurLineData = new SkyLine(); }
-    public class GameStartData { public int mAutoAdView; }
     public class SysOption { public bool mBiographytest; }
     public class GuideRecord { public int rewardid; }
     public class SystemParameters { public MyInt FightGuideTransform = (MyInt)0; }
@@ -399,7 +398,6 @@ public class DataManager {
     // The line (sky or cross-server) the player fights on; past the first line another blood bar shows.
     public SkyData mSkyData = new SkyData();
     // The quality the monsters of a copy are made with.
-    public GameStartData gameStartData = new GameStartData();
     public SysOption SysOptionData = new SysOption();
     // The reward of the guide step that the sitcom (story) helper was told last.
     public GuideRecord GuideInfo = new GuideRecord();

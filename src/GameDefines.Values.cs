@@ -50,8 +50,8 @@ public partial class GameDefines
     public const float kgu = 1f;
     public const float kgv = 0f;
     public const float kgw = 1000f;
-    /// <summary>Share of the maximum hp up to which a hit counts as little, then as small.</summary>
-    public static float[] ࠅ = new float[] { 0.1f, 0.3f };
+    /// <summary>Share of the maximum hp up to which a hit counts as little, small, then middle (ActorDummy.CheckHurtAmount).</summary>
+    public static float[] ࠅ = new float[] { 0.1f, 0.3f, 0.5f };
     public const float RECOVER_HP_RATE = 0.1f;
     public const float RECOVER_MP = 10f;
     public const float forceless_skill_delay = 1f;

@@ -117,7 +117,7 @@ public class MonsterManager
 		MonsterDummy monsterDummy = gameObject.gameObject.AddComponent<MonsterDummy>();
 		if (null != monsterDummy)
 		{
-			monsterDummy.InitActorData(index, heroLv, DataManager.Instance.gameStartData.mAutoAdView);
+			monsterDummy.InitActorData(index, heroLv, tableData.Level);
 			monsterDummy.attribute.AddType(ActorType.Enemy);
 			monsterDummy.attribute.UpdateFightAttribute(null);
 			monsterDummy.attribute.ResetMinDefend();

@@ -1268,6 +1268,8 @@ public class PlayerManager
 	public string playerName { get { return mplayerName; } set { mplayerName = value; } }
 	public string userName { get { return mplayerName; } }
 	public int guideStep { get { return mguideStep; } set { mguideStep = value; } }
+	// The guide step as GGameLogic.reqBattleResult reads it: with the guide on, a battle before its first step sends no result.
+	public int mxi { get { return mguideStep; } }
 	public int vip { get { return mvipLevel; } }
 	public MyInt Lv { get { return PlayerLevel; } }
 	#endregion
@@ -1676,7 +1678,6 @@ public class PlayerManager
 	public int SlotInit;							// ChooseHeroWindow
 	public int GodsWarResistPoint;					// GodsWarsSummary
 	public int masterID;							// TipModules
-	public int mxi;									// GGameLogic.reqBattleResult
 	public int month_card_times, gift_card_times, FirstPayRMBMask;	// RechargeWindow
 	public int Flags, foundationFlags;				// FoundationActivity, FoundationActView
 	public int MaskLV;								// OrderManager

@@ -81,8 +81,8 @@ namespace Start
 
         /// <summary>
         /// The root objects of a level that code finds by name. Battle: the scene's battle
-        /// controller and its slash system, its camera and light, and the round's stand (camera points, spawn and show
-        /// points) that NormalBattleCtrl.InitStage finds as "Round 1".
+        /// controller and its slash system, its camera and light, and the round's stand (its RefTransform, camera
+        /// points, spawn and show points) that NormalBattleCtrl.InitStage finds as "Round 1".
         /// </summary>
         static void BuildLevel(string level)
         {
@@ -93,6 +93,10 @@ namespace Start
             cam.AddComponent<Camera>();
             new GameObject("Directional light").AddComponent<Light>();
             GameObject round = new GameObject("Round 1");
+            round.SetActive(false);
+            Child(round, "Round ID").AddComponent<TextMesh>();
+            GameType("RefTransform").GetField("m_roundId").SetValue(round.AddComponent(GameType("RefTransform")), 1);
+            round.SetActive(true);
             Child(round, "Camera Show");
             Child(round, "Camera Fight");
             Child(round, "SpawnPoint");

@@ -1,5 +1,6 @@
 // Stands in for Unity's animation classes. Nothing is animated: Animator and Animation hold their parameters
 // and the state last played (its normalizedTime runs with the game time over a one-second stand-in length);
+// an Animator given a controller file (RuntimeAnimatorController) moves between its states by triggers and bools;
 // AnimationCurve evaluates its keys for real (Hermite, as Unity does).
 using System;
 using System.Collections;
@@ -59,26 +60,61 @@ namespace UnityEngine
     public partial struct AnimatorStateInfo
     {
         internal string m_Name;
-        internal float m_Start, m_Speed;
+        internal int m_Hash;
+        internal float m_Length, m_Time;
+        internal bool m_Loop;
         public bool IsName(string name) { return m_Name != null && (m_Name == name || m_Name.EndsWith("." + name)); }
-        public int nameHash { get { return Animator.StringToHash(m_Name ?? ""); } }
+        public int nameHash { get { return m_Hash != 0 ? m_Hash : Animator.StringToHash(m_Name ?? ""); } }
         public int fullPathHash { get { return nameHash; } }
         public int shortNameHash { get { return nameHash; } }
         public int tagHash { get { return 0; } }
-        public float length { get { return 1f; } }
-        public bool loop { get { return false; } }
-        public float normalizedTime { get { return m_Name == null ? 0f : (Time.time - m_Start) * m_Speed / length; } }
+        public float length { get { return m_Length > 0f ? m_Length : 1f; } }
+        public bool loop { get { return m_Loop; } }
+        public float normalizedTime { get { return m_Name == null ? 0f : m_Time / length; } }
     }
 
-    public partial class RuntimeAnimatorController : Object { }
+    /// <summary>A controller (blank art) read from a .controller file under Resources: a state a line,
+    /// "NAME: HASH, SECONDS[, loop|hold|bool]". HASH is the state's name hash as the game compares it (0: the
+    /// name's own hash). The trigger called NAME enters the state from any state; a bool state is entered from
+    /// the first (default) state while the bool called NAME is true and left when it is false; a clip that is
+    /// neither loop nor hold goes back to the default state when it has played.</summary>
+    public partial class RuntimeAnimatorController : Object
+    {
+        internal class State { public string name; public int hash; public float length; public bool loop, hold, isBool; }
+        internal readonly List<State> m_States = new List<State>();
+
+        internal static RuntimeAnimatorController Parse(string name, string[] lines)
+        {
+            RuntimeAnimatorController c = new RuntimeAnimatorController { name = name };
+            foreach (string raw in lines)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                int colon = line.IndexOf(':');
+                string[] cells = line.Substring(colon + 1).Split(',');
+                string kind = cells.Length > 2 ? cells[2].Trim() : "";
+                c.m_States.Add(new State
+                {
+                    name = line.Substring(0, colon).Trim(),
+                    hash = int.Parse(cells[0].Trim()),
+                    length = float.Parse(cells[1].Trim(), System.Globalization.CultureInfo.InvariantCulture),
+                    loop = kind == "loop" || kind == "bool", hold = kind == "hold", isBool = kind == "bool",
+                });
+            }
+            return c;
+        }
+        internal State Find(string stateName) { return m_States.Find(s => s.name == stateName); }
+    }
 
     public partial class Animator : Behaviour
     {
         readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
         AnimatorStateInfo m_State;
-        public float speed = 1f;
+        float m_Speed = 1f, m_Last;
         public bool applyRootMotion;
         public RuntimeAnimatorController runtimeAnimatorController;
+        /// <summary>Playback speed; the state's time runs at the speed it had over each stretch.</summary>
+        public float speed { get { return m_Speed; } set { Advance(); m_Speed = value; } }
 
         /// <summary>A stable hash of the name (Unity's own hash is not needed by any caller's data).</summary>
         public static int StringToHash(string name)
@@ -105,12 +141,48 @@ namespace UnityEngine
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            m_State = new AnimatorStateInfo { m_Name = stateName, m_Speed = speed, m_Start = Time.time - normalizedTime * 1f / (speed != 0f ? speed : 1f) };
+            Advance();
+            RuntimeAnimatorController.State s = runtimeAnimatorController != null ? runtimeAnimatorController.Find(stateName) : null;
+            if (s != null) Enter(s);
+            else m_State = new AnimatorStateInfo { m_Name = stateName };
+            m_State.m_Time = normalizedTime * m_State.length;
         }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return m_State; }
-        /// <summary>No transitions run, so there is never a next state.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { Advance(); return m_State; }
+        /// <summary>Transitions are immediate, so there is never a next state.</summary>
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public void Update(float deltaTime) { }
+
+        void Enter(RuntimeAnimatorController.State s)
+        {
+            m_State = new AnimatorStateInfo { m_Name = s.name, m_Hash = s.hash, m_Length = s.length, m_Loop = s.loop };
+        }
+        /// <summary>Runs the state's time up to now, then the controller's transitions (triggers, bools, a clip's end).</summary>
+        void Advance()
+        {
+            m_State.m_Time += (Time.time - m_Last) * m_Speed;
+            m_Last = Time.time;
+            RuntimeAnimatorController c = runtimeAnimatorController;
+            if (c == null || c.m_States.Count == 0) return;
+            RuntimeAnimatorController.State current = c.Find(m_State.m_Name), first = c.m_States[0];
+            foreach (RuntimeAnimatorController.State s in c.m_States)
+            {
+                int id = StringToHash(s.name);
+                if (s.isBool || !Get<bool>(id)) continue;
+                m_Params[id] = false;
+                Enter(s);
+                return;
+            }
+            if (current == null || (!current.loop && !current.hold && m_State.m_Time >= current.length) || (current.isBool && !GetBool(current.name)))
+            {
+                Enter(first);
+                current = first;
+            }
+            if (current == first)
+            {
+                RuntimeAnimatorController.State run = c.m_States.Find(s => s.isBool && GetBool(s.name));
+                if (run != null) Enter(run);
+            }
+        }
     }
 
     public partial class AnimationClip : Object

@@ -80,26 +80,29 @@ namespace UnityEngine
         public bool isKinematic, useGravity = true;
     }
 
-    /// <summary>No navigation mesh: an agent heads straight for its destination at its speed while enabled.</summary>
+    /// <summary>No navigation mesh: an agent heads straight for its destination at its speed while enabled. Its
+    /// simulated position leaves from where its object stands when given a destination; the object follows it
+    /// when updatePosition is set, or when the object's Animator applies root motion (the clips' root motion is
+    /// blank art: the agent's steering stands in for it).</summary>
     public partial class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f, stoppingDistance, radius = 0.5f, acceleration = 8f, angularSpeed = 120f;
         public bool updatePosition = true, updateRotation = true;
-        [NonSerialized] Vector3 m_Destination;
+        [NonSerialized] Vector3 m_Destination, m_Position;
         [NonSerialized] bool m_HasPath, m_Stopped;
         public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-        public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; m_Stopped = false; return true; }
+        public bool SetDestination(Vector3 target) { m_Position = transform.position; m_Destination = target; m_HasPath = true; m_Stopped = false; return true; }
         public bool hasPath { get { return m_HasPath; } }
         public bool pathPending { get { return false; } }
         public Vector3 steeringTarget { get { return m_HasPath ? m_Destination : transform.position; } }
-        public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
+        public float remainingDistance { get { return m_HasPath ? Vector3.Distance(m_Position, m_Destination) : 0f; } }
         public bool isStopped { get { return m_Stopped; } set { m_Stopped = value; } }
         public void Stop() { m_Stopped = true; }
         public void Resume() { m_Stopped = false; }
         public void ResetPath() { m_HasPath = false; }
         public bool Warp(Vector3 newPosition) { transform.position = newPosition; m_HasPath = false; return true; }
-        public Vector3 velocity { get { return Moving ? (m_Destination - transform.position).normalized * speed : Vector3.zero; } }
-        bool Moving { get { return m_HasPath && !m_Stopped && updatePosition && isActiveAndEnabled && remainingDistance > stoppingDistance; } }
+        public Vector3 velocity { get { return Moving ? (m_Destination - m_Position).normalized * speed : Vector3.zero; } }
+        bool Moving { get { return m_HasPath && !m_Stopped && isActiveAndEnabled && remainingDistance > stoppingDistance; } }
 
         static readonly System.Collections.Generic.List<NavMeshAgent> s_Agents = new System.Collections.Generic.List<NavMeshAgent>();
         public NavMeshAgent() { s_Agents.Add(this); }
@@ -108,7 +111,12 @@ namespace UnityEngine
         {
             s_Agents.RemoveAll(a => a.m_Destroyed);
             foreach (NavMeshAgent a in s_Agents.ToArray())
-                if ((object)a.m_GameObject != null && a.Moving) a.transform.position = Vector3.MoveTowards(a.transform.position, a.m_Destination, a.speed * Time.deltaTime);
+            {
+                if ((object)a.m_GameObject == null || !a.Moving) continue;
+                a.m_Position = Vector3.MoveTowards(a.m_Position, a.m_Destination, a.speed * Time.deltaTime);
+                Animator animator = a.GetComponent<Animator>();
+                if (a.updatePosition || (animator != null && animator.applyRootMotion)) a.transform.position = a.m_Position;
+            }
         }
     }
 }

@@ -2,7 +2,7 @@
 // the first folder named Resources found walking up from the current directory, then from the program's
 // folder): PATH.prefab is a view (one line an object: "PATH: Type1, Type2", "." for the root, '#' comments);
 // "PATH: activeSelf = False" leaves an object inactive; a field set to the path of another view refers to that view, as to a prefab asset;
-// PATH.txt/.bytes/.json/.xml (or the exact name) is a TextAsset; missing art is a blank placeholder.
+// PATH.txt/.bytes/.json/.xml (or the exact name) is a TextAsset, PATH.controller an animator controller; missing art is a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,6 +78,8 @@ namespace UnityEngine
                 GameObject view = LoadView(name, File.ReadAllLines(file + ".prefab"));
                 return type == typeof(Object) || type == typeof(GameObject) ? (Object)view : view.GetComponent(type);
             }
+            if (type == typeof(RuntimeAnimatorController) && File.Exists(file + ".controller"))
+                return RuntimeAnimatorController.Parse(name, File.ReadAllLines(file + ".controller"));
             if (type == typeof(Object) || type == typeof(TextAsset))
                 foreach (string ext in TextExtensions)
                     if (File.Exists(file + ext)) return new TextAsset(name, File.ReadAllBytes(file + ext));
@@ -136,6 +138,8 @@ namespace UnityEngine
                         }
                         f.SetValue(c, items);
                     }
+                    else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object) && ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+                        f.SetValue(c, Load(value, ft)); // another asset (an animator controller, ...) by its path
                     else if (typeof(Object).IsAssignableFrom(ft))
                     {
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Battle rules (part battle) that build today: the AI's strategies and skill damage modifiers.</summary>
+    /// <summary>Battle rules (part battle): a campaign battle fought to its end, the AI's strategies and skill damage modifiers.</summary>
     public class BattleTests
     {
         [Fact]
@@ -38,24 +38,41 @@ namespace Program.Tests
         }
     
         [Fact]
-        public void CampaignCopyLoadsTheBattleWithBothSidesFromTheTables()
+        public void CampaignCopyIsFoughtToItsEndAndItsStarsArePaidOff()
         {
             MainCity.Enter();
             // The copy's fight button (FightFBViewWindow.onFight) names the copy, the hero choice
-            // (ChooseHeroWindow) the lineup: the new player's hero 1; then the battle is entered.
+            // (ChooseHeroWindow) the lineup: the new player's hero 1; a player past the guide's
+            // first step sends the result. Then the battle is entered.
             DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
             HeroManager.GetInstance().bag.Clear();
             HeroManager.GetInstance().bag.Add(1);
+            PlayerManager.GetInstance().guideStep = 1;
+            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             GGameLogic.reqEnterBattle();
             Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
-            // Copy 1's monster group 1: one wave of two monsters of row 1; the lineup's hero 1 on
-            // the other side.
-            System.Collections.Generic.List<ActorDummy>[] waves = MonsterManager.GetInstance().monsterGroupList;
-            Assert.Single(waves);
-            Assert.Equal(2, waves[0].Count);
-            Assert.All(waves[0], monster => Assert.Equal(1, ((MonsterDummy)monster).tableData.DropID));
-            Assert.Single(HeroManager.GetInstance().m_HeroList);
+            // Copy 1's monster group 1: one wave of two monsters of row 1 (60 hp, level 1 from
+            // the row); the lineup's hero 1 (1000 hp) on the other side.
+            System.Collections.Generic.List<ActorDummy> wave = MonsterManager.GetInstance().monsterGroupList[0];
+            Assert.Equal(2, wave.Count);
+            Assert.All(wave, monster => Assert.Equal(1, (int)monster.m_ActorData.mHeroNextLv));
+            ActorDummy hero = Assert.Single(HeroManager.GetInstance().m_HeroList);
+            // Frames run the walk-in and the fight: each side's normal skill hits the nearest
+            // enemy until one side is dead.
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
+            Assert.Equal(BattleState.WinnerShow, BattleSceneManager.GetInstance().ࡈ);
+            Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
+            Assert.All(wave, monster => Assert.True(monster.m_IsDie));
+            Assert.Empty(MonsterManager.GetInstance().m_MonsterList);
+            Assert.False(hero.m_IsDie);
+            // No hero died: three stars (rating 5) go with the result, and the server pays the
+            // copy's gold.
+            Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
+            Assert.Equal(5, DataManager.Instance.fbDataSelf.copyInfo(1).State);
+            Assert.Equal(5, account.Copy(1).Star);
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().PlayerGold == coins + 10, 300), "no reward");
             // Leaving the battle (BattleSetWindow's quit) goes back to the main city.
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
