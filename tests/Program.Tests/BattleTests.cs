@@ -76,6 +76,9 @@ namespace Program.Tests
             // Leaving the battle (BattleSetWindow's quit) goes back to the main city.
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // The other tests play a new player: copy 1 not won, copy 2 locked.
+            account.Copies.Remove(1);
+            account.Copies.Remove(2);
         }
     }
 }
