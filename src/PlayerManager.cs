@@ -1260,6 +1260,7 @@ public class PlayerManager
 	public string Token = string.Empty;
 	// The server is the region picked in the server list.
 	public int serverId { get { return mRegionNum == null ? 0 : mRegionNum.regionID; } }
+	public int mxi { get { return serverId; } }
 	public string Account { get { return account; } set { account = value; } }
 	public int playerId { get { return mid; } }
 	public int Uid { get { return mid; } }
