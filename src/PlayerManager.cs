@@ -1269,8 +1269,6 @@ public class PlayerManager
 	public string playerName { get { return mplayerName; } set { mplayerName = value; } }
 	public string userName { get { return mplayerName; } }
 	public int guideStep { get { return mguideStep; } set { mguideStep = value; } }
-	// The guide step as GGameLogic.reqBattleResult reads it: with the guide on, a battle before its first step sends no result.
-	public int mxi { get { return mguideStep; } }
 	public int vip { get { return mvipLevel; } }
 	public MyInt Lv { get { return PlayerLevel; } }
 	#endregion

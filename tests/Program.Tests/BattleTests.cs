@@ -42,12 +42,10 @@ namespace Program.Tests
         {
             MainCity.Enter();
             // The copy's fight button (FightFBViewWindow.onFight) names the copy, the hero choice
-            // (ChooseHeroWindow) the lineup: the new player's hero 1; a player past the guide's
-            // first step sends the result. Then the battle is entered.
+            // (ChooseHeroWindow) the lineup: the new player's hero 1. Then the battle is entered.
             DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
             HeroManager.GetInstance().bag.Clear();
             HeroManager.GetInstance().bag.Add(1);
-            PlayerManager.GetInstance().guideStep = 1;
             GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             GGameLogic.reqEnterBattle();
