@@ -2143,7 +2143,7 @@ public class HeroDetailWindow : WindowActor
         UpGradeWindow.ShowUpgradeWindow(UpGradeWindow.ActionType.HeroUpLv, HeroActor.Id, null,false);
     }
 
-    bool OnLevelUpConfirm(int evt)
+    public bool OnLevelUpConfirm(int evt)
     {
         if (evt == 1)
         {

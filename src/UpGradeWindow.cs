@@ -862,6 +862,15 @@ public class UpGradeWindow : WindowActor
                 mUpgradeCompose.mTransUpdChoose.gameObject.SetActive(false);
                 mGemInlay.Init();
                 break;
+            case ActionType.HeroUpLv:
+                // A hero level costs the soul jade (item 501) of its LevelUp row, as CheckHeroLevelUp
+                // counts it; the hero detail's confirm sends the level-up.
+                mHero = UIStat.Instance.GetValue<ActorData>(HEROINFO);
+                UIParamsPool.PUBLIC.Declare("itemNum", ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.LevelUp>(HeroToolkit.FixHeroLv((int)mHero.ࢭ)).ptu);
+                UIParamsPool.PUBLIC.Declare("haveItemNum", BagData.Instance.CountItem(501));
+                HeroDetailWindow detail = WindowManager.Instance.findWindow("HeroDetailWindow") as HeroDetailWindow;
+                MsgCenter.ShowMessage(34, detail.OnLevelUpConfirm);
+                break;
         }
     }
 

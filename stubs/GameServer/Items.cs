@@ -101,7 +101,8 @@ namespace GameServer
         /// <summary>
         /// Hero advance and unlock: the Compose row whose first material is the asked item (or
         /// whose id it is). An owned hero pays the step of its star and rises one star; a hero not
-        /// owned pays every step up to its HeroBase start star and joins with that star.
+        /// owned pays every step up to its HeroBase start star and joins with that star. The reply
+        /// carries the hero alone: the client takes the materials and coins off itself.
         /// </summary>
         [Handles(MessageID.CSCompose)]
         private void Compose(Request request)
@@ -180,7 +181,6 @@ namespace GameServer
             RewardHero reward = Request.New<RewardHero>(MessageID.RewardHero);
             reward.HeroID = hero.Id;
             reward.HeroInfo = HeroMessage(hero);
-            reward.AddPlayerAttArray(PlayerAttribute(account, (int)PlayerAttType.player_coin));
             ret.Hero = reward;
             ret.RetCode = 0;
             request.Reply(ret);

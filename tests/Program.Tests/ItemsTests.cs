@@ -87,7 +87,7 @@ namespace Program.Tests
             MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
             Assert.True(MainCity.WaitFor("HeroDetailWindow", 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
-            Assert.Contains("\"Lv1\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel"));
+            Assert.Contains("\"Lv" + HeroManager.GetInstance().GetUnlockedActor(1).level + "\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel"));
             Assert.Contains("\"Knight\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroName"));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");

@@ -82,11 +82,12 @@ namespace com.elvitix.mo.message
       public bool hasStarLevel { get { return HasStarMap; } }
       // The worn equipment, kept by the hero list until the bag has come.
       public string Momentum { get { return Equips; } set { Equips = value; } }
+      // the hero's quality (its star) and level, as ActorData.UpdateInfo reads them
+      public bool hasMprogress { get { return HasStar; } }
+      public int mprogress { get { return Star; } }
+      public bool hasProlev { get { return HasHeroLevel; } }
+      public int prolev { get { return HeroLevel; } }
       // Values this message does not carry; they keep their defaults.
-      public bool hasMprogress;
-      public int mprogress;
-      public bool hasProlev;
-      public int prolev;
       public bool hasCpt;
       public int cpt;
       public int fashionId;
