@@ -257,6 +257,94 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>
+        /// The guild nest (PainkillManager): the player's offerings and clearings today and the
+        /// nests cleared, none yet here; a player in no guild is refused with the code the client
+        /// answers by its guild notice (PainkillWindowDirector.FAIL_NONSOCIATY).
+        /// </summary>
+        [Handles(MessageID.CSGetPainkillInfo)]
+        private void GetPainkillInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetPainkillInfo ret = Request.New<SCGetPainkillInfo>(MessageID.SCGetPainkillInfo);
+            if (this.GangOf(request.Account) == null)
+            {
+                ret.SetRetCode(5864);
+                request.Reply(ret);
+                return;
+            }
+            ret.SetMyFeteNum(0);
+            ret.SetBuff(0);
+            ret.SetMyClearNum(0);
+            ret.SetYetClearNestIndex(0);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The guild's machine beast: its level is the guild's, its experience the guild's wealth,
+        /// its boss not opened.
+        /// </summary>
+        [Handles(MessageID.CSGetBeast)]
+        private void GetBeast(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetBeast ret = Request.New<SCGetBeast>(MessageID.SCGetBeast);
+            Gang gang = this.GangOf(request.Account);
+            if (gang == null)
+            {
+                ret.err_code = Refused;
+                request.Reply(ret);
+                return;
+            }
+            BeastInfo beast = Request.New<BeastInfo>(MessageID.BeastInfo);
+            beast.Lv = gang.Level;
+            beast.Exp = (int)gang.Wealth;
+            beast.DonationIndex = 0;
+            beast.Dif = 0;
+            beast.BossState = 0;
+            ret.machine_beast = beast;
+            ret.err_code = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The guild's three graves (GraveManager): each on its first boss and the player free to
+        /// challenge it (GraveBossState.CAN_CHG).
+        /// </summary>
+        [Handles(MessageID.CSGetGraveInfo)]
+        private void GetGraveInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetGraveInfo ret = Request.New<SCGetGraveInfo>(MessageID.SCGetGraveInfo);
+            if (this.GangOf(request.Account) == null)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            for (int id = 1; id <= 3; id++)
+            {
+                GBossInfo boss = Request.New<GBossInfo>(MessageID.GBossInfo);
+                boss.SetBossID(id);
+                boss.SetDif(0);
+                boss.SetLastDif(0);
+                boss.SetState((int)GraveBossState.CAN_CHG);
+                ret.AddBossInfo(boss);
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
         [Handles(MessageID.CSGetGang)]
         private void GetGang(Request request)
         {

@@ -149,7 +149,8 @@ namespace UnityEngine
                 object v = f.GetValue(c);
                 if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
                 {
-                    if ((v as Object) != null || depth >= 3 || ft.IsAbstract) continue;
+                    // A field of the component's own kind links to another one (UIResize.m_Referenced): left unset.
+                    if ((v as Object) != null || depth >= 3 || ft.IsAbstract || ft.IsInstanceOfType(c)) continue;
                     Transform child = null;
                     foreach (Transform t in c.transform.m_Children) if (t.name == f.Name) { child = t; break; }
                     bool blank = child == null;

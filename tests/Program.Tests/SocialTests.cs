@@ -83,8 +83,8 @@ namespace Program.Tests
             CloseGuildWindow("SociatyMember");
         }
 
-        [Fact]
-        public void ADonationInTheGuildHallTakesItsCoinsAndCountsItsFeats()
+        /// <summary>The guild window, the player in a guild: the first listed one is joined if none yet.</summary>
+        static void OpenGuildWindowInAGuild()
         {
             OpenGuildBuilding();
             if (MainCity.IsOpen("SociatyJoin"))
@@ -92,6 +92,26 @@ namespace Program.Tests
                 MainCity.Click("SociatyJoin/m_BtnQuickJoin");
                 Assert.True(MainCity.WaitFor("Sociaty", 500));
             }
+        }
+
+        [Fact]
+        public void TheGuildNestOpensFromTheGuildWindowWithTheServersCountOfOfferingsAndClearings()
+        {
+            OpenGuildWindowInAGuild();
+            // The nest window opens once the server has answered its info request (CSGetPainkillInfo):
+            // no offering made today, so all 3 a day are left (ConstDefinition 383), and 3 clearings (387).
+            MainCity.Click("Sociaty/socially_clean_the_devil");
+            Assert.True(MainCity.WaitFor("PainkillWindow", 500));
+            string nest = MainCity.CT + "PainkillWindow";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest).Contains("feteNumLabel text=\"[60c727]3\""), 100));
+            Assert.Contains("clearNumLabel text=\"Clearings left: 3\"", MainCity.Do("show " + nest));
+            CloseGuildWindow("PainkillWindow");
+        }
+
+        [Fact]
+        public void ADonationInTheGuildHallTakesItsCoinsAndCountsItsFeats()
+        {
+            OpenGuildWindowInAGuild();
             MainCity.Click("Sociaty/Buildings/Hall");
             Assert.True(MainCity.WaitFor("SociatyHall", 500));
             int coins = (int)PlayerManager.GetInstance().m_Coin;
