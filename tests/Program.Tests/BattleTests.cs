@@ -37,19 +37,49 @@ namespace Program.Tests
             Assert.ThrowsAny<System.Exception>(() => new EnemyHurtBoost(JObject.Parse("{\"buff\":12}")));
         }
     
-        [Fact]
-        public void CampaignCopyIsFoughtToItsEndAndItsStarsArePaidOff()
+        /// <summary>Enters copy 1 as the campaign does: the copy's fight button (FightFBViewWindow.onFight)
+        /// names the copy, the hero choice (ChooseHeroWindow) the lineup, the new player's hero 1.</summary>
+        static GameServer.Account EnterCopy1()
         {
             MainCity.Enter();
-            // The copy's fight button (FightFBViewWindow.onFight) names the copy, the hero choice
-            // (ChooseHeroWindow) the lineup: the new player's hero 1. Then the battle is entered.
             DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
             HeroManager.GetInstance().bag.Clear();
             HeroManager.GetInstance().bag.Add(1);
-            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
-            long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             GGameLogic.reqEnterBattle();
             Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            return MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+        }
+
+        [Fact]
+        public void AttributeBuffRaisesAttackForItsDurationThenRestoresIt()
+        {
+            EnterCopy1();
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
+            System.Func<float> attack = () => (float)hero.m_ActorData.m_FightAttribute[0].m_AttackAdd;
+            float before = attack();
+            float baseAttack = (float)hero.m_ActorData.m_FightAttribute[1].m_AttackAdd + (float)hero.m_ActorData.m_FightAttribute[2].m_AttackAdd;
+            Assert.True(baseAttack > 0f);
+            // Buff row 1: an attribute buff on attack (type 2) of 5000/10000 for one second, as a
+            // skill lays it on its target.
+            Buff buff = hero.msl.AddBuff(1, hero);
+            Assert.IsType<AttributeBuff>(buff);
+            Assert.Equal(before + baseAttack * 0.5f, attack(), 3);
+            MainCity.Run(() => false, 15);
+            Assert.True(hero.msl.HasBuff(0));
+            Assert.Equal(before + baseAttack * 0.5f, attack(), 3);
+            // Past its second the pool drops it and the attack is what it was.
+            Assert.True(MainCity.Run(() => !hero.msl.HasBuff(0), 30), "the buff outlived its duration");
+            Assert.Equal(before, attack(), 3);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void CampaignCopyIsFoughtToItsEndAndItsStarsArePaidOff()
+        {
+            GameServer.Account account = EnterCopy1();
+            long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
             // Copy 1's monster group 1: one wave of two monsters of row 1 (60 hp, level 1 from
             // the row); the lineup's hero 1 (1000 hp) on the other side.
