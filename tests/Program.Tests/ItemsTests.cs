@@ -93,5 +93,39 @@ namespace Program.Tests
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
+    
+
+        [Fact]
+        public void ALineupPickedForACopyIsSavedAndReadBackAfterLoggingInAgain()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            string copy1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon";
+            Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
+            MainCity.Click(copy1);
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+            // hero 1 is picked (unless a lineup saved before holds it already)
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll/m_Grid"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+            Assert.True(MainCity.WaitFor(slot + "Toggle_True", 100));
+            Assert.Contains("\"1/1\"", MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_TankStat"));
+            // the fight button saves the lineup ("heroes|pet") with the server, then enters the battle
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500));
+            // logged in again, the player's attributes bring the saved lineup back
+            MainCity.Click("MainWindow/m_Btn7");
+            MainCity.Click("UserAlterWindow/BtnLogout");
+            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
+            MainCity.Click("LoginWindow/quickLoginBtn");
+            MainCity.Click("NoticeBoardWindow/closeButton");
+            MainCity.Click("ServerSelectWindow/m_BtnLogin");
+            Assert.True(MainCity.WaitFor("MainWindow", 3000));
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().m_FightHeroId.Count == 1, 100));
+            Assert.Equal(1, HeroManager.GetInstance().m_FightHeroId[0]);
+        }
     }
 }
