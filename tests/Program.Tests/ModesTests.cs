@@ -9,7 +9,7 @@ namespace Program.Tests
         const string Slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
 
         [Fact]
-        public void CampaignCopyWonWithThreeStarsShowsItsStarsAndOpensTheNextCopy()
+        public void CampaignCopyWonWithThreeStarsShowsItsStarsOpensTheNextCopyAndIsSwept()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Campaign");
@@ -40,6 +40,17 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
             // the stars won light one after another
             Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/stars/2", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
+
+            // won with three stars, the copy is swept once: a ticket for what a win gives (two Soul Jades)
+            MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
+            int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), jades = ElviTix.Manager.BagData.Instance.CountItem(501);
+            MainCity.Click("FightFBViewWindow/tenbtn");
+            Assert.True(MainCity.WaitFor("MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0/UI_FBSummary_Item(Clone)", 600), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0").Contains("text=\"x2\""), 300));
+            Assert.Equal(tickets - 1, ElviTix.Manager.BagData.Instance.CountItem(512));
+            Assert.Equal(jades + 2, ElviTix.Manager.BagData.Instance.CountItem(501));
+            MainCity.Click("MoopingUpResultWindow/closeBt");
+            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
