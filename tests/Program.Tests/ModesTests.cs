@@ -41,14 +41,14 @@ namespace Program.Tests
             // the stars won light one after another
             Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/stars/2", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
 
-            // won with three stars, the copy is swept once: a ticket for what a win gives (two Soul Jades)
+            // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores)
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
-            int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), jades = ElviTix.Manager.BagData.Instance.CountItem(501);
+            int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), ores = ElviTix.Manager.BagData.Instance.CountItem(502);
             MainCity.Click("FightFBViewWindow/tenbtn");
             Assert.True(MainCity.WaitFor("MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0/UI_FBSummary_Item(Clone)", 600), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0").Contains("text=\"x2\""), 300));
             Assert.Equal(tickets - 1, ElviTix.Manager.BagData.Instance.CountItem(512));
-            Assert.Equal(jades + 2, ElviTix.Manager.BagData.Instance.CountItem(501));
+            Assert.Equal(ores + 2, ElviTix.Manager.BagData.Instance.CountItem(502));
             MainCity.Click("MoopingUpResultWindow/closeBt");
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
