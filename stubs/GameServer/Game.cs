@@ -61,7 +61,7 @@ namespace GameServer
 
         /// <summary>
         /// The asked player attributes from the account's state (name, id, level, exp, guide step,
-        /// the copies' states, currencies; 0 for what the account has not set). Hero attributes are not answered yet.
+        /// the copies' states, saved lineups, currencies; 0 for what the account has not set). Hero attributes are not answered yet.
         /// </summary>
         [Handles(MessageID.CSSyncAtt)]
         private void SyncAtt(Request request)
