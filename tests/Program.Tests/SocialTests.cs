@@ -109,6 +109,38 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheGuildWindowShowsTheLevelOfTheMachineBeastTheServerSends()
+        {
+            OpenGuildWindowInAGuild();
+            // CSGetBeast, sent as the guild's data is prepared: the beast is at the guild's level.
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv1\""), 300));
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void TheGravesTileOfTheGuildWindowOpensTheGravesWithTheServersBosses()
+        {
+            OpenGuildWindowInAGuild();
+            // The tile syncs the graves (CSGetGraveInfo) and opens them; the first time their
+            // description comes over them.
+            MainCity.Click("Sociaty/Activities/Graves/mStartBtn");
+            Assert.True(MainCity.WaitFor("SocFB", 500));
+            if (MainCity.Run(() => MainCity.IsOpen("SocFBDesc"), 100))
+            {
+                MainCity.Click("SocFBDesc/DefaultCloseButton");
+            }
+            // Each of the three graves on its first boss (SocityMachineCemetery: monster 1).
+            for (int grave = 1; grave <= 3; grave++)
+            {
+                string tile = MainCity.Do("show " + MainCity.CT + "SocFB/Graves/" + grave);
+                Assert.Contains("mRoleNameLabel text=\"Slime\"", tile);
+                Assert.Contains("mPainOrderLabel text=\"1\"", tile);
+            }
+            CloseGuildWindow("SocFB");
+        }
+
+        [Fact]
         public void ADonationInTheGuildHallTakesItsCoinsAndCountsItsFeats()
         {
             OpenGuildWindowInAGuild();
