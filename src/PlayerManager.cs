@@ -1612,7 +1612,7 @@ public class PlayerManager
 	public int viptotalpayrmb { get { return PlayerVipLevel; } }
 	public int viptotalpaydiamond { get { return mrmb; } }
 	public int maxUnLockedVipLevel { get { return PlayerVipLevel; } }
-	public bool HadSignInCan { get { return !IsSignedToday; } }
+	public bool HadSignInCan { get { return IsSignedToday; } }
 	public int m_HpCur { get { return PlayerCurHp; } }
 	public int m_HP { get { return PlayerCurHp; } }
 	public int maxblood { get { return PlayerMaxHp; } }

@@ -262,7 +262,8 @@ namespace GameServer
         /// <summary>
         /// Signs in for today (once a day), or with a count signs in that many missed days of the
         /// month; each signed day gives its SignIn row's reward (the row of the month's sign-in
-        /// count). The counts are the player attributes the client asks for next (4000 to 4002).
+        /// count, from 101 in even months as SignInItem reads them). The counts are the player
+        /// attributes the client asks for next (4000 to 4002).
         /// </summary>
         [Handles(MessageID.CSSignIn)]
         private void SignIn(Request request)
@@ -297,7 +298,8 @@ namespace GameServer
             Reward reward = new Reward(account);
             for (int i = 1; i <= days; i++)
             {
-                ElviTix.TableUtility.SignIn row = Tables.Get<ElviTix.TableUtility.SignIn>((int)signed + i);
+                // the SignIn row of that day of the month (even months' rows are numbered from 101)
+                ElviTix.TableUtility.SignIn row = Tables.Get<ElviTix.TableUtility.SignIn>((today.Month % 2 > 0 ? 0 : 100) + (int)signed + i);
                 if (row != null)
                 {
                     Give(reward, row.Reward);

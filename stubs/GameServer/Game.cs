@@ -98,6 +98,19 @@ namespace GameServer
                     account.Lineups.TryGetValue((int)type, out saved);
                     lineup.StrValue = saved ?? string.Empty;
                     return lineup;
+                case PlayerAttType.player_menu:
+                    // the opened functions: each FunctionOpen row's bits once the player has its
+                    // level and has won its copy (none when 0)
+                    int opened = 0;
+                    foreach (ElviTix.TableUtility.FunctionOpen open in Tables.All<ElviTix.TableUtility.FunctionOpen>().Values)
+                    {
+                        Copy won;
+                        if (player.Level >= open.Level && (open.dungeonID == 0 || (account.Copies.TryGetValue(open.dungeonID, out won) && won.Star >= 3)))
+                        {
+                            opened |= open.funcMask;
+                        }
+                    }
+                    return Att(id, opened);
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

@@ -96,6 +96,29 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TodaysSignInIsCountedOnceWithItsReward()
+        {
+            MainCity.Enter();
+            // SignIn rows give 100 coins a day; the first unsigned day of the month is today's to sign.
+            MainCity.Click("MainWindow/m_Btn6");
+            PlayerManager player = PlayerManager.GetInstance();
+            Assert.Equal(0, player.SignInCount);
+            int coins = Coins;
+            string day1 = "SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/";
+            MainCity.Click(day1 + "signBt");
+            Assert.True(MainCity.Run(() => player.SignInCount == 1 && player.IsSignedToday, 300), "signed " + player.SignInCount);
+            Assert.Equal(coins + 100, Coins);
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(day1 + "signedMark"), 300));
+            // Signed today: the day's button no longer signs.
+            MainCity.Click(day1 + "signBt");
+            MainCity.Run(() => false, 100);
+            Assert.Equal(1, player.SignInCount);
+            Assert.Equal(coins + 100, Coins);
+            MainCity.Click("SignInWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void ARechargeFromTheCityIsLeftUnpaid()
         {
             MainCity.Enter();

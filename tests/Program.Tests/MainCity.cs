@@ -42,7 +42,10 @@ namespace Program.Tests
             Assert.True(Run(() => Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"Enter a name\""), 30));
             Type("CreateNameWindow/nameInput/m_Label", PlayerName);
             Click("CreateNameWindow/okBtn");
-            Assert.True(WaitFor("MainWindow", 3000), "the main city did not open; windows: " + Do("windows"));
+            Assert.True(WaitFor("SignInWindow", 3000), "the main city did not open; windows: " + Do("windows"));
+            // Not signed in today, the city opens the sign-in window over itself (once a login); closed here.
+            Click("SignInWindow/DefaultCloseButton");
+            Assert.True(WaitFor("MainWindow", 300), "the main city did not open; windows: " + Do("windows"));
             s_Entered = true;
         }
 
