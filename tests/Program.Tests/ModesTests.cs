@@ -21,9 +21,10 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("FightFBViewWindow", 600));
             Assert.False(MainCity.IsOpen("FightFBViewWindow/stars/0"));
             MainCity.Click("FightFBViewWindow/fightBtn");
-            // the lineup: a slot a hero, none chosen yet
-            Assert.True(MainCity.WaitFor(Slot + "Toggle_False", 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
-            MainCity.Click(Slot + "Toggle_False");
+            // the lineup: a slot a hero, chosen unless a saved lineup holds it already (ItemsTests saves one)
+            Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(Slot + "Toggle_False")) MainCity.Click(Slot + "Toggle_False");
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
