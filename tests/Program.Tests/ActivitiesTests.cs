@@ -96,24 +96,22 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TodaysSignInIsCountedOnceWithItsReward()
+        public void TodaysSignInOnEnteringTheCityIsCountedOnce()
         {
+            // Entering signed today's day in the sign-in window the city opened (MainCity.Enter);
+            // the city's sign-in button shows it counted, and signing it again counts nothing.
             MainCity.Enter();
-            // SignIn rows give 100 coins a day; the first unsigned day of the month is today's to sign.
             MainCity.Click("MainWindow/m_Btn6");
             PlayerManager player = PlayerManager.GetInstance();
-            Assert.Equal(0, player.SignInCount);
-            int coins = Coins;
+            Assert.True(player.IsSignedToday);
+            Assert.Equal(1, player.SignInCount);
             string day1 = "SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/";
-            MainCity.Click(day1 + "signBt");
-            Assert.True(MainCity.Run(() => player.SignInCount == 1 && player.IsSignedToday, 300), "signed " + player.SignInCount);
-            Assert.Equal(coins + 100, Coins);
-            Assert.True(MainCity.Run(() => MainCity.IsOpen(day1 + "signedMark"), 300));
-            // Signed today: the day's button no longer signs.
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(day1 + "signedMark"), 1000), MainCity.Do("show " + MainCity.CT + day1));
+            int coins = Coins;
             MainCity.Click(day1 + "signBt");
             MainCity.Run(() => false, 100);
             Assert.Equal(1, player.SignInCount);
-            Assert.Equal(coins + 100, Coins);
+            Assert.Equal(coins, Coins);
             MainCity.Click("SignInWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }

@@ -59,7 +59,7 @@ namespace Program.Tests
             MainCity.Click("LoginWindow/quickLoginBtn");
             MainCity.Click("NoticeBoardWindow/closeButton");
             MainCity.Click("ServerSelectWindow/m_BtnLogin");
-            Assert.True(MainCity.ReachCity(), "windows: " + MainCity.Do("windows"));
+            Assert.True(MainCity.WaitFor("MainWindow", 3000), "windows: " + MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/name").Contains("\"" + name + "\""), 300));
             Assert.True(UIStat.HasAnyFlags(UIStat.ISINGAME));
         }

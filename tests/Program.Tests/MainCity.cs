@@ -42,17 +42,14 @@ namespace Program.Tests
             Assert.True(Run(() => Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"Enter a name\""), 30));
             Type("CreateNameWindow/nameInput/m_Label", PlayerName);
             Click("CreateNameWindow/okBtn");
-            Assert.True(ReachCity(), "the main city did not open; windows: " + Do("windows"));
+            // Not signed in today, the city opens the sign-in window over itself (once a login): the
+            // player signs today's day (the month's first for a new player) and closes it.
+            Assert.True(WaitFor("SignInWindow", 3000), "the main city did not open; windows: " + Do("windows"));
+            Click("SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/signBt");
+            Assert.True(Run(() => PlayerManager.GetInstance().IsSignedToday, 300), "not signed in");
+            Click("SignInWindow/DefaultCloseButton");
+            Assert.True(WaitFor("MainWindow", 300), "the main city did not open; windows: " + Do("windows"));
             s_Entered = true;
-        }
-
-        /// <summary>Waits for the main city after a login. Not signed in today, the city opens the
-        /// sign-in window over itself (once a login): the player closes it.</summary>
-        public static bool ReachCity()
-        {
-            if (!WaitFor("MainWindow", 3000)) return false;
-            if (Run(() => IsOpen("SignInWindow"), 100)) Click("SignInWindow/DefaultCloseButton");
-            return WaitFor("MainWindow", 300);
         }
 
         /// <summary>A typed command, as start/ takes it from standard input.</summary>
