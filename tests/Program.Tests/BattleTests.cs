@@ -76,6 +76,28 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void HeroWornDownLosesTheFightAndTheCopyIsMarkedFailed()
+        {
+            GameServer.Account account = EnterCopy1();
+            long coins = PlayerManager.GetInstance().PlayerGold;
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            // A hero left with 1 hp falls to the monsters' first hit: the fight is lost.
+            ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
+            hero.m_ActorData.SimpleChangeHp(1f - (float)hero.m_ActorData.GetHp());
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 600), "the fight did not end");
+            Assert.Equal(BattleState.Lose, BattleSceneManager.GetInstance().ࡈ);
+            Assert.True(hero.m_IsDie);
+            Assert.False(DataManager.Instance.m_BattleResultData.m_IsWin);
+            // The result says failed (rating 2): the server keeps it and pays nothing.
+            Assert.True(MainCity.Run(() => account.Copy(1).Star == 2, 300), "no result request");
+            Assert.Equal(0, account.Copy(1).TimesToday);
+            Assert.Equal(coins, (long)PlayerManager.GetInstance().PlayerGold);
+            account.Copies.Remove(1);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+        }
+
+        [Fact]
         public void CampaignCopyIsFoughtToItsEndAndItsStarsArePaidOff()
         {
             GameServer.Account account = EnterCopy1();
@@ -95,6 +117,8 @@ namespace Program.Tests
             Assert.All(wave, monster => Assert.True(monster.m_IsDie));
             Assert.Empty(MonsterManager.GetInstance().m_MonsterList);
             Assert.False(hero.m_IsDie);
+            // The monsters' hits got through the hero's defence but did not bring him down.
+            Assert.InRange((float)hero.m_ActorData.GetHp(), 1f, (float)hero.m_ActorData.m_FightAttribute[0].m_HpMax - 1f);
             // No hero died: three stars (rating 5) go with the result, and the server pays the
             // copy's gold.
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
