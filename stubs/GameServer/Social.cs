@@ -345,6 +345,51 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>
+        /// The machine beast's boss: not opened here, so no boss comes with the answer.
+        /// </summary>
+        [Handles(MessageID.CSGetGBoss)]
+        private void GetGBoss(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetGBoss ret = Request.New<SCGetGBoss>(MessageID.SCGetGBoss);
+            ret.RetCode = this.GangOf(request.Account) == null ? Refused : 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Who raised the machine beast: nobody yet, as the beast takes no raising here.
+        /// </summary>
+        [Handles(MessageID.CSGetRaiseRecords)]
+        private void GetRaiseRecords(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetRaiseRecords ret = Request.New<SCGetRaiseRecords>(MessageID.SCGetRaiseRecords);
+            ret.RetCode = this.GangOf(request.Account) == null ? Refused : 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The guild's news: none is kept here.
+        /// </summary>
+        [Handles(MessageID.CSGetGangNews)]
+        private void GetGangNews(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetGangNews ret = Request.New<SCGetGangNews>(MessageID.SCGetGangNews);
+            ret.RetCode = this.GangOf(request.Account) == null ? Refused : 0;
+            request.Reply(ret);
+        }
+
         [Handles(MessageID.CSGetGang)]
         private void GetGang(Request request)
         {
