@@ -144,6 +144,7 @@ public class StarMapWindow : WindowActor
         button_money.onClick = button_cost_money.onClick = OnRequireMoney;
 
         StarMapManager.CurrentWindow = this;
+        mCurStarMapHeroId = StarMapManager.CurrentSelectedHero.m_iHeroID;
         StarMapManager.currentStarId = 0;
         StarMapManager.prevStarId = 0;
         Refresh();

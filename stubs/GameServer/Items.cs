@@ -32,6 +32,7 @@ namespace GameServer
             info.HeroLevel = hero.Level;
             info.Exp = hero.Exp;
             info.Star = hero.Star;
+            info.StarMap = hero.StarMap;
             // the twelve talent slots (and the transform level): a new hero knows its first, the auto skill
             info.SkillLevels = "1,0,0,0,0,0,0,0,0,0,0,0,0";
             return info;

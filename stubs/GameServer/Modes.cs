@@ -1,8 +1,9 @@
 // Stand-in for the game's server: the game modes. Sweeping a copy won with three stars, the tower
 // (its floors are TableTower rows: a floor with a copy is cleared by winning that copy, a treasure
 // floor by taking its reward), the rank lists, the gods wars ranking (a challenge is won by
-// the stronger lineup, and a win over a higher ranked player takes that player's place) and the
-// dispatch missions (one a DispatchTaskType row; heroes sent are away for the mission's time).
+// the stronger lineup, and a win over a higher ranked player takes that player's place), the
+// dispatch missions (one a DispatchTaskType row; heroes sent are away for the mission's time) and
+// the heroes' star maps (a star lit after the last one, for its TableStarMap gold).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -484,6 +485,95 @@ namespace GameServer
             ret.SetComplete(account.Dispatched.Count);
             ret.SetRetCode(0);
             request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Lights a hero's stars up to the asked one: each star from the one after the last lit
+        /// (the hero's id * 10000 + 101 for the first) must have a TableStarMap row, and their gold
+        /// is paid. The reply names the stars lit and carries the hero's new star (hero
+        /// attribute 6, as the window reads it) and the coins.
+        /// </summary>
+        [Handles(MessageID.CSUpdateStarMap)]
+        private void UpdateStarMap(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSUpdateStarMap asked = request.Message<CSUpdateStarMap>();
+            SCUpdateStarMap ret = Request.New<SCUpdateStarMap>(MessageID.SCUpdateStarMap);
+            Account account = request.Account;
+            Hero hero;
+            List<int> stars = new List<int>();
+            long gold = 0;
+            if (account.Heroes.TryGetValue(asked.HeroId, out hero))
+            {
+                for (int star = NextStar(hero); star != 0 && star <= asked.StarId; star = NextStar(hero, star))
+                {
+                    ElviTix.TableUtility.TableStarMap row = Tables.Get<ElviTix.TableUtility.TableStarMap>(star);
+                    if (row == null)
+                    {
+                        stars.Clear();
+                        break;
+                    }
+                    gold += row.goldcost;
+                    stars.Add(star);
+                }
+            }
+            if (stars.Count == 0 || stars[stars.Count - 1] != asked.StarId)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (account.Currency((int)PlayerAttType.player_coin) < gold)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            hero.StarMap = asked.StarId;
+            Reward reward = new Reward(account);
+            reward.Currency(PlayerAttType.player_coin, -gold);
+            HeroAtt atts = Request.New<HeroAtt>(MessageID.HeroAtt);
+            atts.HeroID = hero.Id;
+            atts.AddAttArray(Att(6, hero.StarMap));
+            reward.Message.AddHeroAttArray(atts);
+            foreach (int star in stars)
+            {
+                ret.AddCriId(star);
+            }
+            ret.SetMsg(reward.Message);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The star after that one on the hero's map (sectors of ConstDefinition 128's sizes), the
+        /// first when none is lit; 0 after the last sector.
+        /// </summary>
+        private static int NextStar(Hero hero, int star = -1)
+        {
+            if (star < 0)
+            {
+                star = hero.StarMap;
+            }
+            if (star == 0)
+            {
+                return hero.Id * 10000 + 101;
+            }
+            ElviTix.TableUtility.ConstDefinition sizes = Tables.Get<ElviTix.TableUtility.ConstDefinition>(128);
+            int[] blocks = sizes == null ? new int[0] : GHelper.toIntArray(sizes.stringValue);
+            int sector = System.Math.Max(1, star / 100 % 100);
+            if (sector > blocks.Length)
+            {
+                return 0;
+            }
+            if (star % 100 < blocks[sector - 1])
+            {
+                return star + 1;
+            }
+            return sector < blocks.Length ? star / 10000 * 10000 + (sector + 1) * 100 + 1 : 0;
         }
     }
 }

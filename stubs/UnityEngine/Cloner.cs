@@ -136,8 +136,10 @@ namespace UnityEngine
         /// component of the field's type); unset arrays and lists become empty, strings "", [Serializable] classes new.</summary>
         internal static void FillUnset(GameObject go, int depth)
         {
+            // the view's own children; the blank ones made here are filled to the depth limit only
+            Transform[] children = go.m_Transform.m_Children.ToArray();
             foreach (Component c in go.m_Components.ToArray()) FillComponent(c, depth);
-            if (depth == 0) foreach (Transform child in go.m_Transform.m_Children.ToArray()) FillUnset(child.m_GameObject, 0);
+            if (depth == 0) foreach (Transform child in children) FillUnset(child.m_GameObject, 0);
         }
         static void FillComponent(Component c, int depth)
         {

@@ -126,14 +126,22 @@ namespace UnityEngine
                     }
                     else if (ft.IsArray && ft.GetElementType().IsDefined(typeof(SerializableAttribute), false))
                     {
-                        // an array of serializable entries, one an object of the view: each entry's first Transform field is that object
+                        // an array of serializable entries, one an object of the view: each entry's first Transform field is that object;
+                        // an entry with no Transform field takes its object fields from that object's children of their names
                         string[] paths = value.Split(',');
                         Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
                         System.Reflection.FieldInfo slot = Array.Find(ft.GetElementType().GetFields(), e => e.FieldType == typeof(Transform));
                         for (int i = 0; i < paths.Length; i++)
                         {
                             object item = Activator.CreateInstance(ft.GetElementType());
-                            slot.SetValue(item, root.m_Transform.Find(paths[i].Trim()));
+                            Transform at = root.m_Transform.Find(paths[i].Trim());
+                            if (slot != null) slot.SetValue(item, at);
+                            else
+                                foreach (System.Reflection.FieldInfo e in ft.GetElementType().GetFields())
+                                {
+                                    Transform part = at.Find(e.Name);
+                                    if (part != null && (e.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(e.FieldType))) e.SetValue(item, ObjectAs(e.FieldType, part.m_GameObject));
+                                }
                             items.SetValue(item, i);
                         }
                         f.SetValue(c, items);

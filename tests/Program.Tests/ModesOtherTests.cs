@@ -59,5 +59,27 @@ namespace Program.Tests
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
+
+        [Fact]
+        public void LightingTheFirstStarOfTheHerosStarMapPaysItsGoldAndLightsIt()
+        {
+            MainCity.Enter();
+            int before = (int)PlayerManager.GetInstance().nGold;
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click("HeroListWindow/Scroll/m_Grid/E_1");
+            MainCity.Click("HeroDetailWindow/m_StarMap");
+            // the hero's first star (TableStarMap 10101, hero 1 sector 1 block 1) is the next to light
+            Assert.True(MainCity.WaitFor("Starmap/mapPage/itemMount/UI_Starmap_1(Clone)/up/0101/UI_Star(Clone)", 600), MainCity.Do("windows"));
+            Assert.Equal(0, StarMapManager.CurrentSelectedHero.starid);
+            MainCity.Click("Starmap/FastLightTrue");
+            Assert.True(MainCity.Run(() => StarMapManager.CurrentSelectedHero.starid == 10101, 600));
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().nGold == before - 10, 300));
+            // the next star waits for its light
+            Assert.Equal(10102, StarMapManager.GetNextStarId(StarMapManager.CurrentSelectedHero));
+            MainCity.Click("Starmap/DefaultCloseButton");
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click("HeroListWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
     }
 }
