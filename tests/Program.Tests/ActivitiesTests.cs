@@ -96,6 +96,27 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TodaysSignInOnEnteringTheCityIsCountedOnce()
+        {
+            // Entering signed today's day in the sign-in window the city opened (MainCity.Enter);
+            // the city's sign-in button shows it counted, and signing it again counts nothing.
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Btn6");
+            PlayerManager player = PlayerManager.GetInstance();
+            Assert.True(player.IsSignedToday);
+            Assert.Equal(1, player.SignInCount);
+            string day1 = "SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/";
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(day1 + "signedMark"), 1000), MainCity.Do("show " + MainCity.CT + day1));
+            int coins = Coins;
+            MainCity.Click(day1 + "signBt");
+            MainCity.Run(() => false, 100);
+            Assert.Equal(1, player.SignInCount);
+            Assert.Equal(coins, Coins);
+            MainCity.Click("SignInWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void ARechargeFromTheCityIsLeftUnpaid()
         {
             MainCity.Enter();
