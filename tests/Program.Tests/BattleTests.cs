@@ -37,19 +37,71 @@ namespace Program.Tests
             Assert.ThrowsAny<System.Exception>(() => new EnemyHurtBoost(JObject.Parse("{\"buff\":12}")));
         }
     
-        [Fact]
-        public void CampaignCopyIsFoughtToItsEndAndItsStarsArePaidOff()
+        /// <summary>Enters copy 1 as the campaign does: the copy's fight button (FightFBViewWindow.onFight)
+        /// names the copy, the hero choice (ChooseHeroWindow) the lineup, the new player's hero 1.</summary>
+        static GameServer.Account EnterCopy1()
         {
             MainCity.Enter();
-            // The copy's fight button (FightFBViewWindow.onFight) names the copy, the hero choice
-            // (ChooseHeroWindow) the lineup: the new player's hero 1. Then the battle is entered.
             DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
             HeroManager.GetInstance().bag.Clear();
             HeroManager.GetInstance().bag.Add(1);
-            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
-            long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             GGameLogic.reqEnterBattle();
             Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            return MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+        }
+
+        [Fact]
+        public void AttributeBuffRaisesAttackForItsDurationThenRestoresIt()
+        {
+            EnterCopy1();
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
+            System.Func<float> attack = () => (float)hero.m_ActorData.m_FightAttribute[0].m_AttackAdd;
+            float before = attack();
+            float baseAttack = (float)hero.m_ActorData.m_FightAttribute[1].m_AttackAdd + (float)hero.m_ActorData.m_FightAttribute[2].m_AttackAdd;
+            Assert.True(baseAttack > 0f);
+            // Buff row 1: an attribute buff on attack (type 2) of 5000/10000 for one second, as a
+            // skill lays it on its target.
+            Buff buff = hero.msl.AddBuff(1, hero);
+            Assert.IsType<AttributeBuff>(buff);
+            Assert.Equal(before + baseAttack * 0.5f, attack(), 3);
+            MainCity.Run(() => false, 15);
+            Assert.True(hero.msl.HasBuff(0));
+            Assert.Equal(before + baseAttack * 0.5f, attack(), 3);
+            // Past its second the pool drops it and the attack is what it was.
+            Assert.True(MainCity.Run(() => !hero.msl.HasBuff(0), 30), "the buff outlived its duration");
+            Assert.Equal(before, attack(), 3);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void HeroWornDownLosesTheFightAndTheCopyIsMarkedFailed()
+        {
+            GameServer.Account account = EnterCopy1();
+            long coins = PlayerManager.GetInstance().PlayerGold;
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            // A hero left with 1 hp falls to the monsters' first hit: the fight is lost.
+            ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
+            hero.m_ActorData.SimpleChangeHp(1f - (float)hero.m_ActorData.GetHp());
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 600), "the fight did not end");
+            Assert.Equal(BattleState.Lose, BattleSceneManager.GetInstance().ࡈ);
+            Assert.True(hero.m_IsDie);
+            Assert.False(DataManager.Instance.m_BattleResultData.m_IsWin);
+            // The result says failed (rating 2): the server keeps it and pays nothing.
+            Assert.True(MainCity.Run(() => account.Copy(1).Star == 2, 300), "no result request");
+            Assert.Equal(0, account.Copy(1).TimesToday);
+            Assert.Equal(coins, (long)PlayerManager.GetInstance().PlayerGold);
+            account.Copies.Remove(1);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void CampaignCopyIsFoughtToItsEndAndItsStarsArePaidOff()
+        {
+            GameServer.Account account = EnterCopy1();
+            long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
             // Copy 1's monster group 1: one wave of two monsters of row 1 (60 hp, level 1 from
             // the row); the lineup's hero 1 (1000 hp) on the other side.
@@ -65,6 +117,8 @@ namespace Program.Tests
             Assert.All(wave, monster => Assert.True(monster.m_IsDie));
             Assert.Empty(MonsterManager.GetInstance().m_MonsterList);
             Assert.False(hero.m_IsDie);
+            // The monsters' hits got through the hero's defence but did not bring him down.
+            Assert.InRange((float)hero.m_ActorData.GetHp(), 1f, (float)hero.m_ActorData.m_FightAttribute[0].m_HpMax - 1f);
             // No hero died: three stars (rating 5) go with the result, and the server pays the
             // copy's gold.
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
