@@ -233,6 +233,38 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void DonationsTitlesAndTheGuildListFollowTheGuildsRules()
+        {
+            MainCity.Enter();
+            // A donation is read from its ConstDefinition row (75 + its index): coins, diamonds,
+            // contribution, feats, effect; a row missing or not of five values gives nothing.
+            ElviTix.Sociaty.Donation first = new ElviTix.Sociaty.Donation(0);
+            Assert.Equal(new[] { 100, 0, 0, 10, 1193 }, new[] { first.Gold, first.Diamond, first.Contribution, first.Feats, first.Best });
+            Assert.Equal(0, ElviTix.Sociaty.Donation.IndexOfDonation(first.td_key));
+            Assert.Equal(0, new ElviTix.Sociaty.Donation(1).Gold + new ElviTix.Sociaty.Donation(1).Feats);
+
+            // Each title's permissions (ConstDefinition 83-85, a bit a command): a member may
+            // donate and quit, but not take members in or expel them.
+            ElviTix.Sociaty.SociatyManager guilds = ElviTix.Sociaty.SociatyManager.instance;
+            uint member = guilds.BasePermissions(ElviTix.Sociaty.GangTitle.MEMBER);
+            System.Func<uint, com.elvitix.mo.message.GangCMDID, bool> may = (mask, cmd) => (mask & (1u << (int)cmd)) != 0;
+            Assert.True(may(member, com.elvitix.mo.message.GangCMDID.donate) && may(member, com.elvitix.mo.message.GangCMDID.quit_gang));
+            Assert.False(may(member, com.elvitix.mo.message.GangCMDID.accept_member) || may(member, com.elvitix.mo.message.GangCMDID.expel_member));
+            Assert.True(may(guilds.BasePermissions(ElviTix.Sociaty.GangTitle.PRESIDENT), com.elvitix.mo.message.GangCMDID.expel_member));
+            // A command's kind is the id the result comes back under.
+            Assert.Equal((int)com.elvitix.mo.message.GangCMDID.quit_gang, (int)ElviTix.Sociaty.GangCMDType.member_quit);
+
+            // The join window's sort: by level, higher first; the order flips on a second click.
+            JoinGangAdapter.GangCompare compare = new JoinGangAdapter.GangCompare();
+            compare.sortIndex = 1;
+            com.elvitix.mo.message.GangAbstract low = new com.elvitix.mo.message.GangAbstract { name = "a", level = 1, chiefname = "x" };
+            com.elvitix.mo.message.GangAbstract high = new com.elvitix.mo.message.GangAbstract { name = "a", level = 3, chiefname = "x" };
+            Assert.True(compare.Compare(high, low) < 0);
+            compare.order = -1;
+            Assert.True(compare.Compare(high, low) > 0);
+        }
+
+        [Fact]
         public void TypedChatBecomesElementsThatTheChatLineLaysOut()
         {
             GameObject go = new GameObject("Input");
