@@ -244,7 +244,7 @@ public class ActivityWindow : WindowActor
 
     void OnActGroupSelected(int itemIndex)
     {
-        ActivityShortInfo act = m_rectGrid.SelectedItem as ActivityShortInfo;
+        ActivityShortInfo act = m_rectGrid.selectItem as ActivityShortInfo;
         if (!act)
             return;
 

@@ -806,10 +806,12 @@ public class GGameGateWay
     }
 
     /// <summary>
-    /// Keeps the "online" process alive exactly as long as ISINGAME is set.
+    /// Pulses the tasks (one a frame) and keeps the "online" process alive exactly as long as
+    /// ISINGAME is set.
     /// </summary>
     private static bool Online(ProcessMono process)
     {
+        TaskManager.GetInstance().OnPulse();
         return UIStat.HasAnyFlags(UIStat.ISINGAME);
     }
 

@@ -475,7 +475,6 @@ public class GRoot : MonoBehaviour {
         EventManager.instance.update();
         CheckUIEventEnable();
         ActivityManager.OnPulse();
-        TaskManager.inst.OnPulse();
     }
 
     void UpdateFps()

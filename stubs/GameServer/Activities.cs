@@ -14,13 +14,19 @@ namespace GameServer
         public System.Random Random = new System.Random();
 
         /// <summary>
-        /// The operating activities this server runs, by id: each with its group and its reward
-        /// in the client's reward JSON. One welcome gift is run from the start.
+        /// The operating activities this server runs, by id: each with its reward in the client's
+        /// reward JSON. One welcome gift (done at level 1) is run from the start.
         /// </summary>
         public Dictionary<int, string> OperateActivities = new Dictionary<int, string>
         {
             { 1, "[{\"type\":\"player_coin\",\"count\":100}]" },
         };
+
+        /// <summary>
+        /// The group the activities are listed in: the activity window leaves group 1 out, and
+        /// shows a group in its own detail view (OperateYaoQian's list of activities).
+        /// </summary>
+        public const int OperateGroup = 2;
 
         /// <summary>
         /// Gives rewards written in the client's reward JSON ([{"type":"item","id":..,"count":..},
@@ -322,7 +328,8 @@ namespace GameServer
 
         /// <summary>
         /// The operating activities this server runs, one group with no time bounds (0), each
-        /// activity with its reward.
+        /// activity with its reward, claimable once the player is level 1 (its condition; the
+        /// client stops reckoning its state at complish).
         /// </summary>
         [Handles(MessageID.CSGetOperateActivity)]
         private void GetOperateActivity(Request request)
@@ -335,7 +342,9 @@ namespace GameServer
             if (this.OperateActivities.Count > 0)
             {
                 OperateActGroup group = Request.New<OperateActGroup>(MessageID.OperateActGroup);
-                group.SetId(1);
+                group.SetId(OperateGroup);
+                group.SetName("Welcome");
+                group.SetActPrefab("UI/UI_OperateList");
                 group.SetOpenLv(1);
                 group.SetOpenTime(0);
                 group.SetCloseTime(0);
@@ -345,7 +354,11 @@ namespace GameServer
             {
                 OperateActivity entry = Request.New<OperateActivity>(MessageID.OperateActivity);
                 entry.SetId(activity.Key);
-                entry.SetMainID(1);
+                entry.SetMainID(OperateGroup);
+                entry.activity_type = OperateGroup;
+                entry.SetDec("Welcome gift");
+                entry.SetCondition("R12>=1");
+                entry.SetStateCritical((int)TaskState.complish);
                 entry.SetReward(activity.Value);
                 ret.AddActivities(entry);
             }

@@ -117,6 +117,33 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AnActivitysRewardIsClaimedFromItsGroupOnceThenRefused()
+        {
+            MainCity.Enter();
+            // The server runs activity 1 (100 coins once the player is level 1) in group 2.
+            MainCity.Click("MainWindow/m_BtnActivity");
+            MainCity.Click("ActivityWindow/Scroll/m_rectGrid/oag2");
+            string row = "ActivityWindow/m_detailsTrans/actDetail/m_ActList/0/";
+            TOperateActivity activity = OperateActivityManager.Instance.FindActivity(1);
+            Assert.Equal(TaskState.complish, activity.state);
+            int coins = Coins;
+            MainCity.Click(row + "m_BtnActDo");
+            Assert.True(MainCity.Run(() => activity.state == TaskState.done, 300), "activity " + activity.state);
+            Assert.Equal(coins + 100, Coins);
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(row + "m_DoneMark") && !MainCity.IsOpen(row + "m_BtnActDo"), 100));
+            // Asked again, the server refuses it.
+            com.elvitix.mo.message.CSGetOAReward again = (com.elvitix.mo.message.CSGetOAReward)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetOAReward);
+            again.actId = 1;
+            int code = -1;
+            MainToolkit.netMsgSystem.Request(again, com.elvitix.mo.message.MessageID.SCGetOAReward, (c, msg) => code = c);
+            Assert.True(MainCity.Run(() => code != -1, 300));
+            Assert.NotEqual(0, code);
+            Assert.Equal(coins + 100, Coins);
+            MainCity.Click("ActivityWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void ARechargeFromTheCityIsLeftUnpaid()
         {
             MainCity.Enter();
