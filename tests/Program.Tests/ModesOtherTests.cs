@@ -81,5 +81,34 @@ namespace Program.Tests
             MainCity.Click("HeroListWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
+
+        [Fact]
+        public void StarIdsGoBlockByBlockAndRollIntoTheNextSectorAfterItsLastBlock()
+        {
+            MainCity.Enter();
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            int[] sectors = StarMapManager.g_maxBlockNumArr;
+            int lit = hero.starid;
+            try
+            {
+                // two sectors of 5 and 3 stars (ids: hero * 10000 + sector * 100 + block)
+                StarMapManager.g_maxBlockNumArr = new int[] { 5, 3 };
+                hero.starid = 0;
+                Assert.Equal(10101, StarMapManager.GetNextStarId(hero));
+                hero.starid = 10104;
+                Assert.Equal(10105, StarMapManager.GetNextStarId(hero));
+                hero.starid = 10105;
+                Assert.Equal(10201, StarMapManager.GetNextStarId(hero));
+                // back: the first block of a sector follows the last block of the one before
+                Assert.Equal(10105, StarMapManager.GetPreviousStarId(10201));
+                Assert.Equal(10201, StarMapManager.GetPreviousStarId(10202));
+                Assert.Equal(0, StarMapManager.GetPreviousStarId(10101));
+            }
+            finally
+            {
+                StarMapManager.g_maxBlockNumArr = sectors;
+                hero.starid = lit;
+            }
+        }
     }
 }
