@@ -20,6 +20,8 @@ namespace Program.Tests
             // not played yet: no star won
             Assert.True(MainCity.WaitFor("FightFBViewWindow", 600));
             Assert.False(MainCity.IsOpen("FightFBViewWindow/stars/0"));
+            // and no sweep before three stars
+            Assert.True(MainCity.Run(() => !SweepButton().isEnabled, 100));
             MainCity.Click("FightFBViewWindow/fightBtn");
             // the lineup: a slot a hero, chosen unless a saved lineup holds it already (ItemsTests saves one)
             Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
@@ -45,6 +47,7 @@ namespace Program.Tests
             // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores)
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
             int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), ores = ElviTix.Manager.BagData.Instance.CountItem(502);
+            Assert.True(MainCity.Run(() => SweepButton().isEnabled, 100));
             MainCity.Click("FightFBViewWindow/tenbtn");
             Assert.True(MainCity.WaitFor("MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0/UI_FBSummary_Item(Clone)", 600), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0").Contains("text=\"x2\""), 300));
@@ -97,6 +100,11 @@ namespace Program.Tests
             // chapter 1's copies are normal ones: at the elite difficulty it is closed
             fb.difficulty = 2;
             Assert.False(fb.isChapterUnlock(1));
+        }
+
+        static ButtonAgent SweepButton()
+        {
+            return UICamera.FindPath(MainCity.CT + "FightFBViewWindow/tenbtn").GetComponent<ButtonAgent>();
         }
 
         static string Title()
