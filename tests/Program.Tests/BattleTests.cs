@@ -131,6 +131,7 @@ namespace Program.Tests
             // The other tests play a new player: copy 1 not won, copy 2 locked.
             account.Copies.Remove(1);
             account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
     }
 }

@@ -30,10 +30,8 @@ namespace Program.Tests
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
-            // the battle's end as BattleSceneManager.BattleOver reports a win with no hero lost
-            DataManager.Instance.stmtData.isSuccBol = true;
-            GGameLogic.reqBattleResult();
-            Assert.True(MainCity.WaitFor("StatementWindow", 1500), MainCity.Do("windows"));
+            // the hero beats the copy's monsters and loses none: three stars go with the result
+            Assert.True(MainCity.WaitFor("StatementWindow", 2500), MainCity.Do("windows"));
             Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(1).state);
             Assert.Equal((int)FBData.FBState.Unlock, DataManager.Instance.fbData.copyInfo(2).state);
             SceneManager.GetInstance().loadScene("Main", null, true);
@@ -57,6 +55,11 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
+            // the other tests play a new player: copy 1 not won, copy 2 locked
+            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            account.Copies.Remove(1);
+            account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
 
         [Fact]
