@@ -20,6 +20,8 @@ namespace Program.Tests
             // not played yet: no star won
             Assert.True(MainCity.WaitFor("FightFBViewWindow", 600));
             Assert.False(MainCity.IsOpen("FightFBViewWindow/stars/0"));
+            // and no sweep before three stars
+            Assert.True(MainCity.Run(() => !SweepButton().isEnabled, 100));
             MainCity.Click("FightFBViewWindow/fightBtn");
             // the lineup: a slot a hero, chosen unless a saved lineup holds it already (ItemsTests saves one)
             Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
@@ -28,10 +30,8 @@ namespace Program.Tests
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
-            // the battle's end as BattleSceneManager.BattleOver reports a win with no hero lost
-            DataManager.Instance.stmtData.isSuccBol = true;
-            GGameLogic.reqBattleResult();
-            Assert.True(MainCity.WaitFor("StatementWindow", 1500), MainCity.Do("windows"));
+            // the hero beats the copy's monsters and loses none: three stars go with the result
+            Assert.True(MainCity.WaitFor("StatementWindow", 2500), MainCity.Do("windows"));
             Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(1).state);
             Assert.Equal((int)FBData.FBState.Unlock, DataManager.Instance.fbData.copyInfo(2).state);
             SceneManager.GetInstance().loadScene("Main", null, true);
@@ -45,6 +45,7 @@ namespace Program.Tests
             // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores)
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
             int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), ores = ElviTix.Manager.BagData.Instance.CountItem(502);
+            Assert.True(MainCity.Run(() => SweepButton().isEnabled, 100));
             MainCity.Click("FightFBViewWindow/tenbtn");
             Assert.True(MainCity.WaitFor("MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0/UI_FBSummary_Item(Clone)", 600), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0").Contains("text=\"x2\""), 300));
@@ -54,6 +55,11 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
+            // the other tests play a new player: copy 1 not won, copy 2 locked
+            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            account.Copies.Remove(1);
+            account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
 
         [Fact]
@@ -97,6 +103,11 @@ namespace Program.Tests
             // chapter 1's copies are normal ones: at the elite difficulty it is closed
             fb.difficulty = 2;
             Assert.False(fb.isChapterUnlock(1));
+        }
+
+        static ButtonAgent SweepButton()
+        {
+            return UICamera.FindPath(MainCity.CT + "FightFBViewWindow/tenbtn").GetComponent<ButtonAgent>();
         }
 
         static string Title()
