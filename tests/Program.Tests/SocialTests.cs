@@ -198,10 +198,11 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => mails.childCount == 1, 200));
             Transform mail = mails.GetChild(0);
             Assert.Contains("text=\"Welcome\"", MainCity.Do("show " + MainCity.CT + Chat + "mMail"));
+            int jades = ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count);
             MainCity.Click(Chat + "mMail/" + mail.name + "/receiveBt");
             // The mail goes, and its 10 soul jades are in the bag.
             Assert.True(MainCity.Run(() => mails.childCount == 0, 300));
-            Assert.Equal(10, ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count));
+            Assert.Equal(jades + 10, ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count));
             CloseChat();
         }
 
