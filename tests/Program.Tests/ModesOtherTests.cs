@@ -33,6 +33,8 @@ namespace Program.Tests
                 MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
             Assert.Contains("text=\"Player1\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/2/name"));
             Assert.Equal(GodsWarsWindow.globalMyRank - 1, GodsWarsWindow.enemies[0].higher.rank);
+            // the reward of the player's rank stage (ConstDefinition 228: ranks 1-10 are stage 0, GodListReward 1)
+            Assert.Contains("text=\"50\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count"));
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
