@@ -409,7 +409,7 @@ public class ButtonAgent : MonoBehaviour
 	public UIEventListener.VoidDelegate voidDelegate { get { return onClick; } set { onClick = value; } }
 	public UIEventListener.VoidDelegate mClickCallback { get { return onClick; } set { onClick = value; } }
 	public UIEventListener.VoidDelegate onPush { get { return onClick; } set { onClick = value; } }
-	public UIEventListener.VoidDelegate onTouchClick { get { return onClick; } set { onClick = value; } }
+	public UIEventListener.VoidDelegate onTouchClick { get { return OnPoof; } set { OnPoof = value; } }
 	public TabPage.InterruptCallback interrupt { get { return IntrCheck; } set { IntrCheck = value; } }
 	public TabPage.InterruptCallback onPreClick { get { return IntrCheck; } set { IntrCheck = value; } }
 	public TweenCtrl.PlayMode playMode { get { return TweenMode; } set { TweenMode = value; } }

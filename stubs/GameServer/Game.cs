@@ -98,6 +98,8 @@ namespace GameServer
                     account.Lineups.TryGetValue((int)type, out saved);
                     lineup.StrValue = saved ?? string.Empty;
                     return lineup;
+                case PlayerAttType.player_menu:
+                    return Att(id, OpenedFunctions(account));
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

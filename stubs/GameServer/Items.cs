@@ -50,6 +50,26 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The functions open to the player (player_menu): each FunctionOpen row's mask once the
+        /// player has its level and has won its copy (none named: no copy needed).
+        /// </summary>
+        public static int OpenedFunctions(Account account)
+        {
+            int functions = 0;
+            foreach (TableBase row in Tables.All<FunctionOpen>().Values)
+            {
+                FunctionOpen open = (FunctionOpen)row;
+                Copy copy;
+                bool won = open.dungeonID == 0 || (account.Copies.TryGetValue(open.dungeonID, out copy) && copy.Star >= 3);
+                if (account.Player.Level >= open.Level && won)
+                {
+                    functions |= open.funcMask;
+                }
+            }
+            return functions;
+        }
+
+        /// <summary>
         /// What the hero wears, "uid,uid,uid" by body slot (the AffixModel row's body type), "0"
         /// for an empty slot.
         /// </summary>
@@ -298,29 +318,42 @@ namespace GameServer
             foreach (Equip equip in pieces)
             {
                 account.Equips.Remove(equip.Uid);
-                coins += EnhanceCost(equip.Level) / 2 + equip.Level;
+                ItemBase item = Tables.Get<ItemBase>(equip.EquipId);
+                coins += EnhanceCost(0, equip.Level, null) / 2 + (item == null ? 0 : item.SHOP_USE[1]);
             }
             reward.Currency(PlayerAttType.player_coin, coins);
             return pieces.Count > 0 ? 0 : Refused;
         }
 
         /// <summary>
-        /// Coins spent raising a piece from level 1 to that level: 100 times the level left, a
-        /// level at a time (the tables name no price).
+        /// Coins for raising a piece from one level to another, by the EquipmentLevelUp row of
+        /// each level passed (its gold); the materials the rows ask are added up in need (item id
+        /// to count) when it is given. -1 when a level has no row.
         /// </summary>
-        private static long EnhanceCost(int level)
+        private static long EnhanceCost(int from, int to, Dictionary<int, int> need)
         {
             long cost = 0;
-            for (int l = 1; l < level; l++)
+            for (int level = from; level < to; level++)
             {
-                cost += 100L * l;
+                EquipmentLevelUp row = Tables.Get<EquipmentLevelUp>(level);
+                if (row == null)
+                {
+                    return -1;
+                }
+                cost += row.Gold;
+                if (need != null && row.Item > 0 && row.Materials > 0)
+                {
+                    int count;
+                    need.TryGetValue(row.Item, out count);
+                    need[row.Item] = count + row.Materials;
+                }
             }
             return cost;
         }
 
         /// <summary>
-        /// Raises a piece of equipment by the asked levels, up to the player's level, paid in
-        /// coins.
+        /// Raises a piece of equipment by the asked levels, up to the player's level, paying what
+        /// the EquipmentLevelUp rows ask: coins and materials.
         /// </summary>
         [Handles(MessageID.CSIncEquip)]
         private void IncEquip(Request request)
@@ -334,17 +367,33 @@ namespace GameServer
             Account account = request.Account;
             Equip equip;
             int levels = System.Math.Max(1, asked.Lvs);
-            if (asked.EquipIld == null || !account.Equips.TryGetValue(asked.EquipIld, out equip) || equip.Level + levels > account.Player.Level)
+            Dictionary<int, int> need = new Dictionary<int, int>();
+            if (asked.EquipIld == null || !account.Equips.TryGetValue(asked.EquipIld, out equip) || equip.Level + levels > account.Player.Level
+                || EnhanceCost(equip.Level, equip.Level + levels, need) < 0)
             {
-                ret.RetCode = Refused;
+                ret.RetCode = Refused;", account.Equips.Keys));
                 request.Reply(ret);
                 return;
             }
-            if (!account.Pay((int)PlayerAttType.player_coin, EnhanceCost(equip.Level + levels) - EnhanceCost(equip.Level)))
+            foreach (KeyValuePair<int, int> item in need)
+            {
+                if (account.Count(item.Key) < item.Value)
+                {
+                    ret.RetCode = NotEnoughItems;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            if (!account.Pay((int)PlayerAttType.player_coin, EnhanceCost(equip.Level, equip.Level + levels, null)))
             {
                 ret.RetCode = NotEnoughItems;
                 request.Reply(ret);
                 return;
+            }
+            foreach (KeyValuePair<int, int> item in need)
+            {
+                account.Give(item.Key, -item.Value);
+                ret.AddItemList(Reward.Info(item.Key, -item.Value));
             }
             equip.Level += levels;
             ret.AddPlayerAtts(PlayerAttribute(account, (int)PlayerAttType.player_coin));

@@ -1,3 +1,4 @@
+using ElviTix.Manager;
 using Xunit;
 
 namespace Program.Tests
@@ -6,6 +7,7 @@ namespace Program.Tests
     public class ItemsEquipTests
     {
         const string Detail = "HeroDetailWindow/";
+        const string Forge = "UpGradeWindow/m_EquipRoot/mLvUp/";
 
         [Fact]
         public void TheSteelSwordFromTheBagIsWornByTheHero()
@@ -18,10 +20,30 @@ namespace Program.Tests
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
             MainCity.Click("BagWindow/equip");
             // the server's answer takes the bag back to the hero, who wears it
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Detail + "Equip1/LvNum").Contains("Lv1") && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Detail + "Equip1/LvNum").Contains("Lv0") && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
             Assert.Equal(6002, HeroManager.GetInstance().GetUnlockedActor(1).equips[0].itemID);
             MainCity.Click(Detail + "DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
+        public void TheForgeRaisesTheHelmOneLevelForAStoneAndCoins()
+        {
+            MainCity.Enter();
+            int coins = (int)PlayerManager.GetInstance().nGold;
+            int stones = BagData.Instance.CountItem(5003);
+            // the upgrade window opens on the forging page with the hero's helm (never enhanced)
+            MainCity.Click("MainWindow/m_BtnPatch");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv").Contains("\"Lv0\""), 300),
+                MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv"));
+            MainCity.Click(Forge + "m_EquipBtn");
+            // the reply's level shows on the hero's slot; EquipmentLevelUp row 0: one stone, 100 coins
+            string slot = "show " + MainCity.CT + "UpGradeWindow/mTransHeroList/Scroll/m_Grid/1_1/equip2_False/Lv";
+            Assert.True(MainCity.Run(() => MainCity.Do(slot).Contains("\"Lv1\""), 1000), MainCity.Do(slot));
+            Assert.Equal(stones - 1, BagData.Instance.CountItem(5003));
+            Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
     }

@@ -71,7 +71,7 @@ namespace Program.Tests
             MainCity.Run(() => false, 50);
             Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid/equipment[6001]").StartsWith("no object"), 3000));
-            // a piece never enhanced brings its level in coins
+            // a piece never enhanced brings its sell price (ItemBase) in coins
             Assert.Equal(before + 1, (int)PlayerManager.GetInstance().nGold);
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
