@@ -50,26 +50,6 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The functions open to the player (player_menu): each FunctionOpen row's mask once the
-        /// player has its level and has won its copy (none named: no copy needed).
-        /// </summary>
-        public static int OpenedFunctions(Account account)
-        {
-            int functions = 0;
-            foreach (TableBase row in Tables.All<FunctionOpen>().Values)
-            {
-                FunctionOpen open = (FunctionOpen)row;
-                Copy copy;
-                bool won = open.dungeonID == 0 || (account.Copies.TryGetValue(open.dungeonID, out copy) && copy.Star >= 3);
-                if (account.Player.Level >= open.Level && won)
-                {
-                    functions |= open.funcMask;
-                }
-            }
-            return functions;
-        }
-
-        /// <summary>
         /// What the hero wears, "uid,uid,uid" by body slot (the AffixModel row's body type), "0"
         /// for an empty slot.
         /// </summary>

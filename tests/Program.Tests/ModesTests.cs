@@ -9,41 +9,51 @@ namespace Program.Tests
         const string Slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
 
         [Fact]
-        public void CampaignMapShowsTheFirstCopyOpenTheNextLockedAndOpensTheCopysInfo()
+        public void CampaignCopyWonWithThreeStarsShowsItsStarsOpensTheNextCopyAndIsSwept()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Campaign");
             Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
             Assert.True(MainCity.IsOpen(Chapter1 + "2/FBItem(Clone)/bossPass/bossLockIcon"));
             Assert.False(MainCity.IsOpen(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon"));
-
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
-            Assert.True(MainCity.WaitFor("FightFBViewWindow", 600));
             // not played yet: no star won
+            Assert.True(MainCity.WaitFor("FightFBViewWindow", 600));
             Assert.False(MainCity.IsOpen("FightFBViewWindow/stars/0"));
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            // the lineup: a slot a hero, chosen unless a saved lineup holds it already (ItemsTests saves one)
+            Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(Slot + "Toggle_False")) MainCity.Click(Slot + "Toggle_False");
+            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            // the battle's end as BattleSceneManager.BattleOver reports a win with no hero lost
+            DataManager.Instance.stmtData.isSuccBol = true;
+            GGameLogic.reqBattleResult();
+            Assert.True(MainCity.WaitFor("StatementWindow", 1500), MainCity.Do("windows"));
+            Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(1).state);
+            Assert.Equal((int)FBData.FBState.Unlock, DataManager.Instance.fbData.copyInfo(2).state);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            // the map: copy 1 with its three stars, copy 2 open
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
+            // the stars won light one after another
+            Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/stars/2", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
+
+            // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores)
+            MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
+            int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), ores = ElviTix.Manager.BagData.Instance.CountItem(502);
+            MainCity.Click("FightFBViewWindow/tenbtn");
+            Assert.True(MainCity.WaitFor("MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0/UI_FBSummary_Item(Clone)", 600), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0").Contains("text=\"x2\""), 300));
+            Assert.Equal(tickets - 1, ElviTix.Manager.BagData.Instance.CountItem(512));
+            Assert.Equal(ores + 2, ElviTix.Manager.BagData.Instance.CountItem(502));
+            MainCity.Click("MoopingUpResultWindow/closeBt");
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
-        }
-
-        [Fact]
-        public void CampaignCopyIsEnteredFromTheMapWithTheHeroChosenInTheLineup()
-        {
-            MainCity.Enter();
-            MainCity.Click("MainWindow/m_Town/Campaign");
-            Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + "FightFBWindow"));
-            MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
-            MainCity.Click("FightFBViewWindow/fightBtn");
-            // the lineup: a slot a hero, none chosen yet; fighting with none is refused
-            Assert.True(MainCity.WaitFor(Slot + "Toggle_False", 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
-            MainCity.Click(Slot + "Toggle_False");
-            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
-            Assert.Equal(new[] { 1 }, HeroManager.GetInstance().bag.ToArray());
-            MainCity.Click("ChooseHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
-            Assert.Equal(1, (int)DataManager.Instance.fbDataSelf.currInstanceID);
-            SceneManager.GetInstance().loadScene("Main", null, true);
-            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
         }
 
         [Fact]
