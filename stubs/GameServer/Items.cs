@@ -351,7 +351,7 @@ namespace GameServer
             if (asked.EquipIld == null || !account.Equips.TryGetValue(asked.EquipIld, out equip) || equip.Level + levels > account.Player.Level
                 || EnhanceCost(equip.Level, equip.Level + levels, need) < 0)
             {
-                ret.RetCode = Refused;", account.Equips.Keys));
+                ret.RetCode = Refused;
                 request.Reply(ret);
                 return;
             }
