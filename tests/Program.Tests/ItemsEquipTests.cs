@@ -33,14 +33,19 @@ namespace Program.Tests
             MainCity.Enter();
             int coins = (int)PlayerManager.GetInstance().nGold;
             int stones = BagData.Instance.CountItem(5003);
-            // the upgrade window opens on the forging page with the hero's helm (never enhanced)
+            // the upgrade window opens on the forging page; the hero's helm (never enhanced) is picked
+            // from the heroes' list (a grid item a hero, named by its id and level; a slot's name tells
+            // whether its piece can go on)
             MainCity.Click("MainWindow/m_BtnPatch");
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            string slot = "UpGradeWindow/mTransHeroList/Scroll/m_Grid/" + MainToolkit.NameAs(hero.mHeroID, hero.mLevel) + "/equip2_";
+            MainCity.Click(slot + "True");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv").Contains("\"Lv0\""), 300),
                 MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv"));
             MainCity.Click(Forge + "m_EquipBtn");
-            // the reply's level shows on the hero's slot; EquipmentLevelUp row 0: one stone, 100 coins
-            string slot = "show " + MainCity.CT + "UpGradeWindow/mTransHeroList/Scroll/m_Grid/1_1/equip2_False/Lv";
-            Assert.True(MainCity.Run(() => MainCity.Do(slot).Contains("\"Lv1\""), 1000), MainCity.Do(slot));
+            // the reply's level shows on the slot; EquipmentLevelUp row 0: one stone, 100 coins
+            System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + slot + "False/Lv") + MainCity.Do("show " + MainCity.CT + slot + "True/Lv");
+            Assert.True(MainCity.Run(() => shown().Contains("\"Lv1\""), 1000), shown());
             Assert.Equal(stones - 1, BagData.Instance.CountItem(5003));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             MainCity.Click("UpGradeWindow/mBtnMainClose");
