@@ -83,10 +83,19 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The account's current floor and, when it is a fight, the monster group it holds (the
+        /// floor row's first).
+        /// </summary>
         private static LadderFloorInfo Floor(Account account)
         {
             LadderFloorInfo floor = Request.New<LadderFloorInfo>(MessageID.LadderFloorInfo);
             floor.Floor = account.TowerFloor;
+            TableTower row = Tables.Get<TableTower>(account.TowerFloor);
+            if (row != null && row.dungeonId != 0 && row.mGroupIds.Length > 0)
+            {
+                floor.Param = row.mGroupIds[0];
+            }
             return floor;
         }
 

@@ -63,7 +63,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TowerTreasureFloorTakenIsClearedAndTheNextFloorOpens()
+        public void TowerTreasureFloorTakenThenFightFloorWonEachOpenTheNextFloor()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Tower");
@@ -77,9 +77,23 @@ namespace Program.Tests
             MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("TowerWindow/m_TreasureDisplay"), 600));
             MainCity.Click("TowerWindow/DefaultCloseButton");
-            // back in the tower, the player stands on the second floor
+            // back in the tower, the player stands on the second floor, a fight with monster group 1
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 二"), 1500), Title());
+            MainCity.Click("TowerWindow/m_BtnFight");
+            // the hero fights (chosen now, unless the last lineup kept him)
+            Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid/A1#Tank", 600), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(Slot + "Toggle_False"))
+                MainCity.Click(Slot + "Toggle_False");
+            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            // won: the floor is cleared and the third opens
+            Assert.True(MainCity.WaitFor("StatementWindow", 2500), MainCity.Do("windows"));
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            MainCity.Click("MainWindow/m_Town/Tower");
+            Assert.True(MainCity.Run(() => Title().Contains("Floor 三"), 1500), Title());
             MainCity.Click("TowerWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
