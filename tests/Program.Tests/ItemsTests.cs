@@ -34,8 +34,10 @@ namespace Program.Tests
             Assert.Equal(before + 300, (int)PlayerManager.GetInstance().nGold);
         }
 
+        const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
+
         [Fact]
-        public void AnExpPotionFromTheBagFillsTheHerosExperienceAndOffersALevelUp()
+        public void AnExpPotionFromTheBagFillsTheHerosExperienceAndTheHeroLevelsUpForSoulJade()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Btn2");
@@ -51,7 +53,19 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("HeroDetailWindow", 300));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroExpLabel").Contains("\"100/100\""), 100),
                 MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroExpLabel"));
-            Assert.True(MainCity.IsOpen("HeroDetailWindow/m_LevelUp"));
+            // the level-up asks for the soul jade of the hero's LevelUp row (1) and is confirmed
+            int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
+            MainCity.Click("HeroDetailWindow/m_LevelUp");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 50);
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(1).level == 2, 300));
+            Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
+            // back in the hero's detail: level 2, and the attack the code computes for it
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            Assert.True(MainCity.WaitFor("HeroDetailWindow/m_HeroLevel", 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel").Contains("\"Lv2\""), 100));
+            Assert.Contains(Attack(HeroManager.GetInstance().GetUnlockedActor(1)), MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel"));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -126,6 +140,42 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 3000));
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().m_FightHeroId.Count == 1, 100));
             Assert.Equal(1, HeroManager.GetInstance().m_FightHeroId[0]);
+        }
+
+        /// <summary>The hero's physical attack (attribute 3) as ActorData computes it from the rows:
+        /// HeroBase MAINATK 100 + level x HeroGrow ATKGROW 10 x GENALICOE 1 x the quality's scale
+        /// (HeroQuality DEFPROPPEN: 1 at quality 1, 1.5 at quality 2).</summary>
+        static string Attack(ActorData hero)
+        {
+            return "3:[-] [31281b]" + (100 + hero.level * 10 * (hero.quality == 2 ? 1.5f : 1f)) + "[-]";
+        }
+
+        [Fact]
+        public void TheHeroAdvancesForItsSoulStonesAndItsAttackRisesWithTheNextQuality()
+        {
+            MainCity.Enter();
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            MainCity.Click("HeroDetailWindow/m_AdvanceBtn");
+            // the advance page asks what Compose 1 asks at quality 1: 10 soul stones (the player has 10) and 100 coins
+            string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
+            Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
+            Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            int coins = (int)PlayerManager.GetInstance().nGold;
+            MainCity.Click(page + "m_UpGradeBtn_True");
+            Assert.True(MainCity.Run(() => hero.quality == 2, 300));
+            Assert.Equal(0, ElviTix.Manager.BagData.Instance.CountItem(100001));
+            Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
+            // the page gives its close button back when its effects are over
+            Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "UpGradeWindow/mBtnMainClose").Contains("(disabled)"), 3000));
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            Assert.True(MainCity.WaitFor("HeroDetailWindow/m_AttributeLabel", 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel").Contains(Attack(hero)), 100),
+                MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel"));
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
     }
 }
