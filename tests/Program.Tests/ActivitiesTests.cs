@@ -44,10 +44,13 @@ namespace Program.Tests
             DrawWith("m_BtnOneDiam", 1);
             Assert.Equal(diamonds - 10, Diamonds);
             PutCardsAway();
-            // Ten by coins costs ConstDefinition 13 and shows ten cards.
+            // Ten by coins costs ConstDefinition 13 and shows ten cards; the pools (ConstDefinition
+            // 999/1000) hold the player's own hero and item 1, so each card is item 1 put in the bag.
             int coins = Coins;
+            int items = ElviTix.Manager.BagData.Instance.CountItem(1);
             DrawWith("m_BtnTenCoin", 10);
             Assert.Equal(coins - 900, Coins);
+            Assert.Equal(items + 10, ElviTix.Manager.BagData.Instance.CountItem(1));
             PutCardsAway();
             MainCity.Click("DrawWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -60,10 +63,12 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_DrawerSwitch");
             MainCity.Click("MainWindow/m_Btn8");
             int diamonds = Diamonds;
+            int items = ElviTix.Manager.BagData.Instance.CountItem(1);
             // ShopGoods 1: one of item 1 for 10 diamonds.
             MainCity.Click("PropShopWindow/m_Grids/1");
             MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
             Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
+            Assert.Equal(items + 1, ElviTix.Manager.BagData.Instance.CountItem(1));
             MainCity.Click("PropShopWindow/m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             MainCity.Click("MainWindow/m_DrawerSwitch");
