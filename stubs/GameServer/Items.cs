@@ -431,7 +431,7 @@ namespace GameServer
 
         /// <summary>
         /// Raises an artifact one level, paying what its ArtifactLevelUp row (by the artifact's
-        /// id and level, id * 100 + level) asks: two items and coins.
+        /// id and quality, id * 100 + quality, the key the client's Artifact reads its costs by) asks: two items and coins.
         /// </summary>
         [Handles(MessageID.CSArtifactUpgrade)]
         private void ArtifactUpgrade(Request request)
@@ -450,7 +450,7 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            ArtifactLevelUp row = Tables.Get<ArtifactLevelUp>(artifact.Id * 100 + artifact.Level);
+            ArtifactLevelUp row = Tables.Get<ArtifactLevelUp>(artifact.Id * 100 + artifact.Quality);
             int[] items = row == null ? new int[0] : new int[] { row.item1ID, row.item2ID };
             int[] counts = row == null ? new int[0] : new int[] { row.item1Count, row.item2Count };
             for (int i = 0; i < items.Length; i++)
