@@ -109,13 +109,22 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheGuildWindowShowsTheLevelOfTheMachineBeastTheServerSends()
+        public void TheMachineBeastShowsTheServersLevelAndExperienceInTheGuildWindowAndItsOwn()
         {
             OpenGuildWindowInAGuild();
-            // CSGetBeast, sent as the guild's data is prepared: the beast is at the guild's level.
+            // CSGetBeast, sent as the guild's data is prepared: the beast is at the guild's level,
+            // its experience the guild's wealth (of 100 to the next level, SocMachineBeast 1).
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv1\""), 300));
-            MainCity.Click("Sociaty/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            long wealth;
+            lock (MainCity.Server.Accounts)
+                wealth = MainCity.Server.Accounts.Gangs[me.GangId].Wealth;
+            MainCity.Click("Sociaty/Buildings/Beast");
+            Assert.True(MainCity.WaitFor("MachineBeastWindow", 500));
+            string beast = MainCity.CT + "MachineBeastWindow";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv1\""), 100));
+            Assert.Contains("mTxtExperienceDaily text=\"" + wealth + "/100\"", MainCity.Do("show " + beast));
+            CloseGuildWindow("MachineBeastWindow");
         }
 
         [Fact]
