@@ -74,6 +74,7 @@ public class SCGetRandCopyHandler : IPacketHandler
 
 
 					DataManager.instance.randCopyData.ruinsEndTime = nt.endTime;
+					DataManager.instance.ruinsData.startTime = nt.beginTime;
                 }
             }
         }

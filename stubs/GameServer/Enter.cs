@@ -50,6 +50,7 @@ namespace GameServer
                 return;
             }
             SCGetRandCopy ret = Request.New<SCGetRandCopy>(MessageID.SCGetRandCopy);
+            this.AddRuins(request.Account, ret);
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -584,5 +584,40 @@ namespace GameServer
             }
             return sector < blocks.Length ? star / 10000 * 10000 + (sector + 1) * 100 + 1 : 0;
         }
+        /// <summary>
+        /// A ruins ticket (goods 22) bought by a guild member and not used yet opens a ruins for an
+        /// hour (GameDefines.CItemUnionRate) at the next random copy request; the open ruins is
+        /// listed (RandCopyType 2, at the player's level) until its hour is over.
+        /// </summary>
+        private const int RuinsTicket = 22;
+        private const long RuinsMilliseconds = 3600 * 1000L;
+
+        private void AddRuins(Account account, SCGetRandCopy ret)
+        {
+            int bought;
+            account.Bought.TryGetValue(RuinsTicket, out bought);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            if (account.GangId != 0 && bought > account.RuinsOpened)
+            {
+                account.RuinsOpened = bought;
+                account.RuinsStart = now;
+                account.RuinsUid = account.NewUid();
+            }
+            if (account.RuinsUid != null && now < account.RuinsStart + RuinsMilliseconds)
+            {
+                ret.AddRandCopy(this.RuinsInfo(account));
+            }
+        }
+
+        private RandCopyInfo RuinsInfo(Account account)
+        {
+            RandCopyInfo ruins = Request.New<RandCopyInfo>(MessageID.RandCopyInfo);
+            ruins.SetUid(account.RuinsUid);
+            ruins.SetType(2);
+            ruins.SetStartTime(account.RuinsStart);
+            ruins.SetParam(account.Player.Level.ToString());
+            ruins.endTime = account.RuinsStart + RuinsMilliseconds;
+            return ruins;
+        }
     }
 }

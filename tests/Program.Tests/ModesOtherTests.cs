@@ -112,5 +112,37 @@ namespace Program.Tests
                 hero.starid = lit;
             }
         }
+        [Fact]
+        public void ABoughtRuinsAttemptIsOpenedByTheServerAndTheGuildsRuinsTileOffersToGoIn()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+            // the ruins are a guild's: out of one, the first listed guild is joined
+            if (MainCity.IsOpen("SociatyJoin"))
+            {
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            }
+            int diamonds = (int)PlayerManager.GetInstance().m_Diamond;
+            string tile = "Sociaty/Activities/Grid/ruins/";
+            MainCity.Click(tile + "btnBuy");
+            // MsgConfig 149: no and yes; the ticket (ShopGoods 22) costs 10 diamonds
+            string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(dialog + "btn1") != null, 100));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + dialog + "btn1", MainCity.Do("click " + dialog + "btn1"));
+            // the random copy request then answers the hour-long ruins the ticket opened
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(tile + "btnGo"), 300), MainCity.Do("show " + MainCity.CT + tile));
+            Assert.Equal(diamonds - 10, (int)PlayerManager.GetInstance().m_Diamond);
+            RuinsData ruins = DataManager.instance.CItemUnionDatas[DataManager.ruinsId];
+            Assert.Equal((int)PlayerManager.GetInstance().level, ruins.level);
+            Assert.False(MainCity.IsOpen(tile + "btnBuy"));
+            // MsgConfig 153 asks whether to go in now: not yet
+            Assert.True(MainCity.Run(() => UICamera.FindPath(dialog + "btn0") != null, 100));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + dialog + "btn0", MainCity.Do("click " + dialog + "btn0"));
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
     }
 }
