@@ -1353,7 +1353,7 @@ public class ArenaWindow : WindowActor {
         /// everything, payoff flag 2 reloads rewards and records, 0 redraws from cached data.
         /// </summary>
         void SyncArenaInfo() {
-                bool isFirstOpen = RecordManager.Instance.mPlayerData.GetBoolean(ArenaFirstOpenKey,false);
+                bool isFirstOpen = RecordManager.Instance.mPlayerData.GetBoolean(ArenaFirstOpenKey,true);
                 int paydwn = RecordManager.Instance.mPlayerData.GetInt(ArenaPayOffTicksKey,0 );
                 if (isFirstOpen) {
                         GetRewardRecordInfo();

@@ -7,7 +7,7 @@ namespace GameServer
     public partial class Server
     {
         /// <summary>
-        /// What a new player starts with, by PlayerAttType: coins, diamonds, energy.
+        /// What a new player starts with, by PlayerAttType: coins, diamonds, energy, the first arena dan.
         /// </summary>
         public static void StartPlayer(Account account)
         {
@@ -15,6 +15,7 @@ namespace GameServer
             account.Currencies[(int)PlayerAttType.player_diamond] = 100;
             account.Currencies[(int)PlayerAttType.player_energy] = 60;
             account.Currencies[(int)PlayerAttType.player_bagsize] = 100;
+            account.Currencies[(int)PlayerAttType.player_arena_dan] = 1;
         }
 
         /// <summary>

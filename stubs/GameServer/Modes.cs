@@ -2,8 +2,9 @@
 // (its floors are TableTower rows: a floor with a copy is cleared by winning that copy, a treasure
 // floor by taking its reward), the rank lists, the gods wars ranking (a challenge is won by
 // the stronger lineup, and a win over a higher ranked player takes that player's place), the
-// dispatch missions (one a DispatchTaskType row; heroes sent are away for the mission's time) and
-// the heroes' star maps (a star lit after the last one, for its TableStarMap gold).
+// arena's race, rewards and records, the dispatch missions (one a DispatchTaskType row; heroes
+// sent are away for the mission's time) and the heroes' star maps (a star lit after the last
+// one, for its TableStarMap gold).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -184,8 +185,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A page of 20 of a rank list: players by level (the tower list by best floor, the gods
-        /// wars list in its ranking), guilds by wealth; the asker's own place as Myself.
+        /// A page of 20 of a rank list: players by level (the tower list by best floor, the arena
+        /// season by arena points, the gods wars list in its ranking), guilds by wealth; the
+        /// asker's own place as Myself.
         /// </summary>
         [Handles(MessageID.CSNGetRank)]
         private void NGetRank(Request request)
@@ -222,6 +224,12 @@ namespace GameServer
                     score = a => a.TowerBest;
                 }
                 players.Sort((a, b) => score(b).CompareTo(score(a)));
+                if (asked.RankType == (int)RankMethod.arena_rank_season)
+                {
+                    // the arena's season: by arena points, the first to sign up first among equals
+                    score = a => a.Currency((int)PlayerAttType.player_arena_point);
+                    players.Sort((a, b) => score(b) != score(a) ? score(b).CompareTo(score(a)) : a.Player.Pid.CompareTo(b.Player.Pid));
+                }
                 if (asked.RankType == (int)RankMethod.rank_godswar)
                 {
                     players = new List<Account>(this.GodsWarsRanking());
@@ -584,5 +592,63 @@ namespace GameServer
             }
             return sector < blocks.Length ? star / 10000 * 10000 + (sector + 1) * 100 + 1 : 0;
         }
-    }
+    
+        /// <summary>
+        /// The arena's race: one season, its point race open all day (from today's start to its
+        /// end, server time), no settlement pending.
+        /// </summary>
+        [Handles(MessageID.CSGetArenaRaceInfo)]
+        private void GetArenaRaceInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetArenaRaceInfo ret = Request.New<SCGetArenaRaceInfo>(MessageID.SCGetArenaRaceInfo);
+            ArenaRaceInfo race = Request.New<ArenaRaceInfo>(MessageID.ArenaRaceInfo);
+            System.DateTimeOffset today = new System.DateTimeOffset(System.DateTime.UtcNow.Date, System.TimeSpan.Zero);
+            race.SetId(1);
+            race.SetStage((int)ArenaState.ARENA_POINT);
+            race.SetErrorStage((int)ArenaState.ARENA_NONE);
+            race.SetStartTime(today.ToUnixTimeMilliseconds());
+            race.SetNextStartTime(today.ToUnixTimeMilliseconds());
+            race.SetNextEndTime(today.AddDays(1).ToUnixTimeMilliseconds());
+            race.SetNotice(string.Empty);
+            race.SetPointRaceChgTime("0,24");
+            ret.SetRaceInfo(race);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The arena rewards waiting to be taken: none, until a race is settled.
+        /// </summary>
+        [Handles(MessageID.CSGetRewardRecord)]
+        private void GetRewardRecord(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetRewardRecord ret = Request.New<SCGetRewardRecord>(MessageID.SCGetRewardRecord);
+            ret.canGetWeeklyReward = 0;
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The player's recent arena battles: none kept by the stand-in.
+        /// </summary>
+        [Handles(MessageID.CSGetBR)]
+        private void GetBattleRecords(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetBR ret = Request.New<SCGetBR>(MessageID.SCGetBR);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+}
 }

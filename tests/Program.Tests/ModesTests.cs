@@ -119,6 +119,27 @@ namespace Program.Tests
             Assert.False(fb.isChapterUnlock(1));
         }
 
+        [Fact]
+        public void ArenaOpensFromTheMainCityWithThePlayersSeasonRankAndTheDansDailyReward()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            MainCity.Click("MainWindow/m_Town/Arena");
+            // the season's rank by arena points, as the server ranks the player among all it holds
+            Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"\""), 600));
+            GameServer.Account[] ranked = MainCity.Server.Accounts.All().FindAll(a => a.Player.Pid != 0).ToArray();
+            int rank = System.Array.FindAll(ranked, a => a.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point) > account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point)
+                || a.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point) == account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point) && a.Player.Pid < account.Player.Pid).Length + 1;
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"" + rank + "\""), 600),
+                MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
+            // the point race runs: its fight button shows, and the first dan's daily reward (100 coins) waits for the day's wins
+            Assert.True(MainCity.IsOpen("ArenaWindow/raceRow/fight"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/rewards/0/count").Contains("text=\"100\""), 300));
+            Assert.True(MainCity.IsOpen("ArenaWindow/pages/1/rewards/0/lock"));
+            MainCity.Click("ArenaWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
         static ButtonAgent SweepButton()
         {
             return UICamera.FindPath(MainCity.CT + "FightFBViewWindow/tenbtn").GetComponent<ButtonAgent>();
