@@ -51,5 +51,25 @@ namespace Program.Tests
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
+
+        [Fact]
+        public void TheMosaicPageSetsARubyInTheHelmsFirstSocket()
+        {
+            MainCity.Enter();
+            int rubies = BagData.Instance.CountItem(7001);
+            // the mosaic tab opens on the helm (the worn piece with sockets); its first socket opens the gem choice
+            MainCity.Click("MainWindow/m_BtnPatch");
+            MainCity.Click("UpGradeWindow/Funcs/Mosaic");
+            MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
+            Assert.True(MainCity.WaitFor("GemPlanWindow", 300), MainCity.Do("windows"));
+            MainCity.Click("GemPlanWindow/Scroll/m_Grid/999_7001");
+            MainCity.Click("GemPlanWindow/btnEquip");
+            // the server's answer sets the ruby in the socket, whose text now tells its effect
+            System.Func<string> socket = () => MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_GemInlay/Gems/Gem1");
+            Assert.True(MainCity.Run(() => socket().Contains("+") && !MainCity.IsOpen("GemPlanWindow"), 500), socket() + MainCity.Do("windows"));
+            Assert.Equal(rubies - 1, BagData.Instance.CountItem(7001));
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
     }
 }
