@@ -401,6 +401,11 @@ namespace GameServer
             Equip equip;
             int hole = asked.GemHoleIdx;
             bool takeOut = asked.Action == 1;
+            // the client names no hole: a gem goes in the piece's first empty one, and is taken out of the first one holding it
+            if (!asked.HasGemHoleIdx && asked.EquipUId != null && account.Equips.ContainsKey(asked.EquipUId))
+            {
+                hole = System.Array.IndexOf(account.Equips[asked.EquipUId].Gems, takeOut ? asked.ItemId : 0);
+            }
             if (asked.EquipUId == null || !account.Equips.TryGetValue(asked.EquipUId, out equip) || hole < 0 || hole >= 3
                 || (takeOut && equip.Gems[hole] == 0))
             {
