@@ -97,6 +97,53 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
 
+        /// <summary>Fights copy 1 with the lineup, kills the first heroes named to die as a hit
+        /// does (ActorDummy.ChangeHp), and gives the rating the result request carries.</summary>
+        static int FightLosing(GameServer.Account account, int[] lineup, int dying)
+        {
+            HeroManager.GetInstance().bag.Clear();
+            HeroManager.GetInstance().bag.AddRange(lineup);
+            DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
+            GGameLogic.reqEnterBattle();
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            foreach (ActorDummy hero in HeroManager.GetInstance().m_HeroList.FindAll(h => h.m_ActorData.HeroId != 1).GetRange(0, dying))
+            {
+                Assert.True(hero.ChangeHp(-(float)hero.m_ActorData.GetHp(), DamageInfoManager.NumberLevel.None));
+            }
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
+            Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
+            Assert.True(MainCity.Run(() => account.InBattle == 0, 300), "no result request");
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            return account.Copy(1).Star;
+        }
+
+        [Fact]
+        public void HeroesLostInAWonFightCostStars()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            // Heroes 2 and 3 join the account's state on the server; the hero list the game asks
+            // for at login brings them to the client.
+            account.Heroes[2] = new GameServer.Hero { Id = 2, Star = 1 };
+            account.Heroes[3] = new GameServer.Hero { Id = 3, Star = 1 };
+            MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetHeroInfo), com.elvitix.mo.message.MessageID.SCGetHeroInfoRet);
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(3) != null, 300), "heroes 2 and 3 did not join");
+            // Two heroes lost: one star (rating 3); one lost: two stars (4). The server keeps the best.
+            Assert.Equal(3, FightLosing(account, new[] { 1, 2, 3 }, 2));
+            Assert.Equal(4, FightLosing(account, new[] { 1, 2 }, 1));
+            // The other tests play a new player: hero 1 alone, copy 1 not won, copy 2 locked.
+            foreach (int id in new[] { 2, 3 })
+            {
+                account.Heroes.Remove(id);
+                HeroManager.GetInstance().m_Heros.Remove(id);
+            }
+            account.Copies.Remove(1);
+            account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+
         [Fact]
         public void CampaignCopyIsFoughtToItsEndAndItsStarsArePaidOff()
         {
