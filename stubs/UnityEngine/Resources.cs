@@ -105,12 +105,28 @@ namespace UnityEngine
         {
             string field = assignment.Substring(0, assignment.IndexOf('=')).Trim(), value = assignment.Substring(assignment.IndexOf('=') + 1).Trim();
             if (field == "activeSelf") { node.m_GameObject.m_ActiveSelf = bool.Parse(value); return; }
+            // a value of one entry of a list or array of serializable entries: FIELD[i].ENTRYFIELD = VALUE
+            string entry = null;
+            int index = 0;
+            if (field.Contains("]."))
+            {
+                entry = field.Substring(field.IndexOf("].") + 2);
+                index = int.Parse(field.Substring(field.IndexOf('[') + 1, field.IndexOf(']') - field.IndexOf('[') - 1));
+                field = field.Substring(0, field.IndexOf('['));
+            }
             foreach (Component c in node.m_GameObject.m_Components)
                 foreach (System.Reflection.FieldInfo f in Cloner.SerializedFields(c.GetType()))
                 {
                     if (f.Name != field) continue;
                     Type ft = f.FieldType;
                     Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+                    if (entry != null)
+                    {
+                        object item = ((System.Collections.IList)f.GetValue(c))[index];
+                        System.Reflection.FieldInfo e = et.GetField(entry);
+                        e.SetValue(item, e.FieldType.IsEnum ? Enum.Parse(e.FieldType, value) : Convert.ChangeType(value, e.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        return;
+                    }
                     if (et != null && typeof(Object).IsAssignableFrom(et))
                     {
                         // an array or list of the view's objects: their paths, comma-separated
@@ -124,27 +140,27 @@ namespace UnityEngine
                         }
                         f.SetValue(c, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                     }
-                    else if (ft.IsArray && ft.GetElementType().IsDefined(typeof(SerializableAttribute), false))
+                    else if (et != null && et.IsDefined(typeof(SerializableAttribute), false))
                     {
-                        // an array of serializable entries, one an object of the view: each entry's first Transform field is that object;
+                        // an array or list of serializable entries, one an object of the view: each entry's first Transform field is that object;
                         // an entry with no Transform field takes its object fields from that object's children of their names
                         string[] paths = value.Split(',');
-                        Array items = Array.CreateInstance(ft.GetElementType(), paths.Length);
-                        System.Reflection.FieldInfo slot = Array.Find(ft.GetElementType().GetFields(), e => e.FieldType == typeof(Transform));
+                        Array items = Array.CreateInstance(et, paths.Length);
+                        System.Reflection.FieldInfo slot = Array.Find(et.GetFields(), e => e.FieldType == typeof(Transform));
                         for (int i = 0; i < paths.Length; i++)
                         {
-                            object item = Activator.CreateInstance(ft.GetElementType());
+                            object item = Activator.CreateInstance(et);
                             Transform at = root.m_Transform.Find(paths[i].Trim());
                             if (slot != null) slot.SetValue(item, at);
                             else
-                                foreach (System.Reflection.FieldInfo e in ft.GetElementType().GetFields())
+                                foreach (System.Reflection.FieldInfo e in et.GetFields())
                                 {
                                     Transform part = at.Find(e.Name);
                                     if (part != null && (e.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(e.FieldType))) e.SetValue(item, ObjectAs(e.FieldType, part.m_GameObject));
                                 }
                             items.SetValue(item, i);
                         }
-                        f.SetValue(c, items);
+                        f.SetValue(c, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                     }
                     else if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(Object) && ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
                         f.SetValue(c, Load(value, ft)); // another asset (an animator controller, ...) by its path

@@ -150,6 +150,8 @@ namespace Program.Tests
             GameServer.Account account = EnterCopy1();
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
+            // The loading window's curve plays out as the battle scene opens and closes it.
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("LoadingWindow"), 100), "the loading window stays; windows: " + MainCity.Do("windows"));
             // Copy 1's monster group 1: one wave of two monsters of row 1 (60 hp, level 1 from
             // the row); the lineup's hero 1 (1000 hp) on the other side.
             System.Collections.Generic.List<ActorDummy> wave = MonsterManager.GetInstance().monsterGroupList[0];
