@@ -149,6 +149,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheTaskListsKeepAchievementsApartFromTheDailyTasks()
+        {
+            MainCity.Enter();
+            // The mission window lists what AchievementFilter(false) keeps, the achievements window
+            // what AchievementFilter() keeps, whatever state the task is in.
+            BaseTask daily = TaskManager.Instance.FindTaskByID(1);
+            ElviTix.TableUtility.MissionBase row = new ElviTix.TableUtility.MissionBase();
+            row.init("2\t0\t0\tFirst win\t\t1\tR12>=1\t\t1\t[]\t0\t\t\t0\tR12>=1\t8".Split('\t'));
+            BaseTask achievement = new BaseTask(row);
+            Assert.True(new AchievementFilter().FilterTarget(achievement));
+            Assert.False(new AchievementFilter().FilterTarget(daily));
+            Assert.True(new AchievementFilter(false, false).FilterTarget(daily));
+            Assert.False(new AchievementFilter(false, false).FilterTarget(achievement));
+        }
+
+        [Fact]
         public void ARechargeFromTheCityIsLeftUnpaid()
         {
             MainCity.Enter();
