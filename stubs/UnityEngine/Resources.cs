@@ -124,7 +124,7 @@ namespace UnityEngine
                     {
                         object item = ((System.Collections.IList)f.GetValue(c))[index];
                         System.Reflection.FieldInfo e = et.GetField(entry);
-                        e.SetValue(item, e.FieldType.IsEnum ? Enum.Parse(e.FieldType, value) : Convert.ChangeType(value, e.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        e.SetValue(item, Literal(e.FieldType, value));
                         return;
                     }
                     if (et != null && typeof(Object).IsAssignableFrom(et))
@@ -177,10 +177,16 @@ namespace UnityEngine
                         float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
                         f.SetValue(c, ft == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : new Vector4(n[0], n[1], n[2], n[3]));
                     }
-                    else f.SetValue(c, ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture));
+                    else f.SetValue(c, Literal(ft, value));
                     return;
                 }
             Debug.LogError("View " + view + ": no field " + field + " at " + node.name);
+        }
+
+        /// <summary>A field's literal value: an enum by its name, else the text converted to the field's type.</summary>
+        static object Literal(Type type, string value)
+        {
+            return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>Builds a view (an asset, outside the scene) from the lines of its .prefab file.</summary>
