@@ -15,8 +15,6 @@ public class ArenaLoadingWindow : Window
 
     private float m_LerpTarget;
     private float m_LerpValue;
-    // The loading window is shown at its own size, not scaled in like other windows.
-    private bool isNotScale;
 
     public GameObject m_HeroAvatarPrefab;
     public GameObject m_ChallengerAvatarPrefab;

@@ -1288,6 +1288,7 @@ public class ArenaProcessManager
         timerFlags = FLAG_A_CHOOSEARTIFACT | FLAG_B_CHOOSEARTIFACT | FLAG_A_SHOWHERO | FLAG_B_SHOWHERO
             | FLAG_A_COVERHERO | FLAG_B_COVERHERO | FLAG_FIGHT_BATTLEREADY | FLAG_A_CHOSEMAINHERO | FLAG_B_CHOSEMAINHERO;
         this.mFlags = 0;
+        this.AddFlag(FLAG_INIT);
         this.isReadyStage = false;
 
         this.packetResult.Clear();
@@ -1330,6 +1331,8 @@ public class ArenaProcessManager
         TaskDataProvider.instance.NotDeclareCustom("ACountJob");
 
         NetworkManager.instance.DisconnectSocketServer(1);
+        // the next battle is an ordinary copy again, unless its own start says otherwise
+        GGameLogic.mEditProcess = (int)DungeonType.eNormal;
         mArenaIp = null;
         mArenaHost = null;
         mArenaPort = 0;
@@ -1518,6 +1521,8 @@ public class ArenaProcessManager
         }
 
         Role selfRole = Role.CloneMyRole(this.mMySeatID);
+        // The heroes the player brings to the room; the lineup window lists them once this is set.
+        this.heroCount = HeroManager.GetInstance().unlockedHeroIDList.Count;
 
         mRoleAry[selfRole.SeatID] = selfRole;
         this.AddFlag(selfRole.OPFLAG_STATUS);

@@ -86,7 +86,8 @@ public static class GGameLogic
 	public static int lastDoorID;
 	public static int nSelectedHero;
 	public static int m_warType;
-	public static int mEditProcess;
+	// The arena's name for the kind of copy being fought (its start sets it; BattleWindow lays out by it).
+	public static int mEditProcess { get { return s_dungeonType; } set { s_dungeonType = value; } }
 	public static int sMode;
 	public static int ResMapID;
 	public static bool bNewMessage;

@@ -1,7 +1,8 @@
 /// <summary>
-/// The game process being edited (GGameLogic.mEditProcess): the arena battle.
+/// The game process being edited (GGameLogic.mEditProcess, the kind of copy being fought): the
+/// arena battle, which BattleWindow lays out as DungeonType.eDaTaoHuang.
 /// </summary>
 public enum GameProcessType
 {
-	GAME_PROCESS_ARENA_BATTLE = 1,
+	GAME_PROCESS_ARENA_BATTLE = DungeonType.eDaTaoHuang,
 }

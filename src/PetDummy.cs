@@ -121,6 +121,8 @@ public class PetDummy : ActorDummy
         set
         {
             m_attr = value;
+            // the pet's fighter data is there as soon as its pet is given (the battle reads it in the frame the pet is made)
+            adata = new ActorData(m_attr);
         }
     }
 

@@ -138,6 +138,7 @@ public class SCArenaPayOffHandler : IPacketHandler
         ArenaSummaryWindow.mRankingChg = rsp.rankingChange;
         ArenaSummaryWindow.m_RankingBefore = rsp.rankingBefore;
         ArenaSummaryWindow.mVipInfo = rsp.vipInfo;
+        ArenaSummaryWindow.oriList = rsp.attsList;
         ArenaSummaryWindow.m_BVCBattleRecord = rsp.battleRecord;
         TaskDataProvider.Instance.UpdateDatas(rsp.taskDatas);
 

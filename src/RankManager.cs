@@ -368,8 +368,9 @@ public class RankManager
 	Dictionary<RankMethod, Dictionary<int, RankListPage>> mPages = new Dictionary<RankMethod, Dictionary<int, RankListPage>>();
 	Dictionary<int, Ranker> mRankers = new Dictionary<int, Ranker>();
 	Ranker mSelfRanker;
-	/// <summary>The ranker whose battles are shown now (one's own or one looked at).</summary>
-	public Ranker viewRanker;
+	Ranker mViewRanker;
+	/// <summary>The ranker whose battles are shown now (one looked at, else one's own).</summary>
+	public Ranker viewRanker { get { return mViewRanker ?? mSelfInfo; } set { mViewRanker = value; } }
 
 	public static RankManager Instance
 	{

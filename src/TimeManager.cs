@@ -345,7 +345,8 @@ public class TimeManager
         public bool isOver { get { return isPause; } set { isPause = value; } }
         public bool ready { get { return isPause; } set { isPause = value; } }
         public bool nal { get { return isPause; } set { isPause = value; } }
-        public bool enable { get { return !isPause; } set { isPause = !value; } }
+        // The arena's name: an enabled timer stands idle (its seat waits on nothing); disabled, it counts down.
+        public bool enable { get { return isPause; } set { isPause = value; } }
         public float curTime { get { return currentTime; } }
         public float nam { get { return currentTime; } }
         public float time { get { return currentTime; } }

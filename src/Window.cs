@@ -40,8 +40,12 @@ public class Window : MonoBehaviour
     // The data the window was shown with (WindowManager.showWindow's last argument).
     protected object LocalObject { get { return mData; } }
 
-    // Marks a window that is not to be scaled; the window sets it itself in Awake.
-    protected bool isNotScale;
+    // The arena's loading window's name for it: a loading window stays across the scene load it shows.
+    protected bool isNotScale
+    {
+        get { return isStayInMemroyWhenClose; }
+        set { isStayInMemroyWhenClose = value; }
+    }
 
     bool isStayInMemroyWhenClose = false;
     public bool winIsStayInMemroyWhenClose

@@ -306,7 +306,8 @@ public class WindowManager
     // The window root, the top window, the game's pause and resume, and the window moves of the
     // window actor, under the names callers use on the manager.
     public Transform mAllPlane { get { return winRoot; } }
-    public WindowActor LastWindow { get { return WindowActor.Instance._top; } }
+    // The window shown last (its effects are played over it).
+    public Window LastWindow { get; private set; }
     public void pause() { GRoot.Instance.pause(); }
     public void play() { GRoot.Instance.play(); }
     public bool pauseOrPlay() { return GRoot.Instance.pauseOrPlay(); }
@@ -461,6 +462,7 @@ public class WindowManager
         // The indexer replaces any stale entry under the same name rather than throwing on a
         // duplicate key.
         mDictWindow[name] = win;
+        LastWindow = win;
 
         if (null != param3)
         {

@@ -1,0 +1,424 @@
+// Stand-in for the game's server: the arena's point race. A match request (on the logic link) pairs
+// the player with the other player nearest in arena points and hands out a room on this server's
+// own socket port; the room (the player's PVP link) seats the player (seat 1) against that
+// player's arena lineup (seat 2), runs the cover pick (one hero a side) and the artifact, starts
+// the fight, plays it out by force, and pays arena points to the winner.
+namespace GameServer
+{
+    using System.Collections.Generic;
+    using com.elvitix.mo.message;
+
+    public class ArenaRoom
+    {
+        public string Id;
+        public Account Player;
+        public Account Rival;
+        public Connection Link;
+        public ChsHeroInfo[] Heroes = new ChsHeroInfo[3];
+        public ArtifactInfo[] Artifacts = new ArtifactInfo[3];
+        public bool Fought;
+    }
+
+    public partial class Server
+    {
+        private const int ArenaLink = 1;
+        private const int PlayerSeat = 1;
+        private const int RivalSeat = 2;
+        /// <summary>
+        /// Heroes each side brings: the cover pick's one.
+        /// </summary>
+        private const int ArenaHeroes = 1;
+        public const int ArenaWinPoints = 10;
+        public const int ArenaLossPoints = 5;
+        private const int AllChosen = 0x10000;
+        private const int FightStepMilliseconds = 300;
+
+        private Dictionary<string, ArenaRoom> rooms = new Dictionary<string, ArenaRoom>();
+
+        /// <summary>
+        /// Opcode 0 asks for a match: the rival is the other player nearest in arena points with a
+        /// hero, and the room's address is this server's socket port with the account's token.
+        /// Opcode 1 cancels the player's waiting room.
+        /// </summary>
+        [Handles(MessageID.CSArenaMatch)]
+        private void ArenaMatch(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            Account account = request.Account;
+            CSArenaMatch asked = request.Message<CSArenaMatch>();
+            SCArenaMatch ret = Request.New<SCArenaMatch>(MessageID.SCArenaMatch);
+            ret.SetOpCode(asked.opCode);
+            foreach (ArenaRoom waiting in new List<ArenaRoom>(this.rooms.Values))
+            {
+                if (waiting.Player == account && !waiting.Fought)
+                {
+                    this.rooms.Remove(waiting.Id);
+                }
+            }
+            if (asked.opCode != 0)
+            {
+                ret.SetRetCode(0);
+                request.Reply(ret);
+                return;
+            }
+            this.Accounts.Others();
+            long points = account.Currency((int)PlayerAttType.player_arena_point);
+            Account rival = null;
+            foreach (Account other in this.Accounts.All())
+            {
+                if (other == account || other.Player.Pid == 0 || other.Heroes.Count == 0)
+                {
+                    continue;
+                }
+                long gap = System.Math.Abs(other.Currency((int)PlayerAttType.player_arena_point) - points);
+                if (rival == null || gap < System.Math.Abs(rival.Currency((int)PlayerAttType.player_arena_point) - points)
+                    || gap == System.Math.Abs(rival.Currency((int)PlayerAttType.player_arena_point) - points) && other.Player.Pid < rival.Player.Pid)
+                {
+                    rival = other;
+                }
+            }
+            if (rival == null)
+            {
+                ret.SetRetCode((int)ErrorType.E_RC_SERVER_NOT_READY);
+                request.Reply(ret);
+                return;
+            }
+            ArenaRoom room = new ArenaRoom { Id = account.NewUid(), Player = account, Rival = rival };
+            this.rooms[room.Id] = room;
+            ArenaRoomInfo info = Request.New<ArenaRoomInfo>(MessageID.ArenaRoomInfo);
+            info.SetRoomID(room.Id);
+            info.SetAddress(Host + ":" + this.SocketPort);
+            ret.roomInfo = info;
+            ret.arenaToken = account.SocketToken;
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        private ArenaRoom Room(Request request, string id)
+        {
+            ArenaRoom room;
+            if (request.Account == null || request.Connection == null || request.Connection.ConnectType != ArenaLink
+                || id == null || !this.rooms.TryGetValue(id, out room) || room.Player != request.Account)
+            {
+                return null;
+            }
+            return room;
+        }
+
+        /// <summary>
+        /// The player takes seat 1; the rival's seat 2 is told with its name, level and force.
+        /// </summary>
+        [Handles(MessageID.CSEnterRoom)]
+        private void EnterRoom(Request request)
+        {
+            ArenaRoom room = this.Room(request, request.Message<CSEnterRoom>().roomID);
+            SCEnterRoom ret = Request.New<SCEnterRoom>(MessageID.SCEnterRoom);
+            if (room == null)
+            {
+                ret.SetRetCode((int)ErrorType.E_RC_SERVER_NOT_READY);
+                request.Reply(ret);
+                return;
+            }
+            room.Link = request.Connection;
+            ret.SetRetCode(0);
+            ret.SetSeatID(PlayerSeat);
+            request.Reply(ret);
+            SCRoomInfo rival = Request.New<SCRoomInfo>(MessageID.SCRoomInfo);
+            ChgInfo info = new ChgInfo();
+            info.name = room.Rival.Player.NickName ?? string.Empty;
+            info.headIconFbxId = (int)room.Rival.Currency((int)PlayerAttType.player_icon);
+            info.level = room.Rival.Player.Level;
+            info.charID = RivalSeat;
+            info.score = (int)Force(room.Rival);
+            rival.roleInfo = info;
+            request.Reply(rival);
+        }
+
+        /// <summary>
+        /// The player's steps: ready starts the cover pick for both seats; the picked hero is
+        /// confirmed with the rival's, then the artifact is asked; the artifact is confirmed with
+        /// the rival's and the battle readies; the battle's ready starts the fight.
+        /// </summary>
+        [Handles(MessageID.CSOpCommand)]
+        private void OpCommand(Request request)
+        {
+            CSOpCommand asked = request.Message<CSOpCommand>();
+            ArenaRoom room = this.Room(request, asked.fromRoomID);
+            if (room == null || asked.oprt == null || asked.oprt.fromSeat != PlayerSeat)
+            {
+                return;
+            }
+            OpCommand op = asked.oprt;
+            switch ((OpID)op.opID)
+            {
+                case OpID.op_ready:
+                    request.Reply(Op(OpID.op_choseHero, 0, (int)ChooseHeroFlags.f_coverhero | ArenaHeroes, PlayerSeat, RivalSeat));
+                    break;
+                case OpID.op_choseResult:
+                    if ((op.flags & (int)ChooseHeroFlags.f_artifact) == 0 && room.Heroes[PlayerSeat] == null)
+                    {
+                        room.Heroes[PlayerSeat] = this.ChosenHero(room, op);
+                        room.Heroes[RivalSeat] = this.RivalHero(room.Rival);
+                        request.Reply(Chosen(PlayerSeat, room.Heroes[PlayerSeat], null));
+                        request.Reply(Chosen(RivalSeat, room.Heroes[RivalSeat], null));
+                        request.Reply(Op(OpID.op_chsArtifact, 0, ArenaHeroes, PlayerSeat, RivalSeat));
+                    }
+                    else if (room.Artifacts[PlayerSeat] == null && room.Heroes[PlayerSeat] != null)
+                    {
+                        room.Artifacts[PlayerSeat] = ChosenArtifact(room.Player, op);
+                        room.Artifacts[RivalSeat] = ChosenArtifact(room.Rival, null);
+                        request.Reply(Chosen(PlayerSeat, null, room.Artifacts[PlayerSeat]));
+                        request.Reply(Chosen(RivalSeat, null, room.Artifacts[RivalSeat]));
+                        request.Reply(Op(OpID.op_battleready, 0, 0));
+                    }
+                    break;
+                case OpID.op_battleready:
+                    if (room.Artifacts[PlayerSeat] != null && !room.Fought)
+                    {
+                        room.Fought = true;
+                        request.Reply(Op(OpID.op_start_fight, 0, 0));
+                        new System.Threading.Thread(() => this.Fight(room)) { IsBackground = true }.Start();
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The fight's own commands (heartbeat, auto fight, chat, ...) change nothing the stand-in
+        /// plays; the fight is decided by force.
+        /// </summary>
+        [Handles(MessageID.CSFightActions)]
+        private void FightActions(Request request)
+        {
+        }
+
+        private static SCOpCommand Op(OpID id, int from, int flags, params int[] seats)
+        {
+            OpCommand op = new OpCommand();
+            op.opID = (int)id;
+            op.fromSeat = from;
+            op.flags = flags;
+            foreach (int seat in seats)
+            {
+                op.AddTarget(seat);
+            }
+            SCOpCommand command = Request.New<SCOpCommand>(MessageID.SCOpCommand);
+            command.oprt = op;
+            return command;
+        }
+
+        private static SCOpCommand Chosen(int seat, ChsHeroInfo hero, ArtifactInfo artifact)
+        {
+            SCOpCommand command = Op(OpID.op_choseResult, seat, AllChosen);
+            ChsObjDetail detail = new ChsObjDetail();
+            if (hero != null)
+            {
+                detail.SetHeroDetail(hero);
+            }
+            if (artifact != null)
+            {
+                detail.SetArtifactDetail(artifact);
+            }
+            command.oprt.AddObjDetail(detail);
+            return command;
+        }
+
+        /// <summary>
+        /// The hero the player picked, if the account holds it; else its first hero.
+        /// </summary>
+        private ChsHeroInfo ChosenHero(ArenaRoom room, OpCommand op)
+        {
+            foreach (ChsObjDetail detail in op.objDetailList)
+            {
+                if (detail.haveHeroDetail && room.Player.Heroes.ContainsKey(detail.heroDetail.heroID))
+                {
+                    return detail.heroDetail;
+                }
+            }
+            ChsHeroInfo first = this.RivalHero(room.Player);
+            return first;
+        }
+
+        /// <summary>
+        /// A player's first arena lineup hero (its lineup string: hero ids, then the pet), with the
+        /// player's force.
+        /// </summary>
+        private ChsHeroInfo RivalHero(Account account)
+        {
+            int id = 0;
+            string lineup;
+            if (account.Lineups.TryGetValue((int)LineupType.LINEUP_ARENA, out lineup))
+            {
+                int.TryParse(lineup.Split('|')[0].Split(',')[0], out id);
+            }
+            if (!account.Heroes.ContainsKey(id))
+            {
+                foreach (int held in account.Heroes.Keys)
+                {
+                    id = held;
+                    break;
+                }
+            }
+            Hero hero = account.Heroes[id];
+            ChsHeroInfo info = new ChsHeroInfo();
+            info.heroID = hero.Id;
+            info.level = hero.Level;
+            info.star = hero.Star;
+            info.forceDisplay = (int)Force(account);
+            info.equips = string.Empty;
+            info.talents = string.Empty;
+            return info;
+        }
+
+        /// <summary>
+        /// The artifact the player picked if it holds it, else its first; a player without any
+        /// takes the first artifact of the table (ArtifactBase) for the match.
+        /// </summary>
+        private static ArtifactInfo ChosenArtifact(Account account, OpCommand op)
+        {
+            Artifact artifact = null;
+            if (op != null)
+            {
+                foreach (ChsObjDetail detail in op.objDetailList)
+                {
+                    if (detail.haveArtifactDetail && account.Artifacts.TryGetValue(detail.artifactDetail.ArtifactID, out artifact))
+                    {
+                        break;
+                    }
+                }
+            }
+            foreach (Artifact held in account.Artifacts.Values)
+            {
+                artifact = artifact ?? held;
+            }
+            if (artifact == null)
+            {
+                // a row's id is the artifact's id * 100 + its quality
+                foreach (int id in Tables.All<ElviTix.TableUtility.ArtifactBase>().Keys)
+                {
+                    artifact = artifact ?? new Artifact { Id = id / 100, Quality = id % 100 };
+                }
+            }
+            // the arena's client builds the artifact from its id, quality (exp) and level (star)
+            ArtifactInfo info = ArtifactMessage(artifact);
+            info.exp = artifact.Quality;
+            info.star = artifact.Level;
+            return info;
+        }
+
+        /// <summary>
+        /// The fight, one exchange a step: each hero strikes the other for a third of its force
+        /// (at least 1), the player's first; each starts with its force as health. The last blow
+        /// brings the loser to 0; then the points are paid.
+        /// </summary>
+        private void Fight(ArenaRoom room)
+        {
+            int[] hp = { 0, System.Math.Max(1, room.Heroes[PlayerSeat].forceDisplay), System.Math.Max(1, room.Heroes[RivalSeat].forceDisplay) };
+            int[] blow = { 0, System.Math.Max(1, hp[PlayerSeat] / 3), System.Math.Max(1, hp[RivalSeat] / 3) };
+            int winner = 0;
+            while (winner == 0)
+            {
+                for (int seat = PlayerSeat; seat <= RivalSeat && winner == 0; seat++)
+                {
+                    int target = seat == PlayerSeat ? RivalSeat : PlayerSeat;
+                    int change = System.Math.Min(blow[seat], hp[target]);
+                    hp[target] -= change;
+                    SCFightActions step = Request.New<SCFightActions>(MessageID.SCFightActions);
+                    step.AddBase_action(Action(ActionCmd.cmd_change_hp, target, hp[target] * 100, -change * 100, 0));
+                    System.Threading.Thread.Sleep(FightStepMilliseconds);
+                    room.Link.Send(Request.Frame(step, 0));
+                    if (hp[target] == 0)
+                    {
+                        winner = seat;
+                    }
+                }
+            }
+            lock (this.Accounts)
+            {
+                room.Link.Send(Request.Frame(this.Payoff(room, winner), room.Player.SessionId));
+            }
+        }
+
+        private static BaseActions Action(ActionCmd cmd, int seat, params int[] values)
+        {
+            BaseActions action = new BaseActions();
+            action.SetCmd((int)cmd);
+            action.SetSeatID(seat);
+            action.SetActorID(0);
+            action.target_owner = true;
+            action.target_isPlayer = true;
+            foreach (int value in values)
+            {
+                action.AddParam(value);
+            }
+            return action;
+        }
+
+        /// <summary>
+        /// The winner gains ArenaWinPoints, the loser loses ArenaLossPoints (never below 0); the
+        /// player's rank among all players by arena points before and after, and its new points,
+        /// go with the record of the match.
+        /// </summary>
+        public SCArenaPayoff Payoff(ArenaRoom room, int winner)
+        {
+            int before = this.ArenaRank(room.Player);
+            long points = room.Player.Currency((int)PlayerAttType.player_arena_point);
+            foreach (Account side in new[] { room.Player, room.Rival })
+            {
+                bool won = (side == room.Player) == (winner == PlayerSeat);
+                long held = side.Currency((int)PlayerAttType.player_arena_point);
+                side.Currencies[(int)PlayerAttType.player_arena_point] = won ? held + ArenaWinPoints : System.Math.Max(0, held - ArenaLossPoints);
+            }
+            long now = room.Player.Currency((int)PlayerAttType.player_arena_point);
+            int after = this.ArenaRank(room.Player);
+            SCArenaPayoff ret = Request.New<SCArenaPayoff>(MessageID.SCArenaPayoff);
+            ret.SetWinnerSeat(winner);
+            ret.rankingBefore = before;
+            ret.rankingChange = before - after;
+            ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_point));
+            BRInfo record = Request.New<BRInfo>(MessageID.BRInfo);
+            record.arenaType = (int)ArenaType.POINTRACE;
+            record.time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            record.result = winner == PlayerSeat ? 1 : 0;
+            Newtonsoft.Json.Linq.JObject rival = new Newtonsoft.Json.Linq.JObject();
+            rival["pid"] = room.Rival.Player.Pid;
+            rival["name"] = room.Rival.Player.NickName ?? string.Empty;
+            rival["level"] = room.Rival.Player.Level;
+            rival["head"] = room.Rival.Currency((int)PlayerAttType.player_icon);
+            rival["fight"] = Force(room.Rival);
+            rival["rank"] = this.ArenaRank(room.Rival);
+            rival["arena_point"] = room.Rival.Currency((int)PlayerAttType.player_arena_point);
+            record.resultMeta = rival.ToString(Newtonsoft.Json.Formatting.None);
+            Newtonsoft.Json.Linq.JObject mine = new Newtonsoft.Json.Linq.JObject();
+            mine["rank_chg"] = before - after;
+            mine["fight"] = room.Heroes[PlayerSeat].forceDisplay;
+            mine["points_chg"] = now - points;
+            mine["new_points"] = now;
+            record.battleData = mine.ToString(Newtonsoft.Json.Formatting.None);
+            ret.warSituation = record;
+            this.rooms.Remove(room.Id);
+            return ret;
+        }
+
+        /// <summary>
+        /// The season's rank: by arena points, the first to sign up first among equals.
+        /// </summary>
+        public int ArenaRank(Account account)
+        {
+            long points = account.Currency((int)PlayerAttType.player_arena_point);
+            int rank = 1;
+            foreach (Account other in this.Accounts.All())
+            {
+                long held = other.Currency((int)PlayerAttType.player_arena_point);
+                if (other.Player.Pid != 0 && (held > points || held == points && other.Player.Pid < account.Player.Pid))
+                {
+                    rank++;
+                }
+            }
+            return rank;
+        }
+    }
+}
