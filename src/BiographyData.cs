@@ -379,8 +379,12 @@ public class BiographyData:IData {
             get { return id; }
         }
 
-        //当前所在的点
-        public int curCFlagID;
+        //当前所在的点 (the stage the server syncs)
+        public int curCFlagID
+        {
+            get { return curStage; }
+            set { curStage = value; }
+        }
         public int mCurTaskLineId
         {
             get { return curCFlagID; }
@@ -388,7 +392,7 @@ public class BiographyData:IData {
         }
         public int mTaskLid
         {
-            get { return curCFlagID; }
+            get { return id; }
         }
         public int m_curBiographyStateItem
         {

@@ -165,7 +165,8 @@ public class BiographyManager
     //传记地图的显示信息
     public class BriogMapData
     {
-        public int mapType;
+        // The biography whose map is shown: point ids start with its id, and the map's requests name it.
+        public int mapType { get { return GetInstance().curBiogData.id; } }
         public int ramdomEvent;
         public int useSkillMonsterID;
         public bool onGoing;
@@ -299,18 +300,42 @@ public class BiographyManager
         get { return preEndId; }
         set { preEndId = value; }
     }
-    public int mNextTaskLineId;
+    // The point the hero walks to: the one the player picked (or the start that follows an end).
+    public int mNextTaskLineId
+    {
+        get { return curSelectID; }
+    }
     public int curSelectID;
     public int itemClickedId;
     public int currskill;
-    public int lastItemEvent;
+    // The point the hero stood on before the last move.
+    public int lastItemEvent
+    {
+        get { return preFlagID; }
+    }
     public int m_CurDetailID;
-    public int maxIndex;
-    public int curMapPointIndex;
+    // The point the hero stands on (its id / 1000 is the biography).
+    public int maxIndex
+    {
+        get { return curFlagID; }
+    }
+    // The chapter whose map page is shown (the second digit of its point ids).
+    public int curMapPointIndex
+    {
+        get { return curChapterID; }
+    }
     public int m_ResetLine;
     public int option;
     public int result;
-    public List<int> canClickPointSetOfCurShow = new List<int>();
+    // The points the hero may walk to from the one it stands on.
+    public List<int> canClickPointSetOfCurShow
+    {
+        get
+        {
+            BiographyDetails cur = TableManager.GetInstance().GetData<BiographyDetails>(curFlagID);
+            return cur == null ? new List<int>() : new List<int>(cur.nextFlagIdList);
+        }
+    }
     public bool mNeedJump;
     public bool mIsInWindow;
     public bool MovieIsEnd;

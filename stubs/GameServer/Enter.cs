@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the other requests that entering the game sends, one after the
 // other (GGameGateWay), each answered from the account's state. A new player has no activity states,
-// random copies, sales, dispatches, orders, sprites or biographies yet, so those
+// random copies, sales, dispatches, orders or sprites yet, so those
 // replies carry empty lists; other areas fill them as their jobs join.
 namespace GameServer
 {
@@ -158,18 +158,6 @@ namespace GameServer
                 return;
             }
             SCSpriteSync ret = Request.New<SCSpriteSync>(MessageID.SCSpriteSync);
-            ret.RetCode = 0;
-            request.Reply(ret);
-        }
-
-        [Handles(MessageID.CSBiographySync)]
-        private void BiographySync(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            SCBiographySyncRet ret = Request.New<SCBiographySyncRet>(MessageID.SCBiographySyncRet);
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -1,0 +1,191 @@
+// Stand-in for the game's server: the biographies (a BiographyMain row each). A biography's map is a
+// grid of points, a chapter a row of ConstDefinition 296 cells (BiographyDetails rows by point id:
+// biography * 1000 + chapter * 100 + cell); the player starts on its first start point and walks,
+// a step (player_biographyStep, at most ConstDefinition 299) a move, to a point that follows the one
+// it stands on. A reward point pays its reward the first time it is reached.
+namespace GameServer
+{
+    using System.Collections.Generic;
+    using com.elvitix.mo.message;
+    using ElviTix.TableUtility;
+
+    public partial class Server
+    {
+        /// <summary>
+        /// CSOperateBiography's operation that walks to a point (BiographyCommand.MOVE).
+        /// </summary>
+        private const int BiographyMove = 5;
+
+        /// <summary>
+        /// A biography as a player has gone through it: the point it stands on and each cell's
+        /// state (BiographyState, COVERT where the map has no point).
+        /// </summary>
+        private class BiographyRun
+        {
+            public int Point;
+            public byte[] States;
+        }
+
+        private Dictionary<Account, Dictionary<int, BiographyRun>> biographies = new Dictionary<Account, Dictionary<int, BiographyRun>>();
+
+        /// <summary>
+        /// The player's biographies, begun at their start points (with all steps) the first time
+        /// they are asked for.
+        /// </summary>
+        private Dictionary<int, BiographyRun> Biographies(Account account)
+        {
+            lock (this.biographies)
+            {
+                Dictionary<int, BiographyRun> runs;
+                if (this.biographies.TryGetValue(account, out runs))
+                {
+                    return runs;
+                }
+                runs = new Dictionary<int, BiographyRun>();
+                foreach (TableBase row in Tables.All<BiographyMain>().Values)
+                {
+                    BiographyRun run = new BiographyRun();
+                    run.States = new byte[((BiographyMain)row).maxChapterNum * Tables.Const(296)];
+                    for (int i = 0; i < run.States.Length; i++)
+                    {
+                        BiographyDetails point = Tables.Get<BiographyDetails>(BiographyPoint(row.DropID, i));
+                        run.States[i] = (byte)(point == null ? BiographyState.COVERT : BiographyState.LOCK);
+                        if (point != null && point.biographyType == 7 && run.Point == 0)
+                        {
+                            run.Point = point.DropID;
+                        }
+                    }
+                    Reach(run, run.Point);
+                    runs[row.DropID] = run;
+                }
+                account.Currencies[(int)PlayerAttType.player_biographyStep] = Tables.Const(299);
+                this.biographies[account] = runs;
+                return runs;
+            }
+        }
+
+        /// <summary>
+        /// The point id of a cell, as the client's BiographyManager.BiogItemId counts them.
+        /// </summary>
+        private static int BiographyPoint(int biography, int cell)
+        {
+            int cells = Tables.Const(296);
+            return biography * 1000 + (cell / cells + 1) * 100 + cell % cells + 1;
+        }
+
+        private static int BiographyCell(int point)
+        {
+            return (point / 100 % 10 - 1) * Tables.Const(296) + point % 100 - 1;
+        }
+
+        private static BiographyState StateOf(BiographyRun run, int point)
+        {
+            int cell = BiographyCell(point);
+            return cell >= 0 && cell < run.States.Length ? (BiographyState)run.States[cell] : BiographyState.COVERT;
+        }
+
+        private static void Raise(BiographyRun run, int point, BiographyState state)
+        {
+            int cell = BiographyCell(point);
+            if (cell >= 0 && cell < run.States.Length && run.States[cell] < (byte)state)
+            {
+                run.States[cell] = (byte)state;
+            }
+        }
+
+        /// <summary>
+        /// The player stands on the point: the points after it can be walked to, the ones it
+        /// unlocks are shown, and the point is done unless it is a fight or a choice (as the
+        /// client's UnLockThePoints and UnLockCurPoints mark them).
+        /// </summary>
+        private static void Reach(BiographyRun run, int point)
+        {
+            BiographyDetails row = Tables.Get<BiographyDetails>(point);
+            if (row == null)
+            {
+                return;
+            }
+            run.Point = point;
+            foreach (int next in row.nextFlagIdList)
+            {
+                Raise(run, next, BiographyState.TOUCHABLE);
+            }
+            foreach (int locked in row.lockFlagIdList)
+            {
+                Raise(run, locked, BiographyState.UNLOCKED);
+            }
+            int type = row.biographyType;
+            if (type != 1 && type != 2 && type != 6 && type != 10 && type != 11 && type != 12)
+            {
+                Raise(run, point, BiographyState.SUCCEED);
+            }
+        }
+
+        [Handles(MessageID.CSBiographySync)]
+        private void BiographySync(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCBiographySyncRet ret = Request.New<SCBiographySyncRet>(MessageID.SCBiographySyncRet);
+            foreach (KeyValuePair<int, BiographyRun> run in this.Biographies(request.Account))
+            {
+                BiographyInfo info = Request.New<BiographyInfo>(MessageID.BiographyInfo);
+                info.biogId = run.Key;
+                info.isOpen = 1;
+                info.curStage = run.Value.Point;
+                info.fbStates = Google.ProtocolBuffers.ByteString.CopyFrom(run.Value.States);
+                ret.AddBiogInfoList(info);
+            }
+            ret.AddAtt(PlayerAttribute(request.Account, (int)PlayerAttType.player_biographyStep));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A move costs a step and goes only to a point that follows the one the player stands on;
+        /// a reward point (type 4 or 5) pays its BiographyDetails reward when first reached. Other
+        /// operations are refused.
+        /// </summary>
+        [Handles(MessageID.CSOperateBiography)]
+        private void OperateBiography(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSOperateBiography asked = request.Message<CSOperateBiography>();
+            SCOperateBiographyRet ret = Request.New<SCOperateBiographyRet>(MessageID.SCOperateBiographyRet);
+            Account account = request.Account;
+            ret.BiogId = asked.Biogid;
+            ret.Opcode = asked.Opcode;
+            BiographyRun run;
+            this.Biographies(account).TryGetValue(asked.Biogid, out run);
+            BiographyDetails from = run == null ? null : Tables.Get<BiographyDetails>(run.Point);
+            BiographyDetails to = Tables.Get<BiographyDetails>(asked.Param);
+            if (asked.Opcode != BiographyMove || from == null || to == null || System.Array.IndexOf(from.nextFlagIdList, asked.Param) < 0)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Pay((int)PlayerAttType.player_biographyStep, 1))
+            {
+                ret.RetCode = NotEnoughEnergy;
+                request.Reply(ret);
+                return;
+            }
+            bool first = StateOf(run, asked.Param) < BiographyState.SUCCEED;
+            Reach(run, asked.Param);
+            if (first && (to.biographyType == 4 || to.biographyType == 5))
+            {
+                Reward reward = new Reward(account);
+                Give(reward, to.RewardItem);
+                ret.Reward = reward.Message;
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The biography and the other modes of part modes that no other test opens (issue: modes).</summary>
+    public class ModesBiographyTests
+    {
+        const string Map = "BiographyWindow/layeredViewport/mapPage/itemMount/UI_BiogragyMap(Clone)/up/";
+
+        [Fact]
+        public void ABiographysRewardPointIsWalkedToForAStepAndPaysItsReward()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Biography");
+            // the biography the server synced: its start point (1101) done and the next one open, two of three
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("text=\"66%\""), 300));
+            MainCity.Click("BiographyMainWindow/m_BiogList/m_GridSupport/0/BG");
+            MainCity.Click("BiographyMainWindow/m_BiogDetails/m_OperationBtn");
+            int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
+            // the end point (1103) is not next to the hero: no step is taken
+            MainCity.Click(Map + "03/UI_BiographyItem(Clone)");
+            MainCity.Run(() => false, 50);
+            Assert.Equal(1101, BiographyManager.GetInstance().mCurTaskLineId);
+            Assert.Equal(10, PlayerManager.GetInstance().power);
+            // the reward point next to it: the server takes a step and pays its three Iron Ores, shown on the map
+            MainCity.Click(Map + "02/UI_BiographyItem(Clone)");
+            string rewards = MainCity.CT + "BiographyWindow/m_RewardsWindow/m_get_rewards/inside/RewardPrefab(Clone)/m_ItemNum";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + rewards).Contains("text=\"X3\""), 600), MainCity.Do("show " + MainCity.CT + "BiographyWindow/m_RewardsWindow"));
+            Assert.Equal(1102, BiographyManager.GetInstance().mCurTaskLineId);
+            Assert.Equal(9, PlayerManager.GetInstance().power);
+            Assert.Equal(ores + 3, ElviTix.Manager.BagData.Instance.CountItem(502));
+            // the reward shown, the point is done and the end point can be walked to
+            Assert.True(MainCity.Run(() => BiographyManager.GetInstance().curIndex == BiographyManager.State.None && !MainCity.IsOpen("BiographyWindow/m_RewardsWindow"), 600));
+            Assert.Equal(com.elvitix.mo.message.BiographyState.SUCCEED, BiographyManager.GetInstance().GetStateById(1102));
+            Assert.Equal(com.elvitix.mo.message.BiographyState.TOUCHABLE, BiographyManager.GetInstance().GetStateById(1103));
+            MainCity.Click("BiographyWindow/DefaultCloseButton");
+            MainCity.Click("BiographyMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+    }
+}
