@@ -468,7 +468,11 @@ public class RuinsData : IData
     public int copyLevel;
     public string copyID;
     public long curDamageHP;
-    public string instID;
+    public string instID
+    {
+        get { return UID; }
+        set { UID = value; }
+    }
     public int PlayerUID;
     public string mPlayerName;
     public string mRuinsType;

@@ -58,6 +58,8 @@ public class SCGetRandCopyHandler : IPacketHandler
                     var ruins = new RuinsData();
                     DataManager.instance.ruinsDatas[nt.inst] = ruins;
                     ruins.instID = nt.inst;
+                    // the player's own random copies: the ruins that its ticket opened
+                    ruins.ownerId = PlayerManager.GetInstance().playerId;
 
 					int level = 0;
 
@@ -75,6 +77,7 @@ public class SCGetRandCopyHandler : IPacketHandler
 
 					DataManager.instance.randCopyData.ruinsEndTime = nt.endTime;
 					DataManager.instance.ruinsData.startTime = nt.beginTime;
+					ruins.mOpenTime = JDateTime.MillisecondsToLocalTime(nt.beginTime);
                 }
             }
         }

@@ -620,12 +620,94 @@ namespace GameServer
         private RandCopyInfo RuinsInfo(Account account)
         {
             RandCopyInfo ruins = Request.New<RandCopyInfo>(MessageID.RandCopyInfo);
-            ruins.SetUid(account.RuinsUid);
+            ruins.SetUid(RuinsId(account));
             ruins.SetType(2);
             ruins.SetStartTime(account.RuinsStart);
             ruins.SetParam(account.Player.Level.ToString());
             ruins.endTime = account.RuinsStart + RuinsMilliseconds;
             return ruins;
+        }
+
+        /// <summary>
+        /// The ruins as the client names it: its uid, then the SocityRuinsCfg row of its three
+        /// areas ("uid,cfg"; requests carry the uid alone).
+        /// </summary>
+        private const int RuinsCfg = 1;
+
+        private static string RuinsId(Account account)
+        {
+            return account.RuinsUid + "," + RuinsCfg;
+        }
+
+        /// <summary>
+        /// The account whose ruins has that uid, while its hour runs (null for none).
+        /// </summary>
+        private Account RuinsOwner(string uid)
+        {
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            foreach (Account account in this.Accounts.All())
+            {
+                if (account.RuinsUid != null && account.RuinsUid == uid && now < account.RuinsStart + RuinsMilliseconds)
+                {
+                    return account;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The ruins a member of the opener's guild asks for: its opener, who joined (the opener),
+        /// and the record of its three areas' challenges (none is fought in this stand-in, so the
+        /// record is empty and each area is open); a ruins that is over (or of another guild) is
+        /// refused.
+        /// </summary>
+        [Handles(MessageID.CSUpdRunisInfo)]
+        private void UpdRunisInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSUpdRunisInfo asked = request.Message<CSUpdRunisInfo>();
+            SCUpdRunisInfo ret = Request.New<SCUpdRunisInfo>(MessageID.SCUpdRunisInfo);
+            Account owner = this.RuinsOwner(asked.RunisUID);
+            if (owner == null || owner.GangId != request.Account.GangId)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            ret.RetCode = 0;
+            ret.RunisUID = RuinsId(owner);
+            RunisInfo info = Request.New<RunisInfo>(MessageID.RunisInfo);
+            info.Initiator = owner.Player.Pid;
+            info.AddPids(owner.Player.Pid);
+            ret.RunisInfo = info;
+            // the update is to be shown (a ruins being paid off is sent without it)
+            ret.notShow = true;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The record of the ruins' areas' challenges (empty, as above), which the ruins window asks
+        /// for as it opens and then every three minutes.
+        /// </summary>
+        [Handles(MessageID.CSCheckRunisState)]
+        private void CheckRunisState(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCheckRunisState asked = request.Message<CSCheckRunisState>();
+            Account owner = this.RuinsOwner(asked.RunisUID);
+            if (owner == null || owner.GangId != request.Account.GangId)
+            {
+                return;
+            }
+            SCCheckRunisState ret = Request.New<SCCheckRunisState>(MessageID.SCCheckRunisState);
+            ret.RunisUID = RuinsId(owner);
+            request.Reply(ret);
         }
     
         /// <summary>

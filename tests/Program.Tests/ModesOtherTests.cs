@@ -112,35 +112,78 @@ namespace Program.Tests
                 hero.starid = lit;
             }
         }
-        [Fact]
-        public void ABoughtRuinsAttemptIsOpenedByTheServerAndTheGuildsRuinsTileOffersToGoIn()
+        const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
+        const string RuinsTile = "Sociaty/Activities/Grid/ruins/";
+
+        /// <summary>Clicks a button of the dialog that the last step opened (btn0 no, btn1 yes).</summary>
+        static void Answer(string button)
+        {
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + button) != null, 100));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + Dialog + button, MainCity.Do("click " + Dialog + button));
+        }
+
+        /// <summary>The guild window; out of a guild, the first listed one is joined (true: left
+        /// again by LeaveGuild at the test's end).</summary>
+        static bool OpenGuildWindow()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Guild");
             Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
-            // the ruins are a guild's: out of one, the first listed guild is joined
-            if (MainCity.IsOpen("SociatyJoin"))
+            if (!MainCity.IsOpen("SociatyJoin"))
             {
-                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+                return false;
             }
+            MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            return true;
+        }
+
+        /// <summary>From the guild window, the guild joined is left (MsgConfig 142) for the main city.</summary>
+        static void LeaveGuild()
+        {
+            MainCity.Click("Sociaty/Buildings/Members");
+            MainCity.Click("SociatyMember/quitButton");
+            Answer("btn1");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void ABoughtRuinsTicketOpensTheRuinsWindowOnItsThreeAreasWithTheServersRecordOfItsOpenerAndWhoJoined()
+        {
+            // the ruins are a guild's
+            bool joined = OpenGuildWindow();
             int diamonds = (int)PlayerManager.GetInstance().m_Diamond;
-            string tile = "Sociaty/Activities/Grid/ruins/";
-            MainCity.Click(tile + "btnBuy");
+            MainCity.Click(RuinsTile + "btnBuy");
             // MsgConfig 149: no and yes; the ticket (ShopGoods 22) costs 10 diamonds
-            string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
-            Assert.True(MainCity.Run(() => UICamera.FindPath(dialog + "btn1") != null, 100));
-            MainCity.Run(() => false, 100);
-            Assert.Equal("clicked " + dialog + "btn1", MainCity.Do("click " + dialog + "btn1"));
+            Answer("btn1");
             // the random copy request then answers the hour-long ruins the ticket opened
-            Assert.True(MainCity.Run(() => MainCity.IsOpen(tile + "btnGo"), 300), MainCity.Do("show " + MainCity.CT + tile));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(RuinsTile + "btnGo"), 300), MainCity.Do("show " + MainCity.CT + RuinsTile));
             Assert.Equal(diamonds - 10, (int)PlayerManager.GetInstance().m_Diamond);
-            RuinsData ruins = DataManager.instance.CItemUnionDatas[DataManager.ruinsId];
+            RuinsData ruins = DataManager.instance.mActData[DataManager.CURRENT_RUINS];
             Assert.Equal((int)PlayerManager.GetInstance().level, ruins.level);
-            Assert.False(MainCity.IsOpen(tile + "btnBuy"));
-            // MsgConfig 153 asks whether to go in now: not yet
-            Assert.True(MainCity.Run(() => UICamera.FindPath(dialog + "btn0") != null, 100));
-            MainCity.Run(() => false, 100);
-            Assert.Equal("clicked " + dialog + "btn0", MainCity.Do("click " + dialog + "btn0"));
+            Assert.False(MainCity.IsOpen(RuinsTile + "btnBuy"));
+            // MsgConfig 153 asks whether to go in now: yes
+            Answer("btn1");
+            Assert.True(MainCity.WaitFor("RuinsActivity", 500), MainCity.Do("windows"));
+            // the window asks for the ruins (CSUpdRunisInfo): its opener, the player, is the only one in
+            Assert.True(MainCity.Run(() => ruins.isRefresh, 300));
+            Assert.Equal(PlayerManager.GetInstance().playerId, ruins.mOpenPlayer);
+            Assert.Equal(new long[] { PlayerManager.GetInstance().playerId }, ruins.mJoinMemberInfo);
+            string window = MainCity.Do("show " + MainCity.CT + "RuinsActivity");
+            Assert.Contains("mTxtInviteMembers text=\"Joined 1/", window);
+            Assert.Contains("mTxtLeftTime text=\"Time left 00:", window);
+            // the areas of its SocityRuinsCfg row (1, named by the ruins' id), none fought yet
+            Assert.Contains("desc text=\"A fallen gate\"", window);
+            Assert.Contains("lv text=\"Lv 30\"", MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/2/lv"));
+            Assert.False(MainCity.IsOpen("RuinsActivity/Areas/0/complete"));
+            MainCity.Click("RuinsActivity/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            if (joined)
+            {
+                LeaveGuild();
+                return;
+            }
             MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
