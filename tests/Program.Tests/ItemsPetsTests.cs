@@ -1,0 +1,43 @@
+using UnityEngine;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>Compose and decompose, the fragment exchange and the sprite ghost (issue: items), from the main city.</summary>
+    public class ItemsPetsTests
+    {
+        static GameServer.Account Account()
+        {
+            return MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+        }
+
+        [Fact]
+        public void TheSoulStonesOfAHeroNotOwnedComposeTheHeroFromTheBag()
+        {
+            MainCity.Enter();
+            GameServer.Account account = Account();
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/hero_fragment[100002]");
+            MainCity.Click("BagWindow/compose");
+            // the compose page asks what Compose 2 asks for a hero not owned: its first step, 10 stones and no coins
+            string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
+            Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
+            Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            MainCity.Click(page + "m_UpGradeBtn_True");
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2) != null, 300));
+            Assert.Equal(1, account.Heroes[2].Star);
+            Assert.Equal(0, account.Count(100002));
+            Assert.Equal(0, ElviTix.Manager.BagData.Instance.CountItem(100002));
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            // the hero list shows the new hero among the owned ones
+            MainCity.Click("MainWindow/m_Btn3");
+            Assert.True(MainCity.WaitFor("HeroListWindow/Scroll/m_Grid/E_2", 300), MainCity.Do("show " + MainCity.CT + "HeroListWindow/Scroll/m_Grid"));
+            MainCity.Click("HeroListWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            // the other tests play a new player: hero 1 alone
+            account.Heroes.Remove(2);
+            HeroManager.GetInstance().m_Heros.Remove(2);
+        }
+    }
+}
