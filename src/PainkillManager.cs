@@ -70,8 +70,8 @@ public class PainkillManager
     public MyFloat ChallengeBuff { get { return nestMaxBuff; } }
     public bool BossAlive { get { return canFete; } }
     public bool AnyBoxExist { get { return hasCleaningReward; } }
-    //祭天消耗的道具
-    public BagData.Item feteConsume;
+    //祭天消耗的道具: the cost the server gives with the offering's info and after each offering
+    public BagData.Item feteConsume { get { return itemReward; } }
     public BagData.Item FeteCost { get { return feteConsume; } }
     //怪物对属性的加成
     public MyFloat NpcAddition = 1.0f;

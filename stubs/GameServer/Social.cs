@@ -276,8 +276,8 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            ret.SetMyFeteNum(0);
-            ret.SetBuff(0);
+            ret.SetMyFeteNum(request.Account.Fetes);
+            ret.SetBuff(request.Account.Fetes);
             ret.SetMyClearNum(0);
             ret.SetYetClearNestIndex(0);
             ret.SetRetCode(0);

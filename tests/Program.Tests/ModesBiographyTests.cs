@@ -37,5 +37,34 @@ namespace Program.Tests
             MainCity.Click("BiographyMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
+    
+
+        [Fact]
+        public void AnOfferingAtTheGuildNestTakesItsCostAndLeavesOneOfferingLess()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+            // the nest is a guild's: out of one, the first listed guild is joined
+            if (MainCity.IsOpen("SociatyJoin"))
+            {
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            }
+            MainCity.Click("Sociaty/socially_clean_the_devil");
+            string nest = MainCity.CT + "PainkillWindow/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]3\""), 300));
+            // the offering's cost the server names: a soul jade
+            MainCity.Click("PainkillWindow/openFeteBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "fete/feteConsume/m_ItemName").Contains("Soul Jade"), 300), MainCity.Do("show " + nest + "fete"));
+            int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
+            MainCity.Click("PainkillWindow/fete/feteBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]2\""), 300), MainCity.Do("show " + nest + "feteNumLabel"));
+            Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
+            MainCity.Click("PainkillWindow/DefaultCloseButton");
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            // the other tests find today's offerings not made
+            MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Fetes = 0;
+        }
     }
 }

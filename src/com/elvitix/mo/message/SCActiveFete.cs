@@ -43,12 +43,10 @@ namespace com.elvitix.mo.message
       retCode_ = value;
     }
 
-    public bool isGain { get { return HasRewardMsg; } }
     public bool HasRewardMsg {
       get { return hasRewardMsg; }
     }
     public global::com.elvitix.mo.message.RewardMsg taskReward { get { return RewardMsg; } }
-    public global::com.elvitix.mo.message.RewardMsg itemGain { get { return RewardMsg; } set { RewardMsg = value; } }
     public global::com.elvitix.mo.message.RewardMsg RewardMsg {
       get { return rewardMsg_; }
       set { SetRewardMsg(value); }
@@ -58,9 +56,12 @@ namespace com.elvitix.mo.message
       rewardMsg_ = value;
     }
 
+    // The next offering's cost (PainkillManager.HandleActiveFete keeps it as the cost to pay).
+    public bool isGain { get { return HasFeteConsume; } }
     public bool HasFeteConsume {
       get { return hasFeteConsume; }
     }
+    public global::com.elvitix.mo.message.RewardMsg itemGain { get { return FeteConsume; } set { FeteConsume = value; } }
     public global::com.elvitix.mo.message.RewardMsg FeteConsume {
       get { return feteConsume_; }
       set { SetFeteConsume(value); }
