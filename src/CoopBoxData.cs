@@ -112,6 +112,11 @@ public class CoopBoxData : IData {
             if (s.details.Count > 0) {
                 coopBox.Details.AddRange(s.details);
             }
+            // the helps it has had, and the guild mates invited to help
+            coopBox.progress = s.HelpNum;
+            foreach (CoopBoxHelprs helper in s.details) {
+                coopBox.mInviteIds.Add(helper.pid);
+            }
             
             if (coopBoxHistory.Count > 0) {
                 for (int i = 0; i < coopBoxHistory.Count; i++) {

@@ -711,6 +711,46 @@ namespace GameServer
         }
     
         /// <summary>
+        /// A coop box (an item of class 8) the player holds: its id, how many guild mates helped
+        /// open it so far and who they are; one the player doesn't hold is refused.
+        /// </summary>
+        [Handles(MessageID.CSCoopBoxSync)]
+        private void CoopBoxSync(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCoopBoxSync asked = request.Message<CSCoopBoxSync>();
+            SCCoopBoxSyncRet ret = Request.New<SCCoopBoxSyncRet>(MessageID.SCCoopBoxSyncRet);
+            Account account = request.Account;
+            ItemBase item = Tables.Get<ItemBase>(asked.ItemID);
+            if (item == null || item.mItemClass != 8 || account.Count(asked.ItemID) == 0)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            List<int> helpers;
+            if (!account.CoopBoxHelpers.TryGetValue(asked.ItemID, out helpers))
+            {
+                helpers = account.CoopBoxHelpers[asked.ItemID] = new List<int>();
+            }
+            ret.RetCode = 0;
+            ret.ItemID = asked.ItemID;
+            ret.boxUid = asked.ItemID;
+            ret.HelpNum = helpers.Count;
+            foreach (int pid in helpers)
+            {
+                CoopBoxHelprs helper = Request.New<CoopBoxHelprs>(MessageID.CoopBoxHelprs);
+                helper.SetPlayerID(pid);
+                helper.SetHelpSta(1);
+                ret.AddInvites(helper);
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// The arena's race: one season, its point race open all day (from today's start to its
         /// end, server time), no settlement pending.
         /// </summary>

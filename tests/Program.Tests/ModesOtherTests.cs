@@ -187,5 +187,40 @@ namespace Program.Tests
             MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
+
+        [Fact]
+        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsOfThoseItNeeds()
+        {
+            // a coop box is opened with guild mates' help: the player is put in the server's
+            // guild (of two with the player), out of a guild of one (which message 148 refuses)
+            bool joined = OpenGuildWindow();
+            if (ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 1)
+            {
+                LeaveGuild();
+                joined = OpenGuildWindow();
+            }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            // the box a new player holds (ItemBase 8001), used from the bag
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
+            MainCity.Click("BagWindow/useItem");
+            // CSCoopBoxSync: no mate has helped yet, of the three it needs (CoopBoxTable 8001)
+            Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
+            Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
+            string count = MainCity.CT + "CoopBoxWindow/RightPart/processNum";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/3\""), 100), MainCity.Do("show " + count));
+            Assert.True(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnSelect"));
+            Assert.False(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnOpen"));
+            // and its reward (JsonRward 8001: 200 coins)
+            Assert.Contains("m_ItemNum text=\"X200\"", MainCity.Do("show " + MainCity.CT + "CoopBoxWindow/RightPart/rewards"));
+            MainCity.Click("CoopBoxWindow/DefaultCloseButton");
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            if (joined)
+            {
+                MainCity.Click("MainWindow/m_Town/Guild");
+                LeaveGuild();
+            }
+        }
     }
 }

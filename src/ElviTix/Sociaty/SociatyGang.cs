@@ -359,8 +359,10 @@ namespace ElviTix.Sociaty
         public GangDojo building_1 { get { return dojo; } }
         public GangStorage building_2 { get { return storage; } }
         public string prestige { get { return presidentName; } }
-        public int gangMasreLv { get { return hallLevel; } }
-        public int mGangType { get { return hallLevel; } }
+        // The guild's head count: a guild of one has no mate to invite to the ruins or to a coop
+        // box (message 148); a larger one whose list holds only the player loads it first (143).
+        public int gangMasreLv { get { return m_memberCount; } }
+        public int mGangType { get { return m_memberCount; } }
         public SociatyGang H { get { return this; } }
         public int iGangId { get { return InstanceID; } }
         // Only built from a GangDetail, so a gang object always holds its base info.
