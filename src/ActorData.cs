@@ -688,7 +688,7 @@ public class ActorData : IData {
     public int HeroLevel { get { return mHeroNextLv; } }
     public int lv { get { return mHeroNextLv; } }
     public int ActorLv { get { return mHeroNextLv; } }
-    public int m_HeroLv { get { return mHeroNextLv; } }
+    public int m_HeroLv { get { return mnQualityLevel; } }
     public int m_grade { get { return mHeroNextLv; } }
     public int Title { get { return mHeroNextLv; } }
     public int Star { get { return mHeroNextLv; } }

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
 // LevelUp table), hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
-// (the ArtifactLevelUp table), dressing heroes, and saving and reading lineups.
+// (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
+// traded for hero souls.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -184,6 +185,54 @@ namespace GameServer
             reward.HeroInfo = HeroMessage(hero);
             ret.Hero = reward;
             ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Hero souls (item 864, the client's FragExchangeWindow) for the soul stones of a hero at
+        /// the top star: the HeroSoul row of the hero says how many stones a soul takes, the hero's
+        /// Compose row which item its stones are. The reply carries the stones taken and the souls given.
+        /// </summary>
+        private const int HeroSoulItem = 864;
+
+        [Handles(MessageID.CSFragExcSoul)]
+        private void FragExcSoul(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSFragExcSoul asked = request.Message<CSFragExcSoul>();
+            SCFragExcSoul ret = Request.New<SCFragExcSoul>(MessageID.SCFragExcSoul);
+            Account account = request.Account;
+            Hero hero;
+            HeroSoul soul = Tables.Get<HeroSoul>(asked.hero);
+            int stone = 0;
+            foreach (TableBase row in Tables.All<Compose>().Values)
+            {
+                if (((Compose)row).pmq == 1 && ((Compose)row).ࡸ == asked.hero)
+                {
+                    stone = ((Compose)row).ࡏ;
+                }
+            }
+            if (!account.Heroes.TryGetValue(asked.hero, out hero) || hero.Star < GameDefines.HeroStarLvMax || soul == null || soul.soulPart <= 0
+                || stone == 0 || asked.exchangeNum <= 0 || asked.exchangeNum % soul.soulPart != 0)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (account.Count(stone) < asked.exchangeNum)
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Item(stone, -asked.exchangeNum);
+            reward.Item(HeroSoulItem, asked.exchangeNum / soul.soulPart);
+            ret.SetChanges(reward.Message);
+            ret.SetRetCode(0);
             request.Reply(ret);
         }
 

@@ -39,5 +39,36 @@ namespace Program.Tests
             account.Heroes.Remove(2);
             HeroManager.GetInstance().m_Heros.Remove(2);
         }
+
+        [Fact]
+        public void SoulStonesOfAHeroAtTheTopStarAreTradedForHeroSoulsFromTheBag()
+        {
+            MainCity.Enter();
+            GameServer.Account account = Account();
+            // hero 2 has reached the top star (5) on the server and joins the client; twenty of its
+            // stones come to both, as a reward does
+            account.Heroes[2] = new GameServer.Hero { Id = 2, Star = 5 };
+            MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetHeroInfo), com.elvitix.mo.message.MessageID.SCGetHeroInfoRet);
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2) != null, 300));
+            GameServer.Reward stones = new GameServer.Reward(account);
+            stones.Item(100002, 20 - account.Count(100002));
+            TaskManager.PutReward(stones.Message, false, null, "test");
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/hero_fragment[100002]");
+            MainCity.Click("BagWindow/exchangeFrag");
+            // HeroSoul 2: ten stones a soul; all twenty stones make two souls, none left
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroRedeem/containNum").Contains("\"2\""), 300), MainCity.Do("show " + MainCity.CT + "HeroRedeem"));
+            Assert.Contains("\"0\"", MainCity.Do("show " + MainCity.CT + "HeroRedeem/afterExchangeNum"));
+            MainCity.Click("HeroRedeem/confirmBtn");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(864) == 2, 300));
+            Assert.Equal(0, ElviTix.Manager.BagData.Instance.CountItem(100002));
+            Assert.Equal(2, account.Count(864));
+            Assert.Equal(0, account.Count(100002));
+            Assert.True(MainCity.WaitFor("BagWindow", 300) && !MainCity.IsOpen("HeroRedeem"), MainCity.Do("windows"));
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            account.Heroes.Remove(2);
+            HeroManager.GetInstance().m_Heros.Remove(2);
+        }
     }
 }
