@@ -40,6 +40,38 @@ namespace Program.Tests
     
 
         [Fact]
+        public void ABiographysPointsCountTowardItsProgressOncePastUnlockedAndItsEndPointEndsTheRoad()
+        {
+            MainCity.Enter();
+            BiographyManager manager = BiographyManager.GetInstance();
+            BiographyData.Biography biography = DataManager.Instance.BiographyData.getById(1);
+            System.Collections.Generic.List<int> states = biography.flagStateList;
+            int at = biography.curCFlagID;
+            try
+            {
+                // a cell's point: biography * 1000 + chapter * 100 + the cell in the chapter (ConstDefinition 296 a chapter)
+                Assert.Equal(1101, manager.BiogItemId(1, 0));
+                Assert.Equal(1103, manager.BiogItemId(1, 2));
+                biography.flagStateList = new System.Collections.Generic.List<int> { 6, 3, 1 };
+                // done (SUCCEED) counts, shown (UNLOCKED) and hidden (LOCK) do not: one of three
+                Assert.Equal(33, manager.BiographySchedule(1));
+                biography.flagStateList[1] = 4;
+                Assert.Equal(66, manager.BiographySchedule(1));
+                // the road ends on its last end point (type 8), not on its start
+                biography.curCFlagID = 1101;
+                Assert.False(manager.IsInTheEnd(1));
+                biography.curCFlagID = 1103;
+                Assert.True(manager.IsInTheEnd(1));
+            }
+            finally
+            {
+                biography.flagStateList = states;
+                biography.curCFlagID = at;
+                manager.setFbState(1);
+            }
+        }
+
+        [Fact]
         public void AnOfferingAtTheGuildNestTakesItsCostAndLeavesOneOfferingLess()
         {
             MainCity.Enter();
