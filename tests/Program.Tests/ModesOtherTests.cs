@@ -222,5 +222,49 @@ namespace Program.Tests
                 LeaveGuild();
             }
         }
+
+        [Fact]
+        public void AGuildOfOneHasNoMateToOpenACoopBoxWith()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+            string before = MainCity.IsOpen("Sociaty") ? ElviTix.Sociaty.SociatyManager.instance.mMySociety.Name : null;
+            if (before != null)
+            {
+                LeaveGuild();
+                MainCity.Click("MainWindow/m_Town/Guild");
+            }
+            // a guild of the player's own, for its price (ConstDefinition 67: 20 diamonds, topped
+            // up on the server for the shared game)
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int diamond = (int)com.elvitix.mo.message.PlayerAttType.player_diamond;
+            lock (MainCity.Server.Accounts) me.Currencies[diamond] = System.Math.Max(me.Currency(diamond), 20);
+            HeroToolkit.SyncPlayerAtt(null, com.elvitix.mo.message.PlayerAttType.player_diamond);
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Diamond >= 20, 300));
+            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Chest keepers");
+            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "Alone");
+            MainCity.Click("SociatyJoin/m_BtnCreateGang");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            // its coop box is refused before the window (MsgConfig 148)
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
+            MainCity.Click("BagWindow/useItem");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("No guild mate can help yet"), 300));
+            Assert.False(MainCity.IsOpen("CoopBoxWindow"));
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            // the guild of one is left, and the guild the player was in joined again
+            MainCity.Click("MainWindow/m_Town/Guild");
+            LeaveGuild();
+            if (before != null && before != "Chest keepers")
+            {
+                MainCity.Click("MainWindow/m_Town/Guild");
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+                MainCity.Click("Sociaty/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 500));
+            }
+        }
     }
 }
