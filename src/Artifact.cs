@@ -28,9 +28,9 @@ public class Artifact
 	public int lvl { get { return artifactLevel; } }
 	public int grade { get { return artifactQuality; } }
 	public int quality { get { return artifactQuality; } }
-	public int artiId { get { return artifactId; } }
-	public int instanceID { get { return artifactId; } }
-	public int artifactIndex { get { return artifactId; } }
+	public int artiId { get { return ArtifactId; } }
+	public int instanceID { get { return ArtifactId; } }
+	public int artifactIndex { get { return ArtifactId; } }
 	public ArtifactBase artiType { get { return artifactBase; } }
 	public ArtifactLevelUp levelUpData { get { return levelUpTable; } }
 	public ArtifactLevelUp levelConfig { get { return levelUpTable; } }

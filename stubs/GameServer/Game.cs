@@ -7,10 +7,12 @@ namespace GameServer
     public partial class Server
     {
         /// <summary>
-        /// What a new player starts with, by PlayerAttType: coins, diamonds, energy, the first arena dan.
+        /// What a new player starts with, by PlayerAttType: coins, diamonds, energy, the first arena dan;
+        /// and the first artifact.
         /// </summary>
         public static void StartPlayer(Account account)
         {
+            account.Artifacts[1] = new Artifact { Id = 1 };
             account.Currencies[(int)PlayerAttType.player_coin] = 1000;
             account.Currencies[(int)PlayerAttType.player_diamond] = 100;
             account.Currencies[(int)PlayerAttType.player_energy] = 60;

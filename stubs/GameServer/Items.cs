@@ -15,6 +15,11 @@ namespace GameServer
         /// </summary>
         private const int SoulJade = 501;
 
+        /// <summary>
+        /// The client's own note for too few coins (the one ArtifactView shows itself).
+        /// </summary>
+        private const int NotEnoughCoins = 5091;
+
         private static HeroAtt HeroAtts(Hero hero)
         {
             HeroAtt atts = Request.New<HeroAtt>(MessageID.HeroAtt);
@@ -435,8 +440,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Raises an artifact one level, paying what its ArtifactLevelUp row (by the artifact's
-        /// id and quality, id * 100 + quality, the key the client's Artifact reads its costs by) asks: two items and coins.
+        /// Raises an artifact to the level the request asks (at most its quality's top level, the
+        /// ArtifactBase row's), each level paying its ArtifactLevelUp row (id * 100 + quality, the
+        /// key the client's Artifact reads its costs by): two items and coins; or, at the top
+        /// level, to the next quality for that quality's row.
         /// </summary>
         [Handles(MessageID.CSArtifactUpgrade)]
         private void ArtifactUpgrade(Request request)
@@ -449,15 +456,19 @@ namespace GameServer
             SCArtifactUpgrade ret = Request.New<SCArtifactUpgrade>(MessageID.SCArtifactUpgrade);
             Account account = request.Account;
             Artifact artifact;
-            if (!account.Artifacts.TryGetValue(asked.info.ArtifactID, out artifact))
+            ArtifactBase top = account.Artifacts.TryGetValue(asked.info.ArtifactID, out artifact)
+                ? Tables.Get<ArtifactBase>(artifact.Id * 100 + artifact.Quality) : null;
+            bool rise = top != null && asked.Quality == artifact.Quality + 1 && artifact.Level == top.MaxLevel;
+            int times = rise ? 1 : top == null || asked.Quality != artifact.Quality || asked.Level > top.MaxLevel ? 0 : asked.Level - artifact.Level;
+            ArtifactLevelUp row = times <= 0 ? null : Tables.Get<ArtifactLevelUp>(artifact.Id * 100 + artifact.Quality + (rise ? 1 : 0));
+            if (row == null)
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
                 return;
             }
-            ArtifactLevelUp row = Tables.Get<ArtifactLevelUp>(artifact.Id * 100 + artifact.Quality);
-            int[] items = row == null ? new int[0] : new int[] { row.item1ID, row.item2ID };
-            int[] counts = row == null ? new int[0] : new int[] { row.item1Count, row.item2Count };
+            int[] items = new int[] { row.item1ID, row.item2ID };
+            int[] counts = new int[] { row.item1Count * times, row.item2Count * times };
             for (int i = 0; i < items.Length; i++)
             {
                 if (counts[i] > 0 && account.Count(items[i]) < counts[i])
@@ -467,9 +478,9 @@ namespace GameServer
                     return;
                 }
             }
-            if (!account.Pay((int)PlayerAttType.player_coin, row == null ? 0 : row.goldCost))
+            if (!account.Pay((int)PlayerAttType.player_coin, (long)row.goldCost * times))
             {
-                ret.RetCode = NotEnoughItems;
+                ret.RetCode = NotEnoughCoins;
                 request.Reply(ret);
                 return;
             }
@@ -481,7 +492,14 @@ namespace GameServer
                     ret.AddItemInfoList(Reward.Info(items[i], -counts[i]));
                 }
             }
-            artifact.Level++;
+            if (rise)
+            {
+                artifact.Quality++;
+            }
+            else
+            {
+                artifact.Level = asked.Level;
+            }
             ret.ArtifactInfo = ArtifactMessage(artifact);
             ret.AddPlayerAtt(PlayerAttribute(account, (int)PlayerAttType.player_coin));
             ret.RetCode = 0;

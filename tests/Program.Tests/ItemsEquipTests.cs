@@ -71,5 +71,77 @@ namespace Program.Tests
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
+
+        const string Artifacts = "ArtifactWindow/";
+
+        /// <summary>The main city's artifact button (shown with the drawer once the artifact function,
+        /// FunctionOpen 32768, is open) opens the artifact window on the new player's first artifact.
+        /// Other tests of the shared game spend coins: the account holds at least a level's price
+        /// (ArtifactLevelUp 101: 50 coins), and the client is told so as a reply would tell it.</summary>
+        static GameServer.Artifact OpenTheArtifactWindow(GameServer.Account me)
+        {
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            lock (MainCity.Server.Accounts)
+            {
+                me.Currencies[coin] = System.Math.Max(me.Currency(coin), 50);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
+            }
+            if (!MainCity.IsOpen("MainWindow/m_Btn2")) MainCity.Click("MainWindow/m_DrawerSwitch");
+            MainCity.Click("MainWindow/m_Btn4");
+            GameServer.Artifact held = me.Artifacts[1];
+            Assert.True(MainCity.Run(() => Shown("m_ArtifactLv").Contains("\"LV" + held.Level + "\""), 300), Shown(""));
+            return held;
+        }
+
+        static string Shown(string path)
+        {
+            return MainCity.Do("show " + MainCity.CT + Artifacts + path);
+        }
+
+        static void CloseTheArtifactWindow()
+        {
+            MainCity.Click(Artifacts + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
+        public void TheArtifactWindowRaisesTheFirstArtifactALevelForItsCoins()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Artifact held = OpenTheArtifactWindow(me);
+            int level = held.Level;
+            int coins = (int)PlayerManager.GetInstance().nGold;
+            MainCity.Click(Artifacts + "m_BtnUpgrade");
+            // the server raises it for 50 coins; the window shows the level and its physical defence
+            // (ArtifactBase 101: 10 a level), now and at the next level
+            Assert.True(MainCity.Run(() => held.Level == level + 1 && (int)PlayerManager.GetInstance().nGold == coins - 50, 1000), Shown("") + held.Level);
+            Assert.True(MainCity.Run(() => Shown("Attrs").Contains("m_ValueNum0 text=\"" + (level + 1) * 10 + "\""), 300), Shown("Attrs"));
+            Assert.Contains("m_ValueNum1 text=\"" + (level + 2) * 10 + "\"", Shown("Attrs"));
+            Assert.Contains("\"LV" + (level + 1) + "\"", Shown("m_ArtifactLv"));
+            Assert.Equal(coins - 50, (int)me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
+            CloseTheArtifactWindow();
+        }
+
+        [Fact]
+        public void ALevelTheServerFindsUnpaidIsRefusedAndTheWindowGoesBackToTheArtifactsLevel()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Artifact held = OpenTheArtifactWindow(me);
+            int level = held.Level;
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            long coins = me.Currency(coin);
+            // the account's coins are spent elsewhere meanwhile: the window still counts the old coins
+            lock (MainCity.Server.Accounts) me.Currencies[coin] = 10;
+            MainCity.Click(Artifacts + "m_BtnUpgrade");
+            Assert.True(MainCity.Run(() => Shown("m_ArtifactLv").Contains("\"LV" + (level + 1) + "\""), 300), Shown("m_ArtifactLv"));
+            Assert.True(MainCity.Run(() => Shown("m_ArtifactLv").Contains("\"LV" + level + "\""), 1000), Shown("m_ArtifactLv"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Not enough coins"), 100));
+            Assert.Equal(level, held.Level);
+            Assert.Equal(10, me.Currency(coin));
+            lock (MainCity.Server.Accounts) me.Currencies[coin] = coins;
+            CloseTheArtifactWindow();
+        }
     }
 }

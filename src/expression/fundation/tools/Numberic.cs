@@ -25,11 +25,14 @@ namespace expression.fundation.tools
         public DT getDT() { return dt; }
 
         /// <summary>
-        /// Takes a boxed number (or an enum value); false for anything else, text included.
+        /// Takes a boxed number (or an enum value, or the game's masked MyInt/MyFloat that callers
+        /// declare, as an artifact's level); false for anything else, text included.
         /// </summary>
         public bool tryNumberic(object value)
         {
             if (value == null) { return false; }
+            if (value is MyInt) { value = (int)(MyInt)value; }
+            if (value is MyFloat) { value = (float)(MyFloat)value; }
             if (value is Enum) { value = Convert.ToInt64(value); }
             switch (Type.GetTypeCode(value.GetType()))
             {
