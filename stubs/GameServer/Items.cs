@@ -1,7 +1,8 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
 // LevelUp table), hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
-// (the ArtifactLevelUp table), dressing heroes, and saving and reading lineups.
+// (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
+// traded for hero souls.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -14,6 +15,11 @@ namespace GameServer
         /// Hero level up pays item 501 (the client's soul jade); its cap is ConstDefinition 26.
         /// </summary>
         private const int SoulJade = 501;
+
+        /// <summary>
+        /// The client's own note for too few coins (the one ArtifactView shows itself).
+        /// </summary>
+        private const int NotEnoughCoins = 5091;
 
         private static HeroAtt HeroAtts(Hero hero)
         {
@@ -184,6 +190,54 @@ namespace GameServer
             reward.HeroInfo = HeroMessage(hero);
             ret.Hero = reward;
             ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Hero souls (item 864, the client's FragExchangeWindow) for the soul stones of a hero at
+        /// the top star: the HeroSoul row of the hero says how many stones a soul takes, the hero's
+        /// Compose row which item its stones are. The reply carries the stones taken and the souls given.
+        /// </summary>
+        private const int HeroSoulItem = 864;
+
+        [Handles(MessageID.CSFragExcSoul)]
+        private void FragExcSoul(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSFragExcSoul asked = request.Message<CSFragExcSoul>();
+            SCFragExcSoul ret = Request.New<SCFragExcSoul>(MessageID.SCFragExcSoul);
+            Account account = request.Account;
+            Hero hero;
+            HeroSoul soul = Tables.Get<HeroSoul>(asked.hero);
+            int stone = 0;
+            foreach (TableBase row in Tables.All<Compose>().Values)
+            {
+                if (((Compose)row).pmq == 1 && ((Compose)row).ࡸ == asked.hero)
+                {
+                    stone = ((Compose)row).ࡏ;
+                }
+            }
+            if (!account.Heroes.TryGetValue(asked.hero, out hero) || hero.Star < GameDefines.HeroStarLvMax || soul == null || soul.soulPart <= 0
+                || stone == 0 || asked.exchangeNum <= 0 || asked.exchangeNum % soul.soulPart != 0)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (account.Count(stone) < asked.exchangeNum)
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Item(stone, -asked.exchangeNum);
+            reward.Item(HeroSoulItem, asked.exchangeNum / soul.soulPart);
+            ret.SetChanges(reward.Message);
+            ret.SetRetCode(0);
             request.Reply(ret);
         }
 
@@ -435,8 +489,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Raises an artifact one level, paying what its ArtifactLevelUp row (by the artifact's
-        /// id and quality, id * 100 + quality, the key the client's Artifact reads its costs by) asks: two items and coins.
+        /// Raises an artifact to the level the request asks (at most its quality's top level, the
+        /// ArtifactBase row's), each level paying its ArtifactLevelUp row (id * 100 + quality, the
+        /// key the client's Artifact reads its costs by): two items and coins; or, at the top
+        /// level, to the next quality for that quality's row.
         /// </summary>
         [Handles(MessageID.CSArtifactUpgrade)]
         private void ArtifactUpgrade(Request request)
@@ -449,15 +505,19 @@ namespace GameServer
             SCArtifactUpgrade ret = Request.New<SCArtifactUpgrade>(MessageID.SCArtifactUpgrade);
             Account account = request.Account;
             Artifact artifact;
-            if (!account.Artifacts.TryGetValue(asked.info.ArtifactID, out artifact))
+            ArtifactBase top = account.Artifacts.TryGetValue(asked.info.ArtifactID, out artifact)
+                ? Tables.Get<ArtifactBase>(artifact.Id * 100 + artifact.Quality) : null;
+            bool rise = top != null && asked.Quality == artifact.Quality + 1 && artifact.Level == top.MaxLevel;
+            int times = rise ? 1 : top == null || asked.Quality != artifact.Quality || asked.Level > top.MaxLevel ? 0 : asked.Level - artifact.Level;
+            ArtifactLevelUp row = times <= 0 ? null : Tables.Get<ArtifactLevelUp>(artifact.Id * 100 + artifact.Quality + (rise ? 1 : 0));
+            if (row == null)
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
                 return;
             }
-            ArtifactLevelUp row = Tables.Get<ArtifactLevelUp>(artifact.Id * 100 + artifact.Quality);
-            int[] items = row == null ? new int[0] : new int[] { row.item1ID, row.item2ID };
-            int[] counts = row == null ? new int[0] : new int[] { row.item1Count, row.item2Count };
+            int[] items = new int[] { row.item1ID, row.item2ID };
+            int[] counts = new int[] { row.item1Count * times, row.item2Count * times };
             for (int i = 0; i < items.Length; i++)
             {
                 if (counts[i] > 0 && account.Count(items[i]) < counts[i])
@@ -467,9 +527,9 @@ namespace GameServer
                     return;
                 }
             }
-            if (!account.Pay((int)PlayerAttType.player_coin, row == null ? 0 : row.goldCost))
+            if (!account.Pay((int)PlayerAttType.player_coin, (long)row.goldCost * times))
             {
-                ret.RetCode = NotEnoughItems;
+                ret.RetCode = NotEnoughCoins;
                 request.Reply(ret);
                 return;
             }
@@ -481,7 +541,14 @@ namespace GameServer
                     ret.AddItemInfoList(Reward.Info(items[i], -counts[i]));
                 }
             }
-            artifact.Level++;
+            if (rise)
+            {
+                artifact.Quality++;
+            }
+            else
+            {
+                artifact.Level = asked.Level;
+            }
             ret.ArtifactInfo = ArtifactMessage(artifact);
             ret.AddPlayerAtt(PlayerAttribute(account, (int)PlayerAttType.player_coin));
             ret.RetCode = 0;

@@ -112,37 +112,159 @@ namespace Program.Tests
                 hero.starid = lit;
             }
         }
-        [Fact]
-        public void ABoughtRuinsAttemptIsOpenedByTheServerAndTheGuildsRuinsTileOffersToGoIn()
+        const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
+        const string RuinsTile = "Sociaty/Activities/Grid/ruins/";
+
+        /// <summary>Clicks a button of the dialog that the last step opened (btn0 no, btn1 yes).</summary>
+        static void Answer(string button)
+        {
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + button) != null, 100));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + Dialog + button, MainCity.Do("click " + Dialog + button));
+        }
+
+        /// <summary>The guild window; out of a guild, the first listed one is joined (true: left
+        /// again by LeaveGuild at the test's end).</summary>
+        static bool OpenGuildWindow()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Guild");
             Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
-            // the ruins are a guild's: out of one, the first listed guild is joined
-            if (MainCity.IsOpen("SociatyJoin"))
+            if (!MainCity.IsOpen("SociatyJoin"))
             {
-                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+                return false;
             }
+            MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            return true;
+        }
+
+        /// <summary>From the guild window, the guild joined is left (MsgConfig 142) for the main city.</summary>
+        static void LeaveGuild()
+        {
+            MainCity.Click("Sociaty/Buildings/Members");
+            MainCity.Click("SociatyMember/quitButton");
+            Answer("btn1");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void ABoughtRuinsTicketOpensTheRuinsWindowOnItsThreeAreasWithTheServersRecordOfItsOpenerAndWhoJoined()
+        {
+            // the ruins are a guild's
+            bool joined = OpenGuildWindow();
             int diamonds = (int)PlayerManager.GetInstance().m_Diamond;
-            string tile = "Sociaty/Activities/Grid/ruins/";
-            MainCity.Click(tile + "btnBuy");
+            MainCity.Click(RuinsTile + "btnBuy");
             // MsgConfig 149: no and yes; the ticket (ShopGoods 22) costs 10 diamonds
-            string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
-            Assert.True(MainCity.Run(() => UICamera.FindPath(dialog + "btn1") != null, 100));
-            MainCity.Run(() => false, 100);
-            Assert.Equal("clicked " + dialog + "btn1", MainCity.Do("click " + dialog + "btn1"));
+            Answer("btn1");
             // the random copy request then answers the hour-long ruins the ticket opened
-            Assert.True(MainCity.Run(() => MainCity.IsOpen(tile + "btnGo"), 300), MainCity.Do("show " + MainCity.CT + tile));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(RuinsTile + "btnGo"), 300), MainCity.Do("show " + MainCity.CT + RuinsTile));
             Assert.Equal(diamonds - 10, (int)PlayerManager.GetInstance().m_Diamond);
-            RuinsData ruins = DataManager.instance.CItemUnionDatas[DataManager.ruinsId];
+            RuinsData ruins = DataManager.instance.mActData[DataManager.CURRENT_RUINS];
             Assert.Equal((int)PlayerManager.GetInstance().level, ruins.level);
-            Assert.False(MainCity.IsOpen(tile + "btnBuy"));
-            // MsgConfig 153 asks whether to go in now: not yet
-            Assert.True(MainCity.Run(() => UICamera.FindPath(dialog + "btn0") != null, 100));
-            MainCity.Run(() => false, 100);
-            Assert.Equal("clicked " + dialog + "btn0", MainCity.Do("click " + dialog + "btn0"));
+            Assert.False(MainCity.IsOpen(RuinsTile + "btnBuy"));
+            // MsgConfig 153 asks whether to go in now: yes
+            Answer("btn1");
+            Assert.True(MainCity.WaitFor("RuinsActivity", 500), MainCity.Do("windows"));
+            // the window asks for the ruins (CSUpdRunisInfo): its opener, the player, is the only one in
+            Assert.True(MainCity.Run(() => ruins.isRefresh, 300));
+            Assert.Equal(PlayerManager.GetInstance().playerId, ruins.mOpenPlayer);
+            Assert.Equal(new long[] { PlayerManager.GetInstance().playerId }, ruins.mJoinMemberInfo);
+            string window = MainCity.Do("show " + MainCity.CT + "RuinsActivity");
+            Assert.Contains("mTxtInviteMembers text=\"Joined 1/", window);
+            Assert.Contains("mTxtLeftTime text=\"Time left 00:", window);
+            // the areas of its SocityRuinsCfg row (1, named by the ruins' id), none fought yet
+            Assert.Contains("desc text=\"A fallen gate\"", window);
+            Assert.Contains("lv text=\"Lv 30\"", MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/2/lv"));
+            Assert.False(MainCity.IsOpen("RuinsActivity/Areas/0/complete"));
+            MainCity.Click("RuinsActivity/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            if (joined)
+            {
+                LeaveGuild();
+                return;
+            }
             MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsOfThoseItNeeds()
+        {
+            // a coop box is opened with guild mates' help: the player is put in the server's
+            // guild (of two with the player), out of a guild of one (which message 148 refuses)
+            bool joined = OpenGuildWindow();
+            if (ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 1)
+            {
+                LeaveGuild();
+                joined = OpenGuildWindow();
+            }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            // the box a new player holds (ItemBase 8001), used from the bag
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
+            MainCity.Click("BagWindow/useItem");
+            // CSCoopBoxSync: no mate has helped yet, of the three it needs (CoopBoxTable 8001)
+            Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
+            Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
+            string count = MainCity.CT + "CoopBoxWindow/RightPart/processNum";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/3\""), 100), MainCity.Do("show " + count));
+            Assert.True(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnSelect"));
+            Assert.False(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnOpen"));
+            // and its reward (JsonRward 8001: 200 coins)
+            Assert.Contains("m_ItemNum text=\"X200\"", MainCity.Do("show " + MainCity.CT + "CoopBoxWindow/RightPart/rewards"));
+            MainCity.Click("CoopBoxWindow/DefaultCloseButton");
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            if (joined)
+            {
+                MainCity.Click("MainWindow/m_Town/Guild");
+                LeaveGuild();
+            }
+        }
+
+        [Fact]
+        public void AGuildOfOneHasNoMateToOpenACoopBoxWith()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+            string before = MainCity.IsOpen("Sociaty") ? ElviTix.Sociaty.SociatyManager.instance.mMySociety.Name : null;
+            if (before != null)
+            {
+                LeaveGuild();
+                MainCity.Click("MainWindow/m_Town/Guild");
+            }
+            // a guild of the player's own, for its price (ConstDefinition 67: 20 diamonds, topped
+            // up on the server for the shared game)
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int diamond = (int)com.elvitix.mo.message.PlayerAttType.player_diamond;
+            lock (MainCity.Server.Accounts) me.Currencies[diamond] = System.Math.Max(me.Currency(diamond), 20);
+            HeroToolkit.SyncPlayerAtt(null, com.elvitix.mo.message.PlayerAttType.player_diamond);
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Diamond >= 20, 300));
+            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Chest keepers");
+            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "Alone");
+            MainCity.Click("SociatyJoin/m_BtnCreateGang");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            // its coop box is refused before the window (MsgConfig 148)
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
+            MainCity.Click("BagWindow/useItem");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("No guild mate can help yet"), 300));
+            Assert.False(MainCity.IsOpen("CoopBoxWindow"));
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            // the guild of one is left, and the guild the player was in joined again
+            MainCity.Click("MainWindow/m_Town/Guild");
+            LeaveGuild();
+            if (before != null && before != "Chest keepers")
+            {
+                MainCity.Click("MainWindow/m_Town/Guild");
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+                MainCity.Click("Sociaty/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 500));
+            }
         }
     }
 }

@@ -1,0 +1,102 @@
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>The biography and the other modes of part modes that no other test opens (issue: modes).</summary>
+    public class ModesBiographyTests
+    {
+        const string Map = "BiographyWindow/layeredViewport/mapPage/itemMount/UI_BiogragyMap(Clone)/up/";
+
+        [Fact]
+        public void ABiographysRewardPointIsWalkedToForAStepAndPaysItsReward()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Biography");
+            // the biography the server synced: its start point (1101) done and the next one open, two of three
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("text=\"66%\""), 300));
+            MainCity.Click("BiographyMainWindow/m_BiogList/m_GridSupport/0/BG");
+            MainCity.Click("BiographyMainWindow/m_BiogDetails/m_OperationBtn");
+            int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
+            // the end point (1103) is not next to the hero: no step is taken
+            MainCity.Click(Map + "03/UI_BiographyItem(Clone)");
+            MainCity.Run(() => false, 50);
+            Assert.Equal(1101, BiographyManager.GetInstance().mCurTaskLineId);
+            Assert.Equal(10, PlayerManager.GetInstance().power);
+            // the reward point next to it: the server takes a step and pays its three Iron Ores, shown on the map
+            MainCity.Click(Map + "02/UI_BiographyItem(Clone)");
+            string rewards = MainCity.CT + "BiographyWindow/m_RewardsWindow/m_get_rewards/inside/RewardPrefab(Clone)/m_ItemNum";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + rewards).Contains("text=\"X3\""), 600), MainCity.Do("show " + MainCity.CT + "BiographyWindow/m_RewardsWindow"));
+            Assert.Equal(1102, BiographyManager.GetInstance().mCurTaskLineId);
+            Assert.Equal(9, PlayerManager.GetInstance().power);
+            Assert.Equal(ores + 3, ElviTix.Manager.BagData.Instance.CountItem(502));
+            // the reward shown, the point is done and the end point can be walked to
+            Assert.True(MainCity.Run(() => BiographyManager.GetInstance().curIndex == BiographyManager.State.None && !MainCity.IsOpen("BiographyWindow/m_RewardsWindow"), 600));
+            Assert.Equal(com.elvitix.mo.message.BiographyState.SUCCEED, BiographyManager.GetInstance().GetStateById(1102));
+            Assert.Equal(com.elvitix.mo.message.BiographyState.TOUCHABLE, BiographyManager.GetInstance().GetStateById(1103));
+            MainCity.Click("BiographyWindow/DefaultCloseButton");
+            MainCity.Click("BiographyMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+    
+
+        [Fact]
+        public void ABiographysPointsCountTowardItsProgressOncePastUnlockedAndItsEndPointEndsTheRoad()
+        {
+            MainCity.Enter();
+            BiographyManager manager = BiographyManager.GetInstance();
+            BiographyData.Biography biography = DataManager.Instance.BiographyData.getById(1);
+            System.Collections.Generic.List<int> states = biography.flagStateList;
+            int at = biography.curCFlagID;
+            try
+            {
+                // a cell's point: biography * 1000 + chapter * 100 + the cell in the chapter (ConstDefinition 296 a chapter)
+                Assert.Equal(1101, manager.BiogItemId(1, 0));
+                Assert.Equal(1103, manager.BiogItemId(1, 2));
+                biography.flagStateList = new System.Collections.Generic.List<int> { 6, 3, 1 };
+                // done (SUCCEED) counts, shown (UNLOCKED) and hidden (LOCK) do not: one of three
+                Assert.Equal(33, manager.BiographySchedule(1));
+                biography.flagStateList[1] = 4;
+                Assert.Equal(66, manager.BiographySchedule(1));
+                // the road ends on its last end point (type 8), not on its start
+                biography.curCFlagID = 1101;
+                Assert.False(manager.IsInTheEnd(1));
+                biography.curCFlagID = 1103;
+                Assert.True(manager.IsInTheEnd(1));
+            }
+            finally
+            {
+                biography.flagStateList = states;
+                biography.curCFlagID = at;
+                manager.setFbState(1);
+            }
+        }
+
+        [Fact]
+        public void AnOfferingAtTheGuildNestTakesItsCostAndLeavesOneOfferingLess()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+            // the nest is a guild's: out of one, the first listed guild is joined
+            if (MainCity.IsOpen("SociatyJoin"))
+            {
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            }
+            MainCity.Click("Sociaty/socially_clean_the_devil");
+            string nest = MainCity.CT + "PainkillWindow/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]3\""), 300));
+            // the offering's cost the server names: a soul jade
+            MainCity.Click("PainkillWindow/openFeteBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "fete/feteConsume/m_ItemName").Contains("Soul Jade"), 300), MainCity.Do("show " + nest + "fete"));
+            int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
+            MainCity.Click("PainkillWindow/fete/feteBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]2\""), 300), MainCity.Do("show " + nest + "feteNumLabel"));
+            Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
+            MainCity.Click("PainkillWindow/DefaultCloseButton");
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            // the other tests find today's offerings not made
+            MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Fetes = 0;
+        }
+    }
+}
