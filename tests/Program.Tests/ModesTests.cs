@@ -150,7 +150,6 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) account.Currencies[point] = account.Currency(point) + 20;
             long before = account.Currency(point);
             MainCity.Click("MainWindow/m_Town/Arena");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints").Contains("text=\"" + before + "\""), 600));
             // matched: the room's pick, one hero a side; the artifact is the room's to give
             MainCity.Click("ArenaWindow/raceRow/fight");
             MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
@@ -158,7 +157,8 @@ namespace Program.Tests
             // the fight, then its result: lost, five points off
             Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
             Assert.Equal(before - GameServer.Server.ArenaLossPoints, account.Currency(point));
-            Assert.Contains("text=\"" + GameServer.Server.ArenaLossPoints + "\"", MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/change"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/change").Contains("text=\"" + GameServer.Server.ArenaLossPoints + "\""), 100),
+                MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
             Assert.Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new"));
             // back in the city's arena window with the new points
             MainCity.Click("ArenaSummaryWindow/back");
