@@ -3,8 +3,9 @@
 // floor by taking its reward), the rank lists, the gods wars ranking (a challenge is won by
 // the stronger lineup, and a win over a higher ranked player takes that player's place), the
 // arena's race, rewards and records, the dispatch missions (one a DispatchTaskType row; heroes
-// sent are away for the mission's time) and the heroes' star maps (a star lit after the last
-// one, for its TableStarMap gold).
+// sent are away for the mission's time), the heroes' star maps (a star lit after the last
+// one, for its TableStarMap gold), the guild's ruins (an hour's ruins opened by a bought ticket:
+// its opener and who joined) and coop boxes (the guild mates' helps a box held has had).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -710,6 +711,36 @@ namespace GameServer
             request.Reply(ret);
         }
     
+        /// <summary>
+        /// Whether the player has a ruins to go in, asked by the guild's ruins tile when it holds
+        /// none: the open ruins (state 2, its seconds left as its param), or one with no uid when
+        /// there is none (the tile then offers a ticket).
+        /// </summary>
+        [Handles(MessageID.CSCheckRunis)]
+        private void CheckRunis(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            Account account = request.Account;
+            SCCheckRunis ret = Request.New<SCCheckRunis>(MessageID.SCCheckRunis);
+            RandCopyInfo ruins = Request.New<RandCopyInfo>(MessageID.RandCopyInfo);
+            ruins.SetUid(string.Empty);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            if (account.GangId != 0 && this.RuinsOwner(account.RuinsUid) == account)
+            {
+                ruins.SetUid(RuinsId(account));
+                ruins.SetType(2);
+                ruins.SetState(2);
+                ruins.SetStartTime(account.RuinsStart);
+                ruins.SetParam(((account.RuinsStart + RuinsMilliseconds - now) / 1000).ToString());
+            }
+            ret.RetCode = 0;
+            ret.RandCopy = ruins;
+            request.Reply(ret);
+        }
+
         /// <summary>
         /// A coop box (an item of class 8) the player holds: its id, how many guild mates helped
         /// open it so far and who they are; one the player doesn't hold is refused.
