@@ -143,5 +143,42 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) me.Currencies[coin] = coins;
             CloseTheArtifactWindow();
         }
+
+        [Fact]
+        public void AtItsTopLevelTheArtifactRisesToTheNextQualityInTheUpgradeWindow()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Artifact held = me.Artifacts[1];
+            int level = held.Level;
+            // the artifact stands at its quality's top level (ArtifactBase 101: 25), on the server
+            // and, as a reply would tell it, in the client
+            lock (MainCity.Server.Accounts)
+            {
+                held.Level = 25;
+                ArtifactManager.Instance.Update(GameServer.Server.ArtifactMessage(held));
+            }
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            lock (MainCity.Server.Accounts) me.Currencies[coin] = System.Math.Max(me.Currency(coin), 200);
+            OpenTheArtifactWindow(me);
+            int coins = (int)PlayerManager.GetInstance().nGold;
+            // its button now opens the upgrade window; the rise costs ArtifactLevelUp 102's 200 coins
+            MainCity.Click(Artifacts + "m_BtnUpgrade");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArtifactUpgradeDetail/goldLabel").Contains("/200"), 300), MainCity.Do("windows"));
+            MainCity.Click("ArtifactUpgradeDetail/upgradeBtn");
+            // the server raises its quality; the upgrade window closes on the news, and the artifact
+            // window shows the second grade with its attribute at level 25 (10 a level)
+            Assert.True(MainCity.Run(() => held.Quality == 2 && MainCity.IsOpen("ArtifactWindow") && !MainCity.IsOpen("ArtifactUpgradeDetail"), 1000), MainCity.Do("windows"));
+            Assert.Equal(coins - 200, (int)PlayerManager.GetInstance().nGold);
+            Assert.True(MainCity.Run(() => Shown("m_ArtifactGrade").Contains("sprite=Spr_Grade2"), 300), Shown("m_ArtifactGrade"));
+            Assert.Contains("m_ValueNum0 text=\"250\"", Shown("Attrs"));
+            lock (MainCity.Server.Accounts)
+            {
+                held.Level = level;
+                held.Quality = 1;
+                ArtifactManager.Instance.Update(GameServer.Server.ArtifactMessage(held));
+            }
+            CloseTheArtifactWindow();
+        }
     }
 }

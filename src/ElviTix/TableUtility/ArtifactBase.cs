@@ -312,8 +312,9 @@ namespace ElviTix.TableUtility
         public string modelPrefabPath { get { return Prefab; } }
         public int NormalSkill { get { return SkillAsset; } }
         public int artifSkillId { get { return SkillAsset; } }
-        public int[] UniqueSkill { get { return SkillParam; } }
-        public int[] skillIds { get { return SkillParam; } }
+        // The aura skills: the six of column 17, one a step of a quality (ArtifactAttr.Scale, 0 to 5).
+        public int[] UniqueSkill { get { return DamageParameter; } }
+        public int[] skillIds { get { return DamageParameter; } }
         public int ArPower { get { return LvB1; } }
         public Newtonsoft.Json.Linq.JArray Attribute { get { return DamagePercentage; } }
         public Newtonsoft.Json.Linq.JArray Scale { get { return ErrorReadyBaseMult; } }
