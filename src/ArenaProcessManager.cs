@@ -1331,8 +1331,9 @@ public class ArenaProcessManager
         TaskDataProvider.instance.NotDeclareCustom("ACountJob");
 
         NetworkManager.instance.DisconnectSocketServer(1);
-        // the next battle is an ordinary copy again, unless its own start says otherwise
+        // the next battle is an ordinary copy from an ordinary entrance again, unless its own start says otherwise
         GGameLogic.mEditProcess = (int)DungeonType.eNormal;
+        GGameLogic.fightState = 0;
         mArenaIp = null;
         mArenaHost = null;
         mArenaPort = 0;
