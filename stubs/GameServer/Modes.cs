@@ -743,7 +743,8 @@ namespace GameServer
 
         /// <summary>
         /// A coop box (an item of class 8) the player holds: its id, how many guild mates helped
-        /// open it so far and who they are; one the player doesn't hold is refused.
+        /// open it so far, and the mates invited with their helps; one the player doesn't hold is
+        /// refused.
         /// </summary>
         [Handles(MessageID.CSCoopBoxSync)]
         private void CoopBoxSync(Request request)
@@ -754,30 +755,78 @@ namespace GameServer
             }
             CSCoopBoxSync asked = request.Message<CSCoopBoxSync>();
             SCCoopBoxSyncRet ret = Request.New<SCCoopBoxSyncRet>(MessageID.SCCoopBoxSyncRet);
-            Account account = request.Account;
-            ItemBase item = Tables.Get<ItemBase>(asked.ItemID);
-            if (item == null || item.mItemClass != 8 || account.Count(asked.ItemID) == 0)
+            Dictionary<int, int> invites = this.CoopBoxInvites(request.Account, asked.ItemID);
+            if (invites == null)
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
                 return;
             }
-            List<int> helpers;
-            if (!account.CoopBoxHelpers.TryGetValue(asked.ItemID, out helpers))
-            {
-                helpers = account.CoopBoxHelpers[asked.ItemID] = new List<int>();
-            }
             ret.RetCode = 0;
             ret.ItemID = asked.ItemID;
             ret.boxUid = asked.ItemID;
-            ret.HelpNum = helpers.Count;
-            foreach (int pid in helpers)
+            ret.HelpNum = 0;
+            foreach (KeyValuePair<int, int> invite in invites)
             {
                 CoopBoxHelprs helper = Request.New<CoopBoxHelprs>(MessageID.CoopBoxHelprs);
-                helper.SetPlayerID(pid);
-                helper.SetHelpSta(1);
+                helper.SetPlayerID(invite.Key);
+                helper.SetHelpSta(invite.Value);
                 ret.AddInvites(helper);
+                ret.HelpNum += invite.Value > 0 ? 1 : 0;
             }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The invites of a coop box the account holds (null when it holds no such box).
+        /// </summary>
+        private Dictionary<int, int> CoopBoxInvites(Account account, int itemId)
+        {
+            ItemBase item = Tables.Get<ItemBase>(itemId);
+            if (item == null || item.mItemClass != 8 || account.Count(itemId) == 0)
+            {
+                return null;
+            }
+            Dictionary<int, int> invites;
+            if (!account.CoopBoxInvites.TryGetValue(itemId, out invites))
+            {
+                invites = account.CoopBoxInvites[itemId] = new Dictionary<int, int>();
+            }
+            return invites;
+        }
+
+        /// <summary>
+        /// Guild mates invited to help open a coop box the player holds: each must be another
+        /// member of the player's guild not invited yet, else nobody is invited.
+        /// </summary>
+        [Handles(MessageID.CSCoopBoxInvite)]
+        private void CoopBoxInvite(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCoopBoxInvite asked = request.Message<CSCoopBoxInvite>();
+            SCCoopBoxInviteRet ret = Request.New<SCCoopBoxInviteRet>(MessageID.SCCoopBoxInviteRet);
+            Account account = request.Account;
+            Dictionary<int, int> invites = this.CoopBoxInvites(account, asked.ItemID);
+            Gang gang = this.GangOf(account);
+            bool mates = invites != null && gang != null && asked.InviteListCount > 0;
+            foreach (int pid in asked.InviteListList)
+            {
+                mates = mates && pid != account.Player.Pid && gang.Members.Contains(pid) && !invites.ContainsKey(pid);
+            }
+            if (!mates)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            foreach (int pid in asked.InviteListList)
+            {
+                invites[pid] = 0;
+            }
+            ret.SetRetCode(0);
             request.Reply(ret);
         }
 

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 namespace Program.Tests
@@ -188,8 +189,19 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
+        /// <summary>The coop box window's row of that guild member (null until listed).</summary>
+        static Transform MemberRow(int pid)
+        {
+            foreach (Transform row in UICamera.FindPath(MainCity.CT + "CoopBoxWindow/LeftPart/mGridSupport").transform)
+            {
+                CoopBoxGridItem item = row.GetComponent<CoopBoxGridItem>();
+                if (item != null && row.gameObject.activeSelf && item.mGangMember.pid == pid) return row;
+            }
+            return null;
+        }
+
         [Fact]
-        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsOfThoseItNeeds()
+        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsOfThoseItNeedsAndInvitesAMate()
         {
             // a coop box is opened with guild mates' help: the player is put in the server's
             // guild (of two with the player), out of a guild of one (which message 148 refuses)
@@ -213,6 +225,22 @@ namespace Program.Tests
             Assert.False(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnOpen"));
             // and its reward (JsonRward 8001: 200 coins)
             Assert.Contains("m_ItemNum text=\"X200\"", MainCity.Do("show " + MainCity.CT + "CoopBoxWindow/RightPart/rewards"));
+            // its button lists the guild's members to invite: the leader (a server player) is
+            // picked and invited (CSCoopBoxInvite), and the window steps back to the bag
+            MainCity.Click("CoopBoxWindow/RightPart/BtnSelect");
+            int mate;
+            lock (MainCity.Server.Accounts) mate = MainCity.Server.Accounts.Others()[0].Player.Pid;
+            Transform row = null;
+            Assert.True(MainCity.Run(() => (row = MemberRow(mate)) != null, 100));
+            MainCity.Click("CoopBoxWindow/LeftPart/mGridSupport/" + row.name);
+            MainCity.Click("CoopBoxWindow/LeftPart/ButtonSure");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));
+            // used again, the box lists the mate as invited, not yet helping
+            MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
+            MainCity.Click("BagWindow/useItem");
+            Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
+            Assert.Equal(new[] { mate }, DataManager.instance.mCoopBoxData.getById(8001).mInviteIds);
+            Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
             MainCity.Click("CoopBoxWindow/DefaultCloseButton");
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
