@@ -158,6 +158,7 @@ namespace GameServer
                 return;
             }
             SCSpriteSync ret = Request.New<SCSpriteSync>(MessageID.SCSpriteSync);
+            foreach (Ghost ghost in request.Account.Ghosts.Values) ret.AddSpriteInfo(GhostMessage(ghost));
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -2,7 +2,7 @@
 // LevelUp table), hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
-// traded for hero souls.
+// traded for hero souls, and the sprite ghosts woken (TableSpritePet).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -234,6 +234,66 @@ namespace GameServer
             ret.SetChanges(reward.Message);
             ret.SetRetCode(0);
             request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The sprite ghosts' commands (the client's SpriteCommand in the opcode). Waking one
+        /// (UNLOCK) needs the player's level and the two items of its TableSpritePet row, which
+        /// are taken; it wakes at level 1, as happy as a ghost can be (ConstDefinition 196) and
+        /// not fed. The reply carries the ghost and the items taken.
+        /// </summary>
+        [Handles(MessageID.CSOperateSprite)]
+        private void OperateSprite(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSOperateSprite asked = request.Message<CSOperateSprite>();
+            SCOperateSprite ret = Request.New<SCOperateSprite>(MessageID.SCOperateSprite);
+            Account account = request.Account;
+            TableSpritePet pet = Tables.Get<TableSpritePet>(asked.shengIng);
+            ret.SetSpriteId(asked.shengIng);
+            ret.SetOpcode(asked.result);
+            if (pet == null || asked.result != (int)SpriteCommand.UNLOCK || account.Ghosts.ContainsKey(pet.id) || account.Player.Level < pet.requireLevel)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            for (int i = 0; i < pet.costItemId.Length; i++)
+            {
+                if (pet.costItemId[i] != 0 && account.Count(pet.costItemId[i]) < pet.costItemCount[i])
+                {
+                    ret.SetRetCode(NotEnoughItems);
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            Reward reward = new Reward(account);
+            for (int i = 0; i < pet.costItemId.Length; i++)
+            {
+                reward.Item(pet.costItemId[i], -pet.costItemCount[i]);
+            }
+            Ghost ghost = new Ghost { Id = pet.id, Happy = Tables.Const(196) };
+            account.Ghosts[ghost.Id] = ghost;
+            ret.SetSpriteInfo(GhostMessage(ghost));
+            ret.SetRewardMsg(reward.Message);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        public static SpriteInfo GhostMessage(Ghost ghost)
+        {
+            SpriteInfo info = Request.New<SpriteInfo>(MessageID.SpriteInfo);
+            info.SetSpriteId(ghost.Id);
+            info.SetLevel(ghost.Level);
+            info.SetExp(ghost.Exp);
+            info.SetHappy(ghost.Happy);
+            info.SetHunger(ghost.Hungry);
+            // its skill slots, none learnt: as many as the client's ghost keeps (ConstDefinition 3 / 190 + 1)
+            info.SetSkill(Google.ProtocolBuffers.ByteString.CopyFrom(new byte[Tables.Const(3) / Tables.Const(190) + 1]));
+            return info;
         }
 
         /// <summary>

@@ -41,6 +41,33 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheFirstSpriteGhostWokenInTheSpiritsHouseShowsItsBars()
+        {
+            MainCity.Enter();
+            GameServer.Account account = Account();
+            int food = ElviTix.Manager.BagData.Instance.CountItem(5004), stones = ElviTix.Manager.BagData.Instance.CountItem(5003);
+            MainCity.Click("MainWindow/m_Town/Spirits");
+            MainCity.Click("SpriteMainWindow/sprite");
+            // the first ghost is asleep: its page asks what TableSpritePet 1 asks, five spirit food and an enhance stone
+            string unlock = "GhostWindow/unlockView/";
+            Assert.True(MainCity.WaitFor(unlock + "unlockViewUnlockBt", 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + unlock + "cost1/m_ItemNum").Contains("/5[-]"), 300), MainCity.Do("show " + MainCity.CT + unlock));
+            MainCity.Click(unlock + "unlockViewUnlockBt");
+            // awake on the server and in the window: level 1, as happy as can be, not fed
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("GhostWindow/ghostView"), 300), MainCity.Do("show " + MainCity.CT + "GhostWindow"));
+            Assert.Contains("\"100/100\"", MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/m_HappyValue"));
+            Assert.Contains("\"0/100\"", MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/m_HungryValue"));
+            Assert.True(account.Ghosts.ContainsKey(1));
+            Assert.Equal(food - 5, ElviTix.Manager.BagData.Instance.CountItem(5004));
+            Assert.Equal(stones - 1, ElviTix.Manager.BagData.Instance.CountItem(5003));
+            Assert.Equal(food - 5, account.Count(5004));
+            // back in the spirits' house, then the city
+            MainCity.Click("GhostWindow/DefaultCloseButton");
+            MainCity.Click("SpriteMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
+        }
+
+        [Fact]
         public void SoulStonesOfAHeroAtTheTopStarAreTradedForHeroSoulsFromTheBag()
         {
             MainCity.Enter();
