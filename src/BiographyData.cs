@@ -459,8 +459,13 @@ public class BiographyData:IData {
         public bool isBattle;
         public bool isNormalEvent;
         public bool HasReward;
-        public bool isAllDone;
         public bool isReward;
+        // The reward of a biography gone through in full is taken (the synced isReward).
+        public bool isAllDone
+        {
+            get { return isReward; }
+            set { isReward = value; }
+        }
         public bool Reward
         {
             get { return isReward; }

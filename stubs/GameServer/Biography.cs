@@ -2,7 +2,8 @@
 // grid of points, a chapter a row of ConstDefinition 296 cells (BiographyDetails rows by point id:
 // biography * 1000 + chapter * 100 + cell); the player starts on its first start point and walks,
 // a step (player_biographyStep, at most ConstDefinition 299) a move, to a point that follows the one
-// it stands on. A reward point pays its reward the first time it is reached.
+// it stands on. A reward point pays its reward the first time it is reached, and a biography all of
+// whose points are open pays its BiographyMain reward once.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -15,6 +16,10 @@ namespace GameServer
         /// CSOperateBiography's operation that walks to a point (BiographyCommand.MOVE).
         /// </summary>
         private const int BiographyMove = 5;
+        /// <summary>
+        /// The operation that takes the reward of a biography gone through in full (BiographyCommand.ALLDONE).
+        /// </summary>
+        private const int BiographyAllDone = 3;
 
         /// <summary>
         /// A biography as a player has gone through it: the point it stands on and each cell's
@@ -24,6 +29,7 @@ namespace GameServer
         {
             public int Point;
             public byte[] States;
+            public bool AllDoneTaken;
         }
 
         private Dictionary<Account, Dictionary<int, BiographyRun>> biographies = new Dictionary<Account, Dictionary<int, BiographyRun>>();
@@ -136,6 +142,7 @@ namespace GameServer
                 info.isOpen = 1;
                 info.curStage = run.Value.Point;
                 info.fbStates = Google.ProtocolBuffers.ByteString.CopyFrom(run.Value.States);
+                info.isReward = run.Value.AllDoneTaken ? 1 : 0;
                 ret.AddBiogInfoList(info);
             }
             ret.AddAtt(PlayerAttribute(request.Account, (int)PlayerAttType.player_biographyStep));
@@ -162,6 +169,11 @@ namespace GameServer
             ret.Opcode = asked.Opcode;
             BiographyRun run;
             this.Biographies(account).TryGetValue(asked.Biogid, out run);
+            if (asked.Opcode == BiographyAllDone && run != null)
+            {
+                this.TakeAllDone(request, ret, run);
+                return;
+            }
             BiographyDetails from = run == null ? null : Tables.Get<BiographyDetails>(run.Point);
             BiographyDetails to = Tables.Get<BiographyDetails>(asked.Param);
             if (asked.Opcode != BiographyMove || from == null || to == null || System.Array.IndexOf(from.nextFlagIdList, asked.Param) < 0)
@@ -184,6 +196,32 @@ namespace GameServer
                 Give(reward, to.RewardItem);
                 ret.Reward = reward.Message;
             }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Once, when every point of the biography (but type 9) is past UNLOCKED, as the client's
+        /// BiographySchedule counts them to 100.
+        /// </summary>
+        private void TakeAllDone(Request request, SCOperateBiographyRet ret, BiographyRun run)
+        {
+            bool done = !run.AllDoneTaken;
+            for (int i = 0; i < run.States.Length; i++)
+            {
+                BiographyDetails point = Tables.Get<BiographyDetails>(BiographyPoint(ret.BiogId, i));
+                done &= point == null || point.biographyType == 9 || run.States[i] > (byte)BiographyState.UNLOCKED;
+            }
+            if (!done)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            run.AllDoneTaken = true;
+            Reward reward = new Reward(request.Account);
+            Give(reward, Tables.Get<BiographyMain>(ret.BiogId).TaskReward);
+            ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -8,7 +8,7 @@ namespace Program.Tests
         const string Map = "BiographyWindow/layeredViewport/mapPage/itemMount/UI_BiogragyMap(Clone)/up/";
 
         [Fact]
-        public void ABiographysRewardPointIsWalkedToForAStepAndPaysItsReward()
+        public void ABiographysRewardPointIsWalkedToForAStepThenTheWholeRoadsRewardIsTaken()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Biography");
@@ -34,6 +34,13 @@ namespace Program.Tests
             Assert.Equal(com.elvitix.mo.message.BiographyState.SUCCEED, BiographyManager.GetInstance().GetStateById(1102));
             Assert.Equal(com.elvitix.mo.message.BiographyState.TOUCHABLE, BiographyManager.GetInstance().GetStateById(1103));
             MainCity.Click("BiographyWindow/DefaultCloseButton");
+            // every point open, the reward of the whole road (20 diamonds) is taken once
+            long diamonds = PlayerManager.GetInstance().m_Diamond;
+            MainCity.Click("BiographyMainWindow/m_PerfectReward");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardDisplayWindow/rewardRoot/rewardView/m_ItemNum").Contains("text=\"X20\""), 300), MainCity.Do("windows"));
+            Assert.Equal(diamonds + 20, PlayerManager.GetInstance().m_Diamond);
+            Assert.True(DataManager.Instance.BiographyData.getById(1).Reward);
+            MainCity.Click("RewardDisplayWindow/DefaultCloseButton");
             MainCity.Click("BiographyMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
