@@ -480,12 +480,13 @@ public class BiographyData:IData {
         {
             get { return isReset; }
         }
-        public bool isFirst;
-        public bool m_isNewstart
+        // The reward of the first going-through is taken: the biography is ended.
+        public bool isFirst
         {
-            get { return isFirst; }
-            set { isFirst = value; }
+            get { return isEnd; }
+            set { isEnd = value; }
         }
+        public bool m_isNewstart;
         #endregion
 
         public Biography(int index)

@@ -2,8 +2,8 @@
 // grid of points, a chapter a row of ConstDefinition 296 cells (BiographyDetails rows by point id:
 // biography * 1000 + chapter * 100 + cell); the player starts on its first start point and walks,
 // a step (player_biographyStep, at most ConstDefinition 299) a move, to a point that follows the one
-// it stands on. A reward point pays its reward the first time it is reached, and a biography all of
-// whose points are open pays its BiographyMain reward once.
+// it stands on. A reward point pays its reward the first time it is reached; a biography pays its
+// BiographyMain rewards once each: one for reaching its last end point, one when all its points are open.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -20,6 +20,10 @@ namespace GameServer
         /// The operation that takes the reward of a biography gone through in full (BiographyCommand.ALLDONE).
         /// </summary>
         private const int BiographyAllDone = 3;
+        /// <summary>
+        /// The operation that takes the reward of the first going-through (BiographyCommand.FIRST).
+        /// </summary>
+        private const int BiographyFirst = 2;
 
         /// <summary>
         /// A biography as a player has gone through it: the point it stands on and each cell's
@@ -30,6 +34,7 @@ namespace GameServer
             public int Point;
             public byte[] States;
             public bool AllDoneTaken;
+            public bool FirstTaken;
         }
 
         private Dictionary<Account, Dictionary<int, BiographyRun>> biographies = new Dictionary<Account, Dictionary<int, BiographyRun>>();
@@ -174,6 +179,11 @@ namespace GameServer
                 this.TakeAllDone(request, ret, run);
                 return;
             }
+            if (asked.Opcode == BiographyFirst && run != null)
+            {
+                this.TakeFirst(request, ret, run);
+                return;
+            }
             BiographyDetails from = run == null ? null : Tables.Get<BiographyDetails>(run.Point);
             BiographyDetails to = Tables.Get<BiographyDetails>(asked.Param);
             if (asked.Opcode != BiographyMove || from == null || to == null || System.Array.IndexOf(from.nextFlagIdList, asked.Param) < 0)
@@ -196,6 +206,32 @@ namespace GameServer
                 Give(reward, to.RewardItem);
                 ret.Reward = reward.Message;
             }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Once, standing on the biography's last end point (type 8), as the client's IsInTheEnd
+        /// finds it.
+        /// </summary>
+        private void TakeFirst(Request request, SCOperateBiographyRet ret, BiographyRun run)
+        {
+            int end = 0;
+            for (int i = 0; i < run.States.Length; i++)
+            {
+                BiographyDetails point = Tables.Get<BiographyDetails>(BiographyPoint(ret.BiogId, i));
+                end = point != null && point.biographyType == 8 ? point.DropID : end;
+            }
+            if (run.FirstTaken || end == 0 || run.Point != end)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            run.FirstTaken = true;
+            Reward reward = new Reward(request.Account);
+            Give(reward, Tables.Get<BiographyMain>(ret.BiogId).NewTaskReward);
+            ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);
         }

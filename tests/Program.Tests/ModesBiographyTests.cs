@@ -8,7 +8,7 @@ namespace Program.Tests
         const string Map = "BiographyWindow/layeredViewport/mapPage/itemMount/UI_BiogragyMap(Clone)/up/";
 
         [Fact]
-        public void ABiographysRewardPointIsWalkedToForAStepThenTheWholeRoadsRewardIsTaken()
+        public void ABiographysRoadIsWalkedAStepAPointAndItsRewardsArePaidOnce()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Biography");
@@ -33,7 +33,16 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => BiographyManager.GetInstance().curIndex == BiographyManager.State.None && !MainCity.IsOpen("BiographyWindow/m_RewardsWindow"), 600));
             Assert.Equal(com.elvitix.mo.message.BiographyState.SUCCEED, BiographyManager.GetInstance().GetStateById(1102));
             Assert.Equal(com.elvitix.mo.message.BiographyState.TOUCHABLE, BiographyManager.GetInstance().GetStateById(1103));
-            MainCity.Click("BiographyWindow/DefaultCloseButton");
+            // the end point ends the road: back in the biography's details, its first going-through pays 100 coins
+            MainCity.Click(Map + "03/UI_BiographyItem(Clone)");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("BiographyMainWindow/m_BiogDetails"), 600), MainCity.Do("windows"));
+            Assert.Equal(1103, BiographyManager.GetInstance().mCurTaskLineId);
+            long coins = PlayerManager.GetInstance().m_Coin;
+            MainCity.Click("BiographyMainWindow/m_FirstReward");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardDisplayWindow/rewardRoot/rewardView/m_ItemNum").Contains("text=\"X100\""), 300), MainCity.Do("windows"));
+            Assert.Equal(coins + 100, PlayerManager.GetInstance().m_Coin);
+            Assert.True(DataManager.Instance.BiographyData.getById(1).IsEnd);
+            MainCity.Click("RewardDisplayWindow/DefaultCloseButton");
             // every point open, the reward of the whole road (20 diamonds) is taken once
             long diamonds = PlayerManager.GetInstance().m_Diamond;
             MainCity.Click("BiographyMainWindow/m_PerfectReward");
@@ -44,7 +53,6 @@ namespace Program.Tests
             MainCity.Click("BiographyMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
-    
 
         [Fact]
         public void ABiographysPointsCountTowardItsProgressOncePastUnlockedAndItsEndPointEndsTheRoad()
