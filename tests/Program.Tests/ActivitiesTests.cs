@@ -46,11 +46,13 @@ namespace Program.Tests
             PutCardsAway();
             // Ten by coins costs ConstDefinition 13 and shows ten cards; the pools (ConstDefinition
             // 999/1000) hold the player's own hero and item 1, so each card is item 1 put in the bag.
-            // Other tests of the shared game spend coins: the account holds at least the ten draws' price.
+            // Other tests of the shared game spend coins: the account holds at least the ten draws' price,
+            // on the server and in the client (which checks the price before it asks).
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
             lock (MainCity.Server.Accounts) me.Currencies[coin] = System.Math.Max(me.Currency(coin), 900);
             int coins = (int)me.Currency(coin);
+            PlayerManager.GetInstance().PlayerGold = (MyInt)coins;
             int items = ElviTix.Manager.BagData.Instance.CountItem(1);
             DrawWith("m_BtnTenCoin", 10);
             Assert.Equal(coins - 900, Coins);
