@@ -16,6 +16,10 @@ namespace Program.Tests
         {
             MainCity.Enter();
             GameServer.Account account = Account();
+            // ten of hero 2's stones (a new player's), whatever the other tests left
+            GameServer.Reward stones = new GameServer.Reward(account);
+            stones.Item(100002, 10 - account.Count(100002));
+            TaskManager.PutReward(stones.Message, false, null, "test");
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click("BagWindow/Scroll/m_Grid/hero_fragment[100002]");
             MainCity.Click("BagWindow/compose");
@@ -94,6 +98,50 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("BagWindow", 300) && !MainCity.IsOpen("HeroRedeem"), MainCity.Do("windows"));
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
+            account.Heroes.Remove(2);
+            HeroManager.GetInstance().m_Heros.Remove(2);
+        }
+
+        /// <summary>The bag offers the exchange only for a hero at the top star; the window trades
+        /// whole souls, at most what the stones make and at least one.</summary>
+        [Fact]
+        public void TheFragmentExchangeIsOfferedAtTheTopStarOnlyAndCountsWholeSouls()
+        {
+            MainCity.Enter();
+            GameServer.Account account = Account();
+            account.Heroes[2] = new GameServer.Hero { Id = 2, Star = 4 };
+            MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetHeroInfo), com.elvitix.mo.message.MessageID.SCGetHeroInfoRet);
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2) != null, 300));
+            int before = account.Count(100002);
+            GameServer.Reward stones = new GameServer.Reward(account);
+            stones.Item(100002, 25 - before);
+            TaskManager.PutReward(stones.Message, false, null, "test");
+            string item = "BagWindow/Scroll/m_Grid/hero_fragment[100002]";
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click(item);
+            // one star short of the top: the stones still serve the hero, no exchange
+            Assert.False(MainCity.IsOpen("BagWindow/exchangeFrag"), MainCity.Do("show " + MainCity.CT + "BagWindow/exchangeFrag"));
+            HeroManager.GetInstance().GetUnlockedActor(2).ࡸ = 5;
+            MainCity.Click("BagWindow/Scroll/m_Grid/item[5001]");
+            MainCity.Click(item);
+            MainCity.Click("BagWindow/exchangeFrag");
+            // 25 stones at ten a soul: two souls, five left; fewer goes down to one, more stops at two
+            System.Func<string> counts = () => MainCity.Do("show " + MainCity.CT + "HeroRedeem/containNum") + MainCity.Do("show " + MainCity.CT + "HeroRedeem/afterExchangeNum");
+            Assert.True(MainCity.Run(() => counts().Contains("\"2\"") && counts().Contains("\"5\""), 300), counts());
+            MainCity.Click("HeroRedeem/cutBtn");
+            MainCity.Click("HeroRedeem/cutBtn");
+            Assert.True(counts().Contains("\"1\"") && counts().Contains("\"15\""), counts());
+            MainCity.Click("HeroRedeem/addBtn");
+            MainCity.Click("HeroRedeem/addBtn");
+            Assert.True(counts().Contains("\"2\"") && counts().Contains("\"5\""), counts());
+            MainCity.Click("HeroRedeem/cancelBtn");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("HeroRedeem"), 300), MainCity.Do("windows"));
+            Assert.Equal(25, account.Count(100002));
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            stones = new GameServer.Reward(account);
+            stones.Item(100002, before - 25);
+            TaskManager.PutReward(stones.Message, false, null, "test");
             account.Heroes.Remove(2);
             HeroManager.GetInstance().m_Heros.Remove(2);
         }
