@@ -121,8 +121,9 @@ namespace Program.Tests
             MainCity.Click(item);
             // one star short of the top: the stones still serve the hero, no exchange
             Assert.False(MainCity.IsOpen("BagWindow/exchangeFrag"), MainCity.Do("show " + MainCity.CT + "BagWindow/exchangeFrag"));
+            MainCity.Click("BagWindow/DefaultCloseButton");
             HeroManager.GetInstance().GetUnlockedActor(2).ࡸ = 5;
-            MainCity.Click("BagWindow/Scroll/m_Grid/item[5001]");
+            MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click(item);
             MainCity.Click("BagWindow/exchangeFrag");
             // 25 stones at ten a soul: two souls, five left; fewer goes down to one, more stops at two
