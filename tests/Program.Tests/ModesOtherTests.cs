@@ -52,10 +52,13 @@ namespace Program.Tests
             MainCity.Click(mission + "dispatchButton");
             MainCity.Click("UI_DispatchTask/autoSelectBtn");
             MainCity.Click("UI_DispatchTask/mDismissButton");
-            // the server takes the hero and the mission counts down its hour
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]00:5"), 600),
+            // the server takes the hero and the mission counts down its hour (the client's clock,
+            // frames run faster than the wall clock, may be ahead of the server's since the login)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]00:"), 600),
                 MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime"));
             Assert.Equal(1, DispatchManager.GetInstance().missionList[0].state);
+            long away = DispatchManager.GetInstance().missionList[0].endtimer - System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            Assert.InRange(away, 59 * 60000L, 60 * 60000L);
             Assert.Equal("1", DispatchManager.GetInstance().missionList[0].strActors);
             MainCity.Click("UI_Dispatch/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
