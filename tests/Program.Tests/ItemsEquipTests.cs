@@ -31,6 +31,15 @@ namespace Program.Tests
         public void TheForgeRaisesTheHelmOneLevelForAStoneAndCoins()
         {
             MainCity.Enter();
+            // other tests of the shared game spend coins: the account holds at least the level's 100,
+            // and the client counts what the server holds, as a reply would tell it
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            lock (MainCity.Server.Accounts)
+            {
+                me.Currencies[coin] = System.Math.Max(me.Currency(coin), 100);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
+            }
             int coins = (int)PlayerManager.GetInstance().nGold;
             int stones = BagData.Instance.CountItem(5003);
             // the upgrade window opens on the forging page; the hero's helm (never enhanced) is picked
