@@ -140,6 +140,34 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
 
+        [Fact]
+        public void ArenaMatchPlayedFromTheArenaWindowMovesThePlayersPoints()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
+            // points to lose: the new player meets a stronger rival (the server's own players hold more force)
+            lock (MainCity.Server.Accounts) account.Currencies[point] = account.Currency(point) + 20;
+            long before = account.Currency(point);
+            MainCity.Click("MainWindow/m_Town/Arena");
+            // matched: the room's pick, one hero a side; the artifact is the room's to give
+            MainCity.Click("ArenaWindow/raceRow/fight");
+            MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
+            MainCity.Click("ArenaLineUpWindow/ok");
+            // the fight, then its result: lost, five points off
+            Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+            Assert.Equal(before - GameServer.Server.ArenaLossPoints, account.Currency(point));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/change").Contains("text=\"" + GameServer.Server.ArenaLossPoints + "\""), 100),
+                MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
+            Assert.Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new"));
+            // back in the city's arena window with the new points
+            MainCity.Click("ArenaSummaryWindow/back");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints").Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\""), 1500),
+                MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints"));
+            MainCity.Click("ArenaWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
         static ButtonAgent SweepButton()
         {
             return UICamera.FindPath(MainCity.CT + "FightFBViewWindow/tenbtn").GetComponent<ButtonAgent>();
