@@ -4,6 +4,7 @@
 // a step (player_biographyStep, at most ConstDefinition 299) a move, to a point that follows the one
 // it stands on. A reward point pays its reward the first time it is reached; a biography pays its
 // BiographyMain rewards once each: one for reaching its last end point, one when all its points are open.
+// A biography ended may be walked again from the start of a chapter (a route).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -24,6 +25,10 @@ namespace GameServer
         /// The operation that takes the reward of the first going-through (BiographyCommand.FIRST).
         /// </summary>
         private const int BiographyFirst = 2;
+        /// <summary>
+        /// The operation that walks a chapter again from its start point (BiographyCommand.RESET).
+        /// </summary>
+        private const int BiographyReset = 1;
 
         /// <summary>
         /// A biography as a player has gone through it: the point it stands on and each cell's
@@ -184,6 +189,11 @@ namespace GameServer
                 this.TakeFirst(request, ret, run);
                 return;
             }
+            if (asked.Opcode == BiographyReset && run != null)
+            {
+                this.ResetRoute(request, ret, run, asked.Param);
+                return;
+            }
             BiographyDetails from = run == null ? null : Tables.Get<BiographyDetails>(run.Point);
             BiographyDetails to = Tables.Get<BiographyDetails>(asked.Param);
             if (asked.Opcode != BiographyMove || from == null || to == null || System.Array.IndexOf(from.nextFlagIdList, asked.Param) < 0)
@@ -206,6 +216,39 @@ namespace GameServer
                 Give(reward, to.RewardItem);
                 ret.Reward = reward.Message;
             }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Once the first going-through's reward is taken, the player goes back to the start point
+        /// (type 7) of the chapter asked for; the points seen before (preview 2) are left reached,
+        /// as the client's ResetBiography marks them.
+        /// </summary>
+        private void ResetRoute(Request request, SCOperateBiographyRet ret, BiographyRun run, int chapter)
+        {
+            int start = 0;
+            for (int i = 0; i < run.States.Length; i++)
+            {
+                int id = BiographyPoint(ret.BiogId, i);
+                BiographyDetails point = id / 100 % 10 == chapter ? Tables.Get<BiographyDetails>(id) : null;
+                start = point != null && point.biographyType == 7 ? id : start;
+            }
+            if (!run.FirstTaken || start == 0)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            for (int i = 0; i < run.States.Length; i++)
+            {
+                BiographyDetails point = Tables.Get<BiographyDetails>(BiographyPoint(ret.BiogId, i));
+                if (point != null && point.DropID / 100 % 10 == chapter && point.preview == 2 && run.States[i] == (byte)BiographyState.SUCCEED)
+                {
+                    run.States[i] = (byte)BiographyState.REACHED;
+                }
+            }
+            Reach(run, start);
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -8,7 +8,7 @@ namespace Program.Tests
         const string Map = "BiographyWindow/layeredViewport/mapPage/itemMount/UI_BiogragyMap(Clone)/up/";
 
         [Fact]
-        public void ABiographysRoadIsWalkedAStepAPointAndItsRewardsArePaidOnce()
+        public void ABiographysRoadIsWalkedAStepAPointItsRewardsTakenAndItsRouteWalkedAgain()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Biography");
@@ -50,6 +50,14 @@ namespace Program.Tests
             Assert.Equal(diamonds + 20, PlayerManager.GetInstance().m_Diamond);
             Assert.True(DataManager.Instance.BiographyData.getById(1).Reward);
             MainCity.Click("RewardDisplayWindow/DefaultCloseButton");
+            // ended, the road is walked again from its chapter's start, the one route of BiographyMain 1
+            MainCity.Click("BiographyMainWindow/m_BiogDetails/m_OperationBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_SelectDetails/0/Label").Contains("text=\"100%\""), 300));
+            Assert.False(MainCity.IsOpen("BiographyMainWindow/m_SelectDetails/1"));
+            MainCity.Click("BiographyMainWindow/m_SelectDetails/0");
+            Assert.True(MainCity.WaitFor("BiographyWindow", 600), MainCity.Do("windows"));
+            Assert.Equal(1101, BiographyManager.GetInstance().mCurTaskLineId);
+            MainCity.Click("BiographyWindow/DefaultCloseButton");
             MainCity.Click("BiographyMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
