@@ -36,6 +36,18 @@ namespace Program.Tests
         public void DrawsOneAndTenFromTheCityPaidFromTheCurrency()
         {
             MainCity.Enter();
+            // Other tests of the shared game spend coins and diamonds: the account holds at least the
+            // draws' prices, and the client counts what the server holds, as a reply would tell it.
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            int diamond = (int)com.elvitix.mo.message.PlayerAttType.player_diamond;
+            lock (MainCity.Server.Accounts)
+            {
+                me.Currencies[coin] = System.Math.Max(me.Currency(coin), 900);
+                me.Currencies[diamond] = System.Math.Max(me.Currency(diamond), 10);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, diamond), true);
+            }
             MainCity.Click("MainWindow/m_Town/Draw");
             // The first draw by diamonds of the day is free; the next one costs ConstDefinition 11.
             DrawWith("m_BtnOneDiam", 1);
@@ -46,10 +58,6 @@ namespace Program.Tests
             PutCardsAway();
             // Ten by coins costs ConstDefinition 13 and shows ten cards; the pools (ConstDefinition
             // 999/1000) hold the player's own hero and item 1, so each card is item 1 put in the bag.
-            // Other tests of the shared game spend coins: the account holds at least the ten draws' price.
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
-            lock (MainCity.Server.Accounts) me.Currencies[coin] = System.Math.Max(me.Currency(coin), 900);
             int coins = (int)me.Currency(coin);
             int items = ElviTix.Manager.BagData.Instance.CountItem(1);
             DrawWith("m_BtnTenCoin", 10);
