@@ -74,6 +74,7 @@ namespace Program.Tests
             MainCity.Enter();
             MainCity.Click("MainWindow/m_DrawerSwitch");
             MainCity.Click("MainWindow/m_Btn8");
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
             int diamonds = Diamonds;
             int items = ElviTix.Manager.BagData.Instance.CountItem(1);
             // ShopGoods 1: one of item 1 for 10 diamonds.

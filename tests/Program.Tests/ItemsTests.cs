@@ -162,6 +162,7 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => hero.quality == 2, 300));

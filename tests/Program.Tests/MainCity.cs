@@ -52,6 +52,18 @@ namespace Program.Tests
             s_Entered = true;
         }
 
+        /// <summary>Other tests of the shared game spend the player's currencies: the account holds
+        /// at least AMOUNT of the type on the server, and the client counts it as a reply tells it.</summary>
+        public static void AtLeast(com.elvitix.mo.message.PlayerAttType type, long amount)
+        {
+            GameServer.Account me = Server.Accounts.ByNickName(PlayerName);
+            lock (Server.Accounts)
+            {
+                me.Currencies[(int)type] = Math.Max(me.Currency((int)type), amount);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, (int)type), true);
+            }
+        }
+
         /// <summary>A typed command, as start/ takes it from standard input.</summary>
         public static string Do(string command)
         {

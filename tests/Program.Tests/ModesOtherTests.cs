@@ -70,6 +70,7 @@ namespace Program.Tests
         public void LightingTheFirstStarOfTheHerosStarMapPaysItsGoldAndLightsIt()
         {
             MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10);
             int before = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click("MainWindow/m_Btn3");
             MainCity.Click("HeroListWindow/Scroll/m_Grid/E_1");
@@ -157,6 +158,7 @@ namespace Program.Tests
         {
             // the ruins are a guild's
             bool joined = OpenGuildWindow();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
             int diamonds = (int)PlayerManager.GetInstance().m_Diamond;
             MainCity.Click(RuinsTile + "btnBuy");
             // MsgConfig 149: no and yes; the ticket (ShopGoods 22) costs 10 diamonds

@@ -67,6 +67,7 @@ namespace Program.Tests
         public void AGuildIsCreatedFromTheJoinWindowAndItsMembersWindowListsItsPresident()
         {
             OpenGuildBuildingOutOfAnyGuild();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
             int diamonds = (int)PlayerManager.GetInstance().m_Diamond;
             MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Testers");
             MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
@@ -155,6 +156,7 @@ namespace Program.Tests
             OpenGuildWindowInAGuild();
             MainCity.Click("Sociaty/Buildings/Hall");
             Assert.True(MainCity.WaitFor("SociatyHall", 500));
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().m_Coin;
             int feats = ElviTix.Sociaty.SociatyManager.instance.member.playerFeats;
             // The first donation (ConstDefinition 75): 100 coins for 10 feats.
