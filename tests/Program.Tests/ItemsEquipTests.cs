@@ -31,15 +31,8 @@ namespace Program.Tests
         public void TheForgeRaisesTheHelmOneLevelForAStoneAndCoins()
         {
             MainCity.Enter();
-            // other tests of the shared game spend coins: the account holds at least the level's 100,
-            // and the client counts what the server holds, as a reply would tell it
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
-            lock (MainCity.Server.Accounts)
-            {
-                me.Currencies[coin] = System.Math.Max(me.Currency(coin), 100);
-                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
-            }
+            // the level's 100 coins, whatever other tests spent
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().nGold;
             int stones = BagData.Instance.CountItem(5003);
             // the upgrade window opens on the forging page; the hero's helm (never enhanced) is picked
@@ -85,16 +78,10 @@ namespace Program.Tests
 
         /// <summary>The main city's artifact button (shown with the drawer once the artifact function,
         /// FunctionOpen 32768, is open) opens the artifact window on the new player's first artifact.
-        /// Other tests of the shared game spend coins: the account holds at least a level's price
-        /// (ArtifactLevelUp 101: 50 coins), and the client is told so as a reply would tell it.</summary>
+        /// The player holds at least a level's price (ArtifactLevelUp 101: 50 coins).</summary>
         static GameServer.Artifact OpenTheArtifactWindow(GameServer.Account me)
         {
-            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
-            lock (MainCity.Server.Accounts)
-            {
-                me.Currencies[coin] = System.Math.Max(me.Currency(coin), 50);
-                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
-            }
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 50);
             if (!MainCity.IsOpen("MainWindow/m_Btn2")) MainCity.Click("MainWindow/m_DrawerSwitch");
             MainCity.Click("MainWindow/m_Btn4");
             GameServer.Artifact held = me.Artifacts[1];
