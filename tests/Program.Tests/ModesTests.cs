@@ -141,14 +141,26 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void ArenaMatchPlayedFromTheArenaWindowMovesThePlayersPoints()
+        public void ArenaMatchPlayedFromTheArenaWindowMovesThePlayersPointsAndRank()
         {
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
             int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
-            // points to lose: the new player meets a stronger rival (the server's own players hold more force)
-            lock (MainCity.Server.Accounts) account.Currencies[point] = account.Currency(point) + 20;
+            // points to lose: the new player, first by two points, meets the nearest in points, a stronger
+            // rival (the server's own players hold more force)
+            GameServer.Account rival;
+            long held;
+            lock (MainCity.Server.Accounts)
+            {
+                System.Collections.Generic.List<GameServer.Account> others = MainCity.Server.Accounts.Others();
+                others.Sort((a, b) => a.Currency(point) != b.Currency(point) ? b.Currency(point).CompareTo(a.Currency(point)) : a.Player.Pid.CompareTo(b.Player.Pid));
+                rival = others[0];
+                held = rival.Currency(point);
+                rival.Currencies[point] = held + 20;
+                account.Currencies[point] = held + 22;
+            }
             long before = account.Currency(point);
+            Assert.Equal(1, MainCity.Server.ArenaRank(account));
             MainCity.Click("MainWindow/m_Town/Arena");
             // matched: the room's pick, one hero a side; the artifact is the room's to give
             MainCity.Click("ArenaWindow/raceRow/fight");
@@ -160,12 +172,17 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/change").Contains("text=\"" + GameServer.Server.ArenaLossPoints + "\""), 100),
                 MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
             Assert.Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new"));
+            // the rank falls below the rival's, and the client is told the change
+            int after = MainCity.Server.ArenaRank(account);
+            Assert.True(after > 1);
+            Assert.Equal(1 - after, ArenaSummaryWindow.mRankingChg);
             // back in the city's arena window with the new points
             MainCity.Click("ArenaSummaryWindow/back");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints").Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\""), 1500),
                 MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints"));
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            lock (MainCity.Server.Accounts) rival.Currencies[point] = held;
         }
 
         static ButtonAgent SweepButton()
