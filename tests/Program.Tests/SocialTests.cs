@@ -132,6 +132,15 @@ namespace Program.Tests
         public void TheGravesTileOfTheGuildWindowOpensTheGravesWithTheServersBosses()
         {
             OpenGuildWindowInAGuild();
+            // In the ten minutes before the graves' daily reset (ConstDefinition 87, by the client's
+            // clock) the tile is closed.
+            if (ElviTix.Sociaty.GraveManager.Instance.isClose)
+            {
+                Assert.StartsWith("disabled", MainCity.Do("click " + MainCity.CT + "Sociaty/Activities/Graves/mStartBtn"));
+                MainCity.Click("Sociaty/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 500));
+                return;
+            }
             // The tile syncs the graves (CSGetGraveInfo) and opens them; the first time their
             // description comes over them.
             MainCity.Click("Sociaty/Activities/Graves/mStartBtn");
