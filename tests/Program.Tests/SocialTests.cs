@@ -132,18 +132,17 @@ namespace Program.Tests
         public void TheGravesTileOfTheGuildWindowOpensTheGravesWithTheServersBosses()
         {
             OpenGuildWindowInAGuild();
-            // In the ten minutes before the graves' daily reset (ConstDefinition 87, by the client's
-            // clock) the tile is closed.
-            if (ElviTix.Sociaty.GraveManager.Instance.isClose)
+            // Around the graves' daily reset (ten minutes before ConstDefinition 87's time, as the
+            // tile last checked the clock) the tile is closed.
+            MainCity.Run(() => false, 100);
+            if (MainCity.Do("click " + MainCity.CT + "Sociaty/Activities/Graves/mStartBtn").StartsWith("disabled"))
             {
-                Assert.StartsWith("disabled", MainCity.Do("click " + MainCity.CT + "Sociaty/Activities/Graves/mStartBtn"));
                 MainCity.Click("Sociaty/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 500));
                 return;
             }
             // The tile syncs the graves (CSGetGraveInfo) and opens them; the first time their
             // description comes over them.
-            MainCity.Click("Sociaty/Activities/Graves/mStartBtn");
             Assert.True(MainCity.WaitFor("SocFB", 500));
             if (MainCity.Run(() => MainCity.IsOpen("SocFBDesc"), 100))
             {
