@@ -24,6 +24,15 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 300));
         }
 
+        // The server's answer code to a request sent as the game sends it.
+        static int Answer(PacketDistributed request, com.elvitix.mo.message.MessageID reply)
+        {
+            int code = -1;
+            MainToolkit.netMsgSystem.Request(request, reply, (c, msg) => code = c);
+            Assert.True(MainCity.Run(() => code != -1, 300));
+            return code;
+        }
+
         static int CardsShown()
         {
             int shown = 0;
@@ -38,16 +47,8 @@ namespace Program.Tests
             MainCity.Enter();
             // Other tests of the shared game spend coins and diamonds: the account holds at least the
             // draws' prices, and the client counts what the server holds, as a reply would tell it.
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
-            int diamond = (int)com.elvitix.mo.message.PlayerAttType.player_diamond;
-            lock (MainCity.Server.Accounts)
-            {
-                me.Currencies[coin] = System.Math.Max(me.Currency(coin), 900);
-                me.Currencies[diamond] = System.Math.Max(me.Currency(diamond), 10);
-                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
-                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, diamond), true);
-            }
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 900);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
             MainCity.Click("MainWindow/m_Town/Draw");
             // The first draw by diamonds of the day is free; the next one costs ConstDefinition 11.
             DrawWith("m_BtnOneDiam", 1);
@@ -58,7 +59,7 @@ namespace Program.Tests
             PutCardsAway();
             // Ten by coins costs ConstDefinition 13 and shows ten cards; the pools (ConstDefinition
             // 999/1000) hold the player's own hero and item 1, so each card is item 1 put in the bag.
-            int coins = (int)me.Currency(coin);
+            int coins = (int)MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             int items = ElviTix.Manager.BagData.Instance.CountItem(1);
             DrawWith("m_BtnTenCoin", 10);
             Assert.Equal(coins - 900, Coins);
@@ -104,10 +105,7 @@ namespace Program.Tests
             Assert.Equal(0, TaskManager.Instance.GetTaskReward(null, task));
             com.elvitix.mo.message.CSGetTaskReward again = (com.elvitix.mo.message.CSGetTaskReward)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetTaskReward);
             again.AddTaskIds(1);
-            int code = -1;
-            MainToolkit.netMsgSystem.Request(again, com.elvitix.mo.message.MessageID.SCGetTaskReward, (c, msg) => code = c);
-            Assert.True(MainCity.Run(() => code != -1, 300));
-            Assert.NotEqual(0, code);
+            Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCGetTaskReward));
             Assert.Equal(coins + 50, Coins);
             MainCity.Click("MissionWindow/m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -152,10 +150,7 @@ namespace Program.Tests
             // Asked again, the server refuses it.
             com.elvitix.mo.message.CSGetOAReward again = (com.elvitix.mo.message.CSGetOAReward)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetOAReward);
             again.actId = 1;
-            int code = -1;
-            MainToolkit.netMsgSystem.Request(again, com.elvitix.mo.message.MessageID.SCGetOAReward, (c, msg) => code = c);
-            Assert.True(MainCity.Run(() => code != -1, 300));
-            Assert.NotEqual(0, code);
+            Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCGetOAReward));
             Assert.Equal(coins + 100, Coins);
             MainCity.Click("ActivityWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));

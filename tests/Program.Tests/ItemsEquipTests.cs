@@ -154,8 +154,7 @@ namespace Program.Tests
                 held.Level = 25;
                 ArtifactManager.Instance.Update(GameServer.Server.ArtifactMessage(held));
             }
-            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
-            lock (MainCity.Server.Accounts) me.Currencies[coin] = System.Math.Max(me.Currency(coin), 200);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 200);
             OpenTheArtifactWindow(me);
             int coins = (int)PlayerManager.GetInstance().nGold;
             // its button now opens the upgrade window; the rise costs ArtifactLevelUp 102's 200 coins

@@ -270,10 +270,7 @@ namespace Program.Tests
             }
             // a guild of the player's own, for its price (ConstDefinition 67: 20 diamonds, topped
             // up on the server for the shared game)
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            int diamond = (int)com.elvitix.mo.message.PlayerAttType.player_diamond;
-            lock (MainCity.Server.Accounts) me.Currencies[diamond] = System.Math.Max(me.Currency(diamond), 20);
-            HeroToolkit.SyncPlayerAtt(null, com.elvitix.mo.message.PlayerAttType.player_diamond);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
             Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Diamond >= 20, 300));
             MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Chest keepers");
             MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "Alone");
