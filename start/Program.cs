@@ -111,16 +111,17 @@ namespace Start
             if (level != "Battle")
             {
                 // the arena's two sides' roots, where its controller puts each side's fighters
-                GameType("PVPArenaBattleCtrl").GetField("m_friends_object").SetValue(ctrl, Child(scene, "Friends").transform);
-                GameType("PVPArenaBattleCtrl").GetField("m_enemies_object").SetValue(ctrl, Child(scene, "Enemies").transform);
+                System.Type pvp = ctrl.GetType();
+                pvp.GetField("m_friends_object").SetValue(ctrl, Child(scene, "Friends").transform);
+                pvp.GetField("m_enemies_object").SetValue(ctrl, Child(scene, "Enemies").transform);
                 // its opening camera work (off until the controller hands it the camera): the arena's
                 // intro effect (TableEffect 401062), then the fight
                 Behaviour anim = (Behaviour)scene.AddComponent(GameType("ArenaCameraAnim"));
                 anim.enabled = false;
                 GameType("ArenaCameraAnim").GetField("effectId").SetValue(anim, 401062);
                 // the camera's moves at the last death, from where it stands to the target, straight
-                GameType("PVPArenaBattleCtrl").GetField("m_camera_speed_curve").SetValue(ctrl, AnimationCurve.Linear(0, 0, 1, 1));
-                GameType("PVPArenaBattleCtrl").GetField("m_camera_move_curve").SetValue(ctrl, AnimationCurve.Linear(0, 0, 1, 1));
+                pvp.GetField("m_camera_speed_curve").SetValue(ctrl, AnimationCurve.Linear(0, 0, 1, 1));
+                pvp.GetField("m_camera_move_curve").SetValue(ctrl, AnimationCurve.Linear(0, 0, 1, 1));
             }
             scene.SetActive(true);
         }
