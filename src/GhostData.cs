@@ -303,7 +303,8 @@ public class GhostData : IData
         public int hungry;//饱食度
         private int lvUpQuicFront;
         private byte[] skill;//开启技能
-        public State state;//状态
+        private State m_state;//状态
+        public State state { get { return state_; } set { state_ = value; } }
         private bool isIgnoreOnProduceFinish;
         private int currentUpgradeTimes;
         private int curProduceTimes;
@@ -324,13 +325,13 @@ public class GhostData : IData
         //! 服务器同步的数值
         public int exp { get; set; }
         public int mExp { get { return exp; } }
-        public int mFoodExp;                //! exp one food gives (shown on the exp sprite)
+        public int mFoodExp { get { return TableManager.GetInstance().GetData<SpritePetLevelUp>(id * 1000 + level).gainExp; } }
         public int star;
         public int produceType;
         public int levelUpCount;
-        public int cultivate;
+        public long cultivate { get { return produceEndTime_; } set { produceEndTime_ = value; } }
         public int answer;
-        public int autoSell;
+        public int autoSell { get { return curProduceTimes_; } set { curProduceTimes_ = value; } }
         public bool isChanged;
         public bool isSynced;
         public bool m_nRedPointEnable;
@@ -340,7 +341,7 @@ public class GhostData : IData
             this.tableSpritePet = TableManager.GetInstance().GetData<TableSpritePet>(id);
 
             heroModel = TableManager.GetInstance().GetData<HeroModel>(this.tableSpritePet.heroID);
-            state = State.Idel;
+            m_state = State.Idel;
             this.level = 1;
             this.upgradeTimes = 0;
             this.quality = TableManager.GetInstance().GetData<ConstDefinition>(208).value;
@@ -496,10 +497,10 @@ public class GhostData : IData
         public byte[] skills { get { return skillArray; } set { skillArray = value; } }
 
         public State state_ {
-            get { return state; }
+            get { return m_state; }
             set
             {
-                state = value;
+                m_state = value;
 				if(isNotifyMsg){
                 	// Unlike the other setters, this one passes the new state rather than the
                 	// ghost, so the parent forward in notify does not fire.

@@ -2,7 +2,8 @@
 // LevelUp table), hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
-// traded for hero souls, and the sprite ghosts woken (TableSpritePet).
+// traded for hero souls, and the sprite ghosts woken, fed and set to work (TableSpritePet,
+// SpritePetLevelUp).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -260,6 +261,13 @@ namespace GameServer
             TableSpritePet pet = Tables.Get<TableSpritePet>(asked.shengIng);
             ret.SetSpriteId(asked.shengIng);
             ret.SetOpcode(asked.result);
+            Ghost woken;
+            if (pet != null && account.Ghosts.TryGetValue(pet.id, out woken) && (asked.result == (int)SpriteCommand.FEED || asked.result == (int)SpriteCommand.PRODUCE))
+            {
+                ret.SetRetCode(this.FeedOrWork(account, pet, woken, asked.result == (int)SpriteCommand.FEED, ret));
+                request.Reply(ret);
+                return;
+            }
             if (pet == null || asked.result != (int)SpriteCommand.UNLOCK || account.Ghosts.ContainsKey(pet.id) || account.Player.Level < pet.requireLevel)
             {
                 ret.SetRetCode(Refused);
@@ -288,6 +296,59 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>
+        /// FEED takes the food (ConstDefinition 209) its SpritePetLevelUp row asks, fills the ghost
+        /// by ConstDefinition 185, up to 195, and gains the row's exp, levelling it up through the
+        /// next rows; PRODUCE takes the row's energy and starts the next of TableSpritePet's runs
+        /// (its time in minutes), whose product is TableSpritePet's items, each as many as its
+        /// produceTimes.
+        /// </summary>
+        private int FeedOrWork(Account account, TableSpritePet pet, Ghost ghost, bool feed, SCOperateSprite ret)
+        {
+            SpritePetLevelUp row = Tables.Get<SpritePetLevelUp>(ghost.Id * 1000 + ghost.Level);
+            Reward reward = new Reward(account);
+            ret.SetRewardMsg(reward.Message);
+            if (!feed)
+            {
+                if (ghost.WorkEnd != 0 || ghost.Runs >= pet.mdwLimitNumber || !account.Pay((int)PlayerAttType.player_energy, row.energyCost))
+                {
+                    return Refused;
+                }
+                reward.Att(PlayerAttType.player_energy);
+                ghost.WorkEnd = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + pet.retWorkingTime[System.Math.Min(ghost.Runs, pet.retWorkingTime.Length - 1)] * 60000L;
+                ghost.Runs++;
+                List<string> items = new List<string>();
+                foreach (int item in pet.produceItems)
+                {
+                    items.Add("{\"type\":\"item\",\"id\":" + item + ",\"count\":" + pet.produceTimes + "}");
+                }
+                ret.SetSpriteInfo(GhostMessage(ghost));
+                ret.SpriteInfo.isRand = true;
+                ret.SpriteInfo.rand = "[" + string.Join(",", items) + "]";
+                return 0;
+            }
+            if (ghost.Hungry >= Tables.Const(195))
+            {
+                return Refused;
+            }
+            if (account.Count(Tables.Const(209)) < row.itemGhostFoodCost)
+            {
+                return NotEnoughItems;
+            }
+            reward.Item(Tables.Const(209), -row.itemGhostFoodCost);
+            ghost.Hungry = System.Math.Min(ghost.Hungry + Tables.Const(185), Tables.Const(195));
+            ghost.Exp += row.gainExp;
+            SpritePetLevelUp next;
+            while (ghost.Exp >= row.needExp && (next = Tables.Get<SpritePetLevelUp>(ghost.Id * 1000 + ghost.Level + 1)) != null)
+            {
+                ghost.Exp -= row.needExp;
+                ghost.Level++;
+                row = next;
+            }
+            ret.SetSpriteInfo(GhostMessage(ghost));
+            return 0;
+        }
+
         public static SpriteInfo GhostMessage(Ghost ghost)
         {
             SpriteInfo info = Request.New<SpriteInfo>(MessageID.SpriteInfo);
@@ -296,6 +357,8 @@ namespace GameServer
             info.SetExp(ghost.Exp);
             info.SetHappy(ghost.Happy);
             info.SetHunger(ghost.Hungry);
+            info.SetProduceEnd(ghost.WorkEnd);
+            info.SetProduceCount(ghost.Runs);
             // its skill slots, none learnt: as many as the client's ghost keeps (ConstDefinition 3 / 190 + 1)
             info.SetSkill(Google.ProtocolBuffers.ByteString.CopyFrom(new byte[Tables.Const(3) / Tables.Const(190) + 1]));
             return info;

@@ -45,7 +45,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheFirstSpriteGhostWokenInTheSpiritsHouseShowsItsBars()
+        public void TheFirstSpriteGhostWokenInTheSpiritsHouseIsFedAndSetToWork()
         {
             MainCity.Enter();
             GameServer.Account account = Account();
@@ -65,6 +65,22 @@ namespace Program.Tests
             Assert.Equal(food - 5, ElviTix.Manager.BagData.Instance.CountItem(5004));
             Assert.Equal(stones - 1, ElviTix.Manager.BagData.Instance.CountItem(5003));
             Assert.Equal(food - 5, account.Count(5004));
+            // fed: SpritePetLevelUp 1001 takes one food and gives 10 exp, the satiety rises by
+            // ConstDefinition 185; set to work: 5 energy for a run of TableSpritePet 1's
+            // 30 minutes making its item 5001
+            MainCity.Click("GhostWindow/ghostView/ghostViewFeedBt");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/m_HungryValue").Contains("\"10/100\""), 300), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
+            Assert.Contains("\"10/100\"", MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/m_ExpValue"));
+            Assert.Equal(food - 6, ElviTix.Manager.BagData.Instance.CountItem(5004));
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 5);
+            long energy = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_energy);
+            MainCity.Click("GhostWindow/ghostView/ghostViewWorkBtReady");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("GhostWindow/ghostView/ghostViewWorkBtIng"), 300), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
+            GhostData.Ghost ghost = DataManager.instance.ghostData.getById(1);
+            Assert.Equal(GhostData.Ghost.State.Producing, ghost.state);
+            Assert.Equal(5001, ghost.products[0].id);
+            Assert.InRange(ghost.mWorkEndTime - System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), 29 * 60000L, 30 * 60000L);
+            Assert.Equal((int)energy - 5, (int)PlayerManager.GetInstance().mEnergy);
             // back in the spirits' house, then the city
             MainCity.Click("GhostWindow/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");

@@ -383,14 +383,9 @@ namespace com.elvitix.mo.message {
     private int answer_;
     /// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
     public int answer { get { return answer_; } set { hasAnswer_ = true; answer_ = value; } }
-    private bool hasCultivate_;
-    private int cultivate_;
-    /// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
-    public int cultivate { get { return cultivate_; } set { hasCultivate_ = true; cultivate_ = value; } }
-    private bool hasAutoSell_;
-    private int autoSell_;
-    /// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
-    public int autoSell { get { return autoSell_; } set { hasAutoSell_ = true; autoSell_ = value; } }
+    /// <summary>The end of the work run and the runs done, as the work reply's handler reads them.</summary>
+    public long cultivate { get { return ProduceEnd; } set { ProduceEnd = value; } }
+    public int autoSell { get { return ProduceCount; } set { ProduceCount = value; } }
     private bool hasIsRand_;
     private int isRand_;
     /// <summary>Field 18, which the client reads and no other field of this message holds.</summary>
@@ -445,8 +440,6 @@ namespace com.elvitix.mo.message {
         if (hasQuality_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(13, quality_);
         if (hasProduceType_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(14, produceType_);
         if (hasAnswer_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(15, answer_);
-        if (hasCultivate_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(16, cultivate_);
-        if (hasAutoSell_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(17, autoSell_);
         if (hasIsRand_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(18, isRand_);
         if (hasRand_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(19, rand_);
         memoizedSerializedSize = size;
@@ -492,8 +485,6 @@ namespace com.elvitix.mo.message {
       if (hasQuality_) output.WriteInt32(13, quality_);
       if (hasProduceType_) output.WriteInt32(14, produceType_);
       if (hasAnswer_) output.WriteInt32(15, answer_);
-      if (hasCultivate_) output.WriteInt32(16, cultivate_);
-      if (hasAutoSell_) output.WriteInt32(17, autoSell_);
       if (hasIsRand_) output.WriteInt32(18, isRand_);
       if (hasRand_) output.WriteString(19, rand_);
     }
@@ -556,8 +547,6 @@ namespace com.elvitix.mo.message {
           case 104: { result.hasQuality_ = true; result.quality_ = input.ReadInt32(); break; }
           case 112: { result.hasProduceType_ = true; result.produceType_ = input.ReadInt32(); break; }
           case 120: { result.hasAnswer_ = true; result.answer_ = input.ReadInt32(); break; }
-          case 128: { result.hasCultivate_ = true; result.cultivate_ = input.ReadInt32(); break; }
-          case 136: { result.hasAutoSell_ = true; result.autoSell_ = input.ReadInt32(); break; }
           case 144: { result.hasIsRand_ = true; result.isRand_ = input.ReadInt32(); break; }
           case 154: { result.hasRand_ = true; result.rand_ = input.ReadString(); break; }
         }
