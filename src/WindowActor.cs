@@ -541,15 +541,9 @@ public class WindowActor : Window
 		}
 
 		public float UI_Window_Z { get { return Within_Depth; } }
-		/// <summary>The window just below the newest one in the history, if it is loaded.</summary>
-		public WindowActor mPrevSelectWin
-		{
-			get
-			{
-				string name = LatestWinName(1);
-				return name == null ? null : GetWindow(name);
-			}
-		}
+		/// <summary>The window just below the newest one in the history, by its name (it may be unloaded meanwhile).</summary>
+		public PrevWindow mPrevSelectWin { get { return new PrevWindow { SelfName = LatestWinName(1) ?? string.Empty }; } }
+		public class PrevWindow { public string SelfName; }
 
 		public bool IsFullScreenWindow(string name)
 		{

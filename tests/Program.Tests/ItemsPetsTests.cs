@@ -32,7 +32,8 @@ namespace Program.Tests
             Assert.Equal(1, account.Heroes[2].Star);
             Assert.Equal(0, account.Count(100002));
             Assert.Equal(0, ElviTix.Manager.BagData.Instance.CountItem(100002));
-            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            // the page goes back to the bag by itself
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("BagWindow") && !MainCity.IsOpen("UpGradeWindow"), 3000), MainCity.Do("windows"));
             MainCity.Click("BagWindow/DefaultCloseButton");
             // the hero list shows the new hero among the owned ones
             MainCity.Click("MainWindow/m_Btn3");

@@ -168,10 +168,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => hero.quality == 2, 300));
             Assert.Equal(0, ElviTix.Manager.BagData.Instance.CountItem(100001));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
-            // the page gives its close button back when its effects are over
-            Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "UpGradeWindow/mBtnMainClose").Contains("(disabled)"), 3000));
-            MainCity.Click("UpGradeWindow/mBtnMainClose");
-            Assert.True(MainCity.WaitFor("HeroDetailWindow/m_AttributeLabel", 300));
+            // when its effects are over the page goes back to the hero's detail by itself
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("HeroDetailWindow/m_AttributeLabel") && !MainCity.IsOpen("UpGradeWindow"), 3000), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel").Contains(Attack(hero)), 100),
                 MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel"));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
