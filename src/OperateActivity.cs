@@ -256,9 +256,9 @@ public class SociatyVisitor : TaskDataProvider.TaskData
 
     public override object GetData ()
     {
-        // Being in a guild is taken as a nonzero tsid on mySociaty; the result is 1 or 0, so an
-        // expression can use it as a flag.
-        if ( ElviTix.Sociaty.SociatyManager.instance != null && ElviTix.Sociaty.SociatyManager.instance.mySociaty.tsid != 0 )
+        // Being in a guild is taken as a nonzero tsid on mySociaty (none once the player has
+        // left); the result is 1 or 0, so an expression can use it as a flag.
+        if ( ElviTix.Sociaty.SociatyManager.instance != null && ElviTix.Sociaty.SociatyManager.instance.mySociaty != null && ElviTix.Sociaty.SociatyManager.instance.mySociaty.tsid != 0 )
             return 1;
 
         return 0;

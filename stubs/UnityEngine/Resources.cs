@@ -150,7 +150,7 @@ namespace UnityEngine
                         for (int i = 0; i < paths.Length; i++)
                         {
                             object item = Activator.CreateInstance(et);
-                            Transform at = root.m_Transform.Find(paths[i].Trim());
+                            Transform at = paths[i].Trim() == "." ? root.m_Transform : root.m_Transform.Find(paths[i].Trim());
                             if (slot != null) slot.SetValue(item, at);
                             else
                                 foreach (System.Reflection.FieldInfo e in et.GetFields())

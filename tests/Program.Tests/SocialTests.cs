@@ -47,6 +47,8 @@ namespace Program.Tests
                 Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
                 Assert.True(MainCity.WaitFor("MainWindow", 500));
                 Assert.False(MainCity.IsOpen("Sociaty"));
+                // Out of a guild, the tasks' guild condition (R32) reads 0.
+                Assert.Equal(0, new SociatyVisitor("R32").GetData());
                 MainCity.Click("MainWindow/m_Town/Guild");
             }
             // Without a guild the synced guild id is 0, so the join window opens.
@@ -171,6 +173,8 @@ namespace Program.Tests
             MainCity.Click("SociatyHall/getDonateBtn2");
             Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.member.playerFeats == feats + 10, 300));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().m_Coin);
+            // The donate button's box ends by adding them to the hall's labels at once.
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getFeats").Contains("text=\"" + (feats + 10) + "\""), 300));
             CloseGuildWindow("SociatyHall");
         }
 
@@ -191,6 +195,15 @@ namespace Program.Tests
             Assert.False(MainCity.IsOpen("SociatyJoin"));
             MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void TheGuildBattlesTableIsAnsweredAtLoginWithNoBattleToday()
+        {
+            // CSGangBattleTable, sent as the game enters: its sign-up minutes are read, and no day holds a battle.
+            MainCity.Enter();
+            Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().m_iBattleTime == 30, 300));
+            Assert.Equal(com.elvitix.mo.message.GangBattleStatus.nobattle, GuildBattleManager.GetInstance().status);
         }
 
         [Fact]
@@ -261,7 +274,7 @@ namespace Program.Tests
             ElviTix.Sociaty.Donation first = new ElviTix.Sociaty.Donation(0);
             Assert.Equal(new[] { 100, 0, 0, 10, 1193 }, new[] { first.Gold, first.Diamond, first.Contribution, first.Feats, first.Best });
             Assert.Equal(0, ElviTix.Sociaty.Donation.IndexOfDonation(first.td_key));
-            Assert.Equal(0, new ElviTix.Sociaty.Donation(1).Gold + new ElviTix.Sociaty.Donation(1).Feats);
+            Assert.Equal(0, new ElviTix.Sociaty.Donation(5).Gold + new ElviTix.Sociaty.Donation(5).Feats);
 
             // Each title's permissions (ConstDefinition 83-85, a bit a command): a member may
             // donate and quit, but not take members in or expel them.
