@@ -234,7 +234,7 @@ public class SampleStrFilter : Filter<string>
     /// </summary>
     private bool mNot;
 
-    public SampleStrFilter(string name) : base(name) { }
+    public SampleStrFilter(string name) : base(name) { keywords = name; }
 
     public SampleStrFilter(string keyword, bool not) : base(null)
     { keywords = keyword; isNot = not; }

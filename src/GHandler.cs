@@ -521,6 +521,7 @@ public class SCCopyPayoffRetHandler : IPacketHandler
 					item.type = 0;
 					item.count = itemInfo.itemCount;
                     item.itemInfo = itemInfo;
+					item.sid = itemInfo.itemId;
 				}
 				bag.AddItem(itemInfo);
 			}
@@ -533,6 +534,7 @@ public class SCCopyPayoffRetHandler : IPacketHandler
 					item.type = 1;
 					item.count = equipInfo.count;
                     item.itemInfo = equipInfo;
+					item.sid = equipInfo.itemId;
 				}
 				bag.AddItem(equipInfo);
 			}

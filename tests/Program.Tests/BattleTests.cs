@@ -91,10 +91,12 @@ namespace Program.Tests
             // The result says failed (rating 2): the server keeps it and pays nothing.
             Assert.True(MainCity.Run(() => account.Copy(1).Star == 2, 300), "no result request");
             Assert.Equal(0, account.Copy(1).TimesToday);
+            // The result window shows the loss and its back button returns to the city, nothing paid.
+            Assert.True(MainCity.WaitFor("StatementWindow/failView", 1500), "no loss shown; windows: " + MainCity.Do("windows"));
+            MainCity.Click("StatementWindow/failViewBackBt");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
             Assert.Equal(coins, (long)PlayerManager.GetInstance().PlayerGold);
             account.Copies.Remove(1);
-            SceneManager.GetInstance().loadScene("Main", null, true);
-            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
 
         /// <summary>Fights copy 1 with the lineup, kills the first heroes named to die as a hit

@@ -22,6 +22,7 @@ namespace Program.Tests
             Assert.False(MainCity.IsOpen("FightFBViewWindow/stars/0"));
             // and no sweep before three stars
             Assert.True(MainCity.Run(() => !SweepButton().isEnabled, 100));
+            long coins = PlayerManager.GetInstance().PlayerGold;
             MainCity.Click("FightFBViewWindow/fightBtn");
             // the lineup: a slot a hero, chosen unless a saved lineup holds it already (ItemsTests saves one)
             Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
@@ -34,8 +35,14 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("StatementWindow", 2500), MainCity.Do("windows"));
             Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(1).state);
             Assert.Equal((int)FBData.FBState.Unlock, DataManager.Instance.fbData.copyInfo(2).state);
-            SceneManager.GetInstance().loadScene("Main", null, true);
+            // the result window lights the three stars, shows the copy's items, then its back button
+            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 1500), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
+            Assert.True(MainCity.IsOpen("StatementWindow/goals/2/star"));
+            Assert.Contains("text=\"x2\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/itemView/scroll/mounts/0"));
+            MainCity.Click("StatementWindow/itemViewBackBt");
+            // back in the main city with the copy's coins counted
             Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            Assert.Equal(coins + 10, (long)PlayerManager.GetInstance().PlayerGold);
             // the map: copy 1 with its three stars, copy 2 open
             MainCity.Click("MainWindow/m_Town/Campaign");
             Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
