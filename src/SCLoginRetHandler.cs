@@ -45,6 +45,7 @@ public class SCLoginRetHandler : IPacketHandler
 				
 						PlayerManager.GetInstance().supportEmail = msg.supportEmail;
 						PlayerManager.GetInstance().textCode = msg.textCode;
+						PlayerManager.GetInstance().Account = msg.userId;
 						// 登录成功后，剩下的就是等自己想要得到的协议返回了.
 						DoLoginOK();
 					}

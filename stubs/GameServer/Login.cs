@@ -10,11 +10,13 @@ namespace GameServer
     {
         /// <summary>
         /// CSLogin.LoginType values the client sends (GGameLogic): its own account login,
-        /// register, quick login by device id; any other type is a platform SDK's sign-in.
+        /// register, quick login by device id, the login window's account and password as a
+        /// channel's ("name/name|password"); any other type is a platform SDK's sign-in.
         /// </summary>
         private const int LoginAccount = 0;
         private const int LoginRegister = 1;
         private const int LoginQuick = 2;
+        private const int LoginChannel = 888;
         /// <summary>
         /// Result codes the client shows from its message table: a taken account or player
         /// name, and entering a region where the account has no player.
@@ -52,9 +54,9 @@ namespace GameServer
                     account = this.Accounts.Create(uid, password, login.Mid);
                 }
             }
-            else if (login.LoginType == LoginAccount)
+            else if (login.LoginType == LoginAccount || login.LoginType == LoginChannel)
             {
-                account = this.Accounts.ByName(uid);
+                account = this.Accounts.ByName(uid == null ? null : uid.Substring(uid.IndexOf('/') + 1).Split('|')[0]);
                 if (account == null || account.Password != password)
                 {
                     ret.RetCode = (int)SDKDefines.LoginError.account_null;

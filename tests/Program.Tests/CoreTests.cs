@@ -44,24 +44,60 @@ namespace Program.Tests
             Assert.Equal(name, PlayerManager.GetInstance().name);
         }
 
+        static void Logout()
+        {
+            OpenPlayerWindow();
+            MainCity.Click(Alter + "BtnLogout");
+            Assert.True(MainCity.WaitFor("WelcomeWindow", 600));
+            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
+        }
+
         // Logout from the player's window leaves the game for the login scene (the player's data
-        // and the window history are dropped); a quick login comes back to the same player.
+        // and the window history are dropped); a quick login comes back to the same player, on
+        // the server picked from the list (a page of regions, then the region), which is kept
+        // as this account's last server.
         [Fact]
         public void PlayerWindow_Logout_LeavesForLogin_QuickLoginComesBack()
         {
             MainCity.Enter();
             string name = PlayerManager.GetInstance().name;
-            OpenPlayerWindow();
-            MainCity.Click(Alter + "BtnLogout");
-            Assert.True(MainCity.WaitFor("WelcomeWindow", 600));
+            Logout();
             Assert.False(UIStat.HasAnyFlags(UIStat.ISINGAME));
-            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
             MainCity.Click("LoginWindow/quickLoginBtn");
+            MainCity.Click("NoticeBoardWindow/closeButton");
+            const string List = "ServerSelectWindow/m_ServerListRoot/";
+            MainCity.Click("ServerSelectWindow/m_BtnSelectServer");
+            Assert.True(MainCity.IsOpen(List + "m_ServerGroups"));
+            MainCity.Click(List + "m_ServerGroups/0");
+            MainCity.Click(List + "m_ServerRegionTable/1");
+            Assert.False(MainCity.IsOpen(List + "m_ServerGroups"));
+            MainCity.Click("ServerSelectWindow/m_BtnLogin");
+            Assert.True(MainCity.WaitFor("MainWindow", 3000), "windows: " + MainCity.Do("windows"));
+            Assert.Equal(1, RecordManager.prefs.playerPrefs.GetInt(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Name + ".server", 0));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/name").Contains("\"" + name + "\""), 300));
+            Assert.True(UIStat.HasAnyFlags(UIStat.ISINGAME));
+        }
+
+        // The login window's account and password: a wrong password is answered by the login
+        // error view, the password the account was registered with logs it in.
+        [Fact]
+        public void AccountLogin_RefusesAWrongPassword_TakesTheRegisteredOne()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            me.Password = "secret";
+            Logout();
+            MainCity.Type("LoginWindow/channelInput", me.Name);
+            MainCity.Type("LoginWindow/userNameInput", "wrong");
+            MainCity.Click("LoginWindow/otherLoginBtn");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("LoginWindow/errorView"), 300), "no login error view");
+            MainCity.Click("LoginWindow/errorNoBtn");
+            MainCity.Type("LoginWindow/userNameInput", "secret");
+            MainCity.Click("LoginWindow/otherLoginBtn");
             MainCity.Click("NoticeBoardWindow/closeButton");
             MainCity.Click("ServerSelectWindow/m_BtnLogin");
             Assert.True(MainCity.WaitFor("MainWindow", 3000), "windows: " + MainCity.Do("windows"));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/name").Contains("\"" + name + "\""), 300));
-            Assert.True(UIStat.HasAnyFlags(UIStat.ISINGAME));
+            Assert.Equal(me.Name, PlayerManager.GetInstance().Account);
         }
 
         // Message boxes: a name the server refuses (an empty one) is answered by the note the
