@@ -10,15 +10,17 @@ namespace com.elvitix.mo.message
         appoint_job,
         depose_job,
         gang_transfer,
-        change_name,
         message_manage,
-        upgrade_building,
-        speedup_upd,
-        donate,
+        // The numbers that the client sends as plain numbers: GangBuilding's upgrade (6) and
+        // speed-up (14), RenameWindow's rename (19).
+        upgrade_building = 6,
+        levelup_beast = 8,
+        donate = 9,
         quit_gang,
         open_gboss,
         manager_gboss,
         reduce_grave_dif,
-        levelup_beast,
+        speedup_upd = 14,
+        change_name = 19,
     }
 }

@@ -193,28 +193,36 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            gang.Members.Add(account.Player.Pid);
-            account.GangId = gang.Id;
-            account.Currencies[(int)PlayerAttType.player_gang_id] = gang.Id;
-            account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.MEMBER;
+            this.JoinGang(account, gang);
             ret.RetCode = 0;
             request.Reply(ret);
             // The guild takes the application at once: the member update tells the player so.
             SCUpdGangMembers update = Request.New<SCUpdGangMembers>(MessageID.SCUpdGangMembers);
-            MemberInfo info = Request.New<MemberInfo>(MessageID.MemberInfo);
-            info.Pid = account.Player.Pid;
-            info.Name = account.Player.NickName ?? string.Empty;
-            info.Lv = account.Player.Level;
-            info.Title = (int)GangTitle.MEMBER;
+            MemberInfo info = this.MemberMessage(account);
             info.OnlineState = 1;
             update.AddUpdMembers(info);
             request.Reply(update);
         }
 
         /// <summary>
-        /// Guild commands (GangCMDID in each command's id), each answered by its result under the
-        /// same unique id: quit_gang takes the player out of the guild (a guild whose last member
-        /// goes is gone, and the next member leads one whose president goes).
+        /// The account (a client's or one of the server's own players) joins the guild as a member;
+        /// the other members online are told.
+        /// </summary>
+        public void JoinGang(Account account, Gang gang)
+        {
+            gang.Members.Add(account.Player.Pid);
+            account.GangId = gang.Id;
+            account.Currencies[(int)PlayerAttType.player_gang_id] = gang.Id;
+            account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.MEMBER;
+            this.News(gang, 241601, account.Player.NickName);
+            this.TellMembers(gang, this.MemberMessage(account), 0, account);
+        }
+
+        /// <summary>
+        /// Guild commands (GangCMDID in each command's id, its parameters in JSON), each answered by
+        /// its result under the same unique id, and refused when the player's title lacks the
+        /// command's bit (ConstDefinition 83-85) or the guild's rules refuse it. The members the
+        /// command changes are told to the guild's members.
         /// </summary>
         [Handles(MessageID.CSGangCMD)]
         private void GangCMD(Request request)
@@ -231,30 +239,266 @@ namespace GameServer
                 GangCMDResult result = Request.New<GangCMDResult>(MessageID.GangCMDResult);
                 result.id = cmd.id;
                 result.uid = cmd.uid;
-                result.result = Refused;
                 Gang gang = this.GangOf(account);
-                if (cmd.id == (int)GangCMDID.quit_gang && gang != null)
-                {
-                    gang.Members.Remove(account.Player.Pid);
-                    if (gang.Members.Count == 0)
-                    {
-                        this.Accounts.Gangs.Remove(gang.Id);
-                    }
-                    else if (account.Currency((int)PlayerAttType.player_gang_title) == (int)GangTitle.PRESIDENT)
-                    {
-                        this.Accounts.ByPid(gang.Members[0]).Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.PRESIDENT;
-                    }
-                    account.GangId = 0;
-                    account.Currencies[(int)PlayerAttType.player_gang_id] = 0;
-                    account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.NONE;
-                    result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_id));
-                    result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_title));
-                    result.result = 0;
-                }
+                int title = (int)account.Currency((int)PlayerAttType.player_gang_title);
+                ConstDefinition permissions = Tables.Get<ConstDefinition>(82 + title);
+                Newtonsoft.Json.Linq.JObject param = string.IsNullOrEmpty(cmd.ParamJson) ? new Newtonsoft.Json.Linq.JObject() : Newtonsoft.Json.Linq.JObject.Parse(cmd.ParamJson);
+                Account target = param["pid"] == null ? null : this.Accounts.ByPid((int)param["pid"]);
+                bool mate = target != null && gang != null && target != account && gang.Members.Contains(target.Player.Pid);
+                bool allowed = gang != null && permissions != null && (permissions.intValue & (1 << cmd.id)) != 0;
+                result.result = allowed && this.GangCommand(account, gang, (GangCMDID)cmd.id, param, mate ? target : null, result) ? 0 : Refused;
                 ret.AddCmdRets(result);
             }
             ret.RetCode = 0;
             request.Reply(ret);
+            if (System.Linq.Enumerable.Any(asked.CmdsList, cmd => cmd.id == (int)GangCMDID.levelup_beast))
+            {
+                this.GetBeast(request);
+            }
+        }
+
+        /// <summary>
+        /// Carries out one permitted command; false when the guild's rules refuse it.
+        /// </summary>
+        private bool GangCommand(Account account, Gang gang, GangCMDID id, Newtonsoft.Json.Linq.JObject param, Account mate, GangCMDResult result)
+        {
+            int title = (int)account.Currency((int)PlayerAttType.player_gang_title);
+            switch (id)
+            {
+                case GangCMDID.quit_gang:
+                    this.LeaveGang(account, gang, 241603);
+                    result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_id));
+                    result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_title));
+                    return true;
+                case GangCMDID.expel_member:
+                    // Only a member of a lower title (a greater number) is expelled.
+                    if (mate == null || mate.Currency((int)PlayerAttType.player_gang_title) <= title)
+                    {
+                        return false;
+                    }
+                    this.LeaveGang(mate, gang, 241604);
+                    return true;
+                case GangCMDID.appoint_job:
+                case GangCMDID.depose_job:
+                case GangCMDID.gang_transfer:
+                    int newTitle = id == GangCMDID.gang_transfer ? (int)GangTitle.PRESIDENT : id == GangCMDID.appoint_job ? (int)GangTitle.VP : (int)GangTitle.MEMBER;
+                    if (mate == null || mate.Currency((int)PlayerAttType.player_gang_title) <= title)
+                    {
+                        return false;
+                    }
+                    mate.Currencies[(int)PlayerAttType.player_gang_title] = newTitle;
+                    if (id == GangCMDID.gang_transfer)
+                    {
+                        // The president hands over and stays a vice president; the new one leads.
+                        gang.Members.Remove(mate.Player.Pid);
+                        gang.Members.Insert(0, mate.Player.Pid);
+                        account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.VP;
+                        result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_title));
+                        this.TellMembers(gang, this.MemberMessage(account), 0);
+                    }
+                    this.TellMembers(gang, this.MemberMessage(mate), 0);
+                    return true;
+                case GangCMDID.upgrade_building:
+                    return this.UpgradeBuilding(gang, param["id"] == null ? 0 : (int)param["id"], result);
+                case GangCMDID.levelup_beast:
+                    // The beast's experience is the guild's wealth; a level costs its SocMachineBeast row's level-up cost.
+                    SocMachineBeast beast = Tables.Get<SocMachineBeast>(gang.BeastLevel);
+                    ConstDefinition top = Tables.Get<ConstDefinition>(246);
+                    if (beast == null || gang.Wealth < beast.SocLvUpCost || (top != null && gang.BeastLevel >= top.intValue) || Tables.Get<SocMachineBeast>(gang.BeastLevel + 1) == null)
+                    {
+                        return false;
+                    }
+                    gang.Wealth -= beast.SocLvUpCost;
+                    gang.BeastLevel++;
+                    this.News(gang, 241606, gang.BeastLevel.ToString());
+                    return true;
+                case GangCMDID.message_manage:
+                    return true;
+                case GangCMDID.change_name:
+                    string name = (string)param["name"];
+                    if (string.IsNullOrEmpty(name) || System.Linq.Enumerable.Any(this.Accounts.Gangs.Values, other => other.Name == name))
+                    {
+                        return false;
+                    }
+                    gang.Name = name;
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// A building's level rises when it is below the guild's (the hall's below the table's
+        /// last row) and the guild's wealth pays its TableSociaty row's gold: at once here, so its
+        /// end time is now and its level is sent with the result.
+        /// </summary>
+        private bool UpgradeBuilding(Gang gang, int building, GangCMDResult result)
+        {
+            int level = building == (int)BuildType.BUILD_YST ? gang.Level : building == (int)BuildType.BUILD_WG ? gang.WgLevel : building == (int)BuildType.BUILD_CK ? gang.CkLevel : 0;
+            TableSociaty row = Tables.Get<TableSociaty>(building * 1000 + level);
+            ConstDefinition top = Tables.Get<ConstDefinition>(353);
+            if (row == null || Tables.Get<TableSociaty>(building * 1000 + level + 1) == null || (building != (int)BuildType.BUILD_YST && level >= gang.Level)
+                || (top != null && level >= top.intValue) || gang.Wealth < row.gold)
+            {
+                return false;
+            }
+            gang.Wealth -= row.gold;
+            if (building == (int)BuildType.BUILD_YST)
+            {
+                gang.Level++;
+            }
+            else if (building == (int)BuildType.BUILD_WG)
+            {
+                gang.WgLevel++;
+            }
+            else
+            {
+                gang.CkLevel++;
+            }
+            result.data = new Newtonsoft.Json.Linq.JObject { { "id", building }, { "endTime", System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() } }.ToString(Newtonsoft.Json.Formatting.None);
+            this.News(gang, 241605, ((BuildType)building).ToString(), (level + 1).ToString());
+            return true;
+        }
+
+        /// <summary>
+        /// A guild's attributes (the buildings' levels and its wealth) as the client asks them again.
+        /// </summary>
+        [Handles(MessageID.CSUpdGangAtt)]
+        private void UpdGangAtt(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSUpdGangAtt asked = request.Message<CSUpdGangAtt>();
+            SCUpdGangAtt ret = Request.New<SCUpdGangAtt>(MessageID.SCUpdGangAtt);
+            Gang gang = this.GangOf(request.Account);
+            if (gang != null)
+            {
+                foreach (int att in asked.AttIDsList)
+                {
+                    switch ((PlayerAttType)att)
+                    {
+                        case PlayerAttType.gang_lv:
+                            ret.AddAtts(Att(att, gang.Level));
+                            break;
+                        case PlayerAttType.gang_wglv:
+                            ret.AddAtts(Att(att, gang.WgLevel));
+                            break;
+                        case PlayerAttType.gang_cklv:
+                            ret.AddAtts(Att(att, gang.CkLevel));
+                            break;
+                        case PlayerAttType.gang_wealth:
+                            ret.AddAtts(Att(att, (int)gang.Wealth));
+                            break;
+                    }
+                }
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Feeds the guild's machine beast (RaiseType: normal, or with diamonds, its SocMachineBeast
+        /// row's price): its experience (the guild's wealth) and the player's feats grow by 10.
+        /// </summary>
+        [Handles(MessageID.CSRaiseBeast)]
+        private void RaiseBeast(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSRaiseBeast asked = request.Message<CSRaiseBeast>();
+            SCRaiseBeast ret = Request.New<SCRaiseBeast>(MessageID.SCRaiseBeast);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            SocMachineBeast beast = gang == null ? null : Tables.Get<SocMachineBeast>(gang.BeastLevel);
+            if (beast == null || ((asked.Type & (int)RaiseType.DIAMON) != 0 && !account.Pay((int)PlayerAttType.player_diamond, beast.mDiamConut)))
+            {
+                ret.RetCode = beast == null ? Refused : NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Att(PlayerAttType.player_diamond);
+            reward.Currency(PlayerAttType.player_gang_feats, 10);
+            gang.Wealth += 10;
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+            this.GetBeast(request);
+        }
+
+        /// <summary>
+        /// Takes the account out of its guild (a guild whose last member goes is gone, and the
+        /// next member leads one whose president goes) and tells the members who stay.
+        /// </summary>
+        private void LeaveGang(Account account, Gang gang, int news)
+        {
+            gang.Members.Remove(account.Player.Pid);
+            if (gang.Members.Count == 0)
+            {
+                this.Accounts.Gangs.Remove(gang.Id);
+            }
+            else if (account.Currency((int)PlayerAttType.player_gang_title) == (int)GangTitle.PRESIDENT)
+            {
+                this.Accounts.ByPid(gang.Members[0]).Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.PRESIDENT;
+            }
+            account.GangId = 0;
+            account.Currencies[(int)PlayerAttType.player_gang_id] = 0;
+            account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.NONE;
+            this.News(gang, news, account.Player.NickName);
+            this.TellMembers(gang, null, account.Player.Pid);
+        }
+
+        private MemberInfo MemberMessage(Account member)
+        {
+            MemberInfo info = Request.New<MemberInfo>(MessageID.MemberInfo);
+            info.Pid = member.Player.Pid;
+            info.Name = member.Player.NickName ?? string.Empty;
+            info.Lv = member.Player.Level;
+            info.Title = (int)member.Currency((int)PlayerAttType.player_gang_title);
+            info.HisContribution = (int)member.Currency((int)PlayerAttType.player_gang_contribution);
+            info.OnlineState = this.Online(member) ? 1 : 0;
+            return info;
+        }
+
+        /// <summary>
+        /// Tells each member of the guild online (but EXCEPT) a member that joined or changed, or one
+        /// that left.
+        /// </summary>
+        private void TellMembers(Gang gang, MemberInfo changed, int quit, Account except = null)
+        {
+            SCUpdGangMembers update = Request.New<SCUpdGangMembers>(MessageID.SCUpdGangMembers);
+            if (changed != null)
+            {
+                update.AddUpdMembers(changed);
+            }
+            if (quit != 0)
+            {
+                update.AddDelMembers(quit);
+            }
+            foreach (int pid in gang.Members)
+            {
+                Account member = this.Accounts.ByPid(pid);
+                if (member != except)
+                {
+                    this.Push(member, ChatLink, update);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Keeps one of the guild's events: its Dictionary text (the time, then ARGS) and when.
+        /// </summary>
+        private void News(Gang gang, int text, params string[] args)
+        {
+            GangNewsInfo news = Request.New<GangNewsInfo>(MessageID.GangNewsInfo);
+            news.UniqueID = gang.News.Count + 1;
+            news.DicID = text;
+            news.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            news.Param = string.Join(",", args);
+            gang.News.Add(news);
         }
 
         /// <summary>
@@ -285,8 +529,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The guild's machine beast: its level is the guild's, its experience the guild's wealth,
-        /// its boss not opened.
+        /// The guild's machine beast: its level, its experience the guild's wealth, its boss not
+        /// opened. Sent again when a command or a feed changes it.
         /// </summary>
         [Handles(MessageID.CSGetBeast)]
         private void GetBeast(Request request)
@@ -304,7 +548,7 @@ namespace GameServer
                 return;
             }
             BeastInfo beast = Request.New<BeastInfo>(MessageID.BeastInfo);
-            beast.Lv = gang.Level;
+            beast.Lv = gang.BeastLevel;
             beast.Exp = (int)gang.Wealth;
             beast.DonationIndex = 0;
             beast.Dif = 0;
@@ -376,7 +620,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The guild's news: none is kept here.
+        /// The guild's news: its own events, kept as they happen.
         /// </summary>
         [Handles(MessageID.CSGetGangNews)]
         private void GetGangNews(Request request)
@@ -386,7 +630,12 @@ namespace GameServer
                 return;
             }
             SCGetGangNews ret = Request.New<SCGetGangNews>(MessageID.SCGetGangNews);
-            ret.RetCode = this.GangOf(request.Account) == null ? Refused : 0;
+            Gang gang = this.GangOf(request.Account);
+            foreach (GangNewsInfo news in gang == null ? new List<GangNewsInfo>() : gang.News)
+            {
+                ret.AddNews(news);
+            }
+            ret.RetCode = gang == null ? Refused : 0;
             request.Reply(ret);
         }
 
@@ -463,14 +712,7 @@ namespace GameServer
                 {
                     continue;
                 }
-                MemberInfo info = Request.New<MemberInfo>(MessageID.MemberInfo);
-                info.Pid = pid;
-                info.Name = member.Player.NickName ?? string.Empty;
-                info.Lv = member.Player.Level;
-                info.Title = (int)member.Currency((int)PlayerAttType.player_gang_title);
-                info.HisContribution = (int)member.Currency((int)PlayerAttType.player_gang_contribution);
-                info.OnlineState = this.Online(member) ? 1 : 0;
-                ret.AddMembers(info);
+                ret.AddMembers(this.MemberMessage(member));
             }
             ret.RetCode = 0;
             request.Reply(ret);
@@ -518,6 +760,7 @@ namespace GameServer
             reward.Currency(PlayerAttType.player_gang_contribution, values[2]);
             reward.Currency(PlayerAttType.player_gang_feats, values[3]);
             gang.Wealth += values[2];
+            this.News(gang, 241602, account.Player.NickName, values[0] > 0 ? values[0].ToString() : values[1].ToString());
             ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);

@@ -166,6 +166,7 @@ namespace UnityEngine
                         f.SetValue(c, Load(value, ft)); // another asset (an animator controller, ...) by its path
                     else if (typeof(Object).IsAssignableFrom(ft))
                     {
+                        if (value == "none") { f.SetValue(c, null); return; } // a reference left empty, set after the blank children are made
                         Transform target = value == "." ? root.m_Transform : root.m_Transform.Find(value);
                         if (target == null && File.Exists(Path.Combine(Root, value + ".prefab"))) target = Load<GameObject>(value).m_Transform;
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
@@ -222,8 +223,9 @@ namespace UnityEngine
                         else EngineLoop.AddComponent(node.m_GameObject, t, false);
                     }
                 }
-                foreach (KeyValuePair<Transform, string> set in sets) SetField(name, root, set.Key, set.Value);
+                foreach (KeyValuePair<Transform, string> set in sets) if (!set.Value.EndsWith("= none")) SetField(name, root, set.Key, set.Value);
                 Cloner.FillUnset(root, 0);
+                foreach (KeyValuePair<Transform, string> set in sets) if (set.Value.EndsWith("= none")) SetField(name, root, set.Key, set.Value);
                 return root;
             }
             finally { EngineLoop.s_LoadingAsset--; }

@@ -86,6 +86,78 @@ namespace Program.Tests
             CloseGuildWindow("SociatyMember");
         }
 
+        /// <summary>Clicks an item of the member menu of the mate listed under NAME, then yes in its dialog when it asks.</summary>
+        static void MemberMenu(string name, string item, bool confirm)
+        {
+            string members = MainCity.CT + "SociatyMember/Scroll/memberGrid";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + members).Contains("nameLabel text=\"" + name + "\""), 300));
+            foreach (Transform row in UICamera.FindPath(members).transform)
+                if (row.Find("nameLabel") != null && row.Find("nameLabel").GetComponent<UILabel>().text == name)
+                    MainCity.Click("SociatyMember/Scroll/memberGrid/" + row.name + "/handleButton");
+            MainCity.Click("SociatyMember/handleMenu/" + item);
+            if (confirm)
+            {
+                Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            }
+        }
+
+        [Fact]
+        public void AGuildsPresidentAppointsAMateExpelsAnotherAddsAFriendFeedsAndRaisesTheBeastAndReadsTheNews()
+        {
+            OpenGuildBuildingOutOfAnyGuild();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Menu testers");
+            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
+            MainCity.Click("SociatyJoin/m_BtnCreateGang");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            // Two of the server's own players join the player's guild.
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Account vice = MainCity.Server.Accounts.Others()[1], expelled = MainCity.Server.Accounts.Others()[2];
+            GameServer.Gang gang;
+            lock (MainCity.Server.Accounts)
+            {
+                gang = MainCity.Server.Accounts.Gangs[me.GangId];
+                foreach (GameServer.Account mate in new[] { vice, expelled })
+                {
+                    if (mate.GangId != 0) MainCity.Server.Accounts.Gangs[mate.GangId].Members.Remove(mate.Player.Pid);
+                    mate.GangId = 0;
+                    MainCity.Server.JoinGang(mate, gang);
+                }
+            }
+            MainCity.Click("Sociaty/Buildings/Members");
+            // The menu of a mate: appoint (MsgConfig 154), expel (157), add as a friend.
+            MemberMenu(vice.Player.NickName, "appoint", true);
+            Assert.True(MainCity.Run(() => vice.Currency((int)com.elvitix.mo.message.PlayerAttType.player_gang_title) == (int)ElviTix.Sociaty.GangTitle.VP, 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("titleLabel text=\"Vice president\""), 300));
+            MemberMenu(expelled.Player.NickName, "expel", true);
+            Assert.True(MainCity.Run(() => !gang.Members.Contains(expelled.Player.Pid), 300));
+            Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("\"" + expelled.Player.NickName + "\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid"));
+            MemberMenu(vice.Player.NickName, "addFriend", false);
+            Assert.True(MainCity.Run(() => me.Friends.Contains(vice.Player.Pid), 300));
+            MainCity.Click("SociatyMember/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+
+            // The beast is fed (CSRaiseBeast: 10 experience), then, its 100 reached, raised a level.
+            MainCity.Click("Sociaty/Buildings/Beast");
+            long wealth = gang.Wealth;
+            MainCity.Click("MachineBeastWindow/mBtnDonate");
+            Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
+            lock (MainCity.Server.Accounts)
+                gang.Wealth = 100;
+            MainCity.Click("MachineBeastWindow/mBtnUpgrade");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mTxtLevel text=\"Lv2\""), 300));
+            Assert.Equal(0, gang.Wealth);
+            MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+
+            // The news on the hall's page: the mates' joins and the expelled one.
+            MainCity.Click("Sociaty/Buildings/Hall");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getHallPanel/News").Contains(expelled.Player.NickName + " was expelled"), 300));
+            CloseGuildWindow("SociatyHall");
+        }
+
         /// <summary>The guild window, the player in a guild: the first listed one is joined if none yet.</summary>
         static void OpenGuildWindowInAGuild()
         {
@@ -115,18 +187,23 @@ namespace Program.Tests
         public void TheMachineBeastShowsTheServersLevelAndExperienceInTheGuildWindowAndItsOwn()
         {
             OpenGuildWindowInAGuild();
-            // CSGetBeast, sent as the guild's data is prepared: the beast is at the guild's level,
-            // its experience the guild's wealth (of 100 to the next level, SocMachineBeast 1).
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv1\""), 300));
+            // CSGetBeast, sent as the guild's data is prepared: the beast at its level, its
+            // experience the guild's wealth (of its SocMachineBeast row's cost to the next level).
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             long wealth;
+            int level;
             lock (MainCity.Server.Accounts)
+            {
                 wealth = MainCity.Server.Accounts.Gangs[me.GangId].Wealth;
+                level = MainCity.Server.Accounts.Gangs[me.GangId].BeastLevel;
+            }
+            int cost = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.SocMachineBeast>(level).SocLvUpCost;
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv" + level + "\""), 300));
             MainCity.Click("Sociaty/Buildings/Beast");
             Assert.True(MainCity.WaitFor("MachineBeastWindow", 500));
             string beast = MainCity.CT + "MachineBeastWindow";
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv1\""), 100));
-            Assert.Contains("mTxtExperienceDaily text=\"" + wealth + "/100\"", MainCity.Do("show " + beast));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
+            Assert.Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\"", MainCity.Do("show " + beast));
             CloseGuildWindow("MachineBeastWindow");
         }
 
@@ -256,9 +333,10 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => strangers.childCount == 1, 300));
             MainCity.Click(Chat + "contactsView/mainTable/strangerGrid/" + strangers.GetChild(0).name + "/iconSp");
             // A stranger's menu: add as friend, then whisper.
+            int known = me.Friends.Count;
             MainCity.Click(Chat + "mMenu/MenuItem(Clone)");
             Transform friends = UICamera.FindPath(MainCity.CT + Chat + "contactsView/mainTable/friendGrid").transform;
-            Assert.True(MainCity.Run(() => friends.childCount == 1, 300));
+            Assert.True(MainCity.Run(() => friends.childCount == known + 1, 300));
             Assert.Equal(0, strangers.childCount);
             Assert.Contains("nameLb text=\"" + other.Player.NickName + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/friendGrid"));
             Assert.Contains(other.Player.Pid, me.Friends);

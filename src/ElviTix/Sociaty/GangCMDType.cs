@@ -4,8 +4,7 @@ namespace ElviTix.Sociaty
 
     /// <summary>
     /// The kind of a gang command (GangCMD.type): the GangCMDID that SociatyManager.HandleCmd reads
-    /// its result by and whose permission the sender checks. 6 and 14 are the building upgrade and
-    /// speed-up, which GangBuilding sends as plain numbers.
+    /// its result by and whose permission the sender checks.
     /// </summary>
     public enum GangCMDType
     {
