@@ -176,7 +176,7 @@ public class OrderManager
         public int product_id { get { return id; } }
         public string month_card { get { return productName; } }
         public string content { get { return descriptionStr; } }
-        public string mincoin { get { return price.ToString(); } }
+        public string mincoin { get { return price.value.ToString("0.##"); } }
         public int vipLevel { get { return rechargeTag; } }
         public int state { get { return tag; } }
 

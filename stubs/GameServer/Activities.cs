@@ -1,6 +1,7 @@
 // Stand-in for the game's server: draws, the shop, task rewards, sign-in and the operating
 // activities. Prices and rewards come from the client's tables (ConstDefinition, ShopGoods,
-// MissionBase, SignIn) and what is paid or taken is kept in the account's state. Recharge goes
+// MissionBase, SignIn, JsonRward for the gift codes it gives out) and what is paid or taken is
+// kept in the account's state. Recharge goes
 // through the billing stand-in (Billing.cs), which never pays.
 namespace GameServer
 {
@@ -49,6 +50,40 @@ namespace GameServer
                     reward.Currency(att, count);
                 }
             }
+        }
+
+        /// <summary>
+        /// The gift codes this server has given out, each for its JsonRward row.
+        /// </summary>
+        public static readonly Dictionary<string, int> GiftCodes = new Dictionary<string, int> { { "WELCOME", 2 } };
+
+        /// <summary>
+        /// A gift code pays its JsonRward row, once an account; an unknown or used code is refused.
+        /// </summary>
+        [Handles(MessageID.CSGetGiftReward)]
+        private void GetGiftReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetGiftReward asked = request.Message<CSGetGiftReward>();
+            SCGetGiftReward ret = Request.New<SCGetGiftReward>(MessageID.SCGetGiftReward);
+            Account account = request.Account;
+            string code = (asked.Code ?? string.Empty).ToUpperInvariant();
+            int row;
+            if (!GiftCodes.TryGetValue(code, out row) || !account.GiftCodesTaken.Add(code))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            JsonRward rewards = Tables.Get<JsonRward>(row);
+            Give(reward, rewards == null ? null : rewards.Rewards);
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
         }
 
         /// <summary>

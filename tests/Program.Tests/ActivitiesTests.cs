@@ -78,14 +78,47 @@ namespace Program.Tests
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
             int diamonds = Diamonds;
             int items = ElviTix.Manager.BagData.Instance.CountItem(1);
+            // The goods' diamond price is counted against the diamonds: it is paid with no coins.
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            long coins = me.Currency(coin);
+            me.Currencies[coin] = 0;
+            HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
             // ShopGoods 1: one of item 1 for 10 diamonds.
             MainCity.Click("PropShopWindow/m_Grids/1");
             MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
             Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
             Assert.Equal(items + 1, ElviTix.Manager.BagData.Instance.CountItem(1));
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, coins);
             MainCity.Click("PropShopWindow/m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             MainCity.Click("MainWindow/m_DrawerSwitch");
+        }
+
+        [Fact]
+        public void AGiftCodeFromThePlayersWindowIsTakenOnce()
+        {
+            MainCity.Enter();
+            // The server gives out WELCOME for JsonRward 2, 50 diamonds.
+            int diamonds = Diamonds;
+            MainCity.Click("MainWindow/m_Btn7");
+            MainCity.Click("UserAlterWindow/BtnGiftBag");
+            MainCity.Type("GiftBagWindow/giftInput/m_Label", "WELCOME");
+            MainCity.Click("GiftBagWindow/btnOk");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("GiftBagWindow/btnReward"), 300), MainCity.Do("show " + MainCity.CT + "GiftBagWindow"));
+            Assert.Equal(diamonds + 50, Diamonds);
+            // Sent again, the server refuses it and nothing more is given.
+            MainCity.Click("GiftBagWindow/btnReward");
+            Assert.True(MainCity.WaitFor("UserAlterWindow", 300), MainCity.Do("windows"));
+            MainCity.Click("UserAlterWindow/BtnGiftBag");
+            MainCity.Type("GiftBagWindow/giftInput/m_Label", "WELCOME");
+            MainCity.Click("GiftBagWindow/btnOk");
+            MainCity.Run(() => false, 100);
+            Assert.False(MainCity.IsOpen("GiftBagWindow/btnReward"));
+            Assert.Equal(diamonds + 50, Diamonds);
+            MainCity.Click("GiftBagWindow/DefaultCloseButton");
+            MainCity.Click("UserAlterWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
 
         [Fact]
@@ -179,10 +212,19 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_PlayerView/moreDiamondBtn");
             int diamonds = Diamonds;
             // The products come from the server; buying one goes to the billing stand-in, which never pays.
+            // Its price label reads as a price.
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("RechargeWindow/grid/1"), 300), MainCity.Do("show " + MainCity.CT + "RechargeWindow"));
+            Assert.Matches("text=\"[0-9.]+\"", MainCity.Do("show " + MainCity.CT + "RechargeWindow/grid/1"));
             MainCity.Click("RechargeWindow/grid/1");
             MainCity.Run(() => false, 200);
             Assert.Equal(diamonds, Diamonds);
             Assert.True(MainCity.IsOpen("RechargeWindow"));
+            // The privileges open the VIP window at level 1 (VipBase), and its next button the next level.
+            MainCity.Click("RechargeWindow/privilegeBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "VIPWindow/m_VipNum").Contains("text=\"1\""), 300), MainCity.Do("show " + MainCity.CT + "VIPWindow"));
+            MainCity.Click("VIPWindow/m_NextVip");
+            Assert.Contains("text=\"2\"", MainCity.Do("show " + MainCity.CT + "VIPWindow/m_VipNum"));
+            MainCity.Click("VIPWindow/DefaultCloseButton");
             MainCity.Click("RechargeWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }

@@ -240,13 +240,12 @@ namespace ElviTix.Manager
             {
                 case CurrencyType.coin:
                     {
-                        // Diamond is read from the player's gold field; the balances are cast to
-                        // int.
+                        // The balances are cast to int.
                         return (int)PlayerManager.GetInstance().coin;
                     }
                 case CurrencyType.diamond:
                     {
-                        return (int)PlayerManager.GetInstance().gold;
+                        return (int)PlayerManager.GetInstance().diamond;
                     }
                 case CurrencyType.gang_feat:
                     {
