@@ -217,11 +217,20 @@ namespace GameServer
                 return;
             }
             int count = System.Math.Max(1, goods.Count);
-            account.Give(goods.id, count);
             account.Bought[goods.DropID] = bought + 1;
             BuyResult result = Request.New<BuyResult>(MessageID.BuyResult);
             result.AddPlayerAtt(PlayerAttribute(account, (int)currency));
-            result.AddItemInfo(Reward.Info(goods.id, count));
+            if (goods.id == (int)PlayerAttType.player_coin || goods.id == (int)PlayerAttType.player_energy)
+            {
+                // coins and energy are sold as their attribute's id (the coin and energy stores' goods)
+                account.Currencies[goods.id] = account.Currency(goods.id) + count;
+                result.AddPlayerAtt(PlayerAttribute(account, goods.id));
+            }
+            else
+            {
+                account.Give(goods.id, count);
+                result.AddItemInfo(Reward.Info(goods.id, count));
+            }
             ret.Result = result;
             ret.RetCode = 0;
             request.Reply(ret);

@@ -78,8 +78,8 @@ namespace Program.Tests
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
             int diamonds = Diamonds;
             int items = ElviTix.Manager.BagData.Instance.CountItem(1);
-            // ShopGoods 1: one of item 1 for 10 diamonds.
-            MainCity.Click("PropShopWindow/m_Grids/1");
+            // ShopGoods 12: one of item 1 for 10 diamonds.
+            MainCity.Click("PropShopWindow/m_Grids/12");
             MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
             Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
             Assert.Equal(items + 1, ElviTix.Manager.BagData.Instance.CountItem(1));

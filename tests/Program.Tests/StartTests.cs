@@ -1,3 +1,5 @@
+using com.elvitix.mo.message;
+using UnityEngine;
 using Xunit;
 
 namespace Program.Tests
@@ -20,6 +22,39 @@ namespace Program.Tests
             main = MainCity.Do("show " + MainCity.CT + "MainWindow");
             Assert.Contains("coinLabel text=\"" + (int)PlayerManager.GetInstance().coin + "\"", main);
             Assert.Contains("energyLabel text=\"" + (int)PlayerManager.GetInstance().energy + "\"", main);
+        }
+
+        const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
+
+        /// <summary>Answers the open dialog with its button (btn1: yes).</summary>
+        public static void Answer(string button)
+        {
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + button) != null, 300), "no dialog");
+            MainCity.Run(() => false, 50);
+            Assert.Equal("clicked " + Dialog + button, MainCity.Do("click " + Dialog + button));
+        }
+
+        // The city's top bar buys coins and energy: each buy dialog (MsgConfig 176, 5063) is
+        // confirmed, and the server takes 10 diamonds for 1000 coins or 60 energy (ShopGoods 1, 2).
+        [Fact]
+        public void CoinsAndEnergyAreBoughtFromTheMainCity()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            MainCity.AtLeast(PlayerAttType.player_diamond, 20);
+            lock (MainCity.Server.Accounts)
+            {
+                me.Currencies[(int)PlayerAttType.player_energy] = 10;
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, (int)PlayerAttType.player_energy), true);
+            }
+            long diamonds = me.Currency((int)PlayerAttType.player_diamond), coins = me.Currency((int)PlayerAttType.player_coin);
+            MainCity.Click("MainWindow/m_PlayerView/moreCoinBtn");
+            Answer("btn1");
+            Assert.True(MainCity.Run(() => (long)PlayerManager.GetInstance().coin == coins + 1000, 300), "coins " + PlayerManager.GetInstance().coin);
+            MainCity.Click("MainWindow/m_PlayerView/moreEnergyBtn");
+            Answer("btn1");
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().energy == 70, 300), "energy " + PlayerManager.GetInstance().energy);
+            Assert.Equal(diamonds - 20, me.Currency((int)PlayerAttType.player_diamond));
         }
     }
 }
