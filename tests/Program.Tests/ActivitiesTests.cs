@@ -84,8 +84,8 @@ namespace Program.Tests
             long coins = me.Currency(coin);
             me.Currencies[coin] = 0;
             HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
-            // ShopGoods 1: one of item 1 for 10 diamonds.
-            MainCity.Click("PropShopWindow/m_Grids/1");
+            // ShopGoods 12: one of item 1 for 10 diamonds.
+            MainCity.Click("PropShopWindow/m_Grids/12");
             MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
             Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
             Assert.Equal(items + 1, ElviTix.Manager.BagData.Instance.CountItem(1));
