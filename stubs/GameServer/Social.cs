@@ -311,6 +311,11 @@ namespace GameServer
                     gang.Wealth -= beast.SocLvUpCost;
                     gang.BeastLevel++;
                     this.News(gang, 241606, gang.BeastLevel.ToString());
+                    // Each member has the level's reward by mail: 10 soul jades.
+                    foreach (int pid in gang.Members)
+                    {
+                        this.SendMail(this.Accounts.ByPid(pid), "The machine beast rose to level " + gang.BeastLevel + ": a reward for each member", new Dictionary<int, int> { { 501, 10 } });
+                    }
                     return true;
                 case GangCMDID.message_manage:
                     return true;
@@ -883,8 +888,13 @@ namespace GameServer
 
         private SCGetMailRet MailsMessage(Account account)
         {
+            return this.MailsMessage(account, account.Mails);
+        }
+
+        private SCGetMailRet MailsMessage(Account account, List<Mail> mails)
+        {
             SCGetMailRet ret = Request.New<SCGetMailRet>(MessageID.SCGetMailRet);
-            foreach (Mail mail in account.Mails)
+            foreach (Mail mail in mails)
             {
                 MailInfo info = Request.New<MailInfo>(MessageID.MailInfo);
                 info.Id = mail.Id;
@@ -948,7 +958,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sends a mail from the server, with items attached.
+        /// Sends a mail from the server, with items attached; a player online has it at once.
         /// </summary>
         public Mail SendMail(Account account, string content, Dictionary<int, int> attachment)
         {
@@ -958,12 +968,23 @@ namespace GameServer
             mail.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             mail.Attachment = attachment ?? new Dictionary<int, int>();
             account.Mails.Add(mail);
+            this.Push(account, ChatLink, this.MailsMessage(account, new List<Mail> { mail }));
             return mail;
         }
 
         /// <summary>
-        /// friendActionCode: add or delete a friend, black-list or un-black-list a player, each by
-        /// player id.
+        /// One of the server's own players asks the account to be its friend: a mail tells so, and
+        /// a whisper makes it a contact that the account may add.
+        /// </summary>
+        public void AskFriend(Account from, Account to)
+        {
+            this.SendMail(to, from.Player.NickName + " asks to be your friend", null);
+            this.Say(from, (int)ChatData.ChatType.Private, to.Player.Pid, ChatData.makeSimpleMessage("Shall we be friends?"));
+        }
+
+        /// <summary>
+        /// friendActionCode: add or delete a friend, black-list (no longer a friend) or un-black-list
+        /// a player, each by player id.
         /// </summary>
         [Handles(MessageID.CSOperateFriend)]
         private void OperateFriend(Request request)
@@ -983,9 +1004,17 @@ namespace GameServer
             {
                 case friendActionCode.add:
                     done = other != null && other != account && account.Friends.Add(other.Player.Pid);
+                    account.Blacks.Remove(asked.PlayerId);
                     break;
                 case friendActionCode.delete:
                     done = other != null && account.Friends.Remove(other.Player.Pid);
+                    break;
+                case friendActionCode.black:
+                    done = other != null && other != account && account.Blacks.Add(other.Player.Pid);
+                    account.Friends.Remove(asked.PlayerId);
+                    break;
+                case friendActionCode.delBlack:
+                    done = account.Blacks.Remove(asked.PlayerId);
                     break;
                 default:
                     done = false;

@@ -149,6 +149,8 @@ namespace Program.Tests
             MainCity.Click("MachineBeastWindow/mBtnUpgrade");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mTxtLevel text=\"Lv2\""), 300));
             Assert.Equal(0, gang.Wealth);
+            // Each member has the level's reward by mail.
+            Assert.Contains(me.Mails, mail => mail.Content.StartsWith("The machine beast rose to level 2"));
             MainCity.Click("MachineBeastWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("Sociaty", 500));
 
@@ -299,18 +301,23 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheWelcomeMailIsReadAndItsAttachmentTaken()
+        public void AFriendsRequestAndTheWelcomeMailAreReadAndTheWelcomesAttachmentTaken()
         {
             OpenChat();
+            // One of the server's own players asks to be a friend: its mail comes at once.
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Account other = MainCity.Server.Accounts.Others()[0];
+            lock (MainCity.Server.Accounts)
+                MainCity.Server.AskFriend(other, me);
             MainCity.Click(Chat + "tabs/mail");
             Transform mails = UICamera.FindPath(MainCity.CT + Chat + "mMail").transform;
-            Assert.True(MainCity.Run(() => mails.childCount == 1, 200));
-            Transform mail = mails.GetChild(0);
-            Assert.Contains("text=\"Welcome\"", MainCity.Do("show " + MainCity.CT + Chat + "mMail"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mMail").Contains("text=\"" + other.Player.NickName + " asks to be your friend\""), 300));
+            int count = mails.childCount;
+            Transform mail = mails.Cast<Transform>().First(m => MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + m.name).Contains("text=\"Welcome\""));
             int jades = ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count);
             MainCity.Click(Chat + "mMail/" + mail.name + "/receiveBt");
-            // The mail goes, and its 10 soul jades are in the bag.
-            Assert.True(MainCity.Run(() => mails.childCount == 0, 300));
+            // The welcome mail goes, and its 10 soul jades are in the bag.
+            Assert.True(MainCity.Run(() => mails.childCount == count - 1, 300));
             Assert.Equal(jades + 10, ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count));
             CloseChat();
         }
@@ -321,25 +328,46 @@ namespace Program.Tests
             return sprite != null ? "[" + sprite.spriteName + "]" : element.GetComponent<UILabel>().text;
         }
 
+        /// <summary>Opens the menu of the contact named NAME in the contacts' GRID and clicks its item at INDEX.</summary>
+        static void ContactMenu(string grid, string name, int index)
+        {
+            string path = MainCity.CT + Chat + "contactsView/mainTable/" + grid;
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + path).Contains("nameLb text=\"" + name + "\""), 300));
+            Transform contact = UICamera.FindPath(path).transform.Cast<Transform>().First(c => MainCity.Do("show " + path + "/" + c.name).Contains("nameLb text=\"" + name + "\""));
+            MainCity.Click(Chat + "contactsView/mainTable/" + grid + "/" + contact.name + "/iconSp");
+            // The menu's items share one name: the one clicked is named for the click.
+            Transform menu = UICamera.FindPath(MainCity.CT + Chat + "mMenu").transform;
+            menu.GetChild(index).name = "Clicked";
+            MainCity.Click(Chat + "mMenu/Clicked");
+        }
+
         [Fact]
-        public void AStrangerWhoWhispersIsAddedAsAFriendFromTheContactMenu()
+        public void AStrangersFriendRequestIsAcceptedTheFriendRemovedThenBlockedAndUnblocked()
         {
             OpenChat();
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             GameServer.Account other = MainCity.Server.Accounts.Others()[2];
+            string name = other.Player.NickName, friends = MainCity.CT + Chat + "contactsView/mainTable/friendGrid";
+            // Its request whispers, so it is a stranger contact: its menu adds it as a friend.
+            lock (MainCity.Server.Accounts)
+                MainCity.Server.AskFriend(other, me);
+            ContactMenu("strangerGrid", name, 0);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("nameLb text=\"" + name + "\""), 300));
+            Assert.DoesNotContain("nameLb text=\"" + name + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/strangerGrid"));
+            Assert.Contains(other.Player.Pid, me.Friends);
+            // A friend's menu removes it (MsgConfig 244, yes).
+            ContactMenu("friendGrid", name, 0);
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => !me.Friends.Contains(other.Player.Pid) && !MainCity.Do("show " + friends).Contains("\"" + name + "\""), 300));
+            // It whispers again: its second item blocks it, and a blocked contact's second item unblocks it.
             lock (MainCity.Server.Accounts)
                 Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.Private, me.Player.Pid, ChatData.makeSimpleMessage("psst")));
-            Transform strangers = UICamera.FindPath(MainCity.CT + Chat + "contactsView/mainTable/strangerGrid").transform;
-            Assert.True(MainCity.Run(() => strangers.childCount == 1, 300));
-            MainCity.Click(Chat + "contactsView/mainTable/strangerGrid/" + strangers.GetChild(0).name + "/iconSp");
-            // A stranger's menu: add as friend, then whisper.
-            int known = me.Friends.Count;
-            MainCity.Click(Chat + "mMenu/MenuItem(Clone)");
-            Transform friends = UICamera.FindPath(MainCity.CT + Chat + "contactsView/mainTable/friendGrid").transform;
-            Assert.True(MainCity.Run(() => friends.childCount == known + 1, 300));
-            Assert.Equal(0, strangers.childCount);
-            Assert.Contains("nameLb text=\"" + other.Player.NickName + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/friendGrid"));
-            Assert.Contains(other.Player.Pid, me.Friends);
+            ContactMenu("strangerGrid", name, 1);
+            Assert.True(MainCity.Run(() => me.Blacks.Contains(other.Player.Pid), 300));
+            ContactMenu("blackGrid", name, 1);
+            Assert.True(MainCity.Run(() => !me.Blacks.Contains(other.Player.Pid) && !MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/blackGrid").Contains("\"" + name + "\""), 300));
             CloseChat();
         }
 
