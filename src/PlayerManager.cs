@@ -1240,7 +1240,7 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mguideStep, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
 	public double mrmbCharge;
 	public string mHotEquipSkill = string.Empty;
@@ -1268,6 +1268,8 @@ public class PlayerManager
 	public string name { get { return mplayerName; } set { mplayerName = value; } }
 	public string playerName { get { return mplayerName; } set { mplayerName = value; } }
 	public string userName { get { return mplayerName; } }
+	// The guide step the server syncs is the guide's progress.
+	public int mguideStep { get { return GuideProgress; } set { GuideProgress = value; } }
 	public int guideStep { get { return mguideStep; } set { mguideStep = value; } }
 	public int vip { get { return mvipLevel; } }
 	public MyInt Lv { get { return PlayerLevel; } }

@@ -85,6 +85,24 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>
+        /// The guide step the player reached, kept for the next login (player_guideStep).
+        /// </summary>
+        [Handles(MessageID.CSSetGuidStep)]
+        private void SetGuidStep(Request request)
+        {
+            SCSetGuidStepRet ret = Request.New<SCSetGuidStepRet>(MessageID.SCSetGuidStepRet);
+            if (request.Account == null)
+            {
+                request.Error((int)ErrorType.E_RC_PLAYER_TOKEN_INVALID);
+                return;
+            }
+            request.Account.Player.GuideStep = request.Message<CSSetGuidStep>().Step;
+            ret.Step = request.Account.Player.GuideStep;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
         public static AttStruct Att(int id, int value)
         {
             AttStruct att = Request.New<AttStruct>(MessageID.AttStruct);

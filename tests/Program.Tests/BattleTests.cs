@@ -54,7 +54,7 @@ namespace Program.Tests
         public void AttributeBuffRaisesAttackForItsDurationThenRestoresIt()
         {
             EnterCopy1();
-            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            MainCity.Story();
             ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
             System.Func<float> attack = () => (float)hero.m_ActorData.m_FightAttribute[0].m_AttackAdd;
             float before = attack();
@@ -80,7 +80,7 @@ namespace Program.Tests
         {
             GameServer.Account account = EnterCopy1();
             long coins = PlayerManager.GetInstance().PlayerGold;
-            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            MainCity.Story();
             // A hero left with 1 hp falls to the monsters' first hit: the fight is lost.
             ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
             hero.m_ActorData.SimpleChangeHp(1f - (float)hero.m_ActorData.GetHp());
@@ -106,7 +106,7 @@ namespace Program.Tests
             DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
             GGameLogic.reqEnterBattle();
             Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
-            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            MainCity.Story();
             foreach (ActorDummy hero in HeroManager.GetInstance().m_HeroList.FindAll(h => h.m_ActorData.HeroId != 1).GetRange(0, dying))
             {
                 Assert.True(hero.ChangeHp(-(float)hero.m_ActorData.GetHp(), DamageInfoManager.NumberLevel.None));
@@ -152,6 +152,7 @@ namespace Program.Tests
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
             // The loading window's curve plays out as the battle scene opens and closes it.
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("LoadingWindow"), 100), "the loading window stays; windows: " + MainCity.Do("windows"));
+            MainCity.Story();
             // Copy 1's monster group 1: one wave of two monsters of row 1 (60 hp, level 1 from
             // the row); the lineup's hero 1 (1000 hp) on the other side.
             System.Collections.Generic.List<ActorDummy> wave = MonsterManager.GetInstance().monsterGroupList[0];
@@ -175,6 +176,60 @@ namespace Program.Tests
             Assert.Equal(5, account.Copy(1).Star);
             Assert.True(MainCity.Run(() => PlayerManager.GetInstance().PlayerGold == coins + 10, 300), "no reward");
             // Leaving the battle (BattleSetWindow's quit) goes back to the main city.
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // The other tests play a new player: copy 1 not won, copy 2 locked.
+            account.Copies.Remove(1);
+            account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+    
+        [Fact]
+        public void TheGuideFinishedOnTheFirstEntryToTheCityIsNotShownAgainAfterANewLogin()
+        {
+            // MainCity's entry played guide 800: its click on the campaign closed it, and the
+            // client told the server the step reached.
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            Assert.False(GuideSystem.Instance.isGuiding());
+            Assert.True(MainCity.Run(() => account.Player.GuideStep == 1, 300), "the guide's step was not saved");
+            // logged in again (the login starts the guide over), the step comes back from the server
+            MainCity.Click("MainWindow/m_Btn7");
+            MainCity.Click("UserAlterWindow/BtnLogout");
+            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
+            MainCity.Click("LoginWindow/quickLoginBtn");
+            MainCity.Click("NoticeBoardWindow/closeButton");
+            MainCity.Click("ServerSelectWindow/m_BtnLogin");
+            Assert.True(MainCity.WaitFor("MainWindow", 3000), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            Assert.False(MainCity.IsOpen("GuideWindow"));
+            Assert.Equal(1, GuideSystem.Instance.muc);
+        }
+
+        [Fact]
+        public void AStoryDialogOpensAsCopy1sFightBeginsAndIsClickedThroughToTheFight()
+        {
+            GameServer.Account account = EnterCopy1();
+            // copy 1 not won: its story (TableSitcomTrigger 1) holds the fight, the city's windows hidden
+            const string talk = "UI_Root/WinRoot/CT1/SitcomDilalogWindow";
+            System.Func<string> shown = () => UICamera.FindPath(talk) != null && UICamera.FindPath(talk).activeInHierarchy ? MainCity.Do("show " + talk) : "";
+            Assert.True(MainCity.Run(() => shown() != "", 900), "no dialog; windows: " + MainCity.Do("windows"));
+            Assert.False(BattleSceneManager.GetInstance().IsFighting());
+            Assert.False(MainCity.IsOpen("BattleWindow"));
+            // a click shows the line whole, the next goes on to the next line, and so to the end
+            MainCity.Do("click " + talk);
+            Assert.Contains("text=\"Slimes have come down from the hills. Drive them back!\"", shown());
+            Assert.Contains("text=\"Captain\"", shown());
+            MainCity.Do("click " + talk);
+            Assert.True(MainCity.Run(() => shown().Contains("Knight"), 30), shown());
+            MainCity.Do("click " + talk);
+            Assert.Contains("text=\"Leave them to me.\"", shown());
+            MainCity.Do("click " + talk);
+            // the fight goes on to its result
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 300), "the fight did not go on");
+            Assert.True(MainCity.IsOpen("BattleWindow"));
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
+            Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
             // The other tests play a new player: copy 1 not won, copy 2 locked.

@@ -42,6 +42,13 @@ namespace Program.Tests
             Assert.True(Run(() => Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"Enter a name\""), 30));
             Type("CreateNameWindow/nameInput/m_Label", PlayerName);
             Click("CreateNameWindow/okBtn");
+            // A new player's first entry opens the guide (guide 800) over the city: its finger on the
+            // campaign, whose click goes on to the map; the player goes back to the city.
+            Assert.True(WaitFor("GuideWindow", 3000), "the guide did not open; windows: " + Do("windows"));
+            Click("MainWindow/m_Town/Campaign");
+            Assert.True(WaitFor("FightFBWindow", 600), "no map; windows: " + Do("windows"));
+            Assert.True(Run(() => !IsOpen("GuideWindow"), 100), "the guide stays");
+            Click("FightFBWindow/DefaultCloseButton");
             // Not signed in today, the city opens the sign-in window over itself (once a login): the
             // player signs today's day (the month's first for a new player) and closes it.
             Assert.True(WaitFor("SignInWindow", 3000), "the main city did not open; windows: " + Do("windows"));
@@ -50,6 +57,20 @@ namespace Program.Tests
             Click("SignInWindow/DefaultCloseButton");
             Assert.True(WaitFor("MainWindow", 300), "the main city did not open; windows: " + Do("windows"));
             s_Entered = true;
+        }
+
+        /// <summary>A copy not yet won tells its story as its fight begins: the player clicks each
+        /// dialog through (a click shows its line whole, the next goes on) until the fight is on.</summary>
+        public static void Story()
+        {
+            const string talk = "UI_Root/WinRoot/CT1/SitcomDilalogWindow";
+            Func<bool> shown = () => UICamera.FindPath(talk) != null && UICamera.FindPath(talk).activeInHierarchy;
+            Assert.True(Run(() => shown() || BattleSceneManager.GetInstance().IsFighting(), 900), "the fight did not begin; windows: " + Do("windows"));
+            for (int i = 0; i < 20 && Run(shown, 10); i++)
+            {
+                Do("click " + talk);
+            }
+            Assert.True(Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not go on");
         }
 
         /// <summary>Other tests of the shared game spend the player's currencies: the account holds

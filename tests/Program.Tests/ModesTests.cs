@@ -30,6 +30,7 @@ namespace Program.Tests
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            MainCity.Story();
             // the hero beats the copy's monsters and loses none: three stars go with the result
             Assert.True(MainCity.WaitFor("StatementWindow", 2500), MainCity.Do("windows"));
             Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(1).state);

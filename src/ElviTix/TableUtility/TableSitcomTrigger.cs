@@ -61,7 +61,6 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[10], out this._battletype);
             int.TryParse(textValues[11], out this._SitcomID);
             int.TryParse(textValues[12], out this._area);
-            int.TryParse(textValues[13], out this._triggertime);
         }
  
 
@@ -83,9 +82,9 @@ namespace ElviTix.TableUtility
         public int SitcomID { get { return this._SitcomID; } }
         private int _area;
         public int area { get { return this._area; } }
-        private int _triggertime;
-        public int triggertime { get { return this._triggertime; } }
-        public int triggerWhen { get { return this._triggertime; } }
+        // When a row triggers is its sitcom type (2: in a battle, as BattleTrigger reads it).
+        public int triggertime { get { return this._sitcomtype; } }
+        public int triggerWhen { get { return this._sitcomtype; } }
         public int id { get { return Id; } }
     }
 }
