@@ -123,11 +123,18 @@ namespace Program.Tests
             Assert.Equal(1, player.SignInCount);
             string day1 = "SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/";
             Assert.True(MainCity.Run(() => MainCity.IsOpen(day1 + "signedMark"), 1000), MainCity.Do("show " + MainCity.CT + day1));
+            // Only the signed day is marked.
+            Assert.False(MainCity.IsOpen("SignInWindow/gridPanel/signGrid/0/2/Day(Clone)/signedMark"));
             int coins = Coins;
+            int jades = ElviTix.Manager.BagData.Instance.CountItem(501);
+            // A signed day's button previews its reward (SignIn 1: a soul jade) and signs nothing.
             MainCity.Click(day1 + "signBt");
-            MainCity.Run(() => false, 100);
+            Assert.True(MainCity.WaitFor("RewardInfoWindow", 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardInfoWindow/m_name").Contains("text=\"Soul Jade\""), 100), MainCity.Do("show " + MainCity.CT + "RewardInfoWindow"));
+            MainCity.Click("RewardInfoWindow/DefaultCloseButton");
             Assert.Equal(1, player.SignInCount);
             Assert.Equal(coins, Coins);
+            Assert.Equal(jades, ElviTix.Manager.BagData.Instance.CountItem(501));
             MainCity.Click("SignInWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
