@@ -22,7 +22,7 @@ public class SCRefreshSaleHandler : IPacketHandler
             // describes the same shop slot.
             int[] itemIndexs = MainToolkit.StringToIntArray(saleInfo.itemIndexs, ',');
             int[] curPrices = MainToolkit.StringToIntArray(saleInfo.curPrices, ',');
-            int[] isBuys = MainToolkit.StringToIntArray(saleInfo.isBuys, ',');
+            int[] isBuys = MainToolkit.StringToIntArray(saleInfo.isBuys, ',', false);
 
             // The next refresh time is stored whether or not the window is open, so a window
             // opened later still sees it.
@@ -97,7 +97,7 @@ public class SCBuySaleHandler : IPacketHandler
 
             int[] itemIndexs = MainToolkit.StringToIntArray(saleInfo.itemIndexs, ',');
             int[] curPrices = MainToolkit.StringToIntArray(saleInfo.curPrices, ',');
-            int[] isBuys = MainToolkit.StringToIntArray(saleInfo.isBuys, ',');          
+            int[] isBuys = MainToolkit.StringToIntArray(saleInfo.isBuys, ',', false);          
 
             SyncSaleManager.nextRefreshTimeStamp = (saleInfo.nextRefreshTime);
 
@@ -227,7 +227,7 @@ public class SCResetSaleHandler : IPacketHandler
 
             int[] itemIndexs = MainToolkit.StringToIntArray(saleInfo.itemIndexs, ',');
             int[] curPrices = MainToolkit.StringToIntArray(saleInfo.curPrices, ',');
-            int[] isBuys = MainToolkit.StringToIntArray(saleInfo.isBuys, ',');
+            int[] isBuys = MainToolkit.StringToIntArray(saleInfo.isBuys, ',', false);
             int rewardState = rsp.rewardState;
             SyncSaleManager.nextRefreshTimeStamp = saleInfo.nextRefreshTime;
 

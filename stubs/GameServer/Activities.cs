@@ -1,4 +1,4 @@
-// Stand-in for the game's server: draws, the shop, task rewards, sign-in and the operating
+// Stand-in for the game's server: draws, the shop, the sale, task rewards, sign-in and the operating
 // activities. Prices and rewards come from the client's tables (ConstDefinition, ShopGoods,
 // MissionBase, SignIn) and what is paid or taken is kept in the account's state. Recharge goes
 // through the billing stand-in (Billing.cs), which never pays.
@@ -49,6 +49,17 @@ namespace GameServer
                     reward.Currency(att, count);
                 }
             }
+        }
+
+        /// <summary>
+        /// A task data entry as a reply carries it to the client's TaskDataProvider.
+        /// </summary>
+        private static SDataStruct TaskData(string name, int value)
+        {
+            SDataStruct data = Request.New<SDataStruct>(MessageID.SDataStruct);
+            data.SetDataName(name);
+            data.SetValue(value);
+            return data;
         }
 
         /// <summary>
@@ -153,6 +164,11 @@ namespace GameServer
                 }
                 ret.AddRewardResult(drawn);
             }
+            // the draws counted in the task data (DS_2 today's, HS_2 all; MissionBase 2 and 3 ask for them)
+            account.DSData[2] += count;
+            account.HSData[2] += count;
+            ret.AddStatistic(TaskData("DS_2", account.DSData[2]));
+            ret.AddStatistic(TaskData("HS_2", account.HSData[2]));
             ret.Reward = reward.Message;
             ret.DrawEnd = 1;
             ret.RetCode = 0;
@@ -254,14 +270,85 @@ namespace GameServer
                 }
                 Give(reward, task.Rewards);
                 ret.AddSuccList(taskId);
-                SDataStruct done = Request.New<SDataStruct>(MessageID.SDataStruct);
-                done.SetDataName("succ_" + taskId);
-                done.SetValue(1);
-                ret.AddSDatas(done);
+                ret.AddSDatas(TaskData("succ_" + taskId, 1));
                 taken++;
             }
             ret.SetReward(reward.Message);
             ret.SetRetCode(taken > 0 ? 0 : Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The goods of the sale the city's sales window shows: the first three ActivitySales rows.
+        /// </summary>
+        private static List<ActivitySales> SaleGoods()
+        {
+            List<ActivitySales> goods = new List<ActivitySales>();
+            foreach (TableBase row in Tables.All<ActivitySales>().Values)
+            {
+                if (goods.Count < 3)
+                {
+                    goods.Add((ActivitySales)row);
+                }
+            }
+            return goods;
+        }
+
+        /// <summary>
+        /// The sale as the client reads it: the goods' ActivitySales ids, their prices in diamonds
+        /// (half the original price) and whether the player bought each (1), separated by commas.
+        /// </summary>
+        public static SaleInfo Sale(Account account)
+        {
+            List<string> ids = new List<string>();
+            List<string> prices = new List<string>();
+            List<string> bought = new List<string>();
+            foreach (ActivitySales goods in SaleGoods())
+            {
+                ids.Add(goods.DropID.ToString());
+                prices.Add((goods.origPrice / 2).ToString());
+                bought.Add(account.SalesBought.Contains(goods.DropID) ? "1" : "0");
+            }
+            SaleInfo info = Request.New<SaleInfo>(MessageID.SaleInfo);
+            info.ItemIndex = string.Join(",", ids);
+            info.CurPrice = string.Join(",", prices);
+            info.GoodIsBuy = string.Join(",", bought);
+            return info;
+        }
+
+        /// <summary>
+        /// Buys goods of the sale once, at its price in diamonds, for its count of its item.
+        /// </summary>
+        [Handles(MessageID.CSBuySale)]
+        private void BuySale(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSBuySale asked = request.Message<CSBuySale>();
+            SCBuySale ret = Request.New<SCBuySale>(MessageID.SCBuySale);
+            Account account = request.Account;
+            ActivitySales goods = SaleGoods().Find(row => row.DropID == asked.m_SaleID);
+            if (goods == null || account.SalesBought.Contains(goods.DropID))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Pay((int)PlayerAttType.player_diamond, goods.origPrice / 2))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            account.SalesBought.Add(goods.DropID);
+            Reward reward = new Reward(account);
+            reward.Att(PlayerAttType.player_diamond);
+            reward.Item(goods.itemID, goods.onsaleCount);
+            ret.SetReward(reward.Message);
+            ret.SetSaleInfo(Sale(account));
+            ret.SetRetCode(0);
             request.Reply(ret);
         }
 

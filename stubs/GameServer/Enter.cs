@@ -79,6 +79,7 @@ namespace GameServer
                 return;
             }
             SCSyncSale ret = Request.New<SCSyncSale>(MessageID.SCSyncSale);
+            ret.Info = Sale(request.Account);
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -33,6 +33,20 @@ namespace Program.Tests
             return code;
         }
 
+        // One draw from the city (the day's first by diamonds is free, the next costs 10); the
+        // server counts it in the task data as DS_2 (today) and HS_2 (all).
+        static void DrawOnce()
+        {
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+            int drawn = (int)TaskDataProvider.Instance.GetValue("HS_2");
+            MainCity.Click("MainWindow/m_Town/Draw");
+            DrawWith("m_BtnOneDiam", 1);
+            Assert.True(MainCity.Run(() => (int)TaskDataProvider.Instance.GetValue("HS_2") == drawn + 1, 300), "HS_2 " + TaskDataProvider.Instance.GetValue("HS_2"));
+            PutCardsAway();
+            MainCity.Click("DrawWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
         static int CardsShown()
         {
             int shown = 0;
@@ -89,6 +103,29 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheCitysSaleSellsEachOfItsGoodsOnceForDiamonds()
+        {
+            MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+            MainCity.Click("MainWindow/m_BtnSales");
+            // ActivitySales 1: two soul jades at half their price of 20 diamonds.
+            MainCity.Click("ActivitySalesWindow/Goods/1");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ActivitySalesWindow/Pop/m_Price").Contains("text=\"10\""), 100));
+            int diamonds = Diamonds;
+            int jades = ElviTix.Manager.BagData.Instance.CountItem(501);
+            MainCity.Click("ActivitySalesWindow/Pop/m_BtnYes");
+            Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
+            Assert.Equal(jades + 2, ElviTix.Manager.BagData.Instance.CountItem(501));
+            // Sold: the pop-up closes on the goods marked sold out, and the server refuses it again.
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivitySalesWindow/Pop") && MainCity.IsOpen("ActivitySalesWindow/Goods/1/SoldOut"), 1500), MainCity.Do("show " + MainCity.CT + "ActivitySalesWindow"));
+            com.elvitix.mo.message.CSBuySale again = (com.elvitix.mo.message.CSBuySale)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuySale);
+            again.m_SaleID = 1;
+            Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCBuySale));
+            MainCity.Click("ActivitySalesWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void ADailyTaskRewardIsClaimedOnceThenRefused()
         {
             MainCity.Enter();
@@ -112,6 +149,44 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ADailyTaskAdvancesWithTheDaysDrawAndIsClaimed()
+        {
+            MainCity.Enter();
+            // MissionBase 2 (daily): a draw today (DS_2 >= 1) gives 50 coins.
+            BaseTask task = TaskManager.Instance.FindTaskByID(2);
+            int today = (int)TaskDataProvider.Instance.GetValue("DS_2");
+            DrawOnce();
+            Assert.Equal(today + 1, (int)TaskDataProvider.Instance.GetValue("DS_2"));
+            Assert.True(MainCity.Run(() => task.State == TaskState.complish, 300), "task " + task.State);
+            int coins = Coins;
+            MainCity.Click("MainWindow/m_Btn");
+            MainCity.Click("MissionWindow/Scroll/m_MissionGrid/1_9997_2_A/m_BtnReward");
+            Assert.True(MainCity.Run(() => task.State == TaskState.done, 300), "task " + task.State);
+            Assert.Equal(coins + 50, Coins);
+            MainCity.Click("MissionWindow/m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
+        public void AnAchievementReachedByADrawIsClaimedOnceInTheAchievementsWindow()
+        {
+            MainCity.Enter();
+            // MissionBase 3 (an achievement of type 1): a first draw ever (HS_2 >= 1) gives 10 diamonds.
+            BaseTask achievement = TaskManager.Instance.FindTaskByID(3);
+            DrawOnce();
+            Assert.True(MainCity.Run(() => achievement.State == TaskState.complish, 300), "achievement " + achievement.State);
+            MainCity.Click("MainWindow/m_Btn1");
+            int diamonds = Diamonds;
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("ChanllengeWindow/Scroll/m_AchGrid/a_3"), 300), MainCity.Do("show " + MainCity.CT + "ChanllengeWindow"));
+            MainCity.Click("ChanllengeWindow/Scroll/m_AchGrid/a_3/m_BtnReward");
+            Assert.True(MainCity.Run(() => achievement.State == TaskState.done, 300), "achievement " + achievement.State);
+            Assert.Equal(diamonds + 10, Diamonds);
+            Assert.Equal(0, TaskManager.Instance.GetTaskReward(null, achievement));
+            MainCity.Click("ChanllengeWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void TodaysSignInOnEnteringTheCityIsCountedOnce()
         {
             // Entering signed today's day in the sign-in window the city opened (MainCity.Enter);
@@ -123,6 +198,7 @@ namespace Program.Tests
             Assert.Equal(1, player.SignInCount);
             string day1 = "SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/";
             Assert.True(MainCity.Run(() => MainCity.IsOpen(day1 + "signedMark"), 1000), MainCity.Do("show " + MainCity.CT + day1));
+            Assert.Contains("text=\"Signed in 1 days this month\"", MainCity.Do("show " + MainCity.CT + "SignInWindow/sumLb"));
             // Only the signed day is marked.
             Assert.False(MainCity.IsOpen("SignInWindow/gridPanel/signGrid/0/2/Day(Clone)/signedMark"));
             int coins = Coins;
@@ -149,6 +225,8 @@ namespace Program.Tests
             string row = "ActivityWindow/m_detailsTrans/actDetail/m_ActList/0/";
             TOperateActivity activity = OperateActivityManager.Instance.FindActivity(1);
             Assert.Equal(TaskState.complish, activity.state);
+            Assert.Contains("text=\"Open\"", MainCity.Do("show " + MainCity.CT + "ActivityWindow/Scroll/m_rectGrid/oag2/actTime"));
+            Assert.Contains("text=\"Claim\"", MainCity.Do("show " + MainCity.CT + row + "m_BtnActDo/m_Label"));
             int coins = Coins;
             MainCity.Click(row + "m_BtnActDo");
             Assert.True(MainCity.Run(() => activity.state == TaskState.done, 300), "activity " + activity.state);
