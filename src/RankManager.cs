@@ -43,8 +43,6 @@ public class RankManager
 		public string prestige = string.Empty;
 		// Values only some lists carry; the server puts them in the node's customer json.
 		public int ranking;
-		// How many places the player dropped since the last list.
-		public int removeRank;
 		public int floor;
 		public int time;
 		public int Victory;

@@ -129,7 +129,7 @@ namespace GameServer
                 copy.TimesToday++;
                 copy.Star = System.Math.Max(copy.Star, System.Math.Min(asked.Result, ThreeStars));
                 this.WinReward(reward, table);
-                int floor = ClimbTower(account, asked.Copyid);
+                int floor = ClimbTower(account, asked.Copyid, asked.HasLadderinfo ? asked.Ladderinfo.Time : 0);
                 if (floor != 0)
                 {
                     ret.newTowerLayer = floor;

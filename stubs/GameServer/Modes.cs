@@ -102,15 +102,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A won copy that is the account's current tower floor clears it: the next floor opens.
-        /// Returns the new floor, or 0 when the copy is no tower floor.
+        /// A won copy that is the account's current tower floor clears it: the next floor opens; a
+        /// new best floor keeps the fight's time (ms). Returns the new floor, or 0 when the copy is
+        /// no tower floor.
         /// </summary>
-        private static int ClimbTower(Account account, int copyId)
+        private static int ClimbTower(Account account, int copyId, int time)
         {
             TableTower floor = Tables.Get<TableTower>(account.TowerFloor);
             if (floor == null || floor.dungeonId == 0 || floor.dungeonId != copyId)
             {
                 return 0;
+            }
+            if (account.TowerFloor > account.TowerBest)
+            {
+                account.TowerTime = time;
             }
             account.TowerFloor++;
             account.TowerBest = System.Math.Max(account.TowerBest, account.TowerFloor - 1);
@@ -213,6 +218,14 @@ namespace GameServer
                     node.SetPid(gang.Id);
                     node.SetPname(gang.Name);
                     node.SetWinningNum((int)gang.Wealth);
+                    Account leader = this.Accounts.ByPid(gang.Members[0]);
+                    Newtonsoft.Json.Linq.JObject shown = new Newtonsoft.Json.Linq.JObject();
+                    shown["sociatyID"] = gang.Id;
+                    shown["gangName"] = gang.Name;
+                    shown["level"] = gang.Level;
+                    shown["joinGuildNum"] = gang.Members.Count;
+                    shown["guildMasterName"] = leader == null ? string.Empty : leader.Player.NickName;
+                    node.customer = shown.ToString(Newtonsoft.Json.Formatting.None);
                     nodes.Add(node);
                 }
             }
@@ -243,6 +256,15 @@ namespace GameServer
                     node.SetPid(player.Player.Pid);
                     node.SetPname(player.Player.NickName ?? string.Empty);
                     node.SetWinningNum((int)score(player));
+                    // the values a row shows beside the score: level, force, guild, best floor and its time
+                    Gang gang = this.GangOf(player);
+                    Newtonsoft.Json.Linq.JObject shown = new Newtonsoft.Json.Linq.JObject();
+                    shown["level"] = player.Player.Level;
+                    shown["fight"] = Force(player);
+                    shown["gangName"] = gang == null ? string.Empty : gang.Name;
+                    shown["floor"] = player.TowerBest;
+                    shown["time"] = player.TowerTime;
+                    node.customer = shown.ToString(Newtonsoft.Json.Formatting.None);
                     nodes.Add(node);
                     if (player == request.Account)
                     {

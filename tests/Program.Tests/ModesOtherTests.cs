@@ -8,18 +8,40 @@ namespace Program.Tests
     public class ModesOtherTests
     {
         [Fact]
-        public void TheTowersChartsButtonShowsTheServersTowerRankWithThePlayer()
+        public void TheTowersChartsButtonShowsEachRankListLedByTheServersFirstWithItsValues()
         {
             MainCity.Enter();
+            // a server player far up the tower, with the time of the fight that took it there
+            GameServer.Account climber = MainCity.Server.Accounts.Others()[0];
+            lock (MainCity.Server.Accounts)
+            {
+                climber.TowerBest = 90;
+                climber.TowerTime = 83500;
+            }
             MainCity.Click("MainWindow/m_Town/Tower");
             MainCity.Click("TowerWindow/m_BtnCharts");
             // the tower list's first page, asked for when the list opens, is shown a place a row
             string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + grid).Contains("text=\"" + MainCity.PlayerName + "\""), 600), MainCity.Do("show " + grid));
-            Assert.True(MainCity.IsOpen("ChartsMainWindow/Scroll/showGrid/r1"));
+            string top = MainCity.Do("show " + grid + "/r1");
+            Assert.Contains("label_name text=\"" + climber.Player.NickName + "\"", top);
+            Assert.Contains("label_f text=\"90\"", top);
+            Assert.Contains("label_t text=\"01:23\"", top);
+            Assert.Contains("label_lv text=\"Lv" + climber.Player.Level + "\"", top);
+            // the other lists, each led by the server's first in it with the values it sends
+            MainCity.Click("ChartsMainWindow/List/chartsList/GodsWars_rank_godswar");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("Label_PlayerName"), 600), MainCity.Do("show " + grid));
+            GameServer.Account godsWarsFirst = MainCity.Server.Accounts.Arena[0];
+            Assert.Contains("Label_PlayerName text=\"" + godsWarsFirst.Player.NickName + "\"", MainCity.Do("show " + grid + "/r1"));
+            Assert.Contains("Label_Level text=\"Lv" + godsWarsFirst.Player.Level + "\"", MainCity.Do("show " + grid + "/r1"));
+            GameServer.Gang richest = new System.Collections.Generic.List<GameServer.Gang>(MainCity.Server.Accounts.Gangs.Values).Find(g => g.Wealth == System.Linq.Enumerable.Max(MainCity.Server.Accounts.Gangs.Values, h => h.Wealth));
+            MainCity.Click("ChartsMainWindow/List/chartsList/Guild_rank_gang");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("_GangName text=\"" + richest.Name + "\""), 600), MainCity.Do("show " + grid));
+            Assert.Contains("_MemberCount text=\"" + richest.Members.Count + "/", MainCity.Do("show " + grid + "/r1"));
             MainCity.Click("ChartsMainWindow/DefaultCloseButton");
             MainCity.Click("TowerWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
+            lock (MainCity.Server.Accounts) climber.TowerBest = 0;
         }
 
         [Fact]
