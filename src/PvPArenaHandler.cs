@@ -149,6 +149,12 @@ public class SCArenaPayOffHandler : IPacketHandler
         RecordManager.Instance.Global.SetInt(ArenaWindow.RECORD_NEED_BACK_RECORD, 2);
 
         RankManager.Instance.BVCRanker.ResetRecentWarSituation(rsp.warSituation, null, RankManager.Ranker.BattleRecordType.arena);
+        // The season's rank moved: its first page is fetched again when next shown.
+        RankManager.RankListPage seasonPage = RankManager.Instance.LocalRankList(RankMethod.arena_rank_season, 0);
+        if (seasonPage != null)
+        {
+            seasonPage.ResetTimeStamp();
+        }
         // With no battle running, the result goes to the arena window if it is open; otherwise a
         // jump-back flag is recorded for later.
         if (PVPArenaBattleCtrl.GetPVPInstance() == null)

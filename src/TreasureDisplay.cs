@@ -320,7 +320,7 @@ public class TreasureDisplay : AutoBindMono
         // On a floor node with a box, closing removes that floor's role through the parent window.
         if (m_currentNode != null && m_currentNode.hasBox)
         {
-            TowerWindow.RoleInTowerWorld hero_item = _parentswindow.GetRole(m_currentNode.floor);
+            TowerWindow.RoleInTowerWorld hero_item = _parentswindow.GetRole(m_currentNode.index);
             hero_item.Kill();//杀掉怪
         }
 

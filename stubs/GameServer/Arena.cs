@@ -399,6 +399,7 @@ namespace GameServer
             mine["new_points"] = now;
             record.battleData = mine.ToString(Newtonsoft.Json.Formatting.None);
             ret.warSituation = record;
+            room.Player.BattleRecords.Insert(0, record);
             this.rooms.Remove(room.Id);
             return ret;
         }

@@ -896,7 +896,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The player's recent arena battles: none kept by the stand-in.
+        /// The player's recent battles of the arena type asked for, newest first.
         /// </summary>
         [Handles(MessageID.CSGetBR)]
         private void GetBattleRecords(Request request)
@@ -905,7 +905,12 @@ namespace GameServer
             {
                 return;
             }
+            int type = request.Message<CSGetBR>().ArenaType;
             SCGetBR ret = Request.New<SCGetBR>(MessageID.SCGetBR);
+            foreach (BRInfo record in request.Account.BattleRecords.FindAll(r => r.arenaType == type))
+            {
+                ret.AddBrInfos(record);
+            }
             ret.SetRetCode(0);
             request.Reply(ret);
         }

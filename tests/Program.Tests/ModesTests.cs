@@ -78,9 +78,12 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
             MainCity.Run(() => false, 300);
             Assert.True(MainCity.IsOpen("TowerWindow/m_TreasureDisplay"));
-            // the first click takes the floor's reward from the server, the second closes the box
+            // the first click takes the floor's reward from the server (200 coins), the second closes the box
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
             MainCity.Run(() => false, 300);
+            Assert.Equal(coins + 200, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
             MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("TowerWindow/m_TreasureDisplay"), 600));
             MainCity.Click("TowerWindow/DefaultCloseButton");
@@ -101,6 +104,14 @@ namespace Program.Tests
             SceneManager.GetInstance().loadScene("Main", null, true);
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 三"), 1500), Title());
+            // reset: the player starts again from the first floor, on both sides
+            MainCity.Click("TowerWindow/m_BtnReset");
+            MainCity.Click("TowerWindow/m_ResetYes");
+            Assert.True(MainCity.Run(() => SkyPath.instance.lastCurFloor == 0 && !MainCity.IsOpen("TowerWindow/resetEff"), 1500), MainCity.Do("show " + MainCity.CT + "TowerWindow/resetEff"));
+            MainCity.Click("TowerWindow/DefaultCloseButton");
+            MainCity.Click("MainWindow/m_Town/Tower");
+            Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
+            Assert.Equal(1, account.TowerFloor);
             MainCity.Click("TowerWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
@@ -187,6 +198,11 @@ namespace Program.Tests
             MainCity.Click("ArenaSummaryWindow/back");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints").Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\""), 1500),
                 MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints"));
+            // the new rank, and the match in the records against the rival
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"" + after + "\""), 600),
+                MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0").Contains("chgTypeTxt text=\"" + rival.Player.NickName + "\""), 600),
+                MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             lock (MainCity.Server.Accounts) rival.Currencies[point] = held;
