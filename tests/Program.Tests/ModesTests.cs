@@ -205,7 +205,9 @@ namespace Program.Tests
                 MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            // the rival's points back as they were: the season's rank the client keeps is asked again
             lock (MainCity.Server.Accounts) rival.Currencies[point] = held;
+            RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.arena_rank_season, 0).ResetTimeStamp();
         }
 
         static ButtonAgent SweepButton()
