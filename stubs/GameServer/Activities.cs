@@ -1,5 +1,5 @@
-// Stand-in for the game's server: draws, the shop, the sale, task rewards, sign-in and the operating
-// activities. Prices and rewards come from the client's tables (ConstDefinition, ShopGoods,
+// Stand-in for the game's server: draws, the shop, the sale, task rewards, sign-in, the quiz and the
+// operating activities. Prices and rewards come from the client's tables (ConstDefinition, ShopGoods,
 // MissionBase, SignIn) and what is paid or taken is kept in the account's state. Recharge goes
 // through the billing stand-in (Billing.cs), which never pays.
 namespace GameServer
@@ -27,6 +27,11 @@ namespace GameServer
         /// shows a group in its own detail view (OperateYaoQian's list of activities).
         /// </summary>
         public const int OperateGroup = 2;
+
+        /// <summary>
+        /// The quiz's group (and its one activity, which the quiz view reads as group 90's first).
+        /// </summary>
+        public const int QuizGroup = 90;
 
         /// <summary>
         /// Gives rewards written in the client's reward JSON ([{"type":"item","id":..,"count":..},
@@ -458,7 +463,80 @@ namespace GameServer
                 entry.SetReward(activity.Value);
                 ret.AddActivities(entry);
             }
+            // the quiz: its detail view opens the answer window (CSSyncQuestions, CSDoExercise)
+            OperateActGroup quiz = Request.New<OperateActGroup>(MessageID.OperateActGroup);
+            quiz.SetId(QuizGroup);
+            quiz.SetName("Quiz");
+            quiz.SetActPrefab("UI/UI_OperateAnswer");
+            quiz.SetOpenLv(1);
+            quiz.SetOpenTime(0);
+            quiz.SetCloseTime(0);
+            ret.AddActivityGroups(quiz);
+            OperateActivity question = Request.New<OperateActivity>(MessageID.OperateActivity);
+            question.SetId(QuizGroup);
+            question.SetMainID(QuizGroup);
+            question.activity_type = QuizGroup;
+            question.SetDec("Quiz");
+            question.SetCondition("R12>=1");
+            question.SetStateCritical((int)TaskState.doing);
+            question.SetReward("[]");
+            ret.AddActivities(question);
             ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The day's quiz: every ActivityQuestion row, in id order.
+        /// </summary>
+        [Handles(MessageID.CSSyncQuestions)]
+        private void SyncQuestions(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCSyncQuestions ret = Request.New<SCSyncQuestions>(MessageID.SCSyncQuestions);
+            foreach (int id in Tables.All<ActivityQuestion>().Keys)
+            {
+                ret.AddQuestions(id);
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Answers the quiz's next question: 1 when the answer is its right one (100 coins), 0
+        /// when not. The player's answered times count the questions answered (low 16 bits) and
+        /// those answered right (high 16 bits); a question out of turn is refused.
+        /// </summary>
+        [Handles(MessageID.CSDoExercise)]
+        private void DoExercise(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSDoExercise asked = request.Message<CSDoExercise>();
+            SCDoExercise ret = Request.New<SCDoExercise>(MessageID.SCDoExercise);
+            Account account = request.Account;
+            List<int> questions = new List<int>(Tables.All<ActivityQuestion>().Keys);
+            long times = account.Currency((int)PlayerAttType.player_answered_times);
+            int answered = (int)(times & 0xffff);
+            if (answered >= questions.Count || questions[answered] != asked.ࡨ)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            bool right = Tables.Get<ActivityQuestion>(asked.ࡨ).Ans[0] == asked.nbf;
+            account.Currencies[(int)PlayerAttType.player_answered_times] = times + 1 + (right ? 1 << 16 : 0);
+            Reward reward = new Reward(account);
+            reward.Att(PlayerAttType.player_answered_times);
+            if (right)
+            {
+                reward.Currency(PlayerAttType.player_coin, 100);
+            }
+            ret.SetReward(reward.Message);
+            ret.SetRetCode(right ? 1 : 0);
             request.Reply(ret);
         }
 

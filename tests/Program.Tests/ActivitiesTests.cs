@@ -242,6 +242,30 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheQuizFromTheActivityWindowIsAnsweredRightAndPays()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_BtnActivity");
+            MainCity.Click("ActivityWindow/Scroll/m_rectGrid/oag90");
+            MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_BtnAnswer");
+            // ActivityQuestion 1: the answer window shows its question and its answers shuffled.
+            string window = MainCity.CT + "AnswerActivityWindow/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "RightText").Contains("How many days has a week?"), 300), MainCity.Do("show " + window));
+            int coins = Coins;
+            int right = 1;
+            while (!MainCity.Do("show " + window + "Options/" + right + "/Label").Contains("text=\"Seven\""))
+                right++;
+            MainCity.Click("AnswerActivityWindow/Options/" + right);
+            Assert.True(MainCity.Run(() => Coins == coins + 100, 300), "coins: " + Coins);
+            Assert.Equal(1 | 1 << 16, PlayerManager.GetInstance().AnswerTimes);
+            // The next question follows.
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "RightText").Contains("Which colour is the sky?"), 300));
+            MainCity.Click("AnswerActivityWindow/DefaultCloseButton");
+            MainCity.Click("ActivityWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void TheTaskListsKeepAchievementsApartFromTheDailyTasks()
         {
             MainCity.Enter();
