@@ -595,6 +595,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Enters a grave's fight: a player in a guild may.
+        /// </summary>
+        [Handles(MessageID.CSEnterGrave)]
+        private void EnterGrave(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCEnterGrave ret = Request.New<SCEnterGrave>(MessageID.SCEnterGrave);
+            ret.SetRetCode(this.GangOf(request.Account) == null ? Refused : 0);
+            ret.SetEnterTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// The machine beast's boss: not opened here, so no boss comes with the answer.
         /// </summary>
         [Handles(MessageID.CSGetGBoss)]

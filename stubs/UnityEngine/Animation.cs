@@ -74,13 +74,13 @@ namespace UnityEngine
     }
 
     /// <summary>A controller (blank art) read from a .controller file under Resources: a state a line,
-    /// "NAME: HASH, SECONDS[, loop|hold|bool]". HASH is the state's name hash as the game compares it (0: the
-    /// name's own hash). The trigger called NAME enters the state from any state; a bool state is entered from
+    /// "NAME: HASH, SECONDS[, loop|hold|bool[, TRIGGER]]". HASH is the state's name hash as the game compares it (0: the
+    /// name's own hash). The trigger called NAME (or TRIGGER) enters the state from any state; a bool state is entered from
     /// the first (default) state while the bool called NAME is true and left when it is false; a clip that is
     /// neither loop nor hold goes back to the default state when it has played.</summary>
     public partial class RuntimeAnimatorController : Object
     {
-        internal class State { public string name; public int hash; public float length; public bool loop, hold, isBool; }
+        internal class State { public string name, trigger; public int hash; public float length; public bool loop, hold, isBool; }
         internal readonly List<State> m_States = new List<State>();
 
         internal static RuntimeAnimatorController Parse(string name, string[] lines)
@@ -99,6 +99,7 @@ namespace UnityEngine
                     hash = int.Parse(cells[0].Trim()),
                     length = float.Parse(cells[1].Trim(), System.Globalization.CultureInfo.InvariantCulture),
                     loop = kind == "loop" || kind == "bool", hold = kind == "hold", isBool = kind == "bool",
+                    trigger = cells.Length > 3 ? cells[3].Trim() : line.Substring(0, colon).Trim(),
                 });
             }
             return c;
@@ -166,7 +167,7 @@ namespace UnityEngine
             RuntimeAnimatorController.State current = c.Find(m_State.m_Name), first = c.m_States[0];
             foreach (RuntimeAnimatorController.State s in c.m_States)
             {
-                int id = StringToHash(s.name);
+                int id = StringToHash(s.trigger);
                 if (s.isBool || !Get<bool>(id)) continue;
                 m_Params[id] = false;
                 Enter(s);

@@ -236,6 +236,17 @@ namespace Program.Tests
                 Assert.Contains("mRoleNameLabel text=\"Slime\"", tile);
                 Assert.Contains("mPainOrderLabel text=\"1\"", tile);
             }
+            // The first grave's fight: its boss shows itself (Show01), then its view opens with the
+            // boss, and its fight chooses the heroes.
+            MainCity.Click("SocFB/Graves/1/mFightBtn");
+            Assert.True(MainCity.WaitFor("SocFBview", 500));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SocFBview").Contains("bossNameLbl text=\"Slime\""), 100));
+            Assert.Contains("lvLbl text=\"Lv1\"", MainCity.Do("show " + MainCity.CT + "SocFBview"));
+            MainCity.Click("SocFBview/fightBtn");
+            Assert.True(MainCity.WaitFor("ChooseHeroWindow", 500));
+            MainCity.Click("ChooseHeroWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("SocFBview", 500));
+            MainCity.Click("SocFBview/DefaultCloseButton");
             CloseGuildWindow("SocFB");
         }
 
