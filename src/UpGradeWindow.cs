@@ -864,7 +864,12 @@ public class UpGradeWindow : WindowActor
                 break;
             case ActionType.HeroUpLv:
                 // A hero level costs the soul jade (item 501) of its LevelUp row, as CheckHeroLevelUp
-                // counts it; the hero detail's confirm sends the level-up.
+                // counts it; the hero detail's confirm sends the level-up. No page of this window shows.
+                m_EquipRoot.gameObject.SetActive(false);
+                m_HeroUpGradeRoot.gameObject.SetActive(false);
+                m_GemUpGradeRoot.gameObject.SetActive(false);
+                m_RecastRoot.gameObject.SetActive(false);
+                mGemInlay.gameObject.SetActive(false);
                 mHero = UIStat.Instance.GetValue<ActorData>(HEROINFO);
                 UIParamsPool.PUBLIC.Declare("itemNum", ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.LevelUp>(HeroToolkit.FixHeroLv((int)mHero.ࢭ)).ptu);
                 UIParamsPool.PUBLIC.Declare("haveItemNum", BagData.Instance.CountItem(501));

@@ -99,6 +99,8 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            // the level's experience is spent: the next level counts from what is left over
+            hero.Exp = System.Math.Max(0, hero.Exp - (row == null ? 0 : row.heroExp));
             hero.Level++;
             ret.SetHeroAtt(HeroAtts(hero));
             ret.RetCode = 0;

@@ -38,6 +38,11 @@ namespace Program.Tests
             // the hero list shows the new hero among the owned ones
             MainCity.Click("MainWindow/m_Btn3");
             Assert.True(MainCity.WaitFor("HeroListWindow/Scroll/m_Grid/E_2", 300), MainCity.Do("show " + MainCity.CT + "HeroListWindow/Scroll/m_Grid"));
+            // its detail shows its attributes (the update runs past its skills)
+            MainCity.Click("HeroListWindow/Scroll/m_Grid/E_2");
+            System.Func<string> attributes = () => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel");
+            Assert.True(MainCity.Run(() => attributes().Contains(ItemsTests.Attack(HeroManager.GetInstance().GetUnlockedActor(2))), 300), attributes());
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             // the other tests play a new player: hero 1 alone

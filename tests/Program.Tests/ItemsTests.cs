@@ -58,6 +58,8 @@ namespace Program.Tests
             MainCity.Click("HeroDetailWindow/m_LevelUp");
             Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
+            // the upgrade window's level-up mode shows none of its pages
+            Assert.False(MainCity.IsOpen("UpGradeWindow/m_EquipRoot"), MainCity.Do("show " + MainCity.CT + "UpGradeWindow"));
             Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(1).level == 2, 300));
             Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
@@ -66,6 +68,8 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("HeroDetailWindow/m_HeroLevel", 300));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel").Contains("\"Lv2\""), 100));
             Assert.Contains(Attack(HeroManager.GetInstance().GetUnlockedActor(1)), MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel"));
+            // the level's 100 experience was spent: level 2 counts from 0 of its 200
+            Assert.Contains("\"0/200\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroExpLabel"));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -91,6 +95,23 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             // the dialog is gone when its run ends
             Assert.True(MainCity.Run(() => UICamera.FindPath(yes) == null || !UICamera.FindPath(yes).activeInHierarchy, 300));
+        }
+
+        [Fact]
+        public void TheBagsTabsFilterItsList()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Btn2");
+            System.Func<string> grid = () => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid");
+            Assert.True(MainCity.Run(() => grid().Contains("hero_fragment[100001]"), 300), grid());
+            // the equipment tab lists the pieces alone; the first tab, everything again
+            MainCity.Click("BagWindow/m_TabPages/Tab1/Toggle");
+            Assert.True(MainCity.Run(() => !grid().Contains("hero_fragment[100001]") && grid().Contains("equipment[6002]"), 300), grid());
+            Assert.Contains("checked=no", MainCity.Do("show " + MainCity.CT + "BagWindow/m_TabPages/Tab0/Toggle"));
+            MainCity.Click("BagWindow/m_TabPages/Tab0/Toggle");
+            Assert.True(MainCity.Run(() => grid().Contains("hero_fragment[100001]"), 300), grid());
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
 
         [Fact]
@@ -145,7 +166,7 @@ namespace Program.Tests
         /// <summary>The hero's physical attack (attribute 3) as ActorData computes it from the rows:
         /// HeroBase MAINATK 100 + level x HeroGrow ATKGROW 10 x GENALICOE 1 x the quality's scale
         /// (HeroQuality DEFPROPPEN: 1 at quality 1, 1.5 at quality 2).</summary>
-        static string Attack(ActorData hero)
+        internal static string Attack(ActorData hero)
         {
             return "3:[-] [31281b]" + (100 + hero.level * 10 * (hero.quality == 2 ? 1.5f : 1f)) + "[-]";
         }
