@@ -899,8 +899,8 @@ public class BagData : IData
         public bool isNew;
         // The bag holds this very entry (not a count-0 template).
         public bool isOld { get { List<Item> held = BagData.instance.GetItems(itemID); return held != null && held.Contains(this); } }
-        // Locked by the player against selling and decomposing.
-        public bool locked;
+        // No hero wears it: the one-key break-up takes such pieces and the heroes' equip tips check them.
+        public bool locked { get { return EquipOwner == null; } }
         public int evolveLv { get { return equipAttribute.forgeLevel; } }
         // The main bag's own items, equipment and props (not chips or crystals): the equipment tab lists them.
         public bool IsMainProp { get { return data != null && (data.BagType == (int)BagType.bt_equip || data.BagType == (int)BagType.bt_prop); } }

@@ -70,6 +70,13 @@ namespace Program.Tests
             System.Func<string> socket = () => MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_GemInlay/Gems/Gem1");
             Assert.True(MainCity.Run(() => socket().Contains("+") && !MainCity.IsOpen("GemPlanWindow"), 500), socket() + MainCity.Do("windows"));
             Assert.Equal(rubies - 1, BagData.Instance.CountItem(7001));
+            // no better gem to put in: the socket offers to take the ruby out (MsgConfig 185)
+            MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
+            string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null, 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 50);
+            Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(7001) == rubies && !socket().Contains("+"), 500), socket());
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }

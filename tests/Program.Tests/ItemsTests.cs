@@ -76,13 +76,15 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void BreakingUpTheSwordInTheBagSellsItForCoins()
+        public void TheOneKeyBreakUpInTheBagSellsTheSwordForCoinsAndLeavesThePieceBrokenUpAlone()
         {
             MainCity.Enter();
             int before = (int)PlayerManager.GetInstance().nGold;
+            int steel = ElviTix.Manager.BagData.Instance.CountItem(6002);
             MainCity.Click("MainWindow/m_Btn2");
+            // a piece no hero wears, of the kind broken up together (ItemBase PROTOTYPE below 2)
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6001]");
-            MainCity.Click("BagWindow/decompose");
+            MainCity.Click("BagWindow/onekeyDecompose");
             // the break-up dialog (MsgConfig 28) with its own yes button
             string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/m_BtnYes";
             Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null && UICamera.FindPath(yes).activeInHierarchy, 200));
@@ -91,6 +93,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid/equipment[6001]").StartsWith("no object"), 3000));
             // a piece never enhanced brings its sell price (ItemBase) in coins
             Assert.Equal(before + 1, (int)PlayerManager.GetInstance().nGold);
+            // the steel sword (PROTOTYPE 2) is left to be broken up alone
+            Assert.Equal(steel, ElviTix.Manager.BagData.Instance.CountItem(6002));
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             // the dialog is gone when its run ends
@@ -111,6 +115,19 @@ namespace Program.Tests
             MainCity.Click("BagWindow/m_TabPages/Tab0/Toggle");
             Assert.True(MainCity.Run(() => grid().Contains("hero_fragment[100001]"), 300), grid());
             MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
+        public void AHeroNotOwnedOpensItsProfileFromTheHeroList()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/M_2");
+            Assert.True(MainCity.WaitFor("HeroProfileWindow", 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroProfileWindow/_name").Contains("\"Knight\""), 100), MainCity.Do("show " + MainCity.CT + "HeroProfileWindow"));
+            MainCity.Click("HeroProfileWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
 
@@ -183,6 +200,12 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            // a material tells where it is found (ItemBase PATH: LeadPath 1, the campaign)
+            MainCity.Click(page + "Uses/Use1/m_SharedRoot(Clone)");
+            Assert.True(MainCity.WaitFor("ItemPathWindow", 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow").Contains("\"Campaign\""), 100), MainCity.Do("show " + MainCity.CT + "ItemPathWindow"));
+            MainCity.Click("ItemPathWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("windows"));
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");
