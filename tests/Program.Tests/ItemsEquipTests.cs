@@ -55,7 +55,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheMosaicPageSetsARubyInTheHelmsFirstSocket()
+        public void TheMosaicPageSetsARubyInTheHelmsFirstSocketReplacesItByABetterGemAndTakesThatOut()
         {
             MainCity.Enter();
             int rubies = BagData.Instance.CountItem(7001);
@@ -70,13 +70,23 @@ namespace Program.Tests
             System.Func<string> socket = () => MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_GemInlay/Gems/Gem1");
             Assert.True(MainCity.Run(() => socket().Contains("+") && !MainCity.IsOpen("GemPlanWindow"), 500), socket() + MainCity.Do("windows"));
             Assert.Equal(rubies - 1, BagData.Instance.CountItem(7001));
-            // no better gem to put in: the socket offers to take the ruby out (MsgConfig 185)
+            // a better gem of the socket's colour comes to the bag (TableGem 7002, level 2): the socket offers to replace the ruby
+            GameServer.Reward fine = new GameServer.Reward(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));
+            fine.Item(7002, 1);
+            TaskManager.PutReward(fine.Message, false, null, "test");
+            MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
+            MainCity.Click("ReplaceDiam/mBtnReplace");
+            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(7001) == rubies && BagData.Instance.CountItem(7002) == 0 && !MainCity.IsOpen("ReplaceDiam"), 500), socket() + MainCity.Do("windows"));
+            // no better gem to put in: the socket offers to take the fine ruby out (MsgConfig 185)
             MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
             string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
             Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null, 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
             Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
-            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(7001) == rubies && !socket().Contains("+"), 500), socket());
+            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(7002) == 1 && !socket().Contains("+"), 500), socket());
+            fine = new GameServer.Reward(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));
+            fine.Item(7002, -1);
+            TaskManager.PutReward(fine.Message, false, null, "test");
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }

@@ -536,10 +536,8 @@ namespace com.elvitix.mo.message {
     }
 
 
-    private bool hasEquipProtoID_;
-    private string equipProtoID_ = string.Empty;
-    /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public string equipProtoID { get { return equipProtoID_; } set { hasEquipProtoID_ = true; equipProtoID_ = value; } }
+    /// <summary>The piece's uid, as the replace window names it.</summary>
+    public string equipProtoID { get { return EquipUId; } set { EquipUId = value; } }
     private bool hasEquipGuid_;
     private int equipGuid_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
@@ -563,7 +561,6 @@ namespace com.elvitix.mo.message {
       if (HasAction) {
         size += pb::CodedOutputStream.ComputeInt32Size(4, Action);
       }
-      if (hasEquipProtoID_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(5, equipProtoID_);
       if (hasEquipGuid_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, equipGuid_);
       memoizedSerializedSize = size;
       return size;
@@ -582,7 +579,6 @@ namespace com.elvitix.mo.message {
       if (HasAction) {
         output.WriteInt32(4, Action);
       }
-      if (hasEquipProtoID_) output.WriteString(5, equipProtoID_);
       if (hasEquipGuid_) output.WriteInt32(6, equipGuid_);
     }
 
@@ -611,7 +607,6 @@ namespace com.elvitix.mo.message {
             packet.Action = input.ReadInt32();
             break;
           }
-          case 42: { packet.hasEquipProtoID_ = true; packet.equipProtoID_ = input.ReadString(); break; }
           case 48: { packet.hasEquipGuid_ = true; packet.equipGuid_ = input.ReadInt32(); break; }
         }
       }
