@@ -183,9 +183,17 @@ namespace UnityEngine
             Debug.LogError("View " + view + ": no field " + field + " at " + node.name);
         }
 
-        /// <summary>A field's literal value: an enum by its name, else the text converted to the field's type.</summary>
+        /// <summary>A field's literal value: an enum by its name, a curve by its keys' times and values
+        /// (comma-separated pairs), else the text converted to the field's type.</summary>
         static object Literal(Type type, string value)
         {
+            if (type == typeof(AnimationCurve))
+            {
+                float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                Keyframe[] keys = new Keyframe[n.Length / 2];
+                for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(n[2 * i], n[2 * i + 1]);
+                return new AnimationCurve(keys);
+            }
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 

@@ -67,10 +67,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void LightingTheFirstStarOfTheHerosStarMapPaysItsGoldAndLightsIt()
+        public void LightingTheFirstTwoStarsOfTheHerosStarMapPaysTheirGoldAndLightsThem()
         {
             MainCity.Enter();
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 20);
             int before = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click("MainWindow/m_Btn3");
             MainCity.Click("HeroListWindow/Scroll/m_Grid/E_1");
@@ -81,8 +81,11 @@ namespace Program.Tests
             MainCity.Click("Starmap/FastLightTrue");
             Assert.True(MainCity.Run(() => StarMapManager.CurrentSelectedHero.starid == 10101, 600));
             Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().nGold == before - 10, 300));
-            // the next star waits for its light
+            // the next star: the light moves from the first along the view's curve, the buttons answer again
             Assert.Equal(10102, StarMapManager.GetNextStarId(StarMapManager.CurrentSelectedHero));
+            MainCity.Click("Starmap/FastLightTrue");
+            Assert.True(MainCity.Run(() => StarMapManager.CurrentSelectedHero.starid == 10102 && ButtonAgent.enable_press, 900));
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().nGold == before - 20, 300));
             MainCity.Click("Starmap/DefaultCloseButton");
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
