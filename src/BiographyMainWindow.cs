@@ -82,8 +82,23 @@ public partial class BiographyMainWindow : WindowActor
 
 	protected override void Start () {
 		base.Start ();
-        // OrigState picks the opening view and then goes back to 0, so only the next opening of
-        // the window uses it.
+        ShowOrigState();
+
+        // The detail table pool is loaded here so that later detail lookups find it.
+        ElviTix.TableUtility.TableManager.GetInstance().GetDataPool(typeof(ElviTix.TableUtility.BiographyDetails));
+
+		m_Rule.gameObject.SetActive(false);
+		m_RuleBtn.OnClickHanlder = BiographyRuleOnClick;
+
+
+	}
+
+    /// <summary>
+    /// OrigState picks the view shown on opening, or on coming back to the open window from the
+    /// map (its focus), and then goes back to 0, so only that showing uses it.
+    /// </summary>
+    void ShowOrigState()
+    {
         if (OrigState == 1)
         {
             ShowBiographyMainDetails();
@@ -100,15 +115,7 @@ public partial class BiographyMainWindow : WindowActor
         {
             OrigState = 0;
         }
-
-        // The detail table pool is loaded here so that later detail lookups find it.
-        ElviTix.TableUtility.TableManager.GetInstance().GetDataPool(typeof(ElviTix.TableUtility.BiographyDetails));
-
-		m_Rule.gameObject.SetActive(false);
-		m_RuleBtn.OnClickHanlder = BiographyRuleOnClick;
-
-
-	}
+    }
 
 	void ShowBiographyList()
 	{
@@ -203,7 +210,7 @@ public partial class BiographyMainWindow : WindowActor
 	{
 		switch (arg)
 		{
-		case WindowEvent.onGainedFocus: break;
+		case WindowEvent.onGainedFocus: if (OrigState != 0) ShowOrigState(); break;
 		case WindowEvent.onLostFocus: break;
 		}
 

@@ -43,6 +43,7 @@ public class SCBiographySyncRetHandler : IPacketHandler
                     bio.finishedList.AddRange(bInfo.finishedList);
                     bio.isDig = (bInfo.isDig == 0) ? false : true;
                     bio.isReward = (bInfo.isReward == 0) ? false : true;
+                    bio.isFirst = bInfo.First != 0;
                     // The state bytes are unpacked into an int list first; setFbState then runs
                     // using the stored states.
                     bio.fbStates = MainToolkit.ByteToIntList(bInfo.fbStates.ToByteArray() , false);

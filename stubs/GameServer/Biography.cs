@@ -153,6 +153,7 @@ namespace GameServer
                 info.curStage = run.Value.Point;
                 info.fbStates = Google.ProtocolBuffers.ByteString.CopyFrom(run.Value.States);
                 info.isReward = run.Value.AllDoneTaken ? 1 : 0;
+                info.First = run.Value.FirstTaken ? 1 : 0;
                 ret.AddBiogInfoList(info);
             }
             ret.AddAtt(PlayerAttribute(request.Account, (int)PlayerAttType.player_biographyStep));

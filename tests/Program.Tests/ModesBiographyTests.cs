@@ -37,6 +37,8 @@ namespace Program.Tests
             MainCity.Click(Map + "03/UI_BiographyItem(Clone)");
             Assert.True(MainCity.Run(() => MainCity.IsOpen("BiographyMainWindow/m_BiogDetails"), 600), MainCity.Do("windows"));
             Assert.Equal(1103, BiographyManager.GetInstance().mCurTaskLineId);
+            // its list counts every point done
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("text=\"100%\""), 300));
             long coins = PlayerManager.GetInstance().m_Coin;
             MainCity.Click("BiographyMainWindow/m_FirstReward");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardDisplayWindow/rewardRoot/rewardView/m_ItemNum").Contains("text=\"X100\""), 300), MainCity.Do("windows"));
@@ -60,6 +62,20 @@ namespace Program.Tests
             MainCity.Click("BiographyWindow/DefaultCloseButton");
             MainCity.Click("BiographyMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            // opened again, the window shows its list, not the details it came back to last
+            MainCity.Click("MainWindow/m_Town/Biography");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("%\""), 300));
+            Assert.False(MainCity.IsOpen("BiographyMainWindow/m_BiogDetails"));
+            MainCity.Click("BiographyMainWindow/DefaultCloseButton");
+            // logged in again, the road's end stays: its first going-through is not offered again
+            MainCity.Click("MainWindow/m_Btn7");
+            MainCity.Click("UserAlterWindow/BtnLogout");
+            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
+            MainCity.Click("LoginWindow/quickLoginBtn");
+            MainCity.Click("NoticeBoardWindow/closeButton");
+            MainCity.Click("ServerSelectWindow/m_BtnLogin");
+            Assert.True(MainCity.WaitFor("MainWindow", 3000));
+            Assert.True(MainCity.Run(() => DataManager.Instance.BiographyData.getById(1).IsEnd, 300));
         }
 
         [Fact]
