@@ -506,6 +506,40 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Pays the asked missions whose time is up, each its DispatchTaskType reward as the
+        /// client's DispatchManager counts it, and makes them ready again; none such is refused.
+        /// </summary>
+        [Handles(MessageID.CSDispatchReward)]
+        private void DispatchReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            Account account = request.Account;
+            SCDispatchReward ret = Request.New<SCDispatchReward>(MessageID.SCDispatchReward);
+            Reward reward = new Reward(account);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            KeyValuePair<string, long> sent;
+            foreach (int id in request.Message<CSDispatchReward>().IdsList)
+            {
+                if (!account.Dispatched.TryGetValue(id, out sent) || sent.Value > now)
+                {
+                    continue;
+                }
+                foreach (TaskReward award in DispatchManager.CreateAward(Mission(account, id)))
+                {
+                    reward.Item(award.id, award.count);
+                }
+                account.Dispatched.Remove(id);
+                ret.AddMissionInfo(Mission(account, id));
+            }
+            ret.SetReward(reward.Message);
+            ret.SetRetCode(ret.MissionInfoCount > 0 ? 0 : Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// Lights a hero's stars up to the asked one: each star from the one after the last lit
         /// (the hero's id * 10000 + 101 for the first) must have a TableStarMap row, and their gold
         /// is paid. The reply names the stars lit and carries the hero's new star (hero

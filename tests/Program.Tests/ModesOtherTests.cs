@@ -41,7 +41,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AHeroSentOnADispatchMissionFromTheSpiritsHouseIsAwayForTheMissionsTime()
+        public void AHeroSentOnADispatchMissionFromTheSpiritsHouseIsAwayForTheMissionsTimeThenPaysItsReward()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Spirits");
@@ -61,6 +61,16 @@ namespace Program.Tests
             long away = DispatchManager.GetInstance().missionList[0].endtimer - System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             Assert.InRange(away, 59 * 60000L, 60 * 60000L);
             Assert.Equal("1", DispatchManager.GetInstance().missionList[0].strActors);
+            // the hour passes (on both sides): the mission done pays its reward (DispatchTaskType 1: five iron ores) and is ready again
+            long ended = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1000;
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            me.Dispatched[1] = new System.Collections.Generic.KeyValuePair<string, long>("1", ended);
+            DispatchManager.GetInstance().missionList[0].endtimer = ended;
+            int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
+            MainCity.Run(() => false, 30);
+            MainCity.Click(mission + "dispatchButton");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(502) == ores + 5, 600));
+            Assert.False(me.Dispatched.ContainsKey(1));
             MainCity.Click("UI_Dispatch/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
