@@ -250,6 +250,8 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) mate = MainCity.Server.Accounts.Others()[0].Player.Pid;
             Transform row = null;
             Assert.True(MainCity.Run(() => (row = MemberRow(mate)) != null, 100));
+            // the player is no mate of his own
+            Assert.Null(MemberRow(PlayerManager.GetInstance().pPid));
             MainCity.Click("CoopBoxWindow/LeftPart/mGridSupport/" + row.name);
             MainCity.Click("CoopBoxWindow/LeftPart/ButtonSure");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));

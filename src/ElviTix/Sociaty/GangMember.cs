@@ -182,10 +182,10 @@ namespace ElviTix.Sociaty {
         // Account 0 means the member has left the gang.
         public int account { get { return gang_id; } }
         /// <summary>
-        /// Set for a member already paired with the player in a coop box; invite lists leave such
-        /// members out. No message fills it yet.
+        /// The player's own row, which the coop box's and the ruins' invite lists leave out (they
+        /// count every member but the player).
         /// </summary>
-        public bool isCoopPartner;
+        public bool isCoopPartner { get { return is_mine; } }
         public int bMembership { get { return gang_id != 0 ? 1 : 0; } }
         public GangModify modifyType { get { return title == GangTitle.NONE ? GangModify.quit : GangModify.update; } }
 
