@@ -97,8 +97,9 @@ namespace Program.Tests
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
             // won: the floor is cleared and the third opens
-            Assert.True(MainCity.WaitFor("StatementWindow", 2500), MainCity.Do("windows"));
-            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
+            MainCity.Click("StatementWindow/itemViewBackBt");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 三"), 1500), Title());
             MainCity.Click("TowerWindow/DefaultCloseButton");
