@@ -101,6 +101,9 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
             MainCity.Click("StatementWindow/itemViewBackBt");
             Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            // the payoff the back button sent is taken before the tower asks for its floor (a loaded machine may answer them out of order)
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            Assert.True(MainCity.Run(() => me.TowerFloor == 3, 600));
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 三"), 1500), Title());
             MainCity.Click("TowerWindow/DefaultCloseButton");
