@@ -797,7 +797,8 @@ namespace GameServer
 
         /// <summary>
         /// Guild mates invited to help open a coop box the player holds: each must be another
-        /// member of the player's guild not invited yet, else nobody is invited.
+        /// member of the player's guild not invited yet, else nobody is invited. The server's own
+        /// players help at once.
         /// </summary>
         [Handles(MessageID.CSCoopBoxInvite)]
         private void CoopBoxInvite(Request request)
@@ -822,10 +823,48 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            List<Account> others = this.Accounts.Others();
             foreach (int pid in asked.InviteListList)
             {
-                invites[pid] = 0;
+                invites[pid] = others.Exists(other => other.Player.Pid == pid) ? 1 : 0;
             }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Opens a coop box the player holds once as many mates helped as its CoopBoxTable row
+        /// needs: the box is used up and its JsonRward reward paid; else refused.
+        /// </summary>
+        [Handles(MessageID.CSCoopBoxUse)]
+        private void CoopBoxUse(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int box = request.Message<CSCoopBoxUse>().BoxId;
+            SCCoopBoxUseRet ret = Request.New<SCCoopBoxUseRet>(MessageID.SCCoopBoxUseRet);
+            Account account = request.Account;
+            Dictionary<int, int> invites = this.CoopBoxInvites(account, box);
+            CoopBoxTable row = Tables.Get<CoopBoxTable>(box);
+            int helps = 0;
+            foreach (int help in invites == null ? new Dictionary<int, int>().Values : invites.Values)
+            {
+                helps += help > 0 ? 1 : 0;
+            }
+            if (row == null || helps < row.NeedNum)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Item(box, -1);
+            JsonRward rewards = Tables.Get<JsonRward>(row.mJsonRwardID);
+            Give(reward, rewards == null ? null : rewards.Rewards);
+            account.CoopBoxInvites.Remove(box);
+            ret.SetRewardMsg(reward.Message);
             ret.SetRetCode(0);
             request.Reply(ret);
         }

@@ -209,7 +209,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsOfThoseItNeedsAndInvitesAMate()
+        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsInvitesAMateWhoHelpsAndOpens()
         {
             // a coop box is opened with guild mates' help: the player is put in the server's
             // guild (of two with the player), out of a guild of one (which message 148 refuses)
@@ -224,11 +224,11 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
             MainCity.Click("BagWindow/useItem");
-            // CSCoopBoxSync: no mate has helped yet, of the three it needs (CoopBoxTable 8001)
+            // CSCoopBoxSync: no mate has helped yet, of the one it needs (CoopBoxTable 8001)
             Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
             Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
             string count = MainCity.CT + "CoopBoxWindow/RightPart/processNum";
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/3\""), 100), MainCity.Do("show " + count));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/1\""), 100), MainCity.Do("show " + count));
             Assert.True(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnSelect"));
             Assert.False(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnOpen"));
             // and its reward (JsonRward 8001: 200 coins)
@@ -243,13 +243,19 @@ namespace Program.Tests
             MainCity.Click("CoopBoxWindow/LeftPart/mGridSupport/" + row.name);
             MainCity.Click("CoopBoxWindow/LeftPart/ButtonSure");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));
-            // used again, the box lists the mate as invited, not yet helping
+            // used again, the box lists the mate as invited and helping (the server's players help at once): it opens
             MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
             MainCity.Click("BagWindow/useItem");
-            Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
+            Assert.True(MainCity.WaitFor("CoopBoxWindow/RightPart/BtnOpen", 500), MainCity.Do("windows"));
             Assert.Equal(new[] { mate }, DataManager.instance.mCoopBoxData.getById(8001).mInviteIds);
-            Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
-            MainCity.Click("CoopBoxWindow/DefaultCloseButton");
+            Assert.Equal(1, DataManager.instance.mCoopBoxData.getById(8001).progress);
+            // opened: the box is used up and its 200 coins paid (CSCoopBoxUse)
+            int boxes = ElviTix.Manager.BagData.Instance.CountItem(8001);
+            long coins = PlayerManager.GetInstance().m_Coin;
+            MainCity.Click("CoopBoxWindow/RightPart/BtnOpen");
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Coin == coins + 200, 300));
+            Assert.Equal(boxes - 1, ElviTix.Manager.BagData.Instance.CountItem(8001));
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
             if (joined)
