@@ -1029,6 +1029,7 @@ public class ArenaWindow : WindowActor {
                         MsgCenter.ShowMessageIgnoreSame(305);
                 }else {
                         ArenaUsualHeroWindow.input_back_window_class_name = CLASS_NAME;
+                        ArenaUsualHeroWindow.SortTypeDef = SORT_DEFINE_MAIN;
                         sWindowManager.JumpToWindow("ArenaUsualHeroWindow");
                 }
         }

@@ -13,6 +13,8 @@ namespace GameServer
         public string Id;
         public Account Player;
         public Account Rival;
+        /// <summary>The race the match is for (ArenaType): practice pays no points.</summary>
+        public int Channel;
         public Connection Link;
         public ChsHeroInfo[] Heroes = new ChsHeroInfo[3];
         public ArtifactInfo[] Artifacts = new ArtifactInfo[3];
@@ -86,7 +88,7 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            ArenaRoom room = new ArenaRoom { Id = account.NewUid(), Player = account, Rival = rival };
+            ArenaRoom room = new ArenaRoom { Id = account.NewUid(), Player = account, Rival = rival, Channel = asked.HasArenaInfo ? asked.ArenaInfo.PvpChannel : (int)ArenaType.POINTRACE };
             this.rooms[room.Id] = room;
             ArenaRoomInfo info = Request.New<ArenaRoomInfo>(MessageID.ArenaRoomInfo);
             info.SetRoomID(room.Id);
@@ -358,7 +360,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The winner gains ArenaWinPoints, the loser loses ArenaLossPoints (never below 0); the
+        /// The winner of a point race gains ArenaWinPoints, the loser loses ArenaLossPoints (never below 0); the
         /// player's rank among all players by arena points before and after, and its new points,
         /// go with the record of the match.
         /// </summary>
@@ -366,7 +368,7 @@ namespace GameServer
         {
             int before = this.ArenaRank(room.Player);
             long points = room.Player.Currency((int)PlayerAttType.player_arena_point);
-            foreach (Account side in new[] { room.Player, room.Rival })
+            foreach (Account side in room.Channel == (int)ArenaType.PRACTICE ? new Account[0] : new[] { room.Player, room.Rival })
             {
                 bool won = (side == room.Player) == (winner == PlayerSeat);
                 long held = side.Currency((int)PlayerAttType.player_arena_point);
@@ -380,7 +382,7 @@ namespace GameServer
             ret.rankingChange = before - after;
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_point));
             BRInfo record = Request.New<BRInfo>(MessageID.BRInfo);
-            record.arenaType = (int)ArenaType.POINTRACE;
+            record.arenaType = room.Channel;
             record.time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             record.result = winner == PlayerSeat ? 1 : 0;
             Newtonsoft.Json.Linq.JObject rival = new Newtonsoft.Json.Linq.JObject();

@@ -896,7 +896,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The player's recent battles of the arena type asked for, newest first.
+        /// The player's recent battles, newest first: the gods wars' when asked for them (ArenaType
+        /// GODSWARS), else the arena's (the arena window asks for BattleType.ARENA).
         /// </summary>
         [Handles(MessageID.CSGetBR)]
         private void GetBattleRecords(Request request)
@@ -907,7 +908,7 @@ namespace GameServer
             }
             int type = request.Message<CSGetBR>().ArenaType;
             SCGetBR ret = Request.New<SCGetBR>(MessageID.SCGetBR);
-            foreach (BRInfo record in request.Account.BattleRecords.FindAll(r => r.arenaType == type))
+            foreach (BRInfo record in request.Account.BattleRecords.FindAll(r => (r.arenaType == (int)ArenaType.GODSWARS) == (type == (int)ArenaType.GODSWARS)))
             {
                 ret.AddBrInfos(record);
             }

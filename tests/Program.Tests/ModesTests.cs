@@ -211,6 +211,49 @@ namespace Program.Tests
             RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.arena_rank_season, 0).ResetTimeStamp();
         }
 
+        [Fact]
+        public void PracticeInTheArenaIsFoughtAndLeavesThePointsAlone()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            long before = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point);
+            MainCity.Click("MainWindow/m_Town/Arena");
+            MainCity.Click("ArenaWindow/m_BtnNormalFight");
+            MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
+            MainCity.Click("ArenaLineUpWindow/ok");
+            Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+            Assert.Equal(before, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point));
+            MainCity.Click("ArenaSummaryWindow/back");
+            MainCity.Click("ArenaWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void TheArenaLineupIsChangedFromTheArenaWindow()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            MainCity.Click("MainWindow/m_Town/Arena");
+            MainCity.Click("ArenaWindow/m_BtnChangeUsa");
+            string slot = "ArenaUsualHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            // the first hero taken out: a lineup with no hero is not saved; put back, it is
+            lock (MainCity.Server.Accounts) account.Lineups.Remove((int)com.elvitix.mo.message.LineupType.LINEUP_ARENA);
+            if (MainCity.IsOpen(slot + "Toggle_True"))
+                MainCity.Click(slot + "Toggle_True");
+            MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
+            Assert.True(MainCity.IsOpen("ArenaUsualHeroWindow"));
+            MainCity.Click(slot + "Toggle_False");
+            MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
+            string lineup = null;
+            Assert.True(MainCity.Run(() => account.Lineups.TryGetValue((int)com.elvitix.mo.message.LineupType.LINEUP_ARENA, out lineup), 300), MainCity.Do("windows"));
+            Assert.StartsWith("1", lineup);
+            MainCity.Click("ArenaWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
         static ButtonAgent SweepButton()
         {
             return UICamera.FindPath(MainCity.CT + "FightFBViewWindow/tenbtn").GetComponent<ButtonAgent>();
