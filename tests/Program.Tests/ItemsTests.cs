@@ -126,6 +126,9 @@ namespace Program.Tests
             MainCity.Click(HeroList + "Scroll/m_Grid/M_2");
             Assert.True(MainCity.WaitFor("HeroProfileWindow", 300), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroProfileWindow/_name").Contains("\"Knight\""), 100), MainCity.Do("show " + MainCity.CT + "HeroProfileWindow"));
+            // its model is set up once in the window
+            MainCity.Run(() => false, 20);
+            Assert.Equal(1, UICamera.FindPath(MainCity.CT + "HeroProfileWindow/_modelPanel").transform.childCount);
             MainCity.Click("HeroProfileWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
