@@ -448,7 +448,7 @@ public class RuinsData : IData
         public int maxPlayerCount;
     }
     public VipPlayer mvipPlayer;
-    public int mvipPlayerCount;
+    public int mvipPlayerCount { get { return mApCount; } }
     public int mpvalue;
 
     public DateTime mOpenTime;
@@ -461,7 +461,8 @@ public class RuinsData : IData
     public long mCurStageStartTime;
     public long mCurStageDuration;
     public int leftTime;
-    public int mMaxMemberCount;
+    //可加入的人数：发起者与其VIP可邀请的人数
+    public int mMaxMemberCount { get { return mvipPlayerCount + 1; } }
     public int mLastFogType;
     public int step;
     public int level;

@@ -199,7 +199,8 @@ namespace Program.Tests
             Assert.Equal(PlayerManager.GetInstance().playerId, ruins.mOpenPlayer);
             Assert.Equal(new long[] { PlayerManager.GetInstance().playerId }, ruins.mJoinMemberInfo);
             string window = MainCity.Do("show " + MainCity.CT + "RuinsActivity");
-            Assert.Contains("mTxtInviteMembers text=\"Joined 1/", window);
+            // of the opener and the two its VIP 0 may invite (VipBase raid)
+            Assert.Contains("mTxtInviteMembers text=\"Joined 1/3\"", window);
             Assert.Contains("mTxtLeftTime text=\"Time left 00:", window);
             // the areas of its SocityRuinsCfg row (1, named by the ruins' id), none fought yet
             Assert.Contains("desc text=\"A fallen gate\"", window);
