@@ -170,6 +170,8 @@ namespace Program.Tests
             Assert.False(hero.m_IsDie);
             // The monsters' hits got through the hero's defence but did not bring him down.
             Assert.InRange((float)hero.m_ActorData.GetHp(), 1f, (float)hero.m_ActorData.m_FightAttribute[0].m_HpMax - 1f);
+            // Each hit showed its damage over the head it struck (a board from the head number table).
+            Assert.Contains(UICamera.FindPath("UI_Root/WinRoot/HeadRoot").GetComponentsInChildren<DamageInfo2>(true), board => int.Parse(board.lb.text) > 0);
             // No hero died: three stars (rating 5) go with the result, and the server pays the
             // copy's gold.
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
