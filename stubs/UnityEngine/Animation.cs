@@ -67,20 +67,21 @@ namespace UnityEngine
         public int nameHash { get { return m_Hash != 0 ? m_Hash : Animator.StringToHash(m_Name ?? ""); } }
         public int fullPathHash { get { return nameHash; } }
         public int shortNameHash { get { return nameHash; } }
-        public int tagHash { get { return 0; } }
+        internal int m_Tag;
+        public int tagHash { get { return m_Tag; } }
         public float length { get { return m_Length > 0f ? m_Length : 1f; } }
         public bool loop { get { return m_Loop; } }
         public float normalizedTime { get { return m_Name == null ? 0f : m_Time / length; } }
     }
 
     /// <summary>A controller (blank art) read from a .controller file under Resources: a state a line,
-    /// "NAME: HASH, SECONDS[, loop|hold|bool]". HASH is the state's name hash as the game compares it (0: the
-    /// name's own hash). The trigger called NAME enters the state from any state; a bool state is entered from
+    /// "NAME: HASH, SECONDS[, loop|hold|bool][, tag TAGHASH]". HASH is the state's name hash as the game compares it (0: the
+    /// name's own hash); TAGHASH the hash of its tag. The trigger called NAME enters the state from any state; a bool state is entered from
     /// the first (default) state while the bool called NAME is true and left when it is false; a clip that is
     /// neither loop nor hold goes back to the default state when it has played.</summary>
     public partial class RuntimeAnimatorController : Object
     {
-        internal class State { public string name; public int hash; public float length; public bool loop, hold, isBool; }
+        internal class State { public string name; public int hash, tag; public float length; public bool loop, hold, isBool; }
         internal readonly List<State> m_States = new List<State>();
 
         internal static RuntimeAnimatorController Parse(string name, string[] lines)
@@ -93,12 +94,14 @@ namespace UnityEngine
                 int colon = line.IndexOf(':');
                 string[] cells = line.Substring(colon + 1).Split(',');
                 string kind = cells.Length > 2 ? cells[2].Trim() : "";
+                string tag = Array.Find(cells, cell => cell.Trim().StartsWith("tag "));
                 c.m_States.Add(new State
                 {
                     name = line.Substring(0, colon).Trim(),
                     hash = int.Parse(cells[0].Trim()),
                     length = float.Parse(cells[1].Trim(), System.Globalization.CultureInfo.InvariantCulture),
                     loop = kind == "loop" || kind == "bool", hold = kind == "hold", isBool = kind == "bool",
+                    tag = tag != null ? int.Parse(tag.Trim().Substring(4)) : 0,
                 });
             }
             return c;
@@ -154,7 +157,7 @@ namespace UnityEngine
 
         void Enter(RuntimeAnimatorController.State s)
         {
-            m_State = new AnimatorStateInfo { m_Name = s.name, m_Hash = s.hash, m_Length = s.length, m_Loop = s.loop };
+            m_State = new AnimatorStateInfo { m_Name = s.name, m_Hash = s.hash, m_Length = s.length, m_Loop = s.loop, m_Tag = s.tag };
         }
         /// <summary>Runs the state's time up to now, then the controller's transitions (triggers, bools, a clip's end).</summary>
         void Advance()

@@ -76,6 +76,37 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void HeroSkillIsUsedOnceItsEnergyIsFullAndLaysItsBuff()
+        {
+            EnterCopy1();
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not start");
+            ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
+            // The monsters hold out for a few hits (300 hp).
+            foreach (ActorDummy monster in MonsterManager.GetInstance().m_MonsterList)
+            {
+                monster.m_ActorData.m_FightAttribute[0].m_HpMax = (MyFloat)300f;
+                monster.m_ActorData.SimpleChangeHp(300f);
+            }
+            // Each normal hit (SkillBase 101) gains 50 energy; at 100 the ending skill (201) can be
+            // used and the hero's skill button takes clicks.
+            string button = MainCity.CT + "BattleWindow/skillItemMount/0/UI_BattleSkillItem(Clone)";
+            Assert.False(UICamera.FindPath(button).GetComponent<UnityEngine.BoxCollider>().enabled);
+            Assert.True(MainCity.Run(() => hero.IsSkillReady(), 900), "energy " + (float)hero.m_ActorData.GetMp());
+            Assert.Equal(100f, (float)hero.m_ActorData.GetMp());
+            Assert.True(UICamera.FindPath(button).GetComponent<UnityEngine.BoxCollider>().enabled);
+            Assert.False(hero.msl.HasBuff(0));
+            Assert.Equal("clicked " + button, MainCity.Do("click " + button));
+            // The skill costs the energy and lays its buff (TableBuff 1, attack up) on the hero.
+            Assert.Equal(0f, (float)hero.m_ActorData.GetMp());
+            Assert.True(MainCity.Run(() => hero.msl.HasBuff(0), 300), "no buff");
+            // The battle goes on after the skill's pause to its end.
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
+            Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+        }
+
+        [Fact]
         public void HeroWornDownLosesTheFightAndTheCopyIsMarkedFailed()
         {
             GameServer.Account account = EnterCopy1();
