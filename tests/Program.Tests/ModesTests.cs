@@ -23,14 +23,7 @@ namespace Program.Tests
             // and no sweep before three stars
             Assert.True(MainCity.Run(() => !SweepButton().isEnabled, 100));
             long coins = PlayerManager.GetInstance().PlayerGold;
-            MainCity.Click("FightFBViewWindow/fightBtn");
-            // the lineup: a slot a hero, chosen unless a saved lineup holds it already (ItemsTests saves one)
-            Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
-            MainCity.Run(() => false, 100);
-            if (MainCity.IsOpen(Slot + "Toggle_False")) MainCity.Click(Slot + "Toggle_False");
-            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
-            MainCity.Click("ChooseHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            Fight();
             // the hero beats the copy's monsters and loses none: three stars go with the result
             Assert.True(MainCity.WaitFor("StatementWindow", 2500), MainCity.Do("windows"));
             Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(1).state);
@@ -60,13 +53,34 @@ namespace Program.Tests
             Assert.Equal(ores + 2, ElviTix.Manager.BagData.Instance.CountItem(502));
             MainCity.Click("MoopingUpResultWindow/closeBt");
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
-            MainCity.Click("FightFBWindow/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("MainWindow", 600));
+
+            // copy 2, opened by the win, is fought to its end against its own monster group
+            MainCity.Click(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon");
+            Fight();
+            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 3000), MainCity.Do("windows"));
+            Assert.All(MonsterManager.GetInstance().monsterGroupList[0], goblin => Assert.Equal(2, (int)goblin.m_ActorData.mHeroNextLv));
+            Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(2).state);
+            MainCity.Click("StatementWindow/itemViewBackBt");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
             // the other tests play a new player: copy 1 not won, copy 2 locked
             GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
             account.Copies.Remove(1);
             account.Copies.Remove(2);
+            account.Copies.Remove(3);
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+
+        /// <summary>From the copy's view: its fight button, the lineup (a slot a hero, chosen unless a
+        /// saved lineup holds it already: ItemsTests saves one), into the battle.</summary>
+        static void Fight()
+        {
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            Assert.True(MainCity.WaitFor(Slot.TrimEnd('/'), 600), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/Scroll"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(Slot + "Toggle_False")) MainCity.Click(Slot + "Toggle_False");
+            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
         }
 
         [Fact]
