@@ -1147,7 +1147,7 @@ public class SkyPath
 	public MyInt stage { get { return curFloor; } }
 	public int m_iFloorActionTime { get { return curFloorTime; } }
 	public int highestTime { get { return curFloorTime; } }
-	public bool isSyncFullInfo { get { return isValid; } }
+	public bool isSyncFullInfo { get { return isValid && !isRequesting; } }
 	public int restResetSRT { get { return m_resetCountLeft; } }
 	public MyInt m_iCurLevel { get { return curFloor; } }
 	public MyInt qvg { get { return curFloor; } }

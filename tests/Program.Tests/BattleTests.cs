@@ -87,7 +87,7 @@ namespace Program.Tests
                 monster.m_ActorData.m_FightAttribute[0].m_HpMax = (MyFloat)300f;
                 monster.m_ActorData.SimpleChangeHp(300f);
             }
-            // Each normal hit (SkillBase 101) gains 50 energy; at 100 the ending skill (201) can be
+            // Each normal hit (SkillBase 101) gains 25 energy; at 100 the ending skill (201) can be
             // used and the hero's skill button takes clicks.
             string button = MainCity.CT + "BattleWindow/skillItemMount/0/UI_BattleSkillItem(Clone)";
             Assert.False(UICamera.FindPath(button).GetComponent<UnityEngine.BoxCollider>().enabled);
