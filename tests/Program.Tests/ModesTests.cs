@@ -81,6 +81,7 @@ namespace Program.Tests
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            MainCity.Story();
         }
 
         [Fact]

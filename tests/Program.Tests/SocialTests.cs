@@ -86,6 +86,80 @@ namespace Program.Tests
             CloseGuildWindow("SociatyMember");
         }
 
+        /// <summary>Clicks an item of the member menu of the mate listed under NAME, then yes in its dialog when it asks.</summary>
+        static void MemberMenu(string name, string item, bool confirm)
+        {
+            string members = MainCity.CT + "SociatyMember/Scroll/memberGrid";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + members).Contains("nameLabel text=\"" + name + "\""), 300));
+            foreach (Transform row in UICamera.FindPath(members).transform)
+                if (row.Find("nameLabel") != null && row.Find("nameLabel").GetComponent<UILabel>().text == name)
+                    MainCity.Click("SociatyMember/Scroll/memberGrid/" + row.name + "/handleButton");
+            MainCity.Click("SociatyMember/handleMenu/" + item);
+            if (confirm)
+            {
+                Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            }
+        }
+
+        [Fact]
+        public void AGuildsPresidentAppointsAMateExpelsAnotherAddsAFriendFeedsAndRaisesTheBeastAndReadsTheNews()
+        {
+            OpenGuildBuildingOutOfAnyGuild();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Menu testers");
+            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
+            MainCity.Click("SociatyJoin/m_BtnCreateGang");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            // Two of the server's own players join the player's guild.
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Account vice = MainCity.Server.Accounts.Others()[1], expelled = MainCity.Server.Accounts.Others()[2];
+            GameServer.Gang gang;
+            lock (MainCity.Server.Accounts)
+            {
+                gang = MainCity.Server.Accounts.Gangs[me.GangId];
+                foreach (GameServer.Account mate in new[] { vice, expelled })
+                {
+                    if (mate.GangId != 0) MainCity.Server.Accounts.Gangs[mate.GangId].Members.Remove(mate.Player.Pid);
+                    mate.GangId = 0;
+                    MainCity.Server.JoinGang(mate, gang);
+                }
+            }
+            MainCity.Click("Sociaty/Buildings/Members");
+            // The menu of a mate: appoint (MsgConfig 154), expel (157), add as a friend.
+            MemberMenu(vice.Player.NickName, "appoint", true);
+            Assert.True(MainCity.Run(() => vice.Currency((int)com.elvitix.mo.message.PlayerAttType.player_gang_title) == (int)ElviTix.Sociaty.GangTitle.VP, 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("titleLabel text=\"Vice president\""), 300));
+            MemberMenu(expelled.Player.NickName, "expel", true);
+            Assert.True(MainCity.Run(() => !gang.Members.Contains(expelled.Player.Pid), 300));
+            Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("\"" + expelled.Player.NickName + "\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid"));
+            MemberMenu(vice.Player.NickName, "addFriend", false);
+            Assert.True(MainCity.Run(() => me.Friends.Contains(vice.Player.Pid), 300));
+            MainCity.Click("SociatyMember/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+
+            // The beast is fed (CSRaiseBeast: 10 experience), then, its 100 reached, raised a level.
+            MainCity.Click("Sociaty/Buildings/Beast");
+            long wealth = gang.Wealth;
+            MainCity.Click("MachineBeastWindow/mBtnDonate");
+            Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
+            lock (MainCity.Server.Accounts)
+                gang.Wealth = 100;
+            MainCity.Click("MachineBeastWindow/mBtnUpgrade");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mTxtLevel text=\"Lv2\""), 300));
+            Assert.Equal(0, gang.Wealth);
+            // Each member has the level's reward by mail.
+            Assert.Contains(me.Mails, mail => mail.Content.StartsWith("The machine beast rose to level 2"));
+            MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+
+            // The news on the hall's page: the mates' joins and the expelled one.
+            MainCity.Click("Sociaty/Buildings/Hall");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getHallPanel/News").Contains(expelled.Player.NickName + " was expelled"), 300));
+            CloseGuildWindow("SociatyHall");
+        }
+
         /// <summary>The guild window, the player in a guild: the first listed one is joined if none yet.</summary>
         static void OpenGuildWindowInAGuild()
         {
@@ -115,18 +189,23 @@ namespace Program.Tests
         public void TheMachineBeastShowsTheServersLevelAndExperienceInTheGuildWindowAndItsOwn()
         {
             OpenGuildWindowInAGuild();
-            // CSGetBeast, sent as the guild's data is prepared: the beast is at the guild's level,
-            // its experience the guild's wealth (of 100 to the next level, SocMachineBeast 1).
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv1\""), 300));
+            // CSGetBeast, sent as the guild's data is prepared: the beast at its level, its
+            // experience the guild's wealth (of its SocMachineBeast row's cost to the next level).
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             long wealth;
+            int level;
             lock (MainCity.Server.Accounts)
+            {
                 wealth = MainCity.Server.Accounts.Gangs[me.GangId].Wealth;
+                level = MainCity.Server.Accounts.Gangs[me.GangId].BeastLevel;
+            }
+            int cost = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.SocMachineBeast>(level).SocLvUpCost;
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv" + level + "\""), 300));
             MainCity.Click("Sociaty/Buildings/Beast");
             Assert.True(MainCity.WaitFor("MachineBeastWindow", 500));
             string beast = MainCity.CT + "MachineBeastWindow";
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv1\""), 100));
-            Assert.Contains("mTxtExperienceDaily text=\"" + wealth + "/100\"", MainCity.Do("show " + beast));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
+            Assert.Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\"", MainCity.Do("show " + beast));
             CloseGuildWindow("MachineBeastWindow");
         }
 
@@ -222,18 +301,23 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheWelcomeMailIsReadAndItsAttachmentTaken()
+        public void AFriendsRequestAndTheWelcomeMailAreReadAndTheWelcomesAttachmentTaken()
         {
             OpenChat();
+            // One of the server's own players asks to be a friend: its mail comes at once.
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Account other = MainCity.Server.Accounts.Others()[0];
+            lock (MainCity.Server.Accounts)
+                MainCity.Server.AskFriend(other, me);
             MainCity.Click(Chat + "tabs/mail");
             Transform mails = UICamera.FindPath(MainCity.CT + Chat + "mMail").transform;
-            Assert.True(MainCity.Run(() => mails.childCount == 1, 200));
-            Transform mail = mails.GetChild(0);
-            Assert.Contains("text=\"Welcome\"", MainCity.Do("show " + MainCity.CT + Chat + "mMail"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mMail").Contains("text=\"" + other.Player.NickName + " asks to be your friend\""), 300));
+            int count = mails.childCount;
+            Transform mail = mails.Cast<Transform>().First(m => MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + m.name).Contains("text=\"Welcome\""));
             int jades = ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count);
             MainCity.Click(Chat + "mMail/" + mail.name + "/receiveBt");
-            // The mail goes, and its 10 soul jades are in the bag.
-            Assert.True(MainCity.Run(() => mails.childCount == 0, 300));
+            // The welcome mail goes, and its 10 soul jades are in the bag.
+            Assert.True(MainCity.Run(() => mails.childCount == count - 1, 300));
             Assert.Equal(jades + 10, ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count));
             CloseChat();
         }
@@ -244,24 +328,46 @@ namespace Program.Tests
             return sprite != null ? "[" + sprite.spriteName + "]" : element.GetComponent<UILabel>().text;
         }
 
+        /// <summary>Opens the menu of the contact named NAME in the contacts' GRID and clicks its item at INDEX.</summary>
+        static void ContactMenu(string grid, string name, int index)
+        {
+            string path = MainCity.CT + Chat + "contactsView/mainTable/" + grid;
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + path).Contains("nameLb text=\"" + name + "\""), 300));
+            Transform contact = UICamera.FindPath(path).transform.Cast<Transform>().First(c => MainCity.Do("show " + path + "/" + c.name).Contains("nameLb text=\"" + name + "\""));
+            MainCity.Click(Chat + "contactsView/mainTable/" + grid + "/" + contact.name + "/iconSp");
+            // The menu's items share one name: the one clicked is named for the click.
+            Transform menu = UICamera.FindPath(MainCity.CT + Chat + "mMenu").transform;
+            menu.GetChild(index).name = "Clicked";
+            MainCity.Click(Chat + "mMenu/Clicked");
+        }
+
         [Fact]
-        public void AStrangerWhoWhispersIsAddedAsAFriendFromTheContactMenu()
+        public void AStrangersFriendRequestIsAcceptedTheFriendRemovedThenBlockedAndUnblocked()
         {
             OpenChat();
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             GameServer.Account other = MainCity.Server.Accounts.Others()[2];
+            string name = other.Player.NickName, friends = MainCity.CT + Chat + "contactsView/mainTable/friendGrid";
+            // Its request whispers, so it is a stranger contact: its menu adds it as a friend.
+            lock (MainCity.Server.Accounts)
+                MainCity.Server.AskFriend(other, me);
+            ContactMenu("strangerGrid", name, 0);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("nameLb text=\"" + name + "\""), 300));
+            Assert.DoesNotContain("nameLb text=\"" + name + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/strangerGrid"));
+            Assert.Contains(other.Player.Pid, me.Friends);
+            // A friend's menu removes it (MsgConfig 244, yes).
+            ContactMenu("friendGrid", name, 0);
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => !me.Friends.Contains(other.Player.Pid) && !MainCity.Do("show " + friends).Contains("\"" + name + "\""), 300));
+            // It whispers again: its second item blocks it, and a blocked contact's second item unblocks it.
             lock (MainCity.Server.Accounts)
                 Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.Private, me.Player.Pid, ChatData.makeSimpleMessage("psst")));
-            Transform strangers = UICamera.FindPath(MainCity.CT + Chat + "contactsView/mainTable/strangerGrid").transform;
-            Assert.True(MainCity.Run(() => strangers.childCount == 1, 300));
-            MainCity.Click(Chat + "contactsView/mainTable/strangerGrid/" + strangers.GetChild(0).name + "/iconSp");
-            // A stranger's menu: add as friend, then whisper.
-            MainCity.Click(Chat + "mMenu/MenuItem(Clone)");
-            Transform friends = UICamera.FindPath(MainCity.CT + Chat + "contactsView/mainTable/friendGrid").transform;
-            Assert.True(MainCity.Run(() => friends.childCount == 1, 300));
-            Assert.Equal(0, strangers.childCount);
-            Assert.Contains("nameLb text=\"" + other.Player.NickName + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/friendGrid"));
-            Assert.Contains(other.Player.Pid, me.Friends);
+            ContactMenu("strangerGrid", name, 1);
+            Assert.True(MainCity.Run(() => me.Blacks.Contains(other.Player.Pid), 300));
+            ContactMenu("blackGrid", name, 1);
+            Assert.True(MainCity.Run(() => !me.Blacks.Contains(other.Player.Pid) && !MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/blackGrid").Contains("\"" + name + "\""), 300));
             CloseChat();
         }
 
