@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The small chat bar of the main city: a click opens ChatWindow; it hides while ChatWindow is open
-/// and comes back when that closes (OpenState).
+/// The small chat bar of the main city: it shows the last chat line; a click opens ChatWindow; it
+/// hides while ChatWindow is open and comes back when that closes (OpenState).
 /// </summary>
 public class ChatMiniWindow : Window
 {
@@ -14,6 +14,33 @@ public class ChatMiniWindow : Window
     public void OpenState()
     {
         showWindow(true);
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+        DataManager.mop.aet.agp += OnChat;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        DataManager.mop.aet.agp -= OnChat;
+    }
+
+    // A new chat line shows as its sender's name and the text of its elements ("§" and a kind digit each).
+    void OnChat(int msgId, object data)
+    {
+        ChatData.Message msg = data as ChatData.Message;
+        if (msgId != (int)ChatData.Message.Msg.eMsgNewContent || msg == null)
+            return;
+        string text = string.Empty;
+        foreach (string element in msg.content.Split('§'))
+        {
+            if (element.Length > 1)
+                text += element.Substring(1);
+        }
+        m_LastMsgLabel.text = string.IsNullOrEmpty(msg.name) ? text : msg.name + ": " + text;
     }
 
     void OnClick()

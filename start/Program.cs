@@ -29,7 +29,7 @@ namespace Start
         }
 
         /// <summary>
-        /// Loads the Launch scene: the root object with UIRoot, LogManager, NotifyManager, EnergyTick, BiographyPointTick and GRoot, its UI camera, the window
+        /// Loads the Launch scene: the root object with UIRoot, LogManager, NotifyManager, EnergyTick, BiographyPointTick, GameDefines and GRoot, its UI camera, the window
         /// root with the window groups, the event mask, the effect root and the FPS label. GRoot is
         /// added while the root is inactive and its fields are set before it wakes, as a scene's
         /// serialized fields are. server, when given, is the URL of the game server's HTTP link.
@@ -57,6 +57,7 @@ namespace Start
             root.AddComponent(GameType("NotifyManager"));
             root.AddComponent(GameType("EnergyTick"));
             root.AddComponent(GameType("BiographyPointTick"));
+            root.AddComponent(GameType("GameDefines"));
 
             GameObject cam = Child(root, "Camera");
             cam.AddComponent<Camera>();

@@ -123,6 +123,16 @@ namespace GameServer
                     return lineup;
                 case PlayerAttType.player_menu:
                     return Att(id, Functions(account));
+                case PlayerAttType.player_heads:
+                    // the heads the player may wear: each HeadList row's, bit N (high bit first) for head N
+                    byte[] heads = new byte[8];
+                    foreach (int head in Tables.All<ElviTix.TableUtility.HeadList>().Keys)
+                    {
+                        heads[head >> 3] |= (byte)(0x80 >> (head % 8));
+                    }
+                    AttStruct owned = Att(id, 0);
+                    owned.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(heads);
+                    return owned;
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));
@@ -134,8 +144,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The player's new name and head icon (UserAlterWindow); an empty name, or one another
-        /// player holds, is refused and nothing changes.
+        /// The rename window's price (ConstDefinition 357, in diamonds) and the note for too few.
+        /// </summary>
+        private const int RenamePrice = 357;
+        private const int NotEnoughDiamonds = 242;
+
+        /// <summary>
+        /// The player's new name and head icon (UserAlterWindow), or a new name alone (RenameWindow,
+        /// paid in diamonds); an empty name, or one another player holds, is refused and nothing changes.
         /// </summary>
         [Handles(MessageID.CSChangePlayerInfo)]
         private void ChangePlayerInfo(Request request)
@@ -154,8 +170,17 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            if (!asked.HasIcon && !account.Pay((int)PlayerAttType.player_diamond, Tables.Const(RenamePrice)))
+            {
+                ret.RetCode = NotEnoughDiamonds;
+                request.Reply(ret);
+                return;
+            }
             account.Player.NickName = asked.PlayerName;
-            account.Currencies[(int)PlayerAttType.player_icon] = asked.PlayerHeadID;
+            if (asked.HasIcon)
+            {
+                account.Currencies[(int)PlayerAttType.player_icon] = asked.PlayerHeadID;
+            }
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -1034,6 +1034,28 @@ namespace GameServer
         {
             request.Reply(this.MailsMessage(request.Account));
             request.Reply(this.FriendsMessage(request.Account));
+            request.Reply(this.RollingNotice());
+        }
+
+        /// <summary>
+        /// The server's rolling notice, sent as a player's chat link opens: once, in the city's
+        /// notice bar (notice type 6, shown as a banner; the client drops notices under vip 1).
+        /// </summary>
+        public string RollingNoticeText = "Welcome to 127.0.0.1";
+
+        private SCGetNotice RollingNotice()
+        {
+            NoticeContent content = Request.New<NoticeContent>(MessageID.NoticeContent);
+            content.AddParams(this.RollingNoticeText);
+            NoticeInfo info = Request.New<NoticeInfo>(MessageID.NoticeInfo);
+            info.Type = 6;
+            info.Display = 0;
+            info.vip = 1;
+            info.AddContent(content);
+            SCGetNotice notice = Request.New<SCGetNotice>(MessageID.SCGetNotice);
+            notice.RetCode = 0;
+            notice.NoticeInfo = info;
+            return notice;
         }
     }
 }

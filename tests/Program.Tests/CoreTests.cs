@@ -100,6 +100,52 @@ namespace Program.Tests
             Assert.Equal(me.Name, PlayerManager.GetInstance().Account);
         }
 
+        // Renaming (the player's window's BtnAlter, FunctionOpen bit 0x40000000): an empty name is
+        // refused with the note for it; a new one, confirmed (MsgConfig 362), costs ConstDefinition
+        // 357's 100 diamonds on both sides. The old name is given back from the player's window.
+        [Fact]
+        public void RenameWindow_RefusesAnEmptyName_TakesThePriceOnBothSides()
+        {
+            MainCity.Enter();
+            string name = PlayerManager.GetInstance().name;
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 100);
+            long diamonds = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond);
+            OpenPlayerWindow();
+            MainCity.Click(Alter + "BtnAlter");
+            MainCity.Type("RenameWindow/namePicker/m_Label", "");
+            MainCity.Click("RenameWindow/_confirm");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"Enter a name\""), 60));
+            MainCity.Type("RenameWindow/namePicker/m_Label", "Renamed2");
+            MainCity.Click("RenameWindow/_confirm");
+            StartTests.Answer("btn1");
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().name == "Renamed2", 300), "name " + PlayerManager.GetInstance().name);
+            Assert.Equal(diamonds - 100, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond));
+            Assert.Equal((int)(diamonds - 100), (int)PlayerManager.GetInstance().userdiamond);
+            MainCity.Click(Alter + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            SubmitPlayerWindow(name);
+            Assert.Equal(name, PlayerManager.GetInstance().name);
+        }
+
+        // Head icons: the player's window lists the heads the server gives (player_heads: each
+        // HeadList row); the one chosen is sent with the submit and kept by the server.
+        [Fact]
+        public void PlayerWindow_HeadIconChosen_IsKept()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            for (int head = 1; head >= 0; head--)
+            {
+                OpenPlayerWindow();
+                MainCity.Click(Alter + "m_HeadIcons/" + head);
+                MainCity.Click(Alter + "m_Submmit");
+                Assert.True(MainCity.WaitFor("MainWindow", 600));
+                Assert.True(MainCity.Run(() => PlayerManager.GetInstance().hericon == head, 300), "icon " + PlayerManager.GetInstance().hericon);
+                Assert.Equal(head, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_icon));
+            }
+        }
+
         // Message boxes: a name the server refuses (an empty one) is answered by the note the
         // player's window shows for it, over the main city; the name stays.
         [Fact]

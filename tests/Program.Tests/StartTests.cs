@@ -24,6 +24,25 @@ namespace Program.Tests
             Assert.Contains("energyLabel text=\"" + (int)PlayerManager.GetInstance().energy + "\"", main);
         }
 
+        // The city's bars: the rolling notice shows the server's notice (sent as the chat link
+        // opens), the mini chat the last chat line (one of the server's own players in the world
+        // channel); the version button opens the version window.
+        [Fact]
+        public void TheCityShowsTheRollingNoticeTheLastChatLineAndTheVersion()
+        {
+            MainCity.Enter();
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RollingNoticeWindow/m_NoticeLabel").Contains("\"" + MainCity.Server.RollingNoticeText + "\""), 300));
+            GameServer.Account other = MainCity.Server.Accounts.Others()[0];
+            lock (MainCity.Server.Accounts)
+                Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.World, 0, ChatData.makeSimpleMessage("hello city")));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ChatMiniWindow/m_LastMsgLabel").Contains("\"" + other.Player.NickName + ": hello city\""), 300));
+            MainCity.Click("MainWindow/m_BtnChat");
+            Assert.True(MainCity.WaitFor("VersionShowWindow", 300), MainCity.Do("windows"));
+            Assert.Equal("1.0", GameDefines.GetInstance().VERSION);
+            MainCity.Click("VersionShowWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
         const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
 
         /// <summary>Answers the open dialog with its button (btn1: yes).</summary>
