@@ -1038,10 +1038,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The server's rolling notice, sent as a player's chat link opens: once, in the city's
-        /// notice bar (notice type 6, shown as a banner; the client drops notices under vip 1).
+        /// The server's rolling notice, sent to a player on the chat link (as it opens): shown once in
+        /// the city's notice bar (notice type 6, shown as a banner; the client drops notices under vip 1).
         /// </summary>
         public string RollingNoticeText = "Welcome to 127.0.0.1";
+
+        public void Announce(Account account)
+        {
+            this.Push(account, ChatLink, this.RollingNotice());
+        }
 
         private SCGetNotice RollingNotice()
         {

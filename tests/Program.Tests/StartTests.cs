@@ -31,6 +31,7 @@ namespace Program.Tests
         public void TheCityShowsTheRollingNoticeTheLastChatLineAndTheVersion()
         {
             MainCity.Enter();
+            MainCity.Server.Announce(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RollingNoticeWindow/m_NoticeLabel").Contains("\"" + MainCity.Server.RollingNoticeText + "\""), 300));
             GameServer.Account other = MainCity.Server.Accounts.Others()[0];
             lock (MainCity.Server.Accounts)
