@@ -75,6 +75,8 @@ namespace Program.Tests
             Answer("btn1");
             Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().energy == 70, 300), "energy " + PlayerManager.GetInstance().energy);
             Assert.Equal(diamonds - 20, me.Currency((int)PlayerAttType.player_diamond));
+            // the diamonds spent are given back for the other tests of the shared game
+            MainCity.AtLeast(PlayerAttType.player_diamond, diamonds);
         }
     }
 }
