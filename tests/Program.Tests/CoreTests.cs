@@ -122,12 +122,12 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => PlayerManager.GetInstance().name == "Renamed2", 300), "name " + PlayerManager.GetInstance().name);
             Assert.Equal(diamonds - 100, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond));
             Assert.Equal((int)(diamonds - 100), (int)PlayerManager.GetInstance().userdiamond);
-            // the diamonds spent are given back for the other tests of the shared game
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, diamonds);
             MainCity.Click(Alter + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             SubmitPlayerWindow(name);
             Assert.Equal(name, PlayerManager.GetInstance().name);
+            // the diamonds spent are given back for the other tests of the shared game
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, diamonds);
         }
 
         // Head icons: the player's window lists the heads the server gives (player_heads: each
