@@ -379,7 +379,7 @@ public class DataManager {
         }
     }
     // The ruins run of the guild's sky island (its key among the ruins), which members are invited to.
-    public const string TIANKONGDAO = "tiankongdao";
+    public static string TIANKONGDAO { get { return curRuinsID; } }
     // Rows of the dungeon schedule table that the code reads by name.
     public enum DungeonTable {
         RuinsFrame = 1,

@@ -633,6 +633,7 @@ namespace GameServer
                 account.RuinsOpened = bought;
                 account.RuinsStart = now;
                 account.RuinsUid = account.NewUid();
+                account.RuinsInvited.Clear();
             }
             if (account.RuinsUid != null && now < account.RuinsStart + RuinsMilliseconds)
             {
@@ -660,6 +661,16 @@ namespace GameServer
         private static string RuinsId(Account account)
         {
             return account.RuinsUid + "," + RuinsCfg;
+        }
+
+        /// <summary>
+        /// Who joined the ruins: its opener, then the mates it invited.
+        /// </summary>
+        private static List<int> RuinsMembers(Account owner)
+        {
+            List<int> pids = new List<int> { owner.Player.Pid };
+            pids.AddRange(owner.RuinsInvited);
+            return pids;
         }
 
         /// <summary>
@@ -704,7 +715,10 @@ namespace GameServer
             ret.RunisUID = RuinsId(owner);
             RunisInfo info = Request.New<RunisInfo>(MessageID.RunisInfo);
             info.Initiator = owner.Player.Pid;
-            info.AddPids(owner.Player.Pid);
+            foreach (int pid in RuinsMembers(owner))
+            {
+                info.AddPids(pid);
+            }
             ret.RunisInfo = info;
             // the update is to be shown (a ruins being paid off is sent without it)
             ret.notShow = true;
@@ -730,6 +744,60 @@ namespace GameServer
             }
             SCCheckRunisState ret = Request.New<SCCheckRunisState>(MessageID.SCCheckRunisState);
             ret.RunisUID = RuinsId(owner);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Guild mates invited into the ruins by its opener join it: the reply lists who joined
+        /// (the opener first); one who is no mate, or is in already, is refused.
+        /// </summary>
+        [Handles(MessageID.CSRunisInvite)]
+        private void RunisInvite(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSRunisInvite asked = request.Message<CSRunisInvite>();
+            SCRunisInvite ret = Request.New<SCRunisInvite>(MessageID.SCRunisInvite);
+            Account owner = this.RuinsOwner(asked.RunisUID);
+            Gang gang = this.GangOf(request.Account);
+            bool mates = owner == request.Account && gang != null && asked.PidsCount > 0;
+            foreach (int pid in asked.PidsList)
+            {
+                mates = mates && pid != owner.Player.Pid && gang.Members.Contains(pid) && !owner.RuinsInvited.Contains(pid);
+            }
+            if (!mates)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            owner.RuinsInvited.AddRange(asked.PidsList);
+            ret.SetRetCode(0);
+            ret.RunisUID = RuinsId(owner);
+            foreach (int pid in RuinsMembers(owner))
+            {
+                ret.AddPids(pid);
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// An area of the ruins entered by a member of the opener's guild: the fight begins now
+        /// (its start time); a ruins that is over (or of another guild) is refused.
+        /// </summary>
+        [Handles(MessageID.CSLockCopy)]
+        private void LockCopy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            Account owner = this.RuinsOwner(request.Message<CSLockCopy>().RunisUID);
+            SCLockCopy ret = Request.New<SCLockCopy>(MessageID.SCLockCopy);
+            ret.RetCode = owner == null || owner.GangId != request.Account.GangId ? Refused : 0;
+            ret.BeginTime_ = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             request.Reply(ret);
         }
     

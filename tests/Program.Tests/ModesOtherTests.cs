@@ -178,8 +178,13 @@ namespace Program.Tests
         [Fact]
         public void ABoughtRuinsTicketOpensTheRuinsWindowOnItsThreeAreasWithTheServersRecordOfItsOpenerAndWhoJoined()
         {
-            // the ruins are a guild's
+            // the ruins are a guild's, of mates to invite (not a guild of one)
             bool joined = OpenGuildWindow();
+            if (ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 1)
+            {
+                LeaveGuild();
+                joined = OpenGuildWindow();
+            }
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
             int diamonds = (int)PlayerManager.GetInstance().m_Diamond;
             MainCity.Click(RuinsTile + "btnBuy");
@@ -206,6 +211,24 @@ namespace Program.Tests
             Assert.Contains("desc text=\"A fallen gate\"", window);
             Assert.Contains("lv text=\"Lv 30\"", MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/2/lv"));
             Assert.False(MainCity.IsOpen("RuinsActivity/Areas/0/complete"));
+            // the opener invites a mate (the guild's leader, a server player), who joins (CSRunisInvite)
+            MainCity.Click("RuinsActivity/mBtnInvite");
+            int mate;
+            lock (MainCity.Server.Accounts) mate = MainCity.Server.Accounts.Others()[0].Player.Pid;
+            Transform row = null;
+            Assert.True(MainCity.Run(() => (row = InviteRow(mate)) != null, 300), MainCity.Do("windows"));
+            MainCity.Click("InviteWindow/mGridSupport/" + row.name);
+            MainCity.Click("InviteWindow/ButtonSure");
+            Assert.True(MainCity.Run(() => ruins.mJoinMemberInfo.Count == 2, 300));
+            Assert.Equal(mate, ruins.mJoinMemberInfo[1]);
+            MainCity.Click("InviteWindow/DefaultCloseButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RuinsActivity/mTxtInviteMembers").Contains("text=\"Joined 2/3\""), 300));
+            // an area entered (CSLockCopy) opens the lineup for its fight
+            MainCity.Click("RuinsActivity/Areas/0/go");
+            Assert.True(MainCity.WaitFor("ChooseHeroWindow", 600), MainCity.Do("windows"));
+            // (its fight is not played yet: the lineup is closed again)
+            MainCity.Click("ChooseHeroWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
             MainCity.Click("RuinsActivity/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("Sociaty", 500));
             if (joined)
@@ -215,6 +238,17 @@ namespace Program.Tests
             }
             MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        /// <summary>The ruins invite window's row of that guild member (null until listed).</summary>
+        static Transform InviteRow(int pid)
+        {
+            foreach (Transform row in UICamera.FindPath(MainCity.CT + "InviteWindow/mGridSupport").transform)
+            {
+                RuinsInviteGridItem item = row.GetComponent<RuinsInviteGridItem>();
+                if (item != null && row.gameObject.activeSelf && item.mGangMember.pid == pid) return row;
+            }
+            return null;
         }
 
         /// <summary>The coop box window's row of that guild member (null until listed).</summary>
