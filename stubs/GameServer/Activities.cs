@@ -367,6 +367,31 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The sale's energy reward (ConstDefinition 161), once, when all its goods are bought.
+        /// </summary>
+        [Handles(MessageID.CSSaleReward)]
+        private void SaleReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCSaleReward ret = Request.New<SCSaleReward>(MessageID.SCSaleReward);
+            Account account = request.Account;
+            if (account.SalesBought.Count < SaleGoods().Count || account.SaleRewardTaken)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            account.SaleRewardTaken = true;
+            account.Currencies[(int)PlayerAttType.player_energy] = account.Currency((int)PlayerAttType.player_energy) + Tables.Const(161);
+            ret.AddAttStruct(PlayerAttribute(account, (int)PlayerAttType.player_energy));
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// Signs in for today (once a day), or with a count signs in that many missed days of the
         /// month; each signed day gives its SignIn row's reward (the row of the month's sign-in
         /// count, from 101 in even months as SignInItem reads them). The counts are the player

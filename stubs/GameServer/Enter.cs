@@ -80,6 +80,7 @@ namespace GameServer
             }
             SCSyncSale ret = Request.New<SCSyncSale>(MessageID.SCSyncSale);
             ret.Info = Sale(request.Account);
+            ret.SyncSaleRewardCount = request.Account.SaleRewardTaken ? 1 : 0;
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -106,7 +106,7 @@ namespace Program.Tests
         public void TheCitysSaleSellsEachOfItsGoodsOnceForDiamonds()
         {
             MainCity.Enter();
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
             MainCity.Click("MainWindow/m_BtnSales");
             // ActivitySales 1: two soul jades at half their price of 20 diamonds.
             MainCity.Click("ActivitySalesWindow/Goods/1");
@@ -121,6 +121,16 @@ namespace Program.Tests
             com.elvitix.mo.message.CSBuySale again = (com.elvitix.mo.message.CSBuySale)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuySale);
             again.m_SaleID = 1;
             Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCBuySale));
+            // All three bought (5 diamonds each), the sale's energy (ConstDefinition 161) is claimed.
+            foreach (string goods in new string[] { "2", "3" })
+            {
+                MainCity.Click("ActivitySalesWindow/Goods/" + goods);
+                MainCity.Click("ActivitySalesWindow/Pop/m_BtnYes");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivitySalesWindow/Pop") && MainCity.IsOpen("ActivitySalesWindow/Goods/" + goods + "/SoldOut"), 1500));
+            }
+            int energy = (int)PlayerManager.GetInstance().energy;
+            MainCity.Click("ActivitySalesWindow/m_AddPower");
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().energy == energy + 30, 300), "energy: " + (int)PlayerManager.GetInstance().energy);
             MainCity.Click("ActivitySalesWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
