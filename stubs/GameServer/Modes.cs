@@ -528,6 +528,40 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Pays the asked missions whose time is up, each its DispatchTaskType reward as the
+        /// client's DispatchManager counts it, and makes them ready again; none such is refused.
+        /// </summary>
+        [Handles(MessageID.CSDispatchReward)]
+        private void DispatchReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            Account account = request.Account;
+            SCDispatchReward ret = Request.New<SCDispatchReward>(MessageID.SCDispatchReward);
+            Reward reward = new Reward(account);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            KeyValuePair<string, long> sent;
+            foreach (int id in request.Message<CSDispatchReward>().IdsList)
+            {
+                if (!account.Dispatched.TryGetValue(id, out sent) || sent.Value > now)
+                {
+                    continue;
+                }
+                foreach (TaskReward award in DispatchManager.CreateAward(Mission(account, id)))
+                {
+                    reward.Item(award.id, award.count);
+                }
+                account.Dispatched.Remove(id);
+                ret.AddMissionInfo(Mission(account, id));
+            }
+            ret.SetReward(reward.Message);
+            ret.SetRetCode(ret.MissionInfoCount > 0 ? 0 : Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// Lights a hero's stars up to the asked one: each star from the one after the last lit
         /// (the hero's id * 10000 + 101 for the first) must have a TableStarMap row, and their gold
         /// is paid. The reply names the stars lit and carries the hero's new star (hero
@@ -819,7 +853,8 @@ namespace GameServer
 
         /// <summary>
         /// Guild mates invited to help open a coop box the player holds: each must be another
-        /// member of the player's guild not invited yet, else nobody is invited.
+        /// member of the player's guild not invited yet, else nobody is invited. The server's own
+        /// players help at once.
         /// </summary>
         [Handles(MessageID.CSCoopBoxInvite)]
         private void CoopBoxInvite(Request request)
@@ -844,10 +879,48 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            List<Account> others = this.Accounts.Others();
             foreach (int pid in asked.InviteListList)
             {
-                invites[pid] = 0;
+                invites[pid] = others.Exists(other => other.Player.Pid == pid) ? 1 : 0;
             }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Opens a coop box the player holds once as many mates helped as its CoopBoxTable row
+        /// needs: the box is used up and its JsonRward reward paid; else refused.
+        /// </summary>
+        [Handles(MessageID.CSCoopBoxUse)]
+        private void CoopBoxUse(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int box = request.Message<CSCoopBoxUse>().BoxId;
+            SCCoopBoxUseRet ret = Request.New<SCCoopBoxUseRet>(MessageID.SCCoopBoxUseRet);
+            Account account = request.Account;
+            Dictionary<int, int> invites = this.CoopBoxInvites(account, box);
+            CoopBoxTable row = Tables.Get<CoopBoxTable>(box);
+            int helps = 0;
+            foreach (int help in invites == null ? new Dictionary<int, int>().Values : invites.Values)
+            {
+                helps += help > 0 ? 1 : 0;
+            }
+            if (row == null || helps < row.NeedNum)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Item(box, -1);
+            JsonRward rewards = Tables.Get<JsonRward>(row.mJsonRwardID);
+            Give(reward, rewards == null ? null : rewards.Rewards);
+            account.CoopBoxInvites.Remove(box);
+            ret.SetRewardMsg(reward.Message);
             ret.SetRetCode(0);
             request.Reply(ret);
         }
@@ -896,7 +969,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The player's recent battles of the arena type asked for, newest first.
+        /// The player's recent battles, newest first: the gods wars' when asked for them (ArenaType
+        /// GODSWARS), else the arena's (the arena window asks for BattleType.ARENA).
         /// </summary>
         [Handles(MessageID.CSGetBR)]
         private void GetBattleRecords(Request request)
@@ -907,7 +981,7 @@ namespace GameServer
             }
             int type = request.Message<CSGetBR>().ArenaType;
             SCGetBR ret = Request.New<SCGetBR>(MessageID.SCGetBR);
-            foreach (BRInfo record in request.Account.BattleRecords.FindAll(r => r.arenaType == type))
+            foreach (BRInfo record in request.Account.BattleRecords.FindAll(r => (r.arenaType == (int)ArenaType.GODSWARS) == (type == (int)ArenaType.GODSWARS)))
             {
                 ret.AddBrInfos(record);
             }
