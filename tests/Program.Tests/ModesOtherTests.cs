@@ -63,7 +63,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AHeroSentOnADispatchMissionFromTheSpiritsHouseIsAwayForTheMissionsTime()
+        public void AHeroSentOnADispatchMissionFromTheSpiritsHouseIsAwayForTheMissionsTimeThenPaysItsReward()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Spirits");
@@ -83,16 +83,26 @@ namespace Program.Tests
             long away = DispatchManager.GetInstance().missionList[0].endtimer - System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             Assert.InRange(away, 59 * 60000L, 60 * 60000L);
             Assert.Equal("1", DispatchManager.GetInstance().missionList[0].strActors);
+            // the hour passes (on both sides): the mission done pays its reward (DispatchTaskType 1: five iron ores) and is ready again
+            long ended = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1000;
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            me.Dispatched[1] = new System.Collections.Generic.KeyValuePair<string, long>("1", ended);
+            DispatchManager.GetInstance().missionList[0].endtimer = ended;
+            int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
+            MainCity.Run(() => false, 30);
+            MainCity.Click(mission + "dispatchButton");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(502) == ores + 5, 600));
+            Assert.False(me.Dispatched.ContainsKey(1));
             MainCity.Click("UI_Dispatch/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
 
         [Fact]
-        public void LightingTheFirstStarOfTheHerosStarMapPaysItsGoldAndLightsIt()
+        public void LightingTheFirstTwoStarsOfTheHerosStarMapPaysTheirGoldAndLightsThem()
         {
             MainCity.Enter();
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 20);
             int before = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click("MainWindow/m_Btn3");
             MainCity.Click("HeroListWindow/Scroll/m_Grid/E_1");
@@ -103,8 +113,11 @@ namespace Program.Tests
             MainCity.Click("Starmap/FastLightTrue");
             Assert.True(MainCity.Run(() => StarMapManager.CurrentSelectedHero.starid == 10101, 600));
             Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().nGold == before - 10, 300));
-            // the next star waits for its light
+            // the next star: the light moves from the first along the view's curve, the buttons answer again
             Assert.Equal(10102, StarMapManager.GetNextStarId(StarMapManager.CurrentSelectedHero));
+            MainCity.Click("Starmap/FastLightTrue");
+            Assert.True(MainCity.Run(() => StarMapManager.CurrentSelectedHero.starid == 10102 && ButtonAgent.enable_press, 900));
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().nGold == before - 20, 300));
             MainCity.Click("Starmap/DefaultCloseButton");
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
@@ -263,7 +276,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsOfThoseItNeedsAndInvitesAMate()
+        public void AGuildCoopBoxUsedFromTheBagShowsTheServersCountOfHelpsInvitesAMateWhoHelpsAndOpens()
         {
             // a coop box is opened with guild mates' help: the player is put in the server's
             // guild (of two with the player), out of a guild of one (which message 148 refuses)
@@ -278,11 +291,11 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
             MainCity.Click("BagWindow/useItem");
-            // CSCoopBoxSync: no mate has helped yet, of the three it needs (CoopBoxTable 8001)
+            // CSCoopBoxSync: no mate has helped yet, of the one it needs (CoopBoxTable 8001)
             Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
             Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
             string count = MainCity.CT + "CoopBoxWindow/RightPart/processNum";
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/3\""), 100), MainCity.Do("show " + count));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/1\""), 100), MainCity.Do("show " + count));
             Assert.True(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnSelect"));
             Assert.False(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnOpen"));
             // and its reward (JsonRward 8001: 200 coins)
@@ -294,16 +307,24 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) mate = MainCity.Server.Accounts.Others()[0].Player.Pid;
             Transform row = null;
             Assert.True(MainCity.Run(() => (row = MemberRow(mate)) != null, 100));
+            // the player is no mate of his own
+            Assert.Null(MemberRow(PlayerManager.GetInstance().pPid));
             MainCity.Click("CoopBoxWindow/LeftPart/mGridSupport/" + row.name);
             MainCity.Click("CoopBoxWindow/LeftPart/ButtonSure");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));
-            // used again, the box lists the mate as invited, not yet helping
+            // used again, the box lists the mate as invited and helping (the server's players help at once): it opens
             MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
             MainCity.Click("BagWindow/useItem");
-            Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
+            Assert.True(MainCity.WaitFor("CoopBoxWindow/RightPart/BtnOpen", 500), MainCity.Do("windows"));
             Assert.Equal(new[] { mate }, DataManager.instance.mCoopBoxData.getById(8001).mInviteIds);
-            Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
-            MainCity.Click("CoopBoxWindow/DefaultCloseButton");
+            Assert.Equal(1, DataManager.instance.mCoopBoxData.getById(8001).progress);
+            // opened: the box is used up and its 200 coins paid (CSCoopBoxUse)
+            int boxes = ElviTix.Manager.BagData.Instance.CountItem(8001);
+            long coins = PlayerManager.GetInstance().m_Coin;
+            MainCity.Click("CoopBoxWindow/RightPart/BtnOpen");
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Coin == coins + 200, 300));
+            Assert.Equal(boxes - 1, ElviTix.Manager.BagData.Instance.CountItem(8001));
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
             if (joined)
