@@ -229,13 +229,7 @@ namespace Program.Tests
             Assert.False(GuideSystem.Instance.isGuiding());
             Assert.True(MainCity.Run(() => account.Player.GuideStep == 1, 300), "the guide's step was not saved");
             // logged in again (the login starts the guide over), the step comes back from the server
-            MainCity.Click("MainWindow/m_Btn7");
-            MainCity.Click("UserAlterWindow/BtnLogout");
-            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
-            MainCity.Click("LoginWindow/quickLoginBtn");
-            MainCity.Click("NoticeBoardWindow/closeButton");
-            MainCity.Click("ServerSelectWindow/m_BtnLogin");
-            Assert.True(MainCity.WaitFor("MainWindow", 3000), MainCity.Do("windows"));
+            MainCity.LogInAgain();
             MainCity.Run(() => false, 100);
             Assert.False(MainCity.IsOpen("GuideWindow"));
             Assert.Equal(1, GuideSystem.Instance.muc);

@@ -172,13 +172,7 @@ namespace Program.Tests
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500));
             // logged in again, the player's attributes bring the saved lineup back
-            MainCity.Click("MainWindow/m_Btn7");
-            MainCity.Click("UserAlterWindow/BtnLogout");
-            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
-            MainCity.Click("LoginWindow/quickLoginBtn");
-            MainCity.Click("NoticeBoardWindow/closeButton");
-            MainCity.Click("ServerSelectWindow/m_BtnLogin");
-            Assert.True(MainCity.WaitFor("MainWindow", 3000));
+            MainCity.LogInAgain();
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().m_FightHeroId.Count == 1, 100));
             Assert.Equal(1, HeroManager.GetInstance().m_FightHeroId[0]);
         }

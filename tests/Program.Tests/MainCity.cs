@@ -85,6 +85,19 @@ namespace Program.Tests
             }
         }
 
+        /// <summary>From the main city, the player logs out and in again (quick login, the last
+        /// server) and is back in the main city.</summary>
+        public static void LogInAgain()
+        {
+            Click("MainWindow/m_Btn7");
+            Click("UserAlterWindow/BtnLogout");
+            Click("WelcomeWindow/clickToEnterGameButton");
+            Click("LoginWindow/quickLoginBtn");
+            Click("NoticeBoardWindow/closeButton");
+            Click("ServerSelectWindow/m_BtnLogin");
+            Assert.True(WaitFor("MainWindow", 3000), Do("windows"));
+        }
+
         /// <summary>A typed command, as start/ takes it from standard input.</summary>
         public static string Do(string command)
         {

@@ -68,13 +68,7 @@ namespace Program.Tests
             Assert.False(MainCity.IsOpen("BiographyMainWindow/m_BiogDetails"));
             MainCity.Click("BiographyMainWindow/DefaultCloseButton");
             // logged in again, the road's end stays: its first going-through is not offered again
-            MainCity.Click("MainWindow/m_Btn7");
-            MainCity.Click("UserAlterWindow/BtnLogout");
-            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
-            MainCity.Click("LoginWindow/quickLoginBtn");
-            MainCity.Click("NoticeBoardWindow/closeButton");
-            MainCity.Click("ServerSelectWindow/m_BtnLogin");
-            Assert.True(MainCity.WaitFor("MainWindow", 3000));
+            MainCity.LogInAgain();
             Assert.True(MainCity.Run(() => DataManager.Instance.BiographyData.getById(1).IsEnd, 300));
         }
 
