@@ -62,9 +62,9 @@ namespace Program.Tests
             // Other tests of the shared game spend coins and diamonds: the account holds at least the
             // draws' prices, and the client counts what the server holds, as a reply would tell it.
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 900);
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
             MainCity.Click("MainWindow/m_Town/Draw");
-            // The first draw by diamonds of the day is free; the next one costs ConstDefinition 11.
+            // The first draw by diamonds of the day is free (unless another test drew today); the next one costs ConstDefinition 11.
             DrawWith("m_BtnOneDiam", 1);
             PutCardsAway();
             int diamonds = Diamonds;
