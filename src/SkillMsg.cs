@@ -155,7 +155,6 @@ public struct SkillMsg {
             return skillBaseId + skillLv;
         }
     }
-    public int SkillId { get { return ࡰ; } }
     public int skillID { get { return ࡰ; } }
 
     /// <summary>
@@ -180,6 +179,7 @@ public struct SkillMsg {
             return skillSlot;
         }
     }
+    public int SkillId { get { return ࡑ; } }
 
     public int nav {
         get {

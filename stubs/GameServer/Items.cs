@@ -1,5 +1,5 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
-// LevelUp table), hero advance (CSCompose by the Compose table), using an item (its ItemBase
+// LevelUp table, a skill point a level), hero skills raised for skill points, hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
 // traded for hero souls, and the sprite ghosts woken, fed and set to work (TableSpritePet,
@@ -29,6 +29,7 @@ namespace GameServer
             atts.AddAttArray(Att((int)HeroAttType.hero_lv, hero.Level));
             atts.AddAttArray(Att((int)HeroAttType.hero_exp, hero.Exp));
             atts.AddAttArray(Att((int)HeroAttType.hero_star, hero.Star));
+            atts.AddAttArray(Att((int)HeroAttType.hero_skillpoint, hero.SkillPoints));
             return atts;
         }
 
@@ -40,8 +41,8 @@ namespace GameServer
             info.Exp = hero.Exp;
             info.Star = hero.Star;
             info.StarMap = hero.StarMap;
-            // the twelve talent slots (and the transform level): a new hero knows its first, the auto skill
-            info.SkillLevels = "1,0,0,0,0,0,0,0,0,0,0,0,0";
+            info.SkillLevels = string.Join(",", hero.Skills);
+            info.SkillPoint = hero.SkillPoints;
             return info;
         }
 
@@ -103,7 +104,42 @@ namespace GameServer
             // the level's experience is spent: the next level counts from what is left over
             hero.Exp = System.Math.Max(0, hero.Exp - (row == null ? 0 : row.heroExp));
             hero.Level++;
+            hero.SkillPoints++;
             ret.SetHeroAtt(HeroAtts(hero));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A hero skill raised SkillLevel levels (the slot is the SkillID's last two digits) for a
+        /// skill point a level, up to its HeroSkills row's top level. A reset is not answered for.
+        /// </summary>
+        [Handles(MessageID.CSUpgradeHeroSkill)]
+        private void UpgradeHeroSkill(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSUpgradeHeroSkill asked = request.Message<CSUpgradeHeroSkill>();
+            SCUpgradeHeroSkill ret = Request.New<SCUpgradeHeroSkill>(MessageID.SCUpgradeHeroSkill);
+            Hero hero;
+            int slot = asked.SkillID % 100;
+            HeroSkills row = Tables.Get<HeroSkills>(asked.ActorID * 100 + slot);
+            if (asked.Mode != 0 || !request.Account.Heroes.TryGetValue(asked.ActorID, out hero) || row == null || slot >= 12
+                || asked.SkillLevel < 1 || hero.SkillPoints < asked.SkillLevel || hero.Skills[slot] + asked.SkillLevel > row.lvmax)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            hero.Skills[slot] += asked.SkillLevel;
+            hero.SkillPoints -= asked.SkillLevel;
+            HeroAtt atts = HeroAtts(hero);
+            AttStruct skills = Att((int)HeroAttType.hero_skillLevel, 0);
+            skills.StrValue = string.Join(",", hero.Skills);
+            atts.AddAttArray(skills);
+            ret.SetHeroAtt(atts);
             ret.RetCode = 0;
             request.Reply(ret);
         }

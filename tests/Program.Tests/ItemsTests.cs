@@ -135,6 +135,34 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ASkillOfTheHerosTreeIsRaisedALevelForASkillPointOnBothSides()
+        {
+            MainCity.Enter();
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            // slot 1 (HeroSkills 101: three levels) is not learned yet; a new hero holds a point
+            string skill = "HeroDetailWindow/m_HeroSkillTreeV2/Skill1";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + skill).Contains("0/3"), 300), MainCity.Do("show " + MainCity.CT + skill));
+            int points = hero.SkillPoints;
+            Assert.True(points >= 1);
+            MainCity.Click(skill);
+            MainCity.Click("SkillDescriptWindow/m_lvUpBtn");
+            Assert.True(MainCity.Run(() => hero.GetTalentLv(1) == 1, 300), MainCity.Do("windows"));
+            Assert.Equal(points - 1, hero.SkillPoints);
+            GameServer.Hero kept = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Heroes[1];
+            Assert.Equal(1, kept.Skills[1]);
+            Assert.Equal(points - 1, kept.SkillPoints);
+            // the window shows the learned level and the next; closed, the tree shows it too
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow").Contains("Iron Skin Lv2"), 100), MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow"));
+            MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + skill).Contains("1/3"), 300), MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + skill));
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void HeroDetailShowsTheHerosLevelAndName()
         {
             MainCity.Enter();

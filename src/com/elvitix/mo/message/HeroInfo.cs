@@ -87,9 +87,10 @@ namespace com.elvitix.mo.message
       public int mprogress { get { return Star; } }
       public bool hasProlev { get { return HasHeroLevel; } }
       public int prolev { get { return HeroLevel; } }
+      // the hero's spare skill points
+      public bool hasCpt { get { return HasSkillPoint; } }
+      public int cpt { get { return SkillPoint; } }
       // Values this message does not carry; they keep their defaults.
-      public bool hasCpt;
-      public int cpt;
       public int fashionId;
       public int blood;
       public int lifeValue;
