@@ -78,7 +78,12 @@ namespace Program.Tests
         [Fact]
         public void HeroSkillIsUsedOnceItsEnergyIsFullAndLaysItsBuff()
         {
-            EnterCopy1();
+            // A new player who has played the city's guide (800) only: the first fight's skill guide
+            // (201) is still to come, whatever fights the other tests played.
+            MainCity.Enter();
+            GuideSystem.Instance.init();
+            GuideSystem.Instance.setGuideProgress(1);
+            GameServer.Account account = EnterCopy1();
             MainCity.Story();
             ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
             // The monsters hold out for a few hits (300 hp).
@@ -95,7 +100,19 @@ namespace Program.Tests
             Assert.Equal(100f, (float)hero.m_ActorData.GetMp());
             Assert.True(UICamera.FindPath(button).GetComponent<UnityEngine.BoxCollider>().enabled);
             Assert.False(hero.msl.HasBuff(0));
+            // The skill guide (201) stops the fight, its tip and finger on the skill's button.
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("GuideWindow"), 100), "no guide; windows: " + MainCity.Do("windows"));
+            Assert.Contains("text=\"Your hero's skill is ready: tap it!\"", MainCity.Do("show " + MainCity.CT + "GuideWindow"));
+            float hp = (float)hero.m_ActorData.GetHp();
+            for (int i = 0; i < 30; i++) UnityEngine.EngineLoop.Frame();
+            Assert.Equal(0f, UnityEngine.Time.timeScale);
+            Assert.Equal(hp, (float)hero.m_ActorData.GetHp());
             Assert.Equal("clicked " + button, MainCity.Do("click " + button));
+            // The click closes the guide, its step kept by the server, and the fight goes on.
+            Assert.False(GuideSystem.Instance.isGuiding(), "guiding");
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("GuideWindow"), 30), "the guide stays");
+            Assert.True(MainCity.Run(() => account.Player.GuideStep == 2, 300), "the guide's step was not saved");
             // The skill costs the energy and lays its buff (TableBuff 1, attack up) on the hero.
             Assert.Equal(0f, (float)hero.m_ActorData.GetMp());
             Assert.True(MainCity.Run(() => hero.msl.HasBuff(0), 300), "no buff");
@@ -227,12 +244,12 @@ namespace Program.Tests
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             Assert.False(GuideSystem.Instance.isGuiding());
-            Assert.True(MainCity.Run(() => account.Player.GuideStep == 1, 300), "the guide's step was not saved");
+            Assert.True(MainCity.Run(() => account.Player.GuideStep >= 1, 300), "the guide's step was not saved");
             // logged in again (the login starts the guide over), the step comes back from the server
             MainCity.LogInAgain();
             MainCity.Run(() => false, 100);
             Assert.False(MainCity.IsOpen("GuideWindow"));
-            Assert.Equal(1, GuideSystem.Instance.muc);
+            Assert.Equal(account.Player.GuideStep, GuideSystem.Instance.muc);
         }
 
         [Fact]

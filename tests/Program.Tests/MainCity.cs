@@ -140,10 +140,22 @@ namespace Program.Tests
             for (int i = 0; i < frames; i++)
             {
                 if (done()) return true;
+                ClickThroughGuide();
                 EngineLoop.Frame();
                 System.Threading.Thread.Sleep(2);
             }
             return done();
+        }
+
+        /// <summary>A guide that a fight shows (the game stopped, its finger on a control) is
+        /// clicked through as a player would, so that no test waits on it.</summary>
+        static void ClickThroughGuide()
+        {
+            GameObject target = SitcomSystem.Instance.getParam("target") as GameObject;
+            if (GuideSystem.Instance.isGuiding() && target != null && IsOpen("GuideWindow"))
+            {
+                Do("click " + UICamera.PathOf(target.transform));
+            }
         }
 
         public static bool IsOpen(string window)
