@@ -931,7 +931,9 @@ public class BagData : IData
         public int mEquipTypeId { get { return (int)equipAttribute.equipBodyType; } }
         public string mDesName { get { return description; } }
         public string exp_des { get { return description; } }
-        public bool IsComposable { get { return isComposeItem; } }
+        // BagTips' compose check: the compose items, and the hero stones (ItemType hero_fragment, whose
+        // para[0] is their hero's Compose row, as the bag's fragment panel reads them).
+        public bool IsComposable { get { return isComposeItem || data.itemType == (int)GameDefines.ItemType.hero_fragment; } }
         public bool IsStackable { get { return data.pilenum > 1; } }
 
         /// <summary>

@@ -230,6 +230,8 @@ public partial class TipView : MonoBehaviour
 
         public static void InitTipConditions()
         {
+            // The tips are in use once the game is entered (Destroy drops them when it is left).
+            Validate = true;
             TipCondition condition = new BagTips("BagTips");
             // Conditions are keyed by Name, so a second condition with the same name would replace
             // the first in the dictionary while the first kept listening.

@@ -185,13 +185,15 @@ namespace Program.Tests
         public void EnergyTimer_AddsEnergyWhenItsTimeIsUp()
         {
             MainCity.Enter();
-            int energy = EnergyTick.Energy;
+            // the countdown stops at the most energy: another test may have filled it up
+            int before = EnergyTick.Energy;
+            int energy = System.Math.Min(before, EnergyTick.MaxEnergy - 1);
             Assert.Equal(360f, EnergyTick.Step);
             EnergyTick.ResetEnergy(energy, EnergyTick.Step - 0.5f);
             Assert.True(MainCity.Run(() => EnergyTick.Energy == energy + 1, 300), "energy " + EnergyTick.Energy);
             MainCity.Run(() => false, 40);
             Assert.Contains("\"" + (energy + 1) + "\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/energyLabel"));
-            EnergyTick.ResetEnergy(energy);
+            EnergyTick.ResetEnergy(before);
         }
 
         // The main city opens the window that a notice left pending (WindowManager.onLevelWasLoaded

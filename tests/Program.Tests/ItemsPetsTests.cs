@@ -20,11 +20,19 @@ namespace Program.Tests
             GameServer.Reward stones = new GameServer.Reward(account);
             stones.Item(100002, 10 - account.Count(100002));
             TaskManager.PutReward(stones.Message, false, null, "test");
+            // the hero list offers the compose (BagTips' compose check takes the hero stones) and opens its page
+            MainCity.Click("MainWindow/m_Btn3");
+            string hero2 = "HeroListWindow/Scroll/m_Grid/M_2";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + hero2).Contains("\"Compose\""), 300), MainCity.Do("show " + MainCity.CT + hero2));
+            MainCity.Click(hero2);
+            string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
+            Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("windows"));
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            MainCity.Click("HeroListWindow/DefaultCloseButton");
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click("BagWindow/Scroll/m_Grid/hero_fragment[100002]");
             MainCity.Click("BagWindow/compose");
             // the compose page asks what Compose 2 asks for a hero not owned: its first step, 10 stones and no coins
-            string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
             MainCity.Click(page + "m_UpGradeBtn_True");

@@ -122,7 +122,13 @@ namespace Program.Tests
         public void AHeroNotOwnedOpensItsProfileFromTheHeroList()
         {
             MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Reward stones = new GameServer.Reward(account);
+            stones.Item(100002, -account.Count(100002));
+            TaskManager.PutReward(stones.Message, false, null, "test");
             MainCity.Click("MainWindow/m_Btn3");
+            // with none of its stones (a new player holds enough to compose it) it offers its profile
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid/M_2").Contains("\"Profile\""), 300), MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid/M_2"));
             MainCity.Click(HeroList + "Scroll/m_Grid/M_2");
             Assert.True(MainCity.WaitFor("HeroProfileWindow", 300), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroProfileWindow/_name").Contains("\"Knight\""), 100), MainCity.Do("show " + MainCity.CT + "HeroProfileWindow"));
