@@ -32,6 +32,11 @@ public class SCLockCopyHandler : IPacketHandler
                     // The mode is set before the jump to ChooseHeroWindow so the battle that
                     // follows runs in ruins mode.
                     GGameLogic.beat_mosterid = (int)BeatMosterMode.RUINS_MOSTER;
+                    // The lineup and the battle read the ruins' fight as an instance of entrance
+                    // 196609 in the area's copy; the ruins window resets both on its focus.
+                    GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_INSTANCE;
+                    GGameLogic.fightType = 196609;
+                    DataManager.Instance.userInfo.fightFB = (MyInt)activity.curStage.id;
                     DataManager.Instance.mRuinsType.mType = (MyInt)activity.curStage.type;
                     WindowActor.s_stack.JumpToWindow("ChooseHeroWindow", WindowActor.JumpType.forward);
 

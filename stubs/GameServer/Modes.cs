@@ -668,6 +668,7 @@ namespace GameServer
                 account.RuinsStart = now;
                 account.RuinsUid = account.NewUid();
                 account.RuinsInvited.Clear();
+                account.RuinsRecords = new RunisRecord[3];
             }
             if (account.RuinsUid != null && now < account.RuinsStart + RuinsMilliseconds)
             {
@@ -753,6 +754,13 @@ namespace GameServer
             {
                 info.AddPids(pid);
             }
+            foreach (RunisRecord record in owner.RuinsRecords)
+            {
+                if (record != null)
+                {
+                    info.AddRecord(record);
+                }
+            }
             ret.RunisInfo = info;
             // the update is to be shown (a ruins being paid off is sent without it)
             ret.notShow = true;
@@ -778,6 +786,13 @@ namespace GameServer
             }
             SCCheckRunisState ret = Request.New<SCCheckRunisState>(MessageID.SCCheckRunisState);
             ret.RunisUID = RuinsId(owner);
+            foreach (RunisRecord record in owner.RuinsRecords)
+            {
+                if (record != null)
+                {
+                    ret.AddRecords(record);
+                }
+            }
             request.Reply(ret);
         }
 
@@ -835,6 +850,59 @@ namespace GameServer
             request.Reply(ret);
         }
     
+        /// <summary>
+        /// The fight in an area of the ruins ended (state 1 won, 0 lost; 2 left from the lineup,
+        /// which changes nothing): the area of the copy fought (the SocityRuinsCfg row's three
+        /// copies) is recorded as won or lost by the player (the record is sent on), a won area pays
+        /// its JsonRward, and the copy's own result follows (CSCopyPayoff). The ruins is over once
+        /// its three areas are won.
+        /// </summary>
+        [Handles(MessageID.CSReleaseCopy)]
+        private void ReleaseCopy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSReleaseCopy asked = request.Message<CSReleaseCopy>();
+            SCRunisPayOff ret = Request.New<SCRunisPayOff>(MessageID.SCRunisPayOff);
+            Account account = request.Account;
+            Account owner = this.RuinsOwner(asked.RunisUID);
+            SocityRuinsCfg cfg = Tables.Get<SocityRuinsCfg>(RuinsCfg);
+            int area = System.Array.IndexOf(cfg.dungeonIdList, account.InBattle);
+            if (owner == null || owner.GangId != account.GangId || (asked.State != 2 && area < 0))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            ret.SetRetCode(0);
+            ret.RunisUID = RuinsId(owner);
+            if (asked.State != 2)
+            {
+                RunisRecord record = Request.New<RunisRecord>(MessageID.RunisRecord);
+                record.SetCopySN(area + 1);
+                record.SetChgID(account.Player.Pid);
+                record.SetChgTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                record.SetState(asked.State == 1 ? (int)RuinsData.RuinsState.victory : (int)RuinsData.RuinsState.failure);
+                owner.RuinsRecords[area] = record;
+                SCUpdRunisRecord update = Request.New<SCUpdRunisRecord>(MessageID.SCUpdRunisRecord);
+                update.SetRunisUID(RuinsId(owner));
+                update.SetRecord(record);
+                request.Reply(update);
+                ret.win = asked.State == 1;
+                if (ret.win)
+                {
+                    Reward reward = new Reward(account);
+                    JsonRward rewards = Tables.Get<JsonRward>(cfg.Reward[area]);
+                    Give(reward, rewards == null ? null : rewards.Rewards);
+                    ret.SetReward(reward.Message);
+                }
+                ret.isOver = System.Array.TrueForAll(owner.RuinsRecords, r => r != null && r.State == (int)RuinsData.RuinsState.victory) ? 1 : 0;
+            }
+            request.Reply(ret);
+        }
+
         /// <summary>
         /// Whether the player has a ruins to go in, asked by the guild's ruins tile when it holds
         /// none: the open ruins (state 2, its seconds left as its param), or one with no uid when
