@@ -1647,7 +1647,7 @@ public class PlayerManager
 	public int TotalStarMapPoint;
 	public bool mIsInitialize;
 	public bool mStrangerSwitch;					// SCStrangerSwitchHandler
-	public int mStrLockType;
+	public int mStrLockType = 1;					// BattleWindow: above 0 its pause button opens the battle settings
 	public int playerTitle;
 	public MyInt XuanTie;
 

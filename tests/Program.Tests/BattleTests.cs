@@ -220,6 +220,39 @@ namespace Program.Tests
         }
     
         [Fact]
+        public void TheBattlesSettingButtonPausesTheFightAndItsSettingsTakeEffectOrLeaveTheFight()
+        {
+            GameServer.Account account = EnterCopy1();
+            MainCity.Story();
+            // The setting button pauses the fight and opens the settings over it.
+            const string setting = MainCity.CT + "BattleWindow/settingBt";
+            Assert.Equal("clicked " + setting, MainCity.Do("click " + setting));
+            Assert.True(MainCity.WaitFor("BattleSetWindow", 300), "no settings; windows: " + MainCity.Do("windows"));
+            Assert.Equal(0f, UnityEngine.Time.timeScale);
+            // Sound off: no effect sounds (ids from 100) play; the setting is kept as the fight goes on.
+            MainCity.Click("BattleSetWindow/_ButtonSound");
+            Assert.False(GConfig.bPlaySound);
+            Assert.Null(AudioSystem.Instance.play(AudioSystem.MaxMusicId));
+            MainCity.Click("BattleSetWindow/_ButtonGoOn");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("BattleSetWindow"), 100), "the settings stay");
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+            Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", 1));
+            // Paused again, sound back on, the player leaves the fight (message 90) for the city, nothing paid.
+            Assert.Equal("clicked " + setting, MainCity.Do("click " + setting));
+            MainCity.Click("BattleSetWindow/_ButtonSound");
+            MainCity.Click("BattleSetWindow/_ButtonBack");
+            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null, 100), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            Assert.False(MainCity.IsOpen("BattleSetWindow"));
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+            Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", 0));
+            Assert.Equal(0, account.Copy(1).TimesToday);
+        }
+
+        [Fact]
         public void TheGuideFinishedOnTheFirstEntryToTheCityIsNotShownAgainAfterANewLogin()
         {
             // MainCity's entry played guide 800: its click on the campaign closed it, and the
