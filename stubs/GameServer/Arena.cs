@@ -229,7 +229,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The hero the player picked, if the account holds it; else its first hero.
+        /// The hero the player picked, if the account holds it, with the force the server finds
+        /// for it; else its first hero.
         /// </summary>
         private ChsHeroInfo ChosenHero(ArenaRoom room, OpCommand op)
         {
@@ -237,6 +238,7 @@ namespace GameServer
             {
                 if (detail.haveHeroDetail && room.Player.Heroes.ContainsKey(detail.heroDetail.heroID))
                 {
+                    detail.heroDetail.forceDisplay = HeroForce(room.Player.Heroes[detail.heroDetail.heroID]);
                     return detail.heroDetail;
                 }
             }
@@ -245,8 +247,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A player's first arena lineup hero (its lineup string: hero ids, then the pet), with the
-        /// player's force.
+        /// A player's first arena lineup hero (its lineup string: hero ids, then the pet), with its
+        /// force.
         /// </summary>
         private ChsHeroInfo RivalHero(Account account)
         {
@@ -269,10 +271,22 @@ namespace GameServer
             info.heroID = hero.Id;
             info.level = hero.Level;
             info.star = hero.Star;
-            info.forceDisplay = (int)Force(account);
+            info.forceDisplay = HeroForce(hero);
             info.equips = string.Empty;
             info.talents = string.Empty;
             return info;
+        }
+
+        /// <summary>
+        /// A hero's force as the client finds it from its attributes at its level, star (the
+        /// quality the client builds it with) and star map, priced by the AffixProperty rows.
+        /// </summary>
+        public static int HeroForce(Hero hero)
+        {
+            ActorData actor = new ActorData(hero.Id, hero.Star, hero.Level);
+            actor.mnStarLevel = hero.StarMap;
+            actor.ResetForce();
+            return UnityEngine.Mathf.CeilToInt(HeroToolkit.TheHeroForce(actor));
         }
 
         /// <summary>
@@ -390,7 +404,7 @@ namespace GameServer
             rival["name"] = room.Rival.Player.NickName ?? string.Empty;
             rival["level"] = room.Rival.Player.Level;
             rival["head"] = room.Rival.Currency((int)PlayerAttType.player_icon);
-            rival["fight"] = Force(room.Rival);
+            rival["fight"] = room.Heroes[RivalSeat].forceDisplay;
             rival["rank"] = this.ArenaRank(room.Rival);
             rival["arena_point"] = room.Rival.Currency((int)PlayerAttType.player_arena_point);
             record.resultMeta = rival.ToString(Newtonsoft.Json.Formatting.None);

@@ -184,7 +184,8 @@ namespace Program.Tests
             GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
             int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
             // points to lose: the new player, first by two points, meets the nearest in points, a stronger
-            // rival (the server's own players hold more force)
+            // rival (the server's own players' heroes are of their levels); a hero's force comes from
+            // its attributes, on the client and on the server
             GameServer.Account rival;
             long held;
             lock (MainCity.Server.Accounts)
@@ -198,6 +199,11 @@ namespace Program.Tests
             }
             long before = account.Currency(point);
             Assert.Equal(1, MainCity.Server.ArenaRank(account));
+            ActorData mine = HeroManager.GetInstance().GetUnlockedActor(1);
+            mine.ResetForce();
+            Assert.True(mine.Force > 0);
+            Assert.True(GameServer.Server.HeroForce(account.Heroes[1]) > 0);
+            Assert.True(GameServer.Server.HeroForce(rival.Heroes[1]) > GameServer.Server.HeroForce(account.Heroes[1]));
             MainCity.Click("MainWindow/m_Town/Arena");
             // matched: the room's pick, one hero a side; the artifact is the room's to give
             MainCity.Click("ArenaWindow/raceRow/fight");
@@ -222,6 +228,24 @@ namespace Program.Tests
                 MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0").Contains("chgTypeTxt text=\"" + rival.Player.NickName + "\""), 600),
                 MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
+            // the same rival, still the nearest in points, now weaker (the player's hero trained past
+            // its level on the server): won, ten points on and first again
+            int level = account.Heroes[1].Level;
+            lock (MainCity.Server.Accounts) account.Heroes[1].Level = rival.Heroes[1].Level + 1;
+            Assert.True(GameServer.Server.HeroForce(rival.Heroes[1]) < GameServer.Server.HeroForce(account.Heroes[1]));
+            MainCity.Click("ArenaWindow/raceRow/fight");
+            MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
+            MainCity.Click("ArenaLineUpWindow/ok");
+            Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+            lock (MainCity.Server.Accounts) account.Heroes[1].Level = level;
+            long won = before - GameServer.Server.ArenaLossPoints + GameServer.Server.ArenaWinPoints;
+            Assert.Equal(won, account.Currency(point));
+            Assert.Equal(1, MainCity.Server.ArenaRank(account));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new").Contains("text=\"" + won + "\""), 100),
+                MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
+            MainCity.Click("ArenaSummaryWindow/back");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"1\""), 600),
+                MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             // the rival's points back as they were: the season's rank the client keeps is asked again
