@@ -106,7 +106,7 @@ namespace UnityEngine
             string field = assignment.Substring(0, assignment.IndexOf('=')).Trim(), value = assignment.Substring(assignment.IndexOf('=') + 1).Trim();
             if (field == "activeSelf") { node.m_GameObject.m_ActiveSelf = bool.Parse(value); return; }
             // a value of one entry of a list or array of serializable entries: FIELD[i].ENTRYFIELD = VALUE
-            string entry = null;
+            string entry = null, member = null;
             int index = 0;
             if (field.Contains("]."))
             {
@@ -114,10 +114,24 @@ namespace UnityEngine
                 index = int.Parse(field.Substring(field.IndexOf('[') + 1, field.IndexOf(']') - field.IndexOf('[') - 1));
                 field = field.Substring(0, field.IndexOf('['));
             }
-            foreach (Component c in node.m_GameObject.m_Components)
-                foreach (System.Reflection.FieldInfo f in Cloner.SerializedFields(c.GetType()))
+            else if (field.Contains('.'))
+            {
+                // a member of a field of a serializable class: FIELD.MEMBER = VALUE, read as a field's value is
+                member = field.Substring(field.IndexOf('.') + 1);
+                field = field.Substring(0, field.IndexOf('.'));
+            }
+            foreach (Component o in node.m_GameObject.m_Components)
+                foreach (System.Reflection.FieldInfo g in Cloner.SerializedFields(o.GetType()))
                 {
-                    if (f.Name != field) continue;
+                    if (g.Name != field) continue;
+                    object c = o;
+                    System.Reflection.FieldInfo f = g;
+                    if (member != null)
+                    {
+                        c = g.GetValue(o) ?? Activator.CreateInstance(g.FieldType);
+                        g.SetValue(o, c);
+                        f = g.FieldType.GetField(member);
+                    }
                     Type ft = f.FieldType;
                     Type et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
                     if (entry != null)

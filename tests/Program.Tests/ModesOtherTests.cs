@@ -35,6 +35,8 @@ namespace Program.Tests
             Assert.Contains("Label_PlayerName text=\"" + godsWarsFirst.Player.NickName + "\"", MainCity.Do("show " + grid + "/r1"));
             Assert.Contains("Label_Level text=\"Lv" + godsWarsFirst.Player.Level + "\"", MainCity.Do("show " + grid + "/r1"));
             GameServer.Gang richest = new System.Collections.Generic.List<GameServer.Gang>(MainCity.Server.Accounts.Gangs.Values).Find(g => g.Wealth == System.Linq.Enumerable.Max(MainCity.Server.Accounts.Gangs.Values, h => h.Wealth));
+            // a guild page that another test of the shared game fetched is kept five minutes: it is made old
+            RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.rank_gang, 0)?.ResetTimeStamp();
             MainCity.Click("ChartsMainWindow/List/chartsList/Guild_rank_gang");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("_GangName text=\"" + richest.Name + "\""), 600), MainCity.Do("show " + grid));
             Assert.Contains("_MemberCount text=\"" + richest.Members.Count + "/", MainCity.Do("show " + grid + "/r1"));

@@ -157,6 +157,28 @@ namespace Program.Tests
             // The news on the hall's page: the mates' joins and the expelled one.
             MainCity.Click("Sociaty/Buildings/Hall");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getHallPanel/News").Contains(expelled.Player.NickName + " was expelled"), 300));
+
+            // The hall building is upgraded from its board on the politic tab: its panel (SocPower)
+            // shows its level and the guild's wealth against its price (TableSociaty 1001: 100),
+            // and the upgrade, confirmed (MsgConfig 156), raises the guild's level on the server.
+            lock (MainCity.Server.Accounts)
+                gang.Wealth = 100;
+            ElviTix.Sociaty.SociatyManager.instance.SendUpdate(com.elvitix.mo.message.PlayerAttType.gang_wealth);
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == 100, 300));
+            MainCity.Click("SociatyHall/getPoliticBtn");
+            MainCity.Click("SociatyHall/getPoliticPanel/Hall/btnUpgrade");
+            Assert.True(MainCity.WaitFor("SocPower", 500));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SocPower/Hall").Contains("m_PriceOfUpgrade text=\"[53f698]100/100[-]\""), 100), MainCity.Do("show " + MainCity.CT + "SocPower"));
+            Assert.Contains("m_BuildingLV text=\"1\"", MainCity.Do("show " + MainCity.CT + "SocPower/Hall"));
+            MainCity.Click("SocPower/Hall/m_BtnUpgrade");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => gang.Level == 2, 300));
+            Assert.Equal(0, gang.Wealth);
+            Assert.True(MainCity.WaitFor("SociatyHall", 500));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel/Hall").Contains("lbLevel text=\"2/10\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel"));
+            MainCity.Click("SociatyHall/getHall");
             CloseGuildWindow("SociatyHall");
         }
 
@@ -283,6 +305,28 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("Sociaty", 500));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelID text=\"" + name + "\""), 300));
             Assert.False(MainCity.IsOpen("SociatyJoin"));
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
+        public void TheGuildWindowsChartsButtonOpensTheGuildsRankLedByTheRichest()
+        {
+            OpenGuildWindowInAGuild();
+            // The first row is a guild of the most wealth (any of them when several have it).
+            List<string> richest;
+            lock (MainCity.Server.Accounts)
+            {
+                long most = MainCity.Server.Accounts.Gangs.Values.Max(g => g.Wealth);
+                richest = MainCity.Server.Accounts.Gangs.Values.Where(g => g.Wealth == most).Select(g => "_GangName text=\"" + g.Name + "\"").ToList();
+            }
+            // A page that another test of the shared game fetched is kept five minutes: it is made old.
+            RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.rank_gang, 0)?.ResetTimeStamp();
+            MainCity.Click("Sociaty/btn_sociaty_chart");
+            string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
+            Assert.True(MainCity.Run(() => richest.Any(MainCity.Do("show " + grid + "/r1").Contains), 600), MainCity.Do("show " + grid));
+            MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
             MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
