@@ -147,8 +147,9 @@ namespace GameServer
         /// <summary>
         /// Hero advance and unlock: the Compose row whose first material is the asked item (or
         /// whose id it is). An owned hero pays the step of its star and rises one star; a hero not
-        /// owned pays every step up to its HeroBase start star and joins with that star. The reply
-        /// carries the hero alone: the client takes the materials and coins off itself.
+        /// owned pays every step up to its HeroBase start star and joins with that star. A row of
+        /// equipment (type 2) pays its first step for a new piece. The reply carries the hero or
+        /// the piece alone: the client takes the materials and coins off itself.
         /// </summary>
         [Handles(MessageID.CSCompose)]
         private void Compose(Request request)
@@ -163,12 +164,12 @@ namespace GameServer
             Compose compose = Tables.Get<Compose>(asked.ItemID);
             foreach (TableBase row in Tables.All<Compose>().Values)
             {
-                if (compose == null && ((Compose)row).ࡏ == asked.ItemID && ((Compose)row).pmq == 1)
+                if (compose == null && ((Compose)row).ࡏ == asked.ItemID)
                 {
                     compose = (Compose)row;
                 }
             }
-            if (compose == null || compose.pmq != 1)
+            if (compose == null || (compose.pmq != 1 && compose.pmq != 2))
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
@@ -177,7 +178,7 @@ namespace GameServer
             Hero hero;
             account.Heroes.TryGetValue(compose.ࡸ, out hero);
             HeroBase heroBase = Tables.Get<HeroBase>(compose.ࡸ);
-            int last = hero != null ? hero.Star : (heroBase == null ? 0 : heroBase.prs - 1);
+            int last = compose.pmq == 2 ? 0 : hero != null ? hero.Star : (heroBase == null ? 0 : heroBase.prs - 1);
             int first = hero != null ? last : 0;
             if (last < 0 || last >= compose.ࡾ.Length)
             {
@@ -215,6 +216,15 @@ namespace GameServer
             for (int i = 0; i < 4; i++)
             {
                 account.Give(items[i], -need[i]);
+            }
+            if (compose.pmq == 2)
+            {
+                Equip equip = new Equip { Uid = account.NewUid(), EquipId = compose.ࡸ };
+                account.Equips[equip.Uid] = equip;
+                ret.Equip = EquipMessage(equip);
+                ret.RetCode = 0;
+                request.Reply(ret);
+                return;
             }
             if (hero == null)
             {

@@ -1019,7 +1019,8 @@ namespace com.elvitix.mo.message {
 
     private bool hasHero;
     private RewardHero hero_ = new RewardHero();
-    public bool isHero { get { return HasHero; } }
+    // Both fields are always written (see WriteTo): the reply carries a hero or a piece when it names one.
+    public bool isHero { get { return Hero.HeroID != 0; } }
     public bool HasHero {
       get { return hasHero; }
     }
@@ -1035,7 +1036,7 @@ namespace com.elvitix.mo.message {
 
     private bool hasEquip;
     private EquipmentInfo equip_ = new EquipmentInfo();
-    public bool isEquip { get { return HasEquip; } }
+    public bool isEquip { get { return Equip.EquipID != 0; } }
     public bool HasEquip {
       get { return hasEquip; }
     }
