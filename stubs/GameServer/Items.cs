@@ -753,7 +753,7 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            ret.AddLineup(Lineup(account, asked.Type));
+            ret.AddLineup(Lineup(account, asked.Type == (int)LineupType.LINEUP_GODSWARS_ENEMY ? GodsWarsDefence(account) : asked.Type));
             ret.RetCode = 0;
             request.Reply(ret);
         }

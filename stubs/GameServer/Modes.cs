@@ -405,6 +405,34 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The lineup a player defends its gods wars place with: its own, else its arena lineup.
+        /// </summary>
+        public static int GodsWarsDefence(Account account)
+        {
+            return account.Lineups.ContainsKey((int)LineupType.LINEUP_GODSWARS_DEFEND) ? (int)LineupType.LINEUP_GODSWARS_DEFEND : (int)LineupType.LINEUP_ARENA;
+        }
+
+        /// <summary>
+        /// A spy on a gods wars player: the heroes it defends with.
+        /// </summary>
+        [Handles(MessageID.CSGodsWarSpyEne)]
+        private void GodsWarSpyEne(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            Account enemy = this.Accounts.ByPid(request.Message<CSGodsWarSpyEne>().EnemyID);
+            SCGodsWarSpyEne ret = Request.New<SCGodsWarSpyEne>(MessageID.SCGodsWarSpyEne);
+            if (enemy != null)
+            {
+                ret.SetLineup(Lineup(enemy, GodsWarsDefence(enemy)));
+            }
+            ret.SetRetCode(enemy != null ? 0 : Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// The challenge itself: the challenger's lineup force (sent with it) against the
         /// enemy's; a win (result 1) over a higher ranked enemy swaps their places.
         /// </summary>
@@ -435,9 +463,24 @@ namespace GameServer
                 ranking[mine] = enemy;
             }
             BRInfo battle = Request.New<BRInfo>(MessageID.BRInfo);
+            battle.arenaType = (int)ArenaType.GODSWARS;
             battle.SetResult(won ? 1 : 0);
             battle.SetTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
-            battle.SetOppInfo(enemy.Player.NickName ?? string.Empty);
+            // the record's rival and the player's side, as the battle record reads them
+            Newtonsoft.Json.Linq.JObject rival = new Newtonsoft.Json.Linq.JObject();
+            rival["pid"] = enemy.Player.Pid;
+            rival["name"] = enemy.Player.NickName ?? string.Empty;
+            rival["level"] = enemy.Player.Level;
+            rival["head"] = enemy.Currency((int)PlayerAttType.player_icon);
+            rival["fight"] = Force(enemy);
+            rival["rank"] = ranking.IndexOf(enemy) + 1;
+            battle.resultMeta = rival.ToString(Newtonsoft.Json.Formatting.None);
+            Newtonsoft.Json.Linq.JObject side = new Newtonsoft.Json.Linq.JObject();
+            side["rank_chg"] = mine - ranking.IndexOf(account);
+            side["fight"] = asked.MyForece;
+            side["new_points"] = ranking.IndexOf(account) + 1;
+            battle.battleData = side.ToString(Newtonsoft.Json.Formatting.None);
+            account.BattleRecords.Insert(0, battle);
             ret.SetBrInfo(battle);
             ret.SetMInfo(this.GodsWarsNode(account));
             ret.SetRetCode(0);

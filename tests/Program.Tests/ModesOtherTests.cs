@@ -63,6 +63,76 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AGodsWarsPlayerSpiedOnFromTheGodsWarsChartsShowsTheHeroesItDefendsWith()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/GodsWars");
+            MainCity.Click("GodsWarsWindow/btnCharts");
+            string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
+            GameServer.Account first = MainCity.Server.Accounts.Arena[0];
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("Label_PlayerName text=\"" + first.Player.NickName + "\""), 600), MainCity.Do("show " + grid));
+            // the first's name and level, and a head for the one hero of its arena lineup, which it defends with
+            MainCity.Click("ChartsMainWindow/Scroll/showGrid/r1");
+            Assert.True(MainCity.WaitFor("GodsWarsCheckWindow", 600), MainCity.Do("windows"));
+            string shown = null;
+            Assert.True(MainCity.Run(() => (shown = MainCity.Do("show " + MainCity.CT + "GodsWarsCheckWindow")).Contains("Label_NamePlayer text=\"" + first.Player.NickName + "\""), 300), shown);
+            Assert.True(shown.Contains("Label_LevelPlayer text=\"" + first.Player.Level + "\""), shown);
+            Assert.True(MainCity.IsOpen("GodsWarsCheckWindow/heroes/0/head"), shown);
+            Assert.False(MainCity.IsOpen("GodsWarsCheckWindow/heroes/1/head"), shown);
+            MainCity.Click("GodsWarsCheckWindow");
+            MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+            MainCity.Click("GodsWarsWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void AGodsWarsRivalIsChallengedWithThePickedHeroes()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/GodsWars");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/name").Contains("text=\"Player3\""), 300),
+                MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
+            // the challenge's lineup: the rival's name, force and the hero it defends with (its arena lineup's)
+            MainCity.Click("GodsWarsWindow/enemies/0/challenge");
+            string window = MainCity.CT + "ArenaPlayoffChooseWindow/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "hisName").Contains("text=\"Player3\""), 600), MainCity.Do("windows"));
+            Assert.Contains("text=\"" + GodsWarsWindow.currScore.winningNum + "\"", MainCity.Do("show " + window + "hisForce"));
+            Assert.NotNull(UICamera.FindPath(window + "his/0/hero1"));
+            // a hero picked takes the first place, and the team's force shows
+            MainCity.Click("ArenaPlayoffChooseWindow/heroes/grid/HERO1");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("ArenaPlayoffChooseWindow/mine/0/hero"), 100), MainCity.Do("show " + window + "mine"));
+            Assert.DoesNotContain("text=\"0\"", MainCity.Do("show " + window + "force"));
+            MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+            MainCity.Click("GodsWarsWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void TheGodsWarsButtonsOpenTheBattleRecordTheRewardPreviewAndTheDefence()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            MainCity.Click("MainWindow/m_Town/GodsWars");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count").Contains("text=\"50\""), 300));
+            // the battle record: a row for each gods wars fight the server keeps
+            MainCity.Click("GodsWarsWindow/btnBattleRecord");
+            Assert.True(MainCity.WaitFor("GodsWarsBRWindow", 600), MainCity.Do("windows"));
+            int fought = account.BattleRecords.FindAll(r => r.arenaType == (int)com.elvitix.mo.message.ArenaType.GODSWARS).Count;
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "GodsWarsBRWindow/records/grid").GetComponentsInChildren<GodsWarsRecordItem>(true).Length == fought, 100));
+            MainCity.Click("GodsWarsBRWindow/DefaultCloseButton");
+            // the reward of the player's rank stage, previewed
+            MainCity.Click("GodsWarsWindow/rewards/0");
+            Assert.True(MainCity.WaitFor("RewardInfoWindow", 300), MainCity.Do("windows"));
+            MainCity.Click("RewardInfoWindow/DefaultCloseButton");
+            // the defence, changed in the arena's lineup window
+            MainCity.Click("GodsWarsWindow/btnChangeDefend");
+            Assert.True(MainCity.WaitFor("ArenaUsualHeroWindow", 600), MainCity.Do("windows"));
+            MainCity.Click("ArenaUsualHeroWindow/DefaultCloseButton");
+            MainCity.Click("GodsWarsWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
+        [Fact]
         public void AHeroSentOnADispatchMissionFromTheSpiritsHouseIsAwayForTheMissionsTimeThenPaysItsReward()
         {
             MainCity.Enter();
