@@ -1457,6 +1457,9 @@ public class PlayerManager
 	public int Force { get { return mfight_max; } }
 	public int playerSwitch { get { return mfuncState; } }
 	public int FunctionSwitch { get { return mfuncState; } }
+	// The switches (PlayerFunctionSwitch) under the names the funds read: bits 6 and 7 are the funds bought.
+	public int Flags { get { return mfuncState; } }
+	public int foundationFlags { get { return mfuncState; } }
 	public int ChildProduce { get { return mSpriteProduce; } }
 	public string ChildHistorySkillId { get { return mHotEquipSkill; } }
 	public string ࡷ { get { return mHotEquipSkill; } }
@@ -1680,7 +1683,6 @@ public class PlayerManager
 	public int GodsWarResistPoint;					// GodsWarsSummary
 	public int masterID;							// TipModules
 	public int month_card_times, gift_card_times, FirstPayRMBMask;	// RechargeWindow
-	public int Flags, foundationFlags;				// FoundationActivity, FoundationActView
 	public int MaskLV;								// OrderManager
 	#endregion
 

@@ -108,7 +108,7 @@ public class PromotionActivity : TOperateActivity
         {
             this.m_reward = TaskReward.NewReward((com.elvitix.mo.message.PlayerAttType)info_.id, info_.count, 0);
         }
-        this.m_origPrice = new Currency(info_.buyType, info_.buyNum);
+        this.m_origPrice = new Currency(info_.buyNum, info_.buyType);
     }
     #endregion
 

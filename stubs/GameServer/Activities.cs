@@ -35,6 +35,18 @@ namespace GameServer
         public const int QuizGroup = 90;
 
         /// <summary>
+        /// The funds' group (FoundationActivity's) and the promotion's group.
+        /// </summary>
+        public const int FoundationGroup = 20;
+        public const int PromotionGroup = 30;
+
+        /// <summary>
+        /// The promotion's goods, each: its index, item, count, full price in diamonds, discount
+        /// (percent) and how many times a player may buy it.
+        /// </summary>
+        public static readonly int[][] Promotions = { new int[] { 1, 501, 5, 40, 50, 1 }, new int[] { 2, 5002, 2, 20, 50, 1 } };
+
+        /// <summary>
         /// Gives rewards written in the client's reward JSON ([{"type":"item","id":..,"count":..},
         /// {"type":"player_coin","count":..}], as TaskReward.NewReward reads it).
         /// </summary>
@@ -502,15 +514,11 @@ namespace GameServer
             SCGetOperateActivity ret = Request.New<SCGetOperateActivity>(MessageID.SCGetOperateActivity);
             if (this.OperateActivities.Count > 0)
             {
-                OperateActGroup group = Request.New<OperateActGroup>(MessageID.OperateActGroup);
-                group.SetId(OperateGroup);
-                group.SetName("Welcome");
-                group.SetActPrefab("UI/UI_OperateList");
-                group.SetOpenLv(1);
-                group.SetOpenTime(0);
-                group.SetCloseTime(0);
-                ret.AddActivityGroups(group);
+                ret.AddActivityGroups(Group(OperateGroup, "Welcome", "UI/UI_OperateList"));
             }
+            // the funds (ConstDefinition 9302) and the promotion's goods (CSSyncPromotionAttr) join these
+            ret.AddActivityGroups(Group(FoundationGroup, "Foundation", "UI/UI_ActiveFoundation"));
+            ret.AddActivityGroups(Group(PromotionGroup, "Promotion", "UI/UI_ActiveDiscount"));
             foreach (KeyValuePair<int, string> activity in this.OperateActivities)
             {
                 OperateActivity entry = Request.New<OperateActivity>(MessageID.OperateActivity);
@@ -524,14 +532,7 @@ namespace GameServer
                 ret.AddActivities(entry);
             }
             // the quiz: its detail view opens the answer window (CSSyncQuestions, CSDoExercise)
-            OperateActGroup quiz = Request.New<OperateActGroup>(MessageID.OperateActGroup);
-            quiz.SetId(QuizGroup);
-            quiz.SetName("Quiz");
-            quiz.SetActPrefab("UI/UI_OperateAnswer");
-            quiz.SetOpenLv(1);
-            quiz.SetOpenTime(0);
-            quiz.SetCloseTime(0);
-            ret.AddActivityGroups(quiz);
+            ret.AddActivityGroups(Group(QuizGroup, "Quiz", "UI/UI_OperateAnswer"));
             OperateActivity question = Request.New<OperateActivity>(MessageID.OperateActivity);
             question.SetId(QuizGroup);
             question.SetMainID(QuizGroup);
@@ -542,6 +543,140 @@ namespace GameServer
             question.SetReward("[]");
             ret.AddActivities(question);
             ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// An activity group open from level 1 with no time bounds (0), shown in its detail view.
+        /// </summary>
+        private static OperateActGroup Group(int id, string name, string prefab)
+        {
+            OperateActGroup group = Request.New<OperateActGroup>(MessageID.OperateActGroup);
+            group.SetId(id);
+            group.SetName(name);
+            group.SetActPrefab(prefab);
+            group.SetOpenLv(1);
+            group.SetOpenTime(0);
+            group.SetCloseTime(0);
+            return group;
+        }
+
+        /// <summary>
+        /// Buys a fund (its type the bit of the player's function switch that marks it bought):
+        /// once the player reaches the fund's level (ConstDefinition 9302: type, level, JsonRward
+        /// row a fund), it pays its JsonRward row and sets its bit; a player who bought either fund
+        /// is refused.
+        /// </summary>
+        [Handles(MessageID.CSBuyFoundation)]
+        private void BuyFoundation(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSBuyFoundation asked = request.Message<CSBuyFoundation>();
+            SCBuyFoundation ret = Request.New<SCBuyFoundation>(MessageID.SCBuyFoundation);
+            Account account = request.Account;
+            int switches = (int)PlayerAttType.player_functionSwitch;
+            long bought = account.Currency(switches);
+            foreach (string fund in Tables.Get<ConstDefinition>(9302).Column3.Split(';'))
+            {
+                string[] args = fund.Split(',');
+                if (int.Parse(args[0]) != asked.FoundationID || (bought & (int)(PlayerFunctionSwitch.FOUNDATION_STATUS1 | PlayerFunctionSwitch.FOUNDATION_STATUS2)) != 0 || account.Player.Level < int.Parse(args[1]))
+                {
+                    continue;
+                }
+                Reward reward = new Reward(account);
+                JsonRward rewards = Tables.Get<JsonRward>(int.Parse(args[2]));
+                Give(reward, rewards == null ? null : rewards.Rewards);
+                account.Currencies[switches] = bought | (1L << asked.FoundationID);
+                reward.Att(PlayerAttType.player_functionSwitch);
+                ret.SetReward(reward.Message);
+                ret.SetRetCode(0);
+                request.Reply(ret);
+                return;
+            }
+            ret.SetRetCode(Refused);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A promotion's goods as the client reads them, with the times the player bought it.
+        /// </summary>
+        private static PromotionGoods Promotion(Account account, int[] row)
+        {
+            PromotionGoods goods = Request.New<PromotionGoods>(MessageID.PromotionGoods);
+            int bought;
+            account.PromotionsBought.TryGetValue(row[0], out bought);
+            goods.SetId(row[0]);
+            goods.SetActGroup(PromotionGroup);
+            goods.SetGoodsType((int)EPromotionReward.EPromotionReward_Goods);
+            goods.SetGoodsId(row[1]);
+            goods.SetGoodsNum(row[2]);
+            goods.SetPriceType((int)ElviTix.Manager.CurrencyType.diamond);
+            goods.SetPriceValue(row[3]);
+            goods.SetDiscount(row[4]);
+            goods.SetGoodsLimit(row[5]);
+            goods.SetBoughtCount(bought);
+            goods.SetVipLimit(0);
+            return goods;
+        }
+
+        /// <summary>
+        /// The promotion's goods (reason 0: a full list).
+        /// </summary>
+        [Handles(MessageID.CSSyncPromotionAttr)]
+        private void SyncPromotionAttr(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCSyncPromotionAttr ret = Request.New<SCSyncPromotionAttr>(MessageID.SCSyncPromotionAttr);
+            foreach (int[] row in Promotions)
+            {
+                ret.AddGoods(Promotion(request.Account, row));
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Buys a promotion's goods at its discounted price in diamonds (rounded up, as the client
+        /// counts it), as many times as its limit allows; the reply tells the goods and its times bought.
+        /// </summary>
+        [Handles(MessageID.CSBuyPromotion)]
+        private void BuyPromotion(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSBuyPromotion asked = request.Message<CSBuyPromotion>();
+            SCBuyPromotion ret = Request.New<SCBuyPromotion>(MessageID.SCBuyPromotion);
+            Account account = request.Account;
+            int[] row = System.Array.Find(Promotions, r => r[0] == asked.GoodId);
+            int bought = 0;
+            if (row == null || (account.PromotionsBought.TryGetValue(row[0], out bought) && bought >= row[5]))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Pay((int)PlayerAttType.player_diamond, (row[3] * row[4] + 99) / 100))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            account.PromotionsBought[row[0]] = bought + 1;
+            Reward reward = new Reward(account);
+            reward.Att(PlayerAttType.player_diamond);
+            reward.Item(row[1], row[2]);
+            ret.SetGoodId(row[0]);
+            ret.SetBoughtCount(bought + 1);
+            ret.SetReward(reward.Message);
+            ret.SetRetCode(0);
             request.Reply(ret);
         }
 

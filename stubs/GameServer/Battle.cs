@@ -128,6 +128,9 @@ namespace GameServer
             {
                 copy.TimesToday++;
                 copy.Star = System.Math.Max(copy.Star, System.Math.Min(asked.Result, ThreeStars));
+                // the copies won today, counted in the task data (DS_3; MissionBase 4 asks for it)
+                account.DSData[3]++;
+                ret.AddSDatas(TaskData("DS_3", account.DSData[3]));
                 this.WinReward(reward, table);
                 int floor = ClimbTower(account, asked.Copyid, asked.HasLadderinfo ? asked.Ladderinfo.Time : 0);
                 if (floor != 0)

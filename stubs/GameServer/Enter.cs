@@ -140,18 +140,6 @@ namespace GameServer
             request.Reply(ret);
         }
 
-        [Handles(MessageID.CSSyncPromotionAttr)]
-        private void SyncPromotionAttr(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            SCSyncPromotionAttr ret = Request.New<SCSyncPromotionAttr>(MessageID.SCSyncPromotionAttr);
-            ret.RetCode = 0;
-            request.Reply(ret);
-        }
-
         [Handles(MessageID.CSSpriteSync)]
         private void SpriteSync(Request request)
         {

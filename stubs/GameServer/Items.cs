@@ -103,6 +103,9 @@ namespace GameServer
             // the level's experience is spent: the next level counts from what is left over
             hero.Exp = System.Math.Max(0, hero.Exp - (row == null ? 0 : row.heroExp));
             hero.Level++;
+            // the hero levels raised today, counted in the task data (DS_4; MissionBase 5 asks for it)
+            request.Account.DSData[4]++;
+            ret.AddSDatas(TaskData("DS_4", request.Account.DSData[4]));
             ret.SetHeroAtt(HeroAtts(hero));
             ret.RetCode = 0;
             request.Reply(ret);

@@ -311,6 +311,57 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AFundFromTheActivityWindowIsBoughtOnceAndPays()
+        {
+            MainCity.Enter();
+            // The server runs the funds of ConstDefinition 9302: the normal one (type 6) pays 100 diamonds.
+            MainCity.Click("MainWindow/m_BtnActivity");
+            MainCity.Click("ActivityWindow/Scroll/m_rectGrid/oag20");
+            TOperateActivity fund = OperateActivityManager.Instance.FindActivity(0x40000006);
+            Assert.Equal(TaskState.doing, fund.state);
+            int diamonds = Diamonds;
+            MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_Button");
+            Assert.True(MainCity.Run(() => Diamonds == diamonds + 100, 300), "diamonds: " + Diamonds);
+            Assert.True(MainCity.Run(() => fund.state == TaskState.done, 300), "fund " + fund.state);
+            // One fund bought, neither is sold again: the window says so, and the server refuses it.
+            MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_Button2");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Fund already bought"), 30));
+            com.elvitix.mo.message.CSBuyFoundation again = (com.elvitix.mo.message.CSBuyFoundation)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuyFoundation);
+            again.mFoundationType = 7;
+            Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCGetOAReward));
+            Assert.Equal(diamonds + 100, Diamonds);
+            MainCity.Click("ActivityWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
+        public void APromotionsGoodsAreBoughtOnceAtTheirDiscountedPrice()
+        {
+            MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+            MainCity.Click("MainWindow/m_BtnActivity");
+            MainCity.Click("ActivityWindow/Scroll/m_rectGrid/oag30");
+            // Goods 1: five soul jades for 40 diamonds at half price, once.
+            string goods = "ActivityWindow/m_detailsTrans/actDetail/grid/0";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + goods + "/mCashText").Contains("text=\"20\""), 300), MainCity.Do("show " + MainCity.CT + "ActivityWindow/m_detailsTrans"));
+            int diamonds = Diamonds;
+            int jades = ElviTix.Manager.BagData.Instance.CountItem(501);
+            MainCity.Click(goods);
+            MainCity.Click("ShopPopGeneral/yesBtn");
+            Assert.True(MainCity.Run(() => Diamonds == diamonds - 20, 300), "diamonds: " + Diamonds);
+            Assert.Equal(jades + 5, ElviTix.Manager.BagData.Instance.CountItem(501));
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("ShopPopGeneral"), 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + goods + "/mVipLimitText").Contains("text=\"0 left\""), 100), MainCity.Do("show " + MainCity.CT + goods));
+            // Bought: the server refuses it again.
+            com.elvitix.mo.message.CSBuyPromotion again = (com.elvitix.mo.message.CSBuyPromotion)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuyPromotion);
+            again.pLogicId = 1;
+            Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCBuyPromotion));
+            Assert.Equal(diamonds - 20, Diamonds);
+            MainCity.Click("ActivityWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void TheTaskListsKeepAchievementsApartFromTheDailyTasks()
         {
             MainCity.Enter();

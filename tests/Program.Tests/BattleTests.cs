@@ -182,6 +182,7 @@ namespace Program.Tests
         {
             GameServer.Account account = EnterCopy1();
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
+            int won = (int)TaskDataProvider.Instance.GetValue("DS_3");
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
             // The loading window's curve plays out as the battle scene opens and closes it.
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("LoadingWindow"), 100), "the loading window stays; windows: " + MainCity.Do("windows"));
@@ -210,6 +211,9 @@ namespace Program.Tests
             Assert.Equal(5, DataManager.Instance.fbDataSelf.copyInfo(1).State);
             Assert.Equal(5, account.Copy(1).Star);
             Assert.True(MainCity.Run(() => PlayerManager.GetInstance().PlayerGold == coins + 10, 300), "no reward");
+            // The server counts the win in today's task data (DS_3): the daily task MissionBase 4 is done.
+            Assert.True(MainCity.Run(() => (int)TaskDataProvider.Instance.GetValue("DS_3") == won + 1, 300), "DS_3 " + TaskDataProvider.Instance.GetValue("DS_3"));
+            Assert.True(MainCity.Run(() => TaskManager.Instance.FindTaskByID(4).State == TaskState.complish, 300), "task 4 " + TaskManager.Instance.FindTaskByID(4).State);
             // Leaving the battle (BattleSetWindow's quit) goes back to the main city.
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));

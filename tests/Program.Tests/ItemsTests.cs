@@ -55,6 +55,7 @@ namespace Program.Tests
                 MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroExpLabel"));
             // the level-up asks for the soul jade of the hero's LevelUp row (1) and is confirmed
             int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
+            int levelled = (int)TaskDataProvider.Instance.GetValue("DS_4");
             MainCity.Click("HeroDetailWindow/m_LevelUp");
             Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
@@ -63,6 +64,9 @@ namespace Program.Tests
             Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(1).level == 2, 300));
             Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
+            // The server counts the level in today's task data (DS_4): the daily task MissionBase 5 is done.
+            Assert.Equal(levelled + 1, (int)TaskDataProvider.Instance.GetValue("DS_4"));
+            Assert.True(MainCity.Run(() => TaskManager.Instance.FindTaskByID(5).State == TaskState.complish, 300), "task 5 " + TaskManager.Instance.FindTaskByID(5).State);
             // back in the hero's detail: level 2, and the attack the code computes for it
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("HeroDetailWindow/m_HeroLevel", 300));

@@ -205,10 +205,8 @@ namespace com.elvitix.mo.message {
     /// later.
     /// </summary>
     private int memoizedSerializedSize = -1;
-    private bool hasWeight_;
-    private int weight_;
-    /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-    public int weight { get { return weight_; } set { hasWeight_ = true; weight_ = value; } }
+    // The group the goods are sold in, under the name the client reads.
+    public int weight { get { return Act_group; } set { SetActGroup(value); } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -249,7 +247,6 @@ namespace com.elvitix.mo.message {
       if (hasVip_limit) {
         size += pb::CodedOutputStream.ComputeInt32Size(11, Vip_limit);
       }
-      if (hasWeight_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(12, weight_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -288,7 +285,6 @@ namespace com.elvitix.mo.message {
       if (hasVip_limit) {
         output.WriteInt32(11, Vip_limit);
       }
-      if (hasWeight_) output.WriteInt32(12, weight_);
     }
 
     /// <summary>
@@ -350,7 +346,6 @@ namespace com.elvitix.mo.message {
             returnMessage.Vip_limit = input.ReadInt32();
             break;
           }
-          case 96: { returnMessage.hasWeight_ = true; returnMessage.weight_ = input.ReadInt32(); break; }
         }
       }
     }

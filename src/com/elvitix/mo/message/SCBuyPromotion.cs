@@ -109,16 +109,11 @@ namespace com.elvitix.mo.message {
         /// returned on later calls.
         /// </summary>
         private int memoizedSerializedSize = -1;
-        private bool hasActId_;
-        private int actId_;
-        /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-        public int actId { get { return actId_; } set { hasActId_ = true; actId_ = value; } }
-        public bool hasShopAttrReply { get { return hasActId_; } }
-        private bool hasActInstId_;
-        private int actInstId_;
-        /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-        public int actInstId { get { return actInstId_; } set { hasActInstId_ = true; actInstId_ = value; } }
-        public bool hasShopAttrRet { get { return hasActInstId_; } }
+        // The goods and its bought count under the names the client reads.
+        public int actId { get { return GoodId; } set { SetGoodId(value); } }
+        public bool hasShopAttrReply { get { return HasGoodId; } }
+        public int actInstId { get { return BoughtCount; } set { SetBoughtCount(value); } }
+        public bool hasShopAttrRet { get { return HasBoughtCount; } }
         public override int SerializedSize() {
             int size = memoizedSerializedSize;
             if (size != -1) return size;
@@ -144,8 +139,6 @@ namespace com.elvitix.mo.message {
                 int msgSize = element.SerializedSize();
                 size += CodedOutputStream.ComputeTagSize(5) + CodedOutputStream.ComputeRawVarint32Size((uint) msgSize) + msgSize;
             }
-            if (hasActId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, actId_);
-            if (hasActInstId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, actInstId_);
             memoizedSerializedSize = size;
             return size;
         }
@@ -172,8 +165,6 @@ namespace com.elvitix.mo.message {
                 output.WriteRawVarint32((uint) element.SerializedSize());
                 element.WriteTo(output);
             }
-            if (hasActId_) output.WriteInt32(6, actId_);
-            if (hasActInstId_) output.WriteInt32(7, actInstId_);
         }
         
         /// <summary>
@@ -216,8 +207,6 @@ namespace com.elvitix.mo.message {
                     thisBuilder.AddSDatas(subBuilder);
                     break;
                 }
-                case 48: { thisBuilder.hasActId_ = true; thisBuilder.actId_ = input.ReadInt32(); break; }
-                case 56: { thisBuilder.hasActInstId_ = true; thisBuilder.actInstId_ = input.ReadInt32(); break; }
                 }
             }
         }
