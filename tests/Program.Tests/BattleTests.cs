@@ -262,6 +262,10 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => shown() != "", 900), "no dialog; windows: " + MainCity.Do("windows"));
             Assert.False(BattleSceneManager.GetInstance().IsFighting());
             Assert.False(MainCity.IsOpen("BattleWindow"));
+            // the story's bars came down over the top and bottom of the screen first (a tenth of it each)
+            SitcomMaskWindow bars = UICamera.FindPath("UI_Root/WinRoot/CT1/SitcomMaskWindow").GetComponent<SitcomMaskWindow>();
+            Assert.Equal((int)((UILayout.DesignHeight + 8) * 0.1f + 1f), bars.tSp.height);
+            Assert.Equal(bars.tSp.height, bars.bSp.height);
             // a click shows the line whole, the next goes on to the next line, and so to the end
             MainCity.Do("click " + talk);
             Assert.Contains("text=\"Slimes have come down from the hills. Drive them back!\"", shown());
@@ -274,6 +278,7 @@ namespace Program.Tests
             // the fight goes on to its result
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 300), "the fight did not go on");
             Assert.True(MainCity.IsOpen("BattleWindow"));
+            Assert.True(MainCity.Run(() => UICamera.FindPath("UI_Root/WinRoot/CT1/SitcomMaskWindow") == null, 10), "the bars stay");
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
             SceneManager.GetInstance().loadScene("Main", null, true);
