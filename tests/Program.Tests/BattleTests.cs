@@ -241,6 +241,39 @@ namespace Program.Tests
         }
     
         [Fact]
+        public void TheBattlesSettingButtonPausesTheFightAndItsSettingsTakeEffectOrLeaveTheFight()
+        {
+            GameServer.Account account = EnterCopy1();
+            MainCity.Story();
+            // The setting button pauses the fight and opens the settings over it.
+            const string setting = MainCity.CT + "BattleWindow/settingBt";
+            Assert.Equal("clicked " + setting, MainCity.Do("click " + setting));
+            Assert.True(MainCity.WaitFor("BattleSetWindow", 300), "no settings; windows: " + MainCity.Do("windows"));
+            Assert.Equal(0f, UnityEngine.Time.timeScale);
+            // Sound off: no effect sounds (ids from 100) play; the setting is kept as the fight goes on.
+            MainCity.Click("BattleSetWindow/_ButtonSound");
+            Assert.False(GConfig.bPlaySound);
+            Assert.Null(AudioSystem.Instance.play(AudioSystem.MaxMusicId));
+            MainCity.Click("BattleSetWindow/_ButtonGoOn");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("BattleSetWindow"), 100), "the settings stay");
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+            Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", 1));
+            // Paused again, sound back on, the player leaves the fight (message 90) for the city, nothing paid.
+            Assert.Equal("clicked " + setting, MainCity.Do("click " + setting));
+            MainCity.Click("BattleSetWindow/_ButtonSound");
+            MainCity.Click("BattleSetWindow/_ButtonBack");
+            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null, 100), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            Assert.False(MainCity.IsOpen("BattleSetWindow"));
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+            Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", 0));
+            Assert.Equal(0, account.Copy(1).TimesToday);
+        }
+
+        [Fact]
         public void TheGuideFinishedOnTheFirstEntryToTheCityIsNotShownAgainAfterANewLogin()
         {
             // MainCity's entry played guide 800: its click on the campaign closed it, and the
@@ -266,6 +299,10 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => shown() != "", 900), "no dialog; windows: " + MainCity.Do("windows"));
             Assert.False(BattleSceneManager.GetInstance().IsFighting());
             Assert.False(MainCity.IsOpen("BattleWindow"));
+            // the story's bars came down over the top and bottom of the screen first (a tenth of it each)
+            SitcomMaskWindow bars = UICamera.FindPath("UI_Root/WinRoot/CT1/SitcomMaskWindow").GetComponent<SitcomMaskWindow>();
+            Assert.Equal((int)((UILayout.DesignHeight + 8) * 0.1f + 1f), bars.tSp.height);
+            Assert.Equal(bars.tSp.height, bars.bSp.height);
             // a click shows the line whole, the next goes on to the next line, and so to the end
             MainCity.Do("click " + talk);
             Assert.Contains("text=\"Slimes have come down from the hills. Drive them back!\"", shown());
@@ -278,6 +315,7 @@ namespace Program.Tests
             // the fight goes on to its result
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 300), "the fight did not go on");
             Assert.True(MainCity.IsOpen("BattleWindow"));
+            Assert.True(MainCity.Run(() => UICamera.FindPath("UI_Root/WinRoot/CT1/SitcomMaskWindow") == null, 10), "the bars stay");
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
             SceneManager.GetInstance().loadScene("Main", null, true);
