@@ -105,6 +105,9 @@ namespace GameServer
             hero.Exp = System.Math.Max(0, hero.Exp - (row == null ? 0 : row.heroExp));
             hero.Level++;
             hero.SkillPoints++;
+            // the hero levels raised today, counted in the task data (DS_4; MissionBase 5 asks for it)
+            request.Account.DSData[4]++;
+            ret.AddSDatas(TaskData("DS_4", request.Account.DSData[4]));
             ret.SetHeroAtt(HeroAtts(hero));
             ret.RetCode = 0;
             request.Reply(ret);
@@ -799,7 +802,7 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            ret.AddLineup(Lineup(account, asked.Type));
+            ret.AddLineup(Lineup(account, asked.Type == (int)LineupType.LINEUP_GODSWARS_ENEMY ? GodsWarsDefence(account) : asked.Type));
             ret.RetCode = 0;
             request.Reply(ret);
         }
