@@ -99,6 +99,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => hero.IsSkillReady(), 900), "energy " + (float)hero.m_ActorData.GetMp());
             Assert.Equal(100f, (float)hero.m_ActorData.GetMp());
             Assert.True(UICamera.FindPath(button).GetComponent<UnityEngine.BoxCollider>().enabled);
+            Assert.True(UICamera.FindPath(button + "/dots/0").activeSelf);
             Assert.False(hero.msl.HasBuff(0));
             // The skill guide (201) stops the fight, its tip and finger on the skill's button.
             Assert.True(MainCity.Run(() => MainCity.IsOpen("GuideWindow"), 100), "no guide; windows: " + MainCity.Do("windows"));
@@ -113,8 +114,9 @@ namespace Program.Tests
             Assert.Equal(1f, UnityEngine.Time.timeScale);
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("GuideWindow"), 30), "the guide stays");
             Assert.True(MainCity.Run(() => account.Player.GuideStep == 2, 300), "the guide's step was not saved");
-            // The skill costs the energy and lays its buff (TableBuff 1, attack up) on the hero.
+            // The skill costs the energy (its dot goes out) and lays its buff (TableBuff 1, attack up) on the hero.
             Assert.Equal(0f, (float)hero.m_ActorData.GetMp());
+            Assert.False(UICamera.FindPath(button + "/dots/0").activeSelf);
             Assert.True(MainCity.Run(() => hero.msl.HasBuff(0), 300), "no buff");
             // The battle goes on after the skill's pause to its end.
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
