@@ -102,16 +102,16 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TenHelmShardsComposeAHelmFromTheBag()
+        public void TenSteelShardsComposeASteelSwordFromTheBag()
         {
             MainCity.Enter();
             GameServer.Account account = Account();
-            // ten helm shards (a new player's), whatever the other tests left, and the coins
+            // ten steel shards (a new player's), whatever the other tests left, and the coins
             GameServer.Reward shards = new GameServer.Reward(account);
             shards.Item(6101, 10 - account.Count(6101));
             TaskManager.PutReward(shards.Message, false, null, "test");
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
-            int helms = System.Linq.Enumerable.Count(account.Equips.Values, e => e.EquipId == 6003);
+            int swords = System.Linq.Enumerable.Count(account.Equips.Values, e => e.EquipId == 6002);
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click("BagWindow/Scroll/m_Grid/equip_fragment[6101]");
             MainCity.Click("BagWindow/compose");
@@ -121,13 +121,13 @@ namespace Program.Tests
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");
-            Assert.True(MainCity.Run(() => System.Linq.Enumerable.Count(account.Equips.Values, e => e.EquipId == 6003) == helms + 1, 300));
+            Assert.True(MainCity.Run(() => System.Linq.Enumerable.Count(account.Equips.Values, e => e.EquipId == 6002) == swords + 1, 300));
             Assert.Equal(0, account.Count(6101));
             Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(6101) == 0, 300));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
-            // the page goes back to the bag by itself, the new helm in it
+            // the page goes back to the bag by itself, the new sword in it (a kind broken up alone, PROTOTYPE 2)
             Assert.True(MainCity.Run(() => MainCity.IsOpen("BagWindow") && !MainCity.IsOpen("UpGradeWindow"), 3000), MainCity.Do("windows"));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid").Contains("equipment[6003]"), 300), MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid").Contains("equipment[6002]"), 300), MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid"));
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
