@@ -339,7 +339,8 @@ public class DataManager {
     public int m_currentGuide { get { return PlayerManager.GetInstance().guideStep; } }
     public long time { get { return remote.Millisecond; } }
     public DataManager mSceneData { get { return this; } }
-    public bool isSelectGraveBoss;
+    // Whether the grave's boss fell in the fight just left: the settlement's success.
+    public bool isSelectGraveBoss { get { return stlData.isSuccBol; } set { stlData.isSuccBol = value; } }
     public BagData ࠏ { get { return bagData; } }
     public Dictionary<string, RuinsData> ࢣ { get { return runData; } }
     public static string ࠊ { get { return curRuinsID; } set { curRuinsID = value; } }

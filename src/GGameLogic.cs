@@ -88,7 +88,8 @@ public static class GGameLogic
 	public static int m_warType;
 	// The arena's name for the kind of copy being fought (its start sets it; BattleWindow lays out by it).
 	public static int mEditProcess { get { return s_dungeonType; } set { s_dungeonType = value; } }
-	public static int sMode;
+	// The kind of battle a window names before the hero choice (BattleCommon.EGameMode), read as its game type.
+	public static int sMode { get { return currentSubGameType; } set { currentSubGameType = value; } }
 	public static int ResMapID;
 	public static bool bNewMessage;
 	// The game's own support address; none is set, so an empty one is shown.

@@ -227,7 +227,7 @@ public class SocFBItem : AutoBindMono
             //请求领取奖励
             mGoodItems = mInfo.rewards;
             CSGetGraveReward req = PacketDistributed.CreatePacket(MessageID.CSGetGraveReward) as CSGetGraveReward;
-            req.grave = mInfo.index;
+            req.grave = mInfo.id;
             SociatyManager.Instance.SendMessage(req, MessageID.SCGetGraveReward, this.OnGetReward);
             return true;//先假设服务器响应会成功
         }    
@@ -294,7 +294,7 @@ public class SocFBItem : AutoBindMono
             if ((curState.IsName("show01") && curState.normalizedTime > 1) || curState.IsName("idle"))
             {
                 //进入场景
-                GraveManager.Instance.SelectGrave(mInfo.index, true);
+                GraveManager.Instance.SelectGrave(mInfo.id, true);
                 // The flag is set to 1 only when the boss has no first kill yet.
                 UIParamsPool.Instance.Declare("willFirstKill", (mInfo.firstKill != 0 ? 0 : 1));
                 WindowActor.Instance.RedirectToWindow("SocFBview", WindowActor.JumpType.forward, null);

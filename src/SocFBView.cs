@@ -227,6 +227,8 @@ public class SocFBView : WindowActor {
 
     protected override bool OnCloseThisClick ()
 	{
+		// Left without a fight: the hero choice's next battle is no grave's.
+		GGameLogic.sMode = (int)GameType.GAME_TYPE_SINGLE;
 		if (m_Model) {
 			m_Model.gameObject.SetActive(false);
 		}

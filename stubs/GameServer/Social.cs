@@ -611,6 +611,74 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Leaves a grave's fight with its result (1 won): a won fight leaves the grave's reward to
+        /// take (the player's grave state, player_grave_boss1-3, becomes GraveBossState.CAN_REWARD).
+        /// </summary>
+        [Handles(MessageID.CSLeaveGrave)]
+        private void LeaveGrave(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSLeaveGrave asked = request.Message<CSLeaveGrave>();
+            SCLeaveGrave ret = Request.New<SCLeaveGrave>(MessageID.SCLeaveGrave);
+            int state = (int)PlayerAttType.player_grave_boss1 + asked.GraveID - 1;
+            if (this.GangOf(request.Account) == null || Tables.Get<SocityMachineCemetery>(asked.GraveID) == null)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (asked.Result == 1 && request.Account.Currency(state) == (int)GraveBossState.CAN_CHG)
+            {
+                request.Account.Currencies[state] = (int)GraveBossState.CAN_REWARD;
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A won grave's reward, taken once: its boss's (the first) RunisReward row of drops (coins,
+        /// contribution, feats, the guild's wealth); the grave is then done (GraveBossState.END).
+        /// </summary>
+        [Handles(MessageID.CSGetGraveReward)]
+        private void GetGraveReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetGraveReward asked = request.Message<CSGetGraveReward>();
+            SCGetGraveReward ret = Request.New<SCGetGraveReward>(MessageID.SCGetGraveReward);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            SocityMachineCemetery grave = Tables.Get<SocityMachineCemetery>(asked.GraveID);
+            int state = (int)PlayerAttType.player_grave_boss1 + asked.GraveID - 1;
+            if (gang == null || grave == null || account.Currency(state) != (int)GraveBossState.CAN_REWARD)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            account.Currencies[state] = (int)GraveBossState.END;
+            Reward reward = new Reward(account);
+            RunisReward row = Tables.Get<RunisReward>(grave.drop[0]);
+            if (row != null)
+            {
+                reward.Currency(PlayerAttType.player_coin, row.ruins_gold);
+                reward.Currency(PlayerAttType.player_gang_contribution, row.ruins_contribution);
+                reward.Currency(PlayerAttType.player_gang_feats, row.ruins_fat);
+                gang.Wealth += row.ruins_capital;
+            }
+            reward.Att((PlayerAttType)state);
+            ret.SetGraveID(asked.GraveID);
+            ret.SetReward(reward.Message);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// The machine beast's boss: not opened here, so no boss comes with the answer.
         /// </summary>
         [Handles(MessageID.CSGetGBoss)]

@@ -232,7 +232,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheGravesTileOfTheGuildWindowOpensTheGravesWithTheServersBosses()
+        public void TheGravesTileOpensTheGravesWithTheServersBossesAndAGraveIsFoughtAndItsChestTaken()
         {
             OpenGuildWindowInAGuild();
             // Around the graves' daily reset (ten minutes before ConstDefinition 87's time, as the
@@ -265,11 +265,30 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SocFBview").Contains("bossNameLbl text=\"Slime\""), 100));
             Assert.Contains("lvLbl text=\"Lv1\"", MainCity.Do("show " + MainCity.CT + "SocFBview"));
             MainCity.Click("SocFBview/fightBtn");
-            Assert.True(MainCity.WaitFor("ChooseHeroWindow", 500));
-            MainCity.Click("ChooseHeroWindow/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("SocFBview", 500));
-            MainCity.Click("SocFBview/DefaultCloseButton");
-            CloseGuildWindow("SocFB");
+            string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+            // The server lets the player in (CSEnterGrave) and the grave's copy is fought (9001: the slimes).
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int state = (int)com.elvitix.mo.message.PlayerAttType.player_grave_boss1;
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
+            Assert.Equal(9001, me.InBattle);
+            // Won, its summary tells the server (CSLeaveGrave), whose reward is left to take, and
+            // the city's graves open again with the grave's chest.
+            Assert.True(MainCity.WaitFor("SocFBSummary", 3000), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => me.Currency(state) == (int)ElviTix.Sociaty.GraveBossState.CAN_REWARD, 300));
+            Assert.True(MainCity.WaitFor("SocFB", 3000), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("SocFB/m_treasureDisplay/_mount"), 300));
+            long coins = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
+            // The chest's click takes the reward (CSGetGraveReward: RunisReward 2, 100 coins) and the grave is done.
+            MainCity.Click("SocFB/m_treasureDisplay/_mount");
+            Assert.True(MainCity.Run(() => me.Currency(state) == (int)ElviTix.Sociaty.GraveBossState.END, 300));
+            Assert.Equal(coins + 100, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.GraveManager.Instance.GetGrave(1).state == ElviTix.Sociaty.GraveBossState.END, 300));
+            MainCity.Click("SocFB/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
         [Fact]

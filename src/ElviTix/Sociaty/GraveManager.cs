@@ -140,16 +140,28 @@ namespace ElviTix.Sociaty
             }
         }
         
+        /// <summary>
+        /// Every fight of the hero choice starts here; a grave's (the hero choice's grave type) is
+        /// fought in the selected grave's copy, entered as a grave's (196610, as its summary reads it).
+        /// </summary>
         public bool StartFight()
         {
-            if(selected != null)
-                isFghting = true;
-            return isFghting;
+            if (GGameLogic.currentSubGameType != (int)GameType.GAME_TYPE_GRAVE)
+                return true;
+            isFghting = true;
+            GGameLogic.curGameState = 196610;
+            DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)selected.processGrave.mapId;
+            return true;
         }
 
+        /// <summary>
+        /// The grave's fight is left: the next fight is no grave's.
+        /// </summary>
         public void UpdateFightResult(bool ok, SCLeaveGrave res)
         {
             isFghting = false;
+            GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_SINGLE;
+            GGameLogic.curGameState = 0;
             // Any non-zero ret leaves the grave unchanged, but isFghting is already cleared.
             if (res.ret != 0)
                 return;
