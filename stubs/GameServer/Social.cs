@@ -58,6 +58,8 @@ namespace GameServer
             detail.SetId(gang.Id);
             detail.SetName(gang.Name);
             detail.SetLv(gang.Level);
+            detail.SetWg_lv(gang.WgLevel);
+            detail.SetCk_lv(gang.CkLevel);
             detail.SetWealth((int)gang.Wealth);
             detail.SetMemberCount(gang.Members.Count);
             detail.SetAutoJoin(1);
