@@ -611,6 +611,9 @@ public class ChooseHeroWindow : WindowActor
 		{
 			RuinsData data = DataManager.Instance.mRuins[DataManager.m_sCurRuinsEntry];
 			data.SendRunisPayOff(2); 
+			// The area is left unfought: the next battle is no ruins fight.
+			GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_SINGLE;
+			GGameLogic.fightType = 0;
 		}
         ChooseType = ArtifactChooseWindow.ArtifactChoseType.none;
 

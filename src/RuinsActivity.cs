@@ -415,9 +415,6 @@ public class RuinsActivity : WindowActor
 		case WindowEvent.onCreated:
 			break;
 		case WindowEvent.onGainedFocus:
-            // Back from the area's lineup or fight: the next battle is no ruins fight.
-            GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_SINGLE;
-            GGameLogic.fightType = 0;
             // The reward button is re-evaluated on focus, because claiming may have happened in a
             // child window.
             mBtnReward.gameObject.SetActive(mRuinsData.mOpenPlayer == PlayerManager.GetInstance().mUid && mRuinsData.IsGangMemberChange && !mRuinsData.IsRuinsRewards && null == mRuinsData.mRewards);
@@ -587,6 +584,9 @@ public class RuinsActivity : WindowActor
         // one is present.
         mRuinsData = DataManager.Instance.mActData[DataManager.CURRENT_RUINS];
         m_ruinCfg = mRuinsData.mMooCfg;
+        // Back from an area's fight: the next battle is no ruins fight.
+        GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_SINGLE;
+        GGameLogic.fightType = 0;
         mRuinsData.OnDataChangedEvent += DataChanged;
         mRuinsData.OnGetRewardEvent = HandleGetReward;
         mRuinsData.OnGetRewardErrorEvent = HandleError;

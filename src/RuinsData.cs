@@ -438,7 +438,12 @@ public class RuinsData : IData
     public HandleGetReward OnGetRewardErrorEvent;
     public HandleGetReward OnRefreshCallback;
     public HandleGetReward OnExitCallback;
-    public HandleGetReward OnWinCallback;
+    // The opener's reward of a ruins all of whose areas are won, shown by the ruins window.
+    public HandleGetReward OnWinCallback
+    {
+        get { return HandleRequest; }
+        set { HandleRequest = value; }
+    }
     public HandleGetReward OnFailCallback;
 
     //VIP可邀请的人数
@@ -478,7 +483,12 @@ public class RuinsData : IData
     public string mPlayerName;
     public string mRuinsType;
     public DungeonGroup dungeonGroupConfig;
-    public bool IsGangMemberChange;
+    // The ruins is over (its three areas won, or its opener gone): the opener may take its reward.
+    public bool IsGangMemberChange
+    {
+        get { return ruinsFlag; }
+        set { ruinsFlag = value; }
+    }
     public bool IsFightLogStateSync;
     public bool isFinished;
     public bool mpn { get { return isFinished; } }
@@ -511,10 +521,11 @@ public class RuinsData : IData
 
           if (record.state == (int)RuinsState.victory && !ruinsFlag)
             {
-                // Victories are counted only as states change; after three, ruinsFlag is set, and
-                // the open event fires only when no rewards are loaded and the ruins belong to the
+                // Victories are counted from the areas' states as a state changes (a reload
+                // counts those already won again); after three, ruinsFlag is set, and the open
+                // event fires only when no rewards are loaded and the ruins belong to the
                 // player's own gang.
-                ruinsFlagCount++;
+                ruinsFlagCount = Array.FindAll(ruinsState, s => s == RuinsState.victory).Length;
             
                 ruinsFlag = ruinsFlagCount == 3;
 

@@ -33,7 +33,8 @@ public class SCLockCopyHandler : IPacketHandler
                     // follows runs in ruins mode.
                     GGameLogic.beat_mosterid = (int)BeatMosterMode.RUINS_MOSTER;
                     // The lineup and the battle read the ruins' fight as an instance of entrance
-                    // 196609 in the area's copy; the ruins window resets both on its focus.
+                    // 196609 in the area's copy; the ruins window (back from the fight) and the
+                    // lineup's close reset both.
                     GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_INSTANCE;
                     GGameLogic.fightType = 196609;
                     DataManager.Instance.userInfo.fightFB = (MyInt)activity.curStage.id;

@@ -669,6 +669,7 @@ namespace GameServer
                 account.RuinsUid = account.NewUid();
                 account.RuinsInvited.Clear();
                 account.RuinsRecords = new RunisRecord[3];
+                account.RuinsPaid = false;
             }
             if (account.RuinsUid != null && now < account.RuinsStart + RuinsMilliseconds)
             {
@@ -900,6 +901,40 @@ namespace GameServer
                 }
                 ret.isOver = System.Array.TrueForAll(owner.RuinsRecords, r => r != null && r.State == (int)RuinsData.RuinsState.victory) ? 1 : 0;
             }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The opener takes the reward of a ruins whose three areas are won, once: the three areas'
+        /// JsonRward rewards together; else refused.
+        /// </summary>
+        [Handles(MessageID.CSRunisPayoff)]
+        private void RunisPayoff(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            Account account = request.Account;
+            Account owner = this.RuinsOwner(request.Message<CSRunisPayoff>().RunisUID);
+            SCRunisPayOff ret = Request.New<SCRunisPayOff>(MessageID.SCRunisPayOff);
+            if (owner != account || account.RuinsPaid || !System.Array.TrueForAll(account.RuinsRecords, r => r != null && r.State == (int)RuinsData.RuinsState.victory))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            account.RuinsPaid = true;
+            Reward reward = new Reward(account);
+            foreach (int id in Tables.Get<SocityRuinsCfg>(RuinsCfg).Reward)
+            {
+                JsonRward rewards = Tables.Get<JsonRward>(id);
+                Give(reward, rewards == null ? null : rewards.Rewards);
+            }
+            ret.SetRetCode(0);
+            ret.RunisUID = RuinsId(owner);
+            ret.win = true;
+            ret.SetReward(reward.Message);
             request.Reply(ret);
         }
 

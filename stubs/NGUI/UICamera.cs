@@ -367,6 +367,10 @@ public partial class UICamera : MonoBehaviour
 	{
 		GameObject go = FindPath(path);
 		if (go == null) return "no object: " + path;
+		// a tap lands on what is shown: of siblings of one name, the active one
+		if (!go.activeInHierarchy && go.transform.parent != null)
+			foreach (Transform sibling in go.transform.parent)
+				if (sibling.name == go.name && sibling.gameObject.activeInHierarchy) { go = sibling.gameObject; break; }
 		string blocked = Blocked(go);
 		if (blocked != null) return blocked + path;
 		current = eventHandler;

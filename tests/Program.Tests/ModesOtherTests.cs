@@ -236,36 +236,63 @@ namespace Program.Tests
             Assert.Equal(mate, ruins.mJoinMemberInfo[1]);
             MainCity.Click("InviteWindow/DefaultCloseButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RuinsActivity/mTxtInviteMembers").Contains("text=\"Joined 2/3\""), 300));
-            // an area entered (CSLockCopy) opens the lineup for its fight, in the area's copy
-            MainCity.Click("RuinsActivity/Areas/0/go");
+            // each area entered (CSLockCopy) opens the lineup for its fight, in the area's copy
             const string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
-            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
-            MainCity.Run(() => false, 100);
-            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
-            long coins = PlayerManager.GetInstance().m_Coin;
-            MainCity.Click("ChooseHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
-            // won: the area is the player's (CSReleaseCopy) and pays 100 coins (JsonRward 3101)
-            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("windows"));
-            Assert.Equal(RuinsData.RuinsState.victory, ruins.mFogState[0]);
-            MainCity.Click("StatementWindow/itemViewBackBt");
-            // back in the ruins, the area's reward shows in its box, and the area is complete
-            Assert.True(MainCity.WaitFor("RuinsRewardWindow", 1500), MainCity.Do("windows"));
-            string box = null;
-            Assert.True(MainCity.Run(() => (box = MainCity.Do("show " + MainCity.CT + "RuinsRewardWindow")).Contains("num text=\"100\""), 300), box);
-            Assert.True(PlayerManager.GetInstance().m_Coin >= coins + 100);
-            MainCity.Run(() => false, 100);
-            MainCity.Click("RuinsRewardWindow");
-            Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
-            Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/0/complete"), 300));
-            // (the fight's level load left the main city under the ruins)
+            for (int area = 0; area < 3; area++)
+            {
+                MainCity.Click("RuinsActivity/Areas/" + area + "/go");
+                Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
+                MainCity.Run(() => false, 100);
+                if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+                long coins = PlayerManager.GetInstance().m_Coin;
+                MainCity.Click("ChooseHeroWindow/m_FightButton");
+                Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+                // won: the area is the player's (CSReleaseCopy) and pays 100 coins (JsonRward
+                // 3101); the last one won ends the ruins (MsgConfig 144) before the copy's result
+                if (area < 2)
+                {
+                    Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("windows"));
+                    MainCity.Click("StatementWindow/itemViewBackBt");
+                }
+                else
+                {
+                    Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("areas are won"), 1500));
+                    Answer("btn0");
+                }
+                Assert.Equal(RuinsData.RuinsState.victory, ruins.mFogState[area]);
+                // back in the ruins, the area's reward shows in its box, and the area is complete
+                Assert.True(MainCity.WaitFor("RuinsRewardWindow", 1500), MainCity.Do("windows"));
+                string box = null;
+                Assert.True(MainCity.Run(() => (box = MainCity.Do("show " + MainCity.CT + "RuinsRewardWindow")).Contains("num text=\"100\""), 300), box);
+                Assert.True(PlayerManager.GetInstance().m_Coin >= coins + 100);
+                MainCity.Run(() => false, 100);
+                MainCity.Click("RuinsRewardWindow");
+                Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/" + area + "/complete"), 300));
+            }
+            // all three won, the ruins is over; opened again, its opener takes its reward once
+            // (CSRunisPayoff): the areas' 300 coins
+            Assert.True(ruins.IsGangMemberChange);
             MainCity.Click("RuinsActivity/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500), MainCity.Do("windows"));
+            Assert.Equal(0, GGameLogic.fightType);
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            MainCity.Click(RuinsTile + "btnGo");
+            Assert.True(MainCity.WaitFor("RuinsActivity/mBtnReward", 500), MainCity.Do("windows"));
+            long before = PlayerManager.GetInstance().m_Coin;
+            MainCity.Click("RuinsActivity/mBtnReward");
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Coin == before + 300, 300));
+            Assert.True(MainCity.Run(() => ruins.IsRuinsRewards, 300));
+            MainCity.Click("RuinsActivity/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
             if (joined)
             {
-                MainCity.Click("MainWindow/m_Town/Guild");
                 LeaveGuild();
+                return;
             }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
         /// <summary>The ruins invite window's row of that guild member (null until listed).</summary>
