@@ -99,6 +99,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => hero.IsSkillReady(), 900), "energy " + (float)hero.m_ActorData.GetMp());
             Assert.Equal(100f, (float)hero.m_ActorData.GetMp());
             Assert.True(UICamera.FindPath(button).GetComponent<UnityEngine.BoxCollider>().enabled);
+            Assert.True(UICamera.FindPath(button + "/dots/0").activeSelf);
             Assert.False(hero.msl.HasBuff(0));
             // The skill guide (201) stops the fight, its tip and finger on the skill's button.
             Assert.True(MainCity.Run(() => MainCity.IsOpen("GuideWindow"), 100), "no guide; windows: " + MainCity.Do("windows"));
@@ -113,8 +114,9 @@ namespace Program.Tests
             Assert.Equal(1f, UnityEngine.Time.timeScale);
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("GuideWindow"), 30), "the guide stays");
             Assert.True(MainCity.Run(() => account.Player.GuideStep == 2, 300), "the guide's step was not saved");
-            // The skill costs the energy and lays its buff (TableBuff 1, attack up) on the hero.
+            // The skill costs the energy (its dot goes out) and lays its buff (TableBuff 1, attack up) on the hero.
             Assert.Equal(0f, (float)hero.m_ActorData.GetMp());
+            Assert.False(UICamera.FindPath(button + "/dots/0").activeSelf);
             Assert.True(MainCity.Run(() => hero.msl.HasBuff(0), 300), "no buff");
             // The battle goes on after the skill's pause to its end.
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
@@ -199,6 +201,7 @@ namespace Program.Tests
         {
             GameServer.Account account = EnterCopy1();
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
+            int won = (int)TaskDataProvider.Instance.GetValue("DS_3");
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
             // The loading window's curve plays out as the battle scene opens and closes it.
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("LoadingWindow"), 100), "the loading window stays; windows: " + MainCity.Do("windows"));
@@ -227,6 +230,9 @@ namespace Program.Tests
             Assert.Equal(5, DataManager.Instance.fbDataSelf.copyInfo(1).State);
             Assert.Equal(5, account.Copy(1).Star);
             Assert.True(MainCity.Run(() => PlayerManager.GetInstance().PlayerGold == coins + 10, 300), "no reward");
+            // The server counts the win in today's task data (DS_3): the daily task MissionBase 4 is done.
+            Assert.True(MainCity.Run(() => (int)TaskDataProvider.Instance.GetValue("DS_3") == won + 1, 300), "DS_3 " + TaskDataProvider.Instance.GetValue("DS_3"));
+            Assert.True(MainCity.Run(() => TaskManager.Instance.FindTaskByID(4).State == TaskState.complish, 300), "task 4 " + TaskManager.Instance.FindTaskByID(4).State);
             // Leaving the battle (BattleSetWindow's quit) goes back to the main city.
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
@@ -295,6 +301,10 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => shown() != "", 900), "no dialog; windows: " + MainCity.Do("windows"));
             Assert.False(BattleSceneManager.GetInstance().IsFighting());
             Assert.False(MainCity.IsOpen("BattleWindow"));
+            // the story's bars came down over the top and bottom of the screen first (a tenth of it each)
+            SitcomMaskWindow bars = UICamera.FindPath("UI_Root/WinRoot/CT1/SitcomMaskWindow").GetComponent<SitcomMaskWindow>();
+            Assert.Equal((int)((UILayout.DesignHeight + 8) * 0.1f + 1f), bars.tSp.height);
+            Assert.Equal(bars.tSp.height, bars.bSp.height);
             // a click shows the line whole, the next goes on to the next line, and so to the end
             MainCity.Do("click " + talk);
             Assert.Contains("text=\"Slimes have come down from the hills. Drive them back!\"", shown());
@@ -307,6 +317,7 @@ namespace Program.Tests
             // the fight goes on to its result
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 300), "the fight did not go on");
             Assert.True(MainCity.IsOpen("BattleWindow"));
+            Assert.True(MainCity.Run(() => UICamera.FindPath("UI_Root/WinRoot/CT1/SitcomMaskWindow") == null, 10), "the bars stay");
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
             SceneManager.GetInstance().loadScene("Main", null, true);
