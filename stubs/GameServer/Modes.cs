@@ -365,12 +365,26 @@ namespace GameServer
 
         /// <summary>
         /// A player's lineup force: what the client last sent with a saved lineup (CSSetLineup),
-        /// for the server's own players 100 a level.
+        /// else the force of the heroes it defends with.
         /// </summary>
         private static long Force(Account account)
         {
             long force = account.Currency((int)PlayerAttType.player_fight_max);
-            return force > 0 ? force : 100L * account.Player.Level;
+            if (force > 0)
+            {
+                return force;
+            }
+            string lineup;
+            account.Lineups.TryGetValue(GodsWarsDefence(account), out lineup);
+            foreach (int id in LineupHeroes(lineup))
+            {
+                Hero hero;
+                if (account.Heroes.TryGetValue(id, out hero))
+                {
+                    force += HeroForce(hero);
+                }
+            }
+            return force;
         }
 
         [Handles(MessageID.CSGetMRankInfo)]
