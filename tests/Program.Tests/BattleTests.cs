@@ -109,6 +109,8 @@ namespace Program.Tests
             Assert.Equal(0f, UnityEngine.Time.timeScale);
             Assert.Equal(hp, (float)hero.m_ActorData.GetHp());
             Assert.Equal("clicked " + button, MainCity.Do("click " + button));
+            // The ending skill joins the battle's queue with its label (SkillBase column 45).
+            Assert.Contains(UICamera.FindPath(MainCity.CT + "BattleWindow/beheadUI").GetComponentsInChildren<BeheadUIItem>(true), item => item.label_text == "Double damage");
             // The click closes the guide, its step kept by the server, and the fight goes on.
             Assert.False(GuideSystem.Instance.isGuiding(), "guiding");
             Assert.Equal(1f, UnityEngine.Time.timeScale);
