@@ -302,6 +302,9 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) mate = MainCity.Server.Accounts.Others()[0].Player.Pid;
             Transform row = null;
             Assert.True(MainCity.Run(() => (row = InviteRow(mate)) != null, 300), MainCity.Do("windows"));
+            // none picked, nobody is invited (MsgConfig 141)
+            MainCity.Click("InviteWindow/ButtonSure");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Pick a mate to invite first"), 300));
             MainCity.Click("InviteWindow/mGridSupport/" + row.name);
             MainCity.Click("InviteWindow/ButtonSure");
             Assert.True(MainCity.Run(() => ruins.mJoinMemberInfo.Count == 2, 300));
