@@ -65,6 +65,76 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AGodsWarsPlayerSpiedOnFromTheGodsWarsChartsShowsTheHeroesItDefendsWith()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/GodsWars");
+            MainCity.Click("GodsWarsWindow/btnCharts");
+            string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
+            GameServer.Account first = MainCity.Server.Accounts.Arena[0];
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("Label_PlayerName text=\"" + first.Player.NickName + "\""), 600), MainCity.Do("show " + grid));
+            // the first's name and level, and a head for the one hero of its arena lineup, which it defends with
+            MainCity.Click("ChartsMainWindow/Scroll/showGrid/r1");
+            Assert.True(MainCity.WaitFor("GodsWarsCheckWindow", 600), MainCity.Do("windows"));
+            string shown = null;
+            Assert.True(MainCity.Run(() => (shown = MainCity.Do("show " + MainCity.CT + "GodsWarsCheckWindow")).Contains("Label_NamePlayer text=\"" + first.Player.NickName + "\""), 300), shown);
+            Assert.True(shown.Contains("Label_LevelPlayer text=\"" + first.Player.Level + "\""), shown);
+            Assert.True(MainCity.IsOpen("GodsWarsCheckWindow/heroes/0/head"), shown);
+            Assert.False(MainCity.IsOpen("GodsWarsCheckWindow/heroes/1/head"), shown);
+            MainCity.Click("GodsWarsCheckWindow");
+            MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+            MainCity.Click("GodsWarsWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void AGodsWarsRivalIsChallengedWithThePickedHeroes()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/GodsWars");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/name").Contains("text=\"Player3\""), 300),
+                MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
+            // the challenge's lineup: the rival's name, force and the hero it defends with (its arena lineup's)
+            MainCity.Click("GodsWarsWindow/enemies/0/challenge");
+            string window = MainCity.CT + "ArenaPlayoffChooseWindow/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "hisName").Contains("text=\"Player3\""), 600), MainCity.Do("windows"));
+            Assert.Contains("text=\"" + GodsWarsWindow.currScore.winningNum + "\"", MainCity.Do("show " + window + "hisForce"));
+            Assert.NotNull(UICamera.FindPath(window + "his/0/hero1"));
+            // a hero picked takes the first place, and the team's force shows
+            MainCity.Click("ArenaPlayoffChooseWindow/heroes/grid/HERO1");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("ArenaPlayoffChooseWindow/mine/0/hero"), 100), MainCity.Do("show " + window + "mine"));
+            Assert.DoesNotContain("text=\"0\"", MainCity.Do("show " + window + "force"));
+            MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+            MainCity.Click("GodsWarsWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
+        [Fact]
+        public void TheGodsWarsButtonsOpenTheBattleRecordTheRewardPreviewAndTheDefence()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            MainCity.Click("MainWindow/m_Town/GodsWars");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count").Contains("text=\"50\""), 300));
+            // the battle record: a row for each gods wars fight the server keeps
+            MainCity.Click("GodsWarsWindow/btnBattleRecord");
+            Assert.True(MainCity.WaitFor("GodsWarsBRWindow", 600), MainCity.Do("windows"));
+            int fought = account.BattleRecords.FindAll(r => r.arenaType == (int)com.elvitix.mo.message.ArenaType.GODSWARS).Count;
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "GodsWarsBRWindow/records/grid").GetComponentsInChildren<GodsWarsRecordItem>(true).Length == fought, 100));
+            MainCity.Click("GodsWarsBRWindow/DefaultCloseButton");
+            // the reward of the player's rank stage, previewed
+            MainCity.Click("GodsWarsWindow/rewards/0");
+            Assert.True(MainCity.WaitFor("RewardInfoWindow", 300), MainCity.Do("windows"));
+            MainCity.Click("RewardInfoWindow/DefaultCloseButton");
+            // the defence, changed in the arena's lineup window
+            MainCity.Click("GodsWarsWindow/btnChangeDefend");
+            Assert.True(MainCity.WaitFor("ArenaUsualHeroWindow", 600), MainCity.Do("windows"));
+            MainCity.Click("ArenaUsualHeroWindow/DefaultCloseButton");
+            MainCity.Click("GodsWarsWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+        }
+
+        [Fact]
         public void AHeroSentOnADispatchMissionFromTheSpiritsHouseIsAwayForTheMissionsTimeThenPaysItsReward()
         {
             MainCity.Enter();
@@ -238,36 +308,63 @@ namespace Program.Tests
             Assert.Equal(mate, ruins.mJoinMemberInfo[1]);
             MainCity.Click("InviteWindow/DefaultCloseButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RuinsActivity/mTxtInviteMembers").Contains("text=\"Joined 2/3\""), 300));
-            // an area entered (CSLockCopy) opens the lineup for its fight, in the area's copy
-            MainCity.Click("RuinsActivity/Areas/0/go");
+            // each area entered (CSLockCopy) opens the lineup for its fight, in the area's copy
             const string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
-            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
-            MainCity.Run(() => false, 100);
-            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
-            long coins = PlayerManager.GetInstance().m_Coin;
-            MainCity.Click("ChooseHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
-            // won: the area is the player's (CSReleaseCopy) and pays 100 coins (JsonRward 3101)
-            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("windows"));
-            Assert.Equal(RuinsData.RuinsState.victory, ruins.mFogState[0]);
-            MainCity.Click("StatementWindow/itemViewBackBt");
-            // back in the ruins, the area's reward shows in its box, and the area is complete
-            Assert.True(MainCity.WaitFor("RuinsRewardWindow", 1500), MainCity.Do("windows"));
-            string box = null;
-            Assert.True(MainCity.Run(() => (box = MainCity.Do("show " + MainCity.CT + "RuinsRewardWindow")).Contains("num text=\"100\""), 300), box);
-            Assert.True(PlayerManager.GetInstance().m_Coin >= coins + 100);
-            MainCity.Run(() => false, 100);
-            MainCity.Click("RuinsRewardWindow");
-            Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
-            Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/0/complete"), 300));
-            // (the fight's level load left the main city under the ruins)
+            for (int area = 0; area < 3; area++)
+            {
+                MainCity.Click("RuinsActivity/Areas/" + area + "/go");
+                Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
+                MainCity.Run(() => false, 100);
+                if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+                long coins = PlayerManager.GetInstance().m_Coin;
+                MainCity.Click("ChooseHeroWindow/m_FightButton");
+                Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+                // won: the area is the player's (CSReleaseCopy) and pays 100 coins (JsonRward
+                // 3101); the last one won ends the ruins (MsgConfig 144) before the copy's result
+                if (area < 2)
+                {
+                    Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("windows"));
+                    MainCity.Click("StatementWindow/itemViewBackBt");
+                }
+                else
+                {
+                    Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("areas are won"), 1500));
+                    Answer("btn0");
+                }
+                Assert.Equal(RuinsData.RuinsState.victory, ruins.mFogState[area]);
+                // back in the ruins, the area's reward shows in its box, and the area is complete
+                Assert.True(MainCity.WaitFor("RuinsRewardWindow", 1500), MainCity.Do("windows"));
+                string box = null;
+                Assert.True(MainCity.Run(() => (box = MainCity.Do("show " + MainCity.CT + "RuinsRewardWindow")).Contains("num text=\"100\""), 300), box);
+                Assert.True(PlayerManager.GetInstance().m_Coin >= coins + 100);
+                MainCity.Run(() => false, 100);
+                MainCity.Click("RuinsRewardWindow");
+                Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/" + area + "/complete"), 300));
+            }
+            // all three won, the ruins is over; opened again, its opener takes its reward once
+            // (CSRunisPayoff): the areas' 300 coins
+            Assert.True(ruins.IsGangMemberChange);
             MainCity.Click("RuinsActivity/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500), MainCity.Do("windows"));
+            Assert.Equal(0, GGameLogic.fightType);
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            MainCity.Click(RuinsTile + "btnGo");
+            Assert.True(MainCity.WaitFor("RuinsActivity/mBtnReward", 500), MainCity.Do("windows"));
+            long before = PlayerManager.GetInstance().m_Coin;
+            MainCity.Click("RuinsActivity/mBtnReward");
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Coin == before + 300, 300));
+            Assert.True(MainCity.Run(() => ruins.IsRuinsRewards, 300));
+            MainCity.Click("RuinsActivity/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
             if (joined)
             {
-                MainCity.Click("MainWindow/m_Town/Guild");
                 LeaveGuild();
+                return;
             }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
         /// <summary>The ruins invite window's row of that guild member (null until listed).</summary>
