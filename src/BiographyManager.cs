@@ -155,11 +155,12 @@ public class BiographyManager
         OPTypeR_Complete,
     }
 
+    // A choice point's answer and a biography sitcom's end, as the operations the server reads.
     public enum OperatType
     {
         OP_None,
-        OP_Do,
-        OP_Back,
+        OP_Do = BiographyCommand.DEBLOCKING,
+        OP_Back = BiographyCommand.SITOVER,
     }
 
     //传记地图的显示信息

@@ -4,6 +4,7 @@
 // a step (player_biographyStep, at most ConstDefinition 299) a move, to a point that follows the one
 // it stands on. A reward point pays its reward the first time it is reached; a biography pays its
 // BiographyMain rewards once each: one for reaching its last end point, one when all its points are open.
+// A choice point is done when its question is answered with one of its choices' results.
 // A biography ended may be walked again from the start of a chapter (a route).
 namespace GameServer
 {
@@ -29,6 +30,11 @@ namespace GameServer
         /// The operation that walks a chapter again from its start point (BiographyCommand.RESET).
         /// </summary>
         private const int BiographyReset = 1;
+        /// <summary>
+        /// The operation that answers the question of the choice point the player stands on
+        /// (BiographyCommand.DEBLOCKING, the client's OperatType.OP_Do).
+        /// </summary>
+        private const int BiographyChoose = 4;
 
         /// <summary>
         /// A biography as a player has gone through it: the point it stands on and each cell's
@@ -195,6 +201,11 @@ namespace GameServer
                 this.ResetRoute(request, ret, run, asked.Param);
                 return;
             }
+            if (asked.Opcode == BiographyChoose && run != null)
+            {
+                this.Choose(request, ret, run, asked.Param);
+                return;
+            }
             BiographyDetails from = run == null ? null : Tables.Get<BiographyDetails>(run.Point);
             BiographyDetails to = Tables.Get<BiographyDetails>(asked.Param);
             if (asked.Opcode != BiographyMove || from == null || to == null || System.Array.IndexOf(from.nextFlagIdList, asked.Param) < 0)
@@ -250,6 +261,24 @@ namespace GameServer
                 }
             }
             Reach(run, start);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Standing on a choice point (type 6 or 10) not yet done, the player answers it with one of
+        /// its choices' results: the point is done, and the road goes on from it.
+        /// </summary>
+        private void Choose(Request request, SCOperateBiographyRet ret, BiographyRun run, int result)
+        {
+            BiographyDetails point = Tables.Get<BiographyDetails>(run.Point);
+            if (point == null || (point.biographyType != 6 && point.biographyType != 10) || StateOf(run, run.Point) == BiographyState.SUCCEED || System.Array.IndexOf(point.chocies, result) < 0)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Raise(run, run.Point, BiographyState.SUCCEED);
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -12,8 +12,8 @@ namespace Program.Tests
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_Town/Biography");
-            // the biography the server synced: its start point (1101) done and the next one open, two of three
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("text=\"66%\""), 300));
+            // the biography the server synced: its start point (1101) done and the next one open, two of four
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("text=\"50%\""), 300));
             MainCity.Click("BiographyMainWindow/m_BiogList/m_GridSupport/0/BG");
             MainCity.Click("BiographyMainWindow/m_BiogDetails/m_OperationBtn");
             int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
@@ -29,9 +29,18 @@ namespace Program.Tests
             Assert.Equal(1102, BiographyManager.GetInstance().mCurTaskLineId);
             Assert.Equal(9, PlayerManager.GetInstance().power);
             Assert.Equal(ores + 3, ElviTix.Manager.BagData.Instance.CountItem(502));
-            // the reward shown, the point is done and the end point can be walked to
+            // the reward shown, the point is done and the choice point (1104) can be walked to
             Assert.True(MainCity.Run(() => BiographyManager.GetInstance().curIndex == BiographyManager.State.None && !MainCity.IsOpen("BiographyWindow/m_RewardsWindow"), 600));
             Assert.Equal(com.elvitix.mo.message.BiographyState.SUCCEED, BiographyManager.GetInstance().GetStateById(1102));
+            Assert.Equal(com.elvitix.mo.message.BiographyState.TOUCHABLE, BiographyManager.GetInstance().GetStateById(1104));
+            // its story asks a question; the answer the server takes makes the point done, and the end point can be walked to
+            MainCity.Click(Map + "04/UI_BiographyItem(Clone)");
+            const string question = "UI_Root/WinRoot/CT1/SitcomQuestionWindow/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + question + "btns/0").Contains("text=\"Show him the road\""), 600), MainCity.Do("show " + question));
+            Assert.Equal("clicked " + question + "btns/0", MainCity.Do("click " + question + "btns/0"));
+            Assert.True(MainCity.Run(() => BiographyManager.GetInstance().GetStateById(1104) == com.elvitix.mo.message.BiographyState.SUCCEED && BiographyManager.GetInstance().curIndex == BiographyManager.State.None, 600));
+            Assert.False(UICamera.FindPath(question).activeInHierarchy);
+            Assert.Equal(1, BiographyManager.GetInstance().result);
             Assert.Equal(com.elvitix.mo.message.BiographyState.TOUCHABLE, BiographyManager.GetInstance().GetStateById(1103));
             // the end point ends the road: back in the biography's details, its first going-through pays 100 coins
             MainCity.Click(Map + "03/UI_BiographyItem(Clone)");
