@@ -42,7 +42,19 @@ public class CurrencyCounter : MonoBehaviour
     FlowChildrenTrans m_FlowCT;
     CurrencyType[] m_Currencys;
     ButtonAgent[] m_CurrencyViews;
-    public ButtonAgent[] currencyItems { get { return m_CurrencyViews; } }
+    /// <summary>The views by currency type (coin 1, diamond 2, ...), as the buy popup plays them.</summary>
+    public ButtonAgent[] currencyItems
+    {
+        get
+        {
+            ButtonAgent[] items = new ButtonAgent[(int)CurrencyType.wanlingjinghua + 1];
+            for (int i = 0; m_Currencys != null && i < m_Currencys.Length; ++i)
+            {
+                items[(int)m_Currencys[i]] = m_CurrencyViews[i];
+            }
+            return items;
+        }
+    }
     bool m_DataChanged = false;
     string m_CurrencySprite = string.Empty;
     //------------

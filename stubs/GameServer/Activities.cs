@@ -237,7 +237,7 @@ namespace GameServer
         /// <summary>
         /// Buys a ShopGoods row: its count of its item, at its price in the currency its currency
         /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins) as the shop prices it, as many times as
-        /// its limit allows (no limit when 0).
+        /// its limit allows (no limit when 0); an artifact's goods give the artifact.
         /// </summary>
         [Handles(MessageID.CSBuyByTable)]
         private void BuyByTable(Request request)
@@ -281,6 +281,13 @@ namespace GameServer
                 // coins and energy are sold as their attribute's id (the coin and energy stores' goods)
                 account.Currencies[goods.id] = account.Currency(goods.id) + count;
                 result.AddPlayerAtt(PlayerAttribute(account, goods.id));
+            }
+            else if (goods._mType == 14)
+            {
+                // an artifact's goods (goods type 14) sell its ArtifactBase row: the artifact, at that quality
+                Artifact artifact = new Artifact { Id = goods.id / 100, Quality = goods.id % 100 };
+                account.Artifacts[artifact.Id] = artifact;
+                result.AddArtifactInfo(ArtifactMessage(artifact));
             }
             else
             {

@@ -103,6 +103,10 @@ namespace Program.Tests
             MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
             Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
             Assert.Equal(items + 1, ElviTix.Manager.BagData.Instance.CountItem(1));
+            // the buy goes on past the currency bar's tween: the popup counts the item owned, and the
+            // bar (coins first, then the goods' diamonds) counts the diamonds left
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "PropShopWindow/popTF/MainShop/Popup/ownedCountLabel").Contains("\"" + (items + 1) + "\""), 100), MainCity.Do("show " + MainCity.CT + "PropShopWindow/popTF/MainShop/Popup/ownedCountLabel"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "PropShopWindow/Bar/c_2/m_Label").Contains("\"" + Diamonds + "\""), 100), MainCity.Do("show " + MainCity.CT + "PropShopWindow/Bar"));
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, coins);
             MainCity.Click("PropShopWindow/m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));

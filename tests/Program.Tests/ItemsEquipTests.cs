@@ -192,5 +192,41 @@ namespace Program.Tests
             }
             CloseTheArtifactWindow();
         }
+
+        /// <summary>The artifact window's shop (store 14) lists artifact 2 (ShopGoods 1401), a battle pet, and
+        /// sells it once for 50 diamonds; the lineup's pet button then shows and picks it.</summary>
+        [Fact]
+        public void ASecondArtifactBoughtInTheArtifactShopIsChosenForTheLineup()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 50);
+            int diamonds = PlayerManager.GetInstance().m_Diamond;
+            OpenTheArtifactWindow(me);
+            MainCity.Click(Artifacts + "m_BtnArtifactShop");
+            Assert.True(MainCity.WaitFor("ArtifactShopWindow", 300), MainCity.Do("windows"));
+            MainCity.Click("ArtifactShopWindow/m_Grids/A_1401");
+            MainCity.Click("ArtifactShopWindow/popTF/MainShop/Popup/btnYes");
+            // the server sells it for its 50 diamonds; the client shows the gained artifact, a pet now
+            Assert.True(MainCity.WaitFor("ArtifactDisplay", 300), MainCity.Do("windows"));
+            Assert.True(me.Artifacts.ContainsKey(2));
+            Assert.Equal(diamonds - 50, (int)PlayerManager.GetInstance().m_Diamond);
+            Assert.Single(PetManager.GetInstance().petList);
+            MainCity.Click("ArtifactDisplay/DefaultCloseButton");
+            CloseTheArtifactWindow();
+            // the copy's lineup now shows the pet button; its choice holds the pet, picked and confirmed
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon");
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            MainCity.Click("ChooseHeroWindow/m_Pet");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArtifactChooseWindow/m_Grid/0").Contains("sprite=Pet_MoonHound"), 300), MainCity.Do("windows"));
+            MainCity.Click("ArtifactChooseWindow/m_BtnYes");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_SprArtifact").Contains("sprite=Pet_MoonHound"), 300), MainCity.Do("windows"));
+            Assert.Equal(2, PetManager.GetInstance().CarriedHeroPetID);
+            MainCity.Click("ChooseHeroWindow/DefaultCloseButton");
+            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
+        }
     }
 }

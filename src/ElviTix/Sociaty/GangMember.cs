@@ -159,6 +159,7 @@ namespace ElviTix.Sociaty {
         public int remainFeats { get { return total_might; } }
         public int playerFeats { get { return total_might; } }
         public int gangfeat { get { return total_might; } }
+        public int GangFeats { get { return total_might; } }
         public int personalContribution { get { return might; } }
         public int playerContribution { get { return might; } }
         public int contributionDay { get { return might; } }

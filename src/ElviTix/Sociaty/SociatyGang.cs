@@ -304,7 +304,6 @@ namespace ElviTix.Sociaty
         public string description { get { return sourceName; } }
         public int feats { get { return wealth; } }
         public int feat { get { return wealth; } }
-        public int GangFeats { get { return wealth; } }
         public int gangCoin { get { return wealth; } }
         public int gold { get { return wealth; } }
         public int dynamicContribution { get { return wealth; } }

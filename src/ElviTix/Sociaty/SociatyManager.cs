@@ -95,7 +95,8 @@ namespace ElviTix.Sociaty
         public SociatyGang mySociaty { get { return myGang; } }
         public GangMember m_MyParty { get { return myself; } }
         public SociatyGang cur_sociaty { get { return myGang; } }
-        public SociatyGang sociatyInfo { get { return myGang; } }
+        // The player's own guild state (its feats), which stands with or without a guild.
+        public GangMember sociatyInfo { get { return myself; } }
         public SociatyGang mygang { get { return myGang; } }
         public SociatyGang gangM { get { return myGang; } }
         public SociatyGang mOwnSociaty { get { return myGang; } }
