@@ -245,7 +245,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The sprite ghosts' commands (the client's SpriteCommand in the opcode). Waking one
+        /// The sprite ghosts' commands (the client's SpriteCommand in the opcode): a pat (TEASE), FEED
+        /// and PRODUCE for a woken one. Waking one
         /// (UNLOCK) needs the player's level and the two items of its TableSpritePet row, which
         /// are taken; it wakes at level 1, as happy as a ghost can be (ConstDefinition 196) and
         /// not fed. The reply carries the ghost and the items taken.
@@ -264,6 +265,15 @@ namespace GameServer
             ret.SetSpriteId(asked.shengIng);
             ret.SetOpcode(asked.result);
             Ghost woken;
+            if (pet != null && account.Ghosts.TryGetValue(pet.id, out woken) && asked.result == (int)SpriteCommand.TEASE)
+            {
+                // a pat gives back what a refresh takes from its happiness (ConstDefinition 189), up to 196
+                ret.SetRetCode(woken.Happy >= Tables.Const(196) ? Refused : 0);
+                woken.Happy = System.Math.Min(woken.Happy + Tables.Const(189), Tables.Const(196));
+                ret.SetSpriteInfo(GhostMessage(woken));
+                request.Reply(ret);
+                return;
+            }
             if (pet != null && account.Ghosts.TryGetValue(pet.id, out woken) && (asked.result == (int)SpriteCommand.FEED || asked.result == (int)SpriteCommand.PRODUCE))
             {
                 ret.SetRetCode(this.FeedOrWork(account, pet, woken, asked.result == (int)SpriteCommand.FEED, ret));
@@ -349,6 +359,41 @@ namespace GameServer
             }
             ret.SetSpriteInfo(GhostMessage(ghost));
             return 0;
+        }
+
+        /// <summary>
+        /// Collects a ghost's product once its run is over: TableSpritePet's items, each as many
+        /// as its produceTimes (as PRODUCE told), and the ghost is idle again.
+        /// </summary>
+        [Handles(MessageID.CSGetSpriteProduct)]
+        private void GetSpriteProduct(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGetSpriteProduct asked = request.Message<CSGetSpriteProduct>();
+            SCGetSpriteProduct ret = Request.New<SCGetSpriteProduct>(MessageID.SCGetSpriteProduct);
+            Account account = request.Account;
+            TableSpritePet pet = Tables.Get<TableSpritePet>(asked.shengIngId);
+            Ghost ghost;
+            ret.SetSpriteId(asked.shengIngId);
+            if (pet == null || !account.Ghosts.TryGetValue(pet.id, out ghost) || ghost.WorkEnd == 0 || ghost.WorkEnd > System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds())
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            foreach (int item in pet.produceItems)
+            {
+                reward.Item(item, pet.produceTimes);
+            }
+            ghost.WorkEnd = 0;
+            ret.SetProduct(reward.Message);
+            ret.isProduceMoney = true;
+            ret.SetRetCode(0);
+            request.Reply(ret);
         }
 
         public static SpriteInfo GhostMessage(Ghost ghost)

@@ -51,7 +51,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheFirstSpriteGhostWokenInTheSpiritsHouseIsFedAndSetToWork()
+        public void TheFirstSpriteGhostWokenInTheSpiritsHouseIsFedSetToWorkItsProductCollectedAndPatted()
         {
             MainCity.Enter();
             GameServer.Account account = Account();
@@ -87,6 +87,23 @@ namespace Program.Tests
             Assert.Equal(5001, ghost.products[0].id);
             Assert.InRange(ghost.mWorkEndTime - System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), 29 * 60000L, 30 * 60000L);
             Assert.Equal((int)energy - 5, (int)PlayerManager.GetInstance().mEnergy);
+            // the run is over (on the server's clock) when the ghosts are synced: its product,
+            // TableSpritePet 1's three of item 5001, is collected, and the ghost is idle again
+            int pouches = ElviTix.Manager.BagData.Instance.CountItem(5001);
+            lock (MainCity.Server.Accounts) account.Ghosts[1].WorkEnd = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1000;
+            MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSSpriteSync), com.elvitix.mo.message.MessageID.SCSpriteSync);
+            Assert.True(MainCity.Run(() => ghost.state == GhostData.Ghost.State.ProduceFinish, 300), ghost.state.ToString());
+            MainCity.Click("GhostWindow/ghostView/ghostViewWorkBtIng");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(5001) == pouches + 3, 300), MainCity.Do("windows"));
+            Assert.Equal(GhostData.Ghost.State.Idel, ghost.state);
+            Assert.Equal(0, account.Ghosts[1].WorkEnd);
+            // a refresh hour takes ConstDefinition 189's happiness on both sides; a pat on the
+            // ghost (TEASE) gives it back
+            lock (MainCity.Server.Accounts) account.Ghosts[1].Happy -= 10;
+            ghost.HappyValue -= 10;
+            MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
+            Assert.True(MainCity.Run(() => ghost.HappyValue == 100, 300), ghost.HappyValue.ToString());
+            Assert.Equal(100, account.Ghosts[1].Happy);
             // back in the spirits' house, then the city
             MainCity.Click("GhostWindow/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
