@@ -227,6 +227,11 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
+            // the other tests play a new player: artifact 1 alone, no pet
+            lock (MainCity.Server.Accounts) me.Artifacts.Remove(2);
+            Artifact[] held = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
+            held[1] = new Artifact(2, 1, 1);
+            PetManager.GetInstance().CarriedHeroPetID = 0;
         }
     }
 }
