@@ -1240,7 +1240,7 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, msignInMouthAddTimes, msignInTotalTime, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
 	public double mrmbCharge;
 	public string mHotEquipSkill = string.Empty;
@@ -1253,6 +1253,8 @@ public class PlayerManager
 	public int mplayerIcon { get { return PlayerDefaultIcon; } set { PlayerDefaultIcon = value; } }
 	public int mvipLevel { get { return PlayerVipLevel; } set { PlayerVipLevel = value; } }
 	public bool misSignInToday { get { return IsSignedToday; } set { IsSignedToday = value; } }
+	public int msignInTotalTime { get { return PlayerSignTimes; } set { PlayerSignTimes = value; } }
+	public int msignInMouthAddTimes { get { return PlayerCompleteSignTimes; } set { PlayerCompleteSignTimes = value; } }
 	public long playerCreateTime;
 
 	// The player's identity, set at login (account, token) and from the attributes.

@@ -54,6 +54,7 @@ namespace Program.Tests
             Assert.True(WaitFor("SignInWindow", 3000), "the main city did not open; windows: " + Do("windows"));
             Click("SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/signBt");
             Assert.True(Run(() => PlayerManager.GetInstance().IsSignedToday, 300), "not signed in");
+            Assert.True(Run(() => IsOpen("SignInWindow/gridPanel/signGrid/0/1/Day(Clone)/signedMark"), 300), "the signed day is not marked");
             Click("SignInWindow/DefaultCloseButton");
             Assert.True(WaitFor("MainWindow", 300), "the main city did not open; windows: " + Do("windows"));
             s_Entered = true;
