@@ -185,13 +185,15 @@ namespace Program.Tests
         public void EnergyTimer_AddsEnergyWhenItsTimeIsUp()
         {
             MainCity.Enter();
-            int energy = EnergyTick.Energy;
+            // the countdown stands still at the cap, which other tests' energy may have reached
+            int held = EnergyTick.Energy;
+            int energy = System.Math.Min(held, EnergyTick.MaxEnergy - 1);
             Assert.Equal(360f, EnergyTick.Step);
             EnergyTick.ResetEnergy(energy, EnergyTick.Step - 0.5f);
             Assert.True(MainCity.Run(() => EnergyTick.Energy == energy + 1, 300), "energy " + EnergyTick.Energy);
             MainCity.Run(() => false, 40);
             Assert.Contains("\"" + (energy + 1) + "\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/energyLabel"));
-            EnergyTick.ResetEnergy(energy);
+            EnergyTick.ResetEnergy(held);
         }
 
         // The main city opens the window that a notice left pending (WindowManager.onLevelWasLoaded
