@@ -104,6 +104,10 @@ namespace Program.Tests
             MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
             Assert.True(MainCity.Run(() => ghost.HappyValue == 100, 300), ghost.HappyValue.ToString());
             Assert.Equal(100, account.Ghosts[1].Happy);
+            // the other tests count the new player's three coin pouches: the product is taken back
+            GameServer.Reward product = new GameServer.Reward(account);
+            product.Item(5001, -3);
+            TaskManager.PutReward(product.Message, false, null, "test");
             // back in the spirits' house, then the city
             MainCity.Click("GhostWindow/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
