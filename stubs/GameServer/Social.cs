@@ -128,6 +128,14 @@ namespace GameServer
                 return;
             }
             Gang gang = this.NewGang(account, asked.Name);
+            // The server's own players who are in no guild apply to the new one.
+            foreach (Account other in this.Accounts.Others())
+            {
+                if (other.GangId == 0)
+                {
+                    gang.Applicants.Add(other.Player.Pid);
+                }
+            }
             ret.GangInfo = this.GangMessage(gang);
             ret.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_id));
             ret.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_title));
@@ -207,6 +215,30 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The players who applied to the player's guild and are still in no guild.
+        /// </summary>
+        [Handles(MessageID.CSGetApplications)]
+        private void GetApplications(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetApplications ret = Request.New<SCGetApplications>(MessageID.SCGetApplications);
+            Gang gang = this.GangOf(request.Account);
+            foreach (int pid in gang == null ? new List<int>() : gang.Applicants)
+            {
+                Account applicant = this.Accounts.ByPid(pid);
+                if (applicant != null && applicant.GangId == 0)
+                {
+                    ret.AddApplications(this.MemberMessage(applicant));
+                }
+            }
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// The account (a client's or one of the server's own players) joins the guild as a member;
         /// the other members online are told.
         /// </summary>
@@ -267,6 +299,18 @@ namespace GameServer
             int title = (int)account.Currency((int)PlayerAttType.player_gang_title);
             switch (id)
             {
+                case GangCMDID.accept_member:
+                    // An applicant still in no guild joins when accepted; either answer ends its application.
+                    Account applicant = param["pid"] == null ? null : this.Accounts.ByPid((int)param["pid"]);
+                    if (applicant == null || !gang.Applicants.Remove(applicant.Player.Pid) || applicant.GangId != 0)
+                    {
+                        return false;
+                    }
+                    if ((bool?)param["accept"] == true)
+                    {
+                        this.JoinGang(applicant, gang);
+                    }
+                    return true;
                 case GangCMDID.quit_gang:
                     this.LeaveGang(account, gang, 241603);
                     result.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_id));
@@ -440,7 +484,7 @@ namespace GameServer
         /// Takes the account out of its guild (a guild whose last member goes is gone, and the
         /// next member leads one whose president goes) and tells the members who stay.
         /// </summary>
-        private void LeaveGang(Account account, Gang gang, int news)
+        public void LeaveGang(Account account, Gang gang, int news)
         {
             gang.Members.Remove(account.Player.Pid);
             if (gang.Members.Count == 0)
@@ -1143,13 +1187,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// What the chat link brings at once when it is opened: the player's mails and friends.
+        /// What the chat link brings at once when it is opened: the player's mails and friends. A
+        /// player with no friend whom no one has whispered to yet is asked by one of the server's own.
         /// </summary>
         private void OpenChatLink(Request request)
         {
-            request.Reply(this.MailsMessage(request.Account));
-            request.Reply(this.FriendsMessage(request.Account));
+            Account account = request.Account;
+            request.Reply(this.MailsMessage(account));
+            request.Reply(this.FriendsMessage(account));
             request.Reply(this.RollingNotice());
+            if (account.Friends.Count == 0 && !this.Accounts.Chat.Exists(line => line.ToPid == account.Player.Pid))
+            {
+                this.AskFriend(this.Accounts.Others()[2], account);
+            }
         }
 
         /// <summary>

@@ -83,6 +83,13 @@ namespace Program.Tests
             string members = MainCity.CT + "SociatyMember/Scroll/memberGrid";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + members).Contains("nameLabel text=\"" + MainCity.PlayerName + "\""), 300));
             Assert.Contains("titleLabel text=\"President\"", MainCity.Do("show " + members));
+            // The server's own players in no guild applied to it: one is accepted and joins as a member.
+            GameServer.Account applicant = MainCity.Server.Accounts.Others()[2];
+            string applications = MainCity.CT + "SociatyMember/Applications/applicationGrid";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + applications + "/m" + applicant.Player.Pid).Contains("nameLabel text=\"" + applicant.Player.NickName + "\""), 300), MainCity.Do("show " + applications));
+            MainCity.Click("SociatyMember/Applications/applicationGrid/m" + applicant.Player.Pid + "/agreeButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + members + "/m" + applicant.Player.Pid).Contains("titleLabel text=\"Member\""), 300));
+            Assert.True(MainCity.Run(() => UICamera.FindPath(applications + "/m" + applicant.Player.Pid) == null, 300));
             CloseGuildWindow("SociatyMember");
         }
 
@@ -121,8 +128,7 @@ namespace Program.Tests
                 gang = MainCity.Server.Accounts.Gangs[me.GangId];
                 foreach (GameServer.Account mate in new[] { vice, expelled })
                 {
-                    if (mate.GangId != 0) MainCity.Server.Accounts.Gangs[mate.GangId].Members.Remove(mate.Player.Pid);
-                    mate.GangId = 0;
+                    if (mate.GangId != 0) MainCity.Server.LeaveGang(mate, MainCity.Server.Accounts.Gangs[mate.GangId], 241603);
                     MainCity.Server.JoinGang(mate, gang);
                 }
             }
@@ -422,9 +428,11 @@ namespace Program.Tests
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             GameServer.Account other = MainCity.Server.Accounts.Others()[2];
             string name = other.Player.NickName, friends = MainCity.CT + Chat + "contactsView/mainTable/friendGrid";
-            // Its request whispers, so it is a stranger contact: its menu adds it as a friend.
+            // It asked the player at the first login (a mail and a whisper); it whispers again, so it is a
+            // stranger contact: its menu adds it as a friend.
+            Assert.Contains(me.Mails, mail => mail.Content == name + " asks to be your friend");
             lock (MainCity.Server.Accounts)
-                MainCity.Server.AskFriend(other, me);
+                Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.Private, me.Player.Pid, ChatData.makeSimpleMessage("Shall we be friends?")));
             ContactMenu("strangerGrid", name, 0);
             Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("nameLb text=\"" + name + "\""), 300));
             Assert.DoesNotContain("nameLb text=\"" + name + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/strangerGrid"));
