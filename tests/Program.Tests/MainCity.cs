@@ -110,7 +110,10 @@ namespace Program.Tests
         public static void Click(string path)
         {
             Ready(path);
-            Assert.Equal("clicked " + CT + path, Do("click " + CT + path));
+            // a control the window shows once the server's answer is in (later on a busy machine)
+            string answer = null;
+            Run(() => !(answer = Do("click " + CT + path)).StartsWith("inactive: "), 300);
+            Assert.Equal("clicked " + CT + path, answer);
         }
 
         static void Ready(string path)
