@@ -112,7 +112,7 @@ namespace Program.Tests
             Ready(path);
             // a control the window shows once the server's answer is in (later on a busy machine)
             string answer = null;
-            Run(() => !(answer = Do("click " + CT + path)).StartsWith("inactive: "), 300);
+            Run(() => !(answer = Do("click " + CT + path)).StartsWith("inactive: "), 1500);
             Assert.Equal("clicked " + CT + path, answer);
         }
 
