@@ -6,7 +6,7 @@ class WDirector : WindowActor.IWindowRedirect {
   /// info and opens the window only once the reply arrives.
   /// </summary>
   public bool RedirectToWindow (string n, WindowActor.JumpType jump) {
-    if (ElviTix.Sociaty.SociatyManager.SINGLETON.myGang.gangID == 0) {
+    if (ElviTix.Sociaty.SociatyManager.SINGLETON.myself.gangID == 0) {
       MsgCenter.ShowMessage(378);
       return false;
     }

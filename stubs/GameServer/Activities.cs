@@ -41,6 +41,12 @@ namespace GameServer
         public const int PromotionGroup = 30;
 
         /// <summary>
+        /// The guild festival's group (FestivalActiveManager's, shown by its city entry, not in the
+        /// activity window).
+        /// </summary>
+        public const int FestivalGroup = 48;
+
+        /// <summary>
         /// The promotion's goods, each: its index, item, count, full price in diamonds, discount
         /// (percent) and how many times a player may buy it.
         /// </summary>
@@ -526,6 +532,18 @@ namespace GameServer
             // the funds (ConstDefinition 9302) and the promotion's goods (CSSyncPromotionAttr) join these
             ret.AddActivityGroups(Group(FoundationGroup, "Foundation", "UI/UI_ActiveFoundation"));
             ret.AddActivityGroups(Group(PromotionGroup, "Promotion", "UI/UI_ActiveDiscount"));
+            // the guild festival: its days began an hour ago and last two days, its rewards are
+            // taken a day more
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), hour = 3600000L;
+            OperateActGroup festival = Request.New<OperateActGroup>(MessageID.OperateActGroup);
+            festival.SetId(FestivalGroup);
+            festival.SetName("Festival");
+            festival.SetOpenLv(1);
+            festival.SetOpenTime(now - 24 * hour);
+            festival.SetOnlineTime(now - hour);
+            festival.SetOfflineTime(now + 48 * hour);
+            festival.SetCloseTime(now + 72 * hour);
+            ret.AddActivityGroups(festival);
             foreach (KeyValuePair<int, string> activity in this.OperateActivities)
             {
                 OperateActivity entry = Request.New<OperateActivity>(MessageID.OperateActivity);
@@ -909,6 +927,185 @@ namespace GameServer
             account.ActivitiesTaken.Add(asked.nbk * 1000000L + asked.nbl);
             ret.Reward = reward.Message;
             ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The guild festival of the player's guild: its level (SociatyActivity rows, each
+        /// activeIntergration points to the next), all its points, the player's own, the rewards
+        /// taken and the seconds until each action may be made again.
+        /// </summary>
+        [Handles(MessageID.CSGetActivityInfo)]
+        private void GetActivityInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetActivityInfo ret = Request.New<SCGetActivityInfo>(MessageID.SCGetActivityInfo);
+            ret.ActiveIntegral = 0;
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            if (gang == null)
+            {
+                ret.ret = (int)ErrorCode.EC_ACTIVITY_INFO_MISSING;
+                request.Reply(ret);
+                return;
+            }
+            ret.ActiveLevel = FestivalLevel(gang);
+            ret.ActiveValue = gang.FestivalValue;
+            ret.MyActiveCount = account.FestivalValue;
+            ret.ActivityReward = account.FestivalGuildReward;
+            ret.MyActivityReward = account.FestivalReward;
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            ret.ActivityTaskNum = string.Join(",", System.Array.ConvertAll(account.FestivalReady, ready => System.Math.Max(0, (ready - now) / 1000)));
+            ret.ret = 0;
+            request.Reply(ret);
+        }
+
+        private static int FestivalLevel(Gang gang)
+        {
+            int level = 1;
+            int left = gang.FestivalValue;
+            for (SociatyActivity row; (row = Tables.Get<SociatyActivity>(level)) != null && Tables.Get<SociatyActivity>(level + 1) != null && left >= row.activeIntergration; level++)
+            {
+                left -= row.activeIntergration;
+            }
+            return level;
+        }
+
+        /// <summary>
+        /// A festival action (type 2-4, SociatyAction row type - 1): its cost taken, its
+        /// contribution added to the player's and the guild's points; refused past its count a day
+        /// or before its cooldown has run.
+        /// </summary>
+        [Handles(MessageID.CSMyActive)]
+        private void MyActive(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSMyActive asked = request.Message<CSMyActive>();
+            SCMyActive ret = Request.New<SCMyActive>(MessageID.SCMyActive);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            SociatyAction action = Tables.Get<SociatyAction>(asked.Type_ - 1);
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            if (gang == null || action == null)
+            {
+                ret.ret = (int)ErrorCode.EC_ACTIVITY_CFG_MISSING;
+                request.Reply(ret);
+                return;
+            }
+            int index = action.id - 1;
+            if ((action.daily_cost_time > 0 && account.FestivalActions[index] >= action.daily_cost_time) || account.FestivalReady[index] > now)
+            {
+                ret.ret = (int)ErrorCode.EC_ACTIVITY_FREQUENCY_REACH;
+                request.Reply(ret);
+                return;
+            }
+            PlayerAttType att;
+            foreach (JToken cost in action.consume_rewards ?? new JArray())
+            {
+                string type = (string)cost["type"];
+                if (type == "item" ? account.Count((int)cost["id"]) < (int)cost["count"] : !System.Enum.TryParse(type, out att) || account.Currency((int)att) < (int)cost["count"])
+                {
+                    ret.ret = (int)ErrorCode.EC_ACTIVITY_PRODUCT_NOT_ENOUGH;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            Reward reward = new Reward(account);
+            foreach (JToken cost in action.consume_rewards ?? new JArray())
+            {
+                if ((string)cost["type"] == "item")
+                {
+                    reward.Item((int)cost["id"], -(int)cost["count"]);
+                }
+                else if (System.Enum.TryParse((string)cost["type"], out att))
+                {
+                    reward.Currency(att, -(int)cost["count"]);
+                }
+            }
+            account.FestivalActions[index]++;
+            account.FestivalReady[index] = now + action.cost_time * 1000L;
+            account.FestivalValue += action.contribution;
+            gang.FestivalValue += action.contribution;
+            ret.nPoint = action.contribution;
+            ret.nMarry = asked.Type_;
+            ret.rewardMsg = reward.Message;
+            ret.bGenPaiClear = true;
+            ret.ret = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The player's next own festival reward (the JsonRward rows of ConstDefinition 382), once
+        /// the player's points reach its step (ConstDefinition 381); each is taken once.
+        /// </summary>
+        [Handles(MessageID.CSOpenMyReward)]
+        private void OpenMyReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSOpenMyReward asked = request.Message<CSOpenMyReward>();
+            SCOpenMyReward ret = Request.New<SCOpenMyReward>(MessageID.SCOpenMyReward);
+            Account account = request.Account;
+            string[] steps = Tables.Get<ConstDefinition>(381).Column3.Split(',');
+            string[] rewards = Tables.Get<ConstDefinition>(382).Column3.Split(',');
+            int id = asked.MyRewardId;
+            if (this.GangOf(account) == null || id != account.FestivalReward + 1 || id > steps.Length || account.FestivalValue < int.Parse(steps[id - 1]))
+            {
+                ret.ret = (int)ErrorCode.EC_ACTIVITY_INFO_MISSING;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            Give(reward, Tables.Get<JsonRward>(int.Parse(rewards[id - 1])).Rewards);
+            foreach (ItemInfo item in reward.Message.ItemListList)
+            {
+                ret.AddItemList(item);
+            }
+            account.FestivalReward = id;
+            ret.MyActivityRewardId = id;
+            ret.ret = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The guild's next festival reward (id N, the Reward of SociatyActivity row N + 1), once
+        /// the guild's festival reached that level; each is taken once a member.
+        /// </summary>
+        [Handles(MessageID.CSOpenActivityReward)]
+        private void OpenActivityReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSOpenActivityReward asked = request.Message<CSOpenActivityReward>();
+            SCOpenActivityReward ret = Request.New<SCOpenActivityReward>(MessageID.SCOpenActivityReward);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            int id = asked.RewardId;
+            if (gang == null || id != account.FestivalGuildReward + 1 || FestivalLevel(gang) < id + 1)
+            {
+                ret.ret = (int)ErrorCode.EC_ACTIVITY_INFO_MISSING;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            Give(reward, Tables.Get<SociatyActivity>(id + 1).Reward);
+            foreach (ItemInfo item in reward.Message.ItemListList)
+            {
+                ret.AddItemList(item);
+            }
+            account.FestivalGuildReward = id;
+            ret.ActivityRewardId = id;
+            ret.ret = 0;
             request.Reply(ret);
         }
     }

@@ -366,6 +366,54 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheGuildFestivalFromTheCityPaysTheOwnRewardOfARepairOnce()
+        {
+            MainCity.Enter();
+            // The festival is a guild's: out of one, the first listed guild is joined (and left at the end).
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+            bool joined = MainCity.IsOpen("SociatyJoin");
+            if (joined)
+            {
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            // The server runs its days (group 48) from an hour ago: the city's entry opens its window.
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            MainCity.Click("MainWindow/m_Town/Festival/activeRoot/mActivityBtn");
+            // SociatyAction 1: a repair for 100 coins gives 10 points, the first own reward's step (ConstDefinition 381).
+            int coins = Coins;
+            MainCity.Click("FestivalActiveWindow/Actions/1");
+            Assert.True(MainCity.Run(() => Coins == coins - 100, 300), "coins: " + Coins);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FestivalActiveWindow/Feed/Grid").Contains("made a repair: +10\""), 300), MainCity.Do("show " + MainCity.CT + "FestivalActiveWindow/Feed"));
+            // The own reward (JsonRward 4801: two soul jades) is claimed once: its button goes off and the server refuses it again.
+            int jades = ElviTix.Manager.BagData.Instance.CountItem(501);
+            MainCity.Click("FestivalActiveWindow/MyReward/Claim");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(501) == jades + 2, 300), "jades: " + ElviTix.Manager.BagData.Instance.CountItem(501));
+            Assert.StartsWith("disabled: ", MainCity.Do("click " + MainCity.CT + "FestivalActiveWindow/MyReward/Claim"));
+            com.elvitix.mo.message.CSOpenMyReward again = (com.elvitix.mo.message.CSOpenMyReward)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSOpenMyReward);
+            again.SetPlayerId(PlayerManager.GetInstance().playerSerId);
+            again.SetMyRewardId(1);
+            Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCOpenMyReward));
+            Assert.Equal(jades + 2, ElviTix.Manager.BagData.Instance.CountItem(501));
+            MainCity.Click("FestivalActiveWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            if (joined)
+            {
+                // MsgConfig 142: no and yes.
+                const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+                MainCity.Click("MainWindow/m_Town/Guild");
+                MainCity.Click("Sociaty/Buildings/Members");
+                MainCity.Click("SociatyMember/quitButton");
+                Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null, 100));
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+                Assert.True(MainCity.WaitFor("MainWindow", 500));
+            }
+        }
+
+        [Fact]
         public void TheTaskListsKeepAchievementsApartFromTheDailyTasks()
         {
             MainCity.Enter();

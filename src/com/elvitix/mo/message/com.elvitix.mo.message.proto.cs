@@ -116,14 +116,9 @@ namespace com.elvitix.mo.message {
       sDatas_.Add(value);
     }
     
-    private bool hasNPoint_;
-    private int nPoint_;
-    /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public int nPoint { get { return nPoint_; } set { hasNPoint_ = true; nPoint_ = value; } }
-    private bool hasNMarry_;
-    private int nMarry_;
-    /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-    public int nMarry { get { return nMarry_; } set { hasNMarry_ = true; nMarry_ = value; } }
+    // The contribution the action added and the action's type, under the handler's names.
+    public int nPoint { get { return Contribution; } set { Contribution = value; } }
+    public int nMarry { get { return Type; } set { Type = value; } }
     private bool hasBGenPaiClear_;
     private int bGenPaiClear_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
@@ -166,8 +161,6 @@ namespace com.elvitix.mo.message {
         int messageSize = element.SerializedSize();
         size += pb::CodedOutputStream.ComputeTagSize(6) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) messageSize) + messageSize;
       }
-      if (hasNPoint_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(7, nPoint_);
-      if (hasNMarry_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, nMarry_);
       if (hasBGenPaiClear_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(9, bGenPaiClear_);
       if (hasIsUpdataDarry_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, isUpdataDarry_);
       memoizedSerializedSize = size;
@@ -204,8 +197,6 @@ namespace com.elvitix.mo.message {
         output.WriteRawVarint32((uint) element.SerializedSize());
         element.WriteTo(output);
       }
-      if (hasNPoint_) output.WriteInt32(7, nPoint_);
-      if (hasNMarry_) output.WriteInt32(8, nMarry_);
       if (hasBGenPaiClear_) output.WriteInt32(9, bGenPaiClear_);
       if (hasIsUpdataDarry_) output.WriteInt32(10, isUpdataDarry_);
     }
@@ -260,8 +251,6 @@ namespace com.elvitix.mo.message {
             result.AddSDatas(subBuilder);
             break;
           }
-          case 56: { result.hasNPoint_ = true; result.nPoint_ = input.ReadInt32(); break; }
-          case 64: { result.hasNMarry_ = true; result.nMarry_ = input.ReadInt32(); break; }
           case 72: { result.hasBGenPaiClear_ = true; result.bGenPaiClear_ = input.ReadInt32(); break; }
           case 80: { result.hasIsUpdataDarry_ = true; result.isUpdataDarry_ = input.ReadInt32(); break; }
         }
