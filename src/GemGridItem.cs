@@ -34,7 +34,7 @@ public class GemGridItem : GridItem
     {
         m_Items = items;
         // Assumes items is non-empty; an empty list throws here.
-        m_SelectItem = items[0]._ItemID;
+        m_SelectItem = items[0].mLevel;
         m_SelectIndex = index;
 
         string title = string.Format(Strings.LookUpDictionary(120868), m_SelectItem.ToString(), index.ToString());
@@ -44,7 +44,7 @@ public class GemGridItem : GridItem
     public void SetGemSprite(List<BagData.Item> items, int index)
     {
         m_Items = items;
-        m_SelectItem = items[0]._ItemID;
+        m_SelectItem = items[0].mLevel;
         m_SelectIndex = index;
         // Sizes the view array to items.Count; slot 0 always reuses the prefab's own icon view and
         // the rest are cloned from m_IconBorder as needed.
@@ -80,7 +80,7 @@ public class GemGridItem : GridItem
         }
         // Enabled after all views exist so the children are laid out with the full count.
         m_ChildrenTrans.enabled = true;
-        // The highlight shows only when this cell's gem ID matches the last chosen ID.
+        // The highlight shows only when this cell's gem level matches the last chosen one.
         if (m_SelectItemType != m_SelectItem)
         {
             duringPanel.SetActive(false);
@@ -119,8 +119,8 @@ public class GemGridItem : GridItem
     {
 
         duringPanel.SetActive(true);
-        // Records the chosen ID in both fields so later refreshes keep the highlight on this cell.
-        m_SelectItemType = m_SelectItem = m_Items[0]._ItemID;
+        // Records the chosen gem level in both fields so later refreshes keep the highlight on this cell.
+        m_SelectItemType = m_SelectItem = m_Items[0].mLevel;
         duringPanel.transform.position = go.transform.position;
 
         // Looks the gem window up by name on every click; the loop below assumes it is open.

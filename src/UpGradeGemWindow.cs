@@ -232,7 +232,7 @@ public class UpGradeGemWindow : WindowActor
             List<BagData.Item> UIitem = mleftGrid.data as List<BagData.Item>;
 
 
-            int typeNumber = UIitem[0].id;
+            int typeNumber = UIitem[0].mLevel;
 
 
             curRealtimeGridIndex = typeNumber;
@@ -304,7 +304,7 @@ public class UpGradeGemWindow : WindowActor
     {
         GemGridItem titleItem = item as GemGridItem;       
         List<BagData.Item> tep1 = item2 as List<BagData.Item>;         
-        int typeNumber = UG.gemDict[tep1[0].id];
+        int typeNumber = UG.gemDict[tep1[0].mLevel];
         titleItem.SetTitle(tep1,typeNumber);
     }
 
@@ -312,9 +312,9 @@ public class UpGradeGemWindow : WindowActor
     {
         GemGridItem gemsItem = item as GemGridItem;
         List<BagData.Item> tep1 = item2 as List<BagData.Item>;
-        if (UG.gemDict.ContainsKey(tep1[0].id))
+        if (UG.gemDict.ContainsKey(tep1[0].mLevel))
         {
-            int currentLv = UG.gemDict[tep1[0].id];
+            int currentLv = UG.gemDict[tep1[0].mLevel];
             gemsItem.SetGemSprite(tep1, currentLv);
         }
     }
@@ -507,11 +507,11 @@ public class UpGradeGemWindow : WindowActor
         int minLv = lastCompountLv;
 
         BagData.Item slected = UG.GetItemById(id);
-        // When the changed item is old, its id plus one becomes the lowest level refreshed. The
+        // When the changed item is old, its level plus one becomes the lowest level refreshed. The
         // loop then checks that level and the one above it.
         if (slected.isOld)
         {
-            minLv = slected.id + 1;
+            minLv = slected.mLevel + 1;
         }
 
         //remove the titleItem and create new ones
@@ -550,7 +550,7 @@ public class UpGradeGemWindow : WindowActor
         {
             if (UG.gemDict.Count != 0)
             {
-                int maxTypeNumber = UG.GetNextLevel(targetItem.id);
+                int maxTypeNumber = UG.GetNextLevel(targetItem.mLevel);
                 // A next level above 13 resets every selection and clears the right panel.
                 if (maxTypeNumber > 13)
                 {
@@ -674,8 +674,8 @@ public class UpGradeGemWindow : WindowActor
         compoundCount.text = compoundTimes.ToString();
 
         // The materials are one level below the target, so every lookup from here on uses
-        // targetItem.id - 1 as the level.
-        int targetItemTypeNumber = targetItem.id - 1;
+        // targetItem.mLevel - 1 as the level.
+        int targetItemTypeNumber = targetItem.mLevel - 1;
 
         BagData.Item tepTargetItem = UG.GetTargetItem(targetItemTypeNumber, item.quality);
 
@@ -799,7 +799,7 @@ public class UpGradeGemWindow : WindowActor
         // Records the target level, which later selects the rows to refresh after the bag changes.
         // The collider and the disabled button block further input until onItemCountChanged turns
         // them back on.
-        lastCompountLv = targetItem.id; 
+        lastCompountLv = targetItem.mLevel; 
         boxCollider.SetActive(true);
         m_GemUpLvBtn.enabled = false;
         var msg = (PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGemCompose) as com.elvitix.mo.message.CSGemCompose);

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
 // LevelUp table, a skill point a level), hero skills raised for skill points, hero advance (CSCompose by the Compose table), using an item (its ItemBase
-// function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
+// function), breaking up equipment for coins, equipment enhance, gem inlay, gems combined into the next level, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
 // traded for hero souls, and the sprite ghosts woken, fed and set to work (TableSpritePet,
 // SpritePetLevelUp).
@@ -703,6 +703,52 @@ namespace GameServer
             }
             equip.Gems[hole] = takeOut ? 0 : asked.ItemId;
             ret.SetEquipInfo(EquipMessage(equip));
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Combines gems: every three gems of the level below the asked gem (TableGem's level),
+        /// one id a gem used, make one of it.
+        /// </summary>
+        [Handles(MessageID.CSGemCompose)]
+        private void GemCompose(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSGemCompose asked = request.Message<CSGemCompose>();
+            SCGemCompose ret = Request.New<SCGemCompose>(MessageID.SCGemCompose);
+            Account account = request.Account;
+            TableGem target = Tables.Get<TableGem>(asked.Target);
+            bool paid = target != null && asked.ItemidsCount > 0 && asked.ItemidsCount % 3 == 0;
+            Dictionary<int, int> need = new Dictionary<int, int>();
+            foreach (int id in asked.ItemidsList)
+            {
+                TableGem gem = Tables.Get<TableGem>(id);
+                paid &= gem != null && target != null && gem.gemLevel == target.gemLevel - 1;
+                int count;
+                need.TryGetValue(id, out count);
+                need[id] = count + 1;
+            }
+            foreach (KeyValuePair<int, int> item in need)
+            {
+                paid &= account.Count(item.Key) >= item.Value;
+            }
+            if (!paid)
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            foreach (KeyValuePair<int, int> item in need)
+            {
+                account.Give(item.Key, -item.Value);
+                ret.AddItemInfo(Reward.Info(item.Key, -item.Value));
+            }
+            account.Give(asked.Target, asked.ItemidsCount / 3);
+            ret.AddItemInfo(Reward.Info(asked.Target, asked.ItemidsCount / 3));
             ret.SetRetCode(0);
             request.Reply(ret);
         }

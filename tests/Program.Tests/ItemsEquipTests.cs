@@ -91,6 +91,36 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
 
+        [Fact]
+        public void TheBagsGemLevelUpCombinesThreeRubiesIntoAFineRuby()
+        {
+            MainCity.Enter();
+            int rubies = BagData.Instance.CountItem(7001);
+            // the bag's ruby offers its level-up (TableGem 7001's next gem): the window lists level 2, which the rubies make
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/gem[7001]");
+            MainCity.Click("BagWindow/gemlevelup");
+            const string Window = "UpGradeGemWindow/";
+            System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + Window);
+            Assert.True(MainCity.Run(() => shown().Contains("text=\"Level 2: " + rubies / 3 + " to make\""), 300), shown());
+            // the fine ruby is chosen, once, for three rubies
+            MainCity.Click(Window + "Left/m_Grid/2_Gem/Gem");
+            MainCity.Click(Window + "Need/Min");
+            Assert.Contains("firstGem text=\"" + rubies + "/[1fdf0e]3\"", shown());
+            MainCity.Click(Window + "m_GemUpLvBtn");
+            // the server combines them; the window shows the fine ruby among the highest gems
+            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(7002) == 1 && BagData.Instance.CountItem(7001) == rubies - 3, 500), shown());
+            Assert.True(MainCity.Run(() => shown().Contains("m_ItemName text=\"Fine ruby\""), 300), shown());
+            MainCity.Click(Window + "DefaultCloseButton");
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
+            // the other tests play a new player: the rubies back, no fine ruby
+            GameServer.Reward back = new GameServer.Reward(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));
+            back.Item(7001, 3);
+            back.Item(7002, -1);
+            TaskManager.PutReward(back.Message, false, null, "test");
+        }
+
         const string Artifacts = "ArtifactWindow/";
 
         /// <summary>The main city's artifact button (shown with the drawer once the artifact function,
