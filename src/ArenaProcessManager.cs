@@ -1279,6 +1279,8 @@ public class ArenaProcessManager
         mFilterHeroJob = new int[3];
         mMySeatID = 0;
         arenaGameID = -1;
+        // the room's heroes are counted anew when it is entered (the lineup window waits for them)
+        heroCount = 0;
 
         mChosenHeroesP = null;
         mChosenArtifactP = null;

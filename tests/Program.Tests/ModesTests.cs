@@ -205,52 +205,82 @@ namespace Program.Tests
             Assert.True(GameServer.Server.HeroForce(account.Heroes[1]) > 0);
             Assert.True(GameServer.Server.HeroForce(rival.Heroes[1]) > GameServer.Server.HeroForce(account.Heroes[1]));
             MainCity.Click("MainWindow/m_Town/Arena");
-            // matched: the room's pick, one hero a side; the artifact is the room's to give
-            MainCity.Click("ArenaWindow/raceRow/fight");
-            MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
-            MainCity.Click("ArenaLineUpWindow/ok");
-            // the fight, then its result: lost, five points off
-            Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
-            Assert.Equal(before - GameServer.Server.ArenaLossPoints, account.Currency(point));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/change").Contains("text=\"" + GameServer.Server.ArenaLossPoints + "\""), 100),
-                MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
-            Assert.Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new"));
-            // the rank falls below the rival's, and the client is told the change
-            int after = MainCity.Server.ArenaRank(account);
-            Assert.True(after > 1);
-            Assert.Equal(1 - after, ArenaSummaryWindow.mRankingChg);
-            // back in the city's arena window with the new points
-            MainCity.Click("ArenaSummaryWindow/back");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints").Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\""), 1500),
-                MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints"));
-            // the new rank, and the match in the records against the rival
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"" + after + "\""), 600),
-                MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0").Contains("chgTypeTxt text=\"" + rival.Player.NickName + "\""), 600),
-                MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
-            // the same rival, still the nearest in points, now weaker (the player's hero trained past
-            // its level on the server): won, ten points on and first again
             int level = account.Heroes[1].Level;
-            lock (MainCity.Server.Accounts) account.Heroes[1].Level = rival.Heroes[1].Level + 1;
-            Assert.True(GameServer.Server.HeroForce(rival.Heroes[1]) < GameServer.Server.HeroForce(account.Heroes[1]));
+            bool played = false;
+            try
+            {
+                // matched: the room's pick, one hero a side; the artifact is the room's to give
+                Pick();
+                // the fight, then its result: lost, five points off
+                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                Assert.Equal(before - GameServer.Server.ArenaLossPoints, account.Currency(point));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/change").Contains("text=\"" + GameServer.Server.ArenaLossPoints + "\""), 100),
+                    MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
+                Assert.Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new"));
+                // the rank falls below the rival's, and the client is told the change
+                int after = MainCity.Server.ArenaRank(account);
+                Assert.True(after > 1);
+                Assert.Equal(1 - after, ArenaSummaryWindow.mRankingChg);
+                // back in the city's arena window with the new points
+                MainCity.Click("ArenaSummaryWindow/back");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints").Contains("text=\"" + (before - GameServer.Server.ArenaLossPoints) + "\""), 1500),
+                    MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtArenaPoints"));
+                // the new rank, and the match in the records against the rival
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"" + after + "\""), 600),
+                    MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0").Contains("chgTypeTxt text=\"" + rival.Player.NickName + "\""), 600),
+                    MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
+                // the same rival, still the nearest in points, now weaker (the player's hero trained past
+                // its level on the server): won, ten points on and first again
+                lock (MainCity.Server.Accounts) account.Heroes[1].Level = rival.Heroes[1].Level + 1;
+                Assert.True(GameServer.Server.HeroForce(rival.Heroes[1]) < GameServer.Server.HeroForce(account.Heroes[1]));
+                Pick();
+                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                long won = before - GameServer.Server.ArenaLossPoints + GameServer.Server.ArenaWinPoints;
+                Assert.Equal(won, account.Currency(point));
+                Assert.Equal(1, MainCity.Server.ArenaRank(account));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new").Contains("text=\"" + won + "\""), 100),
+                    MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
+                MainCity.Click("ArenaSummaryWindow/back");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"1\""), 600),
+                    MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
+                MainCity.Click("ArenaWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+                played = true;
+            }
+            finally
+            {
+                // the rival's points and the hero's level back as they were: the season's rank the client keeps is asked again
+                lock (MainCity.Server.Accounts)
+                {
+                    rival.Currencies[point] = held;
+                    account.Heroes[1].Level = level;
+                }
+                RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.arena_rank_season, 0).ResetTimeStamp();
+                // a match that failed leaves its room and the arena's windows for the city, so the next tests start there
+                if (!played)
+                {
+                    ArenaProcessManager.Instance.StopFight();
+                    WindowActor.Instance.JumpToWindow("ArenaWindow", WindowActor.JumpType.forback);
+                    if (MainCity.WaitFor("ArenaWindow", 100))
+                    {
+                        // the match it asked for is given up, so the window may close
+                        UICamera.FindPath(MainCity.CT + "ArenaWindow").GetComponent<ArenaWindow>().matchLock = false;
+                        MainCity.Do("click " + MainCity.CT + "ArenaWindow/DefaultCloseButton");
+                    }
+                    MainCity.WaitFor("MainWindow", 600);
+                }
+            }
+        }
+
+        /// <summary>From the arena window, a point race is matched; once the room's pick is in (its
+        /// OK shows), the player's hero is picked and confirmed.</summary>
+        static void Pick()
+        {
             MainCity.Click("ArenaWindow/raceRow/fight");
+            Assert.True(MainCity.WaitFor("ArenaLineUpWindow/ok", 3000), MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow"));
             MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
             MainCity.Click("ArenaLineUpWindow/ok");
-            Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
-            lock (MainCity.Server.Accounts) account.Heroes[1].Level = level;
-            long won = before - GameServer.Server.ArenaLossPoints + GameServer.Server.ArenaWinPoints;
-            Assert.Equal(won, account.Currency(point));
-            Assert.Equal(1, MainCity.Server.ArenaRank(account));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/new").Contains("text=\"" + won + "\""), 100),
-                MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
-            MainCity.Click("ArenaSummaryWindow/back");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"1\""), 600),
-                MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
-            MainCity.Click("ArenaWindow/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
-            // the rival's points back as they were: the season's rank the client keeps is asked again
-            lock (MainCity.Server.Accounts) rival.Currencies[point] = held;
-            RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.arena_rank_season, 0).ResetTimeStamp();
         }
 
         [Fact]
