@@ -276,7 +276,8 @@ using com.elvitix.mo.message;
     public bool refreshFBOpenState;
     public int fightzoneID;
     public int fType;
-    public int currentDungeonsId;
+    // The copy the guild nest's fight is in (the nest window sets its DevilClean row's).
+    public int currentDungeonsId { get { return (int)curDungeonId; } set { curDungeonId = (MyInt)value; } }
     public int curSceneId;
     public long monsterFBOpenTime;
     //战斗中掉落与剧情

@@ -636,6 +636,8 @@ public class SCCopyPayoffRetHandler : IPacketHandler
                 if (GGameLogic.curGameState == 327680 && PainkillManager.GetInstance() != null)
                 {
                     PainkillManager.GetInstance().SendGetPainkillInfo(null);
+                    // The nest's fight is over: the next battle is no nest's.
+                    GGameLogic.curGameState = 0;
                 }
 
                 WindowManager.Instance.showWindow("StatementWindow", true, "CT", null, null, false);

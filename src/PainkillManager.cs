@@ -75,8 +75,9 @@ public class PainkillManager
     public BagData.Item FeteCost { get { return feteConsume; } }
     //怪物对属性的加成
     public MyFloat NpcAddition = 1.0f;
-    public List<int> bossNest = new List<int>();
-    public List<string> bossNestNames = new List<string>();
+    // The nests cleared whose box is not taken yet, and the nests' clearers in order.
+    public List<int> bossNest { get { return curCleaningIndex; } }
+    public List<string> bossNestNames { get { return itemList; } }
     public bool openFeteUI;
     public int nestCost;
     //正在挑战的关卡

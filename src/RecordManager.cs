@@ -92,7 +92,6 @@ public class RecordManager
     public Store GetLocalData() { return deviceRecord; }
     public Store LocalGlobalRecord { get { return deviceRecord; } }
     public Store Global { get { return deviceRecord; } }
-    public Store LocalLoader { get { return deviceRecord; } }
     public Store localCache { get { return deviceRecord; } }
     public Store settingCfg { get { return deviceRecord; } }
     public Store settingSaver { get { return deviceRecord; } }
@@ -117,6 +116,8 @@ public class RecordManager
     public Store PScache { get { return playerRecord; } }
     public Store GetCurrentUserCache() { return playerRecord; }
     public Store pcq { get { return playerRecord; } }
+    // The guild nest's records: its rule seen and the nest its fight won (GGameLogic writes it under pcq).
+    public Store LocalLoader { get { return playerRecord; } }
     public Store m_Custdata { get { return playerRecord; } }
     public Store pRecords { get { return playerRecord; } }
     public Store userRecord { get { return playerRecord; } }

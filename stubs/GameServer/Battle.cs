@@ -132,6 +132,7 @@ namespace GameServer
                 account.DSData[3]++;
                 ret.AddSDatas(TaskData("DS_3", account.DSData[3]));
                 this.WinReward(reward, table);
+                this.ClearNest(account, asked.Copyid);
                 int floor = ClimbTower(account, asked.Copyid, asked.HasLadderinfo ? asked.Ladderinfo.Time : 0);
                 if (floor != 0)
                 {

@@ -1,7 +1,10 @@
 // Stand-in for the game's server: the guild nest's offerings (PainkillManager). A guild member makes
 // ConstDefinition 383 of them a day, each for one soul jade (ItemBase 501, the cost this server
 // names), each paying the offering rewards (the JsonRward row of ConstDefinition 385) and counting
-// toward the nest's buff.
+// toward the nest's buff. Its clearings: the guild's nests (DevilClean rows) are cleared in order,
+// ConstDefinition 387 a player a day and those bought (ConstDefinition 393 coins, as the client takes
+// them); a nest opened is fought in its copy, its win clears it for the guild, and each member takes
+// its box (its JsonRward) once.
 namespace GameServer
 {
     using com.elvitix.mo.message;
@@ -15,6 +18,13 @@ namespace GameServer
         /// </summary>
         private const int NoFeteLeft = 5870;
         private const int NotInAGuild = 5864;
+        /// <summary>
+        /// The reply codes of the clearings (PainkillWindow.onOpenClearUI, onGetNestReward): a box
+        /// taken, no clearing left (the client offers to buy one), a nest not open yet.
+        /// </summary>
+        private const int NestBoxTaken = 5866;
+        private const int NoClearingLeft = 5867;
+        private const int NestNotOpen = 5868;
 
         private static RewardMsg FeteCostMessage()
         {
@@ -80,6 +90,121 @@ namespace GameServer
                 ret.SetRewardMsg(reward.Message);
                 ret.SetFeteConsume(FeteCostMessage());
                 ret.SetBuff(account.Fetes);
+                ret.SetRetCode(0);
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Opens the guild's next nest for the player's fight, while a clearing is left.
+        /// </summary>
+        [Handles(MessageID.CSGetClearNestInfo)]
+        private void GetClearNestInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetClearNestInfo ret = Request.New<SCGetClearNestInfo>(MessageID.SCGetClearNestInfo);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            int nest = request.Message<CSGetClearNestInfo>().NestIndex;
+            if (gang == null)
+            {
+                ret.SetRetCode(NotInAGuild);
+            }
+            else if (nest != gang.NestClearers.Count + 1 || Tables.Get<DevilClean>(nest) == null)
+            {
+                ret.SetRetCode(NestNotOpen);
+            }
+            else if (account.Clearings >= Tables.Const(387) + account.ClearingsBought)
+            {
+                ret.SetRetCode(NoClearingLeft);
+            }
+            else
+            {
+                account.ClearingNest = nest;
+                ret.SetBuff(account.Fetes);
+                ret.SetRetCode(0);
+            }
+            request.Reply(ret);
+        }
+
+        [Handles(MessageID.CSBuyClearNum)]
+        private void BuyClearNum(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCBuyClearNum ret = Request.New<SCBuyClearNum>(MessageID.SCBuyClearNum);
+            if (this.GangOf(request.Account) == null)
+            {
+                ret.SetRetCode(NotInAGuild);
+            }
+            else if (!request.Account.Pay((int)PlayerAttType.player_coin, Tables.Const(393)))
+            {
+                ret.SetRetCode(NotEnoughCoins);
+            }
+            else
+            {
+                request.Account.ClearingsBought++;
+                ret.SetRetCode(0);
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A won fight in the copy of the nest the player opened clears it for the guild: each
+        /// member is told (SCNestStateChanged), the clearer's name with it.
+        /// </summary>
+        private void ClearNest(Account account, int copyId)
+        {
+            Gang gang = this.GangOf(account);
+            DevilClean nest = Tables.Get<DevilClean>(account.ClearingNest);
+            if (gang == null || nest == null || nest.dungeaonsID != copyId || gang.NestClearers.Count != account.ClearingNest - 1)
+            {
+                return;
+            }
+            gang.NestClearers.Add(account.Player.NickName);
+            account.Clearings++;
+            SCNestStateChanged cleared = Request.New<SCNestStateChanged>(MessageID.SCNestStateChanged);
+            cleared.SetNestIndex(account.ClearingNest);
+            cleared.SetNestState((int)Constants.PainkillNotify.NestReward);
+            cleared.SetName(account.Player.NickName);
+            foreach (int pid in gang.Members)
+            {
+                this.Push(this.Accounts.ByPid(pid), ChatLink, cleared);
+            }
+            account.ClearingNest = 0;
+        }
+
+        /// <summary>
+        /// A cleared nest's box, taken once by each member.
+        /// </summary>
+        [Handles(MessageID.CSGetNestReward)]
+        private void GetNestReward(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetNestReward ret = Request.New<SCGetNestReward>(MessageID.SCGetNestReward);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            int index = request.Message<CSGetNestReward>().NestIndex;
+            DevilClean nest = Tables.Get<DevilClean>(index);
+            if (gang == null || nest == null || index > gang.NestClearers.Count || !account.NestRewards.Add(index))
+            {
+                ret.SetRetCode(NestBoxTaken);
+            }
+            else
+            {
+                Reward reward = new Reward(account);
+                JsonRward rewards = Tables.Get<JsonRward>(nest.boxRewardId);
+                Give(reward, rewards == null ? null : rewards.Rewards);
+                ret.SetReward(reward.Message);
+                ret.SetNestIndex(index);
                 ret.SetRetCode(0);
             }
             request.Reply(ret);

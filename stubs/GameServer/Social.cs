@@ -553,9 +553,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The guild nest (PainkillManager): the player's offerings and clearings today and the
-        /// nests cleared, none yet here; a player in no guild is refused with the code the client
-        /// answers by its guild notice (PainkillWindowDirector.FAIL_NONSOCIATY).
+        /// The guild nest (PainkillManager): the player's offerings and clearings today, the
+        /// guild's nests cleared and their clearers, the boxes the player took; a player in no
+        /// guild is refused with the code the client answers by its guild notice
+        /// (PainkillWindowDirector.FAIL_NONSOCIATY).
         /// </summary>
         [Handles(MessageID.CSGetPainkillInfo)]
         private void GetPainkillInfo(Request request)
@@ -573,8 +574,16 @@ namespace GameServer
             }
             ret.SetMyFeteNum(request.Account.Fetes);
             ret.SetBuff(request.Account.Fetes);
-            ret.SetMyClearNum(0);
-            ret.SetYetClearNestIndex(0);
+            ret.SetMyClearNum(request.Account.Clearings);
+            ret.SetYetClearNestIndex(this.GangOf(request.Account).NestClearers.Count);
+            foreach (int nest in request.Account.NestRewards)
+            {
+                ret.AddMyYetGetRewardIndex(nest);
+            }
+            foreach (string name in this.GangOf(request.Account).NestClearers)
+            {
+                ret.AddName(name);
+            }
             ret.SetRetCode(0);
             request.Reply(ret);
         }

@@ -116,15 +116,8 @@ namespace Program.Tests
         [Fact]
         public void AnOfferingAtTheGuildNestTakesItsCostAndLeavesOneOfferingLess()
         {
-            MainCity.Enter();
-            MainCity.Click("MainWindow/m_Town/Guild");
-            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
-            // the nest is a guild's: out of one, the first listed guild is joined
-            if (MainCity.IsOpen("SociatyJoin"))
-            {
-                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
-            }
-            MainCity.Click("Sociaty/socially_clean_the_devil");
+            // the nest is a guild's
+            OpenTheGuildNest();
             string nest = MainCity.CT + "PainkillWindow/";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]3\""), 300));
             // the offering's cost the server names: a soul jade
@@ -139,6 +132,86 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 500));
             // the other tests find today's offerings not made
             MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Fetes = 0;
+        }
+
+        [Fact]
+        public void TheGuildsOpenNestIsClearedInItsFightItsBoxTakenAndAClearingBought()
+        {
+            OpenTheGuildNest();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Gang gang = MainCity.Server.Accounts.Gangs[me.GangId];
+            // the guild's first nest is open (its fighting mark), the next waits its turn
+            string nest = "PainkillWindow/nests/0/m_Share(Clone)";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + nest).Contains("m_FBName text=\"Slime nest\""), 300));
+            Assert.True(MainCity.IsOpen(nest + "/m_Fighting"));
+            Assert.False(MainCity.IsOpen("PainkillWindow/nests/1/m_Share(Clone)/m_Fighting"));
+            // opened (CSGetClearNestInfo), it is fought in its copy (DevilClean 1: copy 301)
+            MainCity.Click(nest);
+            MainCity.Click("PainkillWindow/nestUI/doit");
+            const string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            Assert.Equal(301, me.InBattle);
+            // won, the nest is cleared for the guild by the player, and the next battle is no nest's
+            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("windows"));
+            MainCity.Click("StatementWindow/itemViewBackBt");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            Assert.Equal(new[] { MainCity.PlayerName }, gang.NestClearers);
+            Assert.Equal(0, GGameLogic.curGameState);
+            // back at the nest: the player's name on it (MsgConfig 394) and its box unlocked
+            OpenTheGuildNest();
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + nest + "/m_PlayerName").Contains("text=\"" + MainCity.PlayerName + "\""), 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("You cleared the nest"), 300));
+            Assert.False(MainCity.IsOpen(nest + "/m_RewardBox/m_BoxLock"));
+            // the box opened (CSGetNestReward) pays its 150 coins (JsonRward 3201) and is gone
+            long coins = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
+            MainCity.Click(nest + "/m_RewardBox");
+            MainCity.Click("PainkillWindow/treaDisplay/_mount");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("PainkillWindow/treaDisplay/_rewardItem"), 300));
+            Assert.Equal(coins + 150, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
+            // tapped again once its coins have flown out, it closes
+            Assert.True(MainCity.Run(() => MainCity.Do("click " + MainCity.CT + "PainkillWindow/treaDisplay/_mount") != null && !MainCity.IsOpen("PainkillWindow/treaDisplay"), 600));
+            Assert.False(MainCity.IsOpen(nest + "/m_RewardBox"));
+            // no clearing left today, the next nest offers one for ConstDefinition 393's coins (CSBuyClearNum) and opens
+            me.Clearings = 3; // ConstDefinition 387
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            coins = PlayerManager.GetInstance().m_Coin;
+            MainCity.Click("PainkillWindow/nests/1/m_Share(Clone)");
+            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("Buy one for 6 coins?"), 300));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("PainkillWindow/nestUI"), 600));
+            Assert.Equal(coins - 6, PlayerManager.GetInstance().m_Coin);
+            Assert.Equal(coins - 6, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
+            Assert.Equal(1, me.ClearingsBought);
+            MainCity.Click("PainkillWindow/nestUI/closeNestUI");
+            MainCity.Click("PainkillWindow/DefaultCloseButton");
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            // the other tests find the guild's nests and today's clearings as they were
+            lock (MainCity.Server.Accounts)
+            {
+                gang.NestClearers.Clear();
+                me.NestRewards.Clear();
+                me.Clearings = me.ClearingsBought = 0;
+            }
+        }
+
+        /// <summary>The guild nest's window; out of a guild, the first listed one is joined.</summary>
+        static void OpenTheGuildNest()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("Sociaty") || MainCity.IsOpen("SociatyJoin"), 500));
+            if (MainCity.IsOpen("SociatyJoin"))
+            {
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            }
+            MainCity.Click("Sociaty/socially_clean_the_devil");
         }
     }
 }

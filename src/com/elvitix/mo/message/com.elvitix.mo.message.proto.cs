@@ -346,10 +346,8 @@ namespace com.elvitix.mo.message {
       name_ = value;
     }
     
-    private bool hasItems_;
-    private string items_ = string.Empty;
-    /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public string items { get { return items_; } set { hasItems_ = true; items_ = value; } }
+    // The clearer's name, as the client adds it to the nests' clearers.
+    public string items { get { return Name; } set { Name = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -366,7 +364,6 @@ namespace com.elvitix.mo.message {
         // count.
         size += pb::CodedOutputStream.ComputeStringSize(3, Name);
       }
-      if (hasItems_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(4, items_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -382,7 +379,6 @@ namespace com.elvitix.mo.message {
       if (HasName) {
         output.WriteString(3, Name);
       }
-      if (hasItems_) output.WriteString(4, items_);
     }
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -406,7 +402,6 @@ namespace com.elvitix.mo.message {
             result.Name = input.ReadString();
             break;
           }
-          case 34: { result.hasItems_ = true; result.items_ = input.ReadString(); break; }
         }
       }
     }
