@@ -252,9 +252,19 @@ namespace GameServer
         /// </summary>
         private ChsHeroInfo RivalHero(Account account)
         {
-            int id = 0;
             string lineup;
-            if (account.Lineups.TryGetValue((int)LineupType.LINEUP_ARENA, out lineup))
+            account.Lineups.TryGetValue((int)LineupType.LINEUP_ARENA, out lineup);
+            return LineupHero(account, lineup);
+        }
+
+        /// <summary>
+        /// The first hero of a lineup string (hero ids, then the pet) if the account holds it, else
+        /// its first hero, with its force.
+        /// </summary>
+        private static ChsHeroInfo LineupHero(Account account, string lineup)
+        {
+            int id = 0;
+            if (lineup != null)
             {
                 int.TryParse(lineup.Split('|')[0].Split(',')[0], out id);
             }
@@ -318,7 +328,14 @@ namespace GameServer
                     artifact = artifact ?? new Artifact { Id = id / 100, Quality = id % 100 };
                 }
             }
-            // the arena's client builds the artifact from its id, quality (exp) and level (star)
+            return ArenaArtifact(artifact);
+        }
+
+        /// <summary>
+        /// An artifact as the arena's client builds it: from its id, quality (exp) and level (star).
+        /// </summary>
+        private static ArtifactInfo ArenaArtifact(Artifact artifact)
+        {
             ArtifactInfo info = ArtifactMessage(artifact);
             info.exp = artifact.Quality;
             info.star = artifact.Level;
@@ -332,29 +349,40 @@ namespace GameServer
         /// </summary>
         private void Fight(ArenaRoom room)
         {
-            int[] hp = { 0, System.Math.Max(1, room.Heroes[PlayerSeat].forceDisplay), System.Math.Max(1, room.Heroes[RivalSeat].forceDisplay) };
-            int[] blow = { 0, System.Math.Max(1, hp[PlayerSeat] / 3), System.Math.Max(1, hp[RivalSeat] / 3) };
-            int winner = 0;
-            while (winner == 0)
+            int winner = Exchanges(room.Heroes[PlayerSeat].forceDisplay, room.Heroes[RivalSeat].forceDisplay, step =>
             {
-                for (int seat = PlayerSeat; seat <= RivalSeat && winner == 0; seat++)
+                System.Threading.Thread.Sleep(FightStepMilliseconds);
+                room.Link.Send(Request.Frame(step, 0));
+            });
+            lock (this.Accounts)
+            {
+                room.Link.Send(Request.Frame(this.Payoff(room, winner), room.Player.SessionId));
+            }
+        }
+
+        /// <summary>
+        /// The fight's exchanges between the player's side (seat 1) and the rival's, each step handed
+        /// on as it is struck; the winner's seat.
+        /// </summary>
+        private static int Exchanges(long mine, long theirs, System.Action<SCFightActions> strike)
+        {
+            int[] hp = { 0, (int)System.Math.Max(1, mine), (int)System.Math.Max(1, theirs) };
+            int[] blow = { 0, System.Math.Max(1, hp[PlayerSeat] / 3), System.Math.Max(1, hp[RivalSeat] / 3) };
+            while (true)
+            {
+                for (int seat = PlayerSeat; seat <= RivalSeat; seat++)
                 {
                     int target = seat == PlayerSeat ? RivalSeat : PlayerSeat;
                     int change = System.Math.Min(blow[seat], hp[target]);
                     hp[target] -= change;
                     SCFightActions step = Request.New<SCFightActions>(MessageID.SCFightActions);
                     step.AddBase_action(Action(ActionCmd.cmd_change_hp, target, hp[target] * 100, -change * 100, 0));
-                    System.Threading.Thread.Sleep(FightStepMilliseconds);
-                    room.Link.Send(Request.Frame(step, 0));
+                    strike(step);
                     if (hp[target] == 0)
                     {
-                        winner = seat;
+                        return seat;
                     }
                 }
-            }
-            lock (this.Accounts)
-            {
-                room.Link.Send(Request.Frame(this.Payoff(room, winner), room.Player.SessionId));
             }
         }
 

@@ -447,8 +447,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The challenge itself: the challenger's lineup force (sent with it) against the
-        /// enemy's; a win (result 1) over a higher ranked enemy swaps their places.
+        /// The challenge itself, fought as the arena's fight: the challenger's lineup force (sent
+        /// with it) against the enemy's; a win (result 1) over a higher ranked enemy swaps their
+        /// places. The reply's record plays it back on the client: the first picked hero against
+        /// the first the enemy defends with (the client's arena battle strikes one hero a side),
+        /// with the picked pet and the enemy's artifact.
         /// </summary>
         [Handles(MessageID.CSGodsWardChg)]
         private void GodsWardChg(Request request)
@@ -468,7 +471,22 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            bool won = asked.MyForece >= Force(enemy);
+            SCBattleRecord record = Request.New<SCBattleRecord>(MessageID.SCBattleRecord);
+            record.SetMy_seat(PlayerSeat);
+            record.AddMy_hero_info(LineupHero(account, asked.Lineup));
+            string defence;
+            enemy.Lineups.TryGetValue(GodsWarsDefence(enemy), out defence);
+            record.AddHis_hero_info(LineupHero(enemy, defence));
+            int petId;
+            Artifact pet;
+            int.TryParse(asked.Lineup.Substring(asked.Lineup.IndexOf('|') + 1), out petId);
+            record.SetMy_artifact(account.Artifacts.TryGetValue(petId, out pet) ? ArenaArtifact(pet) : ChosenArtifact(account, null));
+            record.SetHis_artifact(ChosenArtifact(enemy, null));
+            bool won = Exchanges(asked.MyForece, Force(enemy), step =>
+            {
+                step.SetCounter((record.Fight_actionCount + 1) * FightStepMilliseconds);
+                record.AddFight_action(step);
+            }) == PlayerSeat;
             int mine = ranking.IndexOf(account);
             int theirs = ranking.IndexOf(enemy);
             if (won && theirs < mine)
@@ -496,6 +514,7 @@ namespace GameServer
             battle.battleData = side.ToString(Newtonsoft.Json.Formatting.None);
             account.BattleRecords.Insert(0, battle);
             ret.SetBrInfo(battle);
+            ret.SetVCR(record);
             ret.SetMInfo(this.GodsWarsNode(account));
             ret.SetRetCode(0);
             request.Reply(ret);

@@ -88,12 +88,15 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AGodsWarsRivalIsChallengedWithThePickedHeroes()
+        public void AGodsWarsRivalIsChallengedWithThePickedHeroAndPetFoughtAndTheRanksSwap()
         {
             MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            System.Collections.Generic.List<GameServer.Account> ranking = new System.Collections.Generic.List<GameServer.Account>(MainCity.Server.Accounts.Arena);
             MainCity.Click("MainWindow/m_Town/GodsWars");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/name").Contains("text=\"Player3\""), 300),
                 MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
+            int rank = GodsWarsWindow.globalMyRank;
             // the challenge's lineup: the rival's name, force and the hero it defends with (its arena lineup's)
             MainCity.Click("GodsWarsWindow/enemies/0/challenge");
             string window = MainCity.CT + "ArenaPlayoffChooseWindow/";
@@ -104,9 +107,45 @@ namespace Program.Tests
             MainCity.Click("ArenaPlayoffChooseWindow/heroes/grid/HERO1");
             Assert.True(MainCity.Run(() => MainCity.IsOpen("ArenaPlayoffChooseWindow/mine/0/hero"), 100), MainCity.Do("show " + window + "mine"));
             Assert.DoesNotContain("text=\"0\"", MainCity.Do("show " + window + "force"));
-            MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+            // a fight needs a pet: the player holds one (artifact 2) and picks it
+            GameServer.Artifact pet = new GameServer.Artifact { Id = 2 };
+            GameServer.Account rival = MainCity.Server.Accounts.ByNickName("Player3");
+            int force = (int)com.elvitix.mo.message.PlayerAttType.player_fight_max;
+            long held = rival.Currency(force);
+            lock (MainCity.Server.Accounts)
+            {
+                me.Artifacts[2] = pet;
+                // the rival weaker than the player's team
+                rival.Currencies[force] = 1;
+            }
+            PetManager.GetInstance().AddArtifact(GameServer.Server.ArtifactMessage(pet));
+            MainCity.Click("ArenaPlayoffChooseWindow/artifact");
+            MainCity.Click("ArtifactChooseWindow/m_BtnYes");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "artifact").Contains("sprite=Pet_MoonHound"), 300), MainCity.Do("show " + window + "artifact"));
+            MainCity.Click("ArenaPlayoffChooseWindow/ok");
+            // with another hero held, the places left are asked about first (MsgConfig 17)
+            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+            if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
+                MainCity.Do("click " + yes);
+            // the server's record is played in the arena's level, then the result: won, the places swapped
+            Assert.True(MainCity.WaitFor("GodsWarsSummary", 3000), MainCity.Do("windows"));
+            Assert.Equal(rank - 1, MainCity.Server.Accounts.Arena.IndexOf(me) + 1);
+            Assert.Equal(rank, MainCity.Server.Accounts.Arena.IndexOf(rival) + 1);
+            MainCity.Click("GodsWarsSummary/back");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtMyRank").Contains("text=\"" + (rank - 1) + "\""), 3000), MainCity.Do("windows"));
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            // the others play a new player ranked last with artifact 1 alone (as the artifact test leaves it)
+            lock (MainCity.Server.Accounts)
+            {
+                rival.Currencies[force] = held;
+                me.Artifacts.Remove(2);
+                MainCity.Server.Accounts.Arena.Clear();
+                MainCity.Server.Accounts.Arena.AddRange(ranking);
+            }
+            Artifact[] kept = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
+            kept[1] = new Artifact(2, 1, 1);
+            PetManager.GetInstance().CarriedHeroPetID = 0;
         }
 
         [Fact]
