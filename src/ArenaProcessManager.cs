@@ -1932,8 +1932,8 @@ public class ArenaProcessManager
     }
 
     /// <summary>
-    /// Stopping the process runs OnProcessEnd, which disconnects. Without a process, only the
-    /// socket is closed.
+    /// Stopping the process runs OnProcessEnd, which disconnects. Without a process (a played
+    /// record), the socket is closed and the battle kind is reset.
     /// </summary>
     public void StopFight()
     {
@@ -1944,6 +1944,8 @@ public class ArenaProcessManager
         else
         {
             NetworkManager.instance.DisconnectSocketServer(1);
+            // the next battle is an ordinary copy again
+            GGameLogic.mEditProcess = (int)DungeonType.eNormal;
         }
     }
 
