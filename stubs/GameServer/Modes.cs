@@ -1154,8 +1154,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The arena's race: one season, its point race open all day (from today's start to its
-        /// end, server time), no settlement pending.
+        /// The day (server time) the arena's first season began: the server's first day, unless set.
+        /// </summary>
+        public System.DateTime ArenaSeasonStart = System.DateTime.UtcNow.Date;
+        /// <summary>
+        /// A season's days: the point race, then a day of the playoffs' preparation, then a day of playoffs.
+        /// </summary>
+        private const int ArenaSeasonDays = 7;
+
+        /// <summary>
+        /// The arena's race by the season's schedule: its point race open all day until the
+        /// season's last two days; then the playoffs' preparation and the playoffs, each a day
+        /// (settled at the point race's end). From the point race's end, a player's playoff group
+        /// is drawn from the season's rank as the client reads it (the first third the reward
+        /// group, the next the promote group, the rest the insurance group).
         /// </summary>
         [Handles(MessageID.CSGetArenaRaceInfo)]
         private void GetArenaRaceInfo(Request request)
@@ -1166,16 +1178,97 @@ namespace GameServer
             }
             SCGetArenaRaceInfo ret = Request.New<SCGetArenaRaceInfo>(MessageID.SCGetArenaRaceInfo);
             ArenaRaceInfo race = Request.New<ArenaRaceInfo>(MessageID.ArenaRaceInfo);
-            System.DateTimeOffset today = new System.DateTimeOffset(System.DateTime.UtcNow.Date, System.TimeSpan.Zero);
-            race.SetId(1);
-            race.SetStage((int)ArenaState.ARENA_POINT);
+            int days = (int)(System.DateTime.UtcNow.Date - this.ArenaSeasonStart).TotalDays;
+            System.DateTimeOffset season = new System.DateTimeOffset(this.ArenaSeasonStart.AddDays(days - days % ArenaSeasonDays), System.TimeSpan.Zero);
+            System.DateTimeOffset settled = season.AddDays(ArenaSeasonDays - 2);
+            int day = days % ArenaSeasonDays;
+            race.SetId(days / ArenaSeasonDays + 1);
             race.SetErrorStage((int)ArenaState.ARENA_NONE);
-            race.SetStartTime(today.ToUnixTimeMilliseconds());
-            race.SetNextStartTime(today.ToUnixTimeMilliseconds());
-            race.SetNextEndTime(today.AddDays(1).ToUnixTimeMilliseconds());
             race.SetNotice(string.Empty);
             race.SetPointRaceChgTime("0,24");
+            if (day < ArenaSeasonDays - 2)
+            {
+                race.SetStage((int)ArenaState.ARENA_POINT);
+                race.SetStartTime(season.ToUnixTimeMilliseconds());
+                race.SetNextStartTime(season.ToUnixTimeMilliseconds());
+                race.SetNextEndTime(settled.ToUnixTimeMilliseconds());
+            }
+            else
+            {
+                race.SetStage((int)(day == ArenaSeasonDays - 2 ? ArenaState.PLAYOFF_PRE : ArenaState.ARENA_PLAYOFF));
+                race.SetStartTime(settled.ToUnixTimeMilliseconds());
+                race.SetDuration(48);
+                race.SetNextStartTime(settled.AddDays(1).ToUnixTimeMilliseconds());
+                race.SetNextEndTime(settled.AddDays(2).ToUnixTimeMilliseconds());
+                int rank = this.ArenaRank(request.Account);
+                int ranked = this.Accounts.All().FindAll(a => a.Player.Pid != 0).Count;
+                request.Account.Currencies[(int)PlayerAttType.player_arena_playeroff_group] = (int)(rank * 3 <= ranked ? PlayOffGroup.GROUP_REWARD : rank * 3 <= ranked * 2 ? PlayOffGroup.GROUP_PROMOTE : PlayOffGroup.GROUP_INSURANCE);
+            }
             ret.SetRaceInfo(race);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The playoffs' rivals: the five other players nearest in arena points, each with its
+        /// points; no playoff fight is won yet.
+        /// </summary>
+        [Handles(MessageID.CSGetArenaEnemy)]
+        private void GetArenaEnemy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            long points = request.Account.Currency((int)PlayerAttType.player_arena_point);
+            this.Accounts.Others();
+            List<Account> rivals = this.Accounts.All().FindAll(a => a != request.Account && a.Player.Pid != 0 && a.Heroes.Count > 0);
+            System.Func<Account, long> gap = a => System.Math.Abs(a.Currency((int)PlayerAttType.player_arena_point) - points);
+            rivals.Sort((a, b) => gap(a) != gap(b) ? gap(a).CompareTo(gap(b)) : a.Player.Pid.CompareTo(b.Player.Pid));
+            SCGetArenaEnemy ret = Request.New<SCGetArenaEnemy>(MessageID.SCGetArenaEnemy);
+            foreach (Account rival in rivals.GetRange(0, System.Math.Min(5, rivals.Count)))
+            {
+                ArenaPlayoffEnemy enemy = Request.New<ArenaPlayoffEnemy>(MessageID.ArenaPlayoffEnemy);
+                enemy.SetId(rival.Player.Pid.ToString());
+                enemy.SetStar(0);
+                enemy.SetPoint((int)rival.Currency((int)PlayerAttType.player_arena_point));
+                ret.AddEnemys(enemy);
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The asked playoff rivals (by player id): each one's name, head, level and force, and its arena lineup.
+        /// </summary>
+        [Handles(MessageID.CSGetEnemyLineup)]
+        private void GetEnemyLineup(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetEnemyLineup ret = Request.New<SCGetEnemyLineup>(MessageID.SCGetEnemyLineup);
+            foreach (string id in request.Message<CSGetEnemyLineup>().IdsList)
+            {
+                int pid;
+                Account rival = int.TryParse(id, out pid) ? this.Accounts.ByPid(pid) : null;
+                if (rival == null)
+                {
+                    continue;
+                }
+                PlayerObjInfo player = Request.New<PlayerObjInfo>(MessageID.PlayerObjInfo);
+                player.SetPid(pid);
+                player.SetName(rival.Player.NickName ?? string.Empty);
+                player.SetHead((int)rival.Currency((int)PlayerAttType.player_icon));
+                player.SetLevel(rival.Player.Level);
+                player.SetMaxFight((int)Force(rival));
+                ArenaPlayoffLineup lineup = Request.New<ArenaPlayoffLineup>(MessageID.ArenaPlayoffLineup);
+                lineup.SetId(id);
+                lineup.SetPInfo(player);
+                lineup.SetLineup(Lineup(rival, (int)LineupType.LINEUP_ARENA));
+                ret.AddLineups(lineup);
+            }
             ret.SetRetCode(0);
             request.Reply(ret);
         }

@@ -296,6 +296,49 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
 
+        [Fact]
+        public void ThePlayoffsOpenWhenTheSeasonsScheduleReachesThem()
+        {
+            MainCity.Enter();
+            System.DateTime start = MainCity.Server.ArenaSeasonStart;
+            try
+            {
+                // the point race over, the playoffs' preparation: the player's group is drawn and its
+                // format opens over the arena (once a season); it goes on to the rivals
+                MainCity.Server.ArenaSeasonStart = System.DateTime.UtcNow.Date.AddDays(-5);
+                MainCity.Click("MainWindow/m_Town/Arena");
+                MainCity.Click("ArenaPlayoffWindow/fight");
+                Assert.True(MainCity.WaitFor("ArenaPlayoffChooseEnemyWindow/enemies/0", 600), MainCity.Do("windows"));
+                // back from the rivals the format stands over the arena (out of the windows' history) until closed
+                MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
+                MainCity.Click("ArenaPlayoffWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
+                Assert.False(MainCity.IsOpen("ArenaWindow/raceRow/fight"));
+                MainCity.Click("ArenaWindow/DefaultCloseButton");
+                // the playoffs' day: the playoffs' button stands in the point race's place
+                MainCity.Server.ArenaSeasonStart = System.DateTime.UtcNow.Date.AddDays(-6);
+                MainCity.Click("MainWindow/m_Town/Arena");
+                MainCity.Click("ArenaWindow/m_BtnPlayoff");
+                // the rivals nearest in points, each with its points; the one picked is faced in the lineup
+                Assert.True(MainCity.WaitFor("ArenaPlayoffChooseEnemyWindow/enemies/0", 600), MainCity.Do("windows"));
+                string name = System.Text.RegularExpressions.Regex.Match(MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies/0/name"), "text=\"([^\"]*)\"").Groups[1].Value;
+                GameServer.Account rival = MainCity.Server.Accounts.ByNickName(name);
+                Assert.NotNull(rival);
+                Assert.Contains("text=\"" + rival.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies/0/points"));
+                MainCity.Click("ArenaPlayoffChooseEnemyWindow/enemies/0");
+                MainCity.Click("ArenaPlayoffChooseEnemyWindow/fight");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseWindow/hisName").Contains("text=\"" + name + "\""), 600), MainCity.Do("windows"));
+                MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+                MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
+                MainCity.Click("ArenaWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            }
+            finally
+            {
+                MainCity.Server.ArenaSeasonStart = start;
+            }
+        }
+
         static ButtonAgent SweepButton()
         {
             return UICamera.FindPath(MainCity.CT + "FightFBViewWindow/tenbtn").GetComponent<ButtonAgent>();
