@@ -1,7 +1,7 @@
-// Stand-in for the game's server: draws, the shop, the sale, task rewards, sign-in, the quiz and the
-// operating activities. Prices and rewards come from the client's tables (ConstDefinition, ShopGoods,
-// MissionBase, SignIn, JsonRward for the gift codes it gives out) and what is paid or taken is kept
-// in the account's state. Recharge goes
+// Stand-in for the game's server: draws, the shop, the sale, task rewards, sign-in, the quiz, the
+// draw activity and the operating activities. Prices and rewards come from the client's tables
+// (ConstDefinition, ShopGoods, MissionBase, SignIn, JsonRward for the gift codes it gives out) and
+// what is paid or taken is kept in the account's state. Recharge goes
 // through the billing stand-in (Billing.cs), which never pays.
 namespace GameServer
 {
@@ -39,6 +39,12 @@ namespace GameServer
         /// </summary>
         public const int FoundationGroup = 20;
         public const int PromotionGroup = 30;
+
+        /// <summary>
+        /// The draw activity's group (DrawCardActivity's): it has no detail view, the city's
+        /// building opens its window.
+        /// </summary>
+        public const int DrawCardGroup = 110;
 
         /// <summary>
         /// The promotion's goods, each: its index, item, count, full price in diamonds, discount
@@ -526,6 +532,7 @@ namespace GameServer
             // the funds (ConstDefinition 9302) and the promotion's goods (CSSyncPromotionAttr) join these
             ret.AddActivityGroups(Group(FoundationGroup, "Foundation", "UI/UI_ActiveFoundation"));
             ret.AddActivityGroups(Group(PromotionGroup, "Promotion", "UI/UI_ActiveDiscount"));
+            ret.AddActivityGroups(Group(DrawCardGroup, "Cards", null));
             foreach (KeyValuePair<int, string> activity in this.OperateActivities)
             {
                 OperateActivity entry = Request.New<OperateActivity>(MessageID.OperateActivity);
@@ -554,14 +561,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// An activity group open from level 1 with no time bounds (0), shown in its detail view.
+        /// An activity group open from level 1 with no time bounds (0), shown in its detail view
+        /// (none when null).
         /// </summary>
         private static OperateActGroup Group(int id, string name, string prefab)
         {
             OperateActGroup group = Request.New<OperateActGroup>(MessageID.OperateActGroup);
             group.SetId(id);
             group.SetName(name);
-            group.SetActPrefab(prefab);
+            if (prefab != null)
+            {
+                group.SetActPrefab(prefab);
+            }
             group.SetOpenLv(1);
             group.SetOpenTime(0);
             group.SetCloseTime(0);
@@ -683,6 +694,113 @@ namespace GameServer
             ret.SetGoodId(row[0]);
             ret.SetBoughtCount(bought + 1);
             ret.SetReward(reward.Message);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The draw activity's round (type 0), or a new round for ConstDefinition 372's diamonds
+        /// (type 1, a shuffle) as many times as it allows: eight prizes at random from the pools
+        /// the window marks (ItemGroup 59, 60, 61), each with its count; the draws made and the
+        /// shuffles.
+        /// </summary>
+        [Handles(MessageID.CSInDrawCard)]
+        private void InDrawCard(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSInDrawCard asked = request.Message<CSInDrawCard>();
+            SCInDrawCardRet ret = Request.New<SCInDrawCardRet>(MessageID.SCInDrawCardRet);
+            Account account = request.Account;
+            string[] rule = Tables.Get<ConstDefinition>(372).Column3.Split(',');
+            if (asked.Reset == 1)
+            {
+                if (account.CardShuffles >= int.Parse(rule[3]) || !account.Pay((int)PlayerAttType.player_diamond, int.Parse(rule[2])))
+                {
+                    ret.SetRetCode(Refused);
+                    request.Reply(ret);
+                    return;
+                }
+                account.CardShuffles++;
+                account.CardPrizes.Clear();
+            }
+            if (account.CardPrizes.Count == 0)
+            {
+                // each pool's items: item, least and most count, the pool (1 arena, 2 copies, 3 trials)
+                List<int[]> pool = new List<int[]>();
+                int[] groups = { 59, 60, 61 };
+                for (int level = 1; level <= groups.Length; level++)
+                {
+                    ItemGroup group = Tables.Get<ItemGroup>(groups[level - 1]);
+                    for (int i = 0; group != null && i < group.ItemIds.Length; i++)
+                    {
+                        if (group.ItemIds[i] > 0)
+                        {
+                            pool.Add(new int[] { group.ItemIds[i], group.MinCounts[i], group.MaxCounts[i], level });
+                        }
+                    }
+                }
+                for (int i = 0; i < 8; i++)
+                {
+                    int[] entry = pool[this.Random.Next(pool.Count)];
+                    account.CardPrizes.Add(new int[] { entry[0], this.Random.Next(entry[1], System.Math.Max(entry[1], entry[2]) + 1), entry[3] });
+                }
+                account.CardsLeft = new List<int[]>(account.CardPrizes);
+            }
+            RewardMsg prizes = Request.New<RewardMsg>(MessageID.RewardMsg);
+            foreach (int[] prize in account.CardPrizes)
+            {
+                prizes.AddItemList(Reward.Info(prize[0], prize[1]));
+            }
+            ret.SetReward(prizes);
+            ret.SetResetCount(account.CardShuffles);
+            ret.SetIndex(account.CardPrizes.Count - account.CardsLeft.Count);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The round's next draw (the client counts them from 1): it takes its price as the window
+        /// shows it (ConstDefinition 372's item for the first draws, 380's diamonds for the last
+        /// ones) and gives one of the prizes not yet drawn, at random, telling its pool.
+        /// </summary>
+        [Handles(MessageID.CSDrawCard)]
+        private void DrawCard(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSDrawCard asked = request.Message<CSDrawCard>();
+            SCDrawCard ret = Request.New<SCDrawCard>(MessageID.SCDrawCard);
+            Account account = request.Account;
+            int drawn = account.CardPrizes.Count - account.CardsLeft.Count;
+            if (account.CardsLeft.Count == 0 || asked.DrawIndex != drawn + 1)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            string[] rule = Tables.Get<ConstDefinition>(372).Column3.Split(',');
+            string[] last = Tables.Get<ConstDefinition>(380).Column3.Split(',');
+            int diamonds = drawn - (account.CardPrizes.Count - last.Length);
+            if (!(diamonds < 0 ? account.Give(int.Parse(rule[0]), -int.Parse(rule[1])) : account.Pay((int)PlayerAttType.player_diamond, int.Parse(last[diamonds]))))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            // the client takes the price off its own counts
+            int[] prize = account.CardsLeft[this.Random.Next(account.CardsLeft.Count)];
+            account.CardsLeft.Remove(prize);
+            Reward reward = new Reward(account);
+            reward.Item(prize[0], prize[1]);
+            ret.SetReward(reward.Message);
+            ret.SetRewardPool(prize[2]);
+            ret.reduceItemSucc = true;
+            ret.SetIndex(drawn + 1);
             ret.SetRetCode(0);
             request.Reply(ret);
         }

@@ -404,5 +404,30 @@ namespace Program.Tests
             MainCity.Click("RechargeWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
+    
+
+        [Fact]
+        public void TheDrawActivityFromTheCityDrawsACardForItsPrice()
+        {
+            MainCity.Enter();
+            // The city's building opens the draw activity's window (group 110): eight cards dealt by
+            // the server from the pools ItemGroup 59-61 (exp potions, coin pouches, enhance stones).
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            System.Func<int> prizes = () => ElviTix.Manager.BagData.Instance.CountItem(5001) + ElviTix.Manager.BagData.Instance.CountItem(5002) + ElviTix.Manager.BagData.Instance.CountItem(5003);
+            int tokens = ElviTix.Manager.BagData.Instance.CountItem(801);
+            int held = prizes();
+            MainCity.Click("MainWindow/m_Town/Cards/Sign");
+            // A card asks first, then is drawn for a card token (ConstDefinition 372) and shows its prize, which is put in the bag.
+            MainCity.Click("ActivityDrawCards/Cards/Card3");
+            MainCity.Click("ActivityDrawCards/Message/sureButton");
+            string card = MainCity.CT + "ActivityDrawCards/Cards/Card3/m_lbDescrip";
+            Assert.True(MainCity.Run(() => System.Text.RegularExpressions.Regex.IsMatch(MainCity.Do("show " + card), "text=\"(Exp potion|Coin pouch|Enhance stone)\""), 300), MainCity.Do("show " + card));
+            Assert.True(prizes() > held, "prizes " + prizes());
+            Assert.Equal(tokens - 1, ElviTix.Manager.BagData.Instance.CountItem(801));
+            Assert.Equal(tokens - 1, me.Count(801));
+            Assert.Contains("text=\"" + (tokens - 1) + "\"", MainCity.Do("show " + MainCity.CT + "ActivityDrawCards/m_CurrentCount"));
+            MainCity.Click("ActivityDrawCards/DefaultCloseButton");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivityDrawCards") && MainCity.IsOpen("MainWindow"), 300));
+        }
     }
 }
