@@ -447,8 +447,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The challenge itself: the challenger's lineup force (sent with it) against the
-        /// enemy's; a win (result 1) over a higher ranked enemy swaps their places.
+        /// The challenge itself, fought as the arena's fight: the challenger's lineup force (sent
+        /// with it) against the enemy's; a win (result 1) over a higher ranked enemy swaps their
+        /// places. The reply's record plays it back on the client: the first picked hero against
+        /// the first the enemy defends with (the client's arena battle strikes one hero a side),
+        /// with the picked pet and the enemy's artifact.
         /// </summary>
         [Handles(MessageID.CSGodsWardChg)]
         private void GodsWardChg(Request request)
@@ -468,7 +471,22 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            bool won = asked.MyForece >= Force(enemy);
+            SCBattleRecord record = Request.New<SCBattleRecord>(MessageID.SCBattleRecord);
+            record.SetMy_seat(PlayerSeat);
+            record.AddMy_hero_info(LineupHero(account, asked.Lineup));
+            string defence;
+            enemy.Lineups.TryGetValue(GodsWarsDefence(enemy), out defence);
+            record.AddHis_hero_info(LineupHero(enemy, defence));
+            int petId;
+            Artifact pet;
+            int.TryParse(asked.Lineup.Substring(asked.Lineup.IndexOf('|') + 1), out petId);
+            record.SetMy_artifact(account.Artifacts.TryGetValue(petId, out pet) ? ArenaArtifact(pet) : ChosenArtifact(account, null));
+            record.SetHis_artifact(ChosenArtifact(enemy, null));
+            bool won = Exchanges(asked.MyForece, Force(enemy), step =>
+            {
+                step.SetCounter((record.Fight_actionCount + 1) * FightStepMilliseconds);
+                record.AddFight_action(step);
+            }) == PlayerSeat;
             int mine = ranking.IndexOf(account);
             int theirs = ranking.IndexOf(enemy);
             if (won && theirs < mine)
@@ -496,6 +514,7 @@ namespace GameServer
             battle.battleData = side.ToString(Newtonsoft.Json.Formatting.None);
             account.BattleRecords.Insert(0, battle);
             ret.SetBrInfo(battle);
+            ret.SetVCR(record);
             ret.SetMInfo(this.GodsWarsNode(account));
             ret.SetRetCode(0);
             request.Reply(ret);
@@ -1154,8 +1173,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The arena's race: one season, its point race open all day (from today's start to its
-        /// end, server time), no settlement pending.
+        /// The day (server time) the arena's first season began: the server's first day, unless set.
+        /// </summary>
+        public System.DateTime ArenaSeasonStart = System.DateTime.UtcNow.Date;
+        /// <summary>
+        /// A season's days: the point race, then a day of the playoffs' preparation, then a day of playoffs.
+        /// </summary>
+        private const int ArenaSeasonDays = 7;
+
+        /// <summary>
+        /// The arena's race by the season's schedule: its point race open all day until the
+        /// season's last two days; then the playoffs' preparation and the playoffs, each a day
+        /// (settled at the point race's end). From the point race's end, a player's playoff group
+        /// is drawn from the season's rank as the client reads it (the first third the reward
+        /// group, the next the promote group, the rest the insurance group).
         /// </summary>
         [Handles(MessageID.CSGetArenaRaceInfo)]
         private void GetArenaRaceInfo(Request request)
@@ -1166,16 +1197,97 @@ namespace GameServer
             }
             SCGetArenaRaceInfo ret = Request.New<SCGetArenaRaceInfo>(MessageID.SCGetArenaRaceInfo);
             ArenaRaceInfo race = Request.New<ArenaRaceInfo>(MessageID.ArenaRaceInfo);
-            System.DateTimeOffset today = new System.DateTimeOffset(System.DateTime.UtcNow.Date, System.TimeSpan.Zero);
-            race.SetId(1);
-            race.SetStage((int)ArenaState.ARENA_POINT);
+            int days = (int)(System.DateTime.UtcNow.Date - this.ArenaSeasonStart).TotalDays;
+            System.DateTimeOffset season = new System.DateTimeOffset(this.ArenaSeasonStart.AddDays(days - days % ArenaSeasonDays), System.TimeSpan.Zero);
+            System.DateTimeOffset settled = season.AddDays(ArenaSeasonDays - 2);
+            int day = days % ArenaSeasonDays;
+            race.SetId(days / ArenaSeasonDays + 1);
             race.SetErrorStage((int)ArenaState.ARENA_NONE);
-            race.SetStartTime(today.ToUnixTimeMilliseconds());
-            race.SetNextStartTime(today.ToUnixTimeMilliseconds());
-            race.SetNextEndTime(today.AddDays(1).ToUnixTimeMilliseconds());
             race.SetNotice(string.Empty);
             race.SetPointRaceChgTime("0,24");
+            if (day < ArenaSeasonDays - 2)
+            {
+                race.SetStage((int)ArenaState.ARENA_POINT);
+                race.SetStartTime(season.ToUnixTimeMilliseconds());
+                race.SetNextStartTime(season.ToUnixTimeMilliseconds());
+                race.SetNextEndTime(settled.ToUnixTimeMilliseconds());
+            }
+            else
+            {
+                race.SetStage((int)(day == ArenaSeasonDays - 2 ? ArenaState.PLAYOFF_PRE : ArenaState.ARENA_PLAYOFF));
+                race.SetStartTime(settled.ToUnixTimeMilliseconds());
+                race.SetDuration(48);
+                race.SetNextStartTime(settled.AddDays(1).ToUnixTimeMilliseconds());
+                race.SetNextEndTime(settled.AddDays(2).ToUnixTimeMilliseconds());
+                int rank = this.ArenaRank(request.Account);
+                int ranked = this.Accounts.All().FindAll(a => a.Player.Pid != 0).Count;
+                request.Account.Currencies[(int)PlayerAttType.player_arena_playeroff_group] = (int)(rank * 3 <= ranked ? PlayOffGroup.GROUP_REWARD : rank * 3 <= ranked * 2 ? PlayOffGroup.GROUP_PROMOTE : PlayOffGroup.GROUP_INSURANCE);
+            }
             ret.SetRaceInfo(race);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The playoffs' rivals: the five other players nearest in arena points, each with its
+        /// points; no playoff fight is won yet.
+        /// </summary>
+        [Handles(MessageID.CSGetArenaEnemy)]
+        private void GetArenaEnemy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            long points = request.Account.Currency((int)PlayerAttType.player_arena_point);
+            this.Accounts.Others();
+            List<Account> rivals = this.Accounts.All().FindAll(a => a != request.Account && a.Player.Pid != 0 && a.Heroes.Count > 0);
+            System.Func<Account, long> gap = a => System.Math.Abs(a.Currency((int)PlayerAttType.player_arena_point) - points);
+            rivals.Sort((a, b) => gap(a) != gap(b) ? gap(a).CompareTo(gap(b)) : a.Player.Pid.CompareTo(b.Player.Pid));
+            SCGetArenaEnemy ret = Request.New<SCGetArenaEnemy>(MessageID.SCGetArenaEnemy);
+            foreach (Account rival in rivals.GetRange(0, System.Math.Min(5, rivals.Count)))
+            {
+                ArenaPlayoffEnemy enemy = Request.New<ArenaPlayoffEnemy>(MessageID.ArenaPlayoffEnemy);
+                enemy.SetId(rival.Player.Pid.ToString());
+                enemy.SetStar(0);
+                enemy.SetPoint((int)rival.Currency((int)PlayerAttType.player_arena_point));
+                ret.AddEnemys(enemy);
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The asked playoff rivals (by player id): each one's name, head, level and force, and its arena lineup.
+        /// </summary>
+        [Handles(MessageID.CSGetEnemyLineup)]
+        private void GetEnemyLineup(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetEnemyLineup ret = Request.New<SCGetEnemyLineup>(MessageID.SCGetEnemyLineup);
+            foreach (string id in request.Message<CSGetEnemyLineup>().IdsList)
+            {
+                int pid;
+                Account rival = int.TryParse(id, out pid) ? this.Accounts.ByPid(pid) : null;
+                if (rival == null)
+                {
+                    continue;
+                }
+                PlayerObjInfo player = Request.New<PlayerObjInfo>(MessageID.PlayerObjInfo);
+                player.SetPid(pid);
+                player.SetName(rival.Player.NickName ?? string.Empty);
+                player.SetHead((int)rival.Currency((int)PlayerAttType.player_icon));
+                player.SetLevel(rival.Player.Level);
+                player.SetMaxFight((int)Force(rival));
+                ArenaPlayoffLineup lineup = Request.New<ArenaPlayoffLineup>(MessageID.ArenaPlayoffLineup);
+                lineup.SetId(id);
+                lineup.SetPInfo(player);
+                lineup.SetLineup(Lineup(rival, (int)LineupType.LINEUP_ARENA));
+                ret.AddLineups(lineup);
+            }
             ret.SetRetCode(0);
             request.Reply(ret);
         }
