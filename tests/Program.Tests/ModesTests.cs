@@ -309,6 +309,8 @@ namespace Program.Tests
                 MainCity.Click("MainWindow/m_Town/Arena");
                 MainCity.Click("ArenaPlayoffWindow/fight");
                 Assert.True(MainCity.WaitFor("ArenaPlayoffChooseEnemyWindow/enemies/0", 600), MainCity.Do("windows"));
+                long group = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_playeroff_group);
+                Assert.Contains(new[] { "Reward group", "Promote group", "Insurance group" }[group - 1], MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/mTxtPlayoffGroup"));
                 // back from the rivals the format stands over the arena (out of the windows' history) until closed
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
                 MainCity.Click("ArenaPlayoffWindow/DefaultCloseButton");
