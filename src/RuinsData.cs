@@ -539,6 +539,8 @@ public class RuinsData : IData
         // This fires on every finished record, even one whose state did not change.
         if ((int)record.state == (int)RuinsState.failure || (int)record.state == (int)RuinsState.victory)
         {
+            // a fight fought makes the fight log worth viewing
+            viewable = true;
             notify(EventRuinsUnLock, null);
         }
     }

@@ -943,6 +943,9 @@ namespace GameServer
                 record.SetChgID(account.Player.Pid);
                 record.SetChgTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
                 record.SetState(asked.State == 1 ? (int)RuinsData.RuinsState.victory : (int)RuinsData.RuinsState.failure);
+                // the fight log's row: the area fought and its result
+                record.wave = area + 1;
+                record.result = record.State;
                 owner.RuinsRecords[area] = record;
                 SCUpdRunisRecord update = Request.New<SCUpdRunisRecord>(MessageID.SCUpdRunisRecord);
                 update.SetRunisUID(RuinsId(owner));

@@ -296,6 +296,8 @@ namespace Program.Tests
             Assert.Contains("desc text=\"A fallen gate\"", window);
             Assert.Contains("lv text=\"Lv 30\"", MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/2/lv"));
             Assert.False(MainCity.IsOpen("RuinsActivity/Areas/0/complete"));
+            // nothing fought yet, its opener has no fight log to view
+            Assert.False(MainCity.IsOpen("RuinsActivity/mBtnRecord"));
             // the opener invites a mate (the guild's leader, a server player), who joins (CSRunisInvite)
             MainCity.Click("RuinsActivity/mBtnInvite");
             int mate;
@@ -344,6 +346,17 @@ namespace Program.Tests
                 MainCity.Click("RuinsRewardWindow");
                 Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/" + area + "/complete"), 300));
+                if (area == 0)
+                {
+                    // the fight fought shows in the fight log, which its record button opens
+                    MainCity.Click("RuinsActivity/mBtnRecord");
+                    Assert.True(MainCity.WaitFor("RuinsFightLog", 300), MainCity.Do("windows"));
+                    string log = null;
+                    Assert.True(MainCity.Run(() => (log = MainCity.Do("show " + MainCity.CT + "RuinsFightLog")).Contains("text=\"" + MainCity.PlayerName + " fought in the West hall\""), 300), log);
+                    Assert.Contains("Ruins_Win", log);
+                    MainCity.Click("RuinsFightLog/DefaultCloseButton");
+                    Assert.True(MainCity.WaitFor("RuinsActivity", 300), MainCity.Do("windows"));
+                }
             }
             // all three won, the ruins is over; opened again, its opener takes its reward once
             // (CSRunisPayoff): the areas' 300 coins
