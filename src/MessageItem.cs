@@ -53,6 +53,13 @@ public class MessageItem : MonoBehaviour
 	{
 		if (mount == null)
 			mount = transform;
+		// a link is "KIND:TEXT": its click hands on KIND, which the entry's handler switches on
+		int _kind = (int)_type;
+		if (_type == ChatData.ElementType.Link)
+		{
+			_kind = int.Parse(_content.Substring(0, _content.IndexOf(':')));
+			_content = _content.Substring(_content.IndexOf(':') + 1);
+		}
 		GameObject _go = new GameObject(_type.ToString());
 		_go.transform.parent = mount;
 		_go.transform.localScale = Vector3.one;
@@ -72,7 +79,7 @@ public class MessageItem : MonoBehaviour
 			_label.width = _content.Length * fontSize;
 			_widget = _label;
 			if (_type != ChatData.ElementType.Text)
-				UIEventListener.Get(_go).onClick = delegate(GameObject _obj) { onUserHyperLinkClick((int)_type, _content); };
+				UIEventListener.Get(_go).onClick = delegate(GameObject _obj) { onUserHyperLinkClick(_kind, _content); };
 		}
 		_widget.height = fontSize;
 		if (mX > 0 && mX + _widget.width > gxq)

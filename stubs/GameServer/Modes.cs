@@ -5,7 +5,8 @@
 // arena's race, rewards and records, the dispatch missions (one a DispatchTaskType row; heroes
 // sent are away for the mission's time), the heroes' star maps (a star lit after the last
 // one, for its TableStarMap gold), the guild's ruins (an hour's ruins opened by a bought ticket:
-// its opener and who joined) and coop boxes (the guild mates' helps a box held has had).
+// its opener and who joined) and coop boxes (the guild mates' helps a box held has had; an
+// invitation to a client's player comes by mail).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -1110,10 +1111,79 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            List<Account> others = this.Accounts.Others();
             foreach (int pid in asked.InviteListList)
             {
-                invites[pid] = others.Exists(other => other.Player.Pid == pid) ? 1 : 0;
+                this.InviteToCoopBox(account, asked.ItemID, this.Accounts.ByPid(pid));
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A guild mate invited to help open the owner's coop box: the server's own players help at
+        /// once; any other has the invitation by mail (Dictionary 139518: who asks, the box's text,
+        /// a day to answer), which it answers with CSCoopBoxLink.
+        /// </summary>
+        private void InviteToCoopBox(Account owner, int box, Account mate)
+        {
+            bool own = this.Accounts.Others().Contains(mate);
+            this.CoopBoxInvites(owner, box)[mate.Player.Pid] = own ? 1 : 0;
+            if (!own)
+            {
+                long end = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 24 * 3600 * 1000L;
+                Mail mail = this.SendMail(mate, "139518|" + owner.Player.NickName + "|" + Tables.Get<CoopBoxTable>(box).mIsDimension + "|" + end, null, (int)MailSubType.gang_normal);
+                mail.CoopBox = box;
+                mail.CoopBoxOwner = owner.Player.Pid;
+            }
+        }
+
+        /// <summary>
+        /// A player who joins a guild led by one of the server's own players is asked by its leader
+        /// to help open its guild chest, once.
+        /// </summary>
+        private void AskCoopBoxHelp(Gang gang, Account mate)
+        {
+            Account leader = this.Accounts.ByPid(gang.Members[0]);
+            Dictionary<int, int> invites = this.CoopBoxInvites(leader, GuildChest);
+            if (this.Accounts.Others().Contains(leader) && invites != null && !invites.ContainsKey(mate.Player.Pid))
+            {
+                this.InviteToCoopBox(leader, GuildChest, mate);
+            }
+        }
+
+        private const int GuildChest = 8001;
+
+        /// <summary>
+        /// A coop box invitation mail answered (1 helps, else declines): the box's holder has the
+        /// mate's help, or may invite another; a mail that invites to no box still held is refused.
+        /// The client then deletes the mail.
+        /// </summary>
+        [Handles(MessageID.CSCoopBoxLink)]
+        private void CoopBoxLink(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCoopBoxLink asked = request.Message<CSCoopBoxLink>();
+            SCCoopBoxLinkRet ret = Request.New<SCCoopBoxLinkRet>(MessageID.SCCoopBoxLinkRet);
+            int pid = request.Account.Player.Pid;
+            Mail mail = request.Account.Mails.Find(m => m.Id == asked.EmailID);
+            Account owner = mail == null ? null : this.Accounts.ByPid(mail.CoopBoxOwner);
+            Dictionary<int, int> invites = owner == null ? null : this.CoopBoxInvites(owner, mail.CoopBox);
+            if (invites == null || !invites.ContainsKey(pid))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (asked.RetAnswer == 1)
+            {
+                invites[pid] = 1;
+            }
+            else
+            {
+                invites.Remove(pid);
             }
             ret.SetRetCode(0);
             request.Reply(ret);

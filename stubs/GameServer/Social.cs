@@ -212,6 +212,7 @@ namespace GameServer
             info.OnlineState = 1;
             update.AddUpdMembers(info);
             request.Reply(update);
+            this.AskCoopBoxHelp(gang, account);
         }
 
         /// <summary>
@@ -1031,6 +1032,7 @@ namespace GameServer
                 info.Time = mail.Time;
                 info.Receiver = account.Player.Pid;
                 info.Content = mail.Content ?? string.Empty;
+                info.SubType = mail.SubType;
                 Newtonsoft.Json.Linq.JArray attachment = new Newtonsoft.Json.Linq.JArray();
                 foreach (KeyValuePair<int, int> item in mail.Attachment)
                 {
@@ -1090,11 +1092,12 @@ namespace GameServer
         /// <summary>
         /// Sends a mail from the server, with items attached; a player online has it at once.
         /// </summary>
-        public Mail SendMail(Account account, string content, Dictionary<int, int> attachment)
+        public Mail SendMail(Account account, string content, Dictionary<int, int> attachment, int subType = 0)
         {
             Mail mail = new Mail();
             mail.Id = ++this.Accounts.LastMailId;
             mail.Content = content;
+            mail.SubType = subType;
             mail.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             mail.Attachment = attachment ?? new Dictionary<int, int>();
             account.Mails.Add(mail);

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -456,6 +457,38 @@ namespace Program.Tests
             Assert.Equal(boxes - 1, ElviTix.Manager.BagData.Instance.CountItem(8001));
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));
             MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            if (joined)
+            {
+                MainCity.Click("MainWindow/m_Town/Guild");
+                LeaveGuild();
+            }
+        }
+
+        [Fact]
+        public void AMatesCoopBoxInvitationComesByMailAndIsHelpedFromIt()
+        {
+            // joined, the guild's leader (a server player) asks the new mate by mail to help
+            // open its guild chest (once: the mail waits from the player's first join)
+            bool joined = OpenGuildWindow();
+            if (ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 1)
+            {
+                LeaveGuild();
+                joined = OpenGuildWindow();
+            }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            GameServer.Account leader = MainCity.Server.Accounts.Others()[0], me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            MainCity.Click("ChatMiniWindow");
+            MainCity.Click("ChatWindow/tabs/mail");
+            const string mails = MainCity.CT + "ChatWindow/mMail";
+            Transform mail = null;
+            Assert.True(MainCity.Run(() => (mail = UICamera.FindPath(mails).transform.Cast<Transform>().FirstOrDefault(m => MainCity.Do("show " + mails + "/" + m.name).Contains(leader.Player.NickName + " asks you to help open a guild chest"))) != null, 300), MainCity.Do("show " + mails));
+            // its link asks (MsgConfig 5); yes helps (CSCoopBoxLink), and the mail goes
+            MainCity.Click("ChatWindow/mMail/" + mail.name + "/mount/Link");
+            Answer("btn1");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(mails + "/" + mail.name) == null, 300));
+            lock (MainCity.Server.Accounts) Assert.Equal(1, leader.CoopBoxInvites[8001][me.Player.Pid]);
+            MainCity.Click("ChatWindow/m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
             if (joined)
             {
