@@ -166,9 +166,10 @@ public class ChatData
 	Dictionary<ChatType, List<Message>> mMessages = new Dictionary<ChatType, List<Message>>();
 	List<Mail> mMails = new List<Mail>();
 	float mEnergy = MaxEnergy;
-	/// <summary>创建时间 of the mail shown last; the mail list pages back from it (long.MaxValue: from the
-	/// newest mail).</summary>
+	/// <summary>创建时间 of the mail shown last.</summary>
 	public long mof;
+	/// <summary>Where the mail list's first page pages back from: the newest mail on.</summary>
+	public long curBoxType = long.MaxValue;
 	public event DataChange agp;
 
 	/// <summary>
@@ -184,7 +185,6 @@ public class ChatData
 		}
 	}
 
-	public long curBoxType { get { return mof; } set { mof = value; } }
 	public Dictionary<int, Contacter> ࢧ { get { return mContacters; } }
 
 	/// <summary>
