@@ -1143,7 +1143,7 @@ namespace GameServer
         /// once; any other has the invitation by mail (Dictionary 139518: who asks, the box's text,
         /// a day to answer), which it answers with CSCoopBoxLink.
         /// </summary>
-        private void InviteToCoopBox(Account owner, int box, Account mate)
+        public void InviteToCoopBox(Account owner, int box, Account mate)
         {
             bool own = this.Accounts.Others().Contains(mate);
             this.CoopBoxInvites(owner, box)[mate.Player.Pid] = own ? 1 : 0;
@@ -1155,22 +1155,6 @@ namespace GameServer
                 mail.CoopBoxOwner = owner.Player.Pid;
             }
         }
-
-        /// <summary>
-        /// A player who joins a guild led by one of the server's own players is asked by its leader
-        /// to help open its guild chest, once.
-        /// </summary>
-        private void AskCoopBoxHelp(Gang gang, Account mate)
-        {
-            Account leader = this.Accounts.ByPid(gang.Members[0]);
-            Dictionary<int, int> invites = this.CoopBoxInvites(leader, GuildChest);
-            if (this.Accounts.Others().Contains(leader) && invites != null && !invites.ContainsKey(mate.Player.Pid))
-            {
-                this.InviteToCoopBox(leader, GuildChest, mate);
-            }
-        }
-
-        private const int GuildChest = 8001;
 
         /// <summary>
         /// A coop box invitation mail answered (1 helps, else declines): the box's holder has the

@@ -212,7 +212,6 @@ namespace GameServer
             info.OnlineState = 1;
             update.AddUpdMembers(info);
             request.Reply(update);
-            this.AskCoopBoxHelp(gang, account);
         }
 
         /// <summary>

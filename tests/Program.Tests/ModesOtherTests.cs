@@ -507,16 +507,11 @@ namespace Program.Tests
         [Fact]
         public void AMatesCoopBoxInvitationComesByMailAndIsHelpedFromIt()
         {
-            // joined, the guild's leader (a server player) asks the new mate by mail to help
-            // open its guild chest (once: the mail waits from the player's first join)
-            bool joined = OpenGuildWindow();
-            if (ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 1)
-            {
-                LeaveGuild();
-                joined = OpenGuildWindow();
-            }
-            MainCity.Click("Sociaty/DefaultCloseButton");
+            // a guild leader of the server's own, inviting the player to help open its guild
+            // chest (CoopBoxTable 8001), mails the invitation; it comes at once
+            MainCity.Enter();
             GameServer.Account leader = MainCity.Server.Accounts.Others()[0], me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            lock (MainCity.Server.Accounts) MainCity.Server.InviteToCoopBox(leader, 8001, me);
             MainCity.Click("ChatMiniWindow");
             MainCity.Click("ChatWindow/tabs/mail");
             const string mails = MainCity.CT + "ChatWindow/mMail";
@@ -529,11 +524,6 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) Assert.Equal(1, leader.CoopBoxInvites[8001][me.Player.Pid]);
             MainCity.Click("ChatWindow/m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
-            if (joined)
-            {
-                MainCity.Click("MainWindow/m_Town/Guild");
-                LeaveGuild();
-            }
         }
 
         [Fact]
