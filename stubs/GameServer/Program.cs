@@ -29,6 +29,10 @@ namespace GameServer
                 System.Console.Error.WriteLine("usage: GameServer HTTP_PORT SOCKET_PORT");
                 return 2;
             }
+            // the client's code that finds a hero's force (Server.HeroForce) tells the client's task
+            // data of the hero's stars and logs the tables it lacks: here it logs nowhere
+            TaskDataProvider.GetInstance().Init();
+            new UnityEngine.GameObject("LogManager").AddComponent<LogManager>().Close();
             Server server = Server.Start(httpPort, socketPort);
             System.Console.WriteLine("game server on " + server.Url + " and 127.0.0.1:" + server.SocketPort);
             string line;
