@@ -62,7 +62,8 @@ public class PainkillManager
     public HashSet<Notify> notifyList { get { return notifySet; } }
     public MyInt maxFeteCount { get { return nestMaxCount; } }
     public MyInt curFeteCount { get { return nestNowCount; } }
-    public MyInt maxClearance { get { return cleanCount; } }
+    // The clearings left today: the server's count, one more a clearing bought, cleanCount again at the day's reset.
+    public MyInt maxClearance { get { return nestBuyClearCount; } }
     public MyInt fightNestId { get { return finishIndex; } }
     public MyInt currentOpenNestIndex { get { return nestProgress; } }
     public float[] buffValues { get { return nestBuffValue; } }

@@ -553,7 +553,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The guild nest (PainkillManager): the player's offerings and clearings today, the
+        /// The guild nest (PainkillManager): the player's offerings today and clearings left, the
         /// guild's nests cleared and their clearers, the boxes the player took; a player in no
         /// guild is refused with the code the client answers by its guild notice
         /// (PainkillWindowDirector.FAIL_NONSOCIATY).
@@ -574,7 +574,7 @@ namespace GameServer
             }
             ret.SetMyFeteNum(request.Account.Fetes);
             ret.SetBuff(request.Account.Fetes);
-            ret.SetMyClearNum(request.Account.Clearings);
+            ret.SetMyClearNum(Tables.Const(387) + request.Account.ClearingsBought - request.Account.Clearings);
             ret.SetYetClearNestIndex(this.GangOf(request.Account).NestClearers.Count);
             foreach (int nest in request.Account.NestRewards)
             {

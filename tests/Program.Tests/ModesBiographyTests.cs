@@ -166,6 +166,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + nest + "/m_PlayerName").Contains("text=\"" + MainCity.PlayerName + "\""), 300));
             Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("You cleared the nest"), 300));
             Assert.False(MainCity.IsOpen(nest + "/m_RewardBox/m_BoxLock"));
+            Assert.Contains("text=\"Clearings left: 2\"", MainCity.Do("show " + MainCity.CT + "PainkillWindow/clearNumLabel"));
             // the box opened (CSGetNestReward) pays its 150 coins (JsonRward 3201) and is gone
             long coins = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             MainCity.Click(nest + "/m_RewardBox");
