@@ -62,7 +62,8 @@ public class PainkillManager
     public HashSet<Notify> notifyList { get { return notifySet; } }
     public MyInt maxFeteCount { get { return nestMaxCount; } }
     public MyInt curFeteCount { get { return nestNowCount; } }
-    public MyInt maxClearance { get { return cleanCount; } }
+    // The clearings left today: the server's count, one more a clearing bought, cleanCount again at the day's reset.
+    public MyInt maxClearance { get { return nestBuyClearCount; } }
     public MyInt fightNestId { get { return finishIndex; } }
     public MyInt currentOpenNestIndex { get { return nestProgress; } }
     public float[] buffValues { get { return nestBuffValue; } }
@@ -75,8 +76,9 @@ public class PainkillManager
     public BagData.Item FeteCost { get { return feteConsume; } }
     //怪物对属性的加成
     public MyFloat NpcAddition = 1.0f;
-    public List<int> bossNest = new List<int>();
-    public List<string> bossNestNames = new List<string>();
+    // The nests cleared whose box is not taken yet, and the nests' clearers in order.
+    public List<int> bossNest { get { return curCleaningIndex; } }
+    public List<string> bossNestNames { get { return itemList; } }
     public bool openFeteUI;
     public int nestCost;
     //正在挑战的关卡

@@ -5,7 +5,8 @@
 // arena's race, rewards and records, the dispatch missions (one a DispatchTaskType row; heroes
 // sent are away for the mission's time), the heroes' star maps (a star lit after the last
 // one, for its TableStarMap gold), the guild's ruins (an hour's ruins opened by a bought ticket:
-// its opener and who joined) and coop boxes (the guild mates' helps a box held has had).
+// its opener and who joined) and coop boxes (the guild mates' helps a box held has had; an
+// invitation to a client's player comes by mail).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -447,8 +448,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The challenge itself: the challenger's lineup force (sent with it) against the
-        /// enemy's; a win (result 1) over a higher ranked enemy swaps their places.
+        /// The challenge itself, fought as the arena's fight: the challenger's lineup force (sent
+        /// with it) against the enemy's; a win (result 1) over a higher ranked enemy swaps their
+        /// places. The reply's record plays it back on the client: the first picked hero against
+        /// the first the enemy defends with (the client's arena battle strikes one hero a side),
+        /// with the picked pet and the enemy's artifact.
         /// </summary>
         [Handles(MessageID.CSGodsWardChg)]
         private void GodsWardChg(Request request)
@@ -468,7 +472,22 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            bool won = asked.MyForece >= Force(enemy);
+            SCBattleRecord record = Request.New<SCBattleRecord>(MessageID.SCBattleRecord);
+            record.SetMy_seat(PlayerSeat);
+            record.AddMy_hero_info(LineupHero(account, asked.Lineup));
+            string defence;
+            enemy.Lineups.TryGetValue(GodsWarsDefence(enemy), out defence);
+            record.AddHis_hero_info(LineupHero(enemy, defence));
+            int petId;
+            Artifact pet;
+            int.TryParse(asked.Lineup.Substring(asked.Lineup.IndexOf('|') + 1), out petId);
+            record.SetMy_artifact(account.Artifacts.TryGetValue(petId, out pet) ? ArenaArtifact(pet) : ChosenArtifact(account, null));
+            record.SetHis_artifact(ChosenArtifact(enemy, null));
+            bool won = Exchanges(asked.MyForece, Force(enemy), step =>
+            {
+                step.SetCounter((record.Fight_actionCount + 1) * FightStepMilliseconds);
+                record.AddFight_action(step);
+            }) == PlayerSeat;
             int mine = ranking.IndexOf(account);
             int theirs = ranking.IndexOf(enemy);
             if (won && theirs < mine)
@@ -496,6 +515,7 @@ namespace GameServer
             battle.battleData = side.ToString(Newtonsoft.Json.Formatting.None);
             account.BattleRecords.Insert(0, battle);
             ret.SetBrInfo(battle);
+            ret.SetVCR(record);
             ret.SetMInfo(this.GodsWarsNode(account));
             ret.SetRetCode(0);
             request.Reply(ret);
@@ -943,6 +963,9 @@ namespace GameServer
                 record.SetChgID(account.Player.Pid);
                 record.SetChgTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
                 record.SetState(asked.State == 1 ? (int)RuinsData.RuinsState.victory : (int)RuinsData.RuinsState.failure);
+                // the fight log's row: the area fought and its result
+                record.wave = area + 1;
+                record.result = record.State;
                 owner.RuinsRecords[area] = record;
                 SCUpdRunisRecord update = Request.New<SCUpdRunisRecord>(MessageID.SCUpdRunisRecord);
                 update.SetRunisUID(RuinsId(owner));
@@ -1107,10 +1130,63 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
-            List<Account> others = this.Accounts.Others();
             foreach (int pid in asked.InviteListList)
             {
-                invites[pid] = others.Exists(other => other.Player.Pid == pid) ? 1 : 0;
+                this.InviteToCoopBox(account, asked.ItemID, this.Accounts.ByPid(pid));
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A guild mate invited to help open the owner's coop box: the server's own players help at
+        /// once; any other has the invitation by mail (Dictionary 139518: who asks, the box's text,
+        /// a day to answer), which it answers with CSCoopBoxLink.
+        /// </summary>
+        public void InviteToCoopBox(Account owner, int box, Account mate)
+        {
+            bool own = this.Accounts.Others().Contains(mate);
+            this.CoopBoxInvites(owner, box)[mate.Player.Pid] = own ? 1 : 0;
+            if (!own)
+            {
+                long end = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 24 * 3600 * 1000L;
+                Mail mail = this.SendMail(mate, "139518|" + owner.Player.NickName + "|" + Tables.Get<CoopBoxTable>(box).mIsDimension + "|" + end, null, (int)MailSubType.gang_normal);
+                mail.CoopBox = box;
+                mail.CoopBoxOwner = owner.Player.Pid;
+            }
+        }
+
+        /// <summary>
+        /// A coop box invitation mail answered (1 helps, else declines): the box's holder has the
+        /// mate's help, or may invite another; a mail that invites to no box still held is refused.
+        /// The client then deletes the mail.
+        /// </summary>
+        [Handles(MessageID.CSCoopBoxLink)]
+        private void CoopBoxLink(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCoopBoxLink asked = request.Message<CSCoopBoxLink>();
+            SCCoopBoxLinkRet ret = Request.New<SCCoopBoxLinkRet>(MessageID.SCCoopBoxLinkRet);
+            int pid = request.Account.Player.Pid;
+            Mail mail = request.Account.Mails.Find(m => m.Id == asked.EmailID);
+            Account owner = mail == null ? null : this.Accounts.ByPid(mail.CoopBoxOwner);
+            Dictionary<int, int> invites = owner == null ? null : this.CoopBoxInvites(owner, mail.CoopBox);
+            if (invites == null || !invites.ContainsKey(pid))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (asked.RetAnswer == 1)
+            {
+                invites[pid] = 1;
+            }
+            else
+            {
+                invites.Remove(pid);
             }
             ret.SetRetCode(0);
             request.Reply(ret);
@@ -1154,8 +1230,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The arena's race: one season, its point race open all day (from today's start to its
-        /// end, server time), no settlement pending.
+        /// The day (server time) the arena's first season began: the server's first day, unless set.
+        /// </summary>
+        public System.DateTime ArenaSeasonStart = System.DateTime.UtcNow.Date;
+        /// <summary>
+        /// A season's days: the point race, then a day of the playoffs' preparation, then a day of playoffs.
+        /// </summary>
+        private const int ArenaSeasonDays = 7;
+
+        /// <summary>
+        /// The arena's race by the season's schedule: its point race open all day until the
+        /// season's last two days; then the playoffs' preparation and the playoffs, each a day
+        /// (settled at the point race's end). From the point race's end, a player's playoff group
+        /// is drawn from the season's rank as the client reads it (the first third the reward
+        /// group, the next the promote group, the rest the insurance group).
         /// </summary>
         [Handles(MessageID.CSGetArenaRaceInfo)]
         private void GetArenaRaceInfo(Request request)
@@ -1166,16 +1254,97 @@ namespace GameServer
             }
             SCGetArenaRaceInfo ret = Request.New<SCGetArenaRaceInfo>(MessageID.SCGetArenaRaceInfo);
             ArenaRaceInfo race = Request.New<ArenaRaceInfo>(MessageID.ArenaRaceInfo);
-            System.DateTimeOffset today = new System.DateTimeOffset(System.DateTime.UtcNow.Date, System.TimeSpan.Zero);
-            race.SetId(1);
-            race.SetStage((int)ArenaState.ARENA_POINT);
+            int days = (int)(System.DateTime.UtcNow.Date - this.ArenaSeasonStart).TotalDays;
+            System.DateTimeOffset season = new System.DateTimeOffset(this.ArenaSeasonStart.AddDays(days - days % ArenaSeasonDays), System.TimeSpan.Zero);
+            System.DateTimeOffset settled = season.AddDays(ArenaSeasonDays - 2);
+            int day = days % ArenaSeasonDays;
+            race.SetId(days / ArenaSeasonDays + 1);
             race.SetErrorStage((int)ArenaState.ARENA_NONE);
-            race.SetStartTime(today.ToUnixTimeMilliseconds());
-            race.SetNextStartTime(today.ToUnixTimeMilliseconds());
-            race.SetNextEndTime(today.AddDays(1).ToUnixTimeMilliseconds());
             race.SetNotice(string.Empty);
             race.SetPointRaceChgTime("0,24");
+            if (day < ArenaSeasonDays - 2)
+            {
+                race.SetStage((int)ArenaState.ARENA_POINT);
+                race.SetStartTime(season.ToUnixTimeMilliseconds());
+                race.SetNextStartTime(season.ToUnixTimeMilliseconds());
+                race.SetNextEndTime(settled.ToUnixTimeMilliseconds());
+            }
+            else
+            {
+                race.SetStage((int)(day == ArenaSeasonDays - 2 ? ArenaState.PLAYOFF_PRE : ArenaState.ARENA_PLAYOFF));
+                race.SetStartTime(settled.ToUnixTimeMilliseconds());
+                race.SetDuration(48);
+                race.SetNextStartTime(settled.AddDays(1).ToUnixTimeMilliseconds());
+                race.SetNextEndTime(settled.AddDays(2).ToUnixTimeMilliseconds());
+                int rank = this.ArenaRank(request.Account);
+                int ranked = this.Accounts.All().FindAll(a => a.Player.Pid != 0).Count;
+                request.Account.Currencies[(int)PlayerAttType.player_arena_playeroff_group] = (int)(rank * 3 <= ranked ? PlayOffGroup.GROUP_REWARD : rank * 3 <= ranked * 2 ? PlayOffGroup.GROUP_PROMOTE : PlayOffGroup.GROUP_INSURANCE);
+            }
             ret.SetRaceInfo(race);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The playoffs' rivals: the five other players nearest in arena points, each with its
+        /// points; no playoff fight is won yet.
+        /// </summary>
+        [Handles(MessageID.CSGetArenaEnemy)]
+        private void GetArenaEnemy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            long points = request.Account.Currency((int)PlayerAttType.player_arena_point);
+            this.Accounts.Others();
+            List<Account> rivals = this.Accounts.All().FindAll(a => a != request.Account && a.Player.Pid != 0 && a.Heroes.Count > 0);
+            System.Func<Account, long> gap = a => System.Math.Abs(a.Currency((int)PlayerAttType.player_arena_point) - points);
+            rivals.Sort((a, b) => gap(a) != gap(b) ? gap(a).CompareTo(gap(b)) : a.Player.Pid.CompareTo(b.Player.Pid));
+            SCGetArenaEnemy ret = Request.New<SCGetArenaEnemy>(MessageID.SCGetArenaEnemy);
+            foreach (Account rival in rivals.GetRange(0, System.Math.Min(5, rivals.Count)))
+            {
+                ArenaPlayoffEnemy enemy = Request.New<ArenaPlayoffEnemy>(MessageID.ArenaPlayoffEnemy);
+                enemy.SetId(rival.Player.Pid.ToString());
+                enemy.SetStar(0);
+                enemy.SetPoint((int)rival.Currency((int)PlayerAttType.player_arena_point));
+                ret.AddEnemys(enemy);
+            }
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The asked playoff rivals (by player id): each one's name, head, level and force, and its arena lineup.
+        /// </summary>
+        [Handles(MessageID.CSGetEnemyLineup)]
+        private void GetEnemyLineup(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetEnemyLineup ret = Request.New<SCGetEnemyLineup>(MessageID.SCGetEnemyLineup);
+            foreach (string id in request.Message<CSGetEnemyLineup>().IdsList)
+            {
+                int pid;
+                Account rival = int.TryParse(id, out pid) ? this.Accounts.ByPid(pid) : null;
+                if (rival == null)
+                {
+                    continue;
+                }
+                PlayerObjInfo player = Request.New<PlayerObjInfo>(MessageID.PlayerObjInfo);
+                player.SetPid(pid);
+                player.SetName(rival.Player.NickName ?? string.Empty);
+                player.SetHead((int)rival.Currency((int)PlayerAttType.player_icon));
+                player.SetLevel(rival.Player.Level);
+                player.SetMaxFight((int)Force(rival));
+                ArenaPlayoffLineup lineup = Request.New<ArenaPlayoffLineup>(MessageID.ArenaPlayoffLineup);
+                lineup.SetId(id);
+                lineup.SetPInfo(player);
+                lineup.SetLineup(Lineup(rival, (int)LineupType.LINEUP_ARENA));
+                ret.AddLineups(lineup);
+            }
             ret.SetRetCode(0);
             request.Reply(ret);
         }

@@ -553,9 +553,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The guild nest (PainkillManager): the player's offerings and clearings today and the
-        /// nests cleared, none yet here; a player in no guild is refused with the code the client
-        /// answers by its guild notice (PainkillWindowDirector.FAIL_NONSOCIATY).
+        /// The guild nest (PainkillManager): the player's offerings today and clearings left, the
+        /// guild's nests cleared and their clearers, the boxes the player took; a player in no
+        /// guild is refused with the code the client answers by its guild notice
+        /// (PainkillWindowDirector.FAIL_NONSOCIATY).
         /// </summary>
         [Handles(MessageID.CSGetPainkillInfo)]
         private void GetPainkillInfo(Request request)
@@ -573,8 +574,16 @@ namespace GameServer
             }
             ret.SetMyFeteNum(request.Account.Fetes);
             ret.SetBuff(request.Account.Fetes);
-            ret.SetMyClearNum(0);
-            ret.SetYetClearNestIndex(0);
+            ret.SetMyClearNum(Tables.Const(387) + request.Account.ClearingsBought - request.Account.Clearings);
+            ret.SetYetClearNestIndex(this.GangOf(request.Account).NestClearers.Count);
+            foreach (int nest in request.Account.NestRewards)
+            {
+                ret.AddMyYetGetRewardIndex(nest);
+            }
+            foreach (string name in this.GangOf(request.Account).NestClearers)
+            {
+                ret.AddName(name);
+            }
             ret.SetRetCode(0);
             request.Reply(ret);
         }
@@ -1031,6 +1040,7 @@ namespace GameServer
                 info.Time = mail.Time;
                 info.Receiver = account.Player.Pid;
                 info.Content = mail.Content ?? string.Empty;
+                info.SubType = mail.SubType;
                 Newtonsoft.Json.Linq.JArray attachment = new Newtonsoft.Json.Linq.JArray();
                 foreach (KeyValuePair<int, int> item in mail.Attachment)
                 {
@@ -1090,11 +1100,12 @@ namespace GameServer
         /// <summary>
         /// Sends a mail from the server, with items attached; a player online has it at once.
         /// </summary>
-        public Mail SendMail(Account account, string content, Dictionary<int, int> attachment)
+        public Mail SendMail(Account account, string content, Dictionary<int, int> attachment, int subType = 0)
         {
             Mail mail = new Mail();
             mail.Id = ++this.Accounts.LastMailId;
             mail.Content = content;
+            mail.SubType = subType;
             mail.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             mail.Attachment = attachment ?? new Dictionary<int, int>();
             account.Mails.Add(mail);

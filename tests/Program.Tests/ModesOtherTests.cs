@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -88,12 +89,15 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AGodsWarsRivalIsChallengedWithThePickedHeroes()
+        public void AGodsWarsRivalIsChallengedWithThePickedHeroAndPetFoughtAndTheRanksSwap()
         {
             MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            System.Collections.Generic.List<GameServer.Account> ranking = new System.Collections.Generic.List<GameServer.Account>(MainCity.Server.Accounts.Arena);
             MainCity.Click("MainWindow/m_Town/GodsWars");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/name").Contains("text=\"Player3\""), 300),
                 MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
+            int rank = GodsWarsWindow.globalMyRank;
             // the challenge's lineup: the rival's name, force and the hero it defends with (its arena lineup's)
             MainCity.Click("GodsWarsWindow/enemies/0/challenge");
             string window = MainCity.CT + "ArenaPlayoffChooseWindow/";
@@ -104,9 +108,45 @@ namespace Program.Tests
             MainCity.Click("ArenaPlayoffChooseWindow/heroes/grid/HERO1");
             Assert.True(MainCity.Run(() => MainCity.IsOpen("ArenaPlayoffChooseWindow/mine/0/hero"), 100), MainCity.Do("show " + window + "mine"));
             Assert.DoesNotContain("text=\"0\"", MainCity.Do("show " + window + "force"));
-            MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+            // a fight needs a pet: the player holds one (artifact 2) and picks it
+            GameServer.Artifact pet = new GameServer.Artifact { Id = 2 };
+            GameServer.Account rival = MainCity.Server.Accounts.ByNickName("Player3");
+            int force = (int)com.elvitix.mo.message.PlayerAttType.player_fight_max;
+            long held = rival.Currency(force);
+            lock (MainCity.Server.Accounts)
+            {
+                me.Artifacts[2] = pet;
+                // the rival weaker than the player's team
+                rival.Currencies[force] = 1;
+            }
+            PetManager.GetInstance().AddArtifact(GameServer.Server.ArtifactMessage(pet));
+            MainCity.Click("ArenaPlayoffChooseWindow/artifact");
+            MainCity.Click("ArtifactChooseWindow/m_BtnYes");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "artifact").Contains("sprite=Pet_MoonHound"), 300), MainCity.Do("show " + window + "artifact"));
+            MainCity.Click("ArenaPlayoffChooseWindow/ok");
+            // with another hero held, the places left are asked about first (MsgConfig 17)
+            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+            if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
+                MainCity.Do("click " + yes);
+            // the server's record is played in the arena's level, then the result: won, the places swapped
+            Assert.True(MainCity.WaitFor("GodsWarsSummary", 3000), MainCity.Do("windows"));
+            Assert.Equal(rank - 1, MainCity.Server.Accounts.Arena.IndexOf(me) + 1);
+            Assert.Equal(rank, MainCity.Server.Accounts.Arena.IndexOf(rival) + 1);
+            MainCity.Click("GodsWarsSummary/back");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtMyRank").Contains("text=\"" + (rank - 1) + "\""), 3000), MainCity.Do("windows"));
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            // the others play a new player ranked last with artifact 1 alone (as the artifact test leaves it)
+            lock (MainCity.Server.Accounts)
+            {
+                rival.Currencies[force] = held;
+                me.Artifacts.Remove(2);
+                MainCity.Server.Accounts.Arena.Clear();
+                MainCity.Server.Accounts.Arena.AddRange(ranking);
+            }
+            Artifact[] kept = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
+            kept[1] = new Artifact(2, 1, 1);
+            PetManager.GetInstance().CarriedHeroPetID = 0;
         }
 
         [Fact]
@@ -296,6 +336,8 @@ namespace Program.Tests
             Assert.Contains("desc text=\"A fallen gate\"", window);
             Assert.Contains("lv text=\"Lv 30\"", MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/2/lv"));
             Assert.False(MainCity.IsOpen("RuinsActivity/Areas/0/complete"));
+            // nothing fought yet, its opener has no fight log to view
+            Assert.False(MainCity.IsOpen("RuinsActivity/mBtnRecord"));
             // the opener invites a mate (the guild's leader, a server player), who joins (CSRunisInvite)
             MainCity.Click("RuinsActivity/mBtnInvite");
             int mate;
@@ -344,6 +386,17 @@ namespace Program.Tests
                 MainCity.Click("RuinsRewardWindow");
                 Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/" + area + "/complete"), 300));
+                if (area == 0)
+                {
+                    // the fight fought shows in the fight log, which its record button opens
+                    MainCity.Click("RuinsActivity/mBtnRecord");
+                    Assert.True(MainCity.WaitFor("RuinsFightLog", 300), MainCity.Do("windows"));
+                    string log = null;
+                    Assert.True(MainCity.Run(() => (log = MainCity.Do("show " + MainCity.CT + "RuinsFightLog")).Contains("text=\"" + MainCity.PlayerName + " fought in the West hall\""), 300), log);
+                    Assert.Contains("Ruins_Win", log);
+                    MainCity.Click("RuinsFightLog/DefaultCloseButton");
+                    Assert.True(MainCity.WaitFor("RuinsActivity", 300), MainCity.Do("windows"));
+                }
             }
             // all three won, the ruins is over; opened again, its opener takes its reward once
             // (CSRunisPayoff): the areas' 300 coins
@@ -449,6 +502,28 @@ namespace Program.Tests
                 MainCity.Click("MainWindow/m_Town/Guild");
                 LeaveGuild();
             }
+        }
+
+        [Fact]
+        public void AMatesCoopBoxInvitationComesByMailAndIsHelpedFromIt()
+        {
+            // a guild leader of the server's own, inviting the player to help open its guild
+            // chest (CoopBoxTable 8001), mails the invitation; it comes at once
+            MainCity.Enter();
+            GameServer.Account leader = MainCity.Server.Accounts.Others()[0], me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            lock (MainCity.Server.Accounts) MainCity.Server.InviteToCoopBox(leader, 8001, me);
+            MainCity.Click("ChatMiniWindow");
+            MainCity.Click("ChatWindow/tabs/mail");
+            const string mails = MainCity.CT + "ChatWindow/mMail";
+            Transform mail = null;
+            Assert.True(MainCity.Run(() => (mail = UICamera.FindPath(mails).transform.Cast<Transform>().FirstOrDefault(m => MainCity.Do("show " + mails + "/" + m.name).Contains(leader.Player.NickName + " asks you to help open a guild chest"))) != null, 300), MainCity.Do("show " + mails));
+            // its link asks (MsgConfig 5); yes helps (CSCoopBoxLink), and the mail goes
+            MainCity.Click("ChatWindow/mMail/" + mail.name + "/mount/Link");
+            Answer("btn1");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(mails + "/" + mail.name) == null, 300));
+            lock (MainCity.Server.Accounts) Assert.Equal(1, leader.CoopBoxInvites[8001][me.Player.Pid]);
+            MainCity.Click("ChatWindow/m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
         [Fact]
