@@ -140,8 +140,8 @@ public class CittaUpGradeWindow : WindowActor
     /// </summary>
     void UpdateCittaPage()
     {
-        citaNeedHeroLevel = m_TargetActor.HeroLevel;
-        citaBeginLevel = m_TargetActor.HeroQuality;
+        citaNeedHeroLevel = m_TargetActor.m_HeroCitta;
+        citaBeginLevel = m_TargetActor.m_HeroCittaLv;
         curCittaList = GetHeroCurCitta();
         InitCittaIcon();
         UpdateCittaAtt();
@@ -682,7 +682,7 @@ public class CittaUpGradeWindow : WindowActor
     /// </summary>
     bool CanUpGrade(CittaData cittaData)//是否可进阶
     {
-        if ((int)m_TargetActor.HeroLevel >= cittaData.nextLevelCitta && cittaMaxLevel)
+        if ((int)m_TargetActor.m_HeroCitta >= cittaData.nextLevelCitta && cittaMaxLevel)
         {
             return true;
         }
@@ -691,7 +691,7 @@ public class CittaUpGradeWindow : WindowActor
 
     bool CanUpLevel(CittaData cittaData)  //这个心法是否可升级
     {
-        if ((int)m_TargetActor.HeroLevel < cittaData.nextLevelCitta)
+        if ((int)m_TargetActor.m_HeroCitta < cittaData.nextLevelCitta)
         {
             return true;
         }
@@ -961,8 +961,8 @@ public class CittaUpGradeWindow : WindowActor
         {
             return false;
         }
-        int beginLevel = (int)actorData.HeroQuality;
-        int level = (int)actorData.HeroLevel;
+        int beginLevel = (int)actorData.m_HeroCittaLv;
+        int level = (int)actorData.m_HeroCitta;
 
         if (level == 0)
         {

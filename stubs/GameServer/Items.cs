@@ -1,5 +1,6 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
-// LevelUp table, a skill point a level), hero skills raised for skill points, hero advance (CSCompose by the Compose table), using an item (its ItemBase
+// LevelUp table, a skill point a level), hero skills raised for skill points, a hero's citta raised
+// for its price (CittaBase), hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins, equipment enhance, gem inlay, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
 // traded for hero souls, and the sprite ghosts woken, fed and set to work (TableSpritePet,
@@ -43,6 +44,10 @@ namespace GameServer
             info.StarMap = hero.StarMap;
             info.SkillLevels = string.Join(",", hero.Skills);
             info.SkillPoint = hero.SkillPoints;
+            if (Tables.Get<CittaBase>(hero.Id * 10 + hero.CittaGrade) != null)
+            {
+                info.Citta = (hero.Id * 10 + hero.CittaGrade) * 1000 + hero.CittaLevel;
+            }
             return info;
         }
 
@@ -143,6 +148,73 @@ namespace GameServer
             skills.StrValue = string.Join(",", hero.Skills);
             atts.AddAttArray(skills);
             ret.SetHeroAtt(atts);
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A hero's citta (Citta: its CittaBase row * 1000 + its level) raised Lev levels, each for
+        /// the row's items and coins, up to the row's top level (exp); at the top, Lev 0 raises
+        /// the grade for the next row's items and grade coins. The reply's reward takes the price
+        /// and carries the hero.
+        /// </summary>
+        [Handles(MessageID.CSCittaUpgrade)]
+        private void CittaUpgrade(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSCittaUpgrade asked = request.Message<CSCittaUpgrade>();
+            SCCittaUpgrade ret = Request.New<SCCittaUpgrade>(MessageID.SCCittaUpgrade);
+            Account account = request.Account;
+            int key = asked.Citta / 1000;
+            Hero hero;
+            CittaBase row = Tables.Get<CittaBase>(key);
+            CittaBase paid = asked.Lev == 0 ? Tables.Get<CittaBase>(key + 1) : row;
+            int times = System.Math.Max(asked.Lev, 1);
+            if (!account.Heroes.TryGetValue(key / 10, out hero) || hero.Id * 10 + hero.CittaGrade != key || hero.CittaLevel != asked.Citta % 1000
+                || row == null || paid == null || asked.Lev < 0 || (asked.Lev == 0 ? hero.CittaLevel < row.exp : hero.CittaLevel + asked.Lev > row.exp))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            long coin = (long)(asked.Lev == 0 ? paid.grade_coin : paid.coin) * times;
+            for (int i = 0; i < paid.itemid.Length && i < paid.itemnum.Length; i++)
+            {
+                if (account.Count(paid.itemid[i]) < paid.itemnum[i] * times)
+                {
+                    ret.RetCode = NotEnoughItems;
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            if (account.Currency((int)PlayerAttType.player_coin) < coin)
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            for (int i = 0; i < paid.itemid.Length && i < paid.itemnum.Length; i++)
+            {
+                reward.Item(paid.itemid[i], -paid.itemnum[i] * times);
+            }
+            reward.Currency(PlayerAttType.player_coin, -coin);
+            if (asked.Lev == 0)
+            {
+                hero.CittaGrade++;
+            }
+            else
+            {
+                hero.CittaLevel += asked.Lev;
+            }
+            RewardHero raised = Request.New<RewardHero>(MessageID.RewardHero);
+            raised.HeroID = hero.Id;
+            raised.HeroInfo = HeroMessage(hero);
+            reward.Message.AddHeroList(raised);
+            ret.SetReward(reward.Message);
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -173,6 +173,41 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheHerosCittaIsRaisedALevelForAScrollAndCoinsOnBothSides()
+        {
+            MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10);
+            GameServer.Hero kept = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Heroes[1];
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            int scrolls = ElviTix.Manager.BagData.Instance.CountItem(503);
+            int coins = (int)PlayerManager.GetInstance().nGold;
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            MainCity.Click("HeroDetailWindow/m_CittaBtn");
+            // a new hero knows its citta's first grade at level 1; a level takes a scroll and 10 coins (CittaBase 11)
+            string window = "CittaUpGradeWindow/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + window + "LvTxtLabel").Contains("\"LV1\""), 300), MainCity.Do("show " + MainCity.CT + window));
+            Assert.Contains("/1\"", MainCity.Do("show " + MainCity.CT + window + "rightPage/Costs"));
+            MainCity.Click(window + "rightPage/upLevelOnceBtn");
+            Assert.True(MainCity.Run(() => kept.CittaLevel == 2 && (int)hero.m_HeroCitta == 2, 300), MainCity.Do("windows"));
+            Assert.Equal(scrolls - 1, ElviTix.Manager.BagData.Instance.CountItem(503));
+            Assert.Equal(coins - 10, (int)PlayerManager.GetInstance().nGold);
+            // once the price has flown in, the window shows the level and the defence it gives (10 a level above the first)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + window + "LvTxtLabel").Contains("\"LV2\""), 600), MainCity.Do("show " + MainCity.CT + window));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + window + "Atts/Att1/Count").Contains("\"10\""), 600), MainCity.Do("show " + MainCity.CT + window));
+            MainCity.Click(window + "DefaultCloseButton");
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            // the other tests play a new hero: its citta at level 1
+            lock (MainCity.Server.Accounts)
+            {
+                kept.CittaLevel = 1;
+                HeroManager.GetInstance().UpdateUnlockedHero(GameServer.Server.HeroMessage(kept));
+            }
+        }
+
+        [Fact]
         public void HeroDetailShowsTheHerosLevelAndName()
         {
             MainCity.Enter();
