@@ -1,7 +1,7 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
 // LevelUp table, a skill point a level), hero skills raised for skill points, a hero's citta raised
 // for its price (CittaBase), hero advance (CSCompose by the Compose table), using an item (its ItemBase
-// function), breaking up equipment for coins, equipment enhance, gem inlay, gems combined into the next level, artifact upgrade
+// function), breaking up equipment for coins, equipment enhance and recast, gem inlay, gems combined into the next level, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
 // traded for hero souls, and the sprite ghosts woken, fed and set to work (TableSpritePet,
 // SpritePetLevelUp).
@@ -60,6 +60,7 @@ namespace GameServer
             info.EnchantLV = equip.Enchant;
             info.HeroID = equip.HeroId;
             info.Gem = string.Join(",", equip.Gems);
+            info.AffixJson = equip.Recast;
             return info;
         }
 
@@ -733,6 +734,69 @@ namespace GameServer
         /// Puts a gem from the bag in a hole of the equipment (a gem already there goes back to
         /// the bag), or with action 1 takes the hole's gem out.
         /// </summary>
+        /// <summary>
+        /// A piece's recast (EquipmentRecastCost by its ItemBase COSTGROUP), recastType times: each
+        /// time pays the row's stones (514), coins and recast gold (515, the row's gold and its rise
+        /// for each attribute locked) and raises each attribute not locked a level, up to the row's
+        /// top (its EquipmentRecastAffix value).
+        /// </summary>
+        [Handles(MessageID.CSEquipRecast)]
+        private void Recast(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSEquipRecast asked = request.Message<CSEquipRecast>();
+            SCEquipRecast ret = Request.New<SCEquipRecast>(MessageID.SCEquipRecast);
+            Account account = request.Account;
+            Equip equip;
+            ItemBase item = null;
+            if (account.Equips.TryGetValue(asked.equipmentKey.ToString(), out equip))
+            {
+                item = Tables.Get<ItemBase>(equip.EquipId);
+            }
+            EquipmentRecastCost cost = item == null ? null : Tables.Get<EquipmentRecastCost>(item.equipRecast);
+            int times = asked.recastType;
+            if (cost == null || times < 1 || string.IsNullOrEmpty(equip.Recast))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            int stones = cost.m_recastStone * times;
+            int gold = (cost.m_Gold + asked.LockSlotFieldCount * cost.m_goldGrow) * times;
+            long coins = (long)cost.m_coins * times;
+            if (account.Count(EquipRecast.EQUIP_RECAST_STONE_ID) < stones || account.Count(EquipRecast.EQUIP_RECAST_GOLD_ID) < gold
+                || !account.Pay((int)PlayerAttType.player_coin, coins))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            account.Give(EquipRecast.EQUIP_RECAST_STONE_ID, -stones);
+            account.Give(EquipRecast.EQUIP_RECAST_GOLD_ID, -gold);
+            ret.AddItemInfoList(Reward.Info(EquipRecast.EQUIP_RECAST_STONE_ID, -stones));
+            ret.AddItemInfoList(Reward.Info(EquipRecast.EQUIP_RECAST_GOLD_ID, -gold));
+            ret.AddPlayerAtt(PlayerAttribute(account, (int)PlayerAttType.player_coin));
+            // "type,level;type,level": the client's order of the piece's attributes
+            string[] atts = equip.Recast.Split(';');
+            for (int i = 0; i < atts.Length; i++)
+            {
+                string[] att = atts[i].Split(',');
+                int level = int.Parse(att[1]);
+                if (!asked.LockSlotFieldList.Contains(int.Parse(att[0])))
+                {
+                    level = System.Math.Min(level + times, cost.MaxRecovery);
+                }
+                atts[i] = att[0] + "," + level;
+            }
+            equip.Recast = string.Join(";", atts);
+            ret.SetEquipInfo(EquipMessage(equip));
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
         [Handles(MessageID.CSGemMount)]
         private void GemMount(Request request)
         {

@@ -121,6 +121,57 @@ namespace Program.Tests
             TaskManager.PutReward(back.Message, false, null, "test");
         }
 
+        /// <summary>The player at the given level (the recast page opens at level 10, FunctionOpen 6), on the server
+        /// and, as a reply would tell it, in the client with the functions the level opens.</summary>
+        static void PlayerLevel(GameServer.Account me, int level)
+        {
+            lock (MainCity.Server.Accounts)
+            {
+                me.Player.Level = level;
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, (int)com.elvitix.mo.message.PlayerAttType.player_lv), true);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, (int)com.elvitix.mo.message.PlayerAttType.player_menu), true);
+            }
+        }
+
+        [Fact]
+        public void TheRecastPageRecastsTheHelmForItsPriceAndItsHitPointsRiseALevel()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int level = me.Player.Level;
+            PlayerLevel(me, 10);
+            // a recast's price (EquipmentRecastCost 1): a recast stone, a recast gold and 100 coins
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            GameServer.Reward price = new GameServer.Reward(me);
+            price.Item(EquipRecast.EQUIP_RECAST_STONE_ID, 1);
+            price.Item(EquipRecast.EQUIP_RECAST_GOLD_ID, 1);
+            TaskManager.PutReward(price.Message, false, null, "test");
+            int stones = BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID);
+            int coins = (int)PlayerManager.GetInstance().nGold;
+            GameServer.Equip helm = System.Linq.Enumerable.First(me.Equips.Values, e => e.EquipId == 6003);
+            // the recast tab opens on the helm (the worn piece of a recast row): its hit points at recast level 1 of 5
+            MainCity.Click("MainWindow/m_BtnPatch");
+            MainCity.Click("UpGradeWindow/Funcs/Recast");
+            string page = "UpGradeWindow/m_RecastRoot/";
+            System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + page + "Atts/Att1/Bar");
+            Assert.True(MainCity.Run(() => shown().Contains("value=0.2"), 300), MainCity.Do("show " + MainCity.CT + page));
+            MainCity.Click(page + "m_RecastBtn");
+            Assert.True(MainCity.Run(() => helm.Recast == "25,2", 300), helm.Recast);
+            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID) == stones - 1, 300));
+            Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
+            // once the price has flown in, the page shows the helm's hit points at level 2
+            Assert.True(MainCity.Run(() => shown().Contains("value=0.4"), 1500), shown());
+            Assert.True(MainCity.Run(() => MainCity.Do("click " + MainCity.CT + "UpGradeWindow/mBtnMainClose").StartsWith("clicked"), 1500));
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            // the other tests play a new player: level 1, the helm as it came
+            PlayerLevel(me, level);
+            lock (MainCity.Server.Accounts)
+            {
+                helm.Recast = "25,1";
+                BagData.Instance.Update(GameServer.Server.EquipMessage(helm));
+            }
+        }
+
         const string Artifacts = "ArtifactWindow/";
 
         /// <summary>The main city's artifact button (shown with the drawer once the artifact function,
