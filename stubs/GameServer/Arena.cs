@@ -214,7 +214,8 @@ namespace GameServer
 
         private static SCOpCommand Chosen(int seat, ChsHeroInfo hero, ArtifactInfo artifact)
         {
-            SCOpCommand command = Op(OpID.op_choseResult, seat, AllChosen);
+            // a seat has made all its picks (the client's ready flag) once its artifact is chosen
+            SCOpCommand command = Op(OpID.op_choseResult, seat, artifact != null ? AllChosen : ArenaHeroes);
             ChsObjDetail detail = new ChsObjDetail();
             if (hero != null)
             {

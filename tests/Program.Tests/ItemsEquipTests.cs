@@ -257,6 +257,16 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
+            // an arena practice match with the pet carried: ok sends the hero, then the pet
+            MainCity.Click("MainWindow/m_Town/Arena");
+            MainCity.Click("ArenaWindow/m_BtnNormalFight");
+            MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
+            MainCity.Click("ArenaLineUpWindow/ok");
+            MainCity.Click("ArenaLineUpWindow/ok");
+            Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+            MainCity.Click("ArenaSummaryWindow/back");
+            MainCity.Click("ArenaWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             // the other tests play a new player: artifact 1 alone, no pet
             lock (MainCity.Server.Accounts) me.Artifacts.Remove(2);
             Artifact[] held = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
