@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -335,6 +336,8 @@ namespace Program.Tests
             Assert.Contains("desc text=\"A fallen gate\"", window);
             Assert.Contains("lv text=\"Lv 30\"", MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/2/lv"));
             Assert.False(MainCity.IsOpen("RuinsActivity/Areas/0/complete"));
+            // nothing fought yet, its opener has no fight log to view
+            Assert.False(MainCity.IsOpen("RuinsActivity/mBtnRecord"));
             // the opener invites a mate (the guild's leader, a server player), who joins (CSRunisInvite)
             MainCity.Click("RuinsActivity/mBtnInvite");
             int mate;
@@ -383,6 +386,17 @@ namespace Program.Tests
                 MainCity.Click("RuinsRewardWindow");
                 Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/" + area + "/complete"), 300));
+                if (area == 0)
+                {
+                    // the fight fought shows in the fight log, which its record button opens
+                    MainCity.Click("RuinsActivity/mBtnRecord");
+                    Assert.True(MainCity.WaitFor("RuinsFightLog", 300), MainCity.Do("windows"));
+                    string log = null;
+                    Assert.True(MainCity.Run(() => (log = MainCity.Do("show " + MainCity.CT + "RuinsFightLog")).Contains("text=\"" + MainCity.PlayerName + " fought in the West hall\""), 300), log);
+                    Assert.Contains("Ruins_Win", log);
+                    MainCity.Click("RuinsFightLog/DefaultCloseButton");
+                    Assert.True(MainCity.WaitFor("RuinsActivity", 300), MainCity.Do("windows"));
+                }
             }
             // all three won, the ruins is over; opened again, its opener takes its reward once
             // (CSRunisPayoff): the areas' 300 coins
@@ -488,6 +502,28 @@ namespace Program.Tests
                 MainCity.Click("MainWindow/m_Town/Guild");
                 LeaveGuild();
             }
+        }
+
+        [Fact]
+        public void AMatesCoopBoxInvitationComesByMailAndIsHelpedFromIt()
+        {
+            // a guild leader of the server's own, inviting the player to help open its guild
+            // chest (CoopBoxTable 8001), mails the invitation; it comes at once
+            MainCity.Enter();
+            GameServer.Account leader = MainCity.Server.Accounts.Others()[0], me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            lock (MainCity.Server.Accounts) MainCity.Server.InviteToCoopBox(leader, 8001, me);
+            MainCity.Click("ChatMiniWindow");
+            MainCity.Click("ChatWindow/tabs/mail");
+            const string mails = MainCity.CT + "ChatWindow/mMail";
+            Transform mail = null;
+            Assert.True(MainCity.Run(() => (mail = UICamera.FindPath(mails).transform.Cast<Transform>().FirstOrDefault(m => MainCity.Do("show " + mails + "/" + m.name).Contains(leader.Player.NickName + " asks you to help open a guild chest"))) != null, 300), MainCity.Do("show " + mails));
+            // its link asks (MsgConfig 5); yes helps (CSCoopBoxLink), and the mail goes
+            MainCity.Click("ChatWindow/mMail/" + mail.name + "/mount/Link");
+            Answer("btn1");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(mails + "/" + mail.name) == null, 300));
+            lock (MainCity.Server.Accounts) Assert.Equal(1, leader.CoopBoxInvites[8001][me.Player.Pid]);
+            MainCity.Click("ChatWindow/m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
         [Fact]
