@@ -173,6 +173,7 @@ namespace Program.Tests
             Assert.True(MainCity.IsOpen("ArenaWindow/raceRow/fight"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/rewards/0/count").Contains("text=\"100\""), 300));
             Assert.True(MainCity.IsOpen("ArenaWindow/pages/1/rewards/0/lock"));
+            Assert.Contains("text=\"Bronze: the daily reward\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtPageRewardTitle"));
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }

@@ -69,6 +69,9 @@ namespace Program.Tests
             }
             long diamonds = me.Currency((int)PlayerAttType.player_diamond), coins = me.Currency((int)PlayerAttType.player_coin);
             MainCity.Click("MainWindow/m_PlayerView/moreCoinBtn");
+            // the dialog's buttons read their own words (Dictionary 240001 by the button's bit)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + Dialog + "btn1").Contains("text=\"Yes\""), 300), MainCity.Do("show " + Dialog));
+            Assert.Contains("text=\"No\"", MainCity.Do("show " + Dialog + "btn0"));
             Answer("btn1");
             Assert.True(MainCity.Run(() => (long)PlayerManager.GetInstance().coin == coins + 1000, 300), "coins " + PlayerManager.GetInstance().coin);
             MainCity.Click("MainWindow/m_PlayerView/moreEnergyBtn");
