@@ -615,6 +615,9 @@ public class ChooseHeroWindow : WindowActor
 			GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_SINGLE;
 			GGameLogic.fightType = 0;
 		}
+		// The guild nest's fight is left unfought: the next battle is no nest's.
+		else if(GGameLogic.curGameState == 327680)
+			GGameLogic.curGameState = 0;
         ChooseType = ArtifactChooseWindow.ArtifactChoseType.none;
 
         return true;

@@ -148,6 +148,11 @@ namespace Program.Tests
             // opened (CSGetClearNestInfo), it is fought in its copy (DevilClean 1: copy 301)
             MainCity.Click(nest);
             MainCity.Click("PainkillWindow/nestUI/doit");
+            // the lineup left, the next battle is no nest's; the nest's fight is chosen again
+            MainCity.Click("ChooseHeroWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("PainkillWindow/nestUI", 600), MainCity.Do("windows"));
+            Assert.Equal(0, GGameLogic.curGameState);
+            MainCity.Click("PainkillWindow/nestUI/doit");
             const string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
             Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
             MainCity.Run(() => false, 100);
