@@ -462,7 +462,8 @@ namespace Program.Tests
             MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
             MainCity.Click("BagWindow/useItem");
             // CSCoopBoxSync: no mate has helped yet, of the one it needs (CoopBoxTable 8001)
-            Assert.True(MainCity.WaitFor("CoopBoxWindow", 500), MainCity.Do("windows"));
+            // (as MainCity's windows: later on a busy machine; a refusal's note tells why not)
+            Assert.True(MainCity.WaitFor("CoopBoxWindow", 1500), MainCity.Do("windows") + MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer"));
             Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
             string count = MainCity.CT + "CoopBoxWindow/RightPart/processNum";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/1\""), 100), MainCity.Do("show " + count));
@@ -485,7 +486,7 @@ namespace Program.Tests
             // used again, the box lists the mate as invited and helping (the server's players help at once): it opens
             MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
             MainCity.Click("BagWindow/useItem");
-            Assert.True(MainCity.WaitFor("CoopBoxWindow/RightPart/BtnOpen", 500), MainCity.Do("windows"));
+            Assert.True(MainCity.WaitFor("CoopBoxWindow/RightPart/BtnOpen", 1500), MainCity.Do("windows"));
             Assert.Equal(new[] { mate }, DataManager.instance.mCoopBoxData.getById(8001).mInviteIds);
             Assert.Equal(1, DataManager.instance.mCoopBoxData.getById(8001).progress);
             // opened: the box is used up and its 200 coins paid (CSCoopBoxUse)

@@ -240,61 +240,71 @@ namespace Program.Tests
         [Fact]
         public void TheGravesTileOpensTheGravesWithTheServersBossesAndAGraveIsFoughtAndItsChestTaken()
         {
-            OpenGuildWindowInAGuild();
-            // Around the graves' daily reset (ten minutes before ConstDefinition 87's time, as the
-            // tile last checked the clock) the tile is closed.
-            MainCity.Run(() => false, 100);
-            if (MainCity.Do("click " + MainCity.CT + "Sociaty/Activities/Graves/mStartBtn").StartsWith("disabled"))
+            try
             {
-                MainCity.Click("Sociaty/DefaultCloseButton");
+                OpenGuildWindowInAGuild();
+                // Around the graves' daily reset (ten minutes before ConstDefinition 87's time, as the
+                // tile last checked the clock) the tile is closed.
+                MainCity.Run(() => false, 100);
+                if (MainCity.Do("click " + MainCity.CT + "Sociaty/Activities/Graves/mStartBtn").StartsWith("disabled"))
+                {
+                    MainCity.Click("Sociaty/DefaultCloseButton");
+                    Assert.True(MainCity.WaitFor("MainWindow", 500));
+                    return;
+                }
+                // The tile syncs the graves (CSGetGraveInfo) and opens them; the first time their
+                // description comes over them.
+                Assert.True(MainCity.WaitFor("SocFB", 500));
+                if (MainCity.Run(() => MainCity.IsOpen("SocFBDesc"), 100))
+                {
+                    MainCity.Click("SocFBDesc/DefaultCloseButton");
+                }
+                // Each of the three graves on its first boss (SocityMachineCemetery: monster 1).
+                for (int grave = 1; grave <= 3; grave++)
+                {
+                    string tile = MainCity.Do("show " + MainCity.CT + "SocFB/Graves/" + grave);
+                    Assert.Contains("mRoleNameLabel text=\"Slime\"", tile);
+                    Assert.Contains("mPainOrderLabel text=\"1\"", tile);
+                }
+                // The first grave's fight: its boss shows itself (Show01), then its view opens with the
+                // boss, and its fight chooses the heroes.
+                MainCity.Click("SocFB/Graves/1/mFightBtn");
+                Assert.True(MainCity.WaitFor("SocFBview", 500));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SocFBview").Contains("bossNameLbl text=\"Slime\""), 100));
+                Assert.Contains("lvLbl text=\"Lv1\"", MainCity.Do("show " + MainCity.CT + "SocFBview"));
+                MainCity.Click("SocFBview/fightBtn");
+                string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+                Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("windows"));
+                MainCity.Run(() => false, 100);
+                if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+                // The server lets the player in (CSEnterGrave) and the grave's copy is fought (9001: the slimes).
+                GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+                int state = (int)com.elvitix.mo.message.PlayerAttType.player_grave_boss1;
+                MainCity.Click("ChooseHeroWindow/m_FightButton");
+                Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
+                Assert.Equal(9001, me.InBattle);
+                // Won, its summary tells the server (CSLeaveGrave), whose reward is left to take, and
+                // the city's graves open again with the grave's chest.
+                Assert.True(MainCity.WaitFor("SocFBSummary", 3000), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => me.Currency(state) == (int)ElviTix.Sociaty.GraveBossState.CAN_REWARD, 300));
+                Assert.True(MainCity.WaitFor("SocFB", 3000), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("SocFB/m_treasureDisplay/_mount"), 300));
+                long coins = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
+                // The chest's click takes the reward (CSGetGraveReward: RunisReward 2, 100 coins) and the grave is done.
+                MainCity.Click("SocFB/m_treasureDisplay/_mount");
+                Assert.True(MainCity.Run(() => me.Currency(state) == (int)ElviTix.Sociaty.GraveBossState.END, 300));
+                // the server adds the coins after the state, in the same answer: read once it is done
+                lock (MainCity.Server.Accounts) Assert.Equal(coins + 100, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
+                Assert.True(MainCity.Run(() => ElviTix.Sociaty.GraveManager.Instance.GetGrave(1).state == ElviTix.Sociaty.GraveBossState.END, 300));
+                MainCity.Click("SocFB/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 500));
-                return;
             }
-            // The tile syncs the graves (CSGetGraveInfo) and opens them; the first time their
-            // description comes over them.
-            Assert.True(MainCity.WaitFor("SocFB", 500));
-            if (MainCity.Run(() => MainCity.IsOpen("SocFBDesc"), 100))
+            finally
             {
-                MainCity.Click("SocFBDesc/DefaultCloseButton");
+                // a failure leaves the graves or the guild window for the city, so the next tests start there
+                foreach (string window in new[] { "SocFB", "Sociaty" })
+                    if (MainCity.IsOpen(window) && MainCity.Do("click " + MainCity.CT + window + "/DefaultCloseButton").StartsWith("clicked")) MainCity.WaitFor("MainWindow", 500);
             }
-            // Each of the three graves on its first boss (SocityMachineCemetery: monster 1).
-            for (int grave = 1; grave <= 3; grave++)
-            {
-                string tile = MainCity.Do("show " + MainCity.CT + "SocFB/Graves/" + grave);
-                Assert.Contains("mRoleNameLabel text=\"Slime\"", tile);
-                Assert.Contains("mPainOrderLabel text=\"1\"", tile);
-            }
-            // The first grave's fight: its boss shows itself (Show01), then its view opens with the
-            // boss, and its fight chooses the heroes.
-            MainCity.Click("SocFB/Graves/1/mFightBtn");
-            Assert.True(MainCity.WaitFor("SocFBview", 500));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SocFBview").Contains("bossNameLbl text=\"Slime\""), 100));
-            Assert.Contains("lvLbl text=\"Lv1\"", MainCity.Do("show " + MainCity.CT + "SocFBview"));
-            MainCity.Click("SocFBview/fightBtn");
-            string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
-            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("windows"));
-            MainCity.Run(() => false, 100);
-            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
-            // The server lets the player in (CSEnterGrave) and the grave's copy is fought (9001: the slimes).
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            int state = (int)com.elvitix.mo.message.PlayerAttType.player_grave_boss1;
-            MainCity.Click("ChooseHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
-            Assert.Equal(9001, me.InBattle);
-            // Won, its summary tells the server (CSLeaveGrave), whose reward is left to take, and
-            // the city's graves open again with the grave's chest.
-            Assert.True(MainCity.WaitFor("SocFBSummary", 3000), MainCity.Do("windows"));
-            Assert.True(MainCity.Run(() => me.Currency(state) == (int)ElviTix.Sociaty.GraveBossState.CAN_REWARD, 300));
-            Assert.True(MainCity.WaitFor("SocFB", 3000), MainCity.Do("windows"));
-            Assert.True(MainCity.Run(() => MainCity.IsOpen("SocFB/m_treasureDisplay/_mount"), 300));
-            long coins = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
-            // The chest's click takes the reward (CSGetGraveReward: RunisReward 2, 100 coins) and the grave is done.
-            MainCity.Click("SocFB/m_treasureDisplay/_mount");
-            Assert.True(MainCity.Run(() => me.Currency(state) == (int)ElviTix.Sociaty.GraveBossState.END, 300));
-            Assert.Equal(coins + 100, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
-            Assert.True(MainCity.Run(() => ElviTix.Sociaty.GraveManager.Instance.GetGrave(1).state == ElviTix.Sociaty.GraveBossState.END, 300));
-            MainCity.Click("SocFB/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
         [Fact]
