@@ -24,14 +24,16 @@ namespace Program.Tests
         {
             MainCity.Enter();
             int before = (int)PlayerManager.GetInstance().nGold;
+            // three pouches at start, more if the draw activity's test drew some
+            int pouches = ElviTix.Manager.BagData.Instance.CountItem(5001);
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click("BagWindow/Scroll/m_Grid/item[5001]");
             MainCity.Click("BagWindow/useItem");
-            // all three pouches (ItemBase 5001: coins, 100 a pouch, at most 10 a use) are used up
+            // all pouches (ItemBase 5001: coins, 100 a pouch, at most 10 a use) are used up
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid/item[5001]").StartsWith("no object"), 300));
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
-            Assert.Equal(before + 300, (int)PlayerManager.GetInstance().nGold);
+            Assert.Equal(before + 100 * pouches, (int)PlayerManager.GetInstance().nGold);
         }
 
         const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
