@@ -731,10 +731,6 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Puts a gem from the bag in a hole of the equipment (a gem already there goes back to
-        /// the bag), or with action 1 takes the hole's gem out.
-        /// </summary>
-        /// <summary>
         /// A piece's recast (EquipmentRecastCost by its ItemBase COSTGROUP), recastType times: each
         /// time pays the row's stones (514), coins and recast gold (515, the row's gold and its rise
         /// for each attribute locked) and raises each attribute not locked a level, up to the row's
@@ -797,6 +793,10 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>
+        /// Puts a gem from the bag in a hole of the equipment (a gem already there goes back to
+        /// the bag), or with action 1 takes the hole's gem out.
+        /// </summary>
         [Handles(MessageID.CSGemMount)]
         private void GemMount(Request request)
         {
