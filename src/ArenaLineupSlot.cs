@@ -64,11 +64,11 @@ public class ArenaLineupSlot : SyncAssetsMono {
 		
 		if (!m_ArenaLineupWindow.SelectHero(mData, selected)) {
 			bool bRet = false;
-			if(ArenaUsualHeroWindow.m_curType.Equals(ArenaWindow.LESSION_ARENA)){
+			if(ArenaUsualHeroWindow.m_curType.Equals(ArenaWindow.SORT_DEFINE_MAIN)){
 				bRet = HeroManager.GetInstance().localLessionArena.Contains(mData.guid);
 			}
 			else{
-				bRet = HeroManager.GetInstance().localLineup.Contains(mData.guid);
+				bRet = HeroManager.GetInstance().m_PvpSelectList.Contains(mData.guid);
 			}
 			// Message 25 is shown only for a refused add. The check against curMessageID keeps the
 			// same popup from stacking.

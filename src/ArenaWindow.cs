@@ -1305,9 +1305,9 @@ public class ArenaWindow : WindowActor {
                         if (!needviewdana) {
                                 InitPlayerInfo(PlayerManager.GetInstance().mArenaDanCurId);
                         }
-                        // Entering the playoff preparation without a pending settlement fetches
-                        // the playoff group.
-                        if (mRaceInfo.mSettleState == (int)ArenaState.ARENA_NONE && mRaceInfo.mArenaState == (int)ArenaState.PLAYOFF_PRE) {
+                        // Entering the playoff preparation or the playoffs without a pending
+                        // settlement fetches the playoff group.
+                        if (mRaceInfo.mSettleState == (int)ArenaState.ARENA_NONE && (mRaceInfo.mArenaState == (int)ArenaState.PLAYOFF_PRE || mRaceInfo.mArenaState == (int)ArenaState.ARENA_PLAYOFF)) {
                                 //获取季后赛积分组
                                 HeroToolkit.SyncPlayerAtt(this.onGetPlayoffGroup, PlayerAttType.player_arena_playeroff_group);
                         }

@@ -154,8 +154,8 @@ public class ArtifactChooseWindow : WindowActor
                 selItem = gridItem;
             }
         }
-        //默认选第一个战宠
-        if (m_SelectedIndex == -1)
+        //默认选第一个战宠 (none without a pet)
+        if (m_SelectedIndex == -1 && FilteredArtifacts.Count > 0)
         {
             m_SelectedIndex = 0;
             PetManager.GetInstance().ࢼ = FilteredArtifacts[0].ࢁ;

@@ -79,6 +79,7 @@ public class GodsWarsBRWindow : WindowActor
 				GodsWarsRecordItem godsWarsRecordItem = record_GridSupport.AddItem(i.ToString()) as GodsWarsRecordItem;
 				godsWarsRecordItem.InitRecordInfo(i, flag);
 			}
+				record_GridSupport.scrollView.gameObject.SetActive(true);
 				record_GridSupport.Reposition(false, new GridSupport.DefaultCompare(),true, false);
 				record_GridSupport.Select(0);
 			}

@@ -48,9 +48,9 @@ public class GodsWarsCheckWindow : WindowActor
     static public RankManager.Ranker RankInfo { get { return s_ranker; } set { s_ranker = value; } }
     static public RankManager.Ranker CheckInfo { get { return s_ranker; } set { s_ranker = value; } }
     static public long battle_id = 0;
-    static public int robotId = 0;
-    static public string pid = null;
-    static public SCBattleRecord battleRecord = null;
+    static public int robotId { get { return s_ArenaDevIndex; } set { s_ArenaDevIndex = value; } }
+    static public RankManager.Ranker pid { get { return s_ranker; } set { s_ranker = value; } }
+    static public HeroLineup battleRecord { get { return s_hero_lineup; } set { s_hero_lineup = value; } }
     private CheckPlayerInfoType CheckType;
 
     public override string GetWndName

@@ -131,9 +131,9 @@ public class GodsWarsWindow : WindowActor
     private List<int> isRobotList = new List<int>();
 
     public static RankNode equalRivalRank;
-    // The rival being fought (its customer json holds the lineup or robot id), and the player's own rank node.
+    // The rival being fought or spied on (its customer json holds the lineup or robot id).
     public static RankNode currScore { get { return equalRivalRank; } }
-    public static RankNode RankMeInfo;
+    public static RankNode RankMeInfo { get { return equalRivalRank; } }
     private int curEnemyIndex = -1;
     private List<RankNode> equalRivalRanks = new List<RankNode>();
 
@@ -329,6 +329,7 @@ public class GodsWarsWindow : WindowActor
     private void BtnChangeDefend_Click(GameObject obj)
     {
         ArenaUsualHeroWindow.fromWindow = WindowName;
+        ArenaUsualHeroWindow.m_curType = WindowName;
         WindowActor.Navigator.JumpToWindow("ArenaUsualHeroWindow", WindowActor.JumpType.forward, this, null);
     }
 
@@ -954,7 +955,6 @@ public class GodsWarsWindow : WindowActor
     public static void InitMyRankInfo(RankNode rankNode)
     {
         globalMyRank = rankNode.nodeValue;
-        RankMeInfo = rankNode;
         RankManager.Instance.MyRanker.SetRank(RankMethod.rank_godswar, rankNode.nodeValue);
         JObject JNode = JsonConvert.DeserializeObject(rankNode.contents) as JObject;
         GodsWarsChartsWindow.myGuildName = JNode.Value<string>("gang_name");
@@ -994,7 +994,6 @@ public class GodsWarsWindow : WindowActor
 
             JObject JNode = JsonConvert.DeserializeObject(sc.rankNode.contents) as JObject;
             GodsWarsChartsWindow.myRank = sc.rankNode.nodeValue;
-            RankMeInfo = sc.rankNode;
             RankManager.Instance.MyRanker.SetRank(RankMethod.rank_godswar, sc.rankNode.nodeValue);
             GodsWarsChartsWindow.myGuildName = JNode.Value<string>("gang_name");
             GodsWarsChartsWindow.myForce = JNode.Value<int>("fight"); 

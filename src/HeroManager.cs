@@ -71,7 +71,6 @@ public class HeroManager
     /// <summary>The saved copy (dungeon) lineup.</summary>
     public List<int> ࢸ { get { return m_lastChooseHeroIds; } }
     public List<int> CopyTeam { get { return m_lastChooseHeroIds; } }
-    public List<int> localLineup { get { return m_lastChooseHeroIds; } }
     public List<int> m_FightHeroId { get { return m_lastChooseHeroIds; } }
     public List<int> BattleHeroIDs { get { return m_lastChooseHeroIds; } }
     public List<int> heroIDs { get { return m_lastChooseHeroIds; } }
@@ -87,7 +86,7 @@ public class HeroManager
     /// <summary>The saved gods-war defending lineup.</summary>
     public List<int> ࡍ { get { return m_defendHeroIds; } }
     public List<int> lineup { get { return m_defendHeroIds; } }
-    public List<int> m_PvpSelectList = new List<int>();
+    public List<int> m_PvpSelectList { get { return m_defendHeroIds; } }
     public List<int> mainHeroLineup = new List<int>();
     public List<int> orderHeroLineup = new List<int>();
     public List<int> candidateHeroLineup = new List<int>();

@@ -1138,8 +1138,8 @@ public class SkyPath
 	public MyInt currentRecord { get { return furthestFloor; } }
 	public MyInt arrived { get { return furthestFloor; } }
 	public MyInt highestArrived { get { return realFurthestFloor; } }
-	public MyInt nodeCount { get { return realFurthestFloor; } }
-	public int restageCount { get { return reachableFloor; } }
+	public MyInt nodeCount { get { return furthestFloor; } }
+	public int restageCount { get { return furthestFloorIndex; } }
 	public int countOnTower { get { return lastCurFloor; } set { lastCurFloor = value; } }
 	public SkyNode additionalNode { get { return fightStage; } }
 	public SkyNode currentNode { get { return currentStage; } }

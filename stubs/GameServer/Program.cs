@@ -1,6 +1,7 @@
 // Stand-in for the game's server: a console program listening on 127.0.0.1 (see README).
 //
 // Run:   dotnet run --project stubs/GameServer -- HTTP_PORT SOCKET_PORT      (e.g. 18080 18081)
+//        ARENA_SEASON_START=yyyy-MM-dd sets the day the arena's first season began (else today).
 //        It answers until it is stopped or reads a line "quit" on standard input.
 //
 // The client's settings: GConfig reads Resources/Config/ServerSettings.txt (key=value lines);
@@ -34,6 +35,12 @@ namespace GameServer
             TaskDataProvider.GetInstance().Init();
             new UnityEngine.GameObject("LogManager").AddComponent<LogManager>().Close();
             Server server = Server.Start(httpPort, socketPort);
+            // the arena season's first day (yyyy-MM-dd), when ARENA_SEASON_START sets it
+            System.DateTime seasonStart;
+            if (System.DateTime.TryParseExact(System.Environment.GetEnvironmentVariable("ARENA_SEASON_START"), "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out seasonStart))
+            {
+                server.ArenaSeasonStart = seasonStart;
+            }
             System.Console.WriteLine("game server on " + server.Url + " and 127.0.0.1:" + server.SocketPort);
             string line;
             while ((line = System.Console.ReadLine()) != null)

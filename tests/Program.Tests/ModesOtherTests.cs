@@ -59,8 +59,19 @@ namespace Program.Tests
                 MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies"));
             Assert.Contains("text=\"Player1\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/2/name"));
             Assert.Equal(GodsWarsWindow.globalMyRank - 1, GodsWarsWindow.enemies[0].higher.rank);
+            // each rival's rank, as the server ranks it
+            Assert.Contains("text=\"" + (GodsWarsWindow.globalMyRank - 1) + "\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/rank"));
             // the reward of the player's rank stage (ConstDefinition 228: ranks 1-10 are stage 0, GodListReward 1)
             Assert.Contains("text=\"50\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count"));
+            // the nearest rival's heroes button (spy): its name, force and rank, and a head for the one hero it defends with
+            MainCity.Click("GodsWarsWindow/enemies/0/heroes");
+            Assert.True(MainCity.WaitFor("GodsWarsCheckWindow", 600), MainCity.Do("windows"));
+            string shown = null;
+            Assert.True(MainCity.Run(() => (shown = MainCity.Do("show " + MainCity.CT + "GodsWarsCheckWindow")).Contains("Label_NamePlayer text=\"Player3\""), 300), shown);
+            Assert.Contains("Label_NumRushRank text=\"" + GodsWarsWindow.enemies[0].higher.winningNum + "\"", shown);
+            Assert.Contains("Label_Number_WinRush text=\"" + (GodsWarsWindow.globalMyRank - 1) + "\"", shown);
+            Assert.True(MainCity.IsOpen("GodsWarsCheckWindow/heroes/0/head"), shown);
+            MainCity.Click("GodsWarsCheckWindow");
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
@@ -109,6 +120,22 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.IsOpen("ArenaPlayoffChooseWindow/mine/0/hero"), 100), MainCity.Do("show " + window + "mine"));
             Assert.DoesNotContain("text=\"0\"", MainCity.Do("show " + window + "force"));
             // a fight needs a pet: the player holds one (artifact 2) and picks it
+            // with no pet, the artifact button opens an empty choice
+            System.Collections.Generic.List<PetData> pets = new System.Collections.Generic.List<PetData>(PetManager.GetInstance().ownedPets);
+            PetManager.GetInstance().ownedPets.Clear();
+            try
+            {
+                MainCity.Click("ArenaPlayoffChooseWindow/artifact");
+                Assert.True(MainCity.WaitFor("ArtifactChooseWindow", 300), MainCity.Do("windows"));
+                MainCity.Run(() => false, 30);
+                Assert.Empty(UICamera.FindPath(MainCity.CT + "ArtifactChooseWindow/m_Grid").GetComponentsInChildren<ArtifactGridItem>());
+                MainCity.Click("ArtifactChooseWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("ArenaPlayoffChooseWindow", 300), MainCity.Do("windows"));
+            }
+            finally
+            {
+                PetManager.GetInstance().ownedPets.AddRange(pets);
+            }
             GameServer.Artifact pet = new GameServer.Artifact { Id = 2 };
             GameServer.Account rival = MainCity.Server.Accounts.ByNickName("Player3");
             int force = (int)com.elvitix.mo.message.PlayerAttType.player_fight_max;
@@ -134,6 +161,12 @@ namespace Program.Tests
             Assert.Equal(rank, MainCity.Server.Accounts.Arena.IndexOf(rival) + 1);
             MainCity.Click("GodsWarsSummary/back");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtMyRank").Contains("text=\"" + (rank - 1) + "\""), 3000), MainCity.Do("windows"));
+            // the battle record lists the fight, the newest first
+            MainCity.Click("GodsWarsWindow/btnBattleRecord");
+            string record = null;
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("GodsWarsBRWindow/records/grid/0") && (record = MainCity.Do("show " + MainCity.CT + "GodsWarsBRWindow/records/grid/0")).Contains("LabelPlayerName text=\"Player3\""), 600), MainCity.Do("show " + MainCity.CT + "GodsWarsBRWindow"));
+            Assert.Contains(" ago\"", record);
+            MainCity.Click("GodsWarsBRWindow/DefaultCloseButton");
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             // the others play a new player ranked last with artifact 1 alone (as the artifact test leaves it)
@@ -166,10 +199,21 @@ namespace Program.Tests
             MainCity.Click("GodsWarsWindow/rewards/0");
             Assert.True(MainCity.WaitFor("RewardInfoWindow", 300), MainCity.Do("windows"));
             MainCity.Click("RewardInfoWindow/DefaultCloseButton");
-            // the defence, changed in the arena's lineup window
+            // the defence, in the arena's lineup window as a newly started client opens it (no lineup
+            // window opened before): the hero the window's opening saved as the defence shows chosen
+            ArenaUsualHeroWindow.m_curType = null;
             MainCity.Click("GodsWarsWindow/btnChangeDefend");
-            Assert.True(MainCity.WaitFor("ArenaUsualHeroWindow", 600), MainCity.Do("windows"));
-            MainCity.Click("ArenaUsualHeroWindow/DefaultCloseButton");
+            string slot = "ArenaUsualHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot + "Toggle_True", 600), MainCity.Do("windows"));
+            // taken out, the defence is not saved (MsgConfig 55); put back, it is
+            MainCity.Click(slot + "Toggle_True");
+            MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("at least one hero"), 100));
+            MainCity.Click(slot + "Toggle_False");
+            MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("GodsWarsWindow", 600), MainCity.Do("windows"));
+            Assert.Equal(new[] { 1 }, HeroManager.GetInstance().m_PvpSelectList);
+            Assert.StartsWith("1|", account.Lineups[(int)com.elvitix.mo.message.LineupType.LINEUP_GODSWARS_DEFEND]);
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }

@@ -123,6 +123,14 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => me.TowerFloor == 3, 600));
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 三"), 1500), Title());
+            // the third floor's box, the last floor: the top is reached, and shows there (floor 3, laid out whole)
+            MainCity.Run(() => false, 300);
+            MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
+            Assert.True(MainCity.Run(() => me.TowerFloor == 4, 300));
+            MainCity.Click("TowerWindow/DefaultCloseButton");
+            MainCity.Click("MainWindow/m_Town/Tower");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "TowerWindow").GetComponent<TowerWindow>().focusable, 1500), "the top's tower is not laid out");
+            Assert.Contains("Floor 三", Title());
             // reset: the player starts again from the first floor, on both sides
             MainCity.Click("TowerWindow/m_BtnReset");
             MainCity.Click("TowerWindow/m_ResetYes");
@@ -131,6 +139,12 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
             Assert.Equal(1, account.TowerFloor);
+            // and the first floor's box pays again
+            coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
+            MainCity.Run(() => false, 300);
+            MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
+            Assert.True(MainCity.Run(() => account.TowerFloor == 2, 300));
+            Assert.Equal(coins + 200, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
             MainCity.Click("TowerWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
         }
@@ -306,23 +320,33 @@ namespace Program.Tests
         {
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            MainCity.Click("MainWindow/m_Town/Arena");
-            MainCity.Click("ArenaWindow/m_BtnChangeUsa");
-            string slot = "ArenaUsualHeroWindow/Scroll/m_Grid/A1#Tank/";
-            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
-            MainCity.Run(() => false, 100);
-            // the first hero taken out: a lineup with no hero is not saved; put back, it is
-            lock (MainCity.Server.Accounts) account.Lineups.Remove((int)com.elvitix.mo.message.LineupType.LINEUP_ARENA);
-            if (MainCity.IsOpen(slot + "Toggle_True"))
+            // a player who has fought no copy (the copy lineup is none of the arena's)
+            System.Collections.Generic.List<int> copy = new System.Collections.Generic.List<int>(HeroManager.GetInstance().CopyTeam);
+            HeroManager.GetInstance().CopyTeam.Clear();
+            try
+            {
+                MainCity.Click("MainWindow/m_Town/Arena");
+                MainCity.Click("ArenaWindow/m_BtnChangeUsa");
+                string slot = "ArenaUsualHeroWindow/Scroll/m_Grid/A1#Tank/";
+                Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 600), MainCity.Do("windows"));
+                // the arena lineup's hero shows chosen
+                Assert.True(MainCity.Run(() => MainCity.IsOpen(slot + "Toggle_True"), 100), MainCity.Do("show " + MainCity.CT + slot));
+                // the first hero taken out: a lineup with no hero is not saved (MsgConfig 55); put back, it is
                 MainCity.Click(slot + "Toggle_True");
-            MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
-            Assert.True(MainCity.IsOpen("ArenaUsualHeroWindow"));
-            MainCity.Click(slot + "Toggle_False");
-            MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
-            string lineup = null;
-            Assert.True(MainCity.Run(() => account.Lineups.TryGetValue((int)com.elvitix.mo.message.LineupType.LINEUP_ARENA, out lineup), 300), MainCity.Do("windows"));
-            Assert.StartsWith("1", lineup);
+                MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("at least one hero"), 100));
+                Assert.True(MainCity.IsOpen("ArenaUsualHeroWindow"));
+                MainCity.Click(slot + "Toggle_False");
+                Assert.True(MainCity.IsOpen(slot + "Toggle_True"));
+                MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
+                Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
+                Assert.Equal(new[] { 1 }, HeroManager.GetInstance().ArenaTeam);
+                Assert.StartsWith("1|", account.Lineups[(int)com.elvitix.mo.message.LineupType.LINEUP_ARENA]);
+            }
+            finally
+            {
+                HeroManager.GetInstance().CopyTeam.AddRange(copy);
+            }
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
@@ -348,8 +372,11 @@ namespace Program.Tests
                 Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
                 Assert.False(MainCity.IsOpen("ArenaWindow/raceRow/fight"));
                 MainCity.Click("ArenaWindow/DefaultCloseButton");
-                // the playoffs' day: the playoffs' button stands in the point race's place
+                // the playoffs' day, after a new login (the group is no longer known): the playoffs'
+                // button stands in the point race's place
                 MainCity.Server.ArenaSeasonStart = System.DateTime.UtcNow.Date.AddDays(-6);
+                MainCity.LogInAgain();
+                Assert.Equal(0, PlayerManager.GetInstance().mPlayoffGroup);
                 MainCity.Click("MainWindow/m_Town/Arena");
                 MainCity.Click("ArenaWindow/m_BtnPlayoff");
                 // the rivals nearest in points, each with its points; the one picked is faced in the lineup

@@ -54,6 +54,7 @@ namespace com.elvitix.mo.message {
     }
     public HeroLineup lineup { get { return Lineup; } set { Lineup = value; } }
     public HeroLineup HeroLineup { get { return Lineup; } set { Lineup = value; } }
+    public HeroLineup record { get { return Lineup; } set { Lineup = value; } }
     public HeroLineup Lineup {
       get {
         return lineup_2;
@@ -75,10 +76,6 @@ namespace com.elvitix.mo.message {
     
     #endregion
     #region Protocol buffer distributed methods
-    private bool hasRecord_;
-    private SCBattleRecord record_;
-    /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
-    public SCBattleRecord record { get { return record_; } set { hasRecord_ = true; record_ = value; } }
     public override int SerializedSize() {
       int size = _serialized;
       if (size != -1) return size;
@@ -95,7 +92,6 @@ namespace com.elvitix.mo.message {
             CodedOutputStream.ComputeRawVarint32Size((uint) h) + h;
       }
       {
-        if (hasRecord_) { int h = record_.SerializedSize(); size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeTagSize(3) + global::Google.ProtocolBuffers.CodedOutputStream.ComputeRawVarint32Size((uint) h) + h; }
         _serialized = size;
       }
       return size;
@@ -117,7 +113,6 @@ namespace com.elvitix.mo.message {
           Lineup.WriteTo(output);
         }
       }
-      if (hasRecord_) { output.WriteTag(3, global::Google.ProtocolBuffers.WireFormat.WireType.LengthDelimited); output.WriteRawVarint32((uint) record_.SerializedSize()); record_.WriteTo(output); }
     }
     public override PacketDistributed MergeFrom(
         CodedInputStream 
@@ -144,7 +139,6 @@ namespace com.elvitix.mo.message {
             _ret.Lineup = _2;
             break;
           }
-          case 26: { SCBattleRecord m = new SCBattleRecord(); input.ReadMessage(m); _ret.hasRecord_ = true; _ret.record_ = m; break; }
         }
       }
     }
