@@ -204,6 +204,9 @@ namespace Program.Tests
             GameServer.Account account = EnterCopy1();
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             int won = (int)TaskDataProvider.Instance.GetValue("DS_3");
+            // The player is 30 experience short of the level's threshold (LevelUp RequiredExp).
+            int level = account.Player.Level;
+            account.Player.Exp = TableManager.GetInstance().GetData<LevelUp>(level).RequiredExp - 30;
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
             // The loading window's curve plays out as the battle scene opens and closes it.
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("LoadingWindow"), 100), "the loading window stays; windows: " + MainCity.Do("windows"));
@@ -235,9 +238,21 @@ namespace Program.Tests
             // The server counts the win in today's task data (DS_3): the daily task MissionBase 4 is done.
             Assert.True(MainCity.Run(() => (int)TaskDataProvider.Instance.GetValue("DS_3") == won + 1, 300), "DS_3 " + TaskDataProvider.Instance.GetValue("DS_3"));
             Assert.True(MainCity.Run(() => TaskManager.Instance.FindTaskByID(4).State == TaskState.complish, 300), "task 4 " + TaskManager.Instance.FindTaskByID(4).State);
-            // Leaving the battle (BattleSetWindow's quit) goes back to the main city.
+            // The win gives copy 1's player experience (DungeonSchedule GainPlayerExp 60): the player
+            // rises a level with 30 over, and the result window's level-up shows it; its click closes it.
+            Assert.Equal(level + 1, account.Player.Level);
+            Assert.Equal(30, account.Player.Exp);
+            Assert.True(MainCity.WaitFor("LeveUpWindow", 1500), "no level-up; windows: " + MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "LeveUpWindow/Lab_hideLvat").Contains("text=\"" + (level + 1) + "\""), 100), MainCity.Do("show " + MainCity.CT + "LeveUpWindow"));
+            MainCity.Click("LeveUpWindow");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("LeveUpWindow"), 100), "the level-up stays");
+            // Leaving the battle (BattleSetWindow's quit) goes back to the main city, whose level and
+            // experience bar show the new level, also after a new login.
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            MainCity.LogInAgain();
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/lvLabel").Contains("text=\"" + (level + 1) + "\""), 300), MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView"));
+            Assert.Contains("text=\"30\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/expLabel"));
             // The other tests play a new player: copy 1 not won, copy 2 locked.
             account.Copies.Remove(1);
             account.Copies.Remove(2);
