@@ -823,7 +823,7 @@ public class ChartsMainWindow : WindowActor
             playerConsciousnessTower.text = name;
 
           // 判断有无数据
-          int level2 = myRank.level;
+          int level2 = myRank.floor;
           int time = myRank.winnedTime;
           // For a rank beyond the snapshot, positive values from the live SkyPath progress
           // override the ranker's level and time. The time is in milliseconds; for example, 83500

@@ -1315,7 +1315,6 @@ public class PlayerManager
 	// Coin
 	public MyInt coin { get { return PlayerGold; } set { PlayerGold = value; } }
 	public MyInt gold { get { return PlayerGold; } set { PlayerGold = value; } }
-	public MyInt Gold { get { return PlayerGold; } }
 	public MyInt m_gold { get { return PlayerGold; } }
 	public MyInt money { get { return PlayerGold; } set { PlayerGold = value; } }
 	public MyInt Money { get { return PlayerGold; } }
@@ -1397,6 +1396,8 @@ public class PlayerManager
 	public string nickName { get { return PlayerName; } }
 	public string NickName { get { return PlayerName; } set { PlayerName = value; } }
 	public string mNickName { get { return PlayerName; } }
+	// the playoff pick window shows the player's name under this name
+	public string Gold { get { return PlayerName; } }
 	public string StrName { get { return PlayerName; } }
 	public string ࡐ { get { return PlayerName; } }
 	public string HeadIcon { get { return PlayerHeadIcon; } }

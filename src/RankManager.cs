@@ -45,6 +45,7 @@ public class RankManager
 		public int ranking;
 		public int floor;
 		public int time;
+		public int winnedTime { get { return time; } }
 		public int Victory;
 		public int Defeat;
 		public int HeadBox;
@@ -52,7 +53,6 @@ public class RankManager
 		public string jobImgName = string.Empty;
 		public string classLevelName = string.Empty;
 		public int winCount;
-		public int winnedTime;
 		public int joinGuildNum;
 		public string guildMasterName = string.Empty;
 		public string gangPosition = string.Empty;

@@ -403,7 +403,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The winner of a point race gains ArenaWinPoints, the loser loses ArenaLossPoints (never below 0); the
+        /// The winner of a point race gains ArenaWinPoints and a win, the loser loses ArenaLossPoints (never below 0) and counts a loss; the
         /// player's rank among all players by arena points before and after, and its new points,
         /// go with the record of the match.
         /// </summary>
@@ -416,6 +416,8 @@ namespace GameServer
                 bool won = (side == room.Player) == (winner == PlayerSeat);
                 long held = side.Currency((int)PlayerAttType.player_arena_point);
                 side.Currencies[(int)PlayerAttType.player_arena_point] = won ? held + ArenaWinPoints : System.Math.Max(0, held - ArenaLossPoints);
+                int count = (int)(won ? PlayerAttType.player_arena_winningNum : PlayerAttType.player_arena_failureNum);
+                side.Currencies[count] = side.Currency(count) + 1;
             }
             long now = room.Player.Currency((int)PlayerAttType.player_arena_point);
             int after = this.ArenaRank(room.Player);
@@ -424,6 +426,8 @@ namespace GameServer
             ret.rankingBefore = before;
             ret.rankingChange = before - after;
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_point));
+            ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_winningNum));
+            ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_failureNum));
             BRInfo record = Request.New<BRInfo>(MessageID.BRInfo);
             record.arenaType = room.Channel;
             record.time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();

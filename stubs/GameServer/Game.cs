@@ -151,6 +151,9 @@ namespace GameServer
                     AttStruct owned = Att(id, 0);
                     owned.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(heads);
                     return owned;
+                case PlayerAttType.player_fight_max:
+                    // the best lineup force kept, else the force of the heroes the player defends with
+                    return Att(id, (int)Force(account));
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

@@ -995,6 +995,23 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>
+        /// A lineup force above the player's best is kept as the best (player_fight_max).
+        /// </summary>
+        [Handles(MessageID.CSUpdMaxFight)]
+        private void UpdMaxFight(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int force = (int)PlayerAttType.player_fight_max;
+            request.Account.Currencies[force] = System.Math.Max(request.Account.Currency(force), request.Message<CSUpdMaxFight>().Fight);
+            SCUpdMaxFight ret = Request.New<SCUpdMaxFight>(MessageID.SCUpdMaxFight);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
         private static List<int> LineupHeroes(string lineup)
         {
             List<int> heroes = new List<int>();

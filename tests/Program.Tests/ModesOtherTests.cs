@@ -13,11 +13,14 @@ namespace Program.Tests
         {
             MainCity.Enter();
             // a server player far up the tower, with the time of the fight that took it there
-            GameServer.Account climber = MainCity.Server.Accounts.Others()[0];
+            GameServer.Account climber = MainCity.Server.Accounts.Others()[0], me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int best = me.TowerBest, time = me.TowerTime;
             lock (MainCity.Server.Accounts)
             {
                 climber.TowerBest = 90;
                 climber.TowerTime = 83500;
+                me.TowerBest = 2;
+                me.TowerTime = 61000;
             }
             MainCity.Click("MainWindow/m_Town/Tower");
             MainCity.Click("TowerWindow/m_BtnCharts");
@@ -29,6 +32,9 @@ namespace Program.Tests
             Assert.Contains("label_f text=\"90\"", top);
             Assert.Contains("label_t text=\"01:23\"", top);
             Assert.Contains("label_lv text=\"Lv" + climber.Player.Level + "\"", top);
+            // the player's own place: its best floor and that fight's time
+            Assert.Contains("text=\"2\"", MainCity.Do("show " + MainCity.CT + "ChartsMainWindow/fightScoreTower"));
+            Assert.Contains("text=\"01:01\"", MainCity.Do("show " + MainCity.CT + "ChartsMainWindow/usingTime"));
             // the other lists, each led by the server's first in it with the values it sends
             MainCity.Click("ChartsMainWindow/List/chartsList/GodsWars_rank_godswar");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("Label_PlayerName"), 600), MainCity.Do("show " + grid));
@@ -44,7 +50,12 @@ namespace Program.Tests
             MainCity.Click("ChartsMainWindow/DefaultCloseButton");
             MainCity.Click("TowerWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
-            lock (MainCity.Server.Accounts) climber.TowerBest = 0;
+            lock (MainCity.Server.Accounts)
+            {
+                climber.TowerBest = 0;
+                me.TowerBest = best;
+                me.TowerTime = time;
+            }
         }
 
         [Fact]

@@ -183,6 +183,9 @@ namespace Program.Tests
                 || a.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point) == account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point) && a.Player.Pid < account.Player.Pid).Length + 1;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"" + rank + "\""), 600),
                 MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
+            // the player's best force, as the server keeps it (a new player's: the heroes it defends with)
+            Assert.True(PlayerManager.GetInstance().mFighting > 0);
+            Assert.Contains("text=\"" + System.Math.Max(RecordManager.Instance.mPlayerData.GetInt(ChooseHeroWindow.LastForceTicksKey, 0), PlayerManager.GetInstance().mFighting) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyForce"));
             // the point race runs: its fight button shows, and the first dan's daily reward (100 coins) waits for the day's wins
             Assert.True(MainCity.IsOpen("ArenaWindow/raceRow/fight"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/rewards/0/count").Contains("text=\"100\""), 300));
@@ -259,6 +262,11 @@ namespace Program.Tests
                 MainCity.Click("ArenaSummaryWindow/back");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"1\""), 600),
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
+                // the win rate of the server's count of the point race's wins and losses
+                float wins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_winningNum), losses = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_failureNum);
+                Assert.True(wins >= 1 && losses >= 1);
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtWinPer").Contains("text=\"" + string.Format("{0:0.##%}", wins / (wins + losses)) + "\""), 600),
+                    MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtWinPer"));
                 MainCity.Click("ArenaWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
                 played = true;
@@ -388,6 +396,7 @@ namespace Program.Tests
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/enemies/0");
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/fight");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseWindow/hisName").Contains("text=\"" + name + "\""), 600), MainCity.Do("windows"));
+                Assert.Contains("text=\"" + MainCity.PlayerName + "\"", MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseWindow/name"));
                 MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
                 MainCity.Click("ArenaWindow/DefaultCloseButton");
