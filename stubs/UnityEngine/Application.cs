@@ -70,9 +70,8 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float timeSinceLevelLoad { get; internal set; }
-        /// <summary>Wall-clock seconds since start, never behind the frames' unscaled time (so frames run
-        /// faster than real time still move real-time timers on).</summary>
-        public static float realtimeSinceStartup { get { return Math.Max((float)s_Clock.Elapsed.TotalSeconds, unscaledTime); } }
+        /// <summary>Wall-clock seconds since start, as in Unity (frames may run faster than real time).</summary>
+        public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 
         internal static void Advance(float delta)
         {

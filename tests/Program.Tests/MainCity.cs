@@ -45,6 +45,8 @@ namespace Program.Tests
             // A new player's first entry opens the guide (guide 800) over the city: its finger on the
             // campaign, whose click goes on to the map; the player goes back to the city.
             Assert.True(WaitFor("GuideWindow", 3000), "the guide did not open; windows: " + Do("windows"));
+            // the guide looks for its control every half second of real time before it shows the finger
+            Assert.True(Run(() => GuideSystem.Instance.mue, 3000), "the guide's finger did not show");
             Click("MainWindow/m_Town/Campaign");
             Assert.True(WaitFor("FightFBWindow", 600), "no map; windows: " + Do("windows"));
             Assert.True(Run(() => !IsOpen("GuideWindow"), 100), "the guide stays");
@@ -99,9 +101,11 @@ namespace Program.Tests
             Assert.True(WaitFor("MainWindow", 3000), Do("windows"));
         }
 
-        /// <summary>A typed command, as start/ takes it from standard input.</summary>
+        /// <summary>A typed command, as start/ takes it from standard input; a click waits out the
+        /// buttons' click throttle (ButtonAgent drops a click within 0.2 s of real time of the last).</summary>
         public static string Do(string command)
         {
+            if (command.StartsWith("click ")) Run(() => !ButtonAgent.CanTouchEnter, 600);
             return UICamera.Execute(command);
         }
 
@@ -158,7 +162,7 @@ namespace Program.Tests
             GameObject target = SitcomSystem.Instance.getParam("target") as GameObject;
             if (GuideSystem.Instance.isGuiding() && target != null && IsOpen("GuideWindow"))
             {
-                Do("click " + UICamera.PathOf(target.transform));
+                UICamera.Execute("click " + UICamera.PathOf(target.transform));
             }
         }
 

@@ -328,10 +328,11 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => ruins.isRefresh, 300));
             Assert.Equal(PlayerManager.GetInstance().playerId, ruins.mOpenPlayer);
             Assert.Equal(new long[] { PlayerManager.GetInstance().playerId }, ruins.mJoinMemberInfo);
-            string window = MainCity.Do("show " + MainCity.CT + "RuinsActivity");
+            string window = null;
+            // the hour counts down from 01:00:00 on the server's time (a second of real time)
+            Assert.True(MainCity.Run(() => (window = MainCity.Do("show " + MainCity.CT + "RuinsActivity")).Contains("mTxtLeftTime text=\"Time left 00:"), 1500), window);
             // of the opener and the two its VIP 0 may invite (VipBase raid)
             Assert.Contains("mTxtInviteMembers text=\"Joined 1/3\"", window);
-            Assert.Contains("mTxtLeftTime text=\"Time left 00:", window);
             // the areas of its SocityRuinsCfg row (1, named by the ruins' id), none fought yet
             Assert.Contains("desc text=\"A fallen gate\"", window);
             Assert.Contains("lv text=\"Lv 30\"", MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/2/lv"));

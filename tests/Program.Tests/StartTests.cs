@@ -22,6 +22,9 @@ namespace Program.Tests
             main = MainCity.Do("show " + MainCity.CT + "MainWindow");
             Assert.Contains("coinLabel text=\"" + (int)PlayerManager.GetInstance().coin + "\"", main);
             Assert.Contains("energyLabel text=\"" + (int)PlayerManager.GetInstance().energy + "\"", main);
+            // the client's reckoning of the server's time, from the time the server sent at login on
+            // its real-time clock, keeps to the server's clock over the frames run since
+            Assert.InRange(DataManager.Instance.mTimeData.mServerTime - System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), -1000L, 1000L);
         }
 
         // The city's bars: the rolling notice shows the server's notice (sent as the chat link
