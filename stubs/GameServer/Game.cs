@@ -151,6 +151,11 @@ namespace GameServer
                     AttStruct owned = Att(id, 0);
                     owned.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(heads);
                     return owned;
+                case PlayerAttType.player_energy:
+                    // with the ms counted toward the next energy, from which the client's EnergyTick counts on
+                    AttStruct energy = Att(id, (int)account.Currency(id));
+                    energy.StrValue = energy.IntValue + "," + (System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - account.EnergyFrom);
+                    return energy;
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

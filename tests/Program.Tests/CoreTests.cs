@@ -179,21 +179,40 @@ namespace Program.Tests
             }
         }
 
-        // Timers: the main city's energy countdown (EnergyTick on a TimeManager countdown, started
-        // at launch) adds the tick's energy when its time is up, and the main city shows it.
+        // Energy comes back by ConstDefinition 5 (+1 each 6 minutes, up to the level's cap) on both
+        // sides: the server counts it on its clock (moved here to 2 s before a tick), the main city's
+        // EnergyTick from the time the server tells with the energy; when the city shows the energy
+        // that copy 1 costs, the server takes its fight.
         [Fact]
-        public void EnergyTimer_AddsEnergyWhenItsTimeIsUp()
+        public void Energy_ComesBackOnBothSides_AndTheFightIsTakenWhenTheCityShowsIt()
         {
             MainCity.Enter();
-            // the countdown stands still at the cap, which other tests' energy may have reached
-            int held = EnergyTick.Energy;
-            int energy = System.Math.Min(held, EnergyTick.MaxEnergy - 1);
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            const int Energy = (int)com.elvitix.mo.message.PlayerAttType.player_energy;
+            long held = me.Currency(Energy);
+            int cost = GameServer.Tables.Get<ElviTix.TableUtility.DungeonSchedule>(1).energy;
             Assert.Equal(360f, EnergyTick.Step);
-            EnergyTick.ResetEnergy(energy, EnergyTick.Step - 0.5f);
-            Assert.True(MainCity.Run(() => EnergyTick.Energy == energy + 1, 300), "energy " + EnergyTick.Energy);
-            MainCity.Run(() => false, 40);
-            Assert.Contains("\"" + (energy + 1) + "\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/energyLabel"));
-            EnergyTick.ResetEnergy(held);
+            lock (MainCity.Server.Accounts)
+            {
+                me.Currencies[Energy] = cost - 1;
+                me.EnergyFrom = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 358000;
+            }
+            // the client asks for its energy (as when the game comes back to the front)
+            EnergyTick.SyncEnergy();
+            Assert.True(MainCity.Run(() => EnergyTick.Energy == cost - 1 && EnergyTick.TimeLeft > 0 && EnergyTick.TimeLeft <= 2f, 300), "energy " + EnergyTick.Energy + " in " + EnergyTick.TimeLeft);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/energyLabel").Contains("\"" + cost + "\""), 3000), "energy " + EnergyTick.Energy);
+            lock (MainCity.Server.Accounts) Assert.Equal(cost, me.Currency(Energy));
+            // copy 1's fight, as the campaign's fight button asks for it
+            DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
+            HeroManager.GetInstance().bag.Clear();
+            HeroManager.GetInstance().bag.Add(1);
+            GGameLogic.reqEnterBattle();
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            lock (MainCity.Server.Accounts) Assert.Equal(0, me.Currency(Energy));
+            MainCity.Story();
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, held);
         }
 
         // The main city opens the window that a notice left pending (WindowManager.onLevelWasLoaded
