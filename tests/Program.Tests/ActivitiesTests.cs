@@ -165,7 +165,7 @@ namespace Program.Tests
                 MainCity.Click("ActivitySalesWindow/Pop/m_BtnYes");
                 Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivitySalesWindow/Pop") && MainCity.IsOpen("ActivitySalesWindow/Goods/" + goods + "/SoldOut"), 1500));
             }
-            // the client counts the server's energy (its own count may have run ahead of it)
+            // the client counts the server's energy
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 0);
             int energy = (int)PlayerManager.GetInstance().energy;
             MainCity.Click("ActivitySalesWindow/m_AddPower");

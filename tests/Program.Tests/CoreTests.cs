@@ -34,7 +34,7 @@ namespace Program.Tests
             string name = PlayerManager.GetInstance().name;
             OpenPlayerWindow();
             Assert.Contains("ID:" + PlayerManager.GetInstance().ID, MainCity.Do("show " + MainCity.CT + Alter + "PlayerIdLabel"));
-            Assert.Contains("Lv:1", MainCity.Do("show " + MainCity.CT + Alter + "PlayerLevelLabel"));
+            Assert.Contains("Lv:" + (int)PlayerManager.GetInstance().level, MainCity.Do("show " + MainCity.CT + Alter + "PlayerLevelLabel"));
             MainCity.Click(Alter + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
 

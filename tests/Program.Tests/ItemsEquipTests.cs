@@ -31,8 +31,16 @@ namespace Program.Tests
         public void TheForgeRaisesTheHelmOneLevelForAStoneAndCoins()
         {
             MainCity.Enter();
-            // the level's 100 coins, whatever other tests spent
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            // the level's 100 coins and no more (the forge raises as many levels, up to the player's
+            // level, as the coins pay for)
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            long held = me.Currency(coin);
+            lock (MainCity.Server.Accounts)
+            {
+                me.Currencies[coin] = 100;
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
+            }
             int coins = (int)PlayerManager.GetInstance().nGold;
             int stones = BagData.Instance.CountItem(5003);
             // the upgrade window opens on the forging page; the hero's helm (never enhanced) is picked
@@ -52,6 +60,7 @@ namespace Program.Tests
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, held);
         }
 
         [Fact]
