@@ -154,6 +154,11 @@ namespace GameServer
                 case PlayerAttType.player_fight_max:
                     // the best lineup force kept, else the force of the heroes the player defends with
                     return Att(id, (int)Force(account));
+                case PlayerAttType.player_energy:
+                    // with the ms counted toward the next energy, from which the client's EnergyTick counts on
+                    AttStruct energy = Att(id, (int)account.Currency(id));
+                    energy.StrValue = energy.IntValue + "," + (System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - account.EnergyFrom);
+                    return energy;
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));
