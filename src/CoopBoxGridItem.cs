@@ -46,8 +46,7 @@ public class CoopBoxGridItem : GridItem {
 			}
 		}
 		if ((bool)nameText) {
-			// nameText shows the member's level, not a name.
-			nameText.text = member.level.ToString ();
+			nameText.text = member.memberName;
 		}
 	}
 

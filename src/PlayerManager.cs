@@ -1465,12 +1465,13 @@ public class PlayerManager
 	public int ChildProduce { get { return mSpriteProduce; } }
 	public string ChildHistorySkillId { get { return mHotEquipSkill; } }
 	public string ࡷ { get { return mHotEquipSkill; } }
-	public int BiographyStep { get { return mbiographyStep; } }
-	public int biographyStep { get { return mbiographyStep; } }
-	public int playerAction { get { return mbiographyStep; } }
-	public int power { get { return mbiographyStep; } }
-	public int CurrentBioBattleTimes { get { return mbiographyStep; } }
-	public int mLeftBiographyCount { get { return mbiographyStep; } set { mbiographyStep = value; } }
+	// The biography's steps left (player_biographyStep): AiDanTimes, whose change is told as 1197.
+	public int BiographyStep { get { return AiDanTimes; } }
+	public int biographyStep { get { return AiDanTimes; } }
+	public int playerAction { get { return AiDanTimes; } }
+	public int power { get { return AiDanTimes; } }
+	public int CurrentBioBattleTimes { get { return AiDanTimes; } }
+	public int mLeftBiographyCount { get { return AiDanTimes; } set { AiDanTimes = value; } }
 	public int BiographyBuyNum { get { return mbiographyBuy; } }
 	public int fbStepBuyTimes { get { return mbiographyBuy; } }
 	public int AnswerTimes { get { return mkeeperAnswer; } }

@@ -392,11 +392,11 @@ public struct PlayerProperty
         case com.elvitix.mo.message.PlayerAttType.player_spriteHistorySkill:
             PlayerManager.GetInstance().mHotEquipSkill = att.strValue;
             break;
-        // Only the timer is reset here; mbiographyStep is not written in this case. The first
+        // Only the timer is reset here; the step count is written by ResetPoint. The first
         // comma field is in milliseconds. A value of 0, or one that fails to parse, resets without
         // a time, and for example "45000" passes 45 seconds.
         case com.elvitix.mo.message.PlayerAttType.player_biographyStep:
-            mOldValue = PlayerManager.GetInstance().mbiographyStep;
+            mOldValue = PlayerManager.GetInstance().mLeftBiographyCount;
             if (string.IsNullOrEmpty(att.strValue))
             {
                 BiographyPointTick.ResetPoint(att.intValue);
@@ -417,7 +417,7 @@ public struct PlayerProperty
                     BiographyPointTick.ResetPoint(att.intValue, tempBioSec);
                 }
             }
-            // newValue comes from the message, while oldValue came from mbiographyStep, so the
+            // newValue comes from the message, while oldValue came from the step count, so the
             // change depends on what ResetPoint stores.
             mattNewValue = att.intValue;
             break;

@@ -454,7 +454,8 @@ public class RuinsData : IData
     }
     public VipPlayer mvipPlayer;
     public int mvipPlayerCount { get { return mApCount; } }
-    public int mpvalue;
+    // The mates that may still be invited: the places of the opener and those its VIP may invite, less those joined.
+    public int mpvalue { get { return mMaxMemberCount - mMembersIdList.Count; } }
 
     public DateTime mOpenTime;
     public DateTime mEndDate;

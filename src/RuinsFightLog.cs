@@ -51,7 +51,8 @@ public class RuinsFightLog : WindowActor
 	    {
             // Monsters not yet fought or still in a fight, and records with playerId 0, are
             // skipped.
-            if(sBData.mMonstors[i] == RuinsData.RuinsState.startUp || 
+            if(sBData.mMonstors[i] == RuinsData.RuinsState.none ||
+                sBData.mMonstors[i] == RuinsData.RuinsState.startUp || 
                 sBData.mMonstors[i] == RuinsData.RuinsState.fight || 
                 sBData.mMonstersRecords[i].playerId == 0)
                 continue;

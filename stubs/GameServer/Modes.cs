@@ -540,18 +540,22 @@ namespace GameServer
 
         /// <summary>
         /// The mission of that DispatchTaskType row: level 1, one hero, the first of the mission
-        /// times (ConstDefinition 182); ready, or under way with its heroes and end time.
+        /// times (ConstDefinition 182); ready, or under way with its heroes and end time. Each
+        /// paid mission is followed by a new one of its row (the client drops the paid mission's
+        /// id): its id is the row's plus 100 for each paid before it.
         /// </summary>
-        private static DispatchMissionInfo Mission(Account account, int id)
+        private static DispatchMissionInfo Mission(Account account, int type)
         {
             DispatchMissionInfo mission = Request.New<DispatchMissionInfo>(MessageID.DispatchMissionInfo);
-            mission.SetId(id);
-            mission.SetMid(id);
+            int paid;
+            account.DispatchesPaid.TryGetValue(type, out paid);
+            mission.SetId(paid * 100 + type);
+            mission.SetMid(type);
             mission.SetLevel(1);
             mission.SetHeroNum(1);
             mission.SetNeedTime(0);
             KeyValuePair<string, long> sent;
-            if (account.Dispatched.TryGetValue(id, out sent))
+            if (account.Dispatched.TryGetValue(type, out sent))
             {
                 mission.SetHeros(sent.Key);
                 mission.SetEndTime(sent.Value);
@@ -580,7 +584,8 @@ namespace GameServer
             SCDispatchTaskStart ret = Request.New<SCDispatchTaskStart>(MessageID.SCDispatchTaskStart);
             Account account = request.Account;
             List<int> heroes = LineupHeroes(asked.Heros);
-            bool free = heroes.Count > 0 && Tables.Get<ElviTix.TableUtility.DispatchTaskType>(asked.Id) != null && !account.Dispatched.ContainsKey(asked.Id);
+            int type = asked.Id % 100;
+            bool free = heroes.Count > 0 && Tables.Get<ElviTix.TableUtility.DispatchTaskType>(type) != null && Mission(account, type).Id == asked.Id && !account.Dispatched.ContainsKey(type);
             foreach (int heroId in heroes)
             {
                 free &= account.Heroes.ContainsKey(heroId);
@@ -597,8 +602,8 @@ namespace GameServer
             }
             ElviTix.TableUtility.ConstDefinition times = Tables.Get<ElviTix.TableUtility.ConstDefinition>(182);
             int minutes = times == null ? 0 : GHelper.toIntArray(times.parm)[0];
-            account.Dispatched[asked.Id] = new KeyValuePair<string, long>(asked.Heros, System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + minutes * 60000L);
-            ret.SetMissionInfo(Mission(account, asked.Id));
+            account.Dispatched[type] = new KeyValuePair<string, long>(asked.Heros, System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + minutes * 60000L);
+            ret.SetMissionInfo(Mission(account, type));
             ret.SetComplete(account.Dispatched.Count);
             ret.SetRetCode(0);
             request.Reply(ret);
@@ -622,16 +627,18 @@ namespace GameServer
             KeyValuePair<string, long> sent;
             foreach (int id in request.Message<CSDispatchReward>().IdsList)
             {
-                if (!account.Dispatched.TryGetValue(id, out sent) || sent.Value > now)
+                int type = id % 100;
+                if (!account.Dispatched.TryGetValue(type, out sent) || sent.Value > now || Mission(account, type).Id != id)
                 {
                     continue;
                 }
-                foreach (TaskReward award in DispatchManager.CreateAward(Mission(account, id)))
+                foreach (TaskReward award in DispatchManager.CreateAward(Mission(account, type)))
                 {
                     reward.Item(award.id, award.count);
                 }
-                account.Dispatched.Remove(id);
-                ret.AddMissionInfo(Mission(account, id));
+                account.Dispatched.Remove(type);
+                account.DispatchesPaid[type] = id / 100 + 1;
+                ret.AddMissionInfo(Mission(account, type));
             }
             ret.SetReward(reward.Message);
             ret.SetRetCode(ret.MissionInfoCount > 0 ? 0 : Refused);

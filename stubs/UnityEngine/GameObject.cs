@@ -77,7 +77,8 @@ namespace UnityEngine
             foreach (Component c in m_Components) for (Type t = c.GetType(); t != null; t = t.BaseType) if (t.Name == type) return c;
             return null;
         }
-        public Component[] GetComponents(Type type) { List<Component> r = new List<Component>(); Collect(type, false, false, r); return r.ToArray(); }
+        // as in Unity, an inactive object's own components too (GetComponentsInChildren leaves the inactive out)
+        public Component[] GetComponents(Type type) { List<Component> r = new List<Component>(); Collect(type, false, true, r); return r.ToArray(); }
         public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
         public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 

@@ -28,6 +28,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + rewards).Contains("text=\"X3\""), 600), MainCity.Do("show " + MainCity.CT + "BiographyWindow/m_RewardsWindow"));
             Assert.Equal(1102, BiographyManager.GetInstance().mCurTaskLineId);
             Assert.Equal(9, PlayerManager.GetInstance().power);
+            // the map's step counter follows (of ConstDefinition 299's ten)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyWindow/m_step_num").Contains("text=\"9/10\""), 100), MainCity.Do("show " + MainCity.CT + "BiographyWindow/m_step_num"));
             Assert.Equal(ores + 3, ElviTix.Manager.BagData.Instance.CountItem(502));
             // the reward shown, the point is done and the choice point (1104) can be walked to
             Assert.True(MainCity.Run(() => BiographyManager.GetInstance().curIndex == BiographyManager.State.None && !MainCity.IsOpen("BiographyWindow/m_RewardsWindow"), 600));
@@ -46,6 +48,8 @@ namespace Program.Tests
             MainCity.Click(Map + "03/UI_BiographyItem(Clone)");
             Assert.True(MainCity.Run(() => MainCity.IsOpen("BiographyMainWindow/m_BiogDetails"), 600), MainCity.Do("windows"));
             Assert.Equal(1103, BiographyManager.GetInstance().mCurTaskLineId);
+            // ended, its button resets the road
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogDetails/m_OperationBtn").Contains("text=\"Reset\""), 100), MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogDetails/m_OperationBtn"));
             // its list counts every point done
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("text=\"100%\""), 300));
             long coins = PlayerManager.GetInstance().m_Coin;
@@ -126,6 +130,8 @@ namespace Program.Tests
             int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
             MainCity.Click("PainkillWindow/fete/feteBtn");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]2\""), 300), MainCity.Do("show " + nest + "feteNumLabel"));
+            // the nest's buff at its top (PainkillManager.ChallengeBuff) is told (MsgConfig 399)
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("The nest's buff is at its top"), 300));
             Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
             MainCity.Click("PainkillWindow/DefaultCloseButton");
             MainCity.Click("Sociaty/DefaultCloseButton");
@@ -145,6 +151,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + nest).Contains("m_FBName text=\"Slime nest\""), 300));
             Assert.True(MainCity.IsOpen(nest + "/m_Fighting"));
             Assert.False(MainCity.IsOpen("PainkillWindow/nests/1/m_Share(Clone)/m_Fighting"));
+            Assert.Contains("m_FBName text=\"Wolf nest\"", MainCity.Do("show " + MainCity.CT + "PainkillWindow/nests/1/m_Share(Clone)"));
             // opened (CSGetClearNestInfo), it is fought in its copy (DevilClean 1: copy 301)
             MainCity.Click(nest);
             MainCity.Click("PainkillWindow/nestUI/doit");
@@ -183,13 +190,30 @@ namespace Program.Tests
             Assert.False(MainCity.IsOpen(nest + "/m_RewardBox"));
             // no clearing left today, the next nest offers one for ConstDefinition 393's coins (CSBuyClearNum) and opens
             me.Clearings = 3; // ConstDefinition 387
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
-            coins = PlayerManager.GetInstance().m_Coin;
-            MainCity.Click("PainkillWindow/nests/1/m_Share(Clone)");
             const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
-            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("Buy one for 6 coins?"), 300));
-            MainCity.Run(() => false, 100);
-            Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+            // with no coins the server refuses the clearing (MsgConfig 383)
+            int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
+            long held;
+            lock (MainCity.Server.Accounts)
+            {
+                held = me.Currency(coin);
+                me.Currencies[coin] = 0;
+            }
+            for (int round = 0; round < 2; round++)
+            {
+                MainCity.Click("PainkillWindow/nests/1/m_Share(Clone)");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("Buy one for 6 coins?"), 300));
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
+                if (round == 0)
+                {
+                    Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("The clearing could not be bought"), 300));
+                    Assert.Equal(0, me.ClearingsBought);
+                    lock (MainCity.Server.Accounts) me.Currencies[coin] = held;
+                    MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+                    coins = PlayerManager.GetInstance().m_Coin;
+                }
+            }
             Assert.True(MainCity.Run(() => MainCity.IsOpen("PainkillWindow/nestUI"), 600));
             Assert.Equal(coins - 6, PlayerManager.GetInstance().m_Coin);
             Assert.Equal(coins - 6, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));

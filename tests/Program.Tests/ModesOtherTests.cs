@@ -186,11 +186,14 @@ namespace Program.Tests
             Assert.Equal(2, DispatchManager.GetInstance().missionList[0].state);
             MainCity.Click(mission + "dispatchButton");
             MainCity.Click("UI_DispatchTask/autoSelectBtn");
+            // the success of a level 1 mission (ConstDefinition 174: 60) and the one hero picked (170: 10 more)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate").Contains("  70%\""), 100), MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate"));
             MainCity.Click("UI_DispatchTask/mDismissButton");
             // the server takes the hero and the mission counts down its hour (the client's clock,
             // frames run faster than the wall clock, may be ahead of the server's since the login)
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]00:"), 600),
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]Time left 00:"), 600),
                 MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime"));
+            Assert.Contains("m_Label text=\"Under way\"", MainCity.Do("show " + MainCity.CT + mission + "dispatchButton"));
             Assert.Equal(1, DispatchManager.GetInstance().missionList[0].state);
             long away = DispatchManager.GetInstance().missionList[0].endtimer - System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             Assert.InRange(away, 59 * 60000L, 60 * 60000L);
@@ -201,10 +204,22 @@ namespace Program.Tests
             me.Dispatched[1] = new System.Collections.Generic.KeyValuePair<string, long>("1", ended);
             DispatchManager.GetInstance().missionList[0].endtimer = ended;
             int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
-            MainCity.Run(() => false, 30);
-            MainCity.Click(mission + "dispatchButton");
-            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(502) == ores + 5, 600));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "dispatchButton").Contains("m_Label text=\"Claim\""), 100));
+            string errors = ErrorsOf(() =>
+            {
+                MainCity.Click(mission + "dispatchButton");
+                Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(502) == ores + 5, 600));
+                // the claim's award: its chest opens on the ores, and once taken the window shows the next mission, ready
+                Assert.True(MainCity.WaitFor("UI_Dispatch/m_GetAwards", 600), MainCity.Do("show " + MainCity.CT + "UI_Dispatch"));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_Dispatch/m_TreasureDisplay/_rewardItem").Contains("m_ItemNum text=\"X5\""), 300), MainCity.Do("show " + MainCity.CT + "UI_Dispatch/m_TreasureDisplay"));
+                MainCity.Click("UI_Dispatch/m_GetAwards");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("UI_Dispatch/m_TreasureDisplay") && DispatchManager.GetInstance().missionList.Count == 1
+                    && DispatchManager.GetInstance().missionList[0].state == 2 && MainCity.IsOpen(mission + "dispatchButton"), 600), MainCity.Do("show " + MainCity.CT + "UI_Dispatch"));
+            });
+            Assert.DoesNotContain("Exception:", errors);
             Assert.False(me.Dispatched.ContainsKey(1));
+            // the next mission of the same row is a new one (the paid one's id is dropped)
+            Assert.Equal(101, DispatchManager.GetInstance().missionList[0].id);
             MainCity.Click("UI_Dispatch/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
@@ -264,6 +279,24 @@ namespace Program.Tests
                 hero.starid = lit;
             }
         }
+        /// <summary>Plays the steps and gives what the engine wrote on its error output meanwhile (where
+        /// an exception in a message or coroutine is told).</summary>
+        static string ErrorsOf(System.Action steps)
+        {
+            System.IO.TextWriter console = System.Console.Error;
+            System.IO.StringWriter errors = new System.IO.StringWriter();
+            System.Console.SetError(errors);
+            try
+            {
+                steps();
+            }
+            finally
+            {
+                System.Console.SetError(console);
+            }
+            return errors.ToString();
+        }
+
         const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
         const string RuinsTile = "Sociaty/Activities/Grid/ruins/";
 
@@ -317,6 +350,7 @@ namespace Program.Tests
             Answer("btn1");
             // the random copy request then answers the hour-long ruins the ticket opened
             Assert.True(MainCity.Run(() => MainCity.IsOpen(RuinsTile + "btnGo"), 300), MainCity.Do("show " + MainCity.CT + RuinsTile));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + RuinsTile + "txtTimer").Contains("text=\"Closes in "), 100), MainCity.Do("show " + MainCity.CT + RuinsTile));
             Assert.Equal(diamonds - 10, (int)PlayerManager.GetInstance().m_Diamond);
             RuinsData ruins = DataManager.instance.mActData[DataManager.CURRENT_RUINS];
             Assert.Equal((int)PlayerManager.GetInstance().level, ruins.level);
@@ -344,6 +378,9 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) mate = MainCity.Server.Accounts.Others()[0].Player.Pid;
             Transform row = null;
             Assert.True(MainCity.Run(() => (row = InviteRow(mate)) != null, 300), MainCity.Do("windows"));
+            // a row a mate, by name; as many as the opener's VIP allows may be invited
+            Assert.Contains("label_Name text=\"" + MainCity.Server.Accounts.ByPid(mate).Player.NickName + " (", MainCity.Do("show " + MainCity.CT + "InviteWindow/mGridSupport/" + row.name));
+            Assert.Contains("text=\"2 more may be invited\"", MainCity.Do("show " + MainCity.CT + "InviteWindow/Label"));
             // none picked, nobody is invited (MsgConfig 141)
             MainCity.Click("InviteWindow/ButtonSure");
             Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Pick a mate to invite first"), 300));
@@ -386,17 +423,23 @@ namespace Program.Tests
                 MainCity.Click("RuinsRewardWindow");
                 Assert.True(MainCity.WaitFor("RuinsActivity", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("RuinsActivity/Areas/" + area + "/complete"), 300));
-                if (area == 0)
+                // an area won before (its victory shown once) tells who won it
+                if (area == 1)
                 {
-                    // the fight fought shows in the fight log, which its record button opens
+                    Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/0/log").Contains("text=\"" + MainCity.PlayerName + " won the West hall\""), 300), MainCity.Do("show " + MainCity.CT + "RuinsActivity/Areas/0"));
+                }
+                // the fights fought show in the fight log, which its record button opens, a row an area
+                string log = null;
+                Assert.DoesNotContain("Exception:", ErrorsOf(() =>
+                {
                     MainCity.Click("RuinsActivity/mBtnRecord");
                     Assert.True(MainCity.WaitFor("RuinsFightLog", 300), MainCity.Do("windows"));
-                    string log = null;
                     Assert.True(MainCity.Run(() => (log = MainCity.Do("show " + MainCity.CT + "RuinsFightLog")).Contains("text=\"" + MainCity.PlayerName + " fought in the West hall\""), 300), log);
-                    Assert.Contains("Ruins_Win", log);
-                    MainCity.Click("RuinsFightLog/DefaultCloseButton");
-                    Assert.True(MainCity.WaitFor("RuinsActivity", 300), MainCity.Do("windows"));
-                }
+                }));
+                Assert.Equal(area + 1, UICamera.FindPath(MainCity.CT + "RuinsFightLog/m_GridView").GetComponentsInChildren<RuinsFightGridItem>().Length);
+                Assert.Equal(area + 1, log.Split("Ruins_Win").Length - 1);
+                MainCity.Click("RuinsFightLog/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("RuinsActivity", 300), MainCity.Do("windows"));
             }
             // all three won, the ruins is over; opened again, its opener takes its reward once
             // (CSRunisPayoff): the areas' 300 coins
@@ -467,6 +510,7 @@ namespace Program.Tests
             Assert.Equal(0, DataManager.instance.mCoopBoxData.getById(8001).progress);
             string count = MainCity.CT + "CoopBoxWindow/RightPart/processNum";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + count).Contains("text=\"0/1\""), 100), MainCity.Do("show " + count));
+            Assert.Contains("text=\"Opened once a guild mate helps\"", MainCity.Do("show " + MainCity.CT + "CoopBoxWindow/RightPart/Label"));
             Assert.True(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnSelect"));
             Assert.False(MainCity.IsOpen("CoopBoxWindow/RightPart/BtnOpen"));
             // and its reward (JsonRward 8001: 200 coins)
@@ -478,8 +522,9 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) mate = MainCity.Server.Accounts.Others()[0].Player.Pid;
             Transform row = null;
             Assert.True(MainCity.Run(() => (row = MemberRow(mate)) != null, 100));
-            // the player is no mate of his own
+            // the player is no mate of his own; a row shows the mate's name
             Assert.Null(MemberRow(PlayerManager.GetInstance().pPid));
+            Assert.Contains("nameText text=\"" + MainCity.Server.Accounts.ByPid(mate).Player.NickName + "\"", MainCity.Do("show " + MainCity.CT + "CoopBoxWindow/LeftPart/mGridSupport/" + row.name));
             MainCity.Click("CoopBoxWindow/LeftPart/mGridSupport/" + row.name);
             MainCity.Click("CoopBoxWindow/LeftPart/ButtonSure");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("CoopBoxWindow"), 300));
@@ -555,9 +600,17 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("No guild mate can help yet"), 300));
             Assert.False(MainCity.IsOpen("CoopBoxWindow"));
             MainCity.Click("BagWindow/DefaultCloseButton");
-            // the guild of one is left, and the guild the player was in joined again
+            // the guild of one is left; out of a guild, the box offers to find one (MsgConfig 1021): not now
             MainCity.Click("MainWindow/m_Town/Guild");
             LeaveGuild();
+            MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/coopbox[8001]");
+            MainCity.Click("BagWindow/useItem");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("Join a guild to open a guild chest"), 300));
+            Answer("btn0");
+            MainCity.Click("BagWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            // and the guild the player was in is joined again
             if (before != null && before != "Chest keepers")
             {
                 MainCity.Click("MainWindow/m_Town/Guild");
