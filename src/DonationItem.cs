@@ -23,7 +23,7 @@ public class DonationItem : GridItem {
 			GHelper.setSprite(currencyType, donation.icon);
 		}
 		if ( costAmount ){
-			costAmount.text = donation.cost.ToString();
+			costAmount.text = ( donation.cost > 0 ? donation.cost : donation.diamonds ).ToString();
 		}
 		if ( valueAmount ){
 			valueAmount.text = donation.initValue.ToString();

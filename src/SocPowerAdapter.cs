@@ -136,7 +136,7 @@ public class SocPowerAdapter : WindowAdapter
                 {
                     string MaxSkillLV = dojo.CriticalSkillLV((int)i).ToString();
                     if (isViewNext)
-                        MaxSkillLV += string.Format("[00f000]→{0}(下一级)[-]", nexts[i]);
+                        MaxSkillLV += string.Format("[00f000]→{0}{1}[-]", nexts[i], Strings.LookUpDictionary(242350));
                     m_MaxSkillLV[i].text = MaxSkillLV;
                 }
             }
@@ -186,7 +186,7 @@ public class SocPowerAdapter : WindowAdapter
                 if (isViewNext)
                 {
                     reward = next.coinsPDay;
-                    CoinsPDay += string.Format("[00f000]→{0}(下一级)[-]", reward != null ? reward.count : 0);
+                    CoinsPDay += string.Format("[00f000]→{0}{1}[-]", reward != null ? reward.count : 0, Strings.LookUpDictionary(242350));
                 }
                 m_CoinsPDay.text = CoinsPDay;
             }
@@ -197,7 +197,7 @@ public class SocPowerAdapter : WindowAdapter
                 if (isViewNext)
                 {
                     reward = next.featsPDay;
-                    FeatsPDay += string.Format("[00f000]→{0}(下一级)[-]", reward != null ? reward.count : 0);
+                    FeatsPDay += string.Format("[00f000]→{0}{1}[-]", reward != null ? reward.count : 0, Strings.LookUpDictionary(242350));
                 }
                 m_FeatsPDay.text = FeatsPDay;
             }
@@ -206,7 +206,7 @@ public class SocPowerAdapter : WindowAdapter
             {
                 string JewelsPDay = "1";
                 if (isViewNext)
-                    JewelsPDay += string.Format("[00f000]→{0}(下一级)[-]", 1);
+                    JewelsPDay += string.Format("[00f000]→{0}{1}[-]", 1, Strings.LookUpDictionary(242350));
                 m_JewelsPDay.text = JewelsPDay;
             }
 
@@ -214,7 +214,7 @@ public class SocPowerAdapter : WindowAdapter
             {
                 string MaxOfWealth = storage.wealth.ToString();
                 if (isViewNext)
-                    MaxOfWealth += string.Format("[00f000]→{0}(下一级)[-]", next.wealth);
+                    MaxOfWealth += string.Format("[00f000]→{0}{1}[-]", next.wealth, Strings.LookUpDictionary(242350));
                 m_MaxOfWealth.text = MaxOfWealth;
             }
 

@@ -356,6 +356,7 @@ namespace GameServer
                     }
                     gang.Wealth -= beast.SocLvUpCost;
                     gang.BeastLevel++;
+                    this.TellWealth(gang);
                     this.News(gang, 241606, gang.BeastLevel.ToString());
                     // Each member has the level's reward by mail: 10 soul jades.
                     foreach (int pid in gang.Members)
@@ -394,6 +395,7 @@ namespace GameServer
                 return false;
             }
             gang.Wealth -= row.gold;
+            this.TellWealth(gang);
             if (building == (int)BuildType.BUILD_YST)
             {
                 gang.Level++;
@@ -464,9 +466,9 @@ namespace GameServer
             Account account = request.Account;
             Gang gang = this.GangOf(account);
             SocMachineBeast beast = gang == null ? null : Tables.Get<SocMachineBeast>(gang.BeastLevel);
-            if (beast == null || ((asked.Type & (int)RaiseType.DIAMON) != 0 && !account.Pay((int)PlayerAttType.player_diamond, beast.mDiamConut)))
+            if (beast == null || gang.RaiseRecords.Exists(record => record.Pid == account.Player.Pid) || ((asked.Type & (int)RaiseType.DIAMON) != 0 && !account.Pay((int)PlayerAttType.player_diamond, beast.mDiamConut)))
             {
-                ret.RetCode = beast == null ? Refused : NotEnoughItems;
+                ret.RetCode = beast == null || (asked.Type & (int)RaiseType.DIAMON) == 0 ? Refused : NotEnoughItems;
                 request.Reply(ret);
                 return;
             }
@@ -477,7 +479,19 @@ namespace GameServer
             ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);
-            this.GetBeast(request);
+            this.TellWealth(gang);
+            // The feed is kept, and the members are told of it.
+            RaiseRecordInfo record = Request.New<RaiseRecordInfo>(MessageID.RaiseRecordInfo);
+            record.SetPid(account.Player.Pid);
+            record.SetType(asked.Type);
+            record.SetTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            gang.RaiseRecords.Add(record);
+            SCUpdRaiseRecord update = Request.New<SCUpdRaiseRecord>(MessageID.SCUpdRaiseRecord);
+            update.AddRecords(record);
+            foreach (int pid in gang.Members)
+            {
+                this.Push(this.Accounts.ByPid(pid), ChatLink, update);
+            }
         }
 
         /// <summary>
@@ -540,6 +554,22 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Tells each member online the guild's wealth as it changed (SCUpdGangAtt, as the client asks
+        /// it), and the machine beast whose experience it is.
+        /// </summary>
+        private void TellWealth(Gang gang)
+        {
+            SCUpdGangAtt update = Request.New<SCUpdGangAtt>(MessageID.SCUpdGangAtt);
+            update.AddAtts(Att((int)PlayerAttType.gang_wealth, (int)gang.Wealth));
+            SCGetBeast beast = this.BeastMessage(gang);
+            foreach (int pid in gang.Members)
+            {
+                this.Push(this.Accounts.ByPid(pid), ChatLink, update);
+                this.Push(this.Accounts.ByPid(pid), ChatLink, beast);
+            }
+        }
+
+        /// <summary>
         /// Keeps one of the guild's events: its Dictionary text (the time, then ARGS) and when.
         /// </summary>
         private void News(Gang gang, int text, params string[] args)
@@ -590,7 +620,7 @@ namespace GameServer
 
         /// <summary>
         /// The guild's machine beast: its level, its experience the guild's wealth, its boss not
-        /// opened. Sent again when a command or a feed changes it.
+        /// opened. Sent again as its level or its experience changes.
         /// </summary>
         [Handles(MessageID.CSGetBeast)]
         private void GetBeast(Request request)
@@ -599,14 +629,20 @@ namespace GameServer
             {
                 return;
             }
-            SCGetBeast ret = Request.New<SCGetBeast>(MessageID.SCGetBeast);
             Gang gang = this.GangOf(request.Account);
             if (gang == null)
             {
-                ret.err_code = Refused;
-                request.Reply(ret);
+                SCGetBeast refused = Request.New<SCGetBeast>(MessageID.SCGetBeast);
+                refused.err_code = Refused;
+                request.Reply(refused);
                 return;
             }
+            request.Reply(this.BeastMessage(gang));
+        }
+
+        private SCGetBeast BeastMessage(Gang gang)
+        {
+            SCGetBeast ret = Request.New<SCGetBeast>(MessageID.SCGetBeast);
             BeastInfo beast = Request.New<BeastInfo>(MessageID.BeastInfo);
             beast.Lv = gang.BeastLevel;
             beast.Exp = (int)gang.Wealth;
@@ -615,7 +651,7 @@ namespace GameServer
             beast.BossState = 0;
             ret.machine_beast = beast;
             ret.err_code = 0;
-            request.Reply(ret);
+            return ret;
         }
 
         /// <summary>
@@ -725,6 +761,7 @@ namespace GameServer
                 reward.Currency(PlayerAttType.player_gang_contribution, row.ruins_contribution);
                 reward.Currency(PlayerAttType.player_gang_feats, row.ruins_fat);
                 gang.Wealth += row.ruins_capital;
+                this.TellWealth(gang);
             }
             reward.Att((PlayerAttType)state);
             ret.SetGraveID(asked.GraveID);
@@ -749,7 +786,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Who raised the machine beast: nobody yet, as the beast takes no raising here.
+        /// Who raised the machine beast: the guild's feeds.
         /// </summary>
         [Handles(MessageID.CSGetRaiseRecords)]
         private void GetRaiseRecords(Request request)
@@ -759,7 +796,12 @@ namespace GameServer
                 return;
             }
             SCGetRaiseRecords ret = Request.New<SCGetRaiseRecords>(MessageID.SCGetRaiseRecords);
-            ret.RetCode = this.GangOf(request.Account) == null ? Refused : 0;
+            Gang gang = this.GangOf(request.Account);
+            ret.RetCode = gang == null ? Refused : 0;
+            foreach (RaiseRecordInfo record in gang == null ? new List<RaiseRecordInfo>() : gang.RaiseRecords)
+            {
+                ret.AddRecords(record);
+            }
             request.Reply(ret);
         }
 
@@ -864,8 +906,10 @@ namespace GameServer
 
         /// <summary>
         /// A donation of the kind the client names (its ConstDefinition row: "gold,diamond,
-        /// contribution,feats,best"): the player pays the gold and diamonds and gains the
-        /// contribution and feats; the guild's wealth grows by the contribution.
+        /// contribution,feats,best", the contribution it needs): the player pays the gold and diamonds
+        /// and gains the feats and, as contribution, the donation's value (Donation.Exp, the greater of
+        /// the two); the guild's wealth grows by that contribution. A player donates as
+        /// often a day as the VIP level's VipBase row allows (counted in task data DS_16).
         /// </summary>
         [Handles(MessageID.CSDonation)]
         private void Donation(Request request)
@@ -886,7 +930,8 @@ namespace GameServer
                 int.TryParse(cells[i], out values[i]);
             }
             ret.SetDonationID(asked.DonationID);
-            if (gang == null || cells.Length != 5)
+            VipBase vip = Tables.Get<VipBase>((int)account.Currency((int)PlayerAttType.player_vip));
+            if (gang == null || cells.Length != 5 || vip == null || account.DSData[16] >= vip.gang_beast_recover_count)
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
@@ -901,9 +946,13 @@ namespace GameServer
             Reward reward = new Reward(account);
             reward.Currency(PlayerAttType.player_coin, -values[0]);
             reward.Att(PlayerAttType.player_diamond);
-            reward.Currency(PlayerAttType.player_gang_contribution, values[2]);
+            int value = System.Math.Max(values[2], values[3]);
+            reward.Currency(PlayerAttType.player_gang_contribution, value);
             reward.Currency(PlayerAttType.player_gang_feats, values[3]);
-            gang.Wealth += values[2];
+            gang.Wealth += value;
+            account.DSData[16]++;
+            reward.Message.AddSDatas(TaskData("DS_16", account.DSData[16]));
+            this.TellWealth(gang);
             this.News(gang, 241602, account.Player.NickName, values[0] > 0 ? values[0].ToString() : values[1].ToString());
             ret.Reward = reward.Message;
             ret.RetCode = 0;
@@ -1046,7 +1095,8 @@ namespace GameServer
                 {
                     attachment.Add(new Newtonsoft.Json.Linq.JObject { { "type", "item" }, { "id", item.Key }, { "count", item.Value } });
                 }
-                info.Reward = attachment.ToString(Newtonsoft.Json.Formatting.None);
+                // a mail with no attachment has none (the client shows no take button)
+                info.Reward = attachment.Count == 0 ? string.Empty : attachment.ToString(Newtonsoft.Json.Formatting.None);
                 ret.AddMails(info);
             }
             ret.RetCode = 0;

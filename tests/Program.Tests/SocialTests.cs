@@ -21,7 +21,7 @@ namespace Program.Tests
         static void CloseChat()
         {
             MainCity.Click(Chat + "m_BtnClose");
-            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            Assert.True(MainCity.WaitFor("MainWindow", 500), MainCity.Do("windows"));
         }
 
         /// <summary>The guild building: the guild window when the player is in a guild, else the join window.</summary>
@@ -83,6 +83,7 @@ namespace Program.Tests
             string members = MainCity.CT + "SociatyMember/Scroll/memberGrid";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + members).Contains("nameLabel text=\"" + MainCity.PlayerName + "\""), 300));
             Assert.Contains("titleLabel text=\"President\"", MainCity.Do("show " + members));
+            Assert.True(MainCity.Do("show " + members).Contains("onlineLabel text=\"Online\""), MainCity.Do("show " + MainCity.CT + "SociatyMember"));
             // The server's own players in no guild applied to it: one is accepted and joins as a member.
             GameServer.Account applicant = MainCity.Server.Accounts.Others()[2];
             string applications = MainCity.CT + "SociatyMember/Applications/applicationGrid";
@@ -150,6 +151,13 @@ namespace Program.Tests
             long wealth = gang.Wealth;
             MainCity.Click("MachineBeastWindow/mBtnDonate");
             Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
+            // The server tells the guild's new wealth at once (SCUpdGangAtt), and keeps the feed:
+            // reopened, the window lists it in the feeds' record and offers no second one.
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == wealth + 10, 300));
+            MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+            MainCity.Click("Sociaty/Buildings/Beast");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "MachineBeastWindow/mGrid").transform.childCount == 1, 300));
+            Assert.True(MainCity.IsOpen("MachineBeastWindow/mBtnDonateRecord") && !MainCity.IsOpen("MachineBeastWindow/mBtnDonate"));
             lock (MainCity.Server.Accounts)
                 gang.Wealth = 100;
             MainCity.Click("MachineBeastWindow/mBtnUpgrade");
@@ -182,6 +190,7 @@ namespace Program.Tests
             Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
             Assert.True(MainCity.Run(() => gang.Level == 2, 300));
             Assert.Equal(0, gang.Wealth);
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == 0, 300));
             Assert.True(MainCity.WaitFor("SociatyHall", 500));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel/Hall").Contains("lbLevel text=\"2/10\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel"));
             MainCity.Click("SociatyHall/getHall");
@@ -233,7 +242,7 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MachineBeastWindow", 500));
             string beast = MainCity.CT + "MachineBeastWindow";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
-            Assert.Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\"", MainCity.Do("show " + beast));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\""), 300), MainCity.Do("show " + beast));
             CloseGuildWindow("MachineBeastWindow");
         }
 
@@ -313,15 +322,41 @@ namespace Program.Tests
             OpenGuildWindowInAGuild();
             MainCity.Click("Sociaty/Buildings/Hall");
             Assert.True(MainCity.WaitFor("SociatyHall", 500));
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10200);
             int coins = (int)PlayerManager.GetInstance().m_Coin;
             int feats = ElviTix.Sociaty.SociatyManager.instance.member.playerFeats;
-            // The first donation (ConstDefinition 75): 100 coins for 10 feats.
+            int contribution = (int)PlayerManager.GetInstance().gang_contribution;
+            string hall = MainCity.CT + "SociatyHall/";
+            // Donations 4 and 5 show their price in diamonds (ConstDefinition 78: 50).
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getDonateGrid").Contains("costAmount text=\"50\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall"));
+            // The first donation (ConstDefinition 75): 100 coins for 25 feats and as much contribution;
+            // of the day's 3 donations (VipBase 0) 2 are left.
             MainCity.Click("SociatyHall/getDonateBtn2");
-            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.member.playerFeats == feats + 10, 300));
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.member.playerFeats == feats + 25, 300));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().m_Coin);
+            Assert.Equal(contribution + 25, (int)PlayerManager.GetInstance().gang_contribution);
+            Assert.Equal(2, ElviTix.Sociaty.SociatyManager.instance.member.todayDonateTime);
             // The donate button's box ends by adding them to the hall's labels at once.
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getFeats").Contains("text=\"" + (feats + 10) + "\""), 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getFeats").Contains("text=\"" + (feats + 25) + "\""), 300));
+            // A second one reaches the 50 contribution that the second donation (5000 coins) needs.
+            MainCity.Click("SociatyHall/getDonateBtn2");
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 50, 300));
+            MainCity.Click("SociatyHall/getDonateGrid/d1");
+            MainCity.Click("SociatyHall/getDonateBtn2");
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 100, 300));
+            Assert.Equal(coins - 5200, (int)PlayerManager.GetInstance().m_Coin);
+            // None is left today: the button tells so, and the server refuses one asked all the same.
+            MainCity.Click("SociatyHall/getDonateBtn2");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"No donations left today\""), 100));
+            int refused = 0;
+            ElviTix.Sociaty.SEventDelegate error = (type, sender, args) => refused = sender.Equals(ElviTix.Sociaty.GangEvent.donated) ? (int)args[0] : refused;
+            ElviTix.Sociaty.SociatyManager.instance.AddEventListener(error, ElviTix.Sociaty.GangEvent.error);
+            TaskDataProvider.Instance.SetIntArrayData("DS", 16, 0, false);
+            MainCity.Click("SociatyHall/getDonateBtn2");
+            Assert.True(MainCity.Run(() => refused == GameServer.Server.Refused, 300));
+            ElviTix.Sociaty.SociatyManager.instance.RemoveEventListener(error, ElviTix.Sociaty.GangEvent.error);
+            Assert.Equal(coins - 5200, (int)PlayerManager.GetInstance().m_Coin);
+            TaskDataProvider.Instance.SetIntArrayData("DS", 16, 3, false);
             CloseGuildWindow("SociatyHall");
         }
 
@@ -379,6 +414,7 @@ namespace Program.Tests
         public void AChatLineIsSentAndAnotherPlayersLineIsReceivedInTheWorldChannel()
         {
             OpenChat();
+            Assert.Contains("label text=\"World\"", MainCity.Do("show " + MainCity.CT + Chat + "tabs/world"));
             MainCity.Do("type " + MainCity.CT + Chat + "mInput/input hello all");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("text=\"hello all\""), 200));
 
@@ -403,6 +439,9 @@ namespace Program.Tests
             Transform mails = UICamera.FindPath(MainCity.CT + Chat + "mMail").transform;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mMail").Contains("text=\"" + other.Player.NickName + " asks to be your friend\""), 300));
             int count = mails.childCount;
+            // The request has no attachment, so no take button.
+            Transform request = mails.Cast<Transform>().First(m => MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + m.name).Contains("asks to be your friend"));
+            Assert.False(MainCity.IsOpen(Chat + "mMail/" + request.name + "/receiveBt"));
             Transform mail = mails.Cast<Transform>().First(m => MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + m.name).Contains("text=\"Welcome\""));
             int jades = ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count);
             MainCity.Click(Chat + "mMail/" + mail.name + "/receiveBt");
@@ -423,8 +462,12 @@ namespace Program.Tests
         {
             string path = MainCity.CT + Chat + "contactsView/mainTable/" + grid;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + path).Contains("nameLb text=\"" + name + "\""), 300));
-            Transform contact = UICamera.FindPath(path).transform.Cast<Transform>().First(c => MainCity.Do("show " + path + "/" + c.name).Contains("nameLb text=\"" + name + "\""));
-            MainCity.Click(Chat + "contactsView/mainTable/" + grid + "/" + contact.name + "/iconSp");
+            // Rows of one sort share a name: the one clicked is named for the click.
+            Transform contact = UICamera.FindPath(path).transform.Cast<Transform>().First(c => c.Find("nameLb").GetComponent<UILabel>().text == name);
+            string sort = contact.name;
+            contact.name = "Clicked";
+            Assert.Equal("clicked " + path + "/Clicked/iconSp", MainCity.Do("click " + path + "/Clicked/iconSp"));
+            contact.name = sort;
             // The menu's items share one name: the one clicked is named for the click.
             Transform menu = UICamera.FindPath(MainCity.CT + Chat + "mMenu").transform;
             menu.GetChild(index).name = "Clicked";
@@ -447,6 +490,11 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("nameLb text=\"" + name + "\""), 300));
             Assert.DoesNotContain("nameLb text=\"" + name + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/strangerGrid"));
             Assert.Contains(other.Player.Pid, me.Friends);
+            // Its lines read (its row opens the whisper), it stays listed.
+            Transform row = UICamera.FindPath(friends).transform.Cast<Transform>().First(c => c.Find("nameLb").GetComponent<UILabel>().text == name);
+            row.name = "Clicked";
+            Assert.Equal("clicked " + friends + "/Clicked", MainCity.Do("click " + friends + "/Clicked"));
+            Assert.True(MainCity.Run(() => row.name.EndsWith("B"), 300));
             // A friend's menu removes it (MsgConfig 244, yes).
             ContactMenu("friendGrid", name, 0);
             Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
@@ -470,7 +518,7 @@ namespace Program.Tests
             // A donation is read from its ConstDefinition row (75 + its index): coins, diamonds,
             // contribution, feats, effect; a row missing or not of five values gives nothing.
             ElviTix.Sociaty.Donation first = new ElviTix.Sociaty.Donation(0);
-            Assert.Equal(new[] { 100, 0, 0, 10, 1193 }, new[] { first.Gold, first.Diamond, first.Contribution, first.Feats, first.Best });
+            Assert.Equal(new[] { 100, 0, 0, 25, 1193 }, new[] { first.Gold, first.Diamond, first.Contribution, first.Feats, first.Best });
             Assert.Equal(0, ElviTix.Sociaty.Donation.IndexOfDonation(first.td_key));
             Assert.Equal(0, new ElviTix.Sociaty.Donation(5).Gold + new ElviTix.Sociaty.Donation(5).Feats);
 
