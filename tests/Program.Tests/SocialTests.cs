@@ -325,25 +325,27 @@ namespace Program.Tests
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10200);
             int coins = (int)PlayerManager.GetInstance().m_Coin;
             int feats = ElviTix.Sociaty.SociatyManager.instance.member.playerFeats;
+            // Three first donations a day and the contribution of the days before lead to the second (50).
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_gang_contribution, 30);
             int contribution = (int)PlayerManager.GetInstance().gang_contribution;
             string hall = MainCity.CT + "SociatyHall/";
             // Donations 4 and 5 show their price in diamonds (ConstDefinition 78: 50).
             Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getDonateGrid").Contains("costAmount text=\"50\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall"));
-            // The first donation (ConstDefinition 75): 100 coins for 25 feats and as much contribution;
+            // The first donation (ConstDefinition 75): 100 coins for 10 feats and as much contribution;
             // of the day's 3 donations (VipBase 0) 2 are left.
             MainCity.Click("SociatyHall/getDonateBtn2");
-            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.member.playerFeats == feats + 25, 300));
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.member.playerFeats == feats + 10, 300));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().m_Coin);
-            Assert.Equal(contribution + 25, (int)PlayerManager.GetInstance().gang_contribution);
+            Assert.Equal(contribution + 10, (int)PlayerManager.GetInstance().gang_contribution);
             Assert.Equal(2, ElviTix.Sociaty.SociatyManager.instance.member.todayDonateTime);
             // The donate button's box ends by adding them to the hall's labels at once.
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getFeats").Contains("text=\"" + (feats + 25) + "\""), 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getFeats").Contains("text=\"" + (feats + 10) + "\""), 300));
             // A second one reaches the 50 contribution that the second donation (5000 coins) needs.
             MainCity.Click("SociatyHall/getDonateBtn2");
-            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 50, 300));
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 20, 300));
             MainCity.Click("SociatyHall/getDonateGrid/d1");
             MainCity.Click("SociatyHall/getDonateBtn2");
-            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 100, 300));
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 70, 300));
             Assert.Equal(coins - 5200, (int)PlayerManager.GetInstance().m_Coin);
             // None is left today: the button tells so, and the server refuses one asked all the same.
             MainCity.Click("SociatyHall/getDonateBtn2");
@@ -518,7 +520,7 @@ namespace Program.Tests
             // A donation is read from its ConstDefinition row (75 + its index): coins, diamonds,
             // contribution, feats, effect; a row missing or not of five values gives nothing.
             ElviTix.Sociaty.Donation first = new ElviTix.Sociaty.Donation(0);
-            Assert.Equal(new[] { 100, 0, 0, 25, 1193 }, new[] { first.Gold, first.Diamond, first.Contribution, first.Feats, first.Best });
+            Assert.Equal(new[] { 100, 0, 0, 10, 1193 }, new[] { first.Gold, first.Diamond, first.Contribution, first.Feats, first.Best });
             Assert.Equal(0, ElviTix.Sociaty.Donation.IndexOfDonation(first.td_key));
             Assert.Equal(0, new ElviTix.Sociaty.Donation(5).Gold + new ElviTix.Sociaty.Donation(5).Feats);
 
