@@ -452,7 +452,7 @@ namespace GameServer
 
         /// <summary>
         /// Feeds the guild's machine beast (RaiseType: normal, or with diamonds, its SocMachineBeast
-        /// row's price): its experience (the guild's wealth) and the player's feats grow by 10.
+        /// row's price), once a member: its experience (the guild's wealth) and the player's feats grow by 10.
         /// </summary>
         [Handles(MessageID.CSRaiseBeast)]
         private void RaiseBeast(Request request)
@@ -466,9 +466,10 @@ namespace GameServer
             Account account = request.Account;
             Gang gang = this.GangOf(account);
             SocMachineBeast beast = gang == null ? null : Tables.Get<SocMachineBeast>(gang.BeastLevel);
-            if (beast == null || gang.RaiseRecords.Exists(record => record.Pid == account.Player.Pid) || ((asked.Type & (int)RaiseType.DIAMON) != 0 && !account.Pay((int)PlayerAttType.player_diamond, beast.mDiamConut)))
+            bool fed = gang != null && gang.RaiseRecords.Exists(record => record.Pid == account.Player.Pid);
+            if (beast == null || fed || ((asked.Type & (int)RaiseType.DIAMON) != 0 && !account.Pay((int)PlayerAttType.player_diamond, beast.mDiamConut)))
             {
-                ret.RetCode = beast == null || (asked.Type & (int)RaiseType.DIAMON) == 0 ? Refused : NotEnoughItems;
+                ret.RetCode = beast == null || fed ? Refused : NotEnoughItems;
                 request.Reply(ret);
                 return;
             }
