@@ -661,7 +661,7 @@ public class CittaUpGradeWindow : WindowActor
 		}
 		if ((bool)consumeCoinTxt)
 		{
-			ButtonAgent coinItem = consumeCoinTxt.gameObject.GetComponentInParent<ButtonAgent>();
+			ButtonAgent coinItem = consumeCoinTxt.transform.parent.GetComponent<ButtonAgent>();
 			coinItem.onClickEvent = new UIEventListener.VoidDelegate(OnStuffClick);
 		}
 

@@ -62,9 +62,14 @@ namespace Program.Tests
             // the mosaic tab opens on the helm (the worn piece with sockets); its first socket opens the gem choice
             MainCity.Click("MainWindow/m_BtnPatch");
             MainCity.Click("UpGradeWindow/Funcs/Mosaic");
+            string inlay = "UpGradeWindow/m_GemInlay/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + inlay + "Others").Contains("\"Gem attributes locked\""), 300), MainCity.Do("show " + MainCity.CT + inlay));
+            Assert.Contains("\"Level 0\"", MainCity.Do("show " + MainCity.CT + inlay + "mTxtEquipLevel"));
             MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
             Assert.True(MainCity.WaitFor("GemPlanWindow", 300), MainCity.Do("windows"));
             MainCity.Click("GemPlanWindow/Scroll/m_Grid/999_7001");
+            // the chosen gem's name, with no enchant grade to tell (Dictionary 240242)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GemPlanWindow").Contains("name text=\"Ruby\""), 100), MainCity.Do("show " + MainCity.CT + "GemPlanWindow"));
             MainCity.Click("GemPlanWindow/btnEquip");
             // the server's answer sets the ruby in the socket, whose text now tells its effect
             System.Func<string> socket = () => MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_GemInlay/Gems/Gem1");
@@ -84,9 +89,23 @@ namespace Program.Tests
             MainCity.Run(() => false, 50);
             Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
             Assert.True(MainCity.Run(() => BagData.Instance.CountItem(7002) == 1 && !socket().Contains("+"), 500), socket());
+            // with no gem of its colour in the bag, the empty socket tells where gems are found (ConstDefinition 136)
             fine = new GameServer.Reward(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));
             fine.Item(7002, -1);
+            fine.Item(7001, -rubies);
             TaskManager.PutReward(fine.Message, false, null, "test");
+            try
+            {
+                MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
+                MainCity.Click("ItemPathWindow/DefaultCloseButton");
+            }
+            finally
+            {
+                fine = new GameServer.Reward(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));
+                fine.Item(7001, rubies);
+                TaskManager.PutReward(fine.Message, false, null, "test");
+            }
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }

@@ -15,6 +15,10 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Btn3");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid/E_1/m_HeroName").Contains("Knight"), 300),
                 MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid"));
+            // its experience (Dictionary 240273) and, as the hero is owned, no filter note (240080)
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            Assert.Contains("m_ExpLabel text=\"" + hero.exp + "/", MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid/E_1"));
+            Assert.Contains("m_FilterLabel text=\"\"", MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid/E_1"));
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
@@ -95,12 +99,22 @@ namespace Program.Tests
             string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/m_BtnYes";
             Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null && UICamera.FindPath(yes).activeInHierarchy, 200));
             MainCity.Run(() => false, 50);
+            Assert.Contains("m_TxtConent text=\"Break up Iron sword for ", MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG"));
             Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid/equipment[6001]").StartsWith("no object"), 3000));
             // a piece never enhanced brings its sell price (ItemBase) in coins
             Assert.Equal(before + 1, (int)PlayerManager.GetInstance().nGold);
             // the steel sword (PROTOTYPE 2) is left to be broken up alone
             Assert.Equal(steel, ElviTix.Manager.BagData.Instance.CountItem(6002));
+            // its first socket, empty, tells where its gems are found (ConstDefinition 136: the item store), and that opens
+            MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel").Contains("\"Level 0\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel"));
+            MainCity.Click("BagWindow/Gem1");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
+            MainCity.Click("ItemPathWindow/pathGrid/p0");
+            Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/36", 300), MainCity.Do("windows"));
+            MainCity.Click("PropShopWindow/m_BtnClose");
+            MainCity.Click("ItemPathWindow/DefaultCloseButton");
             MainCity.Click("BagWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             // the dialog is gone when its run ends
@@ -138,6 +152,7 @@ namespace Program.Tests
             MainCity.Click(HeroList + "Scroll/m_Grid/M_2");
             Assert.True(MainCity.WaitFor("HeroProfileWindow", 300), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroProfileWindow/_name").Contains("\"Knight\""), 100), MainCity.Do("show " + MainCity.CT + "HeroProfileWindow"));
+            Assert.Contains("\"Gained from its soul stones\"", MainCity.Do("show " + MainCity.CT + "HeroProfileWindow/_chengjiuLabel"));
             // its model is set up once in the window
             MainCity.Run(() => false, 20);
             Assert.Equal(1, UICamera.FindPath(MainCity.CT + "HeroProfileWindow/_modelPanel").transform.childCount);
@@ -178,7 +193,7 @@ namespace Program.Tests
         public void TheHerosCittaIsRaisedALevelForAScrollAndCoinsOnBothSides()
         {
             MainCity.Enter();
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 110);
             GameServer.Hero kept = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Heroes[1];
             ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
             int scrolls = ElviTix.Manager.BagData.Instance.CountItem(503);
@@ -190,6 +205,19 @@ namespace Program.Tests
             string window = "CittaUpGradeWindow/";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + window + "LvTxtLabel").Contains("\"LV1\""), 300), MainCity.Do("show " + MainCity.CT + window));
             Assert.Contains("/1\"", MainCity.Do("show " + MainCity.CT + window + "rightPage/Costs"));
+            Assert.Contains("Name text=\"Physical defence\"", MainCity.Do("show " + MainCity.CT + window + "Atts/Att1"));
+            // the scroll tells where it is found (ItemBase PATH: LeadPath 2, the item store), which sells one for 100 coins (ShopGoods 32)
+            MainCity.Click(window + "rightPage/Costs/Stuff(Clone)");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
+            MainCity.Click("ItemPathWindow/pathGrid/p0");
+            MainCity.Click("PropShopWindow/m_Grids/32");
+            MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(503) == scrolls + 1, 300), MainCity.Do("windows"));
+            Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
+            MainCity.Click("PropShopWindow/m_BtnClose");
+            MainCity.Click("ItemPathWindow/DefaultCloseButton");
+            scrolls++;
+            coins -= 100;
             MainCity.Click(window + "rightPage/upLevelOnceBtn");
             Assert.True(MainCity.Run(() => kept.CittaLevel == 2 && (int)hero.m_HeroCitta == 2, 300), MainCity.Do("windows"));
             Assert.Equal(scrolls - 1, ElviTix.Manager.BagData.Instance.CountItem(503));
@@ -219,6 +247,11 @@ namespace Program.Tests
             MainCity.Run(() => false, 50);
             Assert.Contains("\"Lv" + HeroManager.GetInstance().GetUnlockedActor(1).level + "\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel"));
             Assert.Contains("\"Knight\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroName"));
+            // the advance button, the bonds, the growth and the final skill in words (Dictionary 240039, 240268, 240562, SkillBase 201)
+            Assert.Contains("\"Advance\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AdvanceBtn"));
+            Assert.Contains("\"No bonds yet\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
+            Assert.Contains("text=\"Growth ", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroAbility"));
+            Assert.Contains("\"Power Strike\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -257,7 +290,7 @@ namespace Program.Tests
         /// (HeroQuality DEFPROPPEN: 1 at quality 1, 1.5 at quality 2).</summary>
         internal static string Attack(ActorData hero)
         {
-            return "3:[-] [31281b]" + (100 + hero.level * 10 * (hero.quality == 2 ? 1.5f : 1f)) + "[-]";
+            return "Physical attack:[-] [31281b]" + (100 + hero.level * 10 * (hero.quality == 2 ? 1.5f : 1f)) + "[-]";
         }
 
         [Fact]

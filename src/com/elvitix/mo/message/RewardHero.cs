@@ -131,12 +131,15 @@ namespace com.elvitix.mo.message {
       if (HasHeroID) {
         size += pb::CodedOutputStream.ComputeInt32Size(1, HeroID);
       }
-      // HeroInfo and ItemInfo are counted whether or not they were set, matching WriteTo, which
-      // writes them in both cases.
-      int heroInfoSize = HeroInfo.SerializedSize();
-      size += pb::CodedOutputStream.ComputeTagSize(2) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) heroInfoSize) + heroInfoSize;
-      int itemInfoSize = ItemInfo.SerializedSize();
-      size += pb::CodedOutputStream.ComputeTagSize(3) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) itemInfoSize) + itemInfoSize;
+      // HeroInfo and ItemInfo are counted when they were set, matching WriteTo.
+      if (HasHeroInfo) {
+        int heroInfoSize = HeroInfo.SerializedSize();
+        size += pb::CodedOutputStream.ComputeTagSize(2) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) heroInfoSize) + heroInfoSize;
+      }
+      if (HasItemInfo) {
+        int itemInfoSize = ItemInfo.SerializedSize();
+        size += pb::CodedOutputStream.ComputeTagSize(3) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) itemInfoSize) + itemInfoSize;
+      }
       foreach (global::com.elvitix.mo.message.EquipmentInfo element in EquipsList) {
         int equipSize = element.SerializedSize();
         size += pb::CodedOutputStream.ComputeTagSize(4) + pb::CodedOutputStream.ComputeRawVarint32Size((uint) equipSize) + equipSize;
@@ -156,12 +159,16 @@ namespace com.elvitix.mo.message {
       }
       // The length prefix must equal the body's SerializedSize, or readers will misalign on the
       // fields that follow.
-      output.WriteTag(2, pb::WireFormat.WireType.LengthDelimited);
-      output.WriteRawVarint32((uint) HeroInfo.SerializedSize());
-      HeroInfo.WriteTo(output);
-      output.WriteTag(3, pb::WireFormat.WireType.LengthDelimited);
-      output.WriteRawVarint32((uint) ItemInfo.SerializedSize());
-      ItemInfo.WriteTo(output);
+      if (HasHeroInfo) {
+        output.WriteTag(2, pb::WireFormat.WireType.LengthDelimited);
+        output.WriteRawVarint32((uint) HeroInfo.SerializedSize());
+        HeroInfo.WriteTo(output);
+      }
+      if (HasItemInfo) {
+        output.WriteTag(3, pb::WireFormat.WireType.LengthDelimited);
+        output.WriteRawVarint32((uint) ItemInfo.SerializedSize());
+        ItemInfo.WriteTo(output);
+      }
       // Each equipment entry is written separately under tag 4; the entries are not packed
       // together.
       foreach (global::com.elvitix.mo.message.EquipmentInfo element in EquipsList) {
