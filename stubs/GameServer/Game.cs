@@ -308,6 +308,7 @@ namespace GameServer
                 return;
             }
             Player player = this.account.Player;
+            int level = player.Level;
             player.Exp += amount;
             ElviTix.TableUtility.LevelUp row;
             while ((row = Tables.Get<ElviTix.TableUtility.LevelUp>(player.Level)) != null && row.RequiredExp > 0 && player.Exp >= row.RequiredExp)
@@ -317,6 +318,11 @@ namespace GameServer
             }
             this.Att(PlayerAttType.player_exp);
             this.Att(PlayerAttType.player_lv);
+            if (player.Level != level)
+            {
+                // the functions the new level opens (FunctionOpen)
+                this.Att(PlayerAttType.player_menu);
+            }
         }
     }
 }

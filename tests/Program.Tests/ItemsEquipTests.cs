@@ -31,6 +31,10 @@ namespace Program.Tests
         public void TheForgeRaisesTheHelmOneLevelForAStoneAndCoins()
         {
             MainCity.Enter();
+            // a player of level 1 (the forge raises a piece up to the player's level at once: other tests win levels)
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int level = me.Player.Level;
+            PlayerLevel(me, 1);
             // the level's 100 coins, whatever other tests spent
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().nGold;
@@ -52,6 +56,7 @@ namespace Program.Tests
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
+            PlayerLevel(me, level);
         }
 
         [Fact]
@@ -140,7 +145,7 @@ namespace Program.Tests
             TaskManager.PutReward(back.Message, false, null, "test");
         }
 
-        /// <summary>The player at the given level (the recast page opens at level 10, FunctionOpen 6), on the server
+        /// <summary>The player at the given level, on the server
         /// and, as a reply would tell it, in the client with the functions the level opens.</summary>
         static void PlayerLevel(GameServer.Account me, int level)
         {
@@ -158,15 +163,13 @@ namespace Program.Tests
             MainCity.Enter();
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             int level = me.Player.Level;
-            PlayerLevel(me, 10);
-            // a recast's price (EquipmentRecastCost 1): a recast stone, a recast gold and 100 coins
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
-            GameServer.Reward price = new GameServer.Reward(me);
-            price.Item(EquipRecast.EQUIP_RECAST_STONE_ID, 1);
-            price.Item(EquipRecast.EQUIP_RECAST_GOLD_ID, 1);
-            TaskManager.PutReward(price.Message, false, null, "test");
+            // the level that two won copies give opens the recast page (FunctionOpen 6)
+            PlayerLevel(me, 2);
+            // a recast's price (EquipmentRecastCost 1): a recast stone, a recast gold and 100 coins;
+            // the item store sells the stone and the gold for 100 coins each (ShopGoods 37, 38)
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 300);
             int stones = BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID);
-            int coins = (int)PlayerManager.GetInstance().nGold;
+            int gold = BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_GOLD_ID);
             GameServer.Equip helm = System.Linq.Enumerable.First(me.Equips.Values, e => e.EquipId == 6003);
             // the recast tab opens on the helm (the worn piece of a recast row): its hit points at recast level 1 of 5
             MainCity.Click("MainWindow/m_BtnPatch");
@@ -174,6 +177,20 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_RecastRoot/";
             System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + page + "Atts/Att1/Bar");
             Assert.True(MainCity.Run(() => shown().Contains("value=0.2"), 300), MainCity.Do("show " + MainCity.CT + page));
+            // the stone tells where it is found (ItemBase PATH: the item store), which sells both
+            MainCity.Click(page + "Costs/Stone/m_SharedRoot(Clone)");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
+            MainCity.Click("ItemPathWindow/pathGrid/p0");
+            MainCity.Click("PropShopWindow/m_Grids/37");
+            MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID) == stones + 1, 300), MainCity.Do("windows"));
+            MainCity.Click("PropShopWindow/m_Grids/38");
+            MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+            Assert.True(MainCity.Run(() => BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_GOLD_ID) == gold + 1, 300), MainCity.Do("windows"));
+            MainCity.Click("PropShopWindow/m_BtnClose");
+            MainCity.Click("ItemPathWindow/DefaultCloseButton");
+            stones++;
+            int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_RecastBtn");
             Assert.True(MainCity.Run(() => helm.Recast == "25,2", 300), helm.Recast);
             Assert.True(MainCity.Run(() => BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID) == stones - 1, 300));
@@ -182,7 +199,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => shown().Contains("value=0.4"), 1500), shown());
             Assert.True(MainCity.Run(() => MainCity.Do("click " + MainCity.CT + "UpGradeWindow/mBtnMainClose").StartsWith("clicked"), 1500));
             Assert.True(MainCity.WaitFor("MainWindow", 300));
-            // the other tests play a new player: level 1, the helm as it came
+            // the other tests play the player at its level, the helm as it came
             PlayerLevel(me, level);
             lock (MainCity.Server.Accounts)
             {
