@@ -283,7 +283,8 @@ using com.elvitix.mo.message;
     //战斗中掉落与剧情
     public int itemIndex;
     public List<ItemInfo> specialItems = new List<ItemInfo>();
-    public bool zfIsOnlyWatchSitcom;
+    // Only the story is watched: the copy view's story replay (bSitcomReview).
+    public bool zfIsOnlyWatchSitcom { get { return bSitcomReview; } set { bSitcomReview = value; } }
     public bool needPlayHalftimeSit;
     public int curAreaID;
     public int selectLevel;

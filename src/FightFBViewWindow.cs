@@ -635,6 +635,9 @@ public class FightFBViewWindow : WindowActor {
 	private void onSitcomReview(GameObject obj) 
 	{
 		DataManager.Instance.fbDataSelf.bSitcomReview = true;
+		DataManager.Instance.fbDataSelf.curAreaID = this.fbId;
+		// the replay over, the city comes back to this copy's view
+		DataManager.Instance.notifyData.addNotify(NotifyData.NotifyType.ShowWindow, "FightFBViewWindow", false);
 		var schedule = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule), this.fbId) as DungeonSchedule;
 		SceneManager.GetInstance().loadScene(schedule.loadScene);
 	}

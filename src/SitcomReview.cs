@@ -71,6 +71,7 @@ public class SitcomReview : MonoBehaviour {
     {
         mInstance = null;
         DataManager.Instance.BattleInfo.needPlayHalftimeSit = false;
+        DataManager.Instance.BattleInfo.bSitcomReview = false;
     }
 
     /// <summary>

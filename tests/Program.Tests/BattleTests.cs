@@ -339,6 +339,20 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday > 0, 300), "no result request");
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // Copy 1 won, its view replays the story: the dialog plays with no fight, then the city
+            // comes back to the copy's view.
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            const string copy1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon";
+            Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
+            MainCity.Click(copy1);
+            MainCity.Click("FightFBViewWindow/sitcomReview");
+            Assert.True(MainCity.Run(() => shown().Contains("text=\"Captain\""), 900), "no replay; windows: " + MainCity.Do("windows"));
+            Assert.False(MainCity.IsOpen("BattleWindow"));
+            for (int i = 0; i < 20 && MainCity.Run(() => shown() != "", 10); i++) MainCity.Do("click " + talk);
+            Assert.True(MainCity.WaitFor("FightFBViewWindow", 1500), "not back to the copy; windows: " + MainCity.Do("windows"));
+            Assert.False(DataManager.Instance.fbDataSelf.zfIsOnlyWatchSitcom);
+            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
             // The other tests play a new player: copy 1 not won, copy 2 locked.
             account.Copies.Remove(1);
             account.Copies.Remove(2);
