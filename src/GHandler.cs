@@ -576,6 +576,7 @@ public class SCCopyPayoffRetHandler : IPacketHandler
             // The level must be read before the player attributes below are applied, or
             // levelUpCount would always come out as 0.
             int preLv = (int)PlayerManager.GetInstance().Level;
+            long preGold = (long)PlayerManager.GetInstance().PlayerGold;
 
             DungeonSchedule tableFBInfo = TableManager.GetInstance().GetData<DungeonSchedule>((int)DataManager.Instance.fbData.curCopyID);
             curData.playerExp = tableFBInfo.GainPlayerExp;
@@ -598,6 +599,9 @@ public class SCCopyPayoffRetHandler : IPacketHandler
             // This is the level gained from this battle's attributes. For example, going from
             // level 12 to 14 gives 2.
             curData.levelUpCount = (int)PlayerManager.GetInstance().Level - preLv;
+            // The coins the server paid, and the player's level now, as the result window shows them.
+            curData.gold = (int)((long)PlayerManager.GetInstance().PlayerGold - preGold);
+            curData.PlayerLv = (int)PlayerManager.GetInstance().Level;
 
             curData.stars = (int)PlayerManager.GetInstance().StatusStars;
 

@@ -49,9 +49,8 @@ public class MoopingUpRewardItem : MonoBehaviour
         rewardData = DataManager.Instance.moopingUpData.rewardDatas[fightIndex];
         // The title number is one-based: index 0 shows as run 1.
         titleLb.text = string.Format(GHelper.id2Str(120029), fightIndex + 1);
-        // coinLb is filled from exp and expLb from coin.
-        coinLb.text = rewardData.exp.ToString();
-        expLb.text = rewardData.coin.ToString();
+        coinLb.text = rewardData.coin.ToString();
+        expLb.text = rewardData.exp.ToString();
         StartCoroutine(itemAnimation());
 	}
 

@@ -105,8 +105,13 @@ public class SCSweepHandler : IPacketHandler
 				data1.mRewardDatas.Add(aData);
 				aData.mFloorId = cfg.mFloorId;
 				aData.mFatigue = fatigue;
+				// a sweep gives the player the copy's experience, as a won fight does
+				aData.exp = cfg.GainPlayerExp;
 				foreach(var itemReward in rews[i])
 				{
+					// the coins the server paid, shared out among the sweeps
+					if(itemReward.attType == PlayerAttType.player_coin)
+						aData.coin += itemReward.count;
 					// Only item rewards are listed in the per-sweep results; any other reward type
 					// is skipped.
 					if(itemReward.type != TaskReward.RewardType.item)

@@ -205,7 +205,7 @@ namespace Program.Tests
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
             int won = (int)TaskDataProvider.Instance.GetValue("DS_3");
             // The player is 30 experience short of the level's threshold (LevelUp RequiredExp).
-            int level = account.Player.Level;
+            int level = account.Player.Level, exp = account.Player.Exp;
             account.Player.Exp = TableManager.GetInstance().GetData<LevelUp>(level).RequiredExp - 30;
             Assert.IsType<NormalBattleCtrl>(BattleSceneManager.GetInstance());
             // The loading window's curve plays out as the battle scene opens and closes it.
@@ -243,6 +243,9 @@ namespace Program.Tests
             Assert.Equal(level + 1, account.Player.Level);
             Assert.Equal(30, account.Player.Exp);
             Assert.True(MainCity.WaitFor("LeveUpWindow", 1500), "no level-up; windows: " + MainCity.Do("windows"));
+            // The result window shows the coins paid and the player's level.
+            Assert.Contains("text=\"+10\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/expViewGold"));
+            Assert.Contains("text=\"" + (level + 1) + "\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/expViewLv"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "LeveUpWindow/Lab_hideLvat").Contains("text=\"" + (level + 1) + "\""), 100), MainCity.Do("show " + MainCity.CT + "LeveUpWindow"));
             MainCity.Click("LeveUpWindow");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("LeveUpWindow"), 100), "the level-up stays");
@@ -253,6 +256,15 @@ namespace Program.Tests
             MainCity.LogInAgain();
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/lvLabel").Contains("text=\"" + (level + 1) + "\""), 300), MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView"));
             Assert.Contains("text=\"30\"", MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/expLabel"));
+            // The other tests play the player at the level and experience it had.
+            lock (MainCity.Server.Accounts)
+            {
+                account.Player.Level = level;
+                account.Player.Exp = exp;
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(account, (int)com.elvitix.mo.message.PlayerAttType.player_lv), true);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(account, (int)com.elvitix.mo.message.PlayerAttType.player_exp), true);
+            }
+            LeveUpWindow.init();
             // The other tests play a new player: copy 1 not won, copy 2 locked.
             account.Copies.Remove(1);
             account.Copies.Remove(2);
@@ -273,7 +285,8 @@ namespace Program.Tests
             MainCity.Click("BattleSetWindow/_ButtonSound");
             Assert.False(GConfig.bPlaySound);
             Assert.Null(AudioSystem.Instance.play(AudioSystem.MaxMusicId));
-            MainCity.Click("BattleSetWindow/_ButtonGoOn");
+            // The window's close (its "go on") resumes the fight.
+            MainCity.Click("BattleSetWindow/DefaultCloseButton");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("BattleSetWindow"), 100), "the settings stay");
             Assert.Equal(1f, UnityEngine.Time.timeScale);
             Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", 1));
@@ -326,6 +339,7 @@ namespace Program.Tests
             MainCity.Do("click " + talk);
             Assert.Contains("text=\"Slimes have come down from the hills. Drive them back!\"", shown());
             Assert.Contains("text=\"Captain\"", shown());
+            Assert.Contains("chooseDlg (inactive)", shown());
             MainCity.Do("click " + talk);
             Assert.True(MainCity.Run(() => shown().Contains("Knight"), 30), shown());
             MainCity.Do("click " + talk);
@@ -345,6 +359,7 @@ namespace Program.Tests
             const string copy1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon";
             Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
             MainCity.Click(copy1);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name").Contains("text=\"Stage 1-1\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name"));
             MainCity.Click("FightFBViewWindow/sitcomReview");
             Assert.True(MainCity.Run(() => shown().Contains("text=\"Captain\""), 900), "no replay; windows: " + MainCity.Do("windows"));
             Assert.False(MainCity.IsOpen("BattleWindow"));

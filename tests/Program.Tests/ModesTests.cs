@@ -49,6 +49,9 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/tenbtn");
             Assert.True(MainCity.WaitFor("MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0/UI_FBSummary_Item(Clone)", 600), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)/rewards/0").Contains("text=\"x2\""), 300));
+            // the run's title, and the coins and experience it paid
+            Assert.Contains("titleLb text=\"Sweep 1\"", MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)"));
+            Assert.Contains("coinLb text=\"10\"", MainCity.Do("show " + MainCity.CT + "MoopingUpResultWindow/Scroll/mount/Run(Clone)"));
             Assert.Equal(tickets - 1, ElviTix.Manager.BagData.Instance.CountItem(512));
             Assert.Equal(ores + 2, ElviTix.Manager.BagData.Instance.CountItem(502));
             MainCity.Click("MoopingUpResultWindow/closeBt");

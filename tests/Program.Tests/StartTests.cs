@@ -18,7 +18,7 @@ namespace Program.Tests
             string main = null;
             MainCity.Run(() => (main = MainCity.Do("show " + MainCity.CT + "MainWindow")).Contains("name text=\"" + MainCity.PlayerName + "\""), 300);
             Assert.Contains("name text=\"" + MainCity.PlayerName + "\"", main);
-            Assert.Contains("lvLabel text=\"1\"", main);
+            Assert.Contains("lvLabel text=\"" + MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Player.Level + "\"", main);
             main = MainCity.Do("show " + MainCity.CT + "MainWindow");
             Assert.Contains("coinLabel text=\"" + (int)PlayerManager.GetInstance().coin + "\"", main);
             Assert.Contains("energyLabel text=\"" + (int)PlayerManager.GetInstance().energy + "\"", main);
