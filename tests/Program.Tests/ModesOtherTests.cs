@@ -187,8 +187,7 @@ namespace Program.Tests
             MainCity.Click(mission + "dispatchButton");
             MainCity.Click("UI_DispatchTask/autoSelectBtn");
             MainCity.Click("UI_DispatchTask/mDismissButton");
-            // the server takes the hero and the mission counts down its hour (the client's clock,
-            // frames run faster than the wall clock, may be ahead of the server's since the login)
+            // the server takes the hero and the mission counts down its hour on the server's time
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]00:"), 600),
                 MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime"));
             Assert.Equal(1, DispatchManager.GetInstance().missionList[0].state);
