@@ -615,8 +615,8 @@ public class ChooseHeroWindow : WindowActor
 			GGameLogic.currentSubGameType = (int)GameType.GAME_TYPE_SINGLE;
 			GGameLogic.fightType = 0;
 		}
-		// The guild nest's fight is left unfought: the next battle is no nest's.
-		else if(GGameLogic.curGameState == 327680)
+		// The guild nest's or the tower's fight is left unfought: the next battle is neither's.
+		else if(GGameLogic.curGameState == 327680 || GGameLogic.curGameState == 4609)
 			GGameLogic.curGameState = 0;
         ChooseType = ArtifactChooseWindow.ArtifactChoseType.none;
 

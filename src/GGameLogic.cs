@@ -33,7 +33,11 @@ public static class GGameLogic
 		}
 	}
 	public static GameState curState { get { return state; } set { state = value; } }
-	public static GameState gameState { get { return state; } set { state = value; } }
+	// The phase, where the ladder's fight (SkyPath) stands as its entrance (4609): its result takes the fight's time.
+	public static GameState gameState {
+		get { return CurrentEntrance == EntranceLadder ? GameState.LadderGameOngoing : state; }
+		set { if( value == GameState.LadderGameOngoing ) CurrentEntrance = EntranceLadder; else state = value; }
+	}
 	public static int curGameState { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
 	// The main city's map level (its chapter) and the login state, kept across scenes.
 	public static int mainMapLevelId;
@@ -83,7 +87,8 @@ public static class GGameLogic
 	public static int s_dungeonType;
 	public static int beat_mosterid;
 	public static int nextForwardWID;
-	public static int lastDoorID;
+	// The entrance fought last; the tower's summary clears it.
+	public static int lastDoorID { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
 	public static int nSelectedHero;
 	public static int m_warType;
 	// The arena's name for the kind of copy being fought (its start sets it; BattleWindow lays out by it).
@@ -364,6 +369,7 @@ public static class GGameLogic
 			// The ladder summary takes the battle length in milliseconds, so 12.5 seconds becomes
 			// 12500. If no summary exists, an empty one is created so the time can still be sent.
 			ladderCopyInfo.SetTime((int)(bw.GetBattleSecond() * 1000));
+			TowerSummaryWindow.timeShow = ladderCopyInfo.Time;
 			request.nqs = ladderCopyInfo;
 		}
 

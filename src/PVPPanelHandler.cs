@@ -180,6 +180,11 @@ public class SCGodsWardChgHandler : IPacketHandler
         {
             // The rank is read before any update, so the summary can show the change.
             GodsWarsSummary.RankBeforeWar = PlayerManager.GetInstance().godsWarsRank;
+            // The summary's points are places: the rival's before (the challenged node) and after, and the player's now.
+            GodsWarsWindow.GodsWarsEnemyInfo fought = new GodsWarsWindow.GodsWarsEnemyInfo(rsp.warSituation);
+            GodsWarsSummary.mOldPoints = GodsWarsWindow.currScore.nodeValue;
+            GodsWarsSummary.mNewPoints = fought.EnemyRank;
+            PlayerManager.GetInstance().GodsWarResistPoint = fought.NewPoints;
             TaskDataProvider.Instance.UpdateDatas(rsp.taskDatas);
             for (int i = 0; i < rsp.attrCount; ++i)
             {
@@ -192,9 +197,6 @@ public class SCGodsWardChgHandler : IPacketHandler
 
 
             RankManager.Ranker ranker = RankManager.Instance.BVCRanker;
-            //reset ArenaSummaryWindow param
-            UIStat.Instance.SetValue<bool>("ArenaSummaryWindow.Replay", false);
-            UIStat.Instance.SetValue<int>("ArenaSummaryWindow.Result", rsp.warSituation.result);
 
             SCBattleRecord vcrBattleRecord = rsp.battleRecord;
             if (null != vcrBattleRecord)
@@ -207,6 +209,9 @@ public class SCGodsWardChgHandler : IPacketHandler
                 ArenaProcessManager.Instance.m_BVCBattleRecord = vcrBattleRecord;
                 ArenaProcessManager.Instance.PlayBattleRecord();
             }
+            //reset ArenaSummaryWindow param (after the record's level load, which clears them)
+            UIStat.Instance.SetValue<bool>("ArenaSummaryWindow.Replay", false);
+            UIStat.Instance.SetValue<int>("ArenaSummaryWindow.Result", rsp.warSituation.result);
 
             //战斗失败不更新信息
             if ((rsp.warSituation.result & 1) == 1)

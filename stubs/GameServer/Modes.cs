@@ -511,6 +511,7 @@ namespace GameServer
             Newtonsoft.Json.Linq.JObject side = new Newtonsoft.Json.Linq.JObject();
             side["rank_chg"] = mine - ranking.IndexOf(account);
             side["fight"] = asked.MyForece;
+            side["points_chg"] = ranking.IndexOf(account) - mine;
             side["new_points"] = ranking.IndexOf(account) + 1;
             battle.battleData = side.ToString(Newtonsoft.Json.Formatting.None);
             account.BattleRecords.Insert(0, battle);

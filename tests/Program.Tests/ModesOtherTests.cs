@@ -170,6 +170,10 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("GodsWarsSummary", 3000), MainCity.Do("windows"));
             Assert.Equal(rank - 1, MainCity.Server.Accounts.Arena.IndexOf(me) + 1);
             Assert.Equal(rank, MainCity.Server.Accounts.Arena.IndexOf(rival) + 1);
+            // its points are places: the player's now, the rival's before and what it lost
+            string summary = MainCity.CT + "GodsWarsSummary/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + summary + "points").Contains("text=\"" + (rank - 1) + "\""), 300), MainCity.Do("show " + summary));
+            Assert.Contains("text=\"" + (rank - 1) + "(  1)\"", MainCity.Do("show " + summary + "hisPoints"));
             MainCity.Click("GodsWarsSummary/back");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtMyRank").Contains("text=\"" + (rank - 1) + "\""), 3000), MainCity.Do("windows"));
             // the battle record lists the fight, the newest first

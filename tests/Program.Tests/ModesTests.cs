@@ -117,14 +117,15 @@ namespace Program.Tests
             Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
-            // won: the floor is cleared and the third opens
-            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 2500), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
-            MainCity.Click("StatementWindow/itemViewBackBt");
-            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
-            // the payoff the back button sent is taken before the tower asks for its floor (a loaded machine may answer them out of order)
+            // won: the floor is cleared and the third opens; the tower's summary counts up the fight's time, which the server keeps
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            Assert.True(MainCity.Run(() => me.TowerFloor == 3, 600));
-            MainCity.Click("MainWindow/m_Town/Tower");
+            Assert.True(MainCity.WaitFor("TowerSummaryWindow/word/time", 2500), MainCity.Do("windows"));
+            Assert.True(me.TowerFloor == 3 && me.TowerTime > 0, me.TowerTime.ToString());
+            string time = string.Format("{0:D2}:{1:D2}", (me.TowerTime + 999) / 1000 / 60, (me.TowerTime + 999) / 1000 % 60);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "TowerSummaryWindow/word/time").Contains("text=\"" + time + "\""), 600), time);
+            // then it goes back to the city and the tower, where the next fight is a copy's again
+            Assert.True(MainCity.WaitFor("TowerWindow", 1500), MainCity.Do("windows"));
+            Assert.Equal(0, GGameLogic.fightType);
             Assert.True(MainCity.Run(() => Title().Contains("Floor 三"), 1500), Title());
             // the third floor's box, the last floor: the top is reached, and shows there (floor 3, laid out whole)
             MainCity.Run(() => false, 300);
