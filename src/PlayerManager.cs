@@ -1240,7 +1240,7 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mbiographyStep, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
 	public double mrmbCharge;
 	public string mHotEquipSkill = string.Empty;
