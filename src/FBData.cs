@@ -284,7 +284,7 @@ using com.elvitix.mo.message;
     public int itemIndex;
     public List<ItemInfo> specialItems = new List<ItemInfo>();
     // Only the story is watched: the copy view's story replay (bSitcomReview).
-    public bool zfIsOnlyWatchSitcom { get { return bSitcomReview; } set { bSitcomReview = value; } }
+    public bool zfIsOnlyWatchSitcom { get { return bSitcomReview; } }
     public bool needPlayHalftimeSit;
     public int curAreaID;
     public int selectLevel;
