@@ -84,6 +84,8 @@ namespace Program.Tests
             lock (Server.Accounts)
             {
                 me.Currencies[(int)type] = Math.Max(me.Currency((int)type), amount);
+                // energy comes back on the server's clock: counted from now, none comes back while a test counts it
+                if (type == com.elvitix.mo.message.PlayerAttType.player_energy) me.EnergyFrom = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
                 HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, (int)type), true);
             }
         }

@@ -68,10 +68,10 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts)
             {
                 me.Currencies[(int)PlayerAttType.player_energy] = 10;
+                // counted from now, none comes back on the server's clock while the test counts it
+                me.EnergyFrom = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
                 HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, (int)PlayerAttType.player_energy), true);
             }
-            // (with the energy that came back on the server meanwhile)
-            int energy = (int)PlayerManager.GetInstance().energy;
             long diamonds = me.Currency((int)PlayerAttType.player_diamond), coins = me.Currency((int)PlayerAttType.player_coin);
             MainCity.Click("MainWindow/m_PlayerView/moreCoinBtn");
             // the dialog's buttons read their own words (Dictionary 240001 by the button's bit)
@@ -81,7 +81,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => (long)PlayerManager.GetInstance().coin == coins + 1000, 300), "coins " + PlayerManager.GetInstance().coin);
             MainCity.Click("MainWindow/m_PlayerView/moreEnergyBtn");
             Answer("btn1");
-            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().energy == energy + 60, 300), "energy " + PlayerManager.GetInstance().energy);
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().energy == 70, 300), "energy " + PlayerManager.GetInstance().energy);
             Assert.Equal(diamonds - 20, me.Currency((int)PlayerAttType.player_diamond));
             // the diamonds spent are given back for the other tests of the shared game
             MainCity.AtLeast(PlayerAttType.player_diamond, diamonds);
