@@ -27,6 +27,7 @@ public class SCRefreshSaleHandler : IPacketHandler
             // The next refresh time is stored whether or not the window is open, so a window
             // opened later still sees it.
             SyncSaleManager.nextRefreshTimeStamp = saleInfo.nextRefreshTime;
+            SyncSaleManager.nextRefreshTime = saleInfo.RefreshCount;
 
             ActivitySalesWindow window = WindowManager.Instance.findWindow("ActivitySalesWindow") as ActivitySalesWindow;
             if (null != window)

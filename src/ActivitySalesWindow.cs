@@ -482,9 +482,13 @@ public class ActivitySalesWindow : WindowActor
             }
         }
         m_BtnGoBag.GetComponent<BoxCollider>().enabled = true;
+        m_BtnReload.GetComponent<BoxCollider>().enabled = true;
+        for (int i = 0; i < m_SalesCommodity.Length; ++i)
+        {
+            m_SalesCommodity[i].GetComponent<BoxCollider>().enabled = true;
+        }
 
-        // Reload reruns the reload-button rule and re-enables the slot buttons; the collider
-        // disabled on the reload button is not turned back on here.
+        // Reload reruns the reload-button rule and re-enables the slot buttons.
         Reload();//显示出售的道具
     }
 

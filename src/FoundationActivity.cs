@@ -40,7 +40,7 @@ public class FoundationActivity : TOperateActivity
     }
 
     public int levelLv { get { return needLev; } }
-    // The VIP level the fund asks for; the fund's entry carries none, so none is asked.
+    // The VIP level the fund asks for: its entry's fourth number.
     public int vipLv;
 
     public int funcId
@@ -197,8 +197,8 @@ public class FoundationActivity : TOperateActivity
         {
             return new FoundationActivity[0];
         }
-        // Entries are separated by ';' and each must parse to exactly three ints: func id, needed
-        // level, reward id.
+        // Entries are separated by ';' and each must parse to exactly four ints: func id, needed
+        // level, reward id, VIP level.
         string[] args = strs.Split(';');
         FoundationActivity[] acts = new FoundationActivity[args.Length];
 
@@ -207,9 +207,10 @@ public class FoundationActivity : TOperateActivity
             int[] actArgs;
             // A malformed entry leaves a null slot in the array instead of shrinking it, so
             // callers must skip nulls.
-            if (Strings.ParseArray(args[i], out actArgs) && actArgs.Length == 3)
+            if (Strings.ParseArray(args[i], out actArgs) && actArgs.Length == 4)
             {
                 acts[i] = new FoundationActivity(actArgs[0], actArgs[1], actArgs[2]);
+                acts[i].vipLv = actArgs[3];
             }
         }
         return acts;

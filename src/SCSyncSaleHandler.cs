@@ -24,6 +24,7 @@ public class SCSyncSaleHandler : IPacketHandler {
             // remaining count is updated only once server time reaches m_activityUpdataDate.
             // Before then it keeps its previous value.
             SyncSaleManager.m_curActivityId = _info.AcitivityId;
+            SyncSaleManager.nextRefreshTime = _info.RefreshCount;
             int _syncSaleCount = _protocol.SyncSaleRewardCount;
             SyncSaleManager.UpdateSyncSale(_itemIndexArray, _curPriceArray, _goodBuyArray);
             SyncSaleManager.UpdateReward(_syncSaleCount);

@@ -359,31 +359,35 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The goods of the sale the city's sales window shows: the first three ActivitySales rows.
+        /// The goods of the sale the city's sales window shows: the first three ActivitySales rows
+        /// until a refresh deals others.
         /// </summary>
-        private static List<ActivitySales> SaleGoods()
+        private static List<ActivitySales> SaleGoods(Account account)
         {
-            List<ActivitySales> goods = new List<ActivitySales>();
-            foreach (TableBase row in Tables.All<ActivitySales>().Values)
+            if (account.SaleGoods.Count == 0)
             {
-                if (goods.Count < 3)
+                foreach (int id in Tables.All<ActivitySales>().Keys)
                 {
-                    goods.Add((ActivitySales)row);
+                    if (account.SaleGoods.Count < 3)
+                    {
+                        account.SaleGoods.Add(id);
+                    }
                 }
             }
-            return goods;
+            return account.SaleGoods.ConvertAll(id => Tables.Get<ActivitySales>(id));
         }
 
         /// <summary>
         /// The sale as the client reads it: the goods' ActivitySales ids, their prices in diamonds
-        /// (half the original price) and whether the player bought each (1), separated by commas.
+        /// (half the original price) and whether the player bought each (1), separated by commas,
+        /// and the refreshes made.
         /// </summary>
         public static SaleInfo Sale(Account account)
         {
             List<string> ids = new List<string>();
             List<string> prices = new List<string>();
             List<string> bought = new List<string>();
-            foreach (ActivitySales goods in SaleGoods())
+            foreach (ActivitySales goods in SaleGoods(account))
             {
                 ids.Add(goods.DropID.ToString());
                 prices.Add((goods.origPrice / 2).ToString());
@@ -393,6 +397,7 @@ namespace GameServer
             info.ItemIndex = string.Join(",", ids);
             info.CurPrice = string.Join(",", prices);
             info.GoodIsBuy = string.Join(",", bought);
+            info.RefreshCount = account.SaleRefreshes;
             return info;
         }
 
@@ -409,7 +414,7 @@ namespace GameServer
             CSBuySale asked = request.Message<CSBuySale>();
             SCBuySale ret = Request.New<SCBuySale>(MessageID.SCBuySale);
             Account account = request.Account;
-            ActivitySales goods = SaleGoods().Find(row => row.DropID == asked.m_SaleID);
+            ActivitySales goods = SaleGoods(account).Find(row => row.DropID == asked.m_SaleID);
             if (goods == null || account.SalesBought.Contains(goods.DropID))
             {
                 ret.SetRetCode(Refused);
@@ -433,6 +438,51 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Deals new goods into the sale's places not bought, each an ActivitySales row not on
+        /// sale, for ConstDefinition 158's diamonds, up to 400's refreshes; refused when none are
+        /// left, when all is bought, or when the diamonds are short.
+        /// </summary>
+        [Handles(MessageID.CSRefreshSale)]
+        private void RefreshSale(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCRefreshSale ret = Request.New<SCRefreshSale>(MessageID.SCRefreshSale);
+            Account account = request.Account;
+            List<ActivitySales> goods = SaleGoods(account);
+            if (account.SaleRefreshes >= Tables.Const(400) || goods.TrueForAll(row => account.SalesBought.Contains(row.DropID)))
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Pay((int)PlayerAttType.player_diamond, Tables.Const(158)))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            account.SaleRefreshes++;
+            List<int> others = new List<int>(Tables.All<ActivitySales>().Keys);
+            others.RemoveAll(account.SaleGoods.Contains);
+            for (int i = 0; i < account.SaleGoods.Count && others.Count > 0; i++)
+            {
+                if (!account.SalesBought.Contains(account.SaleGoods[i]))
+                {
+                    int dealt = others[this.Random.Next(others.Count)];
+                    others.Remove(dealt);
+                    account.SaleGoods[i] = dealt;
+                }
+            }
+            ret.SetSaleInfo(Sale(account));
+            ret.AddAttStruct(PlayerAttribute(account, (int)PlayerAttType.player_diamond));
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// The sale's energy reward (ConstDefinition 161), once, when all its goods are bought.
         /// </summary>
         [Handles(MessageID.CSSaleReward)]
@@ -444,7 +494,7 @@ namespace GameServer
             }
             SCSaleReward ret = Request.New<SCSaleReward>(MessageID.SCSaleReward);
             Account account = request.Account;
-            if (account.SalesBought.Count < SaleGoods().Count || account.SaleRewardTaken)
+            if (!SaleGoods(account).TrueForAll(row => account.SalesBought.Contains(row.DropID)) || account.SaleRewardTaken)
             {
                 ret.SetRetCode(Refused);
                 request.Reply(ret);
@@ -599,9 +649,9 @@ namespace GameServer
 
         /// <summary>
         /// Buys a fund (its type the bit of the player's function switch that marks it bought):
-        /// once the player reaches the fund's level (ConstDefinition 9302: type, level, JsonRward
-        /// row a fund), it pays its JsonRward row and sets its bit; a player who bought either fund
-        /// is refused.
+        /// once the player reaches the fund's level and VIP level (ConstDefinition 9302: type, level,
+        /// JsonRward row, VIP level a fund), it pays its JsonRward row and sets its bit; a player
+        /// who bought either fund is refused.
         /// </summary>
         [Handles(MessageID.CSBuyFoundation)]
         private void BuyFoundation(Request request)
@@ -618,7 +668,8 @@ namespace GameServer
             foreach (string fund in Tables.Get<ConstDefinition>(9302).Column3.Split(';'))
             {
                 string[] args = fund.Split(',');
-                if (int.Parse(args[0]) != asked.FoundationID || (bought & (int)(PlayerFunctionSwitch.FOUNDATION_STATUS1 | PlayerFunctionSwitch.FOUNDATION_STATUS2)) != 0 || account.Player.Level < int.Parse(args[1]))
+                if (int.Parse(args[0]) != asked.FoundationID || (bought & (int)(PlayerFunctionSwitch.FOUNDATION_STATUS1 | PlayerFunctionSwitch.FOUNDATION_STATUS2)) != 0 || account.Player.Level < int.Parse(args[1])
+                    || account.Currency((int)PlayerAttType.player_vip) < int.Parse(args[3]))
                 {
                     continue;
                 }
@@ -824,7 +875,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The day's quiz: every ActivityQuestion row, in id order.
+        /// The day's quiz: ConstDefinition 373's first ActivityQuestion rows, in id order.
         /// </summary>
         [Handles(MessageID.CSSyncQuestions)]
         private void SyncQuestions(Request request)
@@ -834,7 +885,7 @@ namespace GameServer
                 return;
             }
             SCSyncQuestions ret = Request.New<SCSyncQuestions>(MessageID.SCSyncQuestions);
-            foreach (int id in Tables.All<ActivityQuestion>().Keys)
+            foreach (int id in Quiz())
             {
                 ret.AddQuestions(id);
             }
@@ -843,8 +894,9 @@ namespace GameServer
 
         /// <summary>
         /// Answers the quiz's next question: 1 when the answer is its right one (100 coins), 0
-        /// when not. The player's answered times count the questions answered (low 16 bits) and
-        /// those answered right (high 16 bits); a question out of turn is refused.
+        /// when not; the last one also pays the quiz's end reward (JsonRward QuizReward). The
+        /// player's answered times count the questions answered (low 16 bits) and those answered
+        /// right (high 16 bits); a question out of turn is refused.
         /// </summary>
         [Handles(MessageID.CSDoExercise)]
         private void DoExercise(Request request)
@@ -856,7 +908,7 @@ namespace GameServer
             CSDoExercise asked = request.Message<CSDoExercise>();
             SCDoExercise ret = Request.New<SCDoExercise>(MessageID.SCDoExercise);
             Account account = request.Account;
-            List<int> questions = new List<int>(Tables.All<ActivityQuestion>().Keys);
+            List<int> questions = Quiz();
             long times = account.Currency((int)PlayerAttType.player_answered_times);
             int answered = (int)(times & 0xffff);
             if (answered >= questions.Count || questions[answered] != asked.ࡨ)
@@ -873,9 +925,22 @@ namespace GameServer
             {
                 reward.Currency(PlayerAttType.player_coin, 100);
             }
+            if (answered + 1 == questions.Count)
+            {
+                Give(reward, Tables.Get<JsonRward>(QuizReward).Rewards);
+                ret.rewardId = QuizReward;
+            }
             ret.SetReward(reward.Message);
             ret.SetRetCode(right ? 1 : 0);
             request.Reply(ret);
+        }
+
+        private const int QuizReward = 9001;
+
+        private static List<int> Quiz()
+        {
+            List<int> questions = new List<int>(Tables.All<ActivityQuestion>().Keys);
+            return questions.GetRange(0, System.Math.Min(questions.Count, Tables.Const(373)));
         }
 
         /// <summary>

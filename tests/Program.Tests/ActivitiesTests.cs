@@ -140,25 +140,47 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheCitysSaleSellsEachOfItsGoodsOnceForDiamonds()
+        public void TheCitysSaleSellsEachOfItsGoodsOnceForDiamondsAndRefreshesThem()
         {
             MainCity.Enter();
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 100);
             MainCity.Click("MainWindow/m_BtnSales");
+            string window = MainCity.CT + "ActivitySalesWindow/";
             // ActivitySales 1: two soul jades at half their price of 20 diamonds.
             MainCity.Click("ActivitySalesWindow/Goods/1");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ActivitySalesWindow/Pop/m_Price").Contains("text=\"10\""), 100));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "Pop/m_Price").Contains("text=\"10\""), 100));
             int diamonds = Diamonds;
             int jades = ElviTix.Manager.BagData.Instance.CountItem(501);
             MainCity.Click("ActivitySalesWindow/Pop/m_BtnYes");
             Assert.True(MainCity.Run(() => Diamonds == diamonds - 10, 300), "diamonds: " + Diamonds);
             Assert.Equal(jades + 2, ElviTix.Manager.BagData.Instance.CountItem(501));
             // Sold: the pop-up closes on the goods marked sold out, and the server refuses it again.
-            Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivitySalesWindow/Pop") && MainCity.IsOpen("ActivitySalesWindow/Goods/1/SoldOut"), 1500), MainCity.Do("show " + MainCity.CT + "ActivitySalesWindow"));
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivitySalesWindow/Pop") && MainCity.IsOpen("ActivitySalesWindow/Goods/1/SoldOut"), 1500), MainCity.Do("show " + window));
             com.elvitix.mo.message.CSBuySale again = (com.elvitix.mo.message.CSBuySale)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuySale);
             again.m_SaleID = 1;
             Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCBuySale));
-            // All three bought (5 diamonds each), the sale's energy (ConstDefinition 161) is claimed.
+            // The energy (ConstDefinition 161) waits for all three: the window says so.
+            MainCity.Click("ActivitySalesWindow/m_AddPower");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Buy all three goods first"), 30));
+            // A refresh (ConstDefinition 158: 20 diamonds, 400: three) deals other goods into the places not sold.
+            diamonds = Diamonds;
+            Assert.Contains("text=\"Refreshes left: 3\"", MainCity.Do("show " + window + "m_remainRefreshTimes"));
+            MainCity.Click("ActivitySalesWindow/m_BtnReload");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "m_remainRefreshTimes").Contains("text=\"Refreshes left: 2\""), 300), MainCity.Do("show " + window));
+            Assert.Equal(diamonds - 20, Diamonds);
+            Assert.DoesNotContain(2, SyncSaleManager.shops);
+            Assert.DoesNotContain(3, SyncSaleManager.shops);
+            Assert.Equal(1, SyncSaleManager.shops[0]);
+            // the reels stop, and the goods can be bought again
+            Assert.True(MainCity.Run(() => !MainCity.Do("show " + window + "Goods").Contains("(disabled)"), 3000), MainCity.Do("show " + window + "Goods"));
+            // The other two refreshes are taken, then a fourth is refused and takes nothing.
+            com.elvitix.mo.message.CSRefreshSale refresh = (com.elvitix.mo.message.CSRefreshSale)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSRefreshSale);
+            Assert.Equal(0, Answer(refresh, com.elvitix.mo.message.MessageID.SCRefreshSale));
+            Assert.Equal(0, Answer(refresh, com.elvitix.mo.message.MessageID.SCRefreshSale));
+            Assert.NotEqual(0, Answer(refresh, com.elvitix.mo.message.MessageID.SCRefreshSale));
+            Assert.Equal(diamonds - 60, (int)MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "m_remainRefreshTimes").Contains("text=\"Refreshes left: 0\""), 300));
+            // All three bought, the sale's energy is claimed.
             foreach (string goods in new string[] { "2", "3" })
             {
                 MainCity.Click("ActivitySalesWindow/Goods/" + goods);
@@ -170,48 +192,41 @@ namespace Program.Tests
             int energy = (int)PlayerManager.GetInstance().energy;
             MainCity.Click("ActivitySalesWindow/m_AddPower");
             Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().energy == energy + 30, 300), "energy: " + (int)PlayerManager.GetInstance().energy);
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Energy +30"), 30));
             MainCity.Click("ActivitySalesWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
 
         [Fact]
-        public void ADailyTaskRewardIsClaimedOnceThenRefused()
+        public void TheDailyTasksAreClaimedOneAfterAnotherInOneWindowThenRefused()
         {
             MainCity.Enter();
-            // MissionBase 1 (daily, done at level 1) gives 50 coins; the mission button is in the open drawer.
-            MainCity.Click("MainWindow/m_Btn");
+            // MissionBase 1 (daily, done at level 1) and 2 (a draw today, DS_2 >= 1) give 50 coins each.
             BaseTask task = TaskManager.Instance.FindTaskByID(1);
-            Assert.True(MainCity.Run(() => task.State == TaskState.complish, 300), "task " + task.State);
+            BaseTask drawn = TaskManager.Instance.FindTaskByID(2);
+            int today = (int)TaskDataProvider.Instance.GetValue("DS_2");
+            DrawOnce();
+            Assert.Equal(today + 1, (int)TaskDataProvider.Instance.GetValue("DS_2"));
+            // the mission button is in the open drawer
+            MainCity.Click("MainWindow/m_Btn");
+            Assert.True(MainCity.Run(() => task.State == TaskState.complish && drawn.State == TaskState.complish, 300), "tasks " + task.State + " " + drawn.State);
+            // a row reads its task's text, not its condition
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MissionWindow/Scroll/m_MissionGrid/1_9997_2_A").Contains("m_TxtCondition1 text=\"Draw one card today\""), 100), MainCity.Do("show " + MainCity.CT + "MissionWindow/Scroll/m_MissionGrid"));
             int coins = Coins;
             MainCity.Click("MissionWindow/Scroll/m_MissionGrid/1_9998_1_A/m_BtnReward");
             Assert.True(MainCity.Run(() => task.State == TaskState.done, 300), "task " + task.State);
             Assert.Equal(coins + 50, Coins);
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("MissionWindow/Scroll/m_MissionGrid/1_9998_1_A"), 100));
+            // the next claim in the same window pays too
+            MainCity.Click("MissionWindow/Scroll/m_MissionGrid/1_9997_2_A/m_BtnReward");
+            Assert.True(MainCity.Run(() => drawn.State == TaskState.done, 300), "task " + drawn.State);
+            Assert.Equal(coins + 100, Coins);
             // Taken: the game sends no second claim, and the server refuses one asked again.
             Assert.Equal(0, TaskManager.Instance.GetTaskReward(null, task));
             com.elvitix.mo.message.CSGetTaskReward again = (com.elvitix.mo.message.CSGetTaskReward)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetTaskReward);
             again.AddTaskIds(1);
             Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCGetTaskReward));
-            Assert.Equal(coins + 50, Coins);
-            MainCity.Click("MissionWindow/m_BtnClose");
-            Assert.True(MainCity.WaitFor("MainWindow", 300));
-        }
-
-        [Fact]
-        public void ADailyTaskAdvancesWithTheDaysDrawAndIsClaimed()
-        {
-            MainCity.Enter();
-            // MissionBase 2 (daily): a draw today (DS_2 >= 1) gives 50 coins.
-            BaseTask task = TaskManager.Instance.FindTaskByID(2);
-            int today = (int)TaskDataProvider.Instance.GetValue("DS_2");
-            DrawOnce();
-            Assert.Equal(today + 1, (int)TaskDataProvider.Instance.GetValue("DS_2"));
-            Assert.True(MainCity.Run(() => task.State == TaskState.complish, 300), "task " + task.State);
-            int coins = Coins;
-            MainCity.Click("MainWindow/m_Btn");
-            MainCity.Click("MissionWindow/Scroll/m_MissionGrid/1_9997_2_A/m_BtnReward");
-            Assert.True(MainCity.Run(() => task.State == TaskState.done, 300), "task " + task.State);
-            Assert.Equal(coins + 50, Coins);
+            Assert.Equal(coins + 100, Coins);
             MainCity.Click("MissionWindow/m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
@@ -227,9 +242,12 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Btn1");
             int diamonds = Diamonds;
             Assert.True(MainCity.Run(() => MainCity.IsOpen("ChanllengeWindow/Scroll/m_AchGrid/a_3"), 300), MainCity.Do("show " + MainCity.CT + "ChanllengeWindow"));
+            Assert.Contains("m_Label text=\"Achievements\"", MainCity.Do("show " + MainCity.CT + "ChanllengeWindow/TypeScroll/m_TypeGrid/1"));
             MainCity.Click("ChanllengeWindow/Scroll/m_AchGrid/a_3/m_BtnReward");
             Assert.True(MainCity.Run(() => achievement.State == TaskState.done, 300), "achievement " + achievement.State);
             Assert.Equal(diamonds + 10, Diamonds);
+            // the claim ends: the list goes on updating, its row's button off
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("ChanllengeWindow/Scroll/m_AchGrid/a_3/m_BtnReward"), 100), MainCity.Do("show " + MainCity.CT + "ChanllengeWindow/Scroll/m_AchGrid"));
             Assert.Equal(0, TaskManager.Instance.GetTaskReward(null, achievement));
             MainCity.Click("ChanllengeWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -291,7 +309,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheQuizFromTheActivityWindowIsAnsweredRightAndPays()
+        public void TheQuizFromTheActivityWindowIsAnsweredRightToItsEndAndPays()
         {
             MainCity.Enter();
             MainCity.Click("MainWindow/m_BtnActivity");
@@ -299,41 +317,102 @@ namespace Program.Tests
             MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_BtnAnswer");
             // ActivityQuestion 1: the answer window shows its question and its answers shuffled.
             string window = MainCity.CT + "AnswerActivityWindow/";
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "RightText").Contains("How many days has a week?"), 300), MainCity.Do("show " + window));
-            int coins = Coins;
-            int right = 1;
-            while (!MainCity.Do("show " + window + "Options/" + right + "/Label").Contains("text=\"Seven\""))
-                right++;
-            MainCity.Click("AnswerActivityWindow/Options/" + right);
-            Assert.True(MainCity.Run(() => Coins == coins + 100, 300), "coins: " + Coins);
-            Assert.Equal(1 | 1 << 16, PlayerManager.GetInstance().AnswerTimes);
-            // The next question follows.
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "RightText").Contains("Which colour is the sky?"), 300));
-            MainCity.Click("AnswerActivityWindow/DefaultCloseButton");
+            try
+            {
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "RightText").Contains("How many days has a week?"), 300), MainCity.Do("show " + window));
+                int coins = Coins;
+                int right = 1;
+                while (!MainCity.Do("show " + window + "Options/" + right + "/Label").Contains("text=\"Seven\""))
+                    right++;
+                MainCity.Click("AnswerActivityWindow/Options/" + right);
+                Assert.True(MainCity.Run(() => Coins == coins + 100, 300), "coins: " + Coins);
+                Assert.Equal(1 | 1 << 16, PlayerManager.GetInstance().AnswerTimes);
+                // The next question follows, and so on to the day's tenth (ConstDefinition 373), each answered right.
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "RightText").Contains("Which colour is the sky?"), 300));
+                int diamonds = Diamonds;
+                for (int answered = 1; answered < 10; answered++)
+                {
+                    Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "Info").Contains("text=\"" + (answered + 1) + "\""), 1000), MainCity.Do("show " + window));
+                    ElviTix.TableUtility.ActivityQuestion question = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.ActivityQuestion>(AnswerActivityWindow.IdList[answered]);
+                    right = 1;
+                    while (!MainCity.Do("show " + window + "Options/" + right + "/Label").Contains("text=\"" + Strings.LookUpDictionary(question.Ans[0]) + "\""))
+                        right++;
+                    MainCity.Click("AnswerActivityWindow/Options/" + right);
+                    Assert.True(MainCity.Run(() => (PlayerManager.GetInstance().AnswerTimes & 0xffff) == answered + 1, 300));
+                    if (answered == 2)
+                        Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "FaultText").Contains("text=\"Three right in a row!\""), 100), MainCity.Do("show " + window + "FaultText"));
+                }
+                // The end panel shows the right answers and the quiz's reward (JsonRward 9001: 20 diamonds), which is paid.
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("AnswerActivityWindow/ExtraReward"), 1000), MainCity.Do("show " + window));
+                Assert.Contains("text=\"The quiz is over. Right answers: 10/10\"", MainCity.Do("show " + window + "ExtraReward/Reward"));
+                Assert.Contains("m_ItemName text=\"Diamonds\"", MainCity.Do("show " + window + "ExtraReward/Rewards/RewardItem"));
+                Assert.Equal(diamonds + 20, Diamonds);
+                MainCity.Click("AnswerActivityWindow/ExtraReward");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("AnswerActivityWindow"), 300), MainCity.Do("windows"));
+            }
+            finally
+            {
+                // a failure leaves no window open over the city for the tests after it
+                if (MainCity.IsOpen("AnswerActivityWindow"))
+                    MainCity.Click("AnswerActivityWindow/DefaultCloseButton");
+            }
             MainCity.Click("ActivityWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
 
         [Fact]
-        public void AFundFromTheActivityWindowIsBoughtOnceAndPays()
+        public void AFundIsRefusedBelowItsVipLevelThenBoughtOnceAndPays()
         {
             MainCity.Enter();
-            // The server runs the funds of ConstDefinition 9302: the normal one (type 6) pays 100 diamonds.
+            // The server runs the funds of ConstDefinition 9302: the normal one (type 6, VIP 1) pays 100 diamonds.
             MainCity.Click("MainWindow/m_BtnActivity");
             MainCity.Click("ActivityWindow/Scroll/m_rectGrid/oag20");
+            string detail = MainCity.CT + "ActivityWindow/m_detailsTrans/actDetail/";
+            Assert.Contains("text=\"Normal fund (VIP 1)\"", MainCity.Do("show " + detail + "m_Button"));
+            Assert.Contains("text=\"Senior fund (VIP 3)\"", MainCity.Do("show " + detail + "m_Button2"));
             TOperateActivity fund = OperateActivityManager.Instance.FindActivity(0x40000006);
             Assert.Equal(TaskState.doing, fund.state);
             int diamonds = Diamonds;
+            // At VIP 0 the fund is refused with the recharge offer (MsgConfig 6306: no and yes), which opens the recharge window.
+            const string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/";
             MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_Button");
-            Assert.True(MainCity.Run(() => Diamonds == diamonds + 100, 300), "diamonds: " + Diamonds);
-            Assert.True(MainCity.Run(() => fund.state == TaskState.done, 300), "fund " + fund.state);
-            // One fund bought, neither is sold again: the window says so, and the server refuses it.
-            MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_Button2");
-            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Fund already bought"), 30));
-            com.elvitix.mo.message.CSBuyFoundation again = (com.elvitix.mo.message.CSBuyFoundation)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuyFoundation);
-            again.mFoundationType = 7;
-            Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCGetOAReward));
-            Assert.Equal(diamonds + 100, Diamonds);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dialog).Contains("asks for a higher VIP level"), 100), MainCity.Do("show " + dialog));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + dialog + "m_BtnGrid/btn1", MainCity.Do("click " + dialog + "m_BtnGrid/btn1"));
+            Assert.True(MainCity.WaitFor("RechargeWindow", 300), MainCity.Do("windows"));
+            MainCity.Click("RechargeWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("ActivityWindow", 300), MainCity.Do("windows"));
+            // and the server refuses it below its VIP level too
+            com.elvitix.mo.message.CSBuyFoundation buy = (com.elvitix.mo.message.CSBuyFoundation)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuyFoundation);
+            buy.mFoundationType = 6;
+            Assert.NotEqual(0, Answer(buy, com.elvitix.mo.message.MessageID.SCGetOAReward));
+            Assert.Equal(diamonds, Diamonds);
+            Assert.Equal(TaskState.doing, fund.state);
+            // The player's VIP level raised to 1 (recharge stays unpaid: the test sets it, and puts it back), the fund is bought.
+            int vip = (int)com.elvitix.mo.message.PlayerAttType.player_vip;
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            try
+            {
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_vip, 1);
+                MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_Button");
+                Assert.True(MainCity.Run(() => Diamonds == diamonds + 100, 300), "diamonds: " + Diamonds);
+                Assert.True(MainCity.Run(() => fund.state == TaskState.done, 300), "fund " + fund.state);
+                // One fund bought, neither is sold again: the window says so, and the server refuses it.
+                MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_Button2");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Fund already bought"), 30));
+                com.elvitix.mo.message.CSBuyFoundation again = (com.elvitix.mo.message.CSBuyFoundation)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSBuyFoundation);
+                again.mFoundationType = 7;
+                Assert.NotEqual(0, Answer(again, com.elvitix.mo.message.MessageID.SCGetOAReward));
+                Assert.Equal(diamonds + 100, Diamonds);
+            }
+            finally
+            {
+                lock (MainCity.Server.Accounts)
+                {
+                    me.Currencies[vip] = 0;
+                    HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, vip), true);
+                }
+            }
             MainCity.Click("ActivityWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }

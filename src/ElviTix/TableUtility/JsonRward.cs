@@ -22,7 +22,20 @@ namespace ElviTix.TableUtility
 		public Newtonsoft.Json.Linq.JArray mRewards { get { return Rewards; } }
 		public Newtonsoft.Json.Linq.JArray items { get { return Rewards; } }
 		public Newtonsoft.Json.Linq.JArray mList { get { return Rewards; } }
-		public string pts { get { return this.rewards == null ? string.Empty : this.rewards.ToString(Newtonsoft.Json.Formatting.None); } }
+		public RewardTexts pts { get { return new RewardTexts(this.reward); } }
 		public Newtonsoft.Json.Linq.JToken[] reward { get { return this.rewards == null ? new Newtonsoft.Json.Linq.JToken[0] : new System.Collections.Generic.List<Newtonsoft.Json.Linq.JToken>(this.rewards).ToArray(); } }
+
+		/// <summary>
+		/// The rewards as pts callers read them: each reward's JSON by index (Length of them), and
+		/// the whole list's JSON as the text.
+		/// </summary>
+		public class RewardTexts
+		{
+			Newtonsoft.Json.Linq.JToken[] rewards;
+			public RewardTexts(Newtonsoft.Json.Linq.JToken[] rewards) { this.rewards = rewards; }
+			public int Length { get { return this.rewards.Length; } }
+			public string this[int i] { get { return this.rewards[i].ToString(Newtonsoft.Json.Formatting.None); } }
+			public override string ToString() { return new Newtonsoft.Json.Linq.JArray(this.rewards).ToString(Newtonsoft.Json.Formatting.None); }
+		}
 	}
 }

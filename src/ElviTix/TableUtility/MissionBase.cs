@@ -55,7 +55,8 @@ namespace ElviTix.TableUtility
 		public int Group { get { return this.group; } }
 
 		// The row's columns under the names callers use: the trigger expression stands in extra,
-		// the completion expression in targetValue, and the jump ids in conditions.
+		// the completion expression in targetValue, the condition's text in description, and the
+		// jump ids in conditions.
 		public int id { get { return DropID; } }
 		public int Id { get { return DropID; } }
 		public int m_ID { get { return DropID; } }
@@ -75,7 +76,7 @@ namespace ElviTix.TableUtility
 		public string TaskIcon { get { return this.icon; } }
 		public string stat { get { return this.extra; } }
 		public string complish { get { return this.targetValue; } }
-		public string Condition { get { return this.targetValue; } }
+		public string Condition { get { return this.description; } }
 		public Newtonsoft.Json.Linq.JArray reward { get { return this.rewards; } }
 		public int[] goto_function { get { return this.conditions; } }
 		public int event_kind { get { return this.missionType; } }
