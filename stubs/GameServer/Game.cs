@@ -151,6 +151,9 @@ namespace GameServer
                     AttStruct owned = Att(id, 0);
                     owned.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(heads);
                     return owned;
+                case PlayerAttType.player_fight_max:
+                    // the best lineup force kept, else the force of the heroes the player defends with
+                    return Att(id, (int)Force(account));
                 case PlayerAttType.player_energy:
                     // with the ms counted toward the next energy, from which the client's EnergyTick counts on
                     AttStruct energy = Att(id, (int)account.Currency(id));
@@ -313,6 +316,7 @@ namespace GameServer
                 return;
             }
             Player player = this.account.Player;
+            int level = player.Level;
             player.Exp += amount;
             ElviTix.TableUtility.LevelUp row;
             while ((row = Tables.Get<ElviTix.TableUtility.LevelUp>(player.Level)) != null && row.RequiredExp > 0 && player.Exp >= row.RequiredExp)
@@ -322,6 +326,11 @@ namespace GameServer
             }
             this.Att(PlayerAttType.player_exp);
             this.Att(PlayerAttType.player_lv);
+            if (player.Level != level)
+            {
+                // the functions the new level opens (FunctionOpen)
+                this.Att(PlayerAttType.player_menu);
+            }
         }
     }
 }
