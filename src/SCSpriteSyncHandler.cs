@@ -53,6 +53,8 @@ public class SCSpriteSyncHandler : IPacketHandler
 				tmGhost.produceEndTime = info.produceEndTime;
 				tmGhost.produceCount = info.produceCount;
 				tmGhost.produceType = info.produceType;
+				tmGhost.happy = info.val;
+				tmGhost.hungry = info.hungry;
 				DataManager.Instance.ghostData.SetCheckIsDone(tmGhost);
 
 				// When produceEndTime equals the server time exactly, none of these branches runs

@@ -148,7 +148,11 @@ namespace GameServer
                 return;
             }
             SCSpriteSync ret = Request.New<SCSpriteSync>(MessageID.SCSpriteSync);
-            foreach (Ghost ghost in request.Account.Ghosts.Values) ret.AddSpriteInfo(GhostMessage(ghost));
+            foreach (Ghost ghost in request.Account.Ghosts.Values)
+            {
+                Refresh(ghost);
+                ret.AddSpriteInfo(GhostMessage(ghost));
+            }
             ret.RetCode = 0;
             request.Reply(ret);
         }

@@ -387,6 +387,10 @@ namespace GameServer
             ret.SetSpriteId(asked.shengIng);
             ret.SetOpcode(asked.result);
             Ghost woken;
+            if (pet != null && account.Ghosts.TryGetValue(pet.id, out woken))
+            {
+                Refresh(woken);
+            }
             if (pet != null && account.Ghosts.TryGetValue(pet.id, out woken) && asked.result == (int)SpriteCommand.TEASE)
             {
                 // a pat gives back what a refresh takes from its happiness (ConstDefinition 189), up to 196
@@ -422,7 +426,7 @@ namespace GameServer
             {
                 reward.Item(pet.costItemId[i], -pet.costItemCount[i]);
             }
-            Ghost ghost = new Ghost { Id = pet.id, Happy = Tables.Const(196) };
+            Ghost ghost = new Ghost { Id = pet.id, Happy = Tables.Const(196), Refreshed = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
             account.Ghosts[ghost.Id] = ghost;
             ret.SetSpriteInfo(GhostMessage(ghost));
             ret.SetRewardMsg(reward.Message);
@@ -516,6 +520,30 @@ namespace GameServer
             ret.isProduceMoney = true;
             ret.SetRetCode(0);
             request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Each of the day's refresh hours (ConstDefinition 184, UTC) passed since the ghost's last
+        /// takes ConstDefinition 185 of its hunger and 189 of its happiness, down to 0, as the
+        /// client's GhostData takes them at those hours, and gives back its runs (the client asks
+        /// for its ghosts again once a refresh hour has passed).
+        /// </summary>
+        public static void Refresh(Ghost ghost)
+        {
+            System.DateTime last = System.DateTimeOffset.FromUnixTimeMilliseconds(ghost.Refreshed).UtcDateTime, now = System.DateTime.UtcNow;
+            for (System.DateTime day = last.Date; day <= now; day = day.AddDays(1))
+            {
+                foreach (int hour in GHelper.toIntArray(Tables.Get<ConstDefinition>(184).Value))
+                {
+                    if (day.AddHours(hour) > last && day.AddHours(hour) <= now)
+                    {
+                        ghost.Hungry = System.Math.Max(ghost.Hungry - Tables.Const(185), 0);
+                        ghost.Happy = System.Math.Max(ghost.Happy - Tables.Const(189), 0);
+                        ghost.Runs = 0;
+                    }
+                }
+            }
+            ghost.Refreshed = new System.DateTimeOffset(now).ToUnixTimeMilliseconds();
         }
 
         public static SpriteInfo GhostMessage(Ghost ghost)

@@ -79,6 +79,12 @@ namespace Program.Tests
             Assert.Equal(food - 5, ElviTix.Manager.BagData.Instance.CountItem(5004));
             Assert.Equal(stones - 1, ElviTix.Manager.BagData.Instance.CountItem(5003));
             Assert.Equal(food - 5, account.Count(5004));
+            // a tap on a ghost as happy as can be is no pat: it sulks, its line by the hour's part of
+            // the day that ConstDefinition 184's hours bound
+            string talk = "GhostWindow/mounts/1/Ghost(Clone)/mTalkLale";
+            MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
+            Assert.Matches("text=\"[A-Z]", MainCity.Do("show " + MainCity.CT + talk));
+            Assert.Equal(100, account.Ghosts[1].Happy);
             // fed: SpritePetLevelUp 1001 takes one food and gives 10 exp, the satiety rises by
             // ConstDefinition 185; set to work: 5 energy for a run of TableSpritePet 1's
             // 30 minutes making its item 5001
@@ -105,13 +111,29 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(5001) == pouches + 3, 300), MainCity.Do("windows"));
             Assert.Equal(GhostData.Ghost.State.Idel, ghost.state);
             Assert.Equal(0, account.Ghosts[1].WorkEnd);
-            // a refresh hour takes ConstDefinition 189's happiness on both sides; a pat on the
-            // ghost (TEASE) gives it back
-            lock (MainCity.Server.Accounts) account.Ghosts[1].Happy -= 10;
-            ghost.HappyValue -= 10;
+            // three runs (TableSpritePet 1's mdwLimitNumber) and no more: the work is not offered
+            System.Action sync = () => MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSSpriteSync), com.elvitix.mo.message.MessageID.SCSpriteSync);
+            lock (MainCity.Server.Accounts) account.Ghosts[1].Runs = 3;
+            sync();
+            Assert.True(MainCity.Run(() => ghost.mProduceCount == 3, 300), ghost.mProduceCount.ToString());
+            string work = MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/ghostViewWorkBtReady");
+            Assert.True(work.StartsWith("ghostViewWorkBtReady (disabled)"), work);
+            // a day on the server's clock: each of ConstDefinition 184's three refresh hours takes
+            // 185's hunger and 189's happiness and gives the runs back
+            lock (MainCity.Server.Accounts) account.Ghosts[1].Refreshed -= 24 * 3600000L;
+            sync();
+            Assert.True(MainCity.Run(() => ghost.HappyValue == 70 && ghost.Hungry == 0 && ghost.mProduceCount == 0, 300), ghost.HappyValue + " " + ghost.Hungry);
+            // a pat (TEASE) on the ghost now gives back one refresh's happiness
             MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
-            Assert.True(MainCity.Run(() => ghost.HappyValue == 100, 300), ghost.HappyValue.ToString());
-            Assert.Equal(100, account.Ghosts[1].Happy);
+            Assert.True(MainCity.Run(() => ghost.HappyValue == 80, 300), ghost.HappyValue.ToString());
+            Assert.Equal(80, account.Ghosts[1].Happy);
+            // fed again, it works again
+            MainCity.Click("GhostWindow/ghostView/ghostViewFeedBt");
+            Assert.True(MainCity.Run(() => account.Ghosts[1].Hungry == 10, 300), account.Ghosts[1].Hungry.ToString());
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 5);
+            MainCity.Click("GhostWindow/ghostView/ghostViewWorkBtReady");
+            Assert.True(MainCity.Run(() => ghost.state == GhostData.Ghost.State.Producing, 300), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
+            Assert.Equal(1, account.Ghosts[1].Runs);
             // the other tests count the new player's three coin pouches: the product is taken back
             GameServer.Reward product = new GameServer.Reward(account);
             product.Item(5001, -3);
