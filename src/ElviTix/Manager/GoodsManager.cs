@@ -258,7 +258,7 @@ namespace ElviTix.Manager
                 case CurrencyType.coin:
                     return (int)PlayerManager.GetInstance().mPlayerSilver;
                 case CurrencyType.diamond:
-                    return (int)PlayerManager.GetInstance().mPlayerGold;
+                    return (int)PlayerManager.GetInstance().diamond;
                 case CurrencyType.gang_feat:
                     // Guild contribution is read without a null check on the player's guild data.
                     return (int)SociatyManager.Instance.mMyData.mBase.mContribute;
@@ -314,7 +314,7 @@ namespace ElviTix.Manager
                     NotifyCurrencyChanged((int)CurrencyType.coin, (int)PlayerManager.GetInstance().mPlayerSilver);
                     break;
                 case PlayerAttType.player_diamond:
-                    NotifyCurrencyChanged((int)CurrencyType.diamond, (int)PlayerManager.GetInstance().mPlayerGold);
+                    NotifyCurrencyChanged((int)CurrencyType.diamond, (int)PlayerManager.GetInstance().diamond);
                     break;
             }
         }
