@@ -287,6 +287,8 @@ namespace Program.Tests
             MainCity.Click(Artifacts + "m_BtnArtifactShop");
             Assert.True(MainCity.WaitFor("ArtifactShopWindow", 300), MainCity.Do("windows"));
             MainCity.Click("ArtifactShopWindow/m_Grids/A_1401");
+            // its popup holds the diamonds, not the coins, against the price
+            Assert.Contains("\"" + diamonds + "/50\"", MainCity.Do("show " + MainCity.CT + "ArtifactShopWindow/popTF/MainShop/Popup/itemPriceLabel"));
             MainCity.Click("ArtifactShopWindow/popTF/MainShop/Popup/btnYes");
             // the server sells it for its 50 diamonds; the client shows the gained artifact, a pet now
             Assert.True(MainCity.WaitFor("ArtifactDisplay", 300), MainCity.Do("windows"));
