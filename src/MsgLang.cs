@@ -16,12 +16,15 @@ public static class MsgLang
 			return values;
 		for (int i = 0; i < msg.Length; i++)
 		{
-			string arg = msg[i] ?? string.Empty;
-			int eq = arg.IndexOf('=');
-			if (eq > 0)
-				values[arg.Substring(0, eq)] = arg.Substring(eq + 1);
-			else
-				values[i.ToString()] = arg;
+			// one argument may hold several pairs, a space before each name: "itemName=Coins itemNum=300"
+			foreach (string arg in System.Text.RegularExpressions.Regex.Split(msg[i] ?? string.Empty, " (?=\\w+=)"))
+			{
+				int eq = arg.IndexOf('=');
+				if (eq > 0)
+					values[arg.Substring(0, eq)] = arg.Substring(eq + 1);
+				else
+					values[i.ToString()] = arg;
+			}
 		}
 		return values;
 	}

@@ -8,9 +8,10 @@ namespace GameServer
     public partial class Server
     {
         /// <summary>
-        /// The recharge products: id, price text and the diamonds they would give.
+        /// The recharge products: id, price text, the diamonds they would give and the Dictionary
+        /// ids of their name and description.
         /// </summary>
-        public static readonly int[][] Products = { new int[] { 1, 6, 60 }, new int[] { 2, 30, 300 } };
+        public static readonly int[][] Products = { new int[] { 1, 6, 60, 240585, 240587 }, new int[] { 2, 30, 300, 240586, 240587 } };
 
         [Handles(MessageID.CSGetProductInfo)]
         private void GetProductInfo(Request request)
@@ -27,6 +28,8 @@ namespace GameServer
                 info.SetGoods_price(product[1].ToString());
                 info.SetGoods_type((int)PlayerAttType.player_diamond);
                 info.SetGoods_amount(product[2]);
+                info.productNameId = product[3];
+                info.description = product[4];
                 ret.AddProduct(info);
             }
             ret.retCode = 0;

@@ -212,6 +212,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => held.Level == level + 1 && (int)PlayerManager.GetInstance().nGold == coins - 50, 1000), Shown("") + held.Level);
             Assert.True(MainCity.Run(() => Shown("Attrs").Contains("m_ValueNum0 text=\"" + (level + 1) * 10 + "\""), 300), Shown("Attrs"));
             Assert.Contains("m_ValueNum1 text=\"" + (level + 2) * 10 + "\"", Shown("Attrs"));
+            Assert.Contains("m_ValueName text=\"Physical defence:\"", Shown("Attrs"));
             Assert.Contains("\"LV" + (level + 1) + "\"", Shown("m_ArtifactLv"));
             Assert.Equal(coins - 50, (int)me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
             CloseTheArtifactWindow();

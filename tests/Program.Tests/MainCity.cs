@@ -145,6 +145,7 @@ namespace Program.Tests
             {
                 if (done()) return true;
                 ClickThroughGuide();
+                DeclinePouches();
                 EngineLoop.Frame();
                 System.Threading.Thread.Sleep(2);
             }
@@ -159,6 +160,19 @@ namespace Program.Tests
             if (GuideSystem.Instance.isGuiding() && target != null && IsOpen("GuideWindow"))
             {
                 Do("click " + UICamera.PathOf(target.transform));
+            }
+        }
+
+        /// <summary>A shop opened with coin pouches in the bag offers to open them (MsgConfig 115)
+        /// once the dialog can show: the player declines, and the pouches stay for the tests that
+        /// count them.</summary>
+        static void DeclinePouches()
+        {
+            const string Offer = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/";
+            GameObject text = UICamera.FindPath(Offer + "m_LabelTextContent");
+            if (text != null && text.activeInHierarchy && text.GetComponent<UILabel>().text.StartsWith("Open your pouches"))
+            {
+                Do("click " + Offer + "m_BtnGrid/btn0");
             }
         }
 

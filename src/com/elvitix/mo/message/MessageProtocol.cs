@@ -922,7 +922,6 @@ namespace com.elvitix.mo.message
             {
                 num += CodedOutputStream.ComputeInt32Size(12, this.special_display);
             }
-            this.memoizedSerializedSize = num;
             if (hasRechargeTag_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(13, rechargeTag_);
             if (hasBuyLimitation_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(14, buyLimitation_);
             if (hasOrder_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(15, order_);
@@ -930,6 +929,7 @@ namespace com.elvitix.mo.message
             if (hasNotifyIcon_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(17, notifyIcon_);
             if (hasDescription_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(18, description_);
             if (hasAttachment_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(19, attachment_);
+            this.memoizedSerializedSize = num;
             return num;
         }
 
