@@ -127,7 +127,8 @@ namespace Program.Tests
             MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
             Assert.True(MainCity.Run(() => ghost.HappyValue == 80, 300), ghost.HappyValue.ToString());
             Assert.Equal(80, account.Ghosts[1].Happy);
-            // fed again, it works again
+            // fed again once the feed's cooldown is out, it works again
+            Assert.True(MainCity.Run(() => GhostWindow.lastfeed_time == 0, 10000), GhostWindow.lastfeed_time.ToString());
             MainCity.Click("GhostWindow/ghostView/ghostViewFeedBt");
             Assert.True(MainCity.Run(() => account.Ghosts[1].Hungry == 10, 300), account.Ghosts[1].Hungry.ToString());
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 5);
