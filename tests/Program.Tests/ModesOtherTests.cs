@@ -189,8 +189,7 @@ namespace Program.Tests
             // the success of a level 1 mission (ConstDefinition 174: 60) and the one hero picked (170: 10 more)
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate").Contains("  70%\""), 100), MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate"));
             MainCity.Click("UI_DispatchTask/mDismissButton");
-            // the server takes the hero and the mission counts down its hour (the client's clock,
-            // frames run faster than the wall clock, may be ahead of the server's since the login)
+            // the server takes the hero and the mission counts down its hour on the server's time
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]Time left 00:"), 600),
                 MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime"));
             Assert.Contains("m_Label text=\"Under way\"", MainCity.Do("show " + MainCity.CT + mission + "dispatchButton"));
