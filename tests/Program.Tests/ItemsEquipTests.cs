@@ -252,6 +252,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => held.Level == level + 1 && (int)PlayerManager.GetInstance().nGold == coins - 50, 1000), Shown("") + held.Level);
             Assert.True(MainCity.Run(() => Shown("Attrs").Contains("m_ValueNum0 text=\"" + (level + 1) * 10 + "\""), 300), Shown("Attrs"));
             Assert.Contains("m_ValueNum1 text=\"" + (level + 2) * 10 + "\"", Shown("Attrs"));
+            Assert.Contains("m_ValueName text=\"Physical defence:\"", Shown("Attrs"));
             Assert.Contains("\"LV" + (level + 1) + "\"", Shown("m_ArtifactLv"));
             Assert.Equal(coins - 50, (int)me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
             CloseTheArtifactWindow();
@@ -327,6 +328,8 @@ namespace Program.Tests
             MainCity.Click(Artifacts + "m_BtnArtifactShop");
             Assert.True(MainCity.WaitFor("ArtifactShopWindow", 300), MainCity.Do("windows"));
             MainCity.Click("ArtifactShopWindow/m_Grids/A_1401");
+            // its popup holds the diamonds, not the coins, against the price
+            Assert.Contains("\"" + diamonds + "/50\"", MainCity.Do("show " + MainCity.CT + "ArtifactShopWindow/popTF/MainShop/Popup/itemPriceLabel"));
             MainCity.Click("ArtifactShopWindow/popTF/MainShop/Popup/btnYes");
             // the server sells it for its 50 diamonds; the client shows the gained artifact, a pet now
             Assert.True(MainCity.WaitFor("ArtifactDisplay", 300), MainCity.Do("windows"));
