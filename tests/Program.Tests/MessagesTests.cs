@@ -133,5 +133,13 @@ public class MessagesTests
 
         Assert.Equal(new object[] { 7, true, 301, 1700000000123L, false }, new object[] { gotMember.Pid, gotMember.hasGangId, gotMember.gangId, gotMember.donateTime, gotMember.hasRealMember });
         Assert.Equal(new[] { 5, 3, 2, 0 }, new[] { gotInfo.Fight, gotInfo.leftGangWinTimes, gotInfo.iBattleNum, gotInfo.rightGangWinTimes });
+
+        // A size asked for again (as a message holding this one asks before writing it) counts the
+        // added fields too.
+        foreach (PacketDistributed added in new PacketDistributed[] { new CSGetOrders { type = 2 }, new OrderForm { thirdOrderId = "t-9" }, new ProductInfo { description = 240586 } })
+        {
+            added.SerializedSize();
+            Assert.Equal(added.ToByteArray().Length, added.SerializedSize());
+        }
     }
 }

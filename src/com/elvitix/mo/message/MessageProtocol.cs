@@ -138,8 +138,8 @@ namespace com.elvitix.mo.message
             {
                 num += CodedOutputStream.ComputeStringSize(3, this.orderId);
             }
-            this.memoizedSerializedSize = num;
             if (hasType_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, type_);
+            this.memoizedSerializedSize = num;
             return num;
         }
 
@@ -406,8 +406,8 @@ namespace com.elvitix.mo.message
             {
                 num += CodedOutputStream.ComputeInt64Size(4, this.createTime);
             }
-            this.memoizedSerializedSize = num;
             if (hasThirdOrderId_) num += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(5, thirdOrderId_);
+            this.memoizedSerializedSize = num;
             return num;
         }
 
