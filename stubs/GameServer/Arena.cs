@@ -240,6 +240,7 @@ namespace GameServer
                 if (detail.haveHeroDetail && room.Player.Heroes.ContainsKey(detail.heroDetail.heroID))
                 {
                     detail.heroDetail.forceDisplay = HeroForce(room.Player.Heroes[detail.heroDetail.heroID]);
+                    detail.heroDetail.m_Job = room.Player.Heroes[detail.heroDetail.heroID].Star;
                     return detail.heroDetail;
                 }
             }
@@ -260,7 +261,7 @@ namespace GameServer
 
         /// <summary>
         /// The first hero of a lineup string (hero ids, then the pet) if the account holds it, else
-        /// its first hero, with its force.
+        /// its first hero, with its force, quality (its star) and skill levels.
         /// </summary>
         private static ChsHeroInfo LineupHero(Account account, string lineup)
         {
@@ -282,9 +283,10 @@ namespace GameServer
             info.heroID = hero.Id;
             info.level = hero.Level;
             info.star = hero.Star;
+            info.m_Job = hero.Star;
             info.forceDisplay = HeroForce(hero);
             info.equips = string.Empty;
-            info.talents = string.Empty;
+            info.talents = string.Join(",", hero.Skills);
             return info;
         }
 

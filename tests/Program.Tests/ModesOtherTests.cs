@@ -161,13 +161,16 @@ namespace Program.Tests
             MainCity.Click("ArenaPlayoffChooseWindow/artifact");
             MainCity.Click("ArtifactChooseWindow/m_BtnYes");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "artifact").Contains("sprite=Pet_MoonHound"), 300), MainCity.Do("show " + window + "artifact"));
-            MainCity.Click("ArenaPlayoffChooseWindow/ok");
-            // with another hero held, the places left are asked about first (MsgConfig 17)
-            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
-            if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
-                MainCity.Do("click " + yes);
-            // the server's record is played in the arena's level, then the result: won, the places swapped
-            Assert.True(MainCity.WaitFor("GodsWarsSummary", 3000), MainCity.Do("windows"));
+            // the server's record is played in the arena's level with no exception, then the result: won, the places swapped
+            Assert.DoesNotContain("Exception:", ErrorsOf(() =>
+            {
+                MainCity.Click("ArenaPlayoffChooseWindow/ok");
+                // with another hero held, the places left are asked about first (MsgConfig 17)
+                const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+                if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
+                    MainCity.Do("click " + yes);
+                Assert.True(MainCity.WaitFor("GodsWarsSummary", 3000), MainCity.Do("windows"));
+            }));
             Assert.Equal(rank - 1, MainCity.Server.Accounts.Arena.IndexOf(me) + 1);
             Assert.Equal(rank, MainCity.Server.Accounts.Arena.IndexOf(rival) + 1);
             // its points are places: the player's now, the rival's before and what it lost
@@ -339,7 +342,7 @@ namespace Program.Tests
         }
         /// <summary>Plays the steps and gives what the engine wrote on its error output meanwhile (where
         /// an exception in a message or coroutine is told).</summary>
-        static string ErrorsOf(System.Action steps)
+        internal static string ErrorsOf(System.Action steps)
         {
             System.IO.TextWriter console = System.Console.Error;
             System.IO.StringWriter errors = new System.IO.StringWriter();

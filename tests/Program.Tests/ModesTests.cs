@@ -232,9 +232,12 @@ namespace Program.Tests
             try
             {
                 // matched: the room's pick, one hero a side; the artifact is the room's to give
-                Pick();
-                // the fight, then its result: lost, five points off
-                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                // the fight, with no exception, then its result: lost, five points off
+                Assert.DoesNotContain("Exception:", ModesOtherTests.ErrorsOf(() =>
+                {
+                    Pick();
+                    Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                }));
                 Assert.Equal(before - GameServer.Server.ArenaLossPoints, account.Currency(point));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score/change").Contains("text=\"" + GameServer.Server.ArenaLossPoints + "\""), 100),
                     MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/score"));
