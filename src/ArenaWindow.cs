@@ -1350,11 +1350,13 @@ public class ArenaWindow : WindowActor {
         }
         
         /// <summary>
-        /// Local flags decide what to refetch: first open or run-way flag 1 or payoff flag 1 reload
-        /// everything, payoff flag 2 reloads rewards and records, 0 redraws from cached data.
+        /// Local flags decide what to refetch: first open (on this device, or in this run of the
+        /// client, which holds no race info, rewards or records yet) or run-way flag 1 or payoff
+        /// flag 1 reload everything, payoff flag 2 reloads rewards and records, 0 redraws from
+        /// cached data.
         /// </summary>
         void SyncArenaInfo() {
-                bool isFirstOpen = RecordManager.Instance.mPlayerData.GetBoolean(ArenaFirstOpenKey,true);
+                bool isFirstOpen = mRaceInfo == null || RecordManager.Instance.mPlayerData.GetBoolean(ArenaFirstOpenKey,true);
                 int paydwn = RecordManager.Instance.mPlayerData.GetInt(ArenaPayOffTicksKey,0 );
                 if (isFirstOpen) {
                         GetRewardRecordInfo();

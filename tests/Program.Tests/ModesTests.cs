@@ -276,6 +276,17 @@ namespace Program.Tests
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtWinPer"));
                 MainCity.Click("ArenaWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+                // the client started again (a new run holds no race info, and a logout drops the records):
+                // the arena, opened before on this device, opens with the server's records and rewards
+                ArenaWindow.mRaceInfo = null;
+                RankManager.Destroy();
+                MainCity.Click("MainWindow/m_Town/Arena");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0").Contains("chgTypeTxt text=\"" + rival.Player.NickName + "\""), 600),
+                    MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
+                Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/rewards/0/count").Contains("text=\"\""), 300),
+                    MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1"));
+                MainCity.Click("ArenaWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
                 played = true;
             }
             finally
