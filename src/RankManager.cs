@@ -347,7 +347,8 @@ public class RankManager
 		public int itemsPerPage { get { return rankers.Count; } }
 		public int downLoadCount { get { return rankers.Count; } }
 		public int totalCount { get { return total; } }
-		public int defend { get { return myRank; } }
+		/// <summary>How many go to the play-offs: every player the list ranks.</summary>
+		public int defend { get { return total; } }
 		/// <summary>Rank index (from 0) of the page's first ranker.</summary>
 		public int beginIdx { get { return rankers.Count > 0 ? rankers[0].GetRank(method) - 1 : 0; } }
 		public int nRankBegin { get { return beginIdx; } }

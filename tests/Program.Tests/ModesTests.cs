@@ -390,8 +390,10 @@ namespace Program.Tests
                 MainCity.Click("MainWindow/m_Town/Arena");
                 MainCity.Click("ArenaPlayoffWindow/fight");
                 Assert.True(MainCity.WaitFor("ArenaPlayoffChooseEnemyWindow/enemies/0", 600), MainCity.Do("windows"));
-                long group = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_playeroff_group);
-                Assert.Contains(new[] { "Reward group", "Promote group", "Insurance group" }[group - 1], MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/mTxtPlayoffGroup"));
+                GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+                string[] groups = { "Reward group", "Promote group", "Insurance group" };
+                long group = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_playeroff_group);
+                Assert.Contains(groups[group - 1], MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/mTxtPlayoffGroup"));
                 // back from the rivals the format stands over the arena (out of the windows' history) until closed
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
                 MainCity.Click("ArenaPlayoffWindow/DefaultCloseButton");
@@ -404,6 +406,9 @@ namespace Program.Tests
                 MainCity.LogInAgain();
                 Assert.Equal(0, PlayerManager.GetInstance().mPlayoffGroup);
                 MainCity.Click("MainWindow/m_Town/Arena");
+                // the arena shows the group the server drew for the player's rank
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyGroup").Contains(groups[account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_playeroff_group) - 1]), 600),
+                    MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyGroup"));
                 MainCity.Click("ArenaWindow/m_BtnPlayoff");
                 // the rivals nearest in points, each with its points; the one picked is faced in the lineup
                 Assert.True(MainCity.WaitFor("ArenaPlayoffChooseEnemyWindow/enemies/0", 600), MainCity.Do("windows"));
