@@ -45,8 +45,9 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 	#region data define
 
 	public static PlayerObjInfo enemyInfo;
-	// The open window, and the power of the chosen enemy's lineup.
-	public static ArenaPlayoffChooseEnemyWindow Inst { get { return WindowManager.Instance.findWindow(NAME) as ArenaPlayoffChooseEnemyWindow; } }
+	// The window last opened (the fight's loading reads it once the window is cleared for the
+	// fight), and the power of the chosen enemy's lineup.
+	public static ArenaPlayoffChooseEnemyWindow Inst { get; private set; }
 	public int enemyPower { get { return ArenaPlayoffChooseWindow.otherPlayerInfo != null ? CalcLineupFight(ArenaPlayoffChooseWindow.otherPlayerInfo) : 0; } }
 	public static PlayerObjInfo currEnemy { get { return enemyInfo; } }
 	public static int HaveFightedNum { get { return enemyCount; } }
@@ -158,6 +159,7 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 
 	protected override void Start () {
 		base.Start ();
+		Inst = this;
 		// The playoff window is dropped from the back stack, so going back skips it.
 		m_WindowManager.RemoveWinFromSequence("ArenaPlayoffWindow");
 

@@ -2087,6 +2087,8 @@ public class ArenaProcessManager
                 equipStrs += ",";
         }
         heroInfo.equips = equipStrs;
+        // the quality (HeroQuality id) the fighter is built with, as the server sends its own
+        heroInfo.m_Job = hero.ResTableID;
         return heroInfo;
     }
 

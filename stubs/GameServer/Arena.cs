@@ -1,8 +1,9 @@
-// Stand-in for the game's server: the arena's point race. A match request (on the logic link) pairs
-// the player with the other player nearest in arena points and hands out a room on this server's
-// own socket port; the room (the player's PVP link) seats the player (seat 1) against that
-// player's arena lineup (seat 2), runs the cover pick (one hero a side) and the artifact, starts
-// the fight, plays it out by force, and pays arena points to the winner.
+// Stand-in for the game's server: the arena's point race and playoffs. A match request (on the logic
+// link) pairs the player with the other player nearest in arena points (in the playoffs, the rival
+// it chose) and hands out a room on this server's own socket port; the room (the player's PVP link)
+// seats the player (seat 1) against that player's arena lineup (seat 2), runs the cover pick (one
+// hero a side; in the playoffs, each side's arena lineup hero) and the artifact, starts the fight,
+// plays it out by force, and pays arena points to the winner.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -69,9 +70,11 @@ namespace GameServer
             this.Accounts.Others();
             long points = account.Currency((int)PlayerAttType.player_arena_point);
             Account rival = null;
+            // the playoffs' rival is the one the player chose (its player id)
+            bool playoff = asked.HasArenaInfo && asked.ArenaInfo.PvpChannel == (int)ArenaType.PLAYOFF;
             foreach (Account other in this.Accounts.All())
             {
-                if (other == account || other.Player.Pid == 0 || other.Heroes.Count == 0)
+                if (other == account || other.Player.Pid == 0 || other.Heroes.Count == 0 || playoff && other.Player.Pid != asked.ArenaInfo.Param)
                 {
                     continue;
                 }
@@ -157,6 +160,16 @@ namespace GameServer
             switch ((OpID)op.opID)
             {
                 case OpID.op_ready:
+                    if (room.Channel == (int)ArenaType.PLAYOFF)
+                    {
+                        // the playoffs' sides were chosen before the match: each its arena lineup's hero and its artifact, no pick
+                        room.Heroes[PlayerSeat] = this.RivalHero(room.Player);
+                        room.Heroes[RivalSeat] = this.RivalHero(room.Rival);
+                        room.Artifacts[PlayerSeat] = ChosenArtifact(room.Player, null);
+                        room.Artifacts[RivalSeat] = ChosenArtifact(room.Rival, null);
+                        request.Reply(Op(OpID.op_battleready, 0, 0));
+                        break;
+                    }
                     request.Reply(Op(OpID.op_choseHero, 0, (int)ChooseHeroFlags.f_coverhero | ArenaHeroes, PlayerSeat, RivalSeat));
                     break;
                 case OpID.op_choseResult:
@@ -421,6 +434,14 @@ namespace GameServer
                 int count = (int)(won ? PlayerAttType.player_arena_winningNum : PlayerAttType.player_arena_failureNum);
                 side.Currencies[count] = side.Currency(count) + 1;
             }
+            if (room.Channel == (int)ArenaType.PLAYOFF)
+            {
+                // a playoff fight uses one of the day's challenges; a win is a star against that rival
+                room.Player.Currencies[(int)PlayerAttType.player_arena_chgNum] = room.Player.Currency((int)PlayerAttType.player_arena_chgNum) + 1;
+                int wins;
+                room.Player.PlayoffWins.TryGetValue(room.Rival.Player.Pid, out wins);
+                room.Player.PlayoffWins[room.Rival.Player.Pid] = wins + (winner == PlayerSeat ? 1 : 0);
+            }
             long now = room.Player.Currency((int)PlayerAttType.player_arena_point);
             int after = this.ArenaRank(room.Player);
             SCArenaPayoff ret = Request.New<SCArenaPayoff>(MessageID.SCArenaPayoff);
@@ -430,6 +451,7 @@ namespace GameServer
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_point));
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_winningNum));
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_failureNum));
+            ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_chgNum));
             BRInfo record = Request.New<BRInfo>(MessageID.BRInfo);
             record.arenaType = room.Channel;
             record.time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();

@@ -1295,7 +1295,7 @@ namespace GameServer
 
         /// <summary>
         /// The playoffs' rivals: the five other players nearest in arena points, each with its
-        /// points; no playoff fight is won yet.
+        /// points and the playoff fights the player won against it (three stars at most).
         /// </summary>
         [Handles(MessageID.CSGetArenaEnemy)]
         private void GetArenaEnemy(Request request)
@@ -1314,7 +1314,9 @@ namespace GameServer
             {
                 ArenaPlayoffEnemy enemy = Request.New<ArenaPlayoffEnemy>(MessageID.ArenaPlayoffEnemy);
                 enemy.SetId(rival.Player.Pid.ToString());
-                enemy.SetStar(0);
+                int wins;
+                request.Account.PlayoffWins.TryGetValue(rival.Player.Pid, out wins);
+                enemy.SetStar(System.Math.Min(wins, 3));
                 enemy.SetPoint((int)rival.Currency((int)PlayerAttType.player_arena_point));
                 ret.AddEnemys(enemy);
             }
@@ -1323,7 +1325,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The asked playoff rivals (by player id): each one's name, head, level and force, and its arena lineup.
+        /// The asked playoff rivals (by player id): each one's name, head, level and force, and its arena lineup with its pet.
         /// </summary>
         [Handles(MessageID.CSGetEnemyLineup)]
         private void GetEnemyLineup(Request request)
@@ -1350,7 +1352,10 @@ namespace GameServer
                 ArenaPlayoffLineup lineup = Request.New<ArenaPlayoffLineup>(MessageID.ArenaPlayoffLineup);
                 lineup.SetId(id);
                 lineup.SetPInfo(player);
-                lineup.SetLineup(Lineup(rival, (int)LineupType.LINEUP_ARENA));
+                HeroLineup held = Lineup(rival, (int)LineupType.LINEUP_ARENA);
+                // its pet, as the arena's room gives it
+                held.SetArtifactInfo(ChosenArtifact(rival, null));
+                lineup.SetLineup(held);
                 ret.AddLineups(lineup);
             }
             ret.SetRetCode(0);

@@ -410,19 +410,73 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyGroup").Contains(groups[account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_playeroff_group) - 1]), 600),
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyGroup"));
                 MainCity.Click("ArenaWindow/m_BtnPlayoff");
-                // the rivals nearest in points, each with its points; the one picked is faced in the lineup
-                Assert.True(MainCity.WaitFor("ArenaPlayoffChooseEnemyWindow/enemies/0", 600), MainCity.Do("windows"));
-                string name = System.Text.RegularExpressions.Regex.Match(MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies/0/name"), "text=\"([^\"]*)\"").Groups[1].Value;
+                // the rivals nearest in points, each with its points; the one picked (the second nearest) is faced in the lineup
+                Assert.True(MainCity.WaitFor("ArenaPlayoffChooseEnemyWindow/enemies/1", 600), MainCity.Do("windows"));
+                string name = System.Text.RegularExpressions.Regex.Match(MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies/1/name"), "text=\"([^\"]*)\"").Groups[1].Value;
                 GameServer.Account rival = MainCity.Server.Accounts.ByNickName(name);
                 Assert.NotNull(rival);
-                Assert.Contains("text=\"" + rival.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies/0/points"));
-                MainCity.Click("ArenaPlayoffChooseEnemyWindow/enemies/0");
+                int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
+                Assert.Contains("text=\"" + rival.Currency(point) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies/1/points"));
+                MainCity.Click("ArenaPlayoffChooseEnemyWindow/enemies/1");
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/fight");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseWindow/hisName").Contains("text=\"" + name + "\""), 600), MainCity.Do("windows"));
                 Assert.Contains("text=\"" + MainCity.PlayerName + "\"", MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseWindow/name"));
-                MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+                // with a hero and a pet (artifact 2) picked, OK plays the fight against that rival to its result
+                // with no exception: won (the player's hero trained past the rival's on the server), ten points
+                // on, one of the day's challenges used
+                long challenges = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_chgNum);
+                long points = account.Currency(point);
+                bool lent = !account.Artifacts.ContainsKey(2);
+                GameServer.Artifact pet = new GameServer.Artifact { Id = 2 };
+                int level = account.Heroes[1].Level;
+                lock (MainCity.Server.Accounts)
+                {
+                    account.Artifacts[2] = pet;
+                    account.Heroes[1].Level = rival.Heroes[1].Level + 1;
+                }
+                PetManager.GetInstance().AddArtifact(GameServer.Server.ArtifactMessage(pet));
+                try
+                {
+                    MainCity.Click("ArenaPlayoffChooseWindow/heroes/grid/HERO1");
+                    MainCity.Click("ArenaPlayoffChooseWindow/artifact");
+                    MainCity.Click("ArtifactChooseWindow/m_BtnYes");
+                    Assert.DoesNotContain("Exception:", ModesOtherTests.ErrorsOf(() =>
+                    {
+                        MainCity.Click("ArenaPlayoffChooseWindow/ok");
+                        // with another hero held, the places left are asked about first (MsgConfig 17)
+                        const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+                        if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
+                            MainCity.Do("click " + yes);
+                        Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                    }));
+                }
+                finally
+                {
+                    // the others play the player with the artifacts and the hero's level it held
+                    lock (MainCity.Server.Accounts) account.Heroes[1].Level = level;
+                    if (lent)
+                    {
+                        lock (MainCity.Server.Accounts) account.Artifacts.Remove(2);
+                        Artifact[] kept = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
+                        kept[1] = new Artifact(2, 1, 1);
+                        PetManager.GetInstance().CarriedHeroPetID = 0;
+                    }
+                }
+                com.elvitix.mo.message.BRInfo fought = account.BattleRecords[0];
+                Assert.Equal((int)com.elvitix.mo.message.ArenaType.PLAYOFF, fought.arenaType);
+                Assert.Contains("\"name\":\"" + name + "\"", fought.resultMeta);
+                Assert.Equal(1, fought.result);
+                Assert.Equal(points + GameServer.Server.ArenaWinPoints, account.Currency(point));
+                Assert.Equal(challenges + 1, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_chgNum));
+                // back among the rivals: a challenge fewer, and the rival's points and a star for the win
+                MainCity.Click("ArenaSummaryWindow/back");
+                int limit = MainToolkit.ConstInteger(217);
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/mTxtResetChg").Contains(": " + (limit - challenges - 1) + "/" + limit), 600),
+                    MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/mTxtResetChg"));
+                string row = "name text=\"" + name + "\"\\s+force text=\"\\d+\"\\s+points text=\"" + rival.Currency(point) + "\"\\s+stars\\s+0\n";
+                Assert.True(MainCity.Run(() => System.Text.RegularExpressions.Regex.IsMatch(MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies"), row), 600),
+                    MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies"));
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
-                MainCity.Click("ArenaWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             }
             finally
