@@ -78,6 +78,7 @@ public class SCOperateSpriteHandler : IPacketHandler
 					window.mCurLv = g.level;
 					// A level gain makes the exp gap meaningless, so exp is shown as levelUpCount
 					// times the level's needExp instead.
+					g.levelUpCount = msg.productInfo.lv - g.level;
 					if (g.level < msg.productInfo.lv)
 					{
                         window.ShowAddProcess(g, GhostWindow.SliderType.slider_hungry, msg.productInfo.hungry - g.hungry);

@@ -151,7 +151,7 @@ namespace Program.Tests
 
         /// <summary>The player at the given level, on the server
         /// and, as a reply would tell it, in the client with the functions the level opens.</summary>
-        static void PlayerLevel(GameServer.Account me, int level)
+        internal static void PlayerLevel(GameServer.Account me, int level)
         {
             lock (MainCity.Server.Accounts)
             {
@@ -181,6 +181,10 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_RecastRoot/";
             System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + page + "Atts/Att1/Bar");
             Assert.True(MainCity.Run(() => shown().Contains("value=0.2"), 300), MainCity.Do("show " + MainCity.CT + page));
+            // a level's gain (EquipmentRecastAffix: 10 hit points a level, HeroGrow's job row as row 0) shows and counts
+            Assert.Contains("Hit points:[-][ff0000]+10\"", MainCity.Do("show " + MainCity.CT + page + "Atts/Att1"));
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            float hitPoints = HeroToolkit.GetAttribute(hero, com.elvitix.mo.message.HeroAttType.hp_25, 2, 3);
             // the stone tells where it is found (ItemBase PATH: the item store), which sells both
             MainCity.Click(page + "Costs/Stone/m_SharedRoot(Clone)");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
@@ -201,6 +205,8 @@ namespace Program.Tests
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             // once the price has flown in, the page shows the helm's hit points at level 2
             Assert.True(MainCity.Run(() => shown().Contains("value=0.4"), 1500), shown());
+            Assert.Contains("Hit points:[-][ff0000]+20\"", MainCity.Do("show " + MainCity.CT + page + "Atts/Att1"));
+            Assert.Equal(hitPoints + 10, HeroToolkit.GetAttribute(hero, com.elvitix.mo.message.HeroAttType.hp_25, 2, 3));
             Assert.True(MainCity.Run(() => MainCity.Do("click " + MainCity.CT + "UpGradeWindow/mBtnMainClose").StartsWith("clicked"), 1500));
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             // the other tests play the player at its level, the helm as it came

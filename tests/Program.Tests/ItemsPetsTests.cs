@@ -135,6 +135,30 @@ namespace Program.Tests
             MainCity.Click("GhostWindow/ghostView/ghostViewWorkBtReady");
             Assert.True(MainCity.Run(() => ghost.state == GhostData.Ghost.State.Producing, 300), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
             Assert.Equal(1, account.Ghosts[1].Runs);
+            // spirit food has its source: its own button opens it (ItemBase 5004 PATH: the item store,
+            // ShopGoods 40, 100 coins); one bought and fed takes the ghost 10 exp short of level 2
+            // there, as far as the player's level lets the window show it
+            int level = account.Player.Level;
+            ItemsEquipTests.PlayerLevel(account, 2);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            lock (MainCity.Server.Accounts) account.Ghosts[1].Exp = 90;
+            sync();
+            Assert.True(MainCity.Run(() => ghost.mExp == 90, 300), ghost.mExp.ToString());
+            food = ElviTix.Manager.BagData.Instance.CountItem(5004);
+            MainCity.Click("GhostWindow/m_OwnFoodBt");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
+            MainCity.Click("ItemPathWindow/pathGrid/p0");
+            MainCity.Click("PropShopWindow/m_Grids/40");
+            MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(5004) == food + 1, 300), MainCity.Do("windows"));
+            MainCity.Click("PropShopWindow/m_BtnClose");
+            MainCity.Click("ItemPathWindow/DefaultCloseButton");
+            Assert.True(MainCity.Run(() => GhostWindow.lastfeed_time == 0, 10000), GhostWindow.lastfeed_time.ToString());
+            MainCity.Click("GhostWindow/ghostView/ghostViewFeedBt");
+            Assert.True(MainCity.Run(() => account.Ghosts[1].Level == 2, 300), account.Ghosts[1].Exp.ToString());
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostLevelLb").Contains("\"Lv2\""), 1500), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
+            Assert.Equal(food, ElviTix.Manager.BagData.Instance.CountItem(5004));
+            ItemsEquipTests.PlayerLevel(account, level);
             // the other tests count the new player's three coin pouches: the product is taken back
             GameServer.Reward product = new GameServer.Reward(account);
             product.Item(5001, -3);
