@@ -97,6 +97,8 @@ public class PainkillManager
         speedValue = TableManager.GetInstance().GetData<ConstDefinition>(394).ConstValue;
         luckyValue = TableManager.GetInstance().GetData<ConstDefinition>(398).ConstValue;
         rareValue = TableManager.GetInstance().GetData<ConstDefinition>(397).ConstValue;
+        // The nest's buff at its top: CodeBuffValue's cap of the first buff.
+        nestMaxBuff = (float)speedValue + 1;
         SendGetPainkillInfo(new MainToolkit.RecieveNetMsgBrodcast(onSetTips));
     }
 

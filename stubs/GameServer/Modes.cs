@@ -527,14 +527,14 @@ namespace GameServer
         private const int MissionReady = 2;
 
         /// <summary>
-        /// The player's dispatch level (1) and the missions sent today.
+        /// The player's dispatch level and experience and the missions sent today.
         /// </summary>
         private DispatchInfo DispatchInfo(Account account)
         {
             DispatchInfo info = Request.New<DispatchInfo>(MessageID.DispatchInfo);
             info.SetPlayerId(account.Player.Pid);
-            info.SetLevel(1);
-            info.SetExp(0);
+            info.SetLevel(account.DispatchLevel);
+            info.SetExp(account.DispatchExp);
             info.SetComplete(account.Dispatched.Count);
             return info;
         }
@@ -611,8 +611,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Pays the asked missions whose time is up, each its DispatchTaskType reward as the
-        /// client's DispatchManager counts it, and makes them ready again; none such is refused.
+        /// Pays the asked missions whose time is up, each its DispatchTaskType reward and its
+        /// experience as the client's DispatchManager counts them, and makes them ready again; none
+        /// such is refused. The experience raises the dispatch level by each DispatchBase row's
+        /// EnergyLimit, up to ConstDefinition 172 and the last row; the reply carries the new level, if raised, and
+        /// experience (player attributes, as SCDispatchRewardHandler reads them).
         /// </summary>
         [Handles(MessageID.CSDispatchReward)]
         private void DispatchReward(Request request)
@@ -626,6 +629,7 @@ namespace GameServer
             Reward reward = new Reward(account);
             long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
             KeyValuePair<string, long> sent;
+            int exp = 0;
             foreach (int id in request.Message<CSDispatchReward>().IdsList)
             {
                 int type = id % 100;
@@ -633,13 +637,41 @@ namespace GameServer
                 {
                     continue;
                 }
+                exp += DispatchManager.CreateExp(Mission(account, type));
                 foreach (TaskReward award in DispatchManager.CreateAward(Mission(account, type)))
                 {
+                    if (award.attType == PlayerAttType.player_dispatch_exp)
+                    {
+                        exp += award.count;
+                        continue;
+                    }
                     reward.Item(award.id, award.count);
                 }
                 account.Dispatched.Remove(type);
                 account.DispatchesPaid[type] = id / 100 + 1;
                 ret.AddMissionInfo(Mission(account, type));
+            }
+            if (exp > 0)
+            {
+                int level = account.DispatchLevel;
+                account.DispatchExp += exp;
+                ElviTix.TableUtility.DispatchBase row;
+                while ((row = Tables.Get<ElviTix.TableUtility.DispatchBase>(account.DispatchLevel)) != null && account.DispatchExp >= row.EnergyLimit)
+                {
+                    if (account.DispatchLevel >= Tables.Const(172) || Tables.Get<ElviTix.TableUtility.DispatchBase>(account.DispatchLevel + 1) == null)
+                    {
+                        // the top level's bar stays full
+                        account.DispatchExp = row.EnergyLimit;
+                        break;
+                    }
+                    account.DispatchExp -= row.EnergyLimit;
+                    account.DispatchLevel++;
+                }
+                if (account.DispatchLevel != level)
+                {
+                    reward.Message.AddPlayerAttArray(Att((int)PlayerAttType.player_dispatch_level, account.DispatchLevel));
+                }
+                reward.Message.AddPlayerAttArray(Att((int)PlayerAttType.player_dispatch_exp, account.DispatchExp));
             }
             ret.SetReward(reward.Message);
             ret.SetRetCode(ret.MissionInfoCount > 0 ? 0 : Refused);

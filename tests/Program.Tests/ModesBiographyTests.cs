@@ -130,8 +130,8 @@ namespace Program.Tests
             int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
             MainCity.Click("PainkillWindow/fete/feteBtn");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]2\""), 300), MainCity.Do("show " + nest + "feteNumLabel"));
-            // the nest's buff at its top (PainkillManager.ChallengeBuff) is told (MsgConfig 399)
-            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("The nest's buff is at its top"), 300));
+            // the nest's buff is not at its top (PainkillManager.ChallengeBuff: 1 + ConstDefinition 394) after one offering: no MsgConfig 399
+            Assert.False(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("The nest's buff is at its top"), 100));
             Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
             MainCity.Click("PainkillWindow/DefaultCloseButton");
             MainCity.Click("Sociaty/DefaultCloseButton");

@@ -246,6 +246,12 @@ namespace Program.Tests
             string mission = "UI_Dispatch/m_Grid/32257/";
             Assert.True(MainCity.WaitFor(mission + "dispatchButton", 600), MainCity.Do("show " + MainCity.CT + "UI_Dispatch"));
             Assert.Equal(2, DispatchManager.GetInstance().missionList[0].state);
+            // the row's task type and its time (ConstDefinition 182: 60 minutes)
+            string row = MainCity.Do("show " + MainCity.CT + mission);
+            Assert.Contains("labelBG text=\"Mining\"", row);
+            Assert.Contains("missionNeedTime text=\"[00ff00]Time 60 min\"", row);
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int exp = me.DispatchExp;
             MainCity.Click(mission + "dispatchButton");
             MainCity.Click("UI_DispatchTask/autoSelectBtn");
             // the success of a level 1 mission (ConstDefinition 174: 60) and the one hero picked (170: 10 more)
@@ -261,7 +267,6 @@ namespace Program.Tests
             Assert.Equal("1", DispatchManager.GetInstance().missionList[0].strActors);
             // the hour passes (on both sides): the mission done pays its reward (DispatchTaskType 1: five iron ores) and is ready again
             long ended = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1000;
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             me.Dispatched[1] = new System.Collections.Generic.KeyValuePair<string, long>("1", ended);
             DispatchManager.GetInstance().missionList[0].endtimer = ended;
             int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
@@ -281,6 +286,45 @@ namespace Program.Tests
             Assert.False(me.Dispatched.ContainsKey(1));
             // the next mission of the same row is a new one (the paid one's id is dropped)
             Assert.Equal(101, DispatchManager.GetInstance().missionList[0].id);
+            // the mission's experience (1) fills the dispatch bar (DispatchBase 1: 100 a level), kept after a new login
+            string bar = "m_PercentLabel text=\"" + (exp + 1) + "/100\"";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_Dispatch/m_PercentLabel").Contains(bar), 600), MainCity.Do("show " + MainCity.CT + "UI_Dispatch"));
+            Assert.Equal(exp + 1, me.DispatchExp);
+            MainCity.Click("UI_Dispatch/DefaultCloseButton");
+            MainCity.Click("SpriteMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+            MainCity.LogInAgain();
+            MainCity.Click("MainWindow/m_Town/Spirits");
+            MainCity.Click("SpriteMainWindow/dispatch");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_Dispatch/m_PercentLabel").Contains(bar), 600), MainCity.Do("show " + MainCity.CT + "UI_Dispatch"));
+            MainCity.Click("UI_Dispatch/DefaultCloseButton");
+            MainCity.Click("SpriteMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600));
+        }
+
+        [Fact]
+        public void TheDispatchMissionsAllHeroesListShowsTheHeroesAndItsCloseBringsBackTheMission()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Spirits");
+            MainCity.Click("SpriteMainWindow/dispatch");
+            string mission = "UI_Dispatch/m_Grid/32257/dispatchButton";
+            Assert.True(MainCity.WaitFor(mission, 600), MainCity.Do("show " + MainCity.CT + "UI_Dispatch"));
+            MainCity.Click(mission);
+            string errors = ErrorsOf(() =>
+            {
+                MainCity.Click("UI_DispatchTask/AllHeroesBtn");
+                // a row a hero of ConstDefinition 30 (1,2,3): the player's own first (hero 1), the others to come
+                string list = MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/dismissTask/allHeroes");
+                Assert.Contains("A__1", list);
+                Assert.Contains("C__2", list);
+                Assert.Contains("m_HeroName text=\"[ffffff]Knight[-]\"", list);
+                Assert.False(MainCity.IsOpen("UI_DispatchTask/dispatchLayer"));
+                MainCity.Click("UI_DispatchTask/dismissTask/UIHeroClose");
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("UI_DispatchTask/dispatchLayer/heroes/In_1") && !MainCity.IsOpen("UI_DispatchTask/dismissTask"), 300));
+            });
+            Assert.DoesNotContain("Exception", errors);
+            MainCity.Click("UI_DispatchTask/DefaultCloseButton");
             MainCity.Click("UI_Dispatch/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));

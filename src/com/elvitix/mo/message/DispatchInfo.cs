@@ -80,6 +80,7 @@ namespace com.elvitix.mo.message
             get { return hasExp; }
         }
         public int curExp { get { return Exp; } set { Exp = value; } }
+        public int Energy { get { return Exp; } set { Exp = value; } }
         public int Exp
         {
             get { return exp_; }
@@ -110,10 +111,6 @@ namespace com.elvitix.mo.message
             hasComplete = true;
             complete_ = value;
         }
-        private bool hasEnergy_;
-        private int Energy_;
-        /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-        public int Energy { get { return Energy_; } set { hasEnergy_ = true; Energy_ = value; } }
         private bool hasCurCurrency_;
         private int curCurrency_;
         /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
@@ -141,7 +138,6 @@ namespace com.elvitix.mo.message
             {
                 size += pb::CodedOutputStream.ComputeInt32Size(4, Complete);
             }
-            if (hasEnergy_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, Energy_);
             if (hasCurCurrency_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(6, curCurrency_);
             memoizedSerializedSize = size;
             return size;
@@ -166,7 +162,6 @@ namespace com.elvitix.mo.message
             {
                 output.WriteInt32(4, Complete);
             }
-            if (hasEnergy_) output.WriteInt32(5, Energy_);
             if (hasCurCurrency_) output.WriteInt32(6, curCurrency_);
         }
         public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
@@ -207,7 +202,6 @@ namespace com.elvitix.mo.message
                             result.Complete = input.ReadInt32();
                             break;
                         }
-                    case 40: { result.hasEnergy_ = true; result.Energy_ = input.ReadInt32(); break; }
                     case 48: { result.hasCurCurrency_ = true; result.curCurrency_ = input.ReadInt32(); break; }
                 }
             }
