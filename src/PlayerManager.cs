@@ -1240,11 +1240,23 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mplayerExp, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	public int mid, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
 	public double mrmbCharge;
 	public string mHotEquipSkill = string.Empty;
 	public MyInt mplayerLv { get { return PlayerLevel; } set { PlayerLevel = value; } }
+	// Experience tells its key (1001) when it changes, as the level and the coins do.
+	int mPlayerExp;
+	public int mplayerExp {
+		get { return mPlayerExp; }
+		set {
+			int exp = mPlayerExp;
+			mPlayerExp = value;
+			if (exp != mPlayerExp && UIStat.HasAnyFlags(2ul)) {
+				NotifyValueChanged(1001);
+			}
+		}
+	}
 	public string mplayerName { get { return PlayerName; } set { PlayerName = value; } }
 	public string mainPlayerName { get { return PlayerName; } }
 	public MyInt mplayerCoin { get { return PlayerGold; } set { PlayerGold = value; } }

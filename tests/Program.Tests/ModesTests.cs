@@ -42,7 +42,13 @@ namespace Program.Tests
             // the stars won light one after another
             Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/stars/2", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
 
-            // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores)
+            // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores);
+            // its experience (60, from 1) raises no level
+            GameServer.Account swept = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            lock (MainCity.Server.Accounts)
+            {
+                swept.Player.Exp = 1;
+            }
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
             int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), ores = ElviTix.Manager.BagData.Instance.CountItem(502);
             Assert.True(MainCity.Run(() => SweepButton().isEnabled, 100));
@@ -56,6 +62,12 @@ namespace Program.Tests
             Assert.Equal(ores + 2, ElviTix.Manager.BagData.Instance.CountItem(502));
             MainCity.Click("MoopingUpResultWindow/closeBt");
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            // back in the city, its experience bar shows the experience the sweep paid at once
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/expLabel").Contains("text=\"61\""), 100), MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView"));
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
 
             // copy 2, opened by the win, is fought to its end against its own monster group
             MainCity.Click(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon");

@@ -464,16 +464,11 @@ namespace Program.Tests
         {
             string path = MainCity.CT + Chat + "contactsView/mainTable/" + grid;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + path).Contains("nameLb text=\"" + name + "\""), 300));
-            // Rows of one sort share a name: the one clicked is named for the click.
+            // Rows of one sort share a name, as the menu's items do: a typed click names the Nth of them.
             Transform contact = UICamera.FindPath(path).transform.Cast<Transform>().First(c => c.Find("nameLb").GetComponent<UILabel>().text == name);
-            string sort = contact.name;
-            contact.name = "Clicked";
-            Assert.Equal("clicked " + path + "/Clicked/iconSp", MainCity.Do("click " + path + "/Clicked/iconSp"));
-            contact.name = sort;
-            // The menu's items share one name: the one clicked is named for the click.
-            Transform menu = UICamera.FindPath(MainCity.CT + Chat + "mMenu").transform;
-            menu.GetChild(index).name = "Clicked";
-            MainCity.Click(Chat + "mMenu/Clicked");
+            int nth = contact.parent.Cast<Transform>().TakeWhile(c => c != contact).Count(c => c.name == contact.name) + 1;
+            Assert.Equal("clicked " + path + "/" + contact.name + "[" + nth + "]/iconSp", MainCity.Do("click " + path + "/" + contact.name + "[" + nth + "]/iconSp"));
+            MainCity.Click(Chat + "mMenu/MenuItem(Clone)[" + (index + 1) + "]");
         }
 
         [Fact]
