@@ -229,13 +229,13 @@ public partial class UICamera : MonoBehaviour
 		if (root == null) return null;
 		if (slash < 0) return root;
 		Transform t = root.transform;
-		// a step NAME[N] is the Nth (from 1) of the children named NAME, in their order
+		// a step NAME@N is the Nth (from 1) of the children named NAME, in their order
 		foreach (string step in path.Substring(slash + 1).Split('/'))
 		{
-			int open = step.LastIndexOf('[');
+			int at = step.LastIndexOf('@');
 			int n;
-			if (t == null || open <= 0 || !step.EndsWith("]") || !int.TryParse(step.Substring(open + 1, step.Length - open - 2), out n)) { t = t != null ? t.Find(step) : null; continue; }
-			string name = step.Substring(0, open);
+			if (t == null || at <= 0 || !int.TryParse(step.Substring(at + 1), out n)) { t = t != null ? t.Find(step) : null; continue; }
+			string name = step.Substring(0, at);
 			Transform nth = null;
 			for (int i = 0; i < t.childCount && nth == null; ++i)
 				if (t.GetChild(i).name == name && --n == 0) nth = t.GetChild(i);

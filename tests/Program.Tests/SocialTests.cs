@@ -467,8 +467,8 @@ namespace Program.Tests
             // Rows of one sort share a name, as the menu's items do: a typed click names the Nth of them.
             Transform contact = UICamera.FindPath(path).transform.Cast<Transform>().First(c => c.Find("nameLb").GetComponent<UILabel>().text == name);
             int nth = contact.parent.Cast<Transform>().TakeWhile(c => c != contact).Count(c => c.name == contact.name) + 1;
-            Assert.Equal("clicked " + path + "/" + contact.name + "[" + nth + "]/iconSp", MainCity.Do("click " + path + "/" + contact.name + "[" + nth + "]/iconSp"));
-            MainCity.Click(Chat + "mMenu/MenuItem(Clone)[" + (index + 1) + "]");
+            Assert.Equal("clicked " + path + "/" + contact.name + "@" + nth + "/iconSp", MainCity.Do("click " + path + "/" + contact.name + "@" + nth + "/iconSp"));
+            MainCity.Click(Chat + "mMenu/MenuItem(Clone)@" + (index + 1));
         }
 
         [Fact]
