@@ -55,7 +55,8 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("SociatyJoin", 500));
         }
 
-        const string Dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/";
+        const string DialogBox = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer";
+        const string Dialog = DialogBox + "/m_BtnGrid/";
 
         static void CloseGuildWindow(string window)
         {
@@ -111,6 +112,23 @@ namespace Program.Tests
             }
         }
 
+        /// <summary>The guild window's beast building opens the beast's window. A beast at another level than
+        /// the player last saw it at (as in another guild) tells of it first (MsgConfig 289, one button):
+        /// confirmed, its show plays, and is closed.</summary>
+        static void OpenBeast()
+        {
+            MainCity.Click("Sociaty/Buildings/Beast");
+            Assert.True(MainCity.WaitFor("MachineBeastWindow", 500));
+            if (MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("text=\"The machine beast rose a level!\""), 30))
+            {
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
+                Assert.True(MainCity.WaitFor("MachineBeastShow", 500));
+                MainCity.Click("MachineBeastShow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MachineBeastWindow", 500));
+            }
+        }
+
         [Fact]
         public void AGuildsPresidentAppointsAMateExpelsAnotherAddsAFriendFeedsAndRaisesTheBeastAndReadsTheNews()
         {
@@ -147,7 +165,7 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("Sociaty", 500));
 
             // The beast is fed (CSRaiseBeast: 10 experience), then, its 100 reached, raised a level.
-            MainCity.Click("Sociaty/Buildings/Beast");
+            OpenBeast();
             long wealth = gang.Wealth;
             MainCity.Click("MachineBeastWindow/mBtnDonate");
             Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
@@ -238,11 +256,43 @@ namespace Program.Tests
             }
             int cost = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.SocMachineBeast>(level).SocLvUpCost;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv" + level + "\""), 300));
-            MainCity.Click("Sociaty/Buildings/Beast");
-            Assert.True(MainCity.WaitFor("MachineBeastWindow", 500));
+            OpenBeast();
             string beast = MainCity.CT + "MachineBeastWindow";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\""), 300), MainCity.Do("show " + beast));
+            CloseGuildWindow("MachineBeastWindow");
+        }
+
+        [Fact]
+        public void AMemberReopeningTheBeastAfterItsLevelUpIsToldOfItAndSeesTheNewLevel()
+        {
+            OpenGuildBuildingOutOfAnyGuild();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Beast watchers");
+            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
+            MainCity.Click("SociatyJoin/m_BtnCreateGang");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            // The player leaves the beast at Lv1; the guild raises it while the window is closed.
+            string beast = MainCity.CT + "MachineBeastWindow";
+            OpenBeast();
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv1\""), 300));
+            MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            lock (MainCity.Server.Accounts)
+                MainCity.Server.Accounts.Gangs[me.GangId].BeastLevel = 2;
+            ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.GetBeastInfo();
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.mBeastLv == 2, 300));
+            // Reopened, the window shows the level it was left at and tells of the rise (MsgConfig 289,
+            // one button); confirmed, the beast's show plays, and closed, the window reads the new level.
+            MainCity.Click("Sociaty/Buildings/Beast");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("text=\"The machine beast rose a level!\""), 300));
+            Assert.Contains("mTxtLevel text=\"Lv1\"", MainCity.Do("show " + beast));
+            MainCity.Run(() => false, 100);
+            Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
+            Assert.True(MainCity.WaitFor("MachineBeastShow", 500));
+            MainCity.Click("MachineBeastShow/DefaultCloseButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv2\""), 300));
             CloseGuildWindow("MachineBeastWindow");
         }
 
@@ -331,6 +381,7 @@ namespace Program.Tests
             string hall = MainCity.CT + "SociatyHall/";
             // Donations 4 and 5 show their price in diamonds (ConstDefinition 78: 50).
             Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getDonateGrid").Contains("costAmount text=\"50\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall"));
+            int shown = int.Parse(UICamera.FindPath(hall + "getContribution").GetComponent<UILabel>().text);
             // The first donation (ConstDefinition 75): 100 coins for 10 feats and as much contribution;
             // of the day's 3 donations (VipBase 0) 2 are left.
             MainCity.Click("SociatyHall/getDonateBtn2");
@@ -338,8 +389,10 @@ namespace Program.Tests
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().m_Coin);
             Assert.Equal(contribution + 10, (int)PlayerManager.GetInstance().gang_contribution);
             Assert.Equal(2, ElviTix.Sociaty.SociatyManager.instance.member.todayDonateTime);
-            // The donate button's box ends by adding them to the hall's labels at once.
+            // The donate button's box ends by adding them to the hall's labels at once: the feats and
+            // the contribution that the donation paid.
             Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getFeats").Contains("text=\"" + (feats + 10) + "\""), 300));
+            Assert.Contains("text=\"" + (shown + 10) + "\"", MainCity.Do("show " + hall + "getContribution"));
             // A second one reaches the 50 contribution that the second donation (5000 coins) needs.
             MainCity.Click("SociatyHall/getDonateBtn2");
             Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 20, 300));

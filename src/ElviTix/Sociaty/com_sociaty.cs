@@ -1062,7 +1062,7 @@ namespace ElviTix.Sociaty{
 		public string iconId { get { return Icon; } }
 		public int initValue { get { return Exp; } }
 		public int infoID { get { return Index; } }
-		public int playerAddCont { get { return Contribution; } }
+		public int playerAddCont { get { return Exp; } }
 		public int playerAddFeats { get { return Feats; } }
 		public int addedCap { get { return Gold; } }
 		// The fifth value of the donation constant picks the effect on the donate button icon.
