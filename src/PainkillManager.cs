@@ -66,7 +66,8 @@ public class PainkillManager
     public MyInt maxClearance { get { return nestBuyClearCount; } }
     public MyInt fightNestId { get { return finishIndex; } }
     public MyInt currentOpenNestIndex { get { return nestProgress; } }
-    public float[] buffValues { get { return nestBuffValue; } }
+    // The three buffs as the offerings raised them (the window's labels); Factors holds the one chosen for the fight.
+    public MyFloat[] buffValues { get { return robotBuffValue; } }
     public float[] Factors { get { return nestBuffValue; } }
     public MyFloat ChallengeBuff { get { return nestMaxBuff; } }
     public bool BossAlive { get { return canFete; } }

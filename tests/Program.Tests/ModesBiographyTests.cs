@@ -130,6 +130,8 @@ namespace Program.Tests
             int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
             MainCity.Click("PainkillWindow/fete/feteBtn");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]2\""), 300), MainCity.Do("show " + nest + "feteNumLabel"));
+            // the offering raises the nest's first buff (ConstDefinition 386: 10% an offering), not to its top
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "buffValues").Contains("text=\"10%\""), 300), MainCity.Do("show " + nest + "buffValues"));
             // the nest's buff is not at its top (PainkillManager.ChallengeBuff: 1 + ConstDefinition 394) after one offering: no MsgConfig 399
             Assert.False(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("The nest's buff is at its top"), 100));
             Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
