@@ -2075,6 +2075,7 @@ public class ArenaProcessManager
         hero.ResetForce();
         ChsHeroInfo heroInfo = new ChsHeroInfo();
         heroInfo.heroID = hero.m_ID;
+        heroInfo.level = (int)hero.mHeroNextLv;
         heroInfo.star = (int)hero.starLv;
         heroInfo.name = hero.m_HeroName;
         heroInfo.forceDisplay = Mathf.CeilToInt(HeroToolkit.TheHeroForce(hero));

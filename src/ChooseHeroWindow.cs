@@ -19,7 +19,7 @@ public class ChooseHeroWindow : WindowActor
 	public const string lineupTypeKey = "ChooseHeroWindow.LineupType";
 	public const string ࢍ = "ChooseHeroWindow.LineupForce";
 	public static string MAX_TEAM_FORCE { get { return BattleMaxFightPower; } }
-	public static string LastForceTicksKey { get { return MaxFightRecord; } }
+	public static string LastForceTicksKey { get { return BattleMaxFightPower; } }
 	public static ArtifactChooseWindow.ArtifactChoseType Window_Type { get { return ChooseType; } set { ChooseType = value; } }
 	public static ArtifactChooseWindow.ArtifactChoseType chooceType { get { return ChooseType; } set { ChooseType = value; } }
 	public static ArtifactChooseWindow.ArtifactChoseType eType { get { return ChooseType; } set { ChooseType = value; } }

@@ -94,6 +94,7 @@ public class GodsWarsCheckWindow : WindowActor
                 gangName = s_ranker.GuildName;
                 level = s_ranker.Level;
                 strRank = s_ranker.Icon;
+                Label_BattlePower.text = s_ranker.FightPower.ToString();
                 // Only rank_godswar and the three arena methods fill the stat labels; any other
                 // method leaves them unchanged.
                 switch (s_rankMethod)
@@ -133,6 +134,7 @@ public class GodsWarsCheckWindow : WindowActor
                     level = playerSummaryInfo.Value<int>("level");
                 }
                 Label_NumRushRank.text = MyFightPower.ToString();
+                Label_BattlePower.text = MyFightPower.ToString();
                 Label_Number_WinRush.text = Rank.ToString();
                 Label_WinRush.text = LastRank.ToString();
             }

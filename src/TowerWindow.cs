@@ -904,6 +904,7 @@ public class TowerWindow : WindowActor
 		// reset current stage
 		if (!skipResetEffect)
 			SkyPath.instance.lastCurFloor = 0;
+		UpdateTitle(SkyPath.instance.currentNode);
 		
 		// revoke node
 		int recordLine = (!skipResetEffect) ? 0 : (int)SkyPath.instance.currentRecord;

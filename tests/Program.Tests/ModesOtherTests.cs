@@ -74,6 +74,8 @@ namespace Program.Tests
             Assert.Contains("text=\"" + (GodsWarsWindow.globalMyRank - 1) + "\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/rank"));
             // the reward of the player's rank stage (ConstDefinition 228: ranks 1-10 are stage 0, GodListReward 1)
             Assert.Contains("text=\"50\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count"));
+            // its texts read as words, none a Dictionary id
+            Assert.DoesNotMatch("text=\"24\\d{4}\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow"));
             // the nearest rival's heroes button (spy): its name, force and rank, and a head for the one hero it defends with
             MainCity.Click("GodsWarsWindow/enemies/0/heroes");
             Assert.True(MainCity.WaitFor("GodsWarsCheckWindow", 600), MainCity.Do("windows"));
@@ -81,6 +83,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => (shown = MainCity.Do("show " + MainCity.CT + "GodsWarsCheckWindow")).Contains("Label_NamePlayer text=\"Player3\""), 300), shown);
             Assert.Contains("Label_NumRushRank text=\"" + GodsWarsWindow.enemies[0].higher.winningNum + "\"", shown);
             Assert.Contains("Label_Number_WinRush text=\"" + (GodsWarsWindow.globalMyRank - 1) + "\"", shown);
+            Assert.Contains("Label_BattlePower text=\"" + GodsWarsWindow.enemies[0].higher.winningNum + "\"", shown);
+            Assert.Contains("rankContext text=\"Rank\"", shown);
             Assert.True(MainCity.IsOpen("GodsWarsCheckWindow/heroes/0/head"), shown);
             MainCity.Click("GodsWarsCheckWindow");
             MainCity.Click("GodsWarsWindow/DefaultCloseButton");
@@ -161,7 +165,10 @@ namespace Program.Tests
             MainCity.Click("ArenaPlayoffChooseWindow/artifact");
             MainCity.Click("ArtifactChooseWindow/m_BtnYes");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + window + "artifact").Contains("sprite=Pet_MoonHound"), 300), MainCity.Do("show " + window + "artifact"));
-            // the server's record is played in the arena's level with no exception, then the result: won, the places swapped
+            // the server's record is played in the arena's level with no exception, then the result: won, the places swapped;
+            // the fight finds each row and skill it asks for
+            string log = System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("GAME_DATA"), "client.log");
+            long logged = new System.IO.FileInfo(log).Length;
             Assert.DoesNotContain("Exception:", ErrorsOf(() =>
             {
                 MainCity.Click("ArenaPlayoffChooseWindow/ok");
@@ -171,12 +178,17 @@ namespace Program.Tests
                     MainCity.Do("click " + yes);
                 Assert.True(MainCity.WaitFor("GodsWarsSummary", 3000), MainCity.Do("windows"));
             }));
+            byte[] written = System.IO.File.ReadAllBytes(log);
+            string fought = System.Text.Encoding.UTF8.GetString(written, (int)logged, written.Length - (int)logged);
+            Assert.DoesNotContain("配表没有找到", fought);
+            Assert.DoesNotContain("技能Id配置错误", fought);
             Assert.Equal(rank - 1, MainCity.Server.Accounts.Arena.IndexOf(me) + 1);
             Assert.Equal(rank, MainCity.Server.Accounts.Arena.IndexOf(rival) + 1);
             // its points are places: the player's now, the rival's before and what it lost
             string summary = MainCity.CT + "GodsWarsSummary/";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + summary + "points").Contains("text=\"" + (rank - 1) + "\""), 300), MainCity.Do("show " + summary));
             Assert.Contains("text=\"" + (rank - 1) + "(  1)\"", MainCity.Do("show " + summary + "hisPoints"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + summary + "win").Contains("text=\"Won"), 300), MainCity.Do("show " + summary));
             MainCity.Click("GodsWarsSummary/back");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtMyRank").Contains("text=\"" + (rank - 1) + "\""), 3000), MainCity.Do("windows"));
             // the battle record lists the fight, the newest first

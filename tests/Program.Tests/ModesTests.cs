@@ -139,6 +139,7 @@ namespace Program.Tests
             MainCity.Click("TowerWindow/m_BtnReset");
             MainCity.Click("TowerWindow/m_ResetYes");
             Assert.True(MainCity.Run(() => SkyPath.instance.lastCurFloor == 0 && !MainCity.IsOpen("TowerWindow/resetEff"), 1500), MainCity.Do("show " + MainCity.CT + "TowerWindow/resetEff"));
+            Assert.Contains("Floor 一", Title());
             MainCity.Click("TowerWindow/DefaultCloseButton");
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
@@ -195,6 +196,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/rewards/0/count").Contains("text=\"100\""), 300));
             Assert.True(MainCity.IsOpen("ArenaWindow/pages/1/rewards/0/lock"));
             Assert.Contains("text=\"Bronze: the daily reward\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtPageRewardTitle"));
+            // its texts read as words, none a Dictionary id
+            Assert.DoesNotMatch("text=\"24\\d{4}\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow"));
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
@@ -353,8 +356,11 @@ namespace Program.Tests
                 Assert.True(MainCity.IsOpen("ArenaUsualHeroWindow"));
                 MainCity.Click(slot + "Toggle_False");
                 Assert.True(MainCity.IsOpen(slot + "Toggle_True"));
+                string force = MainCity.Do("show " + MainCity.CT + "ArenaUsualHeroWindow/m_FightMaxNum").Trim().Replace("m_FightMaxNum", "m_TxtMyForce");
                 MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
                 Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
+                // the arena's force is the lineup's best
+                Assert.Equal(force, MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyForce").Trim());
                 Assert.Equal(new[] { 1 }, HeroManager.GetInstance().ArenaTeam);
                 Assert.StartsWith("1|", account.Lineups[(int)com.elvitix.mo.message.LineupType.LINEUP_ARENA]);
             }
