@@ -42,7 +42,13 @@ namespace Program.Tests
             // the stars won light one after another
             Assert.True(MainCity.WaitFor(Chapter1 + "1/FBItem(Clone)/bossPass/stars/2", 600), MainCity.Do("show " + MainCity.CT + Chapter1 + "1"));
 
-            // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores)
+            // won with three stars, the copy is swept once: a ticket for what a win gives (two Iron Ores);
+            // its experience (60, from 1) raises no level
+            GameServer.Account swept = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            lock (MainCity.Server.Accounts)
+            {
+                swept.Player.Exp = 1;
+            }
             MainCity.Click(Chapter1 + "1/FBItem(Clone)/bossPass/bossOpenIcon");
             int tickets = ElviTix.Manager.BagData.Instance.CountItem(512), ores = ElviTix.Manager.BagData.Instance.CountItem(502);
             Assert.True(MainCity.Run(() => SweepButton().isEnabled, 100));
@@ -56,6 +62,12 @@ namespace Program.Tests
             Assert.Equal(ores + 2, ElviTix.Manager.BagData.Instance.CountItem(502));
             MainCity.Click("MoopingUpResultWindow/closeBt");
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            // back in the city, its experience bar shows the experience the sweep paid at once
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/expLabel").Contains("text=\"61\""), 100), MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView"));
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
 
             // copy 2, opened by the win, is fought to its end against its own monster group
             MainCity.Click(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon");
@@ -139,6 +151,7 @@ namespace Program.Tests
             MainCity.Click("TowerWindow/m_BtnReset");
             MainCity.Click("TowerWindow/m_ResetYes");
             Assert.True(MainCity.Run(() => SkyPath.instance.lastCurFloor == 0 && !MainCity.IsOpen("TowerWindow/resetEff"), 1500), MainCity.Do("show " + MainCity.CT + "TowerWindow/resetEff"));
+            Assert.Contains("Floor 一", Title());
             MainCity.Click("TowerWindow/DefaultCloseButton");
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
@@ -195,6 +208,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/rewards/0/count").Contains("text=\"100\""), 300));
             Assert.True(MainCity.IsOpen("ArenaWindow/pages/1/rewards/0/lock"));
             Assert.Contains("text=\"Bronze: the daily reward\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtPageRewardTitle"));
+            // its texts read as words, none a Dictionary id
+            Assert.DoesNotMatch("text=\"24\\d{4}\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow"));
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
         }
@@ -364,8 +379,11 @@ namespace Program.Tests
                 Assert.True(MainCity.IsOpen("ArenaUsualHeroWindow"));
                 MainCity.Click(slot + "Toggle_False");
                 Assert.True(MainCity.IsOpen(slot + "Toggle_True"));
+                string force = MainCity.Do("show " + MainCity.CT + "ArenaUsualHeroWindow/m_FightMaxNum").Trim().Replace("m_FightMaxNum", "m_TxtMyForce");
                 MainCity.Click("ArenaUsualHeroWindow/m_FightButton");
                 Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
+                // the arena's force is the lineup's best
+                Assert.Equal(force, MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyForce").Trim());
                 Assert.Equal(new[] { 1 }, HeroManager.GetInstance().ArenaTeam);
                 Assert.StartsWith("1|", account.Lineups[(int)com.elvitix.mo.message.LineupType.LINEUP_ARENA]);
             }
