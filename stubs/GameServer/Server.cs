@@ -156,6 +156,10 @@ namespace GameServer
             {
                 this.connections.Remove(connection);
             }
+            if (connection.Account != null)
+            {
+                connection.Account.LastLogout = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            }
         }
 
         /// <summary>

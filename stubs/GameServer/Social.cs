@@ -526,6 +526,7 @@ namespace GameServer
             info.Title = (int)member.Currency((int)PlayerAttType.player_gang_title);
             info.HisContribution = (int)member.Currency((int)PlayerAttType.player_gang_contribution);
             info.OnlineState = this.Online(member) ? 1 : 0;
+            info.LastLogoutTime = member.LastLogout;
             return info;
         }
 
