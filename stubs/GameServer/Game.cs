@@ -159,6 +159,11 @@ namespace GameServer
                     AttStruct energy = Att(id, (int)account.Currency(id));
                     energy.StrValue = energy.IntValue + "," + (System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - account.EnergyFrom);
                     return energy;
+                case PlayerAttType.player_gang_skill:
+                    // the dojo skills' levels, comma-separated in their order
+                    AttStruct skills = Att(id, 0);
+                    skills.StrValue = string.Join(",", account.GangSkills);
+                    return skills;
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

@@ -962,6 +962,42 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A dojo skill raised a level by its next SociatySkill row (skill*100+level): refused
+        /// without the row, with the guild's dojo below the row's level, or short of the coins and
+        /// contribution it takes, which are paid; the coins, contribution and skills' levels come back.
+        /// </summary>
+        [Handles(MessageID.CSLevelupSkill)]
+        private void LevelupSkill(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSLevelupSkill asked = request.Message<CSLevelupSkill>();
+            SCLevelupSkill ret = Request.New<SCLevelupSkill>(MessageID.SCLevelupSkill);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            int skill = asked.SkillID;
+            ret.SetSkillID(skill);
+            SociatySkill row = gang == null || skill < 0 || skill >= account.GangSkills.Length ? null : Tables.Get<SociatySkill>((skill + 1) * 100 + account.GangSkills[skill] + 1);
+            int coin = (int)PlayerAttType.player_coin, contribution = (int)PlayerAttType.player_gang_contribution;
+            if (row == null || gang.WgLevel < row.requiredLevel || gang.WgLevel < row.min_lv_required
+                || account.Currency(coin) < row.mineral || !account.Pay(contribution, row.exp_required))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            account.Pay(coin, row.mineral);
+            account.GangSkills[skill]++;
+            ret.AddAtts(PlayerAttribute(account, coin));
+            ret.AddAtts(PlayerAttribute(account, contribution));
+            ret.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_gang_skill));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// A chat line in its channel (ChatData.ChatType: world, guild, private). The sender shows
         /// it itself.
         /// </summary>

@@ -418,6 +418,38 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ADojoSkillIsLearnedForItsCoinsAndContributionAndShowsItsNextLevel()
+        {
+            OpenGuildWindowInAGuild();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_gang_contribution, 10);
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            long coins = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
+            long contribution = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_gang_contribution);
+            // The dojo lists the guild's skills (SociatySkill 101-401) at level 0 of the dojo's cap (1
+            // at its level 1); the first one's next level takes 100 coins and 10 contribution.
+            MainCity.Click("Sociaty/Buildings/Dojo");
+            Assert.True(MainCity.WaitFor("SociatyDojo", 500));
+            string dojo = MainCity.CT + "SociatyDojo/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dojo + "gridSupport/s0").Contains("txtLevel text=\"[53f698]0/1[-]\""), 300), MainCity.Do("show " + dojo + "gridSupport"));
+            MainCity.Click("SociatyDojo/gridSupport/s0");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dojo + "upgradeNeedGoldNumLabel").Contains("text=\"100\""), 300));
+            Assert.Contains("text=\"10\"", MainCity.Do("show " + dojo + "payContributionLabel"));
+            // Learned, the server takes its price and raises it; the list reads its level at the cap,
+            // the panel its next level's price.
+            MainCity.Click("SociatyDojo/upgradeButton");
+            Assert.True(MainCity.Run(() => me.GangSkills[0] == 1, 300));
+            lock (MainCity.Server.Accounts)
+            {
+                Assert.Equal(coins - 100, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
+                Assert.Equal(contribution - 10, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_gang_contribution));
+            }
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dojo + "gridSupport/s0").Contains("txtLevel text=\"[f3586e]1/1[-]\""), 300), MainCity.Do("show " + dojo + "gridSupport"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dojo + "upgradeNeedGoldNumLabel").Contains("text=\"200\""), 300));
+            CloseGuildWindow("SociatyDojo");
+        }
+
+        [Fact]
         public void TheGuildBuildingListsTheServersGuildsAndQuickJoinOpensTheGuildWindow()
         {
             OpenGuildBuildingOutOfAnyGuild();
