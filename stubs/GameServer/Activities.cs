@@ -588,10 +588,16 @@ namespace GameServer
             // the funds (ConstDefinition 9302) and the promotion's goods (CSSyncPromotionAttr) join these
             ret.AddActivityGroups(Group(FoundationGroup, "Foundation", "UI/UI_ActiveFoundation"));
             ret.AddActivityGroups(Group(PromotionGroup, "Promotion", "UI/UI_ActiveDiscount"));
-            ret.AddActivityGroups(Group(DrawCardGroup, "Cards", null));
+            // the draw activity: its days began an hour ago and last seven days
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), hour = 3600000L;
+            OperateActGroup cards = Group(DrawCardGroup, "Cards", null);
+            cards.SetOpenTime(now - hour);
+            cards.SetOnlineTime(now - hour);
+            cards.SetOfflineTime(now + 7 * 24 * hour);
+            cards.SetCloseTime(now + 7 * 24 * hour);
+            ret.AddActivityGroups(cards);
             // the guild festival: its days began an hour ago and last two days, its rewards are
             // taken a day more
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), hour = 3600000L;
             OperateActGroup festival = Request.New<OperateActGroup>(MessageID.OperateActGroup);
             festival.SetId(FestivalGroup);
             festival.SetName("Festival");

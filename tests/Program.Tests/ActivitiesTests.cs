@@ -543,6 +543,8 @@ namespace Program.Tests
             System.Func<int> prizes = () => ElviTix.Manager.BagData.Instance.CountItem(5001) + ElviTix.Manager.BagData.Instance.CountItem(5002) + ElviTix.Manager.BagData.Instance.CountItem(5003);
             int tokens = ElviTix.Manager.BagData.Instance.CountItem(801);
             int held = prizes();
+            // the server sends the activity's end, seven days on: the building tells the days left
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_Town/Cards/mTxtLeftTime").Contains("text=\"Ends in 6 days\""), 300), MainCity.Do("show " + MainCity.CT + "MainWindow/m_Town/Cards"));
             MainCity.Click("MainWindow/m_Town/Cards/Sign");
             // A card asks first, then is drawn for a card token (ConstDefinition 372) and shows its prize, which is put in the bag.
             MainCity.Click("ActivityDrawCards/Cards/Card3");
