@@ -159,13 +159,13 @@ namespace GameServer
                 case DrawType.free_diamond:
                     count = 1;
                     System.DateTime last;
-                    if (account.FreeDraws.TryGetValue(asked.DrawType, out last) && (System.DateTime.UtcNow - last).TotalMilliseconds < Tables.Const(asked.DrawType == (int)DrawType.free_coin ? 17 : 18))
+                    if (account.FreeDraws.TryGetValue(asked.DrawType, out last) && (Server.Now.UtcDateTime - last).TotalMilliseconds < Tables.Const(asked.DrawType == (int)DrawType.free_coin ? 17 : 18))
                     {
                         ret.RetCode = Refused;
                         request.Reply(ret);
                         return;
                     }
-                    account.FreeDraws[asked.DrawType] = System.DateTime.UtcNow;
+                    account.FreeDraws[asked.DrawType] = Server.Now.UtcDateTime;
                     break;
                 default:
                     ret.RetCode = Refused;
@@ -321,6 +321,26 @@ namespace GameServer
             ret.Result = result;
             ret.RetCode = 0;
             request.Reply(ret);
+        }
+
+        /// <summary>A new day: today's task data (DS, the guild donations among them), the daily
+        /// tasks (MissionBase type 0) taken, the shops' goods bought (the coins and energy among
+        /// them; an artifact's goods, type 14, sell once), the sale's refreshes and the quiz's
+        /// answers start again.</summary>
+        [DailyReset]
+        private void NewDayOfActivities(Account account)
+        {
+            System.Array.Clear(account.DSData, 0, account.DSData.Length);
+            account.TasksClaimed.RemoveWhere(id => Tables.Get<MissionBase>(id) != null && Tables.Get<MissionBase>(id).MissionType == 0);
+            foreach (int goods in new List<int>(account.Bought.Keys))
+            {
+                if (Tables.Get<ShopGoods>(goods) == null || Tables.Get<ShopGoods>(goods).genre != 14)
+                {
+                    account.Bought.Remove(goods);
+                }
+            }
+            account.SaleRefreshes = 0;
+            account.Currencies.Remove((int)PlayerAttType.player_answered_times);
         }
 
         /// <summary>
@@ -523,7 +543,7 @@ namespace GameServer
             CSSignIn asked = request.Message<CSSignIn>();
             SCSignIn ret = Request.New<SCSignIn>(MessageID.SCSignIn);
             Account account = request.Account;
-            System.DateTime today = System.DateTime.UtcNow.Date;
+            System.DateTime today = Server.Now.UtcDateTime.Date;
             if (account.LastSignIn.Year != today.Year || account.LastSignIn.Month != today.Month)
             {
                 account.Currencies[(int)PlayerAttType.player_monthSignTimes] = 0;
@@ -591,7 +611,7 @@ namespace GameServer
             ret.AddActivityGroups(Group(DrawCardGroup, "Cards", null));
             // the guild festival: its days began an hour ago and last two days, its rewards are
             // taken a day more
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), hour = 3600000L;
+            long now = Server.Now.ToUnixTimeMilliseconds(), hour = 3600000L;
             OperateActGroup festival = Request.New<OperateActGroup>(MessageID.OperateActGroup);
             festival.SetId(FestivalGroup);
             festival.SetName("Festival");
@@ -1039,7 +1059,7 @@ namespace GameServer
             CSSyncDrawAtt asked = request.Message<CSSyncDrawAtt>();
             SCSyncAttDrawRet ret = Request.New<SCSyncAttDrawRet>(MessageID.SCSyncAttDrawRet);
             Account account = request.Account;
-            System.DateTime now = System.DateTime.UtcNow;
+            System.DateTime now = Server.Now.UtcDateTime;
             foreach (int att in asked.DrawAttIDArrayList)
             {
                 int value = 0;
@@ -1140,7 +1160,7 @@ namespace GameServer
             ret.MyActiveCount = account.FestivalValue;
             ret.ActivityReward = account.FestivalGuildReward;
             ret.MyActivityReward = account.FestivalReward;
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            long now = Server.Now.ToUnixTimeMilliseconds();
             ret.ActivityTaskNum = string.Join(",", System.Array.ConvertAll(account.FestivalReady, ready => System.Math.Max(0, (ready - now) / 1000)));
             ret.ret = 0;
             request.Reply(ret);
@@ -1174,7 +1194,7 @@ namespace GameServer
             Account account = request.Account;
             Gang gang = this.GangOf(account);
             SociatyAction action = Tables.Get<SociatyAction>(asked.Type_ - 1);
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            long now = Server.Now.ToUnixTimeMilliseconds();
             if (gang == null || action == null)
             {
                 ret.ret = (int)ErrorCode.EC_ACTIVITY_CFG_MISSING;

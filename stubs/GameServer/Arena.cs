@@ -432,7 +432,7 @@ namespace GameServer
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_failureNum));
             BRInfo record = Request.New<BRInfo>(MessageID.BRInfo);
             record.arenaType = room.Channel;
-            record.time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            record.time = Server.Now.ToUnixTimeMilliseconds();
             record.result = winner == PlayerSeat ? 1 : 0;
             Newtonsoft.Json.Linq.JObject rival = new Newtonsoft.Json.Linq.JObject();
             rival["pid"] = room.Rival.Player.Pid;

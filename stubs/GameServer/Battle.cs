@@ -195,6 +195,16 @@ namespace GameServer
             return states;
         }
 
+        /// <summary>A new day: each copy is fought again up to its times a day.</summary>
+        [DailyReset]
+        private void NewDayOfCopies(Account account)
+        {
+            foreach (Copy copy in account.Copies.Values)
+            {
+                copy.TimesToday = 0;
+            }
+        }
+
         private static CopyInfo CopyState(Account account, int copyId)
         {
             Copy copy;

@@ -54,7 +54,7 @@ namespace GameServer
                 SysInfoMsg info = Request.New<SysInfoMsg>(MessageID.SysInfoMsg);
                 info.Id = id;
                 info.Int32Value = this.NoticeId;
-                info.Int64Value = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+                info.Int64Value = Server.Now.ToUnixTimeMilliseconds();
                 info.StrValue = this.NoticeText;
                 ret.AddSysInfos(info);
             }
@@ -157,7 +157,7 @@ namespace GameServer
                 case PlayerAttType.player_energy:
                     // with the ms counted toward the next energy, from which the client's EnergyTick counts on
                     AttStruct energy = Att(id, (int)account.Currency(id));
-                    energy.StrValue = energy.IntValue + "," + (System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - account.EnergyFrom);
+                    energy.StrValue = energy.IntValue + "," + (Server.Now.ToUnixTimeMilliseconds() - account.EnergyFrom);
                     return energy;
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);

@@ -426,7 +426,7 @@ namespace GameServer
             {
                 reward.Item(pet.costItemId[i], -pet.costItemCount[i]);
             }
-            Ghost ghost = new Ghost { Id = pet.id, Happy = Tables.Const(196), Refreshed = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+            Ghost ghost = new Ghost { Id = pet.id, Happy = Tables.Const(196), Refreshed = Server.Now.ToUnixTimeMilliseconds() };
             account.Ghosts[ghost.Id] = ghost;
             ret.SetSpriteInfo(GhostMessage(ghost));
             ret.SetRewardMsg(reward.Message);
@@ -453,7 +453,7 @@ namespace GameServer
                     return Refused;
                 }
                 reward.Att(PlayerAttType.player_energy);
-                ghost.WorkEnd = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + pet.retWorkingTime[System.Math.Min(ghost.Runs, pet.retWorkingTime.Length - 1)] * 60000L;
+                ghost.WorkEnd = Server.Now.ToUnixTimeMilliseconds() + pet.retWorkingTime[System.Math.Min(ghost.Runs, pet.retWorkingTime.Length - 1)] * 60000L;
                 ghost.Runs++;
                 List<string> items = new List<string>();
                 foreach (int item in pet.produceItems)
@@ -504,7 +504,7 @@ namespace GameServer
             TableSpritePet pet = Tables.Get<TableSpritePet>(asked.shengIngId);
             Ghost ghost;
             ret.SetSpriteId(asked.shengIngId);
-            if (pet == null || !account.Ghosts.TryGetValue(pet.id, out ghost) || ghost.WorkEnd == 0 || ghost.WorkEnd > System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds())
+            if (pet == null || !account.Ghosts.TryGetValue(pet.id, out ghost) || ghost.WorkEnd == 0 || ghost.WorkEnd > Server.Now.ToUnixTimeMilliseconds())
             {
                 ret.SetRetCode(Refused);
                 request.Reply(ret);
@@ -525,12 +525,11 @@ namespace GameServer
         /// <summary>
         /// Each of the day's refresh hours (ConstDefinition 184, UTC) passed since the ghost's last
         /// takes ConstDefinition 185 of its hunger and 189 of its happiness, down to 0, as the
-        /// client's GhostData takes them at those hours, and gives back its runs (the client asks
-        /// for its ghosts again once a refresh hour has passed).
+        /// client's GhostData takes them at those hours.
         /// </summary>
         public static void Refresh(Ghost ghost)
         {
-            System.DateTime last = System.DateTimeOffset.FromUnixTimeMilliseconds(ghost.Refreshed).UtcDateTime, now = System.DateTime.UtcNow;
+            System.DateTime last = System.DateTimeOffset.FromUnixTimeMilliseconds(ghost.Refreshed).UtcDateTime, now = Server.Now.UtcDateTime;
             for (System.DateTime day = last.Date; day <= now; day = day.AddDays(1))
             {
                 foreach (int hour in GHelper.toIntArray(Tables.Get<ConstDefinition>(184).Value))
@@ -539,11 +538,23 @@ namespace GameServer
                     {
                         ghost.Hungry = System.Math.Max(ghost.Hungry - Tables.Const(185), 0);
                         ghost.Happy = System.Math.Max(ghost.Happy - Tables.Const(189), 0);
-                        ghost.Runs = 0;
                     }
                 }
             }
             ghost.Refreshed = new System.DateTimeOffset(now).ToUnixTimeMilliseconds();
+        }
+
+        /// <summary>
+        /// A new day gives the ghosts their runs back: the client reads them from its sprite sync,
+        /// which it asks for at login and at its daily reset.
+        /// </summary>
+        [DailyReset]
+        private void NewDayOfGhosts(Account account)
+        {
+            foreach (Ghost ghost in account.Ghosts.Values)
+            {
+                ghost.Runs = 0;
+            }
         }
 
         public static SpriteInfo GhostMessage(Ghost ghost)

@@ -171,6 +171,15 @@ namespace GameServer
             request.Reply(ret);
         }
 
+        /// <summary>A new day: the tower's resets start again, and the ruins tickets are counted
+        /// from none (the shop's counts start again).</summary>
+        [DailyReset]
+        private void NewDayOfModes(Account account)
+        {
+            account.TowerResets = 0;
+            account.RuinsOpened = 0;
+        }
+
         /// <summary>
         /// Starts the tower again from the first floor.
         /// </summary>
@@ -498,7 +507,7 @@ namespace GameServer
             BRInfo battle = Request.New<BRInfo>(MessageID.BRInfo);
             battle.arenaType = (int)ArenaType.GODSWARS;
             battle.SetResult(won ? 1 : 0);
-            battle.SetTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            battle.SetTime(Server.Now.ToUnixTimeMilliseconds());
             // the record's rival and the player's side, as the battle record reads them
             Newtonsoft.Json.Linq.JObject rival = new Newtonsoft.Json.Linq.JObject();
             rival["pid"] = enemy.Player.Pid;
@@ -603,7 +612,7 @@ namespace GameServer
             }
             ElviTix.TableUtility.ConstDefinition times = Tables.Get<ElviTix.TableUtility.ConstDefinition>(182);
             int minutes = times == null ? 0 : GHelper.toIntArray(times.parm)[0];
-            account.Dispatched[type] = new KeyValuePair<string, long>(asked.Heros, System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + minutes * 60000L);
+            account.Dispatched[type] = new KeyValuePair<string, long>(asked.Heros, Server.Now.ToUnixTimeMilliseconds() + minutes * 60000L);
             ret.SetMissionInfo(Mission(account, type));
             ret.SetComplete(account.Dispatched.Count);
             ret.SetRetCode(0);
@@ -627,7 +636,7 @@ namespace GameServer
             Account account = request.Account;
             SCDispatchReward ret = Request.New<SCDispatchReward>(MessageID.SCDispatchReward);
             Reward reward = new Reward(account);
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            long now = Server.Now.ToUnixTimeMilliseconds();
             KeyValuePair<string, long> sent;
             int exp = 0;
             foreach (int id in request.Message<CSDispatchReward>().IdsList)
@@ -778,7 +787,7 @@ namespace GameServer
         {
             int bought;
             account.Bought.TryGetValue(RuinsTicket, out bought);
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            long now = Server.Now.ToUnixTimeMilliseconds();
             if (account.GangId != 0 && bought > account.RuinsOpened)
             {
                 account.RuinsOpened = bought;
@@ -831,7 +840,7 @@ namespace GameServer
         /// </summary>
         private Account RuinsOwner(string uid)
         {
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            long now = Server.Now.ToUnixTimeMilliseconds();
             foreach (Account account in this.Accounts.All())
             {
                 if (account.RuinsUid != null && account.RuinsUid == uid && now < account.RuinsStart + RuinsMilliseconds)
@@ -964,7 +973,7 @@ namespace GameServer
             Account owner = this.RuinsOwner(request.Message<CSLockCopy>().RunisUID);
             SCLockCopy ret = Request.New<SCLockCopy>(MessageID.SCLockCopy);
             ret.RetCode = owner == null || owner.GangId != request.Account.GangId ? Refused : 0;
-            ret.BeginTime_ = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            ret.BeginTime_ = Server.Now.ToUnixTimeMilliseconds();
             request.Reply(ret);
         }
     
@@ -1001,7 +1010,7 @@ namespace GameServer
                 RunisRecord record = Request.New<RunisRecord>(MessageID.RunisRecord);
                 record.SetCopySN(area + 1);
                 record.SetChgID(account.Player.Pid);
-                record.SetChgTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+                record.SetChgTime(Server.Now.ToUnixTimeMilliseconds());
                 record.SetState(asked.State == 1 ? (int)RuinsData.RuinsState.victory : (int)RuinsData.RuinsState.failure);
                 // the fight log's row: the area fought and its result
                 record.wave = area + 1;
@@ -1074,7 +1083,7 @@ namespace GameServer
             SCCheckRunis ret = Request.New<SCCheckRunis>(MessageID.SCCheckRunis);
             RandCopyInfo ruins = Request.New<RandCopyInfo>(MessageID.RandCopyInfo);
             ruins.SetUid(string.Empty);
-            long now = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            long now = Server.Now.ToUnixTimeMilliseconds();
             if (account.GangId != 0 && this.RuinsOwner(account.RuinsUid) == account)
             {
                 ruins.SetUid(RuinsId(account));
@@ -1189,7 +1198,7 @@ namespace GameServer
             this.CoopBoxInvites(owner, box)[mate.Player.Pid] = own ? 1 : 0;
             if (!own)
             {
-                long end = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 24 * 3600 * 1000L;
+                long end = Server.Now.ToUnixTimeMilliseconds() + 24 * 3600 * 1000L;
                 Mail mail = this.SendMail(mate, "139518|" + owner.Player.NickName + "|" + Tables.Get<CoopBoxTable>(box).mIsDimension + "|" + end, null, (int)MailSubType.gang_normal);
                 mail.CoopBox = box;
                 mail.CoopBoxOwner = owner.Player.Pid;
@@ -1272,7 +1281,7 @@ namespace GameServer
         /// <summary>
         /// The day (server time) the arena's first season began: the server's first day, unless set.
         /// </summary>
-        public System.DateTime ArenaSeasonStart = System.DateTime.UtcNow.Date;
+        public System.DateTime ArenaSeasonStart = Server.Now.UtcDateTime.Date;
         /// <summary>
         /// A season's days: the point race, then a day of the playoffs' preparation, then a day of playoffs.
         /// </summary>
@@ -1294,7 +1303,7 @@ namespace GameServer
             }
             SCGetArenaRaceInfo ret = Request.New<SCGetArenaRaceInfo>(MessageID.SCGetArenaRaceInfo);
             ArenaRaceInfo race = Request.New<ArenaRaceInfo>(MessageID.ArenaRaceInfo);
-            int days = (int)(System.DateTime.UtcNow.Date - this.ArenaSeasonStart).TotalDays;
+            int days = (int)(Server.Now.UtcDateTime.Date - this.ArenaSeasonStart).TotalDays;
             System.DateTimeOffset season = new System.DateTimeOffset(this.ArenaSeasonStart.AddDays(days - days % ArenaSeasonDays), System.TimeSpan.Zero);
             System.DateTimeOffset settled = season.AddDays(ArenaSeasonDays - 2);
             int day = days % ArenaSeasonDays;

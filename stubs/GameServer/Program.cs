@@ -2,6 +2,7 @@
 //
 // Run:   dotnet run --project stubs/GameServer -- HTTP_PORT SOCKET_PORT      (e.g. 18080 18081)
 //        ARENA_SEASON_START=yyyy-MM-dd sets the day the arena's first season began (else today).
+//        SERVER_CLOCK=yyyy-MM-ddTHH:mm:ss sets the server's clock (UTC) at its start (else the machine's).
 //        It answers until it is stopped or reads a line "quit" on standard input.
 //
 // The client's settings: GConfig reads Resources/Config/ServerSettings.txt (key=value lines);
@@ -34,6 +35,12 @@ namespace GameServer
             // data of the hero's stars and logs the tables it lacks: here it logs nowhere
             TaskDataProvider.GetInstance().Init();
             new UnityEngine.GameObject("LogManager").AddComponent<LogManager>().Close();
+            // the server's clock at its start (UTC), when SERVER_CLOCK sets it
+            System.DateTime clock;
+            if (System.DateTime.TryParseExact(System.Environment.GetEnvironmentVariable("SERVER_CLOCK"), "yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal | System.Globalization.DateTimeStyles.AssumeUniversal, out clock))
+            {
+                Server.ClockOffset = clock - System.DateTime.UtcNow;
+            }
             Server server = Server.Start(httpPort, socketPort);
             // the arena season's first day (yyyy-MM-dd), when ARENA_SEASON_START sets it
             System.DateTime seasonStart;

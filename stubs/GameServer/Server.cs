@@ -20,9 +20,23 @@ namespace GameServer
         }
     }
 
+    /// <summary>
+    /// Marks a method of Server that starts an area's daily counts again at the day's reset:
+    /// void Name(Account account).
+    /// </summary>
+    [System.AttributeUsage(System.AttributeTargets.Method)]
+    public class DailyResetAttribute : System.Attribute
+    {
+    }
+
     public partial class Server
     {
         public const string Host = "127.0.0.1";
+        /// <summary>
+        /// The server's clock: the machine's (UTC), moved by ClockOffset (SERVER_CLOCK sets it).
+        /// </summary>
+        public static System.TimeSpan ClockOffset;
+        public static System.DateTimeOffset Now { get { return System.DateTimeOffset.UtcNow + ClockOffset; } }
         public int HttpPort;
         public int SocketPort;
         public string Url { get { return "http://" + Host + ":" + this.HttpPort + "/"; } }
@@ -31,6 +45,7 @@ namespace GameServer
         private System.Net.HttpListener http;
         private System.Net.Sockets.TcpListener socket;
         private Dictionary<int, System.Reflection.MethodInfo> handlers = new Dictionary<int, System.Reflection.MethodInfo>();
+        private List<System.Reflection.MethodInfo> dailyResets = new List<System.Reflection.MethodInfo>();
         private List<Connection> connections = new List<Connection>();
         private volatile bool stopped;
 
@@ -45,6 +60,10 @@ namespace GameServer
                 foreach (HandlesAttribute handles in method.GetCustomAttributes(typeof(HandlesAttribute), false))
                 {
                     server.handlers[(int)handles.Id] = method;
+                }
+                if (method.IsDefined(typeof(DailyResetAttribute), false))
+                {
+                    server.dailyResets.Add(method);
                 }
             }
             server.socket = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Parse(Host), socketPort);
@@ -180,12 +199,37 @@ namespace GameServer
             {
                 try
                 {
+                    this.NewDay(request.Account);
                     method.Invoke(this, new object[] { request });
                 }
                 catch (System.Reflection.TargetInvocationException exception)
                 {
                     System.Console.Error.WriteLine("GameServer: " + (MessageID)id + ": " + exception.InnerException);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Once the day's reset (ConstDefinition 25's minute past midnight, on the server's clock,
+        /// as the client's daily task runs) has passed since the account's last, each area starts
+        /// its daily counts again.
+        /// </summary>
+        public void NewDay(Account account)
+        {
+            System.DateTime now = Now.UtcDateTime, reset = now.Date.AddMinutes(Tables.Const(25));
+            if (reset > now)
+            {
+                reset = reset.AddDays(-1);
+            }
+            long day = new System.DateTimeOffset(reset).ToUnixTimeMilliseconds();
+            if (account == null || account.DayStarted >= day)
+            {
+                return;
+            }
+            account.DayStarted = day;
+            foreach (System.Reflection.MethodInfo area in this.dailyResets)
+            {
+                area.Invoke(this, new object[] { account });
             }
         }
 

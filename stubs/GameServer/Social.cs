@@ -408,7 +408,7 @@ namespace GameServer
             {
                 gang.CkLevel++;
             }
-            result.data = new Newtonsoft.Json.Linq.JObject { { "id", building }, { "endTime", System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() } }.ToString(Newtonsoft.Json.Formatting.None);
+            result.data = new Newtonsoft.Json.Linq.JObject { { "id", building }, { "endTime", Server.Now.ToUnixTimeMilliseconds() } }.ToString(Newtonsoft.Json.Formatting.None);
             this.News(gang, 241605, ((BuildType)building).ToString(), (level + 1).ToString());
             return true;
         }
@@ -485,7 +485,7 @@ namespace GameServer
             RaiseRecordInfo record = Request.New<RaiseRecordInfo>(MessageID.RaiseRecordInfo);
             record.SetPid(account.Player.Pid);
             record.SetType(asked.Type);
-            record.SetTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            record.SetTime(Server.Now.ToUnixTimeMilliseconds());
             gang.RaiseRecords.Add(record);
             SCUpdRaiseRecord update = Request.New<SCUpdRaiseRecord>(MessageID.SCUpdRaiseRecord);
             update.AddRecords(record);
@@ -578,7 +578,7 @@ namespace GameServer
             GangNewsInfo news = Request.New<GangNewsInfo>(MessageID.GangNewsInfo);
             news.UniqueID = gang.News.Count + 1;
             news.DicID = text;
-            news.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            news.Time = Server.Now.ToUnixTimeMilliseconds();
             news.Param = string.Join(",", args);
             gang.News.Add(news);
         }
@@ -698,7 +698,7 @@ namespace GameServer
             }
             SCEnterGrave ret = Request.New<SCEnterGrave>(MessageID.SCEnterGrave);
             ret.SetRetCode(this.GangOf(request.Account) == null ? Refused : 0);
-            ret.SetEnterTime(System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+            ret.SetEnterTime(Server.Now.ToUnixTimeMilliseconds());
             request.Reply(ret);
         }
 
@@ -990,7 +990,7 @@ namespace GameServer
             line.From = account.Player.NickName;
             line.ToPid = toPid;
             line.Text = text;
-            line.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            line.Time = Server.Now.ToUnixTimeMilliseconds();
             if (string.IsNullOrEmpty(line.Text) || (line.Channel == (int)ChatData.ChatType.Socity && account.GangId == 0)
                 || (line.Channel == (int)ChatData.ChatType.Private && this.Accounts.ByPid(line.ToPid) == null))
             {
@@ -1157,7 +1157,7 @@ namespace GameServer
             mail.Id = ++this.Accounts.LastMailId;
             mail.Content = content;
             mail.SubType = subType;
-            mail.Time = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            mail.Time = Server.Now.ToUnixTimeMilliseconds();
             mail.Attachment = attachment ?? new Dictionary<int, int>();
             account.Mails.Add(mail);
             this.Push(account, ChatLink, this.MailsMessage(account, new List<Mail> { mail }));

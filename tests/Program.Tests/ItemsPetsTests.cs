@@ -119,8 +119,12 @@ namespace Program.Tests
             string work = MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/ghostViewWorkBtReady");
             Assert.True(work.StartsWith("ghostViewWorkBtReady (disabled)"), work);
             // a day on the server's clock: each of ConstDefinition 184's three refresh hours takes
-            // 185's hunger and 189's happiness and gives the runs back
-            lock (MainCity.Server.Accounts) account.Ghosts[1].Refreshed -= 24 * 3600000L;
+            // 185's hunger and 189's happiness, and the day's reset gives the runs back
+            lock (MainCity.Server.Accounts)
+            {
+                account.Ghosts[1].Refreshed -= 24 * 3600000L;
+                account.DayStarted -= 24 * 3600000L;
+            }
             sync();
             Assert.True(MainCity.Run(() => ghost.HappyValue == 70 && ghost.Hungry == 0 && ghost.mProduceCount == 0, 300), ghost.HappyValue + " " + ghost.Hungry);
             // a pat (TEASE) on the ghost now gives back one refresh's happiness

@@ -411,7 +411,14 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => refused == GameServer.Server.Refused, 300));
             ElviTix.Sociaty.SociatyManager.instance.RemoveEventListener(error, ElviTix.Sociaty.GangEvent.error);
             Assert.Equal(coins - 5200, (int)PlayerManager.GetInstance().m_Coin);
-            TaskDataProvider.Instance.SetIntArrayData("DS", 16, 3, false);
+            // The server's clock moved past the day's reset, and the client's daily reset of its
+            // day's counts: the player, still in the game, donates again (the second, 5000 coins).
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            lock (MainCity.Server.Accounts) me.DayStarted -= 24 * 3600000L;
+            TaskDataProvider.Instance.OnDailyTask();
+            MainCity.Click("SociatyHall/getDonateBtn2");
+            Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().gang_contribution == contribution + 120, 300), me.DSData[16] + " " + PlayerManager.GetInstance().gang_contribution);
+            Assert.Equal(1, me.DSData[16]);
             CloseGuildWindow("SociatyHall");
         }
 
