@@ -175,6 +175,10 @@ namespace GameServer
             {
                 this.connections.Remove(connection);
             }
+            if (connection.Account != null)
+            {
+                connection.Account.LastLogout = Now.ToUnixTimeMilliseconds();
+            }
         }
 
         /// <summary>
