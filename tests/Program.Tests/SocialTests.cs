@@ -209,6 +209,10 @@ namespace Program.Tests
             MainCity.Run(() => false, 100);
             Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
             Assert.True(MainCity.Run(() => gang.Level == 2, 300));
+            // Its start is noted (MsgConfig 254: the hours left, none here), then its end (173, the building's name).
+            string note = "show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer";
+            Assert.True(MainCity.Run(() => MainCity.Do(note).Contains("text=\"Upgrade started: done in 0 h\""), 300));
+            Assert.True(MainCity.Run(() => MainCity.Do(note).Contains("text=\"Guild hall upgraded\""), 300));
             Assert.Equal(0, gang.Wealth);
             Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == 0, 300));
             Assert.True(MainCity.WaitFor("SociatyHall", 500));
