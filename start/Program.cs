@@ -32,7 +32,7 @@ namespace Start
         /// Loads the Launch scene: the root object with UIRoot, LogManager, NotifyManager, EnergyTick, BiographyPointTick, GameDefines and GRoot, its UI camera, the window
         /// root with the window groups, the event mask, the effect root and the FPS label. GRoot is
         /// added while the root is inactive and its fields are set before it wakes, as a scene's
-        /// serialized fields are. server, when given, is the URL of the game server's HTTP link.
+        /// serialized fields are (its currency, m_UseCurrency, the recharge prices': cny). server, when given, is the URL of the game server's HTTP link.
         /// </summary>
         public static Component Launch(string server)
         {
@@ -77,6 +77,7 @@ namespace Start
             Component main = root.AddComponent(groot);
             groot.GetField("WinRoot").SetValue(main, winRoot);
             groot.GetField("m_label_fps").SetValue(main, fps);
+            groot.GetField("m_UseCurrency").SetValue(main, Enum.ToObject(groot.GetField("m_UseCurrency").FieldType, 1));
             root.SetActive(true);
             return main;
         }

@@ -173,6 +173,8 @@ namespace Program.Tests
             Assert.Equal(1, SyncSaleManager.shops[0]);
             // the reels stop, and the goods can be bought again
             Assert.True(MainCity.Run(() => !MainCity.Do("show " + window + "Goods").Contains("(disabled)"), 3000), MainCity.Do("show " + window + "Goods"));
+            // each good with its icon (ItemBase ICON)
+            Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(MainCity.Do("show " + window + "Goods"), "m_Icon sprite=item_").Count);
             // The other two refreshes are taken, then a fourth is refused and takes nothing.
             com.elvitix.mo.message.CSRefreshSale refresh = (com.elvitix.mo.message.CSRefreshSale)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSRefreshSale);
             Assert.Equal(0, Answer(refresh, com.elvitix.mo.message.MessageID.SCRefreshSale));
@@ -518,6 +520,8 @@ namespace Program.Tests
             // Its price label reads as a price.
             Assert.True(MainCity.Run(() => MainCity.IsOpen("RechargeWindow/grid/1"), 300), MainCity.Do("show " + MainCity.CT + "RechargeWindow"));
             Assert.Matches("text=\"[0-9.]+\"", MainCity.Do("show " + MainCity.CT + "RechargeWindow/grid/1"));
+            // and its currency (GRoot's m_UseCurrency, ConstDefinition 371's names)
+            Assert.Contains("priceTypeLabel text=\"CNY\"", MainCity.Do("show " + MainCity.CT + "RechargeWindow/grid/1"));
             MainCity.Click("RechargeWindow/grid/1");
             MainCity.Run(() => false, 200);
             Assert.Equal(diamonds, Diamonds);

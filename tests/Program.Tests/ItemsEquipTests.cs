@@ -52,6 +52,7 @@ namespace Program.Tests
             MainCity.Click(slot + "True");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv").Contains("\"Lv0\""), 300),
                 MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv"));
+            Assert.Contains("\"Forge\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle"));
             MainCity.Click(Forge + "m_EquipBtn");
             // the reply's level shows on the slot; EquipmentLevelUp row 0: one stone, 100 coins
             System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + slot + "False/Lv") + MainCity.Do("show " + MainCity.CT + slot + "True/Lv");

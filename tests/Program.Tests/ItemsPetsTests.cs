@@ -35,6 +35,9 @@ namespace Program.Tests
             // the compose page asks what Compose 2 asks for a hero not owned: its first step, 10 stones and no coins
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            // in words: the page (Dictionary 120046) and the hero's description (HeroBase DESCID)
+            Assert.Contains("\"Compose the hero from its soul stones\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtDescription"));
+            Assert.Contains("\"A knight of the realm\"", MainCity.Do("show " + MainCity.CT + page + "m_TxtHeroUpGrade"));
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2) != null, 300));
             Assert.Equal(1, account.Heroes[2].Star);

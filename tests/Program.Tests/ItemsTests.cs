@@ -62,6 +62,7 @@ namespace Program.Tests
             // the level-up asks for the soul jade of the hero's LevelUp row (1) and is confirmed
             int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
             int levelled = (int)TaskDataProvider.Instance.GetValue("DS_4");
+            Assert.Contains("\"Level up\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_LevelUp"));
             MainCity.Click("HeroDetailWindow/m_LevelUp");
             Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
@@ -111,6 +112,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel").Contains("\"Level 0\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel"));
             MainCity.Click("BagWindow/Gem1");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
+            Assert.Contains("\"Gem\"", MainCity.Do("show " + MainCity.CT + "ItemPathWindow/nameLabel"));
             MainCity.Click("ItemPathWindow/pathGrid/p0");
             Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/36", 300), MainCity.Do("windows"));
             MainCity.Click("PropShopWindow/m_BtnClose");
@@ -247,11 +249,13 @@ namespace Program.Tests
             MainCity.Run(() => false, 50);
             Assert.Contains("\"Lv" + HeroManager.GetInstance().GetUnlockedActor(1).level + "\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel"));
             Assert.Contains("\"Knight\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroName"));
-            // the advance button, the bonds, the growth and the final skill in words (Dictionary 240039, 240268, 240562, SkillBase 201)
+            // the advance button, the bonds, the growth, the final skill and the auto skill in words (Dictionary 240039, 240268, 240562, SkillBase 201, 101)
             Assert.Contains("\"Advance\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AdvanceBtn"));
             Assert.Contains("\"No bonds yet\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
             Assert.Contains("text=\"Growth ", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroAbility"));
             Assert.Contains("\"Power Strike\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
+            Assert.Matches("m_SubTitle text=\"A heavy", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
+            Assert.Matches("m_Label text=\"Hit\"\\s+m_SubTitle text=\"The hero", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Trans"));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -305,6 +309,10 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            // in words (Dictionary 110042, 120045, 240589), no gain in attack speed (HeroBase SPEED: the hero's 1)
+            Assert.Contains("m_TxtTitle text=\"Advance\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle"));
+            Assert.Contains("m_TxtDescription text=\"Advancing ", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtDescription"));
+            Assert.Contains("text=\"[57f0a6]Advances up to quality ", MainCity.Do("show " + MainCity.CT + page + "m_TxtHeroUpGrade"));
             // a material tells where it is found (ItemBase PATH: LeadPath 1, the campaign)
             MainCity.Click(page + "Uses/Use1/m_SharedRoot(Clone)");
             Assert.True(MainCity.WaitFor("ItemPathWindow", 300), MainCity.Do("windows"));

@@ -397,6 +397,7 @@ namespace ElviTix.TableUtility {
 		public int hero_desciption => DESCID;
 		public int pqt => DESCID;
 		public int pqu => DESCID;
+		public int mRaceID => DESCID;
 		public int Job => JOB;
 		public int jobsType => JOB;
 		public int typeid => JOB;
@@ -409,7 +410,6 @@ namespace ElviTix.TableUtility {
 		public int m_quality => RARITY;
 		public int prs => STAR;
 		public int prp => RACE;
-		public int mRaceID => RACE;
 		public int modelid => MODEL;
 		public int modelId => MODEL;
 		public int pqv => MODEL;
