@@ -1240,7 +1240,18 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mlastExp, mcash, mcostEnergy, mcopyProgress, mfight_max, mbagMaxNum, mbiographyBuy, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	public int mid, mlastExp, mcash, mcostEnergy, mcopyProgress, mbagMaxNum, mbiographyBuy, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	int m_FightMax;
+	// The best force: its listeners (the arena window) are told its change, as the other synced attributes' are.
+	public int mfight_max {
+		get { return m_FightMax; }
+		set {
+			int old = m_FightMax;
+			m_FightMax = value;
+			if (old != value && UIStat.HasAnyFlags(2ul))
+				NotifyValueChanged((int)com.elvitix.mo.message.PlayerAttType.player_fight_max);
+		}
+	}
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;
 	public double mrmbCharge;
 	public string mHotEquipSkill = string.Empty;
