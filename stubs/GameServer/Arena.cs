@@ -252,7 +252,7 @@ namespace GameServer
             {
                 if (detail.haveHeroDetail && room.Player.Heroes.ContainsKey(detail.heroDetail.heroID))
                 {
-                    detail.heroDetail.forceDisplay = HeroForce(room.Player.Heroes[detail.heroDetail.heroID]);
+                    detail.heroDetail.forceDisplay = HeroForce(room.Player, room.Player.Heroes[detail.heroDetail.heroID]);
                     detail.heroDetail.m_Job = room.Player.Heroes[detail.heroDetail.heroID].Star;
                     return detail.heroDetail;
                 }
@@ -297,21 +297,46 @@ namespace GameServer
             info.level = hero.Level;
             info.star = hero.Star;
             info.m_Job = hero.Star;
-            info.forceDisplay = HeroForce(hero);
+            info.forceDisplay = HeroForce(account, hero);
             info.equips = string.Empty;
             info.talents = string.Join(",", hero.Skills);
             return info;
         }
 
         /// <summary>
-        /// A hero's force as the client finds it from its attributes at its level, star (the
-        /// quality the client builds it with) and star map, priced by the AffixProperty rows.
+        /// A hero's force as the client finds it (HeroManager.UpdateUnlockedHero): from its
+        /// attributes at its level, star (the quality the client builds it with), star map, skills
+        /// and citta, the equipment it wears, and the static attributes of the account's artifacts
+        /// once the artifacts are open to it (ActorData.UpdateArtifactAttributeStatic), priced by
+        /// the AffixProperty rows.
         /// </summary>
-        public static int HeroForce(Hero hero)
+        public static int HeroForce(Account account, Hero hero)
         {
             ActorData actor = new ActorData(hero.Id, hero.Star, hero.Level);
-            actor.mnStarLevel = hero.StarMap;
-            actor.ResetForce();
+            // the account's artifacts, not those of a client in the same process
+            actor.AddType(ActorType.DisableArtifact);
+            foreach (Equip equip in account.Equips.Values)
+            {
+                ElviTix.Manager.BagData.Item item = equip.HeroId == hero.Id ? ElviTix.Manager.BagData.Item.NewObject(EquipMessage(equip)) : null;
+                int body = item == null ? 0 : (int)item.bagEquipAttribute.equipBodyType;
+                if (body >= 1 && body <= 3)
+                {
+                    actor.EquipsInBody[body - 1] = item;
+                }
+            }
+            actor.UpdateInfo(HeroMessage(hero));
+            if ((Functions(account) & (int)FUNCTYPE.FUNC_ARTIPURIFY) != 0)
+            {
+                foreach (Artifact artifact in account.Artifacts.Values)
+                {
+                    ArtifactAttr attr = new ArtifactAttr(Tables.Get<ElviTix.TableUtility.ArtifactBase>(artifact.Id * 100 + artifact.Quality), artifact.Level);
+                    for (int i = 0; i < attr.StaticCount; i++)
+                    {
+                        HeroAttValue att = attr.getStaticAtt(i);
+                        actor.AddAttribute(att.att, actor.GetGrowAttributeValue(att.att, att.att_value), 0);
+                    }
+                }
+            }
             return UnityEngine.Mathf.CeilToInt(HeroToolkit.TheHeroForce(actor));
         }
 

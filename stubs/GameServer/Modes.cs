@@ -392,7 +392,7 @@ namespace GameServer
                 Hero hero;
                 if (account.Heroes.TryGetValue(id, out hero))
                 {
-                    force += HeroForce(hero);
+                    force += HeroForce(account, hero);
                 }
             }
             return force;

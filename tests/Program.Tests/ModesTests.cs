@@ -222,7 +222,8 @@ namespace Program.Tests
             int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
             // points to lose: the new player, first by two points, meets the nearest in points, a stronger
             // rival (the server's own players' heroes are of their levels); a hero's force comes from
-            // its attributes, on the client and on the server
+            // its attributes, its equipment and the player's artifacts, on the client and alike on the server
+            // (the arena's force before a lineup is saved)
             GameServer.Account rival;
             long held;
             lock (MainCity.Server.Accounts)
@@ -239,8 +240,8 @@ namespace Program.Tests
             ActorData mine = HeroManager.GetInstance().GetUnlockedActor(1);
             mine.ResetForce();
             Assert.True(mine.Force > 0);
-            Assert.True(GameServer.Server.HeroForce(account.Heroes[1]) > 0);
-            Assert.True(GameServer.Server.HeroForce(rival.Heroes[1]) > GameServer.Server.HeroForce(account.Heroes[1]));
+            Assert.Equal(UnityEngine.Mathf.CeilToInt(mine.Force), GameServer.Server.HeroForce(account, account.Heroes[1]));
+            Assert.True(GameServer.Server.HeroForce(rival, rival.Heroes[1]) > GameServer.Server.HeroForce(account, account.Heroes[1]));
             MainCity.Click("MainWindow/m_Town/Arena");
             int level = account.Heroes[1].Level;
             bool played = false;
@@ -273,7 +274,7 @@ namespace Program.Tests
                 // the same rival, still the nearest in points, now weaker (the player's hero trained past
                 // its level on the server): won, ten points on and first again
                 lock (MainCity.Server.Accounts) account.Heroes[1].Level = rival.Heroes[1].Level + 1;
-                Assert.True(GameServer.Server.HeroForce(rival.Heroes[1]) < GameServer.Server.HeroForce(account.Heroes[1]));
+                Assert.True(GameServer.Server.HeroForce(rival, rival.Heroes[1]) < GameServer.Server.HeroForce(account, account.Heroes[1]));
                 Pick();
                 Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
                 long won = before - GameServer.Server.ArenaLossPoints + GameServer.Server.ArenaWinPoints;
