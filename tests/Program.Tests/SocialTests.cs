@@ -131,94 +131,115 @@ namespace Program.Tests
             }
         }
 
+        /// <summary>What a failure leaves over the city is closed, so the next tests start there: a dialog
+        /// (its first button), the beast's show, the WINDOWS over the guild window, then the guild window.</summary>
+        static void LeaveGuildWindows(params string[] windows)
+        {
+            GameObject button = UICamera.FindPath(Dialog + "btn0");
+            if (button != null && button.activeInHierarchy) MainCity.Do("click " + Dialog + "btn0");
+            foreach (string window in new[] { "MachineBeastShow" }.Concat(windows).Concat(new[] { "Sociaty" }))
+                if (MainCity.Run(() => MainCity.IsOpen(window), 5))
+                {
+                    MainCity.Do("click " + MainCity.CT + window + "/DefaultCloseButton");
+                    MainCity.Run(() => !MainCity.IsOpen(window), 100);
+                }
+        }
+
         [Fact]
         public void AGuildsPresidentAppointsAMateExpelsAnotherAddsAFriendFeedsAndRaisesTheBeastAndReadsTheNews()
         {
-            OpenGuildBuildingOutOfAnyGuild();
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
-            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Menu testers");
-            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
-            MainCity.Click("SociatyJoin/m_BtnCreateGang");
-            Assert.True(MainCity.WaitFor("Sociaty", 500));
-            // Two of the server's own players join the player's guild.
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            GameServer.Account vice = MainCity.Server.Accounts.Others()[1], expelled = MainCity.Server.Accounts.Others()[2];
-            GameServer.Gang gang;
-            lock (MainCity.Server.Accounts)
+            try
             {
-                gang = MainCity.Server.Accounts.Gangs[me.GangId];
-                foreach (GameServer.Account mate in new[] { vice, expelled })
+                OpenGuildBuildingOutOfAnyGuild();
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+                MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Menu testers");
+                MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
+                MainCity.Click("SociatyJoin/m_BtnCreateGang");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+                // Two of the server's own players join the player's guild.
+                GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+                GameServer.Account vice = MainCity.Server.Accounts.Others()[1], expelled = MainCity.Server.Accounts.Others()[2];
+                GameServer.Gang gang;
+                lock (MainCity.Server.Accounts)
                 {
-                    if (mate.GangId != 0) MainCity.Server.LeaveGang(mate, MainCity.Server.Accounts.Gangs[mate.GangId], 241603);
-                    MainCity.Server.JoinGang(mate, gang);
+                    gang = MainCity.Server.Accounts.Gangs[me.GangId];
+                    foreach (GameServer.Account mate in new[] { vice, expelled })
+                    {
+                        if (mate.GangId != 0) MainCity.Server.LeaveGang(mate, MainCity.Server.Accounts.Gangs[mate.GangId], 241603);
+                        MainCity.Server.JoinGang(mate, gang);
+                    }
                 }
+                MainCity.Click("Sociaty/Buildings/Members");
+                // The menu of a mate: appoint (MsgConfig 154), expel (157), add as a friend.
+                MemberMenu(vice.Player.NickName, "appoint", true);
+                Assert.True(MainCity.Run(() => vice.Currency((int)com.elvitix.mo.message.PlayerAttType.player_gang_title) == (int)ElviTix.Sociaty.GangTitle.VP, 300));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("titleLabel text=\"Vice president\""), 300));
+                MemberMenu(expelled.Player.NickName, "expel", true);
+                Assert.True(MainCity.Run(() => !gang.Members.Contains(expelled.Player.Pid), 300));
+                Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("\"" + expelled.Player.NickName + "\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid"));
+                MemberMenu(vice.Player.NickName, "addFriend", false);
+                Assert.True(MainCity.Run(() => me.Friends.Contains(vice.Player.Pid), 300));
+                MainCity.Click("SociatyMember/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+
+                // The beast is fed (CSRaiseBeast: 10 experience), then, its 100 reached, raised a level.
+                OpenBeast();
+                long wealth = gang.Wealth;
+                MainCity.Click("MachineBeastWindow/mBtnDonate");
+                Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
+                // The server tells the guild's new wealth at once (SCUpdGangAtt), and keeps the feed:
+                // reopened, the window lists it in the feeds' record and offers no second one.
+                Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == wealth + 10, 300));
+                MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+                MainCity.Click("Sociaty/Buildings/Beast");
+                Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "MachineBeastWindow/mGrid").transform.childCount == 1, 300));
+                Assert.True(MainCity.IsOpen("MachineBeastWindow/mBtnDonateRecord") && !MainCity.IsOpen("MachineBeastWindow/mBtnDonate"));
+                lock (MainCity.Server.Accounts)
+                    gang.Wealth = 100;
+                MainCity.Click("MachineBeastWindow/mBtnUpgrade");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mTxtLevel text=\"Lv2\""), 300));
+                Assert.Equal(0, gang.Wealth);
+                // Each member has the level's reward by mail.
+                Assert.Contains(me.Mails, mail => mail.Content.StartsWith("The machine beast rose to level 2"));
+                MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+
+                // The news on the hall's page: the mates' joins and the expelled one.
+                MainCity.Click("Sociaty/Buildings/Hall");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getHallPanel/News").Contains(expelled.Player.NickName + " was expelled"), 300));
+
+                // The hall building is upgraded from its board on the politic tab: its panel (SocPower)
+                // shows its level and the guild's wealth against its price (TableSociaty 1001: 100),
+                // and the upgrade, confirmed (MsgConfig 156), raises the guild's level on the server.
+                lock (MainCity.Server.Accounts)
+                    gang.Wealth = 100;
+                ElviTix.Sociaty.SociatyManager.instance.SendUpdate(com.elvitix.mo.message.PlayerAttType.gang_wealth);
+                Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == 100, 300));
+                MainCity.Click("SociatyHall/getPoliticBtn");
+                MainCity.Click("SociatyHall/getPoliticPanel/Hall/btnUpgrade");
+                Assert.True(MainCity.WaitFor("SocPower", 500));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SocPower/Hall").Contains("m_PriceOfUpgrade text=\"[53f698]100/100[-]\""), 100), MainCity.Do("show " + MainCity.CT + "SocPower"));
+                Assert.Contains("m_BuildingLV text=\"1\"", MainCity.Do("show " + MainCity.CT + "SocPower/Hall"));
+                MainCity.Click("SocPower/Hall/m_BtnUpgrade");
+                Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+                Assert.True(MainCity.Run(() => gang.Level == 2, 300));
+                // Its start is noted (MsgConfig 254: the hours left, none here), then its end (173, the building's name).
+                string note = "show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer";
+                Assert.True(MainCity.Run(() => MainCity.Do(note).Contains("text=\"Upgrade started: done in 0 h\""), 300));
+                Assert.True(MainCity.Run(() => MainCity.Do(note).Contains("text=\"Guild hall upgraded\""), 300));
+                Assert.Equal(0, gang.Wealth);
+                Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == 0, 300));
+                Assert.True(MainCity.WaitFor("SociatyHall", 500));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel/Hall").Contains("lbLevel text=\"2/10\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel"));
+                MainCity.Click("SociatyHall/getHall");
+                CloseGuildWindow("SociatyHall");
             }
-            MainCity.Click("Sociaty/Buildings/Members");
-            // The menu of a mate: appoint (MsgConfig 154), expel (157), add as a friend.
-            MemberMenu(vice.Player.NickName, "appoint", true);
-            Assert.True(MainCity.Run(() => vice.Currency((int)com.elvitix.mo.message.PlayerAttType.player_gang_title) == (int)ElviTix.Sociaty.GangTitle.VP, 300));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("titleLabel text=\"Vice president\""), 300));
-            MemberMenu(expelled.Player.NickName, "expel", true);
-            Assert.True(MainCity.Run(() => !gang.Members.Contains(expelled.Player.Pid), 300));
-            Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid").Contains("\"" + expelled.Player.NickName + "\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyMember/Scroll/memberGrid"));
-            MemberMenu(vice.Player.NickName, "addFriend", false);
-            Assert.True(MainCity.Run(() => me.Friends.Contains(vice.Player.Pid), 300));
-            MainCity.Click("SociatyMember/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("Sociaty", 500));
-
-            // The beast is fed (CSRaiseBeast: 10 experience), then, its 100 reached, raised a level.
-            OpenBeast();
-            long wealth = gang.Wealth;
-            MainCity.Click("MachineBeastWindow/mBtnDonate");
-            Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
-            // The server tells the guild's new wealth at once (SCUpdGangAtt), and keeps the feed:
-            // reopened, the window lists it in the feeds' record and offers no second one.
-            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == wealth + 10, 300));
-            MainCity.Click("MachineBeastWindow/DefaultCloseButton");
-            MainCity.Click("Sociaty/Buildings/Beast");
-            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "MachineBeastWindow/mGrid").transform.childCount == 1, 300));
-            Assert.True(MainCity.IsOpen("MachineBeastWindow/mBtnDonateRecord") && !MainCity.IsOpen("MachineBeastWindow/mBtnDonate"));
-            lock (MainCity.Server.Accounts)
-                gang.Wealth = 100;
-            MainCity.Click("MachineBeastWindow/mBtnUpgrade");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mTxtLevel text=\"Lv2\""), 300));
-            Assert.Equal(0, gang.Wealth);
-            // Each member has the level's reward by mail.
-            Assert.Contains(me.Mails, mail => mail.Content.StartsWith("The machine beast rose to level 2"));
-            MainCity.Click("MachineBeastWindow/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("Sociaty", 500));
-
-            // The news on the hall's page: the mates' joins and the expelled one.
-            MainCity.Click("Sociaty/Buildings/Hall");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getHallPanel/News").Contains(expelled.Player.NickName + " was expelled"), 300));
-
-            // The hall building is upgraded from its board on the politic tab: its panel (SocPower)
-            // shows its level and the guild's wealth against its price (TableSociaty 1001: 100),
-            // and the upgrade, confirmed (MsgConfig 156), raises the guild's level on the server.
-            lock (MainCity.Server.Accounts)
-                gang.Wealth = 100;
-            ElviTix.Sociaty.SociatyManager.instance.SendUpdate(com.elvitix.mo.message.PlayerAttType.gang_wealth);
-            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == 100, 300));
-            MainCity.Click("SociatyHall/getPoliticBtn");
-            MainCity.Click("SociatyHall/getPoliticPanel/Hall/btnUpgrade");
-            Assert.True(MainCity.WaitFor("SocPower", 500));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SocPower/Hall").Contains("m_PriceOfUpgrade text=\"[53f698]100/100[-]\""), 100), MainCity.Do("show " + MainCity.CT + "SocPower"));
-            Assert.Contains("m_BuildingLV text=\"1\"", MainCity.Do("show " + MainCity.CT + "SocPower/Hall"));
-            MainCity.Click("SocPower/Hall/m_BtnUpgrade");
-            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 100));
-            MainCity.Run(() => false, 100);
-            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
-            Assert.True(MainCity.Run(() => gang.Level == 2, 300));
-            // Its start is noted (MsgConfig 254: the hours left, none here), then its end (173, the building's name).
-            string note = "show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer";
-            Assert.True(MainCity.Run(() => MainCity.Do(note).Contains("text=\"Upgrade started: done in 0 h\""), 300));
-            Assert.True(MainCity.Run(() => MainCity.Do(note).Contains("text=\"Guild hall upgraded\""), 300));
-            Assert.Equal(0, gang.Wealth);
-            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == 0, 300));
-            Assert.True(MainCity.WaitFor("SociatyHall", 500));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel/Hall").Contains("lbLevel text=\"2/10\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getPoliticPanel"));
-            MainCity.Click("SociatyHall/getHall");
-            CloseGuildWindow("SociatyHall");
+            finally
+            {
+                LeaveGuildWindows("SociatyMember", "MachineBeastWindow", "SocPower", "SociatyHall");
+            }
         }
 
         /// <summary>The guild window, the player in a guild: the first listed one is joined if none yet.</summary>
@@ -249,57 +270,73 @@ namespace Program.Tests
         [Fact]
         public void TheMachineBeastShowsTheServersLevelAndExperienceInTheGuildWindowAndItsOwn()
         {
-            OpenGuildWindowInAGuild();
-            // CSGetBeast, sent as the guild's data is prepared: the beast at its level, its
-            // experience the guild's wealth (of its SocMachineBeast row's cost to the next level).
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            long wealth;
-            int level;
-            lock (MainCity.Server.Accounts)
+            try
             {
-                wealth = MainCity.Server.Accounts.Gangs[me.GangId].Wealth;
-                level = MainCity.Server.Accounts.Gangs[me.GangId].BeastLevel;
+                OpenGuildWindowInAGuild();
+                // CSGetBeast, sent as the guild's data is prepared: the beast at its level, its
+                // experience the guild's wealth (of its SocMachineBeast row's cost to the next level).
+                GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+                long wealth;
+                int level;
+                lock (MainCity.Server.Accounts)
+                {
+                    wealth = MainCity.Server.Accounts.Gangs[me.GangId].Wealth;
+                    level = MainCity.Server.Accounts.Gangs[me.GangId].BeastLevel;
+                }
+                int cost = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.SocMachineBeast>(level).SocLvUpCost;
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv" + level + "\""), 300));
+                OpenBeast();
+                string beast = MainCity.CT + "MachineBeastWindow";
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\""), 300), MainCity.Do("show " + beast));
+                CloseGuildWindow("MachineBeastWindow");
             }
-            int cost = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.SocMachineBeast>(level).SocLvUpCost;
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "Sociaty").Contains("m_labelLvSocatyMachineBeast text=\"Lv" + level + "\""), 300));
-            OpenBeast();
-            string beast = MainCity.CT + "MachineBeastWindow";
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\""), 300), MainCity.Do("show " + beast));
-            CloseGuildWindow("MachineBeastWindow");
+            finally
+            {
+                LeaveGuildWindows("MachineBeastWindow");
+            }
         }
 
         [Fact]
         public void AMemberReopeningTheBeastAfterItsLevelUpIsToldOfItAndSeesTheNewLevel()
         {
-            OpenGuildBuildingOutOfAnyGuild();
-            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
-            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Beast watchers");
-            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
-            MainCity.Click("SociatyJoin/m_BtnCreateGang");
-            Assert.True(MainCity.WaitFor("Sociaty", 500));
-            // The player leaves the beast at Lv1; the guild raises it while the window is closed.
-            string beast = MainCity.CT + "MachineBeastWindow";
-            OpenBeast();
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv1\""), 300));
-            MainCity.Click("MachineBeastWindow/DefaultCloseButton");
-            Assert.True(MainCity.WaitFor("Sociaty", 500));
-            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            lock (MainCity.Server.Accounts)
-                MainCity.Server.Accounts.Gangs[me.GangId].BeastLevel = 2;
-            ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.GetBeastInfo();
-            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.mBeastLv == 2, 300));
-            // Reopened, the window shows the level it was left at and tells of the rise (MsgConfig 289,
-            // one button); confirmed, the beast's show plays, and closed, the window reads the new level.
-            MainCity.Click("Sociaty/Buildings/Beast");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("text=\"The machine beast rose a level!\""), 300));
-            Assert.Contains("mTxtLevel text=\"Lv1\"", MainCity.Do("show " + beast));
-            MainCity.Run(() => false, 100);
-            Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
-            Assert.True(MainCity.WaitFor("MachineBeastShow", 500));
-            MainCity.Click("MachineBeastShow/DefaultCloseButton");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv2\""), 300));
-            CloseGuildWindow("MachineBeastWindow");
+            try
+            {
+                OpenGuildBuildingOutOfAnyGuild();
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+                MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Beast watchers");
+                MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
+                MainCity.Click("SociatyJoin/m_BtnCreateGang");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+                // The player leaves the beast at Lv1; the guild raises it while the window is closed.
+                string beast = MainCity.CT + "MachineBeastWindow";
+                OpenBeast();
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv1\""), 300));
+                MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+                // Closed, the window is destroyed at the frame's end and records the level it was left
+                // at: the level rises only after, lest its reply come within that frame.
+                Assert.True(MainCity.Run(() => UICamera.FindPath(beast) == null, 100));
+                GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+                lock (MainCity.Server.Accounts)
+                    MainCity.Server.Accounts.Gangs[me.GangId].BeastLevel = 2;
+                ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.GetBeastInfo();
+                Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.mBeastLv == 2, 300));
+                // Reopened, the window shows the level it was left at and tells of the rise (MsgConfig 289,
+                // one button); confirmed, the beast's show plays, and closed, the window reads the new level.
+                MainCity.Click("Sociaty/Buildings/Beast");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("text=\"The machine beast rose a level!\""), 300));
+                Assert.Contains("mTxtLevel text=\"Lv1\"", MainCity.Do("show " + beast));
+                MainCity.Run(() => false, 100);
+                Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
+                Assert.True(MainCity.WaitFor("MachineBeastShow", 500));
+                MainCity.Click("MachineBeastShow/DefaultCloseButton");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv2\""), 300));
+                CloseGuildWindow("MachineBeastWindow");
+            }
+            finally
+            {
+                LeaveGuildWindows("MachineBeastWindow");
+            }
         }
 
         [Fact]
@@ -366,7 +403,6 @@ namespace Program.Tests
             }
             finally
             {
-                // a failure leaves the graves or the guild window for the city, so the next tests start there
                 foreach (string window in new[] { "SocFB", "Sociaty" })
                     if (MainCity.IsOpen(window) && MainCity.Do("click " + MainCity.CT + window + "/DefaultCloseButton").StartsWith("clicked")) MainCity.WaitFor("MainWindow", 500);
             }
