@@ -61,6 +61,9 @@ namespace GameServer
             info.HeroID = equip.HeroId;
             info.Gem = string.Join(",", equip.Gems);
             info.AffixJson = equip.Recast;
+            // its corps: the job its AffixModel row names
+            AffixModel affix = Tables.Get<AffixModel>(equip.EquipId);
+            info.type = affix == null || affix.job.Length < 1 ? 0 : affix.job[0];
             return info;
         }
 
@@ -633,7 +636,8 @@ namespace GameServer
 
         /// <summary>
         /// Breaks up a piece of equipment that no hero wears: it leaves the bag and half the coins
-        /// spent enhancing it come back, with its level in coins for the piece itself.
+        /// spent enhancing it come back, with its level in coins for the piece itself, and the
+        /// recast material its corps names (BagData.DecomposeDestinationID), one a piece.
         /// </summary>
         [Handles(MessageID.CSDecompose)]
         private void Decompose(Request request)
@@ -686,6 +690,12 @@ namespace GameServer
                 account.Equips.Remove(equip.Uid);
                 ItemBase item = Tables.Get<ItemBase>(equip.EquipId);
                 coins += EnhanceCost(0, equip.Level, null) / 2 + (item == null ? 0 : item.SHOP_USE[1]);
+                AffixModel affix = Tables.Get<AffixModel>(equip.EquipId);
+                int material = ElviTix.Manager.BagData.DecomposeDestinationID(affix == null || affix.job.Length < 1 ? 0 : affix.job[0]);
+                if (material != 0)
+                {
+                    reward.Item(material, 1);
+                }
             }
             reward.Currency(PlayerAttType.player_coin, coins);
             return pieces.Count > 0 ? 0 : Refused;

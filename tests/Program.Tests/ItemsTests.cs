@@ -92,6 +92,7 @@ namespace Program.Tests
             MainCity.Enter();
             int before = (int)PlayerManager.GetInstance().nGold;
             int steel = ElviTix.Manager.BagData.Instance.CountItem(6002);
+            int stones = ElviTix.Manager.BagData.Instance.CountItem(514);
             MainCity.Click("MainWindow/m_Btn2");
             // a piece no hero wears, of the kind broken up together (ItemBase PROTOTYPE below 2)
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6001]");
@@ -100,11 +101,13 @@ namespace Program.Tests
             string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/m_BtnYes";
             Assert.True(MainCity.Run(() => UICamera.FindPath(yes) != null && UICamera.FindPath(yes).activeInHierarchy, 200));
             MainCity.Run(() => false, 50);
-            Assert.Contains("m_TxtConent text=\"Break up Iron sword for ", MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG"));
+            // what it gives: the recast material of its corps (its job 1: a recast stone)
+            Assert.Contains("m_TxtConent text=\"Break up Iron sword for Recast Stone?\"", MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG"));
             Assert.Equal("clicked " + yes, MainCity.Do("click " + yes));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/Scroll/m_Grid/equipment[6001]").StartsWith("no object"), 3000));
             // a piece never enhanced brings its sell price (ItemBase) in coins
             Assert.Equal(before + 1, (int)PlayerManager.GetInstance().nGold);
+            Assert.Equal(stones + 1, ElviTix.Manager.BagData.Instance.CountItem(514));
             // the steel sword (PROTOTYPE 2) is left to be broken up alone
             Assert.Equal(steel, ElviTix.Manager.BagData.Instance.CountItem(6002));
             // its first socket, empty, tells where its gems are found (ConstDefinition 136: the item store), and that opens

@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message
       public const int kHeroIDFieldNumber = 5;
       public const int kEnchantLVFieldNumber = 6;
       public const int kGemFieldNumber = 7;
+      public const int kTypeFieldNumber = 8;
       #endregion
 
       //base procedure
@@ -91,7 +92,6 @@ namespace com.elvitix.mo.message
       public int ࡅ { get { return EquipID; } set { EquipID = value; } }
       public int mID { get { return EquipID; } set { EquipID = value; } }
       public int Name { get { return EquipID; } set { EquipID = value; } }
-      public int type { get { return EquipID; } set { EquipID = value; } }
       public int sid { get { return EquipID; } set { EquipID = value; } }
       public int EquipID {
         get {
@@ -221,10 +221,26 @@ namespace com.elvitix.mo.message
         hasGem = true;
         gem_ = value;
       }
+
+      // Type: the piece's corps (its job), which names what breaking it up gives
+      private bool hasType;
+      private int type_;
+      public bool HasType {
+        get{ return hasType; }
+      }
+      public int type {
+        get {
+          return type_;
+        }
+        set {
+          hasType = true;
+          type_ = value;
+        }
+      }
       #endregion
 
       /// <summary>
-      /// Three of the seven fields are strings; ComputeStringSize counts their UTF-8 bytes plus the
+      /// Three of the eight fields are strings; ComputeStringSize counts their UTF-8 bytes plus the
       /// tag and length.
       /// </summary>
       public override int SerializedSize() {
@@ -255,6 +271,9 @@ namespace com.elvitix.mo.message
         if (HasGem) {
           size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(7, Gem);
         }
+        if (HasType) {
+          size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(8, type);
+        }
         memoizedSerializedSize = size;
         return size;
       }
@@ -280,6 +299,9 @@ namespace com.elvitix.mo.message
         }
         if (HasGem) {
           output.WriteString(7, Gem);
+        }
+        if (HasType) {
+          output.WriteInt32(8, type);
         }
       }
 
@@ -321,6 +343,10 @@ namespace com.elvitix.mo.message
             // 58 = (7 << 3) | 2, the Gem string.
             case 58: {
               result.Gem = input.ReadString();
+              break;
+            }
+            case 64: {
+              result.type = input.ReadInt32();
               break;
             }
           }
