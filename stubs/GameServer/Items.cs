@@ -1,7 +1,7 @@
 // Stand-in for the game's server: heroes and items. Hero level up (paid in item 501 by the
 // LevelUp table, a skill point a level), hero skills raised for skill points, a hero's citta raised
 // for its price (CittaBase), hero advance (CSCompose by the Compose table), using an item (its ItemBase
-// function), breaking up equipment for coins, equipment enhance and recast, gem inlay, gems combined into the next level, artifact upgrade
+// function), breaking up equipment for coins and the recast material its job names, equipment enhance and recast, gem inlay, gems combined into the next level, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
 // traded for hero souls, and the sprite ghosts woken, fed and set to work (TableSpritePet,
 // SpritePetLevelUp).
