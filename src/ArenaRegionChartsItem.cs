@@ -60,7 +60,7 @@ public class ArenaRegionChartsItem : GridItem
         {
             // If neither switch matches, topNameLabel keeps its old text, which can be stale on a
             // reused row.
-            switch (RankManager.Instance.GetPlayOffGroup(ordIndex, ChartsMainWindow.m_lastPlayOffType[458752]))
+            switch (RankManager.Instance.GetPlayOffGroup(ordIndex, RankManager.Instance.LocalRankList(RankMethod.arena_rank_season, 0)?.defend ?? 0))
             {
                 case PlayOffGroup.GROUP_REWARD: topNameLabel.text = "[875d20]" + MainToolkit.LookUpDictionary(240730);
                     break;

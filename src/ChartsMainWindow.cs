@@ -141,7 +141,6 @@ public class ChartsMainWindow : WindowActor
   public static Dictionary<int, MoPacket.HeroLineup> dicLineupData = new Dictionary<int, MoPacket.HeroLineup>();
   public static Dictionary<int, float> dicLineupDataTime = new Dictionary<int, float>();
   public static Dictionary<int, int> dicMyMethod = new Dictionary<int, int>();
-  public static Dictionary<int, int> m_lastPlayOffType { get { return dicMyMethod; } }
 
   /// <summary>
   /// The category order matters here. InitChartsList must fill chartsList before the loop looks for
@@ -934,7 +933,7 @@ public class ChartsMainWindow : WindowActor
           GHelper.setSprite(playerIconArena, icon);
           if ((int)myRank.arenaSegmentInfo == 0)
           {
-            MoPacket.PlayOffGroup playOffGroup = RankManager.Instance.GetPlayOffGroup(rankNum, dicMyMethod[(int)MoPacket.RankMethod.arena_rank_season]);
+            MoPacket.PlayOffGroup playOffGroup = RankManager.Instance.GetPlayOffGroup(rankNum, RankManager.Instance.LocalRankList(MoPacket.RankMethod.arena_rank_season, 0)?.defend ?? 0);
             switch (playOffGroup)
             {
               case MoPacket.PlayOffGroup.GROUP_REWARD:
