@@ -165,6 +165,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => account.Ghosts[1].Level == 2, 300), account.Ghosts[1].Exp.ToString());
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostLevelLb").Contains("\"Lv2\""), 1500), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
             Assert.Equal(food, ElviTix.Manager.BagData.Instance.CountItem(5004));
+            // the ghost's level-up window closes itself after 2.5 s; left open, a later level-up reuses it
+            Assert.True(MainCity.Run(() => LeveUpWindow.levelState == 0 && !MainCity.IsOpen("LeveUpWindow"), 10000), MainCity.Do("windows"));
             ItemsEquipTests.PlayerLevel(account, level);
             // the other tests count the new player's three coin pouches: the product is taken back
             GameServer.Reward product = new GameServer.Reward(account);
