@@ -61,10 +61,17 @@ namespace GameServer
             info.HeroID = equip.HeroId;
             info.Gem = string.Join(",", equip.Gems);
             info.AffixJson = equip.Recast;
-            // its corps: the job its AffixModel row names
-            AffixModel affix = Tables.Get<AffixModel>(equip.EquipId);
-            info.type = affix == null || affix.job.Length < 1 ? 0 : affix.job[0];
+            info.type = Corps(equip);
             return info;
+        }
+
+        /// <summary>
+        /// A piece's corps: the job its AffixModel row names (0 without one).
+        /// </summary>
+        private static int Corps(Equip equip)
+        {
+            AffixModel affix = Tables.Get<AffixModel>(equip.EquipId);
+            return affix == null || affix.job.Length < 1 ? 0 : affix.job[0];
         }
 
         /// <summary>
@@ -690,8 +697,7 @@ namespace GameServer
                 account.Equips.Remove(equip.Uid);
                 ItemBase item = Tables.Get<ItemBase>(equip.EquipId);
                 coins += EnhanceCost(0, equip.Level, null) / 2 + (item == null ? 0 : item.SHOP_USE[1]);
-                AffixModel affix = Tables.Get<AffixModel>(equip.EquipId);
-                int material = ElviTix.Manager.BagData.DecomposeDestinationID(affix == null || affix.job.Length < 1 ? 0 : affix.job[0]);
+                int material = ElviTix.Manager.BagData.DecomposeDestinationID(Corps(equip));
                 if (material != 0)
                 {
                     reward.Item(material, 1);

@@ -647,8 +647,9 @@ namespace GameServer
                 {
                     continue;
                 }
-                exp += DispatchManager.CreateExp(Mission(account, type));
-                foreach (TaskReward award in DispatchManager.CreateAward(Mission(account, type)))
+                DispatchMissionInfo done = Mission(account, type);
+                exp += DispatchManager.CreateExp(done);
+                foreach (TaskReward award in DispatchManager.CreateAward(done))
                 {
                     if (award.attType == PlayerAttType.player_dispatch_exp)
                     {
