@@ -34,6 +34,17 @@ namespace Program.Tests
 
         /// <summary>The join window, the player in no guild: a guild that another test joined or made
         /// (they share one game) is left through the members window's quit button and its dialog.</summary>
+        /// <summary>A guild of the player's own, out of any other, for its price (diamonds topped up on the server).</summary>
+        static void CreateGuild(string name)
+        {
+            OpenGuildBuildingOutOfAnyGuild();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
+            MainCity.Type("SociatyJoin/m_NewGangName/m_Label", name);
+            MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
+            MainCity.Click("SociatyJoin/m_BtnCreateGang");
+            Assert.True(MainCity.WaitFor("Sociaty", 500));
+        }
+
         static void OpenGuildBuildingOutOfAnyGuild()
         {
             OpenGuildBuilding();
@@ -150,12 +161,7 @@ namespace Program.Tests
         {
             try
             {
-                OpenGuildBuildingOutOfAnyGuild();
-                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
-                MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Menu testers");
-                MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
-                MainCity.Click("SociatyJoin/m_BtnCreateGang");
-                Assert.True(MainCity.WaitFor("Sociaty", 500));
+                CreateGuild("Menu testers");
                 // Two of the server's own players join the player's guild.
                 GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
                 GameServer.Account vice = MainCity.Server.Accounts.Others()[1], expelled = MainCity.Server.Accounts.Others()[2];
@@ -302,12 +308,7 @@ namespace Program.Tests
         {
             try
             {
-                OpenGuildBuildingOutOfAnyGuild();
-                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 20);
-                MainCity.Type("SociatyJoin/m_NewGangName/m_Label", "Beast watchers");
-                MainCity.Type("SociatyJoin/m_NewGangPurpose/m_Label", "All welcome");
-                MainCity.Click("SociatyJoin/m_BtnCreateGang");
-                Assert.True(MainCity.WaitFor("Sociaty", 500));
+                CreateGuild("Beast watchers");
                 // The player leaves the beast at Lv1; the guild raises it while the window is closed.
                 string beast = MainCity.CT + "MachineBeastWindow";
                 OpenBeast();
