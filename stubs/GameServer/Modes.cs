@@ -1290,6 +1290,14 @@ namespace GameServer
         private const int ArenaSeasonDays = 7;
 
         /// <summary>
+        /// The days (server time) since the arena's first season began.
+        /// </summary>
+        private int ArenaDays
+        {
+            get { return (int)(Server.Now.UtcDateTime.Date - this.ArenaSeasonStart).TotalDays; }
+        }
+
+        /// <summary>
         /// The arena's race by the season's schedule: its point race open all day until the
         /// season's last two days; then the playoffs' preparation and the playoffs, each a day
         /// (settled at the point race's end). From the point race's end, a player's playoff group
@@ -1305,7 +1313,7 @@ namespace GameServer
             }
             SCGetArenaRaceInfo ret = Request.New<SCGetArenaRaceInfo>(MessageID.SCGetArenaRaceInfo);
             ArenaRaceInfo race = Request.New<ArenaRaceInfo>(MessageID.ArenaRaceInfo);
-            int days = (int)(Server.Now.UtcDateTime.Date - this.ArenaSeasonStart).TotalDays;
+            int days = this.ArenaDays;
             System.DateTimeOffset season = new System.DateTimeOffset(this.ArenaSeasonStart.AddDays(days - days % ArenaSeasonDays), System.TimeSpan.Zero);
             System.DateTimeOffset settled = season.AddDays(ArenaSeasonDays - 2);
             int day = days % ArenaSeasonDays;
@@ -1337,8 +1345,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The playoffs' rivals: the five other players nearest in arena points, each with its
-        /// points and the playoff fights the player won against it (three stars at most).
+        /// The playoffs' rivals: the five other players nearest in arena points when the season's
+        /// list is first asked for, in that order through the season (the client keeps each one's
+        /// lineup by its place in the list), each with its points now and the playoff fights the
+        /// player won against it (three stars at most).
         /// </summary>
         [Handles(MessageID.CSGetArenaEnemy)]
         private void GetArenaEnemy(Request request)
@@ -1347,13 +1357,19 @@ namespace GameServer
             {
                 return;
             }
-            long points = request.Account.Currency((int)PlayerAttType.player_arena_point);
-            this.Accounts.Others();
-            List<Account> rivals = this.Accounts.All().FindAll(a => a != request.Account && a.Player.Pid != 0 && a.Heroes.Count > 0);
-            System.Func<Account, long> gap = a => System.Math.Abs(a.Currency((int)PlayerAttType.player_arena_point) - points);
-            rivals.Sort((a, b) => gap(a) != gap(b) ? gap(a).CompareTo(gap(b)) : a.Player.Pid.CompareTo(b.Player.Pid));
+            int season = this.ArenaDays / ArenaSeasonDays + 1;
+            if (request.Account.PlayoffRivalsSeason != season)
+            {
+                long points = request.Account.Currency((int)PlayerAttType.player_arena_point);
+                this.Accounts.Others();
+                List<Account> nearest = this.Accounts.All().FindAll(a => a != request.Account && a.Player.Pid != 0 && a.Heroes.Count > 0);
+                System.Func<Account, long> gap = a => System.Math.Abs(a.Currency((int)PlayerAttType.player_arena_point) - points);
+                nearest.Sort((a, b) => gap(a) != gap(b) ? gap(a).CompareTo(gap(b)) : a.Player.Pid.CompareTo(b.Player.Pid));
+                request.Account.PlayoffRivals = nearest.GetRange(0, System.Math.Min(5, nearest.Count)).ConvertAll(a => a.Player.Pid);
+                request.Account.PlayoffRivalsSeason = season;
+            }
             SCGetArenaEnemy ret = Request.New<SCGetArenaEnemy>(MessageID.SCGetArenaEnemy);
-            foreach (Account rival in rivals.GetRange(0, System.Math.Min(5, rivals.Count)))
+            foreach (Account rival in request.Account.PlayoffRivals.ConvertAll(this.Accounts.ByPid))
             {
                 ArenaPlayoffEnemy enemy = Request.New<ArenaPlayoffEnemy>(MessageID.ArenaPlayoffEnemy);
                 enemy.SetId(rival.Player.Pid.ToString());

@@ -500,6 +500,26 @@ namespace Program.Tests
                     MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies"));
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+                // the client started again (the rivals' lineups read back by their places in the list) once
+                // the season's points have put the rival farthest: it keeps its row, its own points and star
+                long held = rival.Currency(point);
+                lock (MainCity.Server.Accounts) rival.Currencies[point] = account.Currency(point) + 100;
+                try
+                {
+                    ArenaPlayoffChooseEnemyWindow.Clear();
+                    MainCity.Click("MainWindow/m_Town/Arena");
+                    MainCity.Click("ArenaWindow/m_BtnPlayoff");
+                    row = "1 checked=no\\s+icon[^\\n]*\\s+name text=\"" + name + "\"\\s+force text=\"\\d+\"\\s+points text=\"" + rival.Currency(point) + "\"\\s+stars\\s+0\\s+fx \\(inactive\\)\\s+1 \\(inactive\\)";
+                    Assert.True(MainCity.Run(() => System.Text.RegularExpressions.Regex.IsMatch(MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies"), row), 600),
+                        MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies"));
+                }
+                finally
+                {
+                    lock (MainCity.Server.Accounts) rival.Currencies[point] = held;
+                }
+                MainCity.Click("ArenaPlayoffChooseEnemyWindow/DefaultCloseButton");
+                MainCity.Click("ArenaWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             }
             finally
             {
