@@ -240,7 +240,7 @@ namespace GameServer
 
         /// <summary>
         /// The account (a client's or one of the server's own players) joins the guild as a member;
-        /// the other members online are told.
+        /// the other members online are told, and each member the guild's new head count.
         /// </summary>
         public void JoinGang(Account account, Gang gang)
         {
@@ -250,6 +250,7 @@ namespace GameServer
             account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.MEMBER;
             this.News(gang, 241601, account.Player.NickName);
             this.TellMembers(gang, this.MemberMessage(account), 0, account);
+            this.TellGangAtt(gang, PlayerAttType.gang_memberCount, gang.Members.Count);
         }
 
         /// <summary>
@@ -497,7 +498,8 @@ namespace GameServer
 
         /// <summary>
         /// Takes the account out of its guild (a guild whose last member goes is gone, and the
-        /// next member leads one whose president goes) and tells the members who stay.
+        /// next member leads one whose president goes) and tells the members who stay, with the
+        /// guild's new head count.
         /// </summary>
         public void LeaveGang(Account account, Gang gang, int news)
         {
@@ -515,6 +517,7 @@ namespace GameServer
             account.Currencies[(int)PlayerAttType.player_gang_title] = (int)GangTitle.NONE;
             this.News(gang, news, account.Player.NickName);
             this.TellMembers(gang, null, account.Player.Pid);
+            this.TellGangAtt(gang, PlayerAttType.gang_memberCount, gang.Members.Count);
         }
 
         private MemberInfo MemberMessage(Account member)
@@ -556,17 +559,29 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Tells each member online the guild's wealth as it changed (SCUpdGangAtt, as the client asks
-        /// it), and the machine beast whose experience it is.
+        /// Tells each member online one of the guild's attributes as it changed (SCUpdGangAtt, as the
+        /// client asks it).
         /// </summary>
-        private void TellWealth(Gang gang)
+        private void TellGangAtt(Gang gang, PlayerAttType att, int value)
         {
             SCUpdGangAtt update = Request.New<SCUpdGangAtt>(MessageID.SCUpdGangAtt);
-            update.AddAtts(Att((int)PlayerAttType.gang_wealth, (int)gang.Wealth));
-            SCGetBeast beast = this.BeastMessage(gang);
+            update.AddAtts(Att((int)att, value));
             foreach (int pid in gang.Members)
             {
                 this.Push(this.Accounts.ByPid(pid), ChatLink, update);
+            }
+        }
+
+        /// <summary>
+        /// Tells each member online the guild's wealth as it changed, and the machine beast whose
+        /// experience it is.
+        /// </summary>
+        private void TellWealth(Gang gang)
+        {
+            this.TellGangAtt(gang, PlayerAttType.gang_wealth, (int)gang.Wealth);
+            SCGetBeast beast = this.BeastMessage(gang);
+            foreach (int pid in gang.Members)
+            {
                 this.Push(this.Accounts.ByPid(pid), ChatLink, beast);
             }
         }

@@ -102,6 +102,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + applications + "/m" + applicant.Player.Pid).Contains("nameLabel text=\"" + applicant.Player.NickName + "\""), 300), MainCity.Do("show " + applications));
             MainCity.Click("SociatyMember/Applications/applicationGrid/m" + applicant.Player.Pid + "/agreeButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + members + "/m" + applicant.Player.Pid).Contains("titleLabel text=\"Member\""), 300));
+            // The server tells the guild's new head count (SCUpdGangAtt), so its coop boxes pass the check of a guild of one.
+            Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 2, 300));
             // It never logged in: its last logout is the server's start, minutes ago.
             Assert.Matches("onlineLabel text=\"Offline for [0-9]+ minutes\"", MainCity.Do("show " + members + "/m" + applicant.Player.Pid));
             Assert.True(MainCity.Run(() => UICamera.FindPath(applications + "/m" + applicant.Player.Pid) == null, 300));
