@@ -325,8 +325,9 @@ namespace GameServer
 
         /// <summary>A new day: today's task data (DS, the guild donations among them), the daily
         /// tasks (MissionBase type 0) taken, the shops' goods bought (the coins and energy among
-        /// them; an artifact's goods, type 14, sell once), the sale's refreshes and the quiz's
-        /// answers start again.</summary>
+        /// them; an artifact's goods, type 14, sell once), the sale (its goods dealt again as a new
+        /// player's first, none bought, its refreshes and its reward) and the quiz's answers start
+        /// again.</summary>
         [DailyReset]
         private void NewDayOfActivities(Account account)
         {
@@ -339,7 +340,10 @@ namespace GameServer
                     account.Bought.Remove(goods);
                 }
             }
+            account.SaleGoods.Clear();
+            account.SalesBought.Clear();
             account.SaleRefreshes = 0;
+            account.SaleRewardTaken = false;
             account.Currencies.Remove((int)PlayerAttType.player_answered_times);
         }
 
@@ -380,7 +384,7 @@ namespace GameServer
 
         /// <summary>
         /// The goods of the sale the city's sales window shows: the first three ActivitySales rows
-        /// until a refresh deals others.
+        /// until a refresh deals others, dealt again at the day's reset.
         /// </summary>
         private static List<ActivitySales> SaleGoods(Account account)
         {

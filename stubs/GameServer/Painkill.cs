@@ -209,5 +209,14 @@ namespace GameServer
             }
             request.Reply(ret);
         }
+
+        /// <summary>A new day: the offerings, the clearings and those bought start again.</summary>
+        [DailyReset]
+        private void NewDayOfTheNest(Account account)
+        {
+            account.Fetes = 0;
+            account.Clearings = 0;
+            account.ClearingsBought = 0;
+        }
     }
 }

@@ -195,6 +195,14 @@ namespace Program.Tests
             MainCity.Click("ActivitySalesWindow/m_AddPower");
             Assert.True(MainCity.Run(() => (int)PlayerManager.GetInstance().energy == energy + 30, 300), "energy: " + (int)PlayerManager.GetInstance().energy);
             Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Energy +30"), 30));
+            // The next day (the server's day moved, the client's daily reset of the sale) deals the
+            // first sale again, none of it sold: its first goods are bought again.
+            lock (MainCity.Server.Accounts) MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).DayStarted -= 24 * 3600000L;
+            SyncSaleManager.OnDailyTask();
+            Assert.True(MainCity.Run(() => string.Join(",", SyncSaleManager.shops) == "1,2,3" && !MainCity.IsOpen("ActivitySalesWindow/Goods/1/SoldOut"), 300), string.Join(",", SyncSaleManager.shops));
+            MainCity.Click("ActivitySalesWindow/Goods/1");
+            MainCity.Click("ActivitySalesWindow/Pop/m_BtnYes");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivitySalesWindow/Pop") && MainCity.IsOpen("ActivitySalesWindow/Goods/1/SoldOut"), 1500), MainCity.Do("show " + window));
             MainCity.Click("ActivitySalesWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }

@@ -136,10 +136,20 @@ namespace Program.Tests
             Assert.False(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("The nest's buff is at its top"), 100));
             Assert.Equal(jade - 1, ElviTix.Manager.BagData.Instance.CountItem(501));
             MainCity.Click("PainkillWindow/DefaultCloseButton");
+            // the day's offerings and clearings spent, the next day (the server's day moved) the
+            // reopened nest has them all again
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            lock (MainCity.Server.Accounts)
+            {
+                me.Fetes = me.Clearings = 3;
+                me.DayStarted -= 24 * 3600000L;
+            }
+            MainCity.Click("Sociaty/socially_clean_the_devil");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + nest + "feteNumLabel").Contains("text=\"[60c727]3\""), 300), MainCity.Do("show " + nest + "feteNumLabel"));
+            Assert.Contains("text=\"Clearings left: 3\"", MainCity.Do("show " + nest + "clearNumLabel"));
+            MainCity.Click("PainkillWindow/DefaultCloseButton");
             MainCity.Click("Sociaty/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
-            // the other tests find today's offerings not made
-            MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Fetes = 0;
         }
 
         [Fact]
