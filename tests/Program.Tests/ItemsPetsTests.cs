@@ -122,14 +122,17 @@ namespace Program.Tests
             string work = MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/ghostViewWorkBtReady");
             Assert.True(work.StartsWith("ghostViewWorkBtReady (disabled)"), work);
             // a day on the server's clock: each of ConstDefinition 184's three refresh hours takes
-            // 185's hunger and 189's happiness, and the day's reset gives the runs back
+            // 185's hunger and 189's happiness, and the day's reset gives the runs back; the client's
+            // own daily reset (5 to 15 s after it) asks the ghosts' sync, and the work is offered again
             lock (MainCity.Server.Accounts)
             {
                 account.Ghosts[1].Refreshed -= 24 * 3600000L;
                 account.DayStarted -= 24 * 3600000L;
             }
-            sync();
-            Assert.True(MainCity.Run(() => ghost.HappyValue == 70 && ghost.Hungry == 0 && ghost.mProduceCount == 0, 300), ghost.HappyValue + " " + ghost.Hungry);
+            typeof(GGameGateWay).GetMethod("OnDailyTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            Assert.True(MainCity.Run(() => ghost.HappyValue == 70 && ghost.Hungry == 0 && ghost.mProduceCount == 0, 600), ghost.HappyValue + " " + ghost.Hungry);
+            work = MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/ghostViewWorkBtReady");
+            Assert.False(work.StartsWith("ghostViewWorkBtReady (disabled)"), work);
             // a pat (TEASE) on the ghost now gives back one refresh's happiness
             MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
             Assert.True(MainCity.Run(() => ghost.HappyValue == 80, 300), ghost.HappyValue.ToString());

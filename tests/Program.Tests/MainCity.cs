@@ -116,9 +116,9 @@ namespace Program.Tests
         public static void Click(string path)
         {
             Ready(path);
-            // a control the window shows once the server's answer is in (later on a busy machine)
+            // a control the window shows, or a row it builds, once the server's answer is in (later on a busy machine)
             string answer = null;
-            Run(() => !(answer = Do("click " + CT + path)).StartsWith("inactive: "), 1500);
+            Run(() => !(answer = Do("click " + CT + path)).StartsWith("inactive: ") && !answer.StartsWith("no object: "), 1500);
             Assert.Equal("clicked " + CT + path, answer);
         }
 
