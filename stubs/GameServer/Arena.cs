@@ -313,8 +313,8 @@ namespace GameServer
         public static int HeroForce(Account account, Hero hero)
         {
             ActorData actor = new ActorData(hero.Id, hero.Star, hero.Level);
-            // the account's artifacts, not those of a client in the same process
-            actor.AddType(ActorType.DisableArtifact);
+            // the account's artifacts and guild skills, not those of a client in the same process
+            actor.AddType(ActorType.DisableArtifact | ActorType.DisableSocial);
             foreach (Equip equip in account.Equips.Values)
             {
                 ElviTix.Manager.BagData.Item item = equip.HeroId == hero.Id ? ElviTix.Manager.BagData.Item.NewObject(EquipMessage(equip)) : null;
@@ -334,6 +334,26 @@ namespace GameServer
                     {
                         HeroAttValue att = attr.getStaticAtt(i);
                         actor.AddAttribute(att.att, actor.GetGrowAttributeValue(att.att, att.att_value), 0);
+                        // with the worn equipment's, as the client keeps them, for the guild skills' shares
+                        actor.AddAttribute(att.att, actor.GetGrowAttributeValue(att.att, att.att_value), 2);
+                    }
+                }
+            }
+            // the guild skills the account learned, as ActorData.UpdateSkillAttribute applies the
+            // player's own: the buffs of each one's SociatySkill row (skill * 100 + level) that suits
+            // the hero's job, a share of its base and worn attributes
+            for (int i = 0; i < account.GangSkills.Length; i++)
+            {
+                ElviTix.TableUtility.SociatySkill skill = account.GangSkills[i] == 0 ? null : Tables.Get<ElviTix.TableUtility.SociatySkill>((i + 1) * 100 + account.GangSkills[i]);
+                if (skill != null && (skill.job_suitable & (1 << ((int)actor.mjobType - 1))) != 0)
+                {
+                    foreach (int buff in new[] { skill.buff_id, skill.Follow })
+                    {
+                        ElviTix.TableUtility.TableBuff row = Tables.Get<ElviTix.TableUtility.TableBuff>(buff);
+                        if (row != null)
+                        {
+                            AttributeBuff.ChangeAttribute(actor, row, 0, 0f);
+                        }
                     }
                 }
             }

@@ -485,6 +485,8 @@ namespace Program.Tests
             Assert.Contains("text=\"10\"", MainCity.Do("show " + dojo + "payContributionLabel"));
             // Learned, the server takes its price and raises it; the list reads its level at the cap,
             // the panel its next level's price.
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            float force = hero.Force;
             MainCity.Click("SociatyDojo/upgradeButton");
             Assert.True(MainCity.Run(() => me.GangSkills[0] == 1, 300));
             lock (MainCity.Server.Accounts)
@@ -494,6 +496,13 @@ namespace Program.Tests
             }
             Assert.True(MainCity.Run(() => MainCity.Do("show " + dojo + "gridSupport/s0").Contains("txtLevel text=\"[f3586e]1/1[-]\""), 300), MainCity.Do("show " + dojo + "gridSupport"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + dojo + "upgradeNeedGoldNumLabel").Contains("text=\"200\""), 300));
+            // Its buff (TableBuff 101: attack +5%) shows as its value and raises the hero's force, the
+            // server's count alike; its next level waits for the dojo's level 2 (MsgConfig 5822).
+            Assert.Contains("text=\"5%\"", MainCity.Do("show " + dojo + "srcSkillValue"));
+            Assert.True(hero.Force > force);
+            Assert.Equal(Mathf.CeilToInt(hero.Force), GameServer.Server.HeroForce(me, me.Heroes[1]));
+            MainCity.Click("SociatyDojo/upgradeButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"The dojo's level is too low for that\""), 100));
             CloseGuildWindow("SociatyDojo");
         }
 

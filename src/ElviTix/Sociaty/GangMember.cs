@@ -500,8 +500,13 @@ namespace ElviTix.Sociaty {
                         }
                     }
                 }
-                if( dispatch3 )
+                if( dispatch3 ) {
                     SociatyManager.instance.NotifyEvent( GangEvent.update_att, null, key );
+                    // The heroes' attributes and force count the learned skills
+                    // (ActorData.UpdateSkillAttribute): the cached force is computed again.
+                    foreach( ActorData hero in HeroManager.GetInstance().m_Heros.Values )
+                        hero.ResetForce();
+                }
                 // Any skill packet ends the pending request, even one that changed nothing, so
                 // UpgradeSkill can be used again.
                 dealing_with_skill = false;
