@@ -268,6 +268,15 @@ namespace Program.Tests
             MainCity.Click("UI_DispatchTask/autoSelectBtn");
             // the success of a level 1 mission (ConstDefinition 174: 60) and the one hero picked (170: 10 more)
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate").Contains("  70%\""), 100), MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate"));
+            // the mission window's rate line and dispatch button (Dictionary 120645, 120647)
+            Assert.Contains("recommend text=\"[ff9000]Success rate\"", MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/recommend"));
+            Assert.Contains("m_Label text=\"Dispatch\"", MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/mDismissButton"));
+            // by hand, the hero taken off, then picked again: it flies to its slot (TableEffect 1292) and the rate rises once it lands
+            string hero = "UI_DispatchTask/dispatchLayer/heroes/In_1/m_HeadIconBtn";
+            MainCity.Click(hero);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate").Contains("  60%\""), 100), MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate"));
+            MainCity.Click(hero);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate").Contains("  70%\""), 100), MainCity.Do("show " + MainCity.CT + "UI_DispatchTask/allRate"));
             MainCity.Click("UI_DispatchTask/mDismissButton");
             // the server takes the hero and the mission counts down its hour on the server's time
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + mission + "missionNeedTime").Contains("[ff0000]Time left 00:"), 600),
