@@ -340,14 +340,14 @@ namespace GameServer
                 }
             }
             // the guild skills the account learned, as ActorData.UpdateSkillAttribute applies the
-            // player's own: the buffs of each one's SociatySkill row (skill * 100 + level) that suits
-            // the hero's job, a share of its base and worn attributes
+            // player's own (ElviTix.Sociaty.GangSkill): the buffs of each learned one that suits the
+            // hero's job, a share of its base and worn attributes
             for (int i = 0; i < account.GangSkills.Length; i++)
             {
-                ElviTix.TableUtility.SociatySkill skill = account.GangSkills[i] == 0 ? null : Tables.Get<ElviTix.TableUtility.SociatySkill>((i + 1) * 100 + account.GangSkills[i]);
-                if (skill != null && (skill.job_suitable & (1 << ((int)actor.mjobType - 1))) != 0)
+                ElviTix.Sociaty.GangSkill skill = new ElviTix.Sociaty.GangSkill(i, account.GangSkills[i]);
+                if (skill.skillState > 0 && skill.JobSuitable((int)actor.mjobType))
                 {
-                    foreach (int buff in new[] { skill.buff_id, skill.Follow })
+                    foreach (int buff in new[] { skill.m_buff2, skill.m_buff5 })
                     {
                         ElviTix.TableUtility.TableBuff row = Tables.Get<ElviTix.TableUtility.TableBuff>(buff);
                         if (row != null)
