@@ -977,6 +977,38 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The day's salary from the guild's storage: its TableSociaty row's (3000 + level) monthReward,
+        /// paid once a day a member (task data DS_17, started again at the day's reset); refused out of a
+        /// guild, once taken, or with the member's feats below the row's gate (maxViceLeaderCount, as
+        /// GangStorage.GetSalary checks).
+        /// </summary>
+        [Handles(MessageID.CSGetSalary)]
+        private void GetSalary(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCGetSalary ret = Request.New<SCGetSalary>(MessageID.SCGetSalary);
+            Account account = request.Account;
+            Gang gang = this.GangOf(account);
+            TableSociaty row = gang == null ? null : Tables.Get<TableSociaty>(3000 + gang.CkLevel);
+            if (row == null || account.DSData[17] > 0 || account.Currency((int)PlayerAttType.player_gang_feats) < row.maxViceLeaderCount)
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            Give(reward, row.monthReward);
+            account.DSData[17] = 1;
+            reward.Message.AddSDatas(TaskData("DS_17", 1));
+            ret.Reward = reward.Message;
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// A dojo skill raised a level by its next SociatySkill row (skill*100+level): refused
         /// without the row, with the guild's dojo below the row's level, or short of the coins and
         /// contribution it takes, which are paid; the coins, contribution and skills' levels come back.

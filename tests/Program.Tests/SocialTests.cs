@@ -509,6 +509,36 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheStoragesSalaryIsTakenOnceADayForItsCoinsAndFeats()
+        {
+            OpenGuildWindowInAGuild();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            string storage = MainCity.CT + "SociatyStorage/";
+            for (int day = 0; day < 2; day++)
+            {
+                int coins = (int)PlayerManager.GetInstance().m_Coin;
+                int feats = ElviTix.Sociaty.SociatyManager.instance.member.playerFeats;
+                // The storage's row (TableSociaty 3001) pays 100 coins and 10 feats a day.
+                MainCity.Click("Sociaty/Buildings/Storage");
+                Assert.True(MainCity.WaitFor("SociatyStorage", 500));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + storage).Contains("achievement text=\"100\""), 100));
+                Assert.Contains("HasGotSalaryRoot (inactive)", MainCity.Do("show " + storage));
+                MainCity.Click("SociatyStorage/getSalaryButton");
+                Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.member.playerFeats == feats + 10, 300));
+                Assert.Equal(coins + 100, (int)PlayerManager.GetInstance().m_Coin);
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + storage).Contains("CanGetSalaryRoot (inactive)"), 100));
+                Assert.Equal(1, me.DSData[17]);
+                MainCity.Click("SociatyStorage/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("Sociaty", 500));
+                // The day's reset, on the server and in the client, lets it be taken again.
+                lock (MainCity.Server.Accounts) me.DayStarted -= 24 * 3600000L;
+                TaskDataProvider.Instance.OnDailyTask();
+            }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+        }
+
+        [Fact]
         public void TheGuildBuildingListsTheServersGuildsAndQuickJoinOpensTheGuildWindow()
         {
             OpenGuildBuildingOutOfAnyGuild();
