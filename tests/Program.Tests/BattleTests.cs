@@ -249,6 +249,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "LeveUpWindow/Lab_hideLvat").Contains("text=\"" + (level + 1) + "\""), 100), MainCity.Do("show " + MainCity.CT + "LeveUpWindow"));
             MainCity.Click("LeveUpWindow");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("LeveUpWindow"), 100), "the level-up stays");
+            // The three stars won type their goals' words (Dictionary 240725-240727) onto their labels.
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "StatementWindow/goals/2").Contains("text=\"Win with no hero fallen\""), 300), MainCity.Do("show " + MainCity.CT + "StatementWindow/goals"));
             // Leaving the battle (BattleSetWindow's quit) goes back to the main city, whose level and
             // experience bar show the new level, also after a new login.
             SceneManager.GetInstance().loadScene("Main", null, true);
