@@ -272,6 +272,38 @@ namespace Program.Tests
         }
     
         [Fact]
+        public void AMonsterCastsItsSkillAndAutoFightsHeroesCastByThemselves()
+        {
+            // Copy 2's goblins (MonsterGroup 2, ai 1): each has its ending skill (Monster's ending
+            // level 1, HeroBase 101's battle skill 401) and fills its energy hitting.
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            account.Copy(2);
+            DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)2;
+            HeroManager.GetInstance().bag.Clear();
+            HeroManager.GetInstance().bag.Add(1);
+            PlayerManager.GetInstance().AddFunc((uint)Function.FUNC_AUTO_MIDGROUP);
+            GGameLogic.reqEnterBattle();
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            MainCity.Story();
+            ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
+            // Auto-fight on: the heroes' base AI (sBaseAI 1) casts the hero's skill once its energy is full.
+            MainCity.Click("BattleWindow/mAutoFight");
+            Assert.True(BattleSceneManager.m_bAutoFight);
+            Assert.True(MainCity.Run(() => hero.msq == SkillManager.ULTIMATESKILLINDEX, 600), "the hero did not cast; energy " + (float)hero.m_ActorData.GetMp());
+            // The monsters' AI (MonsterAI 1) casts a goblin's skill once its energy is full.
+            Assert.True(MainCity.Run(() => MonsterManager.GetInstance().m_MonsterList.Exists(m => m.msq == SkillManager.ULTIMATESKILLINDEX), 900), "no monster cast");
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
+            Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
+            MainCity.Click("BattleWindow/mAutoFight");
+            PlayerManager.GetInstance().RemoveFunc((uint)Function.FUNC_AUTO_MIDGROUP);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+
+        [Fact]
         public void TheBattlesSettingButtonPausesTheFightAndItsSettingsTakeEffectOrLeaveTheFight()
         {
             GameServer.Account account = EnterCopy1();
