@@ -186,22 +186,21 @@ namespace UnityEngine
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
                         f.SetValue(c, ObjectAs(ft, target.m_GameObject));
                     }
-                    else if (ft == typeof(Vector2) || ft == typeof(Vector4))
-                    {
-                        // a vector: its numbers, comma-separated
-                        float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
-                        f.SetValue(c, ft == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : new Vector4(n[0], n[1], n[2], n[3]));
-                    }
                     else f.SetValue(c, Literal(ft, value));
                     return;
                 }
             Debug.LogError("View " + view + ": no field " + field + " at " + node.name);
         }
 
-        /// <summary>A field's literal value: an enum by its name, a curve by its keys' times and values
-        /// (comma-separated pairs), else the text converted to the field's type.</summary>
+        /// <summary>A field's literal value: an enum by its name, a vector by its numbers and a curve by its
+        /// keys' times and values (comma-separated pairs), else the text converted to the field's type.</summary>
         static object Literal(Type type, string value)
         {
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
+            {
+                float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                return type == typeof(Vector2) ? new Vector2(n[0], n[1]) : type == typeof(Vector3) ? new Vector3(n[0], n[1], n[2]) : (object)new Vector4(n[0], n[1], n[2], n[3]);
+            }
             if (type == typeof(AnimationCurve))
             {
                 float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));

@@ -336,5 +336,25 @@ namespace Program.Tests
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
-    }
+    
+
+        [Fact]
+        public void AnAwardOfCopy1TappedShowsItsInfoWindowAndATapClosesIt()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon");
+            // the copy's first award, iron ore (ItemBase 502): its name and description (Dictionary 100502)
+            MainCity.Click("FightFBViewWindow/awards/0/item");
+            Assert.True(MainCity.WaitFor("ItemInfoWindow", 300), MainCity.Do("windows"));
+            string shown = MainCity.Do("show " + MainCity.CT + "ItemInfoWindow");
+            Assert.Contains("equipName text=\"Iron Ore\"", shown);
+            Assert.Contains("tip text=\"Ore for forging", shown);
+            MainCity.Click("ItemInfoWindow");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "ItemInfoWindow") == null, 100), MainCity.Do("windows"));
+            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+}
 }
