@@ -31,7 +31,7 @@ public class GuildBattleMainEntry : MonoBehaviour
         else if (MoDateUtil.ServerTimeDefault >= GuildBattleManager.GetInstance().mReadyBeginMs &&
         MoDateUtil.ServerTimeDefault <= GuildBattleManager.GetInstance().mEndMs)
         {
-            this.gameObject.SetActive(SociatyManager.instance != null && SociatyManager.instance.MyGang._hasGangBaseInfo != 0);
+            this.gameObject.SetActive(SociatyManager.instance != null && SociatyManager.instance.MyGang != null);
             mMapChild.Remap();
         }
         else
@@ -64,7 +64,7 @@ public class GuildBattleMainEntry : MonoBehaviour
         switch (type)
         {
             case GuildBattleManager.StatusChangeType.startBattle:
-                this.gameObject.SetActive(SociatyManager.instance != null && SociatyManager.instance.MyGang._hasGangBaseInfo != 0);
+                this.gameObject.SetActive(SociatyManager.instance != null && SociatyManager.instance.MyGang != null);
                 mMapChild.Remap();
                 break;
             case GuildBattleManager.StatusChangeType.finished:

@@ -842,33 +842,6 @@ namespace GameServer
             request.Reply(ret);
         }
 
-        /// <summary>
-        /// The guild battle's settings (GuildBattleManager's table, a row a show type and its
-        /// value): minutes of sign-up, fight, vote and their gaps, rounds and cities. No day of
-        /// the week holds a battle here, so the client finds none today.
-        /// </summary>
-        [Handles(MessageID.CSGangBattleTable)]
-        private void GangBattleTable(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            SCGangBattleTable ret = Request.New<SCGangBattleTable>(MessageID.SCGangBattleTable);
-            int[,] settings = { { 7, 30 }, { 8, 10 }, { 9, 8 }, { 10, 5 }, { 11, 12 }, { 12, 3 }, { 13, 4 }, { 15, 3 }, { 26, 10 } };
-            for (int i = 0; i < settings.GetLength(0); i++)
-            {
-                GangBattleFightType row = Request.New<GangBattleFightType>(MessageID.GangBattleFightType);
-                row.Id = i + 1;
-                row.Type = settings[i, 0];
-                row.Value1 = settings[i, 1];
-                row.Value2 = 0;
-                row.Value3 = string.Empty;
-                ret.AddFighttypes(row);
-            }
-            request.Reply(ret);
-        }
-
         [Handles(MessageID.CSGetGang)]
         private void GetGang(Request request)
         {

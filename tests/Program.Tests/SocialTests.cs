@@ -550,12 +550,28 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheGuildBattlesTableIsAnsweredAtLoginWithNoBattleToday()
+        public void TheGuildBattlesEntryShowsInTheCityAtItsHoursForAPlayerInAGuild()
         {
-            // CSGangBattleTable, sent as the game enters: its sign-up minutes are read, and no day holds a battle.
-            MainCity.Enter();
-            Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().m_iBattleTime == 30, 300));
-            Assert.Equal(com.elvitix.mo.message.GangBattleStatus.nobattle, GuildBattleManager.GetInstance().status);
+            OpenGuildBuilding();
+            if (MainCity.IsOpen("SociatyJoin"))
+            {
+                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
+            }
+            MainCity.Click("Sociaty/DefaultCloseButton");
+            System.TimeSpan clock = GameServer.Server.ClockOffset;
+            try
+            {
+                // The battle's sign-up (20:00 on the server's clock, each day): the client takes the time at login.
+                GameServer.Server.ClockOffset = System.DateTime.UtcNow.Date.AddHours(20).AddMinutes(5) - System.DateTime.UtcNow;
+                MainCity.LogInAgain();
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("MainWindow/m_Town/GuildBattle"), 300), MainCity.Do("show " + MainCity.CT + "MainWindow/m_Town"));
+                Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().status == com.elvitix.mo.message.GangBattleStatus.voteFirst, 300));
+            }
+            finally
+            {
+                GameServer.Server.ClockOffset = clock;
+                MainCity.LogInAgain();
+            }
         }
 
         [Fact]

@@ -364,8 +364,6 @@ namespace ElviTix.Sociaty
         public int mGangType { get { return m_memberCount; } }
         public SociatyGang H { get { return this; } }
         public int iGangId { get { return InstanceID; } }
-        // Only built from a GangDetail, so a gang object always holds its base info.
-        public int _hasGangBaseInfo { get { return 1; } }
         // The local player's title in this gang.
         public GangTitle title { get { return SociatyManager.instance.myself != null ? SociatyManager.instance.myself.jobTitle : GangTitle.NONE; } }
         public int m_iPartyAverageLevel

@@ -76,7 +76,8 @@ namespace com.elvitix.mo.message
       get { return hasValue1; }
     }
     public int iConfigValue { get { return Value1; } set { Value1 = value; } }
-    public int iValue { get { return Value1; } set { Value1 = value; } }
+    // A row's second value: a battle day's weekday beside its start (Value1), a rate's part beside its whole.
+    public int iValue { get { return Value2; } set { Value2 = value; } }
     public int Value1 {
       get { return value1_; }
       set { SetValue1(value); }
