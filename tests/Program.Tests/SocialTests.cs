@@ -549,26 +549,50 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
-        [Fact]
-        public void TheGuildBattlesEntryShowsInTheCityAtItsHoursForAPlayerInAGuild()
+        /// <summary>Moves the server's clock to today's HH:MM:SS and logs in again, so the client takes that time.</summary>
+        static void BattleClock(int hour, int minute, int second)
         {
-            OpenGuildBuilding();
-            if (MainCity.IsOpen("SociatyJoin"))
-            {
-                MainCity.Click("SociatyJoin/m_BtnQuickJoin");
-            }
+            GameServer.Server.ClockOffset = System.DateTime.UtcNow.Date.AddHours(hour).AddMinutes(minute).AddSeconds(second) - System.DateTime.UtcNow;
+            Assert.True(MainCity.WaitFor("MainWindow", 500), MainCity.Do("windows"));
+            MainCity.LogInAgain();
+        }
+
+        [Fact]
+        public void AGuildSignsUpForTheGuildBattleVotesForACityAndIsMatchedAgainstAnother()
+        {
+            const string map = "GuildBattleMap/";
+            CreateGuild("Battle guild");
             MainCity.Click("Sociaty/DefaultCloseButton");
+            GameServer.Account rival = MainCity.Server.Accounts.Others()[0];
             System.TimeSpan clock = GameServer.Server.ClockOffset;
             try
             {
-                // The battle's sign-up (20:00 on the server's clock, each day): the client takes the time at login.
-                GameServer.Server.ClockOffset = System.DateTime.UtcNow.Date.AddHours(20).AddMinutes(5) - System.DateTime.UtcNow;
-                MainCity.LogInAgain();
+                // The battle's sign-up (20:00 on the server's clock, each day): the city's entry shows for a player in a guild.
+                BattleClock(20, 5, 0);
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("MainWindow/m_Town/GuildBattle"), 300), MainCity.Do("show " + MainCity.CT + "MainWindow/m_Town"));
-                Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().status == com.elvitix.mo.message.GangBattleStatus.voteFirst, 300));
+                // The other guild signs up; the player's guild signs up as its president opens the map.
+                lock (MainCity.Server.Accounts) MainCity.Server.JoinBattle(rival);
+                MainCity.Click("MainWindow/m_Town/GuildBattle");
+                Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + map + "mTxtCurStatus").Contains("Sign-up"), 300));
+                // The president's vote for a state's first city makes it the guild's attack.
+                MainCity.Click(map + "States/1");
+                MainCity.Click(map + "CitySel/City1");
+                Assert.True(MainCity.Run(() => MainCity.IsOpen(map + "CitySel/City1/Attack"), 300), MainCity.Do("show " + MainCity.CT + map + "CitySel"));
+                Assert.Equal(101, GuildBattleManager.GetInstance().attackCity);
+                MainCity.Click(map + "DefaultCloseButton");
+                // The first round's broadcast: the guilds are matched, each told its rival.
+                BattleClock(20, 31, 5);
+                MainCity.Click("MainWindow/m_Town/GuildBattle");
+                Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().matchInfo != null, 300));
+                Assert.Equal(0, GuildBattleManager.GetInstance().matchInfo.result);
+                Assert.Equal("Guild of " + rival.Player.NickName, GuildBattleManager.GetInstance().matchInfo.enemyName);
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + map + "Talk").Contains("Your rival this round: Guild of " + rival.Player.NickName), 300), MainCity.Do("show " + MainCity.CT + map + "Talk"));
             }
             finally
             {
+                if (MainCity.IsOpen("GuildBattleMap")) MainCity.Click(map + "DefaultCloseButton");
                 GameServer.Server.ClockOffset = clock;
                 MainCity.LogInAgain();
             }

@@ -325,7 +325,9 @@ namespace UModule.Net
         private void SetState(State state)
         {
             this.state = state;
-            if (NetworkManager.Instance.OnConnectCallBack != null)
+            // the connect callback hears the link's outcome (verified, or closed), as its caller
+            // (the guild battle map's redirector) drops it at its first call
+            if (NetworkManager.Instance.OnConnectCallBack != null && (state == State.Verified || state == State.Closed))
             {
                 NetworkManager.Instance.OnConnectCallBack((int)state);
             }
