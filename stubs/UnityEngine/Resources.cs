@@ -154,7 +154,7 @@ namespace UnityEngine
                         }
                         f.SetValue(c, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                     }
-                    else if (et != null && !et.IsPrimitive && et.IsDefined(typeof(SerializableAttribute), false))
+                    else if (et != null && !et.IsPrimitive && et != typeof(Vector2) && et != typeof(Vector3) && et != typeof(Vector4) && et.IsDefined(typeof(SerializableAttribute), false))
                     {
                         // an array or list of serializable entries, one an object of the view: each entry's first Transform field is that object;
                         // an entry with no Transform field takes its object fields from that object's children of their names
@@ -186,22 +186,22 @@ namespace UnityEngine
                         if (target == null) { Debug.LogError("View " + view + ": no object " + value); return; }
                         f.SetValue(c, ObjectAs(ft, target.m_GameObject));
                     }
-                    else if (ft == typeof(Vector2) || ft == typeof(Vector4))
-                    {
-                        // a vector: its numbers, comma-separated
-                        float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
-                        f.SetValue(c, ft == typeof(Vector2) ? (object)new Vector2(n[0], n[1]) : new Vector4(n[0], n[1], n[2], n[3]));
-                    }
                     else f.SetValue(c, Literal(ft, value));
                     return;
                 }
             Debug.LogError("View " + view + ": no field " + field + " at " + node.name);
         }
 
-        /// <summary>A field's literal value: an enum by its name, a curve by its keys' times and values
-        /// (comma-separated pairs), an array by its items (comma-separated), else the text converted to the field's type.</summary>
+        /// <summary>A field's literal value: an enum by its name, a vector by its numbers and a curve by its
+        /// keys' times and values (comma-separated pairs), an array by its items (comma- or semicolon-separated), else the
+        /// text converted to the field's type.</summary>
         static object Literal(Type type, string value)
         {
+            if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4))
+            {
+                float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                return type == typeof(Vector2) ? new Vector2(n[0], n[1]) : type == typeof(Vector3) ? new Vector3(n[0], n[1], n[2]) : (object)new Vector4(n[0], n[1], n[2], n[3]);
+            }
             if (type == typeof(AnimationCurve))
             {
                 float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
@@ -211,8 +211,8 @@ namespace UnityEngine
             }
             if (type.IsArray)
             {
-                // an array of values (numbers, ...): its items, comma-separated
-                string[] items = value.Split(',');
+                // an array of values: its items, comma-separated (semicolon-separated when an item is itself numbers, as a vector)
+                string[] items = value.Split(value.Contains(';') ? ';' : ',');
                 Array array = Array.CreateInstance(type.GetElementType(), items.Length);
                 for (int i = 0; i < items.Length; i++) array.SetValue(Literal(type.GetElementType(), items[i].Trim()), i);
                 return array;
