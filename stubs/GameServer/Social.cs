@@ -367,6 +367,8 @@ namespace GameServer
                     return true;
                 case GangCMDID.message_manage:
                     return true;
+                case GangCMDID.manager_gboss:
+                    return this.SetBoss(gang, param);
                 case GangCMDID.change_name:
                     string name = (string)param["name"];
                     if (string.IsNullOrEmpty(name) || System.Linq.Enumerable.Any(this.Accounts.Gangs.Values, other => other.Name == name))
@@ -664,8 +666,7 @@ namespace GameServer
             beast.Lv = gang.BeastLevel;
             beast.Exp = (int)gang.Wealth;
             beast.DonationIndex = 0;
-            beast.Dif = 0;
-            beast.BossState = 0;
+            this.BossOfBeast(gang, beast);
             ret.machine_beast = beast;
             ret.err_code = 0;
             return ret;
@@ -784,21 +785,6 @@ namespace GameServer
             ret.SetGraveID(asked.GraveID);
             ret.SetReward(reward.Message);
             ret.SetRetCode(0);
-            request.Reply(ret);
-        }
-
-        /// <summary>
-        /// The machine beast's boss: not opened here, so no boss comes with the answer.
-        /// </summary>
-        [Handles(MessageID.CSGetGBoss)]
-        private void GetGBoss(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            SCGetGBoss ret = Request.New<SCGetGBoss>(MessageID.SCGetGBoss);
-            ret.RetCode = this.GangOf(request.Account) == null ? Refused : 0;
             request.Reply(ret);
         }
 

@@ -539,6 +539,45 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheBeastsBossIsSignedUpForSetByThePresidentAndOpensAtItsTime()
+        {
+            System.TimeSpan clock = GameServer.Server.ClockOffset;
+            try
+            {
+                CreateGuild("Boss fighters");
+                GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+                OpenBeast();
+                MainCity.Click("MachineBeastWindow/mBtnBoss");
+                Assert.True(MainCity.WaitFor("MachineBeastBossWindow", 500));
+                string boss = MainCity.CT + "MachineBeastBossWindow/";
+                // The guild's boss (SocWorldBoss 1, of the beast's level) has no time yet; the player signs up.
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + boss + "m_labelCurState").Contains("No boss time set"), 300));
+                MainCity.Click("MachineBeastBossWindow/m_btnTips");
+                Assert.True(MainCity.Run(() => !UICamera.FindPath(boss + "m_btnTips").activeSelf, 300));
+                GameServer.GangBoss gangBoss = MainCity.Server.Bosses[me.GangId];
+                Assert.Contains(me.Player.Pid, gangBoss.SignedUp);
+                // The president sets it at the next tenth minute (its wheels' first choice); the minute
+                // itself, past, would be refused (MsgConfig 195).
+                Assert.True(MainCity.Run(() => MoDateUtil.ServerNow.Minute % 10 != 0, 40000));
+                MainCity.Click("MachineBeastBossWindow/m_btnFight");
+                MainCity.Click("MachineBeastBossWindow/m_TransMachineSub/m_btnSet");
+                Assert.True(MainCity.Run(() => gangBoss.OpenAt != 0, 300));
+                System.DateTime at = JDateTime.MillisecondsToLocalTime(gangBoss.OpenAt);
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + boss + "m_labelCurState").Contains(string.Format("\"{0:00}:{1:00}\"", at.Hour, at.Minute)), 300));
+                // At that time on the server's clock the boss opens and asks the player to fight it (MsgConfig 191).
+                lock (MainCity.Server.Accounts) GameServer.Server.ClockOffset += System.TimeSpan.FromMilliseconds(gangBoss.OpenAt - GameServer.Server.Now.ToUnixTimeMilliseconds());
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("fight it now?"), 3000));
+                Assert.Equal(com.elvitix.mo.message.GBossState.START, gangBoss.State);
+                Assert.True(UICamera.FindPath(boss + "m_btnQuick").activeSelf);
+            }
+            finally
+            {
+                GameServer.Server.ClockOffset = clock;
+                LeaveGuildWindows("MachineBeastBossWindow", "MachineBeastWindow");
+            }
+        }
+
+        [Fact]
         public void TheGuildBuildingListsTheServersGuildsAndQuickJoinOpensTheGuildWindow()
         {
             OpenGuildBuildingOutOfAnyGuild();

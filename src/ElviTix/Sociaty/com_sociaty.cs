@@ -297,7 +297,10 @@ namespace ElviTix.Sociaty{
 		public OnDataChange on_data_change { get { return DataChanged; } set { DataChanged = value; } }
 		public OnDataChange update_cb { get { return DataChanged; } set { DataChanged = value; } }
 		public WorldBoss worldBoss { get { return boss; } set { boss = value; } }
-		public WorldBoss worldBossInfo { get { return boss; } }
+		/// <summary>The guild's boss as the boss info answer tells it (SCGetGBoss): its level, the highest the
+		/// guild may choose, whether or not it is being fought.</summary>
+		public WorldBoss worldBossInfo { get { return bossInfo; } }
+		private WorldBoss bossInfo = new WorldBoss();
 		public WorldBoss mSociatyBoss { get { return boss; } }
 		public WorldBoss m_info { get { return boss; } }
 		public TableUtility.SocMachineBeast mBeastData { get { return beastTable; } set { beastTable = value; } }
