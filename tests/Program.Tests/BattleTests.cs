@@ -143,9 +143,19 @@ namespace Program.Tests
             // The result says failed (rating 2): the server keeps it and pays nothing.
             Assert.True(MainCity.Run(() => account.Copy(1).Star == 2, 300), "no result request");
             Assert.Equal(0, account.Copy(1).TimesToday);
-            // The result window shows the loss and its back button returns to the city, nothing paid.
+            // The result window shows the loss.
             Assert.True(MainCity.WaitFor("StatementWindow/failView", 1500), "no loss shown; windows: " + MainCity.Do("windows"));
-            MainCity.Click("StatementWindow/failViewBackBt");
+            // Its tiles offer the draw and the achievements (no guide is written for copy 1).
+            Assert.Contains("text=\"Draw heroes\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/failView/suggest/0"));
+            Assert.Contains("text=\"Achievements\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/failView/suggest/2"));
+            // Its advice lists each upgrade the player can make now; a row goes to the window that makes it.
+            MainCity.Click("StatementWindow/failViewUpBt");
+            UpListItem row = UICamera.FindPath(MainCity.CT + "StatementWindow/upListView/upList").GetComponentsInChildren<UpListItem>()[0];
+            Assert.True(MainCity.Run(() => row.contentLabel.text != "", 100), MainCity.Do("show " + MainCity.CT + "StatementWindow/upListView"));
+            string window = row.name == "6" ? "ArtifactWindow" : int.Parse(row.name) < 2 ? "HeroListWindow" : "UpGradeWindow";
+            MainCity.Click("StatementWindow/upListView/upList/" + row.name);
+            Assert.True(MainCity.WaitFor(window, 1500), "no " + window + "; windows: " + MainCity.Do("windows"));
+            MainCity.Click(window + "/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
             Assert.Equal(coins, (long)PlayerManager.GetInstance().PlayerGold);
             account.Copies.Remove(1);
