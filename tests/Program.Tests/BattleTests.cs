@@ -372,6 +372,11 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
             MainCity.Click(copy1);
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name").Contains("text=\"Stage 1-1\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name"));
+            // Its enemies tab lists the copy's monster shown (DungeonSchedule 57-59: the slimes' model),
+            // previewed as the view opens and again on a tap.
+            Assert.Equal(101, UICamera.FindPath(MainCity.CT + "FightFBViewWindow/enemies/0/item").GetComponent<EnmeyItem>().monsterId);
+            MainCity.Click("FightFBViewWindow/enemies/0/item");
+            Assert.True(MainCity.WaitFor("FightFBViewWindow/modeltrans/101", 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/modeltrans"));
             MainCity.Click("FightFBViewWindow/sitcomReview");
             Assert.True(MainCity.Run(() => shown().Contains("text=\"Captain\""), 900), "no replay; windows: " + MainCity.Do("windows"));
             Assert.False(MainCity.IsOpen("BattleWindow"));
