@@ -1,7 +1,8 @@
 // Stand-in for the game's server: battles in copies. Entering a copy (CSEnterCopy) hands out its
 // monster groups from the client's DungeonSchedule and MonsterGroup tables and takes its energy;
 // the result (CSCopyPayoff) of the battle entered keeps the copy's best rating, gives the rewards
-// of a win and opens the next copy; CSGetCopyInfo tells a chapter's copies as the account holds them.
+// of a win and opens the next copy; CSGetCopyInfo tells a chapter's copies as the account holds them;
+// CSProCopyReset buys a copy's daily count again.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -23,6 +24,11 @@ namespace GameServer
         private const int NotPlayed = 1;
         private const int Failed = 2;
         private const int OneStar = 3;
+        /// <summary>No resets left today (MsgConfig 43), too few diamonds (MsgConfig 242), and the
+        /// resets' prices (ConstDefinition 59).</summary>
+        private const int NoPurchasesLeft = 43;
+        private const int NotEnoughDiamondsForReset = 242;
+        private const int ResetPrices = 59;
 
         /// <summary>
         /// A copy is open once the account has a record of it, or when no copy names it as next
@@ -202,7 +208,70 @@ namespace GameServer
             foreach (Copy copy in account.Copies.Values)
             {
                 copy.TimesToday = 0;
+                copy.ResetsToday = 0;
             }
+        }
+
+        /// <summary>
+        /// A copy's daily count started again (its DungeonSchedule row asks a reset): one of the
+        /// resets the VIP level allows a day (VipBase copyResetNum), for its price in diamonds
+        /// (ConstDefinition 59, by the resets bought today; the last repeats).
+        /// </summary>
+        [Handles(MessageID.CSProCopyReset)]
+        private void ResetCopy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSProCopyReset asked = request.Message<CSProCopyReset>();
+            SCProCopyReset ret = Request.New<SCProCopyReset>(MessageID.SCProCopyReset);
+            ret.CopyID = asked.Copyid;
+            Account account = request.Account;
+            DungeonSchedule table = Tables.Get<DungeonSchedule>(asked.Copyid);
+            if (table == null || table.resetReq == 0 || !Opened(account, asked.Copyid))
+            {
+                ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            Copy copy = account.Copy(table.resetID);
+            VipBase vip = Tables.Get<VipBase>((int)account.Currency((int)PlayerAttType.player_vip));
+            int[] prices = GHelper.toIntArray(Tables.Get<ConstDefinition>(ResetPrices).DCost);
+            if (copy.ResetsToday >= vip.copyResetNum)
+            {
+                ret.RetCode = NoPurchasesLeft;
+            }
+            else if (!account.Pay((int)PlayerAttType.player_diamond, prices[System.Math.Min(copy.ResetsToday, prices.Length - 1)]))
+            {
+                ret.RetCode = NotEnoughDiamondsForReset;
+            }
+            else
+            {
+                copy.ResetsToday++;
+                copy.TimesToday = 0;
+                ret.RetCode = 0;
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The resets bought today of each copy that has a place in that count (DungeonSchedule
+        /// midNum), four bits a place, as FBData.setFBRefreshTimes reads them.
+        /// </summary>
+        public static byte[] CopyResets(Account account)
+        {
+            BitBuffer resets = new BitBuffer(new byte[16], 4);
+            foreach (TableBase row in Tables.All<DungeonSchedule>().Values)
+            {
+                DungeonSchedule table = (DungeonSchedule)row;
+                Copy copy;
+                if (table.midNum > 0 && account.Copies.TryGetValue(table.DropID, out copy))
+                {
+                    resets.SetValue(table.midNum, (uint)copy.ResetsToday);
+                }
+            }
+            return resets.Bytes;
         }
 
         private static CopyInfo CopyState(Account account, int copyId)

@@ -164,6 +164,10 @@ namespace GameServer
                     AttStruct skills = Att(id, 0);
                     skills.StrValue = string.Join(",", account.GangSkills);
                     return skills;
+                case PlayerAttType.player_procopy_reset_num:
+                    AttStruct resets = Att(id, 0);
+                    resets.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyResets(account));
+                    return resets;
                 case PlayerAttType.player_copyState:
                     AttStruct copies = Att(id, 0);
                     copies.BytesValue = Google.ProtocolBuffers.ByteString.CopyFrom(CopyStates(account));

@@ -390,5 +390,57 @@ namespace Program.Tests
             account.Copies.Remove(2);
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
+    
+
+        [Fact]
+        public void AnEliteCopyIsFoughtFromTheEliteMapAndItsDailyCountIsResetForItsPrice()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            // The map's elite button (Function.HangUpModel_ProfessionMap, opened by FunctionOpen 581)
+            // shows chapter 1's elite copies in place of its normal ones.
+            const string map = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/";
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/bt_profess");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(map + "1001") && !MainCity.IsOpen(map + "1"), 300), MainCity.Do("show " + MainCity.CT + "FightFBWindow/scrollPage"));
+            MainCity.Click(map + "1001/FBItem(Clone)/bossPass/bossOpenIcon");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name").Contains("text=\"Elite 1-1\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow"));
+            // It is fought and won as the normal copies are, one of its three fights a day.
+            DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1001;
+            HeroManager.GetInstance().bag.Clear();
+            HeroManager.GetInstance().bag.Add(1);
+            GGameLogic.reqEnterBattle();
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            MainCity.Story();
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
+            Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
+            Assert.True(MainCity.Run(() => account.Copy(1001).TimesToday == 1, 300), "no result request");
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // Its three fights spent, its fight button offers a reset of the day's count (MsgConfig
+            // 5064) for the first reset's price (ConstDefinition 59: 10 diamonds), one of the VIP
+            // level's resets (VipBase copyResetNum).
+            account.Copy(1001).TimesToday = 3;
+            DataManager.Instance.fbDataSelf.copyInfo(1001).todayCount = 3;
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 100);
+            long diamonds = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond);
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/bt_profess");
+            MainCity.Click(map + "1001/FBItem(Clone)/bossPass/bossOpenIcon");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable").Contains("text=\"Fights left today: 0\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow"));
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            const string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dialog + "m_LabelTextContent").Contains("Reset them for 10 diamonds?"), 100), MainCity.Do("show " + dialog));
+            Assert.Equal("clicked " + dialog + "m_BtnGrid/btn1", MainCity.Do("click " + dialog + "m_BtnGrid/btn1"));
+            Assert.True(MainCity.Run(() => account.Copy(1001).TimesToday == 0, 300), "not reset");
+            Assert.Equal(diamonds - 10, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond));
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().PlayerRealMoney == diamonds - 10, 100), "diamonds " + PlayerManager.GetInstance().PlayerRealMoney);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable").Contains("text=\"Fights left today: 3\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable"));
+            // VIP level 0 has one reset a day (VipBase copyResetNum): none is left.
+            Assert.Equal(0, DataManager.Instance.fbDataSelf.getRefresgRest(1001));
+            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+        }
     }
 }

@@ -213,6 +213,7 @@ namespace com.elvitix.mo.message {
     public int fightNum { get { return ChgNum; } set { ChgNum = value; } }
     public int clearCount { get { return ChgNum; } set { ChgNum = value; } }
     public int todayCount { get { return ChgNum; } set { ChgNum = value; } }
+    public int fightResetCount { get { return ChgNum; } set { ChgNum = value; } }
     public int ChgNum {
       get { return chgNum_; }
       set { SetChgNum(value); }
@@ -252,7 +253,6 @@ namespace com.elvitix.mo.message {
       get { return _hasRefresh; }
     }
     public int refreshTimes { get { return Refresh; } set { Refresh = value; } }
-    public int fightResetCount { get { return Refresh; } set { Refresh = value; } }
     public int Refresh {
       get { return refresh_; }
       set { SetRefresh(value); }
