@@ -131,7 +131,9 @@ namespace GameServer
 
         /// <summary>
         /// A hero skill raised SkillLevel levels (the slot is the SkillID's last two digits) for a
-        /// skill point a level, up to its HeroSkills row's top level. A reset is not answered for.
+        /// skill point a level, up to its HeroSkills row's top level. Mode 1 resets the hero's skills
+        /// (UpgradeManager.ResetSkillTree): for ConstDefinition 1's coins each slot goes back to
+        /// level 0 and its levels come back as skill points.
         /// </summary>
         [Handles(MessageID.CSUpgradeHeroSkill)]
         private void UpgradeHeroSkill(Request request)
@@ -143,6 +145,35 @@ namespace GameServer
             CSUpgradeHeroSkill asked = request.Message<CSUpgradeHeroSkill>();
             SCUpgradeHeroSkill ret = Request.New<SCUpgradeHeroSkill>(MessageID.SCUpgradeHeroSkill);
             Hero hero;
+            if (asked.Mode == 1)
+            {
+                int spent = 0;
+                if (request.Account.Heroes.TryGetValue(asked.ActorID, out hero))
+                {
+                    for (int i = 0; i < 12; i++)
+                    {
+                        spent += hero.Skills[i];
+                    }
+                }
+                if (spent == 0)
+                {
+                    ret.RetCode = Refused;
+                }
+                else if (!request.Account.Pay((int)PlayerAttType.player_coin, Tables.Const(1)))
+                {
+                    ret.RetCode = NotEnoughCoins;
+                }
+                else
+                {
+                    System.Array.Clear(hero.Skills, 0, 12);
+                    hero.SkillPoints += spent;
+                    ret.SetHeroAtt(SkillAtts(hero));
+                    ret.AddPlayerAttArray(PlayerAttribute(request.Account, (int)PlayerAttType.player_coin));
+                    ret.RetCode = 0;
+                }
+                request.Reply(ret);
+                return;
+            }
             int slot = asked.SkillID % 100;
             HeroSkills row = Tables.Get<HeroSkills>(asked.ActorID * 100 + slot);
             if (asked.Mode != 0 || !request.Account.Heroes.TryGetValue(asked.ActorID, out hero) || row == null || slot >= 12
@@ -154,13 +185,21 @@ namespace GameServer
             }
             hero.Skills[slot] += asked.SkillLevel;
             hero.SkillPoints -= asked.SkillLevel;
+            ret.SetHeroAtt(SkillAtts(hero));
+            ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The hero's attributes with its skills' levels (hero_skillLevel, the slots' levels joined).
+        /// </summary>
+        private static HeroAtt SkillAtts(Hero hero)
+        {
             HeroAtt atts = HeroAtts(hero);
             AttStruct skills = Att((int)HeroAttType.hero_skillLevel, 0);
             skills.StrValue = string.Join(",", hero.Skills);
             atts.AddAttArray(skills);
-            ret.SetHeroAtt(atts);
-            ret.RetCode = 0;
-            request.Reply(ret);
+            return atts;
         }
 
         /// <summary>

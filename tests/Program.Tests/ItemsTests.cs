@@ -195,6 +195,43 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheHerosSpentSkillPointsComeBackForTheResetsPrice()
+        {
+            MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10);
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            GameServer.Hero kept = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Heroes[1];
+            long coins = PlayerManager.GetInstance().PlayerGold;
+            int points = hero.SkillPoints, spent = System.Linq.Enumerable.Sum(kept.Skills) - kept.Skills[12];
+            Assert.True(spent > 0);
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            // the reset asks (MsgConfig 37) and, confirmed, costs ConstDefinition 1's 10 coins
+            MainCity.Click("HeroDetailWindow/m_HeroSkillTreeV2/m_ResetSkillPoint");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 300), MainCity.Do("windows"));
+            Assert.Contains("for 10 coins", MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay"));
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            // each slot's levels come back as points, the skills at level 0 on both sides
+            Assert.True(MainCity.Run(() => hero.SkillPoints == points + spent, 300), "points " + hero.SkillPoints);
+            Assert.Equal(coins - 10, (long)PlayerManager.GetInstance().PlayerGold);
+            Assert.Equal(0, hero.GetTalentLv(0));
+            Assert.Equal(0, System.Linq.Enumerable.Sum(kept.Skills) - kept.Skills[12]);
+            Assert.Equal(points + spent, kept.SkillPoints);
+            // the points fly back to the tree's count, and the reset's button goes
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroSkillTreeV2/m_SkillPoint").Contains("\"" + (points + spent) + "\""), 300),
+                MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroSkillTreeV2/m_SkillPoint"));
+            Assert.False(MainCity.IsOpen("HeroDetailWindow/m_HeroSkillTreeV2/m_ResetSkillPoint"));
+            // the hero learns its auto skill (slot 0) again for a point, as a new hero knows it
+            MainCity.Click("HeroDetailWindow/m_HeroSkillTreeV2/Skill0");
+            MainCity.Click("SkillDescriptWindow/m_lvUpBtn");
+            Assert.True(MainCity.Run(() => hero.GetTalentLv(0) == 1, 300), MainCity.Do("windows"));
+            MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void TheHerosCittaIsRaisedALevelForAScrollAndCoinsOnBothSides()
         {
             MainCity.Enter();
