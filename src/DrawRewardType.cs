@@ -3,8 +3,9 @@
 /// </summary>
 public enum DrawRewardType
 {
-	hero = 1,
-	item,
+	item = 1,
+	// SpecialDrawCard.Display reads a drawn hero as type 2
+	hero,
 	equip,
 	unknown_equip,
 }

@@ -540,7 +540,7 @@ public struct HeroStruct
 
 	// The hero's data under the names callers use.
 	public int ActorID { get { return HeroId; } }
-	public ActorData heroInfo { get { return ad; } }
+	public ElviTix.TableUtility.HeroBase heroInfo { get { return mHero; } }
 	public string i18nName { get { return HeroName; } }
 	// Set by the item view (the hero's instance id) and by the grave field (the boss page shown).
 	public MyInt mUniqueId;

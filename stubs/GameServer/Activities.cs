@@ -214,6 +214,8 @@ namespace GameServer
                     given.HeroInfo = HeroMessage(hero);
                     drawn.Type = (int)DrawRewardType.hero;
                     drawn.HeroInfo = given;
+                    // the whole hero, not its soul stones (the draw window reads the hero's description)
+                    drawn.IsWhole = true;
                 }
                 else if (items.Count > 0)
                 {

@@ -356,5 +356,67 @@ namespace Program.Tests
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
+
+        [Fact]
+        public void TheDrawsDiamondPoolListsItsHeroAndItemAndARowShowsItsInfo()
+        {
+            MainCity.Enter();
+            const string pool = "DrawWindow/m_ShowDiamPoolPanel/";
+            MainCity.Click("MainWindow/m_Town/Draw");
+            MainCity.Click("DrawWindow/m_BtnShowDiamPool");
+            // ConstDefinition 999 and 1000: hero 1 and item 1, heroes first
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + pool + "Scroll/gridGrop/HeroItem0/m_ItemName").Contains("\"Knight\"")
+                && MainCity.Do("show " + MainCity.CT + pool + "Scroll/gridGrop/ItemItem0/m_ItemName").Contains("\"Trinket\""), 100), MainCity.Do("show " + MainCity.CT + pool));
+            MainCity.Click(pool + "Scroll/gridGrop/ItemItem0");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardInfoWindow/m_name").Contains("\"Trinket\""), 300), MainCity.Do("windows"));
+            MainCity.Click("RewardInfoWindow/DefaultCloseButton");
+            MainCity.Click(pool + "NewCloseButton");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen(pool), 30));
+            MainCity.Click("DrawWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        /// <summary>The server's draw picks the first hero of its pool.</summary>
+        class FirstPick : System.Random
+        {
+            public override int Next(int maxValue) { return 1; }
+        }
+
+        [Fact]
+        public void ADrawnHeroIsShownAndTheDrawGoesOnToItsCard()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            // a scratch pool on the server: hero 3, not the player's
+            System.Collections.Generic.Dictionary<int, ElviTix.TableUtility.TableBase> consts = GameServer.Tables.All<ElviTix.TableUtility.ConstDefinition>();
+            ElviTix.TableUtility.TableBase heroes = consts[999];
+            ElviTix.TableUtility.ConstDefinition scratch = new ElviTix.TableUtility.ConstDefinition();
+            scratch.init(new[] { "999", "0", "0", "3" });
+            consts[999] = scratch;
+            System.Random random = MainCity.Server.Random;
+            MainCity.Server.Random = new FirstPick();
+            try
+            {
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+                MainCity.Click("MainWindow/m_Town/Draw");
+                MainCity.Click("DrawWindow/m_BtnOneDiam");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "DrawWindow/RewardShow/m_ItemName").Contains("\"Knight\""), 1500), MainCity.Do("show " + MainCity.CT + "DrawWindow"));
+                Assert.NotNull(HeroManager.GetInstance().GetUnlockedActor(3));
+                MainCity.Click("DrawWindow/RewardShow/m_BtnBack");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/RewardShow") && MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 600), MainCity.Do("show " + MainCity.CT + "DrawWindow"));
+                MainCity.Click("DrawWindow/m_BtnGoOn");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 300));
+                MainCity.Click("DrawWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 300));
+            }
+            finally
+            {
+                consts[999] = heroes;
+                MainCity.Server.Random = random;
+                // The other tests play a new player: hero 1 alone.
+                account.Heroes.Remove(3);
+                HeroManager.GetInstance().m_Heros.Remove(3);
+            }
+        }
 }
 }

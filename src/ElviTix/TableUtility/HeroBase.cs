@@ -409,6 +409,7 @@ namespace ElviTix.TableUtility {
 		public int hero_quality => RARITY;
 		public int m_quality => RARITY;
 		public int prs => STAR;
+		public int star => STAR;
 		public int prp => RACE;
 		public int modelid => MODEL;
 		public int modelId => MODEL;
