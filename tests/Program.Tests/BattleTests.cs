@@ -294,21 +294,21 @@ namespace Program.Tests
             DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)2;
             HeroManager.GetInstance().bag.Clear();
             HeroManager.GetInstance().bag.Add(1);
-            PlayerManager.GetInstance().AddFunc((uint)Function.FUNC_AUTO_MIDGROUP);
             GGameLogic.reqEnterBattle();
             Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
             MainCity.Story();
             ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
             // Auto-fight on: the heroes' base AI (sBaseAI 1) casts the hero's skill once its energy is full.
+            // Its toggle shows under its bit (FunctionOpen 582), and lights as it turns on.
             MainCity.Click("BattleWindow/mAutoFight");
             Assert.True(BattleSceneManager.m_bAutoFight);
+            Assert.True(MainCity.IsOpen("BattleWindow/mAutoFight/on"));
             Assert.True(MainCity.Run(() => hero.msq == SkillManager.ULTIMATESKILLINDEX, 600), "the hero did not cast; energy " + (float)hero.m_ActorData.GetMp());
             // The monsters' AI (MonsterAI 1) casts a goblin's skill once its energy is full.
             Assert.True(MainCity.Run(() => MonsterManager.GetInstance().m_MonsterList.Exists(m => m.msq == SkillManager.ULTIMATESKILLINDEX), 900), "no monster cast");
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
             Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
             MainCity.Click("BattleWindow/mAutoFight");
-            PlayerManager.GetInstance().RemoveFunc((uint)Function.FUNC_AUTO_MIDGROUP);
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
             account.Copies.Remove(2);
