@@ -21,6 +21,7 @@ public class MachineBeastBossGridItem : MonoBehaviour
     /// </summary>
     private void BtnGo_Click(GameObject go)
     {
+        MachineBeastEntry.NeedShow = false;
         CSGetGBoss package = PacketDistributed.CreatePacket(MessageID.CSGetGBoss) as CSGetGBoss;
         MainToolkit.instance.Request(package, MessageID.SCGetGBoss, NetworkManager.ServerType.Chat);
     }

@@ -223,6 +223,7 @@ public class MachineBeastEntry : MonoBehaviour
         // channel.
         if (m_sociatyBeastInfo != null)
         {
+            NeedShow = false;
             PacketDistributed pkt = PacketDistributed.CreatePacket(MessageID.CSGetGBoss);
             CSGetGBoss cs = pkt as CSGetGBoss;
             MainToolkit.sInstance.Request(cs, MessageID.SCGetGBoss, NetworkManager.ServerType.Chat);

@@ -497,6 +497,7 @@ public class MachineBeastWindow : WindowActor
 
 	private void BtnBoss_Click(GameObject go)
 	{
+		MachineBeastEntry.NeedShow = false;
 		CSGetGBoss packet = PacketDistributed.CreatePacket(MessageID.CSGetGBoss) as CSGetGBoss;
 		MainToolkit.Instance.Request(packet, MessageID.SCGetGBoss, UModule.Net.NetworkManager.ServerType.Chat);
 	}

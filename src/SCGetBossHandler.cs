@@ -4,9 +4,10 @@ using UModule.Net;
 
 /// <summary>
 /// Guild boss info reply (SCGetGBoss): errors are shown; the beast keeps the boss (its level and
-/// state) and tells its views (getBoss). The guild data's own request (MachineBeastEntry.NeedShow,
-/// set as it is sent) updates the city's entry alone; the entry's or the beast window's boss button
-/// opens the boss window. The waiting callbacks hear the result.
+/// state) and tells its views (getBoss). The guild data's own requests (MachineBeastEntry.NeedShow,
+/// set as they are sent) update the city's entry alone; the boss buttons (the entry's, the beast
+/// window's and its grid item's) clear it as they ask, so their answer opens the boss window. The
+/// waiting callbacks hear the result.
 /// </summary>
 public class SCGetBossHandler : IPacketHandler
 {
@@ -29,11 +30,7 @@ public class SCGetBossHandler : IPacketHandler
             beast.worldBossInfo.left_life = msg.BossInfo.bossBlood;
             beast.UpdateBossInfo(msg.BossInfo);
             beast.notify(DataChangeType.getBoss);
-            if (MachineBeastEntry.NeedShow)
-            {
-                MachineBeastEntry.NeedShow = false;
-            }
-            else
+            if (!MachineBeastEntry.NeedShow)
             {
                 WindowActor.instance.RedirectToWindow(MachineBeastBossWindow.WINDOW_NAME, WindowActor.JumpType.forward);
             }
