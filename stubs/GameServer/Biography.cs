@@ -35,6 +35,10 @@ namespace GameServer
         /// (BiographyCommand.DEBLOCKING, the client's OperatType.OP_Do).
         /// </summary>
         private const int BiographyChoose = 4;
+        /// <summary>
+        /// The ShopDynamicPrice row of the biography's steps.
+        /// </summary>
+        private const int BiographyStepsGoods = 30;
 
         /// <summary>
         /// A biography as a player has gone through it: the point it stands on and each cell's
@@ -333,6 +337,51 @@ namespace GameServer
             ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);
+        }
+
+        /// <summary>
+        /// Steps bought for diamonds, as the map's buy button offers them: the day's buys
+        /// (player_biographyBuyNum) within the player's VIP row's m_maxActionBuyTimes, the n-th buy
+        /// at ShopDynamicPrice 30's n-th price for its n-th count of steps.
+        /// </summary>
+        [Handles(MessageID.CSBiographyBuy)]
+        private void BiographyBuy(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            SCBiographyBuyRet ret = Request.New<SCBiographyBuyRet>(MessageID.SCBiographyBuyRet);
+            Account account = request.Account;
+            int bought = (int)account.Currency((int)PlayerAttType.player_biographyBuyNum);
+            VipBase vip = Tables.Get<VipBase>((int)account.Currency((int)PlayerAttType.player_vip));
+            ShopDynamicPrice price = Tables.Get<ShopDynamicPrice>(BiographyStepsGoods);
+            if (vip == null || price == null || bought >= vip.m_maxActionBuyTimes || bought >= price.m_actionlist.Length || price.m_actionlist[bought] == 0)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (!account.Pay((int)PlayerAttType.player_diamond, price.m_yuanbaolist[bought]))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            Reward reward = new Reward(account);
+            reward.Att(PlayerAttType.player_diamond);
+            reward.Currency(PlayerAttType.player_biographyStep, price.m_actionlist[bought]);
+            reward.Currency(PlayerAttType.player_biographyBuyNum, 1);
+            ret.SetRewardMsg(reward.Message);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>A new day: the steps may be bought again.</summary>
+        [DailyReset]
+        private void NewDayOfBiographies(Account account)
+        {
+            account.Currencies[(int)PlayerAttType.player_biographyBuyNum] = 0;
         }
     }
 }

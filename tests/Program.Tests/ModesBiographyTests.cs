@@ -72,6 +72,19 @@ namespace Program.Tests
             MainCity.Click("BiographyMainWindow/m_SelectDetails/0");
             Assert.True(MainCity.WaitFor("BiographyWindow", 600), MainCity.Do("windows"));
             Assert.Equal(1101, BiographyManager.GetInstance().mCurTaskLineId);
+            // seven steps left, one is bought for ShopDynamicPrice 30's first price; VIP 0's one buy a
+            // day spent, the next offers VIP 1's two (MsgConfig 349)
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+            long held = PlayerManager.GetInstance().m_Diamond;
+            const string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/";
+            MainCity.Click("BiographyWindow/m_BuyStep");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dialog + "m_LabelTextContent").Contains("Buy 1 steps for 10 diamonds?"), 100), MainCity.Do("show " + dialog));
+            MainCity.Do("click " + dialog + "m_BtnGrid/btn1");
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().power == 8, 300), PlayerManager.GetInstance().power.ToString());
+            Assert.Equal(held - 10, PlayerManager.GetInstance().m_Diamond);
+            MainCity.Click("BiographyWindow/m_BuyStep");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dialog + "m_LabelTextContent").Contains("VIP 1 buys steps 2 times a day"), 100), MainCity.Do("show " + dialog));
+            MainCity.Do("click " + dialog + "m_BtnGrid/btn0");
             MainCity.Click("BiographyWindow/DefaultCloseButton");
             MainCity.Click("BiographyMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
