@@ -146,7 +146,8 @@ public class SCArenaPayOffHandler : IPacketHandler
         UIStat.Instance.SetValue<bool>("ArenaSummaryWindow.Replay", false);
         UIStat.Instance.SetValue<int>("ArenaSummaryWindow.RecentWarIdx", 0);
         UIStat.Instance.SetValue<int>("ArenaSummaryWindow.Result", rsp.warSituation.result);
-        RecordManager.Instance.Global.SetInt(ArenaWindow.RECORD_NEED_BACK_RECORD, 2);
+        // The arena window, opened again, reloads its rewards and records (payoff flag 2).
+        RecordManager.Instance.mPlayerData.SetInt(ArenaWindow.ArenaPayOffTicksKey, 2);
 
         RankManager.Instance.BVCRanker.ResetRecentWarSituation(rsp.warSituation, null, RankManager.Ranker.BattleRecordType.arena);
         // The season's rank moved: its first page is fetched again when next shown.

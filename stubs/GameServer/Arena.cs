@@ -497,6 +497,7 @@ namespace GameServer
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_winningNum));
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_failureNum));
             ret.AddAtts(PlayerAttribute(room.Player, (int)PlayerAttType.player_arena_chgNum));
+            this.ArenaRewardsEarned(room, winner == PlayerSeat, ret);
             BRInfo record = Request.New<BRInfo>(MessageID.BRInfo);
             record.arenaType = room.Channel;
             record.time = Server.Now.ToUnixTimeMilliseconds();

@@ -172,13 +172,16 @@ namespace GameServer
         }
 
         /// <summary>A new day: the tower's resets start again, the ruins tickets are counted
-        /// from none (the shop's counts start again), and so are the playoffs' challenges.</summary>
+        /// from none (the shop's counts start again), and so are the playoffs' challenges and the
+        /// point race's wins and losses of the day.</summary>
         [DailyReset]
         private void NewDayOfModes(Account account)
         {
             account.TowerResets = 0;
             account.RuinsOpened = 0;
             account.Currencies[(int)PlayerAttType.player_arena_chgNum] = 0;
+            account.Currencies[(int)PlayerAttType.player_arena_point_daywin] = 0;
+            account.Currencies[(int)PlayerAttType.player_arena_point_dayfail] = 0;
         }
 
         /// <summary>
@@ -1422,7 +1425,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The arena rewards waiting to be taken: none, until a race is settled.
+        /// The arena rewards waiting to be taken, of the asked types (RewardType): each a record
+        /// of its time, its type and what the client reads of it (RW_danID, RW_rank, RW_rewardID,
+        /// RW_starNum).
         /// </summary>
         [Handles(MessageID.CSGetRewardRecord)]
         private void GetRewardRecord(Request request)
@@ -1431,10 +1436,114 @@ namespace GameServer
             {
                 return;
             }
+            IList<int> types = request.Message<CSGetRewardRecord>().TypesList;
             SCGetRewardRecord ret = Request.New<SCGetRewardRecord>(MessageID.SCGetRewardRecord);
+            foreach (RewardRecordInfo record in request.Account.ArenaRewards.FindAll(r => types.Contains(r.type)))
+            {
+                ret.AddReward(record);
+            }
             ret.canGetWeeklyReward = 0;
             ret.SetRetCode(0);
             request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A waiting arena reward taken, once: the day's and the dan's by the dan's ArenaCfg
+        /// rewardId, the best rank's by its hisRewardId, the stronger challenge's day by its
+        /// RW_rewardID (JsonRward rows), the playoffs' by the group's ArenaPlayOffs items for each
+        /// star won.
+        /// </summary>
+        [Handles(MessageID.CSGetRewardNG)]
+        private void GetRewardNG(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            RewardRecordInfo asked = request.Message<CSGetRewardNG>().Record;
+            SCGetRewardNG ret = Request.New<SCGetRewardNG>(MessageID.SCGetRewardNG);
+            Account account = request.Account;
+            RewardRecordInfo record = account.ArenaRewards.Find(r => r.type == asked.type && r.recordTime == asked.recordTime);
+            if (record == null)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            account.ArenaRewards.Remove(record);
+            Newtonsoft.Json.Linq.JObject content = Newtonsoft.Json.Linq.JObject.Parse(record.recordJson);
+            Reward reward = new Reward(account);
+            ArenaCfg dan = Tables.Get<ArenaCfg>(content.Value<int>("RW_danID"));
+            int rewards = 0;
+            switch ((RewardType)record.type)
+            {
+                case RewardType.RW_ARENA_HIS:
+                    rewards = dan == null ? 0 : dan.hisRewardId;
+                    break;
+                case RewardType.RW_STRONG_DAY:
+                    rewards = content.Value<int>("RW_rewardID");
+                    break;
+                case RewardType.RW_ARENA_PLAYOFF:
+                    int group = (int)account.Currency((int)PlayerAttType.player_arena_playeroff_group);
+                    ArenaPlayOffs playoffs = Tables.Get<ArenaPlayOffs>(group);
+                    int[] items = playoffs == null ? new int[0] : group == 2 ? playoffs.Arena_Reward_2 : group == 3 ? playoffs.Arena_Reward_3 : playoffs.ArenaReward_1;
+                    int[] counts = playoffs == null ? new int[0] : group == 2 ? playoffs.Number2 : group == 3 ? playoffs.Number3 : playoffs.Number;
+                    for (int i = 0; i < items.Length && i < counts.Length; i++)
+                    {
+                        reward.Item(items[i], counts[i] * content.Value<int>("RW_starNum"));
+                    }
+                    break;
+                default:
+                    rewards = dan == null ? 0 : dan.rewardId;
+                    break;
+            }
+            JsonRward paid = Tables.Get<JsonRward>(rewards);
+            Give(reward, paid == null ? null : paid.Rewards);
+            ret.SetReward(reward.Message);
+            ret.SetRecord(record);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// What a paid arena fight earns toward the arena's rewards: a point race counts the
+        /// day's wins and losses, and its ConstDefinition 297th win of the day earns the day's
+        /// reward of the player's dan; a playoff win that is a new star (three a rival) adds a
+        /// star to the playoffs' reward waiting.
+        /// </summary>
+        public void ArenaRewardsEarned(ArenaRoom room, bool won, SCArenaPayoff ret)
+        {
+            Account account = room.Player;
+            if (room.Channel == (int)ArenaType.POINTRACE)
+            {
+                int count = (int)(won ? PlayerAttType.player_arena_point_daywin : PlayerAttType.player_arena_point_dayfail);
+                account.Currencies[count] = account.Currency(count) + 1;
+                ret.AddAtts(PlayerAttribute(account, count));
+                if (won && account.Currency(count) == Tables.Const(297))
+                {
+                    this.ArenaRewardRecord(account, RewardType.RW_ARENA_DAY, 1);
+                }
+            }
+            else if (room.Channel == (int)ArenaType.PLAYOFF && won && account.PlayoffWins[room.Rival.Player.Pid] <= 3)
+            {
+                RewardRecordInfo stars = account.ArenaRewards.Find(r => r.type == (int)RewardType.RW_ARENA_PLAYOFF);
+                int held = stars == null ? 0 : Newtonsoft.Json.Linq.JObject.Parse(stars.recordJson).Value<int>("RW_starNum");
+                account.ArenaRewards.Remove(stars);
+                this.ArenaRewardRecord(account, RewardType.RW_ARENA_PLAYOFF, held + 1);
+            }
+        }
+
+        private void ArenaRewardRecord(Account account, RewardType type, int stars)
+        {
+            RewardRecordInfo record = Request.New<RewardRecordInfo>(MessageID.RewardRecordInfo);
+            record.SetTime(Server.Now.ToUnixTimeMilliseconds());
+            record.SetType((int)type);
+            Newtonsoft.Json.Linq.JObject content = new Newtonsoft.Json.Linq.JObject();
+            content["RW_danID"] = account.Currency((int)PlayerAttType.player_arena_dan);
+            content["RW_rank"] = this.ArenaRank(account);
+            content["RW_starNum"] = stars;
+            record.SetContent(content.ToString(Newtonsoft.Json.Formatting.None));
+            account.ArenaRewards.Add(record);
         }
 
         /// <summary>

@@ -330,6 +330,57 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public void TheArenasDayRewardIsEarnedByTheDaysWinsAndTakenOnce()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
+            int dayWins = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point_daywin;
+            // a day's wins one short of ConstDefinition 297's, against a weaker rival (the player's hero trained past its level)
+            GameServer.Account rival = MainCity.Server.Accounts.Others()[0];
+            long[] held = { account.Currency(point), rival.Currency(point) };
+            int level = account.Heroes[1].Level;
+            lock (MainCity.Server.Accounts)
+            {
+                rival.Currencies[point] = 5000;
+                account.Currencies[point] = 5000;
+                account.Currencies[dayWins] = MainToolkit.ConstInteger(297) - 1;
+                account.Heroes[1].Level = rival.Heroes[1].Level + 1;
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(account, dayWins), true);
+            }
+            try
+            {
+                MainCity.Click("MainWindow/m_Town/Arena");
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("ArenaWindow/pages/1/rewards/0/lock"), 300));
+                Pick();
+                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                MainCity.Click("ArenaSummaryWindow/back");
+                // the day's wins reached, the first dan's daily reward waits, unlocked, for its button
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("ArenaWindow/pages/1/get") && !MainCity.IsOpen("ArenaWindow/pages/1/rewards/0/lock"), 1500), MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1"));
+                Assert.Contains("text=\"Take\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/get"));
+                long coins = PlayerManager.GetInstance().PlayerGold;
+                MainCity.Click("ArenaWindow/pages/1/get");
+                // its 100 coins fly in, then their notice shows; taken once, the button reads so
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("100"), 600), MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer"));
+                Assert.Equal(coins + 100, (long)PlayerManager.GetInstance().PlayerGold);
+                Assert.Empty(account.ArenaRewards);
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/get").Contains("text=\"Taken\""), 300), MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1"));
+                MainCity.Click("ArenaWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            }
+            finally
+            {
+                lock (MainCity.Server.Accounts)
+                {
+                    account.Currencies[point] = held[0];
+                    rival.Currencies[point] = held[1];
+                    account.Heroes[1].Level = level;
+                }
+                RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.arena_rank_season, 0).ResetTimeStamp();
+            }
+        }
+
         /// <summary>From the arena window, a point race is matched; once the room's pick is in (its
         /// OK shows), the player's hero is picked and confirmed.</summary>
         static void Pick()
