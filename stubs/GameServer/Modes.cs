@@ -173,7 +173,7 @@ namespace GameServer
 
         /// <summary>A new day: the tower's resets start again, the ruins tickets are counted
         /// from none (the shop's counts start again), and so are the playoffs' challenges and the
-        /// point race's wins and losses of the day.</summary>
+        /// point race's wins and losses of the day; the stronger challenge closes.</summary>
         [DailyReset]
         private void NewDayOfModes(Account account)
         {
@@ -182,6 +182,8 @@ namespace GameServer
             account.Currencies[(int)PlayerAttType.player_arena_chgNum] = 0;
             account.Currencies[(int)PlayerAttType.player_arena_point_daywin] = 0;
             account.Currencies[(int)PlayerAttType.player_arena_point_dayfail] = 0;
+            account.Currencies[(int)PlayerAttType.player_arena_stronger_state] = (int)ArenaStrongerState.trigger_off;
+            account.Currencies[(int)PlayerAttType.player_arena_stronger_points] = 0;
         }
 
         /// <summary>
@@ -256,6 +258,13 @@ namespace GameServer
                 {
                     // the arena's season: by arena points, the first to sign up first among equals
                     score = a => a.Currency((int)PlayerAttType.player_arena_point);
+                    players.Sort((a, b) => score(b) != score(a) ? score(b).CompareTo(score(a)) : a.Player.Pid.CompareTo(b.Player.Pid));
+                }
+                if (asked.RankType == (int)RankMethod.arena_rank_strong)
+                {
+                    // the day's stronger challenge: those who took it, by its points
+                    score = a => a.Currency((int)PlayerAttType.player_arena_stronger_points);
+                    players = players.FindAll(a => a.Currency((int)PlayerAttType.player_arena_stronger_state) >= (int)ArenaStrongerState.trigger_init && a.Currency((int)PlayerAttType.player_arena_stronger_state) != (int)ArenaStrongerState.trigger_open);
                     players.Sort((a, b) => score(b) != score(a) ? score(b).CompareTo(score(a)) : a.Player.Pid.CompareTo(b.Player.Pid));
                 }
                 if (asked.RankType == (int)RankMethod.rank_godswar)
@@ -1508,7 +1517,8 @@ namespace GameServer
         /// <summary>
         /// What a paid arena fight earns toward the arena's rewards: a point race counts the
         /// day's wins and losses, and its ConstDefinition 297th win of the day earns the day's
-        /// reward of the player's dan; a playoff win that is a new star (three a rival) adds a
+        /// reward of the player's dan and opens the day's stronger challenge, whose points a
+        /// point race moves while it is on; a playoff win that is a new star (three a rival) adds a
         /// star to the playoffs' reward waiting.
         /// </summary>
         public void ArenaRewardsEarned(ArenaRoom room, bool won, SCArenaPayoff ret)
@@ -1519,9 +1529,20 @@ namespace GameServer
                 int count = (int)(won ? PlayerAttType.player_arena_point_daywin : PlayerAttType.player_arena_point_dayfail);
                 account.Currencies[count] = account.Currency(count) + 1;
                 ret.AddAtts(PlayerAttribute(account, count));
+                int state = (int)PlayerAttType.player_arena_stronger_state, strong = (int)PlayerAttType.player_arena_stronger_points;
                 if (won && account.Currency(count) == Tables.Const(297))
                 {
                     this.ArenaRewardRecord(account, RewardType.RW_ARENA_DAY, 1);
+                    if (account.Currency(state) == (int)ArenaStrongerState.trigger_off)
+                    {
+                        account.Currencies[state] = (int)ArenaStrongerState.trigger_open;
+                        ret.AddAtts(PlayerAttribute(account, state));
+                    }
+                }
+                if (account.Currency(state) == (int)ArenaStrongerState.trigger_init)
+                {
+                    account.Currencies[strong] = won ? account.Currency(strong) + ArenaWinPoints : System.Math.Max(0, account.Currency(strong) - ArenaLossPoints);
+                    ret.AddAtts(PlayerAttribute(account, strong));
                 }
             }
             else if (room.Channel == (int)ArenaType.PLAYOFF && won && account.PlayoffWins[room.Rival.Player.Pid] <= 3)
@@ -1544,6 +1565,40 @@ namespace GameServer
             content["RW_starNum"] = stars;
             record.SetContent(content.ToString(Newtonsoft.Json.Formatting.None));
             account.ArenaRewards.Add(record);
+        }
+
+        /// <summary>
+        /// The day's stronger challenge (player_arena_stronger_state, as ArenaStrongerState): the
+        /// day's ConstDefinition 297th point-race win opens it (trigger_open); switched on
+        /// (trigger_init) the point races also move its own points (player_arena_stronger_points,
+        /// its list arena_rank_strong), switched off (trigger_close) they leave them; a type of -1
+        /// asks the state as it is. It closes (trigger_off), its points none, at the day's reset.
+        /// </summary>
+        [Handles(MessageID.CSOpenStrongerPoint)]
+        private void OpenStrongerPoint(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int asked = request.Message<CSOpenStrongerPoint>().CType;
+            SCOpenStrongerPoint ret = Request.New<SCOpenStrongerPoint>(MessageID.SCOpenStrongerPoint);
+            Account account = request.Account;
+            int state = (int)PlayerAttType.player_arena_stronger_state;
+            if (asked != -1 && account.Currency(state) == (int)ArenaStrongerState.trigger_off)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (asked != -1)
+            {
+                account.Currencies[state] = (int)(asked == (int)ArenaStrongerState.trigger_open ? ArenaStrongerState.trigger_init : ArenaStrongerState.trigger_close);
+            }
+            ret.AddAtt(PlayerAttribute(account, state));
+            ret.AddAtt(PlayerAttribute(account, (int)PlayerAttType.player_arena_stronger_points));
+            ret.SetRetCode(0);
+            request.Reply(ret);
         }
 
         /// <summary>

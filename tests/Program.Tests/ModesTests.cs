@@ -366,6 +366,15 @@ namespace Program.Tests
                 Assert.Equal(coins + 100, (long)PlayerManager.GetInstance().PlayerGold);
                 Assert.Empty(account.ArenaRewards);
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1/get").Contains("text=\"Taken\""), 300), MainCity.Do("show " + MainCity.CT + "ArenaWindow/pages/1"));
+                // the day's wins opened the stronger challenge: switched on, the arena shows its points and its own list, where the player stands
+                MainCity.Click("ArenaWindow/mTCStrong/strong");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/mTxtStrongState").Contains("text=\"The stronger challenge: on\""), 300), MainCity.Do("show " + MainCity.CT + "ArenaWindow/mTxtStrongState"));
+                Assert.Contains("text=\"Stronger points\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/mTxtPointName"));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank").Contains("text=\"1\""), 600), MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
+                // and off again
+                MainCity.Click("ArenaWindow/mTCStrong/strong");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/mTxtStrongState").Contains("text=\"The stronger challenge: off\""), 300), MainCity.Do("show " + MainCity.CT + "ArenaWindow/mTxtStrongState"));
+                Assert.Contains("text=\"Arena points\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/mTxtPointName"));
                 MainCity.Click("ArenaWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             }
@@ -376,8 +385,41 @@ namespace Program.Tests
                     account.Currencies[point] = held[0];
                     rival.Currencies[point] = held[1];
                     account.Heroes[1].Level = level;
+                    // the other arena tests play a day with the stronger challenge closed
+                    account.Currencies[(int)com.elvitix.mo.message.PlayerAttType.player_arena_stronger_state] = 0;
+                    HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(account, (int)com.elvitix.mo.message.PlayerAttType.player_arena_stronger_state), true);
                 }
-                RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.arena_rank_season, 0).ResetTimeStamp();
+                RankManager.Instance.LocalRankList(com.elvitix.mo.message.RankMethod.arena_rank_season, 0)?.ResetTimeStamp();
+            }
+        }
+
+        [Fact]
+        public void TheTowersHelpOpensAndClosesBackToTheTowerAndAnEnemysFaceOpensItsInfo()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int floor = account.TowerFloor;
+            // the second floor, a fight with monster group 1
+            lock (MainCity.Server.Accounts) account.TowerFloor = 2;
+            try
+            {
+                MainCity.Click("MainWindow/m_Town/Tower");
+                Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "TowerWindow").GetComponent<TowerWindow>().focusable, 1500), MainCity.Do("windows"));
+                // the help, with the tower activity's reward, closes back to the tower
+                MainCity.Click("TowerWindow/m_BtnHelp");
+                Assert.True(MainCity.WaitFor("TowerHelp", 600), MainCity.Do("windows"));
+                MainCity.Click("TowerHelp/DefaultCloseButton");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("TowerHelp") && MainCity.IsOpen("TowerWindow"), 600), MainCity.Do("windows"));
+                // the next floor's enemies turn their faces on the drums; the first one's tap opens its info
+                MainCity.Click("TowerWindow/monsters/0/0");
+                Assert.True(MainCity.WaitFor("HeroInfoPopWindow", 600), MainCity.Do("windows"));
+                MainCity.Click("HeroInfoPopWindow/DefaultCloseButton");
+                MainCity.Click("TowerWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            }
+            finally
+            {
+                lock (MainCity.Server.Accounts) account.TowerFloor = floor;
             }
         }
 
