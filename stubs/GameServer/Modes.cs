@@ -172,13 +172,18 @@ namespace GameServer
         }
 
         /// <summary>A new day: the tower's resets start again, the ruins tickets are counted
-        /// from none (the shop's counts start again), and so are the playoffs' challenges.</summary>
+        /// from none (the shop's counts start again), and so are the playoffs' challenges and the
+        /// point race's wins and losses of the day; the stronger challenge closes.</summary>
         [DailyReset]
         private void NewDayOfModes(Account account)
         {
             account.TowerResets = 0;
             account.RuinsOpened = 0;
             account.Currencies[(int)PlayerAttType.player_arena_chgNum] = 0;
+            account.Currencies[(int)PlayerAttType.player_arena_point_daywin] = 0;
+            account.Currencies[(int)PlayerAttType.player_arena_point_dayfail] = 0;
+            account.Currencies[(int)PlayerAttType.player_arena_stronger_state] = (int)ArenaStrongerState.trigger_off;
+            account.Currencies[(int)PlayerAttType.player_arena_stronger_points] = 0;
         }
 
         /// <summary>
@@ -253,6 +258,13 @@ namespace GameServer
                 {
                     // the arena's season: by arena points, the first to sign up first among equals
                     score = a => a.Currency((int)PlayerAttType.player_arena_point);
+                    players.Sort((a, b) => score(b) != score(a) ? score(b).CompareTo(score(a)) : a.Player.Pid.CompareTo(b.Player.Pid));
+                }
+                if (asked.RankType == (int)RankMethod.arena_rank_strong)
+                {
+                    // the day's stronger challenge: those who took it, by its points
+                    score = a => a.Currency((int)PlayerAttType.player_arena_stronger_points);
+                    players = players.FindAll(a => a.Currency((int)PlayerAttType.player_arena_stronger_state) >= (int)ArenaStrongerState.trigger_init && a.Currency((int)PlayerAttType.player_arena_stronger_state) != (int)ArenaStrongerState.trigger_open);
                     players.Sort((a, b) => score(b) != score(a) ? score(b).CompareTo(score(a)) : a.Player.Pid.CompareTo(b.Player.Pid));
                 }
                 if (asked.RankType == (int)RankMethod.rank_godswar)
@@ -1422,7 +1434,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The arena rewards waiting to be taken: none, until a race is settled.
+        /// The arena rewards waiting to be taken, of the asked types (RewardType): each a record
+        /// of its time, its type and what the client reads of it (RW_danID, RW_rank, RW_rewardID,
+        /// RW_starNum).
         /// </summary>
         [Handles(MessageID.CSGetRewardRecord)]
         private void GetRewardRecord(Request request)
@@ -1431,8 +1445,158 @@ namespace GameServer
             {
                 return;
             }
+            IList<int> types = request.Message<CSGetRewardRecord>().TypesList;
             SCGetRewardRecord ret = Request.New<SCGetRewardRecord>(MessageID.SCGetRewardRecord);
+            foreach (RewardRecordInfo record in request.Account.ArenaRewards.FindAll(r => types.Contains(r.type)))
+            {
+                ret.AddReward(record);
+            }
             ret.canGetWeeklyReward = 0;
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A waiting arena reward taken, once: the day's and the dan's by the dan's ArenaCfg
+        /// rewardId, the best rank's by its hisRewardId, the stronger challenge's day by its
+        /// RW_rewardID (JsonRward rows), the playoffs' by the group's ArenaPlayOffs items for each
+        /// star won.
+        /// </summary>
+        [Handles(MessageID.CSGetRewardNG)]
+        private void GetRewardNG(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            RewardRecordInfo asked = request.Message<CSGetRewardNG>().Record;
+            SCGetRewardNG ret = Request.New<SCGetRewardNG>(MessageID.SCGetRewardNG);
+            Account account = request.Account;
+            RewardRecordInfo record = account.ArenaRewards.Find(r => r.type == asked.type && r.recordTime == asked.recordTime);
+            if (record == null)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            account.ArenaRewards.Remove(record);
+            Newtonsoft.Json.Linq.JObject content = Newtonsoft.Json.Linq.JObject.Parse(record.recordJson);
+            Reward reward = new Reward(account);
+            ArenaCfg dan = Tables.Get<ArenaCfg>(content.Value<int>("RW_danID"));
+            int rewards = 0;
+            switch ((RewardType)record.type)
+            {
+                case RewardType.RW_ARENA_HIS:
+                    rewards = dan == null ? 0 : dan.hisRewardId;
+                    break;
+                case RewardType.RW_STRONG_DAY:
+                    rewards = content.Value<int>("RW_rewardID");
+                    break;
+                case RewardType.RW_ARENA_PLAYOFF:
+                    int group = (int)account.Currency((int)PlayerAttType.player_arena_playeroff_group);
+                    ArenaPlayOffs playoffs = Tables.Get<ArenaPlayOffs>(group);
+                    int[] items = playoffs == null ? new int[0] : group == 2 ? playoffs.Arena_Reward_2 : group == 3 ? playoffs.Arena_Reward_3 : playoffs.ArenaReward_1;
+                    int[] counts = playoffs == null ? new int[0] : group == 2 ? playoffs.Number2 : group == 3 ? playoffs.Number3 : playoffs.Number;
+                    for (int i = 0; i < items.Length && i < counts.Length; i++)
+                    {
+                        reward.Item(items[i], counts[i] * content.Value<int>("RW_starNum"));
+                    }
+                    break;
+                default:
+                    rewards = dan == null ? 0 : dan.rewardId;
+                    break;
+            }
+            JsonRward paid = Tables.Get<JsonRward>(rewards);
+            Give(reward, paid == null ? null : paid.Rewards);
+            ret.SetReward(reward.Message);
+            ret.SetRecord(record);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// What a paid arena fight earns toward the arena's rewards: a point race counts the
+        /// day's wins and losses, and its ConstDefinition 297th win of the day earns the day's
+        /// reward of the player's dan and opens the day's stronger challenge, whose points a
+        /// point race moves while it is on; a playoff win that is a new star (three a rival) adds a
+        /// star to the playoffs' reward waiting.
+        /// </summary>
+        public void ArenaRewardsEarned(ArenaRoom room, bool won, SCArenaPayoff ret)
+        {
+            Account account = room.Player;
+            if (room.Channel == (int)ArenaType.POINTRACE)
+            {
+                int count = (int)(won ? PlayerAttType.player_arena_point_daywin : PlayerAttType.player_arena_point_dayfail);
+                account.Currencies[count] = account.Currency(count) + 1;
+                ret.AddAtts(PlayerAttribute(account, count));
+                int state = (int)PlayerAttType.player_arena_stronger_state, strong = (int)PlayerAttType.player_arena_stronger_points;
+                if (won && account.Currency(count) == Tables.Const(297))
+                {
+                    this.ArenaRewardRecord(account, RewardType.RW_ARENA_DAY, 1);
+                    if (account.Currency(state) == (int)ArenaStrongerState.trigger_off)
+                    {
+                        account.Currencies[state] = (int)ArenaStrongerState.trigger_open;
+                        ret.AddAtts(PlayerAttribute(account, state));
+                    }
+                }
+                if (account.Currency(state) == (int)ArenaStrongerState.trigger_init)
+                {
+                    account.Currencies[strong] = won ? account.Currency(strong) + ArenaWinPoints : System.Math.Max(0, account.Currency(strong) - ArenaLossPoints);
+                    ret.AddAtts(PlayerAttribute(account, strong));
+                }
+            }
+            else if (room.Channel == (int)ArenaType.PLAYOFF && won && account.PlayoffWins[room.Rival.Player.Pid] <= 3)
+            {
+                RewardRecordInfo stars = account.ArenaRewards.Find(r => r.type == (int)RewardType.RW_ARENA_PLAYOFF);
+                int held = stars == null ? 0 : Newtonsoft.Json.Linq.JObject.Parse(stars.recordJson).Value<int>("RW_starNum");
+                account.ArenaRewards.Remove(stars);
+                this.ArenaRewardRecord(account, RewardType.RW_ARENA_PLAYOFF, held + 1);
+            }
+        }
+
+        private void ArenaRewardRecord(Account account, RewardType type, int stars)
+        {
+            RewardRecordInfo record = Request.New<RewardRecordInfo>(MessageID.RewardRecordInfo);
+            record.SetTime(Server.Now.ToUnixTimeMilliseconds());
+            record.SetType((int)type);
+            Newtonsoft.Json.Linq.JObject content = new Newtonsoft.Json.Linq.JObject();
+            content["RW_danID"] = account.Currency((int)PlayerAttType.player_arena_dan);
+            content["RW_rank"] = this.ArenaRank(account);
+            content["RW_starNum"] = stars;
+            record.SetContent(content.ToString(Newtonsoft.Json.Formatting.None));
+            account.ArenaRewards.Add(record);
+        }
+
+        /// <summary>
+        /// The day's stronger challenge (player_arena_stronger_state, as ArenaStrongerState): the
+        /// day's ConstDefinition 297th point-race win opens it (trigger_open); switched on
+        /// (trigger_init) the point races also move its own points (player_arena_stronger_points,
+        /// its list arena_rank_strong), switched off (trigger_close) they leave them; a type of -1
+        /// asks the state as it is. It closes (trigger_off), its points none, at the day's reset.
+        /// </summary>
+        [Handles(MessageID.CSOpenStrongerPoint)]
+        private void OpenStrongerPoint(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int asked = request.Message<CSOpenStrongerPoint>().CType;
+            SCOpenStrongerPoint ret = Request.New<SCOpenStrongerPoint>(MessageID.SCOpenStrongerPoint);
+            Account account = request.Account;
+            int state = (int)PlayerAttType.player_arena_stronger_state;
+            if (asked != -1 && account.Currency(state) == (int)ArenaStrongerState.trigger_off)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            if (asked != -1)
+            {
+                account.Currencies[state] = (int)(asked == (int)ArenaStrongerState.trigger_open ? ArenaStrongerState.trigger_init : ArenaStrongerState.trigger_close);
+            }
+            ret.AddAtt(PlayerAttribute(account, state));
+            ret.AddAtt(PlayerAttribute(account, (int)PlayerAttType.player_arena_stronger_points));
             ret.SetRetCode(0);
             request.Reply(ret);
         }
