@@ -1257,7 +1257,7 @@ public class HeroDetailWindow : WindowActor
         {
             if (hs.RelationInfo != null)
             {
-                m_TxtFetters.text = hs.Name;
+                m_TxtFetters.text = hs.fetterInfo;
             }
             else
             {

@@ -329,6 +329,56 @@ namespace Program.Tests
             Assert.Equal(1, HeroManager.GetInstance().m_FightHeroId[0]);
         }
 
+        [Fact]
+        public void TwoBondedHeroesShowTheirBondAndTheFightRaisesThePartner()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            // hero 2 joins: heroes 1 and 2 are sworn knights (HeroBase FETTERS 1, 2; Fetters rows 1, 2)
+            account.Heroes[2] = new GameServer.Hero { Id = 2, Star = 1 };
+            MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetHeroInfo), com.elvitix.mo.message.MessageID.SCGetHeroInfoRet);
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2) != null, 300), "hero 2 did not join");
+            // the hero detail's story tells the bond's name
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters").Contains("\"Sworn knights: two Knights"), 300), MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            // picked together for copy 1, each model lights its bond marker and shows the bond's words
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            string copy1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon";
+            Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
+            MainCity.Click(copy1);
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid", 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            foreach (string slot in new[] { "A1#Tank", "A2#NearWarrior" })
+            {
+                string path = "ChooseHeroWindow/Scroll/m_Grid/" + slot + "/";
+                if (MainCity.IsOpen(path + "Toggle_False")) MainCity.Click(path + "Toggle_False");
+            }
+            string model = "ChooseHeroWindow/m_ModelRoot/chose_";
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(model + "1/Fetter0") && MainCity.IsOpen(model + "2/Fetter0"), 300), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_ModelRoot"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + model + "2/m_TxtFetter").Contains("\"Sworn knights: attack +10%\""), 300), MainCity.Do("show " + MainCity.CT + model + "2"));
+            // in the fight hero 2's attack rises by its bond's 10% of its base (TableBuff 501, the partner's;
+            // the fight's start lays the battle buffs at its spawn and again as it begins)
+            ActorData knight = HeroManager.GetInstance().GetUnlockedActor(2);
+            float before = (float)knight.m_FightAttribute[0].m_AttackAdd;
+            float baseAttack = (float)knight.m_FightAttribute[1].m_AttackAdd + (float)knight.m_FightAttribute[2].m_AttackAdd;
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
+            MainCity.Story();
+            Assert.True(HeroManager.GetInstance().m_HeroList.Find(h => h.m_ActorData.HeroId == 2).msl.HasBuff(0), "no bond buff");
+            Assert.True((float)knight.m_FightAttribute[0].m_AttackAdd >= before + baseAttack * 0.1f - 0.001f, "attack " + (float)knight.m_FightAttribute[0].m_AttackAdd);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // the other tests play a new player: hero 1 alone, copy 1 not won
+            account.Heroes.Remove(2);
+            HeroManager.GetInstance().m_Heros.Remove(2);
+            account.Copies.Remove(1);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+
         /// <summary>The hero's physical attack (attribute 3) as ActorData computes it from the rows:
         /// HeroBase MAINATK 100 + level x HeroGrow ATKGROW 10 x GENALICOE 1 x the quality's scale
         /// (HeroQuality DEFPROPPEN: 1 at quality 1, 1.5 at quality 2).</summary>
