@@ -289,9 +289,9 @@ namespace Program.Tests
             MainCity.Run(() => false, 50);
             Assert.Contains("\"Lv" + HeroManager.GetInstance().GetUnlockedActor(1).level + "\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel"));
             Assert.Contains("\"Knight\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroName"));
-            // the advance button, the bonds, the growth, the final skill and the auto skill in words (Dictionary 240039, 240268, 240562, SkillBase 201, 101)
+            // the advance button, the bond's name (hero 1's Fetters row 1: Dictionary 242601), the growth, the final skill and the auto skill in words (Dictionary 240039, 240562, SkillBase 201, 101)
             Assert.Contains("\"Advance\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AdvanceBtn"));
-            Assert.Contains("\"No bonds yet\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
+            Assert.Contains("\"Sworn knights: two Knights", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
             Assert.Contains("text=\"Growth ", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroAbility"));
             Assert.Contains("\"Power Strike\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_SubTitle text=\"A heavy", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
@@ -330,7 +330,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TwoBondedHeroesShowTheirBondAndTheFightRaisesThePartner()
+        public void TwoBondedHeroesAreLinkedInTheLineupAndTheFightRaisesThePartner()
         {
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
@@ -338,13 +338,8 @@ namespace Program.Tests
             account.Heroes[2] = new GameServer.Hero { Id = 2, Star = 1 };
             MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetHeroInfo), com.elvitix.mo.message.MessageID.SCGetHeroInfoRet);
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2) != null, 300), "hero 2 did not join");
-            // the hero detail's story tells the bond's name
-            MainCity.Click("MainWindow/m_Btn3");
-            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters").Contains("\"Sworn knights: two Knights"), 300), MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
-            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
-            MainCity.Click(HeroList + "DefaultCloseButton");
             // picked together for copy 1, each model lights its bond marker and shows the bond's words
+            System.Collections.Generic.Dictionary<int, string> lineups = new System.Collections.Generic.Dictionary<int, string>(account.Lineups);
             MainCity.Click("MainWindow/m_Town/Campaign");
             string copy1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon";
             Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
@@ -375,6 +370,8 @@ namespace Program.Tests
             // the other tests play a new player: hero 1 alone, copy 1 not won
             account.Heroes.Remove(2);
             HeroManager.GetInstance().m_Heros.Remove(2);
+            HeroManager.GetInstance().m_FightHeroId.Remove(2);
+            account.Lineups = lineups;
             account.Copies.Remove(1);
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
