@@ -786,6 +786,68 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A piece at its top level (its AffixModel maxLevel) rises to its next grade: the Compose
+        /// row of its ItemBase PARA at the asked index (tupo) takes its first step's materials and
+        /// coins, and the piece becomes the row's target, keeping its level, gems and hero. The
+        /// client takes the materials and coins off itself.
+        /// </summary>
+        [Handles(MessageID.CSEquipIncQua)]
+        private void EquipIncQua(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSEquipIncQua asked = request.Message<CSEquipIncQua>();
+            SCEquipIncQua ret = Request.New<SCEquipIncQua>(MessageID.SCEquipIncQua);
+            Account account = request.Account;
+            Equip equip;
+            ItemBase item = null;
+            AffixModel affix = null;
+            Compose compose = null;
+            if (account.Equips.TryGetValue(asked.id.ToString(), out equip))
+            {
+                item = Tables.Get<ItemBase>(equip.EquipId);
+                affix = Tables.Get<AffixModel>(equip.EquipId);
+            }
+            if (item != null && affix != null && equip.Level >= affix.EquipMaxLv && asked.tupo >= 0 && asked.tupo < item.composeID.Length)
+            {
+                compose = Tables.Get<Compose>(item.composeID[asked.tupo]);
+            }
+            if (compose == null || compose.pmq != 2)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            int[] items = { compose.ࡏ, compose.pmo, compose.ࡹ, compose.ࡥ };
+            int[][] counts = { compose.ࡌ, compose.pmp, compose.ࢋ, compose.ࡧ };
+            for (int i = 0; i < 4; i++)
+            {
+                if (counts[i].Length > 0 && counts[i][0] > 0 && account.Count(items[i]) < counts[i][0])
+                {
+                    ret.SetRetCode(NotEnoughItems);
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            if (!account.Pay((int)PlayerAttType.player_coin, compose.ࡾ.Length > 0 ? compose.ࡾ[0] : 0))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                account.Give(items[i], counts[i].Length > 0 ? -counts[i][0] : 0);
+            }
+            equip.EquipId = compose.ࡸ;
+            ret.Info = EquipMessage(equip);
+            ret.SetRetCode(0);
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// A piece's recast (EquipmentRecastCost by its ItemBase COSTGROUP), recastType times: each
         /// time pays the row's stones (514), coins and recast gold (515, the row's gold and its rise
         /// for each attribute locked) and raises each attribute not locked a level, up to the row's

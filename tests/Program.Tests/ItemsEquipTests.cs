@@ -246,6 +246,49 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AtItsTopLevelTheHelmRisesToItsNextGradeForIronOreAndCoins()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Equip helm = System.Linq.Enumerable.First(me.Equips.Values, e => e.EquipId == 6003);
+            int level = helm.Level;
+            // the helm stands at its top level (AffixModel 6003: 10), on the server and, as a reply
+            // would tell it, in the client; its next grade (Compose 6) asks five iron ore and 200 coins
+            lock (MainCity.Server.Accounts)
+            {
+                helm.Level = 10;
+                BagData.Instance.Update(GameServer.Server.EquipMessage(helm));
+                GameServer.Reward ore = new GameServer.Reward(me);
+                ore.Item(502, System.Math.Max(0, 5 - me.Count(502)));
+                TaskManager.PutReward(ore.Message, false, null, "test");
+            }
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 200);
+            int coins = (int)PlayerManager.GetInstance().nGold;
+            int ores = BagData.Instance.CountItem(502);
+            // the forge opens the upgrade page for a piece at its top level (its slot: no more levels)
+            MainCity.Click("MainWindow/m_BtnPatch");
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            MainCity.Click("UpGradeWindow/mTransHeroList/Scroll/m_Grid/" + MainToolkit.NameAs(hero.mHeroID, hero.mLevel) + "/equip2_False");
+            string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
+            Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
+            Assert.Contains("\"Upgrade\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle"));
+            MainCity.Click(page + "m_UpGradeBtn_True");
+            Assert.True(MainCity.Run(() => helm.EquipId == 6013 && BagData.Instance.CountItem(502) == ores - 5, 300), MainCity.Do("windows"));
+            Assert.Equal(coins - 200, (int)PlayerManager.GetInstance().nGold);
+            Assert.Contains(hero._equip, e => e != null && e.ID == 6013);
+            // the close button answers again once the compose's effects are over
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "UpGradeWindow/mBtnMainClose").GetComponent<UnityEngine.BoxCollider>().enabled, 600));
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            lock (MainCity.Server.Accounts)
+            {
+                helm.EquipId = 6003;
+                helm.Level = level;
+                BagData.Instance.Update(GameServer.Server.EquipMessage(helm), 6013);
+            }
+        }
+
+        [Fact]
         public void TheArtifactWindowRaisesTheFirstArtifactALevelForItsCoins()
         {
             MainCity.Enter();
