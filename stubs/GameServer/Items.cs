@@ -145,7 +145,7 @@ namespace GameServer
             Hero hero;
             int slot = asked.SkillID % 100;
             HeroSkills row = Tables.Get<HeroSkills>(asked.ActorID * 100 + slot);
-            if (asked.Mode != 0 || !request.Account.Heroes.TryGetValue(asked.ActorID, out hero) || row == null || slot >= 12
+            if (asked.Mode != 0 || !request.Account.Heroes.TryGetValue(asked.ActorID, out hero) || row == null || slot >= 12 || row.type == (int)SkillManager.SkillType.Transform
                 || asked.SkillLevel < 1 || hero.SkillPoints < asked.SkillLevel || hero.Skills[slot] + asked.SkillLevel > row.lvmax)
             {
                 ret.RetCode = Refused;
@@ -160,6 +160,45 @@ namespace GameServer
             atts.AddAttArray(skills);
             ret.SetHeroAtt(atts);
             ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A hero's transform skill unlocked (switchType 1) from its VersionHero row's transform
+        /// star, or locked again (0): the level, 1 or 0, of its talent slot of type Transform
+        /// (HeroSkills), kept in the hero's skill levels.
+        /// </summary>
+        [Handles(MessageID.CSUnLockHeroBSSkill)]
+        private void UnLockHeroBSSkill(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSUnLockHeroBSSkill asked = request.Message<CSUnLockHeroBSSkill>();
+            SCUnLockHeroBSSkill ret = Request.New<SCUnLockHeroBSSkill>(MessageID.SCUnLockHeroBSSkill);
+            ret.heroId = asked.HeroID;
+            Hero hero;
+            VersionHero version = Tables.Get<VersionHero>(asked.HeroID);
+            int slot = -1;
+            for (int i = 0; i < 12; i++)
+            {
+                HeroSkills row = Tables.Get<HeroSkills>(asked.HeroID * 100 + i);
+                if (slot < 0 && row != null && row.type == (int)SkillManager.SkillType.Transform)
+                {
+                    slot = i;
+                }
+            }
+            bool unlock = asked.switchType == 1;
+            if (!request.Account.Heroes.TryGetValue(asked.HeroID, out hero) || version == null || slot < 0 || (hero.Skills[slot] > 0) == unlock
+                || (unlock && (hero.Star < version.ࡁ || version.ࠚ > Tables.Const(20))))
+            {
+                ret.result = Refused;
+                request.Reply(ret);
+                return;
+            }
+            hero.Skills[slot] = unlock ? 1 : 0;
+            ret.result = 0;
             request.Reply(ret);
         }
 

@@ -418,5 +418,41 @@ namespace Program.Tests
                 HeroManager.GetInstance().m_Heros.Remove(3);
             }
         }
+
+        [Fact]
+        public void AtStarSixTheHerosTransformSkillIsUnlockedInItsDetailAndLockedAgain()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Hero held = me.Heroes[1];
+            int star = held.Star;
+            // the hero stands at star 6 (VersionHero 1's transform star), on the server and, as a
+            // reply would tell it, in the client
+            lock (MainCity.Server.Accounts)
+            {
+                held.Star = 6;
+                HeroManager.GetInstance().UpdateUnlockedHero(GameServer.Server.HeroMessage(held));
+            }
+            System.Func<bool> unlocked = () => HeroToolkit.IsHeroTransformUnlocked(HeroManager.GetInstance().GetUnlockedActor(1));
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            // its transform skill (HeroSkills 102) is unlocked by a tap and kept on the server
+            MainCity.Click("HeroDetailWindow/m_Skill_Trans");
+            Assert.True(MainCity.Run(() => unlocked() && held.Skills[2] == 1, 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("HeroDetailWindow/m_LockChange") && !MainCity.IsOpen("HeroDetailWindow/m_Translock"), 100));
+            // locked again once the player confirms (MsgConfig 9103)
+            MainCity.Click("HeroDetailWindow/m_LockChange");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("Lock the transform skill again?"), 100));
+            MainCity.Do("click " + Dialog + "btn1");
+            Assert.True(MainCity.Run(() => !unlocked() && held.Skills[2] == 0, 300), MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer"));
+            lock (MainCity.Server.Accounts)
+            {
+                held.Star = star;
+                HeroManager.GetInstance().UpdateUnlockedHero(GameServer.Server.HeroMessage(held));
+            }
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
 }
 }
