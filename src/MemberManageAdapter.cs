@@ -157,7 +157,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 				MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
 				return;
 			}
-			this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.pgo.ToString();
+			this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࢱ.ToString();
 			this.setPanel.gameObject.SetActive(true);
 		}
 	}

@@ -62,7 +62,9 @@ namespace GameServer
             detail.SetCk_lv(gang.CkLevel);
             detail.SetWealth((int)gang.Wealth);
             detail.SetMemberCount(gang.Members.Count);
-            detail.SetAutoJoin(1);
+            detail.SetAutoJoin(gang.AutoJoin);
+            detail.SetLimit_lv(gang.LimitLevel);
+            detail.SetDeclaration(gang.Declaration);
             Account leader = this.Accounts.ByPid(gang.Members[0]);
             detail.SetPresident(leader == null ? string.Empty : leader.Player.NickName);
             return detail;
@@ -128,6 +130,7 @@ namespace GameServer
                 return;
             }
             Gang gang = this.NewGang(account, asked.Name);
+            gang.Declaration = asked.Declaration ?? string.Empty;
             // The server's own players who are in no guild apply to the new one.
             foreach (Account other in this.Accounts.Others())
             {
@@ -366,6 +369,10 @@ namespace GameServer
                     }
                     return true;
                 case GangCMDID.message_manage:
+                    // the declaration and the join settings, each under its attribute's number (GangAttEnum)
+                    gang.Declaration = (string)param[((int)PlayerAttType.gang_dec).ToString()] ?? gang.Declaration;
+                    gang.LimitLevel = (int?)param[((int)PlayerAttType.gang_limitlv).ToString()] ?? gang.LimitLevel;
+                    gang.AutoJoin = (int?)param[((int)PlayerAttType.gang_autoJoin).ToString()] ?? gang.AutoJoin;
                     return true;
                 case GangCMDID.change_name:
                     string name = (string)param["name"];

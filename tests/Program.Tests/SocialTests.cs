@@ -45,6 +45,40 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("Sociaty", 500));
         }
 
+        [Fact]
+        public void TheLeadersDeclarationAndJoinSettingsAreKeptAndShownAfterANewLogin()
+        {
+            CreateGuild("Heralds");
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Gang gang = MainCity.Server.Accounts.Gangs[account.GangId];
+            // the declaration typed at the creation is kept and shown in the hall; the leader types a new one
+            Assert.Equal("All welcome", gang.Declaration);
+            MainCity.Click("Sociaty/Buildings/Hall");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg").Contains("\"All welcome\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg"));
+            MainCity.Type("SociatyHall/getMmbMsg/m_Label", "Brave ones only");
+            Assert.True(MainCity.Run(() => gang.Declaration == "Brave ones only", 300), gang.Declaration);
+            CloseGuildWindow("SociatyHall");
+            // the members' page sets the lowest level (10) and the verify toggle (off)
+            OpenGuildBuilding();
+            MainCity.Click("Sociaty/Buildings/Members");
+            MainCity.Click("SociatyMember/setButton");
+            MainCity.Type("SociatyMember/setPanel/levelInput/m_Label", "10");
+            MainCity.Click("SociatyMember/setPanel/saveButton");
+            Assert.True(MainCity.Run(() => gang.LimitLevel == 10 && gang.AutoJoin == 0, 300), gang.LimitLevel + " " + gang.AutoJoin);
+            CloseGuildWindow("SociatyMember");
+            // after a new login the guild's details bring both back
+            MainCity.LogInAgain();
+            OpenGuildBuilding();
+            MainCity.Click("Sociaty/Buildings/Hall");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg").Contains("\"Brave ones only\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg"));
+            CloseGuildWindow("SociatyHall");
+            OpenGuildBuilding();
+            MainCity.Click("Sociaty/Buildings/Members");
+            MainCity.Click("SociatyMember/setButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyMember/setPanel/levelInput").Contains("\"10\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyMember/setPanel"));
+            CloseGuildWindow("SociatyMember");
+        }
+
         static void OpenGuildBuildingOutOfAnyGuild()
         {
             OpenGuildBuilding();
