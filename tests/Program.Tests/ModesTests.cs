@@ -410,9 +410,10 @@ namespace Program.Tests
                 Assert.True(MainCity.WaitFor("TowerHelp", 600), MainCity.Do("windows"));
                 MainCity.Click("TowerHelp/DefaultCloseButton");
                 Assert.True(MainCity.Run(() => !MainCity.IsOpen("TowerHelp") && MainCity.IsOpen("TowerWindow"), 600), MainCity.Do("windows"));
-                // the next floor's enemies turn their faces on the drums; the first one's tap opens its info
+                // the next floor's enemies turn their faces on the drums; the first one's tap opens its info, with its name
+                string name = SkyPath.instance.GetNode(1).heros[0].strName;
                 MainCity.Click("TowerWindow/monsters/0/0");
-                Assert.True(MainCity.WaitFor("HeroInfoPopWindow", 600), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroInfoPopWindow/HeroName").Contains("text=\"" + name + "\""), 600), name + MainCity.Do("windows"));
                 MainCity.Click("HeroInfoPopWindow/DefaultCloseButton");
                 MainCity.Click("TowerWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
