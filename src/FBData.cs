@@ -287,7 +287,8 @@ using com.elvitix.mo.message;
     public bool zfIsOnlyWatchSitcom { get { return bSitcomReview; } }
     public bool needPlayHalftimeSit;
     public int curAreaID;
-    public int selectLevel;
+    // The copy an activity's difficulty window picks for its fight or its sweep: the current copy.
+    public int selectLevel { get { return (int)curDungeonId; } set { curDungeonId = (MyInt)value; } }
     //随机副本的开启与奖励
     public int copyType;
     public long endTime;

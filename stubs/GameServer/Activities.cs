@@ -1098,52 +1098,6 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Takes an activity's ActivityCfg reward, once for each take time the client names,
-        /// paying the items of its material cost.
-        /// </summary>
-        [Handles(MessageID.CSTakeActivity)]
-        private void TakeActivity(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            CSTakeActivity asked = request.Message<CSTakeActivity>();
-            SCTakeActivity ret = Request.New<SCTakeActivity>(MessageID.SCTakeActivity);
-            Account account = request.Account;
-            ActivityCfg activity = Tables.Get<ActivityCfg>(asked.nbk);
-            ret.ActID = asked.nbk;
-            if (activity == null || account.ActivitiesTaken.Contains(asked.nbk * 1000000L + asked.nbl))
-            {
-                ret.RetCode = Refused;
-                request.Reply(ret);
-                return;
-            }
-            Reward reward = new Reward(account);
-            foreach (JToken cost in activity.MaterialCost ?? new JArray())
-            {
-                if ((string)cost["type"] == "item" && account.Count((int)cost["id"]) < (int)cost["count"])
-                {
-                    ret.RetCode = NotEnoughItems;
-                    request.Reply(ret);
-                    return;
-                }
-            }
-            foreach (JToken cost in activity.MaterialCost ?? new JArray())
-            {
-                if ((string)cost["type"] == "item")
-                {
-                    reward.Item((int)cost["id"], -(int)cost["count"]);
-                }
-            }
-            Give(reward, activity.Reward);
-            account.ActivitiesTaken.Add(asked.nbk * 1000000L + asked.nbl);
-            ret.Reward = reward.Message;
-            ret.RetCode = 0;
-            request.Reply(ret);
-        }
-
-        /// <summary>
         /// The guild festival of the player's guild: its level (SociatyActivity rows, each
         /// activeIntergration points to the next), all its points, the player's own, the rewards
         /// taken and the seconds until each action may be made again.

@@ -55,7 +55,7 @@ namespace GameServer
             SCEnterCopyRet ret = Request.New<SCEnterCopyRet>(MessageID.SCEnterCopyRet);
             Account account = request.Account;
             DungeonSchedule copy = Tables.Get<DungeonSchedule>(asked.Copyid);
-            if (copy == null || !Opened(account, asked.Copyid) || (copy.timesPerDay > 0 && account.Copy(asked.Copyid).TimesToday >= copy.timesPerDay))
+            if (copy == null || !Opened(account, asked.Copyid) || !ActivityCopyOpen(account, asked.Copyid) || (copy.timesPerDay > 0 && account.Copy(asked.Copyid).TimesToday >= copy.timesPerDay))
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
@@ -124,9 +124,11 @@ namespace GameServer
             account.InBattle = 0;
             Copy copy = account.Copy(asked.Copyid);
             Reward reward = new Reward(account);
+            bool activityRun = false;
             if (asked.Result >= OneStar)
             {
                 copy.TimesToday++;
+                activityRun = CountActivityRun(account, asked.Copyid);
                 copy.Star = System.Math.Max(copy.Star, System.Math.Min(asked.Result, ThreeStars));
                 // the copies won today, counted in the task data (DS_3; MissionBase 4 asks for it)
                 account.DSData[3]++;
@@ -151,6 +153,11 @@ namespace GameServer
             ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);
+            if (activityRun)
+            {
+                // the activity copy's runs left, as the state tells them
+                request.Reply(ActivityState(account));
+            }
         }
 
         [Handles(MessageID.CSGetCopyInfo)]

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the other requests that entering the game sends, one after the
-// other (GGameGateWay), each answered from the account's state. A new player has no activity states,
+// other (GGameGateWay), each answered from the account's state. A new player has no activity gaps,
 // random copies, sales, dispatches, orders or sprites yet, so those
 // replies carry empty lists; other areas fill them as their jobs join.
 namespace GameServer
@@ -16,18 +16,6 @@ namespace GameServer
                 return false;
             }
             return true;
-        }
-
-        [Handles(MessageID.CSGetActivityState)]
-        private void GetActivityState(Request request)
-        {
-            if (!this.SignedIn(request))
-            {
-                return;
-            }
-            SCGetActivityState ret = Request.New<SCGetActivityState>(MessageID.SCGetActivityState);
-            ret.RetCode = 0;
-            request.Reply(ret);
         }
 
         [Handles(MessageID.CSGetActivityGap)]

@@ -154,7 +154,7 @@ namespace UnityEngine
                         }
                         f.SetValue(c, ft.IsArray ? items : Activator.CreateInstance(ft, items));
                     }
-                    else if (et != null && et.IsDefined(typeof(SerializableAttribute), false))
+                    else if (et != null && !et.IsPrimitive && et != typeof(string) && et.IsDefined(typeof(SerializableAttribute), false))
                     {
                         // an array or list of serializable entries, one an object of the view: each entry's first Transform field is that object;
                         // an entry with no Transform field takes its object fields from that object's children of their names
@@ -199,7 +199,7 @@ namespace UnityEngine
         }
 
         /// <summary>A field's literal value: an enum by its name, a curve by its keys' times and values
-        /// (comma-separated pairs), else the text converted to the field's type.</summary>
+        /// (comma-separated pairs), an array by its values (comma-separated), else the text converted to the field's type.</summary>
         static object Literal(Type type, string value)
         {
             if (type == typeof(AnimationCurve))
@@ -208,6 +208,14 @@ namespace UnityEngine
                 Keyframe[] keys = new Keyframe[n.Length / 2];
                 for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(n[2 * i], n[2 * i + 1]);
                 return new AnimationCurve(keys);
+            }
+            if (type.IsArray)
+            {
+                // an array of numbers or texts: its values, comma-separated
+                string[] parts = value.Split(',');
+                Array items = Array.CreateInstance(type.GetElementType(), parts.Length);
+                for (int i = 0; i < parts.Length; i++) items.SetValue(Literal(type.GetElementType(), parts[i].Trim()), i);
+                return items;
             }
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }

@@ -570,5 +570,110 @@ namespace Program.Tests
             MainCity.Click("ActivityDrawCards/DefaultCloseButton");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivityDrawCards") && MainCity.IsOpen("MainWindow"), 300));
         }
+        /// <summary>The city's entry opens the daily activities' chooser (activity groups 1 and 2).</summary>
+        static void OpenActivities()
+        {
+            MainCity.Click("MainWindow/m_Town/Activities");
+            Assert.True(MainCity.WaitFor("ActivityChooseWindow/Node2", 300), MainCity.Do("windows"));
+        }
+
+        /// <summary>Whether the chooser's tile shows TEXT on its label (once the window has taken its entry's message).</summary>
+        static bool TileShows(string label, string text)
+        {
+            return MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/" + label).Contains("text=\"" + text), 300);
+        }
+
+        [Fact]
+        public void TheActivityCopyIsChosenFoughtForItsTripleRewardAndItsRunsComeBackTheNextDay()
+        {
+            MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 12);
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int ore = ElviTix.Manager.BagData.Instance.CountItem(502);
+            // the copy's tile (ActivityGroup 1: two runs a day) opens its difficulty window
+            OpenActivities();
+            Assert.True(TileShows("Node1/m_ActDailyTimes", "2 left today"), MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node1"));
+            MainCity.Click("ActivityChooseWindow/Node1");
+            // the hard difficulty's triple-reward run (DungeonSchedule 412: 12 ore), fought as a copy is
+            MainCity.Click("ActiveDifficultyYaoQian/Diff/2");
+            Assert.Contains("text=\"X4\"", MainCity.Do("show " + MainCity.CT + "ActiveDifficultyYaoQian/Diff/2/reward0/m_ItemNum"));
+            MainCity.Click("ActiveDifficultyYaoQian/m_NormalRoot/m_BtnTreble");
+            MainCity.Click("ActiveDifficultyYaoQian/m_TrebleRoot/m_BtnTrebleStart");
+            string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 4000), MainCity.Do("windows"));
+            Assert.Equal(ore + 12, ElviTix.Manager.BagData.Instance.CountItem(502));
+            MainCity.Click("StatementWindow/itemViewBackBt");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            // one run used, as the server's state tells it; the next day (the server's day moved, the
+            // client's daily reset) both are back
+            OpenActivities();
+            Assert.True(TileShows("Node1/m_ActDailyTimes", "1 left today"), MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node1"));
+            Assert.Equal(1, me.ActivityUses[1]);
+            MainCity.Click("ActivityChooseWindow/DefaultCloseButton");
+            lock (MainCity.Server.Accounts) me.DayStarted -= 24 * 3600000L;
+            typeof(GGameGateWay).GetMethod("OnDailyTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            Assert.True(MainCity.Run(() => ActivityManager.Instance.FindActivity(1).UsedCount == 0, 600));
+            OpenActivities();
+            Assert.True(TileShows("Node1/m_ActDailyTimes", "2 left today"), MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node1"));
+            Assert.True(MainCity.Run(() => !me.ActivityUses.ContainsKey(1), 100));
+            MainCity.Click("ActivityChooseWindow/DefaultCloseButton");
+        }
+
+        /// <summary>Moves the server's clock to today's HOUR:30 (UTC) and the client's with it, as the
+        /// entry asks the server's time (CSGetSysInfo, sysinfo_time); -1 puts it back.</summary>
+        static void ClockAt(int hour)
+        {
+            System.DateTime now = System.DateTime.UtcNow;
+            GameServer.Server.ClockOffset = hour < 0 ? System.TimeSpan.Zero : now.Date.AddHours(hour).AddMinutes(30) - now;
+            com.elvitix.mo.message.CSGetSysInfo time = (com.elvitix.mo.message.CSGetSysInfo)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetSysInfo);
+            time.AddInfoIDs((int)com.elvitix.mo.message.SysInfoID.sysinfo_time);
+            MainToolkit.instance.Request(time, com.elvitix.mo.message.MessageID.SCGetSysInfo);
+            Assert.True(MainCity.Run(() => System.Math.Abs((MoDateUtil.Now - GameServer.Server.Now.UtcDateTime).TotalMinutes) < 1, 300), MoDateUtil.Now.ToString());
+        }
+
+        [Fact]
+        public void TheEnergyHandoutIsTakenInItsHoursOnceAndRefusedOutsideThem()
+        {
+            MainCity.Enter();
+            ActivityObject handout = ActivityManager.Instance.FindActivity(2);
+            try
+            {
+                // 12:30, in its first hours (ActivityGroup 2: 12:00-14:00 and 18:00-20:00): taken for 60
+                // energy (the client counting the server's, come back on its clock)
+                ClockAt(12);
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 0);
+                int energy = (int)PlayerManager.GetInstance().energy;
+                Assert.True(MainCity.Run(() => handout.State == ActivityStatement.opened, 600), handout.State.ToString());
+                OpenActivities();
+                MainCity.Click("ActivityChooseWindow/Node2");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Energy +60, now " + (energy + 60)), 300), MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay"));
+                // once in those hours; at 15:30 it waits for the next ones, and the server refuses it outside them
+                Assert.Equal(ActivityStatement.onLimit, handout.State);
+                Assert.Equal(GameServer.Server.Refused, Answer(Take(2, 0), com.elvitix.mo.message.MessageID.SCTakeActivity));
+                MainCity.Click("ActivityChooseWindow/DefaultCloseButton");
+                ClockAt(15);
+                OpenActivities();
+                Assert.True(MainCity.Run(() => handout.State == ActivityStatement.waitting, 600), handout.State.ToString());
+                Assert.True(TileShows("Node2/m_ActOpenTime", "Opens in 2h "), MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node2"));
+                Assert.Equal(GameServer.Server.Refused, Answer(Take(2, 1), com.elvitix.mo.message.MessageID.SCTakeActivity));
+                MainCity.Click("ActivityChooseWindow/DefaultCloseButton");
+            }
+            finally
+            {
+                ClockAt(-1);
+            }
+        }
+
+        static com.elvitix.mo.message.CSTakeActivity Take(int activity, int time)
+        {
+            com.elvitix.mo.message.CSTakeActivity take = (com.elvitix.mo.message.CSTakeActivity)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSTakeActivity);
+            take.SetActID(activity);
+            take.SetTakeTime(time);
+            return take;
+        }
     }
 }
