@@ -590,6 +590,13 @@ namespace Program.Tests
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 12);
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             int ore = ElviTix.Manager.BagData.Instance.CountItem(502);
+            // the city's banner (ActivityBoard) shows an open activity's (the copy's, all day), its tap opens the activity window
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_Board/m_BtnPublish").Contains("sprite=activity_"), 300), MainCity.Do("show " + MainCity.CT + "MainWindow/m_Board"));
+            MainCity.Click("MainWindow/m_Board/m_BtnPublish");
+            Assert.True(MainCity.WaitFor("ActivityWindow", 300), MainCity.Do("windows"));
+            Assert.Equal(ActivityStatement.opened, ActivityManager.Instance.CurrentActivity.State);
+            MainCity.Click("ActivityWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
             // the copy's tile (ActivityGroup 1: two runs a day) opens its difficulty window
             OpenActivities();
             Assert.True(TileShows("Node1/m_ActDailyTimes", "2 left today"), MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node1"));
