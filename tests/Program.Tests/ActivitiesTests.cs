@@ -647,6 +647,12 @@ namespace Program.Tests
         {
             MainCity.Enter();
             ActivityObject handout = ActivityManager.Instance.FindActivity(2);
+            // what the server counts on its clock while it is moved (the ghosts' refresh hours, the
+            // energy coming back) is kept for the tests after this one
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            System.Collections.Generic.List<long[]> ghosts = new System.Collections.Generic.List<long[]>();
+            foreach (GameServer.Ghost ghost in me.Ghosts.Values) ghosts.Add(new long[] { ghost.Id, ghost.Refreshed, ghost.Happy, ghost.Hungry });
+            long energyFrom = me.EnergyFrom;
             try
             {
                 // 12:30, in its first hours (ActivityGroup 2: 12:00-14:00 and 18:00-20:00): taken for 60
@@ -672,6 +678,16 @@ namespace Program.Tests
             finally
             {
                 ClockAt(-1);
+                lock (MainCity.Server.Accounts)
+                {
+                    foreach (long[] ghost in ghosts)
+                    {
+                        me.Ghosts[(int)ghost[0]].Refreshed = ghost[1];
+                        me.Ghosts[(int)ghost[0]].Happy = (int)ghost[2];
+                        me.Ghosts[(int)ghost[0]].Hungry = (int)ghost[3];
+                    }
+                    me.EnergyFrom = energyFrom;
+                }
             }
         }
 
