@@ -474,5 +474,24 @@ namespace Program.Tests
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
+
+        [Fact]
+        public void TheMapsSweepButtonOpensTheWonCopiesWithTheirRewards()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            account.Copy(1).Star = 5;
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+            // the map's sweep button (HangUpOperation.MopUp, FunctionOpen 13) lists the won copy with its rewards
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/btn_mopsUp");
+            Assert.True(MainCity.WaitFor("MoopingUpWindow/Scroll/mGrid/B_1", 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpWindow/Scroll/mGrid/B_1").Contains("sprite=item_iron_ore"), 100), MainCity.Do("show " + MainCity.CT + "MoopingUpWindow/Scroll/mGrid/B_1"));
+            MainCity.Click("MoopingUpWindow/DefaultCloseButton");
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            account.Copies.Remove(1);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
     }
 }

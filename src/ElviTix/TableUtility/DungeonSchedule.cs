@@ -461,7 +461,6 @@ namespace ElviTix.TableUtility {
             int.TryParse(row[38], out this._type);
             int.TryParse(row[39], out this._difficulty);
             int.TryParse(row[40], out this._chapterId);
-            int.TryParse(row[41], out this._groupId);
             int.TryParse(row[42], out this._name);
             int.TryParse(row[43], out this._midNum);
             this._vedio = row[44];
@@ -506,7 +505,6 @@ namespace ElviTix.TableUtility {
         public int type { get { return this._type; } }
         public int chapter_type { get { return this._type; } }
         public int CopyType { get { return this._type; } }
-        public int dungeonType { get { return this._type; } }
         public int mId { get { return this._type; } }
         public int group_num { get { return this._type; } }
         public int mapBg { get { return this._type; } }
@@ -517,12 +515,13 @@ namespace ElviTix.TableUtility {
         public int group_type { get { return this._difficulty; } }
         public int instanceType { get { return this._difficulty; } }
         public int mFBType { get { return this._difficulty; } }
+        public int dungeonType { get { return this._difficulty; } }
         private int _chapterId;
         public int chapterId { get { return this._chapterId; } }
         public int group_id { get { return this._chapterId; } }
         public int level { get { return this._chapterId; } }
-        private int _groupId;
-        public int groupId { get { return this._groupId; } }
+        // the sweep window's copies go by their own ids
+        public int groupId { get { return this.id; } }
         private int _name;
         public int name { get { return this._name; } }
         public int nameID { get { return this._name; } }
