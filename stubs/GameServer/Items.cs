@@ -176,7 +176,7 @@ namespace GameServer
             }
             int slot = asked.SkillID % 100;
             HeroSkills row = Tables.Get<HeroSkills>(asked.ActorID * 100 + slot);
-            if (asked.Mode != 0 || !request.Account.Heroes.TryGetValue(asked.ActorID, out hero) || row == null || slot >= 12
+            if (asked.Mode != 0 || !request.Account.Heroes.TryGetValue(asked.ActorID, out hero) || row == null || slot >= 12 || row.type == (int)SkillManager.SkillType.Transform
                 || asked.SkillLevel < 1 || hero.SkillPoints < asked.SkillLevel || hero.Skills[slot] + asked.SkillLevel > row.lvmax)
             {
                 ret.RetCode = Refused;
@@ -200,6 +200,45 @@ namespace GameServer
             skills.StrValue = string.Join(",", hero.Skills);
             atts.AddAttArray(skills);
             return atts;
+        }
+
+        /// <summary>
+        /// A hero's transform skill unlocked (switchType 1) from its VersionHero row's transform
+        /// star, or locked again (0): the level, 1 or 0, of its talent slot of type Transform
+        /// (HeroSkills), kept in the hero's skill levels.
+        /// </summary>
+        [Handles(MessageID.CSUnLockHeroBSSkill)]
+        private void UnLockHeroBSSkill(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSUnLockHeroBSSkill asked = request.Message<CSUnLockHeroBSSkill>();
+            SCUnLockHeroBSSkill ret = Request.New<SCUnLockHeroBSSkill>(MessageID.SCUnLockHeroBSSkill);
+            ret.heroId = asked.HeroID;
+            Hero hero;
+            VersionHero version = Tables.Get<VersionHero>(asked.HeroID);
+            int slot = -1;
+            for (int i = 0; i < 12; i++)
+            {
+                HeroSkills row = Tables.Get<HeroSkills>(asked.HeroID * 100 + i);
+                if (slot < 0 && row != null && row.type == (int)SkillManager.SkillType.Transform)
+                {
+                    slot = i;
+                }
+            }
+            bool unlock = asked.switchType == 1;
+            if (!request.Account.Heroes.TryGetValue(asked.HeroID, out hero) || version == null || slot < 0 || (hero.Skills[slot] > 0) == unlock
+                || (unlock && (hero.Star < version.ࡁ || version.ࠚ > Tables.Const(20))))
+            {
+                ret.result = Refused;
+                request.Reply(ret);
+                return;
+            }
+            hero.Skills[slot] = unlock ? 1 : 0;
+            ret.result = 0;
+            request.Reply(ret);
         }
 
         /// <summary>
@@ -821,6 +860,68 @@ namespace GameServer
             ret.Equip = EquipMessage(equip);
             ret.IncResult = levels;
             ret.RetCode = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A piece at its top level (its AffixModel maxLevel) rises to its next grade: the Compose
+        /// row of its ItemBase PARA at the asked index (tupo) takes its first step's materials and
+        /// coins, and the piece becomes the row's target, keeping its level, gems and hero. The
+        /// client takes the materials and coins off itself.
+        /// </summary>
+        [Handles(MessageID.CSEquipIncQua)]
+        private void EquipIncQua(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            CSEquipIncQua asked = request.Message<CSEquipIncQua>();
+            SCEquipIncQua ret = Request.New<SCEquipIncQua>(MessageID.SCEquipIncQua);
+            Account account = request.Account;
+            Equip equip;
+            ItemBase item = null;
+            AffixModel affix = null;
+            Compose compose = null;
+            if (account.Equips.TryGetValue(asked.id.ToString(), out equip))
+            {
+                item = Tables.Get<ItemBase>(equip.EquipId);
+                affix = Tables.Get<AffixModel>(equip.EquipId);
+            }
+            if (item != null && affix != null && equip.Level >= affix.EquipMaxLv && asked.tupo >= 0 && asked.tupo < item.composeID.Length)
+            {
+                compose = Tables.Get<Compose>(item.composeID[asked.tupo]);
+            }
+            if (compose == null || compose.pmq != 2)
+            {
+                ret.SetRetCode(Refused);
+                request.Reply(ret);
+                return;
+            }
+            int[] items = { compose.ࡏ, compose.pmo, compose.ࡹ, compose.ࡥ };
+            int[][] counts = { compose.ࡌ, compose.pmp, compose.ࢋ, compose.ࡧ };
+            for (int i = 0; i < 4; i++)
+            {
+                if (counts[i].Length > 0 && counts[i][0] > 0 && account.Count(items[i]) < counts[i][0])
+                {
+                    ret.SetRetCode(NotEnoughItems);
+                    request.Reply(ret);
+                    return;
+                }
+            }
+            if (!account.Pay((int)PlayerAttType.player_coin, compose.ࡾ.Length > 0 ? compose.ࡾ[0] : 0))
+            {
+                ret.SetRetCode(NotEnoughItems);
+                request.Reply(ret);
+                return;
+            }
+            for (int i = 0; i < 4; i++)
+            {
+                account.Give(items[i], counts[i].Length > 0 ? -counts[i][0] : 0);
+            }
+            equip.EquipId = compose.ࡸ;
+            ret.Info = EquipMessage(equip);
+            ret.SetRetCode(0);
             request.Reply(ret);
         }
 
