@@ -19,12 +19,12 @@ namespace GameServer
         /// its value and its second value: type 3 a battle day (its start in ms after midnight, its
         /// weekday), then the minutes of sign-up (7), broadcast (8), fight (9), vote (10), match and
         /// destruction (11, and 26 for the battle's end), the votes a guild may cast (12), the fights
-        /// a member has a round (13) and the rounds (15).
+        /// a member has a round (13), the rounds (15) and a squad's columns by force (23: thresholds;columns).
         /// </summary>
         private static readonly int[,] BattleSettings =
         {
             { 3, 72000000, 0 }, { 3, 72000000, 1 }, { 3, 72000000, 2 }, { 3, 72000000, 3 }, { 3, 72000000, 4 }, { 3, 72000000, 5 }, { 3, 72000000, 6 },
-            { 2, 0, 0 }, { 7, 30, 0 }, { 8, 1, 0 }, { 9, 3, 0 }, { 10, 2, 0 }, { 11, 1, 0 }, { 12, 3, 0 }, { 13, 4, 0 }, { 15, 2, 0 }, { 26, 1, 0 },
+            { 2, 0, 0 }, { 7, 30, 0 }, { 8, 1, 0 }, { 9, 3, 0 }, { 10, 2, 0 }, { 11, 1, 0 }, { 12, 3, 0 }, { 13, 4, 0 }, { 15, 2, 0 }, { 23, 0, 0 }, { 26, 1, 0 },
         };
 
         /// <summary>The texts of the battle's phases that the map shows (its `Round` the round's number).</summary>
@@ -32,6 +32,7 @@ namespace GameServer
         {
             { 2, "Round `Round`: cities fall" }, { 7, "Round `Round`: fight" }, { 8, "Round `Round`: the rivals are told" },
             { 9, "Sign-up: vote for a city" }, { 10, "Round `Round`: vote for the next city" }, { 11, "Matching the guilds" },
+            { 23, "0;1" },
         };
 
         /// <summary>The battle of the server's day: the guilds signed up, in order.</summary>
@@ -135,7 +136,8 @@ namespace GameServer
         /// <summary>
         /// A member opens the battle's map: in the sign-up the guild signs up; the reply tells the
         /// battle's state (12 none today yet, 17 over, 5862 the guild not in it), the guild's cities
-        /// held, its votes for the coming round and the city its president voted for.
+        /// held, its votes for the coming round and the city its president voted for (while a round
+        /// is fought, the city it is fought for).
         /// </summary>
         [Handles(MessageID.CSGangBattleJoin)]
         private void GangBattleJoin(Request request)
@@ -164,6 +166,12 @@ namespace GameServer
                     }
                     ret.Isvote = guild.Voters.Contains(request.Account.Player.Pid) ? 1 : 0;
                     ret.Leadervoting = guild.Attack;
+                }
+                if (status == GangBattleStatus.broadcast || status == GangBattleStatus.fight)
+                {
+                    // while a round is fought: the city it is fought for
+                    this.MatchRound(round);
+                    ret.Leadervoting = guild.City;
                 }
             }
             request.Reply(ret);
@@ -263,6 +271,7 @@ namespace GameServer
             {
                 guild.Round = round;
                 guild.Rival = null;
+                guild.Winner = null;
                 guild.City = guild.VoteRound == round && guild.Attack != 0 ? guild.Attack : 0;
                 if (guild.City == 0 && guild.VoteRound == round)
                 {
@@ -378,11 +387,11 @@ namespace GameServer
             }
             BattleGuild guild = this.BattleGuildOf(request.Account);
             SCGangBattleInfo ret = Request.New<SCGangBattleInfo>(MessageID.SCGangBattleInfo);
-            BattleFighter me = guild == null ? new BattleFighter() : guild.Fighter(request.Account.Player.Pid);
-            ret.Fight = (int)Force(request.Account);
             int round;
             BattlePhase(Now.UtcDateTime, out round);
-            ret.Canhit = BattleSetting(13) - (me.Round == round ? me.Fights : 0);
+            BattleFighter me = guild == null ? new BattleFighter() : guild.Fighter(request.Account.Player.Pid, round);
+            ret.Fight = (int)Force(request.Account);
+            ret.Canhit = BattleSetting(13) - me.Fights;
             ret.iBattleNum = ret.Canhit;
             ret.Hitted = me.Kills;
             ret.Contribution = me.Contribution;
@@ -427,6 +436,186 @@ namespace GameServer
             ret.AREAID = 0;
             request.Reply(ret);
         }
+
+        /// <summary>The guild's fight this round: its rival and both sides' hit points now (the fight window opens on it).</summary>
+        [Handles(MessageID.CSGangBattleStartFight)]
+        private void GangBattleStartFight(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int round;
+            BattlePhase(Now.UtcDateTime, out round);
+            BattleGuild guild = this.BattleGuildOf(request.Account);
+            SCGangBattleStartFight ret = Request.New<SCGangBattleStartFight>(MessageID.SCGangBattleStartFight);
+            this.MatchRound(round);
+            ret.Myhp = guild == null ? 0 : (int)guild.Hp;
+            ret.Enemyhp = guild == null || guild.Rival == null ? 0 : (int)guild.Rival.Hp;
+            ret.Countdown = 0;
+            ret.Damage = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A member's fight: the rival's members still standing, weakest first, as many as the
+        /// fight window lines up (one); refused when the member's fights of the round are spent or
+        /// the round's fight is over.
+        /// </summary>
+        [Handles(MessageID.CSGangBattleFight)]
+        private void GangBattleFight(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int round;
+            GangBattleStatus status = BattlePhase(Now.UtcDateTime, out round);
+            BattleGuild guild = this.BattleGuildOf(request.Account);
+            SCGangBattleFight ret = Request.New<SCGangBattleFight>(MessageID.SCGangBattleFight);
+            BattleFighter me = guild == null ? null : guild.Fighter(request.Account.Player.Pid, round);
+            if (guild == null || guild.Rival == null || status != GangBattleStatus.fight || guild.Winner != null || me.Fights >= BattleSetting(13))
+            {
+                ret.RETCODE = guild == null || guild.Rival == null ? (int)ERROR.NOT_JOIN : status != GangBattleStatus.fight || guild.Winner != null ? (int)ERROR.FIGHT_END : (int)ERROR.FIGHT_UPD;
+                request.Reply(ret);
+                return;
+            }
+            List<Account> enemies = this.BattleMembers(guild.Rival);
+            enemies.Sort((x, y) => Force(x).CompareTo(Force(y)));
+            me.Facing.Clear();
+            foreach (Account enemy in enemies)
+            {
+                if (me.Facing.Count < 1)
+                {
+                    me.Facing.Add(enemy);
+                    ret.AddEnemy(enemy.Player.Pid);
+                }
+            }
+            ret.RETCODE = 0;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// A member's fight played out by force, as the client plays it: each rival's member in
+        /// turn falls to a greater force, which loses the fallen one's; the fallen ones' forces are
+        /// the damage to the rival's hit points and the member's contribution. A rival brought to 0
+        /// loses the round at once. The member's part is told before the reply.
+        /// </summary>
+        [Handles(MessageID.CSGangBattleFightEnd)]
+        private void GangBattleFightEnd(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int round;
+            BattlePhase(Now.UtcDateTime, out round);
+            BattleGuild guild = this.BattleGuildOf(request.Account);
+            SCGangBattleFightEnd ret = Request.New<SCGangBattleFightEnd>(MessageID.SCGangBattleFightEnd);
+            BattleFighter me = guild == null ? null : guild.Fighter(request.Account.Player.Pid, round);
+            if (me == null || me.Facing.Count == 0 || guild.Rival == null)
+            {
+                ret.Success = (int)ERROR.NOT_JOIN;
+                ret.Contribution = 0;
+                ret.Hittotal = 0;
+                ret.Hp = 0;
+                ret.GangContri = 0;
+                ret.MyHp = 0;
+                request.Reply(ret);
+                return;
+            }
+            long force = Force(request.Account), damage = 0;
+            int kills = 0;
+            foreach (Account enemy in me.Facing)
+            {
+                if (force <= Force(enemy))
+                {
+                    break;
+                }
+                force -= Force(enemy);
+                damage += Force(enemy);
+                kills++;
+                guild.Rival.Fighter(enemy.Player.Pid, round).Fallen++;
+            }
+            me.Facing.Clear();
+            me.Fights++;
+            me.Kills += kills;
+            me.Contribution += (int)damage;
+            guild.Rival.Hp = System.Math.Max(0, guild.Rival.Hp - damage);
+            if (guild.Rival.Hp == 0)
+            {
+                this.EndFight(guild, guild.Rival);
+            }
+            this.GangBattleInfo(request);
+            ret.Success = 0;
+            ret.Contribution = me.Contribution;
+            ret.Hittotal = me.Kills;
+            ret.Hp = guild.Rival.Hp;
+            ret.MyHp = guild.Hp;
+            ret.GangContri = 0;
+            foreach (BattleFighter fighter in guild.AllFighters.Values)
+            {
+                ret.GangContri += fighter.Contribution;
+            }
+            ret.iWinTimes = kills;
+            ret.iTopContribute = me.Contribution;
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The round's fight ends (its time is up, the client asks): the side with more hit points
+        /// left wins, the rival keeping the city when they are even. The answer is 1 won, 2 lost.
+        /// </summary>
+        [Handles(MessageID.CSGangBattleFightOver)]
+        private void GangBattleFightOver(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            BattleGuild guild = this.BattleGuildOf(request.Account);
+            SCGangBattleFightOver ret = Request.New<SCGangBattleFightOver>(MessageID.SCGangBattleFightOver);
+            if (guild == null || guild.Rival == null)
+            {
+                ret.Result = 0;
+                request.Reply(ret);
+                return;
+            }
+            if (guild.Winner == null)
+            {
+                if (guild.Hp > guild.Rival.Hp)
+                {
+                    this.EndFight(guild, guild.Rival);
+                }
+                else
+                {
+                    this.EndFight(guild.Rival, guild);
+                }
+            }
+            ret.Result = guild.Winner == guild ? 1 : 2;
+            ret.GangScore = guild.Points;
+            request.Reply(ret);
+        }
+
+        /// <summary>The round's fight is won: the winner takes the city it fought for and its points (GwRandomGroup's score); both sides' members online are told.</summary>
+        private void EndFight(BattleGuild winner, BattleGuild loser)
+        {
+            winner.Winner = loser.Winner = winner;
+            winner.Held.Add(winner.City);
+            GwCityList city = Tables.Get<GwCityList>(winner.City);
+            GwRandomGroup kind = city == null ? null : Tables.Get<GwRandomGroup>(city.mapId);
+            winner.Points += kind == null ? 0 : kind.score;
+            foreach (BattleGuild side in new BattleGuild[] { winner, loser })
+            {
+                foreach (Account member in this.BattleMembers(side))
+                {
+                    SCGangBattleFightOver over = Request.New<SCGangBattleFightOver>(MessageID.SCGangBattleFightOver);
+                    over.Result = side == winner ? 1 : 2;
+                    over.GangScore = side.Points;
+                    this.Push(member, BattleLink, over);
+                }
+            }
+        }
     }
 
     /// <summary>A guild's part in a day's battle.</summary>
@@ -450,20 +639,34 @@ namespace GameServer
         /// <summary>The members' fights (in the round of their last), kills and contribution.</summary>
         public Dictionary<int, BattleFighter> AllFighters = new Dictionary<int, BattleFighter>();
 
-        public BattleFighter Fighter(int pid)
+        /// <summary>The winner of the round's fight, once it is over.</summary>
+        public BattleGuild Winner;
+
+        /// <summary>A member's part, its fights counted in the given round (a new round gives them back).</summary>
+        public BattleFighter Fighter(int pid, int round = -1)
         {
             if (!this.AllFighters.ContainsKey(pid))
             {
                 this.AllFighters[pid] = new BattleFighter();
             }
-            return this.AllFighters[pid];
+            BattleFighter fighter = this.AllFighters[pid];
+            if (round >= 0 && fighter.Round != round)
+            {
+                fighter.Round = round;
+                fighter.Fights = 0;
+                fighter.Facing.Clear();
+            }
+            return fighter;
         }
     }
 
     public class BattleFighter
     {
-        public int Round;
+        public int Round = -1;
         public int Fights;
+        /// <summary>The rival's members the member's fight lines up, and how often this one fell.</summary>
+        public List<Account> Facing = new List<Account>();
+        public int Fallen;
         public int Kills;
         public int Contribution;
     }

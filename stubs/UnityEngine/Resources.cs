@@ -193,7 +193,7 @@ namespace UnityEngine
         }
 
         /// <summary>A field's literal value: an enum by its name, a vector by its numbers and a curve by its
-        /// keys' times and values (comma-separated pairs), an array by its items (comma- or semicolon-separated), else the
+        /// keys' times and values (comma-separated pairs), an array by its items (comma-separated, vectors semicolon-separated), else the
         /// text converted to the field's type.</summary>
         static object Literal(Type type, string value)
         {
@@ -211,10 +211,11 @@ namespace UnityEngine
             }
             if (type.IsArray)
             {
-                // an array of values: its items, comma-separated (semicolon-separated when an item is itself numbers, as a vector)
-                string[] items = value.Split(value.Contains(';') ? ';' : ',');
-                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
-                for (int i = 0; i < items.Length; i++) array.SetValue(Literal(type.GetElementType(), items[i].Trim()), i);
+                // an array of values: its items, comma-separated (vectors, themselves numbers, semicolon-separated)
+                Type item = type.GetElementType();
+                string[] items = value.Split(item == typeof(Vector2) || item == typeof(Vector3) || item == typeof(Vector4) ? ';' : ',');
+                Array array = Array.CreateInstance(item, items.Length);
+                for (int i = 0; i < items.Length; i++) array.SetValue(Literal(item, items[i].Trim()), i);
                 return array;
             }
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);

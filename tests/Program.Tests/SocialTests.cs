@@ -571,7 +571,11 @@ namespace Program.Tests
                 BattleClock(20, 5, 0);
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("MainWindow/m_Town/GuildBattle"), 300), MainCity.Do("show " + MainCity.CT + "MainWindow/m_Town"));
                 // The other guild signs up; the player's guild signs up as its president opens the map.
-                lock (MainCity.Server.Accounts) MainCity.Server.JoinBattle(rival);
+                lock (MainCity.Server.Accounts)
+                {
+                    MainCity.Server.JoinBattle(rival);
+                    rival.Currencies[(int)com.elvitix.mo.message.PlayerAttType.player_fight_max] = 100;
+                }
                 MainCity.Click("MainWindow/m_Town/GuildBattle");
                 Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + map + "mTxtCurStatus").Contains("Sign-up"), 300));
@@ -589,6 +593,18 @@ namespace Program.Tests
                 Assert.Equal(0, GuildBattleManager.GetInstance().matchInfo.result);
                 Assert.Equal("Guild of " + rival.Player.NickName, GuildBattleManager.GetInstance().matchInfo.enemyName);
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + map + "Talk").Contains("Your rival this round: Guild of " + rival.Player.NickName), 300), MainCity.Do("show " + MainCity.CT + map + "Talk"));
+                // The round's fight: the map leads to the fight window, a duel by force against the
+                // rival's member (weaker here) brings the rival to 0 and the guild takes its city.
+                MainCity.Click(map + "DefaultCloseButton");
+                BattleClock(20, 32, 5);
+                MainCity.Click("MainWindow/m_Town/GuildBattle");
+                Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
+                MainCity.Click(map + "mBtnGotoFight");
+                Assert.True(MainCity.WaitFor("GuildBattleWindow", 600), MainCity.Do("windows"));
+                MainCity.Click("GuildBattleWindow/mBtnFight");
+                Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().occupyCity.Contains(101), 3000), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => MainCity.WaitFor("GuildBattleMap", 1) && !MainCity.IsOpen("GuildBattleWindow"), 3000), MainCity.Do("windows"));
+                Assert.Equal(1, GuildBattleManager.GetInstance().memberInfo.killNum_);
             }
             finally
             {
