@@ -132,6 +132,8 @@ public class RankManager
 				_gang.lv = level;
 				_gang.memberCount = joinGuildNum;
 				_gang.contribution = iGangCon;
+				// the guild battle's points, the score of its charts
+				_gang.gangHeat = score;
 				return _gang;
 			}
 		}

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the guild battle. Its settings (the rows GuildBattleManager reads)
 // hold a battle each day at 20:00 on the server's clock: the guilds sign up as their members open its
 // map, vote for a city to attack, are matched two by two each round (a guild with no rival takes its
-// city at once), and the rounds follow, each a broadcast, a fight, a vote and a destruction.
+// city at once), and the rounds follow, each a broadcast, a fight, a vote and a destruction; the cities
+// taken give their guilds battle points (the guilds' charts) and, at the battle's end, a reward by mail.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -103,15 +104,52 @@ namespace GameServer
                 : minute < BattleSetting(8) + BattleSetting(9) + BattleSetting(10) ? GangBattleStatus.vote : GangBattleStatus.destroy;
         }
 
-        /// <summary>The account's guild in today's battle (null if it did not sign up); a new day starts a new battle.</summary>
-        private BattleGuild BattleGuildOf(Account account)
+        /// <summary>The battle points each guild won (its cities' scores), over all battles.</summary>
+        private Dictionary<int, int> battlePoints = new Dictionary<int, int>();
+        private bool battleRewarded;
+
+        /// <summary>
+        /// Today's battle's guilds: a new day starts a new battle; once the battle is over, each
+        /// member of a guild holding cities is sent its reward by mail, once (1000 coins a city).
+        /// </summary>
+        private List<BattleGuild> TodaysBattle()
         {
             if (this.battleDay != Now.UtcDateTime.Date)
             {
                 this.battleDay = Now.UtcDateTime.Date;
                 this.battleGuilds.Clear();
+                this.battleRewarded = false;
             }
-            return this.battleGuilds.Find(g => g.GangId == account.GangId && account.GangId != 0);
+            int round;
+            if (!this.battleRewarded && BattlePhase(Now.UtcDateTime, out round) == GangBattleStatus.stop)
+            {
+                this.battleRewarded = true;
+                foreach (BattleGuild guild in this.battleGuilds.FindAll(g => g.Held.Count > 0))
+                {
+                    foreach (Account member in this.BattleMembers(guild))
+                    {
+                        this.SendMail(member, "The guild battle is over: your guild holds " + guild.Held.Count + " cities", new Dictionary<int, int> { { 1002, 1000 * guild.Held.Count } });
+                    }
+                }
+            }
+            return this.battleGuilds;
+        }
+
+        /// <summary>A guild takes the city it fought for (or that no rival contested) and the city's points (GwRandomGroup score).</summary>
+        private void TakeCity(BattleGuild guild)
+        {
+            guild.Held.Add(guild.City);
+            GwCityList city = Tables.Get<GwCityList>(guild.City);
+            GwRandomGroup kind = city == null ? null : Tables.Get<GwRandomGroup>(city.mapId);
+            int points = kind == null ? 0 : kind.score;
+            guild.Points += points;
+            this.battlePoints[guild.GangId] = (this.battlePoints.ContainsKey(guild.GangId) ? this.battlePoints[guild.GangId] : 0) + points;
+        }
+
+        /// <summary>The account's guild in today's battle (null if it did not sign up).</summary>
+        private BattleGuild BattleGuildOf(Account account)
+        {
+            return this.TodaysBattle().Find(g => g.GangId == account.GangId && account.GangId != 0);
         }
 
         /// <summary>The account's guild signs up for today's battle (once); null for a player in no guild.</summary>
@@ -309,7 +347,7 @@ namespace GameServer
             }
             if (waiting != null)
             {
-                waiting.Held.Add(waiting.City);
+                this.TakeCity(waiting);
             }
         }
 
@@ -597,14 +635,11 @@ namespace GameServer
             request.Reply(ret);
         }
 
-        /// <summary>The round's fight is won: the winner takes the city it fought for and its points (GwRandomGroup's score); both sides' members online are told.</summary>
+        /// <summary>The round's fight is won: the winner takes the city it fought for; both sides' members online are told.</summary>
         private void EndFight(BattleGuild winner, BattleGuild loser)
         {
             winner.Winner = loser.Winner = winner;
-            winner.Held.Add(winner.City);
-            GwCityList city = Tables.Get<GwCityList>(winner.City);
-            GwRandomGroup kind = city == null ? null : Tables.Get<GwRandomGroup>(city.mapId);
-            winner.Points += kind == null ? 0 : kind.score;
+            this.TakeCity(winner);
             foreach (BattleGuild side in new BattleGuild[] { winner, loser })
             {
                 foreach (Account member in this.BattleMembers(side))
@@ -615,6 +650,122 @@ namespace GameServer
                     this.Push(member, BattleLink, over);
                 }
             }
+        }
+
+        /// <summary>
+        /// The kill charts of the fight window: the guild's own members (0) or the rival's (1) by
+        /// kills this battle, each with its name, level and kills.
+        /// </summary>
+        [Handles(MessageID.CSGetkillNum)]
+        private void GetKillNum(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            int type = request.Message<CSGetkillNum>().Type;
+            BattleGuild guild = this.BattleGuildOf(request.Account);
+            BattleGuild side = guild == null ? null : type == (int)BattleType.otherGang ? guild.Rival : guild;
+            SCGetkillNum ret = Request.New<SCGetkillNum>(MessageID.SCGetkillNum);
+            ret.SetRetCode(0);
+            ret.SetType(type);
+            List<Account> members = side == null ? new List<Account>() : this.BattleMembers(side);
+            members.Sort((x, y) => side.Fighter(y.Player.Pid).Kills.CompareTo(side.Fighter(x.Player.Pid).Kills));
+            foreach (Account member in members)
+            {
+                killInfo info = new killInfo();
+                info.Name = member.Player.NickName;
+                info.KillNum = side.Fighter(member.Player.Pid).Kills;
+                info.type = ret.InfoCount + 1;
+                info.lv = member.Player.Level;
+                info.description = member.Player.NickName;
+                info.wealth = info.KillNum;
+                ret.AddInfo(info);
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
+        /// The battle's charts (CSNGetRank): the guilds by the battle points they won
+        /// (gang_rank_point), the players by their contribution in today's battle
+        /// (person_rank_contribution); the asker's own place as myself.
+        /// </summary>
+        private List<RankNode> BattleRankNodes(int rankType, Account asker, out RankNode myself)
+        {
+            myself = null;
+            List<RankNode> nodes = new List<RankNode>();
+            List<BattleGuild> guilds = this.TodaysBattle();
+            if (rankType == (int)RankMethod.gang_rank_point)
+            {
+                List<int> ranked = new List<int>(this.battlePoints.Keys);
+                ranked.Sort((a, b) => this.battlePoints[b] != this.battlePoints[a] ? this.battlePoints[b].CompareTo(this.battlePoints[a]) : a.CompareTo(b));
+                foreach (int id in ranked)
+                {
+                    Gang gang;
+                    if (!this.Accounts.Gangs.TryGetValue(id, out gang))
+                    {
+                        continue;
+                    }
+                    BattleGuild today = guilds.Find(g => g.GangId == id);
+                    Account leader = this.Accounts.ByPid(gang.Members[0]);
+                    RankNode node = BattleRankNode(nodes.Count + 1, gang.Id, gang.Name, this.battlePoints[id]);
+                    Newtonsoft.Json.Linq.JObject shown = new Newtonsoft.Json.Linq.JObject();
+                    shown["sociatyID"] = gang.Id;
+                    shown["gangName"] = gang.Name;
+                    shown["level"] = gang.Level;
+                    shown["joinGuildNum"] = gang.Members.Count;
+                    shown["guildMasterName"] = leader == null ? string.Empty : leader.Player.NickName;
+                    shown["winCount"] = today == null ? 0 : today.Held.Count;
+                    node.customer = shown.ToString(Newtonsoft.Json.Formatting.None);
+                    nodes.Add(node);
+                    if (id == asker.GangId)
+                    {
+                        myself = node;
+                    }
+                }
+            }
+            else
+            {
+                List<KeyValuePair<Account, BattleFighter>> fighters = new List<KeyValuePair<Account, BattleFighter>>();
+                foreach (BattleGuild guild in guilds)
+                {
+                    foreach (KeyValuePair<int, BattleFighter> fighter in guild.AllFighters)
+                    {
+                        if (fighter.Value.Contribution > 0)
+                        {
+                            fighters.Add(new KeyValuePair<Account, BattleFighter>(this.Accounts.ByPid(fighter.Key), fighter.Value));
+                        }
+                    }
+                }
+                fighters.Sort((a, b) => b.Value.Contribution.CompareTo(a.Value.Contribution));
+                foreach (KeyValuePair<Account, BattleFighter> fighter in fighters)
+                {
+                    Gang gang = this.GangOf(fighter.Key);
+                    RankNode node = BattleRankNode(nodes.Count + 1, fighter.Key.Player.Pid, fighter.Key.Player.NickName, fighter.Value.Contribution);
+                    Newtonsoft.Json.Linq.JObject shown = new Newtonsoft.Json.Linq.JObject();
+                    shown["level"] = fighter.Key.Player.Level;
+                    shown["gangName"] = gang == null ? string.Empty : gang.Name;
+                    shown["classLevelName"] = gang == null ? string.Empty : gang.Name;
+                    shown["winCount"] = fighter.Value.Kills;
+                    node.customer = shown.ToString(Newtonsoft.Json.Formatting.None);
+                    nodes.Add(node);
+                    if (fighter.Key == asker)
+                    {
+                        myself = node;
+                    }
+                }
+            }
+            return nodes;
+        }
+
+        private static RankNode BattleRankNode(int rank, int id, string name, int score)
+        {
+            RankNode node = Request.New<RankNode>(MessageID.RankNode);
+            node.SetRank(rank);
+            node.SetPid(id);
+            node.SetPname(name ?? string.Empty);
+            node.SetWinningNum(score);
+            return node;
         }
     }
 

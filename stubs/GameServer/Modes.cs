@@ -203,7 +203,8 @@ namespace GameServer
 
         /// <summary>
         /// A page of 20 of a rank list: players by level (the tower list by best floor, the arena
-        /// season by arena points, the gods wars list in its ranking), guilds by wealth; the
+        /// season by arena points, the gods wars list in its ranking), guilds by wealth (the guild
+        /// battle's charts by GuildBattle.cs); the
         /// asker's own place as Myself.
         /// </summary>
         [Handles(MessageID.CSNGetRank)]
@@ -218,7 +219,11 @@ namespace GameServer
             this.Others();
             List<RankNode> nodes = new List<RankNode>();
             RankNode myself = null;
-            if (asked.RankType == (int)RankMethod.rank_gang)
+            if (asked.RankType == (int)RankMethod.gang_rank_point || asked.RankType == (int)RankMethod.person_rank_contribution)
+            {
+                nodes = this.BattleRankNodes(asked.RankType, request.Account, out myself);
+            }
+            else if (asked.RankType == (int)RankMethod.rank_gang)
             {
                 List<Gang> gangs = new List<Gang>(this.Accounts.Gangs.Values);
                 gangs.Sort((a, b) => b.Wealth.CompareTo(a.Wealth));

@@ -558,10 +558,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void AGuildSignsUpForTheGuildBattleVotesForACityAndIsMatchedAgainstAnother()
+        public void AGuildSignsUpForTheGuildBattleTakesACityFromItsRivalAndEndsWithItsOwnersPointsAndReward()
         {
             const string map = "GuildBattleMap/";
-            CreateGuild("Battle guild");
+            CreateGuild("Battlers");
             MainCity.Click("Sociaty/DefaultCloseButton");
             GameServer.Account rival = MainCity.Server.Accounts.Others()[0];
             System.TimeSpan clock = GameServer.Server.ClockOffset;
@@ -601,10 +601,38 @@ namespace Program.Tests
                 Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
                 MainCity.Click(map + "mBtnGotoFight");
                 Assert.True(MainCity.WaitFor("GuildBattleWindow", 600), MainCity.Do("windows"));
+                // The kill charts list both guilds' members.
+                MainCity.Click("GuildBattleWindow/mBtnMyKillCharts");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/Kills/Us").Contains("labelName text=\"" + MainCity.PlayerName + "\""), 300), MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/Kills/Us"));
+                MainCity.Click("GuildBattleWindow/Kills/Us/Close");
+                MainCity.Click("GuildBattleWindow/mBtnHisKillCharts");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/Kills/Enemy").Contains("whyText text=\"" + rival.Player.NickName + "\""), 300), MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/Kills/Enemy"));
+                MainCity.Click("GuildBattleWindow/Kills/Enemy/Close");
                 MainCity.Click("GuildBattleWindow/mBtnFight");
                 Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().occupyCity.Contains(101), 3000), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.WaitFor("GuildBattleMap", 1) && !MainCity.IsOpen("GuildBattleWindow"), 3000), MainCity.Do("windows"));
                 Assert.Equal(1, GuildBattleManager.GetInstance().memberInfo.killNum_);
+                // The battle's charts: the guild by its points, the player by its contribution.
+                string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
+                MainCity.Click(map + "personConBtn");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("roleJobName text=\"" + MainCity.PlayerName + "\""), 600), MainCity.Do("show " + grid));
+                MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+                MainCity.Click(map + "sociatyConBtn");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("mGangName text=\"Battlers\""), 600), MainCity.Do("show " + grid));
+                MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+                // The battle's end: its cities' owners by their points, and the owners' reward by mail.
+                MainCity.Click(map + "DefaultCloseButton");
+                BattleClock(20, 41, 50);
+                MainCity.Click("MainWindow/m_Town/GuildBattle");
+                Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
+                // MsgConfig 370, when the battle ends on the client's clock: its button leads to the cities.
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("m_LabelTextContent text=\"The guild battle is over\""), 30000), MainCity.Do("windows"));
+                MainCity.Do("click " + Dialog + "btn0");
+                Assert.True(MainCity.WaitFor("GuildBattleShopWindow", 600), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities/1/Name").Contains("Battlers"), 600), MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities"));
+                lock (MainCity.Server.Accounts)
+                    Assert.Contains(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Mails, m => m.Attachment.ContainsKey(1002) && m.Content.StartsWith("The guild battle is over"));
+                MainCity.Click("GuildBattleShopWindow/DefaultCloseButton");
             }
             finally
             {
