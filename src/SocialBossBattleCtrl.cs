@@ -145,15 +145,15 @@ public class SocialBossBattleCtrl : BattleSceneManager
 			case BattleState.Waiting:
 				if (GRoot.Instance.resouce_ready)
 				{
-					InitBattleScene();
-
-					PlayBackGroudMusic();
-
 					// The window must be opened before findWindow, otherwise the lookup finds
-					// nothing.
+					// nothing; the player's own fighter, made in InitBattleScene, sets its revive button.
 					WindowActor.mgr.JumpToWindow("SocBattleWindow", WindowActor.JumpType.forward);
 
 					m_battle_window = WindowManager.instance.findWindow("SocBattleWindow") as SocBattleWindow;
+
+					InitBattleScene();
+
+					PlayBackGroudMusic();
 					// Boss bar is split into WaveCount segments, each HealthPoint / WaveCount.
 					// Example: 1,000,000 HP over 4 waves gives 250,000 per segment.
 					m_battle_window.bossBlood.init(m_boss_table.HealthPoint * 1d, m_boss_table.HealthPoint * 1d / m_boss_table.WaveCount);

@@ -90,12 +90,17 @@ namespace Start
         static void BuildLevel(string level)
         {
             // the arena's levels (Battle_JingJiChang...) are battles run by the PVP controller
-            if (level != "Battle" && !level.StartsWith("Battle_JingJiChang"))
+            if (level != "Battle" && !level.StartsWith("Battle_JingJiChang") && level != "SocWorldBoss")
                 return;
             GameObject cam = new GameObject("Main Camera");
             cam.tag = "MainCamera";
             cam.AddComponent<Camera>();
             new GameObject("Directional light").AddComponent<Light>();
+            if (level == "SocWorldBoss")
+            {
+                BuildBossLevel();
+                return;
+            }
             GameObject round = new GameObject("Round 1");
             round.SetActive(false);
             Child(round, "Round ID").AddComponent<TextMesh>();
@@ -124,6 +129,31 @@ namespace Start
                 // the camera's moves at the last death, from where it stands to the target, straight
                 pvp.GetField("m_camera_speed_curve").SetValue(ctrl, AnimationCurve.Linear(0, 0, 1, 1));
                 pvp.GetField("m_camera_move_curve").SetValue(ctrl, AnimationCurve.Linear(0, 0, 1, 1));
+            }
+            scene.SetActive(true);
+        }
+
+        /// <summary>
+        /// The guild boss's level (the SocWorldBoss row's scene): its controller SocialBossBattleCtrl with the
+        /// boss's stand, the map point its model is put at, and the fighters' places (where they come in and
+        /// where they fight), three of each.
+        /// </summary>
+        static void BuildBossLevel()
+        {
+            GameObject scene = new GameObject("BattleScene");
+            scene.SetActive(false);
+            Component ctrl = scene.AddComponent(GameType("SocialBossBattleCtrl"));
+            GameType("BattleSceneManager").GetField("m_scene_root").SetValue(ctrl, scene);
+            Type type = ctrl.GetType();
+            type.GetField("Boss").SetValue(ctrl, Child(scene, "Boss").transform);
+            type.GetField("MapPosition").SetValue(ctrl, Child(scene, "MapPosition").transform);
+            foreach (string places in new[] { "FightPositions", "RandomPositions" })
+            {
+                GameObject root = Child(scene, places);
+                Transform[] points = new Transform[3];
+                for (int i = 0; i < points.Length; i++)
+                    points[i] = Child(root, places + i).transform;
+                type.GetField(places).SetValue(ctrl, points);
             }
             scene.SetActive(true);
         }

@@ -78,10 +78,11 @@ namespace UnityEngine
     /// "NAME: HASH, SECONDS[, loop|hold|bool[, TRIGGER]][, tag TAGHASH]". HASH is the state's name hash as the game compares it (0: the
     /// name's own hash); TAGHASH the hash of its tag. The trigger called NAME (or TRIGGER) enters the state from any state; a bool state is entered from
     /// the first (default) state while the bool called NAME is true and left when it is false; a clip that is
-    /// neither loop nor hold goes back to the default state when it has played.</summary>
+    /// neither loop nor hold goes back to the default state when it has played. A cell "event METHOD" is the clip's
+    /// animation event: METHOD is sent to the animator's object when the clip has played.</summary>
     public partial class RuntimeAnimatorController : Object
     {
-        internal class State { public string name, trigger; public int hash, tag; public float length; public bool loop, hold, isBool; }
+        internal class State { public string name, trigger, evt; public int hash, tag; public float length; public bool loop, hold, isBool; }
         internal readonly List<State> m_States = new List<State>();
 
         internal static RuntimeAnimatorController Parse(string name, string[] lines)
@@ -95,13 +96,15 @@ namespace UnityEngine
                 string[] cells = line.Substring(colon + 1).Split(',');
                 string kind = cells.Length > 2 ? cells[2].Trim() : "";
                 string tag = Array.Find(cells, cell => cell.Trim().StartsWith("tag "));
+                string evt = Array.Find(cells, cell => cell.Trim().StartsWith("event "));
                 c.m_States.Add(new State
                 {
                     name = line.Substring(0, colon).Trim(),
                     hash = int.Parse(cells[0].Trim()),
                     length = float.Parse(cells[1].Trim(), System.Globalization.CultureInfo.InvariantCulture),
                     loop = kind == "loop" || kind == "bool", hold = kind == "hold", isBool = kind == "bool",
-                    trigger = cells.Length > 3 && cells[3] != tag ? cells[3].Trim() : line.Substring(0, colon).Trim(),
+                    trigger = cells.Length > 3 && cells[3] != tag && cells[3] != evt ? cells[3].Trim() : line.Substring(0, colon).Trim(),
+                    evt = evt != null ? evt.Trim().Substring(6) : null,
                     tag = tag != null ? int.Parse(tag.Trim().Substring(4)) : 0,
                 });
             }
@@ -117,6 +120,15 @@ namespace UnityEngine
         float m_Speed = 1f, m_Last;
         public bool applyRootMotion;
         public RuntimeAnimatorController runtimeAnimatorController;
+        static readonly List<Animator> s_Animators = new List<Animator>();
+        public Animator() { s_Animators.Add(this); }
+        /// <summary>Each frame: an animator whose controller has clip events runs its time, so that they are sent.</summary>
+        internal static void Tick()
+        {
+            s_Animators.RemoveAll(a => a.m_Destroyed);
+            foreach (Animator a in s_Animators.ToArray())
+                if (a.runtimeAnimatorController != null && a.runtimeAnimatorController.m_States.Exists(s => s.evt != null)) a.Advance();
+        }
         /// <summary>Playback speed; the state's time runs at the speed it had over each stretch.</summary>
         public float speed { get { return m_Speed; } set { Advance(); m_Speed = value; } }
 
@@ -178,6 +190,7 @@ namespace UnityEngine
             }
             if (current == null || (!current.loop && !current.hold && m_State.m_Time >= current.length) || (current.isBool && !GetBool(current.name)))
             {
+                if (current != null && current.evt != null && m_State.m_Time >= current.length) gameObject.SendMessage(current.evt, SendMessageOptions.DontRequireReceiver);
                 Enter(first);
                 current = first;
             }

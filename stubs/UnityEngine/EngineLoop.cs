@@ -35,6 +35,7 @@ namespace UnityEngine
             ResumeCoroutines(Phase.Fixed);
             Each("Update");
             NavMeshAgent.Tick();
+            Animator.Tick();
             ResumeCoroutines(Phase.Normal);
             RunInvokes();
             Each("LateUpdate");

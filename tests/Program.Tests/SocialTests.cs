@@ -573,7 +573,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheBeastsBossIsSignedUpForSetByThePresidentAndOpensAtItsTime()
+        public void TheBeastsBossIsSignedUpForSetByThePresidentOpensAtItsTimeAndIsFoughtToItsSummary()
         {
             System.TimeSpan clock = GameServer.Server.ClockOffset;
             try
@@ -603,12 +603,62 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("fight it now?"), 3000));
                 Assert.Equal(com.elvitix.mo.message.GBossState.START, gangBoss.State);
                 Assert.True(UICamera.FindPath(boss + "m_btnQuick").activeSelf);
+                FightTheBoss(me, gangBoss);
             }
             finally
             {
                 GameServer.Server.ClockOffset = clock;
                 LeaveGuildWindows("MachineBeastBossWindow", "MachineBeastWindow");
             }
+        }
+
+        /// <summary>
+        /// The player enters the open boss's fight beside a guild mate (one of the server's players),
+        /// deals damage, is struck down and revives for diamonds; the boss beaten, the summary gives
+        /// each one's rank and the reward comes by mail.
+        /// </summary>
+        static void FightTheBoss(GameServer.Account me, GameServer.GangBoss gangBoss)
+        {
+            GameServer.Account mate = MainCity.Server.Accounts.Others()[0];
+            lock (MainCity.Server.Accounts)
+            {
+                me.Currencies[(int)com.elvitix.mo.message.PlayerAttType.player_diamond] = 100;
+                // the mate, struck down, has dealt less
+                gangBoss.Fighters[mate.Player.Pid] = new GameServer.BossFighter { Pid = mate.Player.Pid, Hero = 1, State = com.elvitix.mo.message.GBChgState.DIED, Total = 1 };
+            }
+            PlayerManager.GetInstance().diamond = 100;
+            Assert.DoesNotContain("Exception:", ModesOtherTests.ErrorsOf(() => EnterAndBeatTheBoss(me, mate, gangBoss)));
+        }
+
+        static void EnterAndBeatTheBoss(GameServer.Account me, GameServer.Account mate, GameServer.GangBoss gangBoss)
+        {
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.WaitFor("SocBattleWindow", 3000));
+            string battle = MainCity.CT + "SocBattleWindow/";
+            GameServer.BossFighter mine = null;
+            Assert.True(MainCity.Run(() => gangBoss.Fighters.TryGetValue(me.Player.Pid, out mine) && mine.Total > 0, 3000));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + battle + "grid").Contains("hurt text=\"" + mine.Total + "\""), 3000));
+            // Struck down, the player revives at once for ConstDefinition 93's first price.
+            Assert.True(MainCity.Run(() => UICamera.FindPath(battle + "reliveBt").activeSelf, 20000));
+            MainCity.Click("SocBattleWindow/reliveBt");
+            Assert.True(MainCity.Run(() => mine.State == com.elvitix.mo.message.GBChgState.ALIVE, 3000));
+            Assert.Equal(90, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond));
+            Assert.True(MainCity.Run(() => !UICamera.FindPath(battle + "reliveBt").activeSelf, 300));
+            // Its last hit points gone, the boss is beaten: the summary ranks the player above its mate.
+            lock (MainCity.Server.Accounts) gangBoss.Life = 1;
+            Assert.True(MainCity.WaitFor("MachineBeastBossSummary", 5000));
+            string summary = null;
+            Assert.True(MainCity.Run(() => !(summary = MainCity.Do("show " + MainCity.CT + "MachineBeastBossSummary")).Contains("mTxtRank text=\"\""), 300), summary);
+            Assert.True(summary.Contains("mTxtRank text=\"1\""), summary);
+            Assert.Equal(com.elvitix.mo.message.GBossState.WIN, gangBoss.State);
+            Assert.Contains(me.Mails, mail => mail.Content.EndsWith("rank 1") && mail.Attachment[501] == 12);
+            Assert.Contains(mate.Mails, mail => mail.Content.EndsWith("rank 2") && mail.Attachment[501] == 8);
+            // Back in the city, the mails are shown (a win's reward).
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "MachineBeastBossSummary/mBtnBack").GetComponent<BoxCollider>().enabled, 300));
+            MainCity.Click("MachineBeastBossSummary/mBtnBack");
+            Assert.True(MainCity.WaitFor("ChatWindow", 3000));
+            MainCity.Click(Chat + "m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
 
         [Fact]

@@ -55,7 +55,8 @@ namespace ElviTix.Sociaty
         public SocWorldBoss worldBossTable { get { return cfg; } }
         public SocWorldBoss index { get { return cfg; } }
         public int teamLevel { get { return m_rankId; } }
-        public long ࢯ { get { return m_endTime; } set { m_endTime = value; } }
+        /// <summary>The fight's end as entering it tells (SCEnterGBoss), the battle window's countdown.</summary>
+        public long ࢯ { get { return m_beginTime; } set { m_beginTime = value; } }
         /// <summary>Milliseconds of the player's last death, when a paid revive starts to count.</summary>
         private long m_lastDiedTime;
         public long pgv { get { return m_lastDiedTime; } set { m_lastDiedTime = value; } }
@@ -66,8 +67,8 @@ namespace ElviTix.Sociaty
         public int pgx { get { return m_reviveCount; } set { m_reviveCount = value; } }
         public int next_comsume_index { get { return m_reviveCount; } }
         public int pgw { get { return m_amount; } set { m_amount = value; } }
-        /// <summary>True until the battle window has shown this boss once.</summary>
-        public bool m_InitFlag = true;
+        /// <summary>Set, the battle window only tells the fight is over and shows its summary.</summary>
+        public bool m_InitFlag;
         public Monster monsterInfo { get { return cfg == null ? null : TableManager.GetInstance().GetData<Monster>(cfg.Bossid); } }
         public int power { get { return PlayerManager.GetInstance().mfight_max; } }
         // The guild beast's buffs: their description ids and the levels they unlock at.

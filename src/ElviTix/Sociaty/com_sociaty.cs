@@ -747,8 +747,15 @@ namespace ElviTix.Sociaty{
 			}
 			else if(info.ovd == (int)com.elvitix.mo.message.GBossState.WIN ||
 			         info.ovd == (int)com.elvitix.mo.message.GBossState.FAIL ) {
-				ResetInfo( info.ovd == (int)com.elvitix.mo.message.GBossState.WIN ?1:0 );
-				notify(DataChangeType.bossEnd);
+				int result = info.ovd == (int)com.elvitix.mo.message.GBossState.WIN ?1:0;
+				// A fighter's summary: its rank, damage, the result and the seconds fought, before the fight's data go.
+				if( boss != null && playerAttacks.ContainsKey(PlayerManager.GetInstance().mxj) ) {
+					MachineBeastBossSummary.mBossWin = result == 1;
+					MachineBeastBossSummary.mFightTime = Mathf.Max(0, MainToolkit.ConstInteger(90) - (int)((boss.startBattleTime - DataManager.instance.serverTime.currentMillis) / 1000));
+					GetMyselfRankInfo();
+				}
+				ResetInfo( result );
+				notify(DataChangeType.bossEnd, result);
 			}
 		}
 		
