@@ -263,7 +263,8 @@ namespace GameServer
         /// <summary>
         /// Buys a ShopGoods row: its count of its item, at its price in the currency its currency
         /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins) as the shop prices it, as many times as
-        /// its limit allows (no limit when 0); an artifact's goods give the artifact.
+        /// its limit allows (no limit when 0); an artifact's goods give the artifact; a guild battle
+        /// city's goods sell to its owner's members only.
         /// </summary>
         [Handles(MessageID.CSBuyByTable)]
         private void BuyByTable(Request request)
@@ -280,6 +281,13 @@ namespace GameServer
             if (goods == null || goods.id <= 0)
             {
                 ret.RetCode = Refused;
+                request.Reply(ret);
+                return;
+            }
+            if (!this.BuysInStore(account, goods.shopType))
+            {
+                // a guild battle city's shop: its owner's members only (MsgConfig 5863)
+                ret.RetCode = NotTheCitysOwner;
                 request.Reply(ret);
                 return;
             }

@@ -2,7 +2,8 @@
 // hold a battle each day at 20:00 on the server's clock: the guilds sign up as their members open its
 // map, vote for a city to attack, are matched two by two each round (a guild with no rival takes its
 // city at once), and the rounds follow, each a broadcast, a fight, a vote and a destruction; the cities
-// taken give their guilds battle points (the guilds' charts) and, at the battle's end, a reward by mail.
+// taken give their guilds battle points (the guilds' charts) and, at the battle's end, a reward by mail;
+// the city of each place by points has its shop, which sells to its owner's members only.
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -14,6 +15,9 @@ namespace GameServer
     {
         /// <summary>The client's socket link that the battle comes on (NetworkManager.ServerType.GuildBattle's socket type).</summary>
         private const int BattleLink = 4;
+
+        /// <summary>A buy refused in a guild battle city's shop to a player not of its owner (MsgConfig 5863).</summary>
+        public const int NotTheCitysOwner = 5863;
 
         /// <summary>
         /// The battle's settings as GuildBattleManager.onGetTable reads them, a row a show type,
@@ -697,15 +701,9 @@ namespace GameServer
             List<BattleGuild> guilds = this.TodaysBattle();
             if (rankType == (int)RankMethod.gang_rank_point)
             {
-                List<int> ranked = new List<int>(this.battlePoints.Keys);
-                ranked.Sort((a, b) => this.battlePoints[b] != this.battlePoints[a] ? this.battlePoints[b].CompareTo(this.battlePoints[a]) : a.CompareTo(b));
-                foreach (int id in ranked)
+                foreach (int id in this.BattleRanking())
                 {
-                    Gang gang;
-                    if (!this.Accounts.Gangs.TryGetValue(id, out gang))
-                    {
-                        continue;
-                    }
+                    Gang gang = this.Accounts.Gangs[id];
                     BattleGuild today = guilds.Find(g => g.GangId == id);
                     Account leader = this.Accounts.ByPid(gang.Members[0]);
                     RankNode node = BattleRankNode(nodes.Count + 1, gang.Id, gang.Name, this.battlePoints[id]);
@@ -756,6 +754,31 @@ namespace GameServer
                 }
             }
             return nodes;
+        }
+
+        /// <summary>The guilds (still standing) by the battle points they won, the most first.</summary>
+        private List<int> BattleRanking()
+        {
+            List<int> ranked = new List<int>(this.battlePoints.Keys);
+            ranked.RemoveAll(id => !this.Accounts.Gangs.ContainsKey(id));
+            ranked.Sort((a, b) => this.battlePoints[b] != this.battlePoints[a] ? this.battlePoints[b].CompareTo(this.battlePoints[a]) : a.CompareTo(b));
+            return ranked;
+        }
+
+        /// <summary>
+        /// Whether the account may buy in a store: a city's shop (stores 21-27, the city of each
+        /// place by battle points, GuideWarTownWindow's store 20 + its place) sells only to the
+        /// members of the guild at that place; every other store, the common one (28) among them, to all.
+        /// </summary>
+        private bool BuysInStore(Account account, int store)
+        {
+            if (store < (int)StoreType.gw_sale_1 || store >= (int)StoreType.gw_sale_8)
+            {
+                return true;
+            }
+            List<int> ranked = this.BattleRanking();
+            int place = store - (int)StoreType.gw_sale_1;
+            return account.GangId != 0 && place < ranked.Count && ranked[place] == account.GangId;
         }
 
         private static RankNode BattleRankNode(int rank, int id, string name, int score)

@@ -666,6 +666,24 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities/1/Name").Contains("Battlers"), 600), MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities"));
                 lock (MainCity.Server.Accounts)
                     Assert.Contains(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Mails, m => m.Attachment.ContainsKey(1002) && m.Content.StartsWith("The guild battle is over"));
+                // The first place's city, and its shop (store 21), where the owner's member buys.
+                MainCity.Click("GuildBattleShopWindow/Cities/1");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuideWarTownWindow/Title").Contains("text=\"The guild battle's city 1\""), 600), MainCity.Do("windows"));
+                MainCity.Click("GuideWarTownWindow/ShopBtn");
+                Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/2101", 300), MainCity.Do("windows"));
+                int stones = ElviTix.Manager.BagData.OP.GetItems(100002).Sum(item => (int)item.count);
+                MainCity.Click("PropShopWindow/m_Grids/2101");
+                MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+                Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.OP.GetItems(100002).Sum(item => (int)item.count) == stones + 1, 300));
+                MainCity.Click("PropShopWindow/m_BtnClose");
+                MainCity.Click("GuideWarTownWindow/DefaultCloseButton");
+                // The seventh city's shop (store 27), held by no guild here: the buy is refused.
+                MainCity.Click("GuildBattleShopWindow/Cities/7");
+                Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/2701", 300), MainCity.Do("windows"));
+                MainCity.Click("PropShopWindow/m_Grids/2701");
+                MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Only the guild holding this city buys in its shop"), 300));
+                MainCity.Click("PropShopWindow/m_BtnClose");
                 MainCity.Click("GuildBattleShopWindow/DefaultCloseButton");
             }
             finally
