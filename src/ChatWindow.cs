@@ -710,10 +710,10 @@ public class ChatWindow : WindowActor
 
 	private void onAddShow(GameObject _obj)
 	{
-		// Starts fully transparent so the tween fades the panel in.
+		// Starts fully transparent so the tween fades the panel in (Play plays nothing without a mode).
 		m_Add.GetComponent<UIPanel>().ࡄ = 0.0f;
 		m_Add.SetActive(true);
-		m_Add.GetComponent<TweenCtrl>().Play();
+		m_Add.GetComponent<TweenCtrl>().Play(TweenCtrl.PlayMode.forward);
 	}
 
 	private void onChatSet(GameObject _obj)

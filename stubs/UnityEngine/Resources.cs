@@ -199,7 +199,7 @@ namespace UnityEngine
         }
 
         /// <summary>A field's literal value: an enum by its name, a curve by its keys' times and values
-        /// (comma-separated pairs), else the text converted to the field's type.</summary>
+        /// (comma-separated pairs), a Vector3 by its numbers, else the text converted to the field's type.</summary>
         static object Literal(Type type, string value)
         {
             if (type == typeof(AnimationCurve))
@@ -208,6 +208,12 @@ namespace UnityEngine
                 Keyframe[] keys = new Keyframe[n.Length / 2];
                 for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(n[2 * i], n[2 * i + 1]);
                 return new AnimationCurve(keys);
+            }
+            if (type == typeof(Vector3))
+            {
+                // a vector: its numbers, comma-separated
+                float[] n = Array.ConvertAll(value.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                return new Vector3(n[0], n[1], n[2]);
             }
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
         }

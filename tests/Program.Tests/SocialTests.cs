@@ -575,6 +575,40 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheChatsAddMenuFadesInWithItsEntriesAndTheSparEntryTellsHowToSpar()
+        {
+            OpenChat();
+            MainCity.Click(Chat + "m_AddBt");
+            // The menu's panel fades in by its tween, with the equipment's link, the expressions and the spar.
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + Chat + "m_Add").GetComponent<UIPanel>().alpha == 1f, 100));
+            Assert.True(MainCity.IsOpen(Chat + "m_Add/m_AddEquip") && MainCity.IsOpen(Chat + "m_Add/m_AddExpression"));
+            // The spar entry tells where a spar is asked (MsgConfig 107) and closes the menu.
+            MainCity.Click(Chat + "m_Add/m_AddFight");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"To spar, tap an online friend among your contacts\""), 30));
+            Assert.False(MainCity.IsOpen(Chat + "m_Add"));
+            CloseChat();
+        }
+
+        [Fact]
+        public void AnExpressionPickedFromTheAddMenuIsSentAndShownAsItsSprite()
+        {
+            OpenChat();
+            MainCity.Click(Chat + "m_AddBt");
+            MainCity.Click(Chat + "m_Add/m_AddExpression");
+            // The view lists the ExpressionBase rows; a pick writes it into the input and closes the view.
+            string view = Chat + "UI_ChatAddExpression(Clone)";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + view + "/grid/8") != null, 100));
+            MainCity.Click(view + "/grid/3");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + view) == null, 100));
+            Assert.Contains("input=\"#3#\"", MainCity.Do("show " + MainCity.CT + Chat + "mInput"));
+            // Sent as its element (2, then its id), which the other players have from the server, and shown as its sprite.
+            MainCity.Click(Chat + "m_BtnSend");
+            Assert.True(MainCity.Run(() => { lock (MainCity.Server.Accounts) return MainCity.Server.Accounts.Chat.Exists(line => line.Text == "§23"); }, 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("Expression sprite=3"), 300));
+            CloseChat();
+        }
+
+        [Fact]
         public void AFriendsRequestAndTheWelcomeMailAreReadAndTheWelcomesAttachmentTaken()
         {
             OpenChat();
