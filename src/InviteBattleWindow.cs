@@ -59,7 +59,7 @@ public class InviteBattleWindow : WindowActor {
 		net.ࢭ = friendInfo.nnl;
 		net.ࡀ = (int)ArenaPkReply.REJECT;
 		net.ࠂ = (int)ArenaPkSource.FRIEND;
-		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.SCArenaPVP, net);
+		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 
 	void onAccept(GameObject go)
@@ -69,7 +69,7 @@ public class InviteBattleWindow : WindowActor {
 		net.ࢭ = friendInfo.nnl;
 		net.ࡀ = (int)ArenaPkReply.ACCEPT;
 		net.ࠂ = (int)ArenaPkSource.FRIEND;
-		NetworkManager.pcl.SendSocketMessage ((int)NetworkManager.ServerType.Chat, (int)MessageID.SCArenaPVP, net);
+		NetworkManager.pcl.SendSocketMessage ((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 
 	void onCancel(GameObject go)
@@ -79,6 +79,6 @@ public class InviteBattleWindow : WindowActor {
 		net.ࢭ = friendInfo.nnl;
 		net.ࡀ = (int)ArenaPkReply.BACKOUT;
 		net.ࠂ = (int)ArenaPkSource.FRIEND;
-		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.SCArenaPVP, net);
+		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 }

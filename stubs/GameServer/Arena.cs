@@ -20,6 +20,8 @@ namespace GameServer
         public ChsHeroInfo[] Heroes = new ChsHeroInfo[3];
         public ArtifactInfo[] Artifacts = new ArtifactInfo[3];
         public bool Fought;
+        /// <summary>A spar's invited side (Spar.cs): its fight is its inviter's, seen from the other seat.</summary>
+        public bool Mirrored;
     }
 
     public partial class Server
@@ -410,11 +412,17 @@ namespace GameServer
         /// </summary>
         private void Fight(ArenaRoom room)
         {
-            int winner = Exchanges(room.Heroes[PlayerSeat].forceDisplay, room.Heroes[RivalSeat].forceDisplay, step =>
+            long mine = room.Heroes[PlayerSeat].forceDisplay, theirs = room.Heroes[RivalSeat].forceDisplay;
+            int winner = Exchanges(room.Mirrored ? theirs : mine, room.Mirrored ? mine : theirs, step =>
             {
                 System.Threading.Thread.Sleep(FightStepMilliseconds);
+                if (room.Mirrored)
+                {
+                    step.GetBase_action(0).SetSeatID(PlayerSeat + RivalSeat - step.GetBase_action(0).SeatID);
+                }
                 room.Link.Send(Request.Frame(step, 0));
             });
+            winner = room.Mirrored ? PlayerSeat + RivalSeat - winner : winner;
             lock (this.Accounts)
             {
                 room.Link.Send(Request.Frame(this.Payoff(room, winner), room.Player.SessionId));
@@ -463,7 +471,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The winner of a point race gains ArenaWinPoints and a win, the loser loses ArenaLossPoints (never below 0) and counts a loss; the
+        /// The winner of a point race (not a practice or a spar) gains ArenaWinPoints and a win, the loser loses ArenaLossPoints (never below 0) and counts a loss; the
         /// player's rank among all players by arena points before and after, and its new points,
         /// go with the record of the match.
         /// </summary>
@@ -471,7 +479,7 @@ namespace GameServer
         {
             int before = this.ArenaRank(room.Player);
             long points = room.Player.Currency((int)PlayerAttType.player_arena_point);
-            foreach (Account side in room.Channel == (int)ArenaType.PRACTICE ? new Account[0] : new[] { room.Player, room.Rival })
+            foreach (Account side in room.Channel == (int)ArenaType.PRACTICE || room.Channel == (int)ArenaType.PK ? new Account[0] : new[] { room.Player, room.Rival })
             {
                 bool won = (side == room.Player) == (winner == PlayerSeat);
                 long held = side.Currency((int)PlayerAttType.player_arena_point);

@@ -195,6 +195,12 @@ namespace Program.Tests
                 long wealth = gang.Wealth;
                 MainCity.Click("MachineBeastWindow/mBtnDonate");
                 Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
+                // The experience bar fills, then the feed's reward shows (MsgConfig 9601: its rows, then OK).
+                string reward = DialogBox + "/m_PrefabRoot/DLG";
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + reward).Contains("m_ItemNum text=\"X10\""), 600), MainCity.Do("show " + DialogBox));
+                Assert.Contains("m_ItemName text=\"Guild feats\"", MainCity.Do("show " + reward));
+                Assert.True(MainCity.Run(() => MainCity.Do("click " + reward + "/m_BtnSubmit").StartsWith("clicked"), 300));
+                Assert.True(MainCity.Run(() => !UICamera.FindPath(DialogBox).activeInHierarchy, 100));
                 // The server tells the guild's new wealth at once (SCUpdGangAtt), and keeps the feed:
                 // reopened, the window lists it in the feeds' record and offers no second one.
                 Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == wealth + 10, 300));
@@ -621,6 +627,33 @@ namespace Program.Tests
             MainCity.Click(Chat + "m_BtnSend");
             Assert.True(MainCity.Run(() => { lock (MainCity.Server.Accounts) return MainCity.Server.Accounts.Chat.Exists(line => line.Text == "§23"); }, 300));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("Expression sprite=3"), 300));
+            CloseChat();
+        }
+
+        [Fact]
+        public void ASparInvitationIsDeclinedThenCalledOffByTheInviter()
+        {
+            OpenChat();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Account other = MainCity.Server.Accounts.Others()[1];
+            int invite = (int)com.elvitix.mo.message.pvpCode.invite, cancel = (int)com.elvitix.mo.message.pvpCode.cancel;
+            // The server relays a player's invitation (CSArenaPVP): the invited player's window names the inviter.
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(0, MainCity.Server.Spar(other, me.Player.Pid, invite));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "InviteBattleWindow").Contains("tipLb text=\"" + other.Player.NickName + " asks you to spar\""), 300));
+            // Declined, the window closes and the invitation is over: the inviter can no longer call it off.
+            MainCity.Click("InviteBattleWindow/declineBt");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("InviteBattleWindow"), 300));
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(GameServer.Server.Refused, MainCity.Server.Spar(other, me.Player.Pid, cancel));
+            // Invited again, the inviter calls it off: the window closes with its note (MsgConfig 5307).
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(0, MainCity.Server.Spar(other, me.Player.Pid, invite));
+            Assert.True(MainCity.WaitFor("InviteBattleWindow", 300));
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(0, MainCity.Server.Spar(other, me.Player.Pid, cancel));
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"" + other.Player.NickName + " called the spar off\""), 300));
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("InviteBattleWindow"), 300));
             CloseChat();
         }
 
