@@ -195,6 +195,43 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void TheHerosSpentSkillPointsComeBackForTheResetsPrice()
+        {
+            MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 10);
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            GameServer.Hero kept = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Heroes[1];
+            long coins = PlayerManager.GetInstance().PlayerGold;
+            int points = hero.SkillPoints, spent = System.Linq.Enumerable.Sum(kept.Skills) - kept.Skills[12];
+            Assert.True(spent > 0);
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            // the reset asks (MsgConfig 37) and, confirmed, costs ConstDefinition 1's 10 coins
+            MainCity.Click("HeroDetailWindow/m_HeroSkillTreeV2/m_ResetSkillPoint");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(Dialog + "btn1") != null, 300), MainCity.Do("windows"));
+            Assert.Contains("for 10 coins", MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay"));
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            // each slot's levels come back as points, the skills at level 0 on both sides
+            Assert.True(MainCity.Run(() => hero.SkillPoints == points + spent, 300), "points " + hero.SkillPoints);
+            Assert.Equal(coins - 10, (long)PlayerManager.GetInstance().PlayerGold);
+            Assert.Equal(0, hero.GetTalentLv(0));
+            Assert.Equal(0, System.Linq.Enumerable.Sum(kept.Skills) - kept.Skills[12]);
+            Assert.Equal(points + spent, kept.SkillPoints);
+            // the points fly back to the tree's count, and the reset's button goes
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroSkillTreeV2/m_SkillPoint").Contains("\"" + (points + spent) + "\""), 300),
+                MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroSkillTreeV2/m_SkillPoint"));
+            Assert.False(MainCity.IsOpen("HeroDetailWindow/m_HeroSkillTreeV2/m_ResetSkillPoint"));
+            // the hero learns its auto skill (slot 0) again for a point, as a new hero knows it
+            MainCity.Click("HeroDetailWindow/m_HeroSkillTreeV2/Skill0");
+            MainCity.Click("SkillDescriptWindow/m_lvUpBtn");
+            Assert.True(MainCity.Run(() => hero.GetTalentLv(0) == 1, 300), MainCity.Do("windows"));
+            MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
         public void TheHerosCittaIsRaisedALevelForAScrollAndCoinsOnBothSides()
         {
             MainCity.Enter();
@@ -355,6 +392,68 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        [Fact]
+        public void TheDrawsDiamondPoolListsItsHeroAndItemAndARowShowsItsInfo()
+        {
+            MainCity.Enter();
+            const string pool = "DrawWindow/m_ShowDiamPoolPanel/";
+            MainCity.Click("MainWindow/m_Town/Draw");
+            MainCity.Click("DrawWindow/m_BtnShowDiamPool");
+            // ConstDefinition 999 and 1000: hero 1 and item 1, heroes first
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + pool + "Scroll/gridGrop/HeroItem0/m_ItemName").Contains("\"Knight\"")
+                && MainCity.Do("show " + MainCity.CT + pool + "Scroll/gridGrop/ItemItem0/m_ItemName").Contains("\"Trinket\""), 100), MainCity.Do("show " + MainCity.CT + pool));
+            MainCity.Click(pool + "Scroll/gridGrop/ItemItem0");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardInfoWindow/m_name").Contains("\"Trinket\""), 300), MainCity.Do("windows"));
+            MainCity.Click("RewardInfoWindow/DefaultCloseButton");
+            MainCity.Click(pool + "NewCloseButton");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen(pool), 30));
+            MainCity.Click("DrawWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+        }
+
+        /// <summary>The server's draw picks the first hero of its pool.</summary>
+        class FirstPick : System.Random
+        {
+            public override int Next(int maxValue) { return 1; }
+        }
+
+        [Fact]
+        public void ADrawnHeroIsShownAndTheDrawGoesOnToItsCard()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            // a scratch pool on the server: hero 3, not the player's
+            System.Collections.Generic.Dictionary<int, ElviTix.TableUtility.TableBase> consts = GameServer.Tables.All<ElviTix.TableUtility.ConstDefinition>();
+            ElviTix.TableUtility.TableBase heroes = consts[999];
+            ElviTix.TableUtility.ConstDefinition scratch = new ElviTix.TableUtility.ConstDefinition();
+            scratch.init(new[] { "999", "0", "0", "3" });
+            consts[999] = scratch;
+            System.Random random = MainCity.Server.Random;
+            MainCity.Server.Random = new FirstPick();
+            try
+            {
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+                MainCity.Click("MainWindow/m_Town/Draw");
+                MainCity.Click("DrawWindow/m_BtnOneDiam");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "DrawWindow/RewardShow/m_ItemName").Contains("\"Knight\""), 1500), MainCity.Do("show " + MainCity.CT + "DrawWindow"));
+                Assert.NotNull(HeroManager.GetInstance().GetUnlockedActor(3));
+                MainCity.Click("DrawWindow/RewardShow/m_BtnBack");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/RewardShow") && MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 600), MainCity.Do("show " + MainCity.CT + "DrawWindow"));
+                MainCity.Click("DrawWindow/m_BtnGoOn");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 300));
+                MainCity.Click("DrawWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 300));
+            }
+            finally
+            {
+                consts[999] = heroes;
+                MainCity.Server.Random = random;
+                // The other tests play a new player: hero 1 alone.
+                account.Heroes.Remove(3);
+                HeroManager.GetInstance().m_Heros.Remove(3);
+            }
         }
 }
 }
