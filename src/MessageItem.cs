@@ -1,4 +1,6 @@
 using UnityEngine;
+using com.elvitix.mo.message;
+using UModule.Net;
 
 /// <summary>
 /// One chat or mail entry: init lays out the "§" elements of its message (text, equipment,
@@ -43,22 +45,32 @@ public class MessageItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A click on a link element; the entry kinds that have links handle it.
+	/// A click on a link element: a piece of equipment is asked of the server (its answer opens it
+	/// in ItemInfoWindow); the entry kinds that have other links handle them.
 	/// </summary>
 	protected virtual void onUserHyperLinkClick(int type, string arg)
 	{
+		if (type != (int)ChatData.ElementType.Equip)
+			return;
+		CSGetEquipInfo _ask = PacketDistributed.CreatePacket(MessageID.CSGetEquipInfo) as CSGetEquipInfo;
+		_ask.Id = arg;
+		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSGetEquipInfo, _ask);
 	}
 
 	protected void addItem(ChatData.ElementType _type, string _content)
 	{
 		if (mount == null)
 			mount = transform;
-		// a link is "KIND:TEXT": its click hands on KIND, which the entry's handler switches on
+		// a link is "KIND:TEXT": its click hands on KIND, which the entry's handler switches on; a
+		// piece of equipment is "UID:TEXT": its click hands on its uid
 		int _kind = (int)_type;
-		if (_type == ChatData.ElementType.Link)
+		string _arg = null;
+		if (_type == ChatData.ElementType.Link || _type == ChatData.ElementType.Equip)
 		{
-			_kind = int.Parse(_content.Substring(0, _content.IndexOf(':')));
+			_arg = _content.Substring(0, _content.IndexOf(':'));
 			_content = _content.Substring(_content.IndexOf(':') + 1);
+			if (_type == ChatData.ElementType.Link)
+				_kind = int.Parse(_arg);
 		}
 		GameObject _go = new GameObject(_type.ToString());
 		_go.transform.parent = mount;
@@ -79,7 +91,7 @@ public class MessageItem : MonoBehaviour
 			_label.width = _content.Length * fontSize;
 			_widget = _label;
 			if (_type != ChatData.ElementType.Text)
-				UIEventListener.Get(_go).onClick = delegate(GameObject _obj) { onUserHyperLinkClick(_kind, _content); };
+				UIEventListener.Get(_go).onClick = delegate(GameObject _obj) { onUserHyperLinkClick(_kind, _type == ChatData.ElementType.Equip ? _arg : _content); };
 		}
 		_widget.height = fontSize;
 		if (mX > 0 && mX + _widget.width > gxq)

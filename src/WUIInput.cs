@@ -11,6 +11,8 @@ public class WUIInput : MonoBehaviour
 	public delegate bool SubmitDelegate(string _str);
 
 	static HashSet<int> sExpressions = new HashSet<int>();
+	/// <summary>Pieces of equipment written into the input ("[name]"), by their uid, sent as links.</summary>
+	Dictionary<string, string> mEquips = new Dictionary<string, string>();
 
 	public UIInput input;
 	public SubmitDelegate onSubmit;
@@ -32,13 +34,30 @@ public class WUIInput : MonoBehaviour
 		input.value += "#" + _id + "#";
 	}
 
+	/// <summary>Writes a piece of equipment into the input, sent as its link element (§1UID:[name]).</summary>
+	public void addEquip(string _uid, string _name)
+	{
+		mEquips["[" + _name + "]"] = _uid;
+		input.value += "[" + _name + "]";
+	}
+
 	public void OnLSubmit()
 	{
 		string _text = input.value;
 		if (string.IsNullOrEmpty(_text))
 			return;
-		if (onSubmit == null || onSubmit(toMessage(_text)))
+		string _msg = toMessage(_text);
+		foreach (KeyValuePair<string, string> _equip in mEquips)
+			_msg = _msg.Replace(_equip.Key, "§" + (int)ChatData.ElementType.Equip + _equip.Value + ":" + _equip.Key + "§" + (int)ChatData.ElementType.Text);
+		// a text element left empty by a link
+		_msg = _msg.Replace("§" + (int)ChatData.ElementType.Text + "§", "§");
+		if (_msg.EndsWith("§" + (int)ChatData.ElementType.Text))
+			_msg = _msg.Substring(0, _msg.Length - 2);
+		if (onSubmit == null || onSubmit(_msg))
+		{
 			input.value = string.Empty;
+			mEquips.Clear();
+		}
 	}
 
 	static string toMessage(string _text)

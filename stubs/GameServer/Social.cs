@@ -1088,6 +1088,31 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A piece of equipment linked in a chat line, by its uid, from the player who holds it.
+        /// </summary>
+        [Handles(MessageID.CSGetEquipInfo)]
+        private void GetEquipInfo(Request request)
+        {
+            if (!this.SignedIn(request))
+            {
+                return;
+            }
+            string uid = request.Message<CSGetEquipInfo>().Id;
+            SCGetEquipInfoRet ret = Request.New<SCGetEquipInfoRet>(MessageID.SCGetEquipInfoRet);
+            ret.RetCode = Refused;
+            foreach (Account account in this.Accounts.All())
+            {
+                Equip equip;
+                if (uid != null && account.Equips.TryGetValue(uid, out equip))
+                {
+                    ret.EquipInfo = EquipMessage(equip);
+                    ret.RetCode = 0;
+                }
+            }
+            request.Reply(ret);
+        }
+
+        /// <summary>
         /// The player's mails, each with its attachment in the client's reward JSON.
         /// </summary>
         [Handles(MessageID.CSGetMail)]

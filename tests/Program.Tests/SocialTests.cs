@@ -655,6 +655,27 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AnEquipmentPickedFromTheAddMenuIsSentAsALinkToThePiece()
+        {
+            OpenChat();
+            MainCity.Click(Chat + "m_AddBt");
+            MainCity.Click(Chat + "m_Add/m_AddEquip");
+            // The window lists the player's pieces of equipment; a pick writes it into the input and closes the window.
+            Transform grid = null;
+            Assert.True(MainCity.Run(() => (grid = UICamera.FindPath(MainCity.CT + "ChatEquipWindow/Scroll/grid")?.transform) != null && grid.Find("1") != null, 300));
+            string name = grid.Find("1/name").GetComponent<UILabel>().text;
+            MainCity.Click("ChatEquipWindow/Scroll/grid/1");
+            Assert.True(MainCity.WaitFor("ChatWindow", 300));
+            Assert.Contains("input=\"[" + name + "]\"", MainCity.Do("show " + MainCity.CT + Chat + "mInput"));
+            // Sent as its link element (1, the piece's uid, its text), which the line shows as a link.
+            MainCity.Click(Chat + "m_BtnSend");
+            string line = null;
+            Assert.True(MainCity.Run(() => { lock (MainCity.Server.Accounts) line = MainCity.Server.Accounts.Chat.Last().Text; return line.StartsWith("§1") && line.EndsWith(":[" + name + "]"); }, 300), line);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("Equip text=\"[" + name + "]\""), 300));
+            CloseChat();
+        }
+
+        [Fact]
         public void ASparInvitationIsDeclinedThenCalledOffByTheInviter()
         {
             OpenChat();
