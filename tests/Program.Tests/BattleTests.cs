@@ -143,9 +143,19 @@ namespace Program.Tests
             // The result says failed (rating 2): the server keeps it and pays nothing.
             Assert.True(MainCity.Run(() => account.Copy(1).Star == 2, 300), "no result request");
             Assert.Equal(0, account.Copy(1).TimesToday);
-            // The result window shows the loss and its back button returns to the city, nothing paid.
+            // The result window shows the loss.
             Assert.True(MainCity.WaitFor("StatementWindow/failView", 1500), "no loss shown; windows: " + MainCity.Do("windows"));
-            MainCity.Click("StatementWindow/failViewBackBt");
+            // Its tiles offer the draw and the achievements (no guide is written for copy 1).
+            Assert.Contains("text=\"Draw heroes\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/failView/suggest/0"));
+            Assert.Contains("text=\"Achievements\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/failView/suggest/2"));
+            // Its advice lists each upgrade the player can make now; a row goes to the window that makes it.
+            MainCity.Click("StatementWindow/failViewUpBt");
+            UpListItem row = UICamera.FindPath(MainCity.CT + "StatementWindow/upListView/upList").GetComponentsInChildren<UpListItem>()[0];
+            Assert.True(MainCity.Run(() => row.contentLabel.text != "", 100), MainCity.Do("show " + MainCity.CT + "StatementWindow/upListView"));
+            string window = row.name == "6" ? "ArtifactWindow" : int.Parse(row.name) < 2 ? "HeroListWindow" : "UpGradeWindow";
+            MainCity.Click("StatementWindow/upListView/upList/" + row.name);
+            Assert.True(MainCity.WaitFor(window, 1500), "no " + window + "; windows: " + MainCity.Do("windows"));
+            MainCity.Click(window + "/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
             Assert.Equal(coins, (long)PlayerManager.GetInstance().PlayerGold);
             account.Copies.Remove(1);
@@ -394,6 +404,11 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
             MainCity.Click(copy1);
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name").Contains("text=\"Stage 1-1\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name"));
+            // Its enemies tab lists the copy's monster shown (DungeonSchedule 57-59: the slimes' model),
+            // previewed as the view opens and again on a tap.
+            Assert.Equal(101, UICamera.FindPath(MainCity.CT + "FightFBViewWindow/enemies/0/item").GetComponent<EnmeyItem>().monsterId);
+            MainCity.Click("FightFBViewWindow/enemies/0/item");
+            Assert.True(MainCity.WaitFor("FightFBViewWindow/modeltrans/101", 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/modeltrans"));
             MainCity.Click("FightFBViewWindow/sitcomReview");
             Assert.True(MainCity.Run(() => shown().Contains("text=\"Captain\""), 900), "no replay; windows: " + MainCity.Do("windows"));
             Assert.False(MainCity.IsOpen("BattleWindow"));
@@ -406,6 +421,58 @@ namespace Program.Tests
             account.Copies.Remove(1);
             account.Copies.Remove(2);
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+    
+
+        [Fact]
+        public void AnEliteCopyIsFoughtFromTheEliteMapAndItsDailyCountIsResetForItsPrice()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            // The map's elite button (Function.HangUpModel_ProfessionMap, opened by FunctionOpen 581)
+            // shows chapter 1's elite copies in place of its normal ones.
+            const string map = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/";
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/bt_profess");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(map + "1001") && !MainCity.IsOpen(map + "1"), 300), MainCity.Do("show " + MainCity.CT + "FightFBWindow/scrollPage"));
+            MainCity.Click(map + "1001/FBItem(Clone)/bossPass/bossOpenIcon");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name").Contains("text=\"Elite 1-1\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow"));
+            // It is fought and won as the normal copies are, one of its three fights a day.
+            DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1001;
+            HeroManager.GetInstance().bag.Clear();
+            HeroManager.GetInstance().bag.Add(1);
+            GGameLogic.reqEnterBattle();
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+            MainCity.Story();
+            Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
+            Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
+            Assert.True(MainCity.Run(() => account.Copy(1001).TimesToday == 1, 300), "no result request");
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // Its three fights spent, its fight button offers a reset of the day's count (MsgConfig
+            // 5064) for the first reset's price (ConstDefinition 59: 10 diamonds), one of the VIP
+            // level's resets (VipBase copyResetNum).
+            account.Copy(1001).TimesToday = 3;
+            DataManager.Instance.fbDataSelf.copyInfo(1001).todayCount = 3;
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 100);
+            long diamonds = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond);
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/bt_profess");
+            MainCity.Click(map + "1001/FBItem(Clone)/bossPass/bossOpenIcon");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable").Contains("text=\"Fights left today: 0\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow"));
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            const string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + dialog + "m_LabelTextContent").Contains("Reset them for 10 diamonds?"), 100), MainCity.Do("show " + dialog));
+            Assert.Equal("clicked " + dialog + "m_BtnGrid/btn1", MainCity.Do("click " + dialog + "m_BtnGrid/btn1"));
+            Assert.True(MainCity.Run(() => account.Copy(1001).TimesToday == 0, 300), "not reset");
+            Assert.Equal(diamonds - 10, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond));
+            Assert.True(MainCity.Run(() => PlayerManager.GetInstance().PlayerRealMoney == diamonds - 10, 100), "diamonds " + PlayerManager.GetInstance().PlayerRealMoney);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable").Contains("text=\"Fights left today: 3\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable"));
+            // VIP level 0 has one reset a day (VipBase copyResetNum): none is left.
+            Assert.Equal(0, DataManager.Instance.fbDataSelf.getRefresgRest(1001));
+            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
     }
 }
