@@ -661,10 +661,10 @@ namespace Program.Tests
             MainCity.Click(Chat + "m_AddBt");
             MainCity.Click(Chat + "m_Add/m_AddEquip");
             // The window lists the player's pieces of equipment; a pick writes it into the input and closes the window.
-            Transform grid = null;
-            Assert.True(MainCity.Run(() => (grid = UICamera.FindPath(MainCity.CT + "ChatEquipWindow/Scroll/grid")?.transform) != null && grid.Find("1") != null, 300));
-            string name = grid.Find("1/name").GetComponent<UILabel>().text;
-            MainCity.Click("ChatEquipWindow/Scroll/grid/1");
+            Transform row = null;
+            Assert.True(MainCity.Run(() => (row = UICamera.FindPath(MainCity.CT + "ChatEquipWindow/Scroll/grid")?.transform.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && t.Find("name") != null)) != null, 300), MainCity.Do("show " + MainCity.CT + "ChatEquipWindow"));
+            string name = row.Find("name").GetComponent<UILabel>().text;
+            MainCity.Click("ChatEquipWindow/Scroll/grid/" + row.name + "@1");
             Assert.True(MainCity.WaitFor("ChatWindow", 300));
             Assert.Contains("input=\"[" + name + "]\"", MainCity.Do("show " + MainCity.CT + Chat + "mInput"));
             // Sent as its link element (1, the piece's uid, its text), which the line shows as a link.
