@@ -289,9 +289,9 @@ namespace Program.Tests
             MainCity.Run(() => false, 50);
             Assert.Contains("\"Lv" + HeroManager.GetInstance().GetUnlockedActor(1).level + "\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroLevel"));
             Assert.Contains("\"Knight\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroName"));
-            // the advance button, the bonds, the growth, the final skill and the auto skill in words (Dictionary 240039, 240268, 240562, SkillBase 201, 101)
+            // the advance button, the bond's name (hero 1's Fetters row 1: Dictionary 242601), the growth, the final skill and the auto skill in words (Dictionary 240039, 240562, SkillBase 201, 101)
             Assert.Contains("\"Advance\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AdvanceBtn"));
-            Assert.Contains("\"No bonds yet\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
+            Assert.Contains("\"Sworn knights: two Knights", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
             Assert.Contains("text=\"Growth ", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroAbility"));
             Assert.Contains("\"Power Strike\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_SubTitle text=\"A heavy", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
@@ -327,6 +327,53 @@ namespace Program.Tests
             MainCity.LogInAgain();
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().m_FightHeroId.Count == 1, 100));
             Assert.Equal(1, HeroManager.GetInstance().m_FightHeroId[0]);
+        }
+
+        [Fact]
+        public void TwoBondedHeroesAreLinkedInTheLineupAndTheFightRaisesThePartner()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            // hero 2 joins: heroes 1 and 2 are sworn knights (HeroBase FETTERS 1, 2; Fetters rows 1, 2)
+            account.Heroes[2] = new GameServer.Hero { Id = 2, Star = 1 };
+            MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetHeroInfo), com.elvitix.mo.message.MessageID.SCGetHeroInfoRet);
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2) != null, 300), "hero 2 did not join");
+            // picked together for copy 1, each model lights its bond marker and shows the bond's words
+            System.Collections.Generic.Dictionary<int, string> lineups = new System.Collections.Generic.Dictionary<int, string>(account.Lineups);
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            string copy1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon";
+            Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
+            MainCity.Click(copy1);
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid", 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            foreach (string slot in new[] { "A1#Tank", "A2#NearWarrior" })
+            {
+                string path = "ChooseHeroWindow/Scroll/m_Grid/" + slot + "/";
+                if (MainCity.IsOpen(path + "Toggle_False")) MainCity.Click(path + "Toggle_False");
+            }
+            string model = "ChooseHeroWindow/m_ModelRoot/chose_";
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(model + "1/Fetter0") && MainCity.IsOpen(model + "2/Fetter0"), 300), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_ModelRoot"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + model + "2/m_TxtFetter").Contains("\"Sworn knights: attack +10%\""), 300), MainCity.Do("show " + MainCity.CT + model + "2"));
+            // in the fight hero 2's attack rises by its bond's 10% of its base (TableBuff 501, the partner's;
+            // the fight's start lays the battle buffs at its spawn and again as it begins)
+            ActorData knight = HeroManager.GetInstance().GetUnlockedActor(2);
+            float before = (float)knight.m_FightAttribute[0].m_AttackAdd;
+            float baseAttack = (float)knight.m_FightAttribute[1].m_AttackAdd + (float)knight.m_FightAttribute[2].m_AttackAdd;
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
+            MainCity.Story();
+            Assert.True(HeroManager.GetInstance().m_HeroList.Find(h => h.m_ActorData.HeroId == 2).msl.HasBuff(0), "no bond buff");
+            Assert.True((float)knight.m_FightAttribute[0].m_AttackAdd >= before + baseAttack * 0.1f - 0.001f, "attack " + (float)knight.m_FightAttribute[0].m_AttackAdd);
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // the other tests play a new player: hero 1 alone, copy 1 not won
+            account.Heroes.Remove(2);
+            HeroManager.GetInstance().m_Heros.Remove(2);
+            HeroManager.GetInstance().m_FightHeroId.Remove(2);
+            account.Lineups = lineups;
+            account.Copies.Remove(1);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
 
         /// <summary>The hero's physical attack (attribute 3) as ActorData computes it from the rows:
@@ -454,6 +501,42 @@ namespace Program.Tests
                 account.Heroes.Remove(3);
                 HeroManager.GetInstance().m_Heros.Remove(3);
             }
+        }
+
+        [Fact]
+        public void AtStarSixTheHerosTransformSkillIsUnlockedInItsDetailAndLockedAgain()
+        {
+            MainCity.Enter();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Hero held = me.Heroes[1];
+            int star = held.Star;
+            // the hero stands at star 6 (VersionHero 1's transform star), on the server and, as a
+            // reply would tell it, in the client
+            lock (MainCity.Server.Accounts)
+            {
+                held.Star = 6;
+                HeroManager.GetInstance().UpdateUnlockedHero(GameServer.Server.HeroMessage(held));
+            }
+            System.Func<bool> unlocked = () => HeroToolkit.IsHeroTransformUnlocked(HeroManager.GetInstance().GetUnlockedActor(1));
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
+            // its transform skill (HeroSkills 102) is unlocked by a tap and kept on the server
+            MainCity.Click("HeroDetailWindow/m_Skill_Trans");
+            Assert.True(MainCity.Run(() => unlocked() && held.Skills[2] == 1, 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("HeroDetailWindow/m_LockChange") && !MainCity.IsOpen("HeroDetailWindow/m_Translock"), 100));
+            // locked again once the player confirms (MsgConfig 9103)
+            MainCity.Click("HeroDetailWindow/m_LockChange");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("Lock the transform skill again?"), 100));
+            MainCity.Do("click " + Dialog + "btn1");
+            Assert.True(MainCity.Run(() => !unlocked() && held.Skills[2] == 0, 300), MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer"));
+            lock (MainCity.Server.Accounts)
+            {
+                held.Star = star;
+                HeroManager.GetInstance().UpdateUnlockedHero(GameServer.Server.HeroMessage(held));
+            }
+            MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+            MainCity.Click(HeroList + "DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
 }
 }
