@@ -229,6 +229,12 @@ namespace Program.Tests
                 long wealth = gang.Wealth;
                 MainCity.Click("MachineBeastWindow/mBtnDonate");
                 Assert.True(MainCity.Run(() => gang.Wealth == wealth + 10, 300));
+                // The experience bar fills, then the feed's reward shows (MsgConfig 9601: its rows, then OK).
+                string reward = DialogBox + "/m_PrefabRoot/DLG";
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + reward).Contains("m_ItemNum text=\"X10\""), 600), MainCity.Do("show " + DialogBox));
+                Assert.Contains("m_ItemName text=\"Guild feats\"", MainCity.Do("show " + reward));
+                Assert.True(MainCity.Run(() => MainCity.Do("click " + reward + "/m_BtnSubmit").StartsWith("clicked"), 300));
+                Assert.True(MainCity.Run(() => !UICamera.FindPath(DialogBox).activeInHierarchy, 100));
                 // The server tells the guild's new wealth at once (SCUpdGangAtt), and keeps the feed:
                 // reopened, the window lists it in the feeds' record and offers no second one.
                 Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == wealth + 10, 300));
@@ -707,6 +713,88 @@ namespace Program.Tests
                 Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.World, 0, ChatData.makeSimpleMessage("hi from afar")));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("text=\"hi from afar\""), 300));
             Assert.Contains("text=\"" + other.Player.NickName + ":\"", MainCity.Do("show " + MainCity.CT + Chat + "mChat"));
+            CloseChat();
+        }
+
+        [Fact]
+        public void TheChatsAddMenuFadesInWithItsEntriesAndTheSparEntryTellsHowToSpar()
+        {
+            OpenChat();
+            MainCity.Click(Chat + "m_AddBt");
+            // The menu's panel fades in by its tween, with the equipment's link, the expressions and the spar.
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + Chat + "m_Add").GetComponent<UIPanel>().alpha == 1f, 100));
+            Assert.True(MainCity.IsOpen(Chat + "m_Add/m_AddEquip") && MainCity.IsOpen(Chat + "m_Add/m_AddExpression"));
+            // The spar entry tells where a spar is asked (MsgConfig 107) and closes the menu.
+            MainCity.Click(Chat + "m_Add/m_AddFight");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"To spar, tap an online friend among your contacts\""), 30));
+            Assert.False(MainCity.IsOpen(Chat + "m_Add"));
+            CloseChat();
+        }
+
+        [Fact]
+        public void AnExpressionPickedFromTheAddMenuIsSentAndShownAsItsSprite()
+        {
+            OpenChat();
+            MainCity.Click(Chat + "m_AddBt");
+            MainCity.Click(Chat + "m_Add/m_AddExpression");
+            // The view lists the ExpressionBase rows; a pick writes it into the input and closes the view.
+            string view = Chat + "UI_ChatAddExpression(Clone)";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + view + "/grid/8") != null, 100));
+            MainCity.Click(view + "/grid/3");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + view) == null, 100));
+            Assert.Contains("input=\"#3#\"", MainCity.Do("show " + MainCity.CT + Chat + "mInput"));
+            // Sent as its element (2, then its id), which the other players have from the server, and shown as its sprite.
+            MainCity.Click(Chat + "m_BtnSend");
+            Assert.True(MainCity.Run(() => { lock (MainCity.Server.Accounts) return MainCity.Server.Accounts.Chat.Exists(line => line.Text == "§23"); }, 300));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("Expression sprite=3"), 300));
+            CloseChat();
+        }
+
+        [Fact]
+        public void AnEquipmentPickedFromTheAddMenuIsSentAsALinkToThePiece()
+        {
+            OpenChat();
+            MainCity.Click(Chat + "m_AddBt");
+            MainCity.Click(Chat + "m_Add/m_AddEquip");
+            // The window lists the player's pieces of equipment; a pick writes it into the input and closes the window.
+            Transform row = null;
+            Assert.True(MainCity.Run(() => (row = UICamera.FindPath(MainCity.CT + "ChatEquipWindow/Scroll/grid")?.transform.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && t.Find("name") != null)) != null, 300), MainCity.Do("show " + MainCity.CT + "ChatEquipWindow"));
+            string name = row.Find("name").GetComponent<UILabel>().text;
+            MainCity.Click("ChatEquipWindow/Scroll/grid/" + row.name + "@1");
+            Assert.True(MainCity.WaitFor("ChatWindow", 300));
+            Assert.Contains("input=\"[" + name + "]\"", MainCity.Do("show " + MainCity.CT + Chat + "mInput"));
+            // Sent as its link element (1, the piece's uid, its text), which the line shows as a link.
+            MainCity.Click(Chat + "m_BtnSend");
+            string line = null;
+            Assert.True(MainCity.Run(() => { lock (MainCity.Server.Accounts) line = MainCity.Server.Accounts.Chat.Last().Text; return line.StartsWith("§1") && line.EndsWith(":[" + name + "]"); }, 300), line);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Chat + "mChat").Contains("Equip text=\"[" + name + "]\""), 300));
+            CloseChat();
+        }
+
+        [Fact]
+        public void ASparInvitationIsDeclinedThenCalledOffByTheInviter()
+        {
+            OpenChat();
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Account other = MainCity.Server.Accounts.Others()[1];
+            int invite = (int)com.elvitix.mo.message.pvpCode.invite, cancel = (int)com.elvitix.mo.message.pvpCode.cancel;
+            // The server relays a player's invitation (CSArenaPVP): the invited player's window names the inviter.
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(0, MainCity.Server.Spar(other, me.Player.Pid, invite));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "InviteBattleWindow").Contains("tipLb text=\"" + other.Player.NickName + " asks you to spar\""), 300));
+            // Declined, the window closes and the invitation is over: the inviter can no longer call it off.
+            MainCity.Click("InviteBattleWindow/declineBt");
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("InviteBattleWindow"), 300));
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(GameServer.Server.Refused, MainCity.Server.Spar(other, me.Player.Pid, cancel));
+            // Invited again, the inviter calls it off: the window closes with its note (MsgConfig 5307).
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(0, MainCity.Server.Spar(other, me.Player.Pid, invite));
+            Assert.True(MainCity.WaitFor("InviteBattleWindow", 300));
+            lock (MainCity.Server.Accounts)
+                Assert.Equal(0, MainCity.Server.Spar(other, me.Player.Pid, cancel));
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"" + other.Player.NickName + " called the spar off\""), 300));
+            Assert.True(MainCity.Run(() => !MainCity.IsOpen("InviteBattleWindow"), 300));
             CloseChat();
         }
 
