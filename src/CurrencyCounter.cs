@@ -42,7 +42,8 @@ public class CurrencyCounter : MonoBehaviour
     FlowChildrenTrans m_FlowCT;
     CurrencyType[] m_Currencys;
     ButtonAgent[] m_CurrencyViews;
-    /// <summary>The views by currency type (coin 1, diamond 2, ...), as the buy popup plays them.</summary>
+    /// <summary>The views by currency type (coin 1, diamond 2, ...), as the buy popup plays them; a
+    /// currency the bar does not show (the diamonds in a shop of coins alone) plays the bar's first view.</summary>
     public ButtonAgent[] currencyItems
     {
         get
@@ -51,6 +52,10 @@ public class CurrencyCounter : MonoBehaviour
             for (int i = 0; m_Currencys != null && i < m_Currencys.Length; ++i)
             {
                 items[(int)m_Currencys[i]] = m_CurrencyViews[i];
+            }
+            for (int i = 0; m_CurrencyViews != null && m_CurrencyViews.Length > 0 && i < items.Length; ++i)
+            {
+                items[i] = items[i] ?? m_CurrencyViews[0];
             }
             return items;
         }

@@ -1,7 +1,7 @@
 /// <summary>
 /// 商店, by the store id of the shop tables. The numbers are those its callers open:
 /// GameStore keeps 2 and 4 (energy, coins) for ShopWindow, the city's store button opens 1, the
-/// artifact view 14, the guild shop 13, the HaoTian entry 19, the biography 20, the guild war
+/// artifact view 14, the tower's activity 9, the guild shop 13, the HaoTian entry 19, the biography 20, the guild war
 /// towns 20 + rank (1-8).
 /// </summary>
 public enum StoreType
@@ -13,6 +13,7 @@ public enum StoreType
 	arena1_store = 5,
 	arena2_store = 6,
 	arena3_store = 7,
+	tower_store = 9,
 	sociaty_store = 13,
 	artifact_store = 14,
 	soul_sale = 19,

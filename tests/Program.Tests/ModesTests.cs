@@ -394,7 +394,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheTowersHelpOpensAndClosesBackToTheTowerAndAnEnemysFaceOpensItsInfo()
+        public void TheTowersHelpOpensAndClosesBackToTheTowerAnEnemysFaceOpensItsInfoAndItsShopSells()
         {
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
@@ -415,6 +415,18 @@ namespace Program.Tests
                 MainCity.Click("TowerWindow/monsters/0/0");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroInfoPopWindow/HeroName").Contains("text=\"" + name + "\""), 600), name + MainCity.Do("windows"));
                 MainCity.Click("HeroInfoPopWindow/DefaultCloseButton");
+                // the tower activity's shop (store 9) sells its goods for coins (ShopGoods 901: soul jade for 100)
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+                long coins = PlayerManager.GetInstance().PlayerGold;
+                int jade = ElviTix.Manager.BagData.Instance.CountItem(501);
+                MainCity.Click("TowerWindow/m_BtnShop");
+                Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/901", 600), MainCity.Do("windows"));
+                MainCity.Click("PropShopWindow/m_Grids/901");
+                MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+                Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(501) == jade + 1, 300), MainCity.Do("windows"));
+                Assert.Equal(coins - 100, (long)PlayerManager.GetInstance().PlayerGold);
+                MainCity.Click("PropShopWindow/m_BtnClose");
+                Assert.True(MainCity.WaitFor("TowerWindow", 600), MainCity.Do("windows"));
                 MainCity.Click("TowerWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             }

@@ -151,7 +151,8 @@ namespace ElviTix.Manager
         public string ItemPriceName { get { return mGoodsName; } }
         public int mChargePrice { get { return mDiscountPrice.count; } }
         public ShopGoods mCondition { get { return mTable; } }
-        public int m_shopGroupId { get { return mTable.id; } }
+        // the goods' id, as a ShopGroup row (the tower shop's groups) lists it
+        public int m_shopGroupId { get { return GoodsID; } }
         public bool uniqueness { get { return mArtifactGoods; } }
         // A hero fragment can be exchanged for its hero.
         public bool isExchangeable { get { return IsCompose; } }
