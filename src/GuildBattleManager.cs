@@ -701,8 +701,9 @@ public class GuildBattleManager
     public DateTime xunhuanMatchResult { get { return m_DestoryTime; } }
     public string poem { get { return m_sPoem; } }
     public int winGangId { get { return m_iWinGangId; } }
-    public int cityid { get { return m_iGroupID; } }
-    public int cityID { get { return m_iGroupID; } }
+    // the city fought over this round: the match's (HandleMatch), which a won fight adds to the cities held
+    public int cityid { get { return m_iVSGroupID; } }
+    public int cityID { get { return m_iVSGroupID; } }
     public int attackCity { get { return m_iGroupID; } }
     public int enemyState { get { return m_iVSGroupID; } }
     public long attackGangHP { get { return m_LeftGangHP; } set { m_LeftGangHP = value; } }

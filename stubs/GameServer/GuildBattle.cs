@@ -178,8 +178,8 @@ namespace GameServer
         /// <summary>
         /// A member opens the battle's map: in the sign-up the guild signs up; the reply tells the
         /// battle's state (12 none today yet, 17 over, 5862 the guild not in it), the guild's cities
-        /// held, its votes for the coming round and the city its president voted for (while a round
-        /// is fought, the city it is fought for).
+        /// held, its votes for the coming round and the city its president voted for (none while a
+        /// round is fought: the match tells the city fought for).
         /// </summary>
         [Handles(MessageID.CSGangBattleJoin)]
         private void GangBattleJoin(Request request)
@@ -208,12 +208,6 @@ namespace GameServer
                     }
                     ret.Isvote = guild.Voters.Contains(request.Account.Player.Pid) ? 1 : 0;
                     ret.Leadervoting = guild.Attack;
-                }
-                if (status == GangBattleStatus.broadcast || status == GangBattleStatus.fight)
-                {
-                    // while a round is fought: the city it is fought for
-                    this.MatchRound(round);
-                    ret.Leadervoting = guild.City;
                 }
             }
             request.Reply(ret);

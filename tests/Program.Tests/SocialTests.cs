@@ -641,6 +641,8 @@ namespace Program.Tests
                 Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
                 MainCity.Click(map + "mBtnGotoFight");
                 Assert.True(MainCity.WaitFor("GuildBattleWindow", 600), MainCity.Do("windows"));
+                // The city fought for, the match's.
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/mTxtCityName").Contains("\"North Fort\""), 300), MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/mTxtCityName"));
                 // The kill charts list both guilds' members.
                 MainCity.Click("GuildBattleWindow/mBtnMyKillCharts");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/Kills/Us").Contains("labelName text=\"" + MainCity.PlayerName + "\""), 300), MainCity.Do("show " + MainCity.CT + "GuildBattleWindow/Kills/Us"));
@@ -690,6 +692,8 @@ namespace Program.Tests
                 MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
                 Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Only the guild holding this city buys in its shop"), 300));
                 MainCity.Click("PropShopWindow/m_BtnClose");
+                // The cities' names, hidden for their reveal at the battle's end, are shown again.
+                Assert.True(MainCity.IsOpen("GuildBattleShopWindow/Cities/1/Name"), MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities"));
                 MainCity.Click("GuildBattleShopWindow/DefaultCloseButton");
             }
             finally
