@@ -184,6 +184,7 @@ public class MannualBattleSelector : MonoBehaviour
     {
         s_savedMaxDungeonId = PlayerManager.GetInstance().ࡃ;
         s_savedPlayerLevel = (int)PlayerManager.GetInstance().ࡻ;
+        s_savedFunction = PlayerManager.GetInstance().Function;
         s_savedHeroes.Clear();
         foreach (var kv in HeroManager.GetInstance().ࡪ)
         {
@@ -196,6 +197,8 @@ public class MannualBattleSelector : MonoBehaviour
     {
         PlayerManager.GetInstance().ࡃ = s_savedMaxDungeonId;
         PlayerManager.GetInstance().ࡻ = (MyInt)s_savedPlayerLevel;
+        // the player's own function bits, which the fight's bits were taken from
+        PlayerManager.GetInstance().AddFunc(s_savedFunction);
         HeroManager.GetInstance().ࡪ.Clear();
         // bag is cleared but not refilled from the saved heroes.
         HeroManager.GetInstance().bag.Clear();
@@ -208,5 +211,6 @@ public class MannualBattleSelector : MonoBehaviour
 
     private static int s_savedMaxDungeonId = 0;
     private static int s_savedPlayerLevel = 0;
+    private static uint s_savedFunction = 0;
     private static Dictionary<int, ActorData> s_savedHeroes = new Dictionary<int, ActorData>();
 }

@@ -6,6 +6,20 @@ using ElviTix.TableUtility;
 public class StoryBattleSelector : MannualBattleSelector
 {
 	public List<int> m_monster_group_id_list = new List<int>();
+
+	// The fight this object sets up is played here, with no copy on the server: while it stands, the
+	// fight's end goes back to the start (NormalBattleCtrl.OnSitcomComplete, GGameLogic.exitStartScene).
+	protected override void Awake()
+	{
+		GConfig.is_local_story_fb = true;
+		base.Awake();
+	}
+
+	void OnDestroy()
+	{
+		GConfig.is_local_story_fb = false;
+	}
+
 	protected override void SetMonsterInfo()
 	{
 		FBData fb_data = DataManager.Instance.m_fb_data;

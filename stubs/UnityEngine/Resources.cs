@@ -164,6 +164,8 @@ namespace UnityEngine
                         for (int i = 0; i < paths.Length; i++)
                         {
                             object item = Activator.CreateInstance(et);
+                            // its arrays empty, as Unity's serializer leaves them, until set
+                            foreach (System.Reflection.FieldInfo e in et.GetFields()) if (e.FieldType.IsArray) e.SetValue(item, Array.CreateInstance(e.FieldType.GetElementType(), 0));
                             Transform at = paths[i].Trim() == "." ? root.m_Transform : root.m_Transform.Find(paths[i].Trim());
                             if (slot != null) slot.SetValue(item, at);
                             else
@@ -193,7 +195,7 @@ namespace UnityEngine
         }
 
         /// <summary>A field's literal value: an enum by its name, a vector by its numbers and a curve by its
-        /// keys' times and values (comma-separated pairs), an array by its items (comma-separated, vectors semicolon-separated), else the
+        /// keys' times and values (comma-separated pairs), an array or a list by its items (comma-separated, vectors semicolon-separated), else the
         /// text converted to the field's type.</summary>
         static object Literal(Type type, string value)
         {
@@ -209,6 +211,8 @@ namespace UnityEngine
                 for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(n[2 * i], n[2 * i + 1]);
                 return new AnimationCurve(keys);
             }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                return Activator.CreateInstance(type, Literal(type.GetGenericArguments()[0].MakeArrayType(), value)); // a list of values: as an array
             if (type.IsArray)
             {
                 // an array of values: its items, comma-separated (vectors, themselves numbers, semicolon-separated)

@@ -1,3 +1,4 @@
+using System.Linq;
 using ElviTix.TableUtility;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -347,6 +348,22 @@ namespace Program.Tests
             Assert.Equal(1f, UnityEngine.Time.timeScale);
             Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", 0));
             Assert.Equal(0, account.Copy(1).TimesToday);
+        }
+
+        [Fact]
+        public void ANewPlayerFightsThePrologueWithLentHeroesAndHasTheirOwnBackAfterIt()
+        {
+            // MainCity's entry fought the prologue with the heroes its object lends (2 and 3), to its end story
+            MainCity.Enter();
+            Assert.Equal(new[] { 2, 3 }, MainCity.PrologueHeroes.OrderBy(id => id));
+            Assert.Contains("The goblins are beaten", MainCity.PrologueEnd);
+            Assert.False(GConfig.is_local_story_fb);
+            // then (GGameLogic.exitStartScene) the player's own heroes, level and auto-fight bit are back
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            Assert.Contains(1, HeroManager.GetInstance().heroDict.Keys);
+            Assert.All(HeroManager.GetInstance().heroDict, hero => Assert.Equal(account.Heroes[hero.Key].Level, hero.Value.level));
+            Assert.Equal(account.Player.Level, (int)PlayerManager.GetInstance().level);
+            Assert.True(PlayerManager.GetInstance().HasAnyFunc((uint)Function.FUNC_AUTO_MIDGROUP));
         }
 
         [Fact]

@@ -8,7 +8,7 @@ namespace Program.Tests
     /// <summary>
     /// The client as a player starts it: the Launch scene (start/) against the server stand-in run
     /// in-process, an unknown account refused, quick login with a new account, the server list, a
-    /// new player's name (an empty one refused first), and the
+    /// new player's name (an empty one refused first), the prologue's fight, and the
     /// main city. It starts once for the test run; job tests go on from the main city with the
     /// typed commands that start/ reads (click, type, show, windows).
     /// </summary>
@@ -17,6 +17,9 @@ namespace Program.Tests
         public const string CT = "UI_Root/WinRoot/CT/";
         public const string PlayerName = "Tester";
         static bool s_Entered;
+        /// <summary>The heroes who fought the prologue, and what its end story showed.</summary>
+        public static System.Collections.Generic.List<int> PrologueHeroes;
+        public static string PrologueEnd = "";
         /// <summary>The server stand-in the game runs against (its own players speak in chat).</summary>
         public static GameServer.Server Server;
 
@@ -42,6 +45,18 @@ namespace Program.Tests
             Assert.True(Run(() => Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("text=\"Enter a name\""), 30));
             Type("CreateNameWindow/nameInput/m_Label", PlayerName);
             Click("CreateNameWindow/okBtn");
+            // After the title video a new player fights the prologue (DungeonSchedule 19) with the heroes
+            // Battle/Story_Battle_Object lends; its end story leads on to the city.
+            Assert.True(WaitFor("BattleWindow", 3000), "no prologue; windows: " + Do("windows"));
+            PrologueHeroes = HeroManager.GetInstance().m_HeroList.ConvertAll(h => h.m_ActorData.id);
+            const string talk = "UI_Root/WinRoot/CT1/SitcomDilalogWindow";
+            Func<bool> shown = () => UICamera.FindPath(talk) != null && UICamera.FindPath(talk).activeInHierarchy;
+            Assert.True(Run(shown, 3000), "the prologue did not end in its story; windows: " + Do("windows"));
+            for (int i = 0; i < 20 && Run(shown, 10); i++)
+            {
+                PrologueEnd += Do("show " + talk);
+                Do("click " + talk);
+            }
             // A new player's first entry opens the guide (guide 800) over the city: its finger on the
             // campaign, whose click goes on to the map; the player goes back to the city.
             Assert.True(WaitFor("GuideWindow", 3000), "the guide did not open; windows: " + Do("windows"));
