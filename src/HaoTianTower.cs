@@ -318,6 +318,28 @@ public class HaoTianTower : TOperateActivity
         {
             this.m_expAddition = info.addition;
         }
+        // The explore's state that the window reads: progress, book pages and the pages that make
+        // a free explore, the next explore's row, and the player's explore tokens.
+        if (info.HasExploreProcess)
+        {
+            this.precess = info.ExploreProcess;
+        }
+        if (info.HasBookPages)
+        {
+            this.precessPage = info.BookPages;
+        }
+        if (info.HasCriticalBooks)
+        {
+            this.maxProecssPage = info.CriticalBooks;
+        }
+        if (info.HasExploredTimes)
+        {
+            this.ExploredTimes = info.exploredTimes;
+        }
+        if (info.HasExploreTokens)
+        {
+            OperateActivityManager.Instance.haoTianToken = info.ExploreTokens;
+        }
     }
 
     public override void OnCycleTask(TimeCycle cycle)

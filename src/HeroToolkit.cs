@@ -715,6 +715,8 @@ public class HeroToolkit
       case PlayerAttType.haoTianToken:
         int oldy = OperateActivityManager.mzo.ࢅ;
         OperateActivityManager.mzo.ࢅ = att.ࠍ;
+        // the HaoTian window counts the tokens again on this attribute's change
+        PlayerManager.GetInstance().NotifyValueChanged(att.ࢁ);
         // Returns the change rather than the new value, so callers see how many tokens were
         // gained.
         return att.ࠍ - oldy;

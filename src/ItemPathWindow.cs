@@ -34,7 +34,7 @@ public class ItemPathWindow : WindowActor
     }
 
     /// <summary>Windows that a PathAction.window path opens, by LeadPath.TargetId.</summary>
-    public static readonly string[] WindowNames = { "MainWindow", "BagWindow", "HeroListWindow", "DrawWindow", "ArtifactWindow", "GhostWindow", "PropShopWindow" };
+    public static readonly string[] WindowNames = { "MainWindow", "BagWindow", "HeroListWindow", "DrawWindow", "ArtifactWindow", "GhostWindow", "PropShopWindow", "HaoTian" };
 
     /// <summary>The item a path window is opened for and how many of it are wanted.</summary>
     public struct SrcInfo

@@ -1,6 +1,7 @@
 // Stand-in for the game's server: draws, the shop, the sale, task rewards, sign-in, the quiz, the
-// draw activity and the operating activities. Prices and rewards come from the client's tables
-// (ConstDefinition, ShopGoods, MissionBase, SignIn, JsonRward for the gift codes it gives out) and
+// draw activity, the HaoTian tower and the operating activities. Prices and rewards come from the
+// client's tables (ConstDefinition, ShopGoods, MissionBase, SignIn, JsonRward for the gift codes it
+// gives out, HTTower_main and HTTower_RG for the tower's explores) and
 // what is paid or taken is kept in the account's state. Recharge goes
 // through the billing stand-in (Billing.cs), which never pays.
 namespace GameServer
@@ -51,6 +52,22 @@ namespace GameServer
         /// activity window).
         /// </summary>
         public const int FestivalGroup = 48;
+
+        /// <summary>
+        /// The HaoTian tower's group (HaoTianTower's, TOperateActivity.Type.Haotian): the city's entry
+        /// opens it in the activity window, whose detail view leads to the tower's window.
+        /// </summary>
+        public const int HaoTianGroup = 50;
+
+        /// <summary>
+        /// The book pages that make the tower's next explore free (its critical pages), and what
+        /// the tower's page sends for that free explore.
+        /// </summary>
+        public const int HaoTianCriticalPages = 3;
+        public const int HaoTianFreeExplore = 10;
+
+        /// <summary>The answer to an explore whose tokens are short (MsgConfig 322).</summary>
+        public const int NoExploreTokens = 322;
 
         /// <summary>
         /// The promotion's goods, each: its index, item, count, full price in diamonds, discount
@@ -302,9 +319,9 @@ namespace GameServer
             account.Bought[goods.DropID] = bought + 1;
             BuyResult result = Request.New<BuyResult>(MessageID.BuyResult);
             result.AddPlayerAtt(PlayerAttribute(account, (int)currency));
-            if (goods.id == (int)PlayerAttType.player_coin || goods.id == (int)PlayerAttType.player_energy)
+            if (goods.id == (int)PlayerAttType.player_coin || goods.id == (int)PlayerAttType.player_energy || goods.id == (int)PlayerAttType.haoTianToken)
             {
-                // coins and energy are sold as their attribute's id (the coin and energy stores' goods)
+                // coins, energy and the HaoTian tower's explore tokens are sold as their attribute's id (the coin, energy and tower stores' goods)
                 account.Currencies[goods.id] = account.Currency(goods.id) + count;
                 result.AddPlayerAtt(PlayerAttribute(account, goods.id));
             }
@@ -328,8 +345,8 @@ namespace GameServer
         /// <summary>A new day: today's task data (DS, the guild donations among them), the daily
         /// tasks (MissionBase type 0) taken, the shops' goods bought (the coins and energy among
         /// them; an artifact's goods, type 14, sell once), the sale (its goods dealt again as a new
-        /// player's first, none bought, its refreshes and its reward) and the quiz's answers start
-        /// again.</summary>
+        /// player's first, none bought, its refreshes and its reward), the quiz's answers and the
+        /// HaoTian tower's explores start again.</summary>
         [DailyReset]
         private void NewDayOfActivities(Account account)
         {
@@ -347,6 +364,7 @@ namespace GameServer
             account.SaleRefreshes = 0;
             account.SaleRewardTaken = false;
             account.Currencies.Remove((int)PlayerAttType.player_answered_times);
+            account.HaoTianExplores = 0;
         }
 
         /// <summary>
@@ -622,6 +640,13 @@ namespace GameServer
             cards.SetOfflineTime(now + 7 * 24 * hour);
             cards.SetCloseTime(now + 7 * 24 * hour);
             ret.AddActivityGroups(cards);
+            // the HaoTian tower: its days as the draw activity's; its detail view leads to its window
+            OperateActGroup tower = Group(HaoTianGroup, "HaoTian tower", "UI/UI_OperateHaoTian");
+            tower.SetOpenTime(now - hour);
+            tower.SetOnlineTime(now - hour);
+            tower.SetOfflineTime(now + 7 * 24 * hour);
+            tower.SetCloseTime(now + 7 * 24 * hour);
+            ret.AddActivityGroups(tower);
             // the guild festival: its days began an hour ago and last two days, its rewards are
             // taken a day more
             OperateActGroup festival = Request.New<OperateActGroup>(MessageID.OperateActGroup);
@@ -1005,9 +1030,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The HaoTian tower's state that entering the game asks for (explore type 0): the
-        /// player's explore tokens. The tower is no activity this server runs, so exploring is
-        /// refused.
+        /// The HaoTian tower. The request's one field says what is asked, as the client sends it:
+        /// 0 (or nothing) asks the tower's state (entering the game, the activities' first pull, a
+        /// new day); 10 is the free explore that the critical book pages make; any other value is
+        /// an explore at that HTTower_main row, which must be the player's next (the explores made
+        /// today + 1, the last row past it): the row's cost (its item) is paid, its book pages and
+        /// progress (percent, to 100) are added and a box is drawn from the HTTower_RG rows after
+        /// the first, whose reward is given. The free explore takes the critical pages and gives
+        /// the first row's box. Each answer carries the tower's state: the explore tokens, the
+        /// progress, the pages, the critical pages and the row of the next explore.
         /// </summary>
         [Handles(MessageID.CSHaoTianExplore)]
         private void HaoTianExplore(Request request)
@@ -1018,9 +1049,71 @@ namespace GameServer
             }
             CSHaoTianExplore asked = request.Message<CSHaoTianExplore>();
             SCHaoTianExplore ret = Request.New<SCHaoTianExplore>(MessageID.SCHaoTianExplore);
-            ret.SetExploreTokens((int)request.Account.Currency((int)PlayerAttType.haoTianToken));
-            ret.SetRetCode(asked.exploreType == 0 ? 0 : Refused);
+            Account account = request.Account;
+            Reward reward = new Reward(account);
+            int code = 0, box = 0;
+            if (asked.cost == HaoTianFreeExplore)
+            {
+                if (account.HaoTianPages < HaoTianCriticalPages)
+                {
+                    code = Refused;
+                }
+                else
+                {
+                    account.HaoTianPages -= HaoTianCriticalPages;
+                    box = 1;
+                }
+            }
+            else if (asked.cost != 0)
+            {
+                HTTower_main row = Tables.Get<HTTower_main>(asked.cost);
+                JToken price = row == null || row.item == null || row.item.Count == 0 ? null : row.item[0];
+                string type = price == null ? null : (string)price["type"];
+                PlayerAttType att;
+                long held = type == "item" ? account.Count((int)price["id"]) : System.Enum.TryParse(type, out att) ? account.Currency((int)att) : 0;
+                if (price == null || asked.cost != NextHaoTianExplore(account))
+                {
+                    code = Refused;
+                }
+                else if (held < (int)price["count"])
+                {
+                    code = NoExploreTokens;
+                }
+                else
+                {
+                    JToken paid = price.DeepClone();
+                    paid["count"] = -(int)price["count"];
+                    Give(reward, new JArray(paid));
+                    account.HaoTianExplores++;
+                    account.HaoTianPages += row.pages;
+                    account.HaoTianProgress = System.Math.Min(100, account.HaoTianProgress + row.process);
+                    box = 2 + this.Random.Next(Tables.All<HTTower_RG>().Count - 1);
+                }
+            }
+            if (box > 0)
+            {
+                Give(reward, Tables.Get<HTTower_RG>(box).pRg);
+                ret.SetResult(box);
+            }
+            ret.SetRewards(reward.Message);
+            ret.SetExploreTokens((int)account.Currency((int)PlayerAttType.haoTianToken));
+            ret.SetExploreProcess(account.HaoTianProgress);
+            ret.SetBookPages(account.HaoTianPages);
+            ret.SetCriticalBooks(HaoTianCriticalPages);
+            ret.exploredTimes = NextHaoTianExplore(account);
+            ret.SetRetCode(code);
             request.Reply(ret);
+        }
+
+        /// <summary>The HTTower_main row of the player's next explore today.</summary>
+        private static int NextHaoTianExplore(Account account)
+        {
+            int last = 0;
+            foreach (int row in Tables.All<HTTower_main>().Keys)
+            {
+                last = System.Math.Max(last, row);
+            }
+            return System.Math.Min(account.HaoTianExplores + 1, last);
         }
 
         /// <summary>

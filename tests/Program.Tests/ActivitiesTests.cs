@@ -698,5 +698,42 @@ namespace Program.Tests
             take.SetTakeTime(time);
             return take;
         }
+
+        [Fact]
+        public void TheHaoTianTowerFromTheCityExploresForATokenBoughtInItsShop()
+        {
+            MainCity.Enter();
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int token = (int)com.elvitix.mo.message.PlayerAttType.haoTianToken;
+            // The city's entry opens the tower's group (50) in the activity window; its guide button the tower's window.
+            MainCity.Click("MainWindow/m_Town/HaoTian");
+            MainCity.Click("ActivityWindow/m_detailsTrans/actDetail/m_BtnGuid");
+            Assert.True(MainCity.WaitFor("HaoTian", 300), MainCity.Do("windows"));
+            // Its shop (store 19) sells an explore token for 100 coins.
+            long tokens = me.Currency(token);
+            MainCity.Click("HaoTian/Shop/Button");
+            MainCity.Click("PropShopWindow/m_Grids/1901");
+            MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
+            Assert.True(MainCity.Run(() => OperateActivityManager.Instance.ExploreTicket == tokens + 1, 300), "tokens " + OperateActivityManager.Instance.ExploreTicket);
+            MainCity.Click("PropShopWindow/m_BtnClose");
+            string tower = MainCity.CT + "HaoTian/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + tower + "m_CurrentExploreTokens").Contains("text=\"" + (tokens + 1) + "\""), 300), MainCity.Do("show " + tower + "m_CurrentExploreTokens"));
+            // The day's first explore (HTTower_main 1) takes a token, adds a book page and gives a box's reward.
+            MainCity.Click("HaoTian/m_BtnExplore");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("HaoTian/m_RewardPop"), 300), MainCity.Do("show " + tower));
+            Assert.Equal(tokens, me.Currency(token));
+            Assert.Contains("text=\"+1\"", MainCity.Do("show " + tower + "m_RewardPop/m_GainedBookPage"));
+            Assert.Matches("m_ItemName text=\"(Soul Jade|Exp potion|Coins)\"", MainCity.Do("show " + tower + "m_RewardPop/m_ExploreResult"));
+            Assert.Contains("text=\"1/3\"", MainCity.Do("show " + tower + "m_BookPages"));
+            // With no token left (a new player holds none), the next explore (HTTower_main 2) is refused.
+            com.elvitix.mo.message.CSHaoTianExplore again = (com.elvitix.mo.message.CSHaoTianExplore)PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSHaoTianExplore);
+            again.cost = 2;
+            Assert.Equal(GameServer.Server.NoExploreTokens, Answer(again, com.elvitix.mo.message.MessageID.SCHaoTianExplore));
+            MainCity.Click("HaoTian/m_RewardPop");
+            MainCity.Click("HaoTian/DefaultCloseButton");
+            MainCity.Click("ActivityWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
+        }
     }
 }

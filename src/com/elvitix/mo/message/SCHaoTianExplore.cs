@@ -175,6 +175,11 @@ namespace com.elvitix.mo.message {
         /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
         public int addition { get { return addition_; } set { hasAddition_ = true; addition_ = value; } }
         public bool isChgAdd { get { return hasAddition_; } }
+        private bool hasExploredTimes_;
+        private int exploredTimes_;
+        /// <summary>Field 13: the HTTower_main row of the next explore, which the window sends as its cost.</summary>
+        public int exploredTimes { get { return exploredTimes_; } set { hasExploredTimes_ = true; exploredTimes_ = value; } }
+        public bool HasExploredTimes { get { return hasExploredTimes_; } }
         public override int SerializedSize() {
             int size = memoizedSerializedSize;
             if (size != -1) return size;
@@ -214,6 +219,7 @@ namespace com.elvitix.mo.message {
             if (hasPoolOrder_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(10, poolOrder_);
             if (hasFirstCnt_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(11, firstCnt_);
             if (hasAddition_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(12, addition_);
+            if (hasExploredTimes_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(13, exploredTimes_);
             memoizedSerializedSize = size;
             return size;
         }
@@ -258,6 +264,7 @@ namespace com.elvitix.mo.message {
             if (hasPoolOrder_) output.WriteInt32(10, poolOrder_);
             if (hasFirstCnt_) output.WriteInt32(11, firstCnt_);
             if (hasAddition_) output.WriteInt32(12, addition_);
+            if (hasExploredTimes_) output.WriteInt32(13, exploredTimes_);
         }
         
         /// <summary>
@@ -319,6 +326,7 @@ namespace com.elvitix.mo.message {
                 case 80: { thisBuilder.hasPoolOrder_ = true; thisBuilder.poolOrder_ = input.ReadInt32(); break; }
                 case 88: { thisBuilder.hasFirstCnt_ = true; thisBuilder.firstCnt_ = input.ReadInt32(); break; }
                 case 96: { thisBuilder.hasAddition_ = true; thisBuilder.addition_ = input.ReadInt32(); break; }
+                case 104: { thisBuilder.exploredTimes = input.ReadInt32(); break; }
                 }
             }
         }
