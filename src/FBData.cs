@@ -261,7 +261,8 @@ using com.elvitix.mo.message;
     public int UnlockedRandFBID;
     public int preArenaRank;
     public int recoveredBiography;
-    public int enterCopyId;
+    // the copy the sweep window fights or sweeps, which the fight and the sweep request read as curDungeonId
+    public int enterCopyId { get { return (int)curDungeonId; } set { curDungeonId = (MyInt)value; } }
     public long openTime;
     public long startTime;
     public bool freeDataChange;

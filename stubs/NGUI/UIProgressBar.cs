@@ -10,7 +10,7 @@ public partial class UIProgressBar : UIWidgetContainer
 
 	[SerializeField] protected UIWidget mFG;
 	[SerializeField] protected UIWidget mBG;
-	protected Transform mThumb;
+	[SerializeField] protected Transform mThumb;
 	[SerializeField] protected float mValue = 1f;
 	public FillDirection fillDirection = FillDirection.LeftToRight;
 	public int numberOfSteps = 0;

@@ -476,20 +476,57 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheMapsSweepButtonOpensTheWonCopiesWithTheirRewards()
+        public void TheMapsSweepButtonListsTheWonCopiesAndSweepsOneWithItsRewards()
         {
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             account.Copy(1).Star = 5;
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
-            // the map's sweep button (HangUpOperation.MopUp, FunctionOpen 13) lists the won copy with its rewards
+            // the map's sweep button (HangUpOperation.MopUp, FunctionOpen 13) lists the won copy with its rewards,
+            // and the copies' lineup (a new player's hero 1 after its first fight) a hero a slot
+            System.Collections.Generic.List<int> team = HeroManager.GetInstance().CopyTeam, kept = new System.Collections.Generic.List<int>(team);
+            team.Clear();
+            team.Add(1);
             MainCity.Click("MainWindow/m_Town/Campaign");
             MainCity.Click("FightFBWindow/btn_mopsUp");
             Assert.True(MainCity.WaitFor("MoopingUpWindow/Scroll/mGrid/B_1", 300), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpWindow/Scroll/mGrid/B_1").Contains("sprite=item_iron_ore"), 100), MainCity.Do("show " + MainCity.CT + "MoopingUpWindow/Scroll/mGrid/B_1"));
+            // chosen, the copy is swept for its runs left today (one, after nine) through CSSweep: a ticket and
+            // its energy a run, its two Iron Ores shown counted up in the reward row
+            int level = account.Player.Level, exp = account.Player.Exp, ores = account.Count(502);
+            GameServer.Reward tickets = new GameServer.Reward(account);
+            tickets.Item(512, System.Math.Max(0, 2 - account.Count(512)));
+            TaskManager.PutReward(tickets.Message, false, null, "test");
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 20);
+            int left = account.Count(512);
+            account.Copy(1).TimesToday = 9;
+            DataManager.Instance.fbDataSelf.copyInfo(1).todayCount = 9;
+            MainCity.Click("MoopingUpWindow/Scroll/mGrid/B_1");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpWindow/mMoppingUpBt").Contains("text=\"Sweep 1 times\""), 100), MainCity.Do("show " + MainCity.CT + "MoopingUpWindow"));
+            MainCity.Click("MoopingUpWindow/mMoppingUpBt");
+            Assert.True(MainCity.Run(() => account.Copy(1).TimesToday == 10, 300), "no sweep");
+            Assert.Equal(left - 1, account.Count(512));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MoopingUpWindow/mRewardRoot").Contains((ores + 2) + "/2"), 300), MainCity.Do("show " + MainCity.CT + "MoopingUpWindow/mRewardRoot"));
+            MainCity.Run(() => MainCity.IsOpen("LeveUpWindow"), 100);
+            if (MainCity.IsOpen("LeveUpWindow")) MainCity.Click("LeveUpWindow");
+            // a hero's tap shows the hero's info
+            MainCity.Click("MoopingUpWindow/heroes/0");
+            Assert.True(MainCity.WaitFor("HeroInfoWindow", 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroInfoWindow").Contains("HeroNameLb text=\"Knight\""), 100), MainCity.Do("show " + MainCity.CT + "HeroInfoWindow"));
+            MainCity.Click("HeroInfoWindow/DefaultCloseButton");
             MainCity.Click("MoopingUpWindow/DefaultCloseButton");
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            lock (MainCity.Server.Accounts)
+            {
+                account.Player.Level = level;
+                account.Player.Exp = exp;
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(account, (int)com.elvitix.mo.message.PlayerAttType.player_lv), true);
+                HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(account, (int)com.elvitix.mo.message.PlayerAttType.player_exp), true);
+            }
+            LeveUpWindow.init();
+            team.Clear();
+            team.AddRange(kept);
             account.Copies.Remove(1);
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
