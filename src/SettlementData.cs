@@ -109,12 +109,12 @@ public class SettlementData : IData
         private ItemInfo[,] equips = new ItemInfo[3,2];   // 技能书掉落物品
 
         private bool[] isLvUpArray = new bool[3];
-        // Drop slots filled so far, the stars won, the hero exp, the first win of the copy, and
-        // the values the reward handler records for the settlement screen.
+        // Drop slots filled so far, the stars won, the hero exp, the first win of the copy (no
+        // stars before it), and the values the reward handler records for the settlement screen.
         private int dropCount;
         private bool[] starArray = new bool[3];
         public int heroExp;
-        public bool isFirstWinning;
+        public bool ࣇ;
         public int bagItemCount;
         public int levelUpCount;
         public int stars;
@@ -124,7 +124,8 @@ public class SettlementData : IData
         public ItemInfo[] iterms { get { return drops; } }
         public bool[] threeStars { get { return starArray; } }
         public bool[] ࣀ { get { return starArray; } }
-        public bool ࣇ { get { return isFirstWinning; } set { isFirstWinning = value; } }
+        // the result window's win or loss (its win view, stars and loot)
+        public bool isFirstWinning { get { return finish; } set { finish = value; } }
         public bool mqc { get { return finish; } set { finish = value; } }
         public bool isSuccBol { get { return finish; } set { finish = value; } }
         public bool bSuccess { get { return finish; } set { finish = value; } }
@@ -191,7 +192,7 @@ public class SettlementData : IData
 			
 			finish = false;
 			dropCount = 0;
-			isFirstWinning = false;
+			ࣇ = false;
 			
 		    for(int i=0;i<3;i++)
         	{

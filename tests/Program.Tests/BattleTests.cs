@@ -284,6 +284,34 @@ namespace Program.Tests
         }
     
         [Fact]
+        public void ACopyWonAgainFromTheMapInTheSameRunShowsItsWinAgain()
+        {
+            // Copy 1 won, then entered again from the campaign map: the second win is shown as a
+            // win too (the result's win view with its goals), not as a loss.
+            GameServer.Account account = EnterCopy1();
+            int times = account.Copy(1).TimesToday;
+            MainCity.Story();
+            Assert.True(MainCity.Run(() => account.Copy(1).TimesToday == times + 1, 1500), "the first fight was not won");
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon");
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            const string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.Run(() => account.Copy(1).TimesToday == times + 2, 1500), "the second fight was not won");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "StatementWindow/goals/2").Contains("text=\"Win with no hero fallen\""), 300), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
+            Assert.False(MainCity.IsOpen("StatementWindow/failView"));
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            account.Copies.Remove(1);
+            account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+
+        [Fact]
         public void AMonsterCastsItsSkillAndAutoFightsHeroesCastByThemselves()
         {
             // Copy 2's goblins (MonsterGroup 2, ai 1): each has its ending skill (Monster's ending
