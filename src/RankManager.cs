@@ -412,6 +412,9 @@ public class RankManager
 				mSelfRanker.GetRecordFromLocalMachine(Ranker.BattleRecordType.arena);
 				mSelfRanker.GetRecordFromLocalMachine(Ranker.BattleRecordType.godsWars);
 			}
+			// the player's guild, which the guilds' lists find the player's own place by
+			ElviTix.Sociaty.GangMember _member = ElviTix.Sociaty.SociatyManager.Instance == null ? null : ElviTix.Sociaty.SociatyManager.Instance.m_MyParty;
+			mSelfRanker.sociatyID = _member == null ? 0 : _member.m_uID;
 			return mSelfRanker;
 		}
 	}
