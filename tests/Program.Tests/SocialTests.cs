@@ -659,10 +659,15 @@ namespace Program.Tests
             Assert.Equal(com.elvitix.mo.message.GBossState.WIN, gangBoss.State);
             Assert.Contains(me.Mails, mail => mail.Content.EndsWith("rank 1") && mail.Attachment[501] == 12);
             Assert.Contains(mate.Mails, mail => mail.Content.EndsWith("rank 2") && mail.Attachment[501] == 8);
-            // Back in the city, the mails are shown (a win's reward).
+            // Back in the city, the mails are shown (a win's reward) and the reward taken.
             Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "MachineBeastBossSummary/mBtnBack").GetComponent<BoxCollider>().enabled, 300));
             MainCity.Click("MachineBeastBossSummary/mBtnBack");
             Assert.True(MainCity.WaitFor("ChatWindow", 3000));
+            Transform mails = UICamera.FindPath(MainCity.CT + Chat + "mMail").transform, reward = null;
+            Assert.True(MainCity.Run(() => (reward = mails.Cast<Transform>().FirstOrDefault(m => MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + m.name).Contains("your rank 1"))) != null, 300));
+            int jades = me.Count(501);
+            MainCity.Click(Chat + "mMail/" + reward.name + "/receiveBt");
+            Assert.True(MainCity.Run(() => me.Count(501) == jades + 12, 300));
             MainCity.Click(Chat + "m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
