@@ -187,6 +187,8 @@ public partial class UICamera : MonoBehaviour
 			case "windows": return Windows();
 			case "show": return Show(rest);
 			case "click": return Click(rest);
+			case "press": return Press(rest, true);
+			case "release": return Press(rest, false);
 			case "type":
 				{
 					GameObject go;
@@ -205,7 +207,7 @@ public partial class UICamera : MonoBehaviour
 				Application.Quit();
 				return "bye";
 			default:
-				return "unknown command: " + cmd + " (windows, show PATH, click PATH, type PATH TEXT, wait N, quit)";
+				return "unknown command: " + cmd + " (windows, show PATH, click PATH, press PATH, release PATH, type PATH TEXT, wait N, quit)";
 		}
 	}
 
@@ -405,6 +407,23 @@ public partial class UICamera : MonoBehaviour
 		currentTouchID = -100;
 		current = null;
 		return "clicked " + path;
+	}
+
+	/// <summary>A touch held down on PATH (press) or let go (release): each half of a click as NGUI delivers it, without the click.</summary>
+	public static string Press(string path, bool pressed)
+	{
+		GameObject go = FindPath(path);
+		if (go == null) return "no object: " + path;
+		string blocked = Blocked(go);
+		if (blocked != null) return blocked + path;
+		current = eventHandler;
+		currentTouch = TouchOn(go);
+		currentTouchID = -1;
+		Notify(go, "OnPress", pressed);
+		currentTouch = null;
+		currentTouchID = -100;
+		current = null;
+		return (pressed ? "pressed " : "released ") + path;
 	}
 
 	/// <summary>Types text into the UIInput on go and submits it, or picks the item of the UIPopupList on go.</summary>

@@ -28,6 +28,59 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ThreePiecesOfQualityTwoWornGiveTheHeroTheFirstResonanceStepShownInItsDetailAndTheForge()
+        {
+            MainCity.Enter();
+            MainCity.Click("MainWindow/m_Btn3");
+            MainCity.Click("HeroListWindow/Scroll/m_Grid/E_1");
+            ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
+            string before = string.Join(",", MainToolkit.EquipmentsStr(hero.copyEquips));
+            // the steel sword (unless worn already) and the helm, then the leather armour: three
+            // pieces of quality 2 (EquipmentMix, ItemBase), HeroExtra 1's first step
+            if (hero.equips[0] == null)
+            {
+                MainCity.Click(Detail + "Equip1");
+                MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
+                MainCity.Click("BagWindow/equip");
+                Assert.True(MainCity.Run(() => hero.equips[0] != null && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
+            }
+            float attack = hero.Attack;
+            string step = "show " + MainCity.CT + Detail + "m_Extra/A0/m_ShareLable";
+            Assert.True(MainCity.Run(() => MainCity.Do(step).Contains("\"[737373]Physical attack +20[-]\""), 100), MainCity.Do(step));
+            MainCity.Click(Detail + "Equip3");
+            MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6004]");
+            MainCity.Click("BagWindow/equip");
+            Assert.True(MainCity.Run(() => hero.equips[2] != null && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
+            // the extra panel lights the first step (its title, the next step still grey) and the
+            // hero's attack takes its 20
+            Assert.True(MainCity.Run(() => MainCity.Do(step).Contains("\"[3f6dee]Physical attack +20[-]\""), 100), MainCity.Do(step));
+            Assert.Contains("\"Equipment resonance\"", MainCity.Do("show " + MainCity.CT + Detail + "m_Extra/A"));
+            Assert.Contains("[737373]Physical defence +20", MainCity.Do("show " + MainCity.CT + Detail + "m_Extra/A1/m_ShareLable"));
+            Assert.Equal(attack + 20, hero.Attack);
+            MainCity.Click(Detail + "DefaultCloseButton");
+            MainCity.Click("HeroListWindow/DefaultCloseButton");
+            // the forge's hero row held down shows the resonance's lines, the first one lit
+            MainCity.Click("MainWindow/m_BtnPatch");
+            string box = MainCity.CT + "UpGradeWindow/mTransHeroList/Scroll/m_Grid/" + MainToolkit.NameAs(hero.mHeroID, hero.mLevel) + "/StarArray";
+            Assert.True(MainCity.Run(() => UICamera.FindPath(box) != null, 300), MainCity.Do("show " + MainCity.CT + "UpGradeWindow/mTransHeroList"));
+            Assert.StartsWith("pressed", MainCity.Do("press " + box));
+            UpGradeWindow forge = WindowManager.Instance.findWindow("UpGradeWindow") as UpGradeWindow;
+            Assert.Contains("Step1 text=\"Physical attack:20\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/mTransGemResonateRoot"));
+            Assert.Equal(UnityEngine.Color.white, forge.mTxtEquipResonates[0].color);
+            Assert.NotEqual(UnityEngine.Color.white, forge.mTxtEquipResonates[1].color);
+            MainCity.Do("release " + box);
+            Assert.False(forge.mTransGemResonateRoot.gameObject.activeSelf);
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
+            // the hero wears again what it wore before
+            com.elvitix.mo.message.CSChangeEquip back = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSChangeEquip) as com.elvitix.mo.message.CSChangeEquip;
+            back.heroid = hero.mHeroID;
+            back.equipmentids = before;
+            MainToolkit.Instance.Request(back, com.elvitix.mo.message.MessageID.SCChangeEquipRet);
+            Assert.True(MainCity.Run(() => hero.equips[2] == null, 300));
+        }
+
+        [Fact]
         public void TheForgeRaisesTheHelmOneLevelForAStoneAndCoins()
         {
             MainCity.Enter();
