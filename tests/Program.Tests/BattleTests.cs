@@ -1,3 +1,4 @@
+using System.Linq;
 using ElviTix.TableUtility;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -284,6 +285,34 @@ namespace Program.Tests
         }
     
         [Fact]
+        public void ACopyWonAgainFromTheMapInTheSameRunShowsItsWinAgain()
+        {
+            // Copy 1 won, then entered again from the campaign map: the second win is shown as a
+            // win too (the result's win view with its goals), not as a loss.
+            GameServer.Account account = EnterCopy1();
+            int times = account.Copy(1).TimesToday;
+            MainCity.Story();
+            Assert.True(MainCity.Run(() => account.Copy(1).TimesToday == times + 1, 1500), "the first fight was not won");
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/1/FBItem(Clone)/bossPass/bossOpenIcon");
+            MainCity.Click("FightFBViewWindow/fightBtn");
+            const string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
+            Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 100);
+            if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+            MainCity.Click("ChooseHeroWindow/m_FightButton");
+            Assert.True(MainCity.Run(() => account.Copy(1).TimesToday == times + 2, 1500), "the second fight was not won");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "StatementWindow/goals/2").Contains("text=\"Win with no hero fallen\""), 300), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
+            Assert.False(MainCity.IsOpen("StatementWindow/failView"));
+            SceneManager.GetInstance().loadScene("Main", null, true);
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            account.Copies.Remove(1);
+            account.Copies.Remove(2);
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+        }
+
+        [Fact]
         public void AMonsterCastsItsSkillAndAutoFightsHeroesCastByThemselves()
         {
             // Copy 2's goblins (MonsterGroup 2, ai 1): each has its ending skill (Monster's ending
@@ -347,6 +376,22 @@ namespace Program.Tests
             Assert.Equal(1f, UnityEngine.Time.timeScale);
             Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("Setting.Sound", 0));
             Assert.Equal(0, account.Copy(1).TimesToday);
+        }
+
+        [Fact]
+        public void ANewPlayerFightsThePrologueWithLentHeroesAndHasTheirOwnBackAfterIt()
+        {
+            // MainCity's entry fought the prologue with the heroes its object lends (2 and 3), to its end story
+            MainCity.Enter();
+            Assert.Equal(new[] { 2, 3 }, MainCity.PrologueHeroes.OrderBy(id => id));
+            Assert.Contains("The goblins are beaten", MainCity.PrologueEnd);
+            Assert.False(GConfig.is_local_story_fb);
+            // then (GGameLogic.exitStartScene) the player's own heroes, level and auto-fight bit are back
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            Assert.Contains(1, HeroManager.GetInstance().heroDict.Keys);
+            Assert.All(HeroManager.GetInstance().heroDict, hero => Assert.Equal(account.Heroes[hero.Key].Level, hero.Value.level));
+            Assert.Equal(account.Player.Level, (int)PlayerManager.GetInstance().level);
+            Assert.True(PlayerManager.GetInstance().HasAnyFunc((uint)Function.FUNC_AUTO_MIDGROUP));
         }
 
         [Fact]
