@@ -414,7 +414,7 @@ public abstract class ActorDummy : MonoBehaviour
     public bool m_isPause { get { return IsPause(); } }
     public bool isReadyUltimate { get { return CanUseSkill(SkillManager.ULTIMATESKILLINDEX); } }
     public bool isReadyExtra { get { return CanUseSkill(SkillManager.EXTRASKILLINDEX); } }
-    public bool IsSkillReady() { return CanUseSkill(SkillManager.ULTIMATESKILLINDEX); }
+    public virtual bool IsSkillReady() { return CanUseSkill(SkillManager.ULTIMATESKILLINDEX); }
 
     //! 死亡动画播放中
     [NonSerialized]

@@ -171,6 +171,12 @@ public class  PVPArenaDummy : ActorDummy
         ArenaProcessManager.Instance.SendMessage_PlayMannualSkill(this, index);
     }
 
+    /// <summary>The arena's fight is the server's: the skill is ready when the server lit it (cmd_enable_end_skill).</summary>
+    public override bool IsSkillReady()
+    {
+        return mbCanEndingSkill;
+    }
+
     //模型伸缩
     public override void TransformFromTo(int from, int to)
     {

@@ -22,6 +22,8 @@ namespace GameServer
         public bool Fought;
         /// <summary>A spar's invited side (Spar.cs): its fight is its inviter's, seen from the other seat.</summary>
         public bool Mirrored;
+        /// <summary>The player asked its hero's skill (CSFightActions); played on its next turn at full energy.</summary>
+        public volatile bool CastAsked;
     }
 
     public partial class Server
@@ -36,7 +38,13 @@ namespace GameServer
         public const int ArenaWinPoints = 10;
         public const int ArenaLossPoints = 5;
         private const int AllChosen = 0x10000;
-        private const int FightStepMilliseconds = 300;
+        private const int FightStepMilliseconds = 150;
+        /// <summary>A blow strikes for this share of its striker's force (its health at the start).</summary>
+        private const int FightBlows = 10;
+        /// <summary>The energy a blow gives its striker (a normal attack's, SkillBase 1's 25).</summary>
+        private const int BlowEnergy = 25;
+        /// <summary>The energy a cast takes (the ending skill's, SkillBase 201's 100: the heroes' full energy).</summary>
+        private const int CastEnergy = 100;
 
         private Dictionary<string, ArenaRoom> rooms = new Dictionary<string, ArenaRoom>();
 
@@ -204,12 +212,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The fight's own commands (heartbeat, auto fight, chat, ...) change nothing the stand-in
-        /// plays; the fight is decided by force.
+        /// The fight's own commands: the player's cast of its hero's skill (PVPArenaDummy's
+        /// PlayMannualSkill) is played by the fight on the player's next turn; the others
+        /// (heartbeat, auto fight, chat, ...) change nothing the stand-in plays.
         /// </summary>
         [Handles(MessageID.CSFightActions)]
         private void FightActions(Request request)
         {
+            CSFightActions asked = request.Message<CSFightActions>();
+            ArenaRoom room = this.Room(request, asked.RoomID);
+            if (room != null && room.Fought && asked.SeatID == PlayerSeat
+                && (asked.Cmd == (int)ActionCmd.cmd_cast_normal_skill_1 || asked.Cmd == (int)ActionCmd.cmd_cast_normal_skill_2))
+            {
+                room.CastAsked = true;
+            }
         }
 
         private static SCOpCommand Op(OpID id, int from, int flags, params int[] seats)
@@ -406,9 +422,9 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The fight, one exchange a step: each hero strikes the other for a third of its force
-        /// (at least 1), the player's first; each starts with its force as health. The last blow
-        /// brings the loser to 0; then the points are paid.
+        /// The fight, one turn a step (Exchanges), the player's cast played when it asks (a spar's
+        /// invited side, whose fight is its inviter's, casts as the inviter's rival does); the last
+        /// blow brings the loser to 0; then the points are paid.
         /// </summary>
         private void Fight(ArenaRoom room)
         {
@@ -416,12 +432,17 @@ namespace GameServer
             int winner = Exchanges(room.Mirrored ? theirs : mine, room.Mirrored ? mine : theirs, step =>
             {
                 System.Threading.Thread.Sleep(FightStepMilliseconds);
-                if (room.Mirrored)
+                for (int i = 0; room.Mirrored && i < step.base_actionListCount; i++)
                 {
-                    step.GetBase_action(0).SetSeatID(PlayerSeat + RivalSeat - step.GetBase_action(0).SeatID);
+                    step.GetBase_action(i).SetSeatID(PlayerSeat + RivalSeat - step.GetBase_action(i).SeatID);
                 }
                 room.Link.Send(Request.Frame(step, 0));
-            });
+            }, room.Mirrored ? null : new System.Func<bool>(() =>
+            {
+                bool asked = room.CastAsked;
+                room.CastAsked = false;
+                return asked;
+            }));
             winner = room.Mirrored ? PlayerSeat + RivalSeat - winner : winner;
             lock (this.Accounts)
             {
@@ -430,21 +451,40 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The fight's exchanges between the player's side (seat 1) and the rival's, each step handed
-        /// on as it is struck; the winner's seat.
+        /// The fight's turns between the player's side (seat 1) and the rival's, the player's first,
+        /// each step handed on as it is struck; the winner's seat. Each side starts with its force
+        /// as health and no energy; a blow strikes for a FightBlows-th of its force (at least 1) and
+        /// gives its striker BlowEnergy. At full energy a side's turn is a cast of its hero's skill,
+        /// the rival's at once, the player's when it asks (asked, null for a side that never does):
+        /// it strikes for two blows and takes the energy. The player's skill button is lit at full
+        /// energy and put out by the cast.
         /// </summary>
-        private static int Exchanges(long mine, long theirs, System.Action<SCFightActions> strike)
+        private static int Exchanges(long mine, long theirs, System.Action<SCFightActions> strike, System.Func<bool> asked = null)
         {
             int[] hp = { 0, (int)System.Math.Max(1, mine), (int)System.Math.Max(1, theirs) };
-            int[] blow = { 0, System.Math.Max(1, hp[PlayerSeat] / 3), System.Math.Max(1, hp[RivalSeat] / 3) };
+            int[] blow = { 0, System.Math.Max(1, hp[PlayerSeat] / FightBlows), System.Math.Max(1, hp[RivalSeat] / FightBlows) };
+            int[] energy = new int[3];
             while (true)
             {
                 for (int seat = PlayerSeat; seat <= RivalSeat; seat++)
                 {
                     int target = seat == PlayerSeat ? RivalSeat : PlayerSeat;
-                    int change = System.Math.Min(blow[seat], hp[target]);
+                    bool cast = energy[seat] >= CastEnergy && (seat == RivalSeat || asked != null && asked());
+                    int change = System.Math.Min(cast ? 2 * blow[seat] : blow[seat], hp[target]);
+                    int gain = cast ? -CastEnergy : System.Math.Min(BlowEnergy, CastEnergy - energy[seat]);
+                    energy[seat] += gain;
                     hp[target] -= change;
                     SCFightActions step = Request.New<SCFightActions>(MessageID.SCFightActions);
+                    if (cast)
+                    {
+                        // the hero's ending skill (its slot), played from its first action
+                        step.AddBase_action(Action(ActionCmd.cmd_play_skill, seat, SkillManager.ENDSKILL, -1));
+                    }
+                    step.AddBase_action(Action(ActionCmd.cmd_change_mp, seat, energy[seat] * 100, gain * 100, 0));
+                    if (seat == PlayerSeat && asked != null && (cast || gain > 0 && energy[seat] == CastEnergy))
+                    {
+                        step.AddBase_action(Action(cast ? ActionCmd.cmd_disable_end_skill : ActionCmd.cmd_enable_end_skill, seat));
+                    }
                     step.AddBase_action(Action(ActionCmd.cmd_change_hp, target, hp[target] * 100, -change * 100, 0));
                     strike(step);
                     if (hp[target] == 0)

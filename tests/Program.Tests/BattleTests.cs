@@ -316,6 +316,71 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void InAnArenaFightTheSkillButtonFillsWithTheRoomsEnergyAndItsCastStrikesTheRivalForTwoBlows()
+        {
+            MainCity.Enter();
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
+            // a practice against the nearest in points, a rival of the hero's level: a fight long
+            // enough for four blows of a tenth of the hero's force, each giving 25 energy
+            GameServer.Account rival;
+            long held, mine;
+            int level = account.Heroes[1].Level;
+            lock (MainCity.Server.Accounts)
+            {
+                System.Collections.Generic.List<GameServer.Account> others = MainCity.Server.Accounts.Others();
+                others.Sort((a, b) => a.Currency(point) != b.Currency(point) ? b.Currency(point).CompareTo(a.Currency(point)) : a.Player.Pid.CompareTo(b.Player.Pid));
+                rival = others[0];
+                held = rival.Currency(point);
+                mine = account.Currency(point);
+                rival.Currencies[point] = held + 20;
+                account.Currencies[point] = held + 20;
+                account.Heroes[1].Level = rival.Heroes[1].Level;
+            }
+            int blow = System.Math.Max(1, GameServer.Server.HeroForce(account, account.Heroes[1]) / 10);
+            try
+            {
+                MainCity.Click("MainWindow/m_Town/Arena");
+                MainCity.Click("ArenaWindow/m_BtnNormalFight");
+                MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
+                MainCity.Click("ArenaLineUpWindow/ok");
+                // the room's energy fills the hero's button and lights it
+                string skill = "BattleWindow/skillItemMount/0/UI_BattleSkillItem(Clone)";
+                Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + skill) != null && UICamera.FindPath(MainCity.CT + skill).GetComponent<UnityEngine.BoxCollider>().enabled, 6000),
+                    MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "BattleWindow/skillItemMount/0"));
+                PVPArenaBattleCtrl fight = PVPArenaBattleCtrl.GetPVPInstance();
+                ActorData hero = fight.mAList[0].GetActorData(), theirs = fight.mBList[0].GetActorData();
+                Assert.Equal(100f, (float)hero.GetMp());
+                Assert.True(UICamera.FindPath(MainCity.CT + skill).GetComponent<SkillButton>().dot[0].gameObject.activeSelf);
+                // its tap (or the skill guide's) asks the cast: played on the hero's next turn, it
+                // spends the energy and takes two blows off the rival at once
+                float before = theirs.GetHp();
+                Assert.Equal("clicked " + MainCity.CT + skill, UICamera.Execute("click " + MainCity.CT + skill));
+                Assert.True(MainCity.Run(() =>
+                {
+                    if (hero.GetMp() >= 100) before = theirs.GetHp();
+                    return hero.GetMp() < 100;
+                }, 600), "no cast");
+                Assert.Equal(0f, (float)hero.GetMp());
+                Assert.Equal(System.Math.Max(0, before - 2 * blow), (float)theirs.GetHp());
+                Assert.False(UICamera.FindPath(MainCity.CT + skill).GetComponent<UnityEngine.BoxCollider>().enabled);
+                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                MainCity.Click("ArenaSummaryWindow/back");
+                MainCity.Click("ArenaWindow/DefaultCloseButton");
+                Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
+            }
+            finally
+            {
+                lock (MainCity.Server.Accounts)
+                {
+                    rival.Currencies[point] = held;
+                    account.Currencies[point] = mine;
+                    account.Heroes[1].Level = level;
+                }
+            }
+        }
+
+        [Fact]
         public void TheBattlesSettingButtonPausesTheFightAndItsSettingsTakeEffectOrLeaveTheFight()
         {
             GameServer.Account account = EnterCopy1();
