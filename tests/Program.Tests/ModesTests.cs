@@ -542,6 +542,9 @@ namespace Program.Tests
                 Assert.NotNull(rival);
                 int point = (int)com.elvitix.mo.message.PlayerAttType.player_arena_point;
                 Assert.Contains("text=\"" + rival.Currency(point) + "\"", MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies/1/points"));
+                // a star's reward, as the group's rewards show it: its iron ore
+                int ore = ElviTix.Manager.BagData.Instance.CountItem(502);
+                int perStar = int.Parse(System.Text.RegularExpressions.Regex.Match(MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/rewards/1/count"), "text=\"(\\d+)\"").Groups[1].Value);
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/enemies/1");
                 MainCity.Click("ArenaPlayoffChooseEnemyWindow/fight");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseWindow/hisName").Contains("text=\"" + name + "\""), 600), MainCity.Do("windows"));
@@ -601,6 +604,9 @@ namespace Program.Tests
                 int limit = MainToolkit.ConstInteger(217);
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/mTxtResetChg").Contains(": " + (limit - challenges - 1) + "/" + limit), 600),
                     MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/mTxtResetChg"));
+                // the win's star reward, taken as the rivals come back, once
+                Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(502) == ore + perStar, 600), ElviTix.Manager.BagData.Instance.CountItem(502) + " ore, " + perStar + " a star");
+                Assert.DoesNotContain(account.ArenaRewards, r => r.type == (int)com.elvitix.mo.message.RewardType.RW_ARENA_PLAYOFF);
                 string row = "name text=\"" + name + "\"\\s+force text=\"\\d+\"\\s+points text=\"" + rival.Currency(point) + "\"\\s+stars\\s+0\n";
                 Assert.True(MainCity.Run(() => System.Text.RegularExpressions.Regex.IsMatch(MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies"), row), 600),
                     MainCity.Do("show " + MainCity.CT + "ArenaPlayoffChooseEnemyWindow/enemies"));
