@@ -425,6 +425,8 @@ namespace Program.Tests
                 MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
                 Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(501) == jade + 1, 300), MainCity.Do("windows"));
                 Assert.Equal(coins - 100, (long)PlayerManager.GetInstance().PlayerGold);
+                // the coins spent are given back for the other tests of the shared game
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, coins);
                 MainCity.Click("PropShopWindow/m_BtnClose");
                 Assert.True(MainCity.WaitFor("TowerWindow", 600), MainCity.Do("windows"));
                 MainCity.Click("TowerWindow/DefaultCloseButton");
