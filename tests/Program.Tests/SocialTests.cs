@@ -677,10 +677,10 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuideWarTownWindow/Title").Contains("text=\"The guild battle's city 1\""), 600), MainCity.Do("windows"));
                 MainCity.Click("GuideWarTownWindow/ShopBtn");
                 Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/2101", 300), MainCity.Do("windows"));
-                int stones = ElviTix.Manager.BagData.OP.GetItems(100002).Sum(item => (int)item.count);
+                int stones = ElviTix.Manager.BagData.Instance.CountItem(100002);
                 MainCity.Click("PropShopWindow/m_Grids/2101");
                 MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
-                Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.OP.GetItems(100002).Sum(item => (int)item.count) == stones + 1, 300));
+                Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(100002) == stones + 1, 300));
                 MainCity.Click("PropShopWindow/m_BtnClose");
                 MainCity.Click("GuideWarTownWindow/DefaultCloseButton");
                 // The seventh city's shop (store 27), held by no guild here: the buy is refused.
