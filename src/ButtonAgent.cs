@@ -535,7 +535,8 @@ public class ButtonAgent : MonoBehaviour
 	public static bool enable_press { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
 	public static bool eventDelegatesEnable { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
 	public static bool ࢲ { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
-	public static bool IsForbidClick { get { return !mTouchEnterAllow; } set { mTouchEnterAllow = !value; } }
+	// GhostSkills' reveal sets it false as its reels spin and true as they stop, as BiographyRandomShow's enableClick.
+	public static bool IsForbidClick { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
 	// Values callers keep on the button: the skill it shows, and flags no code reads back.
 	public int mSkillID;
 	public bool IsGonnaPlayAudio;

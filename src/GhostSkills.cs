@@ -492,7 +492,7 @@ public class GhostSkills : MonoBehaviour
                     m_NewSkill[i].m_Label.text = string.Format("{0}", MainToolkit.LookUpDictionary(m_SpritePetSkill[i].SkillName));
                 }
             }
-            // Clicks are allowed while the reveal plays. onTweenCtrl blocks them again when the
+            // Clicks are blocked while the reveal plays. onTweenCtrl allows them again when the
             // reveal ends.
             ButtonAgent.IsForbidClick = false;
             StartCoroutine(PlayRefreshSaleEffect());

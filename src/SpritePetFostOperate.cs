@@ -1,7 +1,8 @@
 /// <summary>
-/// CSOperateSprite operation ids beyond SpriteCommand's (TEASE 1 .. UNLOCK 5).
+/// CSOperateSprite operation ids of the ghost's skill panel: a skill slot's re-roll is
+/// SpriteCommand.STUDY, whose reply (SCOperateSpriteHandler) sets the slot GhostSkillItem chose.
 /// </summary>
 public enum SpritePetFostOperate
 {
-	ResetSkill = 6,
+	ResetSkill = 4,
 }

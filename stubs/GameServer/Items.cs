@@ -3,8 +3,8 @@
 // for its price (CittaBase), hero advance (CSCompose by the Compose table), using an item (its ItemBase
 // function), breaking up equipment for coins and the recast material its job names, equipment enhance and recast, gem inlay, gems combined into the next level, artifact upgrade
 // (the ArtifactLevelUp table), dressing heroes, saving and reading lineups, and soul stones
-// traded for hero souls, and the sprite ghosts woken, fed and set to work (TableSpritePet,
-// SpritePetLevelUp).
+// traded for hero souls, and the sprite ghosts woken, fed, set to work and their skills re-rolled
+// (TableSpritePet, SpritePetLevelUp, SpritePetSkill).
 namespace GameServer
 {
     using System.Collections.Generic;
@@ -455,8 +455,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The sprite ghosts' commands (the client's SpriteCommand in the opcode): a pat (TEASE), FEED
-        /// and PRODUCE for a woken one. Waking one
+        /// The sprite ghosts' commands (the client's SpriteCommand in the opcode): a pat (TEASE), FEED,
+        /// PRODUCE and a skill's re-roll (STUDY) for a woken one. Waking one
         /// (UNLOCK) needs the player's level and the two items of its TableSpritePet row, which
         /// are taken; it wakes at level 1, as happy as a ghost can be (ConstDefinition 196) and
         /// not fed. The reply carries the ghost and the items taken.
@@ -491,6 +491,12 @@ namespace GameServer
             if (pet != null && account.Ghosts.TryGetValue(pet.id, out woken) && (asked.result == (int)SpriteCommand.FEED || asked.result == (int)SpriteCommand.PRODUCE))
             {
                 ret.SetRetCode(this.FeedOrWork(account, pet, woken, asked.result == (int)SpriteCommand.FEED, ret));
+                request.Reply(ret);
+                return;
+            }
+            if (pet != null && account.Ghosts.TryGetValue(pet.id, out woken) && asked.result == (int)SpriteCommand.STUDY)
+            {
+                ret.SetRetCode(this.RerollSkill(account, pet, woken, asked, ret));
                 request.Reply(ret);
                 return;
             }
@@ -576,6 +582,62 @@ namespace GameServer
         }
 
         /// <summary>
+        /// STUDY re-rolls a skill slot (the client's ResetSkill: the slot, then the food, OperateSkillProp),
+        /// one opened every ConstDefinition 190 levels. An empty slot's first skill is free; a held skill's
+        /// re-roll takes the slot's common food (TableSpritePet MaterialsID1, MaterialsNum1, less the
+        /// ghost's skills' per cent of effect 19) or rare food (RareFoodId, RareFoodNum, less their effect
+        /// 17), as GhostSkills counts them. Common food draws from the normal skill group, rare food from the
+        /// two rare groups, a skill the ghost does not hold.
+        /// </summary>
+        private int RerollSkill(Account account, TableSpritePet pet, Ghost ghost, CSOperateSprite asked, SCOperateSprite ret)
+        {
+            int slot = asked.ParamCount > 1 ? asked.GetParam(0) : -1;
+            bool common = asked.ParamCount > 1 && asked.GetParam(1) == (int)OperateSkillProp.BasicsFoodProp;
+            if (slot < 0 || slot >= ghost.Skills.Length || slot >= pet.MaterialsID1.Length || slot > ghost.Level / Tables.Const(190))
+            {
+                return Refused;
+            }
+            List<int> pool = new List<int>();
+            foreach (string group in common ? new string[] { pet.NormalSkillGroup } : new string[] { pet.RareSkillGroup1, pet.RareSkillGroup2 })
+            {
+                foreach (int id in GHelper.toIntArray(group))
+                {
+                    if (id > 0 && System.Array.IndexOf(ghost.Skills, (byte)id) < 0)
+                    {
+                        pool.Add(id);
+                    }
+                }
+            }
+            if (pool.Count == 0)
+            {
+                return Refused;
+            }
+            Reward reward = new Reward(account);
+            if (ghost.Skills[slot] != 0)
+            {
+                int item = common ? pet.MaterialsID1[slot] : pet.RareFoodId[slot];
+                int count = common ? pet.MaterialsNum1[slot] : pet.RareFoodNum[slot];
+                foreach (byte held in ghost.Skills)
+                {
+                    SpritePetSkill skill = Tables.Get<SpritePetSkill>(held);
+                    if (skill != null && skill.SkillEffectId == (common ? 19 : 17) && System.Array.IndexOf(skill.ReducePropIds, item) >= 0)
+                    {
+                        count = System.Math.Max(common ? (int)System.Math.Ceiling(pet.MaterialsNum1[slot] * (1 - skill.EffectValue / 100.0f)) : pet.RareFoodNum[slot] - skill.EffectValue, 0);
+                    }
+                }
+                if (account.Count(item) < count)
+                {
+                    return NotEnoughItems;
+                }
+                reward.Item(item, -count);
+            }
+            ghost.Skills[slot] = (byte)pool[this.Random.Next(pool.Count)];
+            ret.SetSpriteInfo(GhostMessage(ghost));
+            ret.SetRewardMsg(reward.Message);
+            return 0;
+        }
+
+        /// <summary>
         /// Collects a ghost's product once its run is over: TableSpritePet's items, each as many
         /// as its produceTimes (as PRODUCE told), and the ghost is idle again.
         /// </summary>
@@ -655,8 +717,7 @@ namespace GameServer
             info.SetHunger(ghost.Hungry);
             info.SetProduceEnd(ghost.WorkEnd);
             info.SetProduceCount(ghost.Runs);
-            // its skill slots, none learnt: as many as the client's ghost keeps (ConstDefinition 3 / 190 + 1)
-            info.SetSkill(Google.ProtocolBuffers.ByteString.CopyFrom(new byte[Tables.Const(3) / Tables.Const(190) + 1]));
+            info.SetSkill(Google.ProtocolBuffers.ByteString.CopyFrom(ghost.Skills));
             return info;
         }
 

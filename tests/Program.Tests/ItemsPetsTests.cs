@@ -62,7 +62,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void TheFirstSpriteGhostWokenInTheSpiritsHouseIsFedSetToWorkItsProductCollectedAndPatted()
+        public void TheFirstSpriteGhostWokenInTheSpiritsHouseIsFedSetToWorkItsProductCollectedPattedAndItsSkillReRolled()
         {
             MainCity.Enter();
             GameServer.Account account = Account();
@@ -175,10 +175,37 @@ namespace Program.Tests
             GameServer.Reward product = new GameServer.Reward(account);
             product.Item(5001, -3);
             TaskManager.PutReward(product.Message, false, null, "test");
+            // its empty skill slot opens the skill panel on the re-roll, free for an empty slot: the
+            // server draws a skill of the normal group (TableSpritePet 1, SpritePetSkill) and the slot shows it
+            string panel = "GhostWindow/windows_Point/Skills/";
+            MainCity.Click("GhostWindow/ghostView/skills/0__false");
+            MainCity.Click(panel + "info/reset/m_BtnReset");
+            // once its show's reels stop (they hold clicks while they spin), the panel hides
+            System.Func<bool> shown = () => account.Ghosts[1].Skills[0] != 0 && !MainCity.IsOpen(panel + "roll")
+                && MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/skills/0__true").Contains("sprite=ghost_skill_" + account.Ghosts[1].Skills[0]);
+            Assert.True(MainCity.Run(shown, 600), MainCity.Do("show " + MainCity.CT + "GhostWindow/windows_Point"));
+            int skill = account.Ghosts[1].Skills[0];
+            // a tap shows the skill; its re-roll takes the slot's two spirit food (no normal skill takes less) and draws another
+            GameServer.Reward rerolls = new GameServer.Reward(account);
+            rerolls.Item(5004, 2);
+            TaskManager.PutReward(rerolls.Message, false, null, "test");
+            food = ElviTix.Manager.BagData.Instance.CountItem(5004);
+            MainCity.Click("GhostWindow/ghostView/skills/0__true");
+            string name = MainToolkit.LookUpDictionary(ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.SpritePetSkill>(skill).SkillName);
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + panel + "info/inside/m_SkillName").Contains("\"" + name + "\""), 300), MainCity.Do("show " + MainCity.CT + panel));
+            MainCity.Click(panel + "info/inside/m_BtnResetinfo");
+            Assert.Contains("/2[-]\"", MainCity.Do("show " + MainCity.CT + panel + "info/reset/common/m_Label"));
+            MainCity.Click(panel + "info/reset/m_BtnReset");
+            Assert.True(MainCity.Run(() => account.Ghosts[1].Skills[0] != skill && ElviTix.Manager.BagData.Instance.CountItem(5004) == food - 2, 300), account.Ghosts[1].Skills[0].ToString());
+            skill = account.Ghosts[1].Skills[0];
+            Assert.True(MainCity.Run(shown, 600), MainCity.Do("show " + MainCity.CT + "GhostWindow"));
             // back in the spirits' house, then the city
             MainCity.Click("GhostWindow/DefaultCloseButton");
             MainCity.Click("SpriteMainWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300), MainCity.Do("windows"));
+            // the skill is kept for the next login
+            MainCity.LogInAgain();
+            Assert.True(MainCity.Run(() => DataManager.instance.ghostData.getById(1).getSkill(0)?.id == skill, 300));
         }
 
         [Fact]
