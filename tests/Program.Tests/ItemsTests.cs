@@ -442,6 +442,41 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void AnEquipmentsChatLinkTappedShowsItsInfoWindowWithItsTwoAttributes()
+        {
+            MainCity.Enter();
+            GameServer.Account other = MainCity.Server.Accounts.Others()[0];
+            GameServer.Equip helm = System.Linq.Enumerable.First(other.Equips.Values, e => e.EquipId == 6003);
+            MainCity.Click("ChatMiniWindow");
+            Assert.True(MainCity.WaitFor("ChatWindow", 500));
+            // another player's line linking his helm, raised to level 2, as the chat's add menu sends it
+            int level = helm.Level;
+            lock (MainCity.Server.Accounts)
+            {
+                helm.Level = 2;
+                Assert.True(MainCity.Server.Say(other, (int)ChatData.ChatType.World, 0, "§" + (int)ChatData.ElementType.Equip + helm.Uid + ":[Leather helm]"));
+            }
+            UILabel link = null;
+            Assert.True(MainCity.Run(() => (link = System.Linq.Enumerable.LastOrDefault(UICamera.FindPath(MainCity.CT + "ChatWindow/mChat").GetComponentsInChildren<UILabel>(), l => l.name == "Equip" && l.text == "[Leather helm]")) != null, 300), MainCity.Do("show " + MainCity.CT + "ChatWindow/mChat"));
+            link.name = "HelmLink";
+            string path = link.name;
+            for (Transform t = link.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            Assert.Equal("clicked " + path, MainCity.Do("click " + path));
+            // its window (the server's answer, SCGetEquipInfoRet): the helm's two attributes (AffixModel 6003:
+            // physical and magic defence, 5 a level)
+            string shown = null;
+            Assert.True(MainCity.Run(() => (shown = MainCity.Do("show " + MainCity.CT + "ItemInfoWindow")).Contains("equipName text=\"Leather helm"), 300), shown);
+            Assert.Contains("equipSingleAttName text=\"Physical defence\"", shown);
+            Assert.Contains("equipAttName1 text=\"Magic defence\"", shown);
+            Assert.True(shown.Contains("equipAttValue1 text=\"[fff800]10[-]\""), shown);
+            lock (MainCity.Server.Accounts) helm.Level = level;
+            MainCity.Click("ItemInfoWindow");
+            Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "ItemInfoWindow") == null, 100), MainCity.Do("windows"));
+            MainCity.Click("ChatWindow/m_BtnClose");
+            Assert.True(MainCity.WaitFor("MainWindow", 500), MainCity.Do("windows"));
+        }
+
+        [Fact]
         public void TheDrawsDiamondPoolListsItsHeroAndItemAndARowShowsItsInfo()
         {
             MainCity.Enter();
