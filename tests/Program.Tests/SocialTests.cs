@@ -679,6 +679,8 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuideWarTownWindow/Title").Contains("text=\"The guild battle's city 1\""), 600), MainCity.Do("windows"));
                 MainCity.Click("GuideWarTownWindow/ShopBtn");
                 Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/2101", 300), MainCity.Do("windows"));
+                // its price, 200 coins (ShopGoods 2101), whatever the other tests of the shared game spent
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 200);
                 int stones = ElviTix.Manager.BagData.OP.GetItems(100002).Sum(item => (int)item.count);
                 MainCity.Click("PropShopWindow/m_Grids/2101");
                 MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
