@@ -6,8 +6,7 @@ using UnityEngine;
 /// </summary>
 public class RandomMove : Movement {
     public int ࠂ;
-    // the score the orb brings to the ball: 1 for the first orbs of a burst, 0 for the rest
-    public int m_speedType { get { return ࠂ; } set { ࠂ = value; } }
+    public int m_speedType;                 //! 1 for the first orbs of a burst, 0 for the rest
 
     private Vector3 startPosition = Vector3.zero;
     private Vector3 targetOffset;
