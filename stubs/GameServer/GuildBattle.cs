@@ -215,7 +215,8 @@ namespace GameServer
 
         private static GangBattleVoteInfo VoteInfo(int city, int count, int attack)
         {
-            GangBattleVoteInfo info = new GangBattleVoteInfo();
+            // pushed on its own to the members: its message id is what their clients read it by
+            GangBattleVoteInfo info = Request.New<GangBattleVoteInfo>(MessageID.GangBattleVoteInfo);
             info.SetCityid(city);
             info.SetCount(count);
             info.iOurGangId = attack;
@@ -233,16 +234,21 @@ namespace GameServer
             {
                 return;
             }
-            int city = request.Message<CSGangBattleVote>().CityId, round;
+            request.Reply(this.BattleVote(request.Account, request.Message<CSGangBattleVote>().CityId));
+        }
+
+        /// <summary>The account's vote (a client's, or one of the server's own players'), answered as CSGangBattleVote is.</summary>
+        public SCGangBattleVote BattleVote(Account account, int city)
+        {
+            int round;
             GangBattleStatus status = BattlePhase(Now.UtcDateTime, out round);
-            BattleGuild guild = this.BattleGuildOf(request.Account);
+            BattleGuild guild = this.BattleGuildOf(account);
             SCGangBattleVote ret = Request.New<SCGangBattleVote>(MessageID.SCGangBattleVote);
             int voteRound = VoteRound(status, round);
             if (guild == null || voteRound < 0 || voteRound >= BattleSetting(15) || Tables.Get<GwCityList>(city) == null || guild.Held.Contains(city))
             {
                 ret.Success = 1009;
-                request.Reply(ret);
-                return;
+                return ret;
             }
             if (guild.VoteRound != voteRound)
             {
@@ -251,29 +257,28 @@ namespace GameServer
                 guild.Voters.Clear();
                 guild.Attack = 0;
             }
-            if (guild.Voters.Contains(request.Account.Player.Pid) || guild.Attack != 0)
+            if (guild.Voters.Contains(account.Player.Pid) || guild.Attack != 0)
             {
                 ret.Success = 1007;
-                request.Reply(ret);
-                return;
+                return ret;
             }
-            guild.Voters.Add(request.Account.Player.Pid);
+            guild.Voters.Add(account.Player.Pid);
             guild.Votes[city] = (guild.Votes.ContainsKey(city) ? guild.Votes[city] : 0) + 1;
-            if (request.Account.Currency((int)PlayerAttType.player_gang_title) == (int)GangTitle.PRESIDENT)
+            if (account.Currency((int)PlayerAttType.player_gang_title) == (int)GangTitle.PRESIDENT)
             {
                 guild.Attack = city;
             }
             ret.Success = 0;
             ret.City = guild.Attack;
             ret.Voteinfo = VoteInfo(city, guild.Votes[city], guild.Attack);
-            request.Reply(ret);
             foreach (Account mate in this.BattleMembers(guild))
             {
-                if (mate != request.Account)
+                if (mate != account)
                 {
                     this.Push(mate, BattleLink, VoteInfo(city, guild.Votes[city], guild.Attack));
                 }
             }
+            return ret;
         }
 
         private List<Account> BattleMembers(BattleGuild guild)

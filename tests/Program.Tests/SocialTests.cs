@@ -619,6 +619,15 @@ namespace Program.Tests
                 MainCity.Click("MainWindow/m_Town/GuildBattle");
                 Assert.True(MainCity.WaitFor("GuildBattleMap", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + map + "mTxtCurStatus").Contains("Sign-up"), 300));
+                // A mate's vote is pushed to the members on the map, on the battle's link.
+                GameServer.Account mate = MainCity.Server.Accounts.Others()[1];
+                lock (MainCity.Server.Accounts)
+                {
+                    if (mate.GangId != 0) MainCity.Server.LeaveGang(mate, MainCity.Server.Accounts.Gangs[mate.GangId], 241603);
+                    MainCity.Server.JoinGang(mate, MainCity.Server.Accounts.Gangs[MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).GangId]);
+                    Assert.Equal(0, MainCity.Server.BattleVote(mate, 102).Success);
+                }
+                Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().voteInfoList.Exists(v => v.cityid == 102 && v.vote == 1), 300));
                 // The president's vote for a state's first city makes it the guild's attack.
                 MainCity.Click(map + "States/1");
                 MainCity.Click(map + "CitySel/City1");
