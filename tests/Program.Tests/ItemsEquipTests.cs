@@ -1,3 +1,4 @@
+using System;
 using ElviTix.Manager;
 using Xunit;
 
@@ -44,7 +45,9 @@ namespace Program.Tests
                 MainCity.Click("BagWindow/equip");
                 Assert.True(MainCity.Run(() => hero.equips[0] != null && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
             }
-            float attack = hero.Attack;
+            // a learned guild skill adds its share of the worn attack in slot 3 (the dojo test's 5%)
+            Func<float> skills = () => (float)hero.mFightAttribute[3].patt;
+            float attack = hero.Attack, share = skills();
             string step = "show " + MainCity.CT + Detail + "m_Extra/A0/m_ShareLable";
             Assert.True(MainCity.Run(() => MainCity.Do(step).Contains("\"[737373]Physical attack +20[-]\""), 100), MainCity.Do(step));
             MainCity.Click(Detail + "Equip3");
@@ -56,7 +59,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do(step).Contains("\"[3f6dee]Physical attack +20[-]\""), 100), MainCity.Do(step));
             Assert.Contains("\"Equipment resonance\"", MainCity.Do("show " + MainCity.CT + Detail + "m_Extra/A"));
             Assert.Contains("[737373]Physical defence +20", MainCity.Do("show " + MainCity.CT + Detail + "m_Extra/A1/m_ShareLable"));
-            Assert.Equal(attack + 20, hero.Attack);
+            Assert.Equal(attack + 20 + skills() - share, hero.Attack);
             MainCity.Click(Detail + "DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
             // the forge's hero row held down shows the resonance's lines, the first one lit
