@@ -530,6 +530,9 @@ public class ActorData : IData {
         mFightAttribute = new FightAttribute[1];
         m_SkillInfos[0] = new SkillInfo[1];
         m_SkillInfos[0][0] = new SkillInfo(0, 1, null);
+        // the god sword's meter caps in normal battles and in battle type 131073 (ConstDefinition 56, 57), from empty
+        slashInfo.limits[0] = (TableManager.GetInstance().GetDataByKey(typeof(ConstDefinition), 56) as ConstDefinition).rate;
+        slashInfo.limits[1] = (TableManager.GetInstance().GetDataByKey(typeof(ConstDefinition), 57) as ConstDefinition).rate;
     }
 
     /// <summary>

@@ -26,9 +26,11 @@ public class ComboData : IData {
         IsBall = EVALUATE,
     }
 
-    public bool m_slash_btn_show;           //! 斩杀按钮已显示
+    // the slash button shown (BeheadSystem: the ball full and a slash possible), which the combo panel reads as isBall
+    public bool m_slash_btn_show { get { return Evaluate; } set { Evaluate = value; } }
     public float mLastKillerTime;           //! 上次击杀的战斗秒数
-    public int mKillerNum;                  //! 连续击杀数
+    // the kills in a row, which addHeroEvaluate reads as comboCount for the kill-streak rating
+    public int mKillerNum { get { return comboCount; } set { comboCount = value; } }
     public bool bFakeAim;
     public OnDataChanged DataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
 

@@ -327,7 +327,8 @@ public class DataManager {
     // result: whether the last fight was won, as its settlement holds it.
     public bool result { get { return stlData.isSuccBol; } }
     public FBData sBackupData { get { return fbData; } }
-    public SettlementData battleData { get { return stlData; } }
+    // battleData: the fight's own ratings, kill streak and meter, which FBData.clear empties as each fight ends (the arena's PerformanceData as its fight ends)
+    public ComboData battleData { get { return comboData; } }
     public SettlementData buffer { get { return stlData; } }
     public BiographyData memoirData { get { return bp; } }
     public BiographyData g_AppMainMgr { get { return bp; } }

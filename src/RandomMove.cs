@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class RandomMove : Movement {
     public int ࠂ;
-    public int m_speedType;                 //! 1 for the first orbs of a burst, 0 for the rest
+    // the score the orb brings to the ball: 1 for the first orbs of a burst, 0 for the rest
+    public int m_speedType { get { return ࠂ; } set { ࠂ = value; } }
 
     private Vector3 startPosition = Vector3.zero;
     private Vector3 targetOffset;

@@ -23,7 +23,7 @@ public partial class UIWidget : UIRect
 	public UIPanel panel { get { if (mPanel == null) mPanel = NGUITools.FindInParents<UIPanel>(gameObject); return mPanel; } set { mPanel = value; } }
 	public UIDrawCall drawCall { get { return null; } }
 	public Vector3[] corners { get { return localCorners; } }
-	protected Material mMat;
+	[SerializeField] protected Material mMat;
 	protected Texture mTex;
 
 	public Color color

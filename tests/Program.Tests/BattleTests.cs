@@ -640,5 +640,55 @@ namespace Program.Tests
             account.Copies.Remove(1);
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
+
+        [Fact]
+        public void TheComboPanelShowsAKillStreaksRatingAndItsFullBallStrikesWithTheGodSword()
+        {
+            MainCity.Enter();
+            // artifact 2 (a pet, as the artifact shop sells it) held and carried into copy 1
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            bool lent = !me.Artifacts.ContainsKey(2);
+            GameServer.Artifact pet = new GameServer.Artifact { Id = 2 };
+            lock (MainCity.Server.Accounts) me.Artifacts[2] = pet;
+            PetManager.GetInstance().AddArtifact(GameServer.Server.ArtifactMessage(pet));
+            int carried = PetManager.GetInstance().CarriedHeroPetID;
+            PetManager.GetInstance().CarriedHeroPetID = 2;
+            try
+            {
+                DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
+                HeroManager.GetInstance().bag.Clear();
+                HeroManager.GetInstance().bag.Add(1);
+                GGameLogic.reqEnterBattle();
+                Assert.True(MainCity.WaitFor("BattleWindow", 600), "no battle; windows: " + MainCity.Do("windows"));
+                ComboData combo = DataManager.Instance.comboData;
+                // the kills of the fights before (the prologue's at least) are not counted on into this one's streak
+                Assert.Equal(0, combo.mKillerNum);
+                MainCity.Story();
+                Assert.NotNull(PetManager.GetInstance().hero);
+                // the ball (FunctionOpen 15) full: BeheadSystem shows it (isBall) while the monsters stand, and its tap strikes with the god sword
+                combo.addEvaluateScore(1000);
+                Assert.True(MainCity.Run(() => combo.isBall, 300), "ball " + combo.ballValue);
+                Assert.Equal("clicked " + MainCity.CT + "BattleWindow/comboItem/ball", MainCity.Do("click " + MainCity.CT + "BattleWindow/comboItem/ball"));
+                Assert.True(combo.ballValue == 0f, "after the tap " + combo.ballValue);
+                // three kills in a row (MonsterDummy counts them as mKillerNum) pop the streak's rating over the panel
+                combo.mKillerNum = 3;
+                combo.addHeroEvaluate(ComboData.EvaluateType.LianSha);
+                Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "BattleWindow/comboItem/LianSha3(Clone)") != null, 300), MainCity.Do("show " + MainCity.CT + "BattleWindow/comboItem"));
+                Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
+            }
+            finally
+            {
+                // the later tests fight without the pet, as a new player (as the artifact shop's test leaves it)
+                PetManager.GetInstance().CarriedHeroPetID = carried;
+                if (lent)
+                {
+                    lock (MainCity.Server.Accounts) me.Artifacts.Remove(2);
+                    Artifact[] kept = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
+                    kept[1] = new Artifact(2, 1, 1);
+                }
+                SceneManager.GetInstance().loadScene("Main", null, true);
+            }
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+        }
     }
 }
