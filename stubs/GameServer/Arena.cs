@@ -437,6 +437,13 @@ namespace GameServer
                     step.GetBase_action(i).SetSeatID(PlayerSeat + RivalSeat - step.GetBase_action(i).SeatID);
                 }
                 room.Link.Send(Request.Frame(step, 0));
+                // a player not yet past the skill guide (TableGuide 201's step) has its game stopped by
+                // the guide as its button lights, until its tap asks the cast: the fight waits for it
+                while (!room.Mirrored && Lit(step) && !room.CastAsked
+                    && room.Player.Player.GuideStep < Tables.Get<ElviTix.TableUtility.TableGuide>(GuideNode.skill1).ࡼ)
+                {
+                    System.Threading.Thread.Sleep(FightStepMilliseconds);
+                }
             }, room.Mirrored ? null : new System.Func<bool>(() =>
             {
                 bool asked = room.CastAsked;
@@ -493,6 +500,19 @@ namespace GameServer
                     }
                 }
             }
+        }
+
+        /// <summary>Whether the step lights the player's skill button.</summary>
+        private static bool Lit(SCFightActions step)
+        {
+            for (int i = 0; i < step.base_actionListCount; i++)
+            {
+                if (step.GetBase_action(i).Cmd == (int)ActionCmd.cmd_enable_end_skill)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static BaseActions Action(ActionCmd cmd, int seat, params int[] values)

@@ -85,7 +85,6 @@ namespace ElviTix.TableUtility
 			int.TryParse(columns[10], out this._AudioID);
 			this._AudioIDs = columns[11];
 			int.TryParse(columns[12], out this._ࠈ);
-			int.TryParse(columns[13], out this._m_ai);
 		}
 
 
@@ -96,8 +95,7 @@ namespace ElviTix.TableUtility
 		public string AudioIDs { get { return this._AudioIDs; } }
 		private int _ࠈ;
 		public int ࠈ { get { return this._ࠈ; } }
-		private int _m_ai;
-		public int m_ai { get { return this._m_ai; } }
+		public int m_ai { get { return this._ࠈ; } }
 		public int[] ࡱ { get { return MonsterIds; } }
 		public int[] monsterIDs { get { return MonsterIds; } }
 		public int[] m_monster { get { return MonsterIds; } }
