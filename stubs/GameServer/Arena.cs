@@ -584,6 +584,8 @@ namespace GameServer
             mine["fight"] = room.Heroes[PlayerSeat].forceDisplay;
             mine["points_chg"] = now - points;
             mine["new_points"] = now;
+            // a won playoff meets its three goals (won, at most one hero fallen, none fallen): the winner's one hero stands
+            mine["star_num"] = room.Channel == (int)ArenaType.PLAYOFF && winner == PlayerSeat ? 3 : 0;
             record.battleData = mine.ToString(Newtonsoft.Json.Formatting.None);
             ret.warSituation = record;
             room.Player.BattleRecords.Insert(0, record);

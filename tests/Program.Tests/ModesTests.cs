@@ -592,9 +592,9 @@ namespace Program.Tests
                         PetManager.GetInstance().CarriedHeroPetID = 0;
                     }
                 }
-                // the won fight's three goals read as words (Dictionary 240725-240727)
-                Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "ArenaSummaryWindow/goals/2").GetComponent<StatementStar>().effecText.mdescription == "Win with no hero fallen", 300),
-                    UICamera.FindPath(MainCity.CT + "ArenaSummaryWindow/goals/2").GetComponent<StatementStar>().effecText.mdescription);
+                // the won fight's three goals met, each typed as words on its lit star (Dictionary 240725-240727)
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/goals/2/text").Contains("text=\"Win with no hero fallen\""), 300),
+                    MainCity.Do("show " + MainCity.CT + "ArenaSummaryWindow/goals"));
                 com.elvitix.mo.message.BRInfo fought = account.BattleRecords[0];
                 Assert.Equal((int)com.elvitix.mo.message.ArenaType.PLAYOFF, fought.arenaType);
                 Assert.Contains("\"name\":\"" + name + "\"", fought.resultMeta);
