@@ -325,6 +325,8 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("\"Upgrade\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle"));
+            // the fine helm's two attributes by name (AffixModel 6013's m_AffixDisName and m_AffixDisNameAdd)
+            Assert.Contains("m_TxtComposeAttName2 text=\"Magic defence\"", MainCity.Do("show " + MainCity.CT + page + "m_TxtComposeAttName2"));
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => helm.EquipId == 6013 && BagData.Instance.CountItem(502) == ores - 5, 300), MainCity.Do("windows"));
             Assert.Equal(coins - 200, (int)PlayerManager.GetInstance().nGold);

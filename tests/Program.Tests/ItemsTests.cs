@@ -487,7 +487,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + pool + "Scroll/gridGrop/HeroItem0/m_ItemName").Contains("\"Knight\"")
                 && MainCity.Do("show " + MainCity.CT + pool + "Scroll/gridGrop/ItemItem0/m_ItemName").Contains("\"Trinket\""), 100), MainCity.Do("show " + MainCity.CT + pool));
             MainCity.Click(pool + "Scroll/gridGrop/ItemItem0");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardInfoWindow/m_name").Contains("\"Trinket\""), 300), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RewardInfoWindow/m_name").Contains("\"Trinket\"")
+                && MainCity.Do("show " + MainCity.CT + "RewardInfoWindow/m_Critdes").Contains("\"A small keepsake\""), 300), MainCity.Do("windows"));
             MainCity.Click("RewardInfoWindow/DefaultCloseButton");
             MainCity.Click(pool + "NewCloseButton");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen(pool), 30));
