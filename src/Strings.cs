@@ -155,6 +155,10 @@ public static class Strings
     {
         if (pool != null && pool.IsReference(expr))
             return Convert.ToString(pool.GetValue(expr));
+        // a custom entry (TaskDataProvider.DeclareCustom, as a TimeData) is readable, though not declared
+        object custom = pool != null ? pool.GetValue(expr) : null;
+        if (custom != null)
+            return Convert.ToString(custom);
         try
         {
             ExpressionBuilder b = shared;

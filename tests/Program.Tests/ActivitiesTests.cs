@@ -674,6 +674,12 @@ namespace Program.Tests
                 Assert.True(TileShows("Node2/m_ActOpenTime", "Opens in 2h "), MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node2"));
                 Assert.Equal(GameServer.Server.Refused, Answer(Take(2, 1), com.elvitix.mo.message.MessageID.SCTakeActivity));
                 MainCity.Click("ActivityChooseWindow/DefaultCloseButton");
+                // at 21:30, past both, it waits for the next day's, its time written out (Dictionary 240043)
+                ClockAt(21);
+                OpenActivities();
+                Assert.True(MainCity.Run(() => System.Text.RegularExpressions.Regex.IsMatch(MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node2/m_ActOpenTime"), "text=\"Opens \\d{4}-\\d{2}-\\d{2} \\d{2}:00:00\""), 300),
+                    MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node2"));
+                MainCity.Click("ActivityChooseWindow/DefaultCloseButton");
             }
             finally
             {
