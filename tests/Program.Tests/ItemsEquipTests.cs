@@ -130,7 +130,9 @@ namespace Program.Tests
             MainCity.Click("UpGradeWindow/Funcs/Mosaic");
             string inlay = "UpGradeWindow/m_GemInlay/";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + inlay + "Others").Contains("\"Gem attributes locked\""), 300), MainCity.Do("show " + MainCity.CT + inlay));
-            Assert.Contains("\"Level 0\"", MainCity.Do("show " + MainCity.CT + inlay + "mTxtEquipLevel"));
+            // the helm's forged level (the forge test may have raised it)
+            BagData.Item helm = HeroManager.GetInstance().GetUnlockedActor(1).equips[1];
+            Assert.Contains("\"Level " + helm.mEquipAtt.mLevel + "\"", MainCity.Do("show " + MainCity.CT + inlay + "mTxtEquipLevel"));
             MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
             Assert.True(MainCity.WaitFor("GemPlanWindow", 300), MainCity.Do("windows"));
             MainCity.Click("GemPlanWindow/Scroll/m_Grid/999_7001");

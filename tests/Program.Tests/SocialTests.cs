@@ -689,6 +689,8 @@ namespace Program.Tests
                 MainCity.Click("GuideWarTownWindow/ShopBtn");
                 Assert.True(MainCity.WaitFor("PropShopWindow/m_Grids/2101", 300), MainCity.Do("windows"));
                 int stones = ElviTix.Manager.BagData.OP.CountItem(100002);
+                // the coins of both buys (2101: 200, 2701: 100), whatever earlier tests spent
+                MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 300);
                 MainCity.Click("PropShopWindow/m_Grids/2101");
                 MainCity.Click("PropShopWindow/popTF/MainShop/Popup/btnYes");
                 Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.OP.CountItem(100002) == stones + 1, 300));
