@@ -130,7 +130,9 @@ namespace Program.Tests
             MainCity.Click("UpGradeWindow/Funcs/Mosaic");
             string inlay = "UpGradeWindow/m_GemInlay/";
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + inlay + "Others").Contains("\"Gem attributes locked\""), 300), MainCity.Do("show " + MainCity.CT + inlay));
-            Assert.Contains("\"Level 0\"", MainCity.Do("show " + MainCity.CT + inlay + "mTxtEquipLevel"));
+            // the helm's forged level (the forge test may have raised it)
+            BagData.Item helm = HeroManager.GetInstance().GetUnlockedActor(1).equips[1];
+            Assert.Contains("\"Level " + helm.mEquipAtt.mLevel + "\"", MainCity.Do("show " + MainCity.CT + inlay + "mTxtEquipLevel"));
             MainCity.Click("UpGradeWindow/m_GemInlay/Gems/Gem1");
             Assert.True(MainCity.WaitFor("GemPlanWindow", 300), MainCity.Do("windows"));
             MainCity.Click("GemPlanWindow/Scroll/m_Grid/999_7001");
@@ -328,6 +330,8 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("\"Upgrade\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle"));
+            // the fine helm's two attributes by name (AffixModel 6013's m_AffixDisName and m_AffixDisNameAdd)
+            Assert.Contains("m_TxtComposeAttName2 text=\"Magic defence\"", MainCity.Do("show " + MainCity.CT + page + "m_TxtComposeAttName2"));
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => helm.EquipId == 6013 && BagData.Instance.CountItem(502) == ores - 5, 300), MainCity.Do("windows"));
             Assert.Equal(coins - 200, (int)PlayerManager.GetInstance().nGold);
