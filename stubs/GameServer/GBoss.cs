@@ -511,14 +511,5 @@ namespace GameServer
             boss.SignedUp.Clear();
             boss.OpenAt = 0;
         }
-
-        private void TellBeast(Gang gang)
-        {
-            SCGetBeast beast = this.BeastMessage(gang);
-            foreach (int pid in gang.Members)
-            {
-                this.Push(this.Accounts.ByPid(pid), ChatLink, beast);
-            }
-        }
     }
 }

@@ -588,6 +588,12 @@ namespace GameServer
         private void TellWealth(Gang gang)
         {
             this.TellGangAtt(gang, PlayerAttType.gang_wealth, (int)gang.Wealth);
+            this.TellBeast(gang);
+        }
+
+        /// <summary>Tells each member online the machine beast (with its boss).</summary>
+        private void TellBeast(Gang gang)
+        {
             SCGetBeast beast = this.BeastMessage(gang);
             foreach (int pid in gang.Members)
             {
