@@ -682,9 +682,7 @@ namespace Program.Tests
                 PetManager.GetInstance().CarriedHeroPetID = carried;
                 if (lent)
                 {
-                    lock (MainCity.Server.Accounts) me.Artifacts.Remove(2);
-                    Artifact[] kept = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
-                    kept[1] = new Artifact(2, 1, 1);
+                    MainCity.TakeArtifact2Back(me);
                 }
                 SceneManager.GetInstance().loadScene("Main", null, true);
             }

@@ -472,9 +472,7 @@ namespace Program.Tests
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             // the other tests play a new player: artifact 1 alone, no pet
-            lock (MainCity.Server.Accounts) me.Artifacts.Remove(2);
-            Artifact[] held = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
-            held[1] = new Artifact(2, 1, 1);
+            MainCity.TakeArtifact2Back(me);
             PetManager.GetInstance().CarriedHeroPetID = 0;
         }
     }

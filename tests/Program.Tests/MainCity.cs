@@ -105,6 +105,15 @@ namespace Program.Tests
             }
         }
 
+        /// <summary>Artifact 2 (a pet) that a test lent the player taken back on the server and the
+        /// client: the other tests play a new player, artifact 1 alone.</summary>
+        public static void TakeArtifact2Back(GameServer.Account account)
+        {
+            lock (Server.Accounts) account.Artifacts.Remove(2);
+            Artifact[] held = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
+            held[1] = new Artifact(2, 1, 1);
+        }
+
         /// <summary>From the main city, the player logs out and in again (quick login, the last
         /// server) and is back in the main city.</summary>
         public static void LogInAgain()

@@ -203,12 +203,10 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts)
             {
                 rival.Currencies[force] = held;
-                me.Artifacts.Remove(2);
                 MainCity.Server.Accounts.Arena.Clear();
                 MainCity.Server.Accounts.Arena.AddRange(ranking);
             }
-            Artifact[] kept = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
-            kept[1] = new Artifact(2, 1, 1);
+            MainCity.TakeArtifact2Back(me);
             PetManager.GetInstance().CarriedHeroPetID = 0;
         }
 

@@ -586,9 +586,7 @@ namespace Program.Tests
                     lock (MainCity.Server.Accounts) account.Heroes[1].Level = level;
                     if (lent)
                     {
-                        lock (MainCity.Server.Accounts) account.Artifacts.Remove(2);
-                        Artifact[] kept = (Artifact[])typeof(ArtifactManager).GetField("cachedArtifacts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ArtifactManager.Instance);
-                        kept[1] = new Artifact(2, 1, 1);
+                        MainCity.TakeArtifact2Back(account);
                         PetManager.GetInstance().CarriedHeroPetID = 0;
                     }
                 }
