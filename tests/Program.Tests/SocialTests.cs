@@ -609,6 +609,10 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("fight it now?"), 3000));
                 Assert.Equal(com.elvitix.mo.message.GBossState.START, gangBoss.State);
                 Assert.True(UICamera.FindPath(boss + "m_btnQuick").activeSelf);
+                // Answered "later", the window's Fight asks a member again (MsgConfig 333), whose answer enters.
+                Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
+                MainCity.Click("MachineBeastBossWindow/m_btnQuick");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Enter the machine beast's boss fight?"), 300));
                 FightTheBoss(me, gangBoss);
             }
             finally
