@@ -76,6 +76,15 @@ namespace Program.Tests
             MainCity.Click("Sociaty/Buildings/Members");
             MainCity.Click("SociatyMember/setButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyMember/setPanel/levelInput").Contains("\"10\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyMember/setPanel"));
+            // made a member while they are open, the player's save is refused with its message (MsgConfig 183)
+            ElviTix.Sociaty.GangMember mine = ElviTix.Sociaty.SociatyManager.instance.myMember;
+            mine.ResetTilte(ElviTix.Sociaty.GangTitle.MEMBER);
+            try
+            {
+                MainCity.Click("SociatyMember/setPanel/saveButton");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Only the president and vice presidents may change this"), 60));
+            }
+            finally { mine.ResetTilte(ElviTix.Sociaty.GangTitle.PRESIDENT); }
             CloseGuildWindow("SociatyMember");
         }
 
