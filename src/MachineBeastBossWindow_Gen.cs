@@ -288,6 +288,8 @@ private void BtnBossSet_Click(GameObject go)
     if (!m_TransMachineSub.gameObject.activeSelf)
     {
         DateTime vaildTime = MoDateUtil.ServerNow;
+        UIParamsPool.GetInstance().Declare("week", (int)vaildTime.DayOfWeek);
+        m_swtWeek.m_Surface[0].m_Label.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240501, new string[0]), new object[0]);
         m_swtWeek.ResetSurface();
 
         int setInter = 10;
