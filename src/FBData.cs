@@ -162,7 +162,7 @@ using com.elvitix.mo.message;
         }
     }
     public DungeonSchedule m_copy { get { return curDungeon; } }
-    public int mEntryID { get { return selectChapterId; } }
+    public int mEntryID { get { return curDungeonId; } }
     public MyInt playerCopyId { get { return curDungeonId; } }
     public MyInt m_CopyBattleType { get { return curDungeonId; } }
     public MyInt currInstanceID

@@ -77,8 +77,34 @@ namespace Program.Tests
             Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(2).state);
             MainCity.Click("StatementWindow/itemViewBackBt");
             Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
-            // the other tests play a new player: copy 1 not won, copy 2 locked
+            // the elite copy 1-1, won and fought once today (two of its three fights left), swept once: one left
             GameServer.Account account = MainCity.Server.Accounts.All().Find(a => a.Player.NickName == MainCity.PlayerName);
+            GameServer.Copy elite = account.Copy(1001);
+            int star = elite.Star, times = elite.TimesToday;
+            lock (MainCity.Server.Accounts)
+            {
+                elite.Star = 5;
+                elite.TimesToday = 1;
+            }
+            DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
+            DataManager.Instance.fbDataSelf.copyInfo(1001).todayCount = 1;
+            MainCity.Click("MainWindow/m_Town/Campaign");
+            MainCity.Click("FightFBWindow/bt_profess");
+            MainCity.Click(Chapter1 + "1001/FBItem(Clone)/bossPass/bossOpenIcon");
+            MainCity.Click("FightFBViewWindow/tenbtn");
+            Assert.True(MainCity.WaitFor("MoopingUpResultWindow/closeBt", 600), MainCity.Do("windows"));
+            MainCity.Click("MoopingUpResultWindow/closeBt");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable").Contains("text=\"Fights left today: 1\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/moneyTable"));
+            MainCity.Click("FightFBViewWindow/DefaultCloseButton");
+            MainCity.Click("FightFBWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+            lock (MainCity.Server.Accounts)
+            {
+                elite.Star = star;
+                elite.TimesToday = times;
+            }
+            DataManager.Instance.fbDataSelf.copyInfo(1001).todayCount = times;
+            // the other tests play a new player: copy 1 not won, copy 2 locked
             account.Copies.Remove(1);
             account.Copies.Remove(2);
             account.Copies.Remove(3);
