@@ -223,8 +223,10 @@ namespace GameServer
                 DrawRewardItem drawn = Request.New<DrawRewardItem>(MessageID.DrawRewardItem);
                 if (pick >= 0 && pick < heroes.Count)
                 {
+                    // a new hero joins at its HeroBase start star, as one composed from its soul stones
                     Hero hero = new Hero();
                     hero.Id = heroes[pick];
+                    hero.Star = Tables.Get<HeroBase>(hero.Id).prs;
                     account.Heroes[hero.Id] = hero;
                     RewardHero given = Request.New<RewardHero>(MessageID.RewardHero);
                     given.HeroID = hero.Id;

@@ -507,11 +507,11 @@ namespace Program.Tests
         {
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            // a scratch pool on the server: hero 3, not the player's
+            // a scratch pool on the server: hero 2, not the player's (one the hero list offers, ConstDefinition 176)
             System.Collections.Generic.Dictionary<int, ElviTix.TableUtility.TableBase> consts = GameServer.Tables.All<ElviTix.TableUtility.ConstDefinition>();
             ElviTix.TableUtility.TableBase heroes = consts[999];
             ElviTix.TableUtility.ConstDefinition scratch = new ElviTix.TableUtility.ConstDefinition();
-            scratch.init(new[] { "999", "0", "0", "3" });
+            scratch.init(new[] { "999", "0", "0", "2" });
             consts[999] = scratch;
             System.Random random = MainCity.Server.Random;
             MainCity.Server.Random = new FirstPick();
@@ -521,12 +521,19 @@ namespace Program.Tests
                 MainCity.Click("MainWindow/m_Town/Draw");
                 MainCity.Click("DrawWindow/m_BtnOneDiam");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "DrawWindow/RewardShow/m_ItemName").Contains("\"Knight\""), 1500), MainCity.Do("show " + MainCity.CT + "DrawWindow"));
-                Assert.NotNull(HeroManager.GetInstance().GetUnlockedActor(3));
+                Assert.NotNull(HeroManager.GetInstance().GetUnlockedActor(2));
                 MainCity.Click("DrawWindow/RewardShow/m_BtnBack");
                 Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/RewardShow") && MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 600), MainCity.Do("show " + MainCity.CT + "DrawWindow"));
                 MainCity.Click("DrawWindow/m_BtnGoOn");
                 Assert.True(MainCity.Run(() => !MainCity.IsOpen("DrawWindow/m_DrawItemInfo"), 300));
                 MainCity.Click("DrawWindow/DefaultCloseButton");
+                // the hero list shows the drawn hero by its star's colour, and its detail opens from there
+                MainCity.Click("MainWindow/m_Btn3");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid/E_2/m_HeroName").Contains("\"[ffffff]Knight[-]\""), 300), MainCity.Do("show " + MainCity.CT + HeroList + "Scroll/m_Grid"));
+                MainCity.Click(HeroList + "Scroll/m_Grid/E_2");
+                Assert.True(MainCity.WaitFor("HeroDetailWindow", 300), MainCity.Do("windows"));
+                MainCity.Click("HeroDetailWindow/DefaultCloseButton");
+                MainCity.Click(HeroList + "DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 300));
             }
             finally
@@ -534,8 +541,8 @@ namespace Program.Tests
                 consts[999] = heroes;
                 MainCity.Server.Random = random;
                 // The other tests play a new player: hero 1 alone.
-                account.Heroes.Remove(3);
-                HeroManager.GetInstance().m_Heros.Remove(3);
+                account.Heroes.Remove(2);
+                HeroManager.GetInstance().m_Heros.Remove(2);
             }
         }
 
