@@ -340,6 +340,14 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "UpGradeWindow/mBtnMainClose").GetComponent<UnityEngine.BoxCollider>().enabled, 600));
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
+            // the forge opens again with no piece to raise (the fine helm's level is past the player's): its tip under its title, no exception
+            Assert.DoesNotContain("Exception:", ModesOtherTests.ErrorsOf(() =>
+            {
+                MainCity.Click("MainWindow/m_BtnPatch");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle").Contains("\"Forge\""), 300), MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle"));
+                MainCity.Click("UpGradeWindow/mBtnMainClose");
+            }));
+            Assert.True(MainCity.WaitFor("MainWindow", 300));
             lock (MainCity.Server.Accounts)
             {
                 helm.EquipId = 6003;
