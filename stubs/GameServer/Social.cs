@@ -93,6 +93,7 @@ namespace GameServer
             info.Level = account.Player.Level;
             info.GangId = account.GangId;
             info.PlayerState = this.Online(account) ? 1 : 0;
+            info.FightValue = (int)Force(account);
             return info;
         }
 
@@ -535,6 +536,7 @@ namespace GameServer
             info.Pid = member.Player.Pid;
             info.Name = member.Player.NickName ?? string.Empty;
             info.Lv = member.Player.Level;
+            info.Force = (int)Force(member);
             info.Title = (int)member.Currency((int)PlayerAttType.player_gang_title);
             info.HisContribution = (int)member.Currency((int)PlayerAttType.player_gang_contribution);
             info.OnlineState = this.Online(member) ? 1 : 0;

@@ -136,6 +136,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + applications + "/m" + applicant.Player.Pid).Contains("nameLabel text=\"" + applicant.Player.NickName + "\""), 300), MainCity.Do("show " + applications));
             MainCity.Click("SociatyMember/Applications/applicationGrid/m" + applicant.Player.Pid + "/agreeButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + members + "/m" + applicant.Player.Pid).Contains("titleLabel text=\"Member\""), 300));
+            // Its power, the force the server counts (its defending hero's).
+            Assert.Contains("powerLabel text=\"" + GameServer.Server.HeroForce(applicant, applicant.Heroes[1]) + "\"", MainCity.Do("show " + members + "/m" + applicant.Player.Pid));
             // The server tells the guild's new head count (SCUpdGangAtt), so its coop boxes pass the check of a guild of one.
             Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 2, 300));
             // It never logged in: its last logout is the server's start, minutes ago.
@@ -996,6 +998,10 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("nameLb text=\"" + name + "\""), 300));
             Assert.DoesNotContain("nameLb text=\"" + name + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/strangerGrid"));
             Assert.Contains(other.Player.Pid, me.Friends);
+            // Reopened, the friends' list shows its power, the force the server counts (its defending hero's).
+            CloseChat();
+            OpenChat();
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("fightLb text=\"" + GameServer.Server.HeroForce(other, other.Heroes[1]) + "\""), 300), MainCity.Do("show " + friends));
             // Its lines read (its row opens the whisper), it stays listed.
             Transform row = UICamera.FindPath(friends).transform.Cast<Transform>().First(c => c.Find("nameLb").GetComponent<UILabel>().text == name);
             row.name = "Clicked";
