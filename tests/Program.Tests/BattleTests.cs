@@ -645,8 +645,9 @@ namespace Program.Tests
         public void TheComboPanelShowsAKillStreaksRatingAndItsFullBallStrikesWithTheGodSword()
         {
             MainCity.Enter();
-            // artifact 2 (a pet, as the artifact shop sells it) held and carried into copy 1
+            // artifact 2 (a pet, as the artifact shop sells it) held and carried into copy 2 (two goblins)
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            me.Copy(2);
             bool lent = !me.Artifacts.ContainsKey(2);
             GameServer.Artifact pet = new GameServer.Artifact { Id = 2 };
             lock (MainCity.Server.Accounts) me.Artifacts[2] = pet;
@@ -655,7 +656,7 @@ namespace Program.Tests
             PetManager.GetInstance().CarriedHeroPetID = 2;
             try
             {
-                DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)1;
+                DataManager.Instance.fbDataSelf.currInstanceID = (MyInt)2;
                 HeroManager.GetInstance().bag.Clear();
                 HeroManager.GetInstance().bag.Add(1);
                 GGameLogic.reqEnterBattle();
@@ -665,9 +666,15 @@ namespace Program.Tests
                 Assert.Equal(0, combo.mKillerNum);
                 MainCity.Story();
                 Assert.NotNull(PetManager.GetInstance().hero);
-                // the ball (FunctionOpen 15) full: BeheadSystem shows it (isBall) while the monsters stand, and its tap strikes with the god sword
-                combo.addEvaluateScore(1000);
-                Assert.True(MainCity.Run(() => combo.isBall, 300), "ball " + combo.ballValue);
+                // the ball (FunctionOpen 15) fills by play, a skill's cast and a kill each half of it (ConstDefinition 45 against
+                // 56): the hero's skill tapped once ready and the first goblin felled, BeheadSystem shows it full (isBall) while
+                // the other stands, and its tap strikes with the god sword
+                ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
+                string skill = MainCity.CT + "BattleWindow/skillItemMount/0/UI_BattleSkillItem(Clone)";
+                Assert.True(MainCity.Run(() => hero.IsSkillReady(), 900), "energy " + (float)hero.m_ActorData.GetMp());
+                Assert.Equal("clicked " + skill, MainCity.Do("click " + skill));
+                Assert.True(MainCity.Run(() => combo.isBall, 1500), "ball " + combo.ballValue);
+                Assert.NotEmpty(MonsterManager.GetInstance().Monsters);
                 Assert.Equal("clicked " + MainCity.CT + "BattleWindow/comboItem/ball", MainCity.Do("click " + MainCity.CT + "BattleWindow/comboItem/ball"));
                 Assert.True(combo.ballValue == 0f, "after the tap " + combo.ballValue);
                 // three kills in a row (MonsterDummy counts them as mKillerNum) pop the streak's rating over the panel
@@ -685,6 +692,8 @@ namespace Program.Tests
                     MainCity.TakeArtifact2Back(me);
                 }
                 SceneManager.GetInstance().loadScene("Main", null, true);
+                me.Copies.Remove(2);
+                DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(me));
             }
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
