@@ -373,10 +373,16 @@ namespace Program.Tests
                 MainCity.Click("ArenaWindow/m_BtnNormalFight");
                 MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
                 MainCity.Click("ArenaLineUpWindow/ok");
+                // the fight's clock counts down from the point race's fight time (ConstDefinition 287: 30 seconds)
+                string clock = MainCity.CT + "BattleWindow/arenaLayout/clockLb";
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + clock).Contains("text=\"00:30\""), 6000), MainCity.Do("windows") + MainCity.Do("show " + clock));
                 // the room's energy fills the hero's button and lights it
                 string skill = "BattleWindow/skillItemMount/0/UI_BattleSkillItem(Clone)";
                 Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + skill) != null && UICamera.FindPath(MainCity.CT + skill).GetComponent<UnityEngine.BoxCollider>().enabled, 6000),
                     MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + "BattleWindow/skillItemMount/0"));
+                float elapsed = (WindowManager.Instance.findWindow("BattleWindow") as BattleWindow).GetBattleSecond();
+                Assert.True(elapsed >= 1f, "elapsed " + elapsed);
+                Assert.Contains(string.Format("text=\"00:{0:00}\"", System.Math.Max(0, 30 - (int)elapsed)), MainCity.Do("show " + clock));
                 PVPArenaBattleCtrl fight = PVPArenaBattleCtrl.GetPVPInstance();
                 ActorData hero = fight.mAList[0].GetActorData(), theirs = fight.mBList[0].GetActorData();
                 Assert.Equal(100f, (float)hero.GetMp());
