@@ -560,7 +560,8 @@ public struct HeroStruct
 	public string strName { get { return HeroName; } }
 	public string strDescription { get { return HeroProfile; } }
 	public string strOccupation { get { return HeroJobTexture; } }
-	public string strQuality { get { return HeroRarity; } }
+	// The level line of the hero's info popup (HeroInfoPopWindow.m_HeroLevel): a tower enemy's level.
+	public string strQuality { get { return "Lv" + ActorLv; } }
 	public int StarLevel { get { return HeroStar; } }
 	public int mStarLevel { get { return HeroStar; } set { HeroStar = value; } }
 	public ElviTix.TableUtility.Fetters fetters { get { return Fetter; } }
