@@ -142,19 +142,26 @@ namespace GameServer
             boss.Level = level;
             boss.OpenAt = openAt;
             boss.State = GBossState.NONE;
-            if (this.bossClock == null)
-            {
-                this.bossClock = new System.Threading.Timer(_ => this.BossClock(), null, 1000, 1000);
-            }
+            this.StartClock();
             this.TellBeast(gang);
             return true;
         }
 
-        /// <summary>Each second: a boss whose time has come opens.</summary>
+        /// <summary>The server's clock, ticking each second from the first boss set or guild signed up for the battle.</summary>
+        private void StartClock()
+        {
+            if (this.bossClock == null)
+            {
+                this.bossClock = new System.Threading.Timer(_ => this.BossClock(), null, 1000, 1000);
+            }
+        }
+
+        /// <summary>Each second: a boss whose time has come opens; a guild battle round whose fight is over is settled.</summary>
         private void BossClock()
         {
             lock (this.Accounts)
             {
+                this.TodaysBattle();
                 long now = Now.ToUnixTimeMilliseconds();
                 foreach (Gang gang in this.Accounts.Gangs.Values)
                 {

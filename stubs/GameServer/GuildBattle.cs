@@ -113,8 +113,10 @@ namespace GameServer
         private bool battleRewarded;
 
         /// <summary>
-        /// Today's battle's guilds: a new day starts a new battle; once the battle is over, each
-        /// member of a guild holding cities is sent its reward by mail, once (1000 coins a city).
+        /// Today's battle's guilds: a new day starts a new battle; a round whose fight is over on the
+        /// server's clock is settled (matched first if no member asked), whether or not a member
+        /// asks; once the battle is over, each member of a guild holding cities is sent its reward
+        /// by mail, once (1000 coins a city). The server's clock asks each second once a guild signs up.
         /// </summary>
         private List<BattleGuild> TodaysBattle()
         {
@@ -125,7 +127,16 @@ namespace GameServer
                 this.battleRewarded = false;
             }
             int round;
-            if (!this.battleRewarded && BattlePhase(Now.UtcDateTime, out round) == GangBattleStatus.stop)
+            GangBattleStatus status = BattlePhase(Now.UtcDateTime, out round);
+            if (status == GangBattleStatus.vote || status == GangBattleStatus.destroy || status == GangBattleStatus.stop)
+            {
+                this.MatchRound(status == GangBattleStatus.stop ? BattleSetting(15) - 1 : round);
+                foreach (BattleGuild guild in this.battleGuilds.FindAll(g => g.Rival != null))
+                {
+                    this.SettleFight(guild);
+                }
+            }
+            if (!this.battleRewarded && status == GangBattleStatus.stop)
             {
                 this.battleRewarded = true;
                 foreach (BattleGuild guild in this.battleGuilds.FindAll(g => g.Held.Count > 0))
@@ -164,6 +175,7 @@ namespace GameServer
             {
                 guild = new BattleGuild { GangId = account.GangId };
                 this.battleGuilds.Add(guild);
+                this.StartClock();
             }
             return guild;
         }
@@ -604,8 +616,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The round's fight ends (its time is up, the client asks): the side with more hit points
-        /// left wins, the rival keeping the city when they are even. The answer is 1 won, 2 lost.
+        /// The round's fight ends (its time is up, the client asks, unless the server's clock
+        /// settled it first). The answer is 1 won, 2 lost.
         /// </summary>
         [Handles(MessageID.CSGangBattleFightOver)]
         private void GangBattleFightOver(Request request)
@@ -622,6 +634,15 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            this.SettleFight(guild);
+            ret.Result = guild.Winner == guild ? 1 : 2;
+            ret.GangScore = guild.Points;
+            request.Reply(ret);
+        }
+
+        /// <summary>A round's fight not yet won ends: the side with more hit points left wins, the rival keeping the city when they are even.</summary>
+        private void SettleFight(BattleGuild guild)
+        {
             if (guild.Winner == null)
             {
                 if (guild.Hp > guild.Rival.Hp)
@@ -633,9 +654,6 @@ namespace GameServer
                     this.EndFight(guild.Rival, guild);
                 }
             }
-            ret.Result = guild.Winner == guild ? 1 : 2;
-            ret.GangScore = guild.Points;
-            request.Reply(ret);
         }
 
         /// <summary>The round's fight is won: the winner takes the city it fought for; both sides' members online are told.</summary>

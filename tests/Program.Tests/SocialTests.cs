@@ -807,8 +807,9 @@ namespace Program.Tests
                 MainCity.Do("click " + Dialog + "btn0");
                 Assert.True(MainCity.WaitFor("GuildBattleShopWindow", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities/1/Name").Contains("Battlers"), 600), MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities"));
+                // Its two cities: the second round's, fought with no fight window open, settled on the server's clock.
                 lock (MainCity.Server.Accounts)
-                    Assert.Contains(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Mails, m => m.Attachment.ContainsKey(1002) && m.Content.StartsWith("The guild battle is over"));
+                    Assert.Contains(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Mails, m => m.Attachment.ContainsKey(1002) && m.Content == "The guild battle is over: your guild holds 2 cities");
                 // The first place's city, and its shop (store 21), where the owner's member buys.
                 MainCity.Click("GuildBattleShopWindow/Cities/1");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuideWarTownWindow/Title").Contains("text=\"The guild battle's city 1\""), 600), MainCity.Do("windows"));
