@@ -145,6 +145,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + applications + "/m" + applicant.Player.Pid).Contains("nameLabel text=\"" + applicant.Player.NickName + "\""), 300), MainCity.Do("show " + applications));
             MainCity.Click("SociatyMember/Applications/applicationGrid/m" + applicant.Player.Pid + "/agreeButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + members + "/m" + applicant.Player.Pid).Contains("titleLabel text=\"Member\""), 300));
+            // Its power, the force the server counts (its defending hero's).
+            Assert.Contains("powerLabel text=\"" + GameServer.Server.HeroForce(applicant, applicant.Heroes[1]) + "\"", MainCity.Do("show " + members + "/m" + applicant.Player.Pid));
             // The server tells the guild's new head count (SCUpdGangAtt), so its coop boxes pass the check of a guild of one.
             Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.mMySociety.mGangType == 2, 300));
             // It never logged in: its last logout is the server's start, minutes ago.
@@ -818,8 +820,9 @@ namespace Program.Tests
                 MainCity.Do("click " + Dialog + "btn0");
                 Assert.True(MainCity.WaitFor("GuildBattleShopWindow", 600), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities/1/Name").Contains("Battlers"), 600), MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities"));
+                // Its two cities: the second round's, fought with no fight window open, settled on the server's clock.
                 lock (MainCity.Server.Accounts)
-                    Assert.Contains(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Mails, m => m.Attachment.ContainsKey(1002) && m.Content.StartsWith("The guild battle is over"));
+                    Assert.Contains(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Mails, m => m.Attachment.ContainsKey(1002) && m.Content == "The guild battle is over: your guild holds 2 cities");
                 // The first place's city, and its shop (store 21), where the owner's member buys.
                 MainCity.Click("GuildBattleShopWindow/Cities/1");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GuideWarTownWindow/Title").Contains("text=\"The guild battle's city 1\""), 600), MainCity.Do("windows"));
@@ -1009,6 +1012,10 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("nameLb text=\"" + name + "\""), 300));
             Assert.DoesNotContain("nameLb text=\"" + name + "\"", MainCity.Do("show " + MainCity.CT + Chat + "contactsView/mainTable/strangerGrid"));
             Assert.Contains(other.Player.Pid, me.Friends);
+            // Reopened, the friends' list shows its power, the force the server counts (its defending hero's).
+            CloseChat();
+            OpenChat();
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + friends).Contains("fightLb text=\"" + GameServer.Server.HeroForce(other, other.Heroes[1]) + "\""), 300), MainCity.Do("show " + friends));
             // Its lines read (its row opens the whisper), it stays listed.
             Transform row = UICamera.FindPath(friends).transform.Cast<Transform>().First(c => c.Find("nameLb").GetComponent<UILabel>().text == name);
             row.name = "Clicked";
