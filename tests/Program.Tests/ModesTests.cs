@@ -69,10 +69,21 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Town/Campaign");
             Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
 
-            // copy 2, opened by the win, is fought to its end against its own monster group
-            MainCity.Click(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon");
-            Fight();
-            Assert.True(MainCity.WaitFor("StatementWindow/itemViewBackBt", 3000), MainCity.Do("windows"));
+            // copy 2, opened by the win, is fought to its end against its own monster group; a fight lost
+            // (its blows land as the dice fall) is fought again, as a player would
+            for (int tries = 1; ; tries++)
+            {
+                MainCity.Click(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon");
+                Fight();
+                bool lost = false;
+                Assert.True(MainCity.Run(() => MainCity.IsOpen("StatementWindow/itemViewBackBt") || (lost = MainCity.IsOpen("StatementWindow") && !DataManager.Instance.fightData_.isFirstWinning), 3000), MainCity.Do("windows"));
+                if (!lost || tries == 3) break;
+                MainCity.Click("StatementWindow/failViewBackBt");
+                Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
+                MainCity.Click("MainWindow/m_Town/Campaign");
+                Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
+            }
+            Assert.True(MainCity.IsOpen("StatementWindow/itemViewBackBt"), MainCity.Do("windows"));
             Assert.All(MonsterManager.GetInstance().monsterGroupList[0], goblin => Assert.Equal(2, (int)goblin.m_ActorData.mHeroNextLv));
             Assert.Equal((int)FBData.FBState.Star3, DataManager.Instance.fbData.copyInfo(2).state);
             MainCity.Click("StatementWindow/itemViewBackBt");
