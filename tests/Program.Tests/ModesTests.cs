@@ -66,13 +66,13 @@ namespace Program.Tests
             MainCity.Click("FightFBWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView/expLabel").Contains("text=\"61\""), 100), MainCity.Do("show " + MainCity.CT + "MainWindow/m_PlayerView"));
-            MainCity.Click("MainWindow/m_Town/Campaign");
-            Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
 
             // copy 2, opened by the win, is fought to its end against its own monster group; a fight lost
-            // (its blows land as the dice fall) is fought again, as a player would
+            // (its blows land as the dice fall) is fought again from the city, as a player would
             for (int tries = 1; ; tries++)
             {
+                MainCity.Click("MainWindow/m_Town/Campaign");
+                Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
                 MainCity.Click(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon");
                 Fight();
                 bool lost = false;
@@ -80,8 +80,6 @@ namespace Program.Tests
                 if (!lost || tries == 3) break;
                 MainCity.Click("StatementWindow/failViewBackBt");
                 Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
-                MainCity.Click("MainWindow/m_Town/Campaign");
-                Assert.True(MainCity.WaitFor(Chapter1 + "2/FBItem(Clone)/bossPass/bossOpenIcon", 600), MainCity.Do("windows"));
             }
             Assert.True(MainCity.IsOpen("StatementWindow/itemViewBackBt"), MainCity.Do("windows"));
             Assert.All(MonsterManager.GetInstance().monsterGroupList[0], goblin => Assert.Equal(2, (int)goblin.m_ActorData.mHeroNextLv));
