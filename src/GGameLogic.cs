@@ -771,7 +771,8 @@ public static class GGameLogic
 	public static int CurrentMode { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
 	public static int s_current_scene { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
 	public static int pkHurt { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
-	public static int s_uFbEnter { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
+	// The guild boss signed up for (0x30004), set at the sign-up, not a fight's entrance: its own value.
+	public static int s_uFbEnter;
 	
 	static string userName;
 	static string password;

@@ -603,8 +603,11 @@ namespace Program.Tests
                 string boss = MainCity.CT + "MachineBeastBossWindow/";
                 // The guild's boss (SocWorldBoss 1, of the beast's level) has no time yet; the player signs up.
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + boss + "m_labelCurState").Contains("No boss time set"), 300));
+                int entrance = GGameLogic.fightType;
                 MainCity.Click("MachineBeastBossWindow/m_btnTips");
                 Assert.True(MainCity.Run(() => !UICamera.FindPath(boss + "m_btnTips").activeSelf, 300));
+                // the sign-up enters no fight: the next one (a gods wars fight) is not taken for the boss's
+                Assert.Equal(entrance, GGameLogic.fightType);
                 GameServer.GangBoss gangBoss = MainCity.Server.Bosses[me.GangId];
                 Assert.Contains(me.Player.Pid, gangBoss.SignedUp);
                 // The president sets it at the next tenth minute (its wheels' first choice); the minute
