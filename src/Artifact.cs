@@ -50,8 +50,9 @@ public class Artifact
 	public bool isUnlocked { get { return _isArtifactStateValid; } }
 	public bool opened { get { return _isArtifactStateValid; } }
 	public string skillName { get { return artifactSkill.name; } }
-	public ArtifactLevelUp CostItems { get { return levelUpTable; } }
-	public ArtifactLevelUp CostMoney { get { return levelUpTable; } }
+	// The rise to the next quality's price (ArtifactCostView, the upgrade cost button's).
+	public ArtifactLevelUp CostItems { get { return upgradeTable; } }
+	public ArtifactLevelUp CostMoney { get { return upgradeTable; } }
 	public SkillMsg skillDescript { get { return artifactSkill; } }
 	public SkillMsg auraDescript { get { return artifactSuperSkill; } }
 	public ArtifactAttr mData { get { return ArtifactAttr; } }

@@ -124,6 +124,9 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 			GGameLogic.m_iTalentGroupAmmount = 131073;      
 			}
 
+		// An arena battle: the kind that a replay started from the last fight's summary saw reset
+		// as that fight's level went (StopFight).
+		GGameLogic.mEditProcess = (int)GameProcessType.GAME_PROCESS_ARENA_BATTLE;
 		if (ArenaProcessManager.GetInstance().IsReplay == true) 
 			{
 			// A replay opened without a profile loads the recorded player info first, since the

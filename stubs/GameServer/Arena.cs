@@ -200,6 +200,14 @@ namespace GameServer
                         request.Reply(Op(OpID.op_battleready, 0, 0));
                     }
                     break;
+                case OpID.op_choseGiveup:
+                    // the player leaves the match before its fight: told back as its seat's giving up, the room closed
+                    if (!room.Fought)
+                    {
+                        request.Reply(Op(OpID.op_chsHero_runaway, PlayerSeat, 0));
+                        this.rooms.Remove(room.Id);
+                    }
+                    break;
                 case OpID.op_battleready:
                     if (room.Artifacts[PlayerSeat] != null && !room.Fought)
                     {
@@ -424,11 +432,18 @@ namespace GameServer
         /// <summary>
         /// The fight, one turn a step (Exchanges), the player's cast played when it asks (a spar's
         /// invited side, whose fight is its inviter's, casts as the inviter's rival does); the last
-        /// blow brings the loser to 0; then the points are paid.
+        /// blow brings the loser to 0; then the points are paid, and the steps kept as the match's
+        /// record (its replay).
         /// </summary>
         private void Fight(ArenaRoom room)
         {
             long mine = room.Heroes[PlayerSeat].forceDisplay, theirs = room.Heroes[RivalSeat].forceDisplay;
+            SCBattleRecord record = Request.New<SCBattleRecord>(MessageID.SCBattleRecord);
+            record.SetMy_seat(PlayerSeat);
+            record.AddMy_hero_info(room.Heroes[PlayerSeat]);
+            record.AddHis_hero_info(room.Heroes[RivalSeat]);
+            record.SetMy_artifact(room.Artifacts[PlayerSeat]);
+            record.SetHis_artifact(room.Artifacts[RivalSeat]);
             int winner = Exchanges(room.Mirrored ? theirs : mine, room.Mirrored ? mine : theirs, step =>
             {
                 System.Threading.Thread.Sleep(FightStepMilliseconds);
@@ -436,6 +451,8 @@ namespace GameServer
                 {
                     step.GetBase_action(i).SetSeatID(PlayerSeat + RivalSeat - step.GetBase_action(i).SeatID);
                 }
+                step.SetCounter((record.Fight_actionCount + 1) * FightStepMilliseconds);
+                record.AddFight_action(step);
                 room.Link.Send(Request.Frame(step, 0));
                 // a player not yet past the skill guide (TableGuide 201's step) has its game stopped by
                 // the guide as its button lights, until its tap asks the cast: the fight waits for it
@@ -453,7 +470,9 @@ namespace GameServer
             winner = room.Mirrored ? PlayerSeat + RivalSeat - winner : winner;
             lock (this.Accounts)
             {
-                room.Link.Send(Request.Frame(this.Payoff(room, winner), room.Player.SessionId));
+                SCArenaPayoff payoff = this.Payoff(room, winner);
+                this.KeepRecord(payoff.warSituation, record);
+                room.Link.Send(Request.Frame(payoff, room.Player.SessionId));
             }
         }
 

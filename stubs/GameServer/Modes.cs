@@ -541,6 +541,7 @@ namespace GameServer
             side["points_chg"] = ranking.IndexOf(account) - mine;
             side["new_points"] = ranking.IndexOf(account) + 1;
             battle.battleData = side.ToString(Newtonsoft.Json.Formatting.None);
+            this.KeepRecord(battle, record);
             account.BattleRecords.Insert(0, battle);
             ret.SetBrInfo(battle);
             ret.SetVCR(record);

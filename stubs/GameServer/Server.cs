@@ -103,7 +103,8 @@ namespace GameServer
 
         /// <summary>
         /// One request a POST: its body is one framed packet; the reply body holds the framed
-        /// replies, each with the account's session id in its header.
+        /// replies, each with the account's session id in its header. A GET of a fight's replay
+        /// address (RecordPath and its id) answers the record kept (SCBattleRecord's bytes).
         /// </summary>
         private void ServeHttp()
         {
@@ -120,6 +121,11 @@ namespace GameServer
                 }
                 try
                 {
+                    if (context.Request.HttpMethod == "GET")
+                    {
+                        this.ServeRecord(context);
+                        continue;
+                    }
                     System.IO.MemoryStream body = new System.IO.MemoryStream();
                     context.Request.InputStream.CopyTo(body);
                     Packet packet = new Packet();
@@ -145,6 +151,43 @@ namespace GameServer
                     context.Response.Close();
                 }
             }
+        }
+
+        public const string RecordPath = "record/";
+
+        /// <summary>
+        /// Keeps a fight's record, played to its end, and gives its battle its replay's address.
+        /// </summary>
+        public void KeepRecord(BRInfo battle, SCBattleRecord record)
+        {
+            record.succeed = true;
+            string id = (this.Accounts.Records.Count + 1).ToString();
+            this.Accounts.Records[id] = record;
+            battle.VcrUrl = this.Url + RecordPath + id;
+        }
+
+        private void ServeRecord(System.Net.HttpListenerContext context)
+        {
+            string path = context.Request.Url.AbsolutePath;
+            SCBattleRecord record = null;
+            lock (this.Accounts)
+            {
+                if (path.StartsWith("/" + RecordPath))
+                {
+                    this.Accounts.Records.TryGetValue(path.Substring(1 + RecordPath.Length), out record);
+                }
+            }
+            if (record == null)
+            {
+                context.Response.StatusCode = 404;
+                context.Response.Close();
+                return;
+            }
+            byte[] bytes = record.ToByteArray();
+            context.Response.ContentType = "application/octet-stream";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
         }
 
         private void ServeSocket()

@@ -364,6 +364,12 @@ namespace Program.Tests
             GameServer.Artifact held = OpenTheArtifactWindow(me);
             int level = held.Level;
             int coins = (int)PlayerManager.GetInstance().nGold;
+            // the upgrade cost button shows the rise to the next quality's price (MsgConfig 209: ArtifactLevelUp 102's 200 coins), closed by its OK
+            MainCity.Click(Artifacts + "m_BtnUpGradeCost");
+            string cost = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + cost + "m_TxtMoney").Contains("text=\"" + coins + "/200\""), 300), MainCity.Do("show " + cost));
+            Assert.Equal("clicked " + cost + "m_BtnGP1", MainCity.Do("click " + cost + "m_BtnGP1"));
+            Assert.True(MainCity.Run(() => UICamera.FindPath(cost) == null, 300));
             MainCity.Click(Artifacts + "m_BtnUpgrade");
             // the server raises it for 50 coins; the window shows the level and its physical defence
             // (ArtifactBase 101: 10 a level), now and at the next level

@@ -215,13 +215,35 @@ namespace Program.Tests
         {
             MainCity.Enter();
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
-            MainCity.Click("MainWindow/m_Town/GodsWars");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count").Contains("text=\"50\""), 300));
+            // a wait before the next challenge, as the server's player_godswars_nextchgtime would tell it
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+            long diamonds = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond);
+            PlayerManager.GetInstance().mGodNextChangeTime = GameServer.Server.Now.AddMinutes(10).ToUnixTimeMilliseconds();
+            try
+            {
+                MainCity.Click("MainWindow/m_Town/GodsWars");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count").Contains("text=\"50\""), 300));
+                // its reset asks (MsgConfig 130) and, answered yes, ends the wait for ShopGoods 503's 10 diamonds
+                MainCity.Click("GodsWarsWindow/btnReset");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("End the wait for the next challenge for 10 diamonds?"), 300));
+                Answer("btn1");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("GodsWarsWindow/btnReset") && account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond) == diamonds - 10, 300));
+            }
+            finally
+            {
+                PlayerManager.GetInstance().mGodNextChangeTime = 0;
+            }
             // the battle record: a row for each gods wars fight the server keeps
             MainCity.Click("GodsWarsWindow/btnBattleRecord");
             Assert.True(MainCity.WaitFor("GodsWarsBRWindow", 600), MainCity.Do("windows"));
             int fought = account.BattleRecords.FindAll(r => r.arenaType == (int)com.elvitix.mo.message.ArenaType.GODSWARS).Count;
             Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "GodsWarsBRWindow/records/grid").GetComponentsInChildren<GodsWarsRecordItem>(true).Length == fought, 100));
+            // a row's replay asks (MsgConfig 119): the record the server keeps is fetched, too short a
+            // fight (under GameDefines.CC_BOUT_MAX steps) to replay (MsgConfig 345)
+            MainCity.Click("GodsWarsBRWindow/records/grid/0/btnReplay");
+            Answer("btn1");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("This fight's record can't be replayed"), 300));
+            Assert.True(RankManager.Instance.mSelfInfo.BattleRecord(RankManager.Ranker.BattleRecordType.godsWars)[0].is_finished);
             MainCity.Click("GodsWarsBRWindow/DefaultCloseButton");
             // the reward of the player's rank stage, previewed
             MainCity.Click("GodsWarsWindow/rewards/0");

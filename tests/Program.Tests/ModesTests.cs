@@ -5,6 +5,7 @@ namespace Program.Tests
     /// <summary>The game modes from the main city's buildings (issue: modes).</summary>
     public class ModesTests
     {
+        const string DialogBox = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer";
         const string Chapter1 = "FightFBWindow/scrollPage/itemMount/Chapter1(Clone)/normal/";
         const string Slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
 
@@ -490,11 +491,27 @@ namespace Program.Tests
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             long before = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point);
             MainCity.Click("MainWindow/m_Town/Arena");
+            // the lineup's close asks (MsgConfig 181); answered yes, the match is given up and left
+            MainCity.Click("ArenaWindow/m_BtnNormalFight");
+            Assert.True(MainCity.Run(() => !MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_HisName").Contains("text=\"\""), 600));
+            MainCity.Click("ArenaLineUpWindow/DefaultCloseButton");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Leave the match?"), 300));
+            Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
+            Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
             MainCity.Click("ArenaWindow/m_BtnNormalFight");
             MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
             MainCity.Click("ArenaLineUpWindow/ok");
             Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
             Assert.Equal(before, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point));
+            // the summary's replay asks (MsgConfig 119); answered yes, the record the server keeps plays to a summary again
+            Assert.DoesNotContain("Exception:", ModesOtherTests.ErrorsOf(() =>
+            {
+                MainCity.Click("ArenaSummaryWindow/replay");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Watch this fight's replay?"), 300));
+                Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("ArenaSummaryWindow"), 600), MainCity.Do("windows"));
+                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+            }));
             MainCity.Click("ArenaSummaryWindow/back");
             MainCity.Click("ArenaWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
