@@ -96,6 +96,9 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Btn2");
             // a piece no hero wears, of the kind broken up together (ItemBase PROTOTYPE below 2)
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6001]");
+            // its break-up button and its type line read words (Dictionary 240021, 240037: a weapon)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/onekeyDecompose").Contains("\"Break up all\"")
+                && MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipType").Contains("\"Weapon\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow"));
             MainCity.Click("BagWindow/onekeyDecompose");
             // the break-up dialog (MsgConfig 28) with its own yes button
             string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/m_BtnYes";

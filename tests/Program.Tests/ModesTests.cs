@@ -491,6 +491,9 @@ namespace Program.Tests
             long before = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point);
             MainCity.Click("MainWindow/m_Town/Arena");
             MainCity.Click("ArenaWindow/m_BtnNormalFight");
+            // the help line asks for the room's pick (Dictionary 240102: one hero, hidden from the rival)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp").Contains("\"Choose 1 hero, hidden from your rival\""), 300),
+                MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp"));
             MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
             MainCity.Click("ArenaLineUpWindow/ok");
             Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
