@@ -686,6 +686,11 @@ namespace Program.Tests
             int jades = me.Count(501);
             MainCity.Click(Chat + "mMail/" + reward.name + "/receiveBt");
             Assert.True(MainCity.Run(() => me.Count(501) == jades + 12, 300));
+            // The clear asks (MsgConfig 5309); answered yes, the mails are gone on both sides.
+            MainCity.Click(Chat + "m_BtnClear");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Delete all mails?"), 300));
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => mails.childCount == 0 && me.Mails.Count == 0, 300));
             MainCity.Click(Chat + "m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
@@ -978,11 +983,6 @@ namespace Program.Tests
             // The welcome mail goes, and its 10 soul jades are in the bag.
             Assert.True(MainCity.Run(() => mails.childCount == count - 1, 300));
             Assert.Equal(jades + 10, ElviTix.Manager.BagData.OP.GetItems(501).Sum(item => (int)item.count));
-            // The clear asks (MsgConfig 5309); answered yes, the mails are gone on both sides.
-            MainCity.Click(Chat + "m_BtnClear");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Delete all mails?"), 300));
-            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
-            Assert.True(MainCity.Run(() => mails.childCount == 0 && me.Mails.Count == 0, 300));
             CloseChat();
         }
 
