@@ -784,8 +784,8 @@ public class EquipLvUp : MonoBehaviour
         GHelper.setSprite(mSprCurEquipIcon, curEquip.bid.IconID);
         GHelper.setSprite(mSprCurEquipBox, Formatter.ReflectItemBoxSpr(curEquip));
 
-        // The composeEquip entry chosen by id1Get selects the Compose row whose ID is used as the
-        // item id of the resulting gear.
+        // The composeEquip entry chosen by id1Get selects the Compose row whose ID (its target) is
+        // the item id of the resulting gear.
         var compose = TableManager.GetInstance().GetData<Compose>(curEquip.bid.composeEquip[id1Get]);
         var itemData = TableManager.GetInstance().GetData<ItemBase>(compose.ID);
 

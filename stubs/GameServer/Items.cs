@@ -835,7 +835,7 @@ namespace GameServer
             {
                 account.Equips.Remove(equip.Uid);
                 ItemBase item = Tables.Get<ItemBase>(equip.EquipId);
-                coins += EnhanceCost(0, equip.Level, null) / 2 + (item == null ? 0 : item.SHOP_USE[1]);
+                coins += EnhanceCost(1, equip.Level, null) / 2 + (item == null ? 0 : item.SHOP_USE[1]);
                 int material = ElviTix.Manager.BagData.DecomposeDestinationID(Corps(equip));
                 if (material != 0)
                 {

@@ -21,7 +21,7 @@ namespace Program.Tests
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
             MainCity.Click("BagWindow/equip");
             // the server's answer takes the bag back to the hero, who wears it
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Detail + "Equip1/LvNum").Contains("Lv0") && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Detail + "Equip1/LvNum").Contains("Lv1") && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
             Assert.Equal(6002, HeroManager.GetInstance().GetUnlockedActor(1).equips[0].itemID);
             MainCity.Click(Detail + "DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
@@ -73,6 +73,11 @@ namespace Program.Tests
             Assert.NotEqual(UnityEngine.Color.white, forge.mTxtEquipResonates[1].color);
             MainCity.Do("release " + box);
             Assert.False(forge.mTransGemResonateRoot.gameObject.activeSelf);
+            // the armour's evolve preview: its next grade (Compose 7) asks five iron ore
+            string armour = box.Substring(MainCity.CT.Length).Replace("StarArray", "equip3_");
+            MainCity.Click(armour + (MainCity.IsOpen(armour + "True") ? "True" : "False"));
+            MainCity.Click(Forge + "mBtnEquipUpgradePreview");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Forge + "mTransUpgrade/Uses/Use1").Contains("/5[-]"), 300), MainCity.Do("show " + MainCity.CT + Forge));
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             // the hero wears again what it wore before
@@ -87,14 +92,16 @@ namespace Program.Tests
         public void TheForgeRaisesTheHelmOneLevelForAStoneAndCoins()
         {
             MainCity.Enter();
-            // the level's 100 coins and no more (the forge raises as many levels, up to the player's
-            // level, as the coins pay for)
+            // the level's 200 coins and no more (the forge raises as many levels, up to the player's
+            // level, as the coins pay for); the player at level 2, above the helm's 1
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            int level = me.Player.Level;
+            PlayerLevel(me, 2);
             int coin = (int)com.elvitix.mo.message.PlayerAttType.player_coin;
             long held = me.Currency(coin);
             lock (MainCity.Server.Accounts)
             {
-                me.Currencies[coin] = 100;
+                me.Currencies[coin] = 200;
                 HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, coin), true);
             }
             int coins = (int)PlayerManager.GetInstance().nGold;
@@ -106,18 +113,21 @@ namespace Program.Tests
             ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
             string slot = "UpGradeWindow/mTransHeroList/Scroll/m_Grid/" + MainToolkit.NameAs(hero.mHeroID, hero.mLevel) + "/equip2_";
             MainCity.Click(slot + "True");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv").Contains("\"Lv0\""), 300),
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv").Contains("\"Lv1\""), 300),
                 MainCity.Do("show " + MainCity.CT + Forge + "m_TxtOldLv"));
+            // its physical defence now and at the next level (AffixModel 6003: 5 a level)
+            Assert.Contains("\"[fff800]10[-]\"", MainCity.Do("show " + MainCity.CT + Forge + "m_TxtNewAttNum0"));
             Assert.Contains("\"Forge\"", MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_TxtTitle"));
             MainCity.Click(Forge + "m_EquipBtn");
-            // the reply's level shows on the slot; EquipmentLevelUp row 0: one stone, 100 coins
+            // the reply's level shows on the slot; EquipmentLevelUp row 1: one stone, 200 coins
             System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + slot + "False/Lv") + MainCity.Do("show " + MainCity.CT + slot + "True/Lv");
-            Assert.True(MainCity.Run(() => shown().Contains("\"Lv1\""), 1000), shown());
+            Assert.True(MainCity.Run(() => shown().Contains("\"Lv2\""), 1000), shown());
             Assert.Equal(stones - 1, BagData.Instance.CountItem(5003));
-            Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
+            Assert.Equal(coins - 200, (int)PlayerManager.GetInstance().nGold);
             MainCity.Click("UpGradeWindow/mBtnMainClose");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, held);
+            PlayerLevel(me, level);
         }
 
         [Fact]

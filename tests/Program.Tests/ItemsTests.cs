@@ -112,7 +112,9 @@ namespace Program.Tests
             Assert.Equal(steel, ElviTix.Manager.BagData.Instance.CountItem(6002));
             // its first socket, empty, tells where its gems are found (ConstDefinition 136: the item store), and that opens
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel").Contains("\"Level 0\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel").Contains("\"Level 1\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel"));
+            // its physical attack at level 1 (AffixModel 6002: 5 a level)
+            Assert.Contains("\"5\"", MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipAtt1Value"));
             MainCity.Click("BagWindow/Gem1");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
             Assert.Contains("\"Gem\"", MainCity.Do("show " + MainCity.CT + "ItemPathWindow/nameLabel"));

@@ -64,7 +64,7 @@ namespace ElviTix.TableUtility {
 		public int resultID { get { return this.column11; } }
 		public int targetItemID { get { return this.column11; } }
 		public int forge_id { get { return this.column11; } }
-		public int ID { get { return DropID; } }
+		public int ID { get { return this.column11; } }
 		public int mComposeID { get { return DropID; } }
 
         public Compose() { }
