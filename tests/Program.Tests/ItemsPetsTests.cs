@@ -82,6 +82,10 @@ namespace Program.Tests
             Assert.Equal(food - 5, ElviTix.Manager.BagData.Instance.CountItem(5004));
             Assert.Equal(stones - 1, ElviTix.Manager.BagData.Instance.CountItem(5003));
             Assert.Equal(food - 5, account.Count(5004));
+            // the explain button lists the skills it may have (TableSpritePet 1), a tap on the list closes it
+            MainCity.Click("GhostWindow/m_ButExplain");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/m_explain/skills").Contains("sprite=ghost_skill_1"), 100), MainCity.Do("show " + MainCity.CT + "GhostWindow/m_explain"));
+            MainCity.Click("GhostWindow/m_explain");
             // a tap on a ghost as happy as can be is no pat: it sulks, its line by the hour's part of
             // the day that ConstDefinition 184's hours bound
             string talk = "GhostWindow/mounts/1/Ghost(Clone)/mTalkLale";

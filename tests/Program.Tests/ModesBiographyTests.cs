@@ -15,6 +15,10 @@ namespace Program.Tests
             // the biography the server synced: its start point (1101) done and the next one open, two of four
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_BiogList/m_GridSupport/0/BG/SubTitle").Contains("text=\"50%\""), 300));
             MainCity.Click("BiographyMainWindow/m_BiogList/m_GridSupport/0/BG");
+            // the first going-through's chest, not earned yet, shows what it holds
+            MainCity.Click("BiographyMainWindow/m_FirstReward");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_RewardShow").Contains("m_ItemNum text=\"X100\""), 300), MainCity.Do("show " + MainCity.CT + "BiographyMainWindow/m_RewardShow"));
+            MainCity.Click("BiographyMainWindow/m_RewardShow/m_RewardShowCloseBtn");
             MainCity.Click("BiographyMainWindow/m_BiogDetails/m_OperationBtn");
             int ores = ElviTix.Manager.BagData.Instance.CountItem(502);
             // the end point (1103) is not next to the hero: no step is taken

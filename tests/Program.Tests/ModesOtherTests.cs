@@ -74,6 +74,9 @@ namespace Program.Tests
             Assert.Contains("text=\"" + (GodsWarsWindow.globalMyRank - 1) + "\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/rank"));
             // the reward of the player's rank stage (ConstDefinition 228: ranks 1-10 are stage 0, GodListReward 1)
             Assert.Contains("text=\"50\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count"));
+            // the rule button shows the rules with the stage's reward
+            MainCity.Click("GodsWarsWindow/btnRule");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rules/0/count").Contains("text=\"50\""), 100), MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rules"));
             // its texts read as words, none a Dictionary id
             Assert.DoesNotMatch("text=\"24\\d{4}\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow"));
             // the nearest rival's heroes button (spy): its name, force and rank, and a head for the one hero it defends with
