@@ -383,6 +383,14 @@ namespace Program.Tests
             Assert.Contains("m_ValueName text=\"Physical defence:\"", Shown("Attrs"));
             Assert.Contains("\"LV" + (level + 1) + "\"", Shown("m_ArtifactLv"));
             Assert.Equal(coins - 50, (int)me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
+            // its skill and its aura (ArtifactSkillDispaly 1011, 1012) tell their names
+            foreach (string skill in new[] { "m_BtnArtiSkill:Sunstrike", "m_BtnArtiAura:Dawn aura" })
+            {
+                MainCity.Click(Artifacts + skill.Split(':')[0]);
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view/skillName").Contains(skill.Split(':')[1] + " Lv1"), 300), MainCity.Do("windows"));
+                MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
+                Assert.True(MainCity.Run(() => !MainCity.IsOpen("SkillDescriptWindow"), 300), MainCity.Do("windows"));
+            }
             CloseTheArtifactWindow();
         }
 
