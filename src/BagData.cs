@@ -136,8 +136,8 @@ public class BagData : IData
         public EquipmentMix m_MixData { get { return equipmentMix; } }
         public EquipmentMix equipColor { get { return equipmentMix; } }
         public AffixModel mAttributeBase { get { return affixModel; } }
-        // The rate the compose preview scales the target's values by; nothing sets it yet.
-        public float mRate;
+        // The rate the compose preview scales the target's values by: nothing scales them, 1.
+        public float mRate { get { return 1f; } }
         // The weapon type is the equipment item's sub type.
         public int weaponType { get { ItemBase row = affixModel != null ? TableManager.GetInstance().GetData<ItemBase>(affixModel.DropID) : null; return row != null ? row.subType : 0; } }
         // The state after one more level, or this one when no level-up row follows.

@@ -141,7 +141,7 @@ namespace Program.Tests
             MainCity.Click("GemPlanWindow/btnEquip");
             // the server's answer sets the ruby in the socket, whose text now tells its effect
             System.Func<string> socket = () => MainCity.Do("show " + MainCity.CT + "UpGradeWindow/m_GemInlay/Gems/Gem1");
-            Assert.True(MainCity.Run(() => socket().Contains("+") && !MainCity.IsOpen("GemPlanWindow"), 500), socket() + MainCity.Do("windows"));
+            Assert.True(MainCity.Run(() => socket().Contains("Physical attack\\n+") && !MainCity.IsOpen("GemPlanWindow"), 500), socket() + MainCity.Do("windows"));
             Assert.Equal(rubies - 1, BagData.Instance.CountItem(7001));
             // a better gem of the socket's colour comes to the bag (TableGem 7002, level 2): the socket offers to replace the ruby
             GameServer.Reward fine = new GameServer.Reward(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));

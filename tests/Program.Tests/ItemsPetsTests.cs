@@ -226,6 +226,8 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            // the sword's first attribute, by name (AffixModel 6002) and value
+            Assert.Matches("m_TxtComposeAttName1 text=\"Physical attack\"\\s+m_TxtComposeAttValue1 text=\"\\[fff800\\][1-9]", MainCity.Do("show " + MainCity.CT + page));
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => System.Linq.Enumerable.Count(account.Equips.Values, e => e.EquipId == 6002) == swords + 1, 300));

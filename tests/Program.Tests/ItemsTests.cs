@@ -52,6 +52,8 @@ namespace Program.Tests
             // the hero list opens to take the potion (ItemBase 5002: hero experience, 100 a potion)
             MainCity.Click(HeroList + "Scroll/m_Grid/E_1");
             MainCity.Run(() => false, 100);
+            // the list counts the potions left (Dictionary 240274)
+            Assert.Contains("text=\"Potions left: ", MainCity.Do("show " + MainCity.CT + HeroList + "m_TxtExpCaptureNum"));
             MainCity.Click(HeroList + "DefaultCloseButton");
             MainCity.Click("BagWindow/DefaultCloseButton");
             MainCity.Click("MainWindow/m_Btn3");
@@ -187,6 +189,7 @@ namespace Program.Tests
             Assert.Equal(points - 1, kept.SkillPoints);
             // the window shows the learned level and the next; closed, the tree shows it too
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow").Contains("Iron Skin Lv2"), 100), MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow"));
+            Assert.Contains("nlvDesc text=\"Next level: a tougher Iron Skin\"", MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view/nlvDesc"));
             MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + skill).Contains("1/3"), 300), MainCity.Do("windows") + MainCity.Do("show " + MainCity.CT + skill));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
@@ -292,7 +295,7 @@ namespace Program.Tests
             // the advance button, the bond's name (hero 1's Fetters row 1: Dictionary 242601), the growth, the final skill and the auto skill in words (Dictionary 240039, 240562, SkillBase 201, 101)
             Assert.Contains("\"Advance\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AdvanceBtn"));
             Assert.Contains("\"Sworn knights: two Knights", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_TxtFetters"));
-            Assert.Contains("text=\"Growth ", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroAbility"));
+            Assert.Contains("text=\"Growth 1.5 / 1.1 / 1.3 / 1\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_HeroAbility"));
             Assert.Contains("\"Power Strike\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_SubTitle text=\"A heavy", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_Label text=\"Hit\"\\s+m_SubTitle text=\"The hero", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Trans"));
@@ -406,6 +409,11 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow").Contains("\"Campaign\""), 100), MainCity.Do("show " + MainCity.CT + "ItemPathWindow"));
             MainCity.Click("ItemPathWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("windows"));
+            // the soul button offers the hero's stones for hero souls (HeroSoul 1, MsgConfig 216): declined
+            MainCity.Click(page + "m_HeroSoulBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("\"Use 10 hero souls for 10 soul stones of Knight?\""), 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 50);
+            Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");

@@ -306,6 +306,9 @@ namespace Program.Tests
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0").Contains("chgTypeTxt text=\"" + rival.Player.NickName + "\""), 600),
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
+                // the record's talk bubble says a line of a loss (Dictionary 240208-240219), in words
+                MainCity.Click("ArenaWindow/records/grid/0/btnRecord");
+                Assert.Matches("m_Label text=\"[A-Z][^\"]+\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0/btnRandomTalk"));
                 // the same rival, still the nearest in points, now weaker (the player's hero trained past
                 // its level on the server): won, ten points on and first again
                 lock (MainCity.Server.Accounts) account.Heroes[1].Level = rival.Heroes[1].Level + 1;

@@ -422,6 +422,9 @@ namespace Program.Tests
                     Assert.Contains("mRoleNameLabel text=\"Slime\"", tile);
                     Assert.Contains("mPainOrderLabel text=\"1\"", tile);
                 }
+                // the first grave at its easiest: its reduce button says so (MsgConfig 214)
+                MainCity.Click("SocFB/Graves/1/mReduceBtn");
+                Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer/m_Text").Contains("\"This grave cannot be made any easier\""), 100));
                 // The first grave's fight: its boss shows itself (Show01), then its view opens with the
                 // boss, and its fight chooses the heroes.
                 MainCity.Click("SocFB/Graves/1/mFightBtn");
