@@ -82,6 +82,10 @@ namespace Program.Tests
             Assert.Equal(food - 5, ElviTix.Manager.BagData.Instance.CountItem(5004));
             Assert.Equal(stones - 1, ElviTix.Manager.BagData.Instance.CountItem(5003));
             Assert.Equal(food - 5, account.Count(5004));
+            // the explain button lists the skills it may have (TableSpritePet 1), a tap on the list closes it
+            MainCity.Click("GhostWindow/m_ButExplain");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/m_explain/skills").Contains("sprite=ghost_skill_1"), 100), MainCity.Do("show " + MainCity.CT + "GhostWindow/m_explain"));
+            MainCity.Click("GhostWindow/m_explain");
             // a tap on a ghost as happy as can be is no pat: it sulks, its line by the hour's part of
             // the day that ConstDefinition 184's hours bound
             string talk = "GhostWindow/mounts/1/Ghost(Clone)/mTalkLale";
@@ -226,6 +230,8 @@ namespace Program.Tests
             string page = "UpGradeWindow/m_HeroUpGradeRoot/mUpgradeCompose/";
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
             Assert.Contains("10/10", MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
+            // the sword's first attribute, by name (AffixModel 6002) and value
+            Assert.Matches("m_TxtComposeAttName1 text=\"Physical attack\"\\s+m_TxtComposeAttValue1 text=\"\\[fff800\\][1-9]", MainCity.Do("show " + MainCity.CT + page));
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => System.Linq.Enumerable.Count(account.Equips.Values, e => e.EquipId == 6002) == swords + 1, 300));
