@@ -69,7 +69,10 @@ public partial class GameDefines
     public const float s_iArenaHeartBeatDeltaTime = 5f;
     public const float s_Arena_Disconnect_Time = 30f;
     public const int s_Arena_PingTime_Limit = 500;
-    public const int CC_BOUT_MAX = 30;
+    // The fewest actions a gods wars record replays with (GodsWarsRecordItem, 345 below it): as the
+    // summary's own check (NB_ARENA_ROUND, on the same count), a fight over in its first blows is not
+    // worth playing; a fought one, a blow a turn each side, holds more.
+    public const int CC_BOUT_MAX = NB_ARENA_ROUND;
     public const int NB_ARENA_ROUND = 3;
     public const float BALANCE_FIRST_DELAY = 30f;
     public const int BALANCE_INCREMENT = 10;

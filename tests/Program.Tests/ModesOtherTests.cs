@@ -161,8 +161,8 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts)
             {
                 me.Artifacts[2] = pet;
-                // the rival weaker than the player's team
-                rival.Currencies[force] = 1;
+                // the rival of half the player's team's force: a fight of some blows a side, which the player wins
+                rival.Currencies[force] = int.Parse(System.Text.RegularExpressions.Regex.Match(MainCity.Do("show " + window + "force"), "text=\"(\\d+)\"").Groups[1].Value) / 2;
             }
             PetManager.GetInstance().AddArtifact(GameServer.Server.ArtifactMessage(pet));
             MainCity.Click("ArenaPlayoffChooseWindow/artifact");
@@ -241,13 +241,14 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("GodsWarsBRWindow", 600), MainCity.Do("windows"));
             int fought = account.BattleRecords.FindAll(r => r.arenaType == (int)com.elvitix.mo.message.ArenaType.GODSWARS).Count;
             Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "GodsWarsBRWindow/records/grid").GetComponentsInChildren<GodsWarsRecordItem>(true).Length == fought, 100));
-            // a row's replay asks (MsgConfig 119): the record the server keeps is fetched, too short a
-            // fight (under GameDefines.CC_BOUT_MAX steps) to replay (MsgConfig 345)
+            // a row's replay asks (MsgConfig 119): the record the server keeps is fetched and played to the summary
             MainCity.Click("GodsWarsBRWindow/records/grid/0/btnReplay");
-            Answer("btn1");
-            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("This fight's record can't be replayed"), 300));
-            Assert.True(RankManager.Instance.mSelfInfo.BattleRecord(RankManager.Ranker.BattleRecordType.godsWars)[0].is_finished);
-            MainCity.Click("GodsWarsBRWindow/DefaultCloseButton");
+            Assert.DoesNotContain("Exception:", ErrorsOf(() =>
+            {
+                Answer("btn1");
+                Assert.True(MainCity.WaitFor("GodsWarsSummary", 3000), MainCity.Do("windows"));
+            }));
+            MainCity.Click("GodsWarsSummary/back");
             // the reward of the player's rank stage, previewed
             MainCity.Click("GodsWarsWindow/rewards/0");
             Assert.True(MainCity.WaitFor("RewardInfoWindow", 300), MainCity.Do("windows"));
