@@ -664,8 +664,9 @@ namespace Program.Tests
                 OpenActivities();
                 MainCity.Click("ActivityChooseWindow/Node2");
                 Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("Energy +60, now " + (energy + 60)), 300), MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay"));
-                // once in those hours; at 15:30 it waits for the next ones, and the server refuses it outside them
+                // once in those hours (its tile reads it used up); at 15:30 it waits for the next ones, and the server refuses it outside them
                 Assert.Equal(ActivityStatement.onLimit, handout.State);
+                Assert.True(TileShows("Node2/m_ActStatement", "Used up"), MainCity.Do("show " + MainCity.CT + "ActivityChooseWindow/Node2"));
                 Assert.Equal(GameServer.Server.Refused, Answer(Take(2, 0), com.elvitix.mo.message.MessageID.SCTakeActivity));
                 MainCity.Click("ActivityChooseWindow/DefaultCloseButton");
                 ClockAt(15);
