@@ -696,6 +696,11 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts)
                 name = "Guild of " + MainCity.Server.Accounts.Others()[0].Player.NickName;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyJoin/Scroll/m_GridGangs").Contains("_GangName text=\"" + name + "\""), 300));
+            // Its force, its members' (each as the server counts it).
+            long force;
+            lock (MainCity.Server.Accounts)
+                force = MainCity.Server.Accounts.Gangs.Values.First(g => g.Name == name).Members.Sum(pid => GameServer.Server.PlayerAttribute(MainCity.Server.Accounts.ByPid(pid), (int)com.elvitix.mo.message.PlayerAttType.player_fight_max).IntValue);
+            Assert.Contains("_Force text=\"" + force + "\"", MainCity.Do("show " + MainCity.CT + "SociatyJoin/Scroll/m_GridGangs"));
             // Quick join applies to every listed guild; the guild takes the player at once and
             // the guild window replaces the join window.
             MainCity.Click("SociatyJoin/m_BtnQuickJoin");
