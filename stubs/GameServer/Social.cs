@@ -1178,7 +1178,7 @@ namespace GameServer
                 Newtonsoft.Json.Linq.JArray attachment = new Newtonsoft.Json.Linq.JArray();
                 foreach (KeyValuePair<int, int> item in mail.Attachment)
                 {
-                    attachment.Add(new Newtonsoft.Json.Linq.JObject { { "type", "item" }, { "id", item.Key }, { "count", item.Value } });
+                    attachment.Add(new Newtonsoft.Json.Linq.JObject { { "type", IsAttribute(item.Key) ? ((PlayerAttType)item.Key).ToString() : "item" }, { "id", item.Key }, { "count", item.Value } });
                 }
                 // a mail with no attachment has none (the client shows no take button)
                 info.Reward = attachment.Count == 0 ? string.Empty : attachment.ToString(Newtonsoft.Json.Formatting.None);
@@ -1222,7 +1222,14 @@ namespace GameServer
                 {
                     foreach (KeyValuePair<int, int> item in mail.Attachment)
                     {
-                        reward.Item(item.Key, item.Value);
+                        if (IsAttribute(item.Key))
+                        {
+                            reward.Currency((PlayerAttType)item.Key, item.Value);
+                        }
+                        else
+                        {
+                            reward.Item(item.Key, item.Value);
+                        }
                     }
                 }
                 account.Mails.Remove(mail);
@@ -1233,7 +1240,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sends a mail from the server, with items attached; a player online has it at once.
+        /// An attachment's id that is a player attribute (coins: PlayerAttType.player_coin), no item:
+        /// written and given as the client's rewards carry an attribute ({"type":"player_coin"}).
+        /// </summary>
+        private static bool IsAttribute(int id)
+        {
+            return Tables.Get<ItemBase>(id) == null && System.Enum.IsDefined(typeof(PlayerAttType), id);
+        }
+
+        /// <summary>
+        /// Sends a mail from the server, with items (or player attributes) attached; a player online has it at once.
         /// </summary>
         public Mail SendMail(Account account, string content, Dictionary<int, int> attachment, int subType = 0)
         {

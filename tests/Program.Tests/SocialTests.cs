@@ -851,6 +851,18 @@ namespace Program.Tests
                 // The cities' names, hidden for their reveal at the battle's end, are shown again.
                 Assert.True(MainCity.IsOpen("GuildBattleShopWindow/Cities/1/Name"), MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities"));
                 MainCity.Click("GuildBattleShopWindow/DefaultCloseButton");
+                // The reward mail shows its coins (1000 a city) and, taken, adds them and goes.
+                if (MainCity.IsOpen("GuildBattleMap")) MainCity.Click(map + "DefaultCloseButton");
+                MainCity.Click("ChatMiniWindow");
+                MainCity.Click(Chat + "tabs/mail");
+                Transform mail = null;
+                Assert.True(MainCity.Run(() => (mail = UICamera.FindPath(MainCity.CT + Chat + "mMail").transform.Cast<Transform>().FirstOrDefault(m => MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + m.name).Contains("holds 2 cities"))) != null, 300));
+                Assert.Contains("m_AchNum text=\"2000\"", MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + mail.name));
+                long coins = PlayerManager.GetInstance().m_Coin;
+                MainCity.Click(Chat + "mMail/" + mail.name + "/receiveBt");
+                Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Coin == coins + 2000 && UICamera.FindPath(MainCity.CT + Chat + "mMail/" + mail.name) == null, 300));
+                MainCity.Click(Chat + "m_BtnClose");
+                Assert.True(MainCity.WaitFor("MainWindow", 500));
             }
             finally
             {
