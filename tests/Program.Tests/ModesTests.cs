@@ -306,6 +306,9 @@ namespace Program.Tests
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtMyRank"));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0").Contains("chgTypeTxt text=\"" + rival.Player.NickName + "\""), 600),
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/records"));
+                // the record's talk bubble says a line of a loss (Dictionary 240208-240219), in words
+                MainCity.Click("ArenaWindow/records/grid/0/btnRecord");
+                Assert.Matches("m_Label text=\"[A-Z][^\"]+\"", MainCity.Do("show " + MainCity.CT + "ArenaWindow/records/grid/0/btnRandomTalk"));
                 // the same rival, still the nearest in points, now weaker (the player's hero trained past
                 // its level on the server): won, ten points on and first again
                 lock (MainCity.Server.Accounts) account.Heroes[1].Level = rival.Heroes[1].Level + 1;
@@ -491,6 +494,9 @@ namespace Program.Tests
             long before = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_arena_point);
             MainCity.Click("MainWindow/m_Town/Arena");
             MainCity.Click("ArenaWindow/m_BtnNormalFight");
+            // the help line asks for the room's pick (Dictionary 240102: one hero, hidden from the rival)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp").Contains("\"Choose 1 hero, hidden from your rival\""), 300),
+                MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp"));
             MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
             MainCity.Click("ArenaLineUpWindow/ok");
             Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
