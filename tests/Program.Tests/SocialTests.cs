@@ -606,8 +606,11 @@ namespace Program.Tests
                 string boss = MainCity.CT + "MachineBeastBossWindow/";
                 // The guild's boss (SocWorldBoss 1, of the beast's level) has no time yet; the player signs up.
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + boss + "m_labelCurState").Contains("No boss time set"), 300));
+                int entrance = GGameLogic.fightType;
                 MainCity.Click("MachineBeastBossWindow/m_btnTips");
                 Assert.True(MainCity.Run(() => !UICamera.FindPath(boss + "m_btnTips").activeSelf, 300));
+                // the sign-up enters no fight: the next one (a gods wars fight) is not taken for the boss's
+                Assert.Equal(entrance, GGameLogic.fightType);
                 GameServer.GangBoss gangBoss = MainCity.Server.Bosses[me.GangId];
                 Assert.Contains(me.Player.Pid, gangBoss.SignedUp);
                 // The president sets it at the next tenth minute (its wheels' first choice); the minute
@@ -686,6 +689,11 @@ namespace Program.Tests
             int jades = me.Count(501);
             MainCity.Click(Chat + "mMail/" + reward.name + "/receiveBt");
             Assert.True(MainCity.Run(() => me.Count(501) == jades + 12, 300));
+            // The clear asks (MsgConfig 5309); answered yes, the mails are gone on both sides.
+            MainCity.Click(Chat + "m_BtnClear");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Delete all mails?"), 300));
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => mails.childCount == 0 && me.Mails.Count == 0, 300));
             MainCity.Click(Chat + "m_BtnClose");
             Assert.True(MainCity.WaitFor("MainWindow", 500));
         }
