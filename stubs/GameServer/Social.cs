@@ -172,6 +172,7 @@ namespace GameServer
                 entry.SetMemberCount(gang.Members.Count);
                 Account leader = this.Accounts.ByPid(gang.Members[0]);
                 entry.SetPresident(leader == null ? string.Empty : leader.Player.NickName);
+                entry.SetDeclaration(gang.Declaration);
                 entry.SetForce((int)System.Linq.Enumerable.Sum(gang.Members, pid => this.Accounts.ByPid(pid) == null ? 0 : Force(this.Accounts.ByPid(pid))));
                 ret.AddGangInfo(entry);
             }

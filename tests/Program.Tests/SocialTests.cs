@@ -712,6 +712,14 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts)
                 force = MainCity.Server.Accounts.Gangs.Values.First(g => g.Name == name).Members.Sum(pid => GameServer.Server.PlayerAttribute(MainCity.Server.Accounts.ByPid(pid), (int)com.elvitix.mo.message.PlayerAttType.player_fight_max).IntValue);
             Assert.Contains("_Force text=\"" + force + "\"", MainCity.Do("show " + MainCity.CT + "SociatyJoin/Scroll/m_GridGangs"));
+            // Its purpose, as its leader declared it, under the row chosen.
+            lock (MainCity.Server.Accounts)
+                MainCity.Server.Accounts.Gangs.Values.First(g => g.Name == name).Declaration = "All welcome";
+            MainCity.Click("SociatyJoin/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.WaitFor("SociatyJoin", 500));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyJoin/m_SelectPurpose").Contains("text=\"Purpose: All welcome\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyJoin"));
             // Quick join applies to every listed guild; the guild takes the player at once and
             // the guild window replaces the join window.
             MainCity.Click("SociatyJoin/m_BtnQuickJoin");
