@@ -172,6 +172,8 @@ namespace GameServer
                 entry.SetMemberCount(gang.Members.Count);
                 Account leader = this.Accounts.ByPid(gang.Members[0]);
                 entry.SetPresident(leader == null ? string.Empty : leader.Player.NickName);
+                entry.SetDeclaration(gang.Declaration);
+                entry.SetForce((int)System.Linq.Enumerable.Sum(gang.Members, pid => this.Accounts.ByPid(pid) == null ? 0 : Force(this.Accounts.ByPid(pid))));
                 ret.AddGangInfo(entry);
             }
             ret.RetCode = 0;
@@ -1177,7 +1179,7 @@ namespace GameServer
                 Newtonsoft.Json.Linq.JArray attachment = new Newtonsoft.Json.Linq.JArray();
                 foreach (KeyValuePair<int, int> item in mail.Attachment)
                 {
-                    attachment.Add(new Newtonsoft.Json.Linq.JObject { { "type", "item" }, { "id", item.Key }, { "count", item.Value } });
+                    attachment.Add(new Newtonsoft.Json.Linq.JObject { { "type", IsAttribute(item.Key) ? ((PlayerAttType)item.Key).ToString() : "item" }, { "id", item.Key }, { "count", item.Value } });
                 }
                 // a mail with no attachment has none (the client shows no take button)
                 info.Reward = attachment.Count == 0 ? string.Empty : attachment.ToString(Newtonsoft.Json.Formatting.None);
@@ -1221,7 +1223,14 @@ namespace GameServer
                 {
                     foreach (KeyValuePair<int, int> item in mail.Attachment)
                     {
-                        reward.Item(item.Key, item.Value);
+                        if (IsAttribute(item.Key))
+                        {
+                            reward.Currency((PlayerAttType)item.Key, item.Value);
+                        }
+                        else
+                        {
+                            reward.Item(item.Key, item.Value);
+                        }
                     }
                 }
                 account.Mails.Remove(mail);
@@ -1232,7 +1241,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Sends a mail from the server, with items attached; a player online has it at once.
+        /// An attachment's id that is a player attribute (coins: PlayerAttType.player_coin), no item:
+        /// written and given as the client's rewards carry an attribute ({"type":"player_coin"}).
+        /// </summary>
+        private static bool IsAttribute(int id)
+        {
+            return Tables.Get<ItemBase>(id) == null && System.Enum.IsDefined(typeof(PlayerAttType), id);
+        }
+
+        /// <summary>
+        /// Sends a mail from the server, with items (or player attributes) attached; a player online has it at once.
         /// </summary>
         public Mail SendMail(Account account, string content, Dictionary<int, int> attachment, int subType = 0)
         {

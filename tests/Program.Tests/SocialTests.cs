@@ -707,6 +707,19 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts)
                 name = "Guild of " + MainCity.Server.Accounts.Others()[0].Player.NickName;
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyJoin/Scroll/m_GridGangs").Contains("_GangName text=\"" + name + "\""), 300));
+            // Its force, its members' (each as the server counts it).
+            long force;
+            lock (MainCity.Server.Accounts)
+                force = MainCity.Server.Accounts.Gangs.Values.First(g => g.Name == name).Members.Sum(pid => GameServer.Server.PlayerAttribute(MainCity.Server.Accounts.ByPid(pid), (int)com.elvitix.mo.message.PlayerAttType.player_fight_max).IntValue);
+            Assert.Contains("_Force text=\"" + force + "\"", MainCity.Do("show " + MainCity.CT + "SociatyJoin/Scroll/m_GridGangs"));
+            // Its purpose, as its leader declared it, under the row chosen.
+            lock (MainCity.Server.Accounts)
+                MainCity.Server.Accounts.Gangs.Values.First(g => g.Name == name).Declaration = "All welcome";
+            MainCity.Click("SociatyJoin/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 500));
+            MainCity.Click("MainWindow/m_Town/Guild");
+            Assert.True(MainCity.WaitFor("SociatyJoin", 500));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyJoin/m_SelectPurpose").Contains("text=\"Purpose: All welcome\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyJoin"));
             // Quick join applies to every listed guild; the guild takes the player at once and
             // the guild window replaces the join window.
             MainCity.Click("SociatyJoin/m_BtnQuickJoin");
@@ -857,6 +870,18 @@ namespace Program.Tests
                 // The cities' names, hidden for their reveal at the battle's end, are shown again.
                 Assert.True(MainCity.IsOpen("GuildBattleShopWindow/Cities/1/Name"), MainCity.Do("show " + MainCity.CT + "GuildBattleShopWindow/Cities"));
                 MainCity.Click("GuildBattleShopWindow/DefaultCloseButton");
+                // The reward mail shows its coins (1000 a city) and, taken, adds them and goes.
+                if (MainCity.IsOpen("GuildBattleMap")) MainCity.Click(map + "DefaultCloseButton");
+                MainCity.Click("ChatMiniWindow");
+                MainCity.Click(Chat + "tabs/mail");
+                Transform mail = null;
+                Assert.True(MainCity.Run(() => (mail = UICamera.FindPath(MainCity.CT + Chat + "mMail").transform.Cast<Transform>().FirstOrDefault(m => MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + m.name).Contains("holds 2 cities"))) != null, 300));
+                Assert.Contains("m_AchNum text=\"2000\"", MainCity.Do("show " + MainCity.CT + Chat + "mMail/" + mail.name));
+                long coins = PlayerManager.GetInstance().m_Coin;
+                MainCity.Click(Chat + "mMail/" + mail.name + "/receiveBt");
+                Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Coin == coins + 2000 && UICamera.FindPath(MainCity.CT + Chat + "mMail/" + mail.name) == null, 300));
+                MainCity.Click(Chat + "m_BtnClose");
+                Assert.True(MainCity.WaitFor("MainWindow", 500));
             }
             finally
             {
