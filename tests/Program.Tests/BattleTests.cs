@@ -520,6 +520,7 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor(copy1, 600), MainCity.Do("windows"));
             MainCity.Click(copy1);
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name").Contains("text=\"Stage 1-1\""), 100), MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/name"));
+            Assert.Contains("text=\"Each fight costs 1 energy", MainCity.Do("show " + MainCity.CT + "FightFBViewWindow/costMoneyText"));
             // Its enemies tab lists the copy's monster shown (DungeonSchedule 57-59: the slimes' model),
             // previewed as the view opens and again on a tap.
             Assert.Equal(101, UICamera.FindPath(MainCity.CT + "FightFBViewWindow/enemies/0/item").GetComponent<EnmeyItem>().monsterId);

@@ -31,6 +31,7 @@ namespace Program.Tests
             MainCity.Click("HeroListWindow/DefaultCloseButton");
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click("BagWindow/Scroll/m_Grid/hero_fragment[100002]");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_HadOtherNum").Contains("\"Held: 10\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_HadOtherNum"));
             MainCity.Click("BagWindow/compose");
             // the compose page asks what Compose 2 asks for a hero not owned: its first step, 10 stones and no coins
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
@@ -102,7 +103,7 @@ namespace Program.Tests
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 5);
             long energy = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_energy);
             MainCity.Click("GhostWindow/ghostView/ghostViewWorkBtReady");
-            Assert.True(MainCity.Run(() => MainCity.IsOpen("GhostWindow/ghostView/ghostViewWorkBtIng"), 300), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/ghostViewWorkBtIng").Contains("text=\"Working\""), 300), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
             GhostData.Ghost ghost = DataManager.instance.ghostData.getById(1);
             Assert.Equal(GhostData.Ghost.State.Producing, ghost.state);
             Assert.Equal(5001, ghost.products[0].id);
@@ -114,6 +115,7 @@ namespace Program.Tests
             lock (MainCity.Server.Accounts) account.Ghosts[1].WorkEnd = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() - 1000;
             MainToolkit.GetInstance().Request(PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSSpriteSync), com.elvitix.mo.message.MessageID.SCSpriteSync);
             Assert.True(MainCity.Run(() => ghost.state == GhostData.Ghost.State.ProduceFinish, 300), ghost.state.ToString());
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/ghostViewWorkBtIng").Contains("text=\"Collect\""), 100), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
             MainCity.Click("GhostWindow/ghostView/ghostViewWorkBtIng");
             Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(5001) == pouches + 3, 300), MainCity.Do("windows"));
             Assert.Equal(GhostData.Ghost.State.Idel, ghost.state);
@@ -137,6 +139,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => ghost.HappyValue == 70 && ghost.Hungry == 0 && ghost.mProduceCount == 0, 600), ghost.HappyValue + " " + ghost.Hungry);
             work = MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView/ghostViewWorkBtReady");
             Assert.False(work.StartsWith("ghostViewWorkBtReady (disabled)"), work);
+            Assert.Contains("text=\"Work\"", work);
             // a pat (TEASE) on the ghost now gives back one refresh's happiness
             MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
             Assert.True(MainCity.Run(() => ghost.HappyValue == 80, 300), ghost.HappyValue.ToString());
