@@ -498,6 +498,8 @@ namespace Program.Tests
             MainCity.Click("ArenaWindow/m_BtnNormalFight");
             MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
             MainCity.Click("ArenaLineUpWindow/ok");
+            // while the rival picks its pet, the help line says so (Dictionary 240278)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp").Contains("\"Your rival is choosing its artifact\""), 300), MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp"));
             MainCity.Click("ArenaLineUpWindow/ok");
             Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
             MainCity.Click("ArenaSummaryWindow/back");
