@@ -85,6 +85,7 @@ namespace Program.Tests
             // the explain button lists the skills it may have (TableSpritePet 1), a tap on the list closes it
             MainCity.Click("GhostWindow/m_ButExplain");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/m_explain/skills").Contains("sprite=ghost_skill_1"), 100), MainCity.Do("show " + MainCity.CT + "GhostWindow/m_explain"));
+            Assert.Contains("text=\"The first spirit's skills\"", MainCity.Do("show " + MainCity.CT + "GhostWindow/m_explain/m_ListNames"));
             MainCity.Click("GhostWindow/m_explain");
             // a tap on a ghost as happy as can be is no pat: it sulks, its line by the hour's part of
             // the day that ConstDefinition 184's hours bound
