@@ -195,7 +195,12 @@ namespace Program.Tests
             int rubies = BagData.Instance.CountItem(7001);
             // the bag's ruby offers its level-up (TableGem 7001's next gem): the window lists level 2, which the rubies make
             MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/item[5001]");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_ItemName").Contains("\"Coin pouch\""), 100));
             MainCity.Click("BagWindow/Scroll/m_Grid/gem[7001]");
+            // the gem's page shows none of the pouch's text
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_ItemName").Contains("\"Ruby\""), 100));
+            Assert.DoesNotContain(UICamera.FindPath(MainCity.CT + "BagWindow").GetComponentsInChildren<UILabel>(), l => l.gameObject.activeInHierarchy && l.text == "Coin pouch" && l.GetComponentInParent<BagSlotItem>() == null);
             MainCity.Click("BagWindow/gemlevelup");
             const string Window = "UpGradeGemWindow/";
             System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + Window);

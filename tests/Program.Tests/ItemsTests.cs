@@ -100,7 +100,7 @@ namespace Program.Tests
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6001]");
             // its break-up button and its type line read words (Dictionary 240021, 240037: a weapon)
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/onekeyDecompose").Contains("\"Break up all\"")
-                && MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipType").Contains("\"Weapon\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow"));
+                && MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipType").Contains("\"Weapon\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow"));
             MainCity.Click("BagWindow/onekeyDecompose");
             // the break-up dialog (MsgConfig 28) with its own yes button
             string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/m_BtnYes";
@@ -117,10 +117,10 @@ namespace Program.Tests
             Assert.Equal(steel, ElviTix.Manager.BagData.Instance.CountItem(6002));
             // its first socket, empty, tells where its gems are found (ConstDefinition 136: the item store), and that opens
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel").Contains("\"Level 1\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipLevel").Contains("\"Level 1\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipLevel"));
             // its physical attack at level 1 (AffixModel 6002: 5 a level)
-            Assert.Contains("\"5\"", MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipAtt1Value"));
-            MainCity.Click("BagWindow/Gem1");
+            Assert.Contains("\"5\"", MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipAtt1Value"));
+            MainCity.Click("BagWindow/m_EquipRoot/Gem1");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
             Assert.Contains("\"Gem\"", MainCity.Do("show " + MainCity.CT + "ItemPathWindow/nameLabel"));
             MainCity.Click("ItemPathWindow/pathGrid/p0");
