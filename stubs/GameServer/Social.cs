@@ -465,7 +465,7 @@ namespace GameServer
 
         /// <summary>
         /// Feeds the guild's machine beast (RaiseType: normal, or with diamonds, its SocMachineBeast
-        /// row's price), once a member: its experience (the guild's wealth) and the player's feats grow by 10.
+        /// row's price), once a day a member: its experience (the guild's wealth) and the player's feats grow by 10.
         /// </summary>
         [Handles(MessageID.CSRaiseBeast)]
         private void RaiseBeast(Request request)
@@ -505,6 +505,17 @@ namespace GameServer
             foreach (int pid in gang.Members)
             {
                 this.Push(this.Accounts.ByPid(pid), ChatLink, update);
+            }
+        }
+
+        /// <summary>A new day: the machine beast is fed again (the feeds of the days before are dropped).</summary>
+        [DailyReset]
+        private void NewDayOfTheBeast(Account account)
+        {
+            Gang gang = this.GangOf(account);
+            if (gang != null)
+            {
+                gang.RaiseRecords.RemoveAll(record => record.Time < account.DayStarted);
             }
         }
 

@@ -253,6 +253,18 @@ namespace Program.Tests
                 MainCity.Click("Sociaty/Buildings/Beast");
                 Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "MachineBeastWindow/mGrid").transform.childCount == 1, 300));
                 Assert.True(MainCity.IsOpen("MachineBeastWindow/mBtnDonateRecord") && !MainCity.IsOpen("MachineBeastWindow/mBtnDonate"));
+                // The next day (the server's day moved, the feed a day old, the client's daily reset) it is fed again.
+                lock (MainCity.Server.Accounts)
+                {
+                    me.DayStarted -= 24 * 3600000L;
+                    gang.RaiseRecords.ForEach(record => record.Time -= 24 * 3600000L);
+                }
+                typeof(GGameGateWay).GetMethod("OnDailyTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+                MainCity.Click("MachineBeastWindow/DefaultCloseButton");
+                MainCity.Click("Sociaty/Buildings/Beast");
+                MainCity.Click("MachineBeastWindow/mBtnDonate");
+                Assert.True(MainCity.Run(() => gang.Wealth == wealth + 20, 300));
+                Assert.True(MainCity.Run(() => MainCity.Do("click " + reward + "/m_BtnSubmit").StartsWith("clicked"), 600));
                 lock (MainCity.Server.Accounts)
                     gang.Wealth = 100;
                 MainCity.Click("MachineBeastWindow/mBtnUpgrade");
