@@ -1211,6 +1211,14 @@ public class ArenaWindow : WindowActor {
                         case WindowEvent.onDestroy : 
                                 break;
                         case WindowEvent.onGainedFocus : 
+                                // Back from a match found but left before its fight: idle again.
+                                if (mHasSelectArenaChoose) {
+                                        matchLock = false;
+                                        mRecvddTime = 0;
+                                        m_TransFight.gameObject.SetActive(true);
+                                        m_BtnArenaShop.gameObject.SetActive(true);
+                                        m_BtnCancel.IsEnabled = true;
+                                }
                                 mHasSelectArenaChoose = false;
                                 break;
                         case WindowEvent.onCreated:

@@ -501,6 +501,11 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Leave the match?"), 300));
             Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
             Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
+            // the arena window is idle again: its rank list opens
+            MainCity.Click("ArenaWindow/m_BtnRankList");
+            Assert.True(MainCity.WaitFor("ChartsMainWindow", 600), MainCity.Do("windows"));
+            MainCity.Click("ChartsMainWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("ArenaWindow", 600), MainCity.Do("windows"));
             MainCity.Click("ArenaWindow/m_BtnNormalFight");
             // the help line asks for the room's pick (Dictionary 240102: one hero, hidden from the rival)
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp").Contains("\"Choose 1 hero, hidden from your rival\""), 300),
