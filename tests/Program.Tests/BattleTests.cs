@@ -528,7 +528,10 @@ namespace Program.Tests
             MainCity.Click("FightFBViewWindow/sitcomReview");
             Assert.True(MainCity.Run(() => shown().Contains("text=\"Captain\""), 900), "no replay; windows: " + MainCity.Do("windows"));
             Assert.False(MainCity.IsOpen("BattleWindow"));
-            for (int i = 0; i < 20 && MainCity.Run(() => shown() != "", 10); i++) MainCity.Do("click " + talk);
+            // its Stop asks (MsgConfig 96); answered yes, the replay stops
+            MainCity.Do("click UI_Root/WinRoot/CT1/SitcomMainWindow/iconStop");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("Stop the story's replay?"), 300));
+            Assert.Equal("clicked UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1", MainCity.Do("click UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1"));
             Assert.True(MainCity.WaitFor("FightFBViewWindow", 1500), "not back to the copy; windows: " + MainCity.Do("windows"));
             Assert.False(DataManager.Instance.fbDataSelf.zfIsOnlyWatchSitcom);
             MainCity.Click("FightFBViewWindow/DefaultCloseButton");
