@@ -425,14 +425,7 @@ namespace GameServer
             Account account = request.Account;
             Hero hero;
             HeroSoul soul = Tables.Get<HeroSoul>(asked.hero);
-            int stone = 0;
-            foreach (TableBase row in Tables.All<Compose>().Values)
-            {
-                if (((Compose)row).pmq == 1 && ((Compose)row).ࡸ == asked.hero)
-                {
-                    stone = ((Compose)row).ࡏ;
-                }
-            }
+            int stone = HeroStone(asked.hero);
             if (!account.Heroes.TryGetValue(asked.hero, out hero) || hero.Star < GameDefines.HeroStarLvMax || soul == null || soul.soulPart <= 0
                 || stone == 0 || asked.exchangeNum <= 0 || asked.exchangeNum % soul.soulPart != 0)
             {
@@ -461,6 +454,20 @@ namespace GameServer
         /// are taken; it wakes at level 1, as happy as a ghost can be (ConstDefinition 196) and
         /// not fed. The reply carries the ghost and the items taken.
         /// </summary>
+        /// <summary>The item of a hero's soul stones: its Compose row's (type 1) material, 0 when none.</summary>
+        private static int HeroStone(int heroId)
+        {
+            int stone = 0;
+            foreach (TableBase row in Tables.All<Compose>().Values)
+            {
+                if (((Compose)row).pmq == 1 && ((Compose)row).ࡸ == heroId)
+                {
+                    stone = ((Compose)row).ࡏ;
+                }
+            }
+            return stone;
+        }
+
         [Handles(MessageID.CSOperateSprite)]
         private void OperateSprite(Request request)
         {
@@ -723,7 +730,8 @@ namespace GameServer
 
         /// <summary>
         /// Uses items by their ItemBase function (value 10: function, amount a use): coins,
-        /// diamonds or energy for the player, experience for the target hero. Packages are not
+        /// diamonds or energy for the player, experience for the target hero; hero souls (no
+        /// function) for the target hero's soul stones, as its HeroSoul row trades them. Packages are not
         /// opened here: the tables name no content for them.
         /// </summary>
         [Handles(MessageID.CSUseItem)]
@@ -743,8 +751,10 @@ namespace GameServer
             long amount = item == null ? 0 : (long)item.m_FuncParams[1] * count;
             Hero hero;
             account.Heroes.TryGetValue(asked.TargetID, out hero);
+            HeroSoul soul = itemId == HeroSoulItem ? Tables.Get<HeroSoul>(asked.TargetID) : null;
             bool usable = function == (int)GameDefines.ItemFunction.raise_coin || function == (int)GameDefines.ItemFunction.raise_diamond
-                || function == (int)GameDefines.ItemFunction.raise_energy || (function == (int)GameDefines.ItemFunction.raise_hero_exp && hero != null);
+                || function == (int)GameDefines.ItemFunction.raise_energy || (function == (int)GameDefines.ItemFunction.raise_hero_exp && hero != null)
+                || (soul != null && soul.mPrice > 0 && count % soul.mPrice == 0 && HeroStone(asked.TargetID) != 0);
             if (count <= 0 || !usable)
             {
                 ret.RetCode = Refused;
@@ -768,6 +778,9 @@ namespace GameServer
                     break;
                 case GameDefines.ItemFunction.raise_energy:
                     reward.Currency(PlayerAttType.player_energy, amount);
+                    break;
+                case GameDefines.ItemFunction.none:
+                    reward.Item(HeroStone(asked.TargetID), count / soul.mPrice * soul.mSoulFragment);
                     break;
                 default:
                     hero.Exp += (int)amount;

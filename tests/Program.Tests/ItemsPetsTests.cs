@@ -53,6 +53,13 @@ namespace Program.Tests
             MainCity.Click("HeroListWindow/Scroll/m_Grid/E_2");
             System.Func<string> attributes = () => MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_AttributeLabel");
             Assert.True(MainCity.Run(() => attributes().Contains(ItemsTests.Attack(HeroManager.GetInstance().GetUnlockedActor(2))), 300), attributes());
+            // its advance page's soul button offers ten of its stones for ten souls (HeroSoul 2, MsgConfig 216): declined
+            MainCity.Click("HeroDetailWindow/m_AdvanceBtn");
+            MainCity.Click(page + "m_HeroSoulBtn");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("\"Use 10 hero souls for 10 soul stones of "), 300), MainCity.Do("windows"));
+            MainCity.Run(() => false, 50);
+            Assert.StartsWith("clicked ", MainCity.Do("click UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn0"));
+            MainCity.Click("UpGradeWindow/mBtnMainClose");
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));

@@ -414,16 +414,22 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow").Contains("\"Campaign\""), 100), MainCity.Do("show " + MainCity.CT + "ItemPathWindow"));
             MainCity.Click("ItemPathWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("windows"));
-            // the soul button offers the hero's stones for hero souls (HeroSoul 1, MsgConfig 216): declined
+            // the soul button offers the hero's stones for hero souls (HeroSoul 1, MsgConfig 216): ten souls held give ten stones
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Reward souls = new GameServer.Reward(account);
+            souls.Item(864, 10 - account.Count(864));
+            TaskManager.PutReward(souls.Message, false, null, "test");
             MainCity.Click(page + "m_HeroSoulBtn");
             Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("\"Use 10 hero souls for 10 soul stones of Knight?\""), 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
-            Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(100001) == 20 && ElviTix.Manager.BagData.Instance.CountItem(864) == 0, 300), MainCity.Do("show " + MainCity.CT + page));
+            Assert.Equal(20, account.Count(100001));
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => hero.quality == 2, 300));
-            Assert.Equal(0, ElviTix.Manager.BagData.Instance.CountItem(100001));
+            Assert.Equal(10, ElviTix.Manager.BagData.Instance.CountItem(100001));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             // when its effects are over the page goes back to the hero's detail by itself
             Assert.True(MainCity.Run(() => MainCity.IsOpen("HeroDetailWindow/m_AttributeLabel") && !MainCity.IsOpen("UpGradeWindow"), 3000), MainCity.Do("windows"));
