@@ -304,6 +304,11 @@ namespace Program.Tests
             Assert.Contains("\"Power Strike\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_SubTitle text=\"A heavy", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_Label text=\"Hit\"\\s+m_SubTitle text=\"The hero", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Trans"));
+            // the final skill's info: its description, its level with no top level (no HeroSkills row) and its cost as energy spent (Dictionary 240304, 240099, 240100)
+            MainCity.Click("HeroDetailWindow/m_Skill_Final");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view").Contains("descript0 text=\"A heavy blow"), 300), MainCity.Do("windows"));
+            Assert.Matches("flvDesc text=\"Learned 1\"[\\s\\S]*skillCD text=\"Costs 100 energy\"", MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view"));
+            MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
