@@ -19,6 +19,8 @@ namespace Program.Tests
             // the first slot opens the bag on the pieces the hero may wear there
             MainCity.Click(Detail + "Equip1");
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
+            // its force: its physical and magic attack, 5 each, priced by AffixProperty 110003 and 110004
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipCapacityLabel").Contains("text=\"10\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipCapacityLabel"));
             MainCity.Click("BagWindow/equip");
             // the server's answer takes the bag back to the hero, who wears it
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Detail + "Equip1/LvNum").Contains("Lv1") && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
@@ -269,7 +271,7 @@ namespace Program.Tests
             stones++;
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_RecastBtn");
-            Assert.True(MainCity.Run(() => helm.Recast == "25,2", 300), helm.Recast);
+            Assert.True(MainCity.Run(() => helm.Recast == "110025,2", 300), helm.Recast);
             Assert.True(MainCity.Run(() => BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID) == stones - 1, 300));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             // once the price has flown in, the page shows the helm's hit points at level 2
@@ -282,7 +284,7 @@ namespace Program.Tests
             PlayerLevel(me, level);
             lock (MainCity.Server.Accounts)
             {
-                helm.Recast = "25,1";
+                helm.Recast = "110025,1";
                 BagData.Instance.Update(GameServer.Server.EquipMessage(helm));
             }
         }

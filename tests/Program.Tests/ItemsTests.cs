@@ -384,7 +384,7 @@ namespace Program.Tests
             DataManager.Instance.fbDataSelf.setFbState(GameServer.Server.CopyStates(account));
         }
 
-        /// <summary>The hero's physical attack (attribute 3) as ActorData computes it from the rows:
+        /// <summary>The hero's physical attack (attribute 110003) as ActorData computes it from the rows:
         /// HeroBase MAINATK 100 + level x HeroGrow ATKGROW 10 x GENALICOE 1 x the quality's scale
         /// (HeroQuality DEFPROPPEN: 1 at quality 1, 1.5 at quality 2).</summary>
         internal static string Attack(ActorData hero)
