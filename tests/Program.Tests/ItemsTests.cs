@@ -100,7 +100,7 @@ namespace Program.Tests
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6001]");
             // its break-up button and its type line read words (Dictionary 240021, 240037: a weapon)
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/onekeyDecompose").Contains("\"Break up all\"")
-                && MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipType").Contains("\"Weapon\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow"));
+                && MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipType").Contains("\"Weapon\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow"));
             MainCity.Click("BagWindow/onekeyDecompose");
             // the break-up dialog (MsgConfig 28) with its own yes button
             string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_PrefabRoot/DLG/m_BtnYes";
@@ -117,10 +117,10 @@ namespace Program.Tests
             Assert.Equal(steel, ElviTix.Manager.BagData.Instance.CountItem(6002));
             // its first socket, empty, tells where its gems are found (ConstDefinition 136: the item store), and that opens
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel").Contains("\"Level 1\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipLevel"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipLevel").Contains("\"Level 1\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipLevel"));
             // its physical attack at level 1 (AffixModel 6002: 5 a level)
-            Assert.Contains("\"5\"", MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipAtt1Value"));
-            MainCity.Click("BagWindow/Gem1");
+            Assert.Contains("\"5\"", MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipAtt1Value"));
+            MainCity.Click("BagWindow/m_EquipRoot/Gem1");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
             Assert.Contains("\"Gem\"", MainCity.Do("show " + MainCity.CT + "ItemPathWindow/nameLabel"));
             MainCity.Click("ItemPathWindow/pathGrid/p0");
@@ -304,6 +304,11 @@ namespace Program.Tests
             Assert.Contains("\"Power Strike\"", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_SubTitle text=\"A heavy", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Final"));
             Assert.Matches("m_Label text=\"Hit\"\\s+m_SubTitle text=\"The hero", MainCity.Do("show " + MainCity.CT + "HeroDetailWindow/m_Skill_Trans"));
+            // the final skill's info: its description, its level with no top level (no HeroSkills row) and its cost as energy spent (Dictionary 240304, 240099, 240100)
+            MainCity.Click("HeroDetailWindow/m_Skill_Final");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view").Contains("descript0 text=\"A heavy blow"), 300), MainCity.Do("windows"));
+            Assert.Matches("flvDesc text=\"Learned 1\"[\\s\\S]*skillCD text=\"Costs 100 energy\"", MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view"));
+            MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
@@ -414,16 +419,22 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow").Contains("\"Campaign\""), 100), MainCity.Do("show " + MainCity.CT + "ItemPathWindow"));
             MainCity.Click("ItemPathWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("windows"));
-            // the soul button offers the hero's stones for hero souls (HeroSoul 1, MsgConfig 216): declined
+            // the soul button offers the hero's stones for hero souls (HeroSoul 1, MsgConfig 216): ten souls held give ten stones
+            GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            GameServer.Reward souls = new GameServer.Reward(account);
+            souls.Item(864, 10 - account.Count(864));
+            TaskManager.PutReward(souls.Message, false, null, "test");
             MainCity.Click(page + "m_HeroSoulBtn");
             Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("\"Use 10 hero souls for 10 soul stones of Knight?\""), 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
-            Assert.Equal("clicked " + Dialog + "btn0", MainCity.Do("click " + Dialog + "btn0"));
+            Assert.Equal("clicked " + Dialog + "btn1", MainCity.Do("click " + Dialog + "btn1"));
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(100001) == 20 && ElviTix.Manager.BagData.Instance.CountItem(864) == 0, 300), MainCity.Do("show " + MainCity.CT + page));
+            Assert.Equal(20, account.Count(100001));
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_UpGradeBtn_True");
             Assert.True(MainCity.Run(() => hero.quality == 2, 300));
-            Assert.Equal(0, ElviTix.Manager.BagData.Instance.CountItem(100001));
+            Assert.Equal(10, ElviTix.Manager.BagData.Instance.CountItem(100001));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             // when its effects are over the page goes back to the hero's detail by itself
             Assert.True(MainCity.Run(() => MainCity.IsOpen("HeroDetailWindow/m_AttributeLabel") && !MainCity.IsOpen("UpGradeWindow"), 3000), MainCity.Do("windows"));
