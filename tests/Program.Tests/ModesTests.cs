@@ -635,11 +635,18 @@ namespace Program.Tests
                     MainCity.Click("ArtifactChooseWindow/m_BtnYes");
                     Assert.DoesNotContain("Exception:", ModesOtherTests.ErrorsOf(() =>
                     {
-                        MainCity.Click("ArenaPlayoffChooseWindow/ok");
-                        // with another hero held, the places left are asked about first (MsgConfig 17)
-                        const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
-                        if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
-                            MainCity.Do("click " + yes);
+                        // the server's answer held, the close after OK asks first (MsgConfig 75): answered no, the match goes on
+                        lock (MainCity.Server.Accounts)
+                        {
+                            MainCity.Click("ArenaPlayoffChooseWindow/ok");
+                            // with another hero held, the places left are asked about first (MsgConfig 17)
+                            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+                            if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
+                                MainCity.Do("click " + yes);
+                            MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+                            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("\"Leave the match? Your lineup is already sent.\""), 100), MainCity.Do("show " + DialogBox));
+                            MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn0");
+                        }
                         Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
                     }));
                 }
