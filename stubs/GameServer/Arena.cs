@@ -24,6 +24,8 @@ namespace GameServer
         public bool Mirrored;
         /// <summary>The player asked its hero's skill (CSFightActions); played on its next turn at full energy.</summary>
         public volatile bool CastAsked;
+        /// <summary>The seat whose rival the player forced dead (CSFightActions cmd_debug_force_peer_dead: a give-up names the rival's seat); 0 while none.</summary>
+        public volatile int ForcedWinner;
     }
 
     public partial class Server
@@ -221,7 +223,8 @@ namespace GameServer
 
         /// <summary>
         /// The fight's own commands: the player's cast of its hero's skill (PVPArenaDummy's
-        /// PlayMannualSkill) is played by the fight on the player's next turn; the others
+        /// PlayMannualSkill) is played by the fight on the player's next turn; its give-up
+        /// (ArenaBattleView, cmd_debug_force_peer_dead naming the rival's seat) ends it lost; the others
         /// (heartbeat, auto fight, chat, ...) change nothing the stand-in plays.
         /// </summary>
         [Handles(MessageID.CSFightActions)]
@@ -233,6 +236,10 @@ namespace GameServer
                 && (asked.Cmd == (int)ActionCmd.cmd_cast_normal_skill_1 || asked.Cmd == (int)ActionCmd.cmd_cast_normal_skill_2))
             {
                 room.CastAsked = true;
+            }
+            if (room != null && room.Fought && !room.Mirrored && asked.Cmd == (int)ActionCmd.cmd_debug_force_peer_dead)
+            {
+                room.ForcedWinner = asked.SeatID;
             }
         }
 
@@ -466,7 +473,7 @@ namespace GameServer
                 bool asked = room.CastAsked;
                 room.CastAsked = false;
                 return asked;
-            }));
+            }), () => room.ForcedWinner);
             winner = room.Mirrored ? PlayerSeat + RivalSeat - winner : winner;
             lock (this.Accounts)
             {
@@ -483,9 +490,9 @@ namespace GameServer
         /// gives its striker BlowEnergy. At full energy a side's turn is a cast of its hero's skill,
         /// the rival's at once, the player's when it asks (asked, null for a side that never does):
         /// it strikes for two blows and takes the energy. The player's skill button is lit at full
-        /// energy and put out by the cast.
+        /// energy and put out by the cast. A seat forced the winner (forced) brings its rival to 0 at once.
         /// </summary>
-        private static int Exchanges(long mine, long theirs, System.Action<SCFightActions> strike, System.Func<bool> asked = null)
+        private static int Exchanges(long mine, long theirs, System.Action<SCFightActions> strike, System.Func<bool> asked = null, System.Func<int> forced = null)
         {
             int[] hp = { 0, (int)System.Math.Max(1, mine), (int)System.Math.Max(1, theirs) };
             int[] blow = { 0, System.Math.Max(1, hp[PlayerSeat] / FightBlows), System.Math.Max(1, hp[RivalSeat] / FightBlows) };
@@ -494,6 +501,14 @@ namespace GameServer
             {
                 for (int seat = PlayerSeat; seat <= RivalSeat; seat++)
                 {
+                    int winner = forced == null ? 0 : forced();
+                    if (winner == PlayerSeat || winner == RivalSeat)
+                    {
+                        SCFightActions end = Request.New<SCFightActions>(MessageID.SCFightActions);
+                        end.AddBase_action(Action(ActionCmd.cmd_change_hp, PlayerSeat + RivalSeat - winner, 0, -hp[PlayerSeat + RivalSeat - winner] * 100, 0));
+                        strike(end);
+                        return winner;
+                    }
                     int target = seat == PlayerSeat ? RivalSeat : PlayerSeat;
                     bool cast = energy[seat] >= CastEnergy && (seat == RivalSeat || asked != null && asked());
                     int change = System.Math.Min(cast ? 2 * blow[seat] : blow[seat], hp[target]);

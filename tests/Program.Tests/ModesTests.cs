@@ -329,6 +329,19 @@ namespace Program.Tests
                 Assert.True(wins >= 1 && losses >= 1);
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtWinPer").Contains("text=\"" + string.Format("{0:0.##%}", wins / (wins + losses)) + "\""), 600),
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtWinPer"));
+                // the stronger side still, the player gives the next fight up (MsgConfig 108, yes): lost, five points off
+                MainCity.Click("ArenaWindow/raceRow/fight");
+                Assert.True(MainCity.WaitFor("ArenaLineUpWindow/ok", 3000), MainCity.Do("windows"));
+                MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
+                MainCity.Click("ArenaLineUpWindow/ok");
+                Assert.True(MainCity.WaitFor("BattleWindow/arenaLayout/giveupBt", 3000), MainCity.Do("windows"));
+                MainCity.Click("BattleWindow/arenaLayout/giveupBt");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Give up the fight? It counts as a loss."), 300));
+                Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
+                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                Assert.Equal(won - GameServer.Server.ArenaLossPoints, account.Currency(point));
+                MainCity.Click("ArenaSummaryWindow/back");
+                Assert.True(MainCity.WaitFor("ArenaWindow", 1500), MainCity.Do("windows"));
                 MainCity.Click("ArenaWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
                 // the client started again (a new run holds no race info, and a logout drops the records):
