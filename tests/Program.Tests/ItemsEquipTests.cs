@@ -19,6 +19,8 @@ namespace Program.Tests
             // the first slot opens the bag on the pieces the hero may wear there
             MainCity.Click(Detail + "Equip1");
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
+            // its force: its physical and magic attack, 5 each, priced by AffixProperty 110003 and 110004
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipCapacityLabel").Contains("text=\"10\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipCapacityLabel"));
             MainCity.Click("BagWindow/equip");
             // the server's answer takes the bag back to the hero, who wears it
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Detail + "Equip1/LvNum").Contains("Lv1") && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
@@ -195,7 +197,12 @@ namespace Program.Tests
             int rubies = BagData.Instance.CountItem(7001);
             // the bag's ruby offers its level-up (TableGem 7001's next gem): the window lists level 2, which the rubies make
             MainCity.Click("MainWindow/m_Btn2");
+            MainCity.Click("BagWindow/Scroll/m_Grid/item[5001]");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_ItemName").Contains("\"Coin pouch\""), 100));
             MainCity.Click("BagWindow/Scroll/m_Grid/gem[7001]");
+            // the gem's page shows none of the pouch's text
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_ItemName").Contains("\"Ruby\""), 100));
+            Assert.DoesNotContain(UICamera.FindPath(MainCity.CT + "BagWindow").GetComponentsInChildren<UILabel>(), l => l.gameObject.activeInHierarchy && l.text == "Coin pouch" && l.GetComponentInParent<BagSlotItem>() == null);
             MainCity.Click("BagWindow/gemlevelup");
             const string Window = "UpGradeGemWindow/";
             System.Func<string> shown = () => MainCity.Do("show " + MainCity.CT + Window);
@@ -269,7 +276,7 @@ namespace Program.Tests
             stones++;
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_RecastBtn");
-            Assert.True(MainCity.Run(() => helm.Recast == "25,2", 300), helm.Recast);
+            Assert.True(MainCity.Run(() => helm.Recast == "110025,2", 300), helm.Recast);
             Assert.True(MainCity.Run(() => BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID) == stones - 1, 300));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
             // once the price has flown in, the page shows the helm's hit points at level 2
@@ -282,7 +289,7 @@ namespace Program.Tests
             PlayerLevel(me, level);
             lock (MainCity.Server.Accounts)
             {
-                helm.Recast = "25,1";
+                helm.Recast = "110025,1";
                 BagData.Instance.Update(GameServer.Server.EquipMessage(helm));
             }
         }
@@ -498,6 +505,8 @@ namespace Program.Tests
             MainCity.Click("ArenaWindow/m_BtnNormalFight");
             MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
             MainCity.Click("ArenaLineUpWindow/ok");
+            // while the rival picks its pet, the help line says so (Dictionary 240278)
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp").Contains("\"Your rival is choosing its artifact\""), 300), MainCity.Do("show " + MainCity.CT + "ArenaLineUpWindow/m_TxtHelp"));
             MainCity.Click("ArenaLineUpWindow/ok");
             Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
             MainCity.Click("ArenaSummaryWindow/back");
