@@ -20,7 +20,7 @@ namespace Program.Tests
             MainCity.Click(Detail + "Equip1");
             MainCity.Click("BagWindow/Scroll/m_Grid/equipment[6002]");
             // its force: its physical and magic attack, 5 each, priced by AffixProperty 110003 and 110004
-            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipCapacityLabel").Contains("text=\"10\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipCapacityLabel"));
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipCapacityLabel").Contains("text=\"10\""), 100), MainCity.Do("show " + MainCity.CT + "BagWindow/m_EquipRoot/m_EquipCapacityLabel"));
             MainCity.Click("BagWindow/equip");
             // the server's answer takes the bag back to the hero, who wears it
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + Detail + "Equip1/LvNum").Contains("Lv1") && !MainCity.IsOpen("BagWindow"), 500), MainCity.Do("windows"));
