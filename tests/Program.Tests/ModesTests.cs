@@ -329,6 +329,19 @@ namespace Program.Tests
                 Assert.True(wins >= 1 && losses >= 1);
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtWinPer").Contains("text=\"" + string.Format("{0:0.##%}", wins / (wins + losses)) + "\""), 600),
                     MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtWinPer"));
+                // the stronger side still, the player gives the next fight up (MsgConfig 108, yes): lost, five points off
+                MainCity.Click("ArenaWindow/raceRow/fight");
+                Assert.True(MainCity.WaitFor("ArenaLineUpWindow/ok", 3000), MainCity.Do("windows"));
+                MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
+                MainCity.Click("ArenaLineUpWindow/ok");
+                Assert.True(MainCity.WaitFor("BattleWindow/arenaLayout/giveupBt", 3000), MainCity.Do("windows"));
+                MainCity.Click("BattleWindow/arenaLayout/giveupBt");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Give up the fight? It counts as a loss."), 300));
+                Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
+                Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
+                Assert.Equal(won - GameServer.Server.ArenaLossPoints, account.Currency(point));
+                MainCity.Click("ArenaSummaryWindow/back");
+                Assert.True(MainCity.WaitFor("ArenaWindow", 1500), MainCity.Do("windows"));
                 MainCity.Click("ArenaWindow/DefaultCloseButton");
                 Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
                 // the client started again (a new run holds no race info, and a logout drops the records):
@@ -635,11 +648,18 @@ namespace Program.Tests
                     MainCity.Click("ArtifactChooseWindow/m_BtnYes");
                     Assert.DoesNotContain("Exception:", ModesOtherTests.ErrorsOf(() =>
                     {
-                        MainCity.Click("ArenaPlayoffChooseWindow/ok");
-                        // with another hero held, the places left are asked about first (MsgConfig 17)
-                        const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
-                        if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
-                            MainCity.Do("click " + yes);
+                        // the server's answer held, the close after OK asks first (MsgConfig 75): answered no, the match goes on
+                        lock (MainCity.Server.Accounts)
+                        {
+                            MainCity.Click("ArenaPlayoffChooseWindow/ok");
+                            // with another hero held, the places left are asked about first (MsgConfig 17)
+                            const string yes = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn1";
+                            if (MainCity.Run(() => UICamera.FindPath(yes) != null, 50))
+                                MainCity.Do("click " + yes);
+                            MainCity.Click("ArenaPlayoffChooseWindow/DefaultCloseButton");
+                            Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("\"Leave the match? Your lineup is already sent.\""), 100), MainCity.Do("show " + DialogBox));
+                            MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn0");
+                        }
                         Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
                     }));
                 }
