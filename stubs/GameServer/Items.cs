@@ -447,13 +447,6 @@ namespace GameServer
             request.Reply(ret);
         }
 
-        /// <summary>
-        /// The sprite ghosts' commands (the client's SpriteCommand in the opcode): a pat (TEASE), FEED,
-        /// PRODUCE and a skill's re-roll (STUDY) for a woken one. Waking one
-        /// (UNLOCK) needs the player's level and the two items of its TableSpritePet row, which
-        /// are taken; it wakes at level 1, as happy as a ghost can be (ConstDefinition 196) and
-        /// not fed. The reply carries the ghost and the items taken.
-        /// </summary>
         /// <summary>The item of a hero's soul stones: its Compose row's (type 1) material, 0 when none.</summary>
         private static int HeroStone(int heroId)
         {
@@ -468,6 +461,13 @@ namespace GameServer
             return stone;
         }
 
+        /// <summary>
+        /// The sprite ghosts' commands (the client's SpriteCommand in the opcode): a pat (TEASE), FEED,
+        /// PRODUCE and a skill's re-roll (STUDY) for a woken one. Waking one
+        /// (UNLOCK) needs the player's level and the two items of its TableSpritePet row, which
+        /// are taken; it wakes at level 1, as happy as a ghost can be (ConstDefinition 196) and
+        /// not fed. The reply carries the ghost and the items taken.
+        /// </summary>
         [Handles(MessageID.CSOperateSprite)]
         private void OperateSprite(Request request)
         {
