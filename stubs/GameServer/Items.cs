@@ -752,9 +752,10 @@ namespace GameServer
             Hero hero;
             account.Heroes.TryGetValue(asked.TargetID, out hero);
             HeroSoul soul = itemId == HeroSoulItem ? Tables.Get<HeroSoul>(asked.TargetID) : null;
+            int stone = soul == null ? 0 : HeroStone(asked.TargetID);
             bool usable = function == (int)GameDefines.ItemFunction.raise_coin || function == (int)GameDefines.ItemFunction.raise_diamond
                 || function == (int)GameDefines.ItemFunction.raise_energy || (function == (int)GameDefines.ItemFunction.raise_hero_exp && hero != null)
-                || (soul != null && soul.mPrice > 0 && count % soul.mPrice == 0 && HeroStone(asked.TargetID) != 0);
+                || (soul != null && soul.mPrice > 0 && count % soul.mPrice == 0 && stone != 0);
             if (count <= 0 || !usable)
             {
                 ret.RetCode = Refused;
@@ -780,7 +781,7 @@ namespace GameServer
                     reward.Currency(PlayerAttType.player_energy, amount);
                     break;
                 case GameDefines.ItemFunction.none:
-                    reward.Item(HeroStone(asked.TargetID), count / soul.mPrice * soul.mSoulFragment);
+                    reward.Item(stone, count / soul.mPrice * soul.mSoulFragment);
                     break;
                 default:
                     hero.Exp += (int)amount;
