@@ -56,6 +56,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => attributes().Contains(ItemsTests.Attack(HeroManager.GetInstance().GetUnlockedActor(2))), 300), attributes());
             // its advance page's soul button offers ten of its stones for ten souls (HeroSoul 2, MsgConfig 216): declined
             MainCity.Click("HeroDetailWindow/m_AdvanceBtn");
+            // it counts its own stones (item 100002, all spent on its compose), not hero 1's
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + page + "Uses/Use1").Contains("]0/10["), 300), MainCity.Do("show " + MainCity.CT + page + "Uses/Use1"));
             MainCity.Click(page + "m_HeroSoulBtn");
             Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_LabelTextContent").Contains("\"Use 10 hero souls for 10 soul stones of "), 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 50);
