@@ -123,10 +123,9 @@ public class ChooseHeroModel : MonoBehaviour
 	public int m_nHeroTID { get { return heroId; } }
 	public bool m_bActing { get { return m_UnSelecting; } }
 	/// <summary>
-	/// Set when the model is to be removed from the lineup.
+	/// True while the model is leaving the lineup (placed at -1); its arrival there removes it.
 	/// </summary>
-	[System.NonSerialized]
-	public bool m_bErase;
+	public bool m_bErase { get { return m_UnSelecting; } }
 	public  ActorData hero { get { return m_Hero; } }
 	
 	void OnDestroy()

@@ -301,6 +301,10 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor(slot.TrimEnd('/'), 300), MainCity.Do("windows"));
             MainCity.Run(() => false, 100);
             if (MainCity.IsOpen(slot + "Toggle_False")) MainCity.Click(slot + "Toggle_False");
+            // taken out and put back, the Knight is chosen again (its model back on stage) and fights
+            MainCity.Click(slot + "Toggle_True");
+            MainCity.Click(slot + "Toggle_False");
+            Assert.True(MainCity.Run(() => MainCity.IsOpen(slot + "Toggle_True") && MainCity.IsOpen("ChooseHeroWindow/m_ModelRoot/chose_1"), 100), MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow"));
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday == times + 2, 1500), "the second fight was not won");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "StatementWindow/goals/2").Contains("text=\"Win with no hero fallen\""), 300), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
