@@ -183,9 +183,10 @@ namespace Program.Tests
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "TowerWindow").GetComponent<TowerWindow>().focusable, 1500), "the top's tower is not laid out");
             Assert.Contains("Floor 三", Title());
-            // reset: the player starts again from the first floor, on both sides
+            // reset: its Yes stands only in the question its button opens; the player starts again from the first floor, on both sides
+            Assert.False(UICamera.FindPath(MainCity.CT + "TowerWindow").GetComponent<TowerWindow>().m_ResetYes.gameObject.activeInHierarchy);
             MainCity.Click("TowerWindow/m_BtnReset");
-            MainCity.Click("TowerWindow/m_ResetYes");
+            MainCity.Click("TowerWindow/m_ResetDialog/m_ResetYes");
             Assert.True(MainCity.Run(() => SkyPath.instance.lastCurFloor == 0 && !MainCity.IsOpen("TowerWindow/resetEff"), 1500), MainCity.Do("show " + MainCity.CT + "TowerWindow/resetEff"));
             Assert.Contains("Floor 一", Title());
             MainCity.Click("TowerWindow/DefaultCloseButton");
