@@ -261,6 +261,10 @@ namespace Program.Tests
             Assert.Contains("Hit points:[-][ff0000]+10\"", MainCity.Do("show " + MainCity.CT + page + "Atts/Att1"));
             ActorData hero = HeroManager.GetInstance().GetUnlockedActor(1);
             float hitPoints = HeroToolkit.GetAttribute(hero, com.elvitix.mo.message.HeroAttType.hp_25, 2, 3);
+            // the helm's place in the hero's row says no 'Cannot be recast', and a tap selects it
+            string row = "UpGradeWindow/mTransHeroList/Scroll/m_Grid/" + MainToolkit.NameAs(hero.mHeroID, hero.mLevel), helmSlot = row + (MainCity.IsOpen(row + "/equip2_True") ? "/equip2_True" : "/equip2_False");
+            MainCity.Click(helmSlot);
+            Assert.True(!MainCity.IsOpen(helmSlot + "/Recast") && UICamera.FindPath(MainCity.CT + row).GetComponent<HeroShowGridItem>().SelectIndex == 1, MainCity.Do("show " + MainCity.CT + row));
             // the stone tells where it is found (ItemBase PATH: the item store), which sells both
             MainCity.Click(page + "Costs/Stone/m_SharedRoot(Clone)");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));

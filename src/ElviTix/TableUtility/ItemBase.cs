@@ -279,8 +279,8 @@ namespace ElviTix.TableUtility {
 		public int limitValue => PARA[0];
 		// The name column holds the name's dictionary id.
 		public int ࢿ { get { int key; int.TryParse( NAME, out key ); return key; } }
-		// 1 when the equipment can be recast.
-		public int tag => RECASTINTENSIFY;
+		// 1 when the equipment can be recast: its recast intensify above 1, as the hero's recast grid reads it.
+		public int tag => RECASTINTENSIFY > 1 ? 1 : 0;
 		public int ࢫ => MARK;
 	}
 }
