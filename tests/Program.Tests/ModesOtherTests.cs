@@ -72,6 +72,8 @@ namespace Program.Tests
             Assert.Equal(GodsWarsWindow.globalMyRank - 1, GodsWarsWindow.enemies[0].higher.rank);
             // each rival's rank, as the server ranks it
             Assert.Contains("text=\"" + (GodsWarsWindow.globalMyRank - 1) + "\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/enemies/0/rank"));
+            // no wait for the next challenge runs: no reset is offered
+            Assert.False(MainCity.IsOpen("GodsWarsWindow/btnReset"));
             // the reward of the player's rank stage (ConstDefinition 228: ranks 1-10 are stage 0, GodListReward 1)
             Assert.Contains("text=\"50\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/rewards/0/count"));
             // the rule button shows the rules with the stage's reward
