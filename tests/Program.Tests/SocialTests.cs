@@ -492,6 +492,8 @@ namespace Program.Tests
             string hall = MainCity.CT + "SociatyHall/";
             // Donations 4 and 5 show their price in diamonds (ConstDefinition 78: 50).
             Assert.True(MainCity.Run(() => MainCity.Do("show " + hall + "getDonateGrid").Contains("costAmount text=\"50\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall"));
+            // the day's donations left, in words (Dictionary 240357)
+            Assert.Contains("text=\"Left to donate today: 3\"", MainCity.Do("show " + hall + "getResultLog"));
             int shown = int.Parse(UICamera.FindPath(hall + "getContribution").GetComponent<UILabel>().text);
             // The first donation (ConstDefinition 75): 100 coins for 10 feats and as much contribution;
             // of the day's 3 donations (VipBase 0) 2 are left.

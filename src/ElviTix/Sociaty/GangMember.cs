@@ -166,7 +166,7 @@ namespace ElviTix.Sociaty {
         public int gangsocre { get { return might; } }
         public int todayDonateTime { get { return machine_beast_repair_count; } }
         public int contributionToday { get { return machine_beast_repair_count; } }
-        public int todayRemainDonateAmt { get { return contribution; } }
+        public int todayRemainDonateAmt { get { return machine_beast_repair_count; } }
         public bool canGetSalary { get { return can_receive_salary; } }
         public bool hasQuit { get { return title == GangTitle.NONE; } }
         public bool isExist { get { return title == GangTitle.NONE; } }
