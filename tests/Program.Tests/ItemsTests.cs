@@ -308,6 +308,8 @@ namespace Program.Tests
             MainCity.Click("HeroDetailWindow/m_Skill_Final");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view").Contains("descript0 text=\"A heavy blow"), 300), MainCity.Do("windows"));
             Assert.Matches("flvDesc text=\"Learned 1\"[\\s\\S]*skillCD text=\"Costs 100 energy\"", MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view"));
+            // and as energy icons, a count above 0 (SkillBase 201's column 35)
+            Assert.Contains("skillEnergyCost text=\"Energy 4\"", MainCity.Do("show " + MainCity.CT + "SkillDescriptWindow/view"));
             MainCity.Click("SkillDescriptWindow/DefaultCloseButton");
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click(HeroList + "DefaultCloseButton");
