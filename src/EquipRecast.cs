@@ -51,9 +51,11 @@ public class EquipRecast : MonoBehaviour
     public int m_MaxValue;
     [NonSerialized]
     public float[] m_AddProgress;
+    // The attributes' values as shown before a recast; its reply counts each gain from them.
+    [NonSerialized]
+    public int[] mOldAddAttribute;
     // The recast state under the names the upgrade window and the recast reply use.
     public int[] mCheckMarkCount { get { return m_AttributeValue; } }
-    public int[] mOldAddAttribute { get { return m_AttributeValue; } }
     public int[] mAddAttribute { get { return m_AddValue; } set { m_AddValue = value; } }
     public int totalCheckMarkCount { get { return m_MaxValue; } }
     public float[] totalCheckMarkEffects { get { return m_AddProgress; } set { m_AddProgress = value; } }
@@ -204,6 +206,7 @@ public class EquipRecast : MonoBehaviour
         int idx = 0;
         int[] _valueStr = new int[m_EquipRecastContent.Length];
         m_AttributeValue = new int[m_EquipRecastContent.Length];
+        mOldAddAttribute = new int[m_EquipRecastContent.Length];
         m_CheckAtt = new int[m_EquipRecastContent.Length];
         m_Vfx = new Effect[m_EquipRecastContent.Length];
         // Must run after m_CheckAtt is reallocated above and before the loop that reads it to set
@@ -220,6 +223,7 @@ public class EquipRecast : MonoBehaviour
                 _attStr[idx] = string.Format(GameDefines.COLORBOXTEXT + "{0}:[-]" + GameDefines.ITEM_MINUS + "+{1}", Strings.LookUpDictionary((int)att.m_Type, new string[0]), Formatter.FormatAttValue(att.m_Type, (float)att.m_value));
             }
             _valueStr[idx] = (int)att.m_RecastTimes;
+            mOldAddAttribute[idx] = (int)att.m_value;
             idx++;
         }
         m_RecastTime = 0;

@@ -276,6 +276,8 @@ namespace Program.Tests
             stones++;
             int coins = (int)PlayerManager.GetInstance().nGold;
             MainCity.Click(page + "m_RecastBtn");
+            // the row's gain tells the recast's own: 10 hit points, from the value shown before it
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + page + "Atts/Att1/Add").Contains("text=\"+10\""), 600), MainCity.Do("show " + MainCity.CT + page + "Atts/Att1"));
             Assert.True(MainCity.Run(() => helm.Recast == "110025,2", 300), helm.Recast);
             Assert.True(MainCity.Run(() => BagData.Instance.CountItem(EquipRecast.EQUIP_RECAST_STONE_ID) == stones - 1, 300));
             Assert.Equal(coins - 100, (int)PlayerManager.GetInstance().nGold);
