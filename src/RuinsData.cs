@@ -394,7 +394,8 @@ public class RuinsData : IData
     }
     public List<long> mMembersIdList = new List<long>();
     public List<long> mJoinMemberInfo { get { return mMembersIdList; } }
-    public List<int> mlistinvid = new List<int>();
+    // The mates invited in: the members but the opener.
+    public List<long> mlistinvid { get { return mMembersIdList.FindAll(id => id != mLeaderPlayerId); } }
 
     public IData.OnDataChanged OnDataChangedEvent
     {

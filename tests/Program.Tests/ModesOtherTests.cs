@@ -543,6 +543,12 @@ namespace Program.Tests
             Assert.Equal(mate, ruins.mJoinMemberInfo[1]);
             MainCity.Click("InviteWindow/DefaultCloseButton");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "RuinsActivity/mTxtInviteMembers").Contains("text=\"Joined 2/3\""), 300));
+            // reopened, the window knows him invited: a tap on him says so (MsgConfig 146)
+            MainCity.Click("RuinsActivity/mBtnInvite");
+            Assert.True(MainCity.Run(() => (row = InviteRow(mate)) != null, 300), MainCity.Do("windows"));
+            MainCity.Click("InviteWindow/mGridSupport/" + row.name);
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("That mate is invited already"), 300));
+            MainCity.Click("InviteWindow/DefaultCloseButton");
             // each area entered (CSLockCopy) opens the lineup for its fight, in the area's copy
             const string slot = "ChooseHeroWindow/Scroll/m_Grid/A1#Tank/";
             for (int area = 0; area < 3; area++)
