@@ -1349,8 +1349,8 @@ public class ChooseHeroWindow : WindowActor
         public int m_ColorID;
         public int aKey { get { return upId; } }
         public int bKey { get { return downId; } }
-        public int aDescId { get { return downDesc; } }
-        public int bDescId { get { return upDesc; } }
+        public int aDescId { get { return upDesc; } }
+        public int bDescId { get { return downDesc; } }
         
         /// <summary>
         /// up is the hero whose buff named the partner; downDesc belongs to that direction. upDesc

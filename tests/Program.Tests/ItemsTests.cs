@@ -382,8 +382,23 @@ namespace Program.Tests
             Assert.True((float)knight.m_FightAttribute[0].m_AttackAdd >= before + baseAttack * 0.1f - 0.001f, "attack " + (float)knight.m_FightAttribute[0].m_AttackAdd);
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
+            // in the arena's lineup too a row's words show over the partner its buff raises: with hero 2's row
+            // wordless for a while (a bond one way), hero 1's words over hero 2 alone
+            ElviTix.TableUtility.Fetters second = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.Fetters>(2);
+            second.init("2\t\t0\t\t502\t0\t242601".Split('\t'));
+            MainCity.Click("MainWindow/m_Town/Arena");
+            MainCity.Click("ArenaWindow/m_BtnChangeUsa");
+            MainCity.Click("ArenaUsualHeroWindow/Scroll/m_Grid/A2#NearWarrior/Toggle_False");
+            string arena = "ArenaUsualHeroWindow/m_ModelRoot/chose_";
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + arena + "2/fetterDescLabel").Contains("\"Sworn knights: attack +10%\""), 300), MainCity.Do("show " + MainCity.CT + "ArenaUsualHeroWindow/m_ModelRoot"));
+            Assert.False(MainCity.IsOpen(arena + "1/fetterDescLabel"), MainCity.Do("show " + MainCity.CT + arena + "1"));
+            second.init("2\t\t0\t\t502\t242602\t242601".Split('\t'));
+            MainCity.Click("ArenaUsualHeroWindow/DefaultCloseButton");
+            MainCity.Click("ArenaWindow/DefaultCloseButton");
+            Assert.True(MainCity.WaitFor("MainWindow", 600), MainCity.Do("windows"));
             // the other tests play a new player: hero 1 alone, copy 1 not won
             account.Heroes.Remove(2);
+            HeroManager.GetInstance().m_ArenaSelectList.Remove(2);
             HeroManager.GetInstance().m_Heros.Remove(2);
             HeroManager.GetInstance().m_FightHeroId.Remove(2);
             account.Lineups = lineups;
