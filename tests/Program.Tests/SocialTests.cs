@@ -267,7 +267,8 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("click " + reward + "/m_BtnSubmit").StartsWith("clicked"), 600));
                 lock (MainCity.Server.Accounts)
                     gang.Wealth = 100;
-                MainCity.Click("MachineBeastWindow/mBtnUpgrade");
+                ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.GetBeastInfo();
+                MainCity.Click("MachineBeastWindow/mTransLvUpRoot/mBtnUpgrade");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mTxtLevel text=\"Lv2\""), 300));
                 Assert.Equal(0, gang.Wealth);
                 // Each member has the level's reward by mail.
@@ -360,6 +361,7 @@ namespace Program.Tests
                 string beast = MainCity.CT + "MachineBeastWindow";
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\""), 300), MainCity.Do("show " + beast));
+                Assert.False(UICamera.FindPath(beast).GetComponent<MachineBeastWindow>().mBtnUpgrade.gameObject.activeInHierarchy);
                 CloseGuildWindow("MachineBeastWindow");
             }
             finally
