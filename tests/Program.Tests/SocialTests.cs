@@ -55,6 +55,7 @@ namespace Program.Tests
             Assert.Equal("All welcome", gang.Declaration);
             MainCity.Click("Sociaty/Buildings/Hall");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg").Contains("\"All welcome\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg"));
+            Assert.False(MainCity.IsOpen("SociatyHall/getRename"));
             MainCity.Type("SociatyHall/getMmbMsg/m_Label", "Brave ones only");
             Assert.True(MainCity.Run(() => gang.Declaration == "Brave ones only", 300), gang.Declaration);
             CloseGuildWindow("SociatyHall");
