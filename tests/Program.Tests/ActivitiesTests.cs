@@ -227,8 +227,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => task.State == TaskState.done, 300), "task " + task.State);
             Assert.Equal(coins + 50, Coins);
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("MissionWindow/Scroll/m_MissionGrid/1_9998_1_A"), 100));
-            // the next claim in the same window pays too
-            MainCity.Click("MissionWindow/Scroll/m_MissionGrid/1_9997_2_A/m_BtnReward");
+            // the next claim in the same window pays too, by a tap on its row
+            MainCity.Click("MissionWindow/Scroll/m_MissionGrid/1_9997_2_A");
             Assert.True(MainCity.Run(() => drawn.State == TaskState.done, 300), "task " + drawn.State);
             Assert.Equal(coins + 100, Coins);
             // Taken: the game sends no second claim, and the server refuses one asked again.

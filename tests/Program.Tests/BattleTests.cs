@@ -150,7 +150,8 @@ namespace Program.Tests
             Assert.Contains("text=\"Draw heroes\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/failView/suggest/0"));
             Assert.Contains("text=\"Achievements\"", MainCity.Do("show " + MainCity.CT + "StatementWindow/failView/suggest/2"));
             // Its advice lists each upgrade the player can make now; a row goes to the window that makes it.
-            MainCity.Click("StatementWindow/failViewUpBt");
+            Assert.True(MainCity.IsOpen("StatementWindow/failView/failViewUpBt/failViewRedPoint"));
+            MainCity.Click("StatementWindow/failView/failViewUpBt");
             UpListItem row = UICamera.FindPath(MainCity.CT + "StatementWindow/upListView/upList").GetComponentsInChildren<UpListItem>()[0];
             Assert.True(MainCity.Run(() => row.contentLabel.text != "", 100), MainCity.Do("show " + MainCity.CT + "StatementWindow/upListView"));
             string window = row.name == "6" ? "ArtifactWindow" : int.Parse(row.name) < 2 ? "HeroListWindow" : "UpGradeWindow";
@@ -309,6 +310,7 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => account.Copy(1).TimesToday == times + 2, 1500), "the second fight was not won");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "StatementWindow/goals/2").Contains("text=\"Win with no hero fallen\""), 300), MainCity.Do("show " + MainCity.CT + "StatementWindow"));
             Assert.False(MainCity.IsOpen("StatementWindow/failView"));
+            Assert.DoesNotMatch("failView(BackBt|UpBt|RedPoint)", MainCity.Do("show " + MainCity.CT + "StatementWindow"));
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
             account.Copies.Remove(1);

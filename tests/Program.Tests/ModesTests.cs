@@ -79,7 +79,7 @@ namespace Program.Tests
                 bool lost = false;
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("StatementWindow/itemViewBackBt") || (lost = MainCity.IsOpen("StatementWindow") && !DataManager.Instance.fightData_.isFirstWinning), 3000), MainCity.Do("windows"));
                 if (!lost || tries == 3) break;
-                MainCity.Click("StatementWindow/failViewBackBt");
+                MainCity.Click("StatementWindow/failView/failViewBackBt");
                 Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
             }
             Assert.True(MainCity.IsOpen("StatementWindow/itemViewBackBt"), MainCity.Do("windows"));

@@ -451,6 +451,7 @@ namespace Program.Tests
                 // The server lets the player in (CSEnterGrave) and the grave's copy is fought (9001: the slimes).
                 GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
                 int state = (int)com.elvitix.mo.message.PlayerAttType.player_grave_boss1;
+                Assert.DoesNotContain("Resetting", MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_FightButton"));
                 MainCity.Click("ChooseHeroWindow/m_FightButton");
                 Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
                 Assert.Equal(9001, me.InBattle);

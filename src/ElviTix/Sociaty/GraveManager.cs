@@ -60,8 +60,8 @@ namespace ElviTix.Sociaty
             return TableManager.GetInstance().GetData<DungeonSchedule>((int)type);
         }
         public GraveField CurBossInfo { get { return selected; } }
-        // The fight button stays off once the grave has been entered.
-        public bool _firstEnter { get { return isFghting; } }
+        // The fight button stays off while the graves wait for their reset.
+        public bool _firstEnter { get { return isWaitResetTime; } }
 
         /// <summary>
         /// 系统时间基础上 按天刷新的余量
