@@ -148,6 +148,8 @@ public class BattleSetWindow : WindowActor
             if (GGameLogic.mCurBattleType == BATTLE_TYPE.BT_TOWER)
             {
                 DataManager.Instance.m_Notify.addNotify(NotifyData.NotifyType.ShowWindow, "TowerWindow");
+                // Left, as the tower's summary leaves: the next battle is no tower fight.
+                GGameLogic.lastDoorID = 0;
             }
             // Matches only when the battle type equals the two flags combined, not when either one
             // is set alone.

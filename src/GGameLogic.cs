@@ -81,7 +81,8 @@ public static class GGameLogic
 	public static GameMode GameMode;
 	public static GGameMode mGameMode;
 	public static LevelTpye LevelType;
-	public static BATTLE_TYPE mCurBattleType;
+	// The battle by its entrance: the tower's (4609), a ruins area's (196609, fought as a team).
+	public static BATTLE_TYPE mCurBattleType { get { return CurrentEntrance == EntranceLadder ? BATTLE_TYPE.BT_TOWER : CurrentEntrance == 196609 ? BATTLE_TYPE.BT_RUINS | BATTLE_TYPE.BT_TEAM : BATTLE_TYPE.BT_NONE; } }
 	public static eConBattleType m_ConBattleType;
 	public static int currentSubGameType;
 	public static int s_dungeonType;

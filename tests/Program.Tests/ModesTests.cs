@@ -156,15 +156,27 @@ namespace Program.Tests
             // back in the tower, the player stands on the second floor, a fight with monster group 1
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 二"), 1500), Title());
-            MainCity.Click("TowerWindow/m_BtnFight");
-            // the hero fights (chosen now, unless the last lineup kept him)
-            Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid/A1#Tank", 600), MainCity.Do("windows"));
-            MainCity.Run(() => false, 100);
-            if (MainCity.IsOpen(Slot + "Toggle_False"))
-                MainCity.Click(Slot + "Toggle_False");
-            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
-            MainCity.Click("ChooseHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            // the hero fights (chosen now, unless the last lineup kept him); the first fight is left
+            // from the settings (MsgConfig 90's yes) for the tower, on its floor, the next fight no tower's
+            for (int left = 1; left >= 0; left--)
+            {
+                MainCity.Click("TowerWindow/m_BtnFight");
+                Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid/A1#Tank", 600), MainCity.Do("windows"));
+                MainCity.Run(() => false, 100);
+                if (MainCity.IsOpen(Slot + "Toggle_False"))
+                    MainCity.Click(Slot + "Toggle_False");
+                Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
+                MainCity.Click("ChooseHeroWindow/m_FightButton");
+                Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+                if (left == 0) break;
+                Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not begin");
+                Assert.Equal("clicked " + MainCity.CT + "BattleWindow/settingBt", MainCity.Do("click " + MainCity.CT + "BattleWindow/settingBt"));
+                MainCity.Click("BattleSetWindow/_ButtonBack");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Leave the battle?"), 300));
+                Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
+                Assert.True(MainCity.WaitFor("TowerWindow", 1500), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => Title().Contains("Floor 二"), 1500) && GGameLogic.fightType == 0, Title());
+            }
             // won: the floor is cleared and the third opens; the tower's summary counts up the fight's time, which the server keeps
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             Assert.True(MainCity.WaitFor("TowerSummaryWindow/word/time", 2500), MainCity.Do("windows"));
