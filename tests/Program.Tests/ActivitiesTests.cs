@@ -522,6 +522,8 @@ namespace Program.Tests
         public void ARechargeFromTheCityIsLeftUnpaid()
         {
             MainCity.Enter();
+            // diamonds charged before (set here: billing pays nothing) count toward VIP 1 (VipBase: 60) at VIP 0
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_charge_diamon, 40);
             MainCity.Click("MainWindow/m_PlayerView/moreDiamondBtn");
             int diamonds = Diamonds;
             // The products come from the server; buying one goes to the billing stand-in, which never pays.
@@ -530,6 +532,7 @@ namespace Program.Tests
             Assert.Matches("text=\"[0-9.]+\"", MainCity.Do("show " + MainCity.CT + "RechargeWindow/grid/1"));
             // and its currency (GRoot's m_UseCurrency, ConstDefinition 371's names)
             Assert.Contains("priceTypeLabel text=\"CNY\"", MainCity.Do("show " + MainCity.CT + "RechargeWindow/grid/1"));
+            Assert.Matches("vipLevel1 text=\"0\"[\\s\\S]*vipLevelInfo text=\"40/60\"", MainCity.Do("show " + MainCity.CT + "RechargeWindow"));
             MainCity.Click("RechargeWindow/grid/1");
             MainCity.Run(() => false, 200);
             Assert.Equal(diamonds, Diamonds);
@@ -542,6 +545,9 @@ namespace Program.Tests
             MainCity.Click("VIPWindow/DefaultCloseButton");
             MainCity.Click("RechargeWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
+            // the other tests play a player who has charged nothing
+            lock (MainCity.Server.Accounts) MainCity.Server.Accounts.ByNickName(MainCity.PlayerName).Currencies[(int)com.elvitix.mo.message.PlayerAttType.player_charge_diamon] = 0;
+            PlayerManager.GetInstance().mrmb = 0;
         }
     
 
