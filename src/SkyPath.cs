@@ -244,7 +244,7 @@ public class SkyPath
 		public bool boss { get { return isMonsterSetted; } }
 		public bool fighting { get { return isFightable; } }
 		public bool canPlay { get { return isFightable; } }
-		public bool isHero { get { return isMonsterSetted; } }
+		public bool isHero { get { return isTreasure; } }
 		public bool isExchange { get { return isMonsterSetted; } }
 		public ElviTix.TableUtility.Monster m_boss { get { return mainHero.mMonster; } }
 		public HeroStruct exceptHero { get { return mainHero; } }

@@ -144,6 +144,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
             MainCity.Run(() => false, 300);
             Assert.True(MainCity.IsOpen("TowerWindow/m_TreasureDisplay"));
+            // and on the tower its floor shows its chest
+            Assert.Contains("m_ItemIcon2 sprite=Tower.tianti_treasure0", MainCity.Do("show " + MainCity.CT + "TowerWindow/world/m_TowerWorld/R0/m_ItemView"));
             // the first click takes the floor's reward from the server (200 coins), the second closes the box
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
