@@ -18,7 +18,7 @@ public class MoDateUtil {
 	public static DateTime now { get { return worldTime; } }
 	public static DateTime DateNow { get { return worldTime; } }
 	public static DateTime dateNow { get { return worldTime; } }
-	public static DateTime Today { get { return worldTime; } }
+	public static DateTime Today { get { return worldTime.Date; } }
 	public static DateTime today { get { return worldTime; } }
 	public static DateTime ServerTime { get { return worldTime; } }
 	public static DateTime SeverNow { get { return worldTime; } }

@@ -373,7 +373,10 @@ namespace Program.Tests
             int blow = System.Math.Max(1, GameServer.Server.HeroForce(account, account.Heroes[1]) / 10);
             try
             {
+                // a point-race fatigue kept on the device today (no record yet to tell it) shows as the arena opens
+                RecordManager.Instance.mPlayerData.SetString(PlayerManager.GetInstance().mGuid + "." + PlayerManager.GetInstance().mName + ".ArenaTiredState", MoDateUtil.Now.Date + ",1");
                 MainCity.Click("MainWindow/m_Town/Arena");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ArenaWindow/m_TxtUserName").Contains(MainCity.PlayerName), 600) && MainCity.IsOpen("ArenaWindow/mTransTired"));
                 MainCity.Click("ArenaWindow/m_BtnNormalFight");
                 MainCity.Click("ArenaLineUpWindow/heroes/grid/HERO1");
                 MainCity.Click("ArenaLineUpWindow/ok");
