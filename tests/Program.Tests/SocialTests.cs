@@ -843,7 +843,8 @@ namespace Program.Tests
                 MainCity.Click("GuildBattleWindow/mBtnFight");
                 Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().occupyCity.Contains(101), 3000), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.WaitFor("GuildBattleMap", 1) && !MainCity.IsOpen("GuildBattleWindow"), 3000), MainCity.Do("windows"));
-                Assert.Equal(1, GuildBattleManager.GetInstance().memberInfo.killNum_);
+                // the map asks the member's part again as it opens (SCGangBattleInfo): the kill is counted
+                Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().memberInfo.killNum_ == 1, 300), "kills: " + GuildBattleManager.GetInstance().memberInfo.killNum_);
                 // The battle's charts: the guild by its points, the player by its contribution.
                 string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
                 MainCity.Click(map + "personConBtn");
