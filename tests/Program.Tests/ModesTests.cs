@@ -79,7 +79,7 @@ namespace Program.Tests
                 bool lost = false;
                 Assert.True(MainCity.Run(() => MainCity.IsOpen("StatementWindow/itemViewBackBt") || (lost = MainCity.IsOpen("StatementWindow") && !DataManager.Instance.fightData_.isFirstWinning), 3000), MainCity.Do("windows"));
                 if (!lost || tries == 3) break;
-                MainCity.Click("StatementWindow/failViewBackBt");
+                MainCity.Click("StatementWindow/failView/failViewBackBt");
                 Assert.True(MainCity.WaitFor("MainWindow", 1500), MainCity.Do("windows"));
             }
             Assert.True(MainCity.IsOpen("StatementWindow/itemViewBackBt"), MainCity.Do("windows"));
@@ -144,6 +144,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
             MainCity.Run(() => false, 300);
             Assert.True(MainCity.IsOpen("TowerWindow/m_TreasureDisplay"));
+            // and on the tower its floor shows its chest
+            Assert.Contains("m_ItemIcon2 sprite=Tower.tianti_treasure0", MainCity.Do("show " + MainCity.CT + "TowerWindow/world/m_TowerWorld/R0/m_ItemView"));
             // the first click takes the floor's reward from the server (200 coins), the second closes the box
             GameServer.Account account = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             long coins = account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin);
@@ -156,15 +158,27 @@ namespace Program.Tests
             // back in the tower, the player stands on the second floor, a fight with monster group 1
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 二"), 1500), Title());
-            MainCity.Click("TowerWindow/m_BtnFight");
-            // the hero fights (chosen now, unless the last lineup kept him)
-            Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid/A1#Tank", 600), MainCity.Do("windows"));
-            MainCity.Run(() => false, 100);
-            if (MainCity.IsOpen(Slot + "Toggle_False"))
-                MainCity.Click(Slot + "Toggle_False");
-            Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
-            MainCity.Click("ChooseHeroWindow/m_FightButton");
-            Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+            // the hero fights (chosen now, unless the last lineup kept him); the first fight is left
+            // from the settings (MsgConfig 90's yes) for the tower, on its floor, the next fight no tower's
+            for (int left = 1; left >= 0; left--)
+            {
+                MainCity.Click("TowerWindow/m_BtnFight");
+                Assert.True(MainCity.WaitFor("ChooseHeroWindow/Scroll/m_Grid/A1#Tank", 600), MainCity.Do("windows"));
+                MainCity.Run(() => false, 100);
+                if (MainCity.IsOpen(Slot + "Toggle_False"))
+                    MainCity.Click(Slot + "Toggle_False");
+                Assert.True(MainCity.IsOpen(Slot + "Toggle_True"));
+                MainCity.Click("ChooseHeroWindow/m_FightButton");
+                Assert.True(MainCity.WaitFor("BattleWindow", 1500), MainCity.Do("windows"));
+                if (left == 0) break;
+                Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsFighting(), 600), "the fight did not begin");
+                Assert.Equal("clicked " + MainCity.CT + "BattleWindow/settingBt", MainCity.Do("click " + MainCity.CT + "BattleWindow/settingBt"));
+                MainCity.Click("BattleSetWindow/_ButtonBack");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Leave the battle?"), 300));
+                Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
+                Assert.True(MainCity.WaitFor("TowerWindow", 1500), MainCity.Do("windows"));
+                Assert.True(MainCity.Run(() => Title().Contains("Floor 二"), 1500) && GGameLogic.fightType == 0, Title());
+            }
             // won: the floor is cleared and the third opens; the tower's summary counts up the fight's time, which the server keeps
             GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
             Assert.True(MainCity.WaitFor("TowerSummaryWindow/word/time", 2500), MainCity.Do("windows"));

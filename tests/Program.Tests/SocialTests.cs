@@ -55,6 +55,7 @@ namespace Program.Tests
             Assert.Equal("All welcome", gang.Declaration);
             MainCity.Click("Sociaty/Buildings/Hall");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg").Contains("\"All welcome\""), 300), MainCity.Do("show " + MainCity.CT + "SociatyHall/getMmbMsg"));
+            Assert.False(MainCity.IsOpen("SociatyHall/getRename"));
             MainCity.Type("SociatyHall/getMmbMsg/m_Label", "Brave ones only");
             Assert.True(MainCity.Run(() => gang.Declaration == "Brave ones only", 300), gang.Declaration);
             CloseGuildWindow("SociatyHall");
@@ -267,7 +268,8 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("click " + reward + "/m_BtnSubmit").StartsWith("clicked"), 600));
                 lock (MainCity.Server.Accounts)
                     gang.Wealth = 100;
-                MainCity.Click("MachineBeastWindow/mBtnUpgrade");
+                ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.GetBeastInfo();
+                MainCity.Click("MachineBeastWindow/mTransLvUpRoot/mBtnUpgrade");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mTxtLevel text=\"Lv2\""), 300));
                 Assert.Equal(0, gang.Wealth);
                 // Each member has the level's reward by mail.
@@ -360,6 +362,7 @@ namespace Program.Tests
                 string beast = MainCity.CT + "MachineBeastWindow";
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv" + level + "\""), 100));
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtExperienceDaily text=\"" + wealth + "/" + cost + "\""), 300), MainCity.Do("show " + beast));
+                Assert.False(UICamera.FindPath(beast).GetComponent<MachineBeastWindow>().mBtnUpgrade.gameObject.activeInHierarchy);
                 CloseGuildWindow("MachineBeastWindow");
             }
             finally
@@ -451,6 +454,7 @@ namespace Program.Tests
                 // The server lets the player in (CSEnterGrave) and the grave's copy is fought (9001: the slimes).
                 GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
                 int state = (int)com.elvitix.mo.message.PlayerAttType.player_grave_boss1;
+                Assert.DoesNotContain("Resetting", MainCity.Do("show " + MainCity.CT + "ChooseHeroWindow/m_FightButton"));
                 MainCity.Click("ChooseHeroWindow/m_FightButton");
                 Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
                 Assert.Equal(9001, me.InBattle);
@@ -839,7 +843,8 @@ namespace Program.Tests
                 MainCity.Click("GuildBattleWindow/mBtnFight");
                 Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().occupyCity.Contains(101), 3000), MainCity.Do("windows"));
                 Assert.True(MainCity.Run(() => MainCity.WaitFor("GuildBattleMap", 1) && !MainCity.IsOpen("GuildBattleWindow"), 3000), MainCity.Do("windows"));
-                Assert.Equal(1, GuildBattleManager.GetInstance().memberInfo.killNum_);
+                // the map asks the member's part again as it opens (SCGangBattleInfo): the kill is counted
+                Assert.True(MainCity.Run(() => GuildBattleManager.GetInstance().memberInfo.killNum_ == 1, 300), "kills: " + GuildBattleManager.GetInstance().memberInfo.killNum_);
                 // The battle's charts: the guild by its points, the player by its contribution.
                 string grid = MainCity.CT + "ChartsMainWindow/Scroll/showGrid";
                 MainCity.Click(map + "personConBtn");
