@@ -55,7 +55,8 @@ public class ArenaSummaryWindow : WindowActor
     public static SCBattleRecord m_BVCBattleRecord;
     public static bool IsShowWindow;
     public static bool showTimeOutMessage;
-    public static bool NowWindowState;
+    // A record's replay under way (the records' replay confirms mark it): the battle shows its replay bar.
+    public static bool NowWindowState { get { return isReplay_; } set { isReplay_ = value; } }
     public static bool bPerfectWin;
     public static bool mbTaskCompleted;
     public static bool mbForceHideOppNotifySetting;

@@ -547,6 +547,15 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + DialogBox).Contains("Watch this fight's replay?"), 300));
                 Assert.Equal("clicked " + DialogBox + "/m_BtnGrid/btn1", MainCity.Do("click " + DialogBox + "/m_BtnGrid/btn1"));
                 Assert.True(MainCity.Run(() => !MainCity.IsOpen("ArenaSummaryWindow"), 600), MainCity.Do("windows"));
+                // the replay shows its bar in place of the talk: its pause holds the fight, its play goes
+                // on and its speed doubles it
+                const string bar = "BattleWindow/arenaLayout/";
+                Assert.True(MainCity.Run(() => MainCity.IsOpen(bar + "m_ArenaBattleReplayRoot") && !MainCity.IsOpen(bar + "talkBt"), 3000), MainCity.Do("windows"));
+                foreach ((string button, float scale) in new[] { ("m_BtnPlay", 0f), ("m_BtnPlay", 1f), ("m_BtnQuick", 2f) })
+                {
+                    Assert.Equal("clicked " + MainCity.CT + bar + button, MainCity.Do("click " + MainCity.CT + bar + button));
+                    Assert.True(MainCity.Run(() => UnityEngine.Time.timeScale == scale, 30), button + " " + UnityEngine.Time.timeScale);
+                }
                 Assert.True(MainCity.WaitFor("ArenaSummaryWindow", 3000), MainCity.Do("windows"));
             }));
             MainCity.Click("ArenaSummaryWindow/back");
