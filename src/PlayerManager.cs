@@ -1240,7 +1240,7 @@ public class PlayerManager
 
 	#region attributes
 	// The player's attributes as the server syncs them (PlayerProperty writes them).
-	public int mid, mlastExp, mcash, mcostEnergy, mcopyProgress, mbagMaxNum, mbiographyBuy, mkeeperAnswer, mSpriteProduce, mGodChangeNum, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
+	public int mid, mlastExp, mcash, mcostEnergy, mcopyProgress, mbagMaxNum, mbiographyBuy, mkeeperAnswer, mSpriteProduce, mGodHistoryrank, mrmb, mpointDayFail, mpointDayWin, mpractiseDayFail, mpractiseDayWin, mpractiseFailNum, mpractiseWinNum, mpvpChangeNum, mpvpDanId, mpvpDrawNum, mpvpFailNum, mpvpHistoryId, mpvpIsAbend, mpvpLastGroup, mpvpMaxPoint, mpvpPoints, mpvpStarNum, mpvpStrongerState, mpvpWinNum, mpvpWinStreak, mdyDays, mMdyDays;
 	int m_FightMax;
 	// The best force: its listeners (the arena window) are told its change, as the other synced attributes' are.
 	public int mfight_max {
@@ -1250,6 +1250,17 @@ public class PlayerManager
 			m_FightMax = value;
 			if (old != value && UIStat.HasAnyFlags(2ul))
 				NotifyValueChanged((int)com.elvitix.mo.message.PlayerAttType.player_fight_max);
+		}
+	}
+	int m_GodChangeNum;
+	// The gods wars challenges used today: the gods wars window is told their change (a bought refresh brings them to 0).
+	public int mGodChangeNum {
+		get { return m_GodChangeNum; }
+		set {
+			int old = m_GodChangeNum;
+			m_GodChangeNum = value;
+			if (old != value && UIStat.HasAnyFlags(2ul))
+				NotifyValueChanged((int)DataKind.RestGodsWarNum);
 		}
 	}
 	public long mGodNextChangeTime, mMdygetTime, mdygetTime, mpurchaseExpirationTime, mpvpNextChangeTime;

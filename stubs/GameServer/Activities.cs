@@ -279,11 +279,14 @@ namespace GameServer
             return ids;
         }
 
+        private const int GodsWarsChallenges = 502;
+
         /// <summary>
         /// Buys a ShopGoods row: its count of its item, at its price in the currency its currency
         /// column names (CurrencyType: 2 diamonds, 3 guild feats, else coins) as the shop prices it, as many times as
         /// its limit allows (no limit when 0); an artifact's goods give the artifact; a guild battle
-        /// city's goods sell to its owner's members only.
+        /// city's goods sell to its owner's members only; goods 502 buys the day's gods wars
+        /// challenges back.
         /// </summary>
         [Handles(MessageID.CSBuyByTable)]
         private void BuyByTable(Request request)
@@ -334,6 +337,12 @@ namespace GameServer
                 // coins, energy and the HaoTian tower's explore tokens are sold as their attribute's id (the coin, energy and tower stores' goods)
                 account.Currencies[goods.id] = account.Currency(goods.id) + count;
                 result.AddPlayerAtt(PlayerAttribute(account, goods.id));
+            }
+            else if (goods.DropID == GodsWarsChallenges)
+            {
+                // goods 502 gives the day's gods wars challenges back
+                account.Currencies[(int)PlayerAttType.player_godswars_todaychgnum] = 0;
+                result.AddPlayerAtt(PlayerAttribute(account, (int)PlayerAttType.player_godswars_todaychgnum));
             }
             else if (goods._mType == 14)
             {

@@ -172,14 +172,15 @@ namespace GameServer
         }
 
         /// <summary>A new day: the tower's resets start again, the ruins tickets are counted
-        /// from none (the shop's counts start again), and so are the playoffs' challenges and the
-        /// point race's wins and losses of the day; the stronger challenge closes.</summary>
+        /// from none (the shop's counts start again), and so are the playoffs' and the gods wars'
+        /// challenges and the point race's wins and losses of the day; the stronger challenge closes.</summary>
         [DailyReset]
         private void NewDayOfModes(Account account)
         {
             account.TowerResets = 0;
             account.RuinsOpened = 0;
             account.Currencies[(int)PlayerAttType.player_arena_chgNum] = 0;
+            account.Currencies[(int)PlayerAttType.player_godswars_todaychgnum] = 0;
             account.Currencies[(int)PlayerAttType.player_arena_point_daywin] = 0;
             account.Currencies[(int)PlayerAttType.player_arena_point_dayfail] = 0;
             account.Currencies[(int)PlayerAttType.player_arena_stronger_state] = (int)ArenaStrongerState.trigger_off;
@@ -477,7 +478,8 @@ namespace GameServer
         /// <summary>
         /// The challenge itself, fought as the arena's fight: the challenger's lineup force (sent
         /// with it) against the enemy's; a win (result 1) over a higher ranked enemy swaps their
-        /// places. The reply's record plays it back on the client: the first picked hero against
+        /// places; each uses one of the day's challenges (player_godswars_todaychgnum, sent with
+        /// it). The reply's record plays it back on the client: the first picked hero against
         /// the first the enemy defends with (the client's arena battle strikes one hero a side),
         /// with the picked pet and the enemy's artifact.
         /// </summary>
@@ -546,6 +548,8 @@ namespace GameServer
             ret.SetBrInfo(battle);
             ret.SetVCR(record);
             ret.SetMInfo(this.GodsWarsNode(account));
+            account.Currencies[(int)PlayerAttType.player_godswars_todaychgnum] = account.Currency((int)PlayerAttType.player_godswars_todaychgnum) + 1;
+            ret.AddAtts(PlayerAttribute(account, (int)PlayerAttType.player_godswars_todaychgnum));
             ret.SetRetCode(0);
             request.Reply(ret);
         }

@@ -174,6 +174,9 @@ namespace Program.Tests
             // the fight finds each row and skill it asks for
             string log = System.IO.Path.Combine(System.Environment.GetEnvironmentVariable("GAME_DATA"), "client.log");
             long logged = new System.IO.FileInfo(log).Length;
+            // the fight is the last of the day's five challenges (ConstDefinition 236)
+            const int used = (int)com.elvitix.mo.message.PlayerAttType.player_godswars_todaychgnum;
+            lock (MainCity.Server.Accounts) me.Currencies[used] = 4;
             Assert.DoesNotContain("Exception:", ErrorsOf(() =>
             {
                 MainCity.Click("ArenaPlayoffChooseWindow/ok");
@@ -196,6 +199,26 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + summary + "win").Contains("text=\"Won"), 300), MainCity.Do("show " + summary));
             MainCity.Click("GodsWarsSummary/back");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtMyRank").Contains("text=\"" + (rank - 1) + "\""), 3000), MainCity.Do("windows"));
+            // none is left: a challenge is refused (MsgConfig 264), and their buy (goods 502) asks 128 and gives them back for 10 diamonds
+            Assert.Contains("text=\"0/5\"", MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtChallengeNum"));
+            MainCity.Click("GodsWarsWindow/enemies/0/challenge");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_NtfDisplayer").Contains("No gods wars challenges are left today"), 30));
+            MainCity.Run(() => false, 30);
+            Assert.False(MainCity.IsOpen("ArenaPlayoffChooseWindow"));
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
+            long diamonds = me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond);
+            MainCity.Click("GodsWarsWindow/btnReset");
+            Assert.True(MainCity.Run(() => MainCity.Do("show UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer").Contains("challenges for 10 diamonds?"), 300));
+            Answer("btn1");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtChallengeNum").Contains("text=\"5/5\""), 300));
+            Assert.Equal(diamonds - 10, me.Currency((int)com.elvitix.mo.message.PlayerAttType.player_diamond));
+            Assert.False(MainCity.IsOpen("GodsWarsWindow/btnReset"));
+            // the day's reset starts them again
+            lock (MainCity.Server.Accounts) me.Currencies[used] = 2;
+            HeroToolkit.SetPlayerAttribute(GameServer.Server.PlayerAttribute(me, used), true);
+            lock (MainCity.Server.Accounts) me.DayStarted -= 24 * 3600000L;
+            PlayerManager.OnDailyTask();
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GodsWarsWindow/txtChallengeNum").Contains("text=\"5/5\""), 300));
             // the battle record lists the fight, the newest first
             MainCity.Click("GodsWarsWindow/btnBattleRecord");
             string record = null;
