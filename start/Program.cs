@@ -20,10 +20,14 @@ namespace Start
             }
             if (Launch(server) == null)
                 return 1;
+            System.Diagnostics.Stopwatch frame = System.Diagnostics.Stopwatch.StartNew();
             while (!EngineLoop.QuitRequested)
             {
+                frame.Restart();
                 EngineLoop.Frame();
-                System.Threading.Thread.Sleep(2);
+                // typed lines and `wait N` run at once; idle, a frame lasts its FrameDelta of the clock, as in Unity
+                int rest = UICamera.inputIdle ? (int)(EngineLoop.FrameDelta * 1000 - frame.ElapsedMilliseconds) : 2;
+                System.Threading.Thread.Sleep(Math.Max(rest, 0));
             }
             return 0;
         }

@@ -4,7 +4,7 @@
 //   show PATH          the tree under PATH: names, each active widget's text / sprite / value
 //   click PATH         a click delivered as NGUI delivers it (OnPress true/false, OnClick to the object's scripts)
 //   type PATH TEXT     types TEXT into the UIInput at PATH (or picks the UIPopupList item) and submits it
-//   wait N             lets N frames pass before the next line
+//   wait N             lets N frames pass before the next line (at once; idle frames follow the clock)
 //   quit               ends the program (Application.Quit)
 // PATH is the object's path from the scene root, as Transform.Find takes it. Answers go to standard output.
 using System.Collections.Concurrent;
@@ -138,6 +138,9 @@ public partial class UICamera : MonoBehaviour
 
 	/// <summary>Whether standard input has ended (lines still queued are run first).</summary>
 	public static bool inputEnded { get; private set; }
+
+	/// <summary>Whether no typed line waits to run and no `wait N` is counting.</summary>
+	public static bool inputIdle { get { return sWaitFrames == 0 && sLines.IsEmpty; } }
 
 	static void StartReader()
 	{
