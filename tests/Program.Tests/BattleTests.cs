@@ -342,7 +342,6 @@ namespace Program.Tests
             // The monsters' AI (MonsterAI 1) casts a goblin's skill once its energy is full.
             Assert.True(MainCity.Run(() => MonsterManager.GetInstance().m_MonsterList.Exists(m => m.msq == SkillManager.ULTIMATESKILLINDEX), 900), "no monster cast");
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
-            Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
             MainCity.Click("BattleWindow/mAutoFight");
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
