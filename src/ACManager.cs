@@ -82,7 +82,7 @@ public class ACManager
     {
         if (actTweenerSet.Count > 0)
         {
-            var it = actTweenerSet.GetEnumerator();
+            var it = new HashSet<ACTween.Tweener>(actTweenerSet).GetEnumerator();
             // Finished tweeners are gathered first and removed afterwards, because removing from a
             // HashSet while enumerating it throws.
             HashSet<ACTween.Tweener> deadSet = new HashSet<ACTween.Tweener>();
@@ -204,7 +204,7 @@ public class ACManager
     {
         // Matching tweeners are only marked over here and are removed on the next Update, so the
         // set is not changed during this loop.
-        var it = actTweenerSet.GetEnumerator();
+        var it = new HashSet<ACTween.Tweener>(actTweenerSet).GetEnumerator();
         while(it.MoveNext())
         {
             if(it.Current.Identify == identify)
