@@ -183,9 +183,9 @@ public class ACTween
 			{
 				this.isTweening = false;
 				timer.nao = true;
-				// The notify argument is true when stopped before the timer reached the full time,
-				// and false once it has.
-				if (notify != null) notify.Invoke(timer.nap < timer.allTime);
+				// The notify argument is false when stopped before the timer reached the full time,
+				// and true once it has.
+				if (notify != null) notify.Invoke(timer.nap >= timer.allTime);
 			}
 		}
 
