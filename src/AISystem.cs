@@ -51,6 +51,7 @@ public class AISystem
         monsterbUsableSkillBeforeCondition.Clear();
         heroUsableSkillConditions.Clear();
         herobUsableSkillBeforeCondition.Clear();
+        usableFormulaConditions.Clear();
     }
 
     /// <summary>
