@@ -70,11 +70,14 @@ public class AbyssGoodsItem : GoodsGridItem {
         if(!PropShopWindow.IsTowerShopGoodsOpen(Act)) {
             for(int j = 0; j < m_PriceIcon.Length; j++) {
                 m_PriceIcon[j].gameObject.SetActive(false);
+                m_PriceLab[j].gameObject.SetActive(false);
             }
             m_RewardPreview.gameObject.SetActive(true);
             m_Describe.text = String.Format(Strings.LookUpDictionary(240259), Act.m_TowerLayer);
             m_Describe.gameObject.SetActive(true);
         } else {
+            m_RewardPreview.gameObject.SetActive(false);
+            m_Describe.gameObject.SetActive(false);
             for(int i = 0; i < m_PriceIcon.Length; i++) {
                 // Slot 2 shows exactly when the rate is 1. Slots 0 and 1 show only when it differs
                 // from 1. With rate 0.8, slots 0 and 1 show and slot 2 hides.
