@@ -181,13 +181,13 @@ public class ActivityDrawCards : WindowActor
         string nameLast = name.Substring("Card".Length, 1);
         int index = 0;
         int.TryParse(nameLast, out index);
-        // The index is stored before the guards because DrawCardCallBack later uses m_Complish to
-        // place the reward on this card.
-        m_Complish = index;
         // CheckDrawCard may open the diamond shop or an item-source message as a side effect, so
         // it goes last; open or moving cards return before it runs.
         if (o.GetComponent<ActivityDCCard>().IsOpen || o.GetComponent<ActivityDCCard>().IsWinMove || CheckDrawCard())
             return;
+        // The index is stored after the guards because DrawCardCallBack later uses m_Complish to
+        // place the reward on this card.
+        m_Complish = index;
 
         // If the player has turned off confirmation, the draw is sent at once; otherwise the cost
         // for the current level is shown first.
@@ -386,8 +386,9 @@ public class ActivityDrawCards : WindowActor
             // progress after each refresh.
             m_Level = start.consumeLevel;
             m_ConsumeCount1 = start.reChouNum;
-            // InitializeShuffle appends to m_Randoms without clearing it, so after this call the
-            // list can hold more than 8 entries; Shuffle and SaveData both read the whole list.
+            // InitializeShuffle appends to m_Randoms, so the old order is cleared first and the
+            // list keeps 8 entries for Shuffle and SaveData.
+            m_Randoms.Clear();
             InitializeShuffle();
             // The refresh time is recorded before saving, so the next open within the same day
             // uses the local save.
@@ -482,6 +483,7 @@ public class ActivityDrawCards : WindowActor
                 }
             }
             m_Level = reset.consumeLevel;
+            m_Randoms.Clear();
             InitializeShuffle();
             m_DrawedDatas.Clear();
             SaveData();
@@ -501,7 +503,7 @@ public class ActivityDrawCards : WindowActor
         SCDrawCard draw = msgClass as SCDrawCard;
         // The reward is used only when both the reward and the cost taking succeeded on the
         // server; otherwise a full refresh resyncs the state.
-        if (draw.rewardSucc && draw.reduceItemSucc)
+        if (code == 0 && draw.rewardSucc && draw.reduceItemSucc)
         {
             // The loops below keep the last entry of the chosen list, so a reply with several
             // entries shows only the last one.
