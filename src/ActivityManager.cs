@@ -298,12 +298,13 @@ public class ActivityManager
 	}
 
 	/// <summary>
-	/// Nodes are not cleared here, so calling this again adds a second set of nodes while the
-	/// activity list is rebuilt.
+	/// Nodes are cleared here along with the activity list, so calling this again rebuilds both
+	/// from the table.
 	/// </summary>
 	public void LoadActivities()
 	{
 		activities.Clear();
+		nodes.Clear();
 		Dictionary<int, TableBase> dataPool = TableManager.GetInstance().GetDataPool(typeof(ActivityGroup));
 		foreach (TableBase value in dataPool.Values)
 		{
