@@ -1,5 +1,6 @@
 #pragma warning disable
 using System;
+using System.Globalization;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using ElviTix.TableUtility;
@@ -64,6 +65,7 @@ public class ActivityObject
 			if (token == null)
 			{
 				type = GoActionType.none;
+				Gaps = new float[0];
 				return;
 			}
 			type = (GoActionType)Enum.Parse(typeof(GoActionType), token.Value<string>("action"));
@@ -75,7 +77,7 @@ public class ActivityObject
 				Gaps = new float[array.Length];
 				for (int i = 0; i < Gaps.Length; i++)
 				{
-					Gaps[i] = float.Parse(array[i]);
+					Gaps[i] = float.Parse(array[i], CultureInfo.InvariantCulture);
 				}
 			}
 			else
@@ -800,7 +802,7 @@ public class ActivityObject
 	{
 		get
 		{
-			if (!IsAnyType(ActivityType.gapBehaviour, ActivityType.repeatBehaviour))
+			if (!IsAnyType(ActivityType.gapBehaviour, ActivityType.repeatBehaviour) || rewards.Length == 0)
 			{
 				return null;
 			}
