@@ -446,6 +446,13 @@ public class ActivityOptionsMsg : WindowActor
             // selectIndex is read again on every pass, so a change of selection during loading
             // loads the new difficulty instead.
             string modelName = modelNames[selectIndex];
+            for (int i = 0; i < hostedModels.Length; i++)
+            {
+                if (hostedModels[i] && hostedModels[i].name != modelName)
+                {
+                    hostedModels[i].SetActive(false);
+                }
+            }
             GameObject model = FindModel(modelName);
             if (model)
             {
