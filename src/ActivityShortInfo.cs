@@ -66,7 +66,7 @@ public class ActivityShortInfo : GridItem
                     else
                     {
                         str = "已开启";
-                        Strings.GlobalNamespace.declare("ftype", "open");
+                        Strings.DisplayNamespace.declare("ftype", "open");
                     }
                 }
             }
