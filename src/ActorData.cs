@@ -1628,29 +1628,29 @@ public class ActorData : IData {
         mFightAttribute[1].miss_pro = (MyFloat)(0);
         mFightAttribute[1].pre_pro = (MyFloat)(mHeroData.pre_pro + mFinalAddApSp);
         mFightAttribute[1].hitrate_pro = (MyFloat)(mHeroData.hitrate_pro + mFinalAddSP);
-        // Each stat takes its own quality scale as written: patt uses the def scale, matt the heal
-        // scale, pdef the hp scale, mdef the blood scale, and hp the force scale. Changing the
-        // pairing changes every hero's base stats.
-        mFightAttribute[1].patt = (MyFloat)(mHeroData.attpa + (int)m_nLevel * growTable.pattgrow * growTable.genalicoe * mAddtionDefScale);
-        mFightAttribute[1].matt = (MyFloat)(mHeroData.attma + (int)m_nLevel * growTable.mattgrow * growTable.mattcoe * mAddtionHealScale);
+        // Each stat takes its matching quality scale: patt and matt use the att scale, pdef and
+        // mdef the def scale, hp the hp scale, and health and blood the heal and blood scales.
+        // Changing the pairing changes every hero's base stats.
+        mFightAttribute[1].patt = (MyFloat)(mHeroData.attpa + (int)m_nLevel * growTable.pattgrow * growTable.genalicoe * mAddtionAttScale);
+        mFightAttribute[1].matt = (MyFloat)(mHeroData.attma + (int)m_nLevel * growTable.mattgrow * growTable.mattcoe * mAddtionAttScale);
         mFightAttribute[1].att_light = (MyFloat)(mHeroData.attlight);
         mFightAttribute[1].att_fire = (MyFloat)(mHeroData.attfire);
         mFightAttribute[1].att_nature = (MyFloat)(mHeroData.attnature);
         mFightAttribute[1].att_dark = (MyFloat)(mHeroData.attdark);
         mFightAttribute[1].att_ice = (MyFloat)(mHeroData.attice);
-        mFightAttribute[1].pdef = (MyFloat)(mHeroData.petpde + (int)m_nLevel * growTable.pdefcoe * growTable.moralcoe * mAddtionHpScale);
-        mFightAttribute[1].mdef = (MyFloat)(mHeroData.petmde + (int)m_nLevel * growTable.mdefgrow * growTable.mdefcoe * mAddtionBloodScale);
+        mFightAttribute[1].pdef = (MyFloat)(mHeroData.petpde + (int)m_nLevel * growTable.pdefcoe * growTable.moralcoe * mAddtionDefScale);
+        mFightAttribute[1].mdef = (MyFloat)(mHeroData.petmde + (int)m_nLevel * growTable.mdefgrow * growTable.mdefcoe * mAddtionDefScale);
         mFightAttribute[1].def_light = (MyFloat)(mHeroData.deflight);
         mFightAttribute[1].def_fire = (MyFloat)(mHeroData.deffire);
         mFightAttribute[1].def_nature = (MyFloat)(mHeroData.defnature);
         mFightAttribute[1].def_dark = (MyFloat)(mHeroData.defdark);
         mFightAttribute[1].def_ice = (MyFloat)(mHeroData.defice);
-        mFightAttribute[1].hp = (MyFloat)(mHeroData.pethp + mFinalAddG * (growTable.weapondamage * mAddtionForceScale));
+        mFightAttribute[1].hp = (MyFloat)(mHeroData.pethp + mFinalAddG * (growTable.weapondamage * mAddtionHpScale));
         mFightAttribute[1].max_mp = (MyFloat)(mHeroData.petmp);
         mFightAttribute[1].quick_factor = (MyFloat)(1);
         mFightAttribute[1].mp = (MyFloat)(0);
-        mFightAttribute[1].health = (MyFloat)(mHeroData.petorze);
-        mFightAttribute[1].blood = (MyFloat)(mHeroData.petblood);
+        mFightAttribute[1].health = (MyFloat)(mHeroData.petorze * mAddtionHealScale);
+        mFightAttribute[1].blood = (MyFloat)(mHeroData.petblood * mAddtionBloodScale);
         mFightAttribute[1].mp_recover = (MyFloat)(mHeroData.petmpret);
         mFightAttribute[1].mp_save = (MyFloat)(mHeroData.petmpdef);
         mFightAttribute[1].quick = (MyFloat)(1);
