@@ -2302,6 +2302,7 @@ public abstract class ActorDummy : MonoBehaviour
                 DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, DamageInfoManager.TypeID.Miss, 0);
                 return;
             }
+        }
 
             // 计算伤害
             float orgDam = SkillManager.CalculateBaseHurt(skill, effect, this, target.msf);
@@ -2756,7 +2757,6 @@ public abstract class ActorDummy : MonoBehaviour
                 ࡇ.CreateEffect(601035);
                 skill.ࡱ.TriggerEffect(this, 8);
             }
-        }
     }
 
     /// <summary>
@@ -4138,7 +4138,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         PlayDeadSkill();
         ࢹ = true;
-        DelayClearBuff ();
+        StartCoroutine (DelayClearBuff ());
         if (ࢴ == 1)
         {
             BattleSceneManager.GetInstance().SetFriendsTransfer(this, false);
