@@ -135,13 +135,13 @@ public class ActorState
         {
             m_dummy.IsHit = false;
             //boss存活，上一个招式不是变身，被打则暂停
-            if (GGameLogic.CurrentMode != 131073 && !m_dummy.IsDead && !m_dummy.IsInBehead && BeheadSystem.GetInstance().PauseOnHit)
+            if (GGameLogic.CurrentMode != 131073 && !m_dummy.IsDead && !m_dummy.IsInBehead && BeheadSystem.GetInstance() != null && BeheadSystem.GetInstance().PauseOnHit)
             {
                 m_dummy.Pause(true);
             }
 
             //boss死亡时，打一个，暂停一下
-            if (GGameLogic.CurrentMode != 131073 && !m_dummy.IsDead && BeheadSystem.GetInstance().m_killed_monster>0)
+            if (GGameLogic.CurrentMode != 131073 && !m_dummy.IsDead && BeheadSystem.GetInstance() != null && BeheadSystem.GetInstance().m_killed_monster>0)
             {
                 m_dummy.Pause(true);
             }
