@@ -191,7 +191,7 @@ public class AnswerActivityWindow : WindowActor
         int totalTimes = MainToolkit.ConstInteger(373);
 
         PlayerInfo.text = string.Format(Strings.LookUpDictionary(120963), string.Format("{0}/{1}", (PlayerManager.GetInstance().AnswerTimes >> 16) & 65535, totalTimes));
-        // Cleared only here, so the options stay locked until the next question is loaded.
+        // Cleared here, or when the answer is not accepted, so the options stay locked until then.
         isAnswering = false;
     }
 
@@ -252,6 +252,8 @@ public class AnswerActivityWindow : WindowActor
             {
                HeroToolkit.SyncPlayerAtt(new MainToolkit.RecieveNetMsgBrodcast(onGetAnswerTimes), PlayerAttType.player_answered_times);
             } 
+            else
+                isAnswering = false;
         }
     }
 
@@ -259,6 +261,8 @@ public class AnswerActivityWindow : WindowActor
     {
         if (notice == 0)
             InitInfo();
+        else
+            isAnswering = false;
     }
 
     void onRoundOver(TweenCtrl.PlayMode mode,bool isForward)
