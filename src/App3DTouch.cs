@@ -1,6 +1,7 @@
 using UnityEngine;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Holds the latest pressure reading and home-screen shortcut dispatch; native code reaches it by
@@ -325,8 +326,8 @@ public class App3DTouch : MonoBehaviour
             var arr = str.Split('|');
             float cur, max;
             if (arr.Length == 2 && 
-                float.TryParse(arr[0], out cur) &&
-                float.TryParse(arr[1], out max))
+                float.TryParse(arr[0], NumberStyles.Float, CultureInfo.InvariantCulture, out cur) &&
+                float.TryParse(arr[1], NumberStyles.Float, CultureInfo.InvariantCulture, out max))
             {
                 _ForceData.maxPossibleForce = max;
                 _ForceData.curForce = cur;
