@@ -135,7 +135,9 @@ public class ArenaChooseHeroModel : SyncAssetsMono {
 		// state.
 		if (data != hero) {
 			hero = data;
-			Init();
+			if (hero != null) {
+				Init();
+			}
 		}
 
 		// 设置模型，模型生命周期与上面不同,无需重置上面的东西
