@@ -188,7 +188,7 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 		
 		// Refresh is offered only once all challenges are used up, and only if there is a refresh
 		// item to buy or a higher VIP level that raises the limit.
-		mBtnReset.isEnabled = (!mBtnFight.isEnabled) && ((refreshTool.Num > 0) ||(nextVip != null));
+		mBtnReset.isEnabled = (!mBtnFight.isEnabled) && ((refreshTool != null && refreshTool.Num > 0) ||(nextVip != null));
 		
 		PlayerManager.GetInstance().onDataChanged.Add(onPlayerDataChange);
 
@@ -452,7 +452,7 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 			nextVip = NextVip;
 			GoodsObject refreshTool = GoodsManager.Instance.FindGoods(501);
 			bool bCanFight = PlayerManager.GetInstance().playoffChgNum < maxArenaCount;
-			mBtnReset.isEnabled = !bCanFight && ((refreshTool.Num > 0) ||(null != nextVip));
+			mBtnReset.isEnabled = !bCanFight && ((refreshTool != null && refreshTool.Num > 0) ||(null != nextVip));
 			break;
 		case PlayerAttType.player_arena_chgNum:
 			onResetHandle();
@@ -486,7 +486,7 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 		
 		mBtnFight.isEnabled = (PlayerManager.GetInstance().playoffChgNum < maxArenaCount);
 		
-		mBtnReset.isEnabled = (!mBtnFight.isEnabled) && ((refreshTool.Num > 0) ||(nextVip != null));
+		mBtnReset.isEnabled = (!mBtnFight.isEnabled) && ((refreshTool != null && refreshTool.Num > 0) ||(nextVip != null));
 	}
 
 	protected override void OnDestroy ()
@@ -668,10 +668,11 @@ public class ArenaPlayoffChooseEnemyWindow : WindowActor {
 		// the stream is opened with CreateNew, which fails on an existing file.
 		string save = MainToolkit.NameAs(recordLineup, "Playoff", ArenaWindow.excessMode.excessCount);
 		
-		// The dictionary's enumeration order sets the file index. Reading maps index i to
-		// lstEnemy[i], so the two orders must agree.
-		foreach(ArenaPlayoffLineup eneLienup in dicEnemyInfo.Values)
+		// The enemy list order sets the file index, matching how reading maps index i to
+		// lstEnemy[i].
+		foreach(ArenaPlayoffEnemy ene in lstEnemy)
 		{
+			ArenaPlayoffLineup eneLienup = dicEnemyInfo[ene.userName];
 			string dataPath = MainToolkit.NameAs(save, iCount ++);
 			if(File.Exists(dataPath))
 			{
