@@ -956,10 +956,11 @@ public class ArenaPlayoffChooseWindow : WindowActor
 			_choosedHero.AddRange(heroIds);
 		}
 			
-		// If the saved pet is no longer found, FindPet's result is used directly in the next line.
+		// If the saved pet is no longer found, no chosen artifact is recorded.
 		if (petId != 0)
 		{
 			_myArtifact = PetManager.GetInstance().FindPet(petId);
+			if (_myArtifact != null)
 		  UIStat.Instance.SetValue("ArtifactChooseWindow.ChosenArtifact", _myArtifact.id);
 		}
 		
@@ -977,10 +978,9 @@ public class ArenaPlayoffChooseWindow : WindowActor
 	private void InitMyHeros()
 	{
 	  bool showCeremony = lineupType != LineupType.LINEUP_GODSWARS_DEFEND;
-    // The count is captured once at the start. When an entry with no unlocked actor is removed,
-    // the later entries shift down and the loop index still advances, so the entry right after a
-    // removed one is not visited in this pass.
-    for (int i = _choosedHero.Count, index = 0; index < i; index++)
+    // The count is read on every pass. When an entry with no unlocked actor is removed, the later
+    // entries shift down and the loop index steps back, so the next entry is still visited.
+    for (int index = 0; index < _choosedHero.Count; index++)
 	  {
 	    int heroID = _choosedHero[index];
 	    ActorData actor = HeroManager.GetInstance().GetUnlockedActor(heroID);
@@ -990,6 +990,7 @@ public class ArenaPlayoffChooseWindow : WindowActor
 				// Heroes that can no longer be found are dropped from the selection, so the saved
 				// and sent lineups contain only unlocked actors.
 				_choosedHero.RemoveAt(index);
+				index--;
 				continue;
 			}
 			
