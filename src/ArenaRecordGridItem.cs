@@ -43,9 +43,10 @@ public class ArenaRecordGridItem : GridItem
         // The index reads both the recent-situation list and the battle-record list, so the two
         // lists must stay in the same order. A null entry leaves the row unfilled and recordIndex_
         // unchanged.
-        info_ = ranker.RecentWarSituation(RankManager.Ranker.BattleRecordType.arena)[i];
-        if (info_ == null)
+        BRInfo info = ranker.RecentWarSituation(RankManager.Ranker.BattleRecordType.arena)[i];
+        if (info == null)
             return;
+        info_ = info;
 
         GodsWarsWindow.GodsWarsEnemyInfo enemyInfo = new GodsWarsWindow.GodsWarsEnemyInfo(info_);
 
