@@ -58,8 +58,8 @@ public class ArenaRegionChartsItem : GridItem
         // colour prefixes are NGUI inline colour tags.
         if (ranker.playOffGroup == PlayOffGroup.GROUP_NONE)
         {
-            // If neither switch matches, topNameLabel keeps its old text, which can be stale on a
-            // reused row.
+            // If neither switch matches, topNameLabel is left empty.
+            topNameLabel.text = "";
             switch (RankManager.Instance.GetPlayOffGroup(ordIndex, RankManager.Instance.LocalRankList(RankMethod.arena_rank_season, 0)?.defend ?? 0))
             {
                 case PlayOffGroup.GROUP_REWARD: topNameLabel.text = "[875d20]" + MainToolkit.LookUpDictionary(240730);
