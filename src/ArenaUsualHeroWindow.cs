@@ -234,6 +234,7 @@ public class ArenaUsualHeroWindow : WindowActor
         // stopped partway through would otherwise leave a stale number.
         m_LastForce = m_CurrForce;
         m_FightNum.Text = m_LastForce.ToString();
+        m_ForceFix = false;
     }
 
     protected override void OnDestroy()
