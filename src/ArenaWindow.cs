@@ -535,8 +535,12 @@ public class ArenaWindow : WindowActor {
                         int petId = 0;
                         // A random trained pet joins the lineup; with no pet entry the pet id
                         // stays 0.
-                        int index = GRandom.rand (0, PetManager.GetInstance().mDicPetTrainData.Count);
-                        PetData pData = PetManager.GetInstance().mDicPetTrainData[index];
+                        int petCount = PetManager.GetInstance().mDicPetTrainData.Count;
+                        PetData pData = null;
+                        if (petCount > 0) {
+                                int index = GRandom.rand (0, petCount);
+                                pData = PetManager.GetInstance().mDicPetTrainData[index];
+                        }
                         if (pData != null) {
                                 petId = pData.mConfigId;
                         }
@@ -1523,7 +1527,7 @@ public class ArenaWindow : WindowActor {
                                 return;
                         }else if (good.mChargePrice > 0) {
                                 MsgCenter.ShowMessage(128, new MsgCenter.MsgResult(this.onArenaResetConfirm),"diamNum=" + good.mGoodData.mGoodPrice);
-                        }else {
+                        }else if (mCurVipBase != null) {
                                 // Extra resets the next VIP level gives over the current one.
                                 UIParamsPool.Champion.Declare("incNum", mCurVipBase.incPointArenaChallenge - HeroToolkit.curVipData.incPointArenaChallenge);
                                 UIParamsPool.Champion.Declare("nextVip", mCurVipBase.mId);
@@ -1886,6 +1890,10 @@ public class ArenaWindow : WindowActor {
                         if(arenaCfg == null)
                                 return;
                         m_TxtPageRewardTitle.text = string.Format(Strings.LookUpDictionary(240132),Strings.LookUpDictionary(arenaCfg.name));
+                }else if(mCurGetRewardInfo.type == (int)RewardType.RW_ARENA_HIS) {
+                        arenaCfg = TableManager.GetInstance().GetData<ArenaCfg>(dan);
+                        if(arenaCfg == null)
+                                return;
                 }
                 
                 if(arenaCfg != null) {
