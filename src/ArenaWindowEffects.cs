@@ -117,9 +117,10 @@ public class ArenaWindowEffects : AutoBindMono
 
     IEnumerator MatchResultProcess(UISprite sprite, int result)
     {
-        // Only the low bit of result counts: odd shows the win icon, even shows the fail icon, so
-        // 1 wins, and both 0 and -1 lose. The draw icon is never picked here.
-        GHelper.setSprite(sprite, WarSituationIcon((result & 1) == 0 ? -1 : 1));
+        // Any negative result shows the fail icon. Otherwise only the low bit counts: odd shows the
+        // win icon, even shows the fail icon, so 1 wins, and both 0 and -1 lose. The draw icon is
+        // never picked here.
+        GHelper.setSprite(sprite, WarSituationIcon(result < 0 || (result & 1) == 0 ? -1 : 1));
 
         var tweenCtrl = sprite.GetComponent<TweenCtrl>();
         if (tweenCtrl)
