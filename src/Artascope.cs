@@ -477,7 +477,7 @@ public class Artascope : MonoBehaviour {
                 m_Magnet = true;
             }
             _dragAngle -= speed;
-            transform.Rotate(new Vector3(_dragAngle, 0), Space.Self);
+            transform.Rotate(new Vector3(speed, 0), Space.Self);
         }
         else if (m_Magnet)
         {
