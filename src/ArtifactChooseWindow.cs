@@ -158,22 +158,25 @@ public class ArtifactChooseWindow : WindowActor
         if (m_SelectedIndex == -1 && FilteredArtifacts.Count > 0)
         {
             m_SelectedIndex = 0;
-            PetManager.GetInstance().ࢼ = FilteredArtifacts[0].ࢁ;
+            List<PetData> sortedArtifacts = new List<PetData>(FilteredArtifacts);
+            sortedArtifacts.Sort(new ArtifactCompare());
+            int defaultPetId = sortedArtifacts[0].ࢁ;
+            PetManager.GetInstance().ࢼ = defaultPetId;
             switch (m_ChooseType)
             {
                 case ArtifactChoseType.ArenaUsual:
                     {
-                        PlayerManager.GetInstance().ࢬ = FilteredArtifacts[0].ࢁ;
+                        PlayerManager.GetInstance().ࢬ = defaultPetId;
                         break;
                     }
                 case ArtifactChoseType.Copy:
                     {
-                        PlayerManager.GetInstance().ࠒ = FilteredArtifacts[0].ࢁ;
+                        PlayerManager.GetInstance().ࠒ = defaultPetId;
                         break;
                     }
                 case ArtifactChoseType.GodsWars:
                     {
-                        PlayerManager.GetInstance().ࡱ = FilteredArtifacts[0].ࢁ;
+                        PlayerManager.GetInstance().ࡱ = defaultPetId;
                         break;
                     }
             }
