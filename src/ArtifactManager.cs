@@ -226,6 +226,7 @@ public class ArtifactManager
 			if (oldState ^ ret.isLock && toolkit != null)
 				toolkit.NotifyCacheEvent((int)CallbackToolkit.ReasonId.LOCK, ret);
 		}
+		MarkArtifactUnlocked(ret);
 		return ret;
 
 	}
