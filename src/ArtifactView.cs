@@ -1307,6 +1307,11 @@ public class ArtifactView : WindowActor
     {
         base.OnDisable();
         InterrupLVUP();
+        if (isPlayLVUP)
+        {
+            isPlayLVUP = false;
+            m_ArtiList.selectable = true;
+        }
     }
     /// <summary>
     /// Releases the list lock if lockLVUP was set. It does not affect isPlayLVUP.
