@@ -70,8 +70,19 @@ public class AssetsBuffer
             // longer in the use list.
             while (m_playerData.Count > m_capacity - 1)
             {
-                string key = m_uselist.First.Value;
-                m_uselist.RemoveFirst();
+                string key;
+                if (m_uselist.First != null)
+                {
+                    key = m_uselist.First.Value;
+                    m_uselist.RemoveFirst();
+                }
+                else
+                {
+                    // Only keys stored after being evicted from the use list remain.
+                    var e = m_playerData.Keys.GetEnumerator();
+                    e.MoveNext();
+                    key = e.Current;
+                }
                 m_playerData.Remove(key);
                 bDirty = true;
             }
