@@ -475,8 +475,9 @@ public class AutoChooseHeroProcess  {
 	{
 		if (_chooseHero != null) {
 			// _process is assigned only in Connect. An instance made through CreateInstance has
-			// none, so StopProcess here would throw on null.
-			_chooseHero._process.StopProcess ();
+			// none, so StopProcess is skipped for it.
+			if (_chooseHero._process != null)
+				_chooseHero._process.StopProcess ();
 			_chooseHero._process = null;
 			_chooseHero = null;
 			ArenaProcessManager.Instance.RemoveFlag (ArenaProcessManager.NormalFlags.LocalMode);
@@ -748,7 +749,7 @@ public class AutoChooseHeroProcess  {
 						p._fight_heros.AddRange(p._other_heros);
 						p._other_heros.Clear();
                         //设置首发英雄---确定机器人的英雄首发
-                        ArenaProcessManager.Role mh = ArenaProcessManager.Instance.mMyRole;
+                        ArenaProcessManager.Role mh = ArenaProcessManager.Instance.mHisRole;
                         // mHeroIndex must be the elite hero's position in _fight_heros as it
                         // stands after the AddRange. Reordering _fight_heros later would make this
                         // index stale.
