@@ -86,13 +86,15 @@ public class SuggestEquipCompareV2 : IComparer<BagData.Item>
         {
             // 通用武将或可穿戴装备优于不可穿戴装备
             if (itemB.mEquip.Base.JobReq != (int)com.elvitix.mo.message.HeroJob.job_general_3
-                && itemB.mEquip.Base.JobReq != curHeroData.mHeroBase.Effects[(int)com.elvitix.mo.message.HeroEffect.hero_job]) {
+                && itemB.mEquip.Base.JobReq != curHeroData.mHeroBase.Effects[(int)com.elvitix.mo.message.HeroEffect.hero_job]
+                && IsEquipCompatible(itemA, curHeroData)) {
                 // When the job requirements differ and the hero is not general, an item the hero
                 // cannot wear sorts after one it can.
                 return -1;
             }
             if (itemA.mEquip.Base.JobReq != (int)com.elvitix.mo.message.HeroJob.job_general_3
-                && itemA.mEquip.Base.JobReq != curHeroData.mHeroBase.Effects[(int)com.elvitix.mo.message.HeroEffect.hero_job]) {
+                && itemA.mEquip.Base.JobReq != curHeroData.mHeroBase.Effects[(int)com.elvitix.mo.message.HeroEffect.hero_job]
+                && IsEquipCompatible(itemB, curHeroData)) {
                 return 1;
             }
             
