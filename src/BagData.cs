@@ -444,7 +444,7 @@ public class BagData : IData
         {
             // With increase false, a larger force sorts first (descending). With increase true the
             // order is ascending.
-            this.compareValue = !increase ? 1 : -1;
+            this.compareValue = increase ? 1 : -1;
         }
 
         public int Compare(Item x, Item y)
@@ -453,7 +453,7 @@ public class BagData : IData
             {
                 // A null item is placed as if it had the smallest force, so in descending order
                 // nulls go to the end. If both are null, compareValue is returned rather than 0.
-                return x != null ? -compareValue : compareValue;
+                return x != null ? compareValue : -compareValue;
             }
             else
             {
@@ -2458,13 +2458,11 @@ public class BagData : IData
                 }
             }
         }
-        // Runs before notification, so dataCount is already exact when NotifyRemovedItem
-        // subtracts. It can therefore be double-counted, so later readers see dataCount lower than
-        // the true number of stacks.
-        CountSlot();
         if (deleteList.Count > 0) {
             NotifyRemovedItem(deleteList);
         }
+        // Runs after notification, so dataCount ends equal to the true number of stacks.
+        CountSlot();
         needToArrangement = false;
         return deleteList.Count;
     }
