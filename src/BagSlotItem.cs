@@ -256,7 +256,7 @@ public class BagSlotItem : GridItem
 
     private void OnItemCountChange()
     {
-        if (this.m_Item.mqt.ࢷ != 1)
+        if ((bool)this.m_Item && this.m_Item.mqt.ࢷ != 1)
         {
             this.m_Count.ࢽ = string.Format("{0}", this.m_Item.ࢪ);
             // The grid is re-selected only when this item is the selected entry, which refreshes
