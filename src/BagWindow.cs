@@ -573,11 +573,11 @@ public class BagWindow : WindowActor
         foreach (List<BagData.Item> _toggleData in t_mem.Values)
             _allData.AddRange(_toggleData);
 
-        // Tabs whose toggle is inactive at this point are skipped and keep a null list. The
-        // all-items tab shares _allData itself instead of a filtered copy.
+        // Tabs that the mask does not allow and whose toggle is inactive at this point are skipped
+        // and keep a null list. The all-items tab shares _allData itself instead of a filtered copy.
         for (int i = 0; i < m_TabPageData.Length; i++)
         {
-            if (!m_TabToggles[i].transform.parent.gameObject.activeSelf)
+            if (!OpenPage(i) && !m_TabToggles[i].transform.parent.gameObject.activeSelf)
             {
                 continue;
             }
@@ -906,7 +906,9 @@ public class BagWindow : WindowActor
                     // skips the tab that is being emptied.
                     if (m_TabToggles[i].value && m_LastCategory == i)
                     {
-                        SelectPage(FindFirsOpenPage(i), true);
+                        int _next_page = FindFirsOpenPage(i);
+                        if (_next_page >= 0)
+                            SelectPage(_next_page, true);
                     }
                     m_TabToggles[i].transform.parent.gameObject.SetActive(false);
                     m_TabPages.repositionNow = true;
