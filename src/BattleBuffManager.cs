@@ -177,11 +177,10 @@ public class BattleBuffManager
             }
             else if (buffs[i].ࢠ.ࢀ == 38)
             {
-                // This kind has no null-owner check, so a kind-38 buff with a null owner throws
-                // here.
-                if (target.msf.IsType(ActorType.Pet) && flag == buffs[i].rg.IsMonster())
+                // A null owner reaches any pet, with the target itself as source.
+                if (target.msf.IsType(ActorType.Pet) && (buffs[i].rg == null || flag == buffs[i].rg.IsMonster()))
                 {
-                    target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
+                    target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg ?? target, null);
                 }
             }
             else if (buffs[i].ࢠ.ࢀ == -2 && target.msf.ࠅ == buffs[i].ࢠ.pyq)
