@@ -75,7 +75,7 @@ public class BattleCameraDummy : MonoBehaviour
     protected bool m_is_escape_abandon = true;
     public bool m_escape_abandon
     {
-        set { m_is_radiablur_enabled = value; }
+        set { m_is_escape_abandon = value; }
     }
 
     private CameraOrbit m_camera_orbit;
@@ -123,6 +123,7 @@ public class BattleCameraDummy : MonoBehaviour
         m_camera_orbit = gameObject.GetComponent<CameraOrbit>();
         m_radialblur_effect = gameObject.GetComponentInChildren<RadialBlurEffect>();
         m_grayscale_effect = gameObject.GetComponentInChildren<GrayscaleEffect>();
+        m_fastbloom_effect = gameObject.GetComponentInChildren<FastBloom>();
         m_antialiasing = gameObject.GetComponentInChildren<AntialiasingAsPostEffect>();
         m_backgroud_mat_pile = _background_pile.GetComponent<MeshRenderer>().material;
         m_backgroud_mat_baojian = _background_baojian.GetComponent<MeshRenderer>().material;
