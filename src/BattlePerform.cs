@@ -479,6 +479,10 @@ public class BattlePerform : MonoBehaviour
                 }
             }
         }
+        if (target == null)
+        {
+            return Vector3.zero;
+        }
         // The reach shrinks by half the lane difference. Example: zpos 3.5 and a lane gap of 2
         // give a reach of 2.5.
         float zpos = caster.zpos - Mathf.Abs(caster.localpos.z - target.localpos.z) * kHeroZunit;
