@@ -475,8 +475,10 @@ public class BattleWindow : Window
 			var remainTime = remoteTime - m_LastTime;
 			m_TxtRuinsTime.text = string.Format ("{0:00}:{1:00}", remainTime.Minutes, remainTime.Seconds);
 
-			// m_RuinsTotalTime is never assigned here, so it stays 0 and this division is by zero
-			// unless it is set elsewhere.
+			// m_RuinsTotalTime is taken from the remaining time at the first poll, so the bar
+			// shows the fraction left since entering.
+			if (m_RuinsTotalTime <= 0)
+				m_RuinsTotalTime = Mathf.Max(1, (int)Math.Ceiling(remainTime.TotalSeconds));
 			SliderRuinsTime.value = (float)remainTime.TotalSeconds / m_RuinsTotalTime;
 
 			// In the last 10 seconds the label pulses each poll as a warning.
@@ -776,12 +778,16 @@ public class BattleWindow : Window
 
 	public void showQTE(QTECtrl.Dir dir)
 	{
-		// mAbyssQTE is set only by AddQTEButton, which Start never calls.
+		// mAbyssQTE is set by AddQTEButton, created on first use.
+		if (mAbyssQTE == null)
+			AddQTEButton();
 		mAbyssQTE.showTip(dir);
 	}
 
 	public void showQTEResult(bool success)
 	{
+		if (mAbyssQTE == null)
+			AddQTEButton();
 		mAbyssQTE.showResult(success);
 	}
 
