@@ -891,9 +891,11 @@ public class BeheadSystem : MonoBehaviour
                     {
                         ActorDummy target = item.Key;
                         float hurt = item.Value;
-                        // The indexer throws if a hero's estimate names an actor that is not in
-                        // the current monster list.
-                        hurts[target] += hurt;
+                        // Estimate targets that are not in the current monster list are skipped.
+                        if (hurts.ContainsKey(target))
+                        {
+                            hurts[target] += hurt;
+                        }
                     }
                 }
             }
@@ -986,8 +988,11 @@ public class BeheadSystem : MonoBehaviour
                     {
                         ActorDummy target = item.Key;
                         float hurt = item.Value;
-                        // This throws for estimate targets that are not current heroes.
-                        hurts[target] += hurt;
+                        // Estimate targets that are not current heroes are skipped.
+                        if (hurts.ContainsKey(target))
+                        {
+                            hurts[target] += hurt;
+                        }
                     }
                 }
             }
