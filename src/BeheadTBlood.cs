@@ -95,7 +95,7 @@ public class BeheadTBlood : MonoBehaviour
 	{
 		var vs = hpSd.foreGround.corners;
 		var p = mark.transform.localPosition;
-		p.x = x * (vs[0].x+vs[3].x);
+		p.x = x * (vs[3].x-vs[0].x);
 		mark.transform.localPosition = p;
 	}
 }
