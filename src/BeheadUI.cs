@@ -92,11 +92,13 @@ public class BeheadUI : MonoBehaviour
 		{
 			return;
 		}
-		// Hiding after a delete runs OnDisable/OnEnable on reactivation below, which resets the
+		// Hiding after a delete runs OnDisable/OnEnable on reactivation, which resets the
 		// counters and destroys old children.
 		if(state == State.Del)
 		{
 			gameObject.SetActive(false);
+			animating = false;
+			gameObject.SetActive(true);
 		}
 		state = State.Add;
 		if(itemCount == 0)
