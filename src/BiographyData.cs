@@ -122,11 +122,12 @@ public class BiographyData:IData {
     }
 
     /// <summary>
-    /// Appends the saved markers, then pads with zeros so there is at least one entry per
+    /// Reads the saved markers afresh, then pads with zeros so there is at least one entry per
     /// biography. A longer saved list is kept as is. If parsing fails, every entry starts at 0.
     /// </summary>
     public override void onLogin()
     {
+        remainSkillIDs.Clear();
         string str = RecordManager.Instance.Record.GetString(PKeySkillIsRedRemain, string.Empty);
         int[] skills;
         if (Strings.ParseArray(str, out skills))
