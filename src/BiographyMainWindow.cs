@@ -663,7 +663,7 @@ public partial class BiographyMainWindow : WindowActor
 		}
         // The check runs on m_ResetLine as stored, so a click that matches no button reuses the
         // previous value.
-        if (BiographyManager.GetInstance().m_ResetLine >= 0 && BiographyManager.GetInstance().m_ResetLine < m_SelectItems.Length)
+        if (BiographyManager.GetInstance().m_ResetLine >= 0 && BiographyManager.GetInstance().m_ResetLine <= m_SelectItems.Length)
         {
             com.elvitix.mo.message.CSOperateBiography p = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSOperateBiography) as com.elvitix.mo.message.CSOperateBiography;
             p.TaskID = BiographyManager.GetInstance().m_Biography.TaskID;
