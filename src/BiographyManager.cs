@@ -629,7 +629,7 @@ public class BiographyManager
         if (isHalf)
         {
             temp = TableManager.GetInstance().GetData<BiographyDetails>(this.preFlagID);
-            if (temp == null && temp.biographyType != 6)
+            if (temp == null || temp.biographyType != 6)
             {
                 return;
             }
@@ -738,7 +738,7 @@ public class BiographyManager
         if (isHalf)
         {
             temp = TableManager.GetInstance().GetData<BiographyDetails>(this.preFlagID);
-            if (temp == null && temp.biographyType != 6)
+            if (temp == null || temp.biographyType != 6)
             {
                 return;
             }
@@ -1299,9 +1299,7 @@ public class BiographyManager
         List<int> tempList = new List<int>();
 
         BiographyData.Biography tempBit = curBiogData;
-        // tempBit.ourId is read before the null check below, so a null curBiogData stops here
-        // rather than returning an empty list.
-        BiographyMain tempMain = TableManager.GetInstance().GetData<BiographyMain>(tempBit.ourId);
+        BiographyMain tempMain = tempBit == null ? null : TableManager.GetInstance().GetData<BiographyMain>(tempBit.ourId);
 
         if(tempBit == null || tempMain == null)
         {
@@ -1354,7 +1352,7 @@ public class BiographyManager
         List<int> temp = new List<int>();
 
         BiographyData.Biography tempBit = curBiogData;
-        BiographyMain tempMain = TableManager.GetInstance().GetData<BiographyMain>(tempBit.ourId);
+        BiographyMain tempMain = tempBit == null ? null : TableManager.GetInstance().GetData<BiographyMain>(tempBit.ourId);
 
         if (tempBit == null || tempMain == null)
         {
@@ -1395,7 +1393,7 @@ public class BiographyManager
         List<int> temp = new List<int>();
 
         BiographyData.Biography tempBit = curBiogData;
-        BiographyMain tempMain = TableManager.GetInstance().GetData<BiographyMain>(tempBit.ourId);
+        BiographyMain tempMain = tempBit == null ? null : TableManager.GetInstance().GetData<BiographyMain>(tempBit.ourId);
 
         if (tempBit == null || tempMain == null)
         {
