@@ -32,6 +32,7 @@ public class BiographySkills : GridItem {
 			gameObject.SetActive(false);
 			return;
 		}
+		gameObject.SetActive(true);
 		NameFram.gameObject.SetActive(true);
 		Level.gameObject.SetActive(true);
 
