@@ -1573,6 +1573,7 @@ public class BiographyWindow : WindowActor
                                 distancenow = Vector3.Distance(source.transform.position, target.transform.position);
                                 yield return new WaitForSeconds(TitlestayTime);
                             }
+                            Destroy(getReward);
                         }
                         if (vtlitem.m_rewardType == 2)
                         {
