@@ -662,7 +662,7 @@ public class ButtonAgent : MonoBehaviour
 			mCurClick = 0;
 		}
 		// Sends a synthetic drop so handlers can end a touch that is cut off by deactivation.
-		if (isBtnDown && !canTouched) {
+		if (isBtnDown) {
 			DuringTouchThis (Vector2.zero, false, true);
 		}
 		isTouchMove = false;
