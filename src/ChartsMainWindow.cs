@@ -463,6 +463,8 @@ public class ChartsMainWindow : WindowActor
       #endregion
 
       #region case arena_rank_region // 竞技场 
+      case MoPacket.RankMethod.arena_rank_season:
+      case MoPacket.RankMethod.arena_rank_server:
       case MoPacket.RankMethod.arena_rank_region:
       {
         RankManager.Ranker ranker = null;
@@ -679,9 +681,9 @@ public class ChartsMainWindow : WindowActor
     InitMySelfInfo();
     m_iPage++;
 
-    // The "next" row is sorted last (key int.MaxValue) and is added only when the page does not
-    // start at the final index of the total.
-    if (pageInfo.beginIdx < pageInfo.total - 1)
+    // The "next" row is sorted last (key int.MaxValue) and is added only when rows remain beyond
+    // the end of this page.
+    if (pageInfo.beginIdx + pageInfo.downLoadCount < pageInfo.total)
     {
       nextSign = showGrid.InsertItem("next", null, int.MaxValue, null, null, showGrid.m_Originals.Count - 2, true, true);
     }
