@@ -28,7 +28,7 @@ public class ChengYaoJinSkill: IEquatable<ChengYaoJinSkill>
 	{
 		icon = int.Parse(jsonAttrList["icon"].ToString());
 		odds = int.Parse(jsonAttrList["odds"].ToString());
-		boost = float.Parse(jsonAttrList["boost"].ToString());
+		boost = (float)jsonAttrList["boost"];
 		level = int.Parse(jsonAttrList["level"].ToString());
 		buff = int.Parse(jsonAttrList["buff"].ToString());
 	}
