@@ -147,6 +147,10 @@ public class ChooseHeroModel : MonoBehaviour
 		{
 			m_Hero = hero;
 			this.Init();
+			if (mModelGameObject)
+				Destroy(mModelGameObject);
+			mModelGameObject = null;
+			mModelAnimator = null;
 			UnityEngine.Object obj = ResManager.Instance.loadAssetSync(m_Hero.modelData.path, ResManager.ResideType.None);
 			if (obj)
 				OnLoadModel(m_Hero.id, obj);
