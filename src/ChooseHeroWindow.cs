@@ -708,6 +708,8 @@ public class ChooseHeroWindow : WindowActor
 				if( swap ) {
 					aSelectIds[i] = idx2;
 					aSelectIds[j] = idx1;
+					idx1 = idx2;
+					data1 = data2;
 				}
 			}
 		}
