@@ -519,6 +519,8 @@ public class CittaUpGradeWindow : WindowActor
     /// </summary>
     void UpdateConsumeItem()
     {
+		upAutoLevelable = true;
+		upAutoFiveLevelable = true;
 		if (itemList != null)
 		{
 			itemList.Clear();
@@ -873,6 +875,11 @@ public class CittaUpGradeWindow : WindowActor
         float fDelayTime = 0f;
         still = 0;
         AudioSystem.instance.play(235,null,AudioSystem.SwitchType.Fade,null);
+		if (effectTransform.Length == 0)
+		{//没有消耗品按钮时直接刷新
+			StuffTouchCallback(null, 0f);
+			return;
+		}
 
 		for (int i = 0; i < effectTransform.Length; i++)
 		{
