@@ -357,7 +357,7 @@ public class ComboData : IData {
                 DataManager.Instance.arenaData.enemySlashRate = 1.0f * PetManager.GetInstance().comPet.actorData.slashInfo.values[1] / slMax;
             } else {
                 ConstDefinition def1 = TableManager.GetInstance().GetDataByKey(typeof(ConstDefinition), 57) as ConstDefinition;
-                slTop = def1.rate;
+                slMax = def1.rate;
             }
         } else {
             if (null != PetManager.GetInstance().hero) {
