@@ -142,10 +142,10 @@ public class ComponentToolkit
         //参数判定
         if (!srcObj)
             return Vector3.zero;
-        // Without a destination parent there is no local space to convert into, so the source's
-        // own local position is returned as is.
+        // Without a destination parent its local space is world space, so the source's world
+        // position is returned as is.
         if(!destObj || !destObj.parent)
-            return srcObj.localPosition;
+            return srcObj.position;
 
         Vector3 pos = srcObj.position;
         // Converts the source's world position into the destination parent's space, so assigning
