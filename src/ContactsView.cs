@@ -73,7 +73,7 @@ public class ContactsView : MonoBehaviour
 	/// </summary>
 	public void addContact(ChatData.Contacter _data)
 	{
-		// Stays null when no flag matches; the parent lookups below would then fail.
+		// Stays null when no flag matches; such a contacter gets no row.
 		Transform _parent = null;
 
 		if (_data.moj)
@@ -87,6 +87,12 @@ public class ContactsView : MonoBehaviour
 		else if (_data.ࢼ)
 		{
 			_parent = strangerGrid.transform;
+		}
+
+		if (_parent == null)
+		{
+			delContact(_data);
+			return;
 		}
 
 		// The true argument includes rows in collapsed, inactive grids.
