@@ -393,8 +393,8 @@ public class CoopBoxWindow : WindowActor
                 mGridSupport.EnableGridItem("B", ItemLeaderFlag);
             }
             inviteList.Clear();
-            // This turns off the send button, whereas the clear button is left as it is.
-            ButtonSure.m_bEnable = false;
+            // This turns off the clear button, whereas the send button is left as it is.
+            ButtonClear.m_bEnable = false;
 
             mGridSupport.Reposition(false, new InviteMemeberCompare(), true);
             mGridSupport.SpringItemToVisible(0);
