@@ -117,7 +117,7 @@ public class DamageInfoManager
     /// <param name="num"></param>
     public void showDamage(Transform target, TypeID type, int num = 0)
     {
-        if (null == srcCam)
+        if (null == srcCam || 0 == (srcCam.cullingMask & 1))
         {
             //UI优化
             srcCam = NGUITools.FindCameraForLayer(0);
@@ -146,8 +146,8 @@ public class DamageInfoManager
     {
         if (null == srcCam)
         {
-            // srcCam is set once by whichever show method runs first; later calls of the other
-            // method reuse that camera.
+            // srcCam is set here only if no show method has set it yet; showDamage replaces it
+            // when it does not render the default layer.
             srcCam = NGUITools.FindCameraForLayer(5);
         }
 
