@@ -109,6 +109,8 @@ public class DispatchHeroListItem : GridItem
     public void OnHeroLoad(ActorData actor)
     {
         this.mData = actor;
+        if (m_NeedSpecial != null)
+            m_NeedSpecial.stop();
         m_NeedSpecial = null;
         // Reads the hide flag before wiring clicks; a hidden portrait gets no click handler or
         // suitability check.
@@ -136,11 +138,11 @@ public class DispatchHeroListItem : GridItem
         }
 
         int extraAvanceLv = Formatter.AdvanceLvOfQuality(mData.mQuality);
-        // Replaces the name set by the switch above, wrapping it in an NGUI colour tag and adding
+        // Wraps the name set by the switch above in an NGUI colour tag, adding
         // "+N" when the quality carries extra advance levels.
         m_HeroName.text = string.Format("[{0}]{1}[-]", 
             Formatter.RefectQualityHXColor(mData.mQuality),
-            (extraAvanceLv > 0) ? mData.Name + "+" + extraAvanceLv : mData.Name);
+            (extraAvanceLv > 0) ? m_HeroName.text + "+" + extraAvanceLv : m_HeroName.text);
 
         ElviTix.TableUtility.HeroBase table = TableManager.GetInstance().GetData<HeroBase>(mData.mHeroTableId);
         int[] masteryPro = null;
