@@ -218,7 +218,11 @@ public class DispatchManager
         }
 
         // If every mission has already started, or none has a positive task level, this list is
-        // empty and indexing element 0 throws.
+        // empty and no hero can be dispatched.
+        if (dispatchMissionList.Count < 1)
+        {
+            return false;
+        }
         int minTask = dispatchMissionList[0];
         for (int i = 1; i < dispatchMissionList.Count; i++)
         {
