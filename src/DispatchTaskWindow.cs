@@ -1143,7 +1143,10 @@ public class DispatchTaskWindow : WindowActor
             }
 
             // tempItem stays null when no active list item holds this hero.
-            tempItem.m_Checked.gameObject.SetActive(false);               //清空已派送对象图标
+            if (null != tempItem)
+            {
+                tempItem.m_Checked.gameObject.SetActive(false);               //清空已派送对象图标
+            }
 
 
             if (dispatchButton[index].gameObject.activeSelf)
