@@ -61,6 +61,7 @@ public class DispatchWindow : WindowActor
 	
 	private List<DispatchMissionInfo> m_awardsMInfo = new List<DispatchMissionInfo>();
 	private List<TaskReward> m_AwardsList = new List<TaskReward>();
+	private bool m_AwardsPlaying = false;
 	
     #region public var and func
 
@@ -111,12 +112,12 @@ public class DispatchWindow : WindowActor
 		}
 		
 		// This runs every frame, so the one-key button follows mission state without an event. Its
-		// collider is re-enabled each frame while it is active.
+		// collider is re-enabled each frame while it is active and no claim animation is running.
 		m_BtnOneKey.gameObject.SetActive(hasMissionDone);
 		
 		if (m_BtnOneKey.gameObject.activeSelf) {
 			m_BtnOneKey.IsGonnaPlayAudio = true;
-			m_BtnOneKey.GetComponent<BoxCollider>().enabled = true;
+			m_BtnOneKey.GetComponent<BoxCollider>().enabled = !m_AwardsPlaying;
 			m_BtnOneKey.onClick = OneKey_Click;		
 		}
 	}
@@ -315,6 +316,7 @@ public class DispatchWindow : WindowActor
 		// Close, one-key and item colliders stay off until the whole sequence finishes in
 		// AddExpAndUpdate or Level_Click, so taps cannot change the list mid-animation.
 		m_DefaultCloseButton.GetComponentInChildren<BoxCollider>().enabled = false;
+		m_AwardsPlaying = true;
 		
 		if (m_BtnOneKey.gameObject.activeSelf) {
 			m_BtnOneKey.GetComponent<BoxCollider>().enabled = false;
@@ -424,6 +426,7 @@ public class DispatchWindow : WindowActor
 			m_LevelUp.gameObject.SetActive(false);
 			m_DispatchLevelUp = false;
 		}
+		m_AwardsPlaying = false;
 		m_DefaultCloseButton.GetComponentInChildren<BoxCollider>().enabled = true;
 		if (m_BtnOneKey.gameObject.activeSelf) {
 			m_BtnOneKey.GetComponent<BoxCollider>().enabled = true;
@@ -526,6 +529,7 @@ public class DispatchWindow : WindowActor
 		}
 		else
 		{
+			m_AwardsPlaying = false;
 			m_DefaultCloseButton.GetComponentInChildren<BoxCollider>().enabled = true;
 			if (m_BtnOneKey.gameObject.activeSelf) {
 				m_BtnOneKey.GetComponent<BoxCollider>().enabled = true;
