@@ -165,10 +165,11 @@ public class DrawCard:MonoBehaviour {
                     if (item.heroIsSet)
                     {
                         // A hero reward that carries an item (for example when the hero is already
-                        // owned) is shown as that item. actor keeps its previous value in this
-                        // branch.
+                        // owned) is shown as that item. actor is the owned hero, which the
+                        // special card shows before its fragment notice.
                         if (item.hero.itemIsSet)
                         {
+                            actor = HeroManager.GetInstance().GetUnlockedActor(item.hero.id);
                             SetInfo(item.hero.item);
                             break;
                         }
