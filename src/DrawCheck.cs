@@ -67,8 +67,8 @@ public class DrawCheckWindow : MonoBehaviour
                 grid.AddItem("ItemItem" + i.ToString(), rew, i + hero_list.Count, ItemInItData, ItemClearData);
             }
         }
-        // This handler is added on every call, so calling Init again makes one tap reach DrawRoot
-        // more than once.
+        // The handler is removed before it is added, so one tap reaches DrawRoot only once.
+        grid.onItemOnClick -= OnItemOnClick;
         grid.onItemOnClick += OnItemOnClick;
         grid.SetDefaultCompare (true);
         grid.Reposition(false, true);
