@@ -41,7 +41,9 @@ public class EditorCameraTrack : MonoBehaviour
         {
             m_ResetKeyFrame = false;
 
-            // Only the counts are zeroed here; the node lists themselves are not cleared.
+            // The counts are zeroed and the node lists themselves are cleared.
+            m_CameraPath.nodes.Clear();
+            m_TargetPath.nodes.Clear();
             m_CameraPath.nodeCount = 0;
             m_TargetPath.nodeCount = 0;
 
