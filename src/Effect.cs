@@ -272,6 +272,7 @@ public class Effect
             if (value)
             {
                 ParticleSimulator who = NGUITools.AddMissingComponent<ParticleSimulator>(mGameObject);
+                who.enabled = true;
                 who.effect = this;
             }
             else
