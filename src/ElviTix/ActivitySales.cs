@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Newtonsoft.Json.Linq;
 
 namespace ElviTix
@@ -44,11 +45,11 @@ public class ActivitySales : TableBase
         int.TryParse(ds[3], out m_Jump);
         int.TryParse(ds[4], out m_FirstSelectRate);
         int.TryParse(ds[5], out m_GlobalRate);
-        // Parsing depends on the current culture's decimal separator, and a failed parse leaves 0.
+        // Parsing uses the invariant culture's decimal separator, and a failed parse leaves 0.
         int baseRateCount = ds[6].Split(new char[]{','}).Length;
        for(int i = 0; i < 6; i++){
             if(i < baseRateCount){
-                float.TryParse(ds[6].Split(new char[]{','})[i], out m_BaseRate[i]);
+                float.TryParse(ds[6].Split(new char[]{','})[i], NumberStyles.Float, CultureInfo.InvariantCulture, out m_BaseRate[i]);
             }else{
                 m_BaseRate[i] = 0;
             }
