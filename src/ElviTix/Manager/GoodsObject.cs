@@ -525,7 +525,7 @@ namespace ElviTix.Manager
                 // Without affix data this logs and returns null; callers must handle null.
                 if (_mAffixData == null)
                 {
-                    LogManager.GetInstance().LogError(string.Format("没有装备({0})的AffixModel信息", _mItemData.mIndex));
+                    LogManager.GetInstance().LogError(string.Format("没有装备({0})的AffixModel信息", _mTable.m_ItemID));
                     return null;
                 }
 
