@@ -202,7 +202,7 @@ namespace ElviTix.Sociaty {
 		public virtual void SetLevel(int value) {
 			// Decided before level changes, so only a real level rise during a requested upgrade
 			// fires gang_upgraded and stops the countdown.
-			bool needNotify = this.isUpgrading && this.isCountingDown && value > this.level;
+			bool needNotify = this.isUpgrading && value > this.level;
 			// Keeping the old data only for a one-step rise lets preLevelData skip a table lookup;
 			// any other jump clears it so it is reloaded lazily.
 			if(value == this.level + 1)
