@@ -426,8 +426,8 @@ namespace ElviTix.Sociaty
         /// </summary>
         public void UpdateMembers(IList<MemberInfo> members)
         {
-            // An empty list leaves m_members null, and UpdateMember below relies on it being
-            // non-null.
+            // An empty list leaves m_members null; UpdateMember below also accepts a null
+            // dictionary.
             if (m_members == null && members.Count > 0)
             {
                 m_members = new Dictionary<int, GangMember>();
@@ -447,7 +447,7 @@ namespace ElviTix.Sociaty
             GangMember member;
             // A known member is updated in place and dropped when its modify type becomes quit. An
             // unknown id with title NONE is an applicant; any other title adds a new member.
-            if (m_members.TryGetValue(info.id, out member))
+            if (m_members != null && m_members.TryGetValue(info.id, out member))
             {
                 member.Update(info, false, false);
                 if (member.modifyType == GangModify.quit)
