@@ -977,13 +977,11 @@ namespace ElviTix.Sociaty
         public void GetNews()
         {
             long time;
-            // The first request sends 0 to ask for everything. Later requests send the current
-            // time, not the previous request time.
+            // The first request sends 0 to ask for everything. Later requests send the previous
+            // request time.
             if ( _LastLoadRecord > 0 )
             {
-                JDateTime now = JDateTime.Now;
-
-                time = now.ticks;
+                time = _LastLoadRecord;
             }
             else
                 time = 0;
@@ -1235,9 +1233,11 @@ namespace ElviTix.Sociaty
                 {
                     GangCMD p = ps[i];   
                     // The id is derived from the current ticks minus a fixed offset, truncated to
-                    // int. Commands created within the same tick share an id and overwrite each
-                    // other in _CMDDic.
-                    p.uniqueID = (int)( JDateTime.Now.originTimeSpan.Ticks - 635872032000000000L );
+                    // int, and moved on until it is not already pending in _CMDDic.
+                    int uid = (int)( JDateTime.Now.originTimeSpan.Ticks - 635872032000000000L );
+                    while ( _CMDDic.ContainsKey( uid ) )
+                        uid++;
+                    p.uniqueID = uid;
                     cred.AddCmds( p );
                     // Kept until HandleCmd finds its result by uniqueID and reads back the
                     // original parameters.
@@ -1489,9 +1489,8 @@ namespace ElviTix.Sociaty
                 switch( (GangCMDID)cred.cmd )
                 {
                 case GangCMDID.accept_member:
-                    // This reads js before checking success, so an unknown command id reaches here
-                    // with js null.
-                    int id = js.Value<int>("pid");
+                    // An unknown command id reaches here with js null, so no pid is known.
+                    int id = js != null ? js.Value<int>("pid") : 0;
                     if ( cred.ret == 0 && myGang != null && success != false )
                     {
                         bool accepted = js.Value<bool>( "accept" );
@@ -1502,7 +1501,8 @@ namespace ElviTix.Sociaty
                     {
                         NotifyEvent( GangEvent.error, GangEvent.deal_applicant, cred.ret );
                         MsgCenter.ShowMessage( cred.ret );
-                        myGang.DealApplicantResult( id, false );
+                        if ( myGang != null )
+                            myGang.DealApplicantResult( id, false );
                     } 
                     break;
                 
@@ -1546,7 +1546,8 @@ namespace ElviTix.Sociaty
                 case GangCMDID.donate:
                     if ( cred.ret == 0 )
                     {
-                        NotifyEvent( GangEvent.donated, null, new Donation( Donation.IndexOfDonation( js.Value<int>( "did" ) ) ) );
+                        if ( js != null )
+                            NotifyEvent( GangEvent.donated, null, new Donation( Donation.IndexOfDonation( js.Value<int>( "did" ) ) ) );
                     }
                     else
                     {
