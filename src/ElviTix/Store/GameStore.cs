@@ -84,6 +84,7 @@ namespace ElviTix.Store
                 case (int)StoreType.item_stre:         //竞技仓库
                 case (int)StoreType.arena1_store:      //竞技商店-新手
                 case (int)StoreType.arena2_store:      //竞技商店-中级
+                case (int)StoreType.arena3_store:      //竞技商店-高级
                 case (int)StoreType.tower_store:       // the tower's shop
                 case (int)StoreType.hero_fragment_store:      // 英雄碎片商店
                 case (int)StoreType.soul_sale:         //天赋商店
