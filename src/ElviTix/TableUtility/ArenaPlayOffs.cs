@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -109,10 +110,9 @@ namespace ElviTix.TableUtility
                     _taWarSum[_index] = 0;
                     continue;
                 }
-                // float.TryParse uses the current culture, so under a culture whose decimal
-                // separator is a comma, "1.5" does not parse and stays 0. Commas are already taken
-                // as the list separator.
-                float.TryParse(parameters[7].Split(',')[_index], out _taWarSum[_index]);
+                // float.TryParse reads with the invariant culture, so the decimal separator is
+                // always a dot. Commas are already taken as the list separator.
+                float.TryParse(parameters[7].Split(',')[_index], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _taWarSum[_index]);
             }
             int _deductScoreLen = parameters[8].Split(',').Length;
             for (int _index = 0; _index < 3; _index++)
