@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace ElviTix.TableUtility {
@@ -68,11 +69,11 @@ namespace ElviTix.TableUtility {
                         ','}).Length;
             for (i = 0; (i < 4); i = (i + 1)) {
                 if ((i < lenth2)) {
-                    // Uses float.TryParse with the current culture, so a decimal comma setting
-                    // could misread "1.5". Because the cell is split on commas, values here cannot
+                    // Uses float.TryParse with the invariant culture, so "1.5" reads the same on every
+                    // device. Because the cell is split on commas, values here cannot
                     // use comma decimals.
                     float.TryParse(row[3].Split(new char[] {
-                                        ','})[i], out this.value[i]);
+                                        ','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.value[i]);
                 }
                 else {
                     // A missing value defaults to 1f, so "2" gives {2,1,1,1}.
