@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace ElviTix.TableUtility {
@@ -126,25 +127,25 @@ namespace ElviTix.TableUtility {
         }
         
         /// <summary>
-        /// Each cell is parsed as a culture-sensitive float and becomes 0 when empty or invalid.
+        /// Each cell is parsed as an invariant-culture float and becomes 0 when empty or invalid.
         /// Column order is 1,0,2,2_1,3,3_1,4,4_1,5,5_1,6,7,8,8_1.
         /// </summary>
         public override void init(string[] row) {
             base.init(row);
-            float.TryParse(row[1], out this.money1);
-            float.TryParse(row[2], out this.money0);
-            float.TryParse(row[3], out this.money2);
-            float.TryParse(row[4], out this.money2_1);
-            float.TryParse(row[5], out this.money3);
-            float.TryParse(row[6], out this.money3_1);
-            float.TryParse(row[7], out this.money4);
-            float.TryParse(row[8], out this.money4_1);
-            float.TryParse(row[9], out this.money5);
-            float.TryParse(row[10], out this.money5_1);
-            float.TryParse(row[11], out this.money6);
-            float.TryParse(row[12], out this.money7);
-            float.TryParse(row[13], out this.money8);
-            float.TryParse(row[14], out this.money8_1);
+            float.TryParse(row[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money1);
+            float.TryParse(row[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money0);
+            float.TryParse(row[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money2);
+            float.TryParse(row[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money2_1);
+            float.TryParse(row[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money3);
+            float.TryParse(row[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money3_1);
+            float.TryParse(row[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money4);
+            float.TryParse(row[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money4_1);
+            float.TryParse(row[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money5);
+            float.TryParse(row[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money5_1);
+            float.TryParse(row[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money6);
+            float.TryParse(row[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money7);
+            float.TryParse(row[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money8);
+            float.TryParse(row[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money8_1);
         }
     }
 }
