@@ -1,9 +1,10 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace ElviTix.TableUtility {
     /// <summary>
-    /// ExpBoost is parsed as a culture-sensitive float; the cost is an int and the tip is text with
+    /// ExpBoost is parsed as a culture-invariant float; the cost is an int and the tip is text with
     /// newlines expanded.
     /// </summary>
     public class GwConst : TableBase {
@@ -35,7 +36,7 @@ namespace ElviTix.TableUtility {
         
         public override void init(string[] row) {
             base.init(row);
-            float.TryParse(row[1], out this.expBoost);
+            float.TryParse(row[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.expBoost);
             int.TryParse(row[2], out this.costBaseValue);
             this.messageTip = row[3];
             this.messageTip = this.messageTip.Replace("\\n", "\n");
