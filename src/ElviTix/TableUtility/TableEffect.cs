@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -172,18 +173,18 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[3], out _SpecialScenes);
             int.TryParse(textValues[4], out _IsFlying);
             int.TryParse(textValues[5], out _TaxisID);
-            // Float columns parse with the current culture; an unparsable cell leaves 0.
-            float.TryParse(textValues[6], out _X);
-            float.TryParse(textValues[7], out _Y);
-            float.TryParse(textValues[8], out _FlightSpeed);
-            float.TryParse(textValues[9], out _Time);
+            // Float columns parse with the invariant culture; an unparsable cell leaves 0.
+            float.TryParse(textValues[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _X);
+            float.TryParse(textValues[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Y);
+            float.TryParse(textValues[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _FlightSpeed);
+            float.TryParse(textValues[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Time);
             int.TryParse(textValues[10], out _IsLoop);
             // Missing coordinates default to 0. Example: "1.5,2" gives {1.5, 2, 0}.
             int leng = textValues[11].Split(',').Count();
             for (int i = 0; i < 3; i++)
             {
                 if(i<leng)
-                float.TryParse(textValues[11].Split(',')[i], out _CreatePos[i]);
+                float.TryParse(textValues[11].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _CreatePos[i]);
                 else
                     _CreatePos[i] = 0;
             }
@@ -191,7 +192,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng1)
-                    float.TryParse(textValues[12].Split(',')[i], out _TargetPos[i]);
+                    float.TryParse(textValues[12].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _TargetPos[i]);
                 else
                     _TargetPos[i] = 0;
             }
@@ -201,7 +202,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng2)
-                    float.TryParse(textValues[13].Split(',')[i], out _Rotation[i]);
+                    float.TryParse(textValues[13].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Rotation[i]);
                 else
                     _Rotation[i] = 1;
             }
@@ -210,7 +211,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng3)
-                    float.TryParse(textValues[15].Split(',')[i], out _MidButtonRot[i]);
+                    float.TryParse(textValues[15].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _MidButtonRot[i]);
                 else
                     _MidButtonRot[i] = 0;
             }
@@ -218,7 +219,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng4)
-                    float.TryParse(textValues[16].Split(',')[i], out _ChestRot[i]);
+                    float.TryParse(textValues[16].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ChestRot[i]);
                 else
                     _ChestRot[i] = 0;
             }
@@ -228,7 +229,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng5)
-                    float.TryParse(textValues[17].Split(',')[i], out _CreateScale[i]);
+                    float.TryParse(textValues[17].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _CreateScale[i]);
                 else
                     _CreateScale[i] = 1;
             }
@@ -236,13 +237,13 @@ namespace ElviTix.TableUtility
             if (textValues.Length > 29)
             {
                 int.TryParse(textValues[19], out _ActionType);
-                float.TryParse(textValues[20], out _Interval);
+                float.TryParse(textValues[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Interval);
                 int.TryParse(textValues[21], out _MountType);
                 int.TryParse(textValues[22], out _MountPoint1);
                 string[] scale = textValues[23].Split(',');
                 for (int i = 0; i < 3 && i < scale.Length; i++)
                 {
-                    float.TryParse(scale[i], out _MounLocaScale[i]);
+                    float.TryParse(scale[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _MounLocaScale[i]);
                 }
                 int.TryParse(textValues[24], out _IsTargetSpawnActor);
                 int.TryParse(textValues[25], out _IsSourceRoot);
