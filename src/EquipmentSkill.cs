@@ -122,7 +122,10 @@ public class EquipmentSkill
 					if ((2 & (int)equipSkillTable.para) != 0)
 					{
 						// 敌方
-						pOwner.fightData.m_arrUnit[1][i].AddExtraEffect(equipSkillTable.type, equipEffectID);
+						if (pOwner.fightData.m_arrUnit[1][i] != null)
+						{
+							pOwner.fightData.m_arrUnit[1][i].AddExtraEffect(equipSkillTable.type, equipEffectID);
+						}
 					}
 				}
 			}
