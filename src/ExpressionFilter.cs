@@ -11,8 +11,7 @@ public class ExpressionFilter<T> : Filter<T>
     {
         if (builder == null)
         {
-            // A null builder is replaced by a fresh one here, but the atom constructor below still
-            // passes the original argument to the tree.
+            // A null builder is replaced by a fresh one here, as in the atom constructor below.
             mBuilder = new ExpressionBuilder(3);
         }
         else
@@ -32,7 +31,7 @@ public class ExpressionFilter<T> : Filter<T>
         {
             mBuilder = builder;
         }
-        et =  new ExpressionTree(builder, atom);
+        et =  new ExpressionTree(mBuilder, atom);
     }
 
     public override bool FilterTarget(T t)
