@@ -17,6 +17,7 @@ public class ExtraSkill
 	private int eventCount;
 	private ActorDummy m_pOwner;
 	private List<SkillEvent> events;
+	private bool hasGivenTargets;
 	public SkillInfo extraSkillInfo;
 	public SkillInfo hitActorData { get { return extraSkillInfo; } }
 
@@ -37,6 +38,7 @@ public class ExtraSkill
 		{
 			// 用于追随式的额外动作，如葵雪儿
 			extraSkillInfo.v_target = targets;
+			hasGivenTargets = true;
 		}
 
 		pOwner.ResetHitCounter(extraSkillInfo);
@@ -99,7 +101,8 @@ public class ExtraSkill
 				}
 				break;
 			case (int)ActorEvent.DETECT_TARGET:
-				m_pOwner.DetectAttackTarget(extraSkillInfo);
+				if (!hasGivenTargets)
+					m_pOwner.DetectAttackTarget(extraSkillInfo);
 				break;
 		}
 	}
