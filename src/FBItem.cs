@@ -55,8 +55,8 @@ public class FBItem : MonoBehaviour
         if (transform.parent.name.StartsWith("monster"))
         {
             // Parent nodes for the random stage are named "monster" plus a chapter number, so the
-            // text after the first eight characters is parsed as that number.
-            string id = transform.parent.name.Substring(8);
+            // text after the first seven characters is parsed as that number.
+            string id = transform.parent.name.Substring(7);
             int level = int.Parse(id);
             // The random stage shows only under the highest general chapter; under any other
             // chapter FBId stays 0 and the node stays inert.
