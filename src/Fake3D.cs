@@ -42,12 +42,11 @@ public class Fake3D : MonoBehaviour
         get
         {
             // The lookup runs once, and mSetPanel stops it from repeating when no parent panel
-            // exists. FindInParents returning null would make the GetComponent call on the next
-            // line throw.
+            // exists. When FindInParents returns null, mViewport stays null as well.
             if (mSelfPanel == null && !mSetPanel)
             {
                 mSelfPanel = NGUITools.FindInParents<UIPanel>(transform);
-                mViewport = mSelfPanel.GetComponent<LayeredViewport>();
+                mViewport = mSelfPanel != null ? mSelfPanel.GetComponent<LayeredViewport>() : null;
                 mSetPanel = true;
             }
 
@@ -62,7 +61,7 @@ public class Fake3D : MonoBehaviour
             if (mSelfPanel == null && !mSetPanel)
             {
                 mSelfPanel = NGUITools.FindInParents<UIPanel>(transform);
-                mViewport = mSelfPanel.GetComponent<LayeredViewport>();
+                mViewport = mSelfPanel != null ? mSelfPanel.GetComponent<LayeredViewport>() : null;
                 mSetPanel = true;
             }
 
