@@ -43,6 +43,7 @@ public class FestivalEntry : MonoBehaviour
   /// other time the player sees a message instead.
   /// </summary>
   private void onBtn_Click (GameObject go) {
+    if (man == null) return;
     DateTime present = MoDateUtil.Now;
     DateTime hideTime, endTime, closeTime; 
     TimeRange tr = man.config.timeRange;
