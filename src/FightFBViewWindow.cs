@@ -426,7 +426,7 @@ public class FightFBViewWindow : WindowActor {
 
 		// When the free resets are used up, the player is offered a paid reset instead of entering
 		// the battle.
-		if (this._schedule.resetReq > 0 && (DataManager.Instance.fbDataSelf.copyInfo(this.fbId).fightResetCount >= GameDefines.copyMaxCount)) {
+		if (this._schedule.resetReq > 0 && (DataManager.Instance.fbDataSelf.copyInfo(this._schedule.resetID).fightResetCount >= GameDefines.copyMaxCount)) {
 			MsgCenter.ShowMessage(5064, OnMsgBuyResult, "priceNum=" + DataManager.Instance.fbDataSelf.refreshNeedMoney(fbId));
 		    return;
 		}
@@ -579,8 +579,8 @@ public class FightFBViewWindow : WindowActor {
 		if (btn == 1 || btn == 3) {
 			// The count is recomputed when the dialog answers, so it reflects the reset count at
 			// that moment, not when the button was pressed.
-			int totalSweepNum = this._schedule.resetReq <= 0 ? 10 : GameDefines.copyMaxCount;
-			GGameLogic.reqMoopingUpResult(totalSweepNum - DataManager.Instance.fbDataSelf.copyInfo(this._schedule.resetID).fightResetCount);
+			int totalSweepNum = this._schedule.resetReq <= 0 ? 10 : GameDefines.copyMaxCount - DataManager.Instance.fbDataSelf.copyInfo(this._schedule.resetID).fightResetCount;
+			GGameLogic.reqMoopingUpResult(totalSweepNum);
 			return false;
 		}
 		GGameLogic.dungeonId = 0;
