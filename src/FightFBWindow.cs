@@ -125,9 +125,10 @@ public class FightFBWindow : WindowActor
 		int fid = m_fbDatas[m_fbGroupName[page]];
 		// The hint is only shown when the right arrow is visible, so a page flip that cannot offer
 		// "next" stays silent.
-		if (fid > TableManager.GetInstance().GetData<ConstDefinition>(244).MAX_HARD_FORTUNA_PLAYER_LEVEL && tonextmap.gameObject.activeSelf)
+		if (fid > TableManager.GetInstance().GetData<ConstDefinition>(244).MAX_HARD_FORTUNA_PLAYER_LEVEL)
 		{
-			MsgCenter.ShowMessage(280);
+			if (tonextmap.gameObject.activeSelf)
+				MsgCenter.ShowMessage(280);
 			bt_normal.GetComponent<BoxCollider>().enabled=true;
 			bt_profess.GetComponent<BoxCollider>().enabled = true;
 			return false;
@@ -502,9 +503,9 @@ public class FightFBWindow : WindowActor
 	{
 		DataManager.Instance.fbData.m_lastFb = type;
 		
-		// The toggles are always reset to normal here, whatever type is passed in.
-		bt_normal.GetComponent<UIToggle>().Set (true);
-		bt_profess.GetComponent<UIToggle>().Set (false);
+		// The toggles follow the type passed in.
+		bt_normal.GetComponent<UIToggle>().Set (type <= 1);
+		bt_profess.GetComponent<UIToggle>().Set (type > 1);
 		DungeonGroup group = TableManager.GetInstance().GetDataByKey(typeof(DungeonGroup),id) as DungeonGroup;
 		UI_chapterLabel.text = GHelper.id2Str(group.Chapter_id);
 		
