@@ -39,7 +39,7 @@ public class Formatter
                 // negative remainder and that cannot be used as an index.
                 if (idx < 0)
                 {
-                    idx = int.MaxValue + idx + 2;
+                    idx = (int)(((long)int.MaxValue + idx + 2) % limit);
                 }
                 idx %= limit;
                 // The add/subtract swap only works on two different slots. With idx == i, the
@@ -968,7 +968,7 @@ public class Formatter
         {
 
              char codePoint = source.ElementAt(i);
-            if (IsEmojiChar(codePoint))
+            if (!IsEmojiChar(codePoint))
             {
                 if (buf == null)
                 {
