@@ -53,8 +53,14 @@ public abstract class FxController : MonoBehaviour
             return target.transform;
         }
 
-        // A mount path that the target lacks is not checked for null before .transform is read.
-        Transform t = GHelper.getSubGameObjectByPath(target, mountPointPath[mountPoint]).transform;
+        // A mount path that the target lacks falls back to the target's own transform.
+        var sub = GHelper.getSubGameObjectByPath(target, mountPointPath[mountPoint]);
+        if (null == sub)
+        {
+            LogManager.GetInstance().LogError("mount path not found effect id=" + m_ef.m_resId, LogManager.ModuleFilter.Effect, this);
+            return target.transform;
+        }
+        Transform t = sub.transform;
         return t;
     }
 
