@@ -61,10 +61,16 @@ public class FxControllerAC : FxControllerTrace
     {
         if (!base.checkState())
         {
-            this.m_movement.enabled = false;
+            if (this.m_movement != null)
+            {
+                this.m_movement.enabled = false;
+            }
             return;
         }
-        this.m_movement.enabled = true;
+        if (this.m_movement != null)
+        {
+            this.m_movement.enabled = true;
+        }
     }
 
     private void onMovementOver()
