@@ -173,6 +173,8 @@ private void OnBagSlotClick(GameObject go) {
 			LogManager.GetInstance().LogException(null, e, LogManager.ModuleFilter.Default, null);
 			return;
 		}
+	} else {
+		return;
 	}
 	
 	// The chosen gem and the slot index go back to UpGradeWindow as JSON before this window
