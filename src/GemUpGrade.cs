@@ -359,7 +359,7 @@ public class GemUpGrade : MonoBehaviour
 			}
 			UIStat.Instance.SetValue<int>("SelectGemItem", m_GemLvUpInfo.m_Define.id);
 			UIStat.Instance.SetValue<int>("RandomGemItem2", m_RandomGem2.m_Define.id);
-			UIStat.Instance.SetValue<int>("NeedChangeGemItem", m_NeedChangeGem.m_Define.id);
+			UIStat.Instance.SetValue<int>("NeedChangeGemItem", m_RandomGem2.m_Define.id);
 			UIStat.Instance.SetValue<int>("CurChangeItem", select - 1);
 		}
 		// Reached for slots 2 and 3 after the UIStat values are set; the replace window reads them
