@@ -656,15 +656,13 @@ public class GhostData : IData
 	            return;
 	        }
 
-            // Cleared for every skill type, so disabling any skill also drops the flag set by a
-            // type 1 or 2 skill.
-            isIgnoreOnProduceFinish = false;
+            // Only type 1 or 2 skills set or clear the flag.
             switch (skill.skillType) {
                 case 1:
-                    isIgnoreOnProduceFinish = true;
+                    isIgnoreOnProduceFinish = enable;
                     break;
                 case 2:
-                    isIgnoreOnProduceFinish = true;
+                    isIgnoreOnProduceFinish = enable;
                     break;
                 case 3:
                     for (int i = 0; i < skill.addNum.Length; i++)
