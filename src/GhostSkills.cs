@@ -379,6 +379,7 @@ public class GhostSkills : MonoBehaviour
         int[] normalSkillGroup = GHelper.toIntArray(mGhost.mResetCost.NormalSkillGroup);
         int[] rareSkillGroup1 = GHelper.toIntArray(mGhost.mResetCost.RareSkillGroup1);
         int[] rareSkillGroup2 = GHelper.toIntArray(mGhost.mResetCost.RareSkillGroup2);
+        mOpenSkillIds.Clear();
         mOpenSkillIds.AddRange(normalSkillGroup);
         mOpenSkillIds.AddRange(rareSkillGroup1);
         mOpenSkillIds.AddRange(rareSkillGroup2);
@@ -391,24 +392,23 @@ public class GhostSkills : MonoBehaviour
         {
             // Picks ids at random without duplicates and stops at three. If the pool has too few
             // distinct ids, the list comes back shorter.
-            for (int i = 0; i < mOpenSkillIds.Count; i++)
+            List<int> candidates = mOpenSkillIds.Distinct().ToList();
+            while (candidates.Count > 0)
             {
-                randomNumber = rand.Next(1, mOpenSkillIds.Count);
-                if (!lists.Contains(mOpenSkillIds[randomNumber]))
-                {
-                    lists.Add(mOpenSkillIds[randomNumber]);
-                    if (lists.Count >= 3)
-                        return lists;
-                }
+                randomNumber = rand.Next(0, candidates.Count);
+                lists.Add(candidates[randomNumber]);
+                candidates.RemoveAt(randomNumber);
+                if (lists.Count >= 3)
+                    return lists;
             }
         }
         else
         {
             SpritePetSkill data = TableManager.GetInstance().GetData<SpritePetSkill>(skillId);
             if (data != null)
-                for (int i = 0; i < mOpenSkillIds.Count; i++)
+                while (lists.Count < mOpenSkillIds.Distinct().Count())
                 {
-                    randomNumber = rand.Next(1, mOpenSkillIds.Count);
+                    randomNumber = rand.Next(0, mOpenSkillIds.Count);
                     if (!lists.Contains(mOpenSkillIds[randomNumber]))
                     {
                         lists.Add(mOpenSkillIds[randomNumber]);
