@@ -612,10 +612,10 @@ public class GhostWindow : WindowActor
     {
         GhostData.Ghost cg = ghostData.getByIdx(tabIdx);
         if (cg == null) return;
-        // The button is enabled only when both cost slots are set and both are covered. A ghost
-        // with a single cost item keeps the button disabled here.
-        if ((int)PlayerManager.GetInstance().mPlayerLvl >= cg.mSpritePet.requireLevel && cg.mSpritePet.costItemId[0] != 0 && BagData.instance.CountItem(cg.mSpritePet.costItemId[0]) >= cg.mSpritePet.costItemCount[0] &&
-            cg.mSpritePet.costItemId[1] != 0 && BagData.instance.CountItem(cg.mSpritePet.costItemId[1]) >= cg.mSpritePet.costItemCount[1])
+        // The button is enabled only when every set cost slot is covered. A slot with id 0 is
+        // treated as no requirement.
+        if ((int)PlayerManager.GetInstance().mPlayerLvl >= cg.mSpritePet.requireLevel && (cg.mSpritePet.costItemId[0] == 0 || BagData.instance.CountItem(cg.mSpritePet.costItemId[0]) >= cg.mSpritePet.costItemCount[0]) &&
+            (cg.mSpritePet.costItemId[1] == 0 || BagData.instance.CountItem(cg.mSpritePet.costItemId[1]) >= cg.mSpritePet.costItemCount[1]))
         {
             unlockViewUnlockBt.isEnabled = true;
         }
@@ -1419,7 +1419,8 @@ public class GhostWindow : WindowActor
             {
                 elapsed -= tmpCurTime;
                 oldValue -= maxValue;
-                maxValue = ElviTix.TableUtility.TableManager.GetInstance().GetData<SpritePetLevelUp>(curGhost.mGhostId * 1000 + mCurLv++).maxExp;
+                maxValue = ElviTix.TableUtility.TableManager.GetInstance().GetData<SpritePetLevelUp>(curGhost.mGhostId * 1000 + ++mCurLv).maxExp;
+                workingValue = mCurLv;
                 ghostLevelLb.m_Text = string.Format("Lv{0}", mCurLv);
                 LeveUpWindow.showIt = true;
                 LeveUpWindow.spBase = curGhost;
