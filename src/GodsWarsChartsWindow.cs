@@ -168,7 +168,7 @@ public class GodsWarsChartsWindow : WindowActor
         // Stops one page before MaxIndex; for example with MaxIndex 3 and page 1 just loaded, 3 >
         // 2 fails and no more pages are requested.
         if (currPageMaxIndex > currPageIndex + 1)
-            Invoke("GetRankPage", currPageIndex + 1);
+            GetRankPage(currPageIndex + 1);
     }
     void SetRanker(uint id, int index, GridItem p, object data,bool isCK)
     {
