@@ -110,9 +110,9 @@ public class GodsWarsCheckWindow : WindowActor
                         Label_WinArena.text = s_ranker.Victory.ToString(); 
                         Label_WinArena.color = new Color(149/255.0f,147/255.0f,168/255.0f);
                         Label_Total.text = s_ranker.Defeat.ToString();
-                        // Shows Defeat divided by Victory, rounded up; for example 3 defeats and 4
-                        // victories gives 75%, and zero victories gives 0%.
-                        Label_Rate.text = s_ranker.Victory != 0 ? string.Format("{0}%", Mathf.CeilToInt((s_ranker.Defeat * 1f / s_ranker.Victory) * 100)) : "0%";
+                        // Shows Victory divided by Victory plus Defeat, rounded up; for example 3
+                        // victories and 1 defeat gives 75%, and no battles gives 0%.
+                        Label_Rate.text = (s_ranker.Victory + s_ranker.Defeat) != 0 ? string.Format("{0}%", Mathf.CeilToInt((s_ranker.Victory * 1f / (s_ranker.Victory + s_ranker.Defeat)) * 100)) : "0%";
                         Label_Number_WinRush.text = ""; 
                         break;
                 }
