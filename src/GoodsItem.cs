@@ -56,6 +56,13 @@ public class GoodsItem : MonoBehaviour
 		if (_id != itemId)
 		{
 		    itemId = _id;
+		    if (itemId == 0)
+		    {
+		        theItemData = null;
+		        iconSp.spriteName = "";
+		        FrameSp.spriteName = "";
+		        return;
+		    }
 		    theItemData = TableManager.GetInstance().GetDataByKey(typeof(ItemBase), itemId) as ItemBase;
 			GHelper.setSprite(iconSp, theItemData.szIcon);
 			GHelper.setSprite(FrameSp, Formatter.ReflectLevelBoxSpr(theItemData.nQuality));
