@@ -296,6 +296,8 @@ public class GridSupport : UIWidgetContainer {
 		disabledItems.Add (item);
 		if (selectedIndex == index) {
 			Select(-1);
+		} else if (index < selectedIndex) {
+			--selectedIndex;
 		}
 		return true;
 	}
@@ -306,9 +308,19 @@ public class GridSupport : UIWidgetContainer {
 			return;
 		}
 		item.gameObject.SetActive (false);
-		activeItems.Remove (item);
+		int index = activeItems.IndexOf (item);
+		if (index >= 0) {
+			activeItems.RemoveAt (index);
+		}
 		if (!disabledItems.Contains (item)) {
 			disabledItems.Add (item);
+		}
+		if (index >= 0) {
+			if (selectedIndex == index) {
+				Select(-1);
+			} else if (index < selectedIndex) {
+				--selectedIndex;
+			}
 		}
 
 	}
