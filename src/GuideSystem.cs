@@ -308,7 +308,10 @@ public class GuideSystem
     // 延迟展示新手引导
     IEnumerator showGuide(TableGuide data, bool pauseGame, GameObject targetObject)
     {
+        int guideId = currentGuideId;
         yield return new WaitForSeconds(data.qab);
+        if (currentGuideId != guideId)
+            yield break;
 
         if (pauseGame)
         {
@@ -405,10 +408,11 @@ public class GuideSystem
         canActiveMask = nm;
         maskObj = bt;
         // A click handler is added only when the control has a collider, since otherwise it
-        // receives no clicks. Each call adds another handler, so repeated calls for the same
-        // control advance once per handler.
+        // receives no clicks. Any earlier handler is removed first, so repeated calls for the
+        // same control advance only once.
         if (null != bt && null != bt.collider)
         {
+            UIEventListener.Get(bt).onClick -= onBtClick;
             UIEventListener.Get(bt).onClick += onBtClick;
         }
         WindowManager.qww.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinish));
@@ -424,6 +428,7 @@ public class GuideSystem
         for (int i = 0, cnt = bts.Length; i < cnt; ++i)
         {
             GameObject bt = bts[i];
+            UIEventListener.Get(bt).onClick -= onBtClick;
             UIEventListener.Get(bt).onClick += onBtClick;
         }
         WindowManager.qww.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinishM));       
@@ -446,6 +451,7 @@ public class GuideSystem
     /// <param name="nm">可否直接关闭遮罩</param>
     IEnumerator detectObject(string objName, bool nm, float timeout, int closeAct)
     {
+        int guideId = currentGuideId;
         bool found = true;
         // Several controls can be requested at once, separated by '|'. Each is found in order, and
         // the first timeout stops the search for the rest.
@@ -515,6 +521,12 @@ public class GuideSystem
                     scale = tf.lossyScale;
                 }
             }
+        }
+
+        if (currentGuideId != guideId)
+        {
+            maskObjects.Clear();
+            yield break;
         }
 
         if (found)
