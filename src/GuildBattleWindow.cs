@@ -42,6 +42,10 @@ public class GuildBattleWindow : WindowActor
                 CSGangBattleInfo cs = PacketDistributed.CreatePacket(MessageID.CSGangBattleInfo) as CSGangBattleInfo;
                 MainToolkit.GetInstance().Request(cs, MessageID.SCGangBattleInfo, UModule.Net.NetworkManager.ServerType.GuildBattle, onGetBattleInfo);
             }
+            else
+            {
+                WindowManager.GetInstance().RedirectBy(this, GuildBattleWindow.WindowPath);
+            }
         }
 
         void onGetBattleInfo(int result, object retobj)
@@ -194,6 +198,8 @@ public class GuildBattleWindow : WindowActor
 
         if (GuildBattleManager.GetInstance().status == GangBattleStatus.voteready)
         {
+            mTCWin.onPlayFinish = onRoundOver;
+            mTCLose.onPlayFinish = onRoundOver;
             DataChange(GuildBattleManager.StatusChangeType.endFight, GuildBattleManager.GetInstance().winGangId);
             return;
         }
