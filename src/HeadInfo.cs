@@ -103,8 +103,8 @@ public class HeadInfo : MonoBehaviour {
         isPet=actor._Data.IsType(ActorType.Pet);
         bool active=GGameLogic.line !=CurLineMode.LINE_SLEEP;
         nameLb.color=active?Color.white:new Color(1,1,1,0.5f);
-        // The name label is active only on the sleep line; on other lines it stays hidden.
-        nameLb.gameObject.SetActive(!active);
+        // The name label is active only off the sleep line; on the sleep line it stays hidden.
+        nameLb.gameObject.SetActive(active);
         mBlood.gameObject.SetActive(isMonster||isPet);
         if(isMonster ||isPet) {
             actor._Data.addPropertyEvent+=onDataChanged;  
