@@ -149,9 +149,8 @@ public class HeroAdvancePopup : Popup
         base.OnThisClosed();
         if (mNeedCloseWhenThisClosed)
         {
-            // Runs the success path locally with error code 0; StartCompose does not run on this
-            // path.
-            OnComposeOver(0, null);
+            // Sends the compose request; OnComposeOver handles the server's result.
+            StartCompose();
             mNeedCloseWhenThisClosed = false;
         }
 
@@ -189,9 +188,9 @@ public class HeroAdvancePopup : Popup
                 myHeroDetailWindow.UpdateSummery();
                 myHeroDetailWindow.UpdateLeftInfo();
                 myHeroDetailWindow.UpdateEquipments();
+                // The effect plays on the detail window's model only when that window is assigned.
+                EffectManager.inst.play(1021, null, myHeroDetailWindow.m_ModelRoot.gameObject, null);
             }
-            // myHeroDetailWindow is read here even when the null check above skipped it.
-            EffectManager.inst.play(1021, null, myHeroDetailWindow.m_ModelRoot.gameObject, null);
             UpdateStuff();
                    
 
