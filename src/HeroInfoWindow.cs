@@ -36,8 +36,9 @@ public class HeroInfoWindow : WindowActor {
         curActor = UIStat.instance.GetValue<ActorData>(CUR_HERO_KEY);
         if (curActor == null)
         {
-            // Closing does not stop this method, so UpdateAllEquip still runs with curActor null.
+            // Closing does not stop this method, so it returns here before UpdateAllEquip.
             this.CloseThisWindow(false);
+            return;
         }
         UpdateAllEquip();
     }
