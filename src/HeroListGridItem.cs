@@ -211,7 +211,7 @@ public class HeroListGridItem : GridItem
             {
                 if (b.gameObject.name == "E_17" || b.gameObject.name == "E_47")
                 {
-                    return 1;
+                    return (a.gameObject.name == "E_17" || a.gameObject.name == "E_47") ? 0 : 1;
                 }
                 if (a.gameObject.name == "E_17" || a.gameObject.name == "E_47")
                 {
