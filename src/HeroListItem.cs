@@ -114,12 +114,12 @@ public class HeroListItem : AutoBindMono
                     int showup_level = m_lv;
                     // m_exp is the value written on the previous frame, so the level steps up or
                     // down one frame after the bar reaches the end.
-                    if (m_exp >= m_lvupExp)
+                    if (exp_step > 0 && m_exp >= m_lvupExp)
                     {
                         showup_level = m_lv + 1;
                         m_currentLvBarPercent = 0;
                     }
-                    else if (m_exp < 0)
+                    else if (exp_step < 0 && m_exp <= 0)
                     {
                         showup_level = m_lv - 1;
                         m_currentLvBarPercent = 1;
@@ -364,6 +364,7 @@ public class HeroListItem : AutoBindMono
     {
         if (item)
         {
+            equip.gameObject.SetActive(true);
             switch (lab)
             {
                 case 1:
