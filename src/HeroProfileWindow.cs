@@ -352,7 +352,7 @@ public class HeroProfileWindow : WindowActor
 		SkillMsg skillMsg;
 		// Both skill buttons share this handler; any sender other than the transform button is
 		// treated as the ending skill.
-		if(obj == _btn_Transform.gameObject)
+		if(_btn_Transform && obj == _btn_Transform.gameObject)
 			 skillMsg = new SkillMsg(mHeroStack, SkillManager.SkillType.Transform, 0, 1);
 		else
 			 skillMsg = new SkillMsg(mHeroStack, SkillManager.SkillType.EndingSkill, 0, 1);
