@@ -1573,6 +1573,8 @@ public class HeroToolkit
         {
           foreach (string s in strArray2)
           {
+            if (string.IsNullOrEmpty(s))
+              continue;
             int num = Convert.ToInt32(s, 10);
             intList.Add(num);
           }
