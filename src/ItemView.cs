@@ -294,6 +294,7 @@ public class ItemView : AutoBindMono
 			Destroy(mEffectObj);
 			mEffectObj = null;
 		}
+		mEffectId = string.Empty;
 
 		if (!string.IsNullOrEmpty(nid)) {
 			UnityEngine.Object asset = ResManager.ResideInstance.loadAssetSync(nid, ResManager.ResideType.None);
