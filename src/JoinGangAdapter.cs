@@ -293,9 +293,8 @@ public class JoinGangAdapter : WindowAdapter
 		int diamondNeed = SociatyManager.CREATE_CONSUME;
 		if (member.diamond < diamondNeed)
 		{
-			// The amount passed is the diamond cost minus totalCharge, not the player's actual
-			// diamond shortfall.
-			PropShopWindow.BuyDiamond(diamondNeed - (int)PlayerManager.GetInstance().totalCharge);
+			// The amount passed is the player's actual diamond shortfall.
+			PropShopWindow.BuyDiamond(diamondNeed - (int)member.diamond);
 			return;
 		}
 		// Auto-accept is false when the toggle is absent.
