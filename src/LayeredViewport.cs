@@ -339,8 +339,8 @@ public class LayeredViewport : MonoBehaviour
         // Any pending drag is dropped so it cannot add to the spring target.
         m_Input = Vector2.zero;
         // layer移动后的目标位置，但是不能超过移动距离范围
-        m_TargetPos = new Vector2(Mathf.Clamp(info.m_Layer.transform.localPosition.x + dis_x, -m_MoveOffset.x, m_MoveOffset.x),
-                                     Mathf.Clamp(info.m_Layer.transform.localPosition.y + dis_y, -m_MoveOffset.y, m_MoveOffset.y));
+        m_TargetPos = new Vector2(Mathf.Clamp((info.m_Layer.transform.localPosition.x + dis_x) / info.m_Factor, -m_MoveOffset.x, m_MoveOffset.x),
+                                     Mathf.Clamp((info.m_Layer.transform.localPosition.y + dis_y) / info.m_Factor, -m_MoveOffset.y, m_MoveOffset.y));
         if (smoth <= 0)
         {
             m_Smoth = 0;
@@ -378,8 +378,8 @@ public class LayeredViewport : MonoBehaviour
         m_Smoth = smoth;
         m_Input = Vector2.zero;
         // layer移动后的目标位置，但是不能超过移动距离范围
-        m_TargetPos = new Vector2( Mathf.Clamp(info.m_Layer.transform.localPosition.x + dis_x, -m_MoveOffset.x, m_MoveOffset.x),
-                                      Mathf.Clamp(info.m_Layer.transform.localPosition.y + dis_y, -m_MoveOffset.y, m_MoveOffset.y));
+        m_TargetPos = new Vector2( Mathf.Clamp((info.m_Layer.transform.localPosition.x + dis_x) / info.m_Factor, -m_MoveOffset.x, m_MoveOffset.x),
+                                      Mathf.Clamp((info.m_Layer.transform.localPosition.y + dis_y) / info.m_Factor, -m_MoveOffset.y, m_MoveOffset.y));
 
         if (smoth <= 0)
         {
