@@ -209,7 +209,7 @@ public class LinkedNode : MonoBehaviour
             m_NextNode.SetPrevNode(m_PrevNode);
         }
         m_PrevNode = null;
-        m_NextNode = null;
+        SetNextNode(null);
     }
 
     /// <summary>
@@ -235,6 +235,7 @@ public class LinkedNode : MonoBehaviour
         {
             GameObject gameObject = ComponentToolkit.Copy(node.gameObject);
             node = gameObject.GetComponent<LinkedNode>();
+            node.SetNextNode(null);
         }
         else
         {
