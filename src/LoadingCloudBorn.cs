@@ -24,7 +24,7 @@ public class LoadingCloudBorn : MonoBehaviour {
 		// minSpeed and maxSpeed are negative, so clouds move toward negative z and toward the -320
 		// cutoff.
 		lc.speed=GRandom.rand(minSpeed,maxSpeed);
-		lc.transform.localRotation=Quaternion.AngleAxis(GRandom.rand(0,360),Vector3.up);
+		lc.transform.localRotation=Quaternion.AngleAxis(GRandom.rand(0,360),Vector3.forward);
 		Vector3 basePos=transform.position;
 		// Spawns within ±20 of the spawner on x and z, at its height.
 		lc.transform.localPosition=new Vector3(basePos.x+GRandom.rand(-20,20),basePos.y,basePos.z+GRandom.rand(-20,20));
