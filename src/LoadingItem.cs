@@ -6,7 +6,7 @@ public class LoadingItem : MonoBehaviour {
 	public float resetPos=-320;
 	// Update is called once per frame
 	void Update () {
-		transform.Translate(0,0,Time.deltaTime*speed);
+		transform.localPosition+=new Vector3(0,0,Time.deltaTime*speed);
 		if(transform.localPosition.z<=resetPos) {
 			// Past resetPos the item jumps to one of the grid points set up by LoadingPlane,
 			// keeping its height, with a random turn.
