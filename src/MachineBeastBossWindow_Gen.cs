@@ -102,7 +102,7 @@ protected override void Start()
     }
     m_MachineSB = SociatyManager.GetInstance().grpPlayerPro.objGBoss;
     // With no cached boss data, the UI is built only after GetBeastInfo answers and DataChange
-    // runs getBeast. InitUIEvents is never called on this path.
+    // runs getBeast. InitUIEvents is called from there on this path.
     if(m_MachineSB == null)
     {
         SociatyManager.GetInstance().grpPlayerPro.objGBoss = new SociatyMachineBeast();
@@ -594,8 +594,13 @@ private void DataChange(DataChangeType ev, object obj)
             InitInfo();
             break;
         }
-        case DataChangeType.bossEnd:
         case DataChangeType.getBeast:
+        {
+            InitUIEvents();
+            InitInfo();
+            break;
+        }
+        case DataChangeType.bossEnd:
         case DataChangeType.updBeast:
         {
             InitSetFightButton();
