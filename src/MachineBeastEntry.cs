@@ -54,7 +54,7 @@ public class MachineBeastEntry : MonoBehaviour
     void SociatyLoadGangEvent(GangEvent evt, object obj, params object[] args)
     {
         // Guarded so repeated load events never subscribe DataChange more than once.
-        if (m_sociatyBeastInfo == null)
+        if (m_sociatyBeastInfo == null && SociatyManager.sInstance.mSociatyInfo != null)
         {
             m_sociatyBeastInfo = SociatyManager.sInstance.mSociatyInfo.mSociatyBeast;
             if (m_sociatyBeastInfo == null)
@@ -196,6 +196,7 @@ public class MachineBeastEntry : MonoBehaviour
                     TimeSpan span = m_sociatyBeastInfo.mOpenTime - now;
                     // Only hours, minutes and seconds are shown, so a span of a day or more drops
                     // the days.
+                    mTxtLeftTime.gameObject.SetActive(true);
                     mTxtLeftTime.mText = Strings.LookUpDictionary(240537) + string.Format("{0:00}:{1:00}:{2:00}", span.Hours, span.Minutes, span.Seconds);
                 }
                 else if (m_sociatyBeastInfo.mSociatyBoss != null)//boss开了
