@@ -241,9 +241,8 @@ public class MainActivityNode : MonoBehaviour
     }
     void UpdateDailyTimes()
     {
-        // This assumes defaultActivity is set whenever the label is active, because it is
-        // dereferenced without a null check.
-        if (m_ActDailyTimes && m_ActDailyTimes.gameObject.activeSelf)
+        // The label keeps its current text while no activity is bound.
+        if (m_ActDailyTimes && m_ActDailyTimes.gameObject.activeSelf && defaultActivity != null)
         {
             UIParamsPool.qpt.Declare("activeTimesLeave", defaultActivity.mvg);
             m_ActDailyTimes.text = Strings.DefaultComplateStr(MainToolkit.LookUpDictionary(240067));
