@@ -168,6 +168,7 @@ public partial class MainToolkit
             // reply. A callback that registers again for the same ID goes into a new list and
             // waits for the next reply.
             this.mMessages.Remove(id);
+            isWaited = true;
             // looping the inverse will prevent the exception that lements was removed during the enumeration
             for (int i = callbacks.Count - 1; i >= 0; i--)
             {
@@ -1546,12 +1547,12 @@ public partial class MainToolkit
     {
         foreach (int tmpNum in array)
         {
-            if (tmpNum == 0)
+            if (tmpNum != 0)
             {
-                return true;
+                return false;
             }
         }
-        return false;
+        return true;
     }
 
     public static float FactorValue(float minValue, float maxValue, float curValue)
