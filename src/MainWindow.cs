@@ -703,7 +703,7 @@ public class MainWindow : WindowActor
         // value above zero blocks drags until the layers settle.
         m_InDropping = deltaTime;
         m_SlidingOffset = 0.0f;
-        m_DestPosition = Mathf.Clamp( info.m_Layer.transform.localPosition.x + delta2dest, -m_SlidingSpeed, m_SlidingSpeed );
+        m_DestPosition = Mathf.Clamp( m_CurPosition + ( info.m_Factor != 0.0f ? delta2dest / info.m_Factor : delta2dest ), -m_SlidingSpeed, m_SlidingSpeed );
 
         // If the target is already within 1 unit of the current position, Update will never fire
         // the callback, so it fires here straight away.
