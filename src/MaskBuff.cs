@@ -12,6 +12,8 @@ public class MaskBuff : Buff
     private int num;
 
     private List<Buff> childBuffList;
+    private Dictionary<Buff, int> childLevelMap = new Dictionary<Buff, int>();
+    private int levelSerial;
     private List<Buff> triggerBuffList;
 
     private List<TableBuff> baseBuffList;
@@ -60,6 +62,7 @@ public class MaskBuff : Buff
         {
             RemoveChildBuffs();
             childBuffList.Clear();
+            childLevelMap.Clear();
             num = 0;
         }
 	}
@@ -98,9 +101,11 @@ public class MaskBuff : Buff
                 {
                     buff.parentBuff = this;
                     childBuffList.Add(buff);
+                    childLevelMap[buff] = levelSerial;
                 }
             }
 
+            levelSerial ++;
             num ++;
         }
 
@@ -189,14 +194,20 @@ public class MaskBuff : Buff
     }
 
     /// <summary>
-    /// When a child ends, the level drops by one, and removing the last child ends the group.
+    /// When the last child of a level ends, the level drops by one, and removing the last child ends the group.
     /// </summary>
     public override void RemoveLinkedBuff(Buff buff)
     {
         // 值还在 说明是有buff自己结束time
         if (childBuffList.Remove(buff))
         {
-            num--;
+            int level;
+            if (childLevelMap.TryGetValue(buff, out level))
+            {
+                childLevelMap.Remove(buff);
+                if (!childLevelMap.ContainsValue(level))
+                    num--;
+            }
             if (childBuffList.Count == 0)
             {
                 m_Owner.oBuffBar.removeBuff(this.tableBuff.iEffectIcon);
