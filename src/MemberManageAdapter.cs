@@ -71,7 +71,10 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
 		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
 		this.quitButton.ࡃ = new UIEventListener.VoidDelegate(this.QuitGang_Click);
-		this.setButton.ࡃ = new UIEventListener.VoidDelegate(this.SetPop_Click);
+		if (this.setButton)
+		{
+			this.setButton.ࡃ = new UIEventListener.VoidDelegate(this.SetPop_Click);
+		}
 		this.saveButton.ࡃ = new UIEventListener.VoidDelegate(this.SaveLVSet_Click);
 		this.handleMenu.ࡕ = new PopupMenu.MenuItemEvent(this.OnInitHandleMenu);
 		this.handleMenu.qkq = new PopupMenu.MenuItemEvent(this.OnClickHandleMenu);
