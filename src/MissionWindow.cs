@@ -234,7 +234,7 @@ public class MissionWindow : WindowActor
 		if ((task.myy & (TaskGroup.social_daily|TaskGroup.normal_daily)) != TaskGroup.none) {
 			if (oldState == newState)
 				this.m_MissionGrid.UpdateDataView (task);
-			else if (!this.m_Filter.FilterTarget (task)) {
+			else if (task.ࢥ != TaskState.doing && task.ࢥ != TaskState.complish) {
 				this.m_MissionGrid.RemoveItemByData (task, false);
 			} else if (this.m_MissionGrid.HasData(task)) {
 				this.m_MissionGrid.UpdateItemByData(task, TaskSortIndex (task));
