@@ -245,10 +245,13 @@ public class MobileInput : MonoBehaviour
 	public void Submit ()
 	{
 		// A cancelled keyboard keeps the previous value, but onChanged still fires.
-		if (_keyboard != null && !_keyboard.wasCanceled) {
-			ValidateText(_keyboard.text);
+		if (_keyboard != null) {
+			string text = _keyboard.text;
+			bool canceled = _keyboard.wasCanceled;
 			_keyboard.active = false;
 			_keyboard = null;
+			if (!canceled)
+				ValidateText(text);
 		}
 		EventDelegate.Execute (onChanged);
 		_onDone = false;
