@@ -159,13 +159,13 @@ public class MonsterDummy : ActorDummy
         }
 
         // endIndex is a random value in [Count/2, Count*5/8), e.g. 16 items gives 8..9. itemIndex
-        // is never advanced here, so every pass drops the same item.
+        // is never advanced here; each pass drops the next item, from itemIndex up to endIndex.
         if (m_info.carrer == 3 && m_info.drop_item > 0 && DataManager.Manager.currentBattleData.itemIndex < 5)
         {
             int endIndex = UnityEngine.Random.Range(m_items.Count/2, m_items.Count*5/8);
             for (int i = DataManager.Manager.currentBattleData.itemIndex; i < endIndex; i++)
             {
-                ItemInfo info = m_items[DataManager.Manager.currentBattleData.itemIndex];
+                ItemInfo info = m_items[i];
                 int effectId = DropManager.Instance.showSpecialDropItem(info.itemId, info.num, posWorld, false);
                 if (effectId != 0)
                 {
