@@ -245,7 +245,7 @@ public class MsgDisplay : Window
 			m_Callback = callback;
 			DisplayDialog(type, config, msg);
 			Visible = true;
-			result = true;
+			result = m_MsgDlg != null;
 		}
 		else if (config.msg_type == 2)
 		{
@@ -264,7 +264,8 @@ public class MsgDisplay : Window
 		m_MsgDlg = new MsgDialog(type, config, msg);
 		if (m_MsgDlg.transitWindow) {
 			// A window-based dialog skips the built-in panel, collider and tweens entirely.
-			WindowActor.Instance.RedirectToWindow(m_MsgDlg.window, WindowActor.JumpType.forward);
+			if (!WindowActor.Instance.RedirectToWindow(m_MsgDlg.window, WindowActor.JumpType.forward))
+				m_MsgDlg = null;
 		}
 		else {
 			m_DlgDisplayer.gameObject.SetActive(true);
