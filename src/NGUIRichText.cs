@@ -446,7 +446,7 @@ public class NGUIRichText : MonoBehaviour
         {
             num = this._scopes.IndexOf(scope) - 1;
         }
-        if (num < 0)
+        if (scope == null)
         {
             num = this._scopes.Count - 1;
         }
@@ -2525,7 +2525,7 @@ public class NGUIRichText : MonoBehaviour
             {
                 this.ojbectCopy.SetActive(this.isVisible);
             }
-            if ((!this.isVisible))
+            if ((!this.isVisible) || !this.ojbectCopy)
             {
                 return;
             }
