@@ -365,7 +365,7 @@ public class NormalBattleCtrl : BattleSceneManager
 			{
 				// The round advances only when every hero is dead or has action type 1 and no drop
 				// is left to pick up; one hero that fails both checks stops the scan.
-				if (!heroList[num].m_IsDie || heroList[num].m_ActionType == 1)
+				if (!heroList[num].m_IsDie && heroList[num].m_ActionType != 1)
 					break;
 			}
 			if (num == heroList.Count && DropManager.Instance.m_DropItemList.Count == 0)
@@ -492,7 +492,7 @@ public class NormalBattleCtrl : BattleSceneManager
 
 			Monster rm = TableManager.GetInstance().GetDataByKey(typeof(Monster), kMonsterInfo.MonsterID) as Monster;
 			MonsterDummy monster_dummy = MonsterManager.GetInstance().CreateMonsterDummy(group, rm.ModelName, rm.Mesh, rm);
-			if(((TableBase)rm).DropID == main_monster_id)	// 这个不是gamedefine.js的
+			if(null != monster_dummy && ((TableBase)rm).DropID == main_monster_id)	// 这个不是gamedefine.js的
 			{
 				monster_dummy.m_KeyCharacter = true;
 			}
