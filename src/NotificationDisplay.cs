@@ -14,6 +14,7 @@ public class NotificationDisplay : MonoBehaviour
     public Transform m_PrefabRoot; /// 预制节点
     public TweenCtrl m_Tweener;       ///轮播挂载节点
     public Transform m_Bg;            // 公告背景(按需开启)
+    private bool m_ShowingPrefab;     // 当前是否为预制展示
 
     /// <summary>
     /// 初始化
@@ -55,6 +56,7 @@ public class NotificationDisplay : MonoBehaviour
     /// <param name="content_"></param>
     private void SetPrefab(MsgCenter.Notification content_)
     {
+        m_ShowingPrefab = true;
         if (m_IconText)
         {
             m_IconText.gameObject.SetActive(false);
@@ -110,6 +112,19 @@ public class NotificationDisplay : MonoBehaviour
     {
         // The content is reparented under m_PrefabRoot and given panel depth 4000 so it draws
         // above the banner's own widgets.
+        if (!m_ShowingPrefab)
+        {
+            if (go_) Destroy(go_);
+            return;
+        }
+
+        m_PrefabRoot.DestoryChildren();
+        if (go_ == null)
+        {
+            m_PrefabRoot.gameObject.SetActive(false);
+            return;
+        }
+
         go_.ResetGameObj(m_PrefabRoot.transform, "NTF");
         PanelLayer layer = new PanelLayer(go_.transform);
         layer.SetPanelDepth(4000);
@@ -123,6 +138,7 @@ public class NotificationDisplay : MonoBehaviour
     /// <param name="und"></param>
     private void SetText(MsgCenter.Notification und)
     {
+        m_ShowingPrefab = false;
 
         // Icon mode hides m_Text and puts the content on m_IconText beside the sprite; plain mode
         // does the reverse, so only one label is ever visible.
