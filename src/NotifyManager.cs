@@ -116,9 +116,9 @@ public class NotifyManager : MonoBehaviour
 
         var date = DateTime.Now;
 
-        // Minutes from now back to a weekday-based reference point derived from
+        // Minutes from now forward to a weekday-based reference point derived from
         // date.AddDays(6).DayOfWeek; used as the offset for the guild reminder.
-        var minuts = (date - date.AddDays(7).AddDays(-Convert.ToInt32(date.AddDays(6).DayOfWeek))).TotalMinutes;
+        var minuts = (date.AddDays(7).AddDays(-Convert.ToInt32(date.AddDays(6).DayOfWeek)) - date).TotalMinutes;
 
         NotificationAgent.SysNotification DailyBoss1 = MainToolkit.NewNotification(601);
         DailyBoss1.mFireDatetime = now.Date.AddHours(3 + 40 + image);
