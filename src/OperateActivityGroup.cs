@@ -167,9 +167,8 @@ public class OperateActivityGroup
         }
 
         {
-            // When there is no local start, startTime minus MinValue gives a very large span of
-            // hours, not 0.
-            firstTimeSpanHours = (float)(firstStarTime-startTime).TotalHours;
+            // When there is no local start, the span is 0.
+            firstTimeSpanHours = ( data.localGroupStartTime > 0 ) ? (float)(firstStarTime-startTime).TotalHours : 0f;
         }
         m_timeRange 
             = new TimeRange( period, startTime, endTime, firstTimeSpanHours, localDurationHours, TimeCycle.none );
@@ -317,11 +316,11 @@ public class OperateActivityGroup
         {
             DateTime curr = JDateTime.current.time;
 
-            // In multi mode, a group is out of date only outside the window from dueTime to
+            // In multi mode, a group is out of date only inside the window from dueTime to
             // newStartTime.
             if ( m_timeRange.multiMode )
             {
-                return !MoDateUtil.IsTimeInRange( curr, m_timeRange.dueTime, m_timeRange.newStartTime );
+                return MoDateUtil.IsTimeInRange( curr, m_timeRange.dueTime, m_timeRange.newStartTime );
             }
             else
             {
