@@ -29,7 +29,7 @@ public class OperateActivityManager
     private const uint ST_CG        = 0x00000004;   // 变更标记
 
     /// 状态标记
-	private uint m_status;
+	private uint m_status = ST_INIT;
 
     private static OperateActivityManager _instance = null;
     private CallbackToolkit m_cacheToolkit = new CallbackToolkit();
@@ -374,7 +374,10 @@ public class OperateActivityManager
     public static void Destroy()
     {
         if( _instance != null )
+        {
+            _instance.ClearActivities();
             _instance = null;
+        }
 
         ProcessMono.StopProcess( "OperateActivityManager.pulse" );
     }
