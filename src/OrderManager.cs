@@ -70,12 +70,11 @@ public class OrderManager
 
                 if (obj.TryGetValue("value", out val))
                 {
-                    // A JSON float is read through float, so it keeps only about seven significant
-                    // digits; any other token type, including an integer, goes through
-                    // double.Parse on its text.
+                    // A JSON float is read directly as double; any other token type, including an
+                    // integer, goes through double.Parse on its text.
                     if (val.Type == JTokenType.Float)
                     {
-                        value = val.ToObject<float>();
+                        value = val.ToObject<double>();
                     }
                     else
                     {
