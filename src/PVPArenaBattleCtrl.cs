@@ -787,10 +787,9 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 		}
 
 		// Hides the pet on the dead actor's side.
-		if (HeroDummyisLeft)
-			PetManager.GetInstance().m_pPvEArenaFriendPetDummy.ShowRenderObject(false);
-		else
-			PetManager.GetInstance().m_pPvEArenaEnemyPetDummy.ShowRenderObject(false);
+		PetDummy sidePet = HeroDummyisLeft ? PetManager.GetInstance().m_pPvEArenaFriendPetDummy : PetManager.GetInstance().m_pPvEArenaEnemyPetDummy;
+		if (null != sidePet)
+			sidePet.ShowRenderObject(false);
 		//删除所有的Effect
 		
 		GameObject battleEffects = GameObject.Find("Effects");
