@@ -240,8 +240,11 @@ public class PainkillManager
     {
         robotBuffValue = CodeBuffValue(cs.cself);
         // Only the first gained item is kept as the displayed reward.
-        itemReward = new BagData.Item(cs.itemGain.items[0].type);
-        itemReward.number = cs.itemGain.items[0].number;
+        if (cs.itemGain.items.Count > 0)
+        {
+            itemReward = new BagData.Item(cs.itemGain.items[0].type);
+            itemReward.number = cs.itemGain.items[0].number;
+        }
     }
 
     public void SendBuyClearNum(MainToolkit.RecieveNetMsgBrodcast msgReceive)
