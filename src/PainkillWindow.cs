@@ -141,7 +141,7 @@ public class PainkillWindow : WindowAdapter
                 scorllWindow.SpringItemToScreen(nestPosition[temp], 0.5f, 1000);
             }
         }
-        else if ((int)PainkillManager.GetInstance().currentOpenNestIndex <= nestPosition.Length && (int)PainkillManager.GetInstance().currentOpenNestIndex >= 8)
+        else if ((int)PainkillManager.GetInstance().currentOpenNestIndex < nestPosition.Length && (int)PainkillManager.GetInstance().currentOpenNestIndex >= 8)
         {
             scorllWindow.SpringItemToScreen(nestPosition[(int)PainkillManager.GetInstance().currentOpenNestIndex], 0.5f, 1000);
         }
