@@ -69,7 +69,7 @@ public class PlayerInSkyPath : TowerNode {
             SkyPath.SkyNode node = null;
             while((node == null || !node.isPreviousWinner) && i >= 0)
                 node = SkyPath.instance.GetNode(i--);
-            item.SetSelfPlayer(node != null ? node.actorID : 1);
+            item.SetSelfPlayer(node != null && node.isPreviousWinner ? node.actorID : 1);
         }
     }
 
