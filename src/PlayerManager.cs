@@ -909,11 +909,11 @@ public class PlayerManager
 			return mMonthlyCard;
 		}
 		set {
-			// This stores the previous card value in MyAchievementPoint. The comparison below then
+			// This stores the previous card value in a local. The comparison below then
 			// compares against the old value.
-			MyAchievementPoint = mMonthlyCard;
+			int old = mMonthlyCard;
 			mMonthlyCard = value;
-			if (MyAchievementPoint != value && UIStat.HasAnyFlags (2ul)) {
+			if (old != value && UIStat.HasAnyFlags (2ul)) {
 				NotifyValueChanged (1097);
 			}
 		}
