@@ -138,6 +138,7 @@ public class PlayerView : AutoBindMono
             m_VIPFormat = !vip ? null : vip.text;
             m_ExpFormat = !expLabel ? null : expLabel.text;
             m_DiamondFormat = !diamondLabel ? null : diamondLabel.text;
+            m_CoinFormat = !coinLabel ? null : coinLabel.text;
         }
 
         m_Inited = true;
