@@ -16,9 +16,9 @@ public class PlayerVipView : AutoBindMono
 
     void Start()
     {
-        // The second argument is the player level, not a diamond count, and it is checked against
-        // the maximum cumulative value.
-        SetVipAndDiam(PlayerManager.GetInstance().VipLev, PlayerManager.GetInstance().Lev);
+        // As in RechargeWindow, the recharge total goes first and the vip level second;
+        // SetVipAndDiam stores them crosswise.
+        SetVipAndDiam(PlayerManager.GetInstance().viptotalpayrmb, PlayerManager.GetInstance().VipLev);
         PlayerManager.GetInstance().DataChangedEvent.Add(new IData.OnDataChanged(OnPlayerChanged));
     }
 
@@ -31,7 +31,7 @@ public class PlayerVipView : AutoBindMono
     {
         if (type == (int)EPlayerAtt.EPlayerAtt_Vip || type == (int)EPlayerAtt.EPlayerAtt_Diamond)
         {
-            SetVipAndDiam(PlayerManager.GetInstance().VipLev, PlayerManager.GetInstance().Lev);
+            SetVipAndDiam(PlayerManager.GetInstance().viptotalpayrmb, PlayerManager.GetInstance().VipLev);
         }
     }
 
