@@ -131,13 +131,22 @@ public class ProvocateWindow : WindowActor
             // dialog open by returning false.
             if (DataManager.Instance.m_myPlayerData.m_Diamond < 100)
             {
-                MsgCenter.ShowMessage((int)EMessageString.STORE_DIAMOND_OBT, new MsgCenter.MsgResult(onMsgResult));
+                MsgCenter.ShowMessage((int)EMessageString.STORE_DIAMOND_OBT, new MsgCenter.MsgResult(onStoreMsgResult));
                 return false;
             }
             CSArenaPVP sendInfo = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
             sendInfo.reqType = (int)EReq_Type.EReq_Type_Bet;
             sendInfo.chooseKind = m_selSeat;
             NetworkManager.Instance.SendSocketMessage((byte)ENetModule.EMODULE_PVP, 10917, sendInfo);
+        }
+        return true;
+    }
+
+    private bool onStoreMsgResult(int index)
+    {
+        if (index == (int)MsgCenter.PROMPT_RESULT_TYPE.PROMPT_YES)
+        {
+            WindowActor.CurrentWindowManager.RedirectToWindow("RechargeWindow", WindowActor.JumpType.popup);
         }
         return true;
     }
