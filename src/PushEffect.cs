@@ -69,7 +69,7 @@ public class PushEffect : MonoBehaviour
     {
         get
         {
-            return bulletList.Count == 0;
+            return bulletList.Count > 0;
         }
     }
     public bool isEmpty { get { return bulletList.Count == 0; } }
