@@ -1139,7 +1139,7 @@ public class RealTimeGrid : MonoBehaviour
     {
         // A negative count means there are more entries than maxCount. Static filler entries are
         // then queued for removal from the end, until the surplus is covered.
-        int count = m_MaxCount <= 0 ? activeCount : m_MaxCount - activeCount;
+        int count = m_MaxCount <= 0 ? 0 : m_MaxCount - activeCount;
         if (count == 0 || m_DefaultData == null)
         {
             return;
@@ -1147,7 +1147,7 @@ public class RealTimeGrid : MonoBehaviour
         m_Inited = false;//初始化状态无效
         if (count > 0)
         {
-            for (int i = activeCount; i < count; i++)
+            for (int i = 0; i < count; i++)
             {
                 ItemData d = new ItemData();
                 d.name = m_DefaultData.name;
@@ -1248,15 +1248,34 @@ public class RealTimeGrid : MonoBehaviour
             ItemData d = m_ActiveData[index];
             if (immediately)
             {
-                // Immediate removal bypasses the queue. The cells after it are re-laid out by the
-                // incremental pass, which restarts because m_Completed is cleared.
+                // Immediate removal bypasses the queue. The cells after it are re-laid out at once.
                 m_ActiveData.RemoveAt(index);
-                if (index < m_ShowIndex + m_ShowCount && m_ShowCount > 0)
+                SetItemRowCol();
+                if (index < m_ShowIndex)
+                {
+                    m_ShowIndex--;
+                }
+                else if (index < m_ShowIndex + m_ShowCount && m_ShowCount > 0)
                 {
                     m_ShowCount--;
                 }
                 RevokeItem(d, index, true);
-                // Clearing m_Completed makes the incremental pass re-lay out the shown cells.
+                for (int i = index; i < m_ShowIndex + m_ShowCount && i < m_ActiveData.Count; i++)
+                {
+                    ItemData value = m_ActiveData[i];
+                    if (value.item)
+                        value.item.SetPosition(value.position, false);
+                }
+                if (m_SelectedIndex > index)
+                {
+                    m_SelectedIndex--;
+                }
+                else if (m_SelectedIndex == index)
+                {
+                    m_SelectedIndex = -1;
+                    Select(-1);
+                }
+                // Clearing m_Completed lets the incremental pass refill the visible window.
                 m_Completed = false;
             }
             else if(!m_RemoveList.Contains(d))
