@@ -695,7 +695,7 @@ public class ResManager
 			AssetBundle bundle = AssetBundle.CreateFromFile(savePath + keys[i] + ".data");
 			// Shader bundles are loaded in full at once. The other common bundles stay open so
 			// their assets can be resolved later.
-			if (keys[i].StartsWith("shader"))
+			if (keys[i].StartsWith("Common/shader"))
 			{
 				bundle.LoadAll();
 			}
@@ -949,7 +949,10 @@ public class ResManager
 					return;
 				}
 
-				Resources.UnloadAsset(item.obj);
+				if (!(item.obj is GameObject))
+				{
+					Resources.UnloadAsset(item.obj);
+				}
 				item.obj = null;
 				mCach.Remove(key);
 			}
@@ -997,8 +1000,9 @@ public class ResManager
 			else
 			{
 				// Without force, table entries survive a cache clear. They are put back under
-				// "Table/" plus the object's name, not under their old key.
+				// their old key.
 				List<CachItem> luaObjs = new List<CachItem>();
+				List<string> luaKeys = new List<string>();
 				IDictionaryEnumerator iter = (IDictionaryEnumerator)mCach.GetEnumerator();
 				while (iter.MoveNext())
 				{
@@ -1007,6 +1011,7 @@ public class ResManager
 					if (key.StartsWith("Table/"))
 					{
 						luaObjs.Add(l);
+						luaKeys.Add(key);
 					}
 					else
 					{
@@ -1017,7 +1022,7 @@ public class ResManager
 				mCach.Clear();
 				for (int i = 0; i < luaObjs.Count; i++)
 				{
-					mCach.Add("Table/" + luaObjs[i].obj.name, luaObjs[i]);
+					mCach.Add(luaKeys[i], luaObjs[i]);
 				}
 			}
 		}
