@@ -253,16 +253,16 @@ public class RuinsAdapter : GridItem
             btnBuy.gameObject.SetActive(false);
             rootButton.gameObject.SetActive(false);
 		
-            // The indexer throws if ruinsId has no record, so the null check below does not cover
-            // a missing key.
-            var AreaData = DataManager.instance.CItemUnionDatas[DataManager.ruinsId];
+            // ruinsId may have no record, in which case AreaData stays null and the timer is not
+            // shown.
+            var AreaData = DataManager.instance.CItemUnionDatas.ContainsKey(DataManager.ruinsId) ? DataManager.instance.CItemUnionDatas[DataManager.ruinsId] : null;
             if (AreaData!=null)
             {
                 AreaData.isBeginningGeted = true;
                 AreaData.isEnter = false;
             }
 
-            rootTimer.gameObject.SetActive(true);
+            rootTimer.gameObject.SetActive(AreaData != null);
 
             MsgCenter.ShowMessage(153,new MsgCenter.MsgResult(onGotoRuinsConfirm)); //立刻进入废墟
         }
