@@ -31,8 +31,12 @@ public class RuinsData : IData
     {
         public int Compare(TaskReward x, TaskReward y)
         {
-            // Each step checks either side, so two rewards of the same listed type go to the first
-            // argument's branch and come out in a fixed order rather than as equal.
+            // Two rewards of the same type are ordered by quality alone; otherwise each step checks
+            // either side.
+            if (x.attType == y.attType)
+            {
+                return x.Quality > y.Quality ? -1 : (x.Quality < y.Quality ? 1 : 0);
+            }
             if (x.attType == PlayerAttType.player_gang_feats || y.attType == PlayerAttType.player_gang_feats)
             {
                 return x.attType == PlayerAttType.player_gang_feats ? -1 : 1;
@@ -51,9 +55,9 @@ public class RuinsData : IData
             }
             else
             {
-                // This never returns 0, so equal qualities compare as "x after y" both ways; the
-                // order among equal-quality rewards depends on the sort.
-                return x.Quality > y.Quality ? -1 : 1;
+                // Equal qualities compare as equal; the order among equal-quality rewards depends
+                // on the sort.
+                return x.Quality > y.Quality ? -1 : (x.Quality < y.Quality ? 1 : 0);
             }
         }
     }
