@@ -107,6 +107,8 @@ public class RuinsFBMainEntry : MonoBehaviour {
                             RecordManager.instance.pRecords.DeleteKey(m_CItemUnionData.uniqueTag + i);
                         }
                         DataManager.instance.CItemUnionDatas.Remove(DataManager.ruinsId);
+                        m_CItemUnionData = null;
+                        gameObject.SetActive(false);
                         return;
                     }
                     // Plain assignment here replaces every existing ruins listener, unlike += in
