@@ -37,7 +37,10 @@ public class RuinsRewardWindow : WindowActor
         // long as the list.
         List<TaskReward> L = m_aData.mRewardList;
         if (L==null)
+        {
+            m_Box.enabled = true;
             return;
+        }
         for (int i = 0; i < L.Count; i++)
         {            
             string[] icon = TaskReward.GetIconAndBox(L[i]);
