@@ -83,6 +83,15 @@ namespace Program.Tests
             string unlock = "GhostWindow/unlockView/";
             Assert.True(MainCity.WaitFor(unlock + "unlockViewUnlockBt", 300), MainCity.Do("windows"));
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + unlock + "cost1/m_ItemNum").Contains("/5[-]"), 300), MainCity.Do("show " + MainCity.CT + unlock));
+            // a ghost whose second cost slot is empty (id 0) asks its first item only: the five food are enough
+            ElviTix.TableUtility.TableSpritePet second = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.TableSpritePet>(2);
+            int stone = second.costItemId[1];
+            second.costItemId[1] = 0;
+            MainCity.Click("GhostWindow/tabs/ghost2");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "GhostWindow/tabs/ghost2").Contains("checked=yes"), 100));
+            Assert.DoesNotContain("(disabled)", MainCity.Do("show " + MainCity.CT + unlock + "unlockViewUnlockBt").Split('\n')[0]);
+            second.costItemId[1] = stone;
+            MainCity.Click("GhostWindow/tabs/ghost1");
             MainCity.Click(unlock + "unlockViewUnlockBt");
             // awake on the server and in the window: level 1, as happy as can be, not fed
             Assert.True(MainCity.Run(() => MainCity.IsOpen("GhostWindow/ghostView"), 300), MainCity.Do("show " + MainCity.CT + "GhostWindow"));
