@@ -573,6 +573,13 @@ namespace Program.Tests
             Assert.Equal(tokens - 1, ElviTix.Manager.BagData.Instance.CountItem(801));
             Assert.Equal(tokens - 1, me.Count(801));
             Assert.Contains("text=\"" + (tokens - 1) + "\"", MainCity.Do("show " + MainCity.CT + "ActivityDrawCards/m_CurrentCount"));
+            // A tap on the opened card while the next draw's answer is on its way leaves that draw on its own card.
+            MainCity.Click("ActivityDrawCards/Cards/Card5");
+            MainCity.Click("ActivityDrawCards/Message/sureButton");
+            System.Threading.Thread.Sleep(300);
+            Assert.StartsWith("clicked", UICamera.Execute("click " + MainCity.CT + "ActivityDrawCards/Cards/Card3"));
+            string next = MainCity.CT + "ActivityDrawCards/Cards/Card5/m_lbDescrip";
+            Assert.True(MainCity.Run(() => System.Text.RegularExpressions.Regex.IsMatch(MainCity.Do("show " + next), "text=\"(Exp potion|Coin pouch|Enhance stone)\""), 300), MainCity.Do("show " + next));
             MainCity.Click("ActivityDrawCards/DefaultCloseButton");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("ActivityDrawCards") && MainCity.IsOpen("MainWindow"), 300));
         }
