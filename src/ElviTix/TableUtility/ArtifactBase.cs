@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -197,13 +198,13 @@ namespace ElviTix.TableUtility
             _skillDescription = parameters[6];
             _skillDescription = _skillDescription.Replace("\\n", "\n");
             int.TryParse(parameters[7], out _randomNum);
-            // These five float columns use culture-dependent parsing, and blank or bad cells
+            // These five float columns parse with the invariant culture, and blank or bad cells
             // become 0.
-            float.TryParse(parameters[8], out _lifeMax);
-            float.TryParse(parameters[9], out _energyMax);
-            float.TryParse(parameters[10], out _recoverLife);
-            float.TryParse(parameters[11], out _recoverEnergy);
-            float.TryParse(parameters[12], out _recoverLifeDelay);
+            float.TryParse(parameters[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _lifeMax);
+            float.TryParse(parameters[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _energyMax);
+            float.TryParse(parameters[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _recoverLife);
+            float.TryParse(parameters[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _recoverEnergy);
+            float.TryParse(parameters[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _recoverLifeDelay);
             // DamagePercentage and ErrorReadyBaseMult must be JSON arrays. Any other JSON value
             // makes the cast throw.
             this._damagePercentage = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[13].ToString());
@@ -257,12 +258,12 @@ namespace ElviTix.TableUtility
                 int.TryParse(parameters[24], out _originality);
                 _prefab = parameters[25];
                 _icon = parameters[26];
-                float.TryParse(parameters[27], out _modelScale);
-                float.TryParse(parameters[28], out _distance);
+                float.TryParse(parameters[27], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _modelScale);
+                float.TryParse(parameters[28], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _distance);
                 int.TryParse(parameters[29], out _orientation);
-                float.TryParse(parameters[30], out _preSkillTime);
-                float.TryParse(parameters[31], out _skillTime);
-                float.TryParse(parameters[32], out _slashTime);
+                float.TryParse(parameters[30], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _preSkillTime);
+                float.TryParse(parameters[31], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _skillTime);
+                float.TryParse(parameters[32], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _slashTime);
                 int.TryParse(parameters[33], out _skillAnimation);
                 _needId = parameters[34];
             }
