@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 namespace ElviTix.TableUtility {
     public class ConstDefinition : TableBase  {
         private float column1;
@@ -29,14 +30,14 @@ namespace ElviTix.TableUtility {
 
 
 		/// <summary>
-		/// Column1 is parsed as float with the current culture, so a decimal comma or point depends
+		/// Column1 is parsed as float with the invariant culture, so the decimal point does not depend
 		/// on the locale.
 		/// </summary>
 		override public void init(string[] row) {
 			base.init(row);
 			// Text that does not parse gives 0, which cannot be told apart from a real 0 in the
 			// cell.
-			float.TryParse(row[1], out column1);
+			float.TryParse(row[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column1);
 			int.TryParse(row[2], out column2);
 
 			this.column3 = row[3];
