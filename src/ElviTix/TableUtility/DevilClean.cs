@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace ElviTix.TableUtility {
     public class DevilClean : TableBase  {
         private int column1;
@@ -37,9 +39,9 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[4], out column4);
 			int.TryParse(row[5], out column5);
 			int.TryParse(row[6], out column6);
-			// The float parse is culture-sensitive, so "1.5" may fail under a comma-decimal locale
-			// and give 0.
-			float.TryParse(row[7], out column7);
+			// The float parse uses the invariant culture, so "1.5" reads 1.5 under any locale;
+			// a bad cell gives 0.
+			float.TryParse(row[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column7);
 
 
         	// Columns 8 on, read under the names callers use.
