@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace ElviTix.TableUtility {
 	public partial class HeroBase : TableBase {
 		public HeroBase() { }
@@ -213,21 +215,21 @@ namespace ElviTix.TableUtility {
 			HEROTIPSTITLE = HEROTIPSTITLE.Replace( "\\n", "\n" );
 			HEROTIPSCONTENT = a[13];
 			HEROTIPSCONTENT = HEROTIPSCONTENT.Replace( "\\n", "\n" );
-			// float.TryParse uses the current culture, so a decimal point in the table may read
-			// differently on machines that use a comma for decimals.
-			float.TryParse( a[14], out EXP );
+			// float.TryParse uses the invariant culture, so a decimal point in the table reads the
+			// same on machines that use a comma for decimals.
+			float.TryParse( a[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out EXP );
 			int.TryParse( a[15], out TALENTPOINT );
 			int.TryParse( a[16], out ATKINC );
 			int.TryParse( a[17], out DEFINC );
 			int.TryParse( a[18], out MAGINC );
-			float.TryParse( a[19], out MAINATKPEN );
-			float.TryParse( a[20], out MAINDEFPEN );
-			float.TryParse( a[21], out MAINMAGPEN );
+			float.TryParse( a[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINATKPEN );
+			float.TryParse( a[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINDEFPEN );
+			float.TryParse( a[21], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINMAGPEN );
 			int.TryParse( a[22], out MAINATKRANKPEN );
-			float.TryParse( a[23], out MAINATKORIGINPEN );
-			float.TryParse( a[24], out MAINDEFORIGINPEN );
-			float.TryParse( a[25], out MAINMAGORIGINPEN );
-			float.TryParse( a[26], out TALENTLIMIT );
+			float.TryParse( a[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINATKORIGINPEN );
+			float.TryParse( a[24], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINDEFORIGINPEN );
+			float.TryParse( a[25], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINMAGORIGINPEN );
+			float.TryParse( a[26], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out TALENTLIMIT );
 			int.TryParse( a[27], out SKILLCOOLDOWNPEN );
 			int.TryParse( a[28], out SKILLCOSTPEN );
 			int.TryParse( a[29], out SKILLHURTPEN );
@@ -238,12 +240,12 @@ namespace ElviTix.TableUtility {
 			int.TryParse( a[34], out SKILLLV3GROW );
 			int.TryParse( a[35], out SKILLPENTIME );
 			int.TryParse( a[36], out VALUE36 );
-			float.TryParse( a[37], out VALUE37 );
-			float.TryParse( a[38], out VALUE38 );
+			float.TryParse( a[37], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE37 );
+			float.TryParse( a[38], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE38 );
 			int.TryParse( a[39], out VALUE39 );
 			int.TryParse( a[40], out VALUE40 );
 			int.TryParse( a[41], out VALUE41 );
-			float.TryParse( a[42], out VALUE42 );
+			float.TryParse( a[42], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE42 );
 			int.TryParse( a[43], out VALUE43 );
 			int.TryParse( a[44], out VALUE44 );
 			int.TryParse( a[45], out VALUE45 );
@@ -273,7 +275,7 @@ namespace ElviTix.TableUtility {
 			DEFAULTREAD = a[52];
 			DEFAULTREAD = DEFAULTREAD.Replace( "\\n", "\n" );
 			int.TryParse( a[53], out BATTLETALENTPOINT );
-			float.TryParse( a[54], out SPEED );
+			float.TryParse( a[54], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPEED );
 			FIRST_USENAME = a[55];
 			FIRST_USENAME = FIRST_USENAME.Replace( "\\n", "\n" );
 			// Columns 56 on (name and description ids, job, rarity, star, race, model, actor type,
