@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace ElviTix.TableUtility {
 	public class HeroExtra : TableBase {
 		public HeroExtra() { }
@@ -30,10 +32,10 @@ namespace ElviTix.TableUtility {
 
 			// floating point number type
 			int LIFE_MAXNUMBER = a[2].Split( new char[] { ',' } ).Length;
-			// Six slots as well; parsing depends on the current culture's decimal separator.
+			// Six slots as well; parsing uses the invariant culture's decimal point.
 			for ( int i = 0; i < 6; i++ ) {
 				if ( i < LIFE_MAXNUMBER ) {
-					float.TryParse( a[2].Split( new char[] { ',' } )[ i ], out LIFE[ i ] );
+					float.TryParse( a[2].Split( new char[] { ',' } )[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out LIFE[ i ] );
 				} else {
 					LIFE[ i ] = 0.0f;
 				}
