@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace ElviTix.TableUtility {
 	public partial class HeroModel : TableBase {
 		public HeroModel() { }
@@ -81,12 +83,12 @@ namespace ElviTix.TableUtility {
 					CARDPIC[ i ] = 6;
 				}
 			}
-			float.TryParse( a[7], out PICSIZE );
-			float.TryParse( a[8], out MOVE1 );
+			float.TryParse( a[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out PICSIZE );
+			float.TryParse( a[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MOVE1 );
 
-			float.TryParse( a[9], out MOVE2 );
-			float.TryParse( a[10], out ERROR1 );
-			float.TryParse( a[11], out ERROR2 );
+			float.TryParse( a[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MOVE2 );
+			float.TryParse( a[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ERROR1 );
+			float.TryParse( a[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ERROR2 );
 			int.TryParse( a[12], out FUSIONEFFECT );
 			int.TryParse( a[13], out CLICKEFFECT );
 			// Up to four role ids are kept, and missing entries become 0.
@@ -98,7 +100,7 @@ namespace ElviTix.TableUtility {
 					ROLE[ i ] = 0;
 				}
 			}
-			float.TryParse( a[15], out DRUGCD );
+			float.TryParse( a[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out DRUGCD );
 			// Columns 16 on (the two forms' materials, the two range scales, the radius, the y
 			// rotation) are read when the row has them.
 			if ( a.Length > 19 ) {
@@ -109,13 +111,13 @@ namespace ElviTix.TableUtility {
 				string[] range = a[17].Split( new char[] { ',' } );
 				for ( int i = 0; i < 2; i++ ) {
 					if ( i < range.Length ) {
-						float.TryParse( range[ i ], out RANGE[ i ] );
+						float.TryParse( range[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out RANGE[ i ] );
 					} else {
 						RANGE[ i ] = 0;
 					}
 				}
-				float.TryParse( a[18], out RADIUS );
-				float.TryParse( a[19], out ROTATEY );
+				float.TryParse( a[18], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out RADIUS );
+				float.TryParse( a[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ROTATEY );
 			}
 		}
 
