@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace ElviTix.TableUtility {
 	public class HeroQuality : TableBase {
 		public HeroQuality() { }
@@ -58,20 +60,20 @@ namespace ElviTix.TableUtility {
 			// The quality ratios below are floats that become 0 when a cell is blank or
 			// unparsable.
 			int.TryParse( a[2], out MAIN );
-			float.TryParse( a[3], out ATKPROPPEN );
-			float.TryParse( a[4], out DEFPROPPEN );
-			float.TryParse( a[5], out MAGPROPPEN );
-			float.TryParse( a[6], out RESPROPPEN );
-			float.TryParse( a[7], out SPIRITPROPPEN );
-			float.TryParse( a[8], out VALUE8 );
+			float.TryParse( a[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ATKPROPPEN );
+			float.TryParse( a[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out DEFPROPPEN );
+			float.TryParse( a[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAGPROPPEN );
+			float.TryParse( a[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out RESPROPPEN );
+			float.TryParse( a[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPIRITPROPPEN );
+			float.TryParse( a[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE8 );
 			// Columns 9 on (the per-grade upgrades of the secondary stats) are read when the row has
 			// them.
 			if ( a.Length > 13 ) {
-				float.TryParse( a[9], out ASUPGRADE );
-				float.TryParse( a[10], out HITUPGRADE );
-				float.TryParse( a[11], out CRTUPGRADE );
-				float.TryParse( a[12], out EVADEUPGRADE );
-				float.TryParse( a[13], out REACTIONUPGRADE );
+				float.TryParse( a[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ASUPGRADE );
+				float.TryParse( a[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out HITUPGRADE );
+				float.TryParse( a[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out CRTUPGRADE );
+				float.TryParse( a[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out EVADEUPGRADE );
+				float.TryParse( a[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out REACTIONUPGRADE );
 			}
 		}
 	}
