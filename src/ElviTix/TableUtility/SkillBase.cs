@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
@@ -191,13 +192,13 @@ namespace ElviTix.TableUtility {
 
 			int.TryParse(param[13], out this.skillCasting);
 
-			// float.TryParse uses the current culture, so the decimal separator expected in the
-			// cell depends on the machine settings.
-			float.TryParse(param[14], out this.range);
+			// float.TryParse uses the invariant culture, so the decimal separator expected in the
+			// cell is a point whatever the machine settings.
+			float.TryParse(param[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.range);
 
-			float.TryParse(param[15], out this.width);
+			float.TryParse(param[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.width);
 
-			float.TryParse(param[16], out this.cdInOne);
+			float.TryParse(param[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.cdInOne);
 
 			int.TryParse(param[17], out this.cdID);
 
@@ -254,9 +255,9 @@ namespace ElviTix.TableUtility {
 			this._ࢃ = param[47];
 			int.TryParse(param[48], out this._targetType);
 			int.TryParse(param[49], out this._conditionStrategy);
-			float.TryParse(param[50], out this._m_focus_pitch);
-			float.TryParse(param[51], out this._m_focus_yaw);
-			float.TryParse(param[52], out this._m_focus_dist);
+			float.TryParse(param[50], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_focus_pitch);
+			float.TryParse(param[51], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_focus_yaw);
+			float.TryParse(param[52], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_focus_dist);
 			int.TryParse(param[53], out this._pwd);
 		}
 
