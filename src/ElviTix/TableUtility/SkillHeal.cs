@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace ElviTix.TableUtility {
 	/// <summary>
 	/// Skill heal row with three int columns, each 0 when unparsable.
@@ -35,7 +37,7 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[3], out this.follow);
 
 			// Columns 4 on, read under the names callers use.
-			float.TryParse(param[4], out this._m_fHealRatio);
+			float.TryParse(param[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_fHealRatio);
 			int.TryParse(param[5], out this._m_iHealType);
 			int.TryParse(param[6], out this._ࡖ);
 		}
