@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
@@ -72,10 +73,10 @@ namespace ElviTix.TableUtility {
 
 			var splited0 = param[2].Split(new char[] { ',' });
 			int filled0 = splited0.Length;
-			// Fills two floats with culture-dependent parsing. Example: "1.5" gives 1.5 and 0.
+			// Fills two floats with culture-invariant parsing. Example: "1.5" gives 1.5 and 0.
 			for (int i = 0; i < 2; i++) {
 				if (i < filled0) {
-					float.TryParse(param[2].Split(new char[] { ',' })[i], out this.bonus[i]);
+					float.TryParse(param[2].Split(new char[] { ',' })[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.bonus[i]);
 				} else {
 					this.bonus[i] = 0f;
 				}
@@ -87,7 +88,7 @@ namespace ElviTix.TableUtility {
 
 			int.TryParse(param[5], out this.exposeAdd);
 
-			float.TryParse(param[6], out this.forceBonus);
+			float.TryParse(param[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.forceBonus);
 
 			// Column 7 must be a JSON array, otherwise the cast or the parse throws.
 			this.range = (JArray)JsonConvert.DeserializeObject(param[7].ToString());
@@ -115,10 +116,10 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[13], out this._ࢺ);
 			this._m_iHurtRatio = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[14]);
 			this._mCittaRequire = param[15];
-			float.TryParse(param[16], out this._extraHurtPercent);
+			float.TryParse(param[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._extraHurtPercent);
 			int.TryParse(param[17], out this._type);
 			int.TryParse(param[18], out this._m_iHurtType);
-			float.TryParse(param[19], out this._m_fHurtRatio);
+			float.TryParse(param[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_fHurtRatio);
 			int.TryParse(param[20], out this._ࡀ);
 		}
 
