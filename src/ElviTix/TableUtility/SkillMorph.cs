@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility {
 	/// <summary>
@@ -52,10 +53,10 @@ namespace ElviTix.TableUtility {
 
 			// Skillsound stores its own SamplRate as an int, so values from the two tables can
 			// differ in precision.
-			float.TryParse(param[4], out this.samplRate);
+			float.TryParse(param[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.samplRate);
 
 			// Columns 5 on, read under the names callers use.
-			float.TryParse(param[5], out this._pwq);
+			float.TryParse(param[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._pwq);
 		}
 
 		// Columns and values under the names callers use.
