@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -89,9 +90,9 @@ namespace ElviTix.TableUtility
         {
             base.init(textValues);
             int.TryParse(textValues[1], out _ID);
-            float.TryParse(textValues[2], out _NormalRate);
+            float.TryParse(textValues[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _NormalRate);
             int.TryParse(textValues[3], out _IconID);
-            float.TryParse(textValues[4], out _EffectOfCD);
+            float.TryParse(textValues[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _EffectOfCD);
             int.TryParse(textValues[5], out _AutoEquipment);
             // Two CD range bounds are read; missing ones become 0 and extras are ignored. Example:
             // "1.5" gives {1.5, 0}.
@@ -99,12 +100,12 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 2; i++)
             {
                 if (i < leng)
-                    float.TryParse(textValues[6].Split(',')[i], out _CDRange[i]);
+                    float.TryParse(textValues[6].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _CDRange[i]);
                 else
                     _CDRange[i] = 0f;
             }
             int.TryParse(textValues[7], out _Guide);
-            float.TryParse(textValues[8], out _AwakefulBranch);
+            float.TryParse(textValues[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _AwakefulBranch);
             _SkillName = textValues[9];
             // Escaped "\n" sequences become real newlines in the name and in the part description.
             _SkillName = _SkillName.Replace("\\n", "\n");
@@ -126,10 +127,10 @@ namespace ElviTix.TableUtility
                 int.TryParse(textValues[17], out _ClassFilter);
                 _HpBuff = textValues[18];
                 _MpBuff = textValues[19];
-                float.TryParse(textValues[20], out _LockTime);
+                float.TryParse(textValues[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _LockTime);
                 int.TryParse(textValues[21], out _Para);
                 _ParaMiner = ToInts(textValues[22]);
-                float.TryParse(textValues[23], out _SkillCost);
+                float.TryParse(textValues[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _SkillCost);
                 // The effects, a JSON list of {id, value} that a skill adds and removes.
                 _Type = string.IsNullOrEmpty(textValues[24]) ? new Newtonsoft.Json.Linq.JArray() : Newtonsoft.Json.Linq.JArray.Parse(textValues[24]);
             }
