@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -88,7 +89,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng1)
                 {
-                    float.TryParse(textValues[5].Split(',')[i], out _ImpactValue[i]);
+                    float.TryParse(textValues[5].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ImpactValue[i]);
                 }
                 else
                 {
