@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -60,7 +61,7 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[1], out _ID);
             int.TryParse(textValues[2], out _Unlocked);
             int.TryParse(textValues[3], out _ConditionID);
-            float.TryParse(textValues[4], out _VolumeNodd);
+            float.TryParse(textValues[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _VolumeNodd);
             int.TryParse(textValues[5], out _StarNumber);
             int.TryParse(textValues[6], out _AttributesType);
             _AttributesDescribe = textValues[7];
