@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -79,12 +80,12 @@ namespace ElviTix.TableUtility
         {
             base.init(textValues);
             int.TryParse(textValues[1], out _ImpactId);
-            // Float cells parse with the current culture and fall back to 0.
-            float.TryParse(textValues[2], out _ImpactValue);
-            float.TryParse(textValues[3], out _ImpactValueScale);
-            float.TryParse(textValues[4], out _AnimationTime);
+            // Float cells parse with the invariant culture and fall back to 0.
+            float.TryParse(textValues[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ImpactValue);
+            float.TryParse(textValues[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ImpactValueScale);
+            float.TryParse(textValues[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _AnimationTime);
             int.TryParse(textValues[5], out _DisplayOrder);
-            float.TryParse(textValues[6], out _VisibleAreaOfTheProp);
+            float.TryParse(textValues[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _VisibleAreaOfTheProp);
             int.TryParse(textValues[7], out _Style);
             int.TryParse(textValues[8], out _BackgroundChangeCondition);
             _ValueOfChange = textValues[9];
@@ -96,16 +97,16 @@ namespace ElviTix.TableUtility
 
             // Columns 12 on, read under the names callers use.
             int.TryParse(textValues[12], out this._qad);
-            float.TryParse(textValues[13], out this._ࢡ);
+            float.TryParse(textValues[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࢡ);
             int.TryParse(textValues[14], out this._qaf);
             int.TryParse(textValues[15], out this._qag);
             int.TryParse(textValues[16], out this._ImageIDStart);
             this._ࡰ = textValues[17];
             this._qah = textValues[18];
             this._qai = textValues[19];
-            float.TryParse(textValues[20], out this._qae);
-            float.TryParse(textValues[21], out this._ࡕ);
-            float.TryParse(textValues[22], out this._ࡘ);
+            float.TryParse(textValues[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._qae);
+            float.TryParse(textValues[21], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡕ);
+            float.TryParse(textValues[22], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡘ);
             int.TryParse(textValues[23], out this._ࡤ);
         }
 
