@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -73,7 +74,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng)
                 {
-                    float.TryParse(textValues[1].Split(',')[i], out _Spec[i]);
+                    float.TryParse(textValues[1].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Spec[i]);
                 }
                 else
                 {
@@ -85,7 +86,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng1)
                 {
-                    float.TryParse(textValues[2].Split(',')[i], out _FenceTexOffset[i]);
+                    float.TryParse(textValues[2].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _FenceTexOffset[i]);
                 }
                 else
                 {
@@ -97,7 +98,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng2)
                 {
-                    float.TryParse(textValues[3].Split(',')[i], out _FenceTexOffset2[i]);
+                    float.TryParse(textValues[3].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _FenceTexOffset2[i]);
                 }
                 else
                 {
@@ -109,27 +110,27 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng3)
                 {
-                    float.TryParse(textValues[4].Split(',')[i], out _MainTex_UVTransform[i]);
+                    float.TryParse(textValues[4].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _MainTex_UVTransform[i]);
                 }
                 else
                 {
                     _MainTex_UVTransform[i] = 0;
                 }
             }
-            float.TryParse(textValues[5], out _DifExposure);
-            float.TryParse(textValues[6], out _SpecMppingLerp);
-            float.TryParse(textValues[7], out _RampColorLerp);
-            float.TryParse(textValues[8], out _RefractCube);
+            float.TryParse(textValues[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _DifExposure);
+            float.TryParse(textValues[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _SpecMppingLerp);
+            float.TryParse(textValues[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _RampColorLerp);
+            float.TryParse(textValues[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _RefractCube);
 
             // Columns 9 on, read under the names callers use.
             this._ࡨ = ToFloats(textValues[9]);
             this._qaj = ToFloats(textValues[10]);
             this._ࢫ = ToFloats(textValues[11]);
             this._ࣄ = ToFloats(textValues[12]);
-            float.TryParse(textValues[13], out this._ࡍ);
-            float.TryParse(textValues[14], out this._qak);
-            float.TryParse(textValues[15], out this._ࡈ);
-            float.TryParse(textValues[16], out this._ࡕ);
+            float.TryParse(textValues[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡍ);
+            float.TryParse(textValues[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._qak);
+            float.TryParse(textValues[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡈ);
+            float.TryParse(textValues[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡕ);
         }
 
 
