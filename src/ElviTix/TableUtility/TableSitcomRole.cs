@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -44,7 +45,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng)
                 {
-                    float.TryParse(textValues[3].Split(',')[i], out _Position[i]);
+                    float.TryParse(textValues[3].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Position[i]);
                 }
                 else
                 {
