@@ -1,9 +1,10 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
     /// <summary>
-    /// One row of the skill events table: a culture-dependent float speed, and text with escaped
+    /// One row of the skill events table: a culture-invariant float speed, and text with escaped
     /// newlines expanded.
     /// </summary>
     public class TableSkillEvents : TableBase
@@ -34,7 +35,7 @@ namespace ElviTix.TableUtility
         public override void init(string[] textValues)
         {
             base.init(textValues);
-            float.TryParse(textValues[1], out _Speed);
+            float.TryParse(textValues[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Speed);
             _Axits = textValues[2];
             _Axits = _Axits.Replace("\\n", "\n");
         }
