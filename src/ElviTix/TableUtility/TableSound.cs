@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -37,7 +38,7 @@ namespace ElviTix.TableUtility
             _SoundPath = textValues[1];
             _SoundPath = _SoundPath.Replace("\\n", "\n");
             int.TryParse(textValues[2], out _SoundTimes);
-            float.TryParse(textValues[3], out _RepeatTime);
+            float.TryParse(textValues[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _RepeatTime);
         }
  
 
