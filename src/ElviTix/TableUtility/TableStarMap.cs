@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace ElviTix.TableUtility {
 	/// <summary>
@@ -59,24 +60,24 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[5], out _goldcost);
 			_goldcost1 = ToInts(row[6]);
 			int.TryParse(row[7], out _fund);
-			float.TryParse(row[8], out _attack);
-			float.TryParse(row[9], out _def);
-			float.TryParse(row[10], out _hurt_boost);
-			float.TryParse(row[11], out _toughness);
-			float.TryParse(row[12], out _hp);
-			float.TryParse(row[13], out _cri_pro);
-			float.TryParse(row[14], out _hitrate_pro);
-			float.TryParse(row[15], out _quick_att_boost);
-			float.TryParse(row[16], out _pre_pro_att_boost);
-			float.TryParse(row[17], out _goldbase);
-			float.TryParse(row[18], out _ability_3);
-			float.TryParse(row[19], out _ability_4);
-			float.TryParse(row[20], out _blockscore);
-			float.TryParse(row[21], out _physearn);
-			float.TryParse(row[22], out _magearn);
-			float.TryParse(row[23], out _dodgepercent);
-			float.TryParse(row[24], out _ability_9);
-			float.TryParse(row[25], out _ability_10);
+			float.TryParse(row[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _attack);
+			float.TryParse(row[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _def);
+			float.TryParse(row[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _hurt_boost);
+			float.TryParse(row[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _toughness);
+			float.TryParse(row[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _hp);
+			float.TryParse(row[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _cri_pro);
+			float.TryParse(row[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _hitrate_pro);
+			float.TryParse(row[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _quick_att_boost);
+			float.TryParse(row[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _pre_pro_att_boost);
+			float.TryParse(row[17], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _goldbase);
+			float.TryParse(row[18], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_3);
+			float.TryParse(row[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_4);
+			float.TryParse(row[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _blockscore);
+			float.TryParse(row[21], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _physearn);
+			float.TryParse(row[22], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _magearn);
+			float.TryParse(row[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _dodgepercent);
+			float.TryParse(row[24], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_9);
+			float.TryParse(row[25], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_10);
 		}
 	}
 }
