@@ -82,6 +82,21 @@ namespace Program.Tests
             ConstDefinition max = tables.GetData<ConstDefinition>(135);
             Assert.Equal(100, max.intValue);
             Assert.Equal(100f, max.floatValue);
+            // A device whose locale writes decimals with a comma (de-DE) reads the table's dotted
+            // decimals as written: row 150 (the start's roleFarInterval) is 1.5, not 15.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                string text = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/ConstDefinition").text;
+                ConstDefinition far = new ConstDefinition();
+                far.init(Array.Find(text.Split('\n'), l => l.StartsWith("150\t")).TrimEnd('\r').Split('\t'));
+                Assert.Equal(1.5f, far.floatValue);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
             ConstDefinition partners = (ConstDefinition)tables.GetDataByKey(typeof(ConstDefinition), 173);
             Assert.Equal("10,20,30,40", partners.stringValue);
             Assert.Equal("OK", tables.GetData<Dictionary>(1).text);
