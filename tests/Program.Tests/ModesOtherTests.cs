@@ -47,6 +47,12 @@ namespace Program.Tests
             MainCity.Click("ChartsMainWindow/List/chartsList/Guild_rank_gang");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("_GangName text=\"" + richest.Name + "\""), 600), MainCity.Do("show " + grid));
             Assert.Contains("_MemberCount text=\"" + richest.Members.Count + "/", MainCity.Do("show " + grid + "/r1"));
+            // the arena's list: a place clicked shows that player's lineup
+            MainCity.Click("ChartsMainWindow/List/chartsList/Arena_arena_rank_season");
+            Assert.True(MainCity.Run(() => MainCity.Do("show " + grid + "/r1").Contains("nameLabel text=\""), 600), MainCity.Do("show " + grid));
+            MainCity.Click("ChartsMainWindow/Scroll/showGrid/r1");
+            Assert.True(MainCity.WaitFor("GodsWarsCheckWindow", 600), MainCity.Do("windows"));
+            MainCity.Click("GodsWarsCheckWindow");
             MainCity.Click("ChartsMainWindow/DefaultCloseButton");
             MainCity.Click("TowerWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 600));
