@@ -419,7 +419,7 @@ public class ArenaProcessManager
             ArtifactInfo artifactInfo = null;
             PetData pd = PetManager.GetInstance().FindPet(PlayerManager.GetInstance().usingPetArtifact);
             // 没有装备神器就用列表里的第一个神器
-            if (null == pd)
+            if (null == pd && PetManager.GetInstance().petDataList.Count > 0)
                 pd = PetManager.GetInstance().FindPet(PetManager.GetInstance().petDataList[0].PetID);
             if (null != pd)
                 artifactInfo = pd.artifact.artifactInfo;
@@ -547,7 +547,8 @@ public class ArenaProcessManager
             {
                 // 没选择神器，或者选择了【随机】选项的时候，就随机一个神器出来
                 int _idx = GRandom.rand(0, PetManager.GetInstance().petDataList.Count);
-                pd = PetManager.GetInstance().petDataList[_idx];
+                if (_idx < PetManager.GetInstance().petDataList.Count)
+                    pd = PetManager.GetInstance().petDataList[_idx];
             }
             else
             {
