@@ -408,7 +408,7 @@ namespace Program.Tests
 
         /// <summary>The hero's physical attack (attribute 110003) as ActorData computes it from the rows:
         /// HeroBase MAINATK 100 + level x HeroGrow ATKGROW 10 x GENALICOE 1 x the quality's scale
-        /// (HeroQuality DEFPROPPEN: 1 at quality 1, 1.5 at quality 2).</summary>
+        /// (HeroQuality ATKPROPPEN: 1 at quality 1, 1.5 at quality 2).</summary>
         internal static string Attack(ActorData hero)
         {
             return "Physical attack:[-] [31281b]" + (100 + hero.level * 10 * (hero.quality == 2 ? 1.5f : 1f)) + "[-]";
