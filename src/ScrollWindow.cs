@@ -188,7 +188,7 @@ public class ScrollWindow : GeneralWindow
 		m_ExpectedSpd = spd;
 		m_DeltaPosition = 0;
 		// Clamped to plain ±m_SlideDistance, without the default offset used in SlideLayerProcess.
-		m_TargetPosition = Mathf.Clamp(li.m_Layer.transform.localPosition.x + delt, -m_SlideDistance, m_SlideDistance);
+		m_TargetPosition = Mathf.Clamp(m_CurrentPosition + (li.m_Factor != 0 ? delt / li.m_Factor : delt), -m_SlideDistance, m_SlideDistance);
 	}
 
 	public bool receiveChildDrag
