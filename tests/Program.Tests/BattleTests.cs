@@ -229,6 +229,8 @@ namespace Program.Tests
             Assert.Equal(2, wave.Count);
             Assert.All(wave, monster => Assert.Equal(1, (int)monster.m_ActorData.mHeroNextLv));
             ActorDummy hero = Assert.Single(HeroManager.GetInstance().m_HeroList);
+            // Off the sleep line the hero's head bar shows his name.
+            Assert.Contains(UICamera.FindPath("UI_Root/WinRoot/HeadRoot").GetComponentsInChildren<HeadInfo>(true), head => head.nameLb.gameObject.activeSelf && head.nameLb.text == hero.m_ActorData.mrz);
             // Frames run the walk-in and the fight: each side's normal skill hits the nearest
             // enemy until one side is dead.
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
