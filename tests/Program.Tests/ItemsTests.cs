@@ -256,6 +256,12 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + window + "LvTxtLabel").Contains("\"LV1\""), 300), MainCity.Do("show " + MainCity.CT + window));
             Assert.Contains("/1\"", MainCity.Do("show " + MainCity.CT + window + "rightPage/Costs"));
             Assert.Contains("Name text=\"Physical defence\"", MainCity.Do("show " + MainCity.CT + window + "Atts/Att1"));
+            // its scrolls gone, the page refreshes short of one: the one bought below enables the level button again
+            GameServer.Reward gone = new GameServer.Reward(MainCity.Server.Accounts.ByNickName(MainCity.PlayerName));
+            gone.Item(503, -scrolls);
+            TaskManager.PutReward(gone.Message, false, null, "test");
+            Assert.True(MainCity.Run(() => ElviTix.Manager.BagData.Instance.CountItem(503) == 0, 300));
+            scrolls = 0;
             // the scroll tells where it is found (ItemBase PATH: LeadPath 2, the item store), which sells one for 100 coins (ShopGoods 32)
             MainCity.Click(window + "rightPage/Costs/Stuff(Clone)");
             Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "ItemPathWindow/pathGrid").Contains("\"Item store\""), 300), MainCity.Do("windows"));
