@@ -344,6 +344,9 @@ namespace Program.Tests
             Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500));
+            // an empty team saved as GetLineup writes it ("|0") is read back too, and the login goes on
+            GameServer.Account me = MainCity.Server.Accounts.ByNickName(MainCity.PlayerName);
+            lock (MainCity.Server.Accounts) me.Lineups[(int)com.elvitix.mo.message.LineupType.LINEUP_GODSWARS_DEFEND] = "|0";
             // logged in again, the player's attributes bring the saved lineup back
             MainCity.LogInAgain();
             Assert.True(MainCity.Run(() => HeroManager.GetInstance().m_FightHeroId.Count == 1, 100));
