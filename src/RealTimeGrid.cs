@@ -1248,32 +1248,12 @@ public class RealTimeGrid : MonoBehaviour
             ItemData d = m_ActiveData[index];
             if (immediately)
             {
-                // Immediate removal bypasses the queue. The cells after it are re-laid out at once.
-                m_ActiveData.RemoveAt(index);
-                SetItemRowCol();
+                // Immediate removal bypasses the queue: RemoveItem re-lays out the cells after it at
+                // once and moves the selection; a removal before the shown window moves it back.
+                RemoveItem(d);
                 if (index < m_ShowIndex)
                 {
                     m_ShowIndex--;
-                }
-                else if (index < m_ShowIndex + m_ShowCount && m_ShowCount > 0)
-                {
-                    m_ShowCount--;
-                }
-                RevokeItem(d, index, true);
-                for (int i = index; i < m_ShowIndex + m_ShowCount && i < m_ActiveData.Count; i++)
-                {
-                    ItemData value = m_ActiveData[i];
-                    if (value.item)
-                        value.item.SetPosition(value.position, false);
-                }
-                if (m_SelectedIndex > index)
-                {
-                    m_SelectedIndex--;
-                }
-                else if (m_SelectedIndex == index)
-                {
-                    m_SelectedIndex = -1;
-                    Select(-1);
                 }
                 // Clearing m_Completed lets the incremental pass refill the visible window.
                 m_Completed = false;
