@@ -405,8 +405,9 @@ public class GhostSkills : MonoBehaviour
         else
         {
             SpritePetSkill data = TableManager.GetInstance().GetData<SpritePetSkill>(skillId);
+            int distinctCount = mOpenSkillIds.Distinct().Count();
             if (data != null)
-                while (lists.Count < mOpenSkillIds.Distinct().Count())
+                while (lists.Count < distinctCount)
                 {
                     randomNumber = rand.Next(0, mOpenSkillIds.Count);
                     if (!lists.Contains(mOpenSkillIds[randomNumber]))
