@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using Newtonsoft.Json.Linq;
 
 namespace ElviTix
@@ -49,7 +48,7 @@ public class ActivitySales : TableBase
         int baseRateCount = ds[6].Split(new char[]{','}).Length;
        for(int i = 0; i < 6; i++){
             if(i < baseRateCount){
-                float.TryParse(ds[6].Split(new char[]{','})[i], NumberStyles.Float, CultureInfo.InvariantCulture, out m_BaseRate[i]);
+                m_BaseRate[i] = ToFloat(ds[6].Split(new char[]{','})[i]);
             }else{
                 m_BaseRate[i] = 0;
             }

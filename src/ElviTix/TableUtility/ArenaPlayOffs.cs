@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -110,9 +109,9 @@ namespace ElviTix.TableUtility
                     _taWarSum[_index] = 0;
                     continue;
                 }
-                // float.TryParse reads with the invariant culture, so the decimal separator is
+                // ToFloat reads with the invariant culture, so the decimal separator is
                 // always a dot. Commas are already taken as the list separator.
-                float.TryParse(parameters[7].Split(',')[_index], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _taWarSum[_index]);
+                _taWarSum[_index] = ToFloat(parameters[7].Split(',')[_index]);
             }
             int _deductScoreLen = parameters[8].Split(',').Length;
             for (int _index = 0; _index < 3; _index++)

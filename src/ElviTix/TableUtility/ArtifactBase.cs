@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -200,11 +199,11 @@ namespace ElviTix.TableUtility
             int.TryParse(parameters[7], out _randomNum);
             // These five float columns parse with the invariant culture, and blank or bad cells
             // become 0.
-            float.TryParse(parameters[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _lifeMax);
-            float.TryParse(parameters[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _energyMax);
-            float.TryParse(parameters[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _recoverLife);
-            float.TryParse(parameters[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _recoverEnergy);
-            float.TryParse(parameters[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _recoverLifeDelay);
+            _lifeMax = ToFloat(parameters[8]);
+            _energyMax = ToFloat(parameters[9]);
+            _recoverLife = ToFloat(parameters[10]);
+            _recoverEnergy = ToFloat(parameters[11]);
+            _recoverLifeDelay = ToFloat(parameters[12]);
             // DamagePercentage and ErrorReadyBaseMult must be JSON arrays. Any other JSON value
             // makes the cast throw.
             this._damagePercentage = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(parameters[13].ToString());
@@ -258,12 +257,12 @@ namespace ElviTix.TableUtility
                 int.TryParse(parameters[24], out _originality);
                 _prefab = parameters[25];
                 _icon = parameters[26];
-                float.TryParse(parameters[27], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _modelScale);
-                float.TryParse(parameters[28], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _distance);
+                _modelScale = ToFloat(parameters[27]);
+                _distance = ToFloat(parameters[28]);
                 int.TryParse(parameters[29], out _orientation);
-                float.TryParse(parameters[30], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _preSkillTime);
-                float.TryParse(parameters[31], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _skillTime);
-                float.TryParse(parameters[32], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _slashTime);
+                _preSkillTime = ToFloat(parameters[30]);
+                _skillTime = ToFloat(parameters[31]);
+                _slashTime = ToFloat(parameters[32]);
                 int.TryParse(parameters[33], out _skillAnimation);
                 _needId = parameters[34];
             }

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 namespace ElviTix.TableUtility {
     public class ConstDefinition : TableBase  {
         private float column1;
@@ -37,7 +36,7 @@ namespace ElviTix.TableUtility {
 			base.init(row);
 			// Text that does not parse gives 0, which cannot be told apart from a real 0 in the
 			// cell.
-			float.TryParse(row[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column1);
+			column1 = ToFloat(row[1]);
 			int.TryParse(row[2], out column2);
 
 			this.column3 = row[3];

@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace ElviTix.TableUtility {
     public class DevilClean : TableBase  {
         private int column1;
@@ -41,7 +39,7 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[6], out column6);
 			// The float parse uses the invariant culture, so "1.5" reads 1.5 under any locale;
 			// a bad cell gives 0.
-			float.TryParse(row[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column7);
+			column7 = ToFloat(row[7]);
 
 
         	// Columns 8 on, read under the names callers use.

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 namespace ElviTix.TableUtility {
     public class DispatchMastery : TableBase  {
         private float column1;
@@ -21,7 +20,7 @@ namespace ElviTix.TableUtility {
         /// </summary>
         override public void init(string[] row) {
 			base.init(row);
-			float.TryParse(row[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column1);
+			column1 = ToFloat(row[1]);
 			int.TryParse(row[2], out column2);
 
 			// An empty cell still counts as one piece, and that piece parses to 0.

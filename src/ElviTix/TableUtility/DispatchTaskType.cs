@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 namespace ElviTix.TableUtility {
     public class DispatchTaskType : TableBase  {
         private int column1;
@@ -125,16 +124,16 @@ namespace ElviTix.TableUtility {
 			this.column3 = this.column3.Replace("\\n", "\n");
 			int.TryParse(row[4], out column4);
 			int.TryParse(row[5], out column5);
-			float.TryParse(row[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column6);
+			column6 = ToFloat(row[6]);
 
 			// Float lists split on comma, so a float written with a decimal comma would split into
 			// two wrong entries.
 			int l2 = row[7].Split(new char[]{','}).Length;
 			for (int i=0; i<3; i++) {
 				if (i < l2) {
-					// Each piece goes through float.TryParse with the invariant culture; a failure
+					// Each piece goes through ToFloat, with the invariant culture; a failure
 					// gives 0f.
-					float.TryParse(row[7].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column7[i]);
+					column7[i] = ToFloat(row[7].Split(new char[]{','})[i]);
 				} else {
 					this.column7[i]=0;
 				}
@@ -143,7 +142,7 @@ namespace ElviTix.TableUtility {
 			int l3 = row[8].Split(new char[]{','}).Length;
 			for (int i=0; i<2; i++) {
 				if (i < l3) {
-					float.TryParse(row[8].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column8[i]);
+					column8[i] = ToFloat(row[8].Split(new char[]{','})[i]);
 				} else {
 					this.column8[i]=0;
 				}
@@ -156,7 +155,7 @@ namespace ElviTix.TableUtility {
 			int l4 = row[11].Split(new char[]{','}).Length;
 			for (int i=0; i<4; i++) {
 				if (i < l4) {
-					float.TryParse(row[11].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column11[i]);
+					column11[i] = ToFloat(row[11].Split(new char[]{','})[i]);
 				} else {
 					this.column11[i]=0;
 				}
@@ -165,7 +164,7 @@ namespace ElviTix.TableUtility {
 			int l5 = row[12].Split(new char[]{','}).Length;
 			for (int i=0; i<3; i++) {
 				if (i < l5) {
-					float.TryParse(row[12].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column12[i]);
+					column12[i] = ToFloat(row[12].Split(new char[]{','})[i]);
 				} else {
 					this.column12[i]=0;
 				}
@@ -174,19 +173,19 @@ namespace ElviTix.TableUtility {
 			int l6 = row[13].Split(new char[]{','}).Length;
 			for (int i=0; i<3; i++) {
 				if (i < l6) {
-					float.TryParse(row[13].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column13[i]);
+					column13[i] = ToFloat(row[13].Split(new char[]{','})[i]);
 				} else {
 					this.column13[i]=0;
 				}
 			}
 
-			float.TryParse(row[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column14);
+			column14 = ToFloat(row[14]);
 			int.TryParse(row[15], out column15);
 
 			int l7 = row[16].Split(new char[]{','}).Length;
 			for (int i=0; i<4; i++) {
 				if (i < l7) {
-					float.TryParse(row[16].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column16[i]);
+					column16[i] = ToFloat(row[16].Split(new char[]{','})[i]);
 				} else {
 					this.column16[i]=0;
 				}
@@ -195,7 +194,7 @@ namespace ElviTix.TableUtility {
 			int l8 = row[17].Split(new char[]{','}).Length;
 			for (int i=0; i<3; i++) {
 				if (i < l8) {
-					float.TryParse(row[17].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column17[i]);
+					column17[i] = ToFloat(row[17].Split(new char[]{','})[i]);
 				} else {
 					this.column17[i]=0;
 				}
@@ -204,13 +203,13 @@ namespace ElviTix.TableUtility {
 			int l9 = row[18].Split(new char[]{','}).Length;
 			for (int i=0; i<3; i++) {
 				if (i < l9) {
-					float.TryParse(row[18].Split(new char[]{','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column18[i]);
+					column18[i] = ToFloat(row[18].Split(new char[]{','})[i]);
 				} else {
 					this.column18[i]=0;
 				}
 			}
 
-			float.TryParse(row[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out column19);
+			column19 = ToFloat(row[19]);
 
 			this.column20 = row[20];
 			// Turns backslash-n escapes into real line breaks, as in column 3.
@@ -219,7 +218,7 @@ namespace ElviTix.TableUtility {
 			if (row.Length > 31) {
 				int.TryParse(row[21], out this.Star);
 				int.TryParse(row[22], out this.tlength);
-				float.TryParse(row[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.CExp);
+				this.CExp = ToFloat(row[23]);
 				this.missionskill = row[24];
 				int.TryParse(row[25], out this.tasktypename);
 				int.TryParse(row[26], out this.tasknameColor);

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 
 namespace ElviTix.TableUtility {
@@ -69,11 +68,11 @@ namespace ElviTix.TableUtility {
                         ','}).Length;
             for (i = 0; (i < 4); i = (i + 1)) {
                 if ((i < lenth2)) {
-                    // Uses float.TryParse with the invariant culture, so "1.5" reads the same on every
+                    // Uses ToFloat, with the invariant culture, so "1.5" reads the same on every
                     // device. Because the cell is split on commas, values here cannot
                     // use comma decimals.
-                    float.TryParse(row[3].Split(new char[] {
-                                        ','})[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.value[i]);
+                    this.value[i] = ToFloat(row[3].Split(new char[] {
+                                        ','})[i]);
                 }
                 else {
                     // A missing value defaults to 1f, so "2" gives {2,1,1,1}.

@@ -1,4 +1,3 @@
-using System.Globalization;
 using UnityEngine;
 
 namespace ElviTix.TableUtility {
@@ -132,20 +131,20 @@ namespace ElviTix.TableUtility {
         /// </summary>
         public override void init(string[] row) {
             base.init(row);
-            float.TryParse(row[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money1);
-            float.TryParse(row[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money0);
-            float.TryParse(row[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money2);
-            float.TryParse(row[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money2_1);
-            float.TryParse(row[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money3);
-            float.TryParse(row[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money3_1);
-            float.TryParse(row[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money4);
-            float.TryParse(row[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money4_1);
-            float.TryParse(row[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money5);
-            float.TryParse(row[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money5_1);
-            float.TryParse(row[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money6);
-            float.TryParse(row[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money7);
-            float.TryParse(row[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money8);
-            float.TryParse(row[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.money8_1);
+            this.money1 = ToFloat(row[1]);
+            this.money0 = ToFloat(row[2]);
+            this.money2 = ToFloat(row[3]);
+            this.money2_1 = ToFloat(row[4]);
+            this.money3 = ToFloat(row[5]);
+            this.money3_1 = ToFloat(row[6]);
+            this.money4 = ToFloat(row[7]);
+            this.money4_1 = ToFloat(row[8]);
+            this.money5 = ToFloat(row[9]);
+            this.money5_1 = ToFloat(row[10]);
+            this.money6 = ToFloat(row[11]);
+            this.money7 = ToFloat(row[12]);
+            this.money8 = ToFloat(row[13]);
+            this.money8_1 = ToFloat(row[14]);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 
 namespace ElviTix.TableUtility {
@@ -36,7 +35,7 @@ namespace ElviTix.TableUtility {
         
         public override void init(string[] row) {
             base.init(row);
-            float.TryParse(row[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.expBoost);
+            this.expBoost = ToFloat(row[1]);
             int.TryParse(row[2], out this.costBaseValue);
             this.messageTip = row[3];
             this.messageTip = this.messageTip.Replace("\\n", "\n");

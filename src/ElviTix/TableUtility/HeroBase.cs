@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace ElviTix.TableUtility {
 	public partial class HeroBase : TableBase {
 		public HeroBase() { }
@@ -215,21 +213,21 @@ namespace ElviTix.TableUtility {
 			HEROTIPSTITLE = HEROTIPSTITLE.Replace( "\\n", "\n" );
 			HEROTIPSCONTENT = a[13];
 			HEROTIPSCONTENT = HEROTIPSCONTENT.Replace( "\\n", "\n" );
-			// float.TryParse uses the invariant culture, so a decimal point in the table reads the
+			// ToFloat uses the invariant culture, so a decimal point in the table reads the
 			// same on machines that use a comma for decimals.
-			float.TryParse( a[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out EXP );
+			EXP = ToFloat( a[14] );
 			int.TryParse( a[15], out TALENTPOINT );
 			int.TryParse( a[16], out ATKINC );
 			int.TryParse( a[17], out DEFINC );
 			int.TryParse( a[18], out MAGINC );
-			float.TryParse( a[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINATKPEN );
-			float.TryParse( a[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINDEFPEN );
-			float.TryParse( a[21], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINMAGPEN );
+			MAINATKPEN = ToFloat( a[19] );
+			MAINDEFPEN = ToFloat( a[20] );
+			MAINMAGPEN = ToFloat( a[21] );
 			int.TryParse( a[22], out MAINATKRANKPEN );
-			float.TryParse( a[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINATKORIGINPEN );
-			float.TryParse( a[24], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINDEFORIGINPEN );
-			float.TryParse( a[25], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAINMAGORIGINPEN );
-			float.TryParse( a[26], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out TALENTLIMIT );
+			MAINATKORIGINPEN = ToFloat( a[23] );
+			MAINDEFORIGINPEN = ToFloat( a[24] );
+			MAINMAGORIGINPEN = ToFloat( a[25] );
+			TALENTLIMIT = ToFloat( a[26] );
 			int.TryParse( a[27], out SKILLCOOLDOWNPEN );
 			int.TryParse( a[28], out SKILLCOSTPEN );
 			int.TryParse( a[29], out SKILLHURTPEN );
@@ -240,12 +238,12 @@ namespace ElviTix.TableUtility {
 			int.TryParse( a[34], out SKILLLV3GROW );
 			int.TryParse( a[35], out SKILLPENTIME );
 			int.TryParse( a[36], out VALUE36 );
-			float.TryParse( a[37], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE37 );
-			float.TryParse( a[38], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE38 );
+			VALUE37 = ToFloat( a[37] );
+			VALUE38 = ToFloat( a[38] );
 			int.TryParse( a[39], out VALUE39 );
 			int.TryParse( a[40], out VALUE40 );
 			int.TryParse( a[41], out VALUE41 );
-			float.TryParse( a[42], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE42 );
+			VALUE42 = ToFloat( a[42] );
 			int.TryParse( a[43], out VALUE43 );
 			int.TryParse( a[44], out VALUE44 );
 			int.TryParse( a[45], out VALUE45 );
@@ -275,7 +273,7 @@ namespace ElviTix.TableUtility {
 			DEFAULTREAD = a[52];
 			DEFAULTREAD = DEFAULTREAD.Replace( "\\n", "\n" );
 			int.TryParse( a[53], out BATTLETALENTPOINT );
-			float.TryParse( a[54], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPEED );
+			SPEED = ToFloat( a[54] );
 			FIRST_USENAME = a[55];
 			FIRST_USENAME = FIRST_USENAME.Replace( "\\n", "\n" );
 			// Columns 56 on (name and description ids, job, rarity, star, race, model, actor type,

@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace ElviTix.TableUtility {
 	public class HeroExtra : TableBase {
 		public HeroExtra() { }
@@ -35,7 +33,7 @@ namespace ElviTix.TableUtility {
 			// Six slots as well; parsing uses the invariant culture's decimal point.
 			for ( int i = 0; i < 6; i++ ) {
 				if ( i < LIFE_MAXNUMBER ) {
-					float.TryParse( a[2].Split( new char[] { ',' } )[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out LIFE[ i ] );
+					LIFE[ i ] = ToFloat( a[2].Split( new char[] { ',' } )[ i ] );
 				} else {
 					LIFE[ i ] = 0.0f;
 				}

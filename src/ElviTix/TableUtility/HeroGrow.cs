@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace ElviTix.TableUtility {
 	public class HeroGrow : TableBase {
 		public HeroGrow() { }
@@ -77,21 +75,21 @@ namespace ElviTix.TableUtility {
 			base.init( a );
 			// Each growth value parses to 0 when its cell is blank or malformed, so an empty
 			// column reads as no growth rather than an error.
-			float.TryParse( a[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXATKINIT );
-			float.TryParse( a[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXDEFINIT );
-			float.TryParse( a[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXMAGINIT );
-			float.TryParse( a[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXRESINIT );
-			float.TryParse( a[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXSPIRITINIT );
+			MAXATKINIT = ToFloat( a[1] );
+			MAXDEFINIT = ToFloat( a[2] );
+			MAXMAGINIT = ToFloat( a[3] );
+			MAXRESINIT = ToFloat( a[4] );
+			MAXSPIRITINIT = ToFloat( a[5] );
 			// Integer columns reject decimal text; "1.5" here parses to 0, not 1.
 			int.TryParse( a[6], out ATTRPOINT );
-			float.TryParse( a[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ATKGROW );
-			float.TryParse( a[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out DEFGROW );
-			float.TryParse( a[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAGGROW );
-			float.TryParse( a[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out RESGROW );
-			float.TryParse( a[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPIRITGROW );
-			float.TryParse( a[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXATKADD );
-			float.TryParse( a[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXDEFADD );
-			float.TryParse( a[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXMAGADD );
+			ATKGROW = ToFloat( a[7] );
+			DEFGROW = ToFloat( a[8] );
+			MAGGROW = ToFloat( a[9] );
+			RESGROW = ToFloat( a[10] );
+			SPIRITGROW = ToFloat( a[11] );
+			MAXATKADD = ToFloat( a[12] );
+			MAXDEFADD = ToFloat( a[13] );
+			MAXMAGADD = ToFloat( a[14] );
 			int.TryParse( a[15], out ATTRADD );
 			int.TryParse( a[16], out SECONDLIFEADD );
 			int.TryParse( a[17], out SECONDPOWERADD );
@@ -100,43 +98,43 @@ namespace ElviTix.TableUtility {
 			int.TryParse( a[20], out BATTLESECONDLIFEADD );
 			// These three reduce factors are floats read with the invariant culture's decimal
 			// point.
-			float.TryParse( a[21], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out FIRSTREDUCE );
-			float.TryParse( a[22], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out UPGRADEREDUCE );
-			float.TryParse( a[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out FIXREDUCE );
+			FIRSTREDUCE = ToFloat( a[21] );
+			UPGRADEREDUCE = ToFloat( a[22] );
+			FIXREDUCE = ToFloat( a[23] );
 			// Columns 24 on (the base values and coefficients that a hero's level and grade scale
 			// its battle attributes by) are read when the row has them.
 			if ( a.Length > 38 ) {
-				float.TryParse( a[24], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out GENERALI );
-				float.TryParse( a[25], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out GENALICOE );
-				float.TryParse( a[26], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MORAL );
-				float.TryParse( a[27], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MORALCOE );
-				float.TryParse( a[28], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPPOWERGROW );
-				float.TryParse( a[29], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPSPEEDGROW );
-				float.TryParse( a[30], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPSPEEDCOE );
-				float.TryParse( a[31], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ATSPEEDGROW );
-				float.TryParse( a[32], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ASPOWERGROW );
-				float.TryParse( a[33], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ASPOWERCOE );
-				float.TryParse( a[34], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out PARRYCOE );
-				float.TryParse( a[35], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MATTCOE );
-				float.TryParse( a[36], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MDEFCOE );
-				float.TryParse( a[37], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out WEAPONDAMAGE );
-				float.TryParse( a[38], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ARMORAMOUNTS );
+				GENERALI = ToFloat( a[24] );
+				GENALICOE = ToFloat( a[25] );
+				MORAL = ToFloat( a[26] );
+				MORALCOE = ToFloat( a[27] );
+				SPPOWERGROW = ToFloat( a[28] );
+				SPSPEEDGROW = ToFloat( a[29] );
+				SPSPEEDCOE = ToFloat( a[30] );
+				ATSPEEDGROW = ToFloat( a[31] );
+				ASPOWERGROW = ToFloat( a[32] );
+				ASPOWERCOE = ToFloat( a[33] );
+				PARRYCOE = ToFloat( a[34] );
+				MATTCOE = ToFloat( a[35] );
+				MDEFCOE = ToFloat( a[36] );
+				WEAPONDAMAGE = ToFloat( a[37] );
+				ARMORAMOUNTS = ToFloat( a[38] );
 			}
 			// Columns 39 on (the attribute range and coefficients and the per-star upgrades of the
 			// secondary stats that a hero's upgrade preview shows) are read when the row has them.
 			if ( a.Length > 50 ) {
-				float.TryParse( a[39], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MINATTR );
-				float.TryParse( a[40], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXATTR );
-				float.TryParse( a[41], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MINCOE );
-				float.TryParse( a[42], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAXCOE );
-				float.TryParse( a[43], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ASUPGRADE );
-				float.TryParse( a[44], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out HITUPGRADE );
-				float.TryParse( a[45], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out CRTUPGRADE );
-				float.TryParse( a[46], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPOTUPGRADE );
-				float.TryParse( a[47], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out EVADEUPGRADE );
-				float.TryParse( a[48], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out LUCKUPGRADE );
-				float.TryParse( a[49], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out KONGZHIUPGRADE );
-				float.TryParse( a[50], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out REACTIONUPGRADE );
+				MINATTR = ToFloat( a[39] );
+				MAXATTR = ToFloat( a[40] );
+				MINCOE = ToFloat( a[41] );
+				MAXCOE = ToFloat( a[42] );
+				ASUPGRADE = ToFloat( a[43] );
+				HITUPGRADE = ToFloat( a[44] );
+				CRTUPGRADE = ToFloat( a[45] );
+				SPOTUPGRADE = ToFloat( a[46] );
+				EVADEUPGRADE = ToFloat( a[47] );
+				LUCKUPGRADE = ToFloat( a[48] );
+				KONGZHIUPGRADE = ToFloat( a[49] );
+				REACTIONUPGRADE = ToFloat( a[50] );
 			}
 		}
 		private float GENERALI;

@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace ElviTix.TableUtility {
 	public partial class HeroModel : TableBase {
 		public HeroModel() { }
@@ -83,12 +81,12 @@ namespace ElviTix.TableUtility {
 					CARDPIC[ i ] = 6;
 				}
 			}
-			float.TryParse( a[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out PICSIZE );
-			float.TryParse( a[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MOVE1 );
+			PICSIZE = ToFloat( a[7] );
+			MOVE1 = ToFloat( a[8] );
 
-			float.TryParse( a[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MOVE2 );
-			float.TryParse( a[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ERROR1 );
-			float.TryParse( a[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ERROR2 );
+			MOVE2 = ToFloat( a[9] );
+			ERROR1 = ToFloat( a[10] );
+			ERROR2 = ToFloat( a[11] );
 			int.TryParse( a[12], out FUSIONEFFECT );
 			int.TryParse( a[13], out CLICKEFFECT );
 			// Up to four role ids are kept, and missing entries become 0.
@@ -100,7 +98,7 @@ namespace ElviTix.TableUtility {
 					ROLE[ i ] = 0;
 				}
 			}
-			float.TryParse( a[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out DRUGCD );
+			DRUGCD = ToFloat( a[15] );
 			// Columns 16 on (the two forms' materials, the two range scales, the radius, the y
 			// rotation) are read when the row has them.
 			if ( a.Length > 19 ) {
@@ -111,13 +109,13 @@ namespace ElviTix.TableUtility {
 				string[] range = a[17].Split( new char[] { ',' } );
 				for ( int i = 0; i < 2; i++ ) {
 					if ( i < range.Length ) {
-						float.TryParse( range[ i ], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out RANGE[ i ] );
+						RANGE[ i ] = ToFloat( range[ i ] );
 					} else {
 						RANGE[ i ] = 0;
 					}
 				}
-				float.TryParse( a[18], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out RADIUS );
-				float.TryParse( a[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ROTATEY );
+				RADIUS = ToFloat( a[18] );
+				ROTATEY = ToFloat( a[19] );
 			}
 		}
 

@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace ElviTix.TableUtility {
 	public class HeroQuality : TableBase {
 		public HeroQuality() { }
@@ -60,20 +58,20 @@ namespace ElviTix.TableUtility {
 			// The quality ratios below are floats that become 0 when a cell is blank or
 			// unparsable.
 			int.TryParse( a[2], out MAIN );
-			float.TryParse( a[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ATKPROPPEN );
-			float.TryParse( a[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out DEFPROPPEN );
-			float.TryParse( a[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out MAGPROPPEN );
-			float.TryParse( a[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out RESPROPPEN );
-			float.TryParse( a[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out SPIRITPROPPEN );
-			float.TryParse( a[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out VALUE8 );
+			ATKPROPPEN = ToFloat( a[3] );
+			DEFPROPPEN = ToFloat( a[4] );
+			MAGPROPPEN = ToFloat( a[5] );
+			RESPROPPEN = ToFloat( a[6] );
+			SPIRITPROPPEN = ToFloat( a[7] );
+			VALUE8 = ToFloat( a[8] );
 			// Columns 9 on (the per-grade upgrades of the secondary stats) are read when the row has
 			// them.
 			if ( a.Length > 13 ) {
-				float.TryParse( a[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ASUPGRADE );
-				float.TryParse( a[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out HITUPGRADE );
-				float.TryParse( a[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out CRTUPGRADE );
-				float.TryParse( a[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out EVADEUPGRADE );
-				float.TryParse( a[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out REACTIONUPGRADE );
+				ASUPGRADE = ToFloat( a[9] );
+				HITUPGRADE = ToFloat( a[10] );
+				CRTUPGRADE = ToFloat( a[11] );
+				EVADEUPGRADE = ToFloat( a[12] );
+				REACTIONUPGRADE = ToFloat( a[13] );
 			}
 		}
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -62,9 +61,9 @@ namespace ElviTix.TableUtility
 			this.cancelText = columns[5];
 			this.cancelText = this.cancelText.Replace("\\n", "\n");
 			this.iconText = columns[6];
-			// Duration is the only float here. TryParse uses the invariant culture, so the decimal
+			// Duration is the only float here. ToFloat uses the invariant culture, so the decimal
 			// separator is a point whatever the device setting. A failed parse gives 0.
-			float.TryParse(columns[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.duration);
+			this.duration = ToFloat(columns[7]);
 			this.sound = columns[8];
 			// The sound name and extra text also get backslash-n made into line breaks.
 			this.sound = this.sound.Replace("\\n", "\n");

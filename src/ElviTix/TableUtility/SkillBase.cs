@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
@@ -192,13 +191,13 @@ namespace ElviTix.TableUtility {
 
 			int.TryParse(param[13], out this.skillCasting);
 
-			// float.TryParse uses the invariant culture, so the decimal separator expected in the
+			// ToFloat uses the invariant culture, so the decimal separator expected in the
 			// cell is a point whatever the machine settings.
-			float.TryParse(param[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.range);
+			this.range = ToFloat(param[14]);
 
-			float.TryParse(param[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.width);
+			this.width = ToFloat(param[15]);
 
-			float.TryParse(param[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.cdInOne);
+			this.cdInOne = ToFloat(param[16]);
 
 			int.TryParse(param[17], out this.cdID);
 
@@ -255,9 +254,9 @@ namespace ElviTix.TableUtility {
 			this._ࢃ = param[47];
 			int.TryParse(param[48], out this._targetType);
 			int.TryParse(param[49], out this._conditionStrategy);
-			float.TryParse(param[50], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_focus_pitch);
-			float.TryParse(param[51], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_focus_yaw);
-			float.TryParse(param[52], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_focus_dist);
+			this._m_focus_pitch = ToFloat(param[50]);
+			this._m_focus_yaw = ToFloat(param[51]);
+			this._m_focus_dist = ToFloat(param[52]);
 			int.TryParse(param[53], out this._pwd);
 		}
 

@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace ElviTix.TableUtility {
 	/// <summary>
 	/// Skill heal row with three int columns, each 0 when unparsable.
@@ -37,7 +35,7 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[3], out this.follow);
 
 			// Columns 4 on, read under the names callers use.
-			float.TryParse(param[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_fHealRatio);
+			this._m_fHealRatio = ToFloat(param[4]);
 			int.TryParse(param[5], out this._m_iHealType);
 			int.TryParse(param[6], out this._ࡖ);
 		}

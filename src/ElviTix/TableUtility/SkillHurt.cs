@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
@@ -76,7 +75,7 @@ namespace ElviTix.TableUtility {
 			// Fills two floats with culture-invariant parsing. Example: "1.5" gives 1.5 and 0.
 			for (int i = 0; i < 2; i++) {
 				if (i < filled0) {
-					float.TryParse(param[2].Split(new char[] { ',' })[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.bonus[i]);
+					this.bonus[i] = ToFloat(param[2].Split(new char[] { ',' })[i]);
 				} else {
 					this.bonus[i] = 0f;
 				}
@@ -88,7 +87,7 @@ namespace ElviTix.TableUtility {
 
 			int.TryParse(param[5], out this.exposeAdd);
 
-			float.TryParse(param[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.forceBonus);
+			this.forceBonus = ToFloat(param[6]);
 
 			// Column 7 must be a JSON array, otherwise the cast or the parse throws.
 			this.range = (JArray)JsonConvert.DeserializeObject(param[7].ToString());
@@ -116,10 +115,10 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[13], out this._ࢺ);
 			this._m_iHurtRatio = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[14]);
 			this._mCittaRequire = param[15];
-			float.TryParse(param[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._extraHurtPercent);
+			this._extraHurtPercent = ToFloat(param[16]);
 			int.TryParse(param[17], out this._type);
 			int.TryParse(param[18], out this._m_iHurtType);
-			float.TryParse(param[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_fHurtRatio);
+			this._m_fHurtRatio = ToFloat(param[19]);
 			int.TryParse(param[20], out this._ࡀ);
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility {
 	/// <summary>
@@ -53,10 +52,10 @@ namespace ElviTix.TableUtility {
 
 			// Skillsound stores its own SamplRate as an int, so values from the two tables can
 			// differ in precision.
-			float.TryParse(param[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.samplRate);
+			this.samplRate = ToFloat(param[4]);
 
 			// Columns 5 on, read under the names callers use.
-			float.TryParse(param[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._pwq);
+			this._pwq = ToFloat(param[5]);
 		}
 
 		// Columns and values under the names callers use.

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
@@ -69,7 +68,7 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[2], out this.activeNums);
 
 			// Parsed as a float; an empty cell gives 0.
-			float.TryParse(param[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.activeTime);
+			this.activeTime = ToFloat(param[3]);
 
 			int.TryParse(param[4], out this.dieHp);
 
@@ -91,7 +90,7 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[13], out this._pws);
 			int.TryParse(param[14], out this._pwt);
 			int.TryParse(param[15], out this._ࡏ);
-			float.TryParse(param[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࢴ);
+			this._ࢴ = ToFloat(param[16]);
 			int.TryParse(param[17], out this._ࠇ);
 		}
 

@@ -52,9 +52,19 @@ namespace ElviTix.TableUtility {
 			string[] parts = cell.Split(',');
 			float[] values = new float[parts.Length];
 			for (int i = 0; i < parts.Length; i++) {
-				float.TryParse(parts[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out values[i]);
+				values[i] = ToFloat(parts[i]);
 			}
 			return values;
+		}
+
+		/// <summary>
+		/// A decimal cell ("1.5") read with the invariant culture, so a device whose locale writes
+		/// decimals with a comma reads it the same; a cell that does not parse gives 0.
+		/// </summary>
+		protected static float ToFloat(string cell) {
+			float value;
+			float.TryParse(cell, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value);
+			return value;
 		}
 	}
 }

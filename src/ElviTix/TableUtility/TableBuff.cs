@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -158,9 +157,9 @@ namespace ElviTix.TableUtility
                     _Limit[i] = -1;
             }
             int.TryParse(textValues[15], out _Disappear);
-            // float.TryParse uses the invariant culture, so the table's decimal separator does not
+            // ToFloat uses the invariant culture, so the table's decimal separator does not
             // depend on the device locale.
-            float.TryParse(textValues[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _NotActiveTime);
+            _NotActiveTime = ToFloat(textValues[16]);
             // Two ActiveFormat values; missing ones become 0 and extras are ignored.
             int leng1 = textValues[17].Split(',').Count();
             for (int i = 0; i < 2; i++)
@@ -174,7 +173,7 @@ namespace ElviTix.TableUtility
             // such as an object or a number. Malformed JSON throws from DeserializeObject, so one
             // bad cell stops this row's init.
             _TriggerProperty = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(textValues[18].ToString());
-            float.TryParse(textValues[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _TriggerTime);
+            _TriggerTime = ToFloat(textValues[19]);
 
             // Columns 20 on, read under the names callers use.
             int.TryParse(textValues[20], out this._buffType);
@@ -184,14 +183,14 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[24], out this._m_AttributeType);
             this._m_effectColor = ToInts(textValues[25]);
             int.TryParse(textValues[26], out this._m_State);
-            float.TryParse(textValues[27], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._hitRatio);
+            this._hitRatio = ToFloat(textValues[27]);
             this._m_EffectList = textValues[28];
             int.TryParse(textValues[29], out this._iBuffType);
             int.TryParse(textValues[30], out this._iParamA);
             int.TryParse(textValues[31], out this._iParamB);
             int.TryParse(textValues[32], out this._m_ChargeType);
-            float.TryParse(textValues[33], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._m_ChargeValue);
-            float.TryParse(textValues[34], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._value);
+            this._m_ChargeValue = ToFloat(textValues[33]);
+            this._value = ToFloat(textValues[34]);
             int.TryParse(textValues[35], out this._iDebuffType);
             int.TryParse(textValues[36], out this._m_AttributeValueInt);
             int.TryParse(textValues[37], out this._m_3MoreParam);
@@ -207,7 +206,7 @@ namespace ElviTix.TableUtility
             // Columns 44 on, read under the names callers use.
             int.TryParse(textValues[44], out this._QDamage);
             int.TryParse(textValues[45], out this._Type);
-            float.TryParse(textValues[46], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࠨ);
+            this._ࠨ = ToFloat(textValues[46]);
             int.TryParse(textValues[47], out this._pyw);
             int.TryParse(textValues[48], out this._Count);
             int.TryParse(textValues[49], out this._max);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -174,17 +173,17 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[4], out _IsFlying);
             int.TryParse(textValues[5], out _TaxisID);
             // Float columns parse with the invariant culture; an unparsable cell leaves 0.
-            float.TryParse(textValues[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _X);
-            float.TryParse(textValues[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Y);
-            float.TryParse(textValues[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _FlightSpeed);
-            float.TryParse(textValues[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Time);
+            _X = ToFloat(textValues[6]);
+            _Y = ToFloat(textValues[7]);
+            _FlightSpeed = ToFloat(textValues[8]);
+            _Time = ToFloat(textValues[9]);
             int.TryParse(textValues[10], out _IsLoop);
             // Missing coordinates default to 0. Example: "1.5,2" gives {1.5, 2, 0}.
             int leng = textValues[11].Split(',').Count();
             for (int i = 0; i < 3; i++)
             {
                 if(i<leng)
-                float.TryParse(textValues[11].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _CreatePos[i]);
+                _CreatePos[i] = ToFloat(textValues[11].Split(',')[i]);
                 else
                     _CreatePos[i] = 0;
             }
@@ -192,7 +191,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng1)
-                    float.TryParse(textValues[12].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _TargetPos[i]);
+                    _TargetPos[i] = ToFloat(textValues[12].Split(',')[i]);
                 else
                     _TargetPos[i] = 0;
             }
@@ -202,7 +201,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng2)
-                    float.TryParse(textValues[13].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Rotation[i]);
+                    _Rotation[i] = ToFloat(textValues[13].Split(',')[i]);
                 else
                     _Rotation[i] = 1;
             }
@@ -211,7 +210,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng3)
-                    float.TryParse(textValues[15].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _MidButtonRot[i]);
+                    _MidButtonRot[i] = ToFloat(textValues[15].Split(',')[i]);
                 else
                     _MidButtonRot[i] = 0;
             }
@@ -219,7 +218,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng4)
-                    float.TryParse(textValues[16].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ChestRot[i]);
+                    _ChestRot[i] = ToFloat(textValues[16].Split(',')[i]);
                 else
                     _ChestRot[i] = 0;
             }
@@ -229,7 +228,7 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 3; i++)
             {
                 if (i < leng5)
-                    float.TryParse(textValues[17].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _CreateScale[i]);
+                    _CreateScale[i] = ToFloat(textValues[17].Split(',')[i]);
                 else
                     _CreateScale[i] = 1;
             }
@@ -237,13 +236,13 @@ namespace ElviTix.TableUtility
             if (textValues.Length > 29)
             {
                 int.TryParse(textValues[19], out _ActionType);
-                float.TryParse(textValues[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Interval);
+                _Interval = ToFloat(textValues[20]);
                 int.TryParse(textValues[21], out _MountType);
                 int.TryParse(textValues[22], out _MountPoint1);
                 string[] scale = textValues[23].Split(',');
                 for (int i = 0; i < 3 && i < scale.Length; i++)
                 {
-                    float.TryParse(scale[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _MounLocaScale[i]);
+                    _MounLocaScale[i] = ToFloat(scale[i]);
                 }
                 int.TryParse(textValues[24], out _IsTargetSpawnActor);
                 int.TryParse(textValues[25], out _IsSourceRoot);

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -90,9 +89,9 @@ namespace ElviTix.TableUtility
         {
             base.init(textValues);
             int.TryParse(textValues[1], out _ID);
-            float.TryParse(textValues[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _NormalRate);
+            _NormalRate = ToFloat(textValues[2]);
             int.TryParse(textValues[3], out _IconID);
-            float.TryParse(textValues[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _EffectOfCD);
+            _EffectOfCD = ToFloat(textValues[4]);
             int.TryParse(textValues[5], out _AutoEquipment);
             // Two CD range bounds are read; missing ones become 0 and extras are ignored. Example:
             // "1.5" gives {1.5, 0}.
@@ -100,12 +99,12 @@ namespace ElviTix.TableUtility
             for (int i = 0; i < 2; i++)
             {
                 if (i < leng)
-                    float.TryParse(textValues[6].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _CDRange[i]);
+                    _CDRange[i] = ToFloat(textValues[6].Split(',')[i]);
                 else
                     _CDRange[i] = 0f;
             }
             int.TryParse(textValues[7], out _Guide);
-            float.TryParse(textValues[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _AwakefulBranch);
+            _AwakefulBranch = ToFloat(textValues[8]);
             _SkillName = textValues[9];
             // Escaped "\n" sequences become real newlines in the name and in the part description.
             _SkillName = _SkillName.Replace("\\n", "\n");
@@ -127,10 +126,10 @@ namespace ElviTix.TableUtility
                 int.TryParse(textValues[17], out _ClassFilter);
                 _HpBuff = textValues[18];
                 _MpBuff = textValues[19];
-                float.TryParse(textValues[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _LockTime);
+                _LockTime = ToFloat(textValues[20]);
                 int.TryParse(textValues[21], out _Para);
                 _ParaMiner = ToInts(textValues[22]);
-                float.TryParse(textValues[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _SkillCost);
+                _SkillCost = ToFloat(textValues[23]);
                 // The effects, a JSON list of {id, value} that a skill adds and removes.
                 _Type = string.IsNullOrEmpty(textValues[24]) ? new Newtonsoft.Json.Linq.JArray() : Newtonsoft.Json.Linq.JArray.Parse(textValues[24]);
             }

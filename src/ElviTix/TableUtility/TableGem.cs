@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -89,7 +88,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng1)
                 {
-                    float.TryParse(textValues[5].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ImpactValue[i]);
+                    _ImpactValue[i] = ToFloat(textValues[5].Split(',')[i]);
                 }
                 else
                 {

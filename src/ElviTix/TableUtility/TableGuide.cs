@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -61,7 +60,7 @@ namespace ElviTix.TableUtility
             int.TryParse(textValues[1], out _ID);
             int.TryParse(textValues[2], out _Unlocked);
             int.TryParse(textValues[3], out _ConditionID);
-            float.TryParse(textValues[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _VolumeNodd);
+            _VolumeNodd = ToFloat(textValues[4]);
             int.TryParse(textValues[5], out _StarNumber);
             int.TryParse(textValues[6], out _AttributesType);
             _AttributesDescribe = textValues[7];

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -81,11 +80,11 @@ namespace ElviTix.TableUtility
             base.init(textValues);
             int.TryParse(textValues[1], out _ImpactId);
             // Float cells parse with the invariant culture and fall back to 0.
-            float.TryParse(textValues[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ImpactValue);
-            float.TryParse(textValues[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ImpactValueScale);
-            float.TryParse(textValues[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _AnimationTime);
+            _ImpactValue = ToFloat(textValues[2]);
+            _ImpactValueScale = ToFloat(textValues[3]);
+            _AnimationTime = ToFloat(textValues[4]);
             int.TryParse(textValues[5], out _DisplayOrder);
-            float.TryParse(textValues[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _VisibleAreaOfTheProp);
+            _VisibleAreaOfTheProp = ToFloat(textValues[6]);
             int.TryParse(textValues[7], out _Style);
             int.TryParse(textValues[8], out _BackgroundChangeCondition);
             _ValueOfChange = textValues[9];
@@ -97,16 +96,16 @@ namespace ElviTix.TableUtility
 
             // Columns 12 on, read under the names callers use.
             int.TryParse(textValues[12], out this._qad);
-            float.TryParse(textValues[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࢡ);
+            this._ࢡ = ToFloat(textValues[13]);
             int.TryParse(textValues[14], out this._qaf);
             int.TryParse(textValues[15], out this._qag);
             int.TryParse(textValues[16], out this._ImageIDStart);
             this._ࡰ = textValues[17];
             this._qah = textValues[18];
             this._qai = textValues[19];
-            float.TryParse(textValues[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._qae);
-            float.TryParse(textValues[21], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡕ);
-            float.TryParse(textValues[22], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡘ);
+            this._qae = ToFloat(textValues[20]);
+            this._ࡕ = ToFloat(textValues[21]);
+            this._ࡘ = ToFloat(textValues[22]);
             int.TryParse(textValues[23], out this._ࡤ);
         }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -74,7 +73,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng)
                 {
-                    float.TryParse(textValues[1].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Spec[i]);
+                    _Spec[i] = ToFloat(textValues[1].Split(',')[i]);
                 }
                 else
                 {
@@ -86,7 +85,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng1)
                 {
-                    float.TryParse(textValues[2].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _FenceTexOffset[i]);
+                    _FenceTexOffset[i] = ToFloat(textValues[2].Split(',')[i]);
                 }
                 else
                 {
@@ -98,7 +97,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng2)
                 {
-                    float.TryParse(textValues[3].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _FenceTexOffset2[i]);
+                    _FenceTexOffset2[i] = ToFloat(textValues[3].Split(',')[i]);
                 }
                 else
                 {
@@ -110,27 +109,27 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng3)
                 {
-                    float.TryParse(textValues[4].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _MainTex_UVTransform[i]);
+                    _MainTex_UVTransform[i] = ToFloat(textValues[4].Split(',')[i]);
                 }
                 else
                 {
                     _MainTex_UVTransform[i] = 0;
                 }
             }
-            float.TryParse(textValues[5], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _DifExposure);
-            float.TryParse(textValues[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _SpecMppingLerp);
-            float.TryParse(textValues[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _RampColorLerp);
-            float.TryParse(textValues[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _RefractCube);
+            _DifExposure = ToFloat(textValues[5]);
+            _SpecMppingLerp = ToFloat(textValues[6]);
+            _RampColorLerp = ToFloat(textValues[7]);
+            _RefractCube = ToFloat(textValues[8]);
 
             // Columns 9 on, read under the names callers use.
             this._ࡨ = ToFloats(textValues[9]);
             this._qaj = ToFloats(textValues[10]);
             this._ࢫ = ToFloats(textValues[11]);
             this._ࣄ = ToFloats(textValues[12]);
-            float.TryParse(textValues[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡍ);
-            float.TryParse(textValues[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._qak);
-            float.TryParse(textValues[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡈ);
-            float.TryParse(textValues[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this._ࡕ);
+            this._ࡍ = ToFloat(textValues[13]);
+            this._qak = ToFloat(textValues[14]);
+            this._ࡈ = ToFloat(textValues[15]);
+            this._ࡕ = ToFloat(textValues[16]);
         }
 
 

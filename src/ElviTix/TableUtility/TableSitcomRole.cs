@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 
 namespace ElviTix.TableUtility
@@ -45,7 +44,7 @@ namespace ElviTix.TableUtility
             {
                 if (i < leng)
                 {
-                    float.TryParse(textValues[3].Split(',')[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Position[i]);
+                    _Position[i] = ToFloat(textValues[3].Split(',')[i]);
                 }
                 else
                 {

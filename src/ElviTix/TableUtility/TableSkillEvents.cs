@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -35,7 +34,7 @@ namespace ElviTix.TableUtility
         public override void init(string[] textValues)
         {
             base.init(textValues);
-            float.TryParse(textValues[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _Speed);
+            _Speed = ToFloat(textValues[1]);
             _Axits = textValues[2];
             _Axits = _Axits.Replace("\\n", "\n");
         }

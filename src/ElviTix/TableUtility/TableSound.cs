@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility
 {
@@ -38,7 +37,7 @@ namespace ElviTix.TableUtility
             _SoundPath = textValues[1];
             _SoundPath = _SoundPath.Replace("\\n", "\n");
             int.TryParse(textValues[2], out _SoundTimes);
-            float.TryParse(textValues[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _RepeatTime);
+            _RepeatTime = ToFloat(textValues[3]);
         }
  
 

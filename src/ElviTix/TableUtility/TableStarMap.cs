@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 namespace ElviTix.TableUtility {
 	/// <summary>
@@ -60,24 +59,24 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[5], out _goldcost);
 			_goldcost1 = ToInts(row[6]);
 			int.TryParse(row[7], out _fund);
-			float.TryParse(row[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _attack);
-			float.TryParse(row[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _def);
-			float.TryParse(row[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _hurt_boost);
-			float.TryParse(row[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _toughness);
-			float.TryParse(row[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _hp);
-			float.TryParse(row[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _cri_pro);
-			float.TryParse(row[14], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _hitrate_pro);
-			float.TryParse(row[15], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _quick_att_boost);
-			float.TryParse(row[16], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _pre_pro_att_boost);
-			float.TryParse(row[17], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _goldbase);
-			float.TryParse(row[18], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_3);
-			float.TryParse(row[19], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_4);
-			float.TryParse(row[20], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _blockscore);
-			float.TryParse(row[21], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _physearn);
-			float.TryParse(row[22], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _magearn);
-			float.TryParse(row[23], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _dodgepercent);
-			float.TryParse(row[24], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_9);
-			float.TryParse(row[25], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _ability_10);
+			_attack = ToFloat(row[8]);
+			_def = ToFloat(row[9]);
+			_hurt_boost = ToFloat(row[10]);
+			_toughness = ToFloat(row[11]);
+			_hp = ToFloat(row[12]);
+			_cri_pro = ToFloat(row[13]);
+			_hitrate_pro = ToFloat(row[14]);
+			_quick_att_boost = ToFloat(row[15]);
+			_pre_pro_att_boost = ToFloat(row[16]);
+			_goldbase = ToFloat(row[17]);
+			_ability_3 = ToFloat(row[18]);
+			_ability_4 = ToFloat(row[19]);
+			_blockscore = ToFloat(row[20]);
+			_physearn = ToFloat(row[21]);
+			_magearn = ToFloat(row[22]);
+			_dodgepercent = ToFloat(row[23]);
+			_ability_9 = ToFloat(row[24]);
+			_ability_10 = ToFloat(row[25]);
 		}
 	}
 }
