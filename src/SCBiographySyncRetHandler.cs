@@ -38,8 +38,8 @@ public class SCBiographySyncRetHandler : IPacketHandler
                     bio.isOpen = (bInfo.isOpen == 0) ? false : true;
                     bio.progress = bInfo.progress;
                     bio.curStage = bInfo.curStage;
-                    // finishedList is appended to rather than replaced, so repeated syncs can add
-                    // duplicate entries.
+                    // finishedList is replaced with the server's list on every sync.
+                    bio.finishedList.Clear();
                     bio.finishedList.AddRange(bInfo.finishedList);
                     bio.isDig = (bInfo.isDig == 0) ? false : true;
                     bio.isReward = (bInfo.isReward == 0) ? false : true;
