@@ -45,8 +45,8 @@ public class SCDispatchTaskStartHandler : IPacketHandler
                     }
                 }
             }
-            // This runs outside the null check on the manager above.
-            DispatchManager.dispatchManager.UpdateDispatchComplete(ret.count);
+            if (null != DispatchManager.dispatchManager)
+                DispatchManager.dispatchManager.UpdateDispatchComplete(ret.count);
             DispatchWindow window = WindowManager.mWinMgr.findWindow("UI_Dispatch") as DispatchWindow;
             if (null != window)
             {
