@@ -95,8 +95,8 @@ public class SCDrawRetHandler : IPacketHandler
                     {
                         BagData.Item item = DataManager.instance.mBagData.AddItem(vo.mEquip);
                         string itemName = string.Format("抽到奖品(装备:{0})", Strings.LookUpDictionary(item.mConfig.name, new string[0]));
-                        // The count comes from the Item field, not the equip field.
-                        SDKManager.OnGetItem(item, vo.Item.itemCount, "抽奖获得");
+                        // Each equip entry adds a single piece of equipment.
+                        SDKManager.OnGetItem(item, 1, "抽奖获得");
                     }
                     else
                     {
