@@ -15,9 +15,9 @@ public class SCGetGangNewsHandler : IPacketHandler
         {
             // The second argument is false here, the same as for pushed news.
             SociatyManager.instance.HandleNews(packet.news, false);
-            // This reports under the SCGetGangMembers id, so listeners waiting on that id are the
+            // This reports under the SCGetGangNews id, so listeners waiting on that id are the
             // ones that react.
-            MainToolkit.s_instance.OnRecievedNetMsg(com.elvitix.mo.message.MessageID.SCGetGangMembers, packet.err_code, packet);
+            MainToolkit.s_instance.OnRecievedNetMsg(com.elvitix.mo.message.MessageID.SCGetGangNews, packet.err_code, packet);
         }
     }
 }
