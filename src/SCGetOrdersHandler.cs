@@ -52,7 +52,8 @@ public class SCAcknowledgeOrderHandler : IPacketHandler
                 OrderManager.Instance.mMessageCenter.NotifyEvent((int)OrderManager.OrderMessageCenter.OrderMessage.MSG_NEW_FINISHED_ORDER, order);
             }
             OrderManager.Instance.mMessageCenter.NotifyEvent((int)OrderManager.OrderMessageCenter.OrderMessage.MSG_UPDATE_ORDERS, null);           
-            UIParamsPool.params1.Declare("productId", order.productId);
+            if (order != null)
+                UIParamsPool.params1.Declare("productId", order.productId);
             UIParamsPool.params1.Declare("count", (int)PlayerManager.GetInstance().charge - changeValue);
             MsgCenter.ShowMessage((int)MsgCenter.MessageCommon.RECIVED_CHARGE);            
             HeroToolkit.SyncPlayerAtt(null, new PlayerAttType[] { PlayerAttType.player_charge_amount, PlayerAttType.player_charge_diamon });            
