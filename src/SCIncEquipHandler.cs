@@ -40,10 +40,12 @@ public class SCIncEquipHandler : IPacketHandler
 				ItemInfo nt = items[itemindex];
 				int tid = nt.itemId;
                 int count = nt.amount;
-                // Amounts may come back negative; UseItem always gets the magnitude, so -5 and 5
-                // both remove five items.
-                if (count < 0) count = -count;
-                BagData.instance.UseItem(tid, null, count, true);
+                // Consumed items come back negative and are taken from the bag; granted items
+                // come back positive and are added, so -5 removes five items and 5 adds five.
+                if (count > 0)
+                    BagData.instance.AddItem(nt);
+                else
+                    BagData.instance.UseItem(tid, null, -count, true);
 			}
 
 
