@@ -68,9 +68,9 @@ public class SCOperateBiographyRetHandler : IPacketHandler
                 PlayerManager.GetInstance().mLeftBiographyCount -= 1;
                 BiographyManager.GetInstance().mCurTaskLineId = BiographyManager.GetInstance().mNextTaskLineId;
                 BiographyDetails mDetail = TableManager.GetInstance().GetData<BiographyDetails>(mBiographyData.mCurTaskLineId);
-                // Task types 7 and 8 unlock points and reveal the next ones, then return. They
-                // skip the reward capture and the protagonist move below, but the shared reward
-                // grant after the branch is skipped too.
+                // Task types 7 and 8 unlock points and reveal the next ones. They skip the
+                // reward capture and the protagonist move below; the shared reward grant after
+                // the branch still runs.
                 if (mDetail.mTaskType == 7)
                 {
                     // When the reply carries a value, it is stored as the end time and a jump is
@@ -83,9 +83,8 @@ public class SCOperateBiographyRetHandler : IPacketHandler
                     BiographyManager.GetInstance().UnLockThePoints(mBiographyData.mTaskLid, false, false);
                     BiographyManager.GetInstance().UnLockPreEndPoints(mBiographyData.mTaskLid);
                     BiographyManager.GetInstance().ShowNextPoints(mBiographyData.mTaskLid, true, true);
-                    return;
                 }
-                if (mDetail.mTaskType == 8)
+                else if (mDetail.mTaskType == 8)
                 {
                     if (ret.hasValue)
                     {
@@ -95,7 +94,6 @@ public class SCOperateBiographyRetHandler : IPacketHandler
                     BiographyManager.GetInstance().UnLockThePoints(mBiographyData.mTaskLid, false, false);
                     BiographyManager.GetInstance().UnLockPreEndPoints(mBiographyData.mTaskLid);
                     BiographyManager.GetInstance().ShowNextPoints(mBiographyData.mTaskLid, true, true);
-                    return;
                 }
                 else if (mDetail.mTaskType == 17)
                 {
@@ -115,10 +113,13 @@ public class SCOperateBiographyRetHandler : IPacketHandler
                         BiographyManager.mRewards = TaskReward.GetRewards(ret.Reward);
                     }
                 }
-                BiographyManager.GetInstance().UnLockThePoints(BiographyManager.GetInstance().mCurBiography.mTaskLid, false, false);
-                // This assumes the biography window is open, since it is not checked for null
-                // here.
-                windowControl.MoveProtagonist();
+                if (mDetail.mTaskType != 7 && mDetail.mTaskType != 8)
+                {
+                    BiographyManager.GetInstance().UnLockThePoints(BiographyManager.GetInstance().mCurBiography.mTaskLid, false, false);
+                    // This assumes the biography window is open, since it is not checked for null
+                    // here.
+                    windowControl.MoveProtagonist();
+                }
             }
             else if ((BiographyCommand)ret.Operate == BiographyCommand.JUMPTO)
             {              
