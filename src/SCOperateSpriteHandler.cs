@@ -71,10 +71,14 @@ public class SCOperateSpriteHandler : IPacketHandler
                     GhostWindow.feed_ghost_id = msg.productInfo.itemId;
                     // Feed cooldown ends mFeedCD seconds after server time; with a 30 CD it is
                     // serverTime + 30000 ms.
-                    GhostWindow.lastfeed_time = DataManager.instance.remoteData.serverTime + window.mFeedCD * 1000;
+                    if (window != null)
+                    {
+                        GhostWindow.lastfeed_time = DataManager.instance.remoteData.serverTime + window.mFeedCD * 1000;
+                    }
 					bool showLevelup = false;
-					// Unlike tease, feed uses window without a null check, so it expects the ghost
-					// window to be open.
+					// As in tease, feed only uses window while the ghost window is open.
+					if (window != null)
+					{
 					window.mCurLv = g.level;
 					// A level gain makes the exp gap meaningless, so exp is shown as levelUpCount
 					// times the level's needExp instead.
@@ -95,6 +99,7 @@ public class SCOperateSpriteHandler : IPacketHandler
                         window.ShowAddProcess(g, GhostWindow.SliderType.slider_hungry, msg.productInfo.hungry - g.hungry);
                         window.ShowAddProcess(g, GhostWindow.SliderType.slider_happy, msg.productInfo.val - g.happy);
                         window.ShowAddProcess(g, GhostWindow.SliderType.slider_exp, msg.productInfo.exp - g.exp);
+					}
 					}
 					g.isChanged = false;
 					g.happy = msg.productInfo.val;
