@@ -128,7 +128,8 @@ public class SCUseItemRetHandler : IPacketHandler
             if (message.hasUsedItem)
             {
                 useItem = UIStat.Instance.GetValue<BagWindow.UsingItem>("USING_ITEM");
-                SEToolkit.PlayUseItemSE(useItem.item);
+                if (useItem != null)
+                    SEToolkit.PlayUseItemSE(useItem.item);
                 // The package check has to run before PutReward, because it decides whether
                 // PutReward shows its own notice.
                 effectPackage = CheckPackageEffect(useItem, message);
