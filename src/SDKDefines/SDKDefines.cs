@@ -169,6 +169,7 @@ namespace SDKDefines
     public class RestartGameTask : ISDKTask
     {
         bool _pending;
+        bool _asked;
 
         static RestartGameTask _instance;
 
@@ -212,8 +213,11 @@ namespace SDKDefines
                 if (_pending)
                 {
                     // The confirm callback clears the shared instance; until then each DoTask call
-                    // runs this branch again.
-                    MsgCenter.ShowMessage(262, new MsgCenter.MsgResult(ConfirmClick), new string[0]);
+                    // runs this branch again, and asks again only while the dialog could not show.
+                    if (!_asked)
+                    {
+                        _asked = MsgCenter.ShowMessage(262, new MsgCenter.MsgResult(ConfirmClick), new string[0]);
+                    }
                 }
                 else
                 {
