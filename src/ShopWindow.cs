@@ -214,11 +214,11 @@ public class ShopWindow : WindowActor {
 	}
 
 	/// <summary>
-	/// Entry point for the pouch prompt. It returns early while a batch is still queued in
-	/// s_CoinDiamondPockets, so a second call cannot start an overlapping run.
+	/// Entry point for the pouch prompt. It returns early while a run is in progress
+	/// (s_IsUsingPockets), so a second call cannot start an overlapping run.
 	/// </summary>
 	static public void NofityUsePockets() {
-		if (null == s_CoinDiamondPockets || (G_PktCoin.Count == 0 && G_PktDiamond.Count == 0)) {
+		if (null == s_CoinDiamondPockets || !s_IsUsingPockets) {
 			if (null == s_CoinDiamondPockets)
 				s_CoinDiamondPockets = new List<BagData.Item> ();
 		} else {
