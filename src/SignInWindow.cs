@@ -178,10 +178,10 @@ public class SignInItem : MonoBehaviour
         {
             //补签
             int cursignInDay = PlayerManager.GetInstance().SignInCount;
-            // In addSign state, day is always above SignInCount, so this price prompt appears only
-            // if the count has moved since getState ran. Otherwise the click falls through to the
+            // In addSign state, day is above SignInCount, so this price prompt appears unless the
+            // count has moved past this day since getState ran. Then the click falls through to the
             // reward preview.
-            if (day <= cursignInDay)
+            if (day > cursignInDay)
             {
                 ElviTix.TableUtility.ConstDefinition fillIn = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.ConstDefinition), 29) as ElviTix.TableUtility.ConstDefinition;
                 int[] priceArr = GHelper.toIntArray(fillIn.stringValue);
