@@ -329,9 +329,8 @@ public class SitcomCamera :  SitcomSystem.Action {
 
 		com.values["oncomplete"] = "onTweenComplete";
 
-		// AddComponent, not AddMissingComponent, so every move stacks another callback. A move
-		// without "lookpath" only ever fires one completion, so the count never reaches 2 and the
-		// sequence waits.
+		// AddComponent, not AddMissingComponent: with "lookpath" a second callback is stacked
+		// below, so the camera's one completion counts 2. A move without it starts its count at 1.
 		SitcomTweenCallback cb = gameObject.AddComponent<SitcomTweenCallback>();
 		cb.onComplete = onMovePathComplete;
 
@@ -370,6 +369,8 @@ public class SitcomCamera :  SitcomSystem.Action {
 			tcb.onComplete = onMovePathTargetComplete;
 
 			targetTween.Play ();
+		} else {
+			tween_complete = 1;
 		}
 
 		
