@@ -240,20 +240,21 @@ public class SitcomDummy : SitcomSystem.Action {
 		Vector3 sc				= transform.localScale;	// 当前相对缩放
 		
 		float sec				= 0;
+		float start				= Time.time;
 		WaitForSeconds ws		= new WaitForSeconds(0.02f);
 		while (sec < duration && transform != null) {
 			
-			// Progress is elapsed over duration, e.g. 0.5 s of 2 s gives 0.25; time advances by
-			// Time.deltaTime per step while each wait lasts 0.02 s.
+			// Progress is elapsed over duration, e.g. 0.5 s of 2 s gives 0.25; elapsed time is
+			// measured from the start after each wait of at least 0.02 s.
 			float amt			= sec / duration;
 			
 			transform.position	= Vector3.Lerp(po, position, amt);
 			transform.rotation	= Quaternion.Lerp(ro, rotation, amt);
 			transform.localScale= Vector3.Lerp(sc, scale, amt);
 
-			sec					= sec + Time.deltaTime;
-
 			yield return ws;
+
+			sec					= Time.time - start;
 			
 		}
 		
