@@ -79,9 +79,9 @@ public class SitcomEffect : SitcomSystem.Action
 	private void hide() {
 
 		GameObject targetObject		= GameObject.Find(evt);
-		// If the effect is not found the step returns without calling runNextAction, so the
-		// sequence stops here.
+		// If the effect is not found there is nothing to hide, so the sequence simply advances.
 		if (targetObject == null) {
+			runNextAction();
 			return;
 		}
 
