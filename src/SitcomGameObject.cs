@@ -188,6 +188,7 @@ public class SitcomGameObject : SitcomSystem.Action {
 		Vector3 sc				= transform.localScale;	// 当前相对缩放
 		
 		float sec				= 0;
+		float start				= Time.time;
 		WaitForSeconds ws		= new WaitForSeconds(0.02f);
 		// Unlike the character version, this loop does not check for a destroyed object.
 		while (sec < duration) {
@@ -200,9 +201,9 @@ public class SitcomGameObject : SitcomSystem.Action {
 			transform.rotation	= Quaternion.Lerp(ro, rotation, amt);
 			transform.localScale= Vector3.Lerp(sc, scale, amt);
 			
-			sec					= sec + Time.deltaTime;
-			
 			yield return ws;
+			
+			sec					= Time.time - start;
 			
 		}
 		
