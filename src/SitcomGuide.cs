@@ -336,8 +336,8 @@ public class SitcomGuide : SitcomSystem.Action
 	{
         JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
         int id = parseObj["id"].ToObject<int>();
-        string targetPath = parseObj["target"].ToString();
-        GameObject path = GameObject.Find(targetPath);
+        string targetPath = null != parseObj.Property("target") ? parseObj["target"].ToString() : null;
+        GameObject path = string.IsNullOrEmpty(targetPath) ? null : GameObject.Find(targetPath);
 
         EffectManager.Instance.play(id, null, path, onEffectCallback);
 		runNextAction ();
