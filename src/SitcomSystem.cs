@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using ElviTix.TableUtility;
 using UnityEngine;
@@ -137,7 +138,7 @@ public class SitcomSystem
     //获得
     public object getParam(string key)
     {
-        if (!parameters.ContainsKey(key)) return null;
+        if (parameters == null || !parameters.ContainsKey(key)) return null;
         return parameters[key];
     }
 
@@ -526,7 +527,7 @@ public class SitcomSystem
             subNode = node.Attributes["DELAY"];
             if (subNode != null)
             {
-                action.actionDelayTime = float.Parse(subNode.Value);
+                action.actionDelayTime = float.Parse(subNode.Value, CultureInfo.InvariantCulture);
             }
             
             subNode = node.Attributes["END"];
@@ -550,7 +551,7 @@ public class SitcomSystem
             subNode = node.Attributes["TIME"];
             if (subNode != null)
             {
-                action.actionTime = float.Parse(subNode.Value);
+                action.actionTime = float.Parse(subNode.Value, CultureInfo.InvariantCulture);
                 actions.Add(action);
             }
         }
@@ -668,9 +669,7 @@ public class SitcomSystem
                 break;
         }
 
-        // Stored before a match is known; if nothing plays, the callback stays set for the next
-        // cutscene.
-        this.onComplete = onComplete;
+        // The callback is stored only when a matching row is played.
 
         int battleType = BattleSceneManager.GetInstance().currentBattleType;
         int tiggerid = -1;
@@ -752,7 +751,11 @@ public class SitcomSystem
             }
 
             // Only the first matching row in pool order is played, even if it fails.
-            return play(sitcomData.SitcomID);
+            var previousOnComplete = this.onComplete;
+            this.onComplete = onComplete;
+            if (play(sitcomData.SitcomID)) return true;
+            this.onComplete = previousOnComplete;
+            return false;
         }
         return false;
     }
@@ -764,8 +767,11 @@ public class SitcomSystem
             return false;
         }
 
+        var previousOnComplete = this.onComplete;
         this.onComplete = onComplete;
-        return play(id);
+        if (play(id)) return true;
+        this.onComplete = previousOnComplete;
+        return false;
     }
 
     public bool GuideTrigger(string sitcomPath, SitcomSystem.OnSitcomComplete onComplete = null, params object[] param)
