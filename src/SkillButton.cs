@@ -204,7 +204,7 @@ public class SkillButton : MonoBehaviour
             updateBtState();
             if (!PlayerManager.GetInstance().HasAnyFunc(16u) && null != actor && (actor.GetActorData().SkillInfos[actor.FormIndex][SkillManager.SpellIndex].SpellInfo.SpellType & 0x0101) > 0)
             {
-                StartCoroutine(ShowGuideFinger());
+                StartCoroutine("ShowGuideFinger");
             }
         }
         else
@@ -215,8 +215,8 @@ public class SkillButton : MonoBehaviour
                 updateBtState();
                 
                 // Stops a pending guide-finger coroutine so it cannot show the finger once
-                // cooldown restarts; this also stops pending skill tips.
-                StopAllCoroutines();
+                // cooldown restarts; pending skill tips keep running.
+                StopCoroutine("ShowGuideFinger");
                 finger.SetActive(false);
             }
         }
