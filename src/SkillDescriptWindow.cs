@@ -54,9 +54,9 @@ public class SkillDescriptWindow : WindowActor {
         }
         if((bool)m_okBtn) {
             // Level-to-max needs at least two levels left and hero level of at least the number of
-            // remaining levels. Example: Cur 3, Max 6 shows only at hero level 3 or more. hero is
-            // dereferenced here before the null check below.
-            m_okBtn.gameObject.SetActive(curSkill.Level > 0 && curSkill.MaxLevel > curSkill.CurLevel + 1 && canLvUpSkill != false && hero.HeroLevel >= curSkill.MaxLevel - curSkill.CurLevel);
+            // remaining levels. Example: Cur 3, Max 6 shows only at hero level 3 or more. A missing
+            // hero hides it.
+            m_okBtn.gameObject.SetActive(curSkill.Level > 0 && curSkill.MaxLevel > curSkill.CurLevel + 1 && canLvUpSkill != false && hero != null && hero.HeroLevel >= curSkill.MaxLevel - curSkill.CurLevel);
             if (m_okBtn.gameObject.activeSelf) {
                 m_okBtn.onClick = LvUpAll_Click;
             }
@@ -72,6 +72,7 @@ public class SkillDescriptWindow : WindowActor {
                 viewCopy = copy.GetComponent<SkillDescriptView>() ;
                 viewCopy.parentWindow = this ;
             }
+            viewCopy.gameObject.SetActive(true);
             targetView = viewCopy;
             skillObjects[1].DeclareUIParam();
             view.Reset(skillObjects[1]);
