@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Globalization;
 using ElviTix.TableUtility;
 
 public class SkillEvents
@@ -30,8 +31,8 @@ public class SkillEvents
 			for (int k = 0; k < arrEvents.Length; k += 3)
 			{
 				evt.evt_type = int.Parse(arrEvents[k]);
-				evt.时间 = float.Parse(arrEvents[k + 1]);
-				evt.par1 = float.Parse(arrEvents[k + 2]);
+				evt.时间 = float.Parse(arrEvents[k + 1], CultureInfo.InvariantCulture);
+				evt.par1 = float.Parse(arrEvents[k + 2], CultureInfo.InvariantCulture);
 
 				// 按时间进行排序
 				int evtSeq = 0;
