@@ -110,6 +110,10 @@ public class SkillInfo
 		// This must run before the reads below, because an equipped matching mental art replaces
 		// SkillIDBase and mSkillData with the transformed skill.
 		CheckCittaSkillInfo(nextLevel, chittas);
+		if (mSkillData == null)
+		{
+			return;
+		}
 
 		int effectType = mSkillData.mSkillType;
 		mEffectType = SkillManager.GetEffectType(effectType);
