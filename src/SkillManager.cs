@@ -300,14 +300,15 @@ public class SkillManager
 	{
 		List<int> rlSummonIds = new List<int>();
 		// The shared static table is cleared on every call, so this method cannot run reentrantly.
-		// A zero odds entry repeats a cumulative key, and Dictionary.Add throws on that duplicate.
+		// A zero odds entry repeats a cumulative key, so that entry is skipped.
 		_dicTmp.Clear ();
 		float nOddsTmp = 0.0f;
 		for(int i = 0;i < jSummonIds.Count;i++)
 		{
 			JObject jSummonId = (JObject)jSummonIds[i];
 			nOddsTmp += float.Parse(jSummonId["odds"].ToString());
-			_dicTmp.Add(nOddsTmp,jSummonId["id"].ToString());
+			if (!_dicTmp.ContainsKey(nOddsTmp))
+				_dicTmp.Add(nOddsTmp,jSummonId["id"].ToString());
 		}
 		float nRand = UnityEngine.Random.Range(0.0f,100.0f);
 		// This relies on the dictionary enumerating in insertion order, which matches ascending
