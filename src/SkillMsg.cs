@@ -399,7 +399,7 @@ public struct SkillMsg {
     /// </summary>
     public SkillMsg ࢵ {
         get {
-            if (ࡦ == null) {
+            if (ࡦ == null || nas == null) {
                 return default(SkillMsg);
             }
             if (ࡦ.psy > 0) {
