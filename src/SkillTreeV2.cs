@@ -66,7 +66,7 @@ public class SkillTreeV2 : AutoBindMono
     /// The screen counts as busy while a reset is running or any pushed point effect is still alive
     /// under the pusher.
     /// </summary>
-    public bool IsBusy => isResetting || m_EFPusher.transform.childCount > 0;
+    public bool IsBusy => isResetting || (m_EFPusher && m_EFPusher.transform.childCount > 0);
 
     /// <summary>
     /// True when some other skill with level 1 or more has type 4; the given index is skipped so a
@@ -308,8 +308,7 @@ public class SkillTreeV2 : AutoBindMono
             // Seeds every slot with a level-1 message before the real pass, because
             // UpdateSkillStatus may read a parent slot that has not been rebuilt yet.
             skillMsgs[idx] = new SkillMsg(actorData, idx, 1);
-            if (skillMsgs[idx].naz > 0)
-                skillMsgs[idx].nau = idx % skillMsgs[idx].naz;
+            skillMsgs[idx].nau = 0;
         }
 
         for (int i = 0; i < m_Skill.Length; i++)
