@@ -160,7 +160,7 @@ public class SocFBView : WindowActor {
 			TaskReward[] rewards;
 			// The choice between first-time and regular rewards depends on isFirstTime; keep the
 			// branches together if that flag changes.
-			if (!m_Grave.isFirstTime) {
+			if (m_Grave.isFirstTime) {
 				rewards = m_Grave.FirstRewardsAt( m_Grave.index );
 			} else {
 				rewards = m_Grave.RewardsAt( m_Grave.index );

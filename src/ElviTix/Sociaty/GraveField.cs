@@ -234,7 +234,8 @@ namespace ElviTix.Sociaty
         /// </summary>
         public int battleSoundID;
         public int difficultyCount { get { return total; } }
-        public bool isFirstTime { get { return IsFirst; } }
+        // No member has made the first kill yet, so a win pays the first-kill rewards (SocFBItem's willFirstKill).
+        public bool isFirstTime { get { return FirstKiller == 0; } }
         public TaskReward[] rewards { get { return rewardsCurDead; } }
         public SocityMachineCemetery graveConfigInfo { get { return data; } }
         public HeroStruct bossData { get { return boss; } }
