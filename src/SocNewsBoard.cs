@@ -92,6 +92,9 @@ public class SocNewsBoard : MonoBehaviour {
 
 	void Update ()
 	{
+		if (null == m_RichText) {
+			return ;
+		}
 		// Entries are trimmed only above twice the limit, back down to 2x; e.g. limit 20 keeps 40.
 		if (m_RichText.contentCount > m_LimitNews*2)
 		{
