@@ -300,8 +300,8 @@ public class SocPowerAdapter : WindowAdapter
     }
 
     /// <summary>
-    /// Each button is wired to its own building handler. The quit listener is added once for the
-    /// lifetime of the window.
+    /// Each button is wired to its own building handler. The quit and upgrade listeners are added
+    /// once for the lifetime of the window.
     /// </summary>
     void Start()
     {
@@ -309,6 +309,7 @@ public class SocPowerAdapter : WindowAdapter
         if (m_WuGuan.m_BtnUpgrade) m_WuGuan.m_BtnUpgrade.onClick = WG_Upgrade;
         if (m_Depot.m_BtnUpgrade) m_Depot.m_BtnUpgrade.onClick = CK_Upgrade;
         SociatyManager.Singleton.AddEventListener(Event_QuitGang, GangEvent.quit_member);
+        SociatyManager.Singleton.AddEventListener(Event_Upgraded, GangEvent.gang_upgraded);
     }
 
     /// <summary>
