@@ -107,11 +107,21 @@ public class StarMapManager
 		int nStarId = hero.m_iStar;
 		int nBlock = nStarId % 100;
 		int nSector = nStarId / 100 % 100; //块
-		for (int i = 0; i < nSector; i++)
+		for (int i = 0; i < nSector - 1; i++)
 		{
 			nBlock += g_maxBlockNumArr[i];
 		}
 		return nBlock;
+	}
+
+	private static int NextStarIdAfter(int cur)
+	{
+		int nSector = Mathf.Max(1, cur / 100 % 100);
+		if (cur % 100 == g_maxBlockNumArr[nSector - 1])
+		{
+			return cur / 10000 * 10000 + (nSector + 1) * 100 + 1;
+		}
+		return cur + 1;
 	}
 
 	public static int GetCurrentStarId(ActorData hero)
@@ -348,7 +358,7 @@ public class StarMapManager
 		int[] nCostItemId = new int[0];
 
 
-		for (int i = GetNextStarId(hero); i <= tarLevel; i++)
+		for (int i = GetNextStarId(hero); i <= tarLevel; i = NextStarIdAfter(i))
 		{
 			TableStarMap data = TableManager.GetInstance().GetData<TableStarMap>(i);
 			if (data == null)
@@ -406,7 +416,7 @@ public class StarMapManager
 		costItemCount = new int[g_starsNeeded.Length];
 		lv = 0;
 
-		for (int i = GetNextStarId(hero); i <= tarLevel; i++)
+		for (int i = GetNextStarId(hero); i <= tarLevel; i = NextStarIdAfter(i))
 		{
 			data = TableManager.GetInstance().GetData<TableStarMap>(i);
 			if (data == null)
