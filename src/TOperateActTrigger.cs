@@ -13,7 +13,7 @@ public class TOperateActTrigger : MonoBehaviour
         // The trigger shows only for doing or complish, and is hidden when the activity is not
         // found.
         gameObject.SetActive(activity != null &&
-            (activity.TaskState == TaskState.doing || activity.TaskState == TaskState.complish));
+            (activity.state == TaskState.doing || activity.state == TaskState.complish));
         // It is paired with the removal in OnDestroy so a destroyed object is never called back.
         OperateActivityManager.Instance.callbackCtor.AddEventListener(OnActChanged,
             TCallbackEvent.ActivityStateChanged);
@@ -28,9 +28,9 @@ public class TOperateActTrigger : MonoBehaviour
     void OnActChanged(int type, object sender, params object[] argvs)
     {
         TOperateActivity oa = sender as TOperateActivity;
-        if (oa != null && oa.id == m_ActId)
+        if (oa != null && oa.actID == m_ActId)
         {
-            gameObject.SetActive(oa.TaskState == TaskState.doing || oa.TaskState == TaskState.complish);
+            gameObject.SetActive(oa.state == TaskState.doing || oa.state == TaskState.complish);
         }
     }
 }

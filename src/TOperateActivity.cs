@@ -45,7 +45,6 @@ public abstract class TOperateActivity
     public TaskReward[] rewards { get { return taskRewards; } }
     public int ID { get { return actID; } }
     public int proID { get { return actID; } }
-    public TaskState TaskState { get { return state; } }
     public TaskState stateOfCurRole { get { return state; } }
     public int groupId { get { return groupType; } }
     public int type { get { return groupType; } }
