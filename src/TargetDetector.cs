@@ -836,7 +836,7 @@ public class TargetDetector{
                 // leaves out the main target itself. The int targetType is cast straight to the
                 // enum.
                 ActorDummy nearest = FindNearestActor(mainTarget, list, JobType.None, (TargetType)skillContent.targetType);
-                extraTargets.Add(nearest);
+                if (null != nearest) { extraTargets.Add(nearest); }
                 break;
         }
 
