@@ -89,6 +89,17 @@ public class TaskReward
 	}
 
 
+	public TaskReward CloneRaw ()
+	{
+		TaskReward reward = new TaskReward ();
+		reward._type = _type;
+		reward._attType = _attType;
+		reward._count = _count;
+		reward.id = id;
+		reward.uniqueID = uniqueID;
+		return reward;
+	}
+
 	public static List<TaskReward> GetRewards (RewardMsg rmsg)
 	{
 		if(rmsg == null)
@@ -109,8 +120,8 @@ public class TaskReward
             else
 				reward._count = att.uniqueId;
 			// Only attribute rewards with a positive amount are kept. player_heads sets id and not
-			// _count, so it is dropped here.
-			if(reward._count > 0)
+			// _count, and is kept as well.
+			if(reward._count > 0 || reward.attType == PlayerAttType.player_heads)
 				list.Add(reward);
 		}
 
@@ -722,10 +733,12 @@ public class TaskReward
 				if(r == null)
 					continue;
 				// Rewards with the same Index are merged into the first one added. That first
-				// entry is the task's own object, so its _count is changed in place.
+				// entry is replaced by a copy before its _count is changed.
 				if(idDic.ContainsKey(r.Index))
 				{
-					taskRewards[idDic[r.Index]]._count += r._count;
+					TaskReward merged = taskRewards[idDic[r.Index]].CloneRaw();
+					merged._count += r._count;
+					taskRewards[idDic[r.Index]] = merged;
 				}
 				else{
 					// A reward with no positive count is still listed but never registered as a
@@ -755,7 +768,9 @@ public class TaskReward
 					continue;
 				if(idDic.ContainsKey(r.Index))
 				{
-					taskRewards[idDic[r.Index]]._count += r._count;
+					TaskReward merged = taskRewards[idDic[r.Index]].CloneRaw();
+					merged._count += r._count;
+					taskRewards[idDic[r.Index]] = merged;
 				}
 				else{
 					if(r.count > 0)
