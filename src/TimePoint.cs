@@ -66,9 +66,9 @@ public struct TimePoint
                 return fixTime && dt.CompareTo(_outdate) >= 0;
 
             case TimeCycle.none:
-                // A one-off point expires once its own trigger time is reached, so it fires only
-                // while it is still live.
-                return dt.CompareTo(_startTime.AddHours(_time)) >= 0;
+                // A one-off point expires only once a fixed outdate is reached, so it stays live
+                // when its trigger time comes due.
+                return fixTime && dt.CompareTo(_outdate) >= 0;
 
             default:
                 return false;
