@@ -324,7 +324,7 @@ public struct TimeRange
             if (fixTime)
             {
                 st = this._start.AddHours(_preProcessTime);
-                ed = (_duration >= 0 ? st.AddHours(_duration) : this._end);
+                ed = (_duration > 0 ? st.AddHours(_duration) : this._end);
                 return true;
             }
             else
