@@ -58,6 +58,10 @@ public partial class TipView : MonoBehaviour
         {
             if (children.ContainsKey(name))
             {
+                if (bEnd)
+                {
+                    children[name].end = true;
+                }
                 bCreate = false;
                 return children[name];
             }
@@ -360,7 +364,8 @@ public partial class TipView : MonoBehaviour
             for (int i = 0; i < tinyTipNames.Length; i++)
             {
                 // Only the last segment is marked as an end node. An existing node keeps its
-                // earlier end flag, so adding "a.b" after "a" leaves "a" as an end node.
+                // earlier end flag, so adding "a.b" after "a" leaves "a" as an end node, and an
+                // existing node named as the last segment becomes an end node.
                 currentTip = currentTip.AppendChild(tinyTipNames[i],out bCreate, i == tinyTipNames.Length-1);
 
                 // Each newly created level is announced, so adding "a.b.c" to an empty tree
@@ -697,8 +702,8 @@ public partial class TipView : MonoBehaviour
         {
             Vector3 curPos = transform.position;    //减少计算开支
             // When the object has not moved, the range test is skipped, except on a forced check.
-            // m_ClipCheck is cleared at the end of every frame, so the forced check happens only
-            // on the first Update.
+            // m_ClipCheck is cleared at the end of the first frame that has an effect, so the
+            // forced check happens only on that Update.
             if (curPos != lastPos || m_ClipCheck)
             {
                 Vector3 posInParent = parentPanel.worldToLocal.MultiplyPoint(transform.position);
@@ -715,7 +720,10 @@ public partial class TipView : MonoBehaviour
             lastPos = curPos;
         }
 
-        m_ClipCheck = false;
+        if (m_Effect != null)
+        {
+            m_ClipCheck = false;
+        }
     }
 
     /// <summary>
@@ -778,11 +786,12 @@ public partial class TipView : MonoBehaviour
         // This is set even for an empty name, so Start never overrides a name that was assigned
         // directly.
         bDirectName = true;
-        // An empty name unsubscribes and hides the badge, but tipName keeps its old value. Setting
-        // the same name again afterwards returns early without subscribing.
+        // An empty name unsubscribes, hides the badge and clears tipName, so setting the same
+        // name again afterwards subscribes again.
         if (string.IsNullOrEmpty(newname))                                  //置空(但是只解锁)
         {
             TipManager.RemoveTipListener(tipName, OnTipStateChanged);
+            tipName = null;
             ValidateActive(false);
 
             return;
