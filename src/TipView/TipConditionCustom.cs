@@ -453,7 +453,7 @@ public partial class TipView
                     for( int iLoop = 0 ; iLoop < gemQualityMountPoint.Count ; iLoop++ )
                     {
                         bool hasGemLvUp = item.isEquip && UpGradeWindow.CheckEquipCanUpgrade( item , iLoop );
-                        TipManager.SetTip( string.Format( "DemonPot.EquipLvUp.{0}.{1}" , item.equipAttr.equipID , item.itemInfo.pro6[iLoop] ) ,
+                        TipManager.SetTip( string.Format( "DemonPot.EquipLvUp.{0}.{1}" , item.equipAttr.equipID , gemQualityMountPoint[iLoop] ) ,
                                            hasGemLvUp );
                     }
                 }
