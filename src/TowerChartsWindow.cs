@@ -68,13 +68,13 @@ public class TowerChartsWindow : WindowActor
 		}
 		
 		// page.last is the highest page available, so pages keep being requested one second apart
-		// until most_page + 1 reaches it.
+		// until most_page reaches it.
 		updated_page = page.last;
 		if (page.current > most_page) {
 			most_page = page.current;	
 		}
 		
-		if (updated_page > most_page + 1) {
+		if (updated_page > most_page) {
 			Invoke("GetRankPage", 1);
 		}
 	}
