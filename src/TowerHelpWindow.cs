@@ -35,7 +35,7 @@ public class TowerHelpWindow : WindowActor
         int index = -1;
         for (int i = 0; i < m_Items.Length; i++)
         {
-            if (m_Items[i].gameObject == go)
+            if (m_Items[i] && m_Items[i].gameObject == go)
             {
                 index = i;
             }
