@@ -43,7 +43,7 @@ public class TowerNode : AutoBindMono {
 				Vector3[] va = new Vector3[lerpPoints.Length+2];
 				int last = va.Length-1;
 				
-				va[0] = m_node.transform.localPosition;
+				va[0] = m_node.m_fake3d ? m_node.m_fake3d.TransLocalPosition(m_node.transform) : m_node.transform.localPosition;
 				va[last] = target;
 				// With relativeSelf the target is an offset from the start position.
 				if (relativeSelf) va[last] += va[0];
