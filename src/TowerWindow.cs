@@ -966,7 +966,8 @@ public class TowerWindow : WindowActor
 			if (TaskReward.TryCombieReward(cand, reward))
 				return;
 		}
-		list.Add(reward);
+		// A copy is listed, so a later merge does not change the stage's own reward.
+		list.Add(reward.CloneRaw());
 	}
 	
 	public RoleInTowerWorld player {
@@ -1688,7 +1689,7 @@ public class TowerWindow : WindowActor
 					OnChallengeMonster(current);
 				}
 			} else if (m_Host.currentRollingIdx != m_SelectedStage && m_Host.isRolling) {
-				if (!m_Host.IsActive) {
+				if (m_Host.IsActive) {
 					// The figure arrives at a stage when it touches the opponent or reaches the
 					// target. This is checked only while the view is not being dragged.
 					if (InCollision(m_Host.GetRole(m_Host.currentRollingIdx)) ||
@@ -1780,8 +1781,8 @@ public class TowerWindow : WindowActor
 				return;
 			
 			if (m_SelectedStage < SkyPath.instance.restageCount) {
-				// Stage 0 climbs on only while the view is being dragged.
-				if (m_SelectedStage > 0 || !m_Host.IsActive) {
+				// Stage 0 climbs on only while the view is not being dragged.
+				if (m_SelectedStage > 0 || m_Host.IsActive) {
 					m_SelfDriver.gameObject.SetActive(true);
 					StageUp();
 				}
