@@ -235,7 +235,8 @@ public class SkyPath
 		public string nameOfGroup { get { return bossName; } }
 		public TaskReward[] normalRewards { get { return reward; } }
 		public TaskReward[] stageReward { get { return reward; } }
-		public TaskReward[] pureRewards { get { return reward; } }
+		// A copy of the floor's rewards, which the treasure display scales after resets.
+		public TaskReward[] pureRewards { get { return rewardCopy; } }
 		public TaskReward[] cToken { get { return rewardOnClick; } }
 		public bool passed { get { return IsFinished( false ); } }
 		// The tower views read a floor under these names: a fight floor against its boss (the main

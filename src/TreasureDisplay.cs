@@ -342,6 +342,7 @@ public class TreasureDisplay : AutoBindMono
         AfterIfHaveBeenOpened = null;
         m_stutrs = false;
         m_needPrizeOutAnim = false;
+        m_delayclose = 0;
     }
 
     /// <summary>
@@ -387,7 +388,7 @@ public class TreasureDisplay : AutoBindMono
 
         a[0] = skyNode.pureRewards;
         // After more than one reset, item 683 counts are scaled by config constant 50 and rounded
-        // up. This writes into the node's own reward array, so each call scales again.
+        // up. This writes into a copy, so the node's own rewards keep their counts.
         if (SkyPath.singleton.resetCount > 1 && a[0] != null)
         {
             for (int i = 0; i < a[0].Length; ++i)
