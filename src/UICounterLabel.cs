@@ -56,7 +56,7 @@ public class UICounterLabel : MonoBehaviour
 			// First tenth of the time grows from the start scale to maxSize; the rest shrinks back
 			// toward one.
 			if (per < 0.1f) {
-				t.localScale = oldSizeS + play * 10f * (this.maxSize - oldSizeS);
+				t.localScale = oldSizeS + per * 10f * (this.maxSize - oldSizeS);
 			}
 			else {
 				t.localScale = this.maxSize + (per - 0.1f) * 1f * (Vector3.one - this.maxSize);
