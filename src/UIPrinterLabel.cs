@@ -44,6 +44,7 @@ public class UIPrinterLabel : UILabel
 	protected override void OnDisable()
 	{
 		text = (mContent = string.Empty);
+		mRuning = false;
 		base.OnDisable();
 	}
 
@@ -92,5 +93,6 @@ public class UIPrinterLabel : UILabel
 	public void showAll()
 	{
 		text = mContent;
+		mTotalShownSize = mTotalSize;
 	}
 }
