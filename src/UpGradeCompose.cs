@@ -691,7 +691,7 @@ public class UpgradeCompose : MonoBehaviour
         float _maxDltValue = tHeroGrow.mMaxAttr * tHeroGrow.mMaxCoe * aHero.m_StarLv;
         // Growth factor shared by attack speed and parry. For example, with a min delta of 10, a
         // max delta of 20 and a star term of 20, the factor is 10 × (1 − 20/40) = 5.
-        float _percentGrowPos = _minDltValue * (1 - _maxDltValue / (_maxDltValue + GameDefines.HeroStarBaoShiStartVal * aHero.m_StarLv));
+        float _percentGrowPos = aHero.m_StarLv == 0 ? 0f : _minDltValue * (1 - _maxDltValue / (_maxDltValue + GameDefines.HeroStarBaoShiStartVal * aHero.m_StarLv));
 
         HeroQuality tMaxHeroQuality = TableManager.GetInstance().GetData<HeroQuality>(aHero.m_Quality + 1);
         if (tMaxHeroQuality != null)
@@ -907,8 +907,10 @@ public class UpgradeCompose : MonoBehaviour
 
     private void BtnUpgrade_Click(GameObject go)
     {
-        // The listeners are added on every click but removed only once in OnDestroy, so going back
-        // and choosing again adds duplicates.
+        // Any earlier registration is removed before adding, so going back and choosing again
+        // keeps a single listener of each kind.
+        BagData.Instance.ItemCountChangeEvent.Remove(new BagData.ItemCountNotify(onItemCountChanged));
+        PlayerManager.GetInstance().DataChangeEvent.Remove(new IData.OnDataChanged(onPlayerDataChange));
         BagData.Instance.ItemCountChangeEvent.Add(new BagData.ItemCountNotify(onItemCountChanged));
         PlayerManager.GetInstance().DataChangeEvent.Add(new IData.OnDataChanged(onPlayerDataChange));
         InitHeroUpGradeInfo();
