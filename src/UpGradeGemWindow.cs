@@ -98,6 +98,7 @@ public class UpGradeGemWindow : WindowActor
         UG = new UpGradeGem();
         // OnDestroy removes this handler. Disabling the window does not, so onItemChanged checks
         // activeSelf before it starts the coroutine.
+        BagData.instance.OnItemCountChanged.Remove(new BagData.ItemCountNotify(onItemChanged));
         BagData.instance.OnItemCountChanged.Add(new BagData.ItemCountNotify(onItemChanged));
         if (UG.gemDict.Count != 0)
         {
@@ -378,10 +379,10 @@ public class UpGradeGemWindow : WindowActor
         }
 
         int dictionaryLv =  titleLv -1;
-        // Walks down from the level below titleLv to the nearest level still held. Stopping at 1
-        // or below is treated as an error, so a level 1 entry is never used here.
+        // Walks down from the level below titleLv to the nearest level still held. Finding no
+        // held level down to 1 is treated as an error.
         for (; !UG.gemDict.ContainsKey(dictionaryLv) && dictionaryLv > 1; dictionaryLv--) { }
-        if (dictionaryLv <= 1)
+        if (!UG.gemDict.ContainsKey(dictionaryLv))
         {
             LogManager.GetInstance().LogError("错误：宝石等级错误，请检查代码");
             return;
@@ -834,7 +835,12 @@ public class UpGradeGemWindow : WindowActor
         {
             BagWindow bw = WindowManager.Instance.findWindow("BagWindow") as BagWindow;
             if (bw) bw.RepositionToGemLvUp();
-        }     
+        }
+        else
+        {
+            m_GemUpLvBtn.enabled = true;
+            boxCollider.SetActive(false);
+        }
     }
 
     public enum effectMethod
