@@ -78,7 +78,7 @@ public class UpgradeManager
 
         // When a dependency is set, the dependent skill must be at its max level, and the
         // auto-skill check below is skipped.
-        if (dependSkillMsg.DependSkillType > 0)
+        if (skillmsg.DependSkillType > 0)
         {
             int isSkillPoint = dependSkillMsg.LevelNow;//所依赖技能等级
             return isSkillPoint == dependSkillMsg.MaxLevel;
@@ -130,7 +130,7 @@ public class UpgradeManager
         }
         SkillMsg dependSkillMsg = skillmsg.DependSkill;
 
-        if (dependSkillMsg.DependSkillType > 0)
+        if (skillmsg.DependSkillType > 0)
         {
             int isSkillPoint = dependSkillMsg.LevelNow;//所依赖技能等级
             return isSkillPoint == dependSkillMsg.MaxLevel;
