@@ -273,6 +273,7 @@ public class VedioWindow : Window
         {
             return;
         }
+        stop();
         vTec.Stop();
         updateCtrl();
         setPath(vedios[vedioIndex]);
