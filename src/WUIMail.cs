@@ -204,7 +204,8 @@ public class WUIMail : MonoBehaviour
         mTR.localPosition = vPos;
 
         // Stops any drag inertia so it does not fight the position just set.
-        mDrag.CancelMovement();
+        if (null != mDrag)
+            mDrag.CancelMovement();
         return true;
     }
     public void switchMail(int index = 0) {
