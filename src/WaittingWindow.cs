@@ -78,6 +78,7 @@ public class WaittingWindow :Window
 
     public static void reset()
     {
+        count = 0;
         if (null == instance)
         {
             return;
