@@ -797,7 +797,7 @@ public class WindowActor : Window
 						first = null;
 					}
 					
-					WindowActor w = wnd ? wnd : GetWindow(first);
+					WindowActor w = wnd ? wnd : (string.IsNullOrEmpty(first) ? null : GetWindow(first));
 					if (w) w.CloseThisWindow(false);
 			
 					first = topName;
@@ -840,7 +840,7 @@ public class WindowActor : Window
 					// The top entry is removed before the target is added, so the target takes its
 					// place and the history does not grow.
 					string last = RemoveLastWinFromSequence();
-					w = GetWindow(last);
+					w = string.IsNullOrEmpty(last) ? null : GetWindow(last);
 					if (w)
 					{
 						if (w.Name == _targetWin)
@@ -1018,6 +1018,7 @@ public class WindowActor : Window
 			if (!fullscreenWnd) return;
 			
 			int start = _windows.LastIndexOf(fullscreenWnd.Name);
+			if (start < 0) return;
 			HashSet<string> include = new HashSet<string>();
 			for (int j = start; j < _windows.Count; ++j)
 			{
