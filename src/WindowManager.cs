@@ -412,9 +412,9 @@ public class WindowManager
         {
             UnityEngine.Object mode = Resources.Load(path);
             GameObject itemObject = GameObject.Instantiate(mode) as GameObject;
-            // The local-resource branch does not pass param, so winData stays null for screens
+            // The local-resource branch also passes param, so winData is set for screens
             // loaded this way.
-            onWindowLoadFinish(itemObject, parent, name, func);
+            onWindowLoadFinish(itemObject, parent, name, func, param);
         }
         else
         {
