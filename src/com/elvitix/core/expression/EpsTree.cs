@@ -202,8 +202,8 @@ namespace com.elvitix.core.expression {
                     return epsObj.ToString();
                 case 1:
                     // A one-child node prints its child after the symbol's first character, so "("
-                    // gives "(" followed by the inner text.
-                    return epsObj.ToString().Insert(1, children[0].Output);
+                    // gives "(" followed by the inner text and a closing ")".
+                    return epsObj.ToString().Insert(1, children[0].Output) + (epsType == IE_PAREN ? ")" : string.Empty);
                 case 2:
                     if (epsType == IE_BRACE) {
                         string brace = children[0].Output + " { ";
@@ -704,6 +704,9 @@ namespace com.elvitix.core.expression {
                     // treated as an operator.
                     bConstant = expression.StartsWith("\"") && expression.EndsWith("\"");
                     if (bConstant) {
+                        if (expression.Length < 2) {
+                            return null;
+                        }
                         expression = expression.Substring(1, expression.Length - 2);
                     }
 
