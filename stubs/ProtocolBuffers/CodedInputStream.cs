@@ -142,8 +142,8 @@ namespace Google.ProtocolBuffers
             position += count;
         }
 
-        /// <summary>Passes over the value of a field whose tag was read.</summary>
-        private void SkipField(uint tag)
+        /// <summary>Passes over the value of a field whose tag was read; false for an end-group tag, which has none.</summary>
+        public bool SkipField(uint tag)
         {
             valueRead = true;
             switch (WireFormat.GetTagWireType(tag))
@@ -173,9 +173,12 @@ namespace Google.ProtocolBuffers
                         SkipField(inner);
                     }
                     break;
+                case WireFormat.WireType.EndGroup:
+                    return false;
                 default:
                     throw InvalidProtocolBufferException.ErrorMsg("Tag " + tag + " has an unexpected wire type.");
             }
+            return true;
         }
         #endregion
     }

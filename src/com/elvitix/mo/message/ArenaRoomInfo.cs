@@ -145,6 +145,7 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     case 10:
