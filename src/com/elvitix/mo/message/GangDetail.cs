@@ -356,6 +356,11 @@ namespace com.elvitix.mo.message
                     case 0x88:
                         detail.gangBattleRank = input.ReadInt32();
                         break;
+
+                    // Any other field is skipped by its wire type.
+                    default:
+                        input.SkipField(num);
+                        break;
                 }
             }
         }
