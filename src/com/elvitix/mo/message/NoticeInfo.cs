@@ -139,6 +139,7 @@ namespace com.elvitix.mo.message {
             return builder;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 10 is field 1 as length-delimited. Each occurrence appends a new entry, so
