@@ -346,6 +346,10 @@ namespace com.elvitix.mo.message {
             returnMessage.Vip_limit = input.ReadInt32();
             break;
           }
+          default: {
+            input.SkipField(tag);
+            break;
+          }
         }
       }
     }
