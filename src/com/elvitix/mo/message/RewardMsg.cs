@@ -461,6 +461,11 @@ namespace com.elvitix.mo.message
                         result.AddSDatas(temp);
                         break;
                     }
+                    default:
+                    {
+                        input.SkipField(tag);
+                        break;
+                    }
                 }
             }
         }
