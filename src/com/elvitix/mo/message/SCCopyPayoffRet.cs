@@ -191,6 +191,10 @@ case 48: {
 thisMessage.Time = input.ReadInt32();
 break;
 }
+default: {
+if (!input.SkipField(tag)) return thisMessage;
+break;
+}
 case 56: { thisMessage.hasNewTowerLayer_ = true; thisMessage.newTowerLayer_ = input.ReadInt32(); break; }
 }
 }
