@@ -159,6 +159,10 @@ namespace com.elvitix.mo.message{
               output.Index = input.ReadInt32();
               break;
             }
+            default: {
+              input.SkipField(tag);
+              break;
+            }
         }
       }
     }
