@@ -203,6 +203,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
