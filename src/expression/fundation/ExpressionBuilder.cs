@@ -219,6 +219,7 @@ namespace expression.fundation
                     if (!rightAtom.enableAppendChild(newAtom, false))
                     {
                         seq.Mark(); // 命名出现错位
+                        leftAtom = null;
                         break;
                     }
                     ExpressionAtom backAtom = rightAtom.appendChild(newAtom, false);
@@ -232,6 +233,7 @@ namespace expression.fundation
                         if (newAtom == null || !newAtom.enableAppendChild(backAtom, true))
                         {
                             seq.Mark();
+                            leftAtom = null;
                             break;
                         }
                         backAtom.setParent(newAtom);
@@ -242,6 +244,7 @@ namespace expression.fundation
                 {
                     if (!newAtom.enableAppendChild(rightAtom, true)) {             
                         seq.Mark();// 命名出现错位
+                        leftAtom = null;
                         break;
                     }
                     rightAtom.setParent(newAtom);
