@@ -1229,9 +1229,8 @@ namespace expression.fundation
                             }
                         }
                     }
-                    // Both children are evaluated a second time here, so side effects in them,
-                    // such as assignments, run twice.
-                    return (Logic.castBool(leftChild.getValue(builder)) ^ Logic.castBool(rightChild.getValue(builder)));
+                    // The values already computed above are reused here, so each child runs once.
+                    return (Logic.castBool(v1) ^ Logic.castBool(v2));
             }
             // An id that is not and, or or xor gives false.
             return false;
