@@ -79,7 +79,7 @@ public class EnergyTick : MonoBehaviour
         _addAmount = int.Parse(arr[1]);
         // The packed value has the form "minutes/amount". The first field is converted to seconds,
         // so "5/1" gives a 300 s step and +1 energy per tick.
-        _step = float.Parse(arr[0])*60;
+        _step = float.Parse(arr[0], System.Globalization.CultureInfo.InvariantCulture)*60;
         _bInited = true;
         
         HeroToolkit.DownloadAttribute(new[]{PlayerAttType.player_energy});
