@@ -38,7 +38,7 @@ public class HeroToolkit
             try
             {
               int key = int.Parse(strArray1[0].Trim());
-              float num = float.Parse(strArray1[1].Trim());
+              float num = float.Parse(strArray1[1].Trim(), System.Globalization.CultureInfo.InvariantCulture);
               HeroToolkit.equipAttGains[key] = num;
             }
             catch (Exception ex)
