@@ -136,10 +136,10 @@ public class BattlePerform : MonoBehaviour
                 {
                     rn = new RNode();
                     rn.tmodel = int.Parse(tk[0].Trim());
-                    rn.tspeed = float.Parse(tk[1].Trim());
+                    rn.tspeed = float.Parse(tk[1].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                     if (tk.Length > 2)
                     {
-                        rn.scale = float.Parse(tk[2].Trim());
+                        rn.scale = float.Parse(tk[2].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -176,11 +176,11 @@ public class BattlePerform : MonoBehaviour
                     try
                     {
                         RNode rn = new RNode();
-                        rn.pos = new Vector2(float.Parse(tk[0].Trim()), float.Parse(tk[1].Trim()));
-                        rn.tspeed = float.Parse(tk[2].Trim());
+                        rn.pos = new Vector2(float.Parse(tk[0].Trim(), System.Globalization.CultureInfo.InvariantCulture), float.Parse(tk[1].Trim(), System.Globalization.CultureInfo.InvariantCulture));
+                        rn.tspeed = float.Parse(tk[2].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         if (tk.Length > 3)
                         {
-                            rn.scale = float.Parse(tk[3].Trim());
+                            rn.scale = float.Parse(tk[3].Trim(), System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
