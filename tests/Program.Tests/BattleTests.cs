@@ -501,6 +501,8 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => shown() != "", 900), "no dialog; windows: " + MainCity.Do("windows"));
             Assert.False(BattleSceneManager.GetInstance().IsFighting());
             Assert.False(MainCity.IsOpen("BattleWindow"));
+            // the battle's start trigger, asked while the story plays, plays nothing and leaves the story's end to begin the fight
+            Assert.False(SitcomSystem.Instance.BattleTrigger(SitcomSystem.BattleTriggerType.Start));
             // the story's bars came down over the top and bottom of the screen first (a tenth of it each)
             SitcomMaskWindow bars = UICamera.FindPath("UI_Root/WinRoot/CT1/SitcomMaskWindow").GetComponent<SitcomMaskWindow>();
             Assert.Equal((int)((UILayout.DesignHeight + 8) * 0.1f + 1f), bars.tSp.height);
