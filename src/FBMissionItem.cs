@@ -155,14 +155,15 @@ public class FBMissionItem : MonoBehaviour
 		WaitForSeconds intervalTime = new WaitForSeconds(0.02f);
 		
 		yield return new WaitForSeconds(1f);
+		float start = Time.time;
 		
 		while(curAnimTime < maxAnimTime)
 		{
 			icon.transform.localRotation = Quaternion.Euler(0f, 0f, curve.Evaluate(curAnimTime / maxAnimTime) * 20);
 			
-			curAnimTime += Time.deltaTime;
-			
 			yield return intervalTime;
+			
+			curAnimTime = Time.time - start;
 		}
 		
 		icon.transform.localRotation = Quaternion.identity;
