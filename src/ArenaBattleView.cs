@@ -246,13 +246,13 @@ public class ArenaBattleView : MonoBehaviour
 
         float delay = 0.05f;
         WaitForSeconds wait = new WaitForSeconds(delay);
+        float start = Time.time - Time.deltaTime;
         
         m_isHisSlashPlaying = true;
-        // The wait is fixed at 0.05 s but acc grows by one frame's deltaTime, so the loop can last
-        // far longer than TIME in real time.
+        // acc is the time since the start, however many frames each 0.05 s wait lasts.
         while (acc <= TIME)
         {
-            acc += Time.deltaTime;
+            acc = Time.time - start;
             // Each step closes a growing fraction (acc / TIME) of the gap to mSkillStack, so the
             // bar eases in and ends at or near the target once acc passes 0.5 seconds.
             slashBallSd.value += (acc / TIME) * (m_ArenaData.mSkillStack - slashBallSd.value);
