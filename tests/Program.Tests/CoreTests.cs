@@ -239,5 +239,19 @@ namespace Program.Tests
             Assert.False(notify.containNotify(NotifyData.NotifyType.ShowWindow));
             Assert.True(notify.containNotify(NotifyData.NotifyType.UnlockFB));
         }
+
+        // A badge named after the path of another (an equipment's "DemonPot.EquipLvUp.<id>" after its
+        // ".<id>.<compose>" one) is a tip of its own: it stays when the longer one is taken away.
+        [Fact]
+        public void Tips_ANameSetAfterItsChild_StaysWhenTheChildIsTakenAway()
+        {
+            MainCity.Enter();
+            TipView.TipManager.SetTip("T97.Equip.1", true);
+            TipView.TipManager.SetTip("T97.Equip", true);
+            TipView.TipManager.SetTip("T97.Equip.1", false);
+            Assert.True(TipView.TipManager.HasTip("T97.Equip"));
+            TipView.TipManager.SetTip("T97.Equip", false);
+            Assert.False(TipView.TipManager.HasTip("T97"));
+        }
     }
 }
