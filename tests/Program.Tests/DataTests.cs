@@ -29,6 +29,8 @@ namespace Program.Tests
             Assert.Equal(3, Eval(b, "lv % 7"));
             Assert.Equal("b", Eval(b, "lv in (5: \"a\", 10: \"b\", \"c\")"));
             Assert.Equal(12, Eval(b, "x = lv; x += 2; x"));
+            // Xor on a non-number runs each side once.
+            Assert.Equal(1, Eval(b, "n = 0; (n += 1) ^ true; n"));
         }
 
         [Fact]
@@ -70,6 +72,8 @@ namespace Program.Tests
             Assert.Equal(1, vip.Value);
             vip.UseReference(pool);
             Assert.Equal(0, vip.Value);
+            // A formula ending in a lone quote is a syntax error: no tree.
+            Assert.Null(ExpressionManager.GetExpression("lv == \""));
         }
 
         [Fact]
