@@ -163,10 +163,12 @@ namespace Program.Tests
             MainCity.Click("GhostWindow/mounts/1/Ghost(Clone)");
             Assert.True(MainCity.Run(() => ghost.HappyValue == 80, 300), ghost.HappyValue.ToString());
             Assert.Equal(80, account.Ghosts[1].Happy);
-            // fed again once the feed's cooldown is out, it works again
+            // fed again once the feed's cooldown is out, its window closed before the answer comes: the ghost is fed
             Assert.True(MainCity.Run(() => GhostWindow.lastfeed_time == 0, 10000), GhostWindow.lastfeed_time.ToString());
             MainCity.Click("GhostWindow/ghostView/ghostViewFeedBt");
-            Assert.True(MainCity.Run(() => account.Ghosts[1].Hungry == 10, 300), account.Ghosts[1].Hungry.ToString());
+            WindowManager.Instance.JumpToWindow(null, WindowActor.JumpType.forback, WindowManager.Instance.findWindow("GhostWindow") as WindowActor);
+            Assert.True(MainCity.Run(() => account.Ghosts[1].Hungry == 10 && ghost.Hungry == 10, 300), account.Ghosts[1].Hungry + " " + ghost.Hungry);
+            MainCity.Click("SpriteMainWindow/sprite");
             MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_energy, 5);
             MainCity.Click("GhostWindow/ghostView/ghostViewWorkBtReady");
             Assert.True(MainCity.Run(() => ghost.state == GhostData.Ghost.State.Producing, 300), MainCity.Do("show " + MainCity.CT + "GhostWindow/ghostView"));
