@@ -165,9 +165,8 @@ public class GodsWarsChartsWindow : WindowActor
         // paging backwards.
         if (page.PageIndex > currPageIndex)
             currPageIndex = page.PageIndex;
-        // Stops one page before MaxIndex; for example with MaxIndex 3 and page 1 just loaded, 3 >
-        // 2 fails and no more pages are requested.
-        if (currPageMaxIndex > currPageIndex + 1)
+        // Pages keep being requested until currPageIndex reaches MaxIndex, the last page.
+        if (currPageMaxIndex > currPageIndex)
             GetRankPage(currPageIndex + 1);
     }
     void SetRanker(uint id, int index, GridItem p, object data,bool isCK)
