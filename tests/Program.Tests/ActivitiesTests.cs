@@ -288,6 +288,16 @@ namespace Program.Tests
             Assert.Equal(1, player.SignInCount);
             Assert.Equal(coins, Coins);
             Assert.Equal(jades, ElviTix.Manager.BagData.Instance.CountItem(501));
+            // A past day not signed (from the month's second day on) asks the make-up's price first.
+            string day2 = "SignInWindow/gridPanel/signGrid/0/2/Day(Clone)/";
+            if (UICamera.FindPath(MainCity.CT + day2).GetComponent<SignInItem>().curDay > 1)
+            {
+                const string dialog = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/";
+                MainCity.Click(day2 + "signBt");
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + dialog).Contains("sign-in for 10 diamonds?"), 100), MainCity.Do("windows"));
+                Assert.Equal("clicked " + dialog + "m_BtnGrid/btn0", MainCity.Do("click " + dialog + "m_BtnGrid/btn0"));
+                Assert.Equal(1, player.SignInCount);
+            }
             MainCity.Click("SignInWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
