@@ -203,6 +203,8 @@ namespace Program.Tests
             MainCity.Click("TowerWindow/m_ResetDialog/m_ResetYes");
             Assert.True(MainCity.Run(() => SkyPath.instance.lastCurFloor == 0 && !MainCity.IsOpen("TowerWindow/resetEff"), 1500), MainCity.Do("show " + MainCity.CT + "TowerWindow/resetEff"));
             Assert.Contains("Floor 一", Title());
+            // the figure, sent back down, arrives on the first floor and finds its box there
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("TowerWindow/m_TreasureDisplay"), 300), MainCity.Do("show " + MainCity.CT + "TowerWindow/m_TreasureDisplay"));
             MainCity.Click("TowerWindow/DefaultCloseButton");
             MainCity.Click("MainWindow/m_Town/Tower");
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
