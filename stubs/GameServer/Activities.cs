@@ -573,8 +573,9 @@ namespace GameServer
         /// <summary>
         /// Signs in for today (once a day), or with a count signs in that many missed days of the
         /// month; each signed day gives its SignIn row's reward (the row of the month's sign-in
-        /// count, from 101 in even months as SignInItem reads them). The counts are the player
-        /// attributes the client asks for next (4000 to 4002).
+        /// count, from 101 in even months as SignInItem reads them), a missed day for ConstDefinition
+        /// 29's diamonds at the player's VIP level. The counts are the player attributes the client
+        /// asks for next (4000 to 4002).
         /// </summary>
         [Handles(MessageID.CSSignIn)]
         private void SignIn(Request request)
@@ -606,7 +607,18 @@ namespace GameServer
                 request.Reply(ret);
                 return;
             }
+            string[] prices = Tables.Get<ElviTix.TableUtility.ConstDefinition>(29).stringValue.Split(',');
+            if (fill && !account.Pay((int)PlayerAttType.player_diamond, days * long.Parse(prices[account.Currency((int)PlayerAttType.player_vip)])))
+            {
+                ret.RetCode = NotEnoughItems;
+                request.Reply(ret);
+                return;
+            }
             Reward reward = new Reward(account);
+            if (fill)
+            {
+                reward.Att(PlayerAttType.player_diamond);
+            }
             for (int i = 1; i <= days; i++)
             {
                 // the SignIn row of that day of the month (even months' rows are numbered from 101)
