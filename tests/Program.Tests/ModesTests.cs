@@ -154,6 +154,8 @@ namespace Program.Tests
             Assert.Equal(coins + 200, account.Currency((int)com.elvitix.mo.message.PlayerAttType.player_coin));
             MainCity.Click("TowerWindow/m_TreasureDisplay/_mount");
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("TowerWindow/m_TreasureDisplay"), 600));
+            // the figure climbs on to the second floor
+            Assert.True(MainCity.Run(() => Title().Contains("Floor 二"), 600), Title());
             MainCity.Click("TowerWindow/DefaultCloseButton");
             // back in the tower, the player stands on the second floor, a fight with monster group 1
             MainCity.Click("MainWindow/m_Town/Tower");
