@@ -114,9 +114,11 @@ public class StarMapManager
 		return nBlock;
 	}
 
+	// After the last block of a sector, the id rolls to block 1 of the next sector. For example,
+	// with sector sizes [5, ...], 10105 becomes 10201.
 	private static int NextStarIdAfter(int cur)
 	{
-		int nSector = Mathf.Max(1, cur / 100 % 100);
+		int nSector = Mathf.Max(1, cur / 100 % 100); //块
 		if (cur % 100 == g_maxBlockNumArr[nSector - 1])
 		{
 			return cur / 10000 * 10000 + (nSector + 1) * 100 + 1;
@@ -140,19 +142,7 @@ public class StarMapManager
 			return hero.m_csActorCfg.heroid * 10000 + 101;
 		}
 
-		int nSector = Mathf.Max(1, cur / 100 % 100); //块
-		int nBlock = cur % 100;
-
-		// After the last block of a sector, the id rolls to block 1 of the next sector. For
-		// example, with sector sizes [5, ...], 10105 becomes 10201.
-		if (nBlock == g_maxBlockNumArr[nSector - 1])
-		{
-			return cur / 10000 * 10000 + (nSector + 1) * 100 + 1;
-		}
-		else
-		{
-			return cur + 1;
-		}
+		return NextStarIdAfter(cur);
 	}
 
 	/// <summary>
