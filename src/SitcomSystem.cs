@@ -751,11 +751,7 @@ public class SitcomSystem
             }
 
             // Only the first matching row in pool order is played, even if it fails.
-            var previousOnComplete = this.onComplete;
-            this.onComplete = onComplete;
-            if (play(sitcomData.SitcomID)) return true;
-            this.onComplete = previousOnComplete;
-            return false;
+            return play(sitcomData.SitcomID, onComplete);
         }
         return false;
     }
@@ -767,6 +763,13 @@ public class SitcomSystem
             return false;
         }
 
+        return play(id, onComplete);
+    }
+
+    // Plays id with onComplete as its callback. A refused play (another cutscene running, or no
+    // row) leaves the stored callback as it was.
+    private bool play(int id, SitcomSystem.OnSitcomComplete onComplete)
+    {
         var previousOnComplete = this.onComplete;
         this.onComplete = onComplete;
         if (play(id)) return true;
