@@ -69,16 +69,13 @@ public class SCOperateSpriteHandler : IPacketHandler
 				case SpriteCommand.FEED:
 				{
                     GhostWindow.feed_ghost_id = msg.productInfo.itemId;
-                    // Feed cooldown ends mFeedCD seconds after server time; with a 30 CD it is
-                    // serverTime + 30000 ms.
-                    if (window != null)
-                    {
-                        GhostWindow.lastfeed_time = DataManager.instance.remoteData.serverTime + window.mFeedCD * 1000;
-                    }
 					bool showLevelup = false;
 					// As in tease, feed only uses window while the ghost window is open.
 					if (window != null)
 					{
+                    // Feed cooldown ends mFeedCD seconds after server time; with a 30 CD it is
+                    // serverTime + 30000 ms.
+                    GhostWindow.lastfeed_time = DataManager.instance.remoteData.serverTime + window.mFeedCD * 1000;
 					window.mCurLv = g.level;
 					// A level gain makes the exp gap meaningless, so exp is shown as levelUpCount
 					// times the level's needExp instead.
