@@ -33,7 +33,7 @@ public class ArenaHeroListItem : GridItem
                 }
                 if (m_LblLevel)
                 {
-                    m_LblLevel.ࢽ = "Lv" + m_Hero.ࢭ;
+                    m_LblLevel.text = "Lv" + m_Hero.ࢭ;
                 }
                 if (m_ItemView)
                 {
@@ -41,11 +41,11 @@ public class ArenaHeroListItem : GridItem
                 }
                 if (m_LblName)
                 {
-                    m_LblName.ࢽ = m_Hero.mrz;
+                    m_LblName.text = m_Hero.mrz;
                 }
                 if (m_LblForce)
                 {
-                    m_LblForce.ࢽ = Mathf.CeilToInt(HeroToolkit.TheHeroForce(m_Hero)).ToString();
+                    m_LblForce.text = Mathf.CeilToInt(HeroToolkit.TheHeroForce(m_Hero)).ToString();
                 }
             }
         }
@@ -78,7 +78,7 @@ public class ArenaHeroListItem : GridItem
                 TaskDataProvider.ࢤ.SetData("AHeroID", Hero.ࠅ);
                 TaskDataProvider.ࢤ.SetData("AJob", (int)Hero.ࣂ);
                 string strDst = Strings.LookUpDictionary(240127, new string[0]);
-                m_LblNextChallengeTime.ࢽ = Strings.DefaultComplateStr(strDst);
+                m_LblNextChallengeTime.text = Strings.DefaultComplateStr(strDst);
             }
         }
     }

@@ -216,11 +216,11 @@ public class BagSlotItem : GridItem
                 if (this.m_ItemIcon)
                 {
                     GHelper.setSprite(this.m_ItemIcon, this.m_Item.mqt.ࢥ);
-                    this.m_ItemIcon.ࠅ = (!this.m_Item.mqu || this.m_Item.ࢦ) ? Color.white : Color.black;
+                    this.m_ItemIcon.color = (!this.m_Item.mqu || this.m_Item.ࢦ) ? Color.white : Color.black;
                 }
                 if (this.m_Name)
                 {
-                    this.m_Name.ࢽ = this.m_Item.ࢵ.ToString();
+                    this.m_Name.text = this.m_Item.ࢵ.ToString();
                 }
                 if (this.m_Quality)
                 {
@@ -234,7 +234,7 @@ public class BagSlotItem : GridItem
                 else if (this.m_Count)
                 {
                     this.m_Count.gameObject.SetActive(true);
-                    this.m_Count.ࢽ = string.Format("{0}", this.m_Item.ࢪ);
+                    this.m_Count.text = string.Format("{0}", this.m_Item.ࢪ);
                     // The callback replaces any earlier one on this item, so only the last slot
                     // showing it gets updates.
                     value.mqo = new BagData.Item.SelfNotify(this.OnItemCountChange);
@@ -258,7 +258,7 @@ public class BagSlotItem : GridItem
     {
         if ((bool)this.m_Item && this.m_Item.mqt.ࢷ != 1)
         {
-            this.m_Count.ࢽ = string.Format("{0}", this.m_Item.ࢪ);
+            this.m_Count.text = string.Format("{0}", this.m_Item.ࢪ);
             // The grid is re-selected only when this item is the selected entry, which refreshes
             // whatever depends on that selection; OwnerGrid must be set first.
             int num = this.OwnerGrid.FindActiveDataIndex(this.m_Item);

@@ -99,7 +99,7 @@ public class ChatWindow : WindowActor
 		m_BtnSend.ࡃ = onSendClick;
 		mInput.onSubmit = onSubmit;
 		m_SetBt.ࡃ = onChatSet;
-		m_playerId.ࢽ = "ID:" + PlayerManager.GetInstance().mxj;
+		m_playerId.text = "ID:" + PlayerManager.GetInstance().mxj;
 		m_friendAdd.ࡃ = onAddFriend;
 		// Cooldown in seconds from a millisecond constant plus one; the division is integer, so
 		// 2500 gives 2 + 1 = 3 seconds.
@@ -111,11 +111,11 @@ public class ChatWindow : WindowActor
 		m_BtnClear.ࡃ = onClearMail;
 		m_BtnClear.qip = (mChatData.getMailCount() > 0);
 		UILabel _privateTabLabel = switchTab[2].GetComponentInChildren<UILabel>();
-		_privateTabLabel.ࢽ = GHelper.id2Str(240347);
+		_privateTabLabel.text = GHelper.id2Str(240347);
 		for (int _i = 0; _i < switchTab.Length; _i++)
 		{
 			switchTab[_i].Set(false);
-			switchTab[_i].lfl.Add(new EventDelegate(this, "onTabStateChange"));
+			switchTab[_i].onChange.Add(new EventDelegate(this, "onTabStateChange"));
 		}
 		// 如果外部跳转过来要求了不同的类型
 		ChatData.ChatType _newChatType = (sJumpChatType == ChatData.ChatType.Max) ? mChatType : sJumpChatType;
@@ -128,7 +128,7 @@ public class ChatWindow : WindowActor
 		// dereferences it.
 		switchChat(_newChatType, mChatData.getContacter(mContacterId, false));
 
-		mDepth = GetComponent<UIPanel>().ࢩ;
+		mDepth = GetComponent<UIPanel>().depth;
 	}
 
 	// 切换面板
@@ -145,7 +145,7 @@ public class ChatWindow : WindowActor
 
 		for (int _i = 0; _i < switchTab.Length; _i++)
 		{
-			switchTabLb[_i].ࠅ = (curToggle == switchTab[_i]) ? Color.black : Color.white;
+			switchTabLb[_i].color = (curToggle == switchTab[_i]) ? Color.black : Color.white;
 		}
 
 		if (curToggle == switchTab[0]) // 世界
@@ -210,7 +210,7 @@ public class ChatWindow : WindowActor
 			if (!mResumed)
 			{
 				onDataChange((int)ChatData.Message.Msg.eMsgMyCD);
-				EffectManager.mtp.play(1092, null, m_energySd.ࢰ.gameObject);
+				EffectManager.mtp.play(1092, null, m_energySd.foregroundWidget.gameObject);
 				mChatData.agp += onDataChange;
 				mChat.switchChat(mChatType, mContacterId);
 				mResumed = true;
@@ -392,7 +392,7 @@ public class ChatWindow : WindowActor
 		if (null == mAddFriendObj)
 		{
 			mAddFriendObj = ComponentToolkit.Instantiate(addFriendRoot, "AddFriendWindow", addFriendPrefab);
-			mAddFriendObj.GetComponent<UIPanel>().ࢩ = mDepth + 2;
+			mAddFriendObj.GetComponent<UIPanel>().depth = mDepth + 2;
 		}
 		if (!mAddFriendObj.activeSelf)
 		{
@@ -450,7 +450,7 @@ public class ChatWindow : WindowActor
 					switchTab[2].Set(true);
 				}
 				UILabel _privateTabLabel = switchTab[2].GetComponentInChildren<UILabel>();
-				_privateTabLabel.ࢽ = _contacter.adz;
+				_privateTabLabel.text = _contacter.adz;
 				break;
 			case ChatData.ChatType.World:
 				if (mChatType == _type)
@@ -722,7 +722,7 @@ public class ChatWindow : WindowActor
 		{
 			mChatSetObj = ComponentToolkit.Instantiate(chatSetRoot, "chatSetWindow", chatSetPrefab);
 			mChatSetPanel = mChatSetObj.GetComponent<UIPanel>();
-			mChatSetPanel.ࢩ = mDepth + 2;
+			mChatSetPanel.depth = mDepth + 2;
 			gwm = mChatSetObj.GetComponentInChildren<ChatSetWindow>();
 		}
 		// The settings panel is shown by setting its alpha to 1 rather than by activating it;

@@ -22,9 +22,9 @@ public class ContactsView : MonoBehaviour
 		blackBar.ࡃ = onBarClick;
 		strangerBar.ࡃ = onBarClick;
 		UIEventListener.Get(systemItemPrefab).onClick = onSystemClick;
-		friendGrid.ldg = onGridReposition;
-		blackGrid.ldg = onGridReposition;
-		strangerGrid.ldg = onGridReposition;
+		friendGrid.onReposition = onGridReposition;
+		blackGrid.onReposition = onGridReposition;
+		strangerGrid.onReposition = onGridReposition;
 
 		ChatData _chatData = DataManager.mop.aet;
 		// A contacter that is neither friend, blocked nor stranger gets no row.
@@ -45,14 +45,14 @@ public class ContactsView : MonoBehaviour
 				addContactUI(_contacter, strangerGrid.transform);
 			}
 		}
-		friendGrid.ࢉ = true;
-		blackGrid.ࢉ = true;
-		strangerGrid.ࢉ = true;
+		friendGrid.repositionNow = true;
+		blackGrid.repositionNow = true;
+		strangerGrid.repositionNow = true;
 	}
 
 	private void onGridReposition()
 	{
-		mainTable.ࡽ = true;
+		mainTable.repositionNow = true;
 	}
 
 	private void addContactUI(ChatData.Contacter _p, Transform _parent)
@@ -106,15 +106,15 @@ public class ContactsView : MonoBehaviour
 				{
 					Transform _tempParent = _item.transform.parent;
 					_item.transform.parent = _parent;
-					_tempParent.GetComponent<UIGrid>().ࢉ = true;
-					_parent.GetComponent<UIGrid>().ࢉ = true;
+					_tempParent.GetComponent<UIGrid>().repositionNow = true;
+					_parent.GetComponent<UIGrid>().repositionNow = true;
 				}
 				return;
 			}
 		}
 
 		addContactUI(_data, _parent);
-		_parent.GetComponent<UIGrid>().ࢉ = true;
+		_parent.GetComponent<UIGrid>().repositionNow = true;
 	}
 
 	public void delContact(ChatData.Contacter _data)
@@ -126,7 +126,7 @@ public class ContactsView : MonoBehaviour
 			{
 				Transform _parent = _items[_i].transform.parent;
 				GameObject.Destroy(_items[_i].gameObject);
-				_parent.GetComponent<UIGrid>().ࢉ = true;
+				_parent.GetComponent<UIGrid>().repositionNow = true;
 				return;
 			}
 		}
@@ -150,6 +150,6 @@ public class ContactsView : MonoBehaviour
 			strangerGrid.gameObject.SetActive(!strangerGrid.gameObject.activeSelf);
 		}
 		// The table is re-laid out so the sections below close the gap or make room.
-		mainTable.ࡽ = true;
+		mainTable.repositionNow = true;
 	}
 }

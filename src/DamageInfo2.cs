@@ -86,21 +86,21 @@ public class DamageInfo2 : MonoBehaviour
         baseScale = tn.ࡘ;
         if (tn.qaf >= 0)
         {
-            lb.ࠅ = colors[tn.qaf];
+            lb.color = colors[tn.qaf];
         }
         else
         {
-            lb.ࠅ = Color.white;
+            lb.color = Color.white;
         }
-        lb.rlf = tn.ࡤ;
+        lb.fontSize = tn.ࡤ;
         if (tn.qag >= 0)
         {
-            lb.ࢻ = UILabel.Effect.Outline;
-            lb.ࡴ = colors[tn.qag];
+            lb.effectStyle = UILabel.Effect.Outline;
+            lb.effectColor = colors[tn.qag];
         }
         else
         {
-            lb.ࢻ = UILabel.Effect.None;
+            lb.effectStyle = UILabel.Effect.None;
         }
 		
 		if(tn.qad > 0)
@@ -109,16 +109,16 @@ public class DamageInfo2 : MonoBehaviour
 			// positive values shift every digit into a glyph range.
 			if(tn.qad >= 127 && tn.qad <= 140)
 			{
-				lb.ࢽ = ((char)tn.qad).ToString();
+				lb.text = ((char)tn.qad).ToString();
 			}
 			else
 			{
-				lb.ࢽ = mapNumFont(tn.qad, num);
+				lb.text = mapNumFont(tn.qad, num);
 			}
 		}
 		else
 		{
-			lb.ࢽ = num.ToString();	
+			lb.text = num.ToString();	
 		}
 
         gameObject.SetActive(true);

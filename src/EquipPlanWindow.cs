@@ -184,8 +184,8 @@ public class EquipPlanWindow:WindowActor
 		{
 			if(m_TabToggles[i])
 			{
-				m_TabToggles[i].lfl.Clear();
-				m_TabToggles[i].lfl.Add(new EventDelegate(this,"OnTabPageStatChange"));
+				m_TabToggles[i].onChange.Clear();
+				m_TabToggles[i].onChange.Add(new EventDelegate(this,"OnTabPageStatChange"));
 				// Tabs stay unclickable until the first load enables them.
 				m_TabToggles[i].collider.enabled = false;
 			}

@@ -134,7 +134,7 @@ public class FBItem : MonoBehaviour
                 break;
             case 104:
                 UIButton btn = bossOpenIcon.GetComponent<UIButton>();
-                UISprite sp = btn.lbt.gameObject.GetComponent<UISprite>();
+                UISprite sp = btn.tweenTarget.gameObject.GetComponent<UISprite>();
 
                 sp.spriteName = "hide_open";
                 _bossStar = bossStar;
@@ -175,9 +175,9 @@ public class FBItem : MonoBehaviour
         {
             UIButton tempBtn;
             tempBtn = bossOpenIcon.GetComponent<UIButton>();
-            tempBtn.lbt.gameObject.GetComponent<UISprite>().spriteName = "mid_open_hero";
+            tempBtn.tweenTarget.gameObject.GetComponent<UISprite>().spriteName = "mid_open_hero";
             tempBtn = endOpenIcon.GetComponent<UIButton>();
-            tempBtn.lbt.gameObject.GetComponent<UISprite>().spriteName = "big_open_hero";
+            tempBtn.tweenTarget.gameObject.GetComponent<UISprite>().spriteName = "big_open_hero";
         }
     }
 

@@ -181,7 +181,7 @@ public class HeroListGridItem : GridItem
         {
             UIParamsPool.qpt.Declare("filterHero", filters);
             string text = Strings.LookUpDictionary(240080);
-            m_FilterLabel.ࢽ = Strings.DefaultComplateStr(text);
+            m_FilterLabel.text = Strings.DefaultComplateStr(text);
         }
     }
 

@@ -231,17 +231,17 @@ public class HeroListItem : AutoBindMono
 
             if (m_Level)
             {
-                m_Level.ࢽ = m_lv.ToString();
+                m_Level.text = m_lv.ToString();
             }
             // Levels below the PlayerManager value are drawn white, and levels at or above it are
             // drawn green.
             if (m_lv < PlayerManager.GetInstance().ࡻ)
             {
-                m_Level.ࠅ = Color.white;
+                m_Level.color = Color.white;
             }
             else
             {
-                m_Level.ࠅ = Color.green;
+                m_Level.color = Color.green;
             }
         }
 
@@ -275,15 +275,15 @@ public class HeroListItem : AutoBindMono
     {
         if (m_Level)
         {
-            m_Level.ࢽ = m_lv.ToString();
+            m_Level.text = m_lv.ToString();
         }
         if (m_lv < PlayerManager.GetInstance().ࡻ)
         {
-            m_Level.ࠅ = Color.white;
+            m_Level.color = Color.white;
         }
         else
         {
-            m_Level.ࠅ = Color.green;
+            m_Level.color = Color.green;
         }
 
         // A non-positive threshold shows a full bar, which avoids a division by zero.
@@ -312,7 +312,7 @@ public class HeroListItem : AutoBindMono
         UIParamsPool.qpt.Declare("exp", exp);
         UIParamsPool.qpt.Declare("maxExp", maxexp);
         UIParamsPool.qpt.Declare("lv", lv);
-        m_ExpLabel.ࢽ = Strings.DefaultComplateStr(exp_lab);
+        m_ExpLabel.text = Strings.DefaultComplateStr(exp_lab);
     }
 
     void OnDestroy()
@@ -350,9 +350,9 @@ public class HeroListItem : AutoBindMono
 
 
             int star = Formatter.AdvanceLvOfQuality(m_Actor.ࡸ);
-            m_HeroName.ࢽ = string.Format("[{0}]{1}[-]", Formatter.RefectQualityHXColor(m_Actor.ࡸ), star <= 0 ? m_Actor.mrz : m_Actor.mrz + "+" + star);
+            m_HeroName.text = string.Format("[{0}]{1}[-]", Formatter.RefectQualityHXColor(m_Actor.ࡸ), star <= 0 ? m_Actor.mrz : m_Actor.mrz + "+" + star);
 
-            m_HeadIcon.ࠅ = new Color(1, 1, 1, 1);
+            m_HeadIcon.color = new Color(1, 1, 1, 1);
         }
     }
 
@@ -544,17 +544,17 @@ public class HeroListItem : AutoBindMono
             switch ((GameDefines.HideType)m_actor.msa.ࢸ)
             {
                 case GameDefines.HideType.gray:
-                    m_HeroName.ࢽ = m_actor.mrz;
+                    m_HeroName.text = m_actor.mrz;
                     break;
                 case GameDefines.HideType.black:
-                    m_HeroName.ࢽ = "?????";
+                    m_HeroName.text = "?????";
                     break;
                 case GameDefines.HideType.xman:
-                    m_HeroName.ࢽ = "?????";
+                    m_HeroName.text = "?????";
                     GHelper.setSprite(m_HeadIcon, "heroheads.xman");
                     break;
                 default:
-                    m_HeroName.ࢽ = m_actor.mrz;
+                    m_HeroName.text = m_actor.mrz;
                     break;
             }
         }

@@ -29,8 +29,8 @@ public class ItemDetailPopup : WindowActor
 
     protected override void OnRecievedMsg(string msg)
     {
-        titleLabel.ࢽ = Strings.DecodeString(msg, new string[] { "title=true" });
-        contentLabel.ࢽ = Strings.DecodeString(msg, new string[] { "title=false" });
+        titleLabel.text = Strings.DecodeString(msg, new string[] { "title=true" });
+        contentLabel.text = Strings.DecodeString(msg, new string[] { "title=false" });
 
         // Texts of different length change the layout, so a child UIResize, if any, is flagged to
         // recalculate.

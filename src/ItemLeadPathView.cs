@@ -33,8 +33,8 @@ public class ItemLeadPathView : GridItem
                 GHelper.setSprite(iconSprite, mExecutor.ࢶ);
             }
 
-            nameLabel.ࢽ = mExecutor.qpc;
-            descLabel.ࢽ = mExecutor.ࢺ;
+            nameLabel.text = mExecutor.qpc;
+            descLabel.text = mExecutor.ࢺ;
 
             bool result;
             {
@@ -47,7 +47,7 @@ public class ItemLeadPathView : GridItem
             lockLabel.gameObject.SetActive(!result);
             if (!result)
             {
-                lockLabel.ࢽ = Executor.qpe;
+                lockLabel.text = Executor.qpe;
             }
         }
     }

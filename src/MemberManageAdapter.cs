@@ -95,7 +95,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		}
 		if (this.memberCountLabel && member.ࡀ != null)
 		{
-			this.memberCountLabel.ࢽ = string.Format("{0}/{1}", member.ࡀ.pgk, GangHall.MaxMemberCountOfLv(member.ࡀ.ࠏ));
+			this.memberCountLabel.text = string.Format("{0}/{1}", member.ࡀ.pgk, GangHall.MaxMemberCountOfLv(member.ࡀ.ࠏ));
 		}
 		if (ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member))
 		{
@@ -188,7 +188,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		this.memberGrid.InsertItem("m" + gangMember.ࢇ, gangMember, this.sortIndexOf(gangMember), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
 		if (this.memberCountLabel && gangMember.ࡀ != null)
 		{
-			this.memberCountLabel.ࢽ = string.Format("{0}/{1}", gangMember.ࡀ.pgk, GangHall.MaxMemberCountOfLv(gangMember.ࡀ.ࠏ));
+			this.memberCountLabel.text = string.Format("{0}/{1}", gangMember.ࡀ.pgk, GangHall.MaxMemberCountOfLv(gangMember.ࡀ.ࠏ));
 		}
 	}
 
@@ -216,7 +216,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			ElviTix.Sociaty.SociatyGang gang = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ;
 			if (this.memberCountLabel && gang != null)
 			{
-				this.memberCountLabel.ࢽ = string.Format("{0}/{1}", gang.pgk, GangHall.MaxMemberCountOfLv(gang.ࠏ));
+				this.memberCountLabel.text = string.Format("{0}/{1}", gang.pgk, GangHall.MaxMemberCountOfLv(gang.ࠏ));
 			}
 		}
 	}

@@ -48,23 +48,23 @@ public class MemberViewItem : GridItem
 			this.applicant = null;
 			if (this.nameLabel)
 			{
-				this.nameLabel.ࢽ = member.pff;
+				this.nameLabel.text = member.pff;
 			}
 			if (this.titleLabel)
 			{
-				this.titleLabel.ࢽ = member.ࢦ;
+				this.titleLabel.text = member.ࢦ;
 			}
 			if (this.levelLabel)
 			{
-				this.levelLabel.ࢽ = member.pfl.ToString();
+				this.levelLabel.text = member.pfl.ToString();
 			}
 			if (this.contributionLabel)
 			{
-				this.contributionLabel.ࢽ = member.ࢄ.ToString();
+				this.contributionLabel.text = member.ࢄ.ToString();
 			}
 			if (this.powerLabel)
 			{
-				this.powerLabel.ࢽ = member.ࣉ.ToString();
+				this.powerLabel.text = member.ࣉ.ToString();
 			}
 			if (this.onlineLabel)
 			{
@@ -102,7 +102,7 @@ public class MemberViewItem : GridItem
 					"value",
 					num
 				});
-				this.onlineLabel.ࢽ = text;
+				this.onlineLabel.text = text;
 			}
 			if (this.handleButton)
 			{
@@ -141,27 +141,27 @@ public class MemberViewItem : GridItem
 			this.gangMember = null;
 			if (this.nameLabel)
 			{
-				this.nameLabel.ࢽ = info.ࡸ;
+				this.nameLabel.text = info.ࡸ;
 			}
 			if (this.titleLabel)
 			{
-				this.titleLabel.ࢽ = ElviTix.Sociaty.SociatyManager.NameOfTitle((GangTitle)info.owy);
+				this.titleLabel.text = ElviTix.Sociaty.SociatyManager.NameOfTitle((GangTitle)info.owy);
 			}
 			if (this.levelLabel)
 			{
-				this.levelLabel.ࢽ = info.owx.ToString();
+				this.levelLabel.text = info.owx.ToString();
 			}
 			if (this.powerLabel)
 			{
-				this.powerLabel.ࢽ = info.owv.ToString();
+				this.powerLabel.text = info.owv.ToString();
 			}
 			if (this.contributionLabel)
 			{
-				this.contributionLabel.ࢽ = "0";
+				this.contributionLabel.text = "0";
 			}
 			if (this.onlineLabel)
 			{
-				this.onlineLabel.ࢽ = (((info.owz && info.oxa != 0L) ? Strings.LookUpDictionary(240672, new string[0]) : Strings.LookUpDictionary(240673, new string[0])));
+				this.onlineLabel.text = (((info.owz && info.oxa != 0L) ? Strings.LookUpDictionary(240672, new string[0]) : Strings.LookUpDictionary(240673, new string[0])));
 			}
 		}
 		else if (this.gangMember == null)

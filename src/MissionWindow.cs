@@ -138,7 +138,7 @@ public class MissionWindow : WindowActor
 
 		this.m_BtnClose.ࡃ = BtnClose_Click;
 
-		this.m_MissionNum.ࢽ = TaskDataProvider.ࢤ.GetValue ("DS_8").ToString ();
+		this.m_MissionNum.text = TaskDataProvider.ࢤ.GetValue ("DS_8").ToString ();
 
 		// Milestone tasks are kept in id order so that list index i matches progress node i and
 		// m_TaskProcess[i].
@@ -187,7 +187,7 @@ public class MissionWindow : WindowActor
 		this.m_MissionGrid.ࡢ = RealTimeGrid.AutoBinding.BelongToFilter;
 		this.LoadTasks (0);
 		for (int i = 0; i < m_GroupToggle.Length; i++) {
-			this.m_GroupToggle [i].lfl.Add (new EventDelegate (this, "OnToggleChanged"));
+			this.m_GroupToggle [i].onChange.Add (new EventDelegate (this, "OnToggleChanged"));
 		}
 	}
 
@@ -203,7 +203,7 @@ public class MissionWindow : WindowActor
 
 	private void OnDataChanged(string key, object oldValue, object newValue){
 		if (key == "DS_8") {
-			this.m_MissionNum.ࢽ = newValue.ToString ();
+			this.m_MissionNum.text = newValue.ToString ();
 		}
 	}
 
@@ -259,7 +259,7 @@ public class MissionWindow : WindowActor
 		// A node is greyed until its task reaches doing. It spins only while a reward can be
 		// claimed.
 		bool locked = (task == null || task.ࢥ < TaskState.doing);
-		node.m_Icon.rmg = locked;
+		node.m_Icon.grayscale = locked;
 		TweenRotation rotation = node.GetComponentInChildren<TweenRotation>();
 		if (rotation) {
 			rotation.enabled = task != null && task.ࢥ == TaskState.complish;
@@ -477,7 +477,7 @@ public class MissionWindow : WindowActor
 			m_TaskProcessNode [index].m_UseTween = false;
 			BaseTask task = m_ProcessTasks [index];
 			if (task.ࢥ == TaskState.doing && task.ࠑ != null && task.ࠑ.Length > 0) {
-				this.m_TaskProcessName.ࢽ = task.ࢻ;
+				this.m_TaskProcessName.text = task.ࢻ;
 				this.m_TaskProcessReward.SetReward (task.ࠑ [0], false, true);
 				m_TaskProcessNode [index].m_UseTween = true;
 				if (m_TaskProcessNode [index].m_Tween) {

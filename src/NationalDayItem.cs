@@ -23,7 +23,7 @@ public class NationalDayItem : GridItem
             this.rankSprite.gameObject.SetActive(false);
             this.rankLabel.gameObject.SetActive(true);
 
-            this.rankLabel.ࢽ = rank.ToString();
+            this.rankLabel.text = rank.ToString();
         }
         else
         {
@@ -34,19 +34,19 @@ public class NationalDayItem : GridItem
         }
 
         UIParamsPool.qpt.Declare("Player_LV", rankerData.qdy);
-        this.levelLabel.ࢽ = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133, new string[0]), new object[0]);
+        this.levelLabel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133, new string[0]), new object[0]);
 
-        this.nameLabel.ࢽ = rankerData.ࡾ;
-        this.infoLabel.ࢽ = rankerData.ࡩ;
-        this.scoreLabel.ࢽ = rankerData.qdx.ToString();
+        this.nameLabel.text = rankerData.ࡾ;
+        this.infoLabel.text = rankerData.ࡩ;
+        this.scoreLabel.text = rankerData.qdx.ToString();
 
         if (string.IsNullOrEmpty(rankerData.ࡠ))
         {
-            this.gangLabel.ࢽ = Strings.LookUpDictionary(240632, new string[0]);
+            this.gangLabel.text = Strings.LookUpDictionary(240632, new string[0]);
         }
         else
         {
-            this.gangLabel.ࢽ = rankerData.ࡠ;
+            this.gangLabel.text = rankerData.ࡠ;
         }
 
     }

@@ -141,7 +141,7 @@ public class SkillTreeV2 : AutoBindMono
         // upgrade consumed.
         skillPoints = actorData.mse;
         if (m_SkillPoint)
-            m_SkillPoint.ࢽ = skillPoints.ToString();
+            m_SkillPoint.text = skillPoints.ToString();
 
         HeroToolkit.CheckHeroSkillup(actorData);
         UpdateTip();
@@ -186,7 +186,7 @@ public class SkillTreeV2 : AutoBindMono
         goMask = null;
         UISprite spType = ComponentToolkit.FindChildByNameWithType<UISprite>(m_Skill[skillIndex].gameObject, "sSkillType");
         if (spType && msg.ࡦ != null)
-            spType.ࢋ = "Spr_Skill_" + msg.ࡦ.psx;
+            spType.spriteName = "Spr_Skill_" + msg.ࡦ.psx;
 
         if (skillMsgs[skillIndex].ࡘ > 0)//链接的上级技能
         {
@@ -252,9 +252,9 @@ public class SkillTreeV2 : AutoBindMono
             lineSprites[toIndex] = sprite;
         }
 
-        sprite.ࢋ = unlocked ? "Spr_Arrow_Normal" : "Spr_Arrow_Lock";
+        sprite.spriteName = unlocked ? "Spr_Arrow_Normal" : "Spr_Arrow_Lock";
         // Drawn three depth levels below the parent icon so the arrow stays behind the buttons.
-        sprite.riw = m_Skill[fromIndex].m_Icon.riw - 3;
+        sprite.depth = m_Skill[fromIndex].m_Icon.depth - 3;
         sprite.gameObject.SetActive(true);
         Formatter.UseSpriteAsLine(sprite, false, 28, mEnd, mStart);
 
@@ -298,7 +298,7 @@ public class SkillTreeV2 : AutoBindMono
 
         skillPoints = actor.mse;
         if (m_SkillPoint)
-            m_SkillPoint.ࢽ = skillPoints.ToString();
+            m_SkillPoint.text = skillPoints.ToString();
 
         if (skillMsgs == null)
             skillMsgs = new SkillMsg[12];
@@ -532,7 +532,7 @@ public class SkillTreeV2 : AutoBindMono
     {
         skillPoints += (int)valueObj;
         if (m_SkillPoint)
-            m_SkillPoint.ࢽ = skillPoints.ToString();
+            m_SkillPoint.text = skillPoints.ToString();
     }
 
     private void HitSkillPoint(TweenCtrl.Tweener tween)
@@ -543,7 +543,7 @@ public class SkillTreeV2 : AutoBindMono
             skillPoints += val;
             if (m_SkillPoint)
             {
-                m_SkillPoint.ࢽ = skillPoints.ToString();
+                m_SkillPoint.text = skillPoints.ToString();
             }
         }
     }

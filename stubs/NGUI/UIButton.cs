@@ -15,7 +15,6 @@ public partial class UIButtonColor : UIWidgetContainer
 	protected State mState = State.Normal;
 
 	public GameObject tweenTarget { get { return mTweenTarget != null ? mTweenTarget : gameObject; } set { mTweenTarget = value; } }
-	public GameObject lbt { get { return tweenTarget; } set { tweenTarget = value; } }
 
 	public State state { get { return mState; } set { SetState(value, false); } }
 

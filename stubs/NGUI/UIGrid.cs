@@ -24,8 +24,6 @@ public partial class UIGrid : UIWidgetContainer
 	bool mReposition = false;
 	/// <summary>Asks for a reposition on the next update (re-enables the grid).</summary>
 	public bool repositionNow { get { return mReposition; } set { if (value) { mReposition = true; enabled = true; } else mReposition = false; } }
-	public bool ࢉ { get { return repositionNow; } set { repositionNow = value; } }
-	public OnReposition ldg { get { return onReposition; } set { onReposition = value; } }
 
 	protected bool mStarted = false;
 
@@ -152,7 +150,6 @@ public partial class UITable : UIWidgetContainer
 	bool mReposition = false;
 	/// <summary>Asks for a reposition on the next late update (re-enables the table).</summary>
 	public bool repositionNow { get { return mReposition; } set { if (value) { mReposition = true; enabled = true; } else mReposition = false; } }
-	public bool ࡽ { get { return repositionNow; } set { repositionNow = value; } }
 	public bool reposition { get { return repositionNow; } set { repositionNow = value; } }
 
 	protected bool mStarted = false;

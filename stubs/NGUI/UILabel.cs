@@ -42,7 +42,6 @@ public partial class UILabel : UIWidget
 			MarkAsChanged();
 		}
 	}
-	public string ࢽ { get { return text; } set { text = value; } }
 	public string mText { get { return text; } set { text = value; } }
 	public string Text { get { return text; } set { text = value; } }
 	public string m_Text { get { return text; } set { text = value; } }
@@ -55,13 +54,10 @@ public partial class UILabel : UIWidget
 	public string processedText { get { return supportEncoding ? NGUIText.StripSymbols(mLabelText) : mLabelText; } }
 
 	public int fontSize { get { return mFontSize; } set { mFontSize = Mathf.Clamp(value, 0, 256); } }
-	public int rlf { get { return fontSize; } set { fontSize = value; } }
 	public int defaultFontSize { get { return mFontSize; } }
 
 	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
-	public Effect ࢻ { get { return effectStyle; } set { effectStyle = value; } }
 	public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; } }
-	public Color ࡴ { get { return effectColor; } set { effectColor = value; } }
 
 	public Overflow overflowMethod { get { return mOverflow; } set { mOverflow = value; } }
 

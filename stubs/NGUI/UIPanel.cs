@@ -20,7 +20,6 @@ public partial class UIPanel : UIRect
 	public Vector4 panelOffset;
 
 	public int depth { get { return mDepth; } set { mDepth = value; } }
-	public int ࢩ { get { return depth; } set { depth = value; } }
 
 	public Clipping clipping { get { return mClipping; } set { mClipping = value; } }
 	public bool hasClipping { get { return mClipping == Clipping.SoftClip || mClipping == Clipping.TextureMask; } }

@@ -72,7 +72,6 @@ public partial class UISlider : UIProgressBar
 	public float sliderValue { get { return value; } set { this.value = value; } }
 	public UIWidget foreground { get { return foregroundWidget; } set { foregroundWidget = value; } }
 	public UIWidget foreGround { get { return foregroundWidget; } set { foregroundWidget = value; } }
-	public UIWidget ࢰ { get { return foregroundWidget; } set { foregroundWidget = value; } }
 	public UIWidget background { get { return backgroundWidget; } set { backgroundWidget = value; } }
 	public UISprite foreSprite { get { return foregroundWidget as UISprite; } }
 }

@@ -46,7 +46,6 @@ public partial class UISprite : UIBasicSprite
 	public bool enableGray { get { return grayscale; } set { grayscale = value; } }
 	public bool grey { get { return grayscale; } set { grayscale = value; } }
 	public bool isBlackWhite { get { return grayscale; } set { grayscale = value; } }
-	public bool rmg { get { return grayscale; } set { grayscale = value; } }
 	/// <summary>The sprite shown in the normal state; set by image buttons.</summary>
 	public string normalSprite { get { return spriteName; } set { spriteName = value; } }
 	public bool visible { get { return enabled && isVisible; } set { isVisible = value; } }
@@ -56,7 +55,6 @@ public partial class UISprite : UIBasicSprite
 		get { return mSpriteName; }
 		set { mSpriteName = value ?? ""; MarkAsChanged(); }
 	}
-	public string ࢋ { get { return spriteName; } set { spriteName = value; } }
 
 	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public UIAtlas Atlas { get { return atlas; } set { atlas = value; } }

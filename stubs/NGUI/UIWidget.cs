@@ -32,7 +32,6 @@ public partial class UIWidget : UIRect
 		set { if (mColor != value) { mColor = value; MarkAsChanged(); } }
 	}
 	public Color colour { get { return color; } set { color = value; } }
-	public Color ࠅ { get { return color; } set { color = value; } }
 
 	public override float alpha { get { return mColor.a; } set { Color c = mColor; c.a = Mathf.Clamp01(value); color = c; } }
 
@@ -61,7 +60,6 @@ public partial class UIWidget : UIRect
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
 	public int depth { get { return mDepth; } set { mDepth = value; } }
-	public int riw { get { return depth; } set { depth = value; } }
 
 	public int raycastDepth { get { return mDepth; } }
 

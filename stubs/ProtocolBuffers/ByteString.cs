@@ -16,7 +16,6 @@ namespace Google.ProtocolBuffers
 
         public static ByteString Empty { get { return empty; } }
         /// <summary>Name the message classes use for Empty.</summary>
-        public static ByteString qzh { get { return Empty; } }
 
         public int Length { get { return bytes.Length; } }
 

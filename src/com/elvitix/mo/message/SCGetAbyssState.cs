@@ -18,7 +18,7 @@ namespace com.elvitix.mo.message {
     /// <summary>
     /// Default byte value until set; HasStates stays false, so nothing is written for it.
     /// </summary>
-    private pb::ByteString states_ = pb::ByteString.qzh;
+    private pb::ByteString states_ = pb::ByteString.Empty;
     private int memoizedSerializedSize = -1;
     
     public bool HasRetCode {

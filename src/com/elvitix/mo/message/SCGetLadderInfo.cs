@@ -26,7 +26,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     private global::com.elvitix.mo.message.LadderFloorInfo curFloor_ = new global::com.elvitix.mo.message.LadderFloorInfo();
     private bool hasHeroStates;
-    private pb::ByteString heroStates_ = pb::ByteString.qzh;
+    private pb::ByteString heroStates_ = pb::ByteString.Empty;
     private bool hasTodayReset;
     private int todayReset_ = 0;
     private bool hasBestRecord_floor;
