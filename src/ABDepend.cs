@@ -48,7 +48,7 @@ public class ABDepend : MonoBehaviour
 
         public ABItem(string name)
         {
-            string fileName = ResManager.eox + string.Format("ABDepend/{0}.data", name);
+            string fileName = ResManager.savePath + string.Format("ABDepend/{0}.data", name);
             // A missing file leaves mAB null and the item unregistered; decRef then does nothing,
             // and every later Awake builds another empty item.
             if (!File.Exists(fileName))

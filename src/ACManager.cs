@@ -23,7 +23,7 @@ public class ACManager
         curvesDic.Clear();
         // The synchronous load instantiates the prefab, whose AnimCurves Awake calls fill
         // curvesDic before onLoadFinish destroys it.
-        onLoadFinish(ResManager.pcs.loadSync("AC/AC", ResManager.ResideType.None), null, null, null);
+        onLoadFinish(ResManager.Instance.loadSync("AC/AC", ResManager.ResideType.None), null, null, null);
     }
 
     public void deinit()

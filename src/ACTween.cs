@@ -124,7 +124,7 @@ public class ACTween
 				}
 				timer.timeType = timeType;
 				timer.ResetTime(time);
-				timer.nao = false;
+				timer.isPause = false;
 				this.isForward = forwar;
 				this.playMode = playType;
 				this.isTweening = true;
@@ -142,7 +142,7 @@ public class ACTween
 			{
                 // The percent is clamped, so a large frame step lands exactly on 1 and the
                 // end-of-cycle branch below can trigger.
-                float percent = Mathf.Clamp01(timer.nap / timer.allTime);
+                float percent = Mathf.Clamp01(timer.currentTime / timer.allTime);
 				// When playing backward the curve is sampled from 1 down to 0.
 				bool ending = this.OnTween(isForward? percent : 1 - percent);//具体的tween
 				// OnTween returns true when its target has been destroyed, which ends the tween
@@ -160,12 +160,12 @@ public class ACTween
 						// never ends by itself.
 						isForward = !isForward;
 						timer.ResetTime(timer.allTime);
-						timer.nao = false;
+						timer.isPause = false;
 					}
 					else if (playMode == PlayMode.Loop)
 					{
 						timer.ResetTime(timer.allTime);
-						timer.nao = false;
+						timer.isPause = false;
 					}
 					else
 					{
@@ -182,10 +182,10 @@ public class ACTween
 			if (this.isTweening)
 			{
 				this.isTweening = false;
-				timer.nao = true;
+				timer.isPause = true;
 				// The notify argument is false when stopped before the timer reached the full time,
 				// and true once it has.
-				if (notify != null) notify.Invoke(timer.nap >= timer.allTime);
+				if (notify != null) notify.Invoke(timer.currentTime >= timer.allTime);
 			}
 		}
 

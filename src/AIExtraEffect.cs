@@ -209,11 +209,11 @@ public class AIExtraEffect : MonoBehaviour
                 summon.msf.ࡌ[i] = data.ࡋ[i] * 0.01f;
             }
             //META等级怪物 攻击、防御属性加成
-            if (GGameLogic.avn == (int)ElviTix.Teleport.MapType.Meta && SkyPath.qvc.ࣆ != null)
+            if (GGameLogic.mainMapLevelId == (int)ElviTix.Teleport.MapType.Meta && SkyPath.instance.fightStage != null)
             {
                 // On Meta maps only coefficients 0 and 2 are scaled.
-                summon.msf.ࡌ[0] *= SkyPath.qvc.ࣆ.ࡥ.ࢎ;
-                summon.msf.ࡌ[2] *= SkyPath.qvc.ࣆ.ࡥ.ࢎ;
+                summon.msf.ࡌ[0] *= SkyPath.instance.fightStage.dataTower.ࢎ;
+                summon.msf.ࡌ[2] *= SkyPath.instance.fightStage.dataTower.ࢎ;
             }
             //设定属性。
             summon.msf.ResetTalentSkill(data.ࢿ, data.ࢅ, data.ࠇ);

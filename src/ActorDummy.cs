@@ -1088,7 +1088,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        ResManager.pcs.loadAssetT<Material>(matpath, OnAddMaterial);
+        ResManager.Instance.loadAssetT<Material>(matpath, OnAddMaterial);
     }
 
     /// <summary>
@@ -1398,7 +1398,7 @@ public abstract class ActorDummy : MonoBehaviour
             matName = aqi.msb.psj + "_" + matName;
         }
 
-        Material mat = ResManager.pcs.loadAssetSync<Material>(matName, ResManager.ResideType.None);
+        Material mat = ResManager.Instance.loadAssetSync<Material>(matName, ResManager.ResideType.None);
         if(null != mat)
         {
             aqo[ࢴ].material = mat;
@@ -1863,7 +1863,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if(null != aqi.ࢳ[i][SkillManager.bca])
             {
-                GameObject obje = ResManager.pcs.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bca].exj.ࡥ, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bca].exj.ࡥ, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = ࠎ.effect_ending_skill [i].transform;
@@ -1873,7 +1873,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             if (aqi.ActorTransforable() && null != aqi.ࢳ[i][SkillManager.bcb])
             {   
-                GameObject obje = ResManager.pcs.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bcb].exj.ࡥ, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bcb].exj.ࡥ, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = ࠎ.effect_trans_skill [i].transform;
@@ -2024,7 +2024,7 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     if (target.msl.Clear(1, false) && aqz && !IsMonster())
                     {
-                        DataManager.mop.ࡖ.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
+                        DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
 
                     skill.ࡱ.TriggerEffect(this, 10);
@@ -2663,7 +2663,7 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     if (target.msl.Clear(0, false) && aqz && !IsMonster())
                     {
-                        DataManager.mop.ࡖ.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
+                        DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
                     skill.ࡱ.TriggerEffect(this, 11);
                 }
@@ -2796,7 +2796,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (aqz && target.HpLessThan(0.8f)  && !IsMonster())
         {
-            DataManager.mop.ࡖ.addHeroEvaluate(ComboData.EvaluateType.JiuSiFuShang, this);
+            DataManager.Instance.comboData.addHeroEvaluate(ComboData.EvaluateType.JiuSiFuShang, this);
         }
 
         target.NotifyEquipSkillDelegate(EquipmentSkill.ࡤ, 1.0f);
@@ -3290,7 +3290,7 @@ public abstract class ActorDummy : MonoBehaviour
         aqz = true;
         if (!IsMonster ())
         {
-            DataManager.mop.ࡖ.addHeroEvaluate (ComboData.EvaluateType.ShiFangJiNeng, null);
+            DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.ShiFangJiNeng, null);
         }
     }
 
@@ -3875,7 +3875,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (null == ࠎ)
         {
-            HeadInfoManager.ࡢ.bindHeadInfoImmediately(OnHeadInfoLoadFinish);
+            HeadInfoManager.Instance.bindHeadInfoImmediately(OnHeadInfoLoadFinish);
         }
     }
 
@@ -3920,7 +3920,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (null == ࠎ)
         {
-            HeadInfoManager.ࡢ.bindHeadInfo (OnHeadInfoLoadFinish);
+            HeadInfoManager.Instance.bindHeadInfo (OnHeadInfoLoadFinish);
         }
 
         StartCoroutine(RandomJump());

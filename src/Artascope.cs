@@ -654,7 +654,7 @@ public class Artascope : MonoBehaviour {
 		if (m_Surface == null || m_Surface.Length == 0)
 			return;
 		
-		var masterAtlas = ResManager.pcs.loadAssetSync<UIAtlas>("Atlas/CommonIndependent/"+path,ResManager.ResideType.InView);
+		var masterAtlas = ResManager.Instance.loadAssetSync<UIAtlas>("Atlas/CommonIndependent/"+path,ResManager.ResideType.InView);
 		if (!masterAtlas) {
 			return;
 		}

@@ -105,8 +105,8 @@ public class ArtifactChooseWindow : WindowActor
     //事件绑定
     void InitUIEvents()
     {
-        m_BtnYes.ࡃ = BtnYes_Click;
-        m_Grid.qkh = OnArtifactSelect;
+        m_BtnYes.onClick = BtnYes_Click;
+        m_Grid.SelectListener = OnArtifactSelect;
     }
 
     
@@ -126,22 +126,22 @@ public class ArtifactChooseWindow : WindowActor
                 break;
             case ArtifactChoseType.ArenaUsual:
                 {
-                    selPetId = PlayerManager.GetInstance().ࢬ;
+                    selPetId = PlayerManager.GetInstance().mArenaPetId;
                 }
                 break;
             case ArtifactChoseType.Copy:
                 {
-                    selPetId = PlayerManager.GetInstance().ࠒ;
+                    selPetId = PlayerManager.GetInstance().mCopyPetId;
                 }
                 break;
             case ArtifactChoseType.GodsWars:
                 {
-                    selPetId = PlayerManager.GetInstance().ࡱ;
+                    selPetId = PlayerManager.GetInstance().mGodsWarsPetId;
                 }
                 break;
             case ArtifactChoseType.Arena:
                 // Arena reads its choice from UI state, not from a manager field.
-                selPetId = UIStat.ࠀ.GetValue<int>(ChosenArtifactKey);
+                selPetId = UIStat.Instance.GetValue<int>(ChosenArtifactKey);
                 break;
         }
         for (int i = 0; i < FilteredArtifacts.Count; ++i)
@@ -166,17 +166,17 @@ public class ArtifactChooseWindow : WindowActor
             {
                 case ArtifactChoseType.ArenaUsual:
                     {
-                        PlayerManager.GetInstance().ࢬ = defaultPetId;
+                        PlayerManager.GetInstance().mArenaPetId = defaultPetId;
                         break;
                     }
                 case ArtifactChoseType.Copy:
                     {
-                        PlayerManager.GetInstance().ࠒ = defaultPetId;
+                        PlayerManager.GetInstance().mCopyPetId = defaultPetId;
                         break;
                     }
                 case ArtifactChoseType.GodsWars:
                     {
-                        PlayerManager.GetInstance().ࡱ = defaultPetId;
+                        PlayerManager.GetInstance().mGodsWarsPetId = defaultPetId;
                         break;
                     }
             }
@@ -199,7 +199,7 @@ public class ArtifactChooseWindow : WindowActor
     protected override void Start()
     {
         base.Start();
-        m_ChooseType = UIStat.ࠀ.GetValue<ArtifactChoseType>(ChooseTypeKey);
+        m_ChooseType = UIStat.Instance.GetValue<ArtifactChoseType>(ChooseTypeKey);
         InitUIEvents();
         InitWindow();
     }
@@ -218,29 +218,29 @@ public class ArtifactChooseWindow : WindowActor
             {
                 case ArtifactChoseType.ArenaUsual:
                     {
-                        PlayerManager.GetInstance().ࢬ = m_SelectedItem.m_PetData.ࢁ;
+                        PlayerManager.GetInstance().mArenaPetId = m_SelectedItem.m_PetData.ࢁ;
                         break;
                     }
                 case ArtifactChoseType.Copy:
                     {
-                        PlayerManager.GetInstance().ࠒ = m_SelectedItem.m_PetData.ࢁ;
+                        PlayerManager.GetInstance().mCopyPetId = m_SelectedItem.m_PetData.ࢁ;
                         break;
                     }
                 case ArtifactChoseType.GodsWars:
                     {
-                        PlayerManager.GetInstance().ࡱ = m_SelectedItem.m_PetData.ࢁ;
+                        PlayerManager.GetInstance().mGodsWarsPetId = m_SelectedItem.m_PetData.ࢁ;
                         break;
                     }
                 case ArtifactChoseType.Arena:
                     {
                         PetData petData = PetManager.GetInstance().FindPet(m_SelectedItem.m_PetData.ࢁ);
-                        UIStat.ࠀ.SetValue<int>(ChosenArtifactKey, m_SelectedItem.m_PetData.ࢁ);
+                        UIStat.Instance.SetValue<int>(ChosenArtifactKey, m_SelectedItem.m_PetData.ࢁ);
                         ArenaProcessManager.Role myRole = ArenaProcessManager.ࣀ.ࠂ;
                         // Updates the open lineup window's icon only when our arena role has a
                         // matching flag and the pet still exists.
                         if (myRole != null && ArenaProcessManager.ࣀ.HasAnyFlag(myRole.qdp) && petData != null)
                         {
-                            ArenaLineUpWindow arenaLineUpWindow = WindowManager.qww.findWindow(ArenaLineUpWindow.ࢥ) as ArenaLineUpWindow;
+                            ArenaLineUpWindow arenaLineUpWindow = WindowManager.Instance.findWindow(ArenaLineUpWindow.ࢥ) as ArenaLineUpWindow;
                             if (null != arenaLineUpWindow)
                             {
                                 GHelper.setSprite(arenaLineUpWindow.m_SprMyArtifact, petData.ࠄ);
@@ -257,7 +257,7 @@ public class ArtifactChooseWindow : WindowActor
 
     void OnArtifactSelect(int index)
     {
-        m_SelectedItem = m_Grid.ࢣ as ArtifactGridItem;
+        m_SelectedItem = m_Grid.SelectedItem as ArtifactGridItem;
         if (null == m_SelectedItem)
         {
             return;
@@ -292,7 +292,7 @@ public class ArtifactChooseWindow : WindowActor
                 {
                     // Key is per player, from mxf and ࡓ; only the FB_Stroy choice persists when
                     // the window closes.
-                    string prefsKey = string.Format("{0}.{1}.BattlePet", PlayerManager.GetInstance().mxf, PlayerManager.GetInstance().ࡓ);
+                    string prefsKey = string.Format("{0}.{1}.BattlePet", PlayerManager.GetInstance().account, PlayerManager.GetInstance().mid);
                     if (m_ChooseType == ArtifactChoseType.FB_Stroy)
                     {
                         RecordManager.pcr.pcq.SetString(prefsKey, PetManager.GetInstance().ࢼ.ToString());

@@ -262,7 +262,7 @@ public class BagSlotItem : GridItem
             // The grid is re-selected only when this item is the selected entry, which refreshes
             // whatever depends on that selection; OwnerGrid must be set first.
             int num = this.OwnerGrid.FindActiveDataIndex(this.m_Item);
-            if (num == this.OwnerGrid.qlf)
+            if (num == this.OwnerGrid.selectedIndex)
             {
                 this.OwnerGrid.SelectLater(num);
             }

@@ -56,7 +56,7 @@ public class BeheadSystem : MonoBehaviour
         get
         {
             if (null == _battle_window) {
-                _battle_window = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+                _battle_window = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
             }
             return _battle_window;
         }
@@ -291,7 +291,7 @@ public class BeheadSystem : MonoBehaviour
             }
         }
 
-        if (GGameLogic.avn != GAME_LOGIC_TYPE.GAME_LOGIC_ARENA)
+        if (GGameLogic.mainMapLevelId != GAME_LOGIC_TYPE.GAME_LOGIC_ARENA)
         {
             HeroCheckSlashCondition();
             if (CheckPileTime()) {
@@ -644,7 +644,7 @@ public class BeheadSystem : MonoBehaviour
     {
         //在Skill中，需要检测项灵技能是否点击过，如果没点击过，弹出提示，
         yield return new WaitForSeconds(1f);
-        BattleWindow window = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+        BattleWindow window = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
         SkillButton[] uButtons = window.skillBt;
         GameObject go = null;
         WaitForSeconds time = new WaitForSeconds(0.1f);
@@ -791,7 +791,7 @@ public class BeheadSystem : MonoBehaviour
     /// </summary>
     public void GodSwordAttack(bool isAuto = false)
     {
-        if (GGameLogic.avn == GAME_LOGIC_TYPE.GAME_LOGIC_ARENA)
+        if (GGameLogic.mainMapLevelId == GAME_LOGIC_TYPE.GAME_LOGIC_ARENA)
         {
             ArenaProcessManager.GetInstance().SendMessage_StartSlash();
         }

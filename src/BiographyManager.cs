@@ -387,7 +387,7 @@ public class BiographyManager
     #region 关卡相关的操作
     public void InitCurBiogManager(int temp)
     {
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(temp);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(temp);
 
         if (tempBit != null)
         {
@@ -433,7 +433,7 @@ public class BiographyManager
     public int BiogItemId(int biogid, int i)
     {
         int tempId = 0; 
-        BiographyData.Biography temp = DataManager.mop.aer.getById(biogid);
+        BiographyData.Biography temp = DataManager.Instance.bp.getById(biogid);
         if (temp == null)
         {
             return tempId;
@@ -451,7 +451,7 @@ public class BiographyManager
 
     public void setFbState(int otherId)
     {
-        BiographyData.Biography tempData = DataManager.mop.aer.getById(otherId);
+        BiographyData.Biography tempData = DataManager.Instance.bp.getById(otherId);
         tempData.biographyitemList.Clear();
         for (int i = 0; i < tempData.flagStateList.Count; i++)
         {
@@ -476,7 +476,7 @@ public class BiographyManager
      
         // The thousands part of a point id is the biography id, so 3203 is looked up under
         // biography 3.
-        BiographyData.Biography tempData = DataManager.mop.aer.getById(curid / 1000);
+        BiographyData.Biography tempData = DataManager.Instance.bp.getById(curid / 1000);
         // List.Count is never negative, so this branch never runs and the list is read as it
         // stands. setFbState only runs where a caller calls it directly. The same test appears in
         // the other lookups below.
@@ -499,7 +499,7 @@ public class BiographyManager
     public int maxChaperId(int otherId)
     {
         int tempId = 1;
-        BiographyData.Biography tempData = DataManager.mop.aer.getById(otherId);
+        BiographyData.Biography tempData = DataManager.Instance.bp.getById(otherId);
         if (tempData.biographyitemList.Count < 0)
         {
             setFbState(otherId);
@@ -519,7 +519,7 @@ public class BiographyManager
 
     public void ResetBiography(int activityId, int chapterId)
     {
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(activityId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(activityId);
         int tempBegin = tempBit.ourId * 1000 + chapterId * 100 + 1;
         BiographyMain tempMain = TableManager.GetInstance().GetData<BiographyMain>(activityId);
         if (tempMain == null)
@@ -584,7 +584,7 @@ public class BiographyManager
             return;
         }
 
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(tempid);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(tempid);
         if (tempBit.biographyitemList.Count < 0)
         {
             setFbState(tempBit.ourId);
@@ -666,7 +666,7 @@ public class BiographyManager
 
        
 
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(forId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(forId);
         if (tempBit.biographyitemList.Count < 0)
         {
             setFbState(tempBit.ourId);
@@ -754,7 +754,7 @@ public class BiographyManager
         curOwnList = new List<int>(temp1.preFlagIdList);
         curOwnList.Add(curFlagID);
 
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(forId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(forId);
         if (tempBit.biographyitemList.Count < 0)
         {
             setFbState(tempBit.ourId);
@@ -826,7 +826,7 @@ public class BiographyManager
     {
         int allTask = 0;
         int finishTask = 0;
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(otherId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(otherId);
         // Rebuilds the list first so the percentage reflects flagStateList.
         setFbState(tempBit.ourId);
         BiographyDetails tempDetail = null;
@@ -862,7 +862,7 @@ public class BiographyManager
     {
         int allTask = 0;
         int finishTask = 0;
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(otherId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(otherId);
         BiographyMain tempMain = TableManager.GetInstance().GetData<BiographyMain>(otherId);
 
         if (tempMain == null || curChaper < 1 || curChaper > tempMain.maxChapterNum)
@@ -909,7 +909,7 @@ public class BiographyManager
 
     public bool IsNeedOpenNextPage(int actId)
     {
-        int tempId = DataManager.mop.aer.getById(actId).curCFlagID;
+        int tempId = DataManager.Instance.bp.getById(actId).curCFlagID;
          
         BiographyDetails temp = TableManager.GetInstance().GetData<BiographyDetails>(tempId);
         BiographyMain temp1 = TableManager.GetInstance().GetData<BiographyMain>(actId);
@@ -932,7 +932,7 @@ public class BiographyManager
 
     public int GetNextStart(int cid)
     {
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(cid/1000);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(cid/1000);
         // The default is the first point of chapter 1, ourId*1000 + 101.
         int tempNext = tempBit.ourId * 1000 + 101;
         BiographyDetails temp;
@@ -971,7 +971,7 @@ public class BiographyManager
     /// </summary>
     private int GetTheFinishingEnd(int otherId)
     {
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(otherId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(otherId);
         int tempNext = tempBit.ourId * 1000 + 101;
         BiographyDetails temp = null;
         if (tempBit.biographyitemList.Count < 0)
@@ -1001,7 +1001,7 @@ public class BiographyManager
     public bool IsInTheEnd(int ahcId)
     {
         bool tempBool = false;
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(ahcId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(ahcId);
         if (!tempBit.isEnd)
         {
             if (tempBit.curCFlagID == GetInstance().GetTheFinishingEnd(tempBit.ourId))
@@ -1024,7 +1024,7 @@ public class BiographyManager
     public bool CurItemIsDone(int otherId)
     {
         bool tempBool = false;
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(otherId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(otherId);
         if (tempBit.biographyitemList.Count < 0)
         {
             setFbState(tempBit.ourId);
@@ -1234,7 +1234,7 @@ public class BiographyManager
                         curBiogData.myselfSkillRecord[i] = true;
                         // Skill ids are stored as tableId * 100 + ourId in slot ourId - 1. For
                         // example, skill 45 in biography 3 becomes 4503 in slot 2.
-                        DataManager.mop.aer.SetNeedRemainSkillIdValue(curBiogData.ourId - 1, tempDetail[i] * 100 + curBiogData.ourId);
+                        DataManager.Instance.bp.SetNeedRemainSkillIdValue(curBiogData.ourId - 1, tempDetail[i] * 100 + curBiogData.ourId);
                         return true;
                     }
                 }
@@ -1260,7 +1260,7 @@ public class BiographyManager
 
     public void UpdateMyAdventure(int curid)
     {
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(curid / 1000);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(curid / 1000);
         if(tempBit != null)
         {
             BiographyDetails tempDetail = TableManager.GetInstance().GetData<BiographyDetails>(curid);
@@ -1530,7 +1530,7 @@ public class BiographyManager
 
     public void UnLockPreEndPoints(int otherId)
     {
-        BiographyData.Biography tempBit = DataManager.mop.aer.getById(otherId);
+        BiographyData.Biography tempBit = DataManager.Instance.bp.getById(otherId);
         BiographyDetails tempDetail = null;
         if (tempBit != null && preEndId != 0)
         {
@@ -1573,7 +1573,7 @@ public class BiographyManager
         int count = 0;
         int endId = 0;
 
-        BiographyData.Biography temp = DataManager.mop.aer.getById(actId);
+        BiographyData.Biography temp = DataManager.Instance.bp.getById(actId);
         if(temp == null || temp.isEnd)
         {
             return isR;

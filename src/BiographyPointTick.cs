@@ -86,8 +86,8 @@ public class BiographyPointTick : MonoBehaviour
 			}
 		}
 
-		mTimer.nal = PlayerManager.GetInstance().mLeftBiographyCount >= mMaxPoint;
-		if (mTimer.nal)
+		mTimer.isPause = PlayerManager.GetInstance().mLeftBiographyCount >= mMaxPoint;
+		if (mTimer.isPause)
 		{
             // While full, the timer is held at a full interval so the first point after spending
             // one takes a whole interval.
@@ -96,7 +96,7 @@ public class BiographyPointTick : MonoBehaviour
 		}
 		else
 		{
-			mRemainTime = mTimer.nam;
+			mRemainTime = mTimer.currentTime;
 			if (mRemainTime <= 0)
 			{
 				PlayerManager.GetInstance().mLeftBiographyCount = Mathf.Min(mMaxPoint, PlayerManager.GetInstance().mLeftBiographyCount + mRecoverAmount);
@@ -133,7 +133,7 @@ public class BiographyPointTick : MonoBehaviour
         // The server time is clamped to 0 through one interval, so a bad value can never delay
         // recovery beyond one interval.
         instance.mTimer.ResetTime(Mathf.Clamp(time, 0f, RecoverInterval));
-        instance.mTimer.nal = (point >= MaxPoint);
+        instance.mTimer.isPause = (point >= MaxPoint);
 	}
 
 	public static void ResetPoint(int point)
@@ -143,7 +143,7 @@ public class BiographyPointTick : MonoBehaviour
 		{
 			return;
 		}
-        instance.mTimer.nal = (point >= MaxPoint);
+        instance.mTimer.isPause = (point >= MaxPoint);
 	}
 
 	public static float RemainTime

@@ -33,7 +33,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 		m_QuestionInside.gameObject.SetActive(true);
 		m_feedback.gameObject.SetActive(false);
 
-		mBiographyWindow = WindowManager.qww.findWindow("BiographyWindow") as BiographyWindow;
+		mBiographyWindow = WindowManager.Instance.findWindow("BiographyWindow") as BiographyWindow;
 
 		if (mBiographyWindow == null)
 		{

@@ -36,7 +36,7 @@ public class BiographyRandomShow : MonoBehaviour {
     public List<int> resultIds = new List<int>();
 
     void Start () {
-        mBiographyWindow = WindowManager.qww.findWindow("BiographyWindow") as BiographyWindow;
+        mBiographyWindow = WindowManager.Instance.findWindow("BiographyWindow") as BiographyWindow;
 
         if (mBiographyWindow == null)
         {

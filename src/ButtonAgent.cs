@@ -108,7 +108,6 @@ public class ButtonAgent : MonoBehaviour
     private TabPage.InterruptCallback onBtnClickIntrCheck;
 
     public UIEventListener.VoidDelegate onClick;
-    public UIEventListener.VoidDelegate ࡃ { get { return onClick; } set { onClick = value; } }
 
     private UIEventListener.VoidDelegate onPoof;
 
@@ -481,7 +480,6 @@ public class ButtonAgent : MonoBehaviour
 	public string labelText { get { return Title; } set { Title = value; } }
 	public string TxtDisplayWord { get { return Title; } set { Title = value; } }
 	public string Content { get { return Title; } set { Title = value; } }
-	public string ࠕ { get { return Title; } set { Title = value; } }
 	public string extraTag { get { return Title; } set { Title = value; } }
 	public string countString { get { return Title; } set { Title = value; } }
 	public string textTag { get { return SubTitle; } set { SubTitle = value; } }
@@ -494,13 +492,11 @@ public class ButtonAgent : MonoBehaviour
 	public string att { get { return Icon; } set { Icon = value; } }
 	public string textureIcon { get { return Icon; } set { Icon = value; } }
 	public string defaultTexture { get { return Icon; } set { Icon = value; } }
-	public string qiq { get { return Icon; } set { Icon = value; } }
 	public string boxSprite { get { return BoxSprite; } set { BoxSprite = value; } }
 	public string bgIcon { get { return BoxSprite; } set { BoxSprite = value; } }
 	public string iconBox { get { return BoxSprite; } set { BoxSprite = value; } }
 	public string border { get { return BoxSprite; } set { BoxSprite = value; } }
 	public string m_Frame { get { return BoxSprite; } set { BoxSprite = value; } }
-	public bool qip { get { return BtnInteractive; } set { BtnInteractive = value; } }
 	public bool m_isEnable { get { return BtnInteractive; } set { BtnInteractive = value; } }
 	public bool m_bEnable { get { return BtnInteractive; } set { BtnInteractive = value; } }
 	public bool m_Interactive { get { return BtnInteractive; } set { BtnInteractive = value; } }
@@ -523,7 +519,6 @@ public class ButtonAgent : MonoBehaviour
 	public bool mbLocked { get { return !BtnInteractive; } set { BtnInteractive = !value; } }
 	public bool showButton { get { return gameObject.activeSelf; } set { gameObject.SetActive(value); } }
 	public TabPage.InterruptCallback PreClickCallback_ { get { return IntrCheck; } set { IntrCheck = value; } }
-	public TabPage.InterruptCallback ࡑ { get { return IntrCheck; } set { IntrCheck = value; } }
 	public TabPage.InterruptCallback mPreCallback { get { return IntrCheck; } set { IntrCheck = value; } }
 	public TabPage.InterruptCallback mDelegate { get { return IntrCheck; } set { IntrCheck = value; } }
 	public DurativeDo onHold { get { return DuringPress; } set { DuringPress = value; } }
@@ -534,7 +529,6 @@ public class ButtonAgent : MonoBehaviour
 	public static bool mIsClick { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
 	public static bool enable_press { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
 	public static bool eventDelegatesEnable { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
-	public static bool ࢲ { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
 	// GhostSkills' reveal sets it false as its reels spin and true as they stop, as BiographyRandomShow's enableClick.
 	public static bool IsForbidClick { get { return mTouchEnterAllow; } set { mTouchEnterAllow = value; } }
 	// Values callers keep on the button: the skill it shows, and flags no code reads back.

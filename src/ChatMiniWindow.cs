@@ -19,13 +19,13 @@ public class ChatMiniWindow : Window
     protected override void Start()
     {
         base.Start();
-        DataManager.mop.aet.agp += OnChat;
+        DataManager.Instance.chatData.agp += OnChat;
     }
 
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        DataManager.mop.aet.agp -= OnChat;
+        DataManager.Instance.chatData.agp -= OnChat;
     }
 
     // A new chat line shows as its sender's name and the text of its elements ("§" and a kind digit each).

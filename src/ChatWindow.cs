@@ -94,22 +94,22 @@ public class ChatWindow : WindowActor
 	protected override void Start()
 	{
 		base.Start();
-		mChatData = DataManager.mop.aet;
-		m_BtnClose.ࡃ = onClose;
-		m_BtnSend.ࡃ = onSendClick;
+		mChatData = DataManager.Instance.chatData;
+		m_BtnClose.onClick = onClose;
+		m_BtnSend.onClick = onSendClick;
 		mInput.onSubmit = onSubmit;
-		m_SetBt.ࡃ = onChatSet;
-		m_playerId.text = "ID:" + PlayerManager.GetInstance().mxj;
-		m_friendAdd.ࡃ = onAddFriend;
+		m_SetBt.onClick = onChatSet;
+		m_playerId.text = "ID:" + PlayerManager.GetInstance().mid;
+		m_friendAdd.onClick = onAddFriend;
 		// Cooldown in seconds from a millisecond constant plus one; the division is integer, so
 		// 2500 gives 2 + 1 = 3 seconds.
 		mSendInterval = TableManager.GetInstance().GetData<ConstDefinition>(249).pmr / 1000 + 1;
-		m_AddEquip.ࡃ = onAddEquipClick;
-		m_AddExpression.ࡃ = onAddExpressionClick;
-		m_AddFight.ࡃ = onAddFightClick;
-		m_AddBt.ࡃ = onAddShow;
-		m_BtnClear.ࡃ = onClearMail;
-		m_BtnClear.qip = (mChatData.getMailCount() > 0);
+		m_AddEquip.onClick = onAddEquipClick;
+		m_AddExpression.onClick = onAddExpressionClick;
+		m_AddFight.onClick = onAddFightClick;
+		m_AddBt.onClick = onAddShow;
+		m_BtnClear.onClick = onClearMail;
+		m_BtnClear.BtnInteractive = (mChatData.getMailCount() > 0);
 		UILabel _privateTabLabel = switchTab[2].GetComponentInChildren<UILabel>();
 		_privateTabLabel.text = GHelper.id2Str(240347);
 		for (int _i = 0; _i < switchTab.Length; _i++)
@@ -183,7 +183,7 @@ public class ChatWindow : WindowActor
 			mailEdit.SetActive(true);
 
 			mMail.switchMail(mContacterId);
-			m_BtnClear.qip = (mChatData.getMailCount() > 0);
+			m_BtnClear.BtnInteractive = (mChatData.getMailCount() > 0);
 		}
 		else
 		{
@@ -230,7 +230,7 @@ public class ChatWindow : WindowActor
 		mChatData.agp -= onDataChange;
 		clearVertexCach();
 
-		ChatMiniWindow _win = WindowManager.qww.findWindow("ChatMiniWindow") as ChatMiniWindow;
+		ChatMiniWindow _win = WindowManager.Instance.findWindow("ChatMiniWindow") as ChatMiniWindow;
 		if (_win != null)
 		{
 			_win.OpenState();
@@ -255,7 +255,7 @@ public class ChatWindow : WindowActor
 				AudioSystem.mnf.play(166, null, AudioSystem.SwitchType.Fade);
 				// Index 0 is taken as the newest mail.
 				mMail.addMail(mChatData.getMail(0), true);
-				m_BtnClear.qip = true;
+				m_BtnClear.BtnInteractive = true;
 				break;
 			case (int)ChatData.Message.Msg.eMsgRemoveMail:
 				if (mChatType != ChatData.ChatType.Mail)
@@ -272,7 +272,7 @@ public class ChatWindow : WindowActor
 				{
 					mMail.delMail(_data as ChatData.Mail);
 				}
-				m_BtnClear.qip = (mChatData.getMailCount() > 0);
+				m_BtnClear.BtnInteractive = (mChatData.getMailCount() > 0);
 				break;
 			case (int)ChatData.Message.Msg.eMsgNewContent:
 				if (mChatType == ChatData.ChatType.Mail)
@@ -295,15 +295,15 @@ public class ChatWindow : WindowActor
 				{
 					// World needs at least 20 energy, the cheapest send cost, and no active
 					// cooldown; guild only needs no cooldown; private is never blocked.
-					m_BtnSend.qip = (mChatData.ࠆ >= 20 && !mSendLocked);
+					m_BtnSend.BtnInteractive = (mChatData.ࠆ >= 20 && !mSendLocked);
 				}
 				else if (mChatType == ChatData.ChatType.Socity)
 				{
-					m_BtnSend.qip = !mSendLocked;
+					m_BtnSend.BtnInteractive = !mSendLocked;
 				}
 				else
 				{
-					m_BtnSend.qip = true;
+					m_BtnSend.BtnInteractive = true;
 				}
 				break;
 			default:
@@ -351,9 +351,9 @@ public class ChatWindow : WindowActor
 		_msg.adn = mChatType;
 		_msg.ads = _str;
 		_msg.ࡔ = mContacterId;
-		_msg.adp = (int)PlayerManager.GetInstance().ࡻ;
+		_msg.adp = (int)PlayerManager.GetInstance().PlayerLevel;
 		_msg.ࢯ = PlayerManager.GetInstance().mxk;
-		_msg.ࡕ = PlayerManager.GetInstance().ࡐ;
+		_msg.ࡕ = PlayerManager.GetInstance().PlayerName;
 
 		// Added locally before the network send, so the sender sees the message at once.
 		mChatData.addMessage(_msg, true);
@@ -502,16 +502,16 @@ public class ChatWindow : WindowActor
 			_menuList.Add(new MenuItemData(4, GHelper.id2Str(240349)));   // 私聊
 		}
 
-		Vector3 _screenPos = GRoot.avs.mtx.WorldToScreenPoint(_worldPos);
+		Vector3 _screenPos = GRoot.avs.mainCamera.WorldToScreenPoint(_worldPos);
 		UIMenuItem _item = menuPrefab.GetComponent<UIMenuItem>();
 		// Places the menu at 0 and then at the full height of its items to measure its height in
 		// screen space, then restores it to 0.
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _preScreenPos = GRoot.avs.mtx.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _preScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = new Vector3(0f, _item.size.y * _menuList.Count, 0f);
-		Vector3 _curScreenPos = GRoot.avs.mtx.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _curScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _rootButtomPos = GRoot.avs.mtx.WorldToScreenPoint(mBottomRoot.position);
+		Vector3 _rootButtomPos = GRoot.avs.mainCamera.WorldToScreenPoint(mBottomRoot.position);
 
 		// If the menu would extend below the bottom root, it is raised so that its lower edge sits
 		// on that root.
@@ -519,7 +519,7 @@ public class ChatWindow : WindowActor
 		if (_yOffset < _rootButtomPos.y)
 		{
 			_screenPos.y = _rootButtomPos.y + (_curScreenPos.y - _preScreenPos.y);
-			_worldPos = GRoot.avs.mtx.ScreenToWorldPoint(_screenPos);
+			_worldPos = GRoot.avs.mainCamera.ScreenToWorldPoint(_screenPos);
 		}
 
 		showMenu(menuPrefab, _menuList.ToArray(), _worldPos);
@@ -569,19 +569,19 @@ public class ChatWindow : WindowActor
 		}
 
 		// Same on-screen clamping as in showContacterMenu.
-		Vector3 _screenPos = GRoot.avs.mtx.WorldToScreenPoint(_scrPos);
+		Vector3 _screenPos = GRoot.avs.mainCamera.WorldToScreenPoint(_scrPos);
 		UIMenuItem _item = menuPrefab.GetComponent<UIMenuItem>();
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _preScreenPos = GRoot.avs.mtx.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _preScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = new Vector3(0f, _item.size.y * _muneItems.Length, 0f);
-		Vector3 _curScreenPos = GRoot.avs.mtx.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _curScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _rootButtomPos = GRoot.avs.mtx.WorldToScreenPoint(mBottomRoot.position);
+		Vector3 _rootButtomPos = GRoot.avs.mainCamera.WorldToScreenPoint(mBottomRoot.position);
 		float _yOffset = _screenPos.y - (_curScreenPos.y - _preScreenPos.y);
 		if (_yOffset < _rootButtomPos.y)
 		{
 			_screenPos.y = _rootButtomPos.y + (_curScreenPos.y - _preScreenPos.y);
-			_scrPos = GRoot.avs.mtx.ScreenToWorldPoint(_screenPos);
+			_scrPos = GRoot.avs.mainCamera.ScreenToWorldPoint(_screenPos);
 		}
 		showMenu(menuPrefab, _muneItems, _scrPos);
 	}
@@ -640,7 +640,7 @@ public class ChatWindow : WindowActor
 				{
 					// A whisper to someone not yet in the contact list first adds them as a
 					// stranger, built from the clicked message's sender fields.
-					ChatData.Contacter _p = DataManager.mop.aet.getContacter(mTargetMessage.ࡔ, false);
+					ChatData.Contacter _p = DataManager.Instance.chatData.getContacter(mTargetMessage.ࡔ, false);
 					if (_p == null)
 					{
 						FriendInfo _friendData = new FriendInfo();
@@ -648,7 +648,7 @@ public class ChatWindow : WindowActor
 						_friendData.ࠅ = mTargetMessage.adp;
 						_friendData.ࡕ = mTargetMessage.ࡕ;
 						_friendData.nnn = mTargetMessage.ࢯ;
-						_p = DataManager.mop.aet.addStanger(_friendData);
+						_p = DataManager.Instance.chatData.addStanger(_friendData);
 					}
 					switchChat(ChatData.ChatType.Private, _p);
 				}
@@ -686,7 +686,7 @@ public class ChatWindow : WindowActor
 	{
 		m_Add.SetActive(false);
 		WindowActor.ࡩ.JumpToWindow("ChatEquipWindow", JumpType.popup, this);
-		ChatEquipWindow _win = WindowManager.qww.findWindow("ChatEquipWindow") as ChatEquipWindow;
+		ChatEquipWindow _win = WindowManager.Instance.findWindow("ChatEquipWindow") as ChatEquipWindow;
 		if (_win != null)
 		{
 			_win.qge = mInput;
@@ -696,7 +696,7 @@ public class ChatWindow : WindowActor
 	private void onAddExpressionClick(GameObject _obj)
 	{
 		m_Add.SetActive(false);
-		GameObject _asset = ResManager.pcs.loadSync("UI/" + "UI_ChatAddExpression", ResManager.ResideType.None);
+		GameObject _asset = ResManager.Instance.loadSync("UI/" + "UI_ChatAddExpression", ResManager.ResideType.None);
 		_asset.transform.parent = transform;
 		_asset.transform.localScale = Vector3.one;
 		_asset.transform.localPosition = Vector3.zero;
@@ -753,7 +753,7 @@ public class ChatWindow : WindowActor
 
 	public static bool IsArenaFighting()
 	{
-		ArenaWindow _win = WindowManager.qww.findWindow(ArenaWindow.gnk) as ArenaWindow;
+		ArenaWindow _win = WindowManager.Instance.findWindow(ArenaWindow.gnk) as ArenaWindow;
 		if ((null != _win) && _win.ࡕ)
 			return true;
 		return false;

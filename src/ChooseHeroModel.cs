@@ -207,7 +207,7 @@ public class ChooseHeroModel : MonoBehaviour
 					curve.fromT = null;
 					curve.from = curve.m_Target.transform.localPosition;
 					curve.toT = selWnd.GetModelPosition(m_Pos);
-					tf.isi = HeroManager.GetInstance().IsSupportHero(m_Hero.id) ? "show,backup" : "show";
+					tf.filterString = HeroManager.GetInstance().IsSupportHero(m_Hero.id) ? "show,backup" : "show";
 					tctrl.Play(tf, TweenCtrl.PlayMode.forward);
 				}
 				else
@@ -215,7 +215,7 @@ public class ChooseHeroModel : MonoBehaviour
 					curve.fromT = selWnd.GetModelPosition(m_Pos);
 					curve.toT = null;
 					curve.to = curve.m_Target.transform.localPosition;
-					tf.isi = "show";
+					tf.filterString = "show";
 					tctrl.Play(tf, TweenCtrl.PlayMode.forback);
 				}
 				// Returns while the tween runs; OnTweenOver fires when it ends.

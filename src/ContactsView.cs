@@ -19,14 +19,14 @@ public class ContactsView : MonoBehaviour
 
 	private void Start()
 	{
-		blackBar.ࡃ = onBarClick;
-		strangerBar.ࡃ = onBarClick;
+		blackBar.onClick = onBarClick;
+		strangerBar.onClick = onBarClick;
 		UIEventListener.Get(systemItemPrefab).onClick = onSystemClick;
 		friendGrid.onReposition = onGridReposition;
 		blackGrid.onReposition = onGridReposition;
 		strangerGrid.onReposition = onGridReposition;
 
-		ChatData _chatData = DataManager.mop.aet;
+		ChatData _chatData = DataManager.Instance.chatData;
 		// A contacter that is neither friend, blocked nor stranger gets no row.
 		IDictionaryEnumerator _enumerator = (IDictionaryEnumerator)_chatData.ࢧ.GetEnumerator();
 		while (_enumerator.MoveNext())
@@ -134,7 +134,7 @@ public class ContactsView : MonoBehaviour
 
 	private void onSystemClick(GameObject _obj)
 	{
-		ChatWindow chatWin = WindowManager.qww.findWindow(ChatWindow.gwd) as ChatWindow;
+		ChatWindow chatWin = WindowManager.Instance.findWindow(ChatWindow.gwd) as ChatWindow;
 		// Assumes the chat window is open, since this view sits inside it.
 		chatWin.switchChat(ChatData.ChatType.Mail, null);
 	}

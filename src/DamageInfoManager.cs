@@ -133,7 +133,7 @@ public class DamageInfoManager
             return;
         }
 
-        ResManager.pcs.load("UI/UI_DamageBoard2", onDamageBoardLoadFinish, target, type, num, ResManager.ResideType.None);
+        ResManager.Instance.load("UI/UI_DamageBoard2", onDamageBoardLoadFinish, target, type, num, ResManager.ResideType.None);
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ public class DamageInfoManager
             return;
         }
 
-        ResManager.pcs.load("UI/UI_DamageBoard2", onDamageBoardUILoadFinish, target, type, num, ResManager.ResideType.None);
+        ResManager.Instance.load("UI/UI_DamageBoard2", onDamageBoardUILoadFinish, target, type, num, ResManager.ResideType.None);
     }
 
     private void onDamageBoardLoadFinish(GameObject res, object param = null, object param2 = null, object param3 = null)

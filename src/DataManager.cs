@@ -21,7 +21,6 @@ public class DataManager {
     public MoopingUpData moopingUpData = new MoopingUpData();
     public ChatData chatData = new ChatData();
     public RemoteData remote = new RemoteData();
-    public RemoteData aeu { get { return remote; } }
     public RemoteData mTime { get { return remote; } }
     public RemoteData serverTimeSpan { get { return remote; } }
     public RemoteData timeDataProvider { get { return remote; } }
@@ -29,20 +28,16 @@ public class DataManager {
     public AnnouncementData announcementData = new AnnouncementData();
     public ArenaData arenaData = new ArenaData();
     public ComboData comboData = new ComboData();
-    public ComboData ࡖ { get { return comboData; } }
     public ComboData mCombo { get { return comboData; } }
     public GhostData ghostData = new GhostData();
     public CoopBoxData coopBoxData = new CoopBoxData();
-    public FBData ࢮ { get { return fbData; } }
     public FBData mFbInfo { get { return fbData; } }
     public FBData fbDataSelf { get { return fbData; } }
-    public SettlementData ࠨ { get { return stlData; } }
     public AnnouncementData mAnnouncementData { get { return announcementData; } }
     public AnnouncementData m_AnnouncementData { get { return announcementData; } }
     public AnnouncementData noticeData { get { return announcementData; } }
     public ChatData mChatData { get { return chatData; } }
     public ChatData m_ChatData { get { return chatData; } }
-    public ChatData aet { get { return chatData; } }
     public ChatData mailInfo { get { return chatData; } }
     public ChatData boxWin { get { return chatData; } }
     public ChatData chatDataList { get { return chatData; } }
@@ -138,7 +133,6 @@ public class DataManager {
         }
     }
     public static DataManager instance { get { return Instance; } }
-    public static DataManager mop { get { return Instance; } }
     public static DataManager Manager { get { return Instance; } }
     public static DataManager Inst { get { return Instance; } }
     public static DataManager single { get { return Instance; } }
@@ -219,7 +213,6 @@ public class DataManager {
     public FBData GetPlayerInfo() { return fbData; }
     public static FBData DungeonInfo { get { return Instance.fbData; } }
 
-    public BiographyData aer { get { return bp; } }
     public BiographyData BiographyData { get { return bp; } }
     public BiographyData biographyData { get { return bp; } }
     public BiographyData mBiographyData { get { return bp; } }
@@ -315,7 +308,6 @@ public class DataManager {
     public bool inCItemUnion;
     public bool mHasNewSociatyRunins;
     public bool needResetRefreshTime;
-    public MoopingUpData ࡗ { get { return moopingUpData; } }
     public FBData mRandomFBData { get { return fbData; } }
     public FBData randCopyData { get { return fbData; } }
     public FBData currentBattleData { get { return fbData; } }
@@ -342,9 +334,6 @@ public class DataManager {
     public DataManager mSceneData { get { return this; } }
     // Whether the grave's boss fell in the fight just left: the settlement's success.
     public bool isSelectGraveBoss { get { return stlData.isSuccBol; } set { stlData.isSuccBol = value; } }
-    public BagData ࠏ { get { return bagData; } }
-    public Dictionary<string, RuinsData> ࢣ { get { return runData; } }
-    public static string ࠊ { get { return curRuinsID; } set { curRuinsID = value; } }
     // The ruins the player is in now (null when there is no data for it yet).
     public RuinsData mRuinsTime { get { RuinsData data; return runData.TryGetValue(curRuinsID, out data) ? data : null; } }
     public RuinsData mRuinsType { get { return mRuinsTime; } }

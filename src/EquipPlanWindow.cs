@@ -88,10 +88,10 @@ public class EquipPlanWindow:WindowActor
 		
 		// The saved state replays the last hero message, so the load restores the tab, selection
 		// and scroll position.
-		if(UIStat.ࠀ.HasValue<Memory>("EquipPlanWindow.Memory"))
+		if(UIStat.Instance.HasValue<Memory>("EquipPlanWindow.Memory"))
 		{
 			restoreMemory=true;
-			memory = UIStat.ࠀ.GetValue<Memory>("EquipPlanWindow.Memory");
+			memory = UIStat.Instance.GetValue<Memory>("EquipPlanWindow.Memory");
 			OnRecievedMsg(memory.ࡋ);
 		}
 		ࡩ.KeepLastWinTraceInSequence(qmi);
@@ -167,18 +167,18 @@ public class EquipPlanWindow:WindowActor
 		
 		BagData.mqj.ࡰ.Add(OnNewItemJoin);
 		
-		m_BtnLeadPath.ࡃ = BtnLeadPath_Click;
-		m_BtnDetail.ࡃ = BtnDetail_Click;
-		m_BtnEquip.ࡃ = BtnEquip_Click;
+		m_BtnLeadPath.onClick = BtnLeadPath_Click;
+		m_BtnDetail.onClick = BtnDetail_Click;
+		m_BtnEquip.onClick = BtnEquip_Click;
 		
-		m_EquipSkill.ࡃ = EquipSkill_Click;
-		m_EquipSuit.ࡃ = EquipSuit_Click;
-		m_BtnCompose.ࡃ = BtnCompose_Click;
-		m_BtnSkill.ࡃ = BtnFinalSkill_Click;
-		m_BtnSynthesis.ࡃ = BtnSynthesis_Click;
+		m_EquipSkill.onClick = EquipSkill_Click;
+		m_EquipSuit.onClick = EquipSuit_Click;
+		m_BtnCompose.onClick = BtnCompose_Click;
+		m_BtnSkill.onClick = BtnFinalSkill_Click;
+		m_BtnSynthesis.onClick = BtnSynthesis_Click;
 		
-		m_Grid.ࡴ = OnBagSlotSelected;
-		m_Grid.ࠄ.ࡃ.enabled=false;
+		m_Grid.SelectChanged = OnBagSlotSelected;
+		m_Grid.content.scrollView.enabled=false;
 		m_Grid.m_EnableSelect = false;
 		for(int i=0;i<m_TabToggles.Length;++i)
 		{
@@ -206,7 +206,7 @@ public class EquipPlanWindow:WindowActor
 		
 		// Turns ButtonAgent input off for the whole load. It is turned back on only when loading
 		// finishes.
-		ButtonAgent.ࢲ = false;
+		ButtonAgent.mTouchEnterAllow = false;
 		m_Grid.Clear();
 		planItems.Clear();
 		
@@ -270,16 +270,16 @@ public class EquipPlanWindow:WindowActor
 		
 		// Selection and tab toggles stay disabled until the grid reports ready, so a click can't
 		// land on a half-built list.
-		while(!m_Grid.qld)
+		while(!m_Grid.IsInited)
 		{
 			yield return null;
 		}
 		
-		m_Grid.ࠄ.ࡃ.enabled = true;
+		m_Grid.content.scrollView.enabled = true;
 		m_Grid.m_EnableSelect = true;
 		m_Grid.TryFillGridVertical(true);
 		loaded = true;
-		ButtonAgent.ࢲ=true;
+		ButtonAgent.mTouchEnterAllow=true;
 		for(int i=0;i<m_TabToggles.Length;++i)
 		{
 			if(m_TabToggles[i])
@@ -388,7 +388,7 @@ public class EquipPlanWindow:WindowActor
 		ActorData owner = item.ࣂ;
 		BagData.Item data = item;
 		m_EquipSkill.gameObject.SetActive(data.mra);
-		m_EquipSkill.ࠕ = "[u]"+data.ࡏ;
+		m_EquipSkill.Title = "[u]"+data.ࡏ;
 		m_EquipSuit.gameObject.SetActive(data.mrb);
 		m_EquipLevel.gameObject.SetActive(data.ࢦ);
 		m_EquipForce.gameObject.SetActive(data.ࢦ);
@@ -502,7 +502,7 @@ public class EquipPlanWindow:WindowActor
 			{
 				// m_Grid.ࢀ is cast to PlanItemData. If this fails, the error is logged and the
 				// selection is left as it was.
-				selectedItem = ((PlanItemData)m_Grid.ࢀ).ief;
+				selectedItem = ((PlanItemData)m_Grid.selectData).ief;
 				memory.ࡔ = selectedItem.mqt.ࡋ;
 			}
 			catch(Exception e)
@@ -742,7 +742,7 @@ public class EquipPlanWindow:WindowActor
 			var tmp3 = MainToolkit.EquipmentsStr(equipments);
 			// The server expects the three slot strings joined by commas.
 			tmsg.ola = string.Format("{0},{1},{2}",tmp3[0],tmp3[1],tmp3[2]);
-			MainToolkit.ࢇ.Request(tmsg,MessageID.SCChangeEquipRet,ChangeEquipOver);
+			MainToolkit.Toolkit.Request(tmsg,MessageID.SCChangeEquipRet,ChangeEquipOver);
 		}
 	}
 	
@@ -903,7 +903,7 @@ public class EquipPlanWindow:WindowActor
 	
 	public static void ClearMemory()
 	{
-		UIStat.ࠀ.RemoveValueByName("EquipPlanWindow.Memory");
+		UIStat.Instance.RemoveValueByName("EquipPlanWindow.Memory");
 	}
 	
 	bool saveMemory=true;
@@ -955,11 +955,11 @@ public class EquipPlanWindow:WindowActor
 		// keeps it for the next visit.
 		if(saveMemory)
 		{
-			UIStat.ࠀ.SetValue<Memory>("EquipPlanWindow.Memory",memory);
+			UIStat.Instance.SetValue<Memory>("EquipPlanWindow.Memory",memory);
 		}
 		else
 		{
-			UIStat.ࠀ.RemoveValueByName("EquipPlanWindow.Memory");
+			UIStat.Instance.RemoveValueByName("EquipPlanWindow.Memory");
 		}
 		
 		// Unhooks the bag listener added in InitUIEvents, so a destroyed window isn't reloaded.
@@ -1097,7 +1097,7 @@ public class EquipPlanWindow:WindowActor
 	
 	void UpdateRightBtnStatus()
 	{
-		m_BtnLeadPath.qip = selectedItem;
+		m_BtnLeadPath.BtnInteractive = selectedItem;
 		m_BtnLeadPath.gameObject.SetActive(true);
 		//检测最高优先级的几个按钮
 		bool mustEnd = false;
@@ -1108,21 +1108,21 @@ public class EquipPlanWindow:WindowActor
 		// Buttons are resolved in priority order: synthesis, then equip, then compose, then
 		// detail. mustEnd hides every button after the first one that shows. Synthesis wins over
 		// equip when the item can't be equipped or another hero wears it.
-		m_BtnSynthesis. qip = !mustEnd && (canSynthesis && (!canEquip || selectedItem.ࣂ!=null));
-		mustEnd|=m_BtnSynthesis.qip;
-		m_BtnSynthesis.gameObject.SetActive(m_BtnSynthesis.qip);
+		m_BtnSynthesis. BtnInteractive = !mustEnd && (canSynthesis && (!canEquip || selectedItem.ࣂ!=null));
+		mustEnd|=m_BtnSynthesis.BtnInteractive;
+		m_BtnSynthesis.gameObject.SetActive(m_BtnSynthesis.BtnInteractive);
 		
-		m_BtnEquip.qip = mustEnd?false:canEquip;
-		mustEnd|=m_BtnEquip.qip;
-		m_BtnEquip.gameObject.SetActive(m_BtnEquip.qip);
+		m_BtnEquip.BtnInteractive = mustEnd?false:canEquip;
+		mustEnd|=m_BtnEquip.BtnInteractive;
+		m_BtnEquip.gameObject.SetActive(m_BtnEquip.BtnInteractive);
 		
-		m_BtnCompose.qip = !mustEnd && ShouldCompose(selectedItem);
-		mustEnd|=m_BtnCompose.qip;
-		m_BtnCompose.gameObject.SetActive(m_BtnCompose.qip);
+		m_BtnCompose.BtnInteractive = !mustEnd && ShouldCompose(selectedItem);
+		mustEnd|=m_BtnCompose.BtnInteractive;
+		m_BtnCompose.gameObject.SetActive(m_BtnCompose.BtnInteractive);
 		
-		m_BtnDetail .qip = !mustEnd && selectedItem;
-		mustEnd|=m_BtnDetail .qip;
-		m_BtnDetail .gameObject.SetActive(m_BtnDetail.qip);
+		m_BtnDetail .BtnInteractive = !mustEnd && selectedItem;
+		mustEnd|=m_BtnDetail .BtnInteractive;
+		m_BtnDetail .gameObject.SetActive(m_BtnDetail.BtnInteractive);
 
 		// The visible button set changes, so the parent layout is re-centered.
 		CenterChildren cc = m_BtnEquip.transform.parent.GetComponent<CenterChildren>();

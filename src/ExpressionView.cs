@@ -10,7 +10,7 @@ public class ExpressionView : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        closeBt.ࡃ = onCloseClick;
+        closeBt.onClick = onCloseClick;
 
         var pool = ElviTix.TableUtility.TableManager.GetInstance().GetDataPool(typeof(ElviTix.TableUtility.ExpressionBase));
         foreach(var kv in pool)

@@ -49,7 +49,7 @@ public class FBItem : MonoBehaviour
 
     void Start()
     {
-        FBData fbData = DataManager.mop.FBData;
+        FBData fbData = DataManager.Instance.FBData;
 
         //随机副本特殊处理
         if (transform.parent.name.StartsWith("monster"))
@@ -99,11 +99,11 @@ public class FBItem : MonoBehaviour
     {
         // The random stage lasts 600 s from its open time, and the server clock is in
         // milliseconds. For example, 125000 ms elapsed gives 600 - 125 = 475 s, shown as 07:55.
-        int off = 600 - (int)(DataManager.mop.serverTime.getTimer() - DataManager.mop.FBData.monsterFBOpenTime) / 1000;
+        int off = 600 - (int)(DataManager.Instance.serverTime.getTimer() - DataManager.Instance.FBData.monsterFBOpenTime) / 1000;
         if (off < 0)
         {
             // Clearing monsterFloorId makes the next Start of this node leave FBId at 0.
-            DataManager.mop.FBData.monsterFloorId = 0;
+            DataManager.Instance.FBData.monsterFloorId = 0;
             this.gameObject.SetActive(false);
         }
         else
@@ -383,7 +383,7 @@ public class FBItem : MonoBehaviour
         monsterTimeLb.gameObject.SetActive(true);
         // The unlock notification is consumed here, so the fade-in plays only once. Otherwise the
         // node is shown at once at full alpha.
-        if (DataManager.mop.notifyTip.popNotify<bool>(NotifyData.NotifyType.UnlockRandFB))
+        if (DataManager.Instance.notifyTip.popNotify<bool>(NotifyData.NotifyType.UnlockRandFB))
         {
             EffectManager.mtp.play(1122, null, this.gameObject, null, null, effectRenderQueue);
             AudioSystem.mnf.play(144);
@@ -405,7 +405,7 @@ public class FBItem : MonoBehaviour
     /// </summary>
     public float showStartEffect()
     {
-        FBData fbData = DataManager.mop.FBData;
+        FBData fbData = DataManager.Instance.FBData;
         CopyInfo ni = fbData.niFbInfo;
 
         // 动画段不是自己
@@ -529,15 +529,15 @@ public class FBItem : MonoBehaviour
     {
         if (FBId == 0)
             return;
-        FBData fbData = DataManager.mop.FBData;
+        FBData fbData = DataManager.Instance.FBData;
         // The finger marks the newly opened stage. Under the LeadPath notification, its details
         // also open automatically.
         if (FBId == fbData.openedChapterId)
         {
             finger.SetActive(true);
-            if (DataManager.mop.notifyTip.containNotify(NotifyData.NotifyType.LeadPath))
+            if (DataManager.Instance.notifyTip.containNotify(NotifyData.NotifyType.LeadPath))
             {
-                FightFBWindow fw = WindowManager.qww.findWindow("FightFBWindow") as FightFBWindow;
+                FightFBWindow fw = WindowManager.Instance.findWindow("FightFBWindow") as FightFBWindow;
                 fw.showFBInfo(fbData.openedChapterId);
             }
         }
@@ -559,7 +559,7 @@ public class FBItem : MonoBehaviour
 
         if (info != null && info.chapter_type == 104)
         {
-            int state = DataManager.mop.FBData.copyInfo(FBId).star;
+            int state = DataManager.Instance.FBData.copyInfo(FBId).star;
 
             // A hidden stage with 0 stars can't be entered. Clicking it instead lists the
             // hide_num1 text of its prerequisite stages in message 290.
@@ -591,7 +591,7 @@ public class FBItem : MonoBehaviour
             }
         }
 
-        FightFBWindow fw = WindowManager.qww.findWindow("FightFBWindow") as FightFBWindow;
+        FightFBWindow fw = WindowManager.Instance.findWindow("FightFBWindow") as FightFBWindow;
         fw.showFBInfo(FBId, transform);
     }
 

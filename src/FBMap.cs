@@ -33,7 +33,7 @@ public class FBMap : MonoBehaviour
 
     void Start()
     {
-        DataManager.mop.FBData.updateLatestFBId();
+        DataManager.Instance.FBData.updateLatestFBId();
         _normalRoot.gameObject.SetActive(true);
         switchDifficultyUI();
         showFBItem();
@@ -49,9 +49,9 @@ public class FBMap : MonoBehaviour
 
         _difficulty = level;
         switchDifficultyUI();
-        DataManager.mop.FBData.updateLatestFBId();
+        DataManager.Instance.FBData.updateLatestFBId();
 
-        FightFBWindow fbw = WindowManager.qww.findWindow("FightFBWindow") as FightFBWindow;
+        FightFBWindow fbw = WindowManager.Instance.findWindow("FightFBWindow") as FightFBWindow;
         if (fbw != null)
         {
             fbw._rightBt.gameObject.SetActive(fbw.isShowRightBt());
@@ -63,7 +63,7 @@ public class FBMap : MonoBehaviour
     {
         // The displayed difficulty always comes from FBData here; it replaces the value that
         // setDifficulty has just stored.
-        _difficulty = DataManager.mop.FBData.difficulty;
+        _difficulty = DataManager.Instance.FBData.difficulty;
 
         for (int i = 0; i < _normalRoot.childCount; i++) // 1,2,3……53,随机副本、城主副本
         {
@@ -99,7 +99,7 @@ public class FBMap : MonoBehaviour
         // built before, so nothing is instantiated again.
         if (chaperRoot.childCount < 1)
         {
-            FightFBWindow fbWin = WindowManager.qww.findWindow("FightFBWindow") as FightFBWindow;
+            FightFBWindow fbWin = WindowManager.Instance.findWindow("FightFBWindow") as FightFBWindow;
             onLoadMapItemFinish(
                 fbWin._normalItem,
                 _normalRoot,
@@ -169,7 +169,7 @@ public class FBMap : MonoBehaviour
         // A short delay lets the new nodes run Start and set their FBId and state first.
         yield return new WaitForSeconds(0.1f);
 
-        FBData data = DataManager.mop.FBData;
+        FBData data = DataManager.Instance.FBData;
         FBItem startFb = getFBItem(data.niFbInfo.niFbId);
 
         if (startFb != null)

@@ -69,13 +69,13 @@ public class FriendItem : MonoBehaviour {
 		// Contacts flagged by this field never open a private chat.
 		if (contacter.ࡽ)
 			return;
-		var cw = WindowManager.qww.findWindow(ChatWindow.ࡱ) as ChatWindow;
+		var cw = WindowManager.Instance.findWindow(ChatWindow.ࡱ) as ChatWindow;
 		cw.switchChat (ChatData.ChatType.Private, contacter);
 	}
 
 	void onMenuBtClick(GameObject go)
 	{
-		var cw = WindowManager.qww.findWindow(ChatWindow.ࡱ) as ChatWindow;
+		var cw = WindowManager.Instance.findWindow(ChatWindow.ࡱ) as ChatWindow;
 		cw.showContacterMenu (contacter, go.transform.position);
 	}
 

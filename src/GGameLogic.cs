@@ -41,10 +41,8 @@ public static class GGameLogic
 	public static int curGameState { get { return CurrentEntrance; } set { CurrentEntrance = value; } }
 	// The main city's map level (its chapter) and the login state, kept across scenes.
 	public static int mainMapLevelId;
-	public static int avn { get { return mainMapLevelId; } set { mainMapLevelId = value; } }
 	public static int login_state;
 	public static bool isZero;
-	public static GameState mtu { get { return state; } set { state = value; } }
 	public static GameState iState { get { return state; } set { state = value; } }
 	public static GameState eGameState { get { return state; } set { state = value; } }
 	public static GameState State { get { return state; } set { state = value; } }
@@ -123,7 +121,7 @@ public static class GGameLogic
 #region 流程方法
 	#region BattleScene
 	public static void exitStartScene() {
-		BattleWindow battleWindow = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+		BattleWindow battleWindow = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
 		if( battleWindow != null ) {
 			battleWindow.qwv = false;
 		}
@@ -135,10 +133,10 @@ public static class GGameLogic
 		PlayerManager.GetInstance().RemoveFunc(16384);
 		PlayerManager.GetInstance().RemoveFunc(32768);
 		MannualBattleSelector.RecoverInfos();
-		DataManager.mop.ࢮ.clear();
+		DataManager.Instance.fbData.clear();
 		ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ = null;
 		// When the video plays, the main scene is loaded later by onVedioFinish instead of here.
-		if(!playVedio()) SceneManager.ࢴ.loadScene("Main");
+		if(!playVedio()) SceneManager.Instance.loadScene("Main");
 	}
 
 	private static bool playVedio() {
@@ -148,7 +146,7 @@ public static class GGameLogic
 		// once.
 		if(string.IsNullOrEmpty(dungeonVedio) || dungeonVedio.Length < 5) return false;
 
-		WindowManager.qww.showWindow("SitcomMaskWindow",true,"CT1",onFadeWindowLoadFinish);
+		WindowManager.Instance.showWindow("SitcomMaskWindow",true,"CT1",onFadeWindowLoadFinish);
 		GHelper.playVedio(new string[]{dungeonVedio},onVedioFinish,true,true);
 		return true;
 	}
@@ -163,7 +161,7 @@ public static class GGameLogic
 		// The main scene loads only when the callback reports the playing state. Any other state
 		// leaves the scene as it is.
 		if(state != UIMovie.State.playing) return;
-		SceneManager.ࢴ.loadScene("Main");
+		SceneManager.Instance.loadScene("Main");
 	}
 	#endregion
 
@@ -180,12 +178,12 @@ public static class GGameLogic
 
 	public static void reqBattleResult() {
 		// When GConfig.ava is set and mxi is zero or below, no result is sent at all.
-		if(GConfig.ava && PlayerManager.GetInstance().mxi <= 0) return;
+		if(GConfig.ava && PlayerManager.GetInstance().serverId <= 0) return;
 		if( CurrentEntrance == EntranceActivity || CurrentEntrance == EntranceLadder ) {
 			reqActivtyResult();
 		}
 		else if( CurrentEntrance == EntranceOfflineBattle ) {
-			SceneManager.ࢴ.loadScene("Main",null,true);
+			SceneManager.Instance.loadScene("Main",null,true);
 		}
 		else {
 			reqFBResult();
@@ -195,12 +193,12 @@ public static class GGameLogic
 	private static void reqFBResult() {
 		GRoot.avs.speed = 1f;
 
-		BattleWindow bw = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+		BattleWindow bw = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
 		bw.stopClock();
 
 		CSCopyPayoff request = (CSCopyPayoff)PacketDistributed.CreatePacket(MessageID.CSCopyPayoff);
-		FBData fbData = DataManager.mop.ࢮ;
-		SettlementData settleData = DataManager.mop.ࠨ;
+		FBData fbData = DataManager.Instance.fbData;
+		SettlementData settleData = DataManager.Instance.stlData;
 
 		request.nql = (int)fbData.mot;
 		request.nqr = BagData.mqj.ࢪ ? 1 : 0;
@@ -208,7 +206,7 @@ public static class GGameLogic
 
 		CopyInfo thisCopyinfo = fbData.copyInfo((int)fbData.mot);
 
-		if( !DataManager.mop.ࠨ.mqc ) {
+		if( !DataManager.Instance.stlData.Finish ) {
 			// A loss only changes the record of a copy that was never played, moving it from not
 			// played (1) to failed (2). Copies that already have a failure or stars keep their
 			// rating.
@@ -260,7 +258,7 @@ public static class GGameLogic
 			// Ratings run 3 to 5 for one to three stars, so nqm - 2 gives the star count to mark:
 			// three stars (5) sets entries 0 to 2, one star (3) sets only entry 0.
 			for( int i = 0;i < request.nqm - 2;i++ ) {
-				settleData.ࣀ[i] = true;
+				settleData.threeStars[i] = true;
 			}
 		}
 
@@ -271,12 +269,12 @@ public static class GGameLogic
 			request.AddSData(fightDatas[i]);
 		}
 
-		request.ࠕ = DataManager.mop.ࡖ.ࣀ;
+		request.ࠕ = DataManager.Instance.comboData.ࣀ;
 
 		// Guide battles save the local kill count on a win and go out over socket channel 2 rather
 		// than the usual game server route.
 		if(CurrentEntrance == EntranceGuide){//新手指引中的战斗
-			if(DataManager.mop.ࠨ.mqc) RecordManager.pcr.pcq.SetInt(PainkillWindow.ࠕ,PainkillManager.GetInstance().ࣃ);
+			if(DataManager.Instance.stlData.Finish) RecordManager.pcr.pcq.SetInt(PainkillWindow.ࠕ,PainkillManager.GetInstance().ࣃ);
 			NetworkManager.pcl.SendSocketMessage(2,MsgCopyPayoff,request);
 		}else{
 			NetworkManager.pcl.SendToGameServer(MsgCopyPayoff,request);
@@ -284,16 +282,16 @@ public static class GGameLogic
 	}
 
 	private static void reqEnterFB() {
-		DataManager.mop.ࠨ.clear();
-		DataManager.mop.ࢮ.ࡤ.Clear();
+		DataManager.Instance.stlData.clear();
+		DataManager.Instance.fbData.ࡤ.Clear();
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		for( int i = 0,imax = fightbag.Count;i < imax;i++ ) {
 			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
-			DataManager.mop.ࢮ.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
+			DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
 		}
 
 		CSEnterCopy request = (CSEnterCopy)PacketDistributed.CreatePacket(MessageID.CSEnterCopy);
-		FBData fbData = DataManager.mop.ࢮ;
+		FBData fbData = DataManager.Instance.fbData;
 
 		request.nqw = (int)fbData.mot;
 		// Support heroes go into the local hero info list but are left out of the hero list sent
@@ -309,16 +307,16 @@ public static class GGameLogic
 	}
 
 	public static void reqFBInfo() {
-		FBData fbData = DataManager.mop.ࢮ;
+		FBData fbData = DataManager.Instance.fbData;
 		List<CopyInfo> chapterInfo = fbData.chapterInfo(fbData.ࢬ);
 		if(chapterInfo != null) {
-			FightFBWindow fbw = WindowManager.qww.findWindow("FightFBWindow") as FightFBWindow;
+			FightFBWindow fbw = WindowManager.Instance.findWindow("FightFBWindow") as FightFBWindow;
 			if(fbw != null) {
 				fbw.onRequestFbInfo(chapterInfo);
 			}
 		} else {
 			CSGetCopyInfo request = (CSGetCopyInfo)PacketDistributed.CreatePacket(MessageID.CSGetCopyInfo);
-			request.nqz = DataManager.mop.ࢮ.ࢬ;
+			request.nqz = DataManager.Instance.fbData.ࢬ;
 			NetworkManager.pcl.SendToGameServer(MsgGetCopyInfo,request);
 		}
 	}
@@ -326,17 +324,17 @@ public static class GGameLogic
 	private static void reqActivtyResult() {
 		GRoot.avs.speed = 1f;
 
-		BattleWindow bw = WindowManager.qww.findWindow("BattleWindow") as BattleWindow;
+		BattleWindow bw = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
 		bw.stopClock();
 
 		CSCopyPayoff request = (CSCopyPayoff)PacketDistributed.CreatePacket(MessageID.CSCopyPayoff);
-		FBData fbData = DataManager.mop.ࢮ;
-		SettlementData settleData = DataManager.mop.ࠨ;
+		FBData fbData = DataManager.Instance.fbData;
+		SettlementData settleData = DataManager.Instance.stlData;
 
 		request.nql = (int)fbData.mot;
 		request.nqr = request.nqr = BagData.mqj.ࢪ ? 1 : 0;
 
-		if( !DataManager.mop.ࠨ.mqc ) {
+		if( !DataManager.Instance.stlData.Finish ) {
 			// A lost activity or ladder battle is reported as not played (1), while a lost normal
 			// copy is reported as failed (2). The stored copy ratings are not touched here.
 			request.nqm = ResultNotPlayed;
@@ -355,7 +353,7 @@ public static class GGameLogic
 			}
 
 			for( int i = 0;i < request.nqm - 2;i++ ) {
-				settleData.ࣀ[i] = true;
+				settleData.threeStars[i] = true;
 			}
 		}
 
@@ -365,7 +363,7 @@ public static class GGameLogic
 		}
 
 		if( CurrentEntrance == EntranceLadder ) {
-			LadderCopyInfo ladderCopyInfo = SkyPath.qvc.GetSummeryInfo();
+			LadderCopyInfo ladderCopyInfo = SkyPath.instance.GetSummeryInfo();
 			if( ladderCopyInfo == null ) ladderCopyInfo = new LadderCopyInfo();
 			// The ladder summary takes the battle length in milliseconds, so 12.5 seconds becomes
 			// 12500. If no summary exists, an empty one is created so the time can still be sent.
@@ -374,26 +372,26 @@ public static class GGameLogic
 			request.nqs = ladderCopyInfo;
 		}
 
-		request.ࠕ = DataManager.mop.ࡖ.ࣀ;
+		request.ࠕ = DataManager.Instance.comboData.ࣀ;
 
-		if(DataManager.mop.ࢮ.afl != 0) {
-			request.ࢺ = DataManager.mop.ࢮ.afl;
+		if(DataManager.Instance.fbData.afl != 0) {
+			request.ࢺ = DataManager.Instance.fbData.afl;
 		}
 
 		NetworkManager.pcl.SendToGameServer(MsgCopyPayoff,request);
 	}
 
 	private static void reqOfflineBattle() {
-		FBData fbData = DataManager.mop.ࢮ;
+		FBData fbData = DataManager.Instance.fbData;
 		DungeonSchedule dungeonSchedule = TableManager.GetInstance().GetData<DungeonSchedule>((int)fbData.mot);
 		if(dungeonSchedule == null) return;
 
-		DataManager.mop.ࠨ.clear();
-		DataManager.mop.ࢮ.ࡤ.Clear();
+		DataManager.Instance.stlData.clear();
+		DataManager.Instance.fbData.ࡤ.Clear();
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		for(int i = 0,imax = fightbag.Count;i < imax;i++) {
 			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
-			if(hero != null) DataManager.mop.ࢮ.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
+			if(hero != null) DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
 		}
 
 		fbData.mos.Clear();
@@ -415,14 +413,14 @@ public static class GGameLogic
 			}
 			fbData.mos.Add(cmg);
 		}
-		SceneManager.ࢴ.loadScene(dungeonSchedule.poi,null,true);
+		SceneManager.Instance.loadScene(dungeonSchedule.poi,null,true);
 	}
 	#endregion
 
 	//选择等级，先进入战役
 	public static void reqOfflineFb(int dungeonid, WindowActor.JumpType jumptype) {
 		CurrentEntrance = EntranceOfflineBattle;
-		DataManager.mop.ࢮ.mot = (MyInt)dungeonid;
+		DataManager.Instance.fbData.mot = (MyInt)dungeonid;
 
 		switch (jumptype) {
 		case WindowActor.JumpType.none:
@@ -446,8 +444,8 @@ public static class GGameLogic
 
 	//扫荡
 	public static void reqMoopingUpResult(int times) {
-		DataManager.mop.ࡗ.clear();
-		FBData fbData = DataManager.mop.ࢮ;
+		DataManager.Instance.moopingUpData.clear();
+		FBData fbData = DataManager.Instance.fbData;
 		fbData.ࡤ.Clear();
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		// An empty bag is refilled from the saved selection for this player. If that is still
@@ -463,7 +461,7 @@ public static class GGameLogic
 				// LoadSelectedHeros removes locked ids from the saved list, but an existing bag is
 				// used as it stands.
 				ActorData hero = unlockedHeroes[fightbag[i]];
-				DataManager.mop.ࢮ.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ, (int)hero.ࢭ, hero.mry));
+				DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ, (int)hero.ࢭ, hero.mry));
 			}
 		}
 
@@ -480,7 +478,7 @@ public static class GGameLogic
 		get {
 			// The key is built from two player fields, so each account keeps its own saved battle
 			// heroes.
-			return string.Format("{0}.{1}.BattleHero", PlayerManager.GetInstance().mxf, PlayerManager.GetInstance().ࡓ);
+			return string.Format("{0}.{1}.BattleHero", PlayerManager.GetInstance().account, PlayerManager.GetInstance().mid);
 		}
 	}
 
@@ -507,8 +505,8 @@ public static class GGameLogic
 	#region 流程方法
 	public static void reLogin() {
 		GGameGateWay.Interrupted(false);
-		SceneManager.ࢴ.pct = false;
-		SceneManager.ࢴ.loadScene("Login");
+		SceneManager.Instance.pct = false;
+		SceneManager.Instance.loadScene("Login");
 	}
 
 	public static void reMain() {
@@ -529,7 +527,7 @@ public static class GGameLogic
 			}
 			break;
 		case GameState.Battle:
-			SceneManager.ࢴ.loadScene("Main");
+			SceneManager.Instance.loadScene("Main");
 			break;
 		}
 	}
@@ -572,7 +570,7 @@ public static class GGameLogic
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
 		request.obh = 888;
 		request.obf = SystemInfo.deviceUniqueIdentifier;
-		request.ࢱ = GRoot.avs.mty.ࣁ;
+		request.ࢱ = GRoot.avs.m_Version.fullVersion;
 		request.obi = 1;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		json["uid"] = new JValue(username);
@@ -581,10 +579,10 @@ public static class GGameLogic
 		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
 		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.REGISTER;
-		SDKDefines.SDKUserInfo userinfo = SDKManager.ࠍ;
-		userinfo.ࡳ = username;
-		userinfo.ࢊ = username;
-		userinfo.ࠀ = "inside_regist";
+		SDKDefines.SDKUserInfo userinfo = SDKManager.UserInfo;
+		userinfo.userId = username;
+		userinfo.userName = username;
+		userinfo.loginType = "inside_regist";
 		userName = username;
 		GGameLogic.password = password;
 	}
@@ -598,9 +596,9 @@ public static class GGameLogic
 			return;
 		}
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
-		request.obh = (int)SDKManager.mnb;
+		request.obh = (int)SDKManager.CurrentChannel;
 		request.obf = SystemInfo.deviceUniqueIdentifier;
-		request.ࢱ = GRoot.avs.mty.ࣁ;
+		request.ࢱ = GRoot.avs.m_Version.fullVersion;
 		request.obi = 0;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		json["uid"] = new JValue(userName);
@@ -641,15 +639,15 @@ public static class GGameLogic
 		}
 		request.obh = (int)channel;
 		request.obf = SystemInfo.deviceUniqueIdentifier;
-		request.ࢱ = GRoot.avs.mty.ࣁ;
+		request.ࢱ = GRoot.avs.m_Version.fullVersion;
 		GDevice.SetSystemInfoJson(json);
 		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
 		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.LOGIN;
-		SDKDefines.SDKUserInfo userinfo = SDKManager.ࠍ;
-		userinfo.ࡳ = username;
-		userinfo.ࢊ = username;
-		userinfo.ࠀ = "inside_login";
+		SDKDefines.SDKUserInfo userinfo = SDKManager.UserInfo;
+		userinfo.userId = username;
+		userinfo.userName = username;
+		userinfo.loginType = "inside_login";
 		userName = username;
 		GGameLogic.password = password;
 	}
@@ -659,7 +657,7 @@ public static class GGameLogic
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
 		request.obh = 888;
 		request.obf = GDevice.ࡡ;
-		request.ࢱ = GRoot.avs.mty.ࣁ;
+		request.ࢱ = GRoot.avs.m_Version.fullVersion;
 		request.obi = 2;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		GDevice.SetSystemInfoJson(json);

@@ -58,7 +58,6 @@ public class GRoot : MonoBehaviour {
 			}
 		}
 
-		public string ࣁ { get { return fullVersion; } }
 		public string CurBVString { get { return fullVersion; } }
 		public string BundlePreVersionName { get { return m_ResMinorVer; } }
 		public int CurBundleVersion { get { return m_ResVer; } }
@@ -156,10 +155,8 @@ public class GRoot : MonoBehaviour {
     public static GRoot Manager { get { return avs; } }
     public static GRoot curInterface { get { return avs; } }
     public static GRoot GetInstance() { return avs; }
-    public Camera mtx { get { return mainCamera; } }
     public Camera ResCamera { get { return mainCamera; } }
     public Camera nguiCamera { get { return mainCamera; } }
-    public GameObject mtw { get { return geffect; } }
     // Under the names callers use: the version settings, the UI camera (its object is the target
     // of UI sounds), the window root, whether dragging is allowed, the game's pause and resume.
     public class VersionSettings { public string Version { get { return avs.m_Version.fullVersion; } } }
@@ -175,11 +172,8 @@ public class GRoot : MonoBehaviour {
     public static GRoot voicePlayer { get { return avs; } }
     public static GRoot audioSource { get { return avs; } }
     public GameObject effectRoot { get { return geffect; } }
-    public Version mty { get { return m_Version; } }
     public Version UpdateInterface { get { return m_Version; } }
-    public EventMsk ࢼ { get { return eventMask; } }
     public EventMsk eventMsk { get { return eventMask; } }
-    public bool mua { get { return isEnableAllUIMask; } set { isEnableAllUIMask = value; } }
     public bool m_EnableRecvInput { get { return isEnableAllUIMask; } set { isEnableAllUIMask = value; } }
     public bool IsEnabled { get { return isEnableAllUIMask; } set { isEnableAllUIMask = value; } }
 

@@ -31,7 +31,7 @@ public class GhostSkillItem : GridItem
 
 	void Start()
 	{
-		GhostWindow	window	=	WindowManager.qww.findWindow("GhostWindow")		as		GhostWindow;
+		GhostWindow	window	=	WindowManager.Instance.findWindow("GhostWindow")		as		GhostWindow;
 
 		if (window)
 		{
@@ -63,7 +63,7 @@ public class GhostSkillItem : GridItem
 		{
 			// An extra skill counts as unlocked only if its id appears in the player's
 			// comma-separated unlocked list; otherwise the lock stays visible.
-			int[]	unlockedSkills	=	MainToolkit.StringToIntArray(PlayerManager.GetInstance().ࡷ, ',', true);
+			int[]	unlockedSkills	=	MainToolkit.StringToIntArray(PlayerManager.GetInstance().mHotEquipSkill, ',', true);
 
 			skill = TableManager.GetInstance().GetData<SpritePetSkill>(extraSkillId);
 
@@ -78,7 +78,7 @@ public class GhostSkillItem : GridItem
 		}
 
 		// Handler is assigned, not added, so repeated updates leave exactly one click callback.
-		GetComponent<ButtonAgent>().ࡃ	=	onSkillClick;
+		GetComponent<ButtonAgent>().onClick	=	onSkillClick;
 
 		if (skill == null)
 		{
@@ -113,7 +113,7 @@ public class GhostSkillItem : GridItem
 		// The table value is scaled by 60000, so a value of 5 gives a 300000 cooldown unit.
 		int	cooldown	=	TableManager.GetInstance().GetData<ConstDefinition>(191).pmr * 60000;
 
-		return (DataManager.mop.aeu.ࢆ - targetGhost.agj) / cooldown;
+		return (DataManager.Instance.remote.Millisecond - targetGhost.agj) / cooldown;
 	}
 
 	void	onSkillClick(GameObject	sender)

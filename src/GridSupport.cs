@@ -79,7 +79,6 @@ public class GridSupport : UIWidgetContainer {
 	}
 	// Under the names callers use: the select listener (index), the click listener (item object),
 	// the selected item and index, the active count, cell size, items per line, the scroll view.
-	public RealTimeGrid.ItemListener qkh { get { return SelectListener; } set { SelectListener = value; } }
 	public RealTimeGrid.ItemListener mOnItemChoosed { get { return SelectListener; } set { SelectListener = value; } }
 	public RealTimeGrid.ItemListener onSelected { get { return SelectListener; } set { SelectListener = value; } }
 	public RealTimeGrid.ItemListener selectedListener { get { return SelectListener; } set { SelectListener = value; } }
@@ -99,7 +98,6 @@ public class GridSupport : UIWidgetContainer {
 	public GridItem CurItem { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem mSelectedGrid { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem activeItem { get { return SelectedItem; } set { SelectedItem = value; } }
-	public GridItem ࢣ { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem selectItem { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem LastFocus { get { return SelectedItem; } set { SelectedItem = value; } }
 	public GridItem getSelected { get { return SelectedItem; } set { SelectedItem = value; } }
@@ -1134,7 +1132,6 @@ public class GridSupport : UIWidgetContainer {
 			get {  return scrollView; }
 		}
 		public UIScrollView m_center_cards { get { return scrollView; } }
-		public UIScrollView ࡃ { get { return scrollView; } }
 		
 		public UIPanel Panel {
 			get {  return panel; }

@@ -267,8 +267,8 @@ public class GuideSystem
 
         guideParticleName = "Anim/guide_click";
 
-        GRoot.avs.ࢼ.show(true);
-        GRoot.avs.mua = false;
+        GRoot.avs.eventMask.show(true);
+        GRoot.avs.isEnableAllUIMask = false;
 
         // A positive delay defers pausing, hiding the number layers and opening the window to the
         // coroutine below. currentGuideId is already set, so other guides are blocked during the
@@ -284,14 +284,14 @@ public class GuideSystem
                 GRoot.avs.pause();
             }
             DamageInfoManager.muf.show(false);
-            HeadInfoManager.ࡢ.show(false);
+            HeadInfoManager.Instance.show(false);
             // A name shorter than two characters means no scripted sequence: the plain guide
             // window opens with an optional hole over targetObject.
             if (string.IsNullOrEmpty(data.ࡖ) || data.ࡖ.Length < 2)
             {
                 maskObj = targetObject;
                 canActiveMask = true;
-                WindowManager.qww.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinish));
+                WindowManager.Instance.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinish));
             }
             else
             {
@@ -318,12 +318,12 @@ public class GuideSystem
             GRoot.avs.pause();
         }
         DamageInfoManager.muf.show(false);
-        HeadInfoManager.ࡢ.show(false);
+        HeadInfoManager.Instance.show(false);
         if (string.IsNullOrEmpty(data.ࡖ) || data.ࡖ.Length < 2)
         {
             maskObj = targetObject;
             canActiveMask = true;
-            WindowManager.qww.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinish));
+            WindowManager.Instance.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinish));
         }
         else
         {
@@ -344,7 +344,7 @@ public class GuideSystem
         if ((currentGuideId == 0) || SkillButton.jrf)
             return true;
 
-        GuideWindow ui = WindowManager.qww.findWindow("GuideWindow") as GuideWindow;
+        GuideWindow ui = WindowManager.Instance.findWindow("GuideWindow") as GuideWindow;
         ui.reset();
 
         return SitcomSystem.ࢵ.playNextAction();
@@ -380,12 +380,12 @@ public class GuideSystem
         maskObjects.Clear();
 
         GRoot.avs.play();
-        GRoot.avs.ࢼ.show(false);
-        GRoot.avs.mua = true;
+        GRoot.avs.eventMask.show(false);
+        GRoot.avs.isEnableAllUIMask = true;
         DamageInfoManager.muf.show(true);
-        HeadInfoManager.ࡢ.show(true);
+        HeadInfoManager.Instance.show(true);
 
-        WindowManager.qww.closeWindow("GuideWindow");
+        WindowManager.Instance.closeWindow("GuideWindow");
 
         SitcomSystem.ࢵ.EndSitcom();
         // The local completion flag is written here before currentGuideId is cleared, because the
@@ -415,7 +415,7 @@ public class GuideSystem
             UIEventListener.Get(bt).onClick -= onBtClick;
             UIEventListener.Get(bt).onClick += onBtClick;
         }
-        WindowManager.qww.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinish));
+        WindowManager.Instance.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinish));
     }
 
     /// <summary>
@@ -431,7 +431,7 @@ public class GuideSystem
             UIEventListener.Get(bt).onClick -= onBtClick;
             UIEventListener.Get(bt).onClick += onBtClick;
         }
-        WindowManager.qww.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinishM));       
+        WindowManager.Instance.showWindow("GuideWindow", true, "CT", new WindowManager.OnWindowLoadFinish(this.onWindowLoadFinishM));       
     }
 
     /// <summary>
@@ -564,9 +564,9 @@ public class GuideSystem
         TableGuide data = TableManager.GetInstance().GetDataByKey(typeof(TableGuide), currentGuideId) as TableGuide;
         if (null != maskObj)
         {
-            Vector3 center = GHelper.getGameObjectWordPos(maskObj, GRoot.avs.mtx);
+            Vector3 center = GHelper.getGameObjectWordPos(maskObj, GRoot.avs.mainCamera);
             center.z = 0;
-            Vector3 size = GHelper.getGameObjectWordSize(maskObj, GRoot.avs.mtx);
+            Vector3 size = GHelper.getGameObjectWordSize(maskObj, GRoot.avs.mainCamera);
             gw.showMask(center, size, canActiveMask);
             // Cleared after use so a later window load does not cut a hole over the same control
             // again.
@@ -588,9 +588,9 @@ public class GuideSystem
         TableGuide data = TableManager.GetInstance().GetDataByKey(typeof(TableGuide), currentGuideId) as TableGuide;
         for (int i = 0, cnt = maskObjects.Count; i < cnt; ++i)
         {            
-            Vector3 center = GHelper.getGameObjectWordPos(maskObjects[i], GRoot.avs.mtx);
+            Vector3 center = GHelper.getGameObjectWordPos(maskObjects[i], GRoot.avs.mainCamera);
             center.z = 0;
-            Vector3 size = GHelper.getGameObjectWordSize(maskObjects[i], GRoot.avs.mtx);
+            Vector3 size = GHelper.getGameObjectWordSize(maskObjects[i], GRoot.avs.mainCamera);
             objPosFilter.Add(center);
             objScaleFilter.Add(size);
         }
@@ -611,19 +611,19 @@ public class GuideSystem
     /// <param name="snd">语音</param>
     public void showTip(string txt, bool snd)
     {        
-        GuideWindow ui = WindowManager.qww.findWindow("GuideWindow") as GuideWindow;
+        GuideWindow ui = WindowManager.Instance.findWindow("GuideWindow") as GuideWindow;
         ui.showTip(txt, snd);
     }
 
     public void showTimer(float sec, GuideWindow.OnTimerCallback cb)
     {
-        GuideWindow ui = WindowManager.qww.findWindow("GuideWindow") as GuideWindow;
+        GuideWindow ui = WindowManager.Instance.findWindow("GuideWindow") as GuideWindow;
         ui.setTimer(sec, cb);
     }
 
     public void showFade(float from, float to, float dur, GuideWindow.OnFadeCallback cb)
     {
-        GuideWindow gw = WindowManager.qww.findWindow("GuideWindow") as GuideWindow;
+        GuideWindow gw = WindowManager.Instance.findWindow("GuideWindow") as GuideWindow;
         gw.fade(from, to, dur, cb);
     }
     /// <summary>
@@ -649,7 +649,7 @@ public class GuideSystem
 
     public void showBackEffect(bool show)
     {
-        GuideWindow ui = WindowManager.qww.findWindow("GuideWindow") as GuideWindow;
+        GuideWindow ui = WindowManager.Instance.findWindow("GuideWindow") as GuideWindow;
         ui.showBackEffect(show);
     }
 

@@ -131,7 +131,7 @@ public class GuildBattleManager
     //开启大战的定时器
     private ProcessMono m_UpdProcess;
     // The requests go out through the toolkit's network layer.
-    static MainToolkit NetManager { get { return MainToolkit.ࢇ; } }
+    static MainToolkit NetManager { get { return MainToolkit.Toolkit; } }
     //构造
     public GuildBattleManager() { }
 

@@ -36,7 +36,6 @@ public class HeadInfoManager {
         }
     }
     public static HeadInfoManager instance { get { return Instance; } }
-    public static HeadInfoManager ࡢ { get { return Instance; } }
     public static HeadInfoManager GetInstance() { return Instance; }
     public delegate void OnHeadInfoLoadFinish(HeadInfo hi);
     /// <summary>

@@ -235,7 +235,7 @@ public class HeroListItem : AutoBindMono
             }
             // Levels below the PlayerManager value are drawn white, and levels at or above it are
             // drawn green.
-            if (m_lv < PlayerManager.GetInstance().ࡻ)
+            if (m_lv < PlayerManager.GetInstance().PlayerLevel)
             {
                 m_Level.color = Color.white;
             }
@@ -277,7 +277,7 @@ public class HeroListItem : AutoBindMono
         {
             m_Level.text = m_lv.ToString();
         }
-        if (m_lv < PlayerManager.GetInstance().ࡻ)
+        if (m_lv < PlayerManager.GetInstance().PlayerLevel)
         {
             m_Level.color = Color.white;
         }
@@ -537,7 +537,7 @@ public class HeroListItem : AutoBindMono
             if (m_BtnAgent)
             {
                 // The button text depends on whether a tip key exists for this hero.
-                m_BtnAgent.ࠕ = Strings.LookUpDictionary(TipView.TipManager.HasTip(string.Format("Hero.{0}.Compose", m_actor.ࠅ)) ? 240256 : 240255);
+                m_BtnAgent.Title = Strings.LookUpDictionary(TipView.TipManager.HasTip(string.Format("Hero.{0}.Compose", m_actor.ࠅ)) ? 240256 : 240255);
             }
             GHelper.setSprite(m_HeadIcon, m_actor.msb.ࢀ);
             GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_actor.ࣂ));

@@ -128,13 +128,13 @@ public class HeroToolkit
       VipBase data = (VipBase) null;
       // Walks down from the current VIP level to the nearest existing row, and gives null if none
       // exists down to 0.
-      for (int index = PlayerManager.GetInstance().mxl; data == null && index >= 0; data = TableManager.GetInstance().GetData<VipBase>(index--))
+      for (int index = PlayerManager.GetInstance().PlayerVipLevel; data == null && index >= 0; data = TableManager.GetInstance().GetData<VipBase>(index--))
         ;
       return data;
     }
   }
 
-  public static VipBase CurrentVipBase => TableManager.GetInstance().GetData<VipBase>(PlayerManager.GetInstance().mxl);
+  public static VipBase CurrentVipBase => TableManager.GetInstance().GetData<VipBase>(PlayerManager.GetInstance().PlayerVipLevel);
 
   // The current VIP row under the names its callers use.
   public static VipBase TheVipInfo => CurrentVipBase;
@@ -268,12 +268,12 @@ public class HeroToolkit
   {
     // Null entries are skipped. The packet is sent only when at least one attribute was added, and
     // the count is returned.
-    if (atts.qpj <= 0)
+    if (atts.count <= 0)
       return 0;
     string lprint = string.Empty;
     CSChangeAtt packet = PacketDistributed.CreatePacket(MessageID.CSChangeAtt) as CSChangeAtt;
     int num = 0;
-    for (int index = 0; index < atts.qpj; ++index)
+    for (int index = 0; index < atts.count; ++index)
     {
       AttStruct attStruct = atts.Get(index);
       if (attStruct != null)
@@ -284,7 +284,7 @@ public class HeroToolkit
       }
     }
     if (num > 0)
-      MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCChangeAttRet, onRecv);
+      MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCChangeAttRet, onRecv);
     return num;
   }
 
@@ -465,7 +465,7 @@ public class HeroToolkit
     // before any material is examined.
     materials = new BagData.Item[5];
     cost = _cost;
-    if ((int) PlayerManager.GetInstance().mxq < _cost)
+    if ((int) PlayerManager.GetInstance().PlayerGold < _cost)
       return false;
     for (int index = 0; index < _materials.Length; ++index)
     {
@@ -603,7 +603,7 @@ public class HeroToolkit
   /// <summary>
   /// Null entries in materials count as satisfied, so sparse cost arrays can be passed as they are.
   /// </summary>
-  public static bool IsItemOrCoinEnough(int money, BagData.Item[] materials) => (int) PlayerManager.GetInstance().mxq >= money && (materials == null || ((IEnumerable<BagData.Item>) materials).All<BagData.Item>((Func<BagData.Item, bool>) (m => !(bool) m || DataManager.mop.ࠏ.CountItem(m.mqt.ࡋ) >= (int) m.ࢪ)));
+  public static bool IsItemOrCoinEnough(int money, BagData.Item[] materials) => (int) PlayerManager.GetInstance().PlayerGold >= money && (materials == null || ((IEnumerable<BagData.Item>) materials).All<BagData.Item>((Func<BagData.Item, bool>) (m => !(bool) m || DataManager.Instance.bagData.CountItem(m.mqt.ࡋ) >= (int) m.ࢪ)));
 
   public static void SyncPlayerAtt(MainToolkit.RecieveNetMsgBrodcast func, params PlayerAttType[] types)
   {
@@ -612,7 +612,7 @@ public class HeroToolkit
     CSSyncAtt packet = PacketDistributed.CreatePacket(MessageID.CSSyncAtt) as CSSyncAtt;
     for (int index = 0; index < types.Length; ++index)
       packet.AddPlayerAttIDArray((int) types[index]);
-    MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCSyncAttRet, func);
+    MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCSyncAttRet, func);
   }
 
   public static CSSyncAtt PackageSyncAttrs(
@@ -704,7 +704,7 @@ public class HeroToolkit
       PlayerProperty playerProperty = new PlayerProperty(att);
       if (!string.IsNullOrEmpty(lprint))
         SDKManager.OnSetPlayerAtt(playerProperty, notify, lprint);
-      return playerProperty.ࠀ;
+      return playerProperty.chgValue;
     }
     if (att.ࢁ < 101000)
       return ElviTix.Sociaty.SociatyManager.SetMemberAttribute(att);
@@ -867,7 +867,7 @@ public class HeroToolkit
   /// <summary>
   /// Scales a gain by GameDefines.ࡹ divided by the player's ࡻ value.
   /// </summary>
-  private static float FixEquipAttr2(float gain) => gain * GameDefines.ࡹ / (float) (int) PlayerManager.GetInstance().ࡻ;
+  private static float FixEquipAttr2(float gain) => gain * GameDefines.ࡹ / (float) (int) PlayerManager.GetInstance().PlayerLevel;
 
   public static void SetHeroAttribute(ActorData hero, AttStruct att, bool notify)
   {
@@ -1288,7 +1288,7 @@ public class HeroToolkit
       int num8 = BagData.mqj.CountItem(item1);
       int num9 = BagData.mqj.CountItem(item2);
       int num10 = BagData.mqj.CountItem(num5);
-      int num11 = (int) PlayerManager.GetInstance().mxq;
+      int num11 = (int) PlayerManager.GetInstance().PlayerGold;
       bool flag1 = num8 >= num3 && num9 >= num4 && num10 >= num6 && num11 >= num7;
       if (!PlayerManager.GetInstance().HasAnyFunc(536870912U))
         flag1 = false;
@@ -1308,7 +1308,7 @@ public class HeroToolkit
       {
         int[] breakItems = cittaData.ࡥ;
         int[] breakCounts = cittaData.mtc;
-        int num14 = (int) PlayerManager.GetInstance().mxq;
+        int num14 = (int) PlayerManager.GetInstance().PlayerGold;
         int num15 = 1;
         for (int index = 0; index < breakItems.Length; ++index)
         {
@@ -1325,7 +1325,7 @@ public class HeroToolkit
       {
         int[] upItems = cittaData.mtb;
         int[] upCounts = cittaData.ࡖ;
-        int num17 = (int) PlayerManager.GetInstance().mxq;
+        int num17 = (int) PlayerManager.GetInstance().PlayerGold;
         int num18 = 1;
         for (int index = 0; index < upItems.Length; ++index)
         {
@@ -1359,7 +1359,7 @@ public class HeroToolkit
   {
     if (item == null || !item.mqu)
       return 0.0f;
-    float num = (float) item.mqr.aiv / (float) (int) PlayerManager.GetInstance().ࡻ;
+    float num = (float) item.mqr.aiv / (float) (int) PlayerManager.GetInstance().PlayerLevel;
     // For example, aiv 50 with ࡻ 100 and pth 4 gives 0.5 * 4 * 0.2 = 0.4. A non-equipment item or
     // null gives 0.
     return (float) ((double) num * (double) item.mqt.pth * 0.20000000298023224);
@@ -1375,22 +1375,22 @@ public class HeroToolkit
       switch (type)
       {
         case LineupType.LINEUP_ARENA:
-          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().bah, PlayerManager.GetInstance().ࢬ);
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().bah, PlayerManager.GetInstance().mArenaPetId);
           break;
         case LineupType.LINEUP_COPY:
-          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࢸ, PlayerManager.GetInstance().ࠒ);
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࢸ, PlayerManager.GetInstance().mCopyPetId);
           break;
         case LineupType.LINEUP_GODSWARS_DEFEND:
-          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࡍ, PlayerManager.GetInstance().ࡱ);
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࡍ, PlayerManager.GetInstance().mGodsWarsPetId);
           break;
       }
     }
-    if (num <= (int) PlayerManager.GetInstance().myb)
+    if (num <= (int) PlayerManager.GetInstance().mfight_max)
       return;
     CSUpdMaxFight packet = PacketDistributed.CreatePacket(MessageID.CSUpdMaxFight) as CSUpdMaxFight;
     packet.SetFight(num);
     packet.SetLineup(HeroToolkit.GetLineup(type));
-    MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCUpdMaxFight, NetworkManager.ServerType.Chat);
+    MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCUpdMaxFight, NetworkManager.ServerType.Chat);
   }
 
   public static void ReplaceRenderMaterial(GameObject rObj, string path)
@@ -1596,17 +1596,17 @@ public class HeroToolkit
       case LineupType.LINEUP_ARENA:
         HeroManager.GetInstance().bah.Clear();
         HeroManager.GetInstance().bah.AddRange((IEnumerable<int>) intList);
-        PlayerManager.GetInstance().ࢬ = newbie;
+        PlayerManager.GetInstance().mArenaPetId = newbie;
         break;
       case LineupType.LINEUP_COPY:
         HeroManager.GetInstance().ࢸ.Clear();
         HeroManager.GetInstance().ࢸ.AddRange((IEnumerable<int>) intList);
-        PlayerManager.GetInstance().ࠒ = newbie;
+        PlayerManager.GetInstance().mCopyPetId = newbie;
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
         HeroManager.GetInstance().ࡍ.Clear();
         HeroManager.GetInstance().ࡍ.AddRange((IEnumerable<int>) intList);
-        PlayerManager.GetInstance().ࡱ = newbie;
+        PlayerManager.GetInstance().mGodsWarsPetId = newbie;
         break;
     }
   }
@@ -1622,15 +1622,15 @@ public class HeroToolkit
     {
       case LineupType.LINEUP_ARENA:
         lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().bah.ToArray(), ',');
-        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().ࢬ}";
+        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mArenaPetId}";
         break;
       case LineupType.LINEUP_COPY:
         lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().ࢸ.ToArray(), ',');
-        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().ࠒ}";
+        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mCopyPetId}";
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
         lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().ࡍ.ToArray(), ',');
-        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().ࡱ}";
+        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mGodsWarsPetId}";
         break;
     }
     return lineup;
@@ -1649,20 +1649,20 @@ public class HeroToolkit
     {
       case LineupType.LINEUP_ARENA:
         ids = HeroManager.GetInstance().bah;
-        num1 = PlayerManager.GetInstance().ࢬ;
+        num1 = PlayerManager.GetInstance().mArenaPetId;
         // The new pet is stored before comparing, while the old one is kept in num1 for the change
         // test.
-        PlayerManager.GetInstance().ࢬ = petid;
+        PlayerManager.GetInstance().mArenaPetId = petid;
         break;
       case LineupType.LINEUP_COPY:
         ids = HeroManager.GetInstance().ࢸ;
-        num1 = PlayerManager.GetInstance().ࠒ;
-        PlayerManager.GetInstance().ࠒ = petid;
+        num1 = PlayerManager.GetInstance().mCopyPetId;
+        PlayerManager.GetInstance().mCopyPetId = petid;
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
         ids = HeroManager.GetInstance().ࡍ;
-        num1 = PlayerManager.GetInstance().ࡱ;
-        PlayerManager.GetInstance().ࡱ = petid;
+        num1 = PlayerManager.GetInstance().mGodsWarsPetId;
+        PlayerManager.GetInstance().mGodsWarsPetId = petid;
         break;
     }
     if (team.Count != ids.Count || petid != num1)
@@ -1702,8 +1702,8 @@ public class HeroToolkit
       packet.SetType((int) type);
       packet.SetLineup(lprint);
       packet.SetFight(num2);
-      UIStat.ࠀ.SetValue<int>(ChooseHeroWindow.ࢍ, num2);
-      MainToolkit.ࢇ.Request((PacketDistributed) packet, MessageID.SCSetLineup, NetworkManager.ServerType.Chat, otherFuncs);
+      UIStat.Instance.SetValue<int>(ChooseHeroWindow.ࢍ, num2);
+      MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCSetLineup, NetworkManager.ServerType.Chat, otherFuncs);
     }
   }
 

@@ -33,9 +33,9 @@ public class InviteBattleWindow : WindowActor {
 
 	// Use this for initialization
 	protected override void Start () {
-		acceptBt.ࡃ = onAccept;
-		declineBt.ࡃ = onDecline;
-		cancelBt.ࡃ = onCancel;
+		acceptBt.onClick = onAccept;
+		declineBt.onClick = onDecline;
+		cancelBt.onClick = onCancel;
 		if (isInviter) {
 			acceptBt.gameObject.SetActive( false );
 			declineBt.gameObject.SetActive( false );

@@ -47,7 +47,6 @@ public struct JDateTime {
 	public static JDateTime instance { get { return utcNow; } }
 	public static JDateTime current { get { return utcNow; } }
 	public static JDateTime timeSync { get { return utcNow; } }
-	public static JDateTime ࢼ { get { return utcNow; } }
 	public static JDateTime s1970 { get { return new JDateTime(0L); } }
 	#endregion 静态属性
 	
@@ -99,8 +98,6 @@ public struct JDateTime {
 	public long ticks { get { return millisecond; } }
 	public long nowTicks { get { return millisecond; } }
 	public long Timestamp { get { return millisecond; } }
-	public System.DateTime ࢧ { get { return localDateTime; } }
-	public System.DateTime ࡼ { get { return localDateTime; } }
 	public System.DateTime Value { get { return localDateTime; } }
 	public long TotalMiliSeconds { get { return millisecond; } }
 	public long msTimestamp { get { return millisecond; } }

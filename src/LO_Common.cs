@@ -17,7 +17,6 @@ public class ObjectList<T> : System.Collections.IEnumerable
     {
         get { return values.Count; }
     }
-    public int qpj { get { return count; } }
 
     public void Add(params T[] states)
     {
@@ -127,7 +126,6 @@ public class OrderedDictionary<TKey, TValue>
         get { return new List<TKey>(mKeys); }
     }
 
-    public int ࠒ { get { return Count; } }
 
     public TKey[] Keys
     {

@@ -43,7 +43,7 @@ public class MailMessageItem : MessageItem {
 	void Start () {
         canReceive = true;
         // Records this mail's time in the shared data once the item starts.
-        DataManager.mop.aet.mof = gxo.ࢧ;
+        DataManager.Instance.chatData.mof = gxo.ࢧ;
 	}
 
     public override void init()
@@ -66,7 +66,7 @@ public class MailMessageItem : MessageItem {
             // The reward row is moved down by the content height so it sits under the text.
             pos.y -= gxp;
             rewardRoot.transform.localPosition = pos;
-            receiveBt.ࡃ = onRecieveClick;
+            receiveBt.onClick = onRecieveClick;
             // The claim button works only while adu is 0.
             receiveBt.enabled = gxo.adu == 0 ? true : false;
         }
@@ -477,7 +477,7 @@ public class MailMessageItem : MessageItem {
             var net = PacketDistributed.CreatePacket(MessageID.CSOperateMail) as CSOperateMail;
             net.ࡺ = (int)MailOperate.MAIL_RECEIVE_REWARD;
             net.ocl = gxo.ࣆ;
-            MainToolkit.ࢇ.Request(net,
+            MainToolkit.Toolkit.Request(net,
                 MessageID.SCOperateMailRet,
                 NetworkManager.ServerType.Chat,
                 new MainToolkit.RecieveNetMsgBrodcast(onGetReward)
@@ -502,13 +502,13 @@ public class MailMessageItem : MessageItem {
             {
                 if (ret.odd.ogk[i].ࢁ == (int)RewardType.Gold)
                 {
-                    AudioSystem.mnf.play(119, GRoot.avs.mtw, AudioSystem.SwitchType.Fade);
-                    EffectManager.mtp.play(1094, null, GRoot.avs.mtw);
+                    AudioSystem.mnf.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade);
+                    EffectManager.mtp.play(1094, null, GRoot.avs.geffect);
                 }
                 else if (ret.odd.ogk[i].ࢁ == (int)RewardType.Diamond)
                 {
-                    AudioSystem.mnf.play(120, GRoot.avs.mtw, AudioSystem.SwitchType.Fade);
-                    EffectManager.mtp.play(1093, null, GRoot.avs.mtw);
+                    AudioSystem.mnf.play(120, GRoot.avs.geffect, AudioSystem.SwitchType.Fade);
+                    EffectManager.mtp.play(1093, null, GRoot.avs.geffect);
                 }
             }
         }
@@ -585,13 +585,13 @@ public class MailMessageItem : MessageItem {
 
     void joinRelic(string relicID)
     {
-        if (GGameLogic.mtu == GGameLogic.GameState.Battle)
+        if (GGameLogic.state == GGameLogic.GameState.Battle)
         {
             MsgCenter.ShowMessageIgnoreSame((int)Msg.当前无法进行该操作);
             return;
         }
-        var chooseHeroWindow = WindowManager.qww.findWindow(ChooseHeroWindow.ԧ) as ChooseHeroWindow;
-        if (null != chooseHeroWindow && GGameLogic.avn == GGameLogic.SPECIAL_LEVEL)
+        var chooseHeroWindow = WindowManager.Instance.findWindow(ChooseHeroWindow.ԧ) as ChooseHeroWindow;
+        if (null != chooseHeroWindow && GGameLogic.mainMapLevelId == GGameLogic.SPECIAL_LEVEL)
         {
             MsgCenter.ShowMessage(MsgSpecialLevelForbidden);
             return;
@@ -602,7 +602,7 @@ public class MailMessageItem : MessageItem {
             removeMail();
             return;
         }
-        var now = MoDateUtil.ࡌ;
+        var now = MoDateUtil.worldTime;
         // endTime is in milliseconds. It stays 0 unless the mail text set it, and a mail ending in
         // the past closes the relic.
         DateTime endDate = JDateTime.MillisecondsToLocalTime(endTime);
@@ -612,15 +612,15 @@ public class MailMessageItem : MessageItem {
         if (now > endDate)
         {
             MsgCenter.ShowMessage((int)Msg.该遗迹已满一天自动关闭);
-            if (DataManager.mop.ࢣ.ContainsKey(t[0]))
+            if (DataManager.Instance.runData.ContainsKey(t[0]))
             {
-                for (int i = 0; i < DataManager.mop.ࢣ[t[0]].mpy.Length; i++)
+                for (int i = 0; i < DataManager.Instance.runData[t[0]].mpy.Length; i++)
                 {
                     // Stored record keys are the relic key with an index added, one per entry in
                     // mpy, so all of them are cleared together.
                     RecordManager.pcr.pcq.DeleteKey(t[0] + i);
                 }
-                DataManager.mop.ࢣ.Remove(t[0]);
+                DataManager.Instance.runData.Remove(t[0]);
             }
             removeMail();
             return;
@@ -628,11 +628,11 @@ public class MailMessageItem : MessageItem {
         RuinsData data = null;
         // The first visit creates and syncs the relic data. Later visits jump straight in unless
         // the relic is flagged as ended.
-        if (!DataManager.mop.ࢣ.ContainsKey(t[0]))
+        if (!DataManager.Instance.runData.ContainsKey(t[0]))
         {
             data = new RuinsData();
-            DataManager.ࠊ = t[0];
-            DataManager.mop.ࢣ[t[0]] = data;
+            DataManager.curRuinsID = t[0];
+            DataManager.Instance.runData[t[0]] = data;
             data.mpm = relicID;
             data.ࠃ = endDate;
             // The reward handler removes this mail once the relic reward arrives.
@@ -642,8 +642,8 @@ public class MailMessageItem : MessageItem {
         }
         else
         {
-            DataManager.ࠊ = t[0];
-            data = DataManager.mop.ࢣ[t[0]];
+            DataManager.curRuinsID = t[0];
+            data = DataManager.Instance.runData[t[0]];
             if (data.mpn)
             {
                 for (int i = 0; i < data.mpy.Length; i++)
@@ -660,7 +660,7 @@ public class MailMessageItem : MessageItem {
 
     void joinUniteBoss()
     {
-        if (GGameLogic.mtu == GGameLogic.GameState.Battle)
+        if (GGameLogic.state == GGameLogic.GameState.Battle)
         {
             MsgCenter.ShowMessageIgnoreSame((int)Msg.当前无法进行该操作);
             return;
@@ -677,7 +677,7 @@ public class MailMessageItem : MessageItem {
 
     void joinBeast()
     {
-        if (GGameLogic.mtu == GGameLogic.GameState.Battle)
+        if (GGameLogic.state == GGameLogic.GameState.Battle)
         {
             MsgCenter.ShowMessageIgnoreSame((int)Msg.当前无法进行该操作);
             return;
@@ -693,7 +693,7 @@ public class MailMessageItem : MessageItem {
     
     private void helpCoopBox()
     {
-        var now = MoDateUtil.ࡌ;
+        var now = MoDateUtil.worldTime;
         DateTime endDate = JDateTime.MillisecondsToLocalTime(endTime);
         // An expired chest invite is removed without asking the player.
         if (now > endDate)
@@ -718,7 +718,7 @@ public class MailMessageItem : MessageItem {
         var net = PacketDistributed.CreatePacket(MessageID.CSCoopBoxLink) as CSCoopBoxLink;
         net.ࢄ = gxo.ࣆ;
         net.ࠃ = choice;
-        MainToolkit.ࢇ.Request(net, MessageID.SCCoopBoxLinkRet, new MainToolkit.RecieveNetMsgBrodcast(CoopBoxLinkRet));
+        MainToolkit.Toolkit.Request(net, MessageID.SCCoopBoxLinkRet, new MainToolkit.RecieveNetMsgBrodcast(CoopBoxLinkRet));
         return true;
     }
 

@@ -56,7 +56,7 @@ public class MainActivityNode : MonoBehaviour
         // Declared before the branches so every text template below can tell "closes in" from
         // "opens in".
         UIParamsPool.qpt.Declare("opening", stat == ActivityStatement.opened ? 1 : 0);
-        DateTime dn = MoDateUtil.ࡌ;
+        DateTime dn = MoDateUtil.worldTime;
         DateTime dt1, dt2;
         if (a.HasFirstOpenTimeCritical(dn, out dt1, out dt2))
         {
@@ -176,14 +176,14 @@ public class MainActivityNode : MonoBehaviour
         }
         // This is the lock that keeps a second tap, or a second node, from starting an action
         // while a request or redirect is still running.
-        if (au && !UIStat.ࠀ.HasValue<MainActivityNode>("CurrentMainActivityNode"))
+        if (au && !UIStat.Instance.HasValue<MainActivityNode>("CurrentMainActivityNode"))
         {
-            UIStat.ࠀ.SetValue<MainActivityNode>("CurrentMainActivityNode", node);
+            UIStat.Instance.SetValue<MainActivityNode>("CurrentMainActivityNode", node);
             return true;
         }
-        if (!au && UIStat.ࠀ.GetValue<MainActivityNode>("CurrentMainActivityNode") == node)
+        if (!au && UIStat.Instance.GetValue<MainActivityNode>("CurrentMainActivityNode") == node)
         {
-            UIStat.ࠀ.RemoveValueByName("CurrentMainActivityNode");
+            UIStat.Instance.RemoveValueByName("CurrentMainActivityNode");
             return true;
         }
         return false;
@@ -193,7 +193,7 @@ public class MainActivityNode : MonoBehaviour
     {
         get
         {
-            return UIStat.ࠀ.GetValue<MainActivityNode>("CurrentMainActivityNode");
+            return UIStat.Instance.GetValue<MainActivityNode>("CurrentMainActivityNode");
         }
     }
 
@@ -293,7 +293,7 @@ public class MainActivityNode : MonoBehaviour
             int lv = defaultActivity != null ? defaultActivity.mva.muk.ࡀ : 0;
             // Shown only when a level is required and the player is below it; a level of 0 means
             // no requirement.
-            m_TxtLvRequired.gameObject.SetActive(lv >0 && lv > PlayerManager.GetInstance().ࡻ);
+            m_TxtLvRequired.gameObject.SetActive(lv >0 && lv > PlayerManager.GetInstance().PlayerLevel);
             if (m_TxtLvRequired.gameObject.activeSelf)
             {
                 if(lvRequiredFormat == null)
@@ -326,7 +326,7 @@ public class MainActivityNode : MonoBehaviour
         }
         if (m_BtnChooseThis)
         {
-            m_BtnChooseThis.ࡃ = ChooseThis_Click;
+            m_BtnChooseThis.onClick = ChooseThis_Click;
         }
     }
 
@@ -390,7 +390,7 @@ public class MainActivityNode : MonoBehaviour
         }
         // Skipped while message 126 is already the one on screen, so repeated taps do not stack
         // the same message.
-        if(MsgCenter.qpw != 126 && !string.IsNullOrEmpty(cantOpenFbName))
+        if(MsgCenter.dlgID != 126 && !string.IsNullOrEmpty(cantOpenFbName))
         {
             UIParamsPool.qpt.Declare("fbName", cantOpenFbName);
             MsgCenter.ShowMessage(126);
@@ -476,7 +476,7 @@ public class MainActivityNode : MonoBehaviour
                 UIParamsPool.qpt.Declare("costIcon", MainToolkit.FoundItemIcon(fb.ࢡ));
             }
             int energy = fb.muy;
-            if (energy > PlayerManager.GetInstance().ࢀ)
+            if (energy > PlayerManager.GetInstance().PlayerAP)
             {
                 type = 1;
                 UIParamsPool.qpt.Declare("lessType", type);
@@ -524,8 +524,8 @@ public class MainActivityNode : MonoBehaviour
                         // redirect.
                         if (fb.mus > 0)
                         {
-                            GGameLogic.avn = 4608;//加成
-                            DataManager.mop.ࢮ.mot = fb.mus;
+                            GGameLogic.mainMapLevelId = 4608;//加成
+                            DataManager.Instance.fbData.mot = fb.mus;
                         }
                     }
                     WindowActor.ࡩ.RedirectToWindow(aa.ࣀ.ࠒ, WindowActor.JumpType.forward);
@@ -541,7 +541,7 @@ public class MainActivityNode : MonoBehaviour
                         CSTakeActivity request = PacketDistributed.CreatePacket(MessageID.CSTakeActivity) as CSTakeActivity;
                         request.SetActID(aa.ࠋ);
                         request.SetTakeTime(aa.ࢮ);
-                        MainToolkit.ࢇ.Request(request, MessageID.SCTakeActivity,
+                        MainToolkit.Toolkit.Request(request, MessageID.SCTakeActivity,
                             new MainToolkit.RecieveNetMsgBrodcast(OnTakeActionOk));
                     }
                     else
@@ -574,7 +574,7 @@ public class MainActivityNode : MonoBehaviour
                     {
                         return;
                     }
-                    UIStat.ࠀ.SetValue<BagData.Item>("REWARD", item);
+                    UIStat.Instance.SetValue<BagData.Item>("REWARD", item);
                     UIParamsPool.qpt.Declare("itemName", item.ࢵ);
                     UIParamsPool.qpt.Declare("itemIcon", item.mqt.ࢥ);
                     // A first type value of 5 marks a package, which the confirm button opens
@@ -591,8 +591,8 @@ public class MainActivityNode : MonoBehaviour
                     {
                         case PlayerAttType.player_energy:
                             {
-                                UIParamsPool.qpt.Declare("getEnergyNum", UIStat.ࠀ.mqg);
-                                UIParamsPool.qpt.Declare("EnergyNum", PlayerManager.GetInstance().ࢀ);
+                                UIParamsPool.qpt.Declare("getEnergyNum", UIStat.Instance.mCall2ActionPower);
+                                UIParamsPool.qpt.Declare("EnergyNum", PlayerManager.GetInstance().PlayerAP);
                                 MsgCenter.ShowMessage(50);
                             }
                             break;
@@ -608,7 +608,7 @@ public class MainActivityNode : MonoBehaviour
         {
             // Removing the value here stops the same reward from being used twice if the confirm
             // fires again.
-            BagData.Item item = UIStat.ࠀ.RemoveValue<BagData.Item>("REWARD");
+            BagData.Item item = UIStat.Instance.RemoveValue<BagData.Item>("REWARD");
             if (!item)
             {
                 return true;
@@ -618,13 +618,13 @@ public class MainActivityNode : MonoBehaviour
                 BagWindow.UsingItem ui = new BagWindow.UsingItem();
                 ui.ࢭ = (int)item.ࢪ;
                 ui.ࡔ = item;
-                UIStat.ࠀ.SetValue<BagWindow.UsingItem>("USING_ITEM", ui);
+                UIStat.Instance.SetValue<BagWindow.UsingItem>("USING_ITEM", ui);
                 CSUseItem request = PacketDistributed.CreatePacket(MessageID.CSUseItem) as CSUseItem;
                 ItemInfo itemInfo = new ItemInfo();
                 itemInfo.ࡉ = item.mqt.ࡋ;
                 itemInfo.ࢫ = (int)item.ࢪ;
                 request.ࣆ = itemInfo;
-                MainToolkit.ࢇ.Request(request, MessageID.SCUseItemRet);
+                MainToolkit.Toolkit.Request(request, MessageID.SCUseItemRet);
             }
             else
             {

@@ -84,7 +84,7 @@ public class MainBuilding : MonoBehaviour
         }
         if(jgi)
         {
-            jgi.ࡃ = DoClick;
+            jgi.onClick = DoClick;
             // Without a ButtonAgent, clicks arrive through the OnClick message instead. The flag
             // keeps one path from firing twice.
             clickByMessage = false;
@@ -121,7 +121,7 @@ public class MainBuilding : MonoBehaviour
             return;
         }
         // Ignored while any message box is shown or events are disabled.
-        if(MsgCenter.qpw > 0 || IsEventDisabled)
+        if(MsgCenter.dlgID > 0 || IsEventDisabled)
         {
             return;
         }
@@ -166,7 +166,7 @@ public class MainBuilding : MonoBehaviour
             }
         }
 
-        GGameLogic.avn = 0;
+        GGameLogic.mainMapLevelId = 0;
         if (webPath != null)
         {
             ItemPathWindow.ShowWeb(webPath);

@@ -63,7 +63,6 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 	public static UIParamsPool Inst { get { return qpt; } }
 	public static UIParamsPool staticParams { get { return qpt; } }
 	public static UIParamsPool Values { get { return qpt; } }
-	public static UIParamsPool upp { get { return qpt; } }
 	public static UIParamsPool sInstance { get { return qpt; } }
 	public static UIParamsPool params1 { get { return qpt; } }
 	public static UIParamsPool m_Instance { get { return qpt; } }

@@ -28,7 +28,6 @@ public partial class MainToolkit
     }
     public static MainToolkit Instance { get { return Toolkit; } }
     public static MainToolkit instance { get { return Toolkit; } }
-    public static MainToolkit ࢇ { get { return Toolkit; } }
     public static MainToolkit inst { get { return Toolkit; } }
     public static MainToolkit S { get { return Toolkit; } }
     public static MainToolkit Singleton { get { return Toolkit; } }

@@ -58,7 +58,7 @@ public class MannualBattleSelector : MonoBehaviour
         SetPetInfo();
         if (_is_active_fb)
         {
-            GGameLogic.avn = 4608;
+            GGameLogic.mainMapLevelId = 4608;
         }
     }
 
@@ -74,7 +74,7 @@ public class MannualBattleSelector : MonoBehaviour
             PlayerManager.GetInstance().AddFunc(32768u);
             PlayerManager.GetInstance().AddFunc(16384u);
         }
-        PlayerManager.GetInstance().ࡃ = _max_dungeon_id;
+        PlayerManager.GetInstance().mcopyProgress = _max_dungeon_id;
         PlayerManager.GetInstance().SetTempPlayerLevel(_player_level);
         SociatyManager.Initialization(false);
         AttStruct attStruct = new AttStruct();
@@ -182,8 +182,8 @@ public class MannualBattleSelector : MonoBehaviour
     /// </summary>
     public static void BackupInfos()
     {
-        s_savedMaxDungeonId = PlayerManager.GetInstance().ࡃ;
-        s_savedPlayerLevel = (int)PlayerManager.GetInstance().ࡻ;
+        s_savedMaxDungeonId = PlayerManager.GetInstance().mcopyProgress;
+        s_savedPlayerLevel = (int)PlayerManager.GetInstance().PlayerLevel;
         s_savedFunction = PlayerManager.GetInstance().Function;
         s_savedHeroes.Clear();
         foreach (var kv in HeroManager.GetInstance().ࡪ)
@@ -195,8 +195,8 @@ public class MannualBattleSelector : MonoBehaviour
 
     public static void RecoverInfos()
     {
-        PlayerManager.GetInstance().ࡃ = s_savedMaxDungeonId;
-        PlayerManager.GetInstance().ࡻ = (MyInt)s_savedPlayerLevel;
+        PlayerManager.GetInstance().mcopyProgress = s_savedMaxDungeonId;
+        PlayerManager.GetInstance().PlayerLevel = (MyInt)s_savedPlayerLevel;
         // the player's own function bits, which the fight's bits were taken from
         PlayerManager.GetInstance().AddFunc(s_savedFunction);
         HeroManager.GetInstance().ࡪ.Clear();

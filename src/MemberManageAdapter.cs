@@ -58,7 +58,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		if (applicationGrid)
 		{
 			this.applicationGrid.gameObject.SetActive(member.HasPermission(GangCMDID.accept_member));
-			this.applicationsTab.qlu = new TabPage.InterruptBoolCallback(this.Applications_Interrupt);
+			this.applicationsTab.Interrupt = new TabPage.InterruptBoolCallback(this.Applications_Interrupt);
 		}
 		if (this.setButton)
 		{
@@ -70,14 +70,14 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
 		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
 		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
-		this.quitButton.ࡃ = new UIEventListener.VoidDelegate(this.QuitGang_Click);
+		this.quitButton.onClick = new UIEventListener.VoidDelegate(this.QuitGang_Click);
 		if (this.setButton)
 		{
-			this.setButton.ࡃ = new UIEventListener.VoidDelegate(this.SetPop_Click);
+			this.setButton.onClick = new UIEventListener.VoidDelegate(this.SetPop_Click);
 		}
-		this.saveButton.ࡃ = new UIEventListener.VoidDelegate(this.SaveLVSet_Click);
-		this.handleMenu.ࡕ = new PopupMenu.MenuItemEvent(this.OnInitHandleMenu);
-		this.handleMenu.qkq = new PopupMenu.MenuItemEvent(this.OnClickHandleMenu);
+		this.saveButton.onClick = new UIEventListener.VoidDelegate(this.SaveLVSet_Click);
+		this.handleMenu.showItem = new PopupMenu.MenuItemEvent(this.OnInitHandleMenu);
+		this.handleMenu.clickItem = new PopupMenu.MenuItemEvent(this.OnClickHandleMenu);
 		ElviTix.Sociaty.GangMember[] members = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࠤ;
 		if (members != null && members.Length > 0)
 		{
@@ -123,7 +123,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
 		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
 		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
-		this.handleMenu.ࡕ = null;
+		this.handleMenu.showItem = null;
 		WindowActor.ࡩ.RemoveObserver(this);
 	}
 
@@ -248,7 +248,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		if (flag)
 		{
 			MsgCenter.ShowMessageIgnoreSame(302, new string[0]);
-			this.membersTab.ࡌ = true;
+			this.membersTab.toggleValue = true;
 		}
 		return flag;
 	}
@@ -313,7 +313,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	}
 	void OnInitHandleMenu(int menuIndex, ButtonAgent item)
 	{
-		this.selectedMember = (this.handleMenu.qkr as ElviTix.Sociaty.GangMember);
+		this.selectedMember = (this.handleMenu.refObject as ElviTix.Sociaty.GangMember);
 		item.gameObject.SetActive(this.selectedMember != null);
 		if (this.selectedMember == null)
 		{
@@ -342,14 +342,14 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			item.gameObject.SetActive(this.selectedMember != null && member.HasPermission(GangCMDID.appoint_job) && this.selectedMember.pfg == GangTitle.MEMBER);
 			break;
 		default:
-			item.qip = false;
+			item.BtnInteractive = false;
 			break;
 		}
 	}
 	void OnClickHandleMenu(int menuIndex, ButtonAgent sel_Menu)
 	{
 		sel_Menu.gameObject.SetActive(true);
-		this.selectedMember = (this.handleMenu.qkr as ElviTix.Sociaty.GangMember);
+		this.selectedMember = (this.handleMenu.refObject as ElviTix.Sociaty.GangMember);
 		switch (menuIndex)
 		{
 		case 0:
@@ -476,7 +476,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		ChatWindow window = actor as ChatWindow;
 		if (window && this.selectedMember != null)
 		{
-			ChatData chatData = DataManager.mop.aet;
+			ChatData chatData = DataManager.Instance.chatData;
             ChatData.Contacter contacter = chatData.getContacter(this.selectedMember.ࢇ, false);
 			if (contacter == null)
 			{
@@ -492,7 +492,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	}
 	bool IsFriend(int playerId)
 	{
-        ChatData chatData = DataManager.mop.aet;
+        ChatData chatData = DataManager.Instance.chatData;
         ChatData.Contacter contacter = chatData.getContacter(playerId, false);
 		return contacter != null && contacter.moj;
 	}

@@ -27,15 +27,15 @@ public class MemberViewItem : GridItem
 	{
 		if (this.agreeButton)
 		{
-			this.agreeButton.ࡃ = new UIEventListener.VoidDelegate(this.Agree_Click);
+			this.agreeButton.onClick = new UIEventListener.VoidDelegate(this.Agree_Click);
 		}
 		if (this.refuseButton)
 		{
-			this.refuseButton.ࡃ = new UIEventListener.VoidDelegate(this.Refuse_Click);
+			this.refuseButton.onClick = new UIEventListener.VoidDelegate(this.Refuse_Click);
 		}
 		if (this.handleButton)
 		{
-			this.handleButton.ࡃ = new UIEventListener.VoidDelegate(this.Handle_Click);
+			this.handleButton.onClick = new UIEventListener.VoidDelegate(this.Handle_Click);
 		}
 	}
 
@@ -72,8 +72,8 @@ public class MemberViewItem : GridItem
 				int num2 = 0;
 				if (!member.ࢮ)
 				{
-					JDateTime now = JDateTime.ࢼ;
-					num = (int)(now.ࢧ - member.pfp.ࢧ).TotalMinutes;
+					JDateTime now = JDateTime.utcNow;
+					num = (int)(now.localDateTime - member.pfp.localDateTime).TotalMinutes;
 					if (num >= 43200)
 					{
 						num2 = 1;
@@ -106,7 +106,7 @@ public class MemberViewItem : GridItem
 			}
 			if (this.handleButton)
 			{
-				this.handleButton.qip = !member.pfh;
+				this.handleButton.BtnInteractive = !member.pfh;
 			}
 			if (this.beastSprite)
 			{
@@ -127,7 +127,7 @@ public class MemberViewItem : GridItem
 			this.memberId = 0;
 			if (this.handleButton)
 			{
-				this.handleButton.qip = false;
+				this.handleButton.BtnInteractive = false;
 			}
 		}
 	}

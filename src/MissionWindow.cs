@@ -136,7 +136,7 @@ public class MissionWindow : WindowActor
 			}
 		}
 
-		this.m_BtnClose.ࡃ = BtnClose_Click;
+		this.m_BtnClose.onClick = BtnClose_Click;
 
 		this.m_MissionNum.text = TaskDataProvider.ࢤ.GetValue ("DS_8").ToString ();
 
@@ -155,9 +155,9 @@ public class MissionWindow : WindowActor
 		for (int i = 0; i < m_TaskProcessNode.Length; i++) {
 			if (i < m_ProcessTasks.Count) {
 				BaseTask task = m_ProcessTasks [i];
-				this.m_TaskProcessNode [i].qiq = task.myq.ࡶ;
-				this.m_TaskProcessNode [i].ࡃ = ProcessNode_Click;
-				this.m_TaskProcessNode [i].ࡑ = ProcessNode_PreClick;
+				this.m_TaskProcessNode [i].Icon = task.myq.ࡶ;
+				this.m_TaskProcessNode [i].onClick = ProcessNode_Click;
+				this.m_TaskProcessNode [i].IntrCheck = ProcessNode_PreClick;
 				UpdateTaskProcessNode (m_TaskProcessNode [i], task);
 			} else
 				break;
@@ -178,7 +178,7 @@ public class MissionWindow : WindowActor
 		}
 		this.m_MissionGrid.SetFilter (this.m_Filter);
 		this.m_MissionGrid.SetDefaultCompare (true);
-		this.m_MissionGrid.qlc = OnTaskItemSelected;
+		this.m_MissionGrid.PressClick = OnTaskItemSelected;
 
 		TaskManager.nab.AddTaskRefreshCallback (OnTaskStateChanged);
 		TaskDataProvider.ࢤ.AddDataChangeCallback (OnDataChanged);
@@ -337,10 +337,10 @@ public class MissionWindow : WindowActor
 
 	private void OnTaskItemSelected(UnityEngine.GameObject item)
 	{
-		if (!this.m_MissionGrid.qlg)
+		if (!this.m_MissionGrid.selectItem)
 			return;
 		// A selected row is handled as a press of its own reward button.
-		this.m_SelectedInfo = this.m_MissionGrid.qlg.GetComponent<TaskShortInfo> ();
+		this.m_SelectedInfo = this.m_MissionGrid.selectItem.GetComponent<TaskShortInfo> ();
 		if (this.m_SelectedInfo && this.m_SelectedInfo.m_BtnReward) {
 			ButtonAgent.ClickButton(this.m_SelectedInfo.m_BtnReward.gameObject);
 		}
@@ -387,14 +387,14 @@ public class MissionWindow : WindowActor
 				TaskReward tr = this.m_RewardingTask.ࠑ[j];
 				if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_coin)
 				{
-					AudioSystem.mnf.play(119, GRoot.avs.mtw, AudioSystem.SwitchType.Fade, null);
+					AudioSystem.mnf.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
 					// EffectManager
-					EffectManager.mtp.play(1094, null, GRoot.avs.mtw, null, null, 6000);
+					EffectManager.mtp.play(1094, null, GRoot.avs.geffect, null, null, 6000);
 				}
 				else if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_diamond)
 				{
-					AudioSystem.mnf.play(120, GRoot.avs.mtw, AudioSystem.SwitchType.Fade, null);
-					EffectManager.mtp.play(1093, null, GRoot.avs.mtw, null, null, 6000);
+					AudioSystem.mnf.play(120, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
+					EffectManager.mtp.play(1093, null, GRoot.avs.geffect, null, null, 6000);
 				}
 			}
 			// LevelUp检查

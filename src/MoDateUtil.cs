@@ -8,7 +8,7 @@ public class MoDateUtil {
 	#region 世界时间
 	public static DateTime worldTime { //世界时间在服务器只作为一个参考标准，各个客户端根据自己本地设置的时区来转换到自己想要显示的时区。
 		get {
-			return DataManager.mop.aeu.now;
+			return DataManager.Instance.remote.now;
 		}
 	}
 	#endregion 世界时间
@@ -28,7 +28,6 @@ public class MoDateUtil {
 	public static DateTime CurTime { get { return worldTime; } }
 	public static DateTime curTime { get { return worldTime; } }
 	public static DateTime CurrentTime { get { return worldTime; } }
-	public static DateTime ࡌ { get { return worldTime; } }
 	public static DateTime getZoneCurrentTime() { return worldTime; }
 	public static DateTime GetSerTime() { return worldTime; }
 	public static long CurrentTimeMillis { get { return JDateTime.utcNow.millisecond; } }

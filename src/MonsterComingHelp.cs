@@ -12,7 +12,7 @@ public class MonsterComingHelp : AutoBindMono
 	
 	void Start()
 	{
-		this.irl.ࡃ = this.Comit_Click;
+		this.irl.onClick = this.Comit_Click;
 
 		// The material swap is done only inside a battle scene.
 		if (null != BattleSceneManager.GetInstance())
@@ -27,10 +27,10 @@ public class MonsterComingHelp : AutoBindMono
 
 	private void Comit_Click(UnityEngine.GameObject button)
 	{
-		MsgCenter.MsgDialog dialog = MsgCenter.ࢦ.ࢿ;
+		MsgCenter.MsgDialog dialog = MsgCenter.msgPlayer.currentMsgDialog;
 		if (dialog == null)
 			return;
 		// Confirms whichever dialog is currently open, answering with 1.
-		MsgCenter.Submit (dialog.ࡆ, 1);
+		MsgCenter.Submit (dialog.ID, 1);
 	}
 }

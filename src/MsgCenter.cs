@@ -52,8 +52,6 @@ public class MsgCenter
 	public static MsgDisplay Instance { get { return s_MsgPlayer; } }
 	public static MsgDisplay instance { get { return s_MsgPlayer; } }
 	public static MsgDisplay msgBox { get { return s_MsgPlayer; } }
-	public static MsgDisplay ࢦ { get { return s_MsgPlayer; } }
-	public static int qpw { get { return dlgID; } }
 
 	public static MsgDialog dlg {
 		get {
@@ -446,7 +444,6 @@ public class MsgCenter
 		}
 
         public int ID { get { return m_ID; } }
-        public int ࡆ { get { return m_ID; } }
         // Under the names callers use.
         public int id { get { return m_ID; } }
         public int msgId { get { return m_ID; } }

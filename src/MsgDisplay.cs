@@ -385,7 +385,6 @@ public class MsgDisplay : Window
 	public UIEventListener.VoidDelegate Clicked { get { return callback; } set { callback = value; } }
 	public int panelDepth { get { return Depth; } }
 	public int messageCount { get { return (m_MsgDlg != null ? 1 : 0) + (m_NTF != null ? 1 : 0) + m_NTFList.Count; } }
-	public MsgDialog ࢿ { get { return m_MsgDlg; } }
 
 	public Notification currentNotification { get { return m_NTF; } }
 
@@ -411,7 +410,6 @@ public class MsgDisplay : Window
 	public class TweenFilter : Filter<string>
     {
 		public string filterString;
-		public string isi { get { return filterString; } set { filterString = value; } }
 
         public override bool FilterTarget(string arg)
         {

@@ -141,7 +141,7 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 		}
 	protected override void OnDestroy()
 		{
-		DataManager.mop.PerformanceData.clear();
+		DataManager.Instance.PerformanceData.clear();
 		ArenaProcessManager.GetInstance().StopFight();
 		base.OnDestroy();
 		}
@@ -262,7 +262,7 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 
 	public void StartFight()
 		{
-		DataManager.mop.BattleDummy.FightStart = true;
+		DataManager.Instance.BattleDummy.FightStart = true;
 		BattleCameraDummy.GetInstance().ResetCameraOrbit();
 		m_battle_state = BattleState.Fighting;
 		for (int i = 0; i < m_enemies.Count; i++)
@@ -345,7 +345,7 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 
 		
 
-		DataManager.mop.SkillSystem.ResetSlashLimit();
+		DataManager.Instance.SkillSystem.ResetSlashLimit();
 		}
 
 	protected override void InitStage()
@@ -983,8 +983,8 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 				m_enemies.RemoveAt(i);
 				}
 			}
-		DataManager.mop.BattleDummy.changeMyHp();
-		DataManager.mop.BattleDummy.changeHisHp();
+		DataManager.Instance.BattleDummy.changeMyHp();
+		DataManager.Instance.BattleDummy.changeHisHp();
 		
 
 		if (BeheadSystem.GetInstance().Hydra != null && BeheadSystem.GetInstance().Hydra.arenaLayout!= null)

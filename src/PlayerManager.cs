@@ -1296,7 +1296,6 @@ public class PlayerManager
 	public string Token = string.Empty;
 	// The server is the region picked in the server list.
 	public int serverId { get { return mRegionNum == null ? 0 : mRegionNum.regionID; } }
-	public int mxi { get { return serverId; } }
 	public string Account { get { return account; } set { account = value; } }
 	public int playerId { get { return mid; } }
 	public int Uid { get { return mid; } }
@@ -1336,7 +1335,6 @@ public class PlayerManager
 	public MyInt _mPlayerLevel { get { return PlayerLevel; } }
 	public MyInt CurrSaintship { get { return PlayerLevel; } }
 	public MyInt show_resistance { get { return PlayerLevel; } }
-	public MyInt ࡻ { get { return PlayerLevel; } set { PlayerLevel = value; } }
 	public int mxk { get { return PlayerLevel; } }
 	public ulong i64Lv { get { return (ulong)(int)PlayerLevel; } }
 
@@ -1353,7 +1351,6 @@ public class PlayerManager
 	public MyInt money { get { return PlayerGold; } set { PlayerGold = value; } }
 	public MyInt Money { get { return PlayerGold; } }
 	public MyInt mnMoney { get { return PlayerGold; } }
-	public MyInt mxq { get { return PlayerGold; } }
 	public MyInt hs { get { return PlayerGold; } }
 	public MyInt playerGil { get { return PlayerGold; } }
 	public MyInt playerGolden { get { return PlayerGold; } }
@@ -1378,7 +1375,6 @@ public class PlayerManager
 	public MyInt diaNum { get { return PlayerRealMoney; } }
 	public MyInt stone { get { return PlayerRealMoney; } set { PlayerRealMoney = value; } }
 	public MyInt mGold { get { return PlayerRealMoney; } }
-	public MyInt mxp { get { return PlayerRealMoney; } }
 	public MyInt m_Coupon { get { return PlayerRealMoney; } }
 	public MyInt ZuanShi { get { return PlayerRealMoney; } }
 	public MyInt playerDimond { get { return PlayerRealMoney; } }
@@ -1390,7 +1386,6 @@ public class PlayerManager
 	public MyInt PlayerEnergy { get { return PlayerAP; } set { PlayerAP = value; } }
 	public MyInt i64Energy { get { return PlayerAP; } }
 	public MyInt playerTiLi { get { return PlayerAP; } }
-	public MyInt ࢀ { get { return PlayerAP; } }
 	public int dayCostEnergy { get { return mcostEnergy; } }
 
 	// Vip
@@ -1407,7 +1402,6 @@ public class PlayerManager
 	public int mCurViplv { get { return PlayerVipLevel; } }
 	public int mShownVipLv { get { return PlayerVipLevel; } }
 	public int nVipLv { get { return PlayerVipLevel; } }
-	public int mxl { get { return PlayerVipLevel; } }
 	// The highest vip level is the last row of the VipBase table.
 	public int MAX_VIPLv {
 		get {
@@ -1433,7 +1427,6 @@ public class PlayerManager
 	// the playoff pick window shows the player's name under this name
 	public string Gold { get { return PlayerName; } }
 	public string StrName { get { return PlayerName; } }
-	public string ࡐ { get { return PlayerName; } }
 	public string HeadIcon { get { return PlayerHeadIcon; } }
 	public string head_icon { get { return PlayerHeadIcon; } }
 	public string StrIcon { get { return PlayerHeadIcon; } }
@@ -1486,7 +1479,6 @@ public class PlayerManager
 	public int PlayerAch { get { return mcash; } }
 	public int PlayerAchieve { get { return mcash; } }
 	public int maxCopyId { get { return mcopyProgress; } }
-	public int ࡃ { get { return mcopyProgress; } set { mcopyProgress = value; } }
 	public int playerBagsize { get { return mbagMaxNum; } }
 	public int playerFight { get { return mfight_max; } }
 	public int mFighting { get { return mfight_max; } }
@@ -1499,7 +1491,6 @@ public class PlayerManager
 	public int foundationFlags { get { return mfuncState; } }
 	public int ChildProduce { get { return mSpriteProduce; } }
 	public string ChildHistorySkillId { get { return mHotEquipSkill; } }
-	public string ࡷ { get { return mHotEquipSkill; } }
 	// The biography's steps left (player_biographyStep): AiDanTimes, whose change is told as 1197.
 	public int BiographyStep { get { return AiDanTimes; } }
 	public int biographyStep { get { return AiDanTimes; } }
@@ -1596,8 +1587,6 @@ public class PlayerManager
 	public int RoleID { get { return mid; } }
 	public int m_RoleID { get { return mid; } }
 	public int SelectedRoleId { get { return mid; } }
-	public int mxj { get { return mid; } }
-	public int ࡓ { get { return mid; } }
 	public string accountId { get { return account; } }
 	public string mAccount { get { return account; } }
 	public string mAccountId { get { return account; } }
@@ -1607,7 +1596,6 @@ public class PlayerManager
 	public string openId { get { return account; } }
 	public string nameId { get { return account; } }
 	public string itemdefid { get { return account; } }
-	public string mxf { get { return account; } }
 	public int ServerId { get { return serverId; } }
 	public int serverID { get { return serverId; } }
 	public int mServerID { get { return serverId; } }
@@ -1622,9 +1610,6 @@ public class PlayerManager
 
 	// The pet that goes with each saved lineup (HeroToolkit.ParseLineUp sets them from the server's lineup strings).
 	public int mArenaPetId, mCopyPetId, mGodsWarsPetId;
-	public int ࢬ { get { return mArenaPetId; } set { mArenaPetId = value; } }
-	public int ࠒ { get { return mCopyPetId; } set { mCopyPetId = value; } }
-	public int ࡱ { get { return mGodsWarsPetId; } set { mGodsWarsPetId = value; } }
 	public int usingPetArtifact { get { return mArenaPetId; } }
 	public int FightedPetId { get { return mArenaPetId; } }
 	public int m_BattlePetId { get { return mCopyPetId; } }
@@ -1661,7 +1646,6 @@ public class PlayerManager
 	public int m_HP { get { return PlayerCurHp; } }
 	public int maxblood { get { return PlayerMaxHp; } }
 	public int energyMax { get { return EnergyTick.MaxEnergy; } }
-	public int myb { get { return mfight_max; } }
 	public int ArenaForceRecord { get { return mfight_max; } }
 	public int teamScore { get { return mfight_max; } }
 	public int ExtendedBagCapacity { get { return mbagMaxNum; } }

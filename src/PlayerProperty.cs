@@ -57,7 +57,6 @@ public struct PlayerProperty
             return mattNewValue - mOldValue;
         }
     }
-    public int ࠀ { get { return chgValue; } }
     public bool isUpChg
     {
         get

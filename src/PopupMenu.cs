@@ -279,11 +279,8 @@ public class PopupMenu : Popup {
 		set{_changeStat = value;}
 	}
 
-	public MenuItemEvent ࡕ { get { return showItem; } set { showItem = value; } }
 	public MenuItemEvent onContextMenu { get { return showItem; } set { showItem = value; } }
-	public MenuItemEvent qkq { get { return clickItem; } set { clickItem = value; } }
 	public MenuItemEvent onItemSelected { get { return clickItem; } set { clickItem = value; } }
-	public object qkr { get { return refObject; } }
 	public MenuItemEvent showItem
 	{
 		get{return _showItem;}

@@ -71,8 +71,8 @@ public class RandomMove : Movement {
                 break;
             case 3:
                 // State 3 runs once, because the object is destroyed in the same frame.
-                DataManager.mop.ࡖ.addEvaluateScore(ࠂ);
-                DataManager.mop.ࡖ.notify(NotifyTypes.EvaluatScoreChange, null);
+                DataManager.Instance.comboData.addEvaluateScore(ࠂ);
+                DataManager.Instance.comboData.notify(NotifyTypes.EvaluatScoreChange, null);
                 EffectManager.mtp.play(1152, null, target.gameObject);
                 Destroy(base.gameObject);
                 break;

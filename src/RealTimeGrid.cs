@@ -368,11 +368,9 @@ public class RealTimeGrid : MonoBehaviour
     public ItemListener onSelect { get { return SelectChanged; } set { SelectChanged = value; } }
     public ItemListener SelectCB { get { return SelectChanged; } set { SelectChanged = value; } }
     public ItemListener onSelected { get { return SelectChanged; } set { SelectChanged = value; } }
-    public ItemListener ࡴ { get { return SelectChanged; } set { SelectChanged = value; } }
     public ItemListener m_onItemSelect { get { return SelectChanged; } set { SelectChanged = value; } }
     public ItemListener evReposition { get { return SelectChanged; } set { SelectChanged = value; } }
     public UIEventListener.VoidDelegate onClick { get { return PressClick; } set { PressClick = value; } }
-    public UIEventListener.VoidDelegate qlc { get { return PressClick; } set { PressClick = value; } }
     public UIEventListener.VoidDelegate m_selectDelegate { get { return PressClick; } set { PressClick = value; } }
     public UIEventListener.VoidDelegate HandleSelectChange { get { return PressClick; } set { PressClick = value; } }
     public UIEventListener.VoidDelegate onItemOnClick { get { return PressClick; } set { PressClick = value; } }
@@ -385,14 +383,11 @@ public class RealTimeGrid : MonoBehaviour
     public int mouseEnter { get { return selectedIndex; } }
     public int SelectedRow { get { return selectedIndex; } }
     public int curSelectIndex { get { return selectedIndex; } }
-    public int qlf { get { return selectedIndex; } }
-    public GridItem qlg { get { return selectItem; } }
     public GridItem CurMouseEnterItem { get { return selectItem; } }
     public GridItem CurSelectedSlot { get { return selectItem; } }
     public object SelectedItem { get { return selectData; } }
     public object SelectedItemData { get { return selectData; } }
     public object data { get { return selectData; } }
-    public object ࢀ { get { return selectData; } }
     public int ActiveDataCount { get { return activeCount; } }
     public int count { get { return activeCount; } }
     public int ItemsCount { get { return activeCount; } }
@@ -400,14 +395,12 @@ public class RealTimeGrid : MonoBehaviour
     public bool IsInited { get { return m_Inited; } }
     public bool isInited { get { return m_Inited; } }
     public bool isLoaded { get { return m_Inited; } }
-    public bool qld { get { return m_Inited; } }
     public bool isActive { get { return isGameSurpported; } }
     public bool reposDone { get { return isGameSurpported; } }
     public bool IsLockInput { get { return !isGameSurpported; } }
     public bool IsRepositioning { get { return isAdjustingPosition; } }
     public GridSupport.UIContent Scroller { get { return content; } }
     public GridSupport.UIContent m_Scroll { get { return content; } }
-    public GridSupport.UIContent ࠄ { get { return content; } }
     // The first data id the bag grid shows; set by the bag window from its capacity.
     public int m_DataBeginID;
 

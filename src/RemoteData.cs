@@ -66,7 +66,6 @@ using ElviTix;
        public long currentMillis { get { return Millisecond; } }
        public long mServerTime { get { return Millisecond; } }
        public long serverTime { get { return Millisecond; } }
-       public long ࢆ { get { return Millisecond; } }
        public long getTimer() { return Millisecond; }
 
        //返回从1970到现在的毫秒数

@@ -39,7 +39,6 @@ public class ResManager
 	public static string Path { get { return savePath; } }
 	public static string resPath { get { return savePath; } }
 	public static string dataPath { get { return savePath; } }
-	public static string eox { get { return savePath; } }
 	public static string assetDirPersist { get { return savePath; } }
 	#endregion
 
@@ -163,7 +162,6 @@ public class ResManager
 		}
 	}
 	public static ResManager instance { get { return Instance; } }
-	public static ResManager pcs { get { return Instance; } }
 	public static ResManager sResTypePreset { get { return Instance; } }
 	public static ResManager INSTANCE { get { return Instance; } }
 	public static ResManager Inst { get { return Instance; } }

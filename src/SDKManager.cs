@@ -582,12 +582,10 @@ public class SDKManager : MonoBehaviour
     public static bool IsChannelReady { get { return HasAnyFlags(SDKDefines.SDKFlag.channel_ready); } }
     // Under the names callers use: the signed-in account, the player, the channel, whether the
     // SDK is up and has identified the account, and its event listeners.
-    public static SDKDefines.SDKUserInfo ࠍ { get { return UserInfo; } }
     public static SDKDefines.SDKUserInfo AccountInfo { get { return UserInfo; } }
     public static SDKDefines.SDKUserInfo accountInfo { get { return UserInfo; } }
     public static SDKDefines.SDKUserInfo PlayerInfo { get { return PlayerUserInfo; } }
     public static SDKDefines.SDKUserInfo isNativeLoginPlatform { get { return PlayerUserInfo; } }
-    public static Channel mnb { get { return CurrentChannel; } }
     // An order's default pay way is the channel the game connects through.
     public string curPlatform { get { return channel.ToString(); } }
     public static bool Initialized { get { return IsAvailable; } }

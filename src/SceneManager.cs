@@ -55,7 +55,6 @@ public class SceneManager{
     public static SceneManager instance { get { return Instance; } }
     public static SceneManager sceneManager { get { return Instance; } }
     public static SceneManager ref_instance { get { return Instance; } }
-    public static SceneManager ࢴ { get { return Instance; } }
     public static SceneManager GetInstance() { return Instance; }
     public static SceneManager getInstance() { return Instance; }
 
@@ -87,7 +86,7 @@ public class SceneManager{
 		GGameLogic.state = GGameLogic.GameState.Loading;
 		GuideSystem.Instance.closeGuide();
 
-		if( GGameLogic.avn != 131073 )
+		if( GGameLogic.mainMapLevelId != 131073 )
 			AudioSystem.Instance.stopBackgroundMusic();
 
 		// preload_count must be set before LoadLevel runs, because that coroutine measures preload

@@ -123,10 +123,8 @@ public class SettlementData : IData
         public ItemInfo[] itemList { get { return drops; } }
         public ItemInfo[] iterms { get { return drops; } }
         public bool[] threeStars { get { return starArray; } }
-        public bool[] ࣀ { get { return starArray; } }
         // the result window's win or loss (its win view, stars and loot)
         public bool isFirstWinning { get { return finish; } set { finish = value; } }
-        public bool mqc { get { return finish; } set { finish = value; } }
         public bool isSuccBol { get { return finish; } set { finish = value; } }
         public bool bSuccess { get { return finish; } set { finish = value; } }
         public int playerExp { get { return Exp; } set { Exp = value; } }

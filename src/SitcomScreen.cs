@@ -32,22 +32,22 @@ public class SitcomScreen : SitcomSystem.Action
 	{
 		// All four variants share SitcomMaskWindow and only differ in the load callback; PARAM is
 		// parsed after the window exists.
-		WindowManager.qww.showWindow("SitcomMaskWindow", true, "CT1", this.onMaskWindowLoadFinish, null, false);
+		WindowManager.Instance.showWindow("SitcomMaskWindow", true, "CT1", this.onMaskWindowLoadFinish, null, false);
 	}
 	
 	private void fade()
 	{
-		WindowManager.qww.showWindow("SitcomMaskWindow", true, "CT1", this.onFadeWindowLoadFinish, null, false);
+		WindowManager.Instance.showWindow("SitcomMaskWindow", true, "CT1", this.onFadeWindowLoadFinish, null, false);
 	}
 	
 	private void tip()
 	{
-		WindowManager.qww.showWindow("SitcomMaskWindow", true, "CT1", this.onTipWindowLoadFinish, null, false);
+		WindowManager.Instance.showWindow("SitcomMaskWindow", true, "CT1", this.onTipWindowLoadFinish, null, false);
 	}
 	
 	private void dye()
 	{
-		WindowManager.qww.showWindow("SitcomMaskWindow", true, "CT1", this.onDyeWindowLoadFinish, null, false);
+		WindowManager.Instance.showWindow("SitcomMaskWindow", true, "CT1", this.onDyeWindowLoadFinish, null, false);
 	}
 	
 	private void onMaskWindowLoadFinish(Window window)

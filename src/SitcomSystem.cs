@@ -286,11 +286,11 @@ public class SitcomSystem
             }
         }
 
-        WindowManager.qww.showUI(true);
+        WindowManager.Instance.showUI(true);
 
-        WindowManager.qww.closeWindow("SitcomMainWindow");
-        WindowManager.qww.closeWindow("SitcomDilalogWindow");
-        WindowManager.qww.closeWindow("SitcomMaskWindow");
+        WindowManager.Instance.closeWindow("SitcomMainWindow");
+        WindowManager.Instance.closeWindow("SitcomDilalogWindow");
+        WindowManager.Instance.closeWindow("SitcomMaskWindow");
         
         // onComplete is cleared after the call so a second EndSitcom cannot fire it again.
         if( onComplete != null )
@@ -352,9 +352,9 @@ public class SitcomSystem
     {
         if (skipAction != null)
         {
-            WindowManager.qww.closeWindow("SitcomMainWindow");
-            WindowManager.qww.closeWindow("SitcomDilalogWindow");
-            WindowManager.qww.closeWindow("SitcomMaskWindow");
+            WindowManager.Instance.closeWindow("SitcomMainWindow");
+            WindowManager.Instance.closeWindow("SitcomDilalogWindow");
+            WindowManager.Instance.closeWindow("SitcomMaskWindow");
             actions.Clear();
             skipAction.runAction();
             // Cleared so a second skip ends the cutscene instead of replaying the skip chain.
@@ -444,7 +444,7 @@ public class SitcomSystem
             LogManager.GetInstance().LogError("sitcom table error sitcomid=" + sitcomid, LogManager.ModuleFilter.Sitcom);
             return;
         }
-        onLoadScriptFinish(ResManager.pcs.loadAssetSync(path, ResManager.ResideType.None), null, null, null);
+        onLoadScriptFinish(ResManager.Instance.loadAssetSync(path, ResManager.ResideType.None), null, null, null);
     }
 
     private void onLoadScriptFinish(UnityEngine.Object resource, object extra = null, object extra1 = null, object extra2 = null)
@@ -460,9 +460,9 @@ public class SitcomSystem
         {
             AudioSystem.mnf.stopBackgroundMusic();
             DropManager.ࢳ.pause();
-            WindowManager.qww.showUI(false);
+            WindowManager.Instance.showUI(false);
             
-            WindowManager.qww.showWindow("SitcomMainWindow", true, "CT1", null, null, false);
+            WindowManager.Instance.showWindow("SitcomMainWindow", true, "CT1", null, null, false);
         }
         xmlDoc = new XmlDocument();
         // External resolution is turned off, so the script cannot pull in external entities or
@@ -475,7 +475,7 @@ public class SitcomSystem
         if (temp != null)
         {
             // 剧情会生成自己的摄像机和场景
-            onSitcomResLoadFinish(ResManager.pcs.loadSync(temp.Value, ResManager.ResideType.None), xmlDoc);
+            onSitcomResLoadFinish(ResManager.Instance.loadSync(temp.Value, ResManager.ResideType.None), xmlDoc);
         }
         else
         {
@@ -628,17 +628,17 @@ public class SitcomSystem
             return false;
         }
 
-        if (DataManager.mop.ࢮ.moy)
+        if (DataManager.Instance.fbData.moy)
         {
             return false;
         }
 
-        FBData fbdata = DataManager.mop.ࢮ;
+        FBData fbdata = DataManager.Instance.fbData;
 
         switch (fbdata.currentScene.instanceId)
         {
             case 401:
-                if ((int)SkyPath.qvc.qvg > 0)
+                if ((int)SkyPath.instance.curFloor > 0)
                 {
                     return false;
                 }
@@ -653,7 +653,7 @@ public class SitcomSystem
 
                 if (fbdata.currentBattleScene.copyId == fbdata.playerCopyId)
                 {
-                    if (DataManager.mop.ࢮ.currentBattleScene.battleState > 2)
+                    if (DataManager.Instance.fbData.currentBattleScene.battleState > 2)
                     {
                         return false;
                     }

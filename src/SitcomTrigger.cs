@@ -7,11 +7,11 @@ public class SitcomTrigger : MonoBehaviour {
     {
         // A pending scene name overrides the inspector field and is consumed so it only applies
         // once.
-        var nextSceneName = SceneManager.ࢴ.nextSceneName;
+        var nextSceneName = SceneManager.Instance.nextSceneName;
         if (nextSceneName != null)
         {
             sitcomFile = nextSceneName;
-            SceneManager.ࢴ.nextSceneName = null;
+            SceneManager.Instance.nextSceneName = null;
         }
         if (string.IsNullOrEmpty(sitcomFile))
         {

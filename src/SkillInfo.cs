@@ -631,7 +631,7 @@ public class SkillInfo
 					//成就：隔山打牛	
 					if (skillOwner.IsMonster())
 					{
-						DataManager.mop.mUserData.addHeroEvaluate(ComboData.EvaluateType.GeShanDaNiu, target);
+						DataManager.Instance.mUserData.addHeroEvaluate(ComboData.EvaluateType.GeShanDaNiu, target);
 					}
 				}
 			}
@@ -669,7 +669,7 @@ public class SkillInfo
 		// achievement never fires.
 		if (missCounter[target] == mReqCittas.Count && selfActor.IsMonster())
 		{
-			DataManager.mop.mUserData.addHeroEvaluate(ComboData.EvaluateType.BuDongRuShan, selfActor);
+			DataManager.Instance.mUserData.addHeroEvaluate(ComboData.EvaluateType.BuDongRuShan, selfActor);
 		}
 	}
 

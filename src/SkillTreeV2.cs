@@ -167,8 +167,8 @@ public class SkillTreeV2 : AutoBindMono
         }
 
         skillMsgs[skillIndex] = msg;
-        m_Skill[skillIndex].ࠕ = Formatter.FormatFractionNum(msg.naz, msg.nav, null, "[00f000]", null);
-        m_Skill[skillIndex].qiq = msg.nbc;
+        m_Skill[skillIndex].Title = Formatter.FormatFractionNum(msg.naz, msg.nav, null, "[00f000]", null);
+        m_Skill[skillIndex].Icon = msg.nbc;
         GameObject goMask = ComponentToolkit.FindChildByName(m_Skill[skillIndex].gameObject, "sMask");
         if (goMask)
             goMask.SetActive(msg.nau < 1);
@@ -314,14 +314,14 @@ public class SkillTreeV2 : AutoBindMono
         for (int i = 0; i < m_Skill.Length; i++)
         {
             UpdateSkillStatus(i);
-            m_Skill[i].ࡃ = Skill_Click;
+            m_Skill[i].onClick = Skill_Click;
             GameObject goTip = ComponentToolkit.FindChildByName(m_Skill[i].gameObject, "sTipSkillUp");
             if (goTip)
             {
                 goTip.SetActive(UpgradeManager.CanUpgradeSkill(actorData, i));
                 ButtonAgent buttonAgent = goTip.GetComponent<ButtonAgent>();
                 if (buttonAgent)
-                    buttonAgent.ࡃ = SkillTip_Click;
+                    buttonAgent.onClick = SkillTip_Click;
 
             }
             GameObject goCitta = ComponentToolkit.FindChildByName(m_Skill[i].gameObject, "m_Citta");
@@ -334,7 +334,7 @@ public class SkillTreeV2 : AutoBindMono
         bool bReset = IsSkillTreeEmpty;
         if (m_ResetSkillPoint)
         {
-            m_ResetSkillPoint.ࡃ = ResetPoint_Click;
+            m_ResetSkillPoint.onClick = ResetPoint_Click;
             m_ResetSkillPoint.gameObject.SetActive(!bReset);
         }
         // A rebuild ends any reset in progress.
@@ -511,7 +511,7 @@ public class SkillTreeV2 : AutoBindMono
         // count.
         if (nPlayingState == 0)
         {
-            for (int loop = 0; loop < resetVal.ࠒ; loop++)
+            for (int loop = 0; loop < resetVal.Count; loop++)
             {
                 m_EFPusher.Push(resetVal.ValueAt(loop), m_Skill[resetVal.KeyAt(loop)].transform.position, 
                     m_EFPusher.transform, 0,0.4f,0,OnHitSkillPoint, false);

@@ -258,7 +258,6 @@ public class SkyPath
 		public bool canGotoWinner { get { return isCurrentFloor; } }
 		public int inited { get { return index; } }
 		public TableTower m_Data { get { return dataTower; } }
-		public TableTower ࡥ { get { return dataTower; } }
 		// Set by the tower window once the floor's bonus goods tip has been shown.
 		public bool bonusTriggered;
 
@@ -750,7 +749,6 @@ public class SkyPath
 	// The instance under the names callers use.
 	public static SkyPath Instance { get { return s_instance; } }
 	public static SkyPath singleton { get { return s_instance; } }
-	public static SkyPath qvc { get { return s_instance; } }
 	public static SkyPath level { get { return s_instance; } }
 	public static SkyPath GetInstance( ) { return s_instance; }
 	// 创建
@@ -1151,13 +1149,11 @@ public class SkyPath
 	public bool isSyncFullInfo { get { return isValid && !isRequesting; } }
 	public int restResetSRT { get { return m_resetCountLeft; } }
 	public MyInt m_iCurLevel { get { return curFloor; } }
-	public MyInt qvg { get { return curFloor; } }
 	public MyInt currentFloor { get { return curFloor; } }
 	public MyInt RegisterCount { get { return curFloor; } }
 	public bool m_bDirtyInfo { get { return isRequesting; } }
 	public SkyNode serverBossNode { get { return fightStage; } }
 	public SkyNode m_CurrentNode { get { return fightStage; } }
-	public SkyNode ࣆ { get { return fightStage; } }
 	// Floors below this index have had their first reward.
 	public int highestRewarded { get { return (int)furthestFloor; } }
 

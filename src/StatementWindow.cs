@@ -51,8 +51,8 @@ public class StatementWindow :Window
         // itemAnimation slides that container and toggles this scroll view.
         itemScroll = itemViewItemMount[0].parent.parent.GetComponent<UIScrollView>();
 
-        ItemPrefab = ResManager.pcs.loadAssetSync("UI/UI_FBSummary_Item", ResManager.ResideType.None);
-        awardItemPrefab = ResManager.pcs.loadAssetSync("UI/UI_FBSummary_hero", ResManager.ResideType.None);
+        ItemPrefab = ResManager.Instance.loadAssetSync("UI/UI_FBSummary_Item", ResManager.ResideType.None);
+        awardItemPrefab = ResManager.Instance.loadAssetSync("UI/UI_FBSummary_hero", ResManager.ResideType.None);
 
         failViewUpBt.showHint = false;
         sd = DataManager.GetInstance().fightData_;

@@ -50,8 +50,6 @@ public class TabPage : MonoBehaviour
 	// and the change listener.
 	public bool Active { get { return selected; } }
 	public bool Selected { get { return toggleValue; } set { toggleValue = value; } }
-	public bool ࡌ { get { return toggleValue; } set { toggleValue = value; } }
-	public TabPage.InterruptBoolCallback qlu { get { return Interrupt; } set { Interrupt = value; } }
 	public UIEventListener.VoidDelegate e_OnActivated { get { return OnChange; } set { OnChange = value; } }
 	public bool tabEnable
 	{

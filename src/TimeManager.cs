@@ -72,8 +72,6 @@ public class TimeManager
             }
         }
 
-        public bool nao { get { return isPause; } set { isPause = value; } }
-        public float nap { get { return currentTime; } }
 
         /// <summary>
         /// 当前已经过了的时间
@@ -344,11 +342,9 @@ public class TimeManager
         public bool isTimeUp { get { return isPause; } set { isPause = value; } }
         public bool isOver { get { return isPause; } set { isPause = value; } }
         public bool ready { get { return isPause; } set { isPause = value; } }
-        public bool nal { get { return isPause; } set { isPause = value; } }
         // The arena's name: an enabled timer stands idle (its seat waits on nothing); disabled, it counts down.
         public bool enable { get { return isPause; } set { isPause = value; } }
         public float curTime { get { return currentTime; } }
-        public float nam { get { return currentTime; } }
         public float time { get { return currentTime; } }
         public float remainTime { get { return currentTime; } }
         public float totalTime { get { return allTime; } set { allTime = value; } }

@@ -22,7 +22,7 @@ public class TowerHelpWindow : WindowActor
             for (int i = 0; i < m_Items.Length; i++)
             {
                 if (m_Items[i])
-                    m_Items[i].ࡃ = Item_Click;
+                    m_Items[i].onClick = Item_Click;
             }
         }
     }

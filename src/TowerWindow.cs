@@ -188,7 +188,7 @@ public class TowerWindow : WindowActor
 			m_VsIndex = -1;
 		}
 		if (m_VsEffect == null) {
-			m_VsEffect = ResManager.pcs.loadSync("Game/Effect/ui_tt_vs01", ResManager.ResideType.None);
+			m_VsEffect = ResManager.Instance.loadSync("Game/Effect/ui_tt_vs01", ResManager.ResideType.None);
 			ComponentToolkit.ResetGameObj(m_VsEffect, m_TowerWorld.transform, vsName);
 			m_VsIndex = index;
 		}
@@ -1210,7 +1210,7 @@ public class TowerWindow : WindowActor
 				return null;
 			m_TreasureBoxAssets[boxIcon] = ig.ptr;
 		}
-		return ResManager.pcs.loadAssetSync(m_TreasureBoxAssets[boxIcon], ResManager.ResideType.InView);
+		return ResManager.Instance.loadAssetSync(m_TreasureBoxAssets[boxIcon], ResManager.ResideType.InView);
 	}
 	
 	public Object StoneEffectPrefab (SkyPath.SkyNode foe)

@@ -132,7 +132,6 @@ public class UIStat : IData
 	}
     public static UIStat instance { get { return Instance; } }
     public static UIStat TheOne { get { return Instance; } }
-    public static UIStat ࠀ { get { return Instance; } }
     public static UIStat GetInstance() { return Instance; }
     // The value store under the names callers use.
     public static UIStat currentUi { get { return Instance; } }
@@ -142,7 +141,6 @@ public class UIStat : IData
     // Action power the player got last (set by PlayerManager), shown as the energy reward.
     public int mCall2ActionPower;
     public int energyReward { get { return mCall2ActionPower; } }
-    public int mqg { get { return mCall2ActionPower; } }
     // Window moves that callers ask of the stat holder go to the window actor.
     public void JumpToWindow(string winName, WindowActor.JumpType type, WindowActor wnd = null, GameObject btn = null)
     {

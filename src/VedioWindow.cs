@@ -184,7 +184,7 @@ public class VedioWindow : Window
         
         // A sound asset at "Sound/" plus the path drives sync in Update. Without one, bgSoundComp
         // keeps its earlier value, and stop has already set that to null.
-        UnityEngine.Object orAudioClip = ResManager.pcs.loadAssetSync("Sound/" + path, ResManager.ResideType.None);
+        UnityEngine.Object orAudioClip = ResManager.Instance.loadAssetSync("Sound/" + path, ResManager.ResideType.None);
         if (null != orAudioClip)
         {   //! 播放的是游戏音频数据, 虽然视频可以带有音频数据(发现声音不同步)
             bgSoundComp = NGUITools.AddMissingComponent<AudioSource>(this.gameObject);

@@ -13,7 +13,7 @@ public class WUIChat : MonoBehaviour
 	{
 		GHelper.destroyChilds(transform);
 		mH = 0;
-		List<ChatData.Message> _messages = DataManager.mop.aet.getMessages(_type, _contacterId);
+		List<ChatData.Message> _messages = DataManager.Instance.chatData.getMessages(_type, _contacterId);
 		for (int _i = 0; _i < _messages.Count; _i++)
 			addMessage(_messages[_i]);
 	}

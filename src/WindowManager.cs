@@ -291,7 +291,6 @@ public class WindowManager
         }
     }
     public static WindowManager instance { get { return Instance; } }
-    public static WindowManager qww { get { return Instance; } }
     public static WindowManager GetInstance() { return Instance; }
     public static WindowManager mWinMgr { get { return Instance; } }
     public static WindowManager inst { get { return Instance; } }

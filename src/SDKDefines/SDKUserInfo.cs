@@ -25,10 +25,7 @@ namespace SDKDefines
         public string Status;
         public string UserId { get { return userId; } set { userId = value; } }
         public string openId { get { return userId; } set { userId = value; } }
-        public string ࡳ { get { return userId; } set { userId = value; } }
         public string accountName { get { return userName; } set { userName = value; } }
-        public string ࢊ { get { return userName; } set { userName = value; } }
-        public string ࠀ { get { return loginType; } set { loginType = value; } }
         public string PlayerId { get { return playerId; } set { playerId = value; } }
         public string Token { get { return userToken; } set { userToken = value; } }
         public string HJToken { get { return userToken; } set { userToken = value; } }

@@ -393,7 +393,7 @@ namespace ElviTix.Sociaty{
 		public void GetMyselfRankInfo(){
 			
 			// 获取自己的排名信息
-			PlayerAttackInfo player = playerAttacks[PlayerManager.GetInstance().mxj];
+			PlayerAttackInfo player = playerAttacks[PlayerManager.GetInstance().mid];
 			List<PlayerAttackInfo> list = new List<PlayerAttackInfo>();
 			list.AddRange(playerAttacks.Values);
 			list.Sort(new PlayerAttAckCompare());
@@ -575,28 +575,28 @@ namespace ElviTix.Sociaty{
 			// so a player outside a guild sends no requests here.
 			if( SociatyManager.ࡼ.ࡆ != null ){
 				com.elvitix.mo.message.CSGetRaiseRecords packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetRaiseRecords) as com.elvitix.mo.message.CSGetRaiseRecords;
-				MainToolkit.ࢇ.Request( packet, com.elvitix.mo.message.MessageID.SCGetRaiseRecords, UModule.Net.NetworkManager.ServerType.Chat);
+				MainToolkit.Toolkit.Request( packet, com.elvitix.mo.message.MessageID.SCGetRaiseRecords, UModule.Net.NetworkManager.ServerType.Chat);
 				MachineBeastEntry.ࡁ = true;
 				
 				com.elvitix.mo.message.CSGetGBoss bossPacket = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetGBoss) as com.elvitix.mo.message.CSGetGBoss;
-				MainToolkit.ࢇ.Request(bossPacket, com.elvitix.mo.message.MessageID.SCGetGBoss, UModule.Net.NetworkManager.ServerType.Chat);
+				MainToolkit.Toolkit.Request(bossPacket, com.elvitix.mo.message.MessageID.SCGetGBoss, UModule.Net.NetworkManager.ServerType.Chat);
 			}
 		}
 
 		public void Donate( com.elvitix.mo.message.RaiseType type ) {
-			MachineBeastWindow mb = WindowManager.qww.findWindow("MachineBeastWindow") as MachineBeastWindow ;
+			MachineBeastWindow mb = WindowManager.Instance.findWindow("MachineBeastWindow") as MachineBeastWindow ;
 			if( null != mb ){
 				mb.ixq = true;
 			}
 			com.elvitix.mo.message.CSRaiseBeast packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSRaiseBeast) as com.elvitix.mo.message.CSRaiseBeast;
 			packet.otv = (int)type;
-			MainToolkit.ࢇ.Request(packet, com.elvitix.mo.message.MessageID.SCRaiseBeast, UModule.Net.NetworkManager.ServerType.Chat);
+			MainToolkit.Toolkit.Request(packet, com.elvitix.mo.message.MessageID.SCRaiseBeast, UModule.Net.NetworkManager.ServerType.Chat);
 		}
 		
 		// Get machine beast info.
 		public void  GetBeastInfo() {
 			com.elvitix.mo.message.CSGetBeast packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetBeast) as com.elvitix.mo.message.CSGetBeast;
-			MainToolkit.ࢇ.Request(packet, com.elvitix.mo.message.MessageID.SCGetBeast, UModule.Net.NetworkManager.ServerType.Chat);
+			MainToolkit.Toolkit.Request(packet, com.elvitix.mo.message.MessageID.SCGetBeast, UModule.Net.NetworkManager.ServerType.Chat);
 		}
 		
 		// Update machine beast info.
@@ -682,7 +682,7 @@ namespace ElviTix.Sociaty{
 			for( int i = 0; i < msg.ࡍ; i++ ) {
 				// Only the local player's entry updates the boss field; every attacked player
 				// known in the attack map is collected, and unknown ids are skipped.
-				if( msg.ࡔ[ i ] == PlayerManager.GetInstance().mxj  && Boss != null ) {
+				if( msg.ࡔ[ i ] == PlayerManager.GetInstance().mid  && Boss != null ) {
 					Boss.pgv = msg.oxv;
 				}
 				
@@ -716,16 +716,16 @@ namespace ElviTix.Sociaty{
 			// Without an open battle window the boss scene is loaded; with one already open,
 			// players reported dead are shown as killed and the local player gets the revive
 			// button.
-			if( !WindowManager.qww.findWindow("SocBattleWindow")){
-				GGameLogic.avn = 196612;
-				SceneManager.ࢴ.loadScene(SociatyManager.ࡼ.ࡆ.pgt.Boss.pgz.pxm,null,true);
+			if( !WindowManager.Instance.findWindow("SocBattleWindow")){
+				GGameLogic.mainMapLevelId = 196612;
+				SceneManager.Instance.loadScene(SociatyManager.ࡼ.ࡆ.pgt.Boss.pgz.pxm,null,true);
 				TaskDataProvider.ࢤ.NotifyStartFb(0);
 			}else{
 				foreach( PlayerAttackInfo info in playerAttacks.Values) {					
 					int index = SocialBossBattleCtrl.GetSocialBattleInstance().FindPlayer( info );
 					if( index >= 0 && info.ࢉ == com.elvitix.mo.message.GBChgState.DIED ){
 						SocialBossBattleCtrl.GetSocialBattleInstance().KillPlayerDummy( index );
-						if( info.ࠂ == PlayerManager.GetInstance().mxj )
+						if( info.ࠂ == PlayerManager.GetInstance().mid )
 						{
 							SocialBossBattleCtrl.GetSocialBattleInstance().SetReviveBt(true);
 						}
@@ -749,7 +749,7 @@ namespace ElviTix.Sociaty{
 			         info.ovd == (int)com.elvitix.mo.message.GBossState.FAIL ) {
 				int result = info.ovd == (int)com.elvitix.mo.message.GBossState.WIN ?1:0;
 				// A fighter's summary: its rank, damage, the result and the seconds fought, before the fight's data go.
-				if( boss != null && playerAttacks.ContainsKey(PlayerManager.GetInstance().mxj) ) {
+				if( boss != null && playerAttacks.ContainsKey(PlayerManager.GetInstance().mid) ) {
 					MachineBeastBossSummary.mBossWin = result == 1;
 					MachineBeastBossSummary.mFightTime = Mathf.Max(0, MainToolkit.ConstInteger(90) - (int)((boss.startBattleTime - DataManager.instance.serverTime.currentMillis) / 1000));
 					GetMyselfRankInfo();
@@ -786,19 +786,19 @@ namespace ElviTix.Sociaty{
 			// Within the configured window since the boss time, a paid revive is requested; if the
 			// player lacks enough of that currency, the shop opens for the shortfall and nothing
 			// is sent. For example, with a cost of 50 and 30 held, the shop is asked for 20.
-			if( ( MoDateUtil.ࡌ - boss.phb ).TotalMilliseconds <= SocialBossBattleCtrl.ࡏ ){
+			if( ( MoDateUtil.worldTime - boss.phb ).TotalMilliseconds <= SocialBossBattleCtrl.ࡏ ){
 				packet.oty = 1;
 				// The config index is clamped into the cost array, so an out-of-range value uses
 				// the first or last price instead of throwing.
 				int index = Mathf.Clamp( SociatyManager.ࡼ.ࡆ.pgt.Boss.pgx, 0, SocialBossBattleCtrl.ࡣ.Length-1 );
-				if( PlayerManager.GetInstance().mxp < SocialBossBattleCtrl.ࡣ[index] ){
-					PropShopWindow.BuyDiamond(SocialBossBattleCtrl.ࡣ[index] - (int)PlayerManager.GetInstance().mxp);
+				if( PlayerManager.GetInstance().PlayerRealMoney < SocialBossBattleCtrl.ࡣ[index] ){
+					PropShopWindow.BuyDiamond(SocialBossBattleCtrl.ࡣ[index] - (int)PlayerManager.GetInstance().PlayerRealMoney);
 					return;			
 				}
 			}else{
 				packet.oty = 0;
 			}
-			MainToolkit.ࢇ.Request(packet,com.elvitix.mo.message.MessageID.SCRevive,UModule.Net.NetworkManager.ServerType.Chat, callback);
+			MainToolkit.Toolkit.Request(packet,com.elvitix.mo.message.MessageID.SCRevive,UModule.Net.NetworkManager.ServerType.Chat, callback);
 		}
 
 		public void Revive(){
@@ -810,12 +810,12 @@ namespace ElviTix.Sociaty{
 			// Same clamp rule as revive: out-of-range config values map to the nearest end of the
 			// price array.
 			int index = Mathf.Clamp( SociatyManager.ࡼ.ࡆ.pgt.Boss.pgy, 0, SocialBossBattleCtrl.tz.Length-1 );
-			if( PlayerManager.GetInstance().mxq < SocialBossBattleCtrl.tz[index] ){
-				PropShopWindow.BuyCoin(SocialBossBattleCtrl.tz[index] - (int)PlayerManager.GetInstance().mxq);
+			if( PlayerManager.GetInstance().PlayerGold < SocialBossBattleCtrl.tz[index] ){
+				PropShopWindow.BuyCoin(SocialBossBattleCtrl.tz[index] - (int)PlayerManager.GetInstance().PlayerGold);
 				return;			
 			}
 			com.elvitix.mo.message.CSAdvanceATK packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSAdvanceATK) as com.elvitix.mo.message.CSAdvanceATK;
-			MainToolkit.ࢇ.Request(packet,com.elvitix.mo.message.MessageID.SCAdvanceATK,UModule.Net.NetworkManager.ServerType.Chat, callback);
+			MainToolkit.Toolkit.Request(packet,com.elvitix.mo.message.MessageID.SCAdvanceATK,UModule.Net.NetworkManager.ServerType.Chat, callback);
 		}
 
 		public void AdvanceATK(){
@@ -826,12 +826,12 @@ namespace ElviTix.Sociaty{
 		public void ChgPlayerHeadIcon( int icon ){
 			com.elvitix.mo.message.CSChgHero packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSChgHero) as com.elvitix.mo.message.CSChgHero;
 			packet.ࡋ = icon;
-			MainToolkit.ࢇ.Request(packet,com.elvitix.mo.message.MessageID.SCUpdChgInfo,UModule.Net.NetworkManager.ServerType.Chat);
+			MainToolkit.Toolkit.Request(packet,com.elvitix.mo.message.MessageID.SCUpdChgInfo,UModule.Net.NetworkManager.ServerType.Chat);
 		}
 
 		public void StartFight(){
 			com.elvitix.mo.message.CSEnterSuc packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSEnterSuc) as com.elvitix.mo.message.CSEnterSuc;
-			MainToolkit.ࢇ.Request(packet,com.elvitix.mo.message.MessageID.CSEnterSuc,UModule.Net.NetworkManager.ServerType.Chat);
+			MainToolkit.Toolkit.Request(packet,com.elvitix.mo.message.MessageID.CSEnterSuc,UModule.Net.NetworkManager.ServerType.Chat);
 		}
 
 		/// <summary>
@@ -843,7 +843,7 @@ namespace ElviTix.Sociaty{
 			raiseRecords.AddRange( records );
 			foreach (var item in records)
 			{
-				if (item.oxf == PlayerManager.GetInstance().mxj)
+				if (item.oxf == PlayerManager.GetInstance().mid)
 				{
 					ShowRaiseTip = false;
 					return;
@@ -862,7 +862,7 @@ namespace ElviTix.Sociaty{
 			{
 				foreach (var item in msg.ࢠ)
 				{
-					if (item.oxf == PlayerManager.GetInstance().mxj)
+					if (item.oxf == PlayerManager.GetInstance().mid)
 					{
 						ShowRaiseTip = false;
 						break;
@@ -896,7 +896,7 @@ namespace ElviTix.Sociaty{
 		//注册工会攻城赛界面
 		public void GBossSignUp(MainToolkit.RecieveNetMsgBrodcast callback){
 			com.elvitix.mo.message.CSGBossSignUp packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGBossSignUp) as com.elvitix.mo.message.CSGBossSignUp;
-			MainToolkit.ࢇ.Request(packet,com.elvitix.mo.message.MessageID.SCGBossSignUp,UModule.Net.NetworkManager.ServerType.Chat, callback);
+			MainToolkit.Toolkit.Request(packet,com.elvitix.mo.message.MessageID.SCGBossSignUp,UModule.Net.NetworkManager.ServerType.Chat, callback);
 
 		}
 	}//End class
@@ -942,7 +942,7 @@ namespace ElviTix.Sociaty{
             // Slot 0 holds the formatted time and the deserialized args follow, so news text
             // placeholders start with the time at index 0.
             string[] formatArgs = new string[(null != args ? args.Length : 0) + 1];
-            formatArgs[0] = time.ࡼ.ToString("MM月dd日 HH:mm");
+            formatArgs[0] = time.localDateTime.ToString("MM月dd日 HH:mm");
             if(null != args && 0 < args.Length){
 	           	System.Array.Copy(args, 0, formatArgs, 1, args.Length);
 				

@@ -246,7 +246,7 @@ namespace ElviTix.TableUtility {
 
 			// Copy the raw table data in before the cache is cleared, so that the first
 			// GetDataPool call rebuilds each table from the fresh load instead of from stale rows.
-			ResManager.pcs.loadTable();
+			ResManager.Instance.loadTable();
 			tablePools.Clear();
 			GRoot.Instance.StartCoroutine(preBuildTable());
             // The flag is cleared as soon as the coroutine has started, not when it ends. A second
