@@ -48,10 +48,6 @@ public class ACManager
     public static ACManager GetInstance() { return Instance; }
     public static ACManager getInstance() { return Instance; }
     public static ACManager instance { get { return Instance; } }
-    static public ACManager mlh
-    {
-        get { return Instance; }
-    }
 
     public AnimationCurve ac(System.String name)
     {

@@ -23,7 +23,6 @@ public class AIExtraEffect : MonoBehaviour
     //召唤的怪物。
     [NonSerialized]
     public ActorDummy summonMonster;
-    public ActorDummy ࡨ { get { return summonMonster; } }
 
     //怪物的血量系数。
     private float slashFactor = 1;
@@ -32,7 +31,7 @@ public class AIExtraEffect : MonoBehaviour
     {
         // The revival waits until the BeheadSystem flag is cleared, possibly several frames after
         // the death.
-        if (aiReborn.refreshOnNextFrame && !BeheadSystem.GetInstance().ࡁ)
+        if (aiReborn.refreshOnNextFrame && !BeheadSystem.GetInstance().IsEnterPile)
         {
             aiReborn.refreshOnNextFrame = false;
             BattleSceneManager.GetInstance().PauseActors();
@@ -157,7 +156,7 @@ public class AIExtraEffect : MonoBehaviour
         mtarget.ࢡ.show(false);
         // Restores a fraction of the value at index 0 of ࡗ. With rbPercent 0.3, that is 30% of
         // aqd.
-        mtarget.ChangeHp(mtarget.msf.ࡗ[0].aqd * aiReborn.rbPercent, DamageInfoManager.NumberLevel.Normal);
+        mtarget.ChangeHp(mtarget.msf.mFightAttribute[0].hp * aiReborn.rbPercent, DamageInfoManager.NumberLevel.Normal);
         // The actor stays hidden for 3 seconds before it reappears.
         yield return new WaitForSeconds(3);
         mtarget.ࢡ.show(true);
@@ -193,11 +192,11 @@ public class AIExtraEffect : MonoBehaviour
             return null;
         }
         ElviTix.TableUtility.Monster data = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Monster), summonMonsterId) as ElviTix.TableUtility.Monster;
-        MonsterDummy summon = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().ࣃ, data.ࠈ, mtarget.msf.ࡸ, data);
+        MonsterDummy summon = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, data.ࠈ, mtarget.msf.mnQualityLevel, data);
         if (null != summon)
         {
             //有可能是监控者怪物。
-            if (BeheadSystem.GetInstance().ࡍ)
+            if (BeheadSystem.GetInstance().IsEnterPile)
             {
                 summon.Pause(true);
             }
@@ -206,20 +205,20 @@ public class AIExtraEffect : MonoBehaviour
             for (int i = 0; i < data.ࡋ.Length && i < 3; i++)
             {
                 //key: F000025 技能怪物属性基础系数
-                summon.msf.ࡌ[i] = data.ࡋ[i] * 0.01f;
+                summon.msf.m_gainAppendCoefficients[i] = data.ࡋ[i] * 0.01f;
             }
             //META等级怪物 攻击、防御属性加成
             if (GGameLogic.mainMapLevelId == (int)ElviTix.Teleport.MapType.Meta && SkyPath.instance.fightStage != null)
             {
                 // On Meta maps only coefficients 0 and 2 are scaled.
-                summon.msf.ࡌ[0] *= SkyPath.instance.fightStage.dataTower.ࢎ;
-                summon.msf.ࡌ[2] *= SkyPath.instance.fightStage.dataTower.ࢎ;
+                summon.msf.m_gainAppendCoefficients[0] *= SkyPath.instance.fightStage.dataTower.ࢎ;
+                summon.msf.m_gainAppendCoefficients[2] *= SkyPath.instance.fightStage.dataTower.ࢎ;
             }
             //设定属性。
             summon.msf.ResetTalentSkill(data.ࢿ, data.ࢅ, data.ࠇ);
             summon.ParseExtraEffectAI(data.ࣂ);
             summon.msf.UpdateFightAttribute();
-            summon.msf.ࡗ[0].aqf += data.puk;
+            summon.msf.mFightAttribute[0].mp += data.puk;
             //创建模型和资源。
             BattleSceneManager.GetInstance().CreateModelResourceImmediately(summon);
             //特殊颜色。
@@ -227,7 +226,7 @@ public class AIExtraEffect : MonoBehaviour
             //特效。
             summon.SetModelSpecialEffect(data);
             //有可能是监控者怪物。
-            if (BeheadSystem.GetInstance().ࡁ)
+            if (BeheadSystem.GetInstance().IsEnterPile)
             {
                 summon.SetLayer(mtarget);
             }
@@ -239,7 +238,7 @@ public class AIExtraEffect : MonoBehaviour
             Transform round = BattleSceneManager.GetInstance().GetFightRoundTrans();
             // A summon with the same ࣂ as its owner takes the owner's aqj. Otherwise the offset is
             // computed.
-            if (summon.msf.ࣂ == mtarget.msf.ࣂ)
+            if (summon.msf.mjobType == mtarget.msf.mjobType)
             {
                 summon.aqj = mtarget.aqj;
             }
@@ -255,7 +254,7 @@ public class AIExtraEffect : MonoBehaviour
             BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
             BeheadSystem.GetInstance().HeroSumEndingSkillHurt();            
             
-            BattleSceneManager.GetInstance().mvx.ResetAISolution();
+            BattleSceneManager.GetInstance()._ai.ResetAISolution();
         }
         return summon;
     }

@@ -67,11 +67,11 @@ public class AIFormulaCondition
         if (isHero)
         {
             Camp1 = HeroManager.GetInstance().ࢂ;
-            Camp2 = MonsterManager.GetInstance().ban;
+            Camp2 = MonsterManager.GetInstance().m_MonsterList;
         }
         else
         {
-            Camp1 = MonsterManager.GetInstance().ban;
+            Camp1 = MonsterManager.GetInstance().m_MonsterList;
             Camp2 = HeroManager.GetInstance().ࢂ;
         }
 

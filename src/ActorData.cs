@@ -203,7 +203,6 @@ public class ActorData : IData {
         public MyFloat weaponMin, weaponMax, magicMin, magicMax;
         public MyFloat maxMp { get { return max_mp; } set { max_mp = value; } }
 
-        public MyFloat aqh { get { return pro_hurt; } set { pro_hurt = value; } }
 
         // 伤害计算 (SkillManager.CalculateBaseHurt) 的名字: 类型1物理, 2..6 法术加火/光/自然/暗/冰
         public MyFloat mCrtAttack { get { return patt; } set { patt = value; } }
@@ -255,39 +254,6 @@ public class ActorData : IData {
         public MyFloat m_NormalRate { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
         public MyFloat m_RecoverHpChange { get { return health; } set { health = value; } }
 
-        public MyFloat ࢉ { get { return cri_pro; } set { cri_pro = value; } }
-        public MyFloat ࢩ { get { return cri_hurt; } set { cri_hurt = value; } }
-        public MyFloat ࠎ { get { return patt; } set { patt = value; } }
-        public MyFloat apw { get { return matt; } set { matt = value; } }
-        public MyFloat apr { get { return normal_skill_pro; } set { normal_skill_pro = value; } }
-        public MyFloat ࢧ { get { return finish_skill_pro; } set { finish_skill_pro = value; } }
-        public MyFloat aps { get { return penetrate; } set { penetrate = value; } }
-        public MyFloat apt { get { return anti_penetrate; } set { anti_penetrate = value; } }
-        public MyFloat ࡇ { get { return parry_number; } set { parry_number = value; } }
-        public MyFloat ࡀ { get { return parry_pro; } set { parry_pro = value; } }
-        public MyFloat ࡿ { get { return pdef; } set { pdef = value; } }
-        public MyFloat aqa { get { return mdef; } set { mdef = value; } }
-        public MyFloat apu { get { return miss_pro; } set { miss_pro = value; } }
-        public MyFloat aqg { get { return quick; } set { quick = value; } }
-        public MyFloat apx { get { return att_light; } set { att_light = value; } }
-        public MyFloat ࣄ { get { return att_fire; } set { att_fire = value; } }
-        public MyFloat ࢁ { get { return att_nature; } set { att_nature = value; } }
-        public MyFloat apy { get { return att_dark; } set { att_dark = value; } }
-        public MyFloat apz { get { return att_ice; } set { att_ice = value; } }
-        public MyFloat aqb { get { return def_light; } set { def_light = value; } }
-        public MyFloat aqc { get { return def_fire; } set { def_fire = value; } }
-        public MyFloat ࠤ { get { return def_nature; } set { def_nature = value; } }
-        public MyFloat ࢊ { get { return def_dark; } set { def_dark = value; } }
-        public MyFloat ࡣ { get { return def_ice; } set { def_ice = value; } }
-        public MyFloat aqd { get { return hp; } set { hp = value; } }
-        public MyFloat ࡷ { get { return health; } set { health = value; } }
-        public MyFloat aqe { get { return blood; } set { blood = value; } }
-        public MyFloat ࢽ { get { return mp_recover; } set { mp_recover = value; } }
-        public MyFloat ࡧ { get { return mp_save; } set { mp_save = value; } }
-        public MyFloat aqf { get { return mp; } set { mp = value; } }
-        public MyFloat ࡳ { get { return max_mp; } set { max_mp = value; } }
-        public MyFloat apv { get { return hitrate_pro; } set { hitrate_pro = value; } }
-        public MyFloat ࣁ { get { return pre_pro; } set { pre_pro = value; } }
 
         // 装备属性面板 (BagData.Item.fightAttribute) 的名字, 按属性编号 1100xx
         public MyFloat critHurt { get { return cri_hurt; } set { cri_hurt = value; } }
@@ -384,17 +350,12 @@ public class ActorData : IData {
     int[] m_nTalentLevelList;                               //! 所有天赋等级
 
     public float[] m_gainAppendCoefficients = new float[]{1f, 1f, 1f}; // 战斗力每项系数
-    public float[] ࡌ { get { return m_gainAppendCoefficients; } }
     public List<SkillInfo> m_HeroSkillList = new List<SkillInfo>();     // 英雄被动技能
-    public List<SkillInfo> ࡤ { get { return m_HeroSkillList; } }
     SkillInfo[][] m_SkillInfos = new SkillInfo[2][];                    // 英雄技能Table数据[0-技能,1-效果]
 
     public int[][] m_SkillLoops = new int[2][];                         // 技能表每回合使用技能，轮回使用
-    public int[][] ࢣ { get { return m_SkillLoops; } }
     public List<int> m_UsedTriggers = new List<int>();                  // 使用过的英雄技能触发时间
     public List<int> m_skillTriggers = new List<int>();                 // 英雄技能触发时间
-    public List<int> ࡰ { get { return m_UsedTriggers; } }
-    public List<int> apm { get { return m_skillTriggers; } }
 
 
     public float[] m_minDefend = new float[6];                          // 最低减伤
@@ -405,9 +366,6 @@ public class ActorData : IData {
     public int mEquipSetCount;
     public int mAffixID;
     public int mEquipSetSlotStep = 2147483647;
-    public int ࢤ { get { return mEquipSetId; } }
-    public int ࠍ { get { return mEquipSetCount; } }
-    public int ࢷ { get { return mEquipSetSlotStep; } }
     public Dictionary<int, BagData.EquipAttributeValue> mEquipStaticAttrDict = new Dictionary<int, BagData.EquipAttributeValue>();
 
     public MyInt m_HeroCitta = (MyInt)(0);                  // 最大觉醒等级
@@ -426,7 +384,6 @@ public class ActorData : IData {
             return equipsInBody;
         }
     }
-    public BagData.Item[] ࡠ { get { return EquipsInBody; } }
     public BagData.Item[] equips { get { return EquipsInBody; } }
     public BagData.Item[] m_item { get { return EquipsInBody; } }
     public BagData.Item[] equipments { get { return EquipsInBody; } }
@@ -466,13 +423,11 @@ public class ActorData : IData {
             return equips;
         }
     }
-    public BagData.Item[] ࡽ { get { return SnapEquipmentSlots; } }
     public BagData.Item[] copyEquips { get { return SnapEquipmentSlots; } }
     public BagData.Item[] m_EquipSlots { get { return SnapEquipmentSlots; } }
 
     // ! 战力属性值比较
     public FightAttribute[] mFightAttribute;
-    public FightAttribute[] ࡗ { get { return mFightAttribute; } }
     public FightAttribute[] m_FightAttribute { get { return mFightAttribute; } }
     public FightAttribute[] fightAttributes { get { return mFightAttribute; } }
     public FightAttribute[] mStat { get { return mFightAttribute; } }
@@ -639,7 +594,6 @@ public class ActorData : IData {
             m_nBaseID = value;
         }
     }
-    public int ࠅ { get { return mnHeroID; } set { mnHeroID = value; } }
     public int Id { get { return mnHeroID; } }
     public int id { get { return mnHeroID; } }
     public int ID { get { return mnHeroID; } }
@@ -685,7 +639,6 @@ public class ActorData : IData {
             }
         }
     }
-    public MyInt ࢭ { get { return mHeroNextLv; } set { mHeroNextLv = value; } }
     public int level { get { return mHeroNextLv; } }
     public int mLevel { get { return mHeroNextLv; } }
     public int HeroLevel { get { return mHeroNextLv; } }
@@ -712,7 +665,6 @@ public class ActorData : IData {
             return null;
         }
     }
-    public int[] mrw { get { return mTransformLvRange; } }
 
     public int mnQualityLevel {
         get {
@@ -737,7 +689,6 @@ public class ActorData : IData {
             TaskDataProvider.Instance.NotifyHeroQuality(this);
         }
     }
-    public int ࡸ { get { return mnQualityLevel; } set { mnQualityLevel = value; } }
     public int slotStyle { get { return mnQualityLevel; } set { mnQualityLevel = value; } }
     public int quality { get { return mnQualityLevel; } }
     public int Level { get { return mnQualityLevel; } }
@@ -787,7 +738,6 @@ public class ActorData : IData {
             }
         }
     }
-    public int mry { get { return mnExpNum; } set { mnExpNum = value; } }
     public int exp { get { return mnExpNum; } }
     public int mCurExp { get { return mnExpNum; } set { mnExpNum = value; } }
 
@@ -800,7 +750,6 @@ public class ActorData : IData {
             m_nStarLevel = value;
         }
     }
-    public int ࢴ { get { return mnStarLevel; } set { mnStarLevel = value; } }
     public int mStartMap { get { return mnStarLevel; } set { mnStarLevel = value; } }
     public int StarSkill { get { return mnStarLevel; } set { mnStarLevel = value; } }
     public int m_iStar { get { return mnStarLevel; } }
@@ -818,7 +767,6 @@ public class ActorData : IData {
             m_Name = value;
         }
     }
-    public string mrz { get { return mStrName; } }
     public string Name { get { return mStrName; } }
     public string name { get { return mStrName; } }
     public string nickName { get { return mStrName; } }
@@ -836,7 +784,6 @@ public class ActorData : IData {
             m_jobType = value;
         }
     }
-    public JobType ࣂ { get { return mjobType; } }
     public JobType job { get { return mjobType; } }
     public JobType Job { get { return mjobType; } }
     public JobType m_nJobType { get { return mjobType; } }
@@ -874,7 +821,6 @@ public class ActorData : IData {
             return m_force;
         }
     }
-    public float ࢅ { get { return nForce; } }
     public float force { get { return nForce; } }
     public float Force { get { return nForce; } }
     public float mBurserk { get { return nForce; } }
@@ -904,12 +850,10 @@ public class ActorData : IData {
 
     bool m_isUnlocked = false;                              //! 是否已获得
     public bool isUnlocked { get { return m_isUnlocked; } set { m_isUnlocked = value; } }
-    public bool msc { get { return m_isUnlocked; } set { m_isUnlocked = value; } }
     public bool Escape { get { return m_isUnlocked; } }
 
     bool m_isDispatch = false;                              //! 是否正在派遣
     public bool isDispatch { get { return m_isDispatch; } set { m_isDispatch = value; } }
-    public bool msd { get { return m_isDispatch; } set { m_isDispatch = value; } }
     public bool mIsDispatch { get { return m_isDispatch; } }
     public bool dispatchState { get { return m_isDispatch; } }
 
@@ -922,7 +866,6 @@ public class ActorData : IData {
 
     public ActorData m_ActorObject { get { return this; } }
 
-    public OnDataChanged agp { get { return onDataChanged; } set { onDataChanged = value; } }
     public OnDataChanged dataChanged { get { return onDataChanged; } set { onDataChanged = value; } }
     public OnDataChanged OnDataChangedEvent { get { return onDataChanged; } set { onDataChanged = value; } }
     public OnDataChanged addPropertyEvent { get { return onDataChanged; } set { onDataChanged = value; } }
@@ -1012,7 +955,6 @@ public class ActorData : IData {
             m_HeroData = value;
         }
     }
-    public HeroBase msa { get { return mHeroData; } }
     public HeroBase m_Base { get { return mHeroData; } }
     public HeroBase mHeroBase { get { return mHeroData; } }
     public HeroBase mBase { get { return mHeroData; } }
@@ -1047,7 +989,6 @@ public class ActorData : IData {
             m_ModelData = value;
         }
     }
-    public HeroModel msb { get { return mModelData; } }
     public HeroModel modelData { get { return mModelData; } }
     public HeroModel TheHeroMod { get { return mModelData; } }
     public HeroModel mModel { get { return mModelData; } }
@@ -1085,7 +1026,6 @@ public class ActorData : IData {
             m_SkillInfos = value;
         }
     }
-    public SkillInfo[][] ࢳ { get { return GetSkillInfo; } }
     public SkillInfo[][] equipSkillLists { get { return GetSkillInfo; } }
     public SkillInfo[][] SkillInfos { get { return GetSkillInfo; } }
     public SkillInfo[][] skillLvList { get { return GetSkillInfo; } }
@@ -2299,7 +2239,6 @@ public class ActorData : IData {
             }
         }
     }
-    public int mse { get { return mSoulScore; } set { mSoulScore = value; } }
     public int SkillPoints { get { return mSoulScore; } }
 
     #endregion

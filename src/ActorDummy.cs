@@ -353,7 +353,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public SkillInfo ࡒ
     {
-        get { return aqi.ࢳ[ࢴ][aqv]; }
+        get { return aqi.GetSkillInfo[ࢴ][aqv]; }
     }
     public SkillInfo m_battle_order { get { return ࡒ; } }
     public SkillInfo AttackTargetList { get { return ࡒ; } }
@@ -385,9 +385,9 @@ public abstract class ActorDummy : MonoBehaviour
     public ActorDummy mst
     {
         get {
-            if (null != ࡒ.ࡡ && ࡒ.ࡡ.Count>0)
+            if (null != ࡒ.hitTargets && ࡒ.hitTargets.Count>0)
             {
-                return ࡒ.ࡡ[0];
+                return ࡒ.hitTargets[0];
             }
             else
             {
@@ -480,13 +480,13 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        if (a.exj.ࢹ == 3)
+        if (a.mSkillData.ࢹ == 3)
         {
-            a.ࡡ = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.exj.ࢣ, TargetType.NonePet);
+            a.hitTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.mSkillData.ࢣ, TargetType.NonePet);
         }
         else
         {
-            a.ࡡ = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.exj.ࢣ, TargetType.All);
+            a.hitTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.mSkillData.ࢣ, TargetType.All);
         }
     }
 
@@ -705,7 +705,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         for(int i = 0; i< ࢰ.Count; i++)
         {
-            if (ࢰ[i].ࢆ == id)
+            if (ࢰ[i].mEffectID == id)
             {
                 RemoveEffect(ࢰ[i]);
                 break;
@@ -717,7 +717,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         for (int i = 0; i < ࢰ.Count; i++)
         {
-            if (ࢰ[i].ࢆ == id)
+            if (ࢰ[i].mEffectID == id)
             {
                 return ࢰ[i];
             }
@@ -729,7 +729,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         for(int i = 0; i< ࢰ.Count; i++)
         {
-            if (ࢰ[i].ࢆ == id)
+            if (ࢰ[i].mEffectID == id)
             {
                 return true;
             }
@@ -772,12 +772,12 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (SkillManager.IsAOESkill(skillinfo))
         {
-            Vector3 centerPos = BattleSceneManager.GetInstance().GetCenterPos(skillinfo.ࡡ);
+            Vector3 centerPos = BattleSceneManager.GetInstance().GetCenterPos(skillinfo.hitTargets);
             AddEffect(EffectManager.mtp.play(id, msi, centerPos,  OnEffectCallBack, skillinfo));
         }
         else
         {
-            AddEffect(EffectManager.mtp.play(id, msi, skillinfo.ࡡ, OnEffectCallBack, skillinfo));
+            AddEffect(EffectManager.mtp.play(id, msi, skillinfo.hitTargets, OnEffectCallBack, skillinfo));
         }
     }
 
@@ -785,7 +785,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (id != 0)
         {
-            AddEffect (EffectManager.mtp.play (id, msi, this.ࡒ.ࡡ, OnEffectCallBack, this.ࡒ));
+            AddEffect (EffectManager.mtp.play (id, msi, this.ࡒ.hitTargets, OnEffectCallBack, this.ࡒ));
         }
     }
     
@@ -806,7 +806,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             Effect ef = EffectManager.mtp.play (id, msi, target.msi, OnEffectCallBack, ࡒ);
             target.AddEffect (ef);
-            if (ef.auf.pzh == 6)
+            if (ef.mTableEffect.pzh == 6)
             {
                 AddEffect (ef);
             }
@@ -842,9 +842,9 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 return;
             }
-            QinQiongSkill qinQiong = ef.ࡏ as QinQiongSkill;
+            QinQiongSkill qinQiong = ef.mUserData as QinQiongSkill;
             target.ChangeHp (qinQiong.ewl, DamageInfoManager.NumberLevel.Normal);
-            target.CreateEffect (qinQiong.ࠉ);
+            target.CreateEffect (qinQiong.effect2);
         }
     }
 
@@ -889,7 +889,7 @@ public abstract class ActorDummy : MonoBehaviour
             return;
         }
 
-        SkillInfo skillInfo = ef.ࡏ as SkillInfo;
+        SkillInfo skillInfo = ef.mUserData as SkillInfo;
         if (null != skillInfo)
         {
             ProcessFirstHitEffect(skillInfo);
@@ -930,16 +930,16 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void InitEquipmentsSkill()
     {
-        for (int i = 0; i < aqi.ࡠ.Length; i++)
+        for (int i = 0; i < aqi.EquipsInBody.Length; i++)
         {
-            if (aqi.ࡠ[i] != null)
+            if (aqi.EquipsInBody[i] != null)
             {
-                AddEquipmentSkill(aqi.ࡠ[i].mqr.ࡂ);
+                AddEquipmentSkill(aqi.EquipsInBody[i].mqr.ࡂ);
             }
         }
-        if (aqi.ࢤ > 0)
+        if (aqi.mEquipSetId > 0)
         {
-            AddSetSkill(aqi.ࢤ, aqi.ࠍ, aqi.ࢷ);
+            AddSetSkill(aqi.mEquipSetId, aqi.mEquipSetCount, aqi.mEquipSetSlotStep);
         }
     }
 
@@ -964,19 +964,19 @@ public abstract class ActorDummy : MonoBehaviour
             int eventId = skill.pcx.pzq;
             if(EquipmentSkill.ࢊ == eventId)
             {
-                for (int i = 0; i < msf.ࢳ[0].Length; i++)
+                for (int i = 0; i < msf.GetSkillInfo[0].Length; i++)
                 {
-                    if (null != msf.ࢳ[0][i] && msf.ࢳ[0][i].ࡠ>0 &&  msf.ࢳ[0][i].exj.pwc == skill.pcx.ࠍ)
+                    if (null != msf.GetSkillInfo[0][i] && msf.GetSkillInfo[0][i].mSkillLevel>0 &&  msf.GetSkillInfo[0][i].mSkillData.pwc == skill.pcx.ࠍ)
                     {
                         // Bit 1 of pzr targets normal-form skills and bit 2 targets
                         // transformed-form skills at the same index.
                         if ((1 & (int)skill.pcx.pzr) != 0)
                         {
-                            msf.ࢳ[0][i].RemoveExtraEffect(skill.pcx.ࢮ);
+                            msf.GetSkillInfo[0][i].RemoveExtraEffect(skill.pcx.ࢮ);
                         }
                         if ((2 & (int)skill.pcx.pzr) != 0)
                         {
-                            msf.ࢳ[1][i].RemoveExtraEffect(skill.pcx.ࢮ);
+                            msf.GetSkillInfo[1][i].RemoveExtraEffect(skill.pcx.ࢮ);
                         }
                     }
                 }
@@ -1056,7 +1056,7 @@ public abstract class ActorDummy : MonoBehaviour
     public void NotifyEquipSkillDelegate(int eventId, float val)
     {
         // Equipment events are suppressed entirely during the slash state.
-        if (BattleSceneManager.GetInstance().ࡈ == BattleState.Slash)
+        if (BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Slash)
         {
             return;
         }
@@ -1127,7 +1127,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         while(true)
         {
-            if (BattleSceneManager.GetInstance().ࡈ == BattleState.Moving)
+            if (BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Moving)
             {
                 if (ࡷ[ࢴ].IsState(ActorState.StateHash.hash_run))
                 {
@@ -1205,7 +1205,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (null != aqi)
         {
-            aqi.agp = null;
+            aqi.onDataChanged = null;
         }
         if (null != ࠎ)
         {
@@ -1252,23 +1252,23 @@ public abstract class ActorDummy : MonoBehaviour
             aqs.Clear ();
             aqs = null;
         }
-        BattleSceneManager.GetInstance().ࠚ.Remove(this);
+        BattleSceneManager.GetInstance()._originalHeroData.Remove(this);
 
         Destroy (ࠎ.gameObject);
         Destroy (gameObject);
 
         // If an extra AI object is attached, it is shown again, and either plays Die or is paused
         // during the behead sequence.
-        if (null != msm && null != msm.ࡨ )
+        if (null != msm && null != msm.summonMonster )
         {
-            msm.ࡨ.gameObject.SetActive (true);
-            if (msm.ࡨ.ࢹ)
+            msm.summonMonster.gameObject.SetActive (true);
+            if (msm.summonMonster.ࢹ)
             {
-                msm.ࡨ.ࡏ.SetTrigger ("Die");
+                msm.summonMonster.ࡏ.SetTrigger ("Die");
             }
-            else if (BeheadSystem.GetInstance().ࡁ)
+            else if (BeheadSystem.GetInstance().IsEnterPile)
             {
-                msm.ࡨ.Pause (true);
+                msm.summonMonster.Pause (true);
             }
         }
     }
@@ -1286,11 +1286,11 @@ public abstract class ActorDummy : MonoBehaviour
         aqi = new ActorData(id, level, quality);
         if (aqi.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[aqi.msa.pqw];
+            aqu = BattlePerform.tr[aqi.mHeroData.pqw];
         }
         else
         {
-            aqu = BattlePerform.ࠎ[aqi.msa.pqw];
+            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.pqw];
         }
     }
 
@@ -1299,11 +1299,11 @@ public abstract class ActorDummy : MonoBehaviour
         aqi = data;
         if (aqi.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[aqi.msa.pqw];
+            aqu = BattlePerform.tr[aqi.mHeroData.pqw];
         }
         else
         {
-            aqu = BattlePerform.ࠎ[aqi.msa.pqw];
+            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.pqw];
         }
         aqi.ResetSkillExtraEffect();
     }
@@ -1317,7 +1317,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (null == aqs)
         {
             aqs = gameObject.AddComponent<BuffPool>();
-            aqs.ࢲ = this;
+            aqs.oOwner = this;
         }
         aqn[Index] = g;
         aqn[Index].transform.parent = transform;
@@ -1330,11 +1330,11 @@ public abstract class ActorDummy : MonoBehaviour
         ReplaceRenderMaterial (Index);
         if (Index == 0)
         {
-            aqn[Index].transform.localScale = aqi.msb.psl * Vector3.one;
+            aqn[Index].transform.localScale = aqi.mModelData.psl * Vector3.one;
         }
         else
         {
-            aqn[Index].transform.localScale = aqi.msb.psm * Vector3.one;
+            aqn[Index].transform.localScale = aqi.mModelData.psm * Vector3.one;
         }
         aqq[Index].updatePosition = false;
         aqq[Index].enabled = false;
@@ -1373,11 +1373,11 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (index == 0)
         {
-            HeroToolkit.ReplaceRenderMaterial(aqn[0], aqi.msb.ࠎ);
+            HeroToolkit.ReplaceRenderMaterial(aqn[0], aqi.mModelData.ࠎ);
         }
         else
         {
-            HeroToolkit.ReplaceRenderMaterial(aqn[1], aqi.msb.psj);
+            HeroToolkit.ReplaceRenderMaterial(aqn[1], aqi.mModelData.psj);
         }
     }
 
@@ -1391,11 +1391,11 @@ public abstract class ActorDummy : MonoBehaviour
         string matName = Application.loadedLevelName;
         if (ࢴ == 0)
         {
-            matName = aqi.msb.ࠎ + "_" + matName;
+            matName = aqi.mModelData.ࠎ + "_" + matName;
         }
         else
         {
-            matName = aqi.msb.psj + "_" + matName;
+            matName = aqi.mModelData.psj + "_" + matName;
         }
 
         Material mat = ResManager.Instance.loadAssetSync<Material>(matName, ResManager.ResideType.None);
@@ -1414,9 +1414,9 @@ public abstract class ActorDummy : MonoBehaviour
         aqi.InitHpMpInfo ();
         if (null != ࠎ)
         {
-            ࠎ.initBlood (aqi.ࡌ[2], (float)aqi.ࡗ[0].aqd / aqi.ࡌ[2], IsMonster(), aqi.IsType(ActorType.Pet));
+            ࠎ.initBlood (aqi.m_gainAppendCoefficients[2], (float)aqi.mFightAttribute[0].hp / aqi.m_gainAppendCoefficients[2], IsMonster(), aqi.IsType(ActorType.Pet));
             ࠎ.ࡤ = aqi.GetHp ();
-            ࠎ.ࠁ = aqi.ࡗ[0].ࡳ;
+            ࠎ.ࠁ = aqi.mFightAttribute[0].max_mp;
             ࠎ.mui = aqi.GetMp ();
         }
     }
@@ -1432,7 +1432,7 @@ public abstract class ActorDummy : MonoBehaviour
             return false;
 
         // During a slash phase every number is shown in crit style.
-        if (BeheadSystem.GetInstance().ࢁ > 0)
+        if (BeheadSystem.GetInstance().SlashLayer > 0)
         {
             level = DamageInfoManager.NumberLevel.Cri;
         }
@@ -1494,7 +1494,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (num < 0)
         {
             // Reports damage as a fraction of max HP: 50 damage against 1000 max HP reports 0.05.
-            NotifyEquipSkillDelegate(EquipmentSkill.evl, -num / aqi.ࡗ[0].aqd);
+            NotifyEquipSkillDelegate(EquipmentSkill.evl, -num / aqi.mFightAttribute[0].hp);
         }
 
         // HP is clamped to the range 0 to max HP.
@@ -1503,18 +1503,18 @@ public abstract class ActorDummy : MonoBehaviour
         {
             hp = 0;
         }
-        else if (hp > aqi.ࡗ[0].aqd)
+        else if (hp > aqi.mFightAttribute[0].hp)
         {
-            hp = aqi.ࡗ[0].aqd;
+            hp = aqi.mFightAttribute[0].hp;
         }
         aqi.SetHp(hp);
 
-        float hpMax = aqi.ࡗ[0].aqd;
+        float hpMax = aqi.mFightAttribute[0].hp;
         float rate = hp / hpMax;
 
         // Guide prompts for one actor id. Checks run from the lowest threshold up, so only the
         // tightest match shows: rate 0.15 shows guide 209, and rate 0.7 shows guide 201.
-        if ( aqi.ࠅ == 90008 )
+        if ( aqi.mnHeroID == 90008 )
         {
             if( rate <= 0.2f )
             {
@@ -1604,9 +1604,9 @@ public abstract class ActorDummy : MonoBehaviour
         {
             aqi.SetMp(0);
         }
-        if (aqi.GetMp() > aqi.ࡗ[0].ࡳ)
+        if (aqi.GetMp() > aqi.mFightAttribute[0].max_mp)
         {
-            aqi.SetMp(aqi.ࡗ[0].ࡳ);
+            aqi.SetMp(aqi.mFightAttribute[0].max_mp);
         }
 
         if(aqi.GetMp() - oldMp > 0.0f)
@@ -1618,7 +1618,7 @@ public abstract class ActorDummy : MonoBehaviour
         // Monsters show the warning effect while their MP is above 60% of max.
         if (null != ࠎ && IsMonster())
         {
-            if(msf.GetMp() > msf.ࡗ[0].ࡳ*0.6f)
+            if(msf.GetMp() > msf.mFightAttribute[0].max_mp*0.6f)
             {
                 if( !ࠎ.effect_warning.activeSelf )
                 {
@@ -1808,9 +1808,9 @@ public abstract class ActorDummy : MonoBehaviour
             DetectAttackTarget(skillinfo);
         }
         ProcessFirstHitEffect(skillinfo);
-        for (int i = 0; i < skillinfo.ࡡ.Count; i++)
+        for (int i = 0; i < skillinfo.hitTargets.Count; i++)
         {
-            if (ProcessHitEvent(skillinfo.ࡡ[i], skillinfo))
+            if (ProcessHitEvent(skillinfo.hitTargets[i], skillinfo))
             {
                 break;
             }
@@ -1825,7 +1825,7 @@ public abstract class ActorDummy : MonoBehaviour
     public virtual void OnPerpareEndImp()
     {
         ara = 1.0f;
-        if (!BeheadSystem.GetInstance().ࠀ)
+        if (!BeheadSystem.GetInstance().IsPilePaused)
         {
             Pause (true);
         }
@@ -1841,7 +1841,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             BattleSceneManager.GetInstance().OnHeroShowEnd();
         }
-        else if (BattleSceneManager.GetInstance().ࡈ == BattleState.Fighting)
+        else if (BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Fighting)
         {
             BattleSceneManager.GetInstance().ResumeActors();
         }
@@ -1853,17 +1853,17 @@ public abstract class ActorDummy : MonoBehaviour
     protected virtual void OnHeadInfoLoadFinish(HeadInfo obj)
     {
         ࠎ = obj;
-        ࠎ.initBlood (aqi.ࡌ[2], (float)aqi.ࡗ[0].aqd / aqi.ࡌ[2], IsMonster(), aqi.IsType(ActorType.Pet));
+        ࠎ.initBlood (aqi.m_gainAppendCoefficients[2], (float)aqi.mFightAttribute[0].hp / aqi.m_gainAppendCoefficients[2], IsMonster(), aqi.IsType(ActorType.Pet));
         ࠎ.ࡤ = aqi.GetHp ();
-        ࠎ.ࠁ = aqi.ࡗ[0].ࡳ;
+        ࠎ.ࠁ = aqi.mFightAttribute[0].max_mp;
         ࠎ.mui = aqi.GetMp ();
-        ࠎ.ࡏ = aqi.mrz;
+        ࠎ.ࡏ = aqi.mStrName;
         ࠎ.init(this);
         for (int i = 0; i < 2; i++)
         {
-            if(null != aqi.ࢳ[i][SkillManager.bca])
+            if(null != aqi.GetSkillInfo[i][SkillManager.bca])
             {
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bca].exj.ࡥ, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bca].mSkillData.ࡥ, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = ࠎ.effect_ending_skill [i].transform;
@@ -1871,9 +1871,9 @@ public abstract class ActorDummy : MonoBehaviour
                     obje.transform.localScale = Vector3.one;
                 }
             }
-            if (aqi.ActorTransforable() && null != aqi.ࢳ[i][SkillManager.bcb])
+            if (aqi.ActorTransforable() && null != aqi.GetSkillInfo[i][SkillManager.bcb])
             {   
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.ࢳ[i][SkillManager.bcb].exj.ࡥ, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bcb].mSkillData.ࡥ, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = ࠎ.effect_trans_skill [i].transform;
@@ -1893,17 +1893,17 @@ public abstract class ActorDummy : MonoBehaviour
         if(skill.ࡆ)
         {
             NotifyEquipSkillDelegate(EquipmentSkill.ࠤ, 1.0f);
-            if(skill.exj.pwc ==1)
+            if(skill.mSkillData.pwc ==1)
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.ࠎ, 1.0f);
             }
             ProcessSkillBuff(skill);
-            if(skill.ࡱ.ewt > 0)
+            if(skill.mExtraEffect.ewt > 0)
             {
                 // Collected first, then killed, because killing inside the first loop could change
                 // the list being iterated.
                 List<ActorDummy> allPets = new List<ActorDummy>();
-                List<ActorDummy> friends = MonsterManager.GetInstance().ban;
+                List<ActorDummy> friends = MonsterManager.GetInstance().m_MonsterList;
                 for(int i = 0, to = friends.Count; i< to; i++)
                 {
                     if(null != friends[i] && friends[i].msf.IsType(ActorType.Pet))
@@ -1915,14 +1915,14 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     allPets[i].ChangeHp(-(float)allPets[i].msf.GetHp(), DamageInfoManager.NumberLevel.None);
                 }
-                skill.ࡱ.TriggerEffect(this, 15);
+                skill.mExtraEffect.TriggerEffect(this, 15);
             }
-            if(skill.ࡱ.ࡎ != 0)
+            if(skill.mExtraEffect.launcherHpPct != 0)
             {
                 // Self-damage as a fraction of current HP: ࡎ = 0.3 at 800 HP costs 240. At 1 or
                 // more no number is shown.
-                float num = aqi.GetHp()*skill.ࡱ.ࡎ;
-                if (skill.ࡱ.ࡎ >= 1.0f)
+                float num = aqi.GetHp()*skill.mExtraEffect.launcherHpPct;
+                if (skill.mExtraEffect.launcherHpPct >= 1.0f)
                 {
                     StartCoroutine (DelayChangeHp (-num, 0, DamageInfoManager.NumberLevel.None));
                 }
@@ -1930,20 +1930,20 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     StartCoroutine (DelayChangeHp (-num, 0, DamageInfoManager.NumberLevel.Normal));
                 }
-                skill.ࡱ.TriggerEffect(this, 1);
+                skill.mExtraEffect.TriggerEffect(this, 1);
             }
-            for(int i = 0; i < skill.ࡱ.ewx.Count; i++)
+            for(int i = 0; i < skill.mExtraEffect.hpReturn.Count; i++)
             {
                 // One heal per full step of missing HP: 45% missing with step 0.2 gives 2 steps,
                 // so heal = 2 × max HP × ࠒ × heal factor.
-                float curPerc = 1.0f - (float)aqi.GetHp()/(float)aqi.ࡗ[0].aqd;
-                int temp1 = Mathf.FloorToInt(curPerc / skill.ࡱ.ewx[i].ewd);
-                float addOn = temp1 * (float)aqi.ࡗ[0].aqd * skill.ࡱ.ewx[i].ࠒ * msf.GetActorHealed();
+                float curPerc = 1.0f - (float)aqi.GetHp()/(float)aqi.mFightAttribute[0].hp;
+                int temp1 = Mathf.FloorToInt(curPerc / skill.mExtraEffect.hpReturn[i].x);
+                float addOn = temp1 * (float)aqi.mFightAttribute[0].hp * skill.mExtraEffect.hpReturn[i].y * msf.GetActorHealed();
                 BeHealed(addOn, DamageInfoManager.NumberLevel.Normal);
             }
-            if (skill.ࡱ.exb >= 0.0f)
+            if (skill.mExtraEffect.ShenNuitemScale >= 0.0f)
             {
-                ard = skill.ࡱ.exb;
+                ard = skill.mExtraEffect.ShenNuitemScale;
             }
         }
     }
@@ -1956,12 +1956,12 @@ public abstract class ActorDummy : MonoBehaviour
     {
         try
         {
-            if (BattleSceneManager.GetInstance().ࡈ >= BattleState.FightFeverTimer)
+            if (BattleSceneManager.GetInstance()._battle_state_prop >= BattleState.FightFeverTimer)
             {
                 return false;
             }
             // Dead targets are skipped unless the skill range code is 30.
-            if (null == target || (target.ࢹ && skill.exj.ࢣ != 30))
+            if (null == target || (target.ࢹ && skill.mSkillData.ࢣ != 30))
             {
                 return false;
             }
@@ -1973,7 +1973,7 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     return false;
                 }
-                if(0 == skill.ࡠ)
+                if(0 == skill.mSkillLevel)
                 {
                     return false;
                 }
@@ -1983,69 +1983,69 @@ public abstract class ActorDummy : MonoBehaviour
             // hit.
             if (null != this && skill.GetHitCounter(target, this) == 0)
             {
-                for (int i = 0; i < skill.ࡱ.ࢫ.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.enemyKillAddBuff.Count; i++)
                 {
-                    if (-1 == skill.ࡱ.ࢫ[i].ࢠ ||
-                        !target.msl.HasBuff(skill.ࡱ.ࢫ[i].ࢠ, skill.ࡱ.ࢫ[i].ࢷ, skill.ࡱ.ࢫ[i].ewb))
+                    if (-1 == skill.mExtraEffect.enemyKillAddBuff[i].buff ||
+                        !target.msl.HasBuff(skill.mExtraEffect.enemyKillAddBuff[i].buff, skill.mExtraEffect.enemyKillAddBuff[i].buff_id, skill.mExtraEffect.enemyKillAddBuff[i].para))
                     {
-                        TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.ࡱ.ࢫ[i].ewa) as TableBuff;
+                        TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.enemyKillAddBuff[i].value) as TableBuff;
                         if (buff.ࢀ == 0)
                         {
-                            target.msl.AddBuff(skill.ࡱ.ࢫ[i].ewa, this, ࡒ);
-                            if (0 != skill.ࡱ.ࢫ[i].ࡗ)
+                            target.msl.AddBuff(skill.mExtraEffect.enemyKillAddBuff[i].value, this, ࡒ);
+                            if (0 != skill.mExtraEffect.enemyKillAddBuff[i].effect)
                             {
-                                target.CreateEffect(skill.ࡱ.ࢫ[i].ࡗ);
+                                target.CreateEffect(skill.mExtraEffect.enemyKillAddBuff[i].effect);
                             }
                         }
                         else
                         {
-                            ProcessSkillBuff(buff, ࡒ, skill.ࡱ.ࢫ[i].ࡗ);
+                            ProcessSkillBuff(buff, ࡒ, skill.mExtraEffect.enemyKillAddBuff[i].effect);
                         }
-                        skill.ࡱ.TriggerEffect(this, 27);
+                        skill.mExtraEffect.TriggerEffect(this, 27);
                     }
                 }
 
                 ProcessSkillBuffToTarget (skill, target);
                 // Extra buffs apply only when caster and target are on the same side.
-                if (skill.ࡱ.ࡱ.Count != 0 && IsMonster() == target.IsMonster())
+                if (skill.mExtraEffect.ࡱ.Count != 0 && IsMonster() == target.IsMonster())
                 {
-                    for(int i = 0, to = skill.ࡱ.ࡱ.Count; i < to; i++)
+                    for(int i = 0, to = skill.mExtraEffect.ࡱ.Count; i < to; i++)
                     {
-                        ProcessSkillBuffToTarget (skill.ࡱ.ࡱ [i], skill, target);
+                        ProcessSkillBuffToTarget (skill.mExtraEffect.ࡱ [i], skill, target);
                     }
                 }
 
-                if (skill.ࡱ.ࡤ > 0)
+                if (skill.mExtraEffect.ࡤ > 0)
                 {
-                    target.ChangeMp(-target.ࡒ.exj.ࡅ * skill.ࡱ.ࡤ, DamageInfoManager.NumberLevel.Normal);
-                    skill.ࡱ.TriggerEffect(this, 13);
+                    target.ChangeMp(-target.ࡒ.mSkillData.ࡅ * skill.mExtraEffect.ࡤ, DamageInfoManager.NumberLevel.Normal);
+                    skill.mExtraEffect.TriggerEffect(this, 13);
                 }
-                if (skill.ࡱ.ࡣ > 0)
+                if (skill.mExtraEffect.ࡣ > 0)
                 {
                     if (target.msl.Clear(1, false) && aqz && !IsMonster())
                     {
                         DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
 
-                    skill.ࡱ.TriggerEffect(this, 10);
+                    skill.mExtraEffect.TriggerEffect(this, 10);
                 }
-                if(skill.ࡱ.ࢽ > 0)
+                if(skill.mExtraEffect.ࢽ > 0)
                 {
-                    target.ChangeMp(skill.ࡱ.ࢽ, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(skill.mExtraEffect.ࢽ, DamageInfoManager.NumberLevel.Normal);
                     target.CreateEffect(601093);
-                    skill.ࡱ.TriggerEffect(this, 18);
-                }else if(skill.ࡱ.ࢽ < 0)
+                    skill.mExtraEffect.TriggerEffect(this, 18);
+                }else if(skill.mExtraEffect.ࢽ < 0)
                 {
-                    target.ChangeMp(skill.ࡱ.ࢽ, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(skill.mExtraEffect.ࢽ, DamageInfoManager.NumberLevel.Normal);
                     target.CreateEffect(601020);
-                    skill.ࡱ.TriggerEffect(this, 18);
+                    skill.mExtraEffect.TriggerEffect(this, 18);
                 }
                 // Walks the summon upgrade chain up to ewv steps, stopping at 0 or at an entry
                 // that points to itself, then fires the summon's skill again.
-                if(skill.ࡱ.ewv > 0 && GetSummonsCount() > 0)
+                if(skill.mExtraEffect.ewv > 0 && GetSummonsCount() > 0)
                 {
                     SkillSummon summonItem = are[0].ࠀ;
-                    for (int i = 0; i < skill.ࡱ.ewv; i++)
+                    for (int i = 0; i < skill.mExtraEffect.ewv; i++)
                     {
                         if (0 == summonItem.pwv || summonItem.pwv == summonItem.ࡋ)
                         {
@@ -2054,44 +2054,44 @@ public abstract class ActorDummy : MonoBehaviour
                         summonItem = TableManager.GetInstance().GetData<SkillSummon>(summonItem.pwv);
                     }
                     SkillInfo summonSkill = new SkillInfo(are[0].ࡸ, 1);
-                    summonSkill.exk = summonItem;
+                    summonSkill.mEffectData = summonItem;
                     DetectAttackTarget(summonSkill);
                     ResetHitCounter(summonSkill);
                     ProcessSummonEffect(summonSkill, false);
                 }
-                if(skill.ࡱ.eww>0)
+                if(skill.mExtraEffect.eww>0)
                 {
                     msl.CheckMaskBuff();
                 }
-                if(null != skill.ࡱ.ewz)
+                if(null != skill.mExtraEffect.buffCountEffect)
                 {
-                    int cnt = target.msl.GetBuffCountByType (skill.ࡱ.ewz.ࡼ);
+                    int cnt = target.msl.GetBuffCountByType (skill.mExtraEffect.buffCountEffect.type);
                     if(cnt>0)
                     {
-                        ChangeMp (skill.ࡱ.ewz.ewf * cnt, DamageInfoManager.NumberLevel.Normal);
-                        if (null == skill.ࡱ.ewz.ewg)
+                        ChangeMp (skill.mExtraEffect.buffCountEffect.factor * cnt, DamageInfoManager.NumberLevel.Normal);
+                        if (null == skill.mExtraEffect.buffCountEffect.ewg)
                         {
-                            skill.ࡱ.ewz.ewg = new Dictionary<ActorDummy, float> ();
+                            skill.mExtraEffect.buffCountEffect.ewg = new Dictionary<ActorDummy, float> ();
                         }
-                        skill.ࡱ.ewz.ewg.Add (target, cnt * skill.ࡱ.ewz.ࣉ);
-                        int[] buffs = GHelper.toIntArray (skill.ࡱ.ewz.ࠂ);
+                        skill.mExtraEffect.buffCountEffect.ewg.Add (target, cnt * skill.mExtraEffect.buffCountEffect.factor_add);
+                        int[] buffs = GHelper.toIntArray (skill.mExtraEffect.buffCountEffect.ࠂ);
                         for (int i = 0; i < buffs.Length; i++)
                         {
                             target.msl.Remove (buffs [i]);
                         }
                     }
                 }
-                if(skill.ࡱ.exh > 0)
+                if(skill.mExtraEffect.exh > 0)
                 {
                     // Heal scales with the caster's current MP, and all of that MP is spent
                     // afterwards.
-                    float natureHeal = target.msf.ࡗ[0].aqd * (float)aqi.GetMp() * skill.ࡱ.exh;
+                    float natureHeal = target.msf.mFightAttribute[0].hp * (float)aqi.GetMp() * skill.mExtraEffect.exh;
                     target.BeHealed (natureHeal, DamageInfoManager.NumberLevel.Normal);
                     ChangeMp (-(float)msf.GetMp (), DamageInfoManager.NumberLevel.Normal);
                 }
             }
 
-            switch ((SkillManager.SkillEffect)skill.exj.ࢹ)
+            switch ((SkillManager.SkillEffect)skill.mSkillData.ࢹ)
             {
                 case SkillManager.SkillEffect.Hurt:
                     ProcessHurtEffect(skill, target);
@@ -2115,7 +2115,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         catch (Exception e)
         {
-            LogManager.GetInstance().LogException(name + "--->" + target + " has error in skill_"+aqv+".(id = "+skill.GetSkillId()+") " + ࠈ.msu, e, LogManager.ModuleFilter.Battle, null);
+            LogManager.GetInstance().LogException(name + "--->" + target + " has error in skill_"+aqv+".(id = "+skill.GetSkillId()+") " + ࠈ.State, e, LogManager.ModuleFilter.Battle, null);
         }
         return false;
     }
@@ -2131,7 +2131,7 @@ public abstract class ActorDummy : MonoBehaviour
         float bonus = 0f; 
         if (skill != null)
         {
-            bonus = skill.GetSkillEffectValue (aqi, SkillManager.ࠐ) * 100; 
+            bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
         }
         if (numPercent <= buff.pys + bonus)
         {
@@ -2151,7 +2151,7 @@ public abstract class ActorDummy : MonoBehaviour
             if (buff.ࢀ == 0)
             {
                 float numPercent = UnityEngine.Random.Range(0f, 100f);
-                float bonus = skill.GetSkillEffectValue (aqi, SkillManager.ࠐ) * 100;
+                float bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100;
                 if (numPercent <= buff.pys + bonus)
                 {
                     target.msl.AddBuff(buff, this, skill);
@@ -2230,7 +2230,7 @@ public abstract class ActorDummy : MonoBehaviour
                 float bonus = 0f; 
                 if (skill != null)
                 {
-                    bonus = skill.GetSkillEffectValue (aqi, SkillManager.ࠐ) * 100; 
+                    bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
                 }
                 if (numPercent <= buff.pys + bonus)
                 {
@@ -2250,12 +2250,12 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void ProcessHurtEffect(SkillInfo skill, ActorDummy target)
     {
-        SkillHurt sh = skill.exk as SkillHurt;
+        SkillHurt sh = skill.mEffectData as SkillHurt;
         ProcessHurtEffect (skill, target, sh, 100);
 
-        if (skill.ࡡ.Count == 1 && BattleSceneManager.GetInstance().IsFighting())
+        if (skill.hitTargets.Count == 1 && BattleSceneManager.GetInstance().IsFighting())
         {
-            List<ActorDummy> temp = TargetDetector.FindExtraTarget (this, skill.ࡡ [0], sh);
+            List<ActorDummy> temp = TargetDetector.FindExtraTarget (this, skill.hitTargets [0], sh);
             for (int i = 0; i < temp.Count; i++)
             {
                 ActorDummy dummy = temp [i];
@@ -2275,7 +2275,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void ProcessHurtEffect(SkillInfo skill, ActorDummy target, SkillHurt effect, int extraSkillRate)
     {
-        if ((int)BattleSceneManager.GetInstance().ࡈ < (int)BattleState.InitBattleActor || (int)BattleSceneManager.GetInstance().ࡈ >= (int)BattleState.FightFeverTimer)
+        if ((int)BattleSceneManager.GetInstance()._battle_state_prop < (int)BattleState.InitBattleActor || (int)BattleSceneManager.GetInstance()._battle_state_prop >= (int)BattleState.FightFeverTimer)
         {
             return;
         }
@@ -2284,17 +2284,17 @@ public abstract class ActorDummy : MonoBehaviour
 
         // Dodge is possible only for skills whose ࢴ is 0. Chance is target dodge minus caster
         // accuracy, clamped; 0.25 − 0.1 gives 15%.
-        if (skill.ࡱ.ࢴ == 0)
+        if (skill.mExtraEffect.ࢴ == 0)
         {
             float invDodge = UnityEngine.Random.Range(0f, 1f);
-            float dodge = Mathf.Clamp((float)target.msf.ࡗ[0].apu - (float)msf.ࡗ[0].apv, GameDefines.ࠁ, GameDefines.ࡣ);
+            float dodge = Mathf.Clamp((float)target.msf.mFightAttribute[0].miss_pro - (float)msf.mFightAttribute[0].hitrate_pro, GameDefines.ࠁ, GameDefines.ࡣ);
             if (invDodge < dodge)
             {
                 float resume = target.msl.GethpRecoverOnMiss();
                 if(!resume.Equals(0))
                 {
                     target.CreateEffect(601035);
-                    target.ChangeHp(target.msf.ࡗ[0].aqd * resume * target.msf.GetActorHealed(), DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeHp(target.msf.mFightAttribute[0].hp * resume * target.msf.GetActorHealed(), DamageInfoManager.NumberLevel.Normal);
                 }
 
                 NotifyEquipSkillDelegate(EquipmentSkill.evh, 1.0f);
@@ -2307,61 +2307,61 @@ public abstract class ActorDummy : MonoBehaviour
             // 计算伤害
             float orgDam = SkillManager.CalculateBaseHurt(skill, effect, this, target.msf);
             // 特殊效果：每点消耗魔法调整伤害
-            if (skill.ࡱ.exe > 0)
+            if (skill.mExtraEffect.exe > 0)
             {
                 // Each point of current MP adds exe of the damage: 100 MP with exe 0.01 doubles
                 // it. All MP is then spent.
-                orgDam += orgDam * aqi.GetMp() * skill.ࡱ.exe;
+                orgDam += orgDam * aqi.GetMp() * skill.mExtraEffect.exe;
                 ChangeMp(-(float)msf.GetMp(), DamageInfoManager.NumberLevel.Normal);
             }
             // 特殊效果：施法者身上的buff影响伤害
-            for (int i = 0; i < skill.ࡱ.exf.Count; i++)
+            for (int i = 0; i < skill.mExtraEffect.v_BuffCountEffect.Count; i++)
             {
-                BuffCountEffect bce = skill.ࡱ.exf[i];
-                int cnt = msl.GetBuffCountByID(bce.ࡃ, bce.ࡸ);
-                orgDam += orgDam * cnt * bce.ࢌ;
+                BuffCountEffect bce = skill.mExtraEffect.v_BuffCountEffect[i];
+                int cnt = msl.GetBuffCountByID(bce.id, bce.type);
+                orgDam += orgDam * cnt * bce.factor;
                 // Buffs counted for bonus damage are consumed.
-                aqs.Remove(bce.ࡃ, bce.ࡸ);
+                aqs.Remove(bce.id, bce.type);
             }
             // 特殊效果：宠物技能额外伤害
             if (target.msf.IsType (ActorType.Pet))
             {
-                orgDam += orgDam * skill.ࡱ.ews;
-                skill.ࡱ.TriggerEffect (this, 14);
+                orgDam += orgDam * skill.mExtraEffect.ews;
+                skill.mExtraEffect.TriggerEffect (this, 14);
             }
             // 特殊效果： 目标身上buff条件检查
-            for (int i = 0; i < skill.ࡱ.ࠈ.Count; i++)
+            for (int i = 0; i < skill.mExtraEffect.v_EnemyHurtBoost.Count; i++)
             {
-                if (skill.ࡱ.ࠈ[i].ࡈ == -1 || target.msl.HasBuff(skill.ࡱ.ࠈ[i].ࡈ, skill.ࡱ.ࠈ[i].evx, skill.ࡱ.ࠈ[i].evz ))
+                if (skill.mExtraEffect.v_EnemyHurtBoost[i].buff == -1 || target.msl.HasBuff(skill.mExtraEffect.v_EnemyHurtBoost[i].buff, skill.mExtraEffect.v_EnemyHurtBoost[i].buff_id, skill.mExtraEffect.v_EnemyHurtBoost[i].para ))
                 {
-                    orgDam *= skill.ࡱ.ࠈ[i].evy;
-                    skill.ࡱ.TriggerEffect(this, 16);
-                    if(skill.ࡱ.ࠈ[i].ࢮ != 0)
+                    orgDam *= skill.mExtraEffect.v_EnemyHurtBoost[i].boost;
+                    skill.mExtraEffect.TriggerEffect(this, 16);
+                    if(skill.mExtraEffect.v_EnemyHurtBoost[i].effect != 0)
                     {
-                        target.CreateEffect(skill.ࡱ.ࠈ[i].ࢮ);
+                        target.CreateEffect(skill.mExtraEffect.v_EnemyHurtBoost[i].effect);
                     }
                 }
             }
-            for (int i = 0; i < skill.ࡱ.ࡔ.Count; i++)
+            for (int i = 0; i < skill.mExtraEffect.ghostHurt.Count; i++)
             {
-                if (skill.ࡱ.ࡔ[i].ࡈ == -1 || msl.HasBuff(skill.ࡱ.ࡔ[i].ࡈ, skill.ࡱ.ࡔ[i].evx, skill.ࡱ.ࡔ[i].evz ))
+                if (skill.mExtraEffect.ghostHurt[i].buff == -1 || msl.HasBuff(skill.mExtraEffect.ghostHurt[i].buff, skill.mExtraEffect.ghostHurt[i].buff_id, skill.mExtraEffect.ghostHurt[i].para ))
                 {
-                    orgDam *= skill.ࡱ.ࡔ[i].evy;
-                    skill.ࡱ.TriggerEffect(this, 29);
-                    if (skill.ࡱ.ࡔ[i].ࢮ != 0)
+                    orgDam *= skill.mExtraEffect.ghostHurt[i].boost;
+                    skill.mExtraEffect.TriggerEffect(this, 29);
+                    if (skill.mExtraEffect.ghostHurt[i].effect != 0)
                     {
-                        target.CreateEffect(skill.ࡱ.ࡔ[i].ࢮ);
+                        target.CreateEffect(skill.mExtraEffect.ghostHurt[i].effect);
                     }
                 }
             }
             // 特殊效果：随机减少对方魔法值
-            for (int i = 0; i < skill.ࡱ.ewu.Count; i++)
+            for (int i = 0; i < skill.mExtraEffect.comsumMPToTargetBuff.Count; i++)
             {
-                if (UnityEngine.Random.Range(0, 100) < skill.ࡱ.ewu[i].ࡺ)
+                if (UnityEngine.Random.Range(0, 100) < skill.mExtraEffect.comsumMPToTargetBuff[i].odds)
                 {
-                    target.ChangeMp(skill.ࡱ.ewu[i].ࣄ, DamageInfoManager.NumberLevel.Normal);
-                    target.msl.AddBuff(skill.ࡱ.ewu[i].ewc, this, ࡒ);
-                    skill.ࡱ.TriggerEffect(this, 22);
+                    target.ChangeMp(skill.mExtraEffect.comsumMPToTargetBuff[i].mp, DamageInfoManager.NumberLevel.Normal);
+                    target.msl.AddBuff(skill.mExtraEffect.comsumMPToTargetBuff[i].buff, this, ࡒ);
+                    skill.mExtraEffect.TriggerEffect(this, 22);
                 }
             }
             // 伤害技能系数
@@ -2382,7 +2382,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             // 计算伤害加成
-            float attCri = (float)aqi.ࡗ[0].ࢉ + skill.ࡱ.ࢋ - (float)target.msf.ࡗ[0].apt;
+            float attCri = (float)aqi.mFightAttribute[0].cri_pro + skill.mExtraEffect.mCritAdd - (float)target.msf.mFightAttribute[0].anti_penetrate;
             attCri = Mathf.Clamp(attCri, GameDefines.kha, GameDefines.khb);
 
             float invCrit = UnityEngine.Random.Range(0f, 1f);
@@ -2390,24 +2390,24 @@ public abstract class ActorDummy : MonoBehaviour
             if (invCrit < attCri)
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.evf, 1.0f);
-                orgDam *= Mathf.Clamp((float)aqi.ࡗ[0].ࢩ, GameDefines.khc, GameDefines.khd);
+                orgDam *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.khc, GameDefines.khd);
                 damStyle = DamageInfoManager.NumberLevel.Cri;
-                for (int i = 0; i < skill.ࡱ.exa.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.exa.Count; i++)
                 {
-                    target.msl.AddBuff(skill.ࡱ.exa[i], this, skill);
+                    target.msl.AddBuff(skill.mExtraEffect.exa[i], this, skill);
                 }
             }
             float dfCri = UnityEngine.Random.Range(0f, 1f);
             // Parry chance is target parry minus caster penetration, clamped. Parry subtracts
             // 98–100% of the target's block value, never going below 0.
-            float defend = Mathf.Clamp((float)target.msf.ࡗ[0].ࡀ - (float)msf.ࡗ[0].ࣁ, GameDefines.kgt, GameDefines.kgu);
+            float defend = Mathf.Clamp((float)target.msf.mFightAttribute[0].parry_pro - (float)msf.mFightAttribute[0].pre_pro, GameDefines.kgt, GameDefines.kgu);
             if (dfCri < defend)
             {
                 target.NotifyEquipSkillDelegate(EquipmentSkill.evg, 1.0f);
                 DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, 
                     DamageInfoManager.TypeID.Parry, 0);
                 target.CreateEffect(601040);
-                orgDam -= UnityEngine.Random.Range(0.98f, 1.0f) * (float)target.msf.ࡗ[0].ࡇ;
+                orgDam -= UnityEngine.Random.Range(0.98f, 1.0f) * (float)target.msf.mFightAttribute[0].parry_number;
                 if (orgDam < 0)
                 {
                     orgDam = 0;
@@ -2416,33 +2416,33 @@ public abstract class ActorDummy : MonoBehaviour
                 if(!resume.Equals(0))
                 {
                     target.CreateEffect(601035);
-                    target.ChangeHp(target.msf.ࡗ[0].aqd * resume, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeHp(target.msf.mFightAttribute[0].hp * resume, DamageInfoManager.NumberLevel.Normal);
                 }
             }
-            if (skill.ࡱ.ࠋ != null)
+            if (skill.mExtraEffect.yuWenSkill != null)
             {
-                orgDam *= skill.ࡱ.ࠋ.ࣇ;
+                orgDam *= skill.mExtraEffect.yuWenSkill.hurt;
             }
-            if (skill.ࡱ.ࠎ != null)
+            if (skill.mExtraEffect.chengYaoJinskill != null)
             {
-                if ( skill.ࡱ.ࠎ.ewj != 0)
+                if ( skill.mExtraEffect.chengYaoJinskill.ewj != 0)
                 {
-                    orgDam *= skill.ࡱ.ࠎ.ࢺ * skill.ࡱ.ࠎ.ewj;
+                    orgDam *= skill.mExtraEffect.chengYaoJinskill.boost * skill.mExtraEffect.chengYaoJinskill.ewj;
                 }
             }
-            if(null != skill.ࡱ.ewz)
+            if(null != skill.mExtraEffect.buffCountEffect)
             {
-                if( null != skill.ࡱ.ewz.ewg && skill.ࡱ.ewz.ewg.ContainsKey(target))
+                if( null != skill.mExtraEffect.buffCountEffect.ewg && skill.mExtraEffect.buffCountEffect.ewg.ContainsKey(target))
                 {
-                    orgDam += orgDam * skill.ࡱ.ewz.ewg [target];
+                    orgDam += orgDam * skill.mExtraEffect.buffCountEffect.ewg [target];
                 }
             }
-            if (hitCnt == 0 && skill.ࡱ.exd > 0)
+            if (hitCnt == 0 && skill.mExtraEffect.exd > 0)
             {
-                orgDam += skill.ࡱ.exd;
+                orgDam += skill.mExtraEffect.exd;
             }
             
-            if (null != target.msm && BeheadSystem.GetInstance().ࢁ == 1 && target.IsMonster())
+            if (null != target.msm && BeheadSystem.GetInstance().SlashLayer == 1 && target.IsMonster())
             {
                 orgDam *= target.msm.GetSlashFactor();
             }
@@ -2450,23 +2450,23 @@ public abstract class ActorDummy : MonoBehaviour
             orgDam *= aqs.GetHurtBoost(target.msf);
 
             // The flat first-hit bonus is a fraction of the target's max HP.
-            if (hitCnt == 0 && aqi.ࡗ[0].aqh >= 0)
+            if (hitCnt == 0 && aqi.mFightAttribute[0].pro_hurt >= 0)
             {
-                orgDam += (float)aqi.ࡗ[0].aqh * (float)target.msf.ࡗ[0].aqd;
+                orgDam += (float)aqi.mFightAttribute[0].pro_hurt * (float)target.msf.mFightAttribute[0].hp;
             }
 
-            for (int i = 0; i < skill.ࡱ.ࠓ.Count; i++)
+            for (int i = 0; i < skill.mExtraEffect.XYType.Count; i++)
             {
                 // Each threshold the target's HP ratio falls below multiplies damage again.
-                if ((float)target.msf.GetHp() / (float)target.msf.ࡗ[0].aqd < skill.ࡱ.ࠓ[i].ࠚ)
+                if ((float)target.msf.GetHp() / (float)target.msf.mFightAttribute[0].hp < skill.mExtraEffect.XYType[i].x)
                 {
-                    orgDam *= skill.ࡱ.ࠓ[i].ࢲ;
+                    orgDam *= skill.mExtraEffect.XYType[i].y;
                 }
             }
 
             // Damage reduction is skipped when exg is above 0. mark picks which immunity text is
             // shown.
-            if (skill.ࡱ.exg <= 0)
+            if (skill.mExtraEffect.exg <= 0)
             {
                 int mark = 0;
                 float reducePercent = target.msl.GetHurtReduce(skill, out mark);
@@ -2508,46 +2508,46 @@ public abstract class ActorDummy : MonoBehaviour
             if (target.BeHit(this, effect.ࢺ, orgDam, shakeTime, damStyle))
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.evk, 1.0f);
-                for (int i = 0; i < skill.ࡱ.ࡽ.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.plus_MP_To_Target.Count; i++)
                 {
-                    if (((int)target.msf.ࣂ & skill.ࡱ.ࡽ[i].ࢮ) != 0)
+                    if (((int)target.msf.mjobType & skill.mExtraEffect.plus_MP_To_Target[i].filter) != 0)
                     {
                         continue;
                     }
-                    List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.ࡱ.ࡽ[i].ࡪ, TargetType.All);
+                    List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.mExtraEffect.plus_MP_To_Target[i].target, TargetType.All);
                     for (int j = 0; j < drinkTargets.Count; j++)
                     {
                         if (target.msf.IsType(ActorType.Pet))
                         {
-                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡽ[i].ࠆ, DamageInfoManager.NumberLevel.Normal);
+                            drinkTargets[j].ChangeMp(skill.mExtraEffect.plus_MP_To_Target[i].pet_plus, DamageInfoManager.NumberLevel.Normal);
                         }
                         else
                         {
-                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡽ[i].ࡇ, DamageInfoManager.NumberLevel.Normal);
+                            drinkTargets[j].ChangeMp(skill.mExtraEffect.plus_MP_To_Target[i].hero_plus, DamageInfoManager.NumberLevel.Normal);
                         }
                         drinkTargets[j].CreateEffect(601093);
                     }
-                    skill.ࡱ.TriggerEffect(this, 19);
+                    skill.mExtraEffect.TriggerEffect(this, 19);
                 }
             }
             else
             {
-                if(null != skill.ࡱ.ࠎ)
+                if(null != skill.mExtraEffect.chengYaoJinskill)
                 {
-                    if(UnityEngine.Random.Range(0.0f, 100.0f)<= skill.ࡱ.ࠎ.ࡓ)
+                    if(UnityEngine.Random.Range(0.0f, 100.0f)<= skill.mExtraEffect.chengYaoJinskill.odds)
                     {
                         // The stack counter grows on each successful roll; the buff applies once
                         // the count reaches ewh, and the head marker clears on the skill's last
                         // hit.
-                        if (++skill.ࡱ.ࠎ.ewj >= skill.ࡱ.ࠎ.ewh)
+                        if (++skill.mExtraEffect.chengYaoJinskill.ewj >= skill.mExtraEffect.chengYaoJinskill.level)
                         {
-                            target.msl.AddBuff(skill.ࡱ.ࠎ.ewi, this, ࡒ);
+                            target.msl.AddBuff(skill.mExtraEffect.chengYaoJinskill.buff, this, ࡒ);
                         }
-                        target.ࢡ.addBuff (skill.ࡱ.ࠎ.ࢤ , skill.ࡱ.ࠎ.ࢤ, skill.ࡱ.ࠎ.ewj);
+                        target.ࢡ.addBuff (skill.mExtraEffect.chengYaoJinskill.icon , skill.mExtraEffect.chengYaoJinskill.icon, skill.mExtraEffect.chengYaoJinskill.ewj);
                     }
                     if( hitCnt+1 == skill.ࢰ.Count)
                     {
-                        target.ࢡ.removeBuff (skill.ࡱ.ࠎ.ࢤ);
+                        target.ࢡ.removeBuff (skill.mExtraEffect.chengYaoJinskill.icon);
                     }
                 }
 
@@ -2556,9 +2556,9 @@ public abstract class ActorDummy : MonoBehaviour
                     Buff bf1 = aqs.GetFirstBuff (BuffPool.ࡢ);
                     // Adds the buff when one hit exceeds ࢅ percent of max HP, except for the
                     // ending skill.
-                    if (orgDam / (float)target.msf.ࡗ[0].aqd > bf1.aaw.ࢅ / 100f)
+                    if (orgDam / (float)target.msf.mFightAttribute[0].hp > bf1.m_Info.ࢅ / 100f)
                     {
-                        target.msl.AddBuff (bf1.aaw.ࢆ, this, ࡒ);
+                        target.msl.AddBuff (bf1.m_Info.ࢆ, this, ࡒ);
                     }
                 }
             }
@@ -2577,22 +2577,22 @@ public abstract class ActorDummy : MonoBehaviour
                     BeheadSystem.GetInstance().CheckLastGodSwordAttack();
                 }
                  
-                for (int i = 0; i < skill.ࡱ.exc.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.HpRecoverType.Count; i++)
                 {
-                    float addOn = orgDam * skill.ࡱ.exc[i].ࢍ;
+                    float addOn = orgDam * skill.mExtraEffect.HpRecoverType[i].value;
                     List<ActorDummy> frds = GetFriendList();
                     for (int j = 0; j < frds.Count; j++)
                     {
                         frds[j].ChangeHp(addOn, DamageInfoManager.NumberLevel.Normal);
-                        frds[j].CreateEffect(skill.ࡱ.exc[i].ࢾ);
+                        frds[j].CreateEffect(skill.mExtraEffect.HpRecoverType[i].effect);
                     }
                 }
             }
-            if (skill.ࡱ.ࠆ.Count != 0)
+            if (skill.mExtraEffect.ࠆ.Count != 0)
             {
-                for (int i = 0; i < skill.ࡱ.ࠆ.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.ࠆ.Count; i++)
                 {
-                    TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.ࡱ.ࠆ [i]) as TableBuff;
+                    TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.ࠆ [i]) as TableBuff;
                     ProcessSkillBuffToTarget (buff);
                 }
             }
@@ -2600,17 +2600,17 @@ public abstract class ActorDummy : MonoBehaviour
             aqt = null;
             target.ࢵ = null;
 
-            if (skill.ࡱ.ewo > 0)
+            if (skill.mExtraEffect.ewo > 0)
             {
                 target.BeBreak();
-                skill.ࡱ.TriggerEffect(this, 5);
+                skill.mExtraEffect.TriggerEffect(this, 5);
             }
-            else if (skill.exj.pwc == 3 && hitCnt < skill.ࢰ.Count)
+            else if (skill.mSkillData.pwc == 3 && hitCnt < skill.ࢰ.Count)
             {
                 // Undoes the per-hit percent to get the full single-hit value; more than 8% of max
                 // HP knocks the target back.
                 float singleDamage = orgDam / skill.ࢰ[hitCnt] * 100;
-                float yawDamage = singleDamage/(float)target.msf.ࡗ[0].aqd ;
+                float yawDamage = singleDamage/(float)target.msf.mFightAttribute[0].hp ;
                 if (yawDamage > 0.08f)
                 {
                     target.BeBreak();
@@ -2625,51 +2625,51 @@ public abstract class ActorDummy : MonoBehaviour
             if (hitCnt == 0)
             {
                 aqs.CheckBuffOnFirstHit(target);
-                if (skill.ࡱ.ewm != 0f)
+                if (skill.mExtraEffect.ewm != 0f)
                 {
-                    target.ChangeMp(-skill.ࡱ.ewm, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(-skill.mExtraEffect.ewm, DamageInfoManager.NumberLevel.Normal);
                     target.CreateEffect(601020);
-                    skill.ࡱ.TriggerEffect(this, 2);
+                    skill.mExtraEffect.TriggerEffect(this, 2);
                 }
-                if (skill.ࡱ.ewn != 0f)
+                if (skill.mExtraEffect.ewn != 0f)
                 {
-                    ChangeMp(skill.ࡱ.ewn, DamageInfoManager.NumberLevel.Normal);
+                    ChangeMp(skill.mExtraEffect.ewn, DamageInfoManager.NumberLevel.Normal);
                     CreateEffect(601093);
-                    skill.ࡱ.TriggerEffect(this, 3);
+                    skill.mExtraEffect.TriggerEffect(this, 3);
                 }
 
-                for(int i = 0; i < skill.ࡱ.ࡩ.Count; i++)
+                for(int i = 0; i < skill.mExtraEffect.vGiggleMPPlus.Count; i++)
                 {
-                    if (((int)target.msf.ࣂ & skill.ࡱ.ࡩ[i].ࢮ) != 0)
+                    if (((int)target.msf.mjobType & skill.mExtraEffect.vGiggleMPPlus[i].filter) != 0)
                     {
                         continue;
                     }
-                    List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.ࡱ.ࡩ[i].ࡪ, TargetType.All);
+                    List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.mExtraEffect.vGiggleMPPlus[i].target, TargetType.All);
                     for (int j = 0; j < drinkTargets.Count; j++)
                     {
                         if (target.msf.IsType(ActorType.Pet))
                         {
-                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡩ[i].ࠆ, DamageInfoManager.NumberLevel.Normal);
+                            drinkTargets[j].ChangeMp(skill.mExtraEffect.vGiggleMPPlus[i].pet_plus, DamageInfoManager.NumberLevel.Normal);
                         }
                         else
                         {
-                            drinkTargets[j].ChangeMp(skill.ࡱ.ࡩ[i].ࡇ, DamageInfoManager.NumberLevel.Normal);
+                            drinkTargets[j].ChangeMp(skill.mExtraEffect.vGiggleMPPlus[i].hero_plus, DamageInfoManager.NumberLevel.Normal);
                         }
                         drinkTargets[j].CreateEffect(601093);
                     }
-                    skill.ࡱ.TriggerEffect(this, 7);
+                    skill.mExtraEffect.TriggerEffect(this, 7);
                 }
-                if(skill.ࡱ.ewr > 0)
+                if(skill.mExtraEffect.ewr > 0)
                 {
                     if (target.msl.Clear(0, false) && aqz && !IsMonster())
                     {
                         DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
-                    skill.ࡱ.TriggerEffect(this, 11);
+                    skill.mExtraEffect.TriggerEffect(this, 11);
                 }
-                for(int i = 0; i < skill.ࡱ.ࢂ.Count; i++)
+                for(int i = 0; i < skill.mExtraEffect.v_DrawMP.Count; i++)
                 {
-                    float temp2 = skill.ࡱ.ࢂ[i].ࡒ * target.msf.GetMp();
+                    float temp2 = skill.mExtraEffect.v_DrawMP[i].ࡒ * target.msf.GetMp();
                     // The MP drained is capped at what the target has.
                     if(temp2 > target.msf.GetMp())
                     {
@@ -2679,47 +2679,47 @@ public abstract class ActorDummy : MonoBehaviour
                     {
                         target.ChangeMp(-temp2, DamageInfoManager.NumberLevel.Normal);
                         target.CreateEffect(601020);
-                        ChangeMp(temp2 * skill.ࡱ.ࢂ[i].ࡏ, DamageInfoManager.NumberLevel.Normal);
+                        ChangeMp(temp2 * skill.mExtraEffect.v_DrawMP[i].ࡏ, DamageInfoManager.NumberLevel.Normal);
                         CreateEffect(601093);
                     }
-                    skill.ࡱ.TriggerEffect(this, 12);
+                    skill.mExtraEffect.TriggerEffect(this, 12);
                 }
-                for (int i = 0; i < skill.ࡱ.ࣉ.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.v_CriticalAndAddBuff.Count; i++)
                 {
-                    if (-1 == skill.ࡱ.ࣉ[i].ࢠ ||
-                        target.msl.HasBuff(skill.ࡱ.ࣉ[i].ࢠ, skill.ࡱ.ࣉ[i].ࢷ, skill.ࡱ.ࣉ[i].ewb))
+                    if (-1 == skill.mExtraEffect.v_CriticalAndAddBuff[i].buff ||
+                        target.msl.HasBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].buff, skill.mExtraEffect.v_CriticalAndAddBuff[i].buff_id, skill.mExtraEffect.v_CriticalAndAddBuff[i].para))
                     {
-                        TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.ࡱ.ࣉ[i].ewa) as TableBuff;
+                        TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.v_CriticalAndAddBuff[i].value) as TableBuff;
                         if (buff.ࢀ == 0)
                         {
-                            target.msl.AddBuff(skill.ࡱ.ࣉ[i].ewa, this, ࡒ);
-                            if (0 != skill.ࡱ.ࣉ[i].ࡗ)
+                            target.msl.AddBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].value, this, ࡒ);
+                            if (0 != skill.mExtraEffect.v_CriticalAndAddBuff[i].effect)
                             {
-                                target.CreateEffect(skill.ࡱ.ࣉ[i].ࡗ);
+                                target.CreateEffect(skill.mExtraEffect.v_CriticalAndAddBuff[i].effect);
                             }
                         }
                         else
                         {
-                            ProcessSkillBuff(buff, ࡒ, skill.ࡱ.ࣉ[i].ࡗ);
+                            ProcessSkillBuff(buff, ࡒ, skill.mExtraEffect.v_CriticalAndAddBuff[i].effect);
                         }
-                        skill.ࡱ.TriggerEffect(this, 20);
+                        skill.mExtraEffect.TriggerEffect(this, 20);
                     }
                 }
 
-                for (int i = 0; i < skill.ࡱ.ࢵ.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.ࢵ.Count; i++)
                 {
-                    target.msl.ResetBuffTime(skill.ࡱ.ࢵ[i]);
+                    target.msl.ResetBuffTime(skill.mExtraEffect.ࢵ[i]);
                 }
 
-                if (null != skill.ࡱ.ࢶ)
+                if (null != skill.mExtraEffect.qinqiongSkill)
                 {
                     List<ActorDummy> temp = TargetDetector.FindMainTarget (this, GetFriendList (), GetEnemyList (), 6, TargetType.All);
                     if (temp.Count > 0)
                     {
                         // Stored on the effect data so OnQinQiongCallback can apply the heal when
                         // the effect arrives.
-                        skill.ࡱ.ࢶ.ewl = orgDam * skill.ࡱ.ࢶ.ࡗ * temp[0].msf.GetActorHealed();
-                        Effect ef = EffectManager.mtp.play (skill.ࡱ.ࢶ.ewk, target.msi, temp[0].msi, OnQinQiongCallback, skill.ࡱ.ࢶ);
+                        skill.mExtraEffect.qinqiongSkill.ewl = orgDam * skill.mExtraEffect.qinqiongSkill.value * temp[0].msf.GetActorHealed();
+                        Effect ef = EffectManager.mtp.play (skill.mExtraEffect.qinqiongSkill.effect, target.msi, temp[0].msi, OnQinQiongCallback, skill.mExtraEffect.qinqiongSkill);
                         if (null != ef)
                         {
                             target.AddEffect (ef);
@@ -2727,7 +2727,7 @@ public abstract class ActorDummy : MonoBehaviour
                     }
                 }
 
-                switch (skill.exj.pwc)
+                switch (skill.mSkillData.pwc)
                 {
                     case 1:
                     case 4:
@@ -2737,7 +2737,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             // 吸血
-            float blood = aqi.GetActorBlood(aqs.GetHpFeedBack() + skill.ࡱ.ewp + aqi.ࡗ[0].aqe);
+            float blood = aqi.GetActorBlood(aqs.GetHpFeedBack() + skill.mExtraEffect.ewp + aqi.mFightAttribute[0].blood);
             // Life steal rate combines buffs, skill and stats, then goes through GetActorBlood.
             if (blood > 0)
             {
@@ -2746,16 +2746,16 @@ public abstract class ActorDummy : MonoBehaviour
                 CreateEffect(601035);
             }
 
-            if(skill.ࡱ.ewp > 0)
+            if(skill.mExtraEffect.ewp > 0)
             {
-                skill.ࡱ.TriggerEffect(this, 6);
+                skill.mExtraEffect.TriggerEffect(this, 6);
             }
             // 特殊效果
-            if (null != ࡇ && skill.ࡱ.ewq != 0)
+            if (null != ࡇ && skill.mExtraEffect.ewq != 0)
             {
-                ࡇ.ChangeHp(orgDam * skill.ࡱ.ewq, DamageInfoManager.NumberLevel.Normal);
+                ࡇ.ChangeHp(orgDam * skill.mExtraEffect.ewq, DamageInfoManager.NumberLevel.Normal);
                 ࡇ.CreateEffect(601035);
-                skill.ࡱ.TriggerEffect(this, 8);
+                skill.mExtraEffect.TriggerEffect(this, 8);
             }
     }
 
@@ -2772,26 +2772,26 @@ public abstract class ActorDummy : MonoBehaviour
         float treatment = SkillManager.CalculateBaseHeal(skill, aqi, target.msf);
         DamageInfoManager.NumberLevel critgStyle = DamageInfoManager.NumberLevel.Normal;
         float invTreat = UnityEngine.Random.Range(0f, 1f);
-        float treat = Mathf.Clamp((float)aqi.ࡗ[0].ࢉ, GameDefines.kha, GameDefines.khb);
+        float treat = Mathf.Clamp((float)aqi.mFightAttribute[0].cri_pro, GameDefines.kha, GameDefines.khb);
         if (invTreat < treat)
         {
-            treatment *= Mathf.Clamp((float)aqi.ࡗ[0].ࢩ, GameDefines.khc, GameDefines.khd);
+            treatment *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.khc, GameDefines.khd);
             critgStyle = DamageInfoManager.NumberLevel.Cri;
         }
-        if (skill.ࡱ.ࢡ > 0)
+        if (skill.mExtraEffect.ࢡ > 0)
         {
             treatment += BeheadSystem.GetInstance().GetEnemyHealAmountInPile (IsMonster()) * target.msf.GetActorHealed();
-            skill.ࡱ.TriggerEffect (this, 17);
+            skill.mExtraEffect.TriggerEffect (this, 17);
         }
-        if (skill.ࡱ.ࠋ != null)
+        if (skill.mExtraEffect.yuWenSkill != null)
         {
-            treatment *= skill.ࡱ.ࠋ.ࣇ;
+            treatment *= skill.mExtraEffect.yuWenSkill.hurt;
         }
-        for (int i = 0; i < skill.ࡱ.ࠕ.Count;i++)
+        for (int i = 0; i < skill.mExtraEffect.PanguType.Count;i++)
         {
-            if ((float)aqi.GetHp() / (float)aqi.ࡗ[0].aqd > skill.ࡱ.ࠕ[i].ࡹ)
+            if ((float)aqi.GetHp() / (float)aqi.mFightAttribute[0].hp > skill.mExtraEffect.PanguType[i].hp)
             {
-                ChangeMp(skill.ࡱ.ࠕ[i].ࢺ, DamageInfoManager.NumberLevel.Normal);
+                ChangeMp(skill.mExtraEffect.PanguType[i].mp, DamageInfoManager.NumberLevel.Normal);
             }
         }
         if (aqz && target.HpLessThan(0.8f)  && !IsMonster())
@@ -2801,7 +2801,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         target.NotifyEquipSkillDelegate(EquipmentSkill.ࡤ, 1.0f);
         target.BeHealed(treatment, critgStyle);
-        SkillHeal sh = skill.exk as SkillHeal;
+        SkillHeal sh = skill.mEffectData as SkillHeal;
         target.CreateEffect(sh.ࡖ);
     }
 
@@ -2822,7 +2822,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         else
         {
-            summon = skill.exk as SkillSummon;
+            summon = skill.mEffectData as SkillSummon;
         }
 
         List<int> sumIDList = SkillManager.GetSummonIds(summon.pwr);
@@ -2835,11 +2835,11 @@ public abstract class ActorDummy : MonoBehaviour
             ActorDummy sumDummy = null;
             if (IsMonster())
             {
-                sumDummy = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().ࣃ, sumInfo.ࠈ, sumInfo.puj, sumInfo);
+                sumDummy = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, sumInfo.ࠈ, sumInfo.puj, sumInfo);
             }
             else
             {
-                sumDummy = HeroManager.GetInstance().CreateHeroDummy(sumInfo.ࠈ, sumInfo.puj, (int)msf.ࢭ);
+                sumDummy = HeroManager.GetInstance().CreateHeroDummy(sumInfo.ࠈ, sumInfo.puj, (int)msf.mHeroNextLv);
             }
 
             if (null != sumDummy)
@@ -2853,12 +2853,12 @@ public abstract class ActorDummy : MonoBehaviour
                 // At most three entries are copied, as percentages; 150 becomes 1.5.
                 for (int j = 0; j < sumInfo.ࡋ.Length && j < 3; j++)
                 {
-                    sumDummy.msf.ࡌ[j] = sumInfo.ࡋ[j] * 0.01f;
+                    sumDummy.msf.m_gainAppendCoefficients[j] = sumInfo.ࡋ[j] * 0.01f;
                 }
 
                 sumDummy.msf.ResetTalentSkill(sumInfo.ࢿ, sumInfo.ࢅ, sumInfo.ࠇ);
                 sumDummy.msf.UpdateFightAttribute(aqi);
-                sumDummy.msf.ࡗ[0].aqf = (MyFloat)((float)sumDummy.msf.ࡗ[0].aqf  + sumInfo.puk);
+                sumDummy.msf.mFightAttribute[0].mp = (MyFloat)((float)sumDummy.msf.mFightAttribute[0].mp  + sumInfo.puk);
                 BattleSceneManager.GetInstance().CreateModelResourceImmediately(sumDummy);
                 sumDummy.SetLayer(this);
                 #endregion
@@ -2872,14 +2872,14 @@ public abstract class ActorDummy : MonoBehaviour
                         {
                             ActorDummy master = null;
                             float min = float.MaxValue;
-                            for (int j = 0; j < skill.ࡡ.Count; j++)
+                            for (int j = 0; j < skill.hitTargets.Count; j++)
                             {
-                                float distance = BattlePerform.CalculateDistance(skill.ࡡ[j], this);
+                                float distance = BattlePerform.CalculateDistance(skill.hitTargets[j], this);
 
                                 if (distance < min)
                                 {
                                     min = distance;
-                                    master = skill.ࡡ[j];
+                                    master = skill.hitTargets[j];
                                 }
                             }
                             // With no targets the method returns at once, so later summons and the
@@ -2889,10 +2889,10 @@ public abstract class ActorDummy : MonoBehaviour
                                 return;
                             }
 
-                            int skillRange = skill.exj.ࢣ;
+                            int skillRange = skill.mSkillData.ࢣ;
 
                             sumDummy.aqj = master.aqj;
-                            BattlePerform.FindSummonPosition(IsMonster(), sumDummy, skillRange, aqi.ࣂ, i, sumIDList.Count);
+                            BattlePerform.FindSummonPosition(IsMonster(), sumDummy, skillRange, aqi.mjobType, i, sumIDList.Count);
                         }
                         break;
                     case 2:
@@ -2937,21 +2937,21 @@ public abstract class ActorDummy : MonoBehaviour
                     sumDummy.InitPassivitySkillBuffs (summon.pwu);
                 }
 
-                EffectManager.mtp.play (summon.pwt, sumDummy.msi, sumDummy.ࡒ.ࡡ, null, null );
+                EffectManager.mtp.play (summon.pwt, sumDummy.msi, sumDummy.ࡒ.hitTargets, null, null );
 
                 sumDummy.ࠄ = summon.ࡏ;
                 sumDummy.ࡇ = this;
                 sumDummy.ࡍ= summon.ࢴ;
                 sumDummy.arf = summon.ࠇ == 1;
                 sumDummy.ࠀ = summon;
-                sumDummy.ࡸ = skill.ࣂ;
+                sumDummy.ࡸ = skill.SkillIDBase;
                 are.Add(sumDummy);
                 BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
                 BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
             }
         }
 
-        BattleSceneManager.GetInstance().mvx.ResetAISolution();
+        BattleSceneManager.GetInstance()._ai.ResetAISolution();
     }
 
     /// <summary>
@@ -2965,7 +2965,7 @@ public abstract class ActorDummy : MonoBehaviour
             return false;
         }
 
-        SkillMorph inf = skill.exk as SkillMorph;
+        SkillMorph inf = skill.mEffectData as SkillMorph;
         ࠒ = inf.pwq;
 
         TransformFromTo (0, 1);
@@ -3003,7 +3003,7 @@ public abstract class ActorDummy : MonoBehaviour
         BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
         BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
 
-        if (BeheadSystem.GetInstance().ࢁ == 0)
+        if (BeheadSystem.GetInstance().SlashLayer == 0)
         {
             if (from == 0)
             {
@@ -3023,13 +3023,13 @@ public abstract class ActorDummy : MonoBehaviour
     { 
         for(int i = 0; i< ࢰ.Count;i++ )
         {
-            if (ࢰ[i]!=null && null != ࢰ[i].ࡺ)
+            if (ࢰ[i]!=null && null != ࢰ[i].mGameObject)
             {
-                Vector3 effPos = ࢰ[i].ࡺ.transform.localPosition;
-                Quaternion effRot = ࢰ[i].ࡺ.transform.localRotation;
+                Vector3 effPos = ࢰ[i].mGameObject.transform.localPosition;
+                Quaternion effRot = ࢰ[i].mGameObject.transform.localRotation;
                 ࢰ[i].TransferTarget(msi);
-                ࢰ[i].ࡺ.transform.localPosition = effPos;
-                 ࢰ[i].ࡺ.transform.localRotation = effRot;
+                ࢰ[i].mGameObject.transform.localPosition = effPos;
+                 ࢰ[i].mGameObject.transform.localRotation = effRot;
             }
         }
     }
@@ -3040,7 +3040,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void CheckRestTime()
     {
-        if(BeheadSystem.GetInstance().ࡁ)
+        if(BeheadSystem.GetInstance().IsEnterPile)
         {
             return;
         }
@@ -3150,7 +3150,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (!ࢹ)
         {
             ResetAllTriggers ();
-            ࡊ[ࢴ].SetTrigger(ActorState.ࡸ[anim]);
+            ࡊ[ࢴ].SetTrigger(ActorState.SKILL_ANIMATION_HASH[anim]);
         }
         if (cleanUpEffects)
         {
@@ -3170,16 +3170,16 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (ࢴ == 0)
         {
-            for (int i = 0; i < aqi.ࡰ.Count; i++)
+            for (int i = 0; i < aqi.m_UsedTriggers.Count; i++)
             {
-                ࡊ[0].ResetTrigger (aqi.ࡰ [i]);
+                ࡊ[0].ResetTrigger (aqi.m_UsedTriggers [i]);
             }
         }
         else
         {
-            for (int i = 0; i < aqi.apm.Count; i++)
+            for (int i = 0; i < aqi.m_skillTriggers.Count; i++)
             {
-                ࡊ[1].ResetTrigger (aqi.apm [i]);
+                ࡊ[1].ResetTrigger (aqi.m_skillTriggers [i]);
             }
         }
     }
@@ -3215,10 +3215,10 @@ public abstract class ActorDummy : MonoBehaviour
         aqv = idx;
         SkillBreak();
 
-        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.ࣂ);
+        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
 
-        PlayAnimation (ࡒ.exj.ࢃ);
-        ࡒ.ࡡ = allTargets;
+        PlayAnimation (ࡒ.mSkillData.ࢃ);
+        ࡒ.hitTargets = allTargets;
         ResetHitCounter (ࡒ);
         ResetSkillEvents ();
     }
@@ -3238,7 +3238,7 @@ public abstract class ActorDummy : MonoBehaviour
         ࡊ[ࢴ].applyRootMotion = false;
 
         aqv = skillIdx;
-        float cost = -ࡒ.exj.ࡅ + ࡒ.ࡱ.ࢠ - aqi.ࡗ[0].ࡧ;
+        float cost = -ࡒ.mSkillData.ࡅ + ࡒ.mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save;
         if (cost > aqi.GetMp())
         {
             return ;
@@ -3247,7 +3247,7 @@ public abstract class ActorDummy : MonoBehaviour
         AudioSystem.mnf.play (158);
         SkillBreak();
 
-        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.ࣂ);
+        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
 
         DetectAttackTarget (ࡒ);
 
@@ -3270,7 +3270,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         ࡒ.ResetExtraEffectValue (this);
 
-        if (IsMonster () && (ࡒ.exj.ࡥ & 257) != 0)
+        if (IsMonster () && (ࡒ.mSkillData.ࡥ & 257) != 0)
         {
             BattleSceneManager.GetInstance().FingerOutDefendSkill();
         }
@@ -3280,7 +3280,7 @@ public abstract class ActorDummy : MonoBehaviour
         BeheadSystem.GetInstance().EntryPile(this);
 
         // Animation speed for the skill; a result of 0 or below falls back to 1.
-        ara = ࡒ.exn / BeheadSystem.GetInstance ().ࢷ;
+        ara = ࡒ.mWeight / BeheadSystem.GetInstance ().m_pile_time;
 
         if (ara <= 0)
         {
@@ -3312,16 +3312,16 @@ public abstract class ActorDummy : MonoBehaviour
 
         SkillBreak();
         SEToolkit.PlayEffectSE(ࢊ[(int)ࡿ]);
-        AudioSystem.mnf.play(aqi.msa.ࡋ);
+        AudioSystem.mnf.play(aqi.mHeroData.ࡋ);
     }
 
     public void SetNextSkill(int idx)
     {
         ࣅ = idx;
         ࡧ = 0;
-        if(aqi.ࢳ[ࢴ][ࣅ] != null)
+        if(aqi.GetSkillInfo[ࢴ][ࣅ] != null)
         {
-            aqi.ࢳ[ࢴ][ࣅ].ResetExtraEffectValue(this);
+            aqi.GetSkillInfo[ࢴ][ࣅ].ResetExtraEffectValue(this);
         }
     }
 
@@ -3338,13 +3338,13 @@ public abstract class ActorDummy : MonoBehaviour
                 return;
             }
             ࡊ[ࢴ].applyRootMotion = false;
-            ࡧ = aqi.msa.ࠋ;
-            if (aqw >= aqi.ࢣ[ࢴ].Length)
+            ࡧ = aqi.mHeroData.ࠋ;
+            if (aqw >= aqi.m_SkillLoops[ࢴ].Length)
             {
                 aqw = 0;
             }
-            aqv = aqi.ࢣ[ࢴ][aqw];
-            if (null == ࡒ || 0 == ࡒ.ࡠ)
+            aqv = aqi.m_SkillLoops[ࢴ][aqw];
+            if (null == ࡒ || 0 == ࡒ.mSkillLevel)
             {
                 aqv = 0;
             }
@@ -3357,7 +3357,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 ࡒ.ResetExtraEffectValue(this);
             }
-            if(aqs.GetDisablePlaySkill(ࡒ.exj.pwc))
+            if(aqs.GetDisablePlaySkill(ࡒ.mSkillData.pwc))
             {
                 return ;
             }
@@ -3365,17 +3365,17 @@ public abstract class ActorDummy : MonoBehaviour
             aqk = false;
             aqz = false;
             SkillBreak();
-            ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.ࣂ);
+            ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
             if (!ࢆ)
             {
                 UpdatePosition(BattleSceneManager.GetInstance().GetFightRoundTrans());
             }
             aqw++;
-            if (aqw >= aqi.ࢣ[ࢴ].Length)
+            if (aqw >= aqi.m_SkillLoops[ࢴ].Length)
             {
                 aqw = 0;
             }
-            if (aqv > 0 && ࡒ.exj.ࢣ == 10)
+            if (aqv > 0 && ࡒ.mSkillData.ࢣ == 10)
             {
                 CreateEffect(401061);
             }
@@ -3385,13 +3385,13 @@ public abstract class ActorDummy : MonoBehaviour
             PlaySkillAnimation();
 
             // A normal attack grants MP, clamped between kgv and kgw.
-            float cost = Mathf.Clamp(ࡒ.exj.ࡅ + (float)msf.ࡗ[0].ࢽ + aqs.GetExtraMPRecover (), GameDefines.kgv, GameDefines.kgw);
+            float cost = Mathf.Clamp(ࡒ.mSkillData.ࡅ + (float)msf.mFightAttribute[0].mp_recover + aqs.GetExtraMPRecover (), GameDefines.kgv, GameDefines.kgw);
             ChangeMp(cost, DamageInfoManager.NumberLevel.None);
             aqs.CheckBuffOnAttack();
 
             if (aqv == SkillManager.ࠒ)
             {
-                BeheadSystem.GetInstance().mnm.showSkillTip(this, 1, ࡒ.GetSkillId());
+                BeheadSystem.GetInstance().CurBattleWindow.showSkillTip(this, 1, ࡒ.GetSkillId());
             }
         }
         catch(Exception e)
@@ -3406,14 +3406,14 @@ public abstract class ActorDummy : MonoBehaviour
 
         // With a chance of ࠑ percent, checked per qualifying target, plays the alternate skill
         // animation and triggers its extra skill instead.
-        if(null != ࡒ.ࡱ.ewy)
+        if(null != ࡒ.mExtraEffect.replaceSkillInfo)
         {
-            for(int i = 0, to = ࡒ.ࡡ.Count;i<to;i++)
+            for(int i = 0, to = ࡒ.hitTargets.Count;i<to;i++)
             {
-                if (0 == ࡒ.ࡱ.ewy.ࡐ || ࡒ.ࡡ[i].msl.HasBuff(ࡒ.ࡱ.ewy.ࡐ))
+                if (0 == ࡒ.mExtraEffect.replaceSkillInfo.buff || ࡒ.hitTargets[i].msl.HasBuff(ࡒ.mExtraEffect.replaceSkillInfo.buff))
                 {
                     int per = UnityEngine.Random.Range(0, 100);
-                    if (per <= ࡒ.ࡱ.ewy.ࠑ)
+                    if (per <= ࡒ.mExtraEffect.replaceSkillInfo.odds)
                     {
                         added = true;
                         break;
@@ -3424,12 +3424,12 @@ public abstract class ActorDummy : MonoBehaviour
 
         if (added)
         {   
-            PlayAnimation ("Skill " + ࡒ.ࡱ.ewy.ࡷ, true);
-            TriggerExtraSkill (ࡒ.ࡱ.ewy.ewe, ࡒ.ࡡ);
+            PlayAnimation ("Skill " + ࡒ.mExtraEffect.replaceSkillInfo.anim, true);
+            TriggerExtraSkill (ࡒ.mExtraEffect.replaceSkillInfo.skill, ࡒ.hitTargets);
         }
         else
         {
-            PlayAnimation (ࡒ.exj.ࢃ);
+            PlayAnimation (ࡒ.mSkillData.ࢃ);
             ResetSkillEvents ();
         }
     }
@@ -3443,14 +3443,14 @@ public abstract class ActorDummy : MonoBehaviour
         if (false == aqz &&
             false == ࢆ &&
             true == ࢀ &&
-            BeheadSystem.GetInstance().ࢁ == 0 &&
-            !BeheadSystem.GetInstance().ࢳ &&
-            !BeheadSystem.GetInstance().ࠀ &&
+            BeheadSystem.GetInstance().SlashLayer == 0 &&
+            !BeheadSystem.GetInstance().IsStartedSlashLayer &&
+            !BeheadSystem.GetInstance().IsPilePaused &&
             !ࠇ &&
             ࡷ[ࢴ].CanPlayEndingSkill() &&
             BattleSceneManager.GetInstance().IsFighting() &&
-            0 < aqi.ࢳ[ࢴ][index].ࡠ &&
-            aqi.GetMp() >= -aqi.ࢳ[ࢴ][index].exj.ࡅ + aqi.ࢳ[ࢴ][index].ࡱ.ࢠ - aqi.ࡗ[0].ࡧ &&
+            0 < aqi.GetSkillInfo[ࢴ][index].mSkillLevel &&
+            aqi.GetMp() >= -aqi.GetSkillInfo[ࢴ][index].mSkillData.ࡅ + aqi.GetSkillInfo[ࢴ][index].mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save &&
             !msl.GetDisableFinnalSkill(index))
         {
             return true;
@@ -3476,7 +3476,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void FaceToTarget(GameObject target, GameDefines.PrivotPoint privot = GameDefines.PrivotPoint.Root)
     {
-        GameObject showTarget = GHelper.getSubGameObjectByPath(target, FxController.aul[(int)privot]);
+        GameObject showTarget = GHelper.getSubGameObjectByPath(target, FxController.mountPointPath[(int)privot]);
 
         Vector3 player = showTarget.transform.position;
         player.y = msi.transform.position.y;
@@ -3512,11 +3512,11 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void BeBreak()
     {
-        if (ࡒ.exj.pwc != 1 && ࡒ.exj.pwc != 4)
+        if (ࡒ.mSkillData.pwc != 1 && ࡒ.mSkillData.pwc != 4)
         {
             return;
         }
-        if (ࡒ.exj.pwd == 0)
+        if (ࡒ.mSkillData.pwd == 0)
         {
             return;
         }
@@ -3527,7 +3527,7 @@ public abstract class ActorDummy : MonoBehaviour
         ࢅ = true;
         SkillBreak();
         PlayAnimation("Hit", true);
-        if(BeheadSystem.GetInstance ().ࡁ)
+        if(BeheadSystem.GetInstance ().IsEnterPile)
         {
             Resume (true);
         }
@@ -3558,7 +3558,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected HurtAmount CheckHurtAmount(float hurtVal, ActorDummy target)
     {
-        float per = hurtVal / target.msf.ࡗ[0].aqd;
+        float per = hurtVal / target.msf.mFightAttribute[0].hp;
         if (per <= 0)
         {
             return HurtAmount.None;
@@ -3646,16 +3646,16 @@ public abstract class ActorDummy : MonoBehaviour
         } else
         {
             float animatorSpeed = 1.0f;
-            if(BattleSceneManager.GetInstance().ࡈ == BattleState.Fighting)
+            if(BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Fighting)
             {
                 animatorSpeed = aqi.GetActorSpeed();
             }
-            else if(BattleSceneManager.GetInstance().ࡈ == BattleState.Slash)
+            else if(BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Slash)
             {
-                animatorSpeed = BattleSceneManager.GetInstance().ࠊ;
+                animatorSpeed = BattleSceneManager.GetInstance().itemSpeedUpTime;
                 if(animatorSpeed == 0)
                 {
-                    animatorSpeed = aqi.ࡗ[0].aqg;
+                    animatorSpeed = aqi.mFightAttribute[0].quick;
                 }
             }
 
@@ -3698,8 +3698,8 @@ public abstract class ActorDummy : MonoBehaviour
     public void ResetHitCounter(SkillInfo skill)
     {
         skill.ࡆ = true;
-        skill.exo.Clear();
-        skill.exq.Clear();
+        skill.hitCounter.Clear();
+        skill.missCounter.Clear();
     }
 
     public int GetSummonsCount()
@@ -3814,7 +3814,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public bool HpLessThan (float rate)
     {
-        return (float)msf.GetHp () <= (float)msf.ࡗ [0].aqd * rate;
+        return (float)msf.GetHp () <= (float)msf.mFightAttribute [0].hp * rate;
     }
 
     /// <summary>
@@ -3828,8 +3828,8 @@ public abstract class ActorDummy : MonoBehaviour
             Buff bu = aqs.GetFirstBuff(68);
             PlayAnimation("Die", true);
             ࢹ = true; 
-            ࢣ = bu.aaw.ࢅ * 0.01f;
-            rebornBuffId = bu.aaw.ࢆ;
+            ࢣ = bu.m_Info.ࢅ * 0.01f;
+            rebornBuffId = bu.m_Info.ࢆ;
             aqs.RebornClear();
             aqi.notify(0);
             return true;
@@ -3885,7 +3885,7 @@ public abstract class ActorDummy : MonoBehaviour
         for(int i = 0; i < targets.Count; i++)
         {
             Buff buff = targets[i].msl.GetFirstBuff(88);
-            if(null!= buff && buff.aba <= 0)
+            if(null!= buff && buff.m_StartTime <= 0)
             {
                 StartCoroutine(TriggerBuff88(buff, targets[i]));
                 break;
@@ -3899,21 +3899,21 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     private IEnumerator TriggerBuff88(Buff buff, ActorDummy target)
     {
-        yield return new WaitForSeconds(buff.aaw.pyw * 0.001f);
-        buff.aba = buff.aaw.ࠨ;
+        yield return new WaitForSeconds(buff.m_Info.pyw * 0.001f);
+        buff.m_StartTime = buff.m_Info.ࠨ;
 
-        target.aqs.AddBuff(buff.aaw.ࢅ, target, null);
-        target.ChangeMp(buff.aaw.ࢆ,DamageInfoManager.NumberLevel.Normal);
+        target.aqs.AddBuff(buff.m_Info.ࢅ, target, null);
+        target.ChangeMp(buff.m_Info.ࢆ,DamageInfoManager.NumberLevel.Normal);
     }
 
     public void ResetSkillEvents()
     {
-        aqr[ࢴ].msv = ࡒ.ࡃ;
+        aqr[ࢴ].EventSource = ࡒ.mEvents;
     }
 
     public void ClearSkillEvents ()
     {
-        aqr[ࢴ].msv = null;
+        aqr[ࢴ].EventSource = null;
     }
 
     protected virtual void Start()
@@ -3952,7 +3952,7 @@ public abstract class ActorDummy : MonoBehaviour
         //转向目标
         UpdateOrientation();
         //上次攻击，休息时间
-        if (!BeheadSystem.GetInstance ().ࡁ && !ࠇ)
+        if (!BeheadSystem.GetInstance ().IsEnterPile && !ࠇ)
         {
             ࡧ -= Time.deltaTime * ࡏ.speed;
         }
@@ -3983,7 +3983,7 @@ public abstract class ActorDummy : MonoBehaviour
                 ࡊ[ࢴ].applyRootMotion = true;
                 return;
             }
-            else if(BattleSceneManager.GetInstance().ࡈ == BattleState.Moving)
+            else if(BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Moving)
             {
                 BattleSceneManager.GetInstance().OnHeroReadyFight(gameObject);
                 FaceToNearestEnemy();
@@ -4024,17 +4024,17 @@ public abstract class ActorDummy : MonoBehaviour
         if (aqs.HasBuff(89))
         {
             bf1 = aqs.GetFirstBuff(89);
-            if (hurt / (float)aqi.ࡗ[0].aqd > bf1.aaw.ࠨ)
+            if (hurt / (float)aqi.mFightAttribute[0].hp > bf1.m_Info.ࠨ)
             {
-                aqs.AddBuff(bf1.aaw.ࢅ, this);
+                aqs.AddBuff(bf1.m_Info.ࢅ, this);
             }
         }
         Buff bf2 = msl.GetFirstBuff(74);
-        if (null != bf2 && null != bf2.aax)
+        if (null != bf2 && null != bf2.m_Origin)
         {
-            float temp = bf2.aaw.ࢅ * 0.0001f * hurt;
-            bf2.aax.BeHit(target, hitAnim, temp, 0, DamageInfoManager.NumberLevel.Normal);
-            hurt = bf2.aaw.ࢆ * 0.0001f * hurt;
+            float temp = bf2.m_Info.ࢅ * 0.0001f * hurt;
+            bf2.m_Origin.BeHit(target, hitAnim, temp, 0, DamageInfoManager.NumberLevel.Normal);
+            hurt = bf2.m_Info.ࢆ * 0.0001f * hurt;
         }
 
         if(style==DamageInfoManager.NumberLevel.Normal)
@@ -4048,7 +4048,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         bool died = ChangeHp(-hurt, style, target.ࡽ);
 
-        if (died && BeheadSystem.GetInstance().ࡁ)
+        if (died && BeheadSystem.GetInstance().IsEnterPile)
         {
             AddRenderMaterial (ari [hitAnim]);
             ࡿ = (DeadStyle)hitAnim;
@@ -4079,7 +4079,7 @@ public abstract class ActorDummy : MonoBehaviour
                 target.msl.AddBuff (buffID, this);
             }
 
-            if (!BeheadSystem.GetInstance ().ࡁ)
+            if (!BeheadSystem.GetInstance ().IsEnterPile)
             {
                 counterID = aqs.GetStrikeBackSkill (false);
                 if (counterID != 0 && target.GetType () != typeof(PetDummy))
@@ -4102,7 +4102,7 @@ public abstract class ActorDummy : MonoBehaviour
                 break;
             case HurtAmount.Little:
                 CreateEffect(effect.ࠉ[0]);
-                if (BeheadSystem.GetInstance().ࡍ)
+                if (BeheadSystem.GetInstance().IsEnterPile)
                 {   
                     duratime = 100;
                     BattleCameraDummy.GetInstance().ShakeCamera(0.2f, 0.2f, 0.1f);
@@ -4191,7 +4191,7 @@ public abstract class ActorDummy : MonoBehaviour
         if(!percentge.Equals(0))
         {
             CreateEffect(601021);
-            ChangeHp((float)aqi.ࡗ[0].aqd * percentge, DamageInfoManager.NumberLevel.Normal);
+            ChangeHp((float)aqi.mFightAttribute[0].hp * percentge, DamageInfoManager.NumberLevel.Normal);
         }
 
         float mp = aqs.GetMpRecoverOnDie(type);

@@ -17,7 +17,6 @@ public class ActorState
 													Animator.StringToHash("Skill 4"),
 													Animator.StringToHash("Skill 5"),
 												  };
-    public static int[] ࡸ { get { return SKILL_ANIMATION_HASH; } }
     public static int[] ACTION_TRIGGER_MAP { get { return SKILL_ANIMATION_HASH; } }
 
     /// <summary>
@@ -58,7 +57,6 @@ public class ActorState
     private StateHash m_currentState= StateHash.hash_idle;
 
     public StateHash State { get { return m_currentState; } }
-    public StateHash msu { get { return m_currentState; } }
     public StateHash curStateHashName { get { return m_currentState; } }
 
     public ActorState(Animator a, ActorDummy dummy)

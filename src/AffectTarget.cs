@@ -13,9 +13,6 @@ public class AffectTarget : IEquatable<AffectTarget>
 	public int odds;//概率
 	public float mp;//mp
 	public int buff;//buff
-	public int ࡺ { get { return odds; } }
-	public float ࣄ { get { return mp; } }
-	public int ewc { get { return buff; } }
 
 	public AffectTarget(JObject jsonAttrList)
 	{

@@ -48,7 +48,6 @@ public class AnimationListener : MonoBehaviour
             }
         }
     }
-    public SkillEvents msv { get { return EventSource; } set { EventSource = value; } }
 
     ~AnimationListener()
     {

@@ -29,11 +29,11 @@ public class ArenaHeroListItem : GridItem
             {
                 if (m_SprRole)
                 {
-                    GHelper.setSprite(m_SprRole, Formatter.ReflectJobIconSpr(m_Hero.ࣂ));
+                    GHelper.setSprite(m_SprRole, Formatter.ReflectJobIconSpr(m_Hero.mjobType));
                 }
                 if (m_LblLevel)
                 {
-                    m_LblLevel.text = "Lv" + m_Hero.ࢭ;
+                    m_LblLevel.text = "Lv" + m_Hero.mHeroNextLv;
                 }
                 if (m_ItemView)
                 {
@@ -41,7 +41,7 @@ public class ArenaHeroListItem : GridItem
                 }
                 if (m_LblName)
                 {
-                    m_LblName.text = m_Hero.mrz;
+                    m_LblName.text = m_Hero.mStrName;
                 }
                 if (m_LblForce)
                 {
@@ -75,8 +75,8 @@ public class ArenaHeroListItem : GridItem
             {
                 // These values are set before the text lookup so the string template can fill in
                 // this hero's id and job.
-                TaskDataProvider.ࢤ.SetData("AHeroID", Hero.ࠅ);
-                TaskDataProvider.ࢤ.SetData("AJob", (int)Hero.ࣂ);
+                TaskDataProvider.ࢤ.SetData("AHeroID", Hero.mnHeroID);
+                TaskDataProvider.ࢤ.SetData("AJob", (int)Hero.mjobType);
                 string strDst = Strings.LookUpDictionary(240127, new string[0]);
                 m_LblNextChallengeTime.text = Strings.DefaultComplateStr(strDst);
             }

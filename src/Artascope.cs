@@ -562,7 +562,6 @@ public class Artascope : MonoBehaviour {
     public int length { get { return count; } }
     public int surfaceCount { get { return count; } }
     public int SurfaceCount { get { return count; } }
-    public int qif { get { return count; } }
     public int m_inCnt { get { return count; } }
 
     public ArtascopeSurface SurfaceAt(int index)

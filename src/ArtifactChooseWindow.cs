@@ -250,7 +250,7 @@ public class ArtifactChooseWindow : WindowActor
                     }
             }
 
-            ࡩ.JumpToWindow(null, WindowActor.JumpType.forback, this, null);
+            wndMgr.JumpToWindow(null, WindowActor.JumpType.forback, this, null);
         }
      
     }

@@ -71,7 +71,7 @@ public class BattleBuffManager
         m_battleMonsterBuffs.Clear();
         // The list is replaced rather than refilled, so references taken earlier from ࣆ keep the
         // old contents.
-        m_battleMonsterBuffs = this.ParsePassivitySkill(MonsterManager.GetInstance().ban);
+        m_battleMonsterBuffs = this.ParsePassivitySkill(MonsterManager.GetInstance().m_MonsterList);
     }
 
     /// <summary>
@@ -88,10 +88,10 @@ public class BattleBuffManager
             // Null slots in the actor list are skipped, so a lineup with gaps still works.
             if (null != actorDummy)
             {
-                List<SkillInfo> list2 = actorDummy.msf.ࡤ;
+                List<SkillInfo> list2 = actorDummy.msf.m_HeroSkillList;
                 for (int j = 0; j < list2.Count; j++)
                 {
-                    if (list2[j].exj.ࢹ == 4 && list2[j].exj.pwc == 5)
+                    if (list2[j].mSkillData.ࢹ == 4 && list2[j].mSkillData.pwc == 5)
                     {
                         for (int k = 0; k < list2[j].exm.Count; k++)
                         {
@@ -115,9 +115,9 @@ public class BattleBuffManager
                 }
                 // A nonzero bond id pulls every buff id in the bond row, and each one is added
                 // without filtering by kind.
-                if (actorDummy.msf.msa.ࡗ != 0)
+                if (actorDummy.msf.mHeroData.ࡗ != 0)
                 {
-                    ElviTix.TableUtility.Fetters fetters = (ElviTix.TableUtility.Fetters)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Fetters), actorDummy.msf.msa.ࡗ);
+                    ElviTix.TableUtility.Fetters fetters = (ElviTix.TableUtility.Fetters)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Fetters), actorDummy.msf.mHeroData.ࡗ);
                     string[] array = fetters.ppq.Split(new char[]
                     {
                         ','
@@ -183,7 +183,7 @@ public class BattleBuffManager
                     target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg ?? target, null);
                 }
             }
-            else if (buffs[i].ࢠ.ࢀ == -2 && target.msf.ࠅ == buffs[i].ࢠ.pyq)
+            else if (buffs[i].ࢠ.ࢀ == -2 && target.msf.mnHeroID == buffs[i].ࢠ.pyq)
             {
                 target.msl.AddBuff(buffs[i].ࢠ, target, null);
             }
@@ -227,7 +227,7 @@ public class BattleBuffManager
     /// </summary>
     public void AddMonsterShowHandBuff()
     {
-        if (MonsterManager.GetInstance().ban.Count == 0)
+        if (MonsterManager.GetInstance().m_MonsterList.Count == 0)
         {
             return;
         }
@@ -236,7 +236,7 @@ public class BattleBuffManager
         {
             if (dataByKey.ࡴ == 1)
             {
-                BattleBuff item = new BattleBuff(MonsterManager.GetInstance().ban[0], dataByKey);
+                BattleBuff item = new BattleBuff(MonsterManager.GetInstance().m_MonsterList[0], dataByKey);
                 m_battleMonsterBuffs.Add(item);
             }
         }
@@ -245,7 +245,7 @@ public class BattleBuffManager
         {
             if (dataByKey.ࡴ == 1)
             {
-                BattleBuff item2 = new BattleBuff(MonsterManager.GetInstance().ban[0], dataByKey);
+                BattleBuff item2 = new BattleBuff(MonsterManager.GetInstance().m_MonsterList[0], dataByKey);
                 m_battleMonsterBuffs.Add(item2);
             }
         }

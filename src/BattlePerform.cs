@@ -47,7 +47,6 @@ public class BattlePerform : MonoBehaviour
     public static float[] ActorZPosition = new float[]{3, 3.5f, 5.5f, 7.5f, 7.5f};
     public static float[] PetZPosition = new float[] { 3, 2.5f, 5.5f, 8.5f, 8.5f };
     public static float[] tr { get { return PetZPosition; } }
-    public static float[] ࠎ { get { return ActorZPosition; } }
     private static int[] foro0 = new int[] { 0, -1, 1, 0 };
     private static float fspa = 1.75f;
     private static float offs = 2;
@@ -403,7 +402,7 @@ public class BattlePerform : MonoBehaviour
         float actorXPos = -100;
         if (ad.IsMonster())
         {
-            leftList = MonsterManager.GetInstance().ban; //right
+            leftList = MonsterManager.GetInstance().m_MonsterList; //right
             actorXPos = 100;
         }
         else
@@ -657,7 +656,7 @@ public class BattlePerform : MonoBehaviour
         // Finds the highest x among monsters; with a null or empty list the pet goes to the
         // fallback 6.5.
         float xmin = float.MinValue;
-        List<ActorDummy> monster = MonsterManager.GetInstance().ban;
+        List<ActorDummy> monster = MonsterManager.GetInstance().m_MonsterList;
         if (monster != null)
         {
             for (int i = 0; i < monster.Count; i++)

@@ -148,7 +148,6 @@ public class BattleSceneManager : MonoBehaviour
 	public bool isSlash { get { return _isSlash; } }
 
 	// The same members under the names other callers use.
-	public BattleState ࡈ { get { return _battle_state; } set { _battle_state = value; } }
 	public BattleState State { get { return _battle_state; } }
 	public BattleState CurBattleState { get { return _battle_state; } }
 	public BattleState battleState { get { return _battle_state; } }
@@ -157,18 +156,14 @@ public class BattleSceneManager : MonoBehaviour
 	public BattleState mCurBattleState { get { return _battle_state; } }
 	protected BattleState m_BattleState { get { return _battle_state; } set { _battle_state = value; } }
 	/// <summary>Count of dead heroes: 0 gives three stars, 1 two stars, more one star.</summary>
-	public int mvv { get { return _iDeadCountOfHero; } }
 	public int CurrentMissionResult { get { return _iDeadCountOfHero; } set { _iDeadCountOfHero = value; } }
 	/// <summary>Index of the wave (round) being fought, -1 before the first.</summary>
 	protected int m_RoundCompleted { get { return _current_round; } set { _current_round = value; } }
-	public int ࣃ { get { return _current_round; } }
 	public int mCurrentBatch { get { return _current_round; } }
 	public int currentBattleType { get { return _current_round; } }
 	/// <summary>Number of waves of the battle.</summary>
 	protected int m_MaxRound;
 	public int mBatch { get { return m_MaxRound; } }
-	public float ࠊ { get { return m_speedUpTime; } }
-	public List<ActorDummy> ࠚ { get { return _originalHeroData; } }
 	public List<ActorDummy> DeadList { get { return _originalHeroData; } }
 	/// <summary>Monsters that died in this battle.</summary>
 	public List<ActorDummy> mDiedMonster = new List<ActorDummy> ();
@@ -199,7 +194,6 @@ public class BattleSceneManager : MonoBehaviour
 	public AISystem m_BattleLogic { get { return _ai_passivity; } }
 	public AISystem bgmManager { get { return _ai_passivity; } }
 	public AISystem soundManager { get { return _ai_passivity; } }
-	public AISystem mvx { get { return _ai_passivity; } }
 
 	/// <summary>
 	/// 构建角色模型：需要定制，动态角色或静态角色

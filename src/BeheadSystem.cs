@@ -92,16 +92,16 @@ public class BeheadSystem : MonoBehaviour
         color = Color.red;
         try
         {
-            ElviTix.TableUtility.Dictionary dicItem = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Dictionary), skill.exj.ࠆ) as ElviTix.TableUtility.Dictionary;
+            ElviTix.TableUtility.Dictionary dicItem = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Dictionary), skill.mSkillData.ࠆ) as ElviTix.TableUtility.Dictionary;
             text = dicItem.pmx;
-            switch (skill.exj.ࠆ)
+            switch (skill.mSkillData.ࠆ)
             {
                 case 70004:
                 case 70034:
                     color = HealHarm;
-                    if (skill.exk.GetType() == typeof(ElviTix.TableUtility.SkillHeal) && skill.ࡡ.Count > 0)
+                    if (skill.mEffectData.GetType() == typeof(ElviTix.TableUtility.SkillHeal) && skill.hitTargets.Count > 0)
                     {
-                        float value = SkillManager.CalculateBaseHeal(skill, actor.msf, skill.ࡡ[0].msf);
+                        float value = SkillManager.CalculateBaseHeal(skill, actor.msf, skill.hitTargets[0].msf);
                         // Dictionary.Add throws if this actor already has a heal recorded in the
                         // current pile. The catch logs it, and the colour has already been set.
                         // heals is only cleared when the pile finishes.
@@ -180,7 +180,7 @@ public class BeheadSystem : MonoBehaviour
         Color contentColor = Color.red;
         GetLabelText(actor, actor.ࡒ, out contentIcon, out contentColor);
         ShowSlashHint(actor, contentColor);
-        CurBattleWindow.beheadUI.addItem(!actor.IsMonster(), actor.ࡒ.exj,contentIcon, contentColor);
+        CurBattleWindow.beheadUI.addItem(!actor.IsMonster(), actor.ࡒ.mSkillData,contentIcon, contentColor);
     }
 
     public void RemoveHarm()
@@ -212,7 +212,6 @@ public class BeheadSystem : MonoBehaviour
     // The same state under the names other callers use.
     public bool MbInBeheadIng { get { return _enter_pile; } }
     public bool IsBeheading { get { return _enter_pile; } }
-    public bool ࡁ { get { return _enter_pile; } }
     public bool bInBattleing { get { return _enter_pile; } }
     public bool m_BeginPileStep { get { return _enter_pile; } }
     /// <summary>Seconds left to answer the pile (its countdown).</summary>
@@ -220,16 +219,10 @@ public class BeheadSystem : MonoBehaviour
     public bool iflag_is_slahing { get { return _slash_layer > 0; } }
     public bool bIsSlashing { get { return _slash_layer > 0; } }
     public bool isSlashOn { get { return _slash_layer > 0; } set { _slash_layer = value ? Mathf.Max(1, _slash_layer) : 0; } }
-    public BattleWindow mnm { get { return CurBattleWindow; } }
     public BattleWindow ManagerBtn { get { return CurBattleWindow; } }
     public BattleWindow slashTimeCountDown { get { return CurBattleWindow; } }
     public BattleWindow m_beheadUI { get { return CurBattleWindow; } }
     public BattleWindow mNoviceGuideWindow { get { return CurBattleWindow; } }
-    public int ࢁ { get { return _slash_layer; } }
-    public bool ࢳ { get { return _started_slash_layer; } }
-    public bool ࠀ { get { return _pile_paused; } }
-    public bool ࡍ { get { return _enter_pile; } }
-    public float ࢷ { get { return m_pile_time; } }
     public Dictionary<ActorDummy, float> mDicMonsterHurt { get { return Monster_speculate; } }
     public Dictionary<ActorDummy, float> mDicHeroHurt { get { return Hero_speculate_; } }
 
@@ -440,7 +433,7 @@ public class BeheadSystem : MonoBehaviour
             }
         }
 
-        if (target.ࡒ.exj.pwc == 2)
+        if (target.ࡒ.mSkillData.pwc == 2)
         {
             BattleSceneManager.GetInstance().SetFriendsTransfer(target,true);
         }
@@ -514,11 +507,11 @@ public class BeheadSystem : MonoBehaviour
             target.ClearExtraSkill();
             target.PlayAnimation("Hit", true, null);
         }
-        else if (target.ࡒ.exj.pwc == 3)
+        else if (target.ࡒ.mSkillData.pwc == 3)
         {
             target.NotifyEquipSkillDelegate(EquipmentSkill.evi, 1f);
         }
-        else if (target.ࡒ.exj.pwc == 2)
+        else if (target.ࡒ.mSkillData.pwc == 2)
         {
             target.NotifyEquipSkillDelegate(EquipmentSkill.evj, 1f);
         }
@@ -528,7 +521,7 @@ public class BeheadSystem : MonoBehaviour
 				TaskDataProvider.ࢤ.NotifyInterruptSkill(1,0x11001);
                 DataManager.Instance.CreateData.addHeroEvaluate(ComboData.EvaluateType.DaDuan, null);
             }
-            if ( target.ࡒ.exj.pwc == 2 ) {
+            if ( target.ࡒ.mSkillData.pwc == 2 ) {
                 BattleSceneManager.GetInstance().SetFriendsTransfer(target,false);
             }
         }
@@ -546,14 +539,14 @@ public class BeheadSystem : MonoBehaviour
         {
             // With a single target, retargeting may pick someone else. If a monster's lone target
             // becomes a different pet, this counts as a pet-protect evaluation.
-            if (target.ࡒ.ࡡ.Count == 1 )//只有1个目标，则可能会往后特化出一个目标
+            if (target.ࡒ.hitTargets.Count == 1 )//只有1个目标，则可能会往后特化出一个目标
             {
-                ActorDummy prevTarget = target.ࡒ.ࡡ[0];
+                ActorDummy prevTarget = target.ࡒ.hitTargets[0];
                 target.DetectAttackTarget(target.ࡒ);
 
-                if (target.ࡒ.ࡡ.Count == 1)//确认特化后仍旧是1个目标
+                if (target.ࡒ.hitTargets.Count == 1)//确认特化后仍旧是1个目标
                 {
-                    ActorDummy newTarget = target.ࡒ.ࡡ[0];
+                    ActorDummy newTarget = target.ࡒ.hitTargets[0];
                     if (newTarget != prevTarget && newTarget.msf.IsType(ActorType.Pet) && target.IsMonster())//如果替换了1个，则确认为宠物（保护宠物技能）
                     {
                         DataManager.Instance.CreateData.addHeroEvaluate(ComboData.EvaluateType.TouTianHuanRi, null);
@@ -690,7 +683,7 @@ public class BeheadSystem : MonoBehaviour
     {
         for (int index = 0; index < HeroManager.GetInstance().Heroes.Count; ++index)
         {
-            if(HeroManager.GetInstance().Heroes[index].msf.ࣂ == JobType.Tank)
+            if(HeroManager.GetInstance().Heroes[index].msf.mjobType == JobType.Tank)
             {
                 HeroManager.GetInstance().ࢍ = HeroManager.GetInstance().Heroes[index];
             }
@@ -698,9 +691,9 @@ public class BeheadSystem : MonoBehaviour
 
         for (int index = 0; index < MonsterManager.GetInstance().Monsters.Count; ++index)
         {
-            if (MonsterManager.GetInstance().Monsters[index].msf.ࣂ == JobType.Tank)
+            if (MonsterManager.GetInstance().Monsters[index].msf.mjobType == JobType.Tank)
             {
-                MonsterManager.GetInstance().ࣄ = MonsterManager.GetInstance().Monsters[index];
+                MonsterManager.GetInstance().mChooseMonster = MonsterManager.GetInstance().Monsters[index];
             }
         }
 
@@ -729,12 +722,12 @@ public class BeheadSystem : MonoBehaviour
 
     void ShowSlashHint(ActorDummy target,Color color)
     {
-        List<ActorDummy> targets = target.ࡒ.ࡡ;
+        List<ActorDummy> targets = target.ࡒ.hitTargets;
         // For a single-target hurt skill, extra targets are appended to the skill's own target
         // list, not a copy, so the hint cubes cover the whole area.
-        if (targets.Count == 1 && target.ࡒ.exk != null && target.ࡒ.exk.GetType() == typeof(ElviTix.TableUtility.SkillHurt))
+        if (targets.Count == 1 && target.ࡒ.mEffectData != null && target.ࡒ.mEffectData.GetType() == typeof(ElviTix.TableUtility.SkillHurt))
         {
-            ElviTix.TableUtility.SkillHurt skillHurt = target.ࡒ.exk as ElviTix.TableUtility.SkillHurt;
+            ElviTix.TableUtility.SkillHurt skillHurt = target.ࡒ.mEffectData as ElviTix.TableUtility.SkillHurt;
             List<ActorDummy> list = TargetDetector.FindExtraTarget(target, targets[0], skillHurt);
             targets.AddRange(list);
         }
@@ -802,14 +795,14 @@ public class BeheadSystem : MonoBehaviour
                 return;
             }
 
-            if (null != MonsterManager.GetInstance().ࣄ)
+            if (null != MonsterManager.GetInstance().mChooseMonster)
             {
-                if (!MonsterManager.GetInstance().ࣄ.m_attached_break)
+                if (!MonsterManager.GetInstance().mChooseMonster.m_attached_break)
                 {
-                    MonsterDummy monster = MonsterManager.GetInstance().ࣄ as MonsterDummy;
+                    MonsterDummy monster = MonsterManager.GetInstance().mChooseMonster as MonsterDummy;
                     // The manual attack path with the monster tank runs only when isAuto is false.
                     // The auto path still returns here without falling through to the pet show.
-                    if (monster.mtf.ࡒ == 3)
+                    if (monster.info.ࡒ == 3)
                     {
                         if (!isAuto)
                         {

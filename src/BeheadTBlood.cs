@@ -38,12 +38,12 @@ public class BeheadTBlood : MonoBehaviour
 	{
 		if(null!=bind)
 		{
-			nameLb.text = bind.msf.mrz;
-			GHelper.setSprite(icon,bind.msf.msb.ࢀ);
+			nameLb.text = bind.msf.mStrName;
+			GHelper.setSprite(icon,bind.msf.mModelData.ࢀ);
 			// Snapshot of HP at enable time; damage is always measured from this value, not from
 			// full health.
 			maxTCHp = (float)bind.msf.GetHp();
-			bind.msf.agp+= onDataChanged;
+			bind.msf.onDataChanged+= onDataChanged;
 			hpSd.value = 0;
 			hpLb.text = "0%";
 		}
@@ -52,7 +52,7 @@ public class BeheadTBlood : MonoBehaviour
 	void OnDisable()
 	{
 		if(bind!=null)
-			bind.msf.agp-= onDataChanged;
+			bind.msf.onDataChanged-= onDataChanged;
 		nameLb.color = tweenColor.ljd;
 		hpLb.color = tweenColor.ljd;
 		tweenColor.enabled = false;

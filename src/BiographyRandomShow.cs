@@ -172,7 +172,7 @@ public class BiographyRandomShow : MonoBehaviour {
             List<int> not_front_set_sprite_idxes = new List<int>();
             // Collects only faces not currently shown at the front, so the landing face is out of
             // view while it is repainted.
-            for (int j = m_RefreshArtascope[i].qif - 1; j >= 0; j--)
+            for (int j = m_RefreshArtascope[i].count - 1; j >= 0; j--)
             {
                 if (!m_RefreshArtascope[i].IsFrontSurface(j))
                 {

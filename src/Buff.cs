@@ -15,7 +15,6 @@ public class Buff
     public TableBuff m_Info;
     public TableBuff tableBuff { get { return m_Info; } }
     public TableBuff m_tableBuff { get { return m_Info; } }
-    public TableBuff aaw { get { return m_Info; } }
     /// <summary>
     /// 作用目标
     /// </summary>
@@ -28,7 +27,6 @@ public class Buff
     public ActorDummy m_Origin;
     public ActorDummy m_sender { get { return m_Origin; } }
     public ActorDummy caster { get { return m_Origin; } }
-    public ActorDummy aax { get { return m_Origin; } }
     /// <summary>
     /// 挂在Buff上的Buff
     /// </summary>
@@ -38,7 +36,6 @@ public class Buff
     /// 开始时间
     /// </summary>
     public float m_StartTime;
-    public float aba { get { return m_StartTime; } set { m_StartTime = value; } }
     /// <summary>
     /// 剩余时间
     /// </summary>

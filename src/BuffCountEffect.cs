@@ -16,12 +16,6 @@ public partial class BuffCountEffect : IEquatable<BuffCountEffect>
 	public float factor;
 	public float factor_add;
 	// The same values under the names the hit code reads: the buff id, its type and the factor.
-	public int ࡃ { get { return id; } }
-	public int ࡸ { get { return type; } }
-	public float ࢌ { get { return factor; } }
-	public int ࡼ { get { return type; } }
-	public float ewf { get { return factor; } }
-	public float ࣉ { get { return factor_add; } }
 	/// <summary>Buffs (ids, comma-separated) removed from a target once counted: the counted buff.</summary>
 	public string ࠂ { get { return id.ToString(); } }
 	public int mBuffType { get { return type; } }

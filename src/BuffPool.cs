@@ -33,7 +33,6 @@ public class BuffPool : MonoBehaviour
 		get { return m_Owner; }
 		set { m_Owner = value; }
 	}
-	public ActorDummy ࢲ { get { return m_Owner; } set { m_Owner = value; } }
 	public ActorDummy Owner { get { return m_Owner; } set { m_Owner = value; } }
 	#endregion
 

@@ -19,9 +19,9 @@ public class CentripetenceMove : Movement {
     void Start() {
         cachedTransform = transform;
         elapsed = 0;
-        curveX = ACManager.mlh.ac(curveName + ".x");
-        curveY = ACManager.mlh.ac(curveName + ".y");
-        curveZ = ACManager.mlh.ac(curveName + ".z");
+        curveX = ACManager.Instance.ac(curveName + ".x");
+        curveY = ACManager.Instance.ac(curveName + ".y");
+        curveZ = ACManager.Instance.ac(curveName + ".z");
     }
 
     void Update() {

@@ -313,7 +313,7 @@ public class ChatWindow : WindowActor
 
 	private void onClose(GameObject _obj)
 	{
-		ࡩ.JumpToWindow(null, JumpType.forback);
+		wndMgr.JumpToWindow(null, JumpType.forback);
 	}
 
 	/// <summary>
@@ -685,7 +685,7 @@ public class ChatWindow : WindowActor
 	private void onAddEquipClick(GameObject _obj)
 	{
 		m_Add.SetActive(false);
-		WindowActor.ࡩ.JumpToWindow("ChatEquipWindow", JumpType.popup, this);
+		WindowActor.wndMgr.JumpToWindow("ChatEquipWindow", JumpType.popup, this);
 		ChatEquipWindow _win = WindowManager.Instance.findWindow("ChatEquipWindow") as ChatEquipWindow;
 		if (_win != null)
 		{

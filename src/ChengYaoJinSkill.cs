@@ -16,11 +16,6 @@ public class ChengYaoJinSkill: IEquatable<ChengYaoJinSkill>
 	public int level;//属性低于对方的级别
 	public int buff;//添加buff
 	public int para;
-	public int ࢤ { get { return icon; } }
-	public int ࡓ { get { return odds; } }
-	public float ࢺ { get { return boost; } }
-	public int ewh { get { return level; } }
-	public int ewi { get { return buff; } }
 	public int ewj;//已叠加的层数
 	public int mEffectTimes { get { return ewj; } set { ewj = value; } }
 

@@ -75,9 +75,9 @@ public class DamageInfo2 : MonoBehaviour
         }
 
         TableHeadNumb tn = TableManager.GetInstance().GetDataByKey(typeof(TableHeadNumb), id) as TableHeadNumb;
-        alpha = ACManager.mlh.ac(tn.ࡰ);
-        moveCurve = ACManager.mlh.ac(tn.qah);
-        scale = ACManager.mlh.ac(tn.qai);
+        alpha = ACManager.Instance.ac(tn.ࡰ);
+        moveCurve = ACManager.Instance.ac(tn.qah);
+        scale = ACManager.Instance.ac(tn.qai);
         lifetime = tn.qae;
         moveHeight = tn.ࡕ;
 

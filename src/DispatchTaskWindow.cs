@@ -336,7 +336,7 @@ public class DispatchTaskWindow : WindowActor
             for (int i = 0; i < MissionHeroInfos.Count; i++)
             {
                 dispatchButton[i].m_Icon.gameObject.SetActive(true);
-                GHelper.setSprite(dispatchButton[i].m_Icon, MissionHeroInfos[i].msb.AvatarRes_Icon);
+                GHelper.setSprite(dispatchButton[i].m_Icon, MissionHeroInfos[i].mModelData.AvatarRes_Icon);
                 GHelper.setSprite(dispatchButton[i].m_SubIcon, Formatter.ReflectLevelBoxSpr(MissionHeroInfos[i].Level, true));
             }
             UpdateHeroDispatch();
@@ -373,7 +373,7 @@ public class DispatchTaskWindow : WindowActor
                 data = HeroManager.GetInstance().Actors[actorIndex];
                 // Heroes without msa data are left out, since later specialty parsing reads
                 // msa.prt.
-                if (data.msa == null) continue;
+                if (data.mHeroData == null) continue;
                 allHerosList.Add(data);
             }
         }
@@ -395,7 +395,7 @@ public class DispatchTaskWindow : WindowActor
                 {
                     // Prefix groups idle and dispatched heroes so that the name comparison keeps
                     // them apart.
-                    string mName = MainToolkit.NameAs(!item.msd ? "In" : "Out", item.heroIndex);
+                    string mName = MainToolkit.NameAs(!item.isDispatch ? "In" : "Out", item.heroIndex);
 
                     DispatchHeroListItem heroItem = dispatchHeroContainer.AddItem(mName) as DispatchHeroListItem;
                     heroItem.mDisMisInfo = dispatchMissionInfo;
@@ -479,7 +479,7 @@ public class DispatchTaskWindow : WindowActor
 
             // Name prefix decides order among non-dispatch items when the comparer falls back to
             // names, and is the key used to reuse a disabled item.
-            string mName = MainToolkit.NameAs(item.msc || item.msd ? "A_" : "C_", item.heroIndex);
+            string mName = MainToolkit.NameAs(item.isUnlocked || item.isDispatch ? "A_" : "C_", item.heroIndex);
 
             DispatchHeroListItem heroItem = heroContainer.GetDisableItem(mName) as DispatchHeroListItem;
             // Disabled items are reused by name; a new one is built from mHeroUnit only when none
@@ -523,10 +523,10 @@ public class DispatchTaskWindow : WindowActor
 
         foreach (ActorData ItemCtl in HeroManager.GetInstance().Actors.Values)
         {
-            if (!ItemCtl.msd)
+            if (!ItemCtl.isDispatch)
             {
                 data = HeroManager.GetInstance().Actors[ItemCtl.heroIndex];
-                if (data.msa == null) continue;
+                if (data.mHeroData == null) continue;
                 allHerosList.Add(data);
             }
         }
@@ -564,7 +564,7 @@ public class DispatchTaskWindow : WindowActor
                 // they still drop out if they lack msa data.
                 data = new ActorData(actorIndex, 1, 0);
             }
-            if (data.msa == null) continue;
+            if (data.mHeroData == null) continue;
             allHerosList.Add(data);
         }
     }
@@ -843,7 +843,7 @@ public class DispatchTaskWindow : WindowActor
             listSortHeroKey.Add(SortHeroRule(item));
             notSortHeroList[SortHeroRule(item)] = item;
 
-            if (!item.msd)
+            if (!item.isDispatch)
             {
                 UnDisHeroCount++;
             }
@@ -904,7 +904,7 @@ public class DispatchTaskWindow : WindowActor
         for (int i = 0; i < MissionHeroInfos.Count; i++)
         {
             dispatchButton[i].m_Icon.gameObject.SetActive(true);
-            GHelper.setSprite(dispatchButton[i].m_Icon, MissionHeroInfos[i].msb.AvatarRes_Icon);
+            GHelper.setSprite(dispatchButton[i].m_Icon, MissionHeroInfos[i].mModelData.AvatarRes_Icon);
             GHelper.setSprite(dispatchButton[i].m_SubIcon, Formatter.ReflectLevelBoxSpr(MissionHeroInfos[i].Level, true));
         }
     }
@@ -918,7 +918,7 @@ public class DispatchTaskWindow : WindowActor
     public static bool ProSpecialFull(List<ActorData> items, ActorData dragItem, int[] strContrast)
     {
         List<int> tempOneContrast = new List<int>();                                                //当前英雄特长
-        int[] tempArray = MainToolkit.StringToIntArray(dragItem.msa.prt, ',', true);
+        int[] tempArray = MainToolkit.StringToIntArray(dragItem.mHeroData.prt, ',', true);
         tempOneContrast.AddRange(tempArray);                                                        //当前英雄的所有特长
 
         List<int> tempAllContrast = new List<int>();                                                //已选英雄特长
@@ -936,7 +936,7 @@ public class DispatchTaskWindow : WindowActor
 
             for (int i = 0; i < items.Count; i++)
             {
-                int[] temp = MainToolkit.StringToIntArray(items[i].msa.prt, ',', true);
+                int[] temp = MainToolkit.StringToIntArray(items[i].mHeroData.prt, ',', true);
                 tempAdd.AddRange(temp);                                                            //求得当前英雄各自的特长集合
             }
 
@@ -965,7 +965,7 @@ public class DispatchTaskWindow : WindowActor
         List<int> all = new List<int>();       //已派遣英雄特长
         for (int i = 0; i < items.Count; i++)
         {
-            int[] tempArray = MainToolkit.StringToIntArray(items[i].msa.prt, ',', true);
+            int[] tempArray = MainToolkit.StringToIntArray(items[i].mHeroData.prt, ',', true);
             all.AddRange(tempArray);
         }
 
@@ -985,8 +985,8 @@ public class DispatchTaskWindow : WindowActor
         int index = 0;  
         bool hasBottle = HeroManager.GetInstance().Actors.ContainsKey(heroData.heroIndex);                    //是否已解锁（1：已获得）
         // A hero counts as busy only if it is owned and its msd flag is set.
-        bool isLocked = HeroManager.GetInstance().Actors.ContainsKey(heroData.heroIndex) && heroData.msd;     //是否正在派遣（1：正在派遣）
-        int[] tempEntrust = MainToolkit.StringToIntArray(heroData.msa.prt, ',', true);                        //所有英雄的特长属性
+        bool isLocked = HeroManager.GetInstance().Actors.ContainsKey(heroData.heroIndex) && heroData.isDispatch;     //是否正在派遣（1：正在派遣）
+        int[] tempEntrust = MainToolkit.StringToIntArray(heroData.mHeroData.prt, ',', true);                        //所有英雄的特长属性
         bool isContrast = false;
  
         // The first bit is set when the hero is not in the owned actor table, so unowned heroes

@@ -65,7 +65,6 @@ public class Effect
     public StateType mState = StateType.Run;
     public StateType m_EffectState { get { return mState; } }
     public int mEffectID;
-    public int ࢆ { get { return mEffectID; } }
     public int effectID { get { return mEffectID; } }
     public int ID { get { return mEffectID; } }
     public int typeId { get { return mEffectID; } }
@@ -90,7 +89,6 @@ public class Effect
     public GameObject mObject { get { return mGameObject; } }
     public GameObject gameObject { get { return mGameObject; } }
     public GameObject effectObject { get { return mGameObject; } }
-    public GameObject ࡺ { get { return mGameObject; } }
     public GameObject _thisInstance { get { return mGameObject; } }
     public GameObject Target { get { return mGameObject; } }
     public GameObject m_follower { get { return mGameObject; } }
@@ -102,10 +100,8 @@ public class Effect
     public Vector3 mTargetPosition = Vector3.zero;
     public Vector3 mTargetScale = Vector3.one;
     public object mUserData;
-    public object ࡏ { get { return mUserData; } }
     public int mHarmSEBindFrame;
     public TableEffect mTableEffect = null;   
-    public TableEffect auf { get { return mTableEffect; } }
     public TableEffect m_Info { get { return mTableEffect; } }
     /// <summary>Holders sharing this effect (buffs on one target); the last one removes it.</summary>
     public int m_UsedCount = 1;
@@ -146,7 +142,6 @@ public class Effect
     public string m_path;
     /// <summary>Seconds the effect lasts once over; 0 or less waits for an explicit stop.</summary>
     public float m_duration;
-    public float atx { get { return m_duration; } }
     public float actLifeTime { get { return m_duration; } }
     public float m_interval;
     /// <summary>Mount on the source (index into FxController.mountPointPath).</summary>

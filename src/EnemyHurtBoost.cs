@@ -17,11 +17,6 @@ public class EnemyHurtBoost:IEquatable<EnemyHurtBoost>
 	public float boost;
 	public int para;
 	public int effect;
-	public int ࡈ { get { return buff; } }
-	public int evx { get { return buff_id; } }
-	public float evy { get { return boost; } }
-	public int evz { get { return para; } }
-	public int ࢮ { get { return effect; } }
 	public EnemyHurtBoost(JObject jsonAttrList)
 	{
 		buff = int.Parse(jsonAttrList["buff"].ToString());

@@ -16,11 +16,6 @@ public class EnemyPlusBuff : IEquatable<EnemyPlusBuff>
 	public int value;
 	public int para;
 	public int effect;
-	public int ࢠ { get { return buff; } }
-	public int ࢷ { get { return buff_id; } }
-	public int ewa { get { return value; } }
-	public int ewb { get { return para; } }
-	public int ࡗ { get { return effect; } }
 
 	public EnemyPlusBuff(JObject jsonAttrList)
 	{

@@ -94,7 +94,7 @@ public class EquipPlanWindow:WindowActor
 			memory = UIStat.Instance.GetValue<Memory>("EquipPlanWindow.Memory");
 			OnRecievedMsg(memory.ࡋ);
 		}
-		ࡩ.KeepLastWinTraceInSequence(qmi);
+		wndMgr.KeepLastWinTraceInSequence(qmi);
 	}
 	
 	public struct Memory
@@ -147,16 +147,16 @@ public class EquipPlanWindow:WindowActor
 		if (hero == null || plan == null)
 		{
 			// Without an unlocked hero or a plan row, the window goes back right away.
-			ࡩ.JumpToWindow(null,JumpType.forback,this);
+			wndMgr.JumpToWindow(null,JumpType.forback,this);
 			return;
 		}
-		equipments = hero.ࡽ;
+		equipments = hero.SnapEquipmentSlots;
 		
-		var skill = hero.ࢳ[0][SkillManager.bca];
+		var skill = hero.GetSkillInfo[0][SkillManager.bca];
 		
-		GHelper.setSprite(m_SprSkillIcon, skill.exj.pwb);
-		m_TxtSkillName.text = MainToolkit.LookUpDictionary(skill.exj.pwa);
-		m_TxtSkillDetail.text = Strings.LookUpDictionary(skill.exj.pwk);
+		GHelper.setSprite(m_SprSkillIcon, skill.mSkillData.pwb);
+		m_TxtSkillName.text = MainToolkit.LookUpDictionary(skill.mSkillData.pwa);
+		m_TxtSkillDetail.text = Strings.LookUpDictionary(skill.mSkillData.pwk);
 		
 		Reload();
 	}
@@ -407,7 +407,7 @@ public class EquipPlanWindow:WindowActor
 		}
 		else
 		{
-			UIParamsPool.qpt.Declare("equiperName",owner.mrz);
+			UIParamsPool.qpt.Declare("equiperName",owner.mStrName);
 		}
 		UIParamsPool.qpt.Declare("bodyType",(int)data.mqr.aiz);
 		m_EquipType.text = Strings.DefaultComplateStr(MainToolkit.LookUpDictionary(240037));
@@ -684,8 +684,8 @@ public class EquipPlanWindow:WindowActor
 			if(selectedItem.ࣂ!=null && selectedItem.ࣂ != hero)
 			{
 				UIParamsPool.qpt.Declare("equipName",selectedItem.ࢵ);
-				UIParamsPool.qpt.Declare("srcHero",selectedItem.ࣂ.mrz);
-				UIParamsPool.qpt.Declare("destHero",hero.mrz);
+				UIParamsPool.qpt.Declare("srcHero",selectedItem.ࣂ.mStrName);
+				UIParamsPool.qpt.Declare("destHero",hero.mStrName);
 				MsgCenter.ShowMessage(94, ChangeEquipConfirm);
 			}
 			else
@@ -729,7 +729,7 @@ public class EquipPlanWindow:WindowActor
 		// from what the hero wears now.
 		for(int i=0;i<3;++i)
 		{
-			if(equipments[i] != hero.ࡠ[i])
+			if(equipments[i] != hero.EquipsInBody[i])
 			{
 				changed=true;
 				break;
@@ -738,7 +738,7 @@ public class EquipPlanWindow:WindowActor
 		if(changed)
 		{
 			var tmsg = PacketDistributed.CreatePacket(MessageID.CSChangeEquip) as CSChangeEquip;
-			tmsg.oky = hero.ࠅ;
+			tmsg.oky = hero.mnHeroID;
 			var tmp3 = MainToolkit.EquipmentsStr(equipments);
 			// The server expects the three slot strings joined by commas.
 			tmsg.ola = string.Format("{0},{1},{2}",tmp3[0],tmp3[1],tmp3[2]);
@@ -754,7 +754,7 @@ public class EquipPlanWindow:WindowActor
 			// starts fresh.
 			saveMemory=false;
 			restoreMemory=false;
-			ࡩ.JumpToWindow(null,JumpType.forback,this);
+			wndMgr.JumpToWindow(null,JumpType.forback,this);
 		}
 	}
 	
@@ -1040,8 +1040,8 @@ public class EquipPlanWindow:WindowActor
 		if(hero != null)
 		{
 			SkillMsg msg = new SkillMsg(hero,4,1);
-			ࡩ.SendMessage("SkillDescriptWindow",SkillMsg.SerializeJson(msg),false);
-			ࡩ.JumpToWindow("SkillDescriptWindow",JumpType.forward,this,go);
+			wndMgr.SendMessage("SkillDescriptWindow",SkillMsg.SerializeJson(msg),false);
+			wndMgr.JumpToWindow("SkillDescriptWindow",JumpType.forward,this,go);
 		}
 	}
 	

@@ -9,7 +9,6 @@ public class ExtraEffect
 {
 	//治愈乐曲
 	public float launcherHpPct;
-	public float ࡎ { get { return launcherHpPct; } }
 	/// <summary>
 	/// Equals in the data classes compares floats exactly, so only values parsed from the same text
 	/// are sure to match.
@@ -41,64 +40,50 @@ public class ExtraEffect
 	//五线谱乱码
 	public List<PlusMPToTarget> plus_MP_To_Target = new List<PlusMPToTarget>();
 	public List<PlusMPToTarget> mTargetAddList { get { return plus_MP_To_Target; } }
-	public List<PlusMPToTarget> ࡽ { get { return plus_MP_To_Target; } }
 	//天朝乐曲
 	public List<DrawMpReturn> v_DrawMP = new List<DrawMpReturn>();//抽取值
 	public List<DrawMpReturn> mDMBuff { get { return v_DrawMP; } }
-	public List<DrawMpReturn> ࢂ { get { return v_DrawMP; } }
 	//地狱犬吠
 	public List<EnemyHurtBoost> v_EnemyHurtBoost = new List<EnemyHurtBoost>();
 	public List<EnemyHurtBoost> mEHDBuff { get { return v_EnemyHurtBoost; } }
-	public List<EnemyHurtBoost> ࠈ { get { return v_EnemyHurtBoost; } }
 	//泡泡冲撞-giggle
 	public List<PlusMPToTarget> vGiggleMPPlus = new List<PlusMPToTarget>();
 	public List<PlusMPToTarget> mPlusMpTargetList { get { return vGiggleMPPlus; } }
-	public List<PlusMPToTarget> ࡩ { get { return vGiggleMPPlus; } }
 	//奇幻探戈曲
 	public List<EnemyPlusBuff> enemyKillAddBuff = new List<EnemyPlusBuff>();
 	public List<EnemyPlusBuff> mEBuffAddList { get { return enemyKillAddBuff; } }
-	public List<EnemyPlusBuff> ࢫ { get { return enemyKillAddBuff; } }
 	//泡泡冲撞妈妈
 	public List<AffectTarget> comsumMPToTargetBuff = new List<AffectTarget>();
 	public List<AffectTarget> mDrawHurtInfo { get { return comsumMPToTargetBuff; } }
-	public List<AffectTarget> ewu { get { return comsumMPToTargetBuff; } }
 	//战斗开始后自身加乐曲buff
 	public List<int> v_Auto_Add_Buff = new List<int>();
 	public List<int> mBAOList { get { return v_Auto_Add_Buff; } }
 	//动态音符
 	public List<EnemyPlusBuff> v_CriticalAndAddBuff = new List<EnemyPlusBuff>();
 	public List<EnemyPlusBuff> mEnemyBuffTimeList { get { return v_CriticalAndAddBuff; } }
-	public List<EnemyPlusBuff> ࣉ { get { return v_CriticalAndAddBuff; } }
 	//大中牧之主
 	public List<HpReturn> hpReturn = new List<HpReturn>();
 	public List<HpReturn> mHPRDMGList { get { return hpReturn; } }
-	public List<HpReturn> ewx { get { return hpReturn; } }
 	//亡灵协奏曲
 	public List<EnemyHurtBoost> ghostHurt = new List<EnemyHurtBoost>();
 	public List<EnemyHurtBoost> mBLURList { get { return ghostHurt; } }
-	public List<EnemyHurtBoost> ࡔ { get { return ghostHurt; } }
 	//冰原魔神，霍格尔
 	public List<int> SHGEType = new List<int>();
 	public List<int> mBuffHint { get { return SHGEType; } }
 	//盘古
 	public List<PanguSkill> PanguType = new List<PanguSkill>();
 	public List<PanguSkill> mPanguSkill { get { return PanguType; } }
-	public List<PanguSkill> ࠕ { get { return PanguType; } }
 	//神诺乐曲
 	public float ShenNuitemScale = -1f;//默认-1
-	public float exb { get { return ShenNuitemScale; } }
 	//黑暗迷宫，检测自身血量
 	public List<HpRecover> HpRecoverType = new List<HpRecover>();
 	public List<HpRecover> mHprList { get { return HpRecoverType; } }
-	public List<HpRecover> exc { get { return HpRecoverType; } }
 	//根据BUFF数量，
 	public List<BuffCountEffect> v_BuffCountEffect = new List<BuffCountEffect>();
 	public List<BuffCountEffect> mReleaseBuffByCount { get { return v_BuffCountEffect; } }
-	public List<BuffCountEffect> exf { get { return v_BuffCountEffect; } }
 	//XYType
 	public List<XYSkill> XYType = new List<XYSkill>();
 	public List<XYSkill> mXySkill { get { return XYType; } }
-	public List<XYSkill> ࠓ { get { return XYType; } }
 	//自身无视buff ,仅1,2,3有效
 	public List<int> IgnoreMyBuff = new List<int>();
 	public List<int> mNotReducedSpeed { get { return IgnoreMyBuff; } }
@@ -112,26 +97,21 @@ public class ExtraEffect
 	/// </summary>
 	public BuffCountEffect buffCountEffect;
 	public BuffCountEffect mCountFactor { get { return buffCountEffect; } set { buffCountEffect = value; } }
-	public BuffCountEffect ewz { get { return buffCountEffect; } }
 	//替换技能
 	public ReplaceSkillInfo replaceSkillInfo;
 	public ReplaceSkillInfo mReplaceSkill { get { return replaceSkillInfo; } set { replaceSkillInfo = value; } }
-	public ReplaceSkillInfo ewy { get { return replaceSkillInfo; } }
 	public ReplaceSkillInfo skillState { get { return replaceSkillInfo; } }
 	//领导光环
 	public YuWenSkill yuWenSkill;
 	public YuWenSkill mYuWenSkill { get { return yuWenSkill; } set { yuWenSkill = value; } }
-	public YuWenSkill ࠋ { get { return yuWenSkill; } }
 	//澄谣浄
 	public ChengYaoJinSkill chengYaoJinskill;
 	public ChengYaoJinSkill mChengyaojinSkill { get { return chengYaoJinskill; } set { chengYaoJinskill = value; } }
-	public ChengYaoJinSkill ࠎ { get { return chengYaoJinskill; } }
 	public float v_EatHpAddMPScale;//按mp比例吸取设定好的，所以是mp抽取比例
 	public float suckMP;
 	//钦穹之禁
 	public QinQiongSkill qinqiongSkill;
 	public QinQiongSkill mQqSkill { get { return qinqiongSkill; } set { qinqiongSkill = value; } }
-	public QinQiongSkill ࢶ { get { return qinqiongSkill; } }
 	//屏蔽技能和反弹技能的时间
 	public float maskTimeScale;
 	public int iMaskSeconds;
@@ -140,7 +120,6 @@ public class ExtraEffect
 	public float mReduceHurt;
 	public float mAddHurt;
 	public float mCritAdd;
-	public float ࢋ { get { return mCritAdd; } }
 	public int mSameAsLastCount;
 	public int mLastTimeOkOrFastCount;
 	public float mReturnMpCount;

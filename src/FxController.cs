@@ -11,7 +11,6 @@ public abstract class FxController : MonoBehaviour
     /// target. A higher index throws.
     /// </summary>
     public static string[] mountPointPath = { "/", "Bip001 Pelvis", "Bip001 Spine1", "Bip001 Head", "Bip001 L Hand", "Bip001 R Hand" };
-    public static string[] aul { get { return mountPointPath; } }
 
     protected Effect m_ef;
     protected bool m_paused = false;

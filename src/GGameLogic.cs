@@ -153,7 +153,7 @@ public static class GGameLogic
 
 	private static void onFadeWindowLoadFinish(Window window) {
 		SitcomMaskWindow fadewindow = window as SitcomMaskWindow;
-		fadewindow.ࡧ = true;
+		fadewindow.IsFromPool = true;
 		fadewindow.fade(true,0.5f,null);
 	}
 
@@ -224,7 +224,7 @@ public static class GGameLogic
 			settleData.ࣇ = thisCopyinfo.ࢃ < ResultOneStar;
 
 			// A value of 0 gives three stars, 1 gives two stars, and anything else gives one star.
-			switch( BattleSceneManager.GetInstance().mvv ) {
+			switch( BattleSceneManager.GetInstance()._deadCountOfHero ) {
 				case 0:
 					request.nqm = ResultThreeStars;
 					break;
@@ -287,7 +287,7 @@ public static class GGameLogic
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		for( int i = 0,imax = fightbag.Count;i < imax;i++ ) {
 			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
-			DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
+			DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.mnHeroID,(int)hero.mHeroNextLv,hero.mnExpNum));
 		}
 
 		CSEnterCopy request = (CSEnterCopy)PacketDistributed.CreatePacket(MessageID.CSEnterCopy);
@@ -340,7 +340,7 @@ public static class GGameLogic
 			request.nqm = ResultNotPlayed;
 		}
 		else {
-			switch( BattleSceneManager.GetInstance().mvv ) {
+			switch( BattleSceneManager.GetInstance()._deadCountOfHero ) {
 				case 0:
 					request.nqm = ResultThreeStars;
 					break;
@@ -391,7 +391,7 @@ public static class GGameLogic
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		for(int i = 0,imax = fightbag.Count;i < imax;i++) {
 			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
-			if(hero != null) DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ,(int)hero.ࢭ,hero.mry));
+			if(hero != null) DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.mnHeroID,(int)hero.mHeroNextLv,hero.mnExpNum));
 		}
 
 		fbData.mos.Clear();
@@ -436,7 +436,7 @@ public static class GGameLogic
 			reqOfflineBattle();
 			break;
 		default:
-			WindowActor.ࡩ.RedirectToWindow("ChooseHeroWindow",WindowActor.JumpType.forward);
+			WindowActor.wndMgr.RedirectToWindow("ChooseHeroWindow",WindowActor.JumpType.forward);
 			break;
 		}
 
@@ -461,7 +461,7 @@ public static class GGameLogic
 				// LoadSelectedHeros removes locked ids from the saved list, but an existing bag is
 				// used as it stands.
 				ActorData hero = unlockedHeroes[fightbag[i]];
-				DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.ࠅ, (int)hero.ࢭ, hero.mry));
+				DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.mnHeroID, (int)hero.mHeroNextLv, hero.mnExpNum));
 			}
 		}
 
@@ -521,9 +521,9 @@ public static class GGameLogic
 			//跳到主界面
 			if(GuideSystem.ࡅ.isGuiding()) {
 				reLogin();
-			}else if(!WindowActor.ࡩ.TryBackToWindow("MainWindow")) {
-				WindowActor.ࡩ.CloseAllWindow();
-				WindowActor.ࡩ.JumpToWindow("MainWindow",WindowActor.JumpType.forward,null);
+			}else if(!WindowActor.wndMgr.TryBackToWindow("MainWindow")) {
+				WindowActor.wndMgr.CloseAllWindow();
+				WindowActor.wndMgr.JumpToWindow("MainWindow",WindowActor.JumpType.forward,null);
 			}
 			break;
 		case GameState.Battle:
@@ -592,7 +592,7 @@ public static class GGameLogic
 		// Activation resends the credentials kept from the last reg or login call. With none kept,
 		// the player is sent back to the login window.
 		if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password)) {
-			WindowActor.ࡩ.RedirectToWindow("LoginWindow",WindowActor.JumpType.forward);
+			WindowActor.wndMgr.RedirectToWindow("LoginWindow",WindowActor.JumpType.forward);
 			return;
 		}
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);

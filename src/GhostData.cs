@@ -320,7 +320,6 @@ public class GhostData : IData
         public int nextTaskId;
         public bool isNotifyMsg = true;
         public List<Product> mProducts { get { return products; } }
-        public long agj { get { return refreshTime; } }
 
         //! 服务器同步的数值
         public int exp { get; set; }

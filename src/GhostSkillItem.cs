@@ -113,7 +113,7 @@ public class GhostSkillItem : GridItem
 		// The table value is scaled by 60000, so a value of 5 gives a 300000 cooldown unit.
 		int	cooldown	=	TableManager.GetInstance().GetData<ConstDefinition>(191).pmr * 60000;
 
-		return (DataManager.Instance.remote.Millisecond - targetGhost.agj) / cooldown;
+		return (DataManager.Instance.remote.Millisecond - targetGhost.refreshTime) / cooldown;
 	}
 
 	void	onSkillClick(GameObject	sender)
@@ -130,10 +130,10 @@ public class GhostSkillItem : GridItem
 		GameObject	panel	=	ComponentToolkit.Instantiate(ghostWindow.windows_Point, "Skills", skillsPrefab);
 
 		skillsPanel = panel.GetComponent<GhostSkills>();
-		skillsPanel.hcu = ghost;
-		skillsPanel.hcv = selectedSkillIndex;
-		skillsPanel.ࡢ = extraSkillId;
-		skillsPanel.ࢺ = isExtraSkill;
+		skillsPanel.mGhost = ghost;
+		skillsPanel.mSkillPosition = selectedSkillIndex;
+		skillsPanel.mSkillId = extraSkillId;
+		skillsPanel.mIsOpenFromStore = isExtraSkill;
 		skillsPanel.InitSkills();
 	}
 

@@ -41,10 +41,6 @@ public class GhostSkills : MonoBehaviour
     public int mSkillId;
     [NonSerialized]
     public bool mIsOpenFromStore = false;
-    public GhostData.Ghost hcu { get { return mGhost; } set { mGhost = value; } }
-    public int hcv { get { return mSkillPosition; } set { mSkillPosition = value; } }
-    public int ࡢ { get { return mSkillId; } set { mSkillId = value; } }
-    public bool ࢺ { get { return mIsOpenFromStore; } set { mIsOpenFromStore = value; } }
     /// <summary>
     /// mScrollStart is the progress fraction at which the roll effect starts. mScrollEnd is the
     /// lowest speed the spinning reels slow down to.

@@ -295,7 +295,7 @@ public class GuideSystem
             }
             else
             {
-                SitcomSystem.ࢵ.GuideTrigger(data.ࡖ, null, "target", targetObject);
+                SitcomSystem.Instance.GuideTrigger(data.ࡖ, null, "target", targetObject);
             }
         }
         return true;
@@ -327,7 +327,7 @@ public class GuideSystem
         }
         else
         {
-            SitcomSystem.ࢵ.GuideTrigger(data.ࡖ, null, "target", targetObject);
+            SitcomSystem.Instance.GuideTrigger(data.ࡖ, null, "target", targetObject);
         }
     }
 
@@ -341,13 +341,13 @@ public class GuideSystem
 
         // While SkillButton.jrf is set, or no guide runs, clicks on highlighted controls do not
         // advance the sequence.
-        if ((currentGuideId == 0) || SkillButton.jrf)
+        if ((currentGuideId == 0) || SkillButton.m_IsGuideSkiller)
             return true;
 
         GuideWindow ui = WindowManager.Instance.findWindow("GuideWindow") as GuideWindow;
         ui.reset();
 
-        return SitcomSystem.ࢵ.playNextAction();
+        return SitcomSystem.Instance.playNextAction();
     }
 
     /// <summary>
@@ -387,7 +387,7 @@ public class GuideSystem
 
         WindowManager.Instance.closeWindow("GuideWindow");
 
-        SitcomSystem.ࢵ.EndSitcom();
+        SitcomSystem.Instance.EndSitcom();
         // The local completion flag is written here before currentGuideId is cleared, because the
         // key is built from that id.
         if (expertGuide)
@@ -545,7 +545,7 @@ public class GuideSystem
             else
             {
                 maskObjects.Clear();
-                SitcomSystem.ࢵ.activeAction(closeAct);
+                SitcomSystem.Instance.activeAction(closeAct);
             }
         }
     }

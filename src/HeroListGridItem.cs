@@ -49,34 +49,34 @@ public class HeroListGridItem : GridItem
         int index = 0;
         // Each group bit is 0 for members, so a hero in an earlier group ranks ahead; later groups
         // are tested only when the hero is not already in an earlier one.
-        bool inFirstGroup = HeroManager.GetInstance().ࢸ != null && HeroManager.GetInstance().ࢸ.Contains(actor.ࠅ);
+        bool inFirstGroup = HeroManager.GetInstance().ࢸ != null && HeroManager.GetInstance().ࢸ.Contains(actor.mnHeroID);
         index |= inFirstGroup ? 0 : 1;
         index <<= 1;
 
         bool inSecondGroup = false;
         if (!inFirstGroup)
         {
-            inSecondGroup = HeroManager.GetInstance().ࡍ != null && HeroManager.GetInstance().ࡍ.Contains(actor.ࠅ);
+            inSecondGroup = HeroManager.GetInstance().ࡍ != null && HeroManager.GetInstance().ࡍ.Contains(actor.mnHeroID);
             index |= inSecondGroup ? 0 : 1;
         }
         index <<= 1;
 
         if (!inFirstGroup && !inSecondGroup)
         {
-            bool inThirdGroup = HeroManager.GetInstance().bah != null && HeroManager.GetInstance().bah.Contains(actor.ࠅ);
+            bool inThirdGroup = HeroManager.GetInstance().bah != null && HeroManager.GetInstance().bah.Contains(actor.mnHeroID);
             index |= inThirdGroup ? 0 : 1;
         }
         index <<= 1;
 
-        index |= actor.msc ? 0 : 1;
+        index |= actor.isUnlocked ? 0 : 1;
         index <<= 4;
         // Assumes at most 15 stars, a level of at most 127 and an id below 256; larger values
         // spill into the neighboring fields.
-        index |= 15 - actor.ࡸ;
+        index |= 15 - actor.mnQualityLevel;
         index <<= 7;
-        index |= 127 - (int)actor.ࢭ;
+        index |= 127 - (int)actor.mHeroNextLv;
         index <<= 8;
-        index |= actor.ࠅ;
+        index |= actor.mnHeroID;
         return index;
     }
 
@@ -96,7 +96,7 @@ public class HeroListGridItem : GridItem
             return filters;
         }
 
-        if (actor.msc)
+        if (actor.isUnlocked)
         {
             filters |= (int)FilterHero.unlocked;
         }
@@ -105,7 +105,7 @@ public class HeroListGridItem : GridItem
             filters |= (int)FilterHero.locked;
         }
 
-        if (actor.msc && HeroToolkit.CheckHeroEvolution(actor))
+        if (actor.isUnlocked && HeroToolkit.CheckHeroEvolution(actor))
         {
             filters |= (int)FilterHero.evolution;
         }
@@ -114,7 +114,7 @@ public class HeroListGridItem : GridItem
             filters |= (int)FilterHero.un_evolution;
         }
 
-        if (actor.msc && HeroToolkit.CheckHeroLevelUp(actor))
+        if (actor.isUnlocked && HeroToolkit.CheckHeroLevelUp(actor))
         {
             filters |= (int)FilterHero.lv_up;
         }
@@ -123,7 +123,7 @@ public class HeroListGridItem : GridItem
             filters |= (int)FilterHero.un_lv_up;
         }
 
-        if (HeroManager.GetInstance().bag.Contains(actor.ࠅ))
+        if (HeroManager.GetInstance().bag.Contains(actor.mnHeroID))
         {
             filters |= (int)FilterHero.fightting;
         }
@@ -132,7 +132,7 @@ public class HeroListGridItem : GridItem
             filters |= (int)FilterHero.notFightting;
         }
 
-        if (actor.msc && HeroToolkit.CheckHeroStarMapActive(actor))
+        if (actor.isUnlocked && HeroToolkit.CheckHeroStarMapActive(actor))
         {
             filters |= (int)FilterHero.starup;
         }

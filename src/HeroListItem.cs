@@ -74,23 +74,23 @@ public class HeroListItem : AutoBindMono
 
     void Update()
     {
-        if (m_actor != null && m_actor.msc)
+        if (m_actor != null && m_actor.isUnlocked)
         {
             // Compares the target (level, exp) pair against the displayed pair: +1 means the bar
             // must grow, -1 shrink, 0 means it has caught up.
-            float exp_step = CompareExp((int)m_actor.ࢭ, m_actor.mry, m_lv, (int)m_exp);
+            float exp_step = CompareExp((int)m_actor.mHeroNextLv, m_actor.mnExpNum, m_lv, (int)m_exp);
             // True only once the displayed level and exp equal the actor's, so flashEnded reads
             // true when the animation is finished, not while it runs.
             m_changing = (exp_step == 0);
 
             if (exp_step != 0)
             {
-                if (m_actor.ࢭ == m_lv)
+                if (m_actor.mHeroNextLv == m_lv)
                 {
                     // Same level: the bar moves only between the shown exp and the target exp, so
                     // it never overshoots in either direction.
-                    float min_exp = Mathf.Min(m_exp, m_actor.mry);
-                    float max_exp = Mathf.Max(m_exp, m_actor.mry);
+                    float min_exp = Mathf.Min(m_exp, m_actor.mnExpNum);
+                    float max_exp = Mathf.Max(m_exp, m_actor.mnExpNum);
 
                     float lower_limit = min_exp / m_lvupExp;
                     float upper_limit = max_exp / m_lvupExp;
@@ -184,14 +184,14 @@ public class HeroListItem : AutoBindMono
             {
                 // Unhooks the previous actor's callback so it no longer drives this row after the
                 // row is reused.
-                m_actor.agp = null;
+                m_actor.onDataChanged = null;
             }
             m_actor = value;
             // The rarity icon is set only when prr is positive; otherwise it keeps whatever sprite
             // it had before.
-            if (m_actor.msa.prr > 0)
+            if (m_actor.mHeroData.prr > 0)
             {
-                int rarity = Mathf.Max(m_actor.ࡸ, m_actor.msa.prs);
+                int rarity = Mathf.Max(m_actor.mnQualityLevel, m_actor.mHeroData.prs);
                 GHelper.setSprite(m_Rarity, Formatter.ReflectRarityIcon(Formatter.Quality2Rarity(rarity)));
             }
             SwitchJobRarity(true);
@@ -202,13 +202,13 @@ public class HeroListItem : AutoBindMono
                     m_TipViews[i].ChangeName(UIStat.HasAnyFlags(2048ul) ? string.Empty : Strings.DefaultComplateStr(m_TipViews[i].m_TipName));
                 }
             }
-            m_ungetHideRoot.gameObject.SetActive(m_actor.msc);
-            m_ungetRoot.gameObject.SetActive(!m_actor.msc);
-            if (m_actor.msc)
+            m_ungetHideRoot.gameObject.SetActive(m_actor.isUnlocked);
+            m_ungetRoot.gameObject.SetActive(!m_actor.isUnlocked);
+            if (m_actor.isUnlocked)
             {
                 // Only owned heroes subscribe to data changes; -1 is the full-refresh code that
                 // resets level and exp with no animation.
-                m_actor.agp = this.OnDataChanged;
+                m_actor.onDataChanged = this.OnDataChanged;
                 this.OnDataChanged(-1);
             }
             else
@@ -249,7 +249,7 @@ public class HeroListItem : AutoBindMono
         {
             // On force the exact actor exp replaces the interpolated value, so float drift cannot
             // leave CompareExp nonzero.
-            m_exp = m_actor.mry;
+            m_exp = m_actor.mnExpNum;
         }
         else
         {
@@ -319,7 +319,7 @@ public class HeroListItem : AutoBindMono
     {
         if (m_actor != null)
         {
-            m_actor.agp = null;
+            m_actor.onDataChanged = null;
         }
     }
 
@@ -330,27 +330,27 @@ public class HeroListItem : AutoBindMono
             // The shared pool is set before the labels below are rendered.
             UIParamsPool.qpt.Declare("maxLv", MainToolkit.ConstInteger(26));
 
-            GHelper.setSprite(m_HeadIcon, m_Actor.msb.ࢀ);
-            GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_Actor.ࣂ));
+            GHelper.setSprite(m_HeadIcon, m_Actor.mModelData.ࢀ);
+            GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_Actor.mjobType));
             m_Equipments.gameObject.SetActive(!UIStat.HasAnyFlags(2048ul));
-            SetEquipment(m_Equip1, m_Actor.ࡠ[0], 1);
-            SetEquipment(m_Equip2, m_Actor.ࡠ[1], 2);
-            SetEquipment(m_Equip3, m_Actor.ࡠ[2], 3);
+            SetEquipment(m_Equip1, m_Actor.EquipsInBody[0], 1);
+            SetEquipment(m_Equip2, m_Actor.EquipsInBody[1], 2);
+            SetEquipment(m_Equip3, m_Actor.EquipsInBody[2], 3);
 
-            m_StarsCount = m_Actor.ࡸ;
+            m_StarsCount = m_Actor.mnQualityLevel;
             // Other change codes leave m_lv and m_exp alone, so Update animates from the old
             // values to the new ones.
             if (changedField == -1)
             {
-                m_lv = (int)m_actor.ࢭ; 
-                m_exp = m_actor.mry;
+                m_lv = (int)m_actor.mHeroNextLv; 
+                m_exp = m_actor.mnExpNum;
                 m_lvupExp = HeroToolkit.LookUpHeroUpgradeExp(m_lv);
                 UpdateLvAndExp();
             }
 
 
-            int star = Formatter.AdvanceLvOfQuality(m_Actor.ࡸ);
-            m_HeroName.text = string.Format("[{0}]{1}[-]", Formatter.RefectQualityHXColor(m_Actor.ࡸ), star <= 0 ? m_Actor.mrz : m_Actor.mrz + "+" + star);
+            int star = Formatter.AdvanceLvOfQuality(m_Actor.mnQualityLevel);
+            m_HeroName.text = string.Format("[{0}]{1}[-]", Formatter.RefectQualityHXColor(m_Actor.mnQualityLevel), star <= 0 ? m_Actor.mStrName : m_Actor.mStrName + "+" + star);
 
             m_HeadIcon.color = new Color(1, 1, 1, 1);
         }
@@ -537,14 +537,14 @@ public class HeroListItem : AutoBindMono
             if (m_BtnAgent)
             {
                 // The button text depends on whether a tip key exists for this hero.
-                m_BtnAgent.Title = Strings.LookUpDictionary(TipView.TipManager.HasTip(string.Format("Hero.{0}.Compose", m_actor.ࠅ)) ? 240256 : 240255);
+                m_BtnAgent.Title = Strings.LookUpDictionary(TipView.TipManager.HasTip(string.Format("Hero.{0}.Compose", m_actor.mnHeroID)) ? 240256 : 240255);
             }
-            GHelper.setSprite(m_HeadIcon, m_actor.msb.ࢀ);
-            GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_actor.ࣂ));
-            switch ((GameDefines.HideType)m_actor.msa.ࢸ)
+            GHelper.setSprite(m_HeadIcon, m_actor.mModelData.ࢀ);
+            GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_actor.mjobType));
+            switch ((GameDefines.HideType)m_actor.mHeroData.ࢸ)
             {
                 case GameDefines.HideType.gray:
-                    m_HeroName.text = m_actor.mrz;
+                    m_HeroName.text = m_actor.mStrName;
                     break;
                 case GameDefines.HideType.black:
                     m_HeroName.text = "?????";
@@ -554,7 +554,7 @@ public class HeroListItem : AutoBindMono
                     GHelper.setSprite(m_HeadIcon, "heroheads.xman");
                     break;
                 default:
-                    m_HeroName.text = m_actor.mrz;
+                    m_HeroName.text = m_actor.mStrName;
                     break;
             }
         }
@@ -564,7 +564,7 @@ public class HeroListItem : AutoBindMono
     {
         // Which sprite fades out and which fades in; both are called with immediate true, so the
         // occupation fades out and the rarity fades in.
-        bool reflect = immediate || m_Actor.msa.prr == 0;
+        bool reflect = immediate || m_Actor.mHeroData.prr == 0;
         StartCoroutine("SwitchJobRarityProcess", reflect);
     }
 

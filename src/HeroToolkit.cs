@@ -219,9 +219,9 @@ public class HeroToolkit
     int num = 12;
     for (int index = 0; index < 3; ++index)
     {
-      if (data.ࡠ[index] != null)
+      if (data.EquipsInBody[index] != null)
       {
-        num = Mathf.Min(num, data.ࡠ[index].mqt.pth);
+        num = Mathf.Min(num, data.EquipsInBody[index].mqt.pth);
       }
       else
       {
@@ -234,7 +234,7 @@ public class HeroToolkit
 
   public static int ComposeHeroId(ActorData data)
   {
-    int dictionaryId = data.msa.pqx;
+    int dictionaryId = data.mHeroData.pqx;
     return !(TableManager.GetInstance().GetDataByKey(typeof (ItemBase), dictionaryId) is ItemBase dataByKey) ? 0 : dataByKey.ptj[0];
   }
 
@@ -294,7 +294,7 @@ public class HeroToolkit
     try
     {
       // A hero without this skill entry throws and is treated as locked.
-      flag = data.ࢳ[0][SkillManager.bcb].ࡠ > 0;
+      flag = data.GetSkillInfo[0][SkillManager.bcb].mSkillLevel > 0;
     }
     catch (Exception ex)
     {
@@ -308,12 +308,12 @@ public class HeroToolkit
   {
     try
     {
-      if (data.ࢳ[0][SkillManager.bcb].ࡠ > 0)
+      if (data.GetSkillInfo[0][SkillManager.bcb].mSkillLevel > 0)
         return false;
-      VersionHero dataByKey = TableManager.GetInstance().GetDataByKey(typeof (VersionHero), data.ࠅ) as VersionHero;
+      VersionHero dataByKey = TableManager.GetInstance().GetDataByKey(typeof (VersionHero), data.mnHeroID) as VersionHero;
       // Both the star requirement and the constant 20 limit must hold before the transform can
       // unlock. A missing VersionHero row throws and yields false.
-      return dataByKey.ࡁ <= data.ࡸ && dataByKey.ࠚ <= MainToolkit.ConstInteger(20);
+      return dataByKey.ࡁ <= data.mnQualityLevel && dataByKey.ࠚ <= MainToolkit.ConstInteger(20);
     }
     catch (Exception ex)
     {
@@ -326,7 +326,7 @@ public class HeroToolkit
   {
     try
     {
-      if (hero.ࢳ[0][SkillManager.bcb].ࡠ > 0)
+      if (hero.GetSkillInfo[0][SkillManager.bcb].mSkillLevel > 0)
         return true;
       return false;
     }
@@ -346,7 +346,7 @@ public class HeroToolkit
       return type != GameDefines.BodyType.none;
     // The item must be of kind 1, its owner field must match the actor's ࣂ, and its body type must
     // equal the requested slot.
-    return item.mqt.ࢷ == 1 && actor.ࣂ == item.mqr.ࢃ && item.mqr.aiz == type;
+    return item.mqt.ࢷ == 1 && actor.mjobType == item.mqr.ࢃ && item.mqr.aiz == type;
   }
 
   /// <summary>
@@ -374,11 +374,11 @@ public class HeroToolkit
         {
           if (actorData != null)
           {
-            actorData.ࡠ[index] = (BagData.Item) null;
+            actorData.EquipsInBody[index] = (BagData.Item) null;
             if (!actorDataSet.Contains(actorData))
               actorDataSet.Add(actorData);
           }
-          BagData.Item itema = actor.ࡠ[index];
+          BagData.Item itema = actor.EquipsInBody[index];
           if (itema != itemByUniqueId)
           {
             if (itema != null)
@@ -386,7 +386,7 @@ public class HeroToolkit
               itema.ModifyEquipHero((ActorData) null);
               BagData.mqj.NotifyItemEquipChanged(itema);
             }
-            actor.ࡠ[index] = itemByUniqueId;
+            actor.EquipsInBody[index] = itemByUniqueId;
             if ((bool) itemByUniqueId)
               itemByUniqueId.ModifyEquipHero(actor);
             flag = true;
@@ -438,7 +438,7 @@ public class HeroToolkit
         HeroToolkit.ChangeEquipment(actor1, (BagData.Item) null, (GameDefines.BodyType) item.mqr.aiz);
     }
     // Slots are indexed by body type - 1, so type must be 1..3.
-    BagData.Item itema = actor.ࡠ[(int) type - 1];
+    BagData.Item itema = actor.EquipsInBody[(int) type - 1];
     if (itema == item)
       return;
     if ((bool) itema)
@@ -446,7 +446,7 @@ public class HeroToolkit
       itema.ModifyEquipHero((ActorData) null);
       BagData.mqj.NotifyItemEquipChanged(itema);
     }
-    actor.ࡠ[(int) type - 1] = item;
+    actor.EquipsInBody[(int) type - 1] = item;
     if ((bool) item)
       item.ModifyEquipHero(actor);
     actor.UpdateFightAttribute();
@@ -521,7 +521,7 @@ public class HeroToolkit
         if (HeroManager.GetInstance().ࡪ.ContainsKey(compose.ࡸ))
         {
           ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(compose.ࡸ);
-          index = unlockedActor.ࡸ;
+          index = unlockedActor.mnQualityLevel;
         }
         else
         {
@@ -659,7 +659,7 @@ public class HeroToolkit
   public static void HasHeroExpInfo(ActorData data, out float progress, out int nowExp, out int max)
   {
     // At the level cap the bar shows full with 0/0 experience.
-    if ((int) data.ࢭ >= MainToolkit.ConstInteger(26))
+    if ((int) data.mHeroNextLv >= MainToolkit.ConstInteger(26))
     {
       progress = 1f;
       nowExp = 0;
@@ -668,9 +668,9 @@ public class HeroToolkit
     else
     {
       // Level 0 looks up row 1.
-      LevelUp keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Max(1, (int) data.ࢭ)) as LevelUp;
+      LevelUp keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Max(1, (int) data.mHeroNextLv)) as LevelUp;
       max = (int) keyDictionary.ࢯ;
-      nowExp = Mathf.Min(data.mry, max);
+      nowExp = Mathf.Min(data.mnExpNum, max);
       progress = (float) nowExp / (float) max;
     }
   }
@@ -876,22 +876,22 @@ public class HeroToolkit
     switch ((HeroAttType) att.ࢁ)
     {
       case HeroAttType.hero_exp:
-        hero.mry = att.ࠍ;
+        hero.mnExpNum = att.ࠍ;
         break;
       case HeroAttType.hero_lv:
-        hero.ࢭ = (MyInt) att.ࠍ;
+        hero.mHeroNextLv = (MyInt) att.ࠍ;
         break;
       case HeroAttType.hero_star:
-        hero.ࡸ = att.ࠍ;
+        hero.mnQualityLevel = att.ࠍ;
         break;
       case HeroAttType.hero_skillpoint:
-        hero.mse = att.ࠍ;
+        hero.mSoulScore = att.ࠍ;
         break;
       case HeroAttType.hero_skillLevel:
         hero.ResetTalentSkill(att.ࣈ);
         break;
       case HeroAttType.hero_starMap:
-        hero.ࢴ = att.ࠍ;
+        hero.mnStarLevel = att.ࠍ;
         break;
     }
     if (!notify)
@@ -912,158 +912,158 @@ public class HeroToolkit
     {
       case HeroAttType.cri_pro_1:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࢉ;
+          attribute += (float) hero.mFightAttribute[levels[index]].cri_pro;
         break;
       case HeroAttType.cri_hurt_2:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࢩ;
+          attribute += (float) hero.mFightAttribute[levels[index]].cri_hurt;
         break;
       case HeroAttType.patt_3:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࠎ;
+          attribute += (float) hero.mFightAttribute[levels[index]].patt;
         break;
       case HeroAttType.matt_4:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apw;
+          attribute += (float) hero.mFightAttribute[levels[index]].matt;
         break;
       case HeroAttType.normal_skill_effect_5:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apr;
+          attribute += (float) hero.mFightAttribute[levels[index]].normal_skill_pro;
         break;
       case HeroAttType.finish_skill_effect_6:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࢧ;
+          attribute += (float) hero.mFightAttribute[levels[index]].finish_skill_pro;
         break;
       case HeroAttType.hurt_boost_7:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aps;
+          attribute += (float) hero.mFightAttribute[levels[index]].penetrate;
         break;
       case HeroAttType.toughness_8:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apt;
+          attribute += (float) hero.mFightAttribute[levels[index]].anti_penetrate;
         break;
       case HeroAttType.parry_value_9:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࡇ;
+          attribute += (float) hero.mFightAttribute[levels[index]].parry_number;
         break;
       case HeroAttType.parry_pro_10:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࡀ;
+          attribute += (float) hero.mFightAttribute[levels[index]].parry_pro;
         break;
       case HeroAttType.pdef_11:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࡿ;
+          attribute += (float) hero.mFightAttribute[levels[index]].pdef;
         break;
       case HeroAttType.mdef_12:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aqa;
+          attribute += (float) hero.mFightAttribute[levels[index]].mdef;
         break;
       case HeroAttType.miss_pro_13:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apu;
+          attribute += (float) hero.mFightAttribute[levels[index]].miss_pro;
         break;
       case HeroAttType.quick_14:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aqg;
+          attribute += (float) hero.mFightAttribute[levels[index]].quick;
         break;
       case HeroAttType.att_light_15:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apx + (float) hero.ࡗ[levels[index]].apw;
+          attribute += (float) hero.mFightAttribute[levels[index]].att_light + (float) hero.mFightAttribute[levels[index]].matt;
         break;
       case HeroAttType.att_fire_16:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࣄ + (float) hero.ࡗ[levels[index]].apw;
+          attribute += (float) hero.mFightAttribute[levels[index]].att_fire + (float) hero.mFightAttribute[levels[index]].matt;
         break;
       case HeroAttType.att_nature_17:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࢁ + (float) hero.ࡗ[levels[index]].apw;
+          attribute += (float) hero.mFightAttribute[levels[index]].att_nature + (float) hero.mFightAttribute[levels[index]].matt;
         break;
       case HeroAttType.att_dark_18:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apy + (float) hero.ࡗ[levels[index]].apw;
+          attribute += (float) hero.mFightAttribute[levels[index]].att_dark + (float) hero.mFightAttribute[levels[index]].matt;
         break;
       case HeroAttType.att_ice_19:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apz + (float) hero.ࡗ[levels[index]].apw;
+          attribute += (float) hero.mFightAttribute[levels[index]].att_ice + (float) hero.mFightAttribute[levels[index]].matt;
         break;
       case HeroAttType.def_light_20:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aqb + (float) hero.ࡗ[levels[index]].aqa;
+          attribute += (float) hero.mFightAttribute[levels[index]].def_light + (float) hero.mFightAttribute[levels[index]].mdef;
         break;
       case HeroAttType.def_fire_21:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aqc + (float) hero.ࡗ[levels[index]].aqa;
+          attribute += (float) hero.mFightAttribute[levels[index]].def_fire + (float) hero.mFightAttribute[levels[index]].mdef;
         break;
       case HeroAttType.def_nature_22:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࠤ + (float) hero.ࡗ[levels[index]].aqa;
+          attribute += (float) hero.mFightAttribute[levels[index]].def_nature + (float) hero.mFightAttribute[levels[index]].mdef;
         break;
       case HeroAttType.def_dark_23:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࢊ + (float) hero.ࡗ[levels[index]].aqa;
+          attribute += (float) hero.mFightAttribute[levels[index]].def_dark + (float) hero.mFightAttribute[levels[index]].mdef;
         break;
       case HeroAttType.def_ice_24:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࡣ + (float) hero.ࡗ[levels[index]].aqa;
+          attribute += (float) hero.mFightAttribute[levels[index]].def_ice + (float) hero.mFightAttribute[levels[index]].mdef;
         break;
       case HeroAttType.hp_25:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aqd;
+          attribute += (float) hero.mFightAttribute[levels[index]].hp;
         break;
       case HeroAttType.healed_26:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࡷ;
+          attribute += (float) hero.mFightAttribute[levels[index]].health;
         break;
       case HeroAttType.blood_27:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aqe;
+          attribute += (float) hero.mFightAttribute[levels[index]].blood;
         break;
       case HeroAttType.mp_recover_30:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࢽ;
+          attribute += (float) hero.mFightAttribute[levels[index]].mp_recover;
         break;
       case HeroAttType.mp_save_31:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࡧ;
+          attribute += (float) hero.mFightAttribute[levels[index]].mp_save;
         break;
       case HeroAttType.mp_32:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].aqf;
+          attribute += (float) hero.mFightAttribute[levels[index]].mp;
         break;
       case HeroAttType.max_mp_35:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࡳ;
+          attribute += (float) hero.mFightAttribute[levels[index]].max_mp;
         break;
       case HeroAttType.cur_mp:
         return (float) hero.GetMp();
       case HeroAttType.cur_hp_percent:
         // Current hp is expressed in ten-thousandths of the hp in row 0. For example, 500 of 1000
         // gives 5000.
-        return (float) hero.GetHp() / (float) hero.ࡗ[0].aqd * 10000f;
+        return (float) hero.GetHp() / (float) hero.mFightAttribute[0].hp * 10000f;
       case HeroAttType.attack_36:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += ((float) hero.ࡗ[levels[index]].ࠎ + (float) hero.ࡗ[levels[index]].apw) * 0.5f;
+          attribute += ((float) hero.mFightAttribute[levels[index]].patt + (float) hero.mFightAttribute[levels[index]].matt) * 0.5f;
         break;
       case HeroAttType.def_37:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += ((float) hero.ࡗ[levels[index]].ࡿ + (float) hero.ࡗ[levels[index]].aqa) * 0.5f;
+          attribute += ((float) hero.mFightAttribute[levels[index]].pdef + (float) hero.mFightAttribute[levels[index]].mdef) * 0.5f;
         break;
       case HeroAttType.hitrate_pro_39:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].apv;
+          attribute += (float) hero.mFightAttribute[levels[index]].hitrate_pro;
         break;
       case HeroAttType.pre_pro_40:
         for (int index = 0; index < levels.Length; ++index)
-          attribute += (float) hero.ࡗ[levels[index]].ࣁ;
+          attribute += (float) hero.mFightAttribute[levels[index]].pre_pro;
         break;
       case HeroAttType.hero_exp:
-        return (float) hero.mry;
+        return (float) hero.mnExpNum;
       case HeroAttType.hero_lv:
-        return (float) (int) hero.ࢭ;
+        return (float) (int) hero.mHeroNextLv;
       case HeroAttType.hero_star:
-        return (float) hero.ࡸ;
+        return (float) hero.mnQualityLevel;
       default:
-        LogManager.GetInstance().LogError(hero.mrz + " 不支持属性类型:" + (object) attType, LogManager.ModuleFilter.Default);
+        LogManager.GetInstance().LogError(hero.mStrName + " 不支持属性类型:" + (object) attType, LogManager.ModuleFilter.Default);
         break;
     }
     return attribute;
@@ -1083,7 +1083,7 @@ public class HeroToolkit
       {
         if (resetForce)
           unlockedActor.ResetForce();
-        num1 += Mathf.CeilToInt(unlockedActor.ࢅ);
+        num1 += Mathf.CeilToInt(unlockedActor.nForce);
       }
     }
     PetData petById = PetManager.GetInstance().FindPet(petid);
@@ -1094,19 +1094,19 @@ public class HeroToolkit
 
   public static float DefenceOf(ActorData.FightAttribute fatt)
   {
-    return (float) fatt.ࡿ + (float) fatt.ࠤ + (float) fatt.aqa + (float) fatt.aqb + (float) fatt.ࡣ + (float) fatt.aqc + (float) fatt.ࢊ;
+    return (float) fatt.pdef + (float) fatt.def_nature + (float) fatt.mdef + (float) fatt.def_light + (float) fatt.def_ice + (float) fatt.def_fire + (float) fatt.def_dark;
   }
 
   public static float AttackOf(ActorData.FightAttribute fatt)
   {
-    return (float) fatt.apy + (float) fatt.ࣄ + (float) fatt.apz + (float) fatt.apx + (float) fatt.apw + (float) fatt.ࢁ + (float) fatt.ࠎ;
+    return (float) fatt.att_dark + (float) fatt.att_fire + (float) fatt.att_ice + (float) fatt.att_light + (float) fatt.matt + (float) fatt.att_nature + (float) fatt.patt;
   }
 
   public static float EquipForce(BagData.Item item) => item != null && item.mqu ? item.ࡠ : 0.0f;
 
   public static float TheHeroForce(ActorData data) => HeroToolkit.DebugHeroForce(data);
 
-  public static float DebugHeroForce(ActorData data) => data == null ? 0.0f : data.ࢅ;
+  public static float DebugHeroForce(ActorData data) => data == null ? 0.0f : data.nForce;
 
   public static bool CheckHeroStarMapActive(ActorData act)
   {
@@ -1115,9 +1115,9 @@ public class HeroToolkit
     int nextStarId = StarMapManager.GetNextStarId(act);
     // The same check is run twice to drive two separate tips for this hero.
     int num = StarMapManager.CheckLevelUp(act, nextStarId, true) == 0 ? 1 : 0;
-    TipManager.SetTip($"Hero.{act.ࠅ}.StarMap", num != 0);
+    TipManager.SetTip($"Hero.{act.mnHeroID}.StarMap", num != 0);
     int flag = StarMapManager.CheckLevelUp(act, nextStarId, true) == 0 ? 1 : 0;
-    TipManager.SetTip($"Hero.{act.ࠅ}.CanStarMap", flag != 0);
+    TipManager.SetTip($"Hero.{act.mnHeroID}.CanStarMap", flag != 0);
     return flag != 0;
   }
 
@@ -1133,7 +1133,7 @@ public class HeroToolkit
   {
     foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
     {
-      if (HeroManager.GetInstance().bag.Contains(actorData.ࠅ) && HeroToolkit.CheckHeroStarMapActive(actorData))
+      if (HeroManager.GetInstance().bag.Contains(actorData.mnHeroID) && HeroToolkit.CheckHeroStarMapActive(actorData))
         return true;
     }
     return false;
@@ -1146,14 +1146,14 @@ public class HeroToolkit
     int num1 = MainToolkit.ConstInteger(26);
     // Levelling up needs a level between 1 and below the cap, enough experience, and enough of
     // item 501 for the row at the clamped level.
-    int num2 = (int) data.ࢭ < num1 ? 1 : 0;
-    if ((int) data.ࢭ <= 0)
+    int num2 = (int) data.mHeroNextLv < num1 ? 1 : 0;
+    if ((int) data.mHeroNextLv <= 0)
       num2 = 0;
     if (num2 != 0)
-      num2 = data.mry < HeroToolkit.LookUpHeroUpgradeExp((int) data.ࢭ) ? 0 : 1;
+      num2 = data.mnExpNum < HeroToolkit.LookUpHeroUpgradeExp((int) data.mHeroNextLv) ? 0 : 1;
     if (num2 != 0)
     {
-      LevelUp data1 = TableManager.GetInstance().GetData<LevelUp>(HeroToolkit.FixHeroLv((int) data.ࢭ));
+      LevelUp data1 = TableManager.GetInstance().GetData<LevelUp>(HeroToolkit.FixHeroLv((int) data.mHeroNextLv));
       num2 = data1 == null ? 0 : (BagData.mqj.CountItem(501) >= data1.ptu ? 1 : 0);
     }
     return num2 != 0;
@@ -1177,7 +1177,7 @@ public class HeroToolkit
     bool flag = HeroToolkit.CheckCompose(composeid, out costs, out money);
     if (flag)
       flag = HeroToolkit.GetComposeCost(costs, money, out BagData.Item[] _, out money);
-    TipManager.SetTip($"Hero.{act.ࠅ}.Evolution", flag);
+    TipManager.SetTip($"Hero.{act.mnHeroID}.Evolution", flag);
     return flag;
   }
 
@@ -1185,7 +1185,7 @@ public class HeroToolkit
   {
     if (act == null)
       return false;
-    HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.ࠅ);
+    HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.mnHeroID);
     int[] intArray1 = GHelper.toIntArray(data.prt);
     if (intArray1.Length < 1)
       return false;
@@ -1202,7 +1202,7 @@ public class HeroToolkit
   {
     if (act == null)
       return false;
-    HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.ࠅ);
+    HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.mnHeroID);
     int[] intArray1 = GHelper.toIntArray(data.prt);
     if (intArray1.Length < 1)
       return false;
@@ -1220,7 +1220,7 @@ public class HeroToolkit
     bool flag = false;
     foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
     {
-      if (HeroManager.GetInstance().bag.Contains(actorData.ࠅ))
+      if (HeroManager.GetInstance().bag.Contains(actorData.mnHeroID))
       {
         // Stops at the first owned hero that can evolve. Each check also updates that hero's tip.
         flag = HeroToolkit.CheckHeroEvolution(actorData);
@@ -1250,7 +1250,7 @@ public class HeroToolkit
       flag = HeroToolkit.GetComposeCost(costs, money, out cost_20, out money);
     else
       cost_20 = new BagData.Item[5];
-    TipManager.SetTip($"Hero.{act.ࠅ}.Evolution", flag);
+    TipManager.SetTip($"Hero.{act.mnHeroID}.Evolution", flag);
     return flag;
   }
 
@@ -1259,7 +1259,7 @@ public class HeroToolkit
     if (act == null)
       return false;
     bool flag = HeroToolkit.CanUnlockHeroTransform(act);
-    TipManager.SetTip($"Hero.{act.ࠅ}.Skillup.transform", flag);
+    TipManager.SetTip($"Hero.{act.mnHeroID}.Skillup.transform", flag);
     return flag;
   }
 
@@ -1272,7 +1272,7 @@ public class HeroToolkit
     // step 0 is affordable and its feature is open.
     if (num1 == 0)
     {
-      string cittaList = TableManager.GetInstance().GetData<HeroBase>(act.ࠅ).pru;
+      string cittaList = TableManager.GetInstance().GetData<HeroBase>(act.mnHeroID).pru;
       if (Strings.IsEmpty(cittaList))
         return;
       int[] intArray = MainToolkit.StringToIntArray(cittaList, ',', true);
@@ -1292,15 +1292,15 @@ public class HeroToolkit
       bool flag1 = num8 >= num3 && num9 >= num4 && num10 >= num6 && num11 >= num7;
       if (!PlayerManager.GetInstance().HasAnyFunc(536870912U))
         flag1 = false;
-      TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag1);
+      TipManager.SetTip("Hero." + act.mnHeroID.ToString() + ".Citta", flag1);
     }
     else
     {
-      int num12 = act.mrw[act.mrw.Length - 1];
+      int num12 = act.mTransformLvRange[act.mTransformLvRange.Length - 1];
       CittaData cittaData = new CittaData(num12, num1);
       // The id of the next citta is ࠅ * 10 + aoz + 1. It must exist before the break branch can
       // raise the tip.
-      int citta = act.ࠅ * 10 + num2 + 1;
+      int citta = act.mnHeroID * 10 + num2 + 1;
       int num13 = TableManager.GetInstance().GetData<CittaBase>(citta) != null ? 1 : 0;
       // Reaching the threshold msx selects the break costs. Below it, the upgrade costs apply
       // instead.
@@ -1319,7 +1319,7 @@ public class HeroToolkit
         if (num14 < cittaData.mtd)
           num15 = 0;
         bool flag2 = num15 != 0;
-        TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag2);
+        TipManager.SetTip("Hero." + act.mnHeroID.ToString() + ".Citta", flag2);
       }
       else if (num1 < cittaData.msx)
       {
@@ -1336,10 +1336,10 @@ public class HeroToolkit
         if (num17 < cittaData.ࠅ)
           num18 = 0;
         bool flag3 = num18 != 0;
-        TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag3);
+        TipManager.SetTip("Hero." + act.mnHeroID.ToString() + ".Citta", flag3);
       }
       else
-        TipManager.SetTip("Hero." + act.ࠅ.ToString() + ".Citta", flag);
+        TipManager.SetTip("Hero." + act.mnHeroID.ToString() + ".Citta", flag);
     }
   }
 
@@ -1351,7 +1351,7 @@ public class HeroToolkit
     for (int index = 0; index < 12; ++index)
     {
       bool flag = UpgradeManager.CanUpgradeSkill(act, index);
-      TipManager.SetTip($"Hero.{act.ࠅ}.Skillup.{index}", flag);
+      TipManager.SetTip($"Hero.{act.mnHeroID}.Skillup.{index}", flag);
     }
   }
 
@@ -1420,71 +1420,71 @@ public class HeroToolkit
     switch (type)
     {
       case HeroAttType.cri_pro_1:
-        return (float) fightAtts.ࢉ;
+        return (float) fightAtts.cri_pro;
       case HeroAttType.cri_hurt_2:
-        return (float) fightAtts.ࢩ;
+        return (float) fightAtts.cri_hurt;
       case HeroAttType.patt_3:
-        return (float) fightAtts.ࠎ;
+        return (float) fightAtts.patt;
       case HeroAttType.matt_4:
-        return (float) fightAtts.apw;
+        return (float) fightAtts.matt;
       case HeroAttType.normal_skill_effect_5:
-        return (float) fightAtts.apr;
+        return (float) fightAtts.normal_skill_pro;
       case HeroAttType.finish_skill_effect_6:
-        return (float) fightAtts.ࢧ;
+        return (float) fightAtts.finish_skill_pro;
       case HeroAttType.hurt_boost_7:
-        return (float) fightAtts.aps;
+        return (float) fightAtts.penetrate;
       case HeroAttType.toughness_8:
-        return (float) fightAtts.apt;
+        return (float) fightAtts.anti_penetrate;
       case HeroAttType.parry_value_9:
-        return (float) fightAtts.ࡇ;
+        return (float) fightAtts.parry_number;
       case HeroAttType.parry_pro_10:
-        return (float) fightAtts.ࡀ;
+        return (float) fightAtts.parry_pro;
       case HeroAttType.pdef_11:
-        return (float) fightAtts.ࡿ;
+        return (float) fightAtts.pdef;
       case HeroAttType.mdef_12:
-        return (float) fightAtts.aqa;
+        return (float) fightAtts.mdef;
       case HeroAttType.miss_pro_13:
-        return (float) fightAtts.apu;
+        return (float) fightAtts.miss_pro;
       case HeroAttType.quick_14:
-        return (float) fightAtts.aqg;
+        return (float) fightAtts.quick;
       case HeroAttType.att_light_15:
-        return (float) fightAtts.apx + (float) fightAtts.apw;
+        return (float) fightAtts.att_light + (float) fightAtts.matt;
       case HeroAttType.att_fire_16:
-        return (float) fightAtts.ࣄ + (float) fightAtts.apw;
+        return (float) fightAtts.att_fire + (float) fightAtts.matt;
       case HeroAttType.att_nature_17:
-        return (float) fightAtts.ࢁ + (float) fightAtts.apw;
+        return (float) fightAtts.att_nature + (float) fightAtts.matt;
       case HeroAttType.att_dark_18:
-        return (float) fightAtts.apy + (float) fightAtts.apw;
+        return (float) fightAtts.att_dark + (float) fightAtts.matt;
       case HeroAttType.att_ice_19:
-        return (float) fightAtts.apz + (float) fightAtts.apw;
+        return (float) fightAtts.att_ice + (float) fightAtts.matt;
       case HeroAttType.def_light_20:
-        return (float) fightAtts.aqb + (float) fightAtts.aqa;
+        return (float) fightAtts.def_light + (float) fightAtts.mdef;
       case HeroAttType.def_fire_21:
-        return (float) fightAtts.aqc + (float) fightAtts.aqa;
+        return (float) fightAtts.def_fire + (float) fightAtts.mdef;
       case HeroAttType.def_nature_22:
-        return (float) fightAtts.ࠤ + (float) fightAtts.aqa;
+        return (float) fightAtts.def_nature + (float) fightAtts.mdef;
       case HeroAttType.def_dark_23:
-        return (float) fightAtts.ࢊ + (float) fightAtts.aqa;
+        return (float) fightAtts.def_dark + (float) fightAtts.mdef;
       case HeroAttType.def_ice_24:
-        return (float) fightAtts.ࡣ + (float) fightAtts.aqa;
+        return (float) fightAtts.def_ice + (float) fightAtts.mdef;
       case HeroAttType.hp_25:
-        return (float) fightAtts.aqd;
+        return (float) fightAtts.hp;
       case HeroAttType.healed_26:
-        return (float) fightAtts.ࡷ;
+        return (float) fightAtts.health;
       case HeroAttType.blood_27:
-        return (float) fightAtts.aqe;
+        return (float) fightAtts.blood;
       case HeroAttType.max_mp_35:
-        return (float) fightAtts.ࡳ;
+        return (float) fightAtts.max_mp;
       case HeroAttType.mp_recover_30:
-        return (float) fightAtts.ࢽ;
+        return (float) fightAtts.mp_recover;
       case HeroAttType.mp_save_31:
-        return (float) fightAtts.ࡧ;
+        return (float) fightAtts.mp_save;
       case HeroAttType.mp_32:
-        return (float) fightAtts.aqf;
+        return (float) fightAtts.mp;
       case HeroAttType.attack_36:
-        return ((float) fightAtts.ࠎ + (float) fightAtts.apw) * 0.5f;
+        return ((float) fightAtts.patt + (float) fightAtts.matt) * 0.5f;
       case HeroAttType.def_37:
-        return ((float) fightAtts.ࡿ + (float) fightAtts.aqa) * 0.5f;
+        return ((float) fightAtts.pdef + (float) fightAtts.mdef) * 0.5f;
       default:
         LogManager.GetInstance().LogError("不支持属性类型:" + (object) type, LogManager.ModuleFilter.Default);
         return 0.0f;
@@ -1512,39 +1512,39 @@ public class HeroToolkit
   public static float TheForceV2(ActorData.FightAttribute ft)
   {
     float force = 0.0f;
-    force += HeroToolkit.FigureOutForce(HeroAttType.cri_hurt_2, (float) ft.ࢩ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.cri_pro_1, (float) ft.ࢉ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.normal_skill_effect_5, (float) ft.apr);
-    force += HeroToolkit.FigureOutForce(HeroAttType.finish_skill_effect_6, (float) ft.ࢧ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.hurt_boost_7, (float) ft.aps);
-    force += HeroToolkit.FigureOutForce(HeroAttType.toughness_8, (float) ft.apt);
-    force += HeroToolkit.FigureOutForce(HeroAttType.parry_value_9, (float) ft.ࡇ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.parry_pro_10, (float) ft.ࡀ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.miss_pro_13, (float) ft.apu);
-    force += HeroToolkit.FigureOutForce(HeroAttType.hitrate_pro_39, (float) ft.apv);
-    force += HeroToolkit.FigureOutForce(HeroAttType.pre_pro_40, (float) ft.ࣁ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.patt_3, (float) ft.ࠎ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.matt_4, (float) ft.apw);
-    force += HeroToolkit.FigureOutForce(HeroAttType.att_light_15, (float) ft.apx);
-    force += HeroToolkit.FigureOutForce(HeroAttType.att_fire_16, (float) ft.ࣄ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.att_nature_17, (float) ft.ࢁ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.att_dark_18, (float) ft.apy);
-    force += HeroToolkit.FigureOutForce(HeroAttType.att_ice_19, (float) ft.apz);
-    force += HeroToolkit.FigureOutForce(HeroAttType.pdef_11, (float) ft.ࡿ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.mdef_12, (float) ft.aqa);
-    force += HeroToolkit.FigureOutForce(HeroAttType.def_light_20, (float) ft.aqb);
-    force += HeroToolkit.FigureOutForce(HeroAttType.def_fire_21, (float) ft.aqc);
-    force += HeroToolkit.FigureOutForce(HeroAttType.def_nature_22, (float) ft.ࠤ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.def_dark_23, (float) ft.ࢊ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.def_ice_24, (float) ft.ࡣ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.hp_25, (float) ft.aqd);
-    force += HeroToolkit.FigureOutForce(HeroAttType.max_mp_35, (float) ft.ࡳ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.healed_26, (float) ft.ࡷ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.blood_27, (float) ft.aqe);
-    force += HeroToolkit.FigureOutForce(HeroAttType.mp_recover_30, (float) ft.ࢽ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.mp_save_31, (float) ft.ࡧ);
-    force += HeroToolkit.FigureOutForce(HeroAttType.mp_32, (float) ft.aqf);
-    force += HeroToolkit.FigureOutForce(HeroAttType.quick_14, (float) ft.aqg);
+    force += HeroToolkit.FigureOutForce(HeroAttType.cri_hurt_2, (float) ft.cri_hurt);
+    force += HeroToolkit.FigureOutForce(HeroAttType.cri_pro_1, (float) ft.cri_pro);
+    force += HeroToolkit.FigureOutForce(HeroAttType.normal_skill_effect_5, (float) ft.normal_skill_pro);
+    force += HeroToolkit.FigureOutForce(HeroAttType.finish_skill_effect_6, (float) ft.finish_skill_pro);
+    force += HeroToolkit.FigureOutForce(HeroAttType.hurt_boost_7, (float) ft.penetrate);
+    force += HeroToolkit.FigureOutForce(HeroAttType.toughness_8, (float) ft.anti_penetrate);
+    force += HeroToolkit.FigureOutForce(HeroAttType.parry_value_9, (float) ft.parry_number);
+    force += HeroToolkit.FigureOutForce(HeroAttType.parry_pro_10, (float) ft.parry_pro);
+    force += HeroToolkit.FigureOutForce(HeroAttType.miss_pro_13, (float) ft.miss_pro);
+    force += HeroToolkit.FigureOutForce(HeroAttType.hitrate_pro_39, (float) ft.hitrate_pro);
+    force += HeroToolkit.FigureOutForce(HeroAttType.pre_pro_40, (float) ft.pre_pro);
+    force += HeroToolkit.FigureOutForce(HeroAttType.patt_3, (float) ft.patt);
+    force += HeroToolkit.FigureOutForce(HeroAttType.matt_4, (float) ft.matt);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_light_15, (float) ft.att_light);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_fire_16, (float) ft.att_fire);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_nature_17, (float) ft.att_nature);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_dark_18, (float) ft.att_dark);
+    force += HeroToolkit.FigureOutForce(HeroAttType.att_ice_19, (float) ft.att_ice);
+    force += HeroToolkit.FigureOutForce(HeroAttType.pdef_11, (float) ft.pdef);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mdef_12, (float) ft.mdef);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_light_20, (float) ft.def_light);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_fire_21, (float) ft.def_fire);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_nature_22, (float) ft.def_nature);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_dark_23, (float) ft.def_dark);
+    force += HeroToolkit.FigureOutForce(HeroAttType.def_ice_24, (float) ft.def_ice);
+    force += HeroToolkit.FigureOutForce(HeroAttType.hp_25, (float) ft.hp);
+    force += HeroToolkit.FigureOutForce(HeroAttType.max_mp_35, (float) ft.max_mp);
+    force += HeroToolkit.FigureOutForce(HeroAttType.healed_26, (float) ft.health);
+    force += HeroToolkit.FigureOutForce(HeroAttType.blood_27, (float) ft.blood);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mp_recover_30, (float) ft.mp_recover);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mp_save_31, (float) ft.mp_save);
+    force += HeroToolkit.FigureOutForce(HeroAttType.mp_32, (float) ft.mp);
+    force += HeroToolkit.FigureOutForce(HeroAttType.quick_14, (float) ft.quick);
     // The hero_none row, when present, post-processes the summed force. A zero result falls back
     // to the raw sum.
     float total = HeroToolkit.FigureOutForce(HeroAttType.hero_none, force);
@@ -1722,8 +1722,8 @@ public class HeroToolkit
     if (clone)
     {
       EquipFilter equipFilter = new EquipFilter();
-      equipFilter.qjk = actor.ࣂ;
-      equipFilter.qjo = actor.ࠅ;
+      equipFilter.qjk = actor.mjobType;
+      equipFilter.qjo = actor.mnHeroID;
       candidates = Filter<BagData.Item>.FilterTargets(existEquipments, (Filter<BagData.Item>) equipFilter);
     }
     else
@@ -1749,14 +1749,14 @@ public class HeroToolkit
     suggests = (BagData.Item[]) null;
     if (act == null)
       return false;
-    string path = $"Hero.{act.ࠅ}.suggest";
+    string path = $"Hero.{act.mnHeroID}.suggest";
     bool clone = true;
     // A list fetched here is already filtered, so it is not filtered a second time.
     if (existEquipments == null)
     {
       EquipFilter equipFilter = new EquipFilter();
-      equipFilter.qjk = act.ࣂ;
-      equipFilter.qjo = act.ࠅ;
+      equipFilter.qjk = act.mjobType;
+      equipFilter.qjo = act.mnHeroID;
       existEquipments = BagData.mqj.FindEquipments((Filter<BagData.Item>) equipFilter);
       clone = false;
     }
@@ -1771,7 +1771,7 @@ public class HeroToolkit
     {
       // The tip is raised when any suggested slot differs from what the hero wears now, including
       // null against an item.
-      if (suggests[index] != act.ࡠ[index])
+      if (suggests[index] != act.EquipsInBody[index])
       {
         flag = true;
         break;

@@ -13,8 +13,6 @@ public class HpRecover : IEquatable<HpRecover>
 {
 	public float value;
 	public int effect;
-	public float ࢍ { get { return value; } }
-	public int ࢾ { get { return effect; } }
 	public HpRecover(JObject jsonAttrList)
 	{
 		value = (float.Parse(jsonAttrList["value"].ToString()) * 0.01f);

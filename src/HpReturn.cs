@@ -12,8 +12,6 @@ public class HpReturn : IEquatable<HpReturn>
 {
 	public float x;
 	public float y;
-	public float ewd { get { return x; } }
-	public float ࠒ { get { return y; } }
 
 	public HpReturn(JObject jsonAttrList)
 	{

@@ -111,7 +111,7 @@ public class ParticleSimulator : MonoBehaviour {
 		// Unscaled time, so the stop timeout still counts down during pause. An atx of zero or
 		// less never auto-stops.
 		mTime += Time.unscaledDeltaTime;
-		if (effect.atx > 0 && mTime >= effect.atx){
+		if (effect.m_duration > 0 && mTime >= effect.m_duration){
 			effect.stop();
 		}
 	}

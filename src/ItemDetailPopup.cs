@@ -23,8 +23,8 @@ public class ItemDetailPopup : WindowActor
 		string mMsg = string.Format(@"title?""{0}"":""{1}""", title, content);
 		
         // The message is sent before the jump so the labels are filled when the window opens.
-        WindowActor.ࡩ.SendMessage("ItemDetailPopup", mMsg, false);
-        WindowActor.ࡩ.JumpToWindow("ItemDetailPopup", jumpType);
+        WindowActor.wndMgr.SendMessage("ItemDetailPopup", mMsg, false);
+        WindowActor.wndMgr.JumpToWindow("ItemDetailPopup", jumpType);
     }
 
     protected override void OnRecievedMsg(string msg)
@@ -45,6 +45,6 @@ public class ItemDetailPopup : WindowActor
     void OnClick()
     {
         // Any click on the popup closes it by jumping back to the previous window.
-        WindowActor.ࡩ.JumpToWindow(null, WindowActor.JumpType.forback);
+        WindowActor.wndMgr.JumpToWindow(null, WindowActor.JumpType.forback);
     }
 }

@@ -672,7 +672,7 @@ public class MailMessageItem : MessageItem {
             return;
         }
         // If a SocFB trace already exists it is reset instead of a second one being stacked.
-        WindowActor.ࡩ.JumpToWindow("SocFB", WindowActor.ࡩ.HasWindowTrace("SocFB") ? WindowActor.JumpType.ResetTrace : WindowActor.JumpType.CreateTrace);
+        WindowActor.wndMgr.JumpToWindow("SocFB", WindowActor.wndMgr.HasWindowTrace("SocFB") ? WindowActor.JumpType.ResetTrace : WindowActor.JumpType.CreateTrace);
     }
 
     void joinBeast()
@@ -688,7 +688,7 @@ public class MailMessageItem : MessageItem {
             removeMail();
             return;
         }
-        WindowActor.ࡩ.JumpToWindow("MachineBeastWindow", WindowActor.ࡩ.HasWindowTrace("MachineBeastWindow") ? WindowActor.JumpType.ResetTrace : WindowActor.JumpType.CreateTrace);
+        WindowActor.wndMgr.JumpToWindow("MachineBeastWindow", WindowActor.wndMgr.HasWindowTrace("MachineBeastWindow") ? WindowActor.JumpType.ResetTrace : WindowActor.JumpType.CreateTrace);
     }
     
     private void helpCoopBox()

@@ -353,8 +353,8 @@ public class MainActivityNode : MonoBehaviour
         if (!string.IsNullOrEmpty(ࠐ))
         {
             string msg = ActivityChooseWindow.CreateMsg(jfz, jga, ࠇ);
-            WindowActor.ࡩ.SendMessage(ࠐ, msg, false);
-            WindowActor.ࡩ.RedirectToWindow(ࠐ, WindowActor.JumpType.forward, gameObject);
+            WindowActor.wndMgr.SendMessage(ࠐ, msg, false);
+            WindowActor.wndMgr.RedirectToWindow(ࠐ, WindowActor.JumpType.forward, gameObject);
         }
         else if(defaultActivity != null)
         {
@@ -412,7 +412,7 @@ public class MainActivityNode : MonoBehaviour
         }
         else if(defaultActivity.mvo)
         {
-            WindowActor.ࡩ.RedirectToWindow("ActiveDifficultyYaoQian", WindowActor.JumpType.forward);
+            WindowActor.wndMgr.RedirectToWindow("ActiveDifficultyYaoQian", WindowActor.JumpType.forward);
             // Called with -1 straight after the redirect, so the index check below always fails
             // and only the slot is released; the difficulty window takes over.
             OnCustomerChanllengeResult(-1);
@@ -528,7 +528,7 @@ public class MainActivityNode : MonoBehaviour
                             DataManager.Instance.fbData.mot = fb.mus;
                         }
                     }
-                    WindowActor.ࡩ.RedirectToWindow(aa.ࣀ.ࠒ, WindowActor.JumpType.forward);
+                    WindowActor.wndMgr.RedirectToWindow(aa.ࣀ.ࠒ, WindowActor.JumpType.forward);
                     EnableCurrentNode(this, false);
                 }
                 break;
@@ -629,7 +629,7 @@ public class MainActivityNode : MonoBehaviour
             else
             {
                 BagWindow.Reset(0, BagWindow.SuggestPage(item.mqt), item, new int[] { 0, 1, 3, 2 });
-                WindowActor.ࡩ.RedirectToWindow("BagWindow", WindowActor.JumpType.forward);
+                WindowActor.wndMgr.RedirectToWindow("BagWindow", WindowActor.JumpType.forward);
             }
         }
         return true;

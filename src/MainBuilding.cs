@@ -129,7 +129,7 @@ public class MainBuilding : MonoBehaviour
         // actor.
         if(jgj)
         {
-            WindowActor wa = WindowActor.ࡩ.ࡁ;
+            WindowActor wa = WindowActor.wndMgr._focus;
             if(!wa || !base.transform.IsChildOf(wa.transform))
             {
                 return;
@@ -178,11 +178,11 @@ public class MainBuilding : MonoBehaviour
             return;
         }
         // The follow-up message is sent only when the redirect succeeds.
-        if(WindowActor.ࡩ.RedirectToWindow(ࢮ, jgf, sender))
+        if(WindowActor.wndMgr.RedirectToWindow(ࢮ, jgf, sender))
         {
             if (!string.IsNullOrEmpty(jgg))
             {
-                WindowActor.ࡩ.SendMessage(ࢮ, jgg, false);
+                WindowActor.wndMgr.SendMessage(ࢮ, jgg, false);
             }
         }
     }

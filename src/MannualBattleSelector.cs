@@ -100,12 +100,12 @@ public class MannualBattleSelector : MonoBehaviour
         {
             MannualHeroInfo heroInfo = _hero_list[i];
             ActorData heroData = new ActorData(heroInfo.id, heroInfo.quality, heroInfo.level);
-            heroData.msc = true;
-            heroData.mse = 0;
-            heroData.ࢴ = heroInfo.star_map;
+            heroData.isUnlocked = true;
+            heroData.mSoulScore = 0;
+            heroData.mnStarLevel = heroInfo.star_map;
             // Citta level and grade are encoded and then decoded straight back, which fills the
             // three ActorData fields in the form the game stores them.
-            HeroToolkit.DecodeCitta(HeroToolkit.EncodeCitta(heroData.ࠅ, heroInfo.citta_lv, heroInfo.citta_grade), out heroData.ࢧ, out heroData.aoz, out heroData.apa);
+            HeroToolkit.DecodeCitta(HeroToolkit.EncodeCitta(heroData.mnHeroID, heroInfo.citta_lv, heroInfo.citta_grade), out heroData.ࢧ, out heroData.aoz, out heroData.apa);
             heroData.ResetTalentSkill(heroInfo.skill_level);
 
             // At most three equipment slots are filled, and extra entries are ignored; a null
@@ -119,7 +119,7 @@ public class MannualBattleSelector : MonoBehaviour
                 equip.oex = heroInfo.equip_info[j].level;
                 equip.ofb = heroInfo.equip_info[j].gem;
                 equip.oev = heroInfo.equip_info[j].xilian;
-                heroData.ࡠ[j] = BagData.Item.NewObject(equip);
+                heroData.EquipsInBody[j] = BagData.Item.NewObject(equip);
             }
 
             // A duplicate hero id overwrites the earlier data, but bag still gets the id added a

@@ -112,7 +112,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			this.applicationGrid.SetDefaultCompare(true);
 			this.applicationGrid.Reposition(false, false);
 		}
-		WindowActor.ࡩ.AddObserver(this);
+		WindowActor.wndMgr.AddObserver(this);
 	}
 
 	void OnDestroy()
@@ -124,7 +124,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
 		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
 		this.handleMenu.showItem = null;
-		WindowActor.ࡩ.RemoveObserver(this);
+		WindowActor.wndMgr.RemoveObserver(this);
 	}
 
 	void QuitGang_Click(UnityEngine.GameObject go)
@@ -209,7 +209,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		{
 			if (member.pfh)
 			{
-				WindowActor.ࡩ.CloseWindowTotally(ࢧ.qmi, false);
+				WindowActor.wndMgr.CloseWindowTotally(ࢧ.qmi, false);
 				return;
 			}
 			this.memberGrid.RemoveItemByData(member, false);
@@ -360,12 +360,12 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			return;
 		case 1:
 		{
-			WindowActor.WindowStack window = WindowActor.ࡩ;
+			WindowActor.WindowStack window = WindowActor.wndMgr;
 			WindowActor.JumpType jumpType = WindowActor.JumpType.popup;
 			WindowActor wa = null;
 			UnityEngine.GameObject go = null;
 			window.JumpToWindow("ChatWindow", jumpType, wa, go);
-			WindowActor window2 = WindowActor.ࡩ.GetWindow("ChatWindow");
+			WindowActor window2 = WindowActor.wndMgr.GetWindow("ChatWindow");
 			if (window2)
 			{
 				this.ChatWith(window2);

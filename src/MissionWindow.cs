@@ -127,7 +127,7 @@ public class MissionWindow : WindowActor
 	{
 		this.m_Filter = new MissionFilter ();
 		if (m_RewardCopyCtrl) {
-			m_RewardCopyCtrl.ࢋ = OnEffectOver;
+			m_RewardCopyCtrl.onRoundOver = OnEffectOver;
 		}
 		for (int i = 0; i < m_RewardCopy.Length; i++) {
 			if (m_RewardCopy [i]) {
@@ -209,7 +209,7 @@ public class MissionWindow : WindowActor
 
 	private void BtnClose_Click(UnityEngine.GameObject button)
 	{
-		WindowActor.ࡩ.JumpToWindow(null, WindowActor.JumpType.forback, null, null);
+		WindowActor.wndMgr.JumpToWindow(null, WindowActor.JumpType.forback, null, null);
 	}
 
 	private class PTaskCompare: IComparer<BaseTask>
@@ -447,7 +447,7 @@ public class MissionWindow : WindowActor
 	
 	private bool IsEffectPlaying {
 		get {
-			return (bool)this.m_RewardCopyCtrl && this.m_RewardCopyCtrl.ࡂ;
+			return (bool)this.m_RewardCopyCtrl && this.m_RewardCopyCtrl.IsPlaying;
 		}
 	}
 

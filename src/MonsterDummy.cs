@@ -37,7 +37,6 @@ public class MonsterDummy : ActorDummy
         }
     }
     public Monster tableData { get { return m_info; } set { m_info = value; } }
-    public Monster mtf { get { return m_info; } }
     public Monster mConfig { get { return m_info; } }
     public Monster _iMonsterID { get { return m_info; } }
     public bool m_KeyCharacter;                             //! the copy's main monster

@@ -16,12 +16,10 @@ public class MonsterManager
 
 	// The same members under the names other callers use.
 	public ActorDummy mu_boss { get { return boss; } set { boss = value; } }
-	public ActorDummy ࣄ { get { return mChooseMonster; } set { mChooseMonster = value; } }
 	public UnityEngine.GameObject[] m_MonsterRoot { get { return monsterRoots; } }
 	public System.Collections.Generic.List<ActorDummy>[] m_MonsterGroupList { get { return monsterGroupList; } }
 	public System.Collections.Generic.List<ActorDummy> Monsters { get { return m_MonsterList; } }
 	public System.Collections.Generic.List<ActorDummy> MonsterList { get { return m_MonsterList; } }
-	public System.Collections.Generic.List<ActorDummy> ban { get { return m_MonsterList; } }
 	public System.Collections.Generic.List<ActorDummy> ActorListEnemyItem { get { return m_MonsterList; } }
 	public System.Collections.Generic.List<ActorDummy> mu_monsterTestList { get { return m_MonsterList; } }
 	public System.Collections.Generic.List<ActorDummy> m_lstMonster { get { return m_MonsterList; } }

@@ -13,8 +13,6 @@ public class PanguSkill : IEquatable<PanguSkill>
 {
 	public float hp;
 	public float mp;
-	public float ࡹ { get { return hp; } }
-	public float ࢺ { get { return mp; } }
 	public PanguSkill(JObject jsonAttrList)
 	{
 		hp = float.Parse(jsonAttrList["hp"].ToString());

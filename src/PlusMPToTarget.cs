@@ -15,10 +15,6 @@ public class PlusMPToTarget : IEquatable<PlusMPToTarget>
 	public int filter;
 	public float hero_plus;
 	public float pet_plus;
-	public int ࢮ { get { return filter; } }
-	public int ࡪ { get { return target; } }
-	public float ࡇ { get { return hero_plus; } }
-	public float ࠆ { get { return pet_plus; } }
 	public PlusMPToTarget(JObject jsonAttrList)
 	{
 		int.TryParse(jsonAttrList["target"].ToString(), out target);

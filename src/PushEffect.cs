@@ -74,7 +74,6 @@ public class PushEffect : MonoBehaviour
     }
     public bool isEmpty { get { return bulletList.Count == 0; } }
     public bool m_IsForwarding { get { return bulletList.Count > 0; } }
-    public bool qkz { get { return isEmpty; } }
     public bool isComplate { get { return isEmpty; } }
 
     // Update is called once per frame

@@ -15,9 +15,6 @@ public class QinQiongSkill : IEquatable<QinQiongSkill>
 	public float value;
 	public int effect2;
 	public float effect2_value;
-	public int ewk { get { return effect; } }
-	public float ࡗ { get { return value; } }
-	public int ࠉ { get { return effect2; } }
 	public float ewl;//本次命中算出的治疗量
 	public QinQiongSkill(JObject jsonAttrList)
 	{

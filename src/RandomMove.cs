@@ -25,8 +25,8 @@ public class RandomMove : Movement {
         state = 0;
         duration = 0.2f;
         targetOffset = Quaternion.Euler(0, 0, angle) * new Vector3(d, 0, 0);
-        moveCurve = ACManager.mlh.ac("evaluate.move");
-        scaleCurve = ACManager.mlh.ac("evaluate.scale");
+        moveCurve = ACManager.Instance.ac("evaluate.move");
+        scaleCurve = ACManager.Instance.ac("evaluate.scale");
     }
 
     void Update() {

@@ -14,10 +14,6 @@ public class ReplaceSkillInfo : IEquatable<ReplaceSkillInfo>
 	public int odds;
 	public int anim;//动作
 	public int skill;//替换技能
-	public int ࡐ { get { return buff; } }
-	public int ࠑ { get { return odds; } }
-	public int ࡷ { get { return anim; } }
-	public int ewe { get { return skill; } }
 	public int hurtStateID { get { return skill; } }
 
 	public ReplaceSkillInfo(JObject jsonAttrList)

@@ -16,7 +16,7 @@ public class SitcomDummy : SitcomSystem.Action {
 
 		// Verbs match exactly, including the spelling "destory"; an unknown verb does nothing and
 		// never calls runNextAction, so the sequence stops here.
-		switch(evb) {
+		switch(action) {
 			case "create"           : create();break;
 			case "destory"          : destory();break;
 			case "show"             : show();break;
@@ -37,7 +37,7 @@ public class SitcomDummy : SitcomSystem.Action {
 	/// </summary>
 	private void create() {
 
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 		int id					= data["id"].ToObject<int>();
 		HeroBase heroBase		= TableManager.GetInstance().GetDataByKey(typeof(HeroBase), id) as HeroBase;
 		// The model row is keyed by the hero row's ModelType, not by the id from the settings.
@@ -136,7 +136,7 @@ public class SitcomDummy : SitcomSystem.Action {
 	private void move() {
 
 		// The step advances only when moveAnimation finishes walking the path, not here.
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 
 		GameObject targetObject = GameObject.Find(evt);
 		string pathName			= data["path"].ToString();
@@ -198,7 +198,7 @@ public class SitcomDummy : SitcomSystem.Action {
 
 		// The key "positon" is read as spelled; a "position" key is ignored and the object keeps
 		// its place.
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 		GameObject targetObject = GameObject.Find(evt);
 		
 		Vector3 position		= targetObject.transform.position;
@@ -271,7 +271,7 @@ public class SitcomDummy : SitcomSystem.Action {
 	// 播放
 	private void play() {
 
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 		string action			= data["action"].ToString();
 
 		GameObject targetObject	= GameObject.Find(evt);
@@ -342,7 +342,7 @@ public class SitcomDummy : SitcomSystem.Action {
 
 	private void setHP() {
 	
-		JObject data				= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data				= JsonConvert.DeserializeObject(param) as JObject;
 		int id						= data["id"].ToObject<int>();
 		int val						= data["val"].ToObject<int>();
 
@@ -359,7 +359,7 @@ public class SitcomDummy : SitcomSystem.Action {
 
 	private void setMP() {
 		
-		JObject data				= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data				= JsonConvert.DeserializeObject(param) as JObject;
 		int id						= data["id"].ToObject<int>();
 		int val						= data["val"].ToObject<int>();
 		
@@ -374,7 +374,7 @@ public class SitcomDummy : SitcomSystem.Action {
 	}
 
 	private void enableAnimation() {
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 		GameObject obj			= GameObject.Find(evt);
 		bool enable				= data["enable"].ToObject<bool>();
 		

@@ -13,7 +13,7 @@ public class SitcomEffect : SitcomSystem.Action
 	// 行动
 	public override void runAction() {
 
-		switch(evb) {
+		switch(action) {
 			case "show"            : show();break;
 			case "hide"            : hide();break;
 		}
@@ -25,7 +25,7 @@ public class SitcomEffect : SitcomSystem.Action
 	/// </summary>
 	private void show () {
 
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 		int id					= data["id"].ToObject<int>();
 
 		Quaternion rotation		= Quaternion.identity;

@@ -13,7 +13,7 @@ public class SitcomGameObject : SitcomSystem.Action {
 	// 行动
 	public override void runAction() {
 
-		switch(evb) {
+		switch(action) {
 			case "create"        : create();break;
 			case "destory"       : destory();break;
 			case "show"          : show();break;
@@ -26,7 +26,7 @@ public class SitcomGameObject : SitcomSystem.Action {
 
 	private void create () {
 
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 
 		string res				= data["res"].ToString();
 		GameObject gameObject	= ResManager.instance.loadSync(res, ResManager.ResideType.None);
@@ -94,7 +94,7 @@ public class SitcomGameObject : SitcomSystem.Action {
 		
 		GameObject targetObject 	= GameObject.Find(evt);
 
-		JObject data 				= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data 				= JsonConvert.DeserializeObject(param) as JObject;
 		
 		string path					= data["path"].ToString();
 		float time					= 0;
@@ -147,7 +147,7 @@ public class SitcomGameObject : SitcomSystem.Action {
 	// 改变位移
 	private void transform() {
 
-		JObject data			= JsonConvert.DeserializeObject(evc) as JObject;
+		JObject data			= JsonConvert.DeserializeObject(param) as JObject;
 		GameObject targetObject = GameObject.Find(evt);
 
 		Vector3 position		= targetObject.transform.position;

@@ -22,11 +22,11 @@ public class SitcomGuide : SitcomSystem.Action
 	/// </summary>
 	public override void runAction()
 	{
-		if (null == evb)
+		if (null == action)
 		{
 			return;
 		}
-		switch (evb)
+		switch (action)
 		{
 		    case "config": config(); break;
 		    case "show": show(); break;
@@ -55,7 +55,7 @@ public class SitcomGuide : SitcomSystem.Action
 	/// </summary>
 	void config()
 	{
-	    JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+	    JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
 	    if (null != parseObj.Property("showfinger"))
 	    {
             GuideSystem.Instance.showFinger = parseObj["showfinger"].ToObject<bool>();
@@ -82,9 +82,9 @@ public class SitcomGuide : SitcomSystem.Action
 	/// </summary>
 	private void show()
 	{
-	    if (null != evc)
+	    if (null != param)
 	    {
-            JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+            JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
             if (null != parseObj.Property("fade"))
             {
                 fadeFrom = parseObj["fade"].ToObject<float>();
@@ -113,7 +113,7 @@ public class SitcomGuide : SitcomSystem.Action
 	/// </summary>
 	private void mask()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         GameObject target = null;
 
         bool mark = false;
@@ -205,7 +205,7 @@ public class SitcomGuide : SitcomSystem.Action
 	private void highlight()
 	{
         List<GameObject> lstObj = new List<GameObject>(); 
-	    JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+	    JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
 	    if (null != parseObj.Property("target"))
 	    {
 	        string[] strs = parseObj["target"].ToString().Split(',');
@@ -280,7 +280,7 @@ public class SitcomGuide : SitcomSystem.Action
 
 	private void tip()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         int textID = parseObj["text"].ToObject<int>();
         bool type = false;
         if (null != parseObj.Property("func"))
@@ -302,7 +302,7 @@ public class SitcomGuide : SitcomSystem.Action
 	/// </summary>
 	private void timer()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         float time = parseObj["duration"].ToObject<float>();
         nextAction = parseObj["next"].ToObject<int>();
         GuideSystem.Instance.showTimer(time, onTimeCallback);
@@ -311,7 +311,7 @@ public class SitcomGuide : SitcomSystem.Action
 
     private void background()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         bool show = parseObj["show"].ToObject<bool>();
         string path = parseObj["target"].ToString();
         GuideSystem.Instance.showBackground(show, path);
@@ -320,7 +320,7 @@ public class SitcomGuide : SitcomSystem.Action
     //新手引导使用　--最前端的　黑幕背景-透明　渐出
 	private void fade()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         float from = parseObj["from"].ToObject<float>();
         float to = parseObj["to"].ToObject<float>();
         // duration is parsed from text, unlike from and to, so it must be a string float.Parse
@@ -334,7 +334,7 @@ public class SitcomGuide : SitcomSystem.Action
 	/// </summary>
 	private void effect()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         int id = parseObj["id"].ToObject<int>();
         string targetPath = null != parseObj.Property("target") ? parseObj["target"].ToString() : null;
         GameObject path = string.IsNullOrEmpty(targetPath) ? null : GameObject.Find(targetPath);
@@ -366,7 +366,7 @@ public class SitcomGuide : SitcomSystem.Action
     /// </summary>
     private void particle()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
 
         GameObject host = null;
         if (null != parseObj.Property("param"))
@@ -391,7 +391,7 @@ public class SitcomGuide : SitcomSystem.Action
 
     private void backEffect()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         bool show = parseObj["show"].ToObject<bool>();
         GuideSystem.Instance.showBackEffect(show);
         runNextAction();
@@ -415,9 +415,9 @@ public class SitcomGuide : SitcomSystem.Action
     {
         GuideSystem.Instance.closeGuide();
         runNextAction();
-	    if (null != evc)
+	    if (null != param)
 	    {
-	        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+	        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
             
             //引导之后播放新的引导动作 （特殊情况　无界面）
             if (null != parseObj.Property("nextguide"))
@@ -437,7 +437,7 @@ public class SitcomGuide : SitcomSystem.Action
 
     private void progress()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         if (null != parseObj.Property("sync") && parseObj["sync"].ToObject<bool>())
         {
             GuideSystem.Instance.syncGuideProgress();
@@ -447,7 +447,7 @@ public class SitcomGuide : SitcomSystem.Action
 
     private void setSlash()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         int val = parseObj["value"].ToObject<int>();
 		//界面上呈现的评估值
         DataManager.Instance.FightInfo.addEvaluateScore(val);
@@ -460,7 +460,7 @@ public class SitcomGuide : SitcomSystem.Action
     /// </summary>
     private void slideMain()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         string target = parseObj["target"].ToString(); //对应预制查找用的 名字
         float xpercent = parseObj["xpercent"].ToObject<float>(); //目标移动到的位置 x比率 0-1.0
         float xspeed = parseObj["xspeed"].ToObject<float>(); //移动速度
@@ -482,7 +482,7 @@ public class SitcomGuide : SitcomSystem.Action
     //禁止拖拽
     private void setDrag()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         bool enable = parseObj["enable"].ToObject<bool>();
         GRoot.Instance.canDrag = enable;
         runNextAction();

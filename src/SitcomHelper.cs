@@ -17,11 +17,11 @@ public class SitcomHelper : SitcomSystem.Action
 
     public override void runAction()
 	{
-		if (null == evb)
+		if (null == action)
 		{
 			return;
 		}
-		switch (evb)
+		switch (action)
 		{
 		    case "param": setparam(); break;
 		    case "nothing": nothing(); break;
@@ -46,7 +46,7 @@ public class SitcomHelper : SitcomSystem.Action
 
 	void setparam()
 	{
-	    JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+	    JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         string key = parseObj["key"].ToString();
         string val = parseObj["val"].ToString();
 
@@ -73,7 +73,7 @@ public class SitcomHelper : SitcomSystem.Action
 
 	private void guide()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         bool enable = parseObj["enable"].ToObject<bool>();
         GConfig.EnableGuide = enable;
 		runNextAction ();
@@ -89,7 +89,7 @@ public class SitcomHelper : SitcomSystem.Action
 	/// </summary>
 	private void loadScene()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         string scene = parseObj["name"].ToString();
 
 	    if (null != parseObj.Property("sitcom"))
@@ -106,7 +106,7 @@ public class SitcomHelper : SitcomSystem.Action
 	/// </summary>
 	private void background()
 	{
-	    JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+	    JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
 	    bool show = parseObj["show"].ToObject<bool>();
 	    string path = parseObj["target"].ToString();
 	    if (!show)
@@ -125,7 +125,7 @@ public class SitcomHelper : SitcomSystem.Action
 
 	private void showSkip()
 	{
-            JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+            JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
             bool show = parseObj["show"].ToObject<bool>();
             // It is looked up again after showWindow, so enableSkip runs only if the window exists
             // once that call returns.
@@ -150,7 +150,7 @@ public class SitcomHelper : SitcomSystem.Action
 
 	private void reward()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         int id = parseObj["id"].ToObject<int>();
         DataManager.Instance.GuideInfo.rewardid = id;
 	    runNextAction();
@@ -162,7 +162,7 @@ public class SitcomHelper : SitcomSystem.Action
 	/// </summary>
 	private void BiographyChoose()
 	{  
-		JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+		JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
 		int sectionid = parseObj["id"].ToObject<int>();
 		
         BiographyManager.GetInstance().option = sectionid;
@@ -229,7 +229,7 @@ public class SitcomHelper : SitcomSystem.Action
 
 	private void showWindow()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         string winname = parseObj["name"].ToString();
         
         WindowActor.Instance.JumpToWindow(winname);
@@ -241,7 +241,7 @@ public class SitcomHelper : SitcomSystem.Action
 	/// </summary>
 	private void playSitcom()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         int sitcomid = parseObj["id"].ToObject<int>();
 	    SitcomSystem.Instance.EndSitcom();
         SitcomSystem.Instance.play(sitcomid);
@@ -249,7 +249,7 @@ public class SitcomHelper : SitcomSystem.Action
 
 	private void playMovie()
 	{
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         string path = parseObj["path"].ToString();
 
         GHelper.playVedio(new[] { path }, onVedioFinish, true, true);
@@ -273,7 +273,7 @@ public class SitcomHelper : SitcomSystem.Action
     /// </summary>
     private void enterBattle()
     {
-        JObject parseObj = JsonConvert.DeserializeObject(evc) as JObject;
+        JObject parseObj = JsonConvert.DeserializeObject(param) as JObject;
         int fightareaid = parseObj["id"].ToObject<int>();
 
         // 清空临时数据

@@ -33,7 +33,6 @@ public class SitcomMaskWindow : Window {
 			isFromPool = value;
 		}
 	}
-	public bool ࡧ { get { return isFromPool; } set { isFromPool = value; } }
 
 	protected override void Awake ()
 	{

@@ -97,7 +97,7 @@ public class SitcomScreen : SitcomSystem.Action
 	    if (jObject.Property("ac") != null)
 	    {
 	        string ac = jObject["ac"].ToString();
-	        sitcomMaskWindow.fade(ACManager.mlh.ac(ac), duration, onAnimationComplete);
+	        sitcomMaskWindow.fade(ACManager.Instance.ac(ac), duration, onAnimationComplete);
 	    }
 	    else
 	    {
@@ -135,7 +135,7 @@ public class SitcomScreen : SitcomSystem.Action
         // 1.
         float[] cs = GHelper.toFloatArray(jObject["color"].ToString());
         Color color = new Color(cs[0], cs[1], cs[2]);
-        sitcomMaskWindow.dye(color, ACManager.mlh.ac(ac), delay, onAnimationComplete);
+        sitcomMaskWindow.dye(color, ACManager.Instance.ac(ac), delay, onAnimationComplete);
 	}
 	
 	/// <summary>

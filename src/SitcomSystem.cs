@@ -46,10 +46,8 @@ public class SitcomSystem
         public string param;
         // The same fields under the names the actions read: ACT, PARAM (JSON) and ACTOR.
         public string action_name { get { return action; } }
-        public string evb { get { return action; } }
         public string actionType { get { return action; } }
         public string action_value { get { return param; } }
-        public string evc { get { return param; } }
         public string actionData { get { return param; } }
         public string evt { get { return actor; } }
         public string target { get { return actor; } }
@@ -317,7 +315,6 @@ public class SitcomSystem
     public static SitcomSystem GetInstance() { return Instance; }
     public static SitcomSystem Lunch { get { return Instance; } }
     public static SitcomSystem S { get { return Instance; } }
-    public static SitcomSystem ࢵ { get { return Instance; } }
     static private SitcomSystem s_instance;
     public static SitcomSystem instance { get { return Instance; } }
     public static SitcomSystem Instance

@@ -5,7 +5,6 @@ using UnityEngine;
 public class SkillButton : MonoBehaviour
 {
     static public bool m_IsGuideSkiller;
-    static public bool jrf { get { return m_IsGuideSkiller; } }
     private ActorDummy m_Hero;
     public UISprite iconSp;
     public UISprite btFrameSp;

@@ -8,13 +8,11 @@ using ElviTix.TableUtility;
 public class SkillInfo
 {
 	public int SkillIDBase;  //技能Id基础部分.
-	public int ࣂ { get { return SkillIDBase; } }
 	public int skillId { get { return SkillIDBase; } }
 	public int skillID { get { return SkillIDBase; } }
 	public int SkillConfig { get { return SkillIDBase; } }
 	public int se { get { return SkillIDBase; } }
 	public SkillBase mSkillData;
-	public SkillBase exj { get { return mSkillData; } }
 	public SkillBase evtRow { get { return mSkillData; } }
 	public SkillBase manualConf { get { return mSkillData; } }
 	public SkillBase skillConfig { get { return mSkillData; } }
@@ -25,19 +23,15 @@ public class SkillInfo
 	public SkillBase index { get { return mSkillData; } }
 	public SkillBase heroInfo { get { return mSkillData; } }
 	public TableBase mEffectData;
-	public TableBase exk { get { return mEffectData; } set { mEffectData = value; } }
 	public TableBase skillObj { get { return mEffectData; } }
 	public TableBase m_pstSkillEffect { get { return mEffectData; } }
 	public TableBase effect { get { return mEffectData; } }
 	public System.Type mEffectType; //对应的技能效果的数据类型.
 	public SkillEvents mEvents;  //技能事件定义
-	public SkillEvents ࡃ { get { return mEvents; } }
 	public SkillEvents Events { get { return mEvents; } }
 	public float mWeight;  //选择权重
-	public float exn { get { return mWeight; } }
 
 	public int mSkillLevel = 1; //技能等级.
-	public int ࡠ { get { return mSkillLevel; } }
 	public int mSkbLevel { get { return mSkillLevel; } }
 	public int level { get { return mSkillLevel; } }
 	public int sHp { get { return mSkillLevel; } }
@@ -49,7 +43,6 @@ public class SkillInfo
 	public bool ࡆ = true;  //本次使用是否还未命中过 (首次命中效果).
 
 	public ExtraEffect mExtraEffect = new ExtraEffect();  //技能拥有的额外效果.
-	public ExtraEffect ࡱ { get { return mExtraEffect; } }
 	public ExtraEffect _Skill { get { return mExtraEffect; } }
 	/// <summary>The skill's first action: its animation trigger.</summary>
 	public struct SkillAction { public string name; }
@@ -61,15 +54,12 @@ public class SkillInfo
 	//技能命中计数.表示某方对当前技能攻击的命中次数.
 	//用于解解技能或者技能属性计算的时候的计数.(目前好像没有第二方的需求...)
 	public Dictionary<ActorDummy, int> hitCounter = new Dictionary<ActorDummy, int>();
-	public Dictionary<ActorDummy, int> exo { get { return hitCounter; } }
 
 	//技能未命中计数.
 	public Dictionary<ActorDummy, int> missCounter = new Dictionary<ActorDummy, int>();
-	public Dictionary<ActorDummy, int> exq { get { return missCounter; } }
 
 	//被命中的目标列表
 	public List<ActorDummy> hitTargets = new List<ActorDummy>();
-	public List<ActorDummy> ࡡ { get { return hitTargets; } set { hitTargets = value; } }
 	public List<ActorDummy> v_target { get { return hitTargets; } set { hitTargets = value; } }
 	public List<ActorDummy> m_targets { get { return hitTargets; } }
 	public List<ActorDummy> AllTargets { get { return hitTargets; } }

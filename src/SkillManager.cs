@@ -86,7 +86,6 @@ public class SkillManager
 	public const int CounterSkillIncrease = 79;
 	/// <summary>Slot a player's manual skill button plays.</summary>
 	public static int GetHeroTag() { return ULTIMATESKILLINDEX; }
-	public static int ࠐ { get { return SKILL_EFFECT_VALUE_BUFF; } }
 	public static int SkillEffect_BuffHit { get { return SKILL_EFFECT_VALUE_BUFF; } }
 	public static int FightAttributeBuff { get { return SKILL_EFFECT_VALUE_BUFF; } }
 	public static int FightAttributeAccelBuff { get { return SKILL_EFFECT_VALUE_BUFF; } }

@@ -62,14 +62,14 @@ public struct SkillMsg {
             case SkillManager.SkillType.Transform:
                 this.skillBaseId = heroBase.pqy[0];
                 this.skillSlot = -1;
-                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.ࢳ[0][SkillManager.bcb] : null);
-                this.actualLv = ((skillInfo != null) ? skillInfo.ࡠ : 0);
+                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.GetSkillInfo[0][SkillManager.bcb] : null);
+                this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
                 break;
             case SkillManager.SkillType.EndingSkill:
                 this.skillBaseId = heroBase.ࢆ[0];
                 this.skillSlot = -1;
-                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.ࢳ[0][SkillManager.bca] : null);
-                this.actualLv = ((skillInfo != null) ? skillInfo.ࡠ : 0);
+                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.GetSkillInfo[0][SkillManager.bca] : null);
+                this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
                 break;
             default:
                 this.heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + slot);
@@ -90,10 +90,10 @@ public struct SkillMsg {
     /// talent level is clamped to 0.
     /// </summary>
     public SkillMsg(ActorData actor, int slot, int lv) {
-        this.heroId = actor.ࠅ;
+        this.heroId = actor.mnHeroID;
         this.askillId = 0;
         this.artifactSkill = null;
-        this.heroLv = (int)actor.ࢭ;
+        this.heroLv = (int)actor.mHeroNextLv;
 
 
         this.heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + slot);
@@ -110,23 +110,23 @@ public struct SkillMsg {
     /// any other type leaves skillInfo null and skillBaseId 0.
     /// </summary>
     public SkillMsg(ActorData actor, SkillManager.SkillType type) {
-        this.heroId = actor.ࠅ;
+        this.heroId = actor.mnHeroID;
         if (type == SkillManager.SkillType.Transform) {
-            this.skillInfo = actor.ࢳ[0][SkillManager.bcb];
+            this.skillInfo = actor.GetSkillInfo[0][SkillManager.bcb];
         }
         else if (type == SkillManager.SkillType.EndingSkill) {
-            this.skillInfo = actor.ࢳ[0][SkillManager.bca];
+            this.skillInfo = actor.GetSkillInfo[0][SkillManager.bca];
         }
         else {
             this.skillInfo = null;
         }
         this.askillId = 0;
         this.artifactSkill = null;
-        this.heroLv = (int)actor.ࢭ;
+        this.heroLv = (int)actor.mHeroNextLv;
         this.heroSkill = null;
-        this.skillBaseId = ((skillInfo != null) ? skillInfo.ࣂ : 0);
+        this.skillBaseId = ((skillInfo != null) ? skillInfo.SkillIDBase : 0);
         this.skillSlot = -1;
-        this.actualLv = ((skillInfo != null) ? skillInfo.ࡠ : 0);
+        this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
         // The display level is at least 1, even when the actor has not learned the skill.
         this.skillLv = Mathf.Max(1, actualLv);
         this.bem = false;
@@ -225,7 +225,7 @@ public struct SkillMsg {
     public SkillInfo nay {
         get {
             if (skillInfo == null && skillBaseId > 0) {
-                skillInfo = new SkillInfo(skillBaseId, nau, (nas != null) ? nas.mrw : null);
+                skillInfo = new SkillInfo(skillBaseId, nau, (nas != null) ? nas.mTransformLvRange : null);
             }
             return skillInfo;
         }
@@ -233,13 +233,13 @@ public struct SkillMsg {
 
     private SkillBase skillBase {
         get {
-            return nay != null ? nay.exj : null;
+            return nay != null ? nay.mSkillData : null;
         }
     }
 
     private SkillHurt skillHurt {
         get {
-            return (nay != null) ? nay.exk as SkillHurt : null;
+            return (nay != null) ? nay.mEffectData as SkillHurt : null;
         }
     }
 
@@ -291,7 +291,7 @@ public struct SkillMsg {
     /// </summary>
     public bool nba {
         get {
-            return ((askillId > 0) ? (nax != null) : (nay != null && nay.exj != null));
+            return ((askillId > 0) ? (nax != null) : (nay != null && nay.mSkillData != null));
         }
     }
     public bool skillExist { get { return nba; } }
@@ -362,8 +362,8 @@ public struct SkillMsg {
             if (nax != null) {
                 return nax.ࢮ;
             }
-            if (nay != null && nay.exj != null) {
-                return nay.exj.pwb;
+            if (nay != null && nay.mSkillData != null) {
+                return nay.mSkillData.pwb;
             }
             return string.Empty;
         }

@@ -49,7 +49,7 @@ public class SkillTreeV2 : AutoBindMono
                 {
                     if (resetValues.ContainsKey(index))
                     {
-                        tweener.ࡇ = resetValues[index].ToString();
+                        tweener.m_StrValue = resetValues[index].ToString();
                         return true;
                     }
                     else
@@ -139,7 +139,7 @@ public class SkillTreeV2 : AutoBindMono
         }
         // The point count is read back from actorData, not counted locally, so it matches what the
         // upgrade consumed.
-        skillPoints = actorData.mse;
+        skillPoints = actorData.mSoulScore;
         if (m_SkillPoint)
             m_SkillPoint.text = skillPoints.ToString();
 
@@ -296,7 +296,7 @@ public class SkillTreeV2 : AutoBindMono
         if (m_SkillLine)
             m_SkillLine.gameObject.SetActive(false);
 
-        skillPoints = actor.mse;
+        skillPoints = actor.mSoulScore;
         if (m_SkillPoint)
             m_SkillPoint.text = skillPoints.ToString();
 
@@ -327,7 +327,7 @@ public class SkillTreeV2 : AutoBindMono
             GameObject goCitta = ComponentToolkit.FindChildByName(m_Skill[i].gameObject, "m_Citta");
             if (goCitta)
             {
-                goCitta.SetActive(skillMsgs[i].nay.exj.ࢶ == -1);
+                goCitta.SetActive(skillMsgs[i].nay.mSkillData.ࢶ == -1);
             }
         }
         // The reset button is hidden when no skill has a level above 0.
@@ -364,19 +364,19 @@ public class SkillTreeV2 : AutoBindMono
         if (msg.nav <= 0)
         {
             SkillMsg nextMsg = new SkillMsg(actorData, skillIndex, 1);
-            WindowActor.ࡩ.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { nextMsg }), false);
+            WindowActor.wndMgr.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { nextMsg }), false);
         }
         else if (msg.nav > 0 && msg.nau < msg.naz)
         {
             SkillMsg nextMsg = new SkillMsg(actorData, skillIndex, msg.nav + 1);
-            WindowActor.ࡩ.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { msg, nextMsg }), false);
+            WindowActor.wndMgr.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { msg, nextMsg }), false);
         }
         else
         {
-            WindowActor.ࡩ.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { msg}), false);
+            WindowActor.wndMgr.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { msg}), false);
         }
 
-        WindowActor.ࡩ.JumpToWindow("SkillDescriptWindow", WindowActor.JumpType.forward, null,null);
+        WindowActor.wndMgr.JumpToWindow("SkillDescriptWindow", WindowActor.JumpType.forward, null,null);
 
     }
     /// <summary>
@@ -502,7 +502,7 @@ public class SkillTreeV2 : AutoBindMono
         if (tweens)
         {
             nPlayingState = tweens.PlayWithFilter(new ResetFilter(resetVal), new TweenCtrl.PlayMode[1]);
-            while (tweens.ࡂ)
+            while (tweens.IsPlaying)
             {
                 yield return null;
             }
@@ -517,7 +517,7 @@ public class SkillTreeV2 : AutoBindMono
                     m_EFPusher.transform, 0,0.4f,0,OnHitSkillPoint, false);
             }
             // Waits until the pusher reports done before allowing input again.
-            while (!m_EFPusher.qkz)
+            while (!m_EFPusher.isEmpty)
             {
                 yield return null;
             }
@@ -538,7 +538,7 @@ public class SkillTreeV2 : AutoBindMono
     private void HitSkillPoint(TweenCtrl.Tweener tween)
     {
         int val;
-        if (int.TryParse(tween.ࡇ, out val))
+        if (int.TryParse(tween.m_StrValue, out val))
         {
             skillPoints += val;
             if (m_SkillPoint)

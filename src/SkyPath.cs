@@ -349,7 +349,7 @@ public class SkyPath
 				// 进入战斗准备界面
 				GGameLogic.gameState = FsmConfig.GameState.LADDER_GAME_ONGOING;
 				DataManager.instance.userInfo.fightFB = (MyInt)m_dataFB.id;
-				WindowActor.ࡩ.JumpToWindow( "ChooseHeroWindow", WindowActor.JumpType.forward, currentWindowActor, gameObject1 );
+				WindowActor.wndMgr.JumpToWindow( "ChooseHeroWindow", WindowActor.JumpType.forward, currentWindowActor, gameObject1 );
 			}
 			else
 			{

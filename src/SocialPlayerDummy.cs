@@ -249,7 +249,7 @@ public class SocialPlayerDummy: ActorDummy
         }
         mHeadInfo = headInfo;
         // Divides by property 2, so a zero value there gives an infinite or NaN ratio.
-        mHeadInfo.initBlood(mActorProperty.ࡌ[2], (float)mActorProperty.mActorBaseData[0].mDefense / mActorProperty.ࡌ[2], IsMonster(), mActorProperty.IsType(ActorType.Pet));
+        mHeadInfo.initBlood(mActorProperty.m_gainAppendCoefficients[2], (float)mActorProperty.mActorBaseData[0].mDefense / mActorProperty.m_gainAppendCoefficients[2], IsMonster(), mActorProperty.IsType(ActorType.Pet));
         mHeadInfo.mHp = (float)mActorProperty.GetHp();
         mHeadInfo.mMaxHp = (float)mActorProperty.mActorBaseData[0].mMaxHP;
         mHeadInfo.mMp = (float)mActorProperty.GetMp();

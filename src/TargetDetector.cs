@@ -571,7 +571,7 @@ public class TargetDetector{
                     // on list order. The first candidate always takes the branch above because
                     // minDis starts at float.MaxValue, so target is set before this comparison is
                     // reached.
-                    if (actorTmp.msf.msa.index < target.msf.msa.index)
+                    if (actorTmp.msf.mHeroData.index < target.msf.mHeroData.index)
                     {
                         target = actorTmp;
                     }
@@ -670,7 +670,7 @@ public class TargetDetector{
                 // HP as a fraction of m_propertyArray[0].aqd; for example 300 / 1200 = 0.25.
                 // Comparing fractions rather than raw HP lets a small actor at 25% beat a large
                 // one at 40%.
-                sumPercent = ((float)actorTmp.msf.GetHp()) / ((float)actorTmp.msf.m_propertyArray[0].aqd);
+                sumPercent = ((float)actorTmp.msf.GetHp()) / ((float)actorTmp.msf.m_propertyArray[0].hp);
                 if (sumPercent < minPercent)
                 {
                     target = actorTmp;

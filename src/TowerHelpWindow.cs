@@ -47,7 +47,7 @@ public class TowerHelpWindow : WindowActor
             return;
         }
         RewardInfoWindow.qqp = m_Activity.ࠑ[index];
-        WindowActor.ࡩ.JumpToWindow("RewardInfoWindow", WindowActor.JumpType.forward, null, go);
+        WindowActor.wndMgr.JumpToWindow("RewardInfoWindow", WindowActor.JumpType.forward, null, go);
     }
 
 }

@@ -99,7 +99,6 @@ public class TweenCtrl : MonoBehaviour
 	public VoidDelegate TweenOverCall { get { return onRoundOver; } set { onRoundOver = value; } }
 	public VoidDelegate TweenOver { get { return onRoundOver; } set { onRoundOver = value; } }
 	public VoidDelegate OnTweenFinished { get { return onRoundOver; } set { onRoundOver = value; } }
-	public VoidDelegate ࢋ { get { return onRoundOver; } set { onRoundOver = value; } }
 	public VoidDelegate onAnimationFinish { get { return onRoundOver; } set { onRoundOver = value; } }
 	public VoidDelegate m_CompleteAction { get { return onRoundOver; } set { onRoundOver = value; } }
 	public VoidDelegate cb { get { return onRoundOver; } set { onRoundOver = value; } }
@@ -116,7 +115,6 @@ public class TweenCtrl : MonoBehaviour
 	public bool m_bPlaying { get { return IsPlaying; } }
 	public bool m_Playing { get { return IsPlaying; } }
 	public bool Animing { get { return IsPlaying; } }
-	public bool ࡂ { get { return IsPlaying; } }
 	public bool started { get { return IsPlaying; } }
 	public bool m_IsRotating { get { return IsPlaying; } }
 	public PlayMode mode { get { return curPlayMode; } }
@@ -740,7 +738,6 @@ public class TweenCtrl : MonoBehaviour
 		public int m_Integer;
 		public Material m_Material;
 		public string m_StrValue;
-		public string ࡇ { get { return m_StrValue; } set { m_StrValue = value; } }
 		public string param { get { return m_StrValue; } set { m_StrValue = value; } }
 		public string method { get { return m_StrValue; } set { m_StrValue = value; } }
 		public string m_StrValue2;

@@ -223,7 +223,6 @@ public class WindowActor : Window
 				}
 			}
 		}
-		public WindowActor ࡁ { get { return _focus; } }
 		public WindowActor focusWindow { get { return _focus; } }
 		public WindowActor mCurSelectWin { get { return _focus; } }
 		
@@ -1124,7 +1123,6 @@ public class WindowActor : Window
 	public static WindowStack window { get { return WindowStack.instance; } }
 	public static WindowStack windowManager { get { return WindowStack.instance; } }
 	public static WindowStack windowStack { get { return WindowStack.instance; } }
-	public static WindowStack ࡩ { get { return WindowStack.instance; } }
 
 	public float m_Thickness;  // 放到Window Prefab中预先加载
 	public bool m_FullScreen = true;

@@ -12,8 +12,6 @@ public class XYSkill: IEquatable<XYSkill>
 {
 	public float x;
 	public float y;
-	public float ࠚ { get { return x; } }
-	public float ࢲ { get { return y; } }
 
 	public XYSkill(JObject jsonAttrList)
 	{

@@ -15,7 +15,6 @@ public class YuWenSkill : IEquatable<YuWenSkill>
 	public string rmb;//对象单位
 	public float mp;//增加mp
 	public float hurt;//对下次伤害产生的影响
-	public float ࣇ { get { return hurt; } }
 	public Dictionary<ActorDummy, float> addHurt;
 	public ActorDummy mCurrentTarget;//本次技能作用的对象
 	public YuWenSkill(JObject jsonAttrList)

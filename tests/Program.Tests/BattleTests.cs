@@ -138,7 +138,7 @@ namespace Program.Tests
             ActorDummy hero = HeroManager.GetInstance().m_HeroList[0];
             hero.m_ActorData.SimpleChangeHp(1f - (float)hero.m_ActorData.GetHp());
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 600), "the fight did not end");
-            Assert.Equal(BattleState.Lose, BattleSceneManager.GetInstance().ࡈ);
+            Assert.Equal(BattleState.Lose, BattleSceneManager.GetInstance()._battle_state_prop);
             Assert.True(hero.m_IsDie);
             Assert.False(DataManager.Instance.m_BattleResultData.m_IsWin);
             // The result says failed (rating 2): the server keeps it and pays nothing.
@@ -230,11 +230,11 @@ namespace Program.Tests
             Assert.All(wave, monster => Assert.Equal(1, (int)monster.m_ActorData.mHeroNextLv));
             ActorDummy hero = Assert.Single(HeroManager.GetInstance().m_HeroList);
             // Off the sleep line the hero's head bar shows his name.
-            Assert.Contains(UICamera.FindPath("UI_Root/WinRoot/HeadRoot").GetComponentsInChildren<HeadInfo>(true), head => head.nameLb.gameObject.activeSelf && head.nameLb.text == hero.m_ActorData.mrz);
+            Assert.Contains(UICamera.FindPath("UI_Root/WinRoot/HeadRoot").GetComponentsInChildren<HeadInfo>(true), head => head.nameLb.gameObject.activeSelf && head.nameLb.text == hero.m_ActorData.mStrName);
             // Frames run the walk-in and the fight: each side's normal skill hits the nearest
             // enemy until one side is dead.
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 900), "the fight did not end");
-            Assert.Equal(BattleState.WinnerShow, BattleSceneManager.GetInstance().ࡈ);
+            Assert.Equal(BattleState.WinnerShow, BattleSceneManager.GetInstance()._battle_state_prop);
             Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
             Assert.All(wave, monster => Assert.True(monster.m_IsDie));
             Assert.Empty(MonsterManager.GetInstance().m_MonsterList);

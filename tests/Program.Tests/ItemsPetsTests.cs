@@ -320,7 +320,7 @@ namespace Program.Tests
             // one star short of the top: the stones still serve the hero, no exchange
             Assert.False(MainCity.IsOpen("BagWindow/exchangeFrag"), MainCity.Do("show " + MainCity.CT + "BagWindow/exchangeFrag"));
             MainCity.Click("BagWindow/DefaultCloseButton");
-            HeroManager.GetInstance().GetUnlockedActor(2).ࡸ = 5;
+            HeroManager.GetInstance().GetUnlockedActor(2).mnQualityLevel = 5;
             MainCity.Click("MainWindow/m_Btn2");
             MainCity.Click(item);
             MainCity.Click("BagWindow/exchangeFrag");

@@ -1098,7 +1098,7 @@ namespace ElviTix.Sociaty{
                 HeroToolkit.SyncPlayerAtt(new MainToolkit.RecieveNetMsgBrodcast(OnRecive),com.elvitix.mo.message.PlayerAttType.player_gang_id,com.elvitix.mo.message.PlayerAttType.player_gang_title,com.elvitix.mo.message.PlayerAttType.player_gang_contribution,com.elvitix.mo.message.PlayerAttType.player_gang_feats);
                 firstTime = false;
 			}else{
-				WindowActor.ࡩ.RedirectBy(this,"Sociaty");
+				WindowActor.wndMgr.RedirectBy(this,"Sociaty");
 			}
 			return true;
 		}
@@ -1108,12 +1108,12 @@ namespace ElviTix.Sociaty{
 				// A guild id of zero means the player has no guild, so the join window opens
 				// instead.
 				if( SociatyManager.ࡼ.ࡩ.pfn == 0 ){
-					WindowActor.ࡩ.RedirectBy(this, "SociatyJoin" );
+					WindowActor.wndMgr.RedirectBy(this, "SociatyJoin" );
 				}else{
-					WindowActor.ࡩ.RedirectBy(this, "Sociaty" );
+					WindowActor.wndMgr.RedirectBy(this, "Sociaty" );
 				}
 			}else{
-				WindowActor.ࡩ.InterruptRedirection(this);
+				WindowActor.wndMgr.InterruptRedirection(this);
 			}
 		}
 	}//End Class
