@@ -800,7 +800,6 @@ public class ArenaProcessManager
         public uint OnChooseHeroFlag { get { return OPFLAG_CHOSESHOWPHERO; } }
         public uint OnChooseMainHeroFlag { get { return OPFLAG_CHOSEMAINHERO; } }
         public uint OnChooseArtifactFlag { get { return OPFLAG_ARTIFACTRESULT; } }
-        public uint qdp { get { return OPFLAG_ARTIFACTRESULT; } }
         public uint allMySelectedHeroFlag { get { return FLAG_ALLHEROCHOSEN; } }
 
         public string DescriptRole
@@ -891,12 +890,10 @@ public class ArenaProcessManager
     }
     public static ArenaProcessManager singleton { get { return instance; } }
     public static ArenaProcessManager Inst { get { return instance; } }
-    public static ArenaProcessManager ࣀ { get { return instance; } }
 
     public Role mSelf { get { return myRole; } }
     public Role mMyRole { get { return myRole; } }
     public Role homeRole { get { return myRole; } }
-    public Role ࠂ { get { return myRole; } }
     public Role mOther { get { return peerRole; } }
     public Role mHisRole { get { return peerRole; } }
     public Role enemy { get { return peerRole; } }

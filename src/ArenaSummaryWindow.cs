@@ -43,7 +43,6 @@ public class ArenaSummaryWindow : WindowActor
     public static ArenaType selfArenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
     public static ArenaType CurArenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
     public static ArenaType bAttType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
-    public static ArenaType ࡹ { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
     public static ArenaType ArenaType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
     public static ArenaType mGetResultType { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }
     public static ArenaType TypeToEnter { get { return ARENA_TYPE; } set { ARENA_TYPE = value; } }

@@ -79,7 +79,6 @@ public class ArenaWindow : WindowActor {
         public static string WindowId { get { return CLASS_NAME; } }
         public static string PackageName { get { return CLASS_NAME; } }
         public static string _WindowUiName { get { return CLASS_NAME; } }
-        public static string gnk { get { return CLASS_NAME; } }
         public static string StaticName { get { return CLASS_NAME; } }
         //本地记录的键
         public const string RECORD_NEED_JUMP_BACK = "Arenawindow.RECORD_NEED_JUMP_BACK";
@@ -96,7 +95,6 @@ public class ArenaWindow : WindowActor {
         public const string SORT_DEFINE_MAIN = "Arenawindow.SortMain";
         public const string LESSION_ARENA = "Arenawindow.Lession";
         public bool isReplay_ = false;
-        public bool ࡕ { get { return matchLock; } }
 
         public override string SELF_CLASS_NAME {
                 get {

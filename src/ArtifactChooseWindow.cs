@@ -235,10 +235,10 @@ public class ArtifactChooseWindow : WindowActor
                     {
                         PetData petData = PetManager.GetInstance().FindPet(m_SelectedItem.m_PetData.ࢁ);
                         UIStat.Instance.SetValue<int>(ChosenArtifactKey, m_SelectedItem.m_PetData.ࢁ);
-                        ArenaProcessManager.Role myRole = ArenaProcessManager.ࣀ.ࠂ;
+                        ArenaProcessManager.Role myRole = ArenaProcessManager.instance.myRole;
                         // Updates the open lineup window's icon only when our arena role has a
                         // matching flag and the pet still exists.
-                        if (myRole != null && ArenaProcessManager.ࣀ.HasAnyFlag(myRole.qdp) && petData != null)
+                        if (myRole != null && ArenaProcessManager.instance.HasAnyFlag(myRole.OPFLAG_ARTIFACTRESULT) && petData != null)
                         {
                             ArenaLineUpWindow arenaLineUpWindow = WindowManager.Instance.findWindow(ArenaLineUpWindow.ࢥ) as ArenaLineUpWindow;
                             if (null != arenaLineUpWindow)

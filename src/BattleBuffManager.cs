@@ -49,7 +49,7 @@ public class BattleBuffManager
         // The list is replaced by a fresh one here, so the Clear above only empties the old list,
         // and any reference taken earlier from mng keeps the old contents.
         m_battleBuffs = this.ParsePassivitySkill(HeroManager.GetInstance().ࢂ);
-        ElviTix.TableUtility.DungeonSchedule dataByKey = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.DungeonSchedule>((int)DataManager.Instance.fbData.mot);
+        ElviTix.TableUtility.DungeonSchedule dataByKey = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.DungeonSchedule>((int)DataManager.Instance.fbData.curDungeonId);
         // Dungeon buffs come from a comma-style id list in the schedule row; a missing row or
         // empty field adds nothing.
         if (dataByKey != null && !Strings.IsEmpty(dataByKey.ࡿ))

@@ -375,10 +375,6 @@ public class BiographyData:IData {
         {
             get { return id; }
         }
-        public int mnn
-        {
-            get { return id; }
-        }
 
         //当前所在的点 (the stage the server syncs)
         public int curCFlagID
@@ -404,10 +400,6 @@ public class BiographyData:IData {
             get { return curCFlagID; }
         }
         public int EventID
-        {
-            get { return curCFlagID; }
-        }
-        public int mnp
         {
             get { return curCFlagID; }
         }

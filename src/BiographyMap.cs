@@ -39,7 +39,7 @@ public class BiographyMap : MonoBehaviour
 		}
 		// Requires BiographyManager's current panel to exist before this map wakes; Refresh and
 		// the point tick reach the map through this field.
-		BiographyManager.GetInstance().mCurrentPanel.mny = this;
+		BiographyManager.GetInstance().mCurrentPanel.mmPBiographymap = this;
 	}
 	
 	IEnumerator Start()
@@ -52,17 +52,17 @@ public class BiographyMap : MonoBehaviour
 		
 		yield return null;
 		
-		com.elvitix.mo.message.BiographyState state = BiographyManager.GetInstance().GetStateById(BiographyManager.GetInstance().mCurrentEntry.mnp);
+		com.elvitix.mo.message.BiographyState state = BiographyManager.GetInstance().GetStateById(BiographyManager.GetInstance().mCurrentEntry.curCFlagID);
 
 		// An entry still in progress reopens on its event state; any other state shows the point
 		// with no pending event.
 		if(state == com.elvitix.mo.message.BiographyState.ING)
 		{
-			BiographyManager.GetInstance().mCurrentPanel.SetBiographyItem(BiographyManager.GetInstance().mCurrentEntry.mnp, false, BiographyManager.State.Event);
+			BiographyManager.GetInstance().mCurrentPanel.SetBiographyItem(BiographyManager.GetInstance().mCurrentEntry.curCFlagID, false, BiographyManager.State.Event);
 		}
 		else
 		{
-			BiographyManager.GetInstance().mCurrentPanel.SetBiographyItem(BiographyManager.GetInstance().mCurrentEntry.mnp, false, BiographyManager.State.None);
+			BiographyManager.GetInstance().mCurrentPanel.SetBiographyItem(BiographyManager.GetInstance().mCurrentEntry.curCFlagID, false, BiographyManager.State.None);
 		}
 		
 		LayeredViewport t = BiographyManager.GetInstance().mCurrentPanel.layeredViewport.GetComponent<LayeredViewport>();

@@ -102,7 +102,7 @@ public class BiographyPointTick : MonoBehaviour
 				PlayerManager.GetInstance().mLeftBiographyCount = Mathf.Min(mMaxPoint, PlayerManager.GetInstance().mLeftBiographyCount + mRecoverAmount);
                 if (null != BiographyManager.GetInstance().mCurrentPanel)
                 {
-                    BiographyManager.GetInstance().mCurrentPanel.mny.Refresh();
+                    BiographyManager.GetInstance().mCurrentPanel.mmPBiographymap.Refresh();
                 }
 
                 // Adding the non-positive remainder carries the overshoot into the next interval,

@@ -110,7 +110,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 			{
 				chooseAnswer = i;
                 CSOperateBiography req = PacketDistributed.CreatePacket(MessageID.CSOperateBiography) as CSOperateBiography;
-                req.biographyId = mBiography.mnn;
+                req.biographyId = mBiography.id;
                 req.nrc = 9;
                 req.answer = chooseAnswer;
                 MainToolkit.netManager.Request(req, MessageID.SCOperateBiographyRet, new MainToolkit.RecieveNetMsgBrodcast[] { new MainToolkit.RecieveNetMsgBrodcast(QuestionOver) }); 
@@ -123,7 +123,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 	{
 		if(code == 0)
 		{
-			BiographyManager.GetInstance().UnLockThePoints(BiographyManager.GetInstance().mCurrentEntry.mnn, false, true);
+			BiographyManager.GetInstance().UnLockThePoints(BiographyManager.GetInstance().mCurrentEntry.id, false, true);
 
 			// Type 1 shows the feedback text for the chosen answer; type 2 grades it, treating the
 			// first positive entry of pmd as correct.
@@ -149,7 +149,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 				{
 					// A wrong answer also unlocks the current points before the wrong-answer tween
 					// plays.
-					BiographyManager.GetInstance().UnLockCurPoints(BiographyManager.GetInstance().mCurrentEntry.mnn, false, true);
+					BiographyManager.GetInstance().UnLockCurPoints(BiographyManager.GetInstance().mCurrentEntry.id, false, true);
 					PlayTweenCtrl(chooseAnswer, false); 
 
 				}
@@ -193,9 +193,9 @@ public class BiographyQuestionEvent : MonoBehaviour
 		{
 			mBiographyWindow.SetBiographyItem(BiographyManager.GetInstance().mEndId, true, BiographyManager.State.None);
 
-			for (int i = 0; i < mBiographyWindow.mny.points.Length; i++)
+			for (int i = 0; i < mBiographyWindow.mmPBiographymap.points.Length; i++)
 			{
-				BiographyItem item = mBiographyWindow.mny.points[i].GetComponentInChildren<BiographyItem>();
+				BiographyItem item = mBiographyWindow.mmPBiographymap.points[i].GetComponentInChildren<BiographyItem>();
 				if (item != null && item.itemId == BiographyManager.GetInstance().mEndId)
 				{
 					item.JustDisTween();

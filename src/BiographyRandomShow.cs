@@ -141,9 +141,9 @@ public class BiographyRandomShow : MonoBehaviour {
 
 	public void onRandomExecuteEvent()
     {
-        for (int i = 0; i < mBiographyWindow.mny.points.Length; i++)
+        for (int i = 0; i < mBiographyWindow.mmPBiographymap.points.Length; i++)
         {
-            BiographyItem item = mBiographyWindow.mny.points[i].GetComponentInChildren<BiographyItem>();
+            BiographyItem item = mBiographyWindow.mmPBiographymap.points[i].GetComponentInChildren<BiographyItem>();
             if (item != null && item.itemId == BiographyManager.GetInstance().mEndId)
             {
                 item.onRandomExecuteEvent();

@@ -106,11 +106,6 @@ public class BiographyWindow : WindowActor
     public ButtonAgent m_ResetButton;
     private int chapterMax = 0;
     private BiographyMap curBiogMap = null;
-    public BiographyMap mny
-    {
-        get { return curBiogMap; }
-        set { curBiogMap = value; }
-    }
     //地图拖动中
     public bool mapMove = false;
     #endregion

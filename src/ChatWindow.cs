@@ -616,7 +616,7 @@ public class ChatWindow : WindowActor
 					_csArenaPk.ࢭ = mTargetPlayerId;
 					_csArenaPk.ࡀ = 1;
 					_csArenaPk.ࠂ = 2;
-					ArenaSummaryWindow.ࡹ = ArenaType.PK;
+					ArenaSummaryWindow.ARENA_TYPE = ArenaType.PK;
 					NetworkManager.pcl.SendSocketMessage(2, 10917, _csArenaPk);
 				}
 				break;
@@ -753,8 +753,8 @@ public class ChatWindow : WindowActor
 
 	public static bool IsArenaFighting()
 	{
-		ArenaWindow _win = WindowManager.Instance.findWindow(ArenaWindow.gnk) as ArenaWindow;
-		if ((null != _win) && _win.ࡕ)
+		ArenaWindow _win = WindowManager.Instance.findWindow(ArenaWindow.CLASS_NAME) as ArenaWindow;
+		if ((null != _win) && _win.matchLock)
 			return true;
 		return false;
 	}

@@ -114,11 +114,6 @@ using com.elvitix.mo.message;
     public ChapterData currentChapterData = new ChapterData();
 
     //当前副本，各处调用名不同
-    public MyInt mot
-    {
-        get { return curDungeonId; }
-        set { curDungeonId = value; }
-    }
     // fightFB: the copy the next fight is in (the tower sets its floor's before the line-up).
     public MyInt fightFB
     {
@@ -186,7 +181,6 @@ using com.elvitix.mo.message;
         set { curDungeonId = value; }
     }
     public CopyInfo curInfo { get { return curCopyInfo; } }
-    public int ࢬ { get { return selectChapterId; } }
     public int CurChapter { get { return selectChapterId; } }
     public int m_attackFBGroupID
     {
@@ -200,16 +194,13 @@ using com.elvitix.mo.message;
     }
     public int m_lastFbId { get { return latestFBId; } }
 
-    public List<HeroInfo> ࡤ { get { return heroListValue; } }
     public List<HeroInfo> heroVec { get { return heroListValue; } }
     public List<HeroInfo> heros { get { return heroListValue; } }
     public List<CopyMonsterGroup> MonsterGroups { get { return monsterGroupsValue; } }
-    public List<CopyMonsterGroup> mos { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> mobGroups { get { return monsterGroupsValue; } }
     public List<CopyMonsterGroup> m_monster_set { get { return monsterGroupsValue; } }
     public List<HeroInfo> heroes { get { return heroListValue; } }
     public List<CopyMonsterGroup> monsters { get { return monsterGroupsValue; } }
-    public List<ItemInfo> afm { get { return rewardItems; } }
     public List<ItemInfo> HeroStmts { get { return rewardItems; } }
 
     public IData.OnDataChanged ontonChange
@@ -237,7 +228,6 @@ using com.elvitix.mo.message;
 
     //战前保存的副本记录
     public CopyInfo savedInfo = new CopyInfo();
-    public CopyInfo ࠂ { get { return savedInfo; } }
     public CopyInfo niFbInfo { get { return savedInfo; } }
     public CopyInfo currentBattleScene { get { return savedInfo; } }
 

@@ -54,16 +54,12 @@ public struct FBStruct
     public int recLV { get { return _recLv; } }
     public int mapId { get { return _cfg != null ? _cfg.id : 0; } }
     // The copy an activity jumps into (0 when none), and the target its fight is against.
-    public int mus { get { return mapId; } }
     public int fieldId { get { return _cfg != null ? _cfg.targetId : 0; } }
     //体力消耗
     public int cost_hp { get { return _cfg != null ? _cfg.energy : 0; } }
-    public int muy { get { return cost_hp; } }
     //道具消耗：mConsume 为 道具id,数量
     public int costid { get { return (_cfg != null && _cfg.mConsume != null && _cfg.mConsume.Length > 0) ? _cfg.mConsume[0] : 0; } }
-    public int ࢡ { get { return costid; } }
     public int cost_itemCount { get { return (_cfg != null && _cfg.mConsume != null && _cfg.mConsume.Length > 1) ? _cfg.mConsume[1] : 0; } }
-    public int muz { get { return cost_itemCount; } }
     public string assetName { get { return _hero != null ? _hero.model_name : null; } }
     public string fbName { get { return descName; } }
     public DungeonSchedule cfg { get { return _cfg; } }

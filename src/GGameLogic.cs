@@ -200,20 +200,20 @@ public static class GGameLogic
 		FBData fbData = DataManager.Instance.fbData;
 		SettlementData settleData = DataManager.Instance.stlData;
 
-		request.nql = (int)fbData.mot;
+		request.nql = (int)fbData.curDungeonId;
 		request.nqr = BagData.mqj.ࢪ ? 1 : 0;
 		request.ࢁ = settleData.mqe;
 
-		CopyInfo thisCopyinfo = fbData.copyInfo((int)fbData.mot);
+		CopyInfo thisCopyinfo = fbData.copyInfo((int)fbData.curDungeonId);
 
 		if( !DataManager.Instance.stlData.Finish ) {
 			// A loss only changes the record of a copy that was never played, moving it from not
 			// played (1) to failed (2). Copies that already have a failure or stars keep their
 			// rating.
 			if( thisCopyinfo.ࢃ == ResultNotPlayed ) {
-				fbData.ࠂ.nri = (int)fbData.mot;
-				fbData.ࠂ.ࢃ = thisCopyinfo.ࢃ;
-				thisCopyinfo.nri = (int)fbData.mot;
+				fbData.savedInfo.nri = (int)fbData.curDungeonId;
+				fbData.savedInfo.ࢃ = thisCopyinfo.ࢃ;
+				thisCopyinfo.nri = (int)fbData.curDungeonId;
 				thisCopyinfo.ࢃ = ResultFailed;
 			}
 			request.nqm = ResultFailed;
@@ -239,9 +239,9 @@ public static class GGameLogic
 			// The stored rating only rises. A worse replay leaves the copy record unchanged, and
 			// the previous id and rating are copied into fbData.ࠂ before the overwrite.
 			if( request.nqm > thisCopyinfo.ࢃ ) {
-				fbData.ࠂ.nri = (int)fbData.mot;
-				fbData.ࠂ.ࢃ = thisCopyinfo.ࢃ;
-				thisCopyinfo.nri = (int)fbData.mot;
+				fbData.savedInfo.nri = (int)fbData.curDungeonId;
+				fbData.savedInfo.ࢃ = thisCopyinfo.ࢃ;
+				thisCopyinfo.nri = (int)fbData.curDungeonId;
 				thisCopyinfo.ࢃ = request.nqm;
 
 				DungeonSchedule ds = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),thisCopyinfo.nri) as DungeonSchedule;
@@ -274,7 +274,7 @@ public static class GGameLogic
 		// Guide battles save the local kill count on a win and go out over socket channel 2 rather
 		// than the usual game server route.
 		if(CurrentEntrance == EntranceGuide){//新手指引中的战斗
-			if(DataManager.Instance.stlData.Finish) RecordManager.pcr.pcq.SetInt(PainkillWindow.ࠕ,PainkillManager.GetInstance().ࣃ);
+			if(DataManager.Instance.stlData.Finish) RecordManager.pcr.pcq.SetInt(PainkillWindow.PainkillIsWin,PainkillManager.GetInstance().nestIndex);
 			NetworkManager.pcl.SendSocketMessage(2,MsgCopyPayoff,request);
 		}else{
 			NetworkManager.pcl.SendToGameServer(MsgCopyPayoff,request);
@@ -283,17 +283,17 @@ public static class GGameLogic
 
 	private static void reqEnterFB() {
 		DataManager.Instance.stlData.clear();
-		DataManager.Instance.fbData.ࡤ.Clear();
+		DataManager.Instance.fbData.heroList.Clear();
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		for( int i = 0,imax = fightbag.Count;i < imax;i++ ) {
 			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
-			DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.mnHeroID,(int)hero.mHeroNextLv,hero.mnExpNum));
+			DataManager.Instance.fbData.heroList.Add(new FBData.HeroInfo(hero.mnHeroID,(int)hero.mHeroNextLv,hero.mnExpNum));
 		}
 
 		CSEnterCopy request = (CSEnterCopy)PacketDistributed.CreatePacket(MessageID.CSEnterCopy);
 		FBData fbData = DataManager.Instance.fbData;
 
-		request.nqw = (int)fbData.mot;
+		request.nqw = (int)fbData.curDungeonId;
 		// Support heroes go into the local hero info list but are left out of the hero list sent
 		// to the server.
 		for( int i = 0;i < fightbag.Count;i++ ) {
@@ -308,7 +308,7 @@ public static class GGameLogic
 
 	public static void reqFBInfo() {
 		FBData fbData = DataManager.Instance.fbData;
-		List<CopyInfo> chapterInfo = fbData.chapterInfo(fbData.ࢬ);
+		List<CopyInfo> chapterInfo = fbData.chapterInfo(fbData.selectChapterId);
 		if(chapterInfo != null) {
 			FightFBWindow fbw = WindowManager.Instance.findWindow("FightFBWindow") as FightFBWindow;
 			if(fbw != null) {
@@ -316,7 +316,7 @@ public static class GGameLogic
 			}
 		} else {
 			CSGetCopyInfo request = (CSGetCopyInfo)PacketDistributed.CreatePacket(MessageID.CSGetCopyInfo);
-			request.nqz = DataManager.Instance.fbData.ࢬ;
+			request.nqz = DataManager.Instance.fbData.selectChapterId;
 			NetworkManager.pcl.SendToGameServer(MsgGetCopyInfo,request);
 		}
 	}
@@ -331,7 +331,7 @@ public static class GGameLogic
 		FBData fbData = DataManager.Instance.fbData;
 		SettlementData settleData = DataManager.Instance.stlData;
 
-		request.nql = (int)fbData.mot;
+		request.nql = (int)fbData.curDungeonId;
 		request.nqr = request.nqr = BagData.mqj.ࢪ ? 1 : 0;
 
 		if( !DataManager.Instance.stlData.Finish ) {
@@ -383,20 +383,20 @@ public static class GGameLogic
 
 	private static void reqOfflineBattle() {
 		FBData fbData = DataManager.Instance.fbData;
-		DungeonSchedule dungeonSchedule = TableManager.GetInstance().GetData<DungeonSchedule>((int)fbData.mot);
+		DungeonSchedule dungeonSchedule = TableManager.GetInstance().GetData<DungeonSchedule>((int)fbData.curDungeonId);
 		if(dungeonSchedule == null) return;
 
 		DataManager.Instance.stlData.clear();
-		DataManager.Instance.fbData.ࡤ.Clear();
+		DataManager.Instance.fbData.heroList.Clear();
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		for(int i = 0,imax = fightbag.Count;i < imax;i++) {
 			ActorData hero = HeroManager.GetInstance().GetFightHero(fightbag[i]);
-			if(hero != null) DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.mnHeroID,(int)hero.mHeroNextLv,hero.mnExpNum));
+			if(hero != null) DataManager.Instance.fbData.heroList.Add(new FBData.HeroInfo(hero.mnHeroID,(int)hero.mHeroNextLv,hero.mnExpNum));
 		}
 
-		fbData.mos.Clear();
+		fbData.monsterGroups.Clear();
 
-		fbData.afm.Clear();
+		fbData.rewardItems.Clear();
 
 		// Each monster group's ࡱ list ends at its first zero entry, and entries after that are
 		// ignored. Group ids with no table row are skipped.
@@ -411,7 +411,7 @@ public static class GGameLogic
 				cmi.nro = monsterGroup.ࡱ[j];
 				cmg.AddMonsterList(cmi);
 			}
-			fbData.mos.Add(cmg);
+			fbData.monsterGroups.Add(cmg);
 		}
 		SceneManager.Instance.loadScene(dungeonSchedule.poi,null,true);
 	}
@@ -420,7 +420,7 @@ public static class GGameLogic
 	//选择等级，先进入战役
 	public static void reqOfflineFb(int dungeonid, WindowActor.JumpType jumptype) {
 		CurrentEntrance = EntranceOfflineBattle;
-		DataManager.Instance.fbData.mot = (MyInt)dungeonid;
+		DataManager.Instance.fbData.curDungeonId = (MyInt)dungeonid;
 
 		switch (jumptype) {
 		case WindowActor.JumpType.none:
@@ -446,7 +446,7 @@ public static class GGameLogic
 	public static void reqMoopingUpResult(int times) {
 		DataManager.Instance.moopingUpData.clear();
 		FBData fbData = DataManager.Instance.fbData;
-		fbData.ࡤ.Clear();
+		fbData.heroList.Clear();
 		List<int> fightbag = HeroManager.GetInstance().bag;
 		// An empty bag is refilled from the saved selection for this player. If that is still
 		// empty, the sweep is sent with no heroes.
@@ -461,12 +461,12 @@ public static class GGameLogic
 				// LoadSelectedHeros removes locked ids from the saved list, but an existing bag is
 				// used as it stands.
 				ActorData hero = unlockedHeroes[fightbag[i]];
-				DataManager.Instance.fbData.ࡤ.Add(new FBData.HeroInfo(hero.mnHeroID, (int)hero.mHeroNextLv, hero.mnExpNum));
+				DataManager.Instance.fbData.heroList.Add(new FBData.HeroInfo(hero.mnHeroID, (int)hero.mHeroNextLv, hero.mnExpNum));
 			}
 		}
 
 		CSSweep request = (CSSweep)PacketDistributed.CreatePacket(MessageID.CSSweep);
-		request.ࢩ = (int)fbData.mot;
+		request.ࢩ = (int)fbData.curDungeonId;
 		request.ࡐ = times;
 		for (int i = 0; i < fightbag.Count; i++) {
 			request.AddHeroList(fightbag[i]);

@@ -614,7 +614,7 @@ public class MailMessageItem : MessageItem {
             MsgCenter.ShowMessage((int)Msg.该遗迹已满一天自动关闭);
             if (DataManager.Instance.runData.ContainsKey(t[0]))
             {
-                for (int i = 0; i < DataManager.Instance.runData[t[0]].mpy.Length; i++)
+                for (int i = 0; i < DataManager.Instance.runData[t[0]].mRuinsState.Length; i++)
                 {
                     // Stored record keys are the relic key with an index added, one per entry in
                     // mpy, so all of them are cleared together.
@@ -633,10 +633,10 @@ public class MailMessageItem : MessageItem {
             data = new RuinsData();
             DataManager.curRuinsID = t[0];
             DataManager.Instance.runData[t[0]] = data;
-            data.mpm = relicID;
-            data.ࠃ = endDate;
+            data.UID = relicID;
+            data.mEndDate = endDate;
             // The reward handler removes this mail once the relic reward arrives.
-            data.aho = new RuinsData.HandleGetReward( removeMail );
+            data.HandleSMissive = new RuinsData.HandleGetReward( removeMail );
             data.SyncRuinsInfo();
             
         }
@@ -644,9 +644,9 @@ public class MailMessageItem : MessageItem {
         {
             DataManager.curRuinsID = t[0];
             data = DataManager.Instance.runData[t[0]];
-            if (data.mpn)
+            if (data.isFinished)
             {
-                for (int i = 0; i < data.mpy.Length; i++)
+                for (int i = 0; i < data.mRuinsState.Length; i++)
                 {
                     RecordManager.pcr.pcq.DeleteKey(t[0] + i);
                 }
@@ -654,7 +654,7 @@ public class MailMessageItem : MessageItem {
                 removeMail();
                 return;
             }
-            RuinsActivity.JumpToNewRuins(data.mpm);
+            RuinsActivity.JumpToNewRuins(data.UID);
         }
     }
 

@@ -467,15 +467,15 @@ public class MainActivityNode : MonoBehaviour
         {
             FBStruct fb = aa.mvp;
             int type = 0;
-            int curr = BagData.mqj.CountItem(fb.ࢡ);
-            if (curr < fb.muz)
+            int curr = BagData.mqj.CountItem(fb.costid);
+            if (curr < fb.cost_itemCount)
             {
                 type = 2;
                 UIParamsPool.qpt.Declare("lessType", type);
-                UIParamsPool.qpt.Declare("costName", MainToolkit.FoundItemName(fb.ࢡ));
-                UIParamsPool.qpt.Declare("costIcon", MainToolkit.FoundItemIcon(fb.ࢡ));
+                UIParamsPool.qpt.Declare("costName", MainToolkit.FoundItemName(fb.costid));
+                UIParamsPool.qpt.Declare("costIcon", MainToolkit.FoundItemIcon(fb.costid));
             }
-            int energy = fb.muy;
+            int energy = fb.cost_hp;
             if (energy > PlayerManager.GetInstance().PlayerAP)
             {
                 type = 1;
@@ -504,7 +504,7 @@ public class MainActivityNode : MonoBehaviour
             }
             else if (type == 2)
             {
-                ItemPathWindow.ShowPath(TableManager.GetInstance().GetData<ItemBase>(defaultActivity.mvp.ࢡ), WindowActor.JumpType.forward);
+                ItemPathWindow.ShowPath(TableManager.GetInstance().GetData<ItemBase>(defaultActivity.mvp.costid), WindowActor.JumpType.forward);
             }
         }
         return true;
@@ -522,10 +522,10 @@ public class MainActivityNode : MonoBehaviour
                         FBStruct fb = aa.mvp;
                         // A positive bonus value on the dungeon turns on the bonus mode before the
                         // redirect.
-                        if (fb.mus > 0)
+                        if (fb.mapId > 0)
                         {
                             GGameLogic.mainMapLevelId = 4608;//加成
-                            DataManager.Instance.fbData.mot = fb.mus;
+                            DataManager.Instance.fbData.curDungeonId = fb.mapId;
                         }
                     }
                     WindowActor.wndMgr.RedirectToWindow(aa.ࣀ.ࠒ, WindowActor.JumpType.forward);

@@ -84,7 +84,6 @@ public class PainkillManager
     public int nestCost;
     //正在挑战的关卡
     public int nestIndex;
-    public int ࣃ { get { return nestIndex; } }
 
     /// <summary>
     /// Constant table rows set the caps and limits; the status request goes out at construction,

@@ -15,10 +15,6 @@ public class PainkillWindow : WindowAdapter
         }
     }
 
-    public static string ࠕ
-    {
-        get { return PainkillIsWin; }
-    }
 
     public static string PainkillRule
     {

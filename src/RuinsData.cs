@@ -314,7 +314,6 @@ public class RuinsData : IData
     //各关（雾区/怪物）的状态与战斗记录
     public RuinsState[] mFogState { get { return ruinsState; } }
     public RuinsState[] mMonstors { get { return ruinsState; } }
-    public RuinsState[] mpy { get { return ruinsState; } }
     public RunisRecord[] mPlayerInfos { get { return datas; } }
     public RunisRecord[] mMonstersRecords { get { return datas; } }
 
@@ -342,11 +341,6 @@ public class RuinsData : IData
         set { UID = value; }
     }
     public String runId { get { return UID; } }
-    public String mpm
-    {
-        get { return UID; }
-        set { UID = value; }
-    }
 
     public SocityRuinsCfg mMooCfg { get { return ruinsCfg; } }
     public SocityRuinsCfg cEntityUnionData { get { return ruinsCfg; } }
@@ -426,11 +420,6 @@ public class RuinsData : IData
         get { return HandleTimeout; }
         set { HandleTimeout = value; }
     }
-    public HandleGetReward aho
-    {
-        get { return HandleSMissive; }
-        set { HandleSMissive = value; }
-    }
     public HandleRuinsError handleError
     {
         get { return HandleError; }
@@ -464,11 +453,6 @@ public class RuinsData : IData
 
     public DateTime mOpenTime;
     public DateTime mEndDate;
-    public DateTime ࠃ
-    {
-        get { return mEndDate; }
-        set { mEndDate = value; }
-    }
     public long mCurStageStartTime;
     public long mCurStageDuration;
     public int leftTime;
@@ -497,7 +481,6 @@ public class RuinsData : IData
     }
     public bool IsFightLogStateSync;
     public bool isFinished;
-    public bool mpn { get { return isFinished; } }
     public bool isBeginningGeted;
     public bool isPass;
     public bool isEnter;
