@@ -66,13 +66,13 @@ public class AIFormulaCondition
 
         if (isHero)
         {
-            Camp1 = HeroManager.GetInstance().ࢂ;
+            Camp1 = HeroManager.GetInstance().heroList;
             Camp2 = MonsterManager.GetInstance().m_MonsterList;
         }
         else
         {
             Camp1 = MonsterManager.GetInstance().m_MonsterList;
-            Camp2 = HeroManager.GetInstance().ࢂ;
+            Camp2 = HeroManager.GetInstance().heroList;
         }
 
         // An empty opposing camp never meets the condition, and this check also keeps Camp2[0]

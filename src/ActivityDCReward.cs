@@ -32,7 +32,7 @@ public class ActivityDCReward : MonoBehaviour {
 	{
 		// Icon and frame both come from the item table entry for this id.
 		ItemBase itemBase = TableManager.GetInstance ().GetData<ItemBase> (id);
-		string strBox = Formatter.ReflectLevelBoxSpr (itemBase.pth, false);
+		string strBox = Formatter.ReflectLevelBoxSpr (itemBase.quality, false);
 
 		GHelper.setSprite (icon, itemBase.spr);
 		GHelper.setSprite (boxSpr, strBox);

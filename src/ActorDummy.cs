@@ -934,7 +934,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if (aqi.EquipsInBody[i] != null)
             {
-                AddEquipmentSkill(aqi.EquipsInBody[i].mqr.ࡂ);
+                AddEquipmentSkill(aqi.EquipsInBody[i].equipAttribute.affixModel);
             }
         }
         if (aqi.mEquipSetId > 0)
@@ -959,24 +959,24 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void RemoveEquipmentSkill(EquipmentSkill skill)
     {
-        if(null != skill.pcx)
+        if(null != skill.Table)
         {
-            int eventId = skill.pcx.pzq;
+            int eventId = skill.Table.act_condition;
             if(EquipmentSkill.ࢊ == eventId)
             {
                 for (int i = 0; i < msf.GetSkillInfo[0].Length; i++)
                 {
-                    if (null != msf.GetSkillInfo[0][i] && msf.GetSkillInfo[0][i].mSkillLevel>0 &&  msf.GetSkillInfo[0][i].mSkillData.pwc == skill.pcx.ࠍ)
+                    if (null != msf.GetSkillInfo[0][i] && msf.GetSkillInfo[0][i].mSkillLevel>0 &&  msf.GetSkillInfo[0][i].mSkillData.pwc == skill.Table.class_filter)
                     {
                         // Bit 1 of pzr targets normal-form skills and bit 2 targets
                         // transformed-form skills at the same index.
-                        if ((1 & (int)skill.pcx.pzr) != 0)
+                        if ((1 & (int)skill.Table.para) != 0)
                         {
-                            msf.GetSkillInfo[0][i].RemoveExtraEffect(skill.pcx.ࢮ);
+                            msf.GetSkillInfo[0][i].RemoveExtraEffect(skill.Table.type);
                         }
-                        if ((2 & (int)skill.pcx.pzr) != 0)
+                        if ((2 & (int)skill.Table.para) != 0)
                         {
-                            msf.GetSkillInfo[1][i].RemoveExtraEffect(skill.pcx.ࢮ);
+                            msf.GetSkillInfo[1][i].RemoveExtraEffect(skill.Table.type);
                         }
                     }
                 }
@@ -1018,18 +1018,18 @@ public abstract class ActorDummy : MonoBehaviour
     protected void AddSetSkill(int setid, int setEffect, int val)
     {
         EquipmentSet data = TableManager.GetInstance().GetDataByKey(typeof(EquipmentSet), setid) as EquipmentSet;
-        if (setEffect >= 2 && !Strings.IsEmpty(data.ppm))
+        if (setEffect >= 2 && !Strings.IsEmpty(data.Unset))
         {
-            string[] keys = data.ppm.Split(',');
+            string[] keys = data.Unset.Split(',');
             foreach (var key in keys)
             {
                 int cKey = int.Parse(key);
                 AddEquipmentSkill(cKey, val);
             }
         }
-        if (setEffect >= 3 && !Strings.IsEmpty(data.ࢿ))
+        if (setEffect >= 3 && !Strings.IsEmpty(data.Effect))
         {
-            string[] keys = data.ࢿ.Split(',');
+            string[] keys = data.Effect.Split(',');
             foreach (var key in keys)
             {
                 int cKey = int.Parse(key);
@@ -1286,11 +1286,11 @@ public abstract class ActorDummy : MonoBehaviour
         aqi = new ActorData(id, level, quality);
         if (aqi.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[aqi.mHeroData.pqw];
+            aqu = BattlePerform.tr[aqi.mHeroData.Job];
         }
         else
         {
-            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.pqw];
+            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.Job];
         }
     }
 
@@ -1299,11 +1299,11 @@ public abstract class ActorDummy : MonoBehaviour
         aqi = data;
         if (aqi.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[aqi.mHeroData.pqw];
+            aqu = BattlePerform.tr[aqi.mHeroData.Job];
         }
         else
         {
-            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.pqw];
+            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.Job];
         }
         aqi.ResetSkillExtraEffect();
     }
@@ -1330,11 +1330,11 @@ public abstract class ActorDummy : MonoBehaviour
         ReplaceRenderMaterial (Index);
         if (Index == 0)
         {
-            aqn[Index].transform.localScale = aqi.mModelData.psl * Vector3.one;
+            aqn[Index].transform.localScale = aqi.mModelData.PIC_SIZE * Vector3.one;
         }
         else
         {
-            aqn[Index].transform.localScale = aqi.mModelData.psm * Vector3.one;
+            aqn[Index].transform.localScale = aqi.mModelData.PIC_SIZE * Vector3.one;
         }
         aqq[Index].updatePosition = false;
         aqq[Index].enabled = false;
@@ -3338,7 +3338,7 @@ public abstract class ActorDummy : MonoBehaviour
                 return;
             }
             ࡊ[ࢴ].applyRootMotion = false;
-            ࡧ = aqi.mHeroData.ࠋ;
+            ࡧ = aqi.mHeroData.SPEED_;
             if (aqw >= aqi.m_SkillLoops[ࢴ].Length)
             {
                 aqw = 0;

@@ -33,12 +33,12 @@ public class ArtifactChooseWindow : WindowActor
     {
         public int Compare(PetData x, PetData y)
         {
-            if (x.mtj != y.mtj)
+            if (x.petQuality != y.petQuality)
             {
                 // Subtraction compare; values are assumed small enough not to overflow int.
-                return y.mtj - x.mtj;
+                return y.petQuality - x.petQuality;
             }
-            return y.mtk - x.mtk;
+            return y.lvl - x.lvl;
         }
     }
 
@@ -48,11 +48,11 @@ public class ArtifactChooseWindow : WindowActor
         {
             ArtifactGridItem artifactX = x as ArtifactGridItem;
             ArtifactGridItem artifactY = y as ArtifactGridItem;
-            if (artifactX.m_PetData.mtj != artifactY.m_PetData.mtj)
+            if (artifactX.m_PetData.petQuality != artifactY.m_PetData.petQuality)
             {
-                return artifactY.m_PetData.mtj - artifactX.m_PetData.mtj;
+                return artifactY.m_PetData.petQuality - artifactX.m_PetData.petQuality;
             }
-            return artifactY.m_PetData.mtk - artifactX.m_PetData.mtk;
+            return artifactY.m_PetData.lvl - artifactX.m_PetData.lvl;
         }
     }
 
@@ -86,7 +86,7 @@ public class ArtifactChooseWindow : WindowActor
     {
         FilteredArtifacts.Clear();
         ArtifactGroups.Clear();
-        foreach (var artifact in PetManager.GetInstance().mxe)
+        foreach (var artifact in PetManager.GetInstance().petDataList)
         {
             if (!ArtifactGroups.ContainsKey(artifact.mti))//先构造gourp里Set
             {
@@ -121,7 +121,7 @@ public class ArtifactChooseWindow : WindowActor
         {
             case ArtifactChoseType.FB_Stroy:
                 {
-                    selPetId = PetManager.GetInstance().ࢼ;
+                    selPetId = PetManager.GetInstance().petOnShowID;
                 }
                 break;
             case ArtifactChoseType.ArenaUsual:
@@ -148,7 +148,7 @@ public class ArtifactChooseWindow : WindowActor
         {
             ArtifactGridItem gridItem = m_Grid.AddItem(i.ToString()) as ArtifactGridItem;
             gridItem.SetPetInfo(FilteredArtifacts[i]);
-            if (FilteredArtifacts[i].ࢁ == selPetId)
+            if (FilteredArtifacts[i].artifactID == selPetId)
             {
                 m_SelectedIndex = i;
                 selItem = gridItem;
@@ -160,8 +160,8 @@ public class ArtifactChooseWindow : WindowActor
             m_SelectedIndex = 0;
             List<PetData> sortedArtifacts = new List<PetData>(FilteredArtifacts);
             sortedArtifacts.Sort(new ArtifactCompare());
-            int defaultPetId = sortedArtifacts[0].ࢁ;
-            PetManager.GetInstance().ࢼ = defaultPetId;
+            int defaultPetId = sortedArtifacts[0].artifactID;
+            PetManager.GetInstance().petOnShowID = defaultPetId;
             switch (m_ChooseType)
             {
                 case ArtifactChoseType.ArenaUsual:
@@ -213,28 +213,28 @@ public class ArtifactChooseWindow : WindowActor
         if (null != m_SelectedItem)
         {
             // PetManager's value is updated for every mode, not only FB_Stroy.
-            PetManager.GetInstance().ࢼ = m_SelectedItem.m_PetData.ࢁ;
+            PetManager.GetInstance().petOnShowID = m_SelectedItem.m_PetData.artifactID;
             switch (m_ChooseType)
             {
                 case ArtifactChoseType.ArenaUsual:
                     {
-                        PlayerManager.GetInstance().mArenaPetId = m_SelectedItem.m_PetData.ࢁ;
+                        PlayerManager.GetInstance().mArenaPetId = m_SelectedItem.m_PetData.artifactID;
                         break;
                     }
                 case ArtifactChoseType.Copy:
                     {
-                        PlayerManager.GetInstance().mCopyPetId = m_SelectedItem.m_PetData.ࢁ;
+                        PlayerManager.GetInstance().mCopyPetId = m_SelectedItem.m_PetData.artifactID;
                         break;
                     }
                 case ArtifactChoseType.GodsWars:
                     {
-                        PlayerManager.GetInstance().mGodsWarsPetId = m_SelectedItem.m_PetData.ࢁ;
+                        PlayerManager.GetInstance().mGodsWarsPetId = m_SelectedItem.m_PetData.artifactID;
                         break;
                     }
                 case ArtifactChoseType.Arena:
                     {
-                        PetData petData = PetManager.GetInstance().FindPet(m_SelectedItem.m_PetData.ࢁ);
-                        UIStat.Instance.SetValue<int>(ChosenArtifactKey, m_SelectedItem.m_PetData.ࢁ);
+                        PetData petData = PetManager.GetInstance().FindPet(m_SelectedItem.m_PetData.artifactID);
+                        UIStat.Instance.SetValue<int>(ChosenArtifactKey, m_SelectedItem.m_PetData.artifactID);
                         ArenaProcessManager.Role myRole = ArenaProcessManager.instance.myRole;
                         // Updates the open lineup window's icon only when our arena role has a
                         // matching flag and the pet still exists.
@@ -243,7 +243,7 @@ public class ArtifactChooseWindow : WindowActor
                             ArenaLineUpWindow arenaLineUpWindow = WindowManager.Instance.findWindow(ArenaLineUpWindow.ࢥ) as ArenaLineUpWindow;
                             if (null != arenaLineUpWindow)
                             {
-                                GHelper.setSprite(arenaLineUpWindow.m_SprMyArtifact, petData.ࠄ);
+                                GHelper.setSprite(arenaLineUpWindow.m_SprMyArtifact, petData.iconId);
                             }
                         }
                         break; 
@@ -267,7 +267,7 @@ public class ArtifactChooseWindow : WindowActor
         if (m_LastSelectIndex == index)
         {
             PetData ditem = m_SelectedItem.m_PetData;
-            string args = string.Format("{0},{1},{2}", ditem.mtg.ࡃ, ditem.mtg.qfd, ditem.mtg.qfc);
+            string args = string.Format("{0},{1},{2}", ditem.artifact.ArtifactId, ditem.artifact.artifactQuality, ditem.artifact.artifactLevel);
             ChatPetPopWindow.ShowPopInfo(args, WindowActor.JumpType.forward, this);
         }
         else
@@ -295,7 +295,7 @@ public class ArtifactChooseWindow : WindowActor
                     string prefsKey = string.Format("{0}.{1}.BattlePet", PlayerManager.GetInstance().account, PlayerManager.GetInstance().mid);
                     if (m_ChooseType == ArtifactChoseType.FB_Stroy)
                     {
-                        RecordManager.pcr.pcq.SetString(prefsKey, PetManager.GetInstance().ࢼ.ToString());
+                        RecordManager.pcr.pcq.SetString(prefsKey, PetManager.GetInstance().petOnShowID.ToString());
                     }
                 }
                 break;

@@ -16,11 +16,11 @@ public class ArtifactGridItem : GridItem
     {
         m_PetData = petData;
         // Declared before the lookup so the level text template can use this pet's mtk.
-        UIParamsPool.qpt.Declare("Player_LV", m_PetData.mtk);
+        UIParamsPool.qpt.Declare("Player_LV", m_PetData.lvl);
         m_LblLevel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
-        GHelper.setSprite(m_SprIcon, petData.ࠄ);
+        GHelper.setSprite(m_SprIcon, petData.iconId);
         // Frame index is mtj + 5 limited to 1..11; e.g. mtj 3 gives 8, mtj -10 gives 1.
-        GHelper.setSprite(m_SprLevBg, Formatter.ReflectLevelBoxSpr(Mathf.Clamp(petData.mtj + 5, 1, 11), true));
+        GHelper.setSprite(m_SprLevBg, Formatter.ReflectLevelBoxSpr(Mathf.Clamp(petData.petQuality + 5, 1, 11), true));
         m_SprSelBg.gameObject.SetActive(false);
     }
 

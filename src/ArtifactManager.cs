@@ -19,7 +19,6 @@ public class ArtifactManager
 	public static Artifact window { get { return CurrentArtifact; } }
 	public static Artifact CrtArtifact { get { return CurrentArtifact; } }
 	public static Artifact UsedArtifact { get { return CurrentArtifact; } }
-	public static Artifact ࡴ { get { return CurrentArtifact; } }
 
 	public static int MaxQuality(int artifactId)
 	{

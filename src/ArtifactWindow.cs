@@ -376,7 +376,6 @@ public struct ArtifactAttr
     public MyFloat forceValue { get { return BVal; } }
     public MyFloat artifact_power { get { return BVal; } }
     public MyFloat mBurserk { get { return BVal; } }
-    public MyFloat ࡲ { get { return BVal; } }
     public MyInt upgradeExp { get { return top_lv; } }
     public int attrNums { get { return Pace; } }
     public int skillNums { get { return Scale; } }

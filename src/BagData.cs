@@ -90,9 +90,6 @@ public class BagData : IData
         public GameDefines.BodyType equipBody { get { return equipBodyType; } }
         public GameDefines.BodyType mEquipType { get { return equipBodyType; } }
         public GameDefines.BodyType part { get { return equipBodyType; } }
-        public GameDefines.BodyType aiz { get { return equipBodyType; } }
-        public JobType ࢃ { get { return equipJob; } }
-        public int aiv { get { return refineLevel; } }
         public int ownerID { get { return actorIndex; } }
         public int index { get { return (int)equipJob; } }
         public string mUniqueID { get { return oID; } }
@@ -109,7 +106,6 @@ public class BagData : IData
         public Dictionary<int, EquipAttributeValue> attValues { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> att_values { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> attrs { get { return attributeBases; } }
-        public Dictionary<int, EquipAttributeValue> aiw { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> mAttributes { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> mAttributeDic { get { return attributeBases; } }
         public Dictionary<int, EquipAttributeValue> subAtts { get { return attributeBases; } }
@@ -118,7 +114,6 @@ public class BagData : IData
         public Dictionary<int, EquipAttributeValue> mAttribute { get { return attributesQuench; } }
         public Dictionary<int, EquipAttributeValue> mOtherAtt { get { return attributesQuench; } }
         public Dictionary<int, EquipAttributeValue> randProps { get { return attributesQuench; } }
-        public Dictionary<int, EquipAttributeValue> ࢁ { get { return attributesQuench; } }
         public Dictionary<int, EquipAttributeValue> porceAttrDict { get { return attributesCurrency; } }
         public Dictionary<int, EquipAttributeValue> extraAttrDict { get { return attributesAppend; } }
         public Item[] mGems { get { return gems; } }
@@ -132,7 +127,6 @@ public class BagData : IData
         public AffixModel mEnchantSorce { get { return affixModel; } }
         public AffixModel BaseData { get { return affixModel; } }
         public AffixModel prop { get { return affixModel; } }
-        public AffixModel ࡂ { get { return affixModel; } }
         public EquipmentMix m_MixData { get { return equipmentMix; } }
         public EquipmentMix equipColor { get { return equipmentMix; } }
         public AffixModel mAttributeBase { get { return affixModel; } }
@@ -157,7 +151,6 @@ public class BagData : IData
         public int quality { get { return equipmentMix != null ? equipmentMix.Quality : 0; } }
         public int m_EnchantQuality { get { return quality; } }
         public int Enchantquality { get { return quality; } }
-        public int ࡦ { get { return quality; } }
         public int enchantID { get { return quality; } }
 
         /// <summary>
@@ -401,8 +394,6 @@ public class BagData : IData
         public MyFloat m_value { get { return this.value; } set { this.value = value; } }
         public MyFloat UpLvAttValue { get { return this.value; } }
         public MyFloat val { get { return this.value; } set { this.value = value; } }
-        public MyFloat ࠁ { get { return this.value; } set { this.value = value; } }
-        public HeroAttType ࢋ { get { return valueType; } set { valueType = value; } }
 
         public EquipAttributeValue(HeroAttType p0, float p1, int p2)
         {
@@ -754,7 +745,6 @@ public class BagData : IData
         /// </summary>
         // The item's data under the names its callers use.
         public ItemBase m_Attribute { get { return dataBase; } }
-        public ItemBase mqt { get { return dataBase; } }
         public ItemBase mItemBase { get { return dataBase; } }
         public ItemBase mItemData { get { return dataBase; } }
         public ItemBase config { get { return dataBase; } }
@@ -827,7 +817,6 @@ public class BagData : IData
         public string m_description { get { return description; } }
         public string item_description { get { return description; } }
         public BagData.EquipAttribute ItemAttribute { get { return equipAttribute; } }
-        public BagData.EquipAttribute mqr { get { return equipAttribute; } }
         public BagData.EquipAttribute mEquip { get { return equipAttribute; } }
         public BagData.EquipAttribute equipConfig { get { return equipAttribute; } }
         public BagData.EquipAttribute equipment { get { return equipAttribute; } }
@@ -852,18 +841,12 @@ public class BagData : IData
         public GameObject gameObject;
         public BagSlotItem m_SlotRef;
         public object item { get { return equipInfoData; } }
-        public MyInt ࢪ { get { return Count; } set { Count = value; } }
         public MyInt gain { get { return Count; } set { Count = value; } }
         public MyInt nNum { get { return Count; } set { Count = value; } }
-        public ActorData ࣂ { get { return EquipOwner; } }
         public ActorData mEquiperName { get { return EquipOwner; } }
         public bool m_EquipmentHeroExist { get { return EquipOwner != null; } }
         public bool bEquiped { get { return EquipOwner != null; } }
-        public bool mqu { get { return isEquip; } }
-        public float ࡠ { get { return TheForce; } }
-        public bool ࢦ { get { return isHasQuench; } }
         public bool m_IsReal { get { return isHasQuench; } }
-        public string ࢵ { get { return itemName; } }
         public string metaName { get { return itemName; } }
         public string equipStringInfo { get { return readDetails; } }
         public int index { get { return itemID; } }
@@ -877,9 +860,7 @@ public class BagData : IData
         /// 宝石可镶嵌: a gem whose required level the player has reached.
         /// </summary>
         public bool equipable { get { return itemGem != null && itemGem.needLevel <= (int)PlayerManager.GetInstance().Level; } }
-        public SelfNotify mqo { get { return NotifyChanged; } set { NotifyChanged = value; } }
         public SelfNotify m_Notify { get { return NotifyChanged; } set { NotifyChanged = value; } }
-        public SelfNotify ࠊ { get { return NotifyRemoved; } set { NotifyRemoved = value; } }
         public GameDefines.ItemType Type { get { return type; } }
         public bool isValid { get { return data != null; } }
         public bool m_Exist { get { return data != null; } }
@@ -963,9 +944,6 @@ public class BagData : IData
         public bool m_ExclusiveSkill { get { return isEquip && data._mSkillTriggerID[0] > 0; } }
         public string m_ExclusiveSkillName { get { return m_ExclusiveSkill ? MainToolkit.LookUpDictionary(data._mSkillTriggerID[0]) : null; } }
         public string m_ExclusiveSkillDetail { get { return description2; } }
-        public bool mra { get { return m_ExclusiveSkill; } }
-        public string ࡏ { get { return m_ExclusiveSkillName; } }
-        public string mrc { get { return m_ExclusiveSkillDetail; } }
         public string mEquipActiveSkillName { get { return m_ExclusiveSkillName; } }
         public string mEquipActiveSkillDesc { get { return m_ExclusiveSkillDetail; } }
         public string mSkillName { get { return m_ExclusiveSkillName; } }
@@ -991,8 +969,6 @@ public class BagData : IData
                 return descs;
             }
         }
-        public bool mrb { get { return m_ChildSuit; } }
-        public string[] ࡌ { get { return m_ChildSuitDesc; } }
         public string[] mEquipSuits { get { return m_ChildSuitDesc; } }
 
         /// <summary>
@@ -1006,7 +982,6 @@ public class BagData : IData
                 return tableData != null ? new Item(tableData.getItem) : null;
             }
         }
-        public Item ࡼ { get { return m_Synthesis; } }
 
         public BagData.EquipAttribute equipAttribute
         {
@@ -1804,7 +1779,6 @@ public class BagData : IData
     // The bag under the names its callers use.
     public static BagData instance { get { return Instance; } }
     public static BagData GetInstance() { return Instance; }
-    public static BagData mqj { get { return Instance; } }
     public static BagData Singleton { get { return Instance; } }
     public static BagData CurData { get { return Instance; } }
     public static BagData mInstance { get { return Instance; } }
@@ -1938,7 +1912,6 @@ public class BagData : IData
     public HashSet<ItemCountNotify> m_DelegateOnCount { get { return onItemCountChangedHash; } }
     public HashSet<ItemCountNotify> m_NotifyCenter_Count { get { return onItemCountChangedHash; } }
     public HashSet<ItemNotify> onNewItemjoin { get { return onAddItemHash; } }
-    public HashSet<ItemNotify> ࡰ { get { return onAddItemHash; } }
     public HashSet<ItemNotify> ItemAddListeners { get { return onAddItemHash; } }
     public HashSet<ItemNotify> OnRemove { get { return onRemoveItemHash; } }
     public HashSet<ItemNotify> m_ItemRemove { get { return onRemoveItemHash; } }
@@ -1954,7 +1927,6 @@ public class BagData : IData
     public HashSet<ItemCountNotify> added { get { return onItemCountChangedHash; } }
     public HashSet<ItemCountNotify> mCountNotify { get { return onItemCountChangedHash; } }
     public HashSet<ItemNotify> m_ItemAdding { get { return onAddItemHash; } }
-    public bool ࢪ { get { return enableEnlarge; } }
     public int minBagMaxNum { get { return INIT_SIZE; } }
     public int capacity { get { return maxSize; } }
     public int m_SlotOccupiedNumber { get { return SIZE; } }

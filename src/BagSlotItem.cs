@@ -65,14 +65,10 @@ public class BagSlotItem : GridItem
     public RealTimeGrid m_Grid { get { return OwnerGrid; } set { OwnerGrid = value; } }
     public BagData.Item itemInfo { get { return ItemData; } set { ItemData = value; } }
     public BagData.Item m_Data { get { return ItemData; } set { ItemData = value; } }
-    public BagData.Item ࡅ { get { return ItemData; } set { ItemData = value; } }
     public bool m_IsAddSlot { get { return IsExtendSlot; } set { IsExtendSlot = value; } }
     public bool m_Locked { get { return IsLockSlot; } set { IsLockSlot = value; } }
-    public bool ࠤ { get { return IsLockSlot; } set { IsLockSlot = value; } }
     public bool m_Visible { get { return IsItemSlot; } set { IsItemSlot = value; } }
-    public bool qhp { get { return IsItemSlot; } set { IsItemSlot = value; } }
     public RealTimeGrid grid { get { return OwnerGrid; } set { OwnerGrid = value; } }
-    public UISprite hkv { get { return m_ItemIcon; } }
     public UISprite checkBox;
     public UISprite frame;
     public bool selected;
@@ -181,7 +177,7 @@ public class BagSlotItem : GridItem
             {
                 // The equip mark shows when the item has ࣂ set or an owner actor is assigned. The
                 // bool cast uses the item's conversion, so a null item counts as false.
-                this.m_IconEquipMask.gameObject.SetActive((bool)this.m_Item && this.m_Item.ࣂ != null || this.m_Actor != null);
+                this.m_IconEquipMask.gameObject.SetActive((bool)this.m_Item && this.m_Item.EquipOwner != null || this.m_Actor != null);
             }
         }
     }
@@ -204,44 +200,44 @@ public class BagSlotItem : GridItem
             this.m_ItemRoot.gameObject.SetActive((bool)this.m_Item && !this.m_IsLockSlot);
             if (this.m_IconEquipMask)
             {
-                this.m_IconEquipMask.gameObject.SetActive((bool)this.m_Item && this.m_Item.ࣂ != null || this.m_Actor != null);
+                this.m_IconEquipMask.gameObject.SetActive((bool)this.m_Item && this.m_Item.EquipOwner != null || this.m_Actor != null);
             }
             // Assigning null hides the root but leaves the old icon, name and count in place.
             if (this.m_Item)
             {
                 if (this.m_MainActorHallo)
                 {
-                    this.m_MainActorHallo.gameObject.SetActive(this.m_Item.mqt.ࢫ == 0 && this.m_Item.mqx);
+                    this.m_MainActorHallo.gameObject.SetActive(this.m_Item.dataBase.Mark == 0 && this.m_Item.mqx);
                 }
                 if (this.m_ItemIcon)
                 {
-                    GHelper.setSprite(this.m_ItemIcon, this.m_Item.mqt.ࢥ);
-                    this.m_ItemIcon.color = (!this.m_Item.mqu || this.m_Item.ࢦ) ? Color.white : Color.black;
+                    GHelper.setSprite(this.m_ItemIcon, this.m_Item.dataBase.icon);
+                    this.m_ItemIcon.color = (!this.m_Item.isEquip || this.m_Item.isHasQuench) ? Color.white : Color.black;
                 }
                 if (this.m_Name)
                 {
-                    this.m_Name.text = this.m_Item.ࢵ.ToString();
+                    this.m_Name.text = this.m_Item.itemName.ToString();
                 }
                 if (this.m_Quality)
                 {
                     GHelper.setSprite(this.m_Quality, Formatter.ReflectItemBoxSpr(this.m_Item));
                 }
                 // When ࢷ is 1 the count is hidden and no count-change callback is attached.
-                if (value.mqt.ࢷ == 1 && this.m_Count)
+                if (value.dataBase.ITEM_TYPE == 1 && this.m_Count)
                 {
                     this.m_Count.gameObject.SetActive(false);
                 }
                 else if (this.m_Count)
                 {
                     this.m_Count.gameObject.SetActive(true);
-                    this.m_Count.text = string.Format("{0}", this.m_Item.ࢪ);
+                    this.m_Count.text = string.Format("{0}", this.m_Item.Count);
                     // The callback replaces any earlier one on this item, so only the last slot
                     // showing it gets updates.
-                    value.mqo = new BagData.Item.SelfNotify(this.OnItemCountChange);
+                    value.NotifyChanged = new BagData.Item.SelfNotify(this.OnItemCountChange);
                 }
                 // itemId is declared before the tips re-render so their templates resolve for this
                 // item.
-                UIParamsPool.qpt.Declare("itemId", this.m_Item.mqt.ࡋ);
+                UIParamsPool.qpt.Declare("itemId", this.m_Item.dataBase.DropID);
                 for (int i = 0; i < this._tips.Length; i++)
                 {
                     if (!this._tips[i])
@@ -256,9 +252,9 @@ public class BagSlotItem : GridItem
 
     private void OnItemCountChange()
     {
-        if ((bool)this.m_Item && this.m_Item.mqt.ࢷ != 1)
+        if ((bool)this.m_Item && this.m_Item.dataBase.ITEM_TYPE != 1)
         {
-            this.m_Count.text = string.Format("{0}", this.m_Item.ࢪ);
+            this.m_Count.text = string.Format("{0}", this.m_Item.Count);
             // The grid is re-selected only when this item is the selected entry, which refreshes
             // whatever depends on that selection; OwnerGrid must be set first.
             int num = this.OwnerGrid.FindActiveDataIndex(this.m_Item);

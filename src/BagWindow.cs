@@ -42,13 +42,11 @@ public class BagWindow : WindowActor
         public BagData.Item item { get { return using_item; } set { using_item = value; } }
         public BagData.Item Item { get { return using_item; } set { using_item = value; } }
         public BagData.Item mItem { get { return using_item; } set { using_item = value; } }
-        public BagData.Item ࡔ { get { return using_item; } set { using_item = value; } }
         public BagData.Item usingitem { get { return using_item; } set { using_item = value; } }
         public int count { get { return using_num; } set { using_num = value; } }
         public int Count { get { return using_num; } set { using_num = value; } }
         public int usenum { get { return using_num; } set { using_num = value; } }
         public int index { get { return using_num; } set { using_num = value; } }
-        public int ࢭ { get { return using_num; } set { using_num = value; } }
         public int amount { get { return temp_using_num; } set { temp_using_num = value; } }
         public BagData.Item GoodsInfo { get { return using_item; } set { using_item = value; } }
         // Hero the item is used on (sent as the request's heroid).

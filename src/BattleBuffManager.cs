@@ -48,7 +48,7 @@ public class BattleBuffManager
         m_battleBuffs.Clear();
         // The list is replaced by a fresh one here, so the Clear above only empties the old list,
         // and any reference taken earlier from mng keeps the old contents.
-        m_battleBuffs = this.ParsePassivitySkill(HeroManager.GetInstance().ࢂ);
+        m_battleBuffs = this.ParsePassivitySkill(HeroManager.GetInstance().heroList);
         ElviTix.TableUtility.DungeonSchedule dataByKey = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.DungeonSchedule>((int)DataManager.Instance.fbData.curDungeonId);
         // Dungeon buffs come from a comma-style id list in the schedule row; a missing row or
         // empty field adds nothing.
@@ -115,9 +115,9 @@ public class BattleBuffManager
                 }
                 // A nonzero bond id pulls every buff id in the bond row, and each one is added
                 // without filtering by kind.
-                if (actorDummy.msf.mHeroData.ࡗ != 0)
+                if (actorDummy.msf.mHeroData.fx != 0)
                 {
-                    ElviTix.TableUtility.Fetters fetters = (ElviTix.TableUtility.Fetters)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Fetters), actorDummy.msf.mHeroData.ࡗ);
+                    ElviTix.TableUtility.Fetters fetters = (ElviTix.TableUtility.Fetters)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Fetters), actorDummy.msf.mHeroData.fx);
                     string[] array = fetters.ppq.Split(new char[]
                     {
                         ','
@@ -197,7 +197,7 @@ public class BattleBuffManager
     public void AddHeroShowHandBuff()
     {
         // An empty lineup returns early so that the [0] lookup below cannot go out of range.
-        if (HeroManager.GetInstance().ࢂ.Count == 0)
+        if (HeroManager.GetInstance().heroList.Count == 0)
         {
             return;
         }
@@ -207,7 +207,7 @@ public class BattleBuffManager
         {
             if (dataByKey.ࡴ == 1)
             {
-                BattleBuff item = new BattleBuff(HeroManager.GetInstance().ࢂ[0], dataByKey);
+                BattleBuff item = new BattleBuff(HeroManager.GetInstance().heroList[0], dataByKey);
                 m_battleBuffs.Add(item);
             }
         }
@@ -216,7 +216,7 @@ public class BattleBuffManager
         {
             if (dataByKey.ࡴ == 1)
             {
-                BattleBuff item2 = new BattleBuff(HeroManager.GetInstance().ࢂ[0], dataByKey);
+                BattleBuff item2 = new BattleBuff(HeroManager.GetInstance().heroList[0], dataByKey);
                 m_battleBuffs.Add(item2);
             }
         }

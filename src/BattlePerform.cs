@@ -407,7 +407,7 @@ public class BattlePerform : MonoBehaviour
         }
         else
         {
-            leftList = HeroManager.GetInstance().ads; //left
+            leftList = HeroManager.GetInstance().heroList; //left
             actorXPos = -100;
         }
         float zOff = 0;
@@ -626,7 +626,7 @@ public class BattlePerform : MonoBehaviour
     {
         // Finds the lowest x among heroes; with no heroes the pet goes to the fallback -6.5.
         float xmax = float.MaxValue;
-        List<ActorDummy> hero = HeroManager.GetInstance().ads;
+        List<ActorDummy> hero = HeroManager.GetInstance().heroList;
         for (int i = 0; i < hero.Count; i++)
         {
             if (hero[i].localpos.x < xmax)

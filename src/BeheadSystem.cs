@@ -685,7 +685,7 @@ public class BeheadSystem : MonoBehaviour
         {
             if(HeroManager.GetInstance().Heroes[index].msf.mjobType == JobType.Tank)
             {
-                HeroManager.GetInstance().ࢍ = HeroManager.GetInstance().Heroes[index];
+                HeroManager.GetInstance().m_curHero = HeroManager.GetInstance().Heroes[index];
             }
         }
 
@@ -823,10 +823,10 @@ public class BeheadSystem : MonoBehaviour
                 }
                 
             }
-            if (null != PetManager.GetInstance().ࡱ)
+            if (null != PetManager.GetInstance().heroPetDummy)
             {
                 DataManager.Instance.CreateData.ResetSlashValue(true);
-                PetManager.GetInstance().ࡱ.StartGodSwordShow();
+                PetManager.GetInstance().heroPetDummy.StartGodSwordShow();
             }
         }
     }

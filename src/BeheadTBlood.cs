@@ -39,7 +39,7 @@ public class BeheadTBlood : MonoBehaviour
 		if(null!=bind)
 		{
 			nameLb.text = bind.msf.mStrName;
-			GHelper.setSprite(icon,bind.msf.mModelData.ࢀ);
+			GHelper.setSprite(icon,bind.msf.mModelData.PIC_);
 			// Snapshot of HP at enable time; damage is always measured from this value, not from
 			// full health.
 			maxTCHp = (float)bind.msf.GetHp();

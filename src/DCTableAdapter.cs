@@ -68,7 +68,7 @@ public class DCTableAdapter
                     {
                         ࢰ = moneyType,
                         hkd = resultValue,
-                        hkc = xitem.ࢥ,
+                        hkc = xitem.icon,
                         hkb = TableManager.GetInstance().GetData<Dictionary>(xitem.ࢿ).pmx
                     });
                 }
@@ -79,7 +79,7 @@ public class DCTableAdapter
                     {
                         ࢰ = 613,
                         hkd = extraId,
-                        hkc = fitem.ࢥ,
+                        hkc = fitem.icon,
                         hkb = TableManager.GetInstance().GetData<Dictionary>(fitem.ࢿ).pmx
                     });
                 }
@@ -121,19 +121,19 @@ public class DCTableAdapter
     {
         // Groups are checked in the order arena, copy, trial, so an id in several groups gets the
         // first match; an id in none falls back to 1.
-        for (int i = 0; i < m_arenaGroup.ࢋ.Length; i++)
+        for (int i = 0; i < m_arenaGroup.ItemIds.Length; i++)
         {
-            if (m_arenaGroup.ࢋ[i] == itemId)
+            if (m_arenaGroup.ItemIds[i] == itemId)
                 return 1;
         }
-        for (int i = 0; i < m_copyGroup.ࢋ.Length; i++)
+        for (int i = 0; i < m_copyGroup.ItemIds.Length; i++)
         {
-            if (m_copyGroup.ࢋ[i] == itemId)
+            if (m_copyGroup.ItemIds[i] == itemId)
                 return 2;
         }
-        for (int i = 0; i < m_trialGroup.ࢋ.Length; i++)
+        for (int i = 0; i < m_trialGroup.ItemIds.Length; i++)
         {
-            if (m_trialGroup.ࢋ[i] == itemId)
+            if (m_trialGroup.ItemIds[i] == itemId)
                 return 3;
         }
         return 1;

@@ -17,7 +17,6 @@ public class DispatchHeroListItem : GridItem
     public const string careerIsMaxDraw = "ISALLHEROWIN";
 
     ActorData mData;
-    public ActorData mrm { get { return mData; } }
     public ButtonAgent m_MasteryName;      //派遣精通 
     public ButtonAgent m_HeadIconBtn;      //英雄按鈕
     public UILabel m_HeroName = null;   //英雄名稱

@@ -131,7 +131,7 @@ public class DispatchTaskWindow : WindowActor
             }
             // Difference of two sort keys; keys stay well inside int range, so the subtraction
             // cannot overflow.
-            return DispatchTaskWindow.SortHeroRule(first.mrm) - DispatchTaskWindow.SortHeroRule(second.mrm);
+            return DispatchTaskWindow.SortHeroRule(first.Actor) - DispatchTaskWindow.SortHeroRule(second.Actor);
         }
     }
 
@@ -687,7 +687,7 @@ public class DispatchTaskWindow : WindowActor
             DispatchHeroListItem heroItem = dispatchHeroContainer.GetActiveItem(i) as DispatchHeroListItem;
             if (null != heroItem)
             {
-                heroItem.OnHeroReload(heroItem.mrm);
+                heroItem.OnHeroReload(heroItem.Actor);
             }
         }
         #endregion
@@ -918,7 +918,7 @@ public class DispatchTaskWindow : WindowActor
     public static bool ProSpecialFull(List<ActorData> items, ActorData dragItem, int[] strContrast)
     {
         List<int> tempOneContrast = new List<int>();                                                //当前英雄特长
-        int[] tempArray = MainToolkit.StringToIntArray(dragItem.mHeroData.prt, ',', true);
+        int[] tempArray = MainToolkit.StringToIntArray(dragItem.mHeroData.delegateProperty, ',', true);
         tempOneContrast.AddRange(tempArray);                                                        //当前英雄的所有特长
 
         List<int> tempAllContrast = new List<int>();                                                //已选英雄特长
@@ -936,7 +936,7 @@ public class DispatchTaskWindow : WindowActor
 
             for (int i = 0; i < items.Count; i++)
             {
-                int[] temp = MainToolkit.StringToIntArray(items[i].mHeroData.prt, ',', true);
+                int[] temp = MainToolkit.StringToIntArray(items[i].mHeroData.delegateProperty, ',', true);
                 tempAdd.AddRange(temp);                                                            //求得当前英雄各自的特长集合
             }
 
@@ -965,7 +965,7 @@ public class DispatchTaskWindow : WindowActor
         List<int> all = new List<int>();       //已派遣英雄特长
         for (int i = 0; i < items.Count; i++)
         {
-            int[] tempArray = MainToolkit.StringToIntArray(items[i].mHeroData.prt, ',', true);
+            int[] tempArray = MainToolkit.StringToIntArray(items[i].mHeroData.delegateProperty, ',', true);
             all.AddRange(tempArray);
         }
 
@@ -986,7 +986,7 @@ public class DispatchTaskWindow : WindowActor
         bool hasBottle = HeroManager.GetInstance().Actors.ContainsKey(heroData.heroIndex);                    //是否已解锁（1：已获得）
         // A hero counts as busy only if it is owned and its msd flag is set.
         bool isLocked = HeroManager.GetInstance().Actors.ContainsKey(heroData.heroIndex) && heroData.isDispatch;     //是否正在派遣（1：正在派遣）
-        int[] tempEntrust = MainToolkit.StringToIntArray(heroData.mHeroData.prt, ',', true);                        //所有英雄的特长属性
+        int[] tempEntrust = MainToolkit.StringToIntArray(heroData.mHeroData.delegateProperty, ',', true);                        //所有英雄的特长属性
         bool isContrast = false;
  
         // The first bit is set when the hero is not in the owned actor table, so unowned heroes
@@ -1036,7 +1036,7 @@ public class DispatchTaskWindow : WindowActor
 
         HeroBase temp = TableManager.GetInstance().GetData<HeroBase>(mItemPort.heroIndex);
         int[] tempAttr = null;
-        tempAttr = MainToolkit.StringToIntArray(temp.prt, ',', false);                            //特长
+        tempAttr = MainToolkit.StringToIntArray(temp.delegateProperty, ',', false);                            //特长
 
         if (tempAttr.Length < 1)
         {
@@ -1124,7 +1124,7 @@ public class DispatchTaskWindow : WindowActor
                 DispatchHeroListItem listItem = dispatchHeroContainer.GetActiveItem(i) as DispatchHeroListItem;                 //从容器中拿出已使用对象；
                 if (null != listItem)
                 {
-                    if (listItem.mrm == dragWindowHeros[index])
+                    if (listItem.Actor == dragWindowHeros[index])
                     {
                         tempItem = listItem;
                         break;

@@ -122,7 +122,7 @@ public class EquipPlanWindow:WindowActor
 		for(int i=planItems.Count-1;i>=0;--i)
 		{
 			var data = planItems[i];
-			if(data.ief && data.ief.mqt.ࡋ==itemId)
+			if(data.ief && data.ief.dataBase.DropID==itemId)
 			{
 				return true;
 			}
@@ -165,7 +165,7 @@ public class EquipPlanWindow:WindowActor
 	{
 		UpdateRightBtnStatus();
 		
-		BagData.mqj.ࡰ.Add(OnNewItemJoin);
+		BagData.Instance.NotifyAddItems.Add(OnNewItemJoin);
 		
 		m_BtnLeadPath.onClick = BtnLeadPath_Click;
 		m_BtnDetail.onClick = BtnDetail_Click;
@@ -216,7 +216,7 @@ public class EquipPlanWindow:WindowActor
 		GeneralCompare<BagData.Item> compare = new GeneralCompare<BagData.Item>();
 		compare.ࡌ = new BagItemCompare();
 		
-		JArray[] eqp = new JArray[]{plan.pot,plan.ࠄ,plan.pou,plan.ࡤ};
+		JArray[] eqp = new JArray[]{plan.YuanliGeneral,plan.GroupA,plan.GroupB,plan.MasterECls};
 		collectRates = new float[eqp.Length];
 		for(int page=0;page<eqp.Length;++page)
 		{
@@ -249,7 +249,7 @@ public class EquipPlanWindow:WindowActor
 		foreach(PlanItemData item in planItems)
 		{
 			AddItem(item);
-			if(item.ief && item.ief.mqt.ࡋ==memory.ࡔ )
+			if(item.ief && item.ief.dataBase.DropID==memory.ࡔ )
 			{
 				selectedItem=item.ief;
 			}
@@ -327,14 +327,14 @@ public class EquipPlanWindow:WindowActor
 		{
 			return;
 		}
-		slot.ࡅ = item;
-		slot.qhp = true;
-		slot.ࠤ = false;
-		ActorData owner = item.ࣂ;
+		slot.ItemData = item;
+		slot.IsItemSlot = true;
+		slot.IsLockSlot = false;
+		ActorData owner = item.EquipOwner;
 		if(owner!=null && owner!=hero)
 		{
 			// Items that another hero wears are drawn at 0.6 through hkv.ࡄ.
-			slot.hkv.ࡄ = 0.6f;
+			slot.m_ItemIcon.ࡄ = 0.6f;
 		}
 	}
 
@@ -343,8 +343,8 @@ public class EquipPlanWindow:WindowActor
 		BagData.Item item = userData as BagData.Item;
 		if(item)
 		{
-			item.ࠊ = null;
-			item.mqo = null;
+			item.NotifyRemoved = null;
+			item.NotifyChanged = null;
 		}
 	}
 	
@@ -356,12 +356,12 @@ public class EquipPlanWindow:WindowActor
 		if(selectedItem)
 		{
 			initialItem = selectedItem;
-			UIParamsPool.qpt.Declare("enchant_quality", selectedItem.mqr.ࡦ);
-			m_ItemName.text = (selectedItem.ࢵ + Strings.DefaultComplateStr(Strings.LookUpDictionary(240242)));
+			UIParamsPool.qpt.Declare("enchant_quality", selectedItem.equipAttribute.quality);
+			m_ItemName.text = (selectedItem.itemName + Strings.DefaultComplateStr(Strings.LookUpDictionary(240242)));
 			m_ItemName.gameObject.SetActive(true);
-			GHelper.setSprite(m_ItemIcon,initialItem.mqt.ࢥ);
+			GHelper.setSprite(m_ItemIcon,initialItem.dataBase.icon);
 			// The icon is drawn black only when mqu is set and ࢦ is not. Otherwise it is white.
-			m_ItemIcon.color = (!initialItem.mqu||initialItem.ࢦ)?Color.white:Color.black;
+			m_ItemIcon.color = (!initialItem.isEquip||initialItem.isHasQuench)?Color.white:Color.black;
 			m_ItemIcon.gameObject.SetActive(true);
 			GHelper.setSprite(m_ItemQuality,Formatter.ReflectItemBoxSpr(initialItem));
 			m_ItemQuality.gameObject.SetActive(true);
@@ -377,7 +377,7 @@ public class EquipPlanWindow:WindowActor
 	}
 	bool CanEquip(BagData.Item item)
 	{
-		return item!=null && item.ࣂ!=hero && item.ࢦ;
+		return item!=null && item.EquipOwner!=hero && item.isHasQuench;
 	}
 	void UpdateEquipContent(BagData.Item item)
 	{
@@ -385,21 +385,21 @@ public class EquipPlanWindow:WindowActor
 		{
 			return;
 		}
-		ActorData owner = item.ࣂ;
+		ActorData owner = item.EquipOwner;
 		BagData.Item data = item;
-		m_EquipSkill.gameObject.SetActive(data.mra);
-		m_EquipSkill.Title = "[u]"+data.ࡏ;
-		m_EquipSuit.gameObject.SetActive(data.mrb);
-		m_EquipLevel.gameObject.SetActive(data.ࢦ);
-		m_EquipForce.gameObject.SetActive(data.ࢦ);
+		m_EquipSkill.gameObject.SetActive(data.m_ExclusiveSkill);
+		m_EquipSkill.Title = "[u]"+data.m_ExclusiveSkillName;
+		m_EquipSuit.gameObject.SetActive(data.m_ChildSuit);
+		m_EquipLevel.gameObject.SetActive(data.isHasQuench);
+		m_EquipForce.gameObject.SetActive(data.isHasQuench);
 		if(m_EquipLevel.gameObject.activeSelf)
 		{
-			m_EquipLevel.text = Strings.LookUpDictionary(240272)+data.mqr.aiv;
+			m_EquipLevel.text = Strings.LookUpDictionary(240272)+data.equipAttribute.refineLevel;
 			string forceTemplate =Strings.LookUpDictionary(240265);
 			UIParamsPool.qpt.Declare("equipForce",Mathf.RoundToInt(HeroToolkit.EquipForce(data)));
 			m_EquipForce.text = Strings.DefaultComplateStr(forceTemplate);
 		}
-		GHelper.setSprite(m_EquipJob,Formatter.ReflectJobIconSpr(data.mqr.ࢃ));
+		GHelper.setSprite(m_EquipJob,Formatter.ReflectJobIconSpr(data.equipAttribute.equipJob));
 		
 		if(owner==null)
 		{
@@ -409,7 +409,7 @@ public class EquipPlanWindow:WindowActor
 		{
 			UIParamsPool.qpt.Declare("equiperName",owner.mStrName);
 		}
-		UIParamsPool.qpt.Declare("bodyType",(int)data.mqr.aiz);
+		UIParamsPool.qpt.Declare("bodyType",(int)data.equipAttribute.equipBodyType);
 		m_EquipType.text = Strings.DefaultComplateStr(MainToolkit.LookUpDictionary(240037));
 		
 		GetEquipAttrs(data);
@@ -419,32 +419,32 @@ public class EquipPlanWindow:WindowActor
 	{
 		// Attribute rows are filled only when mqt.ࢷ equals 1 and an AffixModel row exists for the
 		// item id.
-		if(item.mqt.ࢷ != 1)
+		if(item.dataBase.ITEM_TYPE != 1)
 		{
 			return;
 		}
-		AffixModel model1 = TableManager.GetInstance().GetDataByKey(typeof(AffixModel),item.mqt.ࡋ) as AffixModel;
+		AffixModel model1 = TableManager.GetInstance().GetDataByKey(typeof(AffixModel),item.dataBase.DropID) as AffixModel;
 		if(model1==null)
 		{
 			return;
 		}
 		bool hasAtt1 = false;
 		bool hasAtt2 = false;
-		BagData.EquipAttribute eqta = item.mqr;
-		foreach(var att in eqta.aiw.Values)
+		BagData.EquipAttribute eqta = item.equipAttribute;
+		foreach(var att in eqta.attributeBases.Values)
 		{
 			if(!hasAtt1)
 			{
 				hasAtt1 = true;
 				m_EquipAtt1Name.text =Strings.LookUpDictionary(model1.ࡁ);
-				m_EquipAtt1Value.text = Formatter.FormatAttValue(att.ࢋ,(float)att.ࠁ);
+				m_EquipAtt1Value.text = Formatter.FormatAttValue(att.valueType,(float)att.value);
 				m_EquipAtt1Value.color = Formatter.AttColor(1f);
 			}
 			else if(!hasAtt2)
 			{
 				hasAtt2=true;
 				m_EquipAtt2Name.text =Strings.LookUpDictionary(model1.pjf);
-				m_EquipAtt2Value.text = Formatter.FormatAttValue(att.ࢋ,(float)att.ࠁ);
+				m_EquipAtt2Value.text = Formatter.FormatAttValue(att.valueType,(float)att.value);
 				m_EquipAtt2Value.color = Formatter.AttColor(1f);
 			}
 		}
@@ -452,13 +452,13 @@ public class EquipPlanWindow:WindowActor
 		int data_index =0;
 		if(data.Length>0)
 		{
-			foreach(var att in item.mqr.ࢁ.Values)
+			foreach(var att in item.equipAttribute.attributesQuench.Values)
 			{
 				// Extra attributes are spread round-robin over the available labels. For example,
 				// 5 attributes on 2 labels go 3 and 2.
-				data[(data_index++)%data.Length]+=string.Format("{0}:{1}\n",Strings.LookUpDictionary((int)att.ࢋ),Formatter.FormatAttValueWithColor(att.ࢋ,(float)att.ࠁ,1f));
+				data[(data_index++)%data.Length]+=string.Format("{0}:{1}\n",Strings.LookUpDictionary((int)att.valueType),Formatter.FormatAttValueWithColor(att.valueType,(float)att.value,1f));
 			}
-			if(!item.ࢦ)
+			if(!item.isHasQuench)
 			{
 				string txt = Strings.LookUpDictionary(240142);
 				data[(data_index++)%data.Length]+=txt+"\n";
@@ -503,7 +503,7 @@ public class EquipPlanWindow:WindowActor
 				// m_Grid.ࢀ is cast to PlanItemData. If this fails, the error is logged and the
 				// selection is left as it was.
 				selectedItem = ((PlanItemData)m_Grid.selectData).ief;
-				memory.ࡔ = selectedItem.mqt.ࡋ;
+				memory.ࡔ = selectedItem.dataBase.DropID;
 			}
 			catch(Exception e)
 			{
@@ -573,9 +573,9 @@ public class EquipPlanWindow:WindowActor
 		int needCount = 0;
 		if(composeRecipe!=null)
 		{
-			ingredientId = composeRecipe.ࡏ;
-			haveCount = BagData.mqj.CountItem(ingredientId);
-			needCount = composeRecipe.ࡌ[0];
+			ingredientId = composeRecipe.Column1;
+			haveCount = BagData.Instance.CountItem(ingredientId);
+			needCount = composeRecipe.Column2[0];
 		}
 		
 		ItemPathWindow.SrcInfo src;
@@ -587,8 +587,8 @@ public class EquipPlanWindow:WindowActor
 		// ingredients than it needs.
 		if(composeRecipe!=null && haveCount<needCount)
 		{
-			src = new ItemPathWindow.SrcInfo(new BagData.Item(ingredientId),haveCount,needCount,selectedItem.ࢵ);
-			if(Strings.ParseArray(src.inn.ptk,out helpers))
+			src = new ItemPathWindow.SrcInfo(new BagData.Item(ingredientId),haveCount,needCount,selectedItem.itemName);
+			if(Strings.ParseArray(src.inn.propertyShow,out helpers))
 			{
 				for(int i=0;i<helpers.Length;++i)
 				{
@@ -607,7 +607,7 @@ public class EquipPlanWindow:WindowActor
 			}
 		}
 		
-		if(Strings.ParseArray(selectedItem.mqt.ptk,out helpers))
+		if(Strings.ParseArray(selectedItem.dataBase.propertyShow,out helpers))
 		{
 			src = new ItemPathWindow.SrcInfo(selectedItem);
 			for(int i=0;i<helpers.Length;++i)
@@ -644,11 +644,11 @@ public class EquipPlanWindow:WindowActor
 		}
 		// Without a set effect, only the skill popup is shown. Without a skill, only the set popup
 		// is shown. With both, one combined popup is shown.
-		if(!selectedItem.mrb)
+		if(!selectedItem.m_ChildSuit)
 		{
 			EquipSkill_Click(m_EquipSkill.gameObject);
 		}
-		else if(!selectedItem.mra)
+		else if(!selectedItem.m_ExclusiveSkill)
 		{
 			EquipSuit_Click(m_EquipSuit.gameObject);
 		}
@@ -661,9 +661,9 @@ public class EquipPlanWindow:WindowActor
 			// this template.
 			UIParamsPool.qpt.Clear();
 			
-			UIParamsPool.qpt.Declare("SkillName",selectedItem.ࡏ);
-			UIParamsPool.qpt.Declare("SkillDetail",selectedItem.mrc);
-			string[] t_SuitEffect = selectedItem.ࡌ;
+			UIParamsPool.qpt.Declare("SkillName",selectedItem.m_ExclusiveSkillName);
+			UIParamsPool.qpt.Declare("SkillDetail",selectedItem.m_ExclusiveSkillDetail);
+			string[] t_SuitEffect = selectedItem.m_ChildSuitDesc;
 			UIParamsPool.qpt.Declare("Suit2",t_SuitEffect[0]);
 			UIParamsPool.qpt.Declare("Suit3",t_SuitEffect[1]);
 			
@@ -681,10 +681,10 @@ public class EquipPlanWindow:WindowActor
 		}
 		if(CanEquip(selectedItem))
 		{
-			if(selectedItem.ࣂ!=null && selectedItem.ࣂ != hero)
+			if(selectedItem.EquipOwner!=null && selectedItem.EquipOwner != hero)
 			{
-				UIParamsPool.qpt.Declare("equipName",selectedItem.ࢵ);
-				UIParamsPool.qpt.Declare("srcHero",selectedItem.ࣂ.mStrName);
+				UIParamsPool.qpt.Declare("equipName",selectedItem.itemName);
+				UIParamsPool.qpt.Declare("srcHero",selectedItem.EquipOwner.mStrName);
 				UIParamsPool.qpt.Declare("destHero",hero.mStrName);
 				MsgCenter.ShowMessage(94, ChangeEquipConfirm);
 			}
@@ -701,12 +701,12 @@ public class EquipPlanWindow:WindowActor
 		{
 			// The body-type value is 1-based and maps to equipments index aiz-1. The item it
 			// replaces is kept in changedItems too.
-			BagData.Item tmp = equipments[(int)selectedItem.mqr.aiz-1];
+			BagData.Item tmp = equipments[(int)selectedItem.equipAttribute.equipBodyType-1];
 			if(tmp && !changedItems.Contains(tmp))
 			{
 				changedItems.AddLast(tmp);
 			}
-			equipments[(int)selectedItem.mqr.aiz-1] = selectedItem;
+			equipments[(int)selectedItem.equipAttribute.equipBodyType-1] = selectedItem;
 			if(selectedItem && !changedItems.Contains(selectedItem))
 			{
 				changedItems.AddLast(selectedItem);
@@ -794,7 +794,7 @@ public class EquipPlanWindow:WindowActor
 			ied = null;
 			iee = false;
 			
-			List<BagData.Item> tmp = BagData.mqj.GetItems(itemId);
+			List<BagData.Item> tmp = BagData.Instance.GetItems(itemId);
 			if(tmp!=null && tmp.Count>0 && filter!=null)
 			{
 				tmp = Filter<BagData.Item>.FilterTargets(tmp,filter);
@@ -867,7 +867,7 @@ public class EquipPlanWindow:WindowActor
 				for(int i=0;i<tmp.Length;++i)
 				{
 					datas[i+1] = new PlanItemData(page,group,i+1,tmp[i],filter,compare);
-					if(datas[i+1].ief.ࢦ)
+					if(datas[i+1].ief.isHasQuench)
 					{
 						ownedCount=ownedCount+1;
 					}
@@ -943,7 +943,7 @@ public class EquipPlanWindow:WindowActor
 	void OnNewItemJoin(BagData.Item item)
 	{
 		// Only reloads for owned items that appear somewhere in this hero's plan.
-		if(item.ࢦ && HasEquipPlaned(item.mqt.ࡋ))
+		if(item.isHasQuench && HasEquipPlaned(item.dataBase.DropID))
 		{
 			needReload=true;
 		}
@@ -963,7 +963,7 @@ public class EquipPlanWindow:WindowActor
 		}
 		
 		// Unhooks the bag listener added in InitUIEvents, so a destroyed window isn't reloaded.
-		BagData.mqj.ࡰ.Remove(OnNewItemJoin);
+		BagData.Instance.NotifyAddItems.Remove(OnNewItemJoin);
 	}
 	
 	void EquipSkill_Click(GameObject go)
@@ -974,17 +974,17 @@ public class EquipPlanWindow:WindowActor
 			return;
 		}
 		// When ࡼ is reached this way it may be null, so the check is repeated below.
-		if(!tmp.mqu)
+		if(!tmp.isEquip)
 		{
-			tmp = tmp.ࡼ;
+			tmp = tmp.m_Synthesis;
 		}
 		if(!tmp)
 		{
 			return;
 		}
 		
-		UIParamsPool.qpt.Declare("SkillName",tmp.ࡏ);
-		UIParamsPool.qpt.Declare("SkillDetail",tmp.mrc);
+		UIParamsPool.qpt.Declare("SkillName",tmp.m_ExclusiveSkillName);
+		UIParamsPool.qpt.Declare("SkillDetail",tmp.m_ExclusiveSkillDetail);
 		string title = MainToolkit.LookUpDictionary(skillTitleId);
 		string content = MainToolkit.LookUpDictionary(skillContentId);
 
@@ -1000,16 +1000,16 @@ public class EquipPlanWindow:WindowActor
 		{
 			return;
 		}
-		if(!tmp.mqu)
+		if(!tmp.isEquip)
 		{
-			tmp = tmp.ࡼ;
+			tmp = tmp.m_Synthesis;
 		}
 		if(!tmp)
 		{
 			return;
 		}
 		
-		string[] t_SuitEffect = tmp.ࡌ;
+		string[] t_SuitEffect = tmp.m_ChildSuitDesc;
 		UIParamsPool.qpt.Declare("Suit2",t_SuitEffect[0]);
 		UIParamsPool.qpt.Declare("Suit3",t_SuitEffect[1]);
 		string title = MainToolkit.LookUpDictionary(suitTitleId);
@@ -1026,7 +1026,7 @@ public class EquipPlanWindow:WindowActor
 			var recipe = HeroToolkit.ComposeEquip(selectedItem);
 			if(recipe!=null)
 			{
-				int itemId = recipe.ࡏ;
+				int itemId = recipe.Column1;
 				UpGradeWindow.ࢺ=string.Empty;
 				UpGradeWindow.ShowUpgradeWindow(
 					UpGradeWindow.ActionType.Compose,
@@ -1052,7 +1052,7 @@ public class EquipPlanWindow:WindowActor
 			UpGradeWindow.ࢺ=string.Empty;
 			UpGradeWindow.ShowUpgradeWindow(
 				UpGradeWindow.ActionType.Synthesis,
-				selectedItem.mqt.ࡋ,selectedItem,false);
+				selectedItem.dataBase.DropID,selectedItem,false);
 		}
 	}
 	
@@ -1062,16 +1062,16 @@ public class EquipPlanWindow:WindowActor
 		{
 			return false;
 		}
-		var recipe = TableManager.GetInstance().GetData<EquipmentMix>(item.mqt.ࡋ);
+		var recipe = TableManager.GetInstance().GetData<EquipmentMix>(item.dataBase.DropID);
 		if(recipe==null)
 		{
 			return false;
 		}
 		// A recipe slot of 0 or less is unused. Any used slot whose item isn't in the bag blocks
 		// synthesis.
-		for(int i=0;i<recipe.ࢸ.Length;++i)
+		for(int i=0;i<recipe.Cost.Length;++i)
 		{
-			if(recipe.ࢸ[i]>0 && BagData.mqj.CountItem(recipe.ࢸ[i])==0)
+			if(recipe.Cost[i]>0 && BagData.Instance.CountItem(recipe.Cost[i])==0)
 			{
 				return false;
 			}
@@ -1087,9 +1087,9 @@ public class EquipPlanWindow:WindowActor
 		int needCount = 0;
 		if(composeRecipe!=null)
 		{
-			ingredientId = composeRecipe.ࡏ;
-			haveCount = BagData.mqj.CountItem(ingredientId);
-			needCount = composeRecipe.ࡌ[0];
+			ingredientId = composeRecipe.Column1;
+			haveCount = BagData.Instance.CountItem(ingredientId);
+			needCount = composeRecipe.Column2[0];
 		}
 		// Compose is offered only when a recipe exists and enough ingredients are owned.
 		return composeRecipe!=null && !(haveCount<needCount);
@@ -1108,7 +1108,7 @@ public class EquipPlanWindow:WindowActor
 		// Buttons are resolved in priority order: synthesis, then equip, then compose, then
 		// detail. mustEnd hides every button after the first one that shows. Synthesis wins over
 		// equip when the item can't be equipped or another hero wears it.
-		m_BtnSynthesis. BtnInteractive = !mustEnd && (canSynthesis && (!canEquip || selectedItem.ࣂ!=null));
+		m_BtnSynthesis. BtnInteractive = !mustEnd && (canSynthesis && (!canEquip || selectedItem.EquipOwner!=null));
 		mustEnd|=m_BtnSynthesis.BtnInteractive;
 		m_BtnSynthesis.gameObject.SetActive(m_BtnSynthesis.BtnInteractive);
 		

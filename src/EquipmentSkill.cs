@@ -173,7 +173,6 @@ public class EquipmentSkill
 			return equipSkillTable;
 		}
 	}
-	public TableEquipmentSkill pcx { get { return equipSkillTable; } }
 
 	/// <summary>
 	/// Call once per frame. The lock timer runs in real time, while the action timeline is scaled

@@ -128,7 +128,7 @@ public static class GGameLogic
 
 		GuideSystem.ࡅ.syncGuideProgress();
 		DropManager.ࢳ.clear();
-		PetManager.GetInstance().ࢼ = 0;
+		PetManager.GetInstance().petOnShowID = 0;
 		PlayerManager.GetInstance().RemoveFunc(16);
 		PlayerManager.GetInstance().RemoveFunc(16384);
 		PlayerManager.GetInstance().RemoveFunc(32768);
@@ -201,7 +201,7 @@ public static class GGameLogic
 		SettlementData settleData = DataManager.Instance.stlData;
 
 		request.nql = (int)fbData.curDungeonId;
-		request.nqr = BagData.mqj.ࢪ ? 1 : 0;
+		request.nqr = BagData.Instance.enableEnlarge ? 1 : 0;
 		request.ࢁ = settleData.mqe;
 
 		CopyInfo thisCopyinfo = fbData.copyInfo((int)fbData.curDungeonId);
@@ -301,7 +301,7 @@ public static class GGameLogic
 				request.AddHeroList(fightbag[i]);
 			}
 		}
-		request.SetArtifactId(PetManager.GetInstance().ࢼ);
+		request.SetArtifactId(PetManager.GetInstance().petOnShowID);
 
 		NetworkManager.pcl.SendToGameServer(MsgEnterCopy,request);
 	}
@@ -332,7 +332,7 @@ public static class GGameLogic
 		SettlementData settleData = DataManager.Instance.stlData;
 
 		request.nql = (int)fbData.curDungeonId;
-		request.nqr = request.nqr = BagData.mqj.ࢪ ? 1 : 0;
+		request.nqr = request.nqr = BagData.Instance.enableEnlarge ? 1 : 0;
 
 		if( !DataManager.Instance.stlData.Finish ) {
 			// A lost activity or ladder battle is reported as not played (1), while a lost normal
@@ -454,7 +454,7 @@ public static class GGameLogic
 			LoadSelectedHeros();
 			fightbag = HeroManager.GetInstance().bag;
 		}
-		Dictionary<int, ActorData> unlockedHeroes = HeroManager.GetInstance().ࡪ;
+		Dictionary<int, ActorData> unlockedHeroes = HeroManager.GetInstance().m_Heros;
 		for (int i = 0, imax = fightbag.Count; i < imax; i++) {
 			if (!HeroManager.GetInstance().IsSupportHero(fightbag[i])) {
 				// The indexer throws if a bag id is not among the unlocked heroes.

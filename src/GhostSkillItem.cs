@@ -26,7 +26,6 @@ public class GhostSkillItem : GridItem
 	public bool isExplaining { get { return isExtraSkill; } set { isExtraSkill = value; } }
 	public GhostData.Ghost mGhost { get { return ghost; } set { ghost = value; } }
 	public int mIdxInGhost;
-	public int qkc { get { return mIdxInGhost; } }
 	public static int idxInGhost { get { return selectedSkillIndex; } }
 
 	void Start()
@@ -52,7 +51,7 @@ public class GhostSkillItem : GridItem
 		}
 
 		SpritePetSkill	skill	=	null;
-		int	slotIndex	=	(int)qkc;
+		int	slotIndex	=	(int)mIdxInGhost;
 
 		if (!isExtraSkill)
 		{
@@ -93,8 +92,8 @@ public class GhostSkillItem : GridItem
 			emptySlot.gameObject.SetActive(false);
 			skillIcon.gameObject.SetActive(true);
 
-			GHelper.setSprite(skillIcon, skill.pyk);
-			GHelper.setSprite(levelBox, Formatter.ReflectLevelBoxSpr(skill.pyo, false));
+			GHelper.setSprite(skillIcon, skill.IconId);
+			GHelper.setSprite(levelBox, Formatter.ReflectLevelBoxSpr(skill.SkillLevel, false));
 		}
 	}
 
@@ -118,7 +117,7 @@ public class GhostSkillItem : GridItem
 
 	void	onSkillClick(GameObject	sender)
 	{
-		selectedSkillIndex = (int)this.qkc;
+		selectedSkillIndex = (int)this.mIdxInGhost;
 
 		// Only one detail panel exists at a time; the old one is destroyed before the new one is
 		// created.

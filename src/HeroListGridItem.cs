@@ -49,21 +49,21 @@ public class HeroListGridItem : GridItem
         int index = 0;
         // Each group bit is 0 for members, so a hero in an earlier group ranks ahead; later groups
         // are tested only when the hero is not already in an earlier one.
-        bool inFirstGroup = HeroManager.GetInstance().ࢸ != null && HeroManager.GetInstance().ࢸ.Contains(actor.mnHeroID);
+        bool inFirstGroup = HeroManager.GetInstance().m_lastChooseHeroIds != null && HeroManager.GetInstance().m_lastChooseHeroIds.Contains(actor.mnHeroID);
         index |= inFirstGroup ? 0 : 1;
         index <<= 1;
 
         bool inSecondGroup = false;
         if (!inFirstGroup)
         {
-            inSecondGroup = HeroManager.GetInstance().ࡍ != null && HeroManager.GetInstance().ࡍ.Contains(actor.mnHeroID);
+            inSecondGroup = HeroManager.GetInstance().m_defendHeroIds != null && HeroManager.GetInstance().m_defendHeroIds.Contains(actor.mnHeroID);
             index |= inSecondGroup ? 0 : 1;
         }
         index <<= 1;
 
         if (!inFirstGroup && !inSecondGroup)
         {
-            bool inThirdGroup = HeroManager.GetInstance().bah != null && HeroManager.GetInstance().bah.Contains(actor.mnHeroID);
+            bool inThirdGroup = HeroManager.GetInstance().m_arenaHeroIds != null && HeroManager.GetInstance().m_arenaHeroIds.Contains(actor.mnHeroID);
             index |= inThirdGroup ? 0 : 1;
         }
         index <<= 1;

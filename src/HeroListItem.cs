@@ -189,9 +189,9 @@ public class HeroListItem : AutoBindMono
             m_actor = value;
             // The rarity icon is set only when prr is positive; otherwise it keeps whatever sprite
             // it had before.
-            if (m_actor.mHeroData.prr > 0)
+            if (m_actor.mHeroData.Rank > 0)
             {
-                int rarity = Mathf.Max(m_actor.mnQualityLevel, m_actor.mHeroData.prs);
+                int rarity = Mathf.Max(m_actor.mnQualityLevel, m_actor.mHeroData.star);
                 GHelper.setSprite(m_Rarity, Formatter.ReflectRarityIcon(Formatter.Quality2Rarity(rarity)));
             }
             SwitchJobRarity(true);
@@ -330,7 +330,7 @@ public class HeroListItem : AutoBindMono
             // The shared pool is set before the labels below are rendered.
             UIParamsPool.qpt.Declare("maxLv", MainToolkit.ConstInteger(26));
 
-            GHelper.setSprite(m_HeadIcon, m_Actor.mModelData.ࢀ);
+            GHelper.setSprite(m_HeadIcon, m_Actor.mModelData.PIC_);
             GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_Actor.mjobType));
             m_Equipments.gameObject.SetActive(!UIStat.HasAnyFlags(2048ul));
             SetEquipment(m_Equip1, m_Actor.EquipsInBody[0], 1);
@@ -369,13 +369,13 @@ public class HeroListItem : AutoBindMono
             {
                 case 1:
                     // When ࢣ is 2, the slot always shows the variant-5 sprite, whatever pth is.
-                    if (item.mqt.ࢣ == 2)
+                    if (item.dataBase.subtype == 2)
                     {
                         GHelper.setSprite(equip, "general.J5");
                     }
-                    else if (item.mrb)
+                    else if (item.m_ChildSuit)
                     {
-                        switch (item.mqt.pth)
+                        switch (item.dataBase.quality)
                         {
                             case 1: GHelper.setSprite(equip, "general.J1"); break;
                             case 2: GHelper.setSprite(equip, "general.J2"); break;
@@ -389,7 +389,7 @@ public class HeroListItem : AutoBindMono
                     }
                     else
                     {
-                        switch (item.mqt.pth)
+                        switch (item.dataBase.quality)
                         {
                             case 1: GHelper.setSprite(equip, "general.J1"); break;
                             case 2: GHelper.setSprite(equip, "general.J2"); break;
@@ -403,13 +403,13 @@ public class HeroListItem : AutoBindMono
                     }
                     break;
                 case 2:
-                    if (item.mqt.ࢣ == 2)
+                    if (item.dataBase.subtype == 2)
                     {
                         GHelper.setSprite(equip, "general.D5");
                     }
-                    else if (item.mrb)
+                    else if (item.m_ChildSuit)
                     {
-                        switch (item.mqt.pth)
+                        switch (item.dataBase.quality)
                         {
                             case 1: GHelper.setSprite(equip, "general.D1"); break;
                             case 2: GHelper.setSprite(equip, "general.D2"); break;
@@ -423,7 +423,7 @@ public class HeroListItem : AutoBindMono
                     }
                     else
                     {
-                        switch (item.mqt.pth)
+                        switch (item.dataBase.quality)
                         {
                             case 1: GHelper.setSprite(equip, "general.D1"); break;
                             case 2: GHelper.setSprite(equip, "general.D2"); break;
@@ -437,13 +437,13 @@ public class HeroListItem : AutoBindMono
                     }
                     break;
                 case 3:
-                    if (item.mqt.ࢣ == 2)
+                    if (item.dataBase.subtype == 2)
                     {
                         GHelper.setSprite(equip, "general.F5");
                     }
-                    else if (item.mrb)
+                    else if (item.m_ChildSuit)
                     {
-                        switch (item.mqt.pth)
+                        switch (item.dataBase.quality)
                         {
                             case 1: GHelper.setSprite(equip, "general.F1"); break;
                             case 2: GHelper.setSprite(equip, "general.F2"); break;
@@ -457,7 +457,7 @@ public class HeroListItem : AutoBindMono
                     }
                     else
                     {
-                        switch (item.mqt.pth)
+                        switch (item.dataBase.quality)
                         {
                             case 1: GHelper.setSprite(equip, "general.F1"); break;
                             case 2: GHelper.setSprite(equip, "general.F2"); break;
@@ -539,9 +539,9 @@ public class HeroListItem : AutoBindMono
                 // The button text depends on whether a tip key exists for this hero.
                 m_BtnAgent.Title = Strings.LookUpDictionary(TipView.TipManager.HasTip(string.Format("Hero.{0}.Compose", m_actor.mnHeroID)) ? 240256 : 240255);
             }
-            GHelper.setSprite(m_HeadIcon, m_actor.mModelData.ࢀ);
+            GHelper.setSprite(m_HeadIcon, m_actor.mModelData.PIC_);
             GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_actor.mjobType));
-            switch ((GameDefines.HideType)m_actor.mHeroData.ࢸ)
+            switch ((GameDefines.HideType)m_actor.mHeroData.type)
             {
                 case GameDefines.HideType.gray:
                     m_HeroName.text = m_actor.mStrName;
@@ -564,7 +564,7 @@ public class HeroListItem : AutoBindMono
     {
         // Which sprite fades out and which fades in; both are called with immediate true, so the
         // occupation fades out and the rarity fades in.
-        bool reflect = immediate || m_Actor.mHeroData.prr == 0;
+        bool reflect = immediate || m_Actor.mHeroData.Rank == 0;
         StartCoroutine("SwitchJobRarityProcess", reflect);
     }
 

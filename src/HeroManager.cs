@@ -31,7 +31,6 @@ public class HeroManager
     private HashSet<HeroChangeNotify> m_HeroChangeNotify = new HashSet<HeroChangeNotify>();
 
     // The roster, the lists and the listeners under the names their callers use.
-    public Dictionary<int, ActorData> ࡪ { get { return m_Heros; } }
     public Dictionary<int, ActorData> actors { get { return m_Heros; } }
     public Dictionary<int, ActorData> Actors { get { return m_Heros; } }
     public Dictionary<int, ActorData> allHeroes { get { return m_Heros; } }
@@ -57,11 +56,9 @@ public class HeroManager
     public HashSet<HeroChangeNotify> mHeroChanged { get { return m_HeroChangeNotify; } }
 
     public List<ActorDummy> mlstHero { get { return m_heroList; } }
-    public List<ActorDummy> ads { get { return m_heroList; } }
     public List<ActorDummy> mList { get { return m_heroList; } }
     public List<ActorDummy> mHeroList { get { return m_heroList; } }
     public List<ActorDummy> mPlayerList { get { return m_heroList; } }
-    public ActorDummy ࢍ { get { return m_curHero; } set { m_curHero = value; } }
     public Dictionary<int, ActorData> m_TowerHeroList { get { return m_supportHeros; } }
     public Artifact heroPet { get { return m_supportArtifact; } }
     public bool isHasPet { get { return m_supportActive; } }
@@ -69,13 +66,11 @@ public class HeroManager
     /// <summary>The heroes chosen for the next fight.</summary>
     public List<int> bag { get { return m_chooseHeroIds; } set { m_chooseHeroIds = value; } }
     /// <summary>The saved copy (dungeon) lineup.</summary>
-    public List<int> ࢸ { get { return m_lastChooseHeroIds; } }
     public List<int> CopyTeam { get { return m_lastChooseHeroIds; } }
     public List<int> m_FightHeroId { get { return m_lastChooseHeroIds; } }
     public List<int> BattleHeroIDs { get { return m_lastChooseHeroIds; } }
     public List<int> heroIDs { get { return m_lastChooseHeroIds; } }
     /// <summary>The saved arena (defending) lineup.</summary>
-    public List<int> bah { get { return m_arenaHeroIds; } }
     public List<int> ArenaTeam { get { return m_arenaHeroIds; } }
     public List<int> m_ArenaSelectList { get { return m_arenaHeroIds; } }
     public List<int> mLinupList_Arena { get { return m_arenaHeroIds; } }
@@ -84,7 +79,6 @@ public class HeroManager
     public List<int> mHerosList { get { return m_arenaHeroIds; } }
     public List<int> TheBasicHeroArray { get { return m_arenaHeroIds; } }
     /// <summary>The saved gods-war defending lineup.</summary>
-    public List<int> ࡍ { get { return m_defendHeroIds; } }
     public List<int> lineup { get { return m_defendHeroIds; } }
     public List<int> m_PvpSelectList { get { return m_defendHeroIds; } }
     public List<int> mainHeroLineup = new List<int>();
@@ -124,7 +118,6 @@ public class HeroManager
     public List<ActorDummy> Heroes { get { return m_heroList; } }
     public List<ActorDummy> HeroList { get { return m_heroList; } }
     public List<ActorDummy> mHero { get { return m_heroList; } }
-    public List<ActorDummy> ࢂ { get { return m_heroList; } }
     public ActorDummy mChooseHeroActor { get { return m_curHero; } set { m_curHero = value; } }
     public ActorDummy SelectedHero { get { return m_curHero; } set { m_curHero = value; } }
 

@@ -110,9 +110,9 @@ public class HeroProfileWindow : WindowActor
 		
 		_chengjiuLabel.text = ((mHeroStack.ad !=null)&&(mHeroStack.ad.IsChengjiuHero))?GHelper.id2Str(240648):GHelper.id2Str(240649);
 		_name.text = mHeroStack.HeroName;
-		string rclsicon = Formatter.ReflectJobIconSpr((JobType)mHeroStack.mHero.pqw);
+		string rclsicon = Formatter.ReflectJobIconSpr((JobType)mHeroStack.mHero.Job);
 		GHelper.setSprite(_spr_heroClass, rclsicon);
-		string ricon = Formatter.ReflectRarityIcon(mHeroStack.mHero.prr);
+		string ricon = Formatter.ReflectRarityIcon(mHeroStack.mHero.Rank);
 		GHelper.setSprite(_spr_rarity, ricon);
 
 		// Grid items are disabled before the rebuild so paths from a previously shown hero do not
@@ -125,7 +125,7 @@ public class HeroProfileWindow : WindowActor
 
 		if (item != null) {
 			int[] lpGuideIdArr = null;
-			if (Strings.ParseArray(item.ptk,out lpGuideIdArr)) {
+			if (Strings.ParseArray(item.propertyShow,out lpGuideIdArr)) {
 				for (int i = 0; i < lpGuideIdArr.Length; ++i) {
 					ItemPathWindow.LeadPathExecutor lpExec = new ItemPathWindow.LeadPathExecutor(lpGuideIdArr[i],
 				                      										new ItemPathWindow.SrcInfo(item));
@@ -153,7 +153,7 @@ public class HeroProfileWindow : WindowActor
 			_btn_Transform.onClick =  Skill_Click;
 		}
 
-		_labelHeroDetailInfo.text = Strings.LookUpDictionary(mHeroStack.mHero.pqt);
+		_labelHeroDetailInfo.text = Strings.LookUpDictionary(mHeroStack.mHero.m_WholeAcquireDescriptionRef);
 		_labelHeroDetailInfo.ResizeCollider();
 
 		//init equip info
@@ -380,7 +380,7 @@ public class HeroProfileWindow : WindowActor
 			UIEventListener.Get(_panelHeroDetail.gameObject).onClick = OnDetailInfoClick;
 		}
 
-		_labelHeroDetailInfo.text = Strings.LookUpDictionary(mHeroStack.mHero.pqt);
+		_labelHeroDetailInfo.text = Strings.LookUpDictionary(mHeroStack.mHero.m_WholeAcquireDescriptionRef);
 	}
 
 
@@ -429,7 +429,7 @@ public struct HeroStruct
 		ad = null;
 		mHero = (HeroId!=0)?TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.HeroBase),HeroId) as ElviTix.TableUtility.HeroBase : null;
 		mHeroModel = null;
-		HeroStar = (mHero != null) ? mHero.prs: 0;
+		HeroStar = (mHero != null) ? mHero.star: 0;
 		mFetters = null;
 		_lv = 1;
 	}
@@ -441,7 +441,7 @@ public struct HeroStruct
 		mHero = TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.HeroBase),id) as ElviTix.TableUtility.HeroBase;
 		mHeroModel = null;
 		mMonster = null;
-		HeroStar = (mHero != null) ? mHero.prs: 0;
+		HeroStar = (mHero != null) ? mHero.star: 0;
 		mFetters = null;
 		_lv = 1;
 	}
@@ -462,7 +462,7 @@ public struct HeroStruct
 	{
 		// The model row is looked up lazily by mHero.pqv and cached. Because HeroStruct is a
 		// struct, the cache only lands in the copy the getter is called on.
-		get { if(mHeroModel == null && mHero != null) mHeroModel =  TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.HeroModel),mHero.pqv) as ElviTix.TableUtility.HeroModel; return mHeroModel; }
+		get { if(mHeroModel == null && mHero != null) mHeroModel =  TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.HeroModel),mHero.ModelType) as ElviTix.TableUtility.HeroModel; return mHeroModel; }
 	}
 	public ElviTix.TableUtility.HeroModel model { get { return HeroModel; } }
 	public ElviTix.TableUtility.HeroModel modelData { get { return HeroModel; } }
@@ -489,7 +489,7 @@ public struct HeroStruct
 	
 	public string HeroName
 	{
-		get { return (mHero != null) ? MainToolkit.LookUpDictionary(mHero.pqs) : string.Empty; }
+		get { return (mHero != null) ? MainToolkit.LookUpDictionary(mHero.name_num) : string.Empty; }
 	}
 	
 	public string HeroModel_
@@ -502,7 +502,7 @@ public struct HeroStruct
 	/// </summary>
 	public string HeroProfile
 	{
-		get { return MainToolkit.LookUpDictionary(mHero.pqu); }
+		get { return MainToolkit.LookUpDictionary(mHero.m_WholeAcquireDescriptionRef); }
 	}
 	
 	public string HeroRace
@@ -517,7 +517,7 @@ public struct HeroStruct
 	
 	public JobType HeroJob
 	{
-		get { return mHero != null ? (JobType)mHero.pqw : default(JobType); }
+		get { return mHero != null ? (JobType)mHero.Job : default(JobType); }
 	}
 	
 	public string HeroJobTexture
@@ -527,7 +527,7 @@ public struct HeroStruct
 	
 	public string HeroRarity
 	{
-		get { return TheRarityIcon((mHero != null)?mHero.prr:0); }
+		get { return TheRarityIcon((mHero != null)?mHero.Rank:0); }
 	}
 
 	public bool isChengjiuHero
@@ -548,12 +548,8 @@ public struct HeroStruct
 	public int actId { get { return HeroId; } }
 	public int heroId { get { return HeroId; } }
 	public int m_ModelID { get { return HeroId; } }
-	public int ࢨ { get { return HeroId; } }
 	public ActorData ProfileID { get { return ad; } }
-	public ActorData ࢢ { get { return ad; } }
-	public ElviTix.TableUtility.HeroBase imw { get { return mHero; } }
 	public ElviTix.TableUtility.HeroBase mSetting { get { return mHero; } }
-	public MyInt ࡢ { get { return ActorLv; } }
 	public MyInt level { get { return ActorLv; } set { ActorLv = value; } }
 	public string Name { get { return HeroName; } }
 	public string name { get { return HeroName; } }

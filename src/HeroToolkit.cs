@@ -79,15 +79,15 @@ public class HeroToolkit
     }
     else
     {
-      ret = new HeroAttValue[data.pmn.rci];
+      ret = new HeroAttValue[data.Column14.rci];
       // Binds "lv" on the shared expression builder before any formula is built, so every formula
       // row of this citta sees the decoded level.
       Strings.ࡥ.declare("lv", (object) lv, false);
-      for (int i = 0; i < data.pmn.rci; ++i)
+      for (int i = 0; i < data.Column14.rci; ++i)
       {
         try
         {
-          JObject obj = data.pmn.GetItem(i) as JObject;
+          JObject obj = data.Column14.GetItem(i) as JObject;
           string value = obj.Value<string>((object) "formula");
           ExpressionTree expressionTree = Strings.ࡥ.buildExpressionTree(value);
           float ret1;
@@ -156,7 +156,7 @@ public class HeroToolkit
         continue;
       // pqw must be 1..4 because it indexes the four job counters directly. Ids without a HeroBase
       // row are skipped.
-      ++counts[dataByKey.pqw - 1];
+      ++counts[dataByKey.Job - 1];
     }
   }
 
@@ -175,7 +175,7 @@ public class HeroToolkit
     {
       if (!(TableManager.GetInstance().GetDataByKey(typeof (HeroBase), heroid) is HeroBase dataByKey))
         continue;
-      switch ((JobType) dataByKey.pqw)
+      switch ((JobType) dataByKey.Job)
       {
         case JobType.Tank:
           ++tank;
@@ -196,11 +196,11 @@ public class HeroToolkit
   public static void UpdateRewardHero(RewardHero reward)
   {
     if (reward.ࢉ)
-      BagData.mqj.AddItem(reward.ogi);
+      BagData.Instance.AddItem(reward.ogi);
     if (reward.ࡾ > 0)
     {
       for (int index = 0; index < reward.ࡾ; ++index)
-        BagData.mqj.Update(reward.ࡳ[index], 0);
+        BagData.Instance.Update(reward.ࡳ[index], 0);
     }
     if (reward.ogg)
       HeroManager.GetInstance().UpdateUnlockedHero(reward.ogh);
@@ -221,7 +221,7 @@ public class HeroToolkit
     {
       if (data.EquipsInBody[index] != null)
       {
-        num = Mathf.Min(num, data.EquipsInBody[index].mqt.pth);
+        num = Mathf.Min(num, data.EquipsInBody[index].dataBase.quality);
       }
       else
       {
@@ -234,30 +234,30 @@ public class HeroToolkit
 
   public static int ComposeHeroId(ActorData data)
   {
-    int dictionaryId = data.mHeroData.pqx;
-    return !(TableManager.GetInstance().GetDataByKey(typeof (ItemBase), dictionaryId) is ItemBase dataByKey) ? 0 : dataByKey.ptj[0];
+    int dictionaryId = data.mHeroData.name_num;
+    return !(TableManager.GetInstance().GetDataByKey(typeof (ItemBase), dictionaryId) is ItemBase dataByKey) ? 0 : dataByKey.composeID[0];
   }
 
   /// <summary>
   /// Item gives 0 when absent or without a definition.
   /// </summary>
-  public static int ComposeEquipFragmnetID(BagData.Item item) => (bool) item && item.mqt != null ? item.mqt.ptj[0] : 0;
+  public static int ComposeEquipFragmnetID(BagData.Item item) => (bool) item && item.dataBase != null ? item.dataBase.composeID[0] : 0;
 
   public static Compose ComposeEquip(BagData.Item item)
   {
     if (!(bool) item)
       return (Compose) null;
-    if (item.mqt == null)
+    if (item.dataBase == null)
       return (Compose) null;
     // When mqu is set, the item's first ptj entry is an item whose own first ptj entry is the
     // compose id, which adds one extra lookup.
-    int composeId = item.mqt.ptj[0];
-    if (item.mqu)
+    int composeId = item.dataBase.composeID[0];
+    if (item.isEquip)
     {
       ItemBase data = TableManager.GetInstance().GetData<ItemBase>(composeId);
       if (data == null)
         return (Compose) null;
-      composeId = data.ptj[0];
+      composeId = data.composeID[0];
     }
     return TableManager.GetInstance().GetData<Compose>(composeId);
   }
@@ -346,7 +346,7 @@ public class HeroToolkit
       return type != GameDefines.BodyType.none;
     // The item must be of kind 1, its owner field must match the actor's ࣂ, and its body type must
     // equal the requested slot.
-    return item.mqt.ࢷ == 1 && actor.mjobType == item.mqr.ࢃ && item.mqr.aiz == type;
+    return item.dataBase.ITEM_TYPE == 1 && actor.mjobType == item.equipAttribute.equipJob && item.equipAttribute.equipBodyType == type;
   }
 
   /// <summary>
@@ -363,13 +363,13 @@ public class HeroToolkit
     {
       BagData.Item itemByUniqueId = (BagData.Item) null;
       if (equip != null && index < equip.Length)
-        itemByUniqueId = BagData.mqj.FindEquipmentByUniqueID(equip[index]);
+        itemByUniqueId = BagData.Instance.FindEquipmentByUniqueID(equip[index]);
       GameDefines.BodyType type = (GameDefines.BodyType) (index + 1);
       if (HeroToolkit.CanHeroMatchEquip(actor, itemByUniqueId, type))
       {
         // An item worn by another hero is taken from that hero. Each such hero is collected once
         // so it is refreshed after the loop, not once per slot.
-        ActorData actorData = itemByUniqueId == null ? (ActorData) null : itemByUniqueId.ࣂ;
+        ActorData actorData = itemByUniqueId == null ? (ActorData) null : itemByUniqueId.EquipOwner;
         if (actorData != actor)
         {
           if (actorData != null)
@@ -384,7 +384,7 @@ public class HeroToolkit
             if (itema != null)
             {
               itema.ModifyEquipHero((ActorData) null);
-              BagData.mqj.NotifyItemEquipChanged(itema);
+              BagData.Instance.NotifyItemEquipChanged(itema);
             }
             actor.EquipsInBody[index] = itemByUniqueId;
             if ((bool) itemByUniqueId)
@@ -418,7 +418,7 @@ public class HeroToolkit
   {
     if (actor == null || item == null)
       return;
-    HeroToolkit.ChangeEquipment(actor, item, (GameDefines.BodyType) item.mqr.aiz);
+    HeroToolkit.ChangeEquipment(actor, item, (GameDefines.BodyType) item.equipAttribute.equipBodyType);
   }
 
   /// <summary>
@@ -431,11 +431,11 @@ public class HeroToolkit
       return;
     if ((bool) item)
     {
-      ActorData actor1 = item.ࣂ;
+      ActorData actor1 = item.EquipOwner;
       if (actor1 == actor)
         return;
       if (actor1 != null)
-        HeroToolkit.ChangeEquipment(actor1, (BagData.Item) null, (GameDefines.BodyType) item.mqr.aiz);
+        HeroToolkit.ChangeEquipment(actor1, (BagData.Item) null, (GameDefines.BodyType) item.equipAttribute.equipBodyType);
     }
     // Slots are indexed by body type - 1, so type must be 1..3.
     BagData.Item itema = actor.EquipsInBody[(int) type - 1];
@@ -444,7 +444,7 @@ public class HeroToolkit
     if ((bool) itema)
     {
       itema.ModifyEquipHero((ActorData) null);
-      BagData.mqj.NotifyItemEquipChanged(itema);
+      BagData.Instance.NotifyItemEquipChanged(itema);
     }
     actor.EquipsInBody[(int) type - 1] = item;
     if ((bool) item)
@@ -472,29 +472,29 @@ public class HeroToolkit
       BagData.Item material = _materials[index];
       if (material != null)
       {
-        int num = BagData.mqj.CountItem(material.mqt.ࡋ);
-        if ((int) material.ࢪ > num)
+        int num = BagData.Instance.CountItem(material.dataBase.DropID);
+        if ((int) material.Count > num)
         {
           // Only the material at index 1 may be topped up with item 510. For example, if 10 are
           // needed, 6 are owned and 5 of item 510 are held, slot 1 gets 6 and slot 4 gets 4. Any
           // other short material fails the whole check.
           if (index == 1)
           {
-            int num1 = BagData.mqj.CountItem(510);
-            if (num1 + num < (int) material.ࢪ)
+            int num1 = BagData.Instance.CountItem(510);
+            if (num1 + num < (int) material.Count)
               return false;
-            materials[index] = new BagData.Item(_materials[index].mqt.ࡋ);
-            materials[index].ࢪ = (MyInt) num;
+            materials[index] = new BagData.Item(_materials[index].dataBase.DropID);
+            materials[index].Count = (MyInt) num;
             materials[4] = new BagData.Item(510);
-            materials[4].ࢪ = (MyInt) ((int) material.ࢪ - num);
+            materials[4].Count = (MyInt) ((int) material.Count - num);
           }
           else
             return false;
         }
         else
         {
-          materials[index] = new BagData.Item(_materials[index].mqt.ࡋ);
-          materials[index].ࢪ = material.ࢪ;
+          materials[index] = new BagData.Item(_materials[index].dataBase.DropID);
+          materials[index].Count = material.Count;
         }
       }
     }
@@ -515,29 +515,29 @@ public class HeroToolkit
     if (flag2)
     {
       int index = 0;
-      if (compose.pmq == 1)
+      if (compose.Column10 == 1)
       {
         // For an owned hero the step index is its current ࡸ value and only that step is charged.
-        if (HeroManager.GetInstance().ࡪ.ContainsKey(compose.ࡸ))
+        if (HeroManager.GetInstance().m_Heros.ContainsKey(compose.Column11))
         {
-          ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(compose.ࡸ);
+          ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(compose.Column11);
           index = unlockedActor.mnQualityLevel;
         }
         else
         {
           // For a hero not yet owned the index is prs - 1 and flag1 makes the loop charge every
           // step from 0. For example, prs 3 sums steps 0, 1 and 2.
-          if (TableManager.GetInstance().GetData<HeroBase>(compose.ࡸ) is HeroBase data)
-            index = data.prs - 1;
+          if (TableManager.GetInstance().GetData<HeroBase>(compose.Column11) is HeroBase data)
+            index = data.star - 1;
           flag1 = true;
         }
       }
-      else if (compose.pmq == 3)
+      else if (compose.Column10 == 3)
       {
         // Type 3 is affordable only while its hero is not unlocked or has aoz 0. Otherwise the
         // costs are still summed, but false is returned.
-        CittaBase data = TableManager.GetInstance().GetData<CittaBase>(compose.ࡸ);
-        int heroId = data.pmh;
+        CittaBase data = TableManager.GetInstance().GetData<CittaBase>(compose.Column11);
+        int heroId = data.Column13;
         ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(heroId);
         if (unlockedActor == null)
           flag2 = true;
@@ -548,42 +548,42 @@ public class HeroToolkit
       }
       // An index past the end of the money column means there is no further step, so the result is
       // false with empty costs.
-      if (index < compose.ࡾ.Length)
+      if (index < compose.Column9.Length)
       {
         int[] numArray = new int[4];
         for (int index1 = flag1 ? 0 : index; index1 <= index; ++index1)
         {
-          money += compose.ࡾ[index1];
-          numArray[0] += compose.ࡌ[index1];
-          numArray[1] += compose.pmp[index1];
-          numArray[2] += compose.ࢋ[index1];
-          numArray[3] += compose.ࡧ[index1];
+          money += compose.Column9[index1];
+          numArray[0] += compose.Column2[index1];
+          numArray[1] += compose.Column4[index1];
+          numArray[2] += compose.Column6[index1];
+          numArray[3] += compose.Column8[index1];
         }
         if (numArray[0] > 0)
         {
-          costs[0] = new BagData.Item(compose.ࡏ);
-          costs[0].ࢪ = (MyInt) numArray[0];
+          costs[0] = new BagData.Item(compose.Column1);
+          costs[0].Count = (MyInt) numArray[0];
         }
         else
           costs[0] = (BagData.Item) null;
         if (numArray[1] > 0)
         {
-          costs[1] = new BagData.Item(compose.pmo);
-          costs[1].ࢪ = (MyInt) numArray[1];
+          costs[1] = new BagData.Item(compose.Column3);
+          costs[1].Count = (MyInt) numArray[1];
         }
         else
           costs[1] = (BagData.Item) null;
         if (numArray[2] > 0)
         {
-          costs[2] = new BagData.Item(compose.ࡹ);
-          costs[2].ࢪ = (MyInt) numArray[2];
+          costs[2] = new BagData.Item(compose.Column5);
+          costs[2].Count = (MyInt) numArray[2];
         }
         else
           costs[2] = (BagData.Item) null;
         if (numArray[3] > 0)
         {
-          costs[3] = new BagData.Item(compose.ࡥ);
-          costs[3].ࢪ = (MyInt) numArray[3];
+          costs[3] = new BagData.Item(compose.Column7);
+          costs[3].Count = (MyInt) numArray[3];
         }
         else
           costs[3] = (BagData.Item) null;
@@ -603,7 +603,7 @@ public class HeroToolkit
   /// <summary>
   /// Null entries in materials count as satisfied, so sparse cost arrays can be passed as they are.
   /// </summary>
-  public static bool IsItemOrCoinEnough(int money, BagData.Item[] materials) => (int) PlayerManager.GetInstance().PlayerGold >= money && (materials == null || ((IEnumerable<BagData.Item>) materials).All<BagData.Item>((Func<BagData.Item, bool>) (m => !(bool) m || DataManager.Instance.bagData.CountItem(m.mqt.ࡋ) >= (int) m.ࢪ)));
+  public static bool IsItemOrCoinEnough(int money, BagData.Item[] materials) => (int) PlayerManager.GetInstance().PlayerGold >= money && (materials == null || ((IEnumerable<BagData.Item>) materials).All<BagData.Item>((Func<BagData.Item, bool>) (m => !(bool) m || DataManager.Instance.bagData.CountItem(m.dataBase.DropID) >= (int) m.Count)));
 
   public static void SyncPlayerAtt(MainToolkit.RecieveNetMsgBrodcast func, params PlayerAttType[] types)
   {
@@ -732,14 +732,14 @@ public class HeroToolkit
     int pos)
   {
     EquipmentGrow keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow;
-    int num = keyDictionary.pov[pos - 1];
-    float factor = keyDictionary.ࡕ[pos - 1];
+    int num = keyDictionary.Range[pos - 1];
+    float factor = keyDictionary.Value[pos - 1];
     // Example: base 10, lv 5, factor 2, pov 3 and quality 3 give 10 * 5 * 2 * 3 * (3 * 0.5 + 0.5)
     // = 600. Quality 1 gives a multiplier of 1.
     return (float) (baseValue * lv) * factor * (float) num * ((float) quality * 0.5f + 0.5f);
   }
 
-  public static float GetEquipValue2(HeroAttType attType, int attack, int lv, int quality, int pos) => (float) attack * HeroToolkit.GetEDPS1(lv, pos) * ((float) quality * 0.5f + 0.5f) * (TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow).ࡇ[pos - 1];
+  public static float GetEquipValue2(HeroAttType attType, int attack, int lv, int quality, int pos) => (float) attack * HeroToolkit.GetEDPS1(lv, pos) * ((float) quality * 0.5f + 0.5f) * (TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow).Operation[pos - 1];
 
   public static float GetEquipValue3(
     HeroAttType attType,
@@ -765,13 +765,13 @@ public class HeroToolkit
     EquipmentGrow dataByKey = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), 110003) as EquipmentGrow;
     // ࡇ is stored in hundredths, so it is divided by 100 before being multiplied by lv and pov.
     // Rows 110003 and 110011 supply the reference attack and defence.
-    return (float) ((double) (dataByKey.ࡇ[quality - 1] / 100f) * (double) lv * (double) dataByKey.pov[quality - 1]);
+    return (float) ((double) (dataByKey.Operation[quality - 1] / 100f) * (double) lv * (double) dataByKey.Range[quality - 1]);
   }
 
   public static float GetStandardDefend(int lv, int quality)
   {
     EquipmentGrow dataByKey = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), 110011) as EquipmentGrow;
-    return (float) ((double) (dataByKey.ࡇ[quality - 1] / 100f) * (double) lv * (double) dataByKey.pov[quality - 1]);
+    return (float) ((double) (dataByKey.Operation[quality - 1] / 100f) * (double) lv * (double) dataByKey.Range[quality - 1]);
   }
 
   public static float GetHeroEquipAttribute(
@@ -1088,7 +1088,7 @@ public class HeroToolkit
     }
     PetData petById = PetManager.GetInstance().FindPet(petid);
     if (petById != null)
-      num1 += Mathf.CeilToInt(petById.mtg.ࣆ.ࡲ);
+      num1 += Mathf.CeilToInt(petById.artifact.ArtifactAttr.BVal);
     return num1;
   }
 
@@ -1102,7 +1102,7 @@ public class HeroToolkit
     return (float) fatt.att_dark + (float) fatt.att_fire + (float) fatt.att_ice + (float) fatt.att_light + (float) fatt.matt + (float) fatt.att_nature + (float) fatt.patt;
   }
 
-  public static float EquipForce(BagData.Item item) => item != null && item.mqu ? item.ࡠ : 0.0f;
+  public static float EquipForce(BagData.Item item) => item != null && item.isEquip ? item.TheForce : 0.0f;
 
   public static float TheHeroForce(ActorData data) => HeroToolkit.DebugHeroForce(data);
 
@@ -1125,13 +1125,13 @@ public class HeroToolkit
   {
     if (!PlayerManager.GetInstance().HasAnyFunc(16777216U))
       return;
-    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+    foreach (ActorData actorData in HeroManager.GetInstance().m_Heros.Values)
       HeroToolkit.CheckHeroStarMapActive(actorData);
   }
 
   public static bool IsCanAllHerosStarMapUp()
   {
-    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+    foreach (ActorData actorData in HeroManager.GetInstance().m_Heros.Values)
     {
       if (HeroManager.GetInstance().bag.Contains(actorData.mnHeroID) && HeroToolkit.CheckHeroStarMapActive(actorData))
         return true;
@@ -1154,14 +1154,14 @@ public class HeroToolkit
     if (num2 != 0)
     {
       LevelUp data1 = TableManager.GetInstance().GetData<LevelUp>(HeroToolkit.FixHeroLv((int) data.mHeroNextLv));
-      num2 = data1 == null ? 0 : (BagData.mqj.CountItem(501) >= data1.ptu ? 1 : 0);
+      num2 = data1 == null ? 0 : (BagData.Instance.CountItem(501) >= data1.ptu ? 1 : 0);
     }
     return num2 != 0;
   }
 
   public static void CheckAllHerosLevelUp()
   {
-    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+    foreach (ActorData actorData in HeroManager.GetInstance().m_Heros.Values)
       HeroToolkit.CheckHeroLevelUp(actorData);
   }
 
@@ -1186,7 +1186,7 @@ public class HeroToolkit
     if (act == null)
       return false;
     HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.mnHeroID);
-    int[] intArray1 = GHelper.toIntArray(data.prt);
+    int[] intArray1 = GHelper.toIntArray(data.delegateProperty);
     if (intArray1.Length < 1)
       return false;
     int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(211).ࡉ);
@@ -1203,7 +1203,7 @@ public class HeroToolkit
     if (act == null)
       return false;
     HeroBase data = TableManager.GetInstance().GetData<HeroBase>(act.mnHeroID);
-    int[] intArray1 = GHelper.toIntArray(data.prt);
+    int[] intArray1 = GHelper.toIntArray(data.delegateProperty);
     if (intArray1.Length < 1)
       return false;
     int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(210).ࡉ);
@@ -1218,7 +1218,7 @@ public class HeroToolkit
   public static bool CheckAllHerosUpgrade()
   {
     bool flag = false;
-    foreach (ActorData actorData in HeroManager.GetInstance().ࡪ.Values)
+    foreach (ActorData actorData in HeroManager.GetInstance().m_Heros.Values)
     {
       if (HeroManager.GetInstance().bag.Contains(actorData.mnHeroID))
       {
@@ -1272,22 +1272,22 @@ public class HeroToolkit
     // step 0 is affordable and its feature is open.
     if (num1 == 0)
     {
-      string cittaList = TableManager.GetInstance().GetData<HeroBase>(act.mnHeroID).pru;
+      string cittaList = TableManager.GetInstance().GetData<HeroBase>(act.mnHeroID).citta;
       if (Strings.IsEmpty(cittaList))
         return;
       int[] intArray = MainToolkit.StringToIntArray(cittaList, ',', true);
-      int composeId = TableManager.GetInstance().GetData<CittaBase>(intArray[0]).pmi;
+      int composeId = TableManager.GetInstance().GetData<CittaBase>(intArray[0]).Column10;
       Compose data1 = TableManager.GetInstance().GetData<Compose>(composeId);
-      int item1 = data1.ࡏ;
-      int num3 = data1.ࡌ[0];
-      int item2 = data1.ࡹ;
-      int num4 = data1.ࢋ[0];
-      int num5 = data1.ࡥ;
-      int num6 = data1.ࡧ[0];
-      int num7 = data1.ࡾ[0];
-      int num8 = BagData.mqj.CountItem(item1);
-      int num9 = BagData.mqj.CountItem(item2);
-      int num10 = BagData.mqj.CountItem(num5);
+      int item1 = data1.Column1;
+      int num3 = data1.Column2[0];
+      int item2 = data1.Column5;
+      int num4 = data1.Column6[0];
+      int num5 = data1.Column7;
+      int num6 = data1.Column8[0];
+      int num7 = data1.Column9[0];
+      int num8 = BagData.Instance.CountItem(item1);
+      int num9 = BagData.Instance.CountItem(item2);
+      int num10 = BagData.Instance.CountItem(num5);
       int num11 = (int) PlayerManager.GetInstance().PlayerGold;
       bool flag1 = num8 >= num3 && num9 >= num4 && num10 >= num6 && num11 >= num7;
       if (!PlayerManager.GetInstance().HasAnyFunc(536870912U))
@@ -1312,7 +1312,7 @@ public class HeroToolkit
         int num15 = 1;
         for (int index = 0; index < breakItems.Length; ++index)
         {
-          int num16 = BagData.mqj.CountItem(breakItems[index]);
+          int num16 = BagData.Instance.CountItem(breakItems[index]);
           if (num16 < breakCounts[index])
             num15 = 0;
         }
@@ -1329,7 +1329,7 @@ public class HeroToolkit
         int num18 = 1;
         for (int index = 0; index < upItems.Length; ++index)
         {
-          int num19 = BagData.mqj.CountItem(upItems[index]);
+          int num19 = BagData.Instance.CountItem(upItems[index]);
           if (num19 < upCounts[index])
             num18 = 0;
         }
@@ -1357,12 +1357,12 @@ public class HeroToolkit
 
   public static float EquipFactor(BagData.Item item)
   {
-    if (item == null || !item.mqu)
+    if (item == null || !item.isEquip)
       return 0.0f;
-    float num = (float) item.mqr.aiv / (float) (int) PlayerManager.GetInstance().PlayerLevel;
+    float num = (float) item.equipAttribute.refineLevel / (float) (int) PlayerManager.GetInstance().PlayerLevel;
     // For example, aiv 50 with ࡻ 100 and pth 4 gives 0.5 * 4 * 0.2 = 0.4. A non-equipment item or
     // null gives 0.
-    return (float) ((double) num * (double) item.mqt.pth * 0.20000000298023224);
+    return (float) ((double) num * (double) item.dataBase.quality * 0.20000000298023224);
   }
 
   public static void CheckFightMax(LineupType type, int force = 0)
@@ -1375,13 +1375,13 @@ public class HeroToolkit
       switch (type)
       {
         case LineupType.LINEUP_ARENA:
-          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().bah, PlayerManager.GetInstance().mArenaPetId);
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().m_arenaHeroIds, PlayerManager.GetInstance().mArenaPetId);
           break;
         case LineupType.LINEUP_COPY:
-          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࢸ, PlayerManager.GetInstance().mCopyPetId);
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().m_lastChooseHeroIds, PlayerManager.GetInstance().mCopyPetId);
           break;
         case LineupType.LINEUP_GODSWARS_DEFEND:
-          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().ࡍ, PlayerManager.GetInstance().mGodsWarsPetId);
+          num = HeroToolkit.TheHeroTeamForce(HeroManager.GetInstance().m_defendHeroIds, PlayerManager.GetInstance().mGodsWarsPetId);
           break;
       }
     }
@@ -1594,18 +1594,18 @@ public class HeroToolkit
     switch (type)
     {
       case LineupType.LINEUP_ARENA:
-        HeroManager.GetInstance().bah.Clear();
-        HeroManager.GetInstance().bah.AddRange((IEnumerable<int>) intList);
+        HeroManager.GetInstance().m_arenaHeroIds.Clear();
+        HeroManager.GetInstance().m_arenaHeroIds.AddRange((IEnumerable<int>) intList);
         PlayerManager.GetInstance().mArenaPetId = newbie;
         break;
       case LineupType.LINEUP_COPY:
-        HeroManager.GetInstance().ࢸ.Clear();
-        HeroManager.GetInstance().ࢸ.AddRange((IEnumerable<int>) intList);
+        HeroManager.GetInstance().m_lastChooseHeroIds.Clear();
+        HeroManager.GetInstance().m_lastChooseHeroIds.AddRange((IEnumerable<int>) intList);
         PlayerManager.GetInstance().mCopyPetId = newbie;
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
-        HeroManager.GetInstance().ࡍ.Clear();
-        HeroManager.GetInstance().ࡍ.AddRange((IEnumerable<int>) intList);
+        HeroManager.GetInstance().m_defendHeroIds.Clear();
+        HeroManager.GetInstance().m_defendHeroIds.AddRange((IEnumerable<int>) intList);
         PlayerManager.GetInstance().mGodsWarsPetId = newbie;
         break;
     }
@@ -1621,15 +1621,15 @@ public class HeroToolkit
     switch (type)
     {
       case LineupType.LINEUP_ARENA:
-        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().bah.ToArray(), ',');
+        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().m_arenaHeroIds.ToArray(), ',');
         lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mArenaPetId}";
         break;
       case LineupType.LINEUP_COPY:
-        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().ࢸ.ToArray(), ',');
+        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().m_lastChooseHeroIds.ToArray(), ',');
         lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mCopyPetId}";
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
-        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().ࡍ.ToArray(), ',');
+        lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().m_defendHeroIds.ToArray(), ',');
         lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mGodsWarsPetId}";
         break;
     }
@@ -1648,19 +1648,19 @@ public class HeroToolkit
     switch (type)
     {
       case LineupType.LINEUP_ARENA:
-        ids = HeroManager.GetInstance().bah;
+        ids = HeroManager.GetInstance().m_arenaHeroIds;
         num1 = PlayerManager.GetInstance().mArenaPetId;
         // The new pet is stored before comparing, while the old one is kept in num1 for the change
         // test.
         PlayerManager.GetInstance().mArenaPetId = petid;
         break;
       case LineupType.LINEUP_COPY:
-        ids = HeroManager.GetInstance().ࢸ;
+        ids = HeroManager.GetInstance().m_lastChooseHeroIds;
         num1 = PlayerManager.GetInstance().mCopyPetId;
         PlayerManager.GetInstance().mCopyPetId = petid;
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
-        ids = HeroManager.GetInstance().ࡍ;
+        ids = HeroManager.GetInstance().m_defendHeroIds;
         num1 = PlayerManager.GetInstance().mGodsWarsPetId;
         PlayerManager.GetInstance().mGodsWarsPetId = petid;
         break;
@@ -1734,7 +1734,7 @@ public class HeroToolkit
     {
       BagData.Item obj = candidates[index];
       // Body type 1..3 maps to index 0..2, so only the first, best-ranked item per slot is kept.
-      int num = (int) obj.mqr.aiz - 1;
+      int num = (int) obj.equipAttribute.equipBodyType - 1;
       if (itemArray[num] == null)
         itemArray[num] = obj;
     }
@@ -1757,7 +1757,7 @@ public class HeroToolkit
       EquipFilter equipFilter = new EquipFilter();
       equipFilter.qjk = act.mjobType;
       equipFilter.qjo = act.mnHeroID;
-      existEquipments = BagData.mqj.FindEquipments((Filter<BagData.Item>) equipFilter);
+      existEquipments = BagData.Instance.FindEquipments((Filter<BagData.Item>) equipFilter);
       clone = false;
     }
     suggests = HeroToolkit.GetSuggestEquipments(act, existEquipments, clone);

@@ -181,7 +181,7 @@ public class ItemPathWindow : WindowActor
     {
         var list = new List<LeadPathExecutor>();
         int[] ids;
-        if (src.item != null && Strings.ParseArray(src.item.ptk, out ids))
+        if (src.item != null && Strings.ParseArray(src.item.propertyShow, out ids))
         {
             for (int i = 0; i < ids.Length; ++i)
             {

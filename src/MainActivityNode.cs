@@ -467,7 +467,7 @@ public class MainActivityNode : MonoBehaviour
         {
             FBStruct fb = aa.mvp;
             int type = 0;
-            int curr = BagData.mqj.CountItem(fb.costid);
+            int curr = BagData.Instance.CountItem(fb.costid);
             if (curr < fb.cost_itemCount)
             {
                 type = 2;
@@ -569,17 +569,17 @@ public class MainActivityNode : MonoBehaviour
                 {
                     // Only the first rewarded item is announced. The item is kept under "REWARD"
                     // for the confirm callback.
-                    BagData.Item item = BagData.mqj.AnyItem(reward.ogm[0].ࡉ);
+                    BagData.Item item = BagData.Instance.AnyItem(reward.ogm[0].ࡉ);
                     if (!item)
                     {
                         return;
                     }
                     UIStat.Instance.SetValue<BagData.Item>("REWARD", item);
-                    UIParamsPool.qpt.Declare("itemName", item.ࢵ);
-                    UIParamsPool.qpt.Declare("itemIcon", item.mqt.ࢥ);
+                    UIParamsPool.qpt.Declare("itemName", item.itemName);
+                    UIParamsPool.qpt.Declare("itemIcon", item.dataBase.icon);
                     // A first type value of 5 marks a package, which the confirm button opens
                     // directly instead of going to the bag.
-                    bool isPackage = item.mqt.pti[0] == 5;
+                    bool isPackage = item.dataBase.VALUE_10[0] == 5;
                     UIParamsPool.qpt.Declare("isPackage", isPackage ? 1 : 0);
                     MsgCenter.ShowMessage(49, GoToBagConfirm);
                 }
@@ -613,22 +613,22 @@ public class MainActivityNode : MonoBehaviour
             {
                 return true;
             }
-            if (item.mqt.pti[0] == 5)
+            if (item.dataBase.VALUE_10[0] == 5)
             {
                 BagWindow.UsingItem ui = new BagWindow.UsingItem();
-                ui.ࢭ = (int)item.ࢪ;
-                ui.ࡔ = item;
+                ui.using_num = (int)item.Count;
+                ui.using_item = item;
                 UIStat.Instance.SetValue<BagWindow.UsingItem>("USING_ITEM", ui);
                 CSUseItem request = PacketDistributed.CreatePacket(MessageID.CSUseItem) as CSUseItem;
                 ItemInfo itemInfo = new ItemInfo();
-                itemInfo.ࡉ = item.mqt.ࡋ;
-                itemInfo.ࢫ = (int)item.ࢪ;
+                itemInfo.ࡉ = item.dataBase.DropID;
+                itemInfo.ࢫ = (int)item.Count;
                 request.ࣆ = itemInfo;
                 MainToolkit.Toolkit.Request(request, MessageID.SCUseItemRet);
             }
             else
             {
-                BagWindow.Reset(0, BagWindow.SuggestPage(item.mqt), item, new int[] { 0, 1, 3, 2 });
+                BagWindow.Reset(0, BagWindow.SuggestPage(item.dataBase), item, new int[] { 0, 1, 3, 2 });
                 WindowActor.wndMgr.RedirectToWindow("BagWindow", WindowActor.JumpType.forward);
             }
         }

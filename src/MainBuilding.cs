@@ -143,7 +143,7 @@ public class MainBuilding : MonoBehaviour
                 // These two function ids also require the player to own at least one pet.
                 if(ࠄ == 8388608 || ࠄ == 4)
                 {
-                    if(PetManager.GetInstance().mxe.Count == 0)
+                    if(PetManager.GetInstance().petDataList.Count == 0)
                     {
                         MsgCenter.ShowMessage(315);
                         return;

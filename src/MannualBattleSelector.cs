@@ -124,13 +124,13 @@ public class MannualBattleSelector : MonoBehaviour
 
             // A duplicate hero id overwrites the earlier data, but bag still gets the id added a
             // second time.
-            if (HeroManager.GetInstance().ࡪ.ContainsKey(heroInfo.id))
+            if (HeroManager.GetInstance().m_Heros.ContainsKey(heroInfo.id))
             {
-                HeroManager.GetInstance().ࡪ[heroInfo.id] = heroData;
+                HeroManager.GetInstance().m_Heros[heroInfo.id] = heroData;
             }
             else
             {
-                HeroManager.GetInstance().ࡪ.Add(heroInfo.id, heroData);
+                HeroManager.GetInstance().m_Heros.Add(heroInfo.id, heroData);
             }
 
             HeroManager.GetInstance().bag.Add(heroInfo.id);
@@ -143,15 +143,15 @@ public class MannualBattleSelector : MonoBehaviour
 
     protected virtual void SetPetInfo()
     {
-        if (null == ArtifactManager.ࡴ)
+        if (null == ArtifactManager.CurrentArtifact)
         {
             return;
         }
 
-        List<PetData> pet_list = PetManager.GetInstance().mxe;
+        List<PetData> pet_list = PetManager.GetInstance().petDataList;
         if (pet_list.Count > 0)
         {
-            PetManager.GetInstance().ࢼ = pet_list[0].ࢁ;
+            PetManager.GetInstance().petOnShowID = pet_list[0].artifactID;
         }
         else if (!_artifact.Equals(string.Empty))
         {
@@ -168,7 +168,7 @@ public class MannualBattleSelector : MonoBehaviour
                 // The first pair's odx becomes ࢼ.
                 if (0 == i)
                 {
-                    PetManager.GetInstance().ࢼ = artifact.odx;
+                    PetManager.GetInstance().petOnShowID = artifact.odx;
                 }
             }
         }
@@ -186,7 +186,7 @@ public class MannualBattleSelector : MonoBehaviour
         s_savedPlayerLevel = (int)PlayerManager.GetInstance().PlayerLevel;
         s_savedFunction = PlayerManager.GetInstance().Function;
         s_savedHeroes.Clear();
-        foreach (var kv in HeroManager.GetInstance().ࡪ)
+        foreach (var kv in HeroManager.GetInstance().m_Heros)
         {
             s_savedHeroes.Add(kv.Key, kv.Value);
         }
@@ -199,12 +199,12 @@ public class MannualBattleSelector : MonoBehaviour
         PlayerManager.GetInstance().PlayerLevel = (MyInt)s_savedPlayerLevel;
         // the player's own function bits, which the fight's bits were taken from
         PlayerManager.GetInstance().AddFunc(s_savedFunction);
-        HeroManager.GetInstance().ࡪ.Clear();
+        HeroManager.GetInstance().m_Heros.Clear();
         // bag is cleared but not refilled from the saved heroes.
         HeroManager.GetInstance().bag.Clear();
         foreach (var kv in s_savedHeroes)
         {
-            HeroManager.GetInstance().ࡪ.Add(kv.Key, kv.Value);
+            HeroManager.GetInstance().m_Heros.Add(kv.Key, kv.Value);
         }
         return;
     }

@@ -48,7 +48,6 @@ public class PetData : IData
     public int PetID { get { return artifactID; } }
     public int iPetID { get { return artifactID; } }
     public int mnPetID { get { return artifactID; } }
-    public int ࢁ { get { return artifactID; } }
     public int id { get { return artifactID; } }
     public int m_ID { get { return artifactID; } }
     public int mID { get { return artifactID; } }
@@ -60,19 +59,15 @@ public class PetData : IData
     public string headIcon { get { return iconId; } }
     public string m_Icon { get { return iconId; } }
     public string m_icon { get { return iconId; } }
-    public string ࠄ { get { return iconId; } }
     public string uiFashionId { get { return iconId; } }
     public string path { get { return iconId; } }
     public int petQuality { get { return m_artifact == null ? 0 : m_artifact.quality; } }
     public int m_starNum { get { return petQuality; } }
     public int mtemprity { get { return petQuality; } }
-    public int mtj { get { return petQuality; } }
-    public int mtk { get { return lvl; } }
     public int petLevel { get { return lvl; } }
     public Artifact mArtifactInstance { get { return m_artifact; } }
     public Artifact petActor { get { return m_artifact; } }
     public Artifact template { get { return m_artifact; } }
-    public Artifact mtg { get { return m_artifact; } }
 
     public string skillAnimation
     {

@@ -41,11 +41,9 @@ public class PetManager
 
 	// The pets and the pet on show under the names their callers use.
 	public System.Collections.Generic.List<PetData> petList { get { return petDataList; } }
-	public System.Collections.Generic.List<PetData> mxe { get { return petDataList; } }
 	public System.Collections.Generic.List<PetData> ownedPets { get { return petDataList; } }
 	public System.Collections.Generic.List<PetData> mDicPetTrainData { get { return petDataList; } }
 	public int CarriedHeroPetID { get { return petOnShowID; } set { petOnShowID = value; } }
-	public int ࢼ { get { return petOnShowID; } set { petOnShowID = value; } }
 	public int MypetId { get { return petOnShowID; } set { petOnShowID = value; } }
 	public int currentPetId { get { return petOnShowID; } set { petOnShowID = value; } }
 	public int petBatterId { get { return petOnShowID; } set { petOnShowID = value; } }
@@ -58,7 +56,6 @@ public class PetManager
 	public PetDummy playerPetDummy { get { return heroPetDummy; } }
 	public PetDummy HeroPetInfo { get { return heroPetDummy; } }
 	public PetDummy comPet { get { return heroPetDummy; } }
-	public PetDummy ࡱ { get { return heroPetDummy; } }
 	public PetDummy hero { get { return heroPetDummy; } }
 	public PetDummy ItemPetPlayer { get { return heroPetDummy; } }
 	public PetDummy ItemPetEnemy { get { return bossPetDummy; } }

@@ -39,8 +39,8 @@ public struct SkillMsg {
         this.skillSlot = 0;
         this.skillInfo = null;
         this.heroSkill = null;
-        this.skillLv = ((artifactSkill != null) ? artifactSkill.ࠀ : 0);
-        this.actualLv = ((artifactSkill != null) ? artifactSkill.ࠀ : 0);
+        this.skillLv = ((artifactSkill != null) ? artifactSkill.SkillLevelWhole : 0);
+        this.actualLv = ((artifactSkill != null) ? artifactSkill.SkillLevelWhole : 0);
         this.bem = true;
     }
 
@@ -49,33 +49,33 @@ public struct SkillMsg {
     /// Other types look up the row keyed heroId * 100 + slot, e.g. hero 12, slot 3 gives 1203.
     /// </summary>
     public SkillMsg(HeroStruct hero, SkillManager.SkillType type, int slot, int lv) {
-        this.heroId = hero.ࢨ;
+        this.heroId = hero.HeroId;
         this.askillId = 0;
         this.artifactSkill = null;
-        this.heroLv = (int)hero.ࡢ;
+        this.heroLv = (int)hero.ActorLv;
 
         this.bem = false;
-        global::ElviTix.TableUtility.HeroBase heroBase = hero.imw;
+        global::ElviTix.TableUtility.HeroBase heroBase = hero.mHero;
         this.heroSkill = null;
 
         switch (type) {
             case SkillManager.SkillType.Transform:
-                this.skillBaseId = heroBase.pqy[0];
+                this.skillBaseId = heroBase.SKILL_LIST[0];
                 this.skillSlot = -1;
-                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.GetSkillInfo[0][SkillManager.bcb] : null);
+                this.skillInfo = ((hero.ad != null) ? hero.ad.GetSkillInfo[0][SkillManager.bcb] : null);
                 this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
                 break;
             case SkillManager.SkillType.EndingSkill:
-                this.skillBaseId = heroBase.ࢆ[0];
+                this.skillBaseId = heroBase.SKILL_LIST[0];
                 this.skillSlot = -1;
-                this.skillInfo = ((hero.ࢢ != null) ? hero.ࢢ.GetSkillInfo[0][SkillManager.bca] : null);
+                this.skillInfo = ((hero.ad != null) ? hero.ad.GetSkillInfo[0][SkillManager.bca] : null);
                 this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
                 break;
             default:
                 this.heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + slot);
-                this.skillBaseId = ((heroSkill != null) ? heroSkill.psw : 0);
+                this.skillBaseId = ((heroSkill != null) ? heroSkill.autoskid : 0);
                 this.skillSlot = slot;
-                this.actualLv = ((hero.ࢢ != null) ? hero.ࢢ.GetTalentLv(slot) : 0);
+                this.actualLv = ((hero.ad != null) ? hero.ad.GetTalentLv(slot) : 0);
                 this.skillInfo = null;
                 break;
         }
@@ -97,7 +97,7 @@ public struct SkillMsg {
 
 
         this.heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + slot);
-        this.skillBaseId = ((heroSkill != null) ? heroSkill.psw : 0);
+        this.skillBaseId = ((heroSkill != null) ? heroSkill.autoskid : 0);
         this.skillLv = lv;
         this.skillSlot = slot;
         this.actualLv = Mathf.Max(0, actor.GetTalentLv(slot));
@@ -194,14 +194,14 @@ public struct SkillMsg {
     /// </summary>
     public int naw {
         get {
-            return ((nax != null) ? nax.ࣄ : ((skillBase != null) ? skillBase.ࡖ : 0));
+            return ((nax != null) ? nax.SkillLevelMax : ((skillBase != null) ? skillBase.ࡖ : 0));
         }
     }
     public int m_iMP { get { return naw; } }
 
     public GameDefines.HurtType ࢩ {
         get {
-            return (GameDefines.HurtType)((nax != null) ? nax.pkz : ((skillHurt != null) ? skillHurt.ࢺ : 0));
+            return (GameDefines.HurtType)((nax != null) ? nax.SkillColor : ((skillHurt != null) ? skillHurt.ࢺ : 0));
         }
     }
     public GameDefines.HurtType Family { get { return ࢩ; } }
@@ -260,7 +260,7 @@ public struct SkillMsg {
         }
     }
     public HeroSkills Static { get { return ࡦ; } }
-    public int SkillType { get { return (ࡦ != null) ? ࡦ.psx : 0; } }
+    public int SkillType { get { return (ࡦ != null) ? ࡦ.HeroSkillType : 0; } }
     public bool can_upgrade { get { return ࡦ != null; } }
 
     /// <summary>
@@ -268,7 +268,7 @@ public struct SkillMsg {
     /// </summary>
     public int naz {
         get {
-            return (ࡦ != null) ? ࡦ.psz : 1;
+            return (ࡦ != null) ? ࡦ.lvmax : 1;
         }
     }
     public int MaxLevel { get { return naz; } }
@@ -282,7 +282,7 @@ public struct SkillMsg {
 
     public bool ࢻ {
         get {
-            return ࡦ != null && ࡦ.psx == 4;
+            return ࡦ != null && ࡦ.HeroSkillType == 4;
         }
     }
 
@@ -360,7 +360,7 @@ public struct SkillMsg {
     public string nbc {
         get {
             if (nax != null) {
-                return nax.ࢮ;
+                return nax.SkillDescription;
             }
             if (nay != null && nay.mSkillData != null) {
                 return nay.mSkillData.pwb;
@@ -377,7 +377,7 @@ public struct SkillMsg {
     /// </summary>
     public SkillMsg nbd {
         get {
-            if (ࡦ == null || ࡦ.psx != 4 || ࡘ > 0 || nas == null) {
+            if (ࡦ == null || ࡦ.HeroSkillType != 4 || ࡘ > 0 || nas == null) {
                 return default(SkillMsg);
             }
             for (int slot = 0; slot < 12; slot++) {
@@ -385,7 +385,7 @@ public struct SkillMsg {
                     continue;
                 }
                 HeroSkills skills = TableManager.GetInstance().GetData<HeroSkills>(nat * 100 + slot);
-                if (skills != null && skills.psy == 0 && skills.psx == 4 && nas.GetTalentLv(slot) > 0) {
+                if (skills != null && skills.psy == 0 && skills.HeroSkillType == 4 && nas.GetTalentLv(slot) > 0) {
                     return new SkillMsg(nas, slot, nas.GetTalentLv(slot));
                 }
             }
@@ -405,7 +405,7 @@ public struct SkillMsg {
             if (ࡦ.psy > 0) {
                 return new SkillMsg(nas, ࡦ.psy % 100, (nas != null) ? nas.GetTalentLv(ࡦ.psy % 100) : 0);
             }
-            if (ࡦ.psx == 2) {
+            if (ࡦ.HeroSkillType == 2) {
                 return new SkillMsg(nas, SkillManager.SkillType.Transform);
             }
             return default(SkillMsg);
@@ -425,11 +425,11 @@ public struct SkillMsg {
         UIParamsPool.qpt.Declare("skill_lv", nau);
         UIParamsPool.qpt.Declare("skill_slot", skillSlot);
         UIParamsPool.qpt.Declare("skill_actualLv", actualLv);
-        UIParamsPool.qpt.Declare("skill_type", (ࡦ != null) ? ࡦ.psx : 0);
+        UIParamsPool.qpt.Declare("skill_type", (ࡦ != null) ? ࡦ.HeroSkillType : 0);
         UIParamsPool.qpt.Declare("hero_lv", heroLv);
-        UIParamsPool.qpt.Declare("skill_maxLv", (ࡦ != null) ? ࡦ.psz : 0);
+        UIParamsPool.qpt.Declare("skill_maxLv", (ࡦ != null) ? ࡦ.lvmax : 0);
         UIParamsPool.qpt.Declare("used_point", UpgradeManager.UsedSkillPoint(actor));
-        UIParamsPool.qpt.Declare("required_point", (ࡦ != null) ? ࡦ.ࢲ : 0);
+        UIParamsPool.qpt.Declare("required_point", (ࡦ != null) ? ࡦ.SkillPoints : 0);
 
         SkillMsg prevSkill = ࢵ;
         // The value is 1 only when a prerequisite exists and its learned level is below its max

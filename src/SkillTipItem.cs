@@ -66,10 +66,10 @@ public class SkillTipItem : MonoBehaviour
 			var itmBase = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.ItemBase>(arg);
 			if(itmBase == null)
 				break;
-			GHelper.setSprite(equipSkillTipSp,itmBase.ࢥ);
+			GHelper.setSprite(equipSkillTipSp,itmBase.icon);
 			// A zero name id keeps the label text left from earlier use.
-			if(itmBase.ࡦ[0] != 0)
-				equipSkillTipLb.text = GHelper.id2Str(itmBase.ࡦ[0]);
+			if(itmBase._mSkillTriggerID[0] != 0)
+				equipSkillTipLb.text = GHelper.id2Str(itmBase._mSkillTriggerID[0]);
 			equipSkillTipTc.Play(TweenCtrl.PlayMode.Forward);
 			return;
 		case 1:

@@ -85,7 +85,7 @@ public class SkillTreeV2 : AutoBindMono
                 continue;
             if (skillMsgs[I].ࡦ == null)
                 continue;
-            if (skillMsgs[I].ࡦ.psx == 4)
+            if (skillMsgs[I].ࡦ.HeroSkillType == 4)
                 return true;
         }
         return false;
@@ -177,7 +177,7 @@ public class SkillTreeV2 : AutoBindMono
         {
             // The lock icon shows only for an unlearned, unlinked skill of type 4, and only while
             // another learned type-4 skill exists.
-            bool bShow = msg.nau == 0 && msg.ࡘ == 0 && msg.ࡦ != null && msg.ࡦ.psx == 4;
+            bool bShow = msg.nau == 0 && msg.ࡘ == 0 && msg.ࡦ != null && msg.ࡦ.HeroSkillType == 4;
             if (bShow)
                 bShow = HasAnyAutoSkill(skillIndex);
             goMask.SetActive(bShow);
@@ -186,7 +186,7 @@ public class SkillTreeV2 : AutoBindMono
         goMask = null;
         UISprite spType = ComponentToolkit.FindChildByNameWithType<UISprite>(m_Skill[skillIndex].gameObject, "sSkillType");
         if (spType && msg.ࡦ != null)
-            spType.spriteName = "Spr_Skill_" + msg.ࡦ.psx;
+            spType.spriteName = "Spr_Skill_" + msg.ࡦ.HeroSkillType;
 
         if (skillMsgs[skillIndex].ࡘ > 0)//链接的上级技能
         {

@@ -231,7 +231,7 @@ public class SpecialDrawCard : SyncAssetsMono
 			
 			// Item rarity picks the name colour: 4 and 5 get their own colours, every other value
 			// the default.
-			switch (m_UnLockedItem.TheBase.pth)
+			switch (m_UnLockedItem.TheBase.quality)
 			{
 				case 4:
 					SetNameTextColor("fa791a");

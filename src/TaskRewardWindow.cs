@@ -212,7 +212,7 @@ public class TaskRewardWindow : WindowActor
             
             // Items of quality 3 or lower get effect 1008 and higher ones 1009; an item missing
             // from the table gets 0.
-            return (itemBase.pth <= 3) ? 1008 : 1009;
+            return (itemBase.quality <= 3) ? 1008 : 1009;
         }
         
         if (reward.attType == PlayerAttType.player_diamond

@@ -1208,7 +1208,7 @@ public class TowerWindow : WindowActor
 			ItemGroupSpecial ig = TableManager.GetInstance().GetDataByKey(typeof(ItemGroupSpecial), boxIcon) as ItemGroupSpecial;
 			if (ig == null)
 				return null;
-			m_TreasureBoxAssets[boxIcon] = ig.ptr;
+			m_TreasureBoxAssets[boxIcon] = ig.Description;
 		}
 		return ResManager.Instance.loadAssetSync(m_TreasureBoxAssets[boxIcon], ResManager.ResideType.InView);
 	}

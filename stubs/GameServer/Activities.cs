@@ -226,7 +226,7 @@ namespace GameServer
                     // a new hero joins at its HeroBase start star, as one composed from its soul stones
                     Hero hero = new Hero();
                     hero.Id = heroes[pick];
-                    hero.Star = Tables.Get<HeroBase>(hero.Id).prs;
+                    hero.Star = Tables.Get<HeroBase>(hero.Id).star;
                     account.Heroes[hero.Id] = hero;
                     RewardHero given = Request.New<RewardHero>(MessageID.RewardHero);
                     given.HeroID = hero.Id;

@@ -328,35 +328,35 @@ namespace GameServer
             Compose compose = Tables.Get<Compose>(asked.ItemID);
             foreach (TableBase row in Tables.All<Compose>().Values)
             {
-                if (compose == null && ((Compose)row).ࡏ == asked.ItemID)
+                if (compose == null && ((Compose)row).Column1 == asked.ItemID)
                 {
                     compose = (Compose)row;
                 }
             }
-            if (compose == null || (compose.pmq != 1 && compose.pmq != 2))
+            if (compose == null || (compose.Column10 != 1 && compose.Column10 != 2))
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
                 return;
             }
             Hero hero;
-            account.Heroes.TryGetValue(compose.ࡸ, out hero);
-            HeroBase heroBase = Tables.Get<HeroBase>(compose.ࡸ);
-            int last = compose.pmq == 2 ? 0 : hero != null ? hero.Star : (heroBase == null ? 0 : heroBase.prs - 1);
+            account.Heroes.TryGetValue(compose.Column11, out hero);
+            HeroBase heroBase = Tables.Get<HeroBase>(compose.Column11);
+            int last = compose.Column10 == 2 ? 0 : hero != null ? hero.Star : (heroBase == null ? 0 : heroBase.star - 1);
             int first = hero != null ? last : 0;
-            if (last < 0 || last >= compose.ࡾ.Length)
+            if (last < 0 || last >= compose.Column9.Length)
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
                 return;
             }
-            int[] items = { compose.ࡏ, compose.pmo, compose.ࡹ, compose.ࡥ };
-            int[][] counts = { compose.ࡌ, compose.pmp, compose.ࢋ, compose.ࡧ };
+            int[] items = { compose.Column1, compose.Column3, compose.Column5, compose.Column7 };
+            int[][] counts = { compose.Column2, compose.Column4, compose.Column6, compose.Column8 };
             int[] need = new int[4];
             long coin = 0;
             for (int step = first; step <= last; step++)
             {
-                coin += compose.ࡾ[step];
+                coin += compose.Column9[step];
                 for (int i = 0; i < 4; i++)
                 {
                     need[i] += step < counts[i].Length ? counts[i][step] : 0;
@@ -381,9 +381,9 @@ namespace GameServer
             {
                 account.Give(items[i], -need[i]);
             }
-            if (compose.pmq == 2)
+            if (compose.Column10 == 2)
             {
-                Equip equip = new Equip { Uid = account.NewUid(), EquipId = compose.ࡸ };
+                Equip equip = new Equip { Uid = account.NewUid(), EquipId = compose.Column11 };
                 account.Equips[equip.Uid] = equip;
                 ret.Equip = EquipMessage(equip);
                 ret.RetCode = 0;
@@ -393,7 +393,7 @@ namespace GameServer
             if (hero == null)
             {
                 hero = new Hero();
-                hero.Id = compose.ࡸ;
+                hero.Id = compose.Column11;
                 hero.Star = last;
                 account.Heroes[hero.Id] = hero;
             }
@@ -453,9 +453,9 @@ namespace GameServer
             int stone = 0;
             foreach (TableBase row in Tables.All<Compose>().Values)
             {
-                if (((Compose)row).pmq == 1 && ((Compose)row).ࡸ == heroId)
+                if (((Compose)row).Column10 == 1 && ((Compose)row).Column11 == heroId)
                 {
-                    stone = ((Compose)row).ࡏ;
+                    stone = ((Compose)row).Column1;
                 }
             }
             return stone;
@@ -967,14 +967,14 @@ namespace GameServer
             {
                 compose = Tables.Get<Compose>(item.composeID[asked.tupo]);
             }
-            if (compose == null || compose.pmq != 2)
+            if (compose == null || compose.Column10 != 2)
             {
                 ret.SetRetCode(Refused);
                 request.Reply(ret);
                 return;
             }
-            int[] items = { compose.ࡏ, compose.pmo, compose.ࡹ, compose.ࡥ };
-            int[][] counts = { compose.ࡌ, compose.pmp, compose.ࢋ, compose.ࡧ };
+            int[] items = { compose.Column1, compose.Column3, compose.Column5, compose.Column7 };
+            int[][] counts = { compose.Column2, compose.Column4, compose.Column6, compose.Column8 };
             for (int i = 0; i < 4; i++)
             {
                 if (counts[i].Length > 0 && counts[i][0] > 0 && account.Count(items[i]) < counts[i][0])
@@ -984,7 +984,7 @@ namespace GameServer
                     return;
                 }
             }
-            if (!account.Pay((int)PlayerAttType.player_coin, compose.ࡾ.Length > 0 ? compose.ࡾ[0] : 0))
+            if (!account.Pay((int)PlayerAttType.player_coin, compose.Column9.Length > 0 ? compose.Column9[0] : 0))
             {
                 ret.SetRetCode(NotEnoughItems);
                 request.Reply(ret);
@@ -994,7 +994,7 @@ namespace GameServer
             {
                 account.Give(items[i], counts[i].Length > 0 ? -counts[i][0] : 0);
             }
-            equip.EquipId = compose.ࡸ;
+            equip.EquipId = compose.Column11;
             ret.Info = EquipMessage(equip);
             ret.SetRetCode(0);
             request.Reply(ret);

@@ -272,7 +272,7 @@ namespace ElviTix.Sociaty{
 			get{
 				string[] strs = new string[2];
 				TableUtility.ItemBase itembase = TableUtility.TableManager.GetInstance().GetData<TableUtility.ItemBase>(dropPackId);
-				strs[0] = itembase.ࢥ;
+				strs[0] = itembase.icon;
 				strs[1] = Formatter.ReflectItemBaseBoxSpr(itembase);
 				return strs;
 			}

@@ -21,9 +21,6 @@ namespace ElviTix.TableUtility
         private string _skillDescription;
         // The row's columns under the names the skill message reads them by: the skill's level,
         // its max level, its description.
-        public int ࠀ { get { return SkillLevelWhole; } }
-        public int ࣄ { get { return SkillLevelMax; } }
-        public string ࢮ { get { return SkillDescription; } }
 
         public ArtifactSkillDispaly()
         {
@@ -123,7 +120,6 @@ namespace ElviTix.TableUtility
         public int pky { get { return _flavorKey; } }
         public int ࡗ { get { return _nextDescKey; } }
         // The skill's family (GameDefines.HurtType) is its colour column.
-        public int pkz { get { return SkillColor; } }
-        public string skillIcon { get { return ࢮ; } }
+        public string skillIcon { get { return SkillDescription; } }
     }
 }

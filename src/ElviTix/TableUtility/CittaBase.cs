@@ -61,16 +61,13 @@ namespace ElviTix.TableUtility {
 		public int[] AbilityIds { get { return this.column8; } }
 		public int[] SkillIds { get { return this.column9; } }
 		public int composeId { get { return this.column10; } }
-		public int pmi { get { return this.column10; } }
 		public int unlock { get { return this.column10; } }
 		public int[] AbilityIdsOld { get { return this.column11; } }
 		public int[] SkillIdsOld { get { return this.column12; } }
-		public int pmh { get { return this.column13; } }
 		public int mHeroID { get { return this.column13; } }
 		public int m_BelongToHero { get { return this.column13; } }
 		public int composeHero { get { return this.column13; } }
 		public JArray Attributes { get { return this.column14; } }
-		public JArray pmn { get { return this.column14; } }
 
 		private int[] itemIds = new int[0];
 		private int[] itemNums = new int[0];

@@ -38,23 +38,12 @@ namespace ElviTix.TableUtility {
         // The row's columns under the names its callers use: four materials, each an item id and
         // its count for every step, the coin cost of every step, the compose type (1 hero, 2 item,
         // 3 citta) and the target it makes.
-		public int ࡏ { get { return this.column1; } }
 		public int item { get { return this.column1; } }
-		public int[] ࡌ { get { return this.column2; } }
-		public int pmo { get { return this.column3; } }
-		public int[] pmp { get { return this.column4; } }
-		public int ࡹ { get { return this.column5; } }
-		public int[] ࢋ { get { return this.column6; } }
-		public int ࡥ { get { return this.column7; } }
-		public int[] ࡧ { get { return this.column8; } }
-		public int[] ࡾ { get { return this.column9; } }
-		public int pmq { get { return this.column10; } }
 		public int ComposeType { get { return this.column10; } }
 		public int mType { get { return this.column10; } }
 		public int m_ComposeType { get { return this.column10; } }
 		public int chipType { get { return this.column10; } }
 		public int iconType { get { return this.column10; } }
-		public int ࡸ { get { return this.column11; } }
 		public int getItem { get { return this.column11; } }
 		public int HeroId { get { return this.column11; } }
 		public int heroID { get { return this.column11; } }

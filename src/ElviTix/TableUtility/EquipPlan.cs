@@ -13,10 +13,6 @@ namespace ElviTix.TableUtility {
         Newtonsoft.Json.Linq.JArray masterECls;
         
         // The four plan columns, in order, under the names callers use.
-        public Newtonsoft.Json.Linq.JArray pot { get { return YuanliGeneral; } }
-        public Newtonsoft.Json.Linq.JArray ࠄ { get { return GroupA; } }
-        public Newtonsoft.Json.Linq.JArray pou { get { return GroupB; } }
-        public Newtonsoft.Json.Linq.JArray ࡤ { get { return MasterECls; } }
         public Newtonsoft.Json.Linq.JArray EquipType1 { get { return YuanliGeneral; } }
         public Newtonsoft.Json.Linq.JArray EquipType2 { get { return GroupA; } }
         public Newtonsoft.Json.Linq.JArray EquipType3 { get { return GroupB; } }

@@ -12,9 +12,6 @@ namespace ElviTix.TableUtility {
         float[] value = new float[4];
         
         // The row's columns under the names callers use.
-        public int[] pov { get { return Range; } }
-        public int[] ࡇ { get { return Operation; } }
-        public float[] ࡕ { get { return Value; } }
 
         public EquipmentGrow() : 
                 base() {

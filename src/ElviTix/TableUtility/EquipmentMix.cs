@@ -15,7 +15,6 @@ namespace ElviTix.TableUtility {
         // The row's columns under the names callers use: the equipment it takes, its quality.
         public int[] needEquipment { get { return Cost; } }
         public int[] mItemID { get { return Cost; } }
-        public int[] ࢸ { get { return Cost; } }
         public int color_id { get { return Quality; } }
         int setId;
         public int set_id { get { return setId; } }

@@ -15,9 +15,7 @@ namespace ElviTix.TableUtility {
         // The attribute lists a set adds with two and with three pieces worn, under the names
         // callers use.
         public string m_2addition { get { return Unset; } }
-        public string ppm { get { return Unset; } }
         public string m_3addition { get { return Effect; } }
-        public string ࢿ { get { return Effect; } }
 
         public EquipmentSet() : 
                 base() {

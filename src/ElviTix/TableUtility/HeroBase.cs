@@ -392,28 +392,21 @@ namespace ElviTix.TableUtility {
 		public int nameID => NAMEID;
 		public int mCall => NAMEID;
 		public int m_ProtoName => NAMEID;
-		public int pqs => NAMEID;
 		public int description => DESCID;
 		public int hero_desciption => DESCID;
-		public int pqt => DESCID;
-		public int pqu => DESCID;
 		public int mRaceID => DESCID;
 		public int Job => JOB;
 		public int jobsType => JOB;
 		public int typeid => JOB;
-		public int pqw => JOB;
 		public int Rank => RARITY;
-		public int prr => RARITY;
 		public int rarity => RARITY;
 		public int m_HeroRarity => RARITY;
 		public int hero_quality => RARITY;
 		public int m_quality => RARITY;
-		public int prs => STAR;
 		public int star => STAR;
 		public int prp => RACE;
 		public int modelid => MODEL;
 		public int modelId => MODEL;
-		public int pqv => MODEL;
 		public int ModelType => MODEL;
 		public int actortype => ACTORTYPE;
 		public int actorType => ACTORTYPE;
@@ -421,9 +414,6 @@ namespace ElviTix.TableUtility {
 		public int quality => RARITY;
 		public int Occupation => JOB;
 		public int mGrowID => GROWID;
-		public int pqx => NAMEID;
-		public int ࡗ => FETTERS;
-		public string pru => CITTA;
 
 		public string icon => ICON;
 		public string Sprite => icon;
@@ -438,7 +428,6 @@ namespace ElviTix.TableUtility {
 		public string ownexgrad => OWNEXGRAD;
 		public string delegateProperty => SPECIALTY;
 		public string masteryProperty => SPECIALTY;
-		public string prt => SPECIALTY;
 		public string skilllooparray => SKILLLOOP;
 		public string skilllooparray2 => SKILLLOOP2;
 		public int cri_hurt => CRIHURT;
@@ -470,8 +459,6 @@ namespace ElviTix.TableUtility {
 		public int pethp => SECONDLIFE;
 		public int petmp => SECONDPOWER;
 		public int[] normalskillid => SKILLLIST;
-		public int[] pqy => SKILLLIST;
-		public int[] ࢆ => SKILLLIST;
 		public int[] finishskillid => BATTLESKILLLIST;
 		public int[] skulltalent => BLOODLINELIST;
 		public int famiState => RARITY;
@@ -485,7 +472,6 @@ namespace ElviTix.TableUtility {
 		// GameDefines.HideType: how a locked hero's name and head are hidden.
 		public int type => HIDETYPE;
 		public int arg => HIDETYPE;
-		public int ࢸ => HIDETYPE;
 		// The item (the hero's fragment) that composes the hero.
 		public int composeID => COMPOSEID;
 		public int mBaseCR => CONTROLRATE;
@@ -496,6 +482,5 @@ namespace ElviTix.TableUtility {
 		public int mName => DropID;
 		public int mBirthDay => RARITY;
 		public int m_WholeAcquireDescriptionRef => DESCID;
-		public float ࠋ => SPEED;
 	}
 }

@@ -142,7 +142,6 @@ namespace ElviTix.TableUtility {
 		public string icon => PIC;
 		public string iconName => PIC;
 		public string sprite => PIC;
-		public string ࢀ => PIC;
 		public string AvatarRes_Icon => PIC;
 		public string name => NAME;
 		public string pwB => NAME;
@@ -160,8 +159,6 @@ namespace ElviTix.TableUtility {
 		public float scale => PICSIZE;
 		public float zoom => PICSIZE;
 		public float uiscale => PICSIZE;
-		public float psl => PICSIZE;
-		public float psm => PICSIZE;
 		// The material of form 0 and of form 1.
 		public string ࠎ => MATERIAL[0];
 		public string psj => MATERIAL[1];

@@ -58,16 +58,12 @@ namespace ElviTix.TableUtility {
 		private int LINKSKILL;
 		// The row's columns under the names its callers use.
 		public int HeroSkillType => SKILLTYPE;
-		public int psx => SKILLTYPE;
 		public int type => SKILLTYPE;
 		public int SkillPoints => SKILLPOINTS;
-		public int ࢲ => SKILLPOINTS;
 		public int autoskid => AUTOSKILL;
-		public int psw => AUTOSKILL;
 		public int action => ACTION;
 		public string coverID => COVERID;
 		public int lvmax => LVMAX;
-		public int psz => LVMAX;
 		public int psy => LINKSKILL;
 	}
 }

@@ -150,7 +150,6 @@ namespace ElviTix.TableUtility {
 		public int Mark => MARK;
 		public int[] maken_tool => MAKENTOOL;
 		public int[] _mSkillTriggerID => SKILLTRIGGER;
-		public int[] ࡦ => SKILLTRIGGER;
 		public int[] _mSuitType => SUITTYPE;
 		public int costGroup => COSTGROUP;
 		public int recastIntensify => RECASTINTENSIFY;
@@ -162,20 +161,16 @@ namespace ElviTix.TableUtility {
 		public int mIndex => DropID;
 		public int ident => DropID;
 		public int itemID => DropID;
-		public int ࡋ => DropID;
 		public int protoID => DropID;
 		public int uuid => DropID;
 		public int mIgnoreAdjust => DropID;
 		public int ItemType => ITEMTYPE;
 		public int Type => ITEMTYPE;
 		public int _Type => ITEMTYPE;
-		public int ࢷ => ITEMTYPE;
 		public int price_type => ITEMTYPE;
 		public int Quality => QUALITY;
 		public int color => QUALITY;
-		public int pth => QUALITY;
 		public int arise => QUALITY;
-		public int ࢣ => SUBTYPE;
 		public string mIconName => ICON;
 		public string sprite => ICON;
 		public string iconAtlas => ICON;
@@ -194,12 +189,10 @@ namespace ElviTix.TableUtility {
 		public string mValueString => VALUE12;
 		public int[] ComposeIds => PARA;
 		public int[] composeID => PARA;
-		public int[] ptj => PARA;
 		public int[] crossItemIds => PARA;
 		public int[] _HeroDebrisData => PARA;
 		public int[] Types => VALUE10;
 		public int[] isOpen => VALUE10;
-		public int[] pti => VALUE10;
 		public int[] m_FuncParams => VALUE10;
 		public int m_Lv => ITEMLEVEL;
 		public int iLevel => ITEMLEVEL;
@@ -257,7 +250,6 @@ namespace ElviTix.TableUtility {
 		public int subtype => SUBTYPE;
 		public int subType => SUBTYPE;
 		public string path => PATH;
-		public string ptk => PATH;
 		public string icon => ICON;
 		public string m_Icon => ICON;
 		public string szIcon => ICON;
@@ -270,7 +262,6 @@ namespace ElviTix.TableUtility {
 		public int description => DESCRIPTION;
 		public int descID => DESCRIPTION;
 		public int dicItem => DESCRIPTION;
-		public string ࢥ => ICON;
 		public int[] gemHole => GEMHOLE;
 		public int[] para => PARA;
 		public int[] resolver => PARA;
@@ -281,6 +272,5 @@ namespace ElviTix.TableUtility {
 		public int ࢿ { get { int key; int.TryParse( NAME, out key ); return key; } }
 		// 1 when the equipment can be recast: its recast intensify above 1, as the hero's recast grid reads it.
 		public int tag => RECASTINTENSIFY > 1 ? 1 : 0;
-		public int ࢫ => MARK;
 	}
 }

@@ -34,7 +34,6 @@ namespace ElviTix.TableUtility
 		public int[] itemId { get { return this.itemIds; } }
 		public int[] itemIDs { get { return this.itemIds; } }
 		public int[] item_id { get { return this.itemIds; } }
-		public int[] ࢋ { get { return this.itemIds; } }
 		public int[] num { get { return this.minCounts; } }
 		public int[] weights { get { return this.rates; } }
 

@@ -20,7 +20,6 @@ namespace ElviTix.TableUtility
 		// The row's columns under the names callers use.
 		public int[] group_id { get { return this.itemIds; } }
 		public int[] num { get { return this.conditions; } }
-		public string ptr { get { return this.description; } }
 
 		public override void init(string[] columns)
 		{

@@ -30,9 +30,7 @@ namespace ElviTix.TableUtility
         // The row's columns under the names its callers use.
         public int id { get { return DropID; } }
         public string IconId { get { return m_iconId; } }
-        public string pyk { get { return m_iconId; } }
         public int SkillLevel { get { return m_skillLevel; } }
-        public int pyo { get { return m_skillLevel; } }
         public int SkillName { get { return m_skillName; } }
         public int SkillDescription { get { return m_skillDescription; } }
         public int SkillEffectId { get { return m_skillEffectId; } }

@@ -161,10 +161,6 @@ namespace ElviTix.TableUtility
         public int[] para_miner { get { return _ParaMiner; } }
         public float skill_cost { get { return _SkillCost; } }
         public Newtonsoft.Json.Linq.JArray type { get { return _Type; } }
-        public int pzq { get { return _ActCondition; } }
-        public int pzr { get { return _Para; } }
-        public int ࠍ { get { return _ClassFilter; } }
-        public Newtonsoft.Json.Linq.JArray ࢮ { get { return _Type; } }
  
 
     }
