@@ -66,7 +66,6 @@ public class ActivityManager
 	// The manager and its chosen activity under the names callers use.
 	public static ActivityManager GetInstance() { return Instance; }
 	public static ActivityManager mInstance { get { return Instance; } }
-	public static ActivityManager ࡳ { get { return Instance; } }
 
 	public ActivityObject CurActivity { get { return ActivityChosen; } }
 
@@ -95,11 +94,6 @@ public class ActivityManager
 		set { ActivityChosen = value; }
 	}
 
-	public ActivityObject ࢯ
-	{
-		get { return ActivityChosen; }
-		set { ActivityChosen = value; }
-	}
 
 	public ActivityObject optionsAct
 	{

@@ -104,13 +104,11 @@ public class ActivityNode
     // The node's values under the names callers use: the used and extra counts of the state
     // packet are the show and challenge counts.
     public ActivityGroup Group { get { return _group; } }
-    public ActivityGroup muk { get { return _group; } }
     public int activityID { get { return _group.ID; } }
     public ActivityGroup _Data { get { return _group; } }
     public ActivityGroup Info { get { return _group; } }
     // The activity the board last published from this node.
     public ActivityObject _Panel;
-    public string ࠎ { get { return name; } }
     public int Count { get { return count; } }
     public int nodeCount { get { return count; } }
     public TimeCycle RefreshCycle { get { return cycle; } }
@@ -123,7 +121,6 @@ public class ActivityNode
     public int exitCount { get { return max_challenge_count; } set { max_challenge_count = value; } }
     public ActivityObject _RootObject { get { return first_activity_obj; } }
     public ActivityObject everObject { get { return default_activity_obj; } }
-    public ActivityObject mun { get { return default_activity_obj; } }
     public ActivityObject this[int index] { get { return _activity_objs[index]; } }
 
     public int FindIndex(ActivityObject a)

@@ -50,11 +50,9 @@ public class ActivityObject
 
 		public GoActionType goactiontype => type;
 
-		public GoActionType mvr => type;
 
 		public string windowToEnter => target;
 
-		public string ࠒ => target;
 
 		/// <summary>
 		/// A null token means no action. Otherwise "action" must name a GoActionType, and "gap" is
@@ -212,7 +210,6 @@ public class ActivityObject
 
 	public ActivityStatement mStatement => state;
 
-	public ActivityStatement ࢂ => state;
 
 	public ActivityCfg _Data => config;
 
@@ -222,20 +219,16 @@ public class ActivityObject
 
 	public ActivityCfg data => config;
 
-	public ActivityCfg mvc => config;
 
 	public int mActivityId => ID;
 
-	public int ࠋ => ID;
 
 	public int activityID => ID;
 
-	public ActivityType ࡇ => type;
 
 	public int templateId => ID;
 
 	// An fb activity lets the player choose among its challenges before the fight.
-	public bool mvo => IsFb;
 
 	// The triple-reward state of the activity's fight: 0 while the triple option is still open.
 	public int threeStarState;
@@ -253,15 +246,11 @@ public class ActivityObject
 		}
 	}
 
-	public string mvb => Name;
 
-	public ActivityNode mva => node;
 
 	public ActivityNode _Body => node;
 
-	public bool mvi => IsFuncLocked;
 
-	public bool ࡃ => IsFb;
 
 	// A dungeon activity costs energy and items to enter.
 	public bool useCost => IsFb;
@@ -269,13 +258,10 @@ public class ActivityObject
 	// The chosen challenge, and which take of the activity a reward request is for.
 	public int difficulty => CurrentIndex;
 
-	public int ࢮ => ProgressIndex;
 
-	public bool mvn => HasChance;
 
 	public FBStruct[] fbInfos => fbs;
 
-	public FBStruct[] ࠈ => fbs;
 
 	public int currentFbId
 	{
@@ -283,23 +269,15 @@ public class ActivityObject
 		set { ChallengeIndex = value; }
 	}
 
-	public int ࠉ
-	{
-		get { return ChallengeIndex; }
-		set { ChallengeIndex = value; }
-	}
 
 	public FBStruct currFuben => CurrentFb;
 
-	public FBStruct mvp => CurrentFb;
 
-	public TaskReward[] ࠑ => rewards;
 
 	public GoAction actionData => goAction;
 
 	public GoAction actionDetails => goAction;
 
-	public GoAction ࣀ => goAction;
 
 	public int choices => RemainingCount;
 
@@ -309,7 +287,6 @@ public class ActivityObject
 		set { UsedCount = value; }
 	}
 
-	public int mvg => RemainingCount;
 
 	public int ID => Config.ID;
 

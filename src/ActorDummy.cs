@@ -2669,7 +2669,7 @@ public abstract class ActorDummy : MonoBehaviour
                 }
                 for(int i = 0; i < skill.mExtraEffect.v_DrawMP.Count; i++)
                 {
-                    float temp2 = skill.mExtraEffect.v_DrawMP[i].ࡒ * target.msf.GetMp();
+                    float temp2 = skill.mExtraEffect.v_DrawMP[i].value * target.msf.GetMp();
                     // The MP drained is capped at what the target has.
                     if(temp2 > target.msf.GetMp())
                     {
@@ -2679,7 +2679,7 @@ public abstract class ActorDummy : MonoBehaviour
                     {
                         target.ChangeMp(-temp2, DamageInfoManager.NumberLevel.Normal);
                         target.CreateEffect(601020);
-                        ChangeMp(temp2 * skill.mExtraEffect.v_DrawMP[i].ࡏ, DamageInfoManager.NumberLevel.Normal);
+                        ChangeMp(temp2 * skill.mExtraEffect.v_DrawMP[i].returnn, DamageInfoManager.NumberLevel.Normal);
                         CreateEffect(601093);
                     }
                     skill.mExtraEffect.TriggerEffect(this, 12);
@@ -2976,7 +2976,7 @@ public abstract class ActorDummy : MonoBehaviour
         CreateEffect(601013);
         if (!IsMonster())
         {
-            TaskDataProvider.ࢤ.NotifyTransform (1, 69633);
+            TaskDataProvider.Instance.NotifyTransform (1, 69633);
         }
         return true;
     }

@@ -75,8 +75,8 @@ public class ArenaHeroListItem : GridItem
             {
                 // These values are set before the text lookup so the string template can fill in
                 // this hero's id and job.
-                TaskDataProvider.ࢤ.SetData("AHeroID", Hero.mnHeroID);
-                TaskDataProvider.ࢤ.SetData("AJob", (int)Hero.mjobType);
+                TaskDataProvider.Instance.SetData("AHeroID", Hero.mnHeroID);
+                TaskDataProvider.Instance.SetData("AJob", (int)Hero.mjobType);
                 string strDst = Strings.LookUpDictionary(240127, new string[0]);
                 m_LblNextChallengeTime.text = Strings.DefaultComplateStr(strDst);
             }

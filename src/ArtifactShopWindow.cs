@@ -43,7 +43,7 @@ public class ArtifactShopWindow : ShopWindow
 			if(PetManager.GetInstance().FindPet((int)go.prototype.id/100)!= null)
 				continue;
 
-			GoodsGridItem goods = itv.AddItem(MainToolkit.NameAs("A", go.prototype.index), goodItem) as GoodsGridItem;
+			GoodsGridItem goods = m_Grids.AddItem(MainToolkit.NameAs("A", go.prototype.index), goodItem) as GoodsGridItem;
 			goods.SetGoods(go);
 			if (goods.GetGoods().prototype.id == StoreShowID)
 			{
@@ -55,19 +55,19 @@ public class ArtifactShopWindow : ShopWindow
 
 		for (int i = 0; i < lockedArtifacts.Length; i++)
 		{
-			ArtifactLockGriditem item = itv.AddItem(MainToolkit.NameAs("B", i), artifactItem) as ArtifactLockGriditem;
+			ArtifactLockGriditem item = m_Grids.AddItem(MainToolkit.NameAs("B", i), artifactItem) as ArtifactLockGriditem;
 			item.Init( lockedArtifacts[i]);
 		}
 
-		itv.ItemCallback = OnGoodsSelected;
-		itv.Reposition(false, new GridSupport.DefaultCompare(), true, false);
+		m_Grids.ItemCallback = OnGoodsSelected;
+		m_Grids.Reposition(false, new GridSupport.DefaultCompare(), true, false);
 		if (null != selectItem)
 		{
 			AbyssGoodsItem goods = selectItem as AbyssGoodsItem;
 			if (goods.GetGoods().uniqueness)
 			{
-				int select = itv.FindActiveIndex(selectItem.gameObject);
-				itv.Select(select);
+				int select = m_Grids.FindActiveIndex(selectItem.gameObject);
+				m_Grids.Select(select);
 			}
 			// StoreShowID is reset so the preselection is used for only one opening.
 			StoreShowID = -1;
@@ -78,13 +78,13 @@ public class ArtifactShopWindow : ShopWindow
 
 	private void OnGoodsSelected(int itemIdx)
 	{
-		if (itv.SelectedItem is ArtifactLockGriditem)
+		if (m_Grids.SelectedItem is ArtifactLockGriditem)
 		{
 			MsgCenter.ShowMessageIgnoreSame((int)MsgcodeTable.FAIL_ARTIFACT_UNLOCK);
 			return;
 		}
 
-		AbyssGoodsItem item = itv.SelectedItem as AbyssGoodsItem;
+		AbyssGoodsItem item = m_Grids.SelectedItem as AbyssGoodsItem;
 		m_goods = item.GetGoods();
 
 		// Selection is ignored for sold-out or disabled items.

@@ -297,7 +297,6 @@ public class BaseTask
 	public TaskState uiState { get { return State; } }
 	public TaskState m_State { get { return State; } }
 	public TaskState statement { get { return State; } }
-	public TaskState ࢥ { get { return State; } }
 	// The task filters' achievement mark (AchievementFilter keeps achievements or the other tasks).
 	public bool isComplete { get { return IsAchievement; } }
 	public MissionBase data { get { return Data; } }
@@ -310,7 +309,6 @@ public class BaseTask
 	public MissionBase mRawData { get { return Data; } }
 	public MissionBase rawData { get { return Data; } }
 	public MissionBase taskInfo { get { return Data; } }
-	public MissionBase myq { get { return Data; } }
 	public MissionBase Actor { get { return Data; } }
 	public MissionBase itemdb { get { return Data; } }
 	// A task is listed once it is open; a done task stays listed.
@@ -318,13 +316,10 @@ public class BaseTask
 	// A task is shown as a goal while it is open and its reward not yet taken.
 	public bool needShow { get { return State != TaskState.waitting && State != TaskState.done; } }
 	public string Name { get { return TName; } }
-	public string ࢻ { get { return TName; } }
 	public TaskReward[] rewards { get { return Rewards; } }
 	public TaskReward[] RewardArray { get { return Rewards; } }
 	public TaskReward[] taskReward { get { return Rewards; } }
-	public TaskReward[] ࠑ { get { return Rewards; } }
 	public TaskGroup taskGroup { get { return Group; } }
-	public TaskGroup myy { get { return Group; } }
 	public TaskGroup missionType { get { return Group; } }
 	public TaskGroup TaskModel { get { return Group; } }
 	public bool CanTaskJump { get { return HasSuggestion; } }

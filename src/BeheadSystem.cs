@@ -518,7 +518,7 @@ public class BeheadSystem : MonoBehaviour
         if (target.m_attached_break || target.m_forced_break_skill) {
             target.m_going_head = false;
             if (target.IsMonster()) {
-				TaskDataProvider.ࢤ.NotifyInterruptSkill(1,0x11001);
+				TaskDataProvider.Instance.NotifyInterruptSkill(1,0x11001);
                 DataManager.Instance.CreateData.addHeroEvaluate(ComboData.EvaluateType.DaDuan, null);
             }
             if ( target.ࡒ.mSkillData.pwc == 2 ) {

@@ -12,8 +12,6 @@ public class DrawMpReturn : IEquatable<DrawMpReturn>
 {
 	public float value;//mp抽取的值
 	public float returnn;//返还的mp值
-	public float ࡒ { get { return value; } }
-	public float ࡏ { get { return returnn; } }
 
 	public DrawMpReturn(JObject jsonAttrList)
 	{

@@ -264,7 +264,7 @@ public static class GGameLogic
 
 
 
-		List<SDataStruct> fightDatas = TaskDataProvider.ࢤ.FightDatas();
+		List<SDataStruct> fightDatas = TaskDataProvider.Instance.FightDatas();
 		for( int i = 0,imax = fightDatas.Count;i < imax;i++ ) {
 			request.AddSData(fightDatas[i]);
 		}
@@ -357,7 +357,7 @@ public static class GGameLogic
 			}
 		}
 
-		List<SDataStruct> fightDatas = TaskDataProvider.ࢤ.FightDatas();
+		List<SDataStruct> fightDatas = TaskDataProvider.Instance.FightDatas();
 		for( int i = 0,imax = fightDatas.Count;i < imax;i++ ) {
 			request.AddSData(fightDatas[i]);
 		}

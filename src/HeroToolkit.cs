@@ -713,8 +713,8 @@ public class HeroToolkit
     switch ((PlayerAttType) att.ࢁ)
     {
       case PlayerAttType.haoTianToken:
-        int oldy = OperateActivityManager.mzo.ࢅ;
-        OperateActivityManager.mzo.ࢅ = att.ࠍ;
+        int oldy = OperateActivityManager.instance.haoTianToken;
+        OperateActivityManager.instance.haoTianToken = att.ࠍ;
         // the HaoTian window counts the tokens again on this attribute's change
         PlayerManager.GetInstance().NotifyValueChanged(att.ࢁ);
         // Returns the change rather than the new value, so callers see how many tokens were

@@ -48,7 +48,7 @@ public class MainActivityNode : MonoBehaviour
         {
             return string.Empty;
         }
-        ActivityStatement stat = a.ࢂ;
+        ActivityStatement stat = a.state;
         if (stat == ActivityStatement.outOfDate)
         {
             return Strings.LookUpDictionary(240042);
@@ -84,13 +84,13 @@ public class MainActivityNode : MonoBehaviour
                     DateTime next = now.AddDays(1);
                     if (next.CompareTo(MoDateUtil.TheDayBegin(network, 0)) == 0)
                     {
-                        TaskDataProvider.ࢤ.DeclareCustom(new TimeData("time", network));
+                        TaskDataProvider.Instance.DeclareCustom(new TimeData("time", network));
                         string str = Strings.LookUpDictionary(240046);
                         return Strings.DefaultComplateStr(str);
                     }
                 }
                 {//明天以后
-                    TaskDataProvider.ࢤ.DeclareCustom(new TimeData("time", network));
+                    TaskDataProvider.Instance.DeclareCustom(new TimeData("time", network));
                     string str = Strings.LookUpDictionary(240043);
                     return Strings.DefaultComplateStr(str);
                 }
@@ -120,9 +120,9 @@ public class MainActivityNode : MonoBehaviour
 
             if (IsGroupID)
             {
-                return defaultActivity != null && defaultActivity.mva.muk.ࡋ == ࠇ;
+                return defaultActivity != null && defaultActivity.Node.group.DropID == ࠇ;
             }
-            return !IsGroupID && defaultActivity != null && defaultActivity.ࠋ == ࠇ;
+            return !IsGroupID && defaultActivity != null && defaultActivity.ID == ࠇ;
         }
     }
     /// <summary>
@@ -137,12 +137,12 @@ public class MainActivityNode : MonoBehaviour
         {
             if (IsGroupID)
             {
-                ActivityNode node = ActivityManager.ࡳ.FindActivityNodeByID(ࠇ);
-                act = node != null ? node.mun : null;
+                ActivityNode node = ActivityManager.Instance.FindActivityNodeByID(ࠇ);
+                act = node != null ? node.default_activity_obj : null;
             }
             else
             {
-                act = ActivityManager.ࡳ.FindActivity(ࠇ);
+                act = ActivityManager.Instance.FindActivity(ࠇ);
             }
         }
         else
@@ -158,7 +158,7 @@ public class MainActivityNode : MonoBehaviour
             defaultActivity = act;
             // Runs even when the new activity is null; this relies on AddActivityListener
             // accepting null.
-            ActivityManager.ࡳ.AddActivityListener(defaultActivity, OnDefaultActivityStateChanged);
+            ActivityManager.Instance.AddActivityListener(defaultActivity, OnDefaultActivityStateChanged);
             cantOpenFbName = null;
         }
     }
@@ -221,7 +221,7 @@ public class MainActivityNode : MonoBehaviour
             if (m_ActName.gameObject.activeSelf)
             {
                 // A group entry shows the group's name, and a single activity shows its own name.
-                m_ActName.text = IsGroupID ? defaultActivity.mva.ࠎ : defaultActivity.mvb;
+                m_ActName.text = IsGroupID ? defaultActivity.Node.name : defaultActivity.Name;
             }
         }
     }
@@ -229,14 +229,14 @@ public class MainActivityNode : MonoBehaviour
     {
         if (m_ActPublish && defaultActivity != null)
         {
-            GHelper.setSprite(m_ActPublish, IsGroupID ? defaultActivity.mva[0].mvc.pik : defaultActivity.mvc.pik);
+            GHelper.setSprite(m_ActPublish, IsGroupID ? defaultActivity.Node[0].config.sprite : defaultActivity.config.sprite);
         }
     }
     void UpdateIcon()
     {
         if (m_ActIcon && defaultActivity != null)
         {
-            GHelper.setSprite(m_ActIcon, IsGroupID ? defaultActivity.mva.muk.pir : defaultActivity.mvc.ࡑ);
+            GHelper.setSprite(m_ActIcon, IsGroupID ? defaultActivity.Node.group.pir : defaultActivity.config.ࡑ);
         }
     }
     void UpdateDailyTimes()
@@ -244,7 +244,7 @@ public class MainActivityNode : MonoBehaviour
         // The label keeps its current text while no activity is bound.
         if (m_ActDailyTimes && m_ActDailyTimes.gameObject.activeSelf && defaultActivity != null)
         {
-            UIParamsPool.qpt.Declare("activeTimesLeave", defaultActivity.mvg);
+            UIParamsPool.qpt.Declare("activeTimesLeave", defaultActivity.RemainingCount);
             m_ActDailyTimes.text = Strings.DefaultComplateStr(MainToolkit.LookUpDictionary(240067));
         }
     }
@@ -254,7 +254,7 @@ public class MainActivityNode : MonoBehaviour
         {
             // The open-time label is hidden while the activity is open, so it only shows time
             // until opening or the out-of-date text.
-            m_ActOpenTime.gameObject.SetActive(defaultActivity != null && defaultActivity.ࢂ != ActivityStatement.opened);
+            m_ActOpenTime.gameObject.SetActive(defaultActivity != null && defaultActivity.state != ActivityStatement.opened);
             if (m_ActOpenTime.gameObject.activeSelf)
             {
                 m_ActOpenTime.text = OpenTimeDescript(defaultActivity);
@@ -276,11 +276,11 @@ public class MainActivityNode : MonoBehaviour
                 }
                 if (string.IsNullOrEmpty(statementFormat))
                 {
-                    m_ActStatement.text = defaultActivity.ࢂ.ToString();
+                    m_ActStatement.text = defaultActivity.state.ToString();
                 }
                 else
                 {
-                    UIParamsPool.qpt.Declare("actStat", (int)defaultActivity.ࢂ);
+                    UIParamsPool.qpt.Declare("actStat", (int)defaultActivity.state);
                     m_ActStatement.text = Strings.DefaultComplateStr(statementFormat);
                 }
             }
@@ -290,7 +290,7 @@ public class MainActivityNode : MonoBehaviour
     {
         if (m_TxtLvRequired)
         {
-            int lv = defaultActivity != null ? defaultActivity.mva.muk.ࡀ : 0;
+            int lv = defaultActivity != null ? defaultActivity.Node.group.RequiredLevel : 0;
             // Shown only when a level is required and the player is below it; a level of 0 means
             // no requirement.
             m_TxtLvRequired.gameObject.SetActive(lv >0 && lv > PlayerManager.GetInstance().PlayerLevel);
@@ -359,7 +359,7 @@ public class MainActivityNode : MonoBehaviour
         else if(defaultActivity != null)
         {
             // The closed-explanation path is taken without claiming the current-node slot.
-            if(defaultActivity.mvi)
+            if(defaultActivity.IsFuncLocked)
             {
                 ShowCantOpenMessage();
             }
@@ -376,7 +376,7 @@ public class MainActivityNode : MonoBehaviour
         // through the function-open table and then the schedule table.
         if(string.IsNullOrEmpty(cantOpenFbName))
         {
-            int fid = defaultActivity.mva.muk.ࡣ;
+            int fid = defaultActivity.Node.group.RequiredFunc;
             FunctionOpen fun = MainToolkit.FoundFuncIDCondition((uint)fid);
             int cond = fun != null ? fun.ࡋ : 0;
             if(cond > 0)
@@ -403,14 +403,14 @@ public class MainActivityNode : MonoBehaviour
     /// </summary>
     void TakeAction()
     {
-        ActivityManager.ࡳ.ࢯ = defaultActivity;
+        ActivityManager.Instance.ActivityChosen = defaultActivity;
         // Clears the activity's "open" tip, keyed by the activity config's two fields.
-        TipView.TipManager.RemoveTip(string.Format("Activity.Open.{0}.{1}", defaultActivity.mvc.pil, defaultActivity.mvc.ࡋ));
+        TipView.TipManager.RemoveTip(string.Format("Activity.Open.{0}.{1}", defaultActivity.config.step, defaultActivity.config.ActivityType));
         if(!CheckTakeAction(defaultActivity))
         {
             EnableCurrentNode(this, false);
         }
-        else if(defaultActivity.mvo)
+        else if(defaultActivity.IsFb)
         {
             WindowActor.wndMgr.RedirectToWindow("ActiveDifficultyYaoQian", WindowActor.JumpType.forward);
             // Called with -1 straight after the redirect, so the index check below always fails
@@ -427,13 +427,13 @@ public class MainActivityNode : MonoBehaviour
     {
         // An index outside the activity's option range cancels and releases the slot; a valid
         // index is stored as the choice before acting.
-        if (selectedResult < 0 || selectedResult >= defaultActivity.ࠈ.Length)
+        if (selectedResult < 0 || selectedResult >= defaultActivity.Fbs.Length)
         {
             EnableCurrentNode(this, false);
         }
         else
         {
-            defaultActivity.ࠉ = selectedResult;
+            defaultActivity.ChallengeIndex = selectedResult;
             DoActionResult(defaultActivity);
         }
         return true;
@@ -445,16 +445,16 @@ public class MainActivityNode : MonoBehaviour
         {
             return false;
         }
-        if (aa.ࣀ.mvr == ActivityObject.GoActionType.none)
+        if (aa.ActionInfo.Type == ActivityObject.GoActionType.none)
         {
             return false;
         }
 
-        if (aa.ࢂ != ActivityStatement.opened)
+        if (aa.state != ActivityStatement.opened)
         {
             // Message 213 is shown only when the closed activity has no uses left; other closed
             // states fail without a message.
-            if (aa.mvg == 0)
+            if (aa.RemainingCount == 0)
             {
                 MsgCenter.ShowMessage(213);
             }
@@ -463,9 +463,9 @@ public class MainActivityNode : MonoBehaviour
 
         // A dungeon needs enough cost items and energy. When both are short, the energy case (type
         // 1) overrides the item case (type 2) because it is checked last.
-        if (aa.ࡇ == ActivityType.fb)
+        if (aa.Type == ActivityType.fb)
         {
-            FBStruct fb = aa.mvp;
+            FBStruct fb = aa.CurrentFb;
             int type = 0;
             int curr = BagData.Instance.CountItem(fb.costid);
             if (curr < fb.cost_itemCount)
@@ -504,7 +504,7 @@ public class MainActivityNode : MonoBehaviour
             }
             else if (type == 2)
             {
-                ItemPathWindow.ShowPath(TableManager.GetInstance().GetData<ItemBase>(defaultActivity.mvp.costid), WindowActor.JumpType.forward);
+                ItemPathWindow.ShowPath(TableManager.GetInstance().GetData<ItemBase>(defaultActivity.CurrentFb.costid), WindowActor.JumpType.forward);
             }
         }
         return true;
@@ -512,14 +512,14 @@ public class MainActivityNode : MonoBehaviour
 
     void DoActionResult(ActivityObject aa)
     {
-        ActivityManager.ࡳ.ࢯ = aa;
-        switch (aa.ࣀ.mvr)
+        ActivityManager.Instance.ActivityChosen = aa;
+        switch (aa.ActionInfo.Type)
         {
             case ActivityObject.GoActionType.forward:
                 {
-                    if (aa.ࡃ)
+                    if (aa.IsFb)
                     {
-                        FBStruct fb = aa.mvp;
+                        FBStruct fb = aa.CurrentFb;
                         // A positive bonus value on the dungeon turns on the bonus mode before the
                         // redirect.
                         if (fb.mapId > 0)
@@ -528,7 +528,7 @@ public class MainActivityNode : MonoBehaviour
                             DataManager.Instance.fbData.curDungeonId = fb.mapId;
                         }
                     }
-                    WindowActor.wndMgr.RedirectToWindow(aa.ࣀ.ࠒ, WindowActor.JumpType.forward);
+                    WindowActor.wndMgr.RedirectToWindow(aa.ActionInfo.Target, WindowActor.JumpType.forward);
                     EnableCurrentNode(this, false);
                 }
                 break;
@@ -536,11 +536,11 @@ public class MainActivityNode : MonoBehaviour
                 {
                     // Only an activity that allows taking sends the request, and the slot stays
                     // held until the reply. Otherwise the slot is released at once.
-                    if (aa.mvn)
+                    if (aa.HasChance)
                     {
                         CSTakeActivity request = PacketDistributed.CreatePacket(MessageID.CSTakeActivity) as CSTakeActivity;
-                        request.SetActID(aa.ࠋ);
-                        request.SetTakeTime(aa.ࢮ);
+                        request.SetActID(aa.ID);
+                        request.SetTakeTime(aa.ProgressIndex);
                         MainToolkit.Toolkit.Request(request, MessageID.SCTakeActivity,
                             new MainToolkit.RecieveNetMsgBrodcast(OnTakeActionOk));
                     }
@@ -653,7 +653,7 @@ public class MainActivityNode : MonoBehaviour
     {
         // Only a waiting activity's countdown changes over time, so its label is refreshed at most
         // once every 60 real-time seconds.
-        if(defaultActivity != null && defaultActivity.ࢂ == ActivityStatement.waitting && m_ActOpenTime &&
+        if(defaultActivity != null && defaultActivity.state == ActivityStatement.waitting && m_ActOpenTime &&
             (Time.realtimeSinceStartup - lastOpenTimeUpdate) > 60)
         {
             lastOpenTimeUpdate = Time.realtimeSinceStartup;

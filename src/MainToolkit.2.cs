@@ -120,7 +120,7 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 			return value;
 		if (m_Params.TryGetValue (name.ToLower(), out value))
 			return value;
-		return TaskDataProvider.ࢤ.getVarValue (name);
+		return TaskDataProvider.Instance.getVarValue (name);
 	}
 	
 	public bool IsReference(string name)
@@ -129,7 +129,7 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 			return true;
 		if (m_Params.ContainsKey (name.ToLower()))
 			return true;
-		return TaskDataProvider.ࢤ.IsReference (name);
+		return TaskDataProvider.Instance.IsReference (name);
 	}
 	
 	public bool isVarDeclared (string name) {

@@ -57,7 +57,7 @@ public class MissionWindow : WindowActor
 			return -1;
 		int index = -1;
 		for (int i = 0; i < m_ProcessTasks.Count; i++) {
-			if (m_ProcessTasks [i].ࢥ >= TaskState.doing) {
+			if (m_ProcessTasks [i].State >= TaskState.doing) {
 				index = i;
 			}
 		}
@@ -107,13 +107,13 @@ public class MissionWindow : WindowActor
 		
 		// These declarations run before the null check, so a null data entry would fail here
 		// first.
-		TaskDataProvider.ࢤ.DeclareCustom("type", task.myq.pua);
-		TaskDataProvider.ࢤ.DeclareCustom(new TaskVisitor("task", task));
+		TaskDataProvider.Instance.DeclareCustom("type", task.Data.MissionType);
+		TaskDataProvider.Instance.DeclareCustom(new TaskVisitor("task", task));
 		
 		if (task != null && info) {
-			info.qrs = m_MissionGrid;
-			info.ࡷ = task;
-			info.ࢰ = GetTaskReward;
+			info.m_UITaskGrid = m_MissionGrid;
+			info.TaskData = task;
+			info.m_OnRewardClick = GetTaskReward;
 		}
 	}
 
@@ -132,17 +132,17 @@ public class MissionWindow : WindowActor
 		for (int i = 0; i < m_RewardCopy.Length; i++) {
 			if (m_RewardCopy [i]) {
 				m_RewardCopy [i].gameObject.SetActive (false);
-				m_RewardCopy [i].ࡡ = true;
+				m_RewardCopy [i].IsClick = true;
 			}
 		}
 
 		this.m_BtnClose.onClick = BtnClose_Click;
 
-		this.m_MissionNum.text = TaskDataProvider.ࢤ.GetValue ("DS_8").ToString ();
+		this.m_MissionNum.text = TaskDataProvider.Instance.GetValue ("DS_8").ToString ();
 
 		// Milestone tasks are kept in id order so that list index i matches progress node i and
 		// m_TaskProcess[i].
-		this.m_ProcessTasks = TaskManager.nab.GetTaskQueue (new TaskState[] {
+		this.m_ProcessTasks = TaskManager.inst.GetTaskQueue (new TaskState[] {
 			TaskState.done,
 			TaskState.doing,
 			TaskState.complish
@@ -155,7 +155,7 @@ public class MissionWindow : WindowActor
 		for (int i = 0; i < m_TaskProcessNode.Length; i++) {
 			if (i < m_ProcessTasks.Count) {
 				BaseTask task = m_ProcessTasks [i];
-				this.m_TaskProcessNode [i].Icon = task.myq.ࡶ;
+				this.m_TaskProcessNode [i].Icon = task.Data.icon;
 				this.m_TaskProcessNode [i].onClick = ProcessNode_Click;
 				this.m_TaskProcessNode [i].IntrCheck = ProcessNode_PreClick;
 				UpdateTaskProcessNode (m_TaskProcessNode [i], task);
@@ -167,7 +167,7 @@ public class MissionWindow : WindowActor
 		
 		// The placeholder row has null data, which MissionFilter lets through for either tab.
 		this.m_MissionGrid.AddItem ("empty", null, 0, null, null, 1, false, true);
-		List<BaseTask> tasks = TaskManager.nab.GetTaskQueue (new TaskState[] {
+		List<BaseTask> tasks = TaskManager.inst.GetTaskQueue (new TaskState[] {
 			TaskState.doing,
 			TaskState.complish
 		}, new Filter<BaseTask>[] {
@@ -180,8 +180,8 @@ public class MissionWindow : WindowActor
 		this.m_MissionGrid.SetDefaultCompare (true);
 		this.m_MissionGrid.PressClick = OnTaskItemSelected;
 
-		TaskManager.nab.AddTaskRefreshCallback (OnTaskStateChanged);
-		TaskDataProvider.ࢤ.AddDataChangeCallback (OnDataChanged);
+		TaskManager.inst.AddTaskRefreshCallback (OnTaskStateChanged);
+		TaskDataProvider.Instance.AddDataChangeCallback (OnDataChanged);
 		// Toggle listeners are added last so LoadTasks(0) does not trigger a reload while setup is
 		// still running.
 		this.m_MissionGrid.ࡢ = RealTimeGrid.AutoBinding.BelongToFilter;
@@ -195,8 +195,8 @@ public class MissionWindow : WindowActor
 	{
 		base.OnDestroy ();
 
-		TaskManager.nab.RemoveTaskRefreshCallback (OnTaskStateChanged);
-		TaskDataProvider.ࢤ.RemoveDataChangeCallback (OnDataChanged);
+		TaskManager.inst.RemoveTaskRefreshCallback (OnTaskStateChanged);
+		TaskDataProvider.Instance.RemoveDataChangeCallback (OnDataChanged);
 		// Clears any open notification that this window raised before it goes away.
 		MsgCenter.InterruptNTF (null);
 	}
@@ -223,7 +223,7 @@ public class MissionWindow : WindowActor
 				return -1;
 			// Null entries sort to the end. Subtraction is used here, so ids far apart in value
 			// could overflow.
-			return x.myq.ࡋ - y.myq.ࡋ;
+			return x.Data.DropID - y.Data.DropID;
 		}
 	}
 
@@ -231,10 +231,10 @@ public class MissionWindow : WindowActor
 	{
 		// Daily and social tasks update their grid rows. Any other task can only move the
 		// milestone bar.
-		if ((task.myy & (TaskGroup.social_daily|TaskGroup.normal_daily)) != TaskGroup.none) {
+		if ((task.Group & (TaskGroup.social_daily|TaskGroup.normal_daily)) != TaskGroup.none) {
 			if (oldState == newState)
 				this.m_MissionGrid.UpdateDataView (task);
-			else if (task.ࢥ != TaskState.doing && task.ࢥ != TaskState.complish) {
+			else if (task.State != TaskState.doing && task.State != TaskState.complish) {
 				this.m_MissionGrid.RemoveItemByData (task, false);
 			} else if (this.m_MissionGrid.HasData(task)) {
 				this.m_MissionGrid.UpdateItemByData(task, TaskSortIndex (task));
@@ -258,11 +258,11 @@ public class MissionWindow : WindowActor
 			return;
 		// A node is greyed until its task reaches doing. It spins only while a reward can be
 		// claimed.
-		bool locked = (task == null || task.ࢥ < TaskState.doing);
+		bool locked = (task == null || task.State < TaskState.doing);
 		node.m_Icon.grayscale = locked;
 		TweenRotation rotation = node.GetComponentInChildren<TweenRotation>();
 		if (rotation) {
-			rotation.enabled = task != null && task.ࢥ == TaskState.complish;
+			rotation.enabled = task != null && task.State == TaskState.complish;
 			if(!rotation.enabled)
 			{
 				rotation.transform.localRotation = Quaternion.identity;
@@ -301,11 +301,11 @@ public class MissionWindow : WindowActor
 	private string TaskItemName(BaseTask task, bool alternate=false)
 	{
 		// State rank 1 puts claimable tasks first, then doing, then everything else.
-		int state = task.ࢥ == TaskState.complish ? 1 : (task.ࢥ == TaskState.doing ? 2 : 3 );
+		int state = task.State == TaskState.complish ? 1 : (task.State == TaskState.doing ? 2 : 3 );
 		// Same inversion as the sort key, but with 9999 so the value stays within four digits for
 		// the name.
-		int order = 9999 - (task.myq.ࢷ % 10000);
-		string name = MainToolkit.NameAs(state, order, task.myq.ࡋ, alternate ? "B" : "A");
+		int order = 9999 - (task.Data.Order % 10000);
+		string name = MainToolkit.NameAs(state, order, task.Data.DropID, alternate ? "B" : "A");
 		return name;
 	}
 
@@ -313,11 +313,11 @@ public class MissionWindow : WindowActor
 	{
 		if (task == null)
 			return int.MaxValue;
-		int state = task.ࢥ == TaskState.complish ? 1 : (task.ࢥ == TaskState.doing ? 2 : 3 );
+		int state = task.State == TaskState.complish ? 1 : (task.State == TaskState.doing ? 2 : 3 );
 		// Order is taken modulo 10000, so 16383 - order stays within 6384..16383 and fits the 14
 		// bits left for it; a higher ࢷ sorts earlier.
-		int order = 16383 - (task.myq.ࢷ % 10000);
-		int id = task.myq.ࡋ & 0x7fff;
+		int order = 16383 - (task.Data.Order % 10000);
+		int id = task.Data.DropID & 0x7fff;
 		// Packs the sort key into one int: bits 0-14 hold the low 15 bits of the id, bits 15-28
 		// the inverted order, bits 29-30 the state (1 complish, 2 doing, 3 other). Example: state
 		// 2, ࢷ 5, id 40 gives 40 | (16378 << 15) | (2 << 29). State 3 still fits below the sign
@@ -354,12 +354,12 @@ public class MissionWindow : WindowActor
 		// flying.
 		if (!info || IsEffectPlaying)
 			return;
-		BaseTask task = info.ࡷ;
-		if (task == null || task.ࢥ != TaskState.complish || this.m_RewardingTask != null)
+		BaseTask task = info.TaskData;
+		if (task == null || task.State != TaskState.complish || this.m_RewardingTask != null)
 			return;
 		this.m_RewardingTask = task;
 		this.m_RewardingInfo = info;
-		TaskManager.nab.GetTaskReward(OnGetTaskReward, task);
+		TaskManager.inst.GetTaskReward(OnGetTaskReward, task);
 	}
 
 	private BaseTask m_RewardingTask = null;
@@ -372,7 +372,7 @@ public class MissionWindow : WindowActor
 			// The reward only flies from the grid row when the server returned a positive ods and
 			// the row still shows the same task. Otherwise it flies from the milestone node, if
 			// the task is one.
-			if (reward != null && reward.ods > 0 && this.m_RewardingInfo && this.m_RewardingInfo.ࡷ == this.m_RewardingTask) {
+			if (reward != null && reward.ods > 0 && this.m_RewardingInfo && this.m_RewardingInfo.TaskData == this.m_RewardingTask) {
 				PlayRewardEffect (this.m_RewardingInfo);
 			} else if (m_ProcessTasks != null) {
 				int index = m_ProcessTasks.IndexOf (this.m_RewardingTask);
@@ -382,9 +382,9 @@ public class MissionWindow : WindowActor
 				}
 			}
 			RewardMsgDisplay.ShowRewardMsg ();
-			for(int j = 0; j < this.m_RewardingTask.ࠑ.Length; j++)
+			for(int j = 0; j < this.m_RewardingTask.Rewards.Length; j++)
 			{
-				TaskReward tr = this.m_RewardingTask.ࠑ[j];
+				TaskReward tr = this.m_RewardingTask.Rewards[j];
 				if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_coin)
 				{
 					AudioSystem.mnf.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
@@ -418,7 +418,7 @@ public class MissionWindow : WindowActor
 			m_RewardCopy [i].gameObject.SetActive (i < info.m_Reward.Length && info.m_Reward [i] && info.m_Reward [i].gameObject.activeSelf);
 			if (m_RewardCopy [i].gameObject.activeSelf) {
 				m_RewardCopy [i].transform.position = info.m_Reward [i].transform.position;
-				m_RewardCopy [i].ࡵ = info.ࡷ.ࠑ [i];
+				m_RewardCopy [i].reward = info.TaskData.Rewards [i];
 				count++;
 			}
 		}
@@ -434,10 +434,10 @@ public class MissionWindow : WindowActor
 		for (int i = 0; i < m_RewardCopy.Length; i++) {
 			if (!this.m_RewardCopy [i])
 				continue;
-			m_RewardCopy [i].gameObject.SetActive (task.ࠑ != null && i < task.ࠑ.Length);
+			m_RewardCopy [i].gameObject.SetActive (task.Rewards != null && i < task.Rewards.Length);
 			if (m_RewardCopy [i].gameObject.activeSelf) {
 				m_RewardCopy [i].transform.position = node.transform.position;
-				m_RewardCopy [i].ࡵ = task.ࠑ [i];
+				m_RewardCopy [i].reward = task.Rewards [i];
 				count++;
 			}
 		}
@@ -476,9 +476,9 @@ public class MissionWindow : WindowActor
 		if (index >= 0 && index < m_ProcessTasks.Count) {
 			m_TaskProcessNode [index].m_UseTween = false;
 			BaseTask task = m_ProcessTasks [index];
-			if (task.ࢥ == TaskState.doing && task.ࠑ != null && task.ࠑ.Length > 0) {
-				this.m_TaskProcessName.text = task.ࢻ;
-				this.m_TaskProcessReward.SetReward (task.ࠑ [0], false, true);
+			if (task.State == TaskState.doing && task.Rewards != null && task.Rewards.Length > 0) {
+				this.m_TaskProcessName.text = task.TName;
+				this.m_TaskProcessReward.SetReward (task.Rewards [0], false, true);
 				m_TaskProcessNode [index].m_UseTween = true;
 				if (m_TaskProcessNode [index].m_Tween) {
 					TweenCtrl.Tweener tweener = m_TaskProcessNode [index].m_Tween.GetCurve (TweenCtrl.TweenType.position, null);
@@ -505,9 +505,9 @@ public class MissionWindow : WindowActor
 			BaseTask task = m_ProcessTasks [index];
 			// Unlike a grid claim, m_RewardingInfo is not set here, so the reply falls through to
 			// the node effect.
-			if (task.ࢥ == TaskState.complish && !IsEffectPlaying && this.m_RewardingTask == null) {
+			if (task.State == TaskState.complish && !IsEffectPlaying && this.m_RewardingTask == null) {
 				this.m_RewardingTask = task;
-				TaskManager.nab.GetTaskReward (OnGetTaskReward, task);
+				TaskManager.inst.GetTaskReward (OnGetTaskReward, task);
 			}
 		}
 	}
@@ -531,13 +531,13 @@ public class MissionWindow : WindowActor
 			case 0:
 				BaseTask normalTask = target as BaseTask;
 				if (normalTask != null)
-					return normalTask.myy == TaskGroup.normal_daily && (normalTask.ࢥ == TaskState.doing || normalTask.ࢥ == TaskState.complish);
+					return normalTask.Group == TaskGroup.normal_daily && (normalTask.State == TaskState.doing || normalTask.State == TaskState.complish);
 				else
 					return true;
 			case 1:
 				BaseTask socialTask = target as BaseTask;
 				if (socialTask != null)
-					return socialTask.myy == TaskGroup.social_daily && (socialTask.ࢥ == TaskState.doing || socialTask.ࢥ == TaskState.complish);
+					return socialTask.Group == TaskGroup.social_daily && (socialTask.State == TaskState.doing || socialTask.State == TaskState.complish);
 				else
 					return true;
 			default:

@@ -65,7 +65,6 @@ public class OperateActivityManager
     public CallbackToolkit Event { get { return m_cacheToolkit; } }
     public CallbackToolkit groupEvent { get { return m_cacheToolkit; } }
     public CallbackToolkit CacheEventNotify { get { return m_cacheToolkit; } }
-    public static OperateActivityManager mzo { get { return instance; } }
 
     // HaoTian tower: the explore tokens the player holds (player attribute haoTianToken) and the
     // explores left today, as the server last sent them.
@@ -73,7 +72,6 @@ public class OperateActivityManager
     public int leftTimes;
     public int ExploreTicket { get { return haoTianToken; } }
     public int costToken { get { return haoTianToken; } }
-    public int ࢅ { get { return haoTianToken; } set { haoTianToken = value; } }
 
     /// <summary>
     /// The first activity of type T in the given state, or null.

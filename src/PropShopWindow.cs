@@ -109,7 +109,7 @@ public class PropShopWindow : ShopWindow
                 goods.m_openLevelIdx = TowerShopGoodsOpenIdx(dataTowerShop, goods.m_shopGroupId);
             }
 
-            GoodsGridItem item = itv.AddItem(MainToolkit.NameAs(goods.m_tableData.sortId), prefabItem) as GoodsGridItem;
+            GoodsGridItem item = m_Grids.AddItem(MainToolkit.NameAs(goods.m_tableData.sortId), prefabItem) as GoodsGridItem;
             item.SetGoods(goods);
 
             // Remembers the cell for the goods another window asked to focus, so it can be
@@ -118,20 +118,20 @@ public class PropShopWindow : ShopWindow
                 curTargetItem = item ;
         }
         if (GoodsManager.Instance.m_iShopId == 9)
-            itv.Reposition(false, new TowerShopCompare());
+            m_Grids.Reposition(false, new TowerShopCompare());
         else
-            itv.Reposition(false, new GridSupport.DefaultCompare());
+            m_Grids.Reposition(false, new GridSupport.DefaultCompare());
 
         if (m_CurrencyCounter)
         {
             m_CurrencyCounter.SetShopId(GoodsManager.Instance.m_iShopId);
         }
-        itv.SelectListener = OnGoodsSelected;
+        m_Grids.SelectListener = OnGoodsSelected;
 
         if (null != curTargetItem)
         {
-            int iGoodsIdx = itv.FindActiveIndex(curTargetItem.gameObject);
-            itv.Select(iGoodsIdx);
+            int iGoodsIdx = m_Grids.FindActiveIndex(curTargetItem.gameObject);
+            m_Grids.Select(iGoodsIdx);
             OnGoodsSelected(0);
 
             // The focus request is consumed once so a later opening does not select it again.
@@ -147,7 +147,7 @@ public class PropShopWindow : ShopWindow
 
     void OnGoodsSelected(int idx)
     {
-        AbyssGoodsItem goodsItem = itv.m_SelectedItem as AbyssGoodsItem;
+        AbyssGoodsItem goodsItem = m_Grids.m_SelectedItem as AbyssGoodsItem;
         // Ignores taps when no AbyssGoodsItem is selected or its confirm button is already
         // showing.
         if (!goodsItem || goodsItem.m_btnConfirm.gameObject.activeSelf)
@@ -189,7 +189,7 @@ public class PropShopWindow : ShopWindow
 
             // 用于通天塔商店内的道具cell的刷新,先临时添加
             Filter<GridItem> fil = null;
-            itv.DestroyItem(fil);
+            m_Grids.DestroyItem(fil);
 
             TableTowerShop dataTowerShop;
             var currentShow = GetTowerShopGoods(out dataTowerShop);
@@ -201,11 +201,11 @@ public class PropShopWindow : ShopWindow
                     goods.m_openLevelIdx = TowerShopGoodsOpenIdx(dataTowerShop, goods.m_shopGroupId);
                 }
 
-                GoodsGridItem item = itv.AddItem(MainToolkit.NameAs(goods.m_tableData.sortId), prefabItem) as GoodsGridItem;
+                GoodsGridItem item = m_Grids.AddItem(MainToolkit.NameAs(goods.m_tableData.sortId), prefabItem) as GoodsGridItem;
                 item.SetGoods(goods);
             }
 
-            itv.Reposition(false, false);
+            m_Grids.Reposition(false, false);
             m_bValid = true;
         }
 

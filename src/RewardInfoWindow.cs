@@ -61,7 +61,6 @@ internal class RewardInfoWindow : WindowActor
 	public static TaskReward mTaskReward { get { return Reward; } set { Reward = value; } }
 	public static TaskReward m_pTaskRew { get { return Reward; } set { Reward = value; } }
 	public static TaskReward m_task_reward { get { return Reward; } set { Reward = value; } }
-	public static TaskReward qqp { get { return Reward; } set { Reward = value; } }
 	public static TaskReward reward { get { return Reward; } set { Reward = value; } }
 	public static TaskReward rewardInfo { get { return Reward; } set { Reward = value; } }
 	public static TaskReward rt { get { return Reward; } set { Reward = value; } }

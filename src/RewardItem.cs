@@ -67,9 +67,7 @@ public class RewardItem : MonoBehaviour
 	public TaskReward TaskReward { get { return reward; } set { reward = value; } }
 	public TaskReward rewardData { get { return reward; } set { reward = value; } }
 	public TaskReward TheData { get { return reward; } set { reward = value; } }
-	public TaskReward ࡵ { get { return reward; } set { reward = value; } }
 	public bool m_CanClick { get { return IsClick; } set { IsClick = value; } }
-	public bool ࡡ { get { return IsClick; } set { IsClick = value; } }
 
 	private void OnClick()
 	{

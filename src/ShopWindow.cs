@@ -58,7 +58,6 @@ public class ShopWindow : WindowActor {
 	static WindowStack m_WindowProcessor { get { return WindowStack.instance; } }
 
 	// The shop's grid, selected goods and labels under the names the shop windows use.
-	protected GridSupport itv { get { return m_Grids; } }
 	protected ElviTix.Manager.GoodsObject focusGoods { get { return m_CurGoods; } set { m_CurGoods = value; } }
 	protected UILabel m_titleLabel { get { return m_Label; } }
 	protected ElviTix.Manager.GoodsObject m_goods { get { return m_CurGoods; } set { m_CurGoods = value; } }

@@ -315,7 +315,6 @@ public class TaskDataProvider : ExpressionBuilder.IVariablePool, ReferencePool
     public static TaskDataProvider s_instance { get { return Instance; } }
     public static TaskDataProvider m_pInstance { get { return Instance; } }
     public static TaskDataProvider ref_instance { get { return Instance; } }
-    public static TaskDataProvider ࢤ { get { return Instance; } }
     public static TaskDataProvider DataInstance { get { return Instance; } }
     public static TaskDataProvider VisitorProvider { get { return Instance; } }
     public static TaskDataProvider NumberToken { get { return Instance; } }

@@ -39,7 +39,6 @@ public class TaskManager
     public static TaskManager GetInstance() { return inst; }
     public static TaskManager instance { get { return inst; } }
     public static TaskManager m_Instance { get { return inst; } }
-    public static TaskManager nab { get { return inst; } }
     public OrderedDictionary<int, BaseTask> allTask { get { return _tasksPool; } }
     public OrderedDictionary<int, BaseTask> dTasks { get { return _tasksPool; } }
     public List<TaskReward> AchievementGood { get { return _rewards; } }

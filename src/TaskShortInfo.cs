@@ -69,11 +69,8 @@ public class TaskShortInfo : MonoBehaviour
 
 	// The row's values under the names the task windows use.
 	public RealTimeGrid m_Grid { get { return m_UITaskGrid; } set { m_UITaskGrid = value; } }
-	public RealTimeGrid qrs { get { return m_UITaskGrid; } set { m_UITaskGrid = value; } }
 	public BaseTask Data { get { return TaskData; } set { TaskData = value; } }
-	public BaseTask ࡷ { get { return TaskData; } set { TaskData = value; } }
 	public TaskItemCallback onItemClick { get { return m_OnRewardClick; } set { m_OnRewardClick = value; } }
-	public TaskItemCallback ࢰ { get { return m_OnRewardClick; } set { m_OnRewardClick = value; } }
 
 	#region Function(public)
 	public delegate void TaskItemCallback(TaskShortInfo item);

@@ -15,7 +15,7 @@ public class TowerHelpWindow : WindowActor
 	{
 		base.Start();
 
-        m_Activity = ActivityManager.ࡳ.FindActivity(9);
+        m_Activity = ActivityManager.Instance.FindActivity(9);
 
         if (m_Items != null)
         {
@@ -42,11 +42,11 @@ public class TowerHelpWindow : WindowActor
         }
 
         // Items beyond the activity's reward list do nothing.
-        if (index < 0 || index >= m_Activity.ࠑ.Length)
+        if (index < 0 || index >= m_Activity.Rewards.Length)
         {
             return;
         }
-        RewardInfoWindow.qqp = m_Activity.ࠑ[index];
+        RewardInfoWindow.Reward = m_Activity.Rewards[index];
         WindowActor.wndMgr.JumpToWindow("RewardInfoWindow", WindowActor.JumpType.forward, null, go);
     }
 

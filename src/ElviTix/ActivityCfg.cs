@@ -58,7 +58,6 @@ public class ActivityCfg : TableBase
     public int notice{ get { return m_NoticeId; } }
     public int actID{ get { return DropID; } }
     public int type{ get { return m_ActivityType; } }
-    public int ࡋ{ get { return m_ActivityType; } }
     // Columns 16 on, read when the row has them: the step of the activity (with the type it keys
     // the "open" tip), the banner sprite, the icon sprite, the state filter level the board
     // moves to after it, and the store it opens.
@@ -68,9 +67,7 @@ public class ActivityCfg : TableBase
     private int m_AdvancedLevel;
     private int m_StoreType;
     public int step{ get { return m_Step; } }
-    public int pil{ get { return m_Step; } }
     public string sprite{ get { return m_Sprite; } }
-    public string pik{ get { return m_Sprite; } }
     public string ࡑ{ get { return m_Icon; } }
     public int advancedLevel{ get { return m_AdvancedLevel; } }
     public int storeType{ get { return m_StoreType; } }

@@ -40,7 +40,6 @@ public class ActivityGroup : TableBase
     // The row under the names callers use: the title is a dictionary id, the reward count cell lists the group's activity ids
     // (0 for none), the offsets its normal and bonus-time challenge limits.
     public int ID{ get { return DropID; } }
-    public int ࡋ{ get { return DropID; } }
     public int name_id{ get { int id; int.TryParse(m_Title, out id); return id; } }
     public int[] activitiet_array{ get { return m_RewardCount; } }
     public int[] LimitCounts{ get { return m_Offsets; } }
@@ -57,9 +56,7 @@ public class ActivityGroup : TableBase
     public JArray show_stime{ get { return m_ShowStartTimes; } }
     public JArray show_etime{ get { return m_ShowEndTimes; } }
     public int RequiredLevel{ get { return m_RequiredLevel; } }
-    public int ࡀ{ get { return m_RequiredLevel; } }
     public int RequiredFunc{ get { return m_RequiredFunc; } }
-    public int ࡣ{ get { return m_RequiredFunc; } }
     public int FeatureMask{ get { return m_FeatureMask; } }
     public int levels{ get { return m_FeatureMask; } }
     public int sort{ get { return m_Sort; } }

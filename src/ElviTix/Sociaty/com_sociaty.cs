@@ -424,10 +424,10 @@ namespace ElviTix.Sociaty{
 			// Type 1 forces the contribution reward even on the feats table row.
 			if(isFeats && type!=1){
 				taskReward.attType = com.elvitix.mo.message.PlayerAttType.player_gang_feats;
-				count = tableReward.ࣁ;
+				count = tableReward.ruins_fat;
 			}else{
 				taskReward.attType = com.elvitix.mo.message.PlayerAttType.player_gang_contribution;
-				count = tableReward.ࡍ;
+				count = tableReward.ruins_contribution;
 			}
 			return TaskReward.GetIconAndBox(taskReward);
 		}
@@ -719,7 +719,7 @@ namespace ElviTix.Sociaty{
 			if( !WindowManager.Instance.findWindow("SocBattleWindow")){
 				GGameLogic.mainMapLevelId = 196612;
 				SceneManager.Instance.loadScene(SociatyManager.ࡼ.ࡆ.pgt.Boss.pgz.pxm,null,true);
-				TaskDataProvider.ࢤ.NotifyStartFb(0);
+				TaskDataProvider.Instance.NotifyStartFb(0);
 			}else{
 				foreach( PlayerAttackInfo info in playerAttacks.Values) {					
 					int index = SocialBossBattleCtrl.GetSocialBattleInstance().FindPlayer( info );

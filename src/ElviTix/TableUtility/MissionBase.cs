@@ -84,14 +84,10 @@ namespace ElviTix.TableUtility
 		public int taskType { get { return this.missionType; } }
 		public int taskTypeID { get { return this.missionType; } }
 		public int m_TaskType { get { return this.missionType; } }
-		public int pua { get { return this.missionType; } }
 		public int type1 { get { return this.category; } }
 		public int m_GroupID { get { return this.group; } }
 		public int sortId { get { return this.order; } }
-		public int ࢷ { get { return this.order; } }
-		public int ࡋ { get { return DropID; } }
 		public string descript { get { return this.description; } }
-		public string ࡶ { get { return this.icon; } }
 		// Columns 16 on, read when the row has them: the difficulty (its ten-thousands pick the
 		// frame), the kind of mark the dungeon shows (1 main mission, 2 chapter) and the guide
 		// trigger that runs while the task is in progress.

@@ -37,9 +37,7 @@ namespace ElviTix.TableUtility
 		int feats;
 		int capital;
 		public int ruins_contribution { get { return this.contribution; } }
-		public int ࡍ { get { return this.contribution; } }
 		public int ruins_fat { get { return this.feats; } }
-		public int ࣁ { get { return this.feats; } }
 		public int ruins_capital { get { return this.capital; } }
 
 		public override void init(string[] columns)
