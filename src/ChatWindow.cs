@@ -341,7 +341,7 @@ public class ChatWindow : WindowActor
 		}
 
 		// A guild id of 0 means the player has no guild.
-		if ((mChatType == ChatData.ChatType.Socity) && (SociatyManager.ࡼ.ࡩ.pfn == 0))
+		if ((mChatType == ChatData.ChatType.Socity) && (SociatyManager.Instance.myself.gang_id == 0))
 		{
 			MsgCenter.ShowMessage(208);
 			return false;
@@ -482,7 +482,7 @@ public class ChatWindow : WindowActor
 		{
 			_menuList.Add(new MenuItemData(2, GHelper.id2Str(240348)));   // 解除好友
 			_menuList.Add(new MenuItemData(4, GHelper.id2Str(240349)));   // 私聊
-			if (SociatyManager.ࡼ.ࡩ.pfn != 0)
+			if (SociatyManager.Instance.myself.gang_id != 0)
 			{
 				_menuList.Add(new MenuItemData(7, GHelper.id2Str(240350)));   // 邀请家族
 			}
@@ -535,7 +535,7 @@ public class ChatWindow : WindowActor
 		MenuItemData[] _muneItems = null;
 		if (_type == ChatData.ChatType.Private)
 		{
-			if (SociatyManager.ࡼ.ࡩ.pfn != 0)
+			if (SociatyManager.Instance.myself.gang_id != 0)
 			{
 				_muneItems = new MenuItemData[]{ new MenuItemData(1,GHelper.id2Str(240346))    // 添加好友
                 , new MenuItemData(4, GHelper.id2Str(240349))	// 密聊
@@ -551,7 +551,7 @@ public class ChatWindow : WindowActor
 		}
 		else
 		{
-			if (SociatyManager.ࡼ.ࡩ.pfn != 0)
+			if (SociatyManager.Instance.myself.gang_id != 0)
 			{
 				_muneItems = new MenuItemData[]{ new MenuItemData(6,GHelper.id2Str(240347))    // 悄悄话
                 , new MenuItemData(1, GHelper.id2Str(240346))    // 添加好友

@@ -134,7 +134,7 @@ public static class GGameLogic
 		PlayerManager.GetInstance().RemoveFunc(32768);
 		MannualBattleSelector.RecoverInfos();
 		DataManager.Instance.fbData.clear();
-		ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ = null;
+		ElviTix.Sociaty.SociatyManager.Instance.myGang = null;
 		// When the video plays, the main scene is loaded later by onVedioFinish instead of here.
 		if(!playVedio()) SceneManager.Instance.loadScene("Main");
 	}

@@ -44,11 +44,6 @@ public class MachineBeastBossSummary : WindowActor
 	/// </summary>
 	public static List<int> mPlayerTop = new List<int>();
 	// The summary's values under the names the beast's rank report sets.
-	public static int ivu { get { return mUseRank; } set { mUseRank = value; } }
-	public static int ivv { get { return mUseDam; } set { mUseDam = value; } }
-	public static int ࠊ { get { return mBossId; } set { mBossId = value; } }
-	public static List<PlayerAttackInfo> ivy { get { return mPlayerUseList; } }
-	public static List<int> ࡄ { get { return mPlayerTop; } }
 
 	public override string WindowName
 	{

@@ -18,7 +18,6 @@ public class MachineBeastEntry : MonoBehaviour
     private Effect m_bossOpenEffect;
 
     public static bool NeedShow = false;
-    public static bool ࡁ { get { return NeedShow; } set { NeedShow = value; } }
     public MapChildrenTrans mMapChild;
 
     /// <summary>

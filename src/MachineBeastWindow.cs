@@ -34,7 +34,6 @@ public class MachineBeastWindow : WindowActor
 	public static bool NeedShowResultAgain { get { return m_need_buff_change; } set { m_need_buff_change = value; } }
 	// Set while a feed (raise) request waits for its reply.
 	public bool is_feed_request;
-	public bool ixq { get { return is_feed_request; } set { is_feed_request = value; } }
 	public static bool m_req_tip_president = true;
 
 	public UILabel mTxtName;

@@ -558,7 +558,7 @@ public class MailMessageItem : MessageItem {
     {
         // Only a player whose pfn is 0 may apply. In every other case the mail is removed, since
         // the invite can no longer be used.
-        if (SociatyManager.ࡼ.ࡩ.pfn != 0)
+        if (SociatyManager.Instance.myself.gang_id != 0)
         {
             MsgCenter.ShowMessageIgnoreSame((int)Msg.无公会无法申请加入);
             removeMail();
@@ -569,7 +569,7 @@ public class MailMessageItem : MessageItem {
         // despite the parameter name.
         int TIME = int.Parse(gangName);
         // The mail is removed when the request goes out and again when it succeeds.
-        if (SociatyManager.ࡼ.ApplyJoining(ID, new MainToolkit.RecieveNetMsgBrodcast(HandleApplyJoin),TIME,true))
+        if (SociatyManager.Instance.ApplyJoining(ID, new MainToolkit.RecieveNetMsgBrodcast(HandleApplyJoin),TIME,true))
         {
             removeMail();
         }
@@ -596,7 +596,7 @@ public class MailMessageItem : MessageItem {
             MsgCenter.ShowMessage(MsgSpecialLevelForbidden);
             return;
         }
-        if (SociatyManager.ࡼ.ࡩ.pfn == 0)
+        if (SociatyManager.Instance.myself.gang_id == 0)
         {
             MsgCenter.ShowMessage((int)Msg.无法使用功能当前没有公会);
             removeMail();
@@ -665,7 +665,7 @@ public class MailMessageItem : MessageItem {
             MsgCenter.ShowMessageIgnoreSame((int)Msg.当前无法进行该操作);
             return;
         }
-        if (SociatyManager.ࡼ.ࡩ.pfn == 0)
+        if (SociatyManager.Instance.myself.gang_id == 0)
         {
             MsgCenter.ShowMessage((int)Msg.无法使用功能当前没有公会);
             removeMail();
@@ -682,7 +682,7 @@ public class MailMessageItem : MessageItem {
             MsgCenter.ShowMessageIgnoreSame((int)Msg.当前无法进行该操作);
             return;
         }
-        if (SociatyManager.ࡼ.ࡩ.pfn == 0)
+        if (SociatyManager.Instance.myself.gang_id == 0)
         {
             MsgCenter.ShowMessage((int)Msg.无法使用功能当前没有公会);
             removeMail();

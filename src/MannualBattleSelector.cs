@@ -80,17 +80,17 @@ public class MannualBattleSelector : MonoBehaviour
         AttStruct attStruct = new AttStruct();
         attStruct.ࢁ = 100004;
         attStruct.ࣈ = _society_skills;
-        SociatyManager.ࡼ.ࡩ.Update(attStruct);
-        SociatyManager.ࡼ.ࡩ.ResetTilte(GangTitle.PRESIDENT);
+        SociatyManager.Instance.myself.Update(attStruct);
+        SociatyManager.Instance.myself.ResetTilte(GangTitle.PRESIDENT);
 
         GangDetail gangDetail = new GangDetail();
         gangDetail.ࢧ = _gang_battle_rank;
-        SociatyManager.ࡼ.HandleMyGang(0, gangDetail);
+        SociatyManager.Instance.HandleMyGang(0, gangDetail);
 
         BeastInfo beastInfo = new BeastInfo();
         beastInfo.ࢃ = _machine_beast_level;
-        SociatyManager.ࡼ.ࡆ.pgt = new SociatyMachineBeast();
-        SociatyManager.ࡼ.ࡆ.pgt.InitMachineBeast(beastInfo, true);
+        SociatyManager.Instance.myGang.machinebeast = new SociatyMachineBeast();
+        SociatyManager.Instance.myGang.machinebeast.InitMachineBeast(beastInfo, true);
     }
 
     protected virtual void SetHeroInfo()

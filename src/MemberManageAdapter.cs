@@ -11,7 +11,6 @@ using ElviTix.Sociaty;
 public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 {
 	// The window this panel belongs to.
-	WindowActor ࢧ { get { return window; } }
     public TabPage membersTab;
     public TabPage applicationsTab;
     public RealTimeGrid memberGrid;
@@ -34,7 +33,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
             return int.MaxValue;
         }
 
-        int index = (4 - (int)member.pfg) << 28 | member.pfl << 16 | member.pfi;
+        int index = (4 - (int)member.m_title) << 28 | member.level << 16 | member.total_contribution;
 
         return -index;
     }
@@ -53,7 +52,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	
 	void Start()
 	{
-		ElviTix.Sociaty.GangMember member = ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ;
+		ElviTix.Sociaty.GangMember member = ElviTix.Sociaty.SociatyManager.Instance.myself;
 		this.setPanel.gameObject.SetActive(false);
 		if (applicationGrid)
 		{
@@ -64,12 +63,12 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		{
 			this.setButton.gameObject.SetActive(member.HasPermission(GangCMDID.message_manage));
 		}
-		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadMembers), ElviTix.Sociaty.GangEvent.append_member);
-		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadApplications), ElviTix.Sociaty.GangEvent.append_applicant);
-		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_DealApplicant), ElviTix.Sociaty.GangEvent.deal_applicant);
-		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
-		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
-		ElviTix.Sociaty.SociatyManager.ࡼ.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
+		ElviTix.Sociaty.SociatyManager.Instance.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadMembers), ElviTix.Sociaty.GangEvent.append_member);
+		ElviTix.Sociaty.SociatyManager.Instance.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadApplications), ElviTix.Sociaty.GangEvent.append_applicant);
+		ElviTix.Sociaty.SociatyManager.Instance.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_DealApplicant), ElviTix.Sociaty.GangEvent.deal_applicant);
+		ElviTix.Sociaty.SociatyManager.Instance.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
+		ElviTix.Sociaty.SociatyManager.Instance.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
+		ElviTix.Sociaty.SociatyManager.Instance.AddEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
 		this.quitButton.onClick = new UIEventListener.VoidDelegate(this.QuitGang_Click);
 		if (this.setButton)
 		{
@@ -78,30 +77,30 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		this.saveButton.onClick = new UIEventListener.VoidDelegate(this.SaveLVSet_Click);
 		this.handleMenu.showItem = new PopupMenu.MenuItemEvent(this.OnInitHandleMenu);
 		this.handleMenu.clickItem = new PopupMenu.MenuItemEvent(this.OnClickHandleMenu);
-		ElviTix.Sociaty.GangMember[] members = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࠤ;
+		ElviTix.Sociaty.GangMember[] members = ElviTix.Sociaty.SociatyManager.Instance.myGang.members;
 		if (members != null && members.Length > 0)
 		{
 			for (int i = 0; i < members.Length; i++)
 			{
-				this.memberGrid.AddItem("m" + members[i].ࢇ, members[i], this.sortIndexOf(members[i]), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, true, false);
+				this.memberGrid.AddItem("m" + members[i].player_id, members[i], this.sortIndexOf(members[i]), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, true, false);
 			}
 			this.memberGrid.SetDefaultCompare(true);
 			this.memberGrid.Reposition(false, false);
 		}
-		this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.pgo.ToString();
+		this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.Instance.myGang.joinLevel.ToString();
 		if (this.verifyToggle)
 		{
-			this.verifyToggle.rho = (ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࢱ == 1);
+			this.verifyToggle.rho = (ElviTix.Sociaty.SociatyManager.Instance.myGang.JoinType == 1);
 		}
-		if (this.memberCountLabel && member.ࡀ != null)
+		if (this.memberCountLabel && member.m_gang != null)
 		{
-			this.memberCountLabel.text = string.Format("{0}/{1}", member.ࡀ.pgk, GangHall.MaxMemberCountOfLv(member.ࡀ.ࠏ));
+			this.memberCountLabel.text = string.Format("{0}/{1}", member.m_gang.mGangType, GangHall.MaxMemberCountOfLv(member.m_gang.hallLevel));
 		}
-		if (ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member))
+		if (ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.accept_member))
 		{
-			ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.GetApplicants(true);
+			ElviTix.Sociaty.SociatyManager.Instance.myself.GetApplicants(true);
 		}
-		System.Collections.Generic.IList<com.elvitix.mo.message.MemberInfo> applicants = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࠆ;
+		System.Collections.Generic.IList<com.elvitix.mo.message.MemberInfo> applicants = ElviTix.Sociaty.SociatyManager.Instance.myGang.applicants;
 		if (applicants != null && applicants.Count > 0)
 		{
 			for (int i = 0; i < applicants.Count; i++)
@@ -117,19 +116,19 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 
 	void OnDestroy()
 	{
-		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadMembers), ElviTix.Sociaty.GangEvent.append_member);
-		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadApplications), ElviTix.Sociaty.GangEvent.append_applicant);
-		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_DealApplicant), ElviTix.Sociaty.GangEvent.deal_applicant);
-		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
-		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
-		ElviTix.Sociaty.SociatyManager.ࡼ.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
+		ElviTix.Sociaty.SociatyManager.Instance.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadMembers), ElviTix.Sociaty.GangEvent.append_member);
+		ElviTix.Sociaty.SociatyManager.Instance.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_LoadApplications), ElviTix.Sociaty.GangEvent.append_applicant);
+		ElviTix.Sociaty.SociatyManager.Instance.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_DealApplicant), ElviTix.Sociaty.GangEvent.deal_applicant);
+		ElviTix.Sociaty.SociatyManager.Instance.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_QuitGang), ElviTix.Sociaty.GangEvent.quit_member);
+		ElviTix.Sociaty.SociatyManager.Instance.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_UpdateAttribute), ElviTix.Sociaty.GangEvent.update_att);
+		ElviTix.Sociaty.SociatyManager.Instance.RemoveEventListener(new ElviTix.Sociaty.SEventDelegate(this.Event_MemberStatus), ElviTix.Sociaty.GangEvent.member_status);
 		this.handleMenu.showItem = null;
 		WindowActor.wndMgr.RemoveObserver(this);
 	}
 
 	void QuitGang_Click(UnityEngine.GameObject go)
 	{
-		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.quit_gang))
+		if (!ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.quit_gang))
 		{
 			MsgCenter.ShowMessageIgnoreSame(169, new string[0]);
 			return;
@@ -141,12 +140,12 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	{
 		if (result == 1)
 		{
-			if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.quit_gang))
+			if (!ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.quit_gang))
 			{
 				MsgCenter.ShowMessageIgnoreSame(169, new string[0]);
 				return true;
 			}
-			ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.QuitGang();
+			ElviTix.Sociaty.SociatyManager.Instance.myself.QuitGang();
 		}
 		return true;
 	}
@@ -155,12 +154,12 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	{
 		if (!this.setPanel.gameObject.activeSelf)
 		{
-			if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.message_manage))
+			if (!ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.message_manage))
 			{
 				MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
 				return;
 			}
-			this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.ࢱ.ToString();
+			this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.Instance.myGang.JoinType.ToString();
 			this.setPanel.gameObject.SetActive(true);
 		}
 	}
@@ -172,23 +171,23 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		{
 			return;
 		}
-		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.message_manage))
+		if (!ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.message_manage))
 		{
 			MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
 			return;
 		}
 		bool flag = this.verifyToggle && this.verifyToggle.rho;
-		ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.ApplySetJoinFilter(num, (!flag) ? 0 : 1);
+		ElviTix.Sociaty.SociatyManager.Instance.myself.ApplySetJoinFilter(num, (!flag) ? 0 : 1);
 		this.setPanel.gameObject.SetActive(false);
 	}
 	#region Grid datas event
 	void Event_LoadMembers(ElviTix.Sociaty.GangEvent evt, object sender, params object[] args)
 	{
 		ElviTix.Sociaty.GangMember gangMember = args[0] as ElviTix.Sociaty.GangMember;
-		this.memberGrid.InsertItem("m" + gangMember.ࢇ, gangMember, this.sortIndexOf(gangMember), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
-		if (this.memberCountLabel && gangMember.ࡀ != null)
+		this.memberGrid.InsertItem("m" + gangMember.player_id, gangMember, this.sortIndexOf(gangMember), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+		if (this.memberCountLabel && gangMember.m_gang != null)
 		{
-			this.memberCountLabel.text = string.Format("{0}/{1}", gangMember.ࡀ.pgk, GangHall.MaxMemberCountOfLv(gangMember.ࡀ.ࠏ));
+			this.memberCountLabel.text = string.Format("{0}/{1}", gangMember.m_gang.mGangType, GangHall.MaxMemberCountOfLv(gangMember.m_gang.hallLevel));
 		}
 	}
 
@@ -207,16 +206,16 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		ElviTix.Sociaty.GangMember member = objs[0] as ElviTix.Sociaty.GangMember;
 		if (member != null)
 		{
-			if (member.pfh)
+			if (member.is_mine)
 			{
-				WindowActor.wndMgr.CloseWindowTotally(ࢧ.qmi, false);
+				WindowActor.wndMgr.CloseWindowTotally(window.qmi, false);
 				return;
 			}
 			this.memberGrid.RemoveItemByData(member, false);
-			ElviTix.Sociaty.SociatyGang gang = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ;
+			ElviTix.Sociaty.SociatyGang gang = ElviTix.Sociaty.SociatyManager.Instance.myGang;
 			if (this.memberCountLabel && gang != null)
 			{
-				this.memberCountLabel.text = string.Format("{0}/{1}", gang.pgk, GangHall.MaxMemberCountOfLv(gang.ࠏ));
+				this.memberCountLabel.text = string.Format("{0}/{1}", gang.mGangType, GangHall.MaxMemberCountOfLv(gang.hallLevel));
 			}
 		}
 	}
@@ -227,7 +226,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	void Event_MemberStatus(ElviTix.Sociaty.GangEvent evt, object sender, params object[] objs)
 	{
 		ElviTix.Sociaty.GangMember member = objs[0] as ElviTix.Sociaty.GangMember;
-		if (member != null && member.pfh)
+		if (member != null && member.is_mine)
 		{
 			if (this.applicationsTab)
 			{
@@ -244,7 +243,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 
 	bool Applications_Interrupt(UnityEngine.GameObject go, bool selected)
 	{
-		bool flag = selected && !ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member);
+		bool flag = selected && !ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.accept_member);
 		if (flag)
 		{
 			MsgCenter.ShowMessageIgnoreSame(302, new string[0]);
@@ -265,7 +264,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		}
 		for (int i = 0; i < members.Length; i++)
 		{
-			this.memberGrid.InsertItem("m" + members[i].ࢇ, members[i], 0, new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+			this.memberGrid.InsertItem("m" + members[i].player_id, members[i], 0, new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
 		}
 	}
 
@@ -319,27 +318,27 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		{
 			return;
 		}
-		ElviTix.Sociaty.GangMember member = ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ;
-		bool isFriend = this.IsFriend(this.selectedMember.ࢇ);
+		ElviTix.Sociaty.GangMember member = ElviTix.Sociaty.SociatyManager.Instance.myself;
+		bool isFriend = this.IsFriend(this.selectedMember.player_id);
 		switch (menuIndex)
 		{
 		case 0:
-			item.gameObject.SetActive(member.pfg == GangTitle.PRESIDENT && member != this.selectedMember && this.selectedMember.pfg == GangTitle.VP);
+			item.gameObject.SetActive(member.m_title == GangTitle.PRESIDENT && member != this.selectedMember && this.selectedMember.m_title == GangTitle.VP);
 			break;
 		case 1:
 			item.gameObject.SetActive(member != this.selectedMember && this.selectedMember != null);
 			break;
 		case 2:
-			item.gameObject.SetActive(this.selectedMember != null && this.selectedMember.pfg == GangTitle.VP && member.HasPermission(GangCMDID.depose_job));
+			item.gameObject.SetActive(this.selectedMember != null && this.selectedMember.m_title == GangTitle.VP && member.HasPermission(GangCMDID.depose_job));
 			break;
 		case 3:
-			item.gameObject.SetActive(this.selectedMember != null && this.selectedMember.pfg > member.pfg && member.HasPermission(GangCMDID.expel_member));
+			item.gameObject.SetActive(this.selectedMember != null && this.selectedMember.m_title > member.m_title && member.HasPermission(GangCMDID.expel_member));
 			break;
 		case 4:
 			item.gameObject.SetActive(member != this.selectedMember && !isFriend);
 			break;
 		case 5:
-			item.gameObject.SetActive(this.selectedMember != null && member.HasPermission(GangCMDID.appoint_job) && this.selectedMember.pfg == GangTitle.MEMBER);
+			item.gameObject.SetActive(this.selectedMember != null && member.HasPermission(GangCMDID.appoint_job) && this.selectedMember.m_title == GangTitle.MEMBER);
 			break;
 		default:
 			item.BtnInteractive = false;
@@ -355,7 +354,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		case 0:
 			MsgCenter.ShowMessage(162, new MsgCenter.MsgResult(this.ConfirmTransform), new string[]
 			{
-				"playerName=" + this.selectedMember.pff
+				"playerName=" + this.selectedMember.name
 			});
 			return;
 		case 1:
@@ -375,20 +374,20 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		case 2:
 			MsgCenter.ShowMessage(155, new MsgCenter.MsgResult(this.ConfirmDepose), new string[]
 			{
-				"playerName=" + this.selectedMember.pff
+				"playerName=" + this.selectedMember.name
 			});
 			return;
 		case 3:
 			MsgCenter.ShowMessage(157, new MsgCenter.MsgResult(this.ConfirmExpel), new string[]
 			{
-				"playerName=" + this.selectedMember.pff
+				"playerName=" + this.selectedMember.name
 			});
 			return;
 		case 4:
 		{
 			com.elvitix.mo.message.CSOperateFriend operateFriend;
 			operateFriend = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as com.elvitix.mo.message.CSOperateFriend;
-			operateFriend.ࡲ = this.selectedMember.ࢇ;
+			operateFriend.ࡲ = this.selectedMember.player_id;
             operateFriend.nng = 0;
             
 			NetworkManager.pcl.SendSocketMessage(2, 10901, operateFriend);
@@ -398,7 +397,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		case 5:
 			MsgCenter.ShowMessage(154, new MsgCenter.MsgResult(this.ConfirmAppoint), new string[]
 			{
-				"playerName=" + this.selectedMember.pff
+				"playerName=" + this.selectedMember.name
 			});
 			break;
 		default:
@@ -419,10 +418,10 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	{
 		if (result == 1 && this.selectedMember != null)
 		{
-			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.gang_transfer, new object[]
+			ElviTix.Sociaty.SociatyManager.Instance.SendCmd(GangCMDID.gang_transfer, new object[]
 			{
 				"pid",
-				this.selectedMember.ࢇ,
+				this.selectedMember.player_id,
 				"title",
 				1
 			});
@@ -434,10 +433,10 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	{
 		if (result == 1 && this.selectedMember != null)
 		{
-			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.appoint_job, new object[]
+			ElviTix.Sociaty.SociatyManager.Instance.SendCmd(GangCMDID.appoint_job, new object[]
 			{
 				"pid",
-				this.selectedMember.ࢇ,
+				this.selectedMember.player_id,
 				"title",
 				2
 			});
@@ -448,10 +447,10 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	{
 		if (result == 1 && this.selectedMember != null)
 		{
-			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.depose_job, new object[]
+			ElviTix.Sociaty.SociatyManager.Instance.SendCmd(GangCMDID.depose_job, new object[]
 			{
 				"pid",
-				this.selectedMember.ࢇ,
+				this.selectedMember.player_id,
 				"title",
 				3
 			});
@@ -462,10 +461,10 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	{
 		if (result == 1 && this.selectedMember != null)
 		{
-			ElviTix.Sociaty.SociatyManager.ࡼ.SendCmd(GangCMDID.expel_member, new object[]
+			ElviTix.Sociaty.SociatyManager.Instance.SendCmd(GangCMDID.expel_member, new object[]
 			{
 				"pid",
-				this.selectedMember.ࢇ
+				this.selectedMember.player_id
 			});
 		}
 		return true;
@@ -477,14 +476,14 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		if (window && this.selectedMember != null)
 		{
 			ChatData chatData = DataManager.Instance.chatData;
-            ChatData.Contacter contacter = chatData.getContacter(this.selectedMember.ࢇ, false);
+            ChatData.Contacter contacter = chatData.getContacter(this.selectedMember.player_id, false);
 			if (contacter == null)
 			{
 				FriendInfo friendInfo = new FriendInfo();
-				friendInfo.nnl = (this.selectedMember.ࢇ);
-				friendInfo.ࠅ = (this.selectedMember.pfl);
-				friendInfo.nnq = ((!this.selectedMember.ࢮ) ? 0 : 1);
-				friendInfo.ࡕ = (this.selectedMember.pff);
+				friendInfo.nnl = (this.selectedMember.player_id);
+				friendInfo.ࠅ = (this.selectedMember.level);
+				friendInfo.nnq = ((!this.selectedMember.online) ? 0 : 1);
+				friendInfo.ࡕ = (this.selectedMember.name);
 				contacter = chatData.addContacter(friendInfo);
 			}
 			window.switchChat(ChatData.ChatType.Private, contacter);

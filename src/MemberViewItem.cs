@@ -44,33 +44,33 @@ public class MemberViewItem : GridItem
 		this.gangMember = member;
 		if (member != null)
 		{
-			this.memberId = member.ࢇ;
+			this.memberId = member.player_id;
 			this.applicant = null;
 			if (this.nameLabel)
 			{
-				this.nameLabel.text = member.pff;
+				this.nameLabel.text = member.name;
 			}
 			if (this.titleLabel)
 			{
-				this.titleLabel.text = member.ࢦ;
+				this.titleLabel.text = member.title_name;
 			}
 			if (this.levelLabel)
 			{
-				this.levelLabel.text = member.pfl.ToString();
+				this.levelLabel.text = member.level.ToString();
 			}
 			if (this.contributionLabel)
 			{
-				this.contributionLabel.text = member.ࢄ.ToString();
+				this.contributionLabel.text = member.total_contribution.ToString();
 			}
 			if (this.powerLabel)
 			{
-				this.powerLabel.text = member.ࣉ.ToString();
+				this.powerLabel.text = member.force.ToString();
 			}
 			if (this.onlineLabel)
 			{
 				int num = 0;
 				int num2 = 0;
-				if (!member.ࢮ)
+				if (!member.online)
 				{
 					JDateTime now = JDateTime.utcNow;
 					num = (int)(now.localDateTime - member.pfp.localDateTime).TotalMinutes;
@@ -106,16 +106,16 @@ public class MemberViewItem : GridItem
 			}
 			if (this.handleButton)
 			{
-				this.handleButton.BtnInteractive = !member.pfh;
+				this.handleButton.BtnInteractive = !member.is_mine;
 			}
 			if (this.beastSprite)
 			{
-				if (ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ != null)
+				if (ElviTix.Sociaty.SociatyManager.Instance.myGang != null)
 				{
-					SociatyMachineBeast beast = ElviTix.Sociaty.SociatyManager.ࡼ.ࡆ.pgt;
+					SociatyMachineBeast beast = ElviTix.Sociaty.SociatyManager.Instance.myGang.machinebeast;
 					if (beast != null)
 					{
-						this.beastSprite.gameObject.SetActive(beast.ࡘ.Contains(member.ࢇ));
+						this.beastSprite.gameObject.SetActive(beast.mRewardRecord.Contains(member.player_id));
 						return;
 					}
 					this.beastSprite.gameObject.SetActive(false);
@@ -172,21 +172,21 @@ public class MemberViewItem : GridItem
 
 	void Agree_Click(UnityEngine.GameObject go)
 	{
-		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member))
+		if (!ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.accept_member))
 		{
 			MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
 			return;
 		}
-		ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.DealApplicant(this.memberId, true);
+		ElviTix.Sociaty.SociatyManager.Instance.myself.DealApplicant(this.memberId, true);
 	}
 	void Refuse_Click(UnityEngine.GameObject go)
 	{
-		if (!ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.HasPermission(GangCMDID.accept_member))
+		if (!ElviTix.Sociaty.SociatyManager.Instance.myself.HasPermission(GangCMDID.accept_member))
 		{
 			MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
 			return;
 		}
-		ElviTix.Sociaty.SociatyManager.ࡼ.ࡩ.DealApplicant(this.memberId, false);
+		ElviTix.Sociaty.SociatyManager.Instance.myself.DealApplicant(this.memberId, false);
 	}
 	void Handle_Click(UnityEngine.GameObject go)
 	{

@@ -29,7 +29,7 @@ public class SCAdvanceATKHandler : IPacketHandler
             WorldBoss boss = SociatyManager.instance.player_sociaty_member.guild_beast.Boss;
             if (boss != null)
             {
-                boss.pgy = msg.AddAtkCount;
+                boss.times = msg.AddAtkCount;
                 boss.attack_cd = msg.CanAddAtkTime;
             }
             if (SocialBossBattleCtrl.GetSocialBattleInstance() != null)

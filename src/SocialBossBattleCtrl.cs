@@ -29,8 +29,6 @@ public class SocialBossBattleCtrl : BattleSceneManager
 
 	// The cost lists, the boss and the positions under the names the players and the beast use:
 	// players start at the random positions and walk to the fight positions.
-	public static int[] ࡣ { get { return ReliveCostList; } }
-	public static int ࡏ { get { return RebornTimeCost; } }
 	public static int[] tz { get { return BoostCostList; } }
 	public static SocialBossDummy sBossDummy
 	{

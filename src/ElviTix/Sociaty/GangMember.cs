@@ -89,9 +89,7 @@ namespace ElviTix.Sociaty {
 
         public GangTitle m_title { get { return title; } }
         public GangTitle jobTitle { get { return title; } }
-        public GangTitle pfg { get { return title; } }
         public int pid { get { return player_id; } }
-        public int ࢇ { get { return player_id; } }
         public SociatyGang gang { get { return m_gang; } }
 
         // The member under the names callers use.
@@ -107,7 +105,6 @@ namespace ElviTix.Sociaty {
         public int id { get { return player_id; } }
         public int mPlayerId { get { return player_id; } }
         public int m_roleId { get { return player_id; } }
-        public string pff { get { return name; } }
         public string playerName { get { return name; } }
         public string memberName { get { return name; } }
         public string sName { get { return name; } }
@@ -119,24 +116,16 @@ namespace ElviTix.Sociaty {
         public bool isMySelf { get { return is_mine; } }
         public bool isMyself { get { return is_mine; } }
         public bool m_isPlayer { get { return is_mine; } }
-        public bool pfh { get { return is_mine; } }
-        public int pfl { get { return level; } }
         public int mLevel { get { return level; } }
         public int memberLevel { get { return level; } }
         public int iLevel { get { return level; } }
         public int curLV { get { return level; } }
         public int score { get { return level; } }
-        public int ࣉ { get { return force; } }
         public int memberPower { get { return force; } }
-        public bool ࢮ { get { return online; } }
         public bool isOnline { get { return online; } }
         public bool isOnLine { get { return online; } }
         public bool bIsOnline { get { return online; } }
         public JDateTime pfp { get { return m_last_logout_time; } }
-        public int ࢄ { get { return total_contribution; } }
-        public int pfi { get { return total_contribution; } }
-        public string ࢦ { get { return title_name; } }
-        public SociatyGang ࡀ { get { return m_gang; } }
         public SociatyGang myGang { get { return m_gang; } }
         public SociatyGang sociatyInfo { get { return m_gang; } }
         public string gangName { get { return m_gang != null ? m_gang.Name : string.Empty; } }
@@ -148,7 +137,6 @@ namespace ElviTix.Sociaty {
         public int gangid { get { return gang_id; } }
         public int unionId { get { return gang_id; } }
         public int mHostSocietyId { get { return gang_id; } }
-        public int pfn { get { return gang_id; } }
         public int m_uID { get { return gang_id; } }
         public GangTitle gangtitle { get { return title; } }
         public int position { get { return (int)title; } }

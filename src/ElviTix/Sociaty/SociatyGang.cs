@@ -295,7 +295,6 @@ namespace ElviTix.Sociaty
         public int gangLevel { get { return hallLevel; } }
         public int m_iLevel { get { return hallLevel; } }
         public int MyLv { get { return hallLevel; } }
-        public int ࠏ { get { return hallLevel; } }
         public SociatyGang GangInfo { get { return this; } }
         public int rank { get { return Rank; } }
         public int gangrank { get { return Rank; } }
@@ -311,14 +310,11 @@ namespace ElviTix.Sociaty
         public int croe_1 { get { return darkFire; } }
         public int DarkFireCount { get { return darkFire; } }
         public int autoJoin { get { return JoinType; } }
-        public int ࢱ { get { return JoinType; } }
-        public int pgo { get { return joinLevel; } }
         public int curlvlimit { get { return joinLevel; } }
         public int memberCount { get { return m_memberCount; } }
         public int membercount { get { return m_memberCount; } }
         public int MemberCount { get { return m_memberCount; } }
         public int playerCount { get { return m_memberCount; } }
-        public int pgk { get { return m_memberCount; } }
         public int m_iMemberCount { get { return m_memberCount; } }
         public int memberNum { get { return m_memberCount; } }
         public GangMember[] Members { get { return members; } }
@@ -327,8 +323,6 @@ namespace ElviTix.Sociaty
         public GangMember[] mMembers { get { return members; } }
         public GangMember[] mFellows { get { return members; } }
         public GangMember[] propertys { get { return members; } }
-        public GangMember[] ࠤ { get { return members; } }
-        public List<MemberInfo> ࠆ { get { return applicants; } }
         public GangMember Leader { get { return president; } }
         public GangMember supreme { get { return president; } }
         public GangHall main_building { get { return hall; } }
@@ -348,7 +342,6 @@ namespace ElviTix.Sociaty
         public SociatyMachineBeast m_myMachineBeast { get { return machinebeast; } set { machinebeast = value; } }
         public SociatyMachineBeast mSociatyBeast { get { return machinebeast; } set { machinebeast = value; } }
         public SociatyMachineBeast guild_beast { get { return machinebeast; } set { machinebeast = value; } }
-        public SociatyMachineBeast pgt { get { return machinebeast; } set { machinebeast = value; } }
         public SociatyMachineBeast bossState { get { return machinebeast; } }
         public SociatyMachineBeast dataCenter { get { return machinebeast; } }
         public SociatyMachineBeast mBattleInfo { get { return machinebeast; } }

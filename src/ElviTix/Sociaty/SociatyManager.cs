@@ -75,7 +75,6 @@ namespace ElviTix.Sociaty
 
         // 单例, 我的公会 and 我自己 under the names callers use.
         public static SociatyManager instance { get { return _Instance; } }
-        public static SociatyManager ࡼ { get { return _Instance; } }
         public static SociatyManager TheOne { get { return _Instance; } }
         public static SociatyManager Singleton { get { return _Instance; } }
         public static SociatyManager single { get { return _Instance; } }
@@ -137,7 +136,6 @@ namespace ElviTix.Sociaty
         public SociatyGang m_myGang { get { return myGang; } }
         public SociatyGang playerGang { get { return myGang; } }
         public SociatyGang mSociatyInfo { get { return myGang; } }
-        public GangMember ࡩ { get { return myself; } }
         public GangMember myMember { get { return myself; } }
         public GangMember TheGangMember { get { return myself; } }
         public SociatyGang player_sociaty_member { get { return myGang; } }
@@ -149,7 +147,6 @@ namespace ElviTix.Sociaty
         public SociatyGang ownGangInfo { get { return myGang; } }
         public SociatyGang application { get { return myGang; } }
         public SociatyGang SociatyInfo { get { return myGang; } }
-        public SociatyGang ࡆ { get { return myGang; } set { myGang = value; } }
         public WorldBoss m_myMachineBeastAction { get { return myGang.machinebeast.Boss; } }
         public GangMember gangData { get { return myself; } }
         public GangMember ownMemberInfo { get { return myself; } }

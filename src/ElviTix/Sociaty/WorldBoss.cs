@@ -42,21 +42,16 @@ namespace ElviTix.Sociaty
         public long startBattleTime { get { return m_beginTime; } }
         // The boss row, its life and the boosts under the names the beast's handlers and the
         // boss battle use: the row key is the boss id and its level.
-        public int ࡢ { get { return m_rankId; } set { m_rankId = value; } }
         public int m_boss_id { get { return m_rankId; } }
         public int level { get { return m_rankId; } }
-        public SocWorldBoss pgz { get { return cfg; } }
         /// <summary>The boss's life left, as the boss info and each attack reply send it.</summary>
         public long left_life;
-        public long ࡳ { get { return left_life; } set { left_life = value; } }
-        public int pgy { get { return m_times; } set { m_times = value; } }
         public int boost_times { get { return m_times; } }
         public DateTime last_boost_time { get { return lastAttackCDEnd; } }
         public SocWorldBoss worldBossTable { get { return cfg; } }
         public SocWorldBoss index { get { return cfg; } }
         public int teamLevel { get { return m_rankId; } }
         /// <summary>The fight's end as entering it tells (SCEnterGBoss), the battle window's countdown.</summary>
-        public long ࢯ { get { return m_beginTime; } set { m_beginTime = value; } }
         /// <summary>Milliseconds of the player's last death, when a paid revive starts to count.</summary>
         private long m_lastDiedTime;
         public long pgv { get { return m_lastDiedTime; } set { m_lastDiedTime = value; } }
@@ -66,14 +61,13 @@ namespace ElviTix.Sociaty
         private int m_reviveCount;
         public int pgx { get { return m_reviveCount; } set { m_reviveCount = value; } }
         public int next_comsume_index { get { return m_reviveCount; } }
-        public int pgw { get { return m_amount; } set { m_amount = value; } }
         /// <summary>Set, the battle window only tells the fight is over and shows its summary.</summary>
         public bool m_InitFlag;
         public Monster monsterInfo { get { return cfg == null ? null : TableManager.GetInstance().GetData<Monster>(cfg.Bossid); } }
         public int power { get { return PlayerManager.GetInstance().mfight_max; } }
         // The guild beast's buffs: their description ids and the levels they unlock at.
-        public int[] mBuffIntroduce { get { return SociatyManager.ࡼ.ࡆ.pgt.BeastTable.pxb; } }
-        public int[] mBuffUnlockLevel { get { return SociatyManager.ࡼ.ࡆ.pgt.BeastTable.pxa; } }
+        public int[] mBuffIntroduce { get { return SociatyManager.Instance.myGang.machinebeast.BeastTable.pxb; } }
+        public int[] mBuffUnlockLevel { get { return SociatyManager.Instance.myGang.machinebeast.BeastTable.mBuffLv; } }
 
         public bool WarState
         {
@@ -295,21 +289,17 @@ namespace ElviTix.Sociaty
         }
 
         // The record under the names callers use.
-        public int ࠂ { get { return id; } }
         public int mPlayerID { get { return id; } }
         public int m_player_id { get { return id; } }
         public int m_roleId { get { return id; } }
         public int playerGuid { get { return id; } }
         public string mName { get { return name; } }
         public string m_name { get { return name; } }
-        public int phd { get { return hor; } set { hor = value; } }
         public int mDamagePoint { get { return hor; } }
         public int totalinjure { get { return hor; } }
         public int m_total_har { get { return hor; } }
         public int value { get { return hor; } }
         public int m_last_harm { get { return talVal; } }
-        public int ࡣ { get { return max; } set { max = value; } }
-        public GBChgState ࢉ { get { return state; } set { state = value; } }
         public GBChgState beat_state { get { return state; } }
         public GBChgState m_damage_state { get { return state; } set { state = value; } }
         public int m_hero_id { get { return m_heroId; } set { m_heroId = value; } }

@@ -11,7 +11,7 @@ namespace ElviTix.Sociaty{
 		
 		public string IconName{
 			get{
-				return beastTable.pwy;
+				return beastTable.mAnimalIcon;
 			}
 
 		}
@@ -25,7 +25,7 @@ namespace ElviTix.Sociaty{
 
 		public int Level{
 			get{
-				return beastTable.ࡋ;
+				return beastTable.DropID;
 			}
 
 		}
@@ -45,7 +45,7 @@ namespace ElviTix.Sociaty{
 
 		public int UpgradeExp{
 			get{
-				return beastTable.pxc;
+				return beastTable.SocLvUpCost;
 			}
 
 		}
@@ -281,7 +281,7 @@ namespace ElviTix.Sociaty{
 
 		public int RaiseLimit{
 			get{
-				return beastTable.ࡀ;
+				return beastTable.CapacityLimit;
 			}
 
 		}
@@ -342,7 +342,6 @@ namespace ElviTix.Sociaty{
 				return ids;
 			}
 		}
-		public List<int> ࡘ { get { return mRewardRecord; } }
 		public List<TaskReward> chatRewardList { get { return rewards; } }
 		public List<TaskReward> cur_beast_raise_reward_list { get { return rewards; } set { rewards = value; } }
 		public bool mHasCanDonate { get { return showRaiseTip; } }
@@ -386,7 +385,7 @@ namespace ElviTix.Sociaty{
 		public int Compare( PlayerAttackInfo x, PlayerAttackInfo y ) {
 		// Sorts by damage in descending order, so the highest damage ranks first; ties keep equal
 		// rank order only as the sort happens to leave them.
-		return x.phd < y.phd ? 1 : ( x.phd > y.phd ? -1 : 0 );
+		return x.hor < y.hor ? 1 : ( x.hor > y.hor ? -1 : 0 );
 		}
 		
 		}
@@ -399,13 +398,13 @@ namespace ElviTix.Sociaty{
 			list.Sort(new PlayerAttAckCompare());
 			// The rank is one-based; the local player must be present in the attack map, or the
 			// lookup above throws.
-			MachineBeastBossSummary.ivu = list.IndexOf(player)+1;
-			MachineBeastBossSummary.ࠊ = boss.ࡢ;
-			MachineBeastBossSummary.ivv = player.phd;
+			MachineBeastBossSummary.mUseRank = list.IndexOf(player)+1;
+			MachineBeastBossSummary.mBossId = boss.rankId;
+			MachineBeastBossSummary.mUseDam = player.hor;
 			// The summary lists are appended to, not replaced, so they must be cleared elsewhere
 			// between fights.
-			MachineBeastBossSummary.ivy.AddRange(list);
-			MachineBeastBossSummary.ࡄ.AddRange(playerAttacks.Keys);
+			MachineBeastBossSummary.mPlayerUseList.AddRange(list);
+			MachineBeastBossSummary.mPlayerTop.AddRange(playerAttacks.Keys);
 		}
 
 		public string[] GetRewardIconAndBox( bool isFeats , out int count, int type = 0)
@@ -442,14 +441,14 @@ namespace ElviTix.Sociaty{
 			int i = 1;
 			while (true)
 			{
-				TableUtility.SocMachineBeast next = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(beastTable.ࡋ + i++);
+				TableUtility.SocMachineBeast next = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(beastTable.DropID + i++);
 				if (next == null){
 					return null;
 				}
-				if (next.pxa[ForBuff] > beastTable.pxa[ForBuff]){
+				if (next.mBuffLv[ForBuff] > beastTable.mBuffLv[ForBuff]){
 					int[] output = new int[3];
-					output[0] = next.ࡋ;
-					output[1] = next.pxa[ForBuff];
+					output[0] = next.DropID;
+					output[1] = next.mBuffLv[ForBuff];
 					output[2] = next.pxb[ForBuff];
 					return output;
 				}
@@ -467,10 +466,10 @@ namespace ElviTix.Sociaty{
 			bool result = false;
 			// The length of the other row sets the loop range, so this row's buff array must be at
 			// least as long.
-			diffs = new bool[ other.pxa.Length ];
-			for (int i = 0; i < other.pxa.Length; i++)
+			diffs = new bool[ other.mBuffLv.Length ];
+			for (int i = 0; i < other.mBuffLv.Length; i++)
 			{
-				if (BeastTable.pxa[i] != other.pxa[i])
+				if (BeastTable.mBuffLv[i] != other.mBuffLv[i])
 				{
 					diffs[i] = true;
 					result = true;
@@ -520,8 +519,8 @@ namespace ElviTix.Sociaty{
 			// null and the next lines would throw.
 			beastTable = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(Mathf.Min(info.ࢃ, MainToolkit.ConstInteger(246)));
 			currentLayer = info.ࡏ;
-			dropPackId = beastTable.ࢫ[info.ࢍ];
-			dropWeight = beastTable.pxe[info.ࢍ];
+			dropPackId = beastTable.CapcityPools[info.ࢍ];
+			dropWeight = beastTable.CapcityProbably[info.ࢍ];
 			// Drop pack and weight are picked by the same index from two parallel table arrays, so
 			// both arrays must be at least that long for every index the server sends.
 			experience = info.ota;
@@ -573,10 +572,10 @@ namespace ElviTix.Sociaty{
 
 			// Raise records and boss state are only requested once the manager holds guild data,
 			// so a player outside a guild sends no requests here.
-			if( SociatyManager.ࡼ.ࡆ != null ){
+			if( SociatyManager.Instance.myGang != null ){
 				com.elvitix.mo.message.CSGetRaiseRecords packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetRaiseRecords) as com.elvitix.mo.message.CSGetRaiseRecords;
 				MainToolkit.Toolkit.Request( packet, com.elvitix.mo.message.MessageID.SCGetRaiseRecords, UModule.Net.NetworkManager.ServerType.Chat);
-				MachineBeastEntry.ࡁ = true;
+				MachineBeastEntry.NeedShow = true;
 				
 				com.elvitix.mo.message.CSGetGBoss bossPacket = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSGetGBoss) as com.elvitix.mo.message.CSGetGBoss;
 				MainToolkit.Toolkit.Request(bossPacket, com.elvitix.mo.message.MessageID.SCGetGBoss, UModule.Net.NetworkManager.ServerType.Chat);
@@ -586,7 +585,7 @@ namespace ElviTix.Sociaty{
 		public void Donate( com.elvitix.mo.message.RaiseType type ) {
 			MachineBeastWindow mb = WindowManager.Instance.findWindow("MachineBeastWindow") as MachineBeastWindow ;
 			if( null != mb ){
-				mb.ixq = true;
+				mb.is_feed_request = true;
 			}
 			com.elvitix.mo.message.CSRaiseBeast packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSRaiseBeast) as com.elvitix.mo.message.CSRaiseBeast;
 			packet.otv = (int)type;
@@ -618,8 +617,8 @@ namespace ElviTix.Sociaty{
 					}
 				}
 			}else{
-				dropPackId = beastTable.ࢫ[info.ࢍ];
-				dropWeight = beastTable.pxe[info.ࢍ];
+				dropPackId = beastTable.CapcityPools[info.ࢍ];
+				dropWeight = beastTable.CapcityProbably[info.ࢍ];
 			}
 			currentLayer = info.ࡏ;
 			// The previous boss time is kept so the change can be classified after the new values
@@ -668,7 +667,7 @@ namespace ElviTix.Sociaty{
 		public void  UpdAttackInfo( com.elvitix.mo.message.SCAtkBoss msg) {			
 			UpdChgInfo( msg.ࣄ );
 			if( Boss != null ) {
-				Boss.ࡳ = msg.ࢁ;	
+				Boss.left_life = msg.ࢁ;	
 			}
 
 			// The lookup assumes UpdChgInfo has just added this player, so the key is always
@@ -703,10 +702,10 @@ namespace ElviTix.Sociaty{
 			}
 			
 			boss.pgx = msg.oyj.oul;
-			boss.pgy = msg.oyj.oun;
+			boss.times = msg.oyj.oun;
 			boss.pgv = msg.oyj.ࡹ;
-			boss.pgw = msg.oyj.oup;
-			boss.ࢯ = msg.oyk;
+			boss.amount = msg.oyj.oup;
+			boss.m_beginTime = msg.oyk;
 			
 			UpdateBossInfo( msg.ࠒ );
 			for( int i = 0 ; i < msg.ࢯ ; ++i ){
@@ -718,14 +717,14 @@ namespace ElviTix.Sociaty{
 			// button.
 			if( !WindowManager.Instance.findWindow("SocBattleWindow")){
 				GGameLogic.mainMapLevelId = 196612;
-				SceneManager.Instance.loadScene(SociatyManager.ࡼ.ࡆ.pgt.Boss.pgz.pxm,null,true);
+				SceneManager.Instance.loadScene(SociatyManager.Instance.myGang.machinebeast.Boss.cfg.pxm,null,true);
 				TaskDataProvider.Instance.NotifyStartFb(0);
 			}else{
 				foreach( PlayerAttackInfo info in playerAttacks.Values) {					
 					int index = SocialBossBattleCtrl.GetSocialBattleInstance().FindPlayer( info );
-					if( index >= 0 && info.ࢉ == com.elvitix.mo.message.GBChgState.DIED ){
+					if( index >= 0 && info.state == com.elvitix.mo.message.GBChgState.DIED ){
 						SocialBossBattleCtrl.GetSocialBattleInstance().KillPlayerDummy( index );
-						if( info.ࠂ == PlayerManager.GetInstance().mid )
+						if( info.id == PlayerManager.GetInstance().mid )
 						{
 							SocialBossBattleCtrl.GetSocialBattleInstance().SetReviveBt(true);
 						}
@@ -742,8 +741,8 @@ namespace ElviTix.Sociaty{
 				if( boss == null ) {
 					boss = new WorldBoss();
 				}
-				boss.ࡢ = info.ovc;
-				boss.ࡳ = info.ࢱ;
+				boss.rankId = info.ovc;
+				boss.left_life = info.ࢱ;
 			}
 			else if(info.ovd == (int)com.elvitix.mo.message.GBossState.WIN ||
 			         info.ovd == (int)com.elvitix.mo.message.GBossState.FAIL ) {
@@ -767,9 +766,9 @@ namespace ElviTix.Sociaty{
 				
 				notify(DataChangeType.newPlayer , playerAttacks[ info.our ]);
 			}else{
-                playerAttacks[ info.our ].phd = info.ouu;
-				playerAttacks[ info.our ].ࡣ = info.ouv;
-				playerAttacks[ info.our ].ࢉ = (com.elvitix.mo.message.GBChgState)info.oux;
+                playerAttacks[ info.our ].hor = info.ouu;
+				playerAttacks[ info.our ].max = info.ouv;
+				playerAttacks[ info.our ].state = (com.elvitix.mo.message.GBChgState)info.oux;
 			}
 		}
 
@@ -786,13 +785,13 @@ namespace ElviTix.Sociaty{
 			// Within the configured window since the boss time, a paid revive is requested; if the
 			// player lacks enough of that currency, the shop opens for the shortfall and nothing
 			// is sent. For example, with a cost of 50 and 30 held, the shop is asked for 20.
-			if( ( MoDateUtil.worldTime - boss.phb ).TotalMilliseconds <= SocialBossBattleCtrl.ࡏ ){
+			if( ( MoDateUtil.worldTime - boss.phb ).TotalMilliseconds <= SocialBossBattleCtrl.RebornTimeCost ){
 				packet.oty = 1;
 				// The config index is clamped into the cost array, so an out-of-range value uses
 				// the first or last price instead of throwing.
-				int index = Mathf.Clamp( SociatyManager.ࡼ.ࡆ.pgt.Boss.pgx, 0, SocialBossBattleCtrl.ࡣ.Length-1 );
-				if( PlayerManager.GetInstance().PlayerRealMoney < SocialBossBattleCtrl.ࡣ[index] ){
-					PropShopWindow.BuyDiamond(SocialBossBattleCtrl.ࡣ[index] - (int)PlayerManager.GetInstance().PlayerRealMoney);
+				int index = Mathf.Clamp( SociatyManager.Instance.myGang.machinebeast.Boss.pgx, 0, SocialBossBattleCtrl.ReliveCostList.Length-1 );
+				if( PlayerManager.GetInstance().PlayerRealMoney < SocialBossBattleCtrl.ReliveCostList[index] ){
+					PropShopWindow.BuyDiamond(SocialBossBattleCtrl.ReliveCostList[index] - (int)PlayerManager.GetInstance().PlayerRealMoney);
 					return;			
 				}
 			}else{
@@ -809,7 +808,7 @@ namespace ElviTix.Sociaty{
 		public void AdvanceATK( MainToolkit.RecieveNetMsgBrodcast callback){
 			// Same clamp rule as revive: out-of-range config values map to the nearest end of the
 			// price array.
-			int index = Mathf.Clamp( SociatyManager.ࡼ.ࡆ.pgt.Boss.pgy, 0, SocialBossBattleCtrl.tz.Length-1 );
+			int index = Mathf.Clamp( SociatyManager.Instance.myGang.machinebeast.Boss.times, 0, SocialBossBattleCtrl.tz.Length-1 );
 			if( PlayerManager.GetInstance().PlayerGold < SocialBossBattleCtrl.tz[index] ){
 				PropShopWindow.BuyCoin(SocialBossBattleCtrl.tz[index] - (int)PlayerManager.GetInstance().PlayerGold);
 				return;			
@@ -1088,13 +1087,13 @@ namespace ElviTix.Sociaty{
 		
 		private bool firstTime = true;
 		public bool RedirectToWindow(string name,WindowActor.JumpType jumpType){
-			if( SociatyManager.ࡼ == null ){
+			if( SociatyManager.Instance == null ){
 				return false;
 			}
 			// The first redirect, or any redirect without guild data, syncs the guild attributes
 			// first and chooses the window in the callback; later redirects go straight to the
 			// guild window.
-			if( firstTime || SociatyManager.ࡼ.ࡆ == null ){
+			if( firstTime || SociatyManager.Instance.myGang == null ){
                 HeroToolkit.SyncPlayerAtt(new MainToolkit.RecieveNetMsgBrodcast(OnRecive),com.elvitix.mo.message.PlayerAttType.player_gang_id,com.elvitix.mo.message.PlayerAttType.player_gang_title,com.elvitix.mo.message.PlayerAttType.player_gang_contribution,com.elvitix.mo.message.PlayerAttType.player_gang_feats);
                 firstTime = false;
 			}else{
@@ -1107,7 +1106,7 @@ namespace ElviTix.Sociaty{
 			if( result == 0 ){
 				// A guild id of zero means the player has no guild, so the join window opens
 				// instead.
-				if( SociatyManager.ࡼ.ࡩ.pfn == 0 ){
+				if( SociatyManager.Instance.myself.gang_id == 0 ){
 					WindowActor.wndMgr.RedirectBy(this, "SociatyJoin" );
 				}else{
 					WindowActor.wndMgr.RedirectBy(this, "Sociaty" );

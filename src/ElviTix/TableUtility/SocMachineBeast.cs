@@ -116,21 +116,14 @@ namespace ElviTix.TableUtility {
 		}
 		// The row under the names the machine beast reads: the row key is the beast's level, the
 		// pools and their probabilities are the drop packs and their weights.
-		public int ࡋ { get { return DropID; } }
-		public int[] ࢫ { get { return capcityPools; } }
-		public int[] pxe { get { return capcityProbably; } }
-		public int pxc { get { return socLvUpCost; } }
-		public int ࡀ { get { return capacityLimit; } }
 		// Columns 19 on: the beast's name, icon, buffs, boss layers, rewards, look and diamond price.
 		public int pwx { get { return nameId; } }
-		public string pwy { get { return iconName; } }
 		public string mAnimalIcon { get { return iconName; } }
 		public string pwz { get { return buffIds; } }
 		public int ࢧ { get { return layerCount; } }
 		public int ࢀ { get { return rewardLevel; } }
 		public int ࢋ { get { return featsRewardId; } }
 		public int ࣆ { get { return contributionRewardId; } }
-		public int[] pxa { get { return buffLevels; } }
 		public int[] mBuffLv { get { return buffLevels; } }
 		public int[] pxb { get { return buffValues; } }
 		public int mBodyIndex { get { return bodyIndex; } }
