@@ -192,7 +192,7 @@ public class AIExtraEffect : MonoBehaviour
             return null;
         }
         ElviTix.TableUtility.Monster data = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Monster), summonMonsterId) as ElviTix.TableUtility.Monster;
-        MonsterDummy summon = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, data.ࠈ, mtarget.msf.mnQualityLevel, data);
+        MonsterDummy summon = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, data.ModelName, mtarget.msf.mnQualityLevel, data);
         if (null != summon)
         {
             //有可能是监控者怪物。
@@ -202,10 +202,10 @@ public class AIExtraEffect : MonoBehaviour
             }
 
             //设置属性。
-            for (int i = 0; i < data.ࡋ.Length && i < 3; i++)
+            for (int i = 0; i < data.StatusData.Length && i < 3; i++)
             {
                 //key: F000025 技能怪物属性基础系数
-                summon.msf.m_gainAppendCoefficients[i] = data.ࡋ[i] * 0.01f;
+                summon.msf.m_gainAppendCoefficients[i] = data.StatusData[i] * 0.01f;
             }
             //META等级怪物 攻击、防御属性加成
             if (GGameLogic.mainMapLevelId == (int)ElviTix.Teleport.MapType.Meta && SkyPath.instance.fightStage != null)
@@ -215,10 +215,10 @@ public class AIExtraEffect : MonoBehaviour
                 summon.msf.m_gainAppendCoefficients[2] *= SkyPath.instance.fightStage.dataTower.ࢎ;
             }
             //设定属性。
-            summon.msf.ResetTalentSkill(data.ࢿ, data.ࢅ, data.ࠇ);
-            summon.ParseExtraEffectAI(data.ࣂ);
+            summon.msf.ResetTalentSkill(data.ActiveSkill, data.InnateSkill, data.PassiveSkill);
+            summon.ParseExtraEffectAI(data.StartBattle);
             summon.msf.UpdateFightAttribute();
-            summon.msf.mFightAttribute[0].mp += data.puk;
+            summon.msf.mFightAttribute[0].mp += data.Attack;
             //创建模型和资源。
             BattleSceneManager.GetInstance().CreateModelResourceImmediately(summon);
             //特殊颜色。

@@ -480,7 +480,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        if (a.mSkillData.ࢹ == 3)
+        if (a.mSkillData.SkillType == 3)
         {
             a.hitTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.mSkillData.ࢣ, TargetType.NonePet);
         }
@@ -507,7 +507,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             int buffId = int.Parse(item);
             TableBuff buff = TableManager.GetInstance().GetData<TableBuff>(buffId);
-            if (buff.ࢀ == 13)
+            if (buff.m_BuffType == 13)
             {
                 aqs.AddBuff(buff, this, null);
             }
@@ -522,21 +522,21 @@ public abstract class ActorDummy : MonoBehaviour
     {
         for(int i = 0; i< ࡑ.Count; i++)
         {
-            if (ࡑ[i].ࢀ == 13)
+            if (ࡑ[i].m_BuffType == 13)
             {
                 aqs.AddBuff(ࡑ[i], this, null);
             }
-            else if(ࡑ[i].ࢀ == -1)
+            else if(ࡑ[i].m_BuffType == -1)
             {
-                List<ActorDummy> enemies = TargetDetector.FindTargetByID(GetEnemyList(), ࡑ[i].pyq);
+                List<ActorDummy> enemies = TargetDetector.FindTargetByID(GetEnemyList(), ࡑ[i].m_HeroTableID);
                 for (int j = 0; j < enemies.Count; j++)
                 {
                     enemies[j].msl.AddBuff(ࡑ[i], this, null);
                 }
             }
-            else if(ࡑ[i].ࢀ == -2)
+            else if(ࡑ[i].m_BuffType == -2)
             {
-                List<ActorDummy> friends = TargetDetector.FindTargetByID(GetFriendList(), ࡑ[i].pyq);
+                List<ActorDummy> friends = TargetDetector.FindTargetByID(GetFriendList(), ࡑ[i].m_HeroTableID);
                 for (int j = 0; j < friends.Count; j++)
                 {
                     friends[j].msl.AddBuff(ࡑ[i], this, null);
@@ -806,7 +806,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             Effect ef = EffectManager.mtp.play (id, msi, target.msi, OnEffectCallBack, ࡒ);
             target.AddEffect (ef);
-            if (ef.mTableEffect.pzh == 6)
+            if (ef.mTableEffect.m_CategoryType == 6)
             {
                 AddEffect (ef);
             }
@@ -1007,7 +1007,7 @@ public abstract class ActorDummy : MonoBehaviour
             int evtId = 0;
             if (int.TryParse(eventIDs[i], out evtId))
             {
-                AddEquipmentSkill(evtId, affix.ࡋ);
+                AddEquipmentSkill(evtId, affix.skillLevel);
             }
         }
     }
@@ -1989,7 +1989,7 @@ public abstract class ActorDummy : MonoBehaviour
                         !target.msl.HasBuff(skill.mExtraEffect.enemyKillAddBuff[i].buff, skill.mExtraEffect.enemyKillAddBuff[i].buff_id, skill.mExtraEffect.enemyKillAddBuff[i].para))
                     {
                         TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.enemyKillAddBuff[i].value) as TableBuff;
-                        if (buff.ࢀ == 0)
+                        if (buff.m_BuffType == 0)
                         {
                             target.msl.AddBuff(skill.mExtraEffect.enemyKillAddBuff[i].value, this, ࡒ);
                             if (0 != skill.mExtraEffect.enemyKillAddBuff[i].effect)
@@ -2017,7 +2017,7 @@ public abstract class ActorDummy : MonoBehaviour
 
                 if (skill.mExtraEffect.ࡤ > 0)
                 {
-                    target.ChangeMp(-target.ࡒ.mSkillData.ࡅ * skill.mExtraEffect.ࡤ, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(-target.ࡒ.mSkillData.costEnergy * skill.mExtraEffect.ࡤ, DamageInfoManager.NumberLevel.Normal);
                     skill.mExtraEffect.TriggerEffect(this, 13);
                 }
                 if (skill.mExtraEffect.ࡣ > 0)
@@ -2091,7 +2091,7 @@ public abstract class ActorDummy : MonoBehaviour
                 }
             }
 
-            switch ((SkillManager.SkillEffect)skill.mSkillData.ࢹ)
+            switch ((SkillManager.SkillEffect)skill.mSkillData.SkillType)
             {
                 case SkillManager.SkillEffect.Hurt:
                     ProcessHurtEffect(skill, target);
@@ -2133,7 +2133,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
         }
-        if (numPercent <= buff.pys + bonus)
+        if (numPercent <= buff.iHitRatio + bonus)
         {
             target.msl.AddBuff(buff, this, skill);
         }
@@ -2148,11 +2148,11 @@ public abstract class ActorDummy : MonoBehaviour
         for (int i = 0, to = skill.exm.Count; i < to; i++)
         {
             TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.exm[i]) as TableBuff;
-            if (buff.ࢀ == 0)
+            if (buff.m_BuffType == 0)
             {
                 float numPercent = UnityEngine.Random.Range(0f, 100f);
                 float bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100;
-                if (numPercent <= buff.pys + bonus)
+                if (numPercent <= buff.iHitRatio + bonus)
                 {
                     target.msl.AddBuff(buff, this, skill);
                 }
@@ -2170,10 +2170,10 @@ public abstract class ActorDummy : MonoBehaviour
             LogManager.GetInstance().LogError(this + " 没有攻击目标.");
             return;
         }
-        if(buff.ࢀ == 0)
+        if(buff.m_BuffType == 0)
         {
             float numPercent = UnityEngine.Random.Range(0f, 100f);
-            if (numPercent <= buff.pys)
+            if (numPercent <= buff.iHitRatio)
             {
                 aqt.msl.AddBuff(buff, this, null);
             }
@@ -2196,17 +2196,17 @@ public abstract class ActorDummy : MonoBehaviour
     public void ProcessSkillBuff(TableBuff buff, SkillInfo skill, int addon = 0)
     {
         List<ActorDummy> targets = null;
-        if (buff.ࢀ > 0)
+        if (buff.m_BuffType > 0)
         {
-            targets = TargetDetector.FindMainTarget (this, GetFriendList (), GetEnemyList (), buff.ࢀ, TargetType.All);
+            targets = TargetDetector.FindMainTarget (this, GetFriendList (), GetEnemyList (), buff.m_BuffType, TargetType.All);
         }
-        else if (buff.ࢀ == -1)
+        else if (buff.m_BuffType == -1)
         {
-            targets = TargetDetector.FindTargetByID(GetEnemyList(), buff.pyq);
+            targets = TargetDetector.FindTargetByID(GetEnemyList(), buff.m_HeroTableID);
         }
-        else if(buff.ࢀ == -2)
+        else if(buff.m_BuffType == -2)
         {
-            targets = TargetDetector.FindTargetByID(GetFriendList(), buff.pyq);
+            targets = TargetDetector.FindTargetByID(GetFriendList(), buff.m_HeroTableID);
             if (targets.Count > 0)
             {
                 if(!HasEffect(601077))
@@ -2232,7 +2232,7 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
                 }
-                if (numPercent <= buff.pys + bonus)
+                if (numPercent <= buff.iHitRatio + bonus)
                 {
                     targets[i].msl.AddBuff(buff, this, skill);
                     if (0 != addon)
@@ -2556,9 +2556,9 @@ public abstract class ActorDummy : MonoBehaviour
                     Buff bf1 = aqs.GetFirstBuff (BuffPool.ࡢ);
                     // Adds the buff when one hit exceeds ࢅ percent of max HP, except for the
                     // ending skill.
-                    if (orgDam / (float)target.msf.mFightAttribute[0].hp > bf1.m_Info.ࢅ / 100f)
+                    if (orgDam / (float)target.msf.mFightAttribute[0].hp > bf1.m_Info.iParamA / 100f)
                     {
-                        target.msl.AddBuff (bf1.m_Info.ࢆ, this, ࡒ);
+                        target.msl.AddBuff (bf1.m_Info.iParamB, this, ࡒ);
                     }
                 }
             }
@@ -2690,7 +2690,7 @@ public abstract class ActorDummy : MonoBehaviour
                         target.msl.HasBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].buff, skill.mExtraEffect.v_CriticalAndAddBuff[i].buff_id, skill.mExtraEffect.v_CriticalAndAddBuff[i].para))
                     {
                         TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.v_CriticalAndAddBuff[i].value) as TableBuff;
-                        if (buff.ࢀ == 0)
+                        if (buff.m_BuffType == 0)
                         {
                             target.msl.AddBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].value, this, ࡒ);
                             if (0 != skill.mExtraEffect.v_CriticalAndAddBuff[i].effect)
@@ -2835,11 +2835,11 @@ public abstract class ActorDummy : MonoBehaviour
             ActorDummy sumDummy = null;
             if (IsMonster())
             {
-                sumDummy = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, sumInfo.ࠈ, sumInfo.puj, sumInfo);
+                sumDummy = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, sumInfo.ModelName, sumInfo.Mesh, sumInfo);
             }
             else
             {
-                sumDummy = HeroManager.GetInstance().CreateHeroDummy(sumInfo.ࠈ, sumInfo.puj, (int)msf.mHeroNextLv);
+                sumDummy = HeroManager.GetInstance().CreateHeroDummy(sumInfo.ModelName, sumInfo.Mesh, (int)msf.mHeroNextLv);
             }
 
             if (null != sumDummy)
@@ -2851,14 +2851,14 @@ public abstract class ActorDummy : MonoBehaviour
                 }
 
                 // At most three entries are copied, as percentages; 150 becomes 1.5.
-                for (int j = 0; j < sumInfo.ࡋ.Length && j < 3; j++)
+                for (int j = 0; j < sumInfo.StatusData.Length && j < 3; j++)
                 {
-                    sumDummy.msf.m_gainAppendCoefficients[j] = sumInfo.ࡋ[j] * 0.01f;
+                    sumDummy.msf.m_gainAppendCoefficients[j] = sumInfo.StatusData[j] * 0.01f;
                 }
 
-                sumDummy.msf.ResetTalentSkill(sumInfo.ࢿ, sumInfo.ࢅ, sumInfo.ࠇ);
+                sumDummy.msf.ResetTalentSkill(sumInfo.ActiveSkill, sumInfo.InnateSkill, sumInfo.PassiveSkill);
                 sumDummy.msf.UpdateFightAttribute(aqi);
-                sumDummy.msf.mFightAttribute[0].mp = (MyFloat)((float)sumDummy.msf.mFightAttribute[0].mp  + sumInfo.puk);
+                sumDummy.msf.mFightAttribute[0].mp = (MyFloat)((float)sumDummy.msf.mFightAttribute[0].mp  + sumInfo.Attack);
                 BattleSceneManager.GetInstance().CreateModelResourceImmediately(sumDummy);
                 sumDummy.SetLayer(this);
                 #endregion
@@ -3238,7 +3238,7 @@ public abstract class ActorDummy : MonoBehaviour
         ࡊ[ࢴ].applyRootMotion = false;
 
         aqv = skillIdx;
-        float cost = -ࡒ.mSkillData.ࡅ + ࡒ.mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save;
+        float cost = -ࡒ.mSkillData.costEnergy + ࡒ.mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save;
         if (cost > aqi.GetMp())
         {
             return ;
@@ -3385,7 +3385,7 @@ public abstract class ActorDummy : MonoBehaviour
             PlaySkillAnimation();
 
             // A normal attack grants MP, clamped between kgv and kgw.
-            float cost = Mathf.Clamp(ࡒ.mSkillData.ࡅ + (float)msf.mFightAttribute[0].mp_recover + aqs.GetExtraMPRecover (), GameDefines.kgv, GameDefines.kgw);
+            float cost = Mathf.Clamp(ࡒ.mSkillData.costEnergy + (float)msf.mFightAttribute[0].mp_recover + aqs.GetExtraMPRecover (), GameDefines.kgv, GameDefines.kgw);
             ChangeMp(cost, DamageInfoManager.NumberLevel.None);
             aqs.CheckBuffOnAttack();
 
@@ -3450,7 +3450,7 @@ public abstract class ActorDummy : MonoBehaviour
             ࡷ[ࢴ].CanPlayEndingSkill() &&
             BattleSceneManager.GetInstance().IsFighting() &&
             0 < aqi.GetSkillInfo[ࢴ][index].mSkillLevel &&
-            aqi.GetMp() >= -aqi.GetSkillInfo[ࢴ][index].mSkillData.ࡅ + aqi.GetSkillInfo[ࢴ][index].mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save &&
+            aqi.GetMp() >= -aqi.GetSkillInfo[ࢴ][index].mSkillData.costEnergy + aqi.GetSkillInfo[ࢴ][index].mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save &&
             !msl.GetDisableFinnalSkill(index))
         {
             return true;
@@ -3828,8 +3828,8 @@ public abstract class ActorDummy : MonoBehaviour
             Buff bu = aqs.GetFirstBuff(68);
             PlayAnimation("Die", true);
             ࢹ = true; 
-            ࢣ = bu.m_Info.ࢅ * 0.01f;
-            rebornBuffId = bu.m_Info.ࢆ;
+            ࢣ = bu.m_Info.iParamA * 0.01f;
+            rebornBuffId = bu.m_Info.iParamB;
             aqs.RebornClear();
             aqi.notify(0);
             return true;
@@ -3902,8 +3902,8 @@ public abstract class ActorDummy : MonoBehaviour
         yield return new WaitForSeconds(buff.m_Info.pyw * 0.001f);
         buff.m_StartTime = buff.m_Info.ࠨ;
 
-        target.aqs.AddBuff(buff.m_Info.ࢅ, target, null);
-        target.ChangeMp(buff.m_Info.ࢆ,DamageInfoManager.NumberLevel.Normal);
+        target.aqs.AddBuff(buff.m_Info.iParamA, target, null);
+        target.ChangeMp(buff.m_Info.iParamB,DamageInfoManager.NumberLevel.Normal);
     }
 
     public void ResetSkillEvents()
@@ -4026,15 +4026,15 @@ public abstract class ActorDummy : MonoBehaviour
             bf1 = aqs.GetFirstBuff(89);
             if (hurt / (float)aqi.mFightAttribute[0].hp > bf1.m_Info.ࠨ)
             {
-                aqs.AddBuff(bf1.m_Info.ࢅ, this);
+                aqs.AddBuff(bf1.m_Info.iParamA, this);
             }
         }
         Buff bf2 = msl.GetFirstBuff(74);
         if (null != bf2 && null != bf2.m_Origin)
         {
-            float temp = bf2.m_Info.ࢅ * 0.0001f * hurt;
+            float temp = bf2.m_Info.iParamA * 0.0001f * hurt;
             bf2.m_Origin.BeHit(target, hitAnim, temp, 0, DamageInfoManager.NumberLevel.Normal);
-            hurt = bf2.m_Info.ࢆ * 0.0001f * hurt;
+            hurt = bf2.m_Info.iParamB * 0.0001f * hurt;
         }
 
         if(style==DamageInfoManager.NumberLevel.Normal)

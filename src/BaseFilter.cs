@@ -502,8 +502,6 @@ public class EquipFilter : Filter<BagData.Item>
     public GameDefines.BodyType body_type { get { return bodyType; } set { bodyType = value; } }
     public JobType job_type { get { return profession; } set { profession = value; } }
     public JobType myHeroArmy { get { return profession; } set { profession = value; } }
-    public JobType qjk { get { return profession; } set { profession = value; } }
-    public int qjo { get { return excludeHeroId; } set { excludeHeroId = value; } }
     public int equipper_on_hero { get { return excludeHeroId; } set { excludeHeroId = value; } }
 
     public override bool FilterTarget(BagData.Item item)

@@ -52,9 +52,9 @@ public class BattleBuffManager
         ElviTix.TableUtility.DungeonSchedule dataByKey = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.DungeonSchedule>((int)DataManager.Instance.fbData.curDungeonId);
         // Dungeon buffs come from a comma-style id list in the schedule row; a missing row or
         // empty field adds nothing.
-        if (dataByKey != null && !Strings.IsEmpty(dataByKey.ࡿ))
+        if (dataByKey != null && !Strings.IsEmpty(dataByKey.buffs))
         {
-            int[] array = GHelper.toIntArray(dataByKey.ࡿ);
+            int[] array = GHelper.toIntArray(dataByKey.buffs);
             for (int i = 0; i < array.Length; i++)
             {
                 ElviTix.TableUtility.TableBuff dataByKey2 = (ElviTix.TableUtility.TableBuff)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.TableBuff), array[i]);
@@ -91,22 +91,22 @@ public class BattleBuffManager
                 List<SkillInfo> list2 = actorDummy.msf.m_HeroSkillList;
                 for (int j = 0; j < list2.Count; j++)
                 {
-                    if (list2[j].mSkillData.ࢹ == 4 && list2[j].mSkillData.pwc == 5)
+                    if (list2[j].mSkillData.SkillType == 4 && list2[j].mSkillData.pwc == 5)
                     {
                         for (int k = 0; k < list2[j].exm.Count; k++)
                         {
                             int key = list2[j].exm[k];
                             ElviTix.TableUtility.TableBuff dataByKey = (ElviTix.TableUtility.TableBuff)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.TableBuff), key);
-                            if (dataByKey.ࢀ == 7 || dataByKey.ࢀ == 8 || dataByKey.ࢀ == 38)
+                            if (dataByKey.m_BuffType == 7 || dataByKey.m_BuffType == 8 || dataByKey.m_BuffType == 38)
                             {
                                 BattleBuff item = new BattleBuff(actorDummy, dataByKey);
                                 list.Add(item);
                             }
-                            else if (dataByKey.ࢀ == 13 && dataByKey.ࡴ != 1)
+                            else if (dataByKey.m_BuffType == 13 && dataByKey.valueType != 1)
                             {
                                 actorDummy.ࡲ.Add(dataByKey);
                             }
-                            else if (dataByKey.ࢀ < 0)
+                            else if (dataByKey.m_BuffType < 0)
                             {
                                 actorDummy.ࡲ.Add(dataByKey);
                             }
@@ -118,7 +118,7 @@ public class BattleBuffManager
                 if (actorDummy.msf.mHeroData.fx != 0)
                 {
                     ElviTix.TableUtility.Fetters fetters = (ElviTix.TableUtility.Fetters)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Fetters), actorDummy.msf.mHeroData.fx);
-                    string[] array = fetters.ppq.Split(new char[]
+                    string[] array = fetters.m_CompatibleTable.Split(new char[]
                     {
                         ','
                     });
@@ -150,7 +150,7 @@ public class BattleBuffManager
         bool flag = target.IsMonster();
         for (int i = 0; i < buffs.Count; i++)
         {
-            if (buffs[i].ࢠ.ࢀ == 7)
+            if (buffs[i].ࢠ.m_BuffType == 7)
             {
                 if (buffs[i].rg == null)
                 {
@@ -164,7 +164,7 @@ public class BattleBuffManager
                     }
                 }
             }
-            else if (buffs[i].ࢠ.ࢀ == 8)
+            else if (buffs[i].ࢠ.m_BuffType == 8)
             {
                 if (buffs[i].rg == null)
                 {
@@ -175,7 +175,7 @@ public class BattleBuffManager
                     target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
                 }
             }
-            else if (buffs[i].ࢠ.ࢀ == 38)
+            else if (buffs[i].ࢠ.m_BuffType == 38)
             {
                 // A null owner reaches any pet, with the target itself as source.
                 if (target.msf.IsType(ActorType.Pet) && (buffs[i].rg == null || flag == buffs[i].rg.IsMonster()))
@@ -183,7 +183,7 @@ public class BattleBuffManager
                     target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg ?? target, null);
                 }
             }
-            else if (buffs[i].ࢠ.ࢀ == -2 && target.msf.mnHeroID == buffs[i].ࢠ.pyq)
+            else if (buffs[i].ࢠ.m_BuffType == -2 && target.msf.mnHeroID == buffs[i].ࢠ.m_HeroTableID)
             {
                 target.msl.AddBuff(buffs[i].ࢠ, target, null);
             }
@@ -203,18 +203,18 @@ public class BattleBuffManager
         }
         // A missing table row makes dataByKey null, and the kind check then throws.
         ElviTix.TableUtility.TableBuff dataByKey = (ElviTix.TableUtility.TableBuff)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.TableBuff), 10461);
-        if (dataByKey.ࢀ == 7 || dataByKey.ࢀ == 8)
+        if (dataByKey.m_BuffType == 7 || dataByKey.m_BuffType == 8)
         {
-            if (dataByKey.ࡴ == 1)
+            if (dataByKey.valueType == 1)
             {
                 BattleBuff item = new BattleBuff(HeroManager.GetInstance().heroList[0], dataByKey);
                 m_battleBuffs.Add(item);
             }
         }
         dataByKey = (ElviTix.TableUtility.TableBuff)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.TableBuff), 10466);
-        if (dataByKey.ࢀ == 7 || dataByKey.ࢀ == 8)
+        if (dataByKey.m_BuffType == 7 || dataByKey.m_BuffType == 8)
         {
-            if (dataByKey.ࡴ == 1)
+            if (dataByKey.valueType == 1)
             {
                 BattleBuff item2 = new BattleBuff(HeroManager.GetInstance().heroList[0], dataByKey);
                 m_battleBuffs.Add(item2);
@@ -232,18 +232,18 @@ public class BattleBuffManager
             return;
         }
         ElviTix.TableUtility.TableBuff dataByKey = (ElviTix.TableUtility.TableBuff)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.TableBuff), 10461);
-        if (dataByKey.ࢀ == 7 || dataByKey.ࢀ == 8)
+        if (dataByKey.m_BuffType == 7 || dataByKey.m_BuffType == 8)
         {
-            if (dataByKey.ࡴ == 1)
+            if (dataByKey.valueType == 1)
             {
                 BattleBuff item = new BattleBuff(MonsterManager.GetInstance().m_MonsterList[0], dataByKey);
                 m_battleMonsterBuffs.Add(item);
             }
         }
         dataByKey = (ElviTix.TableUtility.TableBuff)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.TableBuff), 10466);
-        if (dataByKey.ࢀ == 7 || dataByKey.ࢀ == 8)
+        if (dataByKey.m_BuffType == 7 || dataByKey.m_BuffType == 8)
         {
-            if (dataByKey.ࡴ == 1)
+            if (dataByKey.valueType == 1)
             {
                 BattleBuff item2 = new BattleBuff(MonsterManager.GetInstance().m_MonsterList[0], dataByKey);
                 m_battleMonsterBuffs.Add(item2);

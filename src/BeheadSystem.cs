@@ -93,7 +93,7 @@ public class BeheadSystem : MonoBehaviour
         try
         {
             ElviTix.TableUtility.Dictionary dicItem = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Dictionary), skill.mSkillData.ࠆ) as ElviTix.TableUtility.Dictionary;
-            text = dicItem.pmx;
+            text = dicItem.Column1;
             switch (skill.mSkillData.ࠆ)
             {
                 case 70004:
@@ -802,7 +802,7 @@ public class BeheadSystem : MonoBehaviour
                     MonsterDummy monster = MonsterManager.GetInstance().mChooseMonster as MonsterDummy;
                     // The manual attack path with the monster tank runs only when isAuto is false.
                     // The auto path still returns here without falling through to the pet show.
-                    if (monster.info.ࡒ == 3)
+                    if (monster.info.MonsterType == 3)
                     {
                         if (!isAuto)
                         {

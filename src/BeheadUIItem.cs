@@ -38,7 +38,7 @@ public class BeheadUIItem : MonoBehaviour
 		// A template or not-yet-configured copy has no skill, so nothing is drawn.
 		if(skill_base == null)
 			return;
-		GHelper.setSprite(skillSp,skill_base.pwb);
+		GHelper.setSprite(skillSp,skill_base.iconNum);
 		skillTypeSp.spriteName = SkillManager.GetSkillTypeIcon (skill_base);
 		backSp.spriteName = hero ? "skillbg_blue":"skillbg_purple";
 		harmLb.text = label_text;

@@ -67,7 +67,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 		m_QuestionLabel.text = string.Format(MainToolkit.LookUpDictionary(mQuestion.questionTextId));
 
 		//设置选项区
-		List<int> list = new List<int>(mQuestion.pmc);
+		List<int> list = new List<int>(mQuestion.OptionTips);
 
 		for (int i = 0; i < ibtn_choose.Length; i++)
 		{
@@ -134,14 +134,14 @@ public class BiographyQuestionEvent : MonoBehaviour
 				m_feedback.delegates = onTextClicked;
 				// The feedback text is looked up only when the answer has one, so a short pmd
 				// leaves the label unchanged.
-				if(chooseAnswer < mQuestion.pmd.Length)
+				if(chooseAnswer < mQuestion.ResultId.Length)
 				{
-					m_feedback.m_Label.text = MainToolkit.LookUpDictionary(mQuestion.pmd[chooseAnswer]);
+					m_feedback.m_Label.text = MainToolkit.LookUpDictionary(mQuestion.ResultId[chooseAnswer]);
 				}
 			}
 			else if(mQuestion.pmb == 2)
 			{
-				if(chooseAnswer == WhichIsTrue(mQuestion.pmd))
+				if(chooseAnswer == WhichIsTrue(mQuestion.ResultId))
 				{
 					PlayTweenCtrl(chooseAnswer, true);
 				}
@@ -157,7 +157,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 
 			// Only a correct type-2 answer ends the story here; type 1 ends it when the feedback
 			// is clicked.
-			if (mQuestion.pmb == 2 && chooseAnswer == WhichIsTrue(mQuestion.pmd))
+			if (mQuestion.pmb == 2 && chooseAnswer == WhichIsTrue(mQuestion.ResultId))
 			{
 				mBiographyWindow.ItemClickEndStory();
 			}          

@@ -103,7 +103,7 @@ public class ChatWindow : WindowActor
 		m_friendAdd.onClick = onAddFriend;
 		// Cooldown in seconds from a millisecond constant plus one; the division is integer, so
 		// 2500 gives 2 + 1 = 3 seconds.
-		mSendInterval = TableManager.GetInstance().GetData<ConstDefinition>(249).pmr / 1000 + 1;
+		mSendInterval = TableManager.GetInstance().GetData<ConstDefinition>(249).Column2 / 1000 + 1;
 		m_AddEquip.onClick = onAddEquipClick;
 		m_AddExpression.onClick = onAddExpressionClick;
 		m_AddFight.onClick = onAddFightClick;

@@ -31,9 +31,9 @@ public class DCTableAdapter
         try
         {
             ConstDefinition constD = TableManager.GetInstance().GetData<ConstDefinition>(372);
-            string resultStr = constD.ࡉ;
+            string resultStr = constD.Column3;
             constD = TableManager.GetInstance().GetData<ConstDefinition>(380);
-            string normalStr = constD.ࡉ;
+            string normalStr = constD.Column3;
             string[] items = normalStr.Split(',');
             int handlerId = 0;
             Queue<int> queue = new Queue<int>();
@@ -69,7 +69,7 @@ public class DCTableAdapter
                         ࢰ = moneyType,
                         hkd = resultValue,
                         hkc = xitem.icon,
-                        hkb = TableManager.GetInstance().GetData<Dictionary>(xitem.ࢿ).pmx
+                        hkb = TableManager.GetInstance().GetData<Dictionary>(xitem.ࢿ).Column1
                     });
                 }
                 else
@@ -80,7 +80,7 @@ public class DCTableAdapter
                         ࢰ = 613,
                         hkd = extraId,
                         hkc = fitem.icon,
-                        hkb = TableManager.GetInstance().GetData<Dictionary>(fitem.ࢿ).pmx
+                        hkb = TableManager.GetInstance().GetData<Dictionary>(fitem.ࢿ).Column1
                     });
                 }
             }

@@ -154,9 +154,9 @@ public class EquipPlanWindow:WindowActor
 		
 		var skill = hero.GetSkillInfo[0][SkillManager.bca];
 		
-		GHelper.setSprite(m_SprSkillIcon, skill.mSkillData.pwb);
-		m_TxtSkillName.text = MainToolkit.LookUpDictionary(skill.mSkillData.pwa);
-		m_TxtSkillDetail.text = Strings.LookUpDictionary(skill.mSkillData.pwk);
+		GHelper.setSprite(m_SprSkillIcon, skill.mSkillData.iconNum);
+		m_TxtSkillName.text = MainToolkit.LookUpDictionary(skill.mSkillData.nameId);
+		m_TxtSkillDetail.text = Strings.LookUpDictionary(skill.mSkillData.descId);
 		
 		Reload();
 	}
@@ -214,7 +214,7 @@ public class EquipPlanWindow:WindowActor
 		
 		EquipFilter filter = new EquipFilter();
 		GeneralCompare<BagData.Item> compare = new GeneralCompare<BagData.Item>();
-		compare.ࡌ = new BagItemCompare();
+		compare.Comparer = new BagItemCompare();
 		
 		JArray[] eqp = new JArray[]{plan.YuanliGeneral,plan.GroupA,plan.GroupB,plan.MasterECls};
 		collectRates = new float[eqp.Length];
@@ -436,14 +436,14 @@ public class EquipPlanWindow:WindowActor
 			if(!hasAtt1)
 			{
 				hasAtt1 = true;
-				m_EquipAtt1Name.text =Strings.LookUpDictionary(model1.ࡁ);
+				m_EquipAtt1Name.text =Strings.LookUpDictionary(model1.single_att);
 				m_EquipAtt1Value.text = Formatter.FormatAttValue(att.valueType,(float)att.value);
 				m_EquipAtt1Value.color = Formatter.AttColor(1f);
 			}
 			else if(!hasAtt2)
 			{
 				hasAtt2=true;
-				m_EquipAtt2Name.text =Strings.LookUpDictionary(model1.pjf);
+				m_EquipAtt2Name.text =Strings.LookUpDictionary(model1._attrelt0);
 				m_EquipAtt2Value.text = Formatter.FormatAttValue(att.valueType,(float)att.value);
 				m_EquipAtt2Value.color = Formatter.AttColor(1f);
 			}
@@ -483,13 +483,13 @@ public class EquipPlanWindow:WindowActor
 		// attribute names with value 0.
 		if(!hasAtt1)
 		{
-			m_EquipAtt1Name.text = Strings.LookUpDictionary(model1.ࡁ);
-			m_EquipAtt1Value.text = Formatter.FormatHeroAttrAuto(model1.ࡁ,"value0",0f);
+			m_EquipAtt1Name.text = Strings.LookUpDictionary(model1.single_att);
+			m_EquipAtt1Value.text = Formatter.FormatHeroAttrAuto(model1.single_att,"value0",0f);
 		}
 		if(!hasAtt2)
 		{
-			m_EquipAtt2Name.text = Strings.LookUpDictionary(model1.pjf);
-			m_EquipAtt2Value.text = Formatter.FormatHeroAttrAuto(model1.pjf,"value0",0f);
+			m_EquipAtt2Name.text = Strings.LookUpDictionary(model1._attrelt0);
+			m_EquipAtt2Value.text = Formatter.FormatHeroAttrAuto(model1._attrelt0,"value0",0f);
 		}
 	}
 	

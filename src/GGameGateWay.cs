@@ -77,7 +77,7 @@ public class GGameGateWay
 
         // Loads the scene named by the DungeonSchedule row with key 19 instead of "Main".
         DungeonSchedule dung = (DungeonSchedule)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule), 19);
-        SceneManager.sceneManager.loadScene(dung.poi);
+        SceneManager.sceneManager.loadScene(dung.loadScene);
     }
 
     /// <summary>

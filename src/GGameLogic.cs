@@ -141,7 +141,7 @@ public static class GGameLogic
 
 	private static bool playVedio() {
 		DungeonSchedule dungeon = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),19) as DungeonSchedule;
-		string dungeonVedio = dungeon.ࠆ;
+		string dungeonVedio = dungeon.vedio;
 		// Video names shorter than 5 characters count as no video, and the main scene loads at
 		// once.
 		if(string.IsNullOrEmpty(dungeonVedio) || dungeonVedio.Length < 5) return false;
@@ -245,8 +245,8 @@ public static class GGameLogic
 				thisCopyinfo.ࢃ = request.nqm;
 
 				DungeonSchedule ds = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),thisCopyinfo.nri) as DungeonSchedule;
-				if( ds.ࠉ != 0 ) {
-					CopyInfo nextCopyinfo = fbData.copyInfo(ds.ࠉ);
+				if( ds.nextCopy != 0 ) {
+					CopyInfo nextCopyinfo = fbData.copyInfo(ds.nextCopy);
 					// The copy named by ds.ࠉ is lifted to at least this copy's new rating and
 					// never lowered. A value of 0 means there is no such copy.
 					if( nextCopyinfo.ࢃ < thisCopyinfo.ࢃ ) {
@@ -400,20 +400,20 @@ public static class GGameLogic
 
 		// Each monster group's ࡱ list ends at its first zero entry, and entries after that are
 		// ignored. Group ids with no table row are skipped.
-		for (int i = 0; i < dungeonSchedule.ࠓ.Length; i++) {
-			MonsterGroup monsterGroup = TableManager.GetInstance().GetData<MonsterGroup>(dungeonSchedule.ࠓ[i]);
+		for (int i = 0; i < dungeonSchedule.monsterGroups.Length; i++) {
+			MonsterGroup monsterGroup = TableManager.GetInstance().GetData<MonsterGroup>(dungeonSchedule.monsterGroups[i]);
 			if(monsterGroup == null) continue;
 			CopyMonsterGroup cmg = new CopyMonsterGroup();
-			cmg.ࢤ = monsterGroup.ࠈ;
-			for (int j = 0; j < monsterGroup.ࡱ.Length; j++) {
-				if(monsterGroup.ࡱ[j] == 0) break;
+			cmg.ࢤ = monsterGroup.m_ai;
+			for (int j = 0; j < monsterGroup.MonsterIds.Length; j++) {
+				if(monsterGroup.MonsterIds[j] == 0) break;
 				CopyMonsterInfo cmi = new CopyMonsterInfo();
-				cmi.nro = monsterGroup.ࡱ[j];
+				cmi.nro = monsterGroup.MonsterIds[j];
 				cmg.AddMonsterList(cmi);
 			}
 			fbData.monsterGroups.Add(cmg);
 		}
-		SceneManager.Instance.loadScene(dungeonSchedule.poi,null,true);
+		SceneManager.Instance.loadScene(dungeonSchedule.loadScene,null,true);
 	}
 	#endregion
 

@@ -17,11 +17,6 @@ public class GeneralCompare<T>: IComparer<T>
         set { mComparer = value; }
     }
 
-    public IComparer<object> ࡌ
-    {
-        get { return mComparer; }
-        set { mComparer = value; }
-    }
 
     #region IComparer<T> 成员
 

@@ -110,7 +110,7 @@ public class GhostSkillItem : GridItem
 	private float	getSkillCD(global::GhostData.Ghost	targetGhost)
 	{
 		// The table value is scaled by 60000, so a value of 5 gives a 300000 cooldown unit.
-		int	cooldown	=	TableManager.GetInstance().GetData<ConstDefinition>(191).pmr * 60000;
+		int	cooldown	=	TableManager.GetInstance().GetData<ConstDefinition>(191).Column2 * 60000;
 
 		return (DataManager.Instance.remote.Millisecond - targetGhost.refreshTime) / cooldown;
 	}

@@ -594,7 +594,7 @@ public struct HeroStruct
 			if(null != f)
 			{
 				int[] arr = null;
-				if(Strings.ParseArray(f.ppq, out arr))
+				if(Strings.ParseArray(f.m_CompatibleTable, out arr))
 				{
 					effects = new List<int>();
 					for(int i = 0; i < arr.Length; ++i)
@@ -608,8 +608,8 @@ public struct HeroStruct
 						{
 							// Only buffs with ht of -2 and a positive pyq add an effect. The
 							// result is null when there is no fetter or the list does not parse.
-							if((-2 == b.ht) && (0 < b.pyq))
-								effects.Add(b.pyq);
+							if((-2 == b.ht) && (0 < b.m_HeroTableID))
+								effects.Add(b.m_HeroTableID);
 						}
 					}
 				}

@@ -669,7 +669,7 @@ public class HeroToolkit
     {
       // Level 0 looks up row 1.
       LevelUp keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Max(1, (int) data.mHeroNextLv)) as LevelUp;
-      max = (int) keyDictionary.ࢯ;
+      max = (int) keyDictionary.heroExp;
       nowExp = Mathf.Min(data.mnExpNum, max);
       progress = (float) nowExp / (float) max;
     }
@@ -688,7 +688,7 @@ public class HeroToolkit
   /// <summary>
   /// The level is clamped to the cap, and a missing row reports 0 experience needed.
   /// </summary>
-  public static int LookUpHeroUpgradeExp(int cur) => !(TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Min(cur, MainToolkit.ConstInteger(26))) is LevelUp dataByKey) ? 0 : dataByKey.ࢯ;
+  public static int LookUpHeroUpgradeExp(int cur) => !(TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Min(cur, MainToolkit.ConstInteger(26))) is LevelUp dataByKey) ? 0 : dataByKey.heroExp;
 
   /// <summary>
   /// Attribute ids are routed by range: below 100000 they are player properties, 100000..100999 go
@@ -1189,7 +1189,7 @@ public class HeroToolkit
     int[] intArray1 = GHelper.toIntArray(data.delegateProperty);
     if (intArray1.Length < 1)
       return false;
-    int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(211).ࡉ);
+    int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(211).Column3);
     List<int> list = new List<int>();
     list.AddRange((IEnumerable<int>) intArray1);
     List<int> collection = new List<int>();
@@ -1206,7 +1206,7 @@ public class HeroToolkit
     int[] intArray1 = GHelper.toIntArray(data.delegateProperty);
     if (intArray1.Length < 1)
       return false;
-    int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(210).ࡉ);
+    int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(210).Column3);
     List<int> list = new List<int>();
     list.AddRange((IEnumerable<int>) intArray1);
     List<int> collection = new List<int>();
@@ -1722,8 +1722,8 @@ public class HeroToolkit
     if (clone)
     {
       EquipFilter equipFilter = new EquipFilter();
-      equipFilter.qjk = actor.mjobType;
-      equipFilter.qjo = actor.mnHeroID;
+      equipFilter.profession = actor.mjobType;
+      equipFilter.excludeHeroId = actor.mnHeroID;
       candidates = Filter<BagData.Item>.FilterTargets(existEquipments, (Filter<BagData.Item>) equipFilter);
     }
     else
@@ -1755,8 +1755,8 @@ public class HeroToolkit
     if (existEquipments == null)
     {
       EquipFilter equipFilter = new EquipFilter();
-      equipFilter.qjk = act.mjobType;
-      equipFilter.qjo = act.mnHeroID;
+      equipFilter.profession = act.mjobType;
+      equipFilter.excludeHeroId = act.mnHeroID;
       existEquipments = BagData.Instance.FindEquipments((Filter<BagData.Item>) equipFilter);
       clone = false;
     }

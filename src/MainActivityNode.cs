@@ -378,13 +378,13 @@ public class MainActivityNode : MonoBehaviour
         {
             int fid = defaultActivity.Node.group.RequiredFunc;
             FunctionOpen fun = MainToolkit.FoundFuncIDCondition((uint)fid);
-            int cond = fun != null ? fun.ࡋ : 0;
+            int cond = fun != null ? fun.dungeonID : 0;
             if(cond > 0)
             {
                 DungeonSchedule dsd = TableManager.GetInstance().GetData<DungeonSchedule>(cond);
                 if(dsd != null)
                 {
-                    cantOpenFbName = Strings.LookUpDictionary(dsd.pnz);
+                    cantOpenFbName = Strings.LookUpDictionary(dsd.name);
                 }
             }
         }

@@ -307,7 +307,7 @@ public struct SkillMsg {
                 return Strings.LookUpDictionary(nax.ࡗ, new string[0]);
             }
             if (skillBase != null) {
-                UIParamsPool.qpt.Declare("skill_cost", skillBase.ࡅ);
+                UIParamsPool.qpt.Declare("skill_cost", skillBase.costEnergy);
                 string text = Strings.LookUpDictionary(240100, new string[0]);
                 return Strings.DefaultComplateStr(text, new object[0]);
             }
@@ -322,7 +322,7 @@ public struct SkillMsg {
                 return Strings.LookUpDictionary(nax.pkx, new string[0]);
             }
             if (skillBase != null) {
-                return Strings.LookUpDictionary(skillBase.pwa, new string[0]);
+                return Strings.LookUpDictionary(skillBase.nameId, new string[0]);
             }
             return string.Empty;
         }
@@ -337,7 +337,7 @@ public struct SkillMsg {
                 return Strings.LookUpDictionary(nax.ࠔ, new string[0]);
             }
             if (skillBase != null) {
-                return Strings.LookUpDictionary(skillBase.pwk, new string[0]);
+                return Strings.LookUpDictionary(skillBase.descId, new string[0]);
             }
             return string.Empty;
         }
@@ -363,7 +363,7 @@ public struct SkillMsg {
                 return nax.SkillDescription;
             }
             if (nay != null && nay.mSkillData != null) {
-                return nay.mSkillData.pwb;
+                return nay.mSkillData.iconNum;
             }
             return string.Empty;
         }

@@ -76,8 +76,8 @@ public class SkillTipItem : MonoBehaviour
 			var skillCfg = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.SkillBase>(arg);
 			if(skillCfg == null)
 				break;
-			GHelper.setSprite(equipSkillTipSp,skillCfg.pwb);
-			equipSkillTipLb.text = GHelper.id2Str(skillCfg.pwa);
+			GHelper.setSprite(equipSkillTipSp,skillCfg.iconNum);
+			equipSkillTipLb.text = GHelper.id2Str(skillCfg.nameId);
 			equipSkillTipTc.Play(TweenCtrl.PlayMode.Forward);
 			return;
 		default:

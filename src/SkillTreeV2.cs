@@ -327,7 +327,7 @@ public class SkillTreeV2 : AutoBindMono
             GameObject goCitta = ComponentToolkit.FindChildByName(m_Skill[i].gameObject, "m_Citta");
             if (goCitta)
             {
-                goCitta.SetActive(skillMsgs[i].nay.mSkillData.ࢶ == -1);
+                goCitta.SetActive(skillMsgs[i].nay.mSkillData.citta_required == -1);
             }
         }
         // The reset button is hidden when no skill has a level above 0.

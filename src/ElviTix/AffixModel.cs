@@ -206,13 +206,11 @@ public class AffixModel : TableBase
     public int fix1Att { get { return this._fix1Att; } }
     public int _attralt0 { get { return this._fix1Att; } }
     public int m_Fix1Att { get { return this._fix1Att; } }
-    public int ࡁ { get { return this._fix1Att; } }
     public int single_att { get { return this._fix1Att; } }
     private int _fix2Att;
     public int fix2Att { get { return this._fix2Att; } }
     public int _attrelt0 { get { return this._fix2Att; } }
     public int m_Fix2Att { get { return this._fix2Att; } }
-    public int pjf { get { return this._fix2Att; } }
     public int random1 { get { return this._fix2Att; } }
     private int _m_AffixDisName;
     public int m_AffixDisName { get { return this._m_AffixDisName; } }
@@ -225,7 +223,6 @@ public class AffixModel : TableBase
     public string pjn { get { return this._pjn; } }
     private int _skillLevel;
     public int skillLevel { get { return this._skillLevel; } }
-    public int ࡋ { get { return this._skillLevel; } }
     private int _advance;
     public int advance { get { return this._advance; } }
     private int[] _num = new int[0];

@@ -92,7 +92,7 @@ namespace GameServer
                     continue;
                 }
                 CopyMonsterGroup monsters = Request.New<CopyMonsterGroup>(MessageID.CopyMonsterGroup);
-                monsters.SetMonsterAI(group.ࠈ);
+                monsters.SetMonsterAI(group.m_ai);
                 foreach (int monsterId in group.MonsterIds)
                 {
                     if (monsterId == 0)

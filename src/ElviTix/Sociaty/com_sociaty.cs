@@ -717,7 +717,7 @@ namespace ElviTix.Sociaty{
 			// button.
 			if( !WindowManager.Instance.findWindow("SocBattleWindow")){
 				GGameLogic.mainMapLevelId = 196612;
-				SceneManager.Instance.loadScene(SociatyManager.Instance.myGang.machinebeast.Boss.cfg.pxm,null,true);
+				SceneManager.Instance.loadScene(SociatyManager.Instance.myGang.machinebeast.Boss.cfg.BossScene,null,true);
 				TaskDataProvider.Instance.NotifyStartFb(0);
 			}else{
 				foreach( PlayerAttackInfo info in playerAttacks.Values) {					

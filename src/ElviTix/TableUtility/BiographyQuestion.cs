@@ -100,7 +100,5 @@ namespace ElviTix.TableUtility
         public string image { get { return this._image; } }
         private int _questionTextId;
         public int questionTextId { get { return this._questionTextId; } }
-        public int[] pmc { get { return OptionTips; } }
-        public int[] pmd { get { return ResultId; } }
     }
 }

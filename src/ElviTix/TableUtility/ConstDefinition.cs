@@ -44,7 +44,6 @@ namespace ElviTix.TableUtility {
 		}
 
 		// Columns and values under the names callers use.
-		public string ࡉ { get { return Column3; } }
 		public string m_Data { get { return Column3; } }
 		public string m_PValue { get { return Column3; } }
 		public string _value0 { get { return Column3; } }
@@ -53,7 +52,6 @@ namespace ElviTix.TableUtility {
 		public string parm { get { return Column3; } }
 		public string m_Value { get { return Column3; } }
 		public string Desc { get { return Column3; } }
-		public int pmr { get { return Column2; } }
 		public int iAttr1 { get { return Column2; } }
 		public int MaxDispatchLevel { get { return Column2; } }
 		public int MinUnlock { get { return Column2; } }

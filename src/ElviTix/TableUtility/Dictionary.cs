@@ -32,7 +32,6 @@ namespace ElviTix.TableUtility {
 		public string chinese { get { return Column1; } }
 		public string m_Desc { get { return Column1; } }
 		public string m_string { get { return Column1; } }
-		public string pmx { get { return Column1; } }
 		public string DisplayName { get { return Column1; } }
 		public int key { get { return DropID; } }
 	}

@@ -529,14 +529,12 @@ namespace ElviTix.TableUtility {
         public int instanceName { get { return this._name; } }
         public int m_NameID { get { return this._name; } }
         public int _nameid1 { get { return this._name; } }
-        public int pnz { get { return this._name; } }
         public int norma { get { return this._name; } }
         public int hide_num1 { get { return this._name; } }
         private int _midNum;
         public int midNum { get { return this._midNum; } }
         private string _vedio = string.Empty;
         public string vedio { get { return this._vedio; } }
-        public string ࠆ { get { return this._vedio; } }
         private int[] _passModels = new int[0];
         public int[] passModels { get { return this._passModels; } }
         private int[] _passTypes = new int[0];
@@ -560,7 +558,6 @@ namespace ElviTix.TableUtility {
         public int timesPerDay { get { return this._timesPerDay; } }
         private int[] _monsterGroups = new int[0];
         public int[] monsterGroups { get { return this._monsterGroups; } }
-        public int[] ࠓ { get { return this._monsterGroups; } }
         private int[] _monsters = new int[0];
         public int[] monsters { get { return this._monsters; } }
         private int[] _monsterIdList = new int[0];
@@ -573,9 +570,7 @@ namespace ElviTix.TableUtility {
         public int monsterDesc { get { return this._monsterDesc; } }
         private int _nextCopy;
         public int nextCopy { get { return this._nextCopy; } }
-        public int ࠉ { get { return this._nextCopy; } }
         private string _poi = string.Empty;
-        public string poi { get { return this._poi; } }
         public string SceneID { get { return this._poi; } }
         public string loadScene { get { return this._poi; } }
         private string _mst_head = string.Empty;
@@ -610,7 +605,6 @@ namespace ElviTix.TableUtility {
         public int GainPlayerExp { get { return this._GainPlayerExp; } }
         private string _buffs = string.Empty;
         public string buffs { get { return this._buffs; } }
-        public string ࡿ { get { return this._buffs; } }
         public int id { get { return DropID; } }
         public int instanceId { get { return id; } }
         public int mFloorId { get { return id; } }

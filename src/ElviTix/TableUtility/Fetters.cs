@@ -49,7 +49,6 @@ namespace ElviTix.TableUtility {
         // Columns and values under the names callers use.
         private string _fetterBuffs = string.Empty;
         public string fetterBuffs { get { return this._fetterBuffs; } }
-        public string ppq { get { return this._fetterBuffs; } }
         public string m_CompatibleTable { get { return this._fetterBuffs; } }
         private string _desc = string.Empty;
         public string desc { get { return this._desc; } }

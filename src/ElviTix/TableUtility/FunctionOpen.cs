@@ -32,7 +32,6 @@ namespace ElviTix.TableUtility {
         public int _ID { get { return this._dungeonID; } }
         public int Condition { get { return this._dungeonID; } }
         public int dsId { get { return this._dungeonID; } }
-        public int ࡋ { get { return this._dungeonID; } }
         public int condition_id { get { return this._dungeonID; } }
         private int _funcMask;
         public int funcMask { get { return this._funcMask; } }

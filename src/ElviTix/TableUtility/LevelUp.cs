@@ -59,7 +59,6 @@ namespace ElviTix.TableUtility
 		// Columns and values under the names callers use.
 		private int _heroExp;
 		public int heroExp { get { return this._heroExp; } }
-		public int ࢯ { get { return this._heroExp; } }
 		private int _pty;
 		public int pty { get { return this._pty; } }
 		private int _ptu;

@@ -131,33 +131,26 @@ namespace ElviTix.TableUtility
 		private int _warnTextId;
 		public int warnTextId { get { return this._warnTextId; } }
 		public int ModelName { get { return this._modelId; } }
-		public int ࠈ { get { return this._modelId; } }
 		public int heroid { get { return this._modelId; } }
 		public int ht { get { return this._modelId; } }
 		public int NameID { get { return this._modelId; } }
 		private int _star;
 		public int star { get { return this._star; } }
 		public int Mesh { get { return this._star; } }
-		public int puj { get { return this._star; } }
 		private string _talentSkills = string.Empty;
 		public string talentSkills { get { return this._talentSkills; } }
 		public string ActiveSkill { get { return this._talentSkills; } }
-		public string ࢿ { get { return this._talentSkills; } }
 		public string Talent1 { get { return this._talentSkills; } }
 		private int _endingLevel;
 		public int endingLevel { get { return this._endingLevel; } }
 		public int InnateSkill { get { return this._endingLevel; } }
-		public int ࢅ { get { return this._endingLevel; } }
 		private int _transLevel;
 		public int transLevel { get { return this._transLevel; } }
 		public int PassiveSkill { get { return this._transLevel; } }
-		public int ࠇ { get { return this._transLevel; } }
 		private Newtonsoft.Json.Linq.JArray _StartBattle;
 		public Newtonsoft.Json.Linq.JArray StartBattle { get { return this._StartBattle; } }
-		public Newtonsoft.Json.Linq.JArray ࣂ { get { return this._StartBattle; } }
 		private int[] _StatusData = new int[0];
 		public int[] StatusData { get { return this._StatusData; } }
-		public int[] ࡋ { get { return this._StatusData; } }
 		private int _drop_item;
 		public int drop_item { get { return this._drop_item; } }
 		public int m_trigger_type { get { return this._drop_item; } }
@@ -170,10 +163,8 @@ namespace ElviTix.TableUtility
 		private string _m_change_ef = string.Empty;
 		public string m_change_ef { get { return this._m_change_ef; } }
 		public int ATK { get { return Attack; } }
-		public int puk { get { return Attack; } }
 		public int carrer { get { return MonsterType; } }
 		public int m_type { get { return MonsterType; } }
 		public int type { get { return MonsterType; } }
-		public int ࡒ { get { return MonsterType; } }
 	}
 }

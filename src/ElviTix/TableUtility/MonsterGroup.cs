@@ -94,9 +94,7 @@ namespace ElviTix.TableUtility
 		private string _AudioIDs = string.Empty;
 		public string AudioIDs { get { return this._AudioIDs; } }
 		private int _ࠈ;
-		public int ࠈ { get { return this._ࠈ; } }
 		public int m_ai { get { return this._ࠈ; } }
-		public int[] ࡱ { get { return MonsterIds; } }
 		public int[] monsterIDs { get { return MonsterIds; } }
 		public int[] m_monster { get { return MonsterIds; } }
 		public int id { get { return DropID; } }

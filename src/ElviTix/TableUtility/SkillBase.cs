@@ -274,19 +274,15 @@ namespace ElviTix.TableUtility {
 		public int[] mEvents { get { return this._mEvents; } }
 		private string _iconNum = string.Empty;
 		public string iconNum { get { return this._iconNum; } }
-		public string pwb { get { return this._iconNum; } }
 		private int _nameId;
 		public int nameId { get { return this._nameId; } }
-		public int pwa { get { return this._nameId; } }
 		public int Name { get { return this._nameId; } }
 		private int _descId;
 		public int descId { get { return this._descId; } }
-		public int pwk { get { return this._descId; } }
 		private int _ࢥ;
 		public int ࢥ { get { return this._ࢥ; } }
 		private int _costEnergy;
 		public int costEnergy { get { return this._costEnergy; } }
-		public int ࡅ { get { return this._costEnergy; } }
 		private int _ࡖ;
 		public int ࡖ { get { return this._ࡖ; } }
 		private int _mSkillTypeID;
@@ -316,7 +312,6 @@ namespace ElviTix.TableUtility {
 		public int ࠆ { get { return this._ࠆ; } }
 		private int _citta_required;
 		public int citta_required { get { return this._citta_required; } }
-		public int ࢶ { get { return this._citta_required; } }
 		private string _ࢃ = string.Empty;
 		public string ࢃ { get { return this._ࢃ; } }
 		private int _targetType;
@@ -331,7 +326,6 @@ namespace ElviTix.TableUtility {
 		public float m_focus_dist { get { return this._m_focus_dist; } }
 		private int _pwd;
 		public int pwd { get { return this._pwd; } }
-		public int ࢹ { get { return SkillType; } }
 		public int skilltype { get { return SkillType; } }
 		public int id { get { return DropID; } }
 		public string icon_sprie_id { get { return iconNum; } }

@@ -191,7 +191,6 @@ namespace ElviTix.TableUtility {
 		private int _nameID;
 		public int nameID { get { return this._nameID; } }
 		// The scene the boss fight loads.
-		public string pxm { get { return BossScene; } }
 		private int _battleBGM;
 		public int battleBGM { get { return this._battleBGM; } }
 		private int _totalHurt;

@@ -215,7 +215,6 @@ namespace ElviTix.TableUtility
         // Columns and values under the names callers use.
         private int _buffType;
         public int buffType { get { return this._buffType; } }
-        public int ࢀ { get { return this._buffType; } }
         public int ht { get { return this._buffType; } }
         public int m_BuffType { get { return this._buffType; } }
         public int type { get { return this._buffType; } }
@@ -223,12 +222,10 @@ namespace ElviTix.TableUtility
         public int target_type { get { return this._buffType; } }
         private int _fetterHero;
         public int fetterHero { get { return this._fetterHero; } }
-        public int pyq { get { return this._fetterHero; } }
         public int m_HeroTableID { get { return this._fetterHero; } }
         public int fetterWith { get { return this._fetterHero; } }
         private int _valueType;
         public int valueType { get { return this._valueType; } }
-        public int ࡴ { get { return this._valueType; } }
         private int _iEffectID;
         public int iEffectID { get { return this._iEffectID; } }
         private int _m_AttributeType;
@@ -239,7 +236,6 @@ namespace ElviTix.TableUtility
         public int m_State { get { return this._m_State; } }
         private float _hitRatio;
         public float hitRatio { get { return this._hitRatio; } }
-        public float pys { get { return this._hitRatio; } }
         public float iHitRatio { get { return this._hitRatio; } }
         private string _m_EffectList = string.Empty;
         public string m_EffectList { get { return this._m_EffectList; } }
@@ -294,8 +290,6 @@ namespace ElviTix.TableUtility
         public int Count { get { return this._Count; } }
         private int _max;
         public int max { get { return this._max; } }
-        public int ࢅ { get { return iParamA; } }
         public int Param { get { return iParamA; } }
-        public int ࢆ { get { return iParamB; } }
     }
 }

@@ -264,6 +264,5 @@ namespace ElviTix.TableUtility
         // Columns and values under the names callers use.
         private int _m_CategoryType;
         public int m_CategoryType { get { return this._m_CategoryType; } }
-        public int pzh { get { return this._m_CategoryType; } }
     }
 }
