@@ -363,7 +363,7 @@ public class ChatWindow : WindowActor
 		_csSendMessage.nnh = (int)_msg.adn;
 		_csSendMessage.ࡘ = _msg.ࡔ;
 		_csSendMessage.SetContent(_msg.ads);
-		NetworkManager.pcl.SendSocketMessage(2, 10905, _csSendMessage);
+		NetworkManager.Instance.SendSocketMessage(2, 10905, _csSendMessage);
 
 		// Only world and guild chats lock sending; the 0.1 nudge makes the energy bar refresh the
 		// send button as locked and again when the lock is released.
@@ -598,7 +598,7 @@ public class ChatWindow : WindowActor
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
 					_csArenaPk.ࡲ = mTargetPlayerId;
 					_csArenaPk.nng = 0;
-					NetworkManager.pcl.SendSocketMessage(2, 10901, _csArenaPk);
+					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
 			case 2: // 解除好友
@@ -611,13 +611,13 @@ public class ChatWindow : WindowActor
 			case 3: // 切磋
 				{
 					// Marks the duel request as pending before it is sent.
-					NetworkManager.emt[10917] = true;
+					NetworkManager.specialRequests[10917] = true;
 					CSArenaPVP _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
 					_csArenaPk.ࢭ = mTargetPlayerId;
 					_csArenaPk.ࡀ = 1;
 					_csArenaPk.ࠂ = 2;
 					ArenaSummaryWindow.ARENA_TYPE = ArenaType.PK;
-					NetworkManager.pcl.SendSocketMessage(2, 10917, _csArenaPk);
+					NetworkManager.Instance.SendSocketMessage(2, 10917, _csArenaPk);
 				}
 				break;
 			case 4: // 私聊
@@ -625,7 +625,7 @@ public class ChatWindow : WindowActor
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
 					_csArenaPk.ࡲ = mTargetPlayerId;
 					_csArenaPk.nng = 1;
-					NetworkManager.pcl.SendSocketMessage(2, 10901, _csArenaPk);
+					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
 			case 5: // 解除黑名单
@@ -633,7 +633,7 @@ public class ChatWindow : WindowActor
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
 					_csArenaPk.ࡲ = mTargetPlayerId;
 					_csArenaPk.nng = 4;
-					NetworkManager.pcl.SendSocketMessage(2, 10901, _csArenaPk);
+					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
 			case 6: // 悄悄话
@@ -658,7 +658,7 @@ public class ChatWindow : WindowActor
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
 					_csArenaPk.ࡲ = mTargetPlayerId;
 					_csArenaPk.nng = 5;
-					NetworkManager.pcl.SendSocketMessage(2, 10901, _csArenaPk);
+					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
 			case 8: // 任命长老
@@ -677,7 +677,7 @@ public class ChatWindow : WindowActor
 			CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
 			_csArenaPk.ࡲ = mTargetPlayerId;
 			_csArenaPk.nng = 2;
-			NetworkManager.pcl.SendSocketMessage(2, 10901, _csArenaPk);
+			NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 		}
 		return true;
 	}
@@ -746,7 +746,7 @@ public class ChatWindow : WindowActor
 			_csOperateMail.ࡺ = 2;
 			// Operation 2 with id 0 is the request sent to clear all mail.
 			_csOperateMail.ocl = 0;
-			NetworkManager.pcl.SendSocketMessage(2, 11303, _csOperateMail);
+			NetworkManager.Instance.SendSocketMessage(2, 11303, _csOperateMail);
 		}
 		return true;
 	}

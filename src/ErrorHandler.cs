@@ -60,11 +60,11 @@ public class ErrorHandler : IPacketHandler
             case 0: //成功
                 break;
             case (int)ErrorType.E_RC_SERVER_RECV_BUFFER_FULL: //系统繁忙
-                if (NetworkManager.pcl.lastSendMsg != null)
+                if (NetworkManager.Instance.lastSendMsg != null)
                 {
                     // Messages registered as no-resend are dropped quietly with reSend(false)
                     // instead of offering a retry prompt.
-                    if (s_noResend != null && s_noResend.Contains((int)NetworkManager.pcl.lastSendMsg.mid))
+                    if (s_noResend != null && s_noResend.Contains((int)NetworkManager.Instance.lastSendMsg.mid))
                     {
                         // 某些协议允许中途退出游戏，所以不需要重发
                         GGameLogic.reSend(false);
@@ -97,15 +97,15 @@ public class ErrorHandler : IPacketHandler
                     // reconnects nothing.
                     if (packet.headInfo.m_flag == (int)SessionType.BATTLE)
                     {
-                        NetworkManager.pcl.CollectNotSendPacket(SESSION_TYPE.BATTLE);
-                        NetworkManager.pcl.DisconnectSocketServer(SESSION_TYPE.BATTLE);
-                        NetworkManager.pcl.TryConnectToSocketServer(SESSION_TYPE.BATTLE);
+                        NetworkManager.Instance.CollectNotSendPacket(SESSION_TYPE.BATTLE);
+                        NetworkManager.Instance.DisconnectSocketServer(SESSION_TYPE.BATTLE);
+                        NetworkManager.Instance.TryConnectToSocketServer(SESSION_TYPE.BATTLE);
                     }
                     else if (packet.headInfo.m_flag == (int)SessionType.LOGIC)
                     {
-                        NetworkManager.pcl.CollectNotSendPacket(SESSION_TYPE.LOGIC);
-                        NetworkManager.pcl.DisconnectSocketServer(SESSION_TYPE.LOGIC);
-                        NetworkManager.pcl.TryConnectToSocketServer(SESSION_TYPE.LOGIC);
+                        NetworkManager.Instance.CollectNotSendPacket(SESSION_TYPE.LOGIC);
+                        NetworkManager.Instance.DisconnectSocketServer(SESSION_TYPE.LOGIC);
+                        NetworkManager.Instance.TryConnectToSocketServer(SESSION_TYPE.LOGIC);
                     }
                     break;
                 }
@@ -167,13 +167,13 @@ public class ErrorHandler : IPacketHandler
         {
             // Only sockets that exist and report a broken connection are reset, so a healthy
             // battle or logic session is left untouched.
-            SocketObject battleSo = NetworkManager.pcl.GetSocketServer(SESSION_TYPE.BATTLE);
+            SocketObject battleSo = NetworkManager.Instance.GetSocketServer(SESSION_TYPE.BATTLE);
             if (battleSo != null && !battleSo.isNetOk())
             {
                 battleSo.ResetConnect();
             }
 
-            SocketObject logicSo = NetworkManager.pcl.GetSocketServer(SESSION_TYPE.LOGIC);
+            SocketObject logicSo = NetworkManager.Instance.GetSocketServer(SESSION_TYPE.LOGIC);
             if (logicSo != null && !logicSo.isNetOk())
             {
                 logicSo.ResetConnect();

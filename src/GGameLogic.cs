@@ -275,9 +275,9 @@ public static class GGameLogic
 		// than the usual game server route.
 		if(CurrentEntrance == EntranceGuide){//新手指引中的战斗
 			if(DataManager.Instance.stlData.Finish) RecordManager.pcr.pcq.SetInt(PainkillWindow.PainkillIsWin,PainkillManager.GetInstance().nestIndex);
-			NetworkManager.pcl.SendSocketMessage(2,MsgCopyPayoff,request);
+			NetworkManager.Instance.SendSocketMessage(2,MsgCopyPayoff,request);
 		}else{
-			NetworkManager.pcl.SendToGameServer(MsgCopyPayoff,request);
+			NetworkManager.Instance.SendToGameServer(MsgCopyPayoff,request);
 		}
 	}
 
@@ -303,7 +303,7 @@ public static class GGameLogic
 		}
 		request.SetArtifactId(PetManager.GetInstance().petOnShowID);
 
-		NetworkManager.pcl.SendToGameServer(MsgEnterCopy,request);
+		NetworkManager.Instance.SendToGameServer(MsgEnterCopy,request);
 	}
 
 	public static void reqFBInfo() {
@@ -317,7 +317,7 @@ public static class GGameLogic
 		} else {
 			CSGetCopyInfo request = (CSGetCopyInfo)PacketDistributed.CreatePacket(MessageID.CSGetCopyInfo);
 			request.nqz = DataManager.Instance.fbData.selectChapterId;
-			NetworkManager.pcl.SendToGameServer(MsgGetCopyInfo,request);
+			NetworkManager.Instance.SendToGameServer(MsgGetCopyInfo,request);
 		}
 	}
 
@@ -378,7 +378,7 @@ public static class GGameLogic
 			request.ࢺ = DataManager.Instance.fbData.afl;
 		}
 
-		NetworkManager.pcl.SendToGameServer(MsgCopyPayoff,request);
+		NetworkManager.Instance.SendToGameServer(MsgCopyPayoff,request);
 	}
 
 	private static void reqOfflineBattle() {
@@ -471,7 +471,7 @@ public static class GGameLogic
 		for (int i = 0; i < fightbag.Count; i++) {
 			request.AddHeroList(fightbag[i]);
 		}
-		NetworkManager.pcl.SendToGameServer(MsgSweep,request);
+		NetworkManager.Instance.SendToGameServer(MsgSweep,request);
 	}
 
 	private static string BattleHeroRecordKey {
@@ -533,11 +533,11 @@ public static class GGameLogic
 	}
 
 	public static void reSend(bool reEnterBattle) {
-		NetworkManager.pcl.ReSend(reEnterBattle);
+		NetworkManager.Instance.ReSend(reEnterBattle);
 	}
 
 	public static void resetSocketSendState() {
-		NetworkManager.pcl.ResetSocketSendState();
+		NetworkManager.Instance.ResetSocketSendState();
 	}
 
 	//错误处理
@@ -577,7 +577,7 @@ public static class GGameLogic
 		json["password"] = new JValue(password);
 		GDevice.SetSystemInfoJson(json);
 		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
-		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.REGISTER;
 		SDKDefines.SDKUserInfo userinfo = SDKManager.UserInfo;
 		userinfo.userId = username;
@@ -606,7 +606,7 @@ public static class GGameLogic
 		json["activation_code"] = new JValue(activationCode);
 		GDevice.SetSystemInfoJson(json);
 		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
-		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 	}
 
 	//重连login
@@ -642,7 +642,7 @@ public static class GGameLogic
 		request.ࢱ = GRoot.avs.m_Version.fullVersion;
 		GDevice.SetSystemInfoJson(json);
 		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
-		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.LOGIN;
 		SDKDefines.SDKUserInfo userinfo = SDKManager.UserInfo;
 		userinfo.userId = username;
@@ -662,7 +662,7 @@ public static class GGameLogic
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		GDevice.SetSystemInfoJson(json);
 		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
-		NetworkManager.pcl.SendToGameServer(MsgLogin,request);
+		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.QUICK_LOGIN;
 		// Quick login keeps the device id as the user name and clears the saved password, so a
 		// later activeAccount call returns to the login window.
@@ -743,7 +743,7 @@ public static class GGameLogic
 		CSGetBulletin request = (CSGetBulletin)PacketDistributed.CreatePacket(MessageID.CSGetBulletin);
 		// A cached version of 0 or below is sent as -1.
 		request.ࡡ = notice.Version <= 0 ? -1 : notice.Version;
-		NetworkManager.pcl.SendToGameServer(MsgGetBulletin,request);
+		NetworkManager.Instance.SendToGameServer(MsgGetBulletin,request);
 	}
 #endregion
 

@@ -692,6 +692,6 @@ public class GuideSystem
 
         com.elvitix.mo.message.CSSetGuidStep req = PacketDistributed.CreatePacket(MessageID.CSSetGuidStep) as CSSetGuidStep;
         req.ࢭ = guideProgress;
-        UModule.Net.NetworkManager.pcl.SendToGameServer(10313, req, 0);
+        UModule.Net.NetworkManager.Instance.SendToGameServer(10313, req, 0);
     }
 }

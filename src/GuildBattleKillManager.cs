@@ -31,7 +31,7 @@ public class GuildBattleKillManager : MonoBehaviour
     /// </summary>
     uint mUsLoadFlag = 0u;
     uint mEnemyLoadFlag = 0u;
-    private float mAllTime = NetworkManager.pcl.rltTick;
+    private float mAllTime = NetworkManager.Instance.rltTick;
     #endregion
 
     #region 回调

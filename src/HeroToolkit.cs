@@ -653,7 +653,7 @@ public class HeroToolkit
     CSSyncAtt packet = HeroToolkit.PackageSyncAttrs(types, atts, heroids);
     if (packet == null)
       return;
-    NetworkManager.pcl.SendToGameServer(10305, (object) packet);
+    NetworkManager.Instance.SendToGameServer(10305, (object) packet);
   }
 
   public static void HasHeroExpInfo(ActorData data, out float progress, out int nowExp, out int max)

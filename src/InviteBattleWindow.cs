@@ -54,31 +54,31 @@ public class InviteBattleWindow : WindowActor {
 	void onDecline(GameObject go){
 		// The SCArenaPVP entry in emt is set to true before every send, the same way in all three
 		// handlers.
-		NetworkManager.emt[(int)MessageID.SCArenaPVP] = true;
+		NetworkManager.specialRequests[(int)MessageID.SCArenaPVP] = true;
 		var net = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
 		net.ࢭ = friendInfo.nnl;
 		net.ࡀ = (int)ArenaPkReply.REJECT;
 		net.ࠂ = (int)ArenaPkSource.FRIEND;
-		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
+		NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 
 	void onAccept(GameObject go)
 	{
-		NetworkManager.emt[(int)MessageID.SCArenaPVP] = true;
+		NetworkManager.specialRequests[(int)MessageID.SCArenaPVP] = true;
 		var net = PacketDistributed.CreatePacket (MessageID.CSArenaPVP) as CSArenaPVP;
 		net.ࢭ = friendInfo.nnl;
 		net.ࡀ = (int)ArenaPkReply.ACCEPT;
 		net.ࠂ = (int)ArenaPkSource.FRIEND;
-		NetworkManager.pcl.SendSocketMessage ((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
+		NetworkManager.Instance.SendSocketMessage ((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 
 	void onCancel(GameObject go)
 	{
-		NetworkManager.emt[(int)MessageID.SCArenaPVP] = true;
+		NetworkManager.specialRequests[(int)MessageID.SCArenaPVP] = true;
 		var net = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
 		net.ࢭ = friendInfo.nnl;
 		net.ࡀ = (int)ArenaPkReply.BACKOUT;
 		net.ࠂ = (int)ArenaPkSource.FRIEND;
-		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
+		NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 }

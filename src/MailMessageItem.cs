@@ -519,7 +519,7 @@ public class MailMessageItem : MessageItem {
         var net = PacketDistributed.CreatePacket(MessageID.CSOperateMail) as CSOperateMail;
         net.ࡺ = (int)MailOperate.MAIL_DELETE_MAIL;
         net.ocl = gxo.ࣆ;
-        NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat,
+        NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat,
             (int)MessageID.CSOperateMail, net);
     }
 

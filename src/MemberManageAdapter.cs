@@ -390,7 +390,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			operateFriend.ࡲ = this.selectedMember.player_id;
             operateFriend.nng = 0;
             
-			NetworkManager.pcl.SendSocketMessage(2, 10901, operateFriend);
+			NetworkManager.Instance.SendSocketMessage(2, 10901, operateFriend);
 			MsgCenter.ShowMessageIgnoreSame(234, new string[0]);
 			return;
 		}

@@ -54,7 +54,7 @@ public class MessageItem : MonoBehaviour
 			return;
 		CSGetEquipInfo _ask = PacketDistributed.CreatePacket(MessageID.CSGetEquipInfo) as CSGetEquipInfo;
 		_ask.Id = arg;
-		NetworkManager.pcl.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSGetEquipInfo, _ask);
+		NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSGetEquipInfo, _ask);
 	}
 
 	protected void addItem(ChatData.ElementType _type, string _content)

@@ -149,7 +149,7 @@ public class PlayerManager
 		game.AddPlayerAttIDArray(1190);
 		// The request asks the server to resend the listed attribute ids, covering the counters
 		// reset above and other daily values.
-		UModule.Net.NetworkManager.pcl.SendToGameServer (10305, game, 0);
+		UModule.Net.NetworkManager.Instance.SendToGameServer (10305, game, 0);
 	}
 
 	public static void Destory ()

@@ -18,7 +18,7 @@ public class SCActiveFeteHandler : IPacketHandler
 
     public void Handle(Packet packet)
     {
-        SCActiveFete message = packet.enx as SCActiveFete;
+        SCActiveFete message = packet.Message as SCActiveFete;
         if (message.result == 0 && PainkillManager.GetInstance() != null)
         {
             // Order matters here: FeteCost is read before HandleActiveFete, which may replace the

@@ -21,7 +21,7 @@ public class SCGetBuyClearNumHandler : IPacketHandler
 
     public void Handle(Packet packet)
     {
-        SCBuyClearNum message = packet.enx as SCBuyClearNum;
+        SCBuyClearNum message = packet.Message as SCBuyClearNum;
         if (message.result == 0 && PainkillManager.GetInstance() != null)
         {
             PlayerManager player = PlayerManager.GetInstance();

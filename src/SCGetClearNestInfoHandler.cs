@@ -18,7 +18,7 @@ public class SCGetClearNestInfoHandler : IPacketHandler
 
     public void Handle(Packet packet)
     {
-        SCGetClearNestInfo message = packet.enx as SCGetClearNestInfo;
+        SCGetClearNestInfo message = packet.Message as SCGetClearNestInfo;
         if (message.result == 0 && PainkillManager.GetInstance() != null)
         {
             // Clear-nest info is stored only on success, and every result is still passed to

@@ -20,7 +20,7 @@ public class SCGetFeteInfoHandler : IPacketHandler
     {
         // State is stored only on result 0; OnRecievedNetMsg still reports any result to waiting
         // callbacks.
-        SCGetFeteInfo message = packet.enx as SCGetFeteInfo;
+        SCGetFeteInfo message = packet.Message as SCGetFeteInfo;
         if (message.result == 0 && PainkillManager.GetInstance() != null)
         {
             PainkillManager.GetInstance().HandleGetFeteInfo(message);

@@ -18,7 +18,7 @@ public class SCGetNestRewardHandler : IPacketHandler
 
     public void Handle(Packet packet)
     {
-        SCGetNestReward message = packet.enx as SCGetNestReward;
+        SCGetNestReward message = packet.Message as SCGetNestReward;
         if (message.result == 0 && PainkillManager.GetInstance() != null)
         {
             // Rewards are granted before the manager is updated. The server level is reduced by

@@ -20,7 +20,7 @@ public class SCGetPainkillInfoHandler : IPacketHandler
     {
         // The manager is updated only on success, but listeners are told of every result so
         // callbacks such as the redirect gate still run on failure.
-        SCGetPainkillInfo message = packet.enx as SCGetPainkillInfo;
+        SCGetPainkillInfo message = packet.Message as SCGetPainkillInfo;
         if (message.result == 0 && PainkillManager.GetInstance() != null)
         {
             PainkillManager.GetInstance().HandleGetPainkillInfo(message);

@@ -20,7 +20,7 @@ public class SCNestStateChangedHandler : IPacketHandler
     {
         // This push carries no result code and is applied whenever the manager exists; no reply
         // notification is raised.
-        SCNestStateChanged message = packet.enx as SCNestStateChanged;
+        SCNestStateChanged message = packet.Message as SCNestStateChanged;
         if (PainkillManager.GetInstance() != null)
         {
             PainkillManager.GetInstance().HandleNestStateChanged(message);

@@ -42,7 +42,6 @@ namespace UModule.Net
 
         // Callers reach the one instance, its links and its tables under these names.
         public static NetworkManager instance { get { return Instance; } }
-        public static NetworkManager pcl { get { return Instance; } }
         public static NetworkManager NetworkInstance { get { return Instance; } }
         public static NetworkManager netCoreLib { get { return Instance; } }
         public static NetworkManager m_NetClient { get { return Instance; } }
@@ -51,7 +50,6 @@ namespace UModule.Net
         public static NetworkManager inst { get { return Instance; } }
         public static NetworkManager s_Instance { get { return Instance; } }
         public static NetworkManager GetInstance() { return Instance; }
-        public static IDictionary<int, bool> emt { get { return specialRequests; } }
         public static IDictionary<int, bool> resendMsgFlags { get { return specialRequests; } }
         public static IDictionary<int, bool> netFsmSystem { get { return specialRequests; } }
         public static IDictionary<int, bool> PauseFlags { get { return specialRequests; } }

@@ -24,7 +24,6 @@ namespace UModule.Net
         public object body { get { return Message; } }
         public object Body { get { return Message; } }
         public object data { get { return Message; } }
-        public object enx { get { return Message; } }
         public object p { get { return Message; } }
         public object mRoot { get { return Message; } }
         public PacketHeader header { get { return Header; } }
