@@ -146,7 +146,7 @@ public class ArenaPlayoffChooseWindow : WindowActor
       HaveArtifactHint.gameObject.SetActive(false);
 			LoadSelectHeros();
 			// 其他玩家的阵容
-			JObject json = (JObject)JsonConvert.DeserializeObject(GodsWarsWindow.currScore.gtr);
+			JObject json = (JObject)JsonConvert.DeserializeObject(GodsWarsWindow.currScore.customer);
 			// A positive robot id means the opponent is read from the robot table. Otherwise the
 			// lineup stored in otherPlayerInfo is used.
 			int arenaRobotID = json.Value<int>("robot");
@@ -852,7 +852,7 @@ public class ArenaPlayoffChooseWindow : WindowActor
 		{
 			// Here gtr is parsed as JSON and read for "fight" and "name". Start also reads "robot"
 			// from the same string.
-			JObject enemyInfo = (JObject)JsonConvert.DeserializeObject(GodsWarsWindow.currScore.gtr);
+			JObject enemyInfo = (JObject)JsonConvert.DeserializeObject(GodsWarsWindow.currScore.customer);
 			TxtEnemyForce.Text = enemyInfo.Value<int>("fight").ToString();
 			TxtEnemyName.Text = enemyInfo.Value<string>("name");
 		}

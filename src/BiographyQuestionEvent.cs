@@ -111,7 +111,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 				chooseAnswer = i;
                 CSOperateBiography req = PacketDistributed.CreatePacket(MessageID.CSOperateBiography) as CSOperateBiography;
                 req.biographyId = mBiography.id;
-                req.nrc = 9;
+                req.Opcode = 9;
                 req.answer = chooseAnswer;
                 MainToolkit.netManager.Request(req, MessageID.SCOperateBiographyRet, new MainToolkit.RecieveNetMsgBrodcast[] { new MainToolkit.RecieveNetMsgBrodcast(QuestionOver) }); 
 

@@ -360,8 +360,8 @@ public class ChatWindow : WindowActor
 
 		// 增加发送聊天协议消息
 		CSSendMessage _csSendMessage = PacketDistributed.CreatePacket(MessageID.CSSendMessage) as CSSendMessage;
-		_csSendMessage.nnh = (int)_msg.adn;
-		_csSendMessage.ࡘ = _msg.ࡔ;
+		_csSendMessage.Type = (int)_msg.adn;
+		_csSendMessage.Receiver = _msg.ࡔ;
 		_csSendMessage.SetContent(_msg.ads);
 		NetworkManager.Instance.SendSocketMessage(2, 10905, _csSendMessage);
 
@@ -596,8 +596,8 @@ public class ChatWindow : WindowActor
 			case 1: // 添加好友
 				{
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
-					_csArenaPk.ࡲ = mTargetPlayerId;
-					_csArenaPk.nng = 0;
+					_csArenaPk.PlayerId = mTargetPlayerId;
+					_csArenaPk.ActionCode = 0;
 					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
@@ -613,9 +613,9 @@ public class ChatWindow : WindowActor
 					// Marks the duel request as pending before it is sent.
 					NetworkManager.specialRequests[10917] = true;
 					CSArenaPVP _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
-					_csArenaPk.ࢭ = mTargetPlayerId;
-					_csArenaPk.ࡀ = 1;
-					_csArenaPk.ࠂ = 2;
+					_csArenaPk.Receiver = mTargetPlayerId;
+					_csArenaPk.PvpCode = 1;
+					_csArenaPk.Channel = 2;
 					ArenaSummaryWindow.ARENA_TYPE = ArenaType.PK;
 					NetworkManager.Instance.SendSocketMessage(2, 10917, _csArenaPk);
 				}
@@ -623,16 +623,16 @@ public class ChatWindow : WindowActor
 			case 4: // 私聊
 				{
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
-					_csArenaPk.ࡲ = mTargetPlayerId;
-					_csArenaPk.nng = 1;
+					_csArenaPk.PlayerId = mTargetPlayerId;
+					_csArenaPk.ActionCode = 1;
 					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
 			case 5: // 解除黑名单
 				{
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
-					_csArenaPk.ࡲ = mTargetPlayerId;
-					_csArenaPk.nng = 4;
+					_csArenaPk.PlayerId = mTargetPlayerId;
+					_csArenaPk.ActionCode = 4;
 					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
@@ -644,10 +644,10 @@ public class ChatWindow : WindowActor
 					if (_p == null)
 					{
 						FriendInfo _friendData = new FriendInfo();
-						_friendData.nnl = mTargetMessage.ࡔ;
-						_friendData.ࠅ = mTargetMessage.adp;
-						_friendData.ࡕ = mTargetMessage.ࡕ;
-						_friendData.nnn = mTargetMessage.ࢯ;
+						_friendData.PlayerId = mTargetMessage.ࡔ;
+						_friendData.Avatar = mTargetMessage.adp;
+						_friendData.Name = mTargetMessage.ࡕ;
+						_friendData.Level = mTargetMessage.ࢯ;
 						_p = DataManager.Instance.chatData.addStanger(_friendData);
 					}
 					switchChat(ChatData.ChatType.Private, _p);
@@ -656,8 +656,8 @@ public class ChatWindow : WindowActor
 			case 7: // 邀请家族
 				{
 					CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
-					_csArenaPk.ࡲ = mTargetPlayerId;
-					_csArenaPk.nng = 5;
+					_csArenaPk.PlayerId = mTargetPlayerId;
+					_csArenaPk.ActionCode = 5;
 					NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 				}
 				break;
@@ -675,8 +675,8 @@ public class ChatWindow : WindowActor
 		if ((_result == 1) || (_result == 3))
 		{
 			CSOperateFriend _csArenaPk = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as CSOperateFriend;
-			_csArenaPk.ࡲ = mTargetPlayerId;
-			_csArenaPk.nng = 2;
+			_csArenaPk.PlayerId = mTargetPlayerId;
+			_csArenaPk.ActionCode = 2;
 			NetworkManager.Instance.SendSocketMessage(2, 10901, _csArenaPk);
 		}
 		return true;
@@ -743,9 +743,9 @@ public class ChatWindow : WindowActor
 		if (_status == 1)
 		{
 			CSOperateMail _csOperateMail = PacketDistributed.CreatePacket(MessageID.CSOperateMail) as CSOperateMail;
-			_csOperateMail.ࡺ = 2;
+			_csOperateMail.Action = 2;
 			// Operation 2 with id 0 is the request sent to clear all mail.
-			_csOperateMail.ocl = 0;
+			_csOperateMail.Id = 0;
 			NetworkManager.Instance.SendSocketMessage(2, 11303, _csOperateMail);
 		}
 		return true;

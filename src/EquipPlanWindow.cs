@@ -738,10 +738,10 @@ public class EquipPlanWindow:WindowActor
 		if(changed)
 		{
 			var tmsg = PacketDistributed.CreatePacket(MessageID.CSChangeEquip) as CSChangeEquip;
-			tmsg.oky = hero.mnHeroID;
+			tmsg.HeroID = hero.mnHeroID;
 			var tmp3 = MainToolkit.EquipmentsStr(equipments);
 			// The server expects the three slot strings joined by commas.
-			tmsg.ola = string.Format("{0},{1},{2}",tmp3[0],tmp3[1],tmp3[2]);
+			tmsg.Equip = string.Format("{0},{1},{2}",tmp3[0],tmp3[1],tmp3[2]);
 			MainToolkit.Toolkit.Request(tmsg,MessageID.SCChangeEquipRet,ChangeEquipOver);
 		}
 	}

@@ -200,8 +200,8 @@ public static class GGameLogic
 		FBData fbData = DataManager.Instance.fbData;
 		SettlementData settleData = DataManager.Instance.stlData;
 
-		request.nql = (int)fbData.curDungeonId;
-		request.nqr = BagData.Instance.enableEnlarge ? 1 : 0;
+		request.Copyid = (int)fbData.curDungeonId;
+		request.Totalframe = BagData.Instance.enableEnlarge ? 1 : 0;
 		request.ࢁ = settleData.mqe;
 
 		CopyInfo thisCopyinfo = fbData.copyInfo((int)fbData.curDungeonId);
@@ -210,54 +210,54 @@ public static class GGameLogic
 			// A loss only changes the record of a copy that was never played, moving it from not
 			// played (1) to failed (2). Copies that already have a failure or stars keep their
 			// rating.
-			if( thisCopyinfo.ࢃ == ResultNotPlayed ) {
-				fbData.savedInfo.nri = (int)fbData.curDungeonId;
-				fbData.savedInfo.ࢃ = thisCopyinfo.ࢃ;
-				thisCopyinfo.nri = (int)fbData.curDungeonId;
-				thisCopyinfo.ࢃ = ResultFailed;
+			if( thisCopyinfo.State == ResultNotPlayed ) {
+				fbData.savedInfo.CopyID = (int)fbData.curDungeonId;
+				fbData.savedInfo.State = thisCopyinfo.State;
+				thisCopyinfo.CopyID = (int)fbData.curDungeonId;
+				thisCopyinfo.State = ResultFailed;
 			}
-			request.nqm = ResultFailed;
+			request.Result = ResultFailed;
 		}
 		else {
 			// This is set when the copy had no star rating before this win, that is when its
 			// stored rating is below one star (3).
-			settleData.ࣇ = thisCopyinfo.ࢃ < ResultOneStar;
+			settleData.ࣇ = thisCopyinfo.State < ResultOneStar;
 
 			// A value of 0 gives three stars, 1 gives two stars, and anything else gives one star.
 			switch( BattleSceneManager.GetInstance()._deadCountOfHero ) {
 				case 0:
-					request.nqm = ResultThreeStars;
+					request.Result = ResultThreeStars;
 					break;
 				case 1:
-					request.nqm = ResultTwoStars;
+					request.Result = ResultTwoStars;
 					break;
 				default:
-					request.nqm = ResultOneStar;
+					request.Result = ResultOneStar;
 					break;
 			}
 
 			// The stored rating only rises. A worse replay leaves the copy record unchanged, and
 			// the previous id and rating are copied into fbData.ࠂ before the overwrite.
-			if( request.nqm > thisCopyinfo.ࢃ ) {
-				fbData.savedInfo.nri = (int)fbData.curDungeonId;
-				fbData.savedInfo.ࢃ = thisCopyinfo.ࢃ;
-				thisCopyinfo.nri = (int)fbData.curDungeonId;
-				thisCopyinfo.ࢃ = request.nqm;
+			if( request.Result > thisCopyinfo.State ) {
+				fbData.savedInfo.CopyID = (int)fbData.curDungeonId;
+				fbData.savedInfo.State = thisCopyinfo.State;
+				thisCopyinfo.CopyID = (int)fbData.curDungeonId;
+				thisCopyinfo.State = request.Result;
 
-				DungeonSchedule ds = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),thisCopyinfo.nri) as DungeonSchedule;
+				DungeonSchedule ds = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),thisCopyinfo.CopyID) as DungeonSchedule;
 				if( ds.nextCopy != 0 ) {
 					CopyInfo nextCopyinfo = fbData.copyInfo(ds.nextCopy);
 					// The copy named by ds.ࠉ is lifted to at least this copy's new rating and
 					// never lowered. A value of 0 means there is no such copy.
-					if( nextCopyinfo.ࢃ < thisCopyinfo.ࢃ ) {
-						nextCopyinfo.ࢃ = thisCopyinfo.ࢃ;
+					if( nextCopyinfo.State < thisCopyinfo.State ) {
+						nextCopyinfo.State = thisCopyinfo.State;
 					}
 				}
 			}
 
 			// Ratings run 3 to 5 for one to three stars, so nqm - 2 gives the star count to mark:
 			// three stars (5) sets entries 0 to 2, one star (3) sets only entry 0.
-			for( int i = 0;i < request.nqm - 2;i++ ) {
+			for( int i = 0;i < request.Result - 2;i++ ) {
 				settleData.threeStars[i] = true;
 			}
 		}
@@ -293,7 +293,7 @@ public static class GGameLogic
 		CSEnterCopy request = (CSEnterCopy)PacketDistributed.CreatePacket(MessageID.CSEnterCopy);
 		FBData fbData = DataManager.Instance.fbData;
 
-		request.nqw = (int)fbData.curDungeonId;
+		request.Copyid = (int)fbData.curDungeonId;
 		// Support heroes go into the local hero info list but are left out of the hero list sent
 		// to the server.
 		for( int i = 0;i < fightbag.Count;i++ ) {
@@ -316,7 +316,7 @@ public static class GGameLogic
 			}
 		} else {
 			CSGetCopyInfo request = (CSGetCopyInfo)PacketDistributed.CreatePacket(MessageID.CSGetCopyInfo);
-			request.nqz = DataManager.Instance.fbData.selectChapterId;
+			request.Charptedid = DataManager.Instance.fbData.selectChapterId;
 			NetworkManager.Instance.SendToGameServer(MsgGetCopyInfo,request);
 		}
 	}
@@ -331,28 +331,28 @@ public static class GGameLogic
 		FBData fbData = DataManager.Instance.fbData;
 		SettlementData settleData = DataManager.Instance.stlData;
 
-		request.nql = (int)fbData.curDungeonId;
-		request.nqr = request.nqr = BagData.Instance.enableEnlarge ? 1 : 0;
+		request.Copyid = (int)fbData.curDungeonId;
+		request.Totalframe = request.Totalframe = BagData.Instance.enableEnlarge ? 1 : 0;
 
 		if( !DataManager.Instance.stlData.Finish ) {
 			// A lost activity or ladder battle is reported as not played (1), while a lost normal
 			// copy is reported as failed (2). The stored copy ratings are not touched here.
-			request.nqm = ResultNotPlayed;
+			request.Result = ResultNotPlayed;
 		}
 		else {
 			switch( BattleSceneManager.GetInstance()._deadCountOfHero ) {
 				case 0:
-					request.nqm = ResultThreeStars;
+					request.Result = ResultThreeStars;
 					break;
 				case 1:
-					request.nqm = ResultTwoStars;
+					request.Result = ResultTwoStars;
 					break;
 				default:
-					request.nqm = ResultOneStar;
+					request.Result = ResultOneStar;
 					break;
 			}
 
-			for( int i = 0;i < request.nqm - 2;i++ ) {
+			for( int i = 0;i < request.Result - 2;i++ ) {
 				settleData.threeStars[i] = true;
 			}
 		}
@@ -369,13 +369,13 @@ public static class GGameLogic
 			// 12500. If no summary exists, an empty one is created so the time can still be sent.
 			ladderCopyInfo.SetTime((int)(bw.GetBattleSecond() * 1000));
 			TowerSummaryWindow.timeShow = ladderCopyInfo.Time;
-			request.nqs = ladderCopyInfo;
+			request.Ladderinfo = ladderCopyInfo;
 		}
 
 		request.ࠕ = DataManager.Instance.comboData.ࣀ;
 
 		if(DataManager.Instance.fbData.afl != 0) {
-			request.ࢺ = DataManager.Instance.fbData.afl;
+			request.Spacetime = DataManager.Instance.fbData.afl;
 		}
 
 		NetworkManager.Instance.SendToGameServer(MsgCopyPayoff,request);
@@ -404,11 +404,11 @@ public static class GGameLogic
 			MonsterGroup monsterGroup = TableManager.GetInstance().GetData<MonsterGroup>(dungeonSchedule.monsterGroups[i]);
 			if(monsterGroup == null) continue;
 			CopyMonsterGroup cmg = new CopyMonsterGroup();
-			cmg.ࢤ = monsterGroup.m_ai;
+			cmg.MonsterAi = monsterGroup.m_ai;
 			for (int j = 0; j < monsterGroup.MonsterIds.Length; j++) {
 				if(monsterGroup.MonsterIds[j] == 0) break;
 				CopyMonsterInfo cmi = new CopyMonsterInfo();
-				cmi.nro = monsterGroup.MonsterIds[j];
+				cmi.MonsterID = monsterGroup.MonsterIds[j];
 				cmg.AddMonsterList(cmi);
 			}
 			fbData.monsterGroups.Add(cmg);
@@ -466,8 +466,8 @@ public static class GGameLogic
 		}
 
 		CSSweep request = (CSSweep)PacketDistributed.CreatePacket(MessageID.CSSweep);
-		request.ࢩ = (int)fbData.curDungeonId;
-		request.ࡐ = times;
+		request.CopyID = (int)fbData.curDungeonId;
+		request.Times = times;
 		for (int i = 0; i < fightbag.Count; i++) {
 			request.AddHeroList(fightbag[i]);
 		}
@@ -568,15 +568,15 @@ public static class GGameLogic
 	//新用户注册
 	public static void reg(string username, string password) {
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
-		request.obh = 888;
-		request.obf = SystemInfo.deviceUniqueIdentifier;
-		request.ࢱ = GRoot.avs.m_Version.fullVersion;
-		request.obi = 1;
+		request.ChannelId = 888;
+		request.DeviceId = SystemInfo.deviceUniqueIdentifier;
+		request.Version = GRoot.avs.m_Version.fullVersion;
+		request.LoginType = 1;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		json["uid"] = new JValue(username);
 		json["password"] = new JValue(password);
 		GDevice.SetSystemInfoJson(json);
-		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		request.ChannelJson = Newtonsoft.Json.JsonConvert.SerializeObject(json);
 		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.REGISTER;
 		SDKDefines.SDKUserInfo userinfo = SDKManager.UserInfo;
@@ -596,23 +596,23 @@ public static class GGameLogic
 			return;
 		}
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
-		request.obh = (int)SDKManager.CurrentChannel;
-		request.obf = SystemInfo.deviceUniqueIdentifier;
-		request.ࢱ = GRoot.avs.m_Version.fullVersion;
-		request.obi = 0;
+		request.ChannelId = (int)SDKManager.CurrentChannel;
+		request.DeviceId = SystemInfo.deviceUniqueIdentifier;
+		request.Version = GRoot.avs.m_Version.fullVersion;
+		request.LoginType = 0;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		json["uid"] = new JValue(userName);
 		json["password"] = new JValue(password);
 		json["activation_code"] = new JValue(activationCode);
 		GDevice.SetSystemInfoJson(json);
-		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		request.ChannelJson = Newtonsoft.Json.JsonConvert.SerializeObject(json);
 		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 	}
 
 	//重连login
 	public static void login(string username, string password) {
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
-		request.obi = 0;
+		request.LoginType = 0;
 		Newtonsoft.Json.Linq.JObject json = new Newtonsoft.Json.Linq.JObject();
 		json["uid"] = new JValue(username);
 		json["password"] = new JValue(password);
@@ -626,22 +626,22 @@ public static class GGameLogic
 			var channelSource = username.Substring(0, chnIdx);
 			if (channelSource == "IOS") {//IOS
 				channel = Channel.WELTEVEL_IOS;
-				request.obi = 888;
+				request.LoginType = 888;
 				json["userid"] = new JValue(username.Substring(chnIdx + 1));
 			} else if (channelSource.Length > 0) {
 				channel = Channel.WELTEVEL_HJ;
-				request.obi = 888;
+				request.LoginType = 888;
 				json["HJAppId"] = new JValue("");
 				json["HJUid"] = new JValue(username.Substring(chnIdx + 1));
 				json["userid"] = new JValue(username.Substring(chnIdx + 1));
 				json["HJChannel"] = new JValue(channelSource);
 			}
 		}
-		request.obh = (int)channel;
-		request.obf = SystemInfo.deviceUniqueIdentifier;
-		request.ࢱ = GRoot.avs.m_Version.fullVersion;
+		request.ChannelId = (int)channel;
+		request.DeviceId = SystemInfo.deviceUniqueIdentifier;
+		request.Version = GRoot.avs.m_Version.fullVersion;
 		GDevice.SetSystemInfoJson(json);
-		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		request.ChannelJson = Newtonsoft.Json.JsonConvert.SerializeObject(json);
 		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.LOGIN;
 		SDKDefines.SDKUserInfo userinfo = SDKManager.UserInfo;
@@ -655,18 +655,18 @@ public static class GGameLogic
 	//uuid登录
 	public static void quikLogin() {
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
-		request.obh = 888;
-		request.obf = GDevice.ࡡ;
-		request.ࢱ = GRoot.avs.m_Version.fullVersion;
-		request.obi = 2;
+		request.ChannelId = 888;
+		request.DeviceId = GDevice.ࡡ;
+		request.Version = GRoot.avs.m_Version.fullVersion;
+		request.LoginType = 2;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		GDevice.SetSystemInfoJson(json);
-		request.obl = Newtonsoft.Json.JsonConvert.SerializeObject(json);
+		request.ChannelJson = Newtonsoft.Json.JsonConvert.SerializeObject(json);
 		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
 		loginType = LoginType.QUICK_LOGIN;
 		// Quick login keeps the device id as the user name and clears the saved password, so a
 		// later activeAccount call returns to the login window.
-		userName = request.obf;
+		userName = request.DeviceId;
 		password = string.Empty;
 	}
 	#endregion
@@ -742,7 +742,7 @@ public static class GGameLogic
 		}
 		CSGetBulletin request = (CSGetBulletin)PacketDistributed.CreatePacket(MessageID.CSGetBulletin);
 		// A cached version of 0 or below is sent as -1.
-		request.ࡡ = notice.Version <= 0 ? -1 : notice.Version;
+		request.Id = notice.Version <= 0 ? -1 : notice.Version;
 		NetworkManager.Instance.SendToGameServer(MsgGetBulletin,request);
 	}
 #endregion

@@ -691,7 +691,7 @@ public class GuideSystem
         backGuideProgress();
 
         com.elvitix.mo.message.CSSetGuidStep req = PacketDistributed.CreatePacket(MessageID.CSSetGuidStep) as CSSetGuidStep;
-        req.ࢭ = guideProgress;
+        req.Step = guideProgress;
         UModule.Net.NetworkManager.Instance.SendToGameServer(10313, req, 0);
     }
 }

@@ -195,19 +195,19 @@ public class HeroToolkit
 
   public static void UpdateRewardHero(RewardHero reward)
   {
-    if (reward.ࢉ)
-      BagData.Instance.AddItem(reward.ogi);
-    if (reward.ࡾ > 0)
+    if (reward.HasItemInfo)
+      BagData.Instance.AddItem(reward.ItemInfo);
+    if (reward.EquipsCount > 0)
     {
-      for (int index = 0; index < reward.ࡾ; ++index)
-        BagData.Instance.Update(reward.ࡳ[index], 0);
+      for (int index = 0; index < reward.EquipsCount; ++index)
+        BagData.Instance.Update(reward.EquipsList[index], 0);
     }
-    if (reward.ogg)
-      HeroManager.GetInstance().UpdateUnlockedHero(reward.ogh);
-    if (reward.ࣂ <= 0)
+    if (reward.HasHeroInfo)
+      HeroManager.GetInstance().UpdateUnlockedHero(reward.HeroInfo);
+    if (reward.PlayerAttArrayCount <= 0)
       return;
-    for (int index = 0; index < reward.ࣂ; ++index)
-      HeroToolkit.SetPlayerAttribute(reward.ogj[index], false, "奖励玩家英雄头像");
+    for (int index = 0; index < reward.PlayerAttArrayCount; ++index)
+      HeroToolkit.SetPlayerAttribute(reward.PlayerAttArrayList[index], false, "奖励玩家英雄头像");
   }
 
   public static int LvOfHeroResonate(ActorData data)
@@ -278,7 +278,7 @@ public class HeroToolkit
       AttStruct attStruct = atts.Get(index);
       if (attStruct != null)
       {
-        lprint += $"{(object) (PlayerAttType) attStruct.ࢁ}={attStruct.ࠍ};";
+        lprint += $"{(object) (PlayerAttType) attStruct.Id}={attStruct.IntValue};";
         packet.AddPlayerAttArray(attStruct);
         ++num;
       }
@@ -699,27 +699,27 @@ public class HeroToolkit
 
   public static int SetPlayerAttribute(AttStruct att, bool notify, string lprint)
   {
-    if (att.ࢁ < 100000)
+    if (att.Id < 100000)
     {
       PlayerProperty playerProperty = new PlayerProperty(att);
       if (!string.IsNullOrEmpty(lprint))
         SDKManager.OnSetPlayerAtt(playerProperty, notify, lprint);
       return playerProperty.chgValue;
     }
-    if (att.ࢁ < 101000)
+    if (att.Id < 101000)
       return ElviTix.Sociaty.SociatyManager.SetMemberAttribute(att);
-    if (att.ࢁ < 102000)
+    if (att.Id < 102000)
       return ElviTix.Sociaty.SociatyManager.SetGangAttribute(att);
-    switch ((PlayerAttType) att.ࢁ)
+    switch ((PlayerAttType) att.Id)
     {
       case PlayerAttType.haoTianToken:
         int oldy = OperateActivityManager.instance.haoTianToken;
-        OperateActivityManager.instance.haoTianToken = att.ࠍ;
+        OperateActivityManager.instance.haoTianToken = att.IntValue;
         // the HaoTian window counts the tokens again on this attribute's change
-        PlayerManager.GetInstance().NotifyValueChanged(att.ࢁ);
+        PlayerManager.GetInstance().NotifyValueChanged(att.Id);
         // Returns the change rather than the new value, so callers see how many tokens were
         // gained.
-        return att.ࠍ - oldy;
+        return att.IntValue - oldy;
     }
     return 0;
   }
@@ -852,13 +852,13 @@ public class HeroToolkit
 
   public static void UpdateHeroAttribute(HeroAtt heroatt)
   {
-    ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(heroatt.ofd);
+    ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(heroatt.HeroID);
     if (unlockedActor == null)
       return;
     // Only the last attribute passes notify, so the hero's force is reset once per batch rather
     // than per field.
-    for (int index = 0; index < heroatt.off; ++index)
-      HeroToolkit.SetHeroAttribute(unlockedActor, heroatt.ofe[index], index == heroatt.off - 1);
+    for (int index = 0; index < heroatt.AttArrayCount; ++index)
+      HeroToolkit.SetHeroAttribute(unlockedActor, heroatt.AttArray[index], index == heroatt.AttArrayCount - 1);
     unlockedActor.UpdateFightAttribute();
   }
 
@@ -873,25 +873,25 @@ public class HeroToolkit
   {
     if (hero == null)
       return;
-    switch ((HeroAttType) att.ࢁ)
+    switch ((HeroAttType) att.Id)
     {
       case HeroAttType.hero_exp:
-        hero.mnExpNum = att.ࠍ;
+        hero.mnExpNum = att.IntValue;
         break;
       case HeroAttType.hero_lv:
-        hero.mHeroNextLv = (MyInt) att.ࠍ;
+        hero.mHeroNextLv = (MyInt) att.IntValue;
         break;
       case HeroAttType.hero_star:
-        hero.mnQualityLevel = att.ࠍ;
+        hero.mnQualityLevel = att.IntValue;
         break;
       case HeroAttType.hero_skillpoint:
-        hero.mSoulScore = att.ࠍ;
+        hero.mSoulScore = att.IntValue;
         break;
       case HeroAttType.hero_skillLevel:
-        hero.ResetTalentSkill(att.ࣈ);
+        hero.ResetTalentSkill(att.StrValue);
         break;
       case HeroAttType.hero_starMap:
-        hero.mnStarLevel = att.ࠍ;
+        hero.mnStarLevel = att.IntValue;
         break;
     }
     if (!notify)

@@ -43,7 +43,7 @@ public class InviteBattleWindow : WindowActor {
 		} else {
 			cancelBt.gameObject.SetActive( false );
 			// The invitee prompt puts the friend's field into string 240088.
-			tipLb.text = string.Format (GHelper.id2Str(240088), friendInfo.ࡕ);
+			tipLb.text = string.Format (GHelper.id2Str(240088), friendInfo.Name);
 		}
 	}
 
@@ -56,9 +56,9 @@ public class InviteBattleWindow : WindowActor {
 		// handlers.
 		NetworkManager.specialRequests[(int)MessageID.SCArenaPVP] = true;
 		var net = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
-		net.ࢭ = friendInfo.nnl;
-		net.ࡀ = (int)ArenaPkReply.REJECT;
-		net.ࠂ = (int)ArenaPkSource.FRIEND;
+		net.Receiver = friendInfo.PlayerId;
+		net.PvpCode = (int)ArenaPkReply.REJECT;
+		net.Channel = (int)ArenaPkSource.FRIEND;
 		NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 
@@ -66,9 +66,9 @@ public class InviteBattleWindow : WindowActor {
 	{
 		NetworkManager.specialRequests[(int)MessageID.SCArenaPVP] = true;
 		var net = PacketDistributed.CreatePacket (MessageID.CSArenaPVP) as CSArenaPVP;
-		net.ࢭ = friendInfo.nnl;
-		net.ࡀ = (int)ArenaPkReply.ACCEPT;
-		net.ࠂ = (int)ArenaPkSource.FRIEND;
+		net.Receiver = friendInfo.PlayerId;
+		net.PvpCode = (int)ArenaPkReply.ACCEPT;
+		net.Channel = (int)ArenaPkSource.FRIEND;
 		NetworkManager.Instance.SendSocketMessage ((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 
@@ -76,9 +76,9 @@ public class InviteBattleWindow : WindowActor {
 	{
 		NetworkManager.specialRequests[(int)MessageID.SCArenaPVP] = true;
 		var net = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;
-		net.ࢭ = friendInfo.nnl;
-		net.ࡀ = (int)ArenaPkReply.BACKOUT;
-		net.ࠂ = (int)ArenaPkSource.FRIEND;
+		net.Receiver = friendInfo.PlayerId;
+		net.PvpCode = (int)ArenaPkReply.BACKOUT;
+		net.Channel = (int)ArenaPkSource.FRIEND;
 		NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat, (int)MessageID.CSArenaPVP, net);
 	}
 }

@@ -475,8 +475,8 @@ public class MailMessageItem : MessageItem {
         if (gxo.adu != 0 || !canReceive)
             return;
             var net = PacketDistributed.CreatePacket(MessageID.CSOperateMail) as CSOperateMail;
-            net.ࡺ = (int)MailOperate.MAIL_RECEIVE_REWARD;
-            net.ocl = gxo.ࣆ;
+            net.Action = (int)MailOperate.MAIL_RECEIVE_REWARD;
+            net.Id = gxo.ࣆ;
             MainToolkit.Toolkit.Request(net,
                 MessageID.SCOperateMailRet,
                 NetworkManager.ServerType.Chat,
@@ -498,14 +498,14 @@ public class MailMessageItem : MessageItem {
         {
             var ret = msg as SCOperateMailRet;
             // The sound and effect play only for gold or diamond lines that the server reports.
-            for (int i = 0; i < ret.odd.ogl; ++i )
+            for (int i = 0; i < ret.Reward.PlayerAttArrayCount; ++i )
             {
-                if (ret.odd.ogk[i].ࢁ == (int)RewardType.Gold)
+                if (ret.Reward.PlayerAttArrayList[i].Id == (int)RewardType.Gold)
                 {
                     AudioSystem.mnf.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade);
                     EffectManager.mtp.play(1094, null, GRoot.avs.geffect);
                 }
-                else if (ret.odd.ogk[i].ࢁ == (int)RewardType.Diamond)
+                else if (ret.Reward.PlayerAttArrayList[i].Id == (int)RewardType.Diamond)
                 {
                     AudioSystem.mnf.play(120, GRoot.avs.geffect, AudioSystem.SwitchType.Fade);
                     EffectManager.mtp.play(1093, null, GRoot.avs.geffect);
@@ -517,8 +517,8 @@ public class MailMessageItem : MessageItem {
     void removeMail()
     {
         var net = PacketDistributed.CreatePacket(MessageID.CSOperateMail) as CSOperateMail;
-        net.ࡺ = (int)MailOperate.MAIL_DELETE_MAIL;
-        net.ocl = gxo.ࣆ;
+        net.Action = (int)MailOperate.MAIL_DELETE_MAIL;
+        net.Id = gxo.ࣆ;
         NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat,
             (int)MessageID.CSOperateMail, net);
     }
@@ -716,8 +716,8 @@ public class MailMessageItem : MessageItem {
             choice = 1;
         }
         var net = PacketDistributed.CreatePacket(MessageID.CSCoopBoxLink) as CSCoopBoxLink;
-        net.ࢄ = gxo.ࣆ;
-        net.ࠃ = choice;
+        net.EmailID = gxo.ࣆ;
+        net.RetAnswer = choice;
         MainToolkit.Toolkit.Request(net, MessageID.SCCoopBoxLinkRet, new MainToolkit.RecieveNetMsgBrodcast(CoopBoxLinkRet));
         return true;
     }

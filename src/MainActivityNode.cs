@@ -562,14 +562,14 @@ public class MainActivityNode : MonoBehaviour
         {
             defaultActivity.TakeActionOk();
             SCTakeActivity stka = body as SCTakeActivity;
-            if (stka.ncf)
+            if (stka.HasReward)
             {
-                RewardMsg reward = stka.ࠁ;
-                if (reward.ࡒ > 0)
+                RewardMsg reward = stka.Reward;
+                if (reward.ItemListCount > 0)
                 {
                     // Only the first rewarded item is announced. The item is kept under "REWARD"
                     // for the confirm callback.
-                    BagData.Item item = BagData.Instance.AnyItem(reward.ogm[0].ࡉ);
+                    BagData.Item item = BagData.Instance.AnyItem(reward.ItemListList[0].ItemID);
                     if (!item)
                     {
                         return;
@@ -583,10 +583,10 @@ public class MainActivityNode : MonoBehaviour
                     UIParamsPool.qpt.Declare("isPackage", isPackage ? 1 : 0);
                     MsgCenter.ShowMessage(49, GoToBagConfirm);
                 }
-                else if (reward.ogl > 0)//attrs
+                else if (reward.PlayerAttArrayCount > 0)//attrs
                 {
-                    AttStruct att = reward.ogk[0];
-                    PlayerAttType pat = (PlayerAttType)att.ࢁ;
+                    AttStruct att = reward.PlayerAttArrayList[0];
+                    PlayerAttType pat = (PlayerAttType)att.Id;
                     switch (pat)
                     {
                         case PlayerAttType.player_energy:
@@ -621,9 +621,9 @@ public class MainActivityNode : MonoBehaviour
                 UIStat.Instance.SetValue<BagWindow.UsingItem>("USING_ITEM", ui);
                 CSUseItem request = PacketDistributed.CreatePacket(MessageID.CSUseItem) as CSUseItem;
                 ItemInfo itemInfo = new ItemInfo();
-                itemInfo.ࡉ = item.dataBase.DropID;
-                itemInfo.ࢫ = (int)item.Count;
-                request.ࣆ = itemInfo;
+                itemInfo.ItemID = item.dataBase.DropID;
+                itemInfo.ItemNum = (int)item.Count;
+                request.ItemInfo = itemInfo;
                 MainToolkit.Toolkit.Request(request, MessageID.SCUseItemRet);
             }
             else

@@ -78,17 +78,17 @@ public class MannualBattleSelector : MonoBehaviour
         PlayerManager.GetInstance().SetTempPlayerLevel(_player_level);
         SociatyManager.Initialization(false);
         AttStruct attStruct = new AttStruct();
-        attStruct.ࢁ = 100004;
-        attStruct.ࣈ = _society_skills;
+        attStruct.Id = 100004;
+        attStruct.StrValue = _society_skills;
         SociatyManager.Instance.myself.Update(attStruct);
         SociatyManager.Instance.myself.ResetTilte(GangTitle.PRESIDENT);
 
         GangDetail gangDetail = new GangDetail();
-        gangDetail.ࢧ = _gang_battle_rank;
+        gangDetail.gangBattleRank = _gang_battle_rank;
         SociatyManager.Instance.HandleMyGang(0, gangDetail);
 
         BeastInfo beastInfo = new BeastInfo();
-        beastInfo.ࢃ = _machine_beast_level;
+        beastInfo.Lv = _machine_beast_level;
         SociatyManager.Instance.myGang.machinebeast = new SociatyMachineBeast();
         SociatyManager.Instance.myGang.machinebeast.InitMachineBeast(beastInfo, true);
     }
@@ -114,11 +114,11 @@ public class MannualBattleSelector : MonoBehaviour
             {
                 EquipmentInfo equip = PacketDistributed.CreatePacket(MessageID.EquipmentInfo) as EquipmentInfo;
                 // Every item gets a distinct uid from a counter on this component, starting at 1.
-                equip.ࠉ = (++_equip_unuse_uid).ToString();
-                equip.ࡅ = heroInfo.equip_info[j].id;
-                equip.oex = heroInfo.equip_info[j].level;
-                equip.ofb = heroInfo.equip_info[j].gem;
-                equip.oev = heroInfo.equip_info[j].xilian;
+                equip.Id = (++_equip_unuse_uid).ToString();
+                equip.EquipID = heroInfo.equip_info[j].id;
+                equip.Level = heroInfo.equip_info[j].level;
+                equip.Gem = heroInfo.equip_info[j].gem;
+                equip.AffixJson = heroInfo.equip_info[j].xilian;
                 heroData.EquipsInBody[j] = BagData.Item.NewObject(equip);
             }
 
@@ -161,14 +161,14 @@ public class MannualBattleSelector : MonoBehaviour
             for (int i = 0; (i + 1) < arti.Length; i += 2)
             {
                 ArtifactInfo artifact = new ArtifactInfo();
-                artifact.odx = arti[i] / 100;
-                artifact.ody = arti[i] % 100;
-                artifact.oea = arti[i + 1];
+                artifact.Id = arti[i] / 100;
+                artifact.Quality = arti[i] % 100;
+                artifact.Level = arti[i + 1];
                 PetManager.GetInstance().AddArtifact(artifact);
                 // The first pair's odx becomes ࢼ.
                 if (0 == i)
                 {
-                    PetManager.GetInstance().petOnShowID = artifact.odx;
+                    PetManager.GetInstance().petOnShowID = artifact.Id;
                 }
             }
         }

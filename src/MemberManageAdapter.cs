@@ -45,7 +45,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
         }
         else
         {
-            int index = info.owx << 16 | info.owv;
+            int index = info.Lv << 16 | info.Force;
             return -index;
         }
     }
@@ -106,7 +106,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			for (int i = 0; i < applicants.Count; i++)
 			{
 				com.elvitix.mo.message.MemberInfo memberInfo = applicants[i];
-				this.applicationGrid.AddItem("m" + memberInfo.ࢆ, memberInfo, this.sortIndexOf(memberInfo), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, false);
+				this.applicationGrid.AddItem("m" + memberInfo.Pid, memberInfo, this.sortIndexOf(memberInfo), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, false);
 			}
 			this.applicationGrid.SetDefaultCompare(true);
 			this.applicationGrid.Reposition(false, false);
@@ -194,7 +194,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	void Event_LoadApplications(ElviTix.Sociaty.GangEvent evt, object sender, params object[] args)
 	{
 		com.elvitix.mo.message.MemberInfo memberInfo = args[0] as com.elvitix.mo.message.MemberInfo;
-		this.applicationGrid.InsertItem("m" + memberInfo.ࢆ, memberInfo, this.sortIndexOf(memberInfo), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+		this.applicationGrid.InsertItem("m" + memberInfo.Pid, memberInfo, this.sortIndexOf(memberInfo), new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
 	}
 	void Event_DealApplicant(ElviTix.Sociaty.GangEvent evt, object sender, params object[] args)
 	{
@@ -280,7 +280,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		}
 		for (int i = 0; i < infos.Length; i++)
 		{
-			this.applicationGrid.InsertItem("a" + infos[i].ࢆ, infos[i], 0, new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
+			this.applicationGrid.InsertItem("a" + infos[i].Pid, infos[i], 0, new RealTimeGrid.DataSetter(this.OnSetMemberItem), new RealTimeGrid.DataSetter(this.OnClearMemberItem), 0, false, true);
 		}
 	}
 	void OnSetMemberItem(uint id, int index, GridItem gridItem, object data, bool flag)
@@ -387,8 +387,8 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		{
 			com.elvitix.mo.message.CSOperateFriend operateFriend;
 			operateFriend = PacketDistributed.CreatePacket(MessageID.CSOperateFriend) as com.elvitix.mo.message.CSOperateFriend;
-			operateFriend.ࡲ = this.selectedMember.player_id;
-            operateFriend.nng = 0;
+			operateFriend.PlayerId = this.selectedMember.player_id;
+            operateFriend.ActionCode = 0;
             
 			NetworkManager.Instance.SendSocketMessage(2, 10901, operateFriend);
 			MsgCenter.ShowMessageIgnoreSame(234, new string[0]);
@@ -480,10 +480,10 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			if (contacter == null)
 			{
 				FriendInfo friendInfo = new FriendInfo();
-				friendInfo.nnl = (this.selectedMember.player_id);
-				friendInfo.ࠅ = (this.selectedMember.level);
-				friendInfo.nnq = ((!this.selectedMember.online) ? 0 : 1);
-				friendInfo.ࡕ = (this.selectedMember.name);
+				friendInfo.PlayerId = (this.selectedMember.player_id);
+				friendInfo.Avatar = (this.selectedMember.level);
+				friendInfo.PlayerState = ((!this.selectedMember.online) ? 0 : 1);
+				friendInfo.Name = (this.selectedMember.name);
 				contacter = chatData.addContacter(friendInfo);
 			}
 			window.switchChat(ChatData.ChatType.Private, contacter);

@@ -137,23 +137,23 @@ public class MemberViewItem : GridItem
 		this.applicant = info;
 		if (info != null)
 		{
-			this.memberId = info.ࢆ;
+			this.memberId = info.Pid;
 			this.gangMember = null;
 			if (this.nameLabel)
 			{
-				this.nameLabel.text = info.ࡸ;
+				this.nameLabel.text = info.Name;
 			}
 			if (this.titleLabel)
 			{
-				this.titleLabel.text = ElviTix.Sociaty.SociatyManager.NameOfTitle((GangTitle)info.owy);
+				this.titleLabel.text = ElviTix.Sociaty.SociatyManager.NameOfTitle((GangTitle)info.Title);
 			}
 			if (this.levelLabel)
 			{
-				this.levelLabel.text = info.owx.ToString();
+				this.levelLabel.text = info.Lv.ToString();
 			}
 			if (this.powerLabel)
 			{
-				this.powerLabel.text = info.owv.ToString();
+				this.powerLabel.text = info.Force.ToString();
 			}
 			if (this.contributionLabel)
 			{
@@ -161,7 +161,7 @@ public class MemberViewItem : GridItem
 			}
 			if (this.onlineLabel)
 			{
-				this.onlineLabel.text = (((info.owz && info.oxa != 0L) ? Strings.LookUpDictionary(240672, new string[0]) : Strings.LookUpDictionary(240673, new string[0])));
+				this.onlineLabel.text = (((info.HasLastLogoutTime && info.LastLogoutTime != 0L) ? Strings.LookUpDictionary(240672, new string[0]) : Strings.LookUpDictionary(240673, new string[0])));
 			}
 		}
 		else if (this.gangMember == null)

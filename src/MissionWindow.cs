@@ -372,7 +372,7 @@ public class MissionWindow : WindowActor
 			// The reward only flies from the grid row when the server returned a positive ods and
 			// the row still shows the same task. Otherwise it flies from the milestone node, if
 			// the task is one.
-			if (reward != null && reward.ods > 0 && this.m_RewardingInfo && this.m_RewardingInfo.TaskData == this.m_RewardingTask) {
+			if (reward != null && reward.SuccListCount > 0 && this.m_RewardingInfo && this.m_RewardingInfo.TaskData == this.m_RewardingTask) {
 				PlayRewardEffect (this.m_RewardingInfo);
 			} else if (m_ProcessTasks != null) {
 				int index = m_ProcessTasks.IndexOf (this.m_RewardingTask);

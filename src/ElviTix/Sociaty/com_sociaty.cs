@@ -337,7 +337,7 @@ namespace ElviTix.Sociaty{
 			get{
 				List<int> ids = new List<int>();
 				foreach( var record in raiseRecords ){
-					ids.Add( record.oxf );
+					ids.Add( record.Pid );
 				}
 				return ids;
 			}
@@ -517,17 +517,17 @@ namespace ElviTix.Sociaty{
 			// The requested level is capped by a configured constant, so a server level above the
 			// cap still resolves to the top table row; a level with no row would leave beastTable
 			// null and the next lines would throw.
-			beastTable = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(Mathf.Min(info.ࢃ, MainToolkit.ConstInteger(246)));
-			currentLayer = info.ࡏ;
-			dropPackId = beastTable.CapcityPools[info.ࢍ];
-			dropWeight = beastTable.CapcityProbably[info.ࢍ];
+			beastTable = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(Mathf.Min(info.Lv, MainToolkit.ConstInteger(246)));
+			currentLayer = info.Dif;
+			dropPackId = beastTable.CapcityPools[info.DonationIndex];
+			dropWeight = beastTable.CapcityProbably[info.DonationIndex];
 			// Drop pack and weight are picked by the same index from two parallel table arrays, so
 			// both arrays must be at least that long for every index the server sends.
-			experience = info.ota;
-			bossTime = info.osz;
-			dailyResetTime = info.ࠑ;
-			bossState = (com.elvitix.mo.message.GBossState)info.ࢯ;
-			killLevel = info.ࡓ;
+			experience = info.Exp;
+			bossTime = info.BossOpen;
+			dailyResetTime = info.DefaultOpenTime;
+			bossState = (com.elvitix.mo.message.GBossState)info.BossState;
+			killLevel = info.BossUnlock;
 			buffs.Clear();
 			// The buff list is a comma-separated id string; entries that do not parse or have no
 			// table row are skipped, so a malformed or empty entry never aborts the loop.
@@ -588,7 +588,7 @@ namespace ElviTix.Sociaty{
 				mb.is_feed_request = true;
 			}
 			com.elvitix.mo.message.CSRaiseBeast packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSRaiseBeast) as com.elvitix.mo.message.CSRaiseBeast;
-			packet.otv = (int)type;
+			packet.Type = (int)type;
 			MainToolkit.Toolkit.Request(packet, com.elvitix.mo.message.MessageID.SCRaiseBeast, UModule.Net.NetworkManager.ServerType.Chat);
 		}
 		
@@ -603,8 +603,8 @@ namespace ElviTix.Sociaty{
 			int lvid = Level;
 			// On a level change the table and buffs are rebuilt but drop pack and weight keep
 			// their old values; they are only re-read when the level is unchanged.
-			if(info.ࢃ != Level){
-				beastTable = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(Mathf.Min(info.ࢃ, MainToolkit.ConstInteger(246)));
+			if(info.Lv != Level){
+				beastTable = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(Mathf.Min(info.Lv, MainToolkit.ConstInteger(246)));
 				buffs.Clear();
 				string[] ss = beastTable.pwz.Split(',');
 				for( int i = 0; i < ss.Length; i++ ){
@@ -617,19 +617,19 @@ namespace ElviTix.Sociaty{
 					}
 				}
 			}else{
-				dropPackId = beastTable.CapcityPools[info.ࢍ];
-				dropWeight = beastTable.CapcityProbably[info.ࢍ];
+				dropPackId = beastTable.CapcityPools[info.DonationIndex];
+				dropWeight = beastTable.CapcityProbably[info.DonationIndex];
 			}
-			currentLayer = info.ࡏ;
+			currentLayer = info.Dif;
 			// The previous boss time is kept so the change can be classified after the new values
 			// are written: dropping to zero with an unchallenged state raises the tip, any other
 			// change to a nonzero time signals a new boss.
 			var oldRand = bossTime;
-			experience = info.ota;
-			bossTime = info.osz;
-			dailyResetTime = info.ࠑ;
-			killLevel = info.ࡓ;
-			bossState = (com.elvitix.mo.message.GBossState)info.ࢯ;
+			experience = info.Exp;
+			bossTime = info.BossOpen;
+			dailyResetTime = info.DefaultOpenTime;
+			killLevel = info.BossUnlock;
+			bossState = (com.elvitix.mo.message.GBossState)info.BossState;
 			if( !string.IsNullOrEmpty( info.otc ) ) {
 				unlockBuffs.Clear();
 				var ints = MainToolkit.StringToIntArray( info.otc , ',', true );
@@ -641,22 +641,22 @@ namespace ElviTix.Sociaty{
 			if( !string.IsNullOrEmpty(info.ࣅ)) {
 				progressRewards.AddRange(MainToolkit.StringToIntArray(info.ࣅ, ',', true));
 			}
-			if (oldRand != info.osz && info.osz == 0)
+			if (oldRand != info.BossOpen && info.BossOpen == 0)
 			{
-				if (info.ࢯ == (int)com.elvitix.mo.message.GBossState.UNCHG)
+				if (info.BossState == (int)com.elvitix.mo.message.GBossState.UNCHG)
 				{
 					this.ShowRaiseTip = true;
 					this.notify(DataChangeType.updBeast);
 				}
 			}
-			else if (oldRand != info.osz && info.osz != 0)
+			else if (oldRand != info.BossOpen && info.BossOpen != 0)
 			{
 				this.notify(DataChangeType.setBoss);
 			}
 
 			// The level is compared with the value captured before the update, since Level reads
 			// the table that may just have been replaced.
-			if( lvid != info.ࢃ ){
+			if( lvid != info.Lv ){
 				notify(DataChangeType.upgrade);
 			}else{
 				notify(DataChangeType.beastDataChange);
@@ -665,28 +665,28 @@ namespace ElviTix.Sociaty{
 		
 		// Update the hero attack info.
 		public void  UpdAttackInfo( com.elvitix.mo.message.SCAtkBoss msg) {			
-			UpdChgInfo( msg.ࣄ );
+			UpdChgInfo( msg.Attacker );
 			if( Boss != null ) {
-				Boss.left_life = msg.ࢁ;	
+				Boss.left_life = msg.CurBlood;	
 			}
 
 			// The lookup assumes UpdChgInfo has just added this player, so the key is always
 			// present at this point.
-			notify(DataChangeType.playerAttack, playerAttacks[msg.ࣄ.our]);
+			notify(DataChangeType.playerAttack, playerAttacks[msg.Attacker.Pid]);
 		}
 		
 		//处理攻击。
 		public void  HandleBossAttack( com.elvitix.mo.message.SCAtkChg msg) {
 			attackedPlayers.Clear();
-			for( int i = 0; i < msg.ࡍ; i++ ) {
+			for( int i = 0; i < msg.PidsCount; i++ ) {
 				// Only the local player's entry updates the boss field; every attacked player
 				// known in the attack map is collected, and unknown ids are skipped.
-				if( msg.ࡔ[ i ] == PlayerManager.GetInstance().mid  && Boss != null ) {
-					Boss.pgv = msg.oxv;
+				if( msg.PidsList[ i ] == PlayerManager.GetInstance().mid  && Boss != null ) {
+					Boss.pgv = msg.AtkTime;
 				}
 				
 				PlayerAttackInfo info = null;
-				if( playerAttacks.TryGetValue( msg.ࡔ[ i ] , out info ) ) {
+				if( playerAttacks.TryGetValue( msg.PidsList[ i ] , out info ) ) {
 					attackedPlayers.Add(info);
 				}
 			}
@@ -701,15 +701,15 @@ namespace ElviTix.Sociaty{
                 boss = new WorldBoss();
 			}
 			
-			boss.pgx = msg.oyj.oul;
-			boss.times = msg.oyj.oun;
-			boss.pgv = msg.oyj.ࡹ;
-			boss.amount = msg.oyj.oup;
-			boss.m_beginTime = msg.oyk;
+			boss.pgx = msg.myInfo.Pid;
+			boss.times = msg.myInfo.ReviveCount;
+			boss.pgv = msg.myInfo.CanAddAtkTime;
+			boss.amount = msg.myInfo.AddAtkCount;
+			boss.m_beginTime = msg.endTime;
 			
-			UpdateBossInfo( msg.ࠒ );
-			for( int i = 0 ; i < msg.ࢯ ; ++i ){
-				UpdChgInfo( msg.oyh[i] );
+			UpdateBossInfo( msg.BossInfo );
+			for( int i = 0 ; i < msg.ChgInfoCount ; ++i ){
+				UpdChgInfo( msg.ChgInfo[i] );
 			}			
 
 			// Without an open battle window the boss scene is loaded; with one already open,
@@ -734,19 +734,19 @@ namespace ElviTix.Sociaty{
 		}
 		
 		public void  UpdateBossInfo( com.elvitix.mo.message.GWBossInfo info) {
-			bossState = (com.elvitix.mo.message.GBossState)info.ovd;
+			bossState = (com.elvitix.mo.message.GBossState)info.bossState;
 			// Only the START state creates or updates the boss; WIN and FAIL clear all fight data
 			// through ResetInfo before the end notice is sent.
-			if(info.ovd == (int)com.elvitix.mo.message.GBossState.START) {
+			if(info.bossState == (int)com.elvitix.mo.message.GBossState.START) {
 				if( boss == null ) {
 					boss = new WorldBoss();
 				}
-				boss.rankId = info.ovc;
-				boss.left_life = info.ࢱ;
+				boss.rankId = info.bossID;
+				boss.left_life = info.bossBlood;
 			}
-			else if(info.ovd == (int)com.elvitix.mo.message.GBossState.WIN ||
-			         info.ovd == (int)com.elvitix.mo.message.GBossState.FAIL ) {
-				int result = info.ovd == (int)com.elvitix.mo.message.GBossState.WIN ?1:0;
+			else if(info.bossState == (int)com.elvitix.mo.message.GBossState.WIN ||
+			         info.bossState == (int)com.elvitix.mo.message.GBossState.FAIL ) {
+				int result = info.bossState == (int)com.elvitix.mo.message.GBossState.WIN ?1:0;
 				// A fighter's summary: its rank, damage, the result and the seconds fought, before the fight's data go.
 				if( boss != null && playerAttacks.ContainsKey(PlayerManager.GetInstance().mid) ) {
 					MachineBeastBossSummary.mBossWin = result == 1;
@@ -761,20 +761,20 @@ namespace ElviTix.Sociaty{
 		private void UpdChgInfo( com.elvitix.mo.message.GBossChgInfo info ) {			
 			// A player seen for the first time raises a new-player notice; later updates only
 			// overwrite damage, the second value and the state, without a notice.
-			if( !playerAttacks.ContainsKey(info.our) ) {
-				playerAttacks[ info.our ] = new PlayerAttackInfo( info );
+			if( !playerAttacks.ContainsKey(info.Pid) ) {
+				playerAttacks[ info.Pid ] = new PlayerAttackInfo( info );
 				
-				notify(DataChangeType.newPlayer , playerAttacks[ info.our ]);
+				notify(DataChangeType.newPlayer , playerAttacks[ info.Pid ]);
 			}else{
-                playerAttacks[ info.our ].hor = info.ouu;
-				playerAttacks[ info.our ].max = info.ouv;
-				playerAttacks[ info.our ].state = (com.elvitix.mo.message.GBChgState)info.oux;
+                playerAttacks[ info.Pid ].hor = info.TotalHurt;
+				playerAttacks[ info.Pid ].max = info.playerMax;
+				playerAttacks[ info.Pid ].state = (com.elvitix.mo.message.GBChgState)info.State;
 			}
 		}
 
 		public void  UpdChgInfo(com.elvitix.mo.message.SCUpdChgInfo msg){
-			for( int i = 0; i < msg.ࡺ; ++i ) {
-				UpdChgInfo(msg.ࡤ[i]);
+			for( int i = 0; i < msg.ChgInfoCount; ++i ) {
+				UpdChgInfo(msg.ChgInfo[i]);
 			}
 			notify(DataChangeType.UpdChgInfo,msg);
 		}
@@ -786,7 +786,7 @@ namespace ElviTix.Sociaty{
 			// player lacks enough of that currency, the shop opens for the shortfall and nothing
 			// is sent. For example, with a cost of 50 and 30 held, the shop is asked for 20.
 			if( ( MoDateUtil.worldTime - boss.phb ).TotalMilliseconds <= SocialBossBattleCtrl.RebornTimeCost ){
-				packet.oty = 1;
+				packet.Type = 1;
 				// The config index is clamped into the cost array, so an out-of-range value uses
 				// the first or last price instead of throwing.
 				int index = Mathf.Clamp( SociatyManager.Instance.myGang.machinebeast.Boss.pgx, 0, SocialBossBattleCtrl.ReliveCostList.Length-1 );
@@ -795,7 +795,7 @@ namespace ElviTix.Sociaty{
 					return;			
 				}
 			}else{
-				packet.oty = 0;
+				packet.Type = 0;
 			}
 			MainToolkit.Toolkit.Request(packet,com.elvitix.mo.message.MessageID.SCRevive,UModule.Net.NetworkManager.ServerType.Chat, callback);
 		}
@@ -824,7 +824,7 @@ namespace ElviTix.Sociaty{
 		// Change player head icon.
 		public void ChgPlayerHeadIcon( int icon ){
 			com.elvitix.mo.message.CSChgHero packet = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSChgHero) as com.elvitix.mo.message.CSChgHero;
-			packet.ࡋ = icon;
+			packet.HeroID = icon;
 			MainToolkit.Toolkit.Request(packet,com.elvitix.mo.message.MessageID.SCUpdChgInfo,UModule.Net.NetworkManager.ServerType.Chat);
 		}
 
@@ -842,7 +842,7 @@ namespace ElviTix.Sociaty{
 			raiseRecords.AddRange( records );
 			foreach (var item in records)
 			{
-				if (item.oxf == PlayerManager.GetInstance().mid)
+				if (item.Pid == PlayerManager.GetInstance().mid)
 				{
 					ShowRaiseTip = false;
 					return;
@@ -854,14 +854,14 @@ namespace ElviTix.Sociaty{
 		
 		public void HandleUpdRaiseRecord( com.elvitix.mo.message.SCUpdRaiseRecord msg  )
 		{
-			raiseRecords.AddRange( msg.ࢠ );
+			raiseRecords.AddRange( msg.RecordsList );
 			notify(DataChangeType.updRaiseRecord,msg);
 			// New records can only hide the tip; they never show it again.
 			if (showRaiseTip)
 			{
-				foreach (var item in msg.ࢠ)
+				foreach (var item in msg.RecordsList)
 				{
-					if (item.oxf == PlayerManager.GetInstance().mid)
+					if (item.Pid == PlayerManager.GetInstance().mid)
 					{
 						ShowRaiseTip = false;
 						break;
@@ -932,12 +932,12 @@ namespace ElviTix.Sociaty{
 		}
 
 		public SocNews(com.elvitix.mo.message.GangNewsInfo info){
-            id = info.owp;
-            string str = Strings.LookUpDictionary(info.ࡎ);
+            id = info.UniqueID;
+            string str = Strings.LookUpDictionary(info.DicID);
             content = Strings.GetComplateStrWithBuilder(str, '`', '`');
             icon = Strings.ࠋ.getVarValue("newsIcon") as string;
-            string[] args = Strings.DeserializeStr(info.owr);
-            time = new JDateTime(info.ࢱ);
+            string[] args = Strings.DeserializeStr(info.Param);
+            time = new JDateTime(info.Time);
             // Slot 0 holds the formatted time and the deserialized args follow, so news text
             // placeholders start with the time at index 0.
             string[] formatArgs = new string[(null != args ? args.Length : 0) + 1];
@@ -950,7 +950,7 @@ namespace ElviTix.Sociaty{
             // News without a server id gets one from the time plus the content hash, so equal text
             // at the same time counts as the same item.
             if(0 == id){
-                id = info.ࢱ + content.GetHashCode();
+                id = info.Time + content.GetHashCode();
             }
             
 		}

@@ -923,7 +923,6 @@ namespace message
         }
         public int heroid { get { return HeroID; } set { HeroID = value; } }
         public int actorId { get { return HeroID; } set { HeroID = value; } }
-        public int oky { get { return HeroID; } set { HeroID = value; } }
         public int HeroID 
         {
             get { return heroID_; }
@@ -948,7 +947,6 @@ namespace message
         }
         public string equips { get { return Equip; } set { Equip = value; } }
         public string equipmentids { get { return Equip; } set { Equip = value; } }
-        public string ola { get { return Equip; } set { Equip = value; } }
         public string Equip 
         {
             get { return equip_; }

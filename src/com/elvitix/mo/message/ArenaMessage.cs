@@ -661,7 +661,6 @@ namespace com.elvitix.mo.message {
       get { return _hasCustomer; }
     }
     public string contents { get { return customer; } set { customer = value; } }
-    public string gtr { get { return customer; } set { customer = value; } }
     public string MessageEx { get { return customer; } set { customer = value; } }
     public int id { get { return pid; } set { pid = value; } }
     public int ForceWeekRank { get { return rank; } set { rank = value; } }

@@ -42,7 +42,6 @@ namespace com.elvitix.mo.message
         public int artifactId { get { return Id; } set { Id = value; } }
         public int id { get { return Id; } set { Id = value; } }
         public int mArtifactId { get { return Id; } set { Id = value; } }
-        public int odx { get { return Id; } set { Id = value; } }
         public int ArtifactBinID { get { return Id; } set { Id = value; } }
         public int proto { get { return Id; } set { Id = value; } }
         public int Type { get { return Id; } set { Id = value; } }
@@ -66,7 +65,6 @@ namespace com.elvitix.mo.message
             get { return hasQuality; }
         }
         public int quality { get { return Quality; } set { Quality = value; } }
-        public int ody { get { return Quality; } set { Quality = value; } }
         public int ArtifactQuality { get { return Quality; } set { Quality = value; } }
         public int mIndex { get { return Quality; } set { Quality = value; } }
         public int grade { get { return Quality; } set { Quality = value; } }
@@ -91,7 +89,6 @@ namespace com.elvitix.mo.message
         public int artifactLevel { get { return Level; } set { Level = value; } }
         public int ArtifactLevel { get { return Level; } set { Level = value; } }
         public int mLevel { get { return Level; } set { Level = value; } }
-        public int oea { get { return Level; } set { Level = value; } }
         public int Level
         {
             get { return level_; }

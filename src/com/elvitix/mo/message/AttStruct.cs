@@ -40,7 +40,6 @@ namespace com.elvitix.mo.message
         {
             get { return hasId; }
         }
-        public int ࢁ { get { return Id; } set { Id = value; } }
         public int type { get { return Id; } set { Id = value; } }
         public int att { get { return Id; } set { Id = value; } }
         public int attId { get { return Id; } set { Id = value; } }
@@ -69,7 +68,6 @@ namespace com.elvitix.mo.message
         public int value1 { get { return IntValue; } set { IntValue = value; } }
         public int point { get { return IntValue; } set { IntValue = value; } }
         public int _mValue { get { return IntValue; } set { IntValue = value; } }
-        public int ࠍ { get { return IntValue; } set { IntValue = value; } }
         public int uniqueId { get { return IntValue; } set { IntValue = value; } }
         public int headsValue { get { return IntValue; } set { IntValue = value; } }
         public int number { get { return IntValue; } set { IntValue = value; } }
@@ -93,7 +91,6 @@ namespace com.elvitix.mo.message
         public string strValue { get { return StrValue; } set { StrValue = value; } }
         public string str { get { return StrValue; } set { StrValue = value; } }
         public string extra_datas { get { return StrValue; } set { StrValue = value; } }
-        public string ࣈ { get { return StrValue; } set { StrValue = value; } }
         public string StrValue
         {
             get { return strValue_; }

@@ -33,7 +33,6 @@ namespace com.elvitix.mo.message{
 		public bool HasReceiver {
 			get { return hasReceiver; }
 		}
-		public int ࢭ { get { return Receiver; } set { Receiver = value; } }
 		public int SrcRoleID { get { return Receiver; } set { Receiver = value; } }
 		public int Receiver {
 			get { return receiver_; }
@@ -48,7 +47,6 @@ namespace com.elvitix.mo.message{
 		public bool HasPvpCode {
 			get { return hasPvpCode; }
 		}
-		public int ࡀ { get { return PvpCode; } set { PvpCode = value; } }
 		public int code { get { return PvpCode; } set { PvpCode = value; } }
 		public int reqType { get { return PvpCode; } set { PvpCode = value; } }
 		public int PvpCode {
@@ -64,7 +62,6 @@ namespace com.elvitix.mo.message{
 		public bool HasChannel {
 			get { return hasChannel; }
 		}
-		public int ࠂ { get { return Channel; } set { Channel = value; } }
 		public int operType { get { return Channel; } set { Channel = value; } }
 		public int Channel {
 			get { return channel_; }

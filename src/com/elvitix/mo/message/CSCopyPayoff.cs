@@ -59,7 +59,6 @@ namespace com.elvitix.mo.message {
     public bool HasCopyid {
       get { return hasCopyid; }
     }
-    public int nql { get { return Copyid; } set { Copyid = value; } }
     public int Copyid {
       get { return copyid_; }
       set { SetCopyID(value); }
@@ -71,7 +70,6 @@ namespace com.elvitix.mo.message {
     public bool HasResult {
       get { return hasResult; }
     }
-    public int nqm { get { return Result; } set { Result = value; } }
     public int Result {
       get { return result_; }
       set { SetResult(value); }
@@ -122,7 +120,6 @@ namespace com.elvitix.mo.message {
     public bool HasTotalframe {
       get { return hasTotalframe; }
     }
-    public int nqr { get { return Totalframe; } set { Totalframe = value; } }
     public int Totalframe {
       get { return totalframe_; }
       set { SetIsBagLocked(value); }
@@ -134,7 +131,6 @@ namespace com.elvitix.mo.message {
     public bool HasLadderinfo {
       get { return hasLadderinfo; }
     }
-    public LadderCopyInfo nqs { get { return Ladderinfo; } set { Ladderinfo = value; } }
     public LadderCopyInfo Ladderinfo {
       get { return ladderinfo_; }
       set { SetLadderInfo(value); }
@@ -146,7 +142,6 @@ namespace com.elvitix.mo.message {
     public bool HasSpacetime {
       get { return hasSpacetime; }
     }
-    public int ࢺ { get { return Spacetime; } set { Spacetime = value; } }
     public int Spacetime {
       get { return spacetime_; }
       set { SetSitcomParam(value); }

@@ -35,7 +35,6 @@ namespace com.elvitix.mo.message {
       get { return hasCopyid; }
     }
     public int copyId { get { return Copyid; } set { Copyid = value; } }
-    public int nqw { get { return Copyid; } set { Copyid = value; } }
     public int Copyid {
       get { return copyid_; }
       set { SetCopyID(value); }

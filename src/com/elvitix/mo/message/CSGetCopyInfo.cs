@@ -25,7 +25,6 @@ namespace com.elvitix.mo.message {
     public bool HasCharptedid {
       get { return hasCharptedid; }
     }
-    public int nqz { get { return Charptedid; } set { Charptedid = value; } }
     public int Charptedid {
       get { return charptedid_; }
       set { SetCharptedID(value); }

@@ -1089,7 +1089,6 @@ namespace com.elvitix.mo.message {
     public bool HasStep {
       get { return hasStep; }
     }
-    public int ࢭ { get { return Step; } set { Step = value; } }
     public int Step {
       get { return step_; }
       set { SetStep(value); }

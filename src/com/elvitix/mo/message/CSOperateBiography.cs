@@ -50,7 +50,6 @@ namespace com.elvitix.mo.message {
     public int Type { get { return Opcode; } set { Opcode = value; } }
     public int type { get { return Opcode; } set { Opcode = value; } }
     public int operateType { get { return Opcode; } set { Opcode = value; } }
-    public int nrc { get { return Opcode; } set { Opcode = value; } }
     public int Opcode {
       get { return opcode_; }
       set { SetOpcode(value); }

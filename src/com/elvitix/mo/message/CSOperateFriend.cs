@@ -21,7 +21,6 @@ namespace com.elvitix.mo.message {
     public bool HasPlayerId {
       get { return HasPlayerId_; }
     }
-    public int ࡲ { get { return PlayerId; } set { PlayerId = value; } }
     public int PlayerId {
       get { return playerId_; }
       set { SetPlayerId(value); }
@@ -37,7 +36,6 @@ namespace com.elvitix.mo.message {
     public bool HasActionCode {
       get { return HasActionCode_; }
     }
-    public int nng { get { return ActionCode; } set { ActionCode = value; } }
     public int ActionCode {
       get { return actionCode_; }
       set { SetActionCode(value); }

@@ -17,7 +17,6 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
-    public long ocl { get { return Id; } set { Id = value; } }
     public long Id {
       get { return id_; }
       set { SetId(value); }
@@ -33,7 +32,6 @@ namespace com.elvitix.mo.message {
     public bool HasAction {
       get { return hasAction; }
     }
-    public int ࡺ { get { return Action; } set { Action = value; } }
     public int Action {
       get { return action_; }
       set { SetAction(value); }

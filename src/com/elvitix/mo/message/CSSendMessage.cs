@@ -26,7 +26,6 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return HasType_; }
     }
-    public int nnh { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -76,7 +75,6 @@ namespace com.elvitix.mo.message {
     public bool HasReceiver {
       get { return HasReceiver_; }
     }
-    public int ࡘ { get { return Receiver; } set { Receiver = value; } }
     public int Receiver {
       get { return receiver_; }
       set { SetReceiver(value); }

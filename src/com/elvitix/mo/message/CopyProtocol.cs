@@ -34,7 +34,6 @@ namespace com.elvitix.mo.message {
     public bool HasCopyID {
       get { return _hasCopyID; }
     }
-    public int ࢩ { get { return CopyID; } set { CopyID = value; } }
     public int CopyID {
       get { return copyID_; }
       set { SetCopyID(value); }
@@ -51,7 +50,6 @@ namespace com.elvitix.mo.message {
     public bool HasTimes {
       get { return _hasTimes; }
     }
-    public int ࡐ { get { return Times; } set { Times = value; } }
     public int Times {
       get { return times_; }
       set { SetTimes(value); }
@@ -196,7 +194,6 @@ namespace com.elvitix.mo.message {
     }
     public int copyId { get { return CopyID; } set { CopyID = value; } }
     public int niFbId { get { return CopyID; } set { CopyID = value; } }
-    public int nri { get { return CopyID; } set { CopyID = value; } }
     public int ullCopyId { get { return CopyID; } set { CopyID = value; } }
     public int CopyID {
       get { return copyID_; }
@@ -227,7 +224,6 @@ namespace com.elvitix.mo.message {
       get { return _hasState; }
     }
     public int status { get { return State; } set { State = value; } }
-    public int ࢃ { get { return State; } set { State = value; } }
     public int state { get { return State; } set { State = value; } }
     public int star { get { return State; } set { State = value; } }
     public int nPass { get { return State; } set { State = value; } }
@@ -375,7 +371,6 @@ namespace com.elvitix.mo.message {
       get { return _hasMonsterAi; }
     }
     public int AIID { get { return MonsterAi; } set { MonsterAi = value; } }
-    public int ࢤ { get { return MonsterAi; } set { MonsterAi = value; } }
     public int MonsterAi {
       get { return monsterAi_; }
       set { SetMonsterAI(value); }
@@ -484,7 +479,6 @@ namespace com.elvitix.mo.message {
       get { return _hasMonsterID; }
     }
     public int copy_monModelId { get { return MonsterID; } set { MonsterID = value; } }
-    public int nro { get { return MonsterID; } set { MonsterID = value; } }
     public int MonsterID {
       get { return monsterID_; }
       set { SetMonsterID(value); }

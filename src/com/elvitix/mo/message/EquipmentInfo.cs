@@ -61,7 +61,6 @@ namespace com.elvitix.mo.message
       public string uniqueId { get { return Id; } set { Id = value; } }
       public string uid { get { return Id; } set { Id = value; } }
       public string _id_str { get { return Id; } set { Id = value; } }
-      public string ࠉ { get { return Id; } set { Id = value; } }
       public string idForClient { get { return Id; } set { Id = value; } }
       public string Id {
         get {
@@ -89,7 +88,6 @@ namespace com.elvitix.mo.message
       public int EquipId { get { return EquipID; } set { EquipID = value; } }
       public int equipId { get { return EquipID; } set { EquipID = value; } }
       public int dbID { get { return EquipID; } set { EquipID = value; } }
-      public int ࡅ { get { return EquipID; } set { EquipID = value; } }
       public int mID { get { return EquipID; } set { EquipID = value; } }
       public int Name { get { return EquipID; } set { EquipID = value; } }
       public int sid { get { return EquipID; } set { EquipID = value; } }
@@ -114,7 +112,6 @@ namespace com.elvitix.mo.message
         get{ return hasAffixJson; }
       }
       public string itemJsonStr { get { return AffixJson; } set { AffixJson = value; } }
-      public string oev { get { return AffixJson; } set { AffixJson = value; } }
       public string mXilian { get { return AffixJson; } set { AffixJson = value; } }
       public string Xilian { get { return AffixJson; } set { AffixJson = value; } }
       public string AffixJson {
@@ -138,7 +135,6 @@ namespace com.elvitix.mo.message
         get{ return hasLevel; }
       }
       public int refineLevel { get { return Level; } set { Level = value; } }
-      public int oex { get { return Level; } set { Level = value; } }
       public int mLevel { get { return Level; } set { Level = value; } }
       public int Level {
         get {
@@ -206,7 +202,6 @@ namespace com.elvitix.mo.message
         get{ return hasGem; }
       }
       public string gems { get { return Gem; } set { Gem = value; } }
-      public string ofb { get { return Gem; } set { Gem = value; } }
       public string mGem { get { return Gem; } set { Gem = value; } }
       public string Gem {
         get {

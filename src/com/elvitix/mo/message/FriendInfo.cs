@@ -30,7 +30,6 @@ namespace com.elvitix.mo.message {
     public bool HasPlayerId {
       get { return HasPlayerId_; }
     }
-    public int nnl { get { return PlayerId; } set { PlayerId = value; } }
     public int roleId { get { return PlayerId; } set { PlayerId = value; } }
     public int playerID { get { return PlayerId; } set { PlayerId = value; } }
     public int UID { get { return PlayerId; } set { PlayerId = value; } }
@@ -50,7 +49,6 @@ namespace com.elvitix.mo.message {
     public bool HasAvatar {
       get { return HasAvatar_; }
     }
-    public int ࠅ { get { return Avatar; } set { Avatar = value; } }
     public int picture { get { return Avatar; } set { Avatar = value; } }
     public int Avatar {
       get { return avatar_; }
@@ -67,7 +65,6 @@ namespace com.elvitix.mo.message {
     public bool HasLevel {
       get { return HasLevel_; }
     }
-    public int nnn { get { return Level; } set { Level = value; } }
     public int RoleLev { get { return Level; } set { Level = value; } }
     public int level { get { return Level; } set { Level = value; } }
     public int Level {
@@ -85,7 +82,6 @@ namespace com.elvitix.mo.message {
     public bool HasName {
       get { return HasName_; }
     }
-    public string ࡕ { get { return Name; } set { Name = value; } }
     public string roleName { get { return Name; } set { Name = value; } }
     public string name { get { return Name; } set { Name = value; } }
     public string nickName { get { return Name; } set { Name = value; } }
@@ -119,7 +115,6 @@ namespace com.elvitix.mo.message {
     public bool HasPlayerState {
       get { return HasPlayerState_; }
     }
-    public int nnq { get { return PlayerState; } set { PlayerState = value; } }
     public int online { get { return PlayerState; } set { PlayerState = value; } }
     public int isOnline { get { return PlayerState; } set { PlayerState = value; } }
     public int PlayerState {

@@ -134,7 +134,6 @@ namespace com.elvitix.mo.message
                 _hasBossID;
         }
 
-        public int ovc { get { return bossID; } set { bossID = value; } }
         public int bossID
         {
             get => 
@@ -151,7 +150,6 @@ namespace com.elvitix.mo.message
                 _hasBossBlood;
         }
 
-        public long ࢱ { get { return bossBlood; } set { bossBlood = value; } }
         public long bossBlood
         {
             get => 
@@ -168,7 +166,6 @@ namespace com.elvitix.mo.message
                 _hasBossState;
         }
 
-        public int ovd { get { return bossState; } set { bossState = value; } }
         public int bossState
         {
             get => 

@@ -525,7 +525,6 @@ namespace com.elvitix.mo.message
         }
 
         public int battle_rank { get { return gangBattleRank; } set { gangBattleRank = value; } }
-        public int ࢧ { get { return gangBattleRank; } set { gangBattleRank = value; } }
         public int gangBattleRank
         {
             get => 

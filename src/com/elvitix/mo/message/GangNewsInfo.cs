@@ -47,7 +47,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public long owp { get { return UniqueID; } set { UniqueID = value; } }
 		public long UniqueID {
 			get {
 				return uniqueID_;
@@ -69,7 +68,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public int ࡎ { get { return DicID; } set { DicID = value; } }
 		public int DicID {
 			get {
 				return dicID_;
@@ -91,7 +89,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public long ࢱ { get { return Time; } set { Time = value; } }
 		public long Time {
 			get {
 				return time_;
@@ -113,7 +110,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public string owr { get { return Param; } set { Param = value; } }
 		public string Param {
 			get {
 				return param_;

@@ -800,7 +800,6 @@ namespace com.elvitix.mo.message {
     public ItemInfo item { get { return ItemInfo; } set { ItemInfo = value; } }
     public ItemInfo oItemInfo { get { return ItemInfo; } set { ItemInfo = value; } }
     public ItemInfo Item { get { return ItemInfo; } set { ItemInfo = value; } }
-    public ItemInfo ࣆ { get { return ItemInfo; } set { ItemInfo = value; } }
     public ItemInfo ItemInfo {
       get { return itemInfo_; }
       set { SetItemInfo(value); }

@@ -47,7 +47,6 @@ namespace com.elvitix.mo.message
         get{ return hasHeroID; }
       }
       public int hero_id { get { return HeroID; } set { HeroID = value; } }
-      public int ofd { get { return HeroID; } set { HeroID = value; } }
       public int heroId { get { return HeroID; } set { HeroID = value; } }
       public int HeroID {
         get {
@@ -69,13 +68,11 @@ namespace com.elvitix.mo.message
       /// <summary>
       /// Returns a read-only view. Callers must add items through AddAttArray.
       /// </summary>
-      public global::System.Collections.Generic.IList<AttStruct> ofe { get { return AttArray; } }
       public global::System.Collections.Generic.IList<AttStruct> AttArray {
         get { return pbc::Lists.AsReadOnly(attArray_); }
       }
       public int attArrayCount { get { return AttArrayCount; } }
       public int Count { get { return AttArrayCount; } }
-      public int off { get { return AttArrayCount; } }
       public int AttArray_Count { get { return AttArrayCount; } }
       public int AttArrayCount {
         get { return attArray_.Count; }

@@ -30,7 +30,6 @@ namespace com.elvitix.mo.message {
       public int ItemId { get { return ItemID; } set { ItemID = value; } }
       public int Id { get { return ItemID; } set { ItemID = value; } }
       public int Type { get { return ItemID; } set { ItemID = value; } }
-      public int ࡉ { get { return ItemID; } set { ItemID = value; } }
       public int type { get { return ItemID; } set { ItemID = value; } }
       public int ItemID {
           get { return itemID_; }
@@ -60,7 +59,6 @@ namespace com.elvitix.mo.message {
       public int Count { get { return ItemNum; } set { ItemNum = value; } }
       public int Op { get { return ItemNum; } set { ItemNum = value; } }
       public int totalNum { get { return ItemNum; } set { ItemNum = value; } }
-      public int ࢫ { get { return ItemNum; } set { ItemNum = value; } }
       public int number { get { return ItemNum; } set { ItemNum = value; } }
       public int ItemNum {
           get { return itemNum_; }

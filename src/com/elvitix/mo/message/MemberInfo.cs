@@ -61,7 +61,6 @@ namespace com.elvitix.mo.message {
 		}
 
 		public int id { get { return Pid; } set { Pid = value; } }
-		public int ࢆ { get { return Pid; } set { Pid = value; } }
 		public int playerID { get { return Pid; } set { Pid = value; } }
 		public int Pid {
 			get {
@@ -86,7 +85,6 @@ namespace com.elvitix.mo.message {
 		}
 
 		public string playerName { get { return Name; } set { Name = value; } }
-		public string ࡸ { get { return Name; } set { Name = value; } }
 		public string Name {
 			get {
 				return name_;
@@ -111,7 +109,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public int owv { get { return Force; } set { Force = value; } }
 		public int Force {
 			get {
 				return force_;
@@ -133,7 +130,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public int owx { get { return Lv; } set { Lv = value; } }
 		public int Lv {
 			get {
 				return lv_;
@@ -156,7 +152,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public int owy { get { return Title; } set { Title = value; } }
 		public int gang_title { get { return Title; } set { Title = value; } }
 		public int gangTitle { get { return Title; } set { Title = value; } }
 		public int Title {
@@ -195,14 +190,12 @@ namespace com.elvitix.mo.message {
 			this.onlineState_ = value;
 		}
 
-		public bool owz { get { return HasLastLogoutTime; } }
 		public bool HasLastLogoutTime {
 			get {
 				return hasLastLogoutTime;
 			}
 		}
 
-		public long oxa { get { return LastLogoutTime; } set { LastLogoutTime = value; } }
 		public long LastLogoutTime {
 			get {
 				return lastLogoutTime_;

@@ -204,7 +204,6 @@ namespace com.elvitix.mo.message {
     public bool HasId {
       get { return hasId; }
     }
-    public int ࡡ { get { return Id; } set { Id = value; } }
     public int Id {
       get { return id_; }
       set { SetId(value); }
@@ -310,7 +309,6 @@ namespace com.elvitix.mo.message {
     public bool HasMid {
       get { return hasMid; }
     }
-    public string obf { get { return DeviceId; } set { DeviceId = value; } }
     public string DeviceId { get { return Mid; } set { Mid = value; } }
     public string Mid {
       get { return mid_; }
@@ -327,7 +325,6 @@ namespace com.elvitix.mo.message {
     public bool HasVersion {
       get { return hasVersion; }
     }
-    public string ࢱ { get { return Version; } set { Version = value; } }
     public string Version {
       get { return version_; }
       set { SetVersion(value); }
@@ -343,7 +340,6 @@ namespace com.elvitix.mo.message {
     public bool HasChannelId {
       get { return hasChannelId; }
     }
-    public int obh { get { return ChannelId; } set { ChannelId = value; } }
     public int ChannelId {
       get { return channelId_; }
       set { SetChannelId(value); }
@@ -359,7 +355,6 @@ namespace com.elvitix.mo.message {
     public bool HasLoginType {
       get { return hasLoginType; }
     }
-    public int obi { get { return LoginType; } set { LoginType = value; } }
     public int LoginType {
       get { return loginType_; }
       set { SetLoginType(value); }
@@ -376,7 +371,6 @@ namespace com.elvitix.mo.message {
       get { return hasChannelJson; }
     }
     public string Extra { get { return ChannelJson; } set { ChannelJson = value; } }
-    public string obl { get { return ChannelJson; } set { ChannelJson = value; } }
     public string ChannelJson {
       get { return channelJson_; }
       set { SetChannelJson(value); }

@@ -40,7 +40,6 @@ namespace com.elvitix.mo.message {
 		}
 
 		public int roleId { get { return Pid; } set { Pid = value; } }
-		public int oxf { get { return Pid; } set { Pid = value; } }
 		public int guid { get { return Pid; } set { Pid = value; } }
 		public int Pid {
 			get {

@@ -35,13 +35,11 @@ namespace com.elvitix.mo.message {
     /// when they were not set.
     /// </summary>
     private global::com.elvitix.mo.message.HeroInfo heroInfo_ = new global::com.elvitix.mo.message.HeroInfo();
-    public bool ogg { get { return HasHeroInfo; } }
     public bool hasHero { get { return HasHeroInfo; } }
     public bool typeIsSet { get { return HasHeroInfo; } }
     public bool HasHeroInfo {
       get { return hasHeroInfo; }
     }
-    public global::com.elvitix.mo.message.HeroInfo ogh { get { return HeroInfo; } set { HeroInfo = value; } }
     public global::com.elvitix.mo.message.HeroInfo actorInfo { get { return HeroInfo; } set { HeroInfo = value; } }
     public global::com.elvitix.mo.message.HeroInfo hero { get { return HeroInfo; } set { HeroInfo = value; } }
     public global::com.elvitix.mo.message.HeroInfo heroAtt { get { return HeroInfo; } set { HeroInfo = value; } }
@@ -61,14 +59,12 @@ namespace com.elvitix.mo.message {
     /// Like the hero record, the item starts as an empty message and is never null.
     /// </summary>
     private global::com.elvitix.mo.message.ItemInfo itemInfo_ = new global::com.elvitix.mo.message.ItemInfo();
-    public bool ࢉ { get { return HasItemInfo; } }
     public bool hasItem { get { return HasItemInfo; } }
     public bool restoreFragments { get { return HasItemInfo; } }
     public bool itemIsSet { get { return HasItemInfo; } }
     public bool HasItemInfo {
       get { return hasItemInfo; }
     }
-    public global::com.elvitix.mo.message.ItemInfo ogi { get { return ItemInfo; } set { ItemInfo = value; } }
     public global::com.elvitix.mo.message.ItemInfo itemInfo { get { return ItemInfo; } set { ItemInfo = value; } }
     public global::com.elvitix.mo.message.ItemInfo item { get { return ItemInfo; } set { ItemInfo = value; } }
     public global::com.elvitix.mo.message.ItemInfo ItemInfo {
@@ -82,11 +78,9 @@ namespace com.elvitix.mo.message {
 
     public const int EQUIPS_FIELD_NUMBER = 4;
     private pbc::PopsicleList<global::com.elvitix.mo.message.EquipmentInfo> equips_ = new pbc::PopsicleList<global::com.elvitix.mo.message.EquipmentInfo>();
-    public scg::IList<global::com.elvitix.mo.message.EquipmentInfo> ࡳ { get { return EquipsList; } }
     public scg::IList<global::com.elvitix.mo.message.EquipmentInfo> EquipsList {
       get { return pbc::Lists.AsReadOnly(equips_); }
     }
-    public int ࡾ { get { return EquipsCount; } }
     public int EquipsCount {
       get { return equips_.Count; }
     }
@@ -103,11 +97,9 @@ namespace com.elvitix.mo.message {
     /// read-only view.
     /// </summary>
     private pbc::PopsicleList<global::com.elvitix.mo.message.AttStruct> playerAttArray_ = new pbc::PopsicleList<global::com.elvitix.mo.message.AttStruct>();
-    public scg::IList<global::com.elvitix.mo.message.AttStruct> ogj { get { return PlayerAttArrayList; } }
     public scg::IList<global::com.elvitix.mo.message.AttStruct> PlayerAttArrayList {
       get { return pbc::Lists.AsReadOnly(playerAttArray_); }
     }
-    public int ࣂ { get { return PlayerAttArrayCount; } }
     public int PlayerAttArrayCount {
       get { return playerAttArray_.Count; }
     }

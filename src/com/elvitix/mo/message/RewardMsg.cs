@@ -34,7 +34,6 @@ namespace com.elvitix.mo.message
       public System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> GetTasks_updateList() { return SDatasList; }
       public IList<AttStruct> attList { get { return PlayerAttArrayList; } }
       public IList<AttStruct> AttList { get { return PlayerAttArrayList; } }
-      public IList<AttStruct> ogk { get { return PlayerAttArrayList; } }
       public IList<AttStruct> PlayerAttArrayList
       {
           // Read-only wrapper over the live list, so later Add calls show through it.
@@ -46,7 +45,6 @@ namespace com.elvitix.mo.message
       public int lAttDataCount { get { return PlayerAttArrayCount; } }
       public int PlayerAttCount { get { return PlayerAttArrayCount; } }
       public int PlayerNum { get { return PlayerAttArrayCount; } }
-      public int ogl { get { return PlayerAttArrayCount; } }
       public int PlayerAttArrayCount
       {
           get { return playerAttArray_.Count; }
@@ -74,7 +72,6 @@ namespace com.elvitix.mo.message
       private PopsicleList<ItemInfo> itemList_ = new PopsicleList<ItemInfo>();
       public IList<ItemInfo> itemList { get { return ItemListList; } }
       public IList<ItemInfo> ItemsList { get { return ItemListList; } }
-      public IList<ItemInfo> ogm { get { return ItemListList; } }
       public IList<ItemInfo> rewards { get { return ItemListList; } }
       public IList<ItemInfo> rewardItems { get { return ItemListList; } }
       public IList<ItemInfo> rewardNums { get { return ItemListList; } }
@@ -91,7 +88,6 @@ namespace com.elvitix.mo.message
       public int ItemCount { get { return ItemListCount; } }
       public int ItemsCount { get { return ItemListCount; } }
       public int itemNum { get { return ItemListCount; } }
-      public int ࡒ { get { return ItemListCount; } }
       public int refoundReward { get { return ItemListCount; } }
       public int normalReward { get { return ItemListCount; } }
       public int ItemListCount

@@ -37,7 +37,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public com.elvitix.mo.message.GBossChgInfo ࣄ { get { return Attacker; } set { Attacker = value; } }
 		public com.elvitix.mo.message.GBossChgInfo Attacker {
 			get {
 				return attacker_;
@@ -59,7 +58,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public long ࢁ { get { return CurBlood; } set { CurBlood = value; } }
 		public long CurBlood {
 			get {
 				return curBlood_;

@@ -27,14 +27,12 @@ namespace com.elvitix.mo.message {
 		#endregion
 
 		#region Properties
-		public IList<int> ࡔ { get { return PidsList; } }
 		public IList<int> PidsList {
 			get {
 				return Lists.AsReadOnly(this.pids_);
 			}
 		}
 
-		public int ࡍ { get { return PidsCount; } }
 		public int PidsCount {
 			get {
 				return this.pids_.Count;
@@ -55,7 +53,6 @@ namespace com.elvitix.mo.message {
 			}
 		}
 
-		public long oxv { get { return AtkTime; } set { AtkTime = value; } }
 		public long AtkTime {
 			get {
 				return atkTime_;

@@ -31,7 +31,6 @@ namespace com.elvitix.mo.message {
     public bool HasBossInfo {
       get { return hasBossInfo; }
     }
-    public com.elvitix.mo.message.GWBossInfo ࠒ { get { return BossInfo; } set { BossInfo = value; } }
     public com.elvitix.mo.message.GWBossInfo BossInfo {
       get { return bossInfo_; }
       set { SetBossInfo(value); }
@@ -41,11 +40,9 @@ namespace com.elvitix.mo.message {
       bossInfo_ = value;
     }
 
-    public scg::IList<com.elvitix.mo.message.GBossChgInfo> oyh { get { return ChgInfo; } }
     public scg::IList<com.elvitix.mo.message.GBossChgInfo> ChgInfo {
       get { return pbc::Lists.AsReadOnly(chgInfo_); }
     }
-    public int ࢯ { get { return ChgInfoCount; } }
     public int ChgInfoCount {
       get { return chgInfo_.Count; }
     }
@@ -59,7 +56,6 @@ namespace com.elvitix.mo.message {
     public bool HasMyInfo {
       get { return hasMyInfo; }
     }
-    public com.elvitix.mo.message.GBossChgExtend oyj { get { return myInfo; } set { myInfo = value; } }
     public com.elvitix.mo.message.GBossChgExtend myInfo {
       get { return myInfo_; }
       set { SetMyInfo(value); }
@@ -75,7 +71,6 @@ namespace com.elvitix.mo.message {
     /// <summary>
     /// 64-bit value in field 5; its unit is not fixed here.
     /// </summary>
-    public long oyk { get { return endTime; } set { endTime = value; } }
     public long endTime {
       get { return endTime_; }
       set { SetEndTime(value); }

@@ -97,7 +97,6 @@ namespace com.elvitix.mo.message
         {
             get { return Lists.AsReadOnly(succList_); }
         }
-        public int ods { get { return SuccListCount; } }
         public int taskCoin { get { return SuccListCount; } }
         public int SuccListCount
         {

@@ -69,7 +69,6 @@ namespace com.elvitix.mo.message {
       get { return hasReward; }
     }
     public global::com.elvitix.mo.message.RewardMsg rewards { get { return Reward; } set { Reward = value; } }
-    public global::com.elvitix.mo.message.RewardMsg odd { get { return Reward; } set { Reward = value; } }
     public global::com.elvitix.mo.message.RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }

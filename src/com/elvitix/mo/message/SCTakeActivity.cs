@@ -48,13 +48,11 @@ namespace com.elvitix.mo.message {
     }
 
     public bool HasRewards { get { return HasReward; } }
-    public bool ncf { get { return HasReward; } }
     public bool HasReward {
       get { return hasReward; }
     }
 
     public RewardMsg Rewards { get { return Reward; } }
-    public RewardMsg ࠁ { get { return Reward; } set { Reward = value; } }
     public RewardMsg Reward {
       get { return reward_; }
       set { SetReward(value); }

@@ -19,12 +19,10 @@ namespace com.elvitix.mo.message {
     /// AddChgInfo.
     /// </summary>
     private PopsicleList<GBossChgInfo> chgInfo_ = new PopsicleList<GBossChgInfo>();
-    public IList<GBossChgInfo> ࡤ { get { return ChgInfo; } }
     public IList<GBossChgInfo> m_player_info { get { return ChgInfo; } }
     public IList<GBossChgInfo> ChgInfo {
       get { return pbc::Lists.AsReadOnly(chgInfo_); }
     }
-    public int ࡺ { get { return ChgInfoCount; } }
     public int m_player_count { get { return ChgInfoCount; } }
     public int ChgInfoCount {
       get { return chgInfo_.Count; }

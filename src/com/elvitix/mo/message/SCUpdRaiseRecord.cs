@@ -18,7 +18,6 @@ namespace com.elvitix.mo.message {
     /// </summary>
     private PopsicleList<RaiseRecordInfo> records_ = new PopsicleList<RaiseRecordInfo>();
     public IList<RaiseRecordInfo> records { get { return RecordsList; } }
-    public IList<RaiseRecordInfo> ࢠ { get { return RecordsList; } }
     public IList<RaiseRecordInfo> RecordsList {
       get { return pbc::Lists.AsReadOnly(records_); }
     }

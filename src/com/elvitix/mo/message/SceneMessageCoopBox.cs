@@ -123,7 +123,6 @@ namespace com.elvitix.mo.message {
     public bool HasEmailID {
       get { return hasEmailID; }
     }
-    public long ࢄ { get { return EmailID; } set { EmailID = value; } }
     public long EmailID {
       get { return emailID_; }
       set { SetEmailID(value); }
@@ -135,7 +134,6 @@ namespace com.elvitix.mo.message {
     public bool HasRetAnswer {
       get { return hasRetAnswer; }
     }
-    public int ࠃ { get { return RetAnswer; } set { RetAnswer = value; } }
     public int RetAnswer {
       get { return retAnswer_; }
       set { SetRetAnswer(value); }

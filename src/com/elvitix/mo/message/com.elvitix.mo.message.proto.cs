@@ -706,7 +706,6 @@ namespace com.elvitix.mo.message {
     public bool HasLv {
       get { return hasLv; }
     }
-    public int ࢃ { get { return Lv; } set { Lv = value; } }
     public int Lv {
       get { return lv_; }
       set { SetLv(value); }
@@ -719,7 +718,6 @@ namespace com.elvitix.mo.message {
     public bool HasExp {
       get { return hasExp; }
     }
-    public int ota { get { return Exp; } set { Exp = value; } }
     public int Exp {
       get { return exp_; }
       set { SetExp(value); }
@@ -744,7 +742,6 @@ namespace com.elvitix.mo.message {
     public bool HasDonationIndex {
       get { return hasDonationIndex; }
     }
-    public int ࢍ { get { return DonationIndex; } set { DonationIndex = value; } }
     public int DonationIndex {
       get { return donationIndex_; }
       set { SetDonationIndex(value); }
@@ -757,7 +754,6 @@ namespace com.elvitix.mo.message {
     public bool HasBossUnlock {
       get { return hasBossUnlock; }
     }
-    public long ࡓ { get { return BossUnlock; } set { BossUnlock = value; } }
     public long BossUnlock {
       get { return bossUnlock_; }
       set { SetBossUnlock(value); }
@@ -770,7 +766,6 @@ namespace com.elvitix.mo.message {
     public bool HasBossOpen {
       get { return hasBossOpen; }
     }
-    public long osz { get { return BossOpen; } set { BossOpen = value; } }
     public long BossOpen {
       get { return bossOpen_; }
       set { SetBossOpen(value); }
@@ -783,7 +778,6 @@ namespace com.elvitix.mo.message {
     public bool HasDif {
       get { return hasDif; }
     }
-    public int ࡏ { get { return Dif; } set { Dif = value; } }
     public int Dif {
       get { return dif_; }
       set { SetDif(value); }
@@ -808,7 +802,6 @@ namespace com.elvitix.mo.message {
     public bool HasBossState {
       get { return hasBossState; }
     }
-    public int ࢯ { get { return BossState; } set { BossState = value; } }
     public int BossState {
       get { return bossState_; }
       set { SetBossState(value); }
@@ -821,7 +814,6 @@ namespace com.elvitix.mo.message {
     public bool HasDefaultOpenTime {
       get { return hasDefaultOpenTime; }
     }
-    public long ࠑ { get { return DefaultOpenTime; } set { DefaultOpenTime = value; } }
     public long DefaultOpenTime {
       get { return defaultOpenTime_; }
       set { SetDefaultOpenTime(value); }
@@ -1131,7 +1123,6 @@ namespace com.elvitix.mo.message {
     public bool HasHeroID {
       get { return hasHeroID; }
     }
-    public int ࡋ { get { return HeroID; } set { HeroID = value; } }
     public int HeroID {
       get { return heroID_; }
       set { SetHeroID(value); }

@@ -141,7 +141,6 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return hasType; }
     }
-    public int otv { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -348,7 +347,6 @@ namespace com.elvitix.mo.message {
     public bool HasType {
       get { return hasType; }
     }
-    public int oty { get { return Type; } set { Type = value; } }
     public int Type {
       get { return type_; }
       set { SetType(value); }
@@ -995,7 +993,6 @@ namespace com.elvitix.mo.message {
     public bool HasPid {
       get { return hasPid; }
     }
-    public int oul { get { return Pid; } set { Pid = value; } }
     public int Pid {
       get { return pid_; }
       set { SetPid(value); }
@@ -1011,7 +1008,6 @@ namespace com.elvitix.mo.message {
     public bool HasReviveCount {
       get { return hasReviveCount; }
     }
-    public int oun { get { return ReviveCount; } set { ReviveCount = value; } }
     public int ReviveCount {
       get { return reviveCount_; }
       set { SetReviveCount(value); }
@@ -1027,7 +1023,6 @@ namespace com.elvitix.mo.message {
     public bool HasAddAtkCount {
       get { return hasAddAtkCount; }
     }
-    public int oup { get { return AddAtkCount; } set { AddAtkCount = value; } }
     public int AddAtkCount {
       get { return addAtkCount_; }
       set { SetAddAtkCount(value); }
@@ -1058,7 +1053,6 @@ namespace com.elvitix.mo.message {
     public bool HasCanAddAtkTime {
       get { return hasCanAddAtkTime; }
     }
-    public long ࡹ { get { return CanAddAtkTime; } set { CanAddAtkTime = value; } }
     public long CanAddAtkTime {
       get { return canAddAtkTime_; }
       set { SetCanAddAtkTime(value); }
@@ -1176,7 +1170,6 @@ namespace com.elvitix.mo.message {
     public bool HasPid {
       get { return hasPid; }
     }
-    public int our { get { return Pid; } set { Pid = value; } }
     public int playerId { get { return Pid; } set { Pid = value; } }
     public int player_id { get { return Pid; } set { Pid = value; } }
     public int Pid {
@@ -1195,7 +1188,6 @@ namespace com.elvitix.mo.message {
       get { return hasTotalHurt; }
     }
     public int playerHor { get { return TotalHurt; } set { TotalHurt = value; } }
-    public int ouu { get { return TotalHurt; } set { TotalHurt = value; } }
     public int TotalHurt {
       get { return totalHurt_; }
       set { SetTotalHurt(value); }
@@ -1227,7 +1219,6 @@ namespace com.elvitix.mo.message {
       get { return hasState; }
     }
     public int playerState { get { return State; } set { State = value; } }
-    public int oux { get { return State; } set { State = value; } }
     public int State {
       get { return state_; }
       set { SetState(value); }
@@ -1242,7 +1233,6 @@ namespace com.elvitix.mo.message {
     private int playerMax_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
     public int playerMax { get { return playerMax_; } set { hasPlayerMax_ = true; playerMax_ = value; } }
-    public int ouv { get { return playerMax; } set { playerMax = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
