@@ -103,14 +103,14 @@ public class AIExtraEffect : MonoBehaviour
         {
             for (int i = 0; i < aiDropSoul.dropsoul_value; i++)
             {
-                DropManager.ࢳ.showDropSoul_Normal(mtarget.msi.transform.position);
+                DropManager.Instance.showDropSoul_Normal(mtarget.msi.transform.position);
             }
         }
 
         //精英怪死亡掉落
         if(dieNumber == halfHpSummonCnt)
         {
-            DropManager.ࢳ.showDropSoul_Normal(mtarget.msi.transform.position);
+            DropManager.Instance.showDropSoul_Normal(mtarget.msi.transform.position);
         }
     }
 
@@ -211,8 +211,8 @@ public class AIExtraEffect : MonoBehaviour
             if (GGameLogic.mainMapLevelId == (int)ElviTix.Teleport.MapType.Meta && SkyPath.instance.fightStage != null)
             {
                 // On Meta maps only coefficients 0 and 2 are scaled.
-                summon.msf.m_gainAppendCoefficients[0] *= SkyPath.instance.fightStage.dataTower.ࢎ;
-                summon.msf.m_gainAppendCoefficients[2] *= SkyPath.instance.fightStage.dataTower.ࢎ;
+                summon.msf.m_gainAppendCoefficients[0] *= SkyPath.instance.fightStage.dataTower.m_Multiplier;
+                summon.msf.m_gainAppendCoefficients[2] *= SkyPath.instance.fightStage.dataTower.m_Multiplier;
             }
             //设定属性。
             summon.msf.ResetTalentSkill(data.ActiveSkill, data.InnateSkill, data.PassiveSkill);

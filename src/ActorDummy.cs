@@ -904,7 +904,7 @@ public abstract class ActorDummy : MonoBehaviour
     public void InitStayEffect()
     {
         arg = gameObject.GetComponentsInChildren<ParticleSystem>(true);
-        if (GConfig.avc == 0)
+        if (GConfig.sGameQuality == 0)
         {
             for (int i = 0; i < arg.Length; i++)
             {
@@ -915,7 +915,7 @@ public abstract class ActorDummy : MonoBehaviour
                 }
             }
         }
-        else if(GConfig.avc == 1)
+        else if(GConfig.sGameQuality == 1)
         {
             for (int i = 0; i < arg.Length; i++)
             {
@@ -1684,7 +1684,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         try
         {
-            if (GConfig.avc == 0)
+            if (GConfig.sGameQuality == 0)
             {
                 if (ly == 11) //FOREGROUND_LAYER
                 {
@@ -1721,7 +1721,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         try
         {
-            if (GConfig.avc == 0)
+            if (GConfig.sGameQuality == 0)
             {
                 aqo[ࢴ].material.shader = actor.aqo[ࢴ].material.shader;
             }
@@ -3244,7 +3244,7 @@ public abstract class ActorDummy : MonoBehaviour
             return ;
         }
         ChangeMp(-cost);
-        AudioSystem.mnf.play (158);
+        AudioSystem.Instance.play (158);
         SkillBreak();
 
         ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
@@ -3312,7 +3312,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         SkillBreak();
         SEToolkit.PlayEffectSE(ࢊ[(int)ࡿ]);
-        AudioSystem.mnf.play(aqi.mHeroData.ࡋ);
+        AudioSystem.Instance.play(aqi.mHeroData.ࡋ);
     }
 
     public void SetNextSkill(int idx)
@@ -4039,11 +4039,11 @@ public abstract class ActorDummy : MonoBehaviour
 
         if(style==DamageInfoManager.NumberLevel.Normal)
         {
-            AudioSystem.mnf.play(531);
+            AudioSystem.Instance.play(531);
         }
         else if (style == DamageInfoManager.NumberLevel.Cri)
         {
-            AudioSystem.mnf.play(532);
+            AudioSystem.Instance.play(532);
         }
 
         bool died = ChangeHp(-hurt, style, target.ࡽ);
@@ -4056,7 +4056,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         if(aqi.IsType(ActorType.Enemy))
         {
-            DropManager.ࢳ.TryDropSoul(this);
+            DropManager.Instance.TryDropSoul(this);
         }
 
         if (false == ࢹ)
@@ -4218,7 +4218,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if(ࡵ[0] != null)
         {
-            AudioSource audi = ࡵ[0].ࠕ;
+            AudioSource audi = ࡵ[0].source;
             if(null != audi)
             {
                 if (audi.isPlaying)
@@ -4231,7 +4231,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (all && ࡵ[1] != null)
         {
-            AudioSource audi = ࡵ[1].ࠕ;
+            AudioSource audi = ࡵ[1].source;
             if(null != audi)
             {
                 if (audi.isPlaying)
@@ -4252,7 +4252,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if(ࡵ[0]!=null)
         {
-            AudioSource audi = ࡵ[0].ࠕ;
+            AudioSource audi = ࡵ[0].source;
             if(null != audi)
             {
                 if (audi.volume == 0)
@@ -4264,7 +4264,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (all && ࡵ[1] != null)
         {
-            AudioSource audi = ࡵ[1].ࠕ;
+            AudioSource audi = ࡵ[1].source;
             if(null != audi)
             {
                 if (audi.volume == 0)

@@ -295,7 +295,7 @@ public class ArtifactChooseWindow : WindowActor
                     string prefsKey = string.Format("{0}.{1}.BattlePet", PlayerManager.GetInstance().account, PlayerManager.GetInstance().mid);
                     if (m_ChooseType == ArtifactChoseType.FB_Stroy)
                     {
-                        RecordManager.pcr.pcq.SetString(prefsKey, PetManager.GetInstance().petOnShowID.ToString());
+                        RecordManager.Instance.mPlayerData.SetString(prefsKey, PetManager.GetInstance().petOnShowID.ToString());
                     }
                 }
                 break;

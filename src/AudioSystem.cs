@@ -53,7 +53,6 @@ public class AudioSystem
         public int BGMID { get { return id; } }
         public Audio Data { get { return this; } }
         public Audio info { get { return this; } }
-        public AudioSource ࠕ { get { return source; } }
 
         public void stop()
         {
@@ -100,7 +99,6 @@ public class AudioSystem
     public static AudioSystem Inst { get { return Instance; } }
     public static AudioSystem ref_instance { get { return Instance; } }
     public static AudioSystem Singleton { get { return Instance; } }
-    public static AudioSystem mnf { get { return Instance; } }
     public static AudioSystem mgr { get { return Instance; } }
     public static AudioSystem managerAudio { get { return Instance; } }
     public static AudioSystem GetInstance() { return Instance; }

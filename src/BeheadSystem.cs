@@ -466,7 +466,7 @@ public class BeheadSystem : MonoBehaviour
 
             if (_delay_beheads.Count == 0)
             {
-                if (GConfig.avc >= 1)
+                if (GConfig.sGameQuality >= 1)
                 {
                     BattleCameraDummy.GetInstance().SetFixCamera(_prev_transform,
                             BattleCameraDummy.GetInstance().m_recover_time, _prev_camera_type);
@@ -561,7 +561,7 @@ public class BeheadSystem : MonoBehaviour
         target.ResetHitCounter(target.ࡒ);
         HideSlashHint(target);
 
-        if (_beheads.Count == 0 && GConfig.avc >= 1) {
+        if (_beheads.Count == 0 && GConfig.sGameQuality >= 1) {
             BattleCameraDummy.GetInstance().SetFocusCamera(target);
         }
         return false;
@@ -1080,7 +1080,7 @@ public class BeheadSystem : MonoBehaviour
 
         // When the last stacked skill resolves, the camera focuses on that caster unless the
         // weak-network effect is showing.
-        if (index == 0 && GConfig.avc >= 1 && !BeheadSystem.GetInstance().CurBattleWindow.arenaLayout.week_network_effect.activeSelf )
+        if (index == 0 && GConfig.sGameQuality >= 1 && !BeheadSystem.GetInstance().CurBattleWindow.arenaLayout.week_network_effect.activeSelf )
         {
             BattleCameraDummy.GetInstance().SetFocusCamera(target);
         }
@@ -1097,7 +1097,7 @@ public class BeheadSystem : MonoBehaviour
         {
             return;
         }
-        if (!PVPArenaBattleCtrl.GetPVPInstance().isResultCameraWork && GConfig.avc >= 1 && false== BeheadSystem.GetInstance().CurBattleWindow.arenaLayout.week_network_effect.activeSelf )
+        if (!PVPArenaBattleCtrl.GetPVPInstance().isResultCameraWork && GConfig.sGameQuality >= 1 && false== BeheadSystem.GetInstance().CurBattleWindow.arenaLayout.week_network_effect.activeSelf )
         {
             BattleCameraDummy.GetInstance().SetFixCamera(_prev_transform,
     BattleCameraDummy.GetInstance().m_recover_time, _prev_camera_type);

@@ -25,7 +25,7 @@ public class BiographyMap : MonoBehaviour
 		// below and why Refresh offsets by one.
 		points = up_layer.GetComponentsInChildren<Transform>();
 		
-		GameObject prefab = ResManager.Instance.loadAssetSync(UILayout.qzd + "UI_BiographyItem", ResManager.ResideType.None) as GameObject;
+		GameObject prefab = ResManager.Instance.loadAssetSync(UILayout.BasePath + "UI_BiographyItem", ResManager.ResideType.None) as GameObject;
 		
 		for(int i = 0; i < points.Length; i++)
 		{

@@ -207,7 +207,7 @@ public class BiographyRandomShow : MonoBehaviour {
             float angle_offset = m_RefreshArtascope[i].DeltaAngleToFront(rand_sprite_idx, 1);
             m_RefreshArtascope[i].StartRotate(new Artascope.PhysicalRoate(angle_offset + 360f * m_refresh_times, m_refresh_time1, m_refresh_time2, m_refresh_time3));
         }
-        AudioSystem.mnf.play(187, null, AudioSystem.SwitchType.Fade, null);
+        AudioSystem.Instance.play(187, null, AudioSystem.SwitchType.Fade, null);
     }
 
     void Update()

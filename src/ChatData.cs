@@ -65,17 +65,10 @@ public class ChatData
 		public int objId;
 
 		public ChatType type { get { return chatType; } set { chatType = value; } }
-		public ChatType adn { get { return chatType; } set { chatType = value; } }
 		public string text { get { return content; } set { content = value; } }
 		public string theBody { get { return content; } set { content = value; } }
-		public string ads { get { return content; } set { content = value; } }
 		public string senderName { get { return name; } set { name = value; } }
-		public string ࡕ { get { return name; } set { name = value; } }
 		public int personId { get { return roleId; } set { roleId = value; } }
-		public int ࡔ { get { return roleId; } set { roleId = value; } }
-		public int ࢯ { get { return level; } set { level = value; } }
-		public int adp { get { return pictureIndex; } set { pictureIndex = value; } }
-		public bool adr { get { return isMe; } set { isMe = value; } }
 	}
 
 	/// <summary>
@@ -102,17 +95,8 @@ public class ChatData
 		/// <summary>Gets 0 when state or unread change, 1 when the picture changes.</summary>
 		public event DataChange agp;
 
-		public int ady { get { return id; } }
-		public string adz { get { return name; } }
 		public string nickName { get { return name; } }
 		public string ࡕ { get { return picture.ToString(); } }
-		public int ࡩ { get { return level; } }
-		public int ࢄ { get { return fightValue; } }
-		public int ࡷ { get { return state; } }
-		public int ࣉ { get { return unread; } }
-		public bool moj { get { return isFriend; } }
-		public bool ࡽ { get { return isBlack; } }
-		public bool ࢼ { get { return isStranger; } }
 
 		public void set(FriendInfo _info)
 		{
@@ -148,15 +132,9 @@ public class ChatData
 		public string reward;
 		public int state;
 
-		public long ࣆ { get { return mailId; } set { mailId = value; } }
-		public int ࢫ { get { return mType; } set { mType = value; } }
 		public int title { get { return mType; } set { mType = value; } }
-		public long ࢧ { get { return createTime; } set { createTime = value; } }
 		public long sendTime { get { return createTime; } set { createTime = value; } }
-		public string ࢽ { get { return msg; } set { msg = value; } }
 		public string body { get { return msg; } set { msg = value; } }
-		public string ࡊ { get { return reward; } set { reward = value; } }
-		public int adu { get { return state; } set { state = value; } }
 	}
 
 	const float MaxEnergy = 100;

@@ -252,7 +252,7 @@ public class ChatWindow : WindowActor
 				{
 					return;
 				}
-				AudioSystem.mnf.play(166, null, AudioSystem.SwitchType.Fade);
+				AudioSystem.Instance.play(166, null, AudioSystem.SwitchType.Fade);
 				// Index 0 is taken as the newest mail.
 				mMail.addMail(mChatData.getMail(0), true);
 				m_BtnClear.BtnInteractive = true;
@@ -283,9 +283,9 @@ public class ChatWindow : WindowActor
 				// for other channels are not shown here.
 				ChatData.Message _messageContent = mChatData.getMessage(mChatType, mContacterId, 0);
 				mChat.addMessage(_messageContent);
-				if (_messageContent != null && _messageContent.adr == false)
+				if (_messageContent != null && _messageContent.isMe == false)
 				{
-					AudioSystem.mnf.play(166, null, AudioSystem.SwitchType.Fade);
+					AudioSystem.Instance.play(166, null, AudioSystem.SwitchType.Fade);
 				}
 				break;
 			case (int)ChatData.Message.Msg.eMsgMyCD:
@@ -348,21 +348,21 @@ public class ChatWindow : WindowActor
 		}
 
 		ChatData.Message _msg = new ChatData.Message();
-		_msg.adn = mChatType;
-		_msg.ads = _str;
-		_msg.ࡔ = mContacterId;
-		_msg.adp = (int)PlayerManager.GetInstance().PlayerLevel;
-		_msg.ࢯ = PlayerManager.GetInstance().mxk;
-		_msg.ࡕ = PlayerManager.GetInstance().PlayerName;
+		_msg.chatType = mChatType;
+		_msg.content = _str;
+		_msg.roleId = mContacterId;
+		_msg.pictureIndex = (int)PlayerManager.GetInstance().PlayerLevel;
+		_msg.level = PlayerManager.GetInstance().mxk;
+		_msg.name = PlayerManager.GetInstance().PlayerName;
 
 		// Added locally before the network send, so the sender sees the message at once.
 		mChatData.addMessage(_msg, true);
 
 		// 增加发送聊天协议消息
 		CSSendMessage _csSendMessage = PacketDistributed.CreatePacket(MessageID.CSSendMessage) as CSSendMessage;
-		_csSendMessage.Type = (int)_msg.adn;
-		_csSendMessage.Receiver = _msg.ࡔ;
-		_csSendMessage.SetContent(_msg.ads);
+		_csSendMessage.Type = (int)_msg.chatType;
+		_csSendMessage.Receiver = _msg.roleId;
+		_csSendMessage.SetContent(_msg.content);
 		NetworkManager.Instance.SendSocketMessage(2, 10905, _csSendMessage);
 
 		// Only world and guild chats lock sending; the 0.1 nudge makes the energy bar refresh the
@@ -409,7 +409,7 @@ public class ChatWindow : WindowActor
 		if (!mStarted)
 		{
 			mChatType = _type;
-			mContacterId = (_contacter != null) ? _contacter.ady : 0;
+			mContacterId = (_contacter != null) ? _contacter.id : 0;
 			return;
 		}
 		UIToggle curToggle = UIToggle.GetActiveToggle(10);
@@ -433,11 +433,11 @@ public class ChatWindow : WindowActor
 				}
 				break;
 			case ChatData.ChatType.Private:
-				if (mChatType == _type && mContacterId == _contacter.ady)
+				if (mChatType == _type && mContacterId == _contacter.id)
 				{
 					return;
 				}
-				mContacterId = _contacter.ady;
+				mContacterId = _contacter.id;
 				// Resetting to Max makes onTabStateChange refresh even though the type stays
 				// Private, so switching between contacters reloads the chat.
 				mChatType = ChatData.ChatType.Max;
@@ -450,7 +450,7 @@ public class ChatWindow : WindowActor
 					switchTab[2].Set(true);
 				}
 				UILabel _privateTabLabel = switchTab[2].GetComponentInChildren<UILabel>();
-				_privateTabLabel.text = _contacter.adz;
+				_privateTabLabel.text = _contacter.name;
 				break;
 			case ChatData.ChatType.World:
 				if (mChatType == _type)
@@ -476,9 +476,9 @@ public class ChatWindow : WindowActor
 	public void showContacterMenu(ChatData.Contacter _contacter, Vector3 _worldPos)
 	{
 		gwi = _contacter;
-		mTargetPlayerId = _contacter.ady;
+		mTargetPlayerId = _contacter.id;
 		List<MenuItemData> _menuList = new List<MenuItemData>();
-		if (_contacter.moj)
+		if (_contacter.isFriend)
 		{
 			_menuList.Add(new MenuItemData(2, GHelper.id2Str(240348)));   // 解除好友
 			_menuList.Add(new MenuItemData(4, GHelper.id2Str(240349)));   // 私聊
@@ -486,12 +486,12 @@ public class ChatWindow : WindowActor
 			{
 				_menuList.Add(new MenuItemData(7, GHelper.id2Str(240350)));   // 邀请家族
 			}
-			if (PlayerManager.GetInstance().HasAnyFunc(8388608u) && gwi.ࡷ == 1)
+			if (PlayerManager.GetInstance().HasAnyFunc(8388608u) && gwi.state == 1)
 			{
 				_menuList.Add(new MenuItemData(3, GHelper.id2Str(240599)));   // 切磋
 			}
 		}
-		else if (_contacter.ࡽ) //黑名单
+		else if (_contacter.isBlack) //黑名单
 		{
 			_menuList.Add(new MenuItemData(1, GHelper.id2Str(240346)));   // 添加好友
 			_menuList.Add(new MenuItemData(5, GHelper.id2Str(240348)));   // 解除黑名单
@@ -530,7 +530,7 @@ public class ChatWindow : WindowActor
 	/// </summary>
 	public void showHeadMenu(ChatData.ChatType _type, ChatData.Message _data, Vector3 _scrPos)
 	{
-		mTargetPlayerId = _data.ࡔ;
+		mTargetPlayerId = _data.roleId;
 		mTargetMessage = _data;
 		MenuItemData[] _muneItems = null;
 		if (_type == ChatData.ChatType.Private)
@@ -605,7 +605,7 @@ public class ChatWindow : WindowActor
 				{
 					// Removing a friend asks for confirmation first; the request is sent from
 					// onDeleteConfirm.
-					MsgCenter.ShowMessage(244, onDeleteConfirm, "playerName=" + gwi.adz);
+					MsgCenter.ShowMessage(244, onDeleteConfirm, "playerName=" + gwi.name);
 				}
 				break;
 			case 3: // 切磋
@@ -640,14 +640,14 @@ public class ChatWindow : WindowActor
 				{
 					// A whisper to someone not yet in the contact list first adds them as a
 					// stranger, built from the clicked message's sender fields.
-					ChatData.Contacter _p = DataManager.Instance.chatData.getContacter(mTargetMessage.ࡔ, false);
+					ChatData.Contacter _p = DataManager.Instance.chatData.getContacter(mTargetMessage.roleId, false);
 					if (_p == null)
 					{
 						FriendInfo _friendData = new FriendInfo();
-						_friendData.PlayerId = mTargetMessage.ࡔ;
-						_friendData.Avatar = mTargetMessage.adp;
-						_friendData.Name = mTargetMessage.ࡕ;
-						_friendData.Level = mTargetMessage.ࢯ;
+						_friendData.PlayerId = mTargetMessage.roleId;
+						_friendData.Avatar = mTargetMessage.pictureIndex;
+						_friendData.Name = mTargetMessage.name;
+						_friendData.Level = mTargetMessage.level;
 						_p = DataManager.Instance.chatData.addStanger(_friendData);
 					}
 					switchChat(ChatData.ChatType.Private, _p);

@@ -32,15 +32,15 @@ public class ContactsView : MonoBehaviour
 		while (_enumerator.MoveNext())
 		{
 			ChatData.Contacter _contacter = _enumerator.Value as ChatData.Contacter;
-			if (_contacter.moj)
+			if (_contacter.isFriend)
 			{
 				addContactUI(_contacter, friendGrid.transform);
 			}
-			else if (_contacter.ࡽ)
+			else if (_contacter.isBlack)
 			{
 				addContactUI(_contacter, blackGrid.transform);
 			}
-			else if (_contacter.ࢼ)
+			else if (_contacter.isStranger)
 			{
 				addContactUI(_contacter, strangerGrid.transform);
 			}
@@ -76,15 +76,15 @@ public class ContactsView : MonoBehaviour
 		// Stays null when no flag matches; such a contacter gets no row.
 		Transform _parent = null;
 
-		if (_data.moj)
+		if (_data.isFriend)
 		{
 			_parent = friendGrid.transform;
 		}
-		else if (_data.ࡽ)
+		else if (_data.isBlack)
 		{
 			_parent = blackGrid.transform;
 		}
-		else if (_data.ࢼ)
+		else if (_data.isStranger)
 		{
 			_parent = strangerGrid.transform;
 		}
@@ -99,7 +99,7 @@ public class ContactsView : MonoBehaviour
 		FriendItem[] _items = mainTable.GetComponentsInChildren<FriendItem>(true);
 		for (int _i = 0; _i < _items.Length; _i++)
 		{
-			if (_items[_i].ࡍ.ady == _data.ady) // 如果已经存在，切换到对应的_parent下面
+			if (_items[_i].ࡍ.id == _data.id) // 如果已经存在，切换到对应的_parent下面
 			{
 				FriendItem _item = _items[_i];
 				if (_item.transform.parent != _parent)
@@ -122,7 +122,7 @@ public class ContactsView : MonoBehaviour
 		FriendItem[] _items = mainTable.GetComponentsInChildren<FriendItem>(true);
 		for (int _i = 0; _i < _items.Length; _i++)
 		{
-			if (_items[_i].ࡍ.ady == _data.ady)
+			if (_items[_i].ࡍ.id == _data.id)
 			{
 				Transform _parent = _items[_i].transform.parent;
 				GameObject.Destroy(_items[_i].gameObject);

@@ -9,8 +9,4 @@ public class DCConsumeInfo
 	public string consumeIcon;
 	public string unit;
 
-	public int ࢰ { get { return consumeId; } set { consumeId = value; } }
-	public int hkd { get { return consumecount; } set { consumecount = value; } }
-	public string hkc { get { return consumeIcon; } set { consumeIcon = value; } }
-	public string hkb { get { return unit; } set { unit = value; } }
 }

@@ -66,10 +66,10 @@ public class DCTableAdapter
                     xitem = TableManager.GetInstance().GetData<ItemBase>(moneyType);
                     m_itemInfos.Add(new DCConsumeInfo
                     {
-                        ࢰ = moneyType,
-                        hkd = resultValue,
-                        hkc = xitem.icon,
-                        hkb = TableManager.GetInstance().GetData<Dictionary>(xitem.ࢿ).Column1
+                        consumeId = moneyType,
+                        consumecount = resultValue,
+                        consumeIcon = xitem.icon,
+                        unit = TableManager.GetInstance().GetData<Dictionary>(xitem.ࢿ).Column1
                     });
                 }
                 else
@@ -77,10 +77,10 @@ public class DCTableAdapter
                     int extraId = queue.Dequeue();
                     m_itemInfos.Add(new DCConsumeInfo
                     {
-                        ࢰ = 613,
-                        hkd = extraId,
-                        hkc = fitem.icon,
-                        hkb = TableManager.GetInstance().GetData<Dictionary>(fitem.ࢿ).Column1
+                        consumeId = 613,
+                        consumecount = extraId,
+                        consumeIcon = fitem.icon,
+                        unit = TableManager.GetInstance().GetData<Dictionary>(fitem.ࢿ).Column1
                     });
                 }
             }

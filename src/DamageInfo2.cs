@@ -67,11 +67,11 @@ public class DamageInfo2 : MonoBehaviour
 
         if (id == 4)
         {
-            AudioSystem.mnf.play(159);
+            AudioSystem.Instance.play(159);
         }
         else if (id == 5)
         {
-            AudioSystem.mnf.play(160);
+            AudioSystem.Instance.play(160);
         }
 
         TableHeadNumb tn = TableManager.GetInstance().GetDataByKey(typeof(TableHeadNumb), id) as TableHeadNumb;

@@ -49,7 +49,6 @@ public class DropManager
     }
 
     public static DropManager instance { get { return Instance; } }
-    public static DropManager ࢳ { get { return Instance; } }
     public static DropManager ManagerGet { get { return Instance; } }
     public static DropManager manager { get { return Instance; } }
     public static DropManager drop { get { return Instance; } }

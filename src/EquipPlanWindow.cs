@@ -588,18 +588,18 @@ public class EquipPlanWindow:WindowActor
 		if(composeRecipe!=null && haveCount<needCount)
 		{
 			src = new ItemPathWindow.SrcInfo(new BagData.Item(ingredientId),haveCount,needCount,selectedItem.itemName);
-			if(Strings.ParseArray(src.inn.propertyShow,out helpers))
+			if(Strings.ParseArray(src.item.propertyShow,out helpers))
 			{
 				for(int i=0;i<helpers.Length;++i)
 				{
 					var executor = new ItemPathWindow.LeadPathExecutor(helpers[i],src);
-					if(!executor.ࡧ)
+					if(!executor.valid)
 					{
 						continue;
 					}
 					// Paths are deduplicated on action in the high 16 bits and the executor's ࡑ in
 					// the low bits. The ingredient paths added first take precedence.
-					if(bothasharray.Add(((int)executor.qpd<<16)|executor.ࡑ))
+					if(bothasharray.Add(((int)executor.mActionType<<16)|executor.ࡑ))
 					{
 						paths.Add(executor);
 					}
@@ -613,20 +613,20 @@ public class EquipPlanWindow:WindowActor
 			for(int i=0;i<helpers.Length;++i)
 			{
 				var executor = new ItemPathWindow.LeadPathExecutor(helpers[i],src);
-				if(!executor.ࡧ)
+				if(!executor.valid)
 				{
 					continue;
 				}
 				// Level-up and compose paths are left out for the item itself.
-				if(executor.qpd == ItemPathWindow.PathAction.equip_lvup)
+				if(executor.mActionType == ItemPathWindow.PathAction.equip_lvup)
 				{
 					continue;
 				}
-				if(executor.qpd == ItemPathWindow.PathAction.compose)
+				if(executor.mActionType == ItemPathWindow.PathAction.compose)
 				{
 					continue;
 				}
-				if(bothasharray.Add(((int)executor.qpd<<16)|executor.ࡑ))
+				if(bothasharray.Add(((int)executor.mActionType<<16)|executor.ࡑ))
 				{
 					paths.Add(executor);
 				}

@@ -386,7 +386,7 @@ public class FBItem : MonoBehaviour
         if (DataManager.Instance.notifyTip.popNotify<bool>(NotifyData.NotifyType.UnlockRandFB))
         {
             EffectManager.mtp.play(1122, null, this.gameObject, null, null, effectRenderQueue);
-            AudioSystem.mnf.play(144);
+            AudioSystem.Instance.play(144);
             TweenCtrl tc = monsterPass.GetComponent<TweenCtrl>();
             tc.PlayForward();
         }
@@ -469,7 +469,7 @@ public class FBItem : MonoBehaviour
                 null,
                 effectRenderQueue);
 
-            AudioSystem.mnf.play(126);
+            AudioSystem.Instance.play(126);
 
             yield return new WaitForSeconds(0.5f);
             // The star is shown only after its effect has played for 0.5 s.
@@ -495,19 +495,19 @@ public class FBItem : MonoBehaviour
         {
             case 101:
                 EffectManager.mtp.play(1017, null, this.gameObject, null, null, effectRenderQueue);
-                AudioSystem.mnf.play(143);
+                AudioSystem.Instance.play(143);
                 break;
             case 102:
                 EffectManager.mtp.play(1001, null, this.gameObject, null, null, effectRenderQueue);
-                AudioSystem.mnf.play(142);
+                AudioSystem.Instance.play(142);
                 break;
             case 103:
                 EffectManager.mtp.play(1017, null, this.gameObject, null, null, effectRenderQueue);
-                AudioSystem.mnf.play(143);
+                AudioSystem.Instance.play(143);
                 break;
             case 104:
                 EffectManager.mtp.play(1018, null, this.gameObject, null, null, effectRenderQueue);
-                AudioSystem.mnf.play(143);
+                AudioSystem.Instance.play(143);
                 break;
             default:
                 // Other types return false without an effect. unlockFB is already scheduled, so

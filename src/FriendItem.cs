@@ -44,16 +44,16 @@ public class FriendItem : MonoBehaviour {
 	void Start () {
 
 		// Anyone whose state is not 1 is drawn in grayscale.
-		iconSp.grayscale = contacter.ࡷ == 1 ? false : true;
+		iconSp.grayscale = contacter.state == 1 ? false : true;
 		GHelper.setSprite( iconSp, contacter.ࡕ );
-		nameLb.text = contacter.adz;
-		lvLb.text = contacter.ࡩ.ToString();
-		fightLb.text = contacter.ࢄ.ToString();
+		nameLb.text = contacter.name;
+		lvLb.text = contacter.level.ToString();
+		fightLb.text = contacter.fightValue.ToString();
 
-		showNum( contacter.ࣉ );
+		showNum( contacter.unread );
 
 		UIEventListener.Get(gameObject).onClick = onPlayerClick;
-		UIEventListener.Get(iconSp.gameObject).parameter = contacter.ady;
+		UIEventListener.Get(iconSp.gameObject).parameter = contacter.id;
 
 		// Unsubscribed in OnDestroy; without that, the contact would keep calling into a destroyed
 		// item.
@@ -67,7 +67,7 @@ public class FriendItem : MonoBehaviour {
 	void onPlayerClick( GameObject go)
 	{
 		// Contacts flagged by this field never open a private chat.
-		if (contacter.ࡽ)
+		if (contacter.isBlack)
 			return;
 		var cw = WindowManager.Instance.findWindow(ChatWindow.ࡱ) as ChatWindow;
 		cw.switchChat (ChatData.ChatType.Private, contacter);
@@ -89,8 +89,8 @@ public class FriendItem : MonoBehaviour {
 	{
 		switch (type) {
 		case 0:
-			iconSp.grayscale = contacter.ࡷ == 1 ? false : true;
-			showNum (contacter.ࣉ);
+			iconSp.grayscale = contacter.state == 1 ? false : true;
+			showNum (contacter.unread);
 			sortName ();
 			// The short delay lets the rename settle before the parent UIGrid is told to
 			// reposition.
@@ -122,9 +122,9 @@ public class FriendItem : MonoBehaviour {
 	/// </summary>
 	void sortName()
 	{
-		if (contacter.ࡷ == 1)
-			name = contacter.ࣉ <= 0 ? "AB" : "AA";
+		if (contacter.state == 1)
+			name = contacter.unread <= 0 ? "AB" : "AA";
 		else
-			name = contacter.ࣉ <= 0 ? "BB" : "BA";
+			name = contacter.unread <= 0 ? "BB" : "BA";
 	}
 }

@@ -19,9 +19,7 @@ public static partial class GConfig
     // Guides and cutscenes (tutorial) switches.
     public static bool GUIDE = true;
     public static bool SITCOM = true;
-    public static bool ava { get { return GUIDE; } set { GUIDE = value; } }
     public static bool EnableGuide { get { return GUIDE; } set { GUIDE = value; } }
-    public static bool auz { get { return SITCOM; } set { SITCOM = value; } }
     public static bool watchStoryVisiable = true;
     public static bool chevalierOn = true;
     public static bool is_local_story_fb;
@@ -42,7 +40,6 @@ public static partial class GConfig
     public static bool bLockScreen = PlayerPrefs.GetInt("Setting.LockScreen", 0) != 0;
 
     public static int g_GameQuality { get { return sGameQuality; } set { sGameQuality = value; } }
-    public static int avc { get { return sGameQuality; } }
     public static int qualityLevel { get { return sGameQuality; } }
     public static bool bPlaySound { get { return sMusicEffect; } set { sMusicEffect = value; } }
     public static bool s_bSoundOn { get { return sMusicEffect; } }

@@ -16,7 +16,6 @@ public static class GDevice
 
     // Unique id of this device, the account of a quick login.
     public static string deviceId { get { return SystemInfo.deviceUniqueIdentifier; } }
-    public static string ࡡ { get { return deviceId; } }
 
     public static void init()
     {

@@ -127,7 +127,7 @@ public static class GGameLogic
 		}
 
 		GuideSystem.ࡅ.syncGuideProgress();
-		DropManager.ࢳ.clear();
+		DropManager.Instance.clear();
 		PetManager.GetInstance().petOnShowID = 0;
 		PlayerManager.GetInstance().RemoveFunc(16);
 		PlayerManager.GetInstance().RemoveFunc(16384);
@@ -178,7 +178,7 @@ public static class GGameLogic
 
 	public static void reqBattleResult() {
 		// When GConfig.ava is set and mxi is zero or below, no result is sent at all.
-		if(GConfig.ava && PlayerManager.GetInstance().serverId <= 0) return;
+		if(GConfig.GUIDE && PlayerManager.GetInstance().serverId <= 0) return;
 		if( CurrentEntrance == EntranceActivity || CurrentEntrance == EntranceLadder ) {
 			reqActivtyResult();
 		}
@@ -274,7 +274,7 @@ public static class GGameLogic
 		// Guide battles save the local kill count on a win and go out over socket channel 2 rather
 		// than the usual game server route.
 		if(CurrentEntrance == EntranceGuide){//新手指引中的战斗
-			if(DataManager.Instance.stlData.Finish) RecordManager.pcr.pcq.SetInt(PainkillWindow.PainkillIsWin,PainkillManager.GetInstance().nestIndex);
+			if(DataManager.Instance.stlData.Finish) RecordManager.Instance.mPlayerData.SetInt(PainkillWindow.PainkillIsWin,PainkillManager.GetInstance().nestIndex);
 			NetworkManager.Instance.SendSocketMessage(2,MsgCopyPayoff,request);
 		}else{
 			NetworkManager.Instance.SendToGameServer(MsgCopyPayoff,request);
@@ -483,7 +483,7 @@ public static class GGameLogic
 	}
 
 	private static void LoadSelectedHeros() {
-		string heroinfo = RecordManager.pcr.pcq.GetString(BattleHeroRecordKey, string.Empty);
+		string heroinfo = RecordManager.Instance.mPlayerData.GetString(BattleHeroRecordKey, string.Empty);
 		// When nothing is saved the stored string is empty, and the result falls back to an empty
 		// list.
 		List<int> lhero = JsonConvert.DeserializeObject<List<int>>(heroinfo);
@@ -656,7 +656,7 @@ public static class GGameLogic
 	public static void quikLogin() {
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
 		request.ChannelId = 888;
-		request.DeviceId = GDevice.ࡡ;
+		request.DeviceId = GDevice.deviceId;
 		request.Version = GRoot.avs.m_Version.fullVersion;
 		request.LoginType = 2;
 		JObject json = new Newtonsoft.Json.Linq.JObject();

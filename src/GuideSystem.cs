@@ -162,7 +162,7 @@ public class GuideSystem
     {
         // When the guide feature is off, every guide counts as finished so callers never wait on
         // one.
-        if (!GConfig.ava)
+        if (!GConfig.GUIDE)
             return true;
 
         TableGuide data = TableManager.GetInstance().GetData<TableGuide>(guideId);
@@ -186,7 +186,7 @@ public class GuideSystem
     {
         // Guides whose step is 0 keep no place in the progress sequence, so completion is stored
         // per guide id as a local record flag set to 1 on close.
-        int val = RecordManager.pcr.pcq.GetInt("guide" + guideId, 0);
+        int val = RecordManager.Instance.mPlayerData.GetInt("guide" + guideId, 0);
         return val != 0;
     }
 
@@ -196,7 +196,7 @@ public class GuideSystem
     /// <param name="step">步骤</param>
     public void jumpToGuideProgress(int step)
     {
-        if (!GConfig.ava)
+        if (!GConfig.GUIDE)
             return;
 
         // The table lookup is not null-checked here, so the step must exist in TableGuide.
@@ -218,7 +218,7 @@ public class GuideSystem
     /// <param name="guideId">故事ID</param>
     public bool showGuide(int guideId, bool pauseGame, GameObject targetObject = null)
     {
-        if (!GConfig.ava)
+        if (!GConfig.GUIDE)
             return false;
 
         TableGuide data = TableManager.GetInstance().GetData<TableGuide>(guideId);
@@ -336,7 +336,7 @@ public class GuideSystem
     /// </summary>
     private bool nextStep()
     {
-        if (!GConfig.ava)
+        if (!GConfig.GUIDE)
             return true;
 
         // While SkillButton.jrf is set, or no guide runs, clicks on highlighted controls do not
@@ -392,7 +392,7 @@ public class GuideSystem
         // key is built from that id.
         if (expertGuide)
         {
-            RecordManager.pcr.pcq.SetInt("guide" + currentGuideId, 1);
+            RecordManager.Instance.mPlayerData.SetInt("guide" + currentGuideId, 1);
         }
 
         currentGuideId = 0;
@@ -658,7 +658,7 @@ public class GuideSystem
     /// </summary>
     private void backGuideProgress()
     {
-        if (!GConfig.ava)
+        if (!GConfig.GUIDE)
             return;
 
         backupGuideProgress = guideProgress;
@@ -669,7 +669,7 @@ public class GuideSystem
     /// </summary>
     public void recoverGuideProgress()
     {
-        if (!GConfig.ava)
+        if (!GConfig.GUIDE)
             return;
 
         guideProgress = backupGuideProgress;
@@ -680,7 +680,7 @@ public class GuideSystem
     /// </summary>
     public void syncGuideProgress()
     {
-        if (!GConfig.ava)
+        if (!GConfig.GUIDE)
             return;
         // Guides tracked by a local flag never send progress to the server.
         if (expertGuide)

@@ -82,14 +82,14 @@ public class HeroToolkit
       ret = new HeroAttValue[data.Column14.rci];
       // Binds "lv" on the shared expression builder before any formula is built, so every formula
       // row of this citta sees the decoded level.
-      Strings.ࡥ.declare("lv", (object) lv, false);
+      Strings.DisplayNamespace.declare("lv", (object) lv, false);
       for (int i = 0; i < data.Column14.rci; ++i)
       {
         try
         {
           JObject obj = data.Column14.GetItem(i) as JObject;
           string value = obj.Value<string>((object) "formula");
-          ExpressionTree expressionTree = Strings.ࡥ.buildExpressionTree(value);
+          ExpressionTree expressionTree = Strings.DisplayNamespace.buildExpressionTree(value);
           float ret1;
           // An entry whose formula gives no number stays null in ret, so callers must expect null
           // elements.
@@ -1500,7 +1500,7 @@ public class HeroToolkit
     AffixProperty data1 = TableManager.GetInstance().GetData<AffixProperty>((int) type);
     if (data1 == null)
       return 0.0f;
-    ExpressionBuilder expressionBuilder = Strings.ࡥ;
+    ExpressionBuilder expressionBuilder = Strings.DisplayNamespace;
     ExpressionTree expressionTree = expressionBuilder.buildExpressionTree(data1.ࠋ);
     if (expressionTree == null)
       return 0.0f;

@@ -28,7 +28,7 @@ public class ItemLeadPathView : GridItem
 
             // The icon is set only when the flag allows, otherwise the sprite keeps its previous
             // image.
-            if (mExecutor.ࡧ)
+            if (mExecutor.valid)
             {
                 GHelper.setSprite(iconSprite, mExecutor.ࢶ);
             }
@@ -40,7 +40,7 @@ public class ItemLeadPathView : GridItem
             {
                 var b = Executor;
                 
-                result = b.ࠇ;
+                result = b.CanLead;
             }
 
             // The lock notice shows only when the flag is false, and only then is its text filled.

@@ -57,7 +57,6 @@ public class ItemPathWindow : WindowActor
         public int ItemGrade;
         public int gemColor;
 
-        public ItemBase inn { get { return item; } }
         public int craftId { get { return itemId; } set { itemId = value; } }
         public int ArtifactId { get { return itemId; } set { itemId = value; } }
         public int craftNum { get { return requiredCount; } set { requiredCount = value; } }
@@ -65,7 +64,6 @@ public class ItemPathWindow : WindowActor
         public string Discription { get { return customMessage; } set { customMessage = value; } }
         public int Grade { get { return ItemGrade; } set { ItemGrade = value; } }
         public int m_GemColor { get { return gemColor; } set { gemColor = value; } }
-        public int ino { get { return requiredCount; } set { requiredCount = value; } }
         // Set by the gem windows: a bound item asked for, and the gem level carried in the box instance field.
         public bool isBinded;
         public int iBoxInstID;
@@ -120,20 +118,17 @@ public class ItemPathWindow : WindowActor
         public bool valid { get { return path != null; } }
         public bool isValid { get { return valid; } }
         public bool isvalid { get { return valid; } }
-        public bool ࡧ { get { return valid; } }
 
         public bool CanLead { get { return valid && m_LimitMsgId == 0; } }
         public bool isClickEnable { get { return CanLead; } }
         public bool CanExecute { get { return CanLead; } }
         public bool isCanLeading { get { return CanLead; } }
-        public bool ࠇ { get { return CanLead; } }
         public int CannotLeadID { get { return m_LimitMsgId; } }
         public int m_nRejectMsgId { get { return m_LimitMsgId; } }
         public bool opened { get { return CanLead; } }
         public string lockDescript { get { return MainToolkit.LookUpDictionary(m_LimitMsgId); } }
 
         public PathAction mActionType { get { return valid ? (PathAction)path.Step : PathAction.none; } }
-        public PathAction qpd { get { return mActionType; } }
         public int ࡑ { get { return valid ? path.TargetId : 0; } }
         public string qpc { get { return valid ? MainToolkit.LookUpDictionary(path.Title) : string.Empty; } }
         public string ࢺ { get { return valid ? MainToolkit.LookUpDictionary(path.Description) : string.Empty; } }

@@ -116,7 +116,7 @@ public class MainBuilding : MonoBehaviour
     {
         // Nothing to open, so the tap is ignored. This dereferences pathExecutor, which is only
         // created when the path id is non-zero.
-        if(string.IsNullOrEmpty(ࢮ) && webPath == null && !pathExecutor.ࡧ)
+        if(string.IsNullOrEmpty(ࢮ) && webPath == null && !pathExecutor.valid)
         {
             return;
         }
@@ -172,7 +172,7 @@ public class MainBuilding : MonoBehaviour
             ItemPathWindow.ShowWeb(webPath);
             return;
         }
-        if (pathExecutor.ࡧ)
+        if (pathExecutor.valid)
         {
             ItemPathWindow.LeadPathExecutor.ExecutePath(pathExecutor, jgf);
             return;

@@ -493,6 +493,6 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	{
         ChatData chatData = DataManager.Instance.chatData;
         ChatData.Contacter contacter = chatData.getContacter(playerId, false);
-		return contacter != null && contacter.moj;
+		return contacter != null && contacter.isFriend;
 	}
 }

@@ -387,13 +387,13 @@ public class MissionWindow : WindowActor
 				TaskReward tr = this.m_RewardingTask.Rewards[j];
 				if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_coin)
 				{
-					AudioSystem.mnf.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
+					AudioSystem.Instance.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
 					// EffectManager
 					EffectManager.mtp.play(1094, null, GRoot.avs.geffect, null, null, 6000);
 				}
 				else if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_diamond)
 				{
-					AudioSystem.mnf.play(120, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
+					AudioSystem.Instance.play(120, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
 					EffectManager.mtp.play(1093, null, GRoot.avs.geffect, null, null, 6000);
 				}
 			}

@@ -16,7 +16,7 @@ public class NationalDayItem : GridItem
     public void SetRanker(RankManager.Ranker rankerData, int rank)
     {
         this.ranker = rankerData;
-        GHelper.setSprite(headSprite, rankerData.qdu);
+        GHelper.setSprite(headSprite, rankerData.icon);
 
         if (rank > 3)
         {
@@ -33,20 +33,20 @@ public class NationalDayItem : GridItem
             this.rankLabel.gameObject.SetActive(false);
         }
 
-        UIParamsPool.qpt.Declare("Player_LV", rankerData.qdy);
+        UIParamsPool.qpt.Declare("Player_LV", rankerData.level);
         this.levelLabel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133, new string[0]), new object[0]);
 
-        this.nameLabel.text = rankerData.ࡾ;
-        this.infoLabel.text = rankerData.ࡩ;
-        this.scoreLabel.text = rankerData.qdx.ToString();
+        this.nameLabel.text = rankerData.name;
+        this.infoLabel.text = rankerData.prestige;
+        this.scoreLabel.text = rankerData.score.ToString();
 
-        if (string.IsNullOrEmpty(rankerData.ࡠ))
+        if (string.IsNullOrEmpty(rankerData.gangName))
         {
             this.gangLabel.text = Strings.LookUpDictionary(240632, new string[0]);
         }
         else
         {
-            this.gangLabel.text = rankerData.ࡠ;
+            this.gangLabel.text = rankerData.gangName;
         }
 
     }

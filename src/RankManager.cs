@@ -108,13 +108,7 @@ public class RankManager
 		public bool isSelf { get { return id == PlayerManager.GetInstance().playerId; } }
 		public bool IsMyself { get { return isSelf; } }
 		public int FightPower { get { return fight; } }
-		public string ࡾ { get { return name; } }
-		public string qdu { get { return icon; } }
-		public int qdy { get { return level; } }
-		public int qdx { get { return score; } }
 		public int arenaDynPtn { get { return score; } }
-		public string ࡠ { get { return gangName; } }
-		public string ࡩ { get { return prestige; } }
 		public int grade { get { return m_Dan; } }
 		public PlayOffGroup arenaSegmentInfo { get { return playOffGroup; } }
 		/// <summary>

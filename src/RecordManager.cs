@@ -49,7 +49,6 @@ public class RecordManager
     public static RecordManager instance { get { return Instance; } }
     public static RecordManager GetInstance() { return Instance; }
     public static RecordManager prefs { get { return Instance; } }
-    public static RecordManager pcr { get { return Instance; } }
     public static RecordManager sRecordManager { get { return Instance; } }
     public static RecordManager m_Instance { get { return Instance; } }
     public static RecordManager s_Instance { get { return Instance; } }
@@ -115,7 +114,6 @@ public class RecordManager
     public Store mData { get { return playerRecord; } }
     public Store PScache { get { return playerRecord; } }
     public Store GetCurrentUserCache() { return playerRecord; }
-    public Store pcq { get { return playerRecord; } }
     // The guild nest's records: its rule seen and the nest its fight won (GGameLogic writes it under pcq).
     public Store LocalLoader { get { return playerRecord; } }
     public Store m_Custdata { get { return playerRecord; } }

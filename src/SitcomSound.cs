@@ -34,14 +34,14 @@ public class SitcomSound : SitcomSystem.Action
 		{
 	        target = GameObject.Find(jObject["target"].ToString());
 		}
-		AudioSystem.mnf.play(id, target, AudioSystem.SwitchType.Fade, "Sitcom");
+		AudioSystem.Instance.play(id, target, AudioSystem.SwitchType.Fade, "Sitcom");
 	    
 	    runNextAction();
 	}
 	
 	private void stopMusic()
 	{
-		AudioSystem.mnf.stopBackgroundMusic();
+		AudioSystem.Instance.stopBackgroundMusic();
 		runNextAction();
 	}
 	
@@ -56,7 +56,7 @@ public class SitcomSound : SitcomSystem.Action
 		}
 		// Effects go through the same play call with Fade switching and the "Sitcom" channel as
 		// music.
-		AudioSystem.mnf.play(id, target, AudioSystem.SwitchType.Fade, "Sitcom");
+		AudioSystem.Instance.play(id, target, AudioSystem.SwitchType.Fade, "Sitcom");
         
         runNextAction();
 	}

@@ -234,7 +234,7 @@ public class SitcomSystem
         //如果时剧情剧情则播放背景音
         if (sitcomid > 0)
         {
-            AudioSystem.mnf.playBackgroundMusic();
+            AudioSystem.Instance.playBackgroundMusic();
         }
 
         GameObject background = SitcomSystem.Instance.getParam("i.background") as GameObject;
@@ -262,7 +262,7 @@ public class SitcomSystem
         }
 
         // Pairs with the pause in runScript(TextAsset).
-        DropManager.ࢳ.resume();
+        DropManager.Instance.resume();
 
         BattleSceneManager battleScene = BattleSceneManager.GetInstance();
         if (null != battleScene)
@@ -455,8 +455,8 @@ public class SitcomSystem
         // scripts keep the normal UI and music.
         if (sitcomid > 0)
         {
-            AudioSystem.mnf.stopBackgroundMusic();
-            DropManager.ࢳ.pause();
+            AudioSystem.Instance.stopBackgroundMusic();
+            DropManager.Instance.pause();
             WindowManager.Instance.showUI(false);
             
             WindowManager.Instance.showWindow("SitcomMainWindow", true, "CT1", null, null, false);
@@ -620,7 +620,7 @@ public class SitcomSystem
     public bool BattleTrigger(SitcomSystem.BattleTriggerType triggertype, SitcomSystem.OnSitcomComplete onComplete = null)
     {
         // GConfig.auz off disables battle and review cutscenes entirely.
-        if (!GConfig.auz)
+        if (!GConfig.SITCOM)
         {
             return false;
         }
@@ -755,7 +755,7 @@ public class SitcomSystem
 
     public bool ReviewTrigger(int id, SitcomSystem.OnSitcomComplete onComplete = null)
     {
-        if (!GConfig.auz)
+        if (!GConfig.SITCOM)
         {
             return false;
         }

@@ -124,7 +124,7 @@ public class SocBattleWindow : WindowActor
             
             // 1 means the special line starts in the first slot. updatePreset may move it to
             // another slot.
-            mSpecialTalkId  = (talk == null || talk.qcf == 0) ? 0 : 1;
+            mSpecialTalkId  = (talk == null || talk.talkId == 0) ? 0 : 1;
             updatePreset();
         }
     }
@@ -801,7 +801,7 @@ public class SocBattleWindow : WindowActor
             WorldBossSpecialTalk specialTalk = TableManager.GetInstance().GetData<WorldBossSpecialTalk>(mHeroId);
             if (mSpecialTalkId == 1) 
             {
-                id = specialTalk.qcf;
+                id = specialTalk.talkId;
             }
         }
         else if (o == preset2.gameObject)
@@ -812,7 +812,7 @@ public class SocBattleWindow : WindowActor
             WorldBossSpecialTalk specialTalk = TableManager.GetInstance().GetData<WorldBossSpecialTalk>(mHeroId);
             if (mSpecialTalkId == 2) 
             {
-                id = specialTalk.qcf;
+                id = specialTalk.talkId;
             }
         }
         else if (o == preset3.gameObject)
@@ -823,7 +823,7 @@ public class SocBattleWindow : WindowActor
             WorldBossSpecialTalk specialTalk = TableManager.GetInstance().GetData<WorldBossSpecialTalk>(mHeroId);
             if (mSpecialTalkId == 3) 
             {
-                id = specialTalk.qcf;
+                id = specialTalk.talkId;
             }        
         }
         // Clicking a preset closes talk at once, and the toggle queued for 6 s reopens it. This
@@ -859,7 +859,7 @@ public class SocBattleWindow : WindowActor
     {
         mHeroId = SocialBossBattleCtrl.GetSocialBattleInstance().GetMyHeroId();
         WorldBossSpecialTalk specialTalk = TableManager.GetInstance().GetData<WorldBossSpecialTalk>(mHeroId);
-        mSpecialTalkId = (specialTalk == null || specialTalk.qcf == 0) ? 0 : 1;
+        mSpecialTalkId = (specialTalk == null || specialTalk.talkId == 0) ? 0 : 1;
  
         var dic = TableManager.GetInstance().GetDataPool(typeof(ArenaExpression));
         foreach (var e in dic)

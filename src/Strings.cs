@@ -32,8 +32,6 @@ public static class Strings
         }
     }
     public static ExpressionBuilder DisplayNamespace { get { return Instance; } }
-    public static ExpressionBuilder ࡥ { get { return DisplayNamespace; } }
-    public static ExpressionBuilder ࠋ { get { return DisplayNamespace; } }
     public static ExpressionBuilder m_parser { get { return Instance; } }
     public static ExpressionBuilder Evaluator { get { return Instance; } }
     public static ExpressionBuilder GlobalNamespace { get { return Instance; } }

@@ -1209,7 +1209,7 @@ public class TweenCtrl : MonoBehaviour
 
 						// A sound still playing from an earlier fire is stopped first, so only one
 						// instance per curve is alive.
-						curve.sound = AudioSystem.mnf.play(curve.m_Integer, target, AudioSystem.SwitchType.Fade, null);
+						curve.sound = AudioSystem.Instance.play(curve.m_Integer, target, AudioSystem.SwitchType.Fade, null);
 					}
 
 					// Completion is measured against the start point, so the curve is done as soon
@@ -1232,7 +1232,7 @@ public class TweenCtrl : MonoBehaviour
 					if (curve.sound != null)
 						curve.sound.stop();
 
-					curve.sound = AudioSystem.mnf.play(curve.m_Integer, target, AudioSystem.SwitchType.Fade, null);
+					curve.sound = AudioSystem.Instance.play(curve.m_Integer, target, AudioSystem.SwitchType.Fade, null);
 				}
 
 				return revRatio2 <= Mathf.Max(0, curve.forbackTimeRange.y);

@@ -16,7 +16,6 @@ public static class UILayout
     public const string BasePath = "UI/";
     public static string UIPrefabPath { get { return BasePath; } }
     public static string FromRoot { get { return BasePath; } }
-    public static string qzd { get { return BasePath; } }
 
     // Design resolution of the views.
     public const int DesignWidth = 1136;

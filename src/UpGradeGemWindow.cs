@@ -180,7 +180,7 @@ public class UpGradeGemWindow : WindowActor
         int[] rules = GHelper.toIntArray(cd.Value);
         ItemPathWindow.SrcInfo srcInfo = new ItemPathWindow.SrcInfo(item);
         srcInfo.isBinded = true;
-        srcInfo.ino = 1;
+        srcInfo.requiredCount = 1;
         List<ItemPathWindow.LeadPathExecutor> leadPaths = new List<ItemPathWindow.LeadPathExecutor>();
         for (int i = 0; i < rules.Length; ++i)
         {

@@ -935,7 +935,7 @@ namespace ElviTix.Sociaty{
             id = info.UniqueID;
             string str = Strings.LookUpDictionary(info.DicID);
             content = Strings.GetComplateStrWithBuilder(str, '`', '`');
-            icon = Strings.ࠋ.getVarValue("newsIcon") as string;
+            icon = Strings.DisplayNamespace.getVarValue("newsIcon") as string;
             string[] args = Strings.DeserializeStr(info.Param);
             time = new JDateTime(info.Time);
             // Slot 0 holds the formatted time and the deserialized args follow, so news text

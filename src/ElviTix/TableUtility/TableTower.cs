@@ -43,6 +43,5 @@ namespace ElviTix.TableUtility {
 		public int effID { get { return this._effID; } }
 		private float _multiplier = 1f;
 		public float m_Multiplier { get { return this._multiplier; } }
-		public float ࢎ { get { return m_Multiplier; } }
 	}
 }

@@ -8,7 +8,6 @@ namespace ElviTix.TableUtility {
 		private int _talkId;
 
 		public int talkId { get { return _talkId; } }
-		public int qcf { get { return talkId; } }
 
 		public WorldBossSpecialTalk() { }
 

@@ -169,24 +169,24 @@ namespace expression.fundation
             return 0;
         }
 
-        public bool hasNextExpression(int indexer) { return indexer > 0 && this.sequences != null && indexer <= this.sequences.Length && this.sequences[indexer-1] != null && this.sequences[indexer - 1].ࡉ; }
+        public bool hasNextExpression(int indexer) { return indexer > 0 && this.sequences != null && indexer <= this.sequences.Length && this.sequences[indexer-1] != null && this.sequences[indexer - 1].hasNext; }
 
 		/// <summary> 销毁指定的表达式缓存 </summary>
 		public void releaseExpression(int indexer) { if (sequences != null) { sequences[indexer - 1] = null; } }
         // 取出一个分段并转成语法树，直到该分段被完成
-        public string currentFragment(int indexer) { return sequences[indexer-1].ࠑ; }
-        public int currentError(int indexer) { return sequences[indexer - 1].qxe; }
+        public string currentFragment(int indexer) { return sequences[indexer-1].currentFragment; }
+        public int currentError(int indexer) { return sequences[indexer - 1].errorPosition; }
         /// <summary>
         /// Parses the next complete fragment of a loaded expression; returns null on an error or
         /// when nothing is ready, unless skipimpl forces an attempt.
         /// </summary>
         public ExpressionTree nextExpressionTree(int indexer, bool skipimpl) {
             tools.CharactorSequence seq = sequences[indexer - 1];
-            if (seq == null || (!seq.qxf && !skipimpl)) { return null; }
+            if (seq == null || (!seq.fragmentEnd && !skipimpl)) { return null; }
             string atomName;
             ExpressionAtom leftAtom = null, rightAtom = null, newAtom = null;
             seq.StartFragment();// 清除之前提取的分段
-            while (seq.ࡉ && !seq.qxf)
+            while (seq.hasNext && !seq.fragmentEnd)
             {
                 seq.fixCharsOffset();
                 atomName = seq.nextAtom();
@@ -264,7 +264,7 @@ namespace expression.fundation
             }
             // Error recovery: skips input up to the next statement end so the following fragment
             // starts clean.
-            while (seq.ࡉ && !seq.qxf) {
+            while (seq.hasNext && !seq.fragmentEnd) {
                 seq.fixCharsOffset();
                 atomName = seq.nextAtom();
                 if (atomName == null) { seq.EndFragment(); break; }
@@ -283,7 +283,7 @@ namespace expression.fundation
             primaryExpr.Reload(expr);
             string atomName;
             ExpressionAtom leftAtom = null, rightAtom = null, newAtom = null;
-            while (primaryExpr.ࡉ) {
+            while (primaryExpr.hasNext) {
 				primaryExpr.fixCharsOffset();
 				atomName = primaryExpr.nextAtom();
 				if (atomName == null) { break; }

@@ -53,19 +53,15 @@ namespace expression.fundation.tools
         }
 
         public bool hasNext { get { return offset < text.Length; } }
-        public bool ࡉ { get { return hasNext; } }
 
         /// <summary>True once the fragment being read is complete.</summary>
         public bool fragmentEnd { get { return fragmentEnded; } }
-        public bool qxf { get { return fragmentEnd; } }
 
         /// <summary>The text of the last fragment read.</summary>
         public string currentFragment { get { return fragment; } }
-        public string ࠑ { get { return currentFragment; } }
 
         /// <summary>Offset at which the current fragment went wrong, -1 when it did not.</summary>
         public int errorPosition { get { return errorOffset; } }
-        public int qxe { get { return errorPosition; } }
 
         public void StartFragment()
         {
