@@ -228,8 +228,6 @@ public class ActivityObject
 
 	public int templateId => ID;
 
-	// An fb activity lets the player choose among its challenges before the fight.
-
 	// The triple-reward state of the activity's fight: 0 while the triple option is still open.
 	public int threeStarState;
 

@@ -58,7 +58,6 @@ public class Artifact
 	public ArtifactAttr mData { get { return ArtifactAttr; } }
 	public ArtifactAttr BaseAttribute { get { return ArtifactAttr; } }
 	public ArtifactAttr mFight { get { return ArtifactAttr; } }
-	// The three values the artifact is built from (type, quality, level), as the pet pop-up reads them.
 	public bool isUnlockByStartBreak { get { return artifactBase != null && artifactBase.unlockByStarBreak != 0; } }
 	public int unlockLHandle { get { return artifactBase != null ? artifactBase.unlockLeadPath : 0; } }
 	// An artifact of this type and quality can be had when its rows exist.

@@ -53,7 +53,7 @@ public struct FBStruct
     public int limitLV { get { return _limitLv; } }
     public int recLV { get { return _recLv; } }
     public int mapId { get { return _cfg != null ? _cfg.id : 0; } }
-    // The copy an activity jumps into (0 when none), and the target its fight is against.
+    // The target the copy's fight is against (0 when none).
     public int fieldId { get { return _cfg != null ? _cfg.targetId : 0; } }
     //体力消耗
     public int cost_hp { get { return _cfg != null ? _cfg.energy : 0; } }

@@ -43,7 +43,6 @@ public class MachineBeastBossSummary : WindowActor
 	/// 按伤害排名的玩家ID
 	/// </summary>
 	public static List<int> mPlayerTop = new List<int>();
-	// The summary's values under the names the beast's rank report sets.
 
 	public override string WindowName
 	{

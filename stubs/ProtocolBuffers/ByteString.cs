@@ -15,7 +15,6 @@ namespace Google.ProtocolBuffers
         }
 
         public static ByteString Empty { get { return empty; } }
-        /// <summary>Name the message classes use for Empty.</summary>
 
         public int Length { get { return bytes.Length; } }
 

@@ -51,7 +51,6 @@ namespace ElviTix.Sociaty
         public SocWorldBoss worldBossTable { get { return cfg; } }
         public SocWorldBoss index { get { return cfg; } }
         public int teamLevel { get { return m_rankId; } }
-        /// <summary>The fight's end as entering it tells (SCEnterGBoss), the battle window's countdown.</summary>
         /// <summary>Milliseconds of the player's last death, when a paid revive starts to count.</summary>
         private long m_lastDiedTime;
         public long pgv { get { return m_lastDiedTime; } set { m_lastDiedTime = value; } }

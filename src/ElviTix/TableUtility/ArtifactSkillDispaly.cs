@@ -19,8 +19,6 @@ namespace ElviTix.TableUtility
         private int _skillEffectParam;
         private int _skillColor;
         private string _skillDescription;
-        // The row's columns under the names the skill message reads them by: the skill's level,
-        // its max level, its description.
 
         public ArtifactSkillDispaly()
         {

@@ -11,7 +11,6 @@ namespace ElviTix.TableUtility {
         int[] operation = new int[4];
         float[] value = new float[4];
         
-        // The row's columns under the names callers use.
 
         public EquipmentGrow() : 
                 base() {

@@ -114,8 +114,6 @@ namespace ElviTix.TableUtility {
 				return capacityLimit;
 			}
 		}
-		// The row under the names the machine beast reads: the row key is the beast's level, the
-		// pools and their probabilities are the drop packs and their weights.
 		// Columns 19 on: the beast's name, icon, buffs, boss layers, rewards, look and diamond price.
 		public int pwx { get { return nameId; } }
 		public string mAnimalIcon { get { return iconName; } }

@@ -190,7 +190,6 @@ namespace ElviTix.TableUtility {
 		public int Model { get { return this._Model; } }
 		private int _nameID;
 		public int nameID { get { return this._nameID; } }
-		// The scene the boss fight loads.
 		private int _battleBGM;
 		public int battleBGM { get { return this._battleBGM; } }
 		private int _totalHurt;
