@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Equipment, gems and artifacts (issue: items), from the main city.</summary>
+    /// <summary>Equipment, gems and artifacts, from the main city.</summary>
     public class ItemsEquipTests
     {
         const string Detail = "HeroDetailWindow/";

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Compose and decompose, the fragment exchange and the sprite ghost (issue: items), from the main city.</summary>
+    /// <summary>Compose and decompose, the fragment exchange and the sprite ghost, from the main city.</summary>
     public class ItemsPetsTests
     {
         static GameServer.Account Account()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>Heroes, bag, equipment, gems, artifacts and pets (issue: items), from the main city.</summary>
+    /// <summary>Heroes, bag, equipment, gems, artifacts and pets, from the main city.</summary>
     public class ItemsTests
     {
         const string HeroList = "HeroListWindow/";

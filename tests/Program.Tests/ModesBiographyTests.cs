@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The biography and the other modes of part modes that no other test opens (issue: modes).</summary>
+    /// <summary>The biography and the other modes that no other test opens.</summary>
     public class ModesBiographyTests
     {
         const string Map = "BiographyWindow/layeredViewport/mapPage/itemMount/UI_BiogragyMap(Clone)/up/";

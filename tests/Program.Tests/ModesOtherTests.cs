@@ -5,7 +5,7 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>The other game modes from the main city: ranks, biography, star map, gods wars,
-    /// ruins, dispatch, coop, painkill, cubology (issue: modes).</summary>
+    /// ruins, dispatch, coop, painkill, cubology.</summary>
     public class ModesOtherTests
     {
         [Fact]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The game modes from the main city's buildings (issue: modes).</summary>
+    /// <summary>The game modes from the main city's buildings.</summary>
     public class ModesTests
     {
         const string DialogBox = "UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer";

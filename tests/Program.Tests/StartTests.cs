@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    /// <summary>The start: launch, login and the main city (issue: the start).</summary>
+    /// <summary>The start: launch, login and the main city.</summary>
     public class StartTests
     {
         [Fact]
