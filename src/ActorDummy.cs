@@ -1518,23 +1518,23 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if( rate <= 0.2f )
             {
-                GuideSystem.ࡅ.showGuide ( 209, true, null );
+                GuideSystem.Instance.showGuide ( 209, true, null );
             }
             else if(rate <= 0.25f)
             {
-                GuideSystem.ࡅ.showGuide ( 208, true, null );
+                GuideSystem.Instance.showGuide ( 208, true, null );
             }
             else if(rate <= 0.3f)
             {
-                GuideSystem.ࡅ.showGuide ( 207, true, null );
+                GuideSystem.Instance.showGuide ( 207, true, null );
             }
             else if(rate <= 0.6f)
             {
-                GuideSystem.ࡅ.showGuide ( 203, true, null );
+                GuideSystem.Instance.showGuide ( 203, true, null );
             }
             else if(rate <= 0.8)
             {
-                GuideSystem.ࡅ.showGuide ( 201, true, null );
+                GuideSystem.Instance.showGuide ( 201, true, null );
             }
         }
 

@@ -893,8 +893,8 @@ public class ArenaLineUpWindow : WindowActor
                     mMyHeroEffect[i] = EffectManager.Instance.play(0x442, null, m_MyRoot[i].gameObject, null, null, 0);
                 }
                 // These pool values fill the placeholders in help string 240102.
-                UIParamsPool.qpt.Declare("MyCoverHero", ArenaProcessManager.Instance.HasAnyFlag(role.OnCoverHeroFlag) ? 1 : 0);
-                UIParamsPool.qpt.Declare("MyPreChosenCount", ArenaProcessManager.Instance.NeedPreChosenHeroCount(role));
+                UIParamsPool.Instance.Declare("MyCoverHero", ArenaProcessManager.Instance.HasAnyFlag(role.OnCoverHeroFlag) ? 1 : 0);
+                UIParamsPool.Instance.Declare("MyPreChosenCount", ArenaProcessManager.Instance.NeedPreChosenHeroCount(role));
                 string text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240102), new object[0]);
                 m_TxtHelp.text = text;
                 TweenCtrl tween = m_TxtHelp.GetComponent<TweenCtrl>();

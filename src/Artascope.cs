@@ -386,7 +386,7 @@ public class Artascope : MonoBehaviour {
         }
         /// <summary>Seconds the whole turn takes, and seconds gone so far.</summary>
         public float totalTime { get { return _t3; } }
-        public float qih { get { return _t; } }
+        public float elapsedTime { get { return _t; } }
         /// <summary>Degrees of the whole turn, and degrees turned so far.</summary>
         public float targetTotalAngle { get { return rad3; } }
         public float destDegrees { get { return rad3; } }

@@ -16,7 +16,7 @@ public class ArtifactGridItem : GridItem
     {
         m_PetData = petData;
         // Declared before the lookup so the level text template can use this pet's mtk.
-        UIParamsPool.qpt.Declare("Player_LV", m_PetData.lvl);
+        UIParamsPool.Instance.Declare("Player_LV", m_PetData.lvl);
         m_LblLevel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
         GHelper.setSprite(m_SprIcon, petData.iconId);
         // Frame index is mtj + 5 limited to 1..11; e.g. mtj 3 gives 8, mtj -10 gives 1.

@@ -890,7 +890,7 @@ public class BagData : IData
         public bool CanDelete { get { return data != null && data.SHOP_USE[1] > 0; } }
         public int Order { get { return itemID; } }
         public int m_No { get { return gemLevel; } }
-        public bool mqx { get { return EquipOwner != null; } }
+        public bool IsEquipped { get { return EquipOwner != null; } }
         public string mSuit_Key { get { EquipmentMix mix = equipAttribute.equipmentMix; return (mix != null && mix.set_id != 0) ? mix.set_id.ToString() : null; } }
         // The gem attribute is unlocked when every gem hole of the equipment holds a gem.
         public bool mIsGemAttributeUnlock

@@ -207,7 +207,7 @@ public class BagSlotItem : GridItem
             {
                 if (this.m_MainActorHallo)
                 {
-                    this.m_MainActorHallo.gameObject.SetActive(this.m_Item.dataBase.Mark == 0 && this.m_Item.mqx);
+                    this.m_MainActorHallo.gameObject.SetActive(this.m_Item.dataBase.Mark == 0 && this.m_Item.IsEquipped);
                 }
                 if (this.m_ItemIcon)
                 {
@@ -237,7 +237,7 @@ public class BagSlotItem : GridItem
                 }
                 // itemId is declared before the tips re-render so their templates resolve for this
                 // item.
-                UIParamsPool.qpt.Declare("itemId", this.m_Item.dataBase.DropID);
+                UIParamsPool.Instance.Declare("itemId", this.m_Item.dataBase.DropID);
                 for (int i = 0; i < this._tips.Length; i++)
                 {
                     if (!this._tips[i])

@@ -28,12 +28,12 @@ public class BarrageMessageItem : MessageItem
 	public override void init ()
 	{
 		mount = transform;
-		string[] sub_list = gxn.content.Split (new string[]{"§"}, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] sub_list = mMessage.content.Split (new string[]{"§"}, System.StringSplitOptions.RemoveEmptyEntries);
 		if(sub_list.Length<1)
 			return;
 		int type = 0;
-		if(!string.IsNullOrEmpty(gxn.name))
-			addItem(ChatData.ElementType.Text,gxn.name+":");
+		if(!string.IsNullOrEmpty(mMessage.name))
+			addItem(ChatData.ElementType.Text,mMessage.name+":");
 		foreach(string sub in sub_list)
 		{
 			// The first character of each segment is an ASCII digit giving the element type, so

@@ -280,7 +280,7 @@ public class BeheadSystem : MonoBehaviour
         {
             _prev_timescale -= Time.unscaledDeltaTime;
             if (_prev_timescale <= 0f) {
-                GRoot.avs.speed = _prev_time_scale;
+                GRoot.Instance.speed = _prev_time_scale;
             }
         }
 
@@ -643,7 +643,7 @@ public class BeheadSystem : MonoBehaviour
         WaitForSeconds time = new WaitForSeconds(0.1f);
         // Keeps offering guide steps 401 to 404 on the first enabled skill button showing its
         // finger, until guide 405 is finished.
-        while (!GuideSystem.ࡅ.isFinish(405, false))
+        while (!GuideSystem.Instance.isFinish(405, false))
         {
             go = null;
             while (null == go)
@@ -659,16 +659,16 @@ public class BeheadSystem : MonoBehaviour
                 }
             }
 
-            bool flag = GuideSystem.ࡅ.showGuide(401, true, go);
+            bool flag = GuideSystem.Instance.showGuide(401, true, go);
             if(!flag)
             {
-                flag = GuideSystem.ࡅ.showGuide(402, true, go);
+                flag = GuideSystem.Instance.showGuide(402, true, go);
                 if (!flag)
                 {
-                    flag = GuideSystem.ࡅ.showGuide(403, true, go);
+                    flag = GuideSystem.Instance.showGuide(403, true, go);
                     if (!flag)
                     {
-                        flag = GuideSystem.ࡅ.showGuide(404, true, go);
+                        flag = GuideSystem.Instance.showGuide(404, true, go);
                     }
                 }
             }
@@ -706,9 +706,9 @@ public class BeheadSystem : MonoBehaviour
     /// </summary>
     public void SlashCancel()
     {
-        if ((_slash_layer == 1) && (GuideSystem.ࡅ.isFinish(405, false)==false))
+        if ((_slash_layer == 1) && (GuideSystem.Instance.isFinish(405, false)==false))
         {
-            GuideSystem.ࡅ.jumpToGuideProgress(405);
+            GuideSystem.Instance.jumpToGuideProgress(405);
         }
         BattleSceneManager.GetInstance().ResumeActors();
         BattleSceneManager.GetInstance().SetActorLayer(12);
@@ -759,8 +759,8 @@ public class BeheadSystem : MonoBehaviour
         // active extends the timer without saving the already-boosted speed as the original.
         if (_prev_timescale <= 0f)
         {
-            _prev_time_scale = GRoot.avs.speed;
-            GRoot.avs.speed *= GameDefines.GetInstance().m_slash_show_speed;
+            _prev_time_scale = GRoot.Instance.speed;
+            GRoot.Instance.speed *= GameDefines.GetInstance().m_slash_show_speed;
         }
         _prev_timescale = GameDefines.GetInstance().m_slash_show_time;
     }

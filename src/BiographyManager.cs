@@ -14,7 +14,7 @@ public class BiographyManager
 {
     public static List<TaskReward> m_listRewardDetail = new List<TaskReward>();
     private static BiographyManager m_instance = null;
-    public static BiographyManager mnv
+    public static BiographyManager Instance
     {
         get
         {

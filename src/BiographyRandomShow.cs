@@ -224,7 +224,7 @@ public class BiographyRandomShow : MonoBehaviour {
                 Artascope.PhysicalRoate coro = (i >= m_RefreshArtascope.Length || !m_RefreshArtascope[i]) ? null : (m_RefreshArtascope[i].currentRotate as Artascope.PhysicalRoate);
                 // Fraction of the rotation elapsed, which drives both the roll effect strength and
                 // the slowdown below.
-                float passed_rate = coro != null ? coro.qih / coro.totalTime : 0.0f;
+                float passed_rate = coro != null ? coro.elapsedTime / coro.totalTime : 0.0f;
                 passed_rate = Mathf.Clamp01(MainToolkit.FactorValue(m_RollEffect_rate_startTime, 1.0f, passed_rate));
                 if (m_RollEffect[i])
                 {

@@ -5,7 +5,7 @@ using com.elvitix.mo.message;
 
 /// <summary>
 /// 聊天数据: the messages of each channel, the contacters (friends, blacklist, strangers), the mail
-/// and the world-chat energy. Listeners of agp get a ChatData.Message.Msg id and its data.
+/// and the world-chat energy. Listeners of onChange get a ChatData.Message.Msg id and its data.
 /// </summary>
 public class ChatData
 {
@@ -93,10 +93,10 @@ public class ChatData
 		public int IsLookOnSelf;
 		public List<Message> messages = new List<Message>();
 		/// <summary>Gets 0 when state or unread change, 1 when the picture changes.</summary>
-		public event DataChange agp;
+		public event DataChange onChange;
 
 		public string nickName { get { return name; } }
-		public string ࡕ { get { return picture.ToString(); } }
+		public string iconName { get { return picture.ToString(); } }
 
 		public void set(FriendInfo _info)
 		{
@@ -114,8 +114,8 @@ public class ChatData
 
 		public void notify(int _type)
 		{
-			if (agp != null)
-				agp(_type);
+			if (onChange != null)
+				onChange(_type);
 		}
 	}
 
@@ -145,15 +145,15 @@ public class ChatData
 	List<Mail> mMails = new List<Mail>();
 	float mEnergy = MaxEnergy;
 	/// <summary>创建时间 of the mail shown last.</summary>
-	public long mof;
+	public long lastMailTime;
 	/// <summary>Where the mail list's first page pages back from: the newest mail on.</summary>
 	public long curBoxType = long.MaxValue;
-	public event DataChange agp;
+	public event DataChange onChange;
 
 	/// <summary>
 	/// World-chat energy, 0 to 100; every change tells the listeners with eMsgMyCD.
 	/// </summary>
-	public float ࠆ
+	public float energy
 	{
 		get { return mEnergy; }
 		set
@@ -163,7 +163,7 @@ public class ChatData
 		}
 	}
 
-	public Dictionary<int, Contacter> ࢧ { get { return mContacters; } }
+	public Dictionary<int, Contacter> contacters { get { return mContacters; } }
 
 	/// <summary>
 	/// Wraps plain text as one text element.
@@ -194,7 +194,7 @@ public class ChatData
 		mMessages.Clear();
 		mMails.Clear();
 		mEnergy = MaxEnergy;
-		mof = long.MaxValue;
+		lastMailTime = long.MaxValue;
 	}
 
 	/// <summary>
@@ -203,13 +203,13 @@ public class ChatData
 	public void update()
 	{
 		if (mEnergy < MaxEnergy)
-			ࠆ = mEnergy + Time.deltaTime;
+			energy = mEnergy + Time.deltaTime;
 	}
 
 	void notify(Message.Msg _msg, object _data = null)
 	{
-		if (agp != null)
-			agp((int)_msg, _data);
+		if (onChange != null)
+			onChange((int)_msg, _data);
 	}
 
 	public void addMessage(Message _msg, bool _isMe = false)

@@ -19,13 +19,13 @@ public class ChatMiniWindow : Window
     protected override void Start()
     {
         base.Start();
-        DataManager.Instance.chatData.agp += OnChat;
+        DataManager.Instance.chatData.onChange += OnChat;
     }
 
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        DataManager.Instance.chatData.agp -= OnChat;
+        DataManager.Instance.chatData.onChange -= OnChat;
     }
 
     // A new chat line shows as its sender's name and the text of its elements ("§" and a kind digit each).

@@ -14,9 +14,8 @@ using ElviTix.TableUtility;
 /// </summary>
 public class ChatWindow : WindowActor
 {
-	public const string gwd = "ChatWindow";
-	public static int ࠐ;
-	public static int MPIdx { get { return ࠐ; } set { ࠐ = value; } }
+	public const string NAME = "ChatWindow";
+	public static int MPIdx;
 	public ContactsView contactsView;
 	public UIToggle[] switchTab;
 	public UILabel[] switchTabLb;
@@ -72,10 +71,10 @@ public class ChatWindow : WindowActor
 	{
 		get
 		{
-			return gwd;
+			return NAME;
 		}
 	}
-	public const string ࡱ = gwd;
+	public const string ࡱ = NAME;
 	public static ChatData.ChatType mShowTabType
 	{
 		set
@@ -189,7 +188,7 @@ public class ChatWindow : WindowActor
 		{
 			// Subtracting 0.1 changes the energy value slightly, which appears to nudge the data
 			// layer into raising eMsgMyCD so the send button is re-evaluated for the new channel.
-			mChatData.ࠆ -= 0.1f;
+			mChatData.energy -= 0.1f;
 			mChat.gameObject.SetActive(true);
 			mMail.gameObject.SetActive(false);
 			chatEdit.SetActive(true);
@@ -211,7 +210,7 @@ public class ChatWindow : WindowActor
 			{
 				onDataChange((int)ChatData.Message.Msg.eMsgMyCD);
 				EffectManager.mtp.play(1092, null, m_energySd.foregroundWidget.gameObject);
-				mChatData.agp += onDataChange;
+				mChatData.onChange += onDataChange;
 				mChat.switchChat(mChatType, mContacterId);
 				mResumed = true;
 			}
@@ -227,7 +226,7 @@ public class ChatWindow : WindowActor
 		MsgCenter.InterruptNTF(null);
 		// Must mirror the += in OnWindowEvent, or the shared ChatData keeps calling into a
 		// destroyed window.
-		mChatData.agp -= onDataChange;
+		mChatData.onChange -= onDataChange;
 		clearVertexCach();
 
 		ChatMiniWindow _win = WindowManager.Instance.findWindow("ChatMiniWindow") as ChatMiniWindow;
@@ -290,12 +289,12 @@ public class ChatWindow : WindowActor
 				break;
 			case (int)ChatData.Message.Msg.eMsgMyCD:
 				// Energy is on a 0 to 100 scale; the slider takes 0 to 1.
-				m_energySd.rhh = (mChatData.ࠆ / 100);
+				m_energySd.rhh = (mChatData.energy / 100);
 				if (mChatType == ChatData.ChatType.World)
 				{
 					// World needs at least 20 energy, the cheapest send cost, and no active
 					// cooldown; guild only needs no cooldown; private is never blocked.
-					m_BtnSend.BtnInteractive = (mChatData.ࠆ >= 20 && !mSendLocked);
+					m_BtnSend.BtnInteractive = (mChatData.energy >= 20 && !mSendLocked);
 				}
 				else if (mChatType == ChatData.ChatType.Socity)
 				{
@@ -330,14 +329,14 @@ public class ChatWindow : WindowActor
 		{
 			// Sending with the flag set costs 100 energy; otherwise a world message costs 20.
 			int _cd = mInput.ࢉ ? 100 : 20;
-			if (mChatData.ࠆ < _cd)
+			if (mChatData.energy < _cd)
 			{
 				MsgCenter.ShowMessage(117);
 				return false;
 			}
 			// Energy is spent before the guild check below, but that check only applies to guild
 			// messages, so a world send is never charged and then rejected.
-			mChatData.ࠆ -= _cd;
+			mChatData.energy -= _cd;
 		}
 
 		// A guild id of 0 means the player has no guild.
@@ -370,7 +369,7 @@ public class ChatWindow : WindowActor
 		if (mChatType == ChatData.ChatType.Socity || mChatType == ChatData.ChatType.World)
 		{
 			mSendLocked = true;
-			mChatData.ࠆ -= 0.1f;
+			mChatData.energy -= 0.1f;
 			Invoke("resetChatCD", mSendInterval);
 		}
 		return true;
@@ -379,7 +378,7 @@ public class ChatWindow : WindowActor
 	private void resetChatCD()
 	{
 		mSendLocked = false;
-		mChatData.ࠆ -= 0.1f;
+		mChatData.energy -= 0.1f;
 	}
 
 	private void onSendClick(GameObject _obj)
@@ -502,16 +501,16 @@ public class ChatWindow : WindowActor
 			_menuList.Add(new MenuItemData(4, GHelper.id2Str(240349)));   // 私聊
 		}
 
-		Vector3 _screenPos = GRoot.avs.mainCamera.WorldToScreenPoint(_worldPos);
+		Vector3 _screenPos = GRoot.Instance.mainCamera.WorldToScreenPoint(_worldPos);
 		UIMenuItem _item = menuPrefab.GetComponent<UIMenuItem>();
 		// Places the menu at 0 and then at the full height of its items to measure its height in
 		// screen space, then restores it to 0.
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _preScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _preScreenPos = GRoot.Instance.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = new Vector3(0f, _item.size.y * _menuList.Count, 0f);
-		Vector3 _curScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _curScreenPos = GRoot.Instance.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _rootButtomPos = GRoot.avs.mainCamera.WorldToScreenPoint(mBottomRoot.position);
+		Vector3 _rootButtomPos = GRoot.Instance.mainCamera.WorldToScreenPoint(mBottomRoot.position);
 
 		// If the menu would extend below the bottom root, it is raised so that its lower edge sits
 		// on that root.
@@ -519,7 +518,7 @@ public class ChatWindow : WindowActor
 		if (_yOffset < _rootButtomPos.y)
 		{
 			_screenPos.y = _rootButtomPos.y + (_curScreenPos.y - _preScreenPos.y);
-			_worldPos = GRoot.avs.mainCamera.ScreenToWorldPoint(_screenPos);
+			_worldPos = GRoot.Instance.mainCamera.ScreenToWorldPoint(_screenPos);
 		}
 
 		showMenu(menuPrefab, _menuList.ToArray(), _worldPos);
@@ -569,19 +568,19 @@ public class ChatWindow : WindowActor
 		}
 
 		// Same on-screen clamping as in showContacterMenu.
-		Vector3 _screenPos = GRoot.avs.mainCamera.WorldToScreenPoint(_scrPos);
+		Vector3 _screenPos = GRoot.Instance.mainCamera.WorldToScreenPoint(_scrPos);
 		UIMenuItem _item = menuPrefab.GetComponent<UIMenuItem>();
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _preScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _preScreenPos = GRoot.Instance.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = new Vector3(0f, _item.size.y * _muneItems.Length, 0f);
-		Vector3 _curScreenPos = GRoot.avs.mainCamera.WorldToScreenPoint(mMenu.transform.position);
+		Vector3 _curScreenPos = GRoot.Instance.mainCamera.WorldToScreenPoint(mMenu.transform.position);
 		mMenu.transform.localPosition = Vector3.zero;
-		Vector3 _rootButtomPos = GRoot.avs.mainCamera.WorldToScreenPoint(mBottomRoot.position);
+		Vector3 _rootButtomPos = GRoot.Instance.mainCamera.WorldToScreenPoint(mBottomRoot.position);
 		float _yOffset = _screenPos.y - (_curScreenPos.y - _preScreenPos.y);
 		if (_yOffset < _rootButtomPos.y)
 		{
 			_screenPos.y = _rootButtomPos.y + (_curScreenPos.y - _preScreenPos.y);
-			_scrPos = GRoot.avs.mainCamera.ScreenToWorldPoint(_screenPos);
+			_scrPos = GRoot.Instance.mainCamera.ScreenToWorldPoint(_screenPos);
 		}
 		showMenu(menuPrefab, _muneItems, _scrPos);
 	}

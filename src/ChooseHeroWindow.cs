@@ -17,7 +17,7 @@ public class ChooseHeroWindow : WindowActor
 	/// UIStat keys: the lineup type being set, and the force of the lineup last sent.
 	/// </summary>
 	public const string lineupTypeKey = "ChooseHeroWindow.LineupType";
-	public const string ࢍ = "ChooseHeroWindow.LineupForce";
+	public const string lineupForceKey = "ChooseHeroWindow.LineupForce";
 	public static string MAX_TEAM_FORCE { get { return BattleMaxFightPower; } }
 	public static string LastForceTicksKey { get { return BattleMaxFightPower; } }
 	public static ArtifactChooseWindow.ArtifactChoseType Window_Type { get { return ChooseType; } set { ChooseType = value; } }

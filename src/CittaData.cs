@@ -208,9 +208,9 @@ public class CittaData
     public int ࠅ { get { return Row.coin; } }
     public int nextLevelCitta { get { return Row.exp; } }
     public int msx { get { return Row.exp; } }
-    public int[] ࡥ { get { return Row.book; } }
-    public int[] mtc { get { return Row.book_num; } }
-    public int mtd { get { return Row.grade_coin; } }
+    public int[] breakItemIds { get { return Row.book; } }
+    public int[] breakItemNum { get { return Row.book_num; } }
+    public int breakCoin { get { return Row.grade_coin; } }
     // The citta's icon is its level item's icon; its description key is the row's mIDDes.
     public string icon { get { ItemBase item = TableManager.GetInstance().GetData<ItemBase>(m_level_item_id); return item != null ? item.mIconName : string.Empty; } }
     public string strCittaIcon { get { return icon; } }

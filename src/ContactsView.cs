@@ -28,7 +28,7 @@ public class ContactsView : MonoBehaviour
 
 		ChatData _chatData = DataManager.Instance.chatData;
 		// A contacter that is neither friend, blocked nor stranger gets no row.
-		IDictionaryEnumerator _enumerator = (IDictionaryEnumerator)_chatData.ࢧ.GetEnumerator();
+		IDictionaryEnumerator _enumerator = (IDictionaryEnumerator)_chatData.contacters.GetEnumerator();
 		while (_enumerator.MoveNext())
 		{
 			ChatData.Contacter _contacter = _enumerator.Value as ChatData.Contacter;
@@ -134,7 +134,7 @@ public class ContactsView : MonoBehaviour
 
 	private void onSystemClick(GameObject _obj)
 	{
-		ChatWindow chatWin = WindowManager.Instance.findWindow(ChatWindow.gwd) as ChatWindow;
+		ChatWindow chatWin = WindowManager.Instance.findWindow(ChatWindow.NAME) as ChatWindow;
 		// Assumes the chat window is open, since this view sits inside it.
 		chatWin.switchChat(ChatData.ChatType.Mail, null);
 	}

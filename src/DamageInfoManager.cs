@@ -74,13 +74,13 @@ public class DamageInfoManager
 
     public void init()
     {
-        headRoot = GHelper.getSubGameObjectByPath(GRoot.avs.WinRoot, "HeadRoot").transform;
+        headRoot = GHelper.getSubGameObjectByPath(GRoot.Instance.WinRoot, "HeadRoot").transform;
         dstCam = NGUITools.FindCameraForLayer(headRoot.gameObject.layer);
     }
 
     public void ChangeRoot()
     {
-        UIRoot = GHelper.getSubGameObjectByPath(GRoot.avs.WinRoot, "UIHeadRoot").transform;
+        UIRoot = GHelper.getSubGameObjectByPath(GRoot.Instance.WinRoot, "UIHeadRoot").transform;
     }
 
     public void deinit()

@@ -27,8 +27,8 @@ using Newtonsoft.Json.Converters;
 
 public class EquipPlanWindow:WindowActor
 {
-	public const string idq = "EquipPlanWindow";
-	public override string qmi { get { return idq; } }
+	public const string NAME = "EquipPlanWindow";
+	public override string qmi { get { return NAME; } }
 	ActorData hero;
 	ElviTix.TableUtility.EquipPlan plan;
 	
@@ -92,17 +92,17 @@ public class EquipPlanWindow:WindowActor
 		{
 			restoreMemory=true;
 			memory = UIStat.Instance.GetValue<Memory>("EquipPlanWindow.Memory");
-			OnRecievedMsg(memory.ࡋ);
+			OnRecievedMsg(memory.heroMsg);
 		}
 		wndMgr.KeepLastWinTraceInSequence(qmi);
 	}
 	
 	public struct Memory
 	{
-		public string ࡋ;
-		public int iea;
-		public int ieb;
-		public int ࡔ;
+		public string heroMsg;
+		public int page;
+		public int selectedIndex;
+		public int selectedItemId;
 	}
 	Memory memory;
 	bool restoreMemory;
@@ -113,7 +113,7 @@ public class EquipPlanWindow:WindowActor
 		{
 			// Ordering follows the packed sort key, so within a page every group title (index 0)
 			// comes before that group's items (index 1 and up).
-			return x.iec-y.iec;
+			return x.sortIndex-y.sortIndex;
 		}
 	}
 	
@@ -122,7 +122,7 @@ public class EquipPlanWindow:WindowActor
 		for(int i=planItems.Count-1;i>=0;--i)
 		{
 			var data = planItems[i];
-			if(data.ief && data.ief.dataBase.DropID==itemId)
+			if(data.item && data.item.dataBase.DropID==itemId)
 			{
 				return true;
 			}
@@ -134,13 +134,13 @@ public class EquipPlanWindow:WindowActor
 	{
 		// The raw message is saved before parsing, so it is stored even if it turns out not to be
 		// a number.
-		memory.ࡋ = msg;
+		memory.heroMsg = msg;
 		int heroId;
 		if(!int.TryParse(msg, out heroId))
 		{
 			return;
 		}
-		UIParamsPool.qpt.Declare("heroid",heroId);
+		UIParamsPool.Instance.Declare("heroid",heroId);
 		hero = HeroManager.GetInstance().GetUnlockedActor(heroId);
 		plan = TableManager.GetInstance().GetData<EquipPlan>(heroId);
 		
@@ -249,9 +249,9 @@ public class EquipPlanWindow:WindowActor
 		foreach(PlanItemData item in planItems)
 		{
 			AddItem(item);
-			if(item.ief && item.ief.dataBase.DropID==memory.ࡔ )
+			if(item.item && item.item.dataBase.DropID==memory.selectedItemId )
 			{
-				selectedItem=item.ief;
+				selectedItem=item.item;
 			}
 		}
 		
@@ -260,8 +260,8 @@ public class EquipPlanWindow:WindowActor
 			UpdateRightContent();
 			// The index is never below 1, so restoring never selects slot 0, which holds a group
 			// title.
-			SelectPage(memory.iea,Mathf.Max(1,memory.ieb));
-			m_Grid.SpringItemToVisible(memory.ieb);
+			SelectPage(memory.page,Mathf.Max(1,memory.selectedIndex));
+			m_Grid.SpringItemToVisible(memory.selectedIndex);
 		}
 		else
 		{
@@ -293,20 +293,20 @@ public class EquipPlanWindow:WindowActor
 	List<PlanItemData> planItems=new List<PlanItemData>();
 	void AddItem(PlanItemData data)
 	{
-		if(data.iee)
+		if(data.isTitle)
 		{
-			m_Grid.AddItem("title_0x"+data.iec.ToString("x"),data,data.iec,SetItemData,ClearItemData,1,false);
+			m_Grid.AddItem("title_0x"+data.sortIndex.ToString("x"),data,data.sortIndex,SetItemData,ClearItemData,1,false);
 		}
 		else
 		{
-			m_Grid.AddItem("item_0x"+data.iec.ToString("x"),data,data.iec,SetItemData,ClearItemData,0,true);
+			m_Grid.AddItem("item_0x"+data.sortIndex.ToString("x"),data,data.sortIndex,SetItemData,ClearItemData,0,true);
 		}
 	}
 	
 	void SetItemData(uint id,int index,GridItem gridItem,object userData,bool visible)
 	{
 		PlanItemData data = (PlanItemData)userData;
-		if(data.iee)
+		if(data.isTitle)
 		{
 			TextSwitch textSwitch =gridItem.GetComponentInChildren<TextSwitch>();
 			if(textSwitch)
@@ -316,7 +316,7 @@ public class EquipPlanWindow:WindowActor
 		}
 		else
 		{
-			SetItemData(gridItem,data.ief);
+			SetItemData(gridItem,data.item);
 		}
 	}
 	
@@ -356,7 +356,7 @@ public class EquipPlanWindow:WindowActor
 		if(selectedItem)
 		{
 			initialItem = selectedItem;
-			UIParamsPool.qpt.Declare("enchant_quality", selectedItem.equipAttribute.quality);
+			UIParamsPool.Instance.Declare("enchant_quality", selectedItem.equipAttribute.quality);
 			m_ItemName.text = (selectedItem.itemName + Strings.DefaultComplateStr(Strings.LookUpDictionary(240242)));
 			m_ItemName.gameObject.SetActive(true);
 			GHelper.setSprite(m_ItemIcon,initialItem.dataBase.icon);
@@ -396,20 +396,20 @@ public class EquipPlanWindow:WindowActor
 		{
 			m_EquipLevel.text = Strings.LookUpDictionary(240272)+data.equipAttribute.refineLevel;
 			string forceTemplate =Strings.LookUpDictionary(240265);
-			UIParamsPool.qpt.Declare("equipForce",Mathf.RoundToInt(HeroToolkit.EquipForce(data)));
+			UIParamsPool.Instance.Declare("equipForce",Mathf.RoundToInt(HeroToolkit.EquipForce(data)));
 			m_EquipForce.text = Strings.DefaultComplateStr(forceTemplate);
 		}
 		GHelper.setSprite(m_EquipJob,Formatter.ReflectJobIconSpr(data.equipAttribute.equipJob));
 		
 		if(owner==null)
 		{
-			UIParamsPool.qpt.Declare("equiperName",string.Empty);
+			UIParamsPool.Instance.Declare("equiperName",string.Empty);
 		}
 		else
 		{
-			UIParamsPool.qpt.Declare("equiperName",owner.mStrName);
+			UIParamsPool.Instance.Declare("equiperName",owner.mStrName);
 		}
-		UIParamsPool.qpt.Declare("bodyType",(int)data.equipAttribute.equipBodyType);
+		UIParamsPool.Instance.Declare("bodyType",(int)data.equipAttribute.equipBodyType);
 		m_EquipType.text = Strings.DefaultComplateStr(MainToolkit.LookUpDictionary(240037));
 		
 		GetEquipAttrs(data);
@@ -502,8 +502,8 @@ public class EquipPlanWindow:WindowActor
 			{
 				// m_Grid.ࢀ is cast to PlanItemData. If this fails, the error is logged and the
 				// selection is left as it was.
-				selectedItem = ((PlanItemData)m_Grid.selectData).ief;
-				memory.ࡔ = selectedItem.dataBase.DropID;
+				selectedItem = ((PlanItemData)m_Grid.selectData).item;
+				memory.selectedItemId = selectedItem.dataBase.DropID;
 			}
 			catch(Exception e)
 			{
@@ -511,7 +511,7 @@ public class EquipPlanWindow:WindowActor
 				return;
 			}
 		}
-		memory.ieb = selectedIndex;
+		memory.selectedIndex = selectedIndex;
 		UpdateRightContent();
 	}
 	
@@ -545,8 +545,8 @@ public class EquipPlanWindow:WindowActor
 	void SelectPage(int page,int selectIndex=1)
 	{
 		currentPage = page;
-		memory.iea = page;
-		UIParamsPool.qpt.Declare("page",page);
+		memory.page = page;
+		UIParamsPool.Instance.Declare("page",page);
 		stepFilter.Page = page;
 		m_Grid.Reposition(true);
 		if(m_TabToggles[page] && !m_TabToggles[page].rho)
@@ -557,7 +557,7 @@ public class EquipPlanWindow:WindowActor
 		
 		float rate = collectRates==null||page>=collectRates.Length?0:collectRates[page];
 		string txt = Strings.LookUpDictionary(240266);
-		UIParamsPool.qpt.Declare("collectRate",rate.ToString("0%"));
+		UIParamsPool.Instance.Declare("collectRate",rate.ToString("0%"));
 		m_TxtCollectingRate.text = Strings.DefaultComplateStr(txt);
 	}
 	
@@ -599,7 +599,7 @@ public class EquipPlanWindow:WindowActor
 					}
 					// Paths are deduplicated on action in the high 16 bits and the executor's ࡑ in
 					// the low bits. The ingredient paths added first take precedence.
-					if(bothasharray.Add(((int)executor.mActionType<<16)|executor.ࡑ))
+					if(bothasharray.Add(((int)executor.mActionType<<16)|executor.targetId))
 					{
 						paths.Add(executor);
 					}
@@ -626,7 +626,7 @@ public class EquipPlanWindow:WindowActor
 				{
 					continue;
 				}
-				if(bothasharray.Add(((int)executor.mActionType<<16)|executor.ࡑ))
+				if(bothasharray.Add(((int)executor.mActionType<<16)|executor.targetId))
 				{
 					paths.Add(executor);
 				}
@@ -659,13 +659,13 @@ public class EquipPlanWindow:WindowActor
 			
 			// The parameter pool is cleared so placeholders left from earlier screens don't fill
 			// this template.
-			UIParamsPool.qpt.Clear();
+			UIParamsPool.Instance.Clear();
 			
-			UIParamsPool.qpt.Declare("SkillName",selectedItem.m_ExclusiveSkillName);
-			UIParamsPool.qpt.Declare("SkillDetail",selectedItem.m_ExclusiveSkillDetail);
+			UIParamsPool.Instance.Declare("SkillName",selectedItem.m_ExclusiveSkillName);
+			UIParamsPool.Instance.Declare("SkillDetail",selectedItem.m_ExclusiveSkillDetail);
 			string[] t_SuitEffect = selectedItem.m_ChildSuitDesc;
-			UIParamsPool.qpt.Declare("Suit2",t_SuitEffect[0]);
-			UIParamsPool.qpt.Declare("Suit3",t_SuitEffect[1]);
+			UIParamsPool.Instance.Declare("Suit2",t_SuitEffect[0]);
+			UIParamsPool.Instance.Declare("Suit3",t_SuitEffect[1]);
 			
 			tmp2 = Strings.DefaultComplateStr(tmp2);
 			
@@ -683,9 +683,9 @@ public class EquipPlanWindow:WindowActor
 		{
 			if(selectedItem.EquipOwner!=null && selectedItem.EquipOwner != hero)
 			{
-				UIParamsPool.qpt.Declare("equipName",selectedItem.itemName);
-				UIParamsPool.qpt.Declare("srcHero",selectedItem.EquipOwner.mStrName);
-				UIParamsPool.qpt.Declare("destHero",hero.mStrName);
+				UIParamsPool.Instance.Declare("equipName",selectedItem.itemName);
+				UIParamsPool.Instance.Declare("srcHero",selectedItem.EquipOwner.mStrName);
+				UIParamsPool.Instance.Declare("destHero",hero.mStrName);
 				MsgCenter.ShowMessage(94, ChangeEquipConfirm);
 			}
 			else
@@ -760,27 +760,27 @@ public class EquipPlanWindow:WindowActor
 	
 	public struct PlanItemData
 	{
-		public int iec;
-		public string ࡸ;
-		public string[] ied;
-		public bool iee;
-		public BagData.Item ief;
+		public int sortIndex;
+		public string titleText;
+		public string[] details;
+		public bool isTitle;
+		public BagData.Item item;
 		
 		public PlanItemData(int page,int group, string title,string detailIds)
 		{
-			iec = EncodeSortIndex(page,group,0);
-			ࡸ = title;
+			sortIndex = EncodeSortIndex(page,group,0);
+			titleText = title;
 			int[] temp;
 			if(Strings.ParseArray(detailIds,out temp))
 			{
-				ied = Strings.LookUpGroupDictionary(temp);
+				details = Strings.LookUpGroupDictionary(temp);
 			}
 			else
 			{
-				ied = null;
+				details = null;
 			}
-			iee = true;
-			ief = null;
+			isTitle = true;
+			item = null;
 		}
 		
 		/// <summary>
@@ -789,10 +789,10 @@ public class EquipPlanWindow:WindowActor
 		/// </summary>
 		public PlanItemData(int page,int group, int index,int itemId, Filter<BagData.Item> filter,IComparer<BagData.Item> compare)
 		{
-			iec = EncodeSortIndex(page,group,index);
-			ࡸ = null;
-			ied = null;
-			iee = false;
+			sortIndex = EncodeSortIndex(page,group,index);
+			titleText = null;
+			details = null;
+			isTitle = false;
 			
 			List<BagData.Item> tmp = BagData.Instance.GetItems(itemId);
 			if(tmp!=null && tmp.Count>0 && filter!=null)
@@ -805,18 +805,18 @@ public class EquipPlanWindow:WindowActor
 			}
 			if(tmp==null || tmp.Count==0)
 			{
-				ief = new BagData.Item(itemId);
+				item = new BagData.Item(itemId);
 			}
 			else
 			{
-				ief = tmp[0];
+				item = tmp[0];
 			}
 		}
 		
 		/// <summary>
 		/// Page number taken back out of the sort key; StepFilter compares it with the current tab.
 		/// </summary>
-		public int qnc{get{return iec>>26;}}
+		public int Page{get{return sortIndex>>26;}}
 		
 		public static int EncodeSortIndex(int page,int group,int index)
 		{
@@ -828,26 +828,26 @@ public class EquipPlanWindow:WindowActor
 		
 		/// <summary>
 		/// With a title, the result is the title followed by the detail lines. Without a title, or
-		/// when withTitle is false, ied is returned as it is, and it may be null.
+		/// when withTitle is false, details is returned as it is, and it may be null.
 		/// </summary>
 		public string[] GetDetails(bool withTitle)
 		{
-			if(withTitle && !string.IsNullOrEmpty(ࡸ))
+			if(withTitle && !string.IsNullOrEmpty(titleText))
 			{
 				int tmp_l = 1;
-				if(ied!=null && ied.Length>0)
+				if(details!=null && details.Length>0)
 				{
-					tmp_l += ied.Length;
+					tmp_l += details.Length;
 				}
 				string[] tmp = new string[tmp_l];
-				tmp[0] = ࡸ;
+				tmp[0] = titleText;
 				for(int i=1;i<tmp_l;++i)
 				{
-					tmp[i] = ied[i-1];
+					tmp[i] = details[i-1];
 				}
 				return tmp;
 			}
-			return ied;
+			return details;
 		}
 		
 		/// <summary>
@@ -867,7 +867,7 @@ public class EquipPlanWindow:WindowActor
 				for(int i=0;i<tmp.Length;++i)
 				{
 					datas[i+1] = new PlanItemData(page,group,i+1,tmp[i],filter,compare);
-					if(datas[i+1].ief.isHasQuench)
+					if(datas[i+1].item.isHasQuench)
 					{
 						ownedCount=ownedCount+1;
 					}
@@ -895,7 +895,7 @@ public class EquipPlanWindow:WindowActor
 		
 		public override bool FilterTarget(object target)
 		{
-			return ((PlanItemData)target).qnc==Page;
+			return ((PlanItemData)target).Page==Page;
 		}
 	}
 	
@@ -983,8 +983,8 @@ public class EquipPlanWindow:WindowActor
 			return;
 		}
 		
-		UIParamsPool.qpt.Declare("SkillName",tmp.m_ExclusiveSkillName);
-		UIParamsPool.qpt.Declare("SkillDetail",tmp.m_ExclusiveSkillDetail);
+		UIParamsPool.Instance.Declare("SkillName",tmp.m_ExclusiveSkillName);
+		UIParamsPool.Instance.Declare("SkillDetail",tmp.m_ExclusiveSkillDetail);
 		string title = MainToolkit.LookUpDictionary(skillTitleId);
 		string content = MainToolkit.LookUpDictionary(skillContentId);
 
@@ -1010,8 +1010,8 @@ public class EquipPlanWindow:WindowActor
 		}
 		
 		string[] t_SuitEffect = tmp.m_ChildSuitDesc;
-		UIParamsPool.qpt.Declare("Suit2",t_SuitEffect[0]);
-		UIParamsPool.qpt.Declare("Suit3",t_SuitEffect[1]);
+		UIParamsPool.Instance.Declare("Suit2",t_SuitEffect[0]);
+		UIParamsPool.Instance.Declare("Suit3",t_SuitEffect[1]);
 		string title = MainToolkit.LookUpDictionary(suitTitleId);
 		string content = MainToolkit.LookUpDictionary(suitContentId);
 		content = Strings.DefaultComplateStr(content);

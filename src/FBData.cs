@@ -236,7 +236,7 @@ using com.elvitix.mo.message;
     public int m_maxFbIdUpLimit;
     public int m_maxUncommonFbIdUpLimit;
     public int m_level;
-    public int afl;
+    public int spacetime;
     public int guideInstanceID;
     public int openedChapterId;
     // Whether the sweep result still owes the monster-copy and ruins-copy notices.
@@ -262,7 +262,7 @@ using com.elvitix.mo.message;
     public bool isShowRankEffect;
     public bool delayShowUnlockFB;
     public bool bSitcomReview;
-    public bool moy;
+    public bool skipBattleSitcom;
     public bool requireRuinsUnlockHint;
     public bool refreshFBOpenState;
     public int fightzoneID;

@@ -585,7 +585,7 @@ public class FBItem : MonoBehaviour
                     }
                 }
 
-                UIParamsPool.qpt.Declare("fbName", str);
+                UIParamsPool.Instance.Declare("fbName", str);
                 MsgCenter.ShowMessageIgnoreSame(290);
                 return;
             }

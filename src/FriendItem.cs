@@ -2,7 +2,7 @@ using UnityEngine;
 using ElviTix.SociatyUI;
 
 /// <summary>
-/// One entry in the contact list, kept in sync with its contact through the agp event.
+/// One entry in the contact list, kept in sync with its contact through the onChange event.
 /// </summary>
 public class FriendItem : MonoBehaviour {
 
@@ -45,7 +45,7 @@ public class FriendItem : MonoBehaviour {
 
 		// Anyone whose state is not 1 is drawn in grayscale.
 		iconSp.grayscale = contacter.state == 1 ? false : true;
-		GHelper.setSprite( iconSp, contacter.ࡕ );
+		GHelper.setSprite( iconSp, contacter.iconName );
 		nameLb.text = contacter.name;
 		lvLb.text = contacter.level.ToString();
 		fightLb.text = contacter.fightValue.ToString();
@@ -57,7 +57,7 @@ public class FriendItem : MonoBehaviour {
 
 		// Unsubscribed in OnDestroy; without that, the contact would keep calling into a destroyed
 		// item.
-		contacter.agp += onDataChange;
+		contacter.onChange += onDataChange;
 		UIEventListener.Get(iconSp.gameObject).onClick = onMenuBtClick;
 
 
@@ -82,7 +82,7 @@ public class FriendItem : MonoBehaviour {
 	void OnDestroy()
 	{
 		if( null != contacter)
-			contacter.agp -= onDataChange;
+			contacter.onChange -= onDataChange;
 	}
 
 	void onDataChange( int type, object arg = null )
@@ -97,7 +97,7 @@ public class FriendItem : MonoBehaviour {
 			Invoke ("resort", 0.1f);
 			break;
 		case 1:
-			GHelper.setSprite (iconSp, contacter.ࡕ);
+			GHelper.setSprite (iconSp, contacter.iconName);
 			break;
 		}
 	}

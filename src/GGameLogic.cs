@@ -126,7 +126,7 @@ public static class GGameLogic
 			battleWindow.qwv = false;
 		}
 
-		GuideSystem.ࡅ.syncGuideProgress();
+		GuideSystem.Instance.syncGuideProgress();
 		DropManager.Instance.clear();
 		PetManager.GetInstance().petOnShowID = 0;
 		PlayerManager.GetInstance().RemoveFunc(16);
@@ -191,7 +191,7 @@ public static class GGameLogic
 	}
 
 	private static void reqFBResult() {
-		GRoot.avs.speed = 1f;
+		GRoot.Instance.speed = 1f;
 
 		BattleWindow bw = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
 		bw.stopClock();
@@ -221,7 +221,7 @@ public static class GGameLogic
 		else {
 			// This is set when the copy had no star rating before this win, that is when its
 			// stored rating is below one star (3).
-			settleData.ࣇ = thisCopyinfo.State < ResultOneStar;
+			settleData.firstClear = thisCopyinfo.State < ResultOneStar;
 
 			// A value of 0 gives three stars, 1 gives two stars, and anything else gives one star.
 			switch( BattleSceneManager.GetInstance()._deadCountOfHero ) {
@@ -322,7 +322,7 @@ public static class GGameLogic
 	}
 
 	private static void reqActivtyResult() {
-		GRoot.avs.speed = 1f;
+		GRoot.Instance.speed = 1f;
 
 		BattleWindow bw = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
 		bw.stopClock();
@@ -374,8 +374,8 @@ public static class GGameLogic
 
 		request.ࠕ = DataManager.Instance.comboData.ࣀ;
 
-		if(DataManager.Instance.fbData.afl != 0) {
-			request.Spacetime = DataManager.Instance.fbData.afl;
+		if(DataManager.Instance.fbData.spacetime != 0) {
+			request.Spacetime = DataManager.Instance.fbData.spacetime;
 		}
 
 		NetworkManager.Instance.SendToGameServer(MsgCopyPayoff,request);
@@ -519,7 +519,7 @@ public static class GGameLogic
 		case GameState.Main:
 			//关闭所有对话框
 			//跳到主界面
-			if(GuideSystem.ࡅ.isGuiding()) {
+			if(GuideSystem.Instance.isGuiding()) {
 				reLogin();
 			}else if(!WindowActor.wndMgr.TryBackToWindow("MainWindow")) {
 				WindowActor.wndMgr.CloseAllWindow();
@@ -570,7 +570,7 @@ public static class GGameLogic
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
 		request.ChannelId = 888;
 		request.DeviceId = SystemInfo.deviceUniqueIdentifier;
-		request.Version = GRoot.avs.m_Version.fullVersion;
+		request.Version = GRoot.Instance.m_Version.fullVersion;
 		request.LoginType = 1;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		json["uid"] = new JValue(username);
@@ -598,7 +598,7 @@ public static class GGameLogic
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
 		request.ChannelId = (int)SDKManager.CurrentChannel;
 		request.DeviceId = SystemInfo.deviceUniqueIdentifier;
-		request.Version = GRoot.avs.m_Version.fullVersion;
+		request.Version = GRoot.Instance.m_Version.fullVersion;
 		request.LoginType = 0;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		json["uid"] = new JValue(userName);
@@ -639,7 +639,7 @@ public static class GGameLogic
 		}
 		request.ChannelId = (int)channel;
 		request.DeviceId = SystemInfo.deviceUniqueIdentifier;
-		request.Version = GRoot.avs.m_Version.fullVersion;
+		request.Version = GRoot.Instance.m_Version.fullVersion;
 		GDevice.SetSystemInfoJson(json);
 		request.ChannelJson = Newtonsoft.Json.JsonConvert.SerializeObject(json);
 		NetworkManager.Instance.SendToGameServer(MsgLogin,request);
@@ -657,7 +657,7 @@ public static class GGameLogic
 		CSLogin request = (CSLogin)PacketDistributed.CreatePacket(MessageID.CSLogin);
 		request.ChannelId = 888;
 		request.DeviceId = GDevice.deviceId;
-		request.Version = GRoot.avs.m_Version.fullVersion;
+		request.Version = GRoot.Instance.m_Version.fullVersion;
 		request.LoginType = 2;
 		JObject json = new Newtonsoft.Json.Linq.JObject();
 		GDevice.SetSystemInfoJson(json);

@@ -68,7 +68,7 @@ public class GRoot : MonoBehaviour {
 		public int resVer { get { return m_ResVer; } }
 	}
 
-    static public GRoot avs = null;
+    static public GRoot Instance = null;
     public GameObject WinRoot;                  // The only root
     public GameObject m_Root { get { return WinRoot; } }
     public bool showDebug = true;
@@ -146,20 +146,19 @@ public class GRoot : MonoBehaviour {
     public Version m_Version { get { return _version; } }
     public Version selectedServer { get { return _version; } }
 
-    public static GRoot Instance { get { return avs; } }
-    public static GRoot instance { get { return avs; } }
-    public static GRoot inst { get { return avs; } }
-    public static GRoot root { get { return avs; } }
-    public static GRoot Root { get { return avs; } }
-    public static GRoot S { get { return avs; } }
-    public static GRoot Manager { get { return avs; } }
-    public static GRoot curInterface { get { return avs; } }
-    public static GRoot GetInstance() { return avs; }
+    public static GRoot instance { get { return Instance; } }
+    public static GRoot inst { get { return Instance; } }
+    public static GRoot root { get { return Instance; } }
+    public static GRoot Root { get { return Instance; } }
+    public static GRoot S { get { return Instance; } }
+    public static GRoot Manager { get { return Instance; } }
+    public static GRoot curInterface { get { return Instance; } }
+    public static GRoot GetInstance() { return Instance; }
     public Camera ResCamera { get { return mainCamera; } }
     public Camera nguiCamera { get { return mainCamera; } }
     // Under the names callers use: the version settings, the UI camera (its object is the target
     // of UI sounds), the window root, whether dragging is allowed, the game's pause and resume.
-    public class VersionSettings { public string Version { get { return avs.m_Version.fullVersion; } } }
+    public class VersionSettings { public string Version { get { return Instance.m_Version.fullVersion; } } }
     public VersionSettings Config { get { return new VersionSettings(); } }
     public Camera mModelCamera { get { return mainCamera; } }
     public UICamera UICamera { get { return m_ui_camera; } }
@@ -169,8 +168,8 @@ public class GRoot : MonoBehaviour {
     public GameObject container { get { return WinRoot; } }
     public GameObject getContainer { get { return WinRoot; } }
     public bool canDrag { get { return isEnableUIEvent; } set { isEnableUIEvent = value; } }
-    public static GRoot voicePlayer { get { return avs; } }
-    public static GRoot audioSource { get { return avs; } }
+    public static GRoot voicePlayer { get { return Instance; } }
+    public static GRoot audioSource { get { return Instance; } }
     public GameObject effectRoot { get { return geffect; } }
     public Version UpdateInterface { get { return m_Version; } }
     public EventMsk eventMsk { get { return eventMask; } }
@@ -256,8 +255,8 @@ public class GRoot : MonoBehaviour {
     void Awake()
     {
         // The static instance is set first because the managers initialised below may reach it
-        // through GRoot.avs.
-        avs = this;
+        // through GRoot.Instance.
+        Instance = this;
 
         if (Debug.isDebugBuild || showDebug)
         {
@@ -617,18 +616,18 @@ public class GRoot : MonoBehaviour {
         {
             if (item_template.type == 2 || item_template.type == 3)
             {
-                EffectManager.instance.play(1095, null, avs.geffect, null, null, 6000);
+                EffectManager.instance.play(1095, null, Instance.geffect, null, null, 6000);
             }
         }
         if (item_template.subtype >= 555 && item_template.subtype <= 557)
         {
-            AudioSystem.instance.play(120, GRoot.avs.geffect);
-            EffectManager.instance.play(1093, null, avs.geffect, null, null, 6000);
+            AudioSystem.instance.play(120, GRoot.Instance.geffect);
+            EffectManager.instance.play(1093, null, Instance.geffect, null, null, 6000);
         }
         else if (item_template.subtype >= 549 && item_template.subtype <= 553)
         {
-            AudioSystem.instance.play(119, GRoot.avs.geffect);
-            EffectManager.instance.play(1094, null, avs.geffect, null, null, 6000);
+            AudioSystem.instance.play(119, GRoot.Instance.geffect);
+            EffectManager.instance.play(1094, null, Instance.geffect, null, null, 6000);
         }
     }
 

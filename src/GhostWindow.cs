@@ -1685,9 +1685,9 @@ public class GhostWindow : WindowActor
     protected override void OnEnable()
     {
         base.OnEnable();
-        if (GRoot.avs.m_UIBg)
+        if (GRoot.Instance.m_UIBg)
         {
-            GRoot.avs.m_UIBg.SetActive(false);
+            GRoot.Instance.m_UIBg.SetActive(false);
         }
 
     }
@@ -1695,9 +1695,9 @@ public class GhostWindow : WindowActor
     protected override void OnDisable()
     {
         base.OnDisable();
-        if (GRoot.avs.m_UIBg)
+        if (GRoot.Instance.m_UIBg)
         {
-            GRoot.avs.m_UIBg.SetActive(true);
+            GRoot.Instance.m_UIBg.SetActive(true);
         }
     }
 

@@ -14,7 +14,7 @@ public class GuideSystem
     /// <summary>
     /// 引导进度
     /// </summary>
-    public int muc
+    public int GuideProgress
     {
         get { return guideProgress; }
     }
@@ -22,7 +22,7 @@ public class GuideSystem
     /// <summary>
     /// 引导界面是否已经弹出
     /// </summary>
-    public bool ࡗ
+    public bool GuideWindowShown
     {
         get { return initWindow; }
         set { initWindow = value; }
@@ -31,7 +31,7 @@ public class GuideSystem
     /// <summary>
     /// 引导黑幕是否已经弹出
     /// </summary>
-    public bool mud
+    public bool MaskShown
     {
         get { return windowInited; }
         set { windowInited = value; }
@@ -40,19 +40,19 @@ public class GuideSystem
     /// <summary>
     /// 点击黑幕响应下一步
     /// </summary>
-    public bool ࡷ
+    public bool NextStepWithMask
     {
         get { return nextStepWithMask; }
         set { nextStepWithMask = value; }
     }
 
-    public string ࡻ
+    public string GuideParticleName
     {
         get { return guideParticleName; }
         set { guideParticleName = value; }
     }
 
-    public bool mue
+    public bool DetectFlag
     {
         get { return detectFlag; }
     }
@@ -127,14 +127,13 @@ public class GuideSystem
     public string anim { get { return m_fingerAnim; } set { m_fingerAnim = value; } }
     /// <summary>
     // The system under the names other callers use.
-    public static GuideSystem GetInstance() { return ࡅ; }
-    public static GuideSystem Inst { get { return ࡅ; } }
-    public static GuideSystem GuideDataGlobal { get { return ࡅ; } }
-    public static GuideSystem Instance { get { return ࡅ; } }
-    public static GuideSystem instance { get { return ࡅ; } }
+    public static GuideSystem GetInstance() { return Instance; }
+    public static GuideSystem Inst { get { return Instance; } }
+    public static GuideSystem GuideDataGlobal { get { return Instance; } }
+    public static GuideSystem instance { get { return Instance; } }
     /// 引导系统实例
     /// </summary>
-    static public GuideSystem ࡅ
+    static public GuideSystem Instance
     {
         get
         {
@@ -176,7 +175,7 @@ public class GuideSystem
         {
             if (pauseGame)
             {
-                GRoot.avs.pause();
+                GRoot.Instance.pause();
             }
         }
         return result;
@@ -267,21 +266,21 @@ public class GuideSystem
 
         guideParticleName = "Anim/guide_click";
 
-        GRoot.avs.eventMask.show(true);
-        GRoot.avs.isEnableAllUIMask = false;
+        GRoot.Instance.eventMask.show(true);
+        GRoot.Instance.isEnableAllUIMask = false;
 
         // A positive delay defers pausing, hiding the number layers and opening the window to the
         // coroutine below. currentGuideId is already set, so other guides are blocked during the
         // wait.
         if (data.qab > 0)
         {
-            GRoot.avs.StartCoroutine(showGuide(data, pauseGame, targetObject));
+            GRoot.Instance.StartCoroutine(showGuide(data, pauseGame, targetObject));
         }
         else
         {
             if (pauseGame)
             {
-                GRoot.avs.pause();
+                GRoot.Instance.pause();
             }
             DamageInfoManager.muf.show(false);
             HeadInfoManager.Instance.show(false);
@@ -315,7 +314,7 @@ public class GuideSystem
 
         if (pauseGame)
         {
-            GRoot.avs.pause();
+            GRoot.Instance.pause();
         }
         DamageInfoManager.muf.show(false);
         HeadInfoManager.Instance.show(false);
@@ -379,9 +378,9 @@ public class GuideSystem
         maskObj = null;
         maskObjects.Clear();
 
-        GRoot.avs.play();
-        GRoot.avs.eventMask.show(false);
-        GRoot.avs.isEnableAllUIMask = true;
+        GRoot.Instance.play();
+        GRoot.Instance.eventMask.show(false);
+        GRoot.Instance.isEnableAllUIMask = true;
         DamageInfoManager.muf.show(true);
         HeadInfoManager.Instance.show(true);
 
@@ -441,7 +440,7 @@ public class GuideSystem
     /// <param name="nm"></param>
     public void showDetectMask(string name, bool nm = true, float timeout = 0, int closeAct = 0)
     {
-        GRoot.avs.StartCoroutine(detectObject(name, nm, timeout, closeAct));
+        GRoot.Instance.StartCoroutine(detectObject(name, nm, timeout, closeAct));
     }
 
     /// <summary>
@@ -564,9 +563,9 @@ public class GuideSystem
         TableGuide data = TableManager.GetInstance().GetDataByKey(typeof(TableGuide), currentGuideId) as TableGuide;
         if (null != maskObj)
         {
-            Vector3 center = GHelper.getGameObjectWordPos(maskObj, GRoot.avs.mainCamera);
+            Vector3 center = GHelper.getGameObjectWordPos(maskObj, GRoot.Instance.mainCamera);
             center.z = 0;
-            Vector3 size = GHelper.getGameObjectWordSize(maskObj, GRoot.avs.mainCamera);
+            Vector3 size = GHelper.getGameObjectWordSize(maskObj, GRoot.Instance.mainCamera);
             gw.showMask(center, size, canActiveMask);
             // Cleared after use so a later window load does not cut a hole over the same control
             // again.
@@ -588,9 +587,9 @@ public class GuideSystem
         TableGuide data = TableManager.GetInstance().GetDataByKey(typeof(TableGuide), currentGuideId) as TableGuide;
         for (int i = 0, cnt = maskObjects.Count; i < cnt; ++i)
         {            
-            Vector3 center = GHelper.getGameObjectWordPos(maskObjects[i], GRoot.avs.mainCamera);
+            Vector3 center = GHelper.getGameObjectWordPos(maskObjects[i], GRoot.Instance.mainCamera);
             center.z = 0;
-            Vector3 size = GHelper.getGameObjectWordSize(maskObjects[i], GRoot.avs.mainCamera);
+            Vector3 size = GHelper.getGameObjectWordSize(maskObjects[i], GRoot.Instance.mainCamera);
             objPosFilter.Add(center);
             objScaleFilter.Add(size);
         }

@@ -179,7 +179,7 @@ public class HeroListGridItem : GridItem
         m_actorFilters = GetActorFilters(actor);
         if (m_FilterLabel)
         {
-            UIParamsPool.qpt.Declare("filterHero", filters);
+            UIParamsPool.Instance.Declare("filterHero", filters);
             string text = Strings.LookUpDictionary(240080);
             m_FilterLabel.text = Strings.DefaultComplateStr(text);
         }
@@ -207,7 +207,7 @@ public class HeroListGridItem : GridItem
             }
 
             // During the guide, the E_17 and E_47 objects are forced to the front.
-            if (GuideSystem.ࡅ.isGuiding())
+            if (GuideSystem.Instance.isGuiding())
             {
                 if (b.gameObject.name == "E_17" || b.gameObject.name == "E_47")
                 {

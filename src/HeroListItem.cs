@@ -309,9 +309,9 @@ public class HeroListItem : AutoBindMono
         }
         // The parameters must be declared before DefaultComplateStr, which fills the template from
         // the shared pool.
-        UIParamsPool.qpt.Declare("exp", exp);
-        UIParamsPool.qpt.Declare("maxExp", maxexp);
-        UIParamsPool.qpt.Declare("lv", lv);
+        UIParamsPool.Instance.Declare("exp", exp);
+        UIParamsPool.Instance.Declare("maxExp", maxexp);
+        UIParamsPool.Instance.Declare("lv", lv);
         m_ExpLabel.text = Strings.DefaultComplateStr(exp_lab);
     }
 
@@ -328,7 +328,7 @@ public class HeroListItem : AutoBindMono
         if (m_Actor != null)
         {
             // The shared pool is set before the labels below are rendered.
-            UIParamsPool.qpt.Declare("maxLv", MainToolkit.ConstInteger(26));
+            UIParamsPool.Instance.Declare("maxLv", MainToolkit.ConstInteger(26));
 
             GHelper.setSprite(m_HeadIcon, m_Actor.mModelData.PIC_);
             GHelper.setSprite(m_Occupation, Formatter.ReflectJobIconSpr(m_Actor.mjobType));

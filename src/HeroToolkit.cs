@@ -1306,8 +1306,8 @@ public class HeroToolkit
       // instead.
       if (num1 >= cittaData.msx && num13 != 0)
       {
-        int[] breakItems = cittaData.ࡥ;
-        int[] breakCounts = cittaData.mtc;
+        int[] breakItems = cittaData.breakItemIds;
+        int[] breakCounts = cittaData.breakItemNum;
         int num14 = (int) PlayerManager.GetInstance().PlayerGold;
         int num15 = 1;
         for (int index = 0; index < breakItems.Length; ++index)
@@ -1316,7 +1316,7 @@ public class HeroToolkit
           if (num16 < breakCounts[index])
             num15 = 0;
         }
-        if (num14 < cittaData.mtd)
+        if (num14 < cittaData.breakCoin)
           num15 = 0;
         bool flag2 = num15 != 0;
         TipManager.SetTip("Hero." + act.mnHeroID.ToString() + ".Citta", flag2);
@@ -1702,7 +1702,7 @@ public class HeroToolkit
       packet.SetType((int) type);
       packet.SetLineup(lprint);
       packet.SetFight(num2);
-      UIStat.Instance.SetValue<int>(ChooseHeroWindow.ࢍ, num2);
+      UIStat.Instance.SetValue<int>(ChooseHeroWindow.lineupForceKey, num2);
       MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCSetLineup, NetworkManager.ServerType.Chat, otherFuncs);
     }
   }

@@ -393,7 +393,7 @@ public class InviteWindow : WindowActor
                 {
                     return (uIRechargeInviteGridItem.mGangMember.mLevel <= rhs2.mGangMember.mLevel) ? 1 : -1;
                 }
-                return (!(uIRechargeInviteGridItem.mGangMember.pfp.utcDateTime <= rhs2.mGangMember.pfp.utcDateTime)) ? -1 : 1;
+                return (!(uIRechargeInviteGridItem.mGangMember.lastLogoutTime.utcDateTime <= rhs2.mGangMember.lastLogoutTime.utcDateTime)) ? -1 : 1;
             }
             else
             {

@@ -30,11 +30,11 @@ public class ItemLeadPathView : GridItem
             // image.
             if (mExecutor.valid)
             {
-                GHelper.setSprite(iconSprite, mExecutor.ࢶ);
+                GHelper.setSprite(iconSprite, mExecutor.iconName);
             }
 
-            nameLabel.text = mExecutor.qpc;
-            descLabel.text = mExecutor.ࢺ;
+            nameLabel.text = mExecutor.title;
+            descLabel.text = mExecutor.description;
 
             bool result;
             {

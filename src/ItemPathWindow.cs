@@ -129,10 +129,10 @@ public class ItemPathWindow : WindowActor
         public string lockDescript { get { return MainToolkit.LookUpDictionary(m_LimitMsgId); } }
 
         public PathAction mActionType { get { return valid ? (PathAction)path.Step : PathAction.none; } }
-        public int ࡑ { get { return valid ? path.TargetId : 0; } }
-        public string qpc { get { return valid ? MainToolkit.LookUpDictionary(path.Title) : string.Empty; } }
-        public string ࢺ { get { return valid ? MainToolkit.LookUpDictionary(path.Description) : string.Empty; } }
-        public string ࢶ { get { return "itemget.path_" + (int)mActionType; } }
+        public int targetId { get { return valid ? path.TargetId : 0; } }
+        public string title { get { return valid ? MainToolkit.LookUpDictionary(path.Title) : string.Empty; } }
+        public string description { get { return valid ? MainToolkit.LookUpDictionary(path.Description) : string.Empty; } }
+        public string iconName { get { return "itemget.path_" + (int)mActionType; } }
         public string qpe { get { return MainToolkit.LookUpDictionary(240090); } }
 
         public static void ExecutePath(LeadPathExecutor exec, WindowActor.JumpType jump)
@@ -142,7 +142,7 @@ public class ItemPathWindow : WindowActor
             switch (exec.mActionType)
             {
             case PathAction.store:
-                GameStore.OpenStore(exec.ࡑ, jump, exec.src);
+                GameStore.OpenStore(exec.targetId, jump, exec.src);
                 break;
             case PathAction.fb:
                 WindowJumper.Instance.JumpToWindow("FightFBWindow", jump, null);
@@ -154,8 +154,8 @@ public class ItemPathWindow : WindowActor
                 WindowJumper.Instance.JumpToWindow("HeroListWindow", jump, null);
                 break;
             case PathAction.window:
-                if (exec.ࡑ >= 0 && exec.ࡑ < WindowNames.Length)
-                    WindowJumper.Instance.JumpToWindow(WindowNames[exec.ࡑ], jump, null);
+                if (exec.targetId >= 0 && exec.targetId < WindowNames.Length)
+                    WindowJumper.Instance.JumpToWindow(WindowNames[exec.targetId], jump, null);
                 break;
             }
         }

@@ -14,12 +14,12 @@ public class LogMessageItem : MessageItem
 
 	public override void init ()
 	{
-		string[] sub_list = gxn.content.Split (new string[]{"§"}, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] sub_list = mMessage.content.Split (new string[]{"§"}, System.StringSplitOptions.RemoveEmptyEntries);
 		if(sub_list.Length<1)
 			return;
 		int type = 0;
-		if(!string.IsNullOrEmpty(gxn.name))
-			addItem(ChatData.ElementType.Text,gxn.name+":");
+		if(!string.IsNullOrEmpty(mMessage.name))
+			addItem(ChatData.ElementType.Text,mMessage.name+":");
 		foreach(string sub in sub_list)
 		{
 			// The leading ASCII digit selects the element type; the remainder of the segment is

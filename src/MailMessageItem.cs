@@ -43,7 +43,7 @@ public class MailMessageItem : MessageItem {
 	void Start () {
         canReceive = true;
         // Records this mail's time in the shared data once the item starts.
-        DataManager.Instance.chatData.mof = gxo.createTime;
+        DataManager.Instance.chatData.lastMailTime = mMail.createTime;
 	}
 
     public override void init()
@@ -52,23 +52,23 @@ public class MailMessageItem : MessageItem {
 
         // The server tick is converted to local ticks and then to local time; for example, 3 Feb
         // 09:05:07 is shown as "02.03 09:05:07".
-        DateTime tt = new DateTime(GHelper.remoteTick2Local(gxo.createTime));
+        DateTime tt = new DateTime(GHelper.remoteTick2Local(mMail.createTime));
         DateTime lt = tt.ToLocalTime();
         timeLb.text = string.Format("{0:D2}.{1:D2} {2:D2}:{3:D2}:{4:D2}",
             lt.Month, lt.Day, lt.Hour, lt.Minute, lt.Second);
         initContent();
         // Content height is added to the base background height. If there are no rewards, the
         // reserved reward row is taken off again.
-        value += gxp;
-        if (initReward(gxo.reward))
+        value += mHeight;
+        if (initReward(mMail.reward))
         {
             var pos = rewardRoot.transform.localPosition;
             // The reward row is moved down by the content height so it sits under the text.
-            pos.y -= gxp;
+            pos.y -= mHeight;
             rewardRoot.transform.localPosition = pos;
             receiveBt.onClick = onRecieveClick;
             // The claim button works only while adu is 0.
-            receiveBt.enabled = gxo.state == 0 ? true : false;
+            receiveBt.enabled = mMail.state == 0 ? true : false;
         }
         else
         {
@@ -77,11 +77,11 @@ public class MailMessageItem : MessageItem {
         }
 
         // gxp holds the whole item height from here on, and is used to place the bottom anchor.
-        bgWidget.height = gxp = value;
+        bgWidget.height = mHeight = value;
 
         var v3 = bottomTrans.localPosition;
         // With a height of 200 and an offset of 5, the bottom sits at y = -195.
-        v3.y = -gxp + bottomOffset;
+        v3.y = -mHeight + bottomOffset;
         bottomTrans.localPosition = v3;
 
     }
@@ -90,7 +90,7 @@ public class MailMessageItem : MessageItem {
     {
         // Destroys this item only when the id matches, so a caller can offer one id to every item
         // and stop at the first that returns true.
-        if (mailId == gxo.mailId)
+        if (mailId == mMail.mailId)
         {
             Destroy(gameObject);
             return true;
@@ -102,7 +102,7 @@ public class MailMessageItem : MessageItem {
     {
         // The subtype picks how the fields in ࢽ are read; unknown subtypes fall back to plain or
         // element text.
-        var msgArg = (MailSubType)gxo.mType;
+        var msgArg = (MailSubType)mMail.mType;
         switch (msgArg)
         {
             case MailSubType.gang_normal:
@@ -127,7 +127,7 @@ public class MailMessageItem : MessageItem {
         }
 
         // With the label hidden, the height comes from the laid-out elements instead of the label.
-        gxp = contentLb.gameObject.activeSelf ? contentLb.height : (int)(mElementMaxHeight - ࣇ);
+        mHeight = contentLb.gameObject.activeSelf ? contentLb.height : (int)(mElementMaxHeight - mStartY);
 
     }
 
@@ -135,9 +135,9 @@ public class MailMessageItem : MessageItem {
     {
         // 167 is the code of '§'. Text that starts with it is a run of elements, each segment
         // being one type digit followed by its payload.
-        if (gxo.msg[0] == 167)
+        if (mMail.msg[0] == 167)
         {
-            var strs = gxo.msg.Split(new string[] {"§"}, StringSplitOptions.RemoveEmptyEntries);
+            var strs = mMail.msg.Split(new string[] {"§"}, StringSplitOptions.RemoveEmptyEntries);
             if (strs.Length < 1)
                 return;
             int temp = 0;
@@ -151,7 +151,7 @@ public class MailMessageItem : MessageItem {
         else
         {
             contentLb.gameObject.SetActive(true);
-            contentLb.text = gxo.msg;
+            contentLb.text = mMail.msg;
         }
     }
 
@@ -159,7 +159,7 @@ public class MailMessageItem : MessageItem {
     {
         // ࢽ holds "stringId|arg1|arg2|..."; how many args each string id needs is fixed by its
         // case below.
-        var strs = gxo.msg.Split(new string[] {"|"}, StringSplitOptions.RemoveEmptyEntries);
+        var strs = mMail.msg.Split(new string[] {"|"}, StringSplitOptions.RemoveEmptyEntries);
 
         int id = int.Parse(strs[0]);
 
@@ -266,7 +266,7 @@ public class MailMessageItem : MessageItem {
     }
     void initGodDailyRewardContent()
     {
-        var strs = gxo.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+        var strs = mMail.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
 
         int id = int.Parse(strs[0]);
 
@@ -276,11 +276,11 @@ public class MailMessageItem : MessageItem {
                 int num = 0;
                 // If ࡊ is a positive reward-table id, it is replaced by that row's pts text, so
                 // initReward, which init calls later, sees the reward list.
-                int.TryParse(gxo.reward, out num);
+                int.TryParse(mMail.reward, out num);
                 if (num > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num);
-                    gxo.reward = data.pts.ToString();
+                    mMail.reward = data.pts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -295,7 +295,7 @@ public class MailMessageItem : MessageItem {
     }
     void initGodHisRewardContent()
     {
-        var strs = gxo.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+        var strs = mMail.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
 
         int id = int.Parse(strs[0]);
 
@@ -315,7 +315,7 @@ public class MailMessageItem : MessageItem {
     void initGangRewardContent()
     {
 
-        var strs = gxo.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+        var strs = mMail.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
 
         int id = int.Parse(strs[0]);
         switch (id)
@@ -323,11 +323,11 @@ public class MailMessageItem : MessageItem {
             case 240485:
             case 240654:
                 int num = 0;
-                int.TryParse(gxo.reward, out num);
+                int.TryParse(mMail.reward, out num);
                 if (num > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num);
-                    gxo.reward = data.pts.ToString();
+                    mMail.reward = data.pts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -336,11 +336,11 @@ public class MailMessageItem : MessageItem {
             case 139509:
             case 139510:
                 int num1 = 0;
-                int.TryParse(gxo.reward, out num1);
+                int.TryParse(mMail.reward, out num1);
                 if (num1 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num1);
-                    gxo.reward = data.pts.ToString();
+                    mMail.reward = data.pts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -354,11 +354,11 @@ public class MailMessageItem : MessageItem {
             case 241412:
             case 139517:
                 int num3 = 0;
-                int.TryParse(gxo.reward, out num3);
+                int.TryParse(mMail.reward, out num3);
                 if (num3 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num3);
-                    gxo.reward = data.pts.ToString();
+                    mMail.reward = data.pts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -374,7 +374,7 @@ public class MailMessageItem : MessageItem {
 
     void initArenaRewardContent()
     {
-        var strs = gxo.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+        var strs = mMail.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
 
         int id = int.Parse(strs[0]);
         switch (id)
@@ -382,11 +382,11 @@ public class MailMessageItem : MessageItem {
             case 241173:
             case 241206:
                 int num = 0;
-                int.TryParse(gxo.reward, out num);
+                int.TryParse(mMail.reward, out num);
                 if (num > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num);
-                    gxo.reward = data.pts.ToString();
+                    mMail.reward = data.pts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -395,11 +395,11 @@ public class MailMessageItem : MessageItem {
             case 241268:
             case 241269:
                 int num1 = 0;
-                int.TryParse(gxo.reward, out num1);
+                int.TryParse(mMail.reward, out num1);
                 if (num1 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num1);
-                    gxo.reward = data.pts.ToString();
+                    mMail.reward = data.pts.ToString();
                 }
                 contentLb.gameObject.SetActive(true);
 
@@ -415,11 +415,11 @@ public class MailMessageItem : MessageItem {
                 break;
             case 241270:
                 int num3 = 0;
-                int.TryParse(gxo.reward, out num3);
+                int.TryParse(mMail.reward, out num3);
                 if (num3 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num3);
-                    gxo.reward = data.pts.ToString();
+                    mMail.reward = data.pts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -472,11 +472,11 @@ public class MailMessageItem : MessageItem {
     {
         // canReceive blocks repeat claims for one second. The button is not enabled again here, so
         // only a new init or a reload brings it back.
-        if (gxo.state != 0 || !canReceive)
+        if (mMail.state != 0 || !canReceive)
             return;
             var net = PacketDistributed.CreatePacket(MessageID.CSOperateMail) as CSOperateMail;
             net.Action = (int)MailOperate.MAIL_RECEIVE_REWARD;
-            net.Id = gxo.mailId;
+            net.Id = mMail.mailId;
             MainToolkit.Toolkit.Request(net,
                 MessageID.SCOperateMailRet,
                 NetworkManager.ServerType.Chat,
@@ -502,13 +502,13 @@ public class MailMessageItem : MessageItem {
             {
                 if (ret.Reward.PlayerAttArrayList[i].Id == (int)RewardType.Gold)
                 {
-                    AudioSystem.Instance.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade);
-                    EffectManager.mtp.play(1094, null, GRoot.avs.geffect);
+                    AudioSystem.Instance.play(119, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade);
+                    EffectManager.mtp.play(1094, null, GRoot.Instance.geffect);
                 }
                 else if (ret.Reward.PlayerAttArrayList[i].Id == (int)RewardType.Diamond)
                 {
-                    AudioSystem.Instance.play(120, GRoot.avs.geffect, AudioSystem.SwitchType.Fade);
-                    EffectManager.mtp.play(1093, null, GRoot.avs.geffect);
+                    AudioSystem.Instance.play(120, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade);
+                    EffectManager.mtp.play(1093, null, GRoot.Instance.geffect);
                 }
             }
         }
@@ -518,14 +518,14 @@ public class MailMessageItem : MessageItem {
     {
         var net = PacketDistributed.CreatePacket(MessageID.CSOperateMail) as CSOperateMail;
         net.Action = (int)MailOperate.MAIL_DELETE_MAIL;
-        net.Id = gxo.mailId;
+        net.Id = mMail.mailId;
         NetworkManager.Instance.SendSocketMessage((int)NetworkManager.ServerType.Chat,
             (int)MessageID.CSOperateMail, net);
     }
 
     protected override void onUserHyperLinkClick(int type, string arg)
     {
-        var strs = gxo.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
+        var strs = mMail.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
 
         // Link types come from the elements in the mail text. Join links read the gang or relic
         // data from fields 3 and 4 of ࢽ.
@@ -716,7 +716,7 @@ public class MailMessageItem : MessageItem {
             choice = 1;
         }
         var net = PacketDistributed.CreatePacket(MessageID.CSCoopBoxLink) as CSCoopBoxLink;
-        net.EmailID = gxo.mailId;
+        net.EmailID = mMail.mailId;
         net.RetAnswer = choice;
         MainToolkit.Toolkit.Request(net, MessageID.SCCoopBoxLinkRet, new MainToolkit.RecieveNetMsgBrodcast(CoopBoxLinkRet));
         return true;

@@ -55,7 +55,7 @@ public class MainActivityNode : MonoBehaviour
         }
         // Declared before the branches so every text template below can tell "closes in" from
         // "opens in".
-        UIParamsPool.qpt.Declare("opening", stat == ActivityStatement.opened ? 1 : 0);
+        UIParamsPool.Instance.Declare("opening", stat == ActivityStatement.opened ? 1 : 0);
         DateTime dn = MoDateUtil.worldTime;
         DateTime dt1, dt2;
         if (a.HasFirstOpenTimeCritical(dn, out dt1, out dt2))
@@ -69,8 +69,8 @@ public class MainActivityNode : MonoBehaviour
             {
                 //今天
                 TimeSpan timeSpan = network - dn;
-                UIParamsPool.qpt.Declare("hour", timeSpan.Hours);
-                UIParamsPool.qpt.Declare("minute", timeSpan.Minutes);
+                UIParamsPool.Instance.Declare("hour", timeSpan.Hours);
+                UIParamsPool.Instance.Declare("minute", timeSpan.Minutes);
                 string str = Strings.LookUpDictionary(240044);
                 return Strings.DefaultComplateStr(str);
             }
@@ -244,7 +244,7 @@ public class MainActivityNode : MonoBehaviour
         // The label keeps its current text while no activity is bound.
         if (m_ActDailyTimes && m_ActDailyTimes.gameObject.activeSelf && defaultActivity != null)
         {
-            UIParamsPool.qpt.Declare("activeTimesLeave", defaultActivity.RemainingCount);
+            UIParamsPool.Instance.Declare("activeTimesLeave", defaultActivity.RemainingCount);
             m_ActDailyTimes.text = Strings.DefaultComplateStr(MainToolkit.LookUpDictionary(240067));
         }
     }
@@ -280,7 +280,7 @@ public class MainActivityNode : MonoBehaviour
                 }
                 else
                 {
-                    UIParamsPool.qpt.Declare("actStat", (int)defaultActivity.state);
+                    UIParamsPool.Instance.Declare("actStat", (int)defaultActivity.state);
                     m_ActStatement.text = Strings.DefaultComplateStr(statementFormat);
                 }
             }
@@ -306,7 +306,7 @@ public class MainActivityNode : MonoBehaviour
                 }
                 else
                 {
-                    UIParamsPool.qpt.Declare("requiredLv", lv);
+                    UIParamsPool.Instance.Declare("requiredLv", lv);
                     m_TxtLvRequired.text = Strings.DefaultComplateStr(lvRequiredFormat);
                 }
             }
@@ -392,7 +392,7 @@ public class MainActivityNode : MonoBehaviour
         // the same message.
         if(MsgCenter.dlgID != 126 && !string.IsNullOrEmpty(cantOpenFbName))
         {
-            UIParamsPool.qpt.Declare("fbName", cantOpenFbName);
+            UIParamsPool.Instance.Declare("fbName", cantOpenFbName);
             MsgCenter.ShowMessage(126);
         }
     }
@@ -471,16 +471,16 @@ public class MainActivityNode : MonoBehaviour
             if (curr < fb.cost_itemCount)
             {
                 type = 2;
-                UIParamsPool.qpt.Declare("lessType", type);
-                UIParamsPool.qpt.Declare("costName", MainToolkit.FoundItemName(fb.costid));
-                UIParamsPool.qpt.Declare("costIcon", MainToolkit.FoundItemIcon(fb.costid));
+                UIParamsPool.Instance.Declare("lessType", type);
+                UIParamsPool.Instance.Declare("costName", MainToolkit.FoundItemName(fb.costid));
+                UIParamsPool.Instance.Declare("costIcon", MainToolkit.FoundItemIcon(fb.costid));
             }
             int energy = fb.cost_hp;
             if (energy > PlayerManager.GetInstance().PlayerAP)
             {
                 type = 1;
-                UIParamsPool.qpt.Declare("lessType", type);
-                UIParamsPool.qpt.Declare("costIcon", TaskReward.GetSampleIcon(PlayerAttType.player_energy));
+                UIParamsPool.Instance.Declare("lessType", type);
+                UIParamsPool.Instance.Declare("costIcon", TaskReward.GetSampleIcon(PlayerAttType.player_energy));
             }
             if (type != 0)
             {
@@ -497,7 +497,7 @@ public class MainActivityNode : MonoBehaviour
         {
             // Reads the shortage type declared in CheckTakeAction. Button index 1 opens the store
             // for energy, or the item source path for items.
-            int type = (int)UIParamsPool.qpt.GetValue("lessType");
+            int type = (int)UIParamsPool.Instance.GetValue("lessType");
             if (type == 1)
             {
                 ElviTix.Store.GameStore.OpenStore(2, WindowActor.JumpType.forward, 0);
@@ -575,12 +575,12 @@ public class MainActivityNode : MonoBehaviour
                         return;
                     }
                     UIStat.Instance.SetValue<BagData.Item>("REWARD", item);
-                    UIParamsPool.qpt.Declare("itemName", item.itemName);
-                    UIParamsPool.qpt.Declare("itemIcon", item.dataBase.icon);
+                    UIParamsPool.Instance.Declare("itemName", item.itemName);
+                    UIParamsPool.Instance.Declare("itemIcon", item.dataBase.icon);
                     // A first type value of 5 marks a package, which the confirm button opens
                     // directly instead of going to the bag.
                     bool isPackage = item.dataBase.VALUE_10[0] == 5;
-                    UIParamsPool.qpt.Declare("isPackage", isPackage ? 1 : 0);
+                    UIParamsPool.Instance.Declare("isPackage", isPackage ? 1 : 0);
                     MsgCenter.ShowMessage(49, GoToBagConfirm);
                 }
                 else if (reward.PlayerAttArrayCount > 0)//attrs
@@ -591,8 +591,8 @@ public class MainActivityNode : MonoBehaviour
                     {
                         case PlayerAttType.player_energy:
                             {
-                                UIParamsPool.qpt.Declare("getEnergyNum", UIStat.Instance.mCall2ActionPower);
-                                UIParamsPool.qpt.Declare("EnergyNum", PlayerManager.GetInstance().PlayerAP);
+                                UIParamsPool.Instance.Declare("getEnergyNum", UIStat.Instance.mCall2ActionPower);
+                                UIParamsPool.Instance.Declare("EnergyNum", PlayerManager.GetInstance().PlayerAP);
                                 MsgCenter.ShowMessage(50);
                             }
                             break;

@@ -36,7 +36,7 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 	{
 	}
 	
-	public static UIParamsPool qpt { 
+	public static UIParamsPool Instance { 
 		get {
 			if(null == s_Instance)
 			{
@@ -46,43 +46,41 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 		}
 	}
 	// The pool under the names callers use.
-	public static UIParamsPool Instance { get { return qpt; } }
-	public static UIParamsPool InParams { get { return qpt; } }
-	public static UIParamsPool instance { get { return qpt; } }
-	public static UIParamsPool PUBLIC { get { return qpt; } }
-	public static UIParamsPool Champion { get { return qpt; } }
-	public static UIParamsPool Default { get { return qpt; } }
-	public static UIParamsPool Pool { get { return qpt; } }
-	public static UIParamsPool singleton { get { return qpt; } }
-	public static UIParamsPool ms_currentParams { get { return qpt; } }
-	public static UIParamsPool mIns { get { return qpt; } }
-	public static UIParamsPool paramsPool { get { return qpt; } }
-	public static UIParamsPool Ins { get { return qpt; } }
-	public static UIParamsPool inst { get { return qpt; } }
-	public static UIParamsPool __DEF__ { get { return qpt; } }
-	public static UIParamsPool Inst { get { return qpt; } }
-	public static UIParamsPool staticParams { get { return qpt; } }
-	public static UIParamsPool Values { get { return qpt; } }
-	public static UIParamsPool sInstance { get { return qpt; } }
-	public static UIParamsPool params1 { get { return qpt; } }
-	public static UIParamsPool m_Instance { get { return qpt; } }
-	public static UIParamsPool local { get { return qpt; } }
-	public static UIParamsPool Current { get { return qpt; } }
-	public static UIParamsPool pool { get { return qpt; } }
-	public static UIParamsPool m_cacheParam { get { return qpt; } }
-	public static UIParamsPool Value { get { return qpt; } }
-	public static UIParamsPool GetInstance() { return qpt; }
-	public static UIParamsPool s_instance { get { return qpt; } }
+	public static UIParamsPool InParams { get { return Instance; } }
+	public static UIParamsPool instance { get { return Instance; } }
+	public static UIParamsPool PUBLIC { get { return Instance; } }
+	public static UIParamsPool Champion { get { return Instance; } }
+	public static UIParamsPool Default { get { return Instance; } }
+	public static UIParamsPool Pool { get { return Instance; } }
+	public static UIParamsPool singleton { get { return Instance; } }
+	public static UIParamsPool ms_currentParams { get { return Instance; } }
+	public static UIParamsPool mIns { get { return Instance; } }
+	public static UIParamsPool paramsPool { get { return Instance; } }
+	public static UIParamsPool Ins { get { return Instance; } }
+	public static UIParamsPool inst { get { return Instance; } }
+	public static UIParamsPool __DEF__ { get { return Instance; } }
+	public static UIParamsPool Inst { get { return Instance; } }
+	public static UIParamsPool staticParams { get { return Instance; } }
+	public static UIParamsPool Values { get { return Instance; } }
+	public static UIParamsPool sInstance { get { return Instance; } }
+	public static UIParamsPool params1 { get { return Instance; } }
+	public static UIParamsPool m_Instance { get { return Instance; } }
+	public static UIParamsPool local { get { return Instance; } }
+	public static UIParamsPool Current { get { return Instance; } }
+	public static UIParamsPool pool { get { return Instance; } }
+	public static UIParamsPool m_cacheParam { get { return Instance; } }
+	public static UIParamsPool Value { get { return Instance; } }
+	public static UIParamsPool GetInstance() { return Instance; }
+	public static UIParamsPool s_instance { get { return Instance; } }
 	// The named values a message is being shown with (MsgLang.Params), read before the pool's own.
-	public Dictionary<string, object> context { get { return ࡳ; } set { ࡳ = value; } }
 
 	public void Clear()
 	{
 		// Resets the shared singleton; this also drops the external map.
 		m_Params.Clear ();
-		ࡳ = null;
+		context = null;
 	}
-	public Dictionary<string, object> ࡳ {
+	public Dictionary<string, object> context {
 		get {
 			return m_ExternalParams;
 		}
@@ -116,7 +114,7 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 	public object GetValue(string name)
 	{
 		object value;
-		if (ࡳ != null && ࡳ.TryGetValue (name, out value))
+		if (context != null && context.TryGetValue (name, out value))
 			return value;
 		if (m_Params.TryGetValue (name.ToLower(), out value))
 			return value;
@@ -125,7 +123,7 @@ public class UIParamsPool: ExpressionBuilder.IVariablePool, com.elvitix.core.exp
 	
 	public bool IsReference(string name)
 	{
-		if (ࡳ != null && ࡳ.ContainsKey (name))
+		if (context != null && context.ContainsKey (name))
 			return true;
 		if (m_Params.ContainsKey (name.ToLower()))
 			return true;

@@ -73,7 +73,7 @@ public class MemberViewItem : GridItem
 				if (!member.online)
 				{
 					JDateTime now = JDateTime.utcNow;
-					num = (int)(now.localDateTime - member.pfp.localDateTime).TotalMinutes;
+					num = (int)(now.localDateTime - member.lastLogoutTime.localDateTime).TotalMinutes;
 					if (num >= 43200)
 					{
 						num2 = 1;

@@ -12,12 +12,12 @@ public class MessageItem : MonoBehaviour
 	public int fontSize = 22;
 	/// <summary>Width of a line of elements.</summary>
 	public float gxq = 400;
-	protected ChatData.Message gxn;
-	protected ChatData.Mail gxo;
+	protected ChatData.Message mMessage;
+	protected ChatData.Mail mMail;
 	/// <summary>Height of the whole entry.</summary>
-	protected int gxp;
+	protected int mHeight;
 	/// <summary>y where the elements start.</summary>
-	protected float ࣇ;
+	protected float mStartY;
 	/// <summary>How far down the elements reach, counted from 0 downwards.</summary>
 	protected float mElementMaxHeight;
 	float mX;
@@ -25,19 +25,19 @@ public class MessageItem : MonoBehaviour
 
 	public ChatData.Message data
 	{
-		get { return gxn; }
-		set { gxn = value; init(); }
+		get { return mMessage; }
+		set { mMessage = value; init(); }
 	}
 
 	public ChatData.Mail mail
 	{
-		get { return gxo; }
-		set { gxo = value; init(); }
+		get { return mMail; }
+		set { mMail = value; init(); }
 	}
 
 	public int height
 	{
-		get { return gxp; }
+		get { return mHeight; }
 	}
 
 	public virtual void init()
@@ -99,9 +99,9 @@ public class MessageItem : MonoBehaviour
 			mX = 0;
 			mLineTop = mElementMaxHeight;
 		}
-		_go.transform.localPosition = new Vector3(mX, ࣇ - mLineTop, 0);
+		_go.transform.localPosition = new Vector3(mX, mStartY - mLineTop, 0);
 		mX += _widget.width;
 		mElementMaxHeight = Mathf.Max(mElementMaxHeight, mLineTop + _widget.height);
-		gxp = (int)(mElementMaxHeight - ࣇ);
+		mHeight = (int)(mElementMaxHeight - mStartY);
 	}
 }

@@ -16,7 +16,7 @@ using G2U3d;
 
 public class MissionWindow : WindowActor
 {
-	public const string ࠇ = "MissionWindow";
+	public const string NAME = "MissionWindow";
 
 	public ButtonAgent m_BtnClose;
 
@@ -44,7 +44,7 @@ public class MissionWindow : WindowActor
 	public ItemView m_TaskProcessReward;
 
 	public override string qmi {
-		get { return ࠇ; }
+		get { return NAME; }
 	}
 
 	/// <summary>
@@ -79,7 +79,7 @@ public class MissionWindow : WindowActor
 
 	private void LoadTasks(int group)
 	{
-		this.m_Filter.ࢄ = group;
+		this.m_Filter.group = group;
 		// A group of -1, meaning no tab is on, leaves the toggles alone. Turning a tab on here
 		// fires OnToggleChanged, which sees the matching group and does not reload.
 		if (group >= 0 && !this.m_GroupToggle [group].rho)
@@ -96,7 +96,7 @@ public class MissionWindow : WindowActor
 				break;
 			}
 		}
-		if (selected != this.m_Filter.ࢄ) {
+		if (selected != this.m_Filter.group) {
 			LoadTasks (selected);
 		}
 	}
@@ -184,7 +184,7 @@ public class MissionWindow : WindowActor
 		TaskDataProvider.Instance.AddDataChangeCallback (OnDataChanged);
 		// Toggle listeners are added last so LoadTasks(0) does not trigger a reload while setup is
 		// still running.
-		this.m_MissionGrid.ࡢ = RealTimeGrid.AutoBinding.BelongToFilter;
+		this.m_MissionGrid.BindingMode = RealTimeGrid.AutoBinding.BelongToFilter;
 		this.LoadTasks (0);
 		for (int i = 0; i < m_GroupToggle.Length; i++) {
 			this.m_GroupToggle [i].onChange.Add (new EventDelegate (this, "OnToggleChanged"));
@@ -387,14 +387,14 @@ public class MissionWindow : WindowActor
 				TaskReward tr = this.m_RewardingTask.Rewards[j];
 				if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_coin)
 				{
-					AudioSystem.Instance.play(119, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
+					AudioSystem.Instance.play(119, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade, null);
 					// EffectManager
-					EffectManager.mtp.play(1094, null, GRoot.avs.geffect, null, null, 6000);
+					EffectManager.mtp.play(1094, null, GRoot.Instance.geffect, null, null, 6000);
 				}
 				else if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_diamond)
 				{
-					AudioSystem.Instance.play(120, GRoot.avs.geffect, AudioSystem.SwitchType.Fade, null);
-					EffectManager.mtp.play(1093, null, GRoot.avs.geffect, null, null, 6000);
+					AudioSystem.Instance.play(120, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade, null);
+					EffectManager.mtp.play(1093, null, GRoot.Instance.geffect, null, null, 6000);
 				}
 			}
 			// LevelUp检查
@@ -514,7 +514,7 @@ public class MissionWindow : WindowActor
 
 	public class MissionFilter: Filter<object>
 	{
-		public int ࢄ;
+		public int group;
 
 		public MissionFilter ()
 		{
@@ -526,7 +526,7 @@ public class MissionWindow : WindowActor
 		/// </summary>
 		public override bool FilterTarget(object target)
 		{
-			switch(ࢄ)
+			switch(group)
 			{
 			case 0:
 				BaseTask normalTask = target as BaseTask;

@@ -38,11 +38,11 @@ public static class MsgLang
 		if (string.IsNullOrEmpty(text))
 			return string.Empty;
 		UIParamsPool pool = UIParamsPool.Instance;
-		Dictionary<string, object> outer = pool.ࡳ;
+		Dictionary<string, object> outer = pool.context;
 		if (msg != null && msg.Length > 0)
-			pool.ࡳ = Params(msg);
+			pool.context = Params(msg);
 		string result = Strings.GetComplateString(text, '`', '`', pool);
-		pool.ࡳ = outer;
+		pool.context = outer;
 		return result;
 	}
 }

@@ -33,7 +33,7 @@ public class NationalDayItem : GridItem
             this.rankLabel.gameObject.SetActive(false);
         }
 
-        UIParamsPool.qpt.Declare("Player_LV", rankerData.level);
+        UIParamsPool.Instance.Declare("Player_LV", rankerData.level);
         this.levelLabel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133, new string[0]), new object[0]);
 
         this.nameLabel.text = rankerData.name;

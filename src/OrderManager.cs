@@ -334,8 +334,8 @@ public class OrderManager
                 if (double.TryParse(msg.price, out price))
                 { 
                     _prices = new Price[1];
-                    _prices[0] = new Price(GRoot.avs.m_UseCurrency, price);
-                    currencyTag = 1 << (int)GRoot.avs.m_UseCurrency;
+                    _prices[0] = new Price(GRoot.Instance.m_UseCurrency, price);
+                    currencyTag = 1 << (int)GRoot.Instance.m_UseCurrency;
                 }
             }
     
@@ -354,7 +354,7 @@ public class OrderManager
         /// </summary>
         public bool ShouldShowPrice(Currency cur)
         {
-            int flag = 1 << (int)GRoot.avs.m_UseCurrency;
+            int flag = 1 << (int)GRoot.Instance.m_UseCurrency;
             //当前设置使用货币 对应价格 该货币 不在货币标志位内  或  物品本身 不包含该货币价格 则不显示
             return (currencyTag & (1 << (int)cur) & flag) == 0 ? false : true;
         }
@@ -777,7 +777,7 @@ public class OrderManager
         if (msg.errCode == 0)
         {
             string targetChannel = SDKManager.CurrentChannel.ToString();
-            int filter = 1 << (int)GRoot.avs.m_UseCurrency;
+            int filter = 1 << (int)GRoot.Instance.m_UseCurrency;
             for (int i = 0; i < msg.productsCount; i++)
             {
                 com.elvitix.mo.message.ProductInfo productMsg = msg.products[i];

@@ -220,7 +220,7 @@ public class RealTimeGrid : MonoBehaviour
 
     // How the grid's rows are bound to its content filter, as set by the window that owns it.
     public enum AutoBinding { None, BelongToFilter }
-    public AutoBinding ࡢ { get; set; }
+    public AutoBinding BindingMode { get; set; }
 
     /// <summary>
     /// 重排数据

@@ -31,7 +31,7 @@ using ElviTix;
                         // This stores the receive time, truncated to whole seconds; the clock
                         // getters add the real time elapsed since then.
                         ticks = (long)(Time.realtimeSinceStartup);
-			            GRoot.avs.isFirstFrame = true;
+			            GRoot.Instance.isFirstFrame = true;
                     }
                     break;
 

@@ -29,7 +29,7 @@ public class SCReviveHandler : IPacketHandler
             WorldBoss boss = SociatyManager.instance.player_sociaty_member.guild_beast.Boss;
             if (boss != null)
             {
-                boss.pgx = msg.ReviveCount;
+                boss.reviveCount = msg.ReviveCount;
             }
             if (SocialBossBattleCtrl.GetSocialBattleInstance() != null)
             {

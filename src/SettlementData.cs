@@ -114,7 +114,7 @@ public class SettlementData : IData
         private int dropCount;
         private bool[] starArray = new bool[3];
         public int heroExp;
-        public bool ࣇ;
+        public bool firstClear;
         public int bagItemCount;
         public int levelUpCount;
         public int stars;
@@ -190,7 +190,7 @@ public class SettlementData : IData
 			
 			finish = false;
 			dropCount = 0;
-			ࣇ = false;
+			firstClear = false;
 			
 		    for(int i=0;i<3;i++)
         	{

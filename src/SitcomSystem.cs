@@ -422,7 +422,7 @@ public class SitcomSystem
 
         // Rerun waits until end of frame so objects destroyed by EndSitcom are gone before the
         // script builds new ones.
-        GRoot.avs.StartCoroutine(reRunScript(sitcomPath));
+        GRoot.Instance.StartCoroutine(reRunScript(sitcomPath));
     }
 
     private IEnumerator reRunScript(string script)
@@ -625,7 +625,7 @@ public class SitcomSystem
             return false;
         }
 
-        if (DataManager.Instance.fbData.moy)
+        if (DataManager.Instance.fbData.skipBattleSitcom)
         {
             return false;
         }

@@ -307,7 +307,7 @@ public struct SkillMsg {
                 return Strings.LookUpDictionary(nax.ࡗ, new string[0]);
             }
             if (skillBase != null) {
-                UIParamsPool.qpt.Declare("skill_cost", skillBase.costEnergy);
+                UIParamsPool.Instance.Declare("skill_cost", skillBase.costEnergy);
                 string text = Strings.LookUpDictionary(240100, new string[0]);
                 return Strings.DefaultComplateStr(text, new object[0]);
             }
@@ -420,34 +420,34 @@ public struct SkillMsg {
     /// </summary>
     public void DeclareUIParam() {
         ActorData actor = HeroManager.GetInstance().GetUnlockedActor(nat);
-        UIParamsPool.qpt.Declare("askill_id", askillId);
-        UIParamsPool.qpt.Declare("skill_id", ࡰ);
-        UIParamsPool.qpt.Declare("skill_lv", nau);
-        UIParamsPool.qpt.Declare("skill_slot", skillSlot);
-        UIParamsPool.qpt.Declare("skill_actualLv", actualLv);
-        UIParamsPool.qpt.Declare("skill_type", (ࡦ != null) ? ࡦ.HeroSkillType : 0);
-        UIParamsPool.qpt.Declare("hero_lv", heroLv);
-        UIParamsPool.qpt.Declare("skill_maxLv", (ࡦ != null) ? ࡦ.lvmax : 0);
-        UIParamsPool.qpt.Declare("used_point", UpgradeManager.UsedSkillPoint(actor));
-        UIParamsPool.qpt.Declare("required_point", (ࡦ != null) ? ࡦ.SkillPoints : 0);
+        UIParamsPool.Instance.Declare("askill_id", askillId);
+        UIParamsPool.Instance.Declare("skill_id", ࡰ);
+        UIParamsPool.Instance.Declare("skill_lv", nau);
+        UIParamsPool.Instance.Declare("skill_slot", skillSlot);
+        UIParamsPool.Instance.Declare("skill_actualLv", actualLv);
+        UIParamsPool.Instance.Declare("skill_type", (ࡦ != null) ? ࡦ.HeroSkillType : 0);
+        UIParamsPool.Instance.Declare("hero_lv", heroLv);
+        UIParamsPool.Instance.Declare("skill_maxLv", (ࡦ != null) ? ࡦ.lvmax : 0);
+        UIParamsPool.Instance.Declare("used_point", UpgradeManager.UsedSkillPoint(actor));
+        UIParamsPool.Instance.Declare("required_point", (ࡦ != null) ? ࡦ.SkillPoints : 0);
 
         SkillMsg prevSkill = ࢵ;
         // The value is 1 only when a prerequisite exists and its learned level is below its max
         // level.
-        UIParamsPool.qpt.Declare("prev_locked", (prevSkill.ࡰ <= 0 || prevSkill.nav >= prevSkill.naz) ? 0 : 1);
+        UIParamsPool.Instance.Declare("prev_locked", (prevSkill.ࡰ <= 0 || prevSkill.nav >= prevSkill.naz) ? 0 : 1);
         if (prevSkill.ࡰ > 0) {
-            UIParamsPool.qpt.Declare("prev_skill", prevSkill.ࠐ);
+            UIParamsPool.Instance.Declare("prev_skill", prevSkill.ࠐ);
         }
         else {
-            UIParamsPool.qpt.Declare("prev_skill", 0);
+            UIParamsPool.Instance.Declare("prev_skill", 0);
         }
 
         SkillMsg mutexSkill = nbd;
         if (mutexSkill.ࡰ > 0) {
-            UIParamsPool.qpt.Declare("mutex_skill", mutexSkill.ࠐ);
+            UIParamsPool.Instance.Declare("mutex_skill", mutexSkill.ࠐ);
         }
         else {
-            UIParamsPool.qpt.Declare("mutex_skill", 0);
+            UIParamsPool.Instance.Declare("mutex_skill", 0);
         }
     }
 

@@ -670,7 +670,7 @@ public partial class TipView : MonoBehaviour
         {
             // Named views are resolved here once. Views whose name was already set through
             // ChangeName skip this, because bDirectName is true.
-            ChangeName(Strings.GetComplateString(m_TipName, '`', '`', UIParamsPool.qpt));
+            ChangeName(Strings.GetComplateString(m_TipName, '`', '`', UIParamsPool.Instance));
         }
         else if (!bDirectName)
         {

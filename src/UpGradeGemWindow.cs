@@ -80,7 +80,7 @@ public class UpGradeGemWindow : WindowActor
     List<int> titleList = new List<int>();//存储title类型列表
 
     private int lastCompountLv;
-    private effectMethod efc = effectMethod.none;
+    private effectMethod curEffectMethod = effectMethod.none;
 
     private int curRealtimeGridIndex = -1;
     public int CurrentGridIndex { get { return curRealtimeGridIndex; } set { curRealtimeGridIndex = value; } }
@@ -478,7 +478,7 @@ public class UpGradeGemWindow : WindowActor
 
         //aniPlay
 
-        switch (efc)
+        switch (curEffectMethod)
         {
             case effectMethod.leftMethod:
                 tweenCtrl.Play((SampleStrFilter)"left", new TweenCtrl.PlayMode[1]);
@@ -495,7 +495,7 @@ public class UpGradeGemWindow : WindowActor
         }
         // The effect is cleared after it plays once, so a later bag change with no new ChooseGem
         // plays nothing.
-        efc = effectMethod.none;
+        curEffectMethod = effectMethod.none;
 
         //anitotal
         while (tweenCtrl.isPlaying)
@@ -761,7 +761,7 @@ public class UpGradeGemWindow : WindowActor
             alternativeGem.text = alternativeGemCount + "/[ffc900]" + needCount;
             alternativeGems = BagData.instance.RandomItems(tepAlterGems, gemFilter, needCount);
             compoundCount.text = "[ffc900]" + compoundTimes.ToString();
-            efc = effectMethod.rightMethod; 
+            curEffectMethod = effectMethod.rightMethod; 
         }
         else if (firstGemCount -needCount >= 0)   //主材料数量足够,需求宝石得位置应该放置在动画左侧第一位
         {
@@ -773,7 +773,7 @@ public class UpGradeGemWindow : WindowActor
             alternativeGem.text = alternativeGemCount + "/0";
             alternativeGems = null;
             compoundCount.text = "[1fdf0e]"+compoundTimes.ToString();
-            efc = effectMethod.leftMethod;
+            curEffectMethod = effectMethod.leftMethod;
 
         }
         else
@@ -788,7 +788,7 @@ public class UpGradeGemWindow : WindowActor
             alternativeGems = BagData.instance.RandomItems(tepAlterGems, gemFilter, fillCount);
             alternativeGem.text = alternativeGemCount + "/[ffc900]" + alternativeGems.Length;
             compoundCount.text = "[ffc900]" + compoundTimes.ToString(); ;
-            efc = effectMethod.doubleMethod;  
+            curEffectMethod = effectMethod.doubleMethod;  
         }
 
 

@@ -488,7 +488,7 @@ namespace Program.Tests
             MainCity.LogInAgain();
             MainCity.Run(() => false, 100);
             Assert.False(MainCity.IsOpen("GuideWindow"));
-            Assert.Equal(account.Player.GuideStep, GuideSystem.Instance.muc);
+            Assert.Equal(account.Player.GuideStep, GuideSystem.Instance.GuideProgress);
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace Program.Tests
             // campaign, whose click goes on to the map; the player goes back to the city.
             Assert.True(WaitFor("GuideWindow", 3000), "the guide did not open; windows: " + Do("windows"));
             // the guide looks for its control every half second of real time before it shows the finger
-            Assert.True(Run(() => GuideSystem.Instance.mue, 3000), "the guide's finger did not show");
+            Assert.True(Run(() => GuideSystem.Instance.DetectFlag, 3000), "the guide's finger did not show");
             Click("MainWindow/m_Town/Campaign");
             Assert.True(WaitFor("FightFBWindow", 600), "no map; windows: " + Do("windows"));
             Assert.True(Run(() => !IsOpen("GuideWindow"), 100), "the guide stays");

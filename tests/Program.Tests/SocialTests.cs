@@ -1160,7 +1160,7 @@ namespace Program.Tests
             ChatData chat = new ChatData();
             chat.init();
             List<ChatData.Message.Msg> told = new List<ChatData.Message.Msg>();
-            chat.agp += (id, data) => told.Add((ChatData.Message.Msg)id);
+            chat.onChange += (id, data) => told.Add((ChatData.Message.Msg)id);
 
             // A private message from a stranger makes a contacter with one unread message.
             chat.addMessage(new ChatData.Message { chatType = ChatData.ChatType.Private, roleId = 7, content = "a" });
@@ -1191,8 +1191,8 @@ namespace Program.Tests
             Assert.Equal(0, chat.getMailCount());
 
             // Energy stays within 0 and 100 and each change is told.
-            chat.ࠆ -= 150;
-            Assert.Equal(0f, chat.ࠆ);
+            chat.energy -= 150;
+            Assert.Equal(0f, chat.energy);
             Assert.Equal(ChatData.Message.Msg.eMsgMyCD, told[told.Count - 1]);
         }
     }

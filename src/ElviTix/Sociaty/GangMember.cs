@@ -125,7 +125,7 @@ namespace ElviTix.Sociaty {
         public bool isOnline { get { return online; } }
         public bool isOnLine { get { return online; } }
         public bool bIsOnline { get { return online; } }
-        public JDateTime pfp { get { return m_last_logout_time; } }
+        public JDateTime lastLogoutTime { get { return m_last_logout_time; } }
         public SociatyGang myGang { get { return m_gang; } }
         public SociatyGang sociatyInfo { get { return m_gang; } }
         public string gangName { get { return m_gang != null ? m_gang.Name : string.Empty; } }

@@ -53,12 +53,11 @@ namespace ElviTix.Sociaty
         public int teamLevel { get { return m_rankId; } }
         /// <summary>Milliseconds of the player's last death, when a paid revive starts to count.</summary>
         private long m_lastDiedTime;
-        public long pgv { get { return m_lastDiedTime; } set { m_lastDiedTime = value; } }
-        public DateTime phb { get { return JDateTime.MillisecondsToLocalTime(m_lastDiedTime); } }
-        public DateTime last_revive_time { get { return phb; } }
+        public long lastDiedTime { get { return m_lastDiedTime; } set { m_lastDiedTime = value; } }
+        public DateTime last_revive_time { get { return JDateTime.MillisecondsToLocalTime(m_lastDiedTime); } }
         /// <summary>How often the player revived: the index into the revive prices.</summary>
         private int m_reviveCount;
-        public int pgx { get { return m_reviveCount; } set { m_reviveCount = value; } }
+        public int reviveCount { get { return m_reviveCount; } set { m_reviveCount = value; } }
         public int next_comsume_index { get { return m_reviveCount; } }
         /// <summary>Set, the battle window only tells the fight is over and shows its summary.</summary>
         public bool m_InitFlag;

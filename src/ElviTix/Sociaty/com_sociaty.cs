@@ -682,7 +682,7 @@ namespace ElviTix.Sociaty{
 				// Only the local player's entry updates the boss field; every attacked player
 				// known in the attack map is collected, and unknown ids are skipped.
 				if( msg.PidsList[ i ] == PlayerManager.GetInstance().mid  && Boss != null ) {
-					Boss.pgv = msg.AtkTime;
+					Boss.lastDiedTime = msg.AtkTime;
 				}
 				
 				PlayerAttackInfo info = null;
@@ -701,9 +701,9 @@ namespace ElviTix.Sociaty{
                 boss = new WorldBoss();
 			}
 			
-			boss.pgx = msg.myInfo.Pid;
+			boss.reviveCount = msg.myInfo.Pid;
 			boss.times = msg.myInfo.ReviveCount;
-			boss.pgv = msg.myInfo.CanAddAtkTime;
+			boss.lastDiedTime = msg.myInfo.CanAddAtkTime;
 			boss.amount = msg.myInfo.AddAtkCount;
 			boss.m_beginTime = msg.endTime;
 			
@@ -785,11 +785,11 @@ namespace ElviTix.Sociaty{
 			// Within the configured window since the boss time, a paid revive is requested; if the
 			// player lacks enough of that currency, the shop opens for the shortfall and nothing
 			// is sent. For example, with a cost of 50 and 30 held, the shop is asked for 20.
-			if( ( MoDateUtil.worldTime - boss.phb ).TotalMilliseconds <= SocialBossBattleCtrl.RebornTimeCost ){
+			if( ( MoDateUtil.worldTime - boss.last_revive_time ).TotalMilliseconds <= SocialBossBattleCtrl.RebornTimeCost ){
 				packet.Type = 1;
 				// The config index is clamped into the cost array, so an out-of-range value uses
 				// the first or last price instead of throwing.
-				int index = Mathf.Clamp( SociatyManager.Instance.myGang.machinebeast.Boss.pgx, 0, SocialBossBattleCtrl.ReliveCostList.Length-1 );
+				int index = Mathf.Clamp( SociatyManager.Instance.myGang.machinebeast.Boss.reviveCount, 0, SocialBossBattleCtrl.ReliveCostList.Length-1 );
 				if( PlayerManager.GetInstance().PlayerRealMoney < SocialBossBattleCtrl.ReliveCostList[index] ){
 					PropShopWindow.BuyDiamond(SocialBossBattleCtrl.ReliveCostList[index] - (int)PlayerManager.GetInstance().PlayerRealMoney);
 					return;			
