@@ -53,7 +53,7 @@ public class AIExtraEffect : MonoBehaviour
         try 
         {
             mtarget = x;
-            for (int i = 0; i < AIarray.rci; i++)
+            for (int i = 0; i < AIarray.Count; i++)
             {
                 JObject obj = (JObject)AIarray[i];
                 int Id = int.Parse(obj["id"].ToString());

@@ -8,7 +8,6 @@ using UnityEngine;
 public class ArenaLineUpWindow : WindowActor
 {
     public const string NAME = "ArenaLineUpWindow";
-    public const string ࢥ = NAME;
     public static ArenaLineUpWindow mInstance;
     public static ArenaLineUpWindow LinEnterWindow { get { return mInstance; } }
 

@@ -155,7 +155,7 @@ public class ArenaPlayoffChooseWindow : WindowActor
 				ArenaRobot arr = TableManager.GetInstance().GetData<ArenaRobot>(arenaRobotID);
 				// A row with no package entries is only logged, and in that case the enemy display
 				// is never filled in.
-				if(arr.pkg.rci <= 0)
+				if(arr.pkg.Count <= 0)
 				{
 					LogManager.GetInstance().LogWarning("arenaRobot cannot find the id:" + arenaRobotID,LogManager.ModuleFilter.Arena);
 				}

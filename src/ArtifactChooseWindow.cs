@@ -240,7 +240,7 @@ public class ArtifactChooseWindow : WindowActor
                         // matching flag and the pet still exists.
                         if (myRole != null && ArenaProcessManager.instance.HasAnyFlag(myRole.OPFLAG_ARTIFACTRESULT) && petData != null)
                         {
-                            ArenaLineUpWindow arenaLineUpWindow = WindowManager.Instance.findWindow(ArenaLineUpWindow.ࢥ) as ArenaLineUpWindow;
+                            ArenaLineUpWindow arenaLineUpWindow = WindowManager.Instance.findWindow(ArenaLineUpWindow.NAME) as ArenaLineUpWindow;
                             if (null != arenaLineUpWindow)
                             {
                                 GHelper.setSprite(arenaLineUpWindow.m_SprMyArtifact, petData.iconId);

@@ -235,7 +235,7 @@ public class BiographyRandomShow : MonoBehaviour {
                     }
                     if (show_effect)
                     {
-                        m_RollEffect[i].quz = passed_rate;
+                        m_RollEffect[i].value = passed_rate;
                     }
                     // Speed falls as the spin progresses but never below 0.3 of full speed.
                     float addSpeedFactor = Mathf.Max(m_RollEffect_rate_endTime, 1.0f - passed_rate);

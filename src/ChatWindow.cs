@@ -74,15 +74,7 @@ public class ChatWindow : WindowActor
 			return NAME;
 		}
 	}
-	public const string ࡱ = NAME;
 	public static ChatData.ChatType mShowTabType
-	{
-		set
-		{
-			qgj = value;
-		}
-	}
-	public static ChatData.ChatType qgj
 	{
 		set
 		{
@@ -351,7 +343,7 @@ public class ChatWindow : WindowActor
 		_msg.content = _str;
 		_msg.roleId = mContacterId;
 		_msg.pictureIndex = (int)PlayerManager.GetInstance().PlayerLevel;
-		_msg.level = PlayerManager.GetInstance().mxk;
+		_msg.level = PlayerManager.GetInstance().PlayerLevel;
 		_msg.name = PlayerManager.GetInstance().PlayerName;
 
 		// Added locally before the network send, so the sender sees the message at once.

@@ -201,13 +201,9 @@ public class CittaData
     /// </summary>
     public CittaBase Row { get { return TableManager.GetInstance().GetData<CittaBase>(m_id); } }
     public int[] itemIds { get { return Row.itemid; } }
-    public int[] mtb { get { return Row.itemid; } }
     public int[] itemNum { get { return Row.itemnum; } }
-    public int[] ࡖ { get { return Row.itemnum; } }
     public int coin { get { return Row.coin; } }
-    public int ࠅ { get { return Row.coin; } }
     public int nextLevelCitta { get { return Row.exp; } }
-    public int msx { get { return Row.exp; } }
     public int[] breakItemIds { get { return Row.book; } }
     public int[] breakItemNum { get { return Row.book_num; } }
     public int breakCoin { get { return Row.grade_coin; } }

@@ -63,7 +63,7 @@ public class ContactsView : MonoBehaviour
 		_obj.transform.localPosition = Vector3.zero;
 		_obj.transform.localScale = Vector3.one;
 		FriendItem _item = _obj.GetComponent<FriendItem>();
-		_item.ࡍ = _p;
+		_item.Contacter = _p;
 		_obj.SetActive(true);
 	}
 
@@ -99,7 +99,7 @@ public class ContactsView : MonoBehaviour
 		FriendItem[] _items = mainTable.GetComponentsInChildren<FriendItem>(true);
 		for (int _i = 0; _i < _items.Length; _i++)
 		{
-			if (_items[_i].ࡍ.id == _data.id) // 如果已经存在，切换到对应的_parent下面
+			if (_items[_i].Contacter.id == _data.id) // 如果已经存在，切换到对应的_parent下面
 			{
 				FriendItem _item = _items[_i];
 				if (_item.transform.parent != _parent)
@@ -122,7 +122,7 @@ public class ContactsView : MonoBehaviour
 		FriendItem[] _items = mainTable.GetComponentsInChildren<FriendItem>(true);
 		for (int _i = 0; _i < _items.Length; _i++)
 		{
-			if (_items[_i].ࡍ.id == _data.id)
+			if (_items[_i].Contacter.id == _data.id)
 			{
 				Transform _parent = _items[_i].transform.parent;
 				GameObject.Destroy(_items[_i].gameObject);

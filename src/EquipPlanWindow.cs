@@ -221,7 +221,7 @@ public class EquipPlanWindow:WindowActor
 		for(int page=0;page<eqp.Length;++page)
 		{
 			JArray groups = eqp[page];
-			int groupCount = groups.rci;
+			int groupCount = groups.Count;
 			int ownedCount = 0;
 			int totalCount = 0;
 			for(int groupIndex=0;groupIndex<groupCount;++groupIndex)

@@ -26,7 +26,7 @@ public class ExpressionItem : GridItem {
 
     void OnItemClick( GameObject go )
     {
-        var cw = WindowManager.Instance.findWindow(ChatWindow.ࡱ) as ChatWindow;
+        var cw = WindowManager.Instance.findWindow(ChatWindow.NAME) as ChatWindow;
         if (cw != null)
         {
             cw.mInput.addExpression(data.ࡋ);

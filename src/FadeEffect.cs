@@ -12,7 +12,6 @@ public class FadeEffect : MonoBehaviour
     /// </summary>
     public float value = 0;
     public float alpha { get { return value; } set { this.value = value; } }
-    public float quz { get { return value; } set { this.value = value; } }
     public float percentFactor { get { return value; } set { this.value = value; } }
     public float Factor { get { return value; } set { this.value = value; } }
     private float m_OldValue = 0;

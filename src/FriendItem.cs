@@ -31,14 +31,6 @@ public class FriendItem : MonoBehaviour {
 			return contacter;
 		}
 	}
-	public ChatData.Contacter ࡍ{
-		set{
-			Contacter = value;
-		}
-		get{
-			return contacter;
-		}
-	}
 
 	// Use this for initialization
 	void Start () {
@@ -69,13 +61,13 @@ public class FriendItem : MonoBehaviour {
 		// Contacts flagged by this field never open a private chat.
 		if (contacter.isBlack)
 			return;
-		var cw = WindowManager.Instance.findWindow(ChatWindow.ࡱ) as ChatWindow;
+		var cw = WindowManager.Instance.findWindow(ChatWindow.NAME) as ChatWindow;
 		cw.switchChat (ChatData.ChatType.Private, contacter);
 	}
 
 	void onMenuBtClick(GameObject go)
 	{
-		var cw = WindowManager.Instance.findWindow(ChatWindow.ࡱ) as ChatWindow;
+		var cw = WindowManager.Instance.findWindow(ChatWindow.NAME) as ChatWindow;
 		cw.showContacterMenu (contacter, go.transform.position);
 	}
 

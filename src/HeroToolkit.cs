@@ -79,11 +79,11 @@ public class HeroToolkit
     }
     else
     {
-      ret = new HeroAttValue[data.Column14.rci];
+      ret = new HeroAttValue[data.Column14.Count];
       // Binds "lv" on the shared expression builder before any formula is built, so every formula
       // row of this citta sees the decoded level.
       Strings.DisplayNamespace.declare("lv", (object) lv, false);
-      for (int i = 0; i < data.Column14.rci; ++i)
+      for (int i = 0; i < data.Column14.Count; ++i)
       {
         try
         {
@@ -1302,9 +1302,9 @@ public class HeroToolkit
       // raise the tip.
       int citta = act.mnHeroID * 10 + num2 + 1;
       int num13 = TableManager.GetInstance().GetData<CittaBase>(citta) != null ? 1 : 0;
-      // Reaching the threshold msx selects the break costs. Below it, the upgrade costs apply
+      // Reaching the threshold nextLevelCitta selects the break costs. Below it, the upgrade costs apply
       // instead.
-      if (num1 >= cittaData.msx && num13 != 0)
+      if (num1 >= cittaData.nextLevelCitta && num13 != 0)
       {
         int[] breakItems = cittaData.breakItemIds;
         int[] breakCounts = cittaData.breakItemNum;
@@ -1321,10 +1321,10 @@ public class HeroToolkit
         bool flag2 = num15 != 0;
         TipManager.SetTip("Hero." + act.mnHeroID.ToString() + ".Citta", flag2);
       }
-      else if (num1 < cittaData.msx)
+      else if (num1 < cittaData.nextLevelCitta)
       {
-        int[] upItems = cittaData.mtb;
-        int[] upCounts = cittaData.ࡖ;
+        int[] upItems = cittaData.itemIds;
+        int[] upCounts = cittaData.itemNum;
         int num17 = (int) PlayerManager.GetInstance().PlayerGold;
         int num18 = 1;
         for (int index = 0; index < upItems.Length; ++index)
@@ -1333,7 +1333,7 @@ public class HeroToolkit
           if (num19 < upCounts[index])
             num18 = 0;
         }
-        if (num17 < cittaData.ࠅ)
+        if (num17 < cittaData.coin)
           num18 = 0;
         bool flag3 = num18 != 0;
         TipManager.SetTip("Hero." + act.mnHeroID.ToString() + ".Citta", flag3);

@@ -38,7 +38,7 @@ public class ItemDetailPopup : WindowActor
 
         if (resize != null)
         {
-            resize.ࢉ = true;
+            resize.Dirty = true;
         }
     }
 

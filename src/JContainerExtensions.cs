@@ -11,10 +11,4 @@ public static class JContainerExtensions
     {
         return ((IList<JToken>)container)[index];
     }
-
-    // rci: the number of items of a JSON list, as callers size arrays and bound loops with it.
-    extension(JArray array)
-    {
-        public int rci { get { return array.Count; } }
-    }
 }

@@ -87,7 +87,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			this.memberGrid.SetDefaultCompare(true);
 			this.memberGrid.Reposition(false, false);
 		}
-		this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.Instance.myGang.joinLevel.ToString();
+		this.levelInput.value = ElviTix.Sociaty.SociatyManager.Instance.myGang.joinLevel.ToString();
 		if (this.verifyToggle)
 		{
 			this.verifyToggle.rho = (ElviTix.Sociaty.SociatyManager.Instance.myGang.JoinType == 1);
@@ -159,7 +159,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 				MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
 				return;
 			}
-			this.levelInput.ࠑ = ElviTix.Sociaty.SociatyManager.Instance.myGang.JoinType.ToString();
+			this.levelInput.value = ElviTix.Sociaty.SociatyManager.Instance.myGang.JoinType.ToString();
 			this.setPanel.gameObject.SetActive(true);
 		}
 	}
@@ -167,7 +167,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 	void SaveLVSet_Click(UnityEngine.GameObject go)
 	{
 		int num;
-		if (!int.TryParse(this.levelInput.ࠑ, out num))
+		if (!int.TryParse(this.levelInput.value, out num))
 		{
 			return;
 		}

@@ -27,7 +27,6 @@ public class MobileInput : MonoBehaviour
 	// Under the names callers use: the text, the filter it passes through, the submit listeners.
 	public string inputValue { get { return value; } set { this.value = value; } }
 	public string Value { get { return value; } set { this.value = value; } }
-	public string ࠑ { get { return value; } set { this.value = value; } }
 	public string text { get { return value; } set { this.value = value; } }
 	public string msg { get { return value; } set { this.value = value; } }
 	public string mInput { get { return value; } set { this.value = value; } }

@@ -480,8 +480,8 @@ public struct SkillMsg {
     public static SkillMsg[] DeserializeJson(string json) {
         try {
             JArray array = (JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(json);
-            SkillMsg[] result = new SkillMsg[array.rci];
-            for (int i = 0; i < array.rci; i++) {
+            SkillMsg[] result = new SkillMsg[array.Count];
+            for (int i = 0; i < array.Count; i++) {
                 JToken token = array.GetItem(i);
                 SkillMsg msg;
                 msg.heroId = token.Value<int>("heroId");

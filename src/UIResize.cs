@@ -64,7 +64,6 @@ public class UIResize : MonoBehaviour
 	public bool needUpdate { set { Dirty = value; } }
 	public bool m_Reposition { set { Dirty = value; } }
 	public bool ForceResize { set { Dirty = value; } }
-	public bool ࢉ { set { Dirty = value; } }
 	public bool m_Relayout { set { Dirty = value; } }
 
 	public Bounds bounds
