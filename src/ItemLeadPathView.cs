@@ -47,7 +47,7 @@ public class ItemLeadPathView : GridItem
             lockLabel.gameObject.SetActive(!result);
             if (!result)
             {
-                lockLabel.text = Executor.qpe;
+                lockLabel.text = Executor.lockedText;
             }
         }
     }

@@ -133,7 +133,7 @@ public class ItemPathWindow : WindowActor
         public string title { get { return valid ? MainToolkit.LookUpDictionary(path.Title) : string.Empty; } }
         public string description { get { return valid ? MainToolkit.LookUpDictionary(path.Description) : string.Empty; } }
         public string iconName { get { return "itemget.path_" + (int)mActionType; } }
-        public string qpe { get { return MainToolkit.LookUpDictionary(240090); } }
+        public string lockedText { get { return MainToolkit.LookUpDictionary(240090); } }
 
         public static void ExecutePath(LeadPathExecutor exec, WindowActor.JumpType jump)
         {
