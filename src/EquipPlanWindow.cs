@@ -597,7 +597,7 @@ public class EquipPlanWindow:WindowActor
 					{
 						continue;
 					}
-					// Paths are deduplicated on action in the high 16 bits and the executor's ࡑ in
+					// Paths are deduplicated on action in the high 16 bits and the executor's targetId in
 					// the low bits. The ingredient paths added first take precedence.
 					if(bothasharray.Add(((int)executor.mActionType<<16)|executor.targetId))
 					{

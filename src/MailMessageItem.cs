@@ -9,7 +9,7 @@ using UModule;
 using UModule.Net;
 
 /// <summary>
-/// A mail entry whose height grows with its text and rewards; init lays it out from gxo.
+/// A mail entry whose height grows with its text and rewards; init lays it out from mMail.
 /// </summary>
 public class MailMessageItem : MessageItem {
 
@@ -76,7 +76,7 @@ public class MailMessageItem : MessageItem {
             receiveBt.gameObject.SetActive(false);
         }
 
-        // gxp holds the whole item height from here on, and is used to place the bottom anchor.
+        // mHeight holds the whole item height from here on, and is used to place the bottom anchor.
         bgWidget.height = mHeight = value;
 
         var v3 = bottomTrans.localPosition;
