@@ -999,13 +999,13 @@ namespace GameServer
             List<int> questions = Quiz();
             long times = account.Currency((int)PlayerAttType.player_answered_times);
             int answered = (int)(times & 0xffff);
-            if (answered >= questions.Count || questions[answered] != asked.ࡨ)
+            if (answered >= questions.Count || questions[answered] != asked.Id)
             {
                 ret.SetRetCode(Refused);
                 request.Reply(ret);
                 return;
             }
-            bool right = Tables.Get<ActivityQuestion>(asked.ࡨ).Ans[0] == asked.nbf;
+            bool right = Tables.Get<ActivityQuestion>(asked.Id).Ans[0] == asked.Answer;
             account.Currencies[(int)PlayerAttType.player_answered_times] = times + 1 + (right ? 1 << 16 : 0);
             Reward reward = new Reward(account);
             reward.Att(PlayerAttType.player_answered_times);

@@ -109,12 +109,12 @@ namespace GameServer
             CSTakeActivity asked = request.Message<CSTakeActivity>();
             SCTakeActivity ret = Request.New<SCTakeActivity>(MessageID.SCTakeActivity);
             Account account = request.Account;
-            ActivityCfg activity = Tables.Get<ActivityCfg>(asked.nbk);
+            ActivityCfg activity = Tables.Get<ActivityCfg>(asked.ActID);
             ActivityGroup group = activity == null ? null : GroupOf(activity.ID);
-            ret.ActID = asked.nbk;
+            ret.ActID = asked.ActID;
             int used = group == null ? 0 : Uses(account, group);
             bool repeat = activity != null && activity.TypeCode / 100 == (int)ActivityType.repeatBehaviour;
-            if (group == null || (repeat ? !InTimeRange(group, asked.nbl) || (used & (1 << asked.nbl)) != 0 : group.LimitCounts[0] != 0 && used >= group.LimitCounts[0]))
+            if (group == null || (repeat ? !InTimeRange(group, asked.TakeTime) || (used & (1 << asked.TakeTime)) != 0 : group.LimitCounts[0] != 0 && used >= group.LimitCounts[0]))
             {
                 ret.RetCode = Refused;
                 request.Reply(ret);
@@ -138,7 +138,7 @@ namespace GameServer
                 }
             }
             Give(reward, activity.Reward);
-            account.ActivityUses[group.ID] = repeat ? used | (1 << asked.nbl) : used + 1;
+            account.ActivityUses[group.ID] = repeat ? used | (1 << asked.TakeTime) : used + 1;
             ret.Reward = reward.Message;
             ret.RetCode = 0;
             request.Reply(ret);

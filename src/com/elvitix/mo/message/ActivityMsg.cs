@@ -82,17 +82,17 @@ namespace com.elvitix.mo.message {
     public class CSSignIn : PacketDistributed {
         public CSSignIn() {
         }
-        public const int ࡧ = 1;
-        public const int ࢰ = 2;
+        public const int StartFieldNumber = 1;
+        public const int StateFieldNumber = 2;
         private bool hasStart;
         private int start;
-        public bool nbg {
+        public bool HasStart {
             get {
                 return hasStart;
             }
         }
-        public int day { get { return nbh; } set { nbh = value; } }
-        public int nbh {
+        public int day { get { return Start; } set { Start = value; } }
+        public int Start {
             get {
                 return start;
             }
@@ -106,13 +106,13 @@ namespace com.elvitix.mo.message {
         }
         private bool hasState;
         private int state;
-        public bool nbi {
+        public bool HasState {
             get {
                 return hasState;
             }
         }
-        public int bAllDay { get { return ࢽ; } set { ࢽ = value; } }
-        public int ࢽ {
+        public int bAllDay { get { return State; } set { State = value; } }
+        public int State {
             get {
                 return state;
             }
@@ -134,22 +134,22 @@ namespace com.elvitix.mo.message {
             if (size != -1)return size;
 
             size = 0;
-            if (nbg) {
-                size += CodedOutputStream.ComputeInt32Size(1, nbh);
+            if (HasStart) {
+                size += CodedOutputStream.ComputeInt32Size(1, Start);
             }
-            if (nbi) {
-                size += CodedOutputStream.ComputeInt32Size(2, ࢽ);
+            if (HasState) {
+                size += CodedOutputStream.ComputeInt32Size(2, State);
             }
             memoizedSerializedSize = size;
             return size;
         }
         public override void WriteTo(CodedOutputStream output) {
             int size = SerializedSize();
-            if (nbg) {
-                output.WriteInt32(1, nbh);
+            if (HasStart) {
+                output.WriteInt32(1, Start);
             }
-            if (nbi) {
-                output.WriteInt32(2, ࢽ);
+            if (HasState) {
+                output.WriteInt32(2, State);
             }
         }
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
@@ -162,11 +162,11 @@ namespace com.elvitix.mo.message {
                     }
                     // Tag 8 is field 1 as a varint, (1 << 3) | 0. Tag 16 is field 2.
                     case 8: {
-                        other.nbh = input.ReadInt32();
+                        other.Start = input.ReadInt32();
                         break;
                     }
                     case 16: {
-                        other.ࢽ = input.ReadInt32();
+                        other.State = input.ReadInt32();
                         break;
                     }
                 }
@@ -183,18 +183,17 @@ namespace com.elvitix.mo.message {
     public class SCDoExercise : PacketDistributed {
         public SCDoExercise() {
         }
-        public const int ࡥ = 1;
-        public const int bfk = 2;
-        public const int ࠅ = 3;
+        public const int RetCodeFieldNumber = 1;
+        public const int ExtraRewardFieldNumber = 2;
+        public const int RewardFieldNumber = 3;
         private bool hasRetCode;
         private int retCode;
-        public bool nbm {
+        public bool HasRetCode {
             get {
                 return hasRetCode;
             }
         }
-        public int RetCode { get { return ࡨ; } }
-        public int ࡨ {
+        public int RetCode {
             get {
                 return retCode;
             }
@@ -208,12 +207,12 @@ namespace com.elvitix.mo.message {
         }
         private bool hasExtraReward;
         private int extraReward;
-        public bool ࠂ {
+        public bool HasExtraReward {
             get {
                 return hasExtraReward;
             }
         }
-        public int nbn {
+        public int ExtraReward {
             get {
                 return extraReward;
             }
@@ -227,13 +226,13 @@ namespace com.elvitix.mo.message {
         }
         private bool hasReward;
         private RewardMsg reward = new RewardMsg();
-        public bool nbo {
+        public bool HasReward {
             get {
                 return hasReward;
             }
         }
-        public RewardMsg Rewards { get { return ࢂ; } }
-        public RewardMsg ࢂ {
+        public RewardMsg Rewards { get { return Reward; } }
+        public RewardMsg Reward {
             get {
                 return reward;
             }
@@ -255,14 +254,14 @@ namespace com.elvitix.mo.message {
             if (size != -1)return size;
 
             size = 0;
-            if (nbm) {
-                size += CodedOutputStream.ComputeInt32Size(1, ࡨ);
+            if (HasRetCode) {
+                size += CodedOutputStream.ComputeInt32Size(1, RetCode);
             }
-            if (ࠂ) {
-                size += CodedOutputStream.ComputeInt32Size(2, nbn);
+            if (HasExtraReward) {
+                size += CodedOutputStream.ComputeInt32Size(2, ExtraReward);
             }
             {
-                int MessageSize = ࢂ.SerializedSize();
+                int MessageSize = Reward.SerializedSize();
                 size += CodedOutputStream.ComputeTagSize(3) + CodedOutputStream.ComputeRawVarint32Size((uint)MessageSize) + MessageSize;
             }
             if (hasRewardId_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(4, rewardId_);
@@ -271,15 +270,15 @@ namespace com.elvitix.mo.message {
         }
         public override void WriteTo(CodedOutputStream output) {
             int size = SerializedSize();
-            if (nbm) {
-                output.WriteInt32(1, ࡨ);
+            if (HasRetCode) {
+                output.WriteInt32(1, RetCode);
             }
-            if (ࠂ) {
-                output.WriteInt32(2, nbn);
+            if (HasExtraReward) {
+                output.WriteInt32(2, ExtraReward);
             }
             output.WriteTag(3, WireFormat.WireType.LengthDelimited);
-            output.WriteRawVarint32((uint)ࢂ.SerializedSize());
-            ࢂ.WriteTo(output);
+            output.WriteRawVarint32((uint)Reward.SerializedSize());
+            Reward.WriteTo(output);
             if (hasRewardId_) output.WriteInt32(4, rewardId_);
         }
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
@@ -291,18 +290,18 @@ namespace com.elvitix.mo.message {
                         return other;
                     }
                     case 8: {
-                        other.ࡨ = input.ReadInt32();
+                        other.RetCode = input.ReadInt32();
                         break;
                     }
                     case 16: {
-                        other.nbn = input.ReadInt32();
+                        other.ExtraReward = input.ReadInt32();
                         break;
                     }
                     // Tag 26 is field 3, length-delimited, (3 << 3) | 2.
                     case 26: {
                         RewardMsg subBuilder = new RewardMsg();
                         input.ReadMessage(subBuilder);
-                        other.ࢂ = subBuilder;
+                        other.Reward = subBuilder;
                         break;
                     }
                     case 32: { other.hasRewardId_ = true; other.rewardId_ = input.ReadInt32(); break; }
@@ -311,7 +310,7 @@ namespace com.elvitix.mo.message {
         }
         public override bool IsInitialized() {
             // The nested reward is validated only when it was explicitly set.
-            if (nbo && !ࢂ.IsInitialized())
+            if (HasReward && !Reward.IsInitialized())
                 return false;
 
             return true;
@@ -324,16 +323,16 @@ namespace com.elvitix.mo.message {
     public class CSDoExercise : PacketDistributed {
         public CSDoExercise() {
         }
-        public const int ࡦ = 1;
-        public const int bey = 2;
+        public const int IdFieldNumber = 1;
+        public const int AnswerFieldNumber = 2;
         private bool hasId;
         private int id;
-        public bool ࡪ {
+        public bool HasId {
             get {
                 return hasId;
             }
         }
-        public int ࡨ {
+        public int Id {
             get {
                 return id;
             }
@@ -347,12 +346,12 @@ namespace com.elvitix.mo.message {
         }
         private bool hasAnswer;
         private int answer;
-        public bool nbe {
+        public bool HasAnswer {
             get {
                 return hasAnswer;
             }
         }
-        public int nbf {
+        public int Answer {
             get {
                 return answer;
             }
@@ -370,22 +369,22 @@ namespace com.elvitix.mo.message {
             if (size != -1)return size;
 
             size = 0;
-            if (ࡪ) {
-                size += CodedOutputStream.ComputeInt32Size(1, ࡨ);
+            if (HasId) {
+                size += CodedOutputStream.ComputeInt32Size(1, Id);
             }
-            if (nbe) {
-                size += CodedOutputStream.ComputeInt32Size(2, nbf);
+            if (HasAnswer) {
+                size += CodedOutputStream.ComputeInt32Size(2, Answer);
             }
             memoizedSerializedSize = size;
             return size;
         }
         public override void WriteTo(CodedOutputStream output) {
             int size = SerializedSize();
-            if (ࡪ) {
-                output.WriteInt32(1, ࡨ);
+            if (HasId) {
+                output.WriteInt32(1, Id);
             }
-            if (nbe) {
-                output.WriteInt32(2, nbf);
+            if (HasAnswer) {
+                output.WriteInt32(2, Answer);
             }
         }
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
@@ -397,11 +396,11 @@ namespace com.elvitix.mo.message {
                         return other;
                     }
                     case 8: {
-                        other.ࡨ = input.ReadInt32();
+                        other.Id = input.ReadInt32();
                         break;
                     }
                     case 16: {
-                        other.nbf = input.ReadInt32();
+                        other.Answer = input.ReadInt32();
                         break;
                     }
                 }
@@ -418,16 +417,16 @@ namespace com.elvitix.mo.message {
     public class CSTakeActivity : PacketDistributed {
         public CSTakeActivity() {
         }
-        public const int ࡦ = 1;
-        public const int ࢢ = 2;
+        public const int ActIDFieldNumber = 1;
+        public const int TakeTimeFieldNumber = 2;
         private bool hasActId;
         private int actId;
-        public bool nbj {
+        public bool HasActID {
             get {
                 return hasActId;
             }
         }
-        public int nbk {
+        public int ActID {
             get {
                 return actId;
             }
@@ -441,12 +440,12 @@ namespace com.elvitix.mo.message {
         }
         private bool hasTakeTime;
         private int takeTime;
-        public bool ࢬ {
+        public bool HasTakeTime {
             get {
                 return hasTakeTime;
             }
         }
-        public int nbl {
+        public int TakeTime {
             get {
                 return takeTime;
             }
@@ -464,22 +463,22 @@ namespace com.elvitix.mo.message {
             if (size != -1)return size;
 
             size = 0;
-            if (nbj) {
-                size += CodedOutputStream.ComputeInt32Size(1, nbk);
+            if (HasActID) {
+                size += CodedOutputStream.ComputeInt32Size(1, ActID);
             }
-            if (ࢬ) {
-                size += CodedOutputStream.ComputeInt32Size(2, nbl);
+            if (HasTakeTime) {
+                size += CodedOutputStream.ComputeInt32Size(2, TakeTime);
             }
             memoizedSerializedSize = size;
             return size;
         }
         public override void WriteTo(CodedOutputStream output) {
             int size = SerializedSize();
-            if (nbj) {
-                output.WriteInt32(1, nbk);
+            if (HasActID) {
+                output.WriteInt32(1, ActID);
             }
-            if (ࢬ) {
-                output.WriteInt32(2, nbl);
+            if (HasTakeTime) {
+                output.WriteInt32(2, TakeTime);
             }
         }
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
@@ -491,11 +490,11 @@ namespace com.elvitix.mo.message {
                         return other;
                     }
                     case 8: {
-                        other.nbk = input.ReadInt32();
+                        other.ActID = input.ReadInt32();
                         break;
                     }
                     case 16: {
-                        other.nbl = input.ReadInt32();
+                        other.TakeTime = input.ReadInt32();
                         break;
                     }
                 }
