@@ -269,7 +269,7 @@ public static class GGameLogic
 			request.AddSData(fightDatas[i]);
 		}
 
-		request.ࠕ = DataManager.Instance.comboData.ࣀ;
+		request.ComboAwardTotal = DataManager.Instance.comboData.ࣀ;
 
 		// Guide battles save the local kill count on a win and go out over socket channel 2 rather
 		// than the usual game server route.
@@ -372,7 +372,7 @@ public static class GGameLogic
 			request.Ladderinfo = ladderCopyInfo;
 		}
 
-		request.ࠕ = DataManager.Instance.comboData.ࣀ;
+		request.ComboAwardTotal = DataManager.Instance.comboData.ࣀ;
 
 		if(DataManager.Instance.fbData.spacetime != 0) {
 			request.Spacetime = DataManager.Instance.fbData.spacetime;

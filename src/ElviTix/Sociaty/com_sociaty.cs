@@ -551,9 +551,9 @@ namespace ElviTix.Sociaty{
 			
 			// An empty unlock string keeps the previous unlock list rather than clearing it, while
 			// progress rewards below are always cleared first.
-			if( !string.IsNullOrEmpty( info.otc ) ) {
+			if( !string.IsNullOrEmpty( info.UnlockBuffs ) ) {
 				unlockBuffs.Clear();
-				var ints = MainToolkit.StringToIntArray( info.otc , ',', true );
+				var ints = MainToolkit.StringToIntArray( info.UnlockBuffs , ',', true );
 				unlockBuffs.AddRange(ints);
 			}
 			
@@ -564,8 +564,8 @@ namespace ElviTix.Sociaty{
 				gboss_ids.AddRange(MainToolkit.StringToIntArray(info.SignUp, ',', true));
 			}
 
-			if( !string.IsNullOrEmpty(info.ࣅ)) {
-				progressRewards.AddRange(MainToolkit.StringToIntArray(info.ࣅ, ',', true));
+			if( !string.IsNullOrEmpty(info.ProgressRewards)) {
+				progressRewards.AddRange(MainToolkit.StringToIntArray(info.ProgressRewards, ',', true));
 			}
 			
 			notify(DataChangeType.getBeast);
@@ -630,16 +630,16 @@ namespace ElviTix.Sociaty{
 			dailyResetTime = info.DefaultOpenTime;
 			killLevel = info.BossUnlock;
 			bossState = (com.elvitix.mo.message.GBossState)info.BossState;
-			if( !string.IsNullOrEmpty( info.otc ) ) {
+			if( !string.IsNullOrEmpty( info.UnlockBuffs ) ) {
 				unlockBuffs.Clear();
-				var ints = MainToolkit.StringToIntArray( info.otc , ',', true );
+				var ints = MainToolkit.StringToIntArray( info.UnlockBuffs , ',', true );
 				unlockBuffs.AddRange(ints);
 			}
 			
 			progressRewards.Clear();
 			
-			if( !string.IsNullOrEmpty(info.ࣅ)) {
-				progressRewards.AddRange(MainToolkit.StringToIntArray(info.ࣅ, ',', true));
+			if( !string.IsNullOrEmpty(info.ProgressRewards)) {
+				progressRewards.AddRange(MainToolkit.StringToIntArray(info.ProgressRewards, ',', true));
 			}
 			if (oldRand != info.BossOpen && info.BossOpen == 0)
 			{

@@ -108,7 +108,7 @@ namespace com.elvitix.mo.message {
     public bool HasSdamagerxceivedinfo {
       get { return hasSdamagerxceivedinfo; }
     }
-    public int ࠕ { get { return Sdamagerxceivedinfo; } set { SetActivityLV(value); } }
+    public int ComboAwardTotal { get { return Sdamagerxceivedinfo; } set { SetActivityLV(value); } }
     public int Sdamagerxceivedinfo {
       get { return sdamagerxceivedinfo_; }
       set { SetActivityLV(value); }

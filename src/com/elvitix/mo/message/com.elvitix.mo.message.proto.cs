@@ -838,11 +838,11 @@ namespace com.elvitix.mo.message {
     private bool hasOtc_;
     private string otc_ = string.Empty;
     /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-    public string otc { get { return otc_; } set { hasOtc_ = true; otc_ = value; } }
+    public string UnlockBuffs { get { return otc_; } set { hasOtc_ = true; otc_ = value; } }
     private bool hasࣅ_;
     private string ࣅ_ = string.Empty;
     /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
-    public string ࣅ { get { return ࣅ_; } set { hasࣅ_ = true; ࣅ_ = value; } }
+    public string ProgressRewards { get { return ࣅ_; } set { hasࣅ_ = true; ࣅ_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
