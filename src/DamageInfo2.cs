@@ -45,7 +45,7 @@ public class DamageInfo2 : MonoBehaviour
         Vector3 pos = cachedTransform.localPosition;
         pos.y = beginy + moveHeight * moveCurve.Evaluate(t);
         // Horizontal drift is linear in t, ending at offsetX from the start, a random value within
-        // ±ࢡ from the table.
+        // ±DriftX from the table.
         pos.x = beginx + t * offsetX;
         cachedTransform.localPosition = pos;
 
@@ -75,45 +75,45 @@ public class DamageInfo2 : MonoBehaviour
         }
 
         TableHeadNumb tn = TableManager.GetInstance().GetDataByKey(typeof(TableHeadNumb), id) as TableHeadNumb;
-        alpha = ACManager.Instance.ac(tn.ࡰ);
-        moveCurve = ACManager.Instance.ac(tn.qah);
-        scale = ACManager.Instance.ac(tn.qai);
-        lifetime = tn.qae;
-        moveHeight = tn.ࡕ;
+        alpha = ACManager.Instance.ac(tn.AlphaCurve);
+        moveCurve = ACManager.Instance.ac(tn.MoveCurve);
+        scale = ACManager.Instance.ac(tn.ScaleCurve);
+        lifetime = tn.Lifetime;
+        moveHeight = tn.MoveHeight;
 
-        offsetX = GRandom.rand(-tn.ࢡ, tn.ࢡ);
+        offsetX = GRandom.rand(-tn.DriftX, tn.DriftX);
 
-        baseScale = tn.ࡘ;
-        if (tn.qaf >= 0)
+        baseScale = tn.BaseScale;
+        if (tn.ColorIndex >= 0)
         {
-            lb.color = colors[tn.qaf];
+            lb.color = colors[tn.ColorIndex];
         }
         else
         {
             lb.color = Color.white;
         }
-        lb.fontSize = tn.ࡤ;
-        if (tn.qag >= 0)
+        lb.fontSize = tn.FontSize;
+        if (tn.OutlineColorIndex >= 0)
         {
             lb.effectStyle = UILabel.Effect.Outline;
-            lb.effectColor = colors[tn.qag];
+            lb.effectColor = colors[tn.OutlineColorIndex];
         }
         else
         {
             lb.effectStyle = UILabel.Effect.None;
         }
 		
-		if(tn.qad > 0)
+		if(tn.Glyph > 0)
 		{
 			// Values from 127 to 140 each stand for one glyph shown in place of the number; other
 			// positive values shift every digit into a glyph range.
-			if(tn.qad >= 127 && tn.qad <= 140)
+			if(tn.Glyph >= 127 && tn.Glyph <= 140)
 			{
-				lb.text = ((char)tn.qad).ToString();
+				lb.text = ((char)tn.Glyph).ToString();
 			}
 			else
 			{
-				lb.text = mapNumFont(tn.qad, num);
+				lb.text = mapNumFont(tn.Glyph, num);
 			}
 		}
 		else

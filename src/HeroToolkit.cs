@@ -1402,14 +1402,14 @@ public class HeroToolkit
     TableMaterial data = TableManager.GetInstance().GetData<TableMaterial>(Animator.StringToHash(str));
     if (data != null)
     {
-      ((Renderer) componentInChildren).material.SetColor("_Color", new Color(data.ࡨ[0], data.ࡨ[1], data.ࡨ[2], data.ࡨ[3]));
-      ((Renderer) componentInChildren).material.SetColor("_LightColor", new Color(data.qaj[0], data.qaj[1], data.qaj[2], data.qaj[3]));
-      ((Renderer) componentInChildren).material.SetColor("_SpecularColor", new Color(data.ࢫ[0], data.ࢫ[1], data.ࢫ[2], data.ࢫ[3]));
-      ((Renderer) componentInChildren).material.SetVector("_LightDir", new Vector4(data.ࣄ[0], data.ࣄ[1], data.ࣄ[2], data.ࣄ[3]));
-      ((Renderer) componentInChildren).material.SetFloat("_Warp", (float) data.ࡍ);
-      ((Renderer) componentInChildren).material.SetFloat("_Ambient", (float) data.qak);
-      ((Renderer) componentInChildren).material.SetFloat("_Shininess", (float) data.ࡈ);
-      ((Renderer) componentInChildren).material.SetFloat("_Cutoff", (float) data.ࡕ);
+      ((Renderer) componentInChildren).material.SetColor("_Color", new Color(data.Color[0], data.Color[1], data.Color[2], data.Color[3]));
+      ((Renderer) componentInChildren).material.SetColor("_LightColor", new Color(data.LightColor[0], data.LightColor[1], data.LightColor[2], data.LightColor[3]));
+      ((Renderer) componentInChildren).material.SetColor("_SpecularColor", new Color(data.SpecularColor[0], data.SpecularColor[1], data.SpecularColor[2], data.SpecularColor[3]));
+      ((Renderer) componentInChildren).material.SetVector("_LightDir", new Vector4(data.LightDir[0], data.LightDir[1], data.LightDir[2], data.LightDir[3]));
+      ((Renderer) componentInChildren).material.SetFloat("_Warp", (float) data.Warp);
+      ((Renderer) componentInChildren).material.SetFloat("_Ambient", (float) data.Ambient);
+      ((Renderer) componentInChildren).material.SetFloat("_Shininess", (float) data.Shininess);
+      ((Renderer) componentInChildren).material.SetFloat("_Cutoff", (float) data.Cutoff);
     }
     else
       LogManager.GetInstance().LogError(((UnityEngine.Object) rObj).name + " 没有找到材质: " + str, LogManager.ModuleFilter.Battle, rObj);

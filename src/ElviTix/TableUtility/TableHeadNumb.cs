@@ -95,45 +95,45 @@ namespace ElviTix.TableUtility
             _BackImageDescribe = _BackImageDescribe.Replace("\\n", "\n");
 
             // Columns 12 on, read under the names callers use.
-            int.TryParse(textValues[12], out this._qad);
-            this._ࢡ = ToFloat(textValues[13]);
-            int.TryParse(textValues[14], out this._qaf);
-            int.TryParse(textValues[15], out this._qag);
+            int.TryParse(textValues[12], out this._Glyph);
+            this._DriftX = ToFloat(textValues[13]);
+            int.TryParse(textValues[14], out this._ColorIndex);
+            int.TryParse(textValues[15], out this._OutlineColorIndex);
             int.TryParse(textValues[16], out this._ImageIDStart);
-            this._ࡰ = textValues[17];
-            this._qah = textValues[18];
-            this._qai = textValues[19];
-            this._qae = ToFloat(textValues[20]);
-            this._ࡕ = ToFloat(textValues[21]);
-            this._ࡘ = ToFloat(textValues[22]);
-            int.TryParse(textValues[23], out this._ࡤ);
+            this._AlphaCurve = textValues[17];
+            this._MoveCurve = textValues[18];
+            this._ScaleCurve = textValues[19];
+            this._Lifetime = ToFloat(textValues[20]);
+            this._MoveHeight = ToFloat(textValues[21]);
+            this._BaseScale = ToFloat(textValues[22]);
+            int.TryParse(textValues[23], out this._FontSize);
         }
 
 
         // Columns and values under the names callers use.
-        private int _qad;
-        public int qad { get { return this._qad; } }
-        private float _ࢡ;
-        public float ࢡ { get { return this._ࢡ; } }
-        private int _qaf;
-        public int qaf { get { return this._qaf; } }
-        private int _qag;
-        public int qag { get { return this._qag; } }
+        private int _Glyph;
+        public int Glyph { get { return this._Glyph; } }
+        private float _DriftX;
+        public float DriftX { get { return this._DriftX; } }
+        private int _ColorIndex;
+        public int ColorIndex { get { return this._ColorIndex; } }
+        private int _OutlineColorIndex;
+        public int OutlineColorIndex { get { return this._OutlineColorIndex; } }
         private int _ImageIDStart;
         public int ImageIDStart { get { return this._ImageIDStart; } }
-        private string _ࡰ = string.Empty;
-        public string ࡰ { get { return this._ࡰ; } }
-        private string _qah = string.Empty;
-        public string qah { get { return this._qah; } }
-        private string _qai = string.Empty;
-        public string qai { get { return this._qai; } }
-        private float _qae;
-        public float qae { get { return this._qae; } }
-        private float _ࡕ;
-        public float ࡕ { get { return this._ࡕ; } }
-        private float _ࡘ;
-        public float ࡘ { get { return this._ࡘ; } }
-        private int _ࡤ;
-        public int ࡤ { get { return this._ࡤ; } }
+        private string _AlphaCurve = string.Empty;
+        public string AlphaCurve { get { return this._AlphaCurve; } }
+        private string _MoveCurve = string.Empty;
+        public string MoveCurve { get { return this._MoveCurve; } }
+        private string _ScaleCurve = string.Empty;
+        public string ScaleCurve { get { return this._ScaleCurve; } }
+        private float _Lifetime;
+        public float Lifetime { get { return this._Lifetime; } }
+        private float _MoveHeight;
+        public float MoveHeight { get { return this._MoveHeight; } }
+        private float _BaseScale;
+        public float BaseScale { get { return this._BaseScale; } }
+        private int _FontSize;
+        public int FontSize { get { return this._FontSize; } }
     }
 }

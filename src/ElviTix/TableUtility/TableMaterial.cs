@@ -122,33 +122,33 @@ namespace ElviTix.TableUtility
             _RefractCube = ToFloat(textValues[8]);
 
             // Columns 9 on, read under the names callers use.
-            this._ࡨ = ToFloats(textValues[9]);
-            this._qaj = ToFloats(textValues[10]);
-            this._ࢫ = ToFloats(textValues[11]);
-            this._ࣄ = ToFloats(textValues[12]);
-            this._ࡍ = ToFloat(textValues[13]);
-            this._qak = ToFloat(textValues[14]);
-            this._ࡈ = ToFloat(textValues[15]);
-            this._ࡕ = ToFloat(textValues[16]);
+            this._Color = ToFloats(textValues[9]);
+            this._LightColor = ToFloats(textValues[10]);
+            this._SpecularColor = ToFloats(textValues[11]);
+            this._LightDir = ToFloats(textValues[12]);
+            this._Warp = ToFloat(textValues[13]);
+            this._Ambient = ToFloat(textValues[14]);
+            this._Shininess = ToFloat(textValues[15]);
+            this._Cutoff = ToFloat(textValues[16]);
         }
 
 
         // Columns and values under the names callers use.
-        private float[] _ࡨ = new float[0];
-        public float[] ࡨ { get { return this._ࡨ; } }
-        private float[] _qaj = new float[0];
-        public float[] qaj { get { return this._qaj; } }
-        private float[] _ࢫ = new float[0];
-        public float[] ࢫ { get { return this._ࢫ; } }
-        private float[] _ࣄ = new float[0];
-        public float[] ࣄ { get { return this._ࣄ; } }
-        private float _ࡍ;
-        public float ࡍ { get { return this._ࡍ; } }
-        private float _qak;
-        public float qak { get { return this._qak; } }
-        private float _ࡈ;
-        public float ࡈ { get { return this._ࡈ; } }
-        private float _ࡕ;
-        public float ࡕ { get { return this._ࡕ; } }
+        private float[] _Color = new float[0];
+        public float[] Color { get { return this._Color; } }
+        private float[] _LightColor = new float[0];
+        public float[] LightColor { get { return this._LightColor; } }
+        private float[] _SpecularColor = new float[0];
+        public float[] SpecularColor { get { return this._SpecularColor; } }
+        private float[] _LightDir = new float[0];
+        public float[] LightDir { get { return this._LightDir; } }
+        private float _Warp;
+        public float Warp { get { return this._Warp; } }
+        private float _Ambient;
+        public float Ambient { get { return this._Ambient; } }
+        private float _Shininess;
+        public float Shininess { get { return this._Shininess; } }
+        private float _Cutoff;
+        public float Cutoff { get { return this._Cutoff; } }
     }
 }
