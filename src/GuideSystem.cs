@@ -170,7 +170,7 @@ public class GuideSystem
 
         // A guide is finished once stored progress has reached its table step. The game is paused
         // only for an unfinished guide, and only if the caller asked.
-        bool result = data.ࡼ <= guideProgress;
+        bool result = data.Step <= guideProgress;
         if (!result)
         {
             if (pauseGame)
@@ -200,7 +200,7 @@ public class GuideSystem
 
         // The table lookup is not null-checked here, so the step must exist in TableGuide.
         TableGuide table = TableManager.GetInstance().GetDataByKey(typeof(TableGuide), step) as TableGuide;
-        guideProgress = table.ࡼ;
+        guideProgress = table.Step;
     }
 
     /// <summary>
@@ -226,7 +226,7 @@ public class GuideSystem
 
         // Step 0 marks a guide tracked by its own local flag; any other step is compared with the
         // shared progress value.
-        expertGuide = (data.ࡼ == 0);//特殊id为0的引导才存储完成进度
+        expertGuide = (data.Step == 0);//特殊id为0的引导才存储完成进度
         if (expertGuide)
         {
             //检查此引导是否完成
@@ -237,7 +237,7 @@ public class GuideSystem
         }
         else
         {
-            if (data.ࡼ <= guideProgress)
+            if (data.Step <= guideProgress)
             {
                 return false;
             }
@@ -254,7 +254,7 @@ public class GuideSystem
         if (!expertGuide)
         {
             //特殊引导不需要更改进度，否则返回游戏时不会触发功能开启剧情
-            guideProgress = data.ࡼ;
+            guideProgress = data.Step;
         }
 
         currentGuideId = guideId;
@@ -262,7 +262,7 @@ public class GuideSystem
         initWindow = true;
         windowInited = false;
         detectFlag = false;
-        nextStepWithMask = (data.qac > 0);
+        nextStepWithMask = (data.MaskNext > 0);
 
         guideParticleName = "Anim/guide_click";
 
@@ -272,7 +272,7 @@ public class GuideSystem
         // A positive delay defers pausing, hiding the number layers and opening the window to the
         // coroutine below. currentGuideId is already set, so other guides are blocked during the
         // wait.
-        if (data.qab > 0)
+        if (data.Delay > 0)
         {
             GRoot.Instance.StartCoroutine(showGuide(data, pauseGame, targetObject));
         }
@@ -286,7 +286,7 @@ public class GuideSystem
             HeadInfoManager.Instance.show(false);
             // A name shorter than two characters means no scripted sequence: the plain guide
             // window opens with an optional hole over targetObject.
-            if (string.IsNullOrEmpty(data.ࡖ) || data.ࡖ.Length < 2)
+            if (string.IsNullOrEmpty(data.Script) || data.Script.Length < 2)
             {
                 maskObj = targetObject;
                 canActiveMask = true;
@@ -294,7 +294,7 @@ public class GuideSystem
             }
             else
             {
-                SitcomSystem.Instance.GuideTrigger(data.ࡖ, null, "target", targetObject);
+                SitcomSystem.Instance.GuideTrigger(data.Script, null, "target", targetObject);
             }
         }
         return true;
@@ -308,7 +308,7 @@ public class GuideSystem
     IEnumerator showGuide(TableGuide data, bool pauseGame, GameObject targetObject)
     {
         int guideId = currentGuideId;
-        yield return new WaitForSeconds(data.qab);
+        yield return new WaitForSeconds(data.Delay);
         if (currentGuideId != guideId)
             yield break;
 
@@ -318,7 +318,7 @@ public class GuideSystem
         }
         DamageInfoManager.muf.show(false);
         HeadInfoManager.Instance.show(false);
-        if (string.IsNullOrEmpty(data.ࡖ) || data.ࡖ.Length < 2)
+        if (string.IsNullOrEmpty(data.Script) || data.Script.Length < 2)
         {
             maskObj = targetObject;
             canActiveMask = true;
@@ -326,7 +326,7 @@ public class GuideSystem
         }
         else
         {
-            SitcomSystem.Instance.GuideTrigger(data.ࡖ, null, "target", targetObject);
+            SitcomSystem.Instance.GuideTrigger(data.Script, null, "target", targetObject);
         }
     }
 
@@ -360,7 +360,7 @@ public class GuideSystem
         // Sync happens only for guides whose table flag equals 1; others close without telling the
         // server.
         TableGuide data = TableManager.GetInstance().GetDataByKey(typeof(TableGuide), currentGuideId) as TableGuide;
-        if (data.qaa == 1)
+        if (data.Sync == 1)
         {
             //关闭的时候，同步到服务器
             syncGuideProgress();
@@ -572,9 +572,9 @@ public class GuideSystem
             maskObj = null;
         }
 
-        if (0 != data.ࣆ)
+        if (0 != data.Tip)
         {
-            gw.showTip(GHelper.id2Str(data.ࣆ), false);
+            gw.showTip(GHelper.id2Str(data.Tip), false);
         }
     }
 
@@ -594,9 +594,9 @@ public class GuideSystem
             objScaleFilter.Add(size);
         }
         gw.showMask(objPosFilter.ToArray(), objScaleFilter.ToArray());
-        if (0 != data.ࣆ)
+        if (0 != data.Tip)
         {
-            gw.showTip(GHelper.id2Str(data.ࣆ), false);
+            gw.showTip(GHelper.id2Str(data.Tip), false);
         }
         // The list is emptied only after the window has taken the positions, so detectObject must
         // not start again before this callback runs.

@@ -464,7 +464,7 @@ namespace GameServer
                 // a player not yet past the skill guide (TableGuide 201's step) has its game stopped by
                 // the guide as its button lights, until its tap asks the cast: the fight waits for it
                 while (!room.Mirrored && Lit(step) && !room.CastAsked
-                    && room.Player.Player.GuideStep < Tables.Get<ElviTix.TableUtility.TableGuide>(GuideNode.skill1).ࡼ)
+                    && room.Player.Player.GuideStep < Tables.Get<ElviTix.TableUtility.TableGuide>(GuideNode.skill1).Step)
                 {
                     System.Threading.Thread.Sleep(FightStepMilliseconds);
                 }

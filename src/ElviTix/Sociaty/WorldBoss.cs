@@ -64,7 +64,7 @@ namespace ElviTix.Sociaty
         public Monster monsterInfo { get { return cfg == null ? null : TableManager.GetInstance().GetData<Monster>(cfg.Bossid); } }
         public int power { get { return PlayerManager.GetInstance().mfight_max; } }
         // The guild beast's buffs: their description ids and the levels they unlock at.
-        public int[] mBuffIntroduce { get { return SociatyManager.Instance.myGang.machinebeast.BeastTable.pxb; } }
+        public int[] mBuffIntroduce { get { return SociatyManager.Instance.myGang.machinebeast.BeastTable.BuffValues; } }
         public int[] mBuffUnlockLevel { get { return SociatyManager.Instance.myGang.machinebeast.BeastTable.mBuffLv; } }
 
         public bool WarState

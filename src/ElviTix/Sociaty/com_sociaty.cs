@@ -18,7 +18,7 @@ namespace ElviTix.Sociaty{
 
 		public string Name{
 			get{
-				return Strings.LookUpDictionary( beastTable.pwx );
+				return Strings.LookUpDictionary( beastTable.NameId );
 			}
 
 		}
@@ -56,14 +56,14 @@ namespace ElviTix.Sociaty{
 
 		public int LayerCount{
 			get{
-				return beastTable.ࢧ;
+				return beastTable.LayerCount;
 			}
 
 		}
 
 		public int RewardLevel{
 			get{
-				return beastTable.ࢀ;
+				return beastTable.RewardLevel;
 			}
 
 		}
@@ -411,9 +411,9 @@ namespace ElviTix.Sociaty{
 		{
 			TableUtility.RunisReward tableReward = null;
 			if(isFeats){
-				tableReward = TableUtility.TableManager.GetInstance().GetData<TableUtility.RunisReward>(beastTable.ࢋ);
+				tableReward = TableUtility.TableManager.GetInstance().GetData<TableUtility.RunisReward>(beastTable.FeatsRewardId);
 			}else{
-				tableReward = TableUtility.TableManager.GetInstance().GetData<TableUtility.RunisReward>(beastTable.ࣆ);
+				tableReward = TableUtility.TableManager.GetInstance().GetData<TableUtility.RunisReward>(beastTable.ContributionRewardId);
 			}
 			if(tableReward==null){
 				count = 0;
@@ -449,7 +449,7 @@ namespace ElviTix.Sociaty{
 					int[] output = new int[3];
 					output[0] = next.DropID;
 					output[1] = next.mBuffLv[ForBuff];
-					output[2] = next.pxb[ForBuff];
+					output[2] = next.BuffValues[ForBuff];
 					return output;
 				}
 			}
@@ -531,7 +531,7 @@ namespace ElviTix.Sociaty{
 			buffs.Clear();
 			// The buff list is a comma-separated id string; entries that do not parse or have no
 			// table row are skipped, so a malformed or empty entry never aborts the loop.
-			string[] ss = beastTable.pwz.Split(',');
+			string[] ss = beastTable.BuffIds.Split(',');
 			for( int i = 0; i < ss.Length; i++ ){
 				int s = 0;
 				if( int.TryParse(ss[i] , out s) ){
@@ -606,7 +606,7 @@ namespace ElviTix.Sociaty{
 			if(info.Lv != Level){
 				beastTable = TableUtility.TableManager.GetInstance().GetData<TableUtility.SocMachineBeast>(Mathf.Min(info.Lv, MainToolkit.ConstInteger(246)));
 				buffs.Clear();
-				string[] ss = beastTable.pwz.Split(',');
+				string[] ss = beastTable.BuffIds.Split(',');
 				for( int i = 0; i < ss.Length; i++ ){
 					int s = 0;
 					if( int.TryParse(ss[i] , out s) ){

@@ -115,15 +115,15 @@ namespace ElviTix.TableUtility {
 			}
 		}
 		// Columns 19 on: the beast's name, icon, buffs, boss layers, rewards, look and diamond price.
-		public int pwx { get { return nameId; } }
+		public int NameId { get { return nameId; } }
 		public string mAnimalIcon { get { return iconName; } }
-		public string pwz { get { return buffIds; } }
-		public int ࢧ { get { return layerCount; } }
-		public int ࢀ { get { return rewardLevel; } }
-		public int ࢋ { get { return featsRewardId; } }
-		public int ࣆ { get { return contributionRewardId; } }
+		public string BuffIds { get { return buffIds; } }
+		public int LayerCount { get { return layerCount; } }
+		public int RewardLevel { get { return rewardLevel; } }
+		public int FeatsRewardId { get { return featsRewardId; } }
+		public int ContributionRewardId { get { return contributionRewardId; } }
 		public int[] mBuffLv { get { return buffLevels; } }
-		public int[] pxb { get { return buffValues; } }
+		public int[] BuffValues { get { return buffValues; } }
 		public int mBodyIndex { get { return bodyIndex; } }
 		public int mColorIndex { get { return colorIndex; } }
 		public int mDiamConut { get { return diamondCount; } }

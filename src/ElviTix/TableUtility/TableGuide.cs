@@ -68,26 +68,26 @@ namespace ElviTix.TableUtility
             _AttributesDescribe = _AttributesDescribe.Replace("\\n", "\n");
 
             // Columns 8 on, read under the names callers use.
-            this._ࡖ = textValues[8];
-            int.TryParse(textValues[9], out this._ࡼ);
-            int.TryParse(textValues[10], out this._ࣆ);
-            int.TryParse(textValues[11], out this._qab);
-            int.TryParse(textValues[12], out this._qac);
-            int.TryParse(textValues[13], out this._qaa);
+            this._Script = textValues[8];
+            int.TryParse(textValues[9], out this._Step);
+            int.TryParse(textValues[10], out this._Tip);
+            int.TryParse(textValues[11], out this._Delay);
+            int.TryParse(textValues[12], out this._MaskNext);
+            int.TryParse(textValues[13], out this._Sync);
         }
 
         // Columns and values under the names callers use.
-        private string _ࡖ = string.Empty;
-        public string ࡖ { get { return this._ࡖ; } }
-        private int _ࡼ;
-        public int ࡼ { get { return this._ࡼ; } }
-        private int _ࣆ;
-        public int ࣆ { get { return this._ࣆ; } }
-        private int _qab;
-        public int qab { get { return this._qab; } }
-        private int _qac;
-        public int qac { get { return this._qac; } }
-        private int _qaa;
-        public int qaa { get { return this._qaa; } }
+        private string _Script = string.Empty;
+        public string Script { get { return this._Script; } }
+        private int _Step;
+        public int Step { get { return this._Step; } }
+        private int _Tip;
+        public int Tip { get { return this._Tip; } }
+        private int _Delay;
+        public int Delay { get { return this._Delay; } }
+        private int _MaskNext;
+        public int MaskNext { get { return this._MaskNext; } }
+        private int _Sync;
+        public int Sync { get { return this._Sync; } }
     }
 }
