@@ -976,7 +976,7 @@ public class ActorData : IData {
     public HeroBase escapeStatic { get { return mHeroData; } }
     public HeroBase roleInfo { get { return mHeroData; } }
     public HeroBase m_heroBase { get { return mHeroData; } }
-    public int GetRace { get { return mHeroData.prp; } }
+    public int GetRace { get { return mHeroData.race; } }
     public int GetRarity { get { return mHeroData.rarity; } }
     public HeroBase jobInfo { get { return mHeroData; } }
 

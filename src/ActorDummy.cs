@@ -1373,11 +1373,11 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (index == 0)
         {
-            HeroToolkit.ReplaceRenderMaterial(aqn[0], aqi.mModelData.ࠎ);
+            HeroToolkit.ReplaceRenderMaterial(aqn[0], aqi.mModelData.material0);
         }
         else
         {
-            HeroToolkit.ReplaceRenderMaterial(aqn[1], aqi.mModelData.psj);
+            HeroToolkit.ReplaceRenderMaterial(aqn[1], aqi.mModelData.material1);
         }
     }
 
@@ -1391,11 +1391,11 @@ public abstract class ActorDummy : MonoBehaviour
         string matName = Application.loadedLevelName;
         if (ࢴ == 0)
         {
-            matName = aqi.mModelData.ࠎ + "_" + matName;
+            matName = aqi.mModelData.material0 + "_" + matName;
         }
         else
         {
-            matName = aqi.mModelData.psj + "_" + matName;
+            matName = aqi.mModelData.material1 + "_" + matName;
         }
 
         Material mat = ResManager.Instance.loadAssetSync<Material>(matName, ResManager.ResideType.None);
@@ -3312,7 +3312,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         SkillBreak();
         SEToolkit.PlayEffectSE(ࢊ[(int)ࡿ]);
-        AudioSystem.Instance.play(aqi.mHeroData.ࡋ);
+        AudioSystem.Instance.play(aqi.mHeroData.voice);
     }
 
     public void SetNextSkill(int idx)

@@ -297,14 +297,14 @@ public class AnswerActivityWindow : WindowActor
 
                     // The reward item slots grow as needed by cloning the template. Existing slots
                     // are reused.
-                    for (int i = 0; i < reward.pts.Length; i++)
+                    for (int i = 0; i < reward.rewardTexts.Length; i++)
                     {
                         if (i >= rewardItem.Count)
                         {
                             GameObject item = ComponentToolkit.Instantiate(RewardItem.transform.parent, "extraReward" + i, RewardItem);
                             rewardItem.Add(item);
                         }
-                        TaskReward taskReward = TaskReward.NewReward(reward.pts[i]);
+                        TaskReward taskReward = TaskReward.NewReward(reward.rewardTexts[i]);
                         ItemView itemview = rewardItem[i].GetComponent<ItemView>();
                         if (null != itemview)
                         {

@@ -127,7 +127,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 
 			// Type 1 shows the feedback text for the chosen answer; type 2 grades it, treating the
 			// first positive entry of pmd as correct.
-			if(mQuestion.pmb == 1)
+			if(mQuestion.questionType == 1)
 			{
 				m_QuestionInside.gameObject.SetActive(false);
 				m_feedback.gameObject.SetActive(true);
@@ -139,7 +139,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 					m_feedback.m_Label.text = MainToolkit.LookUpDictionary(mQuestion.ResultId[chooseAnswer]);
 				}
 			}
-			else if(mQuestion.pmb == 2)
+			else if(mQuestion.questionType == 2)
 			{
 				if(chooseAnswer == WhichIsTrue(mQuestion.ResultId))
 				{
@@ -157,7 +157,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 
 			// Only a correct type-2 answer ends the story here; type 1 ends it when the feedback
 			// is clicked.
-			if (mQuestion.pmb == 2 && chooseAnswer == WhichIsTrue(mQuestion.ResultId))
+			if (mQuestion.questionType == 2 && chooseAnswer == WhichIsTrue(mQuestion.ResultId))
 			{
 				mBiographyWindow.ItemClickEndStory();
 			}          

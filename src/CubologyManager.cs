@@ -39,11 +39,11 @@ public class CubologyManager
         // The process type picks which range entry sizes the cube; the range is scaled by 0.25.
         if (dummy.m_typeProcess == 0)
         {
-            ParticleSystemTool.setScale(_slashCube, SCALE_VALUE * dummy.cDataManageExt.baseRange.psi[0]);
+            ParticleSystemTool.setScale(_slashCube, SCALE_VALUE * dummy.cDataManageExt.baseRange.range[0]);
         }
         else
         {
-            ParticleSystemTool.setScale(_slashCube, SCALE_VALUE * dummy.cDataManageExt.baseRange.psi[1]);
+            ParticleSystemTool.setScale(_slashCube, SCALE_VALUE * dummy.cDataManageExt.baseRange.range[1]);
         }
         // Parented to the actor so it follows it; if the actor is destroyed first, the list keeps
         // a destroyed reference.

@@ -69,7 +69,7 @@ public class DCTableAdapter
                         consumeId = moneyType,
                         consumecount = resultValue,
                         consumeIcon = xitem.icon,
-                        unit = TableManager.GetInstance().GetData<Dictionary>(xitem.ࢿ).Column1
+                        unit = TableManager.GetInstance().GetData<Dictionary>(xitem.nameDictId).Column1
                     });
                 }
                 else
@@ -80,7 +80,7 @@ public class DCTableAdapter
                         consumeId = 613,
                         consumecount = extraId,
                         consumeIcon = fitem.icon,
-                        unit = TableManager.GetInstance().GetData<Dictionary>(fitem.ࢿ).Column1
+                        unit = TableManager.GetInstance().GetData<Dictionary>(fitem.nameDictId).Column1
                     });
                 }
             }

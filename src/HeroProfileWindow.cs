@@ -507,12 +507,12 @@ public struct HeroStruct
 	
 	public string HeroRace
 	{
-		get { return TheRaceName((GameDefines.HeroRace)mHero.prp); }
+		get { return TheRaceName((GameDefines.HeroRace)mHero.race); }
 	}
 	
 	public string HeroRaceTexture
 	{
-		get { return TheRaceIcon((GameDefines.HeroRace)mHero.prp); }
+		get { return TheRaceIcon((GameDefines.HeroRace)mHero.race); }
 	}
 	
 	public JobType HeroJob

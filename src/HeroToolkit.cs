@@ -313,7 +313,7 @@ public class HeroToolkit
       VersionHero dataByKey = TableManager.GetInstance().GetDataByKey(typeof (VersionHero), data.mnHeroID) as VersionHero;
       // Both the star requirement and the constant 20 limit must hold before the transform can
       // unlock. A missing VersionHero row throws and yields false.
-      return dataByKey.ࡁ <= data.mnQualityLevel && dataByKey.ࠚ <= MainToolkit.ConstInteger(20);
+      return dataByKey.transformStar <= data.mnQualityLevel && dataByKey.transformLevel <= MainToolkit.ConstInteger(20);
     }
     catch (Exception ex)
     {

@@ -274,13 +274,13 @@ public class MailMessageItem : MessageItem {
         {
             case 240623:
                 int num = 0;
-                // If ࡊ is a positive reward-table id, it is replaced by that row's pts text, so
+                // If ࡊ is a positive reward-table id, it is replaced by that row's rewardTexts text, so
                 // initReward, which init calls later, sees the reward list.
                 int.TryParse(mMail.reward, out num);
                 if (num > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num);
-                    mMail.reward = data.pts.ToString();
+                    mMail.reward = data.rewardTexts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -327,7 +327,7 @@ public class MailMessageItem : MessageItem {
                 if (num > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num);
-                    mMail.reward = data.pts.ToString();
+                    mMail.reward = data.rewardTexts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -340,7 +340,7 @@ public class MailMessageItem : MessageItem {
                 if (num1 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num1);
-                    mMail.reward = data.pts.ToString();
+                    mMail.reward = data.rewardTexts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -358,7 +358,7 @@ public class MailMessageItem : MessageItem {
                 if (num3 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num3);
-                    mMail.reward = data.pts.ToString();
+                    mMail.reward = data.rewardTexts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -386,7 +386,7 @@ public class MailMessageItem : MessageItem {
                 if (num > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num);
-                    mMail.reward = data.pts.ToString();
+                    mMail.reward = data.rewardTexts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);
@@ -399,7 +399,7 @@ public class MailMessageItem : MessageItem {
                 if (num1 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num1);
-                    mMail.reward = data.pts.ToString();
+                    mMail.reward = data.rewardTexts.ToString();
                 }
                 contentLb.gameObject.SetActive(true);
 
@@ -419,7 +419,7 @@ public class MailMessageItem : MessageItem {
                 if (num3 > 0)
                 {
                     var data = TableManager.GetInstance().GetData<JsonRward>(num3);
-                    mMail.reward = data.pts.ToString();
+                    mMail.reward = data.rewardTexts.ToString();
                 }
 
                 contentLb.gameObject.SetActive(true);

@@ -236,7 +236,7 @@ public class MainActivityNode : MonoBehaviour
     {
         if (m_ActIcon && defaultActivity != null)
         {
-            GHelper.setSprite(m_ActIcon, IsGroupID ? defaultActivity.Node.group.pir : defaultActivity.config.ࡑ);
+            GHelper.setSprite(m_ActIcon, IsGroupID ? defaultActivity.Node.group.icon : defaultActivity.config.icon);
         }
     }
     void UpdateDailyTimes()

@@ -68,7 +68,7 @@ public class ActivityCfg : TableBase
     private int m_StoreType;
     public int step{ get { return m_Step; } }
     public string sprite{ get { return m_Sprite; } }
-    public string ࡑ{ get { return m_Icon; } }
+    public string icon{ get { return m_Icon; } }
     public int advancedLevel{ get { return m_AdvancedLevel; } }
     public int storeType{ get { return m_StoreType; } }
 

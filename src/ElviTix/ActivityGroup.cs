@@ -60,7 +60,7 @@ public class ActivityGroup : TableBase
     public int FeatureMask{ get { return m_FeatureMask; } }
     public int levels{ get { return m_FeatureMask; } }
     public int sort{ get { return m_Sort; } }
-    public string pir{ get { return m_Icon; } }
+    public string icon{ get { return m_Icon; } }
 
     public override void init(string[] ds)
     {

@@ -230,7 +230,7 @@ namespace GameServer
             }
             bool unlock = asked.switchType == 1;
             if (!request.Account.Heroes.TryGetValue(asked.HeroID, out hero) || version == null || slot < 0 || (hero.Skills[slot] > 0) == unlock
-                || (unlock && (hero.Star < version.ࡁ || version.ࠚ > Tables.Const(20))))
+                || (unlock && (hero.Star < version.transformStar || version.transformLevel > Tables.Const(20))))
             {
                 ret.result = Refused;
                 request.Reply(ret);

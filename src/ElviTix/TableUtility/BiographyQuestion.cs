@@ -88,14 +88,14 @@ namespace ElviTix.TableUtility
             _word = _word.Replace("\\n", "\n");
 
             // Columns 6 on, read under the names callers use.
-            int.TryParse(parameters[6], out this._pmb);
+            int.TryParse(parameters[6], out this._questionType);
             this._image = parameters[7];
             int.TryParse(parameters[8], out this._questionTextId);
         }
 
         // Columns and values under the names callers use.
-        private int _pmb;
-        public int pmb { get { return this._pmb; } }
+        private int _questionType;
+        public int questionType { get { return this._questionType; } }
         private string _image = string.Empty;
         public string image { get { return this._image; } }
         private int _questionTextId;

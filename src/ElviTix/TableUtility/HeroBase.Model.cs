@@ -5,6 +5,6 @@ namespace ElviTix.TableUtility {
 		private HeroModel Model => TableManager.GetInstance().GetData<HeroModel>( MODEL );
 		public string m_ModelName => Model != null ? Model.NAME_ : string.Empty;
 		public float charSize => Model != null ? Model.PIC_SIZE : 1f;
-		public int ࡋ => Model != null ? Model.voice : 0;
+		public int voice => Model != null ? Model.voice : 0;
 	}
 }

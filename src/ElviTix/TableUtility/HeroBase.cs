@@ -404,7 +404,7 @@ namespace ElviTix.TableUtility {
 		public int hero_quality => RARITY;
 		public int m_quality => RARITY;
 		public int star => STAR;
-		public int prp => RACE;
+		public int race => RACE;
 		public int modelid => MODEL;
 		public int modelId => MODEL;
 		public int ModelType => MODEL;

@@ -160,9 +160,9 @@ namespace ElviTix.TableUtility {
 		public float zoom => PICSIZE;
 		public float uiscale => PICSIZE;
 		// The material of form 0 and of form 1.
-		public string ࠎ => MATERIAL[0];
-		public string psj => MATERIAL[1];
-		public float[] psi => RANGE;
+		public string material0 => MATERIAL[0];
+		public string material1 => MATERIAL[1];
+		public float[] range => RANGE;
 		public float[] HeroRadius => new float[] { RADIUS };
 		public float[] MonsterRadius => new float[] { RADIUS };
 		public float rotatey => ROTATEY;

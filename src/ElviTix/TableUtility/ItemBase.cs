@@ -269,7 +269,7 @@ namespace ElviTix.TableUtility {
 		// The item a ghost product gives.
 		public int limitValue => PARA[0];
 		// The name column holds the name's dictionary id.
-		public int ࢿ { get { int key; int.TryParse( NAME, out key ); return key; } }
+		public int nameDictId { get { int key; int.TryParse( NAME, out key ); return key; } }
 		// 1 when the equipment can be recast: its recast intensify above 1, as the hero's recast grid reads it.
 		public int tag => RECASTINTENSIFY > 1 ? 1 : 0;
 	}

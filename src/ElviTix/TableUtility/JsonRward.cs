@@ -22,11 +22,11 @@ namespace ElviTix.TableUtility
 		public Newtonsoft.Json.Linq.JArray mRewards { get { return Rewards; } }
 		public Newtonsoft.Json.Linq.JArray items { get { return Rewards; } }
 		public Newtonsoft.Json.Linq.JArray mList { get { return Rewards; } }
-		public RewardTexts pts { get { return new RewardTexts(this.reward); } }
+		public RewardTexts rewardTexts { get { return new RewardTexts(this.reward); } }
 		public Newtonsoft.Json.Linq.JToken[] reward { get { return this.rewards == null ? new Newtonsoft.Json.Linq.JToken[0] : new System.Collections.Generic.List<Newtonsoft.Json.Linq.JToken>(this.rewards).ToArray(); } }
 
 		/// <summary>
-		/// The rewards as pts callers read them: each reward's JSON by index (Length of them), and
+		/// The rewards as rewardTexts callers read them: each reward's JSON by index (Length of them), and
 		/// the whole list's JSON as the text.
 		/// </summary>
 		public class RewardTexts

@@ -84,7 +84,7 @@ namespace ElviTix.TableUtility
 			// Columns 10 on, read under the names callers use.
 			int.TryParse(columns[10], out this._AudioID);
 			this._AudioIDs = columns[11];
-			int.TryParse(columns[12], out this._ࠈ);
+			int.TryParse(columns[12], out this._ai);
 		}
 
 
@@ -93,8 +93,8 @@ namespace ElviTix.TableUtility
 		public int AudioID { get { return this._AudioID; } }
 		private string _AudioIDs = string.Empty;
 		public string AudioIDs { get { return this._AudioIDs; } }
-		private int _ࠈ;
-		public int m_ai { get { return this._ࠈ; } }
+		private int _ai;
+		public int m_ai { get { return this._ai; } }
 		public int[] monsterIDs { get { return MonsterIds; } }
 		public int[] m_monster { get { return MonsterIds; } }
 		public int id { get { return DropID; } }

@@ -20,14 +20,14 @@ namespace ElviTix.TableUtility {
 			int.TryParse(row[3], out _mMaxQua);
 
 			// Columns 4 on, read under the names callers use.
-			int.TryParse(row[4], out this._ࡁ);
-			int.TryParse(row[5], out this._ࠚ);
+			int.TryParse(row[4], out this._transformStar);
+			int.TryParse(row[5], out this._transformLevel);
 		}
 
 		// Columns and values under the names callers use.
-		private int _ࡁ;
-		public int ࡁ { get { return this._ࡁ; } }
-		private int _ࠚ;
-		public int ࠚ { get { return this._ࠚ; } }
+		private int _transformStar;
+		public int transformStar { get { return this._transformStar; } }
+		private int _transformLevel;
+		public int transformLevel { get { return this._transformLevel; } }
 	}
 }
