@@ -2287,7 +2287,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (skill.mExtraEffect.ࢴ == 0)
         {
             float invDodge = UnityEngine.Random.Range(0f, 1f);
-            float dodge = Mathf.Clamp((float)target.msf.mFightAttribute[0].miss_pro - (float)msf.mFightAttribute[0].hitrate_pro, GameDefines.ࠁ, GameDefines.ࡣ);
+            float dodge = Mathf.Clamp((float)target.msf.mFightAttribute[0].miss_pro - (float)msf.mFightAttribute[0].hitrate_pro, GameDefines.DODGE_MIN, GameDefines.DODGE_MAX);
             if (invDodge < dodge)
             {
                 float resume = target.msl.GethpRecoverOnMiss();
@@ -2383,14 +2383,14 @@ public abstract class ActorDummy : MonoBehaviour
 
             // 计算伤害加成
             float attCri = (float)aqi.mFightAttribute[0].cri_pro + skill.mExtraEffect.mCritAdd - (float)target.msf.mFightAttribute[0].anti_penetrate;
-            attCri = Mathf.Clamp(attCri, GameDefines.kha, GameDefines.khb);
+            attCri = Mathf.Clamp(attCri, GameDefines.CRIT_RATE_MIN, GameDefines.CRIT_RATE_MAX);
 
             float invCrit = UnityEngine.Random.Range(0f, 1f);
             DamageInfoManager.NumberLevel damStyle = DamageInfoManager.NumberLevel.Normal;
             if (invCrit < attCri)
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.evf, 1.0f);
-                orgDam *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.khc, GameDefines.khd);
+                orgDam *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
                 damStyle = DamageInfoManager.NumberLevel.Cri;
                 for (int i = 0; i < skill.mExtraEffect.exa.Count; i++)
                 {
@@ -2400,7 +2400,7 @@ public abstract class ActorDummy : MonoBehaviour
             float dfCri = UnityEngine.Random.Range(0f, 1f);
             // Parry chance is target parry minus caster penetration, clamped. Parry subtracts
             // 98–100% of the target's block value, never going below 0.
-            float defend = Mathf.Clamp((float)target.msf.mFightAttribute[0].parry_pro - (float)msf.mFightAttribute[0].pre_pro, GameDefines.kgt, GameDefines.kgu);
+            float defend = Mathf.Clamp((float)target.msf.mFightAttribute[0].parry_pro - (float)msf.mFightAttribute[0].pre_pro, GameDefines.DEFEND_MIN, GameDefines.DEFEND_MAX);
             if (dfCri < defend)
             {
                 target.NotifyEquipSkillDelegate(EquipmentSkill.evg, 1.0f);
@@ -2772,10 +2772,10 @@ public abstract class ActorDummy : MonoBehaviour
         float treatment = SkillManager.CalculateBaseHeal(skill, aqi, target.msf);
         DamageInfoManager.NumberLevel critgStyle = DamageInfoManager.NumberLevel.Normal;
         float invTreat = UnityEngine.Random.Range(0f, 1f);
-        float treat = Mathf.Clamp((float)aqi.mFightAttribute[0].cri_pro, GameDefines.kha, GameDefines.khb);
+        float treat = Mathf.Clamp((float)aqi.mFightAttribute[0].cri_pro, GameDefines.CRIT_RATE_MIN, GameDefines.CRIT_RATE_MAX);
         if (invTreat < treat)
         {
-            treatment *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.khc, GameDefines.khd);
+            treatment *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
             critgStyle = DamageInfoManager.NumberLevel.Cri;
         }
         if (skill.mExtraEffect.ࢡ > 0)
@@ -3384,8 +3384,8 @@ public abstract class ActorDummy : MonoBehaviour
             ResetHitCounter(ࡒ);
             PlaySkillAnimation();
 
-            // A normal attack grants MP, clamped between kgv and kgw.
-            float cost = Mathf.Clamp(ࡒ.mSkillData.costEnergy + (float)msf.mFightAttribute[0].mp_recover + aqs.GetExtraMPRecover (), GameDefines.kgv, GameDefines.kgw);
+            // A normal attack grants MP, clamped between MP_COST_MIN and MP_COST_MAX.
+            float cost = Mathf.Clamp(ࡒ.mSkillData.costEnergy + (float)msf.mFightAttribute[0].mp_recover + aqs.GetExtraMPRecover (), GameDefines.MP_COST_MIN, GameDefines.MP_COST_MAX);
             ChangeMp(cost, DamageInfoManager.NumberLevel.None);
             aqs.CheckBuffOnAttack();
 
@@ -3563,7 +3563,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return HurtAmount.None;
         }
-        if (per <= GameDefines.ࠅ[0])
+        if (per <= GameDefines.HURT_AMOUNT_SHARES[0])
         {
             if(ࢴ==1)
             {
@@ -3571,7 +3571,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             return HurtAmount.Little;
         }
-        else if (per <= GameDefines.ࠅ[1])
+        else if (per <= GameDefines.HURT_AMOUNT_SHARES[1])
         {
             if(ࢴ==1)
             {
@@ -3579,7 +3579,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             return HurtAmount.Small;
         }
-        else if (per <= GameDefines.ࠅ[2])
+        else if (per <= GameDefines.HURT_AMOUNT_SHARES[2])
         {
             if(ࢴ==1)
             {

@@ -8,7 +8,7 @@ public partial class GameDefines
 {
     // Hero quality and stars: quality runs up to red, stars up to five.
     public enum BreakThroughValue { RED = 6 }
-    public const int kgl = (int)BreakThroughValue.RED;
+    public const int HERO_MAX_QUALITY = (int)BreakThroughValue.RED;
     public const int HERO_MAX_STAR = 5;
     public const int HeroStarLvMax = HERO_MAX_STAR;
 
@@ -27,16 +27,16 @@ public partial class GameDefines
     public const float ATTR_ACT_DEFEND_BASE = 0.5f;
     public const float DISPLAYED_EQUIPMENT_POWER = 1f;
     public const float MILLION = 1000000f;
-    public const float ࡢ = 1f;
-    public const float ࡹ = 1f;
-    public const float kgs = 100f;
+    public const float EQUIP_DEFENCE_FACTOR = 1f;
+    public const float EQUIP_ATTR_LEVEL_FACTOR = 1f;
+    public const float DEFEND_LEVEL_FACTOR = 100f;
     public const float MORAL_UNIT_BASE = 100f;
     public const float BatlLevelFactor = 100f;
     public const float HeroStarBaoShiStartVal = 100f;
-    public const float kha = 0f;
-    public const float khb = 1f;
-    public const float khc = 0.5f;
-    public const float khd = 2f;
+    public const float CRIT_RATE_MIN = 0f;
+    public const float CRIT_RATE_MAX = 1f;
+    public const float CRIT_HURT_MIN = 0.5f;
+    public const float CRIT_HURT_MAX = 2f;
     public const float HEALED_MIN = 0f;
     public const float HEALED_MAX = 2f;
     public const float BLOOD_MIN = 0f;
@@ -44,14 +44,14 @@ public partial class GameDefines
     public const float ATTACK_SPEED_MIN = 0.5f;
     public const float ATTACK_SPEED_MAX = 2f;
     // Dodge, defence and mana cost clamps.
-    public const float ࠁ = 0f;
-    public const float ࡣ = 1f;
-    public const float kgt = 0f;
-    public const float kgu = 1f;
-    public const float kgv = 0f;
-    public const float kgw = 1000f;
+    public const float DODGE_MIN = 0f;
+    public const float DODGE_MAX = 1f;
+    public const float DEFEND_MIN = 0f;
+    public const float DEFEND_MAX = 1f;
+    public const float MP_COST_MIN = 0f;
+    public const float MP_COST_MAX = 1000f;
     /// <summary>Share of the maximum hp up to which a hit counts as little, small, then middle (ActorDummy.CheckHurtAmount).</summary>
-    public static float[] ࠅ = new float[] { 0.1f, 0.3f, 0.5f };
+    public static float[] HURT_AMOUNT_SHARES = new float[] { 0.1f, 0.3f, 0.5f };
     public const float RECOVER_HP_RATE = 0.1f;
     public const float RECOVER_MP = 10f;
     public const float forceless_skill_delay = 1f;

@@ -1418,18 +1418,18 @@ public class HeroDetailWindow : WindowActor
         {
             m_HeroForce.text = t.ToString("0");
         }
-        UIParamsPool.PUBLIC.Declare("starMax",GameDefines.kgl);
+        UIParamsPool.PUBLIC.Declare("starMax",GameDefines.HERO_MAX_QUALITY);
         UIParamsPool.PUBLIC.Declare("heroQuality", HeroActor.quality);
         string string_3039 = 240039.LookUpDictionary();
         m_AdvanceBtn.text = string_3039.DefaultComplateStr();
-        // Advancing is offered only below the maximum quality GameDefines.kgl.
-        m_AdvanceBtn.showButton = HeroActor.quality < GameDefines.kgl;
+        // Advancing is offered only below the maximum quality GameDefines.HERO_MAX_QUALITY.
+        m_AdvanceBtn.showButton = HeroActor.quality < GameDefines.HERO_MAX_QUALITY;
     }
 
     /// <summary>
     /// Sets a star's x position according to m_StarsAlign. "gathor" spaces stars for the maximum
     /// star count, "dispersed" spreads m_StarRange over the actual total, and "left" and "right"
-    /// anchor on kgl slots from either end.
+    /// anchor on HERO_MAX_QUALITY slots from either end.
     /// </summary>
     void SetStarPosition(Transform star, int total, int size)
     {
@@ -1437,16 +1437,16 @@ public class HeroDetailWindow : WindowActor
         switch (m_StarsAlign)
         {
             case HeroListItem.AlignType.gathor:
-                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.kgl, total, size);
+                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.HERO_MAX_QUALITY, total, size);
                 break;
             case HeroListItem.AlignType.dispersed:
                 pos.x = MainToolkit.RangeValue(m_StarRange / total, total, size);
                 break;
             case HeroListItem.AlignType.left:
-                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.kgl, GameDefines.kgl, size);
+                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.HERO_MAX_QUALITY, GameDefines.HERO_MAX_QUALITY, size);
                 break;
             case HeroListItem.AlignType.right:
-                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.kgl, GameDefines.kgl, GameDefines.kgl - size - 1);
+                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.HERO_MAX_QUALITY, GameDefines.HERO_MAX_QUALITY, GameDefines.HERO_MAX_QUALITY - size - 1);
                 break;
         }
         star.localPosition = pos;

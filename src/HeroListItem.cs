@@ -512,8 +512,8 @@ public class HeroListItem : AutoBindMono
         {
             case AlignType.gathor:
                 // gathor and dispersed lay out only the visible stars; left and right use the full
-                // kgl slots, and right fills from the far end.
-                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.kgl, m_starsCount, position);
+                // HERO_MAX_QUALITY slots, and right fills from the far end.
+                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.HERO_MAX_QUALITY, m_starsCount, position);
                 break;
             case AlignType.dispersed:
                 // dispersed divides by the star count; a count of 0 never reaches here because no
@@ -521,10 +521,10 @@ public class HeroListItem : AutoBindMono
                 pos.x = MainToolkit.RangeValue(m_StarRange / m_starsCount, m_starsCount, position);
                 break;
             case AlignType.left:
-                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.kgl, GameDefines.kgl, position);
+                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.HERO_MAX_QUALITY, GameDefines.HERO_MAX_QUALITY, position);
                 break;
             case AlignType.right:
-                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.kgl, GameDefines.kgl, GameDefines.kgl - position - 1);
+                pos.x = MainToolkit.RangeValue(m_StarRange / GameDefines.HERO_MAX_QUALITY, GameDefines.HERO_MAX_QUALITY, GameDefines.HERO_MAX_QUALITY - position - 1);
                 break;
         }
         m_Stars[position].transform.localPosition = pos;

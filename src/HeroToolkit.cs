@@ -748,16 +748,16 @@ public class HeroToolkit
     int quality,
     int pos)
   {
-    return (float) HeroToolkit.GetEquipValue2(attType, defence, lv, quality, pos) * GameDefines.ࡢ;
+    return (float) HeroToolkit.GetEquipValue2(attType, defence, lv, quality, pos) * GameDefines.EQUIP_DEFENCE_FACTOR;
   }
 
   public static float GetEDPS1(int lv, int pos)
   {
     float standardAttack = HeroToolkit.GetStandardAttack(lv, pos);
     float standardDefend = HeroToolkit.GetStandardDefend(lv, pos);
-    // Attack is reduced by the defence share def / (def + kgs * lv). For example, def 100, kgs 10
+    // Attack is reduced by the defence share def / (def + DEFEND_LEVEL_FACTOR * lv). For example, def 100, DEFEND_LEVEL_FACTOR 10
     // and lv 10 keep half the attack.
-    return standardAttack * (float) (1.0 - (double) standardDefend / ((double) standardDefend + (double) GameDefines.kgs * (double) lv));
+    return standardAttack * (float) (1.0 - (double) standardDefend / ((double) standardDefend + (double) GameDefines.DEFEND_LEVEL_FACTOR * (double) lv));
   }
 
   public static float GetStandardAttack(int lv, int quality)
@@ -865,9 +865,9 @@ public class HeroToolkit
   private static float FixEquipAttr1(float gain) => gain;
 
   /// <summary>
-  /// Scales a gain by GameDefines.ࡹ divided by the player's ࡻ value.
+  /// Scales a gain by GameDefines.EQUIP_ATTR_LEVEL_FACTOR divided by the player's level.
   /// </summary>
-  private static float FixEquipAttr2(float gain) => gain * GameDefines.ࡹ / (float) (int) PlayerManager.GetInstance().PlayerLevel;
+  private static float FixEquipAttr2(float gain) => gain * GameDefines.EQUIP_ATTR_LEVEL_FACTOR / (float) (int) PlayerManager.GetInstance().PlayerLevel;
 
   public static void SetHeroAttribute(ActorData hero, AttStruct att, bool notify)
   {
