@@ -202,7 +202,7 @@ public static class GGameLogic
 
 		request.Copyid = (int)fbData.curDungeonId;
 		request.Totalframe = BagData.Instance.enableEnlarge ? 1 : 0;
-		request.ࢁ = settleData.mqe;
+		request.Sdamageinfo = settleData.mqe;
 
 		CopyInfo thisCopyinfo = fbData.copyInfo((int)fbData.curDungeonId);
 

@@ -96,7 +96,6 @@ namespace com.elvitix.mo.message {
     public bool HasSdamageinfo {
       get { return hasSdamageinfo; }
     }
-    public int ࢁ { get { return Sdamageinfo; } set { SetLyljlv(value); } }
     public int Sdamageinfo {
       get { return sdamageinfo_; }
       set { SetLyljlv(value); }
