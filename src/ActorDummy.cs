@@ -962,7 +962,7 @@ public abstract class ActorDummy : MonoBehaviour
         if(null != skill.Table)
         {
             int eventId = skill.Table.act_condition;
-            if(EquipmentSkill.ࢊ == eventId)
+            if(EquipmentSkill.SKILL_EVENT == eventId)
             {
                 for (int i = 0; i < msf.GetSkillInfo[0].Length; i++)
                 {
@@ -1494,7 +1494,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (num < 0)
         {
             // Reports damage as a fraction of max HP: 50 damage against 1000 max HP reports 0.05.
-            NotifyEquipSkillDelegate(EquipmentSkill.evl, -num / aqi.mFightAttribute[0].hp);
+            NotifyEquipSkillDelegate(EquipmentSkill.LOSE_HP, -num / aqi.mFightAttribute[0].hp);
         }
 
         // HP is clamped to the range 0 to max HP.
@@ -1611,7 +1611,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         if(aqi.GetMp() - oldMp > 0.0f)
         {
-            NotifyEquipSkillDelegate(EquipmentSkill.ࠅ, aqi.GetMp() - oldMp);
+            NotifyEquipSkillDelegate(EquipmentSkill.MP_RECOVERED, aqi.GetMp() - oldMp);
         }
         aqi.notify (0);
 
@@ -1892,10 +1892,10 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if(skill.ࡆ)
         {
-            NotifyEquipSkillDelegate(EquipmentSkill.ࠤ, 1.0f);
+            NotifyEquipSkillDelegate(EquipmentSkill.CAST_SKILL, 1.0f);
             if(skill.mSkillData.pwc ==1)
             {
-                NotifyEquipSkillDelegate(EquipmentSkill.ࠎ, 1.0f);
+                NotifyEquipSkillDelegate(EquipmentSkill.CAST_SKILL1, 1.0f);
             }
             ProcessSkillBuff(skill);
             if(skill.mExtraEffect.ewt > 0)
@@ -2297,8 +2297,8 @@ public abstract class ActorDummy : MonoBehaviour
                     target.ChangeHp(target.msf.mFightAttribute[0].hp * resume * target.msf.GetActorHealed(), DamageInfoManager.NumberLevel.Normal);
                 }
 
-                NotifyEquipSkillDelegate(EquipmentSkill.evh, 1.0f);
-                target.NotifyEquipSkillDelegate(EquipmentSkill.ࠑ, 1.0f);
+                NotifyEquipSkillDelegate(EquipmentSkill.ATTACK, 1.0f);
+                target.NotifyEquipSkillDelegate(EquipmentSkill.BE_ATTACKED, 1.0f);
                 DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, DamageInfoManager.TypeID.Miss, 0);
                 return;
             }
@@ -2389,7 +2389,7 @@ public abstract class ActorDummy : MonoBehaviour
             DamageInfoManager.NumberLevel damStyle = DamageInfoManager.NumberLevel.Normal;
             if (invCrit < attCri)
             {
-                NotifyEquipSkillDelegate(EquipmentSkill.evf, 1.0f);
+                NotifyEquipSkillDelegate(EquipmentSkill.SELF_CRIT, 1.0f);
                 orgDam *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
                 damStyle = DamageInfoManager.NumberLevel.Cri;
                 for (int i = 0; i < skill.mExtraEffect.exa.Count; i++)
@@ -2403,7 +2403,7 @@ public abstract class ActorDummy : MonoBehaviour
             float defend = Mathf.Clamp((float)target.msf.mFightAttribute[0].parry_pro - (float)msf.mFightAttribute[0].pre_pro, GameDefines.DEFEND_MIN, GameDefines.DEFEND_MAX);
             if (dfCri < defend)
             {
-                target.NotifyEquipSkillDelegate(EquipmentSkill.evg, 1.0f);
+                target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_PARRY, 1.0f);
                 DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, 
                     DamageInfoManager.TypeID.Parry, 0);
                 target.CreateEffect(601040);
@@ -2507,7 +2507,7 @@ public abstract class ActorDummy : MonoBehaviour
             // The true branch runs when the hit killed the target.
             if (target.BeHit(this, effect.ࢺ, orgDam, shakeTime, damStyle))
             {
-                NotifyEquipSkillDelegate(EquipmentSkill.evk, 1.0f);
+                NotifyEquipSkillDelegate(EquipmentSkill.ATTACK_HIT, 1.0f);
                 for (int i = 0; i < skill.mExtraEffect.plus_MP_To_Target.Count; i++)
                 {
                     if (((int)target.msf.mjobType & skill.mExtraEffect.plus_MP_To_Target[i].filter) != 0)
@@ -2563,14 +2563,14 @@ public abstract class ActorDummy : MonoBehaviour
                 }
             }
 
-            target.NotifyEquipSkillDelegate(EquipmentSkill.ࡰ, 1.0f);
+            target.NotifyEquipSkillDelegate(EquipmentSkill.BE_HIT, 1.0f);
             if (SkillManager.IsAOESkill(skill))
             {
-                target.NotifyEquipSkillDelegate(EquipmentSkill.ࠀ, 1.0f);
+                target.NotifyEquipSkillDelegate(EquipmentSkill.HIT_BY_AOE, 1.0f);
             }
             if(orgDam > 0)
             {
-                NotifyEquipSkillDelegate(EquipmentSkill.ࡒ, 1.0f);
+                NotifyEquipSkillDelegate(EquipmentSkill.DEAL_DAMAGE, 1.0f);
 
                 if(hitCnt+1 == skill.ࢰ.Count && (this).GetType() == typeof(PetDummy))
                 {
@@ -2799,7 +2799,7 @@ public abstract class ActorDummy : MonoBehaviour
             DataManager.Instance.comboData.addHeroEvaluate(ComboData.EvaluateType.JiuSiFuShang, this);
         }
 
-        target.NotifyEquipSkillDelegate(EquipmentSkill.ࡤ, 1.0f);
+        target.NotifyEquipSkillDelegate(EquipmentSkill.BE_HEALED, 1.0f);
         target.BeHealed(treatment, critgStyle);
         SkillHeal sh = skill.mEffectData as SkillHeal;
         target.CreateEffect(sh.ࡖ);

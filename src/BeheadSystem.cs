@@ -509,11 +509,11 @@ public class BeheadSystem : MonoBehaviour
         }
         else if (target.ࡒ.mSkillData.pwc == 3)
         {
-            target.NotifyEquipSkillDelegate(EquipmentSkill.evi, 1f);
+            target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_CAST_SKILL3, 1f);
         }
         else if (target.ࡒ.mSkillData.pwc == 2)
         {
-            target.NotifyEquipSkillDelegate(EquipmentSkill.evj, 1f);
+            target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_CAST_SKILL2, 1f);
         }
         if (target.m_attached_break || target.m_forced_break_skill) {
             target.m_going_head = false;

@@ -47,22 +47,22 @@ public class EquipmentSkill
 	public static int BATTLE_START = 20;// 战斗开始
 	public static int RESIDENT = 21;// 每帧, 按经过的时间
 	public static int NormalPlus = 22;// 被攻击的目标数>1
-	public static int evf = 23;// 自身暴击
-	public static int evg = 24;// 目标格挡
-	public static int evh = 25;// 发起攻击
-	public static int ࠑ = 26;// 被攻击
-	public static int evi = 27;// 目标释放3类技能
-	public static int evj = 28;// 目标释放2类技能
-	public static int evk = 29;// 攻击命中
-	public static int evl = 30;// 损失生命, 按最大生命的比例
-	public static int ࠀ = 31;// 被范围技能击中
-	public static int ࠅ = 32;// 恢复魔力, 按恢复量
-	public static int ࠎ = 33;// 释放1类技能
-	public static int ࠤ = 34;// 释放技能
-	public static int ࡒ = 35;// 造成伤害
-	public static int ࡤ = 36;
-	public static int ࡰ = 37;
-	public static int ࢊ = 38;// 技能事件
+	public static int SELF_CRIT = 23;// 自身暴击
+	public static int TARGET_PARRY = 24;// 目标格挡
+	public static int ATTACK = 25;// 发起攻击
+	public static int BE_ATTACKED = 26;// 被攻击
+	public static int TARGET_CAST_SKILL3 = 27;// 目标释放3类技能
+	public static int TARGET_CAST_SKILL2 = 28;// 目标释放2类技能
+	public static int ATTACK_HIT = 29;// 攻击命中
+	public static int LOSE_HP = 30;// 损失生命, 按最大生命的比例
+	public static int HIT_BY_AOE = 31;// 被范围技能击中
+	public static int MP_RECOVERED = 32;// 恢复魔力, 按恢复量
+	public static int CAST_SKILL1 = 33;// 释放1类技能
+	public static int CAST_SKILL = 34;// 释放技能
+	public static int DEAL_DAMAGE = 35;// 造成伤害
+	public static int BE_HEALED = 36;
+	public static int BE_HIT = 37;
+	public static int SKILL_EVENT = 38;// 技能事件
 
 	private float timeElapse;
 	private int currentNum;
