@@ -482,11 +482,11 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (a.mSkillData.SkillType == 3)
         {
-            a.hitTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.mSkillData.ࢣ, TargetType.NonePet);
+            a.hitTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.mSkillData.targetSelect, TargetType.NonePet);
         }
         else
         {
-            a.hitTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.mSkillData.ࢣ, TargetType.All);
+            a.hitTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), a.mSkillData.targetSelect, TargetType.All);
         }
     }
 
@@ -966,7 +966,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 for (int i = 0; i < msf.GetSkillInfo[0].Length; i++)
                 {
-                    if (null != msf.GetSkillInfo[0][i] && msf.GetSkillInfo[0][i].mSkillLevel>0 &&  msf.GetSkillInfo[0][i].mSkillData.pwc == skill.Table.class_filter)
+                    if (null != msf.GetSkillInfo[0][i] && msf.GetSkillInfo[0][i].mSkillLevel>0 &&  msf.GetSkillInfo[0][i].mSkillData.skillCategory == skill.Table.class_filter)
                     {
                         // Bit 1 of pzr targets normal-form skills and bit 2 targets
                         // transformed-form skills at the same index.
@@ -1863,7 +1863,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if(null != aqi.GetSkillInfo[i][SkillManager.bca])
             {
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bca].mSkillData.ࡥ, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bca].mSkillData.callEffect, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = ࠎ.effect_ending_skill [i].transform;
@@ -1873,7 +1873,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             if (aqi.ActorTransforable() && null != aqi.GetSkillInfo[i][SkillManager.bcb])
             {   
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bcb].mSkillData.ࡥ, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bcb].mSkillData.callEffect, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = ࠎ.effect_trans_skill [i].transform;
@@ -1893,7 +1893,7 @@ public abstract class ActorDummy : MonoBehaviour
         if(skill.ࡆ)
         {
             NotifyEquipSkillDelegate(EquipmentSkill.CAST_SKILL, 1.0f);
-            if(skill.mSkillData.pwc ==1)
+            if(skill.mSkillData.skillCategory ==1)
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.CAST_SKILL1, 1.0f);
             }
@@ -1961,7 +1961,7 @@ public abstract class ActorDummy : MonoBehaviour
                 return false;
             }
             // Dead targets are skipped unless the skill range code is 30.
-            if (null == target || (target.ࢹ && skill.mSkillData.ࢣ != 30))
+            if (null == target || (target.ࢹ && skill.mSkillData.targetSelect != 30))
             {
                 return false;
             }
@@ -2605,7 +2605,7 @@ public abstract class ActorDummy : MonoBehaviour
                 target.BeBreak();
                 skill.mExtraEffect.TriggerEffect(this, 5);
             }
-            else if (skill.mSkillData.pwc == 3 && hitCnt < skill.ࢰ.Count)
+            else if (skill.mSkillData.skillCategory == 3 && hitCnt < skill.ࢰ.Count)
             {
                 // Undoes the per-hit percent to get the full single-hit value; more than 8% of max
                 // HP knocks the target back.
@@ -2727,7 +2727,7 @@ public abstract class ActorDummy : MonoBehaviour
                     }
                 }
 
-                switch (skill.mSkillData.pwc)
+                switch (skill.mSkillData.skillCategory)
                 {
                     case 1:
                     case 4:
@@ -2889,7 +2889,7 @@ public abstract class ActorDummy : MonoBehaviour
                                 return;
                             }
 
-                            int skillRange = skill.mSkillData.ࢣ;
+                            int skillRange = skill.mSkillData.targetSelect;
 
                             sumDummy.aqj = master.aqj;
                             BattlePerform.FindSummonPosition(IsMonster(), sumDummy, skillRange, aqi.mjobType, i, sumIDList.Count);
@@ -3217,7 +3217,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
 
-        PlayAnimation (ࡒ.mSkillData.ࢃ);
+        PlayAnimation (ࡒ.mSkillData.animName);
         ࡒ.hitTargets = allTargets;
         ResetHitCounter (ࡒ);
         ResetSkillEvents ();
@@ -3270,7 +3270,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         ࡒ.ResetExtraEffectValue (this);
 
-        if (IsMonster () && (ࡒ.mSkillData.ࡥ & 257) != 0)
+        if (IsMonster () && (ࡒ.mSkillData.callEffect & 257) != 0)
         {
             BattleSceneManager.GetInstance().FingerOutDefendSkill();
         }
@@ -3357,7 +3357,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 ࡒ.ResetExtraEffectValue(this);
             }
-            if(aqs.GetDisablePlaySkill(ࡒ.mSkillData.pwc))
+            if(aqs.GetDisablePlaySkill(ࡒ.mSkillData.skillCategory))
             {
                 return ;
             }
@@ -3375,7 +3375,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 aqw = 0;
             }
-            if (aqv > 0 && ࡒ.mSkillData.ࢣ == 10)
+            if (aqv > 0 && ࡒ.mSkillData.targetSelect == 10)
             {
                 CreateEffect(401061);
             }
@@ -3429,7 +3429,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         else
         {
-            PlayAnimation (ࡒ.mSkillData.ࢃ);
+            PlayAnimation (ࡒ.mSkillData.animName);
             ResetSkillEvents ();
         }
     }
@@ -3507,16 +3507,16 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Only interrupts when the fighter's current skill type is 1 or 4 with pwd nonzero; alive, not
+    /// Only interrupts when the fighter's current skill category is 1 or 4 with breakable nonzero; alive, not
     /// casting a manual skill, and active.
     /// </summary>
     protected void BeBreak()
     {
-        if (ࡒ.mSkillData.pwc != 1 && ࡒ.mSkillData.pwc != 4)
+        if (ࡒ.mSkillData.skillCategory != 1 && ࡒ.mSkillData.skillCategory != 4)
         {
             return;
         }
-        if (ࡒ.mSkillData.pwd == 0)
+        if (ࡒ.mSkillData.breakable == 0)
         {
             return;
         }

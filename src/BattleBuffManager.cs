@@ -91,7 +91,7 @@ public class BattleBuffManager
                 List<SkillInfo> list2 = actorDummy.msf.m_HeroSkillList;
                 for (int j = 0; j < list2.Count; j++)
                 {
-                    if (list2[j].mSkillData.SkillType == 4 && list2[j].mSkillData.pwc == 5)
+                    if (list2[j].mSkillData.SkillType == 4 && list2[j].mSkillData.skillCategory == 5)
                     {
                         for (int k = 0; k < list2[j].exm.Count; k++)
                         {

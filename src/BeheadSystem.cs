@@ -92,9 +92,9 @@ public class BeheadSystem : MonoBehaviour
         color = Color.red;
         try
         {
-            ElviTix.TableUtility.Dictionary dicItem = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Dictionary), skill.mSkillData.ࠆ) as ElviTix.TableUtility.Dictionary;
+            ElviTix.TableUtility.Dictionary dicItem = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Dictionary), skill.mSkillData.labelId) as ElviTix.TableUtility.Dictionary;
             text = dicItem.Column1;
-            switch (skill.mSkillData.ࠆ)
+            switch (skill.mSkillData.labelId)
             {
                 case 70004:
                 case 70034:
@@ -433,7 +433,7 @@ public class BeheadSystem : MonoBehaviour
             }
         }
 
-        if (target.ࡒ.mSkillData.pwc == 2)
+        if (target.ࡒ.mSkillData.skillCategory == 2)
         {
             BattleSceneManager.GetInstance().SetFriendsTransfer(target,true);
         }
@@ -507,11 +507,11 @@ public class BeheadSystem : MonoBehaviour
             target.ClearExtraSkill();
             target.PlayAnimation("Hit", true, null);
         }
-        else if (target.ࡒ.mSkillData.pwc == 3)
+        else if (target.ࡒ.mSkillData.skillCategory == 3)
         {
             target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_CAST_SKILL3, 1f);
         }
-        else if (target.ࡒ.mSkillData.pwc == 2)
+        else if (target.ࡒ.mSkillData.skillCategory == 2)
         {
             target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_CAST_SKILL2, 1f);
         }
@@ -521,7 +521,7 @@ public class BeheadSystem : MonoBehaviour
 				TaskDataProvider.Instance.NotifyInterruptSkill(1,0x11001);
                 DataManager.Instance.CreateData.addHeroEvaluate(ComboData.EvaluateType.DaDuan, null);
             }
-            if ( target.ࡒ.mSkillData.pwc == 2 ) {
+            if ( target.ࡒ.mSkillData.skillCategory == 2 ) {
                 BattleSceneManager.GetInstance().SetFriendsTransfer(target,false);
             }
         }

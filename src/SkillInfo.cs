@@ -46,7 +46,7 @@ public class SkillInfo
 	public ExtraEffect _Skill { get { return mExtraEffect; } }
 	/// <summary>The skill's first action: its animation trigger.</summary>
 	public struct SkillAction { public string name; }
-	public SkillAction Action1 { get { SkillAction a; a.name = mSkillData.ࢃ; return a; } }
+	public SkillAction Action1 { get { SkillAction a; a.name = mSkillData.animName; return a; } }
 
 	/// 标志当前技能是否可用.技能使用失败之后还是会进入判断,技能命中未命中,或者mp不足的时候.
 	public bool mStatus = true;

@@ -194,7 +194,7 @@ public struct SkillMsg {
     /// </summary>
     public int naw {
         get {
-            return ((nax != null) ? nax.SkillLevelMax : ((skillBase != null) ? skillBase.ࡖ : 0));
+            return ((nax != null) ? nax.SkillLevelMax : ((skillBase != null) ? skillBase.skillRate : 0));
         }
     }
     public int m_iMP { get { return naw; } }
@@ -350,7 +350,7 @@ public struct SkillMsg {
                 return Strings.LookUpDictionary(nax.pky, new string[0]);
             }
             if (skillBase != null) {
-                return Strings.LookUpDictionary(skillBase.ࢥ, new string[0]);
+                return Strings.LookUpDictionary(skillBase.flavorDescId, new string[0]);
             }
             return string.Empty;
         }

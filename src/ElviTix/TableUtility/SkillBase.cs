@@ -235,29 +235,29 @@ namespace ElviTix.TableUtility {
 			this._iconNum = param[30];
 			int.TryParse(param[31], out this._nameId);
 			int.TryParse(param[32], out this._descId);
-			int.TryParse(param[33], out this._ࢥ);
+			int.TryParse(param[33], out this._flavorDescId);
 			int.TryParse(param[34], out this._costEnergy);
-			int.TryParse(param[35], out this._ࡖ);
+			int.TryParse(param[35], out this._skillRate);
 			int.TryParse(param[36], out this._mSkillTypeID);
 			this._mSkillEffect = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[37]);
 			int.TryParse(param[38], out this._mTransSelf);
 			int.TryParse(param[39], out this._skillpic);
 
 			// Columns 40 on, read under the names callers use.
-			int.TryParse(param[40], out this._pwc);
-			int.TryParse(param[41], out this._ࢣ);
+			int.TryParse(param[40], out this._skillCategory);
+			int.TryParse(param[41], out this._targetSelect);
 			int.TryParse(param[42], out this._action);
 			int.TryParse(param[43], out this._sel_type);
-			int.TryParse(param[44], out this._ࡥ);
-			int.TryParse(param[45], out this._ࠆ);
+			int.TryParse(param[44], out this._callEffect);
+			int.TryParse(param[45], out this._labelId);
 			int.TryParse(param[46], out this._citta_required);
-			this._ࢃ = param[47];
+			this._animName = param[47];
 			int.TryParse(param[48], out this._targetType);
 			int.TryParse(param[49], out this._conditionStrategy);
 			this._m_focus_pitch = ToFloat(param[50]);
 			this._m_focus_yaw = ToFloat(param[51]);
 			this._m_focus_dist = ToFloat(param[52]);
-			int.TryParse(param[53], out this._pwd);
+			int.TryParse(param[53], out this._breakable);
 		}
 
 		// Columns and values under the names callers use.
@@ -279,12 +279,12 @@ namespace ElviTix.TableUtility {
 		public int Name { get { return this._nameId; } }
 		private int _descId;
 		public int descId { get { return this._descId; } }
-		private int _ࢥ;
-		public int ࢥ { get { return this._ࢥ; } }
+		private int _flavorDescId;
+		public int flavorDescId { get { return this._flavorDescId; } }
 		private int _costEnergy;
 		public int costEnergy { get { return this._costEnergy; } }
-		private int _ࡖ;
-		public int ࡖ { get { return this._ࡖ; } }
+		private int _skillRate;
+		public int skillRate { get { return this._skillRate; } }
 		private int _mSkillTypeID;
 		public int mSkillTypeID { get { return this._mSkillTypeID; } }
 		private Newtonsoft.Json.Linq.JArray _mSkillEffect;
@@ -298,22 +298,22 @@ namespace ElviTix.TableUtility {
 		public int sSkillLv { get { return Lv; } }
 
 		// Columns and values under the names callers use.
-		private int _pwc;
-		public int pwc { get { return this._pwc; } }
-		private int _ࢣ;
-		public int ࢣ { get { return this._ࢣ; } }
+		private int _skillCategory;
+		public int skillCategory { get { return this._skillCategory; } }
+		private int _targetSelect;
+		public int targetSelect { get { return this._targetSelect; } }
 		private int _action;
 		public int action { get { return this._action; } }
 		private int _sel_type;
 		public int sel_type { get { return this._sel_type; } }
-		private int _ࡥ;
-		public int ࡥ { get { return this._ࡥ; } }
-		private int _ࠆ;
-		public int ࠆ { get { return this._ࠆ; } }
+		private int _callEffect;
+		public int callEffect { get { return this._callEffect; } }
+		private int _labelId;
+		public int labelId { get { return this._labelId; } }
 		private int _citta_required;
 		public int citta_required { get { return this._citta_required; } }
-		private string _ࢃ = string.Empty;
-		public string ࢃ { get { return this._ࢃ; } }
+		private string _animName = string.Empty;
+		public string animName { get { return this._animName; } }
 		private int _targetType;
 		public int targetType { get { return this._targetType; } }
 		private int _conditionStrategy;
@@ -324,8 +324,8 @@ namespace ElviTix.TableUtility {
 		public float m_focus_yaw { get { return this._m_focus_yaw; } }
 		private float _m_focus_dist;
 		public float m_focus_dist { get { return this._m_focus_dist; } }
-		private int _pwd;
-		public int pwd { get { return this._pwd; } }
+		private int _breakable;
+		public int breakable { get { return this._breakable; } }
 		public int skilltype { get { return SkillType; } }
 		public int id { get { return DropID; } }
 		public string icon_sprie_id { get { return iconNum; } }
