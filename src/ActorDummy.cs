@@ -2245,7 +2245,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// The main target takes 100% damage. Single-target skills in the fight also splash sh.ࡀ
+    /// The main target takes 100% damage. Single-target skills in the fight also splash sh.splashPercent
     /// percent onto extra targets.
     /// </summary>
     protected void ProcessHurtEffect(SkillInfo skill, ActorDummy target)
@@ -2264,7 +2264,7 @@ public abstract class ActorDummy : MonoBehaviour
                     continue;
                 }
 
-                ProcessHurtEffect (skill, dummy, sh, sh.ࡀ);
+                ProcessHurtEffect (skill, dummy, sh, sh.splashPercent);
             }
         }
     }
@@ -2505,7 +2505,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             // The true branch runs when the hit killed the target.
-            if (target.BeHit(this, effect.ࢺ, orgDam, shakeTime, damStyle))
+            if (target.BeHit(this, effect.hurtFamily, orgDam, shakeTime, damStyle))
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.ATTACK_HIT, 1.0f);
                 for (int i = 0; i < skill.mExtraEffect.plus_MP_To_Target.Count; i++)
@@ -2802,7 +2802,7 @@ public abstract class ActorDummy : MonoBehaviour
         target.NotifyEquipSkillDelegate(EquipmentSkill.BE_HEALED, 1.0f);
         target.BeHealed(treatment, critgStyle);
         SkillHeal sh = skill.mEffectData as SkillHeal;
-        target.CreateEffect(sh.ࡖ);
+        target.CreateEffect(sh.healEffectId);
     }
 
     /// <summary>
@@ -2966,7 +2966,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
 
         SkillMorph inf = skill.mEffectData as SkillMorph;
-        ࠒ = inf.pwq;
+        ࠒ = inf.Duration;
 
         TransformFromTo (0, 1);
         SetLayer(11);
@@ -4101,7 +4101,7 @@ public abstract class ActorDummy : MonoBehaviour
             case HurtAmount.None:
                 break;
             case HurtAmount.Little:
-                CreateEffect(effect.ࠉ[0]);
+                CreateEffect(effect.hitEffects[0]);
                 if (BeheadSystem.GetInstance().IsEnterPile)
                 {   
                     duratime = 100;
@@ -4111,17 +4111,17 @@ public abstract class ActorDummy : MonoBehaviour
             case HurtAmount.Small:
                 duratime = 200;
                 BattleCameraDummy.GetInstance().ShakeCamera(0.5f, 0.2f, 0.2f);
-                CreateEffect(effect.ࠉ[1]);
+                CreateEffect(effect.hitEffects[1]);
                 break;
             case HurtAmount.Middle:
                 duratime = 400;
                 BattleCameraDummy.GetInstance().ShakeCamera(0.8f, 0.2f, 0.4f);
-                CreateEffect(effect.ࠉ[1]);
+                CreateEffect(effect.hitEffects[1]);
                 break;
             case HurtAmount.Huge:
                 duratime = 500;
                 BattleCameraDummy.GetInstance().ShakeCamera(1.2f, 0.5f, 0.5f);
-                CreateEffect(effect.ࠉ[1]);
+                CreateEffect(effect.hitEffects[1]);
                 break;
         }
         return duratime;

@@ -201,7 +201,7 @@ public struct SkillMsg {
 
     public GameDefines.HurtType ࢩ {
         get {
-            return (GameDefines.HurtType)((nax != null) ? nax.SkillColor : ((skillHurt != null) ? skillHurt.ࢺ : 0));
+            return (GameDefines.HurtType)((nax != null) ? nax.SkillColor : ((skillHurt != null) ? skillHurt.hurtFamily : 0));
         }
     }
     public GameDefines.HurtType Family { get { return ࢩ; } }

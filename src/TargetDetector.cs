@@ -772,9 +772,9 @@ public class TargetDetector{
         // A null enemy list returns null rather than an empty list, so callers must handle both
         // results.
         if (null == list) { return null; }
-        // Each case value of pwm picks a shape for extra targets; any value not listed leaves the
+        // Each case value of extraTargetShape picks a shape for extra targets; any value not listed leaves the
         // list empty, so only the main target is hit.
-        switch (skillContent.pwm)
+        switch (skillContent.extraTargetShape)
         {
             case 1://选定目标，不处理
                 break;

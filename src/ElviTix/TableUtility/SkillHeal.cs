@@ -37,7 +37,7 @@ namespace ElviTix.TableUtility {
 			// Columns 4 on, read under the names callers use.
 			this._m_fHealRatio = ToFloat(param[4]);
 			int.TryParse(param[5], out this._m_iHealType);
-			int.TryParse(param[6], out this._ࡖ);
+			int.TryParse(param[6], out this._healEffectId);
 		}
 
 		// Columns and values under the names callers use.
@@ -45,7 +45,7 @@ namespace ElviTix.TableUtility {
 		public float m_fHealRatio { get { return this._m_fHealRatio; } }
 		private int _m_iHealType;
 		public int m_iHealType { get { return this._m_iHealType; } }
-		private int _ࡖ;
-		public int ࡖ { get { return this._ࡖ; } }
+		private int _healEffectId;
+		public int healEffectId { get { return this._healEffectId; } }
 	}
 }

@@ -110,27 +110,27 @@ namespace ElviTix.TableUtility {
 
 			// Columns 10 on, read under the names callers use.
 			int.TryParse(param[10], out this._targetType);
-			int.TryParse(param[11], out this._pwm);
-			this._ࠉ = ToInts(param[12]);
-			int.TryParse(param[13], out this._ࢺ);
+			int.TryParse(param[11], out this._extraTargetShape);
+			this._hitEffects = ToInts(param[12]);
+			int.TryParse(param[13], out this._hurtFamily);
 			this._m_iHurtRatio = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[14]);
 			this._mCittaRequire = param[15];
 			this._extraHurtPercent = ToFloat(param[16]);
 			int.TryParse(param[17], out this._type);
 			int.TryParse(param[18], out this._m_iHurtType);
 			this._m_fHurtRatio = ToFloat(param[19]);
-			int.TryParse(param[20], out this._ࡀ);
+			int.TryParse(param[20], out this._splashPercent);
 		}
 
 		// Columns and values under the names callers use.
 		private int _targetType;
 		public int targetType { get { return this._targetType; } }
-		private int _pwm;
-		public int pwm { get { return this._pwm; } }
-		private int[] _ࠉ = new int[0];
-		public int[] ࠉ { get { return this._ࠉ; } }
-		private int _ࢺ;
-		public int ࢺ { get { return this._ࢺ; } }
+		private int _extraTargetShape;
+		public int extraTargetShape { get { return this._extraTargetShape; } }
+		private int[] _hitEffects = new int[0];
+		public int[] hitEffects { get { return this._hitEffects; } }
+		private int _hurtFamily;
+		public int hurtFamily { get { return this._hurtFamily; } }
 		private Newtonsoft.Json.Linq.JArray _m_iHurtRatio;
 		public Newtonsoft.Json.Linq.JArray m_iHurtRatio { get { return this._m_iHurtRatio; } }
 		private string _mCittaRequire = string.Empty;
@@ -143,7 +143,7 @@ namespace ElviTix.TableUtility {
 		public int m_iHurtType { get { return this._m_iHurtType; } }
 		private float _m_fHurtRatio;
 		public float m_fHurtRatio { get { return this._m_fHurtRatio; } }
-		private int _ࡀ;
-		public int ࡀ { get { return this._ࡀ; } }
+		private int _splashPercent;
+		public int splashPercent { get { return this._splashPercent; } }
 	}
 }

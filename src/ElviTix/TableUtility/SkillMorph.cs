@@ -55,11 +55,11 @@ namespace ElviTix.TableUtility {
 			this.samplRate = ToFloat(param[4]);
 
 			// Columns 5 on, read under the names callers use.
-			this._pwq = ToFloat(param[5]);
+			this._duration = ToFloat(param[5]);
 		}
 
 		// Columns and values under the names callers use.
-		private float _pwq;
-		public float pwq { get { return this._pwq; } }
+		private float _duration;
+		public float Duration { get { return this._duration; } }
 	}
 }
