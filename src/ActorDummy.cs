@@ -2047,11 +2047,11 @@ public abstract class ActorDummy : MonoBehaviour
                     SkillSummon summonItem = are[0].ࠀ;
                     for (int i = 0; i < skill.mExtraEffect.ewv; i++)
                     {
-                        if (0 == summonItem.pwv || summonItem.pwv == summonItem.ࡋ)
+                        if (0 == summonItem.upgradeId || summonItem.upgradeId == summonItem.summonId)
                         {
                             break;
                         }
-                        summonItem = TableManager.GetInstance().GetData<SkillSummon>(summonItem.pwv);
+                        summonItem = TableManager.GetInstance().GetData<SkillSummon>(summonItem.upgradeId);
                     }
                     SkillInfo summonSkill = new SkillInfo(are[0].ࡸ, 1);
                     summonSkill.mEffectData = summonItem;
@@ -2816,16 +2816,16 @@ public abstract class ActorDummy : MonoBehaviour
             return;
         }
         SkillSummon summon = RemoveSummons(false);
-        if (null != summon && 0 != summon.pwv && upgrade != false)
+        if (null != summon && 0 != summon.upgradeId && upgrade != false)
         {
-            summon = TableManager.GetInstance().GetData<SkillSummon>(summon.pwv);
+            summon = TableManager.GetInstance().GetData<SkillSummon>(summon.upgradeId);
         }
         else
         {
             summon = skill.mEffectData as SkillSummon;
         }
 
-        List<int> sumIDList = SkillManager.GetSummonIds(summon.pwr);
+        List<int> sumIDList = SkillManager.GetSummonIds(summon.summonList);
 
         for (int i = 0; i < sumIDList.Count; i++)
         {
@@ -2866,7 +2866,7 @@ public abstract class ActorDummy : MonoBehaviour
                 #region sum_position_init
                 // Placement: 1 near the target closest to the caster, 2 the default slot, 3 fixed
                 // x/z and pinned, 4 fixed x/z. Any other value aborts.
-                switch (summon.pws)
+                switch (summon.placeType)
                 {
                     case 1:
                         {
@@ -2905,8 +2905,8 @@ public abstract class ActorDummy : MonoBehaviour
                     case 3:
                         {
                             Transform fightRoundTran = BattleSceneManager.GetInstance().GetFightRoundTrans();
-                            float x = float.Parse(summon.pwr[0]["x" + i].ToString());
-                            float z = float.Parse(summon.pwr[0]["z" + i].ToString());
+                            float x = float.Parse(summon.summonList[0]["x" + i].ToString());
+                            float z = float.Parse(summon.summonList[0]["z" + i].ToString());
                             BattlePerform.SetActorPosition(fightRoundTran, sumDummy, x, z);
                             sumDummy.aqu = float.MaxValue;
                         }
@@ -2914,8 +2914,8 @@ public abstract class ActorDummy : MonoBehaviour
                     case 4:
                         {
                             Transform fightRoundTran = BattleSceneManager.GetInstance().GetFightRoundTrans();
-                            float x = float.Parse(summon.pwr[0]["x" + i].ToString());
-                            float z = float.Parse(summon.pwr[0]["z" + i].ToString());
+                            float x = float.Parse(summon.summonList[0]["x" + i].ToString());
+                            float z = float.Parse(summon.summonList[0]["z" + i].ToString());
                             BattlePerform.SetActorPosition(fightRoundTran, sumDummy, x, z);
                         }
                         break;
@@ -2932,17 +2932,17 @@ public abstract class ActorDummy : MonoBehaviour
                 BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().ࣆ);
                 BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().mng);
 
-                if (null != summon.pwu && !summon.pwu.Equals("0"))
+                if (null != summon.passiveBuffs && !summon.passiveBuffs.Equals("0"))
                 {
-                    sumDummy.InitPassivitySkillBuffs (summon.pwu);
+                    sumDummy.InitPassivitySkillBuffs (summon.passiveBuffs);
                 }
 
-                EffectManager.mtp.play (summon.pwt, sumDummy.msi, sumDummy.ࡒ.hitTargets, null, null );
+                EffectManager.mtp.play (summon.appearEffect, sumDummy.msi, sumDummy.ࡒ.hitTargets, null, null );
 
                 sumDummy.ࠄ = summon.ࡏ;
                 sumDummy.ࡇ = this;
-                sumDummy.ࡍ= summon.ࢴ;
-                sumDummy.arf = summon.ࠇ == 1;
+                sumDummy.ࡍ= summon.lifeTime;
+                sumDummy.arf = summon.temporary == 1;
                 sumDummy.ࠀ = summon;
                 sumDummy.ࡸ = skill.SkillIDBase;
                 are.Add(sumDummy);

@@ -83,35 +83,35 @@ namespace ElviTix.TableUtility {
 			int.TryParse(param[8], out this.mtype);
 
 			// Columns 9 on, read under the names callers use.
-			int.TryParse(param[9], out this._pwv);
-			int.TryParse(param[10], out this._ࡋ);
-			this._pwr = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[11]);
-			this._pwu = param[12];
-			int.TryParse(param[13], out this._pws);
-			int.TryParse(param[14], out this._pwt);
+			int.TryParse(param[9], out this._upgradeId);
+			int.TryParse(param[10], out this._summonId);
+			this._summonList = (Newtonsoft.Json.Linq.JArray)Newtonsoft.Json.JsonConvert.DeserializeObject(param[11]);
+			this._passiveBuffs = param[12];
+			int.TryParse(param[13], out this._placeType);
+			int.TryParse(param[14], out this._appearEffect);
 			int.TryParse(param[15], out this._ࡏ);
-			this._ࢴ = ToFloat(param[16]);
-			int.TryParse(param[17], out this._ࠇ);
+			this._lifeTime = ToFloat(param[16]);
+			int.TryParse(param[17], out this._temporary);
 		}
 
 		// Columns and values under the names callers use.
-		private int _pwv;
-		public int pwv { get { return this._pwv; } }
-		private int _ࡋ;
-		public int ࡋ { get { return this._ࡋ; } }
-		private Newtonsoft.Json.Linq.JArray _pwr;
-		public Newtonsoft.Json.Linq.JArray pwr { get { return this._pwr; } }
-		private string _pwu = string.Empty;
-		public string pwu { get { return this._pwu; } }
-		private int _pws;
-		public int pws { get { return this._pws; } }
-		private int _pwt;
-		public int pwt { get { return this._pwt; } }
+		private int _upgradeId;
+		public int upgradeId { get { return this._upgradeId; } }
+		private int _summonId;
+		public int summonId { get { return this._summonId; } }
+		private Newtonsoft.Json.Linq.JArray _summonList;
+		public Newtonsoft.Json.Linq.JArray summonList { get { return this._summonList; } }
+		private string _passiveBuffs = string.Empty;
+		public string passiveBuffs { get { return this._passiveBuffs; } }
+		private int _placeType;
+		public int placeType { get { return this._placeType; } }
+		private int _appearEffect;
+		public int appearEffect { get { return this._appearEffect; } }
 		private int _ࡏ;
 		public int ࡏ { get { return this._ࡏ; } }
-		private float _ࢴ;
-		public float ࢴ { get { return this._ࢴ; } }
-		private int _ࠇ;
-		public int ࠇ { get { return this._ࠇ; } }
+		private float _lifeTime;
+		public float lifeTime { get { return this._lifeTime; } }
+		private int _temporary;
+		public int temporary { get { return this._temporary; } }
 	}
 }
