@@ -3894,13 +3894,13 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// The delay pyw is in milliseconds. aba is set to the buff's ࠨ, so OnBuff37 skips this buff
+    /// The delay is in milliseconds. aba is set to the buff's fParam, so OnBuff37 skips this buff
     /// until aba is back to 0 or below.
     /// </summary>
     private IEnumerator TriggerBuff88(Buff buff, ActorDummy target)
     {
-        yield return new WaitForSeconds(buff.m_Info.pyw * 0.001f);
-        buff.m_StartTime = buff.m_Info.ࠨ;
+        yield return new WaitForSeconds(buff.m_Info.delay * 0.001f);
+        buff.m_StartTime = buff.m_Info.fParam;
 
         target.aqs.AddBuff(buff.m_Info.iParamA, target, null);
         target.ChangeMp(buff.m_Info.iParamB,DamageInfoManager.NumberLevel.Normal);
@@ -4024,7 +4024,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (aqs.HasBuff(89))
         {
             bf1 = aqs.GetFirstBuff(89);
-            if (hurt / (float)aqi.mFightAttribute[0].hp > bf1.m_Info.ࠨ)
+            if (hurt / (float)aqi.mFightAttribute[0].hp > bf1.m_Info.fParam)
             {
                 aqs.AddBuff(bf1.m_Info.iParamA, this);
             }

@@ -206,8 +206,8 @@ namespace ElviTix.TableUtility
             // Columns 44 on, read under the names callers use.
             int.TryParse(textValues[44], out this._QDamage);
             int.TryParse(textValues[45], out this._Type);
-            this._ࠨ = ToFloat(textValues[46]);
-            int.TryParse(textValues[47], out this._pyw);
+            this._fParam = ToFloat(textValues[46]);
+            int.TryParse(textValues[47], out this._delay);
             int.TryParse(textValues[48], out this._Count);
             int.TryParse(textValues[49], out this._max);
         }
@@ -282,10 +282,10 @@ namespace ElviTix.TableUtility
         public int QDamage { get { return this._QDamage; } }
         private int _Type;
         public int Type { get { return this._Type; } }
-        private float _ࠨ;
-        public float ࠨ { get { return this._ࠨ; } }
-        private int _pyw;
-        public int pyw { get { return this._pyw; } }
+        private float _fParam;
+        public float fParam { get { return this._fParam; } }
+        private int _delay;
+        public int delay { get { return this._delay; } }
         private int _Count;
         public int Count { get { return this._Count; } }
         private int _max;
