@@ -275,7 +275,7 @@ public struct SkillMsg {
 
     public int ࡘ {
         get {
-            return (ࡦ != null) ? ࡦ.psy : 0;
+            return (ࡦ != null) ? ࡦ.linkSkill : 0;
         }
     }
     public int DependSkillType { get { return ࡘ; } }
@@ -304,7 +304,7 @@ public struct SkillMsg {
     public string ࡺ {
         get {
             if (nax != null) {
-                return Strings.LookUpDictionary(nax.ࡗ, new string[0]);
+                return Strings.LookUpDictionary(nax.NextDescKey, new string[0]);
             }
             if (skillBase != null) {
                 UIParamsPool.Instance.Declare("skill_cost", skillBase.costEnergy);
@@ -319,7 +319,7 @@ public struct SkillMsg {
     public string ࠐ {
         get {
             if (nax != null) {
-                return Strings.LookUpDictionary(nax.pkx, new string[0]);
+                return Strings.LookUpDictionary(nax.NameKey, new string[0]);
             }
             if (skillBase != null) {
                 return Strings.LookUpDictionary(skillBase.nameId, new string[0]);
@@ -334,7 +334,7 @@ public struct SkillMsg {
     public string nbb {
         get {
             if (nax != null) {
-                return Strings.LookUpDictionary(nax.ࠔ, new string[0]);
+                return Strings.LookUpDictionary(nax.DescKey, new string[0]);
             }
             if (skillBase != null) {
                 return Strings.LookUpDictionary(skillBase.descId, new string[0]);
@@ -347,7 +347,7 @@ public struct SkillMsg {
     public string ࢬ {
         get {
             if (nax != null) {
-                return Strings.LookUpDictionary(nax.pky, new string[0]);
+                return Strings.LookUpDictionary(nax.FlavorKey, new string[0]);
             }
             if (skillBase != null) {
                 return Strings.LookUpDictionary(skillBase.flavorDescId, new string[0]);
@@ -385,7 +385,7 @@ public struct SkillMsg {
                     continue;
                 }
                 HeroSkills skills = TableManager.GetInstance().GetData<HeroSkills>(nat * 100 + slot);
-                if (skills != null && skills.psy == 0 && skills.HeroSkillType == 4 && nas.GetTalentLv(slot) > 0) {
+                if (skills != null && skills.linkSkill == 0 && skills.HeroSkillType == 4 && nas.GetTalentLv(slot) > 0) {
                     return new SkillMsg(nas, slot, nas.GetTalentLv(slot));
                 }
             }
@@ -394,7 +394,7 @@ public struct SkillMsg {
     }
 
     /// <summary>
-    /// The prerequisite skill. psy stores a hero-skill key, and % 100 recovers the slot, e.g. 1203
+    /// The prerequisite skill. linkSkill stores a hero-skill key, and % 100 recovers the slot, e.g. 1203
     /// gives slot 3. Type 2 skills fall back to the actor's transform skill.
     /// </summary>
     public SkillMsg ࢵ {
@@ -402,8 +402,8 @@ public struct SkillMsg {
             if (ࡦ == null || nas == null) {
                 return default(SkillMsg);
             }
-            if (ࡦ.psy > 0) {
-                return new SkillMsg(nas, ࡦ.psy % 100, (nas != null) ? nas.GetTalentLv(ࡦ.psy % 100) : 0);
+            if (ࡦ.linkSkill > 0) {
+                return new SkillMsg(nas, ࡦ.linkSkill % 100, (nas != null) ? nas.GetTalentLv(ࡦ.linkSkill % 100) : 0);
             }
             if (ࡦ.HeroSkillType == 2) {
                 return new SkillMsg(nas, SkillManager.SkillType.Transform);

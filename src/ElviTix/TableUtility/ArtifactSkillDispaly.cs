@@ -113,10 +113,10 @@ namespace ElviTix.TableUtility
         private int _descKey;
         private int _flavorKey;
         private int _nextDescKey;
-        public int pkx { get { return _nameKey; } }
-        public int ࠔ { get { return _descKey; } }
-        public int pky { get { return _flavorKey; } }
-        public int ࡗ { get { return _nextDescKey; } }
+        public int NameKey { get { return _nameKey; } }
+        public int DescKey { get { return _descKey; } }
+        public int FlavorKey { get { return _flavorKey; } }
+        public int NextDescKey { get { return _nextDescKey; } }
         // The skill's family (GameDefines.HurtType) is its colour column.
         public string skillIcon { get { return SkillDescription; } }
     }

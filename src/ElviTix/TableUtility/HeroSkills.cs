@@ -64,6 +64,6 @@ namespace ElviTix.TableUtility {
 		public int action => ACTION;
 		public string coverID => COVERID;
 		public int lvmax => LVMAX;
-		public int psy => LINKSKILL;
+		public int linkSkill => LINKSKILL;
 	}
 }
