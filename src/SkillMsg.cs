@@ -20,7 +20,7 @@ public struct SkillMsg {
     private int skillSlot;
     private int actualLv;
 
-    public bool bem;
+    public bool enableUpgrade;
     private SkillInfo skillInfo;
 
     private ArtifactSkillDispaly artifactSkill;
@@ -41,7 +41,7 @@ public struct SkillMsg {
         this.heroSkill = null;
         this.skillLv = ((artifactSkill != null) ? artifactSkill.SkillLevelWhole : 0);
         this.actualLv = ((artifactSkill != null) ? artifactSkill.SkillLevelWhole : 0);
-        this.bem = true;
+        this.enableUpgrade = true;
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ public struct SkillMsg {
         this.artifactSkill = null;
         this.heroLv = (int)hero.ActorLv;
 
-        this.bem = false;
+        this.enableUpgrade = false;
         global::ElviTix.TableUtility.HeroBase heroBase = hero.mHero;
         this.heroSkill = null;
 
@@ -102,7 +102,7 @@ public struct SkillMsg {
         this.skillSlot = slot;
         this.actualLv = Mathf.Max(0, actor.GetTalentLv(slot));
         this.skillInfo = null;
-        this.bem = true;
+        this.enableUpgrade = true;
     }
 
     /// <summary>
@@ -129,38 +129,36 @@ public struct SkillMsg {
         this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
         // The display level is at least 1, even when the actor has not learned the skill.
         this.skillLv = Mathf.Max(1, actualLv);
-        this.bem = false;
+        this.enableUpgrade = false;
     }
 
-    public ActorData nas {
+    public ActorData Actor {
         get {
             return HeroManager.GetInstance().GetUnlockedActor(heroId);
         }
     }
 
-    public int nat {
+    public int HeroId {
         get {
             return heroId;
         }
     }
-    public int hero { get { return nat; } }
-    public int HeroId { get { return nat; } }
+    public int hero { get { return HeroId; } }
 
     /// <summary>
     /// Skill ids are base id plus level, e.g. base 5000 at level 3 gives 5003. A default struct
     /// yields 0, which callers treat as "no skill".
     /// </summary>
-    public int ࡰ {
+    public int skillID {
         get {
             return skillBaseId + skillLv;
         }
     }
-    public int skillID { get { return ࡰ; } }
 
     /// <summary>
-    /// A level change drops the cached SkillInfo so that nay rebuilds it for the new level.
+    /// A level change drops the cached SkillInfo so that SkillInfo rebuilds it for the new level.
     /// </summary>
-    public int nau {
+    public int Level {
         get {
             return skillLv;
         }
@@ -171,45 +169,42 @@ public struct SkillMsg {
             }
         }
     }
-    public int Level { get { return nau; } }
-    public int DisplayLevel { get { return nau; } }
+    public int DisplayLevel { get { return Level; } }
 
-    public int ࡑ {
+    public int SkillSlot {
         get {
             return skillSlot;
         }
     }
-    public int SkillId { get { return ࡑ; } }
+    public int SkillId { get { return SkillSlot; } }
 
-    public int nav {
+    public int LevelNow {
         get {
             return actualLv;
         }
     }
-    public int LevelNow { get { return nav; } }
-    public int CurLevel { get { return nav; } }
+    public int CurLevel { get { return LevelNow; } }
 
     /// <summary>
     /// Artifact data wins over the skill-base table, and 0 means neither is available.
     /// </summary>
-    public int naw {
+    public int SkillRate {
         get {
-            return ((nax != null) ? nax.SkillLevelMax : ((skillBase != null) ? skillBase.skillRate : 0));
+            return ((ArtifactSkill != null) ? ArtifactSkill.SkillLevelMax : ((skillBase != null) ? skillBase.skillRate : 0));
         }
     }
-    public int m_iMP { get { return naw; } }
+    public int m_iMP { get { return SkillRate; } }
 
-    public GameDefines.HurtType ࢩ {
+    public GameDefines.HurtType Family {
         get {
-            return (GameDefines.HurtType)((nax != null) ? nax.SkillColor : ((skillHurt != null) ? skillHurt.hurtFamily : 0));
+            return (GameDefines.HurtType)((ArtifactSkill != null) ? ArtifactSkill.SkillColor : ((skillHurt != null) ? skillHurt.hurtFamily : 0));
         }
     }
-    public GameDefines.HurtType Family { get { return ࢩ; } }
 
     /// <summary>
     /// The row is reloaded on demand, because DeserializeJson leaves artifactSkill null.
     /// </summary>
-    public ArtifactSkillDispaly nax {
+    public ArtifactSkillDispaly ArtifactSkill {
         get {
             if (askillId > 0 && artifactSkill == null) {
                 artifactSkill = TableManager.GetInstance().GetData<ArtifactSkillDispaly>(askillId);
@@ -219,13 +214,13 @@ public struct SkillMsg {
     }
 
     /// <summary>
-    /// Built from skillBaseId and the current level, not from ࡰ. The result stays cached until nau
+    /// Built from skillBaseId and the current level, not from skillID. The result stays cached until Level
     /// changes.
     /// </summary>
-    public SkillInfo nay {
+    public SkillInfo SkillInfo {
         get {
             if (skillInfo == null && skillBaseId > 0) {
-                skillInfo = new SkillInfo(skillBaseId, nau, (nas != null) ? nas.mTransformLvRange : null);
+                skillInfo = new SkillInfo(skillBaseId, Level, (Actor != null) ? Actor.mTransformLvRange : null);
             }
             return skillInfo;
         }
@@ -233,13 +228,13 @@ public struct SkillMsg {
 
     private SkillBase skillBase {
         get {
-            return nay != null ? nay.mSkillData : null;
+            return SkillInfo != null ? SkillInfo.mSkillData : null;
         }
     }
 
     private SkillHurt skillHurt {
         get {
-            return (nay != null) ? nay.mEffectData as SkillHurt : null;
+            return (SkillInfo != null) ? SkillInfo.mEffectData as SkillHurt : null;
         }
     }
 
@@ -247,7 +242,7 @@ public struct SkillMsg {
     /// The row is reloaded from heroId * 100 + skillSlot when it is missing. For slot -1 that key
     /// points at a different row, e.g. hero 12 gives 1199.
     /// </summary>
-    public HeroSkills ࡦ {
+    public HeroSkills HeroSkill {
         get {
             if (heroSkill == null && heroId > 0) {
                 heroSkill = TableManager.GetInstance().GetData<HeroSkills>(heroId * 100 + skillSlot);
@@ -259,52 +254,50 @@ public struct SkillMsg {
             heroSkill = value;
         }
     }
-    public HeroSkills Static { get { return ࡦ; } }
-    public int SkillType { get { return (ࡦ != null) ? ࡦ.HeroSkillType : 0; } }
-    public bool can_upgrade { get { return ࡦ != null; } }
+    public HeroSkills Static { get { return HeroSkill; } }
+    public int SkillType { get { return (HeroSkill != null) ? HeroSkill.HeroSkillType : 0; } }
+    public bool can_upgrade { get { return HeroSkill != null; } }
 
     /// <summary>
     /// The value is 1 when no hero-skill row exists.
     /// </summary>
-    public int naz {
+    public int MaxLevel {
         get {
-            return (ࡦ != null) ? ࡦ.lvmax : 1;
+            return (HeroSkill != null) ? HeroSkill.lvmax : 1;
         }
     }
-    public int MaxLevel { get { return naz; } }
 
-    public int ࡘ {
+    public int DependSkillKey {
         get {
-            return (ࡦ != null) ? ࡦ.linkSkill : 0;
+            return (HeroSkill != null) ? HeroSkill.linkSkill : 0;
         }
     }
-    public int DependSkillType { get { return ࡘ; } }
+    public int DependSkillType { get { return DependSkillKey; } }
 
-    public bool ࢻ {
+    public bool IsMutexSkill {
         get {
-            return ࡦ != null && ࡦ.HeroSkillType == 4;
+            return HeroSkill != null && HeroSkill.HeroSkillType == 4;
         }
     }
 
     /// <summary>
     /// Artifact skills only need their table row. Hero skills also need a resolved SkillBase.
     /// </summary>
-    public bool nba {
+    public bool skillExist {
         get {
-            return ((askillId > 0) ? (nax != null) : (nay != null && nay.mSkillData != null));
+            return ((askillId > 0) ? (ArtifactSkill != null) : (SkillInfo != null && SkillInfo.mSkillData != null));
         }
     }
-    public bool skillExist { get { return nba; } }
-    public bool valid { get { return nba; } }
+    public bool valid { get { return skillExist; } }
 
     /// <summary>
     /// Side effect: "skill_cost" is declared into the shared UI parameter pool before template
     /// 240100 is filled from it.
     /// </summary>
-    public string ࡺ {
+    public string NextLvDesc {
         get {
-            if (nax != null) {
-                return Strings.LookUpDictionary(nax.NextDescKey, new string[0]);
+            if (ArtifactSkill != null) {
+                return Strings.LookUpDictionary(ArtifactSkill.NextDescKey, new string[0]);
             }
             if (skillBase != null) {
                 UIParamsPool.Instance.Declare("skill_cost", skillBase.costEnergy);
@@ -314,12 +307,11 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
-    public string NextLvDesc { get { return ࡺ; } }
 
-    public string ࠐ {
+    public string SkillName {
         get {
-            if (nax != null) {
-                return Strings.LookUpDictionary(nax.NameKey, new string[0]);
+            if (ArtifactSkill != null) {
+                return Strings.LookUpDictionary(ArtifactSkill.NameKey, new string[0]);
             }
             if (skillBase != null) {
                 return Strings.LookUpDictionary(skillBase.nameId, new string[0]);
@@ -327,14 +319,13 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
-    public string skillname { get { return ࠐ; } }
-    public string name { get { return ࠐ; } }
-    public string SkillName { get { return ࠐ; } }
+    public string skillname { get { return SkillName; } }
+    public string name { get { return SkillName; } }
 
-    public string nbb {
+    public string Descript {
         get {
-            if (nax != null) {
-                return Strings.LookUpDictionary(nax.DescKey, new string[0]);
+            if (ArtifactSkill != null) {
+                return Strings.LookUpDictionary(ArtifactSkill.DescKey, new string[0]);
             }
             if (skillBase != null) {
                 return Strings.LookUpDictionary(skillBase.descId, new string[0]);
@@ -342,12 +333,11 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
-    public string Descript { get { return nbb; } }
 
-    public string ࢬ {
+    public string FlvDesc {
         get {
-            if (nax != null) {
-                return Strings.LookUpDictionary(nax.FlavorKey, new string[0]);
+            if (ArtifactSkill != null) {
+                return Strings.LookUpDictionary(ArtifactSkill.FlavorKey, new string[0]);
             }
             if (skillBase != null) {
                 return Strings.LookUpDictionary(skillBase.flavorDescId, new string[0]);
@@ -355,38 +345,36 @@ public struct SkillMsg {
             return string.Empty;
         }
     }
-    public string FlvDesc { get { return ࢬ; } }
 
-    public string nbc {
+    public string icon {
         get {
-            if (nax != null) {
-                return nax.SkillDescription;
+            if (ArtifactSkill != null) {
+                return ArtifactSkill.SkillDescription;
             }
-            if (nay != null && nay.mSkillData != null) {
-                return nay.mSkillData.iconNum;
+            if (SkillInfo != null && SkillInfo.mSkillData != null) {
+                return SkillInfo.mSkillData.iconNum;
             }
             return string.Empty;
         }
     }
-    public string icon { get { return nbc; } }
 
     /// <summary>
     /// For a type-4 skill with no prerequisite, this returns the first other type-4 root skill in
     /// slots 0–11 that the actor has learned. When there is none, it returns default(SkillMsg),
-    /// where ࡰ is 0.
+    /// where skillID is 0.
     /// </summary>
-    public SkillMsg nbd {
+    public SkillMsg MutexSkill {
         get {
-            if (ࡦ == null || ࡦ.HeroSkillType != 4 || ࡘ > 0 || nas == null) {
+            if (HeroSkill == null || HeroSkill.HeroSkillType != 4 || DependSkillKey > 0 || Actor == null) {
                 return default(SkillMsg);
             }
             for (int slot = 0; slot < 12; slot++) {
                 if (slot == skillSlot) {
                     continue;
                 }
-                HeroSkills skills = TableManager.GetInstance().GetData<HeroSkills>(nat * 100 + slot);
-                if (skills != null && skills.linkSkill == 0 && skills.HeroSkillType == 4 && nas.GetTalentLv(slot) > 0) {
-                    return new SkillMsg(nas, slot, nas.GetTalentLv(slot));
+                HeroSkills skills = TableManager.GetInstance().GetData<HeroSkills>(HeroId * 100 + slot);
+                if (skills != null && skills.linkSkill == 0 && skills.HeroSkillType == 4 && Actor.GetTalentLv(slot) > 0) {
+                    return new SkillMsg(Actor, slot, Actor.GetTalentLv(slot));
                 }
             }
             return default(SkillMsg);
@@ -397,21 +385,20 @@ public struct SkillMsg {
     /// The prerequisite skill. linkSkill stores a hero-skill key, and % 100 recovers the slot, e.g. 1203
     /// gives slot 3. Type 2 skills fall back to the actor's transform skill.
     /// </summary>
-    public SkillMsg ࢵ {
+    public SkillMsg DependSkill {
         get {
-            if (ࡦ == null || nas == null) {
+            if (HeroSkill == null || Actor == null) {
                 return default(SkillMsg);
             }
-            if (ࡦ.linkSkill > 0) {
-                return new SkillMsg(nas, ࡦ.linkSkill % 100, (nas != null) ? nas.GetTalentLv(ࡦ.linkSkill % 100) : 0);
+            if (HeroSkill.linkSkill > 0) {
+                return new SkillMsg(Actor, HeroSkill.linkSkill % 100, (Actor != null) ? Actor.GetTalentLv(HeroSkill.linkSkill % 100) : 0);
             }
-            if (ࡦ.HeroSkillType == 2) {
-                return new SkillMsg(nas, SkillManager.SkillType.Transform);
+            if (HeroSkill.HeroSkillType == 2) {
+                return new SkillMsg(Actor, SkillManager.SkillType.Transform);
             }
             return default(SkillMsg);
         }
     }
-    public SkillMsg DependSkill { get { return ࢵ; } }
 
     /// <summary>
     /// Publishes every field a skill detail panel reads into the global UI parameter pool,
@@ -419,32 +406,32 @@ public struct SkillMsg {
     /// 0.
     /// </summary>
     public void DeclareUIParam() {
-        ActorData actor = HeroManager.GetInstance().GetUnlockedActor(nat);
+        ActorData actor = HeroManager.GetInstance().GetUnlockedActor(HeroId);
         UIParamsPool.Instance.Declare("askill_id", askillId);
-        UIParamsPool.Instance.Declare("skill_id", ࡰ);
-        UIParamsPool.Instance.Declare("skill_lv", nau);
+        UIParamsPool.Instance.Declare("skill_id", skillID);
+        UIParamsPool.Instance.Declare("skill_lv", Level);
         UIParamsPool.Instance.Declare("skill_slot", skillSlot);
         UIParamsPool.Instance.Declare("skill_actualLv", actualLv);
-        UIParamsPool.Instance.Declare("skill_type", (ࡦ != null) ? ࡦ.HeroSkillType : 0);
+        UIParamsPool.Instance.Declare("skill_type", (HeroSkill != null) ? HeroSkill.HeroSkillType : 0);
         UIParamsPool.Instance.Declare("hero_lv", heroLv);
-        UIParamsPool.Instance.Declare("skill_maxLv", (ࡦ != null) ? ࡦ.lvmax : 0);
+        UIParamsPool.Instance.Declare("skill_maxLv", (HeroSkill != null) ? HeroSkill.lvmax : 0);
         UIParamsPool.Instance.Declare("used_point", UpgradeManager.UsedSkillPoint(actor));
-        UIParamsPool.Instance.Declare("required_point", (ࡦ != null) ? ࡦ.SkillPoints : 0);
+        UIParamsPool.Instance.Declare("required_point", (HeroSkill != null) ? HeroSkill.SkillPoints : 0);
 
-        SkillMsg prevSkill = ࢵ;
+        SkillMsg prevSkill = DependSkill;
         // The value is 1 only when a prerequisite exists and its learned level is below its max
         // level.
-        UIParamsPool.Instance.Declare("prev_locked", (prevSkill.ࡰ <= 0 || prevSkill.nav >= prevSkill.naz) ? 0 : 1);
-        if (prevSkill.ࡰ > 0) {
-            UIParamsPool.Instance.Declare("prev_skill", prevSkill.ࠐ);
+        UIParamsPool.Instance.Declare("prev_locked", (prevSkill.skillID <= 0 || prevSkill.LevelNow >= prevSkill.MaxLevel) ? 0 : 1);
+        if (prevSkill.skillID > 0) {
+            UIParamsPool.Instance.Declare("prev_skill", prevSkill.SkillName);
         }
         else {
             UIParamsPool.Instance.Declare("prev_skill", 0);
         }
 
-        SkillMsg mutexSkill = nbd;
-        if (mutexSkill.ࡰ > 0) {
-            UIParamsPool.Instance.Declare("mutex_skill", mutexSkill.ࠐ);
+        SkillMsg mutexSkill = MutexSkill;
+        if (mutexSkill.skillID > 0) {
+            UIParamsPool.Instance.Declare("mutex_skill", mutexSkill.SkillName);
         }
         else {
             UIParamsPool.Instance.Declare("mutex_skill", 0);
@@ -467,7 +454,7 @@ public struct SkillMsg {
             obj.Add("heroLv", msg.heroLv);
             obj.Add("actualLv", msg.actualLv);
             obj.Add("askillId", msg.askillId);
-            obj.Add("enableUpgrade", msg.bem);
+            obj.Add("enableUpgrade", msg.enableUpgrade);
             array.Add(obj);
         }
         return Newtonsoft.Json.JsonConvert.SerializeObject(array);
@@ -491,7 +478,7 @@ public struct SkillMsg {
                 msg.heroLv = token.Value<int>("heroLv");
                 msg.actualLv = token.Value<int>("actualLv");
                 msg.askillId = token.Value<int>("askillId");
-                msg.bem = token.Value<bool>("enableUpgrade");
+                msg.enableUpgrade = token.Value<bool>("enableUpgrade");
                 // The caches must be cleared explicitly, because a local struct has to be fully
                 // assigned before it is used.
                 msg.skillInfo = null;

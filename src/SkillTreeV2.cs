@@ -81,11 +81,11 @@ public class SkillTreeV2 : AutoBindMono
         {
             if (I == skillIndex)
                 continue;
-            if (skillMsgs[I].nav < 1)
+            if (skillMsgs[I].LevelNow < 1)
                 continue;
-            if (skillMsgs[I].ࡦ == null)
+            if (skillMsgs[I].HeroSkill == null)
                 continue;
-            if (skillMsgs[I].ࡦ.HeroSkillType == 4)
+            if (skillMsgs[I].HeroSkill.HeroSkillType == 4)
                 return true;
         }
         return false;
@@ -116,18 +116,18 @@ public class SkillTreeV2 : AutoBindMono
                 continue;
 
             SkillMsg msg = skillMsgs[i];
-            // A link is stored as parent nat * 100 + parent slot, e.g. 203 means slot 3 of group
+            // A link is stored as parent HeroId * 100 + parent slot, e.g. 203 means slot 3 of group
             // 2, so children are found by comparing against that value.
-            if (msg.ࡘ == skillMsg.nat * 100 + skillMsg.ࡑ)
-                LinkNode(skillIndex, i, skillMsg.nav == skillMsg.naz);
+            if (msg.DependSkillKey == skillMsg.HeroId * 100 + skillMsg.SkillSlot)
+                LinkNode(skillIndex, i, skillMsg.LevelNow == skillMsg.MaxLevel);
 
-            // When both skills have the ࢻ flag set, the whole child is rebuilt instead, which also
+            // When both skills have the IsMutexSkill flag set, the whole child is rebuilt instead, which also
             // redraws its arrow.
-            if (skillMsg.ࢻ && msg.ࢻ)
+            if (skillMsg.IsMutexSkill && msg.IsMutexSkill)
                 UpdateSkillStatus(i);
 
-            else if (msg.ࡘ == skillMsg.nat * 100 + skillMsg.ࡑ)
-                LinkNode(skillIndex, i, skillMsg.nav == skillMsg.naz);
+            else if (msg.DependSkillKey == skillMsg.HeroId * 100 + skillMsg.SkillSlot)
+                LinkNode(skillIndex, i, skillMsg.LevelNow == skillMsg.MaxLevel);
         }
         // After any upgrade at least one point is spent, so the reset button is shown.
         EnableReset(true);
@@ -148,7 +148,7 @@ public class SkillTreeV2 : AutoBindMono
     }
 
     /// <summary>
-    /// Rebuilds one slot's button from actorData; a skill with ࡰ of 0 is hidden and its arrow is
+    /// Rebuilds one slot's button from actorData; a skill with skillID of 0 is hidden and its arrow is
     /// removed.
     /// </summary>
     public void UpdateSkillStatus(int skillIndex)
@@ -159,25 +159,25 @@ public class SkillTreeV2 : AutoBindMono
             skillMsgs = new SkillMsg[12];
         // A negative talent level is clamped to 0 so the message is built for an unlearned skill.
         SkillMsg msg = new SkillMsg(actorData, skillIndex, Mathf.Max(0, actorData.GetTalentLv(skillIndex)));
-        m_Skill[skillIndex].gameObject.SetActive(msg.ࡰ > 0);
-        if (msg.ࡰ == 0)
+        m_Skill[skillIndex].gameObject.SetActive(msg.skillID > 0);
+        if (msg.skillID == 0)
         {
             DisableLine(skillIndex);
             return;
         }
 
         skillMsgs[skillIndex] = msg;
-        m_Skill[skillIndex].Title = Formatter.FormatFractionNum(msg.naz, msg.nav, null, "[00f000]", null);
-        m_Skill[skillIndex].Icon = msg.nbc;
+        m_Skill[skillIndex].Title = Formatter.FormatFractionNum(msg.MaxLevel, msg.LevelNow, null, "[00f000]", null);
+        m_Skill[skillIndex].Icon = msg.icon;
         GameObject goMask = ComponentToolkit.FindChildByName(m_Skill[skillIndex].gameObject, "sMask");
         if (goMask)
-            goMask.SetActive(msg.nau < 1);
+            goMask.SetActive(msg.Level < 1);
         goMask = ComponentToolkit.FindChildByName(m_Skill[skillIndex].gameObject, "sLock");
         if (goMask)
         {
             // The lock icon shows only for an unlearned, unlinked skill of type 4, and only while
             // another learned type-4 skill exists.
-            bool bShow = msg.nau == 0 && msg.ࡘ == 0 && msg.ࡦ != null && msg.ࡦ.HeroSkillType == 4;
+            bool bShow = msg.Level == 0 && msg.DependSkillKey == 0 && msg.HeroSkill != null && msg.HeroSkill.HeroSkillType == 4;
             if (bShow)
                 bShow = HasAnyAutoSkill(skillIndex);
             goMask.SetActive(bShow);
@@ -185,15 +185,15 @@ public class SkillTreeV2 : AutoBindMono
 
         goMask = null;
         UISprite spType = ComponentToolkit.FindChildByNameWithType<UISprite>(m_Skill[skillIndex].gameObject, "sSkillType");
-        if (spType && msg.ࡦ != null)
-            spType.spriteName = "Spr_Skill_" + msg.ࡦ.HeroSkillType;
+        if (spType && msg.HeroSkill != null)
+            spType.spriteName = "Spr_Skill_" + msg.HeroSkill.HeroSkillType;
 
-        if (skillMsgs[skillIndex].ࡘ > 0)//链接的上级技能
+        if (skillMsgs[skillIndex].DependSkillKey > 0)//链接的上级技能
         {
             // The parent index comes from the link code modulo 100, e.g. 203 gives slot 3.
-            SkillMsg mSubMsg = skillMsgs[skillMsgs[skillIndex].ࡘ % 100];
+            SkillMsg mSubMsg = skillMsgs[skillMsgs[skillIndex].DependSkillKey % 100];
 
-            LinkNode(mSubMsg.ࡑ, skillIndex, mSubMsg.nav == mSubMsg.naz);
+            LinkNode(mSubMsg.SkillSlot, skillIndex, mSubMsg.LevelNow == mSubMsg.MaxLevel);
         }
         else
             DisableLine(skillIndex);
@@ -308,7 +308,7 @@ public class SkillTreeV2 : AutoBindMono
             // Seeds every slot with a level-1 message before the real pass, because
             // UpdateSkillStatus may read a parent slot that has not been rebuilt yet.
             skillMsgs[idx] = new SkillMsg(actorData, idx, 1);
-            skillMsgs[idx].nau = 0;
+            skillMsgs[idx].Level = 0;
         }
 
         for (int i = 0; i < m_Skill.Length; i++)
@@ -327,7 +327,7 @@ public class SkillTreeV2 : AutoBindMono
             GameObject goCitta = ComponentToolkit.FindChildByName(m_Skill[i].gameObject, "m_Citta");
             if (goCitta)
             {
-                goCitta.SetActive(skillMsgs[i].nay.mSkillData.citta_required == -1);
+                goCitta.SetActive(skillMsgs[i].SkillInfo.mSkillData.citta_required == -1);
             }
         }
         // The reset button is hidden when no skill has a level above 0.
@@ -361,14 +361,14 @@ public class SkillTreeV2 : AutoBindMono
         SkillMsg msg = skillMsgs[skillIndex];
         // Unlearned skills show level 1; upgradable ones show the current and next level; maxed
         // ones show only the current level.
-        if (msg.nav <= 0)
+        if (msg.LevelNow <= 0)
         {
             SkillMsg nextMsg = new SkillMsg(actorData, skillIndex, 1);
             WindowActor.wndMgr.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { nextMsg }), false);
         }
-        else if (msg.nav > 0 && msg.nau < msg.naz)
+        else if (msg.LevelNow > 0 && msg.Level < msg.MaxLevel)
         {
-            SkillMsg nextMsg = new SkillMsg(actorData, skillIndex, msg.nav + 1);
+            SkillMsg nextMsg = new SkillMsg(actorData, skillIndex, msg.LevelNow + 1);
             WindowActor.wndMgr.SendMessage("SkillDescriptWindow", SkillMsg.SerializeJson(new SkillMsg[] { msg, nextMsg }), false);
         }
         else
@@ -484,11 +484,11 @@ public class SkillTreeV2 : AutoBindMono
         {
             SkillMsg msg = new SkillMsg(actorData, tIdx, actorData.GetTalentLv(tIdx));
             SkillMsg preMsg = skillMsgs[tIdx];
-            if (preMsg.nau > 0)
+            if (preMsg.Level > 0)
             {
                 skillMsgs[tIdx] = msg;
                 // Keyed by slot and kept in order, so KeyAt and ValueAt below stay paired.
-                resetVal[tIdx] = preMsg.nau;
+                resetVal[tIdx] = preMsg.Level;
             }
         }
 
