@@ -19,12 +19,12 @@ public class AIFormulaCondition
     public AIFormulaCondition(FormulaCondition condition)
     {
         this.data = condition;
-        this.target = condition.pps;
-        this.option = condition.ࣉ;
-        this.optionType = condition.ppt;
-        this.value = condition.ࡏ;
+        this.target = condition.Target;
+        this.option = condition.Option;
+        this.optionType = condition.OptionType;
+        this.value = condition.Value;
 
-        string[] temp = condition.ࢤ.Split(',');
+        string[] temp = condition.Strategies.Split(',');
         // Entries that are not integers are skipped silently.
         foreach (var item in temp)
         {

@@ -15,7 +15,7 @@ public class ExpressionItem : GridItem {
         // Start runs after ExpressionView has set data and viewRoot, so data is always assigned by
         // the time the sprite is set.
         UIEventListener.Get(gameObject).onClick = OnItemClick;
-        GHelper.setSprite(iconSp, data.ࡐ);
+        GHelper.setSprite(iconSp, data.SpriteName);
 	
 	}
 	
@@ -29,7 +29,7 @@ public class ExpressionItem : GridItem {
         var cw = WindowManager.Instance.findWindow(ChatWindow.NAME) as ChatWindow;
         if (cw != null)
         {
-            cw.mInput.addExpression(data.ࡋ);
+            cw.mInput.addExpression(data.ExpressionId);
         }
         // Picking one emoticon closes the whole picker, even when no chat window is open.
         Destroy(viewRoot);

@@ -18,10 +18,10 @@ public class ExpressionView : MonoBehaviour {
             var data = kv.Value as ElviTix.TableUtility.ExpressionBase;
             // Each expression is registered with the input as the picker is built, so
             // addExpression can later resolve the inserted id.
-            WUIInput.regExpression(data.ࡋ);
+            WUIInput.regExpression(data.ExpressionId);
             // The item name is the expression id as text, so items carry their table key as the
             // grid builds them.
-            var item = grid.AddItem( data.ࡋ .ToString()) as ExpressionItem;
+            var item = grid.AddItem( data.ExpressionId .ToString()) as ExpressionItem;
             item.data = data;
             // Items close this view through viewRoot, so the picker is destroyed as one unit.
             item.viewRoot = this.gameObject;

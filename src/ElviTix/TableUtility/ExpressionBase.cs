@@ -24,14 +24,14 @@ namespace ElviTix.TableUtility {
             this.text = this.text.Replace("\\n", "\n");
 
             // Columns 2 on, read under the names callers use.
-            int.TryParse(row[2], out this._ࡋ);
-            this._ࡐ = row[3];
+            int.TryParse(row[2], out this._expressionId);
+            this._spriteName = row[3];
         }
 
         // Columns and values under the names callers use.
-        private int _ࡋ;
-        public int ࡋ { get { return this._ࡋ; } }
-        private string _ࡐ = string.Empty;
-        public string ࡐ { get { return this._ࡐ; } }
+        private int _expressionId;
+        public int ExpressionId { get { return this._expressionId; } }
+        private string _spriteName = string.Empty;
+        public string SpriteName { get { return this._spriteName; } }
     }
 }

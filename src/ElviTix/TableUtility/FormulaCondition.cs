@@ -57,23 +57,23 @@ namespace ElviTix.TableUtility {
             this.displayType = this.displayType.Replace("\\n", "\n");
 
             // Columns 6 on, read under the names callers use.
-            int.TryParse(row[6], out this._pps);
-            int.TryParse(row[7], out this._ࣉ);
-            int.TryParse(row[8], out this._ppt);
-            int.TryParse(row[9], out this._ࡏ);
-            this._ࢤ = row[10];
+            int.TryParse(row[6], out this._target);
+            int.TryParse(row[7], out this._option);
+            int.TryParse(row[8], out this._optionType);
+            int.TryParse(row[9], out this._value);
+            this._strategies = row[10];
         }
 
         // Columns and values under the names callers use.
-        private int _pps;
-        public int pps { get { return this._pps; } }
-        private int _ࣉ;
-        public int ࣉ { get { return this._ࣉ; } }
-        private int _ppt;
-        public int ppt { get { return this._ppt; } }
-        private int _ࡏ;
-        public int ࡏ { get { return this._ࡏ; } }
-        private string _ࢤ = string.Empty;
-        public string ࢤ { get { return this._ࢤ; } }
+        private int _target;
+        public int Target { get { return this._target; } }
+        private int _option;
+        public int Option { get { return this._option; } }
+        private int _optionType;
+        public int OptionType { get { return this._optionType; } }
+        private int _value;
+        public int Value { get { return this._value; } }
+        private string _strategies = string.Empty;
+        public string Strategies { get { return this._strategies; } }
     }
 }
