@@ -1154,7 +1154,7 @@ public class HeroToolkit
     if (num2 != 0)
     {
       LevelUp data1 = TableManager.GetInstance().GetData<LevelUp>(HeroToolkit.FixHeroLv((int) data.mHeroNextLv));
-      num2 = data1 == null ? 0 : (BagData.Instance.CountItem(501) >= data1.ptu ? 1 : 0);
+      num2 = data1 == null ? 0 : (BagData.Instance.CountItem(501) >= data1.soulJadeCost ? 1 : 0);
     }
     return num2 != 0;
   }

@@ -43,7 +43,7 @@ public class TaskReward
 			// for that level.
 			if (_attType == PlayerAttType.player_exp_dynamic) {
 				ElviTix.TableUtility.LevelUp data = ElviTix.TableUtility.TableManager.GetInstance ().GetData<ElviTix.TableUtility.LevelUp> ((int)PlayerManager.GetInstance ().Level);
-				return data != null ? data.pty * _count : 0;
+				return data != null ? data.dynamicExp * _count : 0;
 			} else
 				return _count;
 		}

@@ -871,7 +871,7 @@ public class UpGradeWindow : WindowActor
                 m_RecastRoot.gameObject.SetActive(false);
                 mGemInlay.gameObject.SetActive(false);
                 mHero = UIStat.Instance.GetValue<ActorData>(HEROINFO);
-                UIParamsPool.PUBLIC.Declare("itemNum", ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.LevelUp>(HeroToolkit.FixHeroLv((int)mHero.mHeroNextLv)).ptu);
+                UIParamsPool.PUBLIC.Declare("itemNum", ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.LevelUp>(HeroToolkit.FixHeroLv((int)mHero.mHeroNextLv)).soulJadeCost);
                 UIParamsPool.PUBLIC.Declare("haveItemNum", BagData.Instance.CountItem(501));
                 HeroDetailWindow detail = WindowManager.Instance.findWindow("HeroDetailWindow") as HeroDetailWindow;
                 MsgCenter.ShowMessage(34, detail.OnLevelUpConfirm);

@@ -111,7 +111,7 @@ namespace GameServer
                 return;
             }
             LevelUp row = Tables.Get<LevelUp>(hero.Level);
-            if (!request.Account.Give(SoulJade, row == null ? 0 : -row.ptu))
+            if (!request.Account.Give(SoulJade, row == null ? 0 : -row.soulJadeCost))
             {
                 ret.RetCode = NotEnoughItems;
                 request.Reply(ret);

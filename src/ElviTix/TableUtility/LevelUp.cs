@@ -47,8 +47,8 @@ namespace ElviTix.TableUtility
 
 			// Columns 10 on, read under the names callers use.
 			int.TryParse(columns[10], out this._heroExp);
-			int.TryParse(columns[11], out this._pty);
-			int.TryParse(columns[12], out this._ptu);
+			int.TryParse(columns[11], out this._dynamicExp);
+			int.TryParse(columns[12], out this._soulJadeCost);
 			int.TryParse(columns[13], out this._copyId);
 			this._decription = columns[14];
 			int.TryParse(columns[15], out this._mTargetValue);
@@ -59,10 +59,10 @@ namespace ElviTix.TableUtility
 		// Columns and values under the names callers use.
 		private int _heroExp;
 		public int heroExp { get { return this._heroExp; } }
-		private int _pty;
-		public int pty { get { return this._pty; } }
-		private int _ptu;
-		public int ptu { get { return this._ptu; } }
+		private int _dynamicExp;
+		public int dynamicExp { get { return this._dynamicExp; } }
+		private int _soulJadeCost;
+		public int soulJadeCost { get { return this._soulJadeCost; } }
 		private int _copyId;
 		public int copyId { get { return this._copyId; } }
 		private string _decription = string.Empty;
