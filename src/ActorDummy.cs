@@ -997,11 +997,11 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// pjn is comma-separated. Entries that fail to parse are skipped instead of throwing.
+    /// equipSkills is comma-separated. Entries that fail to parse are skipped instead of throwing.
     /// </summary>
     protected void AddEquipmentSkill(AffixModel affix)
     {
-        string[] eventIDs = affix.pjn.Split(',');
+        string[] eventIDs = affix.equipSkills.Split(',');
         for(int i = 0; i < eventIDs.Length; i++)
         {
             int evtId = 0;

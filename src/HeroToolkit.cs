@@ -1501,7 +1501,7 @@ public class HeroToolkit
     if (data1 == null)
       return 0.0f;
     ExpressionBuilder expressionBuilder = Strings.DisplayNamespace;
-    ExpressionTree expressionTree = expressionBuilder.buildExpressionTree(data1.ࠋ);
+    ExpressionTree expressionTree = expressionBuilder.buildExpressionTree(data1.m_ForceFormula);
     if (expressionTree == null)
       return 0.0f;
     expressionBuilder.declare("x", (object) value, false);

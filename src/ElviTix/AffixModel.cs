@@ -154,7 +154,7 @@ public class AffixModel : TableBase
         int.TryParse(ds[39], out this._fix2Att);
         int.TryParse(ds[40], out this._m_AffixDisName);
         int.TryParse(ds[41], out this._m_AffixDisNameAdd);
-        this._pjn = ds[42];
+        this._equipSkills = ds[42];
         int.TryParse(ds[43], out this._skillLevel);
         int.TryParse(ds[44], out this._advance);
         this._num = ToInts(ds[45]);
@@ -219,8 +219,8 @@ public class AffixModel : TableBase
     // The dictionary ids of the affix's two attribute names, as the compose window shows them.
     public int mAttributeID { get { return m_AffixDisName; } }
     public int mDefineAttr { get { return m_AffixDisNameAdd; } }
-    private string _pjn = string.Empty;
-    public string pjn { get { return this._pjn; } }
+    private string _equipSkills = string.Empty;
+    public string equipSkills { get { return this._equipSkills; } }
     private int _skillLevel;
     public int skillLevel { get { return this._skillLevel; } }
     private int _advance;

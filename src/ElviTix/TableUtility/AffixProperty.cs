@@ -90,7 +90,7 @@ namespace ElviTix.TableUtility
             int.TryParse(parameters[7], out _level);
 
             // Columns 8 on, read under the names callers use.
-            this._ࠋ = parameters[8];
+            this._m_ForceFormula = parameters[8];
             int.TryParse(parameters[9], out this._m_Strength);
             int.TryParse(parameters[10], out this._m_Agility);
             int.TryParse(parameters[11], out this._m_Intellect);
@@ -98,8 +98,8 @@ namespace ElviTix.TableUtility
         }
 
         // Columns and values under the names callers use.
-        private string _ࠋ = string.Empty;
-        public string ࠋ { get { return this._ࠋ; } }
+        private string _m_ForceFormula = string.Empty;
+        public string m_ForceFormula { get { return this._m_ForceFormula; } }
         private int _m_Strength;
         public int m_Strength { get { return this._m_Strength; } }
         private int _m_Agility;
