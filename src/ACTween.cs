@@ -310,7 +310,7 @@ public class ACTween
 			canTween = target ? true : false;
 			if (!canTween)
 				return true;
-			this.target.ࡄ = MainToolkit.KValue(from, to, curve.Evaluate(tDetlatime));
+			this.target.alpha = MainToolkit.KValue(from, to, curve.Evaluate(tDetlatime));
 			return false;
 		}
 
@@ -364,7 +364,7 @@ public class ACTween
 					targets.RemoveAt(i);
 					continue;
 				}
-				rect.ࡄ = alpa;
+				rect.alpha = alpa;
 			}
 
 			// The tween ends when every child rect has been destroyed.

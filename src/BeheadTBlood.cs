@@ -53,8 +53,8 @@ public class BeheadTBlood : MonoBehaviour
 	{
 		if(bind!=null)
 			bind.msf.onDataChanged-= onDataChanged;
-		nameLb.color = tweenColor.ljd;
-		hpLb.color = tweenColor.ljd;
+		nameLb.color = tweenColor.value;
+		hpLb.color = tweenColor.value;
 		tweenColor.enabled = false;
 		hasAlert = false;
 		bind = null;

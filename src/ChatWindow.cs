@@ -281,7 +281,7 @@ public class ChatWindow : WindowActor
 				break;
 			case (int)ChatData.Message.Msg.eMsgMyCD:
 				// Energy is on a 0 to 100 scale; the slider takes 0 to 1.
-				m_energySd.rhh = (mChatData.energy / 100);
+				m_energySd.value = (mChatData.energy / 100);
 				if (mChatType == ChatData.ChatType.World)
 				{
 					// World needs at least 20 energy, the cheapest send cost, and no active
@@ -702,7 +702,7 @@ public class ChatWindow : WindowActor
 	private void onAddShow(GameObject _obj)
 	{
 		// Starts fully transparent so the tween fades the panel in (Play plays nothing without a mode).
-		m_Add.GetComponent<UIPanel>().ࡄ = 0.0f;
+		m_Add.GetComponent<UIPanel>().alpha = 0.0f;
 		m_Add.SetActive(true);
 		m_Add.GetComponent<TweenCtrl>().Play(TweenCtrl.PlayMode.forward);
 	}
@@ -718,9 +718,9 @@ public class ChatWindow : WindowActor
 		}
 		// The settings panel is shown by setting its alpha to 1 rather than by activating it;
 		// alpha 0 means hidden.
-		if (mChatSetPanel.ࡄ == 0)
+		if (mChatSetPanel.alpha == 0)
 		{
-			mChatSetPanel.ࡄ = 1f;
+			mChatSetPanel.alpha = 1f;
 		}
 	}
 

@@ -49,7 +49,7 @@ public class DamageInfo2 : MonoBehaviour
         pos.x = beginx + t * offsetX;
         cachedTransform.localPosition = pos;
 
-        lb.ࡄ = alpha.Evaluate(t);
+        lb.alpha = alpha.Evaluate(t);
     }
 
     public void show(int id, int num)

@@ -334,7 +334,7 @@ public class EquipPlanWindow:WindowActor
 		if(owner!=null && owner!=hero)
 		{
 			// Items that another hero wears are drawn at 0.6 through hkv.ࡄ.
-			slot.m_ItemIcon.ࡄ = 0.6f;
+			slot.m_ItemIcon.alpha = 0.6f;
 		}
 	}
 
@@ -527,7 +527,7 @@ public class EquipPlanWindow:WindowActor
 		{
 			// A toggle counts only if it is on and its parent is active, and the first one found
 			// wins. Reselecting the current page is ignored.
-			if(m_TabToggles[i] && m_TabToggles[i].rho && m_TabToggles[i].transform.parent.gameObject.activeSelf)
+			if(m_TabToggles[i] && m_TabToggles[i].value && m_TabToggles[i].transform.parent.gameObject.activeSelf)
 			{
 				page=i;
 				break;
@@ -549,9 +549,9 @@ public class EquipPlanWindow:WindowActor
 		UIParamsPool.Instance.Declare("page",page);
 		stepFilter.Page = page;
 		m_Grid.Reposition(true);
-		if(m_TabToggles[page] && !m_TabToggles[page].rho)
+		if(m_TabToggles[page] && !m_TabToggles[page].value)
 		{
-			m_TabToggles[page].rho = true;
+			m_TabToggles[page].value = true;
 		}
 		m_Grid.SelectLater(selectIndex);
 		

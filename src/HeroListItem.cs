@@ -59,8 +59,8 @@ public class HeroListItem : AutoBindMono
     void Awake()
     {
         m_TipViews = this.transform.GetComponentsInChildren<TipView>(true);
-        m_Rarity.ࡄ = 0;
-        m_Occupation.ࡄ = 0;
+        m_Rarity.alpha = 0;
+        m_Occupation.alpha = 0;
     }
     // Use this for initialization
     void Start()
@@ -129,8 +129,8 @@ public class HeroListItem : AutoBindMono
                     // check would use the old level's requirement.
                     m_lvupExp = HeroToolkit.LookUpHeroUpgradeExp(showup_level);
 
-                    m_ExpBar.rhh = m_currentLvBarPercent;
-                    UpdateLvAndExp(showup_level, m_ExpBar.rhh);
+                    m_ExpBar.value = m_currentLvBarPercent;
+                    UpdateLvAndExp(showup_level, m_ExpBar.value);
                 }
             }
         }
@@ -266,7 +266,7 @@ public class HeroListItem : AutoBindMono
 
         if (m_ExpBar)
         {
-            m_ExpBar.rhh = cur_percent;
+            m_ExpBar.value = cur_percent;
             m_ExpBar.gameObject.SetActive(UIStat.HasAnyFlags(2048ul));
         }
     }
@@ -290,7 +290,7 @@ public class HeroListItem : AutoBindMono
         m_currentLvBarPercent = (m_lvupExp > 0 ? Mathf.Clamp01(m_exp / m_lvupExp) : 1);
         if (m_ExpBar)
         {
-            m_ExpBar.rhh = m_currentLvBarPercent;
+            m_ExpBar.value = m_currentLvBarPercent;
             m_ExpBar.gameObject.SetActive(UIStat.HasAnyFlags(2048ul));
         }
         if (m_ExpLabel)
@@ -574,30 +574,30 @@ public class HeroListItem : AutoBindMono
 
         // Each frame the alpha moves 30% of the way toward 0 and snaps once within 0.1, so the
         // fade ends in a few frames.
-        while (sprite.ࡄ > 0)
+        while (sprite.alpha > 0)
         {
-            if (Mathf.Abs(sprite.ࡄ) < 0.1f)
+            if (Mathf.Abs(sprite.alpha) < 0.1f)
             {
-                sprite.ࡄ = 0;
+                sprite.alpha = 0;
             }
             else
             {
-                sprite.ࡄ = Mathf.Lerp(sprite.ࡄ, 0, 0.3f);
+                sprite.alpha = Mathf.Lerp(sprite.alpha, 0, 0.3f);
             }
             yield return new WaitForEndOfFrame();
         }
 
         sprite = (reflect ? m_Rarity : m_Occupation);
 
-        while (sprite.ࡄ < 1.0f)
+        while (sprite.alpha < 1.0f)
         {
-            if (Mathf.Abs(sprite.ࡄ - 1.0f) < 0.1f)
+            if (Mathf.Abs(sprite.alpha - 1.0f) < 0.1f)
             {
-                sprite.ࡄ = 1.0f;
+                sprite.alpha = 1.0f;
             }
             else
             {
-                sprite.ࡄ = Mathf.Lerp(sprite.ࡄ, 1.0f, 0.3f);
+                sprite.alpha = Mathf.Lerp(sprite.alpha, 1.0f, 0.3f);
             }
             yield return new WaitForEndOfFrame();
         }

@@ -90,7 +90,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 		this.levelInput.value = ElviTix.Sociaty.SociatyManager.Instance.myGang.joinLevel.ToString();
 		if (this.verifyToggle)
 		{
-			this.verifyToggle.rho = (ElviTix.Sociaty.SociatyManager.Instance.myGang.JoinType == 1);
+			this.verifyToggle.value = (ElviTix.Sociaty.SociatyManager.Instance.myGang.JoinType == 1);
 		}
 		if (this.memberCountLabel && member.m_gang != null)
 		{
@@ -176,7 +176,7 @@ public class MemberManageAdapter : WindowAdapter, WindowActor.IWindowObserver
 			MsgCenter.ShowMessageIgnoreSame(183, new string[0]);
 			return;
 		}
-		bool flag = this.verifyToggle && this.verifyToggle.rho;
+		bool flag = this.verifyToggle && this.verifyToggle.value;
 		ElviTix.Sociaty.SociatyManager.Instance.myself.ApplySetJoinFilter(num, (!flag) ? 0 : 1);
 		this.setPanel.gameObject.SetActive(false);
 	}

@@ -82,8 +82,8 @@ public class MissionWindow : WindowActor
 		this.m_Filter.group = group;
 		// A group of -1, meaning no tab is on, leaves the toggles alone. Turning a tab on here
 		// fires OnToggleChanged, which sees the matching group and does not reload.
-		if (group >= 0 && !this.m_GroupToggle [group].rho)
-			this.m_GroupToggle [group].rho = true;
+		if (group >= 0 && !this.m_GroupToggle [group].value)
+			this.m_GroupToggle [group].value = true;
 		this.m_MissionGrid.Reposition (true, true);
 	}
 
@@ -91,7 +91,7 @@ public class MissionWindow : WindowActor
 	{
 		int selected = -1;
 		for (int i = 0; i < m_GroupToggle.Length; i++) {
-			if (this.m_GroupToggle [i].rho) {
+			if (this.m_GroupToggle [i].value) {
 				selected = i;
 				break;
 			}
@@ -151,7 +151,7 @@ public class MissionWindow : WindowActor
 		});
 		m_ProcessTasks.Sort(new PTaskCompare());
 		this.m_ProcessIndex = GetTaskProcessIndex ();
-		this.m_ProcessBar.rhh = ProcessOfIndex (m_ProcessIndex);
+		this.m_ProcessBar.value = ProcessOfIndex (m_ProcessIndex);
 		for (int i = 0; i < m_TaskProcessNode.Length; i++) {
 			if (i < m_ProcessTasks.Count) {
 				BaseTask task = m_ProcessTasks [i];
@@ -283,11 +283,11 @@ public class MissionWindow : WindowActor
 		while (target != this.m_ProcessIndex) {
 			next = target <= this.m_ProcessIndex ? this.m_ProcessIndex - 1 : this.m_ProcessIndex + 1;
 			to = ProcessOfIndex (next);
-			from = this.m_ProcessBar.rhh;
+			from = this.m_ProcessBar.value;
 			time = 0.0f;
 			while (time < 1f) {
 				time += Time.deltaTime;
-				this.m_ProcessBar.rhh = Mathf.Lerp(from, to, time);
+				this.m_ProcessBar.value = Mathf.Lerp(from, to, time);
 				yield return null;
 			}
 			this.m_ProcessIndex = next;

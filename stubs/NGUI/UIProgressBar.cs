@@ -48,7 +48,6 @@ public partial class UIProgressBar : UIWidgetContainer
 			}
 		}
 	}
-	public float rhh { get { return value; } set { this.value = value; } }
 	public float realProcess { get { return value; } set { this.value = value; } }
 
 	public float alpha

@@ -12,7 +12,6 @@ public abstract partial class UIRect : MonoBehaviour
 
 	/// <summary>Own alpha of this rect (0..1).</summary>
 	public virtual float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
-	public float ࡄ { get { return alpha; } set { alpha = value; } }
 
 	/// <summary>Alpha multiplied by the alpha of the rects above it.</summary>
 	public virtual float finalAlpha

@@ -29,7 +29,6 @@ public partial class UIToggle : UIWidgetContainer
 	}
 	public bool isChecked { get { return value; } set { this.value = value; } }
 	public bool isOn { get { return value; } set { this.value = value; } }
-	public bool rho { get { return value; } set { this.value = value; } }
 	public List<EventDelegate> onValueChange { get { return onChange; } set { onChange = value; } }
 	public List<EventDelegate> onStateChange { get { return onChange; } set { onChange = value; } }
 

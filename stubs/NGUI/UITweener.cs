@@ -256,7 +256,6 @@ public partial class TweenColor : UITweener
 		set { if (mWidget == null) mWidget = GetComponent<UIWidget>(); if (mWidget != null) mWidget.color = value; mColor = value; }
 	}
 	Color mColor = Color.white;
-	public Color ljd { get { return value; } set { this.value = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
 
