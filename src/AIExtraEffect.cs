@@ -36,7 +36,7 @@ public class AIExtraEffect : MonoBehaviour
             aiReborn.refreshOnNextFrame = false;
             BattleSceneManager.GetInstance().PauseActors();
             mtarget.Resume(true);
-            mtarget.msl.Clear();
+            mtarget.buffPool.Clear();
             mtarget.PlayAnimation("Die", true);
             // The death animation plays first, and Reborn restores the actor while the other
             // actors stay paused.
@@ -103,14 +103,14 @@ public class AIExtraEffect : MonoBehaviour
         {
             for (int i = 0; i < aiDropSoul.dropsoul_value; i++)
             {
-                DropManager.Instance.showDropSoul_Normal(mtarget.msi.transform.position);
+                DropManager.Instance.showDropSoul_Normal(mtarget.dummyObject.transform.position);
             }
         }
 
         //精英怪死亡掉落
         if(dieNumber == halfHpSummonCnt)
         {
-            DropManager.Instance.showDropSoul_Normal(mtarget.msi.transform.position);
+            DropManager.Instance.showDropSoul_Normal(mtarget.dummyObject.transform.position);
         }
     }
 
@@ -153,14 +153,14 @@ public class AIExtraEffect : MonoBehaviour
         mtarget.InitPassivitySkillBuffs();
         BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().mng);
         BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().ࣆ);
-        mtarget.ࢡ.show(false);
+        mtarget.headInfo.show(false);
         // Restores a fraction of the value at index 0 of ࡗ. With rbPercent 0.3, that is 30% of
         // aqd.
-        mtarget.ChangeHp(mtarget.msf.mFightAttribute[0].hp * aiReborn.rbPercent, DamageInfoManager.NumberLevel.Normal);
+        mtarget.ChangeHp(mtarget.actorData.mFightAttribute[0].hp * aiReborn.rbPercent, DamageInfoManager.NumberLevel.Normal);
         // The actor stays hidden for 3 seconds before it reappears.
         yield return new WaitForSeconds(3);
-        mtarget.ࢡ.show(true);
-        mtarget.ࡏ.SetTrigger("Show");
+        mtarget.headInfo.show(true);
+        mtarget.currentAnimator.SetTrigger("Show");
     }
     private struct AIDropSoul
     {
@@ -192,7 +192,7 @@ public class AIExtraEffect : MonoBehaviour
             return null;
         }
         ElviTix.TableUtility.Monster data = ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Monster), summonMonsterId) as ElviTix.TableUtility.Monster;
-        MonsterDummy summon = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, data.ModelName, mtarget.msf.mnQualityLevel, data);
+        MonsterDummy summon = MonsterManager.GetInstance().CreateMonsterDummy(BattleSceneManager.GetInstance().curRound, data.ModelName, mtarget.actorData.mnQualityLevel, data);
         if (null != summon)
         {
             //有可能是监控者怪物。
@@ -205,20 +205,20 @@ public class AIExtraEffect : MonoBehaviour
             for (int i = 0; i < data.StatusData.Length && i < 3; i++)
             {
                 //key: F000025 技能怪物属性基础系数
-                summon.msf.m_gainAppendCoefficients[i] = data.StatusData[i] * 0.01f;
+                summon.actorData.m_gainAppendCoefficients[i] = data.StatusData[i] * 0.01f;
             }
             //META等级怪物 攻击、防御属性加成
             if (GGameLogic.mainMapLevelId == (int)ElviTix.Teleport.MapType.Meta && SkyPath.instance.fightStage != null)
             {
                 // On Meta maps only coefficients 0 and 2 are scaled.
-                summon.msf.m_gainAppendCoefficients[0] *= SkyPath.instance.fightStage.dataTower.m_Multiplier;
-                summon.msf.m_gainAppendCoefficients[2] *= SkyPath.instance.fightStage.dataTower.m_Multiplier;
+                summon.actorData.m_gainAppendCoefficients[0] *= SkyPath.instance.fightStage.dataTower.m_Multiplier;
+                summon.actorData.m_gainAppendCoefficients[2] *= SkyPath.instance.fightStage.dataTower.m_Multiplier;
             }
             //设定属性。
-            summon.msf.ResetTalentSkill(data.ActiveSkill, data.InnateSkill, data.PassiveSkill);
+            summon.actorData.ResetTalentSkill(data.ActiveSkill, data.InnateSkill, data.PassiveSkill);
             summon.ParseExtraEffectAI(data.StartBattle);
-            summon.msf.UpdateFightAttribute();
-            summon.msf.mFightAttribute[0].mp += data.Attack;
+            summon.actorData.UpdateFightAttribute();
+            summon.actorData.mFightAttribute[0].mp += data.Attack;
             //创建模型和资源。
             BattleSceneManager.GetInstance().CreateModelResourceImmediately(summon);
             //特殊颜色。
@@ -238,7 +238,7 @@ public class AIExtraEffect : MonoBehaviour
             Transform round = BattleSceneManager.GetInstance().GetFightRoundTrans();
             // A summon with the same ࣂ as its owner takes the owner's aqj. Otherwise the offset is
             // computed.
-            if (summon.msf.mjobType == mtarget.msf.mjobType)
+            if (summon.actorData.mjobType == mtarget.actorData.mjobType)
             {
                 summon.aqj = mtarget.aqj;
             }
@@ -248,7 +248,7 @@ public class AIExtraEffect : MonoBehaviour
             }
             BattlePerform.FindActorPosition(round, summon);
             summon.UpdatePosition(round);
-            summon.msi.transform.rotation = mtarget.msi.transform.rotation;
+            summon.dummyObject.transform.rotation = mtarget.dummyObject.transform.rotation;
             summon.InitHpMpInfo();
             //重置伤害率的计算。
             BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();

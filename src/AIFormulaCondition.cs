@@ -90,7 +90,7 @@ public class AIFormulaCondition
         {
             ActorDummy actor = dummyList[i];
             //存在目标血量满足判定条件
-            float val = HeroToolkit.GetAttribute(actor.msf, (com.elvitix.mo.message.HeroAttType)option, new int[1]);
+            float val = HeroToolkit.GetAttribute(actor.actorData, (com.elvitix.mo.message.HeroAttType)option, new int[1]);
             if (optionType == 1 && val >= this.value)
                 return true;
             else if (optionType == 2 && val <= this.value)

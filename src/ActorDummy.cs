@@ -6,13 +6,13 @@ using System;
 
 /// <summary>
 /// Base for every fighter. Most per-fighter arrays hold two slots: slot 0 is the normal form and
-/// slot 1 the transformed form. ࢴ selects the active slot, so every ࢴ-indexed access follows the
+/// slot 1 the transformed form. m_formIndex selects the active slot, so every m_formIndex-indexed access follows the
 /// current form.
 /// </summary>
 public abstract class ActorDummy : MonoBehaviour
 {
     /// <summary>
-    /// Values double as indices into ࢊ and ari, and BeHit casts a hit animation id straight into
+    /// Values double as indices into ࢊ and mDeadStyleMaterial, and BeHit casts a hit animation id straight into
     /// this enum, so the order must stay in step with both arrays.
     /// </summary>
     protected enum DeadStyle
@@ -40,9 +40,9 @@ public abstract class ActorDummy : MonoBehaviour
 
     private const string HeadBonePath = "Bip001 Head";
 
-    protected static Shader ࠆ;
-    protected static Shader ࡶ;
-    protected ActorData aqi;
+    protected static Shader defaultShader;
+    protected static Shader foregroundShader;
+    protected ActorData mActorData;
 
     [NonSerialized]
     public Vector3 aqj = Vector3.zero;
@@ -67,14 +67,14 @@ public abstract class ActorDummy : MonoBehaviour
     /// Slot 0 and slot 1 of each of these arrays must describe the same model; InitActorResource
     /// fills them together per index.
     /// </summary>
-    protected GameObject[] aqn = new GameObject[2] { null, null};
-    protected Animator[] ࡊ = new Animator[2] {null, null};
-    protected SkinnedMeshRenderer[] aqo = new SkinnedMeshRenderer[2] { null, null};
-    protected Material[] aqp = new Material[2] {null, null};
-    protected NavMeshAgent[] aqq = new NavMeshAgent[2] {null, null};
-    protected BuffPool aqs;
-    protected AIExtraEffect ࣁ;
-    protected bool ࢉ;
+    protected GameObject[] m_models = new GameObject[2] { null, null};
+    protected Animator[] animators = new Animator[2] {null, null};
+    protected SkinnedMeshRenderer[] renderers = new SkinnedMeshRenderer[2] { null, null};
+    protected Material[] m_backupMaterials = new Material[2] {null, null};
+    protected NavMeshAgent[] agents = new NavMeshAgent[2] {null, null};
+    protected BuffPool m_buffPool;
+    protected AIExtraEffect m_aiExtraEffect;
+    protected bool isSpeedLocked;
     protected bool ࢤ;
     protected bool ࢠ;
     /// <summary>
@@ -82,11 +82,11 @@ public abstract class ActorDummy : MonoBehaviour
     /// overshoot, and StartMove resets it to MaxValue so the first frame of a new path cannot count
     /// as overshoot.
     /// </summary>
-    protected float ࠏ = float.MaxValue;
+    protected float m_lastRemainingDistance = float.MaxValue;
     private int rebornBuffId;
-    protected AnimationListener[] aqr = new AnimationListener[2] { null, null};
-    protected HeadInfo ࠎ;
-    protected ActorState[] ࡷ = new ActorState[2] { null, null};
+    protected AnimationListener[] m_animationListeners = new AnimationListener[2] { null, null};
+    protected HeadInfo mHeadInfo;
+    protected ActorState[] m_actorStates = new ActorState[2] { null, null};
     [NonSerialized]
     public ActorDummy ࢵ;
     [NonSerialized]
@@ -96,30 +96,30 @@ public abstract class ActorDummy : MonoBehaviour
     protected float ࡧ;
     protected bool[] ࡅ = new bool[2] {false, false};
     protected int ࣅ = -1;
-    protected List<ElviTix.TableUtility.TableBuff> ࡑ = new List<ElviTix.TableUtility.TableBuff>();
+    protected List<ElviTix.TableUtility.TableBuff> mBuffList = new List<ElviTix.TableUtility.TableBuff>();
     protected bool ࢀ;
-    protected int aqv;
-    protected int aqw;
-    protected List<ExtraSkill> ࡺ = new List<ExtraSkill>();
+    protected int mCurSkillIndex;
+    protected int mCurActionIndex;
+    protected List<ExtraSkill> m_extraSkills = new List<ExtraSkill>();
     protected float ara = 1f;
     protected List<ActorDummy> are = new List<ActorDummy>();
     protected bool arf = true;
     /// <summary>
     /// Form to hide on the next Update after a shape-shift; -1 means nothing is pending.
     /// </summary>
-    protected int ࡎ = -1;
-    protected List<Effect> ࢰ = new List<Effect> ();
+    protected int m_formToHide = -1;
+    protected List<Effect> m_effects = new List<Effect> ();
     protected bool ࡴ;
-    protected bool aqx;
+    protected bool misSkillMoving;
     protected float aqy;
     /// <summary>
     /// Remaining hit-stop in milliseconds; counted down in CheckPauseTime.
     /// </summary>
-    protected int ࡓ;
+    protected int m_pauseTime;
     /// <summary>
     /// Pause flag set by Pause and cleared by Resume; any value above zero freezes the animator.
     /// </summary>
-    protected int ࡻ;
+    protected int m_freezeTime;
     Dictionary<int, EquipSkillDelegate> equipSkillDelegates = new Dictionary<int, EquipSkillDelegate>();
 
     [NonSerialized]
@@ -128,7 +128,7 @@ public abstract class ActorDummy : MonoBehaviour
     public int ࢦ;
 
     private List<EquipmentSkill> equipmentSkills = new List<EquipmentSkill>();
-    protected AudioSystem.Audio[] ࡵ;
+    protected AudioSystem.Audio[] mCurPlayingSkillSE;
     /// <summary>
     /// Death-break effect ids, indexed by (int)DeadStyle. Entry 0 is 0, so the normal style plays
     /// no effect.
@@ -147,7 +147,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// Material paths added on a styled death, indexed like ࢊ. Entry 0 is empty, and
     /// AddRenderMaterial skips empty paths.
     /// </summary>
-    protected string[] ari = new string[] {
+    protected string[] mDeadStyleMaterial = new string[] {
         string.Empty,
         "Game/DeadMat/dead_wuli",
         "Game/DeadMat/dead_fire",
@@ -166,30 +166,22 @@ public abstract class ActorDummy : MonoBehaviour
     protected SkillSummon ࠀ;
     protected int ࡸ;
 
-    protected int ࢴ;
+    protected int m_formIndex;
     protected float ࠒ;
 
     protected ParticleSystem[] arg;
 
-    protected DeadStyle ࡿ;
-    protected bool arj;
+    protected DeadStyle mDeadStyle;
+    protected bool mbShowBreak;
 
     private OnAnimationEnd onMoveEnd;
 
     // The names PetDummy and HeroDummy use for the fields above.
-    protected Animator[] animators { get { return ࡊ; } }
-    protected NavMeshAgent[] agents { get { return aqq; } }
-    protected SkinnedMeshRenderer[] renderers { get { return aqo; } }
     protected ParticleSystem[] skillEffects { get { return arg; } set { arg = value; } }
-    protected BuffPool buffPool { get { return aqs; } set { aqs = value; } }
-    protected List<ExtraSkill> effects { get { return ࡺ; } }
-    protected List<Effect> skillExtraEffectList { get { return ࢰ; } }
-    protected int m_pauseTime { get { return ࡓ; } set { ࡓ = value; } }
-    protected int m_freezeTime { get { return ࡻ; } set { ࡻ = value; } }
+    protected List<ExtraSkill> effects { get { return m_extraSkills; } }
+    protected List<Effect> skillExtraEffectList { get { return m_effects; } }
     protected Vector3 targetPos { get { return aqj; } set { aqj = value; } }
-    protected Animator currentAnimator { get { return ࡏ; } }
-    protected bool isSpeedLocked { get { return ࢉ; } set { ࢉ = value; } }
-    protected int hitGroundList { get { return aqv; } }
+    protected int hitGroundList { get { return mCurSkillIndex; } }
     protected bool enableBackMove { get { return ࡴ; } set { ࡴ = value; } }
     protected bool m_send_end_skill { get { return ࢠ; } set { ࢠ = value; } }
 
@@ -198,101 +190,96 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected static Shader GetDefaultShader()
     {
-        if(null == ࠆ)
+        if(null == defaultShader)
         {
-            ࠆ = Shader.Find("JOshader/Mo_Charactor_Show");
+            defaultShader = Shader.Find("JOshader/Mo_Charactor_Show");
         }
-        return ࠆ;
+        return defaultShader;
     }
 
     protected static Shader GetForegroundShader()
     {
-        if(null == ࡶ)
+        if(null == foregroundShader)
         {
-            ࡶ = Shader.Find("JOshader/Mo_Charactor_Show_Foreground");
+            foregroundShader = Shader.Find("JOshader/Mo_Charactor_Show_Foreground");
         }
-        return ࡶ;
+        return foregroundShader;
     }
 
-    public ActorData msf
+    public ActorData actorData
     {
-        get { return aqi; }
-        set { aqi = value; }
+        get { return mActorData; }
+        set { mActorData = value; }
     }
-    public ActorData m_ActorData { get { return aqi; } }
-    public ActorData mActorInfo { get { return aqi; } }
-    public ActorData fightData { get { return aqi; } }
-    public ActorData _iCurActor { get { return aqi; } }
-    public ActorData adata { get { return aqi; } set { aqi = value; } }
-    public ActorData actorData { get { return aqi; } }
-    public ActorData _Data { get { return aqi; } }
-    public ActorData mData { get { return aqi; } }
-    public ActorData roleData { get { return aqi; } }
-    public ActorData m_csActorInfo { get { return aqi; } }
-    public ActorData moHeroInfo { get { return aqi; } }
-    public ActorData Data { get { return aqi; } }
-    public ActorData m_data { get { return aqi; } }
-    public ActorData attribute { get { return aqi; } }
-    public ActorData unitData { get { return aqi; } }
-    public ActorData skillMgr { get { return aqi; } }
-    public ActorData attr { get { return aqi; } }
-    public ActorData GetActorData() { return aqi; }
-    public ActorData cDataManageExt { get { return aqi; } }
-    public int m_typeProcess { get { return ࢴ; } }
+    public ActorData m_ActorData { get { return mActorData; } }
+    public ActorData mActorInfo { get { return mActorData; } }
+    public ActorData fightData { get { return mActorData; } }
+    public ActorData _iCurActor { get { return mActorData; } }
+    public ActorData adata { get { return mActorData; } set { mActorData = value; } }
+    public ActorData _Data { get { return mActorData; } }
+    public ActorData mData { get { return mActorData; } }
+    public ActorData roleData { get { return mActorData; } }
+    public ActorData m_csActorInfo { get { return mActorData; } }
+    public ActorData moHeroInfo { get { return mActorData; } }
+    public ActorData Data { get { return mActorData; } }
+    public ActorData m_data { get { return mActorData; } }
+    public ActorData attribute { get { return mActorData; } }
+    public ActorData unitData { get { return mActorData; } }
+    public ActorData skillMgr { get { return mActorData; } }
+    public ActorData attr { get { return mActorData; } }
+    public ActorData GetActorData() { return mActorData; }
+    public ActorData cDataManageExt { get { return mActorData; } }
+    public int m_typeProcess { get { return m_formIndex; } }
 
-    public GameObject[] msh
+    public GameObject[] models
     {
-        get { return aqn; }
+        get { return m_models; }
     }
-    public GameObject[] mSoldiers { get { return aqn; } }
+    public GameObject[] mSoldiers { get { return m_models; } }
 
-    public GameObject msi
+    public GameObject dummyObject
     {
-        get { return aqn[ࢴ]; }
+        get { return m_models[m_formIndex]; }
     }
-    public GameObject dummyObject { get { return msi; } }
-    public GameObject m_actor { get { return msi; } }
-    public GameObject m_objActor { get { return msi; } }
-    public GameObject _pBody { get { return msi; } }
-    public GameObject m_TransformObj { get { return msi; } }
-    public GameObject m_MeshTransform { get { return msi; } }
-    public GameObject _iParentGameObject { get { return msi; } }
-    public GameObject Roll { get { return msi; } }
-    public Transform _savedActorRootTrans { get { return msi.transform; } }
+    public GameObject m_actor { get { return dummyObject; } }
+    public GameObject m_objActor { get { return dummyObject; } }
+    public GameObject _pBody { get { return dummyObject; } }
+    public GameObject m_TransformObj { get { return dummyObject; } }
+    public GameObject m_MeshTransform { get { return dummyObject; } }
+    public GameObject _iParentGameObject { get { return dummyObject; } }
+    public GameObject Roll { get { return dummyObject; } }
+    public Transform _savedActorRootTrans { get { return dummyObject.transform; } }
 
-    public Vector3 msj
+    public Vector3 Position
     {
-        get { return aqn[ࢴ].transform.position; }
-        set { aqn[ࢴ].transform.position = value; }
+        get { return m_models[m_formIndex].transform.position; }
+        set { m_models[m_formIndex].transform.position = value; }
     }
-    public Vector3 Position { get { return msj; } set { msj = value; } }
-    public Vector3 ActorPosition { get { return msj; } set { msj = value; } }
+    public Vector3 ActorPosition { get { return Position; } set { Position = value; } }
     public ref Vector3 localpos { get { return ref aqj; } }
     public float zpos { get { return aqu; } set { aqu = value; } }
 
-    public Quaternion msk
+    public Quaternion Quaternion
     {
-        get { return aqn[ࢴ].transform.rotation; }
-        set { aqn[ࢴ].transform.rotation = value; }
+        get { return m_models[m_formIndex].transform.rotation; }
+        set { m_models[m_formIndex].transform.rotation = value; }
     }
-    public Quaternion Quaternion { get { return msk; } set { msk = value; } }
-    public Quaternion _base_rotation { get { return msk; } set { msk = value; } }
+    public Quaternion _base_rotation { get { return Quaternion; } set { Quaternion = value; } }
 
-    public Animator ࡏ
+    public Animator currentAnimator
     {
-        get { return ࡊ[ࢴ]; }
+        get { return animators[m_formIndex]; }
     }
-    public Animator m_ActorAnimator { get { return ࡏ; } }
-    public Animator Animator { get { return ࡏ; } }
-    public Animator animatorActor { get { return ࡏ; } }
-    public Animator animCtrl { get { return ࡏ; } }
+    public Animator m_ActorAnimator { get { return currentAnimator; } }
+    public Animator Animator { get { return currentAnimator; } }
+    public Animator animatorActor { get { return currentAnimator; } }
+    public Animator animCtrl { get { return currentAnimator; } }
 
-    public ActorState ࠈ
+    public ActorState State
     {
-        get { return ࡷ[ࢴ]; }
+        get { return m_actorStates[m_formIndex]; }
     }
-    public ActorState State { get { return ࠈ; } }
-    public ActorState curActionState { get { return ࠈ; } }
+    public ActorState curActionState { get { return State; } }
 
     public bool[] ࡋ
     {
@@ -301,21 +288,21 @@ public abstract class ActorDummy : MonoBehaviour
     }
     public bool[] _aHasLoadedAssets { get { return ࡅ; } }
 
-    public BuffPool msl
+    public BuffPool buffPool
     {
-        get { return aqs; }
-        set { aqs = value;  }
+        get { return m_buffPool; }
+        set { m_buffPool = value;  }
     }
-    public BuffPool oBuffPool { get { return aqs; } }
-    public BuffPool buffMgr { get { return aqs; } }
-    public BuffPool m_buffController { get { return aqs; } }
-    public BuffPool buffs { get { return aqs; } }
-    public BuffPool AttackAbility { get { return aqs; } }
-    public BuffPool cBuffManagerExt { get { return aqs; } }
+    public BuffPool oBuffPool { get { return m_buffPool; } }
+    public BuffPool buffMgr { get { return m_buffPool; } }
+    public BuffPool m_buffController { get { return m_buffPool; } }
+    public BuffPool buffs { get { return m_buffPool; } }
+    public BuffPool AttackAbility { get { return m_buffPool; } }
+    public BuffPool cBuffManagerExt { get { return m_buffPool; } }
 
-    public AIExtraEffect msm
+    public AIExtraEffect aiExtraEffect
     {
-        get { return ࣁ; }
+        get { return m_aiExtraEffect; }
     }
 
     public bool msn
@@ -330,33 +317,33 @@ public abstract class ActorDummy : MonoBehaviour
         set { ࢠ = value; }
     }
 
-    public HeadInfo ࢡ
+    public HeadInfo headInfo
     {
-        get { return ࠎ; }
+        get { return mHeadInfo; }
     }
-    public HeadInfo porkerManager { get { return ࠎ; } }
-    public HeadInfo m_StatePackage { get { return ࠎ; } }
-    public HeadInfo oBuffBar { get { return ࠎ; } }
+    public HeadInfo porkerManager { get { return mHeadInfo; } }
+    public HeadInfo m_StatePackage { get { return mHeadInfo; } }
+    public HeadInfo oBuffBar { get { return mHeadInfo; } }
 
     public float msp
     {
         set { ࡧ = value; }
     }
 
-    public int msq
+    public int currentSkillIndex
     {
-        get { return aqv; }
+        get { return mCurSkillIndex; }
     }
 
     /// <summary>
-    /// The skill currently in play, taken from the active form's skill table at index aqv.
+    /// The skill currently in play, taken from the active form's skill table at index mCurSkillIndex.
     /// </summary>
-    public SkillInfo ࡒ
+    public SkillInfo currentSkill
     {
-        get { return aqi.GetSkillInfo[ࢴ][aqv]; }
+        get { return mActorData.GetSkillInfo[m_formIndex][mCurSkillIndex]; }
     }
-    public SkillInfo m_battle_order { get { return ࡒ; } }
-    public SkillInfo AttackTargetList { get { return ࡒ; } }
+    public SkillInfo m_battle_order { get { return currentSkill; } }
+    public SkillInfo AttackTargetList { get { return currentSkill; } }
 
     public bool msr
     {
@@ -365,18 +352,18 @@ public abstract class ActorDummy : MonoBehaviour
 
     public bool mss
     {
-        get { return aqx; }
+        get { return misSkillMoving; }
     }
 
     public int ࠍ
     {
-        get { return ࡻ;  }
+        get { return m_freezeTime;  }
     }
 
     public List<TableBuff> ࡲ
     {
-        get { return ࡑ; }
-        set { ࡑ = value; }
+        get { return mBuffList; }
+        set { mBuffList = value; }
     }
 
     /// <summary>
@@ -385,9 +372,9 @@ public abstract class ActorDummy : MonoBehaviour
     public ActorDummy mst
     {
         get {
-            if (null != ࡒ.hitTargets && ࡒ.hitTargets.Count>0)
+            if (null != currentSkill.hitTargets && currentSkill.hitTargets.Count>0)
             {
-                return ࡒ.hitTargets[0];
+                return currentSkill.hitTargets[0];
             }
             else
             {
@@ -467,7 +454,7 @@ public abstract class ActorDummy : MonoBehaviour
     public class BrainTreeTable { public int iLockedState; public int iEnableHardControl; }
     public class BrainTree { public BrainTreeTable tableObj = new BrainTreeTable(); }
     public BrainTree brainTreeObj = new BrainTree();
-    public int dummyJob { get { return ࢴ; } }
+    public int dummyJob { get { return m_formIndex; } }
     public bool _canMove { get { return !ࠇ; } }
 
     /// <summary>
@@ -509,7 +496,7 @@ public abstract class ActorDummy : MonoBehaviour
             TableBuff buff = TableManager.GetInstance().GetData<TableBuff>(buffId);
             if (buff.m_BuffType == 13)
             {
-                aqs.AddBuff(buff, this, null);
+                m_buffPool.AddBuff(buff, this, null);
             }
         }
     }
@@ -520,26 +507,26 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void InitPassivitySkillBuffs()
     {
-        for(int i = 0; i< ࡑ.Count; i++)
+        for(int i = 0; i< mBuffList.Count; i++)
         {
-            if (ࡑ[i].m_BuffType == 13)
+            if (mBuffList[i].m_BuffType == 13)
             {
-                aqs.AddBuff(ࡑ[i], this, null);
+                m_buffPool.AddBuff(mBuffList[i], this, null);
             }
-            else if(ࡑ[i].m_BuffType == -1)
+            else if(mBuffList[i].m_BuffType == -1)
             {
-                List<ActorDummy> enemies = TargetDetector.FindTargetByID(GetEnemyList(), ࡑ[i].m_HeroTableID);
+                List<ActorDummy> enemies = TargetDetector.FindTargetByID(GetEnemyList(), mBuffList[i].m_HeroTableID);
                 for (int j = 0; j < enemies.Count; j++)
                 {
-                    enemies[j].msl.AddBuff(ࡑ[i], this, null);
+                    enemies[j].buffPool.AddBuff(mBuffList[i], this, null);
                 }
             }
-            else if(ࡑ[i].m_BuffType == -2)
+            else if(mBuffList[i].m_BuffType == -2)
             {
-                List<ActorDummy> friends = TargetDetector.FindTargetByID(GetFriendList(), ࡑ[i].m_HeroTableID);
+                List<ActorDummy> friends = TargetDetector.FindTargetByID(GetFriendList(), mBuffList[i].m_HeroTableID);
                 for (int j = 0; j < friends.Count; j++)
                 {
-                    friends[j].msl.AddBuff(ࡑ[i], this, null);
+                    friends[j].buffPool.AddBuff(mBuffList[i], this, null);
                 }
             }
         }
@@ -551,7 +538,7 @@ public abstract class ActorDummy : MonoBehaviour
     public ExtraSkill TriggerExtraSkill(int id, List<ActorDummy> targets)
     {
         ExtraSkill skill = new ExtraSkill(this, id, targets);
-        ࡺ.Add(skill);
+        m_extraSkills.Add(skill);
         return skill;
     }
     public ExtraSkill TriggerExtraSkill(int id)
@@ -561,7 +548,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void ClearExtraSkill()
     {
-        ࡺ.Clear();
+        m_extraSkills.Clear();
     }
 
     public int ࠔ
@@ -580,67 +567,54 @@ public abstract class ActorDummy : MonoBehaviour
         set { ard = value; }
     }
 
-    public int ࡽ
+    public int FormIndex
     {
-        get { return ࢴ; }
+        get { return m_formIndex; }
     }
-    public int FormIndex { get { return ࢴ; } }
     // 子类 (HeroDummy, MonsterDummy, PVPArenaDummy) 使用的名字
-    protected ActorState[] m_actorStates { get { return ࡷ; } }
-    protected ActorState[] mActorState { get { return ࡷ; } }
-    protected ActorState[] states { get { return ࡷ; } }
-    protected int m_transformIndex { get { return ࢴ; } set { ࢴ = value; } }
-    protected int mCurActionAnim { get { return ࢴ; } set { ࢴ = value; } }
-    protected int currentModel { get { return ࢴ; } set { ࢴ = value; } }
+    protected ActorState[] mActorState { get { return m_actorStates; } }
+    protected ActorState[] states { get { return m_actorStates; } }
+    protected int m_transformIndex { get { return m_formIndex; } set { m_formIndex = value; } }
+    protected int mCurActionAnim { get { return m_formIndex; } set { m_formIndex = value; } }
+    protected int currentModel { get { return m_formIndex; } set { m_formIndex = value; } }
     protected bool m_canUseEndingSkill { get { return ࢤ; } set { ࢤ = value; } }
     protected bool enableEnding { get { return ࢤ; } set { ࢤ = value; } }
     protected bool mbCanEndingSkill { get { return ࢤ; } set { ࢤ = value; } }
     protected bool enableTransform { get { return ࢠ; } set { ࢠ = value; } }
     protected bool mbCanTransform { get { return ࢠ; } set { ࢠ = value; } }
-    protected GameObject[] models { get { return aqn; } }
-    protected GameObject[] mRoot { get { return aqn; } }
-    protected Animator[] mAnimations { get { return ࡊ; } }
-    protected Animator mAnimator { get { return ࡏ; } }
-    protected ActorData mActorData { get { return aqi; } set { aqi = value; } }
-    protected ActorData _ActorData { get { return aqi; } }
-    protected ActorData ActorInfo { get { return aqi; } }
-    protected GameObject HeadEffect { get { return msi; } }
-    public Vector3 posWorld { get { return msj; } }
-    protected AIExtraEffect effect2 { get { return ࣁ; } set { ࣁ = value; } }
+    protected GameObject[] mRoot { get { return m_models; } }
+    protected Animator[] mAnimations { get { return animators; } }
+    protected Animator mAnimator { get { return currentAnimator; } }
+    protected ActorData _ActorData { get { return mActorData; } }
+    protected ActorData ActorInfo { get { return mActorData; } }
+    protected GameObject HeadEffect { get { return dummyObject; } }
+    public Vector3 posWorld { get { return Position; } }
+    protected AIExtraEffect effect2 { get { return m_aiExtraEffect; } set { m_aiExtraEffect = value; } }
     protected bool mbDizzy { get { return ࠇ; } set { ࠇ = value; } }
-    protected HeadInfo mhpBar { get { return ࠎ; } set { ࠎ = value; } }
-    protected HeadInfo mBuffState { get { return ࠎ; } }
-    protected HeadInfo mShadowProject { get { return ࠎ; } }
-    protected List<ElviTix.TableUtility.TableBuff> mBuffList { get { return ࡑ; } set { ࡑ = value; } }
-    protected string[] mDeadStyleMaterial { get { return ari; } }
+    protected HeadInfo mhpBar { get { return mHeadInfo; } set { mHeadInfo = value; } }
+    protected HeadInfo mBuffState { get { return mHeadInfo; } }
+    protected HeadInfo mShadowProject { get { return mHeadInfo; } }
     protected bool misMoving { get { return ࢆ; } set { ࢆ = value; } }
     protected bool mbHitAnimationPlaying { get { return ࢅ; } set { ࢅ = value; } }
-    protected bool mbShowBreak { get { return arj; } set { arj = value; } }
-    protected List<ExtraSkill> mWaitForBatchList { get { return ࡺ; } }
-    protected DeadStyle mDeadStyle { get { return ࡿ; } set { ࡿ = value; } }
-    protected bool misSkillMoving { get { return aqx; } set { aqx = value; } }
+    protected List<ExtraSkill> mWaitForBatchList { get { return m_extraSkills; } }
     protected Vector3 misModelPosition { get { return aqj; } set { aqj = value; } }
-    protected int mFadeState { get { return ࡎ; } set { ࡎ = value; } }
-    protected SkillInfo mCachedSkillData { get { return ࡒ; } }
-    protected int muSkillID { get { return aqv; } set { aqv = value; } }
-    protected AudioSystem.Audio[] mCurPlayingSkillSE { get { return ࡵ; } set { ࡵ = value; } }
+    protected int mFadeState { get { return m_formToHide; } set { m_formToHide = value; } }
+    protected SkillInfo mCachedSkillData { get { return currentSkill; } }
+    protected int muSkillID { get { return mCurSkillIndex; } set { mCurSkillIndex = value; } }
     // PetDummy and SocialPlayerDummy use these names.
-    protected NavMeshAgent[] mNavAgent { get { return aqq; } }
-    protected HeadInfo mHeadInfo { get { return ࠎ; } set { ࠎ = value; } }
-    protected string[] mRenderMaterial { get { return ari; } }
-    protected DeadStyle mDeathType { get { return ࡿ; } set { ࡿ = value; } }
+    protected NavMeshAgent[] mNavAgent { get { return agents; } }
+    protected string[] mRenderMaterial { get { return mDeadStyleMaterial; } }
+    protected DeadStyle mDeathType { get { return mDeadStyle; } set { mDeadStyle = value; } }
     protected bool mIsDead { get { return ࢹ; } set { ࢹ = value; } }
-    protected int mCurSkillIndex { get { return aqv; } set { aqv = value; } }
-    protected int mCurActionIndex { get { return aqw; } set { aqw = value; } }
-    protected AudioSystem.Audio[] mNextSkillSEID { get { return ࡵ; } set { ࡵ = value; } }
-    protected SkillInfo mSkillSetInfo { get { return ࡒ; } }
-    protected ActorState[] mAnimControl { get { return ࡷ; } }
+    protected AudioSystem.Audio[] mNextSkillSEID { get { return mCurPlayingSkillSE; } set { mCurPlayingSkillSE = value; } }
+    protected SkillInfo mSkillSetInfo { get { return currentSkill; } }
+    protected ActorState[] mAnimControl { get { return m_actorStates; } }
     [NonSerialized]
     public float mSummonTime;
-    public int skillGroup { get { return ࢴ; } }
-    public int m_gear { get { return ࢴ; } }
-    public int curSkillLv { get { return ࢴ; } }
-    public int _iStance { get { return ࢴ; } }
+    public int skillGroup { get { return m_formIndex; } }
+    public int m_gear { get { return m_formIndex; } }
+    public int curSkillLv { get { return m_formIndex; } }
+    public int _iStance { get { return m_formIndex; } }
 
     public void ResetTransformState()
     {
@@ -655,9 +629,9 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (null != ef)
         {
-            ࢰ.Add(ef);
+            m_effects.Add(ef);
             ef.setLayer(gameObject.layer);
-            ef.SetPlaybackSpeed(ࡏ.speed);
+            ef.SetPlaybackSpeed(currentAnimator.speed);
         }
     }
 
@@ -669,9 +643,9 @@ public abstract class ActorDummy : MonoBehaviour
         }
         for (int i = 0; i < effects.Length;i++)
         {
-            ࢰ.Add (effects[i]);
+            m_effects.Add (effects[i]);
             effects[i].setLayer(gameObject.layer);
-            effects[i].SetPlaybackSpeed(ࡏ.speed);
+            effects[i].SetPlaybackSpeed(currentAnimator.speed);
         }
     }
 
@@ -680,13 +654,13 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void RemoveAllEffect()
     {
-        for (int i = 0; i < ࢰ.Count; i++)
+        for (int i = 0; i < m_effects.Count; i++)
         {
             // Stop every effect first and clear the list once, instead of removing entries while
             // iterating.
-            EffectManager.mtp.stop(ࢰ[i]);
+            EffectManager.mtp.stop(m_effects[i]);
         }
-        ࢰ.Clear();
+        m_effects.Clear();
     }
 
     public void RemoveEffect(Effect ef)
@@ -694,7 +668,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (null != ef)
         {
             EffectManager.mtp.stop(ef);
-            ࢰ.Remove (ef);
+            m_effects.Remove (ef);
         }
     }
 
@@ -703,11 +677,11 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void RemoveEffect(int id)
     {
-        for(int i = 0; i< ࢰ.Count; i++)
+        for(int i = 0; i< m_effects.Count; i++)
         {
-            if (ࢰ[i].mEffectID == id)
+            if (m_effects[i].mEffectID == id)
             {
-                RemoveEffect(ࢰ[i]);
+                RemoveEffect(m_effects[i]);
                 break;
             }
         }
@@ -715,11 +689,11 @@ public abstract class ActorDummy : MonoBehaviour
 
     public Effect GetEffect(int id)
     {
-        for (int i = 0; i < ࢰ.Count; i++)
+        for (int i = 0; i < m_effects.Count; i++)
         {
-            if (ࢰ[i].mEffectID == id)
+            if (m_effects[i].mEffectID == id)
             {
-                return ࢰ[i];
+                return m_effects[i];
             }
         }
         return null;
@@ -727,9 +701,9 @@ public abstract class ActorDummy : MonoBehaviour
 
     public bool HasEffect(int id)
     {
-        for(int i = 0; i< ࢰ.Count; i++)
+        for(int i = 0; i< m_effects.Count; i++)
         {
-            if (ࢰ[i].mEffectID == id)
+            if (m_effects[i].mEffectID == id)
             {
                 return true;
             }
@@ -739,25 +713,25 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void PauseEffects()
     {
-        for (int i = 0; i < ࢰ.Count; i++)
+        for (int i = 0; i < m_effects.Count; i++)
         {
-            ࢰ[i].pause();
+            m_effects[i].pause();
         }
     }
 
     public void ResumeEffects()
     {
-        for (int i = 0; i < ࢰ.Count; i++)
+        for (int i = 0; i < m_effects.Count; i++)
         {
-            ࢰ[i].resume();
+            m_effects[i].resume();
         }
     }
 
     public void ShowEffects(bool show)
     {
-        for (int i = 0; i < ࢰ.Count; i++)
+        for (int i = 0; i < m_effects.Count; i++)
         {
-            ࢰ[i].show(show);
+            m_effects[i].show(show);
         }
     }
     /// <summary>
@@ -773,11 +747,11 @@ public abstract class ActorDummy : MonoBehaviour
         if (SkillManager.IsAOESkill(skillinfo))
         {
             Vector3 centerPos = BattleSceneManager.GetInstance().GetCenterPos(skillinfo.hitTargets);
-            AddEffect(EffectManager.mtp.play(id, msi, centerPos,  OnEffectCallBack, skillinfo));
+            AddEffect(EffectManager.mtp.play(id, dummyObject, centerPos,  OnEffectCallBack, skillinfo));
         }
         else
         {
-            AddEffect(EffectManager.mtp.play(id, msi, skillinfo.hitTargets, OnEffectCallBack, skillinfo));
+            AddEffect(EffectManager.mtp.play(id, dummyObject, skillinfo.hitTargets, OnEffectCallBack, skillinfo));
         }
     }
 
@@ -785,7 +759,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (id != 0)
         {
-            AddEffect (EffectManager.mtp.play (id, msi, this.ࡒ.hitTargets, OnEffectCallBack, this.ࡒ));
+            AddEffect (EffectManager.mtp.play (id, dummyObject, this.currentSkill.hitTargets, OnEffectCallBack, this.currentSkill));
         }
     }
     
@@ -793,7 +767,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (id != 0)
         {
-            AddEffect (EffectManager.mtp.play (id, msi, msi , OnEffectCallBack, ࡒ));
+            AddEffect (EffectManager.mtp.play (id, dummyObject, dummyObject , OnEffectCallBack, currentSkill));
         }
     }
 
@@ -804,7 +778,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (id != 0 && target != null)
         {
-            Effect ef = EffectManager.mtp.play (id, msi, target.msi, OnEffectCallBack, ࡒ);
+            Effect ef = EffectManager.mtp.play (id, dummyObject, target.dummyObject, OnEffectCallBack, currentSkill);
             target.AddEffect (ef);
             if (ef.mTableEffect.m_CategoryType == 6)
             {
@@ -930,16 +904,16 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void InitEquipmentsSkill()
     {
-        for (int i = 0; i < aqi.EquipsInBody.Length; i++)
+        for (int i = 0; i < mActorData.EquipsInBody.Length; i++)
         {
-            if (aqi.EquipsInBody[i] != null)
+            if (mActorData.EquipsInBody[i] != null)
             {
-                AddEquipmentSkill(aqi.EquipsInBody[i].equipAttribute.affixModel);
+                AddEquipmentSkill(mActorData.EquipsInBody[i].equipAttribute.affixModel);
             }
         }
-        if (aqi.mEquipSetId > 0)
+        if (mActorData.mEquipSetId > 0)
         {
-            AddSetSkill(aqi.mEquipSetId, aqi.mEquipSetCount, aqi.mEquipSetSlotStep);
+            AddSetSkill(mActorData.mEquipSetId, mActorData.mEquipSetCount, mActorData.mEquipSetSlotStep);
         }
     }
 
@@ -964,19 +938,19 @@ public abstract class ActorDummy : MonoBehaviour
             int eventId = skill.Table.act_condition;
             if(EquipmentSkill.SKILL_EVENT == eventId)
             {
-                for (int i = 0; i < msf.GetSkillInfo[0].Length; i++)
+                for (int i = 0; i < actorData.GetSkillInfo[0].Length; i++)
                 {
-                    if (null != msf.GetSkillInfo[0][i] && msf.GetSkillInfo[0][i].mSkillLevel>0 &&  msf.GetSkillInfo[0][i].mSkillData.skillCategory == skill.Table.class_filter)
+                    if (null != actorData.GetSkillInfo[0][i] && actorData.GetSkillInfo[0][i].mSkillLevel>0 &&  actorData.GetSkillInfo[0][i].mSkillData.skillCategory == skill.Table.class_filter)
                     {
                         // Bit 1 of pzr targets normal-form skills and bit 2 targets
                         // transformed-form skills at the same index.
                         if ((1 & (int)skill.Table.para) != 0)
                         {
-                            msf.GetSkillInfo[0][i].RemoveExtraEffect(skill.Table.type);
+                            actorData.GetSkillInfo[0][i].RemoveExtraEffect(skill.Table.type);
                         }
                         if ((2 & (int)skill.Table.para) != 0)
                         {
-                            msf.GetSkillInfo[1][i].RemoveExtraEffect(skill.Table.type);
+                            actorData.GetSkillInfo[1][i].RemoveExtraEffect(skill.Table.type);
                         }
                     }
                 }
@@ -1073,11 +1047,11 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public virtual void OnBreakEvent(int breakTime)
     {
-        if (DeadStyle.DEAD_TYPE_NORMAL == ࡿ)
+        if (DeadStyle.DEAD_TYPE_NORMAL == mDeadStyle)
         {
             return;
         }
-        arj = true;
+        mbShowBreak = true;
         PauseAnimator (breakTime);
         BattleCameraDummy.GetInstance().ShakeCamera(1.2f, 0.5f, breakTime * 1e-3f);
     }
@@ -1102,11 +1076,11 @@ public abstract class ActorDummy : MonoBehaviour
             return;
         }
         Material finaleMat = tempObject as Material;
-        Material[] allMats = aqo[ࢴ].materials;
+        Material[] allMats = renderers[m_formIndex].materials;
         int matLen = allMats.Length;
         Array.Resize(ref allMats, matLen + 1);
         allMats[matLen] = finaleMat;
-        aqo[ࢴ].materials = allMats;
+        renderers[m_formIndex].materials = allMats;
     }
     /// <summary>
     /// Hides the model and plays the death-break effect for the current dead style.
@@ -1114,7 +1088,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected void CreateDeadBreakEffect()
     {
         ShowRenderObject(false);
-        CreateEffect(ࢊ[(int)ࡿ]);
+        CreateEffect(ࢊ[(int)mDeadStyle]);
     }
 
     /// <summary>
@@ -1129,16 +1103,16 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if (BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Moving)
             {
-                if (ࡷ[ࢴ].IsState(ActorState.StateHash.hash_run))
+                if (m_actorStates[m_formIndex].IsState(ActorState.StateHash.hash_run))
                 {
-                    Vector3 delta = aqq[ࢴ].steeringTarget - msi.transform.position;
+                    Vector3 delta = agents[m_formIndex].steeringTarget - dummyObject.transform.position;
                     float mag = delta.magnitude;
                     if (mag > 5)
                     {
                         int percent = UnityEngine.Random.Range (0, 100);
                         if (percent < 10)
                         {
-                            ࡊ[ࢴ].SetTrigger ("Jump");
+                            animators[m_formIndex].SetTrigger ("Jump");
                         }
                     }
                 }
@@ -1153,12 +1127,12 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void StopRunning()
     {
-        if (ࡊ[ࢴ].GetBool("Run"))
+        if (animators[m_formIndex].GetBool("Run"))
         {
             ࢆ = false;
-            ࡊ[ࢴ].SetBool ("Run", false);
-            aqq[ࢴ].enabled = false;
-            ࡊ[ࢴ].applyRootMotion = false;
+            animators[m_formIndex].SetBool ("Run", false);
+            agents[m_formIndex].enabled = false;
+            animators[m_formIndex].applyRootMotion = false;
             if(null != onMoveEnd)
             {
                 onMoveEnd();
@@ -1174,17 +1148,17 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public IEnumerator SmoothMoveToPosition(string trigger, Transform target)
     {
-        Vector3 oldPos = msj;
-        msk = target.rotation;
+        Vector3 oldPos = Position;
+        Quaternion = target.rotation;
         ࢤ = true;
-        ࡊ[ࢴ].SetTrigger (trigger);
+        animators[m_formIndex].SetTrigger (trigger);
         float delayTime = 0f;
         // The next animation length reads 0 until the trigger has been picked up, so poll frame by
         // frame.
         while (delayTime == 0f)
         {
             yield return null;
-            delayTime = ࠈ.GetNextAnimationLength ();
+            delayTime = State.GetNextAnimationLength ();
         }
 
         float curTime = 0f;
@@ -1192,9 +1166,9 @@ public abstract class ActorDummy : MonoBehaviour
         {
             yield return null;
             curTime += Time.deltaTime;
-            msj = Vector3.Lerp (oldPos, target.position , curTime / delayTime);
+            Position = Vector3.Lerp (oldPos, target.position , curTime / delayTime);
         }
-        ࡊ[ࢴ].SetBool("Run", true);
+        animators[m_formIndex].SetBool("Run", true);
     }
 
     /// <summary>
@@ -1203,39 +1177,39 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     void OnDestroy ()
     {
-        if (null != aqi)
+        if (null != mActorData)
         {
-            aqi.onDataChanged = null;
+            mActorData.onDataChanged = null;
         }
-        if (null != ࠎ)
+        if (null != mHeadInfo)
         {
-            ࠎ.close ();
-            ࠎ = null;
+            mHeadInfo.close ();
+            mHeadInfo = null;
         }
-        if (null != ࡑ)
+        if (null != mBuffList)
         {
-            ࡑ.Clear ();
+            mBuffList.Clear ();
         }
-        if (null != ࡺ)
+        if (null != m_extraSkills)
         {
-            ࡺ.Clear ();
+            m_extraSkills.Clear ();
         }
-        ࣁ = null;
-        aqs = null;
-        ࡊ[0] = null;
-        ࡊ[1] = null;
-        ࡷ[0] = null;
-        ࡷ[1] = null;
-        aqn [0] = null;
-        aqn [1] = null;
-        aqr[0] = null;
-        aqr[1] = null;
-        aqo[0] = null;
-        aqo[1] = null;
-        aqp[0] = null;
-        aqp[1] = null;
-        aqq[0] = null;
-        aqq[1] = null;
+        m_aiExtraEffect = null;
+        m_buffPool = null;
+        animators[0] = null;
+        animators[1] = null;
+        m_actorStates[0] = null;
+        m_actorStates[1] = null;
+        m_models [0] = null;
+        m_models [1] = null;
+        m_animationListeners[0] = null;
+        m_animationListeners[1] = null;
+        renderers[0] = null;
+        renderers[1] = null;
+        m_backupMaterials[0] = null;
+        m_backupMaterials[1] = null;
+        agents[0] = null;
+        agents[1] = null;
         SkillBreak();
     }
     
@@ -1247,28 +1221,28 @@ public abstract class ActorDummy : MonoBehaviour
     {
         yield return null;
         
-        if (null != aqs)
+        if (null != m_buffPool)
         {
-            aqs.Clear ();
-            aqs = null;
+            m_buffPool.Clear ();
+            m_buffPool = null;
         }
         BattleSceneManager.GetInstance()._originalHeroData.Remove(this);
 
-        Destroy (ࠎ.gameObject);
+        Destroy (mHeadInfo.gameObject);
         Destroy (gameObject);
 
         // If an extra AI object is attached, it is shown again, and either plays Die or is paused
         // during the behead sequence.
-        if (null != msm && null != msm.summonMonster )
+        if (null != aiExtraEffect && null != aiExtraEffect.summonMonster )
         {
-            msm.summonMonster.gameObject.SetActive (true);
-            if (msm.summonMonster.ࢹ)
+            aiExtraEffect.summonMonster.gameObject.SetActive (true);
+            if (aiExtraEffect.summonMonster.ࢹ)
             {
-                msm.summonMonster.ࡏ.SetTrigger ("Die");
+                aiExtraEffect.summonMonster.currentAnimator.SetTrigger ("Die");
             }
             else if (BeheadSystem.GetInstance().IsEnterPile)
             {
-                msm.summonMonster.Pause (true);
+                aiExtraEffect.summonMonster.Pause (true);
             }
         }
     }
@@ -1283,29 +1257,29 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void InitActorData(int id, int level, int quality)
     {
-        aqi = new ActorData(id, level, quality);
-        if (aqi.IsType(ActorType.Pet))
+        mActorData = new ActorData(id, level, quality);
+        if (mActorData.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[aqi.mHeroData.Job];
+            aqu = BattlePerform.tr[mActorData.mHeroData.Job];
         }
         else
         {
-            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.Job];
+            aqu = BattlePerform.ActorZPosition[mActorData.mHeroData.Job];
         }
     }
 
     public void InitActorData(ActorData data)
     {
-        aqi = data;
-        if (aqi.IsType(ActorType.Pet))
+        mActorData = data;
+        if (mActorData.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[aqi.mHeroData.Job];
+            aqu = BattlePerform.tr[mActorData.mHeroData.Job];
         }
         else
         {
-            aqu = BattlePerform.ActorZPosition[aqi.mHeroData.Job];
+            aqu = BattlePerform.ActorZPosition[mActorData.mHeroData.Job];
         }
-        aqi.ResetSkillExtraEffect();
+        mActorData.ResetSkillExtraEffect();
     }
 
     /// <summary>
@@ -1314,31 +1288,31 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void InitActorResource(int Index, GameObject g)
     {
-        if (null == aqs)
+        if (null == m_buffPool)
         {
-            aqs = gameObject.AddComponent<BuffPool>();
-            aqs.oOwner = this;
+            m_buffPool = gameObject.AddComponent<BuffPool>();
+            m_buffPool.oOwner = this;
         }
-        aqn[Index] = g;
-        aqn[Index].transform.parent = transform;
-        aqr[Index] = aqn[Index].AddComponent<AnimationListener>();
-        aqr[Index].SetActorDummy(this);
-        ࡊ[Index] = aqn[Index].GetComponent<Animator>();
-        ࡊ[Index].applyRootMotion = false;
-        aqq[Index] = aqn[Index].GetComponent<NavMeshAgent>();
-        aqo[Index] = aqn[Index].GetComponentInChildren<SkinnedMeshRenderer>();
+        m_models[Index] = g;
+        m_models[Index].transform.parent = transform;
+        m_animationListeners[Index] = m_models[Index].AddComponent<AnimationListener>();
+        m_animationListeners[Index].SetActorDummy(this);
+        animators[Index] = m_models[Index].GetComponent<Animator>();
+        animators[Index].applyRootMotion = false;
+        agents[Index] = m_models[Index].GetComponent<NavMeshAgent>();
+        renderers[Index] = m_models[Index].GetComponentInChildren<SkinnedMeshRenderer>();
         ReplaceRenderMaterial (Index);
         if (Index == 0)
         {
-            aqn[Index].transform.localScale = aqi.mModelData.PIC_SIZE * Vector3.one;
+            m_models[Index].transform.localScale = mActorData.mModelData.PIC_SIZE * Vector3.one;
         }
         else
         {
-            aqn[Index].transform.localScale = aqi.mModelData.PIC_SIZE * Vector3.one;
+            m_models[Index].transform.localScale = mActorData.mModelData.PIC_SIZE * Vector3.one;
         }
-        aqq[Index].updatePosition = false;
-        aqq[Index].enabled = false;
-        ࡷ[Index] = new ActorState(ࡊ[Index], this);
+        agents[Index].updatePosition = false;
+        agents[Index].enabled = false;
+        m_actorStates[Index] = new ActorState(animators[Index], this);
     }
 
     /// <summary>
@@ -1347,23 +1321,23 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public bool ActorResourceDone()
     {
-        if(null == aqo[0])
+        if(null == renderers[0])
         {
-            aqo[0] = aqn[0].GetComponentInChildren<SkinnedMeshRenderer>();
-            if (null == aqo[0])
+            renderers[0] = m_models[0].GetComponentInChildren<SkinnedMeshRenderer>();
+            if (null == renderers[0])
             {
                 return false;
             }
             ReplaceRenderMaterial (0);
         }
-        if (msf.ActorTransforable() && null == aqo[1])
+        if (actorData.ActorTransforable() && null == renderers[1])
         {
-            aqo[1] = aqn[1].GetComponentInChildren<SkinnedMeshRenderer>();
-            if (null == aqo[1])
+            renderers[1] = m_models[1].GetComponentInChildren<SkinnedMeshRenderer>();
+            if (null == renderers[1])
             {
                 return false;
             }
-            aqn[1].SetActive(false);
+            m_models[1].SetActive(false);
             ReplaceRenderMaterial(1);
         }
         return true;
@@ -1373,11 +1347,11 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (index == 0)
         {
-            HeroToolkit.ReplaceRenderMaterial(aqn[0], aqi.mModelData.material0);
+            HeroToolkit.ReplaceRenderMaterial(m_models[0], mActorData.mModelData.material0);
         }
         else
         {
-            HeroToolkit.ReplaceRenderMaterial(aqn[1], aqi.mModelData.material1);
+            HeroToolkit.ReplaceRenderMaterial(m_models[1], mActorData.mModelData.material1);
         }
     }
 
@@ -1389,35 +1363,35 @@ public abstract class ActorDummy : MonoBehaviour
     public void ReplaceRenderMaterialFile()
     {
         string matName = Application.loadedLevelName;
-        if (ࢴ == 0)
+        if (m_formIndex == 0)
         {
-            matName = aqi.mModelData.material0 + "_" + matName;
+            matName = mActorData.mModelData.material0 + "_" + matName;
         }
         else
         {
-            matName = aqi.mModelData.material1 + "_" + matName;
+            matName = mActorData.mModelData.material1 + "_" + matName;
         }
 
         Material mat = ResManager.Instance.loadAssetSync<Material>(matName, ResManager.ResideType.None);
         if(null != mat)
         {
-            aqo[ࢴ].material = mat;
+            renderers[m_formIndex].material = mat;
         }
         else
         {
-            LogManager.GetInstance().LogWarning(aqn[ࢴ].name + " 没有找到材质: "+matName, LogManager.ModuleFilter.Battle, this);
+            LogManager.GetInstance().LogWarning(m_models[m_formIndex].name + " 没有找到材质: "+matName, LogManager.ModuleFilter.Battle, this);
         }
     }
 
     public void InitHpMpInfo()
     {
-        aqi.InitHpMpInfo ();
-        if (null != ࠎ)
+        mActorData.InitHpMpInfo ();
+        if (null != mHeadInfo)
         {
-            ࠎ.initBlood (aqi.m_gainAppendCoefficients[2], (float)aqi.mFightAttribute[0].hp / aqi.m_gainAppendCoefficients[2], IsMonster(), aqi.IsType(ActorType.Pet));
-            ࠎ.ࡤ = aqi.GetHp ();
-            ࠎ.ࠁ = aqi.mFightAttribute[0].max_mp;
-            ࠎ.mui = aqi.GetMp ();
+            mHeadInfo.initBlood (mActorData.m_gainAppendCoefficients[2], (float)mActorData.mFightAttribute[0].hp / mActorData.m_gainAppendCoefficients[2], IsMonster(), mActorData.IsType(ActorType.Pet));
+            mHeadInfo.ࡤ = mActorData.GetHp ();
+            mHeadInfo.ࠁ = mActorData.mFightAttribute[0].max_mp;
+            mHeadInfo.mui = mActorData.GetMp ();
         }
     }
 
@@ -1443,7 +1417,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 // Floating numbers round up: 12.1 shows as 13.
                 DamageInfoManager.muf.showDamage(
-                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.Heal,
+                    GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Heal,
                     Mathf.CeilToInt(num)
                 );
             } else if(num < 0)
@@ -1451,14 +1425,14 @@ public abstract class ActorDummy : MonoBehaviour
                 if (behit == 0)
                 {
                     DamageInfoManager.muf.showDamage(
-                        GHelper.getSubGameObjectByPath (msi, HeadBonePath).transform, DamageInfoManager.TypeID.Normal,
+                        GHelper.getSubGameObjectByPath (dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Normal,
                         Mathf.CeilToInt (-num)
                     );
                 }
                 else
                 {
                     DamageInfoManager.muf.showDamage(
-                        GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.TransNormal,
+                        GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.TransNormal,
                         Mathf.CeilToInt(-num)
                     );
                 }
@@ -1469,7 +1443,7 @@ public abstract class ActorDummy : MonoBehaviour
             if (num > 0)
             {
                 DamageInfoManager.muf.showDamage(
-                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.CriHeal,
+                    GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.CriHeal,
                     Mathf.CeilToInt(num)
                 );
             } else if(num < 0)
@@ -1477,14 +1451,14 @@ public abstract class ActorDummy : MonoBehaviour
                 if (behit == 0)
                 {
                     DamageInfoManager.muf.showDamage(
-                        GHelper.getSubGameObjectByPath (msi, HeadBonePath).transform, DamageInfoManager.TypeID.Cri,
+                        GHelper.getSubGameObjectByPath (dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Cri,
                         Mathf.CeilToInt (-num)
                     );
                 }
                 else
                 {
                     DamageInfoManager.muf.showDamage(
-                        GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.TransCri,
+                        GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.TransCri,
                         Mathf.CeilToInt(-num)
                     );
                 }
@@ -1494,27 +1468,27 @@ public abstract class ActorDummy : MonoBehaviour
         if (num < 0)
         {
             // Reports damage as a fraction of max HP: 50 damage against 1000 max HP reports 0.05.
-            NotifyEquipSkillDelegate(EquipmentSkill.LOSE_HP, -num / aqi.mFightAttribute[0].hp);
+            NotifyEquipSkillDelegate(EquipmentSkill.LOSE_HP, -num / mActorData.mFightAttribute[0].hp);
         }
 
         // HP is clamped to the range 0 to max HP.
-        float hp = (float)aqi.GetHp() + num;
+        float hp = (float)mActorData.GetHp() + num;
         if (hp < 0.0f)
         {
             hp = 0;
         }
-        else if (hp > aqi.mFightAttribute[0].hp)
+        else if (hp > mActorData.mFightAttribute[0].hp)
         {
-            hp = aqi.mFightAttribute[0].hp;
+            hp = mActorData.mFightAttribute[0].hp;
         }
-        aqi.SetHp(hp);
+        mActorData.SetHp(hp);
 
-        float hpMax = aqi.mFightAttribute[0].hp;
+        float hpMax = mActorData.mFightAttribute[0].hp;
         float rate = hp / hpMax;
 
         // Guide prompts for one actor id. Checks run from the lowest threshold up, so only the
         // tightest match shows: rate 0.15 shows guide 209, and rate 0.7 shows guide 201.
-        if ( aqi.mnHeroID == 90008 )
+        if ( mActorData.mnHeroID == 90008 )
         {
             if( rate <= 0.2f )
             {
@@ -1538,7 +1512,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
         }
 
-        aqi.notify (0);
+        mActorData.notify (0);
 
         bool died = false;
         // Death is handled only once; an actor already marked dead is not killed again.
@@ -1547,7 +1521,7 @@ public abstract class ActorDummy : MonoBehaviour
             died = OnDie();
             if (died)
             {
-                aqi.notify (102);
+                mActorData.notify (102);
             }
         }
         return died;
@@ -1561,20 +1535,20 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (num == 0)
             return;
-        if (num > 0 && msl.GetDisableMpRecover())
+        if (num > 0 && buffPool.GetDisableMpRecover())
             return;
         if (mpRefreshStyle== DamageInfoManager.NumberLevel.Normal)
         {
             if (num > 0)
             {
                 DamageInfoManager.muf.showDamage(
-                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.NormalHuiLan,
+                    GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.NormalHuiLan,
                     (int)num
                 );
             } else
             {
                 DamageInfoManager.muf.showDamage(
-                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.NormalShaoLan,
+                    GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.NormalShaoLan,
                     (int)num
                 );
             }
@@ -1584,13 +1558,13 @@ public abstract class ActorDummy : MonoBehaviour
             if (num > 0)
             {
                 DamageInfoManager.muf.showDamage(
-                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiHuiLan,
+                    GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiHuiLan,
                     (int)num
                 );
             } else
             {
                 DamageInfoManager.muf.showDamage(
-                    GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiShaoLan,
+                    GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiShaoLan,
                     (int)num
                 );
             }
@@ -1598,36 +1572,36 @@ public abstract class ActorDummy : MonoBehaviour
 
         // MP is clamped to the range 0 to max MP, and only the real gain (after clamping) is
         // reported to equipment events.
-        float oldMp = aqi.GetMp ();
-        aqi.SetMp(oldMp + num);
-        if (aqi.GetMp() < 0.0f)
+        float oldMp = mActorData.GetMp ();
+        mActorData.SetMp(oldMp + num);
+        if (mActorData.GetMp() < 0.0f)
         {
-            aqi.SetMp(0);
+            mActorData.SetMp(0);
         }
-        if (aqi.GetMp() > aqi.mFightAttribute[0].max_mp)
+        if (mActorData.GetMp() > mActorData.mFightAttribute[0].max_mp)
         {
-            aqi.SetMp(aqi.mFightAttribute[0].max_mp);
+            mActorData.SetMp(mActorData.mFightAttribute[0].max_mp);
         }
 
-        if(aqi.GetMp() - oldMp > 0.0f)
+        if(mActorData.GetMp() - oldMp > 0.0f)
         {
-            NotifyEquipSkillDelegate(EquipmentSkill.MP_RECOVERED, aqi.GetMp() - oldMp);
+            NotifyEquipSkillDelegate(EquipmentSkill.MP_RECOVERED, mActorData.GetMp() - oldMp);
         }
-        aqi.notify (0);
+        mActorData.notify (0);
 
         // Monsters show the warning effect while their MP is above 60% of max.
-        if (null != ࠎ && IsMonster())
+        if (null != mHeadInfo && IsMonster())
         {
-            if(msf.GetMp() > msf.mFightAttribute[0].max_mp*0.6f)
+            if(actorData.GetMp() > actorData.mFightAttribute[0].max_mp*0.6f)
             {
-                if( !ࠎ.effect_warning.activeSelf )
+                if( !mHeadInfo.effect_warning.activeSelf )
                 {
-                    ࠎ.effect_warning.SetActive(true);
+                    mHeadInfo.effect_warning.SetActive(true);
                 }
             }
-            else if(ࠎ.effect_warning.activeSelf)
+            else if(mHeadInfo.effect_warning.activeSelf)
             {
-                ࠎ.effect_warning.SetActive(false);
+                mHeadInfo.effect_warning.SetActive(false);
             }
         }
     }
@@ -1638,22 +1612,22 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public virtual void StartMove(Vector3 targetpos, OnAnimationEnd oae)
     {
-        aqq[ࢴ].enabled = true;
-        if (aqq[ࢴ].SetDestination(targetpos))
+        agents[m_formIndex].enabled = true;
+        if (agents[m_formIndex].SetDestination(targetpos))
         {
             ࢀ = false;
             aqk = false;
             ࢆ = true;
-            ࡊ[ࢴ].SetBool("Run", true);
-            ࡊ[ࢴ].applyRootMotion = true;
-            ࠏ = float.MaxValue;
+            animators[m_formIndex].SetBool("Run", true);
+            animators[m_formIndex].applyRootMotion = true;
+            m_lastRemainingDistance = float.MaxValue;
             onMoveEnd = oae;
         }
         else
         {
             LogManager.GetInstance().LogError (this + " Can not set destination.");
-            msj = targetpos;
-            aqq[ࢴ].enabled = false;
+            Position = targetpos;
+            agents[m_formIndex].enabled = false;
             BattleSceneManager.GetInstance().OnHeroReadyFight(gameObject);
             FaceToNearestEnemy ();
             ࡧ = 0f;
@@ -1667,11 +1641,11 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void SetPosition(Vector3 targetpos)
     {
-        msj = targetpos;
+        Position = targetpos;
         ࢆ = false;
-        aqq[ࢴ].enabled = false;
-        ࡊ[ࢴ].SetBool ("Run", false);
-        ࡊ[ࢴ].applyRootMotion = false;
+        agents[m_formIndex].enabled = false;
+        animators[m_formIndex].SetBool ("Run", false);
+        animators[m_formIndex].applyRootMotion = false;
         FaceToNearestEnemy ();
         ࡧ = 0f;
     }
@@ -1688,10 +1662,10 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 if (ly == 11) //FOREGROUND_LAYER
                 {
-                    aqo[ࢴ].material.shader = GetForegroundShader();
+                    renderers[m_formIndex].material.shader = GetForegroundShader();
                 } else
                 {
-                    aqo[ࢴ].material.shader = GetDefaultShader();
+                    renderers[m_formIndex].material.shader = GetDefaultShader();
                 }
             }
             else
@@ -1701,9 +1675,9 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     gos[i].gameObject.layer = ly;
                 }
-                for (int i = 0; i < ࢰ.Count; i++)
+                for (int i = 0; i < m_effects.Count; i++)
                 {
-                    ࢰ[i].setLayer(ly);
+                    m_effects[i].setLayer(ly);
                 }
             }
         }
@@ -1723,7 +1697,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if (GConfig.sGameQuality == 0)
             {
-                aqo[ࢴ].material.shader = actor.aqo[ࢴ].material.shader;
+                renderers[m_formIndex].material.shader = actor.renderers[m_formIndex].material.shader;
             }
             else
             {
@@ -1732,9 +1706,9 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     gos[i].gameObject.layer = actor.gameObject.layer;
                 }
-                for (int i = 0; i < ࢰ.Count; i++)
+                for (int i = 0; i < m_effects.Count; i++)
                 {
-                    ࢰ[i].setLayer(actor.gameObject.layer);
+                    m_effects[i].setLayer(actor.gameObject.layer);
                 }
             }
         }
@@ -1749,7 +1723,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void Pause(bool snap = true)
     {
-        ࡻ = 1;
+        m_freezeTime = 1;
         if (snap)
         {
             PauseEffects ();
@@ -1758,7 +1732,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void Resume(bool gogo = true)
     {
-        ࡻ = 0;
+        m_freezeTime = 0;
         if (gogo)
         {
             ResumeEffects ();
@@ -1771,20 +1745,20 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void ShowRenderObject(bool render)
     {
-        if(aqo[ࢴ] == null)
+        if(renderers[m_formIndex] == null)
         {
-            if(null == msi)
+            if(null == dummyObject)
             {
                 return;
             }
-            SkinnedMeshRenderer[] temp = msi.GetComponentsInChildren<SkinnedMeshRenderer>();
+            SkinnedMeshRenderer[] temp = dummyObject.GetComponentsInChildren<SkinnedMeshRenderer>();
             for(int i = 0, to = temp.Length; i < to; i++)
             {
                 temp[i].enabled = render;
             }
         }else
         {
-            aqo[ࢴ].enabled = render;
+            renderers[m_formIndex].enabled = render;
         }
         for(int i = 0; i<arg.Length; i++)
         {
@@ -1829,9 +1803,9 @@ public abstract class ActorDummy : MonoBehaviour
         {
             Pause (true);
         }
-        if (!SkillManager.IsRandomTarget(ࡒ))
+        if (!SkillManager.IsRandomTarget(currentSkill))
         {
-            DetectAttackTarget(ࡒ);
+            DetectAttackTarget(currentSkill);
         }
     }
 
@@ -1852,31 +1826,31 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected virtual void OnHeadInfoLoadFinish(HeadInfo obj)
     {
-        ࠎ = obj;
-        ࠎ.initBlood (aqi.m_gainAppendCoefficients[2], (float)aqi.mFightAttribute[0].hp / aqi.m_gainAppendCoefficients[2], IsMonster(), aqi.IsType(ActorType.Pet));
-        ࠎ.ࡤ = aqi.GetHp ();
-        ࠎ.ࠁ = aqi.mFightAttribute[0].max_mp;
-        ࠎ.mui = aqi.GetMp ();
-        ࠎ.ࡏ = aqi.mStrName;
-        ࠎ.init(this);
+        mHeadInfo = obj;
+        mHeadInfo.initBlood (mActorData.m_gainAppendCoefficients[2], (float)mActorData.mFightAttribute[0].hp / mActorData.m_gainAppendCoefficients[2], IsMonster(), mActorData.IsType(ActorType.Pet));
+        mHeadInfo.ࡤ = mActorData.GetHp ();
+        mHeadInfo.ࠁ = mActorData.mFightAttribute[0].max_mp;
+        mHeadInfo.mui = mActorData.GetMp ();
+        mHeadInfo.ࡏ = mActorData.mStrName;
+        mHeadInfo.init(this);
         for (int i = 0; i < 2; i++)
         {
-            if(null != aqi.GetSkillInfo[i][SkillManager.bca])
+            if(null != mActorData.GetSkillInfo[i][SkillManager.bca])
             {
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bca].mSkillData.callEffect, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + mActorData.GetSkillInfo[i][SkillManager.bca].mSkillData.callEffect, ResManager.ResideType.None);
                 if(null != obje)
                 {
-                    obje.transform.parent = ࠎ.effect_ending_skill [i].transform;
+                    obje.transform.parent = mHeadInfo.effect_ending_skill [i].transform;
                     obje.transform.localPosition = Vector3.zero;
                     obje.transform.localScale = Vector3.one;
                 }
             }
-            if (aqi.ActorTransforable() && null != aqi.GetSkillInfo[i][SkillManager.bcb])
+            if (mActorData.ActorTransforable() && null != mActorData.GetSkillInfo[i][SkillManager.bcb])
             {   
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + aqi.GetSkillInfo[i][SkillManager.bcb].mSkillData.callEffect, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + mActorData.GetSkillInfo[i][SkillManager.bcb].mSkillData.callEffect, ResManager.ResideType.None);
                 if(null != obje)
                 {
-                    obje.transform.parent = ࠎ.effect_trans_skill [i].transform;
+                    obje.transform.parent = mHeadInfo.effect_trans_skill [i].transform;
                     obje.transform.localPosition = Vector3.zero;
                     obje.transform.localScale = Vector3.one;
                 }
@@ -1906,22 +1880,22 @@ public abstract class ActorDummy : MonoBehaviour
                 List<ActorDummy> friends = MonsterManager.GetInstance().m_MonsterList;
                 for(int i = 0, to = friends.Count; i< to; i++)
                 {
-                    if(null != friends[i] && friends[i].msf.IsType(ActorType.Pet))
+                    if(null != friends[i] && friends[i].actorData.IsType(ActorType.Pet))
                     {
                         allPets.Add(friends[i]);
                     }
                 }
                 for(int i =0, to = allPets.Count; i<to; i++)
                 {
-                    allPets[i].ChangeHp(-(float)allPets[i].msf.GetHp(), DamageInfoManager.NumberLevel.None);
+                    allPets[i].ChangeHp(-(float)allPets[i].actorData.GetHp(), DamageInfoManager.NumberLevel.None);
                 }
                 skill.mExtraEffect.TriggerEffect(this, 15);
             }
             if(skill.mExtraEffect.launcherHpPct != 0)
             {
-                // Self-damage as a fraction of current HP: ࡎ = 0.3 at 800 HP costs 240. At 1 or
+                // Self-damage as a fraction of current HP: launcherHpPct = 0.3 at 800 HP costs 240. At 1 or
                 // more no number is shown.
-                float num = aqi.GetHp()*skill.mExtraEffect.launcherHpPct;
+                float num = mActorData.GetHp()*skill.mExtraEffect.launcherHpPct;
                 if (skill.mExtraEffect.launcherHpPct >= 1.0f)
                 {
                     StartCoroutine (DelayChangeHp (-num, 0, DamageInfoManager.NumberLevel.None));
@@ -1936,9 +1910,9 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 // One heal per full step of missing HP: 45% missing with step 0.2 gives 2 steps,
                 // so heal = 2 × max HP × ࠒ × heal factor.
-                float curPerc = 1.0f - (float)aqi.GetHp()/(float)aqi.mFightAttribute[0].hp;
+                float curPerc = 1.0f - (float)mActorData.GetHp()/(float)mActorData.mFightAttribute[0].hp;
                 int temp1 = Mathf.FloorToInt(curPerc / skill.mExtraEffect.hpReturn[i].x);
-                float addOn = temp1 * (float)aqi.mFightAttribute[0].hp * skill.mExtraEffect.hpReturn[i].y * msf.GetActorHealed();
+                float addOn = temp1 * (float)mActorData.mFightAttribute[0].hp * skill.mExtraEffect.hpReturn[i].y * actorData.GetActorHealed();
                 BeHealed(addOn, DamageInfoManager.NumberLevel.Normal);
             }
             if (skill.mExtraEffect.ShenNuitemScale >= 0.0f)
@@ -1969,7 +1943,7 @@ public abstract class ActorDummy : MonoBehaviour
             // nonzero.
             if(ࢹ)
             {
-                if(false == aqi.HasSkill(SkillManager.ࡲ))
+                if(false == mActorData.HasSkill(SkillManager.ࡲ))
                 {
                     return false;
                 }
@@ -1986,12 +1960,12 @@ public abstract class ActorDummy : MonoBehaviour
                 for (int i = 0; i < skill.mExtraEffect.enemyKillAddBuff.Count; i++)
                 {
                     if (-1 == skill.mExtraEffect.enemyKillAddBuff[i].buff ||
-                        !target.msl.HasBuff(skill.mExtraEffect.enemyKillAddBuff[i].buff, skill.mExtraEffect.enemyKillAddBuff[i].buff_id, skill.mExtraEffect.enemyKillAddBuff[i].para))
+                        !target.buffPool.HasBuff(skill.mExtraEffect.enemyKillAddBuff[i].buff, skill.mExtraEffect.enemyKillAddBuff[i].buff_id, skill.mExtraEffect.enemyKillAddBuff[i].para))
                     {
                         TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.enemyKillAddBuff[i].value) as TableBuff;
                         if (buff.m_BuffType == 0)
                         {
-                            target.msl.AddBuff(skill.mExtraEffect.enemyKillAddBuff[i].value, this, ࡒ);
+                            target.buffPool.AddBuff(skill.mExtraEffect.enemyKillAddBuff[i].value, this, currentSkill);
                             if (0 != skill.mExtraEffect.enemyKillAddBuff[i].effect)
                             {
                                 target.CreateEffect(skill.mExtraEffect.enemyKillAddBuff[i].effect);
@@ -1999,7 +1973,7 @@ public abstract class ActorDummy : MonoBehaviour
                         }
                         else
                         {
-                            ProcessSkillBuff(buff, ࡒ, skill.mExtraEffect.enemyKillAddBuff[i].effect);
+                            ProcessSkillBuff(buff, currentSkill, skill.mExtraEffect.enemyKillAddBuff[i].effect);
                         }
                         skill.mExtraEffect.TriggerEffect(this, 27);
                     }
@@ -2017,12 +1991,12 @@ public abstract class ActorDummy : MonoBehaviour
 
                 if (skill.mExtraEffect.ࡤ > 0)
                 {
-                    target.ChangeMp(-target.ࡒ.mSkillData.costEnergy * skill.mExtraEffect.ࡤ, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(-target.currentSkill.mSkillData.costEnergy * skill.mExtraEffect.ࡤ, DamageInfoManager.NumberLevel.Normal);
                     skill.mExtraEffect.TriggerEffect(this, 13);
                 }
                 if (skill.mExtraEffect.ࡣ > 0)
                 {
-                    if (target.msl.Clear(1, false) && aqz && !IsMonster())
+                    if (target.buffPool.Clear(1, false) && aqz && !IsMonster())
                     {
                         DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
@@ -2061,11 +2035,11 @@ public abstract class ActorDummy : MonoBehaviour
                 }
                 if(skill.mExtraEffect.eww>0)
                 {
-                    msl.CheckMaskBuff();
+                    buffPool.CheckMaskBuff();
                 }
                 if(null != skill.mExtraEffect.buffCountEffect)
                 {
-                    int cnt = target.msl.GetBuffCountByType (skill.mExtraEffect.buffCountEffect.type);
+                    int cnt = target.buffPool.GetBuffCountByType (skill.mExtraEffect.buffCountEffect.type);
                     if(cnt>0)
                     {
                         ChangeMp (skill.mExtraEffect.buffCountEffect.factor * cnt, DamageInfoManager.NumberLevel.Normal);
@@ -2077,7 +2051,7 @@ public abstract class ActorDummy : MonoBehaviour
                         int[] buffs = GHelper.toIntArray (skill.mExtraEffect.buffCountEffect.ࠂ);
                         for (int i = 0; i < buffs.Length; i++)
                         {
-                            target.msl.Remove (buffs [i]);
+                            target.buffPool.Remove (buffs [i]);
                         }
                     }
                 }
@@ -2085,9 +2059,9 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     // Heal scales with the caster's current MP, and all of that MP is spent
                     // afterwards.
-                    float natureHeal = target.msf.mFightAttribute[0].hp * (float)aqi.GetMp() * skill.mExtraEffect.exh;
+                    float natureHeal = target.actorData.mFightAttribute[0].hp * (float)mActorData.GetMp() * skill.mExtraEffect.exh;
                     target.BeHealed (natureHeal, DamageInfoManager.NumberLevel.Normal);
-                    ChangeMp (-(float)msf.GetMp (), DamageInfoManager.NumberLevel.Normal);
+                    ChangeMp (-(float)actorData.GetMp (), DamageInfoManager.NumberLevel.Normal);
                 }
             }
 
@@ -2115,7 +2089,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         catch (Exception e)
         {
-            LogManager.GetInstance().LogException(name + "--->" + target + " has error in skill_"+aqv+".(id = "+skill.GetSkillId()+") " + ࠈ.State, e, LogManager.ModuleFilter.Battle, null);
+            LogManager.GetInstance().LogException(name + "--->" + target + " has error in skill_"+mCurSkillIndex+".(id = "+skill.GetSkillId()+") " + State.State, e, LogManager.ModuleFilter.Battle, null);
         }
         return false;
     }
@@ -2131,11 +2105,11 @@ public abstract class ActorDummy : MonoBehaviour
         float bonus = 0f; 
         if (skill != null)
         {
-            bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
+            bonus = skill.GetSkillEffectValue (mActorData, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
         }
         if (numPercent <= buff.iHitRatio + bonus)
         {
-            target.msl.AddBuff(buff, this, skill);
+            target.buffPool.AddBuff(buff, this, skill);
         }
     }
 
@@ -2151,10 +2125,10 @@ public abstract class ActorDummy : MonoBehaviour
             if (buff.m_BuffType == 0)
             {
                 float numPercent = UnityEngine.Random.Range(0f, 100f);
-                float bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100;
+                float bonus = skill.GetSkillEffectValue (mActorData, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100;
                 if (numPercent <= buff.iHitRatio + bonus)
                 {
-                    target.msl.AddBuff(buff, this, skill);
+                    target.buffPool.AddBuff(buff, this, skill);
                 }
             }
         }
@@ -2175,7 +2149,7 @@ public abstract class ActorDummy : MonoBehaviour
             float numPercent = UnityEngine.Random.Range(0f, 100f);
             if (numPercent <= buff.iHitRatio)
             {
-                aqt.msl.AddBuff(buff, this, null);
+                aqt.buffPool.AddBuff(buff, this, null);
             }
         }
     }
@@ -2230,11 +2204,11 @@ public abstract class ActorDummy : MonoBehaviour
                 float bonus = 0f; 
                 if (skill != null)
                 {
-                    bonus = skill.GetSkillEffectValue (aqi, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
+                    bonus = skill.GetSkillEffectValue (mActorData, SkillManager.SKILL_EFFECT_VALUE_BUFF) * 100; 
                 }
                 if (numPercent <= buff.iHitRatio + bonus)
                 {
-                    targets[i].msl.AddBuff(buff, this, skill);
+                    targets[i].buffPool.AddBuff(buff, this, skill);
                     if (0 != addon)
                     {
                         targets[i].CreateEffect(addon);
@@ -2287,44 +2261,44 @@ public abstract class ActorDummy : MonoBehaviour
         if (skill.mExtraEffect.ࢴ == 0)
         {
             float invDodge = UnityEngine.Random.Range(0f, 1f);
-            float dodge = Mathf.Clamp((float)target.msf.mFightAttribute[0].miss_pro - (float)msf.mFightAttribute[0].hitrate_pro, GameDefines.DODGE_MIN, GameDefines.DODGE_MAX);
+            float dodge = Mathf.Clamp((float)target.actorData.mFightAttribute[0].miss_pro - (float)actorData.mFightAttribute[0].hitrate_pro, GameDefines.DODGE_MIN, GameDefines.DODGE_MAX);
             if (invDodge < dodge)
             {
-                float resume = target.msl.GethpRecoverOnMiss();
+                float resume = target.buffPool.GethpRecoverOnMiss();
                 if(!resume.Equals(0))
                 {
                     target.CreateEffect(601035);
-                    target.ChangeHp(target.msf.mFightAttribute[0].hp * resume * target.msf.GetActorHealed(), DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeHp(target.actorData.mFightAttribute[0].hp * resume * target.actorData.GetActorHealed(), DamageInfoManager.NumberLevel.Normal);
                 }
 
                 NotifyEquipSkillDelegate(EquipmentSkill.ATTACK, 1.0f);
                 target.NotifyEquipSkillDelegate(EquipmentSkill.BE_ATTACKED, 1.0f);
-                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, DamageInfoManager.TypeID.Miss, 0);
+                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Miss, 0);
                 return;
             }
         }
 
             // 计算伤害
-            float orgDam = SkillManager.CalculateBaseHurt(skill, effect, this, target.msf);
+            float orgDam = SkillManager.CalculateBaseHurt(skill, effect, this, target.actorData);
             // 特殊效果：每点消耗魔法调整伤害
             if (skill.mExtraEffect.exe > 0)
             {
                 // Each point of current MP adds exe of the damage: 100 MP with exe 0.01 doubles
                 // it. All MP is then spent.
-                orgDam += orgDam * aqi.GetMp() * skill.mExtraEffect.exe;
-                ChangeMp(-(float)msf.GetMp(), DamageInfoManager.NumberLevel.Normal);
+                orgDam += orgDam * mActorData.GetMp() * skill.mExtraEffect.exe;
+                ChangeMp(-(float)actorData.GetMp(), DamageInfoManager.NumberLevel.Normal);
             }
             // 特殊效果：施法者身上的buff影响伤害
             for (int i = 0; i < skill.mExtraEffect.v_BuffCountEffect.Count; i++)
             {
                 BuffCountEffect bce = skill.mExtraEffect.v_BuffCountEffect[i];
-                int cnt = msl.GetBuffCountByID(bce.id, bce.type);
+                int cnt = buffPool.GetBuffCountByID(bce.id, bce.type);
                 orgDam += orgDam * cnt * bce.factor;
                 // Buffs counted for bonus damage are consumed.
-                aqs.Remove(bce.id, bce.type);
+                m_buffPool.Remove(bce.id, bce.type);
             }
             // 特殊效果：宠物技能额外伤害
-            if (target.msf.IsType (ActorType.Pet))
+            if (target.actorData.IsType (ActorType.Pet))
             {
                 orgDam += orgDam * skill.mExtraEffect.ews;
                 skill.mExtraEffect.TriggerEffect (this, 14);
@@ -2332,7 +2306,7 @@ public abstract class ActorDummy : MonoBehaviour
             // 特殊效果： 目标身上buff条件检查
             for (int i = 0; i < skill.mExtraEffect.v_EnemyHurtBoost.Count; i++)
             {
-                if (skill.mExtraEffect.v_EnemyHurtBoost[i].buff == -1 || target.msl.HasBuff(skill.mExtraEffect.v_EnemyHurtBoost[i].buff, skill.mExtraEffect.v_EnemyHurtBoost[i].buff_id, skill.mExtraEffect.v_EnemyHurtBoost[i].para ))
+                if (skill.mExtraEffect.v_EnemyHurtBoost[i].buff == -1 || target.buffPool.HasBuff(skill.mExtraEffect.v_EnemyHurtBoost[i].buff, skill.mExtraEffect.v_EnemyHurtBoost[i].buff_id, skill.mExtraEffect.v_EnemyHurtBoost[i].para ))
                 {
                     orgDam *= skill.mExtraEffect.v_EnemyHurtBoost[i].boost;
                     skill.mExtraEffect.TriggerEffect(this, 16);
@@ -2344,7 +2318,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             for (int i = 0; i < skill.mExtraEffect.ghostHurt.Count; i++)
             {
-                if (skill.mExtraEffect.ghostHurt[i].buff == -1 || msl.HasBuff(skill.mExtraEffect.ghostHurt[i].buff, skill.mExtraEffect.ghostHurt[i].buff_id, skill.mExtraEffect.ghostHurt[i].para ))
+                if (skill.mExtraEffect.ghostHurt[i].buff == -1 || buffPool.HasBuff(skill.mExtraEffect.ghostHurt[i].buff, skill.mExtraEffect.ghostHurt[i].buff_id, skill.mExtraEffect.ghostHurt[i].para ))
                 {
                     orgDam *= skill.mExtraEffect.ghostHurt[i].boost;
                     skill.mExtraEffect.TriggerEffect(this, 29);
@@ -2360,7 +2334,7 @@ public abstract class ActorDummy : MonoBehaviour
                 if (UnityEngine.Random.Range(0, 100) < skill.mExtraEffect.comsumMPToTargetBuff[i].odds)
                 {
                     target.ChangeMp(skill.mExtraEffect.comsumMPToTargetBuff[i].mp, DamageInfoManager.NumberLevel.Normal);
-                    target.msl.AddBuff(skill.mExtraEffect.comsumMPToTargetBuff[i].buff, this, ࡒ);
+                    target.buffPool.AddBuff(skill.mExtraEffect.comsumMPToTargetBuff[i].buff, this, currentSkill);
                     skill.mExtraEffect.TriggerEffect(this, 22);
                 }
             }
@@ -2372,7 +2346,7 @@ public abstract class ActorDummy : MonoBehaviour
             int hitCnt = skill.GetHitCounter(target, this);
             if (hitCnt >= skill.ࢰ.Count)
             {
-                LogManager.GetInstance().LogError(name + " skill_" + aqv + " 打击段数错误.(id = " + skill.GetSkillId() + ") 当前为:" + hitCnt + "总共为:" + skill.ࢰ.Count, LogManager.ModuleFilter.Battle, this);
+                LogManager.GetInstance().LogError(name + " skill_" + mCurSkillIndex + " 打击段数错误.(id = " + skill.GetSkillId() + ") 当前为:" + hitCnt + "总共为:" + skill.ࢰ.Count, LogManager.ModuleFilter.Battle, this);
                 orgDam = 0;
             }
             else
@@ -2382,7 +2356,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             // 计算伤害加成
-            float attCri = (float)aqi.mFightAttribute[0].cri_pro + skill.mExtraEffect.mCritAdd - (float)target.msf.mFightAttribute[0].anti_penetrate;
+            float attCri = (float)mActorData.mFightAttribute[0].cri_pro + skill.mExtraEffect.mCritAdd - (float)target.actorData.mFightAttribute[0].anti_penetrate;
             attCri = Mathf.Clamp(attCri, GameDefines.CRIT_RATE_MIN, GameDefines.CRIT_RATE_MAX);
 
             float invCrit = UnityEngine.Random.Range(0f, 1f);
@@ -2390,33 +2364,33 @@ public abstract class ActorDummy : MonoBehaviour
             if (invCrit < attCri)
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.SELF_CRIT, 1.0f);
-                orgDam *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
+                orgDam *= Mathf.Clamp((float)mActorData.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
                 damStyle = DamageInfoManager.NumberLevel.Cri;
                 for (int i = 0; i < skill.mExtraEffect.exa.Count; i++)
                 {
-                    target.msl.AddBuff(skill.mExtraEffect.exa[i], this, skill);
+                    target.buffPool.AddBuff(skill.mExtraEffect.exa[i], this, skill);
                 }
             }
             float dfCri = UnityEngine.Random.Range(0f, 1f);
             // Parry chance is target parry minus caster penetration, clamped. Parry subtracts
             // 98–100% of the target's block value, never going below 0.
-            float defend = Mathf.Clamp((float)target.msf.mFightAttribute[0].parry_pro - (float)msf.mFightAttribute[0].pre_pro, GameDefines.DEFEND_MIN, GameDefines.DEFEND_MAX);
+            float defend = Mathf.Clamp((float)target.actorData.mFightAttribute[0].parry_pro - (float)actorData.mFightAttribute[0].pre_pro, GameDefines.DEFEND_MIN, GameDefines.DEFEND_MAX);
             if (dfCri < defend)
             {
                 target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_PARRY, 1.0f);
-                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform, 
+                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform, 
                     DamageInfoManager.TypeID.Parry, 0);
                 target.CreateEffect(601040);
-                orgDam -= UnityEngine.Random.Range(0.98f, 1.0f) * (float)target.msf.mFightAttribute[0].parry_number;
+                orgDam -= UnityEngine.Random.Range(0.98f, 1.0f) * (float)target.actorData.mFightAttribute[0].parry_number;
                 if (orgDam < 0)
                 {
                     orgDam = 0;
                 }
-                float resume = target.msl.GethpRecoverOnParry();
+                float resume = target.buffPool.GethpRecoverOnParry();
                 if(!resume.Equals(0))
                 {
                     target.CreateEffect(601035);
-                    target.ChangeHp(target.msf.mFightAttribute[0].hp * resume, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeHp(target.actorData.mFightAttribute[0].hp * resume, DamageInfoManager.NumberLevel.Normal);
                 }
             }
             if (skill.mExtraEffect.yuWenSkill != null)
@@ -2442,23 +2416,23 @@ public abstract class ActorDummy : MonoBehaviour
                 orgDam += skill.mExtraEffect.exd;
             }
             
-            if (null != target.msm && BeheadSystem.GetInstance().SlashLayer == 1 && target.IsMonster())
+            if (null != target.aiExtraEffect && BeheadSystem.GetInstance().SlashLayer == 1 && target.IsMonster())
             {
-                orgDam *= target.msm.GetSlashFactor();
+                orgDam *= target.aiExtraEffect.GetSlashFactor();
             }
 
-            orgDam *= aqs.GetHurtBoost(target.msf);
+            orgDam *= m_buffPool.GetHurtBoost(target.actorData);
 
             // The flat first-hit bonus is a fraction of the target's max HP.
-            if (hitCnt == 0 && aqi.mFightAttribute[0].pro_hurt >= 0)
+            if (hitCnt == 0 && mActorData.mFightAttribute[0].pro_hurt >= 0)
             {
-                orgDam += (float)aqi.mFightAttribute[0].pro_hurt * (float)target.msf.mFightAttribute[0].hp;
+                orgDam += (float)mActorData.mFightAttribute[0].pro_hurt * (float)target.actorData.mFightAttribute[0].hp;
             }
 
             for (int i = 0; i < skill.mExtraEffect.XYType.Count; i++)
             {
                 // Each threshold the target's HP ratio falls below multiplies damage again.
-                if ((float)target.msf.GetHp() / (float)target.msf.mFightAttribute[0].hp < skill.mExtraEffect.XYType[i].x)
+                if ((float)target.actorData.GetHp() / (float)target.actorData.mFightAttribute[0].hp < skill.mExtraEffect.XYType[i].x)
                 {
                     orgDam *= skill.mExtraEffect.XYType[i].y;
                 }
@@ -2469,26 +2443,26 @@ public abstract class ActorDummy : MonoBehaviour
             if (skill.mExtraEffect.exg <= 0)
             {
                 int mark = 0;
-                float reducePercent = target.msl.GetHurtReduce(skill, out mark);
+                float reducePercent = target.buffPool.GetHurtReduce(skill, out mark);
                 orgDam = (1 - reducePercent) * orgDam;
                 if (reducePercent > 0)
                 {
                     if (aqz)
                     {
-                        ࡒ.AddMissCounter(this, target);
+                        currentSkill.AddMissCounter(this, target);
                     }
                     switch (mark)
                     {
                         case 0:
-                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform,
+                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
                                     DamageInfoManager.TypeID.MianShang, 0);
                             break;
                         case 1:
-                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform,
+                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
                                     DamageInfoManager.TypeID.WuGongMianYi, 0);
                             break;
                         case 2:
-                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.msi, HeadBonePath).transform,
+                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
                                     DamageInfoManager.TypeID.LingGongMianYi, 0);
                             break;
                     }
@@ -2510,14 +2484,14 @@ public abstract class ActorDummy : MonoBehaviour
                 NotifyEquipSkillDelegate(EquipmentSkill.ATTACK_HIT, 1.0f);
                 for (int i = 0; i < skill.mExtraEffect.plus_MP_To_Target.Count; i++)
                 {
-                    if (((int)target.msf.mjobType & skill.mExtraEffect.plus_MP_To_Target[i].filter) != 0)
+                    if (((int)target.actorData.mjobType & skill.mExtraEffect.plus_MP_To_Target[i].filter) != 0)
                     {
                         continue;
                     }
                     List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.mExtraEffect.plus_MP_To_Target[i].target, TargetType.All);
                     for (int j = 0; j < drinkTargets.Count; j++)
                     {
-                        if (target.msf.IsType(ActorType.Pet))
+                        if (target.actorData.IsType(ActorType.Pet))
                         {
                             drinkTargets[j].ChangeMp(skill.mExtraEffect.plus_MP_To_Target[i].pet_plus, DamageInfoManager.NumberLevel.Normal);
                         }
@@ -2541,24 +2515,24 @@ public abstract class ActorDummy : MonoBehaviour
                         // hit.
                         if (++skill.mExtraEffect.chengYaoJinskill.ewj >= skill.mExtraEffect.chengYaoJinskill.level)
                         {
-                            target.msl.AddBuff(skill.mExtraEffect.chengYaoJinskill.buff, this, ࡒ);
+                            target.buffPool.AddBuff(skill.mExtraEffect.chengYaoJinskill.buff, this, currentSkill);
                         }
-                        target.ࢡ.addBuff (skill.mExtraEffect.chengYaoJinskill.icon , skill.mExtraEffect.chengYaoJinskill.icon, skill.mExtraEffect.chengYaoJinskill.ewj);
+                        target.headInfo.addBuff (skill.mExtraEffect.chengYaoJinskill.icon , skill.mExtraEffect.chengYaoJinskill.icon, skill.mExtraEffect.chengYaoJinskill.ewj);
                     }
                     if( hitCnt+1 == skill.ࢰ.Count)
                     {
-                        target.ࢡ.removeBuff (skill.mExtraEffect.chengYaoJinskill.icon);
+                        target.headInfo.removeBuff (skill.mExtraEffect.chengYaoJinskill.icon);
                     }
                 }
 
-                if (aqs.HasBuff (BuffPool.ࡢ) && aqv != SkillManager.bca)
+                if (m_buffPool.HasBuff (BuffPool.ࡢ) && mCurSkillIndex != SkillManager.bca)
                 {
-                    Buff bf1 = aqs.GetFirstBuff (BuffPool.ࡢ);
+                    Buff bf1 = m_buffPool.GetFirstBuff (BuffPool.ࡢ);
                     // Adds the buff when one hit exceeds ࢅ percent of max HP, except for the
                     // ending skill.
-                    if (orgDam / (float)target.msf.mFightAttribute[0].hp > bf1.m_Info.iParamA / 100f)
+                    if (orgDam / (float)target.actorData.mFightAttribute[0].hp > bf1.m_Info.iParamA / 100f)
                     {
-                        target.msl.AddBuff (bf1.m_Info.iParamB, this, ࡒ);
+                        target.buffPool.AddBuff (bf1.m_Info.iParamB, this, currentSkill);
                     }
                 }
             }
@@ -2610,7 +2584,7 @@ public abstract class ActorDummy : MonoBehaviour
                 // Undoes the per-hit percent to get the full single-hit value; more than 8% of max
                 // HP knocks the target back.
                 float singleDamage = orgDam / skill.ࢰ[hitCnt] * 100;
-                float yawDamage = singleDamage/(float)target.msf.mFightAttribute[0].hp ;
+                float yawDamage = singleDamage/(float)target.actorData.mFightAttribute[0].hp ;
                 if (yawDamage > 0.08f)
                 {
                     target.BeBreak();
@@ -2624,7 +2598,7 @@ public abstract class ActorDummy : MonoBehaviour
             // The block below applies once per target per skill use.
             if (hitCnt == 0)
             {
-                aqs.CheckBuffOnFirstHit(target);
+                m_buffPool.CheckBuffOnFirstHit(target);
                 if (skill.mExtraEffect.ewm != 0f)
                 {
                     target.ChangeMp(-skill.mExtraEffect.ewm, DamageInfoManager.NumberLevel.Normal);
@@ -2640,14 +2614,14 @@ public abstract class ActorDummy : MonoBehaviour
 
                 for(int i = 0; i < skill.mExtraEffect.vGiggleMPPlus.Count; i++)
                 {
-                    if (((int)target.msf.mjobType & skill.mExtraEffect.vGiggleMPPlus[i].filter) != 0)
+                    if (((int)target.actorData.mjobType & skill.mExtraEffect.vGiggleMPPlus[i].filter) != 0)
                     {
                         continue;
                     }
                     List<ActorDummy> drinkTargets = TargetDetector.FindMainTarget(this, GetFriendList(), GetEnemyList(), skill.mExtraEffect.vGiggleMPPlus[i].target, TargetType.All);
                     for (int j = 0; j < drinkTargets.Count; j++)
                     {
-                        if (target.msf.IsType(ActorType.Pet))
+                        if (target.actorData.IsType(ActorType.Pet))
                         {
                             drinkTargets[j].ChangeMp(skill.mExtraEffect.vGiggleMPPlus[i].pet_plus, DamageInfoManager.NumberLevel.Normal);
                         }
@@ -2661,7 +2635,7 @@ public abstract class ActorDummy : MonoBehaviour
                 }
                 if(skill.mExtraEffect.ewr > 0)
                 {
-                    if (target.msl.Clear(0, false) && aqz && !IsMonster())
+                    if (target.buffPool.Clear(0, false) && aqz && !IsMonster())
                     {
                         DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
@@ -2669,11 +2643,11 @@ public abstract class ActorDummy : MonoBehaviour
                 }
                 for(int i = 0; i < skill.mExtraEffect.v_DrawMP.Count; i++)
                 {
-                    float temp2 = skill.mExtraEffect.v_DrawMP[i].value * target.msf.GetMp();
+                    float temp2 = skill.mExtraEffect.v_DrawMP[i].value * target.actorData.GetMp();
                     // The MP drained is capped at what the target has.
-                    if(temp2 > target.msf.GetMp())
+                    if(temp2 > target.actorData.GetMp())
                     {
-                        temp2 = target.msf.GetMp();
+                        temp2 = target.actorData.GetMp();
                     }
                     if (temp2 > 0)
                     {
@@ -2687,12 +2661,12 @@ public abstract class ActorDummy : MonoBehaviour
                 for (int i = 0; i < skill.mExtraEffect.v_CriticalAndAddBuff.Count; i++)
                 {
                     if (-1 == skill.mExtraEffect.v_CriticalAndAddBuff[i].buff ||
-                        target.msl.HasBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].buff, skill.mExtraEffect.v_CriticalAndAddBuff[i].buff_id, skill.mExtraEffect.v_CriticalAndAddBuff[i].para))
+                        target.buffPool.HasBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].buff, skill.mExtraEffect.v_CriticalAndAddBuff[i].buff_id, skill.mExtraEffect.v_CriticalAndAddBuff[i].para))
                     {
                         TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.v_CriticalAndAddBuff[i].value) as TableBuff;
                         if (buff.m_BuffType == 0)
                         {
-                            target.msl.AddBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].value, this, ࡒ);
+                            target.buffPool.AddBuff(skill.mExtraEffect.v_CriticalAndAddBuff[i].value, this, currentSkill);
                             if (0 != skill.mExtraEffect.v_CriticalAndAddBuff[i].effect)
                             {
                                 target.CreateEffect(skill.mExtraEffect.v_CriticalAndAddBuff[i].effect);
@@ -2700,7 +2674,7 @@ public abstract class ActorDummy : MonoBehaviour
                         }
                         else
                         {
-                            ProcessSkillBuff(buff, ࡒ, skill.mExtraEffect.v_CriticalAndAddBuff[i].effect);
+                            ProcessSkillBuff(buff, currentSkill, skill.mExtraEffect.v_CriticalAndAddBuff[i].effect);
                         }
                         skill.mExtraEffect.TriggerEffect(this, 20);
                     }
@@ -2708,7 +2682,7 @@ public abstract class ActorDummy : MonoBehaviour
 
                 for (int i = 0; i < skill.mExtraEffect.ࢵ.Count; i++)
                 {
-                    target.msl.ResetBuffTime(skill.mExtraEffect.ࢵ[i]);
+                    target.buffPool.ResetBuffTime(skill.mExtraEffect.ࢵ[i]);
                 }
 
                 if (null != skill.mExtraEffect.qinqiongSkill)
@@ -2718,8 +2692,8 @@ public abstract class ActorDummy : MonoBehaviour
                     {
                         // Stored on the effect data so OnQinQiongCallback can apply the heal when
                         // the effect arrives.
-                        skill.mExtraEffect.qinqiongSkill.ewl = orgDam * skill.mExtraEffect.qinqiongSkill.value * temp[0].msf.GetActorHealed();
-                        Effect ef = EffectManager.mtp.play (skill.mExtraEffect.qinqiongSkill.effect, target.msi, temp[0].msi, OnQinQiongCallback, skill.mExtraEffect.qinqiongSkill);
+                        skill.mExtraEffect.qinqiongSkill.ewl = orgDam * skill.mExtraEffect.qinqiongSkill.value * temp[0].actorData.GetActorHealed();
+                        Effect ef = EffectManager.mtp.play (skill.mExtraEffect.qinqiongSkill.effect, target.dummyObject, temp[0].dummyObject, OnQinQiongCallback, skill.mExtraEffect.qinqiongSkill);
                         if (null != ef)
                         {
                             target.AddEffect (ef);
@@ -2731,13 +2705,13 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     case 1:
                     case 4:
-                        target.ChangeMp (-aqs.GetExtraMPReduce ());
+                        target.ChangeMp (-m_buffPool.GetExtraMPReduce ());
                     break;
                 }
             }
 
             // 吸血
-            float blood = aqi.GetActorBlood(aqs.GetHpFeedBack() + skill.mExtraEffect.ewp + aqi.mFightAttribute[0].blood);
+            float blood = mActorData.GetActorBlood(m_buffPool.GetHpFeedBack() + skill.mExtraEffect.ewp + mActorData.mFightAttribute[0].blood);
             // Life steal rate combines buffs, skill and stats, then goes through GetActorBlood.
             if (blood > 0)
             {
@@ -2769,18 +2743,18 @@ public abstract class ActorDummy : MonoBehaviour
             return;
         }
         // 计算恢复生命
-        float treatment = SkillManager.CalculateBaseHeal(skill, aqi, target.msf);
+        float treatment = SkillManager.CalculateBaseHeal(skill, mActorData, target.actorData);
         DamageInfoManager.NumberLevel critgStyle = DamageInfoManager.NumberLevel.Normal;
         float invTreat = UnityEngine.Random.Range(0f, 1f);
-        float treat = Mathf.Clamp((float)aqi.mFightAttribute[0].cri_pro, GameDefines.CRIT_RATE_MIN, GameDefines.CRIT_RATE_MAX);
+        float treat = Mathf.Clamp((float)mActorData.mFightAttribute[0].cri_pro, GameDefines.CRIT_RATE_MIN, GameDefines.CRIT_RATE_MAX);
         if (invTreat < treat)
         {
-            treatment *= Mathf.Clamp((float)aqi.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
+            treatment *= Mathf.Clamp((float)mActorData.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
             critgStyle = DamageInfoManager.NumberLevel.Cri;
         }
         if (skill.mExtraEffect.ࢡ > 0)
         {
-            treatment += BeheadSystem.GetInstance().GetEnemyHealAmountInPile (IsMonster()) * target.msf.GetActorHealed();
+            treatment += BeheadSystem.GetInstance().GetEnemyHealAmountInPile (IsMonster()) * target.actorData.GetActorHealed();
             skill.mExtraEffect.TriggerEffect (this, 17);
         }
         if (skill.mExtraEffect.yuWenSkill != null)
@@ -2789,7 +2763,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         for (int i = 0; i < skill.mExtraEffect.PanguType.Count;i++)
         {
-            if ((float)aqi.GetHp() / (float)aqi.mFightAttribute[0].hp > skill.mExtraEffect.PanguType[i].hp)
+            if ((float)mActorData.GetHp() / (float)mActorData.mFightAttribute[0].hp > skill.mExtraEffect.PanguType[i].hp)
             {
                 ChangeMp(skill.mExtraEffect.PanguType[i].mp, DamageInfoManager.NumberLevel.Normal);
             }
@@ -2839,7 +2813,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             else
             {
-                sumDummy = HeroManager.GetInstance().CreateHeroDummy(sumInfo.ModelName, sumInfo.Mesh, (int)msf.mHeroNextLv);
+                sumDummy = HeroManager.GetInstance().CreateHeroDummy(sumInfo.ModelName, sumInfo.Mesh, (int)actorData.mHeroNextLv);
             }
 
             if (null != sumDummy)
@@ -2853,12 +2827,12 @@ public abstract class ActorDummy : MonoBehaviour
                 // At most three entries are copied, as percentages; 150 becomes 1.5.
                 for (int j = 0; j < sumInfo.StatusData.Length && j < 3; j++)
                 {
-                    sumDummy.msf.m_gainAppendCoefficients[j] = sumInfo.StatusData[j] * 0.01f;
+                    sumDummy.actorData.m_gainAppendCoefficients[j] = sumInfo.StatusData[j] * 0.01f;
                 }
 
-                sumDummy.msf.ResetTalentSkill(sumInfo.ActiveSkill, sumInfo.InnateSkill, sumInfo.PassiveSkill);
-                sumDummy.msf.UpdateFightAttribute(aqi);
-                sumDummy.msf.mFightAttribute[0].mp = (MyFloat)((float)sumDummy.msf.mFightAttribute[0].mp  + sumInfo.Attack);
+                sumDummy.actorData.ResetTalentSkill(sumInfo.ActiveSkill, sumInfo.InnateSkill, sumInfo.PassiveSkill);
+                sumDummy.actorData.UpdateFightAttribute(mActorData);
+                sumDummy.actorData.mFightAttribute[0].mp = (MyFloat)((float)sumDummy.actorData.mFightAttribute[0].mp  + sumInfo.Attack);
                 BattleSceneManager.GetInstance().CreateModelResourceImmediately(sumDummy);
                 sumDummy.SetLayer(this);
                 #endregion
@@ -2892,7 +2866,7 @@ public abstract class ActorDummy : MonoBehaviour
                             int skillRange = skill.mSkillData.targetSelect;
 
                             sumDummy.aqj = master.aqj;
-                            BattlePerform.FindSummonPosition(IsMonster(), sumDummy, skillRange, aqi.mjobType, i, sumIDList.Count);
+                            BattlePerform.FindSummonPosition(IsMonster(), sumDummy, skillRange, mActorData.mjobType, i, sumIDList.Count);
                         }
                         break;
                     case 2:
@@ -2924,10 +2898,10 @@ public abstract class ActorDummy : MonoBehaviour
                 }
                 #endregion
 
-                sumDummy.ࡏ.applyRootMotion = false;
+                sumDummy.currentAnimator.applyRootMotion = false;
                 sumDummy.UpdatePosition(BattleSceneManager.GetInstance().GetFightRoundTrans());
 
-                sumDummy.msi.transform.rotation = msi.transform.rotation;
+                sumDummy.dummyObject.transform.rotation = dummyObject.transform.rotation;
                 sumDummy.InitHpMpInfo ();
                 BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().ࣆ);
                 BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().mng);
@@ -2937,7 +2911,7 @@ public abstract class ActorDummy : MonoBehaviour
                     sumDummy.InitPassivitySkillBuffs (summon.passiveBuffs);
                 }
 
-                EffectManager.mtp.play (summon.appearEffect, sumDummy.msi, sumDummy.ࡒ.hitTargets, null, null );
+                EffectManager.mtp.play (summon.appearEffect, sumDummy.dummyObject, sumDummy.currentSkill.hitTargets, null, null );
 
                 sumDummy.ࠄ = summon.ࡏ;
                 sumDummy.ࡇ = this;
@@ -2970,8 +2944,8 @@ public abstract class ActorDummy : MonoBehaviour
 
         TransformFromTo (0, 1);
         SetLayer(11);
-        DetectAttackTarget(ࡒ);
-        ResetHitCounter(ࡒ);
+        DetectAttackTarget(currentSkill);
+        ResetHitCounter(currentSkill);
         ResetSkillEvents ();
         CreateEffect(601013);
         if (!IsMonster())
@@ -2982,22 +2956,22 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the new model is shown here; the old one is hidden on the next Update through ࡎ, so
+    /// Only the new model is shown here; the old one is hidden on the next Update through m_formToHide, so
     /// both exist for one frame.
     /// </summary>
     public virtual void TransformFromTo(int from, int to)
     {
-        ࢴ = to;
-        aqi.ࡶ = ࢴ == 0 ? false:true;
-        ࡎ = from;
-        aqw = 0;
+        m_formIndex = to;
+        mActorData.ࡶ = m_formIndex == 0 ? false:true;
+        m_formToHide = from;
+        mCurActionIndex = 0;
 
-        aqn[to].SetActive(true);
-        aqn[to].transform.position = aqn[from].transform.position;
-        aqn[to].transform.rotation = aqn[from].transform.rotation;
-        if(null != ࠎ)
+        m_models[to].SetActive(true);
+        m_models[to].transform.position = m_models[from].transform.position;
+        m_models[to].transform.rotation = m_models[from].transform.rotation;
+        if(null != mHeadInfo)
         {
-            ࠎ.resetTarget(to);
+            mHeadInfo.resetTarget(to);
         }
         TransferEffect ();
         BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
@@ -3021,15 +2995,15 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void TransferEffect ()
     { 
-        for(int i = 0; i< ࢰ.Count;i++ )
+        for(int i = 0; i< m_effects.Count;i++ )
         {
-            if (ࢰ[i]!=null && null != ࢰ[i].mGameObject)
+            if (m_effects[i]!=null && null != m_effects[i].mGameObject)
             {
-                Vector3 effPos = ࢰ[i].mGameObject.transform.localPosition;
-                Quaternion effRot = ࢰ[i].mGameObject.transform.localRotation;
-                ࢰ[i].TransferTarget(msi);
-                ࢰ[i].mGameObject.transform.localPosition = effPos;
-                 ࢰ[i].mGameObject.transform.localRotation = effRot;
+                Vector3 effPos = m_effects[i].mGameObject.transform.localPosition;
+                Quaternion effRot = m_effects[i].mGameObject.transform.localRotation;
+                m_effects[i].TransferTarget(dummyObject);
+                m_effects[i].mGameObject.transform.localPosition = effPos;
+                 m_effects[i].mGameObject.transform.localRotation = effRot;
             }
         }
     }
@@ -3044,7 +3018,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        if (ࢴ == 1 && !ࢹ)
+        if (m_formIndex == 1 && !ࢹ)
         {
             ࠒ -= Time.deltaTime;
             if (ࠒ <= 0 && aqk)
@@ -3068,18 +3042,18 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected virtual void CheckPauseTime()
     {
-        if (ࡓ > 0)
+        if (m_pauseTime > 0)
         {
-            ࡓ -= Mathf.RoundToInt (Time.deltaTime * 1000);
+            m_pauseTime -= Mathf.RoundToInt (Time.deltaTime * 1000);
         }
-        if (ࡓ <= 0 && ࡻ <= 0)
+        if (m_pauseTime <= 0 && m_freezeTime <= 0)
         {
             // A styled death waits for the hit-stop to end, then plays the break effect.
-            if (arj)
+            if (mbShowBreak)
             {
                 SkillBreak();
                 CreateDeadBreakEffect ();
-                arj = false;
+                mbShowBreak = false;
             }
             else if(!ࢹ && Time.timeScale != 0f)
             {
@@ -3096,20 +3070,20 @@ public abstract class ActorDummy : MonoBehaviour
 
     public bool IsPause ()
     {
-        return ࡓ > 0 || ࡻ >0;
+        return m_pauseTime > 0 || m_freezeTime >0;
     }
 
     protected void CheckDizzyState()
     {
         if (ࠇ)
         {
-            if (!aqs.GetDizzyBuff() || 
+            if (!m_buffPool.GetDizzyBuff() || 
                 !BattleSceneManager.GetInstance().IsFighting())
             {
                 PlayAnimation ("Idle", true);
                 ࠇ = false;
             }
-            else if (!ࡷ[ࢴ].IsState(ActorState.StateHash.hash_dizzy) && !ࢅ)
+            else if (!m_actorStates[m_formIndex].IsState(ActorState.StateHash.hash_dizzy) && !ࢅ)
             {
                 PlayAnimation ("Dizzy", true);
             }
@@ -3121,10 +3095,10 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void PauseAnimator(int miliSec)
     {
-        if (miliSec > ࡓ)
+        if (miliSec > m_pauseTime)
         {
             SetAnimatorSpeed(0);
-            ࡓ = miliSec;
+            m_pauseTime = miliSec;
         }
     }
 
@@ -3133,7 +3107,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (!ࢹ)
         {
             ResetAllTriggers ();
-            ࡊ[ࢴ].SetTrigger(anim);
+            animators[m_formIndex].SetTrigger(anim);
         }
         if (cleanUpEffects)
         {
@@ -3150,7 +3124,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (!ࢹ)
         {
             ResetAllTriggers ();
-            ࡊ[ࢴ].SetTrigger(ActorState.SKILL_ANIMATION_HASH[anim]);
+            animators[m_formIndex].SetTrigger(ActorState.SKILL_ANIMATION_HASH[anim]);
         }
         if (cleanUpEffects)
         {
@@ -3164,22 +3138,22 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void ResetAllTriggers ()
     {
-        if (null == aqi)
+        if (null == mActorData)
         {
             return;
         }
-        if (ࢴ == 0)
+        if (m_formIndex == 0)
         {
-            for (int i = 0; i < aqi.m_UsedTriggers.Count; i++)
+            for (int i = 0; i < mActorData.m_UsedTriggers.Count; i++)
             {
-                ࡊ[0].ResetTrigger (aqi.m_UsedTriggers [i]);
+                animators[0].ResetTrigger (mActorData.m_UsedTriggers [i]);
             }
         }
         else
         {
-            for (int i = 0; i < aqi.m_skillTriggers.Count; i++)
+            for (int i = 0; i < mActorData.m_skillTriggers.Count; i++)
             {
-                ࡊ[1].ResetTrigger (aqi.m_skillTriggers [i]);
+                animators[1].ResetTrigger (mActorData.m_skillTriggers [i]);
             }
         }
     }
@@ -3193,7 +3167,7 @@ public abstract class ActorDummy : MonoBehaviour
         while(delaySeconds == 0)
         {
             yield return null;
-            delaySeconds = ࠈ.GetNextAnimationLength();
+            delaySeconds = State.GetNextAnimationLength();
         }
 
         yield return new WaitForSeconds(delaySeconds);
@@ -3210,16 +3184,16 @@ public abstract class ActorDummy : MonoBehaviour
             return ;
         }
         aqk = false;
-        ࡊ[ࢴ].applyRootMotion = false;
+        animators[m_formIndex].applyRootMotion = false;
 
-        aqv = idx;
+        mCurSkillIndex = idx;
         SkillBreak();
 
-        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
+        mCurPlayingSkillSE = SEToolkit.PlayHeroSkillSE (currentSkill.SkillIDBase);
 
-        PlayAnimation (ࡒ.mSkillData.animName);
-        ࡒ.hitTargets = allTargets;
-        ResetHitCounter (ࡒ);
+        PlayAnimation (currentSkill.mSkillData.animName);
+        currentSkill.hitTargets = allTargets;
+        ResetHitCounter (currentSkill);
         ResetSkillEvents ();
     }
 
@@ -3233,13 +3207,13 @@ public abstract class ActorDummy : MonoBehaviour
             return ;
         }
         aqk = false;
-        aqs.CheckBuffOnAttack();
+        m_buffPool.CheckBuffOnAttack();
 
-        ࡊ[ࢴ].applyRootMotion = false;
+        animators[m_formIndex].applyRootMotion = false;
 
-        aqv = skillIdx;
-        float cost = -ࡒ.mSkillData.costEnergy + ࡒ.mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save;
-        if (cost > aqi.GetMp())
+        mCurSkillIndex = skillIdx;
+        float cost = -currentSkill.mSkillData.costEnergy + currentSkill.mExtraEffect.ࢠ - mActorData.mFightAttribute[0].mp_save;
+        if (cost > mActorData.GetMp())
         {
             return ;
         }
@@ -3247,17 +3221,17 @@ public abstract class ActorDummy : MonoBehaviour
         AudioSystem.Instance.play (158);
         SkillBreak();
 
-        ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
+        mCurPlayingSkillSE = SEToolkit.PlayHeroSkillSE (currentSkill.SkillIDBase);
 
-        DetectAttackTarget (ࡒ);
+        DetectAttackTarget (currentSkill);
 
-        ResetHitCounter(ࡒ);
+        ResetHitCounter(currentSkill);
 
         PlaySkillAnimation ();
 
         FaceToNearestEnemy();
 
-        if (aqv == SkillManager.bca)
+        if (mCurSkillIndex == SkillManager.bca)
         {
             CreateEffect (601015);
             EnableEndingSkill (false);
@@ -3268,9 +3242,9 @@ public abstract class ActorDummy : MonoBehaviour
             EnableTransformSkill (false);
         }
 
-        ࡒ.ResetExtraEffectValue (this);
+        currentSkill.ResetExtraEffectValue (this);
 
-        if (IsMonster () && (ࡒ.mSkillData.callEffect & 257) != 0)
+        if (IsMonster () && (currentSkill.mSkillData.callEffect & 257) != 0)
         {
             BattleSceneManager.GetInstance().FingerOutDefendSkill();
         }
@@ -3280,7 +3254,7 @@ public abstract class ActorDummy : MonoBehaviour
         BeheadSystem.GetInstance().EntryPile(this);
 
         // Animation speed for the skill; a result of 0 or below falls back to 1.
-        ara = ࡒ.mWeight / BeheadSystem.GetInstance ().m_pile_time;
+        ara = currentSkill.mWeight / BeheadSystem.GetInstance ().m_pile_time;
 
         if (ara <= 0)
         {
@@ -3296,32 +3270,32 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void PlayDeadSkill()
     {
-        if (aqi.HasSkill(SkillManager.ࡲ))
+        if (mActorData.HasSkill(SkillManager.ࡲ))
         {
             aqk = false;
-            ࡊ[ࢴ].applyRootMotion = false;
+            animators[m_formIndex].applyRootMotion = false;
 
-            aqv = SkillManager.ࡲ;
+            mCurSkillIndex = SkillManager.ࡲ;
 
-            DetectAttackTarget(ࡒ);
-            ResetHitCounter(ࡒ);
+            DetectAttackTarget(currentSkill);
+            ResetHitCounter(currentSkill);
             ResetSkillEvents();
 
-            ࡒ.ResetExtraEffectValue(this);
+            currentSkill.ResetExtraEffectValue(this);
         }
 
         SkillBreak();
-        SEToolkit.PlayEffectSE(ࢊ[(int)ࡿ]);
-        AudioSystem.Instance.play(aqi.mHeroData.voice);
+        SEToolkit.PlayEffectSE(ࢊ[(int)mDeadStyle]);
+        AudioSystem.Instance.play(mActorData.mHeroData.voice);
     }
 
     public void SetNextSkill(int idx)
     {
         ࣅ = idx;
         ࡧ = 0;
-        if(aqi.GetSkillInfo[ࢴ][ࣅ] != null)
+        if(mActorData.GetSkillInfo[m_formIndex][ࣅ] != null)
         {
-            aqi.GetSkillInfo[ࢴ][ࣅ].ResetExtraEffectValue(this);
+            mActorData.GetSkillInfo[m_formIndex][ࣅ].ResetExtraEffectValue(this);
         }
     }
 
@@ -3337,27 +3311,27 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 return;
             }
-            ࡊ[ࢴ].applyRootMotion = false;
-            ࡧ = aqi.mHeroData.SPEED_;
-            if (aqw >= aqi.m_SkillLoops[ࢴ].Length)
+            animators[m_formIndex].applyRootMotion = false;
+            ࡧ = mActorData.mHeroData.SPEED_;
+            if (mCurActionIndex >= mActorData.m_SkillLoops[m_formIndex].Length)
             {
-                aqw = 0;
+                mCurActionIndex = 0;
             }
-            aqv = aqi.m_SkillLoops[ࢴ][aqw];
-            if (null == ࡒ || 0 == ࡒ.mSkillLevel)
+            mCurSkillIndex = mActorData.m_SkillLoops[m_formIndex][mCurActionIndex];
+            if (null == currentSkill || 0 == currentSkill.mSkillLevel)
             {
-                aqv = 0;
+                mCurSkillIndex = 0;
             }
             if (ࣅ >= 0)
             {
-                aqv = ࣅ;
+                mCurSkillIndex = ࣅ;
                 ࣅ = -1;
             }
             else
             {
-                ࡒ.ResetExtraEffectValue(this);
+                currentSkill.ResetExtraEffectValue(this);
             }
-            if(aqs.GetDisablePlaySkill(ࡒ.mSkillData.skillCategory))
+            if(m_buffPool.GetDisablePlaySkill(currentSkill.mSkillData.skillCategory))
             {
                 return ;
             }
@@ -3365,38 +3339,38 @@ public abstract class ActorDummy : MonoBehaviour
             aqk = false;
             aqz = false;
             SkillBreak();
-            ࡵ = SEToolkit.PlayHeroSkillSE (ࡒ.SkillIDBase);
+            mCurPlayingSkillSE = SEToolkit.PlayHeroSkillSE (currentSkill.SkillIDBase);
             if (!ࢆ)
             {
                 UpdatePosition(BattleSceneManager.GetInstance().GetFightRoundTrans());
             }
-            aqw++;
-            if (aqw >= aqi.m_SkillLoops[ࢴ].Length)
+            mCurActionIndex++;
+            if (mCurActionIndex >= mActorData.m_SkillLoops[m_formIndex].Length)
             {
-                aqw = 0;
+                mCurActionIndex = 0;
             }
-            if (aqv > 0 && ࡒ.mSkillData.targetSelect == 10)
+            if (mCurSkillIndex > 0 && currentSkill.mSkillData.targetSelect == 10)
             {
                 CreateEffect(401061);
             }
 
-            DetectAttackTarget(ࡒ);
-            ResetHitCounter(ࡒ);
+            DetectAttackTarget(currentSkill);
+            ResetHitCounter(currentSkill);
             PlaySkillAnimation();
 
             // A normal attack grants MP, clamped between MP_COST_MIN and MP_COST_MAX.
-            float cost = Mathf.Clamp(ࡒ.mSkillData.costEnergy + (float)msf.mFightAttribute[0].mp_recover + aqs.GetExtraMPRecover (), GameDefines.MP_COST_MIN, GameDefines.MP_COST_MAX);
+            float cost = Mathf.Clamp(currentSkill.mSkillData.costEnergy + (float)actorData.mFightAttribute[0].mp_recover + m_buffPool.GetExtraMPRecover (), GameDefines.MP_COST_MIN, GameDefines.MP_COST_MAX);
             ChangeMp(cost, DamageInfoManager.NumberLevel.None);
-            aqs.CheckBuffOnAttack();
+            m_buffPool.CheckBuffOnAttack();
 
-            if (aqv == SkillManager.ࠒ)
+            if (mCurSkillIndex == SkillManager.ࠒ)
             {
-                BeheadSystem.GetInstance().CurBattleWindow.showSkillTip(this, 1, ࡒ.GetSkillId());
+                BeheadSystem.GetInstance().CurBattleWindow.showSkillTip(this, 1, currentSkill.GetSkillId());
             }
         }
         catch(Exception e)
         {
-            LogManager.GetInstance().LogException(name + " Play Next Skill Error. form: " + ࡽ + " skill index: " + aqw, e, LogManager.ModuleFilter.Battle, this);
+            LogManager.GetInstance().LogException(name + " Play Next Skill Error. form: " + FormIndex + " skill index: " + mCurActionIndex, e, LogManager.ModuleFilter.Battle, this);
         }
     }
 
@@ -3406,14 +3380,14 @@ public abstract class ActorDummy : MonoBehaviour
 
         // With a chance of ࠑ percent, checked per qualifying target, plays the alternate skill
         // animation and triggers its extra skill instead.
-        if(null != ࡒ.mExtraEffect.replaceSkillInfo)
+        if(null != currentSkill.mExtraEffect.replaceSkillInfo)
         {
-            for(int i = 0, to = ࡒ.hitTargets.Count;i<to;i++)
+            for(int i = 0, to = currentSkill.hitTargets.Count;i<to;i++)
             {
-                if (0 == ࡒ.mExtraEffect.replaceSkillInfo.buff || ࡒ.hitTargets[i].msl.HasBuff(ࡒ.mExtraEffect.replaceSkillInfo.buff))
+                if (0 == currentSkill.mExtraEffect.replaceSkillInfo.buff || currentSkill.hitTargets[i].buffPool.HasBuff(currentSkill.mExtraEffect.replaceSkillInfo.buff))
                 {
                     int per = UnityEngine.Random.Range(0, 100);
-                    if (per <= ࡒ.mExtraEffect.replaceSkillInfo.odds)
+                    if (per <= currentSkill.mExtraEffect.replaceSkillInfo.odds)
                     {
                         added = true;
                         break;
@@ -3424,12 +3398,12 @@ public abstract class ActorDummy : MonoBehaviour
 
         if (added)
         {   
-            PlayAnimation ("Skill " + ࡒ.mExtraEffect.replaceSkillInfo.anim, true);
-            TriggerExtraSkill (ࡒ.mExtraEffect.replaceSkillInfo.skill, ࡒ.hitTargets);
+            PlayAnimation ("Skill " + currentSkill.mExtraEffect.replaceSkillInfo.anim, true);
+            TriggerExtraSkill (currentSkill.mExtraEffect.replaceSkillInfo.skill, currentSkill.hitTargets);
         }
         else
         {
-            PlayAnimation (ࡒ.mSkillData.animName);
+            PlayAnimation (currentSkill.mSkillData.animName);
             ResetSkillEvents ();
         }
     }
@@ -3447,11 +3421,11 @@ public abstract class ActorDummy : MonoBehaviour
             !BeheadSystem.GetInstance().IsStartedSlashLayer &&
             !BeheadSystem.GetInstance().IsPilePaused &&
             !ࠇ &&
-            ࡷ[ࢴ].CanPlayEndingSkill() &&
+            m_actorStates[m_formIndex].CanPlayEndingSkill() &&
             BattleSceneManager.GetInstance().IsFighting() &&
-            0 < aqi.GetSkillInfo[ࢴ][index].mSkillLevel &&
-            aqi.GetMp() >= -aqi.GetSkillInfo[ࢴ][index].mSkillData.costEnergy + aqi.GetSkillInfo[ࢴ][index].mExtraEffect.ࢠ - aqi.mFightAttribute[0].mp_save &&
-            !msl.GetDisableFinnalSkill(index))
+            0 < mActorData.GetSkillInfo[m_formIndex][index].mSkillLevel &&
+            mActorData.GetMp() >= -mActorData.GetSkillInfo[m_formIndex][index].mSkillData.costEnergy + mActorData.GetSkillInfo[m_formIndex][index].mExtraEffect.ࢠ - mActorData.mFightAttribute[0].mp_save &&
+            !buffPool.GetDisableFinnalSkill(index))
         {
             return true;
         }
@@ -3465,11 +3439,11 @@ public abstract class ActorDummy : MonoBehaviour
         {
             ActorDummy nearest = TargetDetector.FindNearestActor (this, temp, JobType.None, TargetType.All, true);
             
-            if (null != nearest && null != nearest.msi)
+            if (null != nearest && null != nearest.dummyObject)
             {
-                Vector3 targetPos = nearest.msi.transform.position;
-                targetPos.y = msi.transform.position.y;
-                msi.transform.LookAt(targetPos);
+                Vector3 targetPos = nearest.dummyObject.transform.position;
+                targetPos.y = dummyObject.transform.position.y;
+                dummyObject.transform.LookAt(targetPos);
             }
         }
     }
@@ -3479,8 +3453,8 @@ public abstract class ActorDummy : MonoBehaviour
         GameObject showTarget = GHelper.getSubGameObjectByPath(target, FxController.mountPointPath[(int)privot]);
 
         Vector3 player = showTarget.transform.position;
-        player.y = msi.transform.position.y;
-        msi.transform.LookAt(player);
+        player.y = dummyObject.transform.position.y;
+        dummyObject.transform.LookAt(player);
     }
 
     public void FaceToForward()
@@ -3494,15 +3468,15 @@ public abstract class ActorDummy : MonoBehaviour
             target.x -= 1.0f;
         }
         Vector3 player = BattleSceneManager.GetInstance().GetFightRoundTrans().localToWorldMatrix.MultiplyPoint(target);
-        msi.transform.LookAt(player);
+        dummyObject.transform.LookAt(player);
     }
 
     protected void BeHealed(float healHp, DamageInfoManager.NumberLevel level)
     {
         ChangeHp(healHp, level);
-        if (healHp == 0 && aqi.GetActorHealed() == 0)
+        if (healHp == 0 && mActorData.GetActorHealed() == 0)
         {
-            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(msi, HeadBonePath).transform, DamageInfoManager.TypeID.Heal, 0);
+            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Heal, 0);
         }
     }
 
@@ -3512,11 +3486,11 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void BeBreak()
     {
-        if (ࡒ.mSkillData.skillCategory != 1 && ࡒ.mSkillData.skillCategory != 4)
+        if (currentSkill.mSkillData.skillCategory != 1 && currentSkill.mSkillData.skillCategory != 4)
         {
             return;
         }
-        if (ࡒ.mSkillData.breakable == 0)
+        if (currentSkill.mSkillData.breakable == 0)
         {
             return;
         }
@@ -3535,7 +3509,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     protected bool AgentDone()
     {
-        return !aqq[ࢴ].pathPending && AgentStopping();
+        return !agents[m_formIndex].pathPending && AgentStopping();
     }
 
     /// <summary>
@@ -3544,12 +3518,12 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected bool AgentStopping()
     {
-        if((aqq[ࢴ].remainingDistance < 1) && (aqq[ࢴ].remainingDistance > ࠏ))
+        if((agents[m_formIndex].remainingDistance < 1) && (agents[m_formIndex].remainingDistance > m_lastRemainingDistance))
         {
             return true;
         }
-        ࠏ = aqq[ࢴ].remainingDistance;
-        return ࠏ <= aqq[ࢴ].stoppingDistance;
+        m_lastRemainingDistance = agents[m_formIndex].remainingDistance;
+        return m_lastRemainingDistance <= agents[m_formIndex].stoppingDistance;
     }
 
     /// <summary>
@@ -3558,14 +3532,14 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected HurtAmount CheckHurtAmount(float hurtVal, ActorDummy target)
     {
-        float per = hurtVal / target.msf.mFightAttribute[0].hp;
+        float per = hurtVal / target.actorData.mFightAttribute[0].hp;
         if (per <= 0)
         {
             return HurtAmount.None;
         }
         if (per <= GameDefines.HURT_AMOUNT_SHARES[0])
         {
-            if(ࢴ==1)
+            if(m_formIndex==1)
             {
                 return HurtAmount.Middle;
             }
@@ -3573,7 +3547,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         else if (per <= GameDefines.HURT_AMOUNT_SHARES[1])
         {
-            if(ࢴ==1)
+            if(m_formIndex==1)
             {
                 return HurtAmount.Huge;
             }
@@ -3581,7 +3555,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
         else if (per <= GameDefines.HURT_AMOUNT_SHARES[2])
         {
-            if(ࢴ==1)
+            if(m_formIndex==1)
             {
                 return HurtAmount.Huge;
             }
@@ -3601,14 +3575,14 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (null != tran)
         {
-            msi.transform.position = tran.localToWorldMatrix.MultiplyPoint(aqj);
-            Ray ray = new Ray(msi.transform.position, Vector3.down);
+            dummyObject.transform.position = tran.localToWorldMatrix.MultiplyPoint(aqj);
+            Ray ray = new Ray(dummyObject.transform.position, Vector3.down);
             RaycastHit hit;
             LayerMask groundMask = 1024;
             if (Physics.Raycast(ray, out hit, 100f, groundMask.value))
             {
-                msi.transform.position = hit.point;
-                msi.transform.Translate(0, 0.08f, 0);
+                dummyObject.transform.position = hit.point;
+                dummyObject.transform.Translate(0, 0.08f, 0);
             }
         }
     }
@@ -3621,12 +3595,12 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (ࢆ)
         {
-            Vector3 dir = aqq[ࢴ].steeringTarget;
-            dir.y = msi.transform.position.y;
-            Vector3 distance = dir - msi.transform.position;
+            Vector3 dir = agents[m_formIndex].steeringTarget;
+            dir.y = dummyObject.transform.position.y;
+            Vector3 distance = dir - dummyObject.transform.position;
             if (distance.sqrMagnitude > 1)
             {
-                msi.transform.LookAt(dir);
+                dummyObject.transform.LookAt(dir);
             }
         }
         else if (aqk)
@@ -3639,7 +3613,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (aqz)
         {
-            if (ࡏ.speed != ara)
+            if (currentAnimator.speed != ara)
             {
                 SetAnimatorSpeed(ara);
             }
@@ -3648,18 +3622,18 @@ public abstract class ActorDummy : MonoBehaviour
             float animatorSpeed = 1.0f;
             if(BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Fighting)
             {
-                animatorSpeed = aqi.GetActorSpeed();
+                animatorSpeed = mActorData.GetActorSpeed();
             }
             else if(BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Slash)
             {
                 animatorSpeed = BattleSceneManager.GetInstance().itemSpeedUpTime;
                 if(animatorSpeed == 0)
                 {
-                    animatorSpeed = aqi.mFightAttribute[0].quick;
+                    animatorSpeed = mActorData.mFightAttribute[0].quick;
                 }
             }
 
-            if(ࡏ.speed != animatorSpeed)
+            if(currentAnimator.speed != animatorSpeed)
             {
                 SetAnimatorSpeed(animatorSpeed);
             }
@@ -3668,7 +3642,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void SetConstSpeed(bool isConstSpeed)
     {
-        ࢉ = isConstSpeed;
+        isSpeedLocked = isConstSpeed;
     }
 
     /// <summary>
@@ -3677,11 +3651,11 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public virtual void SetAnimatorSpeed(float aniSpeed)
     {
-        if (ࡏ.speed == aniSpeed || ࢉ)
+        if (currentAnimator.speed == aniSpeed || isSpeedLocked)
         {
             return;
         }
-        ࡏ.speed = aniSpeed;
+        currentAnimator.speed = aniSpeed;
         for (int i = 0; i < arg.Length; i++)
         {
             if(arg[i]!=null)
@@ -3689,9 +3663,9 @@ public abstract class ActorDummy : MonoBehaviour
                 arg[i].playbackSpeed = aniSpeed;
             }
         }
-        for (int i = 0; i < ࢰ.Count; i++)
+        for (int i = 0; i < m_effects.Count; i++)
         {
-            ࢰ[i].SetPlaybackSpeed(aniSpeed);
+            m_effects[i].SetPlaybackSpeed(aniSpeed);
         }
     }
 
@@ -3742,53 +3716,53 @@ public abstract class ActorDummy : MonoBehaviour
 
     public float GetRemainingDistance()
     {
-        if(!(aqq[ࢴ].enabled) || (aqq[ࢴ].pathPending))
+        if(!(agents[m_formIndex].enabled) || (agents[m_formIndex].pathPending))
         {
             return 0;
         }
-        return aqq[ࢴ].remainingDistance;
+        return agents[m_formIndex].remainingDistance;
     }
 
     public void ShowHeadInfo(bool val)
     {
-        if (null != ࠎ)
+        if (null != mHeadInfo)
         {
-            ࠎ.show(val);
+            mHeadInfo.show(val);
         }
     }
 
     public void BackupMaterial()
     {
-        if (null != aqo[0])
+        if (null != renderers[0])
         {
-            aqp[0] = aqo[0].material;
+            m_backupMaterials[0] = renderers[0].material;
         }
-        if (null != aqo[1])
+        if (null != renderers[1])
         {
-            aqp[1] = aqo[1].material;
+            m_backupMaterials[1] = renderers[1].material;
         }
     }
 
     public void RecoverMaterial()
     {
-        if (null != aqo[0])
+        if (null != renderers[0])
         {
-            aqo[0].material = aqp[0];
+            renderers[0].material = m_backupMaterials[0];
         }
-        if (null != aqo[1])
+        if (null != renderers[1])
         {
-            aqo[1].material = aqp[1];
+            renderers[1].material = m_backupMaterials[1];
         }
     }
 
     public void SetMainColor(int index, Color col)
     {
-        if (null != aqo[ࢴ])
+        if (null != renderers[m_formIndex])
         {
             // Makes a new material so the colour change does not alter the shared one.
-            Material mat = new Material(aqo[ࢴ].material);
+            Material mat = new Material(renderers[m_formIndex].material);
             mat.SetColor("_Color", col);
-            aqo [ࢴ].material = mat;
+            renderers [m_formIndex].material = mat;
         }
     }
 
@@ -3806,15 +3780,15 @@ public abstract class ActorDummy : MonoBehaviour
     protected IEnumerator DelayClearBuff()
     {
         yield return new WaitForEndOfFrame();
-        if (null != aqs)
+        if (null != m_buffPool)
         {
-            aqs.Clear ();
+            m_buffPool.Clear ();
         }
     }
 
     public bool HpLessThan (float rate)
     {
-        return (float)msf.GetHp () <= (float)msf.mFightAttribute [0].hp * rate;
+        return (float)actorData.GetHp () <= (float)actorData.mFightAttribute [0].hp * rate;
     }
 
     /// <summary>
@@ -3823,15 +3797,15 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public bool CanReborn()
     {
-        if( aqs.HasBuff(68))
+        if( m_buffPool.HasBuff(68))
         {
-            Buff bu = aqs.GetFirstBuff(68);
+            Buff bu = m_buffPool.GetFirstBuff(68);
             PlayAnimation("Die", true);
             ࢹ = true; 
             ࢣ = bu.m_Info.iParamA * 0.01f;
             rebornBuffId = bu.m_Info.iParamB;
-            aqs.RebornClear();
-            aqi.notify(0);
+            m_buffPool.RebornClear();
+            mActorData.notify(0);
             return true;
         }
         return false;
@@ -3839,19 +3813,19 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void Reborn()
     {
-        aqs.RebornClear();
-        if (ࢴ == 1)
+        m_buffPool.RebornClear();
+        if (m_formIndex == 1)
         {
             TransformFromTo (1, 0);
         }
         else
         {
-            aqn[0].SetActive(false);
+            m_models[0].SetActive(false);
             StartCoroutine(RebornActive());
         }
-        aqi.InitHpMpInfo();
+        mActorData.InitHpMpInfo();
         // Keeps the fraction ࢣ of max HP: 1000 with 0.3 gives 300.
-        aqi.SimpleChangeHp(-aqi.GetHp() * (1.0f - ࢣ));
+        mActorData.SimpleChangeHp(-mActorData.GetHp() * (1.0f - ࢣ));
         ࡧ = 0;
         ࢹ = false;
         ࢣ = 0.0f;
@@ -3860,7 +3834,7 @@ public abstract class ActorDummy : MonoBehaviour
         BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().ࣆ);
         if (0 != rebornBuffId)
         {
-            aqs.AddBuff (rebornBuffId, this);
+            m_buffPool.AddBuff (rebornBuffId, this);
             rebornBuffId = 0;
         }
     }
@@ -3868,12 +3842,12 @@ public abstract class ActorDummy : MonoBehaviour
     private IEnumerator RebornActive()
     {
         yield return null;
-        aqn[0].SetActive(true);
+        m_models[0].SetActive(true);
     }
     
     public void InitHeadInfo()
     {
-        if (null == ࠎ)
+        if (null == mHeadInfo)
         {
             HeadInfoManager.Instance.bindHeadInfoImmediately(OnHeadInfoLoadFinish);
         }
@@ -3884,7 +3858,7 @@ public abstract class ActorDummy : MonoBehaviour
         List<ActorDummy> targets = GetFriendList();
         for(int i = 0; i < targets.Count; i++)
         {
-            Buff buff = targets[i].msl.GetFirstBuff(88);
+            Buff buff = targets[i].buffPool.GetFirstBuff(88);
             if(null!= buff && buff.m_StartTime <= 0)
             {
                 StartCoroutine(TriggerBuff88(buff, targets[i]));
@@ -3902,23 +3876,23 @@ public abstract class ActorDummy : MonoBehaviour
         yield return new WaitForSeconds(buff.m_Info.delay * 0.001f);
         buff.m_StartTime = buff.m_Info.fParam;
 
-        target.aqs.AddBuff(buff.m_Info.iParamA, target, null);
+        target.m_buffPool.AddBuff(buff.m_Info.iParamA, target, null);
         target.ChangeMp(buff.m_Info.iParamB,DamageInfoManager.NumberLevel.Normal);
     }
 
     public void ResetSkillEvents()
     {
-        aqr[ࢴ].EventSource = ࡒ.mEvents;
+        m_animationListeners[m_formIndex].EventSource = currentSkill.mEvents;
     }
 
     public void ClearSkillEvents ()
     {
-        aqr[ࢴ].EventSource = null;
+        m_animationListeners[m_formIndex].EventSource = null;
     }
 
     protected virtual void Start()
     {
-        if (null == ࠎ)
+        if (null == mHeadInfo)
         {
             HeadInfoManager.Instance.bindHeadInfo (OnHeadInfoLoadFinish);
         }
@@ -3929,14 +3903,14 @@ public abstract class ActorDummy : MonoBehaviour
     protected virtual void Update()
     {
         // Hides the form left behind by TransformFromTo one frame later.
-        if (ࡎ == (int)DeadStyle.DEAD_TYPE_NORMAL || ࡎ == 1)
+        if (m_formToHide == (int)DeadStyle.DEAD_TYPE_NORMAL || m_formToHide == 1)
         {
-            aqn[ࡎ].SetActive(false);
-            ࡎ = -1;
+            m_models[m_formToHide].SetActive(false);
+            m_formToHide = -1;
         }
 
         CheckPauseTime();
-        if (ࡏ.speed == 0)
+        if (currentAnimator.speed == 0)
         {
             return;
         } 
@@ -3954,7 +3928,7 @@ public abstract class ActorDummy : MonoBehaviour
         //上次攻击，休息时间
         if (!BeheadSystem.GetInstance ().IsEnterPile && !ࠇ)
         {
-            ࡧ -= Time.deltaTime * ࡏ.speed;
+            ࡧ -= Time.deltaTime * currentAnimator.speed;
         }
 
         // 装备技能 Technology
@@ -3964,23 +3938,23 @@ public abstract class ActorDummy : MonoBehaviour
         }
 
         // 额外技能 Superpotency
-        for(int i = ࡺ.Count-1; i >= 0; i--)
+        for(int i = m_extraSkills.Count-1; i >= 0; i--)
         {
-            if(ࡺ[i].Update())
+            if(m_extraSkills[i].Update())
             {
-                ࡺ.RemoveAt(i);
+                m_extraSkills.RemoveAt(i);
             }
         }
 
         // The agent has arrived: before the battle the fighter plays Show, while moving it reports
         // ready.
-        if (aqq[ࢴ].enabled && AgentDone())
+        if (agents[m_formIndex].enabled && AgentDone())
         {
             StopRunning();
             if(BattleSceneManager.GetInstance().IsBeforeBattle())
             {
-                ࡊ[ࢴ].SetTrigger("Show");
-                ࡊ[ࢴ].applyRootMotion = true;
+                animators[m_formIndex].SetTrigger("Show");
+                animators[m_formIndex].applyRootMotion = true;
                 return;
             }
             else if(BattleSceneManager.GetInstance()._battle_state_prop == BattleState.Moving)
@@ -4021,15 +3995,15 @@ public abstract class ActorDummy : MonoBehaviour
     protected virtual bool BeHit(ActorDummy target, int hitAnim, float hurt, int hitTime, DamageInfoManager.NumberLevel style)
     {
         Buff bf1;
-        if (aqs.HasBuff(89))
+        if (m_buffPool.HasBuff(89))
         {
-            bf1 = aqs.GetFirstBuff(89);
-            if (hurt / (float)aqi.mFightAttribute[0].hp > bf1.m_Info.fParam)
+            bf1 = m_buffPool.GetFirstBuff(89);
+            if (hurt / (float)mActorData.mFightAttribute[0].hp > bf1.m_Info.fParam)
             {
-                aqs.AddBuff(bf1.m_Info.iParamA, this);
+                m_buffPool.AddBuff(bf1.m_Info.iParamA, this);
             }
         }
-        Buff bf2 = msl.GetFirstBuff(74);
+        Buff bf2 = buffPool.GetFirstBuff(74);
         if (null != bf2 && null != bf2.m_Origin)
         {
             float temp = bf2.m_Info.iParamA * 0.0001f * hurt;
@@ -4046,15 +4020,15 @@ public abstract class ActorDummy : MonoBehaviour
             AudioSystem.Instance.play(532);
         }
 
-        bool died = ChangeHp(-hurt, style, target.ࡽ);
+        bool died = ChangeHp(-hurt, style, target.FormIndex);
 
         if (died && BeheadSystem.GetInstance().IsEnterPile)
         {
-            AddRenderMaterial (ari [hitAnim]);
-            ࡿ = (DeadStyle)hitAnim;
+            AddRenderMaterial (mDeadStyleMaterial [hitAnim]);
+            mDeadStyle = (DeadStyle)hitAnim;
         }
 
-        if(aqi.IsType(ActorType.Enemy))
+        if(mActorData.IsType(ActorType.Enemy))
         {
             DropManager.Instance.TryDropSoul(this);
         }
@@ -4066,22 +4040,22 @@ public abstract class ActorDummy : MonoBehaviour
                 PauseAnimator (hitTime);
             }
 
-            int counterID = aqs.GetStrikeBackSkill (true);
+            int counterID = m_buffPool.GetStrikeBackSkill (true);
             if (counterID != 0 && target.GetType () != typeof(PetDummy))
             {
                 List<ActorDummy> enemies = new List<ActorDummy> ();
                 enemies.Add (target);
                 TriggerExtraSkill (counterID, enemies);
             }
-            int buffID = aqs.GetStrikeBackBuff ();
+            int buffID = m_buffPool.GetStrikeBackBuff ();
             if (buffID != 0 && target.GetType () != typeof(PetDummy))
             {
-                target.msl.AddBuff (buffID, this);
+                target.buffPool.AddBuff (buffID, this);
             }
 
             if (!BeheadSystem.GetInstance ().IsEnterPile)
             {
-                counterID = aqs.GetStrikeBackSkill (false);
+                counterID = m_buffPool.GetStrikeBackSkill (false);
                 if (counterID != 0 && target.GetType () != typeof(PetDummy))
                 {
                     List<ActorDummy> enemies = new List<ActorDummy> ();
@@ -4132,14 +4106,14 @@ public abstract class ActorDummy : MonoBehaviour
         BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
         BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
         PlayAnimation("Die", true);
-        if (ࡻ != 0)
+        if (m_freezeTime != 0)
         {
             Resume(true);
         }
         PlayDeadSkill();
         ࢹ = true;
         StartCoroutine (DelayClearBuff ());
-        if (ࢴ == 1)
+        if (m_formIndex == 1)
         {
             BattleSceneManager.GetInstance().SetFriendsTransfer(this, false);
         }
@@ -4149,7 +4123,7 @@ public abstract class ActorDummy : MonoBehaviour
         for (int i = 0; i < enemies.Count; i++)
         {
             act = enemies[i];
-            if (aqi.IsType(ActorType.Pet))
+            if (mActorData.IsType(ActorType.Pet))
             {
                 act.OnOtherDie(BuffPool.EntityType.EnemyPet);
             }
@@ -4164,7 +4138,7 @@ public abstract class ActorDummy : MonoBehaviour
         for (int i = 0; i < friends.Count; i++)
         {
             frd = friends[i];
-            if (aqi.IsType(ActorType.Pet))
+            if (mActorData.IsType(ActorType.Pet))
             {
                 frd.OnOtherDie(BuffPool.EntityType.FriendPet); 
             }
@@ -4178,7 +4152,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public virtual void OnOtherDie(BuffPool.EntityType type)
     {
-        List<int> onDieSkills = aqs.GetBuffsOnDie(type);
+        List<int> onDieSkills = m_buffPool.GetBuffsOnDie(type);
         if (null != onDieSkills)
         {
             for (int i = 0; i < onDieSkills.Count; i++)
@@ -4187,14 +4161,14 @@ public abstract class ActorDummy : MonoBehaviour
             }
         }
 
-        float percentge = aqs.GetHpRecoverOnDie(type);
+        float percentge = m_buffPool.GetHpRecoverOnDie(type);
         if(!percentge.Equals(0))
         {
             CreateEffect(601021);
-            ChangeHp((float)aqi.mFightAttribute[0].hp * percentge, DamageInfoManager.NumberLevel.Normal);
+            ChangeHp((float)mActorData.mFightAttribute[0].hp * percentge, DamageInfoManager.NumberLevel.Normal);
         }
 
-        float mp = aqs.GetMpRecoverOnDie(type);
+        float mp = m_buffPool.GetMpRecoverOnDie(type);
         if(!mp.Equals(0))
         {
             CreateEffect(601093);
@@ -4212,13 +4186,13 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void PauseSkillSE(bool all = false)
     {
-        if(null == ࡵ)
+        if(null == mCurPlayingSkillSE)
         {
             return ;
         }
-        if(ࡵ[0] != null)
+        if(mCurPlayingSkillSE[0] != null)
         {
-            AudioSource audi = ࡵ[0].source;
+            AudioSource audi = mCurPlayingSkillSE[0].source;
             if(null != audi)
             {
                 if (audi.isPlaying)
@@ -4229,9 +4203,9 @@ public abstract class ActorDummy : MonoBehaviour
                 }
             }
         }
-        if (all && ࡵ[1] != null)
+        if (all && mCurPlayingSkillSE[1] != null)
         {
-            AudioSource audi = ࡵ[1].source;
+            AudioSource audi = mCurPlayingSkillSE[1].source;
             if(null != audi)
             {
                 if (audi.isPlaying)
@@ -4246,13 +4220,13 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void ResumeSkillSE(bool all = false)
     {
-        if (null == ࡵ)
+        if (null == mCurPlayingSkillSE)
         {
             return ;
         }
-        if(ࡵ[0]!=null)
+        if(mCurPlayingSkillSE[0]!=null)
         {
-            AudioSource audi = ࡵ[0].source;
+            AudioSource audi = mCurPlayingSkillSE[0].source;
             if(null != audi)
             {
                 if (audi.volume == 0)
@@ -4262,9 +4236,9 @@ public abstract class ActorDummy : MonoBehaviour
                 }
             }
         }
-        if (all && ࡵ[1] != null)
+        if (all && mCurPlayingSkillSE[1] != null)
         {
-            AudioSource audi = ࡵ[1].source;
+            AudioSource audi = mCurPlayingSkillSE[1].source;
             if(null != audi)
             {
                 if (audi.volume == 0)
@@ -4281,18 +4255,18 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public void SkillBreak()
     {
-        if(null != ࡵ)
+        if(null != mCurPlayingSkillSE)
         {
-            for(int i = 0; i<ࡵ.Length;i++)
+            for(int i = 0; i<mCurPlayingSkillSE.Length;i++)
             {
-                if(ࡵ[i]!=null)
+                if(mCurPlayingSkillSE[i]!=null)
                 {
-                    ࡵ[i].stop();
-                    ࡵ[i] = null;
+                    mCurPlayingSkillSE[i].stop();
+                    mCurPlayingSkillSE[i] = null;
                 }
             }
         }
-        ࡵ = null;
+        mCurPlayingSkillSE = null;
     }
 
     public virtual bool CheckAttackDistance()

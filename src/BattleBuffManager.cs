@@ -88,7 +88,7 @@ public class BattleBuffManager
             // Null slots in the actor list are skipped, so a lineup with gaps still works.
             if (null != actorDummy)
             {
-                List<SkillInfo> list2 = actorDummy.msf.m_HeroSkillList;
+                List<SkillInfo> list2 = actorDummy.actorData.m_HeroSkillList;
                 for (int j = 0; j < list2.Count; j++)
                 {
                     if (list2[j].mSkillData.SkillType == 4 && list2[j].mSkillData.skillCategory == 5)
@@ -115,9 +115,9 @@ public class BattleBuffManager
                 }
                 // A nonzero bond id pulls every buff id in the bond row, and each one is added
                 // without filtering by kind.
-                if (actorDummy.msf.mHeroData.fx != 0)
+                if (actorDummy.actorData.mHeroData.fx != 0)
                 {
-                    ElviTix.TableUtility.Fetters fetters = (ElviTix.TableUtility.Fetters)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Fetters), actorDummy.msf.mHeroData.fx);
+                    ElviTix.TableUtility.Fetters fetters = (ElviTix.TableUtility.Fetters)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.Fetters), actorDummy.actorData.mHeroData.fx);
                     string[] array = fetters.m_CompatibleTable.Split(new char[]
                     {
                         ','
@@ -154,13 +154,13 @@ public class BattleBuffManager
             {
                 if (buffs[i].rg == null)
                 {
-                    target.msl.AddBuff(buffs[i].ࢠ, target, null);
+                    target.buffPool.AddBuff(buffs[i].ࢠ, target, null);
                 }
                 else
                 {
                     if (flag == buffs[i].rg.IsMonster())
                     {
-                        target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
+                        target.buffPool.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
                     }
                 }
             }
@@ -168,24 +168,24 @@ public class BattleBuffManager
             {
                 if (buffs[i].rg == null)
                 {
-                    target.msl.AddBuff(buffs[i].ࢠ, target, null);
+                    target.buffPool.AddBuff(buffs[i].ࢠ, target, null);
                 }
                 else if (flag != buffs[i].rg.IsMonster())
                 {
-                    target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
+                    target.buffPool.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
                 }
             }
             else if (buffs[i].ࢠ.m_BuffType == 38)
             {
                 // A null owner reaches any pet, with the target itself as source.
-                if (target.msf.IsType(ActorType.Pet) && (buffs[i].rg == null || flag == buffs[i].rg.IsMonster()))
+                if (target.actorData.IsType(ActorType.Pet) && (buffs[i].rg == null || flag == buffs[i].rg.IsMonster()))
                 {
-                    target.msl.AddBuff(buffs[i].ࢠ, buffs[i].rg ?? target, null);
+                    target.buffPool.AddBuff(buffs[i].ࢠ, buffs[i].rg ?? target, null);
                 }
             }
-            else if (buffs[i].ࢠ.m_BuffType == -2 && target.msf.mnHeroID == buffs[i].ࢠ.m_HeroTableID)
+            else if (buffs[i].ࢠ.m_BuffType == -2 && target.actorData.mnHeroID == buffs[i].ࢠ.m_HeroTableID)
             {
-                target.msl.AddBuff(buffs[i].ࢠ, target, null);
+                target.buffPool.AddBuff(buffs[i].ࢠ, target, null);
             }
         }
     }

@@ -101,7 +101,7 @@ public class BeheadSystem : MonoBehaviour
                     color = HealHarm;
                     if (skill.mEffectData.GetType() == typeof(ElviTix.TableUtility.SkillHeal) && skill.hitTargets.Count > 0)
                     {
-                        float value = SkillManager.CalculateBaseHeal(skill, actor.msf, skill.hitTargets[0].msf);
+                        float value = SkillManager.CalculateBaseHeal(skill, actor.actorData, skill.hitTargets[0].actorData);
                         // Dictionary.Add throws if this actor already has a heal recorded in the
                         // current pile. The catch logs it, and the colour has already been set.
                         // heals is only cleared when the pile finishes.
@@ -178,9 +178,9 @@ public class BeheadSystem : MonoBehaviour
     {
         string contentIcon = string.Empty;
         Color contentColor = Color.red;
-        GetLabelText(actor, actor.ࡒ, out contentIcon, out contentColor);
+        GetLabelText(actor, actor.currentSkill, out contentIcon, out contentColor);
         ShowSlashHint(actor, contentColor);
-        CurBattleWindow.beheadUI.addItem(!actor.IsMonster(), actor.ࡒ.mSkillData,contentIcon, contentColor);
+        CurBattleWindow.beheadUI.addItem(!actor.IsMonster(), actor.currentSkill.mSkillData,contentIcon, contentColor);
     }
 
     public void RemoveHarm()
@@ -418,22 +418,22 @@ public class BeheadSystem : MonoBehaviour
 
         if (target.IsMonster())
         {
-            StartCoroutine(BattleSceneManager.GetInstance().AIMonsterCtrl.OnMonsterSkillSpell(target.ࡒ, m_ai_response_wait));
+            StartCoroutine(BattleSceneManager.GetInstance().AIMonsterCtrl.OnMonsterSkillSpell(target.currentSkill, m_ai_response_wait));
             if (!BeheadSystem.GetInstance().m_hero_ai_skip_follow)
             {
-                StartCoroutine(BattleSceneManager.GetInstance().AIHeroCtrl.OnMonsterSkillSpell(target.ࡒ, m_ai_follow_wait));
+                StartCoroutine(BattleSceneManager.GetInstance().AIHeroCtrl.OnMonsterSkillSpell(target.currentSkill, m_ai_follow_wait));
             }
         }
         else
         {
-            StartCoroutine(BattleSceneManager.GetInstance().AIHeroCtrl.OnHeroSkillSpell(target.ࡒ, m_ai_response_wait));
+            StartCoroutine(BattleSceneManager.GetInstance().AIHeroCtrl.OnHeroSkillSpell(target.currentSkill, m_ai_response_wait));
             if (!BeheadSystem.GetInstance().m_monster_ai_skip_follow)
             {
-                StartCoroutine(BattleSceneManager.GetInstance().AIMonsterCtrl.OnHeroSkillSpell(target.ࡒ, m_ai_follow_wait));
+                StartCoroutine(BattleSceneManager.GetInstance().AIMonsterCtrl.OnHeroSkillSpell(target.currentSkill, m_ai_follow_wait));
             }
         }
 
-        if (target.ࡒ.mSkillData.skillCategory == 2)
+        if (target.currentSkill.mSkillData.skillCategory == 2)
         {
             BattleSceneManager.GetInstance().SetFriendsTransfer(target,true);
         }
@@ -500,18 +500,18 @@ public class BeheadSystem : MonoBehaviour
         }
 
         target.Resume(true);
-        if (target.msl.GetPileForbidden() || target.m_skill_break)
+        if (target.buffPool.GetPileForbidden() || target.m_skill_break)
         {
             target.SkillBreak();
             target.m_forced_break_skill = true;
             target.ClearExtraSkill();
             target.PlayAnimation("Hit", true, null);
         }
-        else if (target.ࡒ.mSkillData.skillCategory == 3)
+        else if (target.currentSkill.mSkillData.skillCategory == 3)
         {
             target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_CAST_SKILL3, 1f);
         }
-        else if (target.ࡒ.mSkillData.skillCategory == 2)
+        else if (target.currentSkill.mSkillData.skillCategory == 2)
         {
             target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_CAST_SKILL2, 1f);
         }
@@ -521,7 +521,7 @@ public class BeheadSystem : MonoBehaviour
 				TaskDataProvider.Instance.NotifyInterruptSkill(1,0x11001);
                 DataManager.Instance.CreateData.addHeroEvaluate(ComboData.EvaluateType.DaDuan, null);
             }
-            if ( target.ࡒ.mSkillData.skillCategory == 2 ) {
+            if ( target.currentSkill.mSkillData.skillCategory == 2 ) {
                 BattleSceneManager.GetInstance().SetFriendsTransfer(target,false);
             }
         }
@@ -535,19 +535,19 @@ public class BeheadSystem : MonoBehaviour
         _skill_pause_time = m_pile_settle_time;
         _pile_paused = true;
 
-        if(!SkillManager.IsRandomTarget(target.ࡒ))//非随机
+        if(!SkillManager.IsRandomTarget(target.currentSkill))//非随机
         {
             // With a single target, retargeting may pick someone else. If a monster's lone target
             // becomes a different pet, this counts as a pet-protect evaluation.
-            if (target.ࡒ.hitTargets.Count == 1 )//只有1个目标，则可能会往后特化出一个目标
+            if (target.currentSkill.hitTargets.Count == 1 )//只有1个目标，则可能会往后特化出一个目标
             {
-                ActorDummy prevTarget = target.ࡒ.hitTargets[0];
-                target.DetectAttackTarget(target.ࡒ);
+                ActorDummy prevTarget = target.currentSkill.hitTargets[0];
+                target.DetectAttackTarget(target.currentSkill);
 
-                if (target.ࡒ.hitTargets.Count == 1)//确认特化后仍旧是1个目标
+                if (target.currentSkill.hitTargets.Count == 1)//确认特化后仍旧是1个目标
                 {
-                    ActorDummy newTarget = target.ࡒ.hitTargets[0];
-                    if (newTarget != prevTarget && newTarget.msf.IsType(ActorType.Pet) && target.IsMonster())//如果替换了1个，则确认为宠物（保护宠物技能）
+                    ActorDummy newTarget = target.currentSkill.hitTargets[0];
+                    if (newTarget != prevTarget && newTarget.actorData.IsType(ActorType.Pet) && target.IsMonster())//如果替换了1个，则确认为宠物（保护宠物技能）
                     {
                         DataManager.Instance.CreateData.addHeroEvaluate(ComboData.EvaluateType.TouTianHuanRi, null);
                     }
@@ -555,10 +555,10 @@ public class BeheadSystem : MonoBehaviour
             }
             else//多个目标
             {
-                target.DetectAttackTarget(target.ࡒ);
+                target.DetectAttackTarget(target.currentSkill);
             }
         }
-        target.ResetHitCounter(target.ࡒ);
+        target.ResetHitCounter(target.currentSkill);
         HideSlashHint(target);
 
         if (_beheads.Count == 0 && GConfig.sGameQuality >= 1) {
@@ -683,7 +683,7 @@ public class BeheadSystem : MonoBehaviour
     {
         for (int index = 0; index < HeroManager.GetInstance().Heroes.Count; ++index)
         {
-            if(HeroManager.GetInstance().Heroes[index].msf.mjobType == JobType.Tank)
+            if(HeroManager.GetInstance().Heroes[index].actorData.mjobType == JobType.Tank)
             {
                 HeroManager.GetInstance().m_curHero = HeroManager.GetInstance().Heroes[index];
             }
@@ -691,7 +691,7 @@ public class BeheadSystem : MonoBehaviour
 
         for (int index = 0; index < MonsterManager.GetInstance().Monsters.Count; ++index)
         {
-            if (MonsterManager.GetInstance().Monsters[index].msf.mjobType == JobType.Tank)
+            if (MonsterManager.GetInstance().Monsters[index].actorData.mjobType == JobType.Tank)
             {
                 MonsterManager.GetInstance().mChooseMonster = MonsterManager.GetInstance().Monsters[index];
             }
@@ -722,12 +722,12 @@ public class BeheadSystem : MonoBehaviour
 
     void ShowSlashHint(ActorDummy target,Color color)
     {
-        List<ActorDummy> targets = target.ࡒ.hitTargets;
+        List<ActorDummy> targets = target.currentSkill.hitTargets;
         // For a single-target hurt skill, extra targets are appended to the skill's own target
         // list, not a copy, so the hint cubes cover the whole area.
-        if (targets.Count == 1 && target.ࡒ.mEffectData != null && target.ࡒ.mEffectData.GetType() == typeof(ElviTix.TableUtility.SkillHurt))
+        if (targets.Count == 1 && target.currentSkill.mEffectData != null && target.currentSkill.mEffectData.GetType() == typeof(ElviTix.TableUtility.SkillHurt))
         {
-            ElviTix.TableUtility.SkillHurt skillHurt = target.ࡒ.mEffectData as ElviTix.TableUtility.SkillHurt;
+            ElviTix.TableUtility.SkillHurt skillHurt = target.currentSkill.mEffectData as ElviTix.TableUtility.SkillHurt;
             List<ActorDummy> list = TargetDetector.FindExtraTarget(target, targets[0], skillHurt);
             targets.AddRange(list);
         }
@@ -736,17 +736,17 @@ public class BeheadSystem : MonoBehaviour
         {
             CubologyManager.GetInstance().AddSlashHintCube(targets[i], color);
         }
-        if (target.ࢡ != null)
+        if (target.headInfo != null)
         {
-            target.ࢡ.ShowSlashInfo(target.msq, target.ࡽ);
+            target.headInfo.ShowSlashInfo(target.currentSkillIndex, target.FormIndex);
         }
     }
 
     void HideSlashHint(ActorDummy target)
     {
-        if (target.ࢡ != null)
+        if (target.headInfo != null)
         {
-            target.ࢡ.HideSlashInfo();
+            target.headInfo.HideSlashInfo();
         }
     }
 
@@ -1069,11 +1069,11 @@ public class BeheadSystem : MonoBehaviour
         int index = _beheads.Count - 1;
         ActorDummy target = _beheads[index];
 
-        if (!SkillManager.IsRandomTarget(target.ࡒ))
+        if (!SkillManager.IsRandomTarget(target.currentSkill))
         {
-            target.DetectAttackTarget(target.ࡒ);
+            target.DetectAttackTarget(target.currentSkill);
         }
-        target.ResetHitCounter(target.ࡒ);
+        target.ResetHitCounter(target.currentSkill);
         HideSlashHint(target);
 
         _beheads.RemoveAt(index);

@@ -38,12 +38,12 @@ public class BeheadTBlood : MonoBehaviour
 	{
 		if(null!=bind)
 		{
-			nameLb.text = bind.msf.mStrName;
-			GHelper.setSprite(icon,bind.msf.mModelData.PIC_);
+			nameLb.text = bind.actorData.mStrName;
+			GHelper.setSprite(icon,bind.actorData.mModelData.PIC_);
 			// Snapshot of HP at enable time; damage is always measured from this value, not from
 			// full health.
-			maxTCHp = (float)bind.msf.GetHp();
-			bind.msf.onDataChanged+= onDataChanged;
+			maxTCHp = (float)bind.actorData.GetHp();
+			bind.actorData.onDataChanged+= onDataChanged;
 			hpSd.value = 0;
 			hpLb.text = "0%";
 		}
@@ -52,7 +52,7 @@ public class BeheadTBlood : MonoBehaviour
 	void OnDisable()
 	{
 		if(bind!=null)
-			bind.msf.onDataChanged-= onDataChanged;
+			bind.actorData.onDataChanged-= onDataChanged;
 		nameLb.color = tweenColor.value;
 		hpLb.color = tweenColor.value;
 		tweenColor.enabled = false;
@@ -69,7 +69,7 @@ public class BeheadTBlood : MonoBehaviour
 	private void onDataChanged(int i, System.Object n = null)
 	{
 		if(bind == null)return;
-		var result = maxTCHp-(float)bind.msf.GetHp();
+		var result = maxTCHp-(float)bind.actorData.GetHp();
 		// Example: maxTCHp 1000, current 400, maxHP 750 gives 600/750 = 0.8, which triggers the
 		// alert.
 		hpSd.value = _maxHP>0?result/_maxHP:0;

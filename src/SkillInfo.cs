@@ -672,7 +672,7 @@ public class SkillInfo
 		//技能状态数的影响.
 		if (mExtraEffect.mCountFactor != null)
 		{
-			int count = am.msl.GetBuffCountByID(mExtraEffect.mCountFactor.mBuffType, mExtraEffect.mCountFactor.mKeyWord);
+			int count = am.buffPool.GetBuffCountByID(mExtraEffect.mCountFactor.mBuffType, mExtraEffect.mCountFactor.mKeyWord);
 			mExtraEffect.mCountFactor.mValue = 1 + count * mExtraEffect.mCountFactor.mFactor;
 		}
 

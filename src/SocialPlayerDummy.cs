@@ -19,11 +19,11 @@ public class SocialPlayerDummy: ActorDummy
     }
 
     // The avatar never transforms, so it moves and animates in the active form slot.
-    int MOVE_INDEX { get { return ࢴ; } }
+    int MOVE_INDEX { get { return m_formIndex; } }
     ActorData mActorProperty { get { return mActorData; } }
     bool mCanChange { get { return aqk; } set { aqk = value; } }
     bool mNextCanPlay { get { return aqz; } set { aqz = value; } }
-    int from { get { return ࡽ; } }
+    int from { get { return FormIndex; } }
     /// <summary>
     /// The boss this avatar attacks; set by PlaySkill.
     /// </summary>
@@ -34,7 +34,7 @@ public class SocialPlayerDummy: ActorDummy
     bool mIsSkillLock;
     public HeadInfo m_hud_dummy { get { return mHeadInfo; } }
     // The root and animators of the avatar's forms, indexed by MOVE_INDEX.
-    new GameObject mRoot { get { return msi; } }
+    new GameObject mRoot { get { return dummyObject; } }
     new Animator[] mAnimator { get { return mAnimations; } }
     public ActorData m_fight_actor { get { return mActorData; } }
 

@@ -163,12 +163,12 @@ public class TargetDetector{
                 // Pets from both sides, with the enemy side listed first; that order is kept in
                 // the result.
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++) {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && actorListRight[i].msf.IsType(ActorType.Pet)) {
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && actorListRight[i].actorData.IsType(ActorType.Pet)) {
                         targets .Add(actorListRight[i]); 
                     }
                 }
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++) {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && actorListLeft[i].msf.IsType(ActorType.Pet)) { 
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && actorListLeft[i].actorData.IsType(ActorType.Pet)) { 
                         targets .Add(actorListLeft[i]); 
                     }
                 }
@@ -176,40 +176,40 @@ public class TargetDetector{
             case 15:
                 // Non-pets from both sides, enemy side first.
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++) {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].msf.IsType(ActorType.Pet)) {
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].actorData.IsType(ActorType.Pet)) {
                         targets .Add(actorListRight[i]); 
                     }
                 }
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++) {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].msf.IsType(ActorType.Pet)) { 
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].actorData.IsType(ActorType.Pet)) { 
                         targets .Add(actorListLeft[i]); 
                     }
                 }
                 break;
             case 16:
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++) {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].msf.IsType(ActorType.Pet) && actorListLeft[i].msf.m_nJobType == JobType.NearWarrior) {
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].actorData.IsType(ActorType.Pet) && actorListLeft[i].actorData.m_nJobType == JobType.NearWarrior) {
                         targets .Add(actorListLeft[i]); 
                     }
                 }
                 break;
             case 17:
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++) {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].msf.IsType(ActorType.Pet) && actorListLeft[i].msf.m_nJobType == JobType.FarWarrior) {
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].actorData.IsType(ActorType.Pet) && actorListLeft[i].actorData.m_nJobType == JobType.FarWarrior) {
                         targets .Add(actorListLeft[i]); 
                     }
                 }
                 break;
             case 18:
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++) {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].msf.IsType(ActorType.Pet) && actorListRight[i].msf.m_nJobType == JobType.NearWarrior) {
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].actorData.IsType(ActorType.Pet) && actorListRight[i].actorData.m_nJobType == JobType.NearWarrior) {
                         targets .Add(actorListRight[i]); 
                     }
                 }
                 break;
             case 19:
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++) {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].msf.IsType(ActorType.Pet) && actorListRight[i].msf.m_nJobType == JobType.FarWarrior) {
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].actorData.IsType(ActorType.Pet) && actorListRight[i].actorData.m_nJobType == JobType.FarWarrior) {
                         targets .Add(actorListRight[i]); 
                     }
                 }
@@ -247,14 +247,14 @@ public class TargetDetector{
                 break;
             case 24:
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++) {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].msf.IsType(ActorType.Pet) && actorListLeft[i].msf.m_nJobType == JobType.Assistant) {
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].actorData.IsType(ActorType.Pet) && actorListLeft[i].actorData.m_nJobType == JobType.Assistant) {
                         targets .Add(actorListLeft[i]); 
                     }
                 }
                 break;
             case 25:
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++) {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].msf.IsType(ActorType.Pet) && actorListRight[i].msf.m_nJobType == JobType.Assistant) {
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].actorData.IsType(ActorType.Pet) && actorListRight[i].actorData.m_nJobType == JobType.Assistant) {
                         targets .Add(actorListRight[i]); 
                     }
                 }
@@ -262,9 +262,9 @@ public class TargetDetector{
             case 26:
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++)
                 {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].msf.IsType(ActorType.Pet))
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].actorData.IsType(ActorType.Pet))
                     {
-                        if (actorListLeft[i].msf.m_nJobType == JobType.Assistant || actorListLeft[i].msf.m_nJobType == JobType.FarWarrior)
+                        if (actorListLeft[i].actorData.m_nJobType == JobType.Assistant || actorListLeft[i].actorData.m_nJobType == JobType.FarWarrior)
                         {
                             targets .Add(actorListLeft[i]);
                         }
@@ -274,9 +274,9 @@ public class TargetDetector{
             case 27:
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++)
                 {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].msf.IsType(ActorType.Pet))
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].actorData.IsType(ActorType.Pet))
                     {
-                        if (actorListRight[i].msf.m_nJobType == JobType.Assistant || actorListRight[i].msf.m_nJobType == JobType.FarWarrior)
+                        if (actorListRight[i].actorData.m_nJobType == JobType.Assistant || actorListRight[i].actorData.m_nJobType == JobType.FarWarrior)
                         {
                             targets .Add(actorListRight[i]);
                         }
@@ -286,9 +286,9 @@ public class TargetDetector{
             case 28:
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++)
                 {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].msf.IsType(ActorType.Pet))
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].actorData.IsType(ActorType.Pet))
                     {
-                        if (actorListLeft[i].msf.m_nJobType == JobType.Assistant || actorListLeft[i].msf.m_nJobType == JobType.NearWarrior)
+                        if (actorListLeft[i].actorData.m_nJobType == JobType.Assistant || actorListLeft[i].actorData.m_nJobType == JobType.NearWarrior)
                         {
                             targets .Add(actorListLeft[i]);
                         }
@@ -298,9 +298,9 @@ public class TargetDetector{
             case 29:
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++)
                 {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].msf.IsType(ActorType.Pet))
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].actorData.IsType(ActorType.Pet))
                     {
-                        if (actorListRight[i].msf.m_nJobType == JobType.Assistant || actorListRight[i].msf.m_nJobType == JobType.NearWarrior)
+                        if (actorListRight[i].actorData.m_nJobType == JobType.Assistant || actorListRight[i].actorData.m_nJobType == JobType.NearWarrior)
                         {
                             targets .Add(actorListRight[i]);
                         }
@@ -325,9 +325,9 @@ public class TargetDetector{
             case 33:
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++)
                 {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].msf.IsType(ActorType.Pet))
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && !actorListLeft[i].actorData.IsType(ActorType.Pet))
                     {
-                        if (actorListLeft[i].msf.m_nJobType == JobType.NearWarrior || actorListLeft[i].msf.m_nJobType == JobType.Tank)
+                        if (actorListLeft[i].actorData.m_nJobType == JobType.NearWarrior || actorListLeft[i].actorData.m_nJobType == JobType.Tank)
                         {
                             targets .Add(actorListLeft[i]);
                         }
@@ -401,16 +401,16 @@ public class TargetDetector{
                 break;
             case 38:
                 for (int i = 0, iTo = actorListLeft .Count; i < iTo; i++) {
-                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && actorListLeft[i].msf.IsType(ActorType.Pet)) {
+                    if (null != actorListLeft[i] && actorListLeft[i].gameObject.activeSelf && actorListLeft[i].actorData.IsType(ActorType.Pet)) {
                         targets .Add(actorListLeft[i]); 
                     }
                 }
                 break;
             case 39:
                 for (int i = 0, iTo = actorListRight .Count; i < iTo; i++) {
-                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].msf.IsType(ActorType.Pet))
+                    if (null != actorListRight[i] && actorListRight[i].gameObject.activeSelf && !actorListRight[i].actorData.IsType(ActorType.Pet))
                     {
-                        if (actorListRight[i].msf.m_nJobType == JobType.NearWarrior || actorListRight[i].msf.m_nJobType == JobType.Tank) {
+                        if (actorListRight[i].actorData.m_nJobType == JobType.NearWarrior || actorListRight[i].actorData.m_nJobType == JobType.Tank) {
                             targets .Add(actorListRight[i]); 
                         }
                     }
@@ -549,15 +549,15 @@ public class TargetDetector{
                 if (source == actorTmp) { continue; }//自己不计算
             }
             // NonePet drops pets and Pet keeps only pets; other values allow both.
-            if (actorTmp.msf.IsType(ActorType.Pet) && targetType == TargetType.NonePet)
+            if (actorTmp.actorData.IsType(ActorType.Pet) && targetType == TargetType.NonePet)
             {
                 continue;
             }
-            if (!actorTmp.msf.IsType(ActorType.Pet) && targetType == TargetType.Pet)
+            if (!actorTmp.actorData.IsType(ActorType.Pet) && targetType == TargetType.Pet)
             {
                 continue;
             }
-            if ((actorTmp.msf.m_nJobType == job) || (job == JobType.None))
+            if ((actorTmp.actorData.m_nJobType == job) || (job == JobType.None))
             {
                 dis = BattlePerform.CalculateDistance(source, actorTmp);
                 if (dis < minDis)
@@ -571,7 +571,7 @@ public class TargetDetector{
                     // on list order. The first candidate always takes the branch above because
                     // minDis starts at float.MaxValue, so target is set before this comparison is
                     // reached.
-                    if (actorTmp.msf.mHeroData.index < target.msf.mHeroData.index)
+                    if (actorTmp.actorData.mHeroData.index < target.actorData.mHeroData.index)
                     {
                         target = actorTmp;
                     }
@@ -597,18 +597,18 @@ public class TargetDetector{
         {
             actorTmp = list[i];
             if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf) { continue; }
-            if (actorTmp.msf.IsType(ActorType.Pet) && pet == TargetType.NonePet)
+            if (actorTmp.actorData.IsType(ActorType.Pet) && pet == TargetType.NonePet)
             {
                 continue;
             }
-            if (!actorTmp.msf.IsType(ActorType.Pet) && pet == TargetType.Pet)
+            if (!actorTmp.actorData.IsType(ActorType.Pet) && pet == TargetType.Pet)
             {
                 continue;
             }
-            if ((actorTmp.msf.m_nJobType == job) || (job == JobType.None))
+            if ((actorTmp.actorData.m_nJobType == job) || (job == JobType.None))
             {
                 // The sum from SumAttackValue is the only ranking key; distance plays no part.
-                sumValue = actorTmp.msf.SumAttackValue();
+                sumValue = actorTmp.actorData.SumAttackValue();
                 // Strict comparison, so on equal attack sums the earliest actor in the list wins.
                 if (sumValue > maxValue)
                 {
@@ -636,10 +636,10 @@ public class TargetDetector{
             actorTmp = list[i];
             // Pets are always skipped here, so the HP-based rules never return a pet whatever
             // targetType the caller passed.
-            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.msf.IsType(ActorType.Pet)) { continue; }
-            if ((actorTmp.msf.m_nJobType == job) || (job == JobType.None))
+            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.actorData.IsType(ActorType.Pet)) { continue; }
+            if ((actorTmp.actorData.m_nJobType == job) || (job == JobType.None))
             {
-                sumValue = actorTmp.msf.GetHp();
+                sumValue = actorTmp.actorData.GetHp();
                 // Strict comparison, so the earliest actor in the list wins a tie.
                 if (sumValue < minHp)
                 {
@@ -664,13 +664,13 @@ public class TargetDetector{
         for (int i = 0, iTo = list .Count; (i < iTo); i++)
         {
             actorTmp = list[i];
-            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.msf.IsType(ActorType.Pet)) { continue; }
-            if ((actorTmp.msf.m_nJobType == job) || (job == JobType.None))
+            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.actorData.IsType(ActorType.Pet)) { continue; }
+            if ((actorTmp.actorData.m_nJobType == job) || (job == JobType.None))
             {
                 // HP as a fraction of m_propertyArray[0].aqd; for example 300 / 1200 = 0.25.
                 // Comparing fractions rather than raw HP lets a small actor at 25% beat a large
                 // one at 40%.
-                sumPercent = ((float)actorTmp.msf.GetHp()) / ((float)actorTmp.msf.m_propertyArray[0].hp);
+                sumPercent = ((float)actorTmp.actorData.GetHp()) / ((float)actorTmp.actorData.m_propertyArray[0].hp);
                 if (sumPercent < minPercent)
                 {
                     target = actorTmp;
@@ -695,10 +695,10 @@ public class TargetDetector{
         for (int i = 0, iTo = list .Count; (i < iTo); i++)
         {
             actorTmp = list[i];
-            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.msf.IsType(ActorType.Pet)) { continue; }
-            if ((actorTmp.msf.m_nJobType == job) || (job == JobType.None))
+            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.actorData.IsType(ActorType.Pet)) { continue; }
+            if ((actorTmp.actorData.m_nJobType == job) || (job == JobType.None))
             {
-                sumValue = actorTmp.msf.GetHp();
+                sumValue = actorTmp.actorData.GetHp();
                 if (sumValue > maxHp)
                 {
                     target = actorTmp;
@@ -723,11 +723,11 @@ public class TargetDetector{
             actorTmp = list[i];
             // Pets are always skipped, and the earliest actor wins a tie because the comparison is
             // strict.
-            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.msf.IsType(ActorType.Pet)) { continue; }
-            if (actorTmp.msf.GetMp() < minMp)
+            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.actorData.IsType(ActorType.Pet)) { continue; }
+            if (actorTmp.actorData.GetMp() < minMp)
             {
                 target = actorTmp;
-                minMp = actorTmp.msf.GetMp();
+                minMp = actorTmp.actorData.GetMp();
             }
         }
 
@@ -747,11 +747,11 @@ public class TargetDetector{
             actorTmp = list[i];
             // Same filters as FindMpLeastActor; float.MinValue as the seed lets any MP value, even
             // negative, replace it.
-            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.msf.IsType(ActorType.Pet)) { continue; }
-            if (actorTmp.msf.GetMp() > maxMp)
+            if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.actorData.IsType(ActorType.Pet)) { continue; }
+            if (actorTmp.actorData.GetMp() > maxMp)
             {
                 target = actorTmp;
-                maxMp = actorTmp.msf.GetMp();
+                maxMp = actorTmp.actorData.GetMp();
             }
         }
 
@@ -788,8 +788,8 @@ public class TargetDetector{
                     if (list[i] == mainTarget) { continue; }
                     // targetType 1 excludes pets, 2 keeps only pets, and any other value keeps
                     // both.
-                    if (list[i].msf.IsType(ActorType.Pet) && skillContent.targetType == 1) { continue; }
-                    if (!list[i].msf.IsType(ActorType.Pet) && skillContent.targetType == 2) { continue; }
+                    if (list[i].actorData.IsType(ActorType.Pet) && skillContent.targetType == 1) { continue; }
+                    if (!list[i].actorData.IsType(ActorType.Pet) && skillContent.targetType == 2) { continue; }
                     Vector3 pos = list[i].aqj;
                     // Here both range values are half-extents around the main target, unlike case
                     // 3 where range[1] is the full width. Example with range {3, 2}: |dx| ≤ 3 and
@@ -806,8 +806,8 @@ public class TargetDetector{
                 for (int i = 0; i < list .Count; ++i)
                 {
                     if (list[i] == mainTarget) { continue; }
-                    if (list[i].msf.IsType(ActorType.Pet) && skillContent.targetType == 1) { continue; }
-                    if (!list[i].msf.IsType(ActorType.Pet) && skillContent.targetType == 2) { continue; }
+                    if (list[i].actorData.IsType(ActorType.Pet) && skillContent.targetType == 1) { continue; }
+                    if (!list[i].actorData.IsType(ActorType.Pet) && skillContent.targetType == 2) { continue; }
                     Vector3 pos = list[i].aqj;
                     if (targetPos.x > sourcePos.x)//攻击者在左边
                     {
@@ -855,7 +855,7 @@ public class TargetDetector{
         List<ActorDummy> thids = new List<ActorDummy>();
         for (int i = 0, iTo = list.Count; (i < iTo); i++)
         {
-            if (list[i].msf.m_nId == id)
+            if (list[i].actorData.m_nId == id)
             {
                 thids.Add(list[i]);
             }
@@ -895,11 +895,11 @@ public class TargetDetector{
         List<ActorDummy> heros = new List<ActorDummy>();
         for (int i = 0; i < leftList .Count; i++)
         {
-            if ((!leftList[i].msf.IsType(ActorType.Pet)) && (leftList[i] != self)) { heros.Add(leftList[i]); }
+            if ((!leftList[i].actorData.IsType(ActorType.Pet)) && (leftList[i] != self)) { heros.Add(leftList[i]); }
         }
         for (int i = 0; i < rightList .Count; i++)
         {
-            if (!rightList[i].msf.IsType(ActorType.Pet))
+            if (!rightList[i].actorData.IsType(ActorType.Pet))
             {
                 heros.Add(rightList[i]);
             }

@@ -63,14 +63,14 @@ namespace Program.Tests
             Assert.True(baseAttack > 0f);
             // Buff row 1: an attribute buff on attack (type 2) of 5000/10000 for one second, as a
             // skill lays it on its target.
-            Buff buff = hero.msl.AddBuff(1, hero);
+            Buff buff = hero.buffPool.AddBuff(1, hero);
             Assert.IsType<AttributeBuff>(buff);
             Assert.Equal(before + baseAttack * 0.5f, attack(), 3);
             MainCity.Run(() => false, 15);
-            Assert.True(hero.msl.HasBuff(0));
+            Assert.True(hero.buffPool.HasBuff(0));
             Assert.Equal(before + baseAttack * 0.5f, attack(), 3);
             // Past its second the pool drops it and the attack is what it was.
-            Assert.True(MainCity.Run(() => !hero.msl.HasBuff(0), 30), "the buff outlived its duration");
+            Assert.True(MainCity.Run(() => !hero.buffPool.HasBuff(0), 30), "the buff outlived its duration");
             Assert.Equal(before, attack(), 3);
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
@@ -101,7 +101,7 @@ namespace Program.Tests
             Assert.Equal(100f, (float)hero.m_ActorData.GetMp());
             Assert.True(UICamera.FindPath(button).GetComponent<UnityEngine.BoxCollider>().enabled);
             Assert.True(UICamera.FindPath(button + "/dots/0").activeSelf);
-            Assert.False(hero.msl.HasBuff(0));
+            Assert.False(hero.buffPool.HasBuff(0));
             // The skill guide (201) stops the fight, its tip and finger on the skill's button.
             Assert.True(MainCity.Run(() => MainCity.IsOpen("GuideWindow"), 100), "no guide; windows: " + MainCity.Do("windows"));
             Assert.Contains("text=\"Your hero's skill is ready: tap it!\"", MainCity.Do("show " + MainCity.CT + "GuideWindow"));
@@ -120,7 +120,7 @@ namespace Program.Tests
             // The skill costs the energy (its dot goes out) and lays its buff (TableBuff 1, attack up) on the hero.
             Assert.Equal(0f, (float)hero.m_ActorData.GetMp());
             Assert.False(UICamera.FindPath(button + "/dots/0").activeSelf);
-            Assert.True(MainCity.Run(() => hero.msl.HasBuff(0), 300), "no buff");
+            Assert.True(MainCity.Run(() => hero.buffPool.HasBuff(0), 300), "no buff");
             // The battle goes on after the skill's pause to its end.
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
             Assert.True(DataManager.Instance.m_BattleResultData.m_IsWin);
@@ -340,9 +340,9 @@ namespace Program.Tests
             MainCity.Click("BattleWindow/mAutoFight");
             Assert.True(BattleSceneManager.m_bAutoFight);
             Assert.True(MainCity.IsOpen("BattleWindow/mAutoFight/on"));
-            Assert.True(MainCity.Run(() => hero.msq == SkillManager.ULTIMATESKILLINDEX, 600), "the hero did not cast; energy " + (float)hero.m_ActorData.GetMp());
+            Assert.True(MainCity.Run(() => hero.currentSkillIndex == SkillManager.ULTIMATESKILLINDEX, 600), "the hero did not cast; energy " + (float)hero.m_ActorData.GetMp());
             // The monsters' AI (MonsterAI 1) casts a goblin's skill once its energy is full.
-            Assert.True(MainCity.Run(() => MonsterManager.GetInstance().m_MonsterList.Exists(m => m.msq == SkillManager.ULTIMATESKILLINDEX), 900), "no monster cast");
+            Assert.True(MainCity.Run(() => MonsterManager.GetInstance().m_MonsterList.Exists(m => m.currentSkillIndex == SkillManager.ULTIMATESKILLINDEX), 900), "no monster cast");
             Assert.True(MainCity.Run(() => BattleSceneManager.GetInstance().IsBattleFinished(), 1500), "the fight did not end");
             MainCity.Click("BattleWindow/mAutoFight");
             SceneManager.GetInstance().loadScene("Main", null, true);

@@ -387,7 +387,7 @@ namespace Program.Tests
             MainCity.Click("ChooseHeroWindow/m_FightButton");
             Assert.True(MainCity.WaitFor("BattleWindow", 600), MainCity.Do("windows"));
             MainCity.Story();
-            Assert.True(HeroManager.GetInstance().m_HeroList.Find(h => h.m_ActorData.HeroId == 2).msl.HasBuff(0), "no bond buff");
+            Assert.True(HeroManager.GetInstance().m_HeroList.Find(h => h.m_ActorData.HeroId == 2).buffPool.HasBuff(0), "no bond buff");
             Assert.True((float)knight.m_FightAttribute[0].m_AttackAdd >= before + baseAttack * 0.1f - 0.001f, "attack " + (float)knight.m_FightAttribute[0].m_AttackAdd);
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
