@@ -370,9 +370,9 @@ public class ActorData : IData {
 
     public MyInt m_HeroCitta = (MyInt)(0);                  // 最大觉醒等级
     public MyInt m_HeroCittaLv = (MyInt)(0);                // 当前觉醒等级
-    public ref MyInt ࢧ { get { return ref m_HeroCitta; } }
-    public ref MyInt aoz { get { return ref m_HeroCittaLv; } }
-    public ref HeroAttValue[] apa { get { return ref mHeroPropertyValues; } }
+    public ref MyInt heroCitta { get { return ref m_HeroCitta; } }
+    public ref MyInt heroCittaLv { get { return ref m_HeroCittaLv; } }
+    public ref HeroAttValue[] heroPropertyValues { get { return ref mHeroPropertyValues; } }
     public MyInt cittaLevel { get { return m_HeroCittaLv; } }
     private BagData.Item[] equipsInBody = new BagData.Item[3];
     public BagData.Item[] EquipsInBody {
@@ -844,8 +844,7 @@ public class ActorData : IData {
         }
     }
 
-    public bool ࡶ;                                          //! 是否变身形态
-    public bool isAvatar { get { return ࡶ; } set { ࡶ = value; } }
+    public bool isAvatar;                                          //! 是否变身形态
     public int ActorIndex;                                  //! 竞技场中的角色位置
 
     bool m_isUnlocked = false;                              //! 是否已获得

@@ -12,7 +12,7 @@ using System;
 public abstract class ActorDummy : MonoBehaviour
 {
     /// <summary>
-    /// Values double as indices into ࢊ and mDeadStyleMaterial, and BeHit casts a hit animation id straight into
+    /// Values double as indices into mDeadBreakEffectIds and mDeadStyleMaterial, and BeHit casts a hit animation id straight into
     /// this enum, so the order must stay in step with both arrays.
     /// </summary>
     protected enum DeadStyle
@@ -93,25 +93,25 @@ public abstract class ActorDummy : MonoBehaviour
     public ActorDummy aqt;
     [NonSerialized]
     public float aqu;
-    protected float ࡧ;
-    protected bool[] ࡅ = new bool[2] {false, false};
-    protected int ࣅ = -1;
+    protected float m_attackCooldown;
+    protected bool[] m_hasLoadedAssets = new bool[2] {false, false};
+    protected int m_nextSkillIndex = -1;
     protected List<ElviTix.TableUtility.TableBuff> mBuffList = new List<ElviTix.TableUtility.TableBuff>();
-    protected bool ࢀ;
+    protected bool m_inAttackRange;
     protected int mCurSkillIndex;
     protected int mCurActionIndex;
     protected List<ExtraSkill> m_extraSkills = new List<ExtraSkill>();
-    protected float ara = 1f;
+    protected float m_skillAnimSpeed = 1f;
     protected List<ActorDummy> are = new List<ActorDummy>();
-    protected bool arf = true;
+    protected bool m_removableSummon = true;
     /// <summary>
     /// Form to hide on the next Update after a shape-shift; -1 means nothing is pending.
     /// </summary>
     protected int m_formToHide = -1;
     protected List<Effect> m_effects = new List<Effect> ();
-    protected bool ࡴ;
+    protected bool enableBackMove;
     protected bool misSkillMoving;
-    protected float aqy;
+    protected float m_hitSyncFactor;
     /// <summary>
     /// Remaining hit-stop in milliseconds; counted down in CheckPauseTime.
     /// </summary>
@@ -133,7 +133,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// Death-break effect ids, indexed by (int)DeadStyle. Entry 0 is 0, so the normal style plays
     /// no effect.
     /// </summary>
-    protected int[] ࢊ = new int[] {
+    protected int[] mDeadBreakEffectIds = new int[] {
         0,
         401041,
         401037,
@@ -144,7 +144,7 @@ public abstract class ActorDummy : MonoBehaviour
     };
 
     /// <summary>
-    /// Material paths added on a styled death, indexed like ࢊ. Entry 0 is empty, and
+    /// Material paths added on a styled death, indexed like mDeadBreakEffectIds. Entry 0 is empty, and
     /// AddRenderMaterial skips empty paths.
     /// </summary>
     protected string[] mDeadStyleMaterial = new string[] {
@@ -157,17 +157,17 @@ public abstract class ActorDummy : MonoBehaviour
         "Game/DeadMat/dead_ice"
     };
 
-    protected float arb;
+    protected float m_skillSEVolume;
     protected float arc;
 
     protected int ࠄ;
-    protected ActorDummy ࡇ;
-    protected float ard;
-    protected SkillSummon ࠀ;
-    protected int ࡸ;
+    protected ActorDummy m_master;
+    protected float m_summonLifeTime;
+    protected SkillSummon m_summonData;
+    protected int m_summonSkillId;
 
     protected int m_formIndex;
-    protected float ࠒ;
+    protected float m_transformTime;
 
     protected ParticleSystem[] arg;
 
@@ -182,7 +182,6 @@ public abstract class ActorDummy : MonoBehaviour
     protected List<Effect> skillExtraEffectList { get { return m_effects; } }
     protected Vector3 targetPos { get { return aqj; } set { aqj = value; } }
     protected int hitGroundList { get { return mCurSkillIndex; } }
-    protected bool enableBackMove { get { return ࡴ; } set { ࡴ = value; } }
     protected bool m_send_end_skill { get { return ࢠ; } set { ࢠ = value; } }
 
     /// <summary>
@@ -281,12 +280,12 @@ public abstract class ActorDummy : MonoBehaviour
     }
     public ActorState curActionState { get { return State; } }
 
-    public bool[] ࡋ
+    public bool[] hasLoadedAssets
     {
-        get { return ࡅ; }
-        set { ࡅ = value; }
+        get { return m_hasLoadedAssets; }
+        set { m_hasLoadedAssets = value; }
     }
-    public bool[] _aHasLoadedAssets { get { return ࡅ; } }
+    public bool[] _aHasLoadedAssets { get { return m_hasLoadedAssets; } }
 
     public BuffPool buffPool
     {
@@ -325,9 +324,9 @@ public abstract class ActorDummy : MonoBehaviour
     public HeadInfo m_StatePackage { get { return mHeadInfo; } }
     public HeadInfo oBuffBar { get { return mHeadInfo; } }
 
-    public float msp
+    public float attackCooldown
     {
-        set { ࡧ = value; }
+        set { m_attackCooldown = value; }
     }
 
     public int currentSkillIndex
@@ -345,22 +344,22 @@ public abstract class ActorDummy : MonoBehaviour
     public SkillInfo m_battle_order { get { return currentSkill; } }
     public SkillInfo AttackTargetList { get { return currentSkill; } }
 
-    public bool msr
+    public bool backMoveEnabled
     {
-        get { return ࡴ; }
+        get { return enableBackMove; }
     }
 
-    public bool mss
+    public bool isSkillMoving
     {
         get { return misSkillMoving; }
     }
 
-    public int ࠍ
+    public int freezeTime
     {
         get { return m_freezeTime;  }
     }
 
-    public List<TableBuff> ࡲ
+    public List<TableBuff> buffList
     {
         get { return mBuffList; }
         set { mBuffList = value; }
@@ -369,7 +368,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// <summary>
     /// First resolved target of the current skill, or null when it has none.
     /// </summary>
-    public ActorDummy mst
+    public ActorDummy MainTarget
     {
         get {
             if (null != currentSkill.hitTargets && currentSkill.hitTargets.Count>0)
@@ -382,7 +381,6 @@ public abstract class ActorDummy : MonoBehaviour
             }
         }
     }
-    public ActorDummy MainTarget { get { return mst; } }
     public ActorDummy lastAttacker { get { return ࢵ; } }
     public bool isRussian { get { return aqz; } }
     public bool isDizzy { get { return ࠇ; } set { ࠇ = value; } }
@@ -556,15 +554,14 @@ public abstract class ActorDummy : MonoBehaviour
         get { return ࠄ; }
     }
 
-    public ActorDummy ࠅ
+    public ActorDummy master
     {
-        get { return ࡇ; }
+        get { return m_master; }
     }
-    public ActorDummy master { get { return ࡇ; } }
 
-    public float ࡍ
+    public float summonLifeTime
     {
-        set { ard = value; }
+        set { m_summonLifeTime = value; }
     }
 
     public int FormIndex
@@ -618,7 +615,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void ResetTransformState()
     {
-        ࠒ = 0f;
+        m_transformTime = 0f;
     }
 
     /// <summary>
@@ -1088,7 +1085,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected void CreateDeadBreakEffect()
     {
         ShowRenderObject(false);
-        CreateEffect(ࢊ[(int)mDeadStyle]);
+        CreateEffect(mDeadBreakEffectIds[(int)mDeadStyle]);
     }
 
     /// <summary>
@@ -1389,9 +1386,9 @@ public abstract class ActorDummy : MonoBehaviour
         if (null != mHeadInfo)
         {
             mHeadInfo.initBlood (mActorData.m_gainAppendCoefficients[2], (float)mActorData.mFightAttribute[0].hp / mActorData.m_gainAppendCoefficients[2], IsMonster(), mActorData.IsType(ActorType.Pet));
-            mHeadInfo.ࡤ = mActorData.GetHp ();
-            mHeadInfo.ࠁ = mActorData.mFightAttribute[0].max_mp;
-            mHeadInfo.mui = mActorData.GetMp ();
+            mHeadInfo.mCurHp = mActorData.GetHp ();
+            mHeadInfo.mMaxMp = mActorData.mFightAttribute[0].max_mp;
+            mHeadInfo.mCurMp = mActorData.GetMp ();
         }
     }
 
@@ -1615,7 +1612,7 @@ public abstract class ActorDummy : MonoBehaviour
         agents[m_formIndex].enabled = true;
         if (agents[m_formIndex].SetDestination(targetpos))
         {
-            ࢀ = false;
+            m_inAttackRange = false;
             aqk = false;
             ࢆ = true;
             animators[m_formIndex].SetBool("Run", true);
@@ -1630,7 +1627,7 @@ public abstract class ActorDummy : MonoBehaviour
             agents[m_formIndex].enabled = false;
             BattleSceneManager.GetInstance().OnHeroReadyFight(gameObject);
             FaceToNearestEnemy ();
-            ࡧ = 0f;
+            m_attackCooldown = 0f;
         }
     }
 
@@ -1647,7 +1644,7 @@ public abstract class ActorDummy : MonoBehaviour
         animators[m_formIndex].SetBool ("Run", false);
         animators[m_formIndex].applyRootMotion = false;
         FaceToNearestEnemy ();
-        ࡧ = 0f;
+        m_attackCooldown = 0f;
     }
 
     /// <summary>
@@ -1776,7 +1773,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public virtual void OnHitEventImp(SkillInfo skillinfo, float realSyncWithHit)
     {
-        aqy = realSyncWithHit;
+        m_hitSyncFactor = realSyncWithHit;
         if (SkillManager.IsAOESkill(skillinfo))
         {
             DetectAttackTarget(skillinfo);
@@ -1789,7 +1786,7 @@ public abstract class ActorDummy : MonoBehaviour
                 break;
             }
         }
-        aqy = 0;
+        m_hitSyncFactor = 0;
     }
 
     /// <summary>
@@ -1798,7 +1795,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public virtual void OnPerpareEndImp()
     {
-        ara = 1.0f;
+        m_skillAnimSpeed = 1.0f;
         if (!BeheadSystem.GetInstance().IsPilePaused)
         {
             Pause (true);
@@ -1828,10 +1825,10 @@ public abstract class ActorDummy : MonoBehaviour
     {
         mHeadInfo = obj;
         mHeadInfo.initBlood (mActorData.m_gainAppendCoefficients[2], (float)mActorData.mFightAttribute[0].hp / mActorData.m_gainAppendCoefficients[2], IsMonster(), mActorData.IsType(ActorType.Pet));
-        mHeadInfo.ࡤ = mActorData.GetHp ();
-        mHeadInfo.ࠁ = mActorData.mFightAttribute[0].max_mp;
-        mHeadInfo.mui = mActorData.GetMp ();
-        mHeadInfo.ࡏ = mActorData.mStrName;
+        mHeadInfo.mCurHp = mActorData.GetHp ();
+        mHeadInfo.mMaxMp = mActorData.mFightAttribute[0].max_mp;
+        mHeadInfo.mCurMp = mActorData.GetMp ();
+        mHeadInfo.mName = mActorData.mStrName;
         mHeadInfo.init(this);
         for (int i = 0; i < 2; i++)
         {
@@ -1917,7 +1914,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             if (skill.mExtraEffect.ShenNuitemScale >= 0.0f)
             {
-                ard = skill.mExtraEffect.ShenNuitemScale;
+                m_summonLifeTime = skill.mExtraEffect.ShenNuitemScale;
             }
         }
     }
@@ -2018,7 +2015,7 @@ public abstract class ActorDummy : MonoBehaviour
                 // that points to itself, then fires the summon's skill again.
                 if(skill.mExtraEffect.ewv > 0 && GetSummonsCount() > 0)
                 {
-                    SkillSummon summonItem = are[0].ࠀ;
+                    SkillSummon summonItem = are[0].m_summonData;
                     for (int i = 0; i < skill.mExtraEffect.ewv; i++)
                     {
                         if (0 == summonItem.upgradeId || summonItem.upgradeId == summonItem.summonId)
@@ -2027,7 +2024,7 @@ public abstract class ActorDummy : MonoBehaviour
                         }
                         summonItem = TableManager.GetInstance().GetData<SkillSummon>(summonItem.upgradeId);
                     }
-                    SkillInfo summonSkill = new SkillInfo(are[0].ࡸ, 1);
+                    SkillInfo summonSkill = new SkillInfo(are[0].m_summonSkillId, 1);
                     summonSkill.mEffectData = summonItem;
                     DetectAttackTarget(summonSkill);
                     ResetHitCounter(summonSkill);
@@ -2470,9 +2467,9 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             HurtAmount damAmount = CheckHurtAmount(orgDam, target);
-            // Hit-stop scales with the sync factor from OnHitEventImp; outside that call aqy is 0,
+            // Hit-stop scales with the sync factor from OnHitEventImp; outside that call m_hitSyncFactor is 0,
             // so there is no stop.
-            int shakeTime = Mathf.RoundToInt(target.OnCreateHitEffect(effect, damAmount) * aqy);
+            int shakeTime = Mathf.RoundToInt(target.OnCreateHitEffect(effect, damAmount) * m_hitSyncFactor);
             if (shakeTime != 0)
             {
                 PauseAnimator (shakeTime);
@@ -2725,10 +2722,10 @@ public abstract class ActorDummy : MonoBehaviour
                 skill.mExtraEffect.TriggerEffect(this, 6);
             }
             // 特殊效果
-            if (null != ࡇ && skill.mExtraEffect.ewq != 0)
+            if (null != m_master && skill.mExtraEffect.ewq != 0)
             {
-                ࡇ.ChangeHp(orgDam * skill.mExtraEffect.ewq, DamageInfoManager.NumberLevel.Normal);
-                ࡇ.CreateEffect(601035);
+                m_master.ChangeHp(orgDam * skill.mExtraEffect.ewq, DamageInfoManager.NumberLevel.Normal);
+                m_master.CreateEffect(601035);
                 skill.mExtraEffect.TriggerEffect(this, 8);
             }
     }
@@ -2914,11 +2911,11 @@ public abstract class ActorDummy : MonoBehaviour
                 EffectManager.mtp.play (summon.appearEffect, sumDummy.dummyObject, sumDummy.currentSkill.hitTargets, null, null );
 
                 sumDummy.ࠄ = summon.ࡏ;
-                sumDummy.ࡇ = this;
-                sumDummy.ࡍ= summon.lifeTime;
-                sumDummy.arf = summon.temporary == 1;
-                sumDummy.ࠀ = summon;
-                sumDummy.ࡸ = skill.SkillIDBase;
+                sumDummy.m_master = this;
+                sumDummy.summonLifeTime= summon.lifeTime;
+                sumDummy.m_removableSummon = summon.temporary == 1;
+                sumDummy.m_summonData = summon;
+                sumDummy.m_summonSkillId = skill.SkillIDBase;
                 are.Add(sumDummy);
                 BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
                 BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
@@ -2929,7 +2926,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches to the transformed form and retargets the current skill under it. ࠒ holds the
+    /// Switches to the transformed form and retargets the current skill under it. m_transformTime holds the
     /// form's remaining time.
     /// </summary>
     protected  bool ProcessTransformEffect(SkillInfo skill)
@@ -2940,7 +2937,7 @@ public abstract class ActorDummy : MonoBehaviour
         }
 
         SkillMorph inf = skill.mEffectData as SkillMorph;
-        ࠒ = inf.Duration;
+        m_transformTime = inf.Duration;
 
         TransformFromTo (0, 1);
         SetLayer(11);
@@ -2962,7 +2959,7 @@ public abstract class ActorDummy : MonoBehaviour
     public virtual void TransformFromTo(int from, int to)
     {
         m_formIndex = to;
-        mActorData.ࡶ = m_formIndex == 0 ? false:true;
+        mActorData.isAvatar = m_formIndex == 0 ? false:true;
         m_formToHide = from;
         mCurActionIndex = 0;
 
@@ -3020,16 +3017,16 @@ public abstract class ActorDummy : MonoBehaviour
         }
         if (m_formIndex == 1 && !ࢹ)
         {
-            ࠒ -= Time.deltaTime;
-            if (ࠒ <= 0 && aqk)
+            m_transformTime -= Time.deltaTime;
+            if (m_transformTime <= 0 && aqk)
             {
                 TransformFromTo (1, 0);
             }
         }
-        if (ard > 0)
+        if (m_summonLifeTime > 0)
         {
-            ard -= Time.deltaTime;
-            if (ard <= 0)
+            m_summonLifeTime -= Time.deltaTime;
+            if (m_summonLifeTime <= 0)
             {
                 BattleSceneManager.GetInstance().RemoveSummon (this);
             }
@@ -3254,11 +3251,11 @@ public abstract class ActorDummy : MonoBehaviour
         BeheadSystem.GetInstance().EntryPile(this);
 
         // Animation speed for the skill; a result of 0 or below falls back to 1.
-        ara = currentSkill.mWeight / BeheadSystem.GetInstance ().m_pile_time;
+        m_skillAnimSpeed = currentSkill.mWeight / BeheadSystem.GetInstance ().m_pile_time;
 
-        if (ara <= 0)
+        if (m_skillAnimSpeed <= 0)
         {
-            ara = 1;
+            m_skillAnimSpeed = 1;
         }
 
         aqz = true;
@@ -3285,17 +3282,17 @@ public abstract class ActorDummy : MonoBehaviour
         }
 
         SkillBreak();
-        SEToolkit.PlayEffectSE(ࢊ[(int)mDeadStyle]);
+        SEToolkit.PlayEffectSE(mDeadBreakEffectIds[(int)mDeadStyle]);
         AudioSystem.Instance.play(mActorData.mHeroData.voice);
     }
 
     public void SetNextSkill(int idx)
     {
-        ࣅ = idx;
-        ࡧ = 0;
-        if(mActorData.GetSkillInfo[m_formIndex][ࣅ] != null)
+        m_nextSkillIndex = idx;
+        m_attackCooldown = 0;
+        if(mActorData.GetSkillInfo[m_formIndex][m_nextSkillIndex] != null)
         {
-            mActorData.GetSkillInfo[m_formIndex][ࣅ].ResetExtraEffectValue(this);
+            mActorData.GetSkillInfo[m_formIndex][m_nextSkillIndex].ResetExtraEffectValue(this);
         }
     }
 
@@ -3312,7 +3309,7 @@ public abstract class ActorDummy : MonoBehaviour
                 return;
             }
             animators[m_formIndex].applyRootMotion = false;
-            ࡧ = mActorData.mHeroData.SPEED_;
+            m_attackCooldown = mActorData.mHeroData.SPEED_;
             if (mCurActionIndex >= mActorData.m_SkillLoops[m_formIndex].Length)
             {
                 mCurActionIndex = 0;
@@ -3322,10 +3319,10 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 mCurSkillIndex = 0;
             }
-            if (ࣅ >= 0)
+            if (m_nextSkillIndex >= 0)
             {
-                mCurSkillIndex = ࣅ;
-                ࣅ = -1;
+                mCurSkillIndex = m_nextSkillIndex;
+                m_nextSkillIndex = -1;
             }
             else
             {
@@ -3416,7 +3413,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (false == aqz &&
             false == ࢆ &&
-            true == ࢀ &&
+            true == m_inAttackRange &&
             BeheadSystem.GetInstance().SlashLayer == 0 &&
             !BeheadSystem.GetInstance().IsStartedSlashLayer &&
             !BeheadSystem.GetInstance().IsPilePaused &&
@@ -3613,9 +3610,9 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (aqz)
         {
-            if (currentAnimator.speed != ara)
+            if (currentAnimator.speed != m_skillAnimSpeed)
             {
-                SetAnimatorSpeed(ara);
+                SetAnimatorSpeed(m_skillAnimSpeed);
             }
         } else
         {
@@ -3700,12 +3697,12 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if (null != are[i])
             {
-                if(are[i].arf || removeEternalSum)
+                if(are[i].m_removableSummon || removeEternalSum)
                 {
                     BattleSceneManager.GetInstance().RemoveSummon(are[i]);
                     if (!are[i].ࢹ)
                     {
-                        res = are[i].ࠀ;
+                        res = are[i].m_summonData;
                     }
                     are.RemoveAt(i);
                 }
@@ -3826,7 +3823,7 @@ public abstract class ActorDummy : MonoBehaviour
         mActorData.InitHpMpInfo();
         // Keeps the fraction ࢣ of max HP: 1000 with 0.3 gives 300.
         mActorData.SimpleChangeHp(-mActorData.GetHp() * (1.0f - ࢣ));
-        ࡧ = 0;
+        m_attackCooldown = 0;
         ࢹ = false;
         ࢣ = 0.0f;
         InitPassivitySkillBuffs();
@@ -3928,7 +3925,7 @@ public abstract class ActorDummy : MonoBehaviour
         //上次攻击，休息时间
         if (!BeheadSystem.GetInstance ().IsEnterPile && !ࠇ)
         {
-            ࡧ -= Time.deltaTime * currentAnimator.speed;
+            m_attackCooldown -= Time.deltaTime * currentAnimator.speed;
         }
 
         // 装备技能 Technology
@@ -3961,16 +3958,16 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 BattleSceneManager.GetInstance().OnHeroReadyFight(gameObject);
                 FaceToNearestEnemy();
-                ࡧ = 0f;
+                m_attackCooldown = 0f;
             }
         }
         if (BattleSceneManager.GetInstance().IsFighting() && aqk)
         {
-            ࢀ = CheckAttackDistance ();
+            m_inAttackRange = CheckAttackDistance ();
             // Retries the attack every 0.2 s of cooldown while any enemy lives.
-            if (ࢀ && ࡧ <= 0)
+            if (m_inAttackRange && m_attackCooldown <= 0)
             {
-                ࡧ = 0.2f;
+                m_attackCooldown = 0.2f;
                 List<ActorDummy> enemies = GetEnemyList ();
                 for(int i = 0; i < enemies.Count; i++)
                 {
@@ -4197,7 +4194,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 if (audi.isPlaying)
                 {
-                    this.arb = audi.volume;
+                    this.m_skillSEVolume = audi.volume;
                     audi.Pause();
                     audi.volume = 0;
                 }
@@ -4231,7 +4228,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 if (audi.volume == 0)
                 {
-                    audi.volume = this.arb;
+                    audi.volume = this.m_skillSEVolume;
                     audi.Play();
                 }
             }

@@ -77,7 +77,7 @@ public class BattleBuffManager
     /// <summary>
     /// Only skills whose two type fields equal 4 and 5 are read. Kinds 7, 8 and 38 become shared
     /// battle buffs, while kind 13 (unless ࡴ is 1) and negative kinds are stored on the actor
-    /// itself in ࡲ.
+    /// itself in buffList.
     /// </summary>
     public List<BattleBuff> ParsePassivitySkill(List<ActorDummy> actors)
     {
@@ -104,11 +104,11 @@ public class BattleBuffManager
                             }
                             else if (dataByKey.m_BuffType == 13 && dataByKey.valueType != 1)
                             {
-                                actorDummy.ࡲ.Add(dataByKey);
+                                actorDummy.buffList.Add(dataByKey);
                             }
                             else if (dataByKey.m_BuffType < 0)
                             {
-                                actorDummy.ࡲ.Add(dataByKey);
+                                actorDummy.buffList.Add(dataByKey);
                             }
                         }
                     }

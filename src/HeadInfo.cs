@@ -86,10 +86,10 @@ public class HeadInfo : MonoBehaviour {
     }
     
     // Under the names the actor uses: its blood, its magic and their caps, its name.
-    public float ࡤ { set { CurBlood = value; } }
-    public float mui { set { CurMBlood = value; } }
-    public float ࠁ { set { MaxMBlood = value; } }
-    public string ࡏ { set { PlayerName = value; } }
+    public float mCurHp { set { CurBlood = value; } }
+    public float mCurMp { set { CurMBlood = value; } }
+    public float mMaxMp { set { MaxMBlood = value; } }
+    public string mName { set { PlayerName = value; } }
     public float mHp { set { CurBlood = value; } }
     public float mMp { set { CurMBlood = value; } }
     public string mActorName { set { PlayerName = value; } }

@@ -534,14 +534,14 @@ public class HeroToolkit
       }
       else if (compose.Column10 == 3)
       {
-        // Type 3 is affordable only while its hero is not unlocked or has aoz 0. Otherwise the
+        // Type 3 is affordable only while its hero is not unlocked or has heroCittaLv 0. Otherwise the
         // costs are still summed, but false is returned.
         CittaBase data = TableManager.GetInstance().GetData<CittaBase>(compose.Column11);
         int heroId = data.Column13;
         ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(heroId);
         if (unlockedActor == null)
           flag2 = true;
-        else if (unlockedActor.aoz == 0)
+        else if (unlockedActor.heroCittaLv == 0)
           flag2 = true;
         else
           flag2 = false;
@@ -1266,9 +1266,9 @@ public class HeroToolkit
   public static void CheckCittaCanUPOrCompose(ActorData act)
   {
     bool flag = false;
-    int num1 = (int) act.ࢧ;
-    int num2 = (int) act.aoz;
-    // With ࢧ 0 the hero has no citta yet, so the tip reflects whether the first citta's compose
+    int num1 = (int) act.heroCitta;
+    int num2 = (int) act.heroCittaLv;
+    // With heroCitta 0 the hero has no citta yet, so the tip reflects whether the first citta's compose
     // step 0 is affordable and its feature is open.
     if (num1 == 0)
     {
@@ -1298,7 +1298,7 @@ public class HeroToolkit
     {
       int num12 = act.mTransformLvRange[act.mTransformLvRange.Length - 1];
       CittaData cittaData = new CittaData(num12, num1);
-      // The id of the next citta is ࠅ * 10 + aoz + 1. It must exist before the break branch can
+      // The id of the next citta is mnHeroID * 10 + heroCittaLv + 1. It must exist before the break branch can
       // raise the tip.
       int citta = act.mnHeroID * 10 + num2 + 1;
       int num13 = TableManager.GetInstance().GetData<CittaBase>(citta) != null ? 1 : 0;

@@ -105,7 +105,7 @@ public class MannualBattleSelector : MonoBehaviour
             heroData.mnStarLevel = heroInfo.star_map;
             // Citta level and grade are encoded and then decoded straight back, which fills the
             // three ActorData fields in the form the game stores them.
-            HeroToolkit.DecodeCitta(HeroToolkit.EncodeCitta(heroData.mnHeroID, heroInfo.citta_lv, heroInfo.citta_grade), out heroData.ࢧ, out heroData.aoz, out heroData.apa);
+            HeroToolkit.DecodeCitta(HeroToolkit.EncodeCitta(heroData.mnHeroID, heroInfo.citta_lv, heroInfo.citta_grade), out heroData.heroCitta, out heroData.heroCittaLv, out heroData.heroPropertyValues);
             heroData.ResetTalentSkill(heroInfo.skill_level);
 
             // At most three equipment slots are filled, and extra entries are ignored; a null
