@@ -75,8 +75,8 @@ public abstract class ActorDummy : MonoBehaviour
     protected BuffPool m_buffPool;
     protected AIExtraEffect m_aiExtraEffect;
     protected bool isSpeedLocked;
-    protected bool ࢤ;
-    protected bool ࢠ;
+    protected bool mbCanEndingSkill;
+    protected bool mbCanTransform;
     /// <summary>
     /// Remaining agent distance from the previous frame. AgentStopping compares against it to spot
     /// overshoot, and StartMove resets it to MaxValue so the first frame of a new path cannot count
@@ -102,7 +102,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected int mCurActionIndex;
     protected List<ExtraSkill> m_extraSkills = new List<ExtraSkill>();
     protected float m_skillAnimSpeed = 1f;
-    protected List<ActorDummy> are = new List<ActorDummy>();
+    protected List<ActorDummy> m_summons = new List<ActorDummy>();
     protected bool m_removableSummon = true;
     /// <summary>
     /// Form to hide on the next Update after a shape-shift; -1 means nothing is pending.
@@ -169,7 +169,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected int m_formIndex;
     protected float m_transformTime;
 
-    protected ParticleSystem[] arg;
+    protected ParticleSystem[] skillEffects;
 
     protected DeadStyle mDeadStyle;
     protected bool mbShowBreak;
@@ -177,12 +177,11 @@ public abstract class ActorDummy : MonoBehaviour
     private OnAnimationEnd onMoveEnd;
 
     // The names PetDummy and HeroDummy use for the fields above.
-    protected ParticleSystem[] skillEffects { get { return arg; } set { arg = value; } }
     protected List<ExtraSkill> effects { get { return m_extraSkills; } }
     protected List<Effect> skillExtraEffectList { get { return m_effects; } }
     protected Vector3 targetPos { get { return aqj; } set { aqj = value; } }
     protected int hitGroundList { get { return mCurSkillIndex; } }
-    protected bool m_send_end_skill { get { return ࢠ; } set { ࢠ = value; } }
+    protected bool m_send_end_skill { get { return mbCanTransform; } set { mbCanTransform = value; } }
 
     /// <summary>
     /// Shader.Find is looked up once and cached in a static shared by all fighters.
@@ -304,16 +303,16 @@ public abstract class ActorDummy : MonoBehaviour
         get { return m_aiExtraEffect; }
     }
 
-    public bool msn
+    public bool canEndingSkill
     {
-        get { return ࢤ; }
-        set { ࢤ = value; }
+        get { return mbCanEndingSkill; }
+        set { mbCanEndingSkill = value; }
     }
 
-    public bool mso
+    public bool canTransform
     {
-        get { return ࢠ; }
-        set { ࢠ = value; }
+        get { return mbCanTransform; }
+        set { mbCanTransform = value; }
     }
 
     public HeadInfo headInfo
@@ -574,11 +573,9 @@ public abstract class ActorDummy : MonoBehaviour
     protected int m_transformIndex { get { return m_formIndex; } set { m_formIndex = value; } }
     protected int mCurActionAnim { get { return m_formIndex; } set { m_formIndex = value; } }
     protected int currentModel { get { return m_formIndex; } set { m_formIndex = value; } }
-    protected bool m_canUseEndingSkill { get { return ࢤ; } set { ࢤ = value; } }
-    protected bool enableEnding { get { return ࢤ; } set { ࢤ = value; } }
-    protected bool mbCanEndingSkill { get { return ࢤ; } set { ࢤ = value; } }
-    protected bool enableTransform { get { return ࢠ; } set { ࢠ = value; } }
-    protected bool mbCanTransform { get { return ࢠ; } set { ࢠ = value; } }
+    protected bool m_canUseEndingSkill { get { return mbCanEndingSkill; } set { mbCanEndingSkill = value; } }
+    protected bool enableEnding { get { return mbCanEndingSkill; } set { mbCanEndingSkill = value; } }
+    protected bool enableTransform { get { return mbCanTransform; } set { mbCanTransform = value; } }
     protected GameObject[] mRoot { get { return m_models; } }
     protected Animator[] mAnimations { get { return animators; } }
     protected Animator mAnimator { get { return currentAnimator; } }
@@ -870,30 +867,30 @@ public abstract class ActorDummy : MonoBehaviour
 
     /// <summary>
     /// Lower quality settings disable the higher-tier particle objects. Their entries are set to
-    /// null rather than removed, so every later loop over arg must check for null.
+    /// null rather than removed, so every later loop over skillEffects must check for null.
     /// </summary>
     public void InitStayEffect()
     {
-        arg = gameObject.GetComponentsInChildren<ParticleSystem>(true);
+        skillEffects = gameObject.GetComponentsInChildren<ParticleSystem>(true);
         if (GConfig.sGameQuality == 0)
         {
-            for (int i = 0; i < arg.Length; i++)
+            for (int i = 0; i < skillEffects.Length; i++)
             {
-                if (arg[i].gameObject.CompareTag("Quality 1") || arg[i].gameObject.CompareTag("Quality 2"))
+                if (skillEffects[i].gameObject.CompareTag("Quality 1") || skillEffects[i].gameObject.CompareTag("Quality 2"))
                 {
-                    arg[i].gameObject.SetActive(false);
-                    arg[i] = null;
+                    skillEffects[i].gameObject.SetActive(false);
+                    skillEffects[i] = null;
                 }
             }
         }
         else if(GConfig.sGameQuality == 1)
         {
-            for (int i = 0; i < arg.Length; i++)
+            for (int i = 0; i < skillEffects.Length; i++)
             {
-                if (arg[i].gameObject.CompareTag("Quality 2"))
+                if (skillEffects[i].gameObject.CompareTag("Quality 2"))
                 {
-                    arg[i].gameObject.SetActive(false);
-                    arg[i] = null;
+                    skillEffects[i].gameObject.SetActive(false);
+                    skillEffects[i] = null;
                 }
             }
         }
@@ -1140,14 +1137,14 @@ public abstract class ActorDummy : MonoBehaviour
 
     /// <summary>
     /// Waits until the triggered animation reports a length, then lerps from the old position to
-    /// the target over that length. ࢤ stays set afterwards, which stops UpdateOrientation from
+    /// the target over that length. mbCanEndingSkill stays set afterwards, which stops UpdateOrientation from
     /// turning the fighter.
     /// </summary>
     public IEnumerator SmoothMoveToPosition(string trigger, Transform target)
     {
         Vector3 oldPos = Position;
         Quaternion = target.rotation;
-        ࢤ = true;
+        mbCanEndingSkill = true;
         animators[m_formIndex].SetTrigger (trigger);
         float delayTime = 0f;
         // The next animation length reads 0 until the trigger has been picked up, so poll frame by
@@ -1757,11 +1754,11 @@ public abstract class ActorDummy : MonoBehaviour
         {
             renderers[m_formIndex].enabled = render;
         }
-        for(int i = 0; i<arg.Length; i++)
+        for(int i = 0; i<skillEffects.Length; i++)
         {
-            if (arg[i] != null)
+            if (skillEffects[i] != null)
             {
-                arg[i].renderer.enabled = render;
+                skillEffects[i].renderer.enabled = render;
             }
         }
         ShowEffects (render);
@@ -2015,7 +2012,7 @@ public abstract class ActorDummy : MonoBehaviour
                 // that points to itself, then fires the summon's skill again.
                 if(skill.mExtraEffect.ewv > 0 && GetSummonsCount() > 0)
                 {
-                    SkillSummon summonItem = are[0].m_summonData;
+                    SkillSummon summonItem = m_summons[0].m_summonData;
                     for (int i = 0; i < skill.mExtraEffect.ewv; i++)
                     {
                         if (0 == summonItem.upgradeId || summonItem.upgradeId == summonItem.summonId)
@@ -2024,7 +2021,7 @@ public abstract class ActorDummy : MonoBehaviour
                         }
                         summonItem = TableManager.GetInstance().GetData<SkillSummon>(summonItem.upgradeId);
                     }
-                    SkillInfo summonSkill = new SkillInfo(are[0].m_summonSkillId, 1);
+                    SkillInfo summonSkill = new SkillInfo(m_summons[0].m_summonSkillId, 1);
                     summonSkill.mEffectData = summonItem;
                     DetectAttackTarget(summonSkill);
                     ResetHitCounter(summonSkill);
@@ -2916,7 +2913,7 @@ public abstract class ActorDummy : MonoBehaviour
                 sumDummy.m_removableSummon = summon.temporary == 1;
                 sumDummy.m_summonData = summon;
                 sumDummy.m_summonSkillId = skill.SkillIDBase;
-                are.Add(sumDummy);
+                m_summons.Add(sumDummy);
                 BeheadSystem.GetInstance().MonsterSumEndingSkillHurt();
                 BeheadSystem.GetInstance().HeroSumEndingSkillHurt();
             }
@@ -3195,7 +3192,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Cost = −ࡅ + ࡱ.ࢠ − cost reduction. The skill fails when that exceeds current MP.
+    /// Cost = −costEnergy + mExtraEffect.ࢠ − cost reduction. The skill fails when that exceeds current MP.
     /// </summary>
     public virtual void PlayMannualSkill(int skillIdx)
     {
@@ -3586,7 +3583,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     protected void UpdateOrientation()
     {
-        if (ࢤ)
+        if (mbCanEndingSkill)
         {
             return;
         }
@@ -3653,11 +3650,11 @@ public abstract class ActorDummy : MonoBehaviour
             return;
         }
         currentAnimator.speed = aniSpeed;
-        for (int i = 0; i < arg.Length; i++)
+        for (int i = 0; i < skillEffects.Length; i++)
         {
-            if(arg[i]!=null)
+            if(skillEffects[i]!=null)
             {
-                arg[i].playbackSpeed = aniSpeed;
+                skillEffects[i].playbackSpeed = aniSpeed;
             }
         }
         for (int i = 0; i < m_effects.Count; i++)
@@ -3676,9 +3673,9 @@ public abstract class ActorDummy : MonoBehaviour
     public int GetSummonsCount()
     {
         int cnt = 0;
-        for(int i=0; i<are.Count;i++)
+        for(int i=0; i<m_summons.Count;i++)
         {
-            if (null != are[i] && false == are[i].ࢹ)
+            if (null != m_summons[i] && false == m_summons[i].ࢹ)
             {
                 cnt++;
             }
@@ -3693,18 +3690,18 @@ public abstract class ActorDummy : MonoBehaviour
     public SkillSummon RemoveSummons(bool removeEternalSum)
     {
         SkillSummon res = null;
-        for(int i = are.Count-1;i >= 0; i--)
+        for(int i = m_summons.Count-1;i >= 0; i--)
         {
-            if (null != are[i])
+            if (null != m_summons[i])
             {
-                if(are[i].m_removableSummon || removeEternalSum)
+                if(m_summons[i].m_removableSummon || removeEternalSum)
                 {
-                    BattleSceneManager.GetInstance().RemoveSummon(are[i]);
-                    if (!are[i].ࢹ)
+                    BattleSceneManager.GetInstance().RemoveSummon(m_summons[i]);
+                    if (!m_summons[i].ࢹ)
                     {
-                        res = are[i].m_summonData;
+                        res = m_summons[i].m_summonData;
                     }
-                    are.RemoveAt(i);
+                    m_summons.RemoveAt(i);
                 }
             }
         }
