@@ -1866,7 +1866,7 @@ public abstract class ActorDummy : MonoBehaviour
                 NotifyEquipSkillDelegate(EquipmentSkill.CAST_SKILL1, 1.0f);
             }
             ProcessSkillBuff(skill);
-            if(skill.mExtraEffect.ewt > 0)
+            if(skill.mExtraEffect.mClearPets > 0)
             {
                 // Collected first, then killed, because killing inside the first loop could change
                 // the list being iterated.
@@ -1975,20 +1975,20 @@ public abstract class ActorDummy : MonoBehaviour
 
                 ProcessSkillBuffToTarget (skill, target);
                 // Extra buffs apply only when caster and target are on the same side.
-                if (skill.mExtraEffect.ࡱ.Count != 0 && IsMonster() == target.IsMonster())
+                if (skill.mExtraEffect.mFriendTargetBuffs.Count != 0 && IsMonster() == target.IsMonster())
                 {
-                    for(int i = 0, to = skill.mExtraEffect.ࡱ.Count; i < to; i++)
+                    for(int i = 0, to = skill.mExtraEffect.mFriendTargetBuffs.Count; i < to; i++)
                     {
-                        ProcessSkillBuffToTarget (skill.mExtraEffect.ࡱ [i], skill, target);
+                        ProcessSkillBuffToTarget (skill.mExtraEffect.mFriendTargetBuffs [i], skill, target);
                     }
                 }
 
-                if (skill.mExtraEffect.ࡤ > 0)
+                if (skill.mExtraEffect.mTargetCostMpDrain > 0)
                 {
-                    target.ChangeMp(-target.currentSkill.mSkillData.costEnergy * skill.mExtraEffect.ࡤ, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(-target.currentSkill.mSkillData.costEnergy * skill.mExtraEffect.mTargetCostMpDrain, DamageInfoManager.NumberLevel.Normal);
                     skill.mExtraEffect.TriggerEffect(this, 13);
                 }
-                if (skill.mExtraEffect.ࡣ > 0)
+                if (skill.mExtraEffect.mClearTargetDebuffs > 0)
                 {
                     if (target.buffPool.Clear(1, false) && aqz && !IsMonster())
                     {
@@ -1997,23 +1997,23 @@ public abstract class ActorDummy : MonoBehaviour
 
                     skill.mExtraEffect.TriggerEffect(this, 10);
                 }
-                if(skill.mExtraEffect.ࢽ > 0)
+                if(skill.mExtraEffect.mTargetMpChange > 0)
                 {
-                    target.ChangeMp(skill.mExtraEffect.ࢽ, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(skill.mExtraEffect.mTargetMpChange, DamageInfoManager.NumberLevel.Normal);
                     target.CreateEffect(601093);
                     skill.mExtraEffect.TriggerEffect(this, 18);
-                }else if(skill.mExtraEffect.ࢽ < 0)
+                }else if(skill.mExtraEffect.mTargetMpChange < 0)
                 {
-                    target.ChangeMp(skill.mExtraEffect.ࢽ, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(skill.mExtraEffect.mTargetMpChange, DamageInfoManager.NumberLevel.Normal);
                     target.CreateEffect(601020);
                     skill.mExtraEffect.TriggerEffect(this, 18);
                 }
-                // Walks the summon upgrade chain up to ewv steps, stopping at 0 or at an entry
+                // Walks the summon upgrade chain up to mSummonUpgradeCount steps, stopping at 0 or at an entry
                 // that points to itself, then fires the summon's skill again.
-                if(skill.mExtraEffect.ewv > 0 && GetSummonsCount() > 0)
+                if(skill.mExtraEffect.mSummonUpgradeCount > 0 && GetSummonsCount() > 0)
                 {
                     SkillSummon summonItem = m_summons[0].m_summonData;
-                    for (int i = 0; i < skill.mExtraEffect.ewv; i++)
+                    for (int i = 0; i < skill.mExtraEffect.mSummonUpgradeCount; i++)
                     {
                         if (0 == summonItem.upgradeId || summonItem.upgradeId == summonItem.summonId)
                         {
@@ -2027,7 +2027,7 @@ public abstract class ActorDummy : MonoBehaviour
                     ResetHitCounter(summonSkill);
                     ProcessSummonEffect(summonSkill, false);
                 }
-                if(skill.mExtraEffect.eww>0)
+                if(skill.mExtraEffect.mCheckMaskBuff>0)
                 {
                     buffPool.CheckMaskBuff();
                 }
@@ -2049,11 +2049,11 @@ public abstract class ActorDummy : MonoBehaviour
                         }
                     }
                 }
-                if(skill.mExtraEffect.exh > 0)
+                if(skill.mExtraEffect.mHealByMp > 0)
                 {
                     // Heal scales with the caster's current MP, and all of that MP is spent
                     // afterwards.
-                    float natureHeal = target.actorData.mFightAttribute[0].hp * (float)mActorData.GetMp() * skill.mExtraEffect.exh;
+                    float natureHeal = target.actorData.mFightAttribute[0].hp * (float)mActorData.GetMp() * skill.mExtraEffect.mHealByMp;
                     target.BeHealed (natureHeal, DamageInfoManager.NumberLevel.Normal);
                     ChangeMp (-(float)actorData.GetMp (), DamageInfoManager.NumberLevel.Normal);
                 }
@@ -2250,9 +2250,9 @@ public abstract class ActorDummy : MonoBehaviour
         aqt = target;
         target.ࢵ = this;
 
-        // Dodge is possible only for skills whose ࢴ is 0. Chance is target dodge minus caster
+        // Dodge is possible only for skills whose mNoDodge is 0. Chance is target dodge minus caster
         // accuracy, clamped; 0.25 − 0.1 gives 15%.
-        if (skill.mExtraEffect.ࢴ == 0)
+        if (skill.mExtraEffect.mNoDodge == 0)
         {
             float invDodge = UnityEngine.Random.Range(0f, 1f);
             float dodge = Mathf.Clamp((float)target.actorData.mFightAttribute[0].miss_pro - (float)actorData.mFightAttribute[0].hitrate_pro, GameDefines.DODGE_MIN, GameDefines.DODGE_MAX);
@@ -2275,11 +2275,11 @@ public abstract class ActorDummy : MonoBehaviour
             // 计算伤害
             float orgDam = SkillManager.CalculateBaseHurt(skill, effect, this, target.actorData);
             // 特殊效果：每点消耗魔法调整伤害
-            if (skill.mExtraEffect.exe > 0)
+            if (skill.mExtraEffect.mHurtPerMp > 0)
             {
-                // Each point of current MP adds exe of the damage: 100 MP with exe 0.01 doubles
+                // Each point of current MP adds mHurtPerMp of the damage: 100 MP with mHurtPerMp 0.01 doubles
                 // it. All MP is then spent.
-                orgDam += orgDam * mActorData.GetMp() * skill.mExtraEffect.exe;
+                orgDam += orgDam * mActorData.GetMp() * skill.mExtraEffect.mHurtPerMp;
                 ChangeMp(-(float)actorData.GetMp(), DamageInfoManager.NumberLevel.Normal);
             }
             // 特殊效果：施法者身上的buff影响伤害
@@ -2294,7 +2294,7 @@ public abstract class ActorDummy : MonoBehaviour
             // 特殊效果：宠物技能额外伤害
             if (target.actorData.IsType (ActorType.Pet))
             {
-                orgDam += orgDam * skill.mExtraEffect.ews;
+                orgDam += orgDam * skill.mExtraEffect.mPetExtraHurt;
                 skill.mExtraEffect.TriggerEffect (this, 14);
             }
             // 特殊效果： 目标身上buff条件检查
@@ -2360,9 +2360,9 @@ public abstract class ActorDummy : MonoBehaviour
                 NotifyEquipSkillDelegate(EquipmentSkill.SELF_CRIT, 1.0f);
                 orgDam *= Mathf.Clamp((float)mActorData.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
                 damStyle = DamageInfoManager.NumberLevel.Cri;
-                for (int i = 0; i < skill.mExtraEffect.exa.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.mCritTargetBuffs.Count; i++)
                 {
-                    target.buffPool.AddBuff(skill.mExtraEffect.exa[i], this, skill);
+                    target.buffPool.AddBuff(skill.mExtraEffect.mCritTargetBuffs[i], this, skill);
                 }
             }
             float dfCri = UnityEngine.Random.Range(0f, 1f);
@@ -2405,9 +2405,9 @@ public abstract class ActorDummy : MonoBehaviour
                     orgDam += orgDam * skill.mExtraEffect.buffCountEffect.ewg [target];
                 }
             }
-            if (hitCnt == 0 && skill.mExtraEffect.exd > 0)
+            if (hitCnt == 0 && skill.mExtraEffect.mFirstHitExtraHurt > 0)
             {
-                orgDam += skill.mExtraEffect.exd;
+                orgDam += skill.mExtraEffect.mFirstHitExtraHurt;
             }
             
             if (null != target.aiExtraEffect && BeheadSystem.GetInstance().SlashLayer == 1 && target.IsMonster())
@@ -2432,9 +2432,9 @@ public abstract class ActorDummy : MonoBehaviour
                 }
             }
 
-            // Damage reduction is skipped when exg is above 0. mark picks which immunity text is
+            // Damage reduction is skipped when mIgnoreHurtReduce is above 0. mark picks which immunity text is
             // shown.
-            if (skill.mExtraEffect.exg <= 0)
+            if (skill.mExtraEffect.mIgnoreHurtReduce <= 0)
             {
                 int mark = 0;
                 float reducePercent = target.buffPool.GetHurtReduce(skill, out mark);
@@ -2556,11 +2556,11 @@ public abstract class ActorDummy : MonoBehaviour
                     }
                 }
             }
-            if (skill.mExtraEffect.ࠆ.Count != 0)
+            if (skill.mExtraEffect.mHitBuffs.Count != 0)
             {
-                for (int i = 0; i < skill.mExtraEffect.ࠆ.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.mHitBuffs.Count; i++)
                 {
-                    TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.ࠆ [i]) as TableBuff;
+                    TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mExtraEffect.mHitBuffs [i]) as TableBuff;
                     ProcessSkillBuffToTarget (buff);
                 }
             }
@@ -2568,7 +2568,7 @@ public abstract class ActorDummy : MonoBehaviour
             aqt = null;
             target.ࢵ = null;
 
-            if (skill.mExtraEffect.ewo > 0)
+            if (skill.mExtraEffect.mBreakTarget > 0)
             {
                 target.BeBreak();
                 skill.mExtraEffect.TriggerEffect(this, 5);
@@ -2593,15 +2593,15 @@ public abstract class ActorDummy : MonoBehaviour
             if (hitCnt == 0)
             {
                 m_buffPool.CheckBuffOnFirstHit(target);
-                if (skill.mExtraEffect.ewm != 0f)
+                if (skill.mExtraEffect.mTargetMpReduce != 0f)
                 {
-                    target.ChangeMp(-skill.mExtraEffect.ewm, DamageInfoManager.NumberLevel.Normal);
+                    target.ChangeMp(-skill.mExtraEffect.mTargetMpReduce, DamageInfoManager.NumberLevel.Normal);
                     target.CreateEffect(601020);
                     skill.mExtraEffect.TriggerEffect(this, 2);
                 }
-                if (skill.mExtraEffect.ewn != 0f)
+                if (skill.mExtraEffect.mSelfMpRecover != 0f)
                 {
-                    ChangeMp(skill.mExtraEffect.ewn, DamageInfoManager.NumberLevel.Normal);
+                    ChangeMp(skill.mExtraEffect.mSelfMpRecover, DamageInfoManager.NumberLevel.Normal);
                     CreateEffect(601093);
                     skill.mExtraEffect.TriggerEffect(this, 3);
                 }
@@ -2627,7 +2627,7 @@ public abstract class ActorDummy : MonoBehaviour
                     }
                     skill.mExtraEffect.TriggerEffect(this, 7);
                 }
-                if(skill.mExtraEffect.ewr > 0)
+                if(skill.mExtraEffect.mClearTargetBuffs > 0)
                 {
                     if (target.buffPool.Clear(0, false) && aqz && !IsMonster())
                     {
@@ -2674,9 +2674,9 @@ public abstract class ActorDummy : MonoBehaviour
                     }
                 }
 
-                for (int i = 0; i < skill.mExtraEffect.ࢵ.Count; i++)
+                for (int i = 0; i < skill.mExtraEffect.mResetBuffTimeEffects.Count; i++)
                 {
-                    target.buffPool.ResetBuffTime(skill.mExtraEffect.ࢵ[i]);
+                    target.buffPool.ResetBuffTime(skill.mExtraEffect.mResetBuffTimeEffects[i]);
                 }
 
                 if (null != skill.mExtraEffect.qinqiongSkill)
@@ -2705,7 +2705,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             // 吸血
-            float blood = mActorData.GetActorBlood(m_buffPool.GetHpFeedBack() + skill.mExtraEffect.ewp + mActorData.mFightAttribute[0].blood);
+            float blood = mActorData.GetActorBlood(m_buffPool.GetHpFeedBack() + skill.mExtraEffect.mLifeSteal + mActorData.mFightAttribute[0].blood);
             // Life steal rate combines buffs, skill and stats, then goes through GetActorBlood.
             if (blood > 0)
             {
@@ -2714,14 +2714,14 @@ public abstract class ActorDummy : MonoBehaviour
                 CreateEffect(601035);
             }
 
-            if(skill.mExtraEffect.ewp > 0)
+            if(skill.mExtraEffect.mLifeSteal > 0)
             {
                 skill.mExtraEffect.TriggerEffect(this, 6);
             }
             // 特殊效果
-            if (null != m_master && skill.mExtraEffect.ewq != 0)
+            if (null != m_master && skill.mExtraEffect.mMasterHealFactor != 0)
             {
-                m_master.ChangeHp(orgDam * skill.mExtraEffect.ewq, DamageInfoManager.NumberLevel.Normal);
+                m_master.ChangeHp(orgDam * skill.mExtraEffect.mMasterHealFactor, DamageInfoManager.NumberLevel.Normal);
                 m_master.CreateEffect(601035);
                 skill.mExtraEffect.TriggerEffect(this, 8);
             }
@@ -2746,7 +2746,7 @@ public abstract class ActorDummy : MonoBehaviour
             treatment *= Mathf.Clamp((float)mActorData.mFightAttribute[0].cri_hurt, GameDefines.CRIT_HURT_MIN, GameDefines.CRIT_HURT_MAX);
             critgStyle = DamageInfoManager.NumberLevel.Cri;
         }
-        if (skill.mExtraEffect.ࢡ > 0)
+        if (skill.mExtraEffect.mAddEnemyPileHeal > 0)
         {
             treatment += BeheadSystem.GetInstance().GetEnemyHealAmountInPile (IsMonster()) * target.actorData.GetActorHealed();
             skill.mExtraEffect.TriggerEffect (this, 17);
@@ -3192,7 +3192,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Cost = −costEnergy + mExtraEffect.ࢠ − cost reduction. The skill fails when that exceeds current MP.
+    /// Cost = −costEnergy + mExtraEffect.mMpCostAdjust − cost reduction. The skill fails when that exceeds current MP.
     /// </summary>
     public virtual void PlayMannualSkill(int skillIdx)
     {
@@ -3206,7 +3206,7 @@ public abstract class ActorDummy : MonoBehaviour
         animators[m_formIndex].applyRootMotion = false;
 
         mCurSkillIndex = skillIdx;
-        float cost = -currentSkill.mSkillData.costEnergy + currentSkill.mExtraEffect.ࢠ - mActorData.mFightAttribute[0].mp_save;
+        float cost = -currentSkill.mSkillData.costEnergy + currentSkill.mExtraEffect.mMpCostAdjust - mActorData.mFightAttribute[0].mp_save;
         if (cost > mActorData.GetMp())
         {
             return ;
@@ -3418,7 +3418,7 @@ public abstract class ActorDummy : MonoBehaviour
             m_actorStates[m_formIndex].CanPlayEndingSkill() &&
             BattleSceneManager.GetInstance().IsFighting() &&
             0 < mActorData.GetSkillInfo[m_formIndex][index].mSkillLevel &&
-            mActorData.GetMp() >= -mActorData.GetSkillInfo[m_formIndex][index].mSkillData.costEnergy + mActorData.GetSkillInfo[m_formIndex][index].mExtraEffect.ࢠ - mActorData.mFightAttribute[0].mp_save &&
+            mActorData.GetMp() >= -mActorData.GetSkillInfo[m_formIndex][index].mSkillData.costEnergy + mActorData.GetSkillInfo[m_formIndex][index].mExtraEffect.mMpCostAdjust - mActorData.mFightAttribute[0].mp_save &&
             !buffPool.GetDisableFinnalSkill(index))
         {
             return true;

@@ -142,30 +142,30 @@ public class ExtraEffect
 	public float mUsuallyHurtFactor;
 
 	// 战斗中 (ActorDummy) 读取的其余效果值
-	public float ࢽ;             //命中后改变目标灵蕴
-	public float ࢠ;             //技能灵蕴消耗调整
-	public float ࡤ;             //按目标技能消耗削减目标灵蕴
-	public float ࡣ;             //清除目标增益
-	public float exh;            //按灵蕴治疗目标
-	public float exe;            //每点灵蕴增加伤害
-	public float exd;            //首段附加伤害
-	public float exg;            //大于0时无视减伤
-	public float ewm;            //削减目标灵蕴
-	public float ewn;            //自身回复灵蕴
-	public float ewo;
-	public float ewp;            //吸血
-	public float ewq;            //召唤者回血比例
-	public float ewr;
-	public float ews;            //对宠物额外伤害
-	public float ewt;            //清除场上宠物
-	public float eww;            //检查屏蔽buff
-	public float ࢡ;
-	public int ewv;              //召唤物升级次数
-	public int ࢴ;                //非0时不可闪避
-	public List<int> exa = new List<int>();    //暴击时给目标加的buff
-	public List<int> ࠆ = new List<int>();      //命中后加的buff
-	public List<int> ࡱ = new List<int>();      //对友方目标加的buff
-	public List<int> ࢵ = new List<int>();      //重置目标buff时间
+	public float mTargetMpChange;             //命中后改变目标灵蕴
+	public float mMpCostAdjust;             //技能灵蕴消耗调整
+	public float mTargetCostMpDrain;             //按目标技能消耗削减目标灵蕴
+	public float mClearTargetDebuffs;             //清除目标减益
+	public float mHealByMp;            //按灵蕴治疗目标
+	public float mHurtPerMp;            //每点灵蕴增加伤害
+	public float mFirstHitExtraHurt;            //首段附加伤害
+	public float mIgnoreHurtReduce;            //大于0时无视减伤
+	public float mTargetMpReduce;            //削减目标灵蕴
+	public float mSelfMpRecover;            //自身回复灵蕴
+	public float mBreakTarget;
+	public float mLifeSteal;            //吸血
+	public float mMasterHealFactor;            //召唤者回血比例
+	public float mClearTargetBuffs;
+	public float mPetExtraHurt;            //对宠物额外伤害
+	public float mClearPets;            //清除场上宠物
+	public float mCheckMaskBuff;            //检查屏蔽buff
+	public float mAddEnemyPileHeal;
+	public int mSummonUpgradeCount;              //召唤物升级次数
+	public int mNoDodge;                //非0时不可闪避
+	public List<int> mCritTargetBuffs = new List<int>();    //暴击时给目标加的buff
+	public List<int> mHitBuffs = new List<int>();      //命中后加的buff
+	public List<int> mFriendTargetBuffs = new List<int>();      //对友方目标加的buff
+	public List<int> mResetBuffTimeEffects = new List<int>();      //重置目标buff时间
 	public float maskTimeLeft;
 
 	public ExtraEffect()
