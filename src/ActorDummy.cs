@@ -811,7 +811,7 @@ public abstract class ActorDummy : MonoBehaviour
                 return;
             }
             QinQiongSkill qinQiong = ef.mUserData as QinQiongSkill;
-            target.ChangeHp (qinQiong.ewl, DamageInfoManager.NumberLevel.Normal);
+            target.ChangeHp (qinQiong.healAmount, DamageInfoManager.NumberLevel.Normal);
             target.CreateEffect (qinQiong.effect2);
         }
     }
@@ -1853,12 +1853,12 @@ public abstract class ActorDummy : MonoBehaviour
     }
     
     /// <summary>
-    /// Runs only on the first hit of a skill use; ResetHitCounter sets ࡆ, and ProcessHitEvent
+    /// Runs only on the first hit of a skill use; ResetHitCounter sets mFirstHit, and ProcessHitEvent
     /// clears it.
     /// </summary>
     protected void ProcessFirstHitEffect(SkillInfo skill)
     {
-        if(skill.ࡆ)
+        if(skill.mFirstHit)
         {
             NotifyEquipSkillDelegate(EquipmentSkill.CAST_SKILL, 1.0f);
             if(skill.mSkillData.skillCategory ==1)
@@ -2037,12 +2037,12 @@ public abstract class ActorDummy : MonoBehaviour
                     if(cnt>0)
                     {
                         ChangeMp (skill.mExtraEffect.buffCountEffect.factor * cnt, DamageInfoManager.NumberLevel.Normal);
-                        if (null == skill.mExtraEffect.buffCountEffect.ewg)
+                        if (null == skill.mExtraEffect.buffCountEffect.targetFactors)
                         {
-                            skill.mExtraEffect.buffCountEffect.ewg = new Dictionary<ActorDummy, float> ();
+                            skill.mExtraEffect.buffCountEffect.targetFactors = new Dictionary<ActorDummy, float> ();
                         }
-                        skill.mExtraEffect.buffCountEffect.ewg.Add (target, cnt * skill.mExtraEffect.buffCountEffect.factor_add);
-                        int[] buffs = GHelper.toIntArray (skill.mExtraEffect.buffCountEffect.ࠂ);
+                        skill.mExtraEffect.buffCountEffect.targetFactors.Add (target, cnt * skill.mExtraEffect.buffCountEffect.factor_add);
+                        int[] buffs = GHelper.toIntArray (skill.mExtraEffect.buffCountEffect.mRemoveBuffs);
                         for (int i = 0; i < buffs.Length; i++)
                         {
                             target.buffPool.Remove (buffs [i]);
@@ -2079,7 +2079,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             skill.AddHitCounter(target);
-            skill.ࡆ = false;
+            skill.mFirstHit = false;
         }
         catch (Exception e)
         {
@@ -2113,9 +2113,9 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void ProcessSkillBuffToTarget(SkillInfo skill, ActorDummy target)
     {
-        for (int i = 0, to = skill.exm.Count; i < to; i++)
+        for (int i = 0, to = skill.mBuffIds.Count; i < to; i++)
         {
-            TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.exm[i]) as TableBuff;
+            TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mBuffIds[i]) as TableBuff;
             if (buff.m_BuffType == 0)
             {
                 float numPercent = UnityEngine.Random.Range(0f, 100f);
@@ -2150,9 +2150,9 @@ public abstract class ActorDummy : MonoBehaviour
 
     protected void ProcessSkillBuff(SkillInfo skill)
     {
-        for(int i = 0, to = skill.exm.Count; i< to; i++)
+        for(int i = 0, to = skill.mBuffIds.Count; i< to; i++)
         {
-            TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.exm[i]) as TableBuff;
+            TableBuff buff = TableManager.GetInstance().GetDataByKey(typeof(TableBuff), skill.mBuffIds[i]) as TableBuff;
             ProcessSkillBuff (buff, skill);
         }
     }
@@ -2335,18 +2335,18 @@ public abstract class ActorDummy : MonoBehaviour
             // 伤害技能系数
             orgDam = orgDam * extraSkillRate * 0.01f;
 
-            // Hit index for this target. It selects the per-hit percent from ࢰ, so the damage
+            // Hit index for this target. It selects the per-hit percent from mHitPercents, so the damage
             // curve is spread across the skill's hits.
             int hitCnt = skill.GetHitCounter(target, this);
-            if (hitCnt >= skill.ࢰ.Count)
+            if (hitCnt >= skill.mHitPercents.Count)
             {
-                LogManager.GetInstance().LogError(name + " skill_" + mCurSkillIndex + " 打击段数错误.(id = " + skill.GetSkillId() + ") 当前为:" + hitCnt + "总共为:" + skill.ࢰ.Count, LogManager.ModuleFilter.Battle, this);
+                LogManager.GetInstance().LogError(name + " skill_" + mCurSkillIndex + " 打击段数错误.(id = " + skill.GetSkillId() + ") 当前为:" + hitCnt + "总共为:" + skill.mHitPercents.Count, LogManager.ModuleFilter.Battle, this);
                 orgDam = 0;
             }
             else
             {
                 // Example: 1000 damage with a 30% slot gives 300.
-                orgDam = orgDam * skill.ࢰ[hitCnt] * 0.01f;
+                orgDam = orgDam * skill.mHitPercents[hitCnt] * 0.01f;
             }
 
             // 计算伤害加成
@@ -2393,16 +2393,16 @@ public abstract class ActorDummy : MonoBehaviour
             }
             if (skill.mExtraEffect.chengYaoJinskill != null)
             {
-                if ( skill.mExtraEffect.chengYaoJinskill.ewj != 0)
+                if ( skill.mExtraEffect.chengYaoJinskill.stackCount != 0)
                 {
-                    orgDam *= skill.mExtraEffect.chengYaoJinskill.boost * skill.mExtraEffect.chengYaoJinskill.ewj;
+                    orgDam *= skill.mExtraEffect.chengYaoJinskill.boost * skill.mExtraEffect.chengYaoJinskill.stackCount;
                 }
             }
             if(null != skill.mExtraEffect.buffCountEffect)
             {
-                if( null != skill.mExtraEffect.buffCountEffect.ewg && skill.mExtraEffect.buffCountEffect.ewg.ContainsKey(target))
+                if( null != skill.mExtraEffect.buffCountEffect.targetFactors && skill.mExtraEffect.buffCountEffect.targetFactors.ContainsKey(target))
                 {
-                    orgDam += orgDam * skill.mExtraEffect.buffCountEffect.ewg [target];
+                    orgDam += orgDam * skill.mExtraEffect.buffCountEffect.targetFactors [target];
                 }
             }
             if (hitCnt == 0 && skill.mExtraEffect.mFirstHitExtraHurt > 0)
@@ -2507,13 +2507,13 @@ public abstract class ActorDummy : MonoBehaviour
                         // The stack counter grows on each successful roll; the buff applies once
                         // the count reaches ewh, and the head marker clears on the skill's last
                         // hit.
-                        if (++skill.mExtraEffect.chengYaoJinskill.ewj >= skill.mExtraEffect.chengYaoJinskill.level)
+                        if (++skill.mExtraEffect.chengYaoJinskill.stackCount >= skill.mExtraEffect.chengYaoJinskill.level)
                         {
                             target.buffPool.AddBuff(skill.mExtraEffect.chengYaoJinskill.buff, this, currentSkill);
                         }
-                        target.headInfo.addBuff (skill.mExtraEffect.chengYaoJinskill.icon , skill.mExtraEffect.chengYaoJinskill.icon, skill.mExtraEffect.chengYaoJinskill.ewj);
+                        target.headInfo.addBuff (skill.mExtraEffect.chengYaoJinskill.icon , skill.mExtraEffect.chengYaoJinskill.icon, skill.mExtraEffect.chengYaoJinskill.stackCount);
                     }
-                    if( hitCnt+1 == skill.ࢰ.Count)
+                    if( hitCnt+1 == skill.mHitPercents.Count)
                     {
                         target.headInfo.removeBuff (skill.mExtraEffect.chengYaoJinskill.icon);
                     }
@@ -2540,7 +2540,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 NotifyEquipSkillDelegate(EquipmentSkill.DEAL_DAMAGE, 1.0f);
 
-                if(hitCnt+1 == skill.ࢰ.Count && (this).GetType() == typeof(PetDummy))
+                if(hitCnt+1 == skill.mHitPercents.Count && (this).GetType() == typeof(PetDummy))
                 {
                     BeheadSystem.GetInstance().CheckLastGodSwordAttack();
                 }
@@ -2573,11 +2573,11 @@ public abstract class ActorDummy : MonoBehaviour
                 target.BeBreak();
                 skill.mExtraEffect.TriggerEffect(this, 5);
             }
-            else if (skill.mSkillData.skillCategory == 3 && hitCnt < skill.ࢰ.Count)
+            else if (skill.mSkillData.skillCategory == 3 && hitCnt < skill.mHitPercents.Count)
             {
                 // Undoes the per-hit percent to get the full single-hit value; more than 8% of max
                 // HP knocks the target back.
-                float singleDamage = orgDam / skill.ࢰ[hitCnt] * 100;
+                float singleDamage = orgDam / skill.mHitPercents[hitCnt] * 100;
                 float yawDamage = singleDamage/(float)target.actorData.mFightAttribute[0].hp ;
                 if (yawDamage > 0.08f)
                 {
@@ -2686,7 +2686,7 @@ public abstract class ActorDummy : MonoBehaviour
                     {
                         // Stored on the effect data so OnQinQiongCallback can apply the heal when
                         // the effect arrives.
-                        skill.mExtraEffect.qinqiongSkill.ewl = orgDam * skill.mExtraEffect.qinqiongSkill.value * temp[0].actorData.GetActorHealed();
+                        skill.mExtraEffect.qinqiongSkill.healAmount = orgDam * skill.mExtraEffect.qinqiongSkill.value * temp[0].actorData.GetActorHealed();
                         Effect ef = EffectManager.mtp.play (skill.mExtraEffect.qinqiongSkill.effect, target.dummyObject, temp[0].dummyObject, OnQinQiongCallback, skill.mExtraEffect.qinqiongSkill);
                         if (null != ef)
                         {
@@ -2779,7 +2779,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void ProcessSummonEffect(SkillInfo skill, bool upgrade)
     {
-        if (skill.ࡆ == false)
+        if (skill.mFirstHit == false)
         {
             return;
         }
@@ -2928,7 +2928,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected  bool ProcessTransformEffect(SkillInfo skill)
     {
-        if (skill.ࡆ == false)
+        if (skill.mFirstHit == false)
         {
             return false;
         }
@@ -3665,7 +3665,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void ResetHitCounter(SkillInfo skill)
     {
-        skill.ࡆ = true;
+        skill.mFirstHit = true;
         skill.hitCounter.Clear();
         skill.missCounter.Clear();
     }

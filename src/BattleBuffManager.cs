@@ -93,9 +93,9 @@ public class BattleBuffManager
                 {
                     if (list2[j].mSkillData.SkillType == 4 && list2[j].mSkillData.skillCategory == 5)
                     {
-                        for (int k = 0; k < list2[j].exm.Count; k++)
+                        for (int k = 0; k < list2[j].mBuffIds.Count; k++)
                         {
-                            int key = list2[j].exm[k];
+                            int key = list2[j].mBuffIds[k];
                             ElviTix.TableUtility.TableBuff dataByKey = (ElviTix.TableUtility.TableBuff)ElviTix.TableUtility.TableManager.GetInstance().GetDataByKey(typeof(ElviTix.TableUtility.TableBuff), key);
                             if (dataByKey.m_BuffType == 7 || dataByKey.m_BuffType == 8 || dataByKey.m_BuffType == 38)
                             {

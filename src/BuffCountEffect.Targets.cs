@@ -4,5 +4,5 @@ using System.Collections.Generic;
 public partial class BuffCountEffect
 {
 	/// <summary>Per-target damage bonus: the counted buffs times factor_add, filled on a hit and read on the next hits.</summary>
-	public Dictionary<ActorDummy, float> ewg;
+	public Dictionary<ActorDummy, float> targetFactors;
 }

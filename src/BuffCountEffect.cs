@@ -17,7 +17,7 @@ public partial class BuffCountEffect : IEquatable<BuffCountEffect>
 	public float factor_add;
 	// The same values under the names the hit code reads: the buff id, its type and the factor.
 	/// <summary>Buffs (ids, comma-separated) removed from a target once counted: the counted buff.</summary>
-	public string ࠂ { get { return id.ToString(); } }
+	public string mRemoveBuffs { get { return id.ToString(); } }
 	public int mBuffType { get { return type; } }
 	public int mKeyWord { get { return id; } }
 	public float mFactor { get { return factor; } }

@@ -16,8 +16,8 @@ public class ChengYaoJinSkill: IEquatable<ChengYaoJinSkill>
 	public int level;//属性低于对方的级别
 	public int buff;//添加buff
 	public int para;
-	public int ewj;//已叠加的层数
-	public int mEffectTimes { get { return ewj; } set { ewj = value; } }
+	public int stackCount;//已叠加的层数
+	public int mEffectTimes { get { return stackCount; } set { stackCount = value; } }
 
 	public ChengYaoJinSkill(JObject jsonAttrList)
 	{

@@ -15,7 +15,7 @@ public class QinQiongSkill : IEquatable<QinQiongSkill>
 	public float value;
 	public int effect2;
 	public float effect2_value;
-	public float ewl;//本次命中算出的治疗量
+	public float healAmount;//本次命中算出的治疗量
 	public QinQiongSkill(JObject jsonAttrList)
 	{
 		effect = int.Parse(jsonAttrList["effect"].ToString());

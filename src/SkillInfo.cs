@@ -37,10 +37,10 @@ public class SkillInfo
 	public int sHp { get { return mSkillLevel; } }
 	public List<int> mHitRanges = new List<int>();  //伤害目标判断的格子规则或技能命中率.
 	public List<int> mReqCittas = new List<int>();  //需要什么心法.
-	public List<int> ࢰ = new List<int>();  //每段打击的伤害百分比.
-	public List<int> exm = new List<int>();  //技能附带的buff.
-	public List<int> buffData { get { return exm; } }
-	public bool ࡆ = true;  //本次使用是否还未命中过 (首次命中效果).
+	public List<int> mHitPercents = new List<int>();  //每段打击的伤害百分比.
+	public List<int> mBuffIds = new List<int>();  //技能附带的buff.
+	public List<int> buffData { get { return mBuffIds; } }
+	public bool mFirstHit = true;  //本次使用是否还未命中过 (首次命中效果).
 
 	public ExtraEffect mExtraEffect = new ExtraEffect();  //技能拥有的额外效果.
 	public ExtraEffect _Skill { get { return mExtraEffect; } }
@@ -110,16 +110,16 @@ public class SkillInfo
 		if (mEffectType != null)
 		{
 			mEffectData = TableManager.GetInstance().GetDataByKey(mEffectType, mSkillData.mSkillTypeID);
-			// A damage skill hits once at full damage: ProcessHurtEffect reads ࢰ[hit] as the
+			// A damage skill hits once at full damage: ProcessHurtEffect reads mHitPercents[hit] as the
 			// percent of that hit.
 			if (mEffectData is SkillHurt)
 			{
-				ࢰ.Add(100);
+				mHitPercents.Add(100);
 			}
 		}
 		if (mSkillData.BuffId != 0)
 		{
-			exm.Add(mSkillData.BuffId);
+			mBuffIds.Add(mSkillData.BuffId);
 		}
 
 		AddExtraEffect(mSkillData.mOwnerEffect);
