@@ -151,8 +151,8 @@ public class AIExtraEffect : MonoBehaviour
     {  
         ///复位重生。
         mtarget.InitPassivitySkillBuffs();
-        BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().mng);
-        BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().ࣆ);
+        BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().HeroBuffs);
+        BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().MonsterBuffs);
         mtarget.headInfo.show(false);
         // Restores a fraction of the value at index 0 of ࡗ. With rbPercent 0.3, that is 30% of
         // aqd.
@@ -232,8 +232,8 @@ public class AIExtraEffect : MonoBehaviour
             }
             //战斗buff。
             summon.InitPassivitySkillBuffs();
-            BattleBuffManager.GetInstance().AddBattleBuff(summon, BattleBuffManager.GetInstance().ࣆ);
-            BattleBuffManager.GetInstance().AddBattleBuff(summon, BattleBuffManager.GetInstance().mng);
+            BattleBuffManager.GetInstance().AddBattleBuff(summon, BattleBuffManager.GetInstance().MonsterBuffs);
+            BattleBuffManager.GetInstance().AddBattleBuff(summon, BattleBuffManager.GetInstance().HeroBuffs);
             //设置其位置。
             Transform round = BattleSceneManager.GetInstance().GetFightRoundTrans();
             // A summon with the same ࣂ as its owner takes the owner's aqj. Otherwise the offset is

@@ -2519,9 +2519,9 @@ public abstract class ActorDummy : MonoBehaviour
                     }
                 }
 
-                if (m_buffPool.HasBuff (BuffPool.ࡢ) && mCurSkillIndex != SkillManager.bca)
+                if (m_buffPool.HasBuff (BuffPool.PeakDamageBuff) && mCurSkillIndex != SkillManager.bca)
                 {
-                    Buff bf1 = m_buffPool.GetFirstBuff (BuffPool.ࡢ);
+                    Buff bf1 = m_buffPool.GetFirstBuff (BuffPool.PeakDamageBuff);
                     // Adds the buff when one hit exceeds ࢅ percent of max HP, except for the
                     // ending skill.
                     if (orgDam / (float)target.actorData.mFightAttribute[0].hp > bf1.m_Info.iParamA / 100f)
@@ -2897,8 +2897,8 @@ public abstract class ActorDummy : MonoBehaviour
 
                 sumDummy.dummyObject.transform.rotation = dummyObject.transform.rotation;
                 sumDummy.InitHpMpInfo ();
-                BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().ࣆ);
-                BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().mng);
+                BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().MonsterBuffs);
+                BattleBuffManager.GetInstance().AddBattleBuff(sumDummy, BattleBuffManager.GetInstance().HeroBuffs);
 
                 if (null != summon.passiveBuffs && !summon.passiveBuffs.Equals("0"))
                 {
@@ -3824,8 +3824,8 @@ public abstract class ActorDummy : MonoBehaviour
         ࢹ = false;
         ࢣ = 0.0f;
         InitPassivitySkillBuffs();
-        BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().mng);
-        BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().ࣆ);
+        BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().HeroBuffs);
+        BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().MonsterBuffs);
         if (0 != rebornBuffId)
         {
             m_buffPool.AddBuff (rebornBuffId, this);

@@ -24,7 +24,7 @@ public class BattleBuffManager
         return BattleBuffManager.instance;
     }
 
-    public List<BattleBuff> mng
+    public List<BattleBuff> HeroBuffs
     {
         get
         {
@@ -32,7 +32,7 @@ public class BattleBuffManager
         }
     }
 
-    public List<BattleBuff> ࣆ
+    public List<BattleBuff> MonsterBuffs
     {
         get
         {
@@ -47,7 +47,7 @@ public class BattleBuffManager
     {
         m_battleBuffs.Clear();
         // The list is replaced by a fresh one here, so the Clear above only empties the old list,
-        // and any reference taken earlier from mng keeps the old contents.
+        // and any reference taken earlier from HeroBuffs keeps the old contents.
         m_battleBuffs = this.ParsePassivitySkill(HeroManager.GetInstance().heroList);
         ElviTix.TableUtility.DungeonSchedule dataByKey = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.DungeonSchedule>((int)DataManager.Instance.fbData.curDungeonId);
         // Dungeon buffs come from a comma-style id list in the schedule row; a missing row or
@@ -69,7 +69,7 @@ public class BattleBuffManager
     public void InitMonsterBuff()
     {
         m_battleMonsterBuffs.Clear();
-        // The list is replaced rather than refilled, so references taken earlier from ࣆ keep the
+        // The list is replaced rather than refilled, so references taken earlier from MonsterBuffs keep the
         // old contents.
         m_battleMonsterBuffs = this.ParsePassivitySkill(MonsterManager.GetInstance().m_MonsterList);
     }
@@ -150,42 +150,42 @@ public class BattleBuffManager
         bool flag = target.IsMonster();
         for (int i = 0; i < buffs.Count; i++)
         {
-            if (buffs[i].ࢠ.m_BuffType == 7)
+            if (buffs[i].tableBuff.m_BuffType == 7)
             {
                 if (buffs[i].rg == null)
                 {
-                    target.buffPool.AddBuff(buffs[i].ࢠ, target, null);
+                    target.buffPool.AddBuff(buffs[i].tableBuff, target, null);
                 }
                 else
                 {
                     if (flag == buffs[i].rg.IsMonster())
                     {
-                        target.buffPool.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
+                        target.buffPool.AddBuff(buffs[i].tableBuff, buffs[i].rg, null);
                     }
                 }
             }
-            else if (buffs[i].ࢠ.m_BuffType == 8)
+            else if (buffs[i].tableBuff.m_BuffType == 8)
             {
                 if (buffs[i].rg == null)
                 {
-                    target.buffPool.AddBuff(buffs[i].ࢠ, target, null);
+                    target.buffPool.AddBuff(buffs[i].tableBuff, target, null);
                 }
                 else if (flag != buffs[i].rg.IsMonster())
                 {
-                    target.buffPool.AddBuff(buffs[i].ࢠ, buffs[i].rg, null);
+                    target.buffPool.AddBuff(buffs[i].tableBuff, buffs[i].rg, null);
                 }
             }
-            else if (buffs[i].ࢠ.m_BuffType == 38)
+            else if (buffs[i].tableBuff.m_BuffType == 38)
             {
                 // A null owner reaches any pet, with the target itself as source.
                 if (target.actorData.IsType(ActorType.Pet) && (buffs[i].rg == null || flag == buffs[i].rg.IsMonster()))
                 {
-                    target.buffPool.AddBuff(buffs[i].ࢠ, buffs[i].rg ?? target, null);
+                    target.buffPool.AddBuff(buffs[i].tableBuff, buffs[i].rg ?? target, null);
                 }
             }
-            else if (buffs[i].ࢠ.m_BuffType == -2 && target.actorData.mnHeroID == buffs[i].ࢠ.m_HeroTableID)
+            else if (buffs[i].tableBuff.m_BuffType == -2 && target.actorData.mnHeroID == buffs[i].tableBuff.m_HeroTableID)
             {
-                target.buffPool.AddBuff(buffs[i].ࢠ, target, null);
+                target.buffPool.AddBuff(buffs[i].tableBuff, target, null);
             }
         }
     }

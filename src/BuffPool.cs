@@ -25,7 +25,7 @@ public class BuffPool : MonoBehaviour
 	private Dictionary<int, List<Buff>> m_buffDic = new Dictionary<int, List<Buff>>();
 
 	public static int bufftotal = 78;
-	public const int ࡢ = 72;   // 峰值伤害Buff
+	public const int PeakDamageBuff = 72;   // 峰值伤害Buff
 
 	#region 属性访问器
 	public ActorDummy oOwner
