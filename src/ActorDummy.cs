@@ -652,7 +652,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             // Stop every effect first and clear the list once, instead of removing entries while
             // iterating.
-            EffectManager.mtp.stop(m_effects[i]);
+            EffectManager.Instance.stop(m_effects[i]);
         }
         m_effects.Clear();
     }
@@ -661,7 +661,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (null != ef)
         {
-            EffectManager.mtp.stop(ef);
+            EffectManager.Instance.stop(ef);
             m_effects.Remove (ef);
         }
     }
@@ -741,11 +741,11 @@ public abstract class ActorDummy : MonoBehaviour
         if (SkillManager.IsAOESkill(skillinfo))
         {
             Vector3 centerPos = BattleSceneManager.GetInstance().GetCenterPos(skillinfo.hitTargets);
-            AddEffect(EffectManager.mtp.play(id, dummyObject, centerPos,  OnEffectCallBack, skillinfo));
+            AddEffect(EffectManager.Instance.play(id, dummyObject, centerPos,  OnEffectCallBack, skillinfo));
         }
         else
         {
-            AddEffect(EffectManager.mtp.play(id, dummyObject, skillinfo.hitTargets, OnEffectCallBack, skillinfo));
+            AddEffect(EffectManager.Instance.play(id, dummyObject, skillinfo.hitTargets, OnEffectCallBack, skillinfo));
         }
     }
 
@@ -753,7 +753,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (id != 0)
         {
-            AddEffect (EffectManager.mtp.play (id, dummyObject, this.currentSkill.hitTargets, OnEffectCallBack, this.currentSkill));
+            AddEffect (EffectManager.Instance.play (id, dummyObject, this.currentSkill.hitTargets, OnEffectCallBack, this.currentSkill));
         }
     }
     
@@ -761,7 +761,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (id != 0)
         {
-            AddEffect (EffectManager.mtp.play (id, dummyObject, dummyObject , OnEffectCallBack, currentSkill));
+            AddEffect (EffectManager.Instance.play (id, dummyObject, dummyObject , OnEffectCallBack, currentSkill));
         }
     }
 
@@ -772,7 +772,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (id != 0 && target != null)
         {
-            Effect ef = EffectManager.mtp.play (id, dummyObject, target.dummyObject, OnEffectCallBack, currentSkill);
+            Effect ef = EffectManager.Instance.play (id, dummyObject, target.dummyObject, OnEffectCallBack, currentSkill);
             target.AddEffect (ef);
             if (ef.mTableEffect.m_CategoryType == 6)
             {
@@ -786,7 +786,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (id != 0)
         {
             Transform gameEntity = transform.GetChild(0);
-            AddEffect(EffectManager.mtp.play(id, gameEntity.gameObject, gameEntity.gameObject, (int)point, OnEffectCallBack, null));
+            AddEffect(EffectManager.Instance.play(id, gameEntity.gameObject, gameEntity.gameObject, (int)point, OnEffectCallBack, null));
         }
     }
 
@@ -1410,7 +1410,7 @@ public abstract class ActorDummy : MonoBehaviour
             if (num > 0)
             {
                 // Floating numbers round up: 12.1 shows as 13.
-                DamageInfoManager.muf.showDamage(
+                DamageInfoManager.Instance.showDamage(
                     GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Heal,
                     Mathf.CeilToInt(num)
                 );
@@ -1418,14 +1418,14 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 if (behit == 0)
                 {
-                    DamageInfoManager.muf.showDamage(
+                    DamageInfoManager.Instance.showDamage(
                         GHelper.getSubGameObjectByPath (dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Normal,
                         Mathf.CeilToInt (-num)
                     );
                 }
                 else
                 {
-                    DamageInfoManager.muf.showDamage(
+                    DamageInfoManager.Instance.showDamage(
                         GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.TransNormal,
                         Mathf.CeilToInt(-num)
                     );
@@ -1436,7 +1436,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if (num > 0)
             {
-                DamageInfoManager.muf.showDamage(
+                DamageInfoManager.Instance.showDamage(
                     GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.CriHeal,
                     Mathf.CeilToInt(num)
                 );
@@ -1444,14 +1444,14 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 if (behit == 0)
                 {
-                    DamageInfoManager.muf.showDamage(
+                    DamageInfoManager.Instance.showDamage(
                         GHelper.getSubGameObjectByPath (dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Cri,
                         Mathf.CeilToInt (-num)
                     );
                 }
                 else
                 {
-                    DamageInfoManager.muf.showDamage(
+                    DamageInfoManager.Instance.showDamage(
                         GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.TransCri,
                         Mathf.CeilToInt(-num)
                     );
@@ -1535,13 +1535,13 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if (num > 0)
             {
-                DamageInfoManager.muf.showDamage(
+                DamageInfoManager.Instance.showDamage(
                     GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.NormalHuiLan,
                     (int)num
                 );
             } else
             {
-                DamageInfoManager.muf.showDamage(
+                DamageInfoManager.Instance.showDamage(
                     GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.NormalShaoLan,
                     (int)num
                 );
@@ -1551,13 +1551,13 @@ public abstract class ActorDummy : MonoBehaviour
         {
             if (num > 0)
             {
-                DamageInfoManager.muf.showDamage(
+                DamageInfoManager.Instance.showDamage(
                     GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiHuiLan,
                     (int)num
                 );
             } else
             {
-                DamageInfoManager.muf.showDamage(
+                DamageInfoManager.Instance.showDamage(
                     GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.BaoJiShaoLan,
                     (int)num
                 );
@@ -2267,7 +2267,7 @@ public abstract class ActorDummy : MonoBehaviour
 
                 NotifyEquipSkillDelegate(EquipmentSkill.ATTACK, 1.0f);
                 target.NotifyEquipSkillDelegate(EquipmentSkill.BE_ATTACKED, 1.0f);
-                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Miss, 0);
+                DamageInfoManager.Instance.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Miss, 0);
                 return;
             }
         }
@@ -2372,7 +2372,7 @@ public abstract class ActorDummy : MonoBehaviour
             if (dfCri < defend)
             {
                 target.NotifyEquipSkillDelegate(EquipmentSkill.TARGET_PARRY, 1.0f);
-                DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform, 
+                DamageInfoManager.Instance.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform, 
                     DamageInfoManager.TypeID.Parry, 0);
                 target.CreateEffect(601040);
                 orgDam -= UnityEngine.Random.Range(0.98f, 1.0f) * (float)target.actorData.mFightAttribute[0].parry_number;
@@ -2448,15 +2448,15 @@ public abstract class ActorDummy : MonoBehaviour
                     switch (mark)
                     {
                         case 0:
-                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
+                            DamageInfoManager.Instance.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
                                     DamageInfoManager.TypeID.MianShang, 0);
                             break;
                         case 1:
-                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
+                            DamageInfoManager.Instance.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
                                     DamageInfoManager.TypeID.WuGongMianYi, 0);
                             break;
                         case 2:
-                            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
+                            DamageInfoManager.Instance.showDamage(GHelper.getSubGameObjectByPath(target.dummyObject, HeadBonePath).transform,
                                     DamageInfoManager.TypeID.LingGongMianYi, 0);
                             break;
                     }
@@ -2687,7 +2687,7 @@ public abstract class ActorDummy : MonoBehaviour
                         // Stored on the effect data so OnQinQiongCallback can apply the heal when
                         // the effect arrives.
                         skill.mExtraEffect.qinqiongSkill.healAmount = orgDam * skill.mExtraEffect.qinqiongSkill.value * temp[0].actorData.GetActorHealed();
-                        Effect ef = EffectManager.mtp.play (skill.mExtraEffect.qinqiongSkill.effect, target.dummyObject, temp[0].dummyObject, OnQinQiongCallback, skill.mExtraEffect.qinqiongSkill);
+                        Effect ef = EffectManager.Instance.play (skill.mExtraEffect.qinqiongSkill.effect, target.dummyObject, temp[0].dummyObject, OnQinQiongCallback, skill.mExtraEffect.qinqiongSkill);
                         if (null != ef)
                         {
                             target.AddEffect (ef);
@@ -2905,7 +2905,7 @@ public abstract class ActorDummy : MonoBehaviour
                     sumDummy.InitPassivitySkillBuffs (summon.passiveBuffs);
                 }
 
-                EffectManager.mtp.play (summon.appearEffect, sumDummy.dummyObject, sumDummy.currentSkill.hitTargets, null, null );
+                EffectManager.Instance.play (summon.appearEffect, sumDummy.dummyObject, sumDummy.currentSkill.hitTargets, null, null );
 
                 sumDummy.ࠄ = summon.ࡏ;
                 sumDummy.m_master = this;
@@ -3470,7 +3470,7 @@ public abstract class ActorDummy : MonoBehaviour
         ChangeHp(healHp, level);
         if (healHp == 0 && mActorData.GetActorHealed() == 0)
         {
-            DamageInfoManager.muf.showDamage(GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Heal, 0);
+            DamageInfoManager.Instance.showDamage(GHelper.getSubGameObjectByPath(dummyObject, HeadBonePath).transform, DamageInfoManager.TypeID.Heal, 0);
         }
     }
 

@@ -83,15 +83,15 @@ public class BiographyRandomShow : MonoBehaviour {
                     {
                         if (data.grade == 5)
                         {
-                            effect = EffectManager.mtp.play(1298, null, m_NewSkill[i].m_Label.gameObject);
+                            effect = EffectManager.Instance.play(1298, null, m_NewSkill[i].m_Label.gameObject);
                         }
                         else if (data.grade >= 2 && data.grade <= 4)
                         {
-                            effect = EffectManager.mtp.play(1297, null, m_NewSkill[i].m_Label.gameObject);
+                            effect = EffectManager.Instance.play(1297, null, m_NewSkill[i].m_Label.gameObject);
                         }
                         else if (data.grade == 9999)
                         {
-                            effect = EffectManager.mtp.play(1312, null, m_NewSkill[i].m_Label.gameObject);
+                            effect = EffectManager.Instance.play(1312, null, m_NewSkill[i].m_Label.gameObject);
                         }
                     }
                 }

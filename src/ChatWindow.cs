@@ -201,7 +201,7 @@ public class ChatWindow : WindowActor
 			if (!mResumed)
 			{
 				onDataChange((int)ChatData.Message.Msg.eMsgMyCD);
-				EffectManager.mtp.play(1092, null, m_energySd.foregroundWidget.gameObject);
+				EffectManager.Instance.play(1092, null, m_energySd.foregroundWidget.gameObject);
 				mChatData.onChange += onDataChange;
 				mChat.switchChat(mChatType, mContacterId);
 				mResumed = true;

@@ -93,7 +93,7 @@ public class ComplateTips : TipView
 
             if (m_EffectId != 0 && m_Effect == null)
             {
-                m_Effect = EffectManager.mtp.play(m_EffectId, null, this.gameObject, null, null);
+                m_Effect = EffectManager.Instance.play(m_EffectId, null, this.gameObject, null, null);
             }
         }
         else

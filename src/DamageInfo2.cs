@@ -28,7 +28,7 @@ public class DamageInfo2 : MonoBehaviour
 
     void recycle()
     {
-        DamageInfoManager.muf.recycle(this);
+        DamageInfoManager.Instance.recycle(this);
     }
 
     void Update()

@@ -58,11 +58,10 @@ public class DamageInfoManager
     List<DamageInfo2> items = new List<DamageInfo2>();
 
     // The manager under the names other callers use.
-    public static DamageInfoManager GetInstance() { return muf; }
-    public static DamageInfoManager Instance { get { return muf; } }
-    public static DamageInfoManager instance { get { return muf; } }
+    public static DamageInfoManager GetInstance() { return Instance; }
+    public static DamageInfoManager instance { get { return Instance; } }
     static private DamageInfoManager s_i = null;
-    static public DamageInfoManager muf
+    static public DamageInfoManager Instance
     {
         get
         {

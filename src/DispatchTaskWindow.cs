@@ -736,7 +736,7 @@ public class DispatchTaskWindow : WindowActor
         // heroes never triggers it.
         if (baseSuccessRate > curAllRate && dispatchMissionInfo.state != 1)
         {
-            Effect mRateEffect = EffectManager.mtp.play(1290, null, allRate.gameObject, null);
+            Effect mRateEffect = EffectManager.Instance.play(1290, null, allRate.gameObject, null);
         }
         curAllRate = baseSuccessRate;
         #endregion
@@ -752,7 +752,7 @@ public class DispatchTaskWindow : WindowActor
             // Effect plays only when this reward's bonus went up compared with the last update.
             if (DispatchManager.NumAddCount(MissionHeroInfos, mAward[i]) > curAwardAdd[i] && dispatchMissionInfo.state != 1)
             {
-                Effect oSuccessEff = EffectManager.mtp.play(1290, null, awardTran[i].gameObject, null);
+                Effect oSuccessEff = EffectManager.Instance.play(1290, null, awardTran[i].gameObject, null);
             }
 
             // Bonus is a fraction added to 1 and rounded up; a count of 10 with a 0.25 bonus shows

@@ -88,7 +88,7 @@ public class EffectManager
     /// Created lazily on first access; init still has to be called separately before any effect is
     /// played.
     /// </summary>
-    public static EffectManager mtp
+    public static EffectManager Instance
     {
         get
         {
@@ -102,20 +102,19 @@ public class EffectManager
 
 
     // The manager under the names other callers use.
-    public static EffectManager GetInstance() { return mtp; }
-    public static EffectManager GetIntance() { return mtp; }
-    public static EffectManager Instance { get { return mtp; } }
-    public static EffectManager Instance_ { get { return mtp; } }
-    public static EffectManager Newbee { get { return mtp; } }
-    public static EffectManager Singleton { get { return mtp; } }
-    public static EffectManager _instance { get { return mtp; } }
-    public static EffectManager getInstance() { return mtp; }
-    public static EffectManager inst { get { return mtp; } }
-    public static EffectManager instance { get { return mtp; } }
-    public static EffectManager mInstance { get { return mtp; } }
-    public static EffectManager managerEffect { get { return mtp; } }
-    public static EffectManager plat { get { return mtp; } }
-    public static EffectManager sInstance { get { return mtp; } }
+    public static EffectManager GetInstance() { return Instance; }
+    public static EffectManager GetIntance() { return Instance; }
+    public static EffectManager Instance_ { get { return Instance; } }
+    public static EffectManager Newbee { get { return Instance; } }
+    public static EffectManager Singleton { get { return Instance; } }
+    public static EffectManager _instance { get { return Instance; } }
+    public static EffectManager getInstance() { return Instance; }
+    public static EffectManager inst { get { return Instance; } }
+    public static EffectManager instance { get { return Instance; } }
+    public static EffectManager mInstance { get { return Instance; } }
+    public static EffectManager managerEffect { get { return Instance; } }
+    public static EffectManager plat { get { return Instance; } }
+    public static EffectManager sInstance { get { return Instance; } }
 
     public EffectManager()
     {
@@ -269,7 +268,7 @@ public class EffectManager
             return null;
         }
 
-        Effect[] efs = EffectManager.mtp.allocEffect(size);
+        Effect[] efs = EffectManager.Instance.allocEffect(size);
         for (int i = 0; i < size; ++i)
         {
             efs[i].m_config = data;
@@ -317,7 +316,7 @@ public class EffectManager
             efs[i].m_mountOffsetScale = new Vector3(data.MounLocaScale[0], data.MounLocaScale[1], data.MounLocaScale[2]);
         }
         
-        EffectManager.mtp.play(efs);
+        EffectManager.Instance.play(efs);
         return efs;
     }
 
@@ -342,7 +341,7 @@ public class EffectManager
             return null;
         }
 
-        Effect[] efs = EffectManager.mtp.allocEffect(size);
+        Effect[] efs = EffectManager.Instance.allocEffect(size);
         for (int i = 0; i < size; ++i)
         {
             efs[i].m_config = data;
@@ -388,7 +387,7 @@ public class EffectManager
             efs[i].m_mountOffsetScale = new Vector3(data.MounLocaScale[0], data.MounLocaScale[1], data.MounLocaScale[2]);
         }
 
-        EffectManager.mtp.play(efs);
+        EffectManager.Instance.play(efs);
         return efs;
     }
 
@@ -413,7 +412,7 @@ public class EffectManager
             return null;
         }
 
-        Effect[] efs = EffectManager.mtp.allocEffect(size);
+        Effect[] efs = EffectManager.Instance.allocEffect(size);
         for (int i = 0; i < size; ++i)
         {
             efs[i].m_config = data;
@@ -457,7 +456,7 @@ public class EffectManager
             efs[i].m_mountOffsetScale = Vector3.one;
         }
 
-        EffectManager.mtp.play(efs);
+        EffectManager.Instance.play(efs);
         return efs;
     }
 
@@ -514,7 +513,7 @@ public class EffectManager
             return null;
         }
 
-        Effect[] efs = EffectManager.mtp.allocEffect(size);
+        Effect[] efs = EffectManager.Instance.allocEffect(size);
         for (int i = 0; i < size; ++i)
         {
             efs[i].m_config = data;
@@ -539,7 +538,7 @@ public class EffectManager
             efs[i].m_mountOffsetScale = new Vector3(data.MounLocaScale[0], data.MounLocaScale[1], data.MounLocaScale[2]);
         }
 
-        EffectManager.mtp.play(efs);
+        EffectManager.Instance.play(efs);
         return efs;
     }
 
@@ -556,7 +555,7 @@ public class EffectManager
         FxController fx = m_poolFx.get(ef.m_resId);
         if (null != fx)
         {
-            fx.mtq = ef;
+            fx.mPlayingEffect = ef;
             fx.play();
             return;
         }
@@ -605,7 +604,7 @@ public class EffectManager
                     return;
                 }
         }
-        fx.mtq = ef;
+        fx.mPlayingEffect = ef;
         fx.play();
     }
 
@@ -616,13 +615,13 @@ public class EffectManager
     /// </summary>
     public void onPlayFinish(FxController fx, bool bDestroy)
     {
-        m_listPlayingEffect.Remove(fx.mtq);
+        m_listPlayingEffect.Remove(fx.mPlayingEffect);
 
         if (!bDestroy)
         {
             // With m_isShareFxController at 0 the controller is destroyed, and its OnDestroy then
             // runs this method again to release the effect.
-            if (fx.mtq.m_isShareFxController == 0)
+            if (fx.mPlayingEffect.m_isShareFxController == 0)
             {
                 GameObject.Destroy(fx.gameObject);
                 return;
@@ -631,14 +630,14 @@ public class EffectManager
             {
                 // Shared controllers are parked under the scene node, even UI ones, until
                 // createEffect takes them again.
-                m_poolFx.add(fx.mtq.m_resId, fx);
+                m_poolFx.add(fx.mPlayingEffect.m_resId, fx);
                 fx.transform.parent = m_scenePoolNode;
             }
         }
-        if (null != fx.mtq)
+        if (null != fx.mPlayingEffect)
         {
-            fx.mtq.deinit();
-            fx.mtq = null;
+            fx.mPlayingEffect.deinit();
+            fx.mPlayingEffect = null;
         }
     }
 

@@ -81,8 +81,8 @@ public class EquipPlanWindow:WindowActor
 	protected override void Start()
 	{
 		base.Start();
-		EffectManager.mtp.play(1026,null,m_EffectRoot1);
-		EffectManager.mtp.play(1026,null,m_EffectRoot2);
+		EffectManager.Instance.play(1026,null,m_EffectRoot1);
+		EffectManager.Instance.play(1026,null,m_EffectRoot2);
 		InitUIEvents();
 		
 		

@@ -385,7 +385,7 @@ public class FBItem : MonoBehaviour
         // node is shown at once at full alpha.
         if (DataManager.Instance.notifyTip.popNotify<bool>(NotifyData.NotifyType.UnlockRandFB))
         {
-            EffectManager.mtp.play(1122, null, this.gameObject, null, null, effectRenderQueue);
+            EffectManager.Instance.play(1122, null, this.gameObject, null, null, effectRenderQueue);
             AudioSystem.Instance.play(144);
             TweenCtrl tc = monsterPass.GetComponent<TweenCtrl>();
             tc.PlayForward();
@@ -461,7 +461,7 @@ public class FBItem : MonoBehaviour
     {
         for (int i = start; i < end; i++)
         {
-            EffectManager.mtp.play(
+            EffectManager.Instance.play(
                 1002,
                 null,
                 this._bossStar[i].gameObject,
@@ -494,19 +494,19 @@ public class FBItem : MonoBehaviour
         switch (_fbInfo.chapter_type)
         {
             case 101:
-                EffectManager.mtp.play(1017, null, this.gameObject, null, null, effectRenderQueue);
+                EffectManager.Instance.play(1017, null, this.gameObject, null, null, effectRenderQueue);
                 AudioSystem.Instance.play(143);
                 break;
             case 102:
-                EffectManager.mtp.play(1001, null, this.gameObject, null, null, effectRenderQueue);
+                EffectManager.Instance.play(1001, null, this.gameObject, null, null, effectRenderQueue);
                 AudioSystem.Instance.play(142);
                 break;
             case 103:
-                EffectManager.mtp.play(1017, null, this.gameObject, null, null, effectRenderQueue);
+                EffectManager.Instance.play(1017, null, this.gameObject, null, null, effectRenderQueue);
                 AudioSystem.Instance.play(143);
                 break;
             case 104:
-                EffectManager.mtp.play(1018, null, this.gameObject, null, null, effectRenderQueue);
+                EffectManager.Instance.play(1018, null, this.gameObject, null, null, effectRenderQueue);
                 AudioSystem.Instance.play(143);
                 break;
             default:

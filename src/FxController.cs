@@ -63,7 +63,7 @@ public abstract class FxController : MonoBehaviour
         return t;
     }
 
-    public Effect mtq
+    public Effect mPlayingEffect
     {
         get { return m_ef; }
         set { m_ef = value; }
@@ -108,13 +108,13 @@ public abstract class FxController : MonoBehaviour
         }
         // Release comes before deactivation, so the effect is unlinked before the object turns
         // off.
-        EffectManager.mtp.onPlayFinish(this, false);
+        EffectManager.Instance.onPlayFinish(this, false);
         base.gameObject.SetActive(false);
     }
 
     void OnDestroy()
     {
-        EffectManager.mtp.onPlayFinish(this, true);
+        EffectManager.Instance.onPlayFinish(this, true);
     }
 
     /// <summary>
@@ -242,7 +242,7 @@ public abstract class FxController : MonoBehaviour
         transform.localPosition = m_ef.m_initPos;
         transform.localRotation = Quaternion.Euler(m_ef.m_initRot);
         transform.localScale = m_ef.m_initScale;
-        transform.parent = EffectManager.mtp.poolNode(m_ef.m_resId);
+        transform.parent = EffectManager.Instance.poolNode(m_ef.m_resId);
     }
 
 

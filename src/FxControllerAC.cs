@@ -19,7 +19,7 @@ public class FxControllerAC : FxControllerTrace
             base.transform.localPosition = this.m_ef.m_initPos;
             base.transform.localRotation = Quaternion.Euler(this.m_ef.m_initRot);
             base.transform.localScale = this.m_ef.m_initScale;
-            base.transform.parent = EffectManager.mtp.poolNode(this.m_ef.m_resId);
+            base.transform.parent = EffectManager.Instance.poolNode(this.m_ef.m_resId);
 
             this.m_ACTarget = base.getMount(this.m_ef.m_target, this.m_ef.m_mountRoot);
 
@@ -28,7 +28,7 @@ public class FxControllerAC : FxControllerTrace
                 case 1:
                     this.m_movement = NGUITools.AddMissingComponent<CentripetenceMove>(base.gameObject);
                     CentripetenceMove centripetenceMove = this.m_movement as CentripetenceMove;
-                    centripetenceMove.m_centrifugalSpeed = this.mtq.m_velocity;
+                    centripetenceMove.m_centrifugalSpeed = this.mPlayingEffect.m_velocity;
                     centripetenceMove.target = this.m_ACTarget;
                     centripetenceMove.m_reservedSpace = 2f;
                     centripetenceMove.m_k = 0.3f;
@@ -38,18 +38,18 @@ public class FxControllerAC : FxControllerTrace
                     this.m_movement = NGUITools.AddMissingComponent<ArcMove>(base.gameObject);
                     ArcMove arcMove = this.m_movement as ArcMove;
                     arcMove.target = this.m_ACTarget;
-                    arcMove.m_k = this.mtq.m_velocity;
+                    arcMove.m_k = this.mPlayingEffect.m_velocity;
                     arcMove.callback = new Movement.OnCallback(this.onMovementOver);
                     break;
                 default:
                     // Any other MovementType stops the effect and leaves m_movement unset.
-                    base.mtq.m_state = Effect.StateType.Stop;
+                    base.mPlayingEffect.m_state = Effect.StateType.Stop;
                     break;
             }
         }
         else
         {
-            base.mtq.m_state = Effect.StateType.Stop;
+            base.mPlayingEffect.m_state = Effect.StateType.Stop;
         }
     }
 
@@ -77,7 +77,7 @@ public class FxControllerAC : FxControllerTrace
     {
         // A duration of 0.1 makes the Over state stop the controller about a tenth of a second
         // after arrival, using the running timer.
-        base.mtq.m_duration = 0.1f;
+        base.mPlayingEffect.m_duration = 0.1f;
         base.onArrive();
     }
 }

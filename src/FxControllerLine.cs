@@ -25,12 +25,12 @@ public class FxControllerLine : FxController
             base.transform.localPosition = this.m_ef.m_initPos;
             base.transform.localRotation = Quaternion.Euler(this.m_ef.m_initRot);
             base.transform.localScale = this.m_ef.m_initScale;
-            base.transform.parent = EffectManager.mtp.poolNode(this.m_ef.m_resId);
+            base.transform.parent = EffectManager.Instance.poolNode(this.m_ef.m_resId);
             this.m_targetTrans = base.getMount(this.m_ef.m_target, this.m_ef.m_mountRoot);
         }
         else
         {
-            base.mtq.m_state = Effect.StateType.Stop;
+            base.mPlayingEffect.m_state = Effect.StateType.Stop;
         }
     }
 
@@ -43,7 +43,7 @@ public class FxControllerLine : FxController
         // A mount that has gone missing ends the beam about 0.1 seconds after it arrives.
         if (null == this.m_targetTrans || null == this.m_sourceTrans)
         {
-            base.mtq.m_duration = 0.1f;
+            base.mPlayingEffect.m_duration = 0.1f;
             base.onArrive();
             return;
         }

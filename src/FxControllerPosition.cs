@@ -8,7 +8,7 @@ public class FxControllerPosition : FxController
 {
     protected override void init()
     {
-        transform.parent = EffectManager.mtp.poolNode(m_ef.m_resId);
+        transform.parent = EffectManager.Instance.poolNode(m_ef.m_resId);
         transform.position = m_ef.m_pos + m_ef.m_initPos;
         transform.localRotation = Quaternion.Euler(m_ef.m_initRot);
         transform.localScale = m_ef.m_initScale;

@@ -103,7 +103,7 @@ public class GhostSkillItem : GridItem
 		{
 			// Guarded so repeated calls keep a single effect instance; updateSkillItem and
 			// OnDestroy stop it.
-			skillEffect = EffectManager.mtp.play(1237, null, effectPoint.gameObject, null, null, 0);
+			skillEffect = EffectManager.Instance.play(1237, null, effectPoint.gameObject, null, null, 0);
 		}
 	}
 

@@ -282,7 +282,7 @@ public class GuideSystem
             {
                 GRoot.Instance.pause();
             }
-            DamageInfoManager.muf.show(false);
+            DamageInfoManager.Instance.show(false);
             HeadInfoManager.Instance.show(false);
             // A name shorter than two characters means no scripted sequence: the plain guide
             // window opens with an optional hole over targetObject.
@@ -316,7 +316,7 @@ public class GuideSystem
         {
             GRoot.Instance.pause();
         }
-        DamageInfoManager.muf.show(false);
+        DamageInfoManager.Instance.show(false);
         HeadInfoManager.Instance.show(false);
         if (string.IsNullOrEmpty(data.Script) || data.Script.Length < 2)
         {
@@ -381,7 +381,7 @@ public class GuideSystem
         GRoot.Instance.play();
         GRoot.Instance.eventMask.show(false);
         GRoot.Instance.isEnableAllUIMask = true;
-        DamageInfoManager.muf.show(true);
+        DamageInfoManager.Instance.show(true);
         HeadInfoManager.Instance.show(true);
 
         WindowManager.Instance.closeWindow("GuideWindow");

@@ -503,12 +503,12 @@ public class MailMessageItem : MessageItem {
                 if (ret.Reward.PlayerAttArrayList[i].Id == (int)RewardType.Gold)
                 {
                     AudioSystem.Instance.play(119, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade);
-                    EffectManager.mtp.play(1094, null, GRoot.Instance.geffect);
+                    EffectManager.Instance.play(1094, null, GRoot.Instance.geffect);
                 }
                 else if (ret.Reward.PlayerAttArrayList[i].Id == (int)RewardType.Diamond)
                 {
                     AudioSystem.Instance.play(120, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade);
-                    EffectManager.mtp.play(1093, null, GRoot.Instance.geffect);
+                    EffectManager.Instance.play(1093, null, GRoot.Instance.geffect);
                 }
             }
         }

@@ -389,12 +389,12 @@ public class MissionWindow : WindowActor
 				{
 					AudioSystem.Instance.play(119, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade, null);
 					// EffectManager
-					EffectManager.mtp.play(1094, null, GRoot.Instance.geffect, null, null, 6000);
+					EffectManager.Instance.play(1094, null, GRoot.Instance.geffect, null, null, 6000);
 				}
 				else if(tr.attType == com.elvitix.mo.message.PlayerAttType.player_diamond)
 				{
 					AudioSystem.Instance.play(120, GRoot.Instance.geffect, AudioSystem.SwitchType.Fade, null);
-					EffectManager.mtp.play(1093, null, GRoot.Instance.geffect, null, null, 6000);
+					EffectManager.Instance.play(1093, null, GRoot.Instance.geffect, null, null, 6000);
 				}
 			}
 			// LevelUp检查

@@ -741,7 +741,7 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 		//设置KO动画
 		//遮罩
 		m_guiKo = GameObject.Find("UI_Root/Camera/UIEffects");
-		m_effKO = EffectManager.mtp.play(1129, null, m_guiKo);
+		m_effKO = EffectManager.Instance.play(1129, null, m_guiKo);
 		m_effKO.SetPlaybackSpeed(m_effect_speed);
 
 		AudioSystem.instance.play(217, null, AudioSystem.SwitchType.Fade);
@@ -826,7 +826,7 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 		yield return new WaitForSeconds(m_ko_white_delay_time);
 
 
-		EffectManager.mtp.play(1128, null, m_guiKo);
+		EffectManager.Instance.play(1128, null, m_guiKo);
 
 		yield return new WaitForSeconds(m_camera_back_time);
 		// The camera jumps back to the fight view before the victor move, so MoveCameraToVictor
@@ -916,7 +916,7 @@ public class PVPArenaBattleCtrl : BattleSceneManager
 		BeheadSystem.GetInstance().ArenaPileFinish();
 		BeheadSystem.GetInstance().ArenaSlashCancel();
 		BattleSceneManager.GetInstance().ResumeActors();
-		EffectManager.mtp.resume();
+		EffectManager.Instance.resume();
 
 		if (null != BattleSceneManager.GetInstance().m_battle_window)
 			{

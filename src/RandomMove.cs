@@ -73,7 +73,7 @@ public class RandomMove : Movement {
                 // State 3 runs once, because the object is destroyed in the same frame.
                 DataManager.Instance.comboData.addEvaluateScore(ࠂ);
                 DataManager.Instance.comboData.notify(NotifyTypes.EvaluatScoreChange, null);
-                EffectManager.mtp.play(1152, null, target.gameObject);
+                EffectManager.Instance.play(1152, null, target.gameObject);
                 Destroy(base.gameObject);
                 break;
         }

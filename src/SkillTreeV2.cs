@@ -135,7 +135,7 @@ public class SkillTreeV2 : AutoBindMono
         if (playEffect)
         {
             AudioSystem.Instance.play(256, null, AudioSystem.SwitchType.Fade, null);
-            upgradeEffect = EffectManager.mtp.play(1020, null, m_Skill[skillIndex].gameObject, null, null, 0);
+            upgradeEffect = EffectManager.Instance.play(1020, null, m_Skill[skillIndex].gameObject, null, null, 0);
         }
         // The point count is read back from actorData, not counted locally, so it matches what the
         // upgrade consumed.

@@ -1274,7 +1274,7 @@ public class TweenCtrl : MonoBehaviour
 							curve.effect.stop();
 						// The handle is kept so a later fire, or StopEffect from an effect_revoke
 						// curve, can stop this effect.
-						curve.effect = EffectManager.mtp.play(curve.m_Integer, fromHost, toHost, null, null, 0);
+						curve.effect = EffectManager.Instance.play(curve.m_Integer, fromHost, toHost, null, null, 0);
 					}
 
 					return ratio >= Mathf.Min(1, curve.forwardTimeRange.x);
@@ -1294,7 +1294,7 @@ public class TweenCtrl : MonoBehaviour
 					//stop effect
 					if (curve.effect != null)
 						curve.effect.stop();
-					curve.effect = EffectManager.mtp.play(curve.m_Integer, fromHost, toHost, null, null, 0);
+					curve.effect = EffectManager.Instance.play(curve.m_Integer, fromHost, toHost, null, null, 0);
 				}
 
 				return revRatio2 <= Mathf.Max(0, curve.forbackTimeRange.y);
