@@ -79,7 +79,7 @@ public class ArtifactChooseWindow : WindowActor
     private ArtifactChoseType m_ChooseType;
 
     /// <summary>
-    /// Groups all pets by mti and keeps only the top-sorted pet from each group in
+    /// Groups all pets by petName and keeps only the top-sorted pet from each group in
     /// FilteredArtifacts. Must run before the window starts.
     /// </summary>
     public static void ArtifactFilter()
@@ -88,11 +88,11 @@ public class ArtifactChooseWindow : WindowActor
         ArtifactGroups.Clear();
         foreach (var artifact in PetManager.GetInstance().petDataList)
         {
-            if (!ArtifactGroups.ContainsKey(artifact.mti))//先构造gourp里Set
+            if (!ArtifactGroups.ContainsKey(artifact.petName))//先构造gourp里Set
             {
-                ArtifactGroups[artifact.mti] = new List<PetData>();
+                ArtifactGroups[artifact.petName] = new List<PetData>();
             }
-            ArtifactGroups[artifact.mti].Add(artifact);
+            ArtifactGroups[artifact.petName].Add(artifact);
         }
         foreach (var groupItem in ArtifactGroups.Values)//group里去重
         {

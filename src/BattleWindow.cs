@@ -107,7 +107,7 @@ public class BattleWindow : Window
 	bool m_bBattleClock;
 	bool bStackShowing;
 	public bool bQuitConfirm;
-	public bool qwv { get { return m_bBattleClock; } set { m_bBattleClock = value; } }
+	public bool bClockRunning { get { return m_bBattleClock; } set { m_bBattleClock = value; } }
 	public bool b_end_continue;             //! the ruins payoff came in
 	bool ConditionBackground;
 	/// <summary>

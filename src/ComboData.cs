@@ -96,7 +96,7 @@ public class ComboData : IData {
 
     public ComboData() { }
 
-    public int ࣀ { get { return comboAwardTotal; } }
+    public int ComboAwardTotal { get { return comboAwardTotal; } }
 
     /// <summary>
     /// The auto-played heroes cast skills only once auto fight is open; the other side always may.

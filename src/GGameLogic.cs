@@ -123,7 +123,7 @@ public static class GGameLogic
 	public static void exitStartScene() {
 		BattleWindow battleWindow = WindowManager.Instance.findWindow("BattleWindow") as BattleWindow;
 		if( battleWindow != null ) {
-			battleWindow.qwv = false;
+			battleWindow.bClockRunning = false;
 		}
 
 		GuideSystem.Instance.syncGuideProgress();
@@ -269,7 +269,7 @@ public static class GGameLogic
 			request.AddSData(fightDatas[i]);
 		}
 
-		request.ComboAwardTotal = DataManager.Instance.comboData.ࣀ;
+		request.ComboAwardTotal = DataManager.Instance.comboData.ComboAwardTotal;
 
 		// Guide battles save the local kill count on a win and go out over socket channel 2 rather
 		// than the usual game server route.
@@ -372,7 +372,7 @@ public static class GGameLogic
 			request.Ladderinfo = ladderCopyInfo;
 		}
 
-		request.ComboAwardTotal = DataManager.Instance.comboData.ࣀ;
+		request.ComboAwardTotal = DataManager.Instance.comboData.ComboAwardTotal;
 
 		if(DataManager.Instance.fbData.spacetime != 0) {
 			request.Spacetime = DataManager.Instance.fbData.spacetime;

@@ -53,7 +53,7 @@ public class PetData : IData
     public int mID { get { return artifactID; } }
     public string mIcon { get { return iconId; } }
     public int mConfigId { get { return artifactID; } }
-    public string mti { get { return m_artifact == null ? string.Empty : m_artifact.Name; } }
+    public string petName { get { return m_artifact == null ? string.Empty : m_artifact.Name; } }
     public ArtifactBase mArtifactBase { get { return artifactBase; } }
     public string iconId { get { return m_artifact == null ? string.Empty : m_artifact.SpriteName; } }
     public string headIcon { get { return iconId; } }

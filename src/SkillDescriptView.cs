@@ -32,7 +32,7 @@ public class SkillDescriptView : AutoBindMono {
             }
             if((bool)parentWindow) {
                 // Asks the owning window to recenter once this view has resized.
-                parentWindow.qqy = true;
+                parentWindow.needResetPos = true;
             }
         }
     }

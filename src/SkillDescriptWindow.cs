@@ -136,7 +136,7 @@ public class SkillDescriptWindow : WindowActor {
     /// <summary>
     /// Write-only; only true is latched, so one view's false cannot cancel another view's request.
     /// </summary>
-    public bool qqy {
+    public bool needResetPos {
         set {
             if (value)
                 m_bNeedResetPos = value;

@@ -137,8 +137,7 @@ public class UIBossBlood : MonoBehaviour
 
 
 	//修改血量
-	public double bloodValue { get { return qza; } set { qza = value; } }
-	public double qza
+	public double bloodValue
 	{
 		get{
 			return lossBlood;

@@ -50,9 +50,9 @@ public class UIGradientBlood : MonoBehaviour
 
 
 
-	public float value { get { return qzb; } set { qzb = value; } }
+	public float value { get { return currentBlood; } set { currentBlood = value; } }
 	//修改当前血量
-	public float qzb {
+	public float currentBlood {
 		get {
 			return blood;
 		}
