@@ -1829,9 +1829,9 @@ public abstract class ActorDummy : MonoBehaviour
         mHeadInfo.init(this);
         for (int i = 0; i < 2; i++)
         {
-            if(null != mActorData.GetSkillInfo[i][SkillManager.bca])
+            if(null != mActorData.GetSkillInfo[i][SkillManager.ENDSKILL])
             {
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + mActorData.GetSkillInfo[i][SkillManager.bca].mSkillData.callEffect, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + mActorData.GetSkillInfo[i][SkillManager.ENDSKILL].mSkillData.callEffect, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = mHeadInfo.effect_ending_skill [i].transform;
@@ -1839,9 +1839,9 @@ public abstract class ActorDummy : MonoBehaviour
                     obje.transform.localScale = Vector3.one;
                 }
             }
-            if (mActorData.ActorTransforable() && null != mActorData.GetSkillInfo[i][SkillManager.bcb])
+            if (mActorData.ActorTransforable() && null != mActorData.GetSkillInfo[i][SkillManager.TRANSFORM])
             {   
-                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + mActorData.GetSkillInfo[i][SkillManager.bcb].mSkillData.callEffect, ResManager.ResideType.None);
+                GameObject obje = ResManager.Instance.loadSync("Game/Effect/UI_skill_call_" + mActorData.GetSkillInfo[i][SkillManager.TRANSFORM].mSkillData.callEffect, ResManager.ResideType.None);
                 if(null != obje)
                 {
                     obje.transform.parent = mHeadInfo.effect_trans_skill [i].transform;
@@ -1937,7 +1937,7 @@ public abstract class ActorDummy : MonoBehaviour
             // nonzero.
             if(ࢹ)
             {
-                if(false == mActorData.HasSkill(SkillManager.ࡲ))
+                if(false == mActorData.HasSkill(SkillManager.DEADSKILL))
                 {
                     return false;
                 }
@@ -2519,7 +2519,7 @@ public abstract class ActorDummy : MonoBehaviour
                     }
                 }
 
-                if (m_buffPool.HasBuff (BuffPool.PeakDamageBuff) && mCurSkillIndex != SkillManager.bca)
+                if (m_buffPool.HasBuff (BuffPool.PeakDamageBuff) && mCurSkillIndex != SkillManager.ENDSKILL)
                 {
                     Buff bf1 = m_buffPool.GetFirstBuff (BuffPool.PeakDamageBuff);
                     // Adds the buff when one hit exceeds ࢅ percent of max HP, except for the
@@ -3225,7 +3225,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         FaceToNearestEnemy();
 
-        if (mCurSkillIndex == SkillManager.bca)
+        if (mCurSkillIndex == SkillManager.ENDSKILL)
         {
             CreateEffect (601015);
             EnableEndingSkill (false);
@@ -3264,12 +3264,12 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void PlayDeadSkill()
     {
-        if (mActorData.HasSkill(SkillManager.ࡲ))
+        if (mActorData.HasSkill(SkillManager.DEADSKILL))
         {
             aqk = false;
             animators[m_formIndex].applyRootMotion = false;
 
-            mCurSkillIndex = SkillManager.ࡲ;
+            mCurSkillIndex = SkillManager.DEADSKILL;
 
             DetectAttackTarget(currentSkill);
             ResetHitCounter(currentSkill);
@@ -3357,7 +3357,7 @@ public abstract class ActorDummy : MonoBehaviour
             ChangeMp(cost, DamageInfoManager.NumberLevel.None);
             m_buffPool.CheckBuffOnAttack();
 
-            if (mCurSkillIndex == SkillManager.ࠒ)
+            if (mCurSkillIndex == SkillManager.AUTOSKILL)
             {
                 BeheadSystem.GetInstance().CurBattleWindow.showSkillTip(this, 1, currentSkill.GetSkillId());
             }

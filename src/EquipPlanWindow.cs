@@ -152,7 +152,7 @@ public class EquipPlanWindow:WindowActor
 		}
 		equipments = hero.SnapEquipmentSlots;
 		
-		var skill = hero.GetSkillInfo[0][SkillManager.bca];
+		var skill = hero.GetSkillInfo[0][SkillManager.ENDSKILL];
 		
 		GHelper.setSprite(m_SprSkillIcon, skill.mSkillData.iconNum);
 		m_TxtSkillName.text = MainToolkit.LookUpDictionary(skill.mSkillData.nameId);

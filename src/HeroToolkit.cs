@@ -294,7 +294,7 @@ public class HeroToolkit
     try
     {
       // A hero without this skill entry throws and is treated as locked.
-      flag = data.GetSkillInfo[0][SkillManager.bcb].mSkillLevel > 0;
+      flag = data.GetSkillInfo[0][SkillManager.TRANSFORM].mSkillLevel > 0;
     }
     catch (Exception ex)
     {
@@ -308,7 +308,7 @@ public class HeroToolkit
   {
     try
     {
-      if (data.GetSkillInfo[0][SkillManager.bcb].mSkillLevel > 0)
+      if (data.GetSkillInfo[0][SkillManager.TRANSFORM].mSkillLevel > 0)
         return false;
       VersionHero dataByKey = TableManager.GetInstance().GetDataByKey(typeof (VersionHero), data.mnHeroID) as VersionHero;
       // Both the star requirement and the constant 20 limit must hold before the transform can
@@ -326,7 +326,7 @@ public class HeroToolkit
   {
     try
     {
-      if (hero.GetSkillInfo[0][SkillManager.bcb].mSkillLevel > 0)
+      if (hero.GetSkillInfo[0][SkillManager.TRANSFORM].mSkillLevel > 0)
         return true;
       return false;
     }

@@ -62,13 +62,13 @@ public struct SkillMsg {
             case SkillManager.SkillType.Transform:
                 this.skillBaseId = heroBase.SKILL_LIST[0];
                 this.skillSlot = -1;
-                this.skillInfo = ((hero.ad != null) ? hero.ad.GetSkillInfo[0][SkillManager.bcb] : null);
+                this.skillInfo = ((hero.ad != null) ? hero.ad.GetSkillInfo[0][SkillManager.TRANSFORM] : null);
                 this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
                 break;
             case SkillManager.SkillType.EndingSkill:
                 this.skillBaseId = heroBase.SKILL_LIST[0];
                 this.skillSlot = -1;
-                this.skillInfo = ((hero.ad != null) ? hero.ad.GetSkillInfo[0][SkillManager.bca] : null);
+                this.skillInfo = ((hero.ad != null) ? hero.ad.GetSkillInfo[0][SkillManager.ENDSKILL] : null);
                 this.actualLv = ((skillInfo != null) ? skillInfo.mSkillLevel : 0);
                 break;
             default:
@@ -112,10 +112,10 @@ public struct SkillMsg {
     public SkillMsg(ActorData actor, SkillManager.SkillType type) {
         this.heroId = actor.mnHeroID;
         if (type == SkillManager.SkillType.Transform) {
-            this.skillInfo = actor.GetSkillInfo[0][SkillManager.bcb];
+            this.skillInfo = actor.GetSkillInfo[0][SkillManager.TRANSFORM];
         }
         else if (type == SkillManager.SkillType.EndingSkill) {
-            this.skillInfo = actor.GetSkillInfo[0][SkillManager.bca];
+            this.skillInfo = actor.GetSkillInfo[0][SkillManager.ENDSKILL];
         }
         else {
             this.skillInfo = null;
