@@ -505,7 +505,7 @@ public static class GGameLogic
 	#region 流程方法
 	public static void reLogin() {
 		GGameGateWay.Interrupted(false);
-		SceneManager.Instance.pct = false;
+		SceneManager.Instance.blockedSwitch = false;
 		SceneManager.Instance.loadScene("Login");
 	}
 

@@ -64,7 +64,6 @@ public class SceneManager{
 	public OnLoadProgress OnLoadProgressUpdateEvent { get { return onLoadProcess; } set { onLoadProcess = value; } }
 	// Holding the switch keeps the loading scene until it is released.
 	public bool blockedSwitch { set { hold_loading = value; } }
-	public bool pct { set { hold_loading = value; } }
 	// The sitcom to play in the scene being loaded.
 	public string sitcomName;
 	public OnLoadProgress onLoadProgress{
