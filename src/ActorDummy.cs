@@ -49,15 +49,15 @@ public abstract class ActorDummy : MonoBehaviour
     [NonSerialized]
     public float ࢣ;
     [NonSerialized]
-    public bool ࢹ;
+    public bool IsDead;
     [NonSerialized]
-    public bool ࠇ;
+    public bool isDizzy;
     [NonSerialized]
     public bool aqk = true;
     [NonSerialized]
     public bool ࢅ;
     [NonSerialized]
-    public bool ࢆ;
+    public bool misMoving;
     [NonSerialized]
     public bool aql;
     [NonSerialized]
@@ -88,11 +88,11 @@ public abstract class ActorDummy : MonoBehaviour
     protected HeadInfo mHeadInfo;
     protected ActorState[] m_actorStates = new ActorState[2] { null, null};
     [NonSerialized]
-    public ActorDummy ࢵ;
+    public ActorDummy lastAttacker;
     [NonSerialized]
     public ActorDummy aqt;
     [NonSerialized]
-    public float aqu;
+    public float zpos;
     protected float m_attackCooldown;
     protected bool[] m_hasLoadedAssets = new bool[2] {false, false};
     protected int m_nextSkillIndex = -1;
@@ -123,7 +123,7 @@ public abstract class ActorDummy : MonoBehaviour
     Dictionary<int, EquipSkillDelegate> equipSkillDelegates = new Dictionary<int, EquipSkillDelegate>();
 
     [NonSerialized]
-    public bool aqz;
+    public bool isRussian;
     [NonSerialized]
     public int ࢦ;
 
@@ -255,7 +255,6 @@ public abstract class ActorDummy : MonoBehaviour
     }
     public Vector3 ActorPosition { get { return Position; } set { Position = value; } }
     public ref Vector3 localpos { get { return ref aqj; } }
-    public float zpos { get { return aqu; } set { aqu = value; } }
 
     public Quaternion Quaternion
     {
@@ -380,18 +379,14 @@ public abstract class ActorDummy : MonoBehaviour
             }
         }
     }
-    public ActorDummy lastAttacker { get { return ࢵ; } }
-    public bool isRussian { get { return aqz; } }
-    public bool isDizzy { get { return ࠇ; } set { ࠇ = value; } }
-    public bool isControlled { get { return ࠇ; } }
+    public bool isControlled { get { return isDizzy; } }
     public bool m_forced_break_skill { get { return ࢅ; } set { ࢅ = value; } }
-    public bool b_dead { get { return ࢹ; } }
-    public bool IsDead { get { return ࢹ; } }
-    public bool isDie { get { return ࢹ; } }
-    public bool m_IsDie { get { return ࢹ; } }
-    public bool mbIsDie { get { return ࢹ; } set { ࢹ = value; } }
-    public bool isDead { get { return ࢹ; } }
-    public bool mb_alive { get { return !ࢹ; } }
+    public bool b_dead { get { return IsDead; } }
+    public bool isDie { get { return IsDead; } }
+    public bool m_IsDie { get { return IsDead; } }
+    public bool mbIsDie { get { return IsDead; } set { IsDead = value; } }
+    public bool isDead { get { return IsDead; } }
+    public bool mb_alive { get { return !IsDead; } }
     public bool isHeroActor { get { return !IsMonster(); } }
     public bool isHero { get { return !IsMonster(); } }
     public int Kind { get { return IsMonster() ? 1 : 0; } }
@@ -452,7 +447,7 @@ public abstract class ActorDummy : MonoBehaviour
     public class BrainTree { public BrainTreeTable tableObj = new BrainTreeTable(); }
     public BrainTree brainTreeObj = new BrainTree();
     public int dummyJob { get { return m_formIndex; } }
-    public bool _canMove { get { return !ࠇ; } }
+    public bool _canMove { get { return !isDizzy; } }
 
     /// <summary>
     /// Does nothing once the battle is finished. Skills whose effect type is 3 never pick pets as
@@ -584,11 +579,10 @@ public abstract class ActorDummy : MonoBehaviour
     protected GameObject HeadEffect { get { return dummyObject; } }
     public Vector3 posWorld { get { return Position; } }
     protected AIExtraEffect effect2 { get { return m_aiExtraEffect; } set { m_aiExtraEffect = value; } }
-    protected bool mbDizzy { get { return ࠇ; } set { ࠇ = value; } }
+    protected bool mbDizzy { get { return isDizzy; } set { isDizzy = value; } }
     protected HeadInfo mhpBar { get { return mHeadInfo; } set { mHeadInfo = value; } }
     protected HeadInfo mBuffState { get { return mHeadInfo; } }
     protected HeadInfo mShadowProject { get { return mHeadInfo; } }
-    protected bool misMoving { get { return ࢆ; } set { ࢆ = value; } }
     protected bool mbHitAnimationPlaying { get { return ࢅ; } set { ࢅ = value; } }
     protected List<ExtraSkill> mWaitForBatchList { get { return m_extraSkills; } }
     protected Vector3 misModelPosition { get { return aqj; } set { aqj = value; } }
@@ -599,7 +593,7 @@ public abstract class ActorDummy : MonoBehaviour
     protected NavMeshAgent[] mNavAgent { get { return agents; } }
     protected string[] mRenderMaterial { get { return mDeadStyleMaterial; } }
     protected DeadStyle mDeathType { get { return mDeadStyle; } set { mDeadStyle = value; } }
-    protected bool mIsDead { get { return ࢹ; } set { ࢹ = value; } }
+    protected bool mIsDead { get { return IsDead; } set { IsDead = value; } }
     protected AudioSystem.Audio[] mNextSkillSEID { get { return mCurPlayingSkillSE; } set { mCurPlayingSkillSE = value; } }
     protected SkillInfo mSkillSetInfo { get { return currentSkill; } }
     protected ActorState[] mAnimControl { get { return m_actorStates; } }
@@ -1123,7 +1117,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (animators[m_formIndex].GetBool("Run"))
         {
-            ࢆ = false;
+            misMoving = false;
             animators[m_formIndex].SetBool ("Run", false);
             agents[m_formIndex].enabled = false;
             animators[m_formIndex].applyRootMotion = false;
@@ -1230,7 +1224,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (null != aiExtraEffect && null != aiExtraEffect.summonMonster )
         {
             aiExtraEffect.summonMonster.gameObject.SetActive (true);
-            if (aiExtraEffect.summonMonster.ࢹ)
+            if (aiExtraEffect.summonMonster.IsDead)
             {
                 aiExtraEffect.summonMonster.currentAnimator.SetTrigger ("Die");
             }
@@ -1246,7 +1240,7 @@ public abstract class ActorDummy : MonoBehaviour
         StartCoroutine(RemoveSelf());
     }
     /// <summary>
-    /// Pets and other fighters read their aqu value from different BattlePerform tables, both
+    /// Pets and other fighters read their zpos value from different BattlePerform tables, both
     /// indexed by pqw.
     /// </summary>
     public void InitActorData(int id, int level, int quality)
@@ -1254,11 +1248,11 @@ public abstract class ActorDummy : MonoBehaviour
         mActorData = new ActorData(id, level, quality);
         if (mActorData.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[mActorData.mHeroData.Job];
+            zpos = BattlePerform.tr[mActorData.mHeroData.Job];
         }
         else
         {
-            aqu = BattlePerform.ActorZPosition[mActorData.mHeroData.Job];
+            zpos = BattlePerform.ActorZPosition[mActorData.mHeroData.Job];
         }
     }
 
@@ -1267,11 +1261,11 @@ public abstract class ActorDummy : MonoBehaviour
         mActorData = data;
         if (mActorData.IsType(ActorType.Pet))
         {
-            aqu = BattlePerform.tr[mActorData.mHeroData.Job];
+            zpos = BattlePerform.tr[mActorData.mHeroData.Job];
         }
         else
         {
-            aqu = BattlePerform.ActorZPosition[mActorData.mHeroData.Job];
+            zpos = BattlePerform.ActorZPosition[mActorData.mHeroData.Job];
         }
         mActorData.ResetSkillExtraEffect();
     }
@@ -1510,7 +1504,7 @@ public abstract class ActorDummy : MonoBehaviour
 
         bool died = false;
         // Death is handled only once; an actor already marked dead is not killed again.
-        if (hp <= 0.0f && !ࢹ)
+        if (hp <= 0.0f && !IsDead)
         {
             died = OnDie();
             if (died)
@@ -1611,7 +1605,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             m_inAttackRange = false;
             aqk = false;
-            ࢆ = true;
+            misMoving = true;
             animators[m_formIndex].SetBool("Run", true);
             animators[m_formIndex].applyRootMotion = true;
             m_lastRemainingDistance = float.MaxValue;
@@ -1636,7 +1630,7 @@ public abstract class ActorDummy : MonoBehaviour
     public void SetPosition(Vector3 targetpos)
     {
         Position = targetpos;
-        ࢆ = false;
+        misMoving = false;
         agents[m_formIndex].enabled = false;
         animators[m_formIndex].SetBool ("Run", false);
         animators[m_formIndex].applyRootMotion = false;
@@ -1929,13 +1923,13 @@ public abstract class ActorDummy : MonoBehaviour
                 return false;
             }
             // Dead targets are skipped unless the skill range code is 30.
-            if (null == target || (target.ࢹ && skill.mSkillData.targetSelect != 30))
+            if (null == target || (target.IsDead && skill.mSkillData.targetSelect != 30))
             {
                 return false;
             }
             // A dead caster may still hit only with its dead skill, and only if the skill's ࡠ is
             // nonzero.
-            if(ࢹ)
+            if(IsDead)
             {
                 if(false == mActorData.HasSkill(SkillManager.DEADSKILL))
                 {
@@ -1990,7 +1984,7 @@ public abstract class ActorDummy : MonoBehaviour
                 }
                 if (skill.mExtraEffect.mClearTargetDebuffs > 0)
                 {
-                    if (target.buffPool.Clear(1, false) && aqz && !IsMonster())
+                    if (target.buffPool.Clear(1, false) && isRussian && !IsMonster())
                     {
                         DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
@@ -2248,7 +2242,7 @@ public abstract class ActorDummy : MonoBehaviour
             return;
         }
         aqt = target;
-        target.ࢵ = this;
+        target.lastAttacker = this;
 
         // Dodge is possible only for skills whose mNoDodge is 0. Chance is target dodge minus caster
         // accuracy, clamped; 0.25 − 0.1 gives 15%.
@@ -2441,7 +2435,7 @@ public abstract class ActorDummy : MonoBehaviour
                 orgDam = (1 - reducePercent) * orgDam;
                 if (reducePercent > 0)
                 {
-                    if (aqz)
+                    if (isRussian)
                     {
                         currentSkill.AddMissCounter(this, target);
                     }
@@ -2566,7 +2560,7 @@ public abstract class ActorDummy : MonoBehaviour
             }
             // The hit target is valid only during this call.
             aqt = null;
-            target.ࢵ = null;
+            target.lastAttacker = null;
 
             if (skill.mExtraEffect.mBreakTarget > 0)
             {
@@ -2629,7 +2623,7 @@ public abstract class ActorDummy : MonoBehaviour
                 }
                 if(skill.mExtraEffect.mClearTargetBuffs > 0)
                 {
-                    if (target.buffPool.Clear(0, false) && aqz && !IsMonster())
+                    if (target.buffPool.Clear(0, false) && isRussian && !IsMonster())
                     {
                         DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.DiJinQianHua, this);
                     }
@@ -2732,7 +2726,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     protected void ProcessHealEffect(SkillInfo skill, ActorDummy target)
     {
-        if (target.ࢹ)
+        if (target.IsDead)
         {
             return;
         }
@@ -2762,7 +2756,7 @@ public abstract class ActorDummy : MonoBehaviour
                 ChangeMp(skill.mExtraEffect.PanguType[i].mp, DamageInfoManager.NumberLevel.Normal);
             }
         }
-        if (aqz && target.HpLessThan(0.8f)  && !IsMonster())
+        if (isRussian && target.HpLessThan(0.8f)  && !IsMonster())
         {
             DataManager.Instance.comboData.addHeroEvaluate(ComboData.EvaluateType.JiuSiFuShang, this);
         }
@@ -2813,7 +2807,7 @@ public abstract class ActorDummy : MonoBehaviour
             if (null != sumDummy)
             {
                 #region sum_data_init
-                if (aqz)
+                if (isRussian)
                 {
                     sumDummy.Pause();
                 }
@@ -2876,7 +2870,7 @@ public abstract class ActorDummy : MonoBehaviour
                             float x = float.Parse(summon.summonList[0]["x" + i].ToString());
                             float z = float.Parse(summon.summonList[0]["z" + i].ToString());
                             BattlePerform.SetActorPosition(fightRoundTran, sumDummy, x, z);
-                            sumDummy.aqu = float.MaxValue;
+                            sumDummy.zpos = float.MaxValue;
                         }
                         break;
                     case 4:
@@ -3012,7 +3006,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        if (m_formIndex == 1 && !ࢹ)
+        if (m_formIndex == 1 && !IsDead)
         {
             m_transformTime -= Time.deltaTime;
             if (m_transformTime <= 0 && aqk)
@@ -3049,7 +3043,7 @@ public abstract class ActorDummy : MonoBehaviour
                 CreateDeadBreakEffect ();
                 mbShowBreak = false;
             }
-            else if(!ࢹ && Time.timeScale != 0f)
+            else if(!IsDead && Time.timeScale != 0f)
             {
                 this.ResumeSkillSE();
             }
@@ -3069,13 +3063,13 @@ public abstract class ActorDummy : MonoBehaviour
 
     protected void CheckDizzyState()
     {
-        if (ࠇ)
+        if (isDizzy)
         {
             if (!m_buffPool.GetDizzyBuff() || 
                 !BattleSceneManager.GetInstance().IsFighting())
             {
                 PlayAnimation ("Idle", true);
-                ࠇ = false;
+                isDizzy = false;
             }
             else if (!m_actorStates[m_formIndex].IsState(ActorState.StateHash.hash_dizzy) && !ࢅ)
             {
@@ -3098,7 +3092,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void PlayAnimation(string anim, bool cleanUpEffects = false, OnAnimationEnd handle = null)
     {
-        if (!ࢹ)
+        if (!IsDead)
         {
             ResetAllTriggers ();
             animators[m_formIndex].SetTrigger(anim);
@@ -3115,7 +3109,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public void PlayAnimation(int anim, bool cleanUpEffects = false, OnAnimationEnd handle = null)
     {
-        if (!ࢹ)
+        if (!IsDead)
         {
             ResetAllTriggers ();
             animators[m_formIndex].SetTrigger(ActorState.SKILL_ANIMATION_HASH[anim]);
@@ -3173,7 +3167,7 @@ public abstract class ActorDummy : MonoBehaviour
     
     public void PlayNormalSkill(int idx, List<ActorDummy> allTargets)
     {
-        if (ࢹ)
+        if (IsDead)
         {
             return ;
         }
@@ -3196,7 +3190,7 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public virtual void PlayMannualSkill(int skillIdx)
     {
-        if (ࢹ || GetEnemyList ().Count == 0)
+        if (IsDead || GetEnemyList ().Count == 0)
         {
             return ;
         }
@@ -3255,7 +3249,7 @@ public abstract class ActorDummy : MonoBehaviour
             m_skillAnimSpeed = 1;
         }
 
-        aqz = true;
+        isRussian = true;
         if (!IsMonster ())
         {
             DataManager.Instance.comboData.addHeroEvaluate (ComboData.EvaluateType.ShiFangJiNeng, null);
@@ -3301,7 +3295,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         try
         {
-            if (ࢹ)
+            if (IsDead)
             {
                 return;
             }
@@ -3331,10 +3325,10 @@ public abstract class ActorDummy : MonoBehaviour
             }
 
             aqk = false;
-            aqz = false;
+            isRussian = false;
             SkillBreak();
             mCurPlayingSkillSE = SEToolkit.PlayHeroSkillSE (currentSkill.SkillIDBase);
-            if (!ࢆ)
+            if (!misMoving)
             {
                 UpdatePosition(BattleSceneManager.GetInstance().GetFightRoundTrans());
             }
@@ -3408,13 +3402,13 @@ public abstract class ActorDummy : MonoBehaviour
     /// </summary>
     public bool CanUseSkill(int index)
     {
-        if (false == aqz &&
-            false == ࢆ &&
+        if (false == isRussian &&
+            false == misMoving &&
             true == m_inAttackRange &&
             BeheadSystem.GetInstance().SlashLayer == 0 &&
             !BeheadSystem.GetInstance().IsStartedSlashLayer &&
             !BeheadSystem.GetInstance().IsPilePaused &&
-            !ࠇ &&
+            !isDizzy &&
             m_actorStates[m_formIndex].CanPlayEndingSkill() &&
             BattleSceneManager.GetInstance().IsFighting() &&
             0 < mActorData.GetSkillInfo[m_formIndex][index].mSkillLevel &&
@@ -3488,7 +3482,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        if (ࢹ || true == aqz || false == gameObject.activeSelf)
+        if (IsDead || true == isRussian || false == gameObject.activeSelf)
         {
             return;
         }
@@ -3587,7 +3581,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        if (ࢆ)
+        if (misMoving)
         {
             Vector3 dir = agents[m_formIndex].steeringTarget;
             dir.y = dummyObject.transform.position.y;
@@ -3605,7 +3599,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     protected void UpdateAnimatorSpeed()
     {
-        if (aqz)
+        if (isRussian)
         {
             if (currentAnimator.speed != m_skillAnimSpeed)
             {
@@ -3675,7 +3669,7 @@ public abstract class ActorDummy : MonoBehaviour
         int cnt = 0;
         for(int i=0; i<m_summons.Count;i++)
         {
-            if (null != m_summons[i] && false == m_summons[i].ࢹ)
+            if (null != m_summons[i] && false == m_summons[i].IsDead)
             {
                 cnt++;
             }
@@ -3697,7 +3691,7 @@ public abstract class ActorDummy : MonoBehaviour
                 if(m_summons[i].m_removableSummon || removeEternalSum)
                 {
                     BattleSceneManager.GetInstance().RemoveSummon(m_summons[i]);
-                    if (!m_summons[i].ࢹ)
+                    if (!m_summons[i].IsDead)
                     {
                         res = m_summons[i].m_summonData;
                     }
@@ -3795,7 +3789,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             Buff bu = m_buffPool.GetFirstBuff(68);
             PlayAnimation("Die", true);
-            ࢹ = true; 
+            IsDead = true; 
             ࢣ = bu.m_Info.iParamA * 0.01f;
             rebornBuffId = bu.m_Info.iParamB;
             m_buffPool.RebornClear();
@@ -3821,7 +3815,7 @@ public abstract class ActorDummy : MonoBehaviour
         // Keeps the fraction ࢣ of max HP: 1000 with 0.3 gives 300.
         mActorData.SimpleChangeHp(-mActorData.GetHp() * (1.0f - ࢣ));
         m_attackCooldown = 0;
-        ࢹ = false;
+        IsDead = false;
         ࢣ = 0.0f;
         InitPassivitySkillBuffs();
         BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().HeroBuffs);
@@ -3910,7 +3904,7 @@ public abstract class ActorDummy : MonoBehaviour
         } 
 
         CheckRestTime();
-        if (ࢹ)
+        if (IsDead)
         {
             return;
         }
@@ -3920,7 +3914,7 @@ public abstract class ActorDummy : MonoBehaviour
         //转向目标
         UpdateOrientation();
         //上次攻击，休息时间
-        if (!BeheadSystem.GetInstance ().IsEnterPile && !ࠇ)
+        if (!BeheadSystem.GetInstance ().IsEnterPile && !isDizzy)
         {
             m_attackCooldown -= Time.deltaTime * currentAnimator.speed;
         }
@@ -3968,7 +3962,7 @@ public abstract class ActorDummy : MonoBehaviour
                 List<ActorDummy> enemies = GetEnemyList ();
                 for(int i = 0; i < enemies.Count; i++)
                 {
-                    if (!enemies [i].ࢹ)
+                    if (!enemies [i].IsDead)
                     {
                         PlayNextSkill ();
                         break;
@@ -4027,7 +4021,7 @@ public abstract class ActorDummy : MonoBehaviour
             DropManager.Instance.TryDropSoul(this);
         }
 
-        if (false == ࢹ)
+        if (false == IsDead)
         {
             if (hitTime != 0)
             {
@@ -4105,7 +4099,7 @@ public abstract class ActorDummy : MonoBehaviour
             Resume(true);
         }
         PlayDeadSkill();
-        ࢹ = true;
+        IsDead = true;
         StartCoroutine (DelayClearBuff ());
         if (m_formIndex == 1)
         {

@@ -46,8 +46,7 @@ public class ChatWindow : WindowActor
 	private bool mStarted;
 	private int mTargetPlayerId;
 	[System.NonSerialized]
-	public ChatData.Contacter gwi;
-	public ChatData.Contacter CurCharViewData { get { return gwi; } }
+	public ChatData.Contacter CurCharViewData;
 	/// <summary>How many chat requests in a row were declined (GHandler counts them).</summary>
 	public static int DeclinetCount;
 	private ChatData.Message mTargetMessage;
@@ -466,7 +465,7 @@ public class ChatWindow : WindowActor
 	/// </summary>
 	public void showContacterMenu(ChatData.Contacter _contacter, Vector3 _worldPos)
 	{
-		gwi = _contacter;
+		CurCharViewData = _contacter;
 		mTargetPlayerId = _contacter.id;
 		List<MenuItemData> _menuList = new List<MenuItemData>();
 		if (_contacter.isFriend)
@@ -477,7 +476,7 @@ public class ChatWindow : WindowActor
 			{
 				_menuList.Add(new MenuItemData(7, GHelper.id2Str(240350)));   // 邀请家族
 			}
-			if (PlayerManager.GetInstance().HasAnyFunc(8388608u) && gwi.state == 1)
+			if (PlayerManager.GetInstance().HasAnyFunc(8388608u) && CurCharViewData.state == 1)
 			{
 				_menuList.Add(new MenuItemData(3, GHelper.id2Str(240599)));   // 切磋
 			}
@@ -596,7 +595,7 @@ public class ChatWindow : WindowActor
 				{
 					// Removing a friend asks for confirmation first; the request is sent from
 					// onDeleteConfirm.
-					MsgCenter.ShowMessage(244, onDeleteConfirm, "playerName=" + gwi.name);
+					MsgCenter.ShowMessage(244, onDeleteConfirm, "playerName=" + CurCharViewData.name);
 				}
 				break;
 			case 3: // 切磋

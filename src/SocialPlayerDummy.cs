@@ -22,7 +22,7 @@ public class SocialPlayerDummy: ActorDummy
     int MOVE_INDEX { get { return m_formIndex; } }
     ActorData mActorProperty { get { return mActorData; } }
     bool mCanChange { get { return aqk; } set { aqk = value; } }
-    bool mNextCanPlay { get { return aqz; } set { aqz = value; } }
+    bool mNextCanPlay { get { return isRussian; } set { isRussian = value; } }
     int from { get { return FormIndex; } }
     /// <summary>
     /// The boss this avatar attacks; set by PlaySkill.
