@@ -835,14 +835,14 @@ namespace com.elvitix.mo.message {
       signUp_ = value;
     }
     
-    private bool hasOtc_;
-    private string otc_ = string.Empty;
+    private bool hasUnlockBuffs;
+    private string unlockBuffs_ = string.Empty;
     /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-    public string UnlockBuffs { get { return otc_; } set { hasOtc_ = true; otc_ = value; } }
-    private bool hasࣅ_;
-    private string ࣅ_ = string.Empty;
+    public string UnlockBuffs { get { return unlockBuffs_; } set { hasUnlockBuffs = true; unlockBuffs_ = value; } }
+    private bool hasProgressRewards;
+    private string progressRewards_ = string.Empty;
     /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
-    public string ProgressRewards { get { return ࣅ_; } set { hasࣅ_ = true; ࣅ_ = value; } }
+    public string ProgressRewards { get { return progressRewards_; } set { hasProgressRewards = true; progressRewards_ = value; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -883,8 +883,8 @@ namespace com.elvitix.mo.message {
       if (HasSignUp) {
         size += pb::CodedOutputStream.ComputeStringSize(11, SignUp);
       }
-      if (hasOtc_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(12, otc_);
-      if (hasࣅ_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(13, ࣅ_);
+      if (hasUnlockBuffs) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(12, unlockBuffs_);
+      if (hasProgressRewards) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeStringSize(13, progressRewards_);
       memoizedSerializedSize = size;
       return size;
     }
@@ -924,8 +924,8 @@ namespace com.elvitix.mo.message {
       if (HasSignUp) {
         output.WriteString(11, SignUp);
       }
-      if (hasOtc_) output.WriteString(12, otc_);
-      if (hasࣅ_) output.WriteString(13, ࣅ_);
+      if (hasUnlockBuffs) output.WriteString(12, unlockBuffs_);
+      if (hasProgressRewards) output.WriteString(13, progressRewards_);
     }
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
@@ -982,8 +982,8 @@ namespace com.elvitix.mo.message {
             result.SignUp = input.ReadString();
             break;
           }
-          case 98: { result.hasOtc_ = true; result.otc_ = input.ReadString(); break; }
-          case 106: { result.hasࣅ_ = true; result.ࣅ_ = input.ReadString(); break; }
+          case 98: { result.hasUnlockBuffs = true; result.unlockBuffs_ = input.ReadString(); break; }
+          case 106: { result.hasProgressRewards = true; result.progressRewards_ = input.ReadString(); break; }
         }
       }
     }
