@@ -47,19 +47,19 @@ public abstract class ActorDummy : MonoBehaviour
     [NonSerialized]
     public Vector3 aqj = Vector3.zero;
     [NonSerialized]
-    public float ࢣ;
+    public float m_rebirthHpRate;
     [NonSerialized]
     public bool IsDead;
     [NonSerialized]
     public bool isDizzy;
     [NonSerialized]
-    public bool aqk = true;
+    public bool m_isIdle = true;
     [NonSerialized]
     public bool ࢅ;
     [NonSerialized]
     public bool misMoving;
     [NonSerialized]
-    public bool aql;
+    public bool m_inDelayedHpChange;
     [NonSerialized]
     public bool aqm;
 
@@ -90,7 +90,7 @@ public abstract class ActorDummy : MonoBehaviour
     [NonSerialized]
     public ActorDummy lastAttacker;
     [NonSerialized]
-    public ActorDummy aqt;
+    public ActorDummy m_hitTarget;
     [NonSerialized]
     public float zpos;
     protected float m_attackCooldown;
@@ -1604,7 +1604,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (agents[m_formIndex].SetDestination(targetpos))
         {
             m_inAttackRange = false;
-            aqk = false;
+            m_isIdle = false;
             misMoving = true;
             animators[m_formIndex].SetBool("Run", true);
             animators[m_formIndex].applyRootMotion = true;
@@ -2123,11 +2123,11 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the current hit target aqt, which is set only while ProcessHurtEffect runs.
+    /// Uses the current hit target m_hitTarget, which is set only while ProcessHurtEffect runs.
     /// </summary>
     public void ProcessSkillBuffToTarget(TableBuff buff)
     {
-        if(null == aqt)
+        if(null == m_hitTarget)
         {
             LogManager.GetInstance().LogError(this + " 没有攻击目标.");
             return;
@@ -2137,7 +2137,7 @@ public abstract class ActorDummy : MonoBehaviour
             float numPercent = UnityEngine.Random.Range(0f, 100f);
             if (numPercent <= buff.iHitRatio)
             {
-                aqt.buffPool.AddBuff(buff, this, null);
+                m_hitTarget.buffPool.AddBuff(buff, this, null);
             }
         }
     }
@@ -2241,7 +2241,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return;
         }
-        aqt = target;
+        m_hitTarget = target;
         target.lastAttacker = this;
 
         // Dodge is possible only for skills whose mNoDodge is 0. Chance is target dodge minus caster
@@ -2559,7 +2559,7 @@ public abstract class ActorDummy : MonoBehaviour
                 }
             }
             // The hit target is valid only during this call.
-            aqt = null;
+            m_hitTarget = null;
             target.lastAttacker = null;
 
             if (skill.mExtraEffect.mBreakTarget > 0)
@@ -3009,7 +3009,7 @@ public abstract class ActorDummy : MonoBehaviour
         if (m_formIndex == 1 && !IsDead)
         {
             m_transformTime -= Time.deltaTime;
-            if (m_transformTime <= 0 && aqk)
+            if (m_transformTime <= 0 && m_isIdle)
             {
                 TransformFromTo (1, 0);
             }
@@ -3171,7 +3171,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return ;
         }
-        aqk = false;
+        m_isIdle = false;
         animators[m_formIndex].applyRootMotion = false;
 
         mCurSkillIndex = idx;
@@ -3194,7 +3194,7 @@ public abstract class ActorDummy : MonoBehaviour
         {
             return ;
         }
-        aqk = false;
+        m_isIdle = false;
         m_buffPool.CheckBuffOnAttack();
 
         animators[m_formIndex].applyRootMotion = false;
@@ -3260,7 +3260,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         if (mActorData.HasSkill(SkillManager.DEADSKILL))
         {
-            aqk = false;
+            m_isIdle = false;
             animators[m_formIndex].applyRootMotion = false;
 
             mCurSkillIndex = SkillManager.DEADSKILL;
@@ -3324,7 +3324,7 @@ public abstract class ActorDummy : MonoBehaviour
                 return ;
             }
 
-            aqk = false;
+            m_isIdle = false;
             isRussian = false;
             SkillBreak();
             mCurPlayingSkillSE = SEToolkit.PlayHeroSkillSE (currentSkill.SkillIDBase);
@@ -3591,7 +3591,7 @@ public abstract class ActorDummy : MonoBehaviour
                 dummyObject.transform.LookAt(dir);
             }
         }
-        else if (aqk)
+        else if (m_isIdle)
         {
             FaceToNearestEnemy();
         }
@@ -3755,14 +3755,14 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// aql is true only while this delayed change runs.
+    /// m_inDelayedHpChange is true only while this delayed change runs.
     /// </summary>
     protected IEnumerator DelayChangeHp(float num, float tar, DamageInfoManager.NumberLevel level)
     {
         yield return new WaitForSeconds(tar);
-        aql = true;
+        m_inDelayedHpChange = true;
         ChangeHp (num, level);
-        aql = false;
+        m_inDelayedHpChange = false;
     }
 
     protected IEnumerator DelayClearBuff()
@@ -3780,7 +3780,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Buff 68 keeps the fighter in a dead state pending rebirth. ࢣ is the revival HP fraction: 30
+    /// Buff 68 keeps the fighter in a dead state pending rebirth. m_rebirthHpRate is the revival HP fraction: 30
     /// becomes 0.3.
     /// </summary>
     public bool CanReborn()
@@ -3790,7 +3790,7 @@ public abstract class ActorDummy : MonoBehaviour
             Buff bu = m_buffPool.GetFirstBuff(68);
             PlayAnimation("Die", true);
             IsDead = true; 
-            ࢣ = bu.m_Info.iParamA * 0.01f;
+            m_rebirthHpRate = bu.m_Info.iParamA * 0.01f;
             rebornBuffId = bu.m_Info.iParamB;
             m_buffPool.RebornClear();
             mActorData.notify(0);
@@ -3812,11 +3812,11 @@ public abstract class ActorDummy : MonoBehaviour
             StartCoroutine(RebornActive());
         }
         mActorData.InitHpMpInfo();
-        // Keeps the fraction ࢣ of max HP: 1000 with 0.3 gives 300.
-        mActorData.SimpleChangeHp(-mActorData.GetHp() * (1.0f - ࢣ));
+        // Keeps the fraction m_rebirthHpRate of max HP: 1000 with 0.3 gives 300.
+        mActorData.SimpleChangeHp(-mActorData.GetHp() * (1.0f - m_rebirthHpRate));
         m_attackCooldown = 0;
         IsDead = false;
-        ࢣ = 0.0f;
+        m_rebirthHpRate = 0.0f;
         InitPassivitySkillBuffs();
         BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().HeroBuffs);
         BattleBuffManager.GetInstance().AddBattleBuff(this, BattleBuffManager.GetInstance().MonsterBuffs);
@@ -3952,7 +3952,7 @@ public abstract class ActorDummy : MonoBehaviour
                 m_attackCooldown = 0f;
             }
         }
-        if (BattleSceneManager.GetInstance().IsFighting() && aqk)
+        if (BattleSceneManager.GetInstance().IsFighting() && m_isIdle)
         {
             m_inAttackRange = CheckAttackDistance ();
             // Retries the attack every 0.2 s of cooldown while any enemy lives.
@@ -4166,7 +4166,7 @@ public abstract class ActorDummy : MonoBehaviour
 
     public virtual void OnIdel()
     {
-        aqk = true;
+        m_isIdle = true;
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ public class SocialPlayerDummy: ActorDummy
     // The avatar never transforms, so it moves and animates in the active form slot.
     int MOVE_INDEX { get { return m_formIndex; } }
     ActorData mActorProperty { get { return mActorData; } }
-    bool mCanChange { get { return aqk; } set { aqk = value; } }
+    bool mCanChange { get { return m_isIdle; } set { m_isIdle = value; } }
     bool mNextCanPlay { get { return isRussian; } set { isRussian = value; } }
     int from { get { return FormIndex; } }
     /// <summary>

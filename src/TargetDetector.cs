@@ -308,9 +308,9 @@ public class TargetDetector{
                 }
                 break;
             case 30://宠物主人
-                if (source.aqt != null)
+                if (source.m_hitTarget != null)
                 {
-                    targets .Add(source.aqt);
+                    targets .Add(source.m_hitTarget);
                 }
                 break;
             case 31://随机一名
