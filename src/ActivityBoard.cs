@@ -111,7 +111,7 @@ public class ActivityBoard : MonoBehaviour {
 
         m_ActivityPublish = act;
         m_NextActivity = act;
-        m_NowNextFilter.state = (int)m_NextActivity._Data.advancedLevel;
+        m_NowNextFilter.state = m_NextActivity._Data.advancedLevel;
         m_RunningTime = m_DelaySeconds;
         // The two banner sprites alternate roles: the new one is placed off screen right and
         // slides in while the old one slides out.

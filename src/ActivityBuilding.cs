@@ -106,7 +106,7 @@ public class ActivityBuilding : MonoBehaviour
         else if (mNow < mFirstStart)
         {
             // 开始至第一次
-            TimeSpan mSpan = (TimeSpan)(mFirstStart - mNow);
+            TimeSpan mSpan = mFirstStart - mNow;
             // Days counts whole days only. With beforeDays 2, a gap of 2 days 23 hours shows the
             // building with "2", and 3 days hides it.
             int Days = mSpan.Days;
@@ -146,7 +146,7 @@ public class ActivityBuilding : MonoBehaviour
             SetRootActive(true);
             if (isShowTimeSpan)
             {
-                TimeSpan mSpan = (TimeSpan)(mFirstEnd - mNow);
+                TimeSpan mSpan = mFirstEnd - mNow;
                 int Days = mSpan.Days;
                 if (Days >= 1)
                 {

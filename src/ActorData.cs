@@ -1738,21 +1738,21 @@ public class ActorData : IData {
         // 加入星图属性
         TableStarMap starData = TableManager.GetInstance().GetData<TableStarMap>(mnStarLevel);
         if (starData != null) {
-            mFightAttribute[2].cri_pro += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.cri_pro_1, starData.cri_pro);
+            mFightAttribute[2].cri_pro += GetGrowAttributeValue(HeroAttType.cri_pro_1, starData.cri_pro);
 
-            mFightAttribute[2].penetrate += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.hurt_boost_7, starData.hurt_boost);
-            mFightAttribute[2].anti_penetrate += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.toughness_8, starData.toughness);
-            mFightAttribute[2].quick += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.quick_14, starData.quick);
+            mFightAttribute[2].penetrate += GetGrowAttributeValue(HeroAttType.hurt_boost_7, starData.hurt_boost);
+            mFightAttribute[2].anti_penetrate += GetGrowAttributeValue(HeroAttType.toughness_8, starData.toughness);
+            mFightAttribute[2].quick += GetGrowAttributeValue(HeroAttType.quick_14, starData.quick);
 
-            mFightAttribute[2].hitrate_pro += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.hitrate_pro_39, starData.hit_rate);
-            mFightAttribute[2].pre_pro += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.pre_pro_40, starData.precise);
+            mFightAttribute[2].hitrate_pro += GetGrowAttributeValue(HeroAttType.hitrate_pro_39, starData.hit_rate);
+            mFightAttribute[2].pre_pro += GetGrowAttributeValue(HeroAttType.pre_pro_40, starData.precise);
 
-            mFightAttribute[2].patt += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.patt_3, starData.attack_1);
-            mFightAttribute[2].matt += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.matt_4, starData.attack_1);
-            mFightAttribute[2].pdef += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.pdef_11, starData.defanse_1);
-            mFightAttribute[2].mdef += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.mdef_12, starData.defanse_1);
+            mFightAttribute[2].patt += GetGrowAttributeValue(HeroAttType.patt_3, starData.attack_1);
+            mFightAttribute[2].matt += GetGrowAttributeValue(HeroAttType.matt_4, starData.attack_1);
+            mFightAttribute[2].pdef += GetGrowAttributeValue(HeroAttType.pdef_11, starData.defanse_1);
+            mFightAttribute[2].mdef += GetGrowAttributeValue(HeroAttType.mdef_12, starData.defanse_1);
 
-            mFightAttribute[2].hp += GetGrowAttributeValue((HeroAttType)com.elvitix.mo.message.HeroAttType.hp_25, starData.hp);
+            mFightAttribute[2].hp += GetGrowAttributeValue(HeroAttType.hp_25, starData.hp);
         }
 
         // 加入染色主动加成属性
@@ -2352,7 +2352,7 @@ public class ActorData : IData {
                 int att_value = int.Parse(atts[i + 1]);
                 BagData.EquipAttributeValue value = new BagData.EquipAttributeValue();
                 value.attType = att_type;
-                value.att_value = (MyFloat)HeroToolkit.GetHeroEquipAttribute((HeroAttType)att_type, att_value, mEquipSetSlotStep, setRow.quality, setRow.limits[0], false);
+                value.att_value = (MyFloat)HeroToolkit.GetHeroEquipAttribute(att_type, att_value, mEquipSetSlotStep, setRow.quality, setRow.limits[0], false);
                 value.qualityStageModel = (MyInt)(mEquipSetSlotStep);
                 mEquipStaticAttrDict.Add((int)att_type, value);
             }
@@ -2364,7 +2364,7 @@ public class ActorData : IData {
                 int att_value = int.Parse(atts[i + 1]);
                 BagData.EquipAttributeValue value = new BagData.EquipAttributeValue();
                 value.attType = att_type;
-                value.att_value = (MyFloat)HeroToolkit.GetHeroEquipAttribute((HeroAttType)att_type, att_value, mEquipSetSlotStep, setRow.quality, setRow.limits[0], false);
+                value.att_value = (MyFloat)HeroToolkit.GetHeroEquipAttribute(att_type, att_value, mEquipSetSlotStep, setRow.quality, setRow.limits[0], false);
                 value.qualityStageModel = (MyInt)(mEquipSetSlotStep);
                 mEquipStaticAttrDict.Add((int)att_type, value);
             }

@@ -932,11 +932,11 @@ public abstract class ActorDummy : MonoBehaviour
                     {
                         // Bit 1 of pzr targets normal-form skills and bit 2 targets
                         // transformed-form skills at the same index.
-                        if ((1 & (int)skill.Table.para) != 0)
+                        if ((1 & skill.Table.para) != 0)
                         {
                             actorData.GetSkillInfo[0][i].RemoveExtraEffect(skill.Table.type);
                         }
-                        if ((2 & (int)skill.Table.para) != 0)
+                        if ((2 & skill.Table.para) != 0)
                         {
                             actorData.GetSkillInfo[1][i].RemoveExtraEffect(skill.Table.type);
                         }

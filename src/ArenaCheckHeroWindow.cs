@@ -87,7 +87,7 @@ public class ArenaCheckHeroWindow : WindowActor
 				var data = UIStat.instance.GetValue<RankManager.Ranker>(KeyRankInfo);
 				// The power figure here is taken from the ranker's rank field, not summed from the
 				// heroes.
-				maxPower = (int)data.rank;
+				maxPower = data.rank;
 				playerNameLabel.text = data.displayName;
 				equipments = lineup.equipLst;
 				danCfg = data.difficulty;

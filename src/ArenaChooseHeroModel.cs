@@ -176,10 +176,10 @@ public class ArenaChooseHeroModel : SyncAssetsMono {
 					// falling
 					lerper.fromT = null;
 					lerper.from = lerper.m_Target.transform.localPosition;
-					lerper.toT = ((ArenaUsualHeroWindow)ista).GetModelPosition(row);
+					lerper.toT = ista.GetModelPosition(row);
 					ctrl.PlayForward ();
 				} else {
-					lerper.fromT = ((ArenaUsualHeroWindow)ista).GetModelPosition(row);
+					lerper.fromT = ista.GetModelPosition(row);
 					lerper.toT = null;
 					lerper.to = lerper.m_Target.transform.localPosition;
 					ctrl.PlayForback ();

@@ -124,14 +124,14 @@ public class ArenaLineUpWindow : WindowActor
         ArenaProcessManager.Instance.OnCancelRoom = new ArenaProcessManager.RoleCallback(OnCancelRoom);
         mEnterTime = Time.realtimeSinceStartup;
         // mEnterTime is taken just before the enter-room request goes out.
-        ArenaProcessManager.Instance.SendEnterRoom(null as string);
+        ArenaProcessManager.Instance.SendEnterRoom(null);
 
         // show my heroes
         m_MyHerosGrid.OnItemClick = new UIEventListener.VoidDelegate(OnHeroItemClick);
         // Clicks stay off until the grid is filled and both roles are shown, so OnHeroItemClick
         // never runs on a half-built list.
         ((MonoBehaviour)m_MyHerosGrid.ClickListener.Target).enabled = false;
-        List<ActorData> list = HeroManager.GetInstance().FindActors(null as Filter<ActorData>);
+        List<ActorData> list = HeroManager.GetInstance().FindActors(null);
         m_MyHerosGrid.DisableAllGridItem();
         // The hero list is built only after the manager reports a nonzero heroCount. startForce,
         // read below, is also taken from the manager.
@@ -226,7 +226,7 @@ public class ArenaLineUpWindow : WindowActor
         mInstance = null;
         // Undoes the arena strength bonus set in StartProcess for every actor that still has it,
         // so the values seen outside the arena are recomputed.
-        List<ActorData> find = HeroManager.GetInstance().FindActors(null as Filter<ActorData>);
+        List<ActorData> find = HeroManager.GetInstance().FindActors(null);
         ActorData current;
         List<ActorData>.Enumerator ieActorData = find.GetEnumerator();
         while ((ieActorData.MoveNext()))
@@ -329,7 +329,7 @@ public class ArenaLineUpWindow : WindowActor
             RecordManager.Instance.mData.SetInt(ArenaWindow.QUIT_FLAG_KEY, 1);
             ArenaProcessManager.Instance.StopFight();
             OnCloseThisWindow();
-            mWinManager.JumpToWindow(null as string, WindowActor.JumpType.forback, this, null as GameObject);
+            mWinManager.JumpToWindow(null, WindowActor.JumpType.forback, this, null);
             WindowManager.Instance.showWindow("ChatMiniWindow", true, "CT", null, null, false);
         }
 
@@ -1241,7 +1241,7 @@ public class ArenaLineUpWindow : WindowActor
         ArtifactChooseWindow.ArtifactFilter();
         // 设候当前打开神器界面的类型
         UIStat.Instance.SetValue("ArtifactChooseWindow.ChooseType", ArtifactChooseWindow.ArtifactChoseType.Arena);
-        mWinManager.JumpToWindow("ArtifactChooseWindow", WindowActor.JumpType.forward, this, null as GameObject);
+        mWinManager.JumpToWindow("ArtifactChooseWindow", WindowActor.JumpType.forward, this, null);
     }
 
     /// <summary>
@@ -1410,7 +1410,7 @@ public class ArenaLineUpWindow : WindowActor
             mTimeoutAudio = null;
         }
         WindowManager.Instance.showWindow("ChatMiniWindow", true, "CT", null, null, false);
-        mWinManager.JumpToWindow(null as string, WindowActor.JumpType.forback, this, null as GameObject);
+        mWinManager.JumpToWindow(null, WindowActor.JumpType.forback, this, null);
     }
 
     void OnCancelRoom(ArenaProcessManager.Role role)
@@ -1422,7 +1422,7 @@ public class ArenaLineUpWindow : WindowActor
             mTimeoutAudio = null;
         }
         WindowManager.Instance.showWindow("ChatMiniWindow", true, "CT", null, null, false);
-        mWinManager.JumpToWindow(null as string, WindowActor.JumpType.forback, this, null as GameObject);
+        mWinManager.JumpToWindow(null, WindowActor.JumpType.forback, this, null);
     }
 
     #region battle ready

@@ -163,7 +163,7 @@ public class ArenaProcessManager
             ChgInfo chgInfo = new ChgInfo();
             chgInfo.name = PlayerManager.GetInstance().playerName;
             chgInfo.headIconFbxId = PlayerManager.GetInstance().playerHeadIcon;
-            chgInfo.titleID = (int)PlayerManager.GetInstance().playerTitle;
+            chgInfo.titleID = PlayerManager.GetInstance().playerTitle;
             chgInfo.charID = mySeatID;
             chgInfo.level = 1;
             return new Role(chgInfo);
@@ -678,7 +678,7 @@ public class ArenaProcessManager
                 {
                     // Compares by reference, so only the same ActorData object placed by
                     // ChooseHero is removed.
-                    if ((object)this.ChosenHeroP[ci] == (object)hero)
+                    if (this.ChosenHeroP[ci] == hero)
                     {
                         this.ChosenHeroP[ci] = null;
                         return true;
@@ -835,27 +835,27 @@ public class ArenaProcessManager
     /// </summary>
     static public float chooseHeroTimeout
     {
-        get { return (float)MainToolkit.ConstInteger(328); }
+        get { return MainToolkit.ConstInteger(328); }
     }
 
     static public float chooseArtifactTimeout
     {
-        get { return (float)MainToolkit.ConstInteger(329); }
+        get { return MainToolkit.ConstInteger(329); }
     }
 
     static public float battleReadyTime
     {
-        get { return (float)MainToolkit.ConstInteger(331); }
+        get { return MainToolkit.ConstInteger(331); }
     }
 
     static public float battleReadyTimeout
     {
-        get { return (float)MainToolkit.ConstInteger(332); }
+        get { return MainToolkit.ConstInteger(332); }
     }
 
     static public float chooseResultTime
     {
-        get { return (float)MainToolkit.ConstInteger(330); }
+        get { return MainToolkit.ConstInteger(330); }
     }
     
     public int arenaGameID = -1; 
@@ -2074,7 +2074,7 @@ public class ArenaProcessManager
         ChsHeroInfo heroInfo = new ChsHeroInfo();
         heroInfo.heroID = hero.m_ID;
         heroInfo.level = (int)hero.mHeroNextLv;
-        heroInfo.star = (int)hero.starLv;
+        heroInfo.star = hero.starLv;
         heroInfo.name = hero.m_HeroName;
         heroInfo.forceDisplay = Mathf.CeilToInt(HeroToolkit.TheHeroForce(hero));
         heroInfo.talents = hero.GetTalentString();
@@ -2339,7 +2339,7 @@ public class ArenaProcessManager
         ChgInfo myInfo = new ChgInfo();
         myInfo.name = PlayerManager.GetInstance().playerName;
         myInfo.headIconFbxId = PlayerManager.GetInstance().playerHeadIcon;
-        myInfo.titleID = (int)PlayerManager.GetInstance().playerTitle;
+        myInfo.titleID = PlayerManager.GetInstance().playerTitle;
         myInfo.charID = mMySeatID;
 
         ChgInfo enemyInfo = new ChgInfo();
@@ -2384,7 +2384,7 @@ public class ArenaProcessManager
         if (null != PVPArenaBattleCtrl.GetPVPInstance().PVPAI && msg.have_battleTime)
         {
             // Battle time arrives in milliseconds. For example, 65000 becomes 65 seconds.
-            PVPArenaBattleCtrl.GetPVPInstance().PVPAI.SetBattleTime((float)msg.battleTime * 0.001f);
+            PVPArenaBattleCtrl.GetPVPInstance().PVPAI.SetBattleTime(msg.battleTime * 0.001f);
         }
 
         PVPArenaBattleCtrl.GetPVPInstance().OnRecieveMessage();
@@ -2469,7 +2469,7 @@ public class ArenaProcessManager
                     {
                         // The last two parameters are scaled by a hundred. For example, 150
                         // becomes 1.5.
-                        PVPArenaBattleCtrl.GetPVPInstance().AddSummonDummy(action.GetParam(0), action.GetParam(1), action.GetParam(2), (float)action.GetParam(3) * 0.01f, (float)action.GetParam(4) * 0.01f);
+                        PVPArenaBattleCtrl.GetPVPInstance().AddSummonDummy(action.GetParam(0), action.GetParam(1), action.GetParam(2), action.GetParam(3) * 0.01f, action.GetParam(4) * 0.01f);
                         break;
                     }
                     // 战将无双 增加瞄准线

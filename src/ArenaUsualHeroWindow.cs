@@ -251,7 +251,7 @@ public class ArenaUsualHeroWindow : WindowActor
             foreach (var actor in HeroManager.GetInstance().m_DicActors.Values)
             {
                 var name = "A" + actor.m_TableID + "#" + actor.job;
-                var item = m_Grid.AddItem(name) as GridItem;
+                var item = m_Grid.AddItem(name);
                 var slot = item.GetComponent<ArenaLineupSlot>();
                 slot.m_Parent = this;
                 // 取消选择状态.
@@ -313,7 +313,7 @@ public class ArenaUsualHeroWindow : WindowActor
         int fightForce = RecordManager.GetInstance().GetCurrentUserCache().GetInt(ChooseHeroWindow.MAX_TEAM_FORCE, 0);
         // The best force shown is the larger of the value cached per user and the arena record on
         // the player.
-        m_MaxForce = (MyInt)Mathf.Max(fightForce, (int)PlayerManager.GetInstance().ArenaForceRecord);
+        m_MaxForce = (MyInt)Mathf.Max(fightForce, PlayerManager.GetInstance().ArenaForceRecord);
         m_FightMaxNum.Text = m_MaxForce.ToString();
         base.Start();
         m_ArtifactSprID = -1;
@@ -692,7 +692,7 @@ public class ArenaUsualHeroWindow : WindowActor
                 return;
             }
 
-            var g = ComponentToolkit.Instantiate(m_ModelRoot, "chose_" + m_ForcePopHero, m_ModelOriginal) as GameObject;
+            var g = ComponentToolkit.Instantiate(m_ModelRoot, "chose_" + m_ForcePopHero, m_ModelOriginal);
             g.transform.position = GetModelPosition(-1).position;
             var tarhero = g.GetComponent<ArenaChooseHeroModel>();
             if (tarhero)

@@ -446,7 +446,7 @@ public class ArenaWindow : WindowActor {
                 int chooseHeroForce = RecordManager.Instance.mPlayerData.GetInt( ChooseHeroWindow.LastForceTicksKey, 0 );
                 // Shows the larger of the force saved by the hero chooser and the player's current
                 // fighting power.
-                m_dwForce = UnityEngine.Mathf.Max(chooseHeroForce, (int)(PlayerManager.GetInstance().mFighting));
+                m_dwForce = UnityEngine.Mathf.Max(chooseHeroForce, PlayerManager.GetInstance().mFighting);
                 m_TxtMyForce.text = m_dwForce.ToString();
                 m_TxtArenaCoin.text = ElviTix.Manager.BagData.GetInstance().CountItem(684).ToString();
                 mArenaResetTimes = MainToolkit.ConstInteger(62);
@@ -714,7 +714,7 @@ public class ArenaWindow : WindowActor {
         protected override void Update() {
                 // Cancel stays disabled for mCancelDelay after a match starts, then follows
                 // mIsWaitingMatch.
-                if (mBattleStartTime.AddSeconds((double)mCancelDelay) > MoDateUtil.ServerNow) {
+                if (mBattleStartTime.AddSeconds(mCancelDelay) > MoDateUtil.ServerNow) {
                         m_BtnCancel.IsEnabled = false;
                 }else {
                         m_BtnCancel.IsEnabled = !mIsWaitingMatch;
@@ -1157,14 +1157,14 @@ public class ArenaWindow : WindowActor {
                                 DateTime recordTime = JDateTime.MillisecondsToLocalTime(info.beginTime);
                                 if (recordTime.AddDays(1) > MoDateUtil.ServerNow) {
                                         if (recordTime.Day == MoDateUtil.ServerNow.Day) {
-                                                if (recordTime > recordTime.Date.AddMinutes((double)MainToolkit.ConstInteger(25))) {
+                                                if (recordTime > recordTime.Date.AddMinutes(MainToolkit.ConstInteger(25))) {
                                                         matchTiredGet = true;
                                                 }
                                         }else {
                                                 // A record from yesterday after the day start still
                                                 // counts while today's day start has not yet passed.
-                                                if (recordTime > recordTime.Date.AddMinutes((double)MainToolkit.ConstInteger(25))) {
-                                                        if (MoDateUtil.ServerNow < MoDateUtil.ServerNow.Date.AddMinutes((double)MainToolkit.ConstInteger(25))) {
+                                                if (recordTime > recordTime.Date.AddMinutes(MainToolkit.ConstInteger(25))) {
+                                                        if (MoDateUtil.ServerNow < MoDateUtil.ServerNow.Date.AddMinutes(MainToolkit.ConstInteger(25))) {
                                                                 matchTiredGet = true;
                                                         }
                                                 }
@@ -1436,7 +1436,7 @@ public class ArenaWindow : WindowActor {
                                 ArenaProcessManager.Instance.ConnectToArenaServer(info.ip, info.port);
                                 mRecvTime = Time.realtimeSinceStartup;
                                 // Reuses the timeout for the arena connection, with its own limit.
-                                mRecvddTime = (int)ArenaProcessManager.CONNECT_ARENA_TIMES;
+                                mRecvddTime = ArenaProcessManager.CONNECT_ARENA_TIMES;
                         }else {
                                 // A confirmed cancel restores the idle UI; when no user cancel was
                                 // pending, the window stack is also stepped back.
@@ -1755,8 +1755,8 @@ public class ArenaWindow : WindowActor {
                         DateTime mServerData = JDateTime.MillisecondsToLocalTime(DataManager.Instance.mActivityData.mNextSundayTime);
                         // Double rewards last constant 323 days from next Sunday's day start
                         // (constant 25 minutes after midnight).
-                        mServerData = mServerData.Date.AddMinutes((double)MainToolkit.ConstInteger(25));
-                        bool bsDouble = mServerData.AddDays((double)(MainToolkit.ConstInteger(323))) > MoDateUtil.ServerNow;
+                        mServerData = mServerData.Date.AddMinutes(MainToolkit.ConstInteger(25));
+                        bool bsDouble = mServerData.AddDays(MainToolkit.ConstInteger(323)) > MoDateUtil.ServerNow;
                         mTransDoubleReward.gameObject.SetActive(bsDouble);
                         
                         if (rankType == RewardType.RW_STRONG_DAY) {
@@ -2087,7 +2087,7 @@ public class ArenaWindow : WindowActor {
                         DateTime endTime = JDateTime.MillisecondsToLocalTime(mRaceInfo.mResoltTime);
                         int reason = 0;
                         // State 0 shows the next opening as hh:mm-hh:mm.
-                        if((int)mPrepareRaceState == 0) {
+                        if(mPrepareRaceState == 0) {
                                 reason=0;
                                 m_TxtNotice.text = string.Format("{0:00}:{1:00}-{2:00}:{3:00}", startTime.Hour, startTime.Minute, 
                                                                  endTime.Hour, endTime.Minute);
@@ -2168,8 +2168,8 @@ public class ArenaWindow : WindowActor {
                         for (int i = 0; i < mPointRaceTimeList.Count; i++) {
                                 // Fight is enabled only inside one of today's windows, both ends
                                 // included.
-                                if(curtdt >= MoDateUtil.ServerNow.Date.AddHours((double)mPointRaceTimeList[i][0])) {
-                                        if(curtdt <= MoDateUtil.ServerNow.Date.AddHours((double)mPointRaceTimeList[i][1])) {
+                                if(curtdt >= MoDateUtil.ServerNow.Date.AddHours(mPointRaceTimeList[i][0])) {
+                                        if(curtdt <= MoDateUtil.ServerNow.Date.AddHours(mPointRaceTimeList[i][1])) {
                                                 inRace = true;
                                                 break;
                                         }

@@ -40,7 +40,7 @@ public class ArtifactShopWindow : ShopWindow
 		{
 			GoodsObject go = goodsList[i];
 			// Goods whose id/100 names a pet the player already owns are hidden.
-			if(PetManager.GetInstance().FindPet((int)go.prototype.id/100)!= null)
+			if(PetManager.GetInstance().FindPet(go.prototype.id / 100)!= null)
 				continue;
 
 			GoodsGridItem goods = m_Grids.AddItem(MainToolkit.NameAs("A", go.prototype.index), goodItem) as GoodsGridItem;

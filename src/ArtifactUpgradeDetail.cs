@@ -182,7 +182,7 @@ public class ArtifactUpgradeDetail : WindowActor {
     void OnArtiQualityEvent(int type, object data, params object[] param) {
         // The event fires for any artifact, so only a change to the one shown here ends the wait
         // and closes the window.
-        if(data != (object)artifact)
+        if(data != artifact)
             return;
         waitingUpgrade = false;
         windowManager.JumpToWindow(null, WindowActor.JumpType.forback, null, null);

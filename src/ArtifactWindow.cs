@@ -257,7 +257,7 @@ public struct ArtifactAttr
             // This gives the fraction of the way from the previous quality's ArPower to this
             // one's. For example, from 20 to 70 at level 45 it is 0.5. If both are equal it
             // divides by zero.
-            return (float)((int)m_Level - bottom) / (float)(all - bottom);
+            return ((int)m_Level - bottom) / (float)(all - bottom);
         }
     }
 

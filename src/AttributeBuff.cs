@@ -417,151 +417,151 @@ public class AttributeBuff : Buff
                 {
                     // Example: base max HP 800 plus 200 in the two slots, table value 1500 and
                     // extra 0.05: 1000*(0.15+0.05) = 200.
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_HpMax + (float)a_Target.m_FightAttribute[2].m_HpMax) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_HpMax + (float)a_Target.m_FightAttribute[2].m_HpMax) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_HpMax += l_AttributeValue;
                 }
                 break;
             case 2:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_AttackAdd + (float)a_Target.m_FightAttribute[2].m_AttackAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_AttackAdd + (float)a_Target.m_FightAttribute[2].m_AttackAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_AttackAdd += l_AttributeValue;
                 }
                 break;
             case 3:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_DefenceAdd + (float)a_Target.m_FightAttribute[2].m_DefenceAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_DefenceAdd + (float)a_Target.m_FightAttribute[2].m_DefenceAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_DefenceAdd += l_AttributeValue;
                 }
                 break;
             case 4:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_FollowSpeedAdd + (float)a_Target.m_FightAttribute[2].m_FollowSpeedAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_FollowSpeedAdd + (float)a_Target.m_FightAttribute[2].m_FollowSpeedAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_FollowSpeedAdd += l_AttributeValue;
                 }
                 break;
             case 5:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_AttackSpeed + (float)a_Target.m_FightAttribute[2].m_AttackSpeed) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_AttackSpeed + (float)a_Target.m_FightAttribute[2].m_AttackSpeed) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_AttackSpeed += l_AttributeValue;
                 }
                 break;
             case 6:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CriticalAdd + (float)a_Target.m_FightAttribute[2].m_CriticalAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CriticalAdd + (float)a_Target.m_FightAttribute[2].m_CriticalAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_CriticalAdd += l_AttributeValue;
                 }
                 break;
             case 7:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CriticalEvadeAdd + (float)a_Target.m_FightAttribute[2].m_CriticalEvadeAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CriticalEvadeAdd + (float)a_Target.m_FightAttribute[2].m_CriticalEvadeAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_CriticalEvadeAdd += l_AttributeValue;
                 }
                 break;
             case 8:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_EvadeAdd + (float)a_Target.m_FightAttribute[2].m_EvadeAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_EvadeAdd + (float)a_Target.m_FightAttribute[2].m_EvadeAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_EvadeAdd += l_AttributeValue;
                 }
                 break;
             case 9:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_GodAdd + (float)a_Target.m_FightAttribute[2].m_GodAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_GodAdd + (float)a_Target.m_FightAttribute[2].m_GodAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_GodAdd += l_AttributeValue;
                 }
                 break;
             case 10:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_DamageRatioAdd + (float)a_Target.m_FightAttribute[2].m_DamageRatioAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_DamageRatioAdd + (float)a_Target.m_FightAttribute[2].m_DamageRatioAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_DamageRatioAdd += l_AttributeValue;
                 }
                 break;
             case 11:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_HurtRatioAdd + (float)a_Target.m_FightAttribute[2].m_HurtRatioAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_HurtRatioAdd + (float)a_Target.m_FightAttribute[2].m_HurtRatioAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_HurtRatioAdd += l_AttributeValue;
                 }
                 break;
             case 12:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_DizzyDefenceAdd + (float)a_Target.m_FightAttribute[2].m_DizzyDefenceAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_DizzyDefenceAdd + (float)a_Target.m_FightAttribute[2].m_DizzyDefenceAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_DizzyDefenceAdd += l_AttributeValue;
                 }
                 break;
             case 13:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CriticalValue + (float)a_Target.m_FightAttribute[2].m_CriticalValue) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CriticalValue + (float)a_Target.m_FightAttribute[2].m_CriticalValue) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_CriticalValue += l_AttributeValue;
                 }
                 break;
             case 14:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_WeightAdd + (float)a_Target.m_FightAttribute[2].m_WeightAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_WeightAdd + (float)a_Target.m_FightAttribute[2].m_WeightAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_WeightAdd += l_AttributeValue;
                 }
                 break;
             case 15:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_BuildinCDAdd + (float)a_Target.m_FightAttribute[2].m_BuildinCDAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_BuildinCDAdd + (float)a_Target.m_FightAttribute[2].m_BuildinCDAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_BuildinCDAdd += l_AttributeValue;
                 }
                 break;
             case 16:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.0001f + a_BuffExtra;
+                    l_AttributeValue = l_AttributeValueInt * 0.0001f + a_BuffExtra;
                     a_Target.m_FightAttribute[a_Index].m_DizzyReduceValue += l_AttributeValue;
                 }
                 break;
             case 17:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.0001f + a_BuffExtra;
+                    l_AttributeValue = l_AttributeValueInt * 0.0001f + a_BuffExtra;
                     a_Target.m_FightAttribute[a_Index].m_FireDefence += l_AttributeValue;
                 }
                 break;
             case 18:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.0001f + a_BuffExtra;
+                    l_AttributeValue = l_AttributeValueInt * 0.0001f + a_BuffExtra;
                     a_Target.m_FightAttribute[a_Index].m_IgnoreDamageValue += l_AttributeValue;
                 }
                 break;
             case 19:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.0001f + a_BuffExtra;
+                    l_AttributeValue = l_AttributeValueInt * 0.0001f + a_BuffExtra;
                     a_Target.m_FightAttribute[a_Index].m_PenetrateDefence += l_AttributeValue;
                 }
                 break;
             case 20:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_NormalRate + (float)a_Target.m_FightAttribute[2].m_NormalRate) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_NormalRate + (float)a_Target.m_FightAttribute[2].m_NormalRate) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_NormalRate += l_AttributeValue;
                 }
                 break;
             case 38:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.0001f + a_BuffExtra;
+                    l_AttributeValue = l_AttributeValueInt * 0.0001f + a_BuffExtra;
                     a_Target.m_FightAttribute[a_Index].m_RecoverHpChange += l_AttributeValue;
                 }
                 break;
             case 46:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.0001f + a_BuffExtra;
+                    l_AttributeValue = l_AttributeValueInt * 0.0001f + a_BuffExtra;
                     a_Target.m_FightAttribute[a_Index].m_CannotDizzy += l_AttributeValue;
                 }
                 break;
             case 50:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.0001f + a_BuffExtra;
+                    l_AttributeValue = l_AttributeValueInt * 0.0001f + a_BuffExtra;
                     a_Target.m_FightAttribute[a_Index].m_DizzyAdd += l_AttributeValue;
                 }
                 break;
             case 51:
                 {
-                    l_AttributeValue = (float)l_AttributeValueInt * (1 + a_BuffExtra);
+                    l_AttributeValue = l_AttributeValueInt * (1 + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_WeightChangeAdd += l_AttributeValue;
                 }
                 break;
             case 76:
                 {
-                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CritRatioAdd + (float)a_Target.m_FightAttribute[2].m_CritRatioAdd) * ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = ((float)a_Target.m_FightAttribute[1].m_CritRatioAdd + (float)a_Target.m_FightAttribute[2].m_CritRatioAdd) * (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_CritRatioAdd += l_AttributeValue;
                 }
                 break;
@@ -569,19 +569,19 @@ public class AttributeBuff : Buff
                 {
                     // Example: table value 120 with extra 0 gives a factor of 1.2; a table value
                     // of 0 would zero m_ChargeRatio permanently, since reverting divides by it.
-                    l_AttributeValue = (float)l_AttributeValueInt * 0.01f * (1 + a_BuffExtra);
+                    l_AttributeValue = l_AttributeValueInt * 0.01f * (1 + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_ChargeRatio *= l_AttributeValue;
                 }
                 break;
             case 69:
                 {
-                    l_AttributeValue = ((float)l_AttributeValueInt * 0.0001f + a_BuffExtra);
+                    l_AttributeValue = (l_AttributeValueInt * 0.0001f + a_BuffExtra);
                     a_Target.m_FightAttribute[a_Index].m_GodForceAdd += l_AttributeValue;
                 }
                 break;
             case 82:
                 {
-                    l_AttributeValue = ((float)l_AttributeValueInt * (1 + a_BuffExtra));
+                    l_AttributeValue = (l_AttributeValueInt * (1 + a_BuffExtra));
                     a_Target.m_FightAttribute[a_Index].m_CritRatioAdd += l_AttributeValue;
                 }
                 break;

@@ -24,7 +24,7 @@ public class AutoBindMono : MonoBehaviour
             Transform child = FindDeep(transform, f.Name);
             if (child == null)
                 continue;
-            f.SetValue(this, isObject ? (object)child.gameObject : child.GetComponent(f.FieldType));
+            f.SetValue(this, isObject ? child.gameObject : child.GetComponent(f.FieldType));
         }
     }
 

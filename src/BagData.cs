@@ -264,7 +264,7 @@ public class BagData : IData
             // Setting the same gem into a hole again is a no-op. Without this check the gem's
             // value would be removed and added back for no effect.
             Item oldGem = this.gems[holeindex];
-            if ((object)oldGem == (object)item) {
+            if (oldGem == item) {
                 return;
             }
             // The old gem's bonus must be taken out before the slot is overwritten. Otherwise the
@@ -1047,7 +1047,7 @@ public class BagData : IData
             {
                 // The slot is cleared on the hero first, then the back-reference is dropped, so
                 // the owner is never left pointing at an item that no longer records it.
-                HeroToolkit.ChangeEquipment(owner, (Item)null, equipAttribute.equipBodyType);
+                HeroToolkit.ChangeEquipment(owner, null, equipAttribute.equipBodyType);
             }
             ModifyEquipHero(null);
         }

@@ -43,7 +43,7 @@ public class BagTabFilter : Filter<BagData.Item>
 
     public override bool FilterTarget(BagData.Item v)
     {
-        BagData.Item item = v as BagData.Item;
+        BagData.Item item = v;
         // A null item passes only on tab 0.
         if (item == null)
         {

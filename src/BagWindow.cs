@@ -1737,7 +1737,7 @@ public class BagWindow : WindowActor
     /// </summary>
     void MidButton_Click(GameObject _go)
     {
-        if ((object)m_LastFocusItem != m_Grid.SelectedItemData)
+        if (m_LastFocusItem != m_Grid.SelectedItemData)
         {
             return;
         }
@@ -1872,7 +1872,7 @@ public class BagWindow : WindowActor
     /// </summary>
     void RightButton_Click(GameObject _go)
     {
-        if ((object)m_LastFocusItem != m_Grid.SelectedItemData || !m_LastFocusItem)
+        if (m_LastFocusItem != m_Grid.SelectedItemData || !m_LastFocusItem)
         {
             return;
         }
@@ -1910,7 +1910,7 @@ public class BagWindow : WindowActor
 
     void LeftButton_Click(GameObject _go)
     {
-        if ((object)m_LastFocusItem != m_Grid.SelectedItemData)
+        if (m_LastFocusItem != m_Grid.SelectedItemData)
         {
             return;
         }
@@ -1973,7 +1973,7 @@ public class BagWindow : WindowActor
     /// </summary>
     void EquipSkill_Click(GameObject _go)
     {
-        if ((object)m_LastFocusItem != m_Grid.SelectedItemData)
+        if (m_LastFocusItem != m_Grid.SelectedItemData)
         {
             return;
         }
@@ -2003,7 +2003,7 @@ public class BagWindow : WindowActor
 
     void EquipSuit_Click(GameObject _go)
     {
-        if ((object)m_LastFocusItem != m_Grid.SelectedItemData)
+        if (m_LastFocusItem != m_Grid.SelectedItemData)
         {
             return;
         }

@@ -328,12 +328,12 @@ public class BatchDecompose : MonoBehaviour
 
         // Cap for the bar while a reply is pending, one item short of full; with 10 items it is
         // 0.9, so the bar never shows complete before the server answers.
-        float preValue = (float)(m_Process.TotalCount - 1) / (float)m_Process.TotalCount;
+        float preValue = (m_Process.TotalCount - 1) / (float)m_Process.TotalCount;
         int preCount = 0;
         // Speed at which the whole bar fills in TotalCount / m_MinDecomposePerSeconds seconds; 20
         // items at 1 per second gives 0.05 per second. The larger of this and m_ProcessSpeed is
         // used.
-        float speed = 1f / ((float)m_Process.TotalCount / (float)m_MinDecomposePerSeconds);
+        float speed = 1f / (m_Process.TotalCount / m_MinDecomposePerSeconds);
 
         if (m_ProcessSpeed > speed)
             speed = m_ProcessSpeed;
@@ -341,7 +341,7 @@ public class BatchDecompose : MonoBehaviour
         {
             yield return null;
 
-            float targetValue = (float)m_Process.CompleteCount / (float)m_Process.TotalCount;
+            float targetValue = m_Process.CompleteCount / (float)m_Process.TotalCount;
             while (m_Process.IsDecomposing || m_Progress.value < targetValue)
             {
                 yield return null;

@@ -309,7 +309,7 @@ public class BattleCameraDummy : MonoBehaviour
     {
         // Field of view is scaled against a 1.775 reference aspect. For example, at 1.775 the
         // result is 50, at 1.5 it is about 59.2, and at 2.0 it is about 44.4.
-        float ratoe = (float)Screen.width / (float)Screen.height;
+        float ratoe = Screen.width / (float)Screen.height;
         ratoe = 1.775f / ratoe * 50f;
         return ratoe;
     }

@@ -6,6 +6,6 @@ public static class BattleCommon
 	public enum EGameMode
 	{
 		// The hero choice window tells the grave battle by its game type.
-		Grave = (int)GameType.GAME_TYPE_GRAVE,
+		Grave = GameType.GAME_TYPE_GRAVE,
 	}
 }

@@ -518,7 +518,7 @@ public class BattleSceneManager : MonoBehaviour
 		if (count == 0) {
 			pos = GetFightRoundTrans ().position;
 		} else {
-			pos /= (float)count;
+			pos /= count;
 		}
 		return pos;
 	}
@@ -866,14 +866,14 @@ public class BattleSceneManager : MonoBehaviour
 		} else if (GGameLogic.fightType == 4609) {
 			SkyPath.SkyNode node = SkyPath.GetInstance ().serverBossNode;
 			if (null != node) {
-				score_audio = AudioSystem.managerAudio.play((int)node.dataFB.menu_music, null, AudioSystem.SwitchType.Fade, null);
+				score_audio = AudioSystem.managerAudio.play(node.dataFB.menu_music, null, AudioSystem.SwitchType.Fade, null);
 			}
 		} else if (GGameLogic.fightType == 196612 && SociatyManager.Instance.ScociatyInfo != null) {
-			score_audio = AudioSystem.managerAudio.play((int)SociatyManager.Instance.ScociatyInfo.sociatyBossApplyData.apply_data.boss_info.index.battleBGM, null, AudioSystem.SwitchType.Fade, null);
+			score_audio = AudioSystem.managerAudio.play(SociatyManager.Instance.ScociatyInfo.sociatyBossApplyData.apply_data.boss_info.index.battleBGM, null, AudioSystem.SwitchType.Fade, null);
 		} else {//副本
 			DungeonSchedule idungeonSchedule = TableManager.GetInstance ().GetData<DungeonSchedule> ((int)DataManager.GetInstance ().battleEntireData.atimeOrderCenter);
 			if (null != idungeonSchedule) {
-				score_audio = AudioSystem.managerAudio.play ((int)idungeonSchedule.menu_music, null, AudioSystem.SwitchType.Fade, null);
+				score_audio = AudioSystem.managerAudio.play (idungeonSchedule.menu_music, null, AudioSystem.SwitchType.Fade, null);
 				// The music still starts, but it is stopped at once if a sitcom is playing.
 				if (SitcomSystem.GetInstance ().isPlaying () && null != score_audio) {
 					score_audio.stop ();

@@ -466,7 +466,7 @@ public class BiographyItem : MonoBehaviour
                     // m_EventGameObj and m_EventIcon are indexed by type - 1, so type N uses slot
                     // N-1. These arrays must have at least as many entries as the highest type
                     // that reaches here.
-                    GameObject go = GameObject.Instantiate((m_Window.m_EventGameObj[m_BiographyDetails.type - 1] as GameObject).gameObject) as GameObject;
+                    GameObject go = GameObject.Instantiate(m_Window.m_EventGameObj[m_BiographyDetails.type - 1].gameObject) as GameObject;
                     go.transform.parent = transform;
                     mEventBg = go.transform;
                     go.transform.localScale = Vector3.one;
@@ -507,7 +507,7 @@ public class BiographyItem : MonoBehaviour
                         GHelper.setSprite(m_Window.m_EventIcon[m_BiographyDetails.type - 1], tempRandomEvent.ramdectIcon);
                     }
 
-                    GameObject go = GameObject.Instantiate((m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject) as GameObject;
+                    GameObject go = GameObject.Instantiate(m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject;
                     go.transform.parent = transform;
                     mEventBg = go.transform;
                     go.transform.localScale = Vector3.one;
@@ -528,7 +528,7 @@ public class BiographyItem : MonoBehaviour
                 {
                     GHelper.setSprite(m_Window.m_EventIcon[m_BiographyDetails.type - 1], tempBiographyItem.itemIcon);
                 }
-                GameObject go = GameObject.Instantiate((m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject;
                 go.transform.parent = transform;
                 mEventBg = go.transform;
                 go.transform.localScale = Vector3.one;
@@ -560,7 +560,7 @@ public class BiographyItem : MonoBehaviour
                         GHelper.setSprite(m_Window.m_EventMark[3], bisGroup.batchJobIcon);
                     }
                 }
-                GameObject go = GameObject.Instantiate((m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject;
                 go.transform.parent = transform;
                 mEventBg = go.transform;
                 go.transform.localScale = Vector3.one;
@@ -581,7 +581,7 @@ public class BiographyItem : MonoBehaviour
                     pItemBase = TableManager.GetInstance().GetData<ItemBase>(pItem.id);
                     GHelper.setSprite(m_Window.m_EventIcon[m_BiographyDetails.type - 1], pItemBase.roundIcon);
                 }
-                GameObject go = GameObject.Instantiate((m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject) as GameObject;
+                GameObject go = GameObject.Instantiate(m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject;
                 go.transform.parent = transform;
                 mEventBg = go.transform;
                 TweenCtrl tctmp = mEventBg.GetComponentInChildren<TweenCtrl>();
@@ -595,7 +595,7 @@ public class BiographyItem : MonoBehaviour
         }
         else if (null == mEventBg)
         {
-            GameObject go = GameObject.Instantiate((m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(m_Window.m_EventGameObj[m_BiographyDetails.type - 1]) as GameObject;
             go.transform.parent = transform;
             mEventBg = go.transform;
             go.transform.localScale = Vector3.one;

@@ -30,7 +30,7 @@ public class BiographyItemEventDetails : MonoBehaviour {
 
 		// EventID selects the detail row; a missing detail or skill group row hides the whole
 		// panel rather than showing a half-filled one.
-		int detailID = (int)BiographyManager.GetInstance().m_Biography.EventID;
+		int detailID = BiographyManager.GetInstance().m_Biography.EventID;
 
         m_BiogDetail = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.BiographyDetails>(detailID);
 		if(m_BiogDetail == null)

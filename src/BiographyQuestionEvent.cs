@@ -47,7 +47,7 @@ public class BiographyQuestionEvent : MonoBehaviour
 			return;
 		}
 
-		mQuestion = TableManager.GetInstance().GetData<BiographyQuestion>(id) as BiographyQuestion;
+		mQuestion = TableManager.GetInstance().GetData<BiographyQuestion>(id);
 
 		if (mQuestion == null)
 		{

@@ -78,7 +78,7 @@ public class BiographyRandomShow : MonoBehaviour {
                 // grade 9999 each use a different effect.
                 if (resultIds[i] == currentId)
                 {
-                    data = TableManager.GetInstance().GetData<BiographyRandomEvent>(currentId) as BiographyRandomEvent;
+                    data = TableManager.GetInstance().GetData<BiographyRandomEvent>(currentId);
                     if (data != null)
                     {
                         if (data.grade == 5)
@@ -261,7 +261,7 @@ public class BiographyRandomShow : MonoBehaviour {
         }
 
 
-        BiographyRandomEvent result = TableManager.GetInstance().GetData<BiographyRandomEvent>(findex) as BiographyRandomEvent;
+        BiographyRandomEvent result = TableManager.GetInstance().GetData<BiographyRandomEvent>(findex);
 
         List<int> ramdList = RandomSkillIds(findex);
 
@@ -294,7 +294,7 @@ public class BiographyRandomShow : MonoBehaviour {
                 m_NewSkill[i].m_Icon.gameObject.SetActive(true);
                 m_NewSkill[i].m_SubIcon.gameObject.SetActive(true);
 
-                mEventDatas[i] = TableManager.GetInstance().GetData<BiographyRandomEvent>(resultIds[i]) as BiographyRandomEvent;
+                mEventDatas[i] = TableManager.GetInstance().GetData<BiographyRandomEvent>(resultIds[i]);
 
                 if (mEventDatas[i] != null)
                 {

@@ -349,7 +349,7 @@ public class BiographyWindow : WindowActor
         m_step_num.text = string.Format("{0}/{1}", PlayerManager.GetInstance().playerAction, MainToolkit.ConstInteger(299));
         GHelper.setSprite(m_LeadIcon, biogInfo.m_leadIconAssetName);
         m_LeadName.text = string.Format(MainToolkit.LookUpDictionary(biogInfo.m_nameLeadId));
-        m_AppraiseButton.m_Label.text = MainToolkit.LookUpDictionary((int)m_CaptionData.m_curComment);
+        m_AppraiseButton.m_Label.text = MainToolkit.LookUpDictionary(m_CaptionData.m_curComment);
         m_LeadLevel.text =string.Format(m_CaptionData.m_playerlevel.ToString());
         m_BookButton.onClick = onShowBookClick;
         m_BuyStep.onClick = onBuyStepClick;
@@ -368,7 +368,7 @@ public class BiographyWindow : WindowActor
             {
                 // The tip uses the condition entry at biography id - 1. For example, biography 3
                 // reads index 2.
-                if ((((int)m_CaptionData.m_biographyId - 1) == i))
+                if (((m_CaptionData.m_biographyId - 1) == i))
                 {
                     bool ishavereq = false;
                     ishavereq = (DataManager.Instance.g_AppMainMgr.g_iBioCondition[i] == 0 ? false : true);
@@ -582,7 +582,7 @@ public class BiographyWindow : WindowActor
                 }
             case (int)BiographyData.Biography.UpdateType.Comment:
                 {
-                    m_AppraiseButton.m_Label.text = MainToolkit.LookUpDictionary((int)m_CaptionData.m_curComment);
+                    m_AppraiseButton.m_Label.text = MainToolkit.LookUpDictionary(m_CaptionData.m_curComment);
                     break;
                 }
             default:
@@ -1763,7 +1763,7 @@ public class BiographyWindow : WindowActor
             m_CommentShow.onClick = CommentShowOnClick;
             // The panel text entry is the dictionary id right after the comment id that the
             // appraise button shows.
-            m_CommentShow.m_Label.text = MainToolkit.LookUpDictionary((int)m_CaptionData.m_curComment + 1);
+            m_CommentShow.m_Label.text = MainToolkit.LookUpDictionary(m_CaptionData.m_curComment + 1);
 
             TableUtility.BiographyDetails caption = TableUtility.TableManager.GetInstance().GetData<TableUtility.BiographyDetails>(m_CaptionData.m_curBiographyStateItem);
             // A mark-8 point reports progress for the chapter on screen. Any other point reports

@@ -83,7 +83,7 @@ public class BitBuffer
         int byteOrdinal = idx / 8;
         int bitOffset = idx % 8;
 
-        uint u = (uint)m_bytes[byteOrdinal];
+        uint u = m_bytes[byteOrdinal];
         uint bit = 0x80u >> bitOffset;
 
         if (val)

@@ -214,7 +214,7 @@ public class Buff
         // The material is backed up before tinting so that RecoverMaterial in MannualDestroy can
         // restore it.
         m_Target.BackupMaterial();
-        Color l_Color = new Color((float)m_Info.m_effectColor[0] / 255f, (float)m_Info.m_effectColor[1] / 255f, (float)m_Info.m_effectColor[2] / 255f);
+        Color l_Color = new Color(m_Info.m_effectColor[0] / 255f, m_Info.m_effectColor[1] / 255f, m_Info.m_effectColor[2] / 255f);
         m_Target.SetMainColor(0, l_Color);
         m_Target.SetMainColor(1, l_Color);
     }

@@ -745,7 +745,7 @@ public class ChartsMainWindow : WindowActor
     // page.
     int MyarenaRanking = dicMyMethod[curCharts.m_Method];
     int level = (int)(rankNum <= MyarenaRanking ? (MyInt)myRank.lv : PlayerManager.GetInstance().level);
-    int teamScore = (int)(rankNum <= MyarenaRanking ? myRank.team_score : PlayerManager.GetInstance().teamScore);
+    int teamScore = rankNum <= MyarenaRanking ? myRank.team_score : PlayerManager.GetInstance().teamScore;
     string icon = rankNum <= MyarenaRanking ? myRank.playerIcon : PlayerManager.GetInstance().playerIcon;
     string name = rankNum <= MyarenaRanking ? myRank.playerName : PlayerManager.GetInstance().nickName;
     SociatyGang myParty = SociatyManager.Instance.m_Party;
@@ -867,9 +867,9 @@ public class ChartsMainWindow : WindowActor
             GHelper.setSprite(rankIconGang, "GodList." + rankNum);
           }
 
-          int lv = (int)(rankNum <= MyarenaRanking ? playerGang.m_iLevel : myParty.m_iLevel);
-          int memberCount = (int)(rankNum <= MyarenaRanking ? playerGang.m_iMemberCount : myParty.m_iMemberCount);
-          int averageLevel = (int)(rankNum <= MyarenaRanking ? playerGang.m_iPartyAverageLevel : myParty.m_iPartyAverageLevel);
+          int lv = rankNum <= MyarenaRanking ? playerGang.m_iLevel : myParty.m_iLevel;
+          int memberCount = rankNum <= MyarenaRanking ? playerGang.m_iMemberCount : myParty.m_iMemberCount;
+          int averageLevel = rankNum <= MyarenaRanking ? playerGang.m_iPartyAverageLevel : myParty.m_iPartyAverageLevel;
           UIParamsPool.Instance.Declare("Player_LV", lv);
           sociatyLv.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
           sociatyMember.text = string.Format("{0}/{1}", memberCount, GangHall.MaxMemberCountOfLv(lv));
@@ -933,7 +933,7 @@ public class ChartsMainWindow : WindowActor
           prestigeArena.text = prestige;
           fightScoreArena.text = teamScore.ToString();
           GHelper.setSprite(playerIconArena, icon);
-          if ((int)myRank.arenaSegmentInfo == 0)
+          if (myRank.arenaSegmentInfo == 0)
           {
             MoPacket.PlayOffGroup playOffGroup = RankManager.Instance.GetPlayOffGroup(rankNum, RankManager.Instance.LocalRankList(MoPacket.RankMethod.arena_rank_season, 0)?.defend ?? 0);
             switch (playOffGroup)

@@ -363,7 +363,7 @@ public class ChooseHeroWindow : WindowActor
         }
 		
 		int maxFight = RecordManager.Instance.RecordSet.GetInt( BattleMaxFightPower , 0 );
-		m_MaxFight = (MyInt)Mathf.Max( maxFight , (int)PlayerManager.GetInstance().Force );
+		m_MaxFight = (MyInt)Mathf.Max( maxFight , PlayerManager.GetInstance().Force);
 		m_FightMaxNum.text = m_MaxFight.ToString();
 		
 		base.Start();
@@ -381,7 +381,7 @@ public class ChooseHeroWindow : WindowActor
         //新手英雄选择
         int[] aNewbie = null;
 		if( GGameLogic.currentSubGameType != ( int )GameType.GAME_TYPE_SINGLE ) {
-            aNewbie = HeroManager.GetInstance().InitSupportHero( ( int )DataManager.Instance.mGlobalValue.newbieSupportId ,!( GGameLogic.currentSubGameType == ( int )GameType.GAME_TYPE_ARENA ) );
+            aNewbie = HeroManager.GetInstance().InitSupportHero(DataManager.Instance.mGlobalValue.newbieSupportId, !( GGameLogic.currentSubGameType == ( int )GameType.GAME_TYPE_ARENA ) );
 			m_Pet.gameObject.SetActive( PlayerManager.GetInstance().HasAnyFunc( 32768u ) && !HeroManager.GetInstance().mbNoCanEquipSupportHero && PetManager.GetInstance().petList.Count > 0);
 		}
 		else
@@ -764,7 +764,7 @@ public class ChooseHeroWindow : WindowActor
                 if( HeroManager.GetInstance().bag.Count >= 4 ) {
                     break;
                 }
-                if( CanSelectHero( ( int )idArray[i] ) ) {
+                if( CanSelectHero(idArray[i]) ) {
                     SelectHero( HeroManager.GetInstance().GetFightHero( idArray[i] ), true ,false );
                 }
             }

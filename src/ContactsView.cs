@@ -28,7 +28,7 @@ public class ContactsView : MonoBehaviour
 
 		ChatData _chatData = DataManager.Instance.chatData;
 		// A contacter that is neither friend, blocked nor stranger gets no row.
-		IDictionaryEnumerator _enumerator = (IDictionaryEnumerator)_chatData.contacters.GetEnumerator();
+		IDictionaryEnumerator _enumerator = _chatData.contacters.GetEnumerator();
 		while (_enumerator.MoveNext())
 		{
 			ChatData.Contacter _contacter = _enumerator.Value as ChatData.Contacter;

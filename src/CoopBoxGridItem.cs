@@ -56,9 +56,9 @@ public class CoopBoxGridItem : GridItem {
 				// The hot background is set on select but never restored on deselect.
 				GHelper.setSprite (bg, "Tab_Dis");
 			}
-			((Component)sprite).gameObject.SetActive (true);
+			sprite.gameObject.SetActive (true);
 		} else {
-			((Component)sprite).gameObject.SetActive (false);
+			sprite.gameObject.SetActive (false);
 		}
 	}
 

@@ -123,7 +123,7 @@ public class CoopBoxWindow : WindowActor
 
         // Clamped because progress can exceed NeedNum; for example 12 of 10 gives a bar of 1, not
         // 1.2.
-        slider.value = Mathf.Clamp((float)_box.progress / (float)mBoxTable.NeedNum, 0, 1);
+        slider.value = Mathf.Clamp(_box.progress / (float)mBoxTable.NeedNum, 0, 1);
 
         NotOpened.text = goldItemData.mDesName;
 

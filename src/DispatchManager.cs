@@ -728,7 +728,7 @@ public class DispatchManager
                         }
                         else
                         {
-                            if (buffRandom[j] == (int)reward.id)
+                            if (buffRandom[j] == reward.id)
                             {
                                 temp = data.value;
                                 count++;

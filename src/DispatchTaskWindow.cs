@@ -1013,7 +1013,7 @@ public class DispatchTaskWindow : WindowActor
         index = index << 3;
         // Rarity is ORed into 3 bits; a value above 7 would spill into the specialty bit and
         // change the order.
-        index = index | (int)heroData.rarity;                                                               //当前英雄品质
+        index = index | heroData.rarity;                                                               //当前英雄品质
 
         index = index << 7;
         // Sort key packs bits from high to low: not-unlocked (1 bit), currently dispatched (1

@@ -448,7 +448,7 @@ public class DispatchWindow : WindowActor
 		// lastVit becomes the total energy (old plus gained). timer starts at the current fill
 		// fraction. Example: 30 of 100 gives 0.3.
 		lastVit += m_oldVit;
-		float timer = levelLimit <= 0 ? 0 : (float)m_oldVit / (float)levelLimit;
+		float timer = levelLimit <= 0 ? 0 : m_oldVit / (float)levelLimit;
 		
 		while (lastVit > 0 && levelLimit > 0) {
 			timer += Time.deltaTime;

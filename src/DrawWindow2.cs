@@ -927,7 +927,7 @@ public class DrawWindow2 : WindowActor
                 EffectManager.Instance_.play(m_SpecialLight, null, m_CenterOfDesk.gameObject);
                 AudioSystem.Instance_.play(125, null, AudioSystem.SwitchType.Fade);
                 yield return new WaitForSeconds(m_SpecialShakeTime);
-                Vector3 deltaMove = new Vector3((float)Screen.width * m_ShakeAmount, (float)Screen.height * m_ShakeAmount, 0f);
+                Vector3 deltaMove = new Vector3(Screen.width * m_ShakeAmount, Screen.height * m_ShakeAmount, 0f);
                 // Converts the shake size, taken as a fraction of the screen size, from this
                 // window's local space into world space for iTween.
                 deltaMove = transform.localToWorldMatrix.MultiplyPoint(deltaMove);
@@ -946,7 +946,7 @@ public class DrawWindow2 : WindowActor
                 Vector3 startPostion = m_CenterOfDesk.position;
                 // Card j launches m_CardDelay * j seconds after the first, so with 0.1 the tenth
                 // card starts 0.9 seconds later.
-                m_RewardPusher.Push(j, startPostion, cardWidgets[j].transform, 0f, 0.1f, m_CardDelay * (float)j);
+                m_RewardPusher.Push(j, startPostion, cardWidgets[j].transform, 0f, 0.1f, m_CardDelay * j);
             }
             // Waits until the pusher is moving forward and the grid has stopped rotating before
             // special heroes are turned to the front.
@@ -1096,7 +1096,7 @@ public class DrawWindow2 : WindowActor
             Vector2 P = productor.NextRandomPoint((Vector2)center, extendes);
             // Inserting at a random index in 0..Count-1 shuffles the order in which the points are
             // produced. The first insert is always at index 0.
-            int pos = (int)(Random.value * (float)ret.Count);
+            int pos = (int)(Random.value * ret.Count);
             ret.Insert(pos, P);
         }
         return ret;
@@ -1243,7 +1243,7 @@ public class DrawWindow2 : WindowActor
             // Each layer pulls the point inward by the distance ratio plus a random part of one
             // more step. With ratio 0.3 and two layers, layer 0 gives d from 1.0 down to 0.7 and
             // layer 1 gives d from 0.7 down to 0.4.
-            float d = 1f - m_DelatDistanceRatio * ((float)m_LayerCount++ + Random.value);
+            float d = 1f - m_DelatDistanceRatio * (m_LayerCount++ + Random.value);
             // After m_LayersPerCircle points the arc moves on by one step, and it wraps back to
             // the start once it passes the end angle. With 180 to 360 degrees in 30 degree steps,
             // that is 6 steps of 2 points each, 12 points per sweep.

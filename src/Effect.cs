@@ -169,8 +169,8 @@ public class Effect
     public void init( FxController fxctrl)
     {
         mFxController = fxctrl;
-        particleSystems = (fxctrl as FxController).GetComponentsInChildren<ParticleSystem>();
-        renderers=(fxctrl as FxController).GetComponentsInChildren<Renderer>();
+        particleSystems = fxctrl.GetComponentsInChildren<ParticleSystem>();
+        renderers=fxctrl.GetComponentsInChildren<Renderer>();
         if (null != mEventCallback)
         {
             mTableEffect = TableManager.GetInstance().GetDataByKey(typeof(TableEffect), mEffectID) as TableEffect;
@@ -294,9 +294,9 @@ public class Effect
         if (particleSystems == null) { return; }
         for (int i = 0; i < particleSystems.Length; ++i)
         {
-            if (null != (particleSystems[i] as ParticleSystem))
+            if (null != particleSystems[i])
             {
-                (particleSystems[i] as ParticleSystem).playbackSpeed = playbackSpeed;
+                particleSystems[i].playbackSpeed = playbackSpeed;
             }
         }
         // Reached only after init, since particleSystems is still null before that and the method

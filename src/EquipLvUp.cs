@@ -447,7 +447,7 @@ public class EquipLvUp : MonoBehaviour
             window.GetItemUseComponents(mTransStuffs[i].GetChild(0), out iconSpr, out boxSpr, out numLable);
             GHelper.setSprite(iconSpr, lvUpUseStuff[i].bid.IconID);
             GHelper.setSprite(boxSpr, Formatter.ReflectItemBaseBoxSpr(lvUpUseStuff[i].bid));
-            ((Transform)iconSpr.transform.parent.Find("m_FragIcon")).gameObject.SetActive(false);
+            iconSpr.transform.parent.Find("m_FragIcon").gameObject.SetActive(false);
             numLable.text = string.Format(Formatter.ConsumeFormat(BagData.instance.CountItem(
                 lvUpUseStuff[i].ID), lvUpUseStuff[i].count), BagData.instance.CountItem(lvUpUseStuff[i].ID), lvUpUseStuff[i].count);
         }
@@ -754,8 +754,8 @@ public class EquipLvUp : MonoBehaviour
         window.mStuffTip.gameObject.SetActive(true);
         UpGradeWindow.CheckEquipCompose(curEquip, out upgradeComs, out goldByStuff, out goldCount, id1Get);
         window.m_TxtUseGold.text = string.Format(Formatter.ConsumeFormat(
-                (int)PlayerManager.GetInstance().playerGil, (int)goldCount),
-                PlayerManager.GetInstance().playerGil, (int)goldCount);
+                (int)PlayerManager.GetInstance().playerGil, goldCount),
+                PlayerManager.GetInstance().playerGil, goldCount);
         //材料使用
         for (int i = 0; i < upUse.Length; i++)
         {
@@ -770,7 +770,7 @@ public class EquipLvUp : MonoBehaviour
             window.GetItemUseComponents(m_EquipUpgradeUse[i].GetChild(0), out iconSpr, out boxSpr, out numLable);
             GHelper.setSprite(iconSpr, upUse[i].bid.IconID);
             GHelper.setSprite(boxSpr, Formatter.ReflectItemBaseBoxSpr(upUse[i].bid));
-            ((Transform)iconSpr.transform.parent.Find("m_FragIcon")).gameObject.SetActive(upUse[i].isPartIcon);
+            iconSpr.transform.parent.Find("m_FragIcon").gameObject.SetActive(upUse[i].isPartIcon);
             numLable.text = string.Format(Formatter.ConsumeFormat(BagData.instance.CountItem(
                 upUse[i].bid.dataID), (int)upUse[i].count), BagData.instance.CountItem(upUse[i].bid.dataID), upUse[i].count);
         }

@@ -241,7 +241,7 @@ public class EquipPlanWindow:WindowActor
 			}
 			// Rate is owned over listed items for the tab, and 0 when the tab has no items, which
 			// avoids dividing by zero. For example, 3 owned of 8 gives 0.375, shown as "38%".
-			collectRates[page] = totalCount<=0?0:(float)ownedCount/(float)totalCount;
+			collectRates[page] = totalCount<=0?0: ownedCount / (float)totalCount;
 		}
 		
 		yield return null;

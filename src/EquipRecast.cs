@@ -242,7 +242,7 @@ public class EquipRecast : MonoBehaviour
                 ((UISprite)m_EquipRecastSlider[i].foregroundWidget).spriteName = AttSliderColor(m_Weapon.now.equipRank);
                 // The slider shows re-roll count as a fraction of MaxRecovery; 3 of 10 fills it to
                 // 0.3.
-                m_EquipRecastSlider[i].value = (float)_valueStr[i] / (float)equipRecastCost.MaxRecovery;
+                m_EquipRecastSlider[i].value = _valueStr[i] / (float)equipRecastCost.MaxRecovery;
                 m_MaxValue = equipRecastCost.MaxRecovery;
                 m_AttributeValue[i] = _valueStr[i];
                 if (_valueStr[i] == equipRecastCost.MaxRecovery)
@@ -510,7 +510,7 @@ public class EquipRecast : MonoBehaviour
         m_pg = new float[m_EquipRecastContent.Length];
         for (int i = 0; i < m_EquipRecastContent.Length; i++)
         {
-            m_pg[i] = sum != 0 ? (float)valueStr[i] / (float)sum : 0;
+            m_pg[i] = sum != 0 ? valueStr[i] / (float)sum : 0;
         }
     }
 

@@ -113,13 +113,13 @@ public class EquipmentSkill
 
 					// para is a bit mask here: bit 1 targets the own side, bit 2 the enemy slot
 					// with the same index, and 3 targets both.
-					if ((1 & (int)equipSkillTable.para) != 0)
+					if ((1 & equipSkillTable.para) != 0)
 					{
 						// 己方
 						pOwner.fightData.m_arrUnit[0][i].AddExtraEffect(equipSkillTable.type, equipEffectID);
 					}
 
-					if ((2 & (int)equipSkillTable.para) != 0)
+					if ((2 & equipSkillTable.para) != 0)
 					{
 						// 敌方
 						if (pOwner.fightData.m_arrUnit[1][i] != null)
@@ -288,7 +288,7 @@ public class EquipmentSkill
 
 			case 5:
 				{
-					int buffType = (int)equipSkillTable.para;
+					int buffType = equipSkillTable.para;
 					// The absolute value goes in the first argument and the signed value in the
 					// third.
 					if (!m_pOwner.buffMgr.HasBuff(Mathf.Abs(buffType), -1, buffType))
@@ -301,7 +301,7 @@ public class EquipmentSkill
 			case 6:
 				{
 					int iEnemyBuff = 0;
-					int buffType = (int)equipSkillTable.para;
+					int buffType = equipSkillTable.para;
 					List<ActorDummy> pEnemys = m_pOwner.GetEnemyList();
 					for (int i = 0; i < pEnemys.Count; ++i)
 					{
@@ -317,7 +317,7 @@ public class EquipmentSkill
 
 			case 7:
 				// para is a bit mask matched against the hero's class affinity.
-				if ((m_pOwner.unitData.heroInfo.class_equip_affinity & (int)equipSkillTable.para) != 0)
+				if ((m_pOwner.unitData.heroInfo.class_equip_affinity & equipSkillTable.para) != 0)
 				{
 					return 1;
 				}

@@ -599,16 +599,16 @@ using com.elvitix.mo.message;
                     GraveField grave = GraveManager.Instance.selfGraveField;
                     if (grave != null)
                     {
-                        battleTargetId = (int)grave.processGrave.fieldId;
+                        battleTargetId = grave.processGrave.fieldId;
                     }
                     break;
                 case 4608:
-                    battleTargetId = (int)PlayerManager.GetInstance().sociatyId;
+                    battleTargetId = PlayerManager.GetInstance().sociatyId;
                     break;
                 default:
                     if (curDungeonValue.type == 301)
                     {
-                        battleTargetId = (int)PlayerManager.GetInstance().sociatyId;
+                        battleTargetId = PlayerManager.GetInstance().sociatyId;
                     }
                     //梦境研究室
                     else if (curDungeonValue.type == 601 && BiographyManager.GetInstance().isInDreamLab)

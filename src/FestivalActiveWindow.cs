@@ -190,7 +190,7 @@ public class FestivalActiveWindow : WindowActor
 
     void onPlayerValueChanged(int player_data_key, object value)
     {
-        if ((int)player_data_key == (int)PlayerAttType.player_coin || (int)player_data_key == (int)PlayerAttType.player_diamond)
+        if (player_data_key == (int)PlayerAttType.player_coin || player_data_key == (int)PlayerAttType.player_diamond)
             CheckBtnIsCanClick();
     }
 

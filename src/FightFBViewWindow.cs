@@ -67,7 +67,7 @@ public class FightFBViewWindow : WindowActor {
 		name.text = GHelper.id2Str(this._schedule.instanceName);                        // 副本名称
 		UIEventListener.Get(tabbtns[0].gameObject).onClick = this.onTabClick;           // 左上角两个页签
 		UIEventListener.Get(tabbtns[1].gameObject).onClick = this.onTabClick;
-		switch ((int)this._schedule.instanceType) {
+		switch (_schedule.instanceType) {
 			case 1:
 				describe.text = MainToolkit.LookUpDictionary(240125);                  // 镜像描述
 				if (this._schedule.mapBg == 104) {
@@ -174,7 +174,7 @@ public class FightFBViewWindow : WindowActor {
 				this.weekNew.text = GHelper.id2Str(240262);
 				UIEventListener.Get(this.weekNew.gameObject).onClick = onComposeClick;
 				var tween = (this.weekNew.GetComponent("TweenScale") as TweenScale);
-				(tween as TweenScale).enabled = true;
+				tween.enabled = true;
 			}
 			int[] ids = this._schedule.monsterIdList;
 			int[] types = this._schedule.monsterTypeList;
@@ -391,7 +391,7 @@ public class FightFBViewWindow : WindowActor {
 					this.weekNew.text = GHelper.id2Str(240262);
 					UIEventListener.Get(this.weekNew.gameObject).onClick = onComposeClick;
 					var tween = (this.weekNew.GetComponent("TweenScale") as TweenScale);
-					(tween as TweenScale).enabled = true;
+					tween.enabled = true;
 				}
 			}
 		}

@@ -254,7 +254,7 @@ public class SCChangeEquipRetHandler : IPacketHandler
 		SCChangeEquipRet msg = packet.msg as SCChangeEquipRet;
 		if (msg.Result == 0)
 		{
-			ActorData actorData = HeroManager.GetInstance().GetUnlockedActor((int)msg.HeroID);
+			ActorData actorData = HeroManager.GetInstance().GetUnlockedActor(msg.HeroID);
 			// Without new equipment, ChangeEquipment receives null rather than an empty array.
 			string[] strUIDs = !msg.hasNewEquip ? null : msg.NewEquipList.Split(new char[]
 			{
@@ -580,8 +580,8 @@ public class SCCopyPayoffRetHandler : IPacketHandler
 
             DungeonSchedule tableFBInfo = TableManager.GetInstance().GetData<DungeonSchedule>((int)DataManager.Instance.fbData.curCopyID);
             curData.playerExp = tableFBInfo.GainPlayerExp;
-            curData.heroExp = (int)PlayerManager.GetInstance().HeroExp;
-            curData.bagItemCount = (int)PlayerManager.GetInstance().MaxStage;
+            curData.heroExp = PlayerManager.GetInstance().HeroExp;
+            curData.bagItemCount = PlayerManager.GetInstance().MaxStage;
 			
             // Player attributes are applied before hero attributes, and both before the stars are
             // read.
@@ -603,7 +603,7 @@ public class SCCopyPayoffRetHandler : IPacketHandler
             curData.gold = (int)((long)PlayerManager.GetInstance().PlayerGold - preGold);
             curData.PlayerLv = (int)PlayerManager.GetInstance().Level;
 
-            curData.stars = (int)PlayerManager.GetInstance().StatusStars;
+            curData.stars = PlayerManager.GetInstance().StatusStars;
 
             // Only the first hero in the reward list is applied.
             if (reward.heroNum > 0)

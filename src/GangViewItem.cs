@@ -104,7 +104,7 @@ public class GangViewItem : GridItem
         if (_MemberCount && _gang != null)
         {
             // The maximum member count comes from the guild level; lv is cast to int.
-            _MemberCount.text = string.Format("{0}/{1}", _gang.membership, GangHall.MaxMemberCountOfLv((int)_gang.lv));
+            _MemberCount.text = string.Format("{0}/{1}", _gang.membership, GangHall.MaxMemberCountOfLv(_gang.lv));
         }
     }
 

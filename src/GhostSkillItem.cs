@@ -51,7 +51,7 @@ public class GhostSkillItem : GridItem
 		}
 
 		SpritePetSkill	skill	=	null;
-		int	slotIndex	=	(int)mIdxInGhost;
+		int	slotIndex	= mIdxInGhost;
 
 		if (!isExtraSkill)
 		{
@@ -117,7 +117,7 @@ public class GhostSkillItem : GridItem
 
 	void	onSkillClick(GameObject	sender)
 	{
-		selectedSkillIndex = (int)this.mIdxInGhost;
+		selectedSkillIndex = mIdxInGhost;
 
 		// Only one detail panel exists at a time; the old one is destroyed before the new one is
 		// created.

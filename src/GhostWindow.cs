@@ -499,7 +499,7 @@ public class GhostWindow : WindowActor
             gs = ghostViewSkill.GetActiveItem(i) as GhostSkillItem;
             // Plays on the item at the static selected index, then clears the flag so it plays
             // only once.
-            if (null != gs && (int)gs.mIdxInGhost == GhostSkillItem.idxInGhost && haveSkill == true)
+            if (null != gs && gs.mIdxInGhost == GhostSkillItem.idxInGhost && haveSkill == true)
             {
                 gs.PlayerEffect();
                 haveSkill = false;
@@ -1408,7 +1408,7 @@ public class GhostWindow : WindowActor
         yield return new WaitForSeconds(2.5f);
 
         oldValue += currentValue;
-        float elapsed = maxValue <= 0 ? 0f : (float)currentValue / (float)maxValue;
+        float elapsed = maxValue <= 0 ? 0f : currentValue / (float)maxValue;
         while (oldValue > 0 && maxValue > 0)
         {
             elapsed += Time.deltaTime;

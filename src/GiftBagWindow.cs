@@ -105,6 +105,6 @@ public class GiftBagWindow : WindowActor
         teaReward.StopShow ();
         btnReward.gameObject.SetActive (false);
         // Closing the reward goes back to the previous window.
-        jumpManager.JumpToWindow ((string)null, WindowActor.JumpType.forback, null, (GameObject)null);
+        jumpManager.JumpToWindow (null, WindowActor.JumpType.forback, null, null);
     }
 }

@@ -191,7 +191,7 @@ public class GodsWarsCheckWindow : WindowActor
         else
         {
             //------------- 战报界面 ------------
-            var processMgr = ArenaProcessManager.GetInstance().mCurProcess as ArenaProcessManager.Role;
+            var processMgr = ArenaProcessManager.GetInstance().mCurProcess;
             var recentWarIdx = UIStat.instance.GetValue<int>("ArenaSummaryWindow.RecentWarIdx");
             BRInfo BriInfo_SC =
                 null;

@@ -246,7 +246,7 @@ public class GuideWindow : Window
         {
             // The finger effect is started again on every show; only the last one is kept for
             // stopping.
-            m_fingerEffect = EffectManager.instance.play(401035, (GameObject)null, finger, (Effect.OnEffectCallback)null, (object)null, 10000);
+            m_fingerEffect = EffectManager.instance.play(401035, null, finger, null, null, 10000);
         }
         else
         {
@@ -449,7 +449,7 @@ public class GuideWindow : Window
     {
         if (show)
         {
-            m_backEffect = EffectManager.instance.play(1028, (GameObject)null, gameObject, onEffectCallback, (object)null, 0);
+            m_backEffect = EffectManager.instance.play(1028, null, gameObject, onEffectCallback, null, 0);
         }
         else if (m_backEffect != null)
         {

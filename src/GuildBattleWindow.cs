@@ -793,13 +793,13 @@ public class GuildBattleWindow : WindowActor
             List<GameObject> offsetAddArmy = new List<GameObject>();
             // Soldier count is mColMax times the column multiplier from ArrangeCol, e.g. mColMax 3
             // and multiplier 2 gives 6 soldiers.
-            int columnsNew = mColMax * ArrangeCol((int)myArmyInfo[layerIndex].totalStrength);//队伍数*队伍中的个数（前面的队伍也*队伍个数）（列）
+            int columnsNew = mColMax * ArrangeCol(myArmyInfo[layerIndex].totalStrength);//队伍数*队伍中的个数（前面的队伍也*队伍个数）（列）
             int newNumber = columnsNew;
             // Assist squads always create mTotalCount soldiers and hide the extras, so a strength
             // boost can later reveal them without building new ones.
             if (isAssist)
             {
-                newNumber = (int)mTotalCount;
+                newNumber = mTotalCount;
             }
             for (int i = 0; i < newNumber; i++)
             {
@@ -842,7 +842,7 @@ public class GuildBattleWindow : WindowActor
             int newNumber = columnsNew;
             if (isAssist)
             {
-                newNumber = (int)mTotalCount;
+                newNumber = mTotalCount;
             }
             for (int i = 0; i < newNumber; i++)
             {
@@ -1097,7 +1097,7 @@ public class GuildBattleWindow : WindowActor
         else
         {
             addMyArmy += _totalVal;
-            mTxtMyForce.text = FormatForce((int)((int)PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd + addMyArmy));
+            mTxtMyForce.text = FormatForce((int)(PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd + addMyArmy));
         }
         userDiamond -= GuildBattleManager.GetInstance().fightKeyInfo[index].num;
         mTxtDiam.text = userDiamond.ToString();
@@ -1174,7 +1174,7 @@ public class GuildBattleWindow : WindowActor
         mTxtDiam.text = PlayerManager.GetInstance().diaNum.ToString();
         mTxtMyGangName.text = SociatyManager.GetInstance().ownGangInfo.gangName;
         mTxtHisGangName.text = GuildBattleManager.GetInstance().matchInfo.defenceGangName_;
-        mTxtMyForce.text = FormatForce((int)((int)PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd));
+        mTxtMyForce.text = FormatForce((int)(PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd));
         mTxtContribution.text = GuildBattleManager.GetInstance().memberInfo.contribution_.ToString();
         mTxtKillNum.text = GuildBattleManager.GetInstance().memberInfo.killNum_.ToString();
         mTxtFightNum.text = GuildBattleManager.GetInstance().memberInfo.remainMatchNum_.ToString();
@@ -1226,7 +1226,7 @@ public class GuildBattleWindow : WindowActor
         mTransTophead.gameObject.SetActive(false);
         if (!isFinish)
         {
-            mTxtMyForce.text = FormatForce((int)((int)PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd) + addMyArmy);
+            mTxtMyForce.text = FormatForce((int)(PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd) + addMyArmy);
             wait = mSummaryTime;
             mTCFight.onPlayFinish = null;
             mTCFight.Play(new SampleStrFilter("summary", false), default(TweenCtrl.PlayMode));
@@ -1250,7 +1250,7 @@ public class GuildBattleWindow : WindowActor
         else if (armyIndex == 0)
         {
             myArmyInfo[0] = SociatyManager.GetInstance().ownMemberInfo;
-            myArmyInfo[0].totalStrength = (int)((int)PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd) + addMyArmy;
+            myArmyInfo[0].totalStrength = (int)(PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd) + addMyArmy;
             mTransTopbar.gameObject.SetActive(false);
             mTCFight.Play(new SampleStrFilter("fight", false), default(TweenCtrl.PlayMode));
             for (int rewardIndex = 0; rewardIndex < mTransReward.Length; rewardIndex++)
@@ -1324,7 +1324,7 @@ public class GuildBattleWindow : WindowActor
             mTransTophead.gameObject.SetActive(false);
             mTransTopbar.gameObject.SetActive(true);
             AudioSystem.Instance.play(64, null, AudioSystem.SwitchType.Fade, null);
-            mTxtMyForce.text = FormatForce((int)((int)PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd));
+            mTxtMyForce.text = FormatForce((int)(PlayerManager.GetInstance().forceValue * GuildBattleManager.GetInstance().attackGangSkillAdd));
             isAssistFight = false;
             if (!isFinish)
             {

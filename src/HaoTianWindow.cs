@@ -280,7 +280,7 @@ public class HaoTianWindow : WindowActor
 					ActorData actor = HeroManager.GetInstance().GetUnlockedActor(HeroReward.id);
 					HeroInfo info = new HeroInfo();
 					info.heroId = HeroReward.id;
-					info.star = (int)actor.mStar;
+					info.star = actor.mStar;
 					info.blood = actor.mBlood;
 					info.lifeValue = actor.mLifeValue;
 					reward.hero = info;

@@ -541,7 +541,7 @@ public class HeroDetailWindow : WindowActor
                 UIParamsPool.PUBLIC.Declare("skillIcon", HeroActor.equipSkillLists[0][SkillManager.SECENDARY_SKILL_POS_INDEX].manualConf.icon_sprie_id);
                 UIParamsPool.PUBLIC.Declare("heroStar", HeroActor.quality);
                 UIParamsPool.PUBLIC.Declare("skillName", MainToolkit.LookUpDictionary(HeroActor.equipSkillLists[0][SkillManager.SECENDARY_SKILL_POS_INDEX].manualConf.name_image));
-                MsgCenter.ShowMessage((int)MsgID.MSG_ID_TRANS_NEED_HIGH_STAR, null, new string[0]);
+                MsgCenter.ShowMessage(MsgID.MSG_ID_TRANS_NEED_HIGH_STAR, null, new string[0]);
             }
             else
             {
@@ -565,7 +565,7 @@ public class HeroDetailWindow : WindowActor
     {
         if (HeroToolkit.CanlockHeroTransform(HeroActor))
         {
-            MsgCenter.ShowMessage((int)MsgID.MSG_ID_HERO_TRANSFORM_UNLOCK, new MsgCenter.MsgResult(lockTransSkillCheck), new string[0]);
+            MsgCenter.ShowMessage(MsgID.MSG_ID_HERO_TRANSFORM_UNLOCK, new MsgCenter.MsgResult(lockTransSkillCheck), new string[0]);
         }
         else
         {
@@ -942,7 +942,7 @@ public class HeroDetailWindow : WindowActor
                 {
                     // A slot counts only when its item is a different object from the snapshot.
                     // Emptied slots are skipped.
-                    if (a == null || (object)a == rms[i]) //如果没有变化则无需跳转点
+                    if (a == null || a == rms[i]) //如果没有变化则无需跳转点
                     {
                         continue;
                     }
@@ -967,7 +967,7 @@ public class HeroDetailWindow : WindowActor
                 // 30 and 20 gives 60 and 40.
                 if (i < upates.Count - 1)
                 {
-                    float fActorScore = (float)(current.confData.arise * 10 + current.equipAttr.level);
+                    float fActorScore = current.confData.arise * 10 + current.equipAttr.level;
                     perSecore[i] = Mathf.Floor(totalAr * fActorScore / fTotalScore);
                     sum += perSecore[i];
                 }
@@ -1396,7 +1396,7 @@ public class HeroDetailWindow : WindowActor
         {
             // The level-up button shows when stored exp reaches the required amount and the level
             // is below the cap from const 26.
-            m_LevelUp.showButton = HeroActor.exp >= exp && (int)HeroActor.level < MainToolkit.ConstInteger(26);
+            m_LevelUp.showButton = HeroActor.exp >= exp && HeroActor.level < MainToolkit.ConstInteger(26);
             if (m_LevelUp.showButton)
             {
                 m_LevelUp.text = 240084.LookUpDictionary();
@@ -1670,7 +1670,7 @@ public class HeroDetailWindow : WindowActor
         List<int> updats = new List<int>();
         for (int i = 0; i < HeroActor.equips.Length; i++)
         {
-            equp_change = ((object)HeroActor.equips[i] != (object)cached.equips[i]);
+            equp_change = (HeroActor.equips[i] != cached.equips[i]);
             if (equp_change)
             {
                 updats.Add(i);
@@ -1827,7 +1827,7 @@ public class HeroDetailWindow : WindowActor
         int total = 0;
         float current = 0f;
         HeroToolkit.HasHeroExpInfo(HeroActor, out current, out total, out exp);
-        bool see = HeroActor.exp >= exp && (int)HeroActor.level < MainToolkit.ConstInteger(26);
+        bool see = HeroActor.exp >= exp && HeroActor.level < MainToolkit.ConstInteger(26);
         if (see)
         {
             // Without an existing effect, nothing new is started here.
@@ -2282,7 +2282,7 @@ public class HeroDetailWindow : WindowActor
     {
         yield return new WaitForSeconds(2.0f);
 
-        BagData.Item item = HeroActor.equips[(int)pos];
+        BagData.Item item = HeroActor.equips[pos];
         UIParamsPool.PUBLIC.Declare("enchant_quality", item.equipAttr.quality);
     }
 
@@ -2362,7 +2362,7 @@ public class HeroDetailWindow : WindowActor
             int[] eos = MainToolkit.StringToIntArray(bassCfg.citta, ',', true);
             for (int i = 0; i < eos.Length; i++)
             {
-                CittaData data = new CittaData(eos[i], (int)HeroActor.star);
+                CittaData data = new CittaData(eos[i], HeroActor.star);
                 GameObject extra = (GameObject)GameObject.Instantiate(m_ExtraSpr.gameObject);
                 extra.SetActive(true);
                 extra.name = "B" + i.ToString();
@@ -2459,7 +2459,7 @@ public class HeroDetailWindow : WindowActor
                 }
                 if (mTouch.transform == m_CittaButtonList[i].gameObject.transform)
                 {
-                    RewardInfoWindow.m_Citta = new CittaData(eos[i], (int)m_Actor.star);
+                    RewardInfoWindow.m_Citta = new CittaData(eos[i], m_Actor.star);
                     CurrentWindow.JumpToWindow("RewardInfoWindow", JumpType.forward, null, mTouch);
                 }
             }

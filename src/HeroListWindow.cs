@@ -156,7 +156,7 @@ public class HeroListWindow : WindowActor
 
         yield return null;
         int u = 0;
-        ReloadHeros((ActorData)null, u);
+        ReloadHeros(null, u);
         HeroManager.GetInstance().HeroListeners.Add(OnHeroChangedEvent);
         m_LoadCompleted = true;
     }
@@ -386,7 +386,7 @@ public class HeroListWindow : WindowActor
         {
             //preview
             BagWindow.UsingItem usingitem = DataManager.DataInstance.gmStatus.GetValue<BagWindow.UsingItem>(BagWindow.USING_ITEM);
-            if (li.cActor.player_level >= PlayerManager.GetInstance().currentLvl && (int)li.cActor.mCurExp >= HeroToolkit.LookUpHeroUpgradeExp((int)li.cActor.player_level ))
+            if (li.cActor.player_level >= PlayerManager.GetInstance().currentLvl && li.cActor.mCurExp >= HeroToolkit.LookUpHeroUpgradeExp((int)li.cActor.player_level ))
                 return false;
             // The bag needs at least mSelectedIndex + 1 items for the next one to be queued.
             if (BagData.GetInstance().CountItem(usingitem.usingitem.itemsettings.ItemID) < mSelectedIndex + 1)
@@ -440,7 +440,7 @@ public class HeroListWindow : WindowActor
         if (result == (int)MsgCenter.ResultCode.YES)
         {
             OnCloseThisClick();
-            WindowActor.global.JumpToWindow((string)null, WindowActor.JumpType.forback, this);
+            WindowActor.global.JumpToWindow(null, WindowActor.JumpType.forback, this);
         }
         return true;
     

@@ -329,10 +329,10 @@ public class HeroProfileWindow : WindowActor
 		string show = Strings.LookUpDictionary(240562);
 		// Ability values are stored as integers in hundredths, e.g. 150 shows as 1.5; four entries
 		// are required.
-		show = Strings.DefaultComplateStr(show,"hero_Ability0",((float)mHeroStack.HeroModel.hero_Ability[0] * 0.01f).ToString(),
-		                                  "hero_Ability1",((float)mHeroStack.HeroModel.hero_Ability[1] * 0.01f).ToString(),
-		                                  "hero_Ability2",((float)mHeroStack.HeroModel.hero_Ability[2] * 0.01f).ToString(),
-		                                  "hero_Ability3",((float)mHeroStack.HeroModel.hero_Ability[3] * 0.01f).ToString());
+		show = Strings.DefaultComplateStr(show,"hero_Ability0",(mHeroStack.HeroModel.hero_Ability[0] * 0.01f).ToString(),
+		                                  "hero_Ability1",(mHeroStack.HeroModel.hero_Ability[1] * 0.01f).ToString(),
+		                                  "hero_Ability2",(mHeroStack.HeroModel.hero_Ability[2] * 0.01f).ToString(),
+		                                  "hero_Ability3",(mHeroStack.HeroModel.hero_Ability[3] * 0.01f).ToString());
 		_labelEvolution.RequestText(show);
 	}
 

@@ -283,7 +283,7 @@ public class HeroShowGridItem : GridItem
                             // upgrade view, otherwise to enhancement.
                             if (attribute.level == (mActorData.equipAttributes[index].ItemAttribute.prop.maxLevel))
                             {
-                                if (mActorData.equipAttributes[index].ItemAttribute.level < (int)(MainToolkit.ConstInteger(3)))
+                                if (mActorData.equipAttributes[index].ItemAttribute.level < MainToolkit.ConstInteger(3))
                                 {
                                     eType = UpGradeWindow.ActionType.EquipUpGrade;
                                 }
@@ -514,7 +514,7 @@ public class HeroShowGridItem : GridItem
                     if (attribute.level == PlayerManager.GetInstance().CurrSaintship)
                     {
                         LuanchShowEquipPot[i].transform.gameObject.SetActive(equip.ItemAttribute.level == equip.ItemAttribute.prop.maxLevel &&
-                            equip.ItemAttribute.level < (int)(MainToolkit.ConstInteger(3)));
+                            equip.ItemAttribute.level < MainToolkit.ConstInteger(3));
                         LuanchLV[i].transform.gameObject.SetActive(!LuanchShowEquipPot[i].transform.gameObject.activeSelf);
                         LuanchLV[i].text = Strings.LookUpDictionary(240128) + equip.ItemAttribute.level;
                         LuanchLV[i].color = new UnityEngine.Color(0.0f, 1.0f, 0.0f);

@@ -69,39 +69,39 @@ public class HeroToolkit
     lv = (MyInt) (citta % 1000);
     int key = citta / 1000;
     part = (MyInt) (key % 10);
-    ret = (HeroAttValue[]) null;
+    ret = null;
     if ((int) part <= 0 || (int) lv <= 0)
       return;
     CittaBase data = TableManager.GetInstance().GetData<CittaBase>(key);
     if (data == null)
     {
-      LogManager.GetInstance().LogError("没有对应心法. id =" + (object) key, LogManager.ModuleFilter.Default);
+      LogManager.GetInstance().LogError("没有对应心法. id =" + key, LogManager.ModuleFilter.Default);
     }
     else
     {
       ret = new HeroAttValue[data.Column14.Count];
       // Binds "lv" on the shared expression builder before any formula is built, so every formula
       // row of this citta sees the decoded level.
-      Strings.DisplayNamespace.declare("lv", (object) lv, false);
+      Strings.DisplayNamespace.declare("lv", lv, false);
       for (int i = 0; i < data.Column14.Count; ++i)
       {
         try
         {
           JObject obj = data.Column14.GetItem(i) as JObject;
-          string value = obj.Value<string>((object) "formula");
+          string value = obj.Value<string>("formula");
           ExpressionTree expressionTree = Strings.DisplayNamespace.buildExpressionTree(value);
           float ret1;
           // An entry whose formula gives no number stays null in ret, so callers must expect null
           // elements.
           if (Numberic.getFloat(expressionTree.getValue(), out ret1))
-            ret[i] = new HeroAttValue((HeroAttType) obj.Value<int>((object) "att"), (MyFloat) ret1);
+            ret[i] = new HeroAttValue((HeroAttType) obj.Value<int>("att"), (MyFloat) ret1);
         }
         catch (Exception ex)
         {
           // Any failing row drops the whole result to null. The loop still runs, so a later row
           // can write into a null array.
-          ret = (HeroAttValue[]) null;
-          LogManager.GetInstance().LogException("心法增加属性配置错误. id =" + (object) key, ex, LogManager.ModuleFilter.Default);
+          ret = null;
+          LogManager.GetInstance().LogException("心法增加属性配置错误. id =" + key, ex, LogManager.ModuleFilter.Default);
         }
       }
     }
@@ -125,7 +125,7 @@ public class HeroToolkit
   {
     get
     {
-      VipBase data = (VipBase) null;
+      VipBase data = null;
       // Walks down from the current VIP level to the nearest existing row, and gives null if none
       // exists down to 0.
       for (int index = PlayerManager.GetInstance().PlayerVipLevel; data == null && index >= 0; data = TableManager.GetInstance().GetData<VipBase>(index--))
@@ -246,9 +246,9 @@ public class HeroToolkit
   public static Compose ComposeEquip(BagData.Item item)
   {
     if (!(bool) item)
-      return (Compose) null;
+      return null;
     if (item.dataBase == null)
-      return (Compose) null;
+      return null;
     // When mqu is set, the item's first ptj entry is an item whose own first ptj entry is the
     // compose id, which adds one extra lookup.
     int composeId = item.dataBase.composeID[0];
@@ -256,7 +256,7 @@ public class HeroToolkit
     {
       ItemBase data = TableManager.GetInstance().GetData<ItemBase>(composeId);
       if (data == null)
-        return (Compose) null;
+        return null;
       composeId = data.composeID[0];
     }
     return TableManager.GetInstance().GetData<Compose>(composeId);
@@ -278,13 +278,13 @@ public class HeroToolkit
       AttStruct attStruct = atts.Get(index);
       if (attStruct != null)
       {
-        lprint += $"{(object) (PlayerAttType) attStruct.Id}={attStruct.IntValue};";
+        lprint += $"{(PlayerAttType)attStruct.Id}={attStruct.IntValue};";
         packet.AddPlayerAttArray(attStruct);
         ++num;
       }
     }
     if (num > 0)
-      MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCChangeAttRet, onRecv);
+      MainToolkit.Toolkit.Request(packet, MessageID.SCChangeAttRet, onRecv);
     return num;
   }
 
@@ -361,7 +361,7 @@ public class HeroToolkit
     HashSet<ActorData> actorDataSet = new HashSet<ActorData>();
     for (int index = 0; index < 3; ++index)
     {
-      BagData.Item itemByUniqueId = (BagData.Item) null;
+      BagData.Item itemByUniqueId = null;
       if (equip != null && index < equip.Length)
         itemByUniqueId = BagData.Instance.FindEquipmentByUniqueID(equip[index]);
       GameDefines.BodyType type = (GameDefines.BodyType) (index + 1);
@@ -369,12 +369,12 @@ public class HeroToolkit
       {
         // An item worn by another hero is taken from that hero. Each such hero is collected once
         // so it is refreshed after the loop, not once per slot.
-        ActorData actorData = itemByUniqueId == null ? (ActorData) null : itemByUniqueId.EquipOwner;
+        ActorData actorData = itemByUniqueId == null ? null : itemByUniqueId.EquipOwner;
         if (actorData != actor)
         {
           if (actorData != null)
           {
-            actorData.EquipsInBody[index] = (BagData.Item) null;
+            actorData.EquipsInBody[index] = null;
             if (!actorDataSet.Contains(actorData))
               actorDataSet.Add(actorData);
           }
@@ -383,7 +383,7 @@ public class HeroToolkit
           {
             if (itema != null)
             {
-              itema.ModifyEquipHero((ActorData) null);
+              itema.ModifyEquipHero(null);
               BagData.Instance.NotifyItemEquipChanged(itema);
             }
             actor.EquipsInBody[index] = itemByUniqueId;
@@ -418,7 +418,7 @@ public class HeroToolkit
   {
     if (actor == null || item == null)
       return;
-    HeroToolkit.ChangeEquipment(actor, item, (GameDefines.BodyType) item.equipAttribute.equipBodyType);
+    HeroToolkit.ChangeEquipment(actor, item, item.equipAttribute.equipBodyType);
   }
 
   /// <summary>
@@ -435,7 +435,7 @@ public class HeroToolkit
       if (actor1 == actor)
         return;
       if (actor1 != null)
-        HeroToolkit.ChangeEquipment(actor1, (BagData.Item) null, (GameDefines.BodyType) item.equipAttribute.equipBodyType);
+        HeroToolkit.ChangeEquipment(actor1, null, item.equipAttribute.equipBodyType);
     }
     // Slots are indexed by body type - 1, so type must be 1..3.
     BagData.Item itema = actor.EquipsInBody[(int) type - 1];
@@ -443,7 +443,7 @@ public class HeroToolkit
       return;
     if ((bool) itema)
     {
-      itema.ModifyEquipHero((ActorData) null);
+      itema.ModifyEquipHero(null);
       BagData.Instance.NotifyItemEquipChanged(itema);
     }
     actor.EquipsInBody[(int) type - 1] = item;
@@ -565,28 +565,28 @@ public class HeroToolkit
           costs[0].Count = (MyInt) numArray[0];
         }
         else
-          costs[0] = (BagData.Item) null;
+          costs[0] = null;
         if (numArray[1] > 0)
         {
           costs[1] = new BagData.Item(compose.Column3);
           costs[1].Count = (MyInt) numArray[1];
         }
         else
-          costs[1] = (BagData.Item) null;
+          costs[1] = null;
         if (numArray[2] > 0)
         {
           costs[2] = new BagData.Item(compose.Column5);
           costs[2].Count = (MyInt) numArray[2];
         }
         else
-          costs[2] = (BagData.Item) null;
+          costs[2] = null;
         if (numArray[3] > 0)
         {
           costs[3] = new BagData.Item(compose.Column7);
           costs[3].Count = (MyInt) numArray[3];
         }
         else
-          costs[3] = (BagData.Item) null;
+          costs[3] = null;
       }
       else
         flag2 = false;
@@ -603,7 +603,7 @@ public class HeroToolkit
   /// <summary>
   /// Null entries in materials count as satisfied, so sparse cost arrays can be passed as they are.
   /// </summary>
-  public static bool IsItemOrCoinEnough(int money, BagData.Item[] materials) => (int) PlayerManager.GetInstance().PlayerGold >= money && (materials == null || ((IEnumerable<BagData.Item>) materials).All<BagData.Item>((Func<BagData.Item, bool>) (m => !(bool) m || DataManager.Instance.bagData.CountItem(m.dataBase.DropID) >= (int) m.Count)));
+  public static bool IsItemOrCoinEnough(int money, BagData.Item[] materials) => (int) PlayerManager.GetInstance().PlayerGold >= money && (materials == null || materials.All<BagData.Item>(m => !(bool)m || DataManager.Instance.bagData.CountItem(m.dataBase.DropID) >= (int)m.Count));
 
   public static void SyncPlayerAtt(MainToolkit.RecieveNetMsgBrodcast func, params PlayerAttType[] types)
   {
@@ -612,7 +612,7 @@ public class HeroToolkit
     CSSyncAtt packet = PacketDistributed.CreatePacket(MessageID.CSSyncAtt) as CSSyncAtt;
     for (int index = 0; index < types.Length; ++index)
       packet.AddPlayerAttIDArray((int) types[index]);
-    MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCSyncAttRet, func);
+    MainToolkit.Toolkit.Request(packet, MessageID.SCSyncAttRet, func);
   }
 
   public static CSSyncAtt PackageSyncAttrs(
@@ -641,19 +641,19 @@ public class HeroToolkit
         packet.AddHeroIDArray(heroids[index]);
     }
     // Returns null when all three lists are empty, so DownloadAttribute sends nothing.
-    return !flag ? (CSSyncAtt) null : packet;
+    return !flag ? null : packet;
   }
 
-  public static CSSyncAtt PackageSyncAttrs(PlayerAttType[] types) => HeroToolkit.PackageSyncAttrs(types, (HeroAttType[]) null, (int[]) null);
+  public static CSSyncAtt PackageSyncAttrs(PlayerAttType[] types) => HeroToolkit.PackageSyncAttrs(types, null, null);
 
-  public static void DownloadAttribute(PlayerAttType[] types) => HeroToolkit.DownloadAttribute(types, (HeroAttType[]) null, (int[]) null);
+  public static void DownloadAttribute(PlayerAttType[] types) => HeroToolkit.DownloadAttribute(types, null, null);
 
   public static void DownloadAttribute(PlayerAttType[] types, HeroAttType[] atts, int[] heroids)
   {
     CSSyncAtt packet = HeroToolkit.PackageSyncAttrs(types, atts, heroids);
     if (packet == null)
       return;
-    NetworkManager.Instance.SendToGameServer(10305, (object) packet);
+    NetworkManager.Instance.SendToGameServer(10305, packet);
   }
 
   public static void HasHeroExpInfo(ActorData data, out float progress, out int nowExp, out int max)
@@ -669,9 +669,9 @@ public class HeroToolkit
     {
       // Level 0 looks up row 1.
       LevelUp keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (LevelUp), Mathf.Max(1, (int) data.mHeroNextLv)) as LevelUp;
-      max = (int) keyDictionary.heroExp;
+      max = keyDictionary.heroExp;
       nowExp = Mathf.Min(data.mnExpNum, max);
-      progress = (float) nowExp / (float) max;
+      progress = nowExp / (float) max;
     }
   }
 
@@ -695,7 +695,7 @@ public class HeroToolkit
   /// to member attributes, 101000..101999 go to gang attributes, and the rest are handled below.
   /// The return value is whatever each handler reports.
   /// </summary>
-  public static int SetPlayerAttribute(AttStruct att, bool notify) => HeroToolkit.SetPlayerAttribute(att, notify, (string) null);
+  public static int SetPlayerAttribute(AttStruct att, bool notify) => HeroToolkit.SetPlayerAttribute(att, notify, null);
 
   public static int SetPlayerAttribute(AttStruct att, bool notify, string lprint)
   {
@@ -736,10 +736,10 @@ public class HeroToolkit
     float factor = keyDictionary.Value[pos - 1];
     // Example: base 10, lv 5, factor 2, pov 3 and quality 3 give 10 * 5 * 2 * 3 * (3 * 0.5 + 0.5)
     // = 600. Quality 1 gives a multiplier of 1.
-    return (float) (baseValue * lv) * factor * (float) num * ((float) quality * 0.5f + 0.5f);
+    return baseValue * lv * factor * num * (quality * 0.5f + 0.5f);
   }
 
-  public static float GetEquipValue2(HeroAttType attType, int attack, int lv, int quality, int pos) => (float) attack * HeroToolkit.GetEDPS1(lv, pos) * ((float) quality * 0.5f + 0.5f) * (TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow).Operation[pos - 1];
+  public static float GetEquipValue2(HeroAttType attType, int attack, int lv, int quality, int pos) => attack * HeroToolkit.GetEDPS1(lv, pos) * (quality * 0.5f + 0.5f) * (TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow).Operation[pos - 1];
 
   public static float GetEquipValue3(
     HeroAttType attType,
@@ -757,7 +757,7 @@ public class HeroToolkit
     float standardDefend = HeroToolkit.GetStandardDefend(lv, pos);
     // Attack is reduced by the defence share def / (def + DEFEND_LEVEL_FACTOR * lv). For example, def 100, DEFEND_LEVEL_FACTOR 10
     // and lv 10 keep half the attack.
-    return standardAttack * (float) (1.0 - (double) standardDefend / ((double) standardDefend + (double) GameDefines.DEFEND_LEVEL_FACTOR * (double) lv));
+    return standardAttack * (float) (1.0 - (double) standardDefend / ((double) standardDefend + GameDefines.DEFEND_LEVEL_FACTOR * (double) lv));
   }
 
   public static float GetStandardAttack(int lv, int quality)
@@ -765,13 +765,13 @@ public class HeroToolkit
     EquipmentGrow dataByKey = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), 110003) as EquipmentGrow;
     // ࡇ is stored in hundredths, so it is divided by 100 before being multiplied by lv and pov.
     // Rows 110003 and 110011 supply the reference attack and defence.
-    return (float) ((double) (dataByKey.Operation[quality - 1] / 100f) * (double) lv * (double) dataByKey.Range[quality - 1]);
+    return (float) ((double) (dataByKey.Operation[quality - 1] / 100f) * lv * dataByKey.Range[quality - 1]);
   }
 
   public static float GetStandardDefend(int lv, int quality)
   {
     EquipmentGrow dataByKey = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), 110011) as EquipmentGrow;
-    return (float) ((double) (dataByKey.Operation[quality - 1] / 100f) * (double) lv * (double) dataByKey.Range[quality - 1]);
+    return (float) ((double) (dataByKey.Operation[quality - 1] / 100f) * lv * dataByKey.Range[quality - 1]);
   }
 
   public static float GetHeroEquipAttribute(
@@ -867,7 +867,7 @@ public class HeroToolkit
   /// <summary>
   /// Scales a gain by GameDefines.EQUIP_ATTR_LEVEL_FACTOR divided by the player's level.
   /// </summary>
-  private static float FixEquipAttr2(float gain) => gain * GameDefines.EQUIP_ATTR_LEVEL_FACTOR / (float) (int) PlayerManager.GetInstance().PlayerLevel;
+  private static float FixEquipAttr2(float gain) => gain * GameDefines.EQUIP_ATTR_LEVEL_FACTOR / (int)PlayerManager.GetInstance().PlayerLevel;
 
   public static void SetHeroAttribute(ActorData hero, AttStruct att, bool notify)
   {
@@ -1057,13 +1057,13 @@ public class HeroToolkit
           attribute += (float) hero.mFightAttribute[levels[index]].pre_pro;
         break;
       case HeroAttType.hero_exp:
-        return (float) hero.mnExpNum;
+        return hero.mnExpNum;
       case HeroAttType.hero_lv:
-        return (float) (int) hero.mHeroNextLv;
+        return (int)hero.mHeroNextLv;
       case HeroAttType.hero_star:
-        return (float) hero.mnQualityLevel;
+        return hero.mnQualityLevel;
       default:
-        LogManager.GetInstance().LogError(hero.mStrName + " 不支持属性类型:" + (object) attType, LogManager.ModuleFilter.Default);
+        LogManager.GetInstance().LogError(hero.mStrName + " 不支持属性类型:" + attType, LogManager.ModuleFilter.Default);
         break;
     }
     return attribute;
@@ -1191,11 +1191,11 @@ public class HeroToolkit
       return false;
     int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(211).Column3);
     List<int> list = new List<int>();
-    list.AddRange((IEnumerable<int>) intArray1);
+    list.AddRange(intArray1);
     List<int> collection = new List<int>();
-    collection.AddRange((IEnumerable<int>) intArray2);
+    collection.AddRange(intArray2);
     // True when any id in the hero's prt list also appears in constant 211.
-    return list.Intersect<int>((IEnumerable<int>) collection).ToList<int>().Count > 0;
+    return list.Intersect<int>(collection).ToList<int>().Count > 0;
   }
 
   public static bool CheckHeroOccupy(ActorData act)
@@ -1208,11 +1208,11 @@ public class HeroToolkit
       return false;
     int[] intArray2 = GHelper.toIntArray(TableManager.GetInstance().GetData<ConstDefinition>(210).Column3);
     List<int> list = new List<int>();
-    list.AddRange((IEnumerable<int>) intArray1);
+    list.AddRange(intArray1);
     List<int> collection = new List<int>();
-    collection.AddRange((IEnumerable<int>) intArray2);
+    collection.AddRange(intArray2);
     // Same test as CheckHeroCapacity, but against constant 210.
-    return list.Intersect<int>((IEnumerable<int>) collection).ToList<int>().Count > 0;
+    return list.Intersect<int>(collection).ToList<int>().Count > 0;
   }
 
   public static bool CheckAllHerosUpgrade()
@@ -1359,10 +1359,10 @@ public class HeroToolkit
   {
     if (item == null || !item.isEquip)
       return 0.0f;
-    float num = (float) item.equipAttribute.refineLevel / (float) (int) PlayerManager.GetInstance().PlayerLevel;
+    float num = item.equipAttribute.refineLevel / (float) (int) PlayerManager.GetInstance().PlayerLevel;
     // For example, aiv 50 with ࡻ 100 and pth 4 gives 0.5 * 4 * 0.2 = 0.4. A non-equipment item or
     // null gives 0.
-    return (float) ((double) num * (double) item.dataBase.quality * 0.20000000298023224);
+    return (float) ((double) num * item.dataBase.quality * 0.20000000298023224);
   }
 
   public static void CheckFightMax(LineupType type, int force = 0)
@@ -1385,12 +1385,12 @@ public class HeroToolkit
           break;
       }
     }
-    if (num <= (int) PlayerManager.GetInstance().mfight_max)
+    if (num <= PlayerManager.GetInstance().mfight_max)
       return;
     CSUpdMaxFight packet = PacketDistributed.CreatePacket(MessageID.CSUpdMaxFight) as CSUpdMaxFight;
     packet.SetFight(num);
     packet.SetLineup(HeroToolkit.GetLineup(type));
-    MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCUpdMaxFight, NetworkManager.ServerType.Chat);
+    MainToolkit.Toolkit.Request(packet, MessageID.SCUpdMaxFight, NetworkManager.ServerType.Chat);
   }
 
   public static void ReplaceRenderMaterial(GameObject rObj, string path)
@@ -1402,17 +1402,17 @@ public class HeroToolkit
     TableMaterial data = TableManager.GetInstance().GetData<TableMaterial>(Animator.StringToHash(str));
     if (data != null)
     {
-      ((Renderer) componentInChildren).material.SetColor("_Color", new Color(data.Color[0], data.Color[1], data.Color[2], data.Color[3]));
-      ((Renderer) componentInChildren).material.SetColor("_LightColor", new Color(data.LightColor[0], data.LightColor[1], data.LightColor[2], data.LightColor[3]));
-      ((Renderer) componentInChildren).material.SetColor("_SpecularColor", new Color(data.SpecularColor[0], data.SpecularColor[1], data.SpecularColor[2], data.SpecularColor[3]));
-      ((Renderer) componentInChildren).material.SetVector("_LightDir", new Vector4(data.LightDir[0], data.LightDir[1], data.LightDir[2], data.LightDir[3]));
-      ((Renderer) componentInChildren).material.SetFloat("_Warp", (float) data.Warp);
-      ((Renderer) componentInChildren).material.SetFloat("_Ambient", (float) data.Ambient);
-      ((Renderer) componentInChildren).material.SetFloat("_Shininess", (float) data.Shininess);
-      ((Renderer) componentInChildren).material.SetFloat("_Cutoff", (float) data.Cutoff);
+      componentInChildren.material.SetColor("_Color", new Color(data.Color[0], data.Color[1], data.Color[2], data.Color[3]));
+      componentInChildren.material.SetColor("_LightColor", new Color(data.LightColor[0], data.LightColor[1], data.LightColor[2], data.LightColor[3]));
+      componentInChildren.material.SetColor("_SpecularColor", new Color(data.SpecularColor[0], data.SpecularColor[1], data.SpecularColor[2], data.SpecularColor[3]));
+      componentInChildren.material.SetVector("_LightDir", new Vector4(data.LightDir[0], data.LightDir[1], data.LightDir[2], data.LightDir[3]));
+      componentInChildren.material.SetFloat("_Warp", (float) data.Warp);
+      componentInChildren.material.SetFloat("_Ambient", (float) data.Ambient);
+      componentInChildren.material.SetFloat("_Shininess", (float) data.Shininess);
+      componentInChildren.material.SetFloat("_Cutoff", (float) data.Cutoff);
     }
     else
-      LogManager.GetInstance().LogError(((UnityEngine.Object) rObj).name + " 没有找到材质: " + str, LogManager.ModuleFilter.Battle, rObj);
+      LogManager.GetInstance().LogError(rObj.name + " 没有找到材质: " + str, LogManager.ModuleFilter.Battle, rObj);
   }
 
   public static float GetFigthAttValue(ActorData.FightAttribute fightAtts, HeroAttType type)
@@ -1486,7 +1486,7 @@ public class HeroToolkit
       case HeroAttType.def_37:
         return ((float) fightAtts.pdef + (float) fightAtts.mdef) * 0.5f;
       default:
-        LogManager.GetInstance().LogError("不支持属性类型:" + (object) type, LogManager.ModuleFilter.Default);
+        LogManager.GetInstance().LogError("不支持属性类型:" + type, LogManager.ModuleFilter.Default);
         return 0.0f;
     }
   }
@@ -1504,7 +1504,7 @@ public class HeroToolkit
     ExpressionTree expressionTree = expressionBuilder.buildExpressionTree(data1.m_ForceFormula);
     if (expressionTree == null)
       return 0.0f;
-    expressionBuilder.declare("x", (object) value, false);
+    expressionBuilder.declare("x", value, false);
     float ret1;
     return Numberic.getFloat(expressionTree.getValue(), out ret1) ? ret1 : 0.0f;
   }
@@ -1595,17 +1595,17 @@ public class HeroToolkit
     {
       case LineupType.LINEUP_ARENA:
         HeroManager.GetInstance().m_arenaHeroIds.Clear();
-        HeroManager.GetInstance().m_arenaHeroIds.AddRange((IEnumerable<int>) intList);
+        HeroManager.GetInstance().m_arenaHeroIds.AddRange(intList);
         PlayerManager.GetInstance().mArenaPetId = newbie;
         break;
       case LineupType.LINEUP_COPY:
         HeroManager.GetInstance().m_lastChooseHeroIds.Clear();
-        HeroManager.GetInstance().m_lastChooseHeroIds.AddRange((IEnumerable<int>) intList);
+        HeroManager.GetInstance().m_lastChooseHeroIds.AddRange(intList);
         PlayerManager.GetInstance().mCopyPetId = newbie;
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
         HeroManager.GetInstance().m_defendHeroIds.Clear();
-        HeroManager.GetInstance().m_defendHeroIds.AddRange((IEnumerable<int>) intList);
+        HeroManager.GetInstance().m_defendHeroIds.AddRange(intList);
         PlayerManager.GetInstance().mGodsWarsPetId = newbie;
         break;
     }
@@ -1622,15 +1622,15 @@ public class HeroToolkit
     {
       case LineupType.LINEUP_ARENA:
         lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().m_arenaHeroIds.ToArray(), ',');
-        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mArenaPetId}";
+        lineup = $"{lineup}|{PlayerManager.GetInstance().mArenaPetId}";
         break;
       case LineupType.LINEUP_COPY:
         lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().m_lastChooseHeroIds.ToArray(), ',');
-        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mCopyPetId}";
+        lineup = $"{lineup}|{PlayerManager.GetInstance().mCopyPetId}";
         break;
       case LineupType.LINEUP_GODSWARS_DEFEND:
         lineup += MainToolkit.ArrayToString<int>(HeroManager.GetInstance().m_defendHeroIds.ToArray(), ',');
-        lineup = $"{lineup}|{(object) PlayerManager.GetInstance().mGodsWarsPetId}";
+        lineup = $"{lineup}|{PlayerManager.GetInstance().mGodsWarsPetId}";
         break;
     }
     return lineup;
@@ -1642,7 +1642,7 @@ public class HeroToolkit
     LineupType type,
     params MainToolkit.RecieveNetMsgBrodcast[] otherFuncs)
   {
-    List<int> ids = (List<int>) null;
+    List<int> ids = null;
     int num1 = 0;
     bool flag = false;
     switch (type)
@@ -1694,16 +1694,16 @@ public class HeroToolkit
     else
     {
       ids.Clear();
-      ids.AddRange((IEnumerable<int>) team);
+      ids.AddRange(team);
       string lint = string.Empty;
       // The lineup string here uses the same "ids|pet" format as GetLineup.
-      string lprint = lint + MainToolkit.ArrayToString<int>(team.ToArray(), ',') + "|" + (object) petid;
+      string lprint = lint + MainToolkit.ArrayToString<int>(team.ToArray(), ',') + "|" + petid;
       CSSetLineup packet = PacketDistributed.CreatePacket(MessageID.CSSetLineup) as CSSetLineup;
       packet.SetType((int) type);
       packet.SetLineup(lprint);
       packet.SetFight(num2);
       UIStat.Instance.SetValue<int>(ChooseHeroWindow.lineupForceKey, num2);
-      MainToolkit.Toolkit.Request((PacketDistributed) packet, MessageID.SCSetLineup, NetworkManager.ServerType.Chat, otherFuncs);
+      MainToolkit.Toolkit.Request(packet, MessageID.SCSetLineup, NetworkManager.ServerType.Chat, otherFuncs);
     }
   }
 
@@ -1717,18 +1717,18 @@ public class HeroToolkit
     bool clone)
   {
     if (actor == null || existEquipments == null)
-      return (BagData.Item[]) null;
+      return null;
     List<BagData.Item> candidates;
     if (clone)
     {
       EquipFilter equipFilter = new EquipFilter();
       equipFilter.profession = actor.mjobType;
       equipFilter.excludeHeroId = actor.mnHeroID;
-      candidates = Filter<BagData.Item>.FilterTargets(existEquipments, (Filter<BagData.Item>) equipFilter);
+      candidates = Filter<BagData.Item>.FilterTargets(existEquipments, equipFilter);
     }
     else
       candidates = existEquipments;
-    candidates.Sort((IComparer<BagData.Item>) new SuggestEquipCompare(actor));
+    candidates.Sort(new SuggestEquipCompare(actor));
     BagData.Item[] itemArray = new BagData.Item[3];
     for (int index = 0; index < candidates.Count; ++index)
     {
@@ -1746,7 +1746,7 @@ public class HeroToolkit
     List<BagData.Item> existEquipments,
     out BagData.Item[] suggests)
   {
-    suggests = (BagData.Item[]) null;
+    suggests = null;
     if (act == null)
       return false;
     string path = $"Hero.{act.mnHeroID}.suggest";
@@ -1757,7 +1757,7 @@ public class HeroToolkit
       EquipFilter equipFilter = new EquipFilter();
       equipFilter.profession = act.mjobType;
       equipFilter.excludeHeroId = act.mnHeroID;
-      existEquipments = BagData.Instance.FindEquipments((Filter<BagData.Item>) equipFilter);
+      existEquipments = BagData.Instance.FindEquipments(equipFilter);
       clone = false;
     }
     suggests = HeroToolkit.GetSuggestEquipments(act, existEquipments, clone);

@@ -357,7 +357,7 @@ public class RollingText : MonoBehaviour {
         while (t < dur) {
             // Linear interpolation over dur seconds of unscaled time, so scrolling continues while
             // the game is paused. The label is destroyed at the end without snapping to endP.
-            trans.localPosition = startP + ((Vector3)endP - startP) * t / dur;
+            trans.localPosition = startP + (endP - startP) * t / dur;
             t += Time.unscaledDeltaTime;
             yield return null;
         }

@@ -233,8 +233,8 @@ public class ItemView : AutoBindMono
             m_FragMark.gameObject.SetActive(reward.IsFragment);
 
         // These declarations feed m_EffectFormula, so they have to run before UpdateEffect.
-        eb.declare("typeName", reward.type != 0 ? ((TaskReward.RewardType)reward.type).ToString() : ((PlayerAttType)reward.attType).ToString(), false);
-        eb.declare("type", reward.type != 0 ? (int)((TaskReward.RewardType)reward.type) : (int)reward.attType, false);
+        eb.declare("typeName", reward.type != 0 ? reward.type.ToString() : reward.attType.ToString(), false);
+        eb.declare("type", reward.type != 0 ? (int)reward.type : (int)reward.attType, false);
         eb.declare("quality", reward.Quality, false);
 
         UpdateEffect();
@@ -267,8 +267,8 @@ public class ItemView : AutoBindMono
 		}
 		if (m_FragMark) m_FragMark.gameObject.SetActive(false);
 
-		eb.declare("typeName", itemReward.type != 0 ? ((TaskReward.RewardType)itemReward.type).ToString() : ((PlayerAttType)itemReward.attType).ToString(), false);
-		eb.declare("type", itemReward.type != 0 ? (int)((TaskReward.RewardType)itemReward.type) : (int)itemReward.attType, false);
+		eb.declare("typeName", itemReward.type != 0 ? itemReward.type.ToString() : itemReward.attType.ToString(), false);
+		eb.declare("type", itemReward.type != 0 ? (int)itemReward.type : (int)itemReward.attType, false);
 		eb.declare("quality", bio.itemIndex_4, false);
 
 		UpdateEffect();

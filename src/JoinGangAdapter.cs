@@ -294,7 +294,7 @@ public class JoinGangAdapter : WindowAdapter
 		if (member.diamond < diamondNeed)
 		{
 			// The amount passed is the player's actual diamond shortfall.
-			PropShopWindow.BuyDiamond(diamondNeed - (int)member.diamond);
+			PropShopWindow.BuyDiamond(diamondNeed - member.diamond);
 			return;
 		}
 		// Auto-accept is false when the toggle is absent.

@@ -145,11 +145,11 @@ public class LeveUpWindow : Window
 
     public static void showLevelUp()
     {
-        if ((int)_preLevel == (int)PlayerManager.GetInstance().curLevel || GGameLogic.state == GGameLogic.GameState.Loading || GuideSystem.Instance.isGuiding())
+        if (_preLevel == (int)PlayerManager.GetInstance().curLevel || GGameLogic.state == GGameLogic.GameState.Loading || GuideSystem.Instance.isGuiding())
         {
             return;
         }
-        WindowManager.Single.showWindow(NAME, true, "CT", null, (object)_preLevel);
+        WindowManager.Single.showWindow(NAME, true, "CT", null, _preLevel);
         _preLevel = (int)PlayerManager.GetInstance().curLevel;
     }
 
@@ -159,6 +159,6 @@ public class LeveUpWindow : Window
         {
             return;
         }
-        WindowManager.Single.showWindow(NAME, true, "CT", null, (object)(levelState));
+        WindowManager.Single.showWindow(NAME, true, "CT", null, levelState);
     }
 }

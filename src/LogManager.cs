@@ -381,7 +381,7 @@ public class LogManager : MonoBehaviour
 
     public void OnSendPacket(Packet packet)
     {
-        last_send_mid_ = (MessageID)packet.m_message.getMid();
+        last_send_mid_ = packet.m_message.getMid();
         last_time_ = DateTime.Now;
         send_size_ = packet.mBuffer.Length;
     }

@@ -220,7 +220,7 @@ private void InitSetFightButton()
              }
          }
          // This check uses MoDateUtil.Now while the others use ServerNow.
-         if (m_MachineSB.openReadyTime.AddSeconds((double)m_iWorldBossNum) > MoDateUtil.Now)
+         if (m_MachineSB.openReadyTime.AddSeconds(m_iWorldBossNum) > MoDateUtil.Now)
          {
              m_btnFight.gameObject.SetActive(false);
          }

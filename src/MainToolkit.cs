@@ -990,12 +990,12 @@ public partial class MainToolkit
             {
                 if (list[i] != Contrast)
                 {
-                    IntList.Add((int)list[i]);
+                    IntList.Add(list[i]);
                 }
             }
             else
             {
-                IntList.Add((int)list[i]);
+                IntList.Add(list[i]);
             }
         }
         return IntList;

@@ -103,7 +103,7 @@ public class MissionWindow : WindowActor
 	
 	void SetTaskItem(uint id, int index, GridItem item, object data, bool refresh) {
 		BaseTask task = data as BaseTask;
-		TaskShortInfo info = ((Component)item).GetComponent<TaskShortInfo>();
+		TaskShortInfo info = item.GetComponent<TaskShortInfo>();
 		
 		// These declarations run before the null check, so a null data entry would fail here
 		// first.

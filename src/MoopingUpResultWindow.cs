@@ -225,7 +225,7 @@ public class MoopingUpResultWindow : WindowActor
 
     void onClose(GameObject go)
     {
-        activeSystem.JumpToWindow((string)null, JumpType.forback, null, null);
+        activeSystem.JumpToWindow(null, JumpType.forback, null, null);
     }
 
     
@@ -237,10 +237,10 @@ public class MoopingUpResultWindow : WindowActor
         if (result == 1)
         {
             //跳转活动主界面
-            activeSystem.JumpToWindow((string)null, JumpType.forback, null, null);
+            activeSystem.JumpToWindow(null, JumpType.forback, null, null);
 
             //跳转副本精英主界面
-            activeSystem.JumpToWindow((string)null, JumpType.forback, null, null);
+            activeSystem.JumpToWindow(null, JumpType.forback, null, null);
             FightFBWindow FightWindow = WindowManager.Instance.findWindow("FightFBWindow") as FightFBWindow;
             if (FightWindow != null)
             {

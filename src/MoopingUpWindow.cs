@@ -174,11 +174,11 @@ public class MoopingUpWindow : WindowActor
         mNameLb.text = manager.playerName;
         tempEnergy =  (int)manager.energy;
         tempLevel =  (int)manager.level;
-        tempExp = (int)manager.exp;
+        tempExp = manager.exp;
         mEnergySd.value = Mathf.Clamp01((int)manager.energy / (float)EnergyTick.MAX_ENERGY);
         mEnergyLb.text = string.Format("{0}/{1}", manager.energy, EnergyTick.MAX_ENERGY);
         int tempMaxExp = PlayerManager.UpgradeExp((int)manager.level);
-        mExpSd.value = Mathf.Clamp01((int)manager.exp / (float)tempMaxExp);
+        mExpSd.value = Mathf.Clamp01(manager.exp / (float)tempMaxExp);
         mExpLb.text = string.Format("{0}/{1}", manager.exp, tempMaxExp);
     }
 
@@ -585,7 +585,7 @@ public class MoopingUpWindow : WindowActor
             // Interpolates from the energy shown before the sweep (tempEnergy) to the current
             // value; with 100 shown and 40 now, halfway through (ratio 0.5) the bar reads 70.
             displayEnergy = tempEnergy + ratio * ((int)manager.energy - tempEnergy);
-            mEnergySd.value = Mathf.Clamp01(displayEnergy / (float)EnergyTick.MAX_ENERGY);
+            mEnergySd.value = Mathf.Clamp01(displayEnergy / EnergyTick.MAX_ENERGY);
             mEnergyLb.text = string.Format("{0}/{1}", (int)displayEnergy, EnergyTick.MAX_ENERGY);
             // ratio runs 0..1 but is compared against numTip * 1.5 / 4 (0, 0.375, 0.75), so with
             // durationTime 1.5 a fly-in effect is spawned at most three times per sweep.
@@ -685,7 +685,7 @@ public class MoopingUpWindow : WindowActor
         PlayerManager manager = PlayerManager.GetInstance();
         LevelUp level = null;
         int playerMaxLevel = (int)manager.level;
-        int playerMaxExp = (int)manager.exp;
+        int playerMaxExp = manager.exp;
         //升级动画
         while (tempLevel <= playerMaxLevel || tempExp < playerMaxExp)
         {
@@ -724,7 +724,7 @@ public class MoopingUpWindow : WindowActor
 
         // Always ends on the manager's true level and exp, whichever way the loop exited.
         tempLevel = (int)manager.level;
-        tempExp = (int)manager.exp;
+        tempExp = manager.exp;
         level = TableManager.GetInstance().GetData<LevelUp>(tempLevel);
         onValueChange(tempExp, level.experience);
     }

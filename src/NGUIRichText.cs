@@ -778,7 +778,7 @@ public class NGUIRichText : MonoBehaviour
     {
         get
         {
-            return Mathf.Max((float)m_MinHeight, contentHeight);
+            return Mathf.Max(m_MinHeight, contentHeight);
         }
     }
     /// <summary>
@@ -790,7 +790,7 @@ public class NGUIRichText : MonoBehaviour
         Vector3 center = base.transform.position;
         Vector3 size = Vector3.zero;
         Vector3 vector = Vector3.zero;
-        Vector3 vector2 = new Vector3((float)m_Width, -totalHeight);
+        Vector3 vector2 = new Vector3(m_Width, -totalHeight);
         if ((target == base.transform))
         {
             center = (vector + vector2) * 0.5f;
@@ -918,7 +918,7 @@ public class NGUIRichText : MonoBehaviour
                 continue;
             }
             string text3 = stripText.Substring(num2, num3 - num2);
-            ContentScope scope = ContentScope.newText(text3, num2, (float)defaultFontSize);
+            ContentScope scope = ContentScope.newText(text3, num2, defaultFontSize);
             if ((args[i] != null))
             {
                 charactorSequence.Reload(args[i]);
@@ -987,9 +987,9 @@ public class NGUIRichText : MonoBehaviour
         Vector2[] defaultSizes = new Vector2[3];
         // Defaults used when a tag gives no size: the prefab's own size, or 16x16 for icons,
         // 100x10 for bars and the label font size square for objects.
-        defaultSizes[0] = (!richText.m_SpritePrefab) ? new Vector2(16f, 16f) : new Vector2((float)richText.m_SpritePrefab.width, (float)richText.m_SpritePrefab.height);
-        defaultSizes[1] = ((!richText.m_SliderPrefab || !richText.m_SliderPrefab.foreground) ? new Vector2(100f, 10f) : new Vector2((float)richText.m_SliderPrefab.foreground.width, (float)richText.m_SliderPrefab.foreground.height));
-        defaultSizes[2] = ((!richText.m_LabelPrefab) ? new Vector2(16f, 16f) : new Vector2((float)richText.m_LabelPrefab.fontSize, (float)richText.m_LabelPrefab.fontSize));
+        defaultSizes[0] = (!richText.m_SpritePrefab) ? new Vector2(16f, 16f) : new Vector2(richText.m_SpritePrefab.width, richText.m_SpritePrefab.height);
+        defaultSizes[1] = ((!richText.m_SliderPrefab || !richText.m_SliderPrefab.foreground) ? new Vector2(100f, 10f) : new Vector2(richText.m_SliderPrefab.foreground.width, richText.m_SliderPrefab.foreground.height));
+        defaultSizes[2] = ((!richText.m_LabelPrefab) ? new Vector2(16f, 16f) : new Vector2(richText.m_LabelPrefab.fontSize, richText.m_LabelPrefab.fontSize));
         ProcessMark(stripText, marks, tags, ref indices, ref args, out count);
         for (int num5 = 0; num5 < count; num5++)
         {
@@ -1634,9 +1634,9 @@ public class NGUIRichText : MonoBehaviour
             }
             if (isCenterAligned)
             {
-                return (Mathf.Max(posX2, ((float)t.m_Width - spaceLeft - spaceRight + num) * 0.5f));
+                return (Mathf.Max(posX2, (t.m_Width - spaceLeft - spaceRight + num) * 0.5f));
             }
-            return ((float)t.m_Width - spaceLeft - spaceRight);
+            return (t.m_Width - spaceLeft - spaceRight);
         }
         public bool lineBreakAfter
         {
@@ -2219,7 +2219,7 @@ public class NGUIRichText : MonoBehaviour
             headHeight = 0f;
             tailHeight = 0f;
             lineHeight = localSize.y;
-            float num = (float)owner.m_Width - spaceLeft - spaceRight;
+            float num = owner.m_Width - spaceLeft - spaceRight;
             // When the previous scope does not force a line break, this one starts after the
             // previous end, unless spaceTo set an absolute x.
             if (prev != null && !prev.newLineAfter)
@@ -2882,7 +2882,7 @@ public class NGUIRichText : MonoBehaviour
         public void Render(NGUIRichText owner, LinkedList<RichTextSetting> settings)
         {
             this.validated = true;
-            float num = (float)owner.m_Width - spaceLeft - spaceRight;
+            float num = owner.m_Width - spaceLeft - spaceRight;
             if (type == ContentType.spr)
             {
                 RenderSpr(owner, num);
@@ -2989,14 +2989,14 @@ public class NGUIRichText : MonoBehaviour
             else
             {
                 vector = new Vector3(spaceLeft + (owner.m_Width - spaceLeft - spaceRight) * 0.5f, this.posY - num * 0.5f);
-                size = new Vector3((float)owner.m_Width - spaceLeft - spaceRight, num);
+                size = new Vector3(owner.m_Width - spaceLeft - spaceRight, num);
                 Gizmos.DrawWireCube(vector, size);
                 Matrix4x4 matrix = Gizmos.matrix;
                 GizmosUtil.MarkInScene(matrix.MultiplyPoint(new Vector3(posX + spaceLeft, posY)), 5f, 0.785f);
                 GizmosUtil.MarkInScene(Gizmos.matrix.MultiplyPoint(new Vector3(spaceLeft + posX2, this.posY - num)), 5f, 0.785f);
                 if ((this.bodyHeight > 0f))
                 {
-                    Gizmos.DrawLine(new Vector3(0f, this.posY + (!this.hasHead ? 0f : (-this.firstLineHeight))), new Vector3((float)owner.m_Width, this.posY + (!this.hasHead ? 0f : (-this.firstLineHeight)) - this.bodyHeight));
+                    Gizmos.DrawLine(new Vector3(0f, this.posY + (!this.hasHead ? 0f : (-this.firstLineHeight))), new Vector3(owner.m_Width, this.posY + (!this.hasHead ? 0f : (-this.firstLineHeight)) - this.bodyHeight));
                 }
             }
         }

@@ -755,7 +755,7 @@ public class NationalDayWindow : WindowActor
 			// live PlayerManager data is used. For example, with nBeginRank 20, rank 15 uses the
 			// snapshot and rank 25 uses live data.
 			int _roleLevel = (int)((myRank <= beginRank) ? (MyInt)m_SelfRanker.mLevel : PlayerManager.GetInstance().mLevel);
-			int _hp =(int)((myRank <= beginRank) ? m_SelfRanker.mHP : PlayerManager.GetInstance().m_HP);
+			int _hp = (myRank <= beginRank) ? m_SelfRanker.mHP : PlayerManager.GetInstance().m_HP;
 			string _img = (myRank <= beginRank) ? m_SelfRanker.mIcon : PlayerManager.GetInstance().m_Icon;
 			string _roleName = (myRank <= beginRank) ? m_SelfRanker.mName : PlayerManager.GetInstance().m_Name;
             ElviTix.Sociaty.SociatyGang sociaty = ElviTix.Sociaty.SociatyManager.s_Instance.m_MyJoinedSociaty;

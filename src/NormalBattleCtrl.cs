@@ -62,7 +62,7 @@ public class NormalBattleCtrl : BattleSceneManager
 
 		MonsterGroup oMonsterGroup = TableManager.GetInstance().GetData<MonsterGroup>(DataManager.Inst.m_FBData.CopyConfig.MonsterGroupIds[m_RoundCompleted]);
 
-		if(oMonsterGroup == null || (int)oMonsterGroup.AudioID == 0)
+		if(oMonsterGroup == null || oMonsterGroup.AudioID == 0)
 			return false;
 
 		StartCoroutine(playBossBgMusicFunc(oMonsterGroup));
@@ -79,7 +79,7 @@ public class NormalBattleCtrl : BattleSceneManager
 		}
 
 		List<int> playCandidate = null;	// 可能以列表内容播放
-		int loopHowMany = (int)oMonsterGroup.AudioID;
+		int loopHowMany = oMonsterGroup.AudioID;
 		if(string.IsNullOrEmpty(oMonsterGroup.AudioIDs) == false)	// 如果有多个
 		{
 			playCandidate = new List<int>();
@@ -421,7 +421,7 @@ public class NormalBattleCtrl : BattleSceneManager
 	{
 		// 闯关产生的掉钱
 		FBData kData = DataManager.Inst.m_FBData;
-		int totalRewardCoin = (int)kData.CopyConfig.RewardCoin;
+		int totalRewardCoin = kData.CopyConfig.RewardCoin;
 		// Coin items from the drop table count toward the total only at difficulty 2 or below.
 		if(kData.copyInfo((int)kData.m_CopyBattleType).m_CopyDifficulty <= 2 && kData.CopyConfig.Items.Count > 0)
 		{
@@ -429,7 +429,7 @@ public class NormalBattleCtrl : BattleSceneManager
 			{
 				ElviTix.Packet.ProtoGameData.stCopyItems kDropItem = kData.CopyConfig.Items[i];
 				if((short)kDropItem.ItemType == (short)GCSV.GameDataType.PLAYER_COIN)
-					totalRewardCoin += (int)kDropItem.DropCount;
+					totalRewardCoin += kDropItem.DropCount;
 			}
 		}
 
@@ -492,7 +492,7 @@ public class NormalBattleCtrl : BattleSceneManager
 
 			Monster rm = TableManager.GetInstance().GetDataByKey(typeof(Monster), kMonsterInfo.MonsterID) as Monster;
 			MonsterDummy monster_dummy = MonsterManager.GetInstance().CreateMonsterDummy(group, rm.ModelName, rm.Mesh, rm);
-			if(null != monster_dummy && ((TableBase)rm).DropID == main_monster_id)	// 这个不是gamedefine.js的
+			if(null != monster_dummy && rm.DropID == main_monster_id)	// 这个不是gamedefine.js的
 			{
 				monster_dummy.m_KeyCharacter = true;
 			}

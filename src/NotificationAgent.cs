@@ -67,10 +67,10 @@ public class NotificationAgent : MonoBehaviour
             JToken token;
 
             if (jo.TryGetValue("alertIcon", out token))
-                this._alertIcon = (string)token.ToObject<string>();
+                this._alertIcon = token.ToObject<string>();
 
             if (jo.TryGetValue("badgeNum", out token))
-                this._badgeNum = (int)token.ToObject<int>();
+                this._badgeNum = token.ToObject<int>();
 
             // The fire time must match this exact format, or ParseExact throws. getJsonOBj writes
             // the same pattern, so a packed notification reads back here.

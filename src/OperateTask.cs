@@ -138,7 +138,7 @@ public class OperateTask : TOperateActivity {
         }
         if (!_group.IsJoined || !_group.IsInDuration) {
             _state = TaskState.waitting;
-        } else if (_state < (TaskState)(int)_mo.state_completion) {
+        } else if (_state < (TaskState)_mo.state_completion) {
             // A true rule result moves the task straight to complete; otherwise it is in progress.
             _state = _task_compelete_condition_value ? TaskState.complish : TaskState.doing;
         }

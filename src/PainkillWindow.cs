@@ -570,7 +570,7 @@ public class PainkillWindow : WindowAdapter
         {
             // If the offering panel is open (button in Normal state), it is closed first, and the
             // flag remembers to reopen it when the nest panel closes.
-            if((int)openFeteBtn.state == (int)TweenCtrl.PlayMode.Normal)
+            if(openFeteBtn.state == (int)TweenCtrl.PlayMode.Normal)
             {
                 openFromFeteUI = true;
                 openFeteBtn.DoBtnClick();

@@ -459,7 +459,7 @@ public class PlayerManager
 		bool hasChanged = false;
 		for (int i = 0; i < bs.Length - 1; i += 2) {
 			// Each value is big-endian, high byte first. Example: bytes 0x01, 0x2C give 300.
-			int count = ((int)bs[i] << 8) | bs[i + 1];
+			int count = (bs[i] << 8) | bs[i + 1];
 			int old = rechargeCount [i >> 1];
 			rechargeCount [i >> 1] = count;
 			if (count != old) {

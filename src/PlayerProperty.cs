@@ -151,7 +151,7 @@ public struct PlayerProperty
                     PlayerManager.GetInstance().mlastExp = 0;
                 }
             }
-            mOldValue = (int)PlayerManager.GetInstance().mplayerExp;
+            mOldValue = PlayerManager.GetInstance().mplayerExp;
             PlayerManager.GetInstance().mplayerExp = att.intValue;
             mattNewValue = att.intValue;
             break;
@@ -224,7 +224,7 @@ public struct PlayerProperty
         // The old value is read from menuID, but the update goes through UpdateFunc. newValue is
         // taken from the message, not read back.
         case com.elvitix.mo.message.PlayerAttType.player_menu:
-            mOldValue = (int)PlayerManager.GetInstance().menuID;
+            mOldValue = PlayerManager.GetInstance().menuID;
             PlayerManager.GetInstance().UpdateFunc((uint)att.intValue);
             mattNewValue = att.intValue;
             break;
@@ -379,7 +379,7 @@ public struct PlayerProperty
             mattNewValue = att.intValue;
             break;
         case com.elvitix.mo.message.PlayerAttType.player_fight_max:
-            mOldValue = (int)PlayerManager.GetInstance().mfight_max;
+            mOldValue = PlayerManager.GetInstance().mfight_max;
             PlayerManager.GetInstance().mfight_max = att.intValue;
             mattNewValue = att.intValue;
             break;

@@ -65,7 +65,7 @@ public class PlayerView : AutoBindMono
         if (expSlider) {
             // Clamped so exp above the level cap still shows a full bar, e.g. 150 of 100 gives
             // 1.0.
-            float percentage = Mathf.Clamp01((float)exp / (float)maxExp);
+            float percentage = Mathf.Clamp01(exp / (float)maxExp);
             expSlider.sliderValue = percentage;
         }
     }
@@ -97,7 +97,7 @@ public class PlayerView : AutoBindMono
 
         if (energySlider) {
             // Same clamp as exp: energy over the cap fills the bar instead of overflowing.
-            float percentage = Mathf.Clamp01((float)energy / (float)EnergyTick.StaticMaxValue);
+            float percentage = Mathf.Clamp01(energy / (float)EnergyTick.StaticMaxValue);
             energySlider.sliderValue = percentage;
         }
     }

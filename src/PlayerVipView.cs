@@ -70,7 +70,7 @@ public class PlayerVipView : AutoBindMono
             // next; a gap of zero would divide by zero.
             int needVal = Mathf.Max(0, m_CurVipLv - curVipData.Cumulation);
             m_FullPrecentLabel.text = string.Format("{0}/{1}", needVal, nexrVipData.Cumulation - curVipData.Cumulation);
-            m_PrecentSlider.sliderValue = Mathf.Clamp01((float)needVal / (float)(nexrVipData.Cumulation - curVipData.Cumulation));
+            m_PrecentSlider.sliderValue = Mathf.Clamp01(needVal / (float)(nexrVipData.Cumulation - curVipData.Cumulation));
 
             m_NeedNumLabel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary((int)EString.EString_vip_text2),
                 new object[] { "needNum", nexrVipData.Cumulation - m_CurVipLv });

@@ -2457,8 +2457,8 @@ public class RealTimeGrid : MonoBehaviour
         // Positions are cell centres, with y going down. With a cell size of 100x80, an entry at
         // column 1 spanning 2 columns and at row 0 spanning 1 row sits at x = 100*(1+1) = 200 and
         // y = -80*0.5 = -40.
-        float x = (float)m_CellSize.x * (d.colIndex + d.ColsCount * 0.5f);
-        float y = (float)m_CellSize.y * (d.rowIndex + d.RowsCount * 0.5f);
+        float x = m_CellSize.x * (d.colIndex + d.ColsCount * 0.5f);
+        float y = m_CellSize.y * (d.rowIndex + d.RowsCount * 0.5f);
         pos.x = x;
         pos.y = -y;
         d.position = pos;

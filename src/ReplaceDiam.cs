@@ -99,11 +99,11 @@ public class ReplaceDiam : WindowActor
             // Attribute kind and growth are picked by the equipment's index value, which counts
             // from 1, hence the -1; index 0 would go out of range.
             EquipOnGem.m_Descript.text = string.Format("{0}\n+{1}",
-                Strings.LookUpDictionary(gem.AttributeKind[(int)openCellData.ItemAttribute.index - 1]),
+                Strings.LookUpDictionary(gem.AttributeKind[openCellData.ItemAttribute.index - 1]),
                 Formatter.FormatAttValue(
-                (com.elvitix.mo.message.HeroAttType)gem.AttributeKind[(int)openCellData.ItemAttribute.index - 1],
-                 ActorData.GetGrowAttributeValue((com.elvitix.mo.message.HeroAttType)gem.AttributeKind[(int)openCellData.ItemAttribute.index - 1], 
-                 gem.AttributeGrow[(int)openCellData.ItemAttribute.index - 1], (int)openCellData.ItemAttribute.index))); 
+                (com.elvitix.mo.message.HeroAttType)gem.AttributeKind[openCellData.ItemAttribute.index - 1],
+                 ActorData.GetGrowAttributeValue((com.elvitix.mo.message.HeroAttType)gem.AttributeKind[openCellData.ItemAttribute.index - 1], 
+                 gem.AttributeGrow[openCellData.ItemAttribute.index - 1], openCellData.ItemAttribute.index))); 
         }
 
         // 显示待镶嵌的宝石
@@ -118,11 +118,11 @@ public class ReplaceDiam : WindowActor
 
             TableGem gem = TableManager.GetInstance().GetData<TableGem>(ReplaceGem.BaseData.id);
             ReplaceOnGem.m_Descript.text = string.Format("{0}\n+{1}",
-                Strings.LookUpDictionary(gem.AttributeKind[(int)openCellData.ItemAttribute.index - 1]),
+                Strings.LookUpDictionary(gem.AttributeKind[openCellData.ItemAttribute.index - 1]),
                 Formatter.FormatAttValue(
-                (com.elvitix.mo.message.HeroAttType)gem.AttributeKind[(int)openCellData.ItemAttribute.index - 1],
-                ActorData.GetGrowAttributeValue((com.elvitix.mo.message.HeroAttType)gem.AttributeKind[(int)openCellData.ItemAttribute.index - 1],
-                gem.AttributeGrow[(int)openCellData.ItemAttribute.index - 1], (int)openCellData.ItemAttribute.index))); 
+                (com.elvitix.mo.message.HeroAttType)gem.AttributeKind[openCellData.ItemAttribute.index - 1],
+                ActorData.GetGrowAttributeValue((com.elvitix.mo.message.HeroAttType)gem.AttributeKind[openCellData.ItemAttribute.index - 1],
+                gem.AttributeGrow[openCellData.ItemAttribute.index - 1], openCellData.ItemAttribute.index))); 
         }
     }
 

@@ -987,7 +987,7 @@ public class ResManager
 		{
 			if (force)
 			{
-				IDictionaryEnumerator iter = (IDictionaryEnumerator)mCach.GetEnumerator();
+				IDictionaryEnumerator iter = mCach.GetEnumerator();
 				while (iter.MoveNext())
 				{
 					((CachItem)iter.Value).obj = null;
@@ -1001,7 +1001,7 @@ public class ResManager
 				// their old key.
 				List<CachItem> luaObjs = new List<CachItem>();
 				List<string> luaKeys = new List<string>();
-				IDictionaryEnumerator iter = (IDictionaryEnumerator)mCach.GetEnumerator();
+				IDictionaryEnumerator iter = mCach.GetEnumerator();
 				while (iter.MoveNext())
 				{
 					string key = iter.Key as string;
@@ -1124,7 +1124,7 @@ public class ResManager
 				list.Clear();
 				lock (mLock)
 				{
-					IDictionaryEnumerator iter = (IDictionaryEnumerator)mCach.GetEnumerator();
+					IDictionaryEnumerator iter = mCach.GetEnumerator();
 					while (iter.MoveNext())
 					{
 						string name = iter.Key as string;

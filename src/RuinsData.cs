@@ -500,13 +500,13 @@ public class RuinsData : IData
     /// </summary>
     public void AddRuinsRecord(RunisRecord record)
     {
-        datas[(int)record.id - 1] = record;
-        if(record.state!=(int)ruinsState[(int)record.id-1])
+        datas[record.id - 1] = record;
+        if(record.state!=(int)ruinsState[record.id - 1])
         {
-            ruinsState[(int)record.id - 1] = (RuinsState)record.state;
+            ruinsState[record.id - 1] = (RuinsState)record.state;
             // Listeners receive the slot index, 0 to 2, as the event id, which overlaps
             // EventRefreshInfo, EventEnterFB and EventPayOff.
-            notify((int)record.id - 1, null);
+            notify(record.id - 1, null);
 
           if (record.state == (int)RuinsState.victory && !ruinsFlag)
             {
@@ -526,7 +526,7 @@ public class RuinsData : IData
         }
 
         // This fires on every finished record, even one whose state did not change.
-        if ((int)record.state == (int)RuinsState.failure || (int)record.state == (int)RuinsState.victory)
+        if (record.state == (int)RuinsState.failure || record.state == (int)RuinsState.victory)
         {
             // a fight fought makes the fight log worth viewing
             viewable = true;

@@ -30,7 +30,7 @@ public class SCBiographyBuyRetHandler : IPacketHandler
         else
         {
             LogManager.GetInstance().LogError("购买人物传记步数失败：" + ret.mErrorCode);
-            MsgCenter.ShowMessageIgnoreSame((int)ret.mErrorCode, new string[0]);
+            MsgCenter.ShowMessageIgnoreSame(ret.mErrorCode, new string[0]);
         }
 
         MainToolkit.instance.OnRecievedNetMsg(MessageID.SCBiographyBuyRet, ret.mErrorCode, ret);

@@ -30,7 +30,7 @@ public class SCCoopBoxInviteRetHandler : IPacketHandler
 		else
 		{
 			LogManager.GetInstance().LogError("邀请公会人员协助失败：" + ret.mErrorCode);
-			MsgCenter.ShowMessageIgnoreSame((int)ret.mErrorCode, new string[0]);
+			MsgCenter.ShowMessageIgnoreSame(ret.mErrorCode, new string[0]);
 		}        
 		MainToolkit.instance.OnRecievedNetMsg(MessageID.SCCoopBoxInviteRet, ret.mErrorCode, ret);
 	}

@@ -29,7 +29,7 @@ public class SCCoopBoxLinkRetHandler : IPacketHandler
 		else
 		{
 			LogManager.GetInstance().LogError("操作公会宝箱邀请邮件失败：" + ret.mErrorCode);
-			MsgCenter.ShowMessageIgnoreSame((int)ret.mErrorCode, new string[0]);
+			MsgCenter.ShowMessageIgnoreSame(ret.mErrorCode, new string[0]);
 		}        
 		MainToolkit.instance.OnRecievedNetMsg(MessageID.SCCoopBoxLinkRet, ret.mErrorCode, ret);
 	}

@@ -81,7 +81,7 @@ public class SCCoopBoxSyncRetHandler : IPacketHandler
         else
         {
             LogManager.GetInstance().LogError("同步公会宝箱信息失败：" + ret.mErrorCode);
-            MsgCenter.ShowMessageIgnoreSame((int)ret.mErrorCode, new string[0]);
+            MsgCenter.ShowMessageIgnoreSame(ret.mErrorCode, new string[0]);
         }
         MainToolkit.instance.OnRecievedNetMsg(MessageID.SCCoopBoxSyncRet, ret.mErrorCode, ret);
     }

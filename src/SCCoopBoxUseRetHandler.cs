@@ -37,7 +37,7 @@ public class SCCoopBoxUseRetHandler : IPacketHandler
         else
         {
             LogManager.GetInstance().LogError("使用公会宝箱失败：" + ret.mErrorCode);
-            MsgCenter.ShowMessageIgnoreSame((int)ret.mErrorCode, new string[0]);
+            MsgCenter.ShowMessageIgnoreSame(ret.mErrorCode, new string[0]);
         }
         MainToolkit.instance.OnRecievedNetMsg(MessageID.SCCoopBoxUseRet, ret.mErrorCode, ret);
     }

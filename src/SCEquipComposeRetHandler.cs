@@ -88,6 +88,6 @@ public class SCEquipComposeRetHandler: UModule.Net.IPacketHandler
 		// Task data and the general notification run on both success and failure.
 		TaskDataProvider.Instance.UpdateDatas(msg.taskIDs);
 		
-		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCEquipCompose,(int)msg.Error,msg);
+		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCEquipCompose, msg.Error, msg);
 	}
 }

@@ -80,6 +80,6 @@ public class SCEquipRecastHandler : IPacketHandler
 		{
 			MsgCenter.ShowMessage(msg.Error);
 		}
-		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCEquipRecast, (int)msg.Error, msg);
+		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCEquipRecast, msg.Error, msg);
 	}
 }

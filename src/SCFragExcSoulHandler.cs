@@ -28,6 +28,6 @@ public class SCFragExcSoulHandler : UModule.Net.IPacketHandler
         {
             MsgCenter.ShowMessageIgnoreSame(msg.Error);
         }
-        MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCFragExcSoul, (int)msg.Error, msg);
+        MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCFragExcSoul, msg.Error, msg);
     }
 }

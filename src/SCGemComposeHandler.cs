@@ -55,6 +55,6 @@ public class SCGemComposeHandler: UModule.Net.IPacketHandler
 		{
 			MsgCenter.ShowMessage(msg.Error);
 		}
-		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGemCompose, (int)msg.Error, msg);
+		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGemCompose, msg.Error, msg);
 	}
 }

@@ -85,6 +85,6 @@ public class SCGemMountHandler: UModule.Net.IPacketHandler
 		{
 			MsgCenter.ShowMessage(msg.Error);
 		}
-		MainToolkit.Instance.OnRecievedNetMsg (MessageID.SCGemMount,(int)msg.Error,msg);
+		MainToolkit.Instance.OnRecievedNetMsg (MessageID.SCGemMount, msg.Error, msg);
 	}
 }

@@ -31,6 +31,6 @@ public class SCGetBagItemRetHandler : UModule.Net.IPacketHandler
                 DataManager.Instance.m_BagData.AddItem(info);
             }
         }
-        MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGetBagItemRet,(int)msg.Error,msg);
+        MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGetBagItemRet, msg.Error, msg);
     }
 }

@@ -31,6 +31,6 @@ public class SCGetGiftRewardHandler : IPacketHandler
 		{
 			MsgCenter.ShowMessageIgnoreSame(msg.Error);
 		}
-		MainToolkit.Instance.OnRecievedNetMsg (MessageID.SCGetGiftReward, (int)msg.Error, msg);
+		MainToolkit.Instance.OnRecievedNetMsg (MessageID.SCGetGiftReward, msg.Error, msg);
 	}
 }

@@ -33,6 +33,6 @@ public class SCGetHeroInfoRetHandler: IPacketHandler
     		    }
     		}
 		}
-    	MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGetHeroInfoRet, (int)msg.Error,msg);
+    	MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGetHeroInfoRet, msg.Error, msg);
     }
 }

@@ -18,6 +18,6 @@ public class SCGetKillInfoHandler : UModule.Net.IPacketHandler
     public void Handle(Packet message)
     {
         SCGetkillNum msg = message.Message as SCGetkillNum;
-		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGetkillNum,(int)msg.Error,msg);
+		MainToolkit.Instance.OnRecievedNetMsg(MessageID.SCGetkillNum, msg.Error, msg);
     }
 }

@@ -45,7 +45,7 @@ public class SCAcknowledgeOrderHandler : IPacketHandler
             // The charge total is recorded before the rewards are applied, so the difference shown
             // in "count" is the amount this order added. For example, 300 before and 360 after
             // shows 60.
-            int changeValue = (int)PlayerManager.GetInstance().charge;
+            int changeValue = PlayerManager.GetInstance().charge;
             TaskManager.PutReward(val.rewardList, false, null, "充值所得");
             if (order != null && order.state == OrderState.finished)
             {
@@ -54,7 +54,7 @@ public class SCAcknowledgeOrderHandler : IPacketHandler
             OrderManager.Instance.mMessageCenter.NotifyEvent((int)OrderManager.OrderMessageCenter.OrderMessage.MSG_UPDATE_ORDERS, null);           
             if (order != null)
                 UIParamsPool.params1.Declare("productId", order.productId);
-            UIParamsPool.params1.Declare("count", (int)PlayerManager.GetInstance().charge - changeValue);
+            UIParamsPool.params1.Declare("count", PlayerManager.GetInstance().charge - changeValue);
             MsgCenter.ShowMessage((int)MsgCenter.MessageCommon.RECIVED_CHARGE);            
             HeroToolkit.SyncPlayerAtt(null, new PlayerAttType[] { PlayerAttType.player_charge_amount, PlayerAttType.player_charge_diamon });            
         }

@@ -177,7 +177,7 @@ public class SCOperateBiographyRetHandler : IPacketHandler
         else
         {
             LogManager.GetInstance().LogError("操作人物传记失败:" + ret.mErrorCode);
-            MsgCenter.ShowMessageIgnoreSame((int)ret.mErrorCode, new string[0]);
+            MsgCenter.ShowMessageIgnoreSame(ret.mErrorCode, new string[0]);
 
             // For these error codes, a full biography sync is requested so local state matches the
             // server again.

@@ -39,7 +39,7 @@ public class SCSweepHandler : IPacketHandler
 						DataManager.Instance.mRandomFBData.mHasReward = true;
 						DataManager.Instance.mRandomFBData.mReward = id;
 						DataManager.Instance.mRandomFBData.mOpenTime = message.openInfo.openTime;
-						DataManager.Instance.mEventCenter.addNotify(NotifyData.NotifyType.UnlockRandFB,(object)true, true);
+						DataManager.Instance.mEventCenter.addNotify(NotifyData.NotifyType.UnlockRandFB, true, true);
 					}
 				 }
 				else if (message.openInfo.type == 2) {
@@ -98,7 +98,7 @@ public class SCSweepHandler : IPacketHandler
 			
 			// Integer division: mPunchPower 25 over 3 sweeps gives 8 per sweep. A sweep count of 0
 			// would throw here.
-			int fatigue = (int)PlayerManager.GetInstance().mPunchPower/message.sweepCount;
+			int fatigue = PlayerManager.GetInstance().mPunchPower / message.sweepCount;
 			for(int i=0;i<message.sweepCount;i++)
 			{
 				MoopingUpData.MoopingUpRewardData aData = new MoopingUpData.MoopingUpRewardData();
@@ -146,10 +146,10 @@ public class SCSweepHandler : IPacketHandler
 			if(cfg.mId < 200 || cfg.mId >= 300)
 				BagData.mInstance.UseItem(512, null, message.sweepCount, false);
 
-			DataManager.Instance.mRandomFBData.addFBNum((int)DataManager.Instance.mRandomFBData.mEntryID, message.sweepCount);
+			DataManager.Instance.mRandomFBData.addFBNum(DataManager.Instance.mRandomFBData.mEntryID, message.sweepCount);
 			updateActivityInfo(cfg, message.sweepCount);
 
-			TaskDataProvider.Instance.NotifyFBStarChanged((int)(DataManager.Instance.mRandomFBData.mEntryID), 0, 5);
+			TaskDataProvider.Instance.NotifyFBStarChanged(DataManager.Instance.mRandomFBData.mEntryID, 0, 5);
 			
 			var win = WindowManager.Instance.findWindow("MoopingUpWindow") as MoopingUpWindow;
 			// If no sweep window is open, a popup result window is opened over the dungeon view;

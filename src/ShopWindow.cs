@@ -88,8 +88,8 @@ public class ShopWindow : WindowActor {
 		this.buyPanel = obj.GetComponentInChildren<BuyConfirmPopup> ();
 		this.buyPanel.myWin = this;
 		this.pop1 = obj.transform.GetChild (1);
-		((Component)this.buyPanel).gameObject.SetActive (false);
-		((Component)this.pop1).gameObject.SetActive (false);
+		buyPanel.gameObject.SetActive (false);
+		pop1.gameObject.SetActive (false);
 		obj.SetActive (true);
 		this.m_Label = buyPanel.itemDesc;
 		this.m_DescLabel = buyPanel.m_descitemprice;
@@ -100,7 +100,7 @@ public class ShopWindow : WindowActor {
 		this.m_BtnBuyClose.onClick = new UIEventListener.VoidDelegate(BtnPopClose1_Click);
 		this.m_BtnClose.onClick = new UIEventListener.VoidDelegate(BtnClose_Click);
 		if((bool)this.m_BuyW) {
-			((Component)this.m_BuyW).gameObject.SetActive(false);
+			m_BuyW.gameObject.SetActive(false);
 		}
 		PanelLayer childLayer = new PanelLayer(buyPanel.transform);
 		// One depth above this window so the buy popup draws on top of the shop grid.
@@ -126,7 +126,7 @@ public class ShopWindow : WindowActor {
 	}
 
 	private void BtnPopClose1_Click(GameObject go) {
-		((Component)this.pop1).gameObject.SetActive (false);
+		pop1.gameObject.SetActive (false);
 	}
 
 	private void BtnBag_Click(GameObject go) {
@@ -164,18 +164,18 @@ public class ShopWindow : WindowActor {
 	/// </summary>
 	public void PlayBuyEffect(ElviTix.Manager.GoodsObject goods, Transform startTF) {
 		if((bool)m_tweenW) {
-			((Component)m_BuyW).gameObject.SetActive(true);
+			m_BuyW.gameObject.SetActive(true);
 			if ((bool)m_ItemBGW)
 				m_ItemBGW.gameObject.SetActive (goods.IsAdvance);
 			GHelper.setSprite (m_ItemIconW,goods.ItemIcon);
 			if ((bool)m_valueW) {
-				((Component)m_valueW).gameObject.SetActive (!goods.IsZero);
+				m_valueW.gameObject.SetActive (!goods.IsZero);
 				if (!goods.IsZero)
 					m_valueW.text = goods.ItemNumber.ToString ();
 			}
 			GHelper.setSprite (m_BuyW,goods.ItemBuyBG);
 			if ((bool)startTF) {
-				((Component)m_BuyW).transform.position = startTF.position;
+				m_BuyW.transform.position = startTF.position;
 			}
 			m_tweenW.Play(TweenCtrl.PlayMode.forward);
 		}

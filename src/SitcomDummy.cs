@@ -323,7 +323,7 @@ public class SitcomDummy : SitcomSystem.Action {
 			for (int i = 0,max = list.Count; i < max; i++) {
 				ActorDummy hero	= list[i];
 				if (hero.mData.mID == id) {
-					return hero.mData as ActorData;
+					return hero.mData;
 				}
 			}
 
@@ -332,7 +332,7 @@ public class SitcomDummy : SitcomSystem.Action {
 			for (int i = 0,max = list.Count; i < max; i++) {
 				ActorDummy hero	= list[i];
 				if (hero.mData.mID == id) {
-					return hero.mData as ActorData;
+					return hero.mData;
 				}
 			}
 		}

@@ -12,7 +12,7 @@ public class SitcomMainWindow : Window
 
 	protected override void Start()
 	{
-		UIEventListener.Get(((Component)bg).gameObject).onClick = onSkip;
+		UIEventListener.Get(bg.gameObject).onClick = onSkip;
 		if (DataManager.Instance.MapData.IsOpenCloseup)
 		{
 			iconSKip.SetActive(true);
@@ -50,7 +50,7 @@ public class SitcomMainWindow : Window
 	{
 		if (showBtn)
 		{
-			((Component)bg).gameObject.SetActive(true);
+			bg.gameObject.SetActive(true);
 		}
 	}
 
@@ -80,6 +80,6 @@ public class SitcomMainWindow : Window
 	public void enableSkip(bool a)
 	{
 		showBtn = a;
-		((Component)bg).gameObject.SetActive(showBtn);
+		bg.gameObject.SetActive(showBtn);
 	}
 }

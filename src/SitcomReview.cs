@@ -15,7 +15,7 @@ public class SitcomReview : MonoBehaviour {
     void Awake()
     {
         mInstance = this;
-        int scene = (int)DataManager.Instance.BattleInfo.curAreaID;
+        int scene = DataManager.Instance.BattleInfo.curAreaID;
         BattleSceneManager.GetInstance().CurrentMissionResult = 0;
         Dictionary<int, TableBase> tables = TableManager.GetInstance().GetDataPool(typeof(TableSitcomTrigger));
         foreach (KeyValuePair<int, TableBase> item in tables)

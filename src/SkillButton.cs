@@ -152,7 +152,7 @@ public class SkillButton : MonoBehaviour
         if (energyDot > m_EnergyDot)
         {
             if (energyDot > 0)
-                (heroEnergySd.foreSprite as UISprite).spriteName = "Battle_EnergyFull";
+                heroEnergySd.foreSprite.spriteName = "Battle_EnergyFull";
             // Indexes dot by energy count, so energy above dot.Length hundreds runs past the
             // array.
             for (int i = m_EnergyDot; i < energyDot; ++i)
@@ -165,7 +165,7 @@ public class SkillButton : MonoBehaviour
         else if (energyDot < m_EnergyDot)
         {
             if (energyDot < 1)
-                (heroEnergySd.foreSprite as UISprite).spriteName = "Battle_HeroEnergy";
+                heroEnergySd.foreSprite.spriteName = "Battle_HeroEnergy";
             for (int i = energyDot; i < m_EnergyDot; ++i)
             {
                 dot[i].gameObject.SetActive(false);

@@ -63,14 +63,14 @@ public class SkillDescriptView : AutoBindMono {
         string[] showDescript = lv_d.Split (new char[]{'\n'});
         SetDescript(showDescript);
         if (!m_xTable)
-            m_xTable = ((Component)childRoot).GetComponent<UITable>();
+            m_xTable = childRoot.GetComponent<UITable>();
         if (!m_pResize)
-            m_pResize = ((Component)childRoot).GetComponent<UIResize>();
+            m_pResize = childRoot.GetComponent<UIResize>();
         m_bResizeFlag = true;
     }
 
     private void ResetSkillRate(int rate,GameDefines.HurtType family,UILabel lax) {
-        UISprite bsr = ((Component)skillRateGrid.transform.GetChild (0)).GetComponent<UISprite> ();
+        UISprite bsr = skillRateGrid.transform.GetChild(0).GetComponent<UISprite> ();
         GHelper.setSprite (bsr, SkillFamilyIcon (family));
         int oldcount = skillRateGrid.transform.childCount;
         // Runs to the larger of the existing child count and rate: children below rate are shown,
@@ -81,14 +81,14 @@ public class SkillDescriptView : AutoBindMono {
             Transform ct = j >= oldcount ? null : skillRateGrid.transform.GetChild (j);
             if (!ct) {
                 if (flag) {
-                    ct = ComponentToolkit.Instantiate (skillRateGrid.transform, null, ((Component)skillRateGrid.transform.GetChild (0)).gameObject).transform;
+                    ct = ComponentToolkit.Instantiate (skillRateGrid.transform, null, skillRateGrid.transform.GetChild(0).gameObject).transform;
                 }
             }
             if (flag) {
-                ((Component)ct).gameObject.SetActive (true);
+                ct.gameObject.SetActive (true);
             }
             else if((bool)ct) {
-                ((Component)ct).gameObject.SetActive (false);
+                ct.gameObject.SetActive (false);
             }
         }
         skillRateGrid.reposition = true;
@@ -97,7 +97,7 @@ public class SkillDescriptView : AutoBindMono {
             string desc = Strings.LookUpDictionary (120089);
             desc = Strings.DefaultComplateStr (desc);
             lax.text = desc;
-            ((Component)lax).gameObject.SetActive (true);
+            lax.gameObject.SetActive (true);
         }
     }
 
@@ -106,7 +106,7 @@ public class SkillDescriptView : AutoBindMono {
             return;
         for(int n = 0; n < descripts.Length; ++n) {
             if ((bool)descripts[n]) {
-                ((Component)descripts[n]).gameObject.SetActive(n < showDescript.Length);
+                descripts[n].gameObject.SetActive(n < showDescript.Length);
                 if (n < showDescript.Length)
                     descripts[n].text = showDescript[n];
             }

@@ -216,7 +216,7 @@ public class SkillManager
 		// Reduction is def/(def + factor × grade). For example, with def 100 and factor × grade of
 		// 300, 25% is removed and hurt × 0.75 is returned. If def is negative the result exceeds
 		// hurt, and it divides by zero when def + factor × grade is 0.
-		return hurt * (1 - defValue / (defValue + GameDefines.BatlLevelFactor * (int)targetData.m_grade));
+		return hurt * (1 - defValue / (defValue + GameDefines.BatlLevelFactor * targetData.m_grade));
 	}
 
 	//治疗

@@ -579,7 +579,7 @@ public class SocBattleWindow : WindowActor
         char[] newstr = str.ToCharArray();
         for (int i = 0, size = newstr.Length; i < size; ++i )
         {
-			newstr[i] = (char)( ((int)(newstr[i])) + base_val - 48);
+			newstr[i] = (char)(newstr[i] + base_val - 48);
         }
         return new string(newstr);
     }
@@ -743,7 +743,7 @@ public class SocBattleWindow : WindowActor
         message.chatType = ChatData.ChatType.Socity;
         message.content = msg;
         message.roleId = PlayerManager.GetInstance().roleId;
-        message.vipLevel = (int)PlayerManager.GetInstance().vipLevel;
+        message.vipLevel = PlayerManager.GetInstance().vipLevel;
         message.level = PlayerManager.GetInstance().level;
         message.name = PlayerManager.GetInstance().mainPlayerName;
         message.isMe = true;
@@ -953,7 +953,7 @@ public class SocBattleWindow : WindowActor
     {
         public int Compare(GridItem a, GridItem b)
         {
-            return (int)b.Key - (int)a.Key;
+            return b.Key - a.Key;
         }
     }
 

@@ -269,7 +269,7 @@ public class SocFBItem : AutoBindMono
         }
         // State 0 is taken to be the challengeable state. The button stays locked until the intro
         // animation ends and Update moves to the battle view.
-        if ((int)mInfo.state == 0)
+        if (mInfo.state == 0)
         {
             mBattledClicked = true;
             mFightBtn.mbLocked = true;

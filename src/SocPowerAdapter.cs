@@ -134,7 +134,7 @@ public class SocPowerAdapter : WindowAdapter
             {
                 if (m_MaxSkillLV[i])
                 {
-                    string MaxSkillLV = dojo.CriticalSkillLV((int)i).ToString();
+                    string MaxSkillLV = dojo.CriticalSkillLV(i).ToString();
                     if (isViewNext)
                         MaxSkillLV += string.Format("[00f000]→{0}{1}[-]", nexts[i], Strings.LookUpDictionary(242350));
                     m_MaxSkillLV[i].text = MaxSkillLV;

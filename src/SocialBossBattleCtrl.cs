@@ -107,7 +107,7 @@ public class SocialBossBattleCtrl : BattleSceneManager
 
 		PlayerRebornInterval = MainToolkit.ConstInteger(91);
 		// Same constant as ShopTimeCost, but kept in seconds here rather than multiplied by 1000.
-		PlayerRefreshInterval = (int)MainToolkit.ConstInteger(96);
+		PlayerRefreshInterval = MainToolkit.ConstInteger(96);
 		ReliveCostList = MainToolkit.StringToIntArray(MainToolkit.ConstString(93), ',', true);
 		BoostCostList = MainToolkit.StringToIntArray(MainToolkit.ConstString(94), ',', true);
 
@@ -288,7 +288,7 @@ public class SocialBossBattleCtrl : BattleSceneManager
 		Transform player_transform = player_go.transform;
 		player_transform.parent = Boss;
 
-		SocialPlayerDummy player_dummy = ((Component)player_transform).gameObject.AddComponent<SocialPlayerDummy>();
+		SocialPlayerDummy player_dummy = player_transform.gameObject.AddComponent<SocialPlayerDummy>();
 		if (null != player_dummy)
 		{
 			if (m_fight_player_list[pos] != null)

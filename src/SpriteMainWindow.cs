@@ -74,10 +74,10 @@ public class SpriteMainWindow : WindowActor
             switch (index + 1)
             {
             case (int)ActionType.dispatch:
-                jumpManager.JumpToWindow ("UI_Dispatch", WindowActor.JumpType.forward, this, (GameObject)null);
+                jumpManager.JumpToWindow ("UI_Dispatch", WindowActor.JumpType.forward, this, null);
                 break;
             case (int)ActionType.sprite:
-                jumpManager.JumpToWindow("GhostWindow", WindowActor.JumpType.forward, this, (GameObject)null);
+                jumpManager.JumpToWindow("GhostWindow", WindowActor.JumpType.forward, this, null);
                 // Only the sprite jump closes this menu; the dispatch jump leaves it open behind
                 // the new window.
                 closeWindow ();

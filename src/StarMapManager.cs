@@ -390,7 +390,7 @@ public class StarMapManager
         else
 		{
             TableStarMap data2 = TableManager.GetInstance().GetData<TableStarMap>(tarLevel);
-			if ((int)hero.m_grade < data2.gradelimit)
+			if (hero.m_grade < data2.gradelimit)
 			{
 				return 3;
 			}

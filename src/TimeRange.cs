@@ -385,24 +385,24 @@ public struct TimeRange
                 {
                     startTime = MoDateUtil.TheDayBegin(time, _offset);
                 }
-                return MoDateUtil.IsTimeInRange(time, startTime.AddHours((double)(this._preProcessTime)), startTime.AddHours((double)(this._preProcessTime + this._duration)));
+                return MoDateUtil.IsTimeInRange(time, startTime.AddHours(this._preProcessTime), startTime.AddHours((double)(this._preProcessTime + this._duration)));
 
             case TimeCycle.week:
                 {
                     startTime = MoDateUtil.TheWeekBegin(time, _offset);
                 }
-                return MoDateUtil.IsTimeInRange(time, startTime.AddHours((double)(this._preProcessTime)), startTime.AddHours((double)(this._preProcessTime + this._duration)));
+                return MoDateUtil.IsTimeInRange(time, startTime.AddHours(this._preProcessTime), startTime.AddHours((double)(this._preProcessTime + this._duration)));
 
             case TimeCycle.month:
                 {
                     startTime = MoDateUtil.TheMonthBegin(time, _offset);
                 }
-                return MoDateUtil.IsTimeInRange(time, startTime.AddHours((double)(this._preProcessTime)), startTime.AddHours((double)(this._preProcessTime + this._duration)));
+                return MoDateUtil.IsTimeInRange(time, startTime.AddHours(this._preProcessTime), startTime.AddHours((double)(this._preProcessTime + this._duration)));
 
             default:
                 if (fixTime)
                 {
-                    startTime = this._start.AddHours((double)(this._preProcessTime));
+                    startTime = this._start.AddHours(this._preProcessTime);
                     var _end = (_duration <= 0 ? this._end : startTime.AddHours(_duration));
                     return MoDateUtil.IsTimeInRange(time, startTime, _end);
                 }

@@ -160,7 +160,7 @@ public class TimeTriggerBuff : Buff
             case 26:
                 {
                     // Types 21 to 26 map to base-hurt kinds 1 to 6.
-                    m_hurt = SkillManager.CalculateBaseHurt((int)m_tableBuff.Type - 20,
+                    m_hurt = SkillManager.CalculateBaseHurt(m_tableBuff.Type - 20,
                         m_sender.cDataManageExt, m_owner.cDataManageExt);
 
                     m_hurt *= m_tableBuff.QDamage * 0.01f;

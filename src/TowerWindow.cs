@@ -331,7 +331,7 @@ public class TowerWindow : WindowActor
 		
 		// init process bar at current stage
 		int startStage = Mathf.Clamp((int)SkyPath.instance.currentRecord, 0, SkyPath.instance.onTowerStageCount);
-		m_DefualtStageProcess = (float)startStage / (float)SkyPath.instance.onTowerStageCount;
+		m_DefualtStageProcess = startStage / (float)SkyPath.instance.onTowerStageCount;
 		if (m_StageProcessBar)
 			m_StageProcessBar.value = m_DefualtStageProcess;
 		
@@ -397,7 +397,7 @@ public class TowerWindow : WindowActor
 		m_TowerWorld.layer1.height = Mathf.CeilToInt(height);
 		LayeredViewport slideScroll = m_TowerWorld.scroll;
 		if (slideScroll)
-			slideScroll.ResetSlideSize(new Vector2((float)m_TowerWorld.layer1.width, (float)m_TowerWorld.layer1.height), true);
+			slideScroll.ResetSlideSize(new Vector2(m_TowerWorld.layer1.width, m_TowerWorld.layer1.height), true);
 		if (m_TowerBG)
 			m_TowerBG.height = m_TowerWorld.layer1.height;
 		
@@ -1018,7 +1018,7 @@ public class TowerWindow : WindowActor
 		// The stage is clamped so the progress fraction stays within 0..1, even for stage + 1 past
 		// the top.
 		int clampStage = Mathf.Clamp(stage, 0, SkyPath.instance.onTowerStageCount);
-		m_DefualtStageProcess = (float)clampStage / (float)SkyPath.instance.onTowerStageCount;
+		m_DefualtStageProcess = clampStage / (float)SkyPath.instance.onTowerStageCount;
 		
 		node = SkyPath.instance.additionalNode;
 		if (node == null || node.hasMonster) {

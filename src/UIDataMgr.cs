@@ -1034,7 +1034,7 @@ public class FBStarVisitor : TaskDataProvider.TaskData
         // An id of 0 means the scene the player is in now.
         if (id == 0)
         {
-            location = (int)DataManager.Instance.player.curSceneId;
+            location = DataManager.Instance.player.curSceneId;
         }
 
         com.elvitix.mo.message.CopyInfo info = DataManager.Instance.player.copyInfo(location);

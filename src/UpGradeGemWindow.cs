@@ -680,7 +680,7 @@ public class UpGradeGemWindow : WindowActor
 
         BagData.Item tepTargetItem = UG.GetTargetItem(targetItemTypeNumber, item.quality);
 
-        int tepTargetItemId = (int)tepTargetItem.quality;
+        int tepTargetItemId = tepTargetItem.quality;
         GemLevelFilter gemFilter = new GemLevelFilter(targetItemTypeNumber);
 
 

@@ -2238,7 +2238,7 @@ public class UpGradeWindow : WindowActor
             {
                 return ERR_HERO_MAX_GRADE;
             }
-            if (action == ActionType.HeroUpLv && (int)hero.mLevel >= MainToolkit.ConstInteger(26))
+            if (action == ActionType.HeroUpLv && hero.mLevel >= MainToolkit.ConstInteger(26))
             {
                 return ERR_HERO_MAX_LEVEL;
             }
@@ -2304,7 +2304,7 @@ public class UpGradeWindow : WindowActor
             return false;
         }
 
-		if((int)item.mEquipData.lv >= (int)PlayerManager.GetInstance().mLevel)
+		if(item.mEquipData.lv >= (int)PlayerManager.GetInstance().mLevel)
 		{
 			mChaLevelType = ERR_COMPLETE;
 			return false;

@@ -261,7 +261,7 @@ namespace ElviTix.Manager
                     return (int)PlayerManager.GetInstance().diamond;
                 case CurrencyType.gang_feat:
                     // Guild contribution is read without a null check on the player's guild data.
-                    return (int)SociatyManager.Instance.mMyData.mBase.mContribute;
+                    return SociatyManager.Instance.mMyData.mBase.mContribute;
                 case CurrencyType.arenaPoint:
                 case CurrencyType.yanHuoBi:
                 case CurrencyType.dragonCoin:

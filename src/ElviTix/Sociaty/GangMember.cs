@@ -183,10 +183,10 @@ namespace ElviTix.Sociaty {
         /// come from PlayerManager.
         /// </summary>
         public int level { get { return is_mine ? (int)PlayerManager.GetInstance().PlayerLevel : m_level; } }
-        public int force { get { return is_mine ? (int)PlayerManager.GetInstance().forceValue : m_force; } }
+        public int force { get { return is_mine ? PlayerManager.GetInstance().forceValue : m_force; } }
         public int totalStrength { get { return m_force; } set { m_force = value; } }
         public bool online { get { return is_mine || m_online; } }
-        public int vipLevel { get { return (int)PlayerManager.GetInstance().vip_level; } }
+        public int vipLevel { get { return PlayerManager.GetInstance().vip_level; } }
         public int diamond { get { return (int)PlayerManager.GetInstance().PlayerRealMoney; } }
         public string lastLogin {
             get {

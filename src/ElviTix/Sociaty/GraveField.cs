@@ -75,7 +75,7 @@ namespace ElviTix.Sociaty
                 grave_boss = new HeroStruct(TableManager.GetInstance().GetData<Monster>(staticData.mid));
                 // curBoss is still 0 here, so the boss starts on the first page until Update moves
                 // it.
-                grave_boss.pageID = (int)staticData.bosspage[curBoss];
+                grave_boss.pageID = staticData.bosspage[curBoss];
                 holyGrav = new FBStruct(staticData.fbid);
             }            
         }
@@ -146,7 +146,7 @@ namespace ElviTix.Sociaty
                 tmp = BossIndex;
                 BossIndex = bi.boss;
                 // Must follow setting BossIndex, because the page is read from curBoss.
-                grave_boss.pageID = (int)staticData.bosspage[curBoss];
+                grave_boss.pageID = staticData.bosspage[curBoss];
                 if(tmp != bi.boss)
                     bit |= 1;
             }

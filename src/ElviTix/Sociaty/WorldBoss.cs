@@ -136,7 +136,7 @@ namespace ElviTix.Sociaty
 
         public int myHp
         {
-            get { return (int) PlayerManager.GetInstance().maxblood; }
+            get { return PlayerManager.GetInstance().maxblood; }
         }
 
         public int maxHp

@@ -121,7 +121,7 @@ namespace com.elvitix.mo.message {
           }
           // 24 = field 3, varint (3 << 3 | 0).
           case 24: {
-            result.IsAutoAccept = (int) input.ReadInt32();
+            result.IsAutoAccept = input.ReadInt32();
             break;
           }
         }

@@ -63,7 +63,7 @@ namespace com.elvitix.mo.message {
           }
           // 8 = field 1, varint (1 << 3 | 0).
           case 8: {
-            result.DonationID = (int) input.ReadInt32();
+            result.DonationID = input.ReadInt32();
             break;
           }
         }

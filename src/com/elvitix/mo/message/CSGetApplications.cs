@@ -59,7 +59,7 @@ namespace com.elvitix.mo.message {
           }
           // 8 = field 1, varint, read here as a 64-bit value.
           case 8: {
-            result.BeginTime = (long) input.ReadInt64();
+            result.BeginTime = input.ReadInt64();
             break;
           }
         }

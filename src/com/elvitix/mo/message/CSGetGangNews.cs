@@ -60,7 +60,7 @@ namespace com.elvitix.mo.message {
           }
           // 8 = field 1, varint.
           case 8: {
-            result.BeginTime = (long) input.ReadInt64();
+            result.BeginTime = input.ReadInt64();
             break;
           }
         }

@@ -59,7 +59,7 @@ namespace com.elvitix.mo.message {
           }
           // 8 = field 1, varint.
           case 8: {
-            result.GraveID = (int) input.ReadInt32();
+            result.GraveID = input.ReadInt32();
             break;
           }
         }

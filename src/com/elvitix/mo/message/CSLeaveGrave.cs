@@ -86,12 +86,12 @@ namespace com.elvitix.mo.message {
           }
           // 8 = field 1, varint.
           case 8: {
-            result.GraveID = (int) input.ReadInt32();
+            result.GraveID = input.ReadInt32();
             break;
           }
           // 16 = field 2, varint (2 << 3 | 0).
           case 16: {
-            result.Result = (int) input.ReadInt32();
+            result.Result = input.ReadInt32();
             break;
           }
         }

@@ -60,7 +60,7 @@ namespace com.elvitix.mo.message {
           }
           // 8 = field 1, varint.
           case 8: {
-            result.SkillID = (int) input.ReadInt32();
+            result.SkillID = input.ReadInt32();
             break;
           }
         }

@@ -139,7 +139,7 @@ public override void WriteTo (Google.ProtocolBuffers.CodedOutputStream output) {
 					Reward.WriteTo(output);
 					if (unlockCopyList_.Count > 0) {
 						foreach (int element in UnlockCopyListList) {
-							output.WriteInt32(3, (int) element);
+							output.WriteInt32(3, element);
 						}
 					}
 					foreach (SDataStruct element in SDatasList) {

@@ -1051,8 +1051,8 @@ namespace com.elvitix.mo.message
         RW_STRONG_DAY   = 0x6,
         RW_ARENA_DAN    = 0x7,
         // The attribute ids of the gold and diamond lines of a reward.
-        Gold            = (int)PlayerAttType.player_coin,
-        Diamond         = (int)PlayerAttType.player_diamond,
+        Gold            = PlayerAttType.player_coin,
+        Diamond         = PlayerAttType.player_diamond,
     }
 
     public enum ShopAttType
