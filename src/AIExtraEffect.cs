@@ -154,8 +154,8 @@ public class AIExtraEffect : MonoBehaviour
         BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().HeroBuffs);
         BattleBuffManager.GetInstance().AddBattleBuff(mtarget, BattleBuffManager.GetInstance().MonsterBuffs);
         mtarget.headInfo.show(false);
-        // Restores a fraction of the value at index 0 of ࡗ. With rbPercent 0.3, that is 30% of
-        // aqd.
+        // Restores a fraction of the value at index 0 of mFightAttribute. With rbPercent 0.3, that is 30% of
+        // hp.
         mtarget.ChangeHp(mtarget.actorData.mFightAttribute[0].hp * aiReborn.rbPercent, DamageInfoManager.NumberLevel.Normal);
         // The actor stays hidden for 3 seconds before it reappears.
         yield return new WaitForSeconds(3);
@@ -236,7 +236,7 @@ public class AIExtraEffect : MonoBehaviour
             BattleBuffManager.GetInstance().AddBattleBuff(summon, BattleBuffManager.GetInstance().HeroBuffs);
             //设置其位置。
             Transform round = BattleSceneManager.GetInstance().GetFightRoundTrans();
-            // A summon with the same ࣂ as its owner takes the owner's aqj. Otherwise the offset is
+            // A summon with the same mjobType as its owner takes the owner's aqj. Otherwise the offset is
             // computed.
             if (summon.actorData.mjobType == mtarget.actorData.mjobType)
             {

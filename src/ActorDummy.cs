@@ -494,8 +494,8 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Target codes: 13 applies to self, -1 to the enemies matched by pyq, -2 to the friends
-    /// matched by pyq. Any other code is ignored here.
+    /// Target codes: 13 applies to self, -1 to the enemies matched by m_HeroTableID, -2 to the friends
+    /// matched by m_HeroTableID. Any other code is ignored here.
     /// </summary>
     public void InitPassivitySkillBuffs()
     {
@@ -916,7 +916,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Undoes what the equipment skill registered: per-skill extra effects for event ࢊ, otherwise
+    /// Undoes what the equipment skill registered: per-skill extra effects for event SKILL_EVENT, otherwise
     /// its delegate for the event.
     /// </summary>
     public void RemoveEquipmentSkill(EquipmentSkill skill)
@@ -930,7 +930,7 @@ public abstract class ActorDummy : MonoBehaviour
                 {
                     if (null != actorData.GetSkillInfo[0][i] && actorData.GetSkillInfo[0][i].mSkillLevel>0 &&  actorData.GetSkillInfo[0][i].mSkillData.skillCategory == skill.Table.class_filter)
                     {
-                        // Bit 1 of pzr targets normal-form skills and bit 2 targets
+                        // Bit 1 of para targets normal-form skills and bit 2 targets
                         // transformed-form skills at the same index.
                         if ((1 & skill.Table.para) != 0)
                         {
@@ -975,7 +975,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Set bonuses are tiered: two pieces add the ppm list, and three or more also add the ࢿ list.
+    /// Set bonuses are tiered: two pieces add the Unset list, and three or more also add the Effect list.
     /// </summary>
     protected void AddSetSkill(int setid, int setEffect, int val)
     {
@@ -1241,7 +1241,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
     /// <summary>
     /// Pets and other fighters read their zpos value from different BattlePerform tables, both
-    /// indexed by pqw.
+    /// indexed by Job.
     /// </summary>
     public void InitActorData(int id, int level, int quality)
     {
@@ -1897,7 +1897,7 @@ public abstract class ActorDummy : MonoBehaviour
             for(int i = 0; i < skill.mExtraEffect.hpReturn.Count; i++)
             {
                 // One heal per full step of missing HP: 45% missing with step 0.2 gives 2 steps,
-                // so heal = 2 × max HP × ࠒ × heal factor.
+                // so heal = 2 × max HP × y × heal factor.
                 float curPerc = 1.0f - (float)mActorData.GetHp()/(float)mActorData.mFightAttribute[0].hp;
                 int temp1 = Mathf.FloorToInt(curPerc / skill.mExtraEffect.hpReturn[i].x);
                 float addOn = temp1 * (float)mActorData.mFightAttribute[0].hp * skill.mExtraEffect.hpReturn[i].y * actorData.GetActorHealed();
@@ -1927,7 +1927,7 @@ public abstract class ActorDummy : MonoBehaviour
             {
                 return false;
             }
-            // A dead caster may still hit only with its dead skill, and only if the skill's ࡠ is
+            // A dead caster may still hit only with its dead skill, and only if the skill's mSkillLevel is
             // nonzero.
             if(IsDead)
             {
@@ -2083,7 +2083,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Chance roll: a value in 0–100 must be at most pys plus the skill bonus × 100. pys 30 with
+    /// Chance roll: a value in 0–100 must be at most iHitRatio plus the skill bonus × 100. iHitRatio 30 with
     /// bonus 0.1 gives 40%.
     /// </summary>
     protected void ProcessSkillBuffToTarget(int val, SkillInfo skill, ActorDummy target)
@@ -2499,7 +2499,7 @@ public abstract class ActorDummy : MonoBehaviour
                     if(UnityEngine.Random.Range(0.0f, 100.0f)<= skill.mExtraEffect.chengYaoJinskill.odds)
                     {
                         // The stack counter grows on each successful roll; the buff applies once
-                        // the count reaches ewh, and the head marker clears on the skill's last
+                        // the count reaches level, and the head marker clears on the skill's last
                         // hit.
                         if (++skill.mExtraEffect.chengYaoJinskill.stackCount >= skill.mExtraEffect.chengYaoJinskill.level)
                         {
@@ -3366,7 +3366,7 @@ public abstract class ActorDummy : MonoBehaviour
     {
         bool added = false;
 
-        // With a chance of ࠑ percent, checked per qualifying target, plays the alternate skill
+        // With a chance of odds percent, checked per qualifying target, plays the alternate skill
         // animation and triggers its extra skill instead.
         if(null != currentSkill.mExtraEffect.replaceSkillInfo)
         {
@@ -3856,8 +3856,8 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// The delay is in milliseconds. aba is set to the buff's fParam, so OnBuff37 skips this buff
-    /// until aba is back to 0 or below.
+    /// The delay is in milliseconds. m_StartTime is set to the buff's fParam, so OnBuff37 skips this buff
+    /// until m_StartTime is back to 0 or below.
     /// </summary>
     private IEnumerator TriggerBuff88(Buff buff, ActorDummy target)
     {
@@ -3977,7 +3977,7 @@ public abstract class ActorDummy : MonoBehaviour
     }
 
     /// <summary>
-    /// Buff 74 splits the hit: ࢅ/10000 goes to the linked actor and ࢆ/10000 stays. 5000/5000 halves
+    /// Buff 74 splits the hit: iParamA/10000 goes to the linked actor and iParamB/10000 stays. 5000/5000 halves
     /// it.
     /// </summary>
     protected virtual bool BeHit(ActorDummy target, int hitAnim, float hurt, int hitTime, DamageInfoManager.NumberLevel style)

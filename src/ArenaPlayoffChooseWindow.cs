@@ -850,7 +850,7 @@ public class ArenaPlayoffChooseWindow : WindowActor
 		}
 		else
 		{
-			// Here gtr is parsed as JSON and read for "fight" and "name". Start also reads "robot"
+			// Here customer is parsed as JSON and read for "fight" and "name". Start also reads "robot"
 			// from the same string.
 			JObject enemyInfo = (JObject)JsonConvert.DeserializeObject(GodsWarsWindow.currScore.customer);
 			TxtEnemyForce.Text = enemyInfo.Value<int>("fight").ToString();

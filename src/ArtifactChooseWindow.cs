@@ -27,7 +27,7 @@ public class ArtifactChooseWindow : WindowActor
     }
 
     /// <summary>
-    /// Sorts by mtj, then mtk, both descending.
+    /// Sorts by petQuality, then lvl, both descending.
     /// </summary>
     public class ArtifactCompare : IComparer<PetData>
     {
@@ -290,7 +290,7 @@ public class ArtifactChooseWindow : WindowActor
         {
             case WindowActor.WindowEvent.onDestroy:
                 {
-                    // Key is per player, from mxf and ࡓ; only the FB_Stroy choice persists when
+                    // Key is per player, from account and mid; only the FB_Stroy choice persists when
                     // the window closes.
                     string prefsKey = string.Format("{0}.{1}.BattlePet", PlayerManager.GetInstance().account, PlayerManager.GetInstance().mid);
                     if (m_ChooseType == ArtifactChoseType.FB_Stroy)

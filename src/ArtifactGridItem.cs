@@ -15,11 +15,11 @@ public class ArtifactGridItem : GridItem
     public void SetPetInfo(PetData petData)
     {
         m_PetData = petData;
-        // Declared before the lookup so the level text template can use this pet's mtk.
+        // Declared before the lookup so the level text template can use this pet's lvl.
         UIParamsPool.Instance.Declare("Player_LV", m_PetData.lvl);
         m_LblLevel.text = Strings.DefaultComplateStr(Strings.LookUpDictionary(240133));
         GHelper.setSprite(m_SprIcon, petData.iconId);
-        // Frame index is mtj + 5 limited to 1..11; e.g. mtj 3 gives 8, mtj -10 gives 1.
+        // Frame index is petQuality + 5 limited to 1..11; e.g. petQuality 3 gives 8, petQuality -10 gives 1.
         GHelper.setSprite(m_SprLevBg, Formatter.ReflectLevelBoxSpr(Mathf.Clamp(petData.petQuality + 5, 1, 11), true));
         m_SprSelBg.gameObject.SetActive(false);
     }

@@ -175,7 +175,7 @@ public class BagSlotItem : GridItem
             this.m_Actor = value;
             if (this.m_IconEquipMask)
             {
-                // The equip mark shows when the item has ࣂ set or an owner actor is assigned. The
+                // The equip mark shows when the item has EquipOwner set or an owner actor is assigned. The
                 // bool cast uses the item's conversion, so a null item counts as false.
                 this.m_IconEquipMask.gameObject.SetActive((bool)this.m_Item && this.m_Item.EquipOwner != null || this.m_Actor != null);
             }
@@ -222,7 +222,7 @@ public class BagSlotItem : GridItem
                 {
                     GHelper.setSprite(this.m_Quality, Formatter.ReflectItemBoxSpr(this.m_Item));
                 }
-                // When ࢷ is 1 the count is hidden and no count-change callback is attached.
+                // When ITEM_TYPE is 1 the count is hidden and no count-change callback is attached.
                 if (value.dataBase.ITEM_TYPE == 1 && this.m_Count)
                 {
                     this.m_Count.gameObject.SetActive(false);

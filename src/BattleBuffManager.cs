@@ -76,7 +76,7 @@ public class BattleBuffManager
 
     /// <summary>
     /// Only skills whose two type fields equal 4 and 5 are read. Kinds 7, 8 and 38 become shared
-    /// battle buffs, while kind 13 (unless ࡴ is 1) and negative kinds are stored on the actor
+    /// battle buffs, while kind 13 (unless valueType is 1) and negative kinds are stored on the actor
     /// itself in buffList.
     /// </summary>
     public List<BattleBuff> ParsePassivitySkill(List<ActorDummy> actors)
@@ -142,8 +142,8 @@ public class BattleBuffManager
     /// <summary>
     /// Kind 7 applies only when the owner and target are on the same side, and kind 8 only when
     /// they are on opposite sides; a null owner applies either kind to any target. Kind 38 reaches
-    /// only pets on the owner's side, and kind -2 applies when the target's ࠅ matches the buff's
-    /// pyq.
+    /// only pets on the owner's side, and kind -2 applies when the target's mnHeroID matches the buff's
+    /// m_HeroTableID.
     /// </summary>
     public void AddBattleBuff(ActorDummy target, List<BattleBuff> buffs)
     {
@@ -192,7 +192,7 @@ public class BattleBuffManager
 
     /// <summary>
     /// Buffs 10461 and 10466 are added once for the whole side and owned by the first hero. Each is
-    /// added only when it is of kind 7 or 8 with ࡴ equal to 1.
+    /// added only when it is of kind 7 or 8 with valueType equal to 1.
     /// </summary>
     public void AddHeroShowHandBuff()
     {

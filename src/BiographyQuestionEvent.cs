@@ -126,13 +126,13 @@ public class BiographyQuestionEvent : MonoBehaviour
 			BiographyManager.GetInstance().UnLockThePoints(BiographyManager.GetInstance().mCurrentEntry.id, false, true);
 
 			// Type 1 shows the feedback text for the chosen answer; type 2 grades it, treating the
-			// first positive entry of pmd as correct.
+			// first positive entry of ResultId as correct.
 			if(mQuestion.questionType == 1)
 			{
 				m_QuestionInside.gameObject.SetActive(false);
 				m_feedback.gameObject.SetActive(true);
 				m_feedback.delegates = onTextClicked;
-				// The feedback text is looked up only when the answer has one, so a short pmd
+				// The feedback text is looked up only when the answer has one, so a short ResultId
 				// leaves the label unchanged.
 				if(chooseAnswer < mQuestion.ResultId.Length)
 				{

@@ -371,8 +371,8 @@ public class DispatchTaskWindow : WindowActor
             if (HeroManager.GetInstance().Actors.ContainsKey(actorIndex))
             {
                 data = HeroManager.GetInstance().Actors[actorIndex];
-                // Heroes without msa data are left out, since later specialty parsing reads
-                // msa.prt.
+                // Heroes without mHeroData are left out, since later specialty parsing reads
+                // mHeroData.delegateProperty.
                 if (data.mHeroData == null) continue;
                 allHerosList.Add(data);
             }
@@ -561,7 +561,7 @@ public class DispatchTaskWindow : WindowActor
             else
             {
                 // Heroes not yet owned get a placeholder record so the full roster can be shown;
-                // they still drop out if they lack msa data.
+                // they still drop out if they lack mHeroData.
                 data = new ActorData(actorIndex, 1, 0);
             }
             if (data.mHeroData == null) continue;
@@ -849,7 +849,7 @@ public class DispatchTaskWindow : WindowActor
             }
         }
 
-        // Also checked after the count above, because allHerosList only holds heroes with msd
+        // Also checked after the count above, because allHerosList only holds heroes with isDispatch
         // false, so this compares the idle hero count with the team size.
         if (UnDisHeroCount < dispatchMissionInfo.num)
         {
@@ -984,7 +984,7 @@ public class DispatchTaskWindow : WindowActor
 
         int index = 0;  
         bool hasBottle = HeroManager.GetInstance().Actors.ContainsKey(heroData.heroIndex);                    //是否已解锁（1：已获得）
-        // A hero counts as busy only if it is owned and its msd flag is set.
+        // A hero counts as busy only if it is owned and its isDispatch flag is set.
         bool isLocked = HeroManager.GetInstance().Actors.ContainsKey(heroData.heroIndex) && heroData.isDispatch;     //是否正在派遣（1：正在派遣）
         int[] tempEntrust = MainToolkit.StringToIntArray(heroData.mHeroData.delegateProperty, ',', true);                        //所有英雄的特长属性
         bool isContrast = false;

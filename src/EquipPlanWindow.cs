@@ -333,7 +333,7 @@ public class EquipPlanWindow:WindowActor
 		ActorData owner = item.EquipOwner;
 		if(owner!=null && owner!=hero)
 		{
-			// Items that another hero wears are drawn at 0.6 through hkv.ࡄ.
+			// Items that another hero wears are drawn at 0.6 through m_ItemIcon.alpha.
 			slot.m_ItemIcon.alpha = 0.6f;
 		}
 	}
@@ -360,7 +360,7 @@ public class EquipPlanWindow:WindowActor
 			m_ItemName.text = (selectedItem.itemName + Strings.DefaultComplateStr(Strings.LookUpDictionary(240242)));
 			m_ItemName.gameObject.SetActive(true);
 			GHelper.setSprite(m_ItemIcon,initialItem.dataBase.icon);
-			// The icon is drawn black only when mqu is set and ࢦ is not. Otherwise it is white.
+			// The icon is drawn black only when isEquip is set and isHasQuench is not. Otherwise it is white.
 			m_ItemIcon.color = (!initialItem.isEquip||initialItem.isHasQuench)?Color.white:Color.black;
 			m_ItemIcon.gameObject.SetActive(true);
 			GHelper.setSprite(m_ItemQuality,Formatter.ReflectItemBoxSpr(initialItem));
@@ -417,7 +417,7 @@ public class EquipPlanWindow:WindowActor
 	
 	void GetEquipAttrs(BagData.Item item)
 	{
-		// Attribute rows are filled only when mqt.ࢷ equals 1 and an AffixModel row exists for the
+		// Attribute rows are filled only when dataBase.ITEM_TYPE equals 1 and an AffixModel row exists for the
 		// item id.
 		if(item.dataBase.ITEM_TYPE != 1)
 		{
@@ -500,7 +500,7 @@ public class EquipPlanWindow:WindowActor
 			selectedIndex = index;
 			try
 			{
-				// m_Grid.ࢀ is cast to PlanItemData. If this fails, the error is logged and the
+				// m_Grid.selectData is cast to PlanItemData. If this fails, the error is logged and the
 				// selection is left as it was.
 				selectedItem = ((PlanItemData)m_Grid.selectData).item;
 				memory.selectedItemId = selectedItem.dataBase.DropID;
@@ -699,7 +699,7 @@ public class EquipPlanWindow:WindowActor
 	{
 		if(result==1)
 		{
-			// The body-type value is 1-based and maps to equipments index aiz-1. The item it
+			// The body-type value is 1-based and maps to equipments index equipBodyType-1. The item it
 			// replaces is kept in changedItems too.
 			BagData.Item tmp = equipments[(int)selectedItem.equipAttribute.equipBodyType-1];
 			if(tmp && !changedItems.Contains(tmp))
@@ -973,7 +973,7 @@ public class EquipPlanWindow:WindowActor
 		{
 			return;
 		}
-		// When ࡼ is reached this way it may be null, so the check is repeated below.
+		// When m_Synthesis is reached this way it may be null, so the check is repeated below.
 		if(!tmp.isEquip)
 		{
 			tmp = tmp.m_Synthesis;

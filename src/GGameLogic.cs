@@ -177,7 +177,7 @@ public static class GGameLogic
 	}
 
 	public static void reqBattleResult() {
-		// When GConfig.ava is set and mxi is zero or below, no result is sent at all.
+		// When GConfig.GUIDE is set and serverId is zero or below, no result is sent at all.
 		if(GConfig.GUIDE && PlayerManager.GetInstance().serverId <= 0) return;
 		if( CurrentEntrance == EntranceActivity || CurrentEntrance == EntranceLadder ) {
 			reqActivtyResult();
@@ -247,7 +247,7 @@ public static class GGameLogic
 				DungeonSchedule ds = TableManager.GetInstance().GetDataByKey(typeof(DungeonSchedule),thisCopyinfo.CopyID) as DungeonSchedule;
 				if( ds.nextCopy != 0 ) {
 					CopyInfo nextCopyinfo = fbData.copyInfo(ds.nextCopy);
-					// The copy named by ds.ࠉ is lifted to at least this copy's new rating and
+					// The copy named by ds.nextCopy is lifted to at least this copy's new rating and
 					// never lowered. A value of 0 means there is no such copy.
 					if( nextCopyinfo.State < thisCopyinfo.State ) {
 						nextCopyinfo.State = thisCopyinfo.State;
@@ -255,7 +255,7 @@ public static class GGameLogic
 				}
 			}
 
-			// Ratings run 3 to 5 for one to three stars, so nqm - 2 gives the star count to mark:
+			// Ratings run 3 to 5 for one to three stars, so Result - 2 gives the star count to mark:
 			// three stars (5) sets entries 0 to 2, one star (3) sets only entry 0.
 			for( int i = 0;i < request.Result - 2;i++ ) {
 				settleData.threeStars[i] = true;
@@ -398,7 +398,7 @@ public static class GGameLogic
 
 		fbData.rewardItems.Clear();
 
-		// Each monster group's ࡱ list ends at its first zero entry, and entries after that are
+		// Each monster group's MonsterIds list ends at its first zero entry, and entries after that are
 		// ignored. Group ids with no table row are skipped.
 		for (int i = 0; i < dungeonSchedule.monsterGroups.Length; i++) {
 			MonsterGroup monsterGroup = TableManager.GetInstance().GetData<MonsterGroup>(dungeonSchedule.monsterGroups[i]);

@@ -187,7 +187,7 @@ public class HeroListItem : AutoBindMono
                 m_actor.onDataChanged = null;
             }
             m_actor = value;
-            // The rarity icon is set only when prr is positive; otherwise it keeps whatever sprite
+            // The rarity icon is set only when Rank is positive; otherwise it keeps whatever sprite
             // it had before.
             if (m_actor.mHeroData.Rank > 0)
             {
@@ -357,7 +357,7 @@ public class HeroListItem : AutoBindMono
     }
 
     /// <summary>
-    /// Lab selects the slot's sprite family, J, D or F for slots 1 to 3; a pth outside 1 to 7, or
+    /// Lab selects the slot's sprite family, J, D or F for slots 1 to 3; a quality outside 1 to 7, or
     /// no item, hides the slot.
     /// </summary>
     public static void SetEquipment(UISprite equip, BagData.Item item, int lab)
@@ -368,7 +368,7 @@ public class HeroListItem : AutoBindMono
             switch (lab)
             {
                 case 1:
-                    // When ࢣ is 2, the slot always shows the variant-5 sprite, whatever pth is.
+                    // When subtype is 2, the slot always shows the variant-5 sprite, whatever quality is.
                     if (item.dataBase.subtype == 2)
                     {
                         GHelper.setSprite(equip, "general.J5");

@@ -119,7 +119,7 @@ public class HeroProfileWindow : WindowActor
 		// remain.
 		_pathSupport.DisableAllGridItem();
 		_path.gameObject.SetActive(false);
-		// The item for a hero is keyed at hero id plus 1000, e.g. hero 25 reads item 1025; its ptk
+		// The item for a hero is keyed at hero id plus 1000, e.g. hero 25 reads item 1025; its propertyShow
 		// list gives the lead path ids shown as obtain paths.
 		ItemBase item = TableManager.GetInstance().GetDataByKey(typeof(ItemBase), mHeroStack.HeroId + 1000) as ItemBase;
 
@@ -606,7 +606,7 @@ public struct HeroStruct
 						ElviTix.TableUtility.TableBuff b = ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.TableBuff>(id);
 						if(null != b)
 						{
-							// Only buffs with ht of -2 and a positive pyq add an effect. The
+							// Only buffs with ht of -2 and a positive m_HeroTableID add an effect. The
 							// result is null when there is no fetter or the list does not parse.
 							if((-2 == b.ht) && (0 < b.m_HeroTableID))
 								effects.Add(b.m_HeroTableID);

@@ -154,7 +154,7 @@ public class HeroToolkit
     {
       if (!(TableManager.GetInstance().GetDataByKey(typeof (HeroBase), heroid) is HeroBase dataByKey))
         continue;
-      // pqw must be 1..4 because it indexes the four job counters directly. Ids without a HeroBase
+      // Job must be 1..4 because it indexes the four job counters directly. Ids without a HeroBase
       // row are skipped.
       ++counts[dataByKey.Job - 1];
     }
@@ -214,7 +214,7 @@ public class HeroToolkit
   {
     if (data == null)
       return 0;
-    // The result is the lowest pth among the three equipped items, capped at 12. Any empty slot
+    // The result is the lowest quality among the three equipped items, capped at 12. Any empty slot
     // makes the result 0.
     int num = 12;
     for (int index = 0; index < 3; ++index)
@@ -249,7 +249,7 @@ public class HeroToolkit
       return null;
     if (item.dataBase == null)
       return null;
-    // When mqu is set, the item's first ptj entry is an item whose own first ptj entry is the
+    // When isEquip is set, the item's first composeID entry is an item whose own first composeID entry is the
     // compose id, which adds one extra lookup.
     int composeId = item.dataBase.composeID[0];
     if (item.isEquip)
@@ -344,7 +344,7 @@ public class HeroToolkit
       return false;
     if (item == null)
       return type != GameDefines.BodyType.none;
-    // The item must be of kind 1, its owner field must match the actor's ࣂ, and its body type must
+    // The item must be of kind 1, its owner field must match the actor's mjobType, and its body type must
     // equal the requested slot.
     return item.dataBase.ITEM_TYPE == 1 && actor.mjobType == item.equipAttribute.equipJob && item.equipAttribute.equipBodyType == type;
   }
@@ -502,7 +502,7 @@ public class HeroToolkit
   }
 
   /// <summary>
-  /// Sums the costs for one compose step into four fixed slots that match the ࡏ/pmo/ࡹ/ࡥ item
+  /// Sums the costs for one compose step into four fixed slots that match the Column1/Column3/Column5/Column7 item
   /// columns. A slot stays null when its total is zero. It returns false for a null compose or an
   /// out-of-range step.
   /// </summary>
@@ -517,7 +517,7 @@ public class HeroToolkit
       int index = 0;
       if (compose.Column10 == 1)
       {
-        // For an owned hero the step index is its current ࡸ value and only that step is charged.
+        // For an owned hero the step index is its current mnQualityLevel value and only that step is charged.
         if (HeroManager.GetInstance().m_Heros.ContainsKey(compose.Column11))
         {
           ActorData unlockedActor = HeroManager.GetInstance().GetUnlockedActor(compose.Column11);
@@ -525,8 +525,8 @@ public class HeroToolkit
         }
         else
         {
-          // For a hero not yet owned the index is prs - 1 and flag1 makes the loop charge every
-          // step from 0. For example, prs 3 sums steps 0, 1 and 2.
+          // For a hero not yet owned the index is star - 1 and flag1 makes the loop charge every
+          // step from 0. For example, star 3 sums steps 0, 1 and 2.
           if (TableManager.GetInstance().GetData<HeroBase>(compose.Column11) is HeroBase data)
             index = data.star - 1;
           flag1 = true;
@@ -734,7 +734,7 @@ public class HeroToolkit
     EquipmentGrow keyDictionary = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), (int) attType) as EquipmentGrow;
     int num = keyDictionary.Range[pos - 1];
     float factor = keyDictionary.Value[pos - 1];
-    // Example: base 10, lv 5, factor 2, pov 3 and quality 3 give 10 * 5 * 2 * 3 * (3 * 0.5 + 0.5)
+    // Example: base 10, lv 5, factor 2, Range 3 and quality 3 give 10 * 5 * 2 * 3 * (3 * 0.5 + 0.5)
     // = 600. Quality 1 gives a multiplier of 1.
     return baseValue * lv * factor * num * (quality * 0.5f + 0.5f);
   }
@@ -763,7 +763,7 @@ public class HeroToolkit
   public static float GetStandardAttack(int lv, int quality)
   {
     EquipmentGrow dataByKey = TableManager.GetInstance().GetDataByKey(typeof (EquipmentGrow), 110003) as EquipmentGrow;
-    // ࡇ is stored in hundredths, so it is divided by 100 before being multiplied by lv and pov.
+    // Operation is stored in hundredths, so it is divided by 100 before being multiplied by lv and Range.
     // Rows 110003 and 110011 supply the reference attack and defence.
     return (float) ((double) (dataByKey.Operation[quality - 1] / 100f) * lv * dataByKey.Range[quality - 1]);
   }
@@ -900,7 +900,7 @@ public class HeroToolkit
   }
 
   /// <summary>
-  /// Sums the chosen field over the given rows of ࡗ. With no levels the sum is 0. Elemental attack
+  /// Sums the chosen field over the given rows of mFightAttribute. With no levels the sum is 0. Elemental attack
   /// and defence types add the generic matt or mdef value to each element.
   /// </summary>
   public static float GetAttribute(ActorData hero, HeroAttType attType, params int[] levels)
@@ -1194,7 +1194,7 @@ public class HeroToolkit
     list.AddRange(intArray1);
     List<int> collection = new List<int>();
     collection.AddRange(intArray2);
-    // True when any id in the hero's prt list also appears in constant 211.
+    // True when any id in the hero's delegateProperty list also appears in constant 211.
     return list.Intersect<int>(collection).ToList<int>().Count > 0;
   }
 
@@ -1360,7 +1360,7 @@ public class HeroToolkit
     if (item == null || !item.isEquip)
       return 0.0f;
     float num = item.equipAttribute.refineLevel / (float) (int) PlayerManager.GetInstance().PlayerLevel;
-    // For example, aiv 50 with ࡻ 100 and pth 4 gives 0.5 * 4 * 0.2 = 0.4. A non-equipment item or
+    // For example, refineLevel 50 with PlayerLevel 100 and quality 4 gives 0.5 * 4 * 0.2 = 0.4. A non-equipment item or
     // null gives 0.
     return (float) ((double) num * item.dataBase.quality * 0.20000000298023224);
   }
@@ -1368,7 +1368,7 @@ public class HeroToolkit
   public static void CheckFightMax(LineupType type, int force = 0)
   {
     // A force of 0 means "compute from the stored lineup of this type". A report is sent only when
-    // the result exceeds the recorded maximum in myb.
+    // the result exceeds the recorded maximum in mfight_max.
     int num = force == 0 ? 0 : force;
     if (force == 0)
     {

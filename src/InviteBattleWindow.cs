@@ -52,7 +52,7 @@ public class InviteBattleWindow : WindowActor {
 	/// only in the reply code.
 	/// </summary>
 	void onDecline(GameObject go){
-		// The SCArenaPVP entry in emt is set to true before every send, the same way in all three
+		// The SCArenaPVP entry in specialRequests is set to true before every send, the same way in all three
 		// handlers.
 		NetworkManager.specialRequests[(int)MessageID.SCArenaPVP] = true;
 		var net = PacketDistributed.CreatePacket(MessageID.CSArenaPVP) as CSArenaPVP;

@@ -108,7 +108,7 @@ public class ParticleSimulator : MonoBehaviour {
 			mInst.Simulate( Time.unscaledDeltaTime , true , false ) ;
 
 		if (effect == null)	return;
-		// Unscaled time, so the stop timeout still counts down during pause. An atx of zero or
+		// Unscaled time, so the stop timeout still counts down during pause. An m_duration of zero or
 		// less never auto-stops.
 		mTime += Time.unscaledDeltaTime;
 		if (effect.m_duration > 0 && mTime >= effect.m_duration){

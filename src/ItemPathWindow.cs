@@ -171,7 +171,7 @@ public class ItemPathWindow : WindowActor
     static SrcInfo s_Src;
     static List<LeadPathExecutor> s_Paths = new List<LeadPathExecutor>();
 
-    /// <summary>The paths named by the item's path list (ItemBase.ptk), those that are valid.</summary>
+    /// <summary>The paths named by the item's path list (ItemBase.propertyShow), those that are valid.</summary>
     public static List<LeadPathExecutor> PathsOf(SrcInfo src)
     {
         var list = new List<LeadPathExecutor>();

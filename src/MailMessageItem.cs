@@ -67,7 +67,7 @@ public class MailMessageItem : MessageItem {
             pos.y -= mHeight;
             rewardRoot.transform.localPosition = pos;
             receiveBt.onClick = onRecieveClick;
-            // The claim button works only while adu is 0.
+            // The claim button works only while state is 0.
             receiveBt.enabled = mMail.state == 0 ? true : false;
         }
         else
@@ -100,7 +100,7 @@ public class MailMessageItem : MessageItem {
 
     void initContent()
     {
-        // The subtype picks how the fields in ࢽ are read; unknown subtypes fall back to plain or
+        // The subtype picks how the fields in msg are read; unknown subtypes fall back to plain or
         // element text.
         var msgArg = (MailSubType)mMail.mType;
         switch (msgArg)
@@ -157,7 +157,7 @@ public class MailMessageItem : MessageItem {
 
     void initGangContent()
     {
-        // ࢽ holds "stringId|arg1|arg2|..."; how many args each string id needs is fixed by its
+        // msg holds "stringId|arg1|arg2|..."; how many args each string id needs is fixed by its
         // case below.
         var strs = mMail.msg.Split(new string[] {"|"}, StringSplitOptions.RemoveEmptyEntries);
 
@@ -274,7 +274,7 @@ public class MailMessageItem : MessageItem {
         {
             case 240623:
                 int num = 0;
-                // If ࡊ is a positive reward-table id, it is replaced by that row's rewardTexts text, so
+                // If reward is a positive reward-table id, it is replaced by that row's rewardTexts text, so
                 // initReward, which init calls later, sees the reward list.
                 int.TryParse(mMail.reward, out num);
                 if (num > 0)
@@ -528,7 +528,7 @@ public class MailMessageItem : MessageItem {
         var strs = mMail.msg.Split(new string[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
 
         // Link types come from the elements in the mail text. Join links read the gang or relic
-        // data from fields 3 and 4 of ࢽ.
+        // data from fields 3 and 4 of msg.
         switch (type)
         {
             case 100:// 超链接
@@ -556,7 +556,7 @@ public class MailMessageItem : MessageItem {
 
     void joinGang(string gangId, string gangName)
     {
-        // Only a player whose pfn is 0 may apply. In every other case the mail is removed, since
+        // Only a player whose gang_id is 0 may apply. In every other case the mail is removed, since
         // the invite can no longer be used.
         if (SociatyManager.Instance.myself.gang_id != 0)
         {
@@ -617,7 +617,7 @@ public class MailMessageItem : MessageItem {
                 for (int i = 0; i < DataManager.Instance.runData[t[0]].mRuinsState.Length; i++)
                 {
                     // Stored record keys are the relic key with an index added, one per entry in
-                    // mpy, so all of them are cleared together.
+                    // mRuinsState, so all of them are cleared together.
                     RecordManager.Instance.mPlayerData.DeleteKey(t[0] + i);
                 }
                 DataManager.Instance.runData.Remove(t[0]);

@@ -156,8 +156,8 @@ public class MannualBattleSelector : MonoBehaviour
         else if (!_artifact.Equals(string.Empty))
         {
             int[] arti = GHelper.toIntArray(_artifact);
-            // _artifact holds pairs. The first value packs odx*100+ody and the second is oea; for
-            // example, 1203,5 gives odx 12, ody 3 and oea 5. An odd trailing value is ignored.
+            // _artifact holds pairs. The first value packs Id*100+Quality and the second is Level; for
+            // example, 1203,5 gives Id 12, Quality 3 and Level 5. An odd trailing value is ignored.
             for (int i = 0; (i + 1) < arti.Length; i += 2)
             {
                 ArtifactInfo artifact = new ArtifactInfo();
@@ -165,7 +165,7 @@ public class MannualBattleSelector : MonoBehaviour
                 artifact.Quality = arti[i] % 100;
                 artifact.Level = arti[i + 1];
                 PetManager.GetInstance().AddArtifact(artifact);
-                // The first pair's odx becomes ࢼ.
+                // The first pair's Id becomes petOnShowID.
                 if (0 == i)
                 {
                     PetManager.GetInstance().petOnShowID = artifact.Id;

@@ -315,12 +315,12 @@ public class MissionWindow : WindowActor
 			return int.MaxValue;
 		int state = task.State == TaskState.complish ? 1 : (task.State == TaskState.doing ? 2 : 3 );
 		// Order is taken modulo 10000, so 16383 - order stays within 6384..16383 and fits the 14
-		// bits left for it; a higher ࢷ sorts earlier.
+		// bits left for it; a higher Order sorts earlier.
 		int order = 16383 - (task.Data.Order % 10000);
 		int id = task.Data.DropID & 0x7fff;
 		// Packs the sort key into one int: bits 0-14 hold the low 15 bits of the id, bits 15-28
 		// the inverted order, bits 29-30 the state (1 complish, 2 doing, 3 other). Example: state
-		// 2, ࢷ 5, id 40 gives 40 | (16378 << 15) | (2 << 29). State 3 still fits below the sign
+		// 2, Order 5, id 40 gives 40 | (16378 << 15) | (2 << 29). State 3 still fits below the sign
 		// bit.
 		return id | (order << 15) | state << 29;
 	}
@@ -369,7 +369,7 @@ public class MissionWindow : WindowActor
 	{
 		if (code == 0 && this.m_RewardingTask != null) {
 			com.elvitix.mo.message.SCGetTaskReward reward = msg as com.elvitix.mo.message.SCGetTaskReward;
-			// The reward only flies from the grid row when the server returned a positive ods and
+			// The reward only flies from the grid row when the server returned a positive SuccListCount and
 			// the row still shows the same task. Otherwise it flies from the milestone node, if
 			// the task is one.
 			if (reward != null && reward.SuccListCount > 0 && this.m_RewardingInfo && this.m_RewardingInfo.TaskData == this.m_RewardingTask) {

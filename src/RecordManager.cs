@@ -114,7 +114,7 @@ public class RecordManager
     public Store mData { get { return playerRecord; } }
     public Store PScache { get { return playerRecord; } }
     public Store GetCurrentUserCache() { return playerRecord; }
-    // The guild nest's records: its rule seen and the nest its fight won (GGameLogic writes it under pcq).
+    // The guild nest's records: its rule seen and the nest its fight won (GGameLogic writes it under mPlayerData).
     public Store LocalLoader { get { return playerRecord; } }
     public Store m_Custdata { get { return playerRecord; } }
     public Store pRecords { get { return playerRecord; } }

@@ -106,7 +106,7 @@ public struct SkillMsg {
     }
 
     /// <summary>
-    /// Transform or ending skill read from a live actor. This form assumes actor.ࢳ[0] exists, and
+    /// Transform or ending skill read from a live actor. This form assumes actor.GetSkillInfo[0] exists, and
     /// any other type leaves skillInfo null and skillBaseId 0.
     /// </summary>
     public SkillMsg(ActorData actor, SkillManager.SkillType type) {

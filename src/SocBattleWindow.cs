@@ -766,7 +766,7 @@ public class SocBattleWindow : WindowActor
     
     /// <summary>
     /// mSpecialTalkId is 0 when the hero has no special talk. Otherwise it holds the slot, 1 to 3,
-    /// that shows the special title and sends the hero's qcf line.
+    /// that shows the special title and sends the hero's talkId line.
     /// </summary>
     void updateSpecialPresetTitle()
     {

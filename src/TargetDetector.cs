@@ -567,7 +567,7 @@ public class TargetDetector{
                 }
                 else if (dis == minDis)
                 {
-                    // Equal distance is broken by the lower msa.index, so the pick does not depend
+                    // Equal distance is broken by the lower mHeroData.index, so the pick does not depend
                     // on list order. The first candidate always takes the branch above because
                     // minDis starts at float.MaxValue, so target is set before this comparison is
                     // reached.
@@ -667,7 +667,7 @@ public class TargetDetector{
             if ((null == actorTmp) || actorTmp.b_dead || !actorTmp.gameObject.activeSelf || actorTmp.actorData.IsType(ActorType.Pet)) { continue; }
             if ((actorTmp.actorData.m_nJobType == job) || (job == JobType.None))
             {
-                // HP as a fraction of m_propertyArray[0].aqd; for example 300 / 1200 = 0.25.
+                // HP as a fraction of m_propertyArray[0].hp; for example 300 / 1200 = 0.25.
                 // Comparing fractions rather than raw HP lets a small actor at 25% beat a large
                 // one at 40%.
                 sumPercent = ((float)actorTmp.actorData.GetHp()) / ((float)actorTmp.actorData.m_propertyArray[0].hp);
