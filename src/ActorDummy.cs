@@ -1377,9 +1377,9 @@ public abstract class ActorDummy : MonoBehaviour
         if (null != mHeadInfo)
         {
             mHeadInfo.initBlood (mActorData.m_gainAppendCoefficients[2], (float)mActorData.mFightAttribute[0].hp / mActorData.m_gainAppendCoefficients[2], IsMonster(), mActorData.IsType(ActorType.Pet));
-            mHeadInfo.mCurHp = mActorData.GetHp ();
-            mHeadInfo.mMaxMp = mActorData.mFightAttribute[0].max_mp;
-            mHeadInfo.mCurMp = mActorData.GetMp ();
+            mHeadInfo.CurBlood = mActorData.GetHp ();
+            mHeadInfo.MaxMBlood = mActorData.mFightAttribute[0].max_mp;
+            mHeadInfo.CurMBlood = mActorData.GetMp ();
         }
     }
 
@@ -1816,10 +1816,10 @@ public abstract class ActorDummy : MonoBehaviour
     {
         mHeadInfo = obj;
         mHeadInfo.initBlood (mActorData.m_gainAppendCoefficients[2], (float)mActorData.mFightAttribute[0].hp / mActorData.m_gainAppendCoefficients[2], IsMonster(), mActorData.IsType(ActorType.Pet));
-        mHeadInfo.mCurHp = mActorData.GetHp ();
-        mHeadInfo.mMaxMp = mActorData.mFightAttribute[0].max_mp;
-        mHeadInfo.mCurMp = mActorData.GetMp ();
-        mHeadInfo.mName = mActorData.mStrName;
+        mHeadInfo.CurBlood = mActorData.GetHp ();
+        mHeadInfo.MaxMBlood = mActorData.mFightAttribute[0].max_mp;
+        mHeadInfo.CurMBlood = mActorData.GetMp ();
+        mHeadInfo.PlayerName = mActorData.mStrName;
         mHeadInfo.init(this);
         for (int i = 0; i < 2; i++)
         {

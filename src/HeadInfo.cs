@@ -85,11 +85,7 @@ public class HeadInfo : MonoBehaviour {
         }
     }
     
-    // Under the names the actor uses: its blood, its magic and their caps, its name.
-    public float mCurHp { set { CurBlood = value; } }
-    public float mCurMp { set { CurMBlood = value; } }
-    public float mMaxMp { set { MaxMBlood = value; } }
-    public string mName { set { PlayerName = value; } }
+    // Under the names the social player uses: its blood, its magic, its name.
     public float mHp { set { CurBlood = value; } }
     public float mMp { set { CurMBlood = value; } }
     public string mActorName { set { PlayerName = value; } }
