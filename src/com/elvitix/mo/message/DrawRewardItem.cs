@@ -244,6 +244,7 @@ namespace com.elvitix.mo.message
               break;
             }
             case 40: { result.hasIsWhole_ = true; result.IsWhole_ = input.ReadInt32(); break; }
+            default: { input.SkipField(tag); break; }
           }
         }
       }

@@ -232,8 +232,9 @@ namespace com.elvitix.mo.message {
           case 0x00: {
             return builder;
           }
-          // Unknown fields only leave the switch; the next ReadTag skips their payload.
+          // Unknown fields are skipped whole.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

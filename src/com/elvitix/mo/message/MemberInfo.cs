@@ -348,7 +348,7 @@ namespace com.elvitix.mo.message {
 
 		/// <summary>
 		/// Reads fields into the instance passed as extensionRegistry until tag 0 appears. A tag
-		/// with no case has its value skipped by the next ReadTag.
+		/// with no case has its value skipped.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			MemberInfo ret = (MemberInfo)extensionRegistry;
@@ -405,6 +405,7 @@ namespace com.elvitix.mo.message {
 					case 80: { ret.hasRealMember_ = true; ret.realMember_ = input.ReadInt32(); break; }
 					case 88: { ret.hasDonationConversion_ = true; ret.donationConversion_ = input.ReadInt32(); break; }
 					case 96: { ret.hasDonateTime_ = true; ret.donateTime_ = input.ReadInt64(); break; }
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

@@ -386,8 +386,7 @@ namespace com.elvitix.mo.message {
       OperateActGroup returnMessage = (OperateActGroup)extensionRegistry;
       while (true) {
         // A tag is (field number << 3) | wire type, so field 2 as a string is (2 << 3) | 2 = 18.
-        // Tag 0 means the end of the input. A tag not listed here is skipped by
-        // the next ReadTag.
+        // Tag 0 means the end of the input. A tag not listed here is skipped.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {
@@ -453,6 +452,7 @@ namespace com.elvitix.mo.message {
           case 122: { returnMessage.hasAbgd_ = true; returnMessage.abgd_ = input.ReadString(); break; }
           case 130: { returnMessage.hasHint_ = true; returnMessage.hint_ = input.ReadString(); break; }
           case 136: { returnMessage.hasDaMatchsWhereId_ = true; returnMessage.daMatchsWhereId_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -123,9 +123,9 @@ namespace com.elvitix.mo.message {
           case 0: {
             return result;
           }
-          // Unrecognised tags leave their payload to the next ReadTag, which skips it.
+          // Unrecognised tags have their payload skipped.
           default: {
-            
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -51,7 +51,7 @@ namespace com.elvitix.mo.message {
       }
     }
     /// <summary>
-    /// Any tag other than 8 or end-of-stream falls to default and its value is skipped by the next ReadTag.
+    /// Any tag other than 8 or end-of-stream falls to default, which skips its value.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder) {
       com.elvitix.mo.message.SCEnterSuc result = (com.elvitix.mo.message.SCEnterSuc) builder;
@@ -62,7 +62,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
-            
+            input.SkipField(tag);
             break;
           }
           case 8: {

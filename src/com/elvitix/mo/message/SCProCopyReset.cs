@@ -120,7 +120,7 @@ namespace com.elvitix.mo.message {
             while (true) {
                 uint tag = input.ReadTag();
                 // Tag 8 is field 1 and 16 is field 2, both varints; 26 is field 3,
-                // length-delimited. Unknown tags are skipped by the next ReadTag.
+                // length-delimited. Unknown tags are skipped.
                 switch (tag) {
                     case 0:
                         {
@@ -128,6 +128,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     case 8: {
