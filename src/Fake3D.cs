@@ -307,10 +307,9 @@ public class Fake3D : MonoBehaviour
 
     void Start()
     {
-        // With zero intensity there is nothing to project, so the component stays enabled but does
-        // no work. Otherwise it starts disabled and relies on being re-enabled together with
-        // UpdateChildrenNow.
-        mUpdate = (m_Perspective.x == 0);
+        // With zero intensity there is nothing to project, so the component disables itself.
+        // Otherwise the first Update projects the children.
+        mUpdate = (m_Perspective.x != 0);
 
         if (!mUpdate)
         {

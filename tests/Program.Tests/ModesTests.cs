@@ -144,6 +144,17 @@ namespace Program.Tests
             Assert.True(MainCity.Run(() => Title().Contains("Floor 一"), 1500), Title());
             MainCity.Run(() => false, 300);
             Assert.True(MainCity.IsOpen("TowerWindow/m_TreasureDisplay"));
+            // a tower seen in perspective (intensity 20) lays its floors out on its first frame: a floor
+            // 200 above the view point (the widget's lower left corner) stands at 0.6 of its size
+            UnityEngine.GameObject world = new UnityEngine.GameObject("perspective");
+            world.AddComponent<UIWidget>();
+            world.AddComponent<Fake3D>().m_Perspective = new UnityEngine.Vector2(20, 0);
+            UnityEngine.Transform floor = new UnityEngine.GameObject("floor").transform;
+            floor.parent = world.transform;
+            floor.localPosition = new UnityEngine.Vector3(100, 150, 0);
+            MainCity.Run(() => false, 2);
+            Assert.True(System.Math.Abs(floor.localScale.x - 0.6f) < 0.001f && System.Math.Abs(floor.localPosition.x - 40f) < 0.001f, floor.localScale + " " + floor.localPosition);
+            UnityEngine.Object.Destroy(world);
             // and on the tower its floor shows its chest
             Assert.Contains("m_ItemIcon2 sprite=Tower.tianti_treasure0", MainCity.Do("show " + MainCity.CT + "TowerWindow/world/m_TowerWorld/R0/m_ItemView"));
             // the first click takes the floor's reward from the server (200 coins), the second closes the box
