@@ -104,9 +104,9 @@ public class ACManager
     }
 
     /// <param name="identify">区分不同tween的唯一名称</param>
-    /// <param name="useRealTime">使用真实时间还是游戏时间</param>
+    /// <param name="forward">正向播放还是反向播放（真实时间还是游戏时间由timeType决定）</param>
     public byte Play(System.String identify, System.String curvName, float time,
-    TimeManager.TimeType timeType, bool useRealTime, ObjectList<GameObject> targetList,
+    TimeManager.TimeType timeType, bool forward, ObjectList<GameObject> targetList,
     ObjectList<Vector3> fromVectList, ObjectList<Vector3> toVectList, byte playType,
     ACTween.TweenNotify tNotify)
     {
@@ -140,7 +140,7 @@ public class ACManager
                 tween.notify = tNotify;
 
                 // A tween that fails to start is not added and its bit stays clear.
-                if (tween.Play(time, useRealTime, timeType, ACTween.PlayMode.Once))
+                if (tween.Play(time, forward, timeType, ACTween.PlayMode.Once))
                 {
                     result |= curType;
                     actTweenerSet.Add(tween);
@@ -152,7 +152,7 @@ public class ACManager
     }
 
     public bool Play(System.String identify, System.String curvName, float time, GameObject target,
-        Vector3 fromPos, Vector3 toPos, ACTween.TweenType type, bool useRealTime = true,
+        Vector3 fromPos, Vector3 toPos, ACTween.TweenType type, bool forward = true,
         ACTween.PlayMode playType = ACTween.PlayMode.Once, TimeManager.TimeType timeType = TimeManager.TimeType.scale_time,
         ACTween.TweenNotify tNotify = null)
     {
@@ -167,7 +167,7 @@ public class ACManager
         tween.SetTarget(target);
         tween.SetFromTo(fromPos, toPos);
         tween.notify = tNotify;
-        if (tween.Play(time, useRealTime, timeType, playType))
+        if (tween.Play(time, forward, timeType, playType))
         {
             actTweenerSet.Add(tween);
             return true;
