@@ -236,7 +236,10 @@ public class UIScrollPage : MonoBehaviour
 
 	public void tweenClose()
 	{
-		mTween.Play(TweenCtrl.PlayMode.forback);
+		if (null != mTween)
+		{
+			mTween.Play(TweenCtrl.PlayMode.forback);
+		}
 	}
 
 	public void flipLeft()
