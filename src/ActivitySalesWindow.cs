@@ -401,7 +401,7 @@ public class ActivitySalesWindow : WindowActor
 
     /// <summary>
     /// On success, colliders are disabled so nothing can be clicked while the reels spin;
-    /// PlayRefreshSaleEffect restores the bag button and Reload restores the rest.
+    /// PlayRefreshSaleEffect turns them back on when the reels stop.
     /// </summary>
     void RefreshSaleProcess(int code, object value)
     {
