@@ -201,8 +201,8 @@ public class SpecialDrawCard : SyncAssetsMono
             if (m_SprHeroRarity)
             {
             	GHelper.setSprite(m_SprHeroRarity, Formatter.ReflectRarityIcon(m_UnLockedHero.GetRarity));        
+            	m_SprHeroRarity.gameObject.SetActive(true);
             }
-            m_SprHeroRarity.gameObject.SetActive(true);
             
 			m_SprRace.gameObject.SetActive(true);
 

@@ -565,6 +565,10 @@ namespace Program.Tests
             consts[999] = scratch;
             System.Random random = MainCity.Server.Random;
             MainCity.Server.Random = new FirstPick();
+            // a show view whose rarity sprite is not assigned still shows the hero and its back button ends it
+            SpecialDrawCard show = ((GameObject)Resources.Load("UI/UI_DrawShow")).GetComponent<SpecialDrawCard>();
+            UISprite rarity = show.m_SprHeroRarity;
+            show.m_SprHeroRarity = null;
             try
             {
                 MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_diamond, 10);
@@ -588,6 +592,7 @@ namespace Program.Tests
             }
             finally
             {
+                show.m_SprHeroRarity = rarity;
                 consts[999] = heroes;
                 MainCity.Server.Random = random;
                 // The other tests play a new player: hero 1 alone.
