@@ -65,10 +65,8 @@ public class WelcomeWindow : WindowActor
         if (SDKManager.Instance != null)
         {
             SDKManager.Instance.AddEventListener(OnSDKEvent, 0);
-            // Registered only when the SDK instance exists, so unzip progress events reach this
-            // window only in that case.
-            EventManager.Instance.registEventListener("UnzipEvent", unzipCallBack);
         }
+        EventManager.Instance.registEventListener("UnzipEvent", unzipCallBack);
      
         clickToEnterGameButton.onClick = StartGame_Click;
         SDKManager._unlockLogin();

@@ -61,7 +61,14 @@ namespace Program.Tests
         {
             MainCity.Enter();
             string name = PlayerManager.GetInstance().name;
-            Logout();
+            OpenPlayerWindow();
+            MainCity.Click(Alter + "BtnLogout");
+            Assert.True(MainCity.WaitFor("WelcomeWindow", 600));
+            // with no platform SDK, the start screen still shows the base package's unzip progress (its thread's events)
+            WelcomeWindow welcome = UICamera.FindPath(MainCity.CT + "WelcomeWindow").GetComponent<WelcomeWindow>();
+            EventManager.Instance.pushEvent("UnzipEvent", new WelcomeWindow.UnzipEventValue(0.5f, 0));
+            Assert.True(MainCity.Run(() => welcome.pencentLabel.text == "50.0%", 30), welcome.pencentLabel.text);
+            MainCity.Click("WelcomeWindow/clickToEnterGameButton");
             Assert.False(UIStat.HasAnyFlags(UIStat.ISINGAME));
             MainCity.Click("LoginWindow/quickLoginBtn");
             MainCity.Click("NoticeBoardWindow/closeButton");
