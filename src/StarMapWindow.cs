@@ -1010,12 +1010,12 @@ public class StarMapWindow : WindowActor
     private void onItemCountChanged(int id, int count)
     {
         List<int> itpt_icon = new List<int>(StarMapManager.item_ids);
-        if (itpt_icon.Contains(id))
+        // needNumber_items is null until a star window has computed a cost; until then there are
+        // no cost colours to set.
+        if (itpt_icon.Contains(id) && needNumber_items != null)
         {
             for (int i = 0; i < cost_material.Length; i++)
             {
-                // needNumber_items is null until a star window has computed a cost. Until then, an
-                // item change for a star-map item reaches this index.
                 if (DataManager.Instance.bag.CountItem(StarMapManager.item_ids[i]) < needNumber_items[i])
                 {
                     cost_material[i].m_Label.color = Color.red;
