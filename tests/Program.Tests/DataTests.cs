@@ -72,6 +72,11 @@ namespace Program.Tests
             Assert.Equal(1, vip.Value);
             vip.UseReference(pool);
             Assert.Equal(0, vip.Value);
+            // Chained conditionals group to the right: at level 25 the first branch is taken.
+            EpsTree tiers = ExpressionManager.GetExpression("lv > 20 ? 3 : lv > 10 ? 2 : 1");
+            tiers.UseReference(pool);
+            pool.values["lv"] = 25;
+            Assert.Equal(3, tiers.Value);
             // A formula ending in a lone quote is a syntax error: no tree.
             Assert.Null(ExpressionManager.GetExpression("lv == \""));
         }

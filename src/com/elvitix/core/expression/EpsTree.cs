@@ -54,10 +54,11 @@ namespace com.elvitix.core.expression {
 
         /// <summary>
         /// True when the node already built binds at least as tightly as the incoming operator, so
-        /// it becomes the incoming operator's left operand. Equal groups give left associativity.
+        /// it becomes the incoming operator's left operand. Equal groups give left associativity,
+        /// except the ternary, which is right-associative: a ? b : c ? d : e is a ? b : (c ? d : e).
         /// </summary>
         public static bool IsPreviours(int myself, int input) {
-            return (myself & IE_TYPE) <= (input & IE_TYPE);
+            return (myself & IE_TYPE) < (input & IE_TYPE) || ((myself & IE_TYPE) == (input & IE_TYPE) && input != IE_TERNARY);
         }
 
         public static object DicValue(EpsTree eps) {
