@@ -11,7 +11,7 @@ using expression;
 /// </summary>
 public class ExpressionBuff : Buff
 {
-    private float lastX = 0;
+    private float lastX = float.NaN;
     private float lastValue = 0;
 
     private ExpressionBuilder builder;
@@ -68,7 +68,7 @@ public class ExpressionBuff : Buff
         }
 
         // When x has not changed, no evaluation is done, so a changed input is the only thing that
-        // can change the value.
+        // can change the value. lastX starts as NaN, so the first call always evaluates, even at 0.
         if(x == lastX)
         {
             return;

@@ -72,6 +72,16 @@ namespace Program.Tests
             // Past its second the pool drops it and the attack is what it was.
             Assert.True(MainCity.Run(() => !hero.buffPool.HasBuff(0), 30), "the buff outlived its duration");
             Assert.Equal(before, attack(), 3);
+            // An expression buff (type 8) adds its formula's value (ConstDefinition 182's "60") to
+            // penetration (110007) at once, though its source, anti-penetration (110008), is 0.
+            string[] row = UnityEngine.Resources.Load<UnityEngine.TextAsset>("Table/TableBuff").text.Split('\n').First(l => l.StartsWith("1\t")).TrimEnd('\r').Split('\t');
+            row[29] = "8"; row[30] = "110007"; row[31] = "182"; row[39] = "110008";
+            TableBuff expression = new TableBuff();
+            expression.init(row);
+            float penetrate = HeroToolkit.GetAttribute(hero.moHeroInfo, com.elvitix.mo.message.HeroAttType.hurt_boost_7, 0);
+            Assert.Equal(0f, HeroToolkit.GetAttribute(hero.moHeroInfo, com.elvitix.mo.message.HeroAttType.toughness_8, 0));
+            Assert.IsType<ExpressionBuff>(hero.buffPool.AddBuff(expression, hero, null));
+            Assert.Equal(penetrate + 60f, HeroToolkit.GetAttribute(hero.moHeroInfo, com.elvitix.mo.message.HeroAttType.hurt_boost_7, 0));
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
