@@ -362,14 +362,12 @@ public class TaskReward
 		return NewReward(reward);
 	}
 
-	public uint Index
+	public ulong Index
 	{
 		get{
-			// Packs the type into the top 4 bits and the id into the low 28 bits, for use as a
-			// merge key. An item (100) shifted left by 28 overflows 32 bits, so only its low bits
-			// remain. attType is not part of the key, so attribute rewards with equal ids share an
-			// Index.
-			return (((uint)type) << 28) | (uint)id;
+			// Packs the type, the attType and the id into one merge key, so attribute rewards of
+			// equal ids (coins and diamonds, both id 0) keep apart.
+			return (((ulong)type) << 48) | (((ulong)attType) << 32) | (uint)id;
 		}
 	}
 
@@ -719,7 +717,7 @@ public class TaskReward
 	public static List<TaskReward> CollectReward( IList<int> tasks)
 	{
 		List<TaskReward> taskRewards = new List<TaskReward>();
-		Dictionary<uint, int> idDic = new Dictionary<uint, int>();
+		Dictionary<ulong, int> idDic = new Dictionary<ulong, int>();
 		for (int i = 0; i < tasks.Count; i ++) {
 			if(!TaskManager.Instance.dTasks.ContainsKey(tasks[i]))
 				continue;
@@ -756,7 +754,7 @@ public class TaskReward
 	public static List<TaskReward> CollectReward( BaseTask[] tasks)
 	{
 		List<TaskReward> taskRewards = new List<TaskReward>();
-		Dictionary<uint, int> idDic = new Dictionary<uint, int>();
+		Dictionary<ulong, int> idDic = new Dictionary<ulong, int>();
 		for (int i = 0; i < tasks.Length; i ++) {
 			BaseTask task = tasks[i];
 			if(task == null)

@@ -259,6 +259,10 @@ namespace Program.Tests
             // the claim ends: the list goes on updating, its row's button off
             Assert.True(MainCity.Run(() => !MainCity.IsOpen("ChanllengeWindow/Scroll/m_AchGrid/a_3/m_BtnReward"), 100), MainCity.Do("show " + MainCity.CT + "ChanllengeWindow/Scroll/m_AchGrid"));
             Assert.Equal(0, TaskManager.Instance.GetTaskReward(null, achievement));
+            // Collected with MissionBase 1's 50 coins (both of id 0), its 10 diamonds stay a reward of their own.
+            System.Collections.Generic.List<TaskReward> both = TaskReward.CollectReward(new[] { TaskManager.Instance.FindTaskByID(1), achievement });
+            Assert.Equal(new[] { 50, 10 }, both.ConvertAll(r => r.count).ToArray());
+            Assert.Equal(com.elvitix.mo.message.PlayerAttType.player_diamond, both[1].attType);
             MainCity.Click("ChanllengeWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
         }
