@@ -12,19 +12,21 @@ public class BitBuffer
 	}
 
     /// <summary>
-    /// This round-trips the bytes through a UTF-8 string. Byte sequences that are not valid UTF-8
-    /// may not survive intact.
+    /// One character a byte (ISO-8859-1), so every byte value survives the round trip.
     /// </summary>
     public static string Encode(BitBuffer buff)
 	{
-        ByteString bytes = ByteString.CopyFrom(buff.m_bytes);
-        return bytes.ToStringUtf8();
+        return System.Text.Encoding.GetEncoding(28591).GetString(buff.m_bytes);
 	}
 
     public static BitBuffer Decode(string str, int bitSize)
     {
-        ByteString bytes = ByteString.CopyFromUtf8(str);
-        return new BitBuffer(bytes.ToByteArray(), bitSize);
+        byte[] bytes = System.Text.Encoding.GetEncoding(28591).GetBytes(str);
+        // Text stored before as UTF-8 holds characters past 0xFF (U+FFFD where its bytes were not
+        // valid UTF-8), which one byte a character cannot hold; it is read as UTF-8, as it was.
+        if (System.Text.Encoding.GetEncoding(28591).GetString(bytes) != str)
+            bytes = ByteString.CopyFromUtf8(str).ToByteArray();
+        return new BitBuffer(bytes, bitSize);
     }
 
 	/// <summary>

@@ -494,6 +494,8 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => !MainCity.IsOpen("TowerHelp") && MainCity.IsOpen("TowerWindow"), 600), MainCity.Do("windows"));
                 // the next floor's enemies turn their faces on the drums; the first one's tap opens its info, with its name
                 string name = SkyPath.instance.GetNode(1).heros[0].strName;
+                // the heroes' states it keeps on the device (a fresh record: all alive, 0xFF) read back as kept
+                Assert.Equal(new byte[] { 0xFF, 0x00, 0x80 }, BitBuffer.Decode(BitBuffer.Encode(new BitBuffer(new byte[] { 0xFF, 0x00, 0x80 }, 1)), 1).Bytes);
                 MainCity.Click("TowerWindow/monsters/0/0");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "HeroInfoPopWindow/HeroName").Contains("text=\"" + name + "\""), 600), name + MainCity.Do("windows"));
                 MainCity.Click("HeroInfoPopWindow/DefaultCloseButton");
