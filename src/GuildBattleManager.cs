@@ -1202,6 +1202,7 @@ public class GuildBattleManager
             case GangBattleStatus.destroy:
                 state = StateID.destory;
                 break;
+            case GangBattleStatus.nojoin:
             case GangBattleStatus.stop:
                 state = StateID.finish;
                 break;

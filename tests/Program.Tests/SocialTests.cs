@@ -901,6 +901,12 @@ namespace Program.Tests
                 Assert.True(MainCity.Run(() => PlayerManager.GetInstance().m_Coin == coins + 2000 && UICamera.FindPath(MainCity.CT + Chat + "mMail/" + mail.name) == null, 300));
                 MainCity.Click(Chat + "m_BtnClose");
                 Assert.True(MainCity.WaitFor("MainWindow", 500));
+                // A guild out of the battle (nojoin) is told so on the map (GwTalk 18).
+                com.elvitix.mo.message.GangBattleStatus status = GuildBattleManager.GetInstance().battleStatus;
+                GuildBattleManager.GetInstance().battleStatus = com.elvitix.mo.message.GangBattleStatus.nojoin;
+                List<ElviTix.TableUtility.GwTalk> talks = GuildBattleManager.GetInstance().GetCurTalk();
+                GuildBattleManager.GetInstance().battleStatus = status;
+                Assert.Equal("Your guild is not in this battle.", talks[0].beTalk);
             }
             finally
             {
