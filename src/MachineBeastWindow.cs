@@ -972,7 +972,7 @@ public class MachineBeastWindow : WindowActor
 		mMaxIndex = -1;
 		mLvChangeIndex = -1;
 		// Plays the changed buff tweens one after another from the lowest changed index;
-		// onTweenHandle steps up by one and refreshes the panel after mMaxIndex.
+		// onTweenHandle steps to the next changed one and refreshes the panel after mMaxIndex.
 		if (mMachineBeast.IsBuffLvDiff( buffData, out mBuffDiff))
 		{
 			for (int i = 0; i < mBuffDiff.Length; ++i)
@@ -1011,9 +1011,9 @@ public class MachineBeastWindow : WindowActor
 			}
 			else
 			{
-				// Steps through every index up to mMaxIndex, including unchanged buffs in between,
-				// because mBuffDiff is not checked again here.
-				mLvChangeIndex++;
+				// Steps to the next changed buff up to mMaxIndex; unchanged buffs in between have no
+				// handler, so they are skipped.
+				do mLvChangeIndex++; while (!mBuffDiff[mLvChangeIndex]);
 				mCtrlBuffLv[mLvChangeIndex].Play(TweenCtrl.PlayMode.forward);
 			}
 		}

@@ -400,6 +400,8 @@ namespace Program.Tests
                 Assert.True(MainCity.WaitFor("MachineBeastShow", 500));
                 MainCity.Click("MachineBeastShow/DefaultCloseButton");
                 Assert.True(MainCity.Run(() => MainCity.Do("show " + beast).Contains("mTxtLevel text=\"Lv2\""), 300));
+                // Of its buffs, the first and third rose (SocMachineBeast 2's buff levels), the second between them not.
+                Assert.Contains("Lv text=\"Lv1\"", MainCity.Do("show " + beast + "/Buffs/2"));
                 CloseGuildWindow("MachineBeastWindow");
             }
             finally
