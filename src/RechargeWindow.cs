@@ -232,8 +232,8 @@ public class RechargeWindow : WindowActor
     {
 
         #region 加标签
-        // The arguments are stored crosswise: m_nVip holds the diamond value and m_nProviaDiamond
-        // holds the vip value; onDataChanged passes RMB total first and diamond total second.
+        // The arguments are stored crosswise: m_nVip takes the second, which onDataChanged fills
+        // with the VIP level, and m_nProviaDiamond the first, the diamonds charged.
         m_nVip = diamond;
         m_nProviaDiamond = vipValue;
         if (m_nVip >= PlayerManager.GetInstance().VIP_MAX)
