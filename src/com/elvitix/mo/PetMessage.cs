@@ -97,6 +97,7 @@ namespace message
                         ret.AddId(input.ReadInt32());
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -178,6 +179,7 @@ namespace message
                         ret.Id = input.ReadInt64();
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -253,6 +255,7 @@ namespace message
                         ret.Id = input.ReadInt64();
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -377,6 +380,7 @@ namespace message
                         ret.AddPetInfo(subBuilder);
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -609,6 +613,7 @@ namespace message
                         ret.AddAttStruct(subBuilder);
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -739,6 +744,7 @@ namespace message
                         ret.AddItemList(subBuilder);
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -896,6 +902,7 @@ namespace message
                         ret.Quality = input.ReadInt32();
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -1016,6 +1023,7 @@ namespace message
                         ret.Equip = input.ReadString();
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -1130,6 +1138,7 @@ namespace message
                         ret.Icon = input.ReadInt32();
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -1239,6 +1248,7 @@ namespace message
                         ret.Lev = input.ReadInt32();
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -1382,6 +1392,7 @@ namespace message
                         ret.Token = input.ReadString();
                         continue;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -1428,6 +1439,7 @@ namespace message
                 {
                     case 0:
                         return ret;
+                    default: { input.SkipField(tag); break; }
                 }
 
             }
@@ -1471,6 +1483,7 @@ namespace message
                 {
                     case 0:
                         return ret;
+                    default: { input.SkipField(tag); break; }
                 }
 
             }

@@ -113,7 +113,7 @@ namespace com.elvitix.mo.message
 				// Tag is (field number << 3) | wire type, so 8 is field 1 varint, 18 field 2
 				// length-delimited, 26 field 3 length-delimited; 0 marks end of input.
 				uint tag = input.ReadTag();
-				// Unrecognised tags fall through; the next ReadTag skips their payload.
+				// Unrecognised tags have their payload skipped by default.
 				switch (tag) {
 					case 0:
 					{
@@ -139,6 +139,7 @@ namespace com.elvitix.mo.message
 						builderResultMessage.AddEquipList(subBuilder);
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

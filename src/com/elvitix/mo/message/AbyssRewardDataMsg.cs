@@ -101,6 +101,7 @@ namespace com.elvitix.mo.message
 						builderResultMessage.AddDailyReward(subBuilder);
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

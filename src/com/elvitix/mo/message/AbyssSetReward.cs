@@ -69,6 +69,7 @@ namespace com.elvitix.mo.message
 						builderResultMessage.AddItemList(subBuilder);
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

@@ -20,7 +20,7 @@ namespace com.elvitix.mo.message {
         }
         /// <summary>
         /// Reads tags until end of stream (tag 0). Tags not listed are skipped, payload
-        /// and all, by the next ReadTag.
+        /// and all, by default.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
             CSGetActivityGap other = (CSGetActivityGap)pPacket;
@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
                     case 0: {
                         return other;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }
@@ -64,6 +65,7 @@ namespace com.elvitix.mo.message {
                     case 0: {
                         return other;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }
@@ -169,6 +171,7 @@ namespace com.elvitix.mo.message {
                         other.State = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }
@@ -305,6 +308,7 @@ namespace com.elvitix.mo.message {
                         break;
                     }
                     case 32: { other.hasRewardId_ = true; other.rewardId_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }
@@ -403,6 +407,7 @@ namespace com.elvitix.mo.message {
                         other.Answer = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }
@@ -497,6 +502,7 @@ namespace com.elvitix.mo.message {
                         other.TakeTime = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }
@@ -531,6 +537,7 @@ namespace com.elvitix.mo.message {
                     case 0: {
                         return other;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -128,6 +128,7 @@ namespace com.elvitix.mo.message {
             message.SetPInfo(subMessage);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -337,6 +338,7 @@ namespace com.elvitix.mo.message {
             message.SetFight(input.ReadInt32());
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -570,6 +572,7 @@ namespace com.elvitix.mo.message {
             message.SetPInfo(subMessage);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -780,6 +783,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 58: { message.hasFocusEnemyName_ = true; message.focusEnemyName_ = input.ReadString(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -940,6 +944,7 @@ namespace com.elvitix.mo.message {
             message.SetArenaToken(input.ReadString());
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1205,6 +1210,7 @@ namespace com.elvitix.mo.message {
           case 56: { message.hasRankingChange_ = true; message.rankingChange_ = input.ReadInt32(); break; }
           case 64: { message.hasRankingBefore_ = true; message.rankingBefore_ = input.ReadInt32(); break; }
           case 74: { SCBattleRecord m = new SCBattleRecord(); input.ReadMessage(m); message.hasBattleRecord_ = true; message.battleRecord_ = m; break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -92,6 +92,7 @@ namespace com.elvitix.mo.message
 						builderResultMessage.State = input.ReadInt32();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

@@ -518,6 +518,7 @@ namespace com.elvitix.mo.message
 					case 192: { builderResultMessage.hasDigCount_ = true; builderResultMessage.digCount_ = input.ReadInt32(); break; }
 					case 200: { builderResultMessage.hasDigTime_ = true; builderResultMessage.digTime_ = input.ReadInt64(); break; }
 					case 208: { builderResultMessage.hasScore_ = true; builderResultMessage.score_ = input.ReadInt32(); break; }
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

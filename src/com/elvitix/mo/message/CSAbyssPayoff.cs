@@ -158,6 +158,7 @@ namespace com.elvitix.mo.message
 						builderResultMessage.Lyljlv = input.ReadInt32();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

@@ -62,6 +62,7 @@ namespace com.elvitix.mo.message {
                     thisBuilder.OrderId = input.ReadString();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -118,6 +118,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.AddDrawAttArray(subBuilder);
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -196,6 +197,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.HeroID = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -319,6 +321,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.ItemNum = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -416,6 +419,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.Param = input.ReadString();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -489,6 +493,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.AddPlayerAttArray(subBuilder);
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -566,6 +571,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.AddHeroAttArray(subBuilder);
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -639,6 +645,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.AddAtts(subBuilder);
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -684,6 +691,7 @@ namespace com.elvitix.mo.message {
             case 0: {
               return thisBuilder;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -762,6 +770,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.AddId(input.ReadInt32());
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -803,6 +812,7 @@ namespace com.elvitix.mo.message {
             case 0: {
               return thisBuilder;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -926,6 +936,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.Amount = input.ReadString();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -995,6 +1006,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.Value = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -1036,6 +1048,7 @@ namespace com.elvitix.mo.message {
             case 0: {
               return thisBuilder;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -1130,6 +1143,7 @@ namespace com.elvitix.mo.message {
               thisBuilder.Value = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -1171,6 +1185,7 @@ namespace com.elvitix.mo.message {
             case 0: {
               return thisBuilder;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -1212,6 +1227,7 @@ namespace com.elvitix.mo.message {
             case 0: {
               return thisBuilder;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -1253,6 +1269,7 @@ namespace com.elvitix.mo.message {
             case 0: {
               return thisBuilder;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }
@@ -1294,6 +1311,7 @@ namespace com.elvitix.mo.message {
             case 0: {
               return thisBuilder;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }

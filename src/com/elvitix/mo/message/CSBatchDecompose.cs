@@ -71,6 +71,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 10 = field 1, length-delimited. Each occurrence appends one id, and

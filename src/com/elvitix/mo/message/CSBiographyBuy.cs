@@ -65,6 +65,7 @@ namespace com.elvitix.mo.message
 						builderResultMessage.CostDiam = input.ReadInt32();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

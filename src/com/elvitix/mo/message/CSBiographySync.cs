@@ -28,7 +28,7 @@ namespace com.elvitix.mo.message
 		
 		public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 			CSBiographySync builderResultMessage = (CSBiographySync)extensionRegistry;
-			// Any nonzero tag loops, and the next ReadTag skips its payload; only end of input
+			// Any nonzero tag has its payload skipped and loops; only end of input
 			// (tag 0) returns.
 			while (true) {
 				uint tag = input.ReadTag();
@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message
 					{
 						return builderResultMessage;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

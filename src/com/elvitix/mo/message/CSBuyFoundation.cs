@@ -86,6 +86,7 @@ namespace com.elvitix.mo.message
                         result.FoundationID = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

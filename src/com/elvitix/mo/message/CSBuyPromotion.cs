@@ -81,6 +81,7 @@ namespace com.elvitix.mo.message
                         result.GoodId = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

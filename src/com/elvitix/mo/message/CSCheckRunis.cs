@@ -28,7 +28,7 @@ namespace com.elvitix.mo.message
 		
 		public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 			CSCheckRunis builderResultMessage = (CSCheckRunis)extensionRegistry;
-			// Only tag 0 ends the loop; any other tag is ignored and the next ReadTag skips its data.
+			// Only tag 0 ends the loop; any other tag is ignored and its data skipped.
 			while (true) {
 				uint tag = input.ReadTag();
 				switch (tag) {
@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
 					{
 						return builderResultMessage;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

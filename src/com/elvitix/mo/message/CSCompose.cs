@@ -89,6 +89,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 8 = field 1, varint. 16 = field 2, varint.

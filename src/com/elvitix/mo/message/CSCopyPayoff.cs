@@ -280,6 +280,7 @@ namespace com.elvitix.mo.message {
                     parsedMessage.Spacetime = input.ReadInt32();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
             }
         }
     }

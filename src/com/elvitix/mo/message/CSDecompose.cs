@@ -62,6 +62,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 10 = field 1, length-delimited string.

@@ -80,6 +80,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // Only the unpacked form (tag 8) is read. The packed form would arrive as tag

@@ -34,13 +34,14 @@ namespace com.elvitix.mo.message {
             CSDispatchSync res = (CSDispatchSync) _res;
             while (true) {
                 uint tag = input.ReadTag();
-                // Without a default case, any nonzero tag is ignored and the next ReadTag skips
-                // its payload; only tag 0 or the end of input ends the loop.
+                // Any nonzero tag is ignored and its payload skipped by default; only tag 0 or the
+                // end of input ends the loop.
                 switch (tag) {
                     case 0:
                         {
                             return res;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

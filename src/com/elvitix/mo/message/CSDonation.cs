@@ -66,6 +66,7 @@ namespace com.elvitix.mo.message {
             result.DonationID = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -126,6 +126,7 @@ namespace com.elvitix.mo.message{
               output.Immolation = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
         }
       }
     }

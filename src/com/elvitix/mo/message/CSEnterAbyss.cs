@@ -161,6 +161,7 @@ namespace com.elvitix.mo.message {
                     parsedMessage.Artifactid = input.ReadInt32();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
             }
         }
     }

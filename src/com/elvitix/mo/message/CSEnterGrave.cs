@@ -63,6 +63,7 @@ namespace com.elvitix.mo.message {
             result.GraveID = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

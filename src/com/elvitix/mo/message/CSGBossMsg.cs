@@ -69,6 +69,7 @@ namespace com.elvitix.mo.message {
             result.Msg = _message_;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

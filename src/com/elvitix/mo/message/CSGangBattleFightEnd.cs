@@ -94,6 +94,7 @@ namespace com.elvitix.mo.message
             return thisobject;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 10 is field 1 with wire type 2 (length-delimited). Each occurrence adds one more

@@ -50,6 +50,7 @@ namespace com.elvitix.mo.message
             return thisobject;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }

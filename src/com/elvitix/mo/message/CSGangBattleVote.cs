@@ -83,6 +83,7 @@ namespace com.elvitix.mo.message
             return thisobject;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 8 is field 1 as a varint, that is (1 << 3) | 0.

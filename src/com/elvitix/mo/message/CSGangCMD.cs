@@ -75,6 +75,7 @@ namespace com.elvitix.mo.message {
             result.AddCmds(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

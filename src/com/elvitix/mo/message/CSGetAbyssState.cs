@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message {
             switch (fieldNumber) {
                 case 0:
                     return parsedMessage;
+                default: { input.SkipField(tag); break; }
             }
         }
     }

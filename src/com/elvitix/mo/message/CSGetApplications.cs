@@ -62,6 +62,7 @@ namespace com.elvitix.mo.message {
             result.BeginTime = input.ReadInt64();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

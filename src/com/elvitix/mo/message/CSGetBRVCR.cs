@@ -55,11 +55,12 @@ namespace com.elvitix.mo.message
 			      return cs;
 			    }
 			    // Tag 0x08 is field 1 with wire type 0 (varint), since 1 << 3 | 0 = 8. A tag of
-			    // any other value matches no case and the next ReadTag skips its payload.
+			    // any other value matches no case and default skips its payload.
 			    case 0x08: {  //1000
 				  cs.Time = read.ReadInt64();
 				  break;
 				}
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

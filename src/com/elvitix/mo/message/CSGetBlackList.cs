@@ -66,6 +66,7 @@ namespace com.elvitix.mo.message{
             return thisMessage;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -75,6 +75,7 @@ namespace com.elvitix.mo.message {
                     parsedMessage.Charptedid = input.ReadInt32();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
             }
         }
     }

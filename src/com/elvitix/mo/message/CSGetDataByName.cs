@@ -74,6 +74,7 @@ namespace com.elvitix.mo.message {
             builder.AddDataNames(input.ReadString());
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -68,6 +68,7 @@ namespace com.elvitix.mo.message {
             builder.SMask = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -68,6 +68,7 @@ namespace com.elvitix.mo.message
 			    cs.AddIds(read.ReadString());
 			    break;
 			  }
+			  default: { read.SkipField(tag); break; }
 			}
 		  }
 		}

@@ -67,6 +67,7 @@ namespace com.elvitix.mo.message{
             return thisMessage;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return result;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -31,7 +31,7 @@ namespace com.elvitix.mo.message{
       int size = SerializedSize();
     }
     /// <summary>
-    /// Reads tags until 0; any other tag is ignored and the next ReadTag skips its payload.
+    /// Reads tags until 0; any other tag is ignored and its payload skipped.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 		CSGetGift thisMessage = (CSGetGift) extensionRegistry;
@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message{
             return thisMessage;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }

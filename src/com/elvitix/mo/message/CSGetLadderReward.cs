@@ -74,6 +74,7 @@ namespace com.elvitix.mo.message {
                     parsedMessage.Floor = input.ReadInt32();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
             }
         }
     }

@@ -26,7 +26,7 @@ namespace com.elvitix.mo.message {
       int size = SerializedSize();
     }
     /// <summary>
-    /// Any tag other than 0 is ignored, and the next ReadTag skips its payload.
+    /// Any tag other than 0 is ignored, and default skips its payload.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       CSGetMail builder = (CSGetMail) extensionRegistry;
@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
           {
             return builder;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -88,8 +88,9 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unknown tags only leave the switch; the next ReadTag skips their value.
+          // Unknown tags have their value skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -30,7 +30,7 @@ namespace com.elvitix.mo.message{
       int size = SerializedSize();
     }
     /// <summary>
-    /// Returns at tag 0; other tags are ignored and the next ReadTag skips their payload.
+    /// Returns at tag 0; other tags are ignored and their payload skipped.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 		CSGetNotice thisMessage = (CSGetNotice) extensionRegistry;
@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message{
             return thisMessage;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }

@@ -87,6 +87,7 @@ namespace com.elvitix.mo.message
                         result.ActId = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

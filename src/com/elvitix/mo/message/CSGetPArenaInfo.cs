@@ -57,6 +57,7 @@ namespace com.elvitix.mo.message
 				  cs.PlayerID = read.ReadInt32();
 				  break;
 				}
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

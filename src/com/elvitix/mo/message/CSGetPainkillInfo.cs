@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }

@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message {
       uint tag;
       while ((tag = input.ReadTag()) != 0) {
         switch(tag) {
+          default: { input.SkipField(tag); break; }
         }
       }
       

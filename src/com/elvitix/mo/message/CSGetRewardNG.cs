@@ -62,6 +62,7 @@ namespace com.elvitix.mo.message
 					
 				  	break;
 				}
+				default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

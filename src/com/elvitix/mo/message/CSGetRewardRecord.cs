@@ -71,6 +71,7 @@ namespace com.elvitix.mo.message
 			    cs.AddTypes(read.ReadInt32());
 			    break;
 			  }
+			  default: { read.SkipField(tag); break; }
 			}
 		  }
 		}

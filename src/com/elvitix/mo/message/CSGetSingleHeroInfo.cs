@@ -93,6 +93,7 @@ namespace com.elvitix.mo.message{
             return thisMessage;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

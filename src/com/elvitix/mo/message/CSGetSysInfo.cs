@@ -77,6 +77,7 @@ namespace com.elvitix.mo.message {
             result.AddInfoIDs(input.ReadInt32());
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
       

@@ -104,6 +104,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 24: { result.hasReason_ = true; result.reason_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
       

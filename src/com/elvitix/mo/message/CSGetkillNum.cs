@@ -82,6 +82,7 @@ namespace com.elvitix.mo.message
             return thisobject;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 8 is field 1 with wire type 0 (varint).

@@ -121,6 +121,7 @@ namespace com.elvitix.mo.message
 				  cs.MyForece = read.ReadInt32();
 				  break;
 				}
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

@@ -56,6 +56,7 @@ namespace com.elvitix.mo.message
 				  cs.Enemy = read.ReadInt32();
 				  break;
 				}
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

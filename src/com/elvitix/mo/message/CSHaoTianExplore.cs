@@ -82,6 +82,7 @@ namespace com.elvitix.mo.message
                         result.ExploreType = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

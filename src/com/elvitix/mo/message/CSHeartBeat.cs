@@ -65,6 +65,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 10 = field 1, length-delimited string.

@@ -73,6 +73,7 @@ namespace com.elvitix.mo.message{
               output.Reset = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
         }
       }
     }

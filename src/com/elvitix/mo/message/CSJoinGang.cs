@@ -110,6 +110,7 @@ namespace com.elvitix.mo.message {
             result.AddGangName(input.ReadString());
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

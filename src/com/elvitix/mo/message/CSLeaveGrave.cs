@@ -94,6 +94,7 @@ namespace com.elvitix.mo.message {
             result.Result = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

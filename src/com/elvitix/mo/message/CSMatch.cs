@@ -90,6 +90,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 8 = field 1, varint. 18 = field 2, length-delimited.

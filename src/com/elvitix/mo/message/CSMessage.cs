@@ -93,6 +93,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           // If a field appears more than once, the last value read wins, because each read simply
@@ -210,6 +211,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {
@@ -285,6 +287,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {
@@ -425,6 +428,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           // Repeated fields append on every occurrence. Merging into an instance that already
@@ -592,6 +596,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {
@@ -656,6 +661,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
         }
@@ -742,6 +748,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {
@@ -864,6 +871,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {
@@ -962,6 +970,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {
@@ -1059,6 +1068,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {
@@ -1132,6 +1142,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input0.SkipField(tag);
             break;
           }
           case 8: {

@@ -63,6 +63,7 @@ namespace com.elvitix.mo.message
             return message;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -79,11 +79,12 @@ namespace com.elvitix.mo.message
 				  break;
 				}
 			    // Tag 0x10 is field 2 with varint wire type. Any other tag matches no case and its
-			    // payload is skipped by the next ReadTag.
+			    // payload is skipped by default.
 			    case 0x10: {  //10000
 				  cs.Page = read.ReadInt32();
 				  break;
 				}
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

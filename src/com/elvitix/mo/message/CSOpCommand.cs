@@ -92,6 +92,7 @@ namespace com.elvitix.mo.message
 					
 				  	break;
 				}
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message
             return message;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // 16 is field 2 as a varint (2 << 3 | 0). Any other tag falls to the default branch and

@@ -55,6 +55,7 @@ namespace com.elvitix.mo.message
 				  cs.CType = read.ReadInt32();
 				  break;
 				}
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

@@ -138,6 +138,7 @@ namespace com.elvitix.mo.message {
                     parsedMessage.Param = input.ReadInt32();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
             }
         }
     }

@@ -81,8 +81,9 @@ namespace com.elvitix.mo.message {
           case 0x00: {
             return builder;
           }
-          // Unknown tags break out of the switch; the next ReadTag skips their payload.
+          // Unknown tags have their payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 8 is field 1 with varint wire type, since (1 << 3) | 0 = 8. Tag 16 is field 2.

@@ -117,6 +117,7 @@ namespace com.elvitix.mo.message {
             builder.MailInfo = subMessage;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -134,6 +134,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.AddParam(input.ReadInt32());
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

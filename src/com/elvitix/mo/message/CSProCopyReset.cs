@@ -75,6 +75,7 @@ namespace com.elvitix.mo.message {
                     parsedMessage.Copyid = input.ReadInt32();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
             }
         }
     }

@@ -72,6 +72,7 @@ namespace com.elvitix.mo.message {
                     parsedMessage.Info = input.ReadString();
                     break;
                 }
+                default: { input.SkipField(tag); break; }
             }
         }
     }

@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message
 			    case 0x00: {  //0000
 			      return cs;
 			    }
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

@@ -139,6 +139,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 8, 16 and 32 are fields 1, 2 and 4 as varints. 26 is field 3, a

@@ -64,6 +64,7 @@ namespace com.elvitix.mo.message {
                         packet.ArtifactId = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -140,6 +140,7 @@ namespace com.elvitix.mo.message {
                         packet.Value = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

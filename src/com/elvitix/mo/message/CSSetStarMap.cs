@@ -100,6 +100,7 @@ namespace com.elvitix.mo.message {
                         packet.StarId = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -80,6 +80,7 @@ namespace com.elvitix.mo.message {
                         packet.AddSDatas(subBuilder);
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

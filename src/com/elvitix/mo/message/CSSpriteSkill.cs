@@ -121,6 +121,7 @@ namespace com.elvitix.mo.message {
                         packet.Skill = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

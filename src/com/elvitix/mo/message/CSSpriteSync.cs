@@ -36,8 +36,9 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0:
             return resultDistributed;
-          // Any nonzero tag is ignored; the next ReadTag skips its payload. Only tag 0 ends the loop.
+          // Any nonzero tag is ignored and its payload skipped. Only tag 0 ends the loop.
           default: {
+            input.SkipField(tag);
             break;
           }
         }

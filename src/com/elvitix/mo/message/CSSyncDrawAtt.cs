@@ -79,6 +79,7 @@ namespace com.elvitix.mo.message{
               output.AddDrawAttIDArray(input.ReadInt32());
               break;
             }
+            default: { input.SkipField(tag); break; }
         }
       }
     }

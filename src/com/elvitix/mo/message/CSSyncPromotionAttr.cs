@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message
                     {
                         return result;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

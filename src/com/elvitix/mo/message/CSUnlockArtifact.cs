@@ -66,6 +66,7 @@ namespace com.elvitix.mo.message {
                         packet.Id = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -99,6 +99,7 @@ namespace com.elvitix.mo.message {
             result.ConnectType = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
       

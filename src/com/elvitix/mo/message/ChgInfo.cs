@@ -236,7 +236,7 @@ namespace com.elvitix.mo.message
 			ChgInfo cs = (ChgInfo) target;
 			
 			// Tags that match no case are not stored, so field numbers above 8 are skipped by
-			// the next ReadTag.
+			// default.
 			while (true) {
 			  uint tag = read.ReadTag();
 			  switch (tag) {
@@ -279,6 +279,7 @@ namespace com.elvitix.mo.message
 				  break;
 				}
 			    case 72: { cs.hasVipLevel_ = true; cs.vipLevel_ = read.ReadInt32(); break; }
+			    default: { read.SkipField(tag); break; }
 			  }
 			}
 		}

@@ -128,7 +128,7 @@ namespace com.elvitix.mo.message {
       CSSweep builder = (CSSweep)(object)data;
       // Reading stops only when ReadTag returns 0 at the end of input. Any other tag, such as a
       // packed form of field 3 (tag 26) or a field added later, matches no case and is
-      // skipped by the next ReadTag.
+      // skipped by default.
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -146,6 +146,7 @@ namespace com.elvitix.mo.message {
           // the count or removes duplicates.
           case      24: { builder.AddHeroList(input.ReadInt32()); 
 				break;}
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     
@@ -319,6 +320,7 @@ namespace com.elvitix.mo.message {
           case       32: { builder.Refresh = input.ReadInt32(); 
 				break;}
           case 40: { builder.hasM_CopyDifficulty_ = true; builder.m_CopyDifficulty_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     
@@ -428,6 +430,7 @@ namespace com.elvitix.mo.message {
 				break;}
           case       16: { builder.MonsterAi = input.ReadInt32(); 
 				break;}
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     
@@ -598,6 +601,7 @@ namespace com.elvitix.mo.message {
 				break;}
           case 48: { builder.hasMonsterRelativeStatus_ = true; builder.MonsterRelativeStatus_ = input.ReadInt32(); break; }
           case 56: { builder.hasMonsterActionType_ = true; builder.MonsterActionType_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     
@@ -807,6 +811,7 @@ namespace com.elvitix.mo.message {
           case       50: { EquipmentInfo subBuilder = new EquipmentInfo(); 
 				input.ReadMessage(subBuilder); builder.AddEquipList(subBuilder); 
 				break;}
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     
@@ -930,6 +935,7 @@ namespace com.elvitix.mo.message {
 				break;}
           case       16: { builder.Time = input.ReadInt32(); 
 				break;}
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     
@@ -1026,6 +1032,7 @@ namespace com.elvitix.mo.message {
 				break;}
           case       16: { builder.Param = input.ReadInt32(); 
 				break;}
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     
@@ -1229,6 +1236,7 @@ namespace com.elvitix.mo.message {
 				break;}
           case 48: { builder.hasEndTime_ = true; builder.endTime_ = input.ReadInt64(); break; }
           case 56: { builder.hasIsBoss_ = true; builder.isBoss_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         } //switch end
       } //while end
     

@@ -390,7 +390,7 @@ namespace com.elvitix.mo.message
 
       /// <summary>
       /// Reads tags until the stream reports 0, the end of input or of the enclosing length limit.
-      /// Unknown tags match no case and the next ReadTag skips their payload.
+      /// Unknown tags match no case and default skips their payload.
       /// </summary>
       public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed t) {
         DispatchMissionInfo result = (DispatchMissionInfo)t;
@@ -446,6 +446,7 @@ namespace com.elvitix.mo.message
             }
             case 88: { result.hasTimesLimit_ = true; result.TimesLimit_ = input.ReadInt32(); break; }
             case 96: { result.hasQuality_ = true; result.Quality_ = input.ReadInt32(); break; }
+            default: { input.SkipField(tag); break; }
           }
         }
       }

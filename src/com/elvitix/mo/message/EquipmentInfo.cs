@@ -344,6 +344,7 @@ namespace com.elvitix.mo.message
               result.type = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }

@@ -104,6 +104,7 @@ namespace com.elvitix.mo.message
                     case 0x18:
                         info.bossState = input.ReadInt32();
                         break;
+                    default: { input.SkipField(num); break; }
                 }
             }
         }

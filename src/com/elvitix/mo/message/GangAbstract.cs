@@ -269,6 +269,7 @@ namespace com.elvitix.mo.message
                         break;
                     case 96: { abstract2.hasWinCount_ = true; abstract2.winCount_ = input.ReadInt32(); break; }
                     case 104: { abstract2.hasM_iPartyAverageLevel_ = true; abstract2.m_iPartyAverageLevel_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(num); break; }
                 }
             }
         }

@@ -110,6 +110,7 @@ namespace com.elvitix.mo.message
             return thisobject;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 8 is field 1 as a varint, and tag 16 is field 2 as a varint.

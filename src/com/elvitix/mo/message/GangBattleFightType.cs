@@ -193,6 +193,7 @@ namespace com.elvitix.mo.message
             return thisobject;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tags 8, 16, 24 and 32 are fields 1 to 4 as varints.

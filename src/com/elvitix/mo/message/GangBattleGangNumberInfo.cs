@@ -150,6 +150,7 @@ namespace com.elvitix.mo.message
             return thisobject;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tags 10 and 26 are the string fields 1 and 3 with wire type 2. Tags 16 and 32 are the

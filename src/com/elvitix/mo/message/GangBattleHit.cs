@@ -73,7 +73,7 @@ namespace com.elvitix.mo.message {
         // A tag is (field number << 3) | wire type; for varint fields 1 and 2 that gives 8 and 16.
         // A tag of 0 marks the end of input.
         uint tag = input.ReadTag();
-        // Tags that match no case are dropped; the next ReadTag skips their value.
+        // Tags that match no case are dropped and their value skipped.
         switch (tag) {
           case 0: {
             return message;
@@ -86,6 +86,7 @@ namespace com.elvitix.mo.message {
             message.number = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

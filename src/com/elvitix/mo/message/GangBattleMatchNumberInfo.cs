@@ -170,6 +170,7 @@ namespace com.elvitix.mo.message {
             message.AVATAR = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

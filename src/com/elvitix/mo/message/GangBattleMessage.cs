@@ -228,7 +228,7 @@ namespace com.elvitix.mo.message {
         // Tag is (field number << 3) | wire type, so field 1 as varint is 8, field 2 as
         // length-delimited is 18, and field 3 as a nested message is 26.
         uint tag = input.ReadTag();
-        // Tags that match no case fall through the switch; the next ReadTag skips their payload.
+        // Tags that match no case have their payload skipped by default.
         switch (tag) {
           // A tag of 0 means the end of the input, and reading stops here.
           case 0: {
@@ -270,6 +270,7 @@ namespace com.elvitix.mo.message {
             _this.Error = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -350,6 +351,7 @@ namespace com.elvitix.mo.message {
             _this.AddRank(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -500,6 +502,7 @@ namespace com.elvitix.mo.message {
             _this.Damage = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -579,6 +582,7 @@ namespace com.elvitix.mo.message {
             _this.AddFighttypes(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -706,6 +710,7 @@ namespace com.elvitix.mo.message {
             _this.City = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -778,6 +783,7 @@ namespace com.elvitix.mo.message {
             _this.Cityid = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -918,6 +924,7 @@ namespace com.elvitix.mo.message {
           case 32: { _this.hasILeftWinTimes_ = true; _this.iLeftWinTimes_ = input.ReadInt32(); break; }
           case 40: { _this.hasIRightWinTimes_ = true; _this.iRightWinTimes_ = input.ReadInt32(); break; }
           case 48: { _this.hasITopWinTimes_ = true; _this.iTopWinTimes_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1044,6 +1051,7 @@ namespace com.elvitix.mo.message {
             _this.AddInfo(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1122,6 +1130,7 @@ namespace com.elvitix.mo.message {
             _this.AddGangHP(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1244,6 +1253,7 @@ namespace com.elvitix.mo.message {
           case 32: { _this.hasLv_ = true; _this.lv_ = input.ReadInt32(); break; }
           case 42: { _this.hasDescription_ = true; _this.description_ = input.ReadString(); break; }
           case 48: { _this.hasWealth_ = true; _this.wealth_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

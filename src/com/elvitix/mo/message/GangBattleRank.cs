@@ -135,6 +135,7 @@ namespace com.elvitix.mo.message {
             message.RANK = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -114,6 +114,7 @@ namespace com.elvitix.mo.message {
             message.HIT = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

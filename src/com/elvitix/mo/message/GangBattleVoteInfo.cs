@@ -120,6 +120,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 32: { message.hasIOurGangId_ = true; message.iOurGangId_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -103,6 +103,7 @@ namespace com.elvitix.mo.message
                     case 0x18:
                         rcmd.uid = input.ReadInt32();
                         break;
+                    default: { input.SkipField(num); break; }
                 }
             }
         }

@@ -165,6 +165,7 @@ namespace com.elvitix.mo.message
                         input.ReadMessage(message);
                         result.AddAtts(message);
                         break;
+                    default: { input.SkipField(num); break; }
                 }
             }
         }

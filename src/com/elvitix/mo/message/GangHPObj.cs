@@ -86,6 +86,7 @@ namespace com.elvitix.mo.message {
             message.GANGHP = input.ReadInt64();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

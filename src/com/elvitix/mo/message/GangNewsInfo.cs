@@ -180,7 +180,7 @@ namespace com.elvitix.mo.message {
 
 		/// <summary>
 		/// Fills the instance passed in as extensionRegistry, which must be a GangNewsInfo or the
-		/// cast throws. Tags that match no case are skipped by the next ReadTag.
+		/// cast throws. Tags that match no case are skipped by default.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			GangNewsInfo ret = (GangNewsInfo)extensionRegistry;
@@ -212,6 +212,7 @@ namespace com.elvitix.mo.message {
 						ret.Param = input.ReadString();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

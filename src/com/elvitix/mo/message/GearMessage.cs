@@ -114,6 +114,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 24: { packet.hasTupo_ = true; packet.tupo_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -251,6 +252,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 32: { packet.hasRecastType_ = true; packet.recastType_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -346,6 +348,7 @@ namespace com.elvitix.mo.message {
             packet.FragNum = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -447,6 +450,7 @@ namespace com.elvitix.mo.message {
             packet.Target = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -608,6 +612,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 48: { packet.hasEquipGuid_ = true; packet.equipGuid_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -652,6 +657,7 @@ namespace com.elvitix.mo.message {
           case     0: {
             return packet;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -770,6 +776,7 @@ namespace com.elvitix.mo.message {
             packet.Type = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -874,6 +881,7 @@ namespace com.elvitix.mo.message {
             packet.TargetID = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -976,6 +984,7 @@ namespace com.elvitix.mo.message {
             packet.CrushRet = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1144,6 +1153,7 @@ namespace com.elvitix.mo.message {
             packet.AddSDatas(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1249,6 +1259,7 @@ namespace com.elvitix.mo.message {
             packet.CrushRet = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

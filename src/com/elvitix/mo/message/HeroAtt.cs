@@ -145,6 +145,7 @@ namespace com.elvitix.mo.message
               result.AddAttArray(mm);
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }

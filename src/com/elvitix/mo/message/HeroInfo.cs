@@ -404,6 +404,7 @@ namespace com.elvitix.mo.message
               result.Citta = input.ReadInt32();
               break;
             }
+            default: { input.SkipField(tag); break; }
           }
         }
       }

@@ -187,6 +187,7 @@ namespace com.elvitix.mo.message {
             // ones.
             _distributedHeroLineup.Artifact = _distributed_messageArtifact;			break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

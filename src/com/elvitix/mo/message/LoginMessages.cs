@@ -71,6 +71,7 @@ namespace com.elvitix.mo.message {
             outMsg.Code = input.ReadString();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -177,6 +178,7 @@ namespace com.elvitix.mo.message {
             outMsg.Reward = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -245,6 +247,7 @@ namespace com.elvitix.mo.message {
             outMsg.Id = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -283,8 +286,9 @@ namespace com.elvitix.mo.message {
           case 0: {
             return outMsg;
           }
-          // Every tag other than 0 is ignored; the next ReadTag skips its payload.
+          // Every tag other than 0 is ignored and its payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
         }
@@ -458,6 +462,7 @@ namespace com.elvitix.mo.message {
             outMsg.ChannelJson = input.ReadString();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -503,6 +508,7 @@ namespace com.elvitix.mo.message {
             return outMsg;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }
@@ -601,6 +607,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 26: { outMsg.hasOpenID_ = true; outMsg.openID_ = input.ReadString(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -665,6 +672,7 @@ namespace com.elvitix.mo.message {
             outMsg.Token = input.ReadString();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -781,6 +789,7 @@ namespace com.elvitix.mo.message {
             outMsg.Avatar = input.ReadString();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -981,6 +990,7 @@ namespace com.elvitix.mo.message {
             outMsg.OpenTime = input.ReadInt64();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1097,6 +1107,7 @@ namespace com.elvitix.mo.message {
             outMsg.Content = input.ReadString();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1234,6 +1245,7 @@ namespace com.elvitix.mo.message {
             outMsg.DefaultRegionID = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

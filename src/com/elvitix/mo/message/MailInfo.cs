@@ -225,6 +225,7 @@ namespace com.elvitix.mo.message {
             builder.Expiration = input.ReadInt64();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

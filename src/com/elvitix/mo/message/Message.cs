@@ -93,7 +93,7 @@ namespace com.elvitix.mo.message {
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder_) {
       ChgRank builder = (ChgRank) builder_;
       // Reads tags until ReadTag returns 0, which marks the end of input. A tag that matches no
-      // case is skipped by the next ReadTag.
+      // case is skipped by default.
       while (true) {
         uint tag = input.ReadTag();
         switch(tag) {
@@ -113,6 +113,7 @@ namespace com.elvitix.mo.message {
             builder.AddEntryInfo(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -400,6 +401,7 @@ namespace com.elvitix.mo.message {
           case 72: { builder.hasDefenseAttrAdd_ = true; builder.defenseAttrAdd_ = input.ReadInt32(); break; }
           case 80: { builder.hasM_Job_ = true; builder.m_Job_ = input.ReadInt32(); break; }
           case 90: { builder.hasName_ = true; builder.name_ = input.ReadString(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -668,6 +670,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 72: { builder.hasM_SlashDamage_ = true; builder.m_SlashDamage_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -779,6 +782,7 @@ namespace com.elvitix.mo.message {
             builder.ArtifactDetail = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -924,6 +928,7 @@ namespace com.elvitix.mo.message {
             builder.NodeC = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1177,6 +1182,7 @@ namespace com.elvitix.mo.message {
             builder.DelayTime = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1284,6 +1290,7 @@ namespace com.elvitix.mo.message {
             builder.Lineup = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -172,7 +172,7 @@ namespace com.elvitix.mo.message
             while (true)
             {
                 // Each tag is (field number << 3) | wire type. A tag of 0 means the end of input.
-                // A tag not listed falls through the switch, and the next ReadTag skips its value.
+                // A tag not listed has its value skipped by default.
                 uint num = input.ReadTag();
                 uint num2 = num;
                 switch (num2)
@@ -194,6 +194,7 @@ namespace com.elvitix.mo.message
                         result.orderId = input.ReadString();
                         break;
                     case 32: { result.hasType_ = true; result.type_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(num); break; }
                 }
             }
         }
@@ -230,8 +231,7 @@ namespace com.elvitix.mo.message
         }
 
         /// <summary>
-        /// Any nonzero tag is read and ignored without consuming its value. The loop exits only on
-        /// tag 0.
+        /// Any nonzero tag is read and its value skipped. The loop exits only on tag 0.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
         {
@@ -244,6 +244,7 @@ namespace com.elvitix.mo.message
                 {
                     return result;
                 }
+                input.SkipField(num);
             }
         }
 
@@ -464,6 +465,7 @@ namespace com.elvitix.mo.message
                         result.createTime = input.ReadInt64();
                         break;
                     case 42: { result.hasThirdOrderId_ = true; result.thirdOrderId_ = input.ReadString(); break; }
+                    default: { input.SkipField(num); break; }
                 }
             }
         }
@@ -1064,6 +1066,7 @@ namespace com.elvitix.mo.message
                     case 136: { result.hasNotifyIcon_ = true; result.notifyIcon_ = input.ReadInt32(); break; }
                     case 144: { result.hasDescription_ = true; result.description_ = input.ReadInt32(); break; }
                     case 154: { result.hasAttachment_ = true; result.attachment_ = input.ReadString(); break; }
+                    default: { input.SkipField(num); break; }
                 }
             }
         }
@@ -1257,6 +1260,7 @@ namespace com.elvitix.mo.message
                         input.ReadMessage(msg);
                         result.items = msg;
                         break;
+                    default: { input.SkipField(num); break; }
                 }
             }
         }
@@ -1421,6 +1425,7 @@ namespace com.elvitix.mo.message
                         input.ReadMessage(field);
                         result.AddOrders(field);
                         break;
+                    default: { input.SkipField(num); break; }
                 }
             }
         }
@@ -1587,6 +1592,7 @@ namespace com.elvitix.mo.message
                         input.ReadMessage(field);
                         result.AddProduct(field);
                         break;
+                    default: { input.SkipField(num); break; }
                 }
             }
         }

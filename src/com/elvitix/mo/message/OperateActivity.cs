@@ -304,6 +304,7 @@ namespace com.elvitix.mo.message {
           }
           case 80: { returnMessage.hasActivity_type_ = true; returnMessage.activity_type_ = input.ReadInt32(); break; }
           case 88: { returnMessage.hasCount_ = true; returnMessage.count_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -84,6 +84,7 @@ namespace com.elvitix.mo.message {
             _distributedPetInfo.PetId = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -329,6 +329,7 @@ namespace com.elvitix.mo.message {
             _distributedPlayerObjInfo.GangBattleRank = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -267,6 +267,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 8: {
@@ -493,6 +494,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 8: {
@@ -688,6 +690,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 8: {
@@ -806,6 +809,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 8: {
@@ -859,6 +863,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
         }
@@ -972,6 +977,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 10: {
@@ -1098,6 +1104,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 10: {
@@ -1234,6 +1241,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 10: {
@@ -1288,6 +1296,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
         }
@@ -1326,6 +1335,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
         }
@@ -1389,6 +1399,7 @@ namespace com.elvitix.mo.message {
         switch (tag) {
           case 0: return thisPackage;
           default: {
+            input.SkipField(tag);
             continue;
           }
           case 8: {

@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
           case 0: {
               return result;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -131,6 +132,7 @@ namespace com.elvitix.mo.message {
               result.Param = input.ReadInt32();
               break;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -267,6 +269,7 @@ namespace com.elvitix.mo.message {
               result.Point = input.ReadInt32();
               break;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -411,6 +414,7 @@ namespace com.elvitix.mo.message {
               result.Lineup = subBuilder;
               break;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

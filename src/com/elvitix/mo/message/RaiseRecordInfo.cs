@@ -180,6 +180,7 @@ namespace com.elvitix.mo.message {
 						break;
 					}
 					case 34: { ret.hasName_ = true; ret.name_ = input.ReadString(); break; }
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

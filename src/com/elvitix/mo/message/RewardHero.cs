@@ -211,6 +211,7 @@ namespace com.elvitix.mo.message {
             input.ReadMessage(_distributed_messagePlayerAttArray);
             _distributedRewardHero.AddPlayerAttArray(_distributed_messagePlayerAttArray);			break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -180,6 +180,7 @@ namespace com.elvitix.mo.message
                         result.Content = input.ReadString();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

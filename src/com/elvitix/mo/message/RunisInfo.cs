@@ -185,6 +185,7 @@ namespace com.elvitix.mo.message {
 						ret.AddPids(input.ReadInt32());
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

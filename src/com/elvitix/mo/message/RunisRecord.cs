@@ -199,7 +199,7 @@ namespace com.elvitix.mo.message {
 
 		/// <summary>
 		/// Reads into the passed instance until tag 0. Tags 8 to 32 are fields 1 to 4 as varints,
-		/// and unknown tags are skipped by the next ReadTag.
+		/// and unknown tags are skipped by default.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			RunisRecord ret = (RunisRecord)extensionRegistry;
@@ -232,6 +232,7 @@ namespace com.elvitix.mo.message {
 					case 40: { ret.hasForever_ = true; ret.forever_ = input.ReadInt32(); break; }
 					case 48: { ret.hasWave_ = true; ret.wave_ = input.ReadInt32(); break; }
 					case 56: { ret.hasResult_ = true; ret.result_ = input.ReadInt32(); break; }
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

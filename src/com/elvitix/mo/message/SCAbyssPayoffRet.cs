@@ -127,6 +127,7 @@ RandCopyInfo element = new RandCopyInfo();
 thisMessage.RandCopy = element;
 break;
 }
+default: { input.SkipField(tag); break; }
 }
 }
 }

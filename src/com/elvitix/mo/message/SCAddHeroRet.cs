@@ -102,6 +102,7 @@ namespace com.elvitix.mo.message {
                         packet.RewardHero = subBuilder;
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

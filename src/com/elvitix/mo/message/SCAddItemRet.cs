@@ -159,6 +159,7 @@ namespace com.elvitix.mo.message {
                         packet.AddEquip(subBuilder);
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -219,6 +219,7 @@ namespace com.elvitix.mo.message {
 						ret.CanAddAtkTime = input.ReadInt64();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

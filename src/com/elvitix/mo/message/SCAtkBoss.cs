@@ -131,6 +131,7 @@ namespace com.elvitix.mo.message {
 						ret.CurBlood = input.ReadInt64();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

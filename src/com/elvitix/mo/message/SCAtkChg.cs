@@ -135,6 +135,7 @@ namespace com.elvitix.mo.message {
 						ret.AtkTime = input.ReadInt64();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 		}

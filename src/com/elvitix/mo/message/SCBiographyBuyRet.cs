@@ -76,6 +76,7 @@ RewardMsg element = new RewardMsg();
 thisMessage.RewardMsg = element;
 break;
 }
+default: { input.SkipField(tag); break; }
 }
 }
 }

@@ -103,6 +103,7 @@ case 26: {
 					              thisMessage.AddBiogInfoList(element);
 					              break;
 				            }
+default: { input.SkipField(tag); break; }
 }
 }
 }

@@ -140,8 +140,9 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // An unknown tag only breaks out of the switch; the next ReadTag skips its payload.
+          // An unknown tag has its payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

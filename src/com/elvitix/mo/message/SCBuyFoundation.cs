@@ -151,6 +151,7 @@ namespace com.elvitix.mo.message {
             returnMessage.AddSDatas(subMessage);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -138,8 +138,9 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // Unknown fields only leave the switch; the next ReadTag skips their value.
+          // Unknown fields have their value skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -94,6 +94,7 @@ namespace com.elvitix.mo.message {
                         packet.ErrorMsg = input.ReadString();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

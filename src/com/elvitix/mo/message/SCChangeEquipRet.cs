@@ -116,6 +116,7 @@ namespace com.elvitix.mo.message {
                     return thisRef;
                 }
                 default: {
+                    input.SkipField(tag);
                     break;
                 }
                 // Tag 8 = field 1 varint, 18 = field 2 length-delimited string, 24 = field 3

@@ -67,6 +67,7 @@ namespace com.elvitix.mo.message {
                         packet.RetCode = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -80,7 +80,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
-            
+            input.SkipField(tag);
             break;
           }
           // Tag 8 is field 1 varint, tag 16 is field 2 varint.

@@ -128,6 +128,7 @@ public class SCCompleteDispatch : PacketDistributed {
                             other.AddMissionInfo(subBuilder);
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

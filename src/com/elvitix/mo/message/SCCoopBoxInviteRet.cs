@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message
             return message;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 8 is field 1 as a varint. A missing RetCode leaves HasRetCode false and RetCode at

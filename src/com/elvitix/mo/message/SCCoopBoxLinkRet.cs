@@ -104,6 +104,7 @@ namespace com.elvitix.mo.message
             return message;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -84,6 +84,7 @@ public class SCDelArtifact : PacketDistributed {
                             other.ArtifactId = input.ReadInt32();
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

@@ -151,6 +151,7 @@ namespace com.elvitix.mo.message{
               output.AddMissionInfo(subMessage);
               break;
             }
+            default: { input.SkipField(tag); break; }
         }
       }
     }

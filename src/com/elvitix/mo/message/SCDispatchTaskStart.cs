@@ -134,6 +134,7 @@ namespace com.elvitix.mo.message{
               output.MissionInfo = subMessage;
               break;
             }
+            default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -85,6 +85,7 @@ namespace com.elvitix.mo.message
                             other.RetCode = input.ReadInt32();
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

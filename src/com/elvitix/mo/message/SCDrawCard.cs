@@ -174,6 +174,7 @@ namespace com.elvitix.mo.message{
             }
           case 40: { output.hasReduceItemSucc_ = true; output.reduceItemSucc_ = input.ReadInt32(); break; }
           case 48: { output.hasRaiseLevel_ = true; output.raiseLevel_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

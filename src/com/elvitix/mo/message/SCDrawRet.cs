@@ -186,6 +186,7 @@ namespace com.elvitix.mo.message{
               break;
             }
           case 40: { output.hasDrawEnd_ = true; output.DrawEnd_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -73,6 +73,7 @@ case 18: {
 					              thisMessage.AddReward(element);
 					              break;
 				            }
+default: { input.SkipField(tag); break; }
 }
 }
 }

@@ -178,8 +178,9 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags are dropped; the next ReadTag skips their payload.
+          // Unknown tags are dropped and their payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag = field number << 3 | wire type. For example, 8 = 1<<3|0 (varint retCode) and 18 =

@@ -137,14 +137,14 @@ namespace com.elvitix.mo.message {
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder) {
       com.elvitix.mo.message.SCEnterGBoss result = (com.elvitix.mo.message.SCEnterGBoss) builder;
       while (true) {
-        // Unknown tags, such as a newer server field, are skipped by the next ReadTag.
+        // Unknown tags, such as a newer server field, are skipped by default.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {
             return result;
           }
           default: {
-            
+            input.SkipField(tag);
             break;
           }
           case 8: {

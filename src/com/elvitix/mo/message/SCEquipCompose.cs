@@ -304,6 +304,7 @@ namespace com.elvitix.mo.message
                             builder.AddSDatas(subBuilder);
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -184,6 +184,7 @@ namespace com.elvitix.mo.message
                             builder.AddSDatas(subBuilder);
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -285,6 +285,7 @@ namespace com.elvitix.mo.message
                             builder.AddSDatas(subBuilder);
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

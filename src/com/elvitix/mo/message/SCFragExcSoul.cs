@@ -134,6 +134,7 @@ namespace com.elvitix.mo.message
                             builder.Changes_ = subBuilder;
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

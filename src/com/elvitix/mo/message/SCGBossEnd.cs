@@ -62,7 +62,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
-            
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -64,7 +64,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
-            
+            input.SkipField(tag);
             break;
           }
           // Tag 10 is field 1 length-delimited.

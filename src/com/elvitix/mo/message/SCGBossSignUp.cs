@@ -51,7 +51,7 @@ namespace com.elvitix.mo.message {
       }
     }
     /// <summary>
-    /// Unrecognised tags drop into default; the next ReadTag skips their payload.
+    /// Unrecognised tags drop into default, which skips their payload.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder) {
       com.elvitix.mo.message.SCGBossSignUp result = (com.elvitix.mo.message.SCGBossSignUp) builder;
@@ -62,7 +62,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
-            
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -117,6 +117,7 @@ public class SCGMOrder : PacketDistributed {
                             other.Order = subBuilder;
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

@@ -82,6 +82,7 @@ public class SCGMRaiseBeast : PacketDistributed {
                             other.RetCode = input.ReadInt32();
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

@@ -68,6 +68,7 @@ namespace com.elvitix.mo.message {
             message.AddNumber(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

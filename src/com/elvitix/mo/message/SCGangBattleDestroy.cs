@@ -64,6 +64,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 16: { message.hasIDestroyGangId_ = true; message.iDestroyGangId_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

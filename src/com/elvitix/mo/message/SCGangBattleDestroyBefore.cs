@@ -89,6 +89,7 @@ namespace com.elvitix.mo.message {
             message.AREAID = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -95,6 +95,7 @@ namespace com.elvitix.mo.message {
             message.RETCODE = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

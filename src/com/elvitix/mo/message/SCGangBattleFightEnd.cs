@@ -217,6 +217,7 @@ namespace com.elvitix.mo.message {
                     case 72: { thisMessage.hasIWinTimes_ = true; thisMessage.iWinTimes_ = input.ReadInt32(); break; }
                     case 80: { thisMessage.hasITopContribute_ = true; thisMessage.iTopContribute_ = input.ReadInt32(); break; }
                     case 88: { thisMessage.hasIRightGangWinTimes_ = true; thisMessage.iRightGangWinTimes_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -196,6 +196,7 @@ namespace com.elvitix.mo.message {
                     }
                     case 64: { thisMessage.hasILeftGangWinTimes_ = true; thisMessage.iLeftGangWinTimes_ = input.ReadInt32(); break; }
                     case 72: { thisMessage.hasIRightGangWinTimes_ = true; thisMessage.iRightGangWinTimes_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -82,6 +82,7 @@ namespace com.elvitix.mo.message {
                         break;
                     }
                     case 24: { thisMessage.hasLGangWinTimes_ = true; thisMessage.lGangWinTimes_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -19,7 +19,7 @@ namespace com.elvitix.mo.message {
         
         /// <summary>
         /// With no fields, only the end-of-input tag 0 is handled; any other tag matches no case
-        /// and is skipped by the next ReadTag.
+        /// and is skipped by default.
         /// </summary>
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
             SCGangBattleHitRank thisMessage=(SCGangBattleHitRank)extensionRegistry;
@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
                     case 0:{
                         return thisMessage;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

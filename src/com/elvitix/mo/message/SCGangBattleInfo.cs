@@ -225,6 +225,7 @@ namespace com.elvitix.mo.message {
                     case 88: { thisMessage.hasIWinTimes_ = true; thisMessage.iWinTimes_ = input.ReadInt32(); break; }
                     case 96: { thisMessage.hasIBattleNum_ = true; thisMessage.iBattleNum_ = input.ReadInt32(); break; }
                     case 104: { thisMessage.hasITopContribute_ = true; thisMessage.iTopContribute_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -212,6 +212,7 @@ namespace com.elvitix.mo.message {
                         thisMessage.Leadervoting=input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -77,13 +77,14 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           // Tag 10 is field 1 with wire type 2 (1 << 3 | 2). Tags that match no case have their
-          // payload skipped by the next ReadTag.
+          // payload skipped by default.
           case 10: {
             subBuilder = new global::com.elvitix.mo.message.GangNewsInfo();
             input.ReadMessage(subBuilder);
             ret.AddNews(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

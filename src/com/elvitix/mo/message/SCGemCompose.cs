@@ -144,6 +144,7 @@ namespace com.elvitix.mo.message
                             builder.AddItemInfo(subBuilder);
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

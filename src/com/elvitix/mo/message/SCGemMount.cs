@@ -189,6 +189,7 @@ namespace com.elvitix.mo.message
                             builder.EquipInfo_ = subBuilder;
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -100,6 +100,7 @@ namespace com.elvitix.mo.message {
               result.AddGapSeconds(input.ReadInt32());
               break;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

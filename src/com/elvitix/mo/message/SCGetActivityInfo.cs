@@ -246,7 +246,7 @@ public	const	int		 RET_CODE = 8;
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
 			SCGetActivityInfo _packet = (SCGetActivityInfo)_packetDistributed;
 			  // Reads tags until the stream reports 0, which means end of input. A tag not listed
-			  // here is skipped by the next ReadTag.
+			  // here is skipped by default.
 			  while (true) {
 			    uint tag = input.ReadTag();
 			    switch(tag) {
@@ -287,6 +287,7 @@ public	const	int		 RET_CODE = 8;
 			            break;
 			        }
 			    	case 74: { _packet.hasActivityTaskNum_ = true; _packet.ActivityTaskNum_ = input.ReadString(); break; }
+			    	default: { input.SkipField(tag); break; }
 				   }
 			 }
 		}

@@ -238,6 +238,7 @@ namespace com.elvitix.mo.message {
               result.MonthChgLV = input.ReadBytes();
               break;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

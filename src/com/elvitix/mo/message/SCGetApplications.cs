@@ -116,6 +116,7 @@ namespace com.elvitix.mo.message {
             ret.AddApplications(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -130,8 +130,9 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unknown tags break out of the switch; the next ReadTag skips their payload.
+          // Unknown tags have their payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -109,6 +109,7 @@ namespace com.elvitix.mo.message {
             ret.BeastInfo = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -127,6 +127,7 @@ namespace com.elvitix.mo.message {
                             builder.AddBlackInfo(subMessage);
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -87,7 +87,7 @@ public	const	int		 BUFF = 2;
 		
 		/// <summary>
 		/// Tag 8 is field 1 and tag 16 is field 2, both varints. Reading ends at tag 0, and a tag
-		/// not listed here has its payload skipped by the next ReadTag.
+		/// not listed here has its payload skipped.
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
 			SCGetClearNestInfo _packet = (SCGetClearNestInfo)_packetDistributed;
@@ -105,6 +105,7 @@ public	const	int		 BUFF = 2;
 			            _packet.Buff = input.ReadInt32();
 			            break;
 			        }
+			          default: { input.SkipField(tag); break; }
 				   }
 			 }
 		}

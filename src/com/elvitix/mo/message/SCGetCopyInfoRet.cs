@@ -90,8 +90,9 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags are ignored; the next ReadTag skips their value bytes.
+          // Unknown tags are ignored and their value bytes skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

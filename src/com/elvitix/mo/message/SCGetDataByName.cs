@@ -135,8 +135,8 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
-                            // An unknown tag only leaves the switch; the next ReadTag skips its
-                            // value.
+                            // An unknown tag has its value skipped.
+                            input.SkipField(tag);
                             break;
                         }
                     case 8:

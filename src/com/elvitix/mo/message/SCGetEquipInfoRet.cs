@@ -113,6 +113,7 @@ namespace com.elvitix.mo.message {
                             builder.EquipInfo = subMessage;
                             break;
                         }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

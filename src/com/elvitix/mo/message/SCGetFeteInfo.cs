@@ -129,6 +129,7 @@ public	const	int		 REWARD_LIST = 3;
 			            _packet.ConsumeMsg = subMsg;
 			            break;
 			        }
+			          default: { input.SkipField(tag); break; }
 				   }
 			 }
 		}

@@ -121,6 +121,7 @@ namespace com.elvitix.mo.message {
                         builder.AddFriendInfo(subMessage);
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

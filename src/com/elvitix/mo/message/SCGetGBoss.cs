@@ -106,6 +106,7 @@ namespace com.elvitix.mo.message {
             ret.BossInfo = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -108,6 +108,7 @@ namespace com.elvitix.mo.message {
             ret.GangInfo = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

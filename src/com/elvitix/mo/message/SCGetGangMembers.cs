@@ -102,7 +102,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return ret;
           }
-          // Tag 8 is the result code. Unknown tags are skipped by the next ReadTag.
+          // Tag 8 is the result code. Unknown tags are skipped by default.
           case 8: {
             ret.RetCode = input.ReadInt32();
             break;
@@ -114,6 +114,7 @@ namespace com.elvitix.mo.message {
             ret.AddMembers(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -115,6 +115,7 @@ namespace com.elvitix.mo.message {
             ret.AddNews(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -105,6 +105,7 @@ namespace com.elvitix.mo.message {
                         builder.ItemInfo = subMessage;
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -115,6 +115,7 @@ namespace com.elvitix.mo.message {
             ret.AddBossInfo(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -140,6 +140,7 @@ namespace com.elvitix.mo.message {
             ret.Reward = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

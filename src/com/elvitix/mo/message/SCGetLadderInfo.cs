@@ -222,8 +222,9 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags fall through; the next ReadTag skips their payload.
+          // Unknown tags have their payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -98,6 +98,7 @@ namespace com.elvitix.mo.message {
                     return thisRef;
                 }
                 default: {
+                    input.SkipField(tag);
                     break;
                 }
                 case 8: {

@@ -100,6 +100,7 @@ namespace com.elvitix.mo.message
                     return builder;
                 }
                 default: {
+                    input.SkipField(tag);
                     break;
                 }
                 case 8: {

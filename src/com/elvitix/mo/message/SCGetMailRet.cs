@@ -98,6 +98,7 @@ namespace com.elvitix.mo.message {
             builder.AddMails(subMessage);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

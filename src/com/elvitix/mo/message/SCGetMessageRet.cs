@@ -120,6 +120,7 @@ namespace com.elvitix.mo.message {
                         builder.AddMsgs(subMessage);
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -130,6 +130,7 @@ public	const	int		 NEST_INDEX = 3;
 			            _packet.NestIndex = input.ReadInt32();
 			            break;
 			        }
+			          default: { input.SkipField(tag); break; }
 				   }
 			 }
 		}

@@ -106,6 +106,7 @@ namespace com.elvitix.mo.message {
                         builder.NoticeInfo = subMessage;
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -159,6 +159,7 @@ namespace com.elvitix.mo.message {
                     thisBuilder.AddSDatas(subBuilder);
                     break;
                 }
+                default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -203,6 +203,7 @@ namespace com.elvitix.mo.message {
                     thisBuilder.AddActivities(subBuilder);
                     break;
                 }
+                default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -78,13 +78,14 @@ namespace com.elvitix.mo.message
       com.elvitix.mo.message.SCGetOrderState packet = (com.elvitix.mo.message.SCGetOrderState) distributedBase;
       while (true) {
         // 8 is RetCode and 18 is OrderState. A tag of 0 ends the loop, and other tags are
-        // skipped by the next ReadTag.
+        // skipped by default.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {
             return packet;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

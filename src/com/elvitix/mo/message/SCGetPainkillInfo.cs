@@ -334,6 +334,7 @@ public	const	int		 NAME = 9;
 			            _packet.AddName(input.ReadString());
 			            break;
 			        }
+			          default: { input.SkipField(tag); break; }
 				   }
 			 }
 		}

@@ -83,6 +83,7 @@ namespace com.elvitix.mo.message
             return packet;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

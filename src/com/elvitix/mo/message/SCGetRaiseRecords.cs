@@ -114,6 +114,7 @@ namespace com.elvitix.mo.message {
             ret.AddRecords(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

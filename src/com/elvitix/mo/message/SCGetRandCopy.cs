@@ -91,8 +91,9 @@ namespace com.elvitix.mo.message {
           case 0: {
             return builder;
           }
-          // Unknown tags are ignored; the next ReadTag skips their value.
+          // Unknown tags are ignored and their value skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

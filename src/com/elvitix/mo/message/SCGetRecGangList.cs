@@ -105,6 +105,7 @@ namespace com.elvitix.mo.message {
 						result.AddGangInfo(result1);
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

@@ -150,6 +150,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 24: { _ret.hasCanGetWeeklyReward_ = true; _ret.canGetWeeklyReward_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -95,6 +95,7 @@ namespace com.elvitix.mo.message {
 						result.Reward = subBuilder;
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

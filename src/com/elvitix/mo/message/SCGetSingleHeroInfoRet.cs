@@ -153,6 +153,7 @@ namespace com.elvitix.mo.message {
                         builder.AddEquipList(subMessage);
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

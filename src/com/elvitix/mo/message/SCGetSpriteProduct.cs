@@ -121,8 +121,8 @@ namespace com.elvitix.mo.message {
       SCGetSpriteProduct result = (SCGetSpriteProduct) extensionRegistry;
       
       uint tag;
-      // ReadTag returns 0 at end of input. Tags not listed are ignored, and the
-      // next ReadTag skips an unknown field's payload.
+      // ReadTag returns 0 at end of input. Tags not listed are ignored, and
+      // default skips an unknown field's payload.
       while ((tag = input.ReadTag()) != 0) {
         switch(tag) {
           case 8: {
@@ -140,6 +140,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 32: { result.hasIsProduceMoney_ = true; result.isProduceMoney_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
       

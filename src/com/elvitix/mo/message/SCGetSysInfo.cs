@@ -111,6 +111,7 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     case 8:
@@ -204,6 +205,7 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     case 8:
@@ -258,6 +260,7 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                 }

@@ -223,6 +223,7 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     case 8:

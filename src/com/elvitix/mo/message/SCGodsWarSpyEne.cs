@@ -139,6 +139,7 @@ namespace com.elvitix.mo.message {
             _ret.Lineup = _2;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -297,6 +297,7 @@ namespace com.elvitix.mo.message {
             _ret.Vcr = _6;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

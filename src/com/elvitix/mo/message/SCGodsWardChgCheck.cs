@@ -95,6 +95,7 @@ namespace com.elvitix.mo.message {
             _ret.RetCode = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -90,6 +90,7 @@ namespace com.elvitix.mo.message {
             _ret.MyRank = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

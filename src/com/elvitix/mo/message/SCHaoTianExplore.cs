@@ -327,6 +327,7 @@ namespace com.elvitix.mo.message {
                 case 88: { thisBuilder.hasFirstCnt_ = true; thisBuilder.firstCnt_ = input.ReadInt32(); break; }
                 case 96: { thisBuilder.hasAddition_ = true; thisBuilder.addition_ = input.ReadInt32(); break; }
                 case 104: { thisBuilder.exploredTimes = input.ReadInt32(); break; }
+                default: { input.SkipField(tag); break; }
                 }
             }
         }

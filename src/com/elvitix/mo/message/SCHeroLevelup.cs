@@ -121,7 +121,7 @@ namespace com.elvitix.mo.message {
         /// <summary>
         /// Decodes into packetReceived, which must be an SCHeroLevelup or the cast throws. Repeated
         /// fields append to what is already there, and later scalar values overwrite earlier ones.
-        /// Tags that are not listed are skipped by the next ReadTag.
+        /// Tags that are not listed are skipped by default.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCHeroLevelup ExistingPacket = (com.elvitix.mo.message.SCHeroLevelup)packetReceived;
@@ -151,6 +151,7 @@ namespace com.elvitix.mo.message {
                         ExistingPacket.AddSDatas(subBuilder_);
                         break;
                     }
+                    default: { isteagmInput.SkipField(tag); break; }
                 }
             }
         }

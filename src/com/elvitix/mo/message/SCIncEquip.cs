@@ -206,8 +206,9 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unrecognised tags fall out of the switch; the next ReadTag skips their payload.
+          // Unrecognised tags have their payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

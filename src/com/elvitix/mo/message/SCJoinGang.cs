@@ -91,6 +91,7 @@ namespace com.elvitix.mo.message {
 						result.RetMsg = input.ReadString();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

@@ -89,6 +89,7 @@ namespace com.elvitix.mo.message {
 						result.FirstKiller = input.ReadInt32();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

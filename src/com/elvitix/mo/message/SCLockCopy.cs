@@ -92,6 +92,7 @@ namespace com.elvitix.mo.message {
 						result.BeginTime_ = input.ReadInt64();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

@@ -183,8 +183,8 @@ namespace com.elvitix.mo.message {
     }
     /// <summary>
     /// Fills the instance passed as extensionRegistry, which must be an SCLoginRet, or the cast
-    /// throws. Tag 0 marks end of input. Unknown tags are skipped by the
-    /// next ReadTag.
+    /// throws. Tag 0 marks end of input. Unknown tags are skipped by
+    /// default.
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCLoginRet builder = (SCLoginRet) extensionRegistry;
@@ -227,6 +227,7 @@ namespace com.elvitix.mo.message {
           }
           case 58: { builder.hasSupportEmail_ = true; builder.supportEmail_ = input.ReadString(); break; }
           case 66: { builder.hasTextCode_ = true; builder.textCode_ = input.ReadString(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

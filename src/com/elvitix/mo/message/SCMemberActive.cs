@@ -146,6 +146,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 			            break;
 			        }
 			    	case 32: { _packet.hasIsSendSelf_ = true; _packet.isSendSelf_ = input.ReadInt32(); break; }
+			    	default: { input.SkipField(tag); break; }
 				   }
 			 }
 		}

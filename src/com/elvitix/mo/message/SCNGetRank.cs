@@ -308,6 +308,7 @@ namespace com.elvitix.mo.message {
             _ret.Myself = _7;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

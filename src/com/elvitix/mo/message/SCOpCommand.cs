@@ -102,6 +102,7 @@ namespace com.elvitix.mo.message {
             _ret.Op = _1;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -137,6 +137,7 @@ namespace com.elvitix.mo.message {
             _ret.AddAtt(_2);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -222,7 +222,8 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
-                            // Unknown tags break out of the switch; the next ReadTag skips their payload.
+                            // Unknown tags have their payload skipped, then break out of the switch.
+                            input.SkipField(tag);
                             break;
                         }
                     case 8: {

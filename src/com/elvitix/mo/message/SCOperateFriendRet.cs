@@ -199,6 +199,7 @@ namespace com.elvitix.mo.message {
                         builder.RoomInfo = subMessage;
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -150,6 +150,7 @@ namespace com.elvitix.mo.message {
             builder.Reward = subMessage;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

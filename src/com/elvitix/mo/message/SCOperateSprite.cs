@@ -215,6 +215,7 @@ namespace com.elvitix.mo.message {
             result.RewardMsg = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
       

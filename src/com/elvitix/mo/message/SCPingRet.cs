@@ -56,6 +56,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return _ret;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -92,6 +92,7 @@ namespace com.elvitix.mo.message {
 						result.Reward = subBuilder;
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

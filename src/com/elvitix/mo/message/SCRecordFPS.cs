@@ -68,6 +68,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // Tag 8 is field 1 as a varint. Tag 0 or the end of input ends the loop.

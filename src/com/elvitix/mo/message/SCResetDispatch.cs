@@ -170,6 +170,7 @@ namespace com.elvitix.mo.message
                             other.AddMissionInfo(subBuilder);
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

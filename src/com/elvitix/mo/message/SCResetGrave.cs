@@ -84,6 +84,7 @@ public class SCResetGrave : PacketDistributed {
                             other.RetCode = input.ReadInt32();
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

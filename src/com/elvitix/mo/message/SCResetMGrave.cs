@@ -86,6 +86,7 @@ public class SCResetMGrave : PacketDistributed {
                             other.RetCode = input.ReadInt32();
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

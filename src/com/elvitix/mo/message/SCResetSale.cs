@@ -153,6 +153,7 @@ namespace com.elvitix.mo.message
                             other.Flag = input.ReadInt32();
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

@@ -152,6 +152,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 10 = field 1, length-delimited. It appends to this player's hero list.

@@ -124,6 +124,7 @@ namespace com.elvitix.mo.message {
 						result.AddCostedAtt(result1);
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

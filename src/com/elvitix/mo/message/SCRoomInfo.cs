@@ -66,6 +66,7 @@ namespace com.elvitix.mo.message {
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     // 10 = field 1, length-delimited. A repeated occurrence replaces the earlier

@@ -128,6 +128,7 @@ namespace com.elvitix.mo.message {
 						result.AddPids(input.ReadInt32());
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

@@ -162,6 +162,7 @@ namespace com.elvitix.mo.message {
 					}
 					case 40: { result.hasWin_ = true; result.win_ = input.ReadInt32(); break; }
 					case 48: { result.hasIsOver_ = true; result.isOver_ = input.ReadInt32(); break; }
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

@@ -112,8 +112,9 @@ namespace com.elvitix.mo.message
           case 0: {
             return packet;
           }
-          // Unknown tags are skipped by the next ReadTag.
+          // Unknown tags are skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -61,6 +61,7 @@ namespace com.elvitix.mo.message {
 						result.RetCode = input.ReadInt32();
 						break;
 					}
+					default: { input.SkipField(tag); break; }
 				}
 			}
 			return result;

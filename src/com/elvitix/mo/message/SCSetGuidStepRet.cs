@@ -85,7 +85,7 @@ namespace com.elvitix.mo.message {
         }
         
         /// <summary>
-        /// packetReceived must be an SCSetGuidStepRet. Unknown tags are skipped by the next ReadTag.
+        /// packetReceived must be an SCSetGuidStepRet. Unknown tags are skipped by default.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCSetGuidStepRet ExistingPacket = (com.elvitix.mo.message.SCSetGuidStepRet)packetReceived;
@@ -104,6 +104,7 @@ namespace com.elvitix.mo.message {
                         ExistingPacket.Step = isteagmInput.ReadInt32();
                         break;
                     }
+                    default: { isteagmInput.SkipField(tag); break; }
                 }
             }
         }

@@ -177,6 +177,7 @@ namespace com.elvitix.mo.message {
                         ExistingPacket.AddSDatas(subBuilder_);
                         break;
                     }
+                    default: { isteagmInput.SkipField(tag); break; }
                 }
             }
         }

@@ -108,7 +108,7 @@ namespace com.elvitix.mo.message {
         }
         
         /// <summary>
-        /// packetReceived must be an SCSetLineup. Unknown tags are skipped by the next ReadTag.
+        /// packetReceived must be an SCSetLineup. Unknown tags are skipped by default.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCSetLineup ExistingPacket = (com.elvitix.mo.message.SCSetLineup)packetReceived;
@@ -131,6 +131,7 @@ namespace com.elvitix.mo.message {
                         ExistingPacket.Lineup = isteagmInput.ReadString();
                         break;
                     }
+                    default: { isteagmInput.SkipField(tag); break; }
                 }
             }
         }

@@ -85,6 +85,7 @@ public class SCSetStaticData : PacketDistributed {
                             other.RetCode = input.ReadInt32();
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

@@ -101,6 +101,7 @@ namespace com.elvitix.mo.message {
               result.SignReward = subBuilder;
               break;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

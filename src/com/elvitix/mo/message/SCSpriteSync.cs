@@ -148,6 +148,7 @@ namespace com.elvitix.mo.message {
             result.AddPlayerAttArray(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
       
@@ -549,6 +550,7 @@ namespace com.elvitix.mo.message {
           case 120: { result.hasAnswer_ = true; result.answer_ = input.ReadInt32(); break; }
           case 144: { result.hasIsRand_ = true; result.isRand_ = input.ReadInt32(); break; }
           case 154: { result.hasRand_ = true; result.rand_ = input.ReadString(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
       

@@ -108,6 +108,7 @@ namespace com.elvitix.mo.message {
                         builder.State = input.ReadInt32();
                         break;
                     }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

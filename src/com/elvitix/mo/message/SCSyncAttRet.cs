@@ -145,6 +145,7 @@ namespace com.elvitix.mo.message {
                         ExistingPacket.AddHeroAttArray(subBuilder_);
                         break;
                     }
+                    default: { isteagmInput.SkipField(tag); break; }
                 }
             }
         }

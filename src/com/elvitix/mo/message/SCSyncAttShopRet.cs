@@ -81,13 +81,14 @@ namespace com.elvitix.mo.message
       com.elvitix.mo.message.SCSyncAttShopRet packet = (com.elvitix.mo.message.SCSyncAttShopRet) distributedBase;
       while (true) {
         // 8 is RetCode and 18 appends one ShopAttResult. A tag of 0 ends parsing, and any other
-        // tag is skipped by the next ReadTag.
+        // tag is skipped by default.
         uint tag = input.ReadTag();
         switch (tag) {
           case 0: {
             return packet;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

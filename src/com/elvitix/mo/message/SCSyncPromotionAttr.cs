@@ -103,6 +103,7 @@ namespace com.elvitix.mo.message {
                     thisBuilder.AddGoods(subBuilder);
                     break;
                 }
+                default: { input.SkipField(tag); break; }
                 }
             }
         }

@@ -67,6 +67,7 @@ namespace com.elvitix.mo.message {
               result.AddQuestions(input.ReadInt32());
               break;
             }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -124,6 +124,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -103,6 +103,7 @@ namespace com.elvitix.mo.message {
                         ExistingPacket.HeroID = isteagmInput.ReadInt32();
                         break;
                     }
+                    default: { isteagmInput.SkipField(tag); break; }
                 }
             }
         }

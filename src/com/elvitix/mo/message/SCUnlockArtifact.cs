@@ -118,6 +118,7 @@ public class SCUnlockArtifact : PacketDistributed {
                             other.ArtifactInfo = subBuilder;
                             break;
                         }
+                    default: { input.SkipField(kindString); break; }
                 }
             }
         }

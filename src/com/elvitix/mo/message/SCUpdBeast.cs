@@ -68,7 +68,7 @@ namespace com.elvitix.mo.message {
           case 0:
             return resultDistributed;
           // 10 = (field 1 << 3) | wire type 2 (length-delimited). Any other tag matches no case
-          // and is skipped by the next ReadTag.
+          // and is skipped by default.
           case 10: {
             subBuilder = new BeastInfo();
             input.ReadMessage(subBuilder);
@@ -76,6 +76,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.BeastInfo = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -81,6 +81,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.AddChgInfo(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

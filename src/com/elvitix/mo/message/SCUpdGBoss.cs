@@ -72,6 +72,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.BossInfo = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -69,6 +69,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.BossInfo = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -117,6 +117,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.AddDelMembers(input.ReadInt32());
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

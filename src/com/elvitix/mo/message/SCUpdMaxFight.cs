@@ -56,7 +56,7 @@ namespace com.elvitix.mo.message {
         }
         
         /// <summary>
-        /// packetReceived must be an SCUpdMaxFight. Tags other than 0 and 8 are skipped by the next ReadTag.
+        /// packetReceived must be an SCUpdMaxFight. Tags other than 0 and 8 are skipped by default.
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream isteagmInput,PacketDistributed packetReceived) {
             com.elvitix.mo.message.SCUpdMaxFight ExistingPacket = (com.elvitix.mo.message.SCUpdMaxFight)packetReceived;
@@ -70,6 +70,7 @@ namespace com.elvitix.mo.message {
                         ExistingPacket.RetCode = isteagmInput.ReadInt32();
                         break;
                     }
+                    default: { isteagmInput.SkipField(tag); break; }
                 }
             }
         }

@@ -78,6 +78,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.AddRecords(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -139,6 +139,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 32: { resultDistributed.hasNotShow_ = true; resultDistributed.notShow_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -102,6 +102,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.Record = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -75,6 +75,7 @@ namespace com.elvitix.mo.message {
             resultDistributed.AddSDatas(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

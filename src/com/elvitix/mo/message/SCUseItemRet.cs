@@ -123,8 +123,9 @@ namespace com.elvitix.mo.message{
           case 0: {
             return thisMessage;
           }
-          // Unknown tags only leave the switch; the next ReadTag skips their payload.
+          // Unknown tags have their payload skipped.
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

@@ -101,6 +101,7 @@ namespace com.elvitix.mo.message
                         }
                     default:
                         {
+                            input.SkipField(tag);
                             break;
                         }
                     case 8:

@@ -232,6 +232,7 @@ namespace com.elvitix.mo.message
                     }
                     case 40: { result.hasNextRefreshTime_ = true; result.nextRefreshTime_ = input.ReadInt64(); break; }
                     case 48: { result.hasAcitivityId_ = true; result.AcitivityId_ = input.ReadInt32(); break; }
+                    default: { input.SkipField(tag); break; }
                 }
             }
         }

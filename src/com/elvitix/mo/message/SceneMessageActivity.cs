@@ -106,6 +106,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 10 is field 1 length-delimited, tag 16 is field 2 varint, and tag 24 is field 3
@@ -163,6 +164,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }

@@ -58,6 +58,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // A repeated tag 8 overwrites the index, so the last value wins.
@@ -123,6 +124,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

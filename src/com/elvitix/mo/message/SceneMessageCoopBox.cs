@@ -89,6 +89,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -179,6 +180,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 8 is the int64 id and tag 16 is the answer. Both are varints.
@@ -248,6 +250,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -311,6 +314,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -374,6 +378,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {

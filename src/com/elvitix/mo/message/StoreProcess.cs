@@ -218,6 +218,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 18: {
@@ -389,6 +390,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -500,6 +502,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -651,6 +654,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -763,6 +767,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 10: {
@@ -825,6 +830,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }
@@ -880,6 +886,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }
@@ -935,6 +942,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }
@@ -990,6 +998,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
         }
@@ -1091,6 +1100,7 @@ namespace com.elvitix.mo.message {
             return ret;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 10: {

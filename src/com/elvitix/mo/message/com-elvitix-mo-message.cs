@@ -242,6 +242,7 @@ namespace com.elvitix.mo.message {
             output.RobotLineupID = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -472,6 +473,7 @@ namespace com.elvitix.mo.message {
             output.BrInfo = subBuilder;
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -759,6 +761,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 64: { output.hasSucceed_ = true; output.succeed_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -891,6 +894,7 @@ namespace com.elvitix.mo.message {
             break;
           }
           case 32: { output.hasArenaID_ = true; output.arenaID_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1026,6 +1030,7 @@ namespace com.elvitix.mo.message {
             output.Arena_time = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

@@ -253,6 +253,7 @@ namespace com.elvitix.mo.message {
           }
           case 72: { result.hasBGenPaiClear_ = true; result.bGenPaiClear_ = input.ReadInt32(); break; }
           case 80: { result.hasIsUpdataDarry_ = true; result.isUpdataDarry_ = input.ReadInt32(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -391,6 +392,7 @@ namespace com.elvitix.mo.message {
             result.Name = input.ReadString();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -517,6 +519,7 @@ namespace com.elvitix.mo.message {
             result.AddItemList(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -642,6 +645,7 @@ namespace com.elvitix.mo.message {
             result.AddItemList(subBuilder);
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -984,6 +988,7 @@ namespace com.elvitix.mo.message {
           }
           case 98: { result.hasUnlockBuffs = true; result.unlockBuffs_ = input.ReadString(); break; }
           case 106: { result.hasProgressRewards = true; result.progressRewards_ = input.ReadString(); break; }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1026,6 +1031,7 @@ namespace com.elvitix.mo.message {
           case 0: {
             return result;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1094,6 +1100,7 @@ namespace com.elvitix.mo.message {
             result.RunisUID = input.ReadString();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }
@@ -1166,6 +1173,7 @@ namespace com.elvitix.mo.message {
             result.HeroID = input.ReadInt32();
             break;
           }
+          default: { input.SkipField(tag); break; }
         }
       }
     }

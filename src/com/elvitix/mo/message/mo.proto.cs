@@ -101,6 +101,7 @@ namespace com.elvitix.mo.message {
           }
           // Any other tag only leaves the switch, and the loop reads the next tag.
           default: {
+            input.SkipField(tag);
             break;
           }
           // Tag 10 is field 1 with wire type 2, which is length-delimited, so it holds the UID
@@ -186,6 +187,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -305,6 +307,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 10: {
@@ -388,6 +391,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -501,6 +505,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 10: {
@@ -579,6 +584,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 10: {
@@ -674,6 +680,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -765,6 +772,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -838,6 +846,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 10: {
@@ -954,6 +963,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -1123,6 +1133,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -1284,6 +1295,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
@@ -1459,6 +1471,7 @@ namespace com.elvitix.mo.message {
             return result;
           }
           default: {
+            input.SkipField(tag);
             break;
           }
           case 8: {
