@@ -1334,7 +1334,6 @@ public class PlayerManager
 	public MyInt nLevel { get { return PlayerLevel; } }
 	public MyInt _mPlayerLevel { get { return PlayerLevel; } }
 	public MyInt CurrSaintship { get { return PlayerLevel; } }
-	public MyInt show_resistance { get { return PlayerLevel; } }
 	public ulong i64Lv { get { return (ulong)(int)PlayerLevel; } }
 
 	// Experience

@@ -116,7 +116,7 @@ public class UserAlterWindow : WindowActor
 	{
 		PlayerManager tManager	= PlayerManager.GetInstance();
 		m_InputName.text		= tManager.name;
-		PlayerLevelLabel.text	= "Lv:" + tManager.show_resistance.ToString();
+		PlayerLevelLabel.text	= "Lv:" + tManager.PlayerLevel.ToString();
 		PlayerIdLabel.text		= "ID:" + tManager.ID.ToString();
 		
 		GHelper.setSprite(PlayerIcon, tManager.heric);
