@@ -1637,7 +1637,6 @@ public class PlayerManager
 	public MyInt MaxCoin { get { return PlayerGold; } }
 	public int charge { get { return mrmb; } }
 	public int viptotalpayrmb { get { return mrmb; } }
-	public int viptotalpaydiamond { get { return PlayerVipLevel; } }
 	public int maxUnLockedVipLevel { get { return PlayerVipLevel; } }
 	public bool HadSignInCan { get { return IsSignedToday; } }
 	public int m_HpCur { get { return PlayerCurHp; } }

@@ -273,7 +273,7 @@ public class RechargeWindow : WindowActor
     {
         if (notifyID == 1007)
         {
-            SetVipAndDiam(PlayerManager.GetInstance().viptotalpayrmb, PlayerManager.GetInstance().viptotalpaydiamond);
+            SetVipAndDiam(PlayerManager.GetInstance().viptotalpayrmb, PlayerManager.GetInstance().VipLev);
         }
 
         if (notifyID == 1004 || notifyID == 1007)
