@@ -90,7 +90,7 @@ public class ArenaPlayoffChooseWindow : WindowActor
 		WindowManager.Instance.closeWindow("ChatMiniWindow");
 		
     // 设置玩家的相关信息
-    TxtName.Text = PlayerManager.GetInstance().Gold.ToString();
+    TxtName.Text = PlayerManager.GetInstance().PlayerName;
     TxtForce.Text = "0";
     for (int i = 0; i < _heroItemViewArray.Length; i++)
     {

@@ -1422,8 +1422,6 @@ public class PlayerManager
 	public string nickName { get { return PlayerName; } }
 	public string NickName { get { return PlayerName; } set { PlayerName = value; } }
 	public string mNickName { get { return PlayerName; } }
-	// the playoff pick window shows the player's name under this name
-	public string Gold { get { return PlayerName; } }
 	public string StrName { get { return PlayerName; } }
 	public string HeadIcon { get { return PlayerHeadIcon; } }
 	public string head_icon { get { return PlayerHeadIcon; } }
