@@ -370,15 +370,16 @@ public class UIScrollPage : MonoBehaviour
 		mDragObj.collider.enabled = false;
 		Vector3 fromValue;
 		Vector3 toValue;
-		// Past the threshold the page commits; otherwise it snaps back and mIndex stays.
-		if (itemMount.localPosition.x > width * flip)
+		// Past the threshold toward the neighbour that onDragSlider loaded (mFlip) the page commits;
+		// otherwise (also when that neighbour was locked) it snaps back and mIndex stays.
+		if (itemMount.localPosition.x > width * flip && mFlip == 1)
 		{
 			fromValue = itemMount.localPosition;
 			toValue = new Vector3(width, 0f, 0f);
 			mFlip = 1;
 			mIndex = mTargetIndex;
 		}
-		else if (itemMount.localPosition.x < (0f - width) * flip)
+		else if (itemMount.localPosition.x < (0f - width) * flip && mFlip == -1)
 		{
 			fromValue = itemMount.localPosition;
 			toValue = new Vector3(0f - width, 0f, 0f);
