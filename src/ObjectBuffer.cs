@@ -123,13 +123,14 @@ public class ObjectBuffer
 
         if (prefab)
         {
-            CleanUp(m_capacity - 1);
-
             GameObject obj;
             if (copyRes)
                 obj = ComponentToolkit.Copy(prefab);
             else
                 obj = prefab;
+
+            // Room is made after the copy, as the trim may destroy the buffered prefab.
+            CleanUp(m_capacity - 1);
 
             if (obj)
             {
