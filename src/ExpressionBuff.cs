@@ -7,7 +7,7 @@ using expression;
 
 /// <summary>
 /// Adds an attribute delta computed each frame from an expression of x. Only the change since the
-/// last value is applied, so the total always equals the latest value.
+/// last value is applied, so the total always equals the latest value; removing the buff takes it back.
 /// </summary>
 public class ExpressionBuff : Buff
 {
@@ -40,6 +40,16 @@ public class ExpressionBuff : Buff
 
     public override void MannualDestroy()
     {
+        // Takes back the latest value, by the attribute and scale that added it.
+        if (tableBuff.iParamA > 0)
+        {
+            m_Owner.moHeroInfo.AddAttribute((HeroAttType)tableBuff.iParamA, -lastValue, 0);
+        }
+        else
+        {
+            HeroAttType attr = (HeroAttType)(-tableBuff.iParamA);
+            m_Owner.moHeroInfo.AddAttribute(attr, -lastValue * HeroToolkit.GetAttribute(m_Owner.moHeroInfo, attr, 1), 0);
+        }
         base.MannualDestroy();
     }
 

@@ -82,6 +82,9 @@ namespace Program.Tests
             Assert.Equal(0f, HeroToolkit.GetAttribute(hero.moHeroInfo, com.elvitix.mo.message.HeroAttType.toughness_8, 0));
             Assert.IsType<ExpressionBuff>(hero.buffPool.AddBuff(expression, hero, null));
             Assert.Equal(penetrate + 60f, HeroToolkit.GetAttribute(hero.moHeroInfo, com.elvitix.mo.message.HeroAttType.hurt_boost_7, 0));
+            // Past its second the pool drops it and penetration is what it was.
+            Assert.True(MainCity.Run(() => !hero.buffPool.HasBuff(0), 45), "the expression buff outlived its duration");
+            Assert.Equal(penetrate, HeroToolkit.GetAttribute(hero.moHeroInfo, com.elvitix.mo.message.HeroAttType.hurt_boost_7, 0));
             SceneManager.GetInstance().loadScene("Main", null, true);
             Assert.True(MainCity.WaitFor("MainWindow", 1500), "no main city; windows: " + MainCity.Do("windows"));
         }
