@@ -374,7 +374,7 @@ public class UpgradeCompose : MonoBehaviour
             ItemBase _item = TableManager.GetInstance().GetData<ItemBase>(510);
             MsgCenter.ShowMessage(45,
                                             new MsgCenter.MsgResult(onUseWCSConfirm),
-                                            "stoneName=" + Strings.LookUpDictionary(Items[1].mValue.mNameId),
+                                            "stoneName=" + Strings.LookUpDictionary(m_Stuffs[1].mValue.mNameId),
                                              "stoneNum=" + m_UpStuffs[4].StackVal,
                                              "insteadStoneName=" + Strings.LookUpDictionary(_item.mNameId));
         }
@@ -404,13 +404,16 @@ public class UpgradeCompose : MonoBehaviour
             case UpGradeWindow.ActionType.HeroUpGrade:
             case UpGradeWindow.ActionType.Compose:
                 com.elvitix.mo.message.CSCompose req = PacketDistributed.CreatePacket(com.elvitix.mo.message.MessageID.CSCompose) as com.elvitix.mo.message.CSCompose;
-                req.id = Items[0].mValue.mItemID;
+                // The item whose compose this is (the hero's soul stone, or the shown item) names it,
+                // as a step may need no material at all.
+                BagData.Item tItem = m_CurMode == UpGradeWindow.ActionType.HeroUpGrade ? new BagData.Item(m_Hero.heroData.composeID) : mEquip;
+                req.id = tItem.mValue.mItemID;
                 req.index = 0;
 
                 //任务帖的id = 7
-                if (Items[0].mValue.mSubID == 7)
+                if (tItem.mValue.mSubID == 7)
                 {
-                    Compose mTab = TableManager.GetInstance().GetData<Compose>(Items[0].mValue.mStateID[0]);
+                    Compose mTab = TableManager.GetInstance().GetData<Compose>(tItem.mValue.mStateID[0]);
                     CittaBase mCitta = TableManager.GetInstance().GetData<CittaBase>(mTab.mTarget);
                     if (mCitta != null)
                     {

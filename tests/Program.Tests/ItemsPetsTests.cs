@@ -63,6 +63,16 @@ namespace Program.Tests
             MainCity.Run(() => false, 50);
             Assert.StartsWith("clicked ", MainCity.Do("click UI_Root/WinRoot/CT2/MsgDisplay/m_DlgDisplayer/m_BtnGrid/btn0"));
             MainCity.Click("UpGradeWindow/mBtnMainClose");
+            // an advance step that needs no stones (Compose 2's second step, on both sides) asks its coins alone and is sent
+            ElviTix.TableUtility.Compose[] rows = { ElviTix.TableUtility.TableManager.GetInstance().GetData<ElviTix.TableUtility.Compose>(2), GameServer.Tables.Get<ElviTix.TableUtility.Compose>(2) };
+            foreach (ElviTix.TableUtility.Compose row in rows) row.Column2[1] = 0;
+            MainCity.AtLeast(com.elvitix.mo.message.PlayerAttType.player_coin, 100);
+            MainCity.Click("HeroDetailWindow/m_AdvanceBtn");
+            Assert.True(MainCity.WaitFor(page + "m_UpGradeBtn_True", 300), MainCity.Do("show " + MainCity.CT + page));
+            MainCity.Click(page + "m_UpGradeBtn_True");
+            Assert.True(MainCity.Run(() => HeroManager.GetInstance().GetUnlockedActor(2).quality == 2, 300), MainCity.Do("windows"));
+            foreach (ElviTix.TableUtility.Compose row in rows) row.Column2[1] = 10;
+            Assert.True(MainCity.Run(() => MainCity.IsOpen("HeroDetailWindow/m_AttributeLabel") && !MainCity.IsOpen("UpGradeWindow"), 3000), MainCity.Do("windows"));
             MainCity.Click("HeroDetailWindow/DefaultCloseButton");
             MainCity.Click("HeroListWindow/DefaultCloseButton");
             Assert.True(MainCity.WaitFor("MainWindow", 300));
