@@ -142,4 +142,20 @@ public class MessagesTests
             Assert.Equal(added.ToByteArray().Length, added.SerializedSize());
         }
     }
+
+    [Fact]
+    public void AMessageChangedAfterItWasSizedGoesOutWithItsNewSize()
+    {
+        // A friend sent once, then renamed and sent again inside the friends' list.
+        var friend = new FriendInfo { PlayerId = 7, Name = "Al", FightValue = 1200 };
+        friend.ToByteArray();
+        friend.Name = "Alexandra";
+        friend.vip = 3;
+        var list = new SCGetFriendsRet();
+        list.AddFriendInfo(friend);
+
+        var got = ((SCGetFriendsRet)PacketDistributed.CreatePacket(MessageID.SCGetFriendsRet).ParseFrom(list.ToByteArray())).GetFriendInfo(0);
+
+        Assert.Equal((7, "Alexandra", 1200, 3), (got.PlayerId, got.Name, got.FightValue, got.vip));
+    }
 }

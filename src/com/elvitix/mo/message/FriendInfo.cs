@@ -20,8 +20,8 @@ namespace com.elvitix.mo.message {
     public const int PlayerStateFieldNumber = 6;
     public const int GangIdFieldNumber = 7;
     /// <summary>
-    /// Size cache; -1 means uncomputed. Embedding messages call SerializedSize for the length
-    /// prefix, so every field must be set before any parent message is sized.
+    /// Size cache; -1 means uncomputed, and every setter resets it. Embedding messages call
+    /// SerializedSize for the length prefix.
     /// </summary>
     private int _size = -1;
 
@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message {
 
     public void SetPlayerId(int value) {
       HasPlayerId_ = true;
+      _size = -1;
       playerId_ = value;
     }
 
@@ -57,6 +58,7 @@ namespace com.elvitix.mo.message {
 
     public void SetAvatar(int value) {
       HasAvatar_ = true;
+      _size = -1;
       avatar_ = value;
     }
 
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message {
 
     public void SetLevel(int value) {
       HasLevel_ = true;
+      _size = -1;
       level_ = value;
     }
 
@@ -92,6 +95,7 @@ namespace com.elvitix.mo.message {
 
     public void SetName(string value) {
       HasName_ = true;
+      _size = -1;
       name_ = value;
     }
 
@@ -107,6 +111,7 @@ namespace com.elvitix.mo.message {
 
     public void SetFightValue(int value) {
       HasFightValue_ = true;
+      _size = -1;
       fightValue_ = value;
     }
 
@@ -124,6 +129,7 @@ namespace com.elvitix.mo.message {
 
     public void SetPlayerState(int value) {
       HasPlayerState_ = true;
+      _size = -1;
       playerState_ = value;
     }
 
@@ -139,21 +145,22 @@ namespace com.elvitix.mo.message {
 
     public void SetGangId(int value) {
       HasGangId_ = true;
+      _size = -1;
       gangId_ = value;
     }
 
     private bool hasVip_;
     private int vip_;
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-    public int vip { get { return vip_; } set { hasVip_ = true; vip_ = value; } }
+    public int vip { get { return vip_; } set { hasVip_ = true; vip_ = value; _size = -1; } }
     private bool hasCamp_;
     private int camp_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-    public int camp { get { return camp_; } set { hasCamp_ = true; camp_ = value; } }
+    public int camp { get { return camp_; } set { hasCamp_ = true; camp_ = value; _size = -1; } }
     private bool hasPictureFrame_;
     private int pictureFrame_;
     /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-    public int pictureFrame { get { return pictureFrame_; } set { hasPictureFrame_ = true; pictureFrame_ = value; } }
+    public int pictureFrame { get { return pictureFrame_; } set { hasPictureFrame_ = true; pictureFrame_ = value; _size = -1; } }
     /// <summary>
     /// Each set int32 field costs one tag byte plus a varint. For example, Level = 150 takes 1 + 2
     /// = 3 bytes. A negative value always takes 10 varint bytes.
@@ -226,6 +233,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       FriendInfo builder = (FriendInfo) extensionRegistry;
+      builder._size = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
