@@ -157,5 +157,17 @@ public class MessagesTests
         var got = ((SCGetFriendsRet)PacketDistributed.CreatePacket(MessageID.SCGetFriendsRet).ParseFrom(list.ToByteArray())).GetFriendInfo(0);
 
         Assert.Equal((7, "Alexandra", 1200, 3), (got.PlayerId, got.Name, got.FightValue, got.vip));
+
+        // An activity group sent, changed by a setter, sent again, then changed by the server's
+        // update merged into it and sent once more.
+        var group = new OperateActGroup { Activity_group_id = 5, Group_title = "Spring" };
+        group.ToByteArray();
+        group.Open_time = 1700000000123L;
+        var sentGroup = (OperateActGroup)PacketDistributed.CreatePacket(MessageID.OperateActGroup).ParseFrom(group.ToByteArray());
+        group.ParseFrom(new OperateActGroup { hint = "Come back tomorrow" }.ToByteArray());
+        var mergedGroup = (OperateActGroup)PacketDistributed.CreatePacket(MessageID.OperateActGroup).ParseFrom(group.ToByteArray());
+
+        Assert.Equal((5, "Spring", 1700000000123L), (sentGroup.Activity_group_id, sentGroup.Group_title, sentGroup.Open_time));
+        Assert.Equal((5, "Spring", 1700000000123L, "Come back tomorrow"), (mergedGroup.Activity_group_id, mergedGroup.Group_title, mergedGroup.Open_time, mergedGroup.hint));
     }
 }

@@ -81,6 +81,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetId(int value) {
       hasActivity_group_id = true;
+      memoizedSerializedSize = -1;
       activity_group_id_ = value;
     }
 
@@ -94,6 +95,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       hasGroup_title = true;
+      memoizedSerializedSize = -1;
       group_title_ = value;
     }
 
@@ -107,6 +109,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDec(string value) {
       hasGroup_describe = true;
+      memoizedSerializedSize = -1;
       group_describe_ = value;
     }
 
@@ -119,6 +122,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetIcon(string value) {
       hasGroup_icon = true;
+      memoizedSerializedSize = -1;
       group_icon_ = value;
     }
 
@@ -131,6 +135,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBanner(string value) {
       hasBanner_resource = true;
+      memoizedSerializedSize = -1;
       banner_resource_ = value;
     }
 
@@ -144,6 +149,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpenLv(int value) {
       hasOpen_level = true;
+      memoizedSerializedSize = -1;
       open_level_ = value;
     }
 
@@ -157,6 +163,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpenTime(long value) {
       hasOpen_time = true;
+      memoizedSerializedSize = -1;
       open_time_ = value;
     }
 
@@ -170,6 +177,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCloseTime(long value) {
       hasClose_time = true;
+      memoizedSerializedSize = -1;
       close_time_ = value;
     }
 
@@ -183,6 +191,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOnlineTime(long value) {
       hasOnline_time = true;
+      memoizedSerializedSize = -1;
       online_time_ = value;
     }
 
@@ -196,6 +205,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOfflineTime(long value) {
       hasOffline_time = true;
+      memoizedSerializedSize = -1;
       offline_time_ = value;
     }
 
@@ -208,6 +218,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetActPrefab(string value) {
       hasAct_prefab = true;
+      memoizedSerializedSize = -1;
       act_prefab_ = value;
     }
 
@@ -221,6 +232,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReload_style(int value) {
       hasReload_style = true;
+      memoizedSerializedSize = -1;
       reload_style_ = value;
     }
 
@@ -233,6 +245,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAct_clear(int value) {
       hasAct_clear = true;
+      memoizedSerializedSize = -1;
       act_clear_ = value;
     }
 
@@ -246,26 +259,27 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpencondation(string value) {
       hasOpencondation = true;
+      memoizedSerializedSize = -1;
       opencondation_ = value;
     }
 
     /// <summary>
-    /// -1 means not yet computed. The cache is never reset, so a setter called after the first
-    /// SerializedSize leaves a stale size behind.
+    /// -1 means not yet computed. Every setter resets it, so a size asked for after a change counts
+    /// the change.
     /// </summary>
     private int memoizedSerializedSize = -1;
     private bool hasAbgd_;
     private string abgd_ = string.Empty;
     /// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
-    public string abgd { get { return abgd_; } set { hasAbgd_ = true; abgd_ = value; } }
+    public string abgd { get { return abgd_; } set { hasAbgd_ = true; abgd_ = value; memoizedSerializedSize = -1; } }
     private bool hasHint_;
     private string hint_ = string.Empty;
     /// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
-    public string hint { get { return hint_; } set { hasHint_ = true; hint_ = value; } }
+    public string hint { get { return hint_; } set { hasHint_ = true; hint_ = value; memoizedSerializedSize = -1; } }
     private bool hasDaMatchsWhereId_;
     private int daMatchsWhereId_;
     /// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
-    public int daMatchsWhereId { get { return daMatchsWhereId_; } set { hasDaMatchsWhereId_ = true; daMatchsWhereId_ = value; } }
+    public int daMatchsWhereId { get { return daMatchsWhereId_; } set { hasDaMatchsWhereId_ = true; daMatchsWhereId_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
     /// Size is the sum over present fields of tag bytes plus value bytes. For example,
     /// Activity_group_id = 5 costs 1 tag byte and 1 varint byte, 2 bytes in all.
@@ -384,6 +398,7 @@ namespace com.elvitix.mo.message {
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, 
 	PacketDistributed extensionRegistry) {
       OperateActGroup returnMessage = (OperateActGroup)extensionRegistry;
+      returnMessage.memoizedSerializedSize = -1;
       while (true) {
         // A tag is (field number << 3) | wire type, so field 2 as a string is (2 << 3) | 2 = 18.
         // Tag 0 means the end of the input. A tag not listed here is skipped.
