@@ -29,6 +29,7 @@ namespace message
         public void AddId(int value)
         {
             id_.Add(value);
+            memoizedSerializedSize = -1;
         }
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() 
@@ -130,6 +131,7 @@ namespace message
             // The has-flag is what decides whether the field is sent, so setting 0 still sends it
             // while never setting it sends nothing.
             hasId = true;
+            memoizedSerializedSize = -1;
             id_ = value;
         }
 
@@ -210,6 +212,7 @@ namespace message
         public void SetId(long value) 
         {
             hasId = true;
+            memoizedSerializedSize = -1;
             id_ = value;
         }
 
@@ -287,6 +290,7 @@ namespace message
         public void SetRetCode(int value) 
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -307,6 +311,7 @@ namespace message
         public void AddPetInfo(PetInfo value)
         {
             petInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         private int memoizedSerializedSize = -1;
@@ -418,6 +423,7 @@ namespace message
         public void SetRetCode(int value) 
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -437,6 +443,7 @@ namespace message
         public void SetComposeResult(int value) 
         {
             hasComposeResult = true;
+            memoizedSerializedSize = -1;
             composeResult_ = value;
         }
 
@@ -460,6 +467,7 @@ namespace message
         public void SetPetInfo(PetInfo value) 
         {
             hasCurPetInfo = true;
+            memoizedSerializedSize = -1;
             curPetInfo_ = value;
         }
 
@@ -480,6 +488,7 @@ namespace message
         public void AddItemList(ItemInfo value)
         {
             itemList_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
         public const int AttStructFieldNumber = 5;
@@ -500,6 +509,7 @@ namespace message
         public void AddAttStruct(AttStruct value)
         {
             attStruct_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         private int memoizedSerializedSize = -1;
@@ -660,6 +670,7 @@ namespace message
         public void SetRetCode(int value) 
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -682,6 +693,7 @@ namespace message
         public void AddItemList(ItemInfo value)
         {
             itemList_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         private int memoizedSerializedSize = -1;
@@ -784,6 +796,7 @@ namespace message
         public void SetArtifactInfo(ArtifactInfo value) 
         {
             hasArtifactInfo = true;
+            memoizedSerializedSize = -1;
             artifactInfo_ = value;
         }
 
@@ -805,6 +818,7 @@ namespace message
         public void SetLevel(int value) 
         {
             hasLevel = true;
+            memoizedSerializedSize = -1;
             level_ = value;
         }
 
@@ -826,6 +840,7 @@ namespace message
         public void SetQuality(int value) 
         {
             hasQuality = true;
+            memoizedSerializedSize = -1;
             quality_ = value;
         }
 
@@ -939,6 +954,7 @@ namespace message
         public void SetHeroID(int value) 
         {
             hasHeroID = true;
+            memoizedSerializedSize = -1;
             heroID_ = value;
         }
 
@@ -963,6 +979,7 @@ namespace message
         public void SetEquip(string value) 
         {
             hasEquip = true;
+            memoizedSerializedSize = -1;
             equip_ = value;
         }
 
@@ -1057,6 +1074,7 @@ namespace message
         public void SetName(string value) 
         {
             hasName = true;
+            memoizedSerializedSize = -1;
             name_ = value;
         }
 
@@ -1078,6 +1096,7 @@ namespace message
         public void SetIcon(int value) 
         {
             hasIcon = true;
+            memoizedSerializedSize = -1;
             icon_ = value;
         }
 
@@ -1170,6 +1189,7 @@ namespace message
         public void SetCitta(int value) 
         {
             hasCitta = true;
+            memoizedSerializedSize = -1;
             citta_ = value;
         }
 
@@ -1190,6 +1210,7 @@ namespace message
         public void SetLevel(int value) 
         {
             hasLev = true;
+            memoizedSerializedSize = -1;
             lev_ = value;
         }
 
@@ -1281,6 +1302,7 @@ namespace message
         public void SetRegionID(int value) 
         {
             hasRegionID = true;
+            memoizedSerializedSize = -1;
             regionID_ = value;
         }
 
@@ -1301,6 +1323,7 @@ namespace message
         public void SetPlayerName(string value) 
         {
             hasPlayerName = true;
+            memoizedSerializedSize = -1;
             playerName_ = value;
         }
 
@@ -1320,6 +1343,7 @@ namespace message
         public void SetToken(string value) 
         {
             hasToken = true;
+            memoizedSerializedSize = -1;
             token_ = value;
         }
 

@@ -17,8 +17,8 @@ namespace com.elvitix.mo.message
 		public const int kEquipListFieldNumber = 3;
 		private Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.EquipmentInfo> equipList_ = new Google.ProtocolBuffers.Collections.PopsicleList<global::com.elvitix.mo.message.EquipmentInfo>();
 		/// <summary>
-		/// Cached encoded size; -1 means not yet computed. Nothing resets it, so changes made after
-		/// the first SerializedSize call are not reflected in later sizes or length prefixes.
+		/// Cached encoded size; -1 means not yet computed. Each setter resets it, so a change is counted
+		/// in later sizes and length prefixes.
 		/// </summary>
 		private int memoizedSerializedSize = -1;
 		
@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetSetID(int value) {
 			hasSetID = true;
+			memoizedSerializedSize = -1;
 			setID_ = value;
 		}
 		
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddItemList(global::com.elvitix.mo.message.ItemInfo value) {
 			itemList_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		public System.Collections.Generic.IList<global::com.elvitix.mo.message.EquipmentInfo> EquipListList {
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddEquipList(global::com.elvitix.mo.message.EquipmentInfo value) {
 			equipList_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		public override int SerializedSize() {

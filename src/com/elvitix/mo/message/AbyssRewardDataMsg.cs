@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetComonReward(com.elvitix.mo.message.CopyRewardDataMsg value) {
 			hasComonReward = true;
+			memoizedSerializedSize = -1;
 			comonReward_ = value;
 		}
 		
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddDailyReward(global::com.elvitix.mo.message.AbyssDailyRewardMsg value) {
 			dailyReward_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		public override int SerializedSize() {

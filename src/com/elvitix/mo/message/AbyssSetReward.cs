@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddItemList(global::com.elvitix.mo.message.ItemInfo value) {
 			itemList_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		public override int SerializedSize() {

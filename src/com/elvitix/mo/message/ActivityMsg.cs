@@ -104,6 +104,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetStart(int value) {
             hasStart = true;
+            memoizedSerializedSize = -1;
             start = value;
         }
         private bool hasState;
@@ -124,12 +125,12 @@ namespace com.elvitix.mo.message {
         }
         public void SetState(int value) {
             hasState = true;
+            memoizedSerializedSize = -1;
             state = value;
         }
         private int memoizedSerializedSize = -1;
         /// <summary>
-        /// The size is cached after the first call, so setting a field after sizing leaves a stale
-        /// value.
+        /// The size is cached after the first call; a setter resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;
@@ -206,6 +207,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode = value;
         }
         private bool hasExtraReward;
@@ -225,6 +227,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetExtraReward(int value) {
             hasExtraReward = true;
+            memoizedSerializedSize = -1;
             extraReward = value;
         }
         private bool hasReward;
@@ -245,13 +248,14 @@ namespace com.elvitix.mo.message {
         }
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward = value;
         }
         private int memoizedSerializedSize = -1;
         private bool hasRewardId_;
         private int rewardId_;
         /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-        public int rewardId { get { return rewardId_; } set { hasRewardId_ = true; rewardId_ = value; } }
+        public int rewardId { get { return rewardId_; } set { hasRewardId_ = true; rewardId_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize() {
             int size = memoizedSerializedSize;
             if (size != -1)return size;
@@ -286,6 +290,7 @@ namespace com.elvitix.mo.message {
         }
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed pPacket) {
             SCDoExercise other = (SCDoExercise)pPacket;
+            other.memoizedSerializedSize = -1;
             while (true) {
                 uint tag = input.ReadTag();
                 switch (tag) {
@@ -346,6 +351,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetId(int value) {
             hasId = true;
+            memoizedSerializedSize = -1;
             id = value;
         }
         private bool hasAnswer;
@@ -365,6 +371,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetAnswer(int value) {
             hasAnswer = true;
+            memoizedSerializedSize = -1;
             answer = value;
         }
         private int memoizedSerializedSize = -1;
@@ -441,6 +448,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetActID(int value) {
             hasActId = true;
+            memoizedSerializedSize = -1;
             actId = value;
         }
         private bool hasTakeTime;
@@ -460,6 +468,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetTakeTime(int value) {
             hasTakeTime = true;
+            memoizedSerializedSize = -1;
             takeTime = value;
         }
         private int memoizedSerializedSize = -1;

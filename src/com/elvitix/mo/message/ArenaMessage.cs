@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRank(int value) {
       _hasRank = true;
+      memoizedSerializedSize = -1;
       rank_ = value;
     }
 
@@ -55,6 +56,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetPInfo(PRankInfo value) {
       _hasPInfo = true;
+      memoizedSerializedSize = -1;
       pInfo_ = value;
     }
     #endregion
@@ -62,9 +64,8 @@ namespace com.elvitix.mo.message {
     #region Serialization
 
     /// <summary>
-    /// -1 means the size has not been computed yet. Once computed, the size is cached for the life
-    /// of the instance, and no setter clears the cache. Finish setting all fields before the first
-    /// call to SerializedSize or WriteTo, or the cached length will not match what is written.
+    /// -1 means the size has not been computed yet. Once computed, the size is cached until a
+    /// setter clears it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -237,31 +238,37 @@ namespace com.elvitix.mo.message {
 
     public void SetPid(int value) {
       _hasPid = true;
+      memoizedSerializedSize = -1;
       pid_ = value;
     }
 
     public void SetName(string value) {
       _hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
 
     public void SetStars(int value) {
       _hasStars = true;
+      memoizedSerializedSize = -1;
       stars_ = value;
     }
 
     public void SetHead(int value) {
       _hasHead = true;
+      memoizedSerializedSize = -1;
       head_ = value;
     }
 
     public void SetDanID(int value) {
       _hasDanID = true;
+      memoizedSerializedSize = -1;
       danID_ = value;
     }
 
     public void SetFight(int value) {
       _hasFight = true;
+      memoizedSerializedSize = -1;
       fight_ = value;
     }
     #endregion
@@ -454,36 +461,43 @@ namespace com.elvitix.mo.message {
 
     public void SetDanID(int value) {
       _hasDanID = true;
+      memoizedSerializedSize = -1;
       danID_ = value;
     }
 
     public void SetDanIDChg(int value) {
       _hasDanIDChg = true;
+      memoizedSerializedSize = -1;
       danIDChg_ = value;
     }
 
     public void SetRankV1(int value) {
       _hasRankV1 = true;
+      memoizedSerializedSize = -1;
       rankV1_ = value;
     }
 
     public void SetRankV2(int value) {
       _hasRankV2 = true;
+      memoizedSerializedSize = -1;
       rankV2_ = value;
     }
 
     public void SetRankV3(int value) {
       _hasRankV3 = true;
+      memoizedSerializedSize = -1;
       rankV3_ = value;
     }
 
     public void SetWinningStreak(int value) {
       _hasWinningStreak = true;
+      memoizedSerializedSize = -1;
       winningStreak_ = value;
     }
 
     public void SetPInfo(PRankInfo value) {
       _hasPInfo = true;
+      memoizedSerializedSize = -1;
       pInfo_ = value;
     }
     #endregion
@@ -491,8 +505,7 @@ namespace com.elvitix.mo.message {
     #region Serialization
 
     /// <summary>
-    /// The size is cached on first use and setters do not reset it. Populate every field before the
-    /// first SerializedSize or WriteTo call.
+    /// The size is cached on first use, and each setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -679,31 +692,37 @@ namespace com.elvitix.mo.message {
 
     public void SetRank(int value) {
       _hasRank = true;
+      memoizedSerializedSize = -1;
       rank_ = value;
     }
 
     public void SetPid(int value) {
       _hasPid = true;
+      memoizedSerializedSize = -1;
       pid_ = value;
     }
 
     public void SetPhead(int value) {
       _hasPhead = true;
+      memoizedSerializedSize = -1;
       phead_ = value;
     }
 
     public void SetWinningNum(int value) {
       _hasWinningNum = true;
+      memoizedSerializedSize = -1;
       winningNum_ = value;
     }
 
     public void SetPname(string value) {
       _hasPname = true;
+      memoizedSerializedSize = -1;
       pname_ = value;
     }
 
     public void SetCustomer(string value) {
       _hasCustomer = true;
+      memoizedSerializedSize = -1;
       customer_ = value;
     }
     #endregion
@@ -711,14 +730,13 @@ namespace com.elvitix.mo.message {
     #region Serialization
 
     /// <summary>
-    /// Cached once per instance. Setting a field after the first size query leaves this value
-    /// unchanged.
+    /// Cached once computed; setting a field resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     private bool hasFocusEnemyName_;
     private string focusEnemyName_ = string.Empty;
     /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public string focusEnemyName { get { return focusEnemyName_; } set { hasFocusEnemyName_ = true; focusEnemyName_ = value; } }
+    public string focusEnemyName { get { return focusEnemyName_; } set { hasFocusEnemyName_ = true; focusEnemyName_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -752,6 +770,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed builder) {
       RankNode message = (RankNode)builder;
+      message.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -861,21 +880,25 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       _hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
     public void SetOpCode(int value) {
       _hasOpCode = true;
+      memoizedSerializedSize = -1;
       opCode_ = value;
     }
 
     public void SetRoomInfo(ArenaRoomInfo value) {
       _hasRoomInfo = true;
+      memoizedSerializedSize = -1;
       roomInfo_ = value;
     }
 
     public void SetArenaToken(string value) {
       _hasArenaToken = true;
+      memoizedSerializedSize = -1;
       arenaToken_ = value;
     }
     #endregion
@@ -883,7 +906,7 @@ namespace com.elvitix.mo.message {
     #region Serialization
 
     /// <summary>
-    /// The size is computed once and reused, and no setter invalidates it.
+    /// The size is computed once and reused until a setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -1052,6 +1075,7 @@ namespace com.elvitix.mo.message {
 
     public void SetWinnerSeat(int value) {
       _hasWinnerSeat = true;
+      memoizedSerializedSize = -1;
       winnerSeat_ = value;
     }
 
@@ -1061,24 +1085,29 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void AddAtts(AttStruct value) {
       atts_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public void AddSDatas(SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public void SetBrInfo(BRInfo value) {
       _hasBrInfo = true;
+      memoizedSerializedSize = -1;
       brInfo_ = value;
     }
 
     public void SetArenInfo(ArenaInfo value) {
       _hasArenInfo = true;
+      memoizedSerializedSize = -1;
       arenInfo_ = value;
     }
 
     public void SetRewardStar(int value) {
       _hasRewardStar = true;
+      memoizedSerializedSize = -1;
       rewardStar_ = value;
     }
     #endregion
@@ -1086,22 +1115,21 @@ namespace com.elvitix.mo.message {
     #region Serialization
 
     /// <summary>
-    /// The cached total includes every list element. Adding an element after the first size query
-    /// leaves it unchanged.
+    /// The cached total includes every list element. Adding an element resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     private bool hasRankingChange_;
     private int rankingChange_;
     /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public int rankingChange { get { return rankingChange_; } set { hasRankingChange_ = true; rankingChange_ = value; } }
+    public int rankingChange { get { return rankingChange_; } set { hasRankingChange_ = true; rankingChange_ = value; memoizedSerializedSize = -1; } }
     private bool hasRankingBefore_;
     private int rankingBefore_;
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-    public int rankingBefore { get { return rankingBefore_; } set { hasRankingBefore_ = true; rankingBefore_ = value; } }
+    public int rankingBefore { get { return rankingBefore_; } set { hasRankingBefore_ = true; rankingBefore_ = value; memoizedSerializedSize = -1; } }
     private bool hasBattleRecord_;
     private SCBattleRecord battleRecord_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-    public SCBattleRecord battleRecord { get { return battleRecord_; } set { hasBattleRecord_ = true; battleRecord_ = value; } }
+    public SCBattleRecord battleRecord { get { return battleRecord_; } set { hasBattleRecord_ = true; battleRecord_ = value; memoizedSerializedSize = -1; } }
     /// <summary>The player's vip level after the payoff; this message does not carry it, so it keeps its default.</summary>
     public int vipInfo;
     public override int SerializedSize() {
@@ -1167,6 +1195,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed builder) {
       SCArenaPayoff message = (SCArenaPayoff)builder;
+      message.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

@@ -26,8 +26,7 @@ namespace com.elvitix.mo.message
         private bool hasRoomID;
         private string roomID_ = string.Empty;
         /// <summary>
-        /// This holds the size computed by the first call to SerializedSize and never recomputes
-        /// it.
+        /// This holds the size computed by SerializedSize until a setter resets it to -1.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
@@ -50,6 +49,7 @@ namespace com.elvitix.mo.message
         public void SetAddress(string value)
         {
             hasAddress = true;
+            memoizedSerializedSize = -1;
             address_ = value;
         }
         /// <summary>
@@ -69,6 +69,7 @@ namespace com.elvitix.mo.message
         public void SetHostname(string value)
         {
             hasHostname = true;
+            memoizedSerializedSize = -1;
             hostname_ = value;
         }
         /// <summary>
@@ -87,6 +88,7 @@ namespace com.elvitix.mo.message
         public void SetRoomID(string value)
         {
             hasRoomID = true;
+            memoizedSerializedSize = -1;
             roomID_ = value;
         }
         public override int SerializedSize()

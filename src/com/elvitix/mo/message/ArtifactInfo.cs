@@ -26,7 +26,7 @@ namespace com.elvitix.mo.message
         private bool hasLevel;
         private int level_;
         /// <summary>
-        /// Setting a field after the first size call leaves this cached value unchanged.
+        /// Setting a field resets this cached value.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
@@ -55,6 +55,7 @@ namespace com.elvitix.mo.message
         public void SetId(int value)
         {
             hasId = true;
+            memoizedSerializedSize = -1;
             id_ = value;
         }
         /// <summary>
@@ -76,6 +77,7 @@ namespace com.elvitix.mo.message
         public void SetQuality(int value)
         {
             hasQuality = true;
+            memoizedSerializedSize = -1;
             quality_ = value;
         }
         /// <summary>
@@ -97,16 +99,17 @@ namespace com.elvitix.mo.message
         public void SetLevel(int value)
         {
             hasLevel = true;
+            memoizedSerializedSize = -1;
             level_ = value;
         }
         private bool hasExp_;
         private int exp_;
         /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-        public int exp { get { return exp_; } set { hasExp_ = true; exp_ = value; } }
+        public int exp { get { return exp_; } set { hasExp_ = true; exp_ = value; memoizedSerializedSize = -1; } }
         private bool hasStar_;
         private int star_;
         /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-        public int star { get { return star_; } set { hasStar_ = true; star_ = value; } }
+        public int star { get { return star_; } set { hasStar_ = true; star_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize()
         {
             int size = memoizedSerializedSize;
@@ -156,6 +159,7 @@ namespace com.elvitix.mo.message
         public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             global::com.elvitix.mo.message.ArtifactInfo result = (global::com.elvitix.mo.message.ArtifactInfo)p;
+            result.memoizedSerializedSize = -1;
             while (true)
             {
                 uint tag = input.ReadTag();

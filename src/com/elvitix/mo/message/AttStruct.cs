@@ -27,7 +27,7 @@ namespace com.elvitix.mo.message
         private bool hasBytesValue;
         private pb::ByteString bytesValue_ = pb::ByteString.Empty;
         /// <summary>
-        /// The size cache is filled once and does not notice fields set later.
+        /// The size cache is filled once computed, and a field set later resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public AttStruct()
@@ -54,6 +54,7 @@ namespace com.elvitix.mo.message
         public void SetId(int value)
         {
             hasId = true;
+            memoizedSerializedSize = -1;
             id_ = value;
         }
         /// <summary>
@@ -79,6 +80,7 @@ namespace com.elvitix.mo.message
         public void SetIntValue(int value)
         {
             hasIntValue = true;
+            memoizedSerializedSize = -1;
             intValue_ = value;
         }
         /// <summary>
@@ -99,6 +101,7 @@ namespace com.elvitix.mo.message
         public void SetStrValue(string value)
         {
             hasStrValue = true;
+            memoizedSerializedSize = -1;
             strValue_ = value;
         }
         /// <summary>
@@ -118,6 +121,7 @@ namespace com.elvitix.mo.message
         public void SetBytesValue(pb::ByteString value)
         {
             hasBytesValue = true;
+            memoizedSerializedSize = -1;
             bytesValue_ = value;
         }
         public override int SerializedSize()

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetItemID(int value) {
 			hasItemID = true;
+			memoizedSerializedSize = -1;
 			itemID_ = value;
 		}
 		
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetState(int value) {
 			hasState = true;
+			memoizedSerializedSize = -1;
 			state_ = value;
 		}
 		

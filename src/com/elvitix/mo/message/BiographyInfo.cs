@@ -71,6 +71,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetBiogID(int value) {
 			hasBiogID = true;
+			memoizedSerializedSize = -1;
 			biogID_ = value;
 		}
 		
@@ -83,6 +84,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetReset(int value) {
 			hasReset = true;
+			memoizedSerializedSize = -1;
 			reset_ = value;
 		}
 		
@@ -95,6 +97,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetCoord(int value) {
 			hasCoord = true;
+			memoizedSerializedSize = -1;
 			coord_ = value;
 		}
 		
@@ -107,6 +110,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetFirst(int value) {
 			hasFirst = true;
+			memoizedSerializedSize = -1;
 			first_ = value;
 		}
 		
@@ -119,6 +123,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetAllDone(int value) {
 			hasAllDone = true;
+			memoizedSerializedSize = -1;
 			allDone_ = value;
 		}
 		
@@ -131,6 +136,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetLevel(int value) {
 			hasLevel = true;
+			memoizedSerializedSize = -1;
 			level_ = value;
 		}
 		
@@ -143,6 +149,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetRanOrdefeat(int value) {
 			hasRanOrdefeat = true;
+			memoizedSerializedSize = -1;
 			ranOrdefeat_ = value;
 		}
 		
@@ -155,6 +162,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetSkillSelect(int value) {
 			hasSkillSelect = true;
+			memoizedSerializedSize = -1;
 			skillSelect_ = value;
 		}
 		
@@ -170,6 +178,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddPassInfo(int value) {
 			passInfo_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		public bool HasItemInfo {
@@ -181,6 +190,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetItemInfo(pb::ByteString value) {
 			hasItemInfo = true;
+			memoizedSerializedSize = -1;
 			itemInfo_ = value;
 		}
 		
@@ -193,6 +203,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetFriend(pb::ByteString value) {
 			hasFriend = true;
+			memoizedSerializedSize = -1;
 			friend_ = value;
 		}
 		
@@ -205,6 +216,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetProp(pb::ByteString value) {
 			hasProp = true;
+			memoizedSerializedSize = -1;
 			prop_ = value;
 		}
 		
@@ -217,6 +229,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetSkills(pb::ByteString value) {
 			hasSkills = true;
+			memoizedSerializedSize = -1;
 			skills_ = value;
 		}
 		
@@ -231,56 +244,57 @@ namespace com.elvitix.mo.message
 		}
 		public void SetTitle(long value) {
 			hasTItle = true;
+			memoizedSerializedSize = -1;
 			tItle_ = value;
 		}
 		
 		private bool hasIsOpen_;
 		private int isOpen_;
 		/// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
-		public int isOpen { get { return isOpen_; } set { hasIsOpen_ = true; isOpen_ = value; } }
+		public int isOpen { get { return isOpen_; } set { hasIsOpen_ = true; isOpen_ = value; memoizedSerializedSize = -1; } }
 		private global::System.Collections.Generic.List<BiogItemInfo> progress_ = new global::System.Collections.Generic.List<BiogItemInfo>();
 		/// <summary>Field 16, repeated: the states of the biography's items, as the client's biography keeps them.</summary>
 		public global::System.Collections.Generic.List<BiogItemInfo> progress { get { return progress_; } }
 		private bool hasCurStage_;
 		private int curStage_;
 		/// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
-		public int curStage { get { return curStage_; } set { hasCurStage_ = true; curStage_ = value; } }
+		public int curStage { get { return curStage_; } set { hasCurStage_ = true; curStage_ = value; memoizedSerializedSize = -1; } }
 		private bool hasIsDig_;
 		private int isDig_;
 		/// <summary>Field 18, which the client reads and no other field of this message holds.</summary>
-		public int isDig { get { return isDig_; } set { hasIsDig_ = true; isDig_ = value; } }
+		public int isDig { get { return isDig_; } set { hasIsDig_ = true; isDig_ = value; memoizedSerializedSize = -1; } }
 		private bool hasIsReward_;
 		private int isReward_;
 		/// <summary>Field 19, which the client reads and no other field of this message holds.</summary>
-		public int isReward { get { return isReward_; } set { hasIsReward_ = true; isReward_ = value; } }
+		public int isReward { get { return isReward_; } set { hasIsReward_ = true; isReward_ = value; memoizedSerializedSize = -1; } }
 		private bool hasFbStates_;
 		private global::Google.ProtocolBuffers.ByteString fbStates_ = global::Google.ProtocolBuffers.ByteString.Empty;
 		/// <summary>Field 20, which the client reads and no other field of this message holds.</summary>
-		public global::Google.ProtocolBuffers.ByteString fbStates { get { return fbStates_; } set { hasFbStates_ = true; fbStates_ = value; } }
+		public global::Google.ProtocolBuffers.ByteString fbStates { get { return fbStates_; } set { hasFbStates_ = true; fbStates_ = value; memoizedSerializedSize = -1; } }
 		private bool hasChapterFlags_;
 		private global::Google.ProtocolBuffers.ByteString chapterFlags_ = global::Google.ProtocolBuffers.ByteString.Empty;
 		/// <summary>Field 21, which the client reads and no other field of this message holds.</summary>
-		public global::Google.ProtocolBuffers.ByteString chapterFlags { get { return chapterFlags_; } set { hasChapterFlags_ = true; chapterFlags_ = value; } }
+		public global::Google.ProtocolBuffers.ByteString chapterFlags { get { return chapterFlags_; } set { hasChapterFlags_ = true; chapterFlags_ = value; memoizedSerializedSize = -1; } }
 		private bool hasRewardFlags_;
 		private global::Google.ProtocolBuffers.ByteString rewardFlags_ = global::Google.ProtocolBuffers.ByteString.Empty;
 		/// <summary>Field 22, which the client reads and no other field of this message holds.</summary>
-		public global::Google.ProtocolBuffers.ByteString rewardFlags { get { return rewardFlags_; } set { hasRewardFlags_ = true; rewardFlags_ = value; } }
+		public global::Google.ProtocolBuffers.ByteString rewardFlags { get { return rewardFlags_; } set { hasRewardFlags_ = true; rewardFlags_ = value; memoizedSerializedSize = -1; } }
 		private bool hasDigFlags_;
 		private global::Google.ProtocolBuffers.ByteString digFlags_ = global::Google.ProtocolBuffers.ByteString.Empty;
 		/// <summary>Field 23, which the client reads and no other field of this message holds.</summary>
-		public global::Google.ProtocolBuffers.ByteString digFlags { get { return digFlags_; } set { hasDigFlags_ = true; digFlags_ = value; } }
+		public global::Google.ProtocolBuffers.ByteString digFlags { get { return digFlags_; } set { hasDigFlags_ = true; digFlags_ = value; memoizedSerializedSize = -1; } }
 		private bool hasDigCount_;
 		private int digCount_;
 		/// <summary>Field 24, which the client reads and no other field of this message holds.</summary>
-		public int digCount { get { return digCount_; } set { hasDigCount_ = true; digCount_ = value; } }
+		public int digCount { get { return digCount_; } set { hasDigCount_ = true; digCount_ = value; memoizedSerializedSize = -1; } }
 		private bool hasDigTime_;
 		private long digTime_;
 		/// <summary>Field 25, which the client reads and no other field of this message holds.</summary>
-		public long digTime { get { return digTime_; } set { hasDigTime_ = true; digTime_ = value; } }
+		public long digTime { get { return digTime_; } set { hasDigTime_ = true; digTime_ = value; memoizedSerializedSize = -1; } }
 		private bool hasScore_;
 		private int score_;
 		/// <summary>Field 26, which the client reads and no other field of this message holds.</summary>
-		public int score { get { return score_; } set { hasScore_ = true; score_ = value; } }
+		public int score { get { return score_; } set { hasScore_ = true; score_ = value; memoizedSerializedSize = -1; } }
 		public override int SerializedSize() {
 			int size = memoizedSerializedSize;
 			if (size != -1) return size;
@@ -425,6 +439,7 @@ namespace com.elvitix.mo.message
 		
 		public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 			BiographyInfo builderResultMessage = (BiographyInfo)extensionRegistry;
+			builderResultMessage.memoizedSerializedSize = -1;
 			while (true) {
 				uint tag = input.ReadTag();
 				switch (tag) {

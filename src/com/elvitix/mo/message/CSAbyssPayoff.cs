@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetCopyID(int value) {
 			hasCopyID = true;
+			memoizedSerializedSize = -1;
 			copyID_ = value;
 		}
 		
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetResult(int value) {
 			hasResult = true;
+			memoizedSerializedSize = -1;
 			result_ = value;
 		}
 		
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddSData(global::com.elvitix.mo.message.SDataStruct value) {
 			sData_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		public bool HasLyljlv {
@@ -77,6 +80,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetLyljlv(int value) {
 			haslyljlv = true;
+			memoizedSerializedSize = -1;
 			lyljlv_ = value;
 		}
 		

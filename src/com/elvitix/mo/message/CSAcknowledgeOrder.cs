@@ -6,6 +6,7 @@ namespace com.elvitix.mo.message {
     public class CSAcknowledgeOrder : PacketDistributed {
         public void SetOrderId(string value) {
             hasOrderId = true;
+            memoizedSerializedSize = -1;
             orderId_ = value;
         }
         public string orderId { get { return OrderId; } set { OrderId = value; } }

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
       /// </summary>
       public void SetRetCode(int value) {
         hasRet = true;
+        attGold_ = -1;
         ret_ = value;
       }
 
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
       }
       public void AddDrawAttArray(AttStruct value) {
         drawAttArray_.Add(value);
+        attGold_ = -1;
       }
       
       /// <summary>
@@ -155,6 +157,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetHeroID(int value) {
         hasHeroID = true;
+        gold_ = -1;
         heroID_ = value;
       }
       
@@ -229,6 +232,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetItemIDRangeL(int value) {
         hasItemIDRangeL = true;
+        bytesSent_ = -1;
         itemIDRangeL_ = value;
       }
 
@@ -244,6 +248,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetItemIDRangeR(int value) {
         hasItemIDRangeR = true;
+        bytesSent_ = -1;
         itemIDRangeR_ = value;
       }
 
@@ -259,6 +264,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetItemNum(int value) {
         hasItemNum = true;
+        bytesSent_ = -1;
         itemNum_ = value;
       }
       
@@ -352,6 +358,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetCmdID(int value) {
         hasCmdID = true;
+        position = -1;
         cmdID_ = value;
       }
 
@@ -371,6 +378,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetParam(string value) {
         hasParam = true;
+        position = -1;
         param_ = value;
       }
       
@@ -451,6 +459,7 @@ namespace com.elvitix.mo.message {
       }
       public void AddPlayerAttArray(AttStruct value) {
         playerAttArray_.Add(value);
+        attSent = -1;
       }
       
       private int attSent = -1;
@@ -530,6 +539,7 @@ namespace com.elvitix.mo.message {
       }
       public void AddHeroAttArray(HeroAtt value) {
         heroAttArray_.Add(value);
+        heroSent_ = -1;
       }
       
       private int heroSent_ = -1;
@@ -606,6 +616,7 @@ namespace com.elvitix.mo.message {
       }
       public void AddAtts(AttStruct value) {
         atts_.Add(value);
+        memoizedSerializedSize = -1;
       }
       
       private int memoizedSerializedSize = -1;
@@ -724,6 +735,7 @@ namespace com.elvitix.mo.message {
       }
       public void AddId(int value) {
         id_.Add(value);
+        recv = -1;
       }
       
       private int recv = -1;
@@ -844,6 +856,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetProductID(string value) {
         hasProductID = true;
+        memoizedSerializedSize = -1;
         productID_ = value;
       }
 
@@ -859,6 +872,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetChannelID(string value) {
         hasChannelID = true;
+        memoizedSerializedSize = -1;
         channelID_ = value;
       }
 
@@ -878,6 +892,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetAmount(string value) {
         hasAmount = true;
+        memoizedSerializedSize = -1;
         amount_ = value;
       }
       
@@ -970,6 +985,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetValue(int value) {
         hasValue = true;
+        level = -1;
         value_ = value;
       }
       
@@ -1080,6 +1096,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetAction(string value) {
         hasAction = true;
+        min = -1;
         action_ = value;
       }
 
@@ -1095,6 +1112,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetValue(int value) {
         hasValue = true;
+        min = -1;
         value_ = value;
       }
       

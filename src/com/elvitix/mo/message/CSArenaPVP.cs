@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetReceiver(int value) {
 			hasReceiver=true;
+			memoizedSerializedSize = -1;
 			receiver_=value;
 		}
     
@@ -56,6 +57,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetPvpCode(int value) {
 			hasPvpCode=true;
+			memoizedSerializedSize = -1;
 			pvpCode_=value;
 		}
     
@@ -70,6 +72,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetChannel(int value) {
 			hasChannel=true;
+			memoizedSerializedSize = -1;
 			channel_=value;
 		}
     
@@ -84,10 +87,11 @@ namespace com.elvitix.mo.message{
 		
 		public void SetParam(int value) {
 			hasParam=true;
+			memoizedSerializedSize = -1;
 			param_=value;
 		}
     /// <summary>
-    /// Cache of the encoded size, set on first use and not invalidated by later setters.
+    /// Cache of the encoded size, set on first use and reset by the setters.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
 
         public void AddEquipID(string value) {
             equipID_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message
 		}
 		public void SetCostDiam(int value) {
 			hasCostDiam = true;
+			memoizedSerializedSize = -1;
 			costDiam_ = value;
 		}
 		

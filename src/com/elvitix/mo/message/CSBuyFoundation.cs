@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message
       public void SetFoundationID(int value)
       {
           hasFoundationID = true;
+          memoizedSerializedSize = -1;
           foundationID_ = value;
       }
       #endregion

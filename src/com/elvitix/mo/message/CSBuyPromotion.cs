@@ -29,12 +29,13 @@ namespace com.elvitix.mo.message
       public void SetGoodId(int value)
       {
           hasGoodId = true;
+          memoizedSerializedSize = -1;
           goodId_ = value;
       }
       #endregion
 
         /// <summary>
-        /// Cached after the first call. Set GoodId before the size is computed.
+        /// Cached after the first call; SetGoodId resets it.
         /// </summary>
         int memoizedSerializedSize = -1;
         public override int SerializedSize()

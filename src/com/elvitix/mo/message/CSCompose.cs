@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
 
         public void SetItemID(int value) {
             hasItemID = true;
+            memoizedSerializedSize = -1;
             itemID_ = value;
         }
 
@@ -46,6 +47,7 @@ namespace com.elvitix.mo.message {
 
         public void SetComposeIdx(int value) {
             hasComposeIdx = true;
+            memoizedSerializedSize = -1;
             composeIdx_ = value;
         }
 

@@ -8,8 +8,8 @@ namespace com.elvitix.mo.message {
   public class CSCopyPayoff : PacketDistributed {
     #region Cache of results of calculations of sub 'Struct' (sub-'Message' in Proto) messages
       /// <summary>
-      /// -1 means the size has not been computed yet. After the first call to SerializedSize, every
-      /// later call returns this cached value.
+      /// -1 means the size has not been computed yet. After a call to SerializedSize, later calls
+      /// return this cached value until a setter resets it.
       /// </summary>
       private int memoizedSerializedSize = -1;
     #endregion
@@ -65,6 +65,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCopyID(int withDraw) {
       hasCopyid = true;
+      memoizedSerializedSize = -1;
       copyid_ = withDraw;
     }
     public bool HasResult {
@@ -76,6 +77,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetResult(int withDrawcount) {
       hasResult = true;
+      memoizedSerializedSize = -1;
       result_ = withDrawcount;
     }
     /// <summary>
@@ -92,6 +94,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSData(global::com.elvitix.mo.message.SDataStruct value) {
         sdateinfo_.Add(value);
+        memoizedSerializedSize = -1;
     }
     public bool HasSdamageinfo {
       get { return hasSdamageinfo; }
@@ -102,6 +105,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLyljlv(int value) {
       hasSdamageinfo = true;
+      memoizedSerializedSize = -1;
       sdamageinfo_ = value;
     }
     public bool HasSdamagerxceivedinfo {
@@ -114,6 +118,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetActivityLV(int pointTotal) {
       hasSdamagerxceivedinfo = true;
+      memoizedSerializedSize = -1;
       sdamagerxceivedinfo_ = pointTotal;
     }
     public bool HasTotalframe {
@@ -125,6 +130,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetIsBagLocked(int pointOccasionNumber) {
       hasTotalframe = true;
+      memoizedSerializedSize = -1;
       totalframe_ = pointOccasionNumber;
     }
     public bool HasLadderinfo {
@@ -136,6 +142,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLadderInfo(LadderCopyInfo receivedPayTotal) {
       hasLadderinfo = true;
+      memoizedSerializedSize = -1;
       ladderinfo_ = receivedPayTotal;
     }
     public bool HasSpacetime {
@@ -147,6 +154,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSitcomParam(int receivedPay) {
       hasSpacetime = true;
+      memoizedSerializedSize = -1;
       spacetime_ = receivedPay;
     }
     #endregion

@@ -19,8 +19,8 @@ namespace com.elvitix.mo.message {
     private string name_ = string.Empty;
     private string declaration_ = string.Empty;
     /// <summary>
-    /// -1 means the size has not been computed yet. Once computed it is cached and never reset, so
-    /// set every field before the first call to SerializedSize or WriteTo.
+    /// -1 means the size has not been computed yet. Once computed it is cached until a setter
+    /// resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     
@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
       // The has-flag is what decides whether the field is written, so assigning an empty string
       // still sends field 1.
       hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
     
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDeclaration(string value) {
       hasDeclaration = true;
+      memoizedSerializedSize = -1;
       declaration_ = value;
     }
     
@@ -65,6 +67,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetIsAutoAccept(int value) {
       hasIsAutoAccept = true;
+      memoizedSerializedSize = -1;
       isAutoAccept_ = value;
     }
     

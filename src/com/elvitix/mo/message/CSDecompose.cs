@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
 
         public void SetEquipID(string value) {
             hasEquipID = true;
+            memoizedSerializedSize = -1;
             equipID_ = value;
         }
 

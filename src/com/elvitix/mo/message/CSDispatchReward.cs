@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
 
         public void AddIds(int value) {
             ids_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
 
         public void SetId(int value) {
             hasId = true;
+            memoizedSerializedSize = -1;
             id_ = value;
         }
 
@@ -54,6 +55,7 @@ namespace com.elvitix.mo.message {
 
         public void SetHeros(string value) {
             hasHeros = true;
+            memoizedSerializedSize = -1;
             heros_ = value;
         }
 

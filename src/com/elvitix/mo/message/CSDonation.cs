@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDonationID(int value) {
       hasDonationID = true;
+      memoizedSerializedSize = -1;
       donationID_ = value;
     }
     

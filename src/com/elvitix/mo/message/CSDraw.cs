@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message{
     
     public void SetDrawType(int value) {
       hasDrawType = true;
+      memoizedSerializedSize = -1;
       drawType_ = value;
     }
     private bool hasCount;
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message{
     
     public void SetCount(int value) {
       hasCount = true;
+      memoizedSerializedSize = -1;
       count_ = value;
     }
     private bool hasImmolation;
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message{
     
     public void SetImmolation(int value) {
       hasImmolation = true;
+      memoizedSerializedSize = -1;
       immolation_ = value;
     }
     #endregion

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message{
     
     public void SetDrawIndex(int value) {
       hasDrawIndex = true;
+      memoizedSerializedSize = -1;
       drawIndex_ = value;
     }
     #endregion

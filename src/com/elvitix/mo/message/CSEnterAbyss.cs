@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAbyssID(int value) {
       hasAbyssid = true;
+      memoizedSerializedSize = -1;
       abyssid_ = value;
     }
     public System.Collections.Generic.IList<int> HerolistList {
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddHeroList(int value) {
         herolist_.Add(value);
+        memoizedSerializedSize = -1;
     }
     public System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> SdateinfoList {
         get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sdateinfo_); }
@@ -64,6 +66,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSData(global::com.elvitix.mo.message.SDataStruct value) {
         sdateinfo_.Add(value);
+        memoizedSerializedSize = -1;
     }
     public bool HasArtifactid {
       get { return hasArtifactid; }
@@ -74,6 +77,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArtifactId(int receivePayCount) {
       hasArtifactid = true;
+      memoizedSerializedSize = -1;
       artifactid_ = receivePayCount;
     }
     #endregion

@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCopyID(int value) {
       hasCopyid = true;
+      memoizedSerializedSize = -1;
       copyid_ = value;
     }
     public System.Collections.Generic.IList<int> HerolistList {
@@ -54,6 +55,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddHeroList(int value) {
         herolist_.Add(value);
+        memoizedSerializedSize = -1;
     }
     public System.Collections.Generic.IList<global::com.elvitix.mo.message.SDataStruct> SdateinfoList {
         get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sdateinfo_); }
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSData(global::com.elvitix.mo.message.SDataStruct value) {
         sdateinfo_.Add(value);
+        memoizedSerializedSize = -1;
     }
     public bool HasArtifactid {
       get { return hasArtifactid; }
@@ -76,6 +79,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArtifactId(int minDragHeight) {
       hasArtifactid = true;
+      memoizedSerializedSize = -1;
       artifactid_ = minDragHeight;
     }
     #endregion

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
 
         public void SetEquipID(int value) {
             hasEquipID = true;
+            memoizedSerializedSize = -1;
             equipID_ = value;
         }
 
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
 
         public void AddMaterials(string value) {
             materials_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

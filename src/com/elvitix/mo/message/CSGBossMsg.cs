@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMsg(GBMsgInfo value) {
       hasMsg = true;
+      memoizedSerializedSize = -1;
       msg_ = value;
     }
     

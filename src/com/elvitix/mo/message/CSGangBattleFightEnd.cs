@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message
     }
     public void AddActions(com.elvitix.mo.message.GangBattleFightAction value) {
       actions_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
     

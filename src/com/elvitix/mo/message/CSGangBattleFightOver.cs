@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message
     }
     public void SetFightindex(int value) {
       hasFightindex = true;
+      memoizedSerializedSize = -1;
       fightindex_ = value;
     }
     

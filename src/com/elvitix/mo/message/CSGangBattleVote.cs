@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message
     }
     public void SetCityid(int value) {
       hasCityId = true;
+      memoizedSerializedSize = -1;
       cityId_ = value;
     }
     

@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddCmds(GangCMD value) {
       cmds_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {

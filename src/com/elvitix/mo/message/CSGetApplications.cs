@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBeginTime(long value) {
       hasBeginTime = true;
+      memoizedSerializedSize = -1;
       beginTime_ = value;
     }
     

@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetTime(long a) {
 			hasTime = true;
+			memoizedSerializedSize = -1;
 			time_ = a;
 		}
 		
@@ -31,8 +32,8 @@ namespace com.elvitix.mo.message
 			if (HasTime) {
 			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt64Size(1, Time);
 			}
-			// The size is cached once and never reset, so a Time set after the first call still
-			// reports the old size.
+			// The size is cached once computed, and a setter resets it, so a Time set after a size call is
+			// counted.
 			memoizedSerializedSize = size;
 			return size;
 		}

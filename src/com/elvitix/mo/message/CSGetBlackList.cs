@@ -30,10 +30,11 @@ namespace com.elvitix.mo.message{
 		
 		public void SetPlayerId(int value) {
 			hasPlayerId=true;
+			memoizedSerializedSize = -1;
 			playerId_=value;
 		}
     /// <summary>
-    /// Cached once; changing PlayerId after the first size call leaves a stale size.
+    /// Cached once computed; changing PlayerId resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

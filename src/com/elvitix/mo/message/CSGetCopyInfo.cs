@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCharptedID(int value) {
       hasCharptedid = true;
+      memoizedSerializedSize = -1;
       charptedid_ = value;
     }
     #endregion

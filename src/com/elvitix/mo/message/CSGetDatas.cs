@@ -25,13 +25,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetSMask(int value) {
       hasSMask = true;
+      memoizedSerializedSize = -1;
       sMask_ = value;
     }
     
     private int memoizedSerializedSize = -1;
     
     /// <summary>
-    /// Size is cached after the first call. A mask set later does not update the cache.
+    /// Size is cached after the first call. Setting the mask resets the cache.
     /// </summary>
     public override int SerializedSize() {
       int size = memoizedSerializedSize;

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddIds(string a) {
 		  ids_.Add(a);
+		  memoizedSerializedSize = -1;
 		}
 		
 		 public int IdsCount {

@@ -30,10 +30,11 @@ namespace com.elvitix.mo.message{
 		
 		public void SetId(string value) {
 			hasId=true;
+			memoizedSerializedSize = -1;
 			id_=value;
 		}
     /// <summary>
-    /// Cached once; setting Id after the first size call leaves the size stale.
+    /// Cached once computed; setting Id resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

@@ -30,10 +30,11 @@ namespace com.elvitix.mo.message{
 		
 		public void SetPlayerId(int value) {
 			hasPlayerId=true;
+			memoizedSerializedSize = -1;
 			playerId_=value;
 		}
     /// <summary>
-    /// Cached once; it is not refreshed by SetPlayerId.
+    /// Cached once computed; SetPlayerId resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGraveID(int value) {
       hasGraveID = true;
+      memoizedSerializedSize = -1;
       graveID_ = value;
     }
     

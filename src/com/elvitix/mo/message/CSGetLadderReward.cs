@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFloor(int desiredAnimation) {
       hasFloor = true;
+      memoizedSerializedSize = -1;
       floor_ = desiredAnimation;
     }
     #endregion

@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetTime(long value) {
 			hasTime=true;
+			memoizedSerializedSize = -1;
 			time_=value;
 		}
     
@@ -46,10 +47,11 @@ namespace com.elvitix.mo.message{
 		
 		public void SetType(int value) {
 			hasType=true;
+			memoizedSerializedSize = -1;
 			type_=value;
 		}
     /// <summary>
-    /// Cached once; setters called after the first size call are not reflected.
+    /// Cached once computed; each setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

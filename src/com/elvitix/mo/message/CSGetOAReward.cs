@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
       public void SetActId(int value)
       {
           hasActId = true;
+          memoizedSerializedSize = -1;
           actId_ = value;
       }
       #endregion

@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetPlayerID(int a) {
 			hasPlayerID = true;
+			memoizedSerializedSize = -1;
 			playerID_ = a;
 		}
 		
@@ -31,8 +32,7 @@ namespace com.elvitix.mo.message
 			if (HasPlayerID) {
 			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(1, PlayerID);
 			}
-			// The cache is never cleared, so calling SetPlayerID after the first SerializedSize
-			// leaves a stale size.
+			// SetPlayerID clears the cache, so a size taken after it counts the new value.
 			memoizedSerializedSize = size;
 			return size;
 		}

@@ -14,6 +14,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetType(int a) {
 			hasRType = true;
+			memoizedSerializedSize = -1;
 			rType_ = a;
 		}
 		

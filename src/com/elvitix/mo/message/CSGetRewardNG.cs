@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetRecord(RewardRecordInfo a) {
 			hasRecord = true;
+			memoizedSerializedSize = -1;
 			record_ = a;
 		}
 		

@@ -16,6 +16,7 @@ namespace com.elvitix.mo.message
 		}
 		public void AddTypes(int a) {
 		  types_.Add(a);
+		  memoizedSerializedSize = -1;
 		}
 		public void AddTypes(uint a) {
 		  AddTypes((int)a);

@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetPlayerId(int value) {
 			hasPlayerId=true;
+			memoizedSerializedSize = -1;
 			playerId_=value;
 		}
     
@@ -46,10 +47,11 @@ namespace com.elvitix.mo.message{
 		
 		public void SetHeroId(int value) {
 			hasHeroId=true;
+			memoizedSerializedSize = -1;
 			heroId_=value;
 		}
     /// <summary>
-    /// Cached once; it is not invalidated by SetPlayerId or SetHeroId.
+    /// Cached once computed; SetPlayerId and SetHeroId reset it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpriteId(int value) {
       hasSpriteId = true;
+      memoizedSerializedSize = -1;
       spriteId_ = value;
     }
     

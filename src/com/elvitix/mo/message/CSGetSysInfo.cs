@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddInfoIDs(int value) {
       infoIDs.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;

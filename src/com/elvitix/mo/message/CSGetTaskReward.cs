@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddTaskIds(int value) {
       taskIds_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;

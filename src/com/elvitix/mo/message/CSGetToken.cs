@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetServerType(int value) {
       hasServerType = true;
+      memoizedSerializedSize = -1;
       serverType_ = value;
     }
     
@@ -44,18 +45,19 @@ namespace com.elvitix.mo.message {
     }
     public void SetReconnect(int value) {
       hasReconnect = true;
+      memoizedSerializedSize = -1;
       reconnect_ = value;
     }
     
     /// <summary>
-    /// Cached on first call and never reset; set both fields before computing size or writing.
+    /// Cached on first call; each setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     
     private bool hasReason_;
     private int reason_;
     /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
-    public int reason { get { return reason_; } set { hasReason_ = true; reason_ = value; } }
+    public int reason { get { return reason_; } set { hasReason_ = true; reason_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) {
@@ -91,6 +93,7 @@ namespace com.elvitix.mo.message {
       // The passed object must be a CSGetToken. Keys 8 and 16 are varint fields 1 and 2; other
       // tags are ignored.
       CSGetToken result = (CSGetToken) extensionRegistry;
+      result.memoizedSerializedSize = -1;
       
       uint tag;
       while ((tag = input.ReadTag()) != 0) {

@@ -14,6 +14,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetEnemy(int a) {
 			hasEnemyID = true;
+			memoizedSerializedSize = -1;
 			enemyID_ = a;
 		}
 		

@@ -17,6 +17,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetLineup(string a) {
 			hasLineup = true;
+			memoizedSerializedSize = -1;
 			lineup_ = a;
 		}
 		
@@ -34,6 +35,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetEnemy(int a) {
 			hasEnemy = true;
+			memoizedSerializedSize = -1;
 			enemy_ = a;
 		}
 		
@@ -51,6 +53,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetMyForece(int a) {
 			hasMyForece = true;
+			memoizedSerializedSize = -1;
 			myForece_ = a;
 		}
 		
@@ -77,8 +80,7 @@ namespace com.elvitix.mo.message
 			if (HasMyForece) {
 			  size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(3, MyForece);
 			}
-			// The memoized size is never invalidated, so all setters should be called before the
-			// first SerializedSize or WriteTo.
+			// Each setter resets the memoized size, so the next SerializedSize or WriteTo counts the change.
 			memoizedSerializedSize = size;
 			return size;
 		}

@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetEnemy(int a) {
 			hasEnemy = true;
+			memoizedSerializedSize = -1;
 			enemy_ = a;
 		}
 		

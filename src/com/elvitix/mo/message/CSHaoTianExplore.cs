@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message
       public void SetExploreType(int value)
       {
           hasExploreType = true;
+          memoizedSerializedSize = -1;
           exploreType_ = value;
       }
       #endregion

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
 
         public void SetParam(string value) {
             hasParam = true;
+            memoizedSerializedSize = -1;
             param_ = value;
         }
 

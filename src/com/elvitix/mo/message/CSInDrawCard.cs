@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message{
     
     public void SetReset(int value) {
       hasReset = true;
+      memoizedSerializedSize = -1;
       reset_ = value;
     }
     #endregion

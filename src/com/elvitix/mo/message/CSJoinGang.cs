@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddGangID(int value) {
       gangID_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public scg::IList<string> GangNameList {
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddGangName(string value) {
       gangName_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {

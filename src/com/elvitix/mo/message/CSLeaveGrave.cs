@@ -16,7 +16,7 @@ namespace com.elvitix.mo.message {
     private bool hasResult;
     private int result_;
     /// <summary>
-    /// Cached after the first computation. Set both fields before sizing or writing.
+    /// Cached after the first computation; each setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     
@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGraveID(int value) {
       hasGraveID = true;
+      memoizedSerializedSize = -1;
       graveID_ = value;
     }
     
@@ -46,6 +47,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetResult(int value) {
       hasResult = true;
+      memoizedSerializedSize = -1;
       result_ = value;
     }
     

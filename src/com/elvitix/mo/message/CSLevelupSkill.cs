@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSkillID(int value) {
       hasSkillID = true;
+      memoizedSerializedSize = -1;
       skillID_ = value;
     }
     

@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message {
 
         public void SetPid(int value) {
             hasPid = true;
+            memoizedSerializedSize = -1;
             pid_ = value;
         }
 
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRequire(CSArenaMatch value) {
             hasRequire = true;
+            memoizedSerializedSize = -1;
             require_ = value;
         }
 

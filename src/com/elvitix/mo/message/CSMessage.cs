@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     
@@ -38,12 +39,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetPid(int value) {
       hasPid = true;
+      memoizedSerializedSize = -1;
       pid_ = value;
     }
     
     /// <summary>
-    /// Cached size, where -1 means not yet computed. The setters never reset it, so every field
-    /// must be set before the first SerializedSize or WriteTo call, or the cached size goes stale.
+    /// Cached size, where -1 means not yet computed. Each setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     
@@ -129,6 +130,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     
@@ -147,6 +149,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLineup(string value) {
       hasLineup = true;
+      memoizedSerializedSize = -1;
       lineup_ = value;
     }
     
@@ -162,6 +165,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFight(int value) {
       hasFight = true;
+      memoizedSerializedSize = -1;
       fight_ = value;
     }
     
@@ -252,6 +256,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroID(int value) {
       hasHeroID = true;
+      memoizedSerializedSize = -1;
       heroID_ = value;
     }
     
@@ -326,6 +331,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddPlayerAttIDArray(int value) {
       playerAttIDArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public const int HeroAttIDArrayFieldNumber = 2;
@@ -341,6 +347,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddHeroAttIDArray(int value) {
       heroAttIDArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public const int HeroIDArrayFieldNumber = 3;
@@ -356,6 +363,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddHeroIDArray(int value) {
       heroIDArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;
@@ -473,6 +481,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCount(int value) {
       hasCount = true;
+      memoizedSerializedSize = -1;
       count_ = value;
     }
     
@@ -489,6 +498,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSkillPoints(int value) {
       hasSkillPoints = true;
+      memoizedSerializedSize = -1;
       skillPoints_ = value;
     }
     
@@ -505,6 +515,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetIsReset(int value) {
       hasIsReset = true;
+      memoizedSerializedSize = -1;
       isReset_ = value;
     }
     
@@ -521,6 +532,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSkillIndex(int value) {
       hasSkillIndex = true;
+      memoizedSerializedSize = -1;
       skillIndex_ = value;
     }
     
@@ -537,6 +549,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroId(int value) {
       hasHeroId = true;
+      memoizedSerializedSize = -1;
       heroId_ = value;
     }
     
@@ -691,6 +704,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroID(int value) {
       hasHeroID = true;
+      memoizedSerializedSize = -1;
       heroID_ = value;
     }
     
@@ -707,6 +721,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLockTrans(int value) {
       hasLockTrans = true;
+      memoizedSerializedSize = -1;
       lockTrans_ = value;
     }
     
@@ -786,6 +801,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroID(int value) {
       hasHeroID = true;
+      memoizedSerializedSize = -1;
       heroID_ = value;
     }
     
@@ -801,6 +817,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSkillPoints(int value) {
       hasSkillPoints = true;
+      memoizedSerializedSize = -1;
       skillPoints_ = value;
     }
     
@@ -817,6 +834,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSkillLevels(int value) {
       skillLevels_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;
@@ -914,6 +932,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFight(int value) {
       hasFight = true;
+      memoizedSerializedSize = -1;
       fight_ = value;
     }
     
@@ -929,6 +948,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLineup(string value) {
       hasLineup = true;
+      memoizedSerializedSize = -1;
       lineup_ = value;
     }
     
@@ -1012,6 +1032,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroId(int value) {
       hasHeroId = true;
+      memoizedSerializedSize = -1;
       heroId_ = value;
     }
     
@@ -1027,6 +1048,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStarId(int value) {
       hasStarId = true;
+      memoizedSerializedSize = -1;
       starId_ = value;
     }
     
@@ -1105,6 +1127,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStep(int value) {
       hasStep = true;
+      memoizedSerializedSize = -1;
       step_ = value;
     }
     

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
 

@@ -20,12 +20,14 @@ namespace com.elvitix.mo.message
 		
 		public void SetRankType(int ab) {
 			hasRankType = true;
+			memoizedSerializedSize = -1;
 			rankType_ = ab;
 		}
 		
 		
 		public void SetPage(int ab) {
 			hasPage = true;
+			memoizedSerializedSize = -1;
 			page_ = ab;
 		}
 		

@@ -14,6 +14,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetRoomID(string a) {
 			hasRoomID = true;
+			memoizedSerializedSize = -1;
 			roomID_ = a;
 		}
 		
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetCommand(OpCommand a) {
 			hasCmd = true;
+			memoizedSerializedSize = -1;
 			cmd_ = a;
 		}
 		

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRewardId(int value) {
       hasRewardId = true;
+      memoizedSerializedSize = -1;
       rewardId_ = value;
     }
 

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message
     }
     public void SetPlayerId(int value) {
       hasPlayerId = true;
+      memoizedSerializedSize = -1;
       playerId_ = value;
     }
 
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message
     }
     public void SetMyRewardId(int value) {
       hasMyRewardId = true;
+      memoizedSerializedSize = -1;
       myRewardId_ = value;
     }
 

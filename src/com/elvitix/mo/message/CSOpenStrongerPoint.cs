@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetType(int a) {
 			hasCType = true;
+			memoizedSerializedSize = -1;
 			cType_ = a;
 		}
 		

@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBiogId(int value) {
       hasBiogid = true;
+      memoizedSerializedSize = -1;
       biogid_ = value;
     }
     public bool HasOpcode {
@@ -56,6 +57,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpcode(int transmitInterval) {
       hasOpcode = true;
+      memoizedSerializedSize = -1;
       opcode_ = transmitInterval;
     }
     public bool HasParam {
@@ -72,6 +74,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(int withDrawPayUserName) {
       hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = withDrawPayUserName;
     }
     #endregion

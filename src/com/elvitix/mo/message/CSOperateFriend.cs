@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
 
     public void SetPlayerId(int value) {
       HasPlayerId_ = true;
+      _actionCode = -1;
       playerId_ = value;
     }
 
@@ -43,13 +44,13 @@ namespace com.elvitix.mo.message {
 
     public void SetActionCode(int value) {
       HasActionCode_ = true;
+      _actionCode = -1;
       actionCode_ = value;
     }
 
     public override int SerializedSize() {
-      // The size cache lives in a field named _actionCode; -1 means not yet computed. The cache is
-      // never cleared, so a setter called after the first size query leaves the stale size in
-      // place.
+      // The size cache lives in a field named _actionCode; -1 means not yet computed. Each setter
+      // clears it, so a size query after a change counts the change.
       int size = _actionCode;
       if (size != -1) return size;
 

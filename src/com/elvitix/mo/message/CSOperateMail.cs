@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(long value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -38,6 +39,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAction(int value) {
       hasAction = true;
+      memoizedSerializedSize = -1;
       action_ = value;
     }
     
@@ -56,6 +58,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMailInfo(global::com.elvitix.mo.message.MailInfo value) {
       hasMailInfo = true;
+      memoizedSerializedSize = -1;
       mailInfo_ = value;
     }
     

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpriteId(int value) {
       hasSpriteId = true;
+      memoizedSerializedSize = -1;
       spriteId_ = value;
     }
 
@@ -46,6 +47,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpcode(int value) {
       hasOpcode = true;
+      memoizedSerializedSize = -1;
       opcode_ = value;
     }
 
@@ -65,6 +67,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddParam(int value) {
       param_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;
@@ -91,8 +94,7 @@ namespace com.elvitix.mo.message {
         // One tag byte per param, since tag 24 fits in a single byte. For example, params 1 and 2
         // give 2 + 2 = 4.
         size += 1 * param_.Count;
-        // The size is cached and returned inside this block. Adding params later does not update
-        // it.
+        // The size is cached and returned inside this block. Adding params resets it.
         memoizedSerializedSize = size;
         return size;
       }

@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCopyID(int minDragHeight) {
       hasCopyid = true;
+      memoizedSerializedSize = -1;
       copyid_ = minDragHeight;
     }
     #endregion

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetInfo(string receivePayTotal) {
       hasInfo = true;
+      memoizedSerializedSize = -1;
       info_ = receivePayTotal;
     }
     #endregion

@@ -16,8 +16,7 @@ namespace com.elvitix.mo.message {
     public const int ContentFieldNumber = 3;
     public const int ReceiverFieldNumber = 4;
     /// <summary>
-    /// Cached result of SerializedSize; -1 means not computed. Setters do not reset it, so set
-    /// every field before the first size query.
+    /// Cached result of SerializedSize; -1 means not computed. Each setter resets it.
     /// </summary>
     private int _size = -1;
 
@@ -33,6 +32,7 @@ namespace com.elvitix.mo.message {
 
     public void SetType(int value) {
       HasType_ = true;
+      _size = -1;
       type_ = value;
     }
 
@@ -48,6 +48,7 @@ namespace com.elvitix.mo.message {
 
     public void SetSubType(int value) {
       HasSubType_ = true;
+      _size = -1;
       subType_ = value;
     }
 
@@ -67,6 +68,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetContent(string value) {
       HasContent_ = true;
+      _size = -1;
       content_ = value;
     }
 
@@ -82,6 +84,7 @@ namespace com.elvitix.mo.message {
 
     public void SetReceiver(int value) {
       HasReceiver_ = true;
+      _size = -1;
       receiver_ = value;
     }
 

@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message {
 
         public void SetServerType(int value) {
             hasServerType = true;
+            memoizedSerializedSize = -1;
             serverType_ = value;
         }
 
@@ -55,6 +56,7 @@ namespace com.elvitix.mo.message {
 
         public void SetServerID(int value) {
             hasServerId = true;
+            memoizedSerializedSize = -1;
             serverId_ = value;
         }
 
@@ -69,6 +71,7 @@ namespace com.elvitix.mo.message {
 
         public void SetAddress(string value) {
             hasAddress = true;
+            memoizedSerializedSize = -1;
             address_ = value;
         }
 
@@ -83,6 +86,7 @@ namespace com.elvitix.mo.message {
 
         public void SetMgrServerType(int value) {
             hasMgrServerType = true;
+            memoizedSerializedSize = -1;
             mgrServerType_ = value;
         }
 

@@ -19,13 +19,14 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetArtifactId(int value) {
             hasArtifactId = true;
+            memoizedSerializedSize = -1;
             artifactId_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. Fields set later do not change the value returned.
+        /// The cached size is kept until a field is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetBiogId(int value) {
             hasBiogId = true;
+            memoizedSerializedSize = -1;
             biogId_ = value;
         }
 
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
 
         public void SetAttribute(string value) {
             hasAttribute = true;
+            memoizedSerializedSize = -1;
             attribute_ = value;
         }
 
@@ -63,6 +65,7 @@ namespace com.elvitix.mo.message {
 
         public void SetValue(int value) {
             hasValue = true;
+            memoizedSerializedSize = -1;
             value_ = value;
         }
 
@@ -70,7 +73,7 @@ namespace com.elvitix.mo.message {
 
 
         /// <summary>
-        /// The result is cached on first call. Fields set after that are not counted.
+        /// The result is cached on first call; setting a field resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

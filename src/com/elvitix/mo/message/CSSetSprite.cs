@@ -20,6 +20,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetSpriteId(int value) {
             hasSpriteId = true;
+            memoizedSerializedSize = -1;
             spriteId_ = value;
         }
 
@@ -38,6 +39,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetAttribute(string value) {
             hasAttribute = true;
+            memoizedSerializedSize = -1;
             attribute_ = value;
         }
 
@@ -53,13 +55,14 @@ namespace com.elvitix.mo.message {
         }
         public void SetValue(int value) {
             hasValue = true;
+            memoizedSerializedSize = -1;
             value_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed on first call. Fields set after that are not reflected.
+        /// The cached size is computed on first call; setting a field resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

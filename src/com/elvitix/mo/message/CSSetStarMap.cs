@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetHeroId(int value) {
             hasHeroId = true;
+            memoizedSerializedSize = -1;
             heroId_ = value;
         }
 
@@ -41,13 +42,14 @@ namespace com.elvitix.mo.message {
 
         public void SetStarId(int value) {
             hasStarId = true;
+            memoizedSerializedSize = -1;
             starId_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. Fields set after the first call are not counted.
+        /// The cached size is kept until a field is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

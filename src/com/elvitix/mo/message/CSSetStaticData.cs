@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         private int memoizedSerializedSize = -1;

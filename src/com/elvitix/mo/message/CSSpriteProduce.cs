@@ -19,13 +19,14 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetSpriteId(int value) {
             hasSpriteId = true;
+            memoizedSerializedSize = -1;
             spriteId_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. Later changes to SpriteId are not reflected.
+        /// The cached size is kept until SpriteId is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetSpriteId(int value) {
             hasSpriteId = true;
+            memoizedSerializedSize = -1;
             spriteId_ = value;
         }
 
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetSlot(int value) {
             hasSlot = true;
+            memoizedSerializedSize = -1;
             slot_ = value;
         }
 
@@ -51,13 +53,14 @@ namespace com.elvitix.mo.message {
         }
         public void SetSkill(int value) {
             hasSkill = true;
+            memoizedSerializedSize = -1;
             skill_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. Fields set afterwards are not counted.
+        /// The cached size is kept until a field is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -27,11 +27,12 @@ namespace com.elvitix.mo.message {
 
     public void SetCode(int value) {
       HasCode_ = true;
+      _size = -1;
       code_ = value;
     }
 
     /// <summary>
-    /// Once computed, the size is frozen. A later SetCode call does not update it.
+    /// Once computed, the size is cached; SetCode resets it.
     /// </summary>
     public override int SerializedSize() {
       int size = _size;

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message{
     
     public void AddDrawAttIDArray(int value) {
       drawAttIDArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
     

@@ -22,13 +22,14 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetId(int value) {
             hasId = true;
+            memoizedSerializedSize = -1;
             id_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. An Id set after the first call is not counted.
+        /// The cached size is kept until Id is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetToken(string value) {
       hasToken = true;
+      memoizedSerializedSize = -1;
       token_ = value;
     }
     
@@ -46,11 +47,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetConnectType(int value) {
       hasConnectType = true;
+      memoizedSerializedSize = -1;
       connectType_ = value;
     }
     
     /// <summary>
-    /// Cached size with -1 meaning not computed; it is not reset when Token or ConnectType changes.
+    /// Cached size with -1 meaning not computed; it is reset when Token or ConnectType changes.
     /// </summary>
     private int memoizedSerializedSize = -1;
     

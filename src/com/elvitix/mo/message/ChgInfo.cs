@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetName(string abf) {
 			hasNameKey = true;
+			memoizedSerializedSize = -1;
 			nameKey_ = abf;
 		}
 		
@@ -39,6 +40,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetHead(int a) {
 			hasHeadImage = true;
+			memoizedSerializedSize = -1;
 			headImage_ = a;
 		}
 		
@@ -57,6 +59,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetLv(int a) {
 			hasLevel = true;
+			memoizedSerializedSize = -1;
 			level_ = a;
 		}
 		
@@ -74,6 +77,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetStage(int a) {
 			hasCurrentStage = true;
+			memoizedSerializedSize = -1;
 			currentStage_ = a;
 		}
 		
@@ -93,6 +97,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetSeatID(int a) {
 			hasSeatID = true;
+			memoizedSerializedSize = -1;
 			seatID_ = a;
 		}
 		
@@ -112,6 +117,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetRank(int a) {
 			hasRank = true;
+			memoizedSerializedSize = -1;
 			rank_ = a;
 		}
 		
@@ -129,6 +135,7 @@ namespace com.elvitix.mo.message
 		
 		public void SetPid(int abc) {
 			hasPlayerID = true;
+			memoizedSerializedSize = -1;
 			playerID_ = abc;
 		}
 		
@@ -148,12 +155,12 @@ namespace com.elvitix.mo.message
 		
 		public void SetFight(int a) {
 			hasFight = true;
+			memoizedSerializedSize = -1;
 			fight_ = a;
 		}
 		
 		/// <summary>
-		/// The memoized size is computed on first use and never cleared. Setting any field after
-		/// SerializedSize or WriteTo leaves the cached size out of date.
+		/// The memoized size is computed on first use; setting any field clears it.
 		/// </summary>
 		private int memoizedSerializedSize = -1;
 	    public bool HasFight {
@@ -163,7 +170,7 @@ namespace com.elvitix.mo.message
 		private bool hasVipLevel_;
 		private int vipLevel_;
 		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-		public int vipLevel { get { return vipLevel_; } set { hasVipLevel_ = true; vipLevel_ = value; } }
+		public int vipLevel { get { return vipLevel_; } set { hasVipLevel_ = true; vipLevel_ = value; memoizedSerializedSize = -1; } }
 		public override int SerializedSize() {
 			int size = memoizedSerializedSize;
 			if (size != -1) return size;
@@ -234,6 +241,7 @@ namespace com.elvitix.mo.message
 		
 		public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream read, PacketDistributed target) {
 			ChgInfo cs = (ChgInfo) target;
+			cs.memoizedSerializedSize = -1;
 			
 			// Tags that match no case are not stored, so field numbers above 8 are skipped by
 			// default.

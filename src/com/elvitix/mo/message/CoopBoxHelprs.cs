@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message
     }
     public void SetPlayerID(int value) {
       hasPlayerID = true;
+      memoizedSerializedSize = -1;
       pLayerID_ = value;
     }
 
@@ -55,6 +56,7 @@ namespace com.elvitix.mo.message
     }
     public void SetHelpSta(int value) {
       hasHelpSta = true;
+      memoizedSerializedSize = -1;
       helpSta_ = value;
     }
 
@@ -67,6 +69,7 @@ namespace com.elvitix.mo.message
     }
     public void SetIsOnline(int value) {
       hasIsOnline = true;
+      memoizedSerializedSize = -1;
       isOnline_ = value;
     }
 

@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetCopyID(int value) {
       _hasCopyID = true;
+      memoizedSerializedSize = -1;
       copyID_ = value;
     }
 
@@ -56,6 +57,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTimes(int value) {
       _hasTimes = true;
+      memoizedSerializedSize = -1;
       times_ = value;
     }
 
@@ -70,14 +72,14 @@ namespace com.elvitix.mo.message {
     }
     public void AddHeroList(int value) {
 	  heroList_.Add(value);
+	  memoizedSerializedSize = -1;
     }
     #endregion
     
     #region PacketDistributed methods
     public override int SerializedSize() {
-        // The size is cached after the first call and the setters and Add methods never reset it.
-        // A message changed after its size was taken reports the old size, so fill it completely
-        // before any size or write call.
+        // The size is cached after the first call, and the setters and Add methods reset it, so a
+        // message changed after its size was taken reports its new size.
         int size = memoizedSerializedSize;
         if (size != -1) return size;
         
@@ -202,6 +204,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCopyID(int value) {
       _hasCopyID = true;
+      memoizedSerializedSize = -1;
       copyID_ = value;
     }
 
@@ -218,6 +221,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetChgNum(int value) {
       _hasChgNum = true;
+      memoizedSerializedSize = -1;
       chgNum_ = value;
     }
 
@@ -243,6 +247,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetState(int value) {
       _hasState = true;
+      memoizedSerializedSize = -1;
       state_ = value;
     }
 
@@ -256,6 +261,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRefresh(int value) {
       _hasRefresh = true;
+      memoizedSerializedSize = -1;
       refresh_ = value;
     }
 
@@ -265,7 +271,7 @@ namespace com.elvitix.mo.message {
     private bool hasM_CopyDifficulty_;
     private int m_CopyDifficulty_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int m_CopyDifficulty { get { return m_CopyDifficulty_; } set { hasM_CopyDifficulty_ = true; m_CopyDifficulty_ = value; } }
+    public int m_CopyDifficulty { get { return m_CopyDifficulty_; } set { hasM_CopyDifficulty_ = true; m_CopyDifficulty_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -306,6 +312,7 @@ namespace com.elvitix.mo.message {
     }
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed data) {
       CopyInfo builder = (CopyInfo)(object)data;
+      builder.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -367,6 +374,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddMonsterList(CopyMonsterInfo value) {
 	  monsterList_.Add(value);
+	  memoizedSerializedSize = -1;
     }
 
     public bool HasMonsterAi {
@@ -379,6 +387,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMonsterAI(int value) {
       _hasMonsterAi = true;
+      memoizedSerializedSize = -1;
       monsterAi_ = value;
     }
 
@@ -407,8 +416,8 @@ namespace com.elvitix.mo.message {
       int size = SerializedSize();
       foreach (CopyMonsterInfo element in MonsterListList) {
         output.WriteTag(1, WireFormat.WireType.LengthDelimited);
-        // The length prefix comes from the child's cached size. If the child changed after it was
-        // measured, the prefix and the body no longer match.
+        // The length prefix comes from the child's size, which the child's setters reset when it
+        // changes.
         output.WriteRawVarint32((uint)element.SerializedSize());
         element.WriteTo(output);
       }
@@ -488,6 +497,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMonsterID(int value) {
       _hasMonsterID = true;
+      memoizedSerializedSize = -1;
       monsterID_ = value;
     }
 
@@ -500,6 +510,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDropItemID(int value) {
       _hasDropItemID = true;
+      memoizedSerializedSize = -1;
       dropItemID_ = value;
     }
 
@@ -512,6 +523,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDropGoldNum(int value) {
       _hasDropGoldNum = true;
+      memoizedSerializedSize = -1;
       dropGoldNum_ = value;
     }
 
@@ -526,6 +538,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddActivityItemList(ItemInfo value) {
 	  activityItemList_.Add(value);
+	  memoizedSerializedSize = -1;
     }
     #endregion
     
@@ -533,11 +546,11 @@ namespace com.elvitix.mo.message {
     private bool hasMonsterRelativeStatus_;
     private int MonsterRelativeStatus_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public int MonsterRelativeStatus { get { return MonsterRelativeStatus_; } set { hasMonsterRelativeStatus_ = true; MonsterRelativeStatus_ = value; } }
+    public int MonsterRelativeStatus { get { return MonsterRelativeStatus_; } set { hasMonsterRelativeStatus_ = true; MonsterRelativeStatus_ = value; memoizedSerializedSize = -1; } }
     private bool hasMonsterActionType_;
     private int MonsterActionType_;
     /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public int MonsterActionType { get { return MonsterActionType_; } set { hasMonsterActionType_ = true; MonsterActionType_ = value; } }
+    public int MonsterActionType { get { return MonsterActionType_; } set { hasMonsterActionType_ = true; MonsterActionType_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -583,6 +596,7 @@ namespace com.elvitix.mo.message {
     }
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed data) {
       CopyMonsterInfo builder = (CopyMonsterInfo)(object)data;
+      builder.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -658,6 +672,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPlayerExp(int value) {
       _hasPlayerExp = true;
+      memoizedSerializedSize = -1;
       playerExp_ = value;
     }
 
@@ -670,6 +685,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroExp(int value) {
       _hasHeroExp = true;
+      memoizedSerializedSize = -1;
       heroExp_ = value;
     }
 
@@ -684,6 +700,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddPlayerAttArray(AttStruct value) {
 	  playerAttArray_.Add(value);
+	  memoizedSerializedSize = -1;
     }
 
     public scg::IList<HeroAtt> HeroAttArrayList {
@@ -697,6 +714,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddHeroAttArray(HeroAtt value) {
 	  heroAttArray_.Add(value);
+	  memoizedSerializedSize = -1;
     }
 
     public scg::IList<ItemInfo> ItemListList {
@@ -710,6 +728,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddItemList(ItemInfo value) {
 	  itemList_.Add(value);
+	  memoizedSerializedSize = -1;
     }
 
     public scg::IList<EquipmentInfo> EquipListList {
@@ -723,6 +742,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddEquipList(EquipmentInfo value) {
 	  equipList_.Add(value);
+	  memoizedSerializedSize = -1;
     }
     #endregion
     
@@ -876,6 +896,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddDiedHeros(int value) {
 	  diedHeros_.Add(value);
+	  memoizedSerializedSize = -1;
     }
 
     public bool HasTime {
@@ -887,6 +908,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTime(int value) {
       _hasTime = true;
+      memoizedSerializedSize = -1;
       time_ = value;
     }
 
@@ -978,6 +1000,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFloor(int value) {
       _hasFloor = true;
+      memoizedSerializedSize = -1;
       floor_ = value;
     }
 
@@ -991,6 +1014,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(int value) {
       _hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = value;
     }
 
@@ -1096,6 +1120,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetUid(string value) {
       _hasUid = true;
+      memoizedSerializedSize = -1;
       uid_ = value;
     }
 
@@ -1110,6 +1135,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       _hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
 
@@ -1123,6 +1149,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStartTime(long value) {
       _hasStartTime = true;
+      memoizedSerializedSize = -1;
       startTime_ = value;
     }
 
@@ -1138,6 +1165,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(string value) {
       _hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = value;
     }
 
@@ -1152,6 +1180,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetState(int value) {
       _hasState = true;
+      memoizedSerializedSize = -1;
       state_ = value;
     }
 
@@ -1161,11 +1190,11 @@ namespace com.elvitix.mo.message {
     private bool hasEndTime_;
     private long endTime_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public long endTime { get { return endTime_; } set { hasEndTime_ = true; endTime_ = value; } }
+    public long endTime { get { return endTime_; } set { hasEndTime_ = true; endTime_ = value; memoizedSerializedSize = -1; } }
     private bool hasIsBoss_;
     private int isBoss_;
     /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public int isBoss { get { return isBoss_; } set { hasIsBoss_ = true; isBoss_ = value; } }
+    public int isBoss { get { return isBoss_; } set { hasIsBoss_ = true; isBoss_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -1217,6 +1246,7 @@ namespace com.elvitix.mo.message {
     }
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed data) {
       RandCopyInfo builder = (RandCopyInfo)(object)data;
+      builder.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

@@ -49,6 +49,7 @@ namespace com.elvitix.mo.message
         public void SetPlayerId(int value)
         {
             hasPlayerId = true;
+            memoizedSerializedSize = -1;
             playerId_ = value;
         }
         /// <summary>
@@ -70,6 +71,7 @@ namespace com.elvitix.mo.message
         public void SetLevel(int value)
         {
             hasLevel = true;
+            memoizedSerializedSize = -1;
             level_ = value;
         }
         /// <summary>
@@ -89,6 +91,7 @@ namespace com.elvitix.mo.message
         public void SetExp(int value)
         {
             hasExp = true;
+            memoizedSerializedSize = -1;
             exp_ = value;
         }
         /// <summary>
@@ -109,12 +112,13 @@ namespace com.elvitix.mo.message
         public void SetComplete(int value)
         {
             hasComplete = true;
+            memoizedSerializedSize = -1;
             complete_ = value;
         }
         private bool hasCurCurrency_;
         private int curCurrency_;
         /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-        public int curCurrency { get { return curCurrency_; } set { hasCurCurrency_ = true; curCurrency_ = value; } }
+        public int curCurrency { get { return curCurrency_; } set { hasCurCurrency_ = true; curCurrency_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize()
         {
             int size = memoizedSerializedSize;
@@ -167,6 +171,7 @@ namespace com.elvitix.mo.message
         public override global::PacketDistributed MergeFrom(pb::CodedInputStream input, global::PacketDistributed p)
         {
             com.elvitix.mo.message.DispatchInfo result = (com.elvitix.mo.message.DispatchInfo)p;
+            result.memoizedSerializedSize = -1;
             while (true)
             {
                 uint tag = input.ReadTag();

@@ -25,8 +25,7 @@ namespace com.elvitix.mo.message
 
       #region Fields
       /// <summary>
-      /// Cached result of SerializedSize; -1 means not yet computed. No setter resets it, so a
-      /// change made after the first size call leaves a stale size.
+      /// Cached result of SerializedSize; -1 means not yet computed. Each setter resets it.
       /// </summary>
       private int memoizedSerializedSize = -1;
       #endregion
@@ -79,6 +78,7 @@ namespace com.elvitix.mo.message
       /// </summary>
       public void SetId(int value) {
         hasId = true;
+        memoizedSerializedSize = -1;
         id_ = value;
       }
    
@@ -103,6 +103,7 @@ namespace com.elvitix.mo.message
   
       public void SetMid(int value) {
         hasMid = true;
+        memoizedSerializedSize = -1;
         mid_ = value;
       }  
 
@@ -133,6 +134,7 @@ namespace com.elvitix.mo.message
       /// </summary>
       public void SetHeros(string value) {
         hasHeros = true;
+        memoizedSerializedSize = -1;
         heros_ = value;
       }
       
@@ -155,6 +157,7 @@ namespace com.elvitix.mo.message
       
       public void SetHeroNum(int value) {
         hasHeroNum = true;
+        memoizedSerializedSize = -1;
         heroNum_ = value;
       }
           
@@ -178,6 +181,7 @@ namespace com.elvitix.mo.message
       
       public void SetNeedTime(int value) {
         hasNeedTime = true;
+        memoizedSerializedSize = -1;
         needTime_ = value;
       }
       
@@ -203,6 +207,7 @@ namespace com.elvitix.mo.message
       
       public void SetEndTime(long value) {
         hasEndTime = true;
+        memoizedSerializedSize = -1;
         endTime_ = value;
       }
       
@@ -227,6 +232,7 @@ namespace com.elvitix.mo.message
       
       public void SetLevel(int value) {
         hasLevel = true;
+        memoizedSerializedSize = -1;
         level_ = value;
       }
       
@@ -247,6 +253,7 @@ namespace com.elvitix.mo.message
   
       public void SetResult(int value) {
         hasResult = true;
+        memoizedSerializedSize = -1;
         result_ = value;
       }  
       
@@ -268,6 +275,7 @@ namespace com.elvitix.mo.message
       
       public void SetRate(int value) {
         hasRate = true;
+        memoizedSerializedSize = -1;
         rate_ = value;
       }
       
@@ -290,6 +298,7 @@ namespace com.elvitix.mo.message
       
       public void SetStatus(int value) {
         hasStatus = true;
+        memoizedSerializedSize = -1;
         status_ = value;
       }        
       #endregion
@@ -297,11 +306,11 @@ namespace com.elvitix.mo.message
       private bool hasTimesLimit_;
       private int TimesLimit_;
       /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-      public int TimesLimit { get { return TimesLimit_; } set { hasTimesLimit_ = true; TimesLimit_ = value; } }
+      public int TimesLimit { get { return TimesLimit_; } set { hasTimesLimit_ = true; TimesLimit_ = value; memoizedSerializedSize = -1; } }
       private bool hasQuality_;
       private int Quality_;
       /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-      public int Quality { get { return Quality_; } set { hasQuality_ = true; Quality_ = value; } }
+      public int Quality { get { return Quality_; } set { hasQuality_ = true; Quality_ = value; memoizedSerializedSize = -1; } }
       /// <summary>
       /// Returns the byte count of the fields that are present, without any outer length prefix.
       /// The first result is cached.
@@ -394,6 +403,7 @@ namespace com.elvitix.mo.message
       /// </summary>
       public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed t) {
         DispatchMissionInfo result = (DispatchMissionInfo)t;
+        result.memoizedSerializedSize = -1;
         while (true) {
           uint tag = input.ReadTag();
           switch (tag) {

@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message
       }
       public void SetType(int value) {
         hasType = true;
+        memoizedSerializedSize = -1;
         type_ = value;
       }
       
@@ -90,6 +91,7 @@ namespace com.elvitix.mo.message
       /// </summary>
       public void SetItemInfo(ItemInfo value) {
         hasItemInfo1 = true;
+        memoizedSerializedSize = -1;
         itemInfo1_ = value;
       }
       
@@ -114,6 +116,7 @@ namespace com.elvitix.mo.message
       
       public void SetHeroInfo(RewardHero value) {
         hasHeroInfo = true;
+        memoizedSerializedSize = -1;
         heroInfo_ = value;
       }
       
@@ -138,6 +141,7 @@ namespace com.elvitix.mo.message
       
       public void SetEquipmentInfo(EquipmentInfo value) {
         hasEquipmentInfo = true;
+        memoizedSerializedSize = -1;
         equipmentInfo_ = value;
       }
             
@@ -146,7 +150,7 @@ namespace com.elvitix.mo.message
       private bool hasIsWhole_;
       private int IsWhole_;
       /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-      public bool IsWhole { get { return IsWhole_ != 0; } set { hasIsWhole_ = true; IsWhole_ = (value ? 1 : 0); } }
+      public bool IsWhole { get { return IsWhole_ != 0; } set { hasIsWhole_ = true; IsWhole_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
       /// <summary>
       /// Nested messages add tag + varint length + body. For example, a 5-byte body under field 2
       /// adds 1 + 1 + 5 = 7 bytes.
@@ -212,6 +216,7 @@ namespace com.elvitix.mo.message
       /// </summary>
       public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed t) {
         DrawRewardItem result = (DrawRewardItem)t;
+        result.memoizedSerializedSize = -1;
         while (true) {
           uint tag = input.ReadTag();
           switch (tag) {

@@ -73,6 +73,7 @@ namespace com.elvitix.mo.message
       
       public void SetId(string value) {
         hasId = true;
+        memoizedSerializedSize = -1;
         id_ = value;
       }
 
@@ -102,6 +103,7 @@ namespace com.elvitix.mo.message
       
       public void SetEquipID(int value) {
         hasEquipID = true;
+        memoizedSerializedSize = -1;
         equipID_ = value;
       }
         
@@ -125,6 +127,7 @@ namespace com.elvitix.mo.message
       
       public void SetAffixJson(string value) {
         hasAffixJson = true;
+        memoizedSerializedSize = -1;
         affixJson_ = value;
       }
             
@@ -147,6 +150,7 @@ namespace com.elvitix.mo.message
       
       public void SetLevel(int value) {
         hasLevel = true;
+        memoizedSerializedSize = -1;
         level_ = value;
       }
       
@@ -171,6 +175,7 @@ namespace com.elvitix.mo.message
       
       public void SetHeroID(int value) {
         hasHeroID = true;
+        memoizedSerializedSize = -1;
         heroID_ = value;
       }
       
@@ -192,6 +197,7 @@ namespace com.elvitix.mo.message
       
       public void SetEnchantLV(int value) {
         hasEnchantLV = true;
+        memoizedSerializedSize = -1;
         enchantLV_ = value;
       }
       
@@ -214,6 +220,7 @@ namespace com.elvitix.mo.message
       
       public void SetGem(string value) {
         hasGem = true;
+        memoizedSerializedSize = -1;
         gem_ = value;
       }
 
@@ -229,6 +236,7 @@ namespace com.elvitix.mo.message
         }
         set {
           hasType = true;
+          memoizedSerializedSize = -1;
           type_ = value;
         }
       }

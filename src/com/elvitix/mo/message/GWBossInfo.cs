@@ -20,8 +20,8 @@ namespace com.elvitix.mo.message
         private bool _hasBossState;
         private int _bossState;
         /// <summary>
-        /// -1 means the size has not been computed yet. Once computed, it is cached and the setters
-        /// never reset it.
+        /// -1 means the size has not been computed yet. Once computed, it is cached until a setter
+        /// resets it.
         /// </summary>
         private int _memoizedSerializedSize = -1;
 
@@ -30,8 +30,7 @@ namespace com.elvitix.mo.message
 
         public override int SerializedSize()
         {
-            // This returns the cached size, so every field must be set before the first call, or
-            // the value goes stale.
+            // This returns the cached size, which each setter resets.
             int memoizedSerializedSize = _memoizedSerializedSize;
             if (memoizedSerializedSize != -1)
             {
@@ -58,12 +57,14 @@ namespace com.elvitix.mo.message
         public void SetBossID(int value)
         {
             _hasBossID = true;
+            _memoizedSerializedSize = -1;
             _bossID = value;
         }
 
         public void SetBossState(int value)
         {
             _hasBossState = true;
+            _memoizedSerializedSize = -1;
             _bossState = value;
         }
 
@@ -74,6 +75,7 @@ namespace com.elvitix.mo.message
         public void SetCurBlood(long value)
         {
             _hasBossBlood = true;
+            _memoizedSerializedSize = -1;
             _bossBlood = value;
         }
 

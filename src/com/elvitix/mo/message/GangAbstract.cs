@@ -52,7 +52,7 @@ namespace com.elvitix.mo.message
         private string _president = string.Empty;
         private string _server = string.Empty;
         /// <summary>
-        /// -1 means the size has not been computed yet. The setters do not clear this cache.
+        /// -1 means the size has not been computed yet. The setters clear this cache.
         /// </summary>
         private int _memoizedSerializedSize = -1;
 
@@ -62,15 +62,14 @@ namespace com.elvitix.mo.message
         private bool hasWinCount_;
         private int winCount_;
         /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-        public int winCount { get { return winCount_; } set { hasWinCount_ = true; winCount_ = value; } }
+        public int winCount { get { return winCount_; } set { hasWinCount_ = true; winCount_ = value; _memoizedSerializedSize = -1; } }
         private bool hasM_iPartyAverageLevel_;
         private int m_iPartyAverageLevel_;
         /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
-        public int m_iPartyAverageLevel { get { return m_iPartyAverageLevel_; } set { hasM_iPartyAverageLevel_ = true; m_iPartyAverageLevel_ = value; } }
+        public int m_iPartyAverageLevel { get { return m_iPartyAverageLevel_; } set { hasM_iPartyAverageLevel_ = true; m_iPartyAverageLevel_ = value; _memoizedSerializedSize = -1; } }
         public override int SerializedSize()
         {
-            // After the first call, this value is reused even if fields change later, so build the
-            // whole message before sizing or writing it.
+            // After the first call, this value is reused until a setter clears it.
             int memoizedSerializedSize = _memoizedSerializedSize;
             if (memoizedSerializedSize != -1)
             {
@@ -137,11 +136,13 @@ namespace com.elvitix.mo.message
         {
             _contribution = value;
             _hasContribution = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetDeclaration(string value)
         {
             _hasDeclaration = true;
+            _memoizedSerializedSize = -1;
             _declaration = value;
         }
 
@@ -149,17 +150,20 @@ namespace com.elvitix.mo.message
         {
             _force = value;
             _hasForce = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetId(int value)
         {
             _hasGangId = true;
+            _memoizedSerializedSize = -1;
             _gangId = value;
         }
 
         public void SetLimit_lv(int value)
         {
             _hasLimit_lv = true;
+            _memoizedSerializedSize = -1;
             _limit_lv = value;
         }
 
@@ -167,11 +171,13 @@ namespace com.elvitix.mo.message
         {
             _lv = value;
             _hasLv = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetMemberCount(int value)
         {
             _hasMemberCount = true;
+            _memoizedSerializedSize = -1;
             _memberCount = value;
         }
 
@@ -181,6 +187,7 @@ namespace com.elvitix.mo.message
         public void SetName(string value)
         {
             _hasName = true;
+            _memoizedSerializedSize = -1;
             _name = value;
         }
 
@@ -188,18 +195,21 @@ namespace com.elvitix.mo.message
         {
             _point = value;
             _hasPoint = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetPresident(string value)
         {
             _president = value;
             _hasPresident = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetServer(string value)
         {
             _server = value;
             _hasServer = true;
+            _memoizedSerializedSize = -1;
         }
 
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed _result)
@@ -207,6 +217,7 @@ namespace com.elvitix.mo.message
             // Decoding mutates the passed-in instance. Fields already set on it stay set unless
             // the stream carries them again.
             GangAbstract abstract2 = (GangAbstract) _result;
+            abstract2._memoizedSerializedSize = -1;
             while (true)
             {
                 // A wire tag is the field number times 8, plus the wire type. 0 for varint and 2

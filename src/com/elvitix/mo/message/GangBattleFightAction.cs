@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message
     }
     public void SetTotal(int value) {
       hasTotal = true;
+      memoizedSerializedSize = -1;
       total_ = value;
     }
     

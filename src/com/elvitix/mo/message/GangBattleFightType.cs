@@ -55,6 +55,7 @@ namespace com.elvitix.mo.message
     }
     public void SetId(int value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -69,6 +70,7 @@ namespace com.elvitix.mo.message
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     
@@ -84,6 +86,7 @@ namespace com.elvitix.mo.message
     }
     public void SetValue1(int value) {
       hasValue1 = true;
+      memoizedSerializedSize = -1;
       value1_ = value;
     }
     
@@ -96,6 +99,7 @@ namespace com.elvitix.mo.message
     }
     public void SetValue2(int value) {
       hasValue2 = true;
+      memoizedSerializedSize = -1;
       value2_ = value;
     }
     
@@ -113,6 +117,7 @@ namespace com.elvitix.mo.message
     /// </summary>
     public void SetValue3(string value) {
       hasValue3 = true;
+      memoizedSerializedSize = -1;
       value3_ = value;
     }
     

@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message
     }
     public void SetName(string value) {
       hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
     
@@ -57,6 +58,7 @@ namespace com.elvitix.mo.message
     }
     public void SetFight(int value) {
       hasGangFight = true;
+      memoizedSerializedSize = -1;
       gangFight_ = value;
     }
     
@@ -69,6 +71,7 @@ namespace com.elvitix.mo.message
     }
     public void SetTitle(string value) {
       hasTitle = true;
+      memoizedSerializedSize = -1;
       title_ = value;
     }
     
@@ -81,6 +84,7 @@ namespace com.elvitix.mo.message
     }
     public void SetContribution(int value) {
       hasContribution = true;
+      memoizedSerializedSize = -1;
       contribution_ = value;
     }
     

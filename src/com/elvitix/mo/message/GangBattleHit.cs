@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      serializedSize = -1;
       id_ = value;
     }
     
@@ -35,12 +36,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetNumber(int value) {
       hasNumber = true;
+      serializedSize = -1;
       number_ = value;
     }
     
     /// <summary>
-    /// Cached byte size, where -1 means not yet computed. Setters do not reset it, so a field
-    /// changed after the first call still reports the old size.
+    /// Cached byte size, where -1 means not yet computed. Each setter resets it.
     /// </summary>
     private int serializedSize = -1;
     public override int SerializedSize() {

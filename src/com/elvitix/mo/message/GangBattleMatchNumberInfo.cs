@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      serializedSize = -1;
       id_ = value;
     }
     
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       hasName = true;
+      serializedSize = -1;
       name_ = value;
     }
     
@@ -59,6 +61,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFight(int value) {
       hasFight = true;
+      serializedSize = -1;
       fight_ = value;
     }
     
@@ -73,6 +76,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHit(int value) {
       hasHit = true;
+      serializedSize = -1;
       hit_ = value;
     }
     
@@ -88,6 +92,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAvatar(int value) {
       hasAvatar = true;
+      serializedSize = -1;
       avatar_ = value;
     }
     

@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetId(int value) {
       _hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
 
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       _hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
 
@@ -62,6 +64,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddNumber(global::com.elvitix.mo.message.GangBattleMatchNumberInfo value) {
       number_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int COUNTDOWNFIELD_NUMBER = 4;
@@ -76,6 +79,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCountdown(int value) {
       _hasCountdown = true;
+      memoizedSerializedSize = -1;
       countdown_ = value;
     }
 
@@ -92,6 +96,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNomatch(int value) {
       _hasNomatch = true;
+      memoizedSerializedSize = -1;
       nomatch_ = value;
     }
 
@@ -112,6 +117,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMyhp(long value) {
       _hasMyhp = true;
+      memoizedSerializedSize = -1;
       myhp_ = value;
     }
 
@@ -128,6 +134,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEnemyhp(long value) {
       _hasEnemyhp = true;
+      memoizedSerializedSize = -1;
       enemyhp_ = value;
     }
 
@@ -144,12 +151,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetError(int value) {
       _hasError = true;
+      memoizedSerializedSize = -1;
       error_ = value;
     }
 
     public override int SerializedSize() {
-      // The size is cached after the first call, and the setters never reset it; a field changed
-      // after SerializedSize or WriteTo has run leaves a stale cached size.
+      // The size is cached after the first call, and each setter resets it.
       int size = memoizedSerializedSize;
       if (size != -1) return size;
       
@@ -308,6 +315,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddRank(global::com.elvitix.mo.message.GangBattleRank value) {
       rank_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {
@@ -385,6 +393,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCountdown(int value) {
       _hasCountdown = true;
+      memoizedSerializedSize = -1;
       countdown_ = value;
     }
 
@@ -401,6 +410,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEnemyhp(long value) {
       _hasEnemyhp = true;
+      memoizedSerializedSize = -1;
       enemyhp_ = value;
     }
 
@@ -419,6 +429,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMyhp(long value) {
       _hasMyhp = true;
+      memoizedSerializedSize = -1;
       myhp_ = value;
     }
 
@@ -434,6 +445,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDamage(int value) {
       _hasDamage = true;
+      memoizedSerializedSize = -1;
       damage_ = value;
     }
 
@@ -541,6 +553,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddFighttypes(global::com.elvitix.mo.message.GangBattleFightType value) {
       fighttypes_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {
@@ -614,6 +627,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSuccess(int value) {
       _hasSuccess = true;
+      memoizedSerializedSize = -1;
       success_ = value;
     }
 
@@ -634,6 +648,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetVoteinfo(global::com.elvitix.mo.message.GangBattleVoteInfo value) {
       _hasVoteinfo = true;
+      memoizedSerializedSize = -1;
       voteinfo_ = value;
     }
 
@@ -650,6 +665,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCity(int value) {
       _hasCity = true;
+      memoizedSerializedSize = -1;
       city_ = value;
     }
 
@@ -746,6 +762,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCityid(int value) {
       _hasCityid = true;
+      memoizedSerializedSize = -1;
       cityid_ = value;
     }
 
@@ -815,6 +832,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangScore(int value) {
       _hasGangScore = true;
+      memoizedSerializedSize = -1;
       gangScore_ = value;
     }
 
@@ -830,6 +848,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetContribution(int value) {
       _hasContribution = true;
+      memoizedSerializedSize = -1;
       contribution_ = value;
     }
 
@@ -845,21 +864,22 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangContri(int value) {
       _hasGangContri = true;
+      memoizedSerializedSize = -1;
       gangContri_ = value;
     }
 
     private bool hasILeftWinTimes_;
     private int iLeftWinTimes_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public int iLeftWinTimes { get { return iLeftWinTimes_; } set { hasILeftWinTimes_ = true; iLeftWinTimes_ = value; } }
+    public int iLeftWinTimes { get { return iLeftWinTimes_; } set { hasILeftWinTimes_ = true; iLeftWinTimes_ = value; memoizedSerializedSize = -1; } }
     private bool hasIRightWinTimes_;
     private int iRightWinTimes_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int iRightWinTimes { get { return iRightWinTimes_; } set { hasIRightWinTimes_ = true; iRightWinTimes_ = value; } }
+    public int iRightWinTimes { get { return iRightWinTimes_; } set { hasIRightWinTimes_ = true; iRightWinTimes_ = value; memoizedSerializedSize = -1; } }
     private bool hasITopWinTimes_;
     private int iTopWinTimes_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public int iTopWinTimes { get { return iTopWinTimes_; } set { hasITopWinTimes_ = true; iTopWinTimes_ = value; } }
+    public int iTopWinTimes { get { return iTopWinTimes_; } set { hasITopWinTimes_ = true; iTopWinTimes_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -903,6 +923,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCGetNoMatchInfo _this = (SCGetNoMatchInfo) extensionRegistry;
+      _this.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -956,6 +977,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       _hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -972,6 +994,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       _hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
 
@@ -990,6 +1013,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddInfo(global::com.elvitix.mo.message.killInfo value) {
       info_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {
@@ -1088,6 +1112,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddGangHP(global::com.elvitix.mo.message.GangHPObj value) {
       ganghp_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {
@@ -1162,6 +1187,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       _hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
 
@@ -1177,25 +1203,26 @@ namespace com.elvitix.mo.message {
     }
     public void SetKillNum(int value) {
       _hasKillNum = true;
+      memoizedSerializedSize = -1;
       killNum_ = value;
     }
 
     private bool hasType_;
     private int type_;
     /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
-    public int type { get { return type_; } set { hasType_ = true; type_ = value; } }
+    public int type { get { return type_; } set { hasType_ = true; type_ = value; memoizedSerializedSize = -1; } }
     private bool hasLv_;
     private int lv_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public int lv { get { return lv_; } set { hasLv_ = true; lv_ = value; } }
+    public int lv { get { return lv_; } set { hasLv_ = true; lv_ = value; memoizedSerializedSize = -1; } }
     private bool hasDescription_;
     private string description_ = string.Empty;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public string description { get { return description_; } set { hasDescription_ = true; description_ = value; } }
+    public string description { get { return description_; } set { hasDescription_ = true; description_ = value; memoizedSerializedSize = -1; } }
     private bool hasWealth_;
     private int wealth_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public int wealth { get { return wealth_; } set { hasWealth_ = true; wealth_ = value; } }
+    public int wealth { get { return wealth_; } set { hasWealth_ = true; wealth_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -1235,6 +1262,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       killInfo _this = (killInfo) extensionRegistry;
+      _this.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

@@ -22,6 +22,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangid(int value) {
       hasGangid = true;
+      serializedSize = -1;
       gangid_ = value;
     }
     
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPoint(int value) {
       hasPoint = true;
+      serializedSize = -1;
       point_ = value;
     }
     
@@ -50,6 +52,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetContribution(int value) {
       hasContribution = true;
+      serializedSize = -1;
       contribution_ = value;
     }
     
@@ -64,6 +67,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRank(int value) {
       hasRank = true;
+      serializedSize = -1;
       rank_ = value;
     }
     

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       hasName = true;
+      serializedSize = -1;
       name_ = value;
     }
     
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRank(int value) {
       hasRank = true;
+      serializedSize = -1;
       rank_ = value;
     }
     
@@ -54,12 +56,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetHit(int value) {
       hasHit = true;
+      serializedSize = -1;
       hit_ = value;
     }
     
     /// <summary>
-    /// Cached after the first call; values changed later are written with the new contents, but the
-    /// size stays the old one.
+    /// Cached after the first call; setting a value resets it.
     /// </summary>
     private int serializedSize = -1;
     public override int SerializedSize() {

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCityid(int value) {
       hasCityid = true;
+      serializedSize = -1;
       cityid_ = value;
     }
     
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCount(int value) {
       hasCount = true;
+      serializedSize = -1;
       count_ = value;
     }
     
@@ -54,17 +56,18 @@ namespace com.elvitix.mo.message {
     }
     public void SetLeadervoting(int value) {
       hasLeadervoting = true;
+      serializedSize = -1;
       leadervoting_ = value;
     }
     
     /// <summary>
-    /// -1 is the sentinel for "not computed". Once set, it is never recomputed for this instance.
+    /// -1 is the sentinel for "not computed", which each setter restores.
     /// </summary>
     private int serializedSize = -1;
     private bool hasIOurGangId_;
     private int iOurGangId_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public int iOurGangId { get { return iOurGangId_; } set { hasIOurGangId_ = true; iOurGangId_ = value; } }
+    public int iOurGangId { get { return iOurGangId_; } set { hasIOurGangId_ = true; iOurGangId_ = value; serializedSize = -1; } }
     public override int SerializedSize() {
       int size = serializedSize;
       if (size != -1) return size;
@@ -101,6 +104,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed target) {
       GangBattleVoteInfo message = (GangBattleVoteInfo)target;
+      message.serializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

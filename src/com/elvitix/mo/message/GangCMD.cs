@@ -21,7 +21,7 @@ namespace com.elvitix.mo.message
         private string _paramJson = string.Empty;
         /// <summary>
         /// -1 means the size has not been computed yet. It is cached after the first SerializedSize
-        /// call and never reset by the setters.
+        /// call and reset by the setters.
         /// </summary>
         private int _memoizedSerializedSize = -1;
 
@@ -30,8 +30,7 @@ namespace com.elvitix.mo.message
 
         public override int SerializedSize()
         {
-            // The cached value is returned as-is, so set id, ParamJson and uid before sizing or
-            // writing.
+            // The cached value is returned as-is; the setters of id, ParamJson and uid reset it.
             int memoizedSerializedSize = _memoizedSerializedSize;
             if (memoizedSerializedSize != -1)
             {
@@ -59,6 +58,7 @@ namespace com.elvitix.mo.message
         public void SetId(int value)
         {
             _hasId = true;
+            _memoizedSerializedSize = -1;
             _id = value;
         }
 
@@ -69,11 +69,13 @@ namespace com.elvitix.mo.message
         {
             _paramJson = value;
             _hasParamJson = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetUid(int value)
         {
             _hasUid = true;
+            _memoizedSerializedSize = -1;
             _uid = value;
         }
 

@@ -52,8 +52,7 @@ namespace com.elvitix.mo.message
 
         public override int SerializedSize()
         {
-            // The cached size includes the list. Adding to Atts after the first call is not
-            // reflected in the cache.
+            // The cached size includes the list. Adding to Atts resets it.
             int memoizedSerializedSize = _memoizedSerializedSize;
             if (memoizedSerializedSize != -1)
             {
@@ -92,23 +91,27 @@ namespace com.elvitix.mo.message
         {
             _id = value;
             _hasId = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetParamJson(string value)
         {
             _paramJson = value;
             _hasParamJson = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetResult(int value)
         {
             _hasResult = true;
+            _memoizedSerializedSize = -1;
             _result = value;
         }
 
         public void SetUid(int value)
         {
             _hasUid = true;
+            _memoizedSerializedSize = -1;
             _uid = value;
         }
 
@@ -126,6 +129,7 @@ namespace com.elvitix.mo.message
         public void AddAtts(AttStruct value)
         {
             _atts.Add(value);
+            _memoizedSerializedSize = -1;
         }
 
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed _result)

@@ -75,8 +75,7 @@ namespace com.elvitix.mo.message
 
         public override int SerializedSize()
         {
-            // Once cached, this value is returned even after later field changes, so populate the
-            // message fully before the first call.
+            // Once cached, this value is returned until a field is set, which resets it.
             int memoizedSerializedSize = _memoizedSerializedSize;
             if (memoizedSerializedSize != -1)
             {
@@ -165,11 +164,13 @@ namespace com.elvitix.mo.message
         {
             _autoJoin = value;
             _hasAutoJoin = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetCk_lv(int value)
         {
             _hasCk_lv = true;
+            _memoizedSerializedSize = -1;
             _ck_lv = value;
         }
 
@@ -177,17 +178,20 @@ namespace com.elvitix.mo.message
         {
             _darkFire = value;
             _hasDarkFire = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetDeclaration(string value)
         {
             _hasDeclaration = true;
+            _memoizedSerializedSize = -1;
             _declaration = value;
         }
 
         public void SetFight(int value)
         {
             _hasFight = true;
+            _memoizedSerializedSize = -1;
             _fight = value;
         }
 
@@ -195,17 +199,20 @@ namespace com.elvitix.mo.message
         {
             _gangBattleRank = value;
             _hasGangBattleRank = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetId(int value)
         {
             _hasId = true;
+            _memoizedSerializedSize = -1;
             _id = value;
         }
 
         public void SetLimit_lv(int value)
         {
             _hasLimit_lv = true;
+            _memoizedSerializedSize = -1;
             _limit_lv = value;
         }
 
@@ -213,35 +220,41 @@ namespace com.elvitix.mo.message
         {
             _lv = value;
             _hasLv = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetMemberCount(int value)
         {
             _hasMemberCount = true;
+            _memoizedSerializedSize = -1;
             _memberCount = value;
         }
 
         public void SetName(string value)
         {
             _hasName = true;
+            _memoizedSerializedSize = -1;
             _name = value;
         }
 
         public void SetPresident(string value)
         {
             _hasPresident = true;
+            _memoizedSerializedSize = -1;
             _president = value;
         }
 
         public void SetRank(int value)
         {
             _hasRank = true;
+            _memoizedSerializedSize = -1;
             _rank = value;
         }
 
         public void SetUpd_build_endtime(long value)
         {
             _hasUpd_build_endtime = true;
+            _memoizedSerializedSize = -1;
             _upd_build_endtime = value;
         }
 
@@ -249,17 +262,20 @@ namespace com.elvitix.mo.message
         {
             _upd_build_id = value;
             _hasUpd_build_id = true;
+            _memoizedSerializedSize = -1;
         }
 
         public void SetWealth(int value)
         {
             _hasWealth = true;
+            _memoizedSerializedSize = -1;
             _wealth = value;
         }
 
         public void SetWg_lv(int value)
         {
             _hasWg_lv = true;
+            _memoizedSerializedSize = -1;
             _wg_lv = value;
         }
 

@@ -22,6 +22,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangID(int value) {
       hasGangid = true;
+      serializedSize = -1;
       gangid_ = value;
     }
     
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangHP(long value) {
       hasGanghp = true;
+      serializedSize = -1;
       ganghp_ = value;
     }
     

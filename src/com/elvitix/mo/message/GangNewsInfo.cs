@@ -27,8 +27,7 @@ namespace com.elvitix.mo.message {
 		private string param_ = string.Empty;
 
 		/// <summary>
-		/// -1 means "not computed yet". Setters do not reset it, so a field changed after the first
-		/// SerializedSize call leaves a stale size.
+		/// -1 means "not computed yet". Each setter resets it.
 		/// </summary>
 		private int memoizedSerializedSize = -1;
 
@@ -59,6 +58,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetUniqueID(long value) {
 			this.hasUniqueID = true;
+			memoizedSerializedSize = -1;
 			this.uniqueID_ = value;
 		}
 
@@ -80,6 +80,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetDicID(int value) {
 			this.hasDicID = true;
+			memoizedSerializedSize = -1;
 			this.dicID_ = value;
 		}
 
@@ -101,6 +102,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetTime(long value) {
 			this.hasTime = true;
+			memoizedSerializedSize = -1;
 			this.time_ = value;
 		}
 
@@ -122,6 +124,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetParam(string value) {
 			this.hasParam = true;
+			memoizedSerializedSize = -1;
 			this.param_ = value;
 		}
 		#endregion

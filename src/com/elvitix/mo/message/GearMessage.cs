@@ -14,8 +14,8 @@ namespace com.elvitix.mo.message {
     public const int PROTECTFIELD_FIELD_NUMBER = 2;
 
     /// <summary>
-    /// -1 means the size has not been computed yet. The first computed size is kept and returned by
-    /// every later call.
+    /// -1 means the size has not been computed yet. The computed size is kept until a setter resets
+    /// it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 
@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetUid(long value) {
       hasEquipIdField = true;
+      memoizedSerializedSize = -1;
       equipidfield_ = value;
     }
 
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetComposeIdx(int value) {
       hasProtectField = true;
+      memoizedSerializedSize = -1;
       protectField_ = value;
     }
 
@@ -54,7 +56,7 @@ namespace com.elvitix.mo.message {
     private bool hasTupo_;
     private int tupo_;
     /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
-    public int tupo { get { return tupo_; } set { hasTupo_ = true; tupo_ = value; } }
+    public int tupo { get { return tupo_; } set { hasTupo_ = true; tupo_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
     /// Each present field costs one tag byte plus its varint. For example, EquipIdField = 300 with
     /// field 2 unset gives 1 + 2 = 3 bytes.
@@ -95,6 +97,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       CSEquipIncQua packet = (CSEquipIncQua)extensionRegistry;
+      packet.memoizedSerializedSize = -1;
       while (true) {
         // A tag is (field number << 3) | wire type. ReadTag yields 0 at the end of input, which
         // ends the loop.
@@ -148,6 +151,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetUid(long value) {
       hasEquipIdField = true;
+      memoizedSerializedSize = -1;
       equipidfield_ = value;
     }
 
@@ -162,6 +166,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCount(int value) {
       hasProtectField = true;
+      memoizedSerializedSize = -1;
       protectField_ = value;
     }
 
@@ -181,13 +186,14 @@ namespace com.elvitix.mo.message {
     }
     public void AddLockSlot(int value) {
       lockSlotField_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     
     private bool hasRecastType_;
     private int recastType_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public int recastType { get { return recastType_; } set { hasRecastType_ = true; recastType_ = value; } }
+    public int recastType { get { return recastType_; } set { hasRecastType_ = true; recastType_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -231,6 +237,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       CSEquipRecast packet = (CSEquipRecast)extensionRegistry;
+      packet.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -285,6 +292,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroId(int value) {
       hasHeroIdField = true;
+      memoizedSerializedSize = -1;
       heroidfield_ = value;
     }
 
@@ -300,6 +308,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFragNum(int value) {
       hasFragNum = true;
+      memoizedSerializedSize = -1;
       fragNum_ = value;
     }
 
@@ -383,6 +392,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddItemIds(int value) {
       itemids_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private bool hasTarget;
@@ -398,6 +408,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTarget(int value) {
       hasTarget = true;
+      memoizedSerializedSize = -1;
       target_ = value;
     }
 
@@ -488,6 +499,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEquipUId(string value) {
       hasEquipUId = true;
+      memoizedSerializedSize = -1;
       equipUId_ = value;
     }
 
@@ -505,6 +517,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetItemId(int value) {
       hasItemId = true;
+      memoizedSerializedSize = -1;
       itemId_ = value;
     }
 
@@ -520,6 +533,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGemHoleIdx(int value) {
       hasGemHoleIdx = true;
+      memoizedSerializedSize = -1;
       gemHoleIdx_ = value;
     }
 
@@ -536,6 +550,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAction(int value) {
       hasAction = true;
+      memoizedSerializedSize = -1;
       action_ = value;
     }
 
@@ -545,7 +560,7 @@ namespace com.elvitix.mo.message {
     private bool hasEquipGuid_;
     private int equipGuid_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public int equipGuid { get { return equipGuid_; } set { hasEquipGuid_ = true; equipGuid_ = value; } }
+    public int equipGuid { get { return equipGuid_; } set { hasEquipGuid_ = true; equipGuid_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -588,6 +603,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       CSGemMount packet = (CSGemMount)extensionRegistry;
+      packet.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -691,6 +707,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(string value) {
       hasEquipIld = true;
+      memoizedSerializedSize = -1;
       equipIld_ = value;
     }
 
@@ -706,6 +723,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLvs(int value) {
       hasLvs = true;
+      memoizedSerializedSize = -1;
       lvs_ = value;
     }
 
@@ -721,6 +739,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
 
@@ -813,6 +832,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetItemInfo(ItemInfo value) {
       hasItemInfo = true;
+      memoizedSerializedSize = -1;
       itemInfo_ = value;
     }
 
@@ -828,6 +848,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTargetID(int value) {
       hasTargetID = true;
+      memoizedSerializedSize = -1;
       targetID_ = value;
     }
 
@@ -919,6 +940,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -935,6 +957,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCrushRet(RewardMsg value) {
       hasCrushRet = true;
+      memoizedSerializedSize = -1;
       crushRet_ = value;
     }
 
@@ -1022,6 +1045,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -1039,6 +1063,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHero(RewardHero value) {
       hasHero = true;
+      memoizedSerializedSize = -1;
       hero_ = value;
     }
 
@@ -1055,6 +1080,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEquip(EquipmentInfo value) {
       hasEquip = true;
+      memoizedSerializedSize = -1;
       equip_ = value;
     }
 
@@ -1074,6 +1100,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(global::com.elvitix.mo.message.SDataStruct value) {
       sdatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     
@@ -1195,6 +1222,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -1209,6 +1237,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCrushRet(RewardMsg value) {
       hasCrushRet = true;
+      memoizedSerializedSize = -1;
       crushRet_ = value;
     }
 

@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message
       
       public void SetHeroID(int value) {
         hasHeroID = true;
+        memoizedSerializedSize = -1;
         heroID_ = value;
       }
             
@@ -83,11 +84,11 @@ namespace com.elvitix.mo.message
       }
       
       /// <summary>
-      /// Appending does not reset the cached size, so add every item before the first
-      /// SerializedSize or WriteTo call.
+      /// Appending resets the cached size.
       /// </summary>
       public void AddAttArray(AttStruct value) {
         attArray_.Add(value);
+        memoizedSerializedSize = -1;
       }
       #endregion
 

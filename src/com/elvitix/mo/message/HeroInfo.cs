@@ -114,6 +114,7 @@ namespace com.elvitix.mo.message
       
       public void SetHeroId(int value) {
         hasHeroId = true;
+        memoizedSerializedSize = -1;
         heroId_ = value;
       }
       
@@ -134,6 +135,7 @@ namespace com.elvitix.mo.message
       
       public void SetExp(int value) {
         hasExp = true;
+        memoizedSerializedSize = -1;
         exp_ = value;
       }
       
@@ -154,6 +156,7 @@ namespace com.elvitix.mo.message
       
       public void SetHeroLevel(int value) {
         hasHeroLevel = true;
+        memoizedSerializedSize = -1;
         heroLevel_ = value;
       }
       
@@ -177,6 +180,7 @@ namespace com.elvitix.mo.message
       
       public void SetSkillLevels(string value) {
         hasSkillLevels = true;
+        memoizedSerializedSize = -1;
         skillLevels_ = value;
       }
       
@@ -197,6 +201,7 @@ namespace com.elvitix.mo.message
       
       public void SetSkillPoint(int value) {
         hasSkillPoint = true;
+        memoizedSerializedSize = -1;
         skillPoint_ = value;
       }
       
@@ -217,6 +222,7 @@ namespace com.elvitix.mo.message
       
       public void SetStar(int value) {
         hasStar = true;
+        memoizedSerializedSize = -1;
         star_ = value;
       }
       
@@ -237,6 +243,7 @@ namespace com.elvitix.mo.message
       
       public void SetEquips(string value) {
         hasEquips = true;
+        memoizedSerializedSize = -1;
         equips_ = value;
       }
       
@@ -257,6 +264,7 @@ namespace com.elvitix.mo.message
       
       public void SetStarMap(int value) {
         hasStarMap = true;
+        memoizedSerializedSize = -1;
         starMap_ = value;
       }
       
@@ -277,6 +285,7 @@ namespace com.elvitix.mo.message
       
       public void SetCitta(int value) {
         hasCitta = true;
+        memoizedSerializedSize = -1;
         citta_ = value;
       }
       #endregion

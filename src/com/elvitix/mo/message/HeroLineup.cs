@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetType(int value) {
       hasLineupType = true;
+      memoizedSerializedSize = -1;
       lineupType_ = value;
     }
 
@@ -56,6 +57,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddHeros(global::com.elvitix.mo.message.HeroInfo value) {
       hero_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int EQUIP_FIELD_NUMBER = 3;
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddEquips(global::com.elvitix.mo.message.EquipmentInfo value) {
       equip_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int ARTIFACT_FIELD_NUMBER = 4;
@@ -94,6 +97,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArtifactInfo(global::com.elvitix.mo.message.ArtifactInfo value) {
       hasArtifact = true;
+      memoizedSerializedSize = -1;
       artifact_ = value;
     }
     private int memoizedSerializedSize = -1;

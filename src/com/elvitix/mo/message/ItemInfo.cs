@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message {
       /// </summary>
       public void SetItemID(int value) {
           hasItemID = true;
+          memoizedSerializedSize = -1;
           itemID_ = value;
       }
 
@@ -66,6 +67,7 @@ namespace com.elvitix.mo.message {
       }
       public void SetItemNum(int value) {
           hasItemNum = true;
+          memoizedSerializedSize = -1;
           itemNum_ = value;
       }
       private int memoizedSerializedSize = -1;

@@ -26,12 +26,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetCode(string value) {
       hasCode = true;
+      memoizedSerializedSize = -1;
       code_ = value;
     }
     
     /// <summary>
-    /// -1 means "not computed yet". The size is computed once and cached. The setters do not reset
-    /// this cache, so set every field before the first call to SerializedSize or WriteTo.
+    /// -1 means "not computed yet". The size is computed once and cached until a setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -100,6 +100,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -122,6 +123,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
     
@@ -212,6 +214,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -320,6 +323,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMid(string value) {
       hasMid = true;
+      memoizedSerializedSize = -1;
       mid_ = value;
     }
     
@@ -335,6 +339,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetVersion(string value) {
       hasVersion = true;
+      memoizedSerializedSize = -1;
       version_ = value;
     }
     
@@ -350,6 +355,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetChannelId(int value) {
       hasChannelId = true;
+      memoizedSerializedSize = -1;
       channelId_ = value;
     }
     
@@ -365,6 +371,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLoginType(int value) {
       hasLoginType = true;
+      memoizedSerializedSize = -1;
       loginType_ = value;
     }
     
@@ -381,12 +388,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetChannelJson(string value) {
       hasChannelJson = true;
+      memoizedSerializedSize = -1;
       channelJson_ = value;
     }
     
     /// <summary>
-    /// The cached size covers only the fields that were set when it was first computed. A field set
-    /// afterwards is written by WriteTo, but the cached size does not include it.
+    /// The cached size covers the fields set when it was computed; setting a field resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -539,6 +546,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRegionID(int value) {
       hasRegionID = true;
+      memoizedSerializedSize = -1;
       regionID_ = value;
     }
     
@@ -554,6 +562,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetToken(string value) {
       hasToken = true;
+      memoizedSerializedSize = -1;
       token_ = value;
     }
     
@@ -561,7 +570,7 @@ namespace com.elvitix.mo.message {
     private bool hasOpenID_;
     private string openID_ = string.Empty;
     /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
-    public string openID { get { return openID_; } set { hasOpenID_ = true; openID_ = value; } }
+    public string openID { get { return openID_; } set { hasOpenID_ = true; openID_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -591,6 +600,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed newMsg) {
       CSPrebook outMsg = (CSPrebook)newMsg;
+      outMsg.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -637,6 +647,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetToken(string value) {
       hasToken = true;
+      memoizedSerializedSize = -1;
       token_ = value;
     }
     
@@ -702,6 +713,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRegionID(int value) {
       hasRegionID = true;
+      memoizedSerializedSize = -1;
       regionID_ = value;
     }
     
@@ -717,6 +729,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPlayerLv(int value) {
       hasPlayerLv = true;
+      memoizedSerializedSize = -1;
       playerLv_ = value;
     }
     
@@ -732,6 +745,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAvatar(string value) {
       hasAvatar = true;
+      memoizedSerializedSize = -1;
       avatar_ = value;
     }
     
@@ -820,6 +834,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -836,6 +851,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetIdName(string value) {
       hasIdName = true;
+      memoizedSerializedSize = -1;
       idName_ = value;
     }
     
@@ -852,6 +868,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
     
@@ -868,6 +885,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetServerIP(string value) {
       hasServerIP = true;
+      memoizedSerializedSize = -1;
       serverIP_ = value;
     }
     
@@ -884,6 +902,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetState(int value) {
       hasState = true;
+      memoizedSerializedSize = -1;
       state_ = value;
     }
     
@@ -903,6 +922,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpenTime(long value) {
       hasOpenTime = true;
+      memoizedSerializedSize = -1;
       openTime_ = value;
     }
     
@@ -1019,6 +1039,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -1035,6 +1056,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -1051,6 +1073,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetContent(string value) {
       hasContent = true;
+      memoizedSerializedSize = -1;
       content_ = value;
     }
     
@@ -1137,6 +1160,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -1161,6 +1185,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddRegions(global::com.elvitix.mo.message.RegionInfoMsg value) {
       regions_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public const int DEFAULTREGIONID_FIELD_NUMBER = 3;
@@ -1176,6 +1201,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDefaultRegionID(int value) {
       hasDefaultRegionID = true;
+      memoizedSerializedSize = -1;
       defaultRegionID_ = value;
     }
     

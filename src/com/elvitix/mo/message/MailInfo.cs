@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(long value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSubType(int value) {
       hasSubType = true;
+      memoizedSerializedSize = -1;
       subType_ = value;
     }
     
@@ -57,6 +59,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTime(long value) {
       hasTime = true;
+      memoizedSerializedSize = -1;
       time_ = value;
     }
     
@@ -73,6 +76,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReceiver(int value) {
       hasReceiver = true;
+      memoizedSerializedSize = -1;
       receiver_ = value;
     }
     
@@ -89,6 +93,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetContent(string value) {
       hasContent = true;
+      memoizedSerializedSize = -1;
       content_ = value;
     }
     
@@ -105,6 +110,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReward(string value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
     
@@ -120,13 +126,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetExpiration(long value) {
       hasExpiration = true;
+      memoizedSerializedSize = -1;
       expiration_ = value;
     }
     
     private int memoizedSerializedSize = -1;
     
     /// <summary>
-    /// Size is cached after the first call. Any setter used later does not clear it.
+    /// Size is cached after the first call. Any setter used later clears it.
     /// </summary>
     public override int SerializedSize() {
       int size = memoizedSerializedSize;

@@ -42,8 +42,7 @@ namespace com.elvitix.mo.message {
 		private int hisContribution_;
 
 		/// <summary>
-		/// Holds the cached size, with -1 meaning it has not been computed. The setters never clear
-		/// it.
+		/// Holds the cached size, with -1 meaning it has not been computed. The setters clear it.
 		/// </summary>
 		private int memoizedSerializedSize = -1;
 		#endregion
@@ -74,6 +73,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetPid(int value) {
 			this.hasPid = true;
+			memoizedSerializedSize = -1;
 			this.pid_ = value;
 		}
 
@@ -100,6 +100,7 @@ namespace com.elvitix.mo.message {
 		/// </summary>
 		public void SetName(string value) {
 			this.hasName = true;
+			memoizedSerializedSize = -1;
 			this.name_ = value;
 		}
 
@@ -121,6 +122,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetForce(int value) {
 			this.hasForce = true;
+			memoizedSerializedSize = -1;
 			this.force_ = value;
 		}
 
@@ -142,6 +144,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetLv(int value) {
 			this.hasLv = true;
+			memoizedSerializedSize = -1;
 			this.lv_ = value;
 		}
 
@@ -166,6 +169,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetTitle(int value) {
 			this.hasTitle = true;
+			memoizedSerializedSize = -1;
 			this.title_ = value;
 		}
 
@@ -187,6 +191,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetOnlineState(int value) {
 			this.hasOnlineState = true;
+			memoizedSerializedSize = -1;
 			this.onlineState_ = value;
 		}
 
@@ -208,6 +213,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetLastLogoutTime(long value) {
 			this.hasLastLogoutTime = true;
+			memoizedSerializedSize = -1;
 			this.lastLogoutTime_ = value;
 		}
 
@@ -231,6 +237,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetHisContribution(int value) {
 			this.hasHisContribution = true;
+			memoizedSerializedSize = -1;
 			this.hisContribution_ = value;
 		}
 		#endregion
@@ -239,25 +246,25 @@ namespace com.elvitix.mo.message {
 		private bool hasGangId_;
 		private int gangId_;
 		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-		public int gangId { get { return gangId_; } set { hasGangId_ = true; gangId_ = value; } }
+		public int gangId { get { return gangId_; } set { hasGangId_ = true; gangId_ = value; memoizedSerializedSize = -1; } }
 		public bool hasGangId { get { return hasGangId_; } }
 		private bool hasRealMember_;
 		private int realMember_;
 		/// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-		public int realMember { get { return realMember_; } set { hasRealMember_ = true; realMember_ = value; } }
+		public int realMember { get { return realMember_; } set { hasRealMember_ = true; realMember_ = value; memoizedSerializedSize = -1; } }
 		public bool hasRealMember { get { return hasRealMember_; } }
 		private bool hasDonationConversion_;
 		private int donationConversion_;
 		/// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-		public int donationConversion { get { return donationConversion_; } set { hasDonationConversion_ = true; donationConversion_ = value; } }
+		public int donationConversion { get { return donationConversion_; } set { hasDonationConversion_ = true; donationConversion_ = value; memoizedSerializedSize = -1; } }
 		public bool hasDonationConversion { get { return hasDonationConversion_; } }
 		private bool hasDonateTime_;
 		private long donateTime_;
 		/// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-		public long donateTime { get { return donateTime_; } set { hasDonateTime_ = true; donateTime_ = value; } }
+		public long donateTime { get { return donateTime_; } set { hasDonateTime_ = true; donateTime_ = value; memoizedSerializedSize = -1; } }
 		/// <summary>
-		/// Adds the sizes of the present fields in field-number order and caches the total. If a
-		/// field is set after this, the cached total stays the same.
+		/// Adds the sizes of the present fields in field-number order and caches the total, which a
+		/// setter clears.
 		/// </summary>
 		public override int SerializedSize() {
 			int num = memoizedSerializedSize;
@@ -352,6 +359,7 @@ namespace com.elvitix.mo.message {
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			MemberInfo ret = (MemberInfo)extensionRegistry;
+			ret.memoizedSerializedSize = -1;
 			while (true) {
 				uint tag = input.ReadTag();
 				switch (tag) {

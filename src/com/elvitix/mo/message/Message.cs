@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRankType(int value) {
       hasRankType = true;
+      memoizedSerializedSize = -1;
       rankType_ = value;
     }
     
@@ -53,12 +54,13 @@ namespace com.elvitix.mo.message {
     }
     public void AddEntryInfo(global::com.elvitix.mo.message.RankEntryInfo value) {
 		    entryInfo_.Add(value);
+		    memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {
-        // The size is memoized, and -1 means not yet computed. Setters and Add calls never reset
-        // the memo, so a change made after the first call leaves a stale size for WriteTo and for
-        // any parent that frames this message by length.
+        // The size is memoized, and -1 means not yet computed. Setters and Add calls reset the
+        // memo, so a change made after a size call is counted by WriteTo and by any parent that
+        // frames this message by length.
         int size = memoizedSerializedSize;
         if (size != -1) return size;
         
@@ -189,6 +191,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -204,6 +207,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLv(int value) {
       hasLv = true;
+      memoizedSerializedSize = -1;
       lv_ = value;
     }
     
@@ -220,6 +224,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStar(int value) {
       hasStar = true;
+      memoizedSerializedSize = -1;
       star_ = value;
     }
     
@@ -235,6 +240,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetForce(int value) {
       hasForce = true;
+      memoizedSerializedSize = -1;
       force_ = value;
     }
     
@@ -247,6 +253,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCanBS(int value) {
       hasCanBS = true;
+      memoizedSerializedSize = -1;
       canBS_ = value;
     }
     
@@ -261,6 +268,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEquips(string value) {
       hasEquips = true;
+      memoizedSerializedSize = -1;
       equips_ = value;
     }
     
@@ -275,25 +283,26 @@ namespace com.elvitix.mo.message {
     }
     public void SetTalent(string value) {
       hasTalent = true;
+      memoizedSerializedSize = -1;
       talent_ = value;
     }
     
     private bool hasFashionId_;
     private int fashionId_;
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-    public int fashionId { get { return fashionId_; } set { hasFashionId_ = true; fashionId_ = value; } }
+    public int fashionId { get { return fashionId_; } set { hasFashionId_ = true; fashionId_ = value; memoizedSerializedSize = -1; } }
     private bool hasDefenseAttrAdd_;
     private int defenseAttrAdd_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-    public int defenseAttrAdd { get { return defenseAttrAdd_; } set { hasDefenseAttrAdd_ = true; defenseAttrAdd_ = value; } }
+    public int defenseAttrAdd { get { return defenseAttrAdd_; } set { hasDefenseAttrAdd_ = true; defenseAttrAdd_ = value; memoizedSerializedSize = -1; } }
     private bool hasM_Job_;
     private int m_Job_;
     /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-    public int m_Job { get { return m_Job_; } set { hasM_Job_ = true; m_Job_ = value; } }
+    public int m_Job { get { return m_Job_; } set { hasM_Job_ = true; m_Job_ = value; memoizedSerializedSize = -1; } }
     private bool hasName_;
     private string name_ = string.Empty;
     /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-    public string name { get { return name_; } set { hasName_ = true; name_ = value; } }
+    public string name { get { return name_; } set { hasName_ = true; name_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -361,6 +370,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder_) {
       ChsHeroInfo builder = (ChsHeroInfo) builder_;
+      builder.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch(tag) {
@@ -467,6 +477,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -480,6 +491,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPos(int value) {
       hasPos = true;
+      memoizedSerializedSize = -1;
       pos_ = value;
     }
     
@@ -493,6 +505,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEnding_skill(int value) {
       hasEnding_skill = true;
+      memoizedSerializedSize = -1;
       ending_skill_ = value;
     }
     
@@ -506,6 +519,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTrans_skill(int value) {
       hasTrans_skill = true;
+      memoizedSerializedSize = -1;
       trans_skill_ = value;
     }
     
@@ -519,6 +533,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetForm(int value) {
       hasForm = true;
+      memoizedSerializedSize = -1;
       form_ = value;
     }
     
@@ -532,6 +547,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHp(int value) {
       hasHp = true;
+      memoizedSerializedSize = -1;
       hp_ = value;
     }
     
@@ -545,6 +561,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMp(int value) {
       hasMp = true;
+      memoizedSerializedSize = -1;
       mp_ = value;
     }
     
@@ -557,13 +574,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetMax_hp(int value) {
       hasMax_hp = true;
+      memoizedSerializedSize = -1;
       max_hp_ = value;
     }
     
     private bool hasM_SlashDamage_;
     private int m_SlashDamage_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-    public int m_SlashDamage { get { return m_SlashDamage_; } set { hasM_SlashDamage_ = true; m_SlashDamage_ = value; } }
+    public int m_SlashDamage { get { return m_SlashDamage_; } set { hasM_SlashDamage_ = true; m_SlashDamage_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -631,6 +649,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed builder_) {
       ChsHeroState builder = (ChsHeroState) builder_;
+      builder.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch(tag) {
@@ -713,6 +732,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroDetail(com.elvitix.mo.message.ChsHeroInfo value) {
       hasHeroDetail = true;
+      memoizedSerializedSize = -1;
       heroDetail_ = value;
     }
     
@@ -728,6 +748,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArtifactDetail(com.elvitix.mo.message.ArtifactInfo value) {
       hasArtifactDetail = true;
+      memoizedSerializedSize = -1;
       artifactDetail_ = value;
     }
     
@@ -839,6 +860,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNodeA(com.elvitix.mo.message.RankNode value) {
       hasNodeA = true;
+      memoizedSerializedSize = -1;
       nodeA_ = value;
     }
     
@@ -853,6 +875,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNodeB(com.elvitix.mo.message.RankNode value) {
       hasNodeB = true;
+      memoizedSerializedSize = -1;
       nodeB_ = value;
     }
     
@@ -867,6 +890,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNodeC(com.elvitix.mo.message.RankNode value) {
       hasNodeC = true;
+      memoizedSerializedSize = -1;
       nodeC_ = value;
     }
     
@@ -1003,6 +1027,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasOpType = true;
+      memoizedSerializedSize = -1;
       opType_ = value;
     }
     
@@ -1017,6 +1042,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFrom(int value) {
       hasFrom = true;
+      memoizedSerializedSize = -1;
       from_ = value;
     }
     
@@ -1034,6 +1060,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddTarget(int value) {
 		    target_.Add(value);
+		    memoizedSerializedSize = -1;
     }
 
     public IList<global::com.elvitix.mo.message.ChsObjDetail> objDetailList { get { return ObjDetailList; } }
@@ -1052,6 +1079,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddObjDetail(global::com.elvitix.mo.message.ChsObjDetail value) {
 		    objDetail_.Add(value);
+		    memoizedSerializedSize = -1;
     }
     
     public bool HasInFlags {
@@ -1066,6 +1094,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFlags(int value) {
       hasInFlags = true;
+      memoizedSerializedSize = -1;
       inFlags_ = value;
     }
     
@@ -1079,6 +1108,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDelayTime(int value) {
       hasDelayTime = true;
+      memoizedSerializedSize = -1;
       delayTime_ = value;
     }
     
@@ -1227,6 +1257,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRankEntry(com.elvitix.mo.message.PRankEntry value) {
       hasRankEntry = true;
+      memoizedSerializedSize = -1;
       rankEntry_ = value;
     }
     
@@ -1240,6 +1271,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLineup(com.elvitix.mo.message.HeroLineup value) {
       hasLineup = true;
+      memoizedSerializedSize = -1;
       lineup_ = value;
     }
     

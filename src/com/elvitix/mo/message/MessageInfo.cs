@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
 
     public void SetTime(long value) {
       HasTime_ = true;
+      _size = -1;
       time_ = value;
     }
 
@@ -46,6 +47,7 @@ namespace com.elvitix.mo.message {
 
     public void SetType(int value) {
       HasType_ = true;
+      _size = -1;
       type_ = value;
     }
 
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message {
 
     public void SetSubType(int value) {
       HasSubType_ = true;
+      _size = -1;
       subType_ = value;
     }
 
@@ -70,7 +73,7 @@ namespace com.elvitix.mo.message {
       get { return HasContent_; }
     }
     public string words { get { return Content; } set { Content = value; } }
-    public string sendName { get { return Sender.Name; } set { Sender.Name = value; } }
+    public string sendName { get { return Sender.Name; } set { Sender.Name = value; _size = -1; } }
     public string Content {
       get { return content_; }
       set { SetContent(value); }
@@ -78,6 +81,7 @@ namespace com.elvitix.mo.message {
 
     public void SetContent(string value) {
       HasContent_ = true;
+      _size = -1;
       content_ = value;
     }
 
@@ -94,13 +98,14 @@ namespace com.elvitix.mo.message {
 
     public void SetSender(com.elvitix.mo.message.FriendInfo value) {
       HasSender_ = true;
+      _size = -1;
       sender_ = value;
     }
 
     private bool hasSendPlayer_;
     private int sendPlayer_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public bool sendPlayer { get { return sendPlayer_ != 0; } set { hasSendPlayer_ = true; sendPlayer_ = (value ? 1 : 0); } }
+    public bool sendPlayer { get { return sendPlayer_ != 0; } set { hasSendPlayer_ = true; sendPlayer_ = (value ? 1 : 0); _size = -1; } }
     public override int SerializedSize() {
       int size = _size;
       if (size != -1) return size;
@@ -152,6 +157,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       MessageInfo builder = (MessageInfo) extensionRegistry;
+      builder._size = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

@@ -18,8 +18,7 @@ namespace com.elvitix.mo.message
         private bool hasOrderId_;
         private string orderId_ = string.Empty;
         /// <summary>
-        /// -1 marks "not yet computed". The setters do not reset it, so any change made after the
-        /// first SerializedSize call is not reflected in the cached size.
+        /// -1 marks "not yet computed". The setters reset it.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
@@ -50,6 +49,7 @@ namespace com.elvitix.mo.message
         public void SetStates(int value)
         {
             this.hasState_ = true;
+            memoizedSerializedSize = -1;
             this.state_ = value;
         }
 
@@ -77,6 +77,7 @@ namespace com.elvitix.mo.message
         public void SetStartTime(long value)
         {
             this.hasStartTime_ = true;
+            memoizedSerializedSize = -1;
             this.startTime_ = value;
         }
 
@@ -107,16 +108,17 @@ namespace com.elvitix.mo.message
         public void SetOrderId(string value)
         {
             this.hasOrderId_ = true;
+            memoizedSerializedSize = -1;
             this.orderId_ = value;
         }
 
         private bool hasType_;
         private int type_;
         /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-        public int type { get { return type_; } set { hasType_ = true; type_ = value; } }
+        public int type { get { return type_; } set { hasType_ = true; type_ = value; memoizedSerializedSize = -1; } }
         /// <summary>
-        /// The size is computed once and cached. Only fields whose has-flag is set are counted,
-        /// which matches what WriteTo emits.
+        /// The size is cached until a setter resets it. Only fields whose has-flag is set are
+        /// counted, which matches what WriteTo emits.
         /// </summary>
         public override int SerializedSize()
         {
@@ -169,6 +171,7 @@ namespace com.elvitix.mo.message
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
         {
             CSGetOrders result = (CSGetOrders) this_;
+            result.memoizedSerializedSize = -1;
             while (true)
             {
                 // Each tag is (field number << 3) | wire type. A tag of 0 means the end of input.
@@ -297,6 +300,7 @@ namespace com.elvitix.mo.message
         public void SetOrderId(string value)
         {
             this.hasOrderId_ = true;
+            memoizedSerializedSize = -1;
             this.orderId_ = value;
         }
 
@@ -323,6 +327,7 @@ namespace com.elvitix.mo.message
         public void SetState(int value)
         {
             this.hasState_ = true;
+            memoizedSerializedSize = -1;
             this.state_ = value;
         }
 
@@ -350,6 +355,7 @@ namespace com.elvitix.mo.message
         public void SetProductId(string value)
         {
             this.hasProductId_ = true;
+            memoizedSerializedSize = -1;
             this.productId_ = value;
         }
 
@@ -376,13 +382,14 @@ namespace com.elvitix.mo.message
         public void SetCreateTime(long value)
         {
             this.hasCreateTime_ = true;
+            memoizedSerializedSize = -1;
             this.createTime_ = value;
         }
 
         private bool hasThirdOrderId_;
         private string thirdOrderId_ = string.Empty;
         /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-        public string thirdOrderId { get { return thirdOrderId_; } set { hasThirdOrderId_ = true; thirdOrderId_ = value; } }
+        public string thirdOrderId { get { return thirdOrderId_; } set { hasThirdOrderId_ = true; thirdOrderId_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize()
         {
             int num = this.memoizedSerializedSize;
@@ -437,6 +444,7 @@ namespace com.elvitix.mo.message
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
         {
             OrderForm result = (OrderForm) this_;
+            result.memoizedSerializedSize = -1;
             while (true)
             {
                 uint num = input.ReadTag();
@@ -510,6 +518,7 @@ namespace com.elvitix.mo.message
         public void SetProductId(int value)
         {
             this.hasProductId_ = true;
+            memoizedSerializedSize = -1;
             this.productId_ = value;
         }
         public const int BUNDLEID_FIELD_NUMBER = 2;
@@ -542,6 +551,7 @@ namespace com.elvitix.mo.message
         public void SetBundleId(string value)
         {
             this.hasBundleId_ = true;
+            memoizedSerializedSize = -1;
             this.bundleId_ = value;
         }
 
@@ -569,6 +579,7 @@ namespace com.elvitix.mo.message
         public void SetName(int value)
         {
             this.hasName_ = true;
+            memoizedSerializedSize = -1;
             this.name_ = value;
         }
         public const int GOODS_ICON_FIELD_NUMBER = 4;
@@ -623,6 +634,7 @@ namespace com.elvitix.mo.message
         public void SetGoods_icon(string value)
         {
             this.hasGoods_icon_ = true;
+            memoizedSerializedSize = -1;
             this.goods_icon_ = value;
         }
 
@@ -650,6 +662,7 @@ namespace com.elvitix.mo.message
         public void SetGoods_price(string value)
         {
             this.hasGoods_price_ = true;
+            memoizedSerializedSize = -1;
             this.goods_price_ = value;
         }
 
@@ -676,6 +689,7 @@ namespace com.elvitix.mo.message
         public void SetGoods_type(int value)
         {
             this.hasGoods_type_ = true;
+            memoizedSerializedSize = -1;
             this.goods_type_ = value;
         }
 
@@ -702,6 +716,7 @@ namespace com.elvitix.mo.message
         public void SetGoods_amount(int value)
         {
             this.hasGoods_amount_ = true;
+            memoizedSerializedSize = -1;
             this.goods_amount_ = value;
         }
 
@@ -728,6 +743,7 @@ namespace com.elvitix.mo.message
         public void SetFirst_gift(int value)
         {
             this.hasFirst_gift_ = true;
+            memoizedSerializedSize = -1;
             this.first_gift_ = value;
         }
 
@@ -754,6 +770,7 @@ namespace com.elvitix.mo.message
         public void SetEvery_gift(int value)
         {
             this.hasEvery_gift_ = true;
+            memoizedSerializedSize = -1;
             this.every_gift_ = value;
         }
 
@@ -780,6 +797,7 @@ namespace com.elvitix.mo.message
         public void SetDisc1(int value)
         {
             this.hasDisc1_ = true;
+            memoizedSerializedSize = -1;
             this.disc1_ = value;
         }
 
@@ -806,6 +824,7 @@ namespace com.elvitix.mo.message
         public void SetDisc2(int value)
         {
             this.hasDisc2_ = true;
+            memoizedSerializedSize = -1;
             this.disc2_ = value;
         }
 
@@ -832,42 +851,43 @@ namespace com.elvitix.mo.message
         public void SetSpecial_display(int value)
         {
             this.hasSpecial_display_ = true;
+            memoizedSerializedSize = -1;
             this.special_display_ = value;
         }
         /// <summary>
         /// This cache is declared after the properties but works the same way: -1 until the first
-        /// SerializedSize call, and not cleared by the setters.
+        /// SerializedSize call, and cleared by the setters.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
         private bool hasRechargeTag_;
         private int rechargeTag_;
         /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
-        public int rechargeTag { get { return rechargeTag_; } set { hasRechargeTag_ = true; rechargeTag_ = value; } }
+        public int rechargeTag { get { return rechargeTag_; } set { hasRechargeTag_ = true; rechargeTag_ = value; memoizedSerializedSize = -1; } }
         private bool hasBuyLimitation_;
         private int buyLimitation_;
         /// <summary>Field 14, which the client reads and no other field of this message holds.</summary>
-        public int buyLimitation { get { return buyLimitation_; } set { hasBuyLimitation_ = true; buyLimitation_ = value; } }
+        public int buyLimitation { get { return buyLimitation_; } set { hasBuyLimitation_ = true; buyLimitation_ = value; memoizedSerializedSize = -1; } }
         private bool hasOrder_;
         private int order_;
         /// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
-        public int order { get { return order_; } set { hasOrder_ = true; order_ = value; } }
+        public int order { get { return order_; } set { hasOrder_ = true; order_ = value; memoizedSerializedSize = -1; } }
         private bool hasTag_;
         private int tag_;
         /// <summary>Field 16, which the client reads and no other field of this message holds.</summary>
-        public int tag { get { return tag_; } set { hasTag_ = true; tag_ = value; } }
+        public int tag { get { return tag_; } set { hasTag_ = true; tag_ = value; memoizedSerializedSize = -1; } }
         private bool hasNotifyIcon_;
         private int notifyIcon_;
         /// <summary>Field 17, which the client reads and no other field of this message holds.</summary>
-        public int notifyIcon { get { return notifyIcon_; } set { hasNotifyIcon_ = true; notifyIcon_ = value; } }
+        public int notifyIcon { get { return notifyIcon_; } set { hasNotifyIcon_ = true; notifyIcon_ = value; memoizedSerializedSize = -1; } }
         private bool hasDescription_;
         private int description_;
         /// <summary>Field 18, which the client reads and no other field of this message holds.</summary>
-        public int description { get { return description_; } set { hasDescription_ = true; description_ = value; } }
+        public int description { get { return description_; } set { hasDescription_ = true; description_ = value; memoizedSerializedSize = -1; } }
         private bool hasAttachment_;
         private string attachment_ = string.Empty;
         /// <summary>Field 19, which the client reads and no other field of this message holds.</summary>
-        public string attachment { get { return attachment_; } set { hasAttachment_ = true; attachment_ = value; } }
+        public string attachment { get { return attachment_; } set { hasAttachment_ = true; attachment_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize()
         {
             int num = this.memoizedSerializedSize;
@@ -998,6 +1018,7 @@ namespace com.elvitix.mo.message
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed this_)
         {
             ProductInfo result = (ProductInfo) this_;
+            result.memoizedSerializedSize = -1;
             while (true)
             {
                 uint num = input.ReadTag();
@@ -1111,6 +1132,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetCode_ = true;
+            memoizedSerializedSize = -1;
             this.retCode_ = value;
         }
         public const int ORDERFORM_FIELD_NUMBER = 2;
@@ -1149,6 +1171,7 @@ namespace com.elvitix.mo.message
         public void SetOrderForm(OrderForm value)
         {
             this.hasOrderForm_ = true;
+            memoizedSerializedSize = -1;
             this.orderForm_ = value;
         }
 
@@ -1176,6 +1199,7 @@ namespace com.elvitix.mo.message
         public void SetItems(RewardMsg value)
         {
             this.hasItems_ = true;
+            memoizedSerializedSize = -1;
             this.items_ = value;
         }
 
@@ -1217,9 +1241,8 @@ namespace com.elvitix.mo.message
             // size counted in SerializedSize.
             output.WriteTag(2, WireFormat.WireType.LengthDelimited);
             // The length prefix has to come before the body, and it has to equal the byte count
-            // that orderForm.WriteTo then emits. SerializedSize is memoized, so changing
-            // orderForm's fields after its first size call would make the prefix disagree with the
-            // body.
+            // that orderForm.WriteTo then emits; orderForm's setters reset its memoized size, so
+            // the two agree after a change.
             output.WriteRawVarint32((uint) this.orderForm.SerializedSize());
             this.orderForm.WriteTo(output);
             output.WriteTag(3, WireFormat.WireType.LengthDelimited);
@@ -1318,12 +1341,12 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetCode_ = true;
+            memoizedSerializedSize = -1;
             this.retCode_ = value;
         }
 
         /// <summary>
-        /// This is a read-only view. Use AddOrders to change the list. Adding orders after the
-        /// first size call does not refresh the cached size.
+        /// This is a read-only view. Use AddOrders to change the list; it resets the cached size.
         /// </summary>
         public IList<OrderForm> orderList { get { return orders; } }
         public IList<OrderForm> orders
@@ -1353,6 +1376,7 @@ namespace com.elvitix.mo.message
         public void AddOrders(OrderForm value)
         {
             this.orders_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize()
@@ -1487,12 +1511,12 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetCode_ = true;
+            memoizedSerializedSize = -1;
             this.retCode_ = value;
         }
 
         /// <summary>
-        /// This is a read-only view. Use AddProduct to change the list. Adding products after the
-        /// first size call leaves the cached size stale.
+        /// This is a read-only view. Use AddProduct to change the list; it resets the cached size.
         /// </summary>
         public IList<ProductInfo> products { get { return product; } }
         public IList<ProductInfo> product
@@ -1520,6 +1544,7 @@ namespace com.elvitix.mo.message
         public void AddProduct(ProductInfo value)
         {
             this.product_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize()

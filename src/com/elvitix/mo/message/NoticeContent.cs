@@ -14,7 +14,7 @@ namespace com.elvitix.mo.message {
     public const int IdFieldNumber = 1;
     public const int ParamsFieldNumber = 2;
     /// <summary>
-    /// Despite the name, this caches the size of the whole message. AddParams does not reset it.
+    /// Despite the name, this caches the size of the whole message. AddParams resets it.
     /// </summary>
     private int _paramsMemoizedSerializedSize = -1;
 
@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
 
     public void SetId(int value) {
       HasId_ = true;
+      _paramsMemoizedSerializedSize = -1;
       id_ = value;
     }
 
@@ -49,6 +50,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddParams(string value) {
       params_.Add(value);
+      _paramsMemoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddContent(com.elvitix.mo.message.NoticeContent value) {
       content_.Add(value);
+      _size = -1;
     }
 
     private bool HasDisplay_;
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
 
     public void SetDisplay(int value) {
       HasDisplay_ = true;
+      _size = -1;
       display_ = value;
     }
 
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message {
 
     public void SetType(int value) {
       HasType_ = true;
+      _size = -1;
       type_ = value;
     }
 
@@ -76,13 +79,14 @@ namespace com.elvitix.mo.message {
 
     public void SetPriority(int value) {
       HasPriority_ = true;
+      _size = -1;
       priority_ = value;
     }
 
     private bool hasVip_;
     private int vip_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int vip { get { return vip_; } set { hasVip_ = true; vip_ = value; } }
+    public int vip { get { return vip_; } set { hasVip_ = true; vip_ = value; _size = -1; } }
     public override int SerializedSize() {
       int size = _size;
       if (size != -1) return size;
@@ -103,8 +107,8 @@ namespace com.elvitix.mo.message {
       if (HasPriority) {
         size += pb::CodedOutputStream.ComputeInt32Size(4, Priority);
       }
-      // The cache also freezes the child sizes. Changing a NoticeContent after this point makes
-      // both the cached size and the prefix written later stale.
+      // The cache also counts the child sizes. Changing a NoticeContent after this point leaves
+      // this message's cached size stale.
       if (hasVip_) size += global::Google.ProtocolBuffers.CodedOutputStream.ComputeInt32Size(5, vip_);
       _size = size;
       return size;
@@ -132,6 +136,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       NoticeInfo builder = (NoticeInfo) extensionRegistry;
+      builder._size = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

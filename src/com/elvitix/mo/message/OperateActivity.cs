@@ -61,6 +61,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasActivity_id = true;
+      memoizedSerializedSize = -1;
       activity_id_ = value;
     }
 
@@ -74,6 +75,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMainID(int value) {
       hasMain_id = true;
+      memoizedSerializedSize = -1;
       main_id_ = value;
     }
 
@@ -86,6 +88,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSortID(int value) {
       hasSort_id = true;
+      memoizedSerializedSize = -1;
       sort_id_ = value;
     }
 
@@ -99,6 +102,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDec(string value) {
       hasDesc = true;
+      memoizedSerializedSize = -1;
       desc_ = value;
     }
 
@@ -112,6 +116,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCondition(string value) {
       hasCondition = true;
+      memoizedSerializedSize = -1;
       condition_ = value;
     }
 
@@ -125,6 +130,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReward(string value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
 
@@ -137,6 +143,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetExtParam(string value) {
       hasExt_param = true;
+      memoizedSerializedSize = -1;
       ext_param_ = value;
     }
 
@@ -150,6 +157,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStateCritical(int value) {
       hasState_critical = true;
+      memoizedSerializedSize = -1;
       state_critical_ = value;
     }
 
@@ -163,22 +171,22 @@ namespace com.elvitix.mo.message {
     }
     public void SetIocn(string value) {
       hasIocn = true;
+      memoizedSerializedSize = -1;
       iocn_ = value;
     }
 
     /// <summary>
-    /// Computed once and cached. Setters do not invalidate it, so set every field before the first
-    /// size or write call.
+    /// Computed once and cached until a setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     private bool hasActivity_type_;
     private int activity_type_;
     /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-    public int activity_type { get { return activity_type_; } set { hasActivity_type_ = true; activity_type_ = value; } }
+    public int activity_type { get { return activity_type_; } set { hasActivity_type_ = true; activity_type_ = value; memoizedSerializedSize = -1; } }
     private bool hasCount_;
     private int count_;
     /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-    public int count { get { return count_; } set { hasCount_ = true; count_ = value; } }
+    public int count { get { return count_; } set { hasCount_ = true; count_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -256,6 +264,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       OperateActivity returnMessage = (OperateActivity)extensionRegistry;
+      returnMessage.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPetId(int value) {
       hasPetId = true;
+      memoizedSerializedSize = -1;
       petId_ = value;
     }
 
@@ -33,6 +34,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(long value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     private int memoizedSerializedSize = -1;

@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPid(int value) {
       hasPid = true;
+      memoizedSerializedSize = -1;
       pid_ = value;
     }
 
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
 
@@ -56,6 +58,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHead(int value) {
       hasHead = true;
+      memoizedSerializedSize = -1;
       head_ = value;
     }
 
@@ -73,6 +76,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMaxFight(int value) {
       hasMaxFight = true;
+      memoizedSerializedSize = -1;
       maxFight_ = value;
     }
 
@@ -91,6 +95,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetGangName(int value) {
       hasGangName = true;
+      memoizedSerializedSize = -1;
       gangName_ = value;
     }
 
@@ -106,6 +111,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLevel(int value) {
       hasLevel = true;
+      memoizedSerializedSize = -1;
       level_ = value;
     }
 
@@ -121,6 +127,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBeastLevel(int value) {
       hasBeastLevel = true;
+      memoizedSerializedSize = -1;
       beastLevel_ = value;
     }
 
@@ -136,6 +143,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangSkill(string value) {
       hasGangSkill = true;
+      memoizedSerializedSize = -1;
       gangSkill_ = value;
     }
 
@@ -151,6 +159,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRank(int value) {
       hasRank = true;
+      memoizedSerializedSize = -1;
       rank_ = value;
     }
 
@@ -166,6 +175,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPoint(int value) {
       hasPoint = true;
+      memoizedSerializedSize = -1;
       point_ = value;
     }
 
@@ -181,6 +191,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangBattleRank(int value) {
       hasGangBattleRank = true;
+      memoizedSerializedSize = -1;
       gangBattleRank_ = value;
     }
     private int memoizedSerializedSize = -1;

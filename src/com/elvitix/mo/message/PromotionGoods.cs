@@ -69,6 +69,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasGoods_id = true;
+      memoizedSerializedSize = -1;
       goods_id_ = value;
     }
 
@@ -81,6 +82,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetActGroup(int value) {
       hasAct_group = true;
+      memoizedSerializedSize = -1;
       act_group_ = value;
     }
 
@@ -94,6 +96,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGoodsType(int value) {
       hasGoods_type = true;
+      memoizedSerializedSize = -1;
       goods_type_ = value;
     }
 
@@ -107,6 +110,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGoodsId(int value) {
       hasGood_id = true;
+      memoizedSerializedSize = -1;
       good_id_ = value;
     }
 
@@ -120,6 +124,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPriceType(int value) {
       hasPrice_type = true;
+      memoizedSerializedSize = -1;
       price_type_ = value;
     }
 
@@ -133,6 +138,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPriceValue(int value) {
       hasPrice_value = true;
+      memoizedSerializedSize = -1;
       price_value_ = value;
     }
 
@@ -146,6 +152,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGoodsNum(int value) {
       hasGoods_inum = true;
+      memoizedSerializedSize = -1;
       goods_inum_ = value;
     }
 
@@ -159,6 +166,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDiscount(int value) {
       hasDiscount = true;
+      memoizedSerializedSize = -1;
       discount_ = value;
     }
 
@@ -172,6 +180,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGoodsLimit(int value) {
       hasGoods_limit = true;
+      memoizedSerializedSize = -1;
       goods_limit_ = value;
     }
 
@@ -185,6 +194,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBoughtCount(int value) {
       hasBought_count = true;
+      memoizedSerializedSize = -1;
       bought_count_ = value;
     }
 
@@ -197,12 +207,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetVipLimit(int value) {
       hasVip_limit = true;
+      memoizedSerializedSize = -1;
       vip_limit_ = value;
     }
 
     /// <summary>
-    /// -1 marks an uncomputed size. Once it is computed it stays fixed, even if fields change
-    /// later.
+    /// -1 marks an uncomputed size. Once computed it stays until a field changes, which resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     // The group the goods are sold in, under the name the client reads.

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(int value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
 
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDuration(int value) {
       hasDuration = true;
+      memoizedSerializedSize = -1;
       duration_ = value;
     }
 
@@ -56,6 +58,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetErrorStage(int value) {
       haserrorStage = true;
+      memoizedSerializedSize = -1;
       errorStage_ = value;
     }
 
@@ -73,6 +76,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStage(int value) {
       hasstage = true;
+      memoizedSerializedSize = -1;
       stage_ = value;
     }
 
@@ -89,6 +93,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStartTime(long value) {
       hasstartTime = true;
+      memoizedSerializedSize = -1;
       startTime_ = value;
     }
 
@@ -105,6 +110,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNextStartTime(long value) {
       hasnextStartTime = true;
+      memoizedSerializedSize = -1;
       nextStartTime_ = value;
     }
 
@@ -121,6 +127,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNextEndTime(long value) {
       hasnextEndTime = true;
+      memoizedSerializedSize = -1;
       nextEndTime_ = value;
     }
 
@@ -137,6 +144,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNotice(string value) {
       hasnotice = true;
+      memoizedSerializedSize = -1;
       notice_ = value;
     }
 
@@ -153,6 +161,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPointRaceChgTime(string value) {
       haspointRaceChgTime = true;
+      memoizedSerializedSize = -1;
       pointRaceChgTime_ = value;
     }
 
@@ -160,11 +169,11 @@ namespace com.elvitix.mo.message {
     private bool hasBatch_;
     private int batch_;
     /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-    public int batch { get { return batch_; } set { hasBatch_ = true; batch_ = value; } }
+    public int batch { get { return batch_; } set { hasBatch_ = true; batch_ = value; memoizedSerializedSize = -1; } }
     private bool hasRoundID_;
     private int roundID_;
     /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-    public int roundID { get { return roundID_; } set { hasRoundID_ = true; roundID_ = value; } }
+    public int roundID { get { return roundID_; } set { hasRoundID_ = true; roundID_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
     /// Adds up the encoded size of each field that has been set; unset fields add nothing, so a
     /// fresh instance has size 0. Id = 300 costs 1 tag byte + 2 varint bytes = 3. A negative int32
@@ -258,6 +267,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionResolver) {
       ArenaRaceInfo thisPackage = (ArenaRaceInfo)extensionResolver;
+      thisPackage.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         // Each case is a wire tag, field number << 3 | wire type. Varint fields use type 0 (field
@@ -342,6 +352,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArenaType(int value) {
       hasArenaType = true;
+      memoizedSerializedSize = -1;
       ArenaType_ = value;
     }
 
@@ -361,6 +372,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTime(long value) {
       hasTime = true;
+      memoizedSerializedSize = -1;
       Time_ = value;
     }
 
@@ -380,6 +392,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetResult(int value) {
       hasresult_ = true;
+      memoizedSerializedSize = -1;
       result_ = value;
     }
 
@@ -396,6 +409,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOppInfo(string value) {
       hasOppInfo = true;
+      memoizedSerializedSize = -1;
       OppInfo_ = value;
     }
 
@@ -412,6 +426,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMyInfo(string value) {
       hasMyInfo = true;
+      memoizedSerializedSize = -1;
       MyInfo_ = value;
     }
 
@@ -430,6 +445,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetVcrUrl(string value) {
       hasVcrUrl = true;
+      memoizedSerializedSize = -1;
       VcrUrl_ = value;
     }
 
@@ -551,6 +567,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCmd(int value) {
       hasCmd = true;
+      memoizedSerializedSize = -1;
       Cmd_ = value;
     }
 
@@ -575,6 +592,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddParam(int val) {
       Params_.Add(val);
+      memoizedSerializedSize = -1;
     }
 
     public const int SeatIDFieldNumber = 3;
@@ -590,6 +608,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSeatID(int value) {
       hasSeatID = true;
+      memoizedSerializedSize = -1;
       SeatID_ = value;
     }
 
@@ -606,6 +625,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetActorID(int value) {
       hasActorID = true;
+      memoizedSerializedSize = -1;
       ActorID_ = value;
     }
 
@@ -613,19 +633,19 @@ namespace com.elvitix.mo.message {
     private bool hasTargets_;
     private int Targets_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int Targets { get { return Targets_; } set { hasTargets_ = true; Targets_ = value; } }
+    public int Targets { get { return Targets_; } set { hasTargets_ = true; Targets_ = value; memoizedSerializedSize = -1; } }
     private bool hasAtkType_;
     private int atkType_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public int atkType { get { return atkType_; } set { hasAtkType_ = true; atkType_ = value; } }
+    public int atkType { get { return atkType_; } set { hasAtkType_ = true; atkType_ = value; memoizedSerializedSize = -1; } }
     private bool hasTarget_owner_;
     private int target_owner_;
     /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public bool target_owner { get { return target_owner_ != 0; } set { hasTarget_owner_ = true; target_owner_ = (value ? 1 : 0); } }
+    public bool target_owner { get { return target_owner_ != 0; } set { hasTarget_owner_ = true; target_owner_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     private bool hasTarget_isPlayer_;
     private int target_isPlayer_;
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-    public bool target_isPlayer { get { return target_isPlayer_ != 0; } set { hasTarget_isPlayer_ = true; target_isPlayer_ = (value ? 1 : 0); } }
+    public bool target_isPlayer { get { return target_isPlayer_ != 0; } set { hasTarget_isPlayer_ = true; target_isPlayer_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -685,6 +705,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionResolver) {
       BaseActions thisPackage = (BaseActions)extensionResolver;
+      thisPackage.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -747,6 +768,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpCode(int value) {
       hasopCode = true;
+      memoizedSerializedSize = -1;
       opCode_ = value;
     }
 
@@ -765,6 +787,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArenaInfo(ArenaInfo value) {
       hasArenaInfo = true;
+      memoizedSerializedSize = -1;
       ArenaInfo_ = value;
     }
 
@@ -894,6 +917,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRoomID(string value) {
       hasRoomID = true;
+      memoizedSerializedSize = -1;
       RoomID_ = value;
     }
 
@@ -909,6 +933,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetWinnerSeat(int value) {
       hasWinnerSeat = true;
+      memoizedSerializedSize = -1;
       WinnerSeat_ = value;
     }
 
@@ -926,6 +951,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSData(SDataStruct val) {
       SData_.Add(val);
+      memoizedSerializedSize = -1;
     }
 
     private int memoizedSerializedSize = -1;
@@ -1032,6 +1058,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRoomID(string value) {
       hasRoomID = true;
+      memoizedSerializedSize = -1;
       RoomID_ = value;
     }
 
@@ -1047,6 +1074,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(string value) {
       hasparam = true;
+      memoizedSerializedSize = -1;
       param_ = value;
     }
 
@@ -1062,6 +1090,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArenaToken(string value) {
       hasArenaToken = true;
+      memoizedSerializedSize = -1;
       ArenaToken_ = value;
     }
 
@@ -1147,6 +1176,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRoomID(string value) {
       hasRoomID = true;
+      memoizedSerializedSize = -1;
       RoomID_ = value;
     }
 
@@ -1162,6 +1192,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSeatID(int value) {
       hasSeatID = true;
+      memoizedSerializedSize = -1;
       SeatID_ = value;
     }
 
@@ -1177,6 +1208,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCmd(int value) {
       hasCmd = true;
+      memoizedSerializedSize = -1;
       Cmd_ = value;
     }
 
@@ -1193,6 +1225,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetParma1(int value) {
       hasparma1 = true;
+      memoizedSerializedSize = -1;
       parma1_ = value;
     }
 
@@ -1366,6 +1399,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArenaType(int value) {
       hasArenaType = true;
+      memoizedSerializedSize = -1;
       ArenaType_ = value;
     }
 

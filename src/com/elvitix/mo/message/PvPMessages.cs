@@ -70,6 +70,7 @@ namespace com.elvitix.mo.message {
     public void SetPvpChannel(int a)
     {
       hasPvpChannel = true;
+      memoizedSerializedSize = -1;
       pvpChannel_ = a;
     }
 
@@ -85,6 +86,7 @@ namespace com.elvitix.mo.message {
     public void SetParam(int a)
     {
       hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = a;
     }
 
@@ -178,6 +180,7 @@ namespace com.elvitix.mo.message {
     public void SetId(string a)
     {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = a;
     }
 
@@ -194,6 +197,7 @@ namespace com.elvitix.mo.message {
     public void SetStar(int a)
     {
       hasStar = true;
+      memoizedSerializedSize = -1;
       star_ = a;
     }
 
@@ -210,6 +214,7 @@ namespace com.elvitix.mo.message {
     public void SetPoint(int a)
     {
       hasPoint = true;
+      memoizedSerializedSize = -1;
       point_ = a;
     }
 
@@ -316,6 +321,7 @@ namespace com.elvitix.mo.message {
     public void SetId(string a)
     {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = a;
     }
 
@@ -331,6 +337,7 @@ namespace com.elvitix.mo.message {
     public void SetPInfo(PlayerObjInfo a)
     {
       hasPInfo = true;
+      memoizedSerializedSize = -1;
       pInfo_ = a;
     }
 
@@ -347,6 +354,7 @@ namespace com.elvitix.mo.message {
     public void SetLineup(HeroLineup a)
     {
       hasLineup = true;
+      memoizedSerializedSize = -1;
       lineup_ = a;
     }
 

@@ -21,8 +21,7 @@ namespace com.elvitix.mo.message {
 		private bool hasTime;
 		private long time_;
 		/// <summary>
-		/// Caches the serialized size, -1 until the first computation, and is never cleared by the
-		/// setters.
+		/// Caches the serialized size, -1 until the first computation, and is cleared by the setters.
 		/// </summary>
 		private int memoizedSerializedSize = -1;
 		#endregion
@@ -53,6 +52,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetPid(int value) {
 			this.hasPid = true;
+			memoizedSerializedSize = -1;
 			this.pid_ = value;
 		}
 
@@ -75,6 +75,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetType(int value) {
 			this.hasType = true;
+			memoizedSerializedSize = -1;
 			this.type_ = value;
 		}
 
@@ -98,6 +99,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetTime(long value) {
 			this.hasTime = true;
+			memoizedSerializedSize = -1;
 			this.time_ = value;
 		}
 		#endregion
@@ -106,7 +108,7 @@ namespace com.elvitix.mo.message {
 		private bool hasName_;
 		private string name_ = string.Empty;
 		/// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-		public string name { get { return name_; } set { hasName_ = true; name_ = value; } }
+		public string name { get { return name_; } set { hasName_ = true; name_ = value; memoizedSerializedSize = -1; } }
 		/// <summary>
 		/// Returns the cached size if present, otherwise computes it only from the fields whose
 		/// has-flag is set.
@@ -158,6 +160,7 @@ namespace com.elvitix.mo.message {
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			RaiseRecordInfo ret = (RaiseRecordInfo)extensionRegistry;
+			ret.memoizedSerializedSize = -1;
 			while (true) {
 				uint tag = input.ReadTag();
 				switch (tag) {

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroID(int value) {
       hasHeroID = true;
+      memoizedSerializedSize = -1;
       heroID_ = value;
     }
 
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroInfo(global::com.elvitix.mo.message.HeroInfo value) {
       hasHeroInfo = true;
+      memoizedSerializedSize = -1;
       heroInfo_ = value;
     }
 
@@ -73,6 +75,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetItemInfo(global::com.elvitix.mo.message.ItemInfo value) {
       hasItemInfo = true;
+      memoizedSerializedSize = -1;
       itemInfo_ = value;
     }
 
@@ -89,6 +92,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddEquips(global::com.elvitix.mo.message.EquipmentInfo value) {
       equips_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int PLAYERATTARRAY_FIELD_NUMBER = 5;
@@ -108,6 +112,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddPlayerAttArray(global::com.elvitix.mo.message.AttStruct value) {
       playerAttArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
     private int memoizedSerializedSize = -1;
 

@@ -65,6 +65,7 @@ namespace com.elvitix.mo.message
           // Appends without checking for duplicates or null. A null element would fail later in
           // SerializedSize or WriteTo.
           playerAttArray_.Add(value);
+          memoizedSerializedSize = -1;
       }
       #endregion
 
@@ -108,6 +109,7 @@ namespace com.elvitix.mo.message
       public void AddItemList(ItemInfo value)
       {
           itemList_.Add(value);
+          memoizedSerializedSize = -1;
       }
       #endregion
 
@@ -142,6 +144,7 @@ namespace com.elvitix.mo.message
       public void AddEquipList(EquipmentInfo value)
       {
           equipList_.Add(value);
+          memoizedSerializedSize = -1;
       }
       #endregion
 
@@ -176,6 +179,7 @@ namespace com.elvitix.mo.message
       public void AddHeroList(RewardHero value)
       {
           heroList_.Add(value);
+          memoizedSerializedSize = -1;
       }
       #endregion
 
@@ -203,6 +207,7 @@ namespace com.elvitix.mo.message
       public void AddArtifactInfo(ArtifactInfo value)
       {
           artifactInfo_.Add(value);
+          memoizedSerializedSize = -1;
       }
       #endregion
 
@@ -234,6 +239,7 @@ namespace com.elvitix.mo.message
       public void AddHeroAttArray(HeroAtt value)
       {
           heroAttArray_.Add(value);
+          memoizedSerializedSize = -1;
       }
       #endregion
 
@@ -260,6 +266,7 @@ namespace com.elvitix.mo.message
       public void AddSDatas(SDataStruct value)
       {
           sDatas_.Add(value);
+          memoizedSerializedSize = -1;
       }
       #endregion
 
@@ -271,8 +278,7 @@ namespace com.elvitix.mo.message
         public override int SerializedSize()
         {
             int size = memoizedSerializedSize;
-            // Returns the cached size from the first call. Elements added afterwards are not
-            // counted, so add every element before the first size or write call.
+            // Returns the cached size; adding an element resets it.
             if (size != -1)
             {
                 return size;

@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message
       public void SetTime(long value)
       {
           hasTime = true;
+          memoizedSerializedSize = -1;
           time_ = value;
       }
       #endregion
@@ -70,6 +71,7 @@ namespace com.elvitix.mo.message
       public void SetType(int value)
       {
           hasType = true;
+          memoizedSerializedSize = -1;
           type_ = value;
       }
       #endregion
@@ -100,6 +102,7 @@ namespace com.elvitix.mo.message
       public void SetContent(string value)
       {
           hasContent = true;
+          memoizedSerializedSize = -1;
           content_ = value;
       }
       #endregion

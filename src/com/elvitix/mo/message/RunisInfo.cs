@@ -47,6 +47,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetInitiator(int value) {
 			this.hasInitiator = true;
+			memoizedSerializedSize = -1;
 			this.initiator_ = value;
 		}
 
@@ -72,6 +73,7 @@ namespace com.elvitix.mo.message {
 
 		public void AddRecord(com.elvitix.mo.message.RunisRecord value) {
 			this.record_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 
 		// The member ids as the longs the ruins data keeps.
@@ -94,6 +96,7 @@ namespace com.elvitix.mo.message {
 
 		public void AddPids(int value) {
 			this.pids_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		#endregion
 

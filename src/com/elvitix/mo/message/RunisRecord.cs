@@ -57,6 +57,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetCopySN(int value) {
 			this.hasCopySN = true;
+			memoizedSerializedSize = -1;
 			this.copySN_ = value;
 		}
 
@@ -79,6 +80,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetChgID(int value) {
 			this.hasChgID = true;
+			memoizedSerializedSize = -1;
 			this.chgID_ = value;
 		}
 
@@ -101,6 +103,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetChgTime(long value) {
 			this.hasChgTime = true;
+			memoizedSerializedSize = -1;
 			this.chgTime_ = value;
 		}
 
@@ -123,6 +126,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetState(int value) {
 			this.hasState = true;
+			memoizedSerializedSize = -1;
 			this.state_ = value;
 		}
 		#endregion
@@ -131,15 +135,15 @@ namespace com.elvitix.mo.message {
 		private bool hasForever_;
 		private int forever_;
 		/// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-		public int forever { get { return forever_; } set { hasForever_ = true; forever_ = value; } }
+		public int forever { get { return forever_; } set { hasForever_ = true; forever_ = value; memoizedSerializedSize = -1; } }
 		private bool hasWave_;
 		private int wave_;
 		/// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-		public int wave { get { return wave_; } set { hasWave_ = true; wave_ = value; } }
+		public int wave { get { return wave_; } set { hasWave_ = true; wave_ = value; memoizedSerializedSize = -1; } }
 		private bool hasResult_;
 		private int result_;
 		/// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-		public int result { get { return result_; } set { hasResult_ = true; result_ = value; } }
+		public int result { get { return result_; } set { hasResult_ = true; result_ = value; memoizedSerializedSize = -1; } }
 		/// <summary>
 		/// Sums the sizes of the present fields and caches the result. The parent message depends
 		/// on this value matching the number of bytes WriteTo produces.
@@ -203,6 +207,7 @@ namespace com.elvitix.mo.message {
 		/// </summary>
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed extensionRegistry) {
 			RunisRecord ret = (RunisRecord)extensionRegistry;
+			ret.memoizedSerializedSize = -1;
 			while (true) {
 				uint tag = input.ReadTag();
 				switch (tag) {

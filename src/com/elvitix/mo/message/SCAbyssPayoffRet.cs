@@ -24,6 +24,7 @@ set { SetRetCode(value); }
 }
 public void SetRetCode(int value) {
 				    hasRetCode_ = true;
+				    memoizedSerializedSize = -1;
 retCode_ = value;
 				    }
 public bool hasReward {
@@ -35,6 +36,7 @@ set { SetReward(value); }
 }
 public void SetReward(AbyssRewardDataMsg value) {
 				    hasReward_ = true;
+				    memoizedSerializedSize = -1;
 reward_ = value;
 				    }
 public System.Collections.Generic.IList<SDataStruct> SDatasList {
@@ -46,7 +48,7 @@ get { return sDatas_.Count; }
 public SDataStruct GetSDatas (int index) {
 				      return sDatas_[index];                          }
 public void AddSDatas (SDataStruct value) {
-				      sDatas_.Add(value);               }
+				      sDatas_.Add(value); memoizedSerializedSize = -1;               }
 public bool hasRandCopy {
 get {return hasRandCopy_;}
 }
@@ -56,6 +58,7 @@ set { SetRandCopy(value); }
 }
 public void SetRandCopy(RandCopyInfo value) {
 				    hasRandCopy_ = true;
+				    memoizedSerializedSize = -1;
 randCopy_ = value;
 				    }
 				

@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -53,6 +54,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRewardMsg(global::com.elvitix.mo.message.RewardMsg value) {
       hasRewardMsg = true;
+      memoizedSerializedSize = -1;
       rewardMsg_ = value;
     }
 
@@ -68,6 +70,7 @@ namespace com.elvitix.mo.message
     }
     public void SetFeteConsume(global::com.elvitix.mo.message.RewardMsg value) {
       hasFeteConsume = true;
+      memoizedSerializedSize = -1;
       feteConsume_ = value;
     }
 
@@ -81,6 +84,7 @@ namespace com.elvitix.mo.message
     }
     public void SetBuff(int value) {
       hasBuff = true;
+      memoizedSerializedSize = -1;
       buff_ = value;
     }
 

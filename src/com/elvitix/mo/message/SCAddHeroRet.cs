@@ -18,6 +18,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -41,13 +42,14 @@ namespace com.elvitix.mo.message {
 
         public void SetRewardHero(RewardHero value) {
             hasRewardHero = true;
+            memoizedSerializedSize = -1;
             rewardHero_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. Fields set later are not reflected.
+        /// The cached size is kept until a field is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void AddItem(ItemInfo value) {
             item_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public const int EquipFieldNumber = 3;
@@ -70,12 +72,13 @@ namespace com.elvitix.mo.message {
 
         public void AddEquip(EquipmentInfo value) {
             equip_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. Entries added after the first call are not counted.
+        /// The cached size is kept until an entry is added, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

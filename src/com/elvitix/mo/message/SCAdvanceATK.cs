@@ -59,6 +59,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetRetCode(int value) {
 			this.hasRetCode = true;
+			memoizedSerializedSize = -1;
 			this.retCode_ = value;
 		}
 
@@ -80,6 +81,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetAddAtkCount(int value) {
 			this.hasAddAtkCount = true;
+			memoizedSerializedSize = -1;
 			this.addAtkCount_ = value;
 		}
 
@@ -100,6 +102,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void AddCostedAtt(com.elvitix.mo.message.AttStruct value) {
 			this.costedAtt_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 
 		public bool HasCanAddAtkTime {
@@ -120,6 +123,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetCanAddAtkTime(long value) {
 			this.hasCanAddAtkTime = true;
+			memoizedSerializedSize = -1;
 			this.canAddAtkTime_ = value;
 		}
 		#endregion

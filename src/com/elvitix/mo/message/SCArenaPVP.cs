@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       HasRetCode_ = true;
+      _size = -1;
       retCode_ = value;
     }
 
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message {
 
     public void SetPvpCode(int value) {
       HasPvpCode_ = true;
+      _size = -1;
       pvpCode_ = value;
     }
 
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message {
 
     public void SetChannel(int value) {
       HasChannel_ = true;
+      _size = -1;
       channel_ = value;
     }
 
@@ -81,6 +84,7 @@ namespace com.elvitix.mo.message {
 
     public void SetFlag(int value) {
       HasFlag_ = true;
+      _size = -1;
       flag_ = value;
     }
 
@@ -97,6 +101,7 @@ namespace com.elvitix.mo.message {
 
     public void SetFriendInfo(com.elvitix.mo.message.FriendInfo value) {
       HasFriendInfo_ = true;
+      _size = -1;
       friendInfo_ = value;
     }
 
@@ -113,6 +118,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRoomInfo(com.elvitix.mo.message.ArenaRoomInfo value) {
       HasRoomInfo_ = true;
+      _size = -1;
       roomInfo_ = value;
     }
 
@@ -129,6 +135,7 @@ namespace com.elvitix.mo.message {
 
     public void SetParam(int value) {
       HasParam_ = true;
+      _size = -1;
       param_ = value;
     }
 
@@ -145,13 +152,14 @@ namespace com.elvitix.mo.message {
 
     public void SetArenaToken(string value) {
       HasArenaToken_ = true;
+      _size = -1;
       arenaToken_ = value;
     }
 
     private bool hasIsSrcSucc_;
     private int IsSrcSucc_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-    public bool IsSrcSucc { get { return IsSrcSucc_ != 0; } set { hasIsSrcSucc_ = true; IsSrcSucc_ = (value ? 1 : 0); } }
+    public bool IsSrcSucc { get { return IsSrcSucc_ != 0; } set { hasIsSrcSucc_ = true; IsSrcSucc_ = (value ? 1 : 0); _size = -1; } }
     public override int SerializedSize() {
       int size = _size;
       if (size != -1) return size;
@@ -222,6 +230,7 @@ namespace com.elvitix.mo.message {
 
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCArenaPVP builder = (SCArenaPVP) extensionRegistry;
+      builder._size = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

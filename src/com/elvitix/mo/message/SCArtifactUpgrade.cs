@@ -19,8 +19,7 @@ namespace com.elvitix.mo.message {
         private Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> sDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct>();
         public const int SDatasFieldNumber = 5;
         /// <summary>
-        /// Cached encoded size; -1 means not yet computed. The setters and Add methods do not reset
-        /// it, so a size taken before a later change stays as it was.
+        /// Cached encoded size; -1 means not yet computed. The setters and Add methods reset it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public SCArtifactUpgrade() {
@@ -42,6 +41,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -57,6 +57,7 @@ namespace com.elvitix.mo.message {
 
         public void SetArtifactInfo(ArtifactInfo value) {
             hasArtifactInfo = true;
+            memoizedSerializedSize = -1;
             artifactInfo_ = value;
         }
 
@@ -79,6 +80,7 @@ namespace com.elvitix.mo.message {
 
         public void AddPlayerAtt(AttStruct value) {
             playerAtts_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public System.Collections.Generic.IList<ItemInfo> items { get { return ItemInfoListList; } }
@@ -97,6 +99,7 @@ namespace com.elvitix.mo.message {
 
         public void AddItemInfoList(ItemInfo value) {
             itemInfoList_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public System.Collections.Generic.IList<SDataStruct> taskDatas { get { return SDatasList; } }
@@ -114,6 +117,7 @@ namespace com.elvitix.mo.message {
 
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         /// <summary>

@@ -49,6 +49,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetAttacker(com.elvitix.mo.message.GBossChgInfo value) {
 			this.hasAttacker = true;
+			memoizedSerializedSize = -1;
 			this.attacker_ = value;
 		}
 
@@ -70,6 +71,7 @@ namespace com.elvitix.mo.message {
 		
 		public void SetCurBlood(long value) {
 			this.hasCurBlood = true;
+			memoizedSerializedSize = -1;
 			this.curBlood_ = value;
 		}
 		#endregion

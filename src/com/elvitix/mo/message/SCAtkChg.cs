@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message {
 
 		public void AddPids(int value) {
 			this.pids_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 
 		public bool HasAtkTime {
@@ -65,6 +66,7 @@ namespace com.elvitix.mo.message {
 
 		public void SetAtkTime(long value) {
 			this.hasAtkTime = true;
+			memoizedSerializedSize = -1;
 			this.atkTime_ = value;
 		}
 		#endregion

@@ -20,6 +20,7 @@ set { SetRetCode(value); }
 }
 public void SetRetCode(int value) {
 				    hasRetCode_ = true;
+				    memoizedSerializedSize = -1;
 retCode_ = value;
 				    }
 public bool isReward { get { return hasRewardMsg; } }
@@ -33,6 +34,7 @@ set { SetRewardMsg(value); }
 }
 public void SetRewardMsg(RewardMsg value) {
 				    hasRewardMsg_ = true;
+				    memoizedSerializedSize = -1;
 rewardMsg_ = value;
 				    }
 				

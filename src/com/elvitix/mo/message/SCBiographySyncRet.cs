@@ -21,6 +21,7 @@ set { SetRetCode(value); }
 }
 public void SetRetCode(int value) {
 				    hasRetCode_ = true;
+				    memoizedSerializedSize = -1;
 retCode_ = value;
 				    }
 public System.Collections.Generic.IList<AttStruct> attrs { get { return AttList; } }
@@ -33,7 +34,7 @@ get { return att_.Count; }
 public AttStruct GetAtt (int index) {
 				      return att_[index];                          }
 public void AddAtt (AttStruct value) {
-				      att_.Add(value);               }
+				      att_.Add(value); memoizedSerializedSize = -1;               }
 public System.Collections.Generic.IList<BiographyInfo> BiogInfoListList {
 get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(biogInfoList_); }
 }
@@ -44,7 +45,7 @@ get { return biogInfoList_.Count; }
 public BiographyInfo GetBiogInfoList (int index) {
 				      return biogInfoList_[index];                          }
 public void AddBiogInfoList (BiographyInfo value) {
-				      biogInfoList_.Add(value);               }
+				      biogInfoList_.Add(value); memoizedSerializedSize = -1;               }
 				
 				public override int SerializedSize () {
 				      int size = memoizedSerializedSize;

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message
     public void SetRetCode(int value) {
       _networkHaveRetCode_ede68d38b = true;
       _networkRetCode_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int ResultFieldNumber = 2;
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message
     public void SetResult(global::com.elvitix.mo.message.BuyResult value) {
       _networkHaveResult_e0c5e57fe = true;
       _networkResult_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int ShopGoodsIndexFieldNumber = 3;
@@ -60,6 +62,7 @@ namespace com.elvitix.mo.message
     public void SetShopGoodsIndex(int value) {
       _networkHaveShopGoodsIndex_f254988f9 = true;
       _networkShopGoodsIndex_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int SDatasFieldNumber = 4;
@@ -77,11 +80,11 @@ namespace com.elvitix.mo.message
     }
     public void AddSDatas(com.elvitix.mo.message.SDataStruct value) {
       _networkSDatas_.Add(value);
+      memoizedserializedSize = -1;
     }
 
     /// <summary>
-    /// -1 means "not yet computed". The cached size is never reset, so any field change after the
-    /// first SerializedSize call leaves a stale length.
+    /// -1 means "not yet computed". Each field change resets it.
     /// </summary>
     private int memoizedserializedSize = -1;
     public override int SerializedSize() {

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message
     }
     public void SetConsumeMsg(global::com.elvitix.mo.message.RewardMsg value) {
       hasConsumeMsg = true;
+      memoizedSerializedSize = -1;
       consumeMsg_ = value;
     }
 

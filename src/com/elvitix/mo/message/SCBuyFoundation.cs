@@ -51,6 +51,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRet_code = true;
+      memoizedSerializedSize = -1;
       ret_code_ = value;
     }
 
@@ -64,6 +65,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReward(RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
 
@@ -80,6 +82,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(SDataStruct value) {
       s_datas_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private int memoizedSerializedSize = -1;

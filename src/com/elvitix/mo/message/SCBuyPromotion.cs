@@ -16,18 +16,22 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
         public void SetGoodId(int value) {
             hasGoodId = true;
+            memoizedSerializedSize = -1;
             goodId_ = value;
         }
         public void SetBoughtCount(int value) {
             hasBoughtCount = true;
+            memoizedSerializedSize = -1;
             boughtCount_ = value;
         }
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
         public int ret { get { return RetCode; } set { RetCode = value; } }
@@ -98,6 +102,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
     #endregion
@@ -105,8 +110,8 @@ namespace com.elvitix.mo.message {
     #region Standard Message Methods
         
         /// <summary>
-        /// A value of -1 means the size is not yet computed. The first computed total is cached and
-        /// returned on later calls.
+        /// A value of -1 means the size is not yet computed. The computed total is cached and
+        /// returned until a setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         // The goods and its bought count under the names the client reads.

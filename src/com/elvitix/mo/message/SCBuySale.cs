@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message
     public void SetRetCode(int value) {
       _networkHaveRetCode_ede68d38b = true;
       _networkRetCode_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int RewardFieldNumber = 2;
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       _networkHaveReward_ec2a8e808 = true;
       _networkReward_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int SaleInfoFieldNumber = 3;
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message
     public void SetSaleInfo(global::com.elvitix.mo.message.SaleInfo value) {
       _networkHaveSaleInfo_c1b83ac57 = true;
       _networkSaleInfo_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int SDatasFieldNumber = 4;
@@ -78,11 +81,11 @@ namespace com.elvitix.mo.message
     }
     public void AddSDatas(com.elvitix.mo.message.SDataStruct value) {
       _networkSDatas_.Add(value);
+      memoizedserializedSize = -1;
     }
 
     /// <summary>
-    /// This is a one-time size cache. Changing a field after sizing leaves the cached length out of
-    /// date for WriteTo.
+    /// This is a size cache, which each setter resets.
     /// </summary>
     private int memoizedserializedSize = -1;
     public override int SerializedSize() {

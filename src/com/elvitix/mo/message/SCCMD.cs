@@ -16,6 +16,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -38,13 +39,14 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetErrorMsg(string value) {
             hasErrorMsg = true;
+            memoizedSerializedSize = -1;
             errorMsg_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. Fields set after the first call are not counted.
+        /// The cached size is kept until a field is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -14,7 +14,7 @@ namespace com.elvitix.mo.message {
         private int heroID_;
         public const int HeroIDFieldNumber = 3;
         /// <summary>
-        /// Cached encoded size, -1 until first computed; setters do not clear it.
+        /// Cached encoded size, -1 until first computed; setters clear it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public SCChangeEquipRet() {
@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetEquip(string value) {
             hasEquip = true;
+            memoizedSerializedSize = -1;
             equip_ = value;
         }
 
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message {
 
         public void SetHeroID(int value) {
             hasHeroID = true;
+            memoizedSerializedSize = -1;
             heroID_ = value;
         }
 

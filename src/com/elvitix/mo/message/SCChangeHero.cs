@@ -22,13 +22,14 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
         private int memoizedSerializedSize = -1;
 
         /// <summary>
-        /// The cached size is computed once. A RetCode set afterwards is not counted.
+        /// The cached size is kept until RetCode is set, which resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -8,7 +8,7 @@ namespace com.elvitix.mo.message {
         private bool hasRetCode;
         private int retCode_;
         /// <summary>
-        /// Cached encoded size, -1 until first computed. SetRetCode does not clear it.
+        /// Cached encoded size, -1 until first computed. SetRetCode clears it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public SCChangePlayerInfoRet() {
@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 

@@ -22,6 +22,7 @@ set { SetRetCode(value); }
 }
 public void SetRetCode(int value) {
 				    hasRetCode_ = true;
+				    memoizedSerializedSize = -1;
 retCode_ = value;
 				    }
 public bool hasRandCopy {
@@ -34,6 +35,7 @@ set { SetRandCopy(value); }
 }
 public void SetRandCopy(RandCopyInfo value) {
 				    hasRandCopy_ = true;
+				    memoizedSerializedSize = -1;
 randCopy_ = value;
 				    }
 public System.Collections.Generic.IList<SDataStruct> tasks { get { return SDatasList; } }
@@ -46,7 +48,7 @@ get { return sDatas_.Count; }
 public SDataStruct GetSDatas (int index) {
 				      return sDatas_[index];                          }
 public void AddSDatas (SDataStruct value) {
-				      sDatas_.Add(value);               }
+				      sDatas_.Add(value); memoizedSerializedSize = -1;               }
 				
 				public override int SerializedSize () {
 				      int size = memoizedSerializedSize;

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
 
@@ -46,12 +47,12 @@ namespace com.elvitix.mo.message {
     }
     public void AddRecords(com.elvitix.mo.message.RunisRecord value) {
       records_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
     #region Methods
     /// <summary>
-    /// The size is cached on first call and never reset, so any field set or record added after
-    /// this call leaves the cached value stale.
+    /// The size is cached on first call; setting a field or adding a record resets it.
     /// </summary>
     public override int SerializedSize() {
       int serialized_size = memoizedSerializedSize;

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPid(int value) {
       hasPid = true;
+      memoizedSerializedSize = -1;
       pid_ = value;
     }
 
@@ -37,14 +38,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetFight(int value) {
       hasFight = true;
+      memoizedSerializedSize = -1;
       fight_ = value;
     }
 
     #endregion
     #region Methods
     /// <summary>
-    /// Cached after the first call; setting Pid or fight afterwards does not update the cached
-    /// size.
+    /// Cached after the first call; setting Pid or fight resets it.
     /// </summary>
     public override int SerializedSize() {
       int serialized_size = memoizedSerializedSize;

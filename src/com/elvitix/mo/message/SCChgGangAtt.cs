@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message
         }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 
@@ -44,7 +45,7 @@ namespace com.elvitix.mo.message
     #endregion
 
     /// <summary>
-    /// Computes the size once and caches it. Setting RetCode afterwards does not clear the cache.
+    /// Computes the size once and caches it. Setting RetCode clears the cache.
     /// </summary>
     public override int SerializedSize() {
                 int size = memoizedSerializedSize;

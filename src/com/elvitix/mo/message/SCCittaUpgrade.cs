@@ -11,7 +11,7 @@ namespace com.elvitix.mo.message {
         private RewardMsg reward_ = new RewardMsg();
         public const int RewardFieldNumber = 2;
         /// <summary>
-        /// Cached encoded size, -1 until first computed; not reset by setters.
+        /// Cached encoded size, -1 until first computed; reset by setters.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public SCCittaUpgrade() {
@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message {
 
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
 

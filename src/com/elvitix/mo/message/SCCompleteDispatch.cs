@@ -43,6 +43,7 @@ public class SCCompleteDispatch : PacketDistributed {
     }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 
@@ -59,12 +60,12 @@ public class SCCompleteDispatch : PacketDistributed {
     }
     public void AddMissionInfo (DispatchMissionInfo value) {
         missionInfo_.Add (value);
+        memoizedSerializedSize = -1;
     }
     #endregion
 
     /// <summary>
-    /// Cached after the first call. Later additions to the list or changes to RetCode are not
-    /// reflected in the cached size.
+    /// Cached after the first call. Additions to the list or changes to RetCode reset it.
     /// </summary>
     public override int SerializedSize() {
                 int size = memoizedSerializedSize;

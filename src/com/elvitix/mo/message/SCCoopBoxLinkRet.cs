@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message
     }
     public void SetItemID(int value) {
       hasItemID = true;
+      memoizedSerializedSize = -1;
       itemID_ = value;
     }
 
@@ -57,6 +59,7 @@ namespace com.elvitix.mo.message
     }
     public void SetHelpNum(int value) {
       hasHelpNum = true;
+      memoizedSerializedSize = -1;
       helpNum_ = value;
     }
 

@@ -48,6 +48,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -62,6 +63,7 @@ namespace com.elvitix.mo.message
     }
     public void SetItemID(int value) {
       hasItemID = true;
+      memoizedSerializedSize = -1;
       itemID_ = value;
     }
 
@@ -75,6 +77,7 @@ namespace com.elvitix.mo.message
     }
     public void SetHelpNum(int value) {
       hasHelpNum = true;
+      memoizedSerializedSize = -1;
       helpNum_ = value;
     }
 
@@ -92,12 +95,13 @@ namespace com.elvitix.mo.message
     }
     public void AddInvites(global::com.elvitix.mo.message.CoopBoxHelprs value) {
       invites_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private bool hasBoxUid_;
     private int boxUid_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int boxUid { get { return boxUid_; } set { hasBoxUid_ = true; boxUid_ = value; } }
+    public int boxUid { get { return boxUid_; } set { hasBoxUid_ = true; boxUid_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
@@ -146,6 +150,7 @@ namespace com.elvitix.mo.message
     }
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCCoopBoxSyncRet message = (SCCoopBoxSyncRet) extensionRegistry;
+      message.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch(tag) {

@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message
     }
     public void SetRewardMsg(global::com.elvitix.mo.message.RewardMsg value) {
       hasRewardMsg = true;
+      memoizedSerializedSize = -1;
       rewardMsg_ = value;
     }
 

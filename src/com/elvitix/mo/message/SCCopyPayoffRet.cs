@@ -30,6 +30,7 @@ set { SetRetCode(value); }
 }
 public void SetRetCode(int value) {
 				    hasRetCode_ = true;
+				    memoizedSerializedSize = -1;
 retCode_ = value;
 				    }
 public bool hasReward {
@@ -42,6 +43,7 @@ set { SetReward(value); }
 }
 public void SetReward(RewardMsg value) {
 				    hasReward_ = true;
+				    memoizedSerializedSize = -1;
 reward_ = value;
 				    }
 public System.Collections.Generic.IList<int> UnlockCopyListList {
@@ -54,7 +56,7 @@ get { return unlockCopyList_.Count; }
 public int GetUnlockCopyList (int index) {
 				      return unlockCopyList_[index];                          }
 public void AddUnlockCopyList (int value) {
-				      unlockCopyList_.Add(value);               }
+				      unlockCopyList_.Add(value); memoizedSerializedSize = -1;               }
 public System.Collections.Generic.IList<SDataStruct> ResSummary { get { return SDatasList; } }
 public System.Collections.Generic.IList<SDataStruct> SDatasList {
 get { return Google.ProtocolBuffers.Collections.Lists.AsReadOnly(sDatas_); }
@@ -65,7 +67,7 @@ get { return sDatas_.Count; }
 public SDataStruct GetSDatas (int index) {
 				      return sDatas_[index];                          }
 public void AddSDatas (SDataStruct value) {
-				      sDatas_.Add(value);               }
+				      sDatas_.Add(value); memoizedSerializedSize = -1;               }
 public bool hasRandCopy {
 get {return hasRandCopy_;}
 }
@@ -76,6 +78,7 @@ set { SetRandCopy(value); }
 }
 public void SetRandCopy(RandCopyInfo value) {
 				    hasRandCopy_ = true;
+				    memoizedSerializedSize = -1;
 randCopy_ = value;
 				    }
 public bool hasTime {
@@ -87,13 +90,14 @@ set { SetTime(value); }
 }
 public void SetTime(int value) {
 				    hasTime_ = true;
+				    memoizedSerializedSize = -1;
 time_ = value;
 				    }
 				  
 				  private bool hasNewTowerLayer_;
 				  private int newTowerLayer_;
 				  /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-				  public int newTowerLayer { get { return newTowerLayer_; } set { hasNewTowerLayer_ = true; newTowerLayer_ = value; } }
+				  public int newTowerLayer { get { return newTowerLayer_; } set { hasNewTowerLayer_ = true; newTowerLayer_ = value; memoizedSerializedSize = -1; } }
 				  public override int SerializedSize () {
 				      int size = memoizedSerializedSize;
 if (size != -1) return size;
@@ -157,6 +161,7 @@ public override void WriteTo (Google.ProtocolBuffers.CodedOutputStream output) {
 				}
 public override PacketDistributed MergeFrom (Google.ProtocolBuffers.CodedInputStream input, PacketDistributed extensionRegistry) {
 SCCopyPayoffRet thisMessage = (SCCopyPayoffRet) extensionRegistry;
+thisMessage.memoizedSerializedSize = -1;
 while (true) {
 uint tag = input.ReadTag();
 switch (tag) {

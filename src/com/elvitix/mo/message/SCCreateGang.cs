@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangInfo(com.elvitix.mo.message.GangDetail value) {
       hasGangInfo = true;
+      memoizedSerializedSize = -1;
       gangInfo_ = value;
     }
 
@@ -57,6 +59,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddAtts(com.elvitix.mo.message.AttStruct value) {
       atts_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public bool HasRetMsg {
@@ -69,6 +72,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetMsg(string value) {
       hasRetMsg = true;
+      memoizedSerializedSize = -1;
       retMsg_ = value;
     }
 

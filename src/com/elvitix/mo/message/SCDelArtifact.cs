@@ -34,6 +34,7 @@ public class SCDelArtifact : PacketDistributed {
     }
     public void SetRetCode(int value) {
         hasArtifactId = true;
+        memoizedSerializedSize = -1;
         artifactId_ = value;
     }
 
@@ -41,7 +42,7 @@ public class SCDelArtifact : PacketDistributed {
     #endregion
 
     /// <summary>
-    /// Cached after the first call. Changing ArtifactId later does not update the cached size.
+    /// Cached after the first call. Changing ArtifactId resets it.
     /// </summary>
     public override int SerializedSize() {
                 int size = memoizedSerializedSize;

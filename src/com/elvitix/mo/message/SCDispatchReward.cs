@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -54,6 +55,7 @@ namespace com.elvitix.mo.message {
 
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
 
@@ -72,6 +74,7 @@ namespace com.elvitix.mo.message {
 
         public void AddMissionInfo(DispatchMissionInfo value) {
             missionInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message{
     
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     private bool hasDispatchInfo;
@@ -53,6 +54,7 @@ namespace com.elvitix.mo.message{
     
     public void SetDispatchInfo(global::com.elvitix.mo.message.DispatchInfo value) {
       hasDispatchInfo = true;
+      memoizedSerializedSize = -1;
       dispatchInfo_ = value;
     }
     /// <summary>
@@ -74,13 +76,14 @@ namespace com.elvitix.mo.message{
     
     public void AddMissionInfo(global::com.elvitix.mo.message.DispatchMissionInfo value) {
       missionInfo_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
     
     #region Lite runtime methods
     /// <summary>
-    /// A value of -1 means the size has not been computed yet. After the first call the cached
-    /// value is returned as is, even if fields change later.
+    /// A value of -1 means the size has not been computed yet. Otherwise the cached value is
+    /// returned; a field change resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {

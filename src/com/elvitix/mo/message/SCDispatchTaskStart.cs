@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message{
     
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     private bool hasComplete;
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message{
     
     public void SetComplete(int value) {
       hasComplete = true;
+      memoizedSerializedSize = -1;
       complete_ = value;
     }
     private bool hasMissionInfo;
@@ -65,6 +67,7 @@ namespace com.elvitix.mo.message{
     
     public void SetMissionInfo(global::com.elvitix.mo.message.DispatchMissionInfo value) {
       hasMissionInfo = true;
+      memoizedSerializedSize = -1;
       missionInfo_ = value;
     }
     #endregion

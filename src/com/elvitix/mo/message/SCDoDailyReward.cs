@@ -19,7 +19,8 @@ namespace com.elvitix.mo.message
         bool hasRetCode;int retCode_ = 0;
 
         /// <summary>
-        /// -1 marks a size not yet computed; the value is kept after the first SerializedSize call.
+        /// -1 marks a size not yet computed; the value is kept after a SerializedSize call until a
+        /// setter resets it.
         /// </summary>
         int memoizedSerializedSize = -1;
     
@@ -36,6 +37,7 @@ namespace com.elvitix.mo.message
         }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -39,6 +40,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReward(com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
 
@@ -52,6 +54,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDonationID(int value) {
       hasDonationID = true;
+      memoizedSerializedSize = -1;
       donationID_ = value;
     }
 

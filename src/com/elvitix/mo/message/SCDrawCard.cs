@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message{
     
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     private bool hasRewardPool;
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message{
     
     public void SetRewardPool(int value) {
       hasRewardPool = true;
+      memoizedSerializedSize = -1;
       rewardPool_ = value;
     }
     private bool hasReward;
@@ -67,6 +69,7 @@ namespace com.elvitix.mo.message{
     
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
     private bool hasIndex;
@@ -82,6 +85,7 @@ namespace com.elvitix.mo.message{
     
     public void SetIndex(int value) {
       hasIndex = true;
+      memoizedSerializedSize = -1;
       index_ = value;
     }
     #endregion
@@ -91,11 +95,11 @@ namespace com.elvitix.mo.message{
     private bool hasReduceItemSucc_;
     private int reduceItemSucc_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public bool reduceItemSucc { get { return reduceItemSucc_ != 0; } set { hasReduceItemSucc_ = true; reduceItemSucc_ = (value ? 1 : 0); } }
+    public bool reduceItemSucc { get { return reduceItemSucc_ != 0; } set { hasReduceItemSucc_ = true; reduceItemSucc_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     private bool hasRaiseLevel_;
     private int raiseLevel_;
     /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-    public int raiseLevel { get { return raiseLevel_; } set { hasRaiseLevel_ = true; raiseLevel_ = value; } }
+    public int raiseLevel { get { return raiseLevel_; } set { hasRaiseLevel_ = true; raiseLevel_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
     /// Cached after the first call. -1 means not yet computed.
     /// </summary>
@@ -143,6 +147,7 @@ namespace com.elvitix.mo.message{
     
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed builderResult){
       global::com.elvitix.mo.message.SCDrawCard output = (global::com.elvitix.mo.message.SCDrawCard) builderResult;
+      output.memoizedSerializedSize = -1;
       
       while (true) {
             uint tag = input.ReadTag();

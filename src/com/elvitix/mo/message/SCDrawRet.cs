@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message{
     
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     /// <summary>
@@ -54,6 +55,7 @@ namespace com.elvitix.mo.message{
     
     public void AddRewardResult(global::com.elvitix.mo.message.DrawRewardItem value) {
       rewardResult_.Add(value);
+      memoizedSerializedSize = -1;
     }
     /// <summary>
     /// Statistic entries also keep insertion order, separate from the reward items.
@@ -72,6 +74,7 @@ namespace com.elvitix.mo.message{
     
     public void AddStatistic(global::com.elvitix.mo.message.SDataStruct value) {
       statistic_.Add(value);
+      memoizedSerializedSize = -1;
     }
     private bool hasReward;
     /// <summary>
@@ -89,6 +92,7 @@ namespace com.elvitix.mo.message{
     
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
     #endregion
@@ -98,7 +102,7 @@ namespace com.elvitix.mo.message{
     private bool hasDrawEnd_;
     private int DrawEnd_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int DrawEnd { get { return DrawEnd_; } set { hasDrawEnd_ = true; DrawEnd_ = value; } }
+    public int DrawEnd { get { return DrawEnd_; } set { hasDrawEnd_ = true; DrawEnd_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
     /// The result is cached. The repeated fields are summed element by element.
     /// </summary>
@@ -152,6 +156,7 @@ namespace com.elvitix.mo.message{
     
     public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed builderResult){
       global::com.elvitix.mo.message.SCDrawRet output = (global::com.elvitix.mo.message.SCDrawRet) builderResult;
+      output.memoizedSerializedSize = -1;
       
       while (true) {
             uint tag = input.ReadTag();

@@ -18,6 +18,7 @@ set { SetRetCode(value); }
 }
 public void SetRetCode(int value) {
 				    hasRetCode_ = true;
+				    memoizedSerializedSize = -1;
 retCode_ = value;
 				    }
 public System.Collections.Generic.IList<AbyssSetReward> RewardList {
@@ -29,7 +30,7 @@ get { return reward_.Count; }
 public AbyssSetReward GetReward (int index) {
 				      return reward_[index];                          }
 public void AddReward (AbyssSetReward value) {
-				      reward_.Add(value);               }
+				      reward_.Add(value); memoizedSerializedSize = -1;               }
 				
 				public override int SerializedSize () {
 				      int size = memoizedSerializedSize;

@@ -23,8 +23,7 @@ namespace com.elvitix.mo.message {
     private pbc::PopsicleList<global::com.elvitix.mo.message.ItemInfo> dropItems_ = new pbc::PopsicleList<global::com.elvitix.mo.message.ItemInfo>();
     private pbc::PopsicleList<global::com.elvitix.mo.message.AttStruct> playerAttArray_ = new pbc::PopsicleList<global::com.elvitix.mo.message.AttStruct>();
     /// <summary>
-    /// -1 marks "not yet computed". The cached size is never reset, so a field set or an element
-    /// added after the first SerializedSize call leaves it stale.
+    /// -1 marks "not yet computed". A field set or an element added resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 
@@ -40,6 +39,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -57,6 +57,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddMonsterGroupList(global::com.elvitix.mo.message.CopyMonsterGroup value) {
       monsterGroupList_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public scg::IList<global::com.elvitix.mo.message.SDataStruct> ResSummary { get { return SDatasList; } }
@@ -71,6 +72,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(global::com.elvitix.mo.message.SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public scg::IList<global::com.elvitix.mo.message.ItemInfo> DropItemsList {
@@ -85,6 +87,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddDropItems(global::com.elvitix.mo.message.ItemInfo value) {
       dropItems_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public scg::IList<global::com.elvitix.mo.message.AttStruct> PlayerAttArrayList {
@@ -99,6 +102,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddPlayerAttArray(global::com.elvitix.mo.message.AttStruct value) {
       playerAttArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     /// <summary>
@@ -107,7 +111,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
-      // Returns the cached value, so the sum below runs once per instance.
+      // Returns the cached value, so the sum below runs only when the size is not cached.
       if (size != -1) return size;
       
       size = 0;

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -37,6 +38,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossInfo(com.elvitix.mo.message.GWBossInfo value) {
       hasBossInfo = true;
+      memoizedSerializedSize = -1;
       bossInfo_ = value;
     }
 
@@ -51,6 +53,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddChgInfo(com.elvitix.mo.message.GBossChgInfo value) {
       chgInfo_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public bool HasMyInfo {
@@ -62,6 +65,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMyInfo(com.elvitix.mo.message.GBossChgExtend value) {
       hasMyInfo = true;
+      memoizedSerializedSize = -1;
       myInfo_ = value;
     }
 
@@ -77,6 +81,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEndTime(long value) {
       hasEndTime = true;
+      memoizedSerializedSize = -1;
       endTime_ = value;
     }
 

@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
 
         public void SetPid(int value) {
             hasPid = true;
+            memoizedSerializedSize = -1;
             pid_ = value;
         }
 
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public void SetName(string value) {
             hasName = true;
+            memoizedSerializedSize = -1;
             name_ = value;
         }
 

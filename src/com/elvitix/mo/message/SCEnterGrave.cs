@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -38,13 +39,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetEnterTime(long value) {
       hasEnterTime = true;
+      memoizedSerializedSize = -1;
       enterTime_ = value;
     }
 
     #endregion
     #region Methods
     /// <summary>
-    /// Cached after first use; later sets do not refresh it.
+    /// Cached after first use; a later set resets it.
     /// </summary>
     public override int SerializedSize() {
       int serialized_size = memoizedSerializedSize;

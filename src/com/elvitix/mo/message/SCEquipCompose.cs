@@ -58,6 +58,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetcode = true;
+            memoizedSerializedSize = -1;
             this.retcode_ = value;
         }
 
@@ -80,6 +81,7 @@ namespace com.elvitix.mo.message
         public void SetEquipInfo(EquipmentInfo value)
         {
             this.hasEquipinfo = true;
+            memoizedSerializedSize = -1;
             equipinfo_ = value;
         }
 
@@ -108,6 +110,7 @@ namespace com.elvitix.mo.message
         public void AddPlayerAtts(AttStruct value)
         {
             playeratts_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public global::System.Collections.Generic.IList<ItemInfo> lConsumeProp { get { return ItemlistList; } }
@@ -129,6 +132,7 @@ namespace com.elvitix.mo.message
         public void AddItemList(ItemInfo value)
         {
             itemlist_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public global::System.Collections.Generic.IList<SDataStruct> taskIDs { get { return SdatasList; } }
@@ -150,6 +154,7 @@ namespace com.elvitix.mo.message
         public void AddSDatas(SDataStruct value)
         {
             sdatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
         /// -1 means the size has not been computed yet. A computed size is never negative, so -1
@@ -158,7 +163,7 @@ namespace com.elvitix.mo.message
         private int memoizedSerializedSize = -1;
         /// <summary>
         /// Bytes this message takes on the wire. The result is cached on the first call and
-        /// returned unchanged on later calls.
+        /// returned on later calls until a setter resets it.
         /// </summary>
         public override int SerializedSize()
         {

@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetcode = true;
+            memoizedSerializedSize = -1;
             this.retcode_ = value;
         }
 
@@ -63,6 +64,7 @@ namespace com.elvitix.mo.message
         public void SetEquip(EquipmentInfo value)
         {
             this.hasEquip = true;
+            memoizedSerializedSize = -1;
             equip_ = value;
         }
 
@@ -88,6 +90,7 @@ namespace com.elvitix.mo.message
         public void AddSDatas(SDataStruct value)
         {
             sdatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
         /// -1 marks the size as not yet computed, and the size is cached after the first call.

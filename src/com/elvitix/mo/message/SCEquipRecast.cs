@@ -50,6 +50,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetcode = true;
+            memoizedSerializedSize = -1;
             this.retcode_ = value;
         }
 
@@ -69,6 +70,7 @@ namespace com.elvitix.mo.message
         public void SetEquipInfo(EquipmentInfo value)
         {
             this.hasEquipinfo = true;
+            memoizedSerializedSize = -1;
             equipinfo_ = value;
         }
 
@@ -94,6 +96,7 @@ namespace com.elvitix.mo.message
         public void AddPlayerAtt(AttStruct value)
         {
             playeratt_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public global::System.Collections.Generic.IList<ItemInfo> addProp { get { return ItemInfoListList; } }
@@ -118,6 +121,7 @@ namespace com.elvitix.mo.message
         public void AddItemInfoList(ItemInfo value)
         {
             itemInfoList_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public global::System.Collections.Generic.IList<SDataStruct> taskRecvInfo { get { return SdatasList; } }
@@ -140,9 +144,10 @@ namespace com.elvitix.mo.message
         public void AddSDatas(SDataStruct value)
         {
             sdatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
-        /// -1 means not computed, and the first computed value is kept and reused.
+        /// -1 means not computed; the computed value is reused until a setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         /// <summary>

@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetcode = true;
+            memoizedSerializedSize = -1;
             this.retcode_ = value;
         }
 
@@ -60,10 +61,12 @@ namespace com.elvitix.mo.message
         public void SetChanges(RewardMsg value)
         {
             this.hasChanges = true;
+            memoizedSerializedSize = -1;
             changes_ = value;
         }
         /// <summary>
-        /// -1 means not yet computed, and after the first call the stored size is returned.
+        /// -1 means not yet computed; otherwise the stored size is returned, until a setter resets
+        /// it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize()

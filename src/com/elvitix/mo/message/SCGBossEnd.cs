@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetResult(int value) {
       hasResult = true;
+      memoizedSerializedSize = -1;
       result_ = value;
     }
 

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMsg(com.elvitix.mo.message.GBMsgInfo value) {
       hasMsg = true;
+      memoizedSerializedSize = -1;
       msg_ = value;
     }
 

@@ -25,13 +25,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
     #endregion
     #region Methods
     /// <summary>
-    /// Cached after the first call and not reset by SetRetCode.
+    /// Cached after the first call and reset by SetRetCode.
     /// </summary>
     public override int SerializedSize() {
       int serialized_size = memoizedSerializedSize;

@@ -40,6 +40,7 @@ public class SCGMOrder : PacketDistributed {
     }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 
@@ -54,6 +55,7 @@ public class SCGMOrder : PacketDistributed {
     }
     public void SetOrder(OrderForm value) {
         hasOrder = true;
+        memoizedSerializedSize = -1;
         order_ = value;
     }
 

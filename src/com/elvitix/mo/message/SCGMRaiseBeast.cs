@@ -33,6 +33,7 @@ public class SCGMRaiseBeast : PacketDistributed {
     }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 
@@ -40,7 +41,7 @@ public class SCGMRaiseBeast : PacketDistributed {
     #endregion
 
     /// <summary>
-    /// Cached on the first call. Later changes to RetCode leave the cached value in place.
+    /// Cached on the first call. A change to RetCode resets it.
     /// </summary>
     public override int SerializedSize() {
                 int size = memoizedSerializedSize;

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddNumber(com.elvitix.mo.message.GangBattleGangNumberInfo value) {
       number_.Add(value);
+      serializedSize = -1;
     }
     
     private int serializedSize = -1;

@@ -19,17 +19,18 @@ namespace com.elvitix.mo.message {
     }
     public void SetAreaid(int value) {
       hasAreaid = true;
+      serializedSize = -1;
       areaid_ = value;
     }
     
     /// <summary>
-    /// Cached on first use; setting AREAID afterwards does not update it.
+    /// Cached on first use; setting AREAID resets it.
     /// </summary>
     private int serializedSize = -1;
     private bool hasIDestroyGangId_;
     private int iDestroyGangId_;
     /// <summary>Field 2, which the client reads and no other field of this message holds.</summary>
-    public int iDestroyGangId { get { return iDestroyGangId_; } set { hasIDestroyGangId_ = true; iDestroyGangId_ = value; } }
+    public int iDestroyGangId { get { return iDestroyGangId_; } set { hasIDestroyGangId_ = true; iDestroyGangId_ = value; serializedSize = -1; } }
     public override int SerializedSize() {
       int size = serializedSize;
       if (size != -1) return size;
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(global::Google.ProtocolBuffers.CodedInputStream input, PacketDistributed target) {
       SCGangBattleDestroy message = (SCGangBattleDestroy)target;
+      message.serializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

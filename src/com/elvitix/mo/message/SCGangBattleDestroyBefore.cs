@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPoem(string value) {
       hasPoem = true;
+      serializedSize = -1;
       poem_ = value;
     }
     
@@ -39,6 +40,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAreaid(int value) {
       hasAreaid = true;
+      serializedSize = -1;
       areaid_ = value;
     }
     

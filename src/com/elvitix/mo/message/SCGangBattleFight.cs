@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddEnemy(int value) {
       enemy_.Add(value);
+      serializedSize = -1;
     }
     
     private bool hasRetcode;
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetcode = true;
+      serializedSize = -1;
       retcode_ = value;
     }
     

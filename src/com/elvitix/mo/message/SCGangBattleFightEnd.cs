@@ -10,6 +10,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetSuccess(int value) {
             hasSuccess=true;
+            memoizedSerializedSize = -1;
             success_=value;
         }
         public bool HasContribution{get{return hasContribution;}}
@@ -17,6 +18,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetContribution(int value) {
             hasContribution=true;
+            memoizedSerializedSize = -1;
             contribution_=value;
         }
         public bool HasHittotal{get{return hasHittotal;}}
@@ -24,6 +26,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetHittotal(int value) {
             hasHittotal=true;
+            memoizedSerializedSize = -1;
             hittotal_=value;
         }
         public bool HasHp{get{return hasHp;}}
@@ -32,6 +35,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetHp(long value) {
             hasHp=true;
+            memoizedSerializedSize = -1;
             hp_=value;
         }
         public bool HasContributionRank{get{return hasContributionRank;}}
@@ -39,6 +43,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetContributionRank(int value) {
             hasContributionRank=true;
+            memoizedSerializedSize = -1;
             contributionRank_=value;
         }
         public bool HasGangContri{get{return hasGangContri;}}
@@ -46,6 +51,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetGangContri(int value) {
             hasGangContri=true;
+            memoizedSerializedSize = -1;
             gangContri_=value;
         }
         public bool HasMyHp{get{return hasMyHp;}}
@@ -54,6 +60,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetMyHp(long value) {
             hasMyHp=true;
+            memoizedSerializedSize = -1;
             myHp_=value;
         }
          ///<summary>战况<summary />
@@ -82,27 +89,26 @@ namespace com.elvitix.mo.message {
         private bool hasMyHp;
         private long myHp_;
          /// <summary>
-         /// Cached encoded length; -1 means not yet computed. Setters do not reset it, so a field
-         /// changed after the first SerializedSize call leaves a stale size.
+         /// Cached encoded length; -1 means not yet computed. Each setter resets it.
          /// </summary>
          private int memoizedSerializedSize = -1;
         private bool hasILeftGangWinTimes_;
         private int iLeftGangWinTimes_;
         /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-        public int iLeftGangWinTimes { get { return iLeftGangWinTimes_; } set { hasILeftGangWinTimes_ = true; iLeftGangWinTimes_ = value; } }
+        public int iLeftGangWinTimes { get { return iLeftGangWinTimes_; } set { hasILeftGangWinTimes_ = true; iLeftGangWinTimes_ = value; memoizedSerializedSize = -1; } }
         public bool hasLeftGangWinTimes { get { return hasILeftGangWinTimes_; } }
         private bool hasIWinTimes_;
         private int iWinTimes_;
         /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-        public int iWinTimes { get { return iWinTimes_; } set { hasIWinTimes_ = true; iWinTimes_ = value; } }
+        public int iWinTimes { get { return iWinTimes_; } set { hasIWinTimes_ = true; iWinTimes_ = value; memoizedSerializedSize = -1; } }
         private bool hasITopContribute_;
         private int iTopContribute_;
         /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-        public int iTopContribute { get { return iTopContribute_; } set { hasITopContribute_ = true; iTopContribute_ = value; } }
+        public int iTopContribute { get { return iTopContribute_; } set { hasITopContribute_ = true; iTopContribute_ = value; memoizedSerializedSize = -1; } }
         private bool hasIRightGangWinTimes_;
         private int iRightGangWinTimes_;
         /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-        public int iRightGangWinTimes { get { return iRightGangWinTimes_; } set { hasIRightGangWinTimes_ = true; iRightGangWinTimes_ = value; } }
+        public int iRightGangWinTimes { get { return iRightGangWinTimes_; } set { hasIRightGangWinTimes_ = true; iRightGangWinTimes_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize() {
             int size=memoizedSerializedSize;
             if (size!=-1) {
@@ -176,6 +182,7 @@ namespace com.elvitix.mo.message {
             // The message to fill arrives through this parameter and is cast back to its own type;
             // passing any other message type throws an invalid cast.
             SCGangBattleFightEnd thisMessage=(SCGangBattleFightEnd)extensionRegistry;
+            thisMessage.memoizedSerializedSize = -1;
             while (true) {
                 // A tag is field number times 8 plus wire type; varint fields use type 0, so field
                 // 1 is 8, field 4 is 32 and field 7 is 56.

@@ -11,6 +11,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetDamage(int value) {
             hasDamage=true;
+            memoizedSerializedSize = -1;
             damage_=value;
         }
         public bool HasMyhp{get{return hasMyhp;}}
@@ -19,6 +20,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetMyhp(long value) {
             hasMyhp=true;
+            memoizedSerializedSize = -1;
             myhp_=value;
         }
         public bool HasEnemyhp{get{return hasEnemyhp;}}
@@ -30,6 +32,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetEnemyhp(long value) {
             hasEnemyhp=true;
+            memoizedSerializedSize = -1;
             enemyhp_=value;
         }
         /// <summary>
@@ -47,6 +50,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddHit(GangBattleHit value) {
             hit_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
         public bool HasMyContrubutionRank{get{return hasMyContrubutionRank;}}
@@ -54,6 +58,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetMyContrubutionRank(int value) {
             hasMyContrubutionRank=true;
+            memoizedSerializedSize = -1;
             myContrubutionRank_=value;
         }
         public bool HasMyGangContri{get{return hasMyGangContri;}}
@@ -63,6 +68,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetMyGangContri(int value) {
             hasMyGangContri=true;
+            memoizedSerializedSize = -1;
             myGangContri_=value;
         }
         public const int DAMAGE_FIELD_NUMBER=2;
@@ -90,12 +96,12 @@ namespace com.elvitix.mo.message {
         private bool hasILeftGangWinTimes_;
         private int iLeftGangWinTimes_;
         /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-        public int iLeftGangWinTimes { get { return iLeftGangWinTimes_; } set { hasILeftGangWinTimes_ = true; iLeftGangWinTimes_ = value; } }
+        public int iLeftGangWinTimes { get { return iLeftGangWinTimes_; } set { hasILeftGangWinTimes_ = true; iLeftGangWinTimes_ = value; memoizedSerializedSize = -1; } }
         public bool has_iLeftGangWinTimes { get { return hasILeftGangWinTimes_; } }
         private bool hasIRightGangWinTimes_;
         private int iRightGangWinTimes_;
         /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-        public int iRightGangWinTimes { get { return iRightGangWinTimes_; } set { hasIRightGangWinTimes_ = true; iRightGangWinTimes_ = value; } }
+        public int iRightGangWinTimes { get { return iRightGangWinTimes_; } set { hasIRightGangWinTimes_ = true; iRightGangWinTimes_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize() {
             int size=memoizedSerializedSize;
             if (size!=-1) {
@@ -158,6 +164,7 @@ namespace com.elvitix.mo.message {
         
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
             SCGangBattleFightInfo thisMessage=(SCGangBattleFightInfo)extensionRegistry;
+            thisMessage.memoizedSerializedSize = -1;
             while (true) {
                 uint tag=input.ReadTag();
                 switch (tag) {

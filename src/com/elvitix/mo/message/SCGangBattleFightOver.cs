@@ -9,6 +9,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetResult(int value) {
             hasResult=true;
+            memoizedSerializedSize = -1;
             result_=value;
         }
         public bool HasGangScore{get{return hasGangScore;}}
@@ -16,6 +17,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetGangScore(int value) {
             hasGangScore=true;
+            memoizedSerializedSize = -1;
             gangScore_=value;
         }
         public const int RESULT_FIELD_NUMBER=1;
@@ -26,14 +28,14 @@ namespace com.elvitix.mo.message {
         private bool hasGangScore;
         private int gangScore_;
          /// <summary>
-         /// Cached size, -1 until first computed; it is not cleared when a field is set afterwards.
+         /// Cached size, -1 until first computed; it is cleared when a field is set.
          /// </summary>
          private int memoizedSerializedSize = -1;
         
         private bool hasLGangWinTimes_;
         private int lGangWinTimes_;
         /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
-        public int lGangWinTimes { get { return lGangWinTimes_; } set { hasLGangWinTimes_ = true; lGangWinTimes_ = value; } }
+        public int lGangWinTimes { get { return lGangWinTimes_; } set { hasLGangWinTimes_ = true; lGangWinTimes_ = value; memoizedSerializedSize = -1; } }
         public bool hasHp { get { return hasLGangWinTimes_; } }
         public override int SerializedSize() {
             int size=memoizedSerializedSize;
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message {
         
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
             SCGangBattleFightOver thisMessage=(SCGangBattleFightOver)extensionRegistry;
+            thisMessage.memoizedSerializedSize = -1;
             while (true) {
                 uint tag=input.ReadTag();
                 switch (tag) {

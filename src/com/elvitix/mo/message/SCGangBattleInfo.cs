@@ -7,6 +7,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetFight(int value) {
             hasFight=true;
+            memoizedSerializedSize = -1;
             fight_=value;
         }
         public bool HasCanhit{get{return hasCanhit;}}
@@ -15,6 +16,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetCanhit(int value) {
             hasCanhit=true;
+            memoizedSerializedSize = -1;
             canhit_=value;
         }
         public bool HasHitted{get{return hasHitted;}}
@@ -23,6 +25,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetHitted(int value) {
             hasHitted=true;
+            memoizedSerializedSize = -1;
             hitted_=value;
         }
         public bool HasContribution{get{return hasContribution;}}
@@ -33,6 +36,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetContribution(int value) {
             hasContribution=true;
+            memoizedSerializedSize = -1;
             contribution_=value;
         }
         public bool HasRank{get{return hasRank;}}
@@ -41,6 +45,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRank(int value) {
             hasRank=true;
+            memoizedSerializedSize = -1;
             rank_=value;
         }
         public bool HasGangContri{get{return hasGangContri;}}
@@ -51,6 +56,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetGangContri(int value) {
             hasGangContri=true;
+            memoizedSerializedSize = -1;
             gangContri_=value;
         }
         public bool HasGangScore{get{return hasGangScore;}}
@@ -59,6 +65,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetGangScore(int value) {
             hasGangScore=true;
+            memoizedSerializedSize = -1;
             gangScore_=value;
         }
         ///<summary>战况<summary />
@@ -84,33 +91,33 @@ namespace com.elvitix.mo.message {
         private bool hasGangScore;
         private int gangScore_;
          /// <summary>
-         /// Cached encoded size; -1 means not yet computed, and later setter calls do not reset it.
+         /// Cached encoded size; -1 means not yet computed, and each setter call resets it.
          /// </summary>
          private int memoizedSerializedSize = -1;
         private bool hasLeftGangWinTimes_;
         private int leftGangWinTimes_;
         /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-        public int leftGangWinTimes { get { return leftGangWinTimes_; } set { hasLeftGangWinTimes_ = true; leftGangWinTimes_ = value; } }
+        public int leftGangWinTimes { get { return leftGangWinTimes_; } set { hasLeftGangWinTimes_ = true; leftGangWinTimes_ = value; memoizedSerializedSize = -1; } }
         private bool hasRightGangWinTimes_;
         private int rightGangWinTimes_;
         /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-        public int rightGangWinTimes { get { return rightGangWinTimes_; } set { hasRightGangWinTimes_ = true; rightGangWinTimes_ = value; } }
+        public int rightGangWinTimes { get { return rightGangWinTimes_; } set { hasRightGangWinTimes_ = true; rightGangWinTimes_ = value; memoizedSerializedSize = -1; } }
         private bool hasGangWinTimes_;
         private int gangWinTimes_;
         /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-        public int gangWinTimes { get { return gangWinTimes_; } set { hasGangWinTimes_ = true; gangWinTimes_ = value; } }
+        public int gangWinTimes { get { return gangWinTimes_; } set { hasGangWinTimes_ = true; gangWinTimes_ = value; memoizedSerializedSize = -1; } }
         private bool hasIWinTimes_;
         private int iWinTimes_;
         /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-        public int iWinTimes { get { return iWinTimes_; } set { hasIWinTimes_ = true; iWinTimes_ = value; } }
+        public int iWinTimes { get { return iWinTimes_; } set { hasIWinTimes_ = true; iWinTimes_ = value; memoizedSerializedSize = -1; } }
         private bool hasIBattleNum_;
         private int iBattleNum_;
         /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-        public int iBattleNum { get { return iBattleNum_; } set { hasIBattleNum_ = true; iBattleNum_ = value; } }
+        public int iBattleNum { get { return iBattleNum_; } set { hasIBattleNum_ = true; iBattleNum_ = value; memoizedSerializedSize = -1; } }
         private bool hasITopContribute_;
         private int iTopContribute_;
         /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
-        public int iTopContribute { get { return iTopContribute_; } set { hasITopContribute_ = true; iTopContribute_ = value; } }
+        public int iTopContribute { get { return iTopContribute_; } set { hasITopContribute_ = true; iTopContribute_ = value; memoizedSerializedSize = -1; } }
         /// <summary>
         /// An int32 field costs one tag byte plus its varint: 1 costs 2 bytes, 300 costs 3, and a
         /// negative value costs 11 because it is sign-extended to ten bytes.
@@ -185,6 +192,7 @@ namespace com.elvitix.mo.message {
         
         public override PacketDistributed MergeFrom(pb.CodedInputStream input,PacketDistributed extensionRegistry) {
             SCGangBattleInfo thisMessage=(SCGangBattleInfo)extensionRegistry;
+            thisMessage.memoizedSerializedSize = -1;
             while (true) {
                 uint tag=input.ReadTag();
                 switch (tag) {

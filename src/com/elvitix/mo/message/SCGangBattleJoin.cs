@@ -13,6 +13,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetStatus(int value) {
             hasStatus=true;
+            memoizedSerializedSize = -1;
             status_=value;
         }
         public IList<int> iJoinerGangId { get { return DestroyList; } }
@@ -30,6 +31,7 @@ namespace com.elvitix.mo.message {
         
         public void AddDestroy(int value) {
             destroy_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
         public IList<GangBattleVoteInfo> objVoteInfo { get { return VoteinfoList; } }
@@ -45,6 +47,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddVoteinfo(GangBattleVoteInfo value) {
             voteinfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
         public bool HasIsvote{get{return hasIsvote;}}
@@ -56,6 +59,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetIsvote(int value) {
             hasIsvote=true;
+            memoizedSerializedSize = -1;
             isvote_=value;
         }
         public IList<int> iVotedCityId { get { return HoldcityList; } }
@@ -72,6 +76,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddHoldcity(int value) {
             holdcity_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
         public bool HasLeadervoting{get{return hasLeadervoting;}}
@@ -80,6 +85,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetLeadervoting(int value) {
             hasLeadervoting=true;
+            memoizedSerializedSize = -1;
             leadervoting_=value;
         }
         public const int STATUS_FIELD_NUMBER=1;

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddCmdRets(com.elvitix.mo.message.GangCMDResult value) {
       cmdRets_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
     #region Methods

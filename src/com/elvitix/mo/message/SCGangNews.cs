@@ -33,12 +33,12 @@ namespace com.elvitix.mo.message {
     #endregion
     public void AddNews(global::com.elvitix.mo.message.GangNewsInfo node) {
       News_.Add( node );
+      SerializedSizeCache = -1;
     }
  
     #region Methods
     /// <summary>
-    /// -1 means not yet computed. The cached size is never reset, so adding entries after the first
-    /// SerializedSize call leaves it stale.
+    /// -1 means not yet computed. Adding an entry resets the cached size.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetcode = true;
+            memoizedSerializedSize = -1;
             this.retcode_ = value;
         }
 
@@ -64,6 +65,7 @@ namespace com.elvitix.mo.message
         public void AddItemInfo(ItemInfo value)
         {
             itemInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
         /// -1 marks the size as not yet computed, and the value is cached once computed.

@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             this.hasRetcode = true;
+            memoizedSerializedSize = -1;
             this.retcode_ = value;
         }
 
@@ -71,6 +72,7 @@ namespace com.elvitix.mo.message
         public void AddItemInfo(ItemInfo value)
         {
             itemInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         /// <summary>
@@ -91,10 +93,11 @@ namespace com.elvitix.mo.message
         public void SetEquipInfo(EquipmentInfo value)
         {
             this.hasEquipInfo = true;
+            memoizedSerializedSize = -1;
             equipInfo_ = value;
         }
         /// <summary>
-        /// -1 means not computed, and the first result is reused afterwards.
+        /// -1 means not computed; the result is reused until a setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize()

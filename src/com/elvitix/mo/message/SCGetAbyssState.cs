@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -46,12 +47,13 @@ namespace com.elvitix.mo.message {
     
     public void SetStates(pb::ByteString value) {
       hasStates = true;
+      memoizedSerializedSize = -1;
       states_ = value;
     }
 
     /// <summary>
     /// Size comes only from fields whose Has flag is set; for example, with neither set the size is
-    /// 0. The cache is never reset after a later Set.
+    /// 0. A later Set resets the cache.
     /// </summary>
     public override int SerializedSize() {
       int size = memoizedSerializedSize;

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
     public void SetRetCode(int a)
     {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = a;
     }
 
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddGapSeconds(int value) {
       gapSeconds_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {

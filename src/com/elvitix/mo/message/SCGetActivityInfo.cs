@@ -42,8 +42,7 @@ public	const	int		 RET_CODE = 8;
   private bool hasRetCode;
   private int retCode_ = 0;
 		  /// <summary>
-		  /// Cached byte count; -1 means not yet computed. Setters do not reset it, so a value
-		  /// changed after the first SerializedSize call keeps the old size.
+		  /// Cached byte count; -1 means not yet computed. Each setter resets it.
 		  /// </summary>
 		  private int memoizedSerializedSize = -1;
 		public	SCGetActivityInfo(){
@@ -64,6 +63,7 @@ public	const	int		 RET_CODE = 8;
 		}
 		public void SetActivityState (int			 value) {
 			hasActivityState = true;
+			memoizedSerializedSize = -1;
 			activityState_ = value;
 		}
 		
@@ -78,6 +78,7 @@ public	const	int		 RET_CODE = 8;
 		}
 		public void SetActivityLevel (int			 value) {
 			hasActivityLevel = true;
+			memoizedSerializedSize = -1;
 			activityLevel_ = value;
 		}
 		
@@ -92,6 +93,7 @@ public	const	int		 RET_CODE = 8;
 		}
 		public void SetActivityExper (int			 value) {
 			hasActivityExper = true;
+			memoizedSerializedSize = -1;
 			activityExper_ = value;
 		}
 		
@@ -106,6 +108,7 @@ public	const	int		 RET_CODE = 8;
 		}
 		public void SetActivityMyExper (int			 value) {
 			hasActivityMyExper = true;
+			memoizedSerializedSize = -1;
 			activityMyExper_ = value;
 		}
 		
@@ -120,6 +123,7 @@ public	const	int		 RET_CODE = 8;
 		}
 		public void SetActivityGetReward (int			 value) {
 			hasActivityGetReward = true;
+			memoizedSerializedSize = -1;
 			activityGetReward_ = value;
 		}
 		
@@ -134,6 +138,7 @@ public	const	int		 RET_CODE = 8;
 		}
 		public void SetActivityMyGetReward (int			 value) {
 			hasActivityMyGetReward = true;
+			memoizedSerializedSize = -1;
 			activityMyGetReward_ = value;
 		}
 		
@@ -151,6 +156,7 @@ public	const	int		 RET_CODE = 8;
 		/// </summary>
 		public void SetBtnCoollingTime (string			 value) {
 			hasBtnCoollingTime = true;
+			memoizedSerializedSize = -1;
 			btnCoollingTime_ = value;
 		}
 		
@@ -165,6 +171,7 @@ public	const	int		 RET_CODE = 8;
 		}
 		public void SetRetCode (int			 value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 		
@@ -172,7 +179,7 @@ public	const	int		 RET_CODE = 8;
 		private bool hasActivityTaskNum_;
 		private string ActivityTaskNum_ = string.Empty;
 		/// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-		public string ActivityTaskNum { get { return ActivityTaskNum_; } set { hasActivityTaskNum_ = true; ActivityTaskNum_ = value; } }
+		public string ActivityTaskNum { get { return ActivityTaskNum_; } set { hasActivityTaskNum_ = true; ActivityTaskNum_ = value; memoizedSerializedSize = -1; } }
 		/// <summary>
 		/// Only fields whose has-flag is set count toward the size, so a field set to 0 is still
 		/// written while an unset one is skipped.
@@ -245,6 +252,7 @@ public	const	int		 RET_CODE = 8;
 		
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
 			SCGetActivityInfo _packet = (SCGetActivityInfo)_packetDistributed;
+			_packet.memoizedSerializedSize = -1;
 			  // Reads tags until the stream reports 0, which means end of input. A tag not listed
 			  // here is skipped by default.
 			  while (true) {

@@ -48,6 +48,7 @@ namespace com.elvitix.mo.message {
     public void SetRetCode(int a)
     {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = a;
     }
 
@@ -64,6 +65,7 @@ namespace com.elvitix.mo.message {
 
     public void SetDailyChgNum(Google.ProtocolBuffers.ByteString value) {
       hasDailyChgNum = true;
+      memoizedSerializedSize = -1;
       dailyChgNum_ = value;
     }
 
@@ -80,6 +82,7 @@ namespace com.elvitix.mo.message {
 
     public void SetWeeklyChgNum(Google.ProtocolBuffers.ByteString value) {
       hasWeeklyChgNum = true;
+      memoizedSerializedSize = -1;
       weeklyChgNum_ = value;
     }
 
@@ -96,6 +99,7 @@ namespace com.elvitix.mo.message {
 
     public void SetMonthChgNum(Google.ProtocolBuffers.ByteString value) {
       hasMonthChgNum = true;
+      memoizedSerializedSize = -1;
       monthChgNum_ = value;
     }
 
@@ -110,6 +114,7 @@ namespace com.elvitix.mo.message {
 
     public void SetDailyChgLV(Google.ProtocolBuffers.ByteString value) {
       hasDailyChgLV = true;
+      memoizedSerializedSize = -1;
       dailyChgLV_ = value;
     }
 
@@ -124,6 +129,7 @@ namespace com.elvitix.mo.message {
 
     public void SetWeeklyChgLV(Google.ProtocolBuffers.ByteString value) {
       hasWeeklyChgLV = true;
+      memoizedSerializedSize = -1;
       weeklyChgLV_ = value;
     }
 
@@ -138,13 +144,13 @@ namespace com.elvitix.mo.message {
 
     public void SetMonthChgLV(Google.ProtocolBuffers.ByteString value) {
       hasMonthChgLV = true;
+      memoizedSerializedSize = -1;
       monthChgLV_ = value;
     }
 
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
-      // The size is cached on first call and never cleared, so setting a field after
-      // SerializedSize has run leaves the cached size stale.
+      // The size is cached on first call; setting a field clears it.
       if (size != -1) return size;
 
       size = 0;

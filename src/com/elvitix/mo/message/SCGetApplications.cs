@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -52,12 +53,12 @@ namespace com.elvitix.mo.message {
     #endregion
     public void AddApplications(global::com.elvitix.mo.message.MemberInfo node) {
       Applications_.Add( node );
+      SerializedSizeCache = -1;
     }
  
     #region Methods
     /// <summary>
-    /// -1 marks the size as not computed. Once set, it is not cleared by SetRetCode or
-    /// AddApplications, so changes made after sizing are not reflected.
+    /// -1 marks the size as not computed. SetRetCode and AddApplications clear it.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         /// <summary>
@@ -66,11 +67,12 @@ namespace com.elvitix.mo.message
         }
         public void AddEnemys (ArenaPlayoffEnemy value) {
             enemys_.Add (value);
+            memoizedSerializedSize = -1;
         }
         
         /// <summary>
-        /// -1 means not yet computed; the first computed result is cached and returned on every
-        /// later call.
+        /// -1 means not yet computed; the computed result is cached and returned until a setter
+        /// resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() {

@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         public const int RACEINFO_FIELD_NUMBER = 2;
@@ -56,12 +57,13 @@ namespace com.elvitix.mo.message
         }
         public void SetRaceInfo(ArenaRaceInfo value) {
             hasRaceInfo = true;
+            memoizedSerializedSize = -1;
             raceInfo_ = value;
         }
 
         /// <summary>
-        /// -1 marks the size as not yet computed; after the first call the cached value is always
-        /// returned.
+        /// -1 marks the size as not yet computed; otherwise the cached value is returned, until a
+        /// setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() {

@@ -9,7 +9,7 @@ namespace com.elvitix.mo.message {
         private int retCode_;
         private Google.ProtocolBuffers.Collections.PopsicleList<ArtifactInfo> artifactInfo_ = new Google.ProtocolBuffers.Collections.PopsicleList<ArtifactInfo>();
         /// <summary>
-        /// Cached encoded size, -1 until first computed; AddArtifactInfo does not reset it.
+        /// Cached encoded size, -1 until first computed; AddArtifactInfo resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public const int ArtifactInfoFieldNumber = 2;
@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message {
 
         public void AddArtifactInfo(ArtifactInfo value) {
             artifactInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         /// <summary>

@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         public const int BRINFO_FIELD_NUMBER = 2;
@@ -59,11 +60,12 @@ namespace com.elvitix.mo.message
         }
         public void AddBrInfos (BRInfo value) {
             brInfo_.Add (value);
+            memoizedSerializedSize = -1;
         }
         
         /// <summary>
-        /// -1 marks the size as uncomputed; the first result is cached and returned on every later
-        /// call.
+        /// -1 marks the size as uncomputed; the computed result is cached and returned until a
+        /// setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() {

@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         public const int VCR_FIELD_NUMBER = 2;
@@ -53,6 +54,7 @@ namespace com.elvitix.mo.message
         }
         public void SetVCR(SCBattleRecord value) {
             hasVCR = true;
+            memoizedSerializedSize = -1;
             vCR_ = value;
         }
 

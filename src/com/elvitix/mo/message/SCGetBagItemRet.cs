@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetRetCode(int value) {
 			hasRetCode=true;
+			memoizedSerializedSize = -1;
 			retCode_=value;
 		}
     
@@ -53,6 +54,7 @@ namespace com.elvitix.mo.message{
     }
     public void AddItemList(ItemInfo value) {
       itemList_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public IList<EquipmentInfo> equip { get { return EquipListList; } }
@@ -67,10 +69,10 @@ namespace com.elvitix.mo.message{
     }
     public void AddEquipList(EquipmentInfo value) {
       equipList_.Add(value);
+      memoizedSerializedSize = -1;
     }
     /// <summary>
-    /// -1 means not yet computed. The cached size is never reset, so adding to the lists after the
-    /// first SerializedSize call leaves the cached value stale.
+    /// -1 means not yet computed. Adding to the lists resets the cached size.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

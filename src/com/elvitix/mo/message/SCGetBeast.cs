@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -52,13 +53,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetBeastInfo(global::com.elvitix.mo.message.BeastInfo value) {
       hasBeastInfo = true;
+      SerializedSizeCache = -1;
       beastInfo_ = value;
     }
  
     #endregion
     #region Methods
     /// <summary>
-    /// -1 means not computed. The cache is not invalidated by the setters.
+    /// -1 means not computed. The setters invalidate the cache.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

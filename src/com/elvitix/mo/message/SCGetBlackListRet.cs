@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -57,13 +58,14 @@ namespace com.elvitix.mo.message {
 
         public void AddBlackInfo(FriendInfo value) {
             blackInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
         #endregion
 
         #region added serialize
         /// <summary>
-        /// The first result is cached in memoizedSerializedSize and returned as is on every later
-        /// call.
+        /// The result is cached in memoizedSerializedSize and returned as is until a setter resets
+        /// it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -20,7 +20,7 @@ public	const	int		 BUFF = 2;
   private bool hasBuff;
   private int buff_ = 0;
 		  /// <summary>
-		  /// -1 marks the size as not yet computed; setters leave the cached value unchanged.
+		  /// -1 marks the size as not yet computed; setters reset the cached value.
 		  /// </summary>
 		  private int memoizedSerializedSize = -1;
 		public	SCGetClearNestInfo(){
@@ -41,6 +41,7 @@ public	const	int		 BUFF = 2;
 		}
 		public void SetRetCode (int			 value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 		
@@ -55,6 +56,7 @@ public	const	int		 BUFF = 2;
 		}
 		public void SetBuff (int			 value) {
 			hasBuff = true;
+			memoizedSerializedSize = -1;
 			buff_ = value;
 		}
 		

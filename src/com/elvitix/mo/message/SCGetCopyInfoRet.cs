@@ -16,8 +16,7 @@ namespace com.elvitix.mo.message {
     private int retCode_ = 0;
     private pbc::PopsicleList<global::com.elvitix.mo.message.CopyInfo> copyInfoList_ = new pbc::PopsicleList<global::com.elvitix.mo.message.CopyInfo>();
     /// <summary>
-    /// -1 means the size has not been computed. It is not reset when AddCopyInfoList is called, so
-    /// add all elements before sizing or writing.
+    /// -1 means the size has not been computed. AddCopyInfoList resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 
@@ -33,6 +32,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -49,6 +49,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddCopyInfoList(global::com.elvitix.mo.message.CopyInfo value) {
       copyInfoList_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {

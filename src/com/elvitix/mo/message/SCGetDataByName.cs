@@ -26,8 +26,7 @@ namespace com.elvitix.mo.message
         private PopsicleList<SDataStruct> sData_ = new PopsicleList<SDataStruct>();
 
         /// <summary>
-        /// The cached size, with -1 meaning not yet computed. The cache is never cleared, so adding
-        /// data after the first size call leaves the size stale.
+        /// The cached size, with -1 meaning not yet computed. Adding data clears the cache.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
@@ -50,6 +49,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -71,6 +71,7 @@ namespace com.elvitix.mo.message
         public void AddSData(SDataStruct value)
         {
             sData_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace com.elvitix.mo.message
         private bool hasMissionState;
         private pb::ByteString missionState_ = pb::ByteString.Empty;
         /// <summary>
-        /// The size is cached once and not reset by later Add or Set calls.
+        /// The size is cached once computed and reset by later Add or Set calls.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public SCGetDatas()
@@ -51,6 +51,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
         public IList<int> HSDataList
@@ -68,6 +69,7 @@ namespace com.elvitix.mo.message
         public void AddHSData(int value)
         {
             hsData_.Add(value);
+            memoizedSerializedSize = -1;
         }
         public IList<int> DSDataList
         {
@@ -84,6 +86,7 @@ namespace com.elvitix.mo.message
         public void AddDSData(int value)
         {
             dsData_.Add(value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
         /// 成就状态数据
@@ -100,6 +103,7 @@ namespace com.elvitix.mo.message
         public void SetACHState(pb::ByteString value)
         {
             hasACHState = true;
+            memoizedSerializedSize = -1;
             aCHState_ = value;
         }
         /// <summary>
@@ -117,6 +121,7 @@ namespace com.elvitix.mo.message
         public void SetMissionState(pb::ByteString value)
         {
             hasMissionState = true;
+            memoizedSerializedSize = -1;
             missionState_ = value;
         }
         public override int SerializedSize()

@@ -12,7 +12,7 @@ namespace com.elvitix.mo.message {
         public const int RewardFieldNumber = 2;
         private Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> sDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct>();
         /// <summary>
-        /// Cached encoded size, -1 until first computed; setters and AddSDatas leave it unchanged.
+        /// Cached encoded size, -1 until first computed; setters and AddSDatas reset it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public const int SDatasFieldNumber = 3;
@@ -31,6 +31,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
 
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
 
@@ -65,6 +67,7 @@ namespace com.elvitix.mo.message {
 
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

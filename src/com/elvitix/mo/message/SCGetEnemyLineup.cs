@@ -40,6 +40,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         public const int LINEUPS_FIELD_NUMBER = 2;
@@ -58,11 +59,12 @@ namespace com.elvitix.mo.message
         }
         public void AddLineups (ArenaPlayoffLineup value) {
             lineups_.Add (value);
+            memoizedSerializedSize = -1;
         }
         
         /// <summary>
-        /// -1 means the size is uncomputed; the first result is cached and returned on every later
-        /// call.
+        /// -1 means the size is uncomputed; the computed result is cached and returned until a
+        /// setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() {

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message {
 
         public void SetEquipInfo(EquipmentInfo value) {
             hasEquipInfo = true;
+            memoizedSerializedSize = -1;
             equipInfo_ = value;
         }
         #endregion

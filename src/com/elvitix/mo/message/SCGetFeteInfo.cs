@@ -39,6 +39,7 @@ public	const	int		 REWARD_LIST = 3;
 		}
 		public void SetRetCode (int			 value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 		
@@ -53,6 +54,7 @@ public	const	int		 REWARD_LIST = 3;
 		}
 		public void SetBuff (int			 value) {
 			hasBuff = true;
+			memoizedSerializedSize = -1;
 			buff_ = value;
 		}
 		
@@ -66,6 +68,7 @@ public	const	int		 REWARD_LIST = 3;
 		}
 		public void SetConsumeMsg (RewardMsg value) {
 			hasConsumeMsg = true;
+			memoizedSerializedSize = -1;
 			consumeMsg_ = value;
 		}
 		

@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -57,12 +58,13 @@ namespace com.elvitix.mo.message {
 
         public void AddFriendInfo(FriendInfo value) {
             friendInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
         #endregion
 
         #region added serialize
         /// <summary>
-        /// Computed once and then cached. Later calls return the cached value.
+        /// Computed and then cached until a setter resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

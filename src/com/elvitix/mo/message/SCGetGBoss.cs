@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -50,13 +51,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossInfo(global::com.elvitix.mo.message.GWBossInfo value) {
       hasBossInfo = true;
+      SerializedSizeCache = -1;
       bossInfo_ = value;
     }
  
     #endregion
     #region Methods
     /// <summary>
-    /// -1 means not computed. The setters do not clear this cache.
+    /// -1 means not computed. The setters clear this cache.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

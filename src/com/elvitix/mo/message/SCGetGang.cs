@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -51,13 +52,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetGangInfo(global::com.elvitix.mo.message.GangDetail value) {
       hasGangInfo = true;
+      SerializedSizeCache = -1;
       gangInfo_ = value;
     }
  
     #endregion
     #region Methods
     /// <summary>
-    /// -1 means not computed. The value stays stale if fields change afterwards.
+    /// -1 means not computed. A field change resets it.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -54,11 +55,12 @@ namespace com.elvitix.mo.message {
     #endregion
     public void AddMembers(global::com.elvitix.mo.message.MemberInfo node) {
       Members_.Add( node );
+      SerializedSizeCache = -1;
     }
  
     #region Methods
     /// <summary>
-    /// -1 means not computed. AddMembers after sizing leaves this value stale.
+    /// -1 means not computed. AddMembers resets it.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -55,11 +56,12 @@ namespace com.elvitix.mo.message {
     #endregion
     public void AddNews(global::com.elvitix.mo.message.GangNewsInfo node) {
       News_.Add( node );
+      SerializedSizeCache = -1;
     }
  
     #region Methods
     /// <summary>
-    /// -1 means not computed. The cached size is not reset by AddNews or SetRetCode.
+    /// -1 means not computed. AddNews and SetRetCode reset it.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

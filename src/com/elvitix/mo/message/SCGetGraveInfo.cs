@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -57,11 +58,12 @@ namespace com.elvitix.mo.message {
     #endregion
     public void AddBossInfo(global::com.elvitix.mo.message.GBossInfo node) {
       Info_.Add( node );
+      SerializedSizeCache = -1;
     }
  
     #region Methods
     /// <summary>
-    /// -1 means not computed. The cache is not cleared when entries are added afterwards.
+    /// -1 means not computed. Adding entries clears the cache.
     /// </summary>
     int SerializedSizeCache = -1;
     public override int SerializedSize() {

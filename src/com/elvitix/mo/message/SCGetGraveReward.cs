@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      SerializedSizeCache = -1;
       retCode_ = value;
     }
  
@@ -56,6 +57,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGraveID(int value) {
       hasGraveID = true;
+      SerializedSizeCache = -1;
       graveID_ = value;
     }
  
@@ -71,6 +73,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      SerializedSizeCache = -1;
       reward_ = value;
     }
  

@@ -9,7 +9,7 @@ namespace com.elvitix.mo.message {
         private int retCode_;
         private Google.ProtocolBuffers.Collections.PopsicleList<HeroInfo> heroInfo_ = new Google.ProtocolBuffers.Collections.PopsicleList<HeroInfo>();
         /// <summary>
-        /// Cached encoded size, -1 until first computed; AddHeroInfo does not reset it.
+        /// Cached encoded size, -1 until first computed; AddHeroInfo resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public const int HeroInfoFieldNumber = 2;
@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message {
 
         public void AddHeroInfo(HeroInfo value) {
             heroInfo_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         /// <summary>

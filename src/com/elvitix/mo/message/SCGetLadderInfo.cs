@@ -49,6 +49,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -66,6 +67,7 @@ namespace com.elvitix.mo.message {
 
     public void SetCurFloor(global::com.elvitix.mo.message.LadderFloorInfo value) {
       hasCurFloor = true;
+      memoizedSerializedSize = -1;
       curFloor_ = value;
     }
 
@@ -82,6 +84,7 @@ namespace com.elvitix.mo.message {
     
     public void SetHeroStates(pb::ByteString value) {
       hasHeroStates = true;
+      memoizedSerializedSize = -1;
       heroStates_ = value;
     }
 
@@ -98,6 +101,7 @@ namespace com.elvitix.mo.message {
 
     public void SetTodayReset(int value) {
       hasTodayReset = true;
+      memoizedSerializedSize = -1;
       todayReset_ = value;
     }
     
@@ -114,6 +118,7 @@ namespace com.elvitix.mo.message {
 
     public void SetBestRecord_floor(int value) {
       hasBestRecord_floor = true;
+      memoizedSerializedSize = -1;
       bestRecord_floor_ = value;
     }
     
@@ -128,6 +133,7 @@ namespace com.elvitix.mo.message {
 
     public void SetBestRecord_time(int value) {
       hasBestRecord_time = true;
+      memoizedSerializedSize = -1;
       bestRecord_time_ = value;
     }
     
@@ -142,13 +148,14 @@ namespace com.elvitix.mo.message {
 
     public void SetBest_reward(int value) {
       hasBest_reward = true;
+      memoizedSerializedSize = -1;
       best_reward_ = value;
     }
 
     private bool hasCurFloorTime_;
     private int curFloorTime_;
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-    public int curFloorTime { get { return curFloorTime_; } set { hasCurFloorTime_ = true; curFloorTime_ = value; } }
+    public int curFloorTime { get { return curFloorTime_; } set { hasCurFloorTime_ = true; curFloorTime_ = value; memoizedSerializedSize = -1; } }
     public bool hasCurFloorTime { get { return hasCurFloorTime_; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
@@ -216,6 +223,7 @@ namespace com.elvitix.mo.message {
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       // Fills the passed instance; a wrong type throws on the cast.
       SCGetLadderInfo builder = (SCGetLadderInfo) extensionRegistry;
+      builder.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

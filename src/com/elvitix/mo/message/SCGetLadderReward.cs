@@ -26,7 +26,7 @@ namespace com.elvitix.mo.message {
     private bool hasCurFloor;
     private global::com.elvitix.mo.message.LadderFloorInfo curFloor_ = new global::com.elvitix.mo.message.LadderFloorInfo();
     /// <summary>
-    /// The cache is never cleared, so finish all Set and Add calls before the first SerializedSize.
+    /// Each Set and Add call clears the cache.
     /// </summary>
     private int memoizedSerializedSize = -1;
 
@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -58,6 +59,7 @@ namespace com.elvitix.mo.message {
 
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
 
@@ -73,6 +75,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(global::com.elvitix.mo.message.SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public bool hasFloorInfo { get { return HasCurFloor; } }
@@ -88,6 +91,7 @@ namespace com.elvitix.mo.message {
 
     public void SetCurFloor(global::com.elvitix.mo.message.LadderFloorInfo value) {
       hasCurFloor = true;
+      memoizedSerializedSize = -1;
       curFloor_ = value;
     }
 

@@ -9,7 +9,7 @@ namespace com.elvitix.mo.message {
         private int retCode_;
         private Google.ProtocolBuffers.Collections.PopsicleList<HeroLineup> lineup_ = new Google.ProtocolBuffers.Collections.PopsicleList<HeroLineup>();
         /// <summary>
-        /// Cached encoded size, -1 until first computed; AddLineup does not reset it.
+        /// Cached encoded size, -1 until first computed; AddLineup resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public const int LineupFieldNumber = 2;
@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message {
 
         public void AddLineup(HeroLineup value) {
             lineup_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         /// <summary>

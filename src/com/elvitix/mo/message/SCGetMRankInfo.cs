@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         public const int MINFO_FIELD_NUMBER = 2;
@@ -54,6 +55,7 @@ namespace com.elvitix.mo.message
         }
         public void SetMInfo(RankNode value) {
             hasMInfo = true;
+            memoizedSerializedSize = -1;
             mInfo_ = value;
         }
 

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddMails(global::com.elvitix.mo.message.MailInfo value) {
       mails_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;

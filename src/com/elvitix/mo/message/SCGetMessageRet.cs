@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -56,12 +57,13 @@ namespace com.elvitix.mo.message {
 
         public void AddMsgs(MessageInfo value) {
             msgs_.Add(value);
+            memoizedSerializedSize = -1;
         }
         #endregion
 
         #region added serialize
         /// <summary>
-        /// Cached after the first call and returned as is afterwards.
+        /// Cached after the first call and returned as is until a setter resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -38,6 +38,7 @@ public	const	int		 NEST_INDEX = 3;
 		}
 		public void SetRetCode (int			 value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 		
@@ -52,6 +53,7 @@ public	const	int		 NEST_INDEX = 3;
 		}
 		public void SetReward (RewardMsg value) {
 			hasReward = true;
+			memoizedSerializedSize = -1;
 			reward_ = value;
 		}
 		
@@ -66,6 +68,7 @@ public	const	int		 NEST_INDEX = 3;
 		}
 		public void SetNestIndex (int			 value) {
 			hasNestIndex = true;
+			memoizedSerializedSize = -1;
 			nestIndex_ = value;
 		}
 		

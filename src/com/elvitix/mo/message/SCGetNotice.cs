@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message {
 
         public void SetNoticeInfo(NoticeInfo value) {
             hasNoticeInfo = true;
+            memoizedSerializedSize = -1;
             noticeInfo_ = value;
         }
         #endregion

@@ -8,14 +8,17 @@ namespace com.elvitix.mo.message {
     public class SCGetOAReward : PacketDistributed {
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
         public void SetActId(int value) {
             hasActId = true;
+            memoizedSerializedSize = -1;
             actId_ = value;
         }
         public void SetRewards(RewardMsg value) {
             hasRewards = true;
+            memoizedSerializedSize = -1;
             rewards_ = value;
         }
         public int ret { get { return RetCode; } set { RetCode = value; } }
@@ -73,6 +76,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
     #endregion
@@ -80,8 +84,8 @@ namespace com.elvitix.mo.message {
     #region Standard Message Methods
         
         /// <summary>
-        /// A value of -1 means not yet computed. After the first call, the cached total is
-        /// returned.
+        /// A value of -1 means not yet computed. Otherwise the cached total is returned, until a
+        /// setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() {

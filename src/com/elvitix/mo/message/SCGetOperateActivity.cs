@@ -8,14 +8,17 @@ namespace com.elvitix.mo.message {
     public class SCGetOperateActivity : PacketDistributed {
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
         public void SetCounterData(ByteString value) {
             hasCounterData = true;
+            memoizedSerializedSize = -1;
             counterData_ = value;
         }
         public void SetActivityStates(ByteString value) {
             hasActivityStates = true;
+            memoizedSerializedSize = -1;
             activityStates_ = value;
         }
         public int retCode { get { return RetCode; } set { RetCode = value; } }
@@ -80,6 +83,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddActivityGroups(OperateActGroup value) {
             activityGroups_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
         public const int ACTIVITIES_FIELD_NUMBER = 5;
@@ -97,6 +101,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddActivities(OperateActivity value) {
             activities_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
     #endregion

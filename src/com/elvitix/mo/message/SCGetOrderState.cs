@@ -22,6 +22,7 @@ namespace com.elvitix.mo.message
     public void SetRetCode(int value) {
       _networkHaveRetCode_ede68d38b = true;
       _networkRetCode_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int OrderStateFieldNumber = 2;
@@ -41,10 +42,11 @@ namespace com.elvitix.mo.message
     public void SetOrderState(string value) {
       _networkHaveOrderState_f3493b5be = true;
       _networkOrderState_ = value;
+      memoizedserializedSize = -1;
     }
 
     /// <summary>
-    /// The size is computed once and cached. Later setter calls do not update the cache.
+    /// The size is computed and cached. Later setter calls reset the cache.
     /// </summary>
     private int memoizedserializedSize = -1;
     public override int SerializedSize() {

@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         public const int PINFO_FIELD_NUMBER = 2;
@@ -54,11 +55,12 @@ namespace com.elvitix.mo.message
         }
         public void SetPInfo(PArenaInfo value) {
             hasPInfo = true;
+            memoizedSerializedSize = -1;
             pInfo_ = value;
         }
 
         /// <summary>
-        /// -1 means uncomputed; once computed, the size is cached and returned on every later call.
+        /// -1 means uncomputed; once computed, the size is cached until a setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() {

@@ -57,6 +57,7 @@ public	const	int		 NAME = 9;
 		}
 		public void SetRetCode (int			 value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 		
@@ -75,6 +76,7 @@ public	const	int		 NAME = 9;
 		}
 		public void SetMyFeteNum (int			 value) {
 			hasMyFeteNum = true;
+			memoizedSerializedSize = -1;
 			myFeteNum_ = value;
 		}
 		
@@ -89,6 +91,7 @@ public	const	int		 NAME = 9;
 		}
 		public void SetBuff (int			 value) {
 			hasBuff = true;
+			memoizedSerializedSize = -1;
 			buff_ = value;
 		}
 		
@@ -107,6 +110,7 @@ public	const	int		 NAME = 9;
 		}
 		public void SetMyClearNum (int			 value) {
 			hasMyClearNum = true;
+			memoizedSerializedSize = -1;
 			myClearNum_ = value;
 		}
 		
@@ -121,6 +125,7 @@ public	const	int		 NAME = 9;
 		}
 		public void SetYetClearNestIndex (int			 value) {
 			hasYetClearNestIndex = true;
+			memoizedSerializedSize = -1;
 			yetClearNestIndex_ = value;
 		}
 		
@@ -134,6 +139,7 @@ public	const	int		 NAME = 9;
 		}
 		public void SetClearingNestIndex (int			 value) {
 			hasClearingNestIndex = true;
+			memoizedSerializedSize = -1;
 			clearingNestIndex_ = value;
 		}
 		
@@ -156,6 +162,7 @@ public	const	int		 NAME = 9;
 		}
 		public void AddMyYetGetRewardIndex(int value) {
 			myYetGetRewardIndex_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		
@@ -170,6 +177,7 @@ public	const	int		 NAME = 9;
 		}
 		public void AddMyYetClearIndex(int value) {
 			myYetClearIndex_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		
@@ -186,6 +194,7 @@ public	const	int		 NAME = 9;
 		}
 		public void AddName(string value) {
 			name_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		

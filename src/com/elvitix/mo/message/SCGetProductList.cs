@@ -21,6 +21,7 @@ namespace com.elvitix.mo.message
     public void SetRetCode(int value) {
       _networkHaveRetCode_ede68d38b = true;
       _networkRetCode_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int ProductsFieldNumber = 2;
@@ -39,10 +40,11 @@ namespace com.elvitix.mo.message
     public void SetProducts(string value) {
       _networkHaveProducts_f267889b = true;
       _networkProducts_ = value;
+      memoizedserializedSize = -1;
     }
 
     /// <summary>
-    /// The cached size is never cleared after a setter runs.
+    /// The cached size is cleared when a setter runs.
     /// </summary>
     private int memoizedserializedSize = -1;
     public override int SerializedSize() {

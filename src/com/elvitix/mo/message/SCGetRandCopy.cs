@@ -16,7 +16,7 @@ namespace com.elvitix.mo.message {
     private int retCode_ = 0;
     private pbc::PopsicleList<global::com.elvitix.mo.message.RandCopyInfo> randCopy_ = new pbc::PopsicleList<global::com.elvitix.mo.message.RandCopyInfo>();
     /// <summary>
-    /// Sentinel -1 means not computed; it stays cached after later AddRandCopy calls.
+    /// Sentinel -1 means not computed; AddRandCopy resets it to that.
     /// </summary>
     private int memoizedSerializedSize = -1;
 
@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddRandCopy(global::com.elvitix.mo.message.RandCopyInfo value) {
       randCopy_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -46,11 +47,12 @@ namespace com.elvitix.mo.message {
 		}
 		public void AddGangInfo(GangAbstract value) {
 			gangInfo_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		/// <summary>
-		/// -1 marks the size as not yet computed. It is cached once and never cleared, so changing
-		/// a field after the first call leaves a stale size.
+		/// -1 marks the size as not yet computed. It is cached once computed, and changing a field clears
+		/// it.
 		/// </summary>
 		private int memoizedSerializedSize = -1;
 		

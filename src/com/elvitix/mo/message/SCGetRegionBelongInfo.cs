@@ -19,6 +19,7 @@ namespace com.elvitix.mo.message{
 		}
 		public void SetRegionID (int value){
 			hasRegionID = true;
+			mSerializedSize = -1;
 			regionID_ = value;
 		}
 		public const int BELONGID_FIELD_NUMBER = 2;
@@ -34,6 +35,7 @@ namespace com.elvitix.mo.message{
 		}
 		public void SetBelongID (int value){
 			hasBelongID = true;
+			mSerializedSize = -1;
 			belongID_ = value;
 		}
 		public const int FUNCTIONAL_MSG_FIELD_NUMBER = 3;
@@ -48,6 +50,7 @@ namespace com.elvitix.mo.message{
 		}
 		public void SetFunctionalMsg (string value){
 			hasFunctionalMsg = true;
+			mSerializedSize = -1;
 			functionalMsg_ = value;
 		}
 		public const int SEPARATED_CFG_FIELD_NUMBER = 4;
@@ -65,13 +68,13 @@ namespace com.elvitix.mo.message{
 		public void SetSeparatedCfgs (string value)
 		{
 			hasSeparatedCfg = true;
+			mSerializedSize = -1;
 			separatedCfg_ = value;
 		}
 		
 		/// <summary>
-		/// The size is cached on first use and the setters never clear it. Set every field before
-		/// the first SerializedSize or WriteTo call, or the length prefix used by a parent message
-		/// will be stale.
+		/// The size is cached on first use, and the setters clear it, so the length prefix used by a
+		/// parent message counts every field set.
 		/// </summary>
 		private int mSerializedSize = -1;
 		public override int SerializedSize (){
@@ -170,6 +173,7 @@ namespace com.elvitix.mo.message{
 		}
 		public void SetRetCode (int value){
 			hasRetCode = true;
+			mSerializedSize = -1;
 			retCode_ = value;
 		}
 		public const int BELONG_INFO_FIELD_NUMBER = 2;
@@ -185,6 +189,7 @@ namespace com.elvitix.mo.message{
 		}
 		public void SetBelongInfo (RegionBelongInfo value){
 			hasBelongInfo = true;
+			mSerializedSize = -1;
 			belongInfo_ = value;
 		}
 		

@@ -41,6 +41,7 @@ namespace com.elvitix.mo.message
         /// </summary>
         public void SetRetCode(int value) {
             hasCode = true;
+            memoizedSerializedSize = -1;
             code_ = value;
         }
         public const int REWARD_FIELD_NUMBER = 2;
@@ -59,6 +60,7 @@ namespace com.elvitix.mo.message
         }
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
         public const int SDATAS_FIELD_NUMBER = 3;
@@ -76,6 +78,7 @@ namespace com.elvitix.mo.message
         }
         public void AddSDatas (SDataStruct value) {
             sDatas_.Add (value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
         /// Field 4 arrives as tag 34: (4 &lt;&lt; 3) | wire type 2.
@@ -95,12 +98,13 @@ namespace com.elvitix.mo.message
         }
         public void SetRecord(RewardRecordInfo value) {
             hasRecord = true;
+            memoizedSerializedSize = -1;
             record_ = value;
         }
 
         /// <summary>
-        /// -1 marks the size as uncomputed; the first result is cached and returned on every later
-        /// call.
+        /// -1 marks the size as uncomputed; the computed result is cached and returned until a
+        /// setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         public override int SerializedSize() {

@@ -18,8 +18,7 @@ namespace com.elvitix.mo.message {
     int retcode_1;
     PopsicleList<RewardRecordInfo> reward_2 = new PopsicleList<RewardRecordInfo>();
     /// <summary>
-    /// Cached encoded length. -1 means not computed yet. After the first SerializedSize call it is
-    /// never reset, so adding rewards later leaves the cached length unchanged.
+    /// Cached encoded length. -1 means not computed yet. Adding a reward resets it.
     /// </summary>
     int _serialized = -1;
     #endregion
@@ -49,6 +48,7 @@ namespace com.elvitix.mo.message {
       // Setting any value, including 0, marks the field present so it is encoded. Presence depends
       // on this flag, not on the value.
       hasRetcode = true;
+      _serialized = -1;
       retcode_1 = value;
     }
     public IList<RewardRecordInfo> rewardRecordsList { get { return RewardList; } }
@@ -75,6 +75,7 @@ namespace com.elvitix.mo.message {
     public void AddReward(
         RewardRecordInfo reward_3) {
       reward_2.Add(reward_3);
+      _serialized = -1;
     }
     #endregion
     #endregion
@@ -82,7 +83,7 @@ namespace com.elvitix.mo.message {
     private bool hasCanGetWeeklyReward_;
     private int canGetWeeklyReward_;
     /// <summary>Field 3, which the client reads and no other field of this message holds.</summary>
-    public int canGetWeeklyReward { get { return canGetWeeklyReward_; } set { hasCanGetWeeklyReward_ = true; canGetWeeklyReward_ = value; } }
+    public int canGetWeeklyReward { get { return canGetWeeklyReward_; } set { hasCanGetWeeklyReward_ = true; canGetWeeklyReward_ = value; _serialized = -1; } }
     /// <summary>
     /// Each reward costs one tag byte, a varint length prefix and its body. For example, a 10-byte
     /// record adds 1 + 1 + 10 = 12 bytes, and a 200-byte record adds 1 + 2 + 200 = 203.
@@ -127,6 +128,7 @@ namespace com.elvitix.mo.message {
         CodedInputStream input,
         PacketDistributed _result) {
       SCGetRewardRecord _ret = (SCGetRewardRecord)_result;
+      _ret._serialized = -1;
       while (true) {
         // ReadTag returns 0 at end of input, which ends the loop. The tag is the field number
         // shifted left by 3, ORed with the wire type.

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetReward(RewardMsg value) {
 			hasReward = true;
+			memoizedSerializedSize = -1;
 			reward_ = value;
 		}
 		

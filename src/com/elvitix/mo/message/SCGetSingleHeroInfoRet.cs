@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message {
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -60,6 +61,7 @@ namespace com.elvitix.mo.message {
 
         public void SetHeroInfo(HeroInfo value) {
             hasHeroInfo = true;
+            memoizedSerializedSize = -1;
             heroInfo_ = value;
         }
         public IList<EquipmentInfo> EquipListList {
@@ -76,6 +78,7 @@ namespace com.elvitix.mo.message {
 
         public void AddEquipList(EquipmentInfo value) {
             equipList_.Add(value);
+            memoizedSerializedSize = -1;
         }
         #endregion
 

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpriteId(int value) {
       hasSpriteId = true;
+      memoizedSerializedSize = -1;
       spriteId_ = value;
     }
     
@@ -65,19 +67,19 @@ namespace com.elvitix.mo.message {
     }
     public void SetProduct(RewardMsg value) {
       hasProduct = true;
+      memoizedSerializedSize = -1;
       product_ = value;
     }
     
     /// <summary>
-    /// Cached size; -1 means not yet computed. No setter clears it, so changing a field after the
-    /// first SerializedSize call leaves a stale size.
+    /// Cached size; -1 means not yet computed. Each setter clears it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     
     private bool hasIsProduceMoney_;
     private int isProduceMoney_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public bool isProduceMoney { get { return isProduceMoney_ != 0; } set { hasIsProduceMoney_ = true; isProduceMoney_ = (value ? 1 : 0); } }
+    public bool isProduceMoney { get { return isProduceMoney_ != 0; } set { hasIsProduceMoney_ = true; isProduceMoney_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) {
@@ -119,6 +121,7 @@ namespace com.elvitix.mo.message {
       // The target to fill is passed in and cast, so it must be an SCGetSpriteProduct or the cast
       // throws. Fields are merged into it, not reset.
       SCGetSpriteProduct result = (SCGetSpriteProduct) extensionRegistry;
+      result.memoizedSerializedSize = -1;
       
       uint tag;
       // ReadTag returns 0 at end of input. Tags not listed are ignored, and

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            mSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message
         public void AddSysInfos(SysInfoMsg value)
         {
             sysInfos_.Add(value);
+            mSerializedSize = -1;
         }
 
 
@@ -164,6 +166,7 @@ namespace com.elvitix.mo.message
         public void SetServerID(int value)
         {
             hasServerID = true;
+            mSerializedSize = -1;
             serverID_ = value;
         }
 

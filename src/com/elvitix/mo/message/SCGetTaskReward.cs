@@ -52,6 +52,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
         /// <summary>
@@ -69,6 +70,7 @@ namespace com.elvitix.mo.message
         public void SetReward(global::com.elvitix.mo.message.RewardMsg value)
         {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
         /// <summary>
@@ -89,6 +91,7 @@ namespace com.elvitix.mo.message
         public void AddFailList(int value)
         {
             failList_.Add(value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
         /// 完成任务列表
@@ -109,6 +112,7 @@ namespace com.elvitix.mo.message
         public void AddSuccList(int value)
         {
             succList_.Add(value);
+            memoizedSerializedSize = -1;
         }
         /// <summary>
         /// 完成返回的数据域
@@ -128,6 +132,7 @@ namespace com.elvitix.mo.message
         public void AddSDatas(global::com.elvitix.mo.message.SDataStruct value)
         {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize()

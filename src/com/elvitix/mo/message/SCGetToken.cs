@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            mSerializedSize = -1;
             retCode_ = value;
         }
         public const int SERVER_TYPE_FIELD_NUMBER = 2;
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message
         public void SetServerType(int value)
         {
             hasServerType = true;
+            mSerializedSize = -1;
             serverType_ = value;
         }
         public const int TOKEN_FIELD_NUMBER = 3;
@@ -59,6 +61,7 @@ namespace com.elvitix.mo.message
         public void SetToken(string value)
         {
             hasToken = true;
+            mSerializedSize = -1;
             token_ = value;
         }
         public const int ADDRESS_FIELD_NUMBER = 4;
@@ -76,6 +79,7 @@ namespace com.elvitix.mo.message
         public void SetAddress(string value)
         {
             hasAddress = true;
+            mSerializedSize = -1;
             address_ = value;
         }
         public const int HOSTNAME_FIELD_NUMBER = 5;
@@ -93,12 +97,13 @@ namespace com.elvitix.mo.message
         public void SetHostname(string value)
         {
             hasHostname = true;
+            mSerializedSize = -1;
             hostname_ = value;
         }
 
         /// <summary>
-        /// The cached size is not invalidated by the setters. Changing a field after the first size
-        /// query leaves the size out of step with what WriteTo emits.
+        /// The cached size is invalidated by the setters, so it stays in step with what WriteTo
+        /// emits.
         /// </summary>
         private int mSerializedSize = -1;
         public override int SerializedSize()

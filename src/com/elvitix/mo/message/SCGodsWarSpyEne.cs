@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasRetcode = true;
+      _serialized = -1;
       retcode_1 = value;
     }
     public bool HasLineup {
@@ -69,6 +70,7 @@ namespace com.elvitix.mo.message {
       // The reference is stored as given. A null value would make SerializedSize and WriteTo
       // throw.
       hasLineup = true;
+      _serialized = -1;
       lineup_2 = value;
     }
     #endregion

@@ -57,6 +57,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasRetcode = true;
+      _serialized = -1;
       retcode_1 = value;
     }
     public IList<AttStruct> attrs { get { return AttsList; } }
@@ -106,6 +107,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasBrInfo = true;
+      _serialized = -1;
       brinfo_4 = value;
     }
     public bool HasMInfo {
@@ -126,6 +128,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasMInfo = true;
+      _serialized = -1;
       minfo_5 = value;
     }
     public bool HasVcr {
@@ -146,6 +149,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasVcr = true;
+      _serialized = -1;
       vcr_6 = value;
     }
     #endregion
@@ -154,10 +158,12 @@ namespace com.elvitix.mo.message {
     public void AddAtts(
         AttStruct atts_7) {
       atts_2.Add(atts_7);
+      _serialized = -1;
     }
     public void AddSDatas(
         SDataStruct sdatas_8) {
       sdatas_3.Add(sdatas_8);
+      _serialized = -1;
     }
     #endregion
     #endregion

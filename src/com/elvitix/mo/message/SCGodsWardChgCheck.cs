@@ -14,8 +14,7 @@ namespace com.elvitix.mo.message {
     bool hasRetcode;
     int retcode_1;
     /// <summary>
-    /// Cached encoded length, where -1 means not computed yet. It is not reset when RetCode changes
-    /// later.
+    /// Cached encoded length, where -1 means not computed yet. It is reset when RetCode changes.
     /// </summary>
     int _serialized = -1;
     #endregion
@@ -43,6 +42,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasRetcode = true;
+      _serialized = -1;
       retcode_1 = value;
     }
     #endregion

@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasMyrank = true;
+      _serialized = -1;
       myrank_1 = value;
     }
     #endregion

@@ -8,34 +8,42 @@ namespace com.elvitix.mo.message {
     public class SCHaoTianExplore : PacketDistributed {
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
         public void SetFreeChance(int value) {
             hasFreeChance = true;
+            memoizedSerializedSize = -1;
             freeChance_ = value;
         }
         public void SetExploreTokens(int value) {
             hasExploreTokens = true;
+            memoizedSerializedSize = -1;
             exploreTokens_ = value;
         }
         public void SetExploreProcess(int value) {
             hasExploreProcess = true;
+            memoizedSerializedSize = -1;
             exploreProcess_ = value;
         }
         public void SetBookPages(int value) {
             hasBookPages = true;
+            memoizedSerializedSize = -1;
             bookPages_ = value;
         }
         public void SetRewards(RewardMsg value) {
             hasRewards = true;
+            memoizedSerializedSize = -1;
             rewards_ = value;
         }
         public void SetResult(int value) {
             hasResult = true;
+            memoizedSerializedSize = -1;
             result_ = value;
         }
         public void SetCriticalBooks(int value) {
             hasCriticalBooks = true;
+            memoizedSerializedSize = -1;
             criticalBooks_ = value;
         }
         public int ret { get { return RetCode; } set { RetCode = value; } }
@@ -143,6 +151,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
         public const int CRITICALBOOKS_FIELD_NUMBER = 9;
@@ -157,28 +166,29 @@ namespace com.elvitix.mo.message {
     #region Standard Message Methods
         
         /// <summary>
-        /// A value of -1 means not computed. The first total is cached and later calls return it.
+        /// A value of -1 means not computed. The total is cached and later calls return it until a
+        /// setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
         private bool hasPoolOrder_;
         private int poolOrder_;
         /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-        public int poolOrder { get { return poolOrder_; } set { hasPoolOrder_ = true; poolOrder_ = value; } }
+        public int poolOrder { get { return poolOrder_; } set { hasPoolOrder_ = true; poolOrder_ = value; memoizedSerializedSize = -1; } }
         public bool isChgPool { get { return hasPoolOrder_; } }
         private bool hasFirstCnt_;
         private int firstCnt_;
         /// <summary>Field 11, which the client reads and no other field of this message holds.</summary>
-        public int firstCnt { get { return firstCnt_; } set { hasFirstCnt_ = true; firstCnt_ = value; } }
+        public int firstCnt { get { return firstCnt_; } set { hasFirstCnt_ = true; firstCnt_ = value; memoizedSerializedSize = -1; } }
         public bool isChgFirst { get { return hasFirstCnt_; } }
         private bool hasAddition_;
         private int addition_;
         /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-        public int addition { get { return addition_; } set { hasAddition_ = true; addition_ = value; } }
+        public int addition { get { return addition_; } set { hasAddition_ = true; addition_ = value; memoizedSerializedSize = -1; } }
         public bool isChgAdd { get { return hasAddition_; } }
         private bool hasExploredTimes_;
         private int exploredTimes_;
         /// <summary>Field 13: the HTTower_main row of the next explore, which the window sends as its cost.</summary>
-        public int exploredTimes { get { return exploredTimes_; } set { hasExploredTimes_ = true; exploredTimes_ = value; } }
+        public int exploredTimes { get { return exploredTimes_; } set { hasExploredTimes_ = true; exploredTimes_ = value; memoizedSerializedSize = -1; } }
         public bool HasExploredTimes { get { return hasExploredTimes_; } }
         public override int SerializedSize() {
             int size = memoizedSerializedSize;
@@ -273,6 +283,7 @@ namespace com.elvitix.mo.message {
         /// </summary>
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed builder) {
             SCHaoTianExplore thisBuilder = (SCHaoTianExplore) builder;
+            thisBuilder.memoizedSerializedSize = -1;
             while (true) {
                 uint tag = input.ReadTag();
                 switch (tag) {

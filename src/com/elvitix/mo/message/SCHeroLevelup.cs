@@ -24,8 +24,7 @@ namespace com.elvitix.mo.message {
         private PopsicleList<com.elvitix.mo.message.SDataStruct> sDatas_ = new PopsicleList<com.elvitix.mo.message.SDataStruct>();
 		
         /// <summary>
-        /// Cache for SerializedSize; -1 means not yet computed. Setters and Add methods do not
-        /// reset it, so changing the packet after the first size call leaves a stale size.
+        /// Cache for SerializedSize; -1 means not yet computed. Setters and Add methods reset it.
         /// </summary>
         private int memoizedSerializedSize = -1;	
 		
@@ -40,6 +39,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 		
@@ -54,6 +54,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetHeroAtt(HeroAtt record) {
             hasHeroAtt = true;
+            memoizedSerializedSize = -1;
             heroAtt_ = record;
         }
 		
@@ -72,6 +73,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddSDatas(com.elvitix.mo.message.SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 		
         /**  get Serialized size to ceils the performance **/  

@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message{
     
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     private bool hasResetCount;
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message{
     
     public void SetResetCount(int value) {
       hasResetCount = true;
+      memoizedSerializedSize = -1;
       resetCount_ = value;
     }
     private bool hasReward;
@@ -66,6 +68,7 @@ namespace com.elvitix.mo.message{
     
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
     private bool hasIndex;
@@ -81,6 +84,7 @@ namespace com.elvitix.mo.message{
     
     public void SetIndex(int value) {
       hasIndex = true;
+      memoizedSerializedSize = -1;
       index_ = value;
     }
     #endregion

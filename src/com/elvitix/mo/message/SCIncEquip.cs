@@ -45,6 +45,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetRetCode(int value) {
 			hasRetCode=true;
+			memoizedSerializedSize = -1;
 			retCode_=value;
 		}
     
@@ -59,6 +60,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetEquip(EquipmentInfo value) {
 			hasEquip=true;
+			memoizedSerializedSize = -1;
 			equip_=value;
 		}
     
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message{
     }
     public void AddPlayerAtts(AttStruct value) {
       playerAtts_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public IList<ItemInfo> items { get { return ItemListList; } }
@@ -88,6 +91,7 @@ namespace com.elvitix.mo.message{
     }
     public void AddItemList(ItemInfo value) {
       itemList_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public IList<SDataStruct> quests { get { return SDatasList; } }
@@ -103,6 +107,7 @@ namespace com.elvitix.mo.message{
     }
     public void AddSDatas(SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
 		public bool HasIncResult {
@@ -115,18 +120,18 @@ namespace com.elvitix.mo.message{
 		
 		public void SetIncResult(int value) {
 			hasIncResult=true;
+			memoizedSerializedSize = -1;
 			incResult_=value;
 		}
     /// <summary>
-    /// -1 means not yet computed; any change made after the first SerializedSize call is not
-    /// reflected in the cached value.
+    /// -1 means not yet computed; any change resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
 
     private bool hasNotUpHero_;
     private int notUpHero_;
     /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public int notUpHero { get { return notUpHero_; } set { hasNotUpHero_ = true; notUpHero_ = value; } }
+    public int notUpHero { get { return notUpHero_; } set { hasNotUpHero_ = true; notUpHero_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) return size;
@@ -200,6 +205,7 @@ namespace com.elvitix.mo.message{
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
 		SCIncEquip thisMessage = (SCIncEquip) extensionRegistry;
+		thisMessage.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetFirstKiller(int value) {
 			hasFirstKiller = true;
+			memoizedSerializedSize = -1;
 			firstKiller_ = value;
 		}
 		

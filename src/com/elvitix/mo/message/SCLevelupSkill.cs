@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void AddAtts(AttStruct value) {
 			atts_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 
 		public const int SKILL_ID_FIELD_NUMBER = 3;
@@ -59,6 +61,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetSkillID(int value) {
 			hasSkillID = true;
+			memoizedSerializedSize = -1;
 			skillID_ = value;
 		}
 		

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetBeginTime(long value) {
 			hasBeginTime_ = true;
+			memoizedSerializedSize = -1;
 			beginTime__ = value;
 		}
 		

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(string value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -41,6 +42,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -58,6 +60,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddRegionInfo(global::com.elvitix.mo.message.PlayerRegionInfo value) {
       regionInfo_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public const int VERSIONINFO_FIELD_NUMBER = 4;
@@ -73,6 +76,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetVersion(string value) {
       hasVersionInfo = true;
+      memoizedSerializedSize = -1;
       versionInfo_ = value;
     }
     
@@ -89,6 +93,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetMsg(string value) {
       hasRetMsg = true;
+      memoizedSerializedSize = -1;
       retMsg_ = value;
     }
     
@@ -104,6 +109,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetToken(string value) {
       hasToken = true;
+      memoizedSerializedSize = -1;
       token_ = value;
     }
     
@@ -112,14 +118,14 @@ namespace com.elvitix.mo.message {
     private bool hasSupportEmail_;
     private string supportEmail_ = string.Empty;
     /// <summary>Field 7, which the client reads and no other field of this message holds.</summary>
-    public string supportEmail { get { return supportEmail_; } set { hasSupportEmail_ = true; supportEmail_ = value; } }
+    public string supportEmail { get { return supportEmail_; } set { hasSupportEmail_ = true; supportEmail_ = value; memoizedSerializedSize = -1; } }
     private bool hasTextCode_;
     private string textCode_ = string.Empty;
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
-    public string textCode { get { return textCode_; } set { hasTextCode_ = true; textCode_ = value; } }
+    public string textCode { get { return textCode_; } set { hasTextCode_ = true; textCode_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
-    /// The size is cached on first call and never reset, so setting or adding a field after the
-    /// first call leaves a stale size that length prefixes would then use.
+    /// The size is cached on first call; setting or adding a field resets it, so length prefixes
+    /// count the change.
     /// </summary>
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
@@ -188,6 +194,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCLoginRet builder = (SCLoginRet) extensionRegistry;
+      builder.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {

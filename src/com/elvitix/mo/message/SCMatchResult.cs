@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
 
         public void SetPid(int value) {
             hasPid = true;
+            memoizedSerializedSize = -1;
             pid_ = value;
         }
 
@@ -49,6 +50,7 @@ namespace com.elvitix.mo.message {
 
         public void SetArenaType(int value) {
             hasArenaType = true;
+            memoizedSerializedSize = -1;
             arenaType_ = value;
         }
 
@@ -63,6 +65,7 @@ namespace com.elvitix.mo.message {
 
         public void SetResult(SCArenaMatch value) {
             hasResult = true;
+            memoizedSerializedSize = -1;
             result_ = value;
         }
 

@@ -39,6 +39,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		}
 		public void SetInfo (ActiveInfo value) {
 			hasInfo = true;
+			memoizedSerializedSize = -1;
 			info_ = value;
 		}
 		
@@ -57,6 +58,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		}
 		public void SetActivityLevel (int			 value) {
 			hasActivityLevel = true;
+			memoizedSerializedSize = -1;
 			activityLevel_ = value;
 		}
 		
@@ -74,6 +76,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		}
 		public void SetActivityExper (int			 value) {
 			hasActivityExper = true;
+			memoizedSerializedSize = -1;
 			activityExper_ = value;
 		}
 		
@@ -81,7 +84,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		private bool hasIsSendSelf_;
 		private int isSendSelf_;
 		/// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-		public bool isSendSelf { get { return isSendSelf_ != 0; } set { hasIsSendSelf_ = true; isSendSelf_ = (value ? 1 : 0); } }
+		public bool isSendSelf { get { return isSendSelf_ != 0; } set { hasIsSendSelf_ = true; isSendSelf_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
 		public override int SerializedSize() {
 				  int size = memoizedSerializedSize;
 				  if (size != -1) return size;
@@ -123,6 +126,7 @@ public	const	int		 ACTIVITY_EXPER = 3;
 		
 		public override PacketDistributed MergeFrom(CodedInputStream input,PacketDistributed _packetDistributed) {
 			SCMemberActive _packet = (SCMemberActive)_packetDistributed;
+			_packet.memoizedSerializedSize = -1;
 			  while (true) {
 			    uint tag = input.ReadTag();
 			    switch(tag) {

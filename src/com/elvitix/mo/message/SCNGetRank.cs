@@ -61,6 +61,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasRetcode = true;
+      _serialized = -1;
       retcode_1 = value;
     }
     public bool HasRankType {
@@ -81,6 +82,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasRankType = true;
+      _serialized = -1;
       ranktype_2 = value;
     }
     public bool HasPage {
@@ -101,6 +103,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasPage = true;
+      _serialized = -1;
       page_3 = value;
     }
     public bool HasMaxPage {
@@ -121,6 +124,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasMaxPage = true;
+      _serialized = -1;
       maxPage_4 = value;
     }
     public bool HasRankTotal {
@@ -141,6 +145,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasRankTotal = true;
+      _serialized = -1;
       rankTotal_5 = value;
     }
     public IList<RankNode> NodesList {
@@ -173,6 +178,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasMyself = true;
+      _serialized = -1;
       myself_7 = value;
     }
     #endregion
@@ -181,6 +187,7 @@ namespace com.elvitix.mo.message {
     public void AddNodes(
         RankNode nodes_8) {
       nodes_6.Add(nodes_8);
+      _serialized = -1;
     }
     #endregion
     #endregion

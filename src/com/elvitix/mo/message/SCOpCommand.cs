@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message {
         value) {
       // A null value would be stored and would make the later size and write calls throw.
       hasOp = true;
+      _serialized = -1;
       op_1 = value;
     }
     #endregion

@@ -18,8 +18,7 @@ namespace com.elvitix.mo.message {
     int retcode_1;
     PopsicleList<AttStruct> att_2 = new PopsicleList<AttStruct>();
     /// <summary>
-    /// Cached encoded length, where -1 means not computed. Adding entries after the first size call
-    /// does not update it.
+    /// Cached encoded length, where -1 means not computed. Adding entries resets it.
     /// </summary>
     int _serialized = -1;
     #endregion
@@ -47,6 +46,7 @@ namespace com.elvitix.mo.message {
         
         value) {
       hasRetcode = true;
+      _serialized = -1;
       retcode_1 = value;
     }
     public IList<AttStruct> attrs { get { return AttList; } }
@@ -71,6 +71,7 @@ namespace com.elvitix.mo.message {
     public void AddAtt(
         AttStruct att_3) {
       att_2.Add(att_3);
+      _serialized = -1;
     }
     #endregion
     #endregion

@@ -39,8 +39,7 @@ namespace com.elvitix.mo.message {
         private Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> sDatas_ = new Google.ProtocolBuffers.Collections.PopsicleList<SDataStruct> ();
 
         /// <summary>
-        /// Cached byte count; -1 means not yet computed. Nothing here resets it, so changes made
-        /// after the first SerializedSize call are not reflected in the size.
+        /// Cached byte count; -1 means not yet computed. Each setter resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
@@ -59,6 +58,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -74,6 +74,7 @@ namespace com.elvitix.mo.message {
 
         public void SetBiogId(int value) {
             hasBiogId = true;
+            memoizedSerializedSize = -1;
             biogId_ = value;
         }
 
@@ -89,6 +90,7 @@ namespace com.elvitix.mo.message {
 
         public void SetOpcode(int value) {
             hasOpcode = true;
+            memoizedSerializedSize = -1;
             opcode_ = value;
         }
 
@@ -105,6 +107,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRewardMsg(RewardMsg value) {
             hasRewardMsg = true;
+            memoizedSerializedSize = -1;
             rewardMsg_ = value;
         }
 
@@ -121,6 +124,7 @@ namespace com.elvitix.mo.message {
 
         public void SetParam(long value) {
             hasParam = true;
+            memoizedSerializedSize = -1;
             param_ = value;
         }
 
@@ -141,6 +145,7 @@ namespace com.elvitix.mo.message {
 
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

@@ -53,6 +53,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -67,6 +68,7 @@ namespace com.elvitix.mo.message {
 
         public void SetActionCode(int value) {
             hasActionCode = true;
+            memoizedSerializedSize = -1;
             actionCode_ = value;
         }
 
@@ -80,6 +82,7 @@ namespace com.elvitix.mo.message {
 
         public void SetFlag(int value) {
             hasFlag = true;
+            memoizedSerializedSize = -1;
             flag_ = value;
         }
         public bool HasFriendInfo {
@@ -93,6 +96,7 @@ namespace com.elvitix.mo.message {
 
         public void SetFriendInfo(FriendInfo value) {
             hasFriendInfo = true;
+            memoizedSerializedSize = -1;
             friendInfo_ = value;
         }
 
@@ -106,13 +110,14 @@ namespace com.elvitix.mo.message {
 
         public void SetRoomInfo(ArenaRoomInfo value) {
             hasRoomInfo = true;
+            memoizedSerializedSize = -1;
             roomInfo_ = value;
         }
         #endregion
 
         #region added serialize
         /// <summary>
-        /// Computed once and cached. Later calls return the cached value.
+        /// Computed and then cached until a setter resets it.
         /// </summary>
         public override int SerializedSize() {
             int size = memoizedSerializedSize;

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetId(long value) {
       hasId = true;
+      memoizedSerializedSize = -1;
       id_ = value;
     }
     
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAction(int value) {
       hasAction = true;
+      memoizedSerializedSize = -1;
       action_ = value;
     }
     
@@ -56,6 +58,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -75,6 +78,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReward(global::com.elvitix.mo.message.RewardMsg value) {
       hasReward = true;
+      memoizedSerializedSize = -1;
       reward_ = value;
     }
     

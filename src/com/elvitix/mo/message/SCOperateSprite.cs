@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpriteId(int value) {
       hasSpriteId = true;
+      memoizedSerializedSize = -1;
       spriteId_ = value;
     }
     
@@ -63,6 +65,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetOpcode(int value) {
       hasOpcode = true;
+      memoizedSerializedSize = -1;
       opcode_ = value;
     }
     
@@ -78,6 +81,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(int value) {
       hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = value;
     }
     
@@ -98,6 +102,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpriteInfo(SpriteInfo value) {
       hasSpriteInfo = true;
+      memoizedSerializedSize = -1;
       spriteInfo_ = value;
     }
     
@@ -115,11 +120,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetRewardMsg(RewardMsg value) {
       hasRewardMsg = true;
+      memoizedSerializedSize = -1;
       rewardMsg_ = value;
     }
     
     /// <summary>
-    /// Cached once and never reset; set every field before the first size or write call.
+    /// Cached once computed; each setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     

@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -57,6 +58,7 @@ namespace com.elvitix.mo.message {
 
         public void SetCopyID(int value) {
             hasCopyID = true;
+            memoizedSerializedSize = -1;
             copyID_ = value;
         }
 
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message {
 
         public void AddPlayerAtts(AttStruct value) {
             playerAtts_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

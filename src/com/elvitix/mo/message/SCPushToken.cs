@@ -25,14 +25,14 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
     private int memoizedSerializedSize = -1;
     
     /// <summary>
-    /// The cache is filled once and kept. A RetCode set after the first call leaves the cached size
-    /// stale.
+    /// The cache is filled once computed; setting RetCode clears it.
     /// </summary>
     public override int SerializedSize() {
       int size = memoizedSerializedSize;

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -44,6 +45,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetReward(RewardMsg value) {
 			hasReward = true;
+			memoizedSerializedSize = -1;
 			reward_ = value;
 		}
 		

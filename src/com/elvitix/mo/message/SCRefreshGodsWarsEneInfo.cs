@@ -16,8 +16,8 @@ namespace com.elvitix.mo.message {
         private global::Google.ProtocolBuffers.Collections.PopsicleList<GodsWarsEnes> eng_ = new global::Google.ProtocolBuffers.Collections.PopsicleList<GodsWarsEnes>();
 
         /// <summary>
-        /// Holds -1 until SerializedSize first runs; after that, the computed size is returned as
-        /// is.
+        /// Holds -1 until SerializedSize runs or a setter resets it; otherwise the computed size is
+        /// returned as is.
         /// </summary>
         private int memoizedSerializedSize = -1;
 
@@ -33,6 +33,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -51,11 +52,12 @@ namespace com.elvitix.mo.message {
 
         public void AddEngs(GodsWarsEnes value) {
             eng_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {
-            // The size is computed once and reused on later calls, including the calls WriteTo
-            // makes.
+            // The size is computed and reused on later calls, including the calls WriteTo makes,
+            // until a setter resets it.
             int size = memoizedSerializedSize;
             if (size != -1) {
                 return size;

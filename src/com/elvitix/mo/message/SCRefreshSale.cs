@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message
     public void SetRetCode(int value) {
       _networkHaveRetCode_ede68d38b = true;
       _networkRetCode_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int SaleInfoFieldNumber = 2;
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message
     public void SetSaleInfo(global::com.elvitix.mo.message.SaleInfo value) {
       _networkHaveSaleInfo_c1b83ac57 = true;
       _networkSaleInfo_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int AttStructFieldNumber = 3;
@@ -58,10 +60,11 @@ namespace com.elvitix.mo.message
     }
     public void AddAttStruct(com.elvitix.mo.message.AttStruct value) {
       _networkAttStruct_.Add(value);
+      memoizedserializedSize = -1;
     }
 
     /// <summary>
-    /// -1 means "not yet computed". The cache is not invalidated when fields or the list change.
+    /// -1 means "not yet computed". The cache is invalidated when fields or the list change.
     /// </summary>
     private int memoizedserializedSize = -1;
     public override int SerializedSize() {

@@ -51,6 +51,7 @@ namespace com.elvitix.mo.message
         }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 
@@ -67,6 +68,7 @@ namespace com.elvitix.mo.message
         }
     public void SetDispatchInfo(DispatchInfo value) {
         hasDispatchInfo = true;
+        memoizedSerializedSize = -1;
         dispatchInfo_ = value;
     }
 
@@ -84,12 +86,12 @@ namespace com.elvitix.mo.message
     }
     public void AddMissionInfo (DispatchMissionInfo value) {
         missionInfo_.Add (value);
+        memoizedSerializedSize = -1;
     }
     #endregion
 
     /// <summary>
-    /// The total is cached once. Later changes to RetCode, DispatchInfo or the mission list do not
-    /// update it.
+    /// The total is cached. Changes to RetCode, DispatchInfo or the mission list reset it.
     /// </summary>
     public override int SerializedSize() {
                 int size = memoizedSerializedSize;

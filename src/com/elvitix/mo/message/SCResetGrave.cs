@@ -36,6 +36,7 @@ public class SCResetGrave : PacketDistributed {
     }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 

@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -62,6 +63,7 @@ namespace com.elvitix.mo.message {
 
         public void SetCurFloor(LadderFloorInfo value) {
             hasCurFloor = true;
+            memoizedSerializedSize = -1;
             curFloor_ = value;
         }
 
@@ -77,6 +79,7 @@ namespace com.elvitix.mo.message {
 
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
 
@@ -95,6 +98,7 @@ namespace com.elvitix.mo.message {
 
         public void AddSDatas(SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public override int SerializedSize() {

@@ -19,7 +19,8 @@ public class SCResetMGrave : PacketDistributed {
     bool hasRetCode;int retCode_ = 0;
 
     /// <summary>
-    /// -1 marks the size as not yet computed; it is kept after the first computation.
+    /// -1 marks the size as not yet computed; it is kept after a computation until a setter resets
+    /// it.
     /// </summary>
     int memoizedSerializedSize = -1;
     
@@ -36,6 +37,7 @@ public class SCResetMGrave : PacketDistributed {
     }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 

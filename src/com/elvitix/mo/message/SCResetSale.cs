@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message
         }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 
@@ -59,6 +60,7 @@ namespace com.elvitix.mo.message
         }
     public void SetSaleInfo(SaleInfo value) {
         hasSaleInfo = true;
+        memoizedSerializedSize = -1;
         saleInfo_ = value;
     }
 
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message
         }
     public void SetFlag(int value) {
         hasFlag = true;
+        memoizedSerializedSize = -1;
         flag_ = value;
     }
 
@@ -81,7 +84,7 @@ namespace com.elvitix.mo.message
     #endregion
 
     /// <summary>
-    /// Cached after the first call. Changing any field afterwards leaves the cached total in place.
+    /// Cached after the first call. Changing any field resets the cached total.
     /// </summary>
     public override int SerializedSize() {
                 int size = memoizedSerializedSize;

@@ -39,6 +39,7 @@ namespace com.elvitix.mo.message {
 
         public void AddMy_hero_state(ChsHeroState value) {
             myHeroState_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public global::System.Collections.Generic.IList<ChsHeroState> HisHeroStateList {
@@ -55,6 +56,7 @@ namespace com.elvitix.mo.message {
 
         public void AddHis_hero_state(ChsHeroState value) {
             hisHeroState_.Add(value);
+            memoizedSerializedSize = -1;
         }
 
         public bool HasMyMaxHp {
@@ -69,6 +71,7 @@ namespace com.elvitix.mo.message {
 
         public void SetMy_max_hp(int value) {
             hasMyMaxHp = true;
+            memoizedSerializedSize = -1;
             myMaxHp_ = value;
         }
 
@@ -84,11 +87,13 @@ namespace com.elvitix.mo.message {
 
         public void SetHis_max_hp(int value) {
             hasHisMaxHp = true;
+            memoizedSerializedSize = -1;
             hisMaxHp_ = value;
         }
 
         public override int SerializedSize() {
-            // The size is computed once and then served from memoizedSerializedSize.
+            // The size is computed and then served from memoizedSerializedSize until a setter
+            // resets it.
             int size = memoizedSerializedSize;
             if (size != -1) {
                 return size;

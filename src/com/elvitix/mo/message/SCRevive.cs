@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -39,6 +40,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetReviveCount(int value) {
 			hasReviveCount = true;
+			memoizedSerializedSize = -1;
 			reviveCount_ = value;
 		}
 
@@ -58,6 +60,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void AddCostedAtt(AttStruct value) {
 			costedAtt_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		private int memoizedSerializedSize = -1;

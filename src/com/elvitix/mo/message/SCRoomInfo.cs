@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRivalInfo(ChgInfo value) {
             hasRivalInfo = true;
+            memoizedSerializedSize = -1;
             rivalInfo_ = value;
         }
 

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRuinisUID(string value) {
 			hasRunisUID = true;
+			memoizedSerializedSize = -1;
 			runisUID_ = value;
 		}
 
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void AddPids(int value) {
 			pids_.Add(value);
+			memoizedSerializedSize = -1;
 		}
 		
 		private int memoizedSerializedSize = -1;

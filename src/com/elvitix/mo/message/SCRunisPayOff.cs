@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRunisUID(string value) {
 			hasRunisUID = true;
+			memoizedSerializedSize = -1;
 			runisUID_ = value;
 		}
 
@@ -59,6 +61,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetReward(RewardMsg value) {
 			hasReward = true;
+			memoizedSerializedSize = -1;
 			reward_ = value;
 		}
 
@@ -74,6 +77,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetState(int value) {
 			hasState = true;
+			memoizedSerializedSize = -1;
 			state_ = value;
 		}
 		
@@ -82,11 +86,11 @@ namespace com.elvitix.mo.message {
 		private bool hasWin_;
 		private int win_;
 		/// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-		public bool win { get { return win_ != 0; } set { hasWin_ = true; win_ = (value ? 1 : 0); } }
+		public bool win { get { return win_ != 0; } set { hasWin_ = true; win_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
 		private bool hasIsOver_;
 		private int isOver_;
 		/// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-		public int isOver { get { return isOver_; } set { hasIsOver_ = true; isOver_ = value; } }
+		public int isOver { get { return isOver_; } set { hasIsOver_ = true; isOver_ = value; memoizedSerializedSize = -1; } }
 		public override int SerializedSize() {
 			int hash = memoizedSerializedSize;
 			if (hash != -1) { return hash; }
@@ -133,6 +137,7 @@ namespace com.elvitix.mo.message {
 		
 		public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed x) {
 			SCRunisPayOff result = (SCRunisPayOff)x;
+			result.memoizedSerializedSize = -1;
             uint tag;
 			while ((tag = input.ReadTag()) != 0) {
 				switch (tag) {

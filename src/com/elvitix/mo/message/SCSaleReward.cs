@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message
     public void SetRetCode(int value) {
       _networkHaveRetCode_ede68d38b = true;
       _networkRetCode_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int AttStructFieldNumber = 2;
@@ -40,6 +41,7 @@ namespace com.elvitix.mo.message
     }
     public void AddAttStruct(com.elvitix.mo.message.AttStruct value) {
       _networkAttStruct_.Add(value);
+      memoizedserializedSize = -1;
     }
 
     public const int ItemInfoFieldNumber = 3;
@@ -59,10 +61,11 @@ namespace com.elvitix.mo.message
     public void SetItemInfo(global::com.elvitix.mo.message.ItemInfo value) {
       _networkHaveItemInfo_bf2f4ea7c = true;
       _networkItemInfo_ = value;
+      memoizedserializedSize = -1;
     }
 
     /// <summary>
-    /// This is a one-time cache. Adding AttStruct entries after sizing makes it stale.
+    /// This is a size cache. Adding AttStruct entries resets it.
     /// </summary>
     private int memoizedserializedSize = -1;
     public override int SerializedSize() {

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -42,6 +43,7 @@ namespace com.elvitix.mo.message {
 
         public void SetMgrServerType(int value) {
             hasMgrServerType = true;
+            memoizedSerializedSize = -1;
             mgrServerType_ = value;
         }
 

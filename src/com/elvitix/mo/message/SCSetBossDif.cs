@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
 		}
 		public void SetRetCode(int value) {
 			hasRetCode = true;
+			memoizedSerializedSize = -1;
 			retCode_ = value;
 		}
 		
@@ -31,8 +32,7 @@ namespace com.elvitix.mo.message {
 		
 		public override int SerializedSize() {
 			int hash = memoizedSerializedSize;
-			// The cached size is reused on later calls. Setting RetCode after the first call does
-			// not refresh it.
+			// The cached size is reused on later calls. Setting RetCode resets it.
 			if (hash != -1) { return hash; }
 			
 			hash = 0;

@@ -19,7 +19,7 @@ namespace com.elvitix.mo.message {
         private int step_;					
 		
         /// <summary>
-        /// Cache for SerializedSize; -1 means not computed yet. Setters do not clear it.
+        /// Cache for SerializedSize; -1 means not computed yet. Setters clear it.
         /// </summary>
         private int memoizedSerializedSize = -1;	
 		
@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 		
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetStep(int value) {
             hasStep = true;
+            memoizedSerializedSize = -1;
             step_ = value;
         }
 		

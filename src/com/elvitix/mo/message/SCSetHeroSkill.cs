@@ -27,8 +27,7 @@ namespace com.elvitix.mo.message {
         private PopsicleList<com.elvitix.mo.message.SDataStruct> sDatas_ = new PopsicleList<com.elvitix.mo.message.SDataStruct>();
 		
         /// <summary>
-        /// -1 means the size has not been computed. Adding to either list after the first call
-        /// leaves a stale cached size.
+        /// -1 means the size has not been computed. Adding to either list resets it.
         /// </summary>
         private int memoizedSerializedSize = -1;	
 		
@@ -43,6 +42,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 		
@@ -57,6 +57,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetHeroAtt(HeroAtt record) {
             hasHeroAtt = true;
+            memoizedSerializedSize = -1;
             heroAtt_ = record;
         }
 		
@@ -73,6 +74,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddPlayerAttArray(com.elvitix.mo.message.AttStruct value) {
             playerAttArray_.Add(value);
+            memoizedSerializedSize = -1;
         }
 		
         public IList<com.elvitix.mo.message.SDataStruct> taskDatas { get { return SDatasList; } }
@@ -89,6 +91,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddSDatas(com.elvitix.mo.message.SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 		
         /**  get Serialized size to ceils the performance **/  

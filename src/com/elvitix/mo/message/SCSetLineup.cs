@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 		
@@ -52,6 +53,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetType(int value) {
             hasType = true;
+            memoizedSerializedSize = -1;
             type_ = value;
         }
 		
@@ -65,6 +67,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetLineup(string value) {
             hasLineup = true;
+            memoizedSerializedSize = -1;
             lineup_ = value;
         }
 		

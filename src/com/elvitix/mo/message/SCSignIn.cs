@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
 
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message {
 
     public void SetSignReward(RewardMsg value) {
       hasSignReward = true;
+      memoizedSerializedSize = -1;
       signReward_ = value;
     }
 

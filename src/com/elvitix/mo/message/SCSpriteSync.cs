@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -58,6 +59,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSpriteInfo(SpriteInfo value) {
       spriteInfoArray.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public const int PlayerAttArrayFieldNumber = 3;
@@ -74,10 +76,11 @@ namespace com.elvitix.mo.message {
     }
     public void AddPlayerAttArray(AttStruct value) {
       playerAttArray.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     /// <summary>
-    /// Cached size; adding list items after the first SerializedSize call leaves it stale.
+    /// Cached size; adding list items resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     
@@ -194,6 +197,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpriteId(int value) {
       hasSpriteId = true;
+      memoizedSerializedSize = -1;
       spriteId_ = value;
     }
     
@@ -211,6 +215,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLevel(int value) {
       hasLevel = true;
+      memoizedSerializedSize = -1;
       level_ = value;
     }
     
@@ -227,6 +232,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetExp(int value) {
       hasExp = true;
+      memoizedSerializedSize = -1;
       exp_ = value;
     }
     
@@ -243,6 +249,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHappy(int value) {
       hasHappy = true;
+      memoizedSerializedSize = -1;
       happy_ = value;
     }
     
@@ -259,6 +266,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHunger(int value) {
       hasHunger = true;
+      memoizedSerializedSize = -1;
       hunger_ = value;
     }
     
@@ -278,6 +286,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetProduceEnd(long value) {
       hasProduceEnd = true;
+      memoizedSerializedSize = -1;
       produceEnd_ = value;
     }
     
@@ -298,6 +307,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSkill(pb::ByteString value) {
       hasSkill = true;
+      memoizedSerializedSize = -1;
       skill_ = value;
     }
     
@@ -314,6 +324,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetProduct(string value) {
       hasProduct = true;
+      memoizedSerializedSize = -1;
       product_ = value;
     }
     
@@ -329,6 +340,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTeaseCount(int value) {
       hasTeaseCount = true;
+      memoizedSerializedSize = -1;
       teaseCount_ = value;
     }
     
@@ -344,6 +356,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFeedHappy(int value) {
       hasFeedHappy = true;
+      memoizedSerializedSize = -1;
       feedHappy_ = value;
     }
     
@@ -360,41 +373,42 @@ namespace com.elvitix.mo.message {
     }
     public void SetProduceCount(int value) {
       hasProduceCount = true;
+      memoizedSerializedSize = -1;
       produceCount_ = value;
     }
     
     /// <summary>
-    /// Cached once; a field set after the first size call is not reflected in the cached value.
+    /// Cached once computed; setting a field resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     
     private bool hasStar_;
     private int star_;
     /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-    public int star { get { return star_; } set { hasStar_ = true; star_ = value; } }
+    public int star { get { return star_; } set { hasStar_ = true; star_ = value; memoizedSerializedSize = -1; } }
     private bool hasQuality_;
     private int quality_;
     /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
-    public int quality { get { return quality_; } set { hasQuality_ = true; quality_ = value; } }
+    public int quality { get { return quality_; } set { hasQuality_ = true; quality_ = value; memoizedSerializedSize = -1; } }
     private bool hasProduceType_;
     private int produceType_;
     /// <summary>Field 14, which the client reads and no other field of this message holds.</summary>
-    public int produceType { get { return produceType_; } set { hasProduceType_ = true; produceType_ = value; } }
+    public int produceType { get { return produceType_; } set { hasProduceType_ = true; produceType_ = value; memoizedSerializedSize = -1; } }
     private bool hasAnswer_;
     private int answer_;
     /// <summary>Field 15, which the client reads and no other field of this message holds.</summary>
-    public int answer { get { return answer_; } set { hasAnswer_ = true; answer_ = value; } }
+    public int answer { get { return answer_; } set { hasAnswer_ = true; answer_ = value; memoizedSerializedSize = -1; } }
     /// <summary>The end of the work run and the runs done, as the work reply's handler reads them.</summary>
     public long cultivate { get { return ProduceEnd; } set { ProduceEnd = value; } }
     public int autoSell { get { return ProduceCount; } set { ProduceCount = value; } }
     private bool hasIsRand_;
     private int isRand_;
     /// <summary>Field 18, which the client reads and no other field of this message holds.</summary>
-    public bool isRand { get { return isRand_ != 0; } set { hasIsRand_ = true; isRand_ = (value ? 1 : 0); } }
+    public bool isRand { get { return isRand_ != 0; } set { hasIsRand_ = true; isRand_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     private bool hasRand_;
     private string rand_ = string.Empty;
     /// <summary>Field 19, which the client reads and no other field of this message holds.</summary>
-    public string rand { get { return rand_; } set { hasRand_ = true; rand_ = value; } }
+    public string rand { get { return rand_; } set { hasRand_ = true; rand_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
         int size = memoizedSerializedSize;
         if (size != -1) {
@@ -496,6 +510,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SpriteInfo result = (SpriteInfo) extensionRegistry;
+      result.memoizedSerializedSize = -1;
       
       uint tag;
       while ((tag = input.ReadTag()) != 0) {

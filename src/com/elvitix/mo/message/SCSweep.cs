@@ -44,6 +44,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 
@@ -59,6 +60,7 @@ namespace com.elvitix.mo.message {
 
         public void SetTimes(int value) {
             hasTimes = true;
+            memoizedSerializedSize = -1;
             times_ = value;
         }
 
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message {
 
         public void SetReward(RewardMsg value) {
             hasReward = true;
+            memoizedSerializedSize = -1;
             reward_ = value;
         }
 
@@ -89,6 +92,7 @@ namespace com.elvitix.mo.message {
 
         public void SetRandCopy(RandCopyInfo value) {
             hasRandCopy = true;
+            memoizedSerializedSize = -1;
             randCopy_ = value;
         }
 

@@ -38,6 +38,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 		
@@ -54,6 +55,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddPlayerAttArray(AttStruct value) {
             playerAttArray_.Add(value);
+            memoizedSerializedSize = -1;
         }
 		
         public IList<HeroAtt> HeroAttArrayList {
@@ -69,6 +71,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddHeroAttArray(HeroAtt value) {
             heroAttArray_.Add(value);
+            memoizedSerializedSize = -1;
         }
 		
         /**  get Serialized size to ceils the performance **/  

@@ -23,6 +23,7 @@ namespace com.elvitix.mo.message
     public void SetRetCode(int value) {
       _networkHaveRetCode_ede68d38b = true;
       _networkRetCode_ = value;
+      memoizedserializedSize = -1;
     }
 
     public const int ShopAttArrayFieldNumber = 2;
@@ -39,10 +40,11 @@ namespace com.elvitix.mo.message
     }
     public void AddShopAttArray(com.elvitix.mo.message.ShopAttResult value) {
       _networkShopAttArray_.Add(value);
+      memoizedserializedSize = -1;
     }
 
     /// <summary>
-    /// -1 means not computed. The cache is never reset, so add every entry before sizing.
+    /// -1 means not computed. Adding an entry resets the cache.
     /// </summary>
     private int memoizedserializedSize = -1;
     public override int SerializedSize() {

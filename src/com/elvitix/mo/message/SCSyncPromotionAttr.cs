@@ -8,6 +8,7 @@ namespace com.elvitix.mo.message {
     public class SCSyncPromotionAttr : PacketDistributed {
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
         public int ret { get { return RetCode; } set { RetCode = value; } }
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddGoods(PromotionGoods value) {
             goods_.Add(value);
+            memoizedSerializedSize = -1;
         }
         
     #endregion

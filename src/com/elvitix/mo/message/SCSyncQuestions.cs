@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddQuestions(int value) {
       questions_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public override int SerializedSize() {

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
     
@@ -50,6 +51,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSaleInfo(SaleInfo value) {
       hasSaleItems = true;
+      memoizedSerializedSize = -1;
       saleItems_ = value;
     }
     
@@ -62,16 +64,16 @@ namespace com.elvitix.mo.message {
     }
     public void SetFlag(int value) {
       hasFlag = true;
+      memoizedSerializedSize = -1;
       flag_ = value;
     }
     
     private bool hasSyncSaleRewardCount_;
     private int SyncSaleRewardCount_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public int SyncSaleRewardCount { get { return SyncSaleRewardCount_; } set { hasSyncSaleRewardCount_ = true; SyncSaleRewardCount_ = value; } }
+    public int SyncSaleRewardCount { get { return SyncSaleRewardCount_; } set { hasSyncSaleRewardCount_ = true; SyncSaleRewardCount_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
-    /// The result is cached after the first call. A size computed before a later setter call stays
-    /// in use.
+    /// The result is cached after the first call. A later setter call resets it.
     /// </summary>
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
@@ -115,6 +117,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed other) {
       SCSyncSale result = (SCSyncSale) other;
+      result.memoizedSerializedSize = -1;
       while (true) {
         // A tag is (field number << 3) | wire type. So 8 is field 1 varint, 18 is field 2
         // length-delimited, and 24 is field 3 varint. A tag of 0 means the input is exhausted.

@@ -34,6 +34,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 		
@@ -48,13 +49,13 @@ namespace com.elvitix.mo.message {
         }
         public void SetHeroID(int value) {
             hasHeroID = true;
+            memoizedSerializedSize = -1;
             heroID_ = value;
         }
 		
         /**  get Serialized size to ceils the performance **/  
         public override int SerializedSize() {
-            // Returns the cached size once it has been computed, even if fields were set
-            // afterwards.
+            // Returns the cached size once it has been computed; setting a field resets it.
             int size = memoizedSerializedSize;
             if (size != -1) 
             {

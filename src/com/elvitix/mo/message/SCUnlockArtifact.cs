@@ -39,6 +39,7 @@ public class SCUnlockArtifact : PacketDistributed {
     }
     public void SetRetCode(int value) {
         hasRetCode = true;
+        memoizedSerializedSize = -1;
         retCode_ = value;
     }
 
@@ -53,6 +54,7 @@ public class SCUnlockArtifact : PacketDistributed {
     }
     public void SetArtifactInfo(ArtifactInfo value) {
         hasArtifactInfo = true;
+        memoizedSerializedSize = -1;
         artifactInfo_ = value;
     }
 
@@ -60,7 +62,7 @@ public class SCUnlockArtifact : PacketDistributed {
     #endregion
 
     /// <summary>
-    /// Cached once. Later changes to RetCode or ArtifactInfo do not update the cached total.
+    /// Cached once computed. Changes to RetCode or ArtifactInfo reset the cached total.
     /// </summary>
     public override int SerializedSize() {
                 int size = memoizedSerializedSize;

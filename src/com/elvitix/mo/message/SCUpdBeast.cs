@@ -24,12 +24,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetBeastInfo(BeastInfo value) {
       hasBeastInfo = true;
+      memoizedSerializedSize = -1;
       beastInfo_ = value;
     }
     
     /// <summary>
-    /// -1 means not yet computed. Any other value is returned as is, so setters called after the
-    /// first size query leave a stale size.
+    /// -1 means not yet computed. Any other value is returned as is; setters reset it to -1.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {

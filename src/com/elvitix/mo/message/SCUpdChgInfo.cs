@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddChgInfo(GBossChgInfo value) {
       chgInfo_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;
@@ -50,8 +51,7 @@ namespace com.elvitix.mo.message {
             pb::CodedOutputStream.ComputeRawVarint32Size((uint) size_element) +
             size_element;
       }
-      // Cached after the first call, so adding elements afterwards leaves the returned size too
-      // small.
+      // Cached after the first call; adding elements resets it.
       memoizedSerializedSize = size;
       return size;
     }

@@ -24,6 +24,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossInfo(GBossInfo value) {
       hasBossInfo = true;
+      memoizedSerializedSize = -1;
       bossInfo_ = value;
     }
     

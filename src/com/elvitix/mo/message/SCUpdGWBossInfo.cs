@@ -23,11 +23,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossInfo(GWBossInfo value) {
       hasBossInfo = true;
+      memoizedSerializedSize = -1;
       bossInfo_ = value;
     }
     
     /// <summary>
-    /// Memoized size. -1 forces computation on the first call only.
+    /// Memoized size. -1 forces computation on the first call and after a setter.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddAtts(AttStruct value) {
       atts_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;
@@ -48,8 +49,7 @@ namespace com.elvitix.mo.message {
             pb::CodedOutputStream.ComputeRawVarint32Size((uint) size_element) +
             size_element;
       }
-      // The cached value is not reset by AddAtts, so the size should be read only after the list
-      // is complete.
+      // The cached value is reset by AddAtts, so the size counts the whole list.
       memoizedSerializedSize = size;
       return size;
     }

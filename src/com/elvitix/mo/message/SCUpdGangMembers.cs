@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddUpdMembers(MemberInfo value) {
       updMembers_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     /// <summary>
@@ -48,6 +49,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddDelMembers(int value) {
       delMembers_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;

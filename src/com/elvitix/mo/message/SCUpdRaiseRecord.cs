@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddRecords(RaiseRecordInfo value) {
       records_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;
@@ -47,7 +48,7 @@ namespace com.elvitix.mo.message {
             pb::CodedOutputStream.ComputeRawVarint32Size((uint) size_element) +
             size_element;
       }
-      // Stored once. Records added later are not reflected in the size this returns.
+      // Stored once computed. Adding a record resets it.
       memoizedSerializedSize = size;
       return size;
     }

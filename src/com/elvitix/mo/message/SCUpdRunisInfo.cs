@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
 
@@ -63,17 +65,18 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisInfo(RunisInfo value) {
       hasRunisInfo = true;
+      memoizedSerializedSize = -1;
       runisInfo_ = value;
     }
     
     /// <summary>
-    /// Memoized after the first call. Later setters do not change the cached size.
+    /// Memoized after the first call. Later setters reset the cached size.
     /// </summary>
     private int memoizedSerializedSize = -1;
     private bool hasNotShow_;
     private int notShow_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public bool notShow { get { return notShow_ != 0; } set { hasNotShow_ = true; notShow_ = (value ? 1 : 0); } }
+    public bool notShow { get { return notShow_ != 0; } set { hasNotShow_ = true; notShow_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
@@ -116,6 +119,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCUpdRunisInfo resultDistributed = (SCUpdRunisInfo)extensionRegistry;
+      resultDistributed.memoizedSerializedSize = -1;
       
       while (true) {
         uint tag = input.ReadTag();

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
 
@@ -43,11 +44,13 @@ namespace com.elvitix.mo.message {
     }
     public void SetRecord(RunisRecord value) {
       hasRecord = true;
+      memoizedSerializedSize = -1;
       record_ = value;
     }
     
     /// <summary>
-    /// -1 until the first call. The stored result is then returned unchanged.
+    /// -1 until the first call, or after a setter. The stored result is otherwise returned
+    /// unchanged.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {

@@ -28,6 +28,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     private int memoizedSerializedSize = -1;
@@ -46,7 +47,7 @@ namespace com.elvitix.mo.message {
             pb::CodedOutputStream.ComputeRawVarint32Size((uint) size_element) +
             size_element;
       }
-      // The cache is never cleared, so add all entries before the first size or write call.
+      // Adding an entry clears the cache.
       memoizedSerializedSize = size;
       return size;
     }

@@ -27,7 +27,7 @@ namespace com.elvitix.mo.message {
         private PopsicleList<com.elvitix.mo.message.SDataStruct> sDatas_ = new PopsicleList<com.elvitix.mo.message.SDataStruct>();
 		
         /// <summary>
-        /// -1 marks an uncomputed size. Adding to any list does not clear the cache.
+        /// -1 marks an uncomputed size. Adding to any list clears the cache.
         /// </summary>
         private int memoizedSerializedSize = -1;	
 		
@@ -42,6 +42,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetRetCode(int value) {
             hasRetCode = true;
+            memoizedSerializedSize = -1;
             retCode_ = value;
         }
 		
@@ -58,6 +59,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddCriId(int value) {
             criId_.Add(value);
+            memoizedSerializedSize = -1;
         }
 		
         public bool HasMsg {
@@ -71,6 +73,7 @@ namespace com.elvitix.mo.message {
         }
         public void SetMsg(RewardMsg record) {
             hasMsg = true;
+            memoizedSerializedSize = -1;
             msg_ = record;
         }
 		
@@ -87,6 +90,7 @@ namespace com.elvitix.mo.message {
         }
         public void AddSDatas(com.elvitix.mo.message.SDataStruct value) {
             sDatas_.Add(value);
+            memoizedSerializedSize = -1;
         }
 		
         /**  get Serialized size to ceils the performance **/  

@@ -56,6 +56,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -79,6 +80,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetHeroAtt(global::com.elvitix.mo.message.HeroAtt value) {
       hasHeroAtt = true;
+      memoizedSerializedSize = -1;
       heroAtt_ = value;
     }
 
@@ -103,6 +105,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddPlayerAttArray(global::com.elvitix.mo.message.AttStruct value) {
       playerAttArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private PopsicleList<global::com.elvitix.mo.message.SDataStruct> sDatas_ = new PopsicleList<global::com.elvitix.mo.message.SDataStruct> ();
@@ -119,13 +122,14 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(global::com.elvitix.mo.message.SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
 
     #region Overrided Serialize, Deserialize methods, except fo Parsing
     /// <summary>
     /// A value of -1 means the size has not been computed yet. Once a size is cached, it is
-    /// returned unchanged, so any fields set or items added after the first call are not counted.
+    /// returned until a field is set or an item added, which resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     /// <summary>

@@ -37,6 +37,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetRetCode(int value) {
 			hasRetCode=true;
+			memoizedSerializedSize = -1;
 			retCode_=value;
 		}
     
@@ -51,6 +52,7 @@ namespace com.elvitix.mo.message{
 		
 		public void SetReward(RewardMsg value) {
 			hasReward=true;
+			memoizedSerializedSize = -1;
 			reward_=value;
 		}
     
@@ -65,10 +67,11 @@ namespace com.elvitix.mo.message{
 		
 		public void SetUsedItem(ItemInfo value) {
 			hasUsedItem=true;
+			memoizedSerializedSize = -1;
 			usedItem_=value;
 		}
     /// <summary>
-    /// The cached size is computed once and never cleared.
+    /// The cached size is computed and then cleared by each setter.
     /// </summary>
     private int memoizedSerializedSize = -1;
 

@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message
         public void SetRetCode(int value)
         {
             hasRetCode = true;
+            mSerializedSize = -1;
             retCode_ = value;
         }
         public const int SERVER_TYPE_FIELD_NUMBER = 2;
@@ -44,12 +45,12 @@ namespace com.elvitix.mo.message
         public void SetServerType(int value)
         {
             hasServerType = true;
+            mSerializedSize = -1;
             serverType_ = value;
         }
 
         /// <summary>
-        /// The size is cached after the first call. Later setter calls do not update it, so set
-        /// fields first.
+        /// The size is cached after the first call. Later setter calls reset it.
         /// </summary>
         private int mSerializedSize = -1;
         public override int SerializedSize()

@@ -30,6 +30,7 @@ namespace com.elvitix.mo.message
       public void SetDataName(string value)
       {
           hasDataName = true;
+          memoizedSerializedSize = -1;
           dataName_ = value;
       }
       #endregion
@@ -50,12 +51,13 @@ namespace com.elvitix.mo.message
       public void SetValue(int value)
       {
           hasValue = true;
+          memoizedSerializedSize = -1;
           value_ = value;
       }
       #endregion
 
         /// <summary>
-        /// Cached on the first call. Setting a field afterwards does not update the cached size.
+        /// Cached on the first call. Setting a field resets the cached size.
         /// </summary>
         int memoizedSerializedSize = -1;
         public override int SerializedSize()

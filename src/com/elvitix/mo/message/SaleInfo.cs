@@ -36,6 +36,7 @@ namespace com.elvitix.mo.message
       public void SetIndex(string value)
       {
           hasIndex = true;
+          memoizedSerializedSize = -1;
           index_ = value;
       }
       #endregion
@@ -67,6 +68,7 @@ namespace com.elvitix.mo.message
       public void SetPrice(string value)
       {
           hasPrice = true;
+          memoizedSerializedSize = -1;
           price_ = value;
       }
       #endregion
@@ -98,6 +100,7 @@ namespace com.elvitix.mo.message
       public void SetStatus(string value)
       {
           hasStatus = true;
+          memoizedSerializedSize = -1;
           status_ = value;
       }
       #endregion
@@ -123,22 +126,23 @@ namespace com.elvitix.mo.message
       public void SetRefreshCount(int value)
       {
           hasRefreshCount = true;
+          memoizedSerializedSize = -1;
           refreshCount_ = value;
       }
       #endregion
 
         /// <summary>
-        /// Cached on the first call. Set fields before computing the size or writing.
+        /// Cached on the first call; setting a field resets it.
         /// </summary>
         int memoizedSerializedSize = -1;
         private bool hasNextRefreshTime_;
         private long nextRefreshTime_;
         /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-        public long nextRefreshTime { get { return nextRefreshTime_; } set { hasNextRefreshTime_ = true; nextRefreshTime_ = value; } }
+        public long nextRefreshTime { get { return nextRefreshTime_; } set { hasNextRefreshTime_ = true; nextRefreshTime_ = value; memoizedSerializedSize = -1; } }
         private bool hasAcitivityId_;
         private int AcitivityId_;
         /// <summary>Field 6, which the client reads and no other field of this message holds.</summary>
-        public int AcitivityId { get { return AcitivityId_; } set { hasAcitivityId_ = true; AcitivityId_ = value; } }
+        public int AcitivityId { get { return AcitivityId_; } set { hasAcitivityId_ = true; AcitivityId_ = value; memoizedSerializedSize = -1; } }
         public override int SerializedSize()
         {
             int size = memoizedSerializedSize;
@@ -200,6 +204,7 @@ namespace com.elvitix.mo.message
         public override PacketDistributed MergeFrom(CodedInputStream input, PacketDistributed target)
         {
             SaleInfo result = (SaleInfo) target;
+            result.memoizedSerializedSize = -1;
             while (true)
             {
                 uint tag = input.ReadTag();

@@ -27,6 +27,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
     /// <summary>
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     private bool hasContribution;
@@ -60,6 +62,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetContribution(int value) {
       hasContribution = true;
+      memoizedSerializedSize = -1;
       contribution_ = value;
     }
     private int memoizedSerializedSize = -1;

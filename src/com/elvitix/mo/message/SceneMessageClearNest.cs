@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNestIndex(int value) {
       hasNestIndex = true;
+      memoizedSerializedSize = -1;
       nestIndex_ = value;
     }
     
@@ -92,6 +93,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNestIndex(int value) {
       hasNestIndex = true;
+      memoizedSerializedSize = -1;
       nestIndex_ = value;
     }
     

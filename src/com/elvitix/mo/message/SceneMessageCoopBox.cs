@@ -32,6 +32,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetItemID(int value) {
       hasItemID = true;
+      memoizedSerializedSize = -1;
       itemID_ = value;
     }
     public scg::IList<int> InviteListList {
@@ -45,6 +46,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddInviteList(int value) {
       inviteList_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {
@@ -130,6 +132,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetEmailID(long value) {
       hasEmailID = true;
+      memoizedSerializedSize = -1;
       emailID_ = value;
     }
     public bool HasRetAnswer {
@@ -141,6 +144,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetAnswer(int value) {
       hasRetAnswer = true;
+      memoizedSerializedSize = -1;
       retAnswer_ = value;
     }
     
@@ -219,6 +223,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetItemID(int value) {
       hasItemID = true;
+      memoizedSerializedSize = -1;
       itemID_ = value;
     }
     
@@ -283,6 +288,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBoxId(int value) {
       hasBoxId = true;
+      memoizedSerializedSize = -1;
       boxId_ = value;
     }
     
@@ -347,6 +353,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPlayerId(int value) {
       hasPlayerId = true;
+      memoizedSerializedSize = -1;
       playerId_ = value;
     }
     

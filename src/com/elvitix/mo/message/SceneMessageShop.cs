@@ -35,6 +35,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGoodsId(int value) {
       hasGoodsId = true;
+      memoizedSerializedSize = -1;
       goodsId_ = value;
     }
     public bool HasSpecialAttId {
@@ -47,6 +48,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpecialGoodsId(int value) {
       hasSpecialAttId = true;
+      memoizedSerializedSize = -1;
       specialAttId_ = value;
     }
     /// <summary>
@@ -63,6 +65,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddGoodsAttId(int value) {
       goodsAttId_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {
@@ -165,6 +168,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGoodsId(int value) {
       hasGoodsId = true;
+      memoizedSerializedSize = -1;
       goodsId_ = value;
     }
     public bool HasSpecialAtt {
@@ -179,6 +183,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSpecialGoodsId(int value) {
       hasSpecialAtt = true;
+      memoizedSerializedSize = -1;
       specialAtt_ = value;
     }
     public scg::IList<global::com.elvitix.mo.message.AttStruct> shopAttr { get { return AttValuesList; } }
@@ -194,6 +199,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddAttValues(global::com.elvitix.mo.message.AttStruct value) {
       attValues_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {
@@ -295,6 +301,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetIntValue(int value) {
       hasIntValue = true;
+      memoizedSerializedSize = -1;
       intValue_ = value;
     }
     public const int StrValueFieldNumber = 2;
@@ -313,6 +320,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStrValue(string value) {
       hasStrValue = true;
+      memoizedSerializedSize = -1;
       strValue_ = value;
     }
     public const int BytesValueFieldNumber = 3;
@@ -327,6 +335,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBytesValue(pb::ByteString value) {
       hasBytesValue = true;
+      memoizedSerializedSize = -1;
       bytesValue_ = value;
     }
     private int memoizedSerializedSize = -1;

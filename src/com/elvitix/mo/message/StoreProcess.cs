@@ -66,6 +66,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddPlayerAtt(global::com.elvitix.mo.message.AttStruct value) {
       playerAttArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private PopsicleList<global::com.elvitix.mo.message.ItemInfo> itemInfoArray_ = new PopsicleList<global::com.elvitix.mo.message.ItemInfo> ();
@@ -81,6 +82,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddItemInfo(global::com.elvitix.mo.message.ItemInfo value) {
       itemInfoArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private PopsicleList<global::com.elvitix.mo.message.EquipmentInfo> equipmentInfoArray_ = new PopsicleList<global::com.elvitix.mo.message.EquipmentInfo> ();
@@ -96,6 +98,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddEquipmentInfo(global::com.elvitix.mo.message.EquipmentInfo value) {
       equipmentInfoArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private PopsicleList<global::com.elvitix.mo.message.SDataStruct> statistic_ = new PopsicleList<global::com.elvitix.mo.message.SDataStruct> ();
@@ -112,6 +115,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddStatistic(global::com.elvitix.mo.message.SDataStruct value) {
       statistic_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     private PopsicleList<global::com.elvitix.mo.message.ArtifactInfo> artifactInfo_ = new PopsicleList<global::com.elvitix.mo.message.ArtifactInfo> ();
@@ -128,13 +132,13 @@ namespace com.elvitix.mo.message {
     }
     public void AddArtifactInfo(global::com.elvitix.mo.message.ArtifactInfo value) {
       artifactInfo_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
 
     #region Overrided Serialize, Deserialize methods, except fo Parsing
     /// <summary>
-    /// A value of -1 means the size has not been computed yet. The first computed size is kept, so
-    /// entries added after that are not counted.
+    /// A value of -1 means the size has not been computed yet. Adding an entry resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     /// <summary>
@@ -320,6 +324,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetShopGoodsIndex(int value) {
       hasShopGoodsIndex = true;
+      memoizedSerializedSize = -1;
       shopGoodsIndex_ = value;
     }
 
@@ -338,14 +343,15 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(global::com.elvitix.mo.message.ShopParamStruct value) {
       hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = value;
     }
     #endregion
 
     #region Overrided Serialize, Deserialize methods, except fo Parsing
     /// <summary>
-    /// A value of -1 means the size has not been computed yet. The first result is kept and later
-    /// edits are not counted.
+    /// A value of -1 means the size has not been computed yet. The result is kept until an edit
+    /// resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     /// <summary>
@@ -457,14 +463,15 @@ namespace com.elvitix.mo.message {
     }
     public void SetGoodsId(int value) {
       hasGoodsId = true;
+      memoizedSerializedSize = -1;
       goodsId_ = value;
     }
     #endregion
 
     #region Overrided Serialize, Deserialize methods, except fo Parsing
     /// <summary>
-    /// A value of -1 means the size has not been computed yet. The first result is kept from then
-    /// on.
+    /// A value of -1 means the size has not been computed yet. The result is kept until a setter
+    /// resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     /// <summary>
@@ -559,6 +566,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetShopGoodsIndex(int value) {
       hasShopGoodsIndex = true;
+      memoizedSerializedSize = -1;
       shopGoodsIndex_ = value;
     }
 
@@ -577,6 +585,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBuyCount(int value) {
       hasBuyCount = true;
+      memoizedSerializedSize = -1;
       buyCount_ = value;
     }
 
@@ -595,14 +604,15 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(global::com.elvitix.mo.message.ShopParamStruct value) {
       hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = value;
     }
     #endregion
 
     #region Overrided Serialize, Deserialize methods, except fo Parsing
     /// <summary>
-    /// A value of -1 means the size has not been computed yet. The first result is kept and later
-    /// edits are not counted.
+    /// A value of -1 means the size has not been computed yet. The result is kept until an edit
+    /// resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     /// <summary>
@@ -722,14 +732,15 @@ namespace com.elvitix.mo.message {
     }
     public void SetOrderID(string value) {
       hasOrderID = true;
+      memoizedSerializedSize = -1;
       orderID_ = value;
     }
     #endregion
 
     #region Overrided Serialize, Deserialize methods, except fo Parsing
     /// <summary>
-    /// A value of -1 means the size has not been computed yet. The first result is kept from then
-    /// on.
+    /// A value of -1 means the size has not been computed yet. The result is kept until a setter
+    /// resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     /// <summary>
@@ -1051,13 +1062,13 @@ namespace com.elvitix.mo.message {
     }
     public void AddShopAttIDArray(global::com.elvitix.mo.message.ShopAttObj value) {
       shopAttIDArray_.Add(value);
+      memoizedSerializedSize = -1;
     }
     #endregion
 
     #region Overrided Serialize, Deserialize methods, except fo Parsing
     /// <summary>
-    /// A value of -1 means the size has not been computed yet. Entries added after the first call
-    /// are not counted.
+    /// A value of -1 means the size has not been computed yet. Adding an entry resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     /// <summary>

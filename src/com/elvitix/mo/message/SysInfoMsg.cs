@@ -26,6 +26,7 @@ namespace com.elvitix.mo.message
         public void SetId(int value)
         {
             hasId = true;
+            mSerializedSize = -1;
             id_ = value;
         }
         public const int INT32VALUE_FIELD_NUMBER = 2;
@@ -43,6 +44,7 @@ namespace com.elvitix.mo.message
         public void SetInt32Value(int value)
         {
             hasInt32Value = true;
+            mSerializedSize = -1;
             int32Value_ = value;
         }
         public const int INT64VALUE_FIELD_NUMBER = 3;
@@ -61,6 +63,7 @@ namespace com.elvitix.mo.message
         public void SetInt64Value(long value)
         {
             hasInt64Value = true;
+            mSerializedSize = -1;
             int64Value_ = value;
         }
         public const int STRVALUE_FIELD_NUMBER = 4;
@@ -78,12 +81,12 @@ namespace com.elvitix.mo.message
         public void SetStrValue(string value)
         {
             hasStrValue = true;
+            mSerializedSize = -1;
             strValue_ = value;
         }
 
         /// <summary>
-        /// The size is computed once and cached, and the setters do not reset it. Populate the
-        /// object completely before it is sized or written.
+        /// The size is computed once and cached, and the setters reset it.
         /// </summary>
         private int mSerializedSize = -1;
         public override int SerializedSize()

@@ -29,6 +29,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -49,6 +50,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public void SetRoomID(string value) {
       hasRoomID = true;
+      memoizedSerializedSize = -1;
       roomID_ = value;
     }
 
@@ -65,6 +67,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetYourSeatID(int value) {
       hasYourSeatID = true;
+      memoizedSerializedSize = -1;
       yourSeatID_ = value;
     }
 
@@ -85,6 +88,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCptInfo(ChgInfo value) {
       hasCptInfo = true;
+      memoizedSerializedSize = -1;
       cptInfo_ = value;
     }
 
@@ -101,6 +105,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCptLineup(HeroLineup value) {
       hasCptLineup = true;
+      memoizedSerializedSize = -1;
       cptLineup_ = value;
     }
 
@@ -118,6 +123,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRobotLineupID(int value) {
       hasRobotLineupID = true;
+      memoizedSerializedSize = -1;
       robotLineupID_ = value;
     }
 
@@ -170,8 +176,8 @@ namespace com.elvitix.mo.message {
     
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
-      // -1 means the size has not been computed yet. Once it is cached, the value is returned as
-      // is, even if fields are set afterwards.
+      // -1 means the size has not been computed yet. Once it is cached, the value is returned as is
+      // until a field is set, which resets it.
       if (size != -1) return size;
       
       size = 0;
@@ -268,6 +274,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -283,6 +290,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRewardStar(int value) {
       hasRewardStar = true;
+      memoizedSerializedSize = -1;
       rewardStar_ = value;
     }
 
@@ -298,6 +306,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCurRank(int value) {
       hasCurRank = true;
+      memoizedSerializedSize = -1;
       curRank_ = value;
     }
 
@@ -320,6 +329,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddAtts(AttStruct value) {
       atts_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int SDatasFieldNumber = 5;
@@ -335,6 +345,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int BrInfoFieldNumber = 6;
@@ -349,6 +360,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBrInfo(BRInfo value) {
       hasBrInfo = true;
+      memoizedSerializedSize = -1;
       brInfo_ = value;
     }
 
@@ -504,6 +516,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMy_seat(int value) {
       hasMy_seat = true;
+      memoizedSerializedSize = -1;
       my_seat_ = value;
     }
 
@@ -521,6 +534,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddMy_hero_info(ChsHeroInfo value) {
       myHeroInfo_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int his_hero_infoFieldNumber = 3;
@@ -537,6 +551,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddHis_hero_info(ChsHeroInfo value) {
       hisHeroInfo_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int fight_actionFieldNumber = 4;
@@ -563,6 +578,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddFight_action(SCFightActions value) {
       fightAction_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int my_artifactFieldNumber = 5;
@@ -578,6 +594,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetMy_artifact(ArtifactInfo value) {
       hasMy_artifact = true;
+      memoizedSerializedSize = -1;
       myArtifact_ = value;
     }
 
@@ -594,6 +611,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHis_artifact(ArtifactInfo value) {
       hasHis_artifact = true;
+      memoizedSerializedSize = -1;
       hisArtifact_ = value;
     }
 
@@ -609,6 +627,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetVersion(int value) {
       hasVersion = true;
+      memoizedSerializedSize = -1;
       version_ = value;
     }
 
@@ -677,7 +696,7 @@ namespace com.elvitix.mo.message {
     /// <summary>Field 8, which the client reads and no other field of this message holds.</summary>
     public bool is_finished { get { return succeed; } set { succeed = value; } }
     public bool bResult { get { return succeed; } set { succeed = value; } }
-    public bool succeed { get { return succeed_ != 0; } set { hasSucceed_ = true; succeed_ = (value ? 1 : 0); } }
+    public bool succeed { get { return succeed_ != 0; } set { hasSucceed_ = true; succeed_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -712,6 +731,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCBattleRecord output = (SCBattleRecord) extensionRegistry;
+      output.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -788,6 +808,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -805,6 +826,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSeatID(int value) {
       hasSeatID = true;
+      memoizedSerializedSize = -1;
       seatID_ = value;
     }
 
@@ -820,6 +842,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetStrongerRank(int value) {
       hasStrongerRank = true;
+      memoizedSerializedSize = -1;
       strongerRank_ = value;
     }
 
@@ -849,7 +872,7 @@ namespace com.elvitix.mo.message {
     private bool hasArenaID_;
     private int arenaID_;
     /// <summary>Field 4, which the client reads and no other field of this message holds.</summary>
-    public int arenaID { get { return arenaID_; } set { hasArenaID_ = true; arenaID_ = value; } }
+    public int arenaID { get { return arenaID_; } set { hasArenaID_ = true; arenaID_ = value; memoizedSerializedSize = -1; } }
     public bool have_arenaID { get { return hasArenaID_; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
@@ -874,6 +897,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCEnterRoom output = (SCEnterRoom) extensionRegistry;
+      output.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -922,6 +946,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddBase_action(BaseActions value) {
       baseAction_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public const int counterFieldNumber = 2;
@@ -938,6 +963,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCounter(int value) {
       hasCounter = true;
+      memoizedSerializedSize = -1;
       counter_ = value;
     }
 
@@ -955,6 +981,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetArena_time(int value) {
       hasArena_time = true;
+      memoizedSerializedSize = -1;
       arena_time_ = value;
     }
 

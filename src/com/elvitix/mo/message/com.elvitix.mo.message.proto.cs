@@ -46,6 +46,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -63,6 +64,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddItemList(global::com.elvitix.mo.message.ItemInfo value) {
       itemList_.Add(value);
+      memoizedSerializedSize = -1;
     }
 
     public bool HasContribution {
@@ -74,6 +76,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetContribution(int value) {
       hasContribution = true;
+      memoizedSerializedSize = -1;
       contribution_ = value;
     }
 
@@ -86,6 +89,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
 
@@ -99,6 +103,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRewardMsg(global::com.elvitix.mo.message.RewardMsg value) {
       hasRewardMsg = true;
+      memoizedSerializedSize = -1;
       rewardMsg_ = value;
     }
 
@@ -114,6 +119,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddSDatas(global::com.elvitix.mo.message.SDataStruct value) {
       sDatas_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     // The contribution the action added and the action's type, under the handler's names.
@@ -122,11 +128,11 @@ namespace com.elvitix.mo.message {
     private bool hasBGenPaiClear_;
     private int bGenPaiClear_;
     /// <summary>Field 9, which the client reads and no other field of this message holds.</summary>
-    public bool bGenPaiClear { get { return bGenPaiClear_ != 0; } set { hasBGenPaiClear_ = true; bGenPaiClear_ = (value ? 1 : 0); } }
+    public bool bGenPaiClear { get { return bGenPaiClear_ != 0; } set { hasBGenPaiClear_ = true; bGenPaiClear_ = (value ? 1 : 0); memoizedSerializedSize = -1; } }
     private bool hasIsUpdataDarry_;
     private int isUpdataDarry_;
     /// <summary>Field 10, which the client reads and no other field of this message holds.</summary>
-    public int isUpdataDarry { get { return isUpdataDarry_; } set { hasIsUpdataDarry_ = true; isUpdataDarry_ = value; } }
+    public int isUpdataDarry { get { return isUpdataDarry_; } set { hasIsUpdataDarry_ = true; isUpdataDarry_ = value; memoizedSerializedSize = -1; } }
     /// <summary>
     /// The cached size is the exact byte count WriteTo produces, so framing code can write a length
     /// prefix before the body.
@@ -207,6 +213,7 @@ namespace com.elvitix.mo.message {
     /// </summary>
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       SCMyActive result = (SCMyActive) extensionRegistry;
+      result.memoizedSerializedSize = -1;
       while (true) {
         // A tag is (field number << 3) | wire type. For example, 8 is field 1 as a varint, 18 is
         // field 2 length-delimited, and 42 is field 5 length-delimited.
@@ -308,6 +315,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNestIndex(int value) {
       hasNestIndex = true;
+      memoizedSerializedSize = -1;
       nestIndex_ = value;
     }
 
@@ -321,6 +329,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetNestState(int value) {
       hasNestState = true;
+      memoizedSerializedSize = -1;
       nestState_ = value;
     }
 
@@ -333,6 +342,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetName(string value) {
       hasName = true;
+      memoizedSerializedSize = -1;
       name_ = value;
     }
     
@@ -430,6 +440,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -443,6 +454,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRewardId(int value) {
       hasRewardId = true;
+      memoizedSerializedSize = -1;
       rewardId_ = value;
     }
 
@@ -458,6 +470,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddItemList(global::com.elvitix.mo.message.ItemInfo value) {
       itemList_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {
@@ -559,6 +572,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRetCode(int value) {
       hasRetCode = true;
+      memoizedSerializedSize = -1;
       retCode_ = value;
     }
 
@@ -572,6 +586,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRewardId(int value) {
       hasRewardId = true;
+      memoizedSerializedSize = -1;
       rewardId_ = value;
     }
 
@@ -587,6 +602,7 @@ namespace com.elvitix.mo.message {
     }
     public void AddItemList(global::com.elvitix.mo.message.ItemInfo value) {
       itemList_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     public override int SerializedSize() {
@@ -716,6 +732,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLv(int value) {
       hasLv = true;
+      memoizedSerializedSize = -1;
       lv_ = value;
     }
 
@@ -728,6 +745,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetExp(int value) {
       hasExp = true;
+      memoizedSerializedSize = -1;
       exp_ = value;
     }
 
@@ -740,6 +758,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTodayDonation(int value) {
       hasTodayDonation = true;
+      memoizedSerializedSize = -1;
       todayDonation_ = value;
     }
 
@@ -752,6 +771,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDonationIndex(int value) {
       hasDonationIndex = true;
+      memoizedSerializedSize = -1;
       donationIndex_ = value;
     }
 
@@ -764,6 +784,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossUnlock(long value) {
       hasBossUnlock = true;
+      memoizedSerializedSize = -1;
       bossUnlock_ = value;
     }
 
@@ -776,6 +797,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossOpen(long value) {
       hasBossOpen = true;
+      memoizedSerializedSize = -1;
       bossOpen_ = value;
     }
 
@@ -788,6 +810,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDif(int value) {
       hasDif = true;
+      memoizedSerializedSize = -1;
       dif_ = value;
     }
 
@@ -800,6 +823,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRoll(string value) {
       hasRoll = true;
+      memoizedSerializedSize = -1;
       roll_ = value;
     }
 
@@ -812,6 +836,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossState(int value) {
       hasBossState = true;
+      memoizedSerializedSize = -1;
       bossState_ = value;
     }
 
@@ -824,6 +849,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDefaultOpenTime(long value) {
       hasDefaultOpenTime = true;
+      memoizedSerializedSize = -1;
       defaultOpenTime_ = value;
     }
 
@@ -836,17 +862,18 @@ namespace com.elvitix.mo.message {
     }
     public void SetSignUp(string value) {
       hasSignUp = true;
+      memoizedSerializedSize = -1;
       signUp_ = value;
     }
     
     private bool hasUnlockBuffs;
     private string unlockBuffs_ = string.Empty;
     /// <summary>Field 12, which the client reads and no other field of this message holds.</summary>
-    public string UnlockBuffs { get { return unlockBuffs_; } set { hasUnlockBuffs = true; unlockBuffs_ = value; } }
+    public string UnlockBuffs { get { return unlockBuffs_; } set { hasUnlockBuffs = true; unlockBuffs_ = value; memoizedSerializedSize = -1; } }
     private bool hasProgressRewards;
     private string progressRewards_ = string.Empty;
     /// <summary>Field 13, which the client reads and no other field of this message holds.</summary>
-    public string ProgressRewards { get { return progressRewards_; } set { hasProgressRewards = true; progressRewards_ = value; } }
+    public string ProgressRewards { get { return progressRewards_; } set { hasProgressRewards = true; progressRewards_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) return size;
@@ -934,6 +961,7 @@ namespace com.elvitix.mo.message {
     
     public override PacketDistributed MergeFrom(pb::CodedInputStream input, PacketDistributed extensionRegistry) {
       BeastInfo result = (BeastInfo) extensionRegistry;
+      result.memoizedSerializedSize = -1;
       while (true) {
         uint tag = input.ReadTag();
         switch (tag) {
@@ -1065,6 +1093,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
     
@@ -1136,6 +1165,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroID(int value) {
       hasHeroID = true;
+      memoizedSerializedSize = -1;
       heroID_ = value;
     }
     

@@ -25,6 +25,7 @@ namespace com.elvitix.mo.message {
     public void SetRunisUID(string value) {
       // Setting marks the field present, so it is sized and written even when the value is empty.
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
     
@@ -43,12 +44,13 @@ namespace com.elvitix.mo.message {
       // The flag makes an explicit 0 differ from never set. IsInitialized tests the flag, not the
       // value.
       hasCopySN = true;
+      memoizedSerializedSize = -1;
       copySN_ = value;
     }
     
     /// <summary>
-    /// -1 means the size has not been computed yet. After the first call the stored value is
-    /// returned as is, so the fields should be complete before SerializedSize or WriteTo is called.
+    /// -1 means the size has not been computed yet. Otherwise the stored value is returned as is;
+    /// the setters reset it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -148,12 +150,12 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     
     /// <summary>
-    /// -1 marks the size as not yet computed. The first computed size is kept and returned from
-    /// then on.
+    /// -1 marks the size as not yet computed. The computed size is kept until a setter resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -224,6 +226,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
     
@@ -240,6 +243,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCopySN(int value) {
       hasCopySN = true;
+      memoizedSerializedSize = -1;
       copySN_ = value;
     }
     
@@ -256,12 +260,13 @@ namespace com.elvitix.mo.message {
     }
     public void SetState(int value) {
       hasState = true;
+      memoizedSerializedSize = -1;
       state_ = value;
     }
     
     /// <summary>
-    /// -1 means the size is not computed yet. Later calls return the cached value, so set all three
-    /// fields before sizing or writing.
+    /// -1 means the size is not computed yet. Later calls return the cached value until one of the
+    /// three setters resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -356,6 +361,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     
@@ -426,6 +432,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRuinisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
     
@@ -449,11 +456,12 @@ namespace com.elvitix.mo.message {
     }
     public void AddPids(int value) {
       pids_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     /// <summary>
     /// -1 marks the size as not yet computed. The cached total covers the UID and every pid present
-    /// at the first call.
+    /// when it was computed; setting either resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -549,6 +557,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
     
@@ -623,6 +632,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetGraveID(int value) {
       hasGraveID = true;
+      memoizedSerializedSize = -1;
       graveID_ = value;
     }
     
@@ -639,6 +649,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAddValue(int value) {
       hasAddValue = true;
+      memoizedSerializedSize = -1;
       addValue_ = value;
     }
     
@@ -724,11 +735,12 @@ namespace com.elvitix.mo.message {
     }
     public void AddAttIDs(int value) {
       AttIDs_.Add(value);
+      memoizedSerializedSize = -1;
     }
     
     /// <summary>
-    /// -1 means the size is not computed yet. The cache holds the size of the list as it was at the
-    /// first call.
+    /// -1 means the size is not computed yet. The cache holds the size of the list as it was when
+    /// computed; adding to the list resets it.
     /// </summary>
     private int memoizedSerializedSize = -1;
     public override int SerializedSize() {
@@ -811,6 +823,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetRunisUID(string value) {
       hasRunisUID = true;
+      memoizedSerializedSize = -1;
       runisUID_ = value;
     }
     
@@ -884,6 +897,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetSender(int value) {
       hasSender = true;
+      memoizedSerializedSize = -1;
       sender_ = value;
     }
     
@@ -900,6 +914,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetType(int value) {
       hasType = true;
+      memoizedSerializedSize = -1;
       type_ = value;
     }
     
@@ -916,6 +931,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetParam(string value) {
       hasParam = true;
+      memoizedSerializedSize = -1;
       param_ = value;
     }
     
@@ -1009,6 +1025,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPid(int value) {
       hasPid = true;
+      memoizedSerializedSize = -1;
       pid_ = value;
     }
     
@@ -1024,6 +1041,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetReviveCount(int value) {
       hasReviveCount = true;
+      memoizedSerializedSize = -1;
       reviveCount_ = value;
     }
     
@@ -1039,6 +1057,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetAddAtkCount(int value) {
       hasAddAtkCount = true;
+      memoizedSerializedSize = -1;
       addAtkCount_ = value;
     }
     
@@ -1054,6 +1073,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLastDiedTime(long value) {
       hasLastDiedTime = true;
+      memoizedSerializedSize = -1;
       lastDiedTime_ = value;
     }
     
@@ -1069,6 +1089,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetCanAddAtkTime(long value) {
       hasCanAddAtkTime = true;
+      memoizedSerializedSize = -1;
       canAddAtkTime_ = value;
     }
     
@@ -1189,6 +1210,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetPid(int value) {
       hasPid = true;
+      memoizedSerializedSize = -1;
       pid_ = value;
     }
     
@@ -1205,6 +1227,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetTotalHurt(int value) {
       hasTotalHurt = true;
+      memoizedSerializedSize = -1;
       totalHurt_ = value;
     }
     
@@ -1220,6 +1243,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetHeroID(int value) {
       hasHeroID = true;
+      memoizedSerializedSize = -1;
       heroID_ = value;
     }
     
@@ -1236,6 +1260,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetState(int value) {
       hasState = true;
+      memoizedSerializedSize = -1;
       state_ = value;
     }
     
@@ -1243,7 +1268,7 @@ namespace com.elvitix.mo.message {
     private bool hasPlayerMax_;
     private int playerMax_;
     /// <summary>Field 5, which the client reads and no other field of this message holds.</summary>
-    public int playerMax { get { return playerMax_; } set { hasPlayerMax_ = true; playerMax_ = value; } }
+    public int playerMax { get { return playerMax_; } set { hasPlayerMax_ = true; playerMax_ = value; memoizedSerializedSize = -1; } }
     public override int SerializedSize() {
       int size = memoizedSerializedSize;
       if (size != -1) {
@@ -1286,6 +1311,7 @@ namespace com.elvitix.mo.message {
     }
     
     public override PacketDistributed MergeFrom(Google.ProtocolBuffers.CodedInputStream input, global::PacketDistributed packet) {   GBossChgInfo result = (GBossChgInfo) packet;
+    result.memoizedSerializedSize = -1;
      
       while (true) {
         uint tag = input.ReadTag();
@@ -1345,6 +1371,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetBossID(int value) {
       hasBossID = true;
+      memoizedSerializedSize = -1;
       bossID_ = value;
     }
     
@@ -1362,6 +1389,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetDif(int value) {
       hasDif = true;
+      memoizedSerializedSize = -1;
       dif_ = value;
     }
     
@@ -1379,6 +1407,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetLastDif(int value) {
       hasLastDif = true;
+      memoizedSerializedSize = -1;
       lastDif_ = value;
     }
     
@@ -1395,6 +1424,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetState(int value) {
       hasState = true;
+      memoizedSerializedSize = -1;
       state_ = value;
     }
     
@@ -1412,6 +1442,7 @@ namespace com.elvitix.mo.message {
     }
     public void SetFirstKiller(int value) {
       hasFirstKiller = true;
+      memoizedSerializedSize = -1;
       firstKiller_ = value;
     }
     
