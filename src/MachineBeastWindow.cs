@@ -336,6 +336,7 @@ public class MachineBeastWindow : WindowActor
 				mTxtRewardNum0.text = "x" + rewardCount.ToString();
 
 				singleReward = mMachineBeast.GetRewardIconAndBox(true, out rewardCount, 1);
+				mSprReward1.gameObject.SetActive(true);
 				GHelper.setSprite(mSprReward1, singleReward[0]);
 				GHelper.setSprite(mSprRewardBox1, singleReward[1]);
 				mTxtRewardNum1.text = "x" + rewardCount.ToString();

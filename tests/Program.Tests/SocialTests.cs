@@ -250,6 +250,9 @@ namespace Program.Tests
                 // The server tells the guild's new wealth at once (SCUpdGangAtt), and keeps the feed:
                 // reopened, the window lists it in the feeds' record and offers no second one.
                 Assert.True(MainCity.Run(() => ElviTix.Sociaty.SociatyManager.instance.myGang.feats == wealth + 10, 300));
+                // Fed, the player is in the feeds' record: the panel, drawn again with the beast's info, shows both rewards.
+                ElviTix.Sociaty.SociatyManager.instance.myGang.MachineBeast.GetBeastInfo();
+                Assert.True(MainCity.Run(() => MainCity.Do("show " + MainCity.CT + "MachineBeastWindow").Contains("mSprReward1 sprite=itemicons0.gang_contribution"), 300), MainCity.Do("show " + MainCity.CT + "MachineBeastWindow"));
                 MainCity.Click("MachineBeastWindow/DefaultCloseButton");
                 MainCity.Click("Sociaty/Buildings/Beast");
                 Assert.True(MainCity.Run(() => UICamera.FindPath(MainCity.CT + "MachineBeastWindow/mGrid").transform.childCount == 1, 300));
