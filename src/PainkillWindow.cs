@@ -851,7 +851,7 @@ public class PainkillWindow : WindowAdapter
             {
                 if (index == RecordManager.instance.LocalLoader.GetInt(PainkillIsWin, 0))
                 {
-                    if (PlayerManager.GetInstance().roleLv != name.text)
+                    if (PlayerManager.GetInstance().PlayerName != name.text)
                     {
                         MsgCenter.ShowMessage(391);
                     }

@@ -1621,7 +1621,6 @@ public class PlayerManager
 	public uint featureCode { get { return mFunction; } }
 	public PlayerManager Info { get { return this; } }
 	public string Name { get { return PlayerName; } }
-	public string roleLv { get { return PlayerName; } }
 	public string RoleId { get { return mid.ToString(); } }
 	public int playerHeadIcon { get { return PlayerDefaultIcon; } }
 	public string s_platform { get { return SDKManager.Platform.ToString(); } }
